@@ -260,6 +260,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public MaintenanceJobViewModel(MaintenanceJob entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MaintenanceJobViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing job; the third base argument is false here and true for a new job, so
         /// it appears to mark whether the entity is new.

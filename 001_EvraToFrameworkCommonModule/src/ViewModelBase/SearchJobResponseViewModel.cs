@@ -639,6 +639,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor & Overrides
+        public SearchJobResponseViewModel(SearchJobResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SearchJobResponseViewModel(SearchJobResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a fresh, empty SearchJobResponse, so every Entity getter is non-null from
         /// here on and OnInitialised reads default values unless the base constructor fills the

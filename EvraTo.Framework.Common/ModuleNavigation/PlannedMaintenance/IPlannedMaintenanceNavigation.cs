@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateAddInventoryLocation stands for.
         /// </summary>
-        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = null);
 
         /// <summary>
         /// Opens the view NavigateAddInventoryStockSearchView stands for.
@@ -653,7 +653,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateSystemAreaTreeDialog stands for.
         /// </summary>
-        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3);
+        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag = false, string text = null, string text2 = null, bool flag2 = false, string text3 = null);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
@@ -1299,5 +1299,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view ReportWorkDoneNavigateAddAttachments stands for.
         /// </summary>
         void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditLinkedHDMComponentDetailsDialogView stands for.
+        /// </summary>
+        void NavigateAddEditLinkedHDMComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAssignedComponentsDialogView stands for.
+        /// </summary>
+        void NavigateToAssignedComponentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdateComponentNameRequestDialog stands for.
+        /// </summary>
+        void NavigateToUpdateComponentNameRequestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdateInheritParentCounter stands for.
+        /// </summary>
+        void NavigateToUpdateInheritParentCounter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateComponentCategorySystemAreaTree stands for.
+        /// </summary>
+        void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditDefaultSupplierViewModel stands for.
+        /// </summary>
+        void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdateLubeOilConsumptionAndSupplyView stands for.
+        /// </summary>
+        void NavigateToUpdateLubeOilConsumptionAndSupplyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilUpdateAdjustmentView stands for.
+        /// </summary>
+        void NavigateToLubeOilUpdateAdjustmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSubmitLubeOilMonthlyReportView stands for.
+        /// </summary>
+        void NavigateToSubmitLubeOilMonthlyReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToApproveLubeOilMonthlyReportView stands for.
+        /// </summary>
+        void NavigateToApproveLubeOilMonthlyReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
     }
 }

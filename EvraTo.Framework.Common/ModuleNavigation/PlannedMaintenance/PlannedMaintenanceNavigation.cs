@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = null)
         {
             Navigate(nameof(NavigateAddInventoryLocation), navigationContext, text, value);
         }
@@ -790,7 +790,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3)
+        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag = false, string text = null, string text2 = null, bool flag2 = false, string text3 = null)
         {
             Navigate(nameof(NavigateSystemAreaTreeDialog), navigationContext, userMenuItem, value, value2, flag, text, text2, flag2, text3);
         }
@@ -1567,6 +1567,66 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items)
         {
             Navigate(nameof(ReportWorkDoneNavigateAddAttachments), navigationContext, text, text2, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditLinkedHDMComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditLinkedHDMComponentDetailsDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAssignedComponentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAssignedComponentsDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateComponentNameRequestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToUpdateComponentNameRequestDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateInheritParentCounter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToUpdateInheritParentCounter), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateComponentCategorySystemAreaTree), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateAddEditDefaultSupplierViewModel), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateLubeOilConsumptionAndSupplyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToUpdateLubeOilConsumptionAndSupplyView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilUpdateAdjustmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToLubeOilUpdateAdjustmentView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSubmitLubeOilMonthlyReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToSubmitLubeOilMonthlyReportView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToApproveLubeOilMonthlyReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToApproveLubeOilMonthlyReportView), navigationContext, parameter);
         }
     }
 }

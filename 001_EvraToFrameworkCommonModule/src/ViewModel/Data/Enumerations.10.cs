@@ -23,7 +23,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ReportPerformance = 4,
             [EnumValueData(Name = "Postpone via MOC", KeyValue = "SYST00000303")]
             PostponeViaMOC = 5,
-            IntervalRange = 6
+            IntervalRange = 6,
+            WO,
+            RWO,
         }
 
         /// <summary>
@@ -223,7 +225,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Critical", KeyValue = "1")]
             Critical = 1,
             [EnumValueData(Name = "Non Critical", KeyValue = "0")]
-            NonCritical = 2
+            NonCritical = 2,
+            All_Modes,
         }
 
         public enum StaffType

@@ -43,7 +43,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "RMS Velocity", KeyValue = "GLAS00000010")]
             RMSVelocity = 9,
             [EnumValueData(Name = "Shock Pulse", KeyValue = "GLAS00000011")]
-            ShockPulse = 10
+            ShockPulse = 10,
+            OverallCondition,
         }
 
         /// <summary>
@@ -706,7 +707,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             AllocatedStaff = 2,
 
             [EnumValueData(Name = "Third Party", KeyValue = "SYST00000447")]
-            ThirdParty = 3
+            ThirdParty = 3,
+            JobDetailCertificates,
         }
 
 

@@ -666,14 +666,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SystemOilMaxCapacity = 0,
 
             [EnumValueData(Name = "Cylinder Oil Feed Rate", KeyValue = "SYST00000571")]
-            CylinderOilFeedRate = 1
+            CylinderOilFeedRate = 1,
 
 
+            SystemOil,
+            XREFProductGradeBM,
+            ReplacementInterval,
+            Parameters,
         }
         public enum EquipmentOilSource
         {
             [EnumValueData(Name = "Lube Oil Grade", KeyValue = "SYST00000425")]
-            LubeOilGrade = 0
+            LubeOilGrade = 0,
+            ComponentManufacturerGrade,
+            Consumption,
         }
 
         /// <summary>

@@ -84,6 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "Overdue", KeyValue = "3")]
             Overdue = 3,
             Cleared = 4,
+            Open,
         }
 
         /// <summary>
@@ -207,7 +208,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		public enum HDMSystemArea
         {
             [DataAttributes.EnumValueData(Name = "CRUISE VESSEL ON BOARD", KeyValue = "SYST00001013")]
-            CruiseVesselOnBoard = 0
+            CruiseVesselOnBoard = 0,
+            SafetyEquipment,
         }
 
 		public enum HSEImpactAndLiklihoodType

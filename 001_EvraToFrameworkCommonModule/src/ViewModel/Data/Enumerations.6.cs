@@ -403,6 +403,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Urgent,
             [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Fast Track", KeyValue = "SYST00000324")]
             FastTrack,
+            URGENT_ORDER_PRIORITY_MESSAGE,
+            CRITICAL_ORDER_PRIORITY_MESSAGE,
         }
 
         /// <summary>

@@ -3073,6 +3073,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SalesInvoicesByVoyageFilenameVessel,
             SotfwareInvoiceAuditReport,
             StartModuleEntitySalesOrderMemo,
+            ComponentsReport,
+            Planned_Maintenance_ComponentCounterSheetExcel,
+            Planned_Maintenance_ComponentCounterSheet,
+            ComponentRunningListReport,
+            RunningHoursListReport,
+            PMSMeterBroken,
+            JobDetailsIndividualReport,
+            JobListPdf,
+            JobListExcel,
+            PlannedMaintenanceLubeOilConsumption,
         }
     }
 }

@@ -7,7 +7,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum JobScheduleBasedOn
         {
-            ScheduleDueDate
+            ScheduleDueDate,
+            CompletionDate,
+            DueDate,
+            LastPreviousCompletedDate,
         }
     }
 }

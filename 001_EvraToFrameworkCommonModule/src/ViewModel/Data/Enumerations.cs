@@ -57,8 +57,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Motor Analysis", KeyValue = "GLAS00000009")]
             MotorAnalysis,
             [EnumValueData(Name = "Parameter Analysis", KeyValue = "GLAS00000010")]
-            ParameterAnalysis
+            ParameterAnalysis,
 
+            MlaAnalysis1,
+            MlaAnalysis2,
+            ThermographicInspection,
+            LubeOilParameter,
+            FuelOilParameter,
+            ReportForm,
+            FluidAnalysisMethanol,
+            Fuel,
+            Temperature,
+            Pressure,
+            Bearing,
+            Hours,
+            Starts,
+            ConditionBasedMonitoring,
+            TemperaturePressure,
+            EngineJackingTest,
+            FormLessProperBalancing,
+            ValveTimingAdjustment,
+            AVFAutoTrim,
+            ARFVibrationTest,
+            Fluid,
+            TemperatureMonitoring,
+            FluidAnalysis,
+            DebrisMonitoring,
+            Diffusion,
+            HullAndUpWaterHullInspection,
+            ExternalVibrationCheck,
+            ProcessParameterAlarm,
+            RoundsAlarm,
+            WaterIngressTest,
+            Alert,
+            Event,
+            FaultCode,
+            PortInactivity,
+            ManualTrigger,
         }
 
         /// <summary>
@@ -84,6 +119,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Unacceptable", KeyValue = "GLAS00000004")]
             Unacceptable,
 
+            Serious,
+            Caution,
+            Normal,
         }
 
         /// <summary>
@@ -568,7 +606,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Week", KeyValue = "SYST00000002")]
             Week,
             [EnumValueData(Name = "Year", KeyValue = "SYST00000003")]
-            Year
+            Year,
+            Day,
         }
 
         /// <summary>
@@ -646,7 +685,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Revolution", KeyValue = "SYST00000005")]
             Revolution,
             [EnumValueData(Name = "Event(s)", KeyValue = "SYST00000006")]
-            Events
+            Events,
+            AccumulatedRunningHoursForTriggers,
+            RevolutionScheduler,
+            EventPerMonth,
+            TaskCompletedEvent,
         }
 
         /// <summary>

@@ -74,6 +74,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private bool _isItemNotValidatedWithMarketPlace;
 
         private bool _itemNotFoundInMarketPlace = false;
+
+        private string _componentUid;
+
+        private string _expectedDeliveryDate;
+
+        private bool? _inHouse;
+
+        private decimal? _individualUnitPrice;
+
+        private bool _isAlreadySuggested;
+
+        private bool _isBelvitoValidatedPartNumber;
+
+        private bool _isMarketPalceValidated;
+
+        private bool _isMarketPlaceMapped;
+
+        private bool _isOPSMapped;
+
+        private decimal? _mappedPrice;
+
+        private int? _minimumOrderQuantity;
+
+        private string _priority;
+
+        private List<string> _purchaseBasketIds;
+
+        private int? _quantityOnOrder;
+
+        private string _vendorCurrencyCode;
         #endregion
 
         #region Commands
@@ -276,6 +306,104 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             get { return _itemNotFoundInMarketPlace; }
             set { Set(() => ItemNotFoundInMarketPlace, ref _itemNotFoundInMarketPlace, value); }
+        }
+
+        /// <summary>
+        /// The inventory entity this wrapper stands over.
+        /// </summary>
+        public EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse Model
+        {
+            get { return Entity; }
+        }
+
+        public string ComponentUid
+        {
+            get { return _componentUid; }
+            set { Set(() => ComponentUid, ref _componentUid, value); }
+        }
+
+        public string ExpectedDeliveryDate
+        {
+            get { return _expectedDeliveryDate; }
+            set { Set(() => ExpectedDeliveryDate, ref _expectedDeliveryDate, value); }
+        }
+
+        public bool? InHouse
+        {
+            get { return _inHouse; }
+            set { Set(() => InHouse, ref _inHouse, value); }
+        }
+
+        public decimal? IndividualUnitPrice
+        {
+            get { return _individualUnitPrice; }
+            set { Set(() => IndividualUnitPrice, ref _individualUnitPrice, value); }
+        }
+
+        public bool IsAlreadySuggested
+        {
+            get { return _isAlreadySuggested; }
+            set { Set(() => IsAlreadySuggested, ref _isAlreadySuggested, value); }
+        }
+
+        public bool IsBelvitoValidatedPartNumber
+        {
+            get { return _isBelvitoValidatedPartNumber; }
+            set { Set(() => IsBelvitoValidatedPartNumber, ref _isBelvitoValidatedPartNumber, value); }
+        }
+
+        public bool IsMarketPalceValidated
+        {
+            get { return _isMarketPalceValidated; }
+            set { Set(() => IsMarketPalceValidated, ref _isMarketPalceValidated, value); }
+        }
+
+        public bool IsMarketPlaceMapped
+        {
+            get { return _isMarketPlaceMapped; }
+            set { Set(() => IsMarketPlaceMapped, ref _isMarketPlaceMapped, value); }
+        }
+
+        public bool IsOPSMapped
+        {
+            get { return _isOPSMapped; }
+            set { Set(() => IsOPSMapped, ref _isOPSMapped, value); }
+        }
+
+        public decimal? MappedPrice
+        {
+            get { return _mappedPrice; }
+            set { Set(() => MappedPrice, ref _mappedPrice, value); }
+        }
+
+        public int? MinimumOrderQuantity
+        {
+            get { return _minimumOrderQuantity; }
+            set { Set(() => MinimumOrderQuantity, ref _minimumOrderQuantity, value); }
+        }
+
+        public string Priority
+        {
+            get { return _priority; }
+            set { Set(() => Priority, ref _priority, value); }
+        }
+
+        public List<string> PurchaseBasketIds
+        {
+            get { return _purchaseBasketIds; }
+            set { Set(() => PurchaseBasketIds, ref _purchaseBasketIds, value); }
+        }
+
+        public int? QuantityOnOrder
+        {
+            get { return _quantityOnOrder; }
+            set { Set(() => QuantityOnOrder, ref _quantityOnOrder, value); }
+        }
+
+        public string VendorCurrencyCode
+        {
+            get { return _vendorCurrencyCode; }
+            set { Set(() => VendorCurrencyCode, ref _vendorCurrencyCode, value); }
         }
 
         #endregion

@@ -162,6 +162,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LubeOil
 
 		#endregion
 	    #region Constructors
+        public LubeOilComponentGradeDetailViewModel(Common.Model.Marine.PMSInventory.LubeOilComponentGradeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilComponentGradeDetailViewModel(Common.Model.Marine.PMSInventory.LubeOilComponentGradeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+            OnCreated();
+            this.OnInitialised();
+        }
+
 		public LubeOilComponentGradeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new Common.Model.Marine.PMSInventory.LubeOilComponentGradeDetail(), context, true, isStartMarkingDirty)	
 		{
 	        OnCreated();

@@ -455,6 +455,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSComponent
             }
         }
 
+        public ComponentSupplierDetailsViewModel(ComponentSupplierDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ComponentSupplierDetailsViewModel(ComponentSupplierDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Every instance wraps a new empty ComponentSupplierDetails; isStartMarkingDirty is passed
         /// through to the base.

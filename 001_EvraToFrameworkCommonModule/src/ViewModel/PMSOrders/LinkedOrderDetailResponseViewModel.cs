@@ -438,6 +438,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 
         #region Constructors
 
+        public LinkedOrderDetailResponseViewModel(LinkedOrderDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedOrderDetailResponseViewModel(LinkedOrderDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps a new empty LinkedOrderDetailResponse, so every property reads its entity defaults
         /// until the caller assigns values. OnCreated runs before OnInitialised.

@@ -1216,6 +1216,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         #endregion property changed methods and local variables
 
+        public FluidAnalysisReportWorkOrderViewModel(FluidAnalysisReportWorkOrder entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FluidAnalysisReportWorkOrderViewModel(FluidAnalysisReportWorkOrder entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Creates new object instance
         /// </summary>        

@@ -177,6 +177,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 			}
 		}
 
+        public ComponentParameterDetailResponseViewModel(ComponentParameterDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ComponentParameterDetailResponseViewModel(ComponentParameterDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
 		public ComponentParameterDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
 			: base(new ComponentParameterDetailResponse(), context, true, isStartMarkingDirty, true)
 		{

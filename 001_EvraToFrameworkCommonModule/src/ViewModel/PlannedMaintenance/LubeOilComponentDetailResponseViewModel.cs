@@ -347,6 +347,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 		}
 
 
+        public LubeOilComponentDetailResponseViewModel(LubeOilComponentDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilComponentDetailResponseViewModel(LubeOilComponentDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// The wrapper always starts on a new, empty entity. OnCreated runs before OnInitialised,
         /// so partial code in OnInitialised can rely on setup done in OnCreated.

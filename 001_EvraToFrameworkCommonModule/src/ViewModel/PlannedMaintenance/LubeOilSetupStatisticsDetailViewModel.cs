@@ -90,6 +90,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #endregion
 
         #region Singleton
+        public LubeOilSetupStatisticsDetailViewModel(LubeOilSetupStatisticsDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilSetupStatisticsDetailViewModel(LubeOilSetupStatisticsDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Viewmodel for LubeOilSetupStatisticsDetail
         /// </summary>

@@ -683,6 +683,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             /// Lube Oil
             [EnumValueData(Name = "Lube Oil", KeyValue = "SYST00000424")]
             LubeOil,
+            CatalogueItem,
+            NormalPart,
+            Normal,
         }
 
         /// <summary>

@@ -18,5 +18,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         CalibrationStopServiceRequired,
         ResetToZero,
         RetainLastReading,
+        CALIBRATION,
+        RESET,
+        NOT_REGISTERED,
+        Faulty,
+        Working,
+        Replaced,
+        Changed,
+        Acceptable,
     }
 }

@@ -17,5 +17,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         VesselPlannedMaintenance,
         WorkOrder,
         PMS,
+        Job,
+        Both,
     }
 }

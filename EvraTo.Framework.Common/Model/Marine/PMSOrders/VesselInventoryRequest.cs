@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.PMSOrders
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSOrders
         [DataMember]
         public string PlateSheetNumber { get; set; }
         [DataMember]
-        public string PurchaseBasketIds { get; set; }
+        public List<string> PurchaseBasketIds { get; set; }
         [DataMember]
         public bool SearchByMultipleComponent { get; set; }
         [DataMember]

@@ -101,6 +101,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 
         #region Constructors
 
+        public ApproveLubeOilReportRequestViewModel(ApproveLubeOilReportRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ApproveLubeOilReportRequestViewModel(ApproveLubeOilReportRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+            OnInitialised();
+        }
+
                 /// <summary>
                 /// OnInitialised is the only setup step this constructor runs, and it does not call
                 /// OnCreated.

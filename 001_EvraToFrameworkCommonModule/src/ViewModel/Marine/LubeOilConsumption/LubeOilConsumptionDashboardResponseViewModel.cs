@@ -765,6 +765,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 
 		public string PreviousMonthLosId { get { return Entity == null ? null : Entity.PreviousMonthLosId; } set { if (Entity != null) { if (!Equals(Entity.PreviousMonthLosId, value)) { Entity.PreviousMonthLosId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => PreviousMonthLosId); } } }
 		public bool PreviousMonthHasOpeningStockEntry { get { return Entity == null ? false : Entity.PreviousMonthHasOpeningStockEntry; } set { if (Entity != null) { if (!Equals(Entity.PreviousMonthHasOpeningStockEntry, value)) { Entity.PreviousMonthHasOpeningStockEntry = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => PreviousMonthHasOpeningStockEntry); } } }
+        public LubeOilConsumptionDashboardResponseViewModel(LubeOilConsumptionDashboardResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilConsumptionDashboardResponseViewModel(LubeOilConsumptionDashboardResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
 		public LubeOilConsumptionDashboardResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LubeOilConsumptionDashboardResponse(), context, true, isStartMarkingDirty, true)
 		{
 			OnInitialised();

@@ -250,6 +250,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         #endregion
 
         #region Constructor
+        public LubeOilGradeSupplyDetailViewModel(LubeOilGradeSupplyDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilGradeSupplyDetailViewModel(LubeOilGradeSupplyDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new empty entity, so GradeSupplyData is normally empty at this
         /// point and the saved value stays null.

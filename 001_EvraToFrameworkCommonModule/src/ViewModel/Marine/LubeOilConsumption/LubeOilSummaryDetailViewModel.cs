@@ -549,6 +549,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption {
 		#endregion
 
 		//*START* ExtraCodePlaceHolder *START*//
+        public LubeOilSummaryDetailViewModel(LubeOilSummaryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilSummaryDetailViewModel(LubeOilSummaryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
 		public LubeOilSummaryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LubeOilSummaryDetail(), context,true,isStartMarkingDirty, true)
 		{

@@ -137,6 +137,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             }
         }
 
+        public SaveLubeOilRobAndConsumptionRequestViewModel(SaveLubeOilRobAndConsumptionRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SaveLubeOilRobAndConsumptionRequestViewModel(SaveLubeOilRobAndConsumptionRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The flag decides whether edits count as dirty from the start; the other base arguments
         /// are passed as fixed true values.

@@ -113,6 +113,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
                 }
             }
         }
+        public SubmitForApprovalRequestViewModel(SubmitForApprovalRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SubmitForApprovalRequestViewModel(SubmitForApprovalRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Starts from an empty request, so the dates are null until the user sets them.
         /// </summary>

@@ -2490,7 +2490,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             VesselAttributeSpecificValueReq vesselSpecificAttributes = new VesselAttributeSpecificValueReq()
             {
                 VesselId = _vesselId,
-                VesselSpecificAttributes = new List<string> { VesSpecificAttributeType.Component_Code_Editable.GetKeyValue<VesSpecificAttributeType>() }
+                VesselSpecificAttributes = new List<string> { VesSpecificAttributeType.ComponentCodeEditable.GetKeyValue<VesSpecificAttributeType>() }
             };
             try
             {
@@ -2500,7 +2500,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             { }
             if (attributes != null)
             {
-                var componentCodeEditable = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.Component_Code_Editable.GetKeyValue<VesSpecificAttributeType>());
+                var componentCodeEditable = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.ComponentCodeEditable.GetKeyValue<VesSpecificAttributeType>());
                 if (componentCodeEditable != null)
                 {
                     if (componentCodeEditable.BitValue.HasValue)

@@ -156,7 +156,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         #region Constructor-for-Design-Mode
 
         public MappedJobList()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // The sample data is built only in the designer. At run time this constructor leaves
             // the list empty.

@@ -93,7 +93,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             _vesselId = vesselID;
             SpareDetailsView = new SparesDetailsViewModel(NavigationContext, false);
         }
-        public SpareDetailsCollection() : base(NavigationContext.DesignContext())
+        public SpareDetailsCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

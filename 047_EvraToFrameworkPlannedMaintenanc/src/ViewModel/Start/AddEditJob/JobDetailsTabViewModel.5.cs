@@ -13,7 +13,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
-using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {
@@ -101,12 +101,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         // that already have a PjvId are only flagged IsDeleted so the deletion can
                         // reach the store. The same two-step pattern repeats for events and
                         // running hours below.
-                        var revolutionJobInterval1 = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Revolutions.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+                        var revolutionJobInterval1 = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Revolution.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
                         if (revolutionJobInterval1 != null)
                         {
                             SharedObject.Entity.JobIntervalValue.Remove(revolutionJobInterval1);
                         }
-                        var revolutionJobInterval = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Revolutions.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+                        var revolutionJobInterval = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Revolution.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
                         if (revolutionJobInterval != null)
                         {
                             revolutionJobInterval.IsDeleted = true;

@@ -21,13 +21,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // The job keeps up to two Hours records: one with no PjvId and one with a PjvId. Both
             // get the same value so they never disagree; either may be absent, and then it is
             // skipped.
-            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
             if (jobIntervals != null)
             {
                 jobIntervals.ToIntervalValue = RunningHoursToValue;
             }
 
-            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
             if (jobIntervalVessels != null)
             {
                 jobIntervalVessels.ToIntervalValue = RunningHoursToValue;
@@ -39,13 +39,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 
         private void OnRunningHoursValueChanged()
         {
-            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
             if (jobIntervals != null)
             {
                 jobIntervals.IntervalValue = RunningHoursValue;
             }
 
-            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
             if (jobIntervalVessels != null)
             {
                 jobIntervalVessels.IntervalValue = RunningHoursValue;

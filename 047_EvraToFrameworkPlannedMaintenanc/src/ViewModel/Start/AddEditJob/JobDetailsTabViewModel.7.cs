@@ -253,7 +253,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 
-                        var eventsValue = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) select x.IntervalValue).FirstOrDefault();
+                        var eventsValue = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) select x.IntervalValue).FirstOrDefault();
                         if (eventsValue > 0)
                         {
                             _eventsValue = eventsValue;
@@ -268,7 +268,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         if (_eventsValue.HasValue && _eventsValue.Value > 0)
                         {
                             IsDecriptionOfEventVisible = true;
-                            _descriptionOfEvent = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) select x.EventDescription).FirstOrDefault();
+                            _descriptionOfEvent = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) select x.EventDescription).FirstOrDefault();
                             RaisePropertyChanged(() => DescriptionOfEvent);
                         }
 
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 
-                        var eventsValue = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) select x.IntervalValue).FirstOrDefault();
+                        var eventsValue = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) select x.IntervalValue).FirstOrDefault();
                         if (eventsValue > 0)
                         {
                             _eventsValue = eventsValue;
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         if (_eventsValue.HasValue && _eventsValue.Value > 0)
                         {
                             IsDecriptionOfEventVisible = true;
-                            _descriptionOfEvent = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) select x.EventDescription).FirstOrDefault();
+                            _descriptionOfEvent = (from x in SharedObject.Entity.JobIntervalValue where x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) select x.EventDescription).FirstOrDefault();
                             RaisePropertyChanged(() => DescriptionOfEvent);
                         }
 

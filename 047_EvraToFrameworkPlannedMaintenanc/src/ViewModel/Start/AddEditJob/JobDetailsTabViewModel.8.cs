@@ -503,7 +503,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 		{
 			// FirstOrDefault is dereferenced directly, so ScheduleList must contain the completion
 			// date entry.
-			ScheduleBasedOnIdentifier = ScheduleList.Where(schedule => schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.Completion_Date)).FirstOrDefault().AttributeId;
+			ScheduleBasedOnIdentifier = ScheduleList.Where(schedule => schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.CompletionDate)).FirstOrDefault().AttributeId;
 			IsScheduleTaskBasedOnEnabled = false;
 
 		}

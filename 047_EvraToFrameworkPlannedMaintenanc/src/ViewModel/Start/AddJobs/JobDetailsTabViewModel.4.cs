@@ -107,13 +107,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     // with a PjvId is flagged IsDeleted.
                     if (!EventsValue.HasValue)
                     {
-                        var toBeDeleted = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+                        var toBeDeleted = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
                         if (toBeDeleted != null)
                         {
                             SharedObject.Entity.JobIntervalValue.Remove(toBeDeleted);
                         }
 
-                        var toBeDeletedData = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+                        var toBeDeletedData = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
                         if (toBeDeletedData != null)
                         {
                             toBeDeletedData.IsDeleted = true;

@@ -58,14 +58,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             // Event rows are matched the same way as revolution rows: one without PjvId and one
             // with it, deleted rows skipped.
             var jobIntervalType0 = SharedObject.Entity.JobIntervalValue
-                .Where(x => x.PjiId == CounterIntervalTypes.Event.GetKeyValue() && x.PjvId == null && !x.IsDeleted)
+                .Where(x => x.PjiId == CounterIntervalTypes.Events.GetKeyValue() && x.PjvId == null && !x.IsDeleted)
                 .FirstOrDefault();
             if (jobIntervalType0 != null)
                 if (EventsValue != null)
                     jobIntervalType0.IntervalValue = EventsValue.Value;
 
             var jobIntervalType1 = SharedObject.Entity.JobIntervalValue
-                .Where(x => x.PjiId == CounterIntervalTypes.Event.GetKeyValue() && x.PjvId != null && !x.IsDeleted)
+                .Where(x => x.PjiId == CounterIntervalTypes.Events.GetKeyValue() && x.PjvId != null && !x.IsDeleted)
                 .FirstOrDefault();
             if (jobIntervalType1 != null)
                 if (EventsValue != null)
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         private void OnDescriptionEventsValueChanged()
         {
             var jobIntervalType0 = SharedObject.Entity.JobIntervalValue
-              .Where(x => x.PjiId == CounterIntervalTypes.Event.GetKeyValue() && x.PjvId == null && !x.IsDeleted)
+              .Where(x => x.PjiId == CounterIntervalTypes.Events.GetKeyValue() && x.PjvId == null && !x.IsDeleted)
             .FirstOrDefault();
             // Blank or whitespace descriptions are never written, so clearing the text keeps the
             // previous EventDescription on the rows.
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     jobIntervalType0.EventDescription = DescriptionOfEvent;
 
             var jobIntervalType1 = SharedObject.Entity.JobIntervalValue
-                .Where(x => x.PjiId == CounterIntervalTypes.Event.GetKeyValue() && x.PjvId != null && !x.IsDeleted)
+                .Where(x => x.PjiId == CounterIntervalTypes.Events.GetKeyValue() && x.PjvId != null && !x.IsDeleted)
             .FirstOrDefault();
             if (jobIntervalType1 != null)
                 if (!string.IsNullOrWhiteSpace(DescriptionOfEvent))

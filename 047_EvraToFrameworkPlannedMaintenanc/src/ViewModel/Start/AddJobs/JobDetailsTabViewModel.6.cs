@@ -169,7 +169,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         }
 
                         //// Running hours
-                        var runningHoursValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var runningHoursValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours)).Select(y => y.IntervalValue).FirstOrDefault();
                         // A missing value, or one of zero or less, adds an empty entry for that
                         // counter kind. Every kind then has an entry to bind to, even if the saved
                         // job lacked one. The backing field is left unchanged in that case.
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         RaisePropertyChanged(() => RunningHoursValue);
 
                         //// Revolution
-                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution)).Select(y => y.IntervalValue).FirstOrDefault();
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {
@@ -258,7 +258,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                     // but without the calendar entry.
                     if (_isInitialLoad && SharedObject.Entity.JobIntervalValue != null && SharedObject.Entity.JobIntervalValue.Any()) {
                         //// Running hours
-                        var runningHoursValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var runningHoursValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours)).Select(y => y.IntervalValue).FirstOrDefault();
                         if (runningHoursValue != null && runningHoursValue > 0) {
                             _runningHoursValue = runningHoursValue;
                         } else {
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         RaisePropertyChanged(() => RunningHoursValue);
 
                         //// Revolution
-                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsDeleted && !x.IsCalendarBased && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution)).Select(y => y.IntervalValue).FirstOrDefault();
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {

@@ -22,7 +22,7 @@ using DataConstant = EvraTo.DataServices.Shared.Enumerations;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.Framework.Resource.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 #endregion
 
@@ -1133,7 +1133,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
-                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)).Select(y => y.IntervalValue).FirstOrDefault();
                         if (revolutionValue != null && revolutionValue > 0)
                         {
                             _revolutionValue = revolutionValue;
@@ -1239,7 +1239,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
-                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)).Select(y => y.IntervalValue).FirstOrDefault();
+                        var revolutionValue = SharedObject.Entity.JobIntervalValue.Where(x => x.IsDeleted == false && x.IsCalendarBased == false && x.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)).Select(y => y.IntervalValue).FirstOrDefault();
                         if (revolutionValue != null && revolutionValue > 0)
                         {
                             _revolutionValue = revolutionValue;

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
                 if (Set(() => IsResetCounterToZero, ref _isResetCounterToZero, value))
                 {
                     // Set Meter Condition in dropdown
-                    MeterConditionId = EnumsHelper.GetKeyValue(ComponentMeterCondition.ResetCounterToZero);
+                    MeterConditionId = EnumsHelper.GetKeyValue(ComponentMeterCondition.ResetToZero);
 
                     AddIsDirty();
                     RaiseCommandChanges();

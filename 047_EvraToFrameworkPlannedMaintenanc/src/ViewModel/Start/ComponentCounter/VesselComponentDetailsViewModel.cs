@@ -73,7 +73,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
         /// <summary>
         /// Design-time constructor. It adds one sample row only inside the designer.
         /// </summary>
-        public VesselComponentDetailsViewModel() : base(NavigationContext.DesignContext())
+        public VesselComponentDetailsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

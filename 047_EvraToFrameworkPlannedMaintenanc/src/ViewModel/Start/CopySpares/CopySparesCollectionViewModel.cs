@@ -110,7 +110,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CopySpares
         /// otherwise leaves the collection empty.
         /// </summary>
         public CopySparesCollectionViewModel()
-            : base(NavigationContext.DesignContext(), false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             var x = 500;
             var v = 25;

@@ -410,7 +410,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                             _belvitoCatalogTagText = marketPlaceEnabledTag.VlkDescription;
                             RaisePropertyChanged(() => BelvitoCatalogTagText);
                         }
-                        var marketPlaceCatalogueNote = _orderlineParameters.MarketPlaceTexts.FirstOrDefault(x => x.VlkId == MarketPlaceTextEnum.MarketPlaceCatalogueNote.GetKeyValue());
+                        var marketPlaceCatalogueNote = _orderlineParameters.MarketPlaceTexts.FirstOrDefault(x => x.VlkId == MarketPlaceTextEnum.MarketPlaceCatalogNote.GetKeyValue());
                         if (marketPlaceCatalogueNote != null)
                         {
                             _marketPlaceCatalogNote = marketPlaceCatalogueNote.VlkDescription;

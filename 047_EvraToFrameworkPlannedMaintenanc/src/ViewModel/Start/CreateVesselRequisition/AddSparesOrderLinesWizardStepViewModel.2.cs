@@ -87,7 +87,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         _belvitoCatalogTagText = belvitoCatalogTagTextResponse.VlkDescription;
                         RaisePropertyChanged(() => BelvitoCatalogTagText);
                     }
-                    var marketplaceActivatedTextResponse = _orderLineParameters.MarketPlaceTexts.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue<MarketPlaceTextEnum>(MarketPlaceTextEnum.MarketplaceActivated));
+                    var marketplaceActivatedTextResponse = _orderLineParameters.MarketPlaceTexts.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue<MarketPlaceTextEnum>(MarketPlaceTextEnum.MarketPlaceActivated));
                     if (marketplaceActivatedTextResponse != null)
                     {
                         _marketPlaceActivatedText = marketplaceActivatedTextResponse.VlkDescription;

@@ -275,7 +275,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                                 RequisitionDetails.SetMarketPlaceTagText(marketPlaceEnabledTag.VlkDescription);
                             }
 
-                            var marketPlaceItemMappedText = _marketPlaceTexts.FirstOrDefault(x => x.VlkId == MarketPlaceTextEnum.MarkPlaceItemMapped.GetKeyValue());
+                            var marketPlaceItemMappedText = _marketPlaceTexts.FirstOrDefault(x => x.VlkId == MarketPlaceTextEnum.MarketPlaceItemMapped.GetKeyValue());
                             if (marketPlaceItemMappedText != null)
                             {
                                 _marketPlaceItemMappedText = marketPlaceItemMappedText.VlkDescription;

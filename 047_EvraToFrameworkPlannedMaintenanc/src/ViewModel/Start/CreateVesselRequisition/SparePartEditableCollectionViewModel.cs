@@ -25,7 +25,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             _currencyName = currencyName;
         }
 
-        public SparePartEditableCollectionViewModel() : base(NavigationContext.DesignContext())
+        public SparePartEditableCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // Only the designer gets the sample part; at runtime this constructor leaves the
             // collection empty.

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
                                 VivId = consumable.VivId,
                                 VesId = _vesselHeaderDetail == null ? null : _vesselHeaderDetail.VesselId,
                                 GrdId = consumable.GrdId,
-                                MlaIdType = EnumsHelper.GetKeyValue(PartTypeLookup.Consumables)
+                                MlaIdType = EnumsHelper.GetKeyValue(PartTypeLookup.Consumable)
                             });
 
                         }

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 
         #region designtime constructor
         public LubeOilGradeConsumptionDataEntityCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 
         #region designtime constructor
         public LubeOilGradeConsumptionEditableCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

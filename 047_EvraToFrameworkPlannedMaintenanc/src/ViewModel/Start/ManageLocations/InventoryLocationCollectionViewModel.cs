@@ -91,7 +91,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
                 Messenger.Default.Register<bool>(this, ID, RefreshDetails);
             }
 
-            public InventoryLocationCollectionViewModel() : base(NavigationContext.DesignContext())
+            public InventoryLocationCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
             {
                 if (IsInDesignMode)
                 {

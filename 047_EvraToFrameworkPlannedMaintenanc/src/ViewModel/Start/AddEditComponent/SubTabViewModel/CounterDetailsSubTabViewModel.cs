@@ -1147,7 +1147,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         }
                     }
                 }
-                if (response.Any(x => x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.BROKEN) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.NOT_REGISTERED)))
+                if (response.Any(x => x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.Broken) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.NOT_REGISTERED)))
                 {
                     if (RunningHoursDetails != null && !String.IsNullOrWhiteSpace(RunningHoursDetails.PprId))
                     {

@@ -187,7 +187,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Rounds
         }
 
         public MappedComponentListViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

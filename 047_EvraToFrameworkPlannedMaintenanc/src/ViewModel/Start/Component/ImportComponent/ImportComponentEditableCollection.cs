@@ -21,7 +21,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component.ImportCo
         {
         }
 
-        public ImportComponentEditableCollection() : base(NavigationContext.DesignContext())
+        public ImportComponentEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

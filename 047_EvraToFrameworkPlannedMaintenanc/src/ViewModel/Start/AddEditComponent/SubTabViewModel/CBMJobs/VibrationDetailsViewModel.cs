@@ -25,7 +25,7 @@ using EvraTo.Framework.Common.Model;
 using System.IO;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using VibrationAnalysisParameters = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
+using VibrationAnalysisParameters = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel.CBMJobs
 {
@@ -490,7 +490,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                                     condition.ToValue = item.ToStandValue;
                                     // Threshold conditions are always stored against the RMS
                                     // velocity parameter, whichever axes are ticked.
-                                    condition.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RmsVelo);
+                                    condition.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity);
                                     condition.IsDeleted = item.IsDeleted;
                                 }
                             }
@@ -500,7 +500,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                                 item.PstId = SelectedJob.PstId;
                                 item.FromValue = item.FormStandValue;
                                 item.ToValue = item.ToStandValue;
-                                item.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RmsVelo);
+                                item.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity);
                                 SelectedJob.Entity.CBMTaskConditions.Add(item.Entity);
                             }
 
@@ -518,7 +518,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                             item.PstId = SelectedJob.PstId;
                             item.FromValue = item.FormStandValue;
                             item.ToValue = item.ToStandValue;
-                            item.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RmsVelo);
+                            item.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity);
                             SelectedJob.Entity.CBMTaskConditions.Add(item.Entity);
                         }
                     }
@@ -588,60 +588,60 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
                         if (item.AxialAcce.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AA), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialAcceleration), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.AxialDisp.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AD), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialDisplacement), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.AxialVelocity.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AV), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialVelocity), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.HorizontalAcce.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HA), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalAcceleration), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.HorizontalDisp.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HD), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalDisplacement), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.HorizontalVelocity.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HV), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalVelocity), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.VerticalAcce.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VA), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalAcceleration), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.VerticalDisp.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VD), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalDisplacement), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
 
                         if (item.VerticalVelocity.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VV), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalVelocity), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
                         if (item.RmsVelocity.IsParamterChecked)
                         {
-                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RmsVelo), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
+                            parameter = new CBMTaskParameterValue { CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity), Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false, AcceptUserInput = true };
                             SelectedJob.Entity.CBMTaskParameterValue.Add(parameter);
                         }
                     }
