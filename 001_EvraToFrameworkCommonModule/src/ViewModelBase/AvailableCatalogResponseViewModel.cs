@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public AvailableCatalogResponseViewModel(AvailableCatalogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Private Variables
 
         /// <summary>
@@ -38,6 +43,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Properties
 
         #region Entity Properties
+
+        /// <summary>
+        /// Gets or sets the names of the components the catalogue is mapped to.
+        /// </summary>
+        public List<string> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set { Set(() => MappedComponents, ref _mappedComponents, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the names of the system areas the catalogue is mapped to.
+        /// </summary>
+        public List<string> SystemAreas
+        {
+            get { return _systemAreas; }
+            set { Set(() => SystemAreas, ref _systemAreas, value); }
+        }
 
         /// <summary>
         /// Gets or sets CatId.

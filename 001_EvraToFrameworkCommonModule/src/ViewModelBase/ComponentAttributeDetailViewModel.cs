@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public ComponentAttributeDetailViewModel(ComponentAttributeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Declaration
 
         /// <summary>

@@ -639,6 +639,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor & Overrides
+        public SearchJobResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public SearchJobResponseViewModel(SearchJobResponse entity, INavigationContext context)
             : this(entity, context, true)
         {

@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Action<ValidateCatalogueResponseViewModel> OnSelectVesselInventory;
 
+        public ValidateCatalogueResponseViewModel()
+        {
+        }
+
+        public ValidateCatalogueResponseViewModel(ValidateCatalogueResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public string CatalogueItemId
         {
             get

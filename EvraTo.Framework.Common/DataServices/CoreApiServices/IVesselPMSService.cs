@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentRotationSystemAreas
         /// </summary>
-        Task<object> GetComponentRotationSystemAreas(CancellationToken cancellationToken);
+        Task<List<ComponentRotationSystemArea>> GetComponentRotationSystemAreas(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentRunTimeHistory
@@ -1220,7 +1220,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading
         /// </summary>
-        Task<UpdateResponse<CalibrateComponentCounterRequest>> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CounterComponentReading>> SaveMeterBrokenAndReplacementReading(CounterComponentReading counterDetail, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails
@@ -1338,9 +1338,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<RoundsScheduleTask>> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselPMSAPI/UpdateVesCompCounterReading
+        /// POST api/v1/VesselPMSAPI/UpdateVesCompCounterReading
         /// </summary>
-        Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CounterComponentReading>> UpdateVesCompCounterReading(CounterComponentReading counterComponent, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder

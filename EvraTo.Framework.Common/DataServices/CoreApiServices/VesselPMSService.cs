@@ -386,9 +386,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentParameterDetailResponse>, ComponentParameterDetailRequest>("api/v1/VesselPMSAPI/GetComponentParameterDetails", request, cancellationToken);
         }
 
-        public Task<object> GetComponentRotationSystemAreas(CancellationToken cancellationToken)
+        public Task<List<ComponentRotationSystemArea>> GetComponentRotationSystemAreas(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentRotationSystemAreas", cancellationToken);
+            return this.Get<List<ComponentRotationSystemArea>>("api/v1/VesselPMSAPI/GetComponentRotationSystemAreas", cancellationToken);
         }
 
         public Task<PagedResponse<List<SearchCounterHistoryResponse>>> GetComponentRunTimeHistory(CorePagedRequest<SearchCounterHistoryRequest> pagedRequest, CancellationToken cancellationToken)
@@ -1226,9 +1226,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SaveLubeOilRobAndConsumptionRequest>, SaveLubeOilRobAndConsumptionRequest>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<CalibrateComponentCounterRequest>> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CounterComponentReading>> SaveMeterBrokenAndReplacementReading(CounterComponentReading counterDetail, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CalibrateComponentCounterRequest>, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(value)), counterDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CounterComponentReading>, CounterComponentReading>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(value)), counterDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken)
@@ -1346,9 +1346,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RoundsScheduleTask>, RoundsScheduleTask>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CounterComponentReading>> UpdateVesCompCounterReading(CounterComponentReading counterComponent, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&value={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<CounterComponentReading>, CounterComponentReading>(string.Format("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?value={0}", QueryString.Value(value)), counterComponent, cancellationToken);
         }
 
         public Task<bool> ValidateEditClosedWorkOrder(string workOrderId, string workOrderHistoryId, CancellationToken cancellationToken)

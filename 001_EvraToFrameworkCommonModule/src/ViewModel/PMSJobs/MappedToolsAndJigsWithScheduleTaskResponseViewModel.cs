@@ -15,6 +15,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
 	{
 		#region Constructors
 
+        public MappedToolsAndJigsWithScheduleTaskResponseViewModel(MappedToolsAndJigsWithScheduleTaskResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MappedToolsAndJigsWithScheduleTaskResponseViewModel(MappedToolsAndJigsWithScheduleTaskResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
 		/// <summary>
 		/// The view model always wraps a new empty entity. The isStartMarkingDirty flag is passed
 		/// through to the base class for dirty tracking.

@@ -1216,6 +1216,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         #endregion property changed methods and local variables
 
+        public FluidAnalysisReportWorkOrderViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public FluidAnalysisReportWorkOrderViewModel(FluidAnalysisReportWorkOrder entity, INavigationContext context)
             : this(entity, context, true)
         {

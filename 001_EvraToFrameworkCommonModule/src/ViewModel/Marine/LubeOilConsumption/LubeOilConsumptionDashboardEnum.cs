@@ -74,5 +74,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 
         [EnumValueData(Name = "LastMonthReceivedQtyValue", KeyValue = "LastMonthReceivedQtyValue")]
         LastMonthReceivedQtyValue,
+
+        [EnumValueData(Name = "PreviousMonthTotalClosingStock", KeyValue = "PreviousMonthTotalClosingStock")]
+        PreviousMonthTotalClosingStock,
+
+        [EnumValueData(Name = "PreviousMonthTotalSupply", KeyValue = "PreviousMonthTotalSupply")]
+        PreviousMonthTotalSupply,
+
+        [EnumValueData(Name = "PreviousMonthTotalAdjustment", KeyValue = "PreviousMonthTotalAdjustment")]
+        PreviousMonthTotalAdjustment,
+
+        [EnumValueData(Name = "PreviousMonthTotalConsumption", KeyValue = "PreviousMonthTotalConsumption")]
+        PreviousMonthTotalConsumption,
     }
 }

@@ -281,7 +281,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             // The list and the total are reset before fetching, so a new search never mixes in
             // rows from the previous one.
-            ClearAll();
+            Reset();
             TotalSpares = 0;
             VesselInventoryRequest searchPartRequest = new VesselInventoryRequest()
             {
@@ -383,7 +383,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         public async Task GetOrderLinesAsync()
         {
-            ClearAll();
+            Reset();
             TotalSpares = 0;
             VesselInventoryRequest searchPartRequest = new VesselInventoryRequest()
             {

@@ -114,13 +114,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                 }
                 else
                 {
-                    ClearAll();
+                    Reset();
                     NavigateLubeOilCurrentRobSetupView();
                 }
             }
             else
             {
-                ClearAll();
+                Reset();
                 NavigateLubeOilSetupPendingAlertView();
             }
 
@@ -347,13 +347,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                     }
                     else
                     {
-                        ClearAll();
+                        Reset();
                         NavigateLubeOilCurrentRobSetupView();
                     }
                 }
                 else
                 {
-                    ClearAll();
+                    Reset();
                     NavigateLubeOilSetupPendingAlertView();
                 }
 
@@ -507,7 +507,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
             }
             else
             {
-                ClearAll();
+                Reset();
                 NavigateLubeOilCurrentRobSetupView();
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -26,5 +27,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public bool? CertificateReceived { get; set; }
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public List<GoodReceiptDetail> GoodReceiptDetails { get; set; }
+        [DataMember]
+        public List<GoodReceiptsFeedback> Ratings { get; set; }
     }
 }

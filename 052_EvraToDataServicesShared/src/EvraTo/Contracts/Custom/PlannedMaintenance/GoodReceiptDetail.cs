@@ -7,11 +7,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class GoodReceiptDetail
     {
         [DataMember]
-        public string CertificateReceived { get; set; }
+        public bool? CertificateReceived { get; set; }
         [DataMember]
         public string DamagedQtyRemark { get; set; }
         [DataMember]
-        public string IncorrectItem { get; set; }
+        public bool IncorrectItem { get; set; }
         [DataMember]
         public bool IsItemRejected { get; set; }
         [DataMember]
@@ -23,11 +23,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public decimal? OrderedQuantity { get; set; }
         [DataMember]
-        public string PackingQuality { get; set; }
+        public int PackingQuality { get; set; }
         [DataMember]
         public string PartName { get; set; }
         [DataMember]
-        public string PoorQuality { get; set; }
+        public bool PoorQuality { get; set; }
         [DataMember]
         public string PortId { get; set; }
         [DataMember]
@@ -41,13 +41,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string DangerousGoodsId { get; set; }
         [DataMember]
-        public string IncludeInventoryInStockReport { get; set; }
+        public bool IncludeInventoryInStockReport { get; set; }
         [DataMember]
-        public string InventoryVolume { get; set; }
+        public decimal? InventoryVolume { get; set; }
         [DataMember]
         public string InventoryVolumeMeasurementUnit { get; set; }
         [DataMember]
-        public string InventoryWeight { get; set; }
+        public decimal? InventoryWeight { get; set; }
         [DataMember]
         public string InventoryWeightMeasurementUnit { get; set; }
         [DataMember]
