@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string LocationGroupId { get; set; }
         [DataMember]
-        public string Locations { get; set; }
+        public List<VesselInventoryLocationDetail> Locations { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

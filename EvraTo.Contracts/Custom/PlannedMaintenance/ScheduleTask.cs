@@ -127,6 +127,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string NextDueDateIntervalType { get; set; }
         [DataMember]
-        public string CertificationAndTrainingRequired { get; set; }
+        public bool CertificationAndTrainingRequired { get; set; }
     }
 }

@@ -38,13 +38,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? MeterTotalReading { get; set; }
         [DataMember]
-        public string BrokenMeterComponentFuelModes { get; set; }
+        public List<SearchCounterResponse> BrokenMeterComponentFuelModes { get; set; }
         [DataMember]
         public int ForecastedRunTime { get; set; }
         [DataMember]
         public string MeterConditionId { get; set; }
         [DataMember]
-        public string NewMeterComponentFuelModes { get; set; }
+        public List<SearchCounterResponse> NewMeterComponentFuelModes { get; set; }
         [DataMember]
         public int? NewMeterReading { get; set; }
         [DataMember]

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Gets or sets StatusIds.

@@ -99,6 +99,40 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// </summary>
         public bool IsOptional { get; private set; }
 
+        /// <summary>
+        /// A tab that says whether its header shows only an underline, whether its content is a form that
+        /// must be filled in, whether it refreshes only when its host asks, and whether it refreshes on
+        /// becoming active.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSelected = false, bool showUnderlineOnly = false, bool isFormRequired = false, bool isApplyRefreshCommandFromOutsideOnly = false, bool refreshOnIsActive = false)
+            : base(navigationContext, title, isSelected)
+        {
+            ShowUnderlineOnly = showUnderlineOnly;
+            IsFormRequired = isFormRequired;
+            IsApplyRefreshCommandFromOutsideOnly = isApplyRefreshCommandFromOutsideOnly;
+            RefreshOnIsActive = refreshOnIsActive;
+        }
+
+        /// <summary>
+        /// Gets whether the tab's header shows only an underline.
+        /// </summary>
+        public bool ShowUnderlineOnly { get; }
+
+        /// <summary>
+        /// Gets whether the tab's content is a form that must be filled in.
+        /// </summary>
+        public bool IsFormRequired { get; }
+
+        /// <summary>
+        /// Gets whether the tab refreshes only when its host asks it to.
+        /// </summary>
+        public bool IsApplyRefreshCommandFromOutsideOnly { get; }
+
+        /// <summary>
+        /// Gets whether the tab refreshes when it becomes active.
+        /// </summary>
+        public bool RefreshOnIsActive { get; }
+
         protected TabItemViewModel()
         {
         }

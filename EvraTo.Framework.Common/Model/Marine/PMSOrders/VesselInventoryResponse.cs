@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSOrders
         [DataMember]
         public bool IsSorted { get; set; }
         [DataMember]
-        public string ItemNotFoundInMarketPlace { get; set; }
+        public bool ItemNotFoundInMarketPlace { get; set; }
         [DataMember]
         public string MaintSystemLastUsedTimestamp { get; set; }
         [DataMember]

@@ -328,8 +328,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             {                
                 // These two calls run one after the other. If the first is cancelled, the second
                 // is skipped and both lists stay null.
-                guidelineList = await VMService.DataService.VesselServiceCoreAPI.GetJobDescriptionGuideline(token: token);
-                 cbmTypeList = await VMService.DataService.VesselServiceCoreAPI.GetCBMTasks(token: token);
+                guidelineList = await VMService.DataService.VesselServiceCoreAPI.GetJobDescriptionGuideline(token);
+                 cbmTypeList = await VMService.DataService.VesselServiceCoreAPI.GetCBMTasks(token);
             }
             catch (OperationCanceledException)
             {

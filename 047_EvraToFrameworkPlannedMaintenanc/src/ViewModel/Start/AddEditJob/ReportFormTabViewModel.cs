@@ -239,7 +239,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             {
                 // PjlId is read with a null check because the shared job may be absent.
                 var request = new GetReportFormsForJobRequest { PgrId = _systemAreaId, VesId = _vesselId, JobLayoutId = SharedObject?.PjlId };
-                reportForms = await VMService.DataService.VesselServiceCoreAPI.GetReportFormsForJob(request: request, cancelToken: cancelToken);
+                reportForms = await VMService.DataService.VesselServiceCoreAPI.GetReportFormsForJob(request, cancelToken);
             }
             catch (OperationCanceledException) { }
             finally
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             AddIsBusy();
             try
             {
-                formId = await VMService.DataService.VesselServiceCoreAPI.MigrateJobLayoutToReportForm(jobLayoutId: jobLayoutId, cancelToken: cancelToken);
+                formId = await VMService.DataService.VesselServiceCoreAPI.MigrateJobLayoutToReportForm(jobLayoutId, cancelToken);
             }
             catch (OperationCanceledException) { }
             finally

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
         /// Design-time constructor; the sample rows repeat on purpose so the designer has enough
         /// entries to scroll.
         /// </summary>
-        public ComponentCounterHistoryScrollCollectionViewModel() : base(context: EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        public ComponentCounterHistoryScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -85,7 +85,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             Messenger.Default.Register<string>(this, ID, RefreshDetails);
         }
 
-        public ComponentCounterScrollCollectionViewModel() : base(context: EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        public ComponentCounterScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -72,5 +73,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? UsedQuantity { get; set; }
         [DataMember]
         public DateTime? WarrantyDate { get; set; }
+        [DataMember]
+        public bool? CertificateRequired { get; set; }
+        [DataMember]
+        public List<InventoryLocation> InventoryLocations { get; set; }
+        [DataMember]
+        public bool TrackSerialNumber { get; set; }
+        [DataMember]
+        public List<SpareSerialNumberDetailResponse> UniqueIdentifiers { get; set; }
     }
 }
