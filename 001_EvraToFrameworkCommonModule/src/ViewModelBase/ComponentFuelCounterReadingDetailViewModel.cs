@@ -304,5 +304,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _pprId; }
             set { Set(() => PprId, ref _pprId, value); }
         }
+
+        private string _prhId;
+
+        public string PrhId
+        {
+            get { return _prhId; }
+            set { Set(() => PrhId, ref _prhId, value); }
+        }
     }
 }

@@ -396,6 +396,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string PrhId
+        {
+            get { return Entity != null ? Entity.PrhId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PrhId, value))
+                    {
+                        Entity.PrhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PrhId);
+                }
+            }
+        }
+
         public int? CumulativeRunningHours
         {
             get { return Entity != null ? Entity.CumulativeRunningHours : default(int?); }

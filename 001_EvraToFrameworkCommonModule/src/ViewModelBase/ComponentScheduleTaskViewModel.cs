@@ -1648,6 +1648,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Restores the standard the job was saved with as its selected and previous standard, without
+        /// looking up the standard's values (the caller loads them).
+        /// </summary>
+        public void SetPreviousStandardId(string standardId)
+        {
+            _previousStandardId = standardId;
+            _selectedStandardId = standardId;
+            RaisePropertyChanged(() => SelectedStandardId);
+        }
+
+        /// <summary>
+        /// Gets or sets the vibration measuring points the job's editor keeps for it, so that a rebuilt
+        /// editor for the same job finds them again.
+        /// </summary>
+        public object VibrationList { get; set; }
+
+        /// <summary>
         /// Keeps the standard the job had before a different one is chosen.
         /// </summary>
         private void OnSelectedStandardIdChanging(string value)

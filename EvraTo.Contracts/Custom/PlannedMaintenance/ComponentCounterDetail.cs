@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -58,5 +59,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string MeterMode { get; set; }
         [DataMember]
         public SearchCounterHistoryResponse PreviousReadingDetail { get; set; }
+        [DataMember]
+        public List<ComponentFuelCounterReadingDetail> ComponentFuelCounterReadings { get; set; }
     }
 }

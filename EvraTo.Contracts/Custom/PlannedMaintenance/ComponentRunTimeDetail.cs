@@ -30,6 +30,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PprId { get; set; }
         [DataMember]
+        public string PrhId { get; set; }
+        [DataMember]
         public string PtrId { get; set; }
         [DataMember]
         public int? TotalMeterReading { get; set; }

@@ -21,9 +21,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public List<TaskSparePart> TaskSparePart { get; set; }
         [DataMember]
-        public List<object> RoundJobParameters { get; set; }
+        public List<RoundsJobParameter> RoundJobParameters { get; set; }
         [DataMember]
-        public List<object> CertificateMappingDetail { get; set; }
+        public List<CertificateMappingDetail> CertificateMappingDetail { get; set; }
         [DataMember]
         public string JobIntervalTypeId { get; set; }
         [DataMember]

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders
         /// </summary>
-        Task<object> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<PendingReviewWorkOrderResponse> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs

@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<int>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceHistoryCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<PendingReviewWorkOrderResponse> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PendingReviewWorkOrderRequest>("api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<PendingReviewWorkOrderResponse, PendingReviewWorkOrderRequest>("api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders", request, cancellationToken);
         }
 
         public Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(RescheduleViaMocAssociatedJobsRequest request, CancellationToken cancellationToken)

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CompletionDate,
             DueDate,
             LastPreviousCompletedDate,
+            Both,
         }
     }
 }

@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Constant = EvraTo.Framework.Common.Module.ViewModel.Constant;
+using Constant = EvraTo.Framework.PlannedMaintenance.Constant;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
 {

@@ -138,7 +138,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 }
                 else
                 {
-                    _scheduleBasedOnIdentifier = EnumsHelper.GetKeyValue(JobScheduleBasedOn.Both);
+                    _scheduleBasedOnIdentifier = EnumsHelper.GetKeyValue(CommonEnums.JobScheduleBasedOn.Both);
                 }
                 // The backing field is set directly, so the view is notified here once for both
                 // branches.

@@ -82,13 +82,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // layouts size with or without the description row.
             if (!IsDecriptionOfEventVisible)
             {
-                CalendarSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarAndMultipleCounterSharedScopeName;
-                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarAndMultipleCounterSharedScopeName;
+                CalendarSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarAndMultipleCounterSharedScopeName;
+                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarAndMultipleCounterSharedScopeName;
             }
             else
             {
-                CalendarSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarWithEventDescriptionSharedScopeName;
-                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarWithEventDescriptionSharedScopeName;
+                CalendarSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarWithEventDescriptionSharedScopeName;
+                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarWithEventDescriptionSharedScopeName;
             }
 
             // Only records not marked deleted are updated; a deleted Events record keeps its old

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using System.Threading.Tasks;
-using static EvraTo.Framework.Common.Module.ViewModel.ViewModelConstants;
 using System.Globalization;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component;

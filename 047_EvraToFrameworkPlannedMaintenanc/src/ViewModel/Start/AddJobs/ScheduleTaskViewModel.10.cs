@@ -20,7 +20,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using static EvraTo.Framework.PlannedMaintenance.Constants.GlobalConstants;
     #endregion
 
     public partial class ScheduleTaskViewModel : BaseEntityWrapper<ScheduleTask>

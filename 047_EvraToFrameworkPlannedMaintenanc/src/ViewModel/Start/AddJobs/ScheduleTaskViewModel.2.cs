@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.PlannedMaintenance.Messages;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using CBMTaskColumnTypes = EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskColumnTypes;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

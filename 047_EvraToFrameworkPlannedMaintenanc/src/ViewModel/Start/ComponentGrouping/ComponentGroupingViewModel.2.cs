@@ -18,8 +18,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component;
-using Res = EvraTo.Framework.Common.ViewResources;
-using ResPMS = EvraTo.Framework.PlannedMaintenance.ViewResources;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase.Shared;

@@ -120,8 +120,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
         }
 
-        private AdjustStockDetailCollectionViewModel _stockDetailList;
-        public AdjustStockDetailCollectionViewModel StockDetailList
+        private EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAdjustStockDetailCollectionViewModel _stockDetailList;
+        public EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAdjustStockDetailCollectionViewModel StockDetailList
         {
             get
             {
@@ -133,8 +133,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
         }
 
-        private AlternativePartCollectionViewModel _alternativePartNumberList;
-        public AlternativePartCollectionViewModel AlternativePartNumberList
+        private EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAlternativePartCollectionViewModel _alternativePartNumberList;
+        public EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAlternativePartCollectionViewModel AlternativePartNumberList
         {
             get
             {
@@ -467,7 +467,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             // The alternative part and stock collections are rebuilt on each refresh; RefreshAsync
             // reads Parameters without a null check, so Parameters must be set before it runs.
-            AlternativePartNumberList = new AlternativePartCollectionViewModel(NavigationContext,
+            AlternativePartNumberList = new EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAlternativePartCollectionViewModel(NavigationContext,
                            PartDetails != null
                            && PartDetails.Entity != null
                            ? PartDetails.Entity.AlternativePartNumberDetails : null, PartDetails != null
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             AlternativePartNumberList.OnValueChanged += RaiseValueChanged;
 
             // Both a change inside a row and an added or removed row recalculate the totals.
-            StockDetailList = new AdjustStockDetailCollectionViewModel(NavigationContext, Parameters.VesselId,
+            StockDetailList = new EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare.CommonAdjustStockDetailCollectionViewModel(NavigationContext, Parameters.VesselId,
                 Parameters.VesselInventoryId, PartDetails != null && PartDetails.Entity != null ? PartDetails.Entity.VesselInventoryLocationDetails : null, false);
             StockDetailList.OnValueChanged += CalculateTotalStockAndRob;
             StockDetailList.CollectionChanged += StockDetailList_CollectionChanged;

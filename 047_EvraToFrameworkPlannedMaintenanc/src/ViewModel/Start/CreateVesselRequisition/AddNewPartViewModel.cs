@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
 using EvraTo.Framework.Resource.Enum;
-using DocumentFormat.OpenXml.EMMA;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {
@@ -467,7 +466,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 // below counts the same filter, so both always agree. For example, three parts
                 // with quantities 2, 0 and 1 send two lines and report "2 Part(s)".
                 Messenger.Default.Send(SearchSpares.PartDetail.Where(x => x.QuantityRequired > 0).ToList(), "AddToWorkingOrderLine");
-                VMService.DialogService.AlertOnUI(Model.MessageType.Update, String.Format("{0} Part(s) added to the order lines working list.", SearchSpares.PartDetail.Count(x => x.QuantityRequired > 0)));
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Update, String.Format("{0} Part(s) added to the order lines working list.", SearchSpares.PartDetail.Count(x => x.QuantityRequired > 0)));
                 base.CloseAfterSave();
             }
         }

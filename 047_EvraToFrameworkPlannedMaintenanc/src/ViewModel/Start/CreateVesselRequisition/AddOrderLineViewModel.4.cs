@@ -14,7 +14,6 @@ using EvraTo.Contracts.Custom.Catalogue;
 
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
-using static EvraTo.DataServices.Shared.Contracts.Common.ComponentModel;
 using Microsoft.Practices.ObjectBuilder2;
 using System;
 

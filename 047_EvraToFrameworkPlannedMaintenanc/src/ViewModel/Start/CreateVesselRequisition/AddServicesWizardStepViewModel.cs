@@ -496,7 +496,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 					{
 						SharedData.ComponentDetailList.Add(new Lookup
 						{
-							Description = DataServices.Shared.Constant.All
+							Description = EvraTo.Framework.Common.Constant.All
 						});
 					}
 

@@ -21,7 +21,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using DocumentFormat.OpenXml.EMMA;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {
@@ -640,7 +639,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 // The first mapped row is sent only to listeners registered with the calling
                 // screen's MapToInventoryViewId token. An empty Result sends null.
                 Messenger.Default.Send(response.Result.FirstOrDefault(), this._parentId);
-                base.VMService.DialogService.AlertOnUI(Model.MessageType.Information, "Inventory Mapped Successfully.");
+                base.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Inventory Mapped Successfully.");
                 
                 // The screen closes only after a successful save. After a failure it stays open so
                 // another spare can be chosen.
@@ -648,7 +647,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
             else
             {
-                base.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Error occured while mapping inventory.");
+                base.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Error occured while mapping inventory.");
             }
         }
 

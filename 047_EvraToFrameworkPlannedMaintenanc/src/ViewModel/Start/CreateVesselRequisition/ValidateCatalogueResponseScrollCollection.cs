@@ -18,7 +18,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using EvraTo.Contracts.Custom.Catalogue;
-using DocumentFormat.OpenXml.EMMA;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {
@@ -262,7 +261,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 // Both the page position and the stored catalogue request go to the purchasing
                 // service, so every page is checked against the same request given at
                 // construction.
-                result = await this.VMService.DataService.PurchasingDataserviceAPI.ValidateCatalogue(new Model.Common.CorePagedRequest<ValidateCatalogueRequest>(request, this._request), token);
+                result = await this.VMService.DataService.PurchasingDataserviceAPI.ValidateCatalogue(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<ValidateCatalogueRequest>(request, this._request), token);
             }
             catch (OperationCanceledException) { }
             // A cancelled fetch leaves result null and falls through to an empty page instead of

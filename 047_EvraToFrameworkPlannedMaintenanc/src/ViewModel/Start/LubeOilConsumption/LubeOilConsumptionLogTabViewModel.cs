@@ -54,7 +54,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
         /// Design time
         /// </summary>
         public LubeOilConsumptionLogTabViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "LOGS", true, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "LOGS", true, false)
         {
             if (IsInDesignMode)
             {

@@ -228,7 +228,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
         /// Design time
         /// </summary>
         public LubeOilConsumptionMonthlySummaryTabViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "MONTHLY SUMMARY", true, true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MONTHLY SUMMARY", true, true)
         {
             if (IsInDesignMode)
             {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using static EvraTo.DataServices.Shared.Constants.CommonConstants;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LinkSpare;
-using static EvraTo.Framework.Common.Module.Data.SharedDataEnums;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel
 {

@@ -3,7 +3,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.Module.Data.SharedDataEnums;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel
 {
