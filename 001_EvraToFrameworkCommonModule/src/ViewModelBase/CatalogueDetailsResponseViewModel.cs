@@ -44,6 +44,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddValidationRules();
         }
 
+        public CatalogueDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CatalogueDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+            AddValidationRules();
+        }
+
         /// <summary>
         /// This is invoked after a real change to RequiredQuantity, once the estimated cost is
         /// updated. Cleanup sets it back to null.

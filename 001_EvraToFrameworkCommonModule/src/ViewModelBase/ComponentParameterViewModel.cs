@@ -25,6 +25,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new, empty parameter.
+        /// </summary>
+        public ComponentParameterViewModel(INavigationContext context)
+            : base(new ComponentParameter(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Constructor for rows backed by ParticularSpecificValue records; Popup parameters collect
         /// every matching value, others take the first match by ParameterId.
         /// </summary>

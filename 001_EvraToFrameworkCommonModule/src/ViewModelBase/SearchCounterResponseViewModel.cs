@@ -42,6 +42,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			OnInitialised();
 		}
 
+		public SearchCounterResponseViewModel(SearchCounterResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		/// <summary>
+		/// Wraps a new, empty counter.
+		/// </summary>
+		public SearchCounterResponseViewModel(INavigationContext context)
+			: base(new SearchCounterResponse(), context, true, true, true)
+		{
+			OnInitialised();
+		}
+
 		/// <summary>
 		/// A fuel mode of a dual fuel meter: it takes its parent's interval type and update access,
 		/// and its number among the parent's fuel modes.

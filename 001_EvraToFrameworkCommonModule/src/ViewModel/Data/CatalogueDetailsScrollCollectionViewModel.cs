@@ -107,6 +107,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			{
 				return _catlogueIds;
 			}
+			set
+			{
+				_catlogueIds = value;
+			}
 		}
 
 
@@ -201,6 +205,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			{
 				return _sectionId;
 			}
+			set
+			{
+				_sectionId = value;
+			}
 		}
 
 
@@ -216,6 +224,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			get
 			{
 				return _selectedCatalog;
+			}
+			set
+			{
+				_selectedCatalog = value;
 			}
 		}
 
@@ -239,6 +251,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		}
 		#endregion
 		#endregion
+
+		/// <summary>
+		/// Creates the list of a vessel's catalogue items.
+		/// </summary>
+		public CatalogueDetailsScrollCollectionViewModel(Common.Services.INavigationContext navigationContext, string vesselId) : base(navigationContext, false)
+		{
+			_vesselId = vesselId;
+		}
 
 		public CatalogueDetailsScrollCollectionViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), false)
 		{
@@ -485,6 +505,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			{
 				OnRefreshComplete();
 			}
+		}
+
+		/// <summary>
+		/// Uses a marketplace token fetched elsewhere for the next searches.
+		/// </summary>
+		public void SetBelvitoToken(Common.Model.Marketplace.BelvitoTokenResponse belvitoToken)
+		{
+			_belvitoToken = belvitoToken;
+		}
+
+		/// <summary>
+		/// Limits the marketplace searches to the given category.
+		/// </summary>
+		public void SetSelectedBelvitoCategoryId(string categoryId)
+		{
+			_marketPlaceCategoryId = categoryId;
 		}
 
 		/// <summary>

@@ -103,6 +103,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             : base(navigationContext)
         {
         }
+
+        /// <summary>
+        /// Creates the list holding the given staff rows.
+        /// </summary>
+        public StaffCollectionViewModel(List<TaskMappedRanksViewModel> staff, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : this(navigationContext)
+        {
+            if (staff != null)
+            {
+                AddRange(staff);
+            }
+        }
         #endregion
 
         #region Public Methods
