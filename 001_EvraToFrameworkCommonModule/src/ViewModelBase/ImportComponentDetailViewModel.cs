@@ -19,6 +19,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ImportComponentDetailViewModel : BaseEntityWrapper<ImportComponentDetail>
     {
+        public ImportComponentDetailViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps an imported component row of the named vessel.
+        /// </summary>
+        public ImportComponentDetailViewModel(ImportComponentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, string vesselName)
+            : base(entity, context)
+        {
+            _vesselName = vesselName;
+            OnInitialised();
+        }
+
         public Action OnIsSelected;
         private string _vesselName;
         private bool _canUpdateClassAttributes;

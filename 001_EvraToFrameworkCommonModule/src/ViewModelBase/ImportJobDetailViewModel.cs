@@ -31,6 +31,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps an imported job row whose interval type is chosen from the given types.
+        /// </summary>
+        public ImportJobDetailViewModel(List<MaintenanceAttributeLookup> intervalTypes, ImportJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context)
+        {
+            _localIntervalTypes = intervalTypes;
+            SetIntervalTypes();
+        }
+
+        /// <summary>
+        /// Wraps a new, empty imported job row whose interval type is chosen from the given types.
+        /// </summary>
+        public ImportJobDetailViewModel(List<MaintenanceAttributeLookup> intervalTypes, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(intervalTypes, new ImportJobDetail(), context)
+        {
+        }
+
+        /// <summary>
         /// Raised by the owning list; this row calls it from RaiseOnIsSelected when the selection
         /// changes.
         /// </summary>

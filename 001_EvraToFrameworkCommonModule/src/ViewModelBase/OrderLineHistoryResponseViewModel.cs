@@ -16,6 +16,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderLineHistoryResponseViewModel : BaseEntityWrapper<OrderLineHistoryResponse>
     {
+        public OrderLineHistoryResponseViewModel()
+        {
+        }
+
+        public OrderLineHistoryResponseViewModel(OrderLineHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
       
         #region Properties
 

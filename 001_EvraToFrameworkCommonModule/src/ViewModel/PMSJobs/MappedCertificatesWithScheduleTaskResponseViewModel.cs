@@ -200,6 +200,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
         #endregion
         #region Constructors
 
+        public MappedCertificatesWithScheduleTaskResponseViewModel(MappedCertificatesWithScheduleTaskResponse entity, INavigationContext context, System.Boolean isStartMarkingDirty)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base class is built on a new, empty response, with dirty tracking on.
         /// isStartMarkingDirty decides whether edits count as unsaved from the start. OnCreated

@@ -17,6 +17,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
     public partial class CompletedWorkOrderDetailViewModel : BaseEntityWrapper<CompletedWorkOrderDetail>
     {
         #region Constructor
+        public CompletedWorkOrderDetailViewModel(CompletedWorkOrderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CompletedWorkOrderDetailViewModel(CompletedWorkOrderDetail entity, INavigationContext context, Boolean isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Starts from an empty CompletedWorkOrderDetail; isStartMarkingDirty is passed to the base
         /// to decide whether edits count as changes from the start.

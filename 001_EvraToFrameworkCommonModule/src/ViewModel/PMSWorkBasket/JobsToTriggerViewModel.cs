@@ -436,6 +436,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         #endregion
 
         #region Constuctor
+        public JobsToTriggerViewModel(JobsToTrigger entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public JobsToTriggerViewModel(JobsToTrigger entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Builds on a new JobsToTrigger; the partial OnInitialised then defaults the trigger date
         /// from the status.

@@ -650,6 +650,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         #region Constructors
 
         #region RescheduleWODetailForApprovalViewModel
+        public RescheduleWODetailForApprovalViewModel(RescheduleWODetailForApproval entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public RescheduleWODetailForApprovalViewModel(RescheduleWODetailForApproval entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// The view model always wraps a new, empty entity. Every property getter returns null or
         /// false until the entity's values are filled.

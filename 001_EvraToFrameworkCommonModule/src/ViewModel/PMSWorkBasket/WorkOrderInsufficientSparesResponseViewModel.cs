@@ -30,6 +30,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             OnCreated();
             OnInitialised();
         }
+
+        /// <summary>
+        /// Wraps one work order short of spares on the given vessel.
+        /// </summary>
+        public WorkOrderInsufficientSparesResponseViewModel(WorkOrderInsufficientSparesResponse entity, INavigationContext context, string vesselId)
+            : base(entity, context, false, true, true)
+        {
+            _vesselId = vesselId;
+            OnCreated();
+            OnInitialised();
+        }
     	#endregion
     	#region Normal Public Properties
         public string PtsId

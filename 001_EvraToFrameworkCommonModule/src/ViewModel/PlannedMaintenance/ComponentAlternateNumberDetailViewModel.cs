@@ -190,6 +190,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Constructor
 
         /// <summary>
+        /// Wraps an alternate number whose changes are reported to the given action.
+        /// </summary>
+        public ComponentAlternateNumberDetailViewModel(ComponentAlternateNumberDetail entity, INavigationContext context, Action valueChanged)
+            : base(entity, context, false, true, true)
+        {
+            _valueChanged = valueChanged;
+            OnCreated();
+
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Always wraps a new empty entity. isStartMarkingDirty controls whether edits made
         /// straight after creation count as changes.
         /// </summary>
