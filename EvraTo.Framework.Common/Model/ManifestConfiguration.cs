@@ -9,5 +9,10 @@ namespace EvraTo.Framework.Common.Model
         /// Gets or sets the address of the purpose code maintainer page.
         /// </summary>
         public string PurposeCodeMaintainerUrl { get; set; }
+
+        /// <summary>
+        /// Gets or sets the address of the report detail page.
+        /// </summary>
+        public string ReportDetailUrl { get; set; }
     }
 }

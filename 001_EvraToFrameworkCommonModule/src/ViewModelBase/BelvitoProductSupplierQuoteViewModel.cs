@@ -19,6 +19,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new, empty quote.
+        /// </summary>
+        public BelvitoProductSupplierQuoteViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new BelvitoProductSupplierQuote(), context, true, true, true)
+        {
+        }
+
+        /// <summary>
         /// SubTotalKPI, IsLowestPrice, OrderLineQuantity, OrderLineSubTolal, SequenceNumber and
         /// LeadTime are screen-only state held on this wrapper. They are never written to Entity.
         /// </summary>

@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public DateTime RunningHoursDate { get; set; }
+        public DateTime? RunningHoursDate { get; set; }
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]

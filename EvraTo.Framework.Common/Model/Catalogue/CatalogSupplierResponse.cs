@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.Catalogue
 {
@@ -7,9 +8,9 @@ namespace EvraTo.Framework.Common.Model.Catalogue
     public class CatalogSupplierResponse
     {
         [DataMember]
-        public decimal? SupplierRating { get; set; }
+        public SupplierRating? SupplierRating { get; set; }
         [DataMember]
-        public List<object> CatalogItemQuoteDetail { get; set; }
+        public List<CatalogItemQuoteDetail> CatalogItemQuoteDetail { get; set; }
         [DataMember]
         public string LeadTime { get; set; }
         [DataMember]

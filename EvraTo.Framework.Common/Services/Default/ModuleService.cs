@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Services.Default
 
         private static ManifestConfiguration CreateManifestConfiguration()
         {
-            return new ManifestConfiguration { PurposeCodeMaintainerUrl = ConfigurationManager.AppSettings["PurposeCodeMaintainerUrl"] };
+            return new ManifestConfiguration { PurposeCodeMaintainerUrl = ConfigurationManager.AppSettings["PurposeCodeMaintainerUrl"], ReportDetailUrl = ConfigurationManager.AppSettings["ReportDetailUrl"] };
         }
 
         private static string Key(string modulePath, string viewName)
