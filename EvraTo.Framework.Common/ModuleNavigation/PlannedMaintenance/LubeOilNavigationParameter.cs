@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets IsApprovalBeforeMonthEnd.
         /// </summary>
-        public bool IsApprovalBeforeMonthEnd { get; set; }
+        public bool? IsApprovalBeforeMonthEnd { get; set; }
 
         /// <summary>
         /// Gets or sets UpdateValueOnSave.

@@ -773,7 +773,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                     // From adjustment rows, sends only dirty or new detail entries whose attribute
                     // is ROB.
                     ApproveRequest.Entity.GradeRobData.AddRange(LubeOilGradesAdjustmentData.Where(y => y.IsDirty && y.GradeConsumptionAndRobData != null && y.GradeConsumptionAndRobData.Any()).SelectMany(x => x.GradeConsumptionAndRobData)
-                                                                                                .Where(d => (d.IsDirty || d.IsNew) && d.MlaIdAttribute == EnumsHelper.GetKeyValue(LubeOilConsumptionAttribute.ROB)).Select(e => e.Entity));
+                                                                                                .Where(d => (d.IsDirty || d.IsNew) && d.MlaIdAttribute == EnumsHelper.GetKeyValue(LubeOilConsumptionAttribute.Rob)).Select(e => e.Entity));
                 }
             }
         }
