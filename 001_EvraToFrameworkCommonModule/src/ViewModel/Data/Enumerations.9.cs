@@ -3078,7 +3078,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             JobAdhocDetail,
             DailyPlanningReportPDF,
             DailyPlanningReportEXCEL,
-            ControlOfWork
+            ControlOfWork,
+            ComponentsReport,
+            Planned_Maintenance_ComponentCounterSheetExcel,
+            Planned_Maintenance_ComponentCounterSheet,
+            ComponentRunningListReport,
+            RunningHoursListReport,
+            PMSMeterBroken,
+            JobDetailsIndividualReport,
+            JobListPdf,
+            JobListExcel,
+            PlannedMaintenanceLubeOilConsumption,
         }
     }
 }

@@ -68,7 +68,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SmartAnalysisReport,
             MeasurementTrends,
             MeasurementDirectUpdate,
-            MachineryParameter
+            MachineryParameter,
+
+            MlaAnalysis1,
+            MlaAnalysis2,
+            ThermographicInspection,
+            LubeOilParameter,
+            FuelOilParameter,
+            ReportForm,
+            FluidAnalysisMethanol,
+            Fuel,
+            Temperature,
+            Pressure,
+            Bearing,
+            Hours,
+            Starts,
+            ConditionBasedMonitoring,
+            TemperaturePressure,
+            EngineJackingTest,
+            FormLessProperBalancing,
+            ValveTimingAdjustment,
+            AVFAutoTrim,
+            ARFVibrationTest,
+            Fluid,
+            TemperatureMonitoring,
+            FluidAnalysis,
+            DebrisMonitoring,
+            Diffusion,
+            HullAndUpWaterHullInspection,
+            ExternalVibrationCheck,
+            ProcessParameterAlarm,
+            RoundsAlarm,
+            WaterIngressTest,
+            Alert,
+            Event,
+            FaultCode,
+            PortInactivity,
+            ManualTrigger,
         }
 
         /// <summary>
@@ -98,7 +134,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Service,
             Alarm,
             Shutdown,
-            Normal
+            Normal,
+
+            Serious,
+            Caution,
         }
 
         /// <summary>
@@ -593,7 +632,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Week", KeyValue = "SYST00000002")]
             Week,
             [EnumValueData(Name = "Year", KeyValue = "SYST00000003")]
-            Year
+            Year,
+            Day,
         }
 
         /// <summary>
@@ -671,7 +711,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Revolution", KeyValue = "SYST00000005")]
             Revolution,
             [EnumValueData(Name = "Event(s)", KeyValue = "SYST00000006")]
-            Events
+            Events,
+            AccumulatedRunningHoursForTriggers,
+            RevolutionScheduler,
+            EventPerMonth,
+            TaskCompletedEvent,
         }
 
         /// <summary>

@@ -12,5 +12,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
         Green,
         Yellow,
         Red,
+        Gold,
+        Silver,
+        Bonze,
     }
 }

@@ -21,13 +21,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // The job keeps up to two Hours records: one with no PjvId and one with a PjvId. Both
             // get the same value so they never disagree; either may be absent, and then it is
             // skipped.
-            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
             if (jobIntervals != null)
             {
                 jobIntervals.ToIntervalValue = RunningHoursToValue;
             }
 
-            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
             if (jobIntervalVessels != null)
             {
                 jobIntervalVessels.ToIntervalValue = RunningHoursToValue;
@@ -39,13 +39,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 
         private void OnRunningHoursValueChanged()
         {
-            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
+            var jobIntervals = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId == null).FirstOrDefault();
             if (jobIntervals != null)
             {
                 jobIntervals.IntervalValue = RunningHoursValue;
             }
 
-            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.Hours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
+            var jobIntervalVessels = SharedObject.Entity.JobIntervalValue.Where(x => x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() && !x.IsDeleted && x.PjvId != null).FirstOrDefault();
             if (jobIntervalVessels != null)
             {
                 jobIntervalVessels.IntervalValue = RunningHoursValue;
@@ -82,13 +82,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // layouts size with or without the description row.
             if (!IsDecriptionOfEventVisible)
             {
-                CalendarSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarAndMultipleCounterSharedScopeName;
-                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarAndMultipleCounterSharedScopeName;
+                CalendarSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarAndMultipleCounterSharedScopeName;
+                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarAndMultipleCounterSharedScopeName;
             }
             else
             {
-                CalendarSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarWithEventDescriptionSharedScopeName;
-                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.DataServices.Shared.Enumerations.Constant.CalendarWithEventDescriptionSharedScopeName;
+                CalendarSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarWithEventDescriptionSharedScopeName;
+                CalendarAndMultipleCounterSharedScopeSizeName = EvraTo.Framework.PlannedMaintenance.Constant.CalendarWithEventDescriptionSharedScopeName;
             }
 
             // Only records not marked deleted are updated; a deleted Events record keeps its old

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
@@ -14,7 +15,6 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using static EvraTo.DataServices.Shared.Constants.CommonConstants;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 

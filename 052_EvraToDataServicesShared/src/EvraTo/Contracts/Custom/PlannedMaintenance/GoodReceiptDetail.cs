@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -7,11 +8,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class GoodReceiptDetail
     {
         [DataMember]
-        public string CertificateReceived { get; set; }
+        public bool? CertificateReceived { get; set; }
         [DataMember]
         public string DamagedQtyRemark { get; set; }
         [DataMember]
-        public string IncorrectItem { get; set; }
+        public bool IncorrectItem { get; set; }
         [DataMember]
         public bool IsItemRejected { get; set; }
         [DataMember]
@@ -23,11 +24,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public decimal? OrderedQuantity { get; set; }
         [DataMember]
-        public string PackingQuality { get; set; }
+        public int PackingQuality { get; set; }
         [DataMember]
         public string PartName { get; set; }
         [DataMember]
-        public string PoorQuality { get; set; }
+        public bool PoorQuality { get; set; }
         [DataMember]
         public string PortId { get; set; }
         [DataMember]
@@ -41,13 +42,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string DangerousGoodsId { get; set; }
         [DataMember]
-        public string IncludeInventoryInStockReport { get; set; }
+        public bool IncludeInventoryInStockReport { get; set; }
         [DataMember]
-        public string InventoryVolume { get; set; }
+        public decimal? InventoryVolume { get; set; }
         [DataMember]
         public string InventoryVolumeMeasurementUnit { get; set; }
         [DataMember]
-        public string InventoryWeight { get; set; }
+        public decimal? InventoryWeight { get; set; }
         [DataMember]
         public string InventoryWeightMeasurementUnit { get; set; }
         [DataMember]
@@ -72,5 +73,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? UsedQuantity { get; set; }
         [DataMember]
         public DateTime? WarrantyDate { get; set; }
+        [DataMember]
+        public bool? CertificateRequired { get; set; }
+        [DataMember]
+        public List<InventoryLocation> InventoryLocations { get; set; }
+        [DataMember]
+        public bool TrackSerialNumber { get; set; }
+        [DataMember]
+        public List<SpareSerialNumberDetailResponse> UniqueIdentifiers { get; set; }
     }
 }
