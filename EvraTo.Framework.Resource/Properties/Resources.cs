@@ -5,6 +5,8 @@ namespace EvraTo.Framework.Resource.Properties
     /// </summary>
     public static class Resources
     {
+        public static string Constant_S_SortBy => "Sort By";
+
         public static string LBL_COMMON_COMPANY_SERVICES => "Company Services";
 
         public static string LBL_NO => "No";

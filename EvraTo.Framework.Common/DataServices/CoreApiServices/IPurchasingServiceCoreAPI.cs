@@ -1228,7 +1228,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertForServiceOrders
         /// </summary>
-        Task<object> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<PendingCertificateServiceOrder>>> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertificateForOrderLine

@@ -1234,9 +1234,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ProcessIHMExtractExcelExportRequest>("api/v1/PurchasingAPI/ProcessIHMExtractExcelExport", request, cancellationToken);
         }
 
-        public Task<object> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<PendingCertificateServiceOrder>>> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ReceiveCertForServiceOrdersRequest>("api/v1/PurchasingAPI/ReceiveCertForServiceOrders", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<PendingCertificateServiceOrder>>, ReceiveCertForServiceOrdersRequest>("api/v1/PurchasingAPI/ReceiveCertForServiceOrders", request, cancellationToken);
         }
 
         public Task<UpdateResponse<CertificateReceivedRequest>> ReceiveCertificateForOrderLine(ReceiveCertificateForOrderLineRequest request, CancellationToken cancellationToken)

@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets UniqueIdentifierType.
         /// </summary>
-        public object UniqueIdentifierType { get; set; }
+        public UniqueIdentiferDialogType? UniqueIdentifierType { get; set; }
 
         /// <summary>
         /// Gets or sets ePermitHierarchyResponse.
@@ -735,7 +735,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ModuleAssociationDetail.
         /// </summary>
-        public object ModuleAssociationDetail { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail ModuleAssociationDetail { get; set; }
 
         /// <summary>
         /// Gets or sets OnComponentCodeUpdated.

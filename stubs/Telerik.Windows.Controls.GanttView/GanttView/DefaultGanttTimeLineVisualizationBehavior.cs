@@ -9,7 +9,7 @@ using Telerik.Windows.Core;
 
 namespace Telerik.Windows.Controls.GanttView
 {
-    public class DefaultGanttTimeLineVisualizationBehavior : INotifyPropertyChanged
+    public class DefaultGanttTimeLineVisualizationBehavior : INotifyPropertyChanged, ITimeLineVisualizationBehavior
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -82,6 +82,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         ServiceEngine = 66,
         VesselHotelPurchaseOrder = 67,
         VesselPurchaseOrder = 68,
+        ServiceReq = 69,
         #endregion
     }
 

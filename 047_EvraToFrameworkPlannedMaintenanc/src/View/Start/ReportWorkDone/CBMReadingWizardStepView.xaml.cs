@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ExceptionHandler = EvraTo.Framework.Common.Util.ExceptionHandler;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
 {

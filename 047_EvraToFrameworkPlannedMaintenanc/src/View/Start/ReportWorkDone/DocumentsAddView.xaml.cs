@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Resource.Util;
-using ExceptionHandler = EvraTo.Framework.Common.Util.ExceptionHandler;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
 {

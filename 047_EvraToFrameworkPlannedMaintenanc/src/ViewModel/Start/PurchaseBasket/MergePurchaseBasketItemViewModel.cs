@@ -19,7 +19,6 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Marine;
-using static EvraTo.Framework.Common.Model.Constants.ApplicationConstant;
 using EvraTo.Framework.Common.Model.Icons;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket

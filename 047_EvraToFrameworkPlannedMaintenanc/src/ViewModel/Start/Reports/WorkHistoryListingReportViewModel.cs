@@ -158,7 +158,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                 if (reportRequest !=null)
                 {
                     reportRequest.ReportFormat = ReportExportTypes.PDF;
-                    foreach (ReportLightTypes.ReportParameter pm in reportRequest.ReportParameters)
+                    foreach (EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter pm in reportRequest.ReportParameters)
                     {
                         // Parameters are matched by substring, so every name containing the
                         // fragment receives the value, and unmatched parameters keep whatever the

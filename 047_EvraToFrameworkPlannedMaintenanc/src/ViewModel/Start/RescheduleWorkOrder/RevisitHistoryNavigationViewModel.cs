@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared;
 using System.Windows.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Helpers;
-using DataGridView = EvraTo.Framework.Common.ViewModel.Mask.DataGridView;
 using System.Net.NetworkInformation;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -22,8 +23,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             get => _spareImageSource;
             set => Set(ref _spareImageSource, value);
         }
-        private AlternativePartCollectionViewModel _alternativePartNumberList;
-        public AlternativePartCollectionViewModel AlternativePartNumberList
+        private CommonAlternativePartCollectionViewModel _alternativePartNumberList;
+        public CommonAlternativePartCollectionViewModel AlternativePartNumberList
         {
             get => _alternativePartNumberList;
             set => Set(() => AlternativePartNumberList, ref _alternativePartNumberList, value);
@@ -79,7 +80,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 SharedObject.IsCritical = true;
                 SelectedUnit = "PCS";
                 BarcodeText = "SP-12345673";
-                AlternativePartNumberList = new AlternativePartCollectionViewModel();
+                AlternativePartNumberList = new CommonAlternativePartCollectionViewModel();
             }
         }
         #endregion
@@ -91,7 +92,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// </summary>
         void SetDetails()
         {
-            AlternativePartNumberList = new AlternativePartCollectionViewModel(NavigationContext, SharedObject.Entity.AlternativePartNumberDetails, SharedObject.VivId);
+            AlternativePartNumberList = new CommonAlternativePartCollectionViewModel(NavigationContext, SharedObject.Entity.AlternativePartNumberDetails, SharedObject.VivId);
             if (!string.IsNullOrWhiteSpace(SharedObject.VivId))
             {
                 // The barcode is the spare id with an "SP-" prefix, e.g. id 12345673 gives

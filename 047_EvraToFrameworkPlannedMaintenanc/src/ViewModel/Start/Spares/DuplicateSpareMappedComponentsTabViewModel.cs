@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -11,8 +12,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
     internal class DuplicateSpareMappedComponentsTabViewModel : TabItemViewModel
     {
         #region Properties
-        private SparesMappedComponentListViewModel _mappedComponentsList;
-        public SparesMappedComponentListViewModel MappedComponentsList
+        private CommonSparesMappedComponentListViewModel _mappedComponentsList;
+        public CommonSparesMappedComponentListViewModel MappedComponentsList
         {
             get => _mappedComponentsList;
             set => Set(() => MappedComponentsList, ref _mappedComponentsList, value);
@@ -26,11 +27,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             // never see a null list.
             if (sharedObject != null && sharedObject.Entity != null)
             {
-                MappedComponentsList = new SparesMappedComponentListViewModel(NavigationContext, sharedObject.Entity.MappedComponents, "", "");
+                MappedComponentsList = new CommonSparesMappedComponentListViewModel(NavigationContext, sharedObject.Entity.MappedComponents, "", "");
             }
             else
             {
-                MappedComponentsList = new SparesMappedComponentListViewModel();
+                MappedComponentsList = new CommonSparesMappedComponentListViewModel();
             }
         }
         /// <summary>

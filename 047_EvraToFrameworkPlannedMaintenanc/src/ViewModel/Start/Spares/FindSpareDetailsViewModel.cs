@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare;
 using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -19,8 +20,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// The lists are rebuilt on every refresh and the old ones are released in Reset and
         /// Cleanup.
         /// </summary>
-        private SparesMappedComponentListViewModel _mappedComponentsList;
-        public SparesMappedComponentListViewModel MappedComponentsList
+        private CommonSparesMappedComponentListViewModel _mappedComponentsList;
+        public CommonSparesMappedComponentListViewModel MappedComponentsList
         {
             get => _mappedComponentsList;
             set => Set(() => MappedComponentsList, ref _mappedComponentsList, value);
@@ -40,8 +41,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             set => Set(() => SelectedUnit, ref _selectedUnit, value);
         }
 
-        private AlternativePartCollectionViewModel _alternativePartNumberList;
-        public AlternativePartCollectionViewModel AlternativePartNumberList
+        private CommonAlternativePartCollectionViewModel _alternativePartNumberList;
+        public CommonAlternativePartCollectionViewModel AlternativePartNumberList
         {
             get => _alternativePartNumberList;
             set => Set(() => AlternativePartNumberList, ref _alternativePartNumberList, value);
@@ -92,10 +93,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             }, NavigationContext.DesignContext())
             {
             };
-            AlternativePartNumberList = new AlternativePartCollectionViewModel();
+            AlternativePartNumberList = new CommonAlternativePartCollectionViewModel();
             SelectedUnit = "Meter";
             StockDetailList = new StockDetailCollectionViewModel();
-            MappedComponentsList = new  SparesMappedComponentListViewModel();
+            MappedComponentsList = new  CommonSparesMappedComponentListViewModel();
         }
 
 
@@ -110,7 +111,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         {
             if (SparePartDetail != null && SparePartDetail.Entity != null)
             {
-                AlternativePartNumberList = new AlternativePartCollectionViewModel(NavigationContext, SparePartDetail.Entity.AlternativePartNumberDetails, SparePartDetail.VivId);
+                AlternativePartNumberList = new CommonAlternativePartCollectionViewModel(NavigationContext, SparePartDetail.Entity.AlternativePartNumberDetails, SparePartDetail.VivId);
                 if (!string.IsNullOrWhiteSpace(SparePartDetail.VivId))
                 {
                     // Same "SP-" plus id barcode as the duplicate screen; a blank id keeps the
@@ -119,11 +120,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 }
                 if (SparePartDetail.Entity != null)
                 {
-                    MappedComponentsList = new SparesMappedComponentListViewModel(NavigationContext, SparePartDetail.Entity.MappedComponents, null, null);
+                    MappedComponentsList = new CommonSparesMappedComponentListViewModel(NavigationContext, SparePartDetail.Entity.MappedComponents, null, null);
                 }
                 else
                 {
-                    MappedComponentsList = new SparesMappedComponentListViewModel(NavigationContext);
+                    MappedComponentsList = new CommonSparesMappedComponentListViewModel(NavigationContext);
                 }
             }
 

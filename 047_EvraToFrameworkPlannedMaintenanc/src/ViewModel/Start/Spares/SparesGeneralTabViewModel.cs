@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using System;
@@ -96,9 +97,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 
         private StockDetailCollectionViewModel _stockDetailList;
 
-        private AlternativePartCollectionViewModel _alternativePartNumberList;
+        private CommonAlternativePartCollectionViewModel _alternativePartNumberList;
 
-        private SparesMappedComponentListViewModel _mappedComponentsList;
+        private CommonSparesMappedComponentListViewModel _mappedComponentsList;
 
         private List<Lookup> _unitList;
 
@@ -215,8 +216,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                     new AlternativePartNumber(){MlaId = "2",ApnValue = "11"},
                 }
                 },EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
-                AlternativePartNumberList = new AlternativePartCollectionViewModel();
-                MappedComponentsList = new SparesMappedComponentListViewModel();
+                AlternativePartNumberList = new CommonAlternativePartCollectionViewModel();
+                MappedComponentsList = new CommonSparesMappedComponentListViewModel();
                 StockDetailList = new StockDetailCollectionViewModel();
                 if (!string.IsNullOrWhiteSpace(SharedObject.VivId))
                 {
@@ -426,7 +427,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 			}
 		}
 
-		public AlternativePartCollectionViewModel AlternativePartNumberList
+		public CommonAlternativePartCollectionViewModel AlternativePartNumberList
 		{
 			get
 			{
@@ -438,7 +439,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 			}
 		}
 
-		public SparesMappedComponentListViewModel MappedComponentsList
+		public CommonSparesMappedComponentListViewModel MappedComponentsList
 		{
 			get
 			{
@@ -669,11 +670,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         {
             // SharedObject must not be null here. The constructor calls Refresh at once, and these
             // lines read SharedObject.Entity directly.
-            AlternativePartNumberList = new AlternativePartCollectionViewModel(NavigationContext, SharedObject.Entity.AlternativePartNumberDetails,SharedObject.VivId);
+            AlternativePartNumberList = new CommonAlternativePartCollectionViewModel(NavigationContext, SharedObject.Entity.AlternativePartNumberDetails,SharedObject.VivId);
 			AlternativePartNumberList.OnValueChanged += RaiseValueChanged;
             StockDetailList = new StockDetailCollectionViewModel(NavigationContext, _vesselId, SharedObject.VivId, SharedObject.Entity.VesselInventoryLocationDetails);
 			StockDetailList.OnValueChanged += CalculateTotalStockAndRob;
-            MappedComponentsList = new SparesMappedComponentListViewModel(NavigationContext, SharedObject.Entity.MappedComponents, _vesselId, _vesselName);
+            MappedComponentsList = new CommonSparesMappedComponentListViewModel(NavigationContext, SharedObject.Entity.MappedComponents, _vesselId, _vesselName);
 			MappedComponentsList.ValueChanged += RaiseValueChanged;
 			// The barcode and QR code are built only once the part has an id. A new part keeps
 			// whatever was there before.

@@ -28,7 +28,6 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
-using DataService = EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
@@ -730,7 +729,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
                 RelatedId = null,
                 SourceId = _workOrderId,
                 RelatedToName = DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.PortCall.GetKeyValue(),
-                SourceName = Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.ShipWorkOrder.GetKeyValue(),
+                SourceName = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.ShipWorkOrder.GetKeyValue(),
                 AssociationTypeId = DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.PortCall_ShipWorkOrder.GetKeyValue(),
                 IsSource = true
             };
@@ -769,9 +768,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
                 VesId = _vesselId,
                 RelatedId = null,
                 SourceId = _workOrderId,
-                RelatedTo = Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakInPassage.GetKeyValue(),
-                SourceName = Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.ShipWorkOrder.GetKeyValue(),
-                AssociationTypeId = Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.ShipWorkOrder_BreakInPassage.GetKeyValue(),
+                RelatedTo = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.BreakInPassage.GetKeyValue(),
+                SourceName = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.ShipWorkOrder.GetKeyValue(),
+                AssociationTypeId = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.ShipWorkOrder_BreakInPassage.GetKeyValue(),
                 IsSource = false
             };
         }

@@ -127,7 +127,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
         /// <summary>
         /// Association Detail
         /// </summary>
-        private Contracts.Custom.Common.VesModuleAssociationDetail _moduleAssociationDetail;
+        private Framework.Common.Model.Marine.VesModuleAssociationDetail _moduleAssociationDetail;
 
         /// <summary>
         /// Tracks the navigation parameter

@@ -15,7 +15,6 @@ using GalaSoft.MvvmLight.Ioc;
 using EvraTo.Contracts;
 using System.Net.Http.Headers;
 using System.Net.Http;
-using static EvraTo.Framework.PlannedMaintenance.Resources.ControlsResource;
 using Telerik.Windows.Controls.Charting;
 using EvraTo.DataServices.ShipSure.DAL;
 

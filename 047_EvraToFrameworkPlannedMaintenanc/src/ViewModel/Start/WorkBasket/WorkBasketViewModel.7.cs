@@ -19,7 +19,6 @@ using EvraTo.Framework.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder;
 using EvraTo.Framework.Resource;
-using static EvraTo.Framework.Common.ModuleNavigation.DashboardTPNI.NavigationParameter;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Contracts.Custom.Crew;

@@ -34,7 +34,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using Telerik.Windows.Controls.ScheduleView;
-using UserProfileSetting = EvraTo.Framework.Common.Enums.UserProfileSetting;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using Telerik.Windows.Controls;

@@ -268,7 +268,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                     {
                         SourceId = _workOrderHistoryId,
                         AssociationTypeId = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.EFormWithWorkOrderHistoryModule.GetKeyValue(),
-                        SourceName= EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.eForms.GetKeyValue()
+                        SourceName= EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.eForms.GetKeyValue()
                     }
                 });
             }

@@ -180,7 +180,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
                 _departmentFilter.Cleanup();
                 _departmentFilter = null;
             }
-            _departmentFilter = new MenuItemGroup(Resource.Resources.Constant_S_SortBy);
+            _departmentFilter = new MenuItemGroup(Resource.Properties.Resources.Constant_S_SortBy);
             _departmentFilter.Items.Add(_priorityList);
             _departmentFilter.Items.Add(_typeList);
             RaisePropertyChanged(() => DepartmentFilter);

@@ -117,7 +117,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
                 //Crew Rank
                 CrewRanks = new SpecialisedObservableCollection<WorkOrderPlanningRankDetailViewModel>();
 
-                CrewRanks.Add(new WorkOrderPlanningRankDetailViewModel(NavigationContext.DesignContext(), new Common.Model.Marine.VesselDashboard.VesselPreview(),
+                CrewRanks.Add(new WorkOrderPlanningRankDetailViewModel(NavigationContext.DesignContext(), new DataServices.Shared.Contracts.Vessel.VesselPreview(),
                     new List<Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse>()
                     {
                         new Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse()

@@ -264,7 +264,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryVa
                     // The non-Excel case exports with the Doc type even though the dialog labels
                     // it PDF.
                     reportRequest.ReportFormat = IsExcel ? ReportExportTypes.Xls : ReportExportTypes.Doc;
-                    foreach (ReportLightTypes.ReportParameter reportParameter in reportRequest.ReportParameters)
+                    foreach (EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter reportParameter in reportRequest.ReportParameters)
                     {
                         // Names are matched with Contains, so the order of these checks decides
                         // which value a name containing more than one key gets.

@@ -762,7 +762,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
         {
             // The banner stays visible while the work order requires a service requisition and no
             // row of type ServiceReq is linked. Deleted rows are not excluded here.
-            ShowServiceRequisitionRequired = WorkOrderDetail.ServiceRequisitionRequired.HasValue && WorkOrderDetail.ServiceRequisitionRequired.Value && (LinkedRequisition == null || !LinkedRequisition.Any(x => x.OrderType == Framework.Common.Model.Marine.Enumerations.PurchaseOrderType.ServiceReq));
+            ShowServiceRequisitionRequired = WorkOrderDetail.ServiceRequisitionRequired.HasValue && WorkOrderDetail.ServiceRequisitionRequired.Value && (LinkedRequisition == null || !LinkedRequisition.Any(x => x.OrderType == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.ServiceReq));
         }
 
         private LinkedModuleDetailRequest GetWorkOrderServiceRequisitionParameter()
@@ -1143,7 +1143,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                         // Service requisitions are stored with the work order as source and the
                         // order as related. Other orders are stored the other way round. This
                         // matches the two read requests used in GetLinkedRequisitions.
-                        var isPurchaseableSerialReq = order.OrderType == Framework.Common.Model.Marine.Enumerations.PurchaseOrderType.ServiceReq;
+                        var isPurchaseableSerialReq = order.OrderType == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.ServiceReq;
 
                         request.ModuleAssociations.Add(new VesModuleAssociationDetail()
                         {
@@ -1696,8 +1696,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                         OrderNumber = x.OrderNumber,
                         OrderDate = x.OrderDate,
                         RequestedDate = x.RequestedDate,
-                        PurchaseOrderPriority = (Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority?)x.PurchaseOrderPriority,
-                        Status = (Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus?)x.PurchaseOrderStatus,
+                        PurchaseOrderPriority = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?)x.PurchaseOrderPriority,
+                        Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.PurchaseOrderStatus,
                         OrderType = x.PurchaseOrderType.Value,
                         OrderTitle = x.PurchaseOrderTypeDescription,
                         CoyId = x.CoyId
