@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.Model
         /// Newlines become HTML line breaks. Carriage returns become non-breaking spaces, so "\r\n"
         /// turns into "&amp;nbsp;&lt;br&gt;" after both replacements.
         /// </summary>
-        public static string GetJobDescriptionInHtmlFormat(string description)
+        public static string GetJobDescriptionInHtmlFormat(this string description)
         {
             if (!string.IsNullOrWhiteSpace(description))
             {
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.Model
         /// </summary>
         /// <param name="htmlText">HTML text.</param>
         /// <returns></returns>
-        public static bool CheckHTMLTextBlank(string htmlText)
+        public static bool CheckHTMLTextBlank(this string htmlText)
         {
             if (string.IsNullOrWhiteSpace(htmlText))
             {
@@ -1012,7 +1012,7 @@ namespace EvraTo.Framework.Common.Module.Model
         /// Returns the ToString of the first member of an ExpandoObject. Any other input, or an
         /// empty object, gives null.
         /// </summary>
-        public static string ConvertToJson(object source)
+        public static string ConvertToJson(this object source)
         {
             if (source != null && source is ExpandoObject)
             {

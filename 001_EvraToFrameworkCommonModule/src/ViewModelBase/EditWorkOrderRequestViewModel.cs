@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class EditWorkOrderRequestViewModel : BaseEntityWrapper<EditWorkOrderRequest>
     {
+        public EditWorkOrderRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new EditWorkOrderRequest(), context, true)
+        {
+        }
+
         public EditWorkOrderRequestViewModel()
         {
         }

@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ExpectedOrderDetailViewModel : BaseEntityWrapper<ExpectedOrderDetail>
     {
+        public ExpectedOrderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new ExpectedOrderDetail(), context, true)
+        {
+        }
+
         public ExpectedOrderDetailViewModel()
         {
         }

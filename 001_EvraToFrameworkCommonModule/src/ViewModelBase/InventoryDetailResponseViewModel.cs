@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 		public partial class InventoryDetailResponseViewModel : BaseEntityWrapper<InventoryDetailResponse>
 		{
+        public InventoryDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new InventoryDetailResponse(), context, true)
+        {
+        }
+
 
 			/// <summary>
 			/// Invoked after the location total is recomputed so the host can refresh notifications

@@ -26,6 +26,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class OrderLineDetailViewModel
         : BaseEntityWrapper<OrderLineDetail>
     {
+        public OrderLineDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new OrderLineDetail(), context, true)
+        {
+        }
+
+        public OrderLineDetailViewModel(OrderLineDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public OrderLineDetailViewModel()
         {
         }

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PMSAwatingApprovalDetailViewModel
         : BaseEntityWrapper<PMSAwatingApprovalDetail>
     {
+        public PMSAwatingApprovalDetailViewModel(PMSAwatingApprovalDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Gets or sets VesselId
         /// </summary>		

@@ -12,6 +12,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _dueDateRangeLabel;
         private decimal? _currentIntervalValue;
         private bool _isNextDueDateValid;
+
+        public ReportPerformanceMappedWODetailViewModel()
+        {
+        }
+
+        /// <summary>
+        /// isRequest tells whether the row belongs to a reschedule request rather than a report of
+        /// performance.
+        /// </summary>
+        public ReportPerformanceMappedWODetailViewModel(RescheduleMappedWODetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty, bool isRequest)
+            : base(entity, context, isStartMarkingDirty)
+        {
+            _isRequest = isRequest;
+        }
         /// <summary>
         /// A due date from the first of this month up to yesterday is current-month overdue;
         /// anything before the first of this month is overdue. Today and later set neither flag.

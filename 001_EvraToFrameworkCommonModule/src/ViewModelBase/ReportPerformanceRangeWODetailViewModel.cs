@@ -14,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ReportPerformanceRangeWODetailViewModel : RescheduleWorkOrderDetailViewModel
     {
+        public ReportPerformanceRangeWODetailViewModel()
+        {
+        }
+
+        public ReportPerformanceRangeWODetailViewModel(RescheduleWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Three paths: an existing request (PorId set) gets a status change, a new request is
         /// submitted, and anything else saves nothing, leaving updateResponse null.

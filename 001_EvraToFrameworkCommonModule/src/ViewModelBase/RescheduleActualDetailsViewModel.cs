@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     [ExcludeFromCodeCoverage]
     public class RescheduleActualDetailsViewModel : BaseEntityWrapper<RescheduleActualDetails>
     {
+        public RescheduleActualDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RescheduleActualDetails(), context, true)
+        {
+        }
+
         public RescheduleActualDetailsViewModel()
         {
         }

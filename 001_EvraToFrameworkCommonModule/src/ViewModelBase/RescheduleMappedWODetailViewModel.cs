@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class RescheduleMappedWODetailViewModel : BaseEntityWrapper<RescheduleMappedWODetail>
     {
+        public RescheduleMappedWODetailViewModel(RescheduleMappedWODetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isEnabled;
         public virtual void SetIntervalAndDueDateLabels()
         {

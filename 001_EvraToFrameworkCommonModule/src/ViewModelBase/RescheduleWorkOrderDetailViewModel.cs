@@ -32,6 +32,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleWorkOrderDetailViewModel : BaseEntityWrapper<RescheduleWorkOrderDetail>, IWizardSharedData
     {
+        public RescheduleWorkOrderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RescheduleWorkOrderDetail(), context, true)
+        {
+        }
+
+        public RescheduleWorkOrderDetailViewModel(RescheduleWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public RescheduleWorkOrderDetailViewModel()
         {
         }

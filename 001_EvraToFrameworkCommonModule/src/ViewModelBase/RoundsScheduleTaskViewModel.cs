@@ -18,6 +18,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RoundsScheduleTaskViewModel : BaseEntityWrapper<RoundsScheduleTask>
     {
+        public RoundsScheduleTaskViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RoundsScheduleTask(), context, true)
+        {
+        }
+
+        public RoundsScheduleTaskViewModel(RoundsScheduleTask entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         private bool _canNavigateToSupportingWorkOrder;
         private bool _canCopyParametersAndRemarkAndFindings;
         public Action<string> OnSelected;

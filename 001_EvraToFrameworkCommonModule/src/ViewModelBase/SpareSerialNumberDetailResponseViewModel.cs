@@ -25,6 +25,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SpareSerialNumberDetailResponseViewModel : BaseEntityWrapper<SpareSerialNumberDetailResponse>
     {
+        public SpareSerialNumberDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new SpareSerialNumberDetailResponse(), context, true)
+        {
+        }
+
+        public SpareSerialNumberDetailResponseViewModel(SpareSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public SpareSerialNumberDetailResponseViewModel()
         {
         }

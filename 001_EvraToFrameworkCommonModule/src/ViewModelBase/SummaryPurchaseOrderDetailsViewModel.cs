@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class SummaryPurchaseOrderDetailsViewModel : BaseEntityWrapper<SummaryPurchaseOrderDetails>
 	{
+        public SummaryPurchaseOrderDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new SummaryPurchaseOrderDetails(), context, true)
+        {
+        }
+
 	    public SummaryPurchaseOrderDetailsViewModel()
 	    {
 	    }

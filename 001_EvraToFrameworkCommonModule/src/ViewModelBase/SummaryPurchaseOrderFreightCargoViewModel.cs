@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SummaryPurchaseOrderFreightCargoViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo>
     {
+        public SummaryPurchaseOrderFreightCargoViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo(), context, true)
+        {
+        }
+
         public SummaryPurchaseOrderFreightCargoViewModel()
         {
         }

@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselServiceRequestViewModel:BaseEntityWrapper<VesselServiceRequest>
     {
+        public VesselServiceRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new VesselServiceRequest(), context, true)
+        {
+        }
+
         public VesselServiceRequestViewModel()
         {
         }

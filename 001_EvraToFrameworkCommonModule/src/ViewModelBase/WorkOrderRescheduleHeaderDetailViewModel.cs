@@ -17,6 +17,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// An empty header, for when no work order is loaded.
+        /// </summary>
+        public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new WorkOrderRescheduleHeaderDetail(), context, true)
+        {
+        }
+
         #region Fields
         private string _interval;
         private KPI _rescheduleStatusKPI;
@@ -303,6 +316,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.JobIntervalType);
+                }
+            }
+        }
+
+        public string PwoId
+        {
+            get { return Entity == null ? null : Entity.PwoId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        public string GuidelineText
+        {
+            get { return Entity == null ? null : Entity.GuidelineText; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GuidelineText, value))
+                    {
+                        Entity.GuidelineText = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GuidelineText);
+                }
+            }
+        }
+
+        public string Description
+        {
+            get { return Entity == null ? null : Entity.Description; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Description, value))
+                    {
+                        Entity.Description = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Description);
                 }
             }
         }

@@ -43,6 +43,14 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return value == null ? null : GetKeyValue((Enum)(object)value);
         }
 
+        /// <summary>
+        /// The member's key, as GetKeyValue gives it.
+        /// </summary>
+        public static string ToKeyValue(this Enum value)
+        {
+            return GetKeyValue(value);
+        }
+
         public static string GetDescription(this Enum value)
         {
             if (value == null)

@@ -28,5 +28,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string DueDateIntervalTypeId { get; set; }
         [DataMember]
         public string JobIntervalType { get; set; }
+        [DataMember]
+        public string PwoId { get; set; }
+        [DataMember]
+        public string GuidelineText { get; set; }
+        [DataMember]
+        public string Description { get; set; }
     }
 }

@@ -23,7 +23,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ReportPerformance = 4,
             [EnumValueData(Name = "Postpone via MOC", KeyValue = "SYST00000303")]
             PostponeViaMOC = 5,
-            IntervalRange = 6
+            IntervalRange = 6,
+            MOC = 7,
+            MOCForRescheduleInDraft = 8,
+            POR = 9,
+            REPORT_PERFORMANCE = 10,
+            RESCHEDULE = 11,
         }
 
         /// <summary>

@@ -716,7 +716,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public enum WorkPlanningSafetyPrecaution
         {
             [EnumValueData(Name = "Other", KeyValue = "SYST00000362")]
-            Other = 0
+            Other = 0,
+            Others = 1,
         }
 
         /// <summary>
@@ -728,7 +729,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             AdhocJob = 0,
 
             [EnumValueData(Name = "Work Order", KeyValue = "SYST00000455")]
-            WorkOrder = 1
+            WorkOrder = 1,
+            CrewWorkOutsideOfOfficePlans = 2,
+            WORKORDER = 3,
         }
 
         /// <summary>
@@ -805,7 +808,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             [EnumValueData(Name = "Cancelled", KeyValue = "SYST00000529")]
             Cancelled = 21,
-            AwaitingExeApproval
+            AwaitingExeApproval,
+            Aborted = 22,
+            Archived = 23,
+            Closed = 24,
+            New = 25,
+            NotRequired = 26,
+            Withdrawn = 27,
+            WorkCompleted_NotApproved = 28,
+            WorkDone = 29,
+            WorkDonePendingDefectRectification = 30,
+            Conditionallyapproved = 31,
         }
 
         /// <summary>

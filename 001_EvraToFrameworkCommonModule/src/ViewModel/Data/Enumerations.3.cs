@@ -93,7 +93,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Yes", KeyValue = "1")]
             Yes,
             [EnumValueData(Name = "No", KeyValue = "0")]
-            No
+            No,
+            Critical,
+            None,
         }
 
         /// <summary>

@@ -197,7 +197,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public enum GlobalSettingSpecifics
         {
             [DataAttributes.EnumValueData(Name = "Update Inventory By Location Batch Size", KeyValue = "MRAA00000163")] // UpdateInventoryByLocationBatchSize
-            UpdateInventoryByLocationBatchSize = 0
+            UpdateInventoryByLocationBatchSize = 0,
+            STOCK_UPDATE_TO_SUPPLY_BATCH_SIZE = 1,
         }
 
 		/// <summary>

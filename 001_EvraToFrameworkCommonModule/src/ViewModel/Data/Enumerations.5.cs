@@ -112,6 +112,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MarketPlacePortSelectionMandatoryMessage = 10,
             [EnumValueData(Name = "MarketPlaceSupplierAvailableOnSelectedPortText", KeyValue = "GLAS00000574")]
             MarketPlaceSupplierAvailableOnSelectedPortText = 11,
+            Inventory = 12,
+            MarketPlaceActivatedDescription = 13,
+            PD_Submit_Order = 14,
         }
 
         public enum MaintenanceAttributeLookupType

@@ -161,6 +161,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             NonCriticalWorkOrderDue,
             [EnumValueData(Name = "Not Ordered Spares", KeyValue = "NotOrderedSpares")]
             NotOrderedSpares,
+            CloseInvoiceOutstanding,
+            OrdersWithPurchase,
         }
 
         /// <summary>

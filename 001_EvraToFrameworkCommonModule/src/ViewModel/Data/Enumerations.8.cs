@@ -304,6 +304,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             [EnumValueData(Name = "Greater Than Zero", KeyValue = "2")]
             GreaterThanZero,
+            BelowOperationalMin,
+            BelowTechnicalMin,
         }
 
         /// <summary>

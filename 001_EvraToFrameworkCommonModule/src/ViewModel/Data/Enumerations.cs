@@ -57,7 +57,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Motor Analysis", KeyValue = "GLAS00000009")]
             MotorAnalysis,
             [EnumValueData(Name = "Parameter Analysis", KeyValue = "GLAS00000010")]
-            ParameterAnalysis
+            ParameterAnalysis,
+            FuelOil,
+            LubeOil,
+            Thermography,
+            Vibration,
+            Bunker,
+            DielectricConstant,
+            FOP,
+            FOT,
+            FluidAnalysis,
+            FreshWater,
+            ParameterAnalysisHistory,
+            Phosphate,
+            PotableWater,
+            SOP,
+            TAN,
+            TBN,
+            Tbn,
+            Visocity,
+            Water_Distillate,
+            MainGeneratorEngineAnalysis,
 
         }
 
@@ -83,6 +103,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             [EnumValueData(Name = "Unacceptable", KeyValue = "GLAS00000004")]
             Unacceptable,
+            ConditionZero,
+            Normal,
+            Right,
+            Unknown,
+            _Satisfactory,
+            Maximum,
 
         }
 
@@ -568,7 +594,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Week", KeyValue = "SYST00000002")]
             Week,
             [EnumValueData(Name = "Year", KeyValue = "SYST00000003")]
-            Year
+            Year,
+            Days,
         }
 
         /// <summary>

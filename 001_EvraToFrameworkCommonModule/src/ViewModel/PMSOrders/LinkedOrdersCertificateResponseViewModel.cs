@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
     public partial class LinkedOrdersCertificateResponseViewModel : BaseEntityWrapper<LinkedOrdersCertificateResponse>
     {
+        public LinkedOrdersCertificateResponseViewModel(LinkedOrdersCertificateResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Members
         private RelayCommand _viewCertificateDetailsCommand;
         private string _windowFormattedString;

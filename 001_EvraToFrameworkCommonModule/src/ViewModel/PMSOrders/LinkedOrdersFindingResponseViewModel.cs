@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
     public partial class LinkedOrdersFindingResponseViewModel : BaseEntityWrapper<LinkedOrdersFindingResponse>
     {
+        public LinkedOrdersFindingResponseViewModel(LinkedOrdersFindingResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Actions
         /// <summary>
         /// Both callbacks are plain public delegate fields, so assigning one replaces any earlier

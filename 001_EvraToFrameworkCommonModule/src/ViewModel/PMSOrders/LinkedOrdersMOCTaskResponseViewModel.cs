@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
     public partial class LinkedOrdersMOCTaskResponseViewModel : BaseEntityWrapper<LinkedOrdersMOCTaskResponse>
     {
+        public LinkedOrdersMOCTaskResponseViewModel(LinkedOrdersMOCTaskResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Created lazily on first read of NavigateManagementOfChangeDetailsCommand, so every
         /// binding gets the same command instance.

@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {
     public partial class RescheduleWorkOrderViaMocDetailViewModel : BaseEntityWrapper<RescheduleWorkOrderViaMocDetail>
     {
+        public RescheduleWorkOrderViaMocDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RescheduleWorkOrderViaMocDetail(), context, true)
+        {
+        }
+
     	#region Main Constructor
     	/// <summary>
     	/// Invoked only when the NextDueDate setter stores a different value, so subscribers are

@@ -25,6 +25,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 /// </summary>
 public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework.Common.Model.Marine.VesselEPermit.VesselEPermitDetails>
 {
+        public VesselEPermitDetailsViewModel(Framework.Common.Model.Marine.VesselEPermit.VesselEPermitDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
  #region External Action Events
 
      public System.Action RaiseExternalChanges;
@@ -46,7 +51,7 @@ public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework
 #endregion
  #region Constructor
 
-        public VesselEPermitDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : 
+        public VesselEPermitDetailsViewModel(INavigationContext context, bool isStartMarkingDirty = true) : 
                base(new VesselEPermitDetails(), context, true, isStartMarkingDirty, true)
         {
                       

@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 {
     public partial class VesselEPermitLegendsResponseViewModel : BaseEntityWrapper<VesselEPermitLegendsResponse>
     {
+        public VesselEPermitLegendsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new VesselEPermitLegendsResponse(), context, true)
+        {
+        }
+
+        public VesselEPermitLegendsResponseViewModel(VesselEPermitLegendsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Called with the status key of the count that was clicked; the owning screen assigns it
         /// to filter its permit list. Only one handler can be attached, and Cleanup clears it.

@@ -1640,7 +1640,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// OnCreated runs before OnInitialised, so any set-up it does is in place before the
         /// derived values and validations are built.
         /// </summary>
-        public WorkPlanningDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkPlanningDetailResponse(), context, true, isStartMarkingDirty, true)
+        public WorkPlanningDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true) : base(new WorkPlanningDetailResponse(), context, true, isStartMarkingDirty, true)
         {
             this.OnCreated();
             this.OnInitialised();

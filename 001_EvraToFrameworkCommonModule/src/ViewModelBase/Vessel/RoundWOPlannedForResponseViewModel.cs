@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
     public partial class RoundWOPlannedForResponseViewModel : BaseEntityWrapper<RoundWOPlannedForResponse>
     {
+        public RoundWOPlannedForResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RoundWOPlannedForResponse(), context, true)
+        {
+        }
+
         private string _plannedForReason;
         #region Events
         /// <summary>

@@ -791,6 +791,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             /// </summary>
             [EnumValueData(Name = "Running Hours Range", KeyValue = "GLAS00000018")]
             RunningHoursRange,
+            AlarmParameterSet,
+            CLoad,
+            Calender,
+            Condition,
+            MeterBased,
+            Revolutions,
+            RevolutionsRange,
+            Rundays,
+            RunningHours,
+            RuntimeHours,
+            ShutDownParameterSet,
         }
 
         /// <summary>
@@ -914,7 +925,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             /// <summary>
             /// Order Closed
             /// </summary>
-            Closed
+            Closed,
+            Completed,
+            Pending,
         }
 
         /// <summary>

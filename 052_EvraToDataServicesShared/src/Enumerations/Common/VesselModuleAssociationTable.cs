@@ -202,5 +202,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         SEA_PASSAGE,
         DELAY_EVENT,
         BREAK_IN_PASSAGE,
+        Table200_Ten_PlannedJob,
     }
 }

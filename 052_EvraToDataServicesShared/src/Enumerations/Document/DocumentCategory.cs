@@ -860,5 +860,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         SupportingDocument = 558,
         Technical,
         sections = 560,
+        PlannedMaintenanceOperationsAttachmentDocuments = 561,
+        SSMRescheduleApprovalSupportingVesselDocuments = 562,
     }
 }

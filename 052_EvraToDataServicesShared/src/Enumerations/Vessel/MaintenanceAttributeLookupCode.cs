@@ -262,5 +262,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         RiskAssessmentActivity = 128,
         RiskFactor = 129,
         CompanyTypeMappingAgaintAdjustmentReason = 130,
+        AlternativePartNumber = 131,
+        OperationalImpact = 132,
+        OperationMinimumStockType = 133,
     }
 }

@@ -7,5 +7,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Draft,
         InDraft,
         ReportEformDraft,
+        Pending,
+        Submitted,
     }
 }

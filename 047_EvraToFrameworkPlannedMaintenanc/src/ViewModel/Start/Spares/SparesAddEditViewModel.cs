@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Extensions;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -213,7 +213,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                 {
                     VesId = _vesselId,
                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Ves_EPH),
-                    RelatedTo = EnumsHelper.GetKeyValue(DE.VesselModuleAssociationTable.Table200_Ten_PlannedJob),
+                    RelatedTo = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Table200_Ten_PlannedJob),
                     AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.Ephl_Lworders),
                     RelatedId = _permitId,
                     IsSource=false
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                     AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.Esec_Ephl),
                     RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Ven_ESecurity),
                     SourceId = _permitId,
-                    SourceName = EnumsHelper.GetKeyValue(DE.VesselModuleAssociationTable.Table200_Ten_PlannedJob),
+                    SourceName = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Table200_Ten_PlannedJob),
                     VesselId = _vesselId
                 };
             }
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                     VesselId = _vesselId,
                     VlkIdAssociationType = EnumsHelper.GetKeyValue(VesselModuleAssociationType.Ephl_Twp),
                     LinkedPkId = _permitId,
-                    LinkedTable = EnumsHelper.GetKeyValue(DE.VesselModuleAssociationTable.Table200_Ten_PlannedJob)
+                    LinkedTable = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Table200_Ten_PlannedJob)
                 };
             }
             else
