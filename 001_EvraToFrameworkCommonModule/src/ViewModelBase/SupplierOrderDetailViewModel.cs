@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SupplierOrderDetailViewModel : BaseEntityWrapper<SupplierOrderDetail>
     {
+        public SupplierOrderDetailViewModel(SupplierOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         private Action RaiseParentCommandChanges;
         public string DeclineSubReasonTx
 		{

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselEPermitStatusTrackerResponseViewModel : BaseEntityWrapper<VesselEPermitStatusTrackerResponse>
     {
+        public VesselEPermitStatusTrackerResponseViewModel(VesselEPermitStatusTrackerResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 		// ** Custom Properties
 
         int _statusNumber;

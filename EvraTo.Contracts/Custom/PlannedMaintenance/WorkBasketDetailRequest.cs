@@ -52,13 +52,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public List<string> ResponsibilityIds { get; set; }
         [DataMember]
-        public string ServiceRequisitionRequired { get; set; }
+        public bool? ServiceRequisitionRequired { get; set; }
         [DataMember]
         public bool? ShowCertificateAndTrainingRequiredWorkOrder { get; set; }
         [DataMember]
         public bool? ShowOffHire { get; set; }
         [DataMember]
-        public string ShowReportEformRequiredWorkOrders { get; set; }
+        public bool? ShowReportEformRequiredWorkOrders { get; set; }
         [DataMember]
         public bool? ShowToolsRequiredWorkOrder { get; set; }
         [DataMember]

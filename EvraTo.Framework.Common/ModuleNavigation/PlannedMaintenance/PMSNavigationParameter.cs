@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets WorkOrderRequest.
         /// </summary>
-        public object WorkOrderRequest { get; set; }
+        public WorkBasketDetailRequest WorkOrderRequest { get; set; }
 
         /// <summary>
         /// Gets or sets IsFromBreakInPassage.

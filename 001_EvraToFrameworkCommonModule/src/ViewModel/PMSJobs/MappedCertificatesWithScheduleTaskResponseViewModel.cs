@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
 {
     public partial class MappedCertificatesWithScheduleTaskResponseViewModel : BaseEntityWrapper<MappedCertificatesWithScheduleTaskResponse>
     {
+        public MappedCertificatesWithScheduleTaskResponseViewModel(MappedCertificatesWithScheduleTaskResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region View Model Properties
         /// <summary>
         /// The backing field belongs to the view model only. It is not stored on the entity, so it

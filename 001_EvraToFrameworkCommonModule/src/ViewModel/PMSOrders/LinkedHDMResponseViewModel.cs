@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     /// </summary>
     public partial class LinkedHDMResponseViewModel : BaseEntityWrapper<LinkedHDMResponse>
     {
+        public LinkedHDMResponseViewModel(LinkedHDMResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         private string _vesselId;
 
         #region Properties

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     /// </summary>
     public partial class OrdersOrderLineDetailViewModel : BaseEntityWrapper<OrdersOrderLineDetail>
     {
+        public OrdersOrderLineDetailViewModel(OrdersOrderLineDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Events
         /// <summary>
         /// Callback for the owner of this row. Cleanup clears it to null, so invoking code must

@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
     public partial class ServicesForOrderResponseViewModel : BaseEntityWrapper<ServicesForOrderResponse>
     {
+        public ServicesForOrderResponseViewModel(ServicesForOrderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
     
         #region Wrapped Properties
         

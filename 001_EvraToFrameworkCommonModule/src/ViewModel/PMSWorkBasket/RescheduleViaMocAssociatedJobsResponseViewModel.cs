@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {
     public partial class RescheduleViaMocAssociatedJobsResponseViewModel : BaseEntityWrapper<RescheduleViaMocAssociatedJobsResponse>
     {
+        public RescheduleViaMocAssociatedJobsResponseViewModel(RescheduleViaMocAssociatedJobsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Entity Properties
 
         public string WorkOrderId

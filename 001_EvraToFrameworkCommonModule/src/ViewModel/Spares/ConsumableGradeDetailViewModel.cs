@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
 {
     public partial class ConsumableGradeDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.PMSSpares.ConsumableGradeDetail>
     {
+        public ConsumableGradeDetailViewModel(EvraTo.Framework.Common.Model.Marine.PMSSpares.ConsumableGradeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Every wrapper property reads through Entity and yields null when no entity is attached;
         /// the setters then do nothing at all, not even raise a change notification.

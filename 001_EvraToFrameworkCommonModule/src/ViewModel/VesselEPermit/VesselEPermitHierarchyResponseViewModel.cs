@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 {
     public partial class VesselEPermitHierarchyResponseViewModel : BaseEntityWrapper<VesselEPermitHierarchyResponse>
     {
+        public VesselEPermitHierarchyResponseViewModel(VesselEPermitHierarchyResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Constructors
 
         /// <summary>

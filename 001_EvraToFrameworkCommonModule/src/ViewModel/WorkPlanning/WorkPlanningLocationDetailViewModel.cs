@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
     /// </summary>
     public partial class WorkPlanningLocationDetailViewModel : BaseEntityWrapper<WorkPlanningLocationDetail>
     {
+        public WorkPlanningLocationDetailViewModel(WorkPlanningLocationDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         /// <summary>

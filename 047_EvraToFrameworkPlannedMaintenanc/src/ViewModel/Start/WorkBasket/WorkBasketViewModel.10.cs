@@ -241,7 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         /// <summary>
         /// Method to refresh the list once the search job is fired. 
         /// </summary>
-        private void RefreshList(bool isOperationSuccess)
+        private void RefreshList(bool isRefreshed)
         {
             // Not asking for user confirmation to save changes
             this.ClearIsDirty();
@@ -253,7 +253,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 NavigationContext.ClearIsDirty();
             }
 
-            if (isOperationSuccess)
+            if (isRefreshed)
             {
                 // Fire-and-forget: the returned task is not awaited, so exceptions from the
                 // refresh are not observed here.

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     public partial class WorkBasketViewModel : BaseNavigationViewModel
     {
         #region Commands       
-        private async Task PlanWorkOrderAsync(bool isRoundsJob)
+        private async Task PlanWorkOrderAsync(bool isValidationSkip)
         {
             if (_selectedWorkOrder == null || _selectedWorkOrder.WorkBasketJobDetail == null)
             {
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
             // Rounds jobs navigate even when the rules call failed or was cancelled; ValidDays
             // then falls back to 0 and the due-date window check is skipped entirely.
-            if (isRoundsJob)
+            if (isValidationSkip)
             {
                 PMSNavigationParameter navigationParameters = new PMSNavigationParameter
                 {

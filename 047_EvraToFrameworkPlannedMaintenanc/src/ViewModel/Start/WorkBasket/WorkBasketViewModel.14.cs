@@ -64,9 +64,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             ToggleIsViewMoreOpen(false);
         }
 
-        private void ToggleIsViewMoreOpen(bool isOpen = false)
+        private void ToggleIsViewMoreOpen(bool isViewMoreOpen = false)
         {
-            IsViewMoreOpen = isOpen;
+            IsViewMoreOpen = isViewMoreOpen;
         }
 
         private async Task LinkRequisitionAynsc(string workOrderId)

@@ -45,7 +45,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             {
                 // Transforming the parameter is awaited. Because the method is async void, any
                 // exception it throws is not seen by the caller of NavigateTo.
-                pMSNavigationParameter = await ViewModelLocator.ParameterTransform.Transform<PMSNavigationParameter>(parameter);
+                pMSNavigationParameter = await ViewModelLocator.ParameterTransform.Transform(parameter);
             }
             DateTime? requestFromDate = null;
             DateTime? requestToDate = null;

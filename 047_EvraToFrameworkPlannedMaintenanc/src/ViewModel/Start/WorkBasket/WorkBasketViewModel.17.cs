@@ -220,7 +220,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         /// Refreshes the work basket, the vessel header and the request counts, then rebuilds the
         /// timeline behaviours. Nothing happens when no vessel is selected.
         /// </summary>
-        public override async Task RefreshAsync()
+        public override async Task RefreshAsync(object parameter)
         {
             if (this.SelectedVessel != null)
             {
@@ -243,10 +243,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                         // These four lookups only need the vessel id, so they run at the same time
                         // instead of one after another.
                         await Task.WhenAll(
-                            this.GetPendingRequestCount(this.SelectedVessel.Identifier),
-                            this.GetPostponementDetails(this.SelectedVessel.Identifier),
-                            this.GetAwaitingRequestCount(this.SelectedVessel.Identifier),
-                            this.GetVesselConfigurationDetails(this.SelectedVessel.Identifier)
+                            this.GetPendingRequestCount(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
+                            this.GetPostponementDetails(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
+                            this.GetAwaitingRequestCount(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
+                            this.GetVesselConfigurationDetails(this.SelectedVessel.Identifier, GetCurrentCancellationToken())
                         );
                     }
                 }

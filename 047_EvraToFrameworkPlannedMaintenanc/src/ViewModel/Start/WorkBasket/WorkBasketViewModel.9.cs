@@ -249,7 +249,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             AddIsBusy();
             try
             {
-                await GetComponentAreaHierarcyPath();
+                await GetComponentAreaHierarcyPath(GetCurrentCancellationToken());
                 // Locating runs once after the hierarchy path is known and the flag is cleared so
                 // later selections do not jump again.
                 if (_locateComponent)
