@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AvailableCatalogResponseViewModel : BaseEntityWrapper<AvailableCatalogResponse>
     {
+        public AvailableCatalogResponseViewModel(AvailableCatalogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public AvailableCatalogResponseViewModel()
         {
         }
@@ -365,6 +370,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _areSystemAreasMappedValue; }
             set { Set(() => AreSystemAreasMapped, ref _areSystemAreasMappedValue, value); }
+        }
+
+        private System.Collections.Generic.List<string> _mappedComponents;
+
+        /// <summary>
+        /// Names of the components the catalogue is mapped to.
+        /// </summary>
+        public System.Collections.Generic.List<string> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set { Set(() => MappedComponents, ref _mappedComponents, value); }
+        }
+
+        private System.Collections.Generic.List<string> _systemAreas;
+
+        /// <summary>
+        /// Names of the system areas the catalogue is mapped to.
+        /// </summary>
+        public System.Collections.Generic.List<string> SystemAreas
+        {
+            get { return _systemAreas; }
+            set { Set(() => SystemAreas, ref _systemAreas, value); }
         }
     }
 }

@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 		public partial class InventoryDetailResponseViewModel : BaseEntityWrapper<InventoryDetailResponse>
 		{
+        public InventoryDetailResponseViewModel(InventoryDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public InventoryDetailResponseViewModel()
+        {
+        }
+
         public InventoryDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new InventoryDetailResponse(), context, true)
         {
@@ -936,6 +945,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	    {
 	        get { return _isBatchProcessedValue; }
 	        set { Set(() => IsBatchProcessed, ref _isBatchProcessedValue, value); }
+	    }
+
+	    private bool _isCommentsReadOnly;
+
+	    public bool IsCommentsReadOnly
+	    {
+	        get { return _isCommentsReadOnly; }
+	        set { Set(() => IsCommentsReadOnly, ref _isCommentsReadOnly, value); }
 	    }
 	}
 }

@@ -18,6 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class MergePurchaseBasketRequestViewModel : BaseEntityWrapper<MergePurchaseBasketRequest>
     {
+        public MergePurchaseBasketRequestViewModel()
+        {
+        }
+
         public MergePurchaseBasketRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new MergePurchaseBasketRequest(), context, true)
         {

@@ -16,6 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OrderLineSerialNumberDetailResponseViewModel : BaseEntityWrapper<OrderLineSerialNumberDetailResponse>
     {
+        public OrderLineSerialNumberDetailResponseViewModel()
+        {
+        }
+
         public OrderLineSerialNumberDetailResponseViewModel(OrderLineSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -10,6 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PMSAwatingApprovalDetailViewModel
         : BaseEntityWrapper<PMSAwatingApprovalDetail>
     {
+        public PMSAwatingApprovalDetailViewModel()
+        {
+        }
+
         public PMSAwatingApprovalDetailViewModel(PMSAwatingApprovalDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -349,6 +349,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string FrequencyTypeId
+        {
+            get
+            {
+                return Entity?.FrequencyTypeId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FrequencyTypeId, value))
+                    {
+                        Entity.FrequencyTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FrequencyTypeId);
+                }
+            }
+        }
+
         public int? FrequencyValue
         {
             get

@@ -25,6 +25,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SpareSerialNumberDetailResponseViewModel : BaseEntityWrapper<SpareSerialNumberDetailResponse>
     {
+        public SpareSerialNumberDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new SpareSerialNumberDetailResponse(), context, true, isStartMarkingDirty)
+        {
+        }
+
         public SpareSerialNumberDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new SpareSerialNumberDetailResponse(), context, true)
         {

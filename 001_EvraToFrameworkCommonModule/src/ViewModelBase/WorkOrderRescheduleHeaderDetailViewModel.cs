@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkOrderRescheduleHeaderDetailViewModel : BaseEntityWrapper<WorkOrderRescheduleHeaderDetail>
     {
+        public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new WorkOrderRescheduleHeaderDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
         public WorkOrderRescheduleHeaderDetailViewModel()
         {
         }

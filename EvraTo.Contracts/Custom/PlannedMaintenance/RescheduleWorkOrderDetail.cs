@@ -66,6 +66,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? FrequencyValue { get; set; }
         [DataMember]
+        public string FrequencyTypeId { get; set; }
+        [DataMember]
         public DateTime? NewToDueDate { get; set; }
         [DataMember]
         public DateTime? RequestedToDueDate { get; set; }

@@ -43,12 +43,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets JobTypeIds.
         /// </summary>
-        public object JobTypeIds { get; set; }
+        public System.Collections.Generic.List<string> JobTypeIds { get; set; }
 
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Gets or sets StatusIds.
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets WorkOrderIds.
         /// </summary>
-        public object WorkOrderIds { get; set; }
+        public System.Collections.Generic.List<string> WorkOrderIds { get; set; }
 
         /// <summary>
         /// Gets or sets ShowCriticalWorkOrder.

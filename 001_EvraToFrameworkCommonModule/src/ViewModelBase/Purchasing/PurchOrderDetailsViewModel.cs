@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
     public partial class PurchOrderDetailsViewModel : BaseEntityWrapper<PurchOrderDetails>
     {
+        public PurchOrderDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new PurchOrderDetails(), context, true, isStartMarkingDirty)
+        {
+        }
+
         public PurchOrderDetailsViewModel()
         {
         }

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
     public partial class RoundWOPlannedForResponseViewModel : BaseEntityWrapper<RoundWOPlannedForResponse>
     {
+        public RoundWOPlannedForResponseViewModel()
+        {
+        }
+
         public RoundWOPlannedForResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RoundWOPlannedForResponse(), context, true)
         {

@@ -16,9 +16,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         public bool IsShowDisplayValueName { get; set; }
         public bool IsLeftTickVisible { get; set; }
         public bool IsRightTickVisible { get; set; }
+        public bool IsFuelOil { get; set; }
 
-        public MeasurementStats(string label, int value, string displayValueName, string color = "#FFFFFF", bool isLeftTickVisible = false, bool isRightTickVisible = true)
+        public MeasurementStats(string label, int value, string displayValueName, string color = "#FFFFFF", bool isLeftTickVisible = false, bool isRightTickVisible = true, bool isFuelOil = false)
         {
+            IsFuelOil = isFuelOil;
             StatName = label;
             Value = value;
             Color = color;

@@ -153,7 +153,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     QuantityValueChanged = ValidateSelectedItem,
                     OnReorder = RaiseCommandChanges,
                     SourceId = _workOrderId,
-                    SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                    SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                     VesselId = _vesselId
                 }).ToList();
 
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         OnReorder = RaiseCommandChanges,
                         QuantityValueChanged = ValidateSelectedItem,
                         SourceId = _workOrderId,
-                        SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                        SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                         VesselId = _vesselId
                     });
                 }
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     OnReorder = RaiseCommandChanges,
                     QuantityValueChanged = ValidateSelectedItem,
                     SourceId = _workOrderId,
-                    SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                    SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                     VesselId = _vesselId
                 }));
             }
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     OnReorder = RaiseCommandChanges,
                     QuantityValueChanged = ValidateSelectedItem,
                     SourceId = _workOrderId,
-                    SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                    SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                     VesselId = _vesselId
                 });
             }
@@ -358,7 +358,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 ParentId = ID,
                 SparesList = Items,
                 SourceId = _workOrderId,
-                SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                 VesselName = _vesselName,
                 OpenAddNewSparePopupAction = (param) => { OpenAddNewSpareView(param); },
                 PopupOrigin = VesselModules.None,
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                                 QuantityValueChanged = ValidateSelectedItem,
                                 OnReorder = RaiseCommandChanges,
                                 SourceId = _workOrderId,
-                                SourceTypeId = GetKeyValue(AllocateSpareSource.WorkOrder),
+                                SourceTypeId = EnumsHelper.GetKeyValue(AllocateSpareSource.WorkOrder),
                                 VesselId = _vesselId
                             }));
 

@@ -1,5 +1,6 @@
 #region References
 
+using EvraTo.DataServices.Shared.Enumerations;
 using System;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using Telerik.Windows.Documents.Fixed;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations;
-using static EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Document;

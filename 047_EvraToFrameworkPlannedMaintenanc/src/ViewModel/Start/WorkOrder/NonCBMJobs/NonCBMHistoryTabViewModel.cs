@@ -23,6 +23,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
     public class NonCBMHistoryTabViewModel : BaseViewModel
     {
         private bool _showReportForms;
+        private bool _showRemarks;
         /// <summary>
         /// Order quantity, job details and remarks start visible. The other sections start hidden
         /// until one is selected.
@@ -239,6 +240,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
             get => _showReportForms;
         }
 
+        public bool ShowRemarks
+        {
+            get => _showRemarks;
+        }
+
         /// <summary>
         /// Gets the total man hours
         /// </summary>
@@ -451,8 +457,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
         /// <param name="currency">Vessel Currency</param>
         /// <param name="showReportForms">Show Report Form</param>
         /// <param name="pmsWorkOrdersCanUseRiskAssessment">Use either pms or work order hse assessment</param>
-        public NonCBMHistoryTabViewModel(INavigationContext context, ReportWorkOrderViewModel workOrderDetail, SpecialisedObservableCollection<RelatedJobsDetailResponseViewModel> relatedJobs, string currency, bool showReportForms, bool isPrevoiusWorkOrder = false, bool pmsWorkOrdersCanUseRiskAssessment = false) : base(context)
+        public NonCBMHistoryTabViewModel(INavigationContext context, ReportWorkOrderViewModel workOrderDetail, SpecialisedObservableCollection<RelatedJobsDetailResponseViewModel> relatedJobs, string currency, bool showReportForms, bool isPrevoiusWorkOrder = false, bool pmsWorkOrdersCanUseRiskAssessment = false, bool showRemarks = false) : base(context)
         {
+            _showRemarks = showRemarks;
             WorkOrderDetail = workOrderDetail;
             RelatedJobs = relatedJobs;
             VesselCurrency = currency;
