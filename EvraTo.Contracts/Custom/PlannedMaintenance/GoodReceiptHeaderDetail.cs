@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -7,11 +8,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class GoodReceiptHeaderDetail
     {
         [DataMember]
-        public string GoodReceiptDetail { get; set; }
+        public List<GoodReceiptDetailResponse> GoodReceiptDetail { get; set; }
         [DataMember]
         public bool? OrderCertificateRequired { get; set; }
         [DataMember]
-        public string OrderCertificateReceived { get; set; }
+        public bool? OrderCertificateReceived { get; set; }
         [DataMember]
         public DateTime? LastReceivedDate { get; set; }
         [DataMember]

@@ -92,7 +92,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string MeterMode { get; set; }
         [DataMember]
-        public List<object> Parameters { get; set; }
+        public List<RoundsJobParameter> Parameters { get; set; }
         [DataMember]
         public string PjbId { get; set; }
         [DataMember]
@@ -102,7 +102,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ReportEformName { get; set; }
         [DataMember]
-        public List<object> ShipsWorkOrder { get; set; }
+        public List<UnplannedWorkOrderDetail> ShipsWorkOrder { get; set; }
         [DataMember]
         public List<ScheduleTaskSupportingNotes> SupportingNotes { get; set; }
         [DataMember]

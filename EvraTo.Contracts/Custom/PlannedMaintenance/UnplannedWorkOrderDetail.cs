@@ -79,7 +79,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string WorkOrderTypeId { get; set; }
         [DataMember]
-        public string WorkOrderIds { get; set; }
+        public List<string> WorkOrderIds { get; set; }
         [DataMember]
         public bool IsBlocked { get; set; }
         [DataMember]

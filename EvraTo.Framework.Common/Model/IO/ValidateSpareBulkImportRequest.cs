@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.IO
     public class ValidateSpareBulkImportRequest
     {
         [DataMember]
-        public List<object> PartList { get; set; }
+        public List<ValidateSpareBulkImportResponse> PartList { get; set; }
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]

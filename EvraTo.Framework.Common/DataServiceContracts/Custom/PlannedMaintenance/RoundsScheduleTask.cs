@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? DueDate { get; set; }
         [DataMember]
-        public List<object> ShipsWorkOrder { get; set; }
+        public List<EvraTo.Contracts.Custom.PlannedMaintenance.UnplannedWorkOrderDetail> ShipsWorkOrder { get; set; }
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]

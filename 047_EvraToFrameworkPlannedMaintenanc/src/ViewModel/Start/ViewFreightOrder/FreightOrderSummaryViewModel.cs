@@ -69,13 +69,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
         /// mode.
         /// </summary>
         public FreightOrderSummaryViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
         {
             int value = 110;
             int weight = 1;
             if (IsInDesignMode)
             {
-                OrderDetail = new SummaryPurchaseOrderDetailsViewModel(Services.Default.NavigationContext.DesignContext());
+                OrderDetail = new SummaryPurchaseOrderDetailsViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 OrderDetail.AttachmentCount = 5;
                 OrderDetail.MemoCount = 2;
                 OrderDetail.ExpectedDate = DateTime.Now;
@@ -85,12 +85,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
                 Parameter.OrderPriority = PurchaseOrderPriority.Emergency;
                 // Raised after Parameter is set so the designer re-reads cargo visibility.
                 RaisePropertyChanged(() => IsCargoVisible);
-                CargoDetail = new SummaryPurchaseOrderFreightCargoViewModel(Services.Default.NavigationContext.DesignContext());
+                CargoDetail = new SummaryPurchaseOrderFreightCargoViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 CargoDetail.TotalBaseAmount = value;
                 CargoDetail.TotalWeight = weight;
                 CargoDetail.TotalPieces = 5;
                 CargoDetail.TotalCBM = 2.5M;
-                _supplier = new SummaryFreightCompanyDetailWrapper(Services.Default.NavigationContext.DesignContext());
+                _supplier = new SummaryFreightCompanyDetailWrapper(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 RaisePropertyChanged(() => Supplier.IsVisible);
             }
         }

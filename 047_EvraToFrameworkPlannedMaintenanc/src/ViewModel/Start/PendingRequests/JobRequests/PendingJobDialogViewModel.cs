@@ -38,7 +38,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
 		public PendingJobDialogViewModel() : base("Pending Job Requests", "Pending job requests dialog.")
 		{
-			Messenger.Default.Register<bool>(this, MessageNames.ProcessRequestToken, RefreshJobs);
+			Messenger.Default.Register<bool>(this, Constant.ProcessRequestToken, RefreshJobs);
 
 			if (IsInDesignMode) // design mode
 			{
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 		{
 			// Unregisters first so a message arriving during teardown cannot refresh tabs that are
 			// being cleaned up.
-			Messenger.Default.Unregister<bool>(this, MessageNames.ProcessRequestToken, RefreshJobs);
+			Messenger.Default.Unregister<bool>(this, Constant.ProcessRequestToken, RefreshJobs);
 			
             //dispose all tabs
             if (_items != null)
