@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CertificatePreviewViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.CertificatePreview>
     {
+        public CertificatePreviewViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new EvraTo.DataServices.Shared.Contracts.Common.CertificatePreview(), context, true)
+        {
+        }
+
         #region TableOfContents
 
         /// <summary>

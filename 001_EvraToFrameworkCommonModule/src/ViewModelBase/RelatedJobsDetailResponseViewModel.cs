@@ -180,9 +180,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The base constructor is called before the fields are set. InitialiseData and the HSE
         /// load run after the flags are stored, because both read them.
         /// </summary>
-        public RelatedJobsDetailResponseViewModel(RelatedJobsDetailResponse entity, INavigationContext context, bool isStartMarkingDirty, bool pmsWorkOrdersCanUseRiskAssessment, string vesselId = null, bool isEditReportWorkDone = false, bool loadHseAssessmentData = true)
+        public RelatedJobsDetailResponseViewModel(RelatedJobsDetailResponse entity, INavigationContext context, bool isStartMarkingDirty, bool pmsWorkOrdersCanUseRiskAssessment, string vesselId = null, bool isEditReportWorkDone = false, bool loadHseAssessmentData = true, bool viewOnlyMode = false)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            _viewOnlyMode = viewOnlyMode;
             this._pmsWorkOrdersCanUseRiskAssessment = pmsWorkOrdersCanUseRiskAssessment;
             _vesselId = vesselId;
             _isEditReportWorkDone = isEditReportWorkDone;
@@ -193,6 +194,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        private bool _viewOnlyMode;
+
+        /// <summary>
+        /// True when the related job is shown for viewing only.
+        /// </summary>
+        public bool ViewOnlyMode
+        {
+            get { return _viewOnlyMode; }
+        }
 
         #region Protected Method
         protected override void RaiseCommandChanges()

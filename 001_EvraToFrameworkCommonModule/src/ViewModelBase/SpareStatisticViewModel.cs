@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SpareStatisticViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.SpareStatistic>
     {
+        public SpareStatisticViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new EvraTo.Contracts.Custom.PlannedMaintenance.SpareStatistic(), context, true)
+        {
+        }
+
         public SpareStatisticViewModel()
         {
         }

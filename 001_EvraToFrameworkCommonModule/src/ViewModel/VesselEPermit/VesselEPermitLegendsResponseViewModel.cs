@@ -10,8 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 {
     public partial class VesselEPermitLegendsResponseViewModel : BaseEntityWrapper<VesselEPermitLegendsResponse>
     {
+        public VesselEPermitLegendsResponseViewModel()
+        {
+        }
+
         public VesselEPermitLegendsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(new VesselEPermitLegendsResponse(), context, true)
+            : this(context, true)
         {
         }
 

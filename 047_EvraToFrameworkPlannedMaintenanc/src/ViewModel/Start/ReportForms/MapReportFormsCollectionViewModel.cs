@@ -40,7 +40,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         /// <summary>
         /// This constructor exists for the designer only. It loads items only in design mode.
         /// </summary>
-        public MapReportFormsCollectionViewModel() : base (NavigationContext.DesignContext(), create: false)
+        public MapReportFormsCollectionViewModel() : base (EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), create: false)
         {
             if(IsInDesignMode)
             {

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         /// <summary>
         /// This constructor is used by the designer. It fills sample rows only in design mode.
         /// </summary>
-        public PartCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public PartCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

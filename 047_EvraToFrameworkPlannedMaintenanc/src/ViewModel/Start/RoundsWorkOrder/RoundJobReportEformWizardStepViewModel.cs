@@ -108,7 +108,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             // parameter then stays empty.
             Task getUserTask = GetLoggedInUser();
         }
-        public RoundJobReportEformWizardStepViewModel() : base(NavigationContext.DesignContext(), "E-Form", null, null, 6)
+        public RoundJobReportEformWizardStepViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "E-Form", null, null, 6)
         {
             if (IsInDesignMode)
             {

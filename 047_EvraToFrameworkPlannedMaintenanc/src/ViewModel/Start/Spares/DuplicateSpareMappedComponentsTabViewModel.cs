@@ -37,7 +37,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// <summary>
         /// Design-time constructor; it builds no list, so the designer shows the tab empty.
         /// </summary>
-        public DuplicateSpareMappedComponentsTabViewModel() : base(NavigationContext.DesignContext(), "MAPPED COMPONENTS")
+        public DuplicateSpareMappedComponentsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MAPPED COMPONENTS")
         {
 
         }

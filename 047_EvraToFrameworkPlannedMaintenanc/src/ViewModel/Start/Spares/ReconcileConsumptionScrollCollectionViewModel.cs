@@ -92,7 +92,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// <summary>
         /// Initializes a new instance of the <see cref="ReconcileConsumptionScrollCollectionViewModel"/> class.
         /// </summary>
-        public ReconcileConsumptionScrollCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public ReconcileConsumptionScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (this.IsInDesignMode)
             {

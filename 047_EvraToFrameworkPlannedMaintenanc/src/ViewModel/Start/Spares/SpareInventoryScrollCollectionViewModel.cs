@@ -29,7 +29,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// <summary>
         /// Parameterless constructor for the designer; it only loads sample data in design mode.
         /// </summary>
-        public SpareInventoryScrollCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public SpareInventoryScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
         /// mode, and at run time it leaves ServiceList null.
         /// </summary>
         public OrderLineCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             var price = 10M;
 

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         /// <summary>
         /// Design constructor
         /// </summary>
-        public WorkOrderAuditLogScrollCollection() : base(NavigationContext.DesignContext(), false)
+        public WorkOrderAuditLogScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {
