@@ -372,8 +372,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => AreSystemAreasMapped, ref _areSystemAreasMappedValue, value); }
         }
 
-        private System.Collections.Generic.List<string> _mappedComponents;
-
         /// <summary>
         /// Names of the components the catalogue is mapped to.
         /// </summary>
@@ -382,8 +380,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _mappedComponents; }
             set { Set(() => MappedComponents, ref _mappedComponents, value); }
         }
-
-        private System.Collections.Generic.List<string> _systemAreas;
 
         /// <summary>
         /// Names of the system areas the catalogue is mapped to.

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ComponentSearchResponseViewModel : BaseEntityWrapper<ComponentSearchResponse>
     {
+        public ComponentSearchResponseViewModel(ComponentSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Public field, not an event, so a subscriber assigning it replaces any earlier handler
         /// instead of adding to it. It starts null, and nothing in this class invokes it, so

@@ -1214,6 +1214,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _isBaseTotalNotMatched;
 		private decimal? _supplierOrderLineSubTotal;
 		private string _termsAndConditionDocId;
+		/// <summary>
+		/// Sum of the quoted lines' base subtotals, compared with the header's base total.
+		/// </summary>
+		public decimal? SupplierOrderLineSubTotal
+		{
+			get { return _supplierOrderLineSubTotal; }
+			set { Set(() => SupplierOrderLineSubTotal, ref _supplierOrderLineSubTotal, value); }
+		}
+
         public EvraTo.Framework.Common.Model.KPI SupplierOrderStatusColor
 		{
 			get
