@@ -1402,6 +1402,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// True when the mapped work order is critical.
+        /// </summary>
+        public bool Iscritical
+        {
+            get { return Entity != null && Entity.Iscritical; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Iscritical, value))
+                    {
+                        Entity.Iscritical = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Iscritical);
+                }
+            }
+        }
+
         private int _maximumExtensionPercentageValue;
 
         public int MaximumExtensionPercentage

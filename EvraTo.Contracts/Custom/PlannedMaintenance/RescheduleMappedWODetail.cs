@@ -72,5 +72,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string PstId { get; set; }
         [DataMember]
         public string ComponentId { get; set; }
+        [DataMember]
+        public bool Iscritical { get; set; }
     }
 }

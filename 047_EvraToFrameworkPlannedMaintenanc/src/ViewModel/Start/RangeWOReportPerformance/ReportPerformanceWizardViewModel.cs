@@ -478,7 +478,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
             }
         }
 
-        protected override void RaiseCommandChanges()
+        public override void RaiseCommandChanges()
         {
             if (_saveAsDraftCommand != null)
             {

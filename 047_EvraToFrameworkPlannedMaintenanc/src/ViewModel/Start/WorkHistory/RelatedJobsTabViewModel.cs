@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Enumerations;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;

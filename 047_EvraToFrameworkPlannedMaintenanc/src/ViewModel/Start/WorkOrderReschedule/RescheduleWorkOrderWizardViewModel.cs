@@ -515,7 +515,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
             }
         }
          
-        protected override void RaiseCommandChanges()
+        public override void RaiseCommandChanges()
         {
             if (null != this._saveAsDraftCommand)
             {
