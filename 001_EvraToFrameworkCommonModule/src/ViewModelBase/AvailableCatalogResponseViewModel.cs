@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AvailableCatalogResponseViewModel : BaseEntityWrapper<AvailableCatalogResponse>
     {
+        public AvailableCatalogResponseViewModel(AvailableCatalogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public AvailableCatalogResponseViewModel()
         {
         }
@@ -388,6 +393,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _areSystemAreasMappedValue; }
             set { Set(() => AreSystemAreasMapped, ref _areSystemAreasMappedValue, value); }
+        }
+
+        /// <summary>
+        /// Names of the components the catalogue is mapped to.
+        /// </summary>
+        public System.Collections.Generic.List<string> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set { Set(() => MappedComponents, ref _mappedComponents, value); }
+        }
+
+        /// <summary>
+        /// Names of the system areas the catalogue is mapped to.
+        /// </summary>
+        public System.Collections.Generic.List<string> SystemAreas
+        {
+            get { return _systemAreas; }
+            set { Set(() => SystemAreas, ref _systemAreas, value); }
         }
     }
 }

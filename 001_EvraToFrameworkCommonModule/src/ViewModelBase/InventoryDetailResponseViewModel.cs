@@ -942,5 +942,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	        get { return _isBatchProcessedValue; }
 	        set { Set(() => IsBatchProcessed, ref _isBatchProcessedValue, value); }
 	    }
+
+        public InventoryDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new InventoryDetailResponse(), context, true)
+        {
+        }
+
+	    private bool _isCommentsReadOnly;
+
+	    public bool IsCommentsReadOnly
+	    {
+	        get { return _isCommentsReadOnly; }
+	        set { Set(() => IsCommentsReadOnly, ref _isCommentsReadOnly, value); }
+	    }
 	}
 }

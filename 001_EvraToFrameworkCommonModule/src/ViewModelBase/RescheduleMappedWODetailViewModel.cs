@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class RescheduleMappedWODetailViewModel : BaseEntityWrapper<RescheduleMappedWODetail>
     {
+        public RescheduleMappedWODetailViewModel(RescheduleMappedWODetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isEnabled;
         public virtual void SetIntervalAndDueDateLabels()
         {
@@ -1395,6 +1400,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public RescheduleMappedWODetailViewModel()
         {
+        }
+
+        /// <summary>
+        /// True when the mapped work order is critical.
+        /// </summary>
+        public bool Iscritical
+        {
+            get { return Entity != null && Entity.Iscritical; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Iscritical, value))
+                    {
+                        Entity.Iscritical = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Iscritical);
+                }
+            }
         }
 
         private int _maximumExtensionPercentageValue;

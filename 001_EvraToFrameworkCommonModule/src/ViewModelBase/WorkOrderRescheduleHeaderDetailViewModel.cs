@@ -8,12 +8,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkOrderRescheduleHeaderDetailViewModel : BaseEntityWrapper<WorkOrderRescheduleHeaderDetail>
     {
+        public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new WorkOrderRescheduleHeaderDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
         public WorkOrderRescheduleHeaderDetailViewModel()
         {
         }
 
         public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        {
+        }
+
+        public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// An empty header, for when no work order is loaded.
+        /// </summary>
+        public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new WorkOrderRescheduleHeaderDetail(), context, true)
         {
         }
 
@@ -303,6 +321,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.JobIntervalType);
+                }
+            }
+        }
+
+        public string PwoId
+        {
+            get { return Entity == null ? null : Entity.PwoId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        public string GuidelineText
+        {
+            get { return Entity == null ? null : Entity.GuidelineText; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GuidelineText, value))
+                    {
+                        Entity.GuidelineText = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GuidelineText);
+                }
+            }
+        }
+
+        public string Description
+        {
+            get { return Entity == null ? null : Entity.Description; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Description, value))
+                    {
+                        Entity.Description = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Description);
                 }
             }
         }

@@ -26,6 +26,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IntervalRange = 6,
             WO,
             RWO,
+            MOC = 7,
+            MOCForRescheduleInDraft = 8,
+            POR = 9,
+            REPORT_PERFORMANCE = 10,
+            RESCHEDULE = 11,
         }
 
         /// <summary>

@@ -720,7 +720,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public enum WorkPlanningSafetyPrecaution
         {
             [EnumValueData(Name = "Other", KeyValue = "SYST00000362")]
-            Other = 0
+            Other = 0,
+            Others = 1,
         }
 
         /// <summary>
@@ -746,7 +747,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ChangeInScope,
             Planned,
             CheckOffJob,
-            PlanMaintenance
+            PlanMaintenance,
+            CrewWorkOutsideOfOfficePlans = 2,
+            WORKORDER = 3,
         }
 
         /// <summary>
@@ -925,7 +928,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RiskArea2,
             RiskArea3,
             Assigned,
-            DueForScheduling
+            DueForScheduling,
+            Aborted = 22,
+            Archived = 23,
+            NotRequired = 26,
+            Withdrawn = 27,
+            WorkCompleted_NotApproved = 28,
+            WorkDone = 29,
+            WorkDonePendingDefectRectification = 30,
+            Conditionallyapproved = 31,
         }
 
         /// <summary>

@@ -136,6 +136,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Tag,
             Note,
             MarketPlaceTag,
+            Inventory = 12,
+            MarketPlaceActivatedDescription = 13,
+            PD_Submit_Order = 14,
         }
 
         public enum MaintenanceAttributeLookupType

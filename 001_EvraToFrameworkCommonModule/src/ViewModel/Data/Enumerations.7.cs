@@ -166,7 +166,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RSOverdue,
             CalendarJobsDue,
             OpenOrder,
-            OutstandingAction
+            OutstandingAction,
+            CloseInvoiceOutstanding,
+            OrdersWithPurchase,
         }
 
         /// <summary>

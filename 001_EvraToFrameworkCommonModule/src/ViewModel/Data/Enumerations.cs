@@ -105,6 +105,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             FaultCode,
             PortInactivity,
             ManualTrigger,
+            FuelOil,
+            LubeOil,
+            Thermography,
+            Vibration,
+            Bunker,
+            DielectricConstant,
+            FOP,
+            FOT,
+            FreshWater,
+            ParameterAnalysisHistory,
+            Phosphate,
+            PotableWater,
+            SOP,
+            TAN,
+            TBN,
+            Tbn,
+            Visocity,
+            Water_Distillate,
+            MainGeneratorEngineAnalysis,
         }
 
         /// <summary>
@@ -138,6 +157,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             Serious,
             Caution,
+            ConditionZero,
+            Right,
+            Unknown,
+            _Satisfactory,
+            Maximum,
         }
 
         /// <summary>
@@ -634,6 +658,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Year", KeyValue = "SYST00000003")]
             Year,
             Day,
+            Days,
         }
 
         /// <summary>

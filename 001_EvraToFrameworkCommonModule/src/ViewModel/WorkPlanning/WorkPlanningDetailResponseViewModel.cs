@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 {
     public partial class WorkPlanningDetailResponseViewModel : BaseEntityWrapper<WorkPlanningDetailResponse>
     {
+        public WorkPlanningDetailResponseViewModel(WorkPlanningDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Callbacks wired by the owning screen. Each one is invoked with a null check, so leaving
         /// any of them unset is allowed.
@@ -1640,7 +1645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// OnCreated runs before OnInitialised, so any set-up it does is in place before the
         /// derived values and validations are built.
         /// </summary>
-        public WorkPlanningDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkPlanningDetailResponse(), context, true, isStartMarkingDirty, true)
+        public WorkPlanningDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true) : base(new WorkPlanningDetailResponse(), context, true, isStartMarkingDirty, true)
         {
             this.OnCreated();
             this.OnInitialised();

@@ -120,5 +120,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             _refreshList = null;
         }
+        private JobStatus _jobStatus;
+        private bool _isSelected;
+        private Action _selectionChanged;
+
+        /// <summary>
+        /// Selecting or unselecting the job tells the owner, so that its commands are re-evaluated.
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    _selectionChanged?.Invoke();
+                }
+            }
+        }
     }
 }

@@ -263,6 +263,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         RiskFactor = 129,
         CompanyTypeMappingAgaintAdjustmentReason = 130,
 
-        SecurityStatus
+        SecurityStatus,
+        AlternativePartNumber = 131,
+        OperationalImpact = 132,
+        OperationMinimumStockType = 133,
     }
 }
