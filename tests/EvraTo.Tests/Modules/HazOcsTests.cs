@@ -3,8 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.HazOcs.ViewModel.Start.Manage;
+using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HazOcs.ViewModel.Start;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -12,7 +19,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period.
+    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; reopening a report and mapping it to a parent.
     /// </summary>
     public class HazOcsTests
     {
@@ -35,6 +42,64 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new DateTime(2026, 1, 1), start.FromDate);
                 Assert.Equal(new[] { "Slip on deck", "Fuel spill" }, reports.Select(r => r.Entity.ReportTitle));
                 Assert.Equal("H1", reports.SelectedItem.Entity.Identifier);
+            }
+        }
+
+        [Fact]
+        public async Task AClosedReportIsReopenedOnlyToAChosenStageAndItsListIsToldSo()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazOccReportDetail", "{\"ReportId\":\"H1\",\"StatusId\":\"" + HazOccReportStatus.Closed.GetKeyValue() + "\"}")
+                    .Answer("ReopenHazOccReport", "{\"OperationSuccess\":true}");
+                bool? told = null;
+                var token = new object();
+                Messenger.Default.Register<bool>(token, "P1", b => told = b);
+                var reopen = new ReOpenReportViewModel();
+                reopen.HookContext(new NavigationContext("HazOcs", "ReOpenReportView"));
+                await reopen.OnNavigatedTo(new HazOcsParameter { ReportId = "H1", ParentId = "P1", VesselId = "V1" });
+
+                Assert.True(reopen.IsReportClosed);
+                Assert.False(reopen.IsOriginalReport);
+                reopen.Incident.ReopenComments = "Witness statement missing";
+                reopen.SaveCommand.Execute(null);
+                Assert.Equal("Error: Reopen status can not bLank.", host.Dialogs.Alerts.Single());
+
+                reopen.IsReportAndOfficeReview = true;
+                reopen.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told != null);
+                Messenger.Default.Unregister(token);
+
+                var request = JObject.Parse(host.BodyOf("ReopenHazOccReport"));
+                Assert.Equal(HazOccReportStatus.OfficeReview.GetKeyValue(), (string)request["StatusId"]);
+                Assert.Equal("Witness statement missing", (string)request["ReopenComments"]);
+                Assert.Equal("Information: Report Re-Opened successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task AReportIsMappedToAnotherReportAsItsParentButNeverToItself()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("MapParentHazOccReport", "{\"OperationSuccess\":true,\"Result\":true}");
+                var map = new MapParentDialogViewModel();
+                map.HookContext(new NavigationContext("HazOcs", "MapParentDialogView"));
+                await map.OnNavigatedTo(new HazOccPreviewResponseViewModel(new HazOccPreviewResponse { Identifier = "H2", VesselId = "V1" }, map.NavigationContext));
+                Action<string> mapTo = id =>
+                {
+                    map.HazOccLookup.SelectedItem = new BaseScrollItem<hazOccLookupWrapper>(new hazOccLookupWrapper(new IncidentPreview { Identifier = id }));
+                    map.SaveCommand.Execute(null);
+                };
+
+                mapTo("H2");
+                Assert.Equal("Error: Parent report cannot be the same as child report.", host.Dialogs.Alerts.Single());
+                Assert.Empty(host.Requests.Where(r => r.PathAndQuery.Contains("MapParentHazOccReport")));
+
+                mapTo("H1");
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("MapParentHazOccReport?incidentId=H2&parentIncidentId=H1"));
+                Assert.Equal("Information: Parent report mapped successfully.", host.Dialogs.Alerts.Last());
             }
         }
     }

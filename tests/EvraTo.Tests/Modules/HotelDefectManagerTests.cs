@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start;
+using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services.Default;
@@ -9,7 +13,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 019: the hotel defect dashboard of the user's vessels for this month.
+    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, and a work order's reschedules.
     /// </summary>
     public class HotelDefectManagerTests
     {
@@ -30,6 +34,89 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "Aurora", "Borealis" }, start.VesselDefectDetails.Select(v => v.Entity.VesselName));
                 Assert.Equal(new[] { true, false }, start.VesselDefectDetails.Select(v => v.IsChecked));
                 Assert.Equal(2, start.VesselCount);
+            }
+        }
+
+        [Fact]
+        public async Task AWorkOrderIsReopenedOnlyWithAComment()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("UpdateHotelWOStatus", "{\"Result\":true}");
+                var reopen = new HMMReopenWOViewModel();
+                reopen.HookContext(new NavigationContext("HotelDefectManager", "HMMReopenWOView"));
+                await reopen.OnNavigatedTo(new Dictionary<string, object> { { "WorkOrderRequest", new HotelWOStatusUpdateRequest { HdwIds = new List<string> { "W1" } } } });
+
+                reopen.ReopenComment = " ";
+                reopen.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("UpdateHotelWOStatus"));
+
+                reopen.ReopenComment = "Leak is back";
+                reopen.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                var request = JObject.Parse(host.BodyOf("UpdateHotelWOStatus"));
+                Assert.Equal("W1", (string)request["HdwIds"].Single());
+                Assert.Equal("Leak is back", (string)request["ReopenComment"]);
+                Assert.Equal("Information: Defect reopened successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task ADefectIsDeletedOrRejectedWithItsCommentAndItsListIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("DeleteHotelDefect", "{\"Result\":true}").Answer("RejectHotelDefect", "{\"Result\":true}");
+                var told = 0;
+                var token = new object();
+                Messenger.Default.Register<bool>(token, "P1", b => told++);
+                Func<bool, Task<HDMAddDeleteRejectCommentViewModel>> comment = async delete =>
+                {
+                    var dialog = new HDMAddDeleteRejectCommentViewModel();
+                    dialog.HookContext(new NavigationContext("HotelDefectManager", "HDMAddDeleteRejectCommentView"));
+                    await dialog.OnNavigatedTo(new Dictionary<string, object> { { "DefectWorkOrderId", "W1" }, { "ParentId", "P1" }, { "IsDeleteDefect", delete } });
+                    dialog.DeleteRejectComment.Comment = delete ? "Raised twice" : "Not a defect";
+                    dialog.SaveCommand.Execute(null);
+                    await ModuleHost.Until(() => told == (delete ? 1 : 2));
+                    return dialog;
+                };
+
+                Assert.Equal("Delete Comment", (await comment(true)).Title);
+                Assert.Equal("Reject Comment", (await comment(false)).Title);
+                Messenger.Default.Unregister(token);
+
+                Assert.Equal("Raised twice", (string)JObject.Parse(host.BodyOf("DeleteHotelDefect"))["Comment"]);
+                var rejected = JObject.Parse(host.BodyOf("RejectHotelDefect"));
+                Assert.Equal(new[] { "W1", "Not a defect" }, new[] { (string)rejected["HdwId"], (string)rejected["Comment"] });
+                Assert.Equal(new[] { "Information: Defect deleted successfully.", "Information: Defect rejected successfully." }, host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task AWorkOrdersReschedulesAreListedFromItsOwnLogOrFromItsHistory()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHMMWorkOrderRescheduleLog", "[{\"WorkOrderReasonDescription\":\"Parts awaited\"},{\"WorkOrderReasonDescription\":\"Port stay\"}]")
+                    .Answer("GetRescheduleHistoryByHrwId", "[{\"WorkOrderReasonDescription\":\"Dry dock\"}]");
+                Func<string, string, Task<RescheduleHistoryViewModel>> open = async (workOrder, history) =>
+                {
+                    var logs = new RescheduleHistoryViewModel();
+                    logs.HookContext(new NavigationContext("HotelDefectManager", "RescheduleHistoryView"));
+                    await logs.OnNavigatedTo(new Dictionary<string, object> { { "WorkOrderId", workOrder }, { "WorkOrderHistoryId", history }, { "GetActiveLogs", true } });
+                    await ModuleHost.Until(() => logs.LogsList != null);
+                    return logs;
+                };
+
+                var current = await open("W1", null);
+                var past = await open(null, "HR1");
+
+                var request = JObject.Parse(host.BodyOf("GetHMMWorkOrderRescheduleLog"));
+                Assert.Equal("W1", (string)request["HdwId"]);
+                Assert.True((bool)request["GetActive"]);
+                Assert.Equal(new[] { "Parts awaited", "Port stay" }, current.LogsList.Select(l => l.Entity.WorkOrderReasonDescription));
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetRescheduleHistoryByHrwId?workOrderHistoryId=HR1"));
+                Assert.Equal("Dry dock", past.LogsList.Single().Entity.WorkOrderReasonDescription);
             }
         }
     }

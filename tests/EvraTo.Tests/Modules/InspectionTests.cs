@@ -1,4 +1,6 @@
 using System;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -6,6 +8,9 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Inspection.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Start;
+using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
+using EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer;
+using EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings;
 using Newtonsoft.Json.Linq;
 using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using Xunit;
@@ -13,7 +18,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 009: the inspection manager's list of a vessel's inspections.
+    /// Part 009: the inspection manager's list of a vessel's inspections, a finding's actions and reopening, and image captions.
     /// </summary>
     public class InspectionTests
     {
@@ -56,6 +61,89 @@ namespace EvraTo.Tests.Modules
                 var defaults = await new ParameterTransform().Transform("{}");
                 Assert.Equal(DateTime.Today.AddMonths(-3), defaults.FromDate);
                 Assert.Equal(4, defaults.InspectionFilterList.Count);
+            }
+        }
+
+        private static async Task<ActionsDialogViewModel> EditAction(ModuleHost host, int recordsAffected)
+        {
+            host.Answer("GetUserSearchResponseById", "{\"UserId\":\"U1\",\"UserName\":\"Ann Lee\"}")
+                .Answer("SaveFindingAction", "{\"RecordsAffected\":" + recordsAffected + "}");
+            var action = new ActionsDialogViewModel();
+            action.HookContext(new NavigationContext("Inspection", "ActionsAddEditView"));
+            await action.OnNavigatedTo(new FindingActionLite { DacId = "A1", FindingId = "F1", ReportedByUserId = "U1", ActionDescription = "Replace hose", ActionDate = new DateTime(2026, 3, 2) });
+            await ModuleHost.Until(() => action.ReportedById == "U1" && action.IsActionClearCheckBoxEnable);
+            action.ActionDescription = "Replace hose and clamp";
+            action.SaveCommand.Execute(null);
+            await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+            return action;
+        }
+
+        [Fact]
+        public async Task AnEditedFindingActionIsSavedWithItsReporterAndDate()
+        {
+            using (var host = new ModuleHost())
+            {
+                var action = await EditAction(host, 1);
+
+                Assert.Equal("Edit Action", action.Title);
+                var saved = JObject.Parse(host.BodyOf("SaveFindingAction"));
+                Assert.Equal("Replace hose and clamp", (string)saved["ActionDescription"]);
+                Assert.Equal("U1", (string)saved["ReportedByUserId"]);
+                Assert.Equal(new DateTime(2026, 3, 2), (DateTime)saved["ActionDate"]);
+                Assert.Equal("Information: Action Saved Successfully", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task AnActionSaveTheServiceDoesNotRecordIsReportedAsFailed()
+        {
+            using (var host = new ModuleHost())
+            {
+                await EditAction(host, 0);
+
+                Assert.Equal("Error: Action Save Failed", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task AFindingIsReopenedOnlyWithAReasonAndTheFindingsAreThenRefreshed()
+        {
+            using (var host = new ModuleHost())
+            {
+                var refreshed = false;
+                var reopen = new ReopenFindingDialogViewModel();
+                reopen.HookContext(new NavigationContext("Inspection", "ReopenFindingDialogView"));
+                await reopen.OnNavigatedTo(new FindingsDialogParameters { DefId = "F1", InspectionId = "I1", VesselId = "V1", OnSaveAction = () => refreshed = true });
+
+                reopen.ReopenReason = " ";
+                reopen.ReopenCommand.Execute(null);
+                Assert.Null(host.BodyOf("ReopenInspectionFinding"));
+
+                reopen.ReopenReason = "Defect found again";
+                reopen.ReopenCommand.Execute(null);
+                await ModuleHost.Until(() => refreshed);
+                var request = JObject.Parse(host.BodyOf("ReopenInspectionFinding"));
+                Assert.Equal(new[] { "F1", "I1", "V1", "Defect found again" }, new[] { "FindingId", "InspectionId", "VesselId", "ReopenReason" }.Select(k => (string)request[k]));
+            }
+        }
+
+        [Fact]
+        public async Task AnImagesCaptionIsHandedBackOnlyWhenItIsNotBlank()
+        {
+            using (new ModuleHost())
+            {
+                string caption = null;
+                var update = new UpdateCaptionViewModel();
+                update.HookContext(new NavigationContext("Inspection", "UpdateCaptionView"));
+                await update.OnNavigatedTo(new InspectionNavigationParameter { Caption = "Hull", OnCaptionChanged = c => caption = c });
+
+                Assert.Equal("Hull", update.Caption);
+                update.Caption = "  ";
+                update.UpdateCaptionCommand.Execute(null);
+                Assert.Null(caption);
+                update.Caption = "Hull, port side";
+                update.UpdateCaptionCommand.Execute(null);
+                Assert.Equal("Hull, port side", caption);
             }
         }
     }

@@ -24,8 +24,10 @@ using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.DeleteI
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Reports;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.AuthoriseDispute;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessInvoice;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountMapping;
@@ -656,6 +658,105 @@ namespace EvraTo.Tests.Modules
                 select("A1");
                 Assert.Equal("Cannot link more than 2 advances.", host.Dialogs.Alerts.Last());
                 Assert.Null(linked);
+            }
+        }
+
+        [Fact]
+        public async Task AllocatedAccountCodesAreSavedWithTheInvoiceAndWhatTheServiceRefusesIsShown()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInvoiceByCoyAndVoucher", "{\"CoyId\":\"C01\",\"InhVoucher\":\"V9\",\"InhTotalCurr\":300,\"InvoiceDetails\":[{\"IndId\":\"D1\",\"IndAmountCurr\":200},{\"IndId\":\"D2\",\"IndAmountCurr\":100}]}")
+                    .Answer("SaveInvoice", "{\"ValidationErrors\":[\"Account 5000 is closed.\",\"Period locked.\"]}");
+                var dialog = new AllocateAccountDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "AllocateAccountDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "CoyId", "C01" }, { "VoucherNumber", "V9" }, { "InvoiceNumber", "INV9" }, { "InvoiceApprovalStatus", "AwaitingApproval" },
+                    { "VesselEntity", AccountingCompanyType.Vessel }, { "InvoiceSourceType", AwaitingApprovalInvoiceTypeEnum.NonPurchaseOrder }
+                });
+                await ModuleHost.Until(() => dialog.InvoiceDetailsControlViewModel?.InvoiceDetails != null);
+
+                Assert.Equal("Allocate Account Code - INV9 (C01)", dialog.Title);
+                Assert.Equal(new[] { "D1", "D2" }, dialog.InvoiceDetailsControlViewModel.InvoiceDetails.Select(d => d.IndId));
+                dialog.NavigationContext.AddIsDirty();
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("V9", (string)JObject.Parse(host.BodyOf("SaveInvoice"))["EditedInvoice"]["InhVoucher"]);
+                Assert.Equal("Warning: Account 5000 is closed. Period locked.", host.Dialogs.Alerts.Single());
+
+                host.Answer("SaveInvoice", "{\"VoucherNumber\":\"V9\",\"ValidationErrors\":[]}");
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+                Assert.Equal("Account code changed successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task TheExceptionReportIsQueuedForTheChosenOfficeAndAMissingReportIsSaidSo()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOfficeListByType", "[{\"Identifier\":\"O1\",\"Description\":\"London\"}]")
+                    .Answer("InitiateReportRequest", "\"Q1\"");
+                var report = new ExceptionInvoiceReportViewModel();
+                report.HookContext(new NavigationContext("Invoicing", "ExceptionInvoiceReportView"));
+                await report.OnNavigatedTo(null);
+                await ModuleHost.Until(() => report.OfficeList != null);
+
+                Assert.Equal(new[] { "All Office", "London" }, report.OfficeList.Select(o => o.Description));
+                report.PrintCommand.Execute(null);
+                Assert.Null(host.BodyOf("InitiateReportRequest"));
+
+                report.SelectedOffice = report.OfficeList[1];
+                report.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=EXCEPTION_INVOICE_EXCEL_REPORT"));
+                Assert.Null(host.BodyOf("InitiateReportRequest"));
+                Assert.Equal(new[] { "ERROR: Report details not found.", "ERROR: Error occurred while generating report, please try again later." }, host.Dialogs.Alerts);
+
+                host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@officeId\"},{\"ParameterName\":\"@OfficeName\"}]}");
+                report.IsExcel = false;
+                report.IsPDF = true;
+                report.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 3);
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=EXCEPTION_INVOICE_REPORT"));
+                var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
+                Assert.Equal(new[] { "O1", "London" }, request["ReportParameters"].Select(p => (string)p["ValueToSet"][0]));
+                Assert.Equal("SUCCESS: Report print request has been queued for processing.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task RecoveriesAreConsumedOnAnInvoiceLineOnlyWhenTheyAddUpToIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSeafarerRecoveryDetailsForConsume", "[{\"SeafarerRecoveryId\":\"R1\",\"Amount\":100,\"Currency\":\"USD\",\"SeafarerAction\":\"A\",\"SeafarerAccount\":\"6000\",\"ProcessingStatus\":0,\"Text\":\"Crew\"},"
+                    + "{\"SeafarerRecoveryId\":\"R2\",\"Amount\":40,\"Currency\":\"USD\",\"SeafarerAction\":\"A\",\"SeafarerAccount\":\"6000\",\"ProcessingStatus\":1,\"Text\":\"Crew\"}]");
+                List<SeafarerRecoveryDetailsForConsumeResponse> consumed = null;
+                var line = new InvoiceDetailEditEntityResponse { IndId = "D1", IndAmountCurr = 150, CurId = "USD", IndText1 = "Crew" };
+                var dialog = new SeafarerRecoveriesDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "SeafarerRecoveriesDialogViews"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "LineDetails", line }, { "SeafarerRecoveryConsumeLines", new List<SeafarerRecoveryDetailsForConsumeResponse>() },
+                    { "Action", new Action<List<SeafarerRecoveryDetailsForConsumeResponse>>(l => consumed = l) }, { "IsSeafarerRecoverySelected", false }
+                });
+
+                Assert.True(dialog.IsConsumeButtonVisible);
+                dialog.ConsumeSeafarerDetailsCommand.Execute(null);
+                await ModuleHost.Until(() => dialog.SeafarerRecoveriesDetail.Count() == 2);
+                Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("GetSeafarerRecoveryDetailsForConsume?indId=D1"));
+
+                dialog.SaveCommand.Execute(null);
+                Assert.Equal("Warning: Total invoice line and sum of seafearer ocr lines for this line is not matching.", host.Dialogs.Alerts.Single());
+                Assert.Null(consumed);
+
+                line.IndAmountCurr = 140;
+                dialog.SaveCommand.Execute(null);
+                Assert.Equal(new[] { "R1", "R2" }, consumed.Select(r => r.SeafarerRecoveryId));
             }
         }
     }

@@ -1,8 +1,14 @@
 using System;
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.Framework.WorkAndRest;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;
+using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
@@ -14,7 +20,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 015: a crew member signing in to record their hours of work and rest.
+    /// Part 015: a crew member signing in to record their hours of work and rest, signing crew on from the office, and a rank's default hours.
     /// </summary>
     public class WorkAndRestTests
     {
@@ -65,6 +71,60 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { 8.0, 8.5, 9.0, 9.5, 10.0 }, saved["HourOfDayList"].Select(h => ((DateTime)h["ValueDate"]).TimeOfDay.TotalHours));
                 Assert.False((bool)saved["HasMultipleDays"]);
                 Assert.Equal(new[] { "Success: Medical leave saved successfully." }, host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task CrewTickedFromTheOfficeAreSignedOnToTheVesselFromTheDayTheyStart()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewFromOffice", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"StartDate\":\"2026-03-02T10:30:00\",\"EndDate\":\"2026-09-02T00:00:00\"},{\"CrewId\":\"C2\",\"FirstName\":\"Bo\"}]")
+                    .Answer("SaveCrewServiceDetail", "{}");
+                var signOn = new CrewSignOnDialogViewModel();
+                signOn.HookContext(new NavigationContext("WorkAndRest", "CrewSignOnDialogView"));
+                await signOn.OnNavigatedTo("V1");
+                var office = signOn.Items.OfType<SignOnFromOfficeViewModel>().Single();
+                await ModuleHost.Until(() => office.OfficeList != null);
+
+                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetCrewFromOffice"))["VesId"]);
+                Assert.False(signOn.SaveCommand.CanExecute(null));
+                office.OfficeList[0].IsChecked = true;
+                signOn.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+
+                var saved = JArray.Parse(host.BodyOf("SaveCrewServiceDetail")).Single();
+                Assert.Equal(new[] { "C1", "V1" }, new[] { (string)saved["CrewId"], (string)saved["VesId"] });
+                Assert.Equal(new DateTime(2026, 3, 2), (DateTime)saved["StartDate"]);
+                Assert.Equal("Information: The selected crew members were signed on successfully.", host.Dialogs.Alerts[0]);
+                Assert.StartsWith("You have signed on 1 crew member", host.Dialogs.Alerts[1]);
+            }
+        }
+
+        [Fact]
+        public async Task ACrewMembersDefaultHoursAreThoseOfTheirRankInTheirDepartmentForTheWatchChosen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOnboardDepartmentDetail", "[{\"Identifier\":\"D2\",\"Description\":\"Engine\"}]")
+                    .Answer("GetRankDefaultHourDetail", "[{\"RnkId\":\"R1\",\"IsOnWatch\":true},{\"RnkId\":\"R1\",\"IsOnWatch\":false},{\"RnkId\":\"R2\",\"IsOnWatch\":false}]");
+                var sent = new List<RankDefaultHoursViewModel>();
+                var token = new object();
+                Messenger.Default.Register<RankDefaultHoursViewModel>(token, Constant.SetDefaultHours, sent.Add);
+                var hours = new SetDefaultHoursViewModel();
+                hours.HookContext(new NavigationContext("WorkAndRest", "SetDefaultHoursView"));
+                await hours.OnNavigatedTo(new object[] { new VesselCrewMember { RnkId = "R1", DepId = "D2", WatchKeeping = true }, new DateTime(2026, 3, 1), "V1" });
+                await ModuleHost.Until(() => hours.WorkAndRestDetailsList.Count == 3);
+
+                Assert.Equal("D2", (string)JObject.Parse(host.BodyOf("GetRankDefaultHourDetail"))["DepartmentId"]);
+                Assert.True(hours.IsOnWatch);
+                hours.IsOnWatch = false;
+                hours.OverwritePlannedHours = true;
+                hours.SetDefaultHoursCommand.Execute(null);
+                Messenger.Default.Unregister(token);
+
+                Assert.Same(hours.WorkAndRestDetailsList[1], sent.Single());
+                Assert.True(sent.Single().OverwritePlannedHours);
             }
         }
     }
