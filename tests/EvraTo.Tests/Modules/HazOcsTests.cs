@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.HazOcs.ViewModel.Data.Start.Summary;
 using EvraTo.Framework.HazOcs.ViewModel.Start.Manage;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
@@ -19,7 +20,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; reopening a report and mapping it to a parent.
+    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; reopening a report, mapping it to a parent, the reports linked to it and pending actions.
     /// </summary>
     public class HazOcsTests
     {
@@ -100,6 +101,53 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
                 Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("MapParentHazOccReport?incidentId=H2&parentIncidentId=H1"));
                 Assert.Equal("Information: Parent report mapped successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task AChildReportsLinkedReportsAreThoseOfItsParent()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetIncidentPreviewsChildren", "[{\"Identifier\":\"H2\"},{\"Identifier\":\"H3\"}]")
+                    .Answer("GetHazOccLinkPaged", "{\"Result\":[{\"Identifier\":\"H1\"}],\"PageNumber\":1,\"PageSize\":1,\"TotalPages\":1,\"TotalRecords\":1}");
+                var linked = new ViewRelatedEventsViewModel();
+                linked.HookContext(new NavigationContext("HazOcs", "ViewRelatedEventsView"));
+                await linked.OnNavigatedTo(new HazOcsParameter { SelectedIncidentId = "H2", ParentReportId = "H1", VesselId = "V1" });
+                await ModuleHost.Until(() => linked.ChildHazoccReports != null && linked.ParentReport != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetIncidentPreviewsChildren?reportId=H1"));
+                var request = JObject.Parse(host.BodyOf("GetHazOccLinkPaged"));
+                Assert.Equal(new[] { "H1", "V1" }, new[] { (string)request["RequestEntity"]["IncidentReportId"], (string)request["RequestEntity"]["VesselId"] });
+                Assert.Equal(new[] { "H2", "H3" }, linked.ChildHazoccReports.Select(r => r.Entity.Identifier));
+                Assert.Equal("H1", linked.ParentReport.Entity.Identifier);
+            }
+        }
+
+        [Fact]
+        public async Task PendingActionsAreListedToTheEndOfTheLastDayAskedForOrOfToday()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazOccPendingActions", "{\"Result\":[{\"ActionToBeTaken\":\"Fix rail\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                Func<DateTime, Task<ViewPendingActionsViewModel>> open = async end =>
+                {
+                    var pending = new ViewPendingActionsViewModel();
+                    pending.HookContext(new NavigationContext("HazOcs", "ViewPendingActionsView"));
+                    await pending.OnNavigatedTo(new HazOcsParameter { VesselId = "V1", PopupTitle = "Pending Actions - Aurora", StartDate = new DateTime(2026, 1, 1), EndDate = end });
+                    await ModuleHost.Until(() => pending.PendingActions?.Count() == 1);
+                    return pending;
+                };
+
+                var listed = await open(new DateTime(2026, 3, 31, 9, 0, 0));
+                var request = JObject.Parse(host.BodyOf("GetHazOccPendingActions"));
+                Assert.Equal("V1", (string)request["VesselId"]);
+                Assert.Equal(new DateTime(2026, 3, 31, 23, 59, 59), (DateTime)request["ToDate"]);
+                Assert.Equal("Pending Actions - Aurora", listed.Title);
+                Assert.Equal("Fix rail", listed.PendingActions.Single().Entity.ActionToBeTaken);
+
+                await open(default(DateTime));
+                Assert.Equal(DateTime.Today.AddDays(1).AddSeconds(-1), (DateTime)JObject.Parse(host.BodyOf("GetHazOccPendingActions"))["ToDate"]);
             }
         }
     }

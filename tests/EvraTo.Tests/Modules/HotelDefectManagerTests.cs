@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.HDMJobDescription;
 using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
@@ -13,7 +14,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, and a work order's reschedules.
+    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, a work order's reschedules, and a job's vessel guidelines.
     /// </summary>
     public class HotelDefectManagerTests
     {
@@ -117,6 +118,57 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "Parts awaited", "Port stay" }, current.LogsList.Select(l => l.Entity.WorkOrderReasonDescription));
                 Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetRescheduleHistoryByHrwId?workOrderHistoryId=HR1"));
                 Assert.Equal("Dry dock", past.LogsList.Single().Entity.WorkOrderReasonDescription);
+            }
+        }
+
+        [Fact]
+        public async Task AJobsVesselGuidelinesAreSavedOnlyWhenChangedAndItsJobIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveHMMVesselJobDescription", "{\"Result\":\"J1\"}");
+                string told = null;
+                var token = new object();
+                Messenger.Default.Register<string>(token, "P1", id => told = id);
+                var update = new HdmUpdateWorkOrderDescriptionViewModel();
+                update.HookContext(new NavigationContext("HotelDefectManager", "HdmUpdateWorkOrderDescriptionView"));
+                await update.OnNavigatedTo(new Dictionary<string, object> { { "JobId", "J1" }, { "ParentId", "P1" }, { "IsVesselDescription", true }, { "DescriptionKey", "Check valves" } });
+
+                Assert.Equal("Update", update.Title);
+                update.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("SaveHMMVesselJobDescription"));
+
+                update.NewJobDescription = "Check valves monthly";
+                update.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told != null);
+                Messenger.Default.Unregister(token);
+
+                var request = JObject.Parse(host.BodyOf("SaveHMMVesselJobDescription"));
+                Assert.Equal(new[] { "J1", "Check valves monthly" }, new[] { (string)request["HjbId"], (string)request["VesselJobDescription"] });
+                Assert.Equal("J1", told);
+                Assert.Equal("Information: Vessel job description updated successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task EditedGuidelinesAreHandedBackTrimmedAndNeverBlank()
+        {
+            using (new ModuleHost())
+            {
+                string handed = null;
+                var token = new object();
+                Messenger.Default.Register<string>(token, "P1", g => handed = g);
+                var edit = new EditVesselGuidelinesDialogViewModel();
+                edit.HookContext(new NavigationContext("HotelDefectManager", "EditVesselGuidelinesDialogView"));
+                await edit.OnNavigatedTo(new Dictionary<string, object> { { "VesselGuidelines", "Use gloves" }, { "ParentId", "P1" } });
+
+                edit.VesselGuidelines = "   ";
+                edit.AddCommand.Execute(null);
+                Assert.Null(handed);
+                edit.VesselGuidelines = " Use gloves and goggles ";
+                edit.AddCommand.Execute(null);
+                Messenger.Default.Unregister(token);
+                Assert.Equal("Use gloves and goggles", handed);
             }
         }
     }

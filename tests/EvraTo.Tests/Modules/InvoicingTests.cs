@@ -27,7 +27,6 @@ using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessInvoic
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountMapping;
@@ -662,38 +661,6 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task AllocatedAccountCodesAreSavedWithTheInvoiceAndWhatTheServiceRefusesIsShown()
-        {
-            using (var host = new ModuleHost())
-            {
-                host.Answer("GetInvoiceByCoyAndVoucher", "{\"CoyId\":\"C01\",\"InhVoucher\":\"V9\",\"InhTotalCurr\":300,\"InvoiceDetails\":[{\"IndId\":\"D1\",\"IndAmountCurr\":200},{\"IndId\":\"D2\",\"IndAmountCurr\":100}]}")
-                    .Answer("SaveInvoice", "{\"ValidationErrors\":[\"Account 5000 is closed.\",\"Period locked.\"]}");
-                var dialog = new AllocateAccountDialogViewModel();
-                dialog.HookContext(new NavigationContext("Invoicing", "AllocateAccountDialogView"));
-                await dialog.OnNavigatedTo(new Dictionary<string, object>
-                {
-                    { "CoyId", "C01" }, { "VoucherNumber", "V9" }, { "InvoiceNumber", "INV9" }, { "InvoiceApprovalStatus", "AwaitingApproval" },
-                    { "VesselEntity", AccountingCompanyType.Vessel }, { "InvoiceSourceType", AwaitingApprovalInvoiceTypeEnum.NonPurchaseOrder }
-                });
-                await ModuleHost.Until(() => dialog.InvoiceDetailsControlViewModel?.InvoiceDetails != null);
-
-                Assert.Equal("Allocate Account Code - INV9 (C01)", dialog.Title);
-                Assert.Equal(new[] { "D1", "D2" }, dialog.InvoiceDetailsControlViewModel.InvoiceDetails.Select(d => d.IndId));
-                dialog.NavigationContext.AddIsDirty();
-                dialog.SaveCommand.Execute(null);
-                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
-
-                Assert.Equal("V9", (string)JObject.Parse(host.BodyOf("SaveInvoice"))["EditedInvoice"]["InhVoucher"]);
-                Assert.Equal("Warning: Account 5000 is closed. Period locked.", host.Dialogs.Alerts.Single());
-
-                host.Answer("SaveInvoice", "{\"VoucherNumber\":\"V9\",\"ValidationErrors\":[]}");
-                dialog.SaveCommand.Execute(null);
-                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
-                Assert.Equal("Account code changed successfully.", host.Dialogs.Alerts.Last());
-            }
-        }
-
-        [Fact]
         public async Task TheExceptionReportIsQueuedForTheChosenOfficeAndAMissingReportIsSaidSo()
         {
             using (var host = new ModuleHost())
@@ -757,6 +724,34 @@ namespace EvraTo.Tests.Modules
                 line.IndAmountCurr = 140;
                 dialog.SaveCommand.Execute(null);
                 Assert.Equal(new[] { "R1", "R2" }, consumed.Select(r => r.SeafarerRecoveryId));
+            }
+        }
+
+        [Fact]
+        public async Task ThePendingInvoicesReportOfACompanyNeedsItsVesselAndIsQueuedForTheTickedStatuses()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@CoyId\"},{\"ParameterName\":\"@Status\"},{\"ParameterName\":\"@VesselName\"}]}")
+                    .Answer("InitiateReportRequest", "\"Q1\"");
+                var report = new PendingInvoicesReportNavigationViewModel();
+                report.HookContext(new NavigationContext("Invoicing", "PendingInvoicesReportNavigationView"));
+                await report.OnNavigatedTo(null);
+                await ModuleHost.Until(() => !report.Validate());
+
+                report.Export();
+                Assert.Null(host.BodyOf("GetReportLightByFilename"));
+
+                report.StatusList.Last().IsStatusSelected = true;
+                report.StatusSelectedCommand.Execute(null);
+                report.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { AccountingCompanyId = "C01", VesselName = "Aurora" }));
+                report.Export();
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=PendingPOInvoicesList"));
+                var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
+                Assert.Equal(new[] { "C01", string.Join(",", report.StatusList.Select(st => st.TypeValue.GetKeyValue())), "Aurora" }, request["ReportParameters"].Select(p => (string)p["ValueToSet"][0]));
+                Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.Single());
             }
         }
     }

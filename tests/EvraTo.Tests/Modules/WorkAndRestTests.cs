@@ -20,7 +20,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 015: a crew member signing in to record their hours of work and rest, signing crew on from the office, and a rank's default hours.
+    /// Part 015: a crew member signing in to record their hours of work and rest, signing crew on from the office, editing a crew member, and a rank's default hours.
     /// </summary>
     public class WorkAndRestTests
     {
@@ -125,6 +125,37 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Same(hours.WorkAndRestDetailsList[1], sent.Single());
                 Assert.True(sent.Single().OverwritePlannedHours);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedCrewMemberIsSavedOnlyWithTheirNamesAndTheCrewListIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewMemberForEdit", "{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"Surname\":\"Lee\",\"DateOfBirth\":\"1990-04-12T00:00:00\",\"RnkId\":\"R1\",\"DepId\":\"D1\",\"NatId\":\"N1\","
+                    + "\"StartDate\":\"2026-01-05T00:00:00\",\"EndDate\":\"2026-07-05T00:00:00\"}")
+                    .Answer("SaveCrewMemberDetail", "{}");
+                VesselCrewMember told = null;
+                var token = new object();
+                Messenger.Default.Register<VesselCrewMember>(token, "CrewUpdated", c => told = c);
+                var edit = new EditCrewViewModel();
+                edit.HookContext(new NavigationContext("WorkAndRest", "EditCrewDialogView"));
+                await edit.OnNavigatedTo("C1");
+                await ModuleHost.Until(() => edit.CrewDetails != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetCrewMemberForEdit?crewId=C1"));
+                edit.CrewDetails.Surname = " ";
+                edit.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("SaveCrewMemberDetail"));
+
+                edit.CrewDetails.Surname = "Lee-Park";
+                edit.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told != null);
+                Messenger.Default.Unregister(token);
+
+                Assert.Equal("Lee-Park", (string)JObject.Parse(host.BodyOf("SaveCrewMemberDetail"))["Surname"]);
+                Assert.Equal("Success: The crew details have been updated.", host.Dialogs.Alerts.Single());
             }
         }
     }
