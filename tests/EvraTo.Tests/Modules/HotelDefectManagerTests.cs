@@ -14,7 +14,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, a work order's reschedules, and a job's vessel guidelines.
+    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, a work order's reschedules, a job's vessel guidelines, and the departments assigned to a vessel's areas.
     /// </summary>
     public class HotelDefectManagerTests
     {
@@ -169,6 +169,32 @@ namespace EvraTo.Tests.Modules
                 edit.AddCommand.Execute(null);
                 Messenger.Default.Unregister(token);
                 Assert.Equal("Use gloves and goggles", handed);
+            }
+        }
+
+        [Fact]
+        public async Task AVesselsAreaDepartmentIsDeletedAloneAndTheListReloaded()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAutoAssignDepartments", "[{\"HaoId\":\"A1\",\"AreaName\":\"Galley\"},{\"HaoId\":\"A2\",\"AreaName\":\"Cabins\"}]")
+                    .Answer("SaveAutoAssignDepartments", "{\"Result\":true}");
+                var list = new AutoAssignDepartmentListViewModel();
+                list.HookContext(new NavigationContext("HotelDefectManager", "AutoAssignDepartmentListView"));
+                await list.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" } });
+                await ModuleHost.Until(() => list.AutoAssignDepartments != null);
+
+                Assert.Equal(new[] { "Galley", "Cabins" }, list.AutoAssignDepartments.Select(d => d.Entity.AreaName));
+                Assert.False(list.SaveCommand.CanExecute(null));
+                list.SelectedItem = list.AutoAssignDepartments[1];
+                list.DeleteCommand.Execute(null);
+                list.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetAutoAssignDepartments")) == 2);
+
+                var saved = JArray.Parse(host.BodyOf("SaveAutoAssignDepartments")).Single();
+                Assert.Equal("A2", (string)saved["HaoId"]);
+                Assert.True((bool)saved["IsDeleted"]);
+                Assert.Equal("SUCCESS: Auto Assign Department deleted successfully.", host.Dialogs.Alerts.Single());
             }
         }
     }
