@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HMMWorkOrderResponsibilityDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HMMWorkOrderResponsibilityDetail(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -35,6 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HMMWorkOrderResponsibilityDetailViewModel(HMMWorkOrderResponsibilityDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
 

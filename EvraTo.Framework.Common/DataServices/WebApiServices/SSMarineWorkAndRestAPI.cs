@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason", requests, cancellationToken);
         }
     }
 }

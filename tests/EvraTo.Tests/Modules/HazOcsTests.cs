@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.HazOcs.ViewModel.Data.Start.Summary;
+using EvraTo.Framework.HazOcs.ViewModel.Start.AddHazOcc;
 using EvraTo.Framework.HazOcs.ViewModel.Start.Manage;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
@@ -20,7 +21,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; reopening a report, mapping it to a parent, the reports linked to it and pending actions.
+    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; choosing a new report's type; reopening a report, mapping it to a parent, the reports linked to it and pending actions.
     /// </summary>
     public class HazOcsTests
     {
@@ -148,6 +149,31 @@ namespace EvraTo.Tests.Modules
 
                 await open(default(DateTime));
                 Assert.Equal(DateTime.Today.AddDays(1).AddSeconds(-1), (DateTime)JObject.Parse(host.BodyOf("GetHazOccPendingActions"))["ToDate"]);
+            }
+        }
+
+        [Fact]
+        public async Task ANewReportTakesOneTypeAndIllnessIsOfferedOnlyWithMedicalAccess()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazoccReportTypes", "[{\"Identifier\":\"" + HazOccReportType.IllnessReport.GetKeyValue() + "\",\"Description\":\"Illness\"},"
+                    + "{\"Identifier\":\"T2\",\"Description\":\"Near Miss\"},{\"Identifier\":\"T3\",\"Description\":\"Accident\"}]");
+                object chosen = null;
+                var token = new object();
+                Messenger.Default.Register<HazOccReportViewModel>(token, "P1", t => chosen = t);
+                var add = new AddHazOccViewModel();
+                add.HookContext(new NavigationContext("HazOcs", "AddHazOccView"));
+                await add.OnNavigatedTo(new HazOcsParameter { ParentId = "P1", HasAccessToMedicalManager = false });
+
+                Assert.Equal(new[] { "Near Miss", "Accident" }, add.IncidentTypes.Select(t => t.Description));
+                Assert.False(add.NextCommand.CanExecute(null));
+                var nearMiss = add.IncidentTypes[0];
+                add.IncidentTypes[1].IsChecked = true;
+                Assert.False(nearMiss.IsEnabled);
+                add.NextCommand.Execute(null);
+                Messenger.Default.Unregister(token);
+                Assert.Equal("Accident", ((HazOccReportViewModel)chosen).Description);
             }
         }
     }

@@ -1,8 +1,16 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Model.Marine.HDM;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.CloseWorkOrder;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ChangeResponsibility;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.HDMJobDescription;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.SearchDefects;
 using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
@@ -14,7 +22,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 019: the hotel defect dashboard of the user's vessels for this month; reopening, deleting and rejecting defects, a work order's reschedules, a job's vessel guidelines, and the departments assigned to a vessel's areas.
+    /// Part 019: the hotel defect dashboard of the user's vessels for this month; closing a reviewed work order; reopening, deleting and rejecting defects, a work order's reschedules and responsibility, a job's vessel guidelines, the departments assigned to a vessel's areas, and searching defects by passenger and cabin.
     /// </summary>
     public class HotelDefectManagerTests
     {
@@ -195,6 +203,92 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("A2", (string)saved["HaoId"]);
                 Assert.True((bool)saved["IsDeleted"]);
                 Assert.Equal("SUCCESS: Auto Assign Department deleted successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task AWorkOrdersNewResponsibilityNeedsAnApproverWhereApprovalIsRequired()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHMMWOResponsibilityDetails", "{\"HdwId\":\"W1\",\"ApprovalRequired\":true,\"OldResponsibleRankId\":\"R1\"}")
+                    .Answer("GetCrewRanks", "[{\"Identifier\":\"R7\",\"Description\":\"Chief Steward\"}]")
+                    .Answer("SaveHMMWorkOrderResponsibility", "{\"Result\":{\"HdwId\":\"W1\"}}");
+                var told = false;
+                var token = new object();
+                Messenger.Default.Register<bool>(token, "P1", b => told = b);
+                var change = new HmmChangeResponsibilityDialogViewModel();
+                change.HookContext(new NavigationContext("HotelDefectManager", "HmmChangeResponsibilityDialogView"));
+                await change.OnNavigatedTo(new Dictionary<string, object> { { "WorkOrderId", "W1" }, { "VesselId", "V1" }, { "ParentId", "P1" } });
+                var detail = change.WorkOrderResponsibilityDetail;
+                detail.NewResponsibleDepartmentId = "D3";
+                await ModuleHost.Until(() => detail.ApproversList?.Count == 1);
+                detail.NewResponsibleRankId = "R5";
+
+                change.SaveCommand.Execute(null);
+                Assert.Empty(host.Dialogs.Alerts);
+
+                detail.NewApproverId = "R7";
+                change.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told);
+                Messenger.Default.Unregister(token);
+
+                var request = JObject.Parse(host.BodyOf("SaveHMMWorkOrderResponsibility"));
+                Assert.Equal(new[] { "W1", "D3", "R5", "R7" }, new[] { "HdwId", "NewResponsibleDepartmentId", "NewResponsibleRankId", "NewApproverId" }.Select(k => (string)request[k]));
+                Assert.Equal("Information: Responsibility changed successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task AVesselsDefectsAreSearchedByPassengerAndCabin()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCabins", "[{\"ComponentId\":\"K1\",\"ComponentName\":\"Suite 101\"}]")
+                    .Answer("GetHDMWorkBasketSearchResponse", "{\"Result\":[{\"HdwId\":\"W1\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                var search = new SearchDefectsDialogViewModel();
+                search.HookContext(new NavigationContext("HotelDefectManager", "SearchDefectsDialogView"));
+                await search.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "ParentId", "P1" } });
+                await ModuleHost.Until(() => search.CabinLookup != null);
+
+                search.PassengerName = "Lee";
+                search.SelectedCabin = search.CabinLookup.Single();
+                search.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => search.HotelDefects.Count() == 1);
+
+                var request = JObject.Parse(host.BodyOf("GetHDMWorkBasketSearchResponse"))["RequestEntity"];
+                Assert.Equal(new[] { "V1", "Lee", "K1" }, new[] { "VesselId", "PassagerName", "SuitId" }.Select(k => (string)request[k]));
+                Assert.Equal("W1", search.HotelDefects.Single().HdwId);
+            }
+        }
+
+        [Fact]
+        public async Task AReviewedWorkOrderShowsItsReportedSymptomsAndIsClosed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetScheduledHotelWODetail", "{\"WorkOrderSymptoms\":[{\"PwsId\":\"S1\",\"SymptomDescription\":\"Leak\"},"
+                    + "{\"PwsId\":\"" + WorkOrderSymptom.OtherSymptoms.GetKeyValue() + "\",\"SymptomDescription\":\"Other\",\"Comment\":\"Smell\"}]}")
+                    .Answer("UpdateHotelWOStatus", "{\"Result\":true}");
+                var close = new HmmCloseWorkOrderDialogViewModel();
+                close.HookContext(new NavigationContext("HotelDefectManager", "HmmCloseWorkOrderDialogView"));
+                await close.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SelectedVessel", new UserMenuItem { Identifier = "V1", DisplayText = "Aurora" } },
+                    { "SelectedWorkOrder", new HotelDefectWorkBasketResponseViewModel(new HotelDefectWorkBasketResponse { HdwId = "W1" }, close.NavigationContext, false) },
+                    { "ParentId", "P1" }, { "IsComponentCounterUpdated", false }
+                });
+                await ModuleHost.Until(() => close.ReportedWODetails != null);
+
+                Assert.Equal(new[] { "V1", "W1" }, new[] { "VesselId", "HdwId" }.Select(k => (string)JObject.Parse(host.BodyOf("GetScheduledHotelWODetail"))[k]));
+                Assert.Equal("Leak, Other", close.SymptomsObeserved);
+                Assert.True(close.ShowOtherSymptoms);
+                Assert.Equal("Smell", close.OtherSymptomsObserved);
+
+                close.CloseWorkOrderCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("UpdateHotelWOStatus"))["HdwIds"].Single());
+                Assert.Equal("Information: Defect closed successfully.", host.Dialogs.Alerts.Single());
             }
         }
     }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Framework.WorkAndRest;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAlert;
 using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
@@ -20,7 +22,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 015: a crew member signing in to record their hours of work and rest, signing crew on from the office, editing a crew member, and a rank's default hours.
+    /// Part 015: a crew member signing in to record their hours of work and rest, signing crew on from the office, editing a crew member, clearing a signed-off crew's hours, combining a temporary record, removing drills, and a rank's default hours.
     /// </summary>
     public class WorkAndRestTests
     {
@@ -156,6 +158,88 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Lee-Park", (string)JObject.Parse(host.BodyOf("SaveCrewMemberDetail"))["Surname"]);
                 Assert.Equal("Success: The crew details have been updated.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task TheTickedDrillsOfADayAreRemovedWithTheReasonGiven()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDrillHoursBetweenDateRange", "[{\"VdhId\":\"D2\",\"StartDate\":\"2026-03-10T14:00:00\"},{\"VdhId\":\"D1\",\"StartDate\":\"2026-03-10T08:00:00\"}]")
+                    .Answer("SaveRemovedDrillHoursWithReason", "{\"Result\":true}");
+                var remove = new RemoveDrillsDialogViewModel();
+                remove.HookContext(new NavigationContext("WorkAndRest", "RemoveDrillsDialogView"));
+                await remove.OnNavigatedTo(new RestAndWorkStartParameters { VesselId = "V1", WrkId = "W1", SelectedDate = new DateTime(2026, 3, 10) });
+                await ModuleHost.Until(() => remove.DrillHoursList != null);
+
+                Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("GetDrillHoursBetweenDateRange"))["WrkId"]);
+                Assert.Equal(new[] { "D1", "D2" }, remove.DrillHoursList.Select(d => d.VdhId));
+                remove.DrillHoursList[1].IsSelected = true;
+                remove.Reason = " ";
+                remove.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("SaveRemovedDrillHoursWithReason"));
+
+                remove.Reason = "Drill cancelled";
+                remove.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                var removed = JArray.Parse(host.BodyOf("SaveRemovedDrillHoursWithReason")).Single();
+                Assert.Equal(new[] { "D2", "W1", "Drill cancelled" }, new[] { (string)removed["VdhId"], (string)removed["WrkId"], (string)removed["Reason"] });
+                Assert.Equal("Success: Drill Hours removed successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task ASignedOffCrewsHoursAreClearedFromTheDateTheServiceProposes()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewClearHoursDate", "{\"StartDate\":\"2026-03-10T00:00:00\",\"EndDate\":\"2026-03-31T00:00:00\"}")
+                    .Answer("ClearCrewHoursAfterSignOff", "{\"RecordsAffected\":3}");
+                VesselCrewMember told = null;
+                var token = new object();
+                Messenger.Default.Register<VesselCrewMember>(token, "CrewUpdated", c => told = c);
+                var crew = new VesselCrewMember { CrewId = "C1" };
+                var clear = new ClearCrewHoursAfterSignOffViewModel();
+                clear.HookContext(new NavigationContext("WorkAndRest", "ClearCrewHoursAfterSignOffView"));
+                await clear.OnNavigatedTo(new RestAndWorkStartParameters { CrewMemberDetail = crew, SharedObject = new ClearCrewHoursRequest { WrkId = "W1", CrewId = "C1", VesselId = "V1" } });
+
+                Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("GetCrewClearHoursDate"))["WrkId"]);
+                Assert.Equal(new DateTime(2026, 3, 10), clear.SelectableStartDate);
+                Assert.False(clear.IsToDateMadatory);
+                clear.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                Messenger.Default.Unregister(token);
+
+                var cleared = JObject.Parse(host.BodyOf("ClearCrewHoursAfterSignOff"));
+                Assert.Equal("W1", (string)cleared["WrkId"]);
+                Assert.Equal(new DateTime(2026, 3, 10), (DateTime)cleared["StartDate"]);
+                Assert.Same(crew, told);
+                Assert.Equal("Success: Clear hours successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task ATemporaryRecordIsCombinedWithTheOneCrewRecordTicked()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewDetailForCombine", "[{\"WrkId\":\"W9\",\"CrewIdTemp\":\"T9\"},{\"WrkId\":\"W2\",\"CrewId\":\"C2\"}]")
+                    .Answer("GetCrewFromOffice", "[{\"CrewId\":\"C5\"},{\"CrewId\":\"C6\"}]");
+                var combine = new CrewCombineDialogViewModel();
+                combine.HookContext(new NavigationContext("WorkAndRest", "CrewCombineDialogView"));
+                await combine.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "wrkId", "W9" } });
+                await ModuleHost.Until(() => combine.FromOfficeCrewList.Count == 2 && combine.OnBoardCrewList.Count == 1);
+
+                Assert.Equal("W9", combine.UnSyncedCrewList.Single().WrkId);
+                Assert.Equal("C2", combine.OnBoardCrewList.Single().CrewId);
+                Assert.False(combine.CombineCommand.CanExecute(null));
+                combine.FromOfficeCrewList[0].IsChecked = true;
+                combine.FromOfficeCrewList[1].IsChecked = true;
+                Assert.False(combine.FromOfficeCrewList[0].IsChecked);
+
+                combine.CombineCommand.Execute(null);
+                Assert.Contains(host.Dialogs.Alerts.Concat(host.Dialogs.Shown), a => a.Contains("CombineConfirmationDialogView"));
             }
         }
     }
