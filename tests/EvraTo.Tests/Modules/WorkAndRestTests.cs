@@ -82,7 +82,7 @@ namespace EvraTo.Tests.Modules
             using (var host = new ModuleHost())
             {
                 host.Answer("GetCrewFromOffice", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"StartDate\":\"2026-03-02T10:30:00\",\"EndDate\":\"2026-09-02T00:00:00\"},{\"CrewId\":\"C2\",\"FirstName\":\"Bo\"}]")
-                    .Answer("SaveCrewServiceDetail", "{}");
+                    .Answer("SaveCrewServiceDetail", body => { System.Threading.Thread.Sleep(200); return "{}"; });
                 var signOn = new CrewSignOnDialogViewModel();
                 signOn.HookContext(new NavigationContext("WorkAndRest", "CrewSignOnDialogView"));
                 await signOn.OnNavigatedTo("V1");
@@ -92,6 +92,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetCrewFromOffice"))["VesId"]);
                 Assert.False(signOn.SaveCommand.CanExecute(null));
                 office.OfficeList[0].IsChecked = true;
+                // The answer waits so that, as on the UI thread, the save's continuation runs after the command returns.
                 signOn.SaveCommand.Execute(null);
                 await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
 
