@@ -3,8 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.HazOcs.ViewModel.Data.Start.Summary;
+using EvraTo.Framework.HazOcs.ViewModel.Start.AddHazOcc;
+using EvraTo.Framework.HazOcs.ViewModel.Start.Manage;
+using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HazOcs.ViewModel.Start;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -12,7 +21,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period.
+    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; choosing a new report's type; reopening a report, mapping it to a parent, the reports linked to it and pending actions.
     /// </summary>
     public class HazOcsTests
     {
@@ -35,6 +44,136 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new DateTime(2026, 1, 1), start.FromDate);
                 Assert.Equal(new[] { "Slip on deck", "Fuel spill" }, reports.Select(r => r.Entity.ReportTitle));
                 Assert.Equal("H1", reports.SelectedItem.Entity.Identifier);
+            }
+        }
+
+        [Fact]
+        public async Task AClosedReportIsReopenedOnlyToAChosenStageAndItsListIsToldSo()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazOccReportDetail", "{\"ReportId\":\"H1\",\"StatusId\":\"" + HazOccReportStatus.Closed.GetKeyValue() + "\"}")
+                    .Answer("ReopenHazOccReport", "{\"OperationSuccess\":true}");
+                bool? told = null;
+                var token = new object();
+                Messenger.Default.Register<bool>(token, "P1", b => told = b);
+                var reopen = new ReOpenReportViewModel();
+                reopen.HookContext(new NavigationContext("HazOcs", "ReOpenReportView"));
+                await reopen.OnNavigatedTo(new HazOcsParameter { ReportId = "H1", ParentId = "P1", VesselId = "V1" });
+
+                Assert.True(reopen.IsReportClosed);
+                Assert.False(reopen.IsOriginalReport);
+                reopen.Incident.ReopenComments = "Witness statement missing";
+                reopen.SaveCommand.Execute(null);
+                Assert.Equal("Error: Reopen status can not bLank.", host.Dialogs.Alerts.Single());
+
+                reopen.IsReportAndOfficeReview = true;
+                reopen.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told != null);
+                Messenger.Default.Unregister(token);
+
+                var request = JObject.Parse(host.BodyOf("ReopenHazOccReport"));
+                Assert.Equal(HazOccReportStatus.OfficeReview.GetKeyValue(), (string)request["StatusId"]);
+                Assert.Equal("Witness statement missing", (string)request["ReopenComments"]);
+                Assert.Equal("Information: Report Re-Opened successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task AReportIsMappedToAnotherReportAsItsParentButNeverToItself()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("MapParentHazOccReport", "{\"OperationSuccess\":true,\"Result\":true}");
+                var map = new MapParentDialogViewModel();
+                map.HookContext(new NavigationContext("HazOcs", "MapParentDialogView"));
+                await map.OnNavigatedTo(new HazOccPreviewResponseViewModel(new HazOccPreviewResponse { Identifier = "H2", VesselId = "V1" }, map.NavigationContext));
+                Action<string> mapTo = id =>
+                {
+                    map.HazOccLookup.SelectedItem = new BaseScrollItem<hazOccLookupWrapper>(new hazOccLookupWrapper(new IncidentPreview { Identifier = id }));
+                    map.SaveCommand.Execute(null);
+                };
+
+                mapTo("H2");
+                Assert.Equal("Error: Parent report cannot be the same as child report.", host.Dialogs.Alerts.Single());
+                Assert.Empty(host.Requests.Where(r => r.PathAndQuery.Contains("MapParentHazOccReport")));
+
+                mapTo("H1");
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("MapParentHazOccReport?incidentId=H2&parentIncidentId=H1"));
+                Assert.Equal("Information: Parent report mapped successfully.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task AChildReportsLinkedReportsAreThoseOfItsParent()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetIncidentPreviewsChildren", "[{\"Identifier\":\"H2\"},{\"Identifier\":\"H3\"}]")
+                    .Answer("GetHazOccLinkPaged", "{\"Result\":[{\"Identifier\":\"H1\"}],\"PageNumber\":1,\"PageSize\":1,\"TotalPages\":1,\"TotalRecords\":1}");
+                var linked = new ViewRelatedEventsViewModel();
+                linked.HookContext(new NavigationContext("HazOcs", "ViewRelatedEventsView"));
+                await linked.OnNavigatedTo(new HazOcsParameter { SelectedIncidentId = "H2", ParentReportId = "H1", VesselId = "V1" });
+                await ModuleHost.Until(() => linked.ChildHazoccReports != null && linked.ParentReport != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetIncidentPreviewsChildren?reportId=H1"));
+                var request = JObject.Parse(host.BodyOf("GetHazOccLinkPaged"));
+                Assert.Equal(new[] { "H1", "V1" }, new[] { (string)request["RequestEntity"]["IncidentReportId"], (string)request["RequestEntity"]["VesselId"] });
+                Assert.Equal(new[] { "H2", "H3" }, linked.ChildHazoccReports.Select(r => r.Entity.Identifier));
+                Assert.Equal("H1", linked.ParentReport.Entity.Identifier);
+            }
+        }
+
+        [Fact]
+        public async Task PendingActionsAreListedToTheEndOfTheLastDayAskedForOrOfToday()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazOccPendingActions", "{\"Result\":[{\"ActionToBeTaken\":\"Fix rail\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                Func<DateTime, Task<ViewPendingActionsViewModel>> open = async end =>
+                {
+                    var pending = new ViewPendingActionsViewModel();
+                    pending.HookContext(new NavigationContext("HazOcs", "ViewPendingActionsView"));
+                    await pending.OnNavigatedTo(new HazOcsParameter { VesselId = "V1", PopupTitle = "Pending Actions - Aurora", StartDate = new DateTime(2026, 1, 1), EndDate = end });
+                    await ModuleHost.Until(() => pending.PendingActions?.Count() == 1);
+                    return pending;
+                };
+
+                var listed = await open(new DateTime(2026, 3, 31, 9, 0, 0));
+                var request = JObject.Parse(host.BodyOf("GetHazOccPendingActions"));
+                Assert.Equal("V1", (string)request["VesselId"]);
+                Assert.Equal(new DateTime(2026, 3, 31, 23, 59, 59), (DateTime)request["ToDate"]);
+                Assert.Equal("Pending Actions - Aurora", listed.Title);
+                Assert.Equal("Fix rail", listed.PendingActions.Single().Entity.ActionToBeTaken);
+
+                await open(default(DateTime));
+                Assert.Equal(DateTime.Today.AddDays(1).AddSeconds(-1), (DateTime)JObject.Parse(host.BodyOf("GetHazOccPendingActions"))["ToDate"]);
+            }
+        }
+
+        [Fact]
+        public async Task ANewReportTakesOneTypeAndIllnessIsOfferedOnlyWithMedicalAccess()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazoccReportTypes", "[{\"Identifier\":\"" + HazOccReportType.IllnessReport.GetKeyValue() + "\",\"Description\":\"Illness\"},"
+                    + "{\"Identifier\":\"T2\",\"Description\":\"Near Miss\"},{\"Identifier\":\"T3\",\"Description\":\"Accident\"}]");
+                object chosen = null;
+                var token = new object();
+                Messenger.Default.Register<HazOccReportViewModel>(token, "P1", t => chosen = t);
+                var add = new AddHazOccViewModel();
+                add.HookContext(new NavigationContext("HazOcs", "AddHazOccView"));
+                await add.OnNavigatedTo(new HazOcsParameter { ParentId = "P1", HasAccessToMedicalManager = false });
+
+                Assert.Equal(new[] { "Near Miss", "Accident" }, add.IncidentTypes.Select(t => t.Description));
+                Assert.False(add.NextCommand.CanExecute(null));
+                var nearMiss = add.IncidentTypes[0];
+                add.IncidentTypes[1].IsChecked = true;
+                Assert.False(nearMiss.IsEnabled);
+                add.NextCommand.Execute(null);
+                Messenger.Default.Unregister(token);
+                Assert.Equal("Accident", ((HazOccReportViewModel)chosen).Description);
             }
         }
     }

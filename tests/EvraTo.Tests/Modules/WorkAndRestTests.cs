@@ -16,6 +16,12 @@ using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using System.Collections.Generic;
+using EvraTo.Framework.WorkAndRest;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAlert;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Tests.Modules
 {
@@ -99,6 +105,174 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Aurora", report.VesselName);
                 Assert.Equal("Ann Lee", day.SeafarerName);
                 Assert.Equal("AB", day.Rank);
+            }
+        }
+
+        [Fact]
+        public async Task CrewTickedFromTheOfficeAreSignedOnToTheVesselFromTheDayTheyStart()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewFromOffice", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"StartDate\":\"2026-03-02T10:30:00\",\"EndDate\":\"2026-09-02T00:00:00\"},{\"CrewId\":\"C2\",\"FirstName\":\"Bo\"}]")
+                    .Answer("SaveCrewServiceDetail", body => { System.Threading.Thread.Sleep(200); return "{}"; });
+                var signOn = new CrewSignOnDialogViewModel();
+                signOn.HookContext(new NavigationContext("WorkAndRest", "CrewSignOnDialogView"));
+                await signOn.OnNavigatedTo("V1");
+                var office = signOn.Items.OfType<SignOnFromOfficeViewModel>().Single();
+                await ModuleHost.Until(() => office.OfficeList != null);
+
+                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetCrewFromOffice"))["VesId"]);
+                Assert.False(signOn.SaveCommand.CanExecute(null));
+                office.OfficeList[0].IsChecked = true;
+                // The answer waits so that, as on the UI thread, the save's continuation runs after the command returns.
+                signOn.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+
+                var saved = JArray.Parse(host.BodyOf("SaveCrewServiceDetail")).Single();
+                Assert.Equal(new[] { "C1", "V1" }, new[] { (string)saved["CrewId"], (string)saved["VesId"] });
+                Assert.Equal(new DateTime(2026, 3, 2), (DateTime)saved["StartDate"]);
+                Assert.Equal("Information: The selected crew members were signed on successfully.", host.Dialogs.Alerts[0]);
+                Assert.StartsWith("You have signed on 1 crew member", host.Dialogs.Alerts[1]);
+            }
+        }
+
+        [Fact]
+        public async Task ACrewMembersDefaultHoursAreThoseOfTheirRankInTheirDepartmentForTheWatchChosen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOnboardDepartmentDetail", "[{\"Identifier\":\"D2\",\"Description\":\"Engine\"}]")
+                    .Answer("GetRankDefaultHourDetail", "[{\"RnkId\":\"R1\",\"IsOnWatch\":true},{\"RnkId\":\"R1\",\"IsOnWatch\":false},{\"RnkId\":\"R2\",\"IsOnWatch\":false}]");
+                var sent = new List<RankDefaultHoursViewModel>();
+                var token = new object();
+                Messenger.Default.Register<RankDefaultHoursViewModel>(token, Constant.SetDefaultHours, sent.Add);
+                var hours = new SetDefaultHoursViewModel();
+                hours.HookContext(new NavigationContext("WorkAndRest", "SetDefaultHoursView"));
+                await hours.OnNavigatedTo(new object[] { new VesselCrewMember { RnkId = "R1", DepId = "D2", WatchKeeping = true }, new DateTime(2026, 3, 1), "V1" });
+                await ModuleHost.Until(() => hours.WorkAndRestDetailsList.Count == 3);
+
+                Assert.Equal("D2", (string)JObject.Parse(host.BodyOf("GetRankDefaultHourDetail"))["DepartmentId"]);
+                Assert.True(hours.IsOnWatch);
+                hours.IsOnWatch = false;
+                hours.OverwritePlannedHours = true;
+                hours.SetDefaultHoursCommand.Execute(null);
+                Messenger.Default.Unregister(token);
+
+                Assert.Same(hours.WorkAndRestDetailsList[1], sent.Single());
+                Assert.True(sent.Single().OverwritePlannedHours);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedCrewMemberIsSavedOnlyWithTheirNamesAndTheCrewListIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewMemberForEdit", "{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"Surname\":\"Lee\",\"DateOfBirth\":\"1990-04-12T00:00:00\",\"RnkId\":\"R1\",\"DepId\":\"D1\",\"NatId\":\"N1\","
+                    + "\"StartDate\":\"2026-01-05T00:00:00\",\"EndDate\":\"2026-07-05T00:00:00\"}")
+                    .Answer("SaveCrewMemberDetail", "{}");
+                VesselCrewMember told = null;
+                var token = new object();
+                Messenger.Default.Register<VesselCrewMember>(token, "CrewUpdated", c => told = c);
+                var edit = new EditCrewViewModel();
+                edit.HookContext(new NavigationContext("WorkAndRest", "EditCrewDialogView"));
+                await edit.OnNavigatedTo("C1");
+                await ModuleHost.Until(() => edit.CrewDetails != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetCrewMemberForEdit?crewId=C1"));
+                edit.CrewDetails.Surname = " ";
+                edit.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("SaveCrewMemberDetail"));
+
+                edit.CrewDetails.Surname = "Lee-Park";
+                edit.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => told != null);
+                Messenger.Default.Unregister(token);
+
+                Assert.Equal("Lee-Park", (string)JObject.Parse(host.BodyOf("SaveCrewMemberDetail"))["Surname"]);
+                Assert.Equal("Success: The crew details have been updated.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task TheTickedDrillsOfADayAreRemovedWithTheReasonGiven()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDrillHoursBetweenDateRange", "[{\"VdhId\":\"D2\",\"StartDate\":\"2026-03-10T14:00:00\"},{\"VdhId\":\"D1\",\"StartDate\":\"2026-03-10T08:00:00\"}]")
+                    .Answer("SaveRemovedDrillHoursWithReason", "{\"Result\":true}");
+                var remove = new RemoveDrillsDialogViewModel();
+                remove.HookContext(new NavigationContext("WorkAndRest", "RemoveDrillsDialogView"));
+                await remove.OnNavigatedTo(new RestAndWorkStartParameters { VesselId = "V1", WrkId = "W1", SelectedDate = new DateTime(2026, 3, 10) });
+                await ModuleHost.Until(() => remove.DrillHoursList != null);
+
+                Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("GetDrillHoursBetweenDateRange"))["WrkId"]);
+                Assert.Equal(new[] { "D1", "D2" }, remove.DrillHoursList.Select(d => d.VdhId));
+                remove.DrillHoursList[1].IsSelected = true;
+                remove.Reason = " ";
+                remove.SaveCommand.Execute(null);
+                Assert.Null(host.BodyOf("SaveRemovedDrillHoursWithReason"));
+
+                remove.Reason = "Drill cancelled";
+                remove.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                var removed = JArray.Parse(host.BodyOf("SaveRemovedDrillHoursWithReason")).Single();
+                Assert.Equal(new[] { "D2", "W1", "Drill cancelled" }, new[] { (string)removed["VdhId"], (string)removed["WrkId"], (string)removed["Reason"] });
+                Assert.Equal("Success: Drill Hours removed successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task ASignedOffCrewsHoursAreClearedFromTheDateTheServiceProposes()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewClearHoursDate", "{\"StartDate\":\"2026-03-10T00:00:00\",\"EndDate\":\"2026-03-31T00:00:00\"}")
+                    .Answer("ClearCrewHoursAfterSignOff", "{\"RecordsAffected\":3}");
+                VesselCrewMember told = null;
+                var token = new object();
+                Messenger.Default.Register<VesselCrewMember>(token, "CrewUpdated", c => told = c);
+                var crew = new VesselCrewMember { CrewId = "C1" };
+                var clear = new ClearCrewHoursAfterSignOffViewModel();
+                clear.HookContext(new NavigationContext("WorkAndRest", "ClearCrewHoursAfterSignOffView"));
+                await clear.OnNavigatedTo(new RestAndWorkStartParameters { CrewMemberDetail = crew, SharedObject = new ClearCrewHoursRequest { WrkId = "W1", CrewId = "C1", VesselId = "V1" } });
+
+                Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("GetCrewClearHoursDate"))["WrkId"]);
+                Assert.Equal(new DateTime(2026, 3, 10), clear.SelectableStartDate);
+                Assert.False(clear.IsToDateMadatory);
+                clear.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                Messenger.Default.Unregister(token);
+
+                var cleared = JObject.Parse(host.BodyOf("ClearCrewHoursAfterSignOff"));
+                Assert.Equal("W1", (string)cleared["WrkId"]);
+                Assert.Equal(new DateTime(2026, 3, 10), (DateTime)cleared["StartDate"]);
+                Assert.Same(crew, told);
+                Assert.Equal("Success: Clear hours successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task ATemporaryRecordIsCombinedWithTheOneCrewRecordTicked()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewDetailForCombine", "[{\"WrkId\":\"W9\",\"CrewIdTemp\":\"T9\"},{\"WrkId\":\"W2\",\"CrewId\":\"C2\"}]")
+                    .Answer("GetCrewFromOffice", "[{\"CrewId\":\"C5\"},{\"CrewId\":\"C6\"}]");
+                var combine = new CrewCombineDialogViewModel();
+                combine.HookContext(new NavigationContext("WorkAndRest", "CrewCombineDialogView"));
+                await combine.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "wrkId", "W9" } });
+                await ModuleHost.Until(() => combine.FromOfficeCrewList.Count == 2 && combine.OnBoardCrewList.Count == 1);
+
+                Assert.Equal("W9", combine.UnSyncedCrewList.Single().WrkId);
+                Assert.Equal("C2", combine.OnBoardCrewList.Single().CrewId);
+                Assert.False(combine.CombineCommand.CanExecute(null));
+                combine.FromOfficeCrewList[0].IsChecked = true;
+                combine.FromOfficeCrewList[1].IsChecked = true;
+                Assert.False(combine.FromOfficeCrewList[0].IsChecked);
+
+                combine.CombineCommand.Execute(null);
+                Assert.Contains(host.Dialogs.Alerts.Concat(host.Dialogs.Shown), a => a.Contains("CombineConfirmationDialogView"));
             }
         }
     }
