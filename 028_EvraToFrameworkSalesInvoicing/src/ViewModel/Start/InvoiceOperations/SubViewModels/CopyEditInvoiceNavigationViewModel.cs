@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.NavigationDetailView;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -29,6 +30,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         #endregion
 
         #region Methods
+        protected override INavigationChild CreateDetail()
+        {
+            return new CopyEditInvoiceDetailViewModel(NavigationContext, Close, SetTitle);
+        }
+
         protected override void Refresh(object parameter)
         {
             var inputParameter = parameter as Dictionary<string, object>;
@@ -93,7 +99,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         {
             // Dirtiness is read from the detail's context, but the confirm handler clears the
             // pane's own context.
-            if (Detail != null && Detail.NavigationContext != null && Detail.NavigationContext.IsDirty)
+            if (Detail is EvraTo.Framework.Common.ViewModel.BaseViewModel detail && detail.NavigationContext != null && detail.NavigationContext.IsDirty)
             {
                 VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", (obj) =>
                 {
