@@ -1,4 +1,6 @@
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -7,6 +9,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class InvoiceHeaderTemporaryMainViewModel
     {
+        public InvoiceHeaderTemporaryMainViewModel()
+        {
+        }
+
+        public InvoiceHeaderTemporaryMainViewModel(InvoiceHeaderTemporaryMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceHeaderTemporaryMainViewModel(InvoiceHeaderTemporaryMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Reloads the wrapped invoice when its id changes; a wrapper that loads its invoice
         /// overrides this.

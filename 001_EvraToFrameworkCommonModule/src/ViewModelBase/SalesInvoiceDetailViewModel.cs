@@ -13,6 +13,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SalesInvoiceDetailViewModel : BaseEntityWrapper<SalesInvoiceDetail>
     {
+        #region Constructor
+        public SalesInvoiceDetailViewModel()
+        {
+        }
+
+        public SalesInvoiceDetailViewModel(SalesInvoiceDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// The assignment comes before AddConditionalIsDirty, so anything that runs on the dirty

@@ -445,7 +445,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
         public InvoiceDetailTemporaryMainWrapperViewModel(INavigationContext navigationContext,
             InvoiceDetailTemporaryMain entity, string chartHeaderId, string coyId, string headerCurrency, string baseCurrency, Action onMultiPartDetailsChanged,
-            Action<InvoiceDetailTemporaryMainWrapperViewModel> onAuxValueChanged, Action onLineTotalAmountChange, bool isRecharge, bool isRecovery, bool isGLRecovery,bool isCreditInvoice, bool isDuplicateLine = false, List<DefferedMappedAccount> deferredIncomeAccount = null, Action showServiceDateMandatoryRequired = null) : base(entity, navigationContext)
+            Action<InvoiceDetailTemporaryMainWrapperViewModel> onAuxValueChanged, Action onLineTotalAmountChange, bool isRecharge = false, bool isRecovery = false, bool isGLRecovery = false, bool isCreditInvoice = false, bool isDuplicateLine = false, List<DefferedMappedAccount> deferredIncomeAccount = null, Action showServiceDateMandatoryRequired = null) : base(entity, navigationContext)
         {
             _isCreditInvoice = isCreditInvoice;
             _oldEntity = new InvoiceDetailTemporaryMain();
@@ -502,8 +502,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
 
         public InvoiceDetailTemporaryMainWrapperViewModel(INavigationContext navigationContext,
-            string chartHeaderId, string coyId, string headerCurrency, string baseCurrency, Action onMultiPartDetailsChanged,
-            Action<InvoiceDetailTemporaryMainWrapperViewModel> onAuxValueChanged, Action onLineTotalAmountChange, bool isCreditInvoice, List<DefferedMappedAccount> deferredIncomeAccount, Action showServiceDateMandatoryRequired) : base(navigationContext)
+            string chartHeaderId, string coyId, string headerCurrency, string baseCurrency, Action onMultiPartDetailsChanged = null,
+            Action<InvoiceDetailTemporaryMainWrapperViewModel> onAuxValueChanged = null, Action onLineTotalAmountChange = null, bool isCreditInvoice = false, List<DefferedMappedAccount> deferredIncomeAccount = null, Action showServiceDateMandatoryRequired = null) : base(navigationContext)
         {
             _isCreditInvoice = isCreditInvoice;
             IsCurrencyReadOnly = false;

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
@@ -15,6 +19,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance;
 using EvraTo.Framework.Common.ViewModel;
@@ -49,6 +54,65 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         public decimal? ReversalParentInvoiceTotalAmount;
 
         #endregion Fields
+
+        #region Constructor
+
+        /// <summary>
+        /// Design-time constructor over an empty header.
+        /// </summary>
+        public SalesInvoiceHeaderWrapperViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps an invoice header for the add, copy, edit and reverse screens. Dirty marking starts
+        /// only when the screen calls SetStartMarkDirty after loading; LoadRequiredDetails loads
+        /// what the header needs.
+        /// </summary>
+        public SalesInvoiceHeaderWrapperViewModel(EvraTo.Framework.Common.Services.INavigationContext context, InvoiceHeaderTemporaryMain entity, bool isMasterRequired = false, Action onChanged = null,
+            bool isFromRechargeRecoveryDialog = false, bool isAdd = false, bool isCopy = false, bool isReverse = false, bool showServiceDateValidations = false)
+            : base(entity, context, false)
+        {
+            _isMasterRequired = isMasterRequired;
+            OnChanged = onChanged;
+            IsFromRechargeRecoveryDialog = isFromRechargeRecoveryDialog;
+            IsAdd = isAdd;
+            IsCopy = isCopy;
+            IsReverse = isReverse;
+            IsEdit = !isAdd && !isCopy && !isReverse;
+            ShowServiceDateValidations = showServiceDateValidations;
+            _headerCurrency = entity?.CurrencyId;
+            _oldPONumber = entity?.PoNumber;
+            _deletedInvoiceDetailLineRowGuid = new List<string>();
+
+            var customerTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.Principal, CompanyTypeEnum.ShippingAgent, CompanyTypeEnum.Others };
+            _customerTypesForSearch = customerTypes.Select(x => x.GetKeyValue()).ToList();
+            CustomerLookup = new CompanyLookupControlViewModel(NavigationContext,
+                new CompanyLookupParameters { CompanyTypes = customerTypes, FetchAPValid = true, FetchOnlyActivatedAccountingCompanies = true, ShowCredit = true, FetchInterCompany = true },
+                CustomerLookup_SelectedItemChanged);
+            ClientLookup = new CompanyLookupControlViewModel(NavigationContext,
+                new CompanyLookupParameters { CompanyTypes = customerTypes, FetchOnlyActivatedAccountingCompanies = true },
+                ClientLookup_SelectedItemChanged);
+            CustomerDetail = new CalloutViewModel<string, CompanyEntityDetails>(NavigationContext, (companyId, token) => VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token), CanMakeCalloutCall);
+            InvoicingCompanyDetail = new CalloutViewModel<string, CompanyEntityDetails>(NavigationContext, (companyId, token) => VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token));
+
+            Messenger.Default.Register<IEnumerable<EntityRechargeRecoveryLinesResultViewModel>>(this, NavigationContext?.ID, AddFromRechargeRecovery);
+            Messenger.Default.Register<IEnumerable<HOBBillingInputDetailsResponseViewModel>>(this, NavigationContext?.ID, AddFromHOB);
+            Messenger.Default.Register<bool>(this, "IsHOB", CheckIsHOB);
+
+            AddValidationRules();
+        }
+
+        /// <summary>
+        /// Loads the lookups, attributes, lines and company details the header needs; for a new
+        /// credit note the credit attribute is set.
+        /// </summary>
+        public Task LoadRequiredDetails(bool isCreateCreditNote)
+        {
+            return LoadEntiyOnEntityIdChange(isCreateCreditNote);
+        }
+
+        #endregion Constructor
 
         #region Properties
 

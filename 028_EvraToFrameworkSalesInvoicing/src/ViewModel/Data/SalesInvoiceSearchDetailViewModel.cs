@@ -92,6 +92,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         }
 
         /// <summary>
+        /// Initializes a new instance of the SalesInvoiceSearchDetailViewModel class over an invoice
+        /// of a search; the customer callout loads the customer's company details on demand.
+        /// </summary>
+        public SalesInvoiceSearchDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, EvraTo.Contracts.Custom.Accounts.SalesInvoiceDetail entity)
+            : base(entity, context)
+        {
+            CustomerDetail = new CalloutViewModel<string, CompanyEntityDetails>(NavigationContext, (customerId, token) => VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(customerId, token));
+        }
+
+        /// <summary>
         /// Gets or set the _functionalCurrency.
         /// </summary>
         public string FunctionalCurrency
