@@ -39,5 +39,6 @@ namespace EvraTo.Framework.Common.Model
         UploadSuccessful,
         Uploading,
         Validated,
+        NoFile,
     }
 }

@@ -43,8 +43,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         /// Creates the side list of <paramref name="navigationContext"/> under the heading
         /// <paramref name="title"/>.
         /// </summary>
-        protected SideListViewModel(INavigationContext navigationContext, string title)
-            : base(navigationContext)
+        protected SideListViewModel(INavigationContext navigationContext, string title, bool dataIsPaged = true)
+            : base(navigationContext, dataIsPaged)
         {
             _title = title;
         }

@@ -7,6 +7,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
     /// </summary>
     public enum APEnableEnum
     {
+        None,
+
         [EnumValueData(Name = "AP enabled on invoice", KeyValue = "APEnabled")]
         APEnabled,
 

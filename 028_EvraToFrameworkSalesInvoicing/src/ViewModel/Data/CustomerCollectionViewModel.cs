@@ -38,7 +38,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         /// without a check. The office argument decides which of the two lookup modes GetItems
         /// uses.
         /// </summary>
-        public CustomerCollectionViewModel(string searchText, List<CompanyTypeEnum> listOfCompanies, CompanyTypeEnum? companyType, VesselManOffType? selectedVesselManagementType, LookupViewModel SelectedOffice)
+        public CustomerCollectionViewModel(string searchText, List<CompanyTypeEnum> listOfCompanies, CompanyTypeEnum? companyType, VesselManOffType? selectedVesselManagementType, LookupViewModel SelectedOffice = null)
             : base(false)
         {
             if (_companySearchPagedRequest == null)

@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice;
@@ -463,6 +464,71 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             if (this.DeletedIndIds == null)
             {
                 this.DeletedIndIds = new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// Wraps a vessel sales invoice header with the settings the invoice screen opens it with.
+        /// The lines are wrapped and loaded at once; OnRefreshComplete, when given, runs after
+        /// they have loaded.
+        /// </summary>
+        public VesselSalesInvoiceHeaderWrapperViewModel(VesselSalesInvoiceHeaderWrapperParameters parameters)
+            : base(parameters.Entity, parameters.Context, parameters.MarkIsDirty)
+        {
+            this.OnValueChanges = parameters.OnValueChanges;
+            this._baseCurrency = parameters.BaseCurrency;
+            this._localCurrency = parameters.LocalCurrency;
+            this._isInEditMode = parameters.IsInEditMode;
+            this._isInCopyMode = parameters.IsCopyMode;
+            this._isReverseInvoice = parameters.IsReverseInvoice;
+            this._isCreditNote = parameters.IsCreditNote;
+            this._isMasterInvoice = parameters.IsMasterInvoice;
+            this._chartHeaderId = parameters.ChartHeaderId;
+            this._supplierCompanyName = parameters.SupplierCompanyName;
+            if (string.IsNullOrWhiteSpace(this.Entity.SourceCompanyId))
+            {
+                this.Entity.SourceCompanyId = parameters.SourceCompanyId;
+            }
+            if (string.IsNullOrWhiteSpace(this.Entity.SourceCoyId))
+            {
+                this.Entity.SourceCoyId = parameters.SupplierCoyId;
+            }
+            this.DeletedIndIds = new List<string>();
+
+            this.CustomerLookup = new CompanyLookupControlViewModel(this.NavigationContext,
+                new CompanyLookupParameters
+                {
+                    CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.Customer, CompanyTypeEnum.EvraToCustomer, CompanyTypeEnum.EvraToCustomerApprovedAgent, CompanyTypeEnum.MasterOwner },
+                    FetchAPValid = true,
+                    FetchOnlyActivatedAccountingCompanies = true
+                },
+                this.CustomerLookup_SelectedItemChanged);
+            this.InvoicingCompanyDetail = new CalloutViewModel<string, CompanyEntityDetails>(this.NavigationContext, (companyId, token) => this.VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token));
+            this.SalesInvoiceDetail = new VesselInvoiceLinesCollectionViewModel(new VesselInvoiceLinesCollectionParameters
+            {
+                Context = this.NavigationContext,
+                VessInvoiceDetailList = this.Entity.VessInvoiceDetailTemporaries,
+                ChartHeaderId = parameters.ChartHeaderId,
+                BaseCurrency = parameters.BaseCurrency,
+                CoyId = parameters.SupplierCoyId,
+                InvoiceDate = this.InvoiceDate,
+                RaiseCommandChanges = this.OnRaiseCommandChange,
+                LocalCurrency = parameters.LocalCurrency,
+                IsReverseInvoice = parameters.IsReverseInvoice,
+                OnRefreshAction = parameters.OnRefreshComplete,
+                IsMasterInvoice = parameters.IsMasterInvoice
+            });
+            this.SalesInvoiceDetail.CustomerCoyId = this.DestinationCoyId;
+            this.SalesInvoiceDetail.CustomerCompanyId = this.DestinationCompanyId;
+            this.SalesInvoiceDetail.HeaderCurrencyId = this.CurrencyId;
+
+            Messenger.Default.Register<List<VesselInvoiceDetailTemporaryMainWrapperViewModel>>(this, this.NavigationContext.ID, this.AddBasicLineItem);
+            this.AddValidationRules();
+
+            this.SalesInvoiceDetail.Refresh();
+            if (!string.IsNullOrWhiteSpace(this.DestinationCompanyId))
+            {
+                _ = this.GetSelectedItem(this.DestinationCompanyId);
             }
         }
 

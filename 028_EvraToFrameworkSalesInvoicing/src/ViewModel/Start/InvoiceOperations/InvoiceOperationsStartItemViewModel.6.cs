@@ -105,13 +105,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
         {
             // Items with AP enabled and a blank PO number cannot be issued directly; they are
             // handed to the email dialog together with a batch request for just those ids.
-            if (SalesInvoiceList.SelectedItems != null && SalesInvoiceList.SelectedItems.Any(x => x.APEnable != SalesInvoiceApEnable.None && string.IsNullOrWhiteSpace(x.PONumber)))
+            if (SalesInvoiceList.SelectedItems != null && SalesInvoiceList.SelectedItems.Any(x => x.APEnable != APEnableEnum.None && string.IsNullOrWhiteSpace(x.PONumber)))
             {
                 // The flag passed here is true when the items lacking a PO number belong to more
                 // than one customer, for example three items from two customers gives true.
                 VMService.ModuleNavigationService.SalesInvoicing.EntityAttachToEmailDialogView(NavigationContext, null,
                             SalesInvoiceList.SelectedItems
-                                .Where(x => x.APEnable != SalesInvoiceApEnable.None && string.IsNullOrWhiteSpace(x.PONumber))
+                                .Where(x => x.APEnable != APEnableEnum.None && string.IsNullOrWhiteSpace(x.PONumber))
                                 .Select(x => x.CustomerId)
                                 .Distinct()
                                 .ToList()
@@ -120,13 +120,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                             {
                                 AccountingCompanyId = SalesInvoiceSearchRequest.AccountingCompanyId,
                                 InvoiceIds = SalesInvoiceList.SelectedItems
-                                            .Where(x => x.APEnable != SalesInvoiceApEnable.None && string.IsNullOrWhiteSpace(x.PONumber))
+                                            .Where(x => x.APEnable != APEnableEnum.None && string.IsNullOrWhiteSpace(x.PONumber))
                                             .Select(x => x.InvoiceId)
                                             .ToList()
                             }, false);
             }
 
-            if (SalesInvoiceList.SelectedItems != null && SalesInvoiceList.SelectedItems.Any(x => x.APEnable == SalesInvoiceApEnable.None || !string.IsNullOrWhiteSpace(x.PONumber)))
+            if (SalesInvoiceList.SelectedItems != null && SalesInvoiceList.SelectedItems.Any(x => x.APEnable == APEnableEnum.None || !string.IsNullOrWhiteSpace(x.PONumber)))
             {
                 // Any earlier pending request is released before a new token is made, so only the
                 // latest issue call can still be cancelled.
@@ -137,7 +137,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                 {
                     AccountingCompanyId = SalesInvoiceSearchRequest.AccountingCompanyId,
                     InvoiceIds = SalesInvoiceList.SelectedItems
-                                .Where(x => x.APEnable == SalesInvoiceApEnable.None || !string.IsNullOrWhiteSpace(x.PONumber))
+                                .Where(x => x.APEnable == APEnableEnum.None || !string.IsNullOrWhiteSpace(x.PONumber))
                                 .Select(x => x.InvoiceId)
                                 .ToList(),
                 };

@@ -32,7 +32,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
         private string _voucherNumber;
         private bool _isNegativeAmount;
         private object _parameterFromAP;
-        public VesselInvoiceOperationStartItemsViewModel() : base(NavigationContext.DesignContext(), "Vessel Sales Invoicing")
+        public VesselInvoiceOperationStartItemsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Vessel Sales Invoicing")
         {
             if (IsInDesignMode)
             {

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.Vessel_Adminstrative_T
         }
 
         public VesselAdminstrativeToolsStartItemsViewModel()
-            : base(NavigationContext.DesignContext(), "Vessel Administrative Tools")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Vessel Administrative Tools")
         {
             if (IsInDesignMode)
             {

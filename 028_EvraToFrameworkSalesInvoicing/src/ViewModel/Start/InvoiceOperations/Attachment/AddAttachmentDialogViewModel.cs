@@ -214,7 +214,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Atta
                                     }
                                     else
                                     {
-                                        if ((AttachmentList.ToList()).Any(x => x.UploadState != ViewModel.Data.AttachmentUploadState.NoFile))
+                                        if ((AttachmentList.ToList()).Any(x => x.UploadState != EvraTo.Framework.Common.Model.UploadStates.NoFile))
                                         {
                                             IsSaveEnable = true;
                                         }

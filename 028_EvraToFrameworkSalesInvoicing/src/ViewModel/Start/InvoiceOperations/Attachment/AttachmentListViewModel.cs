@@ -183,8 +183,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Atta
         /// <param name="accountingCompanyId">Accounting Company</param>
         /// <param name="invoiceHeaderId">Invoice</param>
         /// <param name="raiseCommandChanges">Raise change notification</param>
-        public AttachmentListViewModel(INavigationContext context, String accountingCompanyId, String invoiceHeaderId,
-            Action raiseCommandChanges)
+        public AttachmentListViewModel(INavigationContext context, String accountingCompanyId, String invoiceHeaderId = null,
+            Action raiseCommandChanges = null)
             : base(context) {
 
             Messenger.Default.Register<EntityChangedMessage<SalesInvoicingSupportingDocumentWrapper>>(this, this.DocumentUpdated);

@@ -105,7 +105,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
         /// <summary>
         /// This constructor is for the designer only. It leaves the lists and callbacks unset.
         /// </summary>
-        public MasterInvoiceLinesCollectionViewModel() : base(NavigationContext.DesignContext())
+        public MasterInvoiceLinesCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
         #endregion

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         }
 
         public ScheduleInvoiceCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
         }
