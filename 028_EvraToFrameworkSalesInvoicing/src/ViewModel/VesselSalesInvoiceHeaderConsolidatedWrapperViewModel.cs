@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
@@ -236,6 +237,73 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
             if (DeletedIndIds == null)
             {
                 DeletedIndIds = new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// Wraps a consolidated vessel sales invoice header with the settings the invoice screen
+        /// opens it with. The lines are wrapped and loaded at once; OnRefreshComplete, when given,
+        /// runs after they have loaded.
+        /// </summary>
+        public VesselSalesInvoiceHeaderConsolidatedWrapperViewModel(VesselSalesInvoiceHeaderConsolidatedWrapperParameters parameters)
+            : base(parameters.Entity, parameters.Context, parameters.MarkIsDirty)
+        {
+            OnValueChanges = parameters.OnValueChanges;
+            _baseCurrency = parameters.BaseCurrency;
+            _localCurrency = parameters.LocalCurrency;
+            _isInEditMode = parameters.IsInEditMode;
+            _isInCopyMode = parameters.IsCopyMode;
+            _isReverseInvoice = parameters.IsReverseInvoice;
+            IsCreditNote = parameters.IsCreditNote;
+            IsReversedEdit = parameters.IsReversedEdit;
+            ChartHeaderId = parameters.ChartHeaderId;
+            SupplierCompanyName = parameters.SupplierCompanyName;
+            if (string.IsNullOrWhiteSpace(Entity.SourceCompanyId))
+            {
+                Entity.SourceCompanyId = parameters.SourceCompanyId;
+            }
+            if (string.IsNullOrWhiteSpace(Entity.SourceCoyId))
+            {
+                Entity.SourceCoyId = parameters.SupplierCoyId;
+            }
+            if (string.IsNullOrWhiteSpace(Entity.CurrencyId) && !string.IsNullOrWhiteSpace(parameters.CurrencyId))
+            {
+                Entity.CurrencyId = parameters.CurrencyId;
+            }
+            DeletedIndIds = new List<string>();
+
+            CustomerLookup = new CompanyLookupControlViewModel(NavigationContext,
+                new CompanyLookupParameters
+                {
+                    CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.AccountingOnly, CompanyTypeEnum.CargoCustomer, CompanyTypeEnum.FinanceCreditors, CompanyTypeEnum.VesselCustomer },
+                    FetchAPValid = true,
+                    FetchOnlyActivatedAccountingCompanies = true
+                },
+                CustomerLookup_SelectedItemChanged);
+            InvoicingCompanyDetail = new CalloutViewModel<string, CompanyEntityDetails>(NavigationContext, (companyId, token) => VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token));
+            SalesInvoiceDetail = new VesselInvoiceLinesConsolidatedCollectionViewModel(new VesselInvoiceLinesConsolidatedCollectionParameters
+            {
+                Context = NavigationContext,
+                VessInvoiceDetailList = Entity.ConsolidatedVessInvoiceDetailTemporaries,
+                ChartHeaderId = parameters.ChartHeaderId,
+                BaseCurrency = parameters.BaseCurrency,
+                CoyId = parameters.SupplierCoyId,
+                InvoiceDate = InvoiceDate,
+                RaiseCommandChanges = OnRaiseCommandChange,
+                LocalCurrency = parameters.LocalCurrency,
+                IsReverseInvoice = parameters.IsReverseInvoice,
+                OnRefreshAction = parameters.OnRefreshComplete,
+                ParentCoyItem = parameters.ParentCoyItem
+            });
+            SalesInvoiceDetail.HeaderCurrencyId = CurrencyId;
+
+            Messenger.Default.Register<List<VesselInvoiceDetailTemporaryConsolidatedMainWrapperViewModel>>(this, NavigationContext.ID, AddBasicLineItem);
+            AddValidationRules();
+
+            SalesInvoiceDetail.Refresh();
+            if (!string.IsNullOrWhiteSpace(DestinationCompanyId))
+            {
+                _ = GetSelectedItem(DestinationCompanyId);
             }
         }
 

@@ -75,19 +75,19 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string ItemReference { get; set; }
         [DataMember]
-        public int? LineNumber { get; set; }
+        public int LineNumber { get; set; }
         [DataMember]
         public decimal? MultipliedBy { get; set; }
         [DataMember]
         public string Nationality { get; set; }
         [DataMember]
-        public decimal? Quantity { get; set; }
+        public double? Quantity { get; set; }
         [DataMember]
         public string Rank { get; set; }
         [DataMember]
         public decimal? Rate { get; set; }
         [DataMember]
-        public decimal? Rowguid { get; set; }
+        public Guid? Rowguid { get; set; }
         [DataMember]
         public string Seasonal { get; set; }
         [DataMember]

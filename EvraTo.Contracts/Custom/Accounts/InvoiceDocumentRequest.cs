@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string InvoiceId { get; set; }
         [DataMember]
-        public string Status { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.SalesInvoiceStatus Status { get; set; }
     }
 }

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public decimal? LineItemLocal { get; set; }
         [DataMember]
-        public decimal? LineItemQty { get; set; }
+        public double? LineItemQty { get; set; }
         [DataMember]
         public decimal? LineItemRate { get; set; }
         [DataMember]

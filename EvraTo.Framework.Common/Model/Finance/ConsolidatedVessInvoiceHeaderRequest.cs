@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string InvoiceCustomerRefNumber { get; set; }
         [DataMember]
-        public DateTime InvoiceDate { get; set; }
+        public DateTime? InvoiceDate { get; set; }
         [DataMember]
         public List<string> InvoiceDetailLinesIndIdToDelete { get; set; }
         [DataMember]

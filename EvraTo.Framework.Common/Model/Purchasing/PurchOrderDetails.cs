@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public string OrdDeleted { get; set; }
+        public int OrdDeleted { get; set; }
         [DataMember]
         public string OrdNotes { get; set; }
         [DataMember]

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
         [DataMember]
         public string SorId { get; set; }
         [DataMember]
-        public string AuxiliaryDetail { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail AuxiliaryDetail { get; set; }
         [DataMember]
         public int? OrderLineNumber { get; set; }
     }

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view AttachToEmailDialogView stands for.
         /// </summary>
-        void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text);
+        void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value = null);
 
         /// <summary>
         /// Opens the view BasicLineItemsDialogView stands for.
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateSalesInvoiceWizard stands for.
         /// </summary>
-        void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2 = default, bool flag3 = default);
+        void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, object value, object value2 = default, object value3 = default);
 
         /// <summary>
         /// Opens the view CreateVesConsReverseAndCreditNoteDialogView stands for.
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceConsolidatedView stands for.
         /// </summary>
-        void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items);
+        void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items, string text = null);
 
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceView stands for.
@@ -321,6 +321,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view registered as NavigateStatusChangeSummaryDialogView with the failures of a status change.
+        /// </summary>
+        void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> items, EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute value);
+
+        /// <summary>
         /// Opens the view NavigateToAddAttachmentDialog stands for.
         /// </summary>
         void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback);
@@ -359,6 +364,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// Opens the view NavigateToCopyInvoiceTab stands for.
         /// </summary>
         void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2);
+
+        /// <summary>
+        /// Opens the view registered as NavigateToCopyInvoiceTab for a copy of an invoice of an accounting company.
+        /// </summary>
+        void NavigateToCopyInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number);
 
         /// <summary>
         /// Opens the view NavigateToCopyMasterInvoiceTab stands for.

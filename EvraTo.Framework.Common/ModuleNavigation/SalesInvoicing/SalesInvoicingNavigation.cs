@@ -94,9 +94,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
+        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value = null)
         {
-            Navigate(nameof(AttachToEmailDialogView), navigationContext, items, text);
+            Navigate(nameof(AttachToEmailDialogView), navigationContext, items, text, value);
         }
 
         /// <inheritdoc />
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2 = default, bool flag3 = default)
+        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, object value, object value2 = default, object value3 = default)
         {
-            Navigate(nameof(CreateSalesInvoiceWizard), navigationContext, text, text2, text3, text4, text5, text6, flag, flag2, flag3);
+            Navigate(nameof(CreateSalesInvoiceWizard), navigationContext, text, text2, text3, text4, text5, text6, value, value2, value3);
         }
 
         /// <inheritdoc />
@@ -232,9 +232,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items, string text = null)
         {
-            Navigate(nameof(CreateVesselSalesInvoiceConsolidatedView), items);
+            Navigate(nameof(CreateVesselSalesInvoiceConsolidatedView), items, text);
         }
 
         /// <inheritdoc />
@@ -394,6 +394,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> items, EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute value)
+        {
+            Navigate(nameof(NavigateStatusChangeSummaryDialogView), navigationContext, items, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback)
         {
             Navigate(nameof(NavigateToAddAttachmentDialog), navigationContext, text, text2, flag, callback);
@@ -439,6 +445,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         public void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2)
         {
             Navigate(nameof(NavigateToCopyInvoiceTab), text, value, flag, text2, value2, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
+        {
+            Navigate(nameof(NavigateToCopyInvoiceTab), text, text2, text3, text4, text5, text6, number);
         }
 
         /// <inheritdoc />

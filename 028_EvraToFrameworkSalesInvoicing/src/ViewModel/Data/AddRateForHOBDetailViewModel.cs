@@ -143,8 +143,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
             // Rank is required only when the final calculation is by rank, and category only when
             // it is by category.
-            AddPropertyValidation(() => RnkId, () => { return FnlCalBy == HOBCalculateBy.HOBRank.GetKeyValue() && string.IsNullOrWhiteSpace(RnkId) ? "Rank is missing." : string.Empty; });
-            AddPropertyValidation(() => CcaId, () => { return FnlCalBy == HOBCalculateBy.HOBCategory.GetKeyValue() && string.IsNullOrWhiteSpace(CcaId) ? "Category is missing." : string.Empty; });
+            AddPropertyValidation(() => RnkId, () => { return FnlCalBy == EvraTo.Framework.SalesInvoicing.ViewModel.Data.HOBCalculateBy.HOBRank.GetKeyValue() && string.IsNullOrWhiteSpace(RnkId) ? "Rank is missing." : string.Empty; });
+            AddPropertyValidation(() => CcaId, () => { return FnlCalBy == EvraTo.Framework.SalesInvoicing.ViewModel.Data.HOBCalculateBy.HOBCategory.GetKeyValue() && string.IsNullOrWhiteSpace(CcaId) ? "Category is missing." : string.Empty; });
         }
 
         /// <summary>

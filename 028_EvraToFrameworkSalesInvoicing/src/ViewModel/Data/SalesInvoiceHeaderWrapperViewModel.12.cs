@@ -237,7 +237,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 FullCurrencyList = currencyTask.Result;
             }
 
-            Task<List<TaxCodeAndRateViewModel>?>? taxTask = null;
+            Task<List<CurrencyHistoryDetail>>? taxTask = null;
             Task<List<Lookup>?>? routingExceptionTask = null;
             string supplierCompany = supplierCompanyTask == null ? null : supplierCompanyTask.Result;
             Task<List<TaxCodeAndRateViewModel>>? taxCodeTask = null;
@@ -445,7 +445,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     foreach (InvoiceDetailTemporaryMainWrapperViewModel line in InvoiceLinesCollection)
                     {
                         TaxCodeAndRateViewModel? taxLine =
-                            TaxCodeList.Where(x => x.TaxCodeId == line.TaxCodeId).FirstOrDefault();
+                            TaxCodeList.Where(x => x.TaxCodeId == line.TaxCode).FirstOrDefault();
 
                         line.SetTaxCode(taxLine);
                     }

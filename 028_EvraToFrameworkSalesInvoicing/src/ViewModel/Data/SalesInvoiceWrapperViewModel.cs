@@ -162,9 +162,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         }
         #endregion
 
+        #region Constructor
+
+        /// <summary>
+        /// Wraps a master invoice template request of the auto master invoice screen.
+        /// </summary>
+        public SalesInvoiceWrapperViewModel(EvraTo.Framework.Common.Services.INavigationContext context, SaveAutoMasterInvoiceRequest entity)
+            : base(entity, context)
+        {
+        }
+
+        #endregion
+
         #region Functions
 
-        public async Task LoadRequiredDetails(bool isCreateCreditNote)
+        public async Task LoadRequiredDetails(bool isCreateCreditNote = false)
         {
             // While this flag is false, BindBankList stays silent, so currency changes made during
             // loading do not pop up the missing-bank alert.

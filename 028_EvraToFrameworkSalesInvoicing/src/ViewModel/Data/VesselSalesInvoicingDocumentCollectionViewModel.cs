@@ -61,7 +61,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         /// Used where documents can be added or deleted: registers for entity change messages and
         /// refreshes command state whenever the selection changes.
         /// </summary>
-        public VesselSalesInvoicingDocumentCollectionViewModel(INavigationContext context, string accountingCompanyId, string invoiceId, bool canAddDelete, bool fromAddEdit, Action<IEnumerable<string>> addDoc, Action deleteDoc) : base(context)
+        public VesselSalesInvoicingDocumentCollectionViewModel(INavigationContext context, string accountingCompanyId, string invoiceId, bool canAddDelete, bool fromAddEdit = false, Action<IEnumerable<string>> addDoc = null, Action deleteDoc = null) : base(context)
         {
             Messenger.Default.Register<EntityChangedMessage<VesselSalesInvoicingCloudDocumentWrapper>>(this, EntityUpdated);
             _accountingCompanyId = accountingCompanyId;

@@ -1,3 +1,4 @@
+using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using System;
 using System.Collections;
 using System.Collections.Generic;

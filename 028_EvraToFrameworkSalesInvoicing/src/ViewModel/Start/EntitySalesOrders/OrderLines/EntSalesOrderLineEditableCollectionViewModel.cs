@@ -103,7 +103,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Orde
         /// refreshAction becomes RefreshOnAddOrderLine; ExecuteDelete invokes it unconditionally,
         /// so a null here makes every delete throw at the end.
         /// </summary>
-        public EntSalesOrderLineEditableCollectionViewModel(INavigationContext navigationContext, Action refreshAction) : base(navigationContext)
+        public EntSalesOrderLineEditableCollectionViewModel(INavigationContext navigationContext, Action refreshAction = null) : base(navigationContext)
         {
             RefreshOnAddOrderLine = refreshAction;
         }
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Orde
         /// Must be called before RefreshItems or export can do anything. Re-raises the command
         /// states because export and the other commands depend on these values.
         /// </summary>
-        public void SetData(string accountingCompanyId, string orderNumber, string accountingCompanyName, string currencyId)
+        public void SetData(string accountingCompanyId, string orderNumber, string accountingCompanyName = null, string currencyId = null)
         {
             _accountingCompanyId = accountingCompanyId;
             _orderNumber = orderNumber;

@@ -72,7 +72,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
 
         protected override IEnumerable<WizardStepViewModel> CreateItems(INavigationContext navigationContext)
         {
-            var result = new[]
+            var result = new WizardStepViewModel[]
                          {
                              new GeneralDetailsStepViewModel(NavigationContext, RaiseCommandChanges, SharedData),
                              new AttachmentsStepViewModel(NavigationContext, RaiseCommandChanges,(SalesInvoiceHeaderWrapperViewModel)SharedData),

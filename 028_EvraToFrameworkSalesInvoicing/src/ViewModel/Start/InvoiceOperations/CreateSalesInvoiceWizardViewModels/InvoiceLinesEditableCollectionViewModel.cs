@@ -67,7 +67,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
             string headerCurrency,
             string baseCurrency, DateTime? invoiceDate, Action onRaiseCommandChanges,
             Action onLineTotalAmountChange,
-            bool isCreditInvoice,
+            bool isCreditInvoice = false,
             List<TableAttribute>? invoiceDetailAttributesList = null,
             string? defaultTaxAccount = null,
             Action<InvoiceDetailTemporaryMainWrapperViewModel>? setSelectedTaxCode = null,

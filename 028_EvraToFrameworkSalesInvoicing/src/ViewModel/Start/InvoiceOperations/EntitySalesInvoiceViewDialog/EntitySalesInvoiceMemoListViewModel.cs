@@ -14,10 +14,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
     public class EntitySalesInvoiceMemoListViewModel : BaseEntityCollection<InvoiceMemoResponseViewModel>
     {
         private Action _selectionChangedAction;
-        public EntitySalesInvoiceMemoListViewModel(INavigationContext context, IEnumerable<InvoiceMemoResponseViewModel> items, Action selectionChanged)
+        private Action _raiseCommandChanges;
+        public EntitySalesInvoiceMemoListViewModel(INavigationContext context, IEnumerable<InvoiceMemoResponseViewModel> items, Action selectionChanged = null, Action raiseCommandChanges = null)
             : base(context)
         {
             _selectionChangedAction = selectionChanged;
+            _raiseCommandChanges = raiseCommandChanges;
             AddRange(items);
         }
 

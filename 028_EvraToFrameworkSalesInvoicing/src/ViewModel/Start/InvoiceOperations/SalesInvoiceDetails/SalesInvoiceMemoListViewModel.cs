@@ -20,7 +20,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Sale
         /// <summary>
         /// items is added as-is; an empty sequence gives an empty list.
         /// </summary>
-        public SalesInvoiceMemoListViewModel(INavigationContext context, IEnumerable<InvoiceMemoResponseViewModel> items, Action selectionChanged)
+        public SalesInvoiceMemoListViewModel(INavigationContext context, IEnumerable<InvoiceMemoResponseViewModel> items, Action selectionChanged = null)
             : base(context)
         {
             _selectionChangedAction = selectionChanged;
