@@ -610,6 +610,22 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Sets the field of the calling property and raises its change; nothing happens when the
+        /// value is unchanged.
+        /// </summary>
+        protected bool Set<TProperty>(ref TProperty field, TProperty newValue, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<TProperty>.Default.Equals(field, newValue))
+            {
+                return false;
+            }
+
+            field = newValue;
+            RaisePropertyChanged(propertyName);
+            return true;
+        }
+
+        /// <summary>
         /// Gets the name of the property an expression reads.
         /// </summary>
         protected static string GetPropertyName<TProperty>(Expression<Func<TProperty>> propertyExpression)

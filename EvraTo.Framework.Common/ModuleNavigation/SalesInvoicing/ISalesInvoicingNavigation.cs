@@ -31,6 +31,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
+        /// Opens the view AddEditVesselSaleTemplateDialogView stands for with the template's keyed values.
+        /// </summary>
+        void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view AddGroupDialogView stands for.
         /// </summary>
         void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);

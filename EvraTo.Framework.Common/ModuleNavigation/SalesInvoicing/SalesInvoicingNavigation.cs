@@ -46,6 +46,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddEditVesselSaleTemplateDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(AddGroupDialogView), navigationContext, items);

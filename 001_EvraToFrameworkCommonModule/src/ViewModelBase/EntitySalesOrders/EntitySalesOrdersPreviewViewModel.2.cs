@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Messaging;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -318,5 +319,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         }
 
+        /// <summary>
+        /// Tells the listeners in this navigation context that this sales order changed.
+        /// </summary>
+        public void RaiseEntityChangeMessage(ChangeTypes changeType)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EntityChangedMessage<EntitySalesOrdersPreviewViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
+        }
     }
 }

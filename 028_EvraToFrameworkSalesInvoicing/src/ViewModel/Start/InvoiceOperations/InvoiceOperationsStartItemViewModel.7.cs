@@ -1,4 +1,3 @@
-using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -286,7 +285,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
             // Example name: "SalesInvoice(s)_12_(Draft)_01/02/2024 9-5-7". Hour, minute and second
             // are not zero-padded, and the short date follows the current culture, so it may
             // contain characters such as '/'.
-            string fileName = string.Format("SalesInvoice(s)_{0}_({1})_{2} {3}-{4}-{5}", (Parameter as SalesInvoicingAccountingCompanyPreviewViewModel).AccountingCompanyId, GetDescription(_salesInvoiceSearchRequest.Status),
+            string fileName = string.Format("SalesInvoice(s)_{0}_({1})_{2} {3}-{4}-{5}", (Parameter as SalesInvoicingAccountingCompanyPreviewViewModel).AccountingCompanyId, EnumsHelper.GetDescription(_salesInvoiceSearchRequest.Status),
                 DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
             IList<GridViewBoundColumnBase> columns = _dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
@@ -297,7 +296,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                 columns.Remove(columns.First());
             }
 
-            Workbook workbook = Framework.Common.Module.Helper.Data.ExportGridHelper.CreateWorkbook(_dataGrid, string.Format("SALES INVOICES  -  {0} - {1}", _coyIdShortName, GetDescription(_salesInvoiceSearchRequest.Status)), columns);
+            Workbook workbook = Framework.Common.Module.Helper.Data.ExportGridHelper.CreateWorkbook(_dataGrid, string.Format("SALES INVOICES  -  {0} - {1}", _coyIdShortName, EnumsHelper.GetDescription(_salesInvoiceSearchRequest.Status)), columns);
 
             formatProvider.Export(workbook, stream);
             // The stream is rewound after Export so the download service reads the workbook from

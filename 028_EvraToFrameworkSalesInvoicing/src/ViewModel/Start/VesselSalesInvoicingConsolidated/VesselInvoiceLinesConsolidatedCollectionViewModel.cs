@@ -335,7 +335,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                             {
                                 // Starts from attribute value 0 so that the new line carries only
                                 // the TaxLine flag.
-                                var attribute = new AttributeManager<TemporaryInvoiceDetailAttribute>(InvoiceDetailAttributesList, 0);
+                                var attribute = new AttributeManager<TemporaryInvoiceDetailAttribute>(InvoiceDetailAttributesList, 0L);
                                 attribute.AddAttribute(TemporaryInvoiceDetailAttribute.TaxLine);
 
                                 var invoiceLine = new VesselInvoiceDetailTemporaryConsolidatedMainWrapperViewModel(

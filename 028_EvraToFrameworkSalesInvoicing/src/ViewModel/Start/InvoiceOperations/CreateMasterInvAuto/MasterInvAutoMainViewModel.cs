@@ -3,6 +3,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using System;
+using EvraTo.Framework.Common.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

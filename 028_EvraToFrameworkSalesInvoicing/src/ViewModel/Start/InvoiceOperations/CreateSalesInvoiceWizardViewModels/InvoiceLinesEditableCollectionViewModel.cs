@@ -232,7 +232,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
                             {
                                 // A new tax line starts with no attributes except IsTaxLine. Its
                                 // stored Attribute is built from value 0.
-                                var attManager = new AttributeManager<TemporaryInvoiceDetailAttribute>(_invoiceDetailAttributesList, 0);
+                                var attManager = new AttributeManager<TemporaryInvoiceDetailAttribute>(_invoiceDetailAttributesList, 0L);
                                 attManager.AddAttribute(TemporaryInvoiceDetailAttribute.IsTaxLine);
                                 
                                 var taxLine = new InvoiceDetailTemporaryMainWrapperViewModel(NavigationContext,
