@@ -147,6 +147,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool HasInvoiceDetailLineChanged = false;
 
+        public CreateScheduleRequestViewModel()
+        {
+        }
+
         public CreateScheduleRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CreateScheduleRequest(), context, true, isStartMarkingDirty, true)
         {

@@ -606,7 +606,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveAutoMasterInvoice
         /// </summary>
-        Task<SaveAutoMasterInvoiceRequest> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken);
+        Task<SaveAutoMasterInvoiceResponse> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveCompleteAuxCode

@@ -611,9 +611,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
         }
 
-        public Task<SaveAutoMasterInvoiceRequest> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken)
+        public Task<SaveAutoMasterInvoiceResponse> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SaveAutoMasterInvoiceRequest, SaveAutoMasterInvoiceRequest>("api/v1/SSFinanceAPI/SaveAutoMasterInvoice", request, cancellationToken);
+            return this.PostAsJSon<SaveAutoMasterInvoiceResponse, SaveAutoMasterInvoiceRequest>("api/v1/SSFinanceAPI/SaveAutoMasterInvoice", request, cancellationToken);
         }
 
         public Task<int?> SaveCompleteAuxCode(object responseList, CancellationToken cancellationToken)

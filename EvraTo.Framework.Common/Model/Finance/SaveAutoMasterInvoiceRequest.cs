@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public List<object> CustomerDetailsList { get; set; }
+        public List<AMICustomerDetails> CustomerDetailsList { get; set; }
         [DataMember]
         public string DepId { get; set; }
         [DataMember]

@@ -7,10 +7,10 @@ namespace EvraTo.DataServices.Shared.Contracts.FormsEditors
     public class InvSchRateDetReq
     {
         [DataMember]
-        public bool IsrId { get; set; }
+        public string IsrId { get; set; }
         [DataMember]
-        public string Rowguid { get; set; }
+        public System.Guid Rowguid { get; set; }
         [DataMember]
-        public ScheduleRateType ScheduleRateType { get; set; }
+        public ScheduleRateType? ScheduleRateType { get; set; }
     }
 }
