@@ -16,5 +16,22 @@ namespace EvraTo.Framework.Common.Services
         {
             return dialogService.AlertOnUI(type, messagePrompt);
         }
+
+        /// <summary>
+        /// Shows the notification of kind <paramref name="MessageType"/> with the text <paramref name="Content"/>,
+        /// for callers that name the arguments.
+        /// </summary>
+        public static Task AlertOnUI(this IDialogService dialogService, MessageType MessageType, string Content)
+        {
+            return dialogService.AlertOnUI(MessageType, Content);
+        }
+
+        /// <summary>
+        /// Shows the messages as one alert, one message a line.
+        /// </summary>
+        public static void Alert(this IDialogService dialogService, System.Collections.Generic.IEnumerable<string> messages)
+        {
+            dialogService.Alert(string.Join(System.Environment.NewLine, messages));
+        }
     }
 }

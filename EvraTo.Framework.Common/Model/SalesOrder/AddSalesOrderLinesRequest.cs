@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
     public class AddSalesOrderLinesRequest
     {
         [DataMember]
-        public List<object> AddSalesOrderLineDetails { get; set; }
+        public List<AddSalesOrderLineDetail> AddSalesOrderLineDetails { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
