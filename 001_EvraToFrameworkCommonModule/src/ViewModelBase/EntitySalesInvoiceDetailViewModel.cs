@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntitySalesInvoiceDetailViewModel : BaseEntityWrapper<EntitySalesInvoiceDetail>
     {
+        public EntitySalesInvoiceDetailViewModel()
+        {
+        }
+
+        public EntitySalesInvoiceDetailViewModel(EntitySalesInvoiceDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
 		/// <summary>
 		/// Gets or sets the Date property.
 		/// </summary>

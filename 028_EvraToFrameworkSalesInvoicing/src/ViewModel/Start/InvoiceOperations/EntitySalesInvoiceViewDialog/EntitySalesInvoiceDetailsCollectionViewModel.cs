@@ -72,6 +72,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
         public EntitySalesInvoiceDetailLinesWrapperViewModel() { }
 
         /// <summary>
+        /// Wraps a line of the invoice; the customer callout loads the customer's company details
+        /// on demand.
+        /// </summary>
+        public EntitySalesInvoiceDetailLinesWrapperViewModel(EvraTo.Contracts.Custom.Accounts.EntitySalesInvoiceDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            CustomerDetail = new CalloutViewModel<string, CompanyEntityDetails>(NavigationContext, (companyId, token) => VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token));
+        }
+
+        /// <summary>
         /// Each call cancels this line's previous lookup. A cancelled lookup leaves AuxiliaryList
         /// unchanged.
         /// </summary>
