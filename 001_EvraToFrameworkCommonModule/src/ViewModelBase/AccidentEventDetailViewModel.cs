@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AccidentEventDetailViewModel(AccidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -38,6 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AccidentEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new AccidentEventDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

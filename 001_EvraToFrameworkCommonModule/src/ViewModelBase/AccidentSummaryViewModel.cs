@@ -20,11 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new AccidentSummary(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public AccidentSummaryViewModel(AccidentSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

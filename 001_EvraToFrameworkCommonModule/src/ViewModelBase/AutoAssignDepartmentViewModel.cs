@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public AutoAssignDepartmentViewModel(AutoAssignDepartment entity, EvraTo.Framework.Common.Services.INavigationContext context)
 			: base(entity, context)
 		{
+			OnInitialised();
 		}
 
 		/// <summary>

@@ -26,11 +26,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        public AvailableCatalogResponseViewModel(AvailableCatalogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
         #region Private Variables
 
         /// <summary>
@@ -395,22 +390,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => AreSystemAreasMapped, ref _areSystemAreasMappedValue, value); }
         }
 
-        /// <summary>
-        /// Names of the components the catalogue is mapped to.
-        /// </summary>
-        public System.Collections.Generic.List<string> MappedComponents
-        {
-            get { return _mappedComponents; }
-            set { Set(() => MappedComponents, ref _mappedComponents, value); }
-        }
-
-        /// <summary>
-        /// Names of the system areas the catalogue is mapped to.
-        /// </summary>
-        public System.Collections.Generic.List<string> SystemAreas
-        {
-            get { return _systemAreas; }
-            set { Set(() => SystemAreas, ref _systemAreas, value); }
-        }
     }
 }

@@ -214,6 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public BallastTankDetailResponseViewModel(BallastTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

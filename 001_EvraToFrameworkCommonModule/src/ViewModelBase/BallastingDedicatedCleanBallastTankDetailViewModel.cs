@@ -901,11 +901,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public BallastingDedicatedCleanBallastTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new BallastingDedicatedCleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public BallastingDedicatedCleanBallastTankDetailViewModel(BallastingDedicatedCleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -755,6 +755,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public BlockedSpareDetailViewModel(BlockedSpareDetail entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

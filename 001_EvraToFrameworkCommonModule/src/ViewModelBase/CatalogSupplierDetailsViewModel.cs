@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CatalogSupplierDetailsViewModel(CatalogSupplierDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CatalogSupplierDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CatalogSupplierDetails(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

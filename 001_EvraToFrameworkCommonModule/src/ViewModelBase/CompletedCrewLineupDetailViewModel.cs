@@ -468,6 +468,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CompletedCrewLineupDetailViewModel(CompletedCrewLineupDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -15,11 +15,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ComponentAttributeDetailViewModel(ComponentAttributeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public ComponentAttributeDetailViewModel(ComponentAttributeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Declaration

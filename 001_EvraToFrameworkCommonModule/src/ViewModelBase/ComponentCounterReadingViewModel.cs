@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ComponentCounterReadingViewModel(ComponentCounterReading entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Class members

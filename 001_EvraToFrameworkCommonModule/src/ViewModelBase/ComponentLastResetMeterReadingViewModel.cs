@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ComponentLastResetMeterReadingViewModel(ComponentLastResetMeterReading entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Declaration

@@ -147,6 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ConflictRuleDetailViewModel(ConflictRuleDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ConflictRuleDetailViewModel(INavigationContext context)
@@ -157,6 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ConflictRuleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new ConflictRuleDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ConflictRuleDetailViewModel()

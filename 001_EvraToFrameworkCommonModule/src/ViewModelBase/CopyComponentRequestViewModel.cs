@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CopyComponentRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new CopyComponentRequest(), context, true)
         {
+            OnInitialised();
         }
 
 		/// <summary>

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CounterMeterCalibrateResponseViewModel(CounterMeterCalibrateResponse entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
 

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CountryListViewModel(CountryList entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
         #endregion
 

@@ -29,11 +29,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CrewIllnessDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new CrewIllnessDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public CrewIllnessDetailViewModel(CrewIllnessDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -17,11 +17,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CrewTreatmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new CrewTreatmentDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public CrewTreatmentDetailViewModel(CrewTreatmentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DefectDashboardResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new DefectDashboardResponse(), context, true)
         {
+            OnInitialised();
         }
 
         public Action<LandingPageDetails> ActionCommandMethod;

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DefectWorkOrderDetailResponseViewModel(DefectWorkOrderDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -35,6 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DefectWorkOrderDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new DefectWorkOrderDetailResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

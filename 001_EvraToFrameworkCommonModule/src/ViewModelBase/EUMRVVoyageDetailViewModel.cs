@@ -1746,11 +1746,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EUMRVVoyageDetailViewModel(EUMRVVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public EUMRVVoyageDetailViewModel(EUMRVVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

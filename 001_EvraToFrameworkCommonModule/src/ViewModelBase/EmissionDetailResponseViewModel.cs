@@ -632,6 +632,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EmissionDetailResponseViewModel(EmissionDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 

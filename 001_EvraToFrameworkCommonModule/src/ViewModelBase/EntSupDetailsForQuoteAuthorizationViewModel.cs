@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntSupDetailsForQuoteAuthorizationViewModel(EntSupDetailsForQuoteAuthorization entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -36,6 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntSupDetailsForQuoteAuthorizationViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntSupDetailsForQuoteAuthorization(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

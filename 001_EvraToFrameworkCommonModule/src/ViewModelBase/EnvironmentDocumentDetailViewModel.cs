@@ -329,6 +329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentDocumentDetailViewModel(EnvironmentDocumentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -1133,6 +1133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentGarbageLogbookResponseViewModel(EnvironmentGarbageLogbookResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -295,6 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       public EnvironmentLogResponseViewModel(EnvironmentLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
           : base(entity, context)
       {
+          OnInitialised();
       }
   }
 

@@ -493,6 +493,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentLogbookSetupDetailResponseViewModel(EnvironmentLogbookSetupDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -1376,6 +1376,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentODSLogbookResponseViewModel(EnvironmentODSLogbookResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -659,6 +659,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentORBPartALogbookReportResponseViewModel(EnvironmentORBPartALogbookReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

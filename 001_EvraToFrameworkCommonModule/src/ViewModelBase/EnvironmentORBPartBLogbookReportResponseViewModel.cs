@@ -699,6 +699,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       public EnvironmentORBPartBLogbookReportResponseViewModel(EnvironmentORBPartBLogbookReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
           : base(entity, context, isNew)
       {
+          OnInitialised();
       }
   }
 }

@@ -1112,6 +1112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentSewageLogbookResponseViewModel(EnvironmentSewageLogbookResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -249,6 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EumrvDetailSearchResponseViewModel(EumrvDetailSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

@@ -329,6 +329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EventLogRuleDetailViewModel(EventLogRuleDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public EventLogRuleDetailViewModel(INavigationContext context)
@@ -339,6 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EventLogRuleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EventLogRuleDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public EventLogRuleDetailViewModel()

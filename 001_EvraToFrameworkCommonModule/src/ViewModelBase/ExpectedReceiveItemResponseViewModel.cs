@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ExpectedReceiveItemResponseViewModel(ExpectedReceiveItemResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -46,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ExpectedReceiveItemResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new ExpectedReceiveItemResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Private Variables

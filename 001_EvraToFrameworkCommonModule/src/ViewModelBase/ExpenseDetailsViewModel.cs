@@ -1861,6 +1861,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ExpenseDetailsViewModel(ExpenseDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public FreightOrderDetailViewModel(FreightOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
 

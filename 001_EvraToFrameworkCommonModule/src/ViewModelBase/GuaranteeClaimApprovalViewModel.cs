@@ -14,11 +14,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public GuaranteeClaimApprovalViewModel(EvraTo.Contracts.Custom.DefectManager.GuaranteeClaimApproval entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public GuaranteeClaimApprovalViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new EvraTo.Contracts.Custom.DefectManager.GuaranteeClaimApproval(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public GuaranteeClaimApprovalViewModel(EvraTo.Framework.Common.Services.INavigationContext context)

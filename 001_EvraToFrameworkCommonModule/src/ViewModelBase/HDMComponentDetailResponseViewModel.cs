@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HDMComponentDetailResponse(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -22,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailResponseViewModel(HDMComponentDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -30,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailResponseViewModel(HDMComponentDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
 		#region PrivateFields

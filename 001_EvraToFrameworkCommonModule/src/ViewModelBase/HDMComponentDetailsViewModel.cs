@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HDMComponentDetails(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -28,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -36,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new HDMComponentDetails(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -44,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
             : base(entity, context, isNew, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region PROPERTIES

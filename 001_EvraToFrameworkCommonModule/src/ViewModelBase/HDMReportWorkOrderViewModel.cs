@@ -38,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HDMReportWorkOrder(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -46,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMReportWorkOrderViewModel(HDMReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -54,6 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HDMReportWorkOrderViewModel(HDMReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
 

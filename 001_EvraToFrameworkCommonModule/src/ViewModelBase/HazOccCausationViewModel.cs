@@ -16,11 +16,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccCausationViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccCausation(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public HazOccCausationViewModel(HazOccCausation entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccIncidentSummaryViewModel(Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -46,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccIncidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         private bool _isEquipmentFailureEnabled;

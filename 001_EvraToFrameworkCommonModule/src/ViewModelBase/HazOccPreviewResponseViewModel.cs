@@ -33,11 +33,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccPreviewResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccPreviewResponse(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public HazOccPreviewResponseViewModel(HazOccPreviewResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

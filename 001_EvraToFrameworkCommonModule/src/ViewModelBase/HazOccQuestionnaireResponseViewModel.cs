@@ -23,11 +23,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccQuestionnaireResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccQuestionnaireResponse(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public HazOccQuestionnaireResponseViewModel(HazOccQuestionnaireResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

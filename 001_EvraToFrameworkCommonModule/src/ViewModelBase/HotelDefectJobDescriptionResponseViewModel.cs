@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectJobDescriptionResponseViewModel(HotelDefectJobDescriptionResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

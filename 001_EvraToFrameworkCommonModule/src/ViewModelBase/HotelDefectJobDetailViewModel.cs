@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectJobDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HotelDefectJobDetail(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -26,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectJobDetailViewModel(HotelDefectJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Initialize

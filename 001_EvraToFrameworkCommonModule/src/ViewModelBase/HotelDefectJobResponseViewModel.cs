@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectJobResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HotelDefectJobResponse(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -20,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectJobResponseViewModel(HotelDefectJobResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Private Fields

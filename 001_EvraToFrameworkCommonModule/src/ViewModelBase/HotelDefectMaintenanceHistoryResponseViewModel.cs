@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectMaintenanceHistoryResponseViewModel(HotelDefectMaintenanceHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

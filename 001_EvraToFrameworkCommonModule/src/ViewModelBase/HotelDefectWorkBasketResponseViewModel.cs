@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -28,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderCrewListViewModel(HotelDefectWorkOrderCrewList entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -23,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderCrewListViewModel(HotelDefectWorkOrderCrewList entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderStatisticViewModel(HotelDefectWorkOrderStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -22,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderStatisticViewModel(HotelDefectWorkOrderStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
             : base(entity, context, isNew, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Custom Properties

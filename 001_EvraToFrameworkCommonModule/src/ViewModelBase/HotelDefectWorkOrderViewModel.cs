@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HotelDefectWorkOrder(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -20,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         private readonly bool _showOnlyCustom;
@@ -39,6 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true, bool showOnlyCustom = false)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
             _showOnlyCustom = showOnlyCustom;
         }
 

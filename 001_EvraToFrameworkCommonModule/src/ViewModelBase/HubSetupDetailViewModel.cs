@@ -326,6 +326,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HUBSetupDetailViewModel(HUBSetupDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public HUBSetupDetailViewModel(INavigationContext context)
@@ -336,6 +337,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HUBSetupDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new HUBSetupDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public HUBSetupDetailViewModel()

@@ -33,11 +33,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IllnessReportViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IllnessReport(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IllnessReportViewModel(IllnessReport entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -28,6 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ImportJobDetailViewModel(ImportJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

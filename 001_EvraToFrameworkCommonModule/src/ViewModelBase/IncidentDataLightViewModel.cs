@@ -21,11 +21,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentDataLightViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentDataLight(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentDataLightViewModel(IncidentDataLight entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -18,11 +18,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentDetailedPerAccViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentDetailedPerAcc(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentDetailedPerAccViewModel(IncidentDetailedPerAcc entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

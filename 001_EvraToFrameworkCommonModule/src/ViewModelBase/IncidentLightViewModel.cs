@@ -29,16 +29,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentLightViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentLight(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentLightViewModel(IncidentLight entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentLightViewModel(INavigationContext context, string vesselId)
             : base(new IncidentLight(), context, true, true)
         {
+            OnInitialised();
             VesselId = vesselId;
         }
 

@@ -26,11 +26,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new Incident(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentViewModel(Incident entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion

@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandedItemHistoryResponseViewModel(LandedItemHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -45,6 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandedItemHistoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LandedItemHistoryResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

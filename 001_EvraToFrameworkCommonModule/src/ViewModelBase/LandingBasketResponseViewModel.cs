@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingBasketResponseViewModel(LandingBasketResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -37,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingBasketResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LandingBasketResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

@@ -39,6 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingFormItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -51,6 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingFormItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LandingFormItemDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Events

@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LinkedFindingForComponentResponseViewModel(LinkedFindingForComponentResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Property Variables

@@ -709,6 +709,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public MOCRiskAssessmentDetailViewModel(MOCRiskAssessmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -1027,6 +1027,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public MarineQuestionAnswerDetailResponseViewModel(MarineQuestionAnswerDetailResponse entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

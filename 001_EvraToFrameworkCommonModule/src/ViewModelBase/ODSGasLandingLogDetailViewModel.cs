@@ -447,11 +447,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ODSGasLandingLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new ODSGasLandingLogDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ODSGasLandingLogDetailViewModel(ODSGasLandingLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

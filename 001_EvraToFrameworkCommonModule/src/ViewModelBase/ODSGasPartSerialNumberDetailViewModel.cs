@@ -535,6 +535,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ODSGasPartSerialNumberDetailViewModel(ODSGasPartSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -335,11 +335,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ODSGasSupplyLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new ODSGasSupplyLogDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ODSGasSupplyLogDetailViewModel(ODSGasSupplyLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

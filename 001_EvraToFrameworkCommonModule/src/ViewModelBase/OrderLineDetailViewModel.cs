@@ -29,11 +29,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderLineDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new OrderLineDetail(), context, true)
         {
+            OnInitialised();
         }
 
         public OrderLineDetailViewModel(OrderLineDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public OrderLineDetailViewModel()
@@ -43,6 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderLineDetailViewModel(OrderLineDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Public Field

@@ -1264,11 +1264,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OzoneDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public OzoneDischargeDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -1276,6 +1278,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OzoneDischargeDetailViewModel(bool isCopy, EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

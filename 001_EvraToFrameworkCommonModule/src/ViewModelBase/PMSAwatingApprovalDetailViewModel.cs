@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PMSAwatingApprovalDetailViewModel(PMSAwatingApprovalDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

@@ -744,11 +744,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

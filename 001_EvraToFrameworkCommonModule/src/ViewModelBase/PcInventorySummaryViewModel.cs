@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PcInventorySummaryViewModel(PcInventorySummary entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PcInventorySummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new PcInventorySummary(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         private UserMenuItem _selectedVessel;

@@ -360,6 +360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PortCallLocationDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool showErrorInPopup = true)
             : base(new PortCallLocationDetail(), context, true)
         {
+            OnInitialised();
             ShowErrorInPopup = showErrorInPopup;
         }
 

@@ -349,6 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PreviewPayslipDetailsResponseViewModel(PreviewPayslipDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -850,15 +850,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RENTEVIAEquipmentDetailViewModel(RENTEVIAEquipmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public RENTEVIAEquipmentDetailViewModel(RENTEVIAEquipmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
         public RENTEVIAEquipmentDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new RENTEVIAEquipmentDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -21,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReceiveComponentActionViewModel(ReceiveComponentAction entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -33,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReceiveComponentActionViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new ReceiveComponentAction(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
 

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RecentWorkOrderHistoryResponseViewModel(RecentWorkOrderHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleHMMWorkOrderViewModel(RescheduleHMMWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -26,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleHMMWorkOrderViewModel(RescheduleHMMWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Fields

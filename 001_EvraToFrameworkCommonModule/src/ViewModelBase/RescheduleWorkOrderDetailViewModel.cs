@@ -35,11 +35,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleWorkOrderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RescheduleWorkOrderDetail(), context, true)
         {
+            OnInitialised();
         }
 
         public RescheduleWorkOrderDetailViewModel(RescheduleWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public RescheduleWorkOrderDetailViewModel()
@@ -49,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleWorkOrderDetailViewModel(RescheduleWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
 

@@ -21,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RoundsScheduleTaskViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RoundsScheduleTask(), context, true)
         {
+            OnInitialised();
         }
 
         public RoundsScheduleTaskViewModel(RoundsScheduleTask entity, EvraTo.Framework.Common.Services.INavigationContext context)
@@ -940,6 +941,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RoundsScheduleTaskViewModel(RoundsScheduleTask entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -1737,6 +1737,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SEEMPVoyageDetailViewModel(SEEMPVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

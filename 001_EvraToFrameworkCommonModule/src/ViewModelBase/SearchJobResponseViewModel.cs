@@ -665,11 +665,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        public SearchJobResponseViewModel(SearchJobResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
         /// <summary>
         /// Builds the display-only values once from the entity as it stands at construction. Later
         /// changes to the counters, range values or interval type do not rebuild

@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SearchSpareForLandingResponseViewModel(SearchSpareForLandingResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -37,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SearchSpareForLandingResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new SearchSpareForLandingResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

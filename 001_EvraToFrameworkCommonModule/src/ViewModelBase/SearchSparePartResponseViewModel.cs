@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SearchSparePartResponseViewModel(SearchSparePartResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -39,6 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SearchSparePartResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new SearchSparePartResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Delegate

@@ -375,11 +375,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SeempHeaderResponseViewModel(SeempHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
 
         public SeempHeaderResponseViewModel(SeempHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

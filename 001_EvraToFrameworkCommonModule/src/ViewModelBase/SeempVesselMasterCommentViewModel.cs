@@ -544,11 +544,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SeempVesselMasterCommentViewModel(SeempVesselMasterComment entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public SeempVesselMasterCommentViewModel(SeempVesselMasterComment entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -427,11 +427,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SewageDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public SewageDischargeDetailViewModel(Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -439,6 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SewageDischargeDetailViewModel(bool isCopy, Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SparePurchaseHistoryViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SparePurchaseHistory entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Variables

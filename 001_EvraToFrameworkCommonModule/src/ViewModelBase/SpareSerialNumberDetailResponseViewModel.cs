@@ -28,16 +28,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SpareSerialNumberDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new SpareSerialNumberDetailResponse(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public SpareSerialNumberDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new SpareSerialNumberDetailResponse(), context, true)
         {
+            OnInitialised();
         }
 
         public SpareSerialNumberDetailResponseViewModel(SpareSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public SpareSerialNumberDetailResponseViewModel()
@@ -47,6 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SpareSerialNumberDetailResponseViewModel(SpareSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>

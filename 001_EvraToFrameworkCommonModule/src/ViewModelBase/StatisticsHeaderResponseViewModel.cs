@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public StatisticsHeaderResponseViewModel(StatisticsHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         private string _brushName;

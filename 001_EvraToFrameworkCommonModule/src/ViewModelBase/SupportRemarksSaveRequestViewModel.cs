@@ -203,6 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public SupportRemarksSaveRequestViewModel(INavigationContext context)
@@ -213,6 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SupportRemarksSaveRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new SupportRemarksSaveRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public SupportRemarksSaveRequestViewModel()

@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixRiskAssessmentDetailViewModel(TorvalixRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -36,6 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixRiskAssessmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new TorvalixRiskAssessmentDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>

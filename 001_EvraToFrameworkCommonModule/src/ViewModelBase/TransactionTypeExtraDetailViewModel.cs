@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TransactionTypeExtraDetailViewModel(Contracts.Custom.CrewOnBoard.TransactionTypeExtraDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -18,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TransactionTypeExtraDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new Contracts.Custom.CrewOnBoard.TransactionTypeExtraDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Local Declaration

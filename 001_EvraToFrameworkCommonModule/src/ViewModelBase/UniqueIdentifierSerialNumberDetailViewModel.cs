@@ -784,11 +784,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselInventoryViewModel(VesselInventory entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
             : base(entity, context, isNew, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         private bool _isRequisition;
@@ -1405,6 +1406,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselInventoryViewModel(VesselInventory entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselInventoryViewModel(INavigationContext context) : this(context, true)
@@ -1414,6 +1416,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselInventoryViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselInventory(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselInventoryViewModel(INavigationContext context, bool isRequestFromCommonMap, bool isRequisition) : this(context, true)

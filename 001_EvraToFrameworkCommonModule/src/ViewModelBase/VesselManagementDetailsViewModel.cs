@@ -1624,6 +1624,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementDetailsViewModel(VesselManagementDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselManagementDetailsViewModel(INavigationContext context)
@@ -1634,6 +1635,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselManagementDetails(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -646,6 +646,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementOfficeServiceViewModel(VesselManagementOfficeService entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselManagementOfficeServiceViewModel(INavigationContext context)
@@ -656,6 +657,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementOfficeServiceViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselManagementOfficeService(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

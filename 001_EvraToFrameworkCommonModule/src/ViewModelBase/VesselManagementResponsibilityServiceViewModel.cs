@@ -778,6 +778,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementResponsibilityServiceViewModel(VesselManagementResponsibilityService entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselManagementResponsibilityServiceViewModel(INavigationContext context) : this(context, true)
@@ -787,6 +788,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselManagementResponsibilityServiceViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselManagementResponsibilityService(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

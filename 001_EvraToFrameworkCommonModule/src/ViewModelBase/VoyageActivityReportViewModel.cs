@@ -38,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageActivityReportViewModel(VoyageActivityReport entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -50,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageActivityReportViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VoyageActivityReport(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new WorkOrderRescheduleHeaderDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public WorkOrderRescheduleHeaderDetailViewModel()
@@ -20,11 +21,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -33,6 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WorkOrderRescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new WorkOrderRescheduleHeaderDetail(), context, true)
         {
+            OnInitialised();
         }
 
         #region Fields

@@ -49,16 +49,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
             _title = title;
         }
 
-        /// <summary>
-        /// Creates the side list of <paramref name="navigationContext"/> under the heading
-        /// <paramref name="title"/>; <paramref name="dataIsPaged"/> goes to the scroll collection.
-        /// </summary>
-        protected SideListViewModel(INavigationContext navigationContext, string title, bool dataIsPaged)
-            : base(navigationContext, dataIsPaged)
-        {
-            _title = title;
-        }
-
         #endregion Constructors
 
         #region Properties

@@ -196,12 +196,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 			OnInitialised();
 		}
 
-		public ComponentParameterDetailResponseViewModel(ComponentParameterDetailResponse entity, INavigationContext context)
-		    : base(entity, context, false, true, true)
-		{
-		    OnInitialised();
-		}
-
 		/// <summary>
 		/// Call this after ValidationAction has been assigned, or validating Value will throw.
 		/// </summary>

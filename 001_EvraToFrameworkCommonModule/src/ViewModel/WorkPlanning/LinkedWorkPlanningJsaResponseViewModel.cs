@@ -18,10 +18,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
     /// </summary>
     public partial class LinkedWorkPlanningJsaResponseViewModel : BaseEntityWrapper<LinkedWorkPlanningJsaResponse>
     {
-        public LinkedWorkPlanningJsaResponseViewModel(LinkedWorkPlanningJsaResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
 
         #region Members
 

@@ -15,10 +15,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 {
     public partial class WorkPlanningDetailResponseViewModel : BaseEntityWrapper<WorkPlanningDetailResponse>
     {
-        public WorkPlanningDetailResponseViewModel(WorkPlanningDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
 
         /// <summary>
         /// Callbacks wired by the owning screen. Each one is invoked with a null check, so leaving

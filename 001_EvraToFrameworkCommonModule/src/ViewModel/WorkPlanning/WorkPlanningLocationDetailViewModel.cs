@@ -106,11 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
 
-        public WorkPlanningLocationDetailViewModel(WorkPlanningLocationDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
-
         #endregion
         partial void OnPigIdChanging(ref string value);
         partial void OnPigIdChanged();

@@ -152,6 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		public CustGroupMappedResponseViewModel(CustGroupMappedResponse entity, INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{
+			OnInitialised();
 		}
 
 		public CustGroupMappedResponseViewModel(INavigationContext context)
@@ -165,6 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		public CustGroupMappedResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
 			: base(new CustGroupMappedResponse(), context, true, isStartMarkingDirty, true)
 		{
+			OnInitialised();
 		}
 
 		// important for XAML designer

@@ -207,6 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		public FNHOBDefaultCustomersDetailsViewModel(FNHOBDefaultCustomersDetails entity, INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{
+			OnInitialised();
 		}
 
 		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context)
@@ -220,6 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
 			: base(new FNHOBDefaultCustomersDetails(), context, true, isStartMarkingDirty, true)
 		{
+			OnInitialised();
 		}
 
 		// important for XAML designer

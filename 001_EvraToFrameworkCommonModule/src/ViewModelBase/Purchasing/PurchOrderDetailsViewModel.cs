@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         public PurchOrderDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new PurchOrderDetails(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public PurchOrderDetailsViewModel()
@@ -20,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         public PurchOrderDetailsViewModel(PurchOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         private string _accountingCompanyIdOrderNumber;

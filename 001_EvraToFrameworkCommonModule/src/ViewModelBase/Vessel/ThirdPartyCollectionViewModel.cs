@@ -103,14 +103,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
 
         /// <summary>
-        /// Creates an empty list of third-party rows.
-        /// </summary>
-        public ThirdPartyCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
-            : base(navigationContext)
-        {
-        }
-
-        /// <summary>
         /// Creates the list holding the given third-party rows.
         /// </summary>
         public ThirdPartyCollectionViewModel(List<TaskMappedRanksViewModel> thirdParties, EvraTo.Framework.Common.Services.INavigationContext navigationContext)

@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         public VoyageDashboardDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageDashboardDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VoyageDashboardDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty):base(new EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageDashboardDetailResponse(), context, true, isStartMarkingDirty, true)
