@@ -58,7 +58,11 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string HFMC3ShortCode { get; set; }
         [DataMember]
+        public string IndirectCustCmpId { get; set; }
+        [DataMember]
         public string IndirectCustCmpName { get; set; }
+        [DataMember]
+        public string IndirectCustCoyId { get; set; }
         [DataMember]
         public string LineCurr { get; set; }
         [DataMember]

@@ -18,6 +18,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it is disposed when it is closed; the choice is kept in IsDisposable.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isDisposable)
+            : base(navigationContext, title, false)
+        {
+            IsDisposable = isDisposable != false;
+        }
+
+        /// <summary>
+        /// True when the tab is disposed when it is closed.
+        /// </summary>
+        public bool IsDisposable { get; private set; } = true;
+
+        /// <summary>
         /// A tab that says whether it keeps its running load when it is left and whether it is a
         /// tab within another tab, and whether a details tab comes with it.
         /// </summary>

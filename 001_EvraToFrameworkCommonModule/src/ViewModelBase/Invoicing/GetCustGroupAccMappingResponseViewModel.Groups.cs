@@ -95,6 +95,48 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
+        public string IndirectCustCmpId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.IndirectCustCmpId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IndirectCustCmpId, value)))
+                    {
+                        Entity.IndirectCustCmpId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IndirectCustCmpId);
+                }
+            }
+        }
+
+        public string IndirectCustCoyId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.IndirectCustCoyId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IndirectCustCoyId, value)))
+                    {
+                        Entity.IndirectCustCoyId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IndirectCustCoyId);
+                }
+            }
+        }
+
         public string IndirectCustCmpName
         {
             get

@@ -18,6 +18,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
     public class AccountGroupSideDetailsViewModel : BaseDetailsViewModel<CustGroupMappedResponse>
     {
         private Action _refreshSideData;
+        private bool _isInDesignMode;
+        private Action<CustGroupMappedResponse> _onSelectedChanged;
 
         /// <summary>
         /// This is true only while Refresh is awaiting a load. It stops a selection change from
@@ -150,6 +152,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
             // The refresh callback is stored here and released in Cleanup.
             _refreshSideData = refreshData;
             _chhId = chhId;
+        }
+
+        /// <summary>
+        /// Constructor used by the customer tab; the chart header is set afterwards through ChhId.
+        /// </summary>
+        public AccountGroupSideDetailsViewModel(INavigationContext context, bool isInDesignMode, Action<CustGroupMappedResponse> onSelectedChanged, Action refreshList)
+            : this(context, false, (string)null, refreshList)
+        {
+            _isInDesignMode = isInDesignMode;
+            _onSelectedChanged = onSelectedChanged;
         }
 
         #region DeleteCommands

@@ -231,7 +231,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Crea
                 ReleaseCurrentCancelationToken();
                 UpdateResponse<CreateEntitySalesQuoteDetail> response = null;
                 CreateEntSalesQuoteRequest request = new CreateEntSalesQuoteRequest();
-                request.EntSalesQuoteRequest = CreateEntSalesQuoteRequest.Entity;
+                request.EntSalesQuoteRequest = Newtonsoft.Json.JsonConvert.SerializeObject(CreateEntSalesQuoteRequest.Entity);
                 // Asks the service to return the saved quotation so CoyId and OrderNo of a new
                 // quote are known for the message and alert.
                 request.RefetchAfterSave = true;
