@@ -20,5 +20,13 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Gets or sets the entity the item stands for.
         /// </summary>
         public abstract T Entity { get; set; }
+
+        /// <summary>
+        /// Gets the name of the item: the text shown.
+        /// </summary>
+        public virtual string Name
+        {
+            get { return null; }
+        }
     }
 }

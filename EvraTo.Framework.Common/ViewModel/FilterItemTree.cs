@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Gets the name of the item: the text shown.
         /// </summary>
-        public string Name
+        public override string Name
         {
             get { return Label; }
         }

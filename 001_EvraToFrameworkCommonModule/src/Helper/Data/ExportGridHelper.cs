@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
         /// stand-in has no autofilter yet, so the rows exported are grid.Items, the rows the
         /// grid's own filters pass.
         /// </summary>
-        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false, bool isFrozenColumnHeader = false, bool withFilters = false)
+        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false, bool isFrozenColumnHeader = false, bool withFilters = false, bool showHeader = true, bool showFooter = true)
         {
             var workbook = new Workbook();
             var worksheet = workbook.Worksheets.Add();
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
 
             // add header file
             var headerIndex = 0;
-            if (((GridViewDataControl)grid).ShowColumnHeaders)
+            if (showHeader && ((GridViewDataControl)grid).ShowColumnHeaders)
             {
                 AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
                 headerIndex = 1;
