@@ -244,7 +244,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             _stepCounter++;
             if (this._awaitingClosureView == null)
             {
-                this.AwaitingClosureView = new WorkPlanningClosureViewModel(this.NavigationContext, this._isInViewMode, this._stepCounter, this._userDetails)
+                this.AwaitingClosureView = new WorkPlanningAwaitingClosureViewModel(this.NavigationContext, this._isInViewMode, this._stepCounter, this._userDetails)
                 {
                     RaiseExternalChanges = this.RaiseCommandChanges,
                     CheckBookmarkSectionIsValid = this.SetClosureValidationIndication

@@ -331,7 +331,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 if (reportRequest != null && !string.IsNullOrWhiteSpace(ppwId))
                 {
                     reportRequest.ReportFormat = ReportExportTypes.PDF;
-                    foreach (ReportLightTypes.ReportParameter reportParameter in reportRequest.ReportParameters)
+                    foreach (EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter reportParameter in reportRequest.ReportParameters)
                     {
                         // Contains rather than equality, so any parameter whose name includes
                         // @PPW_ID receives the work plan id.
