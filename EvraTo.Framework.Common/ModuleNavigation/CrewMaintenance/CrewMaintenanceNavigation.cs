@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int? ruleId, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, ruleId, callback);
+            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "RuleId", ruleId }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateCopyComplianceRuleDialogViewView), navigationContext, value, items, callback);
+            Navigate(nameof(NavigateCopyComplianceRuleDialogViewView), navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "SelectedItem", value }, { "RuleName", items }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
