@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model
 {
@@ -21,5 +22,10 @@ namespace EvraTo.Framework.Common.Model
         /// Uploads (saves) the document.
         /// </summary>
         Task Save();
+
+        /// <summary>
+        /// Gets the document's thumbnail image.
+        /// </summary>
+        BaseImageViewModel Thumbnail { get; }
     }
 }

@@ -268,6 +268,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _thumbnail = new BaseImageViewModel(base.NavigationContext, LoadThumbnail());
         }
 
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+        }
+
         private RelayCommand _viewFileCommand;
         public RelayCommand ViewFileCommand
         {

@@ -768,7 +768,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderFreightHeader
         /// </summary>
-        Task<object> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken);
+        Task<OrderFreightHeaderEntityDetails> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderInvoiceDeliveryDetail

@@ -774,9 +774,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CreateInvoiceOrderDetails, GetOrderDetailsToCreateInvoiceRequest>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
-        public Task<object> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken)
+        public Task<OrderFreightHeaderEntityDetails> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetOrderFreightHeaderRequest>("api/v1/PurchasingAPI/GetOrderFreightHeader", request, cancellationToken);
+            return this.PostAsJSon<OrderFreightHeaderEntityDetails, GetOrderFreightHeaderRequest>("api/v1/PurchasingAPI/GetOrderFreightHeader", request, cancellationToken);
         }
 
         public Task<OrderInvoiceDeliveryDetail> GetOrderInvoiceDeliveryDetail(GetOrderInvoiceDeliveryDetailRequest request, CancellationToken cancellationToken)

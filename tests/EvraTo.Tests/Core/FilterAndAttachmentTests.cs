@@ -44,6 +44,8 @@ namespace EvraTo.Tests.Core
 
             public EvraTo.Framework.Common.Model.UploadStates UploadState { get; }
 
+            public BaseImageViewModel Thumbnail { get; }
+
             public System.Threading.Tasks.Task Save()
             {
                 return System.Threading.Tasks.Task.FromResult(0);

@@ -570,6 +570,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption {
 			OnInitialised();
 		}
 
+        public LubeOilSummaryDetailViewModel()
+        {
+        }
+
         private void OnInitialised()
         {
             // The comparison is an ordinal string match against the key text that EnumsHelper

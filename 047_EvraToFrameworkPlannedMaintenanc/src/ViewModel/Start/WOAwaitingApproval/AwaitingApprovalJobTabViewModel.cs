@@ -20,7 +20,6 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.Constant.SSGenericConstants;
 
 
 using EvraTo.DataServices.Shared;
