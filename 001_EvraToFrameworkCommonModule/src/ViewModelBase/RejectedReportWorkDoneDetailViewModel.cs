@@ -22,6 +22,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public RejectedReportWorkDoneDetailViewModel(RejectedReportWorkDoneDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, string vesselId)
+            : this(entity, context)
+        {
+            _vesselId = vesselId;
+        }
+
         /// <summary>
         /// Setter rule shared by every property below: with no entity the assignment is dropped and
         /// no notification is raised. A changed value is stored and the item is marked dirty, while

@@ -7,8 +7,8 @@ namespace EvraTo.Contracts.Custom.CertificateRequirement
     public class WorkOrderPreviousCOWDetailResponse
     {
         [DataMember]
-        public List<object> Checklist { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningChecklistResponse> Checklist { get; set; }
         [DataMember]
-        public List<object> TaskBreakdownList { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningTaskBreakdownResponse> TaskBreakdownList { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class COWClosureRequest
     {
         [DataMember]
-        public List<object> AttributeValues { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningAttributeValueResponse> AttributeValues { get; set; }
         [DataMember]
         public string CrwId { get; set; }
         [DataMember]

@@ -15,5 +15,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public int? DueInterval { get; set; }
         [DataMember]
         public DateTime? RequestedPlannedForDate { get; set; }
+        [DataMember]
+        public string JobDescription { get; set; }
+        [DataMember]
+        public string GuidelineText { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders
         /// </summary>
-        Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse>>> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail

@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<LandingFormDetail, FluidAnalysisLandedItemsDetailRequest>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse>>> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InactiveComponentWorkOrdersRequest>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse>>, InactiveComponentWorkOrdersRequest>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
         }
 
         public Task<PmsDashboardResponse> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken)

@@ -461,6 +461,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigatePostponeBulkWorkOrder stands for.
+        /// </summary>
+        void NavigatePostponeBulkWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateProcessRequest stands for.
         /// </summary>
         void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);

@@ -22,6 +22,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         /// </summary>
         public Action OnRaiseActionChange;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CommonLinkJobMaintainerCollectionViewModel"/> class.
+        /// </summary>
+        public CommonLinkJobMaintainerCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         #region Commands
         public RelayCommand MapJobLinkCommand
         {

@@ -3115,6 +3115,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VesselRoundJob,
             VesselWorkbasketDetails,
             WorkCostSummary,
+            AMOS_PERMIT_REPORT,
         }
     }
 }

@@ -96,6 +96,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
+
+        public string JobDescription => Entity == null ? default(string) : Entity.JobDescription;
+
+        public string GuidelineText => Entity == null ? default(string) : Entity.GuidelineText;
         #endregion
         private void OnRequestedPlannedForDateChanged()
         {
@@ -110,6 +114,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
 
         #region Ctor
+        public RoundWOPlannedForResponseViewModel(RoundWOPlannedForResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, int plannedForMaxLimit, int validDays)
+            : base(entity, context, false, isStartMarkingDirty: true)
+        {
+            _plannedForMaxLimit = plannedForMaxLimit;
+            _validDays = validDays;
+            AddRoundWorkOrders();
+        }
 
         #endregion
         #region Methods

@@ -1303,5 +1303,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             [EnumValueData(Name = "Other", KeyValue = "GLAS00000011")]
             Other,
         }
+
+        /// <summary>
+        /// Module names the security keys are looked up under
+        /// </summary>
+        public enum MenuItems
+        {
+            /// <summary>
+            /// Planned Maintenance
+            /// </summary>
+            PlannedMaintenance,
+        }
     }
 }

@@ -661,7 +661,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
                 InitialiseTabs();
 
-                EvraTo.DataServices.Shared.Security.SecurityKeyResponse securityKeyResponse = VMService.ModuleService.GetSecurityKey(EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.MenuItems.PlannedMaintenance.ToString(), "2A4C2677-97F1-4496-A1A6-C6158657876C");
+                EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyResponse = VMService.ModuleService.GetSecurityKey(EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.MenuItems.PlannedMaintenance.ToString(), "2A4C2677-97F1-4496-A1A6-C6158657876C");
                 // The Edit button is only built when this permission is granted. Otherwise the
                 // property stays as it was.
                 if (securityKeyResponse.Permission)

@@ -312,7 +312,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             // An empty menu type means a single vessel, so the identifier goes in VesselId;
             // otherwise it goes in Identifier, together with the menu type.
-            var MenuType = _selectedVessel.UserMenuItemType.GetSelectedUserMenuType();
+            var MenuType = SharedFunctions.GetSelectedUserMenuType(_selectedVessel.UserMenuItemType);
             return new PendingJobRequest
             {
                 MenuType = MenuType,

@@ -60,13 +60,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
 
             if (!this.IsTabValid)
             {
-                VMService.DialogService.AlertOnUI(message: "Please check job description tab before saving.", messageType: MessageType.Warning);
+                VMService.DialogService.AlertOnUI(messagePrompt: "Please check job description tab before saving.", type: MessageType.Warning);
             }
 
             if (_sharedObject != null  && !_sharedObject.CheckIfNewJobDescriptionIsValid())
             {
                 this.IsTabValid = false;
-                VMService.DialogService.AlertOnUI(message: "Suggested job description cannot be blank.", messageType: MessageType.Warning);
+                VMService.DialogService.AlertOnUI(messagePrompt: "Suggested job description cannot be blank.", type: MessageType.Warning);
             }
 
             // The warning dialogs are raised before base validation runs, so the user can see up
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             {
                 // Edited when the old and new descriptions differ by ordinal string comparison,
                 // otherwise null.
-                _sharedObject.Entity.EditRequest.JobDescriptionChangedStatus = _sharedObject.Entity.OldJobDescription != _sharedObject.Entity.NewJobDescription ? PMSRequestStatus.Edited.GetKeyValue() : (int?)null;
+                _sharedObject.Entity.EditRequest.JobDescriptionChangedStatus = _sharedObject.Entity.OldJobDescription != _sharedObject.Entity.NewJobDescription ? PMSRequestStatus.Edited.GetKeyValue() : null;
             }
         }
 

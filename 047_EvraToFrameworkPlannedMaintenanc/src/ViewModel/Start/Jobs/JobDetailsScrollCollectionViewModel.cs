@@ -824,7 +824,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
                     // The criticality enum is mapped through its key value and converted via Int16
                     // to the request's integer. A key value that is not numeric would make Convert
                     // throw here.
-                    searchRequest.IsCritical = (int)Convert.ToInt16(
+                    searchRequest.IsCritical = Convert.ToInt16(
                         EnumsHelper.GetKeyValue(this.SelectedCriticality.Value));
                 }
 

@@ -407,7 +407,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor
                 // Navigation opens component details only, under the vessel menu item, and needs
                 // both the component and vessel ids.
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, null, _componentId, _parentId, new UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.Vessel }, null,
-                    shouldShowOnlyComponentDetails: true);
+                    true);
             }
         }
 

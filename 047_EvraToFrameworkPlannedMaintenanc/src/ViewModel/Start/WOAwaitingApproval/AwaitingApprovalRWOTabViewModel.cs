@@ -201,7 +201,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
 
                     // A cancelled request leaves result null, so neither the success alert nor the
                     // reload happens.
-                    result = await CommonFunctions.CloseCOWAfterWO(request, token, _vesselId, SelectedJob.WorkOrderId);
+                    result = await CommonFunctions.CloseCOWAfterWO(request, token, _vesselId, SelectedJob.WorkOrderId, null);
 
 
                 }

@@ -75,7 +75,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         }
 
         public AcknowledgeRejectedRWDTabViewModel(INavigationContext context, UserMenuItem selectedVessel, string parentID)
-            : base(context, "Acknowledge Rejected RWD", isClosable: false)
+            : base(context, "Acknowledge Rejected RWD", allowClose: false)
         {
             _selectedVessel = selectedVessel;
             _parentID = parentID;

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         }
 
         public CounterReadingsTabViewModel(INavigationContext context, String vesselId)
-          : base(context, "Counter Readings", isClosable: false)
+          : base(context, "Counter Readings", allowClose: false)
         {
             _vesselId = vesselId;
 

@@ -73,7 +73,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     private FluidAnalysisDetailsViewModel _fluidAnalysisDetail;
 
     public FluidAnalysisCBMReadingTabViewModel(INavigationContext context, ReportWorkOrder workOrderDetail, UserMenuItem selectedVessel)
-        : base(context, "CBM READINGS", true, showCloseButton: false)
+        : base(context, "CBM READINGS", isDesignMode: false, allowClose: false, canChangeTabOnDirty: true)
     {
         _selectedVessel = selectedVessel;
         _workOrderDetails = new ReportWorkOrderViewModel(workOrderDetail, context);
@@ -83,7 +83,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     }
 
     public FluidAnalysisCBMReadingTabViewModel()
-        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "CBM READINGS", showCloseButton: false)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "CBM READINGS", isDesignMode: true, allowClose: false)
     {
         if (base.IsInDesignMode)
         {
@@ -234,7 +234,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
             // CheckTabVisible treats that the same as empty.
             if (result.Parameters != null && result.Parameters.Any())
             {
-                ParametersList = new FuelOilSourceCollectionViewModel(base.NavigationContext, isNew: true, _standardValues != null ? _standardValues.ToList() : new List<CBMTaskConditionViewModel>());
+                ParametersList = new FuelOilSourceCollectionViewModel(base.NavigationContext, true, _standardValues != null ? _standardValues.ToList() : new List<CBMTaskConditionViewModel>());
                 ParametersList.AddRange(result.Parameters.Select((CBMTaskParameterValue x) => new CBMTaskParameterValueViewModel(x, base.NavigationContext)));
                 // Recorded history values overwrite the current readings by matching CtvId. Values
                 // without a matching parameter, or with a null PhcValue, are skipped.

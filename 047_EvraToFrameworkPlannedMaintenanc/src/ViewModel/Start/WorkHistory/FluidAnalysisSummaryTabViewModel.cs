@@ -78,7 +78,7 @@ public class FluidAnalysisSummaryTabViewModel : TabItemViewModel
     private LandingFormDetailViewModel _landingFormDetails;
 
     public FluidAnalysisSummaryTabViewModel(INavigationContext navigationContext, bool changeTabOnDirty, WorkOrderHistoryDetail workOrderHistoryDetails, UserMenuItem selectedVessel)
-        : base(navigationContext, "SUMMARY", changeTabOnDirty, showCloseButton: true)
+        : base(navigationContext, "SUMMARY", isDesignMode: false, allowClose: true, canChangeTabOnDirty: changeTabOnDirty)
     {
         // Without a work-order detail both view models stay null, and the loads below then skip
         // their service calls.
@@ -93,7 +93,7 @@ public class FluidAnalysisSummaryTabViewModel : TabItemViewModel
     }
 
     public FluidAnalysisSummaryTabViewModel()
-        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", showCloseButton: true)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", isDesignMode: true, allowClose: true)
     {
         if (base.IsInDesignMode)
         {

@@ -320,17 +320,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                 && this._selectedVessel != null)
             {
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(
-                    parentId: ID,
-                    categoryType: _systemAreaId,
-                    componentId: _componentId,
-                    systemPath: null,
-                    selectedVessel: this._selectedVessel,
-                    parent: null,
-                    isEdit: true,
-                    isToSubMenu: false,
-                    canLoadVessel: false,
-                    moduleId: null,
-                    isAdd: false
+                    ID,
+                    _systemAreaId,
+                    _componentId,
+                    null,
+                    this._selectedVessel,
+                    null,
+                    true,
+                    false,
+                    false,
+                    null,
+                    false
                     );
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Add
     /// <summary>
     /// Interaction logic for PlanCOWDialogView.xaml
     /// </summary>
-    public partial class PlanCOWDialogView
+    public partial class PlanCOWDialogView : UserControl
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="PlanCOWDialogView"/> class.

@@ -284,7 +284,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
     {
       // Only a task whose CBM id equals the LubeOil key asks for lube oil sources. Any other id,
       // including one that is unset, falls back to fuel oil sources.
-      return this.SelectedScheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<int>() ? MaintenanceAttributeLookupCode.LubeOilSource : MaintenanceAttributeLookupCode.FuelOiLSource;
+      return this.SelectedScheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue() ? MaintenanceAttributeLookupCode.LubeOilSource : MaintenanceAttributeLookupCode.FuelOiLSource;
     }
 
     private async Task GetAnalyseByCompanyList(CancellationToken token)

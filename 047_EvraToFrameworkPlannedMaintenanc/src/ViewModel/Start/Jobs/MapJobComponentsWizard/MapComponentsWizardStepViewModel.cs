@@ -89,7 +89,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
             {
                 // A cancelled request leaves DepartmentList unchanged and is swallowed; busy is
                 // always released in finally.
-                this.DepartmentList = await base.VMService.DataService.SSSharedAPI.GetDepartmentList(deptFilter, compress: true, token);
+                this.DepartmentList = await base.VMService.DataService.SSSharedAPI.GetDepartmentList(deptFilter, fetchDefaults: true, token);
             }
             catch (OperationCanceledException)
             {

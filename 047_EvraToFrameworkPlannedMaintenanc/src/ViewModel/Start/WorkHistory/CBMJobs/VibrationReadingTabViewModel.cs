@@ -532,7 +532,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
             request.PwoId = WorkOrderDetail.PwoId;
             request.PwhId = WorkOrderDetail.PwhId;
             // The parameter id limits the history to the vibration analysis parameter.
-            request.CjpId = EnumsHelper.GetKeyValue(VibrationAnalysisParameters.ParameterId);
+            request.CjpId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.RMSVelocity);
             List<WorkOrderHistoryForCompareReponse> result = null;
             try {
                 if (!string.IsNullOrWhiteSpace(request.PwoId)

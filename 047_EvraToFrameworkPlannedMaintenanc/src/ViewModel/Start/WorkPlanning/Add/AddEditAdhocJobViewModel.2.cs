@@ -221,7 +221,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (_isCopy)
                 await GetWorkPlanningDetailForCopyAsync();
             else
-                await GetWorkPlanningDetailAsync();
+                await OnLoadAdHocJobAsync();
             this.AddIsBusy();
             // Any earlier token is released before a new one is created, so loads still running
             // from a previous call are not tied to this one.

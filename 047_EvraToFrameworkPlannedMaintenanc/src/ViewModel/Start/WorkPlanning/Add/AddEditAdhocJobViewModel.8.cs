@@ -139,6 +139,55 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 #endregion            
         }
 
+        /// <summary>
+        /// Same flow as OnLoadAdHocJobAsync, but it loads through the copy endpoint and does not
+        /// apply the work-order prefill.
+        /// </summary>
+        private async Task GetWorkPlanningDetailForCopyAsync()
+        {
+            AddIsBusy();
+            ReleaseCurrentCancelationToken();
+            var token = CreateCurrentCancelationToken();
+            WorkPlanningDetailResponse result = null;
+            try
+            {
+                if (!string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_workPlanningId))
+                {
+                    result = await VMService.DataService.SSWorkPlanningAPI.GetWorkPlanningDetailForCopy(_vesselId, _workPlanningId, token);
+                }
+            }
+            catch (OperationCanceledException) { }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            if (result != null)
+            {
+                SharedObject = new WorkPlanningDetailResponseViewModel(result, NavigationContext, false);
+            }
+            else
+            {
+                SharedObject = new WorkPlanningDetailResponseViewModel(NavigationContext, false)
+                {
+                    VesselId = _vesselId,
+                    SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob)
+                };
+            }
+
+            if (SharedObject != null)
+            {
+                WorkPlanningHeaderText = SharedObject.TaskName;
+                SharedObject.RaiseExternalChanges = RaiseCommandChanges;
+                SharedObject.PropertyChanged += OnSharedObjectPropertyChanged;
+                SharedObject.SaveExecuted += SharedObject_SaveExecuted;
+                SharedObject.CheckBookmarkSectionIsValid = SetJobDetailsValidationIndication;
+                _cowMaxRiskCount = SharedObject.RiskFactor ?? 0;
+                _mlaIdRiskfactor = SharedObject.MlaIdRiskFactor;
+                SharedObject.SetStartMarkDirty();
+            }
+        }
+
         #endregion
     }
 }

@@ -248,7 +248,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // The work-planning detail is awaited alone before the second batch, which runs
             // against a newly created cancellation token, so the first batch's token is released
             // before the second batch starts.
-            await GetWorkPlanningDetailAsync();
+            await RefreshSharedObjectAsync();
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();

@@ -47,11 +47,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // expander is visible before its view is initialised.
             _showRelatedJobsSection = true;
             this.RaisePropertyChanged(() => ShowRelatedJobsSection);
-            await InitialiseRelatedJobsView();
+            await ViewRelatedJobsAsync();
 
             _showIssueAuthorityApproval = true;
             this.RaisePropertyChanged(() => ShowIssueAuthorityApproval);
-            await InitialiseIssueAuthorityRemarkView();
+            await ViewIssueAuthorityAsync();
 
             //Add bookmark item - CHECKLIST
             if ((SharedObject != null) && (SharedObject.RiskFactor != null && SharedObject.RiskFactor != 1 || SharedObject.RiskFactor == null))

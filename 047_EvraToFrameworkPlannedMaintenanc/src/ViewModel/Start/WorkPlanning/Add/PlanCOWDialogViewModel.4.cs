@@ -235,7 +235,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             _stepCounter++;
             if (_awaitingClosureView == null)
             {
-                AwaitingClosureView = new WorkPlanningAwaitingClosureViewModel(NavigationContext, IsInViewMode, _isInCompleteMode, _stepCounter, base.UserDetail)
+                AwaitingClosureView = new WorkPlanningAwaitingClosureViewModel(NavigationContext, IsInViewMode, _stepCounter, base.UserDetail)
                 {
                     RaiseExternalChanges = new Action(RaiseCommandChanges),
                     CheckBookmarkSectionIsValid = new Action(SetClosureValidationIndication),

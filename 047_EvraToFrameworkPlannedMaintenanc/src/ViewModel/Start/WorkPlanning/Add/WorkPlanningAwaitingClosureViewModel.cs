@@ -261,6 +261,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             #endregion
         }
 
+        /// <summary>
+        /// Takes the closing authority as the closure personnel that the closure request names.
+        /// </summary>
+        public Task LoadClosurePersonnelDetails()
+        {
+            if (ClosureAuthorityUserDetail != null)
+            {
+                ClosureUserDetails = ClosureAuthorityUserDetail;
+            }
+
+            return Task.CompletedTask;
+        }
+
         public async Task GetCOWClosureDetailsAsync()
         {
             // Any earlier load still running is cancelled before a new token is taken, so a stale

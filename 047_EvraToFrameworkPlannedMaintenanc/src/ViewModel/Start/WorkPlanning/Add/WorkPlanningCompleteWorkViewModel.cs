@@ -145,7 +145,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     if (_userDetail != null)
                     {
                         this.CompleteWorkDetail.ApproverUsrId = _userDetail.UserId;
-                        this.CompleteWorkDetail.ApproverUsrRoleId = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleId : (int?)null;
+                        this.CompleteWorkDetail.ApproverUsrRoleId = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleId : null;
                         this.CompleteWorkDetail.ApproverUserName = _userDetail.UserDisplayName;
                         this.CompleteWorkDetail.ApproverUsrRole = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleDescription : (string)null;
                     }
@@ -237,14 +237,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // sent without a crew member or user, and the service receives those nulls.
             CompleteWorkPlanningJobRequest request = new CompleteWorkPlanningJobRequest()
             {
-                VesselId = this.SharedObject != null ? this.SharedObject.VesselId : (int?)null,
+                VesselId = this.SharedObject != null ? this.SharedObject.VesselId : null,
                 PpwId = this.SharedObject != null ? this.SharedObject.PpwId : null,
                 CrwId = _completeWorkUserDetail != null ? _completeWorkUserDetail.CrwId : null,
                 CrwIdTp = _completeWorkUserDetail != null ? _completeWorkUserDetail.CrwTempId : null,
                 RankId = _completeWorkUserDetail != null ? _completeWorkUserDetail.RankId : null,
                 Remarks = _completeWorkDetail != null ? _completeWorkDetail.Remarks : null,
                 UserId = _userDetail != null ? _userDetail.UserId : null,
-                RoleId = _userDetail != null ? _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleId : (int?)null : (int?)null
+                RoleId = _userDetail != null ? _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleId : null : null
             };
 
             try

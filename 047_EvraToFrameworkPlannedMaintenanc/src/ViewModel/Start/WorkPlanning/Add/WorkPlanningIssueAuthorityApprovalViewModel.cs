@@ -266,6 +266,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
 
         /// <summary>
+        /// Sets the previous job's approval aside, so the next Refresh builds it afresh.
+        /// </summary>
+        public Task Archive()
+        {
+            if (IssueAuthorityApprovalDetail != null)
+            {
+                IssueAuthorityApprovalDetail.PropertyChanged -= IssueAuthorityApprovalDetail_PropertyChanged;
+                IssueAuthorityApprovalDetail = null;
+            }
+
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
         /// Clears both this view model and the approval detail, so a saved form no longer reports
         /// unsaved changes.
         /// </summary>

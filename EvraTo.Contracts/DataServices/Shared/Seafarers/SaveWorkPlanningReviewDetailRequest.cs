@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.Seafarers
     public class SaveWorkPlanningReviewDetailRequest
     {
         [DataMember]
-        public List<object> ReviewDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.JSAPermit.WorkPlanningReviewDetail> ReviewDetails { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }
