@@ -37,6 +37,15 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a leaf node whose label and value are set afterwards.
+        /// </summary>
+        /// <param name="navigationContext">The context of the view.</param>
+        public TreeViewFilterItem(INavigationContext navigationContext)
+            : this(navigationContext, null, null, null)
+        {
+        }
+
+        /// <summary>
         /// Gets or sets the text shown.
         /// </summary>
         public string Label { get; set; }

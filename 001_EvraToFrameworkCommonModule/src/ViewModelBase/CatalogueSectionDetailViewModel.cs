@@ -38,7 +38,7 @@ public partial class CatalogueSectionDetailViewModel : BaseEntityWrapper<Contrac
     public CatalogueSectionDetailViewModel(ContractsCustom.CatalogueSectionDetail entity,
                                            INavigationContext context,
                                            Action onImageLoaded,
-                                           string sectionsId) : this(entity, context, false)
+                                           string sectionsId = null) : this(entity, context, false)
     {
         _onImageLoaded = onImageLoaded;
 

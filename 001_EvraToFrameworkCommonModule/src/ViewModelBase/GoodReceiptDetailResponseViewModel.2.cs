@@ -950,6 +950,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isService = isService;
         }
 
+        private bool _isRefreshItems;
+
+        /// <summary>
+        /// Wraps a line of the goods receipt list: the owner's vessel and its selection callback
+        /// are kept, isRefreshItems is stored as passed.
+        /// </summary>
+        public GoodReceiptDetailResponseViewModel(GoodReceiptDetailResponse entity, INavigationContext context, string vesselId = null, Action<GoodReceiptDetailResponseViewModel, bool> onSelect = null, bool isRefreshItems = true, bool isService = false) : this(entity, context, isStartMarkingDirty: true)
+        {
+            _vesselId = vesselId;
+            _onSelect = onSelect;
+            _isRefreshItems = isRefreshItems;
+            _isService = isService;
+        }
+
         /// <summary>
         /// Wraps an existing entity. The base is told the wrapper was not initialised by the
         /// entity.

@@ -21,6 +21,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _viewWorkOrderCommand;
         #endregion Private Declaration
 
+        #region Constructors
+
+        /// <summary>
+        /// Wraps a work order mapped to a spare, opened in the context of the given vessel.
+        /// </summary>
+        public MappedWorkOrderResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, MappedWorkOrderResponse entity, UserMenuItem selectedVessel)
+            : base(entity, context)
+        {
+            _selectedVessel = selectedVessel;
+        }
+
+        #endregion Constructors
+
         #region Properties
         public string PwoId
         {

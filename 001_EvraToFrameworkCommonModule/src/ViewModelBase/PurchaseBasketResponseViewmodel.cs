@@ -673,6 +673,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Properties
 
+        #region Constructors
+
+        public PurchaseBasketResponseViewModel(PurchaseBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, entity, true, false)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a basket line; with showDefaultSelection the line starts selected.
+        /// </summary>
+        public PurchaseBasketResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, PurchaseBasketResponse entity, bool isStartMarkingDirty, bool showDefaultSelection)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty)
+        {
+            _showDefaultSelection = showDefaultSelection;
+            OnInitialised();
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>

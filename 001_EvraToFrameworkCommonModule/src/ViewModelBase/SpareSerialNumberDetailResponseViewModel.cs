@@ -709,7 +709,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Clears what SetCompany fills: the company id and the manufacturer name.
         /// </summary>
-        private void ClearCompanyDetails()
+        public void ClearCompanyDetails()
         {
             CompanyId = null;
             Manufacturer = null;

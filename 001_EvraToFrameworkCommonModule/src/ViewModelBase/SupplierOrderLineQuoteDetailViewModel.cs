@@ -488,6 +488,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region PublicMethods
         #endregion PublicMethods
         private bool _isClassListEnable =  true;
+
+        /// <summary>
+        /// Wraps a quoted line that is only shown: no sequence number and no total to update.
+        /// </summary>
+        public SupplierOrderLineQuoteDetailViewModel(SupplierOrderLineQuoteDetail supplierOrderLineQuoteDetail, INavigationContext context, bool isStartMarkingDirty) : base(supplierOrderLineQuoteDetail, context, false, isStartMarkingDirty)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The entity passed in is wrapped, not copied, so the setters change it directly.
         /// updateTotalAction may be null, and every call site guards for that.

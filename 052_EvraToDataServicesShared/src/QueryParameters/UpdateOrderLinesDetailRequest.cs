@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.QueryParameters
     public class UpdateOrderLinesDetailRequest
     {
         [DataMember]
-        public List<object> Items { get; set; }
+        public List<EvraTo.Framework.Common.Model.Purchasing.OrderLineDetail> Items { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

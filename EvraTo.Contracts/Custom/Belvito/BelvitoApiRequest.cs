@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Belvito
         [DataMember]
         public string OrderId { get; set; }
         [DataMember]
-        public List<object> ProductIds { get; set; }
+        public List<string> ProductIds { get; set; }
         [DataMember]
         public string CategoryId { get; set; }
         [DataMember]

@@ -13,6 +13,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public List<object> MoveSpareList { get; set; }
+        public List<MoveSpareListRequest> MoveSpareList { get; set; }
     }
 }

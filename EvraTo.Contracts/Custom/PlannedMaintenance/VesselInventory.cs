@@ -60,7 +60,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? TechnicalMinimumStock { get; set; }
         [DataMember]
-        public List<object> UniqueIdentifiers { get; set; }
+        public List<SpareSerialNumberDetailResponse> UniqueIdentifiers { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

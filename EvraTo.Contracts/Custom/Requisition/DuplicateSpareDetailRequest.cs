@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Requisition
     public class DuplicateSpareDetailRequest
     {
         [DataMember]
-        public int? MakerReferenceNumber { get; set; }
+        public string MakerReferenceNumber { get; set; }
         [DataMember]
         public string PartName { get; set; }
         [DataMember]

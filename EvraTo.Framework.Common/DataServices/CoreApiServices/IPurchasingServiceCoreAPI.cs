@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetGoodReceiptAttachments
         /// </summary>
-        Task<object> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken);
+        Task<List<TechnicalDocument>> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetIHMProviders
@@ -738,7 +738,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
         /// </summary>
-        Task<object> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAccountCodeDescription
@@ -1113,7 +1113,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder
         /// </summary>
-        Task<object> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken);
+        Task<List<TechnicalDocumentEntityDetail>> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder
@@ -1403,7 +1403,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocument
         /// </summary>
-        Task<object> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken);
+        Task<UpdateResponse<TechnicalDocumentEntityDetail>> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocumentDetails

@@ -1781,7 +1781,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByComponent
         /// </summary>
-        Task<Task<PagedResponse<List<InventoryDetailResponse>>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InventoryDetailResponse>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByLocation

@@ -629,9 +629,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<GoodReceiptHeaderDetail, GoodReceiptDetailRequest>("api/v1/PurchasingAPI/GetGoodReceipt", request, cancellationToken);
         }
 
-        public Task<object> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken)
+        public Task<List<TechnicalDocument>> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetGoodReceiptAttachmentsRequest>("api/v1/PurchasingAPI/GetGoodReceiptAttachments", request, cancellationToken);
+            return this.PostAsJSon<List<TechnicalDocument>, GetGoodReceiptAttachmentsRequest>("api/v1/PurchasingAPI/GetGoodReceiptAttachments", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetIHMProviders(CancellationToken cancellationToken)
@@ -744,9 +744,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<MemoRecipientDetail, GetMemoRecipientDetailsRequest>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
-        public Task<object> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetOfficeDetailByOrderRequest>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails, GetOfficeDetailByOrderRequest>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
         }
 
         public Task<string> GetOrderAccountCodeDescription(GetOrderAccountCodeDescriptionRequest request, CancellationToken cancellationToken)
@@ -1119,9 +1119,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetTaxCodesByCoyIdRequest>("api/v1/PurchasingAPI/GetTaxCodesByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken)
+        public Task<List<TechnicalDocumentEntityDetail>> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder", filter, cancellationToken);
+            return this.PostAsJSon<List<TechnicalDocumentEntityDetail>, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder", filter, cancellationToken);
         }
 
         public Task<List<TechnicalDocument>> GetTechnicalDocumentsByPurchOrder(GetTechnicalDocumentsByPurchOrderRequest request, CancellationToken cancellationToken)
@@ -1409,9 +1409,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/SaveTOMTypeDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TechnicalDocumentEntityDetail>> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TechnicalDocumentEntityDetail>, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
         }
 
         public Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(SaveTechnicalDocumentDetailsRequest request, CancellationToken cancellationToken)

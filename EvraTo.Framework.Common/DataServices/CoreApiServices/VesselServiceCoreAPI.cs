@@ -1787,9 +1787,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceType>>("api/v1/VesselAPI/GetInsuranceTypeLookup", cancellationToken);
         }
 
-        public Task<Task<PagedResponse<List<InventoryDetailResponse>>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InventoryDetailResponse>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<PagedResponse<List<InventoryDetailResponse>>>, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InventoryDetailResponse>>, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
         }
 
         public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.InventoryDetailResponse>>> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)

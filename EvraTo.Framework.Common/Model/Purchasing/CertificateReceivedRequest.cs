@@ -12,6 +12,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public bool OrderCertificateReceived { get; set; }
         [DataMember]
-        public string OrderType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType { get; set; }
     }
 }

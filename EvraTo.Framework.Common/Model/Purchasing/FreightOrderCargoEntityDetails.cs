@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
-        public string Vesparticular { get; set; }
+        public VesparticularDetails Vesparticular { get; set; }
         [DataMember]
         public string AccountCodeDescription { get; set; }
         [DataMember]

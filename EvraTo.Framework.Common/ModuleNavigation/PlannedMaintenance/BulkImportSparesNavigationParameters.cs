@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ComponentAreaHierarchyList.
         /// </summary>
-        public object ComponentAreaHierarchyList { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> ComponentAreaHierarchyList { get; set; }
 
         /// <summary>
         /// Gets or sets InvalidSparesList.
@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets MappedComponent.
         /// </summary>
-        public object MappedComponent { get; set; }
+        public EvraTo.Contracts.Custom.PlannedMaintenance.VesselInventoryEquip MappedComponent { get; set; }
 
         /// <summary>
         /// Gets or sets VesselHeaderDetail.

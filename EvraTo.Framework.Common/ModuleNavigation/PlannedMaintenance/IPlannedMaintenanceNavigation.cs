@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateAddOrEditComponent stands for.
         /// </summary>
-        void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default);
+        void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default, bool isFromMapping = default);
 
         /// <summary>
         /// Opens the view NavigateAddOrEditSpares stands for.

@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets CatalogItemMappedToInventory.
         /// </summary>
-        public System.Delegate CatalogItemMappedToInventory { get; set; }
+        public System.Action<EvraTo.Contracts.Custom.Catalogue.ValidateCatalogueResponse> CatalogItemMappedToInventory { get; set; }
 
         /// <summary>
         /// Gets or sets CatalogueId.
@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets NewInventoryAddedOrUpdated.
         /// </summary>
-        public System.Delegate NewInventoryAddedOrUpdated { get; set; }
+        public System.Action<EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse> NewInventoryAddedOrUpdated { get; set; }
 
         /// <summary>
         /// Gets or sets PartDetail.
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets OrderType.
         /// </summary>
-        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType? OrderType { get; set; }
 
         /// <summary>
         /// Gets or sets PgrId.
@@ -450,7 +450,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets SelectedTreeHierarchy.
         /// </summary>
-        public object SelectedTreeHierarchy { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> SelectedTreeHierarchy { get; set; }
 
         /// <summary>
         /// Gets or sets TotalRecievedQuantity.
@@ -775,7 +775,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets OnSelectedComponentFromHierarchy.
         /// </summary>
-        public System.Delegate OnSelectedComponentFromHierarchy { get; set; }
+        public System.Action<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentCategoryTreeResponse> OnSelectedComponentFromHierarchy { get; set; }
 
         /// <summary>
         /// Gets or sets OnSparesCopied.

@@ -119,9 +119,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default)
+        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default, bool isFromMapping = default)
         {
-            Navigate(nameof(NavigateAddOrEditComponent), value, text, text2, value2, selectedVessel, value3, isDetailBackNavigation, isFromAddOrEdit, isViewMode, value4, isSchedulerMode);
+            Navigate(nameof(NavigateAddOrEditComponent), value, text, text2, value2, selectedVessel, value3, isDetailBackNavigation, isFromAddOrEdit, isViewMode, value4, isSchedulerMode, isFromMapping);
         }
 
         /// <inheritdoc />

@@ -35,6 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool? AvoidCoyIdCheck => _avoidCoyIdCheck;
         public bool IsVesselsInPurchasingManagement => _isVesselsInPurchasingManagement;
         public string ImoNumber { get => _imoNumber; set => _imoNumber = value; }
+        public bool IsTechnical { get; set; }
 
         /// <summary>
         /// The first three overloads always turn lookup on. Fields they do not set stay false or

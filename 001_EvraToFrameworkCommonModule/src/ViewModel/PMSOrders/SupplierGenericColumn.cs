@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         private decimal? _totalSupplierCost;
         private decimal? _supplierCost;
 
+        public SupplierGenericColumn()
+        {
+        }
+
+        public SupplierGenericColumn(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public string VivId
         {
             get => _vivId;

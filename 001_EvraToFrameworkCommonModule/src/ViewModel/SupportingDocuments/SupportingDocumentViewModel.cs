@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
         /// Edit constructor for a stored document; the file path fields stay null because the file
         /// is already saved.
         /// </summary>
-        public SupportingDocumentViewModel(INavigationContext navigationContext, TechnicalDocument entity, int? vesselProfileStatus)
+        public SupportingDocumentViewModel(INavigationContext navigationContext, TechnicalDocument entity, int? vesselProfileStatus = null)
             : base(entity, navigationContext, true)
         {
             _uploadState = UploadStates.None;

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
 
         private string _fileFilterString; 
 
-        public PurchaseOrderStage? Stage => _stage;
+        public PurchaseOrderStage? Stage { get { return _stage; } set { _stage = value; } }
 
         private RelayCommand _viewFileCommand;
         public RelayCommand ViewFileCommand => _viewFileCommand ?? (_viewFileCommand = new RelayCommand(ViewFile, CanViewFile));

@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 		/// <param name="entity">The entity.</param>
 		/// <param name="context">The navigation context.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> then the entites will be marked dirty before sending it for savings</param>
-		public WorkOrderHistoryResponseViewModel(EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.WorkOrderHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty, string vesselId, string VesselName)
+		public WorkOrderHistoryResponseViewModel(EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.WorkOrderHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty, string vesselId, string VesselName = null)
 			: base(entity, context, isStartMarkingDirty, true)
 		{
             // This is the only constructor that records the vessel. It uses a four-argument base

@@ -24,6 +24,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             OnInitialised();
         }
 
+        public PurchOrderDetailsViewModel(PurchOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+            OnInitialised();
+        }
+
         private string _accountingCompanyIdOrderNumber;
         private string _accountingIdAndDescription;
         private EvraTo.DataServices.Shared.Contracts.Accounts.ApplicableAccountAuxiliaries _applicableAuxFlags;

@@ -222,6 +222,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         public string BelvitoCatalogTagText { get { return _belvitoCatalogTagText; } }
 
+        /// <summary>
+        /// The date format the order lines' delivery dates are written in.
+        /// </summary>
+        public string DateFormat => EvraTo.Framework.Common.ModuleNavigation.AccountsReceivable.Constants.ApplicationDateFormat;
+
         private bool _showComponentHeader;
         public bool ShowComponentHeader
         {
@@ -388,7 +393,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region Constructor
 
-        public CreateRequisitionRequestViewModelWrapper(EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest entity, INavigationContext context, bool isStartMarkingDirty
+        public CreateRequisitionRequestViewModelWrapper(EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest entity, INavigationContext context, bool isStartMarkingDirty = true
             ) : base(entity, context, isStartMarkingDirty)
         {
             // Wires the base class notification for the defect/work-order link flag to this

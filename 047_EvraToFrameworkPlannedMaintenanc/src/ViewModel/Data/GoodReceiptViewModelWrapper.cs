@@ -38,6 +38,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         #region Private Members
 
         private bool _trackSerialNumber;
+        private bool _isForCloud;
         private string _comments;
         private List<ComponentHierarchyResponseViewModel> _systemAreaHierarchyList;
         private VesselHeaderDetailViewModel _vesselHeaderDetail;
@@ -325,8 +326,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #endregion
         #region Constructors
-        public GoodReceiptViewModelWrapper(GoodReceipt entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isStartMarkingDirty)
+        public GoodReceiptViewModelWrapper(GoodReceipt entity, INavigationContext context, bool isStartMarkingDirty = true, bool isForCloud = false) : base(entity, context, isStartMarkingDirty)
         {
+            _isForCloud = isForCloud;
 
         }       
 

@@ -27,6 +27,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         private PurchaseOrderStatus _orderStatus;
         private string _accountCodeDescription;
         private SpecialisedObservableCollection<MenuItem> _actions;
+
+        public OrderSummaryDetails(OrderPreview entity, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         public bool IsTracked
         {
             get => Entity != null ? Entity.IsTracked : false;

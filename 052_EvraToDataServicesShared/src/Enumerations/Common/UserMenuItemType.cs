@@ -564,5 +564,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Tab,
         UnattachedJobs,
         VesselDetail,
+        VesselScope,
     }
 }

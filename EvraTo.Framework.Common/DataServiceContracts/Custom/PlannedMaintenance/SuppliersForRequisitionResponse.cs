@@ -13,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         [DataMember]
         public string SupplierName { get; set; }
         [DataMember]
-        public SupplierRating SupplierRating { get; set; }
+        public SupplierRating? SupplierRating { get; set; }
     }
 }

@@ -274,13 +274,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                     FeedbackType = x.FeedbackType,
                     FeedbackTypeId = x.FeedbackTypeId,
                     OrderId = SharedData.OrderId
-                }, isReadOnly: false, x.AcceptUserInput, x.IsRating)).OrderByDescending(x => x.IsRating));
+                }, isStartMarkingDirty: false, x.AcceptUserInput, x.IsRating)).OrderByDescending(x => x.IsRating));
                 PreviousFeedbackList.AddRange(data.Select(x => new GoodReceiptsFeedbackViewModelWrapper(NavigationContext, new Contracts.Custom.PlannedMaintenance.GoodReceiptsFeedback
                 {
                     FeedbackType = x.FeedbackType,
                     FeedbackTypeId = x.FeedbackTypeId,
                     OrderId = SharedData.OrderId
-                }, isReadOnly: false, x.AcceptUserInput, x.IsRating)).OrderByDescending(x => x.IsRating));
+                }, isStartMarkingDirty: false, x.AcceptUserInput, x.IsRating)).OrderByDescending(x => x.IsRating));
                 // IsCommentVisible depends on the list contents but has no setter, so the view has
                 // to be told it changed.
                 this.RaisePropertyChanged(() => IsCommentVisible);

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Services;
 using System.Collections.Generic;
 using System;
 using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;

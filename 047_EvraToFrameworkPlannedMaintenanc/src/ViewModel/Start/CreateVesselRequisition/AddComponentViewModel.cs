@@ -69,7 +69,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         public RelayCommand AddComponentToServiceCommand => _addComponentToServiceCommand ?? (_addComponentToServiceCommand = new RelayCommand(AddComponentToService, CanAddComponentToService));
         public RelayCommand PreviouslyServicedCommand => _previouslyServicedCommand ?? (_previouslyServicedCommand = new RelayCommand(PreviouslyServiced, CanPreviouslyServiced));
 
-        public AddComponentViewModel() : base(title: "Add  Component", navigationTitle: "Add  Component", null)
+        public AddComponentViewModel() : base(title: "Add  Component", description: "Add  Component", null)
         {
             if (IsInDesignMode)
             {
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 ReleaseCurrentCancelationToken();
                 // Assumes ComponentDetailList exists; it is created in GetSystemAreaTree only when
                 // a vessel id is present, or in LoadDummyData at design time.
-                ComponentDetailList.RefreshComponentdetails(categoryId: SelectedCategoryComponent.CategoryId, vlkIdComponent: SelectedCategoryComponent.ComponentId, systemAreaId: SelectedCategoryComponent.SyaId, moduleId: this._moduleId);
+                ComponentDetailList.RefreshComponentdetails(categoryId: SelectedCategoryComponent.CategoryId, componentId: SelectedCategoryComponent.ComponentId, topSystemAreaId: SelectedCategoryComponent.SyaId, moduleId: this._moduleId);
                 var token = GetCurrentCancellationToken();
 
                 var searchRequest = new Common.Module.ViewModel.Data.SystemAreaTreeSearchRequest

@@ -189,7 +189,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     BaseSupplierUnitCost = x.BaseSupplierUnitCost,
                     MappedPrice = x.MappedPrice,
                     CatalogueItemId = x.CatalogueItemId,
-                    LastPurchaseCostValue = x.LastPurchaseCostValue,
+                    LastPurchaseCost = x.LastPurchaseCost,
                     CatalogueName = x.CatalogueName,
                     VlkIdCatalogSource = x.VlkIdCatalogSource,
                     IsBelvitoCatalogItemMapped = x.IsBelvitoCatalogItemMapped,
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     ComponentId = x.ComponentId,
                     OrderLineNumber = ++_orderSequenceCount,
                     EstimatedCostValue = !string.IsNullOrWhiteSpace(x.CatalogueId) ? Convert.ToDecimal(x.QuantityRequired) * Convert.ToDecimal(x.BaseSupplierUnitCost) : Convert.ToDecimal(x.QuantityRequired) * x.LastPurchaseCostValue,
-                    UnitPrice = string.IsNullOrWhiteSpace(x.LastPurchaseCost) ? 0 : Convert.ToDecimal(x.LastPurchaseCost),
+                    UnitPrice = x.LastPurchaseCost == null ? 0 : Convert.ToDecimal(x.LastPurchaseCost),
                     Priority = x.Priority,
                     RaiseQuantityRequiredChanged = QuantityRequiredChanged,
                     RaiseSelectedQuantityRequiredChanged = SelectedItemQuantityChanged

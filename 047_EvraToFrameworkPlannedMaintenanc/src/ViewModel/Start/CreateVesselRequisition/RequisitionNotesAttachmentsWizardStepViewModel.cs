@@ -617,7 +617,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             {
                 var vesselItem = new UserMenuItem();
                 vesselItem.Identifier = SharedData.VesselId;
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, SharedData.ComponentDetails.SystemAreaId, SharedData.ComponentDetails.ComponentId, null, vesselItem, null, viewOnly: true);
+                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, SharedData.ComponentDetails.SystemAreaId, SharedData.ComponentDetails.ComponentId, null, vesselItem, null, isViewMode: true);
             }
         }
         private void UpdateDocument(EntityChangedMessage<SupportingDocumentViewModel> selectedDocument)

@@ -138,7 +138,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         #region Constructor
 
-        public SupportingDocumentViewModel(INavigationContext navigationContext, TechnicalDocumentEntityDetail entity, string parentId, string newDocId, int? vesselProfileStatus, bool isStartMarkingDirty
+        public SupportingDocumentViewModel(INavigationContext navigationContext, TechnicalDocumentEntityDetail entity, string parentId, string newDocId, int? vesselProfileStatus = null, bool isStartMarkingDirty = true
         ) : base(entity, navigationContext, isStartMarkingDirty)
         {
             // The default is enabled. SetVesselProfile may turn it off, and the edit rule below
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// without its extension, and the document is marked to sync before the profile rules run.
         /// </summary>
         public SupportingDocumentViewModel(INavigationContext navigationContext, string accountingCompanyId, string orderNumber, string fileName, string parentId, string dctId,
-            int? vesselProfileStatus) : base(navigationContext)
+            int? vesselProfileStatus = null) : base(navigationContext)
         {
             _parentId = parentId;
             _fileName = fileName;

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// new files are added with a null order number (see AddAttachments).
         /// </summary>
         public SupportingDocumentsListViewModel(INavigationContext context, string accountingCompanyId, string orderNumber,
-            bool isForOrders, SubModule subModule, string dctId, string parentId, DocumentTypeSearchTag? searchTag) : base(context)
+            bool isForOrders, SubModule subModule, string dctId, string parentId, DocumentTypeSearchTag? searchTag = null) : base(context)
         {
             _subModule = subModule;
             _dctId = dctId;
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                             Comment = y.Comment,
                             Title = y.Title,
                             CreatedOn = y.CreatedOn,
-                            DocId = y.DocId,
+                            DocId = y.DocumentIdentifier,
                             DctId = y.DctId,
                             DatRequiredToSync = y.RequiredToSync.GetValueOrDefault(),
                             CategoryName = y.CategoryName
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         private SupportingDocumentViewModel CreateEditWrapper(TechnicalDocumentEntityDetail entity)
         {
-            return new SupportingDocumentViewModel(NavigationContext, entity, _parentId, entity.DocId, _vesselProfileStatus, isReadOnly: false);
+            return new SupportingDocumentViewModel(NavigationContext, entity, _parentId, entity.DocId, _vesselProfileStatus, isStartMarkingDirty: false);
         }
 
         private async Task GetAllowedExtension(CancellationToken token)

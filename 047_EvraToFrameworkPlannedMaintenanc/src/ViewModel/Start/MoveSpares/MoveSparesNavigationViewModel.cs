@@ -297,7 +297,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
         private void InitSparesDetailsView()
         {
             if (this._spareDetailsView == null)
-                this.SpareDetailsView = new SparesDetailsViewModel(this.NavigationContext, isViewOnly: false, mainViewModel: null);
+                this.SpareDetailsView = new SparesDetailsViewModel(this.NavigationContext, isDetailVisible: false, sharedObject: null);
         }
 
         private async Task GetVesselPosition(CancellationToken token)

@@ -221,11 +221,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             , CreateRequisitionRequestViewModelWrapper sharedData
             , SpecialisedObservableCollection<GoodReceiptDetailResponseViewModel> allParts)
             : base(
-                  navigationContext: navigtionContext
-                , header: "Pending Order Lines"
-                , nextStepCallback: null
+                  context: navigtionContext
+                , title: "Pending Order Lines"
+                , raiseCommandChangesAction: null
                 , sharedData: sharedData
-                , currentStepNumber: 1)
+                , length: 1)
         {
             // Assign this before anything else: the counts and the initial list are both built
             // from _allParts.
@@ -445,7 +445,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                     new Lookup { Description = "Drawing Position", Identifier = "Drawing Position" },
                 };
                 AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(navigationContext: NavigationContext
-                                                                                                   , sourceCollection: sourceCollection.Select(c => new MultiSelectDropdownItemViewModel<Lookup> { Entity = c }));
+                                                                                                   , items: sourceCollection.Select(c => new MultiSelectDropdownItemViewModel<Lookup> { Entity = c }));
             }
         }
 

@@ -100,8 +100,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
         {
             if (IsInDesignMode)
             {
-                _vessels = new VesselFilters(null, isSingleSelection: true, UserMenuItemType.OwnerVessel);
-                VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, null, isTechnical: true);
+                _vessels = new VesselFilters(null, includeVessels: true, UserMenuItemType.OwnerVessel);
+                VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, null) { IsTechnical = true };
                 VesselLookup.SelectedItem = new BaseScrollItem<VesselLookupWrapper>()
                 {
                     Entity = new VesselLookupWrapper(new ManagementVesselDetail
@@ -155,11 +155,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             AddIsBusy();
             // The tree shows owner-vessel and office nodes with single selection. Only Vessel-type
             // nodes under them trigger a filter change.
-            _vessels = new VesselFilters(null, isSingleSelection: true, UserMenuItemType.OwnerVessel, UserMenuItemType.OfficeNode);
+            _vessels = new VesselFilters(null, includeVessels: true, UserMenuItemType.OwnerVessel, UserMenuItemType.OfficeNode);
             _vessels.IsVesselWithoutCoyRequired = 1;
             _vessels.ValueChanged += VesselsOnValueChanged;
             _vessels.Initialised += VesselTreeInitialised;
-            VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, VesselLookup_SelectedItemChanged, isTechnical: true);
+            VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, VesselLookup_SelectedItemChanged) { IsTechnical = true };
             CreateFilters();
 
             RemoveIsBusy();

@@ -567,7 +567,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                 VesselId = VesselId,
                 PurchaseOrderStage = PurchaseOrderStage,
                 PurchaseOrderStatus = PurchaseOrderStatus,
-                UrgentOrder = IsUrgent ? 1 : 0,
+                UrgentOrder = (OwnerType)(IsUrgent ? 1 : 0),
                 IsFullTextSearch = true,
                 PtrId = ComponentId,
                 TopSystemAreaId = TopSystemAreaId,

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket
         /// AutoPage is set so further pages load as the user scrolls; showDefaultSelection is
         /// handed to every row built in GetItems.
         /// </summary>
-        public PurchaseBasketScrollCollectionViewModel(INavigationContext context, string vesselId, bool showDefaultSelection) : base(context)
+        public PurchaseBasketScrollCollectionViewModel(INavigationContext context, string vesselId, bool showDefaultSelection = false) : base(context)
         {
             AutoPage = true;
             _vesselId = vesselId;

@@ -190,7 +190,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
 
             _vessels = new VesselFilters(null, true, UserMenuItemType.Fleet, UserMenuItemType.Office)
             {
-                IsVesselWithoutCoyRequired = VesselDualCoyAccessType.AllVesselWithoutCoy
+                IsVesselWithoutCoyRequired = (int)VesselDualCoyAccessType.AllVesselWithoutCoy
             };
             _vessels.ValueChanged += VesselsOnValueChanged;
             _vessels.Initialised += VesselTreeInitialised;

@@ -134,8 +134,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares {
         /// was opened from and may be null.
         /// </summary>
         public SparesDetailsViewModel(INavigationContext context,
-                                      bool isDetailVisible,
-                                      ComponentMainViewModel sharedObject)
+                                      bool isDetailVisible = false,
+                                      ComponentMainViewModel sharedObject = null)
                 : base(context) {
             _sharedObject = sharedObject;
 

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         }
 
         public StockDetailCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext context, 
-            List<VesselInventoryLocation> vesselInventoryLocation, bool validateSpares, string vesselId) : base(context)
+            List<VesselInventoryLocation> vesselInventoryLocation, bool validateSpares, string vesselId = null) : base(context)
         {
             _vesselId = vesselId;
             _validateSpares = validateSpares;

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService
             }
         }
 
-        public VesselServiceScrollCollection()
+        public VesselServiceScrollCollection() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

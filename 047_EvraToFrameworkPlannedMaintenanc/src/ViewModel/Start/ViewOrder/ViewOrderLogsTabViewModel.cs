@@ -83,7 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
     /// Initialises a new instance of the <see cref="ViewOrderLogsTabViewModel"/> class.
     /// </summary>
     public ViewOrderLogsTabViewModel(INavigationContext navigtionContext, bool canChangeTabOnDirty)
-      : base(navigtionContext, "LOGS", canChangeTabOnDirty, isCloseable: false)
+      : base(navigtionContext, "LOGS", canChangeTabOnDirty: canChangeTabOnDirty)
     {
       // Other screens can request a reload through this token, and Cleanup unregisters it under
       // the same token.

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
     /// Initialises a new instance of the <see cref="ViewOrderMemoTabViewModel"/> class.
     /// </summary>
     public ViewOrderMemoTabViewModel(INavigationContext navigtionContext, bool canChangeTabOnDirty, string accountingCompanyId, string orderNumber)
-      : base(navigtionContext, "MEMOS", canChangeTabOnDirty, isCloseable: false)
+      : base(navigtionContext, "MEMOS", canChangeTabOnDirty: canChangeTabOnDirty)
     {
       // These values come from the constructor and feed replies, notes and report lookups
       // independently of the Refresh parameter.
@@ -55,7 +55,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
     /// <para>Constructor used for design time data only.</para>
     /// </summary>
     public ViewOrderMemoTabViewModel()
-      : base(Framework.Common.Services.Default.NavigationContext.DesignContext(), "MEMOS", isCloseable: false)
+      : base(Framework.Common.Services.Default.NavigationContext.DesignContext(), "MEMOS")
     {
       if (IsInDesignMode)
       {

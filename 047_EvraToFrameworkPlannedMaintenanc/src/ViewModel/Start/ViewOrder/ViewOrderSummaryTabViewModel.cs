@@ -607,7 +607,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             DeliveryDetail.CompanyDetail.PostalCode = "400021";
             DeliveryDetail.CompanyDetail.Fax = "123456";
             DeliveryDetail.CompanyDetail.Telephone = "654321";
-            DeliveryDetail.CompanyDetail.Country = "India";
+            DeliveryDetail.CompanyDetail.Country = new CompanyCountry { CntDesc = "India" };
             DeliveryDetail.CompanyDetail.Email = "abc@store.example";
             DeliveryDetail.CompanyDetail.CompanyType = CompanyTypeEnum.SSCStore;
             DeliveryDetail.CompanyDetail.CompanyName = "XYZ";

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
         /// autoLoad is false, so nothing loads until Refresh is called.
         /// </summary>
         public PendingCertificateScrollCollection(INavigationContext context,string vesselId, bool isService = false) :
-            base(context, autoLoad:false)
+            base(context, autoDownload:false)
         {
             _isService = isService;
             _vesselId = vesselId;
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
         /// <summary>
         /// Design-time constructor; sample data is added only in design mode.
         /// </summary>
-        public PendingCertificateScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), autoLoad:false)
+        public PendingCertificateScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), autoDownload:false)
         {
             if (IsInDesignMode)
             {

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
         }
 
         public ServiceCertificateTabViewModel(INavigationContext context, string vesselId) :
-            base(context, "SERVICES", isVisible: true, isSelected: false)
+            base(context, "SERVICES", isSelected: false)
         {
             _vesselId = vesselId;
         }

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
         /// Tab for spare part order lines; selected by default, unlike the services tab.
         /// </summary>
         public SpareCertificateTabViewModel(INavigationContext context,string vesselId) :
-            base(context,"SPARES", isVisible: true, isSelected: true)
+            base(context,"SPARES", isSelected: true)
         {
             _vesselId = vesselId;
         }

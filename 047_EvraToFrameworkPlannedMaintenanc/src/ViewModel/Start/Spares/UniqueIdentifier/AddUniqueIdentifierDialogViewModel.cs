@@ -626,7 +626,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.UniqueIdent
 
             try
             {
-                UnitList = await VMService.DataService.SSMarinePMSOrdersAPI.GetMeasurementUnitList(cancelToken: cancelToken);
+                UnitList = await VMService.DataService.SSMarinePMSOrdersAPI.GetMeasurementUnitList(cancellationToken: cancelToken);
             }
             catch (System.OperationCanceledException)
             {

@@ -27,5 +27,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public string PptType { get; set; }
         [DataMember]
         public string MlaName { get; set; }
+        [DataMember]
+        public string PgrId { get; set; }
     }
 }

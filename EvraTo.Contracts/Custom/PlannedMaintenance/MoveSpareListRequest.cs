@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {
     [DataContract]
     public class MoveSpareListRequest
