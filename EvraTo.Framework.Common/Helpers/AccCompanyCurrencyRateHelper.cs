@@ -48,6 +48,20 @@ namespace EvraTo.Framework.Common.Helpers
         }
 
         /// <summary>
+        /// Gets the currencies the company has rates for.
+        /// </summary>
+        public List<string> CurrencyIds
+        {
+            get
+            {
+                lock (_rates)
+                {
+                    return _rates.Select(r => r.CurrencyId).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                }
+            }
+        }
+
+        /// <summary>
         /// Switches to another accounting company; its rates must be loaded again.
         /// </summary>
         public void setAccCompany(string accountingCompanyId)

@@ -406,6 +406,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => VendorCurrencyCode, ref _vendorCurrencyCode, value); }
         }
 
+        private decimal? _unitPriceForExchangeRate;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _unitPriceDropDown;
+
+        /// <summary>
+        /// The unit price in the order currency that the exchange rates are applied to.
+        /// </summary>
+        public decimal? UnitPriceForExchangeRate
+        {
+            get { return _unitPriceForExchangeRate; }
+            set { Set(() => UnitPriceForExchangeRate, ref _unitPriceForExchangeRate, value); }
+        }
+
+        /// <summary>
+        /// The unit price in each currency that has a rate, one entry per currency.
+        /// </summary>
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> UnitPriceDropDown
+        {
+            get { return _unitPriceDropDown; }
+            set { Set(() => UnitPriceDropDown, ref _unitPriceDropDown, value); }
+        }
+
         #endregion
 
         private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;

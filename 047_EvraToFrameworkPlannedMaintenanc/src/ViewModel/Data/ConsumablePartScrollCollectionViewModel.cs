@@ -42,6 +42,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region Properties
 
+        private int _currentLineNumber;
+
+        /// <summary>
+        /// The last order line number given in the list; a new line takes the one after it.
+        /// </summary>
+        public int CurrentLineNumber
+        {
+            get
+            {
+                return Math.Max(_currentLineNumber, this.Any() ? this.Max(x => x.OrderLineNumber) : 0);
+            }
+            set
+            {
+                _currentLineNumber = value;
+            }
+        }
+
         public string ComponentId
         {
             get

@@ -45,6 +45,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private bool _isPartListLoaded;
         private int _orderSequenceCount;
         private bool isFromValidateSpares;
+        private OrderLineRateService _rateService;
         private string _supplierList;
         CatalogueHeaderDetail _catalogueHeaderDetail;
         private MarketplaceCategoryDetail _marketPlaceCategoryDetail;
@@ -304,6 +305,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             set
             {
                 Set(() => PartList, ref _partList, value);
+            }
+        }
+
+        /// <summary>
+        /// The exchange rates of the order lines, by the requisition's accounting company and
+        /// currency.
+        /// </summary>
+        private OrderLineRateService RateService
+        {
+            get
+            {
+                return _rateService ?? (_rateService = new OrderLineRateService(SharedData != null ? SharedData.AccountingCompanyId : null, CurrencyName));
             }
         }
 
