@@ -72,14 +72,21 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
         /// <param name="autoSelect">Whether a refresh selects again the item that matches the earlier selection.</param>
         /// <param name="autoDownload">Whether the subclass loads its data by itself once created; kept in <see cref="AutoDownload"/>.</param>
-        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true, bool enableGenericNavigation = true, bool autoDownload = true)
+        /// <param name="autoCheckNumberOfItemsPerPage">Whether the number of items per page is checked automatically; kept in <see cref="AutoCheckNumberOfItemsPerPage"/>.</param>
+        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true, bool enableGenericNavigation = true, bool autoDownload = true, bool autoCheckNumberOfItemsPerPage = true)
             : base(navigationContext)
         {
             _enableLoadOnDemand = enableLoadOnDemand;
             _autoSelect = autoSelect;
             EnableGenericNavigation = enableGenericNavigation;
             AutoDownload = autoDownload;
+            AutoCheckNumberOfItemsPerPage = autoCheckNumberOfItemsPerPage;
         }
+
+        /// <summary>
+        /// Whether the number of items per page is checked automatically; given by the subclass.
+        /// </summary>
+        public bool AutoCheckNumberOfItemsPerPage { get; }
 
         /// <summary>
         /// Whether the subclass loads its data by itself once created; given by the subclass.

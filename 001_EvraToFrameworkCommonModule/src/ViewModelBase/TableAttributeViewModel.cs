@@ -115,6 +115,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        protected override void OnIsSelectedChanged()
+        {
+            IsSelectedChanged?.Invoke(this);
+        }
+
         #endregion
     }
 }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// A tab that says whether it keeps its running load when it is left and whether it is a
         /// tab within another tab, and whether a details tab comes with it.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true, bool isPrintable = true, bool isEditable = true, bool hasErrorChecking = true, bool isSpecial = false)
+        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true, bool isPrintable = true, bool isEditable = true, bool hasErrorChecking = true, bool isSpecial = false, bool ignoreIsBusy = false, bool isMessageBoxVisible = true)
             : base(navigationContext, commandTitle, isSelected)
         {
             IsSpecial = isSpecial;
@@ -45,6 +45,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             IsNotReleaseToken = isNotReleaseToken;
             IsSubTab = isSubTab;
             IncludeDetailsTab = includeDetailsTab;
+            IgnoreIsBusy = ignoreIsBusy;
+            IsMessageBoxVisible = isMessageBoxVisible;
         }
 
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool canChangeTabOnDirty, bool isSelected = false)
@@ -175,6 +177,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab is a special tab of its screen; given by the subclass.
         /// </summary>
         public bool IsSpecial { get; }
+
+        /// <summary>
+        /// Whether the tab's busy state is left out of its screen's; given by the subclass.
+        /// </summary>
+        public bool IgnoreIsBusy { get; }
+
+        /// <summary>
+        /// Whether the tab's message box is shown; given by the subclass.
+        /// </summary>
+        public bool IsMessageBoxVisible { get; }
 
         /// <summary>
         /// Whether the tab stays in place while the user moves between the steps it belongs to.

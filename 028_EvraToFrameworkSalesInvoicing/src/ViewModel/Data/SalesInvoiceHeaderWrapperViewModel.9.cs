@@ -641,7 +641,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                                 ItemDescription = (line.SorText != null && line.SorText.Length > 256) ? line.SorText.Substring(0, 256) : line.SorText,
                                 ItemReference = (sparePart != null) ? sparePart.EpiMakersRef : null,
                                 DiscountPercentage = line.SorDiscount
-                            }, ChartHeaderId, SupplierAccountingCompanyId, CurrencyId, BaseCurrency, callbackMethod: null, isAuxChange: InvoiceLinesCollection.CheckForAuxMissing, isAmountChange: UpdateTotalHeaderAmount, isSelection: false, onInitialDataLoaded: false, onInitialControlLoaded: false,  isRevert: (IsCreditInvoice || IsPartialCreditInvoice) || IsReverse, showAnalysisCode: false, deferIncomeAccount: _deferredIncomeAccount, showServDateMandatory: ShowServiceDateMandatoryRequired);
+                            }, ChartHeaderId, SupplierAccountingCompanyId, CurrencyId, BaseCurrency, onMultiPartDetailsChanged: null, onAuxValueChanged: InvoiceLinesCollection.CheckForAuxMissing, onLineTotalAmountChange: UpdateTotalHeaderAmount, isCreditInvoice: (IsCreditInvoice || IsPartialCreditInvoice) || IsReverse, deferredIncomeAccount: _deferredIncomeAccount, showServiceDateMandatoryRequired: ShowServiceDateMandatoryRequired);
                             // Line total changes are routed to the header total, in addition to
                             // the isAmountChange callback passed to the constructor.
                             invoiceLine.AttachOnLineTotalChanged(UpdateTotalHeaderAmount);

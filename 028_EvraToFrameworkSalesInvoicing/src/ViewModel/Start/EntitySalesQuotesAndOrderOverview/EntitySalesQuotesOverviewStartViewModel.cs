@@ -458,7 +458,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOr
             QuotesOrdersList.SearchRequest = new DashboardSalesQuoteDetailsRequest
             {
                 CoyId = SelectedCoy.SalesQuoteOrder.AccountingCompanyId,
-                StatusId = selectedFlag,
+                StatusId = selectedFlag.GetKeyValue(),
                 IsShowAll = true,
                 UserId = _userId
             };

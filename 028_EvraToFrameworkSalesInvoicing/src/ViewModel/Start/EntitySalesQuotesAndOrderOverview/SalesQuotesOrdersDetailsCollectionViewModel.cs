@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model.Common;
@@ -85,7 +86,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOr
                 SearchRequest.PageRequest = request;
                 // Decided before the call, so the flag follows the requested status even if the
                 // call is cancelled.
-                if (SearchRequest.StatusId == EntitySalesOrderStatus.DELIVERY)
+                if (SearchRequest.StatusId == EntitySalesOrderStatus.DELIVERY.GetKeyValue())
                 {
                     IsDeliveryStatusSelected = true;
                 }

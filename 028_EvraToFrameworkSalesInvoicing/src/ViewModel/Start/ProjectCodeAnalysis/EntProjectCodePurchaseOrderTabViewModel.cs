@@ -62,7 +62,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         #region Constructor
 
         public EntProjectCodePurchaseOrderTabViewModel(INavigationContext navigationContext)
-            : base(navigationContext: navigationContext, header: "PURCHASE ORDER")
+            : base(navigationContext: navigationContext, title: "PURCHASE ORDER")
         {
         }
 

@@ -65,7 +65,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         #region Constructor
 
         public EntProjectCodeSalesQuoteTabViewModel(INavigationContext navigationContext)
-            : base(navigationContext: navigationContext, header: "SALES QUOTES")
+            : base(navigationContext: navigationContext, title: "SALES QUOTES")
         {
         }
 

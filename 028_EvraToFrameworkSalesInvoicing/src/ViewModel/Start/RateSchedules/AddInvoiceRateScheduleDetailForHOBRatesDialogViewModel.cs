@@ -772,6 +772,41 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 		/// Gets Calculation Type List for dropdown
 		/// </summary>
 		/// <returns></returns>
+		/// <summary>
+		/// Loads the line description columns and marks those held in the line's description mask.
+		/// The ad hoc column is kept apart from the list, as ad hoc text excludes the others.
+		/// </summary>
+		private async Task GetSalesInvoiceHeaderAttributeList(CancellationToken token)
+		{
+			AddIsBusy();
+			try
+			{
+				var descriptionAttributes = await VMService.DataService.SSSharedAPI.GetTableAttributesByName(EvraTo.Framework.SalesInvoicing.Model.Constant.InvsrDetailDesc, token);
+				if (descriptionAttributes != null && descriptionAttributes.Any())
+				{
+					_attributeManager = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(descriptionAttributes, (long)(RateDetails.FnlDescAttribute ?? 0));
+					var columns = descriptionAttributes.Select(x => new TableAttributeViewModel(x, NavigationContext, false)
+					{
+						IsSelected = (_attributeManager.CurrentAttributeValue & x.BitValue) > 0,
+						IsSelectedChanged = ChangeAttributeValue
+					}).ToList();
+					_adHocAttribute = columns.FirstOrDefault(x => x.AttributeName == InvoiceScheduleRateDetailDescriptionAttribute.ADHocDesc.ToString());
+					DescriptionList = new SpecialisedObservableCollection<TableAttributeViewModel>(NavigationContext, columns.Where(x => x != _adHocAttribute));
+					_isAdhocSelected = _adHocAttribute != null && _adHocAttribute.IsSelected;
+					RaisePropertyChanged(() => IsAdhocSelected);
+					SelectedDesc = DescriptionList.FirstOrDefault(x => x.IsSelected);
+					SetSelectedColumnsNumber();
+				}
+			}
+			catch (OperationCanceledException)
+			{
+			}
+			finally
+			{
+				RemoveIsBusy();
+			}
+		}
+
 		private async Task GetCalculationTypeList(CancellationToken token)
 		{
 			var FnlLookupCode = new List<FinanceAttributeLookupCode> { FinanceAttributeLookupCode.CalculationType };

@@ -106,9 +106,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                         ScheduleDetail.ScheduleStartDate = ScheduleDetail.BeginDate;
                         ScheduleDetail.ScheduleEndDate = ScheduleDetail.EndDate;
 
-                        // A null Attribute counts as no flags set, so the schedule loads as
-                        // inactive.
-                        bool isActive = new AttributeManager<InvScheduleOfRateAttribute>(_listOfAttribute, ScheduleDetail.Entity.Attribute ?? 0)
+                        // With no flags set, the schedule loads as inactive.
+                        bool isActive = new AttributeManager<InvScheduleOfRateAttribute>(_listOfAttribute, ScheduleDetail.Entity.Attribute)
                             .AttributeExists(InvScheduleOfRateAttribute.IsActive);
 
                         if (isActive)

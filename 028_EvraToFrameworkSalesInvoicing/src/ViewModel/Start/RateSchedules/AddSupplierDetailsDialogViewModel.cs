@@ -584,14 +584,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             }
 
             ClientList = new ApplicableForCompanyCollection(search, companyTypes
-                                                            , FetchUnderOfficeOnlyEnabled: false
-                                                            , IgnoreActiveInCompanyProfile: false
-                                                            , ActivatedAccountingCompaniesOnly: true
-                                                            , respCompanyId: respCompanyId, ownerId: ownerId
-                                                            , FetchOnlyAPEnabled: _fetchOnlyAPEnabled
-                                                            , FetchOnlyActivatedAccountingCompanies: true
-                                                            , FetchByUserAccess: false
-                                                            , OnSelectionChange: OnSelectedItemChanged
+                                                            , companyType: null
+                                                            , showCurrency: false, showCredit: false
+                                                            , fetchAPValid: true
+                                                            , responsibleOfficeId: respCompanyId, ownerId: ownerId
+                                                            , fetchOnlyAPEnable: _fetchOnlyAPEnabled
+                                                            , fetchActivatedAccoutningCompanies: true
+                                                            , isAgent: false
+                                                            , actionParameter: OnSelectedItemChanged
                                                             );
 
             // The vessel management type is applied to the new list before Refresh so that the
@@ -907,7 +907,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             // Notifies the schedule view registered under the parent navigation context ID so it
             // reloads the schedule with this IsrId. It runs on every path, including when the save
             // failed or was cancelled.
-            Messenger.Default.Send<InvoiceSchRateDetailsWrapperViewModel>(new InvoiceSchRateDetailsWrapperViewModel(new InvoiceScheduleRateDetailsMain { IsrId = InvCfgRequestDetail.Entity.IsrId }, NavigationContext), NavigationContext.ParentNavigationContext.ID);
+            Messenger.Default.Send<InvoiceSchRateDetailsWrapperViewModel>(new InvoiceSchRateDetailsWrapperViewModel(new InvoiceScheduleRateDetailsMain { IsrId = InvCfgRequestDetail.Entity.IsrId }, NavigationContext, null, false), NavigationContext.ParentNavigationContext.ID);
         }
         #endregion Save
 

@@ -1450,6 +1450,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
         }
 
         /// <summary>
+        /// Lists the line description columns held in the rate line's description mask.
+        /// </summary>
+        private void GetSalesInvoiceHeaderAttribute(InvoiceSchRateDetailsWrapperViewModel rateDetail)
+        {
+            if (rateDetail == null || _salesInvoiceHeaderAttribute == null || !_salesInvoiceHeaderAttribute.Any())
+            {
+                DescriptionList = null;
+                return;
+            }
+
+            _attributeManagerHob = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(_salesInvoiceHeaderAttribute, (long)(rateDetail.FnlDescAttribute ?? 0));
+            DescriptionList = string.Join(", ", _salesInvoiceHeaderAttribute.Where(x => (_attributeManagerHob.CurrentAttributeValue & x.BitValue) > 0).Select(x => x.AttributeDescription));
+        }
+
+        /// <summary>
         /// Every child view model is cleaned before its reference is dropped. The commands are
         /// nulled so that any later access builds new ones.
         /// </summary>

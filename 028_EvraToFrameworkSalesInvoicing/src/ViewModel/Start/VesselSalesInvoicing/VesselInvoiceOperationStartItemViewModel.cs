@@ -179,7 +179,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
         /// <summary>
         /// Starts with the generic vessels caption until a vessel name is set.
         /// </summary>
-        private string _vesselName = ShipsText.Vessels;
+        private string _vesselName = EvraTo.Framework.Common.Module.CommonModuleConstants.Vessels;
         public string VesselName
         {
             get

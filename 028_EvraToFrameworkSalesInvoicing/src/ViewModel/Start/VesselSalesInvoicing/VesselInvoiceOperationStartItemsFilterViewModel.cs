@@ -64,8 +64,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
 
             _applyFilterAction = applyFilterAction;
 
-            // Passing allowNil lets the user pick no group, which leaves MenuItem null.
-            _vessels = new VesselFilters(navigationContext, allowNil: true
+            // Vessels are listed under their groups. Unpicking the group leaves MenuItem null.
+            _vessels = new VesselFilters(navigationContext, includeVessels: true
                 , UserMenuItemType.VesselGroup);
             _vessels.ValueChanged += VesselsOnValueChanged;
 

@@ -91,7 +91,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
                 _parentId = param.ParentId;
             }
 
-            ProjectList = new EntityProjectLookupControlViewModel();
+            ProjectList = new EntityProjectLookupControlViewModel(NavigationContext, _coyId);
         }
 
         #endregion

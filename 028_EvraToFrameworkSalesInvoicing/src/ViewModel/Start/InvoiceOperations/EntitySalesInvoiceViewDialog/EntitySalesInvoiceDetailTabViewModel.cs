@@ -116,15 +116,15 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
         }
 
         /// <summary>
-        /// Runs on a worker thread and assigns the bound list from there. The token parameter is
-        /// not used inside.
+        /// Runs on a worker thread and assigns the bound list from there. The token cancels the
+        /// fetch of the header attribute definitions.
         /// </summary>
         private Task GetSalesInvoiceHeaderAttributeList(System.Threading.CancellationToken cancelToken, int statusAttribute)
         {
-            return Task.Run(() =>
+            return Task.Run(async () =>
             {
-                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeList = slService.Shared_GetDisplayDBAttributesForTable((int)EvraTo.DataServices.Shared.Contracts.Common.TableAttribute.TableName.T_COMMON_UDF).ToList();
-                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeAccountList = VMService.DataService.ShipsureMaintainerService.GetTableAttributesForInvoicing((int)EvraTo.DataServices.Shared.Contracts.Common.TableAttribute.TableName.T_ACC_TEMPORARY_INV_HDR).ToList();
+                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeList = await VMService.DataService.SSSharedAPI.GetTableAttributesByName(EvraTo.Framework.SalesInvoicing.Model.Constant.invHeader, cancelToken);
+                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeAccountList = tableAttributeTypeList.ToList();
 
                 // add Temporary Invoice Credit Notes
                 tableAttributeTypeAccountList.Add(new EvraTo.DataServices.Shared.Contracts.Common.TableAttribute()
@@ -133,30 +133,29 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
                     DisplayName = "Temporary Credit Note (Final Inv not yet approved)"
                 });
 
-                // Only these three flags are kept from the account attributes. Everything else is
-                // dropped before AttributeManager is built.
-                List<long> requiredAttributeValues = (TemporaryInvoiceHeaderAttribute.VSCAPPROVAL | TemporaryInvoiceHeaderAttribute.CUSTOMERAPPROVAL | TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED).BitValues();
+                // The header definitions give each flag its bit. Only the rows of these three
+                // flags are kept from the account attributes.
+                AttributeManager<EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute> tempInvAttributes = new AttributeManager<EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute>(tableAttributeTypeList);
+                List<long> requiredAttributeValues = new List<long> { tempInvAttributes[TemporaryInvoiceHeaderAttribute.VSCAPPROVAL], tempInvAttributes[TemporaryInvoiceHeaderAttribute.CUSTOMERAPPROVAL], tempInvAttributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED] };
 
                 List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributes = tableAttributeTypeAccountList.Where(x => requiredAttributeValues.Contains(x.BitValue)).ToList();
-                AttributeManager<EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute> tempInvAttributes = new AttributeManager<EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute>(attributes);
 
                 // By default the header shows the VSC-approval and final-invoice-created flags.
-                List<long> values = (tempInvAttributes.Attributes[TemporaryInvoiceHeaderAttribute.VSCAPPROVAL] | tempInvAttributes.Attributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED]).BitValues();
+                List<long> values = new List<long> { tempInvAttributes[TemporaryInvoiceHeaderAttribute.VSCAPPROVAL], tempInvAttributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED] };
 
                 // Don't show Temporary Invoice Credit Notes after Remove Dates
-                if (statusAttribute == (long)TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED + 0x20000000)
+                if (statusAttribute == tempInvAttributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED] + 0x20000000)
                 {
-                    values = tempInvAttributes.Attributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED].BitValues();
+                    values = new List<long> { tempInvAttributes[TemporaryInvoiceHeaderAttribute.FINAL_INV_CREATED] };
                 }
 
-                SalesInvoiceHeaderAttributeList = tableAttributeTypeAccountList.Where(x => values.Contains(x.BitValue)).Select(x => new TableAttributeViewModel(x, NavigationContext, false)
+                SalesInvoiceHeaderAttributeList = new SpecialisedObservableCollection<TableAttributeViewModel>(NavigationContext, attributes.Where(x => values.Contains(x.BitValue)).Select(x => new TableAttributeViewModel(x, NavigationContext, false)
                 {
                     IsSelected = true
                 })
                     .GroupBy(g => g.AttributeName)
                     .Select(o => o.First())
-                    .ToList()
-                    .ToSpecialisedObservableCollection(Keys.SalesInvoiceHeaderAttributeList);
+                    .ToList());
             });
         }
 
