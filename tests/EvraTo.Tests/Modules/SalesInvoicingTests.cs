@@ -95,6 +95,24 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public async Task TheApprovalLevelOfARowFollowsTheCompanysCreditNoteOrInvoiceLimits()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSalesInvoiceDetailPaged", "{\"Result\":[{\"InvoiceId\":\"I1\",\"Attribute\":4,\"Amount\":150,\"AmountUSD\":120},{\"InvoiceId\":\"I2\",\"Attribute\":0,\"Amount\":80,\"AmountUSD\":64}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}")
+                    .Answer("GetTableAttributesByName", JsonConvert.SerializeObject(Definitions(Bit(TemporaryInvoiceHeaderAttribute.IsCreditNote, 4))));
+                var limits = new AcccompanyextraInfoResponse { AceSalesInvoiceLimit1 = 100, AceSalesInvoiceLimit2 = 500, AceSalesCreditNoteLimit1 = 50, AceSalesCreditNoteLimit2 = 100 };
+                var list = new SalesInvoiceCollectionViewModel(new NavigationContext("SalesInvoicing", "InvoiceOperationsNavigationView"), null, limits);
+                list.SearchRequest = new SalesInvoiceRequest { Status = SalesInvoiceStatus.PendingForApproval };
+
+                await list.RefreshAsync();
+
+                Assert.Equal(2, list.Single(i => i.InvoiceId == "I1").RequiredAuthLevel);
+                Assert.Equal(1, list.Single(i => i.InvoiceId == "I2").RequiredAuthLevel);
+            }
+        }
+
+        [Fact]
         public async Task TheOverviewListsAStatusesQuotesAndOrdersAskedForByTheStatusKey()
         {
             using (var host = new ModuleHost())
