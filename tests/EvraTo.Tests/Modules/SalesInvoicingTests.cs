@@ -194,6 +194,45 @@ namespace EvraTo.Tests.Modules
             }
         }
 
+        [Fact]
+        public async Task AHobRateLinesDescriptionIsItsChosenColumnsOrTheAdHocTextAlone()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetTableAttributesByName", JsonConvert.SerializeObject(Definitions(
+                    Bit(InvoiceScheduleRateDetailDescriptionAttribute.ServiceType, 1),
+                    Bit(InvoiceScheduleRateDetailDescriptionAttribute.RankCat, 2),
+                    Bit(InvoiceScheduleRateDetailDescriptionAttribute.NoOfDays, 4),
+                    Bit(InvoiceScheduleRateDetailDescriptionAttribute.ADHocDesc, 32),
+                    Bit(InvoiceScheduleRateDetailDescriptionAttribute.Month, 64))));
+                var dialog = new AddInvoiceRateScheduleDetailForHOBRatesDialogViewModel();
+                dialog.HookContext(new NavigationContext("SalesInvoicing", "AddInvoiceRateScheduleDetailForHOBRatesDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "RateScheduleDetail", new InvoiceScheduleRateDetailsMain { IsrId = "R1", FnlDescAttribute = 5 } },
+                    { "ChartHeaderId", "CH1" },
+                    { "InvScheduleRateId", "R1" },
+                    { "Coy Id", "C01" },
+                    { "attributeDefinitionsForInvSRDetails", Definitions<InvoiceScheduleRateDetailsAttribute>() }
+                });
+                await ModuleHost.Until(() => dialog.DescriptionList != null && !dialog.IsBusy);
+
+                Assert.DoesNotContain("ADHocDesc", dialog.DescriptionList.Select(c => c.AttributeName));
+                Assert.Equal(new[] { "ServiceType", "NoOfDays" }, dialog.DescriptionList.Where(c => c.IsSelected).Select(c => c.AttributeName));
+                Assert.Equal("ServiceType", dialog.SelectedDesc.AttributeName);
+                Assert.False(dialog.IsAdhocSelected);
+
+                dialog.IsAdhocSelected = true;
+                Assert.Equal(32, dialog.RateDetails.FnlDescAttribute);
+                Assert.Empty(dialog.DescriptionList.Where(c => c.IsSelected));
+
+                dialog.IsAdhocSelected = false;
+                dialog.DescriptionList.Single(c => c.AttributeName == "Month").IsSelected = true;
+                Assert.Equal(64, dialog.RateDetails.FnlDescAttribute);
+                Assert.Equal("Month", dialog.SelectedDesc.AttributeName);
+            }
+        }
+
         private static async Task<EntitySalesInvoiceDetailTabViewModel> InvoiceDetail(ModuleHost host, int statusAttribute)
         {
             host.Answer("GetEntitySalesInvoiceHeaderByInvId", "{\"InvoiceId\":\"INV1\",\"CoyId\":\"C01\",\"CustomerId\":\"\",\"StatusAttribute\":" + statusAttribute + "}")
