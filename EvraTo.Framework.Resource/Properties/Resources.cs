@@ -14,5 +14,13 @@ namespace EvraTo.Framework.Resource.Properties
         public static string LBL_YES => "Yes";
 
         public static string QUES_ABANDON_ALL_UNSAVE_CHANGES => "Do you want to abandon your unsaved changes?";
+
+        public static string LabelViewHistory => "View History";
+
+        public static string Last5 => "Last 5";
+
+        public static string Last10 => "Last 10";
+
+        public static string ViewAll => "View All";
     }
 }

@@ -436,6 +436,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Puts the work order's own component on top of the other components, selected and locked.
+        /// </summary>
+        /// <param name="workOrderId">Work order Id.</param>
+        public void SetDefaultComponent(string workOrderId)
+        {
+            PutDefaultComponentOnTop(workOrderId);
+            SelectAndDisableDefaultComponent(workOrderId);
+        }
+
+        /// <summary>
         /// Puts the default component on top.
         /// </summary>
         /// <param name="workOrderId">Work order Id.</param>

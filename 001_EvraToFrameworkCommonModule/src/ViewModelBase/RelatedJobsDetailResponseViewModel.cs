@@ -470,6 +470,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return saveList;
         }
 
+        /// <summary>
+        /// Sets HseAssessmentAdded from the risk assessment and safety precautions now kept for this job.
+        /// </summary>
+        public void SetHseAssessmentAdded()
+        {
+            HseAssessmentAdded = IsRiskAssessmentAdded() && IsSafetyPrecautionsLinked();
+        }
+
         public bool IsSafetyPrecautionsLinked()
         {
             return SafetyPrecautions != null && SafetyPrecautions.SafetyPrecautionList != null && SafetyPrecautions.SafetyPrecautionList.Any(x => x.PspValue);
@@ -706,7 +714,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Drops the risk assessment kept for this job and its lists.
         /// </summary>
-        private void CleanUpRiskAssessment()
+        public void CleanUpRiskAssessment()
         {
             if (_riskAssessment != null)
             {
@@ -719,7 +727,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Drops the safety precautions kept for this job.
         /// </summary>
-        private void CleanUpSafetyPrecautions()
+        public void CleanUpSafetyPrecautions()
         {
             if (_safetyPrecautions != null)
             {

@@ -4171,6 +4171,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public RiskAssessmentViewModel RiskAssessment
+        {
+            get { return _riskAssessment; }
+            set
+            {
+                _riskAssessment = value;
+                RaisePropertyChanged(() => RiskAssessment);
+            }
+        }
+
         public CommonLinkedEPermitsCollectionViewModel EPermitsList
         {
             get { return _ePermitsList; }
@@ -4310,6 +4320,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public ReportWorkOrderViewModel(ReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public ReportWorkOrderViewModel(ReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty, bool validateOnPropertyChanged)
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged)
         {
             OnInitialised();
         }

@@ -168,6 +168,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseSelectionChanged();
         }
 
+        /// <summary>
+        /// Takes the work-done date reported for the round.
+        /// </summary>
+        public void SetWorkDoneDate(DateTime? workDoneDate)
+        {
+            WorkDoneDate = workDoneDate;
+        }
+
         private void ClearData()
         {
             Remarks = null;

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Eform
@@ -12,7 +13,7 @@ namespace EvraTo.Contracts.Custom.Eform
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
-        public string DateCompleted { get; set; }
+        public DateTime? DateCompleted { get; set; }
         [DataMember]
         public string EtpId { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -7,7 +8,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class ReactivationDetailRequest
     {
         [DataMember]
-        public string ReactivateWorkOrders { get; set; }
+        public List<PostponementDetail> ReactivateWorkOrders { get; set; }
         [DataMember]
         public DateTime? ReactivationDate { get; set; }
         [DataMember]

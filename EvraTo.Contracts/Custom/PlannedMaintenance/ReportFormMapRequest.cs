@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PgrId { get; set; }
         [DataMember]
-        public string ReportForm { get; set; }
+        public List<ReportFormDetail> ReportForm { get; set; }
         [DataMember]
         public string VesId { get; set; }
     }

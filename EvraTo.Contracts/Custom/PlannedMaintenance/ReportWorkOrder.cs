@@ -52,7 +52,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? CounterReading { get; set; }
         [DataMember]
-        public List<JobIntervalValue> JobIntervalValues { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue> JobIntervalValues { get; set; }
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]

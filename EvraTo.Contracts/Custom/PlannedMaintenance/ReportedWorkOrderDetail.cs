@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class ReportedWorkOrderDetail
     {
         [DataMember]
-        public List<object> PartsUsed { get; set; }
+        public List<SearchPartResponse> PartsUsed { get; set; }
         [DataMember]
         public List<WorkOrderSymptomDetail> WorkOrderSymptoms { get; set; }
         [DataMember]

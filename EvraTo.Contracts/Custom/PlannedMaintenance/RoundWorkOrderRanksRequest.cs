@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -8,6 +9,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ParentWorkOrderHistoryId { get; set; }
         [DataMember]
-        public string WorkOrderRanks { get; set; }
+        public List<WorkOrderRank> WorkOrderRanks { get; set; }
     }
 }

@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string JobType { get; set; }
         [DataMember]
-        public List<object> ScheduleTasks { get; set; }
+        public List<EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.RoundsScheduleTask> ScheduleTasks { get; set; }
         [DataMember]
         public DateTime? WorkDoneDate { get; set; }
         [DataMember]

@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateImageViewer stands for.
         /// </summary>
-        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text);
+        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text = null);
 
         /// <summary>
         /// Opens the view NavigateImageViewerNavigation stands for.

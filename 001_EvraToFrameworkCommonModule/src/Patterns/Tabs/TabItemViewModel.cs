@@ -181,6 +181,17 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it is enabled and whether it offers the advanced search; the
+        /// nullable flag keeps positional bool arguments on the constructors above.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isEnabled, bool? isAdvancedSearch)
+            : this(navigationContext, title)
+        {
+            EnableTab = isEnabled;
+            IsAdvancedSearch = isAdvancedSearch == true;
+        }
+
+        /// <summary>
         /// A tab that says whether it may be configured per client and whether it is enabled; it
         /// never changes on dirty.
         /// </summary>
@@ -312,6 +323,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab was created enabled.
         /// </summary>
         public bool EnableTab { get; }
+
+        /// <summary>
+        /// Whether the tab offers the advanced search; given by the subclass.
+        /// </summary>
+        public bool IsAdvancedSearch { get; }
 
         /// <summary>
         /// Whether the tab shows its busy ring.

@@ -133,6 +133,28 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it refreshes on becoming active and whether its content is loaded
+        /// only when it is first shown; the nullable flag keeps positional bool arguments on the
+        /// constructors above.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool refreshOnIsActive, bool? isLazyLoaded)
+            : this(navigationContext, title, refreshOnIsActive: refreshOnIsActive)
+        {
+            IsLazyLoaded = isLazyLoaded == true;
+        }
+
+        /// <summary>
+        /// A tab that says whether it must be initialised before it is shown and whether its content
+        /// is validated.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? mustBeInitialised, bool? isValidationRequired)
+            : base(navigationContext, title, false)
+        {
+            MustBeInitialised = mustBeInitialised == true;
+            IsValidationRequired = isValidationRequired == true;
+        }
+
+        /// <summary>
         /// Gets whether the tab's header shows only an underline.
         /// </summary>
         public bool ShowUnderlineOnly { get; }
@@ -151,6 +173,21 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Gets whether the tab refreshes when it becomes active.
         /// </summary>
         public bool RefreshOnIsActive { get; }
+
+        /// <summary>
+        /// Gets whether the tab's content is loaded only when it is first shown.
+        /// </summary>
+        public bool IsLazyLoaded { get; }
+
+        /// <summary>
+        /// Gets whether the tab must be initialised before it is shown.
+        /// </summary>
+        public bool MustBeInitialised { get; }
+
+        /// <summary>
+        /// Gets whether the tab's content is validated.
+        /// </summary>
+        public bool IsValidationRequired { get; }
 
         protected TabItemViewModel()
         {

@@ -47,6 +47,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             GetTabContents();
         }
 
+        /// <summary>
+        /// A container with no parent or grouping, as the designer shows it; no forms are loaded.
+        /// </summary>
+        public FormsContainerViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context, "FORMS", false)
+        {
+        }
+
         private async Task InitialiseTabs()
         {
             await GetTabContents();

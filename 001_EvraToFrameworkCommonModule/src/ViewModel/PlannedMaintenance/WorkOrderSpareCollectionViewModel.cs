@@ -268,6 +268,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         /// <summary>
+        /// Keeps the request that names the component and work order whose used parts the list shows.
+        /// </summary>
+        public void SetRequest(ReportWorkDonePartsUsedRequest request)
+        {
+            _request = request;
+        }
+
+        /// <summary>
         /// Adds the spares related to the defect's equipment that are not listed yet.
         /// </summary>
         public void AddRelatedSpareParts(List<SearchPartResponseViewModel> parts)

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             }
         }
 
-        public VesselEPermitHierarchyResponse EPermitHierarchyResponse => _ePermitHierarchyResponse;
+        public VesselEPermitHierarchyResponse EPermitHierarchyResponse { get => _ePermitHierarchyResponse; set => _ePermitHierarchyResponse = value; }
 
         #endregion PROPERTIES
 

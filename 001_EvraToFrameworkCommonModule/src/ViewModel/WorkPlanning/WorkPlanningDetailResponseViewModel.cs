@@ -1665,6 +1665,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// A plan that says whether it was opened from a component; the choice is kept in FromComponent.
+        /// </summary>
+        public WorkPlanningDetailResponseViewModel(WorkPlanningDetailResponse entity, INavigationContext context, bool isStartMarkingDirty = true, bool fromComponent = false)
+            : this(entity, context, isStartMarkingDirty)
+        {
+            FromComponent = fromComponent;
+        }
+
+        /// <summary>
+        /// Whether the plan was opened from a component.
+        /// </summary>
+        public bool FromComponent { get; }
+
+        /// <summary>
         /// Derives the display-only values from the entity and registers the validations. It is
         /// called once, from the constructor.
         /// </summary>

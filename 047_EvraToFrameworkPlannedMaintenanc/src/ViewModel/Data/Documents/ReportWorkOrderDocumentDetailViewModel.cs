@@ -23,7 +23,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Documents
             set => Set(() => WorkDoneDate, ref _workDoneDate, value);
         }
 
-        public ReportWorkOrderDocumentDetailViewModel(DocumentDetail entity, INavigationContext context, ModuleNavigation.Common.AttachmentParameters parameters, string parentId, bool isStartMarkDirty)
+        public ReportWorkOrderDocumentDetailViewModel(DocumentDetail entity, INavigationContext context, ModuleNavigation.Common.AttachmentParameters parameters, string parentId, bool isStartMarkDirty = true)
             : base(entity, context, parameters, parentId, isStartMarkDirty)
         { }
 

@@ -591,7 +591,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
                     _formAssignment.FormId = _formGroup.FormId;
                     // The synthesized assignment is marked as belonging to a group through the
                     // enum's stored key.
-                    _formAssignment.ParentTableId = (int)EnumsHelper.GetKeyValue(FormParentTable.Group);
+                    _formAssignment.ParentTableId = EnumsHelper.GetKeyValue(FormParentTable.Group);
                 }
 
                 if (_formAssignment != null && _formAssignment.Form != null)

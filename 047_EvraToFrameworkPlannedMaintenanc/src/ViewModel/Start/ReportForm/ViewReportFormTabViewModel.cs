@@ -91,6 +91,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
         #region Initialization
 
         /// <summary>
+        /// Whether the form is shown for a reported work done.
+        /// </summary>
+        public bool IsRWD { get; }
+
+        /// <summary>
+        /// Whether the form belongs to a completed work order.
+        /// </summary>
+        public bool IsCompleted { get; }
+
+        /// <summary>
         /// headerDetail must not be null, since its Id is read at once.
         /// </summary>
         public ViewReportFormTabViewModel(INavigationContext context, VesselPreviewViewModel headerDetail,
@@ -99,9 +109,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
             FormParentTable parentTable,
                                                string groupingId,
             FormGroupTable groupTable, 
-                                               bool canChangeTabOnDirty,
-                                               bool showBottomMargin) : base(context, "REPORT FORM", canChangeTabOnDirty, false)
+                                               bool canChangeTabOnDirty = false,
+                                               bool showBottomMargin = false,
+                                               bool isRWD = false,
+                                               bool isCompleted = false) : base(context, "REPORT FORM", canChangeTabOnDirty, false)
         {
+            IsRWD = isRWD;
+            IsCompleted = isCompleted;
             this.HeaderDetail = headerDetail;
             // The vessel id is captured so the vessel header can be reloaded from the service and
             // replace the passed-in header.

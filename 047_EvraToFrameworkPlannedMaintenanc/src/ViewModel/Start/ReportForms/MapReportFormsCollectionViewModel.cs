@@ -29,7 +29,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         #endregion
         #region Constructor
         public MapReportFormsCollectionViewModel(INavigationContext navigationContext, string vesselId, string systemAreaId, System.Action selectionChangeAction)
-            : base(navigationContext, create: false)
+            : base(navigationContext, autoDownload: false)
         {
             AutoPage = true;
             _vesselId = vesselId;
@@ -40,7 +40,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         /// <summary>
         /// This constructor exists for the designer only. It loads items only in design mode.
         /// </summary>
-        public MapReportFormsCollectionViewModel() : base (EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), create: false)
+        public MapReportFormsCollectionViewModel() : base (EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), autoDownload: false)
         {
             if(IsInDesignMode)
             {

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
 
         #region Constructor
         public MappedReportFormsCollectionViewModel(INavigationContext navigationContext,string vesselId, System.Action selectedReportFormChange)
-            : base(navigationContext, create: false)
+            : base(navigationContext, autoDownload: false)
         {
             // Pages load on scroll. Until a request is passed in, the search uses an empty
             // MappedReportFormRequest.

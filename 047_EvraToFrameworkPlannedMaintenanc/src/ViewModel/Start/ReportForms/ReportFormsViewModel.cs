@@ -274,7 +274,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
                     Status = "ACT"
                 }, context);
                 SideListFilter = new ReportFormsSideFilterViewModel();
-                MappedReportForms = new MappedReportFormsCollectionViewModel(context, "");
+                MappedReportForms = new MappedReportFormsCollectionViewModel(context, "", null);
                 MappedReportForms.Add(new ReportFormDetailViewModel(new ReportFormDetail() { FormName = "Report Form Name", SystemAreaName = "System Area" }, context));
                 MappedReportForms.SelectedItem = MappedReportForms.FirstOrDefault();
             }

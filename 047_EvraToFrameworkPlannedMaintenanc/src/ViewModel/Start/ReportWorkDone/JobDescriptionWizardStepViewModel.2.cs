@@ -471,7 +471,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             if (ComponentDetail != null && SharedData != null)
             {
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID,
-                    ComponentDetail.SystemAreaId, SharedData.PtrId,
+                    ComponentDetail.SystemAreaId, SharedData.PtrId, null,
                     selectedVessel: _selectedVessel, isSchedulerMode: true);
             }
         }

@@ -398,7 +398,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             _componentName = componentName;
         }
 
-        public async Task GetPartsForWorkOrderReportWorkDone(string vivId, string pilId)
+        public async Task GetPartsForWorkOrderReportWorkDone(string vivId = null, string pilId = null)
         {
             // Everything is cleared before loading, so reloading never duplicates rows. A refresh
             // discards any unsaved entries except those restored by UpdatePartListAsync.

@@ -300,7 +300,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         // A clone is added rather than the received instance, so the sender can go
                         // on changing or reuse its own object without altering the row in this
                         // list.
-                        ScheduleTaskHSERiskViewModel hseCloned = hseRisk.Clone<ScheduleTaskHSERiskViewModel>(hseRisk);
+                        ScheduleTaskHSERiskViewModel hseCloned = hseRisk.Clone(hseRisk);
                         HseAssessmentList.Add(hseCloned);
                     }
                 }

@@ -19,7 +19,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Resource.Localisation;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
-using EvraTo.Framework.Common.Module.ViewModel.Email;
 
 
 

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Localisation;
-using EvraTo.Framework.Common.Module.ViewModel.Email;
+using EvraTo.Framework.Resource.Properties;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone

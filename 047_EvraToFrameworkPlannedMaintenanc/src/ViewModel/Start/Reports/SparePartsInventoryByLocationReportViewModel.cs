@@ -89,7 +89,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
             {
                 VesselName = "PHOENIX LIGHT";
                 IsShowZeroStockInventory = true;
-                LocationLookup = new LocationLookupControlViewModel(NavigationContext.DesignContext())
+                LocationLookup = new LocationLookupControlViewModel(NavigationContext.DesignContext(), null, null)
                 {
                     SelectedItem = new Framework.Common.ViewModel.BaseScrollItem<Lookup>(new Lookup { Description = "Box. No. 25" })
                 };

@@ -264,7 +264,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             if (this.RoundsScheduleTask == null || !this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(st => st.IsSelected)))
             {
                 isValid = false;
-                this.VMService.DialogService.AlertOnUI(MessageType.Error, (object)"Atleast one work order should be selected with remark and findings.");
+                this.VMService.DialogService.AlertOnUI(MessageType.Error, "Atleast one work order should be selected with remark and findings.");
             }
             else
                 this.RoundsScheduleTask.ToList<RoundsScheduleTaskViewModel>().ForEach((Action<RoundsScheduleTaskViewModel>)(st => isValid = st.Validate() & isValid));
@@ -454,7 +454,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             this.RestoreCulture();
             if (saveFileDialog == null || string.IsNullOrEmpty(saveFileDialog.FileName))
                 return;
-            this.VMService.DialogService.AlertOnUI(MessageType.Information, (object)"Data exported succesfully");
+            this.VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported succesfully");
             // Opens the exported file with the application the shell associates with .xlsx.
             Process.Start(saveFileDialog.FileName);
         }

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         /// Parameterless constructor. It fills sample rows only in design mode and is otherwise
         /// empty.
         /// </summary>
-        public RoundsScheduleTaskCollectionViewModel()
+        public RoundsScheduleTaskCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (base.IsInDesignMode)
             {

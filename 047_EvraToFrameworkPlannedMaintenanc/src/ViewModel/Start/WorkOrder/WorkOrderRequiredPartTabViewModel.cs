@@ -29,6 +29,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         private string _jobId;
         private string _componentId;
         private string _scheduleTaskId;
+        private string _workOrderId;
 
         #region Properties
 
@@ -78,6 +79,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         {
             this._scheduleTaskId = scheduleTaskId;
             this._vesselId = vesselId;
+            this._workOrderId = workOrderId;
             this._jobId = jobId;
             this._componentId = componentId;
             // Parameter carries the schedule task id for the base tab; Refresh itself reads the
@@ -108,7 +110,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         /// </summary>
         public override void Refresh(object parameter)
         {
-            PartList = new WorkOrderPartsCollectionViewModel(NavigationContext, _vesselId, _scheduleTaskId, _componentId);
+            PartList = new WorkOrderPartsCollectionViewModel(NavigationContext, _vesselId, _scheduleTaskId, _componentId, _workOrderId);
             // Row edits and added or removed rows must re-query CanSave/CanCancel, otherwise the
             // buttons keep their old enabled state.
             PartList.OnValueChanged = RaiseCommandChanges;

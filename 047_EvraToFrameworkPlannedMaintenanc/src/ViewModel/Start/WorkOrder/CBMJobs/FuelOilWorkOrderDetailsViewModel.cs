@@ -169,7 +169,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             _headerDetails = headerDetails;
             // The parameter list must exist before Initialise runs, because the fluid analysis
             // fetch appends to it and the visibility check counts it.
-            ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, false);
+            ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, false, null);
             IsConditionalTriggerSelected = true;
             // RefreshDetails is started without awaiting it, so the constructor returns before any
             // data has loaded. Exceptions from the fetches are not observed here.

@@ -172,7 +172,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             _scheduleTaskId = scheduleTaskId;
             _workOrderDetail = workOrderDetails;
             _headerDetails = headerDetails;
-            ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, false);
+            ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, false, null);
             Initialise();
         }
 

@@ -154,7 +154,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 
             // ParametersList must exist before Initialise starts, because the parameter load only
             // appends to it and skips the append when it is null.
-            ParametersList = new FuelOilSourceCollectionViewModel(base.NavigationContext);
+            ParametersList = new FuelOilSourceCollectionViewModel(base.NavigationContext, false, null);
 
             Initialise();
         }
