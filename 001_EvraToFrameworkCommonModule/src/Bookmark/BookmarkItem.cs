@@ -18,6 +18,15 @@ namespace EvraTo.Framework.Common.Module.Bookmark
         private object _content;
         private SpecialisedObservableCollection<BookmarkItem> _childItems;
 
+        public BookmarkItem()
+        {
+        }
+
+        public BookmarkItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public string HeaderName
         {
             get { return _headerName; }

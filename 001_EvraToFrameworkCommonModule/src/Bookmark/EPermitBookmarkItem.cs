@@ -23,7 +23,24 @@ namespace EvraTo.Framework.Common.Module.Bookmark
         private string _esdId;
         #endregion
 
+        /// <summary>
+        /// Creates a bookmark entry whose page is the given base URL with this entry's parameters.
+        /// </summary>
+        public EPermitBookmarkItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string baseFileHtmlUrl)
+            : base(navigationContext)
+        {
+            _baseFileHtmlUrl = baseFileHtmlUrl;
+        }
+
         #region Public Methods
+
+        /// <summary>
+        /// Sets the page URL from the base URL and this entry's parameters.
+        /// </summary>
+        public void SetFileHtmlUrl()
+        {
+            FileHtmlUrl = _baseFileHtmlUrl + GetParametersForHTML();
+        }
 
         /// <summary>
         /// Loads the HTML url in the browser
@@ -196,76 +213,58 @@ namespace EvraTo.Framework.Common.Module.Bookmark
             }
         }
 
-        private string _ephIdValue;
-
         public string EphId
         {
-            get { return _ephIdValue; }
-            set { Set(() => EphId, ref _ephIdValue, value); }
+            get { return _ephId; }
+            set { Set(() => EphId, ref _ephId, value); }
         }
-
-        private string _epmIdValue;
 
         public string EpmId
         {
-            get { return _epmIdValue; }
-            set { Set(() => EpmId, ref _epmIdValue, value); }
+            get { return _epmId; }
+            set { Set(() => EpmId, ref _epmId, value); }
         }
-
-        private string _esdIdValue;
 
         public string EsdId
         {
-            get { return _esdIdValue; }
-            set { Set(() => EsdId, ref _esdIdValue, value); }
+            get { return _esdId; }
+            set { Set(() => EsdId, ref _esdId, value); }
         }
-
-        private string _espIdValue;
 
         public string EspId
         {
-            get { return _espIdValue; }
-            set { Set(() => EspId, ref _espIdValue, value); }
+            get { return _espId; }
+            set { Set(() => EspId, ref _espId, value); }
         }
-
-        private bool _isLockedValue;
 
         public bool IsLocked
         {
-            get { return _isLockedValue; }
-            set { Set(() => IsLocked, ref _isLockedValue, value); }
+            get { return _isLocked; }
+            set { Set(() => IsLocked, ref _isLocked, value); }
         }
-
-        private bool _isViewOnlyValue;
 
         public bool IsViewOnly
         {
-            get { return _isViewOnlyValue; }
-            set { Set(() => IsViewOnly, ref _isViewOnlyValue, value); }
+            get { return _isViewOnly; }
+            set { Set(() => IsViewOnly, ref _isViewOnly, value); }
         }
-
-        private string _mlaIdSectionValue;
 
         public string MlaIdSection
         {
-            get { return _mlaIdSectionValue; }
-            set { Set(() => MlaIdSection, ref _mlaIdSectionValue, value); }
+            get { return _mlaIdSection; }
+            set { Set(() => MlaIdSection, ref _mlaIdSection, value); }
         }
-
-        private string _ssmIdValue;
 
         public string SsmId
         {
-            get { return _ssmIdValue; }
-            set { Set(() => SsmId, ref _ssmIdValue, value); }
+            get { return _ssmId; }
+            set { Set(() => SsmId, ref _ssmId, value); }
         }
-
-        private string _vesselIdValue;
 
         public string VesselId
         {
-            get { return _vesselIdValue; }
-            set { Set(() => VesselId, ref _vesselIdValue, value); }
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
         }
     }
 }

@@ -993,6 +993,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Sets IsCorrectData from the job's last validation result.
+        /// </summary>
+        public void CheckCorrectData()
+        {
+            IsCorrectData = IsValidJob;
+        }
+
+        /// <summary>
         /// Get/Set the SelectedResponsibleDepartment
         /// </summary>
         public Lookup SelectedResponsibleDepartment

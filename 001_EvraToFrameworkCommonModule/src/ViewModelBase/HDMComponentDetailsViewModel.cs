@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps the given record, marked new or not, with change tracking from the start or not.
         /// </summary>
-        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty = true)
             : base(entity, context, isNew, isStartMarkingDirty, true)
         {
             OnInitialised();

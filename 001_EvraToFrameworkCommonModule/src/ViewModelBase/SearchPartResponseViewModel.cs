@@ -1004,7 +1004,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps a loaded spare. With isViewModel set the row is for viewing, and the quantity rules
         /// are not checked.
         /// </summary>
-        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isViewModel)
+        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isViewModel = false)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             _isViewModel = isViewModel;

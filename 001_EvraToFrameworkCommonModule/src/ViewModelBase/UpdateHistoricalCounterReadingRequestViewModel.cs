@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public UpdateHistoricalCounterReadingRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.PlannedMaintenance.UpdateHistoricalCounterReadingRequest(), context, true, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// None of these three fields is written in this class; they stay null until set from
         /// elsewhere.

@@ -637,12 +637,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnEsdIdChanging(ref string value);
         partial void OnEsdIdChanged();
 
-        private int _statusNumberValue;
-
         public int StatusNumber
         {
-            get { return _statusNumberValue; }
-            set { Set(() => StatusNumber, ref _statusNumberValue, value); }
+            get { return _statusNumber; }
+            set { Set(() => StatusNumber, ref _statusNumber, value); }
+        }
+
+        public TrackerStatus CurrentStatus
+        {
+            get { return _currentStatus; }
+            set { Set(() => CurrentStatus, ref _currentStatus, value); }
         }
     }
 }

@@ -856,7 +856,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentsBySystemArea
         /// </summary>
-        Task<object> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Module.ViewModelBase.ComponentDetails>> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentsForJob

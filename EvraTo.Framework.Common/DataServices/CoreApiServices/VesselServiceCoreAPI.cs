@@ -862,9 +862,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentRunningHoursReadingResponse>, ComponentRunningHoursReadingRequest>("api/v1/VesselAPI/GetComponentRunningHrsReading", request, cancellationToken);
         }
 
-        public Task<object> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Module.ViewModelBase.ComponentDetails>> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ComponentDetailRequest>("api/v1/VesselAPI/GetComponentsBySystemArea", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Module.ViewModelBase.ComponentDetails>, ComponentDetailRequest>("api/v1/VesselAPI/GetComponentsBySystemArea", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SearchJobMapComponentResponse>>> GetComponentsForJob(CorePagedRequest<SearchJobMapComponentRequest> corePagedRequest, CancellationToken cancellationToken)

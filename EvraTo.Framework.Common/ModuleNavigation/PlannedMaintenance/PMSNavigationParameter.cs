@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets AddLinkedEPermitItemAction.
         /// </summary>
-        public System.Delegate AddLinkedEPermitItemAction { get; set; }
+        public System.Action<LinkedEPermitDetails> AddLinkedEPermitItemAction { get; set; }
 
         /// <summary>
         /// Gets or sets HideHseHeader.
@@ -770,7 +770,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets OnSelectedAction.
         /// </summary>
-        public System.Delegate OnSelectedAction { get; set; }
+        public System.Action<SearchCounterResponse> OnSelectedAction { get; set; }
 
         /// <summary>
         /// Gets or sets OnSelectedComponentFromHierarchy.

@@ -296,7 +296,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Complete = 2,
             Error = 3,
             Return = 4,
-            Rejected = 5
+            Rejected = 5,
+            Completed = 6,
+            Pending = 7
         }
 
         /// <summary>

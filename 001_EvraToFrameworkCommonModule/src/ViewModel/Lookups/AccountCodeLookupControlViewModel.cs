@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public class AccountCodeLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<AccountLookupWrapper>>
     {
         private string _vesselId;
-        public string VesselId { get { return _vesselId; } }
+        public string VesselId { get { return _vesselId; } set { _vesselId = value; } }
 
         private string _accountingCompanyId;
         public string AccountingCompanyId { get { return _accountingCompanyId; } }

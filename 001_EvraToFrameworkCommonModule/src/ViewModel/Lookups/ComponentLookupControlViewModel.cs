@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         private string _vesselId;
-        public string VesselId => _vesselId;
+        public string VesselId { get => _vesselId; set => _vesselId = value; }
 
         private bool _searchByComponentCode;
         public bool SearchByComponentCode

@@ -193,10 +193,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
              bool isRequired = false,
              bool includeNull = false,
              bool showAllVessels = false,
-             bool commonVesselNavigation = true)
+             bool commonVesselNavigation = true,
+             bool isSelectedNonActive = false)
           : base(context, selectedVesselChanged, selectItemOnLoad)
         {
             CommonVesselNavigation = commonVesselNavigation;
+            IsSelectedNonActive = isSelectedNonActive;
             AllowLookup = true;
             _showPurchasingDateColumns = true;
             _isVesselsCurrentlyInManagement = !showAllVessels;
@@ -213,6 +215,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         public bool UseExtendedWidth { get; }
+
+        /// <summary>
+        /// Whether the caller asked for non-active vessels to be selectable; as its caller passed it.
+        /// </summary>
+        public bool IsSelectedNonActive { get; }
 
         /// <summary>
         /// Whether the lookup takes part in the common vessel navigation; as its caller passed it.

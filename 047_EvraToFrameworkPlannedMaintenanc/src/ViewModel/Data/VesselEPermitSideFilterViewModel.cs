@@ -50,7 +50,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             AddIsBusy();
             // The vessel tree and the vessel lookup are two ways to pick the same vessel. Picking
             // in one clears the selection in the other.
-            Vessels = new VesselFilters(NavigationContext, isSearchbox: true, new[] { UserMenuItemType.ActiveVirtualVesselGroupNode, UserMenuItemType.Fleet });
+            Vessels = new VesselFilters(NavigationContext, includeVessels: true, new[] { UserMenuItemType.ActiveVirtualVesselGroupNode, UserMenuItemType.Fleet });
             // Subscribe before Initialise so the Initialised event is not missed if the tree
             // completes synchronously.
             Vessels.Initialised += VesselTreeInitialised;

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
         [DataMember]
         public string EphId { get; set; }
         [DataMember]
-        public string EspSequenceNo { get; set; }
+        public int EspSequenceNo { get; set; }
         [DataMember]
         public string MlaIdSection { get; set; }
         [DataMember]
@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
         [DataMember]
         public string EspHtml { get; set; }
         [DataMember]
-        public int? MaxPermitCount { get; set; }
+        public int MaxPermitCount { get; set; }
         [DataMember]
         public string MlaIdNextStep { get; set; }
         [DataMember]

@@ -1165,14 +1165,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                 MakerLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Description = SharedObject.MakerName, Identifier = SharedObject.PtrManufacturerId });
             }
 
-            DesignerLookup = new DesignerLookupControlViewModel(NavigationContext, onSelectionChanged: this.OnSelectedDesignerChange);
+            DesignerLookup = new DesignerLookupControlViewModel(NavigationContext, null, this.OnSelectedDesignerChange);
 
             if (!string.IsNullOrWhiteSpace(SharedObject.Designer))
             {
                 DesignerLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Description = SharedObject.Designer, Identifier = SharedObject.EdtId });
             }
 
-            ModelLookup = new ModelLookupControlViewModel(NavigationContext, onSelectionChanged: OnSelectedModelChange);
+            ModelLookup = new ModelLookupControlViewModel(NavigationContext, null, OnSelectedModelChange);
 
             if (!string.IsNullOrWhiteSpace(SharedObject.ModelType))
             {

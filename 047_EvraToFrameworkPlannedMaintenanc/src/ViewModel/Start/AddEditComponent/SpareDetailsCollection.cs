@@ -91,7 +91,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         {
             _componentId = componentId;
             _vesselId = vesselID;
-            SpareDetailsView = new SparesDetailsViewModel(NavigationContext, false);
+            SpareDetailsView = new SparesDetailsViewModel(NavigationContext, false, null);
         }
         public SpareDetailsCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {

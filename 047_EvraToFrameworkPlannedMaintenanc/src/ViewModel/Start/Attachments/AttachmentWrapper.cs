@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Helpers;
 using System.Windows.Media;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Extensions;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments
 {

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
         # endregion
 
         # region Constructors        
-        public ComponentScrollCollectionViewModel(INavigationContext context, UserMenuItem selectedVessel)
+        public ComponentScrollCollectionViewModel(INavigationContext context, UserMenuItem selectedVessel = null)
             : base(context, false)
         {
             // Built before the vessel is stored, so it must not depend on the vessel; the

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
+using EvraTo.Framework.PlannedMaintenance.Properties;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 {

@@ -241,7 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
             // and are null if the header has not loaded yet.
             VMService.ModuleNavigationService.PlannedMaintenance.
                 NavigateAddOrEditComponent(ID, null, _ptrId, null, new UserMenuItem { Identifier = (VesselHeaderDetail != null) ? VesselHeaderDetail.VesselId : null, DisplayText = (VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null) ? VesselHeaderDetail.VesselDetail.Name : null }, null
-                , isInViewMode: true
+                , isViewMode: true
                 );
         }
 

@@ -79,12 +79,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 
             if (IsInDesignMode)
             {
-                _vessels = new Common.Module.ViewModel.Filters.VesselFilters(isDesignMode: true,
+                _vessels = new Common.Module.ViewModel.Filters.VesselFilters(NavigationContext, true,
                     UserMenuItemType.VesselOperator);
                 _vessels.Initialise();
 
                 VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext,
-                            VesselLookup_SelectedItemChanged, isDesignMode: true)
+                            VesselLookup_SelectedItemChanged)
                 {
                     SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail()
                         { VesselId = "DEMO001", VesselName = "Sample Vessel", AccountingCompanyId = "1000" })),
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 
             try
             {
-                _vessels = new Common.Module.ViewModel.Filters.VesselFilters(userMenuItemTypes: new UserMenuItemType[]
+                _vessels = new Common.Module.ViewModel.Filters.VesselFilters(null, true, new UserMenuItemType[]
                     { UserMenuItemType.VesselOperator, UserMenuItemType.Manager })
                 {
                     // Set when the vessel tree is created, before Initialise runs.

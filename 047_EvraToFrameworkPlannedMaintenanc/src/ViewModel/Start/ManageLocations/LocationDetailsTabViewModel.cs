@@ -100,8 +100,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
             _contextMenu = InitialiseContextmenu();
         }
 
-        public LocationDetailsTabViewModel() : base(navigationContext: NavigationContext.DesignContext(), label: "DETAILS",
-            isFixed: false)
+        public LocationDetailsTabViewModel() : base(navigationContext: NavigationContext.DesignContext(), title: "DETAILS")
         {
             if (IsInDesignMode)
             {

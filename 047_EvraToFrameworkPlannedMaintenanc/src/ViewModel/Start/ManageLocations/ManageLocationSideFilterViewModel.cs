@@ -102,7 +102,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
             // The tree is only built here; it is populated lazily when the vessels panel first
             // opens.
             _vessels = new VesselFilters(null, true, UserMenuItemType.Fleet, UserMenuItemType.Company);
-            _vessels.IsVesselWithoutCoyRequired = true;
+            _vessels.IsVesselWithoutCoyRequired = 1;
             _vessels.Initialised += VesselTreeInitialised;
             _vessels.ValueChanged += VesselsOnValueChanged;
 

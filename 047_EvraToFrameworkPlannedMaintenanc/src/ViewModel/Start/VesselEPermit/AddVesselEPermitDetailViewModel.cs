@@ -2313,7 +2313,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             // until the permit is saved.
             if (Items == null && !string.IsNullOrWhiteSpace(_vesselId))
             {
-                Items = new DocumentDetailCollectionViewModel(NavigationContext, param:  new AttachmentParameters
+                Items = new DocumentDetailCollectionViewModel(NavigationContext, parameters:  new AttachmentParameters
                 {
                     SourceId = !string.IsNullOrWhiteSpace(_ephId) ? _ephId : null,
                     VesselId = _vesselId,

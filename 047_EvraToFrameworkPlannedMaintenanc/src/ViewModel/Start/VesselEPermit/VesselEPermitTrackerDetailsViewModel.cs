@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using TrackerStatus = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.TrackerStatus;
+using TrackerStatus = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.TrackerStatus;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit

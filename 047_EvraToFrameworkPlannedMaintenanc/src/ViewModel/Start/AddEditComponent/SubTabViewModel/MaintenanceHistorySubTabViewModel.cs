@@ -501,7 +501,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             var id = LinkedHDMComponentId;
 
             // This opens the hotel defect component linked to this component, using its stored id.
-            VMService.ModuleNavigationService.HotelDefectManager.NavigateAddOrEditComponent(NavigationContext, ID, null, id, null, _selectedVessel);
+            VMService.ModuleNavigationService.HotelDefectManager.NavigateAddOrEditComponent(NavigationContext, ID, null, id, null, _selectedVessel, null);
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         /// </summary>
         private void InitialiseComponentRelatedDefects()
         {
-            TotalRecords = DefectWorkOrders.TotalRecords;
+            TotalRecords = DefectWorkOrders.TotalRecords.GetValueOrDefault();
             Count = DefectWorkOrders.ItemsCount;
 
             if (ComponentRelatedDefects == null)
@@ -644,7 +644,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     };
                     return item;
                 }));
-                TotalRecords = DefectWorkOrders.TotalRecords + ComponentRelatedDefects.TotalRecords;
+                TotalRecords = DefectWorkOrders.TotalRecords.GetValueOrDefault() + ComponentRelatedDefects.TotalRecords.GetValueOrDefault();
                 Count = DefectWorkOrders.ItemsCount;
             }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 
 namespace EvraTo.DataServices.Shared.Error
 {
@@ -9,7 +11,7 @@ namespace EvraTo.DataServices.Shared.Error
         [DataMember]
         public string MlaIdStatus { get; set; }
         [DataMember]
-        public string OpeningStockData { get; set; }
+        public List<LubeOilGradeConsumptionRobDetail> OpeningStockData { get; set; }
         [DataMember]
         public DateTime? ReadingDate { get; set; }
         [DataMember]
