@@ -37,6 +37,15 @@ namespace EvraTo.Framework.Common.Services
         }
 
         /// <summary>
+        /// Shows the notification of kind <paramref name="messageType"/> with the text <paramref name="message"/>,
+        /// for callers that name the arguments message first.
+        /// </summary>
+        public static Task AlertOnUI(this IDialogService dialogService, string message, MessageType messageType)
+        {
+            return dialogService.AlertOnUI(messageType, message);
+        }
+
+        /// <summary>
         /// Shows the messages as one alert, one message a line.
         /// </summary>
         public static void Alert(this IDialogService dialogService, System.Collections.Generic.IEnumerable<string> messages)

@@ -554,7 +554,7 @@ namespace EvraTo.Framework.Common.Module.Model
         /// Maps a menu type to its short code. Paired cases share a code, and any unlisted type
         /// gives an empty string.
         /// </summary>
-        public static string GetSelectedUserMenuType(UserMenuItemType type)
+        public static string GetSelectedUserMenuType(this UserMenuItemType type)
         {
             switch (type)
             {

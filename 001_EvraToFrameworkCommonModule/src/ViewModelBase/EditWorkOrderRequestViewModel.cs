@@ -436,6 +436,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Sets the default component: listed first, selected and not to be unselected.
+        /// </summary>
+        /// <param name="workOrderId">Work order Id.</param>
+        public void SetDefaultComponent(string workOrderId)
+        {
+            PutDefaultComponentOnTop(workOrderId);
+            SelectAndDisableDefaultComponent(workOrderId);
+        }
+
+        /// <summary>
         /// Puts the default component on top.
         /// </summary>
         /// <param name="workOrderId">Work order Id.</param>

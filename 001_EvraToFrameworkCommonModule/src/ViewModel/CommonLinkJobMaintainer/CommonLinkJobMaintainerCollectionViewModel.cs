@@ -22,6 +22,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         /// </summary>
         public Action OnRaiseActionChange;
 
+        public CommonLinkJobMaintainerCollectionViewModel()
+        {
+        }
+
+        public CommonLinkJobMaintainerCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #region Commands
         public RelayCommand MapJobLinkCommand
         {

@@ -502,11 +502,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 if (_jobDetails.Entity != null)
                 {
 
-                    _jobDetails.IntervalChangedStatus = _jobDetails.CanUpdateInterval ? PMSRequestStatus.Edited.GetKeyValue() : (int?)null;
+                    _jobDetails.IntervalChangedStatus = _jobDetails.CanUpdateInterval ? PMSRequestStatus.Edited.GetKeyValue() : null;
 
-                    _jobDetails.JobNameChangedStatus = _jobDetails.CanUpdateName ? PMSRequestStatus.Edited.GetKeyValue() : (int?)null;
+                    _jobDetails.JobNameChangedStatus = _jobDetails.CanUpdateName ? PMSRequestStatus.Edited.GetKeyValue() : null;
 
-                    _jobDetails.JobTypeChangedStatus = _jobDetails.CanUpdateType ? PMSRequestStatus.Edited.GetKeyValue() : (int?)null;
+                    _jobDetails.JobTypeChangedStatus = _jobDetails.CanUpdateType ? PMSRequestStatus.Edited.GetKeyValue() : null;
                 }
             }
 

@@ -116,7 +116,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             {
                 // Edited when the old and new descriptions differ by ordinal string comparison,
                 // otherwise null.
-                _sharedObject.Entity.EditRequest.JobDescriptionChangedStatus = _sharedObject.Entity.OldJobDescription != _sharedObject.Entity.NewJobDescription ? PMSRequestStatus.Edited.GetKeyValue() : (int?)null;
+                _sharedObject.Entity.EditRequest.JobDescriptionChangedStatus = _sharedObject.Entity.OldJobDescription != _sharedObject.Entity.NewJobDescription ? PMSRequestStatus.Edited.GetKeyValue() : null;
             }
         }
 

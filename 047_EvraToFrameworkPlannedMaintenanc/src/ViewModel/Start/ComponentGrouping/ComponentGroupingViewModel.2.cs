@@ -638,6 +638,30 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentGrouping
         }
 
         /// <summary>
+        /// Replaces VesselComponentsList with the vessel's sample tree: the six cylinder units
+        /// followed by the five camshaft-area parts.
+        /// </summary>
+        private void GetTreeData()
+        {
+            GetCamshaftsData();
+            var camshaftParts = VesselComponentsList.ToList();
+
+            GetCylinderDate();
+            foreach (var part in camshaftParts)
+            {
+                VesselComponentsList.Add(part);
+            }
+        }
+
+        /// <summary>
+        /// The sample tree of the other vessels; the same components as GetTreeData.
+        /// </summary>
+        private void GetTreeData2()
+        {
+            GetTreeData();
+        }
+
+        /// <summary>
         /// Builds the category tree with a single "All" root, selects it, and then loads the
         /// components for that selection.
         /// </summary>

@@ -827,8 +827,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
             {
                 if (_contextMenu.Any())
                 {
-                    // Each menu item is cleaned up as a BaseViewModel before the list is cleared.
-                    _contextMenu.ForEach(item => (item as BaseViewModel).Cleanup());
+                    // Each menu item is cleaned up before the list is cleared.
+                    _contextMenu.ForEach(item => item.Cleanup());
                 }
                 _contextMenu.Clear();
                 _contextMenu = null;
