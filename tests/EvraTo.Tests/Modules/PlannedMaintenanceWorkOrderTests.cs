@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CloseWorkOrder;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PostponeWO;
+using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 047: a vessel's work orders as the user postpones and closes them.
+    /// </summary>
+    public class PlannedMaintenanceWorkOrderTests
+    {
+        private static readonly PMSNavigationParameter Order = new PMSNavigationParameter
+        {
+            VesselId = "V1", VesselName = "Aurora", WorkOrderId = "W1", ScheduleTaskId = "T1", ComponentId = "C1", ParentId = "P1", ValidDays = 30
+        };
+
+        private static async Task<PostponeDialogViewModel> OpenPostpone(ModuleHost host)
+        {
+            host.Answer("GetWorkOrderHeaderDetail", "{\"DueDate\":\"2026-03-10T14:30:00\",\"DueDateIntervalTypeId\":null,\"ComponentName\":\"Main Engine\"}");
+            var postpone = new PostponeDialogViewModel();
+            postpone.HookContext(new NavigationContext("PlannedMaintenance", "PostponeDialogView"));
+            await postpone.OnNavigatedTo(Order);
+            await ModuleHost.Until(() => postpone.WorkOrderDetail != null && !postpone.IsBusy);
+            return postpone;
+        }
+
+        [Fact]
+        public async Task AWorkOrderIsPostponedWithinItsAllowedDaysAndTheListThatOpenedItIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("PostponeWorkorder", "{\"Result\":null}");
+                var told = false;
+                var recipient = new object();
+                Messenger.Default.Register<bool>(recipient, "P1", b => told = b);
+                try
+                {
+                    var postpone = await OpenPostpone(host);
+
+                    Assert.Contains("workOrderId=W1", host.Requests.First(r => r.PathAndQuery.Contains("GetWorkOrderHeaderDetail")).PathAndQuery);
+                    Assert.Equal("W1", (string)JObject.Parse(host.BodyOf("GetPostponeWorkOrderDetail"))["WorkOrderId"]);
+                    Assert.Equal(new DateTime(2026, 3, 10, 14, 30, 0), postpone.WorkOrderDetail.OriginalDueDate);
+                    Assert.Contains("maximum of 30 days", postpone.ImportantNote);
+                    Assert.False(postpone.SaveCommand.CanExecute(null));
+
+                    postpone.WorkOrderDetail.Reason = "Dry dock";
+                    postpone.WorkOrderDetail.RequestedDueDate = new DateTime(2026, 4, 9);
+                    Assert.True(postpone.SaveCommand.CanExecute(null));
+                    postpone.SaveCommand.Execute(null);
+                    await ModuleHost.Until(() => told);
+
+                    var sent = JObject.Parse(host.BodyOf("PostponeWorkorder"));
+                    Assert.Equal(new[] { "W1", "V1", "Dry dock" }, new[] { "PwoId", "VesselId", "Reason" }.Select(k => (string)sent[k]));
+                    Assert.Equal(new DateTime(2026, 4, 9), (DateTime)sent["RequestedDueDate"]);
+                    Assert.True(told);
+                }
+                finally
+                {
+                    Messenger.Default.Unregister(recipient);
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData("", "2026-04-01", "Reason and Justification cannot be blank.")]
+        [InlineData("Dry dock", "2026-03-10", "New due date should be greater than original due date.")]
+        [InlineData("Dry dock", "2026-04-10", "Work Order can be postponed for a maximum of 30 days beyond its due date.")]
+        public async Task APostponementWithoutAReasonOrOutsideItsDaysIsNotSent(string reason, string requested, string error)
+        {
+            using (var host = new ModuleHost())
+            {
+                var postpone = await OpenPostpone(host);
+
+                postpone.WorkOrderDetail.Reason = reason;
+                postpone.WorkOrderDetail.RequestedDueDate = DateTime.Parse(requested);
+                postpone.SaveCommand.Execute(null);
+                await Task.Delay(200);
+
+                Assert.Null(host.BodyOf("PostponeWorkorder"));
+                Assert.Equal(error, postpone.WorkOrderDetail.Error);
+            }
+        }
+
+        private static async Task<CloseWorkOrderDialogViewModel> OpenClose(ModuleHost host, string detail)
+        {
+            host.Answer("GetReportedWODetail", detail);
+            var close = new CloseWorkOrderDialogViewModel();
+            close.HookContext(new NavigationContext("PlannedMaintenance", "CloseWorkOrderDialogView"));
+            await close.OnNavigatedTo(Order);
+            await ModuleHost.Until(() => close.ReportedWODetails != null);
+            return close;
+        }
+
+        [Fact]
+        public async Task AReportedWorkOrderShowsItsSymptomsAndPartsAndIsClosed()
+        {
+            using (var host = new ModuleHost())
+            {
+                var close = await OpenClose(host, "{\"WorkOrderSymptoms\":[{\"PwsId\":\"S1\",\"SymptomDescription\":\"Leak\"},"
+                    + "{\"PwsId\":\"" + WorkOrderSymptom.Other.GetKeyValue() + "\",\"SymptomDescription\":\"Other\",\"SymptomComment\":\"Smell\"}],"
+                    + "\"PartsUsed\":[{\"PartName\":\"Gasket\"}],\"RelatedJobs\":[]}");
+                host.Answer("UpdateWorkOrderStatus", "{\"Result\":true}");
+
+                Assert.Equal(new[] { "V1", "W1" }, new[] { "VesselId", "WorkOrderId" }.Select(k => (string)JObject.Parse(host.BodyOf("GetReportedWODetail"))[k]));
+                Assert.Equal("Leak, Other", close.SymptomsObeserved);
+                Assert.True(close.ShowOtherSymptoms);
+                Assert.Equal("Smell", close.OtherSymptomsObserved);
+                Assert.Single(close.PartsUsed);
+                Assert.False(close.HasRelatedJobs);
+
+                close.CloseWorkOrderCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var sent = JObject.Parse(host.BodyOf("UpdateWorkOrderStatus"));
+                Assert.Equal("W1", (string)sent["WorkOrderIds"].Single());
+                Assert.Equal((int)JobStatus.Closed, (int)sent["JobStatus"]);
+                Assert.Equal("Info: Work order closed successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task AWorkOrderTheServerDoesNotCloseStaysOpenWithoutAMessage()
+        {
+            using (var host = new ModuleHost())
+            {
+                var close = await OpenClose(host, "{}");
+
+                close.CloseWorkOrderCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("UpdateWorkOrderStatus") != null && !close.IsBusy);
+                await Task.Delay(200);
+
+                Assert.Empty(host.Dialogs.Alerts);
+            }
+        }
+    }
+}
