@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using CommonServiceLocator;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 047: the work basket, control of work (work planning), jobs and the awaiting-approval lists.
+    /// </summary>
+    public class PlannedMaintenanceWorkBasketTests
+    {
+        [Fact]
+        public async Task PlanningAWorkOrderForLaterIsBoundByItsDueDateAndTheAllowedDaysAndSavedOnlyWithinThem()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetWorkOrderHeaderDetail", "{\"DueDate\":\"2026-03-10T00:00:00\"}");
+                host.Answer("PlannedForWorkOrder", "{\"Result\":null}");
+                var notified = false;
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<bool>(this, "WB1", ok => notified = ok);
+                var planned = new PlannedForViewModel();
+                planned.HookContext(new NavigationContext("PlannedMaintenance", "PlannedForView"));
+                await planned.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1", WorkOrderId = "W1", ScheduleTaskId = "S1", ParentId = "WB1", ValidDays = 30 });
+                Assert.Contains("a maximum of 30 days", planned.ImportantNote);
+                Assert.False(planned.SaveCommand.CanExecute(null));
+
+                var detail = planned.WorkOrderDetail;
+                detail.Reason = "Awaiting spares";
+                foreach (var date in new[] { new DateTime(2026, 3, 10), new DateTime(2026, 4, 10) })
+                {
+                    detail.RequestedDueDate = date;
+                    Assert.False(planned.Validate());
+                }
+                Assert.Equal("Re-planning a work order can only be done for 30 days beyond its due date.", detail["RequestedDueDate"]);
+                Assert.True(planned.SaveCommand.CanExecute(null));
+
+                detail.RequestedDueDate = new DateTime(2026, 4, 9);
+                planned.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => notified);
+
+                var body = JObject.Parse(host.BodyOf("PlannedForWorkOrder"));
+                Assert.Equal("W1", (string)body["PwoId"]);
+                Assert.Equal(new DateTime(2026, 4, 9), (DateTime)body["RequestedDueDate"]);
+                Assert.True(notified);
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(this);
+            }
+        }
+
+        [Fact]
+        public async Task ADeletedJobIsRetrievedByOpeningItsJobFromTheVesselsDeletedJobs()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDeletedJobs", "[{\"JobId\":\"J7\",\"JobName\":\"Clean filters\"},{\"JobId\":\"J8\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("PlannedMaintenance", null));
+                views.RegisterView<object, RetrieveJobsViewModel>("PlannedMaintenance", "AddEditJobView");
+                var retrieve = new RetrieveJobsViewModel();
+                retrieve.HookContext(new NavigationContext("PlannedMaintenance", "RetrieveJobsView"));
+                await retrieve.OnNavigatedTo(new Dictionary<string, object> { { "SelectedVessel", new UserMenuItem { Identifier = "V1", DisplayText = "Aurora" } }, { "ParentId", "P" } });
+                await ModuleHost.Until(() => retrieve.JobDescriptionList != null && !retrieve.IsBusy);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("GetDeletedJobs") && r.PathAndQuery.Contains("V1"));
+                Assert.Equal("J7", retrieve.SelectedItem.JobId);
+                retrieve.RetrieveJobCommand.Execute(null);
+
+                Assert.Equal("PlannedMaintenance/AddEditJobView", host.Dialogs.Shown.Single());
+                Assert.Equal(new object[] { "Aurora", "V1", "J7" }, ((object[])host.Dialogs.ShownParameters.Single()).Take(3));
+            }
+        }
+
+    }
+}
