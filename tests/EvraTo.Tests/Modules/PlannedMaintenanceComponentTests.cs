@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 047: components and their counters: the counter list of a vessel and updating its readings.
+    /// </summary>
+    public class PlannedMaintenanceComponentTests
+    {
+        private const string Hours = "SYST00000004";
+
+        [Fact]
+        public async Task AVesselsCountersAreSearchedOnlyForAReadingDateAndTheRowsCarryTheVessel()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SearchComponentCounterDetails", "{\"Result\":[{\"ComponentId\":\"C1\",\"ComponentName\":\"Main engine\",\"ComponentRunTimeId\":\"R1\"},{\"ComponentId\":\"C2\",\"ComponentName\":\"Boiler\",\"ComponentRunTimeId\":\"R2\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                var list = new ComponentCounterScrollCollectionViewModel(new NavigationContext("PlannedMaintenance", "ComponentCounterStartView")) { VesselId = "V1" };
+
+                list.RefereshRunningHourDetails(new SearchCounterRequest { VesselId = "V1", IntervalTypeId = Hours });
+                await Task.Delay(300);
+
+                Assert.Equal(new[] { "Warning: Select counter reading date." }, host.Dialogs.Alerts);
+                Assert.Null(host.BodyOf("SearchComponentCounterDetails"));
+
+                list.RefereshRunningHourDetails(new SearchCounterRequest { VesselId = "V1", IntervalTypeId = Hours, RunningHoursDate = new DateTime(2026, 3, 10) });
+                await ModuleHost.Until(() => list.Count() == 2);
+
+                var request = JObject.Parse(host.BodyOf("SearchComponentCounterDetails"));
+                Assert.Equal(Hours, (string)request["RequestEntity"]["IntervalTypeId"]);
+                Assert.Equal(new[] { "Main engine", "Boiler" }, list.Select(c => c.ComponentName));
+                Assert.All(list, c => Assert.Equal("V1", c.VesselId));
+                Assert.All(list, c => Assert.Equal(Hours, c.IntervalTypeId));
+
+                list.SelectedItem = list.Last();
+                Assert.True(list.EditCommand.CanExecute(null));
+            }
+        }
+
+        private static async Task<ComponentCounterUpdateReadingsViewModel> UpdateReadings(ModuleHost host, string batchSize, int rows)
+        {
+            var key = EnumsHelper.GetKeyValue(VesselSpecificAttributeType.UpdateComponentCounterBatchSize);
+            host.Answer("GetVesselSpecificAttributeValues", "[{\"VlkId\":\"" + key + "\",\"VesselSpecificValue\":" + batchSize + "}]")
+                .Answer("GetComponentCountersForUpdate", "[" + string.Join(",", Enumerable.Range(1, rows).Select(i =>
+                    "{\"ComponentId\":\"C" + i + "\",\"ComponentName\":\"Pump " + i + "\",\"ComponentRunTimeId\":\"R" + i + "\",\"LastRunTimeDate\":\"2026-03-01T00:00:00\",\"LastRunTime\":100}")) + "]")
+                .Answer("UpdateVesCompCounterReading", "{\"RecordsAffected\":1}");
+            var update = new ComponentCounterUpdateReadingsViewModel();
+            update.HookContext(new NavigationContext("PlannedMaintenance", "ComponentCounterUpdateReadingsView"));
+            await update.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "IntervalTypeId", Hours }, { "ParentId", "P1" } });
+            await ModuleHost.Until(() => update.VesselComponentDetails.Count() == rows);
+            return update;
+        }
+
+        [Fact]
+        public async Task NewReadingsAreSentInTheVesselsBatchesWithTheReadingDate()
+        {
+            using (var host = new ModuleHost())
+            {
+                var update = await UpdateReadings(host, "\"2\"", 3);
+                Assert.Equal("Update Hours Readings", update.Title);
+
+                update.NewReadingDate = new DateTime(2026, 3, 5);
+                var rows = update.VesselComponentDetails.ToList();
+                rows[0].RunningHours = 20;
+                rows[2].RunningHours = 30;
+                Assert.True(update.SaveCommand.CanExecute(null));
+                update.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any(a => a.StartsWith("Success")));
+
+                var sent = host.Requests.Where(r => r.PathAndQuery.Contains("UpdateVesCompCounterReading")).Select(r => JObject.Parse(r.Body)).ToList();
+                Assert.Equal(new[] { "R1", "R3" }, sent.Select(b => (string)b["ComponentDetails"].Single()["ComponentRunTimeId"]));
+                Assert.All(sent, b => Assert.Equal("V1", (string)b["VesselId"]));
+                Assert.All(sent, b => Assert.Equal(new DateTime(2026, 3, 5), (DateTime)b["ReadingDate"]));
+                Assert.Equal(2, update.TotalComponentCountersToUpdate);
+                Assert.Equal(100, update.ProgressBarValue);
+                Assert.Contains("Success: Component counter reading updated successfully.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task ReadingsAreNotSavedWithoutADateOrWithoutAnyReading()
+        {
+            using (var host = new ModuleHost())
+            {
+                var update = await UpdateReadings(host, "\"2\"", 2);
+
+                update.NewReadingDate = new DateTime(2026, 3, 5);
+                update.VesselComponentDetails.First().RunningHours = 20;
+                update.VesselComponentDetails.First().RunningHours = null;
+                update.SaveCommand.Execute(null);
+                await Task.Delay(300);
+
+                Assert.Contains("Error: At least one Component Reading should be entered.", host.Dialogs.Alerts);
+                Assert.Null(host.BodyOf("UpdateVesCompCounterReading"));
+            }
+        }
+
+        private static async Task<MoveSparesPartialQuantityDialogViewModel> MoveSpares(ModuleHost host)
+        {
+            var dialog = new MoveSparesPartialQuantityDialogViewModel();
+            dialog.HookContext(new NavigationContext("PlannedMaintenance", "MoveSparesPartialQuantityDialogView"));
+            await dialog.OnNavigatedTo(new Dictionary<string, object>
+            {
+                { "ParentId", "P1" },
+                { "SelectedVessel", new UserMenuItem { Identifier = "V1", DisplayText = "Vessel one" } },
+                { "OldLocationId", "L1" },
+                { "OldLocationName", "Store" },
+                { "SelectedSpares", new List<MoveSpareSearchResponse> { new MoveSpareSearchResponse { VivId = "S1", NewStockCount = 3, UsedStockCount = 1, LocationStock = 4 } } }
+            });
+            await ModuleHost.Until(() => dialog.SelectedSparesList.Count() == 1);
+            return dialog;
+        }
+
+        [Fact]
+        public async Task SparesAreMovedToTheChosenLocationWithTheQuantitiesToTransfer()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("ChangeSpareLocation", "{\"Result\":true}");
+                var dialog = await MoveSpares(host);
+                dialog.SelectedSparesList.Single().UsedTransferCount = 0;
+
+                dialog.LocationLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Identifier = "L2", Description = "Engine room" });
+                Assert.Equal("TRANSFER QTY TO ENGINE ROOM", dialog.PartialSparedColumnMessage);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var request = JObject.Parse(host.BodyOf("ChangeSpareLocation"));
+                Assert.Equal("V1", (string)request["VesselId"]);
+                Assert.Equal("L1", (string)request["OldLocationId"]);
+                Assert.Equal("L2", (string)request["NewLocationId"]);
+                var spare = request["MoveSpareList"].Single();
+                Assert.Equal("S1", (string)spare["VivId"]);
+                Assert.Equal(3, (int)spare["NewStockCount"]);
+                Assert.Equal(0, (int)spare["UsedStockCount"]);
+                Assert.Equal(new[] { "Success: Spares moved to new location successfully." }, host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task SparesAreNotMovedWithoutANewLocationOrToTheirOwnOrBeyondTheStock()
+        {
+            using (var host = new ModuleHost())
+            {
+                var dialog = await MoveSpares(host);
+
+                Assert.False(dialog.Validate());
+                Assert.Equal(new[] { "Warning: Select New Location" }, host.Dialogs.Alerts);
+
+                host.Dialogs.Alerts.Clear();
+                dialog.LocationLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Identifier = "L1", Description = "Store" });
+                Assert.False(dialog.Validate());
+                Assert.Equal(new[] { "Warning: Spares is already mapped to this location." }, host.Dialogs.Alerts);
+
+                host.Dialogs.Alerts.Clear();
+                dialog.LocationLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Identifier = "L2", Description = "Engine room" });
+                dialog.SelectedSparesList.Single().NewTransferCount = 4;
+                Assert.False(dialog.Validate());
+                Assert.Empty(host.Dialogs.Alerts);
+                Assert.Null(host.BodyOf("ChangeSpareLocation"));
+            }
+        }
+
+        [Fact]
+        public async Task APurchaseBasketBecomesARequisitionWithOneLinePerStockItem()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPurchaseBasketList", "{\"Result\":[" +
+                    "{\"PurchaseBasketId\":\"B1\",\"VesselInventoryId\":\"S1\",\"ComponentId\":\"C1\",\"RequestedQuantity\":3,\"LastPurchaseCost\":10}," +
+                    "{\"PurchaseBasketId\":\"B2\",\"VesselInventoryId\":\"S1\",\"ComponentId\":\"C1\",\"RequestedQuantity\":2,\"LastPurchaseCost\":10}," +
+                    "{\"PurchaseBasketId\":\"B3\",\"VesselInventoryId\":\"S2\",\"ComponentId\":\"C2\",\"RequestedQuantity\":4}]," +
+                    "\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":3}");
+                var opened = host.UseShell();
+                var basket = new PurchaseBasketScrollCollectionViewModel(new NavigationContext("PlannedMaintenance", "PurchaseBasketNavigationView"), "V1");
+
+                basket.GetPurchaseBasketSpareParts(new List<string> { "C1", "C2" });
+                await ModuleHost.Until(() => basket.Count() == 3);
+
+                var request = JObject.Parse(host.BodyOf("GetPurchaseBasketList"));
+                Assert.Equal("V1", (string)request["RequestEntity"]["VesId"]);
+                Assert.Equal(new[] { "C1", "C2" }, request["RequestEntity"]["ComponentIds"].Select(c => (string)c));
+                Assert.Equal(50m, basket.EstimatedTotalCost);
+                Assert.Equal(1, basket.ExcludedOrderLine);
+                Assert.False(basket.CreateRequisitionCommand.CanExecute(null));
+
+                basket.ToList().ForEach(b => b.IsSelected = true);
+                basket.CreateRequisitionCommand.Execute(null);
+
+                var parameter = (OrderLineParameters)opened.Single().Item2;
+                Assert.Equal("V1", parameter.VesselId);
+                Assert.Equal("C1", parameter.ComponentId);
+                Assert.True(parameter.IsFormPurchaseBasket);
+                Assert.Equal(new[] { "S1:5:B1,B2", "S2:4:B3" }, parameter.OrderLinesRequest.Select(l => l.VesselInventoryId + ":" + l.RequestedQty + ":" + string.Join(",", l.PurchaseBasketIds)));
+            }
+        }
+
+        [Fact]
+        public async Task AMonthlyLubeOilReportIsSubmittedWithRemarksAndDatesInOrderOnly()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMonthlyReportLatestSubmissionData", "{\"LastSampleLandedDate\":\"2026-02-20T00:00:00\",\"LastAnalysisReportOnboardDate\":\"2026-02-10T00:00:00\"}")
+                    .Answer("SubmitMonthlyLubeOilReportForApproval", "{\"Result\":true}");
+                var saved = new List<bool>();
+                var submit = new SubmitLubeOilMonthlyReportViewModel();
+                submit.HookContext(new NavigationContext("PlannedMaintenance", "SubmitLubeOilMonthlyReportView"));
+                await submit.OnNavigatedTo(new LubeOilNavigationParameter { VesselId = "V1", LosId = "M1", OnSave = saved.Add });
+
+                Assert.Equal(new DateTime(2026, 2, 20), submit.SubmitRequest.LastSampleLandedDate);
+                Assert.False(submit.SubmitForApprovalCommand.CanExecute(null));
+
+                submit.SubmitRequest.Remarks = "February";
+                submit.SubmitForApprovalCommand.Execute(null);
+                await Task.Delay(300);
+                Assert.Null(host.BodyOf("SubmitMonthlyLubeOilReportForApproval"));
+
+                submit.SubmitRequest.LastAnalysisReportOnboardDate = new DateTime(2026, 2, 25);
+                submit.SubmitForApprovalCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var request = JObject.Parse(host.BodyOf("SubmitMonthlyLubeOilReportForApproval"));
+                Assert.Equal("V1", (string)request["VesselId"]);
+                Assert.Equal("M1", (string)request["LosId"]);
+                Assert.Equal("February", (string)request["Remarks"]);
+                Assert.Equal(new[] { "Information: Selected monthly lube oil report submitted for approval successfully." }, host.Dialogs.Alerts);
+                Assert.Equal(new[] { true }, saved);
+            }
+        }
+
+        [Fact]
+        public async Task AnEPermitIsCreatedFromTheOneTemplateCheckedAndOnlyIfItHasAVersion()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselEPermitHierarchy", "[{\"EpmId\":\"E1\",\"EpmName\":\"Hot work\",\"EpmParentId\":\"T1\"},{\"EpmName\":\"Enclosed space\",\"EpmParentId\":\"T2\"}]");
+                var opened = host.UseShell();
+                var create = new AddVesselEPermitViewModel();
+                create.HookContext(new NavigationContext("PlannedMaintenance", "AddVesselEPermitView"));
+                await create.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1", IsCreateEPermit = true });
+
+                Assert.Equal("Create E-Permit", create.Title);
+                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetVesselEPermitHierarchy"))["VesselId"]);
+                Assert.False(create.ProceedToAddCommand.CanExecute(null));
+                var hotWork = create.VesselEPermits.First();
+                var enclosed = create.VesselEPermits.Last();
+
+                create.SelectTypeCommand.Execute(enclosed);
+                Assert.False(hotWork.IsEnabled);
+                create.ProceedToAddCommand.Execute(null);
+                Assert.Equal(new[] { "Error: There are no Version mapped to the Selected E-permit." }, host.Dialogs.Alerts);
+                Assert.Empty(opened);
+
+                create.SelectTypeCommand.Execute(enclosed);
+                create.SelectTypeCommand.Execute(hotWork);
+                create.ProceedToAddCommand.Execute(null);
+
+                var parameter = (PMSNavigationParameter)opened.Single().Item2;
+                Assert.Equal("V1", parameter.VesselId);
+                Assert.Equal("E1", parameter.ePermitHierarchyResponse.EpmId);
+                Assert.Equal("T1", parameter.EpmParentId);
+            }
+        }
+    }
+}
