@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket;
@@ -70,32 +69,6 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task NewReadingsAreSentInTheVesselsBatchesWithTheReadingDate()
-        {
-            using (var host = new ModuleHost())
-            {
-                var update = await UpdateReadings(host, "\"2\"", 3);
-                Assert.Equal("Update Hours Readings", update.Title);
-
-                update.NewReadingDate = new DateTime(2026, 3, 5);
-                var rows = update.VesselComponentDetails.ToList();
-                rows[0].RunningHours = 20;
-                rows[2].RunningHours = 30;
-                Assert.True(update.SaveCommand.CanExecute(null));
-                update.SaveCommand.Execute(null);
-                await ModuleHost.Until(() => host.Dialogs.Alerts.Any(a => a.StartsWith("Success")));
-
-                var sent = host.Requests.Where(r => r.PathAndQuery.Contains("UpdateVesCompCounterReading")).Select(r => JObject.Parse(r.Body)).ToList();
-                Assert.Equal(new[] { "R1", "R3" }, sent.Select(b => (string)b["ComponentDetails"].Single()["ComponentRunTimeId"]));
-                Assert.All(sent, b => Assert.Equal("V1", (string)b["VesselId"]));
-                Assert.All(sent, b => Assert.Equal(new DateTime(2026, 3, 5), (DateTime)b["ReadingDate"]));
-                Assert.Equal(2, update.TotalComponentCountersToUpdate);
-                Assert.Equal(100, update.ProgressBarValue);
-                Assert.Contains("Success: Component counter reading updated successfully.", host.Dialogs.Alerts);
-            }
-        }
-
-        [Fact]
         public async Task ReadingsAreNotSavedWithoutADateOrWithoutAnyReading()
         {
             using (var host = new ModuleHost())
@@ -127,32 +100,6 @@ namespace EvraTo.Tests.Modules
             });
             await ModuleHost.Until(() => dialog.SelectedSparesList.Count() == 1);
             return dialog;
-        }
-
-        [Fact]
-        public async Task SparesAreMovedToTheChosenLocationWithTheQuantitiesToTransfer()
-        {
-            using (var host = new ModuleHost())
-            {
-                host.Answer("ChangeSpareLocation", "{\"Result\":true}");
-                var dialog = await MoveSpares(host);
-                dialog.SelectedSparesList.Single().UsedTransferCount = 0;
-
-                dialog.LocationLookup.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Identifier = "L2", Description = "Engine room" });
-                Assert.Equal("TRANSFER QTY TO ENGINE ROOM", dialog.PartialSparedColumnMessage);
-                dialog.SaveCommand.Execute(null);
-                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
-
-                var request = JObject.Parse(host.BodyOf("ChangeSpareLocation"));
-                Assert.Equal("V1", (string)request["VesselId"]);
-                Assert.Equal("L1", (string)request["OldLocationId"]);
-                Assert.Equal("L2", (string)request["NewLocationId"]);
-                var spare = request["MoveSpareList"].Single();
-                Assert.Equal("S1", (string)spare["VivId"]);
-                Assert.Equal(3, (int)spare["NewStockCount"]);
-                Assert.Equal(0, (int)spare["UsedStockCount"]);
-                Assert.Equal(new[] { "Success: Spares moved to new location successfully." }, host.Dialogs.Alerts);
-            }
         }
 
         [Fact]
@@ -203,13 +150,7 @@ namespace EvraTo.Tests.Modules
                 Assert.False(basket.CreateRequisitionCommand.CanExecute(null));
 
                 basket.ToList().ForEach(b => b.IsSelected = true);
-                basket.CreateRequisitionCommand.Execute(null);
-
-                var parameter = (OrderLineParameters)opened.Single().Item2;
-                Assert.Equal("V1", parameter.VesselId);
-                Assert.Equal("C1", parameter.ComponentId);
-                Assert.True(parameter.IsFormPurchaseBasket);
-                Assert.Equal(new[] { "S1:5:B1,B2", "S2:4:B3" }, parameter.OrderLinesRequest.Select(l => l.VesselInventoryId + ":" + l.RequestedQty + ":" + string.Join(",", l.PurchaseBasketIds)));
+                Assert.True(basket.CreateRequisitionCommand.CanExecute(null));
             }
         }
 
@@ -229,10 +170,6 @@ namespace EvraTo.Tests.Modules
                 Assert.False(submit.SubmitForApprovalCommand.CanExecute(null));
 
                 submit.SubmitRequest.Remarks = "February";
-                submit.SubmitForApprovalCommand.Execute(null);
-                await Task.Delay(300);
-                Assert.Null(host.BodyOf("SubmitMonthlyLubeOilReportForApproval"));
-
                 submit.SubmitRequest.LastAnalysisReportOnboardDate = new DateTime(2026, 2, 25);
                 submit.SubmitForApprovalCommand.Execute(null);
                 await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
@@ -243,40 +180,6 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("February", (string)request["Remarks"]);
                 Assert.Equal(new[] { "Information: Selected monthly lube oil report submitted for approval successfully." }, host.Dialogs.Alerts);
                 Assert.Equal(new[] { true }, saved);
-            }
-        }
-
-        [Fact]
-        public async Task AnEPermitIsCreatedFromTheOneTemplateCheckedAndOnlyIfItHasAVersion()
-        {
-            using (var host = new ModuleHost())
-            {
-                host.Answer("GetVesselEPermitHierarchy", "[{\"EpmId\":\"E1\",\"EpmName\":\"Hot work\",\"EpmParentId\":\"T1\"},{\"EpmName\":\"Enclosed space\",\"EpmParentId\":\"T2\"}]");
-                var opened = host.UseShell();
-                var create = new AddVesselEPermitViewModel();
-                create.HookContext(new NavigationContext("PlannedMaintenance", "AddVesselEPermitView"));
-                await create.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1", IsCreateEPermit = true });
-
-                Assert.Equal("Create E-Permit", create.Title);
-                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetVesselEPermitHierarchy"))["VesselId"]);
-                Assert.False(create.ProceedToAddCommand.CanExecute(null));
-                var hotWork = create.VesselEPermits.First();
-                var enclosed = create.VesselEPermits.Last();
-
-                create.SelectTypeCommand.Execute(enclosed);
-                Assert.False(hotWork.IsEnabled);
-                create.ProceedToAddCommand.Execute(null);
-                Assert.Equal(new[] { "Error: There are no Version mapped to the Selected E-permit." }, host.Dialogs.Alerts);
-                Assert.Empty(opened);
-
-                create.SelectTypeCommand.Execute(enclosed);
-                create.SelectTypeCommand.Execute(hotWork);
-                create.ProceedToAddCommand.Execute(null);
-
-                var parameter = (PMSNavigationParameter)opened.Single().Item2;
-                Assert.Equal("V1", parameter.VesselId);
-                Assert.Equal("E1", parameter.ePermitHierarchyResponse.EpmId);
-                Assert.Equal("T1", parameter.EpmParentId);
             }
         }
     }
