@@ -170,10 +170,14 @@ namespace EvraTo.Tests.Modules
                 Assert.False(submit.SubmitForApprovalCommand.CanExecute(null));
 
                 submit.SubmitRequest.Remarks = "February";
+                submit.SubmitForApprovalCommand.Execute(null);
+                Assert.Null(host.BodyOf("SubmitMonthlyLubeOilReportForApproval"));
+
                 submit.SubmitRequest.LastAnalysisReportOnboardDate = new DateTime(2026, 2, 25);
                 submit.SubmitForApprovalCommand.Execute(null);
                 await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
 
+                Assert.Single(host.Requests, r => r.PathAndQuery.Contains("SubmitMonthlyLubeOilReportForApproval"));
                 var request = JObject.Parse(host.BodyOf("SubmitMonthlyLubeOilReportForApproval"));
                 Assert.Equal("V1", (string)request["VesselId"]);
                 Assert.Equal("M1", (string)request["LosId"]);

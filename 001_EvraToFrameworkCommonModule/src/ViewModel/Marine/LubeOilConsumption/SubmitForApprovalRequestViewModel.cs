@@ -133,9 +133,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             OnInitialised();
         }
 
+        protected override void OnInitialised()
+        {
+            AddValidation();
+        }
+
         /// <summary>
-        /// Each rule returns an empty string when valid and a message otherwise. No call to this
-        /// method appears in this class.
+        /// Each rule returns an empty string when valid and a message otherwise.
         /// </summary>
         void AddValidation()
         {
