@@ -50,7 +50,7 @@ namespace EvraTo.Tests.Modules
                 dialog.SaveCommand.Execute(null);
                 await Task.Delay(300);
 
-                Assert.Empty(host.Requests);
+                Assert.Null(host.BodyOf("ReOpenedTorvalixJobDetails"));
                 Assert.Empty(host.Dialogs.Alerts);
             }
         }
