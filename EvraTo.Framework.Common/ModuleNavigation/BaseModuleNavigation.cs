@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
@@ -9,21 +8,13 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation
 {
     /// <summary>
-    /// Base of the navigation of one module area. A navigation method opens the registered view its
-    /// name stands for: the name without its navigation words ("NavigateTo", "Dialog", "View", ...) is
-    /// matched against the registered view names the same way, first exactly, then as part of a view
-    /// name, then word by word, preferring the modules of the area; "NavigateToPlanCOWDialogView" opens
-    /// the view registered as "PlanCOWDialogView" (or "PlanCOWView"). A registered view name itself opens that view. With a navigation
-    /// context among the arguments the view opens as a dialog from that context; otherwise it opens as
-    /// a top-level view of the shell. The other arguments become the view model's parameter: the one
-    /// argument itself, or all of them as an array.
+    /// Base of the navigation of one module area. A navigation method opens the view it names, as a
+    /// module registers it (module and view name). With a navigation context among the arguments the view
+    /// opens as a dialog from that context; otherwise it opens as a top-level view of the shell. The other
+    /// arguments become the view model's parameter: the one argument itself, or all of them as an array.
     /// </summary>
     public abstract class BaseModuleNavigation
     {
-        private static readonly Regex Lead = new Regex("^.*?(NavigateTo|Navigate|Navigation)(?=[A-Z])", RegexOptions.Compiled);
-        private static readonly Regex Prefix = new Regex("^(NavigateTo|Navigate|Navigation|OpenView|Open|ShowView|Show)", RegexOptions.Compiled);
-        private static readonly Regex Suffix = new Regex("(DialogView|NavigationView|View|Dialog|Navigation|Navigate|Popup|Window)$", RegexOptions.Compiled);
-        private static readonly Regex Word = new Regex("[A-Z]+(?![a-z])|[A-Z]?[a-z]+|[0-9]+", RegexOptions.Compiled);
         private readonly IModuleService _moduleService;
 
         /// <summary>
@@ -41,36 +32,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation
         public string Area { get; private set; }
 
         /// <summary>
-        /// Finds the registered view that <paramref name="navigationName"/> opens, or null.
+        /// Opens the view <paramref name="viewName"/> registered by module <paramref name="moduleName"/>; returns
+        /// whether it is registered.
         /// </summary>
-        public ViewRegistration FindView(string navigationName)
+        protected bool NavigateToView(string moduleName, string viewName, params object[] arguments)
         {
-            var views = _moduleService.Modules.SelectMany(m => _moduleService.GetViewRegistrations(m.Name))
-                .OrderByDescending(v => Normalise(v.ModuleName).Contains(Normalise(Area)))
-                .ToList();
-            var stem = Stem(Lead.Replace(navigationName ?? string.Empty, string.Empty));
-            if (stem.Length == 0)
-            {
-                return views.FirstOrDefault(v => string.Equals(v.ViewName, navigationName, StringComparison.OrdinalIgnoreCase));
-            }
-
-            var words = Words(stem);
-            return views.FirstOrDefault(v => string.Equals(v.ViewName, navigationName, StringComparison.OrdinalIgnoreCase))
-                ?? views.FirstOrDefault(v => string.Equals(Stem(v.ViewName), stem, StringComparison.OrdinalIgnoreCase))
-                ?? views.FirstOrDefault(v => v.ViewName.IndexOf(stem, StringComparison.OrdinalIgnoreCase) >= 0)
-                ?? (words.Count >= 2 ? views.Where(v => words.IsSubsetOf(Words(v.ViewName))).OrderBy(v => v.ViewName.Length).FirstOrDefault() : null)
-                ?? views.FirstOrDefault(v => Stem(v.ViewName).Length * 5 >= stem.Length * 3 && stem.IndexOf(Stem(v.ViewName), StringComparison.OrdinalIgnoreCase) >= 0);
-        }
-
-        /// <summary>
-        /// Opens the view that <paramref name="navigationName"/> stands for; returns whether one was found.
-        /// </summary>
-        protected bool Navigate(string navigationName, params object[] arguments)
-        {
-            var view = FindView(navigationName);
+            var view = _moduleService.GetViewRegistration(moduleName, viewName);
             if (view == null)
             {
-                Report(navigationName);
+                Report(moduleName + "/" + viewName);
                 return false;
             }
 
@@ -78,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation
             var context = all.OfType<INavigationContext>().FirstOrDefault();
             var others = all.Where(a => !(a is INavigationContext)).ToArray();
             var parameter = others.Length == 0 ? null : others.Length == 1 ? others[0] : others;
-            return Open(view, parameter, context, navigationName);
+            return Open(view, parameter, context, viewName);
         }
 
         /// <summary>
@@ -91,7 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation
             var module = _moduleService.Modules.FirstOrDefault(m => string.Equals(m.Name, moduleName, StringComparison.OrdinalIgnoreCase));
             var registrations = module == null ? new List<ViewRegistration>() : _moduleService.GetViewRegistrations(module.Name).ToList();
             var view = registrations.FirstOrDefault(v => string.Equals(v.ViewName, viewName, StringComparison.OrdinalIgnoreCase))
-                ?? (string.IsNullOrEmpty(viewName) || module != null ? null : FindView(viewName))
+                ?? (string.IsNullOrEmpty(viewName) || module != null ? null : _moduleService.Modules.SelectMany(m => _moduleService.GetViewRegistrations(m.Name)).FirstOrDefault(v => string.Equals(v.ViewName, viewName, StringComparison.OrdinalIgnoreCase)))
                 ?? registrations.FirstOrDefault(v => string.Equals(v.ViewName, module.StartViewName ?? (_moduleService as Services.Default.ModuleService)?.GetStartViewName(module.Name), StringComparison.OrdinalIgnoreCase))
                 ?? registrations.FirstOrDefault();
             if (view == null)
@@ -122,29 +92,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation
             }
 
             return true;
-        }
-
-        private static string Stem(string name)
-        {
-            var stem = name ?? string.Empty;
-            string previous = null;
-            while (previous != stem)
-            {
-                previous = stem;
-                stem = Suffix.Replace(Prefix.Replace(stem, string.Empty), string.Empty);
-            }
-
-            return stem;
-        }
-
-        private static HashSet<string> Words(string name)
-        {
-            return new HashSet<string>(Word.Matches(name).Cast<Match>().Select(m => m.Value.ToLowerInvariant()));
-        }
-
-        private static string Normalise(string name)
-        {
-            return new string((name ?? string.Empty).Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
         }
 
         private static T Resolve<T>() where T : class

@@ -18,199 +18,199 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <inheritdoc />
         public void BalancesSelectedCompanyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime)
         {
-            Navigate(nameof(BalancesSelectedCompanyDialogView), navigationContext, value, dateTime);
+            NavigateToView("AccountMaintenance", "BalancesSelectedCompanyDialogView", navigationContext, value, dateTime);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditAssignedCustomersDialogView), navigationContext, value, callback);
+            NavigateToView("AccountMaintenance", "AddEditAssignedCustomersDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditAssignedEmailDialogView), navigationContext, value, callback);
+            NavigateToView("AccountMaintenance", "AddEditAssignedEmailDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAuxiliaryCodeAnalysisDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateAuxiliaryCodeAnalysisDialogView), navigationContext);
+            NavigateToView("AccountMaintenance", "AuxiliaryCodeAnalysisDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateBalanceSheetReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateBalanceSheetReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "BalanceSheetReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateClientAccountLegderReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateClientAccountLegderReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "ClientAccountLegderReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateClientTrialBalanceReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateClientTrialBalanceReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "ClientTrialBalanceReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateCreditorAnalysisReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateCreditorAnalysisReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "CreditorAnalysisReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateEntityAccountController(object value)
         {
-            Navigate(nameof(NavigateEntityAccountController), value);
+            NavigateToView("AccountMaintenance", "EntityAccountControllerView", value);
         }
 
         /// <inheritdoc />
         public void NavigateEntityExchangeRevaluation(object value)
         {
-            Navigate(nameof(NavigateEntityExchangeRevaluation), value);
+            NavigateToView("AccountMaintenance", "EntityExchangeRevaluationView", value);
         }
 
         /// <inheritdoc />
         public void NavigateEntityRollNClear(object value)
         {
-            Navigate(nameof(NavigateEntityRollNClear), value);
+            NavigateToView("AccountMaintenance", "EntityRollNClearView", value);
         }
 
         /// <inheritdoc />
         public void NavigateExpenditureStatementDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateExpenditureStatementDialogView), navigationContext, value);
+            NavigateToView("AccountMaintenance", "ExpenditureStatementDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateFixedAssetDepreciationStartView(object value)
         {
-            Navigate(nameof(NavigateFixedAssetDepreciationStartView), value);
+            NavigateToView("AccountMaintenance", "FixedAssetDepreciationStartView", value);
         }
 
         /// <inheritdoc />
         public void NavigateFixedAssetMaintenanceStartView(EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.PendingActivitiesOverviewDetails pendingActivitiesOverviewDetails)
         {
-            Navigate(nameof(NavigateFixedAssetMaintenanceStartView), pendingActivitiesOverviewDetails);
+            NavigateToView("Maintenance", "MaintenanceStartView", pendingActivitiesOverviewDetails);
         }
 
         /// <inheritdoc />
         public void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateFundRequestStartView), items);
+            NavigateToView("AccountMaintenance", "FundRequestStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigateFundingPositionReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateFundingPositionReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "FundingPositionReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGLAnalysisReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGLAnalysisReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "GLAnalysisReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGLAuditListReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGLAuditListReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "GLAuditListReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGeneralLedgerOpenTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGeneralLedgerOpenTransactionDialogView), navigationContext);
+            NavigateToView("AccountMaintenance", "GeneralLedgerOpenTransactionDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGeneralLedgerTextReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGeneralLedgerTextReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "GeneralLedgerTextReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGroupPaidInvoicesReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGroupPaidInvoicesReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "GroupPaidInvoicesReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateInterCompanySettlementStartView(object value)
         {
-            Navigate(nameof(NavigateInterCompanySettlementStartView), value);
+            NavigateToView("Ledger", "LedgerInterCompanySettlementStartView", value);
         }
 
         /// <inheritdoc />
         public void NavigateInvoiceReconciliationReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateInvoiceReconciliationReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "InvoiceReconciliationReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMappedEntityDialog), navigationContext, items);
+            NavigateToView("AccountMaintenance", "MappedEntityDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateOutStandingInvoiceReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateOutStandingInvoiceReportDialogView), navigationContext, value);
+            NavigateToView("AccountMaintenance", "OutStandingInvoiceReportDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigatePeriodEndProcessOverviewStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigatePeriodEndProcessOverviewStartView), navigationContext);
+            NavigateToView("AccountMaintenance", "PeriodEndProcessOverviewStartView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateProfitAndLossReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateProfitAndLossReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "ProfitAndLossReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateRunningCostFleetReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateRunningCostFleetReportView), navigationContext);
+            NavigateToView("AccountMaintenance", "RunningCostFleetReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateRunningCostReportNSNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateRunningCostReportNSNavigationView), navigationContext);
+            NavigateToView("AccountMaintenance", "RunningCostReportNSNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateRunningCostReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateRunningCostReportNavigationView), navigationContext);
+            NavigateToView("AccountMaintenance", "RunningCostReportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateTrialBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateTrialBalanceDialogView), navigationContext);
+            NavigateToView("AccountMaintenance", "TrialBalanceDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SettlementRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SettlementRequestDialogView), navigationContext);
+            NavigateToView("AccountMaintenance", "SettlementRequestDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void VesselGeneralLedgerReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
         {
-            Navigate(nameof(VesselGeneralLedgerReportNavigationView), navigationContext, value, value2);
+            NavigateToView("AccountMaintenance", "VesselGeneralLedgerReportNavigationView", navigationContext, value, value2);
         }
     }
 }

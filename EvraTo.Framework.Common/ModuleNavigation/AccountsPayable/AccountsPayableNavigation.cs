@@ -18,43 +18,43 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountsPayable
         /// <inheritdoc />
         public void CreateDeferredInvoicePayments(object value, object value2, bool flag, bool flag2)
         {
-            Navigate(nameof(CreateDeferredInvoicePayments), value, value2, flag, flag2);
+            NavigateToView("AccountsPayable", "CreateDeferredInvoicePaymentsView", value, value2, flag, flag2);
         }
 
         /// <inheritdoc />
         public void CreateEntityPayableAccounts(object value, object value2 = default, bool flag = default)
         {
-            Navigate(nameof(CreateEntityPayableAccounts), value, value2, flag);
+            NavigateToView("AccountsPayable", "CreateEntityPayableAccountsView", value, value2, flag);
         }
 
         /// <inheritdoc />
         public void CreateInvoiceMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader invoiceHeader)
         {
-            Navigate(nameof(CreateInvoiceMemoDialog), navigationContext, invoiceHeader);
+            NavigateToView("Common", "CreateInvoiceMemoDialogView", navigationContext, invoiceHeader);
         }
 
         /// <inheritdoc />
         public void CreatePayableAccounts(string text)
         {
-            Navigate(nameof(CreatePayableAccounts), text);
+            NavigateToView("AccountsPayable", "CreatePayableAccountsView", text);
         }
 
         /// <inheritdoc />
         public void CreatePrePaymentInvoices(object value, object value2, bool flag)
         {
-            Navigate(nameof(CreatePrePaymentInvoices), value, value2, flag);
+            NavigateToView("AccountsPayable", "CreatePrePaymentInvoicesView", value, value2, flag);
         }
 
         /// <inheritdoc />
         public void NavigateCrewInvoiceDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag = default)
         {
-            Navigate(nameof(NavigateCrewInvoiceDetailDialogView), navigationContext, value, value2, value3, flag);
+            NavigateToView("AccountsPayable", "CrewInvoiceDetailDialogView", navigationContext, value, value2, value3, flag);
         }
 
         /// <inheritdoc />
         public void NavigateToEntityPaymentEnquiryMainView(object value)
         {
-            Navigate(nameof(NavigateToEntityPaymentEnquiryMainView), value);
+            NavigateToView("AccountsPayable", "EntityPaymentEnquiryMainView", value);
         }
     }
 }

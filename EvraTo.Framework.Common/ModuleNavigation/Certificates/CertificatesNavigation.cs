@@ -18,31 +18,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <inheritdoc />
         public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkRequisition), navigationContext, items);
+            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter)
         {
-            Navigate(nameof(NavigateToPlanningDetails), navigationContext, parameter);
+            NavigateToView("Certificates", "PlanningDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToViewLinkRequisition), navigationContext, items);
+            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter)
         {
-            Navigate(nameof(NavigateVesselCertificates), parameter);
+            NavigateToView("DatabaseReplication", "CertificatesOnVesselStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigatetoLandingPage()
         {
-            Navigate(nameof(NavigatetoLandingPage));
+            NavigateToView("EnvironmentalManagement", "LandingPageView");
         }
     }
 }

@@ -20,145 +20,145 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, object value)
         {
-            Navigate(nameof(AddEditRechargeLinesDialogView), navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", value } });
+            NavigateToView("Common", "AddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", value } });
         }
 
         /// <inheritdoc />
         public void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string text, object value, object value2, bool flag = default)
         {
-            Navigate(nameof(AuxiliaryListLookupView), navigationContext, new Dictionary<string, object> { { "AuxName", auxiliary }, { "AccountingCompanyId", text }, { "CurrentTextSearch", value }, { "ParentId", value2 }, { "ExcludeDeletedCompanyServices", flag } });
+            NavigateToView("Common", "AuxiliaryListLookupView", navigationContext, new Dictionary<string, object> { { "AuxName", auxiliary }, { "AccountingCompanyId", text }, { "CurrentTextSearch", value }, { "ParentId", value2 }, { "ExcludeDeletedCompanyServices", flag } });
         }
 
         /// <inheritdoc />
         public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CancelServiceDialogView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
+            NavigateToView("Common", "CancelServiceDialogView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
         public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CloseServiceDialogView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
+            NavigateToView("Common", "CloseServiceDialogView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
         public void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback)
         {
-            Navigate("MapPortsView", navigationContext, companyId, callback);
+            NavigateToView("Common", "MapPortsView", navigationContext, companyId, callback);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.CompanyDetails companyDetails)
         {
-            Navigate("InvEmailCompanyView", navigationContext, companyDetails);
+            NavigateToView("Common", "InvEmailCompanyView", navigationContext, companyDetails);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["Action"] = value });
+            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["Action"] = value });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, new Dictionary<string, object> { { "CcoId", value }, { "CmpId", text }, { "Action", callback } });
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditContactsView", navigationContext, new Dictionary<string, object> { { "CcoId", value }, { "CmpId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CompanyMaintainerCommonAssociatedNewSupplierView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAssociatedNewSupplierView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("ChangeHistoryView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "CompanyBankDetailId", value2 } });
+            NavigateToView("Common", "ChangeHistoryView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "CompanyBankDetailId", value2 } });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, bool flag = default)
         {
-            Navigate(nameof(CompanyMaintainerNavigateBankDetailsIbanView), navigationContext, new Dictionary<string, object> { { "Iban", text }, { "Action", callback }, { "isNavigationFromAdd", flag } });
+            NavigateToView("Common", "BankDetailsIBanView", navigationContext, new Dictionary<string, object> { { "Iban", text }, { "Action", callback }, { "isNavigationFromAdd", flag } });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CompanyMaintainerCommonAddEditCommoditiesView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditCommoditiesView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateContractView), navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditContractsView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CompanyMaintainerCommonAddEditCurrenciesView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditCurrenciesView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CompanyMaintainerCommonAddEditServiceView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditServiceView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("BankDetailsCommonAddEditNavigationView", navigationContext, items);
+            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate("CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag)
         {
-            Navigate("CrewUserVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback }, { "IsFilterTpaVessels", flag } });
+            NavigateToView("Common", "CrewUserVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback }, { "IsFilterTpaVessels", flag } });
         }
 
         /// <inheritdoc />
         public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default)
         {
-            Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", value }, { "InvoiceHeaderId", value2 } });
+            NavigateToView("Common", "EntityARInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", value }, { "InvoiceHeaderId", value2 } });
         }
 
         /// <inheritdoc />
         public void EntityInvoiceCreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader entityInvoiceHeader)
         {
-            Navigate(nameof(EntityInvoiceCreateMemoDialog), navigationContext, entityInvoiceHeader);
+            NavigateToView("Common", "EntityInvoiceCreateMemoDialogView", navigationContext, entityInvoiceHeader);
         }
 
         /// <inheritdoc />
         public void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, object value2 = default)
         {
-            Navigate(nameof(EntityInvoiceMainDialogView), navigationContext, text == null && value2 == null && (value is string || value is Dictionary<string, object>) ? value : new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VoucherNo", text }, { "InvoiceHeaderId", value2 } });
+            NavigateToView("Common", "EntityInvoiceMainDialogView", navigationContext, text == null && value2 == null && (value is string || value is Dictionary<string, object>) ? value : new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VoucherNo", text }, { "InvoiceHeaderId", value2 } });
         }
 
         /// <inheritdoc />
         public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(FinanceBatchDetailDialog), navigationContext, items);
+            NavigateToView("Common", "FinanceBatchDetailDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(FixedAssetProjectLookupView), navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "CurrentTextSearch", value } });
+            NavigateToView("Common", "FixedAssetProjectLookupView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "CurrentTextSearch", value } });
         }
 
         /// <inheritdoc />
         public void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, System.Delegate callback, object value3)
         {
-            Navigate(nameof(GeneralParameterValueMultiSelectDialogNavigate), navigationContext, new Dictionary<string, object> { { "SelectedParameterName", value }, { "SelectedId", value2 }, { "ReportId", text }, { "Action", callback }, { "MappedIds", value3 } });
+            NavigateToView("Common", "GeneralParameterValueMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "SelectedParameterName", value }, { "SelectedId", value2 }, { "ReportId", text }, { "Action", callback }, { "MappedIds", value3 } });
         }
 
         /// <inheritdoc />
@@ -175,367 +175,367 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
                 values["AwaitingApprovalInvoiceType"] = value2;
             }
 
-            Navigate(nameof(InvoiceMainDialogView), navigationContext, values);
+            NavigateToView("Common", "InvoiceMainDialogView", navigationContext, values);
         }
 
         /// <inheritdoc />
         public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate("InvoiceOrderDetailsView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "IsPurchaseOrder", flag } });
+            NavigateToView("Common", "InvoiceOrderDetailsView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "IsPurchaseOrder", flag } });
         }
 
         /// <inheritdoc />
         public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatToVesselLocationMapView), navigationContext, items);
+            NavigateToView("Common", "VesselLocationMapView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAccountCodeLookup), navigationContext, value);
+            NavigateToView("Common", "AccountCodeLookupDialog", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate("AccountLibraryLookupView", navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
+            NavigateToView("Common", "AccountLibraryLookupView", navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "SelectedAccountingCompanyChange", callback } });
+            NavigateToView("Common", "AccountingCompanyLookupView", navigationContext, new Dictionary<string, object> { { "SelectedAccountingCompanyChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value)
         {
-            Navigate(nameof(NavigateAddAttachments), navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", text }, { "DocumentId", value } });
+            NavigateToView("Common", "AddAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", text }, { "DocumentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditAlertMaintainerQuestionView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditAlertMaintainerQuestionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditAlertMaintainerUserDefinedListView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditAlertMaintainerUserDefinedListView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("CompanyMaintainerAttachmentAddDialogView", navigationContext, items);
+            NavigateToView("Common", "CompanyMaintainerAttachmentAddDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditQuestionView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditQuestionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditUserDefinedListView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditUserDefinedListView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateAddInventoryLocation), navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, text, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddInvoiceOrderLineTaxDeliveryDialogView), navigationContext, items);
+            NavigateToView("Common", "AddInvoiceOrderLineTaxOrDeliveryView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3)
         {
-            Navigate(nameof(NavigateAddLink), navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "ParentNavigationIdKey", value }, { "DocumentId", text }, { "ChildItemNavigationIdKey", value2 }, { "SelectedDocument", value3 } });
+            NavigateToView("Common", "AddLinkNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "ParentNavigationIdKey", value }, { "DocumentId", text }, { "ChildItemNavigationIdKey", value2 }, { "SelectedDocument", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddPortCallActivityAgainstInspectionView), navigationContext, parameter);
+            NavigateToView("Common", "AddPortCallActivityAgainstInspectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddPortCallView), navigationContext, parameter);
+            NavigateToView("Common", "AddPortCallView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddSupportingDocument), navigationContext, items);
+            NavigateToView("Common", "AddSupportingDocumentView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AdjustInventoryStockParameter parameter)
         {
-            Navigate(nameof(NavigateAdjustInventoryStock), navigationContext, parameter);
+            NavigateToView("Common", "CommonAdjustInventoryStockView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAllPostingAccountCodeLookup), navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
+            NavigateToView("Common", "AllPostingAccountCodeLookupView", navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAlphanumericTaxCodeLookup), navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
+            NavigateToView("Common", "AlphanumericTaxCodeLookupViewModel", navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAuthorisationOrderTrackDialog), navigationContext, items);
+            NavigateToView("Common", "AuthorisationOrderTrackingView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateBankDetailView), navigationContext, new Dictionary<string, object> { { "SupplierId", text }, { "SupplierName", text2 } });
+            NavigateToView("Common", "BankDetailDialogView", navigationContext, new Dictionary<string, object> { { "SupplierId", text }, { "SupplierName", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateBotTemplateUploadStatusDialogView), navigationContext, new Dictionary<string, object> { { "FnlTypeId", text } });
+            NavigateToView("Common", "BotTemplateUploadStatusDialogView", navigationContext, new Dictionary<string, object> { { "FnlTypeId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateCategoryLookupView), navigationContext, new Dictionary<string, object> { { "IsActive", flag }, { "CategoryLevel", number }, { "Action", callback } });
+            NavigateToView("Common", "TOMCategoryLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", flag }, { "CategoryLevel", number }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateChartDetailAccountLookup), navigationContext, new Dictionary<string, object> { { "Request", value }, { "ListnerToken", text }, { "SelectedAccountChangeAction", callback } });
+            NavigateToView("Common", "ChartDetailAccountLookupView", navigationContext, new Dictionary<string, object> { { "Request", value }, { "ListnerToken", text }, { "SelectedAccountChangeAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate("CompanyClientsMappingDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", text }, { "ActionAfterSave", callback } });
+            NavigateToView("Common", "CompanyClientsMappingDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", text }, { "ActionAfterSave", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
         {
-            Navigate(nameof(NavigateCloseDefectWorkOrder), navigationContext, text, text2, value);
+            NavigateToView("Common", "CloseDefectWorkOrderDialogView", navigationContext, text, text2, value);
         }
 
         /// <inheritdoc />
         public void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonAddCrewDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonAddCrewDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCommonAssignedStakeholderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameterPayload)
         {
-            Navigate(nameof(NavigateCommonAssignedStakeholderDialog), navigationContext, parameterPayload);
+            NavigateToView("Common", "CommonAssignedStakeholderDialogView", navigationContext, parameterPayload);
         }
 
         /// <inheritdoc />
         public void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCommonAttachmentsDialog), navigationContext, value);
+            NavigateToView("Common", "CommonAttachmentsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCommonLinkCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonLinkCertificateDialogView), navigationContext, parameter);
+            NavigateToView("Common", "CommonLinkCertificateDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCommonLinkFindingWizardView), navigationContext, value);
+            NavigateToView("Common", "CommonLinkFindingWizardView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonLinkJobMaintainerDialogView), navigationContext, parameter);
+            NavigateToView("Common", "CommonLinkJobMaintainerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default)
         {
-            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", value }, { "PartListKey", items }, { "IsStoreKey", isStorePartLink }, { "IsMapSpareKey", false } });
+            NavigateToView("Common", "CommonLinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", value }, { "PartListKey", items }, { "IsStoreKey", isStorePartLink }, { "IsMapSpareKey", false } });
         }
 
         /// <inheritdoc />
         public void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonMapUserDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonMapUserDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCommonVesselLookup), navigationContext, value);
+            NavigateToView("Common", "CommonVesselLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCommonVesselMappingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonVesselMappingDialogView), navigationContext, parameter);
+            NavigateToView("Common", "CommonVesselMappingDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCompanyChildMappingView), navigationContext, value);
+            NavigateToView("Common", "CompanyChildMappingView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCompanyLookupView), navigationContext, value);
+            NavigateToView("Common", "CompanyLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateComparisonInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateComparisonInvoiceReport), navigationContext);
+            NavigateToView("Common", "ComparisonInvoiceReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateEntityMemoNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCreateEntityMemo), navigationContext, parameter);
+            NavigateToView("Common", "CreateEntityMemoView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter)
         {
-            Navigate(nameof(NavigateCreateMemo), navigationContext, parameter);
+            NavigateToView("Common", "CreateMemoView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter)
         {
-            Navigate(nameof(NavigateCreateOrderMemoView), navigationContext, parameter);
+            NavigateToView("Common", "CreateOrderMemoView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateCrewExpenseAllVesselLookup), navigationContext, new Dictionary<string, object> { { "CheckForVesselCoy", flag }, { "SelectedVessel", callback } });
+            NavigateToView("Common", "CrewExpenseAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "CheckForVesselCoy", flag }, { "SelectedVessel", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest)
         {
-            Navigate(nameof(NavigateCrewLookupView), navigationContext, crewSearchRequest);
+            NavigateToView("Common", "CrewLookupView", navigationContext, crewSearchRequest);
         }
 
         /// <inheritdoc />
         public void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCrewTeamHierarchyDialog), navigationContext, parameter);
+            NavigateToView("Common", "CrewTeamHierarchyDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateDesignerLookup), navigationContext, parameter);
+            NavigateToView("Common", "DesignerLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateDisputedInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateDisputedInvoiceReport), navigationContext);
+            NavigateToView("Common", "DisputedInvoiceReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateDocumentHistoryRequest), navigationContext, value);
+            NavigateToView("Common", "DocumentRequestHistoryView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateDuplicateSpareDetail), navigationContext, value);
+            NavigateToView("Common", "DuplicateSpareDetailView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(NavigateEmailDialog), navigationContext, new Dictionary<string, object> { { "EmailSubject", text }, { "AttachmentPath", items } });
+            NavigateToView("Common", "EmailDialogView", navigationContext, new Dictionary<string, object> { { "EmailSubject", text }, { "AttachmentPath", items } });
         }
 
         /// <inheritdoc />
         public void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntPurchaseBasket), navigationContext, items);
+            NavigateToView("Common", "EntPurchasebasketView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntStockAddToPurchaseBasket), navigationContext, items);
+            NavigateToView("Common", "EntStockAddToPurchaseBasketDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateEntityAdditionalDocumentsDialogView), navigationContext, new Dictionary<string, object> { { "InhId", text } });
+            NavigateToView("Common", "EntityAdditionalDocumentsDialogView", navigationContext, new Dictionary<string, object> { { "InhId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null)
         {
-            Navigate(nameof(NavigateEntityOrderCreateInvoiceManually), navigationContext, items);
+            NavigateToView("Common", "EntityOrderCreateInvoiceManuallyView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityPOAddEditRecoveryDialogView), navigationContext, items);
+            NavigateToView("Common", "EntityPOAddEditRecoveryDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityPOEditRechargeDialogView), navigationContext, items);
+            NavigateToView("Common", "EntityPOEditRechargeDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
         {
-            Navigate(nameof(NavigateEntityRecoveryLinesView), navigationContext, new Dictionary<string, object> { { "IndId", value }, { "Details", value2 } });
+            NavigateToView("Common", "EntityRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "IndId", value }, { "Details", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityServiceLookupView), navigationContext, items);
+            NavigateToView("Common", "EntityServiceLookupView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateGenericScheduleTaskAddThirdPartyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(NavigateGenericScheduleTaskAddThirdPartyDialog), navigationContext, callback);
+            NavigateToView("Common", "GenericScheduleTaskAddThirdPartyStaffDialogView", navigationContext, callback);
         }
 
         /// <inheritdoc />
@@ -547,745 +547,745 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateHDMCrewLookupView), navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 } });
+            NavigateToView("Common", "HDMCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.DateTime dateTime, string text2)
         {
-            Navigate(nameof(NavigateHazOccLookup), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "FromDate", dateTime }, { "ReportId", text2 } });
+            NavigateToView("Common", "HazOccLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "FromDate", dateTime }, { "ReportId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate("HazOcsExportPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
+            NavigateToView("Common", "HazOcsExportPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateHierarchyExplorer), navigationContext, value);
+            NavigateToView("Common", "HierarchyExplorerView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateHierarchySystemArea), navigationContext, value);
+            NavigateToView("Common", "HierarchySystemAreaView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, UploadImageParameter parameter)
         {
-            Navigate(nameof(NavigateImageEditorDialogView), navigationContext, parameter);
+            NavigateToView("Common", "ImageEditorDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateInspectionRefNoLookup), navigationContext, value);
+            NavigateToView("Common", "InspectionRefNoLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateInvoiceComparator(object value)
         {
-            Navigate(nameof(NavigateInvoiceComparator), value);
+            NavigateToView("Invoicing", "InvoiceComparatorReportView", value);
         }
 
         /// <inheritdoc />
         public void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateJsaLookup), navigationContext, text);
+            NavigateToView("Common", "JSALookupView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkCompanyContactDialogView), navigationContext, items);
+            NavigateToView("Common", "LinkCompanyContactDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateLinkDrillsAndCampaignsDialog), navigationContext, value);
+            NavigateToView("Common", "LinkDrillsAndCampaignsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkGenericSparesDialog), navigationContext, items);
+            NavigateToView("Common", "LinkGenericSparesDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateLinkHazoccDialogView), navigationContext, value);
+            NavigateToView("Common", "LinkHazoccNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkJSADialog), navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "LinkJsaDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkLandingPortDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonLinkLandingPortDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateLinkVesselDefectsDialog), navigationContext, value);
+            NavigateToView("Common", "LinkVesselDefectView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkVesselRequisitionDialog), navigationContext, items);
+            NavigateToView("Common", "LinkVesselRequisitionDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkWorkOrderHistoryDialog), navigationContext, parameter);
+            NavigateToView("Common", "LinkWorkOrderHistoryNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkWorkOrderHistoryNavigationView), navigationContext, parameter);
+            NavigateToView("Common", "LinkWorkOrderHistoryNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateLinkWorkOrdersDialog), navigationContext, value);
+            NavigateToView("Common", "LinkWorkOrdersDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateLinkedComponentDetailsDialogView), navigationContext, value);
+            NavigateToView("Common", "LinkedComponentDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkedVesselDefectsDialog), navigationContext, items);
+            NavigateToView("Common", "LinkedVesselDefectsView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkedVesselRequisitionDialog), navigationContext, items);
+            NavigateToView("Common", "LinkedVesselRequisitionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMakerLookup), navigationContext, parameter);
+            NavigateToView("Common", "MakerLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
         {
-            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, value, items, flag, flag2, flag3, flag4, text3, flag5);
+            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, text, text2, value, items, flag, flag2, flag3, flag4, text3, flag5);
         }
 
         /// <inheritdoc />
         public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapGenericRanksDialog), navigationContext, items);
+            NavigateToView("Common", "GenericMapRanksDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapQuestionsView), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "MapAppraisalQuestionsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
+            NavigateToView("Common", "MapRiskAssessmentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CommonMapSpareNavigationView", navigationContext, value);
+            NavigateToView("Common", "CommonMapSpareNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items)
         {
-            Navigate(nameof(NavigateMapSparesDialog), navigationContext, text, value, text2, items);
+            NavigateToView("Common", "MapSparesDialogView", navigationContext, text, value, text2, items);
         }
 
         /// <inheritdoc />
         public void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMarineProjectLookupDialogView), navigationContext, parameter);
+            NavigateToView("Common", "MarineProjectLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateMarineRankLookupView), navigationContext, value, callback);
+            NavigateToView("Common", "MarineRankLookupView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateMexpHrsView), navigationContext, parameter);
+            NavigateToView("Common", "MexpHrsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMocLookup), navigationContext, parameter);
+            NavigateToView("Common", "MocLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateModelLookup), navigationContext, parameter);
+            NavigateToView("Common", "ModelLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMultipleFleetSelectionDialog), navigationContext, parameter);
+            NavigateToView("Common", "MultipleFleetSelectDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, bool flag)
         {
-            Navigate(nameof(NavigateOilGradeTypeListView), navigationContext, value, items, flag);
+            NavigateToView("Common", "OilGradeTypeListingNavigationView", navigationContext, value, items, flag);
         }
 
         /// <inheritdoc />
         public void NavigateOilGradeTypeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateOilGradeTypeLookup), navigationContext);
+            NavigateToView("Common", "OilGradeTypeLookupView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(NavigateOnBoardCrewLookupView), navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 }, { "IsCrewTeamsStructureApplicable", flag } });
+            NavigateToView("Common", "OnBoardCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 }, { "IsCrewTeamsStructureApplicable", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
         {
-            Navigate(nameof(NavigateOrderSearch), navigationContext, value);
+            NavigateToView("Common", "OrderSearchView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateOutstandingDeliveryInformationReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateOutstandingDeliveryInformationReport), navigationContext);
+            NavigateToView("Common", "OutstandingDeliveryInformationReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateOutstandingOrderByAccountReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateOutstandingOrderByAccountReport), navigationContext);
+            NavigateToView("Common", "OutstandingOrderByAccountReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            Navigate(nameof(NavigatePFVoyageLookup), navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "CoyId", text }, { "ParentId", value }, { "RecordContainingSearchText", flag }, { "ParentNavigationContext", navigationContext2 } });
+            NavigateToView("Common", "PFVoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "CoyId", text }, { "ParentId", value }, { "RecordContainingSearchText", flag }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
         public void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateParentAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
+            NavigateToView("Common", "ParentAccountingCompanyLookupView", navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
         }
 
         /// <inheritdoc />
         public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback)
         {
-            Navigate(nameof(NavigatePayrollClientVesselLookupView), navigationContext, new Dictionary<string, object> { { "ClientId", text }, { "CheckTimesheetApplicableFlag", flag }, { "Action", callback } });
+            NavigateToView("Common", "PayrollClientVesselLookupView", navigationContext, new Dictionary<string, object> { { "ClientId", text }, { "CheckTimesheetApplicableFlag", flag }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePreviewDocument), navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesInvoicePreviewDocumentView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateRankLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "RankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
         {
-            Navigate(nameof(NavigateRelatedAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "Action", value }, { "AccountingCompanyId", text }, { "IsExcludeSelectedAccountingCompany", flag } });
+            NavigateToView("Common", "RelatedAccountingCompanyLookupView", navigationContext, new Dictionary<string, object> { { "Action", value }, { "AccountingCompanyId", text }, { "IsExcludeSelectedAccountingCompany", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateRelatedCompanyLookupView), navigationContext, value);
+            NavigateToView("Common", "RelatedCompanyLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, string text)
         {
-            Navigate(nameof(NavigateReportCrewMultiSelectDialog), navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedCrews", value }, { "ReportId", text } });
+            NavigateToView("Common", "ReportCrewMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedCrews", value }, { "ReportId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value)
         {
-            Navigate(nameof(NavigateReportCrewSingleSelectDialog), navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedItem", value } });
+            NavigateToView("Common", "ReportCrewSingleSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedItem", value } });
         }
 
         /// <inheritdoc />
         public void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateResetTemporaryPinDialogView), navigationContext, value);
+            NavigateToView("Common", "ResetTemporaryPinNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSearchLocationDialog), navigationContext, items);
+            NavigateToView("Common", "SearchLocationDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateShipyardCompanyLookupView), navigationContext, value);
+            NavigateToView("Common", "CompanyLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateSiteLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", text }, { "Action", callback } });
+            NavigateToView("Common", "SiteLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSupplierVesselDeliveryFeedback), navigationContext, items);
+            NavigateToView("Common", "SupplierVesselDeliveryFeedbackNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSystemAreaComponentTreeView), navigationContext, items);
+            NavigateToView("Common", "SystemAreaComponentTreeView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateTOMSystemAreaLookupView), navigationContext, new Dictionary<string, object> { { "Action", callback } });
+            NavigateToView("Common", "TOMSystemAreaLookupView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateTechnicalVesselLookup), navigationContext, value);
+            NavigateToView("Common", "TechnicalVesselLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddAttachmentGuidanceDocDialogView), navigationContext, parameter);
+            NavigateToView("Common", "AddAttachmentGuidanceDocDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddCrewAdministrationSupplierView), navigationContext, new Dictionary<string, object> { { "Parameters", value }, { "CompanyId", value2 }, { "SaveAction", callback } });
+            NavigateToView("Common", "AddCrewAdministrationSupplierView", navigationContext, new Dictionary<string, object> { { "Parameters", value }, { "CompanyId", value2 }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(NavigateToAddDisputeMemoDialog), navigationContext, parameter);
+            NavigateToView("Common", "AddDisputeMemoDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditGuidanceDocumentLinkDialogView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditGuidanceDocumentLinksDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditMaintainerAdditionalHazardDialog), navigationContext, parameter);
+            NavigateToView("Common", "AddEditMaintainerAdditionalHazardDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
         {
-            Navigate(nameof(NavigateToAddEditManageDiscountsDialogView), navigationContext, new Dictionary<string, object> { { "DiscountDetail", value }, { "ActionDetail", callback }, { "IsAdd", flag } });
+            NavigateToView("Common", "AddEditManageCommonDiscountsDialogView", navigationContext, new Dictionary<string, object> { { "DiscountDetail", value }, { "ActionDetail", callback }, { "IsAdd", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditStaff), navigationContext, items);
+            NavigateToView("Common", "CommonAddEditStaffDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSurveyServicesDialog), navigationContext, parameter);
+            NavigateToView("Common", "AddEditSurveyAndServicesDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditTorvalixJobApproversView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditTorvalixJobApproversView), navigationContext, parameter);
+            NavigateToView("Common", "AddEditTorvalixJobApproversView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate("AddFurtherControlMeasureView", navigationContext, parameter);
+            NavigateToView("Common", "AddFurtherControlMeasureView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddLinkGuidanceDocDialogView), navigationContext, parameter);
+            NavigateToView("Common", "AddLinkGuidanceDocDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate("LinkMaintainerEPermitsDialogView", navigationContext, parameter);
+            NavigateToView("Common", "LinkMaintainerEPermitsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddMaintainerFcmDetailsDialog), navigationContext, parameter);
+            NavigateToView("Common", "AddMaintainerFcmDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddNewLandingBasketItemView), navigationContext, parameter);
+            NavigateToView("Common", "AddNewLandingBasketItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate("StakeholderDialogView", navigationContext, parameter);
+            NavigateToView("Common", "StakeholderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddToLandingBasketView), navigationContext, parameter);
+            NavigateToView("Common", "AddToLandingBasketView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAllocateSpareView), navigationContext, parameter);
+            NavigateToView("Common", "AllocateSpareView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAllocatedSpareDetailView), navigationContext, parameter);
+            NavigateToView("Common", "AllocatedSpareDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToCIIWithCorrectionDialogView), navigationContext, parameter);
+            NavigateToView("Common", "CIIWithCorrectionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonAddPortCallActivityDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonAddPortCallActivityView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonAttachSupplierNavigationView), navigationContext, parameter);
+            NavigateToView("Common", "CommonAttachSupplierNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonMapLandingItemWizardView), navigationContext, parameter);
+            NavigateToView("Common", "CommonMapLandingItemWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonMappedLandingFormItemDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonMappedLandingFormItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonPostponeToNextPortCallDialog), navigationContext, parameter);
+            NavigateToView("Common", "CommonPostponeToNextPortCallView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonSearchSpareView), navigationContext, parameter);
+            NavigateToView("Common", "CommonSearchSparePartView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter parameter)
         {
-            Navigate("ComponentLookupView", navigationContext, parameter);
+            NavigateToView("Common", "ComponentLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCopyAgentDetailView), navigationContext, parameter);
+            NavigateToView("Common", "CopyAgentDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToDefectRequiredSparesView), navigationContext, items);
+            NavigateToView("Common", "DefectRequiredSparesView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectWorkOrdersView), navigationContext, parameter);
+            NavigateToView("Common", "DefectWorkOrdersView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToDocManSubFolderMissingRolesAlertDialog), navigationContext, parameter);
+            NavigateToView("Common", "DocManSubFolderMissingRolesAlertDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDocumentHierarchyExplorerDialog), navigationContext, value);
+            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDocumentHierarchyExplorerDialogView), navigationContext, value);
+            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDocumentPreviewView), navigationContext, value);
+            NavigateToView("Common", "DocumentPreviewView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDynamicReportListingView), navigationContext, value);
+            NavigateToView("Common", "DynamicReportListingView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDynamicReportParametersView), navigationContext, value);
+            NavigateToView("Common", "DynamicReportParametersView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default)
         {
-            Navigate(nameof(NavigateToEntityOrderSearchDialogView), navigationContext, items);
+            NavigateToView("Common", "EntityOrderSearchNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEntityPOOrderLookupDialogView), navigationContext, items);
+            NavigateToView("Common", "EntityPOOrderLookupView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
+            NavigateToView("Common", "ExportToPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToGetWorkingListTypeFromUserView), navigationContext, value);
+            NavigateToView("Common", "GetWorkingListTypeFromUserView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateToInsuranceClaimLookup), navigationContext, text, callback);
+            NavigateToView("Common", "InsuranceClaimLookupView", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.JsaTaskBreakdownNavigationParameters parameter)
         {
-            Navigate(nameof(NavigateToJsaLibraryTaskBreakdownDialog), navigationContext, parameter);
+            NavigateToView("Common", "JsaLibraryTaskBreakdownDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLandingBasketView), navigationContext, parameter);
+            NavigateToView("Common", "LandingBasketDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkCertificateDocument), navigationContext, parameter);
+            NavigateToView("Common", "LinkCertificateDocumentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkEFormDialogView), navigationContext, parameter);
+            NavigateToView("Common", "LinkEFormDialogViewModel", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkHSEAssessment), navigationContext, parameter);
+            NavigateToView("Common", "LinkHseAssessmentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkInsuranceClaimDialogView), navigationContext, parameter);
+            NavigateToView("Common", "LinkInsuranceClaimView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkOffHireDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkOffHireParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkOffHireDialogView), navigationContext, parameter);
+            NavigateToView("Common", "LinkOffHireDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkSpareView), navigationContext, parameter);
+            NavigateToView("Common", "LinkSpareNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkVesselEPermitView), navigationContext, parameter);
+            NavigateToView("Common", "LinkVesselEPermitView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkVesselRequisitionDialog), navigationContext, parameter);
+            NavigateToView("Common", "LinkVesselRequisitionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMaintainerComponentLookup), navigationContext, parameter);
+            NavigateToView("Common", "MaintainerComponentLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateToMakerDetailsView), navigationContext, text);
+            NavigateToView("Common", "MakerDetailsNavigationView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapAssociatedJobs), navigationContext, items);
+            NavigateToView("Common", "MapAssociatedJobView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToMapCompanyAccountPayableGroupDialogViewModel), navigationContext, value, callback);
+            NavigateToView("Common", "MapCompanyAccountPayableGroupDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToMapOdsGasLandedItemsView), navigationContext, parameter);
+            NavigateToView("Common", "MapOdsGasLandedItemsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapRiskAssessmentDialog), navigationContext, parameter);
+            NavigateToView("Common", "MapRiskAssessmentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapUnmapRolesDialog), navigationContext, parameter);
+            NavigateToView("Common", "MapUnmapRolesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateChannelParameters parameter)
         {
-            Navigate(nameof(NavigateToMaximiseVChat), navigationContext, parameter);
+            NavigateToView("Common", "VChatMaximiseView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToOrderDeliveriesView), navigationContext, parameter);
+            NavigateToView("Common", "OrderDeliveriesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateToPayrollVesselLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "PayrollAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("PortServicesLogDialogView", navigationContext, items);
+            NavigateToView("Common", "PortServicesLogDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToPortCallAgentsDetails), navigationContext, parameter);
+            NavigateToView("Common", "PortCallAgentsDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToPortServicesDialog), navigationContext, items);
+            NavigateToView("Common", "PortServicesDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRejectLandingView), navigationContext, parameter);
+            NavigateToView("Common", "RejectLandingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSearchInventoryWithSerialNumberView), navigationContext, parameter);
+            NavigateToView("Common", "SearchInventoryWithSerialNumberView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1297,199 +1297,199 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUploadGuidanceDocumentView), navigationContext, parameter);
+            NavigateToView("Common", "UploadGuidanceDocumentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUploadPurchGuidanceDocumentView), navigationContext, parameter);
+            NavigateToView("Common", "UploadPurchGuidanceDocumentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToVNotificationHistoryDialog), navigationContext, value);
+            NavigateToView("Common", "VNotificationHistoryView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToVesselLookupForCraftDialog), navigationContext, value);
+            NavigateToView("Common", "VesselLookupForCraftDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateToVesselLookupForInsuranceView), navigationContext, new Dictionary<string, object> { { "CurrentTextSearch", value }, { "Action", callback } });
+            NavigateToView("Common", "VesselLookupForInsuranceView", navigationContext, new Dictionary<string, object> { { "CurrentTextSearch", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewAccidentReportsDialog), navigationContext, parameter);
+            NavigateToView("Common", "ViewAccidentReportsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToViewManageDiscountsDialogView), navigationContext, value);
+            NavigateToView("Common", "ViewManageDiscountsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToYardDetailsDialog), navigationContext, parameter);
+            NavigateToView("Common", "YardDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate("TOMTypeLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", value }, { "Action", callback } });
+            NavigateToView("Common", "TOMTypeLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateUpdateJobDescriptionDialog), navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateUsageHistory), navigationContext, items);
+            NavigateToView("Common", "CommonSparesUsageHistoryView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate("VesselCompanyLookupView", navigationContext, callback);
+            NavigateToView("Common", "VesselCompanyLookupView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateVesselInspectionListReport), navigationContext, value);
+            NavigateToView("Common", "VesselInspectionListReportView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(NavigateVesselInspectionNeverDoneView), navigationContext, parameter);
+            NavigateToView("Common", "VesselInspectionNeverDoneDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateVesselLookup), navigationContext, value);
+            NavigateToView("Common", "VesselLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate("VesselOperationalIndexDetailView", navigationContext, parameter);
+            NavigateToView("Common", "VesselOperationalIndexDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselOperationalIndexDialogView), navigationContext, parameter);
+            NavigateToView("Common", "VesselOperationalIndexView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselOrderStatusReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateVesselOrderStatusReport), navigationContext);
+            NavigateToView("Common", "VesselOrderStatusReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselSentinelRatingDetailView), navigationContext, parameter);
+            NavigateToView("Common", "VesselSentinelRatingDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateVesselServiceLookupView), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "selectedServiceChange", callback } });
+            NavigateToView("Common", "VesselServiceLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "selectedServiceChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselStoredOrdersReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateVesselStoredOrdersReport), navigationContext);
+            NavigateToView("Common", "VesselStoredOrdersReportView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateViewAttachmentsDialog), navigationContext, items);
+            NavigateToView("Common", "ViewAttachmentsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewLinkedServiceRequisitionDialogView), navigationContext, parameter);
+            NavigateToView("Common", "ViewLinkedServiceRequisitionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewSpareImageView), navigationContext, parameter);
+            NavigateToView("Common", "ViewSpareImageView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewVOIRatingDetailsDialogView), navigationContext, parameter);
+            NavigateToView("Common", "ViewVOIRatingDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            Navigate(nameof(NavigateVoyageLookup), navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "VesselId", text }, { "ParentId", value }, { "IsFormSeaPassage", flag }, { "RecordContainingSearchText", flag2 }, { "IsAdvancePortPlanning", flag3 }, { "ParentNavigationContext", navigationContext2 } });
+            NavigateToView("Common", "VoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "VesselId", text }, { "ParentId", value }, { "IsFormSeaPassage", flag }, { "RecordContainingSearchText", flag2 }, { "IsAdvancePortPlanning", flag3 }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
         public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigationAddEditHazard), navigationContext, parameter);
+            NavigateToView("Common", "AddEditHazardNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2)
         {
-            Navigate(nameof(ReportFleetTreeDialogNavigate), navigationContext, callback, value, value2);
+            NavigateToView("Common", "ReportFleetTreeDialogView", navigationContext, callback, value, value2);
         }
 
         /// <inheritdoc />
         public void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2)
         {
-            Navigate(nameof(SeaRoutesWeatherDetailNavigation), navigationContext, new Dictionary<string, object> { { "SeaRoutesWeather", seaRoutesWeatherFeatures }, { "Top", doubleValue }, { "Left", doubleValue2 } });
+            NavigateToView("Common", "SeaRoutesWeatherDetailView", navigationContext, new Dictionary<string, object> { { "SeaRoutesWeather", seaRoutesWeatherFeatures }, { "Top", doubleValue }, { "Left", doubleValue2 } });
         }
 
         /// <inheritdoc />
         public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
         {
-            Navigate(nameof(UploadCloudDocuments), navigationContext, new Dictionary<string, object> { { "Files", items }, { "MatchedId", text }, { "Category", documentCategory }, { "FileType", value }, { "CrewId", null }, { "VesselId", null }, { "CmpId", null }, { "CoyId", null } });
+            NavigateToView("Common", "UploadCloudDocuments", navigationContext, new Dictionary<string, object> { { "Files", items }, { "MatchedId", text }, { "Category", documentCategory }, { "FileType", value }, { "CrewId", null }, { "VesselId", null }, { "CmpId", null }, { "CoyId", null } });
         }
 
         /// <inheritdoc />
         public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("VesselConsARInvoiceMainDialogView", navigationContext, items);
+            NavigateToView("Common", "VesselConsARInvoiceMainDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselNavigationAuthorizeContractSupplier), navigationContext, items);
+            NavigateToView("Common", "AuthorizeContractSupplierView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselOrderCreateInvoiceManually), navigationContext, items);
+            NavigateToView("Common", "VesselOrderCreateInvoiceManuallyView", navigationContext, items);
         }
 
         /// <summary>

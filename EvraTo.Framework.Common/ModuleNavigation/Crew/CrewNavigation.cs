@@ -18,193 +18,193 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewListStartView(string text = default, string text2 = default, bool flag = default)
         {
-            Navigate(nameof(CrewListStartView), text, text2, flag);
+            NavigateToView("Crew", "CrewListStartView", text, text2, flag);
         }
 
         /// <inheritdoc />
         public void CrewNavigateCrewSearch(string text, string text2, bool flag)
         {
-            Navigate(nameof(CrewNavigateCrewSearch), text, text2, flag);
+            NavigateToView("Crew", "CrewNavigateCrewSearchView", text, text2, flag);
         }
 
         /// <inheritdoc />
         public void CrewNavigateCrewSummary(object value, string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default)
         {
-            Navigate(nameof(CrewNavigateCrewSummary), value, text, navigationContext, isNavigatedFromDebriefOutstanding);
+            NavigateToView("GrossPayroll", "CrewSummaryDialogView", value, text, navigationContext, isNavigatedFromDebriefOutstanding);
         }
 
         /// <inheritdoc />
         public void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(CrewNavigateWorkingLists), parameter);
+            NavigateToView("Crew", "CrewNavigateWorkingListsView", parameter);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddContactedDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, object value2)
         {
-            Navigate(nameof(CrewingNavigateAddContactedDetail), navigationContext, value, callback, flag, value2);
+            NavigateToView("Crew", "CrewingNavigateAddContactedDetailView", navigationContext, value, callback, flag, value2);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
         {
-            Navigate(nameof(CrewingNavigateAddCrewDocumentGroupFilterDialogView), navigationContext, value, value2, value3, callback);
+            NavigateToView("CrewMaintenance", "AddCrewDocumentGroupView", navigationContext, value, value2, value3, callback);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddCrewRankGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool isMultiSelect)
         {
-            Navigate(nameof(CrewingNavigateAddCrewRankGroupFilterDialogView), navigationContext, value, value2, callback, isMultiSelect);
+            NavigateToView("Crew", "CrewingNavigateAddCrewRankGroupFilterDialogView", navigationContext, value, value2, callback, isMultiSelect);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddEditLOIDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object isShowResendNan, System.Delegate callbackAction = default)
         {
-            Navigate(nameof(CrewingNavigateAddEditLOIDialogView), navigationContext, text, text2, text3, text4, flag, flag2, isShowResendNan, callbackAction);
+            NavigateToView("Crew", "CrewingNavigateAddEditLOIDialogView", navigationContext, text, text2, text3, text4, flag, flag2, isShowResendNan, callbackAction);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddEditScheduledContact(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationScheduledContractOverDueStatus? mobilisationScheduledContractOverDueStatus)
         {
-            Navigate(nameof(CrewingNavigateAddEditScheduledContact), navigationContext, value, value2, flag, mobilisationScheduledContractOverDueStatus);
+            NavigateToView("Crew", "CrewingNavigateAddEditScheduledContactView", navigationContext, value, value2, flag, mobilisationScheduledContractOverDueStatus);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, object value3, object value4 = default)
         {
-            Navigate(nameof(CrewingNavigateAddEditTravelDialogView), navigationContext, value, value2, flag, flag2, value3, value4);
+            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, value, value2, flag, flag2, value3, value4);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddMobilisationCellDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, System.Delegate callback = default)
         {
-            Navigate(nameof(CrewingNavigateAddMobilisationCellDialogView), navigationContext, value, text, callback);
+            NavigateToView("Crew", "CrewingNavigateAddMobilisationCellDialogView", navigationContext, value, text, callback);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddRecruitementCancelNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag)
         {
-            Navigate(nameof(CrewingNavigateAddRecruitementCancelNotesDialogView), navigationContext, callback, flag);
+            NavigateToView("Crew", "CrewingNavigateAddRecruitementCancelNotesDialogView", navigationContext, callback, flag);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateContractStartView(string text, string text2, string text3, string text4, object value, bool flag, object value2, object value3 = default)
         {
-            Navigate(nameof(CrewingNavigateContractStartView), text, text2, text3, text4, value, flag, value2, value3);
+            NavigateToView("CrewMaintenance", "ContractMaintainerStartView", text, text2, text3, text4, value, flag, value2, value3);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateCrewComplianceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CrewingNavigateCrewComplianceDialogView), navigationContext, value);
+            NavigateToView("Crew", "CrewingNavigateCrewComplianceDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CrewingNavigateLineUpStartView), items);
+            NavigateToView("Crew", "CrewingNavigateLineUpStartView", items);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateLineup(object value)
         {
-            Navigate(nameof(CrewingNavigateLineup), value);
+            NavigateToView("PortPlanning", "CrewLineupDialogView", value);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag, System.Delegate callback, System.DateTime dateTime, object value2, bool flag2)
         {
-            Navigate(nameof(CrewingNavigateOverlapServiceRecord), navigationContext, value, text, flag, callback, dateTime, value2, flag2);
+            NavigateToView("Crew", "CrewingNavigateOverlapServiceRecordView", navigationContext, value, text, flag, callback, dateTime, value2, flag2);
         }
 
         /// <inheritdoc />
         public void CrewingNavigatePropose(object value, object value2)
         {
-            Navigate(nameof(CrewingNavigatePropose), value, value2);
+            NavigateToView("Crew", "CrewingNavigateProposeView", value, value2);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> items, bool flag, System.DateTime dateTime)
         {
-            Navigate(nameof(CrewingNavigateTrainingBookingServiceDetailsView), navigationContext, items, flag, dateTime);
+            NavigateToView("Crew", "CrewingNavigateTrainingBookingServiceDetailsView", navigationContext, items, flag, dateTime);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateTrainingBookingStartView(string text, int number)
         {
-            Navigate(nameof(CrewingNavigateTrainingBookingStartView), text, number);
+            NavigateToView("Crew", "CrewingNavigateTrainingBookingStartView", text, number);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, decimal? value, System.Action<decimal?> value2)
         {
-            Navigate(nameof(CrewingNavigateTravelTragetCostDialogView), navigationContext, text, value, value2);
+            NavigateToView("Crew", "CrewingNavigateTravelTragetCostDialogView", navigationContext, text, value, value2);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateUserNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(CrewingNavigateUserNotesDialogView), navigationContext, text);
+            NavigateToView("Crew", "CrewingNavigateUserNotesDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateVerifyCrewTaskDocumentsView(string text)
         {
-            Navigate(nameof(CrewingNavigateVerifyCrewTaskDocumentsView), text);
+            NavigateToView("Crew", "CrewingNavigateVerifyCrewTaskDocumentsView", text);
         }
 
         /// <inheritdoc />
         public void NavigateCrewContractWagesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCrewContractWagesDialogView), navigationContext, value);
+            NavigateToView("Crew", "CrewContractWagesDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            Navigate(nameof(NavigateObjectiveHistoryView), navigationContext, text, text2, text3);
+            NavigateToView("Crew", "ObjectiveHistoryView", navigationContext, text, text2, text3);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(NavigateToAddEditCentralisedRequestViewDialogView), navigationContext, parameter);
+            NavigateToView("Crew", "AddEditCentralisedRequestViewDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditDeBriefingView(object value, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToAddEditDeBriefingView), value, navigationContext);
+            NavigateToView("Crew", "AddEditDeBriefingView", value, navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewBackDateNavParam parameter)
         {
-            Navigate(nameof(NavigateToCrewBackDatePayDetailsDialogView), navigationContext, parameter);
+            NavigateToView("Crew", "CrewBackDatePayDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCrewLogDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object request, bool isFromChecklist)
         {
-            Navigate(nameof(NavigateToCrewLogDetailsView), navigationContext, request, isFromChecklist);
+            NavigateToView("Crew", "CrewLogDetailsView", navigationContext, request, isFromChecklist);
         }
 
         /// <inheritdoc />
         public void NavigateToCrewlistLineupTab(string text, string text2, string text3, object value = default)
         {
-            Navigate(nameof(NavigateToCrewlistLineupTab), text, text2, text3, value);
+            NavigateToView("Crew", "CrewlistLineupTabView", text, text2, text3, value);
         }
 
         /// <inheritdoc />
         public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEditCrewRecruitmentStatusDialogView), navigationContext, items);
+            NavigateToView("Crew", "EditCrewRecruitmentStatusDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToUpdateRequirementStatus(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            Navigate(nameof(NavigateToUpdateRequirementStatus), navigationContext, text, flag);
+            NavigateToView("Crew", "UpdateRequirementStatusView", navigationContext, text, flag);
         }
     }
 }

@@ -19,49 +19,49 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <inheritdoc />
         public void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditHOBGroupDialogView), navigationContext, value);
+            NavigateToView("CrewHOB", "AddEditHOBGroupDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditHOBManageRulesDialogView), navigationContext, value);
+            NavigateToView("CrewHOB", "AddEditHOBManageRulesDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action)
         {
-            Navigate(nameof(NavigateAddEditHOBReportDialogView), navigationContext, new Dictionary<string, object> { { "HOBGroupId", value }, { "HOBReportId", value2 }, { "HOBRefreshAction", action } });
+            NavigateToView("CrewHOB", "AddEditHOBReportDialogView", navigationContext, new Dictionary<string, object> { { "HOBGroupId", value }, { "HOBReportId", value2 }, { "HOBRefreshAction", action } });
         }
 
         /// <inheritdoc />
         public void NavigateHOBManageRulesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateHOBManageRulesView), navigationContext);
+            NavigateToView("CrewHOB", "HOBManageRulesView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewHOB.HOBGroupNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapHOBGroupVesselRulesDialogView), navigationContext, parameter);
+            NavigateToView("CrewHOB", "MapHOBGroupVesselRulesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, new Dictionary<string, object> { { "SelectedVesselHobReportDetails", value }, { "AvailableActiveVesselHobReportDetailsList", items }, { "RemovedVesselNameFromHobGroup", value2 }, { "RemoveVesselFromActiveHobReportUserSaveAction", callback } });
+            NavigateToView("CrewHOB", "RemoveVesselFromActiveHobReportConfirmationView", navigationContext, new Dictionary<string, object> { { "SelectedVesselHobReportDetails", value }, { "AvailableActiveVesselHobReportDetailsList", items }, { "RemovedVesselNameFromHobGroup", value2 }, { "RemoveVesselFromActiveHobReportUserSaveAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateSyncVesselDetailsHobGroupConfirmationView), navigationContext, items, value, text, text2, callback);
+            NavigateToView("CrewHOB", "SyncVesselDetailsHobGroupConfirmationView", navigationContext, items, value, text, text2, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToHOBSystemMaintainer()
         {
-            Navigate(nameof(NavigateToHOBSystemMaintainer));
+            NavigateToView("CrewHOB", "HOBSystemMaintainerStartView");
         }
     }
 }

@@ -18,349 +18,349 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void CrewMaintainanceNavigateDocumentMaintainer()
         {
-            Navigate(nameof(CrewMaintainanceNavigateDocumentMaintainer));
+            NavigateToView("CrewMaintenance", "DocumentMaintainerStartView");
         }
 
         /// <inheritdoc />
         public void CrewMaintainanceNavigateRankMaintainer()
         {
-            Navigate(nameof(CrewMaintainanceNavigateRankMaintainer));
+            NavigateToView("CrewMaintenance", "RankMaintainerStartView");
         }
 
         /// <inheritdoc />
         public void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CrewMaintainenceRankMaintainerAddEditDailogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "CrewMaintainenceRankMaintainerAddEditDailogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddContract(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(CrewingNavigateAddContract), navigationContext);
+            NavigateToView("CrewMaintenance", "AddContractView", navigationContext);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddContractTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(CrewingNavigateAddContractTemplate), navigationContext);
+            NavigateToView("CrewMaintenance", "AddContractTemplateView", navigationContext);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddCrewDocumentGroupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(CrewingNavigateAddCrewDocumentGroupView), navigationContext);
+            NavigateToView("CrewMaintenance", "AddCrewDocumentGroupView", navigationContext);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddCrewPoolDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CrewingNavigateAddCrewPoolDetail), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddCrewPoolDetailView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool editMode)
         {
-            Navigate(nameof(CrewingNavigateAddEditDepartment), navigationContext, text, editMode);
+            NavigateToView("CrewMaintenance", "AddEditDepartmentDialogView", navigationContext, text, editMode);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddFleetDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(CrewingNavigateAddFleetDialogView), navigationContext);
+            NavigateToView("CrewMaintenance", "AddFleetDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
         {
-            Navigate(nameof(CrewingNavigateAddPayscaleTemplate), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddPayscaleTemplateView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateCrewPoolVesselConfiguration(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(CrewingNavigateCrewPoolVesselConfiguration), navigationContext);
+            NavigateToView("CrewMaintenance", "CrewPoolVesselConfigurationStartView", navigationContext);
         }
 
         /// <inheritdoc />
         public void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(CrewingNavigateDocMaintainerAddEditDocument), navigationContext, value, text);
+            NavigateToView("CrewMaintenance", "CrewingNavigateDocMaintainerAddEditDocumentView", navigationContext, value, text);
         }
 
         /// <inheritdoc />
         public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object value = default)
         {
-            Navigate(nameof(NavigateAddAttachment), navigationContext, items, parameter, callback, callback2, value);
+            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, items, parameter, callback, callback2, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, object value, object value2, int number, int number2)
         {
-            Navigate(nameof(NavigateAddCrewExpenseAttachments), navigationContext, parameter, items, value, value2, number, number2);
+            NavigateToView("CrewMaintenance", "AddCrewExpenseAttachmentsNavigationView", navigationContext, parameter, items, value, value2, number, number2);
         }
 
         /// <inheritdoc />
         public void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number = default, object value = default)
         {
-            Navigate(nameof(NavigateAddCrewExpenseDetailsDialogView), navigationContext, number, value);
+            NavigateToView("CrewMaintenance", "AddCrewExpenseDetailsDialogView", navigationContext, number, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateAddEditAppraisalAnswerListView), navigationContext, value, value2);
+            NavigateToView("CrewMaintenance", "AddEditAppraisalAnswerListView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
         {
-            Navigate(nameof(NavigateAddEditAppraisalQuestionView), navigationContext, value, text, flag);
+            NavigateToView("CrewMaintenance", "AddEditAppraisalQuestionView", navigationContext, value, text, flag);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditCombinedExperienceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditCombinedExperienceDialogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditCombinedExperienceDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int? ruleId, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "RuleId", ruleId }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "AddEditComplianceRuleDialogView", navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "RuleId", ruleId }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditComplianceTemplateDailogView), navigationContext, value, flag, callback);
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, value, flag, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateMappingItemDetailView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditExpenseCategoryMappingDetailsDailogView), navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "ExpenseCategoryMappingDetailsDailogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditReliefRuleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditReliefRuleTemplateDialogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditReliefRuleDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAppraisalQuestionLibraryView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AppraisalQuestionLibraryView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateCopyComplianceRuleDialogViewView), navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "SelectedItem", value }, { "RuleName", items }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "CopyComplianceRuleDialogView", navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "SelectedItem", value }, { "RuleName", items }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateCopyComplianceTemplateDialogView), navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "CopyComplianceTemplateDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateCrewExpenseCategoryMappingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateCrewExpenseCategoryMappingDetailsDialogView), navigationContext);
+            NavigateToView("CrewMaintenance", "CrewExpenseCategoryMappingDetailsDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateCrewExpenseUserAssignedCoysDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateCrewExpenseUserAssignedCoysDialogView), navigationContext);
+            NavigateToView("CrewMaintenance", "CrewExpenseUserAssignedCoysDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateDownloadAttachmentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateDownloadAttachmentsView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "DownloadAttachmentsView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateEditAppraisalScale(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateEditAppraisalScale), navigationContext, text);
+            NavigateToView("CrewMaintenance", "EditAppraisalScaleNavigationView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateExpenseLineItemRejectView), navigationContext, value, flag, items, callback);
+            NavigateToView("CrewMaintenance", "CrewExpenseLineItemRejectView", navigationContext, value, flag, items, callback);
         }
 
         /// <inheritdoc />
         public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateExpensePayRunIdDialogView), navigationContext, items, callback);
+            NavigateToView("CrewMaintenance", "ExpensePayRunIdDialogView", navigationContext, items, callback);
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateLetterMaintainerAddEditTypeView), navigationContext, text, callback);
+            NavigateToView("CrewMaintenance", "LetterMaintainerAddEditTypeView", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerAddTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(NavigateLetterMaintainerAddTemplateView), navigationContext, callback);
+            NavigateToView("CrewMaintenance", "LetterMaintainerAddTemplateView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerManageTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(NavigateLetterMaintainerManageTypeView), navigationContext, callback);
+            NavigateToView("CrewMaintenance", "LetterMaintainerManageTypeView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
         {
-            Navigate(nameof(NavigateNewAddEditComplianceTemplateDailogView), navigationContext, value, flag, callback);
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, value, flag, callback);
         }
 
         /// <inheritdoc />
         public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateNewAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateMappingItemDetailView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateNewCopyComplianceTemplateDialogView), navigationContext, value, items, callback);
+            NavigateToView("CrewMaintenance", "NewCopyComplianceTemplateDialogView", navigationContext, value, items, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
         {
-            Navigate(nameof(NavigateToAddAppraisalForm), navigationContext, flag);
+            NavigateToView("CrewMaintenance", "AddAppraisalFormNavigationView", navigationContext, flag);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditAttributeGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToAddEditAttributeGroupDialogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditAttributeGroupView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateToAddEditAttributeTypeDialogView), navigationContext, text, text2);
+            NavigateToView("CrewMaintenance", "AddEditAttributeTypeView", navigationContext, text, text2);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddEditPortAirportMappedDialogView), navigationContext, value, value2, value3, callback);
+            NavigateToView("CrewMaintenance", "AddEditPortAirportMappedDialogView", navigationContext, value, value2, value3, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSectionView), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "AddEditSectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddEditTravelCostDialogView), navigationContext, items, callback);
+            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, items, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default)
         {
-            Navigate(nameof(NavigateToAddSubSection), navigationContext, items, value, value2, value3, value4, text, flag);
+            NavigateToView("CrewMaintenance", "AddSubSectionNavigationView", navigationContext, items, value, value2, value3, value4, text, flag);
         }
 
         /// <inheritdoc />
         public void NavigateToAddWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddWageScaleMaintainerDialogView), navigationContext, callback);
+            NavigateToView("CrewMaintenance", "AddWageScaleMaintainerDialogView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3)
         {
-            Navigate(nameof(NavigateToAppraisalSystem), value, flag, flag2, flag3);
+            NavigateToView("CrewMaintenance", "AppraisalSystemView", value, flag, flag2, flag3);
         }
 
         /// <inheritdoc />
         public void NavigateToCopyTravelCostMaintainer(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToCopyTravelCostMaintainer), navigationContext);
+            NavigateToView("CrewMaintenance", "TravelCostMaintainerCopyStartView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToCopyWageScaleMaintainerDialogView), navigationContext, text, callback);
+            NavigateToView("CrewMaintenance", "CopyWageScaleMaintainerDialogView", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToFormPreview(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateToFormPreview), navigationContext, text);
+            NavigateToView("CrewMaintenance", "FormPreviewNavigationView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateToLineDetailsLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToLineDetailsLogsDialogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "LineDetailsLogsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMapAppraisalQuestionsView), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "MapAppraisalQuestionsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate(nameof(NavigateToMapClientView), navigationContext, value, flag);
+            NavigateToView("CrewMaintenance", "MapClientNavigationView", navigationContext, value, flag);
         }
 
         /// <inheritdoc />
         public void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToMapEngineModelDialogView), navigationContext, text, text2, callback);
+            NavigateToView("CrewMaintenance", "MapEngineModelDialogView", navigationContext, text, text2, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToMapRank(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToMapRank), navigationContext);
+            NavigateToView("CrewMaintenance", "MapRankNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> items, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToMapRankEquivalentDialogView), navigationContext, payscaleHeaderDetails, items, text, callback);
+            NavigateToView("CrewMaintenance", "MapRankEquivalentDialogView", navigationContext, payscaleHeaderDetails, items, text, callback);
         }
 
         /// <inheritdoc />
         public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedQuestionToAnswerView), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "MappedQuestionToAnswerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewCrewExpenseAttachmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateViewCrewExpenseAttachmentsDialogView), navigationContext, value);
+            NavigateToView("CrewMaintenance", "ViewCrewExpenseAttachmentsNavigationView", navigationContext, value);
         }
     }
 }

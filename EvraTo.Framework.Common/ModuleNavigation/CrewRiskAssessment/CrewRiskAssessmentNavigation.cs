@@ -20,61 +20,61 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void NavigateCreateTORVALIXWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCreateTORVALIXWizardView), navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "CreateTORVALIXWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate("MapTORVALIXRiskAssessmentDialogView", navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "MapTORVALIXRiskAssessmentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCrewAnswerDetailsDialogViewModel), navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "AddEditCrewAnswerDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate("TORVALIXAddEditAdditionalHazardDialogView", navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "TORVALIXAddEditAdditionalHazardDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToApproveRejectJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToApproveRejectJobDetailsView), navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "TorvalixApproveRejectJobDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToReopenCancelTorvalixJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToReopenCancelTorvalixJobDetailsView), navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "ReopenCancelTorvalixJobDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default)
         {
-            Navigate("CrewRiskAssessmentStartView", parameter);
+            NavigateToView("CrewRiskAssessment", "CrewRiskAssessmentStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToUnassignedCrewDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUnassignedCrewDetailsView), navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "UnassignedCrewDetailsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate("ViewCrewHazardsAnswerDetailsDialogView", navigationContext, parameter);
+            NavigateToView("CrewRiskAssessment", "ViewCrewHazardsAnswerDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
         {
-            Navigate("TORVALIXAttachmentDetailsDialogView", navigationContext, new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "TORVALIXExtensionId", text }, { "AttachmentParameter", value }, { "ParentId", value2 }, { "IsNavigateFromAddEditTORVALIX", flag }, { "TORVALIXAttachmentCollection", value3 } });
+            NavigateToView("CrewRiskAssessment", "TORVALIXAttachmentDetailsDialogView", navigationContext, new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "TORVALIXExtensionId", text }, { "AttachmentParameter", value }, { "ParentId", value2 }, { "IsNavigateFromAddEditTORVALIX", flag }, { "TORVALIXAttachmentCollection", value3 } });
         }
     }
 }

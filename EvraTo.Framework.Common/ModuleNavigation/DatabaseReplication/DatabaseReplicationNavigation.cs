@@ -20,133 +20,133 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <inheritdoc />
         public void NavigateAddFieldRelationshipDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate("AddFieldRelationshipDialogView", navigationContext, callback);
+            NavigateToView("DatabaseReplication", "AddFieldRelationshipDialogView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateAddVesselReplicationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate("AddVesselForReplicationWizardView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
+            NavigateToView("DatabaseReplication", "AddVesselForReplicationWizardView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("ChangeVesselConfigurationView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "ChangeVesselConfigurationView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateConflictsList(object value, object value2, object value3)
         {
-            Navigate("FailedRecordListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "FailedRecordListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("EditManageHubSiteDetailDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "EditManageHubSiteDetailDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate("AddEventLogCommentDialogView", navigationContext, new Dictionary<string, object> { { "EventLogIds", value }, { "SiteId", value2 }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "AddEventLogCommentDialogView", navigationContext, new Dictionary<string, object> { { "EventLogIds", value }, { "SiteId", value2 }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogList(object value, object value2, object value3)
         {
-            Navigate("HubEventLogListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "HubEventLogListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
         {
-            Navigate("AddEditEventLogsRulesView", navigationContext, new Dictionary<string, object> { { "EventLogIds", number }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditEventLogsRulesView", navigationContext, new Dictionary<string, object> { { "EventLogIds", number }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object, object> action)
         {
-            Navigate("ExportPackageView", navigationContext, new Dictionary<string, object> { { "IsRegenerate", flag }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "ExportPackageView", navigationContext, new Dictionary<string, object> { { "IsRegenerate", flag }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
         {
-            Navigate("AddEditFailedRecordRulesView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", number }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditFailedRecordRulesView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", number }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("ReFlagForNextExportDialogView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "ReFlagForNextExportDialogView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCertificatesOnVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication.DatabaseReplicationParameter parameter)
         {
-            Navigate("AddEditCertificateDetailsDialogView", navigationContext, parameter);
+            NavigateToView("DatabaseReplication", "AddEditCertificateDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action action)
         {
-            Navigate("AddEditReleaseVersionHistoryView", navigationContext, new Dictionary<string, object> { { "UniqueIdentifier", text }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditReleaseVersionHistoryView", navigationContext, new Dictionary<string, object> { { "UniqueIdentifier", text }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateToAddEditSupportIssueDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "OfficeId", text }, { "SupportIssueTypeId", null }, { "VesselId", null }, { "VesselName", null } });
+            NavigateToView("DatabaseReplication", "AddEditSupportIssueNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "OfficeId", text }, { "SupportIssueTypeId", null }, { "VesselId", null }, { "VesselName", null } });
         }
 
         /// <inheritdoc />
         public void NavigateToDatabaseHealthReport(object value, object value2, object value3)
         {
-            Navigate("DBHealthRecordView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "DBHealthRecordView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateToManageCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate("ManageCertificatesOnVesselDialogView", navigationContext);
+            NavigateToView("DatabaseReplication", "ManageCertificatesOnVesselDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(NavigateToResolveSupportIssueHistoryDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 }, { "IsNavigationFromDashboard", flag } });
+            NavigateToView("DatabaseReplication", "ResolveSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 }, { "IsNavigationFromDashboard", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
         {
-            Navigate("ShowHistoryForFailedRecordsView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "VesselName", value2 }, { "TableId", value3 }, { "TableName", value4 }, { "UniqueIdentifier", value5 } });
+            NavigateToView("DatabaseReplication", "ShowHistoryForFailedRecordsView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "VesselName", value2 }, { "TableId", value3 }, { "TableName", value4 }, { "UniqueIdentifier", value5 } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, int number)
         {
-            Navigate("ShowHistoryForPackageView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "PackageType", number } });
+            NavigateToView("DatabaseReplication", "ShowHistoryForPackageView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "PackageType", number } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, int number)
         {
-            Navigate("ShowPackageTrackingView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "UniqueIdentifier", value4 }, { "PackageType", number } });
+            NavigateToView("DatabaseReplication", "ShowPackageTrackingView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "UniqueIdentifier", value4 }, { "PackageType", number } });
         }
 
         /// <inheritdoc />
         public void NavigateToSupportIssueSupportRemarksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("SupportIssueSupportRemarksView", navigationContext, value);
+            NavigateToView("DatabaseReplication", "SupportIssueSupportRemarksView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToViewSupportIssueHistoryDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 } });
+            NavigateToView("DatabaseReplication", "ViewSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 } });
         }
     }
 }

@@ -19,217 +19,217 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items, object value2)
         {
-            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "DocumentType", value }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value2 } });
+            NavigateToView("DefectManager", "DefectAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "DocumentType", value }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime)
         {
-            Navigate("ActionAddEditNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", value }, { "MaximumActionDate", dateTime } });
+            NavigateToView("DefectManager", "ActionAddEditNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", value }, { "MaximumActionDate", dateTime } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default)
         {
-            Navigate("AddDefectNavigationView", navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default)
         {
-            Navigate("AddDefectNavigationView", navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefects(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hdmPlanninJobId, object dwoId, string ptrId, string vesselId, string taskGuid, string technicalDefectDwoId, string damageFormLabel, object buttonLabel, bool isDocNameRequired, bool isFromTechnicalManager, string hdwId, object value = default, object value2 = default, bool flag = default)
         {
-            Navigate("AddDefectNavigationView", navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
         {
-            Navigate(nameof(NavigateAddEditHSE), navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
+            NavigateToView("PlannedMaintenance", "HseAssessmentAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default)
         {
-            Navigate("AddTaskNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectTaskId", value }, { "TaskName", value2 }, { "EstimatedCompletionDate", value3 } });
+            NavigateToView("DefectManager", "AddTaskNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectTaskId", value }, { "TaskName", value2 }, { "EstimatedCompletionDate", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
         {
-            Navigate(nameof(NavigateCheckSpares), navigationContext, items);
+            NavigateToView("DefectManager", "CheckSparesView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, string text3, bool flag)
         {
-            Navigate(nameof(NavigateDefectApproveReschedule), navigationContext, text, text2, value, value2, text3, flag);
+            NavigateToView("HotelDefectManager", "HotelDefectApproveRescheduleNavigationView", navigationContext, text, text2, value, value2, text3, flag);
         }
 
         /// <inheritdoc />
         public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool? flag)
         {
-            Navigate(nameof(NavigateDefectHistory), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DamageFormLabel", text3 }, { "DefectWorkOrderId", text4 }, { "IsGuaranteeClaim", flag ?? false } });
+            NavigateToView("DefectManager", "DefectHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DamageFormLabel", text3 }, { "DefectWorkOrderId", text4 }, { "IsGuaranteeClaim", flag ?? false } });
         }
 
         /// <inheritdoc />
         public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("DefectReportWorkDoneWizardView", navigationContext, items);
+            NavigateToView("DefectManager", "DefectReportWorkDoneWizardView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
         {
-            Navigate(nameof(NavigateDefectReschedule), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
+            NavigateToView("HotelDefectManager", "HotelDefectRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateDefectRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateDefectRescheduleHistory), navigationContext, text);
+            NavigateToView("DefectManager", "DefectRescheduleHistoryView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate("MoveToTaskListView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectIds", value } });
+            NavigateToView("DefectManager", "MoveToTaskListView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectIds", value } });
         }
 
         /// <inheritdoc />
         public void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value)
         {
-            Navigate("DefectFindSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", value } });
+            NavigateToView("DefectManager", "DefectFindSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", value } });
         }
 
         /// <inheritdoc />
         public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate(nameof(NavigateGuaranteeClaimApproval), navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "IsGuaranteeClaimAccept", flag } });
+            NavigateToView("DefectManager", "GuaranteeClaimApprovalDetailView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "IsGuaranteeClaimAccept", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("GuaranteeClaimReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "VesselId", value2 } });
+            NavigateToView("DefectManager", "GuaranteeClaimReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "VesselId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkRequisition), navigationContext, items);
+            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapAdditionalJob), navigationContext, items);
+            NavigateToView("DefectManager", "MapAdditionalJobNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateReopenDefectWorkOrderView), navigationContext, parameter);
+            NavigateToView("DefectManager", "ReopenDefectWorkOrderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateRequireCOCRequestNavigationView), navigationContext, parameter);
+            NavigateToView("DefectManager", "RequireCOCRequestNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateRequisition), navigationContext, new Dictionary<string, object> { { "SelectedDefect", value }, { "VesselId", text } });
+            NavigateToView("DefectManager", "DefectManagerRequisitionsView", navigationContext, new Dictionary<string, object> { { "SelectedDefect", value }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditDefectCorrectiveActionClosureDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionClosureDialogView), navigationContext, parameter);
+            NavigateToView("DefectManager", "AddEditDefectCorrectiveActionClosureDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionDialogView), navigationContext, parameter);
+            NavigateToView("DefectManager", "AddEditDefectCorrectiveActionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters parameter)
         {
-            Navigate("AddDefectNavigationView", navigationContext, parameter);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate("DefectCorrectiveActionViewLinksView", navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectCorrectiveActionViewLinksView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool flag = default, bool flag2 = default, bool flag3 = default)
         {
-            Navigate(nameof(NavigateToDefectManager), userMenuItem, filterCriteria, defectId, flag, flag2, flag3);
+            NavigateToView("HotelDefectManager", "HotelDefectManagerStartView", userMenuItem, filterCriteria, defectId, flag, flag2, flag3);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectManagerPlanning), navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectManagerPlanningView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectManagerRelatedEquipmentSpareView), navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectManagerRelatedEquipmentSpareView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectOpenActionsDialogView), navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectOpenActionsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectOpenOrdersDialogView), navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectOpenOrdersDialogView ", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            Navigate(nameof(NavigateToRejectDefectView), navigationContext, value, value2, text);
+            NavigateToView("DefectManager", "RejectDefectView", navigationContext, value, value2, text);
         }
 
         /// <inheritdoc />
         public void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default)
         {
-            Navigate(nameof(NavigateToViewDefectCommentHistory), navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "IsShowFlagHistory", flag } });
+            NavigateToView("DefectManager", "DefectCommentHistoryDialogView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "IsShowFlagHistory", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("UpdateCOCDetailsDialogView", navigationContext, items);
+            NavigateToView("DefectManager", "UpdateCOCDetailsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
         {
-            Navigate(nameof(NavigateUpdateDefectDueDate), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", value }, { "ParentId", text2 }, { "VesselName", text3 } });
+            NavigateToView("DefectManager", "UpdateDefectDueDateView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", value }, { "ParentId", text2 }, { "VesselName", text3 } });
         }
 
         /// <inheritdoc />
         public void NavigateViewDefectHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pstId)
         {
-            Navigate(nameof(NavigateViewDefectHSEAssessment), navigationContext, pstId);
+            NavigateToView("DefectManager", "DefectHSEAssessmentView", navigationContext, pstId);
         }
     }
 }

@@ -18,79 +18,79 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DocumentManager
         /// <inheritdoc />
         public void NavigateAddEditFolderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFolderDialog), navigationContext, parameter);
+            NavigateToView("DocumentManager", "AddEditFolderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddFileDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateAddFileDialogView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "AddFileDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateFilePropertiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateFilePropertiesDialogView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "FilePropertiesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateMoveToAnotherDirectorDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateMoveToAnotherDirectorDialog), navigationContext, parameter);
+            NavigateToView("DocumentManager", "MoveToAnotherDirectorDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToBookmarkPdfDocumentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToBookmarkPdfDocumentDialog), navigationContext, parameter);
+            NavigateToView("DocumentManager", "BookmarkPdfDocumentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDocumentTemplateViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToDocumentTemplateViewer), navigationContext, parameter);
+            NavigateToView("DocumentManager", "DocumentTemplateViewerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToImageDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToImageDocumentProcessingView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "ImageDocumentProcessingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPdfDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToPdfDocumentProcessingView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "PdfDocumentProcessingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPublishFileDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToPublishFileDialog), navigationContext, parameter);
+            NavigateToView("DocumentManager", "PublishFileDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToTextDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToTextDocumentViewerView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "TextDocumentViewerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToWordDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToWordDocumentProcessingView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "WordDocumentProcessingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToWordDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToWordDocumentViewerView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "WordDocumentViewerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateUploadNewFileVersionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateUploadNewFileVersionDialogView), navigationContext, parameter);
+            NavigateToView("DocumentManager", "UploadNewFileVersionDialogView", navigationContext, parameter);
         }
     }
 }

@@ -18,31 +18,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <inheritdoc />
         public void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateDrillHistoryDialog), navigationContext, parameter);
+            NavigateToView("DrillsAndCampaigns", "DrillHistoryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateDrillMaintainerView), navigationContext, parameter);
+            NavigateToView("DrillsAndCampaigns", "DrillMaintainerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditDrills), navigationContext, parameter);
+            NavigateToView("DrillsAndCampaigns", "AddEditDrillsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateToBrowsePage), parameter);
+            NavigateToView("EnvironmentalManagement", "BrowsePageStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToDrillAndCampignOverviewPage(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToDrillAndCampignOverviewPage), navigationContext);
+            NavigateToView("DrillsAndCampaigns", "DrillAndCampignOverviewPageView", navigationContext);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Drydock
         /// <inheritdoc />
         public void NavigateDrydockStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateDrydockStartView), navigationContext, value);
+            NavigateToView("Drydock", "DrydockStartView", navigationContext, value);
         }
     }
 }

@@ -18,13 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DundasBI
         /// <inheritdoc />
         public void NavigaetShipsureBISelectedItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigaetShipsureBISelectedItem), navigationContext, value);
+            NavigateToView("DundasBI", "NavigaetShipsureBISelectedItemView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateDundasBI(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateDundasBI), navigationContext);
+            NavigateToView("DundasBI", "DundasBIView", navigationContext);
         }
     }
 }

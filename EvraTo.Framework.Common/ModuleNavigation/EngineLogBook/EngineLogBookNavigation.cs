@@ -19,91 +19,91 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void EngineLogBookNavigateAcquireData(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(EngineLogBookNavigateAcquireData), navigationContext);
+            NavigateToView("EngineLogBook", "AcquireDataView", navigationContext);
         }
 
         /// <inheritdoc />
         public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(EngineLogBookNavigateEngineCondition), navigationContext, new Dictionary<string, object> { { "SelectedTimeSlot", value }, { "OnSaveComplete", callback } });
+            NavigateToView("EngineLogBook", "EngineLogBookEngineConditionView", navigationContext, new Dictionary<string, object> { { "SelectedTimeSlot", value }, { "OnSaveComplete", callback } });
         }
 
         /// <inheritdoc />
         public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(EngineLogBookNavigateManageParameters), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
+            NavigateToView("PlannedMaintenance", "ManageParametersView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddIncinerator(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateAddIncinerator), navigationContext);
+            NavigateToView("EngineLogBook", "AddIncineratorDailogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateAddOilyWaterSeparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateAddOilyWaterSeparator), navigationContext);
+            NavigateToView("EngineLogBook", "AddOilyWaterSeparatorDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateInitiateLogbook), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback } });
+            NavigateToView("EngineLogBook", "InitiateLogbookView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback } });
         }
 
         /// <inheritdoc />
         public void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigatePropulsionTypeDialog), navigationContext, text);
+            NavigateToView("EngineLogBook", "PropulsionTypeDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSetupEngineLogBook), navigationContext, items);
+            NavigateToView("Vessel", "SetupEngineLogBookView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditTestDialog), navigationContext, items);
+            NavigateToView("EngineLogBook", "AddEditTestView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToDownloadEngineLogBookReports), navigationContext, value);
+            NavigateToView("EngineLogBook", "DownloadEngineLogBookReportsView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapDrillAndCampaignDialog), navigationContext, items);
+            NavigateToView("EngineLogBook", "MapDrillAndCampaignDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapEnvironmentSludgeBilgeEventDialog), navigationContext, items);
+            NavigateToView("EngineLogBook", "MapEnvironmentSludgeBilgeEventView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToNotedConditionDialog), navigationContext, value);
+            NavigateToView("EngineLogBook", "NotedConditionView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToReportedTestDialog), navigationContext, items);
+            NavigateToView("EngineLogBook", "ELBReportedTestDetailView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToUpdateCommentView), navigationContext, items);
+            NavigateToView("EngineLogBook", "UpdateCommentView", navigationContext, items);
         }
     }
 }

@@ -19,427 +19,427 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EnvironmentalManagementNavigationBrowsePage), items);
+            NavigateToView("EnvironmentalManagement", "BrowsePageStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditEumrvDetails(object value, object value2)
         {
-            Navigate(nameof(NavigateAddEditEumrvDetails), new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 } });
+            NavigateToView("EnvironmentalManagement", "AddEditEumrvNavigationView", new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFuelTankView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditFuelTankNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFuelTypeEmissionFactorNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditFuelTypeEmissionFactorNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate("AdvNotificationView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AdvNotificationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("OilRecordBookForCargoWasteReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OilRecordBookForCargoWasteReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateGarbageWasteDetailsReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "GarbageWasteDetailsReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("ExportXMLLandingPageView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "ExportXMLLandingPageView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateMaps()
         {
-            Navigate(nameof(NavigateMaps));
+            NavigateToView("EnvironmentalManagement", "MapShapeFileView");
         }
 
         /// <inheritdoc />
         public void NavigateMonitoringPlanView(string text)
         {
-            Navigate(nameof(NavigateMonitoringPlanView), text);
+            NavigateToView("EnvironmentalManagement", "MonitoringPlanNavigationView", text);
         }
 
         /// <inheritdoc />
         public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("OilyWaterWasteDischargeRepotView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OilyWaterWasteDischargeRepotView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateOzoneDepletingSubstancesReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OzoneDepletingSubstancesReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateSludgeWasteDischargeReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "SludgeWasteDischargeReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddApproveSEEMPNavigationView), parameter);
+            NavigateToView("EnvironmentalManagement", "AddApproveSEEMPNavigationView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddBallastingView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddBallastingCleaningView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddChangeOverHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToAddChangeOverHours), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddChangeOverHoursView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate("AddEditAdvNotificationView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditAdvNotificationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate("AddCagoWasteDischargeView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddCagoWasteDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
         {
-            Navigate(nameof(NavigateToAddEditEmissionSourceDetails), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EmissionSource", value } });
+            NavigateToView("EnvironmentalManagement", "AddEditEmissionSourceDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EmissionSource", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text)
         {
-            Navigate(text, navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate("AddFailureOfMonitoringControlView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddFailureOfMonitoringControlView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditGarbage), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditGarbageDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInadequacyDialog), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditInadequacyDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInadequacyMarpolDialog), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditInadequacyMarpolDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
         {
-            Navigate(nameof(NavigateToAddEditMeasuringEquipment), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EquipmentDetails", value } });
+            NavigateToView("EnvironmentalManagement", "AddEditMeasuringEquipmentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EquipmentDetails", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOilyWasteDischarge), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditOilyWasteDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOzoneDepletingSubstances), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditOzoneDepletingSubstances", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSewage), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditSewageDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSludgeWasteDischarge), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEditSludgeWasteDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEumrvNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEumrvNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddEumrvDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddODSGasSupplyLog), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddODSGasSupplyLogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddSEEMPNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddSEEMPNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate("AddSeempWithRemarkView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddSeempWithRemarkView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddServiceMonitoring), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddServiceMonitoringControlView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddSupplyDetailsOdsView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AddSupplyDetailsOdsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAdtalteFenWeeklyRobReportView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "AdtalteFenWeeklyRobReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCompleteFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToCompleteFuelOverChangeDetails), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "CompleteFuelOverChangeDetailsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToComponentImageDialog), navigationContext, value);
+            NavigateToView("EnvironmentalManagement", "ComponentImageDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
         {
-            Navigate("EnviromentCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", crewSearchRequest }, { "ParentId", value } });
+            NavigateToView("EnvironmentalManagement", "EnviromentCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", crewSearchRequest }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToDownloadEnvironmentLogbookReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToDownloadEnvironmentLogbookReport), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "DownloadEnvironmentLogbookReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, object value)
         {
-            Navigate(nameof(NavigateToEditOdsGasLandedItemView), navigationContext, parameter, value);
+            NavigateToView("EnvironmentalManagement", "EditOdsGasLandedItemView", navigationContext, parameter, value);
         }
 
         /// <inheritdoc />
         public void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate("EnvironmentManagementApproveView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "EnvironmentManagementApproveView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("EnvironmentNotificationApproveView", navigationContext, value);
+            NavigateToView("EnvironmentalManagement", "EnvironmentNotificationApproveView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(Constants.EnvironmentDocumentNavigationView, navigationContext, items);
+            NavigateToView("EnvironmentalManagement", Constants.EnvironmentDocumentNavigationView, navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToEumrvEditCommentsNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "EUMRVEditCommentsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToExitChangeOver(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToExitChangeOver), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "ExitChangeOverView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToGarbageRecordBookActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToGarbageRecordBookActionsNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "GarbageRecordBookActionsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToGenerateVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToGenerateVoyageNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "GenerateVoyageNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToGetVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToGetVoyageNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "GetVoyageNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToInadequacyDialog), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "InadequacyDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToLogBookSelectionDialogView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "LogBookSelectionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLogbookSetupView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            Navigate(nameof(NavigateToLogbookSetupView), userMenuItem);
+            NavigateToView("EnvironmentalManagement", "LogbookSetupView", userMenuItem);
         }
 
         /// <inheritdoc />
         public void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToMasterVerificationNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "MasterVerificationLoginView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToORBPartAActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToORBPartAActionsNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "ORBPartAActionsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToRENTEVIAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToRENTEVIAExit), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "RENTEVIAExitNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToRENTEVIARegionMap(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string renteviaDetailId)
         {
-            Navigate(nameof(NavigateToRENTEVIARegionMap), navigationContext, renteviaDetailId);
+            NavigateToView("EnvironmentalManagement", "RENTEVIARegionMapView", navigationContext, renteviaDetailId);
         }
 
         /// <inheritdoc />
         public void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateToRenteviaSetup), navigationContext, text);
+            NavigateToView("EnvironmentalManagement", "RENTEVIASetupVesselMaintainerView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateToReopenRejectSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToReopenRejectSEEMPNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "ReopenRejectNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToSECA), parameter);
+            NavigateToView("EnvironmentalManagement", "SECAStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSECAEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToSECAEntry), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "SECAEntryNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSECAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToSECAExit), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "SECAExitNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSEEMP(object items)
         {
-            Navigate(nameof(NavigateToSEEMP), items);
+            NavigateToView("EnvironmentalManagement", "SEEMPStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default)
         {
-            Navigate(nameof(NavigateToSEEMPVesselParameterView), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "InEditMode", flag } });
+            NavigateToView("EnvironmentalManagement", "SEEMPVesselParameterView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "InEditMode", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToSeempPlanningNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToSeempPlanningNavigationView), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "SeempPlanningNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToStartFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
         {
-            Navigate(nameof(NavigateToStartFuelOverChangeDetails), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "StartFuelOverChangeDetailsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToSummaryInadequacyDialog), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "InadequacySummaryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToVoyageDetails), navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "VoyageDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate("VoyageDetailsNavigationView", navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", "VoyageDetailsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateVesselDetails), navigationContext, text);
+            NavigateToView("EnvironmentalManagement", "VesselDetailsDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType)
         {
-            Navigate(nameof(NavigateVesselWasteEmissionListingReport), navigationContext, new Dictionary<string, object> { { "Identifier", text }, { "FleetDescription", text2 }, { "MenuType", userMenuItemType } });
+            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionListingReportView", navigationContext, new Dictionary<string, object> { { "Identifier", text }, { "FleetDescription", text2 }, { "MenuType", userMenuItemType } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string text4)
         {
-            Navigate(nameof(NavigateVesselWasteEmissionSummaryReport), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetDescription", text2 }, { "UserMenuItemParam", text3 }, { "IsVesselClickedKey", flag }, { "IsPDFFormat", flag2 }, { "MenuType", userMenuItemType }, { "Title", text4 } });
+            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionSummaryReportView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetDescription", text2 }, { "UserMenuItemParam", text3 }, { "IsVesselClickedKey", flag }, { "IsPDFFormat", flag2 }, { "MenuType", userMenuItemType }, { "Title", text4 } });
         }
     }
 }

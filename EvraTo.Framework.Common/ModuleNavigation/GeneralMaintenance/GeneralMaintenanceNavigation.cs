@@ -20,73 +20,73 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void AddEditReportNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            Navigate(nameof(AddEditReportNavigate), navigationContext, new Dictionary<string, object> { { "ReportId", text }, { "IsView", flag } });
+            NavigateToView("GeneralMaintenance", "AddEditReportView", navigationContext, new Dictionary<string, object> { { "ReportId", text }, { "IsView", flag } });
         }
 
         /// <inheritdoc />
         public void AddReportGoupNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate("AddReportGroupView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
+            NavigateToView("GeneralMaintenance", "AddReportGroupView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void CreateGlobalSettingsMaintenance()
         {
-            Navigate("Global Settings");
+            NavigateToView("GeneralMaintenance", "Global Settings");
         }
 
         /// <inheritdoc />
         public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("AddEditAccountPaygroupView", navigationContext, new Dictionary<string, object>(value as Dictionary<string, object> ?? new Dictionary<string, object>()) { ["Action"] = callback });
+            NavigateToView("GeneralMaintenance", "AddEditAccountPaygroupView", navigationContext, new Dictionary<string, object>(value as Dictionary<string, object> ?? new Dictionary<string, object>()) { ["Action"] = callback });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditReportParameterView), navigationContext, items);
+            NavigateToView("GeneralMaintenance", "AddEditReportParameterView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToAddStakeholdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToAddStakeholdersDialogView), navigationContext, value);
+            NavigateToView("GeneralMaintenance", "AddStakeholdersDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMapModuleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToMapModuleDialoView), navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapModuleDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("MapReportExportyTypeDialogView", navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapReportExportyTypeDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateToMapRoleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToMapRoleDialoView), navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapRoleDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateToPackageSplitter(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToPackageSplitter), navigationContext);
+            NavigateToView("GeneralMaintenance", "PackageSplitterView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateToReportLogDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToReportLogDialogView), navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "ReportLogsDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
 
         /// <inheritdoc />
         public void OpenMapParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(OpenMapParameters), navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "ReportMaintainerMapParametersView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
     }
 }

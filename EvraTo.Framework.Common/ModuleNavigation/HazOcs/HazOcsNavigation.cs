@@ -31,163 +31,163 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(CreateReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("HazOcs", "CreateReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddAccidentReportDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddAccidentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddHazOccDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddHazOccDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddHazOccView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateAddIllnessDialog), navigationContext, value, text);
+            NavigateToView("HazOcs", "AddIllnessView", navigationContext, value, text);
         }
 
         /// <inheritdoc />
         public void NavigateAddIncidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddIncidentReportDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddIncidentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddNearMissDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddNearMissDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddNearMissView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddSafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddSafeActDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddSafeActView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateAddSafeConditionDialog), navigationContext, value, text);
+            NavigateToView("HazOcs", "AddSafeConditionView", navigationContext, value, text);
         }
 
         /// <inheritdoc />
         public void NavigateAddUnsafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddUnsafeActDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddUnsafeActView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddUnsafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddUnsafeConditionDialog), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddUnsafeConditionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAnalysis), navigationContext, parameter);
+            NavigateToView("HazOcs", "HzMainAnalysisView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCloseAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateCloseAction), navigationContext, parameter);
+            NavigateToView("HazOcs", "CloseHazoccActionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCopyToChildView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateCopyToChildView), navigationContext, parameter);
+            NavigateToView("HazOcs", "CopyToChildView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateDetail(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateDetail), parameter);
+            NavigateToView("HazOcs", "StartDetailView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLandingPage()
         {
-            Navigate("HazOccLandingPageView");
+            NavigateToView("HazOcs", "HazOccLandingPageView");
         }
 
         /// <inheritdoc />
         public void NavigateManagerCommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateManagerCommentsView), navigationContext, parameter);
+            NavigateToView("HazOcs", "ManagerCommentsCompleteReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateReopenReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateReopenReport), navigationContext, parameter);
+            NavigateToView("HazOcs", "ReOpenReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditHazoccActionView), navigationContext, parameter);
+            NavigateToView("HazOcs", "AddEditHazoccActionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCloseReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToCloseReport), navigationContext, parameter);
+            NavigateToView("HazOcs", "CloseReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToNotificationEdit), navigationContext, parameter);
+            NavigateToView("HazOcs", "NotificationEditView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToShowReopenComment), navigationContext, value);
+            NavigateToView("HazOcs", "ShowReportReopenCommentView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToStatementDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToStatementDetails), navigationContext, parameter);
+            NavigateToView("HazOcs", "StatementDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToWitnessDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate("WitnessDetailEditView", navigationContext, parameter);
+            NavigateToView("HazOcs", "WitnessDetailEditView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselStartExisting(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate("HazOcsStartView", parameter);
+            NavigateToView("HazOcs", "HazOcsStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewDescriptionAndCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewDescriptionAndCommentView), navigationContext, parameter);
+            NavigateToView("HazOcs", "ViewDescriptionAndCommentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewPendingActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewPendingActionsView), navigationContext, parameter);
+            NavigateToView("HazOcs", "ViewPendingActionsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateViewRelatedEventsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewRelatedEventsView), navigationContext, parameter);
+            NavigateToView("HazOcs", "ViewRelatedEventsView", navigationContext, parameter);
         }
     }
 }

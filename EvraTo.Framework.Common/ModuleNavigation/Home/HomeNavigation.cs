@@ -18,13 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Home
         /// <inheritdoc />
         public void HomeNavigateUserFavourites(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(HomeNavigateUserFavourites), navigationContext);
+            NavigateToView("Home", "HomeNavigateUserFavouritesView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateVesselOverview(string text)
         {
-            Navigate(nameof(NavigateVesselOverview), text);
+            NavigateToView("Invoicing", "VesselCashAccountOverviewStartView", text);
         }
     }
 }

@@ -20,55 +20,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void AddEditInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, bool flag3)
         {
-            Navigate(nameof(AddEditInsuranceDetailsView), navigationContext, new Dictionary<string, object> { { "DetailsId", text }, { "IsCopy", flag }, { "IsPISelected", flag2 }, { "IsHMSelected", flag3 } });
+            NavigateToView("Insurance", "AddEditInsuranceDetailsView", navigationContext, new Dictionary<string, object> { { "DetailsId", text }, { "IsCopy", flag }, { "IsPISelected", flag2 }, { "IsHMSelected", flag3 } });
         }
 
         /// <inheritdoc />
         public void CopyInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(CopyInsuranceDetailsView), navigationContext, callback);
+            NavigateToView("Insurance", "CopyInsuranceDetailsView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void InsuranceMaintainerStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(InsuranceMaintainerStartView), navigationContext, value);
+            NavigateToView("Insurance", "InsuranceMaintainerStartView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate("ActionsAddEditView", navigationContext, new Dictionary<string, object> { { "ClaimId", value }, { "ActionId", text } });
+            NavigateToView("Insurance", "ActionsAddEditView", navigationContext, new Dictionary<string, object> { { "ClaimId", value }, { "ActionId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            Navigate("ClaimsDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VesselId", value2 }, { "VesselName", value3 }, { "ClaimId", value4 } });
+            NavigateToView("Insurance", "ClaimsDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VesselId", value2 }, { "VesselName", value3 }, { "ClaimId", value4 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDamageReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditDamageReport), navigationContext, value);
+            NavigateToView("Insurance", "AddEditDamageReportDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditSurveys), navigationContext, value);
+            NavigateToView("Insurance", "AddEditSurveysDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("InsuranceStartView", items);
+            NavigateToView("Insurance", "InsuranceStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("InsuranceDocumentNavigationView", navigationContext, items);
+            NavigateToView("Insurance", "InsuranceDocumentNavigationView", navigationContext, items);
         }
     }
 }

@@ -19,115 +19,115 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigatSearchSparesForLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("SearchSpareForLandingView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "SearchSpareForLandingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditLandingFormDialog), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "AddEditLandingFormDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddNewLandingItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("AddNewItemView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "AddNewItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateConfirmLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateConfirmLandingFormDialog), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ConfirmLandingFormDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditLandingItemDialog), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "EditLandingItemDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateExpectedItemsBackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateExpectedItemsBackDialog), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ExpectedItemsBackDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateItemLocationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateItemLocationDetail), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ItemLocationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLandSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLandSparesView), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "LandSparesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateLandingFormStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLandingFormStartView), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "InventoryLandingFormStartView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateNewReceiveItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("AddReceiveItemDialogView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "AddReceiveItemDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateReceiveLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("ReceiveFormDialogView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ReceiveFormDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateReturnIncorrectItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReturnIncorrectItemsView), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ReturnIncorrectItemsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateReturnOfDamagedGoodsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReturnOfDamagedGoodsDialog), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ReturnOfDamagedGoodsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCancelLandingForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCancelLandingForm), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "CancelLandingFormView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("InventoryLandingFormStartView", parameter);
+            NavigateToView("InventoryLandingForm", "InventoryLandingFormStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLandingFormItemHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("ItemsHistoryView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ItemsHistoryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPrintPackagingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPrintPackagingDetailsDialogView), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "PrintPackagingDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate("ScrapPendingQuantityView", navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "ScrapPendingQuantityView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSupplierDetailsDialogView), navigationContext, parameter);
+            NavigateToView("InventoryLandingForm", "SupplierDetailsDialogView", navigationContext, parameter);
         }
     }
 }

@@ -20,169 +20,169 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("JSAPendingWOReportView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "JSAPendingWOReportView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("AddEditCrew", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "AddEditCrew", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("CancelJobDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "CancelJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("CloseJobSafetyAnalysisView", navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "CloseJobSafetyAnalysisView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("CreateJobWizardView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "CreateJobWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("EditJSAOfficeCommentsView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "EditJSAOfficeCommentsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("EditCrewView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "EditCrewView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
         {
-            Navigate("AttachmentNavigationView", navigationContext, text, text2, items, value, flag);
+            NavigateToView("JobSafetyAnalysis", "AttachmentNavigationView", navigationContext, text, text2, items, value, flag);
         }
 
         /// <inheritdoc />
         public void NavigateJobSafetyAnalysisView(object value)
         {
-            Navigate(nameof(NavigateJobSafetyAnalysisView), value);
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisStartView", value);
         }
 
         /// <inheritdoc />
         public void NavigateLandingPage()
         {
-            Navigate("JobSafetyAnalysisLandingView");
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisLandingView");
         }
 
         /// <inheritdoc />
         public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3)
         {
-            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, items, value, text3);
+            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, text, text2, items, value, text3);
         }
 
         /// <inheritdoc />
         public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "MapRiskAssessmentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateOverdueClosureAlertView), navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "OverdueClosureAlertNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            Navigate("JsaSearchDialogView", navigationContext, text, text2, text3);
+            NavigateToView("JobSafetyAnalysis", "JsaSearchDialogView", navigationContext, text, text2, text3);
         }
 
         /// <inheritdoc />
         public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("SimultaneousJobsDialogView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "SimultaneousJobsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateSystemArea), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "SystemAreaOriginModule", null } });
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisSystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "SystemAreaOriginModule", null } });
         }
 
         /// <inheritdoc />
         public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("AcknowledgeCrewDetailsView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "AcknowledgeCrewDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("JSAAcknowledgeToolBoxTalkDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "JSAAcknowledgeToolBoxTalkDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("JSAAcknowledgeToolBoxTalkLoginDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "JSAAcknowledgeToolBoxTalkLoginDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("CompleteTaskDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "CompleteTaskDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("CreateJsaFromLibraryDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "CreateJsaFromLibraryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("JSAComponentDetailsDialogView", navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "JSAComponentDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToPossibleScenariosDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("JSAPossibleScenariosDialogView", navigationContext, parameter);
+            NavigateToView("JobSafetyAnalysis", "JSAPossibleScenariosDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewLibraryStartView(EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate("ViewLibraryStartView", parameter);
+            NavigateToView("JobSafetyAnalysis", "ViewLibraryStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("WizardSimultaneousJobDialogView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "WizardSimultaneousJobDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3)
         {
-            Navigate("AddEditHazardDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "SelectedHazard", value }, { "PopUpOrigin", text3 } });
+            NavigateToView("JobSafetyAnalysis", "AddEditHazardDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "SelectedHazard", value }, { "PopUpOrigin", text3 } });
         }
 
         /// <inheritdoc />
         public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2)
         {
-            Navigate("AddFCMDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "RiskAssesssmentVesselId", value }, { "SelectedHazard", value2 }, { "MaxHazardNumber", number }, { "PopUpOrigin", text2 } });
+            NavigateToView("JobSafetyAnalysis", "AddFCMDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "RiskAssesssmentVesselId", value }, { "SelectedHazard", value2 }, { "MaxHazardNumber", number }, { "PopUpOrigin", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigationHazardsIdentification(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate("HazardsIdentificationDialogView", navigationContext);
+            NavigateToView("JobSafetyAnalysis", "HazardsIdentificationDialogView", navigationContext);
         }
     }
 }

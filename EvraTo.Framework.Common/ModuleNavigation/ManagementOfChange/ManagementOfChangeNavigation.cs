@@ -18,55 +18,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         /// <inheritdoc />
         public void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationAddMOC), navigationContext, parameter);
+            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationAddMOCView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationAddNewMOC), navigationContext, parameter);
+            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationAddNewMOCView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationEscalate), navigationContext, parameter);
+            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationEscalateView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ManagementOfChangeNavigationMOC), items);
+            NavigateToView("Common", "MocLookupView", items);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditTaskPermitView), navigationContext, items);
+            NavigateToView("ManagementOfChange", "AddEditTaskPermitView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateChecklistDialogView), navigationContext, items);
+            NavigateToView("PlannedMaintenance", "RescheduleChecklistNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "CompleteTaskDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateManageActionView), navigationContext, items);
+            NavigateToView("Inspection", "ManageActionsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateStart()
         {
-            Navigate(nameof(NavigateStart));
+            NavigateToView("OfficeAnalyticsDashboard", "StartView");
         }
     }
 }

@@ -18,241 +18,241 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(MOCLTaskAddEditPermitView), navigationContext, items);
+            NavigateToView("MarineMaintenance", "MOCLTaskAddEditPermitView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditComponent(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditComponent), parameter);
+            NavigateToView("PlannedMaintenance", "ComponentAddEditView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditInspectionType), navigationContext, parameter);
+            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditJobsMaintainer(string text, string text2, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateAddEditJobsMaintainer), text, text2, value, flag, flag2, navigationContext);
+            NavigateToView("MarineMaintenance", "AddEditJobsMaintainerView", text, text2, value, flag, flag2, navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditSpare(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditSpare), parameter);
+            NavigateToView("MarineMaintenance", "AddEditSpareView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateGenericCopyDescriptionDialog), navigationContext, items);
+            NavigateToView("PlannedMaintenance", "CopyDescriptionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateInspectionMappedVesselTypeView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "InspectionMappedVesselTypeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateJobsMaintainer(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateJobsMaintainer), navigationContext);
+            NavigateToView("MarineMaintenance", "JobsMaintainerView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMOCLChecklistDialogView), navigationContext, items);
+            NavigateToView("MarineMaintenance", "MOCLChecklistDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateMapComponentToJobDialog), navigationContext, value);
+            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMultiSelectHierarchyView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "MultiSelectHierarchyView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCIICorrectionSetupDialogView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditCIICorrectionSetupDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditEnvironmentalManagementWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditEnvironmentalManagementWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditHazOccWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditHazOccWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionTemplateView), navigationContext, parameter);
+            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionWorkflowView), navigationContext, parameter);
+            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditJSAWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditJSAWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditMOCWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditMOCWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOfficeHazOccWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditOfficeHazOccWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOfficeMOCWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditOfficeMOCWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditPurchasingWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditPurchasingWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSEEMPWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditSEEMPWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditVoyageReportingWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditVoyageReportingWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditWeeklyMinutesWorkflowView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditWeeklyMinutesWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditYardBerthDetailView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditYardBerthDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddProjectDialogView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddProjectDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToComponentExplorerSearchView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "ComponentExplorerSearchView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToCreateJSALibraryWizardView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "CreateJSALibraryWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToEditEPermitDialog), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "EditEPermitDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToInspectionTypeMappedRolesDialog), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "InspectionTypeMappedRolesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkedOrderDefectNavigateView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "LinkedOrderDefectNavigateView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToMakerModelUsageDialog), navigationContext, value);
+            NavigateToView("MarineMaintenance", "MakerModelUsageDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog), navigationContext, value);
+            NavigateToView("MarineMaintenance", "MapAddtionalDetailsWithAnswerTypeDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapResponsibleOfficeNavigationView), navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "MapResponsibleOfficeNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToMappedAdditionalDetailsDialog), navigationContext, value);
+            NavigateToView("MarineMaintenance", "MappedAdditionalDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToMappedEventsWithAdditionalDetailsDialog), navigationContext, value);
+            NavigateToView("MarineMaintenance", "MappedEventsWithAdditionalDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToModelMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
         {
-            Navigate(nameof(NavigateToModelMaintainerView), navigationContext, flag);
+            NavigateToView("MarineMaintenance", "ModelMaintainerView", navigationContext, flag);
         }
 
         /// <inheritdoc />
         public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUpdateCrewMeetingGuidelinesView), navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "CrewMeetingGuidelinesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate(nameof(NavigateUnmapComponentFromVesselDialog), navigationContext, value, flag);
+            NavigateToView("MarineMaintenance", "UnmapComponentFromVesselDialogView", navigationContext, value, flag);
         }
 
         /// <inheritdoc />
         public void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateViewMappedQuestionsDialogView), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "MappedQuestionsToAnswerView", navigationContext, parameter);
         }
     }
 }

@@ -19,13 +19,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         /// <inheritdoc />
         public void NavigatesToOptimiserResultView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigatesToOptimiserResultView), navigationContext);
+            NavigateToView("MasterPlanner", "sToOptimiserResultView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
         {
-            Navigate(nameof(NavigatesToSolvedBerthDetailDialogView), navigationContext, new Dictionary<string, string> { { "RequestId", text }, { "VesselId", value?.ToString() }, { "PlanningCellId", value2?.ToString() } });
+            NavigateToView("MasterPlannerDashboard", "SolvedBerthDetailDialogView", navigationContext, new Dictionary<string, string> { { "RequestId", text }, { "VesselId", value?.ToString() }, { "PlanningCellId", value2?.ToString() } });
         }
     }
 }

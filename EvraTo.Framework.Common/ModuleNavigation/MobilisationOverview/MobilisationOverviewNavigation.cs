@@ -18,19 +18,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         /// <inheritdoc />
         public void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView), navigationContext, text);
+            NavigateToView("MobilisationOverviewDashboard", "CrewPoolVesselDetailsDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void MobilisationOverviewNavigateReleasedCrewView(EvraTo.DataServices.Shared.Contracts.Common.Lookup lookup)
         {
-            Navigate(nameof(MobilisationOverviewNavigateReleasedCrewView), lookup);
+            NavigateToView("MobilisationOverviewDashboard", "CrewReleasedDetailsView", lookup);
         }
 
         /// <inheritdoc />
         public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(MobilisationOverviewNavigationCrewScheduleActivityView), items);
+            NavigateToView("WorkAndRest", "CrewScheduleDialogView", items);
         }
     }
 }

@@ -18,13 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc
         /// <inheritdoc />
         public void NavigateToOfficeHazOccSafeActNaivigationView(object value)
         {
-            Navigate(nameof(NavigateToOfficeHazOccSafeActNaivigationView), value);
+            NavigateToView("OfficeHazOcc", "OfficeHazOccSafeActNaivigationView", value);
         }
 
         /// <inheritdoc />
         public void NavigateToOfficeStartExisting(object value)
         {
-            Navigate(nameof(NavigateToOfficeStartExisting), value);
+            NavigateToView("OfficeHazOcc", "OfficeStartExistingView", value);
         }
     }
 }

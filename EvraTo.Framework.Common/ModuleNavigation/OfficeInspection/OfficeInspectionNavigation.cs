@@ -18,13 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeInspection
         /// <inheritdoc />
         public void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.OfficeInspection.OfficeInspectionsStartParameters parameter)
         {
-            Navigate(nameof(InspectionNavigateStartExisting), parameter);
+            NavigateToView("OfficeInspection", "InspectionNavigateStartExistingView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateInspectionDashboard()
         {
-            Navigate(nameof(NavigateInspectionDashboard));
+            NavigateToView("OfficeInspection", "InspectionDashboardView");
         }
     }
 }

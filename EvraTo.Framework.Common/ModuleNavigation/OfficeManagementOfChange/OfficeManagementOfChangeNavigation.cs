@@ -18,31 +18,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange
         /// <inheritdoc />
         public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "CompleteTaskDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateOfficeAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeAddEditTaskPermitView), navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeAddEditTaskPermitView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateOfficeChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeChecklistDialogView), navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeChecklistDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateOfficeManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeManageActionView), navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeManageActionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void OfficeManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange.OfficeManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(OfficeManagementOfChangeNavigationEscalate), navigationContext, parameter);
+            NavigateToView("OfficeManagementOfChange", "OfficeManagementOfChangeNavigationEscalateView", navigationContext, parameter);
         }
     }
 }

@@ -18,85 +18,85 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <inheritdoc />
         public void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
         {
-            Navigate(nameof(AttachmentsNavigationView), navigationContext, text, text2, value);
+            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, text, text2, value);
         }
 
         /// <inheritdoc />
         public void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(CrewChangeNavigation), navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "PortCrewChangeCostMaintainerStartView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(CrewDetailsNavigation), parameter);
+            NavigateToView("CrewHOB", "HOBReportCrewDetailsStartView", parameter);
         }
 
         /// <inheritdoc />
         public void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(EditCrewNavigation), navigationContext, parameter);
+            NavigateToView("WorkAndRest", "EditCrewDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(ManageCrewDocumentNavigation), navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "ManageCrewDocumentNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateCrewAppraisalListing), navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "CrewAppraisalListingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            Navigate(nameof(NavigateObjectiveHistoryView), navigationContext, text, text2, text3);
+            NavigateToView("OnboardCrewing", "ObjectiveHistoryView", navigationContext, text, text2, text3);
         }
 
         /// <inheritdoc />
         public void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateOnboardAlertCrewChangeView), navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "OnboardAlertCrewChangeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddObjective(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            Navigate(nameof(NavigateToAddObjective), navigationContext, value, value2, text);
+            NavigateToView("OnboardCrewing", "AddObjectiveView", navigationContext, value, value2, text);
         }
 
         /// <inheritdoc />
         public void NavigateToAddTrainingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter Parameter)
         {
-            Navigate(nameof(NavigateToAddTrainingView), navigationContext, value, Parameter);
+            NavigateToView("OnboardCrewing", "AddTrainingView", navigationContext, value, Parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToCrewManagement), navigationContext, value);
+            NavigateToView("OnboardCrewing", "CrewManagementView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateToOnboardCrewPersonalDetailView), parameter);
+            NavigateToView("OnboardCrewing", "OnboardCrewPersonalDetailView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselCashAccountView), navigationContext, items);
+            NavigateToView("Invoicing", "VesselCashAccountOverviewStartView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateViewTeamResponsibilityDialog), navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "ViewTeamResponsibilityDialogView", navigationContext, parameter);
         }
     }
 }

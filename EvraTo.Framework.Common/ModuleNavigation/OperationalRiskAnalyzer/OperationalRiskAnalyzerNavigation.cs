@@ -18,19 +18,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OperationalRiskAnalyzer
         /// <inheritdoc />
         public void NavigateClientUnderfundingDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateClientUnderfundingDetail), navigationContext, text);
+            NavigateToView("OperationalRiskAnalyzer", "ClientUnderfundingView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void NavigateOperationalRiskAnalyzerStartView()
         {
-            Navigate(nameof(NavigateOperationalRiskAnalyzerStartView));
+            NavigateToView("OperationalRiskAnalyzer", "OperationalRiskAnalyzerStartView");
         }
 
         /// <inheritdoc />
         public void NavigateUpcomingPortDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateUpcomingPortDetail), navigationContext, text);
+            NavigateToView("OperationalRiskAnalyzer", "UpcomingPortDetailView", navigationContext, text);
         }
     }
 }

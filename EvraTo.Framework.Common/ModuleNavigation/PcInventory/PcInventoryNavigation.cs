@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PcInventory
         /// <inheritdoc />
         public void AddEditPcInventoryViewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PCInventory.PCInventoryNavParameter parameter)
         {
-            Navigate(nameof(AddEditPcInventoryViewNavigation), navigationContext, parameter);
+            NavigateToView("PCInventory", "AddEditPcInventoryDialogView", navigationContext, parameter);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlanningManagerDashboard
         /// <inheritdoc />
         public void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigatesToPlanningManagerView), navigationContext, text);
+            NavigateToView("PlanningManagerDashboard", "sToPlanningManagerView", navigationContext, text);
         }
     }
 }

@@ -19,67 +19,67 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         /// <inheritdoc />
         public void NavigateAddCountriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("AddCountriesDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddCountriesDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("AddEditPortActivityDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddEditPortActivityDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddPortsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("AddPortsDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddPortsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateCrewLineupList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PortPlanning.PortPlanningStartParameter parameter)
         {
-            Navigate("LineupCrewListView", navigationContext, parameter);
+            NavigateToView("PortPlanning", "LineupCrewListView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("EditPortActivityDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "EditPortActivityDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateLoadSearchTemplatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("LoadSearchTemplatesView", navigationContext, items);
+            NavigateToView("PortPlanning", "LoadSearchTemplatesView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateOverviewSeachDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("OverviewSearchDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "OverviewSearchDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("PortPlanningStartView", items);
+            NavigateToView("PortPlanning", "PortPlanningStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigatePortPlanningOverviewFromPositionList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("PortPlanningOverviewView", navigationContext, items);
+            NavigateToView("PortPlanning", "PortPlanningOverviewView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("SelectPortDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "SelectPortDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateViewPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("ViewSelectedPortsView", navigationContext, items);
+            NavigateToView("PortPlanning", "ViewSelectedPortsView", navigationContext, items);
         }
     }
 }

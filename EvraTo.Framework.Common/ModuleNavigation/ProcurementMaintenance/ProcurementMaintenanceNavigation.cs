@@ -18,31 +18,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         /// <inheritdoc />
         public void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToCatalogueItemDetailView), navigationContext, value);
+            NavigateToView("ProcurementMaintenance", "CatalogueItemDetailView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToManageDiscountsDialogView), navigationContext, value, callback);
+            NavigateToView("Common", "ViewManageDiscountsDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void ProcurementMaintenanceNavigateVesselResponsibility()
         {
-            Navigate(nameof(ProcurementMaintenanceNavigateVesselResponsibility));
+            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigateVesselResponsibilityView");
         }
 
         /// <inheritdoc />
         public void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(ProcurementMaintenanceNavigationChangeVesselResponsibility), navigationContext, value, callback);
+            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationChangeVesselResponsibilityView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void ProcurementMaintenanceNavigationNavItem(string text)
         {
-            Navigate(nameof(ProcurementMaintenanceNavigationNavItem), text);
+            NavigateToView("SalesInvoicing", "EntitySalesOrderNavItemView", text);
         }
     }
 }

@@ -19,55 +19,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         /// <inheritdoc />
         public void ProcurementTOMNavigationAddCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(ProcurementTOMNavigationAddCategory), navigationContext);
+            NavigateToView("ProcurementTOM", "AddCategoryView", navigationContext);
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationAddEditTOMRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "AddEditTOMRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationAddEditType), navigationContext, new Dictionary<string, object> { { "TypeId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "AddEditTypeView", navigationContext, new Dictionary<string, object> { { "TypeId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationEditCategory), navigationContext, new Dictionary<string, object> { { "CategoryId", text } });
+            NavigateToView("ProcurementTOM", "AddEditCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", text } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapCategoriesToRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text } });
+            NavigateToView("ProcurementTOM", "MapCategoriesToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapRolesToCategoryView), navigationContext, new Dictionary<string, object> { { "CategoryId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "MapRolesToCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapSystemAreasToTOMCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapSystemAreasToTOMCategoryView), navigationContext, text);
+            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMCategoryView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapSystemAreasToTOMTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapSystemAreasToTOMTypeView), navigationContext, text);
+            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMTypeView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapUsersToRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text } });
+            NavigateToView("ProcurementTOM", "MapUsersToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text } });
         }
     }
 }

@@ -18,103 +18,103 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <inheritdoc />
         public void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCreateEntityRequisition), navigationContext, items);
+            NavigateToView("Purchasing", "CreateEntityRequisitionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntMergePurchaseBasketItemView), navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MergePurchaseBasketItemView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityAddEditSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool isView)
         {
-            Navigate(nameof(NavigateEntityAddEditSpare), navigationContext, text, text2, text3, isView);
+            NavigateToView("Purchasing", "EntityAddEditSpareView", navigationContext, text, text2, text3, isView);
         }
 
         /// <inheritdoc />
         public void NavigateEntityProcurementItemView(string text, string text2)
         {
-            Navigate(nameof(NavigateEntityProcurementItemView), text, text2);
+            NavigateToView("Purchasing", "EntityProcurementItemView", text, text2);
         }
 
         /// <inheritdoc />
         public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateToPendingOrdersView), navigationContext, text, text2);
+            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, text, text2);
         }
 
         /// <inheritdoc />
         public void NavigateToPendingSalesOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateToPendingSalesOrdersView), navigationContext, text, text2);
+            NavigateToView("Purchasing", "PendingSalesOrdersView", navigationContext, text, text2);
         }
 
         /// <inheritdoc />
         public void NavigateViewEntityOrderLineAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateViewEntityOrderLineAttachment), navigationContext, value);
+            NavigateToView("Purchasing", "ViewEntityOrderLineAttachmentView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateCreateFreightOrder(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingFreightOrderParameter parameter)
         {
-            Navigate(nameof(PurchasingNavigateCreateFreightOrder), parameter);
+            NavigateToView("Purchasing", "PurchasingNavigateCreateFreightOrderView", parameter);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateCreateRequisition(object value)
         {
-            Navigate(nameof(PurchasingNavigateCreateRequisition), value);
+            NavigateToView("PlannedMaintenance", "CreateRequisitionWizardView", value);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
         {
-            Navigate(nameof(PurchasingNavigateEditDelivery), navigationContext, text, text2, flag);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditDeliveryAddressView", navigationContext, text, text2, flag);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateItem(string text, string text2)
         {
-            Navigate(nameof(PurchasingNavigateItem), text, text2);
+            NavigateToView("Vessel", "VesselStartItemView", text, text2);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateItemExisting(object value, object value2)
         {
-            Navigate(nameof(PurchasingNavigateItemExisting), value, value2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemExistingView", value, value2);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateItemInvoicesTabSelection(string text, string text2, bool flag)
         {
-            Navigate(nameof(PurchasingNavigateItemInvoicesTabSelection), text, text2, flag);
+            NavigateToView("Purchasing", "PurchasingNavigateItemInvoicesTabSelectionView", text, text2, flag);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateItemsMemoTab(string text, string text2)
         {
-            Navigate(nameof(PurchasingNavigateItemsMemoTab), text, text2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemsMemoTabView", text, text2);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter parameter)
         {
-            Navigate(nameof(PurchasingNavigateStart), parameter);
+            NavigateToView("OfficeAnalyticsDashboard", "StartView", parameter);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
         {
-            Navigate(nameof(PurchasingNavigationVesselOwnerPartSearch), navigationContext, items);
+            NavigateToView("Purchasing", "PurchasingNavigationVesselOwnerPartSearchView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void PurchasingProcurementOverviewView()
         {
-            Navigate(nameof(PurchasingProcurementOverviewView));
+            NavigateToView("Purchasing", "PurchasingProcurementOverviewView");
         }
     }
 }

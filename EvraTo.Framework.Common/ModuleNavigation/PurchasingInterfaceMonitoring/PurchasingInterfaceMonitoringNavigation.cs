@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
         /// <inheritdoc />
         public void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(FileContentsNavigation), navigationContext, text);
+            NavigateToView("PurchasingInterfacesMonitorDashboard", "DialogFileContents", navigationContext, text);
         }
     }
 }

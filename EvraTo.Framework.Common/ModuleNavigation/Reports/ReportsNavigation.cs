@@ -19,19 +19,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         /// <inheritdoc />
         public void NavigateCustomView(string text, string text2, string text3, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(text2, text3, navigationContext);
+            NavigateToView(text, text2, text3, navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateReport(string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateReport), navigationContext, new Dictionary<string, object> { { "Id", text } });
+            NavigateToView("Reports", "ReportView", navigationContext, new Dictionary<string, object> { { "Id", text } });
         }
 
         /// <inheritdoc />
         public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> items, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToModuleSummary), text, items, navigationContext);
+            NavigateToView("Reports", "ModuleSummaryView", text, items, navigationContext);
         }
     }
 }

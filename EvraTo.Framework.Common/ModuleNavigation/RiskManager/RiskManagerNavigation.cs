@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
         /// <inheritdoc />
         public void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2)
         {
-            Navigate(nameof(NavigationRiskManagerBrowseAddEditHazard), navigationContext, text, value, value2, value3, text2);
+            NavigateToView("RiskManager", "RiskManagerBrowseAddEditHazardView", navigationContext, text, value, value2, value3, text2);
         }
     }
 }

@@ -18,55 +18,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SSTechnicalManagerDashboard
         /// <inheritdoc />
         public void NavigateGHGRatingReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGHGRatingReportDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "GHGRatingReportDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateGroupKPIReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateGroupKPIReportDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "GroupKPIReportDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateKeyCustomerMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateKeyCustomerMaintainerDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "KeyCustomerMaintainerDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateOfficeKPIReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateOfficeKPIReportDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "OfficeKPIReportDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateOverallFleetPerformanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateOverallFleetPerformanceDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "OverallFleetPerformanceDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateRightShipVesselMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateRightShipVesselMaintainerDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "RightShipVesselMaintainerDialogView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateStart()
         {
-            Navigate(nameof(NavigateStart));
+            NavigateToView("OfficeAnalyticsDashboard", "StartView");
         }
 
         /// <inheritdoc />
         public void NavigateToHistoryTrendsGraphView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToHistoryTrendsGraphView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "HistoryTrendsGraphView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateVesselKpiMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateVesselKpiMaintainerDialogView), navigationContext);
+            NavigateToView("SSTechnicalManagerDashboard", "VesselKpiMaintainerDialogView", navigationContext);
         }
     }
 }

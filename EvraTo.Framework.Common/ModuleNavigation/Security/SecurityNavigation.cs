@@ -19,139 +19,139 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetClientVesselView), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
+            NavigateToView("Security", "AddEditUserMapFleetClientVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetFleetVesselView), navigationContext, text, text2, text3, flag);
+            NavigateToView("Security", "AddEditUserMapFleetFleetVesselView", navigationContext, text, text2, text3, flag);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetMappedVesselView), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "DepartmentName", text4 }, { "IsActive", flag } });
+            NavigateToView("Security", "AddEditUserMapFleetMappedVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "DepartmentName", text4 }, { "IsActive", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetUserFleetNavigationView), navigationContext, new Dictionary<string, object> { { "UserName", text }, { "FleetDetails", value }, { "IsEditMode", flag }, { "FleetIdentifier", text2 }, { "FleetNameList", items } });
+            NavigateToView("Security", "AddEditUserMapFleetUserFleetNavigationView", navigationContext, new Dictionary<string, object> { { "UserName", text }, { "FleetDetails", value }, { "IsEditMode", flag }, { "FleetIdentifier", text2 }, { "FleetNameList", items } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetUserVesselView), navigationContext, value);
+            NavigateToView("Security", "AddEditUserMapFleetUserVesselView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate("AddEditUserNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
+            NavigateToView("Security", "AddEditUserNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateMapAccessView), navigationContext, value, value2);
+            NavigateToView("Security", "MapAccessView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateMapVettingCategory), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "MapVettingCategoryView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateRolePermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateRolePermissionsReportNavigationView), navigationContext);
+            NavigateToView("Security", "RolePermissionsReportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
         public void NavigateUserPermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateUserPermissionsReportNavigationView), navigationContext);
+            NavigateToView("Security", "UserPermissionsReportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateAddEditUserDetail), navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
+            NavigateToView("Security", "AddEditUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateApplicationModule(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SecurityNavigateApplicationModule), navigationContext);
+            NavigateToView("Security", "ApplicationModuleListView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateControlList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SecurityNavigateControlList), navigationContext);
+            NavigateToView("Security", "ControlListView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateEditUserPcnNumber), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "EditUserPcnView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateEditUserSiteDetail), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "EditUserSiteDetailView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateFleetList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SecurityNavigateFleetList), navigationContext);
+            NavigateToView("Security", "FleetListView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("MapModuleAccessView", navigationContext, value);
+            NavigateToView("Security", "MapModuleAccessView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("MapRoleAccessView", navigationContext, value);
+            NavigateToView("Security", "MapRoleAccessView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(SecurityNavigateMapRoleRights), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedModuleName", value2 } });
+            NavigateToView("Security", "MapRoleRightsView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedModuleName", value2 } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateMapRolesToUser), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "LoginId", value2 }, { "Action", callback } });
+            NavigateToView("Security", "MapRolesToUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "LoginId", value2 }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
         {
-            Navigate(nameof(SecurityNavigateMapUserToFleet), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedFleetName", value2 }, { "DepartmentId", value3 } });
+            NavigateToView("Security", "MapUserToFleetView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedFleetName", value2 }, { "DepartmentId", value3 } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateRoleList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SecurityNavigateRoleList), navigationContext);
+            NavigateToView("Security", "RoleListView", navigationContext);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateUserList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(SecurityNavigateUserList), navigationContext);
+            NavigateToView("Security", "UserListView", navigationContext);
         }
     }
 }

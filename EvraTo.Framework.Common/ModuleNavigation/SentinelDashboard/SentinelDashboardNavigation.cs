@@ -18,13 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard
         /// <inheritdoc />
         public void NavigateActiveOverrideDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateActiveOverrideDetails), navigationContext, parameter);
+            NavigateToView("SentinelDashboard", "ActiveOverrideDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateSentinelDashboardStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateSentinelDashboardStartView), navigationContext, parameter);
+            NavigateToView("SentinelDashboard", "SentinelDashboardStartView", navigationContext, parameter);
         }
     }
 }

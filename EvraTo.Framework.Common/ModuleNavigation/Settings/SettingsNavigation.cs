@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Settings
         /// <inheritdoc />
         public void SettingNavigationVesselMaintenance()
         {
-            Navigate("VesselSettingsView");
+            NavigateToView("Settings", "VesselSettingsView");
         }
     }
 }

@@ -18,19 +18,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         /// <inheritdoc />
         public void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime)
         {
-            Navigate(nameof(NavigateIncidentReport), value, value2, value3, dateTime);
+            NavigateToView("SuperintendentDashboard", "IncidentReportView", value, value2, value3, dateTime);
         }
 
         /// <inheritdoc />
         public void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(NavigateInspections), parameter);
+            NavigateToView("Inspection", "InspectionSIRECausesReportNavigationView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToModule(string text, string text2)
         {
-            Navigate(nameof(NavigateToModule), text, text2);
+            NavigateToView("GeneralMaintenance", "MapModuleDialogView", text, text2);
         }
     }
 }

@@ -19,19 +19,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <inheritdoc />
         public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateHazoccLandingPage), items);
+            NavigateToView("HazOcs", "HazOccLandingPageView", items);
         }
 
         /// <inheritdoc />
         public void OpenEnvironmentalManagementLandingPage(object value)
         {
-            Navigate("LandingPageView", value);
+            NavigateToView("EnvironmentalManagement", "LandingPageView", value);
         }
 
         /// <inheritdoc />
         public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(OpenVoyageReportingLandingPage), items);
+            NavigateToView("TechnicalManagerDashboard", "VoyageReportingLandingPageView", items);
         }
     }
 }

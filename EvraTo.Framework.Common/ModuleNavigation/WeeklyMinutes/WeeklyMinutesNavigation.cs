@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
         /// <inheritdoc />
         public void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateAuditLogs), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "WeeklyMinutesId", text } });
+            NavigateToView("Weekly Minutes or Handover Notes", "WeeklyMinutesAuditLogsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "WeeklyMinutesId", text } });
         }
     }
 }

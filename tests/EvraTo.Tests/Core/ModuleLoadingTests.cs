@@ -109,18 +109,5 @@ namespace EvraTo.Tests.Core
             Assert.Null(moduleService.CreateViewModel("Sample", "SampleOverview", null, null));
             Assert.Throws<InvalidOperationException>(() => moduleService.CreateViewModel("Sample", "Missing", null, null));
         }
-
-        [Fact]
-        public void ANavigationOpensTheViewItNamesEvenWhenThatNameHoldsANavigationWord()
-        {
-            Start();
-            var moduleService = ServiceLocator.Current.GetInstance<IModuleService>();
-            moduleService.RegisterView<SampleView>("Sample", "VoyageDetailsView");
-            moduleService.RegisterView<SampleView>("Sample", "VoyageDetailsNavigationView");
-            var navigation = new EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementNavigation(moduleService);
-
-            Assert.Equal("VoyageDetailsNavigationView", navigation.FindView("VoyageDetailsNavigationView").ViewName);
-            Assert.Equal("VoyageDetailsView", navigation.FindView("NavigateToVoyageDetailsView").ViewName);
-        }
     }
 }

@@ -65,7 +65,7 @@ namespace EvraTo.Tests.Modules
                 host.Answer("GetDeletedJobs", "[{\"JobId\":\"J7\",\"JobName\":\"Clean filters\"},{\"JobId\":\"J8\"}]");
                 var views = ServiceLocator.Current.GetInstance<IModuleService>();
                 views.RegisterModule(new ModuleInfo("PlannedMaintenance", null));
-                views.RegisterView<object, RetrieveJobsViewModel>("PlannedMaintenance", "AddEditJobView");
+                views.RegisterView<object, RetrieveJobsViewModel>("PlannedMaintenance", "AddEditJobNavigationView");
                 var retrieve = new RetrieveJobsViewModel();
                 retrieve.HookContext(new NavigationContext("PlannedMaintenance", "RetrieveJobsView"));
                 await retrieve.OnNavigatedTo(new Dictionary<string, object> { { "SelectedVessel", new UserMenuItem { Identifier = "V1", DisplayText = "Aurora" } }, { "ParentId", "P" } });
@@ -75,7 +75,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("J7", retrieve.SelectedItem.JobId);
                 retrieve.RetrieveJobCommand.Execute(null);
 
-                Assert.Equal("PlannedMaintenance/AddEditJobView", host.Dialogs.Shown.Single());
+                Assert.Equal("PlannedMaintenance/AddEditJobNavigationView", host.Dialogs.Shown.Single());
                 Assert.Equal(new object[] { "Aurora", "V1", "J7" }, ((object[])host.Dialogs.ShownParameters.Single()).Take(3));
             }
         }

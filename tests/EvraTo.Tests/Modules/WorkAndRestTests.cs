@@ -52,7 +52,7 @@ namespace EvraTo.Tests.Modules
                 login.CrewDateOfBirth = new DateTime(1990, 4, 12, 15, 0, 0);
                 login.LoginCommand.Execute(null);
                 // The tests load no views, so the navigation names the crew view it was asked to open.
-                Assert.Contains("WorkAndRest.WorkAndRestCrewView", Assert.Single(host.Dialogs.Alerts));
+                Assert.Contains("WorkAndRest/WorkAndRestCrewView", Assert.Single(host.Dialogs.Alerts));
             }
         }
 
