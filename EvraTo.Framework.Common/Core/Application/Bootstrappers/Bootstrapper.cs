@@ -106,7 +106,12 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
             RegisterSingleton<ILoggerService, LoggerService>(container);
             RegisterSingleton<IDialogService, DialogService>(container);
             RegisterSingleton<INotificationService, NotificationService>(container);
-            RegisterSingleton<ISecurityService, SecurityService>(container);
+            if (!container.IsRegistered<ISecurityService>())
+            {
+                // The login view's check signs in at the sign-in service; the clients then carry its token.
+                container.RegisterInstance<ISecurityService>(new SecurityService { Authenticate = (userName, password) => new SignInService().SignIn(userName, password) });
+            }
+
             RegisterSingleton<IUserSessionDataService, UserSessionDataService>(container);
             RegisterSingleton<IThumbnailService, ThumbnailService>(container);
             RegisterSingleton<IConfigurationService, ConfigurationService>(container);
