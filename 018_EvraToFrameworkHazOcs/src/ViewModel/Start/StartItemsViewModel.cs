@@ -157,6 +157,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             Messenger.Default.Register<AddDefectNavigationViewParameters>(this, ID + "NavigateToAddDefect", NavigateToCreateDefect);
             Messenger.Default.Register<Dictionary<string, object>>(this, ID, NavigateAddDefect);
             Messenger.Default.Register<bool>(this, "RefreshChildRecords", RefreshListing);
+            Messenger.Default.Register<bool>(this, "RefreshHazOcc", RefreshListing);
         }
         public StartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "Haz Occs")
         {

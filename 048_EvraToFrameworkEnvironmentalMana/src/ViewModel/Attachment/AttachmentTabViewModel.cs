@@ -48,6 +48,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
 
         public AttachmentTabViewModel(INavigationContext context) : base(context, "ATTACHMENTS", false)
         {
+            // The add and edit record screens announce their uploads on this token before they
+            // close, so the selected record's attachments are reloaded.
+            Messenger.Default.Register<string>(this, Constant.EnvironmentAttachmentUploaded, OnAttachmentUploaded);
         }
 
         public AttachmentTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(),
@@ -114,6 +117,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
                             ? _parameter.PosId
                             : parameter.DischargeId, parameter.DischargeType.Value);
                 }
+            }
+        }
+
+        private void OnAttachmentUploaded(string message)
+        {
+            if (Items != null && !string.IsNullOrWhiteSpace(Items.Parameters?.SourceId))
+            {
+                Items.Refresh();
             }
         }
 
@@ -270,6 +281,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
             // Items is cleared.
             Messenger.Default.Unregister<EntityChangedMessage<DocumentDetailViewModel>>(this,
                 $"RefreshAttachments{_itemsId}", SetRefreshParam);
+            Messenger.Default.Unregister<string>(this, Constant.EnvironmentAttachmentUploaded, OnAttachmentUploaded);
 
             // Cleaning up the collection releases its own subscriptions before the reference is
             // dropped.

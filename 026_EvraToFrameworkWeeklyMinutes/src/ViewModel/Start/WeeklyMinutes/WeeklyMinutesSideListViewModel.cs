@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -256,6 +257,11 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
                 SelectedItem = this.FirstOrDefault();
             }
             SetURL();
+            // The start page shows the chosen week's date and status.
+            if (SelectedItem != null)
+            {
+                Messenger.Default.Send(SelectedItem.Entity, "SelectedWeeklyMinutesDate");
+            }
         }
 
         #endregion

@@ -452,6 +452,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             // not reach this one.
             Messenger.Default.Register<bool>(this, ID + "RefreshNonTradingDetails", RefreshNonTradingPeriodDetails);
             Messenger.Default.Register<bool>(this, ID, RefreshVesselImageDetail);
+            // The dry dock dialog opened from this tab reports its save on this token.
+            Messenger.Default.Register<bool>(this, "RefreshDryDockDetails", RefreshDryDockDetails);
         }
 
         public GeneralViewModel()
@@ -1500,6 +1502,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
         {
             // This unregisters the handler for the non-trading refresh token.
             Messenger.Default.Unregister<bool>(this, ID + "RefreshNonTradingDetails", RefreshNonTradingPeriodDetails);
+            Messenger.Default.Unregister<bool>(this, "RefreshDryDockDetails", RefreshDryDockDetails);
 
             if (_saveCommand != null) { _saveCommand = null; }
             if (_cancelCommand != null) { _cancelCommand = null; }

@@ -121,7 +121,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
             "Lube Oil Consumption", "Lube Oil Consumption", new ResourceIcon("LubeOilConsumptionGeometry"))
         {
             // Any message on this token with true reloads the listing.
-            Messenger.Default.Register<bool>("RefreshLubeOilConsumptionDashboardMessengerToken", RefreshListing);
+            Messenger.Default.Register<bool>(this, "RefreshLubeOilConsumptionDashboardMessengerToken", RefreshListing);
         }
         #endregion
 

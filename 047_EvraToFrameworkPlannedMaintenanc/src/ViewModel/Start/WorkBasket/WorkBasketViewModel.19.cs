@@ -33,6 +33,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             Messenger.Default.Register<bool>(this, "ReportWorkDoneToken", RefreshList);
             // The link JSA dialog returns the chosen JSA on ID + "LinkJSA".
             Messenger.Default.Register<JsaJobDetailResponseViewModel>(this, ID + "LinkJSA", AddJsaItem);
+            // The report work done wizard asks for the environmental logbook on this token.
+            Messenger.Default.Register<Dictionary<string, object>>(this, "NavigateToBrowsePageStartView", NavigateToBrowsePageStartView);
         }
 
         private void UnregisterMessengers()
@@ -41,6 +43,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             Messenger.Default.Unregister<bool>(this, "ReportEformSaveToken", RefreshList);
             Messenger.Default.Unregister<bool>(this, "ReportWorkDoneToken", RefreshList);
             Messenger.Default.Unregister<JsaJobDetailResponseViewModel>(this, ID + "LinkJSA", AddJsaItem);
+            Messenger.Default.Unregister<Dictionary<string, object>>(this, "NavigateToBrowsePageStartView", NavigateToBrowsePageStartView);
         }
 
         #endregion
