@@ -272,9 +272,12 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
                 switch (selecteditem.InvStatus)
                 {
                     case InvoiceStatus.Approved:
+                    case InvoiceStatus.InvoiceAvailableforPosting:
                     case InvoiceStatus.PostPartial:
                     case InvoiceStatus.Posted:
+                    case InvoiceStatus.InvoicePosted:
                     case InvoiceStatus.PaidPartial:
+                    case InvoiceStatus.PartialPayment:
                         shipData.AccountingCompanyId = selecteditem.CoyId;
                         shipData.VesselName = string.Empty;
                         // A negative InvoiceAmount passes true as the last argument, so a credit
@@ -283,6 +286,7 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
                         VMService.ModuleNavigationService.AccountsPayable.CreateEntityPayableAccounts(shipData, selecteditem.InvoiceVoucherNumber, selecteditem.InvoiceAmount < default(decimal));
                         break;
                     case InvoiceStatus.Paid:
+                    case InvoiceStatus.InvoicePaid:
                     case InvoiceStatus.Cleared:
                         // A post date after today sends the invoice to the prepayment screen,
                         // whatever its deferred state. Only invoices posted today or earlier reach

@@ -181,6 +181,7 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.Data
             GeneralLedgerClosingIssue,
             PurchaseLedgerClosingIssue,
             SalesLedgerClosingIssueCount,
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "TotalLedgerClosingIssue", KeyValue = "")]
             TotalLedgerClosingIssue,
         }
 

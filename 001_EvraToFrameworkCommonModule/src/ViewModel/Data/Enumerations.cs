@@ -537,17 +537,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VessFltCoreOnly,
             VessFltAllCos,
             VessFltExclFltTree,
+            [EnumValueData(Name = "AnalysisByMyFavoriteVessel", KeyValue = "F")]
             AnalysisByMyFavoriteVessel,
+            [EnumValueData(Name = "AnalysisByMyOfficeVessel", KeyValue = "O")]
             AnalysisByMyOfficeVessel,
+            [EnumValueData(Name = "AnalysisByMyResponsibilityVessel", KeyValue = "M")]
             AnalysisByMyResponsibilityVessel,
+            [EnumValueData(Name = "Fav", KeyValue = "F")]
             Fav,
             GeneralCargoDry,
             Inspections,
             MANAGED,
+            [EnumValueData(Name = "Office", KeyValue = "O")]
             Office,
+            [EnumValueData(Name = "Resp", KeyValue = "M")]
             Resp,
+            [EnumValueData(Name = "Responsibilities", KeyValue = "M")]
             Responsibilities,
+            [EnumValueData(Name = "Offices", KeyValue = "O")]
             Offices,
+            [EnumValueData(Name = "Favourites", KeyValue = "F")]
             Favourites,
         }
 

@@ -16,7 +16,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         ExchangeRevaluation,
         [EnumValueData(Name = "Accruals", KeyValue = "Accruals")]
         Accruals,
+        [EnumValueData(Name = "Exchange Revaluation", KeyValue = "Exchange Revaluation")]
         ExchangeReval = 4,
+        [EnumValueData(Name = "Exchange Revaluation", KeyValue = "Exchange Revaluation")]
         ExchangeRevalulation = 5,
     }
 }

@@ -195,9 +195,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Allocated = 17,
         AllowModification = 18,
         ApprovalAuthorised = 19,
+        [EnumValueData(Name = "Approved", KeyValue = "10")]
         Approved = 20,
         Authorised = 21,
         AvailableForPayment = 22,
+        [EnumValueData(Name = "AvailableForPosting", KeyValue = "10")]
         AvailableForPosting = 23,
         Cleared = 24,
         Complete = 25,
@@ -206,6 +208,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Confirmed = 28,
         DISPUTE = 29,
         Delete = 30,
+        [EnumValueData(Name = "Deleted", KeyValue = "99")]
         Deleted = 31,
         Discounted = 32,
         DiscountedInvoice = 33,
@@ -226,15 +229,19 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Open", KeyValue = "30")]
         Open = 48,
         Overdue = 49,
+        [EnumValueData(Name = "Paid", KeyValue = "30")]
         Paid = 50,
+        [EnumValueData(Name = "PaidPartial", KeyValue = "27")]
         PaidPartial = 51,
         PartiallyCompleted = 52,
+        [EnumValueData(Name = "PartiallyPaid", KeyValue = "27")]
         PartiallyPaid = 53,
         PaymentCompleted = 54,
         PaymentPending = 55,
         Pending = 56,
         PendingInvoice = 57,
         PostPartial = 58,
+        [EnumValueData(Name = "Posted", KeyValue = "20")]
         Posted = 59,
         QuarantineHold = 60,
         Query = 61,

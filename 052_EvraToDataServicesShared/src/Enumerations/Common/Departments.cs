@@ -1,11 +1,19 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
 namespace EvraTo.DataServices.Shared.Enumerations.Common
 {
+    /// <summary>
+    /// The keys are the server's department ids, as 001's Department gives them (Purchase is its Purchasing).
+    /// </summary>
     public enum Departments
     {
+        [EnumValueData(Name = "Technical", KeyValue = "TECH")]
         Technical,
         Marine,
         Operations,
+        [EnumValueData(Name = "Crew", KeyValue = "CREW")]
         Crew,
+        [EnumValueData(Name = "Office", KeyValue = "OFFICE")]
         Office,
         Crewing,
         Deck,
@@ -15,6 +23,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         OTHR,
         Personnel,
         Planning,
+        [EnumValueData(Name = "Purchase", KeyValue = "PRCH")]
         Purchase,
         QHSE,
         Ship,
