@@ -56,9 +56,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PSCInspection>>("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&userId={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fltType));
         }
 
-        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, string value = null)
+        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType)
         {
-            return this.Get<List<PSCRisk>>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&value={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
+            return this.GetInspPSCRiskAnalysis(cancellationToken, null, userId, fltType);
+        }
+
+        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string vesId, string userId, string fltType)
+        {
+            return this.Get<List<PSCRisk>>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?vesId={0}&userId={1}&fltType={2}", cancellationToken, QueryString.Value(vesId), QueryString.Value(userId), QueryString.Value(fltType));
         }
 
         public Task<List<SireInspection>> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2)

@@ -230,9 +230,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
         }
 
-        public Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string empty, CancellationToken token)
+        public Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string clientId, CancellationToken token)
         {
-            return this.Get<List<PayScaleItemDetail>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", token, QueryString.Value(empty));
+            return this.Get<List<PayScaleItemDetail>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?clientId={0}", token, QueryString.Value(clientId));
         }
 
         public Task<List<ManualAdjustmentResponse>> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)

@@ -50,7 +50,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
         /// </summary>
-        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, string value = null);
+        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis, for one vessel
+        /// </summary>
+        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string vesId, string userId, string fltType);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo

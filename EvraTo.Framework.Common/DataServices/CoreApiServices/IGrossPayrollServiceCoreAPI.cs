@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems
         /// </summary>
-        Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string empty, CancellationToken token);
+        Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string clientId, CancellationToken token);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRoles
         /// </summary>
-        Task<List<UserRoleDetail>> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken);
+        Task<List<UserRoleDetail>> GetAvailableRoles(string userId, bool isVesselView, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRolesForUser

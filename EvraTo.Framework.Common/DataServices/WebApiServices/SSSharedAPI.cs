@@ -64,9 +64,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<AuthorizationRightsResponse>, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetAuthorizationRights", request, cancellationToken);
         }
 
-        public Task<List<UserRoleDetail>> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken)
+        public Task<List<UserRoleDetail>> GetAvailableRoles(string userId, bool isVesselView, CancellationToken cancellationToken)
         {
-            return this.Get<List<UserRoleDetail>>("api/v1/SSSharedAPI/GetAvailableRoles?empty={0}&isVesselView={1}", cancellationToken, QueryString.Value(empty), QueryString.Value(isVesselView));
+            return this.Get<List<UserRoleDetail>>("api/v1/SSSharedAPI/GetAvailableRoles?userId={0}&isVesselView={1}", cancellationToken, QueryString.Value(userId), QueryString.Value(isVesselView));
         }
 
         public Task<List<MappingDetails>> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken)
