@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Common", "AddSupportingDocumentView", navigationContext, items);
+            NavigateToView("Common", "POSupportingDocNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
         {
-            NavigateToView("Common", "CloseDefectWorkOrderDialogView", navigationContext, text, text2, value);
+            NavigateToView("Common", "CloseDefectWorkOrderDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -469,7 +469,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Common", "DocumentRequestHistoryView", navigationContext, value);
+            NavigateToView("Common", "DocumentRequestHistoryView", navigationContext, new Dictionary<string, object> { { "DocumentId", value } });
         }
 
         /// <inheritdoc />
@@ -589,7 +589,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateInvoiceComparator(object value)
         {
-            NavigateToView("Invoicing", "InvoiceComparatorReportView", value);
+            NavigateToView("Invoicing", "InvoiceCamparatorView", value);
         }
 
         /// <inheritdoc />
@@ -625,7 +625,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "LinkJsaDialogView", navigationContext, parameter);
+            NavigateToView("Common", "LinkVesselJSADialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -691,7 +691,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, text, text2, value, items, flag, flag2, flag3, flag4, text3, flag5);
+            NavigateToView("Common", "CommonMapComponentView", navigationContext, new object[] { value, text3, text, null, null, text2, items, flag3, flag2, flag4, flag, flag5 });
         }
 
         /// <inheritdoc />
@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            NavigateToView("CrewMaintenance", "MapAppraisalQuestionsView", navigationContext, parameter);
+            NavigateToView("Common", "MapQuestionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items)
         {
-            NavigateToView("Common", "MapSparesDialogView", navigationContext, text, value, text2, items);
+            NavigateToView("Common", "MapSparesDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value }, { "ComponentId", text2 }, { "PartListKey", items } });
         }
 
         /// <inheritdoc />
@@ -733,7 +733,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            NavigateToView("Common", "MarineRankLookupView", navigationContext, value, callback);
+            NavigateToView("Common", "MarineRankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -817,7 +817,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoicePreviewDocumentView", navigationContext, items);
+            NavigateToView("Common", "CompanyMaintainerDocumentPreviewDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -865,7 +865,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Common", "CompanyLookupView", navigationContext, value);
+            NavigateToView("Common", "YardLookupView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -1135,7 +1135,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            NavigateToView("Common", "InsuranceClaimLookupView", navigationContext, text, callback);
+            NavigateToView("Common", "InsuranceClaimLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -1213,13 +1213,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Common", "MapAssociatedJobView", navigationContext, items);
+            NavigateToView("Common", "MapAssociatedJobView", navigationContext, System.Tuple.Create(items["ParentId"] as string, items["VesselId"] as string, items["VesselName"] as string));
         }
 
         /// <inheritdoc />
         public void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("Common", "MapCompanyAccountPayableGroupDialogView", navigationContext, value, callback);
+            NavigateToView("Common", "MapCompanyAccountPayableGroupDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "ActionDetail", callback } });
         }
 
         /// <inheritdoc />
@@ -1231,7 +1231,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            NavigateToView("Common", "MapRiskAssessmentView", navigationContext, parameter);
+            NavigateToView("Common", "MapMaintainerRiskAssessmentsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1351,7 +1351,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, parameter);
+            NavigateToView("Common", "CommonUpdateJobDescriptionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Home
         /// <inheritdoc />
         public void NavigateVesselOverview(string text)
         {
-            NavigateToView("Invoicing", "VesselCashAccountOverviewStartView", text);
+            NavigateToView("Home", "VesselOverviewView", text);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PositionList
         /// <inheritdoc />
         public void NavigateVesselPosition(string text, string text2)
         {
-            NavigateToView("PositionList", "VesselPositionView", text, text2);
+            NavigateToView("PositionList", "PositionListStartView", new PositionListParameter { Filter = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreviewFilter { VesselId = text } });
         }
     }
 }
