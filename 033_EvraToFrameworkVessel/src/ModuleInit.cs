@@ -43,10 +43,10 @@ namespace EvraTo.Framework.Vessel
             moduleService.RegisterView<View.Start.SubViews.Performance.MainEnginePerformanceStartView>("Vessel", "MainEnginePerformanceStartView");
             moduleService.RegisterView<View.Start.SubViews.DimensionCapacities.VesselLubOilAddEditView>("Vessel", "VesselLubOilAddEditView");
             moduleService.RegisterView<View.Start.SubViews.DimensionCapacities.VesselBallastAddEditView>("Vessel", "VesselBallastAddEditView");
-            moduleService.RegisterView<View.Start.SubViews.Communications.CommunicationAddEditView>("Vessel", "CommunicationAddEditView");
+            moduleService.RegisterView<View.Start.SubViews.Communications.CommunicationAddEditView, ViewModels.Start.Communications.CommunicationNavigationViewModel>("Vessel", "CommunicationAddEditView");
             moduleService.RegisterView<View.Start.SubViews.Performance.PerformanceDialogView>("Vessel", "PerformanceDialogView");
             // The two-type form pairs the view with a specific view model, while the single-type
-            // form leaves the view model to the view itself.
+            // form leaves the view model to the view itself, or to the one its name stands for.
             moduleService.RegisterView<View.Start.SubViews.Crew.COBConfigurationNavigationView, ViewModels.Start.Crew.COBConfigurationNavigationViewModel>("Vessel", "COBConfigurationNavigationView");
             moduleService.RegisterView<View.Start.SubViews.Crew.CrewPersonalDetailsNavigationView, ViewModels.Start.Crew.CrewPersonalDetailsNavigationViewModel>("Vessel", "CrewPersonalDetailsNavigationView");
             // The empty InjectionConstructor makes Unity build this view model with its
@@ -57,14 +57,14 @@ namespace EvraTo.Framework.Vessel
             // construction route. Unity has to be able to resolve those two string arguments, or
             // opening this key fails at resolve time.
             moduleService.RegisterView<View.Start.SubViews.Management.ManagementAddEditView, ViewModels.Start.Management.ManagementAddEditNavigationViewModel>("Vessel", "WorkflowManagementAddEditView", new InjectionConstructor(typeof(string), typeof(string)));
-            moduleService.RegisterView<View.Start.SubViews.Contracts.ContractSupplierAddEditView>("Vessel", "ContractSupplierAddEditView");
-            moduleService.RegisterView<View.Start.SubViews.Crew.CrewUnionAddEditDialogView>("Vessel", "CrewUnionAddEditDialogView");
+            moduleService.RegisterView<View.Start.SubViews.Contracts.ContractSupplierAddEditView, ViewModels.Start.Contracts.ContractSupplierDialogViewModel>("Vessel", "ContractSupplierAddEditView");
+            moduleService.RegisterView<View.Start.SubViews.Crew.CrewUnionAddEditDialogView, ViewModels.Start.Crew.CrewUnionDialogViewModel>("Vessel", "CrewUnionAddEditDialogView");
             moduleService.RegisterView<View.Start.SubViews.Performance.PerformanceReportView>("Vessel", "PerformanceReportView");
             moduleService.RegisterView<View.Start.SubViews.DimensionCapacities.VesselBilgeTankAddEditView>("Vessel", "VesselBilgeTankAddEditView");
             moduleService.RegisterView<View.Start.SubViews.DimensionCapacities.VesselSludgeOilAddEditView>("Vessel", "VesselSludgeOilAddEditView");
             moduleService.RegisterView<View.Start.SubViews.MonthlyPerformance.MonthlyPerformanceTabView>("Vessel", "MonthlyPerformanceTabView");
             moduleService.RegisterView<View.Start.SubViews.Performance.InvalidEngineDetailsView, ViewModels.Start.Performance.InvalidEngineDetailsViewModel>("Vessel", "InvalidEngineDetailsView");
-            moduleService.RegisterView<View.Start.SubViews.AddVessel.AddVesselView>("Vessel", "AddVesselView");
+            moduleService.RegisterView<View.Start.SubViews.AddVessel.AddVesselView, ViewModels.Start.AddVessel.AddVesselWizardViewModel>("Vessel", "AddVesselView");
             moduleService.RegisterView<View.Start.SubViews.AddVessel.AddEditFairplayDialogView, ViewModels.Start.AddVessel.AddEditFairplayDialogViewModel>("Vessel", "AddEditFairplayDialogView");
             moduleService.RegisterView<View.Start.SubViews.ComparePerformance.ComparePerformanceView>("Vessel", "ComparePerformanceView");
             moduleService.RegisterView<View.Start.SubViews.Performance.SubTabs.MainGeneratorTrialAddEditView>("Vessel", "MainGeneratorTrialAddEditView");

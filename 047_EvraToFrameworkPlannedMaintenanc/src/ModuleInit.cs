@@ -180,7 +180,7 @@ namespace EvraTo.Framework.PlannedMaintenance
             moduleService.RegisterView<AdjustStockView, ViewModel.Start.Spares.AdjustStockViewModel>("PlannedMaintenance", "AdjustStockView");
 
             moduleService.RegisterView<SparesAddEditView>("PlannedMaintenance", "SparesAddEditView");
-            moduleService.RegisterView<View.Start.MapJob.MapJobView>("PlannedMaintenance", "MapJobView");
+            moduleService.RegisterView<View.Start.MapJob.MapJobView, ViewModel.Start.MapJob.MapJobWizardViewModel>("PlannedMaintenance", "MapJobView");
 
             moduleService.RegisterView<View.Start.AddJobs.CloneResourceView>("PlannedMaintenance",
                  "CloneResourceView");

@@ -42,25 +42,26 @@ namespace EvraTo.Framework.EnvironmentalManagement
             // together, which a string literal would not do.
             moduleService.RegisterView<BrowsePageStartView, BrowsePageStartViewModel>("EnvironmentalManagement", Common.ModuleNavigation.EnvironmentalManagement.Constants.BrowsePageStartView);
 
-            // From here to line 39, views are registered on their own, with no view model type,
-            // under string literals. Callers must pass the exact same text, because nothing checks
-            // it when the code is compiled.
-            moduleService.RegisterView<View.AddDischargeWaste.AddSewageDischargeView>("EnvironmentalManagement", "AddEditSewageDischargeView");
+            // From here to the inadequacy views, views are registered under string literals; those
+            // whose markup names no view model are paired with the one ViewModelLocator names for
+            // them. Callers must pass the exact same text, because nothing checks it when the code
+            // is compiled.
+            moduleService.RegisterView<View.AddDischargeWaste.AddSewageDischargeView, ViewModel.AddDischargeWaste.AddEditSewageDischargeViewModel>("EnvironmentalManagement", "AddEditSewageDischargeView");
 
-            moduleService.RegisterView<View.AddDischargeWaste.AddGarbageDischargeView>("EnvironmentalManagement", "AddEditGarbageDischargeView");
+            moduleService.RegisterView<View.AddDischargeWaste.AddGarbageDischargeView, ViewModel.AddDischargeWaste.AddEditGarbageDischargeViewModel>("EnvironmentalManagement", "AddEditGarbageDischargeView");
 
             // This type comes from View.Add_Discharge_Waste, which is a different namespace from
             // View.AddDischargeWaste two lines above. Both namespaces are in use across this file,
             // so the prefix has to match where the class actually lives.
             moduleService.RegisterView<View.Add_Discharge_Waste.AddAccidentalOrExceptionalDischargeView>("EnvironmentalManagement", "AddAccidentalOrExceptionalDischargeView");
 
-            moduleService.RegisterView<View.AddDischargeWaste.AddGarbageBulkDischargesView>("EnvironmentalManagement", "AddGarbageBulkDischargesView");
+            moduleService.RegisterView<View.AddDischargeWaste.AddGarbageBulkDischargesView, ViewModel.AddDischargeWaste.AddEditGarbageBulkDischargesViewModel>("EnvironmentalManagement", "AddGarbageBulkDischargesView");
             // The key is spelled "InadequacyDialogView", while the type name is spelled as shown.
             // Callers must use the key's spelling.
-            moduleService.RegisterView<View.Inadequacy.InadequacyDilaogView>("EnvironmentalManagement", "InadequacyDialogView");
+            moduleService.RegisterView<View.Inadequacy.InadequacyDilaogView, ViewModel.Inadequacy.InadequacyDialogViewModel>("EnvironmentalManagement", "InadequacyDialogView");
             moduleService.RegisterView<View.Inadequacy.AddInadequacyDialogView>("EnvironmentalManagement", "AddEditInadequacyDialogView");
             moduleService.RegisterView<View.Inadequacy.InadequacySummaryView>("EnvironmentalManagement", "InadequacySummaryView");
-            moduleService.RegisterView<View.Inadequacy.AddInadequacyMarpolDialogView>("EnvironmentalManagement", "AddEditInadequacyMarpolDialogView");
+            moduleService.RegisterView<View.Inadequacy.AddInadequacyMarpolDialogView, ViewModel.Inadequacy.AddEditInadequacyMarpolDialogViewModel>("EnvironmentalManagement", "AddEditInadequacyMarpolDialogView");
 
             // The key comes from the constant AddCagoWasteDischargeView, while the view model name
             // says AddEdit. Look up the constant's own name when searching for callers.

@@ -110,12 +110,14 @@ namespace EvraTo.Framework.Common.Services
 
         /// <summary>
         /// Creates the view model of a registered view, hands it the navigation context and the
-        /// parameter, and returns it; null when the view has no registered view model.
+        /// parameter, and returns it. A view registered without one gets the view model its name stands
+        /// for in its own assembly ("XView" gives "XViewModel"); null when there is none.
         /// </summary>
         object CreateViewModel(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides);
 
         /// <summary>
-        /// Creates a registered view with its view model as data context.
+        /// Creates a registered view with its view model as data context; a view registered without a
+        /// view model whose markup or constructor sets a data context keeps that one.
         /// </summary>
         object CreateView(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides);
     }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Services
         public Type ViewType { get; private set; }
 
         /// <summary>
-        /// Gets the view model's type, or null when the view creates its own.
+        /// Gets the view model's type, or null when the view is registered without one.
         /// </summary>
         public Type ViewModelType { get; private set; }
     }

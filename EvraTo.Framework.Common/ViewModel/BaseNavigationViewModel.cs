@@ -196,7 +196,8 @@ namespace EvraTo.Framework.Common.ViewModel
 
         /// <summary>
         /// Called by navigation when the view is shown with a parameter: the model is initialised the first
-        /// time, then refreshed for the parameter.
+        /// time, then navigated to with the parameter (<see cref="NavigateTo(object)"/>, which refreshes it
+        /// unless overridden) and refreshed asynchronously.
         /// </summary>
         public async Task OnNavigatedTo(object parameter)
         {
@@ -214,7 +215,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             Parameter = parameter;
-            Refresh(parameter);
+            NavigateTo(parameter);
             await RefreshAsync(parameter);
             IsDataLoaded = true;
         }

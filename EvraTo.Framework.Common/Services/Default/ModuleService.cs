@@ -234,15 +234,16 @@ namespace EvraTo.Framework.Common.Services.Default
         public object CreateViewModel(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides)
         {
             var registration = GetRegistrationOrThrow(modulePath, viewName);
-            if (registration.ViewModelType == null)
+            var viewModelType = registration.ViewModelType ?? ViewModelTypeByName(registration.ViewType);
+            if (viewModelType == null)
             {
                 return null;
             }
 
             var key = Key(modulePath, viewName);
-            var viewModel = _container.IsRegistered(registration.ViewModelType, key)
-                ? _container.Resolve(registration.ViewModelType, key, overrides ?? new ResolverOverride[0])
-                : _container.Resolve(registration.ViewModelType, overrides ?? new ResolverOverride[0]);
+            var viewModel = _container.IsRegistered(viewModelType, key)
+                ? _container.Resolve(viewModelType, key, overrides ?? new ResolverOverride[0])
+                : _container.Resolve(viewModelType, overrides ?? new ResolverOverride[0]);
             ViewModelBinder.Attach(viewModel, navigationContext, parameter);
             return viewModel;
         }
@@ -251,8 +252,12 @@ namespace EvraTo.Framework.Common.Services.Default
         public object CreateView(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides)
         {
             var registration = GetRegistrationOrThrow(modulePath, viewName);
-            var viewModel = CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
             var view = _container.Resolve(registration.ViewType);
+
+            // A view registered without a view model keeps the DataContext its markup or constructor gives it.
+            var viewModel = registration.ViewModelType == null && ViewModelBinder.GetDataContext(view) != null
+                ? null
+                : CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
             if (viewModel != null)
             {
                 ViewModelBinder.SetDataContext(view, viewModel);
@@ -274,6 +279,26 @@ namespace EvraTo.Framework.Common.Services.Default
         private static ManifestConfiguration CreateManifestConfiguration()
         {
             return new ManifestConfiguration { PurposeCodeMaintainerUrl = ConfigurationManager.AppSettings["PurposeCodeMaintainerUrl"], ReportDetailUrl = ConfigurationManager.AppSettings["ReportDetailUrl"] };
+        }
+
+        /// <summary>
+        /// Gets the view model that a view's name stands for ("WorkBasketView" or "WorkBasket" gives
+        /// "WorkBasketViewModel") in the view's own assembly, or null.
+        /// </summary>
+        private static Type ViewModelTypeByName(Type viewType)
+        {
+            var name = (viewType.Name.EndsWith("View", StringComparison.Ordinal) ? viewType.Name.Substring(0, viewType.Name.Length - 4) : viewType.Name) + "ViewModel";
+            Type[] types;
+            try
+            {
+                types = viewType.Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+
+            return types.FirstOrDefault(t => t != null && t.Name == name && t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters);
         }
 
         private static string Key(string modulePath, string viewName)

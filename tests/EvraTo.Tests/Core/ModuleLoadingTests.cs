@@ -106,7 +106,7 @@ namespace EvraTo.Tests.Core
             var configured = (SampleViewModel)moduleService.CreateViewModel("Sample", "SampleConfigured", null, null);
             Assert.Equal("configured", configured.Source);
 
-            Assert.Null(moduleService.CreateViewModel("Sample", "SampleOverview", null, null));
+            Assert.IsType<SampleViewModel>(moduleService.CreateViewModel("Sample", "SampleOverview", null, null));
             Assert.Throws<InvalidOperationException>(() => moduleService.CreateViewModel("Sample", "Missing", null, null));
         }
 
