@@ -198,11 +198,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
         }
 
         /// <summary>
-        /// Only picks one of the cached panes and never builds a new one. _listDetail and
-        /// _vesselDetail are never assigned here, so Details can come back null.
+        /// Picks one of the two panes, which are created once over this view model's context on the
+        /// first call; a vessel change in either pane re-evaluates the commands.
         /// </summary>
         protected override INavigationChild CreateDetail()
         {
+            _listDetail = _listDetail ?? new VesselListingDetailViewModel(NavigationContext, RaiseCommandChanges);
+            _vesselDetail = _vesselDetail ?? new StartItemViewModel(NavigationContext, RaiseCommandChanges);
             if (IsVesselView == false)
             {
                 if (Visibility)
