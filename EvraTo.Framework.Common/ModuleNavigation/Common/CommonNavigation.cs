@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items)
         {
-            Navigate(nameof(NavigateMapSparesDialog), navigationContext, text, value, text2, items);
+            Navigate(nameof(NavigateMapSparesDialog), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value }, { "ComponentId", text2 }, { "PartListKey", items } });
         }
 
         /// <inheritdoc />

@@ -52,6 +52,16 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
     }
 
     /// <summary>
+    /// Builds the chat address from the page the chat is opened for.
+    /// </summary>
+    /// <param name="parameter">The parameter.</param>
+    protected override void Refresh(object parameter)
+    {
+        ExtractParameters(parameter);
+        UpdateURL();
+    }
+
+    /// <summary>
     /// Extracts the parameters.
     /// </summary>
     /// <param name="parameter">The parameter.</param>

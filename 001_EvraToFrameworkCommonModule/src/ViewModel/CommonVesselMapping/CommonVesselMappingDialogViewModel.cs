@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonVesselMapping
         /// Only a CommonViewNavigationParameter is read; otherwise all mapping fields keep their
         /// defaults, so a final save is never attempted.
         /// </summary>
-        private void ExtractParameter(object parameter)
+        protected override void ExtractParameter(object parameter)
         {
             if (parameter != null && parameter is CommonViewNavigationParameter)
             {

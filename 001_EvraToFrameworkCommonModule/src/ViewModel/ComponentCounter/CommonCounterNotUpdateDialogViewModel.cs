@@ -64,6 +64,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ComponentCounter
         #region Methods
 
         /// <summary>
+        /// Shows the components the dialog is opened with.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
+
+        /// <summary>
         /// Only a List of NonUpdatedCounterComponentResponse is accepted; any other parameter type
         /// leaves ComponentList untouched rather than clearing it.
         /// </summary>

@@ -80,6 +80,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 
             CloseAfterSave();
         }
+
+        /// <summary>
+        /// The part list is built from what the parameter the dialog is opened with supplies.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+            PartList = new MapSparesCollectionViewModel(NavigationContext, _addedParts, _vesselId, _componentId) { OnSelectionChanged = RaiseCommandChanges };
+        }
+
         void ExtractParameters(object parameter)
         {
             if (parameter is Dictionary<string, object>)

@@ -139,6 +139,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// Reads the caller's settings and callback from the parameter the lookup is opened with.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
+
+        /// <summary>
         /// Both commands are created lazily by their getters, so reading them here also creates
         /// them.
         /// </summary>

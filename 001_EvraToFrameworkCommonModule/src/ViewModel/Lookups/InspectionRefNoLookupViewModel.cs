@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #region Command Methods
 
         /// <summary>
-        /// The list is built from the current field values, so ExtractParameters must run before
-        /// Initialise or the list starts with null type and reference number. base.Initialise is
-        /// not called here.
+        /// The list is built from the current field values, before Refresh reads the parameter; Search
+        /// hands the type and reference number read from it to the list. base.Initialise is not
+        /// called here.
         /// </summary>
         protected override void Initialise()
         {
@@ -123,6 +123,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.RaiseCommandChanges();
         }
 
+
+        /// <summary>
+        /// Reads the type and reference number from the parameter the lookup is opened with.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
 
         /// <summary>
         /// Only an InspectionChapterReferenceRequest is accepted. Any other parameter leaves the
@@ -212,6 +220,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectCommand = null;
             base.Cleanup();
         }
-        partial void OnInspectionReferenceNumberChanged();
+        private void OnInspectionReferenceNumberChanged()
+        {
+            RaiseCommandChanges();
+        }
     }
 }

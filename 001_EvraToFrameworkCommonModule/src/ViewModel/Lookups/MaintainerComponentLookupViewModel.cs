@@ -88,8 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public MaintainerComponentLookupViewModel() : base("Component Lookup", "Component Lookup")
         {
-            // Design-time sample data only; at runtime the list starts unset and Search does
-            // nothing until ComponentsList is assigned.
+            // Design-time sample data only; at run time the list is built in Refresh.
             if (IsInDesignMode)
             {
                 ComponentName = "a";
@@ -110,6 +109,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
 
             base.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Reads the caller's callback from the parameter the lookup is opened with and builds the
+        /// list.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+            ComponentsList = new MaintainerComponentLookupPreviewViewModel(NavigationContext, ComponentName);
+            ComponentsList.OnSelectedItemChange += OnSelectedItemChanged;
         }
 
         private void ExtractParameters(Object parameter)

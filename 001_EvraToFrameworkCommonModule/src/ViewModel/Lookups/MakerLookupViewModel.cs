@@ -177,6 +177,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// Reads the caller's callback from the parameter the lookup is opened with.
+        /// </summary>
+        /// <param name="parameter">The parameter.</param>
+        protected override void Refresh(object parameter)
+        {
+            this.ExtractParameters(parameter);
+        }
+
+        /// <summary>
         /// Extracts the parameters.
         /// </summary>
         /// <param name="parameter">The parameter.</param>

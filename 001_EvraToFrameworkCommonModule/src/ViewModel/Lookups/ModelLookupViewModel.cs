@@ -64,6 +64,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
         }
 
+        /// <summary>
+        /// Parameters are read first because the preview list is built from the category id they
+        /// supply.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+            ModelList = new ModelLookupPreviewViewModel(NavigationContext, ModelName, _componentCategoryId);
+            ModelList.OnSelectedItemChange += OnSelectedItemChanged;
+        }
+
         public override void RaiseCommandChanges()
         {
             if (SelectCommand != null)
@@ -110,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 IsInitialLoad = false;
             }
 
-            // ModelList must already be set here; the constructor only creates it in design mode.
+            // ModelList is built in Refresh when the lookup is opened.
             ModelList.ModelName = ModelName;
             ModelList.Refresh();
             // Busy is released right after Refresh is called, not when the results arrive.

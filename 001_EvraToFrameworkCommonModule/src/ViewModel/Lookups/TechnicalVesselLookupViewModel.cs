@@ -116,6 +116,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.RaiseCommandChanges();
         }
 
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
+
         private void ExtractParameters(object parameter)
         {
             // A parameter of any other type leaves the callback unset, so selecting then only
@@ -183,7 +188,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectCommand = null;
             base.Cleanup();
         }
-        partial void OnVesselNameChanged();
-        partial void OnAccountingCompanyIdChanged();
+        private void OnVesselNameChanged()
+        {
+            RaiseCommandChanges();
+        }
+
+        private void OnAccountingCompanyIdChanged()
+        {
+            RaiseCommandChanges();
+        }
     }
 }

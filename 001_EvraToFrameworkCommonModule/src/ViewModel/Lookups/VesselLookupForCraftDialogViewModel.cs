@@ -113,6 +113,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// Reads the caller's callback and assignment type from the parameter the dialog is opened
+        /// with.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
+
+        /// <summary>
         /// Event store parameter
         /// </summary>
         /// <param name="parameter"></param>

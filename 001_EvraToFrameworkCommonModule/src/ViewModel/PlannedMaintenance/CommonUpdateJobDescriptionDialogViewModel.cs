@@ -132,6 +132,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Methods
 
         /// <summary>
+        /// Reads the job description the dialog is opened with.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+        }
+
+        /// <summary>
         /// Only PMSNavigationParameter is handled; other parameters leave both descriptions unset,
         /// and CanSave then stays false.
         /// </summary>
@@ -184,6 +192,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         #endregion Methods
-        partial void OnUpdatedJobDescriptionChanged();
+        private void OnUpdatedJobDescriptionChanged()
+        {
+            RaiseCommandChanges();
+        }
     }
 }

@@ -101,6 +101,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         }
 
         /// <summary>
+        /// The tabs are built from what the parameter the library is opened with supplies.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractParameters(parameter);
+            _questionLibraryTab = new QuestionLibraryTabViewModel(NavigationContext, _vlkIdSource, CanMapQuestion, _isMultiSelect, RaiseCommandChanges, _mappedQuestionIds);
+            this.TabItems = new TabCollectionViewModel(NavigationContext, new TabItemViewModel[]
+            {
+                _questionLibraryTab,
+                new UserDefinedListLibraryTabViewModel(NavigationContext, _vlkIdSource)
+            });
+        }
+
+        /// <summary>
         /// The parameter is ignored unless it is a CommonViewNavigationParameter; in that case the
         /// fields keep their previous values.
         /// </summary>

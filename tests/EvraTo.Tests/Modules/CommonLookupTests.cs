@@ -1,0 +1,83 @@
+using System.Linq;
+using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 001: the lookups and dialogs other screens open with a parameter and a way back (the vessel
+    /// lookup, the job description editor).
+    /// </summary>
+    public class CommonLookupTests
+    {
+        [Fact]
+        public async Task TheVesselLookupHandsTheChosenVesselToTheScreenThatOpenedIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselLookupSearch", "[{\"VesselId\":\"V1\",\"VesselName\":\"Aurora\"},{\"VesselId\":\"V2\",\"VesselName\":\"Aurora Star\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, CommonVesselLookupViewModel>("Common", "CommonVesselLookupView");
+                var context = new NavigationContext("PlannedMaintenance", "WorkBasketView");
+                BaseScrollItem<VesselLookupWrapper> chosen = null;
+                var picker = new CommonVesselLookupControlViewModel(context, vessel => chosen = vessel, true);
+                picker.SearchCommand.Execute(null);
+
+                Assert.Equal("Common/CommonVesselLookupView", host.Dialogs.Shown.Single());
+                var lookup = (CommonVesselLookupViewModel)views.CreateViewModel("Common", "CommonVesselLookupView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => lookup.IsDataLoaded);
+                lookup.VesselName = "Aurora";
+                lookup.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => lookup.VesselList.Count == 2);
+                lookup.VesselList.SelectedItem = lookup.VesselList[1];
+                lookup.SelectCommand.Execute(null);
+
+                Assert.True((bool)JObject.Parse(host.BodyOf("GetVesselLookupSearch"))["IsVesselsCurrentlyInManagement"]);
+                Assert.Equal("V2", chosen.Entity.VesselId);
+                Assert.Same(chosen, picker.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedJobDescriptionCanBeSavedBackToTheJobThatOpenedIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, CommonUpdateJobDescriptionDialogViewModel>("Common", "CommonUpdateJobDescriptionDialogView");
+                var context = new NavigationContext("PlannedMaintenance", "ImportJobsView");
+                var job = new ImportJobDetailViewModel(new ImportJobDetail(), context) { GuidelineDescription = "Clean the filters" };
+                job.UpdateJobDescriptionCommand.Execute(null);
+
+                Assert.Equal("Common/CommonUpdateJobDescriptionDialogView", host.Dialogs.Shown.Single());
+                var dialog = (CommonUpdateJobDescriptionDialogViewModel)views.CreateViewModel("Common", "CommonUpdateJobDescriptionDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.IsDataLoaded);
+                Assert.Equal("Clean the filters", dialog.UpdatedJobDescription);
+                Assert.False(dialog.SaveCommand.CanExecute(null));
+
+                var saveChanged = false;
+                dialog.SaveCommand.CanExecuteChanged += (sender, e) => saveChanged = true;
+                dialog.UpdatedJobDescription = "Clean the filters and strainers";
+                Assert.True(saveChanged);
+                Assert.True(dialog.SaveCommand.CanExecute(null));
+                dialog.SaveCommand.Execute(null);
+
+                Assert.Equal("Clean the filters and strainers", job.GuidelineDescription);
+                job.Cleanup();
+            }
+        }
+    }
+}
