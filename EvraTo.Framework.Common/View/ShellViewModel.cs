@@ -123,6 +123,7 @@ namespace EvraTo.Framework.Common.View
                 var view = _moduleService.CreateView(modulePath, viewName, context, parameter);
                 var tab = new ShellTab(modulePath + " - " + viewName, context, view);
                 context.Closed += (sender, e) => Tabs.Remove(tab);
+                context.Activated += (sender, e) => SelectedTab = tab;
                 Tabs.Add(tab);
                 SelectedTab = tab;
                 Status = "Opened " + viewName;

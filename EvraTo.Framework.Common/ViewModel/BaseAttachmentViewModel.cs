@@ -324,7 +324,8 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Uploads every document, then runs <see cref="CloseAfterSaveAction"/>.
+        /// Uploads every document, then runs <see cref="CloseAfterSaveAction"/>, or <see cref="CloseAction"/> when the
+        /// dialog was given only the one close action.
         /// </summary>
         protected virtual async void Save()
         {
@@ -347,7 +348,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             ClearIsDirty();
-            CloseAfterSaveAction?.Invoke();
+            (CloseAfterSaveAction ?? CloseAction)?.Invoke();
         }
 
         /// <summary>

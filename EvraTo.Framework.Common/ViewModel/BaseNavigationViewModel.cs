@@ -390,11 +390,13 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Asks the view to close.
+        /// Closes the view: raises <see cref="Closed"/>, then closes the view's navigation context, which
+        /// closes its tab or dialog.
         /// </summary>
         public virtual void Close()
         {
             Closed?.Invoke(this, EventArgs.Empty);
+            NavigationContext?.Close();
         }
 
         /// <summary>

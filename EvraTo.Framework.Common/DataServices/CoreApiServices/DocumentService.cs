@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Configuration;
+using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
@@ -10,12 +12,16 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ReportMaintainer;
+using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using Newtonsoft.Json.Linq;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
-    /// Calls the DocumentAPI web API at the address in appSettings["DocumentService"].
+    /// Calls the DocumentAPI web API at the address in appSettings["DocumentService"]. A download route answers the
+    /// document as JSON (its Identifier, Mimetypestring and ByteStream, the bytes in Base64), which is written to a
+    /// local file whose path is returned; an upload sends the file's bytes.
     /// </summary>
     public class DocumentService : WebApiService, IDocumentService
     {
@@ -36,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> DownloadCloudDocument(string ettId, string datId, DocumentCategory category, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), progress, cancellationToken);
+            return this.Download(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), null, progress, null, cancellationToken);
         }
 
         public Task<object> DownloadDocumentsFromCloud(DocumentDownloadParameters documentDownloadParameters)
@@ -46,7 +52,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> DownloadMOCCloudDocument(string ettId, string datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)
         {
-            return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/DownloadMOCCloudDocument?ettId={0}&datId={1}&documentCategory={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(documentCategory)), new { progressIndicator, request }, cancellationToken);
+            return this.Download(string.Format("api/v1/DocumentAPI/DownloadMOCCloudDocument?ettId={0}&datId={1}&documentCategory={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(documentCategory)), null, progressIndicator, request, cancellationToken);
         }
 
         public Task<CloudFile> GetCloudDocumentData(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
@@ -56,12 +62,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GetCloudDocumentDownloadedPath(CloudDocumentDownloadRequest downloadRequest, ProgressIndicator progressIndicator, CustomQueueRequest customQueue, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudDocumentDownloadedPath", new { downloadRequest, progressIndicator, customQueue }, cancellationToken);
+            return this.Download("api/v1/DocumentAPI/GetCloudDocumentDownloadedPath", downloadRequest, progressIndicator, customQueue, cancellationToken);
         }
 
         public Task<string> GetCloudEntityDocument(CloudDocumentDownloadRequest request, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudEntityDocument", new { request, progress }, cancellationToken);
+            return this.Download("api/v1/DocumentAPI/GetCloudEntityDocument", request, progress, null, cancellationToken);
         }
 
         public Task<BitmapSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
@@ -71,12 +77,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GetCompanyDocument(string ettId, string value, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}", QueryString.Value(ettId), QueryString.Value(value)), progress, cancellationToken);
+            return this.Download(string.Format("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}", QueryString.Value(ettId), QueryString.Value(value)), null, progress, null, cancellationToken);
         }
 
         public Task<string> GetDefectWorkOrderDocument(string value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), progress, cancellationToken);
+            return this.Download(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), null, progress, null, cancellationToken);
         }
 
         public Task<ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken)
@@ -91,17 +97,33 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GetTechnicalDocument(object documentIdentifier, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetTechnicalDocument?documentIdentifier={0}", QueryString.Value(documentIdentifier)), progress, cancellationToken);
+            return this.Download(string.Format("api/v1/DocumentAPI/GetTechnicalDocument?documentIdentifier={0}", QueryString.Value(documentIdentifier)), null, progress, null, cancellationToken);
         }
 
-        public Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, CustomQueueRequest request)
+        public async Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, CustomQueueRequest request)
         {
-            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request }, CancellationToken.None);
+            // The file goes where the caller names it, else under the document's name into the downloads folder.
+            var path = !string.IsNullOrWhiteSpace(request?.FilePath) ? request.FilePath : Path.Combine(DownloadsDirectory(), response.Identifier);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (var file = File.Create(path))
+            {
+                await response.ByteStream.CopyToAsync(file);
+            }
+
+            progressIndicator?.Complete();
+            if (request == null || !request.HideDownloadedDocumentOnUI)
+            {
+                Process.Start(path);
+            }
+
+            return path;
         }
 
-        public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
+        public async Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&value={2}", QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(value)), progressBar, cancellationToken);
+            var uploaded = await this.PostAsJSon<bool, byte[]>(string.Format("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&value={1}", QueryString.Value(companyId), QueryString.Value(value)), File.ReadAllBytes(logoFilePath), cancellationToken);
+            progressBar?.Complete();
+            return uploaded;
         }
 
         public Task<bool> UploadQrCodes(List<QrCodeUploadRequest> qrCodes, CancellationToken cancellationToken)
@@ -109,14 +131,41 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<QrCodeUploadRequest>>("api/v1/DocumentAPI/UploadQrCodes", qrCodes, cancellationToken);
         }
 
-        public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
+        public async Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&value={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(value)), progressBar, cancellationToken);
+            var uploaded = await this.PostAsJSon<bool, byte[]>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&value={1}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(value)), File.ReadAllBytes((string)filePath), cancellationToken);
+            progressBar?.Complete();
+            return uploaded;
         }
 
-        public Task<ShipsureReportUploadResponse> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)
+        public async Task<ShipsureReportUploadResponse> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ShipsureReportUploadResponse, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&filePath={1}", QueryString.Value(reportId), QueryString.Value(filePath)), progressIndicator, cancellationToken);
+            var response = await this.PostAsJSon<ShipsureReportUploadResponse, byte[]>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&fileName={1}", QueryString.Value(reportId), QueryString.Value(Path.GetFileName(filePath))), File.ReadAllBytes(filePath), cancellationToken);
+            progressIndicator?.Complete();
+            return response;
+        }
+
+        private static string DownloadsDirectory()
+        {
+            var directory = Directories.GetWindowsDefaultDownloadsDirectory();
+            return Directory.Exists(directory) ? directory : Path.Combine(Directories.GetLocalDirectory(), "Shipsure", "Documents");
+        }
+
+        /// <summary>
+        /// Posts <paramref name="body"/> to a download route and writes the document it answers as
+        /// <see cref="ProcessDocumentDownload"/> does; without a queue request the file isn't opened (the caller opens it).
+        /// </summary>
+        private async Task<string> Download(string targetUri, object body, ProgressIndicator progress, CustomQueueRequest request, CancellationToken cancellationToken)
+        {
+            var answer = await this.PostAsJSon<JObject, object>(targetUri, body, cancellationToken);
+            var bytes = answer?["ByteStream"]?.ToObject<byte[]>();
+            if (bytes == null)
+            {
+                return null;
+            }
+
+            var response = new ShipSureDocumentDownloadResponse { Identifier = (string)answer["Identifier"], Mimetypestring = (string)answer["Mimetypestring"], ByteStream = new MemoryStream(bytes) };
+            return await ProcessDocumentDownload(response, progress, request ?? new CustomQueueRequest { HideDownloadedDocumentOnUI = true });
         }
     }
 }

@@ -86,7 +86,8 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> GetTechnicalDocument(object documentIdentifier, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/DocumentAPI/ProcessDocumentDownload
+        /// Writes the downloaded document to a local file (the request's FilePath, else the downloads folder under the
+        /// document's Identifier), opens it unless the request hides it, and returns its path.
         /// </summary>
         Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, EvraTo.Framework.Common.Model.CustomQueueRequest request);
 

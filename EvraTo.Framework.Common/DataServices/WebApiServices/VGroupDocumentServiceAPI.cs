@@ -141,7 +141,8 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, string fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ApiCloudDocumentUploadResponse, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail }, cancellationToken);
+            // fileName is the local file: its name goes in the address and its bytes in the body.
+            return this.PostAsJSon<ApiCloudDocumentUploadResponse, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(System.IO.Path.GetFileName(fileName)), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail, byteStream = System.IO.File.ReadAllBytes(fileName) }, cancellationToken);
         }
 
         public Task<bool> UploadCrewTemplate(object crewDocumentRequest, CancellationToken cancellationToken)

@@ -251,7 +251,10 @@ namespace EvraTo.Framework.Common.Services.Default
         public object CreateView(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides)
         {
             var registration = GetRegistrationOrThrow(modulePath, viewName);
-            var viewModel = CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
+            // A view model handed in as the parameter (a lookup builds its dialog's) is the view's view model.
+            var handedIn = parameter as EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel;
+            ViewModelBinder.Attach(handedIn, navigationContext, parameter);
+            var viewModel = handedIn ?? CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
             var view = _container.Resolve(registration.ViewType);
             if (viewModel != null)
             {
