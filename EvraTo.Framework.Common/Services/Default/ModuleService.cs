@@ -254,10 +254,13 @@ namespace EvraTo.Framework.Common.Services.Default
             var registration = GetRegistrationOrThrow(modulePath, viewName);
             var view = _container.Resolve(registration.ViewType);
 
-            // A view registered without a view model keeps the DataContext its markup or constructor gives it.
-            var viewModel = registration.ViewModelType == null && ViewModelBinder.GetDataContext(view) != null
+            // A view model handed in as the parameter (a lookup builds its dialog's) is the view's view model;
+            // a view registered without a view model keeps the DataContext its markup or constructor gives it.
+            var handedIn = parameter as EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel;
+            ViewModelBinder.Attach(handedIn, navigationContext, parameter);
+            var viewModel = handedIn ?? (registration.ViewModelType == null && ViewModelBinder.GetDataContext(view) != null
                 ? null
-                : CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
+                : CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides));
             if (viewModel != null)
             {
                 ViewModelBinder.SetDataContext(view, viewModel);
