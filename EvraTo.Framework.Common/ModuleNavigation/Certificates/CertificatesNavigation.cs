@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <inheritdoc />
         public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
+            NavigateToView("Certificates", "LinkRequisitionView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -30,19 +30,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <inheritdoc />
         public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
+            NavigateToView("Certificates", "ViewLinkRequisitionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter)
         {
-            NavigateToView("DatabaseReplication", "CertificatesOnVesselStartView", parameter);
+            NavigateToView("Certificates", "VesselCertificatesView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigatetoLandingPage()
         {
-            NavigateToView("EnvironmentalManagement", "LandingPageView");
+            NavigateToView("Certificates", "LandingPageView");
         }
     }
 }

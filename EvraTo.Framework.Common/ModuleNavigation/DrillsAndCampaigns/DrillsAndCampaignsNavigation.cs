@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <inheritdoc />
         public void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            NavigateToView("EnvironmentalManagement", "BrowsePageStartView", parameter);
+            NavigateToView("DrillsAndCampaigns", "BrowsePageView", parameter);
         }
 
         /// <inheritdoc />

@@ -31,31 +31,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int? number, int number2)
         {
-            NavigateToView("PlannedMaintenance", "FileAttachmentsView", navigationContext, items, text, number, number2);
+            NavigateToView("PlannedMaintenance", "JobFileAttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 } });
         }
 
         /// <inheritdoc />
         public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
         {
-            NavigateToView("PlannedMaintenance", "PlannedMaintenanceAttachmentsView", navigationContext, items, text, number, number2, documentCategory);
+            NavigateToView("PlannedMaintenance", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 }, { "DocumentCategory", documentCategory } });
         }
 
         /// <inheritdoc />
         public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object value2, string text4, object value3, string text5)
         {
-            NavigateToView("PlannedMaintenance", "SupportingDocumentsAddView", navigationContext, items, text, value, text2, text3, technicalDocumentEntityDetail, value2, text4, value3, text5);
+            NavigateToView("PlannedMaintenance", "SupportingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items }, { "ParentId", text }, { "DocumentId", value }, { "SelectedDocument", technicalDocumentEntityDetail }, { "SubModule", value2 }, { "DctId", text4 }, { "SearchTag", value3 }, { "VesselId", text5 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag, string text2)
         {
-            NavigateToView("PlannedMaintenance", "AddComponentCreateRequisitionServiceView", navigationContext, value, text, value2, flag, text2);
+            NavigateToView("PlannedMaintenance", "AddComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselInventoryId", text }, { "VesselName", value2 }, { "IsNewService", flag }, { "VlkIdModule", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "AddComponentRotationView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "AddComponentRotationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default)
         {
-            NavigateToView("PlannedMaintenance", "AddEditJobNavigationView", text, text2, text3, text4, value, flag, flag2, navigationContext, flag3, flag4, flag5, flag6);
+            NavigateToView("PlannedMaintenance", "AddEditJobNavigationView", navigationContext, new Dictionary<string, object> { { "VesselName", text }, { "VesselId", text2 }, { "JobId", text3 }, { "SystemAreaKey", text4 }, { "ParentId", value }, { "CopyJobKey", flag }, { "IsInViewMode", flag2 }, { "RetrieveJob", flag3 }, { "PendingDialogParameter", flag4 }, { "ApproveRequestParameter", flag5 }, { "ApproveTechRequestParameter", flag6 } });
         }
 
         /// <inheritdoc />
@@ -91,19 +91,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = null)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryStockSearchView", navigationContext, text, text2, value, value2);
+            NavigateToView("PlannedMaintenance", "AddInventoryStockSearchView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "AddPartToLocationId", text2 }, { "ParentId", value }, { "SelectedSpare", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "AddMultipleLocationsView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "AddMultipleLocationsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -115,25 +115,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "AddNewServiceView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "AddVesselServiceNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default, bool isFromMapping = default)
         {
-            NavigateToView("PlannedMaintenance", "AddOrEditComponentView", value, text, text2, value2, selectedVessel, value3, isDetailBackNavigation, isFromAddOrEdit, isViewMode, value4, isSchedulerMode, isFromMapping);
+            NavigateToView("PlannedMaintenance", "ComponentAddEditView", new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "CategoryId", text }, { "ComponentId", text2 }, { "ParentComponentIdKey", value2 }, { "UserMenuItemParam", selectedVessel }, { "CopyComponent", value3 }, { "RetrieveComponent", isFromAddOrEdit }, { "IsInViewMode", isViewMode }, { "SFICodeKey", value4 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default)
         {
-            NavigateToView("PlannedMaintenance", "AddOrEditSparesView", navigationContext, userMenuItem, text, text2, isScreenHavingMaintenanceGridView, isReadOnly);
+            NavigateToView("PlannedMaintenance", "SparesAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "SelectedSpareIdKey", text }, { "ComponentId", text2 }, { "IsInViewMode", isReadOnly } });
         }
 
         /// <inheritdoc />
         public void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
         {
-            NavigateToView("PlannedMaintenance", "AddPartToLocationView", navigationContext, value, text, value2);
+            NavigateToView("PlannedMaintenance", "AddPartToLocationView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "SelectedSpare", value2 } });
         }
 
         /// <inheritdoc />
@@ -205,25 +205,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
         {
-            NavigateToView("PlannedMaintenance", "CertificatesHistoryDialogView", navigationContext, userMenuItem, text, text2, text3, text4, text5);
+            NavigateToView("PlannedMaintenance", "CertificatesHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ComponentId", text4 } });
         }
 
         /// <inheritdoc />
         public void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3 = default)
         {
-            NavigateToView("PlannedMaintenance", "CertificatesReportWorkOrderView", navigationContext, value, userMenuItem, text, text2, text3);
+            NavigateToView("PlannedMaintenance", "CertificatesReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "SelectedVessel", userMenuItem }, { "WorkOrderId", text }, { "ComponentId", text2 }, { "WorkOrderHistoryId", text3 } });
         }
 
         /// <inheritdoc />
         public void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "ChangeResponsibilityView", navigationContext, value, text, text2);
+            NavigateToView("PlannedMaintenance", "ChangeResponsibilityView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "WorkOrderId", text }, { "WorkOrderStatusId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
         {
-            NavigateToView("PlannedMaintenance", "CloneResourceView", navigationContext, value, value2, value3);
+            NavigateToView("PlannedMaintenance", "CloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "ComponentListKey", value2 }, { "ComponentDetailKey", value3 } });
         }
 
         /// <inheritdoc />
@@ -241,25 +241,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "ComponentView", userMenuItem);
+            NavigateToView("PlannedMaintenance", "ComponentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateComponentCounter(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterView", userMenuItem);
+            NavigateToView("PlannedMaintenance", "ComponentCounterView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier } });
         }
 
         /// <inheritdoc />
         public void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, bool flag = default)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterEditRunningHourDetailsView", navigationContext, text, value, value2, value3, flag);
+            NavigateToView("PlannedMaintenance", "ComponentCounterEditView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ComponentRunTimeId", value2 }, { "ParentId", value3 }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterUpdateReadingsView", navigationContext, text, text2, value);
+            NavigateToView("PlannedMaintenance", "ComponentCounterUpdateReadingsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IntervalTypeId", text2 }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -271,13 +271,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateComponentRotation(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "ComponentRotationListingView", userMenuItem);
+            NavigateToView("PlannedMaintenance", "ComponentRotationListingView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier } });
         }
 
         /// <inheritdoc />
         public void NavigateConditionalTriggerDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object baseID, object componentId, object pstId)
         {
-            NavigateToView("PlannedMaintenance", "ConditionalTriggerPopupView", navigationContext, baseID, componentId, pstId);
+            NavigateToView("PlannedMaintenance", "ConditionalTriggerPopupView", navigationContext, new Dictionary<string, object> { { "ParentId", baseID }, { "ComponentId", componentId }, { "JobId", pstId } });
         }
 
         /// <inheritdoc />
@@ -289,13 +289,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateControlOfWorkDashboardOverview()
         {
-            NavigateToView("PlannedMaintenance", "ControlOfWorkDashboardOverviewView");
+            NavigateToView("PlannedMaintenance", "WorkPlanningDashboardView");
         }
 
         /// <inheritdoc />
         public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3 = default, bool flag = default)
         {
-            NavigateToView("PlannedMaintenance", "CopyDescriptionView", navigationContext, text, value, value2, value3, flag);
+            NavigateToView("PlannedMaintenance", "CopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value }, { "JobTypeId", value2 }, { "JobIdListKey", value3 }, { "IsMapJobKey", flag } });
         }
 
         /// <inheritdoc />
@@ -319,13 +319,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "EditCbmStandardsView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "EditCbmStandardsView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "ConditionStandardsList", value } });
         }
 
         /// <inheritdoc />
         public void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "EditInventoryLocationView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "EditInventoryLocationView", navigationContext, new Dictionary<string, object> { { "LocationId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -337,19 +337,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("PlannedMaintenance", "FindSparesView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "FindSparesView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            NavigateToView("PlannedMaintenance", "FreightMemoView", navigationContext, text, text2, text3);
+            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "FreightOrderNumber", text2 }, { "VesselId", text3 }, { "OpenMemoTab", true } });
         }
 
         /// <inheritdoc />
         public void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            NavigateToView("PlannedMaintenance", "PendingFreightOrdersView", navigationContext, text, text2, text3);
+            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "FreightOrderNumber", text2 }, { "VesselId", text3 } });
         }
 
         /// <inheritdoc />
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateHazardousGoodsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "HazardousGoodsReportView", navigationContext, userMenuItem);
+            NavigateToView("PlannedMaintenance", "HazardousGoodsReportView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem } });
         }
 
         /// <inheritdoc />
@@ -373,25 +373,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "ImageEditorView", navigationContext, value, text, text2, flag);
+            NavigateToView("PlannedMaintenance", "ImageEditorView", navigationContext, new Dictionary<string, object> { { "ImageSourceKey", value }, { "ParentId", text }, { "Title", text2 }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text = null)
         {
-            NavigateToView("PlannedMaintenance", "ImageViewerNavigationView", navigationContext, value, flag, text);
+            NavigateToView("PlannedMaintenance", "ImageViewerView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value }, { "ShowThumbnails", flag }, { "WorkOrderHistoryId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, int number)
         {
-            NavigateToView("PlannedMaintenance", "ImageViewerNavigationView", navigationContext, value, number);
+            NavigateToView("PlannedMaintenance", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value }, { "SelectedIndex", number } });
         }
 
         /// <inheritdoc />
         public void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "InsufficientSparesWorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "InsufficientSpareWorkOrderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -403,19 +403,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateInventoryByLocationReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "SparePartsInventoryByLocationReportView", navigationContext, userMenuItem);
+            NavigateToView("PlannedMaintenance", "SparePartsInventoryByLocationReportView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4)
         {
-            NavigateToView("PlannedMaintenance", "InventoryUpdateByComponentView", userMenuItem, value, value2, value3, flag, value4);
+            NavigateToView("PlannedMaintenance", "InventoryUpdateByComponentView", new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ComponentId", value }, { "SystemAreaKey", value2 }, { "ParentId", value3 }, { "FromSelectComponent", flag }, { "ParentComponentIdKey", value4 } });
         }
 
         /// <inheritdoc />
         public void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, string text)
         {
-            NavigateToView("PlannedMaintenance", "InventoryUpdateSelectComponentView", navigationContext, userMenuItem, value, text);
+            NavigateToView("PlannedMaintenance", "InventoryUpdateSelectComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ParentId", value }, { "VlkIdModule", text } });
         }
 
         /// <inheritdoc />
@@ -427,7 +427,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "JobsView", userMenuItem);
+            NavigateToView("PlannedMaintenance", "JobsView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier } });
         }
 
         /// <inheritdoc />
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag = default, bool flag2 = default)
         {
-            NavigateToView("PlannedMaintenance", "LinkSpareView", navigationContext, text, text2, text3, items, flag, flag2);
+            NavigateToView("PlannedMaintenance", "LinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", items }, { "IsStoreKey", flag }, { "IsMapSpareKey", flag2 } });
         }
 
         /// <inheritdoc />
@@ -463,19 +463,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MapComponentDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
         {
-            NavigateToView("PlannedMaintenance", "MapFormMasterSystemTreeView", navigationContext, userMenuItem, value, value2, value3);
+            NavigateToView("PlannedMaintenance", "ReportFormsMasterSystemTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "TopSystemAreaId", value3 }, { "ParentNavigationContext", navigationContext } });
         }
 
         /// <inheritdoc />
         public void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
         {
-            NavigateToView("PlannedMaintenance", "MapInventoryLocationView", navigationContext, text, text2, value, value2);
+            NavigateToView("PlannedMaintenance", "MapInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", value }, { "LocationIds", value2 } });
         }
 
         /// <inheritdoc />
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Common", "VesselLocationMapView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ManageLocationView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateOrdersForVesselView()
         {
-            NavigateToView("PlannedMaintenance", "OrdersForVesselView");
+            NavigateToView("PlannedMaintenance", "VesselOrdersView");
         }
 
         /// <inheritdoc />
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "PendingComponentDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "PendingComponentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", null }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -547,7 +547,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default)
         {
-            NavigateToView("PlannedMaintenance", "PendingJobDialogView", navigationContext, value, userMenuItem);
+            NavigateToView("PlannedMaintenance", "PendingJobDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -577,79 +577,79 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
         {
-            NavigateToView("PlannedMaintenance", "PurchaseBasketNavigationView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "PurchaseBasketNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "PurchaseBasketParameter", value } });
         }
 
         /// <inheritdoc />
         public void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            NavigateToView("PlannedMaintenance", "GenerateQRCodeView", navigationContext, value, value2, text);
+            NavigateToView("PlannedMaintenance", "GenerateQRCodeView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "QrCodeType", value2 }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
         {
-            NavigateToView("PlannedMaintenance", "ReassignReportFormsView", navigationContext, userMenuItem, value, value2, value3);
+            NavigateToView("PlannedMaintenance", "ReassignReportFormsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "PjlId", value }, { "PgrId", value2 }, { "FormName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "RejectComponentDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RejectComponentDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "RejectJobDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RejectJobDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "RelatedJobHseAssessmentView", navigationContext, text, text2, text3, value, flag);
+            NavigateToView("PlannedMaintenance", "RelatedJobHseAssessmentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ScheduleTaskId", text2 }, { "WorkOrderId", text3 }, { "HseAssessmentKey", value }, { "IsEditMode", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, string text2, object value)
         {
-            NavigateToView("PlannedMaintenance", "ReopenRescheduleDialogView", navigationContext, callback, text, text2, value);
+            NavigateToView("PlannedMaintenance", "ReopenRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", callback }, { "VesselId", text }, { "WorkOrderId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "ReopenRescheduleDialogView", navigationContext, text, text2);
+            NavigateToView("PlannedMaintenance", "ReopenRescheduleDialogView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", text }, { "ParentId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "ViewReportFormNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ViewReportFormNavigationView", navigationContext, new Dictionary<string, object> { { "ReportFormParameters", value } });
         }
 
         /// <inheritdoc />
         public void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            NavigateToView("PlannedMaintenance", "ReportFormMapFormView", navigationContext, value, text);
+            NavigateToView("PlannedMaintenance", "MapReportFormsView", navigationContext, new Dictionary<string, object> { { "CategoryId", value }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateReportForms(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "ReportFormsView", userMenuItem);
+            NavigateToView("PlannedMaintenance", "ReportFormsView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "ReportPerformanceRangeWOView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ReportPerformanceWizardView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateReportWorkDone(object value)
         {
-            NavigateToView("HotelDefectManager", "ReportWorkDoneNavigationView", value);
+            NavigateToView("PlannedMaintenance", "ReportWorkDoneWizardView", value);
         }
 
         /// <inheritdoc />
@@ -667,31 +667,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("HotelDefectManager", "RescheduleHistoryView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RevisitHistoryNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5 = default)
         {
-            NavigateToView("PlannedMaintenance", "RoundsHistoryDialogView", navigationContext, userMenuItem, text, text2, text3, text4, text5);
+            NavigateToView("PlannedMaintenance", "RoundsHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ScheduleTaskId", text3 }, { "ComponentId", text4 }, { "JobId", text5 } });
         }
 
         /// <inheritdoc />
         public void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
         {
-            NavigateToView("PlannedMaintenance", "RoundsReportWorkDoneView", navigationContext, userMenuItem, text, text2, text3, text4, text5);
+            NavigateToView("PlannedMaintenance", "RoundsReportWorkDoneDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ScheduleTaskId", text3 }, { "ComponentId", text4 }, { "JobId", text5 } });
         }
 
         /// <inheritdoc />
         public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "RoundsReportWorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "RoundsReportWorkDoneView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "SearchComponentDialogView", navigationContext, text, purchaseOrderType, flag);
+            NavigateToView("PlannedMaintenance", "SearchComponentDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OrderType", purchaseOrderType }, { "IsFromDefect", flag } });
         }
 
         /// <inheritdoc />
@@ -709,7 +709,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default)
         {
-            NavigateToView("PlannedMaintenance", "SelectComponentView", navigationContext, text, text2, text3, text4, flag, text5);
+            NavigateToView("PlannedMaintenance", "SelectComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", text3 }, { "VlkIdModule", text4 }, { "IsDefectWorkOrder", flag }, { "HierarchyTemplateId", text5 } });
         }
 
         /// <inheritdoc />
@@ -733,31 +733,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "AddToPurchaseBasketDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SpareDetailsAddToPurchaseDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, object value2 = default)
         {
-            NavigateToView("PlannedMaintenance", "SparesView", userMenuItem, value, value2);
+            NavigateToView("PlannedMaintenance", "SparesView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SpareDetail", value }, { "VesselInventoryId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "SparesCategorySystemAreaTreeView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "SparesSystemAreaTreeView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "StandingWorkOrdersDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "StandingWorkOrdersDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value } });
         }
 
         /// <inheritdoc />
         public void NavigateStart()
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView");
+            NavigateToView("PlannedMaintenance", "PlannedMaintenanceStartView");
         }
 
         /// <inheritdoc />
@@ -769,7 +769,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "LocationDetailsView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "StockDetailsView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", text }, { "VesselId", value } });
         }
 
         /// <inheritdoc />
@@ -787,19 +787,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateSurveyScheduleView(string text, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "SurveyScheduleView", text, flag);
+            NavigateToView("PlannedMaintenance", "SurveyScheduleView", new Dictionary<string, object> { { "VesselId", text }, { "IsComponentCounterUpdated", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, string text3, string text4, bool flag2)
         {
-            NavigateToView("PlannedMaintenance", "SystemAreaTreeView", navigationContext, text, text2, value, flag, text3, text4, flag2);
+            NavigateToView("PlannedMaintenance", "SystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", text2 }, { "CategoryId", value }, { "IsJobDetailsKey", flag }, { "JobNameKey", text3 }, { "JobId", text4 }, { "IsAdd", flag2 } });
         }
 
         /// <inheritdoc />
         public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag = false, string text = null, string text2 = null, bool flag2 = false, string text3 = null)
         {
-            NavigateToView("PlannedMaintenance", "SystemAreaTreeView", navigationContext, userMenuItem, value, value2, flag, text, text2, flag2, text3);
+            NavigateToView("PlannedMaintenance", "SystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "IsJobDetailsKey", flag }, { "JobNameKey", text }, { "JobId", text2 }, { "IsAdd", flag2 }, { "HierarchyTemplateId", text3 } });
         }
 
         /// <inheritdoc />
@@ -841,13 +841,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToAwaitingApprovalEditProcessRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "AwaitingApprovalEditProcessRequestDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "AwaitingApprovalEditProccessRequestDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAwaitingApprovalHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "AwaitingApprovalHistoryDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "AwaitingHistoryViewDialog", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -865,19 +865,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToAwaitingApprovalReviewRequestCompleteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "AwaitingApprovalReviewRequestCompleteDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ReviewRequestCompleteDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAwaitingApprovalReviewRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "AwaitingApprovalReviewRequestDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ReviewRequestDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAwaitingApprovalReviewRequestLinkJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "AwaitingApprovalReviewRequestLinkJobDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ReviewRequestLinkJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -937,7 +937,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "WorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "DeleteWONavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -967,7 +967,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "LinkOrderLinesWizardDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "LubeOilSupplyOrderLineLinkingDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1063,7 +1063,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "MapJobView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MapJobsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1105,7 +1105,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("PlannedMaintenance", "MeasurementStandardPopupView", navigationContext, text, value);
+            NavigateToView("PlannedMaintenance", "MeasurementStandardPopupView", navigationContext, new Dictionary<string, object> { { "ScheduleTaskId", text }, { "VesselId", value } });
         }
 
         /// <inheritdoc />
@@ -1129,7 +1129,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "OrderDetailsReportView", navigationContext, text, text2);
+            NavigateToView("PlannedMaintenance", "OrderDetailsReportView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "OrderNumber", text2 } });
         }
 
         /// <inheritdoc />
@@ -1141,7 +1141,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, text, text2, text3);
+            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, new Dictionary<string, object> { { "VesselInventoryId", text }, { "VesselId", text2 }, { "ComponentId", text3 } });
         }
 
         /// <inheritdoc />
@@ -1153,13 +1153,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToPlannedForWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "PlannedForWorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "PlannedForView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPostponeWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "PostponeBulkWorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "PostponeDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1177,7 +1177,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToProcessDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ProcessDeleteWorkOrderView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "DeleteProcessRequestNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1195,7 +1195,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string text = default)
         {
-            NavigateToView("PlannedMaintenance", "RescheduleDetailView", navigationContext, workOrderId, pwhId, isFromReport, isReadOnly, text);
+            NavigateToView("PlannedMaintenance", "RescheduleWorkNavigationView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", pwhId }, { "GetActiveLogs", isFromReport }, { "IsRunningHoursKey", isReadOnly } });
         }
 
         /// <inheritdoc />
@@ -1207,19 +1207,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveComponentView", navigationContext, userMenuItem, value);
+            NavigateToView("PlannedMaintenance", "RetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveJobsView", navigationContext, userMenuItem, value);
+            NavigateToView("PlannedMaintenance", "RetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveSparesView", navigationContext, userMenuItem, value);
+            NavigateToView("PlannedMaintenance", "RetrieveSparesView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -1249,7 +1249,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToShipWorkOrderRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ShipWorkOrderRWDDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ShipWorkOrderReportWorkDoneDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1315,13 +1315,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToViewCounterMeterBrokenDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ViewCounterMeterBrokenDetailView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ViewMeterBrokenDataView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewCounterMeterCalibrationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ViewCounterMeterCalibrationDetailView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "ViewMeterCalibrationDataView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1357,7 +1357,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToViewWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ViewWorkHistoryDetailView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1393,13 +1393,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateUnassignedSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "UnassignedSparesView", navigationContext, userMenuItem);
+            NavigateToView("PlannedMaintenance", "UnassignedPartsDialogView", navigationContext, userMenuItem);
         }
 
         /// <inheritdoc />
         public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "UnmapComponentFromVesselDialogView", navigationContext, value, flag);
+            NavigateToView("PlannedMaintenance", "ViewUnmapComponentsForJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value }, { "IsUnmapDialog", flag } });
         }
 
         /// <inheritdoc />
@@ -1411,19 +1411,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("PlannedMaintenance", "UpdateCertificateNavigationView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "UpdateCertificateNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2)
         {
-            NavigateToView("PlannedMaintenance", "UpdateInventoryByLocationView", userMenuItem, value, value2);
+            NavigateToView("PlannedMaintenance", "InventoryUpdateLocationView", new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, text, text2);
+            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, new Dictionary<string, object> { { "JobDescription", text }, { "JobKey", text2 } });
         }
 
         /// <inheritdoc />
@@ -1441,13 +1441,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "ValidateFromMarketPlaceView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ValidateMarketPlaceCatalogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default)
         {
-            NavigateToView("PlannedMaintenance", "ValidateSparesView", navigationContext, value, value2, flag, flag2, value3, flag3, flag4, flag5);
+            NavigateToView("PlannedMaintenance", "ValidateSparesView", navigationContext, new Dictionary<string, object> { { "PotentialMatchRequest", value }, { "PartList", value2 }, { "IsFromSpare", flag }, { "IsConsumable", flag2 }, { "OrderLineNumbers", value3 }, { "IsOrderLineViewClosing", flag3 }, { "IsFromEditSpares", flag4 }, { "IsEditSparesPopup", flag5 } });
         }
 
         /// <inheritdoc />
@@ -1459,13 +1459,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateVesselOrderConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isClosing, string itemID)
         {
-            NavigateToView("PlannedMaintenance", "OrderConfirmationView", navigationContext, isClosing, itemID);
+            NavigateToView("PlannedMaintenance", "OrderConfirmationView", navigationContext, new Dictionary<string, object> { { "ParentId", itemID }, { "IsFromOrderRequisitionKey", isClosing } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
         {
-            NavigateToView("PlannedMaintenance", "VesselOrdersView", userMenuItem, value);
+            NavigateToView("PlannedMaintenance", "VesselOrdersView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselOrderDetail", value } });
         }
 
         /// <inheritdoc />
@@ -1483,13 +1483,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "ViewAssociatedJobsView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ViewJobsNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("PlannedMaintenance", "ViewDuplicateSparePartDetailsView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "DuplicateSpareView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", text } });
         }
 
         /// <inheritdoc />
@@ -1501,13 +1501,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object wpoId, string pstId, object jobName = default, object model = default)
         {
-            NavigateToView("PlannedMaintenance", "HseAssessmentView", navigationContext, wpoId, pstId, jobName, model);
+            NavigateToView("PlannedMaintenance", "HseAssessmentView", navigationContext, new PMSNavigationParameter { WorkOrderId = wpoId as string, ScheduleTaskId = pstId, ComponentId = jobName as string, VesselId = model as string });
         }
 
         /// <inheritdoc />
         public void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "OrderHistoryView", navigationContext, value, text, text2);
+            NavigateToView("PlannedMaintenance", "OrderHistoryView", navigationContext, new Dictionary<string, object> { { "SelectedSpare", value }, { "VesselId", text }, { "CurrencyName", text2 } });
         }
 
         /// <inheritdoc />
@@ -1519,31 +1519,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateViewVesselOrderDetails(string text, string text2, string text3, object value, string text4, string text5)
         {
-            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", text, text2, text3, value, text4, text5);
+            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", text }, { "OrderNumber", text2 }, { "AccountingCompanyId", text3 }, { "ComponentId", text4 }, { "CategoryId", text5 } });
         }
 
         /// <inheritdoc />
         public void NavigateViewVesselOrderMemo(string text, string text2, string text3, object value, string text4, string text5)
         {
-            NavigateToView("PlannedMaintenance", "ViewVesselOrderMemoView", text, text2, text3, value, text4, text5);
+            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", text }, { "OrderNumber", text2 }, { "AccountingCompanyId", text3 }, { "ComponentId", text4 }, { "CategoryId", text5 }, { "OpenMemoTab", true } });
         }
 
         /// <inheritdoc />
         public void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, string text = default, bool flag = default, bool flag2 = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkBasketView", userMenuItem, value, text, flag, flag2);
+            NavigateToView("PlannedMaintenance", "WorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkOrderRequest", value }, { "WorkOrderId", text }, { "IsFromVesselDashboard", flag }, { "LocateComponent", flag2 } });
         }
 
         /// <inheritdoc />
         public void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkHistoryView", userMenuItem, value);
+            NavigateToView("PlannedMaintenance", "WorkHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier }, { "Parameters", value } });
         }
 
         /// <inheritdoc />
         public void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, value, text, text2, text3, text4, text5, flag, text6, flag2, flag3);
+            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, new PMSNavigationParameter { SelectedVessel = value as EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, WorkOrderId = text, WorkOrderHistoryId = text2, ScheduleTaskId = text3, ComponentId = text4, JobId = text5, ParentId = text6 });
         }
 
         /// <inheritdoc />
@@ -1555,13 +1555,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("PlannedMaintenance", "WorkOrderJobDescriptionView", navigationContext, value, value2);
+            NavigateToView("PlannedMaintenance", "WorkBasketJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value }, { "JobId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "WorkOrderPlannerView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "WorkOrderPlanningNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", value } });
         }
 
         /// <inheritdoc />
@@ -1573,7 +1573,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items)
         {
-            NavigateToView("Common", "AddAttachmentsNavigationView", navigationContext, text, text2, items);
+            NavigateToView("PlannedMaintenance", "DocumentsAddView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "VesselId", text }, { "WorkOrderId", text2 } });
         }
 
         /// <inheritdoc />
@@ -1591,7 +1591,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateToUpdateComponentNameRequestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "UpdateComponentNameRequestDialogView", navigationContext, parameter);
+            NavigateToView("PlannedMaintenance", "UpdateComponentRequestView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         /// <inheritdoc />
         public void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("Common", "ViewManageDiscountsDialogView", navigationContext, value, callback);
+            NavigateToView("Common", "ManageCommonDiscountsDialogView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         /// <inheritdoc />
         public void ProcurementMaintenanceNavigationNavItem(string text)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesOrderNavItemView", text);
+            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationNavItemView", text);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace EvraTo.Tests.Modules
                 retrieve.RetrieveJobCommand.Execute(null);
 
                 Assert.Equal("PlannedMaintenance/AddEditJobNavigationView", host.Dialogs.Shown.Single());
-                Assert.Equal(new object[] { "Aurora", "V1", "J7" }, ((object[])host.Dialogs.ShownParameters.Single()).Take(3));
+                Assert.Equal(new object[] { "Aurora", "V1", "J7", true }, new[] { "VesselName", "VesselId", "JobId", "RetrieveJob" }.Select(k => ((Dictionary<string, object>)host.Dialogs.ShownParameters.Single())[k]));
             }
         }
 
