@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewNavigateCrewSummary(object value, string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default)
         {
-            NavigateToView("GrossPayroll", "CrewSummaryDialogView", value, text, navigationContext, isNavigatedFromDebriefOutstanding);
+            NavigateToView("Crew", "CrewNavigateCrewSummaryView", value, text, navigationContext, isNavigatedFromDebriefOutstanding);
         }
 
         /// <inheritdoc />
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddCrewDocumentGroupView", navigationContext, value, value2, value3, callback);
+            NavigateToView("Crew", "CrewingNavigateAddCrewDocumentGroupFilterDialogView", navigationContext, value, value2, value3, callback);
         }
 
         /// <inheritdoc />
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, object value3, object value4 = default)
         {
-            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, value, value2, flag, flag2, value3, value4);
+            NavigateToView("Crew", "CrewingNavigateAddEditTravelDialogView", navigationContext, value, value2, flag, flag2, value3, value4);
         }
 
         /// <inheritdoc />
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewingNavigateContractStartView(string text, string text2, string text3, string text4, object value, bool flag, object value2, object value3 = default)
         {
-            NavigateToView("CrewMaintenance", "ContractMaintainerStartView", text, text2, text3, text4, value, flag, value2, value3);
+            NavigateToView("Crew", "CrewingNavigateContractStartView", text, text2, text3, text4, value, flag, value2, value3);
         }
 
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <inheritdoc />
         public void CrewingNavigateLineup(object value)
         {
-            NavigateToView("PortPlanning", "CrewLineupDialogView", value);
+            NavigateToView("Crew", "CrewingNavigateLineupView", value);
         }
 
         /// <inheritdoc />

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <inheritdoc />
         public void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback)
         {
-            NavigateToView("CrewHOB", "SyncVesselDetailsHobGroupConfirmationView", navigationContext, items, value, text, text2, callback);
+            NavigateToView("CrewHOB", "SyncActiveHobGroupDetailsUserConfirmationViewModel", navigationContext, new Dictionary<string, object> { { "HobGroupReportDetails", items }, { "HobGroupDetails", value }, { "AddedVesselsToHobGroup", text }, { "RemovedVesselsFromHobGroup", text2 }, { "SyncHobGroupVesselSaveAction", callback } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("CrewMaintenance", "CrewMaintainenceRankMaintainerAddEditDailogView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditRankDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -60,7 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool editMode)
         {
-            NavigateToView("CrewMaintenance", "AddEditDepartmentDialogView", navigationContext, text, editMode);
+            NavigateToView("CrewMaintenance", "AddEditDepartmentDialogView", navigationContext, new Dictionary<string, object> { { "departmentId", text }, { "IsEdit", editMode } });
         }
 
         /// <inheritdoc />
@@ -72,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
         {
-            NavigateToView("CrewMaintenance", "AddPayscaleTemplateView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddPayscaleTemplateView", navigationContext, new Dictionary<string, object> { { "SelectedItems", value } });
         }
 
         /// <inheritdoc />
@@ -84,37 +85,43 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            NavigateToView("CrewMaintenance", "CrewingNavigateDocMaintainerAddEditDocumentView", navigationContext, value, text);
+            NavigateToView("CrewMaintenance", "AddEditDocumentDialogView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "DocumentGroupId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object value = default)
         {
-            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, items, parameter, callback, callback2, value);
+            var arguments = new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "AttachmentParameter", parameter }, { "SaveAction", callback }, { "LocalSaveAction", callback2 } };
+            if (value != null)
+            {
+                arguments.Add("Entity", value);
+            }
+
+            NavigateToView("CrewMaintenance", "CrewMaintenanceAttachmentAddView", navigationContext, arguments);
         }
 
         /// <inheritdoc />
         public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, object value, object value2, int number, int number2)
         {
-            NavigateToView("CrewMaintenance", "AddCrewExpenseAttachmentsNavigationView", navigationContext, parameter, items, value, value2, number, number2);
+            NavigateToView("CrewMaintenance", "AddCrewExpenseAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", value }, { "DocumentId", value2 }, { "ExpenseDetailId", number }, { "AttachmentCount", number2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number = default, object value = default)
         {
-            NavigateToView("CrewMaintenance", "AddCrewExpenseDetailsDialogView", navigationContext, number, value);
+            NavigateToView("CrewMaintenance", "AddCrewExpenseDetailsDialogView", navigationContext, new Dictionary<string, object> { { "ExpenseHeaderId", number }, { "CrewExpenseLineItems", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("CrewMaintenance", "AddEditAppraisalAnswerListView", navigationContext, value, value2);
+            NavigateToView("CrewMaintenance", "AddEditAppraisalAnswerListView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "AnswerListId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
         {
-            NavigateToView("CrewMaintenance", "AddEditAppraisalQuestionView", navigationContext, value, text, flag);
+            NavigateToView("CrewMaintenance", "AddEditAppraisalQuestionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "QuestionListId", text }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
@@ -132,19 +139,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, value, flag, callback);
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "IsForCopy", flag }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateMappingItemDetailView", navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "OnCloseCompliancePopup", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "ExpenseCategoryMappingDetailsDailogView", navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "AddEditCategoryMappingDetailsDailogView", navigationContext, new Dictionary<string, object> { { "ExpenseCategoryMappingEntity", value }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -168,13 +175,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CopyComplianceTemplateDialogView", navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "CopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateCrewExpenseCategoryMappingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("CrewMaintenance", "CrewExpenseCategoryMappingDetailsDialogView", navigationContext);
+            NavigateToView("CrewMaintenance", "ExpenseCategoryMappingDetailsDailogView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -198,49 +205,49 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CrewExpenseLineItemRejectView", navigationContext, value, flag, items, callback);
+            NavigateToView("CrewMaintenance", "CrewExpenseLineItemRejectView", navigationContext, new Dictionary<string, object> { { "CrewExpenseLineItems", value }, { "IsCorrectionRequired", flag }, { "CrewId", items }, { "CrewExpenseRefeshAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> items, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "ExpensePayRunIdDialogView", navigationContext, items, callback);
+            NavigateToView("CrewMaintenance", "ExpensePayRunIdDialogView", navigationContext, new Dictionary<string, object> { { "HeaderIds", items }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "LetterMaintainerAddEditTypeView", navigationContext, text, callback);
+            NavigateToView("CrewMaintenance", "AddEditLetterTemplateTypeDialogView", navigationContext, new Dictionary<string, object> { { "FttId", text }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerAddTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "LetterMaintainerAddTemplateView", navigationContext, callback);
+            NavigateToView("CrewMaintenance", "AddLetterTemplateDialogView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateLetterMaintainerManageTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "LetterMaintainerManageTypeView", navigationContext, callback);
+            NavigateToView("CrewMaintenance", "ViewLetterTemplateTypeDialogView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, value, flag, callback);
+            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "IsForCopy", flag }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateMappingItemDetailView", navigationContext, value, callback);
+            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "OnCloseCompliancePopup", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "NewCopyComplianceTemplateDialogView", navigationContext, value, items, callback);
+            NavigateToView("CrewMaintenance", "NewCopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "TemplateName", items }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -258,31 +265,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("CrewMaintenance", "AddEditAttributeTypeView", navigationContext, text, text2);
+            NavigateToView("CrewMaintenance", "AddEditAttributeTypeView", navigationContext, new Dictionary<string, object> { { "AttributeGroupId", text }, { "AttributeTypeId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditPortAirportMappedDialogView", navigationContext, value, value2, value3, callback);
+            NavigateToView("CrewMaintenance", "AddEditPortAirportMappedDialogView", navigationContext, new Dictionary<string, object> { { "PortId", value }, { "PortName", value2 }, { "PortCountrycode", value3 }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            NavigateToView("CrewMaintenance", "AddEditSectionView", navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "AddSectionNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, items, callback);
+            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, new Dictionary<string, object>(items) { ["SaveAction"] = callback });
         }
 
         /// <inheritdoc />
         public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default)
         {
-            NavigateToView("CrewMaintenance", "AddSubSectionNavigationView", navigationContext, items, value, value2, value3, value4, text, flag);
+            NavigateToView("CrewMaintenance", "AddSubSectionNavigationView", navigationContext, new Dictionary<string, object> { { "Section", items }, { "ScaleList", value }, { "SubSection", value2 }, { "FormName", value3 }, { "Version", value4 }, { "Scale", text }, { "IsEditMode", flag } });
         }
 
         /// <inheritdoc />
@@ -294,7 +301,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3)
         {
-            NavigateToView("CrewMaintenance", "AppraisalSystemView", value, flag, flag2, flag3);
+            NavigateToView("CrewMaintenance", "AppraisalSystemView", new Dictionary<string, object> { { "FormId", value }, { "IsViewAppraisal", !flag }, { "CanMapClient", flag2 }, { "CanEditQuestion", flag3 } });
         }
 
         /// <inheritdoc />
@@ -306,7 +313,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CopyWageScaleMaintainerDialogView", navigationContext, text, callback);
+            NavigateToView("CrewMaintenance", "CopyWageScaleMaintainerDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderId", text } });
         }
 
         /// <inheritdoc />
@@ -330,13 +337,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            NavigateToView("CrewMaintenance", "MapClientNavigationView", navigationContext, value, flag);
+            NavigateToView("CrewMaintenance", "MapClientNavigationView", navigationContext, new Dictionary<string, object> { { "FormId", value }, { "IsViewAppraisal", !flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "MapEngineModelDialogView", navigationContext, text, text2, callback);
+            NavigateToView("CrewMaintenance", "MapEngineModelDialogView", navigationContext, new Dictionary<string, object> { { "MakerId", text }, { "MakerDescription", text2 }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -348,13 +355,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <inheritdoc />
         public void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> items, string text, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "MapRankEquivalentDialogView", navigationContext, payscaleHeaderDetails, items, text, callback);
+            NavigateToView("CrewMaintenance", "MapRankEquivalenceDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderDetails", payscaleHeaderDetails }, { "PayscaleRankIds", items }, { "PayscaleRankId", text }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            NavigateToView("CrewMaintenance", "MappedQuestionToAnswerView", navigationContext, parameter);
+            NavigateToView("CrewMaintenance", "MappedQuestionsToAnswerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateAddEditClientDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            NavigateToView("GrossPayroll", "AddEditClientSetupNavigationView", navigationContext, text, flag);
+            NavigateToView("GrossPayroll", "AddEditClientSetupNavigationView", navigationContext, new Dictionary<string, object> { { "ClientId", text }, { "IsClientHasMultipleVessel", flag } });
         }
 
         /// <inheritdoc />
@@ -505,7 +505,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToReplaceAccountCodesForFundRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("GrossPayroll", "ReplaceAccountCodesForFundRequestDialogView", navigationContext, text, callback);
+            NavigateToView("GrossPayroll", "ReplaceAccountCodesForFundRequestDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", text }, { "SaveExecuted", callback } });
         }
 
         /// <inheritdoc />

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         /// <inheritdoc />
         public void NavigatesToOptimiserResultView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("MasterPlanner", "sToOptimiserResultView", navigationContext);
+            NavigateToView("MasterPlannerDashboard", "OptimiserResultStartView", navigationContext);
         }
 
         /// <inheritdoc />

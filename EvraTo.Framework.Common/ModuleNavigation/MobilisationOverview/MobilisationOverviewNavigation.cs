@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         /// <inheritdoc />
         public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("WorkAndRest", "CrewScheduleDialogView", items);
+            NavigateToView("MobilisationOverviewDashboard", "CrewScheduledActivityView", items);
         }
     }
 }

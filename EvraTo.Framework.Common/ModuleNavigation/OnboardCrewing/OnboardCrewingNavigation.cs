@@ -18,25 +18,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <inheritdoc />
         public void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
         {
-            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, text, text2, value);
+            NavigateToView("OnboardCrewing", "AttachmentsNavigationView", navigationContext, text, text2, value);
         }
 
         /// <inheritdoc />
         public void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            NavigateToView("CrewMaintenance", "PortCrewChangeCostMaintainerStartView", navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "CrewChangeNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            NavigateToView("CrewHOB", "HOBReportCrewDetailsStartView", parameter);
+            NavigateToView("OnboardCrewing", "CrewDetailsNavigationView", parameter);
         }
 
         /// <inheritdoc />
         public void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            NavigateToView("WorkAndRest", "EditCrewDialogView", navigationContext, parameter);
+            NavigateToView("OnboardCrewing", "EditCrewNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <inheritdoc />
         public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Invoicing", "VesselCashAccountOverviewStartView", navigationContext, items);
+            NavigateToView("OnboardCrewing", "VesselCashAccountView", navigationContext, items);
         }
 
         /// <inheritdoc />

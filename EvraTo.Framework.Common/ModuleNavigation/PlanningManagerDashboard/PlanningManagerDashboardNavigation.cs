@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlanningManagerDashboard
         /// <inheritdoc />
         public void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("PlanningManagerDashboard", "sToPlanningManagerView", navigationContext, text);
+            NavigateToView("PlanningManagerDashboard", "PlanningManagerView", navigationContext, text);
         }
     }
 }

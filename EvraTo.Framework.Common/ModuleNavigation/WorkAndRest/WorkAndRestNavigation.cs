@@ -127,13 +127,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3 = default)
         {
-            NavigateToView("WorkAndRest", "WorkAndRestCrewView", navigationContext, value, value2, value3);
+            NavigateToView("WorkAndRest", "WorkAndRestCrewView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "SelectedVessel", value2 }, { "wktDat", value3 } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, System.DateTime dateTime2)
         {
-            NavigateToView("WorkAndRest", "CrewDailyHoursView", navigationContext, value, dateTime, dateTime2);
+            NavigateToView("WorkAndRest", "CrewDailyHoursView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value }, { "FromDate", dateTime }, { "ToDate", dateTime2 } });
         }
 
         /// <inheritdoc />
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestMonthlyHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime, object value3)
         {
-            NavigateToView("WorkAndRest", "CrewMonthlyHoursView", navigationContext, value, value2, dateTime, value3);
+            NavigateToView("WorkAndRest", "CrewMonthlyHoursView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "SelectedVessel", value2 }, { "TransactionDate", dateTime }, { "IsActive", value3 } });
         }
 
         /// <inheritdoc />
