@@ -31,25 +31,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default)
         {
-            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentID }, { "SystemAreaKey", pgrId }, { "ComponentId", ptrId }, { "VesselId", vesselId }, { "VesselName", vesselName }, { "DefectWorkOrderId", defectId }, { "DamageFormLabel", closeTabNavigationDetail }, { "ParentComponentIdKey", isNew }, { "IsGuaranteeClaim", isDetails }, { "IsViewMode", isFromLinkedListing }, { "HazOccId", value }, { "VesModuleAssociation", associationModuleDetail }, { "IsFromBreakInPassage", flag2 }, { "CanAddAttachmentInViewMode", flag3 }, { "IsSelectedCorrectiveActionTab", flag4 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default)
         {
-            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new AddDefectNavigationViewParameters { SystemAreaId = value as string, ComponentId = value2 as string, VesselId = value3 as string, VesselName = text, DefectWorkOrderId = value4 as string, DamageFormLabel = text2, ParentComponentIdKey = value5 as string, IsGuaranteeClaim = flag, Description = value6 as string, Rank = value7 as string, RankId = value8 as string, AssignedTo = value9, DateIssued = value10 as System.DateTime?, DateDue = value11 as System.DateTime?, FindingsId = value12 as string, ParentId = text3, HazoccId = value13 as string, IsFromInspection = true });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefects(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hdmPlanninJobId, object dwoId, string ptrId, string vesselId, string taskGuid, string technicalDefectDwoId, string damageFormLabel, object buttonLabel, bool isDocNameRequired, bool isFromTechnicalManager, string hdwId, object value = default, object value2 = default, bool flag = default)
         {
-            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", hdmPlanninJobId }, { "SystemAreaKey", dwoId }, { "ComponentId", ptrId }, { "VesselId", vesselId }, { "VesselName", taskGuid }, { "DefectWorkOrderId", technicalDefectDwoId }, { "DamageFormLabel", damageFormLabel }, { "ParentComponentIdKey", buttonLabel }, { "IsGuaranteeClaim", isDocNameRequired }, { "IsViewMode", isFromTechnicalManager }, { "CanAddAttachmentInViewMode", false }, { "HotelDefectWorkOrderId", hdwId } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
         {
-            NavigateToView("PlannedMaintenance", "HseAssessmentAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
+            NavigateToView("DefectManager", "DefectHseAssessmentAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
         }
 
         /// <inheritdoc />
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, string text3, bool flag)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectApproveRescheduleNavigationView", navigationContext, text, text2, value, value2, text3, flag);
+            NavigateToView("DefectManager", "DefectApproveRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", value }, { "RescheduleCount", value2 }, { "ParentId", text3 }, { "CanCheckDefectRescheduleRules", flag } });
         }
 
         /// <inheritdoc />
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
+            NavigateToView("DefectManager", "DefectRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
         }
 
         /// <inheritdoc />
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool flag = default, bool flag2 = default, bool flag3 = default)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectManagerStartView", userMenuItem, filterCriteria, defectId, flag, flag2, flag3);
+            NavigateToView("DefectManager", "DefectWorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkBasketResquest", filterCriteria }, { "DefectWorkOrderId", defectId }, { "IsFromVesselDashboard", flag }, { "IsFromTechnicalManager", flag2 }, { "LocateComponent", flag3 } });
         }
 
         /// <inheritdoc />
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            NavigateToView("DefectManager", "RejectDefectView", navigationContext, value, value2, text);
+            NavigateToView("DefectManager", "RejectDefectView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "ComponentId", value2 }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateViewDefectHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pstId)
         {
-            NavigateToView("DefectManager", "DefectHSEAssessmentView", navigationContext, pstId);
+            NavigateToView("DefectManager", "DefectHSEAssessmentView", navigationContext, new Dictionary<string, object> { { "ScheduleTaskId", pstId as string }, { "HseAssessmentKey", pstId } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
@@ -31,7 +32,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("PlannedMaintenance", "ManageParametersView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
+            NavigateToView("EngineLogBook", "ELBManageParametersView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
         }
 
         /// <inheritdoc />
@@ -49,7 +50,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("EngineLogBook", "InitiateLogbookView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback } });
+            NavigateToView("EngineLogBook", "InitiateLogbookView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback as Action ?? (() => callback?.DynamicInvoke()) } });
         }
 
         /// <inheritdoc />
@@ -61,7 +62,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Vessel", "SetupEngineLogBookView", navigationContext, items);
+            NavigateToView("EngineLogBook", "SetupEngineLogBookStartView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -79,7 +80,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("EngineLogBook", "MapDrillAndCampaignDialogView", navigationContext, items);
+            NavigateToView("EngineLogBook", "MapELBDrillCampaignDetailView", navigationContext, items);
         }
 
         /// <inheritdoc />

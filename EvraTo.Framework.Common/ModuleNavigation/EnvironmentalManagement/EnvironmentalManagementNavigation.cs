@@ -259,7 +259,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, object value)
         {
-            NavigateToView("EnvironmentalManagement", "EditOdsGasLandedItemView", navigationContext, parameter, value);
+            NavigateToView("EnvironmentalManagement", "EditOdsGasLandedItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("EnvironmentalManagement", Constants.EnvironmentDocumentNavigationView, navigationContext, items);
+            NavigateToView("EnvironmentalManagement", "EnvironmentDocumentNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />

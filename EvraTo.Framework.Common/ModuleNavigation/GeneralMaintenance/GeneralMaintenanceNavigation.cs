@@ -56,19 +56,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void NavigateToMapModuleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("GeneralMaintenance", "MapModuleDialogView", navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapModuleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
 
         /// <inheritdoc />
         public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("GeneralMaintenance", "MapReportExportyTypeDialogView", navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapReportExportyTypeDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
 
         /// <inheritdoc />
         public void NavigateToMapRoleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("GeneralMaintenance", "MapRoleDialogView", navigationContext, value, value2);
+            NavigateToView("GeneralMaintenance", "MapRoleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
 
         /// <inheritdoc />

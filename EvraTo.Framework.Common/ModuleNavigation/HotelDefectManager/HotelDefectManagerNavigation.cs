@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default)
         {
-            NavigateToView("HotelDefectManager", "AddEditHotelDefectNavigationView", navigationContext, text, value, text2, parameter, isEdit, isViewMode);
+            NavigateToView("HotelDefectManager", "AddEditHotelDefectNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "SelectedComponent", value }, { "ParentId", text2 }, { "SelectedWorkOrder", parameter }, { "IsViewMode", isEdit || isViewMode } });
         }
 
         /// <inheritdoc />
@@ -43,31 +43,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, value, value2);
+            NavigateToView("HotelDefectManager", "HdmAddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default)
         {
-            NavigateToView("HotelDefectManager", "AddEditHotelDefectComponentNavigationView", navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
+            NavigateToView("HotelDefectManager", "AddEditHotelDefectComponentNavigationView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", id }, { "CategoryId", systemAreaId }, { "ComponentId", selectedPTRId }, { "ParentComponentIdKey", componentId }, { "UserMenuItemParam", selectedMenu }, { "CopyComponent", selectedComponent }, { "IsInViewMode", isReadOnly }, { "IsChildSystemArea", isChildToSystemArea }, { "isFromComponentsView", isEditMode } });
         }
 
         /// <inheritdoc />
         public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse> items, string text, object value)
         {
-            NavigateToView("HotelDefectManager", "AssignMultipleResponsibilityDialogView", navigationContext, items, text, value);
+            NavigateToView("HotelDefectManager", "AssignMultipleResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", items }, { "VesselId", text }, { "CrewRankDetail", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAssignResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
         {
-            NavigateToView("HotelDefectManager", "AssignResponsibilityDialogView", navigationContext, value, text, value2);
+            NavigateToView("HotelDefectManager", "AssignResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", value }, { "VesselId", text }, { "CrewRankDetail", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
         {
-            NavigateToView("PlannedMaintenance", "CloneResourceView", navigationContext, value, value2, value3);
+            NavigateToView("HotelDefectManager", "HdmCloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "ComponentListKey", value2 }, { "ComponentDetailKey", value3 } });
         }
 
         /// <inheritdoc />
@@ -79,43 +79,43 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4, bool isEdit, bool flag2 = default, bool flag3 = default)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCategorySystemAreaTreeView", navigationContext, userMenuItem, value, value2, value3, flag, value4, isEdit, flag2, flag3);
+            NavigateToView("HotelDefectManager", "HotelDefectComponentCategorySystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "ComponentId", value3 }, { "IsParameterTabVisibleKey", flag }, { "ParentComponentIdKey", value4 }, { "IsAdd", isEdit }, { "IsComponentView", flag2 }, { "SystemAreaKey", flag3 } });
         }
 
         /// <inheritdoc />
         public void NavigateCopyComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "CopyComponentView", navigationContext, value, value2, userMenuItem);
+            NavigateToView("HotelDefectManager", "HotelDefectCopyComponentView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "SelectedVesselComponent", value2 }, { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            NavigateToView("HotelDefectManager", "CopyComponentsAcrossCabinAreaView", navigationContext, value, text, text2);
+            NavigateToView("HotelDefectManager", "CopyComponentsAcrossCabinAreaView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "ComponentId", text }, { "VesselId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            NavigateToView("PlannedMaintenance", "CopyDescriptionView", navigationContext, text, text2, text3);
+            NavigateToView("HotelDefectManager", "HdmCopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", text2 }, { "JobTypeId", text3 } });
         }
 
         /// <inheritdoc />
         public void NavigateEditReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, bool ShowCloseOutCommentsOnly = default)
         {
-            NavigateToView("HotelDefectManager", "EditReportWorkDoneNavigationView", navigationContext, text, text2, value, value2, ShowCloseOutCommentsOnly);
+            NavigateToView("HotelDefectManager", "EditReportWorkDoneNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "VesselId", text2 }, { "ComponentId", value }, { "WorkOrderId", value2 }, { "IsInViewMode", ShowCloseOutCommentsOnly } });
         }
 
         /// <inheritdoc />
         public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4)
         {
-            NavigateToView("HotelDefectManager", "HmmRoundsEditRwdNavigationView", navigationContext, value, userMenuItem, value2, value3, value4);
+            NavigateToView("HotelDefectManager", "HmmRoundsEditRwdNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "SelectedVessel", userMenuItem }, { "ComponentId", value2 }, { "WorkOrderId", value3 }, { "WorkOrderHistoryId", value4 } });
         }
 
         /// <inheritdoc />
         public void NavigateHDMStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("HotelDefectManager", "HdmStandingWorkOrderNavigationView", navigationContext, userMenuItem);
+            NavigateToView("HotelDefectManager", "HdmStandingWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem } });
         }
 
         /// <inheritdoc />
@@ -127,13 +127,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHdmJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("HotelDefectManager", "HdmJobsView", userMenuItem);
+            NavigateToView("HotelDefectManager", "HdmJobsView", new Dictionary<string, object> { { "SelectedVessel", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateHmmChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            NavigateToView("HotelDefectManager", "HmmChangeResponsibilityDialogView", navigationContext, value, text, text2);
+            NavigateToView("HotelDefectManager", "HmmChangeResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderId", text2 } });
         }
 
         /// <inheritdoc />
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "HdmComponentMappingTabView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("HotelDefectManager", "HMMReopenWOView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "HMMReopenWOView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value } });
         }
 
         /// <inheritdoc />
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateSearchDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("HotelDefectManager", "SearchDefectsDialogView", navigationContext, text, value);
+            NavigateToView("HotelDefectManager", "SearchDefectsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -217,31 +217,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateToComponentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("PlannedMaintenance", "ComponentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
+            NavigateToView("HotelDefectManager", "HotelDefectComponentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
         public void NavigateToCopyMultipleComponentsWizardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, object value4)
         {
-            NavigateToView("HotelDefectManager", "CopyMultipleComponentsWizardView", navigationContext, text, value, value2, value3, value4);
+            NavigateToView("HotelDefectManager", "CopyMultipleComponentsWizardView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ParentComponentIdKey", value2 }, { "PgrId", value3 }, { "ParentNavigationIdKey", value4 } });
         }
 
         /// <inheritdoc />
         public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectHeadOfDepartmentView", userMenuItem, parameter, flag);
+            NavigateToView("HotelDefectManager", "HotelDefectHeadOfDepartmentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SharedObject", parameter }, { "IsFromVesselDashboard", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToHotelDefectCrewTaskView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectCrewTaskView", userMenuItem, flag);
+            NavigateToView("HotelDefectManager", "HotelDefectCrewTaskView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToHotelDefectMaintenanceHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectMaintenanceHistoryView", userMenuItem, flag);
+            NavigateToView("HotelDefectManager", "HotelDefectMaintenanceHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", flag } });
         }
 
         /// <inheritdoc />
@@ -253,43 +253,43 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "MapJobView", navigationContext, items);
+            NavigateToView("HotelDefectManager", "HdmMapJobsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToRemoveComponentAcrossCabinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
         {
-            NavigateToView("HotelDefectManager", "RemoveComponentAcrossCabinDialogView", navigationContext, text, value, value2);
+            NavigateToView("HotelDefectManager", "RemoveComponentAcrossCabinDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveComponentView", navigationContext, userMenuItem, value);
+            NavigateToView("HotelDefectManager", "HotelDefectRetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
         {
-            NavigateToView("HotelDefectManager", "HdmRetrieveJobsView", navigationContext, userMenuItem, value);
+            NavigateToView("HotelDefectManager", "HdmRetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
         public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
         {
-            NavigateToView("PlannedMaintenance", "UpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", flag } });
+            NavigateToView("HotelDefectManager", "HdmUpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "VesselGuidelinesDialogView", navigationContext, text, text2);
+            NavigateToView("HotelDefectManager", "EditVesselGuidelinesDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "VesselGuidelines", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
         {
-            NavigateToView("HotelDefectManager", "HdmViewRoundWODialogView", navigationContext, userMenuItem, value, value2, value3);
+            NavigateToView("HotelDefectManager", "HdmViewRoundWODialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "ComponentId", value3 } });
         }
 
         /// <inheritdoc />
@@ -301,13 +301,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("HotelDefectManager", "HdmWOJobDetailsView", navigationContext, value, value2);
+            NavigateToView("HotelDefectManager", "HdmWOJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value }, { "JobId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("HotelDefectManager", "HdmSparesNavigationView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "HdmSparesNavigationView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value } });
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
@@ -18,49 +20,49 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void EformAddEditHtmlView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, System.Delegate callback, bool flag, string text2, System.Delegate callback2)
         {
-            NavigateToView("Vessel", "EformAddEditHtmlView", navigationContext, text, value, value2, callback, flag, text2, callback2);
+            NavigateToView("Vessel", "EformAddEditHtmlView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "EformTemplate", value }, { "EformHistory", value2 }, { "IsInViewMode", flag }, { "UserName", text2 }, { "SelectedAction", callback2 } });
         }
 
         /// <inheritdoc />
         public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2)
         {
-            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, items, text, number, number2, documentCategory, text2);
+            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 }, { "DocumentCategory", documentCategory }, { "VesselId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
         {
-            NavigateToView("Vessel", "AddEditCrewView", navigationContext, text, value, flag);
+            NavigateToView("Vessel", "AddEditCrewView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CrewDetails", value }, { "IsEditMode", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
         {
-            NavigateToView("Vessel", "CrewUnionAddEditDialogView", navigationContext, text, value, value2);
+            NavigateToView("Vessel", "CrewUnionAddEditDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CrewDetails", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null)
         {
-            NavigateToView("Vessel", "AddEditEquipmentDialogView", navigationContext, value);
+            NavigateToView("Vessel", "AddEditEquipmentDialogView", navigationContext, new Dictionary<string, object> { { "EquipmentDetails", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            NavigateToView("Vessel", "AddEditPropellerPitchView", navigationContext, value, text);
+            NavigateToView("Vessel", "AddEditPropellerPitchView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Vessel", "ImageViewerNavigationView", navigationContext, value);
+            NavigateToView("Vessel", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3)
         {
-            NavigateToView("Vessel", "EformAddEditView", text, text2, value, value2, callback, flag, text3);
+            NavigateToView("Vessel", "EformAddEditView", new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "EformTemplate", value }, { "EformHistory", value2 }, { "ReloadEformsHandler", callback == null ? null : Delegate.CreateDelegate(typeof(EventHandler), callback.Target, callback.Method) }, { "IsInViewMode", flag }, { "UserName", text3 } });
         }
 
         /// <inheritdoc />
@@ -78,7 +80,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Vessel", "SelectRollingPOOrderView", navigationContext, items);
+            NavigateToView("Vessel", "CurrentPeriodPoDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -144,7 +146,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToCraftMovementStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("Vessel", "CraftMovementStartView", navigationContext);
+            NavigateToView("DaughterCraft", "CraftMovementStartView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -174,7 +176,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("Vessel", "CraneDetailsView", navigationContext, text, value);
+            NavigateToView("Vessel", "CraneDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CraneDetails", value } });
         }
 
         /// <inheritdoc />
@@ -198,7 +200,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToEditFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            NavigateToView("Security", "AddEditFleetView", navigationContext, parameter);
+            NavigateToView("Vessel", "EditMappedFleetView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -264,13 +266,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToSlopDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("Vessel", "SlopDetailsNavigationView", navigationContext, text, value);
+            NavigateToView("Vessel", "SlopDetailsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CargoTanklist", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToTankCapacitiesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            NavigateToView("Vessel", "TankCapacitiesView", navigationContext, text, value);
+            NavigateToView("Vessel", "TankCapacitiesView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CargoTanklist", value } });
         }
 
         /// <inheritdoc />
@@ -312,13 +314,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateVesselManagementAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, System.Delegate callback)
         {
-            NavigateToView("Vessel", "VesselManagementAddEditView", navigationContext, value, text, value2, callback);
+            NavigateToView("Vessel", "VesselManagementAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ManagementId", text }, { "ParentId", value2 }, { "ActionId", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselManagementCompanyDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("Vessel", "ManagementCompanyDetailsView", navigationContext, text, text2);
+            NavigateToView("Vessel", "ManagementCompanyDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ManagementId", text2 } });
         }
 
         /// <inheritdoc />
@@ -330,61 +332,61 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateVessels(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("Vessel", "VesselStartView", navigationContext);
+            NavigateToView("Vessel", "VesselsListView", navigationContext);
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("Vessel", "VesselBallastAddEditView", navigationContext, value, value2);
+            NavigateToView("Vessel", "VesselBallastAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("Vessel", "VesselBilgeTankAddEditView", navigationContext, value, value2);
+            NavigateToView("Vessel", "VesselBilgeTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            NavigateToView("Vessel", "VesselBunkerAddEditView", navigationContext, value, value2, value3, value4);
+            NavigateToView("Vessel", "VesselBunkerAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "OilType", value2 }, { "OilTypeName", value3 }, { "ParentId", value4 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditCommunication(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
         {
-            NavigateToView("Vessel", "CommunicationAddEditView", navigationContext, value, value2, value3);
+            NavigateToView("Vessel", "CommunicationAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 }, { "VesselCommunicationId", value3 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditFairplay(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default, System.Delegate callback = default)
         {
-            NavigateToView("Vessel", "AddEditFairplayDialogView", navigationContext, value, callback);
+            NavigateToView("Vessel", "AddEditFairplayDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditLubOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("Vessel", "VesselLubOilAddEditView", navigationContext, value, value2);
+            NavigateToView("Vessel", "VesselLubOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditMainGeneratorTrial(object value, bool flag = default)
         {
-            NavigateToView("Vessel", "MainGeneratorTrialAddEditView", value, flag);
+            NavigateToView("Vessel", "MainGeneratorTrialAddEditView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("Vessel", "VesselSewageHoldingTankAddEditView", navigationContext, value, value2);
+            NavigateToView("Vessel", "VesselSewageHoldingTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditSludgeOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("Vessel", "VesselSludgeOilAddEditView", navigationContext, value, value2);
+            NavigateToView("Vessel", "VesselSludgeOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
@@ -396,19 +398,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigateInvalidEngineDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Vessel", "InvalidEngineDetailsView", navigationContext, value);
+            NavigateToView("Vessel", "InvalidEngineDetailsView", navigationContext, new Dictionary<string, object> { { "EngineDetailList", value } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateItem(string text, bool CloseActiveTab = default, bool flag = default)
         {
-            NavigateToView("Vessel", "VesselStartItemView", text, CloseActiveTab, flag);
+            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", text }, { "IsDimensionTabSelected", CloseActiveTab }, { "IsCargoTabSelected", flag } });
         }
 
         /// <inheritdoc />
         public void VesselNavigateStart()
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView");
+            NavigateToView("Vessel", "VesselStartView");
         }
 
         /// <inheritdoc />
@@ -426,31 +428,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigationEditContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            NavigateToView("Vessel", "ContractSupplierAddEditView", navigationContext, value, value2, value3, value4);
+            NavigateToView("Vessel", "ContractSupplierAddEditView", navigationContext, new Dictionary<string, string> { { "VesselId", value?.ToString() }, { "ContractSupplierTypeId", value2?.ToString() }, { "VesselContractSupplierId", value3?.ToString() }, { "ParentId", value4?.ToString() } });
         }
 
         /// <inheritdoc />
         public void VesselNavigationListing(object value)
         {
-            NavigateToView("Common", "DynamicReportListingView", value);
+            NavigateToView("Vessel", "VesselStartView", value);
         }
 
         /// <inheritdoc />
         public void VesselNavigationListingItem(object value)
         {
-            NavigateToView("Vessel", "VesselStartItemView", value);
+            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", value } });
         }
 
         /// <inheritdoc />
         public void VesselNavigationMainGeneratorMonthlyPerformance(object value, bool flag)
         {
-            NavigateToView("Vessel", "MainGeneratorMonthlyPerformanceView", value, flag);
+            NavigateToView("Vessel", "MainGeneratorMonthlyPerformanceView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void VesselNavigationMonthlyPerformance(object value, bool flag)
         {
-            NavigateToView("Vessel", "MonthlyPerformanceTabView", value, flag);
+            NavigateToView("Vessel", "MonthlyPerformanceTabView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
         }
     }
 }
