@@ -95,7 +95,8 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
 
         /// <summary>
         /// Registers the framework's services as singletons; an earlier registration is kept, so a
-        /// caller (or a test) may register its own implementation first.
+        /// caller (or a test) may register its own implementation first. The notification service
+        /// is created at once.
         /// </summary>
         public virtual void RegisterServices(IUnityContainer container)
         {
@@ -121,6 +122,9 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
             {
                 container.RegisterInstance(GalaSoft.MvvmLight.Messaging.Messenger.Default);
             }
+
+            // It follows the requests that any screen queues, from the start.
+            container.Resolve<INotificationService>();
         }
 
         /// <summary>
