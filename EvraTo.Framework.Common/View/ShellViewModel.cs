@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight;
@@ -11,10 +13,12 @@ namespace EvraTo.Framework.Common.View
 {
     /// <summary>
     /// The shell's view model: lists the modules and opens each one's start view (or any registered
-    /// view) as a tab with its own navigation context.
+    /// view) as a tab with its own navigation context; under each module the list also offers the
+    /// module's other start views that nothing else opens.
     /// </summary>
     public class ShellViewModel : ViewModelBase, IShellNavigation
     {
+        private static readonly string[] NavigationNames = typeof(IModuleNavigationService).GetProperties().SelectMany(p => p.PropertyType.GetMethods()).Select(m => m.Name).ToArray();
         private readonly IModuleService _moduleService;
         private readonly IDialogService _dialogService;
         private readonly INavigationService _navigationService;
@@ -29,11 +33,12 @@ namespace EvraTo.Framework.Common.View
             _navigationService = navigationService;
             _moduleService = moduleService ?? throw new ArgumentNullException(nameof(moduleService));
             _dialogService = dialogService;
-            Modules = new ObservableCollection<ModuleInfo>(moduleService.Modules.OrderBy(m => m.Name, StringComparer.CurrentCultureIgnoreCase));
+            Modules = new ObservableCollection<ModuleInfo>(moduleService.Modules.OrderBy(m => m.Name, StringComparer.CurrentCultureIgnoreCase)
+                .SelectMany(m => new[] { m }.Concat(GetOtherStartViews(m))));
             Tabs = new ObservableCollection<ShellTab>();
             OpenModuleCommand = new RelayCommand<ModuleInfo>(OpenModule, m => m != null);
             CloseTabCommand = new RelayCommand<ShellTab>(CloseTab, t => t != null);
-            Status = Modules.Count + " modules";
+            Status = moduleService.Modules.Count() + " modules";
         }
 
         /// <summary>
@@ -45,7 +50,8 @@ namespace EvraTo.Framework.Common.View
         }
 
         /// <summary>
-        /// Gets the modules, by name.
+        /// Gets the modules, by name, each followed by its other start views (entries whose
+        /// <see cref="ModuleInfo.StartViewName"/> names the view).
         /// </summary>
         public ObservableCollection<ModuleInfo> Modules { get; private set; }
 
@@ -94,7 +100,7 @@ namespace EvraTo.Framework.Common.View
         public RelayCommand<ShellTab> CloseTabCommand { get; private set; }
 
         /// <summary>
-        /// Opens the start view of <paramref name="module"/>.
+        /// Opens the start view of <paramref name="module"/> (the one its entry names, if any).
         /// </summary>
         public void OpenModule(ModuleInfo module)
         {
@@ -103,7 +109,7 @@ namespace EvraTo.Framework.Common.View
                 throw new ArgumentNullException(nameof(module));
             }
 
-            var startView = ((_moduleService as ModuleService)?.GetStartViewName(module.Name))
+            var startView = module.StartViewName ?? ((_moduleService as ModuleService)?.GetStartViewName(module.Name))
                 ?? _moduleService.GetViewRegistrations(module.Name).Select(v => v.ViewName).FirstOrDefault();
             if (startView == null)
             {
@@ -135,6 +141,20 @@ namespace EvraTo.Framework.Common.View
             }
 
             return context;
+        }
+
+        /// <summary>
+        /// Gets an entry for each view of <paramref name="module"/> registered under a name ending in
+        /// "StartView", other than the one the module opens with and those a module navigation is
+        /// named for (as NavigateToWorkPlanningStartView is): screens that only the shell opens.
+        /// </summary>
+        private IEnumerable<ModuleInfo> GetOtherStartViews(ModuleInfo module)
+        {
+            var startView = (_moduleService as ModuleService)?.GetStartViewName(module.Name);
+            return _moduleService.GetViewRegistrations(module.Name)
+                .Where(v => v.ViewName.EndsWith("StartView", StringComparison.OrdinalIgnoreCase) && !string.Equals(v.ViewName, startView, StringComparison.OrdinalIgnoreCase)
+                    && !NavigationNames.Any(n => n.EndsWith(v.ViewName, StringComparison.OrdinalIgnoreCase)))
+                .Select(v => new ModuleInfo(module.Name, module.Icon, module.LayoutAnchorable) { StartViewName = v.ViewName });
         }
 
         private void CloseTab(ShellTab tab)
