@@ -204,11 +204,9 @@ namespace EvraTo.Framework.DefectManager
                 "DefectManager",
                 "ReopenDefectWorkOrderView");
 
-            // This key is matched character for character, including the space at the end. A
-            // caller must pass the identical string to find this view.
             moduleService.RegisterView<DefectOpenOrdersDialogView,
                 DefectOpenOrdersDialogViewModel>("DefectManager",
-                "DefectOpenOrdersDialogView ");
+                "DefectOpenOrdersDialogView");
 
             moduleService.RegisterView<AddEditDefectCorrectiveActionDialogView,
                AddEditDefectCorrectiveActionDialogViewModel>(

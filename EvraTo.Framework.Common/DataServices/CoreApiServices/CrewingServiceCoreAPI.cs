@@ -817,6 +817,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewMOVesselDetails>>("api/v1/CrewingAPI/GetMOVesselDetailsByPoolId?selectedCrewPoolId={0}", cancellationToken, QueryString.Value(selectedCrewPoolId));
         }
 
+        public Task<List<MPDPlanningCellSearchResponse>> GetMPDPlanningCellDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<MPDPlanningCellSearchResponse>, MPDPlanningCellSearchRequest>("api/v1/CrewingAPI/GetMPDPlanningCellDetails", request, cancellationToken);
+        }
+
         public Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<CRWMPDUnplannedBerthDetail>, MPDPlanningCellSearchRequest>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);

@@ -809,6 +809,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<CrewMOVesselDetails>> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
+        /// POST api/v1/CrewingAPI/GetMPDPlanningCellDetails
+        /// </summary>
+        Task<List<MPDPlanningCellSearchResponse>> GetMPDPlanningCellDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDUnplannedBerthDetails
         /// </summary>
         Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken);

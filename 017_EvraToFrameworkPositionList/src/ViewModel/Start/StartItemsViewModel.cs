@@ -39,7 +39,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start
         public StartItemsViewModel(INavigationContext navigationContext)
             : base(navigationContext, "Position List")
         {
-            _sideListFilter = new SideListFilterViewModel(navigationContext, () => Refresh(Parameter));
+            _sideListFilter = new SideListFilterViewModel(navigationContext, Refresh);
             if (_sideListFilter.Vessels != null)
             {
                 _sideListFilter.Vessels.Initialised += Vessels_Initialised;

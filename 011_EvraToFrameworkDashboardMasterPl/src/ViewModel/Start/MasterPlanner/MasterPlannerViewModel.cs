@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Services;
@@ -41,19 +42,26 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         #region Methods
 
         /// <summary>
-        /// Replaces the planning cells with a fresh collection and loads the unplanned berth
-        /// details for the given search request (a request with no filters when none is given).
+        /// Replaces the planning cells with a fresh collection and loads the cells and the unplanned
+        /// berth details for the given search request (a request with no filters when none is given).
         /// </summary>
-        public Task RefreshAsync(object parameter)
+        public async Task RefreshAsync(object parameter)
         {
             if (_planningCells != null)
             {
                 _planningCells.Cleanup();
             }
 
-            PlanningCells = new MasterPlannerCollectionViewModel(NavigationContext);
-            PlanningCells.UpdateRowDetails(parameter as MPDPlanningCellSearchRequest ?? new MPDPlanningCellSearchRequest());
-            return Task.CompletedTask;
+            var request = parameter as MPDPlanningCellSearchRequest ?? new MPDPlanningCellSearchRequest();
+            var planningCells = PlanningCells = new MasterPlannerCollectionViewModel(NavigationContext);
+            planningCells.UpdateRowDetails(request);
+            try
+            {
+                planningCells.InitCollection(await VMService.DataService.CrewingDataserviceAPI.GetMPDPlanningCellDetails(request, GetCurrentCancellationToken()));
+            }
+            catch (OperationCanceledException)
+            {
+            }
         }
 
         #endregion Methods

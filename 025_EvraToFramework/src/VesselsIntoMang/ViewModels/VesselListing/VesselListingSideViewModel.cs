@@ -137,6 +137,20 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
 
         }
 
+        /// <summary>
+        /// Side list of the vessel tree and vessel lookup; a selection in either is handed to
+        /// <paramref name="userMenuItemValueChanged"/>.
+        /// </summary>
+        public VesselListingSideViewModel(EvraTo.Framework.Common.Services.INavigationContext context, Action<FilterItemTree<UserMenuItem>> userMenuItemValueChanged) : base(context, "Vessel tree")
+        {
+            _vesselId = VMService.ModuleService.VesselDetails?.VesselId;
+            UserMenuItemValueChanged = userMenuItemValueChanged;
+            VesselLookup = new CommonVesselLookupControlViewModel(context, VesselLookup_SelectedItemChanged, true);
+            VesselFilter = new VesselFilters(context, true, UserMenuItemType.AllVessels);
+            VesselFilter.Initialised += VesselTreeInitialised;
+            VesselFilter.ValueChanged += VesselFilter_ValueChanged;
+        }
+
         #endregion Constructor
 
         #region Helper Methods
