@@ -1,0 +1,91 @@
+using System.Linq;
+using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.ModuleNavigation.PositionList;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.View;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder;
+using EvraTo.Framework.PositionList.ViewModel;
+using EvraTo.Framework.PositionList.ViewModel.Start;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// A queued report coming back to the screen that waits for it, the position list's side filter,
+    /// and the shell's module list with each module's other start views.
+    /// </summary>
+    public class QueuedReportAndSlipTests
+    {
+        public class SampleView
+        {
+        }
+
+        [Fact]
+        public async Task AQueuedAuditLogReportIsFollowedToItsFileAndTheOrdersLogTabIsTold()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@accountingCompanyId\"},{\"ParameterName\":\"@orderNumber\"}]}");
+                host.Answer("InitiateReportRequest", "\"R7\"");
+                host.Answer("GetReportFilePath", "\"C:\\\\Reports\\\\R7.pdf\"");
+                var logs = new ViewOrderLogsTabViewModel(new NavigationContext("PlannedMaintenance", "ViewOrderView"), false);
+                logs.Refresh(new ViewOrderParamters { AccountingCompanyId = "C1", OrderNumber = "PO7" });
+
+                await logs.PrintAuditLogAsync();
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any() && !logs.IsBusy);
+
+                Assert.Equal("R7", (string)JObject.Parse(host.BodyOf("GetReportFilePath"))["request"]["RequestId"]);
+                Assert.Equal("Success: The audit log for OrderNo: PO7,CoyId: C1 has been downloaded successfully.", host.Dialogs.Alerts.Single());
+                Assert.False(logs.IsBusy);
+            }
+        }
+
+        [Fact]
+        public async Task AVesselChosenInThePositionListsSideFilterReloadsTheListForThatVessel()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselPreviewsPaged", "{\"Result\":[{\"Id\":\"V1\",\"Name\":\"Aurora\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                var start = new StartViewModel();
+                start.HookContext(new NavigationContext("PositionList", "PositionListStartView"));
+                await start.OnNavigatedTo(new PositionListParameter { Filter = new VesselPreviewFilter { OfficeId = "O1" } });
+                var vessels = (StartItemsViewModel)start.SideList;
+                await ModuleHost.Until(() => vessels.SelectedItem != null);
+                var loads = host.Requests.Count(r => r.PathAndQuery.Contains("GetVesselPreviewsPaged"));
+
+                vessels.SideListFilter.VesselLookup.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V9", VesselName = "Zephyr" }));
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetVesselPreviewsPaged")) > loads);
+
+                Assert.Equal("V9", (string)JObject.Parse(host.BodyOf("GetVesselPreviewsPaged"))["RequestEntity"]["VesselId"]);
+            }
+        }
+
+        [Fact]
+        public void TheShellListsUnderAModuleItsOtherStartViewsThatNoNavigationIsNamedFor()
+        {
+            using (new ModuleHost())
+            {
+                var modules = ServiceLocator.Current.GetInstance<IModuleService>();
+                modules.RegisterModule(new ModuleInfo("Sample", null));
+                modules.RegisterView<SampleView>("Sample", "SampleStartView");
+                modules.RegisterView<SampleView>("Sample", "SampleReportManagerStartView");
+                modules.RegisterView<SampleView>("Sample", "SampleReportDialogView");
+                modules.RegisterView<SampleView>("Sample", "WorkPlanningStartView");
+
+                var shell = new ShellViewModel(modules, null, null);
+
+                Assert.Equal(new[] { "Sample/", "Sample/SampleReportManagerStartView" }, shell.Modules.Select(m => m.Name + "/" + m.StartViewName));
+                Assert.Equal("1 modules", shell.Status);
+            }
+        }
+    }
+}
