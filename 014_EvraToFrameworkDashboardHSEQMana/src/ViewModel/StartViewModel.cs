@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                     Navigate("Dashboard.HSEQManager.HSEQManagerOilMajorVettingRegion", "OilMajorVettingView");
                     break;
                 case "HazardousOccurrencesContentKey":
-                    Navigate("Dashboard.HSEQManager.HSEQManagerHazOccRegion", "HazardousOccurencesView");
+                    Navigate("Dashboard.HSEQManager.HSEQManagerHazOccRegion", "HSEQManagerHazardousOccurencesView");
                     break;
                 case "JobSafetyAnalysisContentKey":
                     Navigate("Dashboard.HSEQManager.HSEQManagerJobSafetyAnalysisRegion", "JobSafetyAnalysisView");

@@ -4,17 +4,26 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using CommonServiceLocator;
+using Unity;
 
 namespace Microsoft.Practices.Prism.Regions
 {
     /// <summary>
-    /// A named region. Navigation finds a registered view type by name, reuses an existing view when
-    /// its target accepts the request, otherwise creates one, and tells INavigationAware targets.
+    /// A named region. Loading it creates the views registered with it and activates the first.
+    /// Navigation reuses a view of the region that answers to the name (its type's name, the key it
+    /// was created under, or the type that key is registered as in the container) when its target
+    /// accepts the request, otherwise creates one from a registered view type of that name or from
+    /// the container's registration of <see cref="object"/> under that name, and tells
+    /// INavigationAware targets. A name nothing answers to leaves the region as it is, as a
+    /// navigation that fails does for callers that pass no callback.
     /// </summary>
     public class Region : IRegion
     {
         private readonly List<Type> _viewTypes = new List<Type>();
+        private readonly List<Type> _loadedViewTypes = new List<Type>();
         private readonly List<object> _views = new List<object>();
+        private readonly Dictionary<object, string> _viewKeys = new Dictionary<object, string>();
+        private bool _isLoaded;
 
         /// <summary>
         /// Creates a region named <paramref name="name"/>.
@@ -48,7 +57,8 @@ namespace Microsoft.Practices.Prism.Regions
         public event EventHandler ActiveViewChanged;
 
         /// <summary>
-        /// Adds <paramref name="viewType"/> to the types this region can show.
+        /// Adds <paramref name="viewType"/> to the types this region shows; once the region is
+        /// loaded, the view is created at once.
         /// </summary>
         public void RegisterViewType(Type viewType)
         {
@@ -56,25 +66,65 @@ namespace Microsoft.Practices.Prism.Regions
             {
                 _viewTypes.Add(viewType);
             }
+
+            if (_isLoaded)
+            {
+                Load();
+            }
+        }
+
+        /// <summary>
+        /// Called when a host shows the region: creates each registered view not created yet and
+        /// activates the first view when none is active.
+        /// </summary>
+        public void Load()
+        {
+            _isLoaded = true;
+            foreach (var viewType in _viewTypes.Except(_loadedViewTypes).ToList())
+            {
+                _loadedViewTypes.Add(viewType);
+                _views.Add(Create(viewType, null));
+            }
+
+            if (ActiveView == null && _views.Count > 0)
+            {
+                Activate(_views[0], new NavigationContext(this, new Uri(_views[0].GetType().Name, UriKind.Relative), null));
+            }
         }
 
         /// <inheritdoc />
         public void RequestNavigate(string source, NavigationParameters navigationParameters)
         {
             var context = new NavigationContext(this, new Uri(source, UriKind.RelativeOrAbsolute), navigationParameters);
-            var target = _views.FirstOrDefault(v => Matches(v.GetType(), source) && (AsNavigationAware(v)?.IsNavigationTarget(context) ?? true));
+            var viewType = _viewTypes.FirstOrDefault(t => Matches(t, source));
+            var keyedType = viewType == null ? FindKeyedType(source) : null;
+            var target = _views.FirstOrDefault(v => AnswersTo(v, source, keyedType) && (AsNavigationAware(v)?.IsNavigationTarget(context) ?? true));
             if (target == null)
             {
-                var viewType = _viewTypes.FirstOrDefault(t => Matches(t, source));
-                if (viewType == null)
+                if (viewType == null && keyedType == null)
                 {
-                    throw new InvalidOperationException("No view named '" + source + "' is registered with region '" + Name + "'.");
+                    return;
                 }
 
-                target = Create(viewType);
+                if (viewType != null)
+                {
+                    _loadedViewTypes.Add(viewType);
+                    target = Create(viewType, null);
+                }
+                else
+                {
+                    target = Create(typeof(object), source);
+                }
+
                 _views.Add(target);
+                _viewKeys[target] = source;
             }
 
+            Activate(target, context);
+        }
+
+        private void Activate(object target, NavigationContext context)
+        {
             if (ActiveView != null && !ReferenceEquals(ActiveView, target))
             {
                 AsNavigationAware(ActiveView)?.OnNavigatedFrom(context);
@@ -85,16 +135,35 @@ namespace Microsoft.Practices.Prism.Regions
             ActiveViewChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        private bool AnswersTo(object view, string source, Type keyedType)
+        {
+            return Matches(view.GetType(), source) || (_viewKeys.TryGetValue(view, out var key) && key == source) || view.GetType() == keyedType;
+        }
+
         private static bool Matches(Type viewType, string source)
         {
             return string.Equals(viewType.Name, source, StringComparison.Ordinal) || string.Equals(viewType.FullName, source, StringComparison.Ordinal);
         }
 
-        private static object Create(Type viewType)
+        /// <summary>
+        /// The type the container maps <see cref="object"/> to under <paramref name="key"/>, or null.
+        /// </summary>
+        private static Type FindKeyedType(string key)
+        {
+            if (!ServiceLocator.IsLocationProviderSet)
+            {
+                return null;
+            }
+
+            var container = ServiceLocator.Current.GetInstance<IUnityContainer>();
+            return container.Registrations.FirstOrDefault(r => r.RegisteredType == typeof(object) && r.Name == key)?.MappedToType;
+        }
+
+        private static object Create(Type viewType, string key)
         {
             if (ServiceLocator.IsLocationProviderSet)
             {
-                return ServiceLocator.Current.GetInstance(viewType);
+                return ServiceLocator.Current.GetInstance(viewType, key);
             }
 
             return Activator.CreateInstance(viewType);
@@ -107,7 +176,12 @@ namespace Microsoft.Practices.Prism.Regions
                 return aware;
             }
 
-            return (view as FrameworkElement)?.DataContext as INavigationAware;
+            return view is DependencyObject element ? DataContextOf(element) as INavigationAware : null;
+        }
+
+        private static object DataContextOf(DependencyObject element)
+        {
+            return (element as FrameworkElement)?.DataContext;
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for Prism's region collection: regions by name, created on first use.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,6 +11,15 @@ namespace Microsoft.Practices.Prism.Regions
     public class RegionCollection : IRegionCollection
     {
         private readonly Dictionary<string, IRegion> _regions = new Dictionary<string, IRegion>();
+        private readonly Func<string, IRegion> _createRegion;
+
+        /// <summary>
+        /// Creates a collection whose new regions <paramref name="createRegion"/> makes from their name.
+        /// </summary>
+        public RegionCollection(Func<string, IRegion> createRegion)
+        {
+            _createRegion = createRegion;
+        }
 
         /// <inheritdoc />
         public IRegion this[string regionName]
@@ -18,7 +28,7 @@ namespace Microsoft.Practices.Prism.Regions
             {
                 if (!_regions.TryGetValue(regionName, out var region))
                 {
-                    region = new Region(regionName);
+                    region = _createRegion(regionName);
                     _regions[regionName] = region;
                 }
 

@@ -2,7 +2,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.Shared.Constants
 {
     /// <summary>
     /// This internal class lists view names. A member's name is not always its value. Activities is
-    /// "HSEQManagerActivitiesView", and HazOccView is "HazardousOccurencesView". Any match on a
+    /// "HSEQManagerActivitiesView", and HazOccView is "HSEQManagerHazardousOccurencesView". Any match on a
     /// view compares the value exactly as written.
     /// </summary>
     static class ViewKeys
@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.Shared.Constants
         public const string ActivitiesMax = "ActivitiesMaxView";
         public const string OilMajorVettingView = "OilMajorVettingView";
         public const string WorkAndRestHoursView = "WorkAndRestHoursView";
-        public const string HazOccView = "HazardousOccurencesView";
+        public const string HazOccView = "HSEQManagerHazardousOccurencesView";
         public const string CrewPendingApprovalDetailsView = "HSEQCrewPendingApprovalDetailsView";
         public const string CrewAppraisal = "HSEQFSCrewAppraisalDetailsView";
         public const string HazOccMax = "HSEQManagerHazardousOccurencesMaxView";

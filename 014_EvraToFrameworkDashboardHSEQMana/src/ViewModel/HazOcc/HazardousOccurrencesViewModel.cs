@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
         #region Connstructor
 
         public HazardousOccurrencesViewModel(IEventAggregator eventAggregator) :
-           base(eventAggregator, "HazardousOccurencesView", true)
+           base(eventAggregator, "HSEQManagerHazardousOccurencesView", true)
         {
         }
         #endregion
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
             // are ignored.
             if (parameter != null
                 && (string.IsNullOrWhiteSpace(parameter.ViewKey)
-                    || (!string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("HazardousOccurencesView"))))
+                    || (!string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("HSEQManagerHazardousOccurencesView"))))
             {
                 _isInitialised = true;
                 // Not awaited, so base.Refresh runs while the load may still be in progress.
