@@ -41,6 +41,11 @@ namespace EvraTo.Framework.Common.Model
         /// </summary>
         public string StartViewName { get; set; }
 
+        /// <summary>
+        /// Gets or sets the file name of the assembly the module comes from ("EvraTo.Framework.Dashboard.CMP.dll").
+        /// </summary>
+        public string ModuleFilename { get; set; }
+
         /// <inheritdoc />
         public override string ToString()
         {

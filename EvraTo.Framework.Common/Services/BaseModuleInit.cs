@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Services
             ModuleInfo = GetModuleInfo();
             if (ModuleInfo != null)
             {
+                ModuleInfo.ModuleFilename = GetType().Assembly.ManifestModule.Name;
                 moduleService.RegisterModule(ModuleInfo);
             }
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter);
 
         /// <summary>
-        /// Opens the view NavigateToModule stands for.
+        /// Opens the view <paramref name="text2"/> of module <paramref name="text"/> (the module's start view when it has none of that name).
         /// </summary>
         void NavigateToModule(string text, string text2);
     }

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         /// <inheritdoc />
         public void NavigateToModule(string text, string text2)
         {
-            Navigate(nameof(NavigateToModule), text, text2);
+            NavigateToModuleView(text, text2, null);
         }
     }
 }

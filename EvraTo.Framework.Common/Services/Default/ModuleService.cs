@@ -121,8 +121,10 @@ namespace EvraTo.Framework.Common.Services.Default
             var modules = Modules.Select(m => new EvraTo.DataServices.Shared.Contracts.Common.Module
             {
                 ModuleName = m.Name,
+                ModuleFilename = m.ModuleFilename,
                 DefaultView = GetStartViewName(m.Name),
                 NavigatorText = m.Name,
+                NavigatorTooltip = m.Name,
                 IsAvailable = true,
                 IsShown = true
             }).ToList();

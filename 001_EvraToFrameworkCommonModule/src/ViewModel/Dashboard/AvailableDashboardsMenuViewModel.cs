@@ -17,6 +17,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
         private MenuItem _dashboard;
 
         /// <summary>
+        /// Creates the menu and starts filling it from the installed modules.
+        /// </summary>
+        public AvailableDashboardsMenuViewModel()
+        {
+            var loadTask = GetNavigationDashboards();
+        }
+
+        /// <summary>
         /// Rebuilds the dashboard menu from the installed modules and assigns it to Dashboard even
         /// when no module matches, so the menu is then empty.
         /// </summary>
