@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
             InitializeCommands();
             // Registered after the event subscriptions. Vessel messages sent before this point are
             // not received, and _selectedVessel stays null.
-            Messenger.Default.Register<string>(this, "HSEQSupSetDefaultVesselPosition", GetDefaultVesselId);
+            Messenger.Default.Register<string>(this, "SetDefaultVesselPosition", GetDefaultVesselId);
             Messenger.Default.Register<Lookup>(this, "HSEQSupOnMarinMinMaxVesselPosionMap", SetMinimisingVesselPosionMap);
             InitAnalysisActions();
             // Both loads are started without being awaited. The constructor returns before the
@@ -306,8 +306,9 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
                     Navigate("Dashboard.HSEQSuperintendent.JobSafetyAnalysisRegion", "IXMETORJobSafetyAnalysisView");
                     break;
                 case "VesselStatusContentKey":
-                    Navigate("Dashboard.HSEQSuperintendent.HSEQVesselStatusRegion", "MarineSuperintendentVesselStatusView");
-                    Messenger.Default.Send<bool>(false, "HSEQSupOnMarinMinMaxVesselPosionMap");
+                    // SetMinimisingVesselPosionMap returns the region to the tile view for the vessel
+                    // last chosen.
+                    Messenger.Default.Send(new Lookup { Identifier = "Minimized", Description = _selectedVessel }, "HSEQSupOnMarinMinMaxVesselPosionMap");
                     break;
                 // The certificates tile only hides its graph when minimised; its region keeps
                 // whatever view it last showed.
@@ -736,7 +737,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
         public override void Cleanup()
         {
             Messenger.Default.Unregister<bool>(this, "MarineSetTabForCrewApproval", SetTabForCrewApproval);
-            Messenger.Default.Unregister<string>(this, "HSEQSupSetDefaultVesselPosition", GetDefaultVesselId);
+            Messenger.Default.Unregister<string>(this, "SetDefaultVesselPosition", GetDefaultVesselId);
             Messenger.Default.Unregister<Lookup>(this, "HSEQSupOnMarinMinMaxVesselPosionMap", SetMinimisingVesselPosionMap);
             Messenger.Default.Unregister<int>(this, "IxmetorLTIToken", LTIRefresh);
 

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Constants
         /// <summary>
         /// The set default vessel position
         /// </summary>
-        public const string SetDefaultVesselPosition = "HSEQSupSetDefaultVesselPosition";
+        public const string SetDefaultVesselPosition = "SetDefaultVesselPosition";
 
         /// <summary>
         /// The on marin minute vessel posion map

@@ -97,6 +97,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
             // A work/rest tile can request navigation through the messenger as well as through its
             // command.
             Messenger.Default.Register<OverviewWorkAndRestViewModel>(this, NavigateToWorkAndRestViewDetails);
+            Messenger.Default.Register<int>(this, "RefreshPendingApprovalCountToken", RefreshPendingApprovalCount);
             InitialiseSideList();
         }
 
@@ -113,6 +114,16 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
         private async void NavigateToWorkAndRestViewDetails(OverviewWorkAndRestViewModel parameter)
         {
             await NavigateToWorkAndRestExecute(parameter);
+        }
+
+        /// <summary>
+        /// An approval in the pending approval list removes the approved record and the records it
+        /// cancelled, and sends how many went; the crew tiles then show the count left.
+        /// </summary>
+        private void RefreshPendingApprovalCount(int removedCount)
+        {
+            _crewApprovalPending -= removedCount;
+            var crewTask = GetSelectedCrews();
         }
 
         private async Task LoadData()
@@ -2584,6 +2595,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
         /// </summary>
         public override void Cleanup()
         {
+            Messenger.Default.Unregister<int>(this, "RefreshPendingApprovalCountToken", RefreshPendingApprovalCount);
             _eventAggregator.GetEvent<RefreshAllRequestEvent>().Unsubscribe(o =>
             {
                 RefreshButton();
