@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor
         public override void RegisterViews(IModuleService moduleService)
         {
             moduleService.RegisterView<View.PurchasingInterfacesMonitorStartView>("PurchasingInterfacesMonitorDashboard", "PurchasingInterfacesMonitorStartView");
-            moduleService.RegisterView<View.PurchasingInterfacesMonitorStartView>("PurchasingInterfacesMonitorDashboard", "DialogFileContents");
+            moduleService.RegisterView<View.DialogFileContents, ViewModel.DialogFileContentsModel>("PurchasingInterfacesMonitorDashboard", "DialogFileContents");
         }
     }
 }

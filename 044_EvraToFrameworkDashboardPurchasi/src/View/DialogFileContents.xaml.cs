@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.View
     public partial class DialogFileContents : UserControl
     {
         /// <summary>
-        /// Holds only a close button and sets no data context.
+        /// Shows the file's contents and a close button; the module service gives it its view model.
         /// </summary>
         public DialogFileContents()
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
         /// <inheritdoc />
         public void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(FileContentsNavigation), navigationContext, text);
+            Navigate(nameof(FileContentsNavigation), navigationContext, new Dictionary<string, object> { { "FileContents", text } });
         }
     }
 }
