@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            NavigateToView("HazOcs", "AddIllnessView", navigationContext, value, text);
+            NavigateToView("HazOcs", "AddIllnessView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            NavigateToView("HazOcs", "AddSafeConditionView", navigationContext, value, text);
+            NavigateToView("HazOcs", "AddSafeConditionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
@@ -55,7 +56,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            NavigateToView("Inspection", "SIREInspAnalysisNatView", navigationContext, number, number2, items);
+            NavigateToView("Inspection", "SIREInspAnalysisNatView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", number), new KeyValuePair<string, int>("YearParameter", number2) }, items));
         }
 
         /// <inheritdoc />
@@ -67,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            NavigateToView("Inspection", "SIREInspAnalysisPerfView", navigationContext, number, number2, items);
+            NavigateToView("Inspection", "SIREInspAnalysisPerfView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", number), new KeyValuePair<string, int>("YearParameter", number2) }, items));
         }
 
         /// <inheritdoc />

@@ -62,13 +62,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
         {
-            NavigateToView("JobSafetyAnalysis", "AttachmentNavigationView", navigationContext, text, text2, items, value, flag);
+            NavigateToView("JobSafetyAnalysis", "AttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value }, { "IsAttachmentTabModeEnable", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateJobSafetyAnalysisView(object value)
         {
-            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisStartView", value);
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisListDetailView", value);
         }
 
         /// <inheritdoc />
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, text, text2, items, value, text3);
+            NavigateToView("JobSafetyAnalysis", "JSAMapComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ComponentIdListKey", items }, { "ComponentCategory", value }, { "VlkIdModule", text3 } });
         }
 
         /// <inheritdoc />
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            NavigateToView("JobSafetyAnalysis", "JsaSearchDialogView", navigationContext, text, text2, text3);
+            NavigateToView("JobSafetyAnalysis", "JsaSearchDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", text3 } });
         }
 
         /// <inheritdoc />

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         /// <inheritdoc />
         public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Common", "MocLookupView", items);
+            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationMOCView", items);
         }
 
         /// <inheritdoc />
@@ -48,25 +48,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         /// <inheritdoc />
         public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "RescheduleChecklistNavigationView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "ChecklistDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("JobSafetyAnalysis", "CompleteTaskDialogView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "CompleteTaskDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Inspection", "ManageActionsDialogView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "ManageActionView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateStart()
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView");
+            NavigateToView("ManagementOfChange", "StartView");
         }
     }
 }

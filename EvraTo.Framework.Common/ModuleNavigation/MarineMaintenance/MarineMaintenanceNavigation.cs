@@ -24,13 +24,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateAddEditComponent(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "ComponentAddEditView", parameter);
+            NavigateToView("MarineMaintenance", "AddEditComponentView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditInspectionTypeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "CopyDescriptionView", navigationContext, items);
+            NavigateToView("MarineMaintenance", "GenericCopyDescriptionDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MapComponentToJobDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -102,13 +102,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditInspectionTemplateView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "AddEditInspectionWorkflowView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            NavigateToView("PlannedMaintenance", "CrewMeetingGuidelinesDialogView", navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "UpdateCrewMeetingGuidelinesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <inheritdoc />
         public void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            NavigateToView("CrewMaintenance", "MappedQuestionsToAnswerView", navigationContext, parameter);
+            NavigateToView("MarineMaintenance", "ViewMappedQuestionsDialogView", navigationContext, parameter);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange
         /// <inheritdoc />
         public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("JobSafetyAnalysis", "CompleteTaskDialogView", navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "CompleteTaskDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />

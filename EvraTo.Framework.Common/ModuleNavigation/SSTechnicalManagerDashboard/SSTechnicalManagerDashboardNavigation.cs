@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SSTechnicalManagerDashboard
         /// <inheritdoc />
         public void NavigateStart()
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView");
+            NavigateToView("SeniorManagersAndDirectorsDashboard", "TechnicalManagerDashboardStartView");
         }
 
         /// <inheritdoc />

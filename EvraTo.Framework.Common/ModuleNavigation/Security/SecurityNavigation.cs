@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
         {
-            NavigateToView("Security", "AddEditUserMapFleetFleetVesselView", navigationContext, text, text2, text3, flag);
+            NavigateToView("Security", "AddEditUserMapFleetFleetVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
         }
 
         /// <inheritdoc />
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Security", "AddEditUserMapFleetUserVesselView", navigationContext, value);
+            NavigateToView("Security", "AddEditUserMapFleetUserVesselView", navigationContext, new Dictionary<string, object> { { "FleetDetails", value } });
         }
 
         /// <inheritdoc />
@@ -115,13 +115,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Security", "MapModuleAccessView", navigationContext, value);
+            NavigateToView("Security", "MapModuleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", value } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Security", "MapRoleAccessView", navigationContext, value);
+            NavigateToView("Security", "MapRoleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", value } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
@@ -18,19 +20,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         /// <inheritdoc />
         public void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime)
         {
-            NavigateToView("SuperintendentDashboard", "IncidentReportView", value, value2, value3, dateTime);
+            NavigateToView("HazOcs", "StartDetailView", new HazOcs.HazOcsParameter { SelectedIncidentId = value as string, IncidentFilter = { IncidentIds = new List<string> { value as string }, VesselIds = new List<string> { value2 as string }, StartDateTime = Convert.ToDateTime(value3), EndDateTime = dateTime } });
         }
 
         /// <inheritdoc />
         public void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            NavigateToView("Inspection", "InspectionSIRECausesReportNavigationView", parameter);
+            NavigateToView("Inspection", "StartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToModule(string text, string text2)
         {
-            NavigateToView("GeneralMaintenance", "MapModuleDialogView", text, text2);
+            NavigateToModuleView(text, text2, null);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <inheritdoc />
         public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("TechnicalManagerDashboard", "VoyageReportingLandingPageView", items);
+            NavigateToView("VoyageReporting", "VoyageReportingLandingPageView", items);
         }
     }
 }

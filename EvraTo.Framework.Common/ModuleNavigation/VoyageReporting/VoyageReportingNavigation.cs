@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateAttachmentsPopupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageAttachmentParameter parameter)
         {
-            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, parameter);
+            NavigateToView("VoyageReporting", "AttachmentsPopupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateStart(EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView", parameter);
+            NavigateToView("VoyageReporting", "StartView", parameter);
         }
 
         /// <inheritdoc />
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("VoyageReporting", "CharterAdvancedLookupView", navigationContext, items);
+            NavigateToView("Common", "CharterAdvancedLookupView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", "DigitalVerificationReportDialogView", navigationContext, text, parameter);
+            NavigateToView("VoyageReporting", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", "EospFuelConsumptionVerificationDialogView", navigationContext, text, parameter);
+            NavigateToView("VoyageReporting", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -138,13 +138,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <inheritdoc />
         public void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", "PortEventView", navigationContext, text, parameter);
+            NavigateToView("VoyageReporting", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", "PortFuelConsumptionVerificationDialogView", navigationContext, text, parameter);
+            NavigateToView("VoyageReporting", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
