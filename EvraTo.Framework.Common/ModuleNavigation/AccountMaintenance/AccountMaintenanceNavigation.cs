@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
@@ -24,13 +25,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <inheritdoc />
         public void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("AccountMaintenance", "AddEditAssignedCustomersDialogView", navigationContext, value, callback);
+            NavigateToView("Common", "AddEditAssignedCustomersDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "RefreshAssignedCustomersAfterSave", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("AccountMaintenance", "AddEditAssignedEmailDialogView", navigationContext, value, callback);
+            NavigateToView("Common", "AddEditAssignedEmailDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "RefreshEmailAfterSave", callback } });
         }
 
         /// <inheritdoc />
@@ -96,7 +97,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <inheritdoc />
         public void NavigateFixedAssetMaintenanceStartView(EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.PendingActivitiesOverviewDetails pendingActivitiesOverviewDetails)
         {
-            NavigateToView("Maintenance", "MaintenanceStartView", pendingActivitiesOverviewDetails);
+            NavigateToView("AccountMaintenance", "FixedAssetMaintenanceStartView", pendingActivitiesOverviewDetails);
         }
 
         /// <inheritdoc />

@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void EntityAddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, string text3)
         {
-            NavigateToView("Invoicing", "EntityAddEditRechargeLinesDialogView", navigationContext, text, text2, flag, text3);
+            NavigateToView("Invoicing", "EntityAddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", text3 } });
         }
 
         /// <inheritdoc />
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Invoicing", "EntityInvoiceOrderDialogView", navigationContext, value);
+            NavigateToView("Invoicing", "EntityInvoiceOrderDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value } });
         }
 
         /// <inheritdoc />
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, object value5, object value6, object value7 = default, bool flag2 = default)
         {
-            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsCalledForEntitynvoiceManagement", value5 }, { "IsInvoiceCreatedInInvoiceApproval", value6 }, { "EttId", value7 }, { "NormalToMultiInvTypeChangeNonPO", flag2 } });
+            NavigateToView("Invoicing", "EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsCalledForEntitynvoiceManagement", value5 }, { "IsInvoiceCreatedInInvoiceApproval", value6 }, { "EttId", value7 }, { "NormalToMultiInvTypeChangeNonPO", flag2 } });
         }
 
         /// <inheritdoc />
@@ -134,13 +134,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object value4 = default)
         {
-            NavigateToView("Invoicing", "VesselInvoiceManagementMainView", value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
+            var values = new Dictionary<string, object> { { "VesselDetails", value }, { "Invoice", value2 }, { "InvoiceApprovalStatus", value3 }, { "ShowAgedInvoices", flag }, { "ShowAllDepartments", flag2 } };
+            if (awaitingApprovalInvoiceTypeEnum != default)
+            {
+                values["AwaitingInvoiceApprovalType"] = awaitingApprovalInvoiceTypeEnum;
+            }
+
+            if (value4 != null)
+            {
+                values["TreeSelection"] = value4;
+            }
+
+            NavigateToView("Invoicing", "VesselInvoiceManagementMainView", values);
         }
 
         /// <inheritdoc />
         public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default)
         {
-            NavigateToView("Invoicing", "VesselInvoiceManagementMainView", value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
+            InvoicingNavigateInvoiceManagement(value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
         }
 
         /// <inheritdoc />
@@ -248,7 +259,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("Invoicing", "MultiAllocateAccountView", navigationContext, value);
+            NavigateToView("Invoicing", "MultiAllocateAccountView", navigationContext, new Dictionary<string, object> { { "SelectedInvoices", value } });
         }
 
         /// <inheritdoc />
@@ -320,7 +331,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action)
         {
-            NavigateToView("Invoicing", "EditEntityComparatorInvoiceView", navigationContext, value, value2, action);
+            NavigateToView("Invoicing", "EditEntityComparatorInvoiceView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "AccountingCompanyId", value2 }, { "Action", action } });
         }
 
         /// <inheritdoc />

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
@@ -163,7 +164,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, string text2)
         {
-            NavigateToView("Ledger", "EntityTransactionListDialogView", navigationContext, value, auxDetailRequest, text, text2);
+            NavigateToView("Ledger", "EntityTransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, value }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, text }, { Constants.AccountType, text2 } });
         }
 
         /// <inheritdoc />
@@ -247,7 +248,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2)
         {
-            NavigateToView("Ledger", "EntityGLTransactionModifyAllAuxView", navigationContext, value, value2, text, text2);
+            NavigateToView("Ledger", "EntityGLTransactionModifyAllAuxView", navigationContext, new Dictionary<string, string> { { Constants.transactionId, value?.ToString() }, { "accountId", value2?.ToString() }, { Constants.AccountDescription, text }, { "coyId", text2 } });
         }
 
         /// <inheritdoc />
@@ -271,7 +272,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            NavigateToView("Ledger", "PostToLedgerDialogView", navigationContext, text, callback);
+            NavigateToView("Ledger", "PostToLedgerDialogView", navigationContext, new Dictionary<string, object> { { "Bank File Reference", text }, { Constants.saveExecutedAction, callback } });
         }
 
         /// <inheritdoc />
@@ -301,7 +302,14 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void OpenSearchVoucherTransactionDetail(object value, bool flag)
         {
-            NavigateToView("Ledger", flag ? "EntityLedgerSearchVoucherTransactionNavigationView" : "LedgerSearchVoucherTransactionNavigationView", value, flag);
+            if (flag)
+            {
+                NavigateToView("Ledger", "EntityLedgerSearchVoucherTransactionNavigationView", value);
+            }
+            else
+            {
+                NavigateToView("Ledger", "LedgerSearchVoucherTransactionNavigationView", value);
+            }
         }
 
         /// <inheritdoc />
@@ -343,7 +351,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Ledger", "PrepaymentsConsolidatedDialogView", navigationContext, items);
+            NavigateToView("Ledger", "PrepaymentsConsolidatedDialogView", navigationContext, items.ToDictionary(item => item.Key, item => item.Value?.ToString()));
         }
 
         /// <inheritdoc />
@@ -403,7 +411,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool flag2, object value2)
         {
-            NavigateToView("Ledger", "TransactionEditView", navigationContext, value, callback, flag, accountingCompanyType, flag2, value2);
+            NavigateToView("Ledger", "TransactionEditView", navigationContext, new Dictionary<string, object> { { "transaction", value }, { Constants.saveExecutedAction, callback }, { "canEdit", flag }, { "coyType", accountingCompanyType }, { "isJournalType", flag2 }, { Constants.AccountingCompanyDetails, value2 } });
         }
 
         /// <inheritdoc />
@@ -415,7 +423,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text)
         {
-            NavigateToView("Ledger", "TransactionListDialogView", navigationContext, value, auxDetailRequest, text);
+            NavigateToView("Ledger", "TransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, value }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, text } });
         }
 
         /// <inheritdoc />

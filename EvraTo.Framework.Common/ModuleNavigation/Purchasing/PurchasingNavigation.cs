@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <inheritdoc />
         public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("PlannedMaintenance", "MergePurchaseBasketItemView", navigationContext, items);
+            NavigateToView("Purchasing", "EntMergePurchaseBasketItemView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <inheritdoc />
         public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, text, text2);
+            NavigateToView("Purchasing", "PendingOrdersView", navigationContext, text, text2);
         }
 
         /// <inheritdoc />
@@ -66,19 +66,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <inheritdoc />
         public void PurchasingNavigateCreateRequisition(object value)
         {
-            NavigateToView("PlannedMaintenance", "CreateRequisitionWizardView", value);
+            NavigateToView("Purchasing", "PurchasingNavigateCreateRequisitionView", value);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditDeliveryAddressView", navigationContext, text, text2, flag);
+            NavigateToView("Purchasing", "PurchasingNavigateEditDeliveryView", navigationContext, text, text2, flag);
         }
 
         /// <inheritdoc />
         public void PurchasingNavigateItem(string text, string text2)
         {
-            NavigateToView("Vessel", "VesselStartItemView", text, text2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemView", text, text2);
         }
 
         /// <inheritdoc />
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <inheritdoc />
         public void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter parameter)
         {
-            NavigateToView("OfficeAnalyticsDashboard", "StartView", parameter);
+            NavigateToView("Purchasing", "PurchasingNavigateStartView", parameter);
         }
 
         /// <inheritdoc />

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
 {
     /// <summary>
-    /// The navigation of the SalesInvoicing area: each method opens the registered view its name stands for.
+    /// The navigation of the SalesInvoicing area: each method opens the registered view its name stands for, or the view it
+    /// names where the method name and the view name differ.
     /// </summary>
     public class SalesInvoicingNavigation : BaseModuleNavigation, ISalesInvoicingNavigation
     {
@@ -30,7 +32,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3, object value4)
         {
-            NavigateToView("SalesInvoicing", "AddEditCopyBasicLineItemDialogView", navigationContext, value, value2, text, value3, value4);
+            NavigateToView("SalesInvoicing", "AddEditCopyBasicLineItemDialogView", navigationContext, new Dictionary<string, object> { { "SelectedBasicLineRowIdentifier", value }, { "AccountingCompanyId", value2 }, { "Title", text }, { "ChartHeaderId", value3 }, { "BaseCurrency", value4 } });
         }
 
         /// <inheritdoc />
@@ -42,13 +44,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("SalesInvoicing", "AddEditVesselSaleTemplateDialogView", navigationContext, text);
+            NavigateToView("SalesInvoicing", "AddEditVesselSalesTemplateView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "AddEditVesselSaleTemplateDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddEditVesselSalesTemplateView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -60,13 +62,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value4)
         {
-            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailDialogView", navigationContext, value, value2, flag, value3, items, value4);
+            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "IsNew", flag }, { "InvScheduleRateId", value3 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value4 } });
         }
 
         /// <inheritdoc />
         public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
         {
-            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailForHOBRatesDialogView", navigationContext, value, value2, value3, value4, items, value5);
+            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailForHOBRatesDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "Title", value3 }, { "InvScheduleRateId", value4 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value5 } });
         }
 
         /// <inheritdoc />
@@ -78,19 +80,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
         {
-            NavigateToView("SalesInvoicing", "AddRateScheduleDetailDialogView", navigationContext, value, value2, value3, flag, value4, items, value5);
+            NavigateToView("SalesInvoicing", "AddRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "BaseCurrency", value3 }, { "IsNew", flag }, { "InvScheduleRateId", value4 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value5 } });
         }
 
         /// <inheritdoc />
         public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
         {
-            NavigateToView("SalesInvoicing", "AddRateScheduleDialogView", navigationContext, value, value2, items);
+            NavigateToView("SalesInvoicing", "AddRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", value }, { "AttributeManager", value2 }, { "attributeDefinitionsForInvSRDetails", items } });
         }
 
         /// <inheritdoc />
         public void AddSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, object value, object value2, object value3)
         {
-            NavigateToView("SalesInvoicing", "AddSupplierDetailsDialogView", navigationContext, flag, value, value2, value3);
+            NavigateToView("SalesInvoicing", "AddSupplierDetailsDialogView", navigationContext, new Dictionary<string, object> { { "isSupplier", flag }, { "CoyAndCoyNameDisplay", value }, { "AccountingCompanyId", value2 }, { "InvScheduleRateId", value3 } });
         }
 
         /// <inheritdoc />
@@ -102,19 +104,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value = null)
         {
-            NavigateToView("SalesInvoicing", "AttachToEmailDialogView", navigationContext, items, text, value);
+            NavigateToView("SalesInvoicing", "AttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "CustomerCompanyId", text }, { "IssueBatchRequest", value } });
         }
 
         /// <inheritdoc />
         public void BasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, System.Collections.Generic.Dictionary<string, object> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DefferedMappedAccount> items2, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "BasicLineItemsDialogView", navigationContext, text, text2, text3, text4, text5, items, items2, callback);
+            NavigateToView("SalesInvoicing", "BasicLineItemsDialogView", navigationContext, new Dictionary<string, object>(items) { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "CustomerCompanyId", text3 }, { "CustomerAccountingCompanyId", text4 }, { "BaseCurrency", text5 }, { "DefferedMappedAccounts", items2 }, { "ShowServiceDateMandatoryRequired", callback } });
         }
 
         /// <inheritdoc />
         public void BatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("SalesInvoicing", "BatchProcessingDialogView", navigationContext, text, text2);
+            NavigateToView("SalesInvoicing", "BatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
         }
 
         /// <inheritdoc />
@@ -126,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void ConsolidatedAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
         {
-            NavigateToView("SalesInvoicing", "ConsolidatedAttachToEmailDialogView", navigationContext, items, text);
+            NavigateToView("SalesInvoicing", "ConsolidatedAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "CustomerCompanyId", text } });
         }
 
         /// <inheritdoc />
@@ -138,13 +140,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
         {
-            NavigateToView("SalesInvoicing", "CopyRateScheduleDialogView", navigationContext, value, items);
+            NavigateToView("SalesInvoicing", "CopyRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", value }, { "attributeDefinitionsForInvSRDetails", items } });
         }
 
         /// <inheritdoc />
         public void CopyVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "CopyVesselSaleTemplateDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CopyVesselSalesTemplateView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -156,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void CopyWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag, System.Delegate callback2)
         {
-            NavigateToView("SalesInvoicing", "CopyInvoiceWithAuxiliaryDialogView", navigationContext, callback, flag, callback2);
+            NavigateToView("SalesInvoicing", "CopyInvoiceWithAuxiliaryDialogView", navigationContext, new Dictionary<string, object> { { "CopyAuxMethod", callback }, { "IsAuxPresent", flag }, { "CopyAuxDialogClosed", callback2 } });
         }
 
         /// <inheritdoc />
@@ -168,13 +170,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void CreateEntitySalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default, bool flag = default)
         {
-            NavigateToView("SalesInvoicing", "CreateEntitySalesOrderMemoView", navigationContext, value, value2, flag);
+            NavigateToView("SalesInvoicing", "CreateEntitySalesInvoiceMemoDialogView", navigationContext, value is List<string> ? value : new Dictionary<string, object> { { "InvoiceId", value }, { "ReplyMemoId", value2 }, { "IsRejectInvoice", flag } });
         }
 
         /// <inheritdoc />
         public void CreateFromMasterTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "CreateFromMasterTemplateDialogView", navigationContext, text, text2, text3, text4, text5, text6, items);
+            NavigateToView("SalesInvoicing", "CreateFromMasterTemplateDialogView", navigationContext, new Dictionary<string, object>(items) { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "AccountingCompanyName", text3 }, { "BaseCurrency", text4 }, { "CustomerCompanyId", text5 }, { "CustomerAccountingCompanyId", text6 } });
         }
 
         /// <inheritdoc />
@@ -198,31 +200,53 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5)
         {
-            NavigateToView("SalesInvoicing", "CreateMasterInvoiceWizardMainView", navigationContext, text, text2, text3, text4, text5);
+            NavigateToView("SalesInvoicing", "CreateMasterInvoiceWizardMainView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "AccountingCompanyName", text3 }, { "SupplierCompanyId", text4 }, { "BaseCurrency", text5 } });
         }
 
         /// <inheritdoc />
         public void CreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
         {
-            NavigateToView("Common", "CreateMemoView", navigationContext, text, text2, flag);
+            NavigateToView("SalesInvoicing", "CreateSalesInvoiceMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "ReplyMemoId", text2 }, { "IsRejectInvoice", flag } });
         }
 
         /// <inheritdoc />
         public void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text)
         {
-            NavigateToView("SalesInvoicing", "RechargeRecoveryDialogView", navigationContext, accountingCompanyPreview, text);
+            NavigateToView("SalesInvoicing", "RechargeRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyPreview", accountingCompanyPreview }, { "SupplierCompanyId", text } });
         }
 
         /// <inheritdoc />
         public void CreateReverseAndCreditNoteDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object value)
         {
-            NavigateToView("SalesInvoicing", "CreateReverseAndCreditNoteDialogView", navigationContext, text, text2, text3, text4, flag, flag2, value);
+            NavigateToView("SalesInvoicing", "ReasonForReverseAndCreditNoteDialogView", navigationContext, new Dictionary<string, object> { { "SelectedInvoiceId", text }, { "SelectedInvoiceNo", text2 }, { "SelectedVoucherNo", text3 }, { "SelectedCustomerName", text4 }, { "IsMultiPartInvoice", flag }, { "IsPartialReverse", flag2 }, { "SalesInvoiceCompanyPreview", value } });
         }
 
         /// <inheritdoc />
         public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, object value, object value2 = default, object value3 = default)
         {
-            NavigateToView("SalesInvoicing", "CreateSalesInvoiceWizardMainView", navigationContext, text, text2, text3, text4, text5, text6, value, value2, value3);
+            var values = new Dictionary<string, object> { { "Sales Invoice Type", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 } };
+            if (value is bool)
+            {
+                // The recharge and recovery flag first (false for a plain invoice), then its summary and lines.
+                values.Add("IsRechargeRecovery", value);
+                values.Add("InvoiceSummaryDetails", value2);
+                values.Add("RechargeRecoveryInvoiceDetails", value3);
+            }
+            else if (value3 is bool)
+            {
+                // A HOB invoice: its summary and lines, then the flag.
+                values.Add("InvoiceSummaryDetails", value);
+                values.Add("HOBInvoiceDetails", value2);
+                values.Add("IsHOB", value3);
+            }
+            else
+            {
+                // A sales order's invoice: the order, then the flag.
+                values.Add("OrderSummaryDetails", value);
+                values.Add("IsSalesOrderInvoice", value2);
+            }
+
+            NavigateToView("SalesInvoicing", "CreateSalesInvoiceWizardMainView", navigationContext, values);
         }
 
         /// <inheritdoc />
@@ -234,19 +258,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void CreateVesselMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, text, value, flag, text2);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "ReplyMemoId", value }, { "IsRejectInvoice", flag }, { "SearchedStatus", text2 } });
         }
 
         /// <inheritdoc />
         public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items, string text = null)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceConsolidatedView", items, text);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceConsolidatedView", items);
         }
 
         /// <inheritdoc />
         public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value = default)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceView", items, value);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceView", items);
         }
 
         /// <inheritdoc />
@@ -270,7 +294,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void EntityAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, bool flag, object value, bool flag2)
         {
-            NavigateToView("SalesInvoicing", "EntityAttachToEmailDialogView", navigationContext, items, flag, value, flag2);
+            NavigateToView("SalesInvoicing", "EntityAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "DiffCompaniesSelected", flag }, { "IssueBatchRequest", value }, { "IsAttachSupplierIdsAvailable", flag2 } });
         }
 
         /// <inheritdoc />
@@ -282,7 +306,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void EntitySalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesInvoiceDetailsDialogView", navigationContext, text, text2, flag);
+            NavigateToView("SalesInvoicing", "EntitySalesInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "AllowToCreateOrReplyToMemo", flag } });
         }
 
         /// <inheritdoc />
@@ -324,7 +348,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void GenerateBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("SalesInvoicing", "GenerateIssueBatchProcessingDialogView", navigationContext, text, text2);
+            NavigateToView("SalesInvoicing", "GenerateIssueBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
         }
 
         /// <inheritdoc />
@@ -336,7 +360,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void GetMissingRatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("SalesInvoicing", "MissingRatesDialogView", navigationContext, text);
+            NavigateToView("SalesInvoicing", "MissingRatesDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text } });
         }
 
         /// <inheritdoc />
@@ -348,7 +372,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void IssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("SalesInvoicing", "IssueInvoiceSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "BatchProcessingSummaryDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -366,13 +390,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "EntityConfirmShipmentView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "ConfirmShipmentWizardView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("Common", "EntityPOEditRechargeDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteEditPoDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -384,7 +408,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesOrderCreatePartView", navigationContext, text, value, callback);
+            NavigateToView("SalesInvoicing", "EntitySalesOrderCreatePartView", navigationContext, new Dictionary<string, object> { { "CoyId", text }, { "ComponentId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -396,25 +420,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "StatusChangeSummaryDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddEntitySalesOrderLinesNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> items, EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute value)
         {
-            NavigateToView("SalesInvoicing", "StatusChangeSummaryDialogView", navigationContext, items, value);
+            NavigateToView("SalesInvoicing", "IssueInvoiceSummaryDialogView", navigationContext, new Dictionary<string, object> { { "ResponseList", items }, { "ActionToPerform", value } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, text, text2, flag, callback);
+            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "HbiId", text2 }, { "IsForDelDoc", flag }, { "RefreshOnChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> items2)
         {
-            NavigateToView("SalesInvoicing", "AddEditAttachmentDialogView", navigationContext, text, text2, items, items2);
+            NavigateToView("SalesInvoicing", "AddEditAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "InvoiceId", text2 }, { "Filenames", items as List<string> ?? new List<string>(items) }, { "CloudEntityExtensionDetail", items2 } });
         }
 
         /// <inheritdoc />
@@ -438,67 +462,67 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void NavigateToCompleteAuxCodeGenerateBillsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "CompleteAuxCodeGenerateBillsDialogView", navigationContext, value, callback);
+            NavigateToView("SalesInvoicing", "CompleteAuxCodeGenerateBillsDialogView", navigationContext, new Dictionary<string, object> { { "AuxCodeCollection", value }, { "RefreshOnChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToConfigureRateScheduleView(object value = default)
         {
-            NavigateToView("SalesInvoicing", "ConfigureRateScheduleView", value);
+            NavigateToView("SalesInvoicing", "RateScheduleStartView", value);
         }
 
         /// <inheritdoc />
         public void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2)
         {
-            NavigateToView("SalesInvoicing", "CopyInvoiceTabView", text, value, flag, text2, value2, flag2);
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", text }, { "SalesInvoiceCompanyPreview", value }, { "IsReversed", flag }, { "ReverseReason", text2 }, { "ReasonId", value2 }, { "IsDeleteMultiPartGroup", flag2 }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
         public void NavigateToCopyInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
         {
-            NavigateToView("SalesInvoicing", "CopyInvoiceTabView", text, text2, text3, text4, text5, text6, number);
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
         public void NavigateToCopyMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
         {
-            NavigateToView("SalesInvoicing", "CopyMasterInvoiceTabView", text, text2, text3, text4, text5, text6, number);
+            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
         public void NavigateToCreateMasterInvoiceAutoTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "CreateMasterInvoiceAutoTemplateView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "MasterInvAutoMainView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "EditInvoiceTabView", value, value2, items);
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", items);
         }
 
         /// <inheritdoc />
         public void NavigateToEditMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6)
         {
-            NavigateToView("SalesInvoicing", "EditMasterInvoiceTabView", text, text2, text3, text4, text5, text6);
+            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", false } });
         }
 
         /// <inheritdoc />
         public void NavigateToEntityPreviewQuoteDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            NavigateToView("SalesInvoicing", "EntityPreviewQuoteDocumentView", navigationContext, value, value2);
+            NavigateToView("SalesInvoicing", "EntityPreviewQuoteDocumentView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "OrderNumber", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "EntityPrintQuoteDialogView", navigationContext, value, callback);
+            NavigateToView("SalesInvoicing", "EntityPrintQuoteDialogView", navigationContext, new Dictionary<string, object> { { "OrderNotes", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateToGenerateBillingInputsView(string text, bool flag)
         {
-            NavigateToView("SalesInvoicing", "GenerateBillingInputsView", text, flag);
+            NavigateToView("SalesInvoicing", "BillingInputMainView", new Dictionary<string, object> { { "AccountingCompanyId", text }, { "IsFromInvOp", flag } });
         }
 
         /// <inheritdoc />
@@ -522,7 +546,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void NavigateToSalesQuotesAndOrder(object value)
         {
-            NavigateToView("SalesInvoicing", "EntitySearchSalesQuotesAndOrderStartView", value);
+            NavigateToView("SalesInvoicing", "EntitySalesOrdersStartView", value);
         }
 
         /// <inheritdoc />
@@ -534,7 +558,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value = default)
         {
-            NavigateToView("SalesInvoicing", "CreateEntityQuotationView", items, callback, value);
+            NavigateToView("SalesInvoicing", "CreateEntityQuotationView", new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["OnRefreshComplete"] = callback });
         }
 
         /// <inheritdoc />
@@ -546,13 +570,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void RecoveriesAndRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
         {
-            NavigateToView("SalesInvoicing", "RecoveriesAndRechargeDialogView", navigationContext, text, text2, text3, text4, items);
+            NavigateToView("SalesInvoicing", "RecoveriesAndRechargeDialogView", navigationContext, new Dictionary<string, object> { { "Coy Id", text }, { "Invoiced Company Id", text2 }, { "InvoicedCoyId", text3 }, { "BaseCurrency", text4 }, { "Copy Edit Invoice Line Items", items } });
         }
 
         /// <inheritdoc />
         public void SalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoiceDetailsDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesInvoiceMainDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -576,7 +600,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void SalesOrderNavigateInvoiceSearch()
         {
-            NavigateToView("Invoicing", "InvoiceSearchView");
+            NavigateToView("SalesInvoicing", "EntitySearchSalesQuotesAndOrderStartView");
         }
 
         /// <inheritdoc />
@@ -588,13 +612,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void ScheduleInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, string text2, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "CreateInvoiceScheduleDialogView", navigationContext, text, flag, flag2, text2, callback);
+            NavigateToView("SalesInvoicing", "CreateInvoiceScheduleDialogView", navigationContext, new Dictionary<string, object> { { "ParentInvoiceId", text }, { "IsMasterInvoice", flag }, { "IsCreateAPEnabled", flag2 }, { "AccountingCompanyId", text2 }, { "SearchActionMethod", callback } });
         }
 
         /// <inheritdoc />
         public void UploadLogoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "UploadLogoDialogView", navigationContext, callback);
+            NavigateToView("SalesInvoicing", "UploadLogoDialogView", navigationContext, new Dictionary<string, object> { { "RefreshOnChange", callback } });
         }
 
         /// <inheritdoc />
@@ -612,43 +636,43 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <inheritdoc />
         public void VesselBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            NavigateToView("SalesInvoicing", "VesselBatchProcessingDialogView", navigationContext, text, text2);
+            NavigateToView("SalesInvoicing", "VesselBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
         }
 
         /// <inheritdoc />
         public void VesselEditDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
         {
-            NavigateToView("SalesInvoicing", "VesselEditDateDialogView", navigationContext, items, text);
+            NavigateToView("SalesInvoicing", "VesselEditDateDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", items }, { "SalesInvoicing", text } });
         }
 
         /// <inheritdoc />
         public void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("SalesInvoicing", "VesselIssueInvoiceSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "VesselBatchProcessingSummaryDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void VesselNavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            NavigateToView("SalesInvoicing", "VesselNavigateStatusChangeSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "VesselIssueInvoiceSummaryDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void VesselSalesInvoicingAddDocumentConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentConsolidatedDialogView", navigationContext, value, callback, flag);
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentConsolidatedDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", value }, { "DocumentAction", callback }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void VesselSalesInvoicingAddDocumentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentDialogView", navigationContext, value, callback, flag);
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", value }, { "DocumentAction", callback }, { "IsViewMode", flag } });
         }
 
         /// <inheritdoc />
         public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, double doubleValue)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingDocumentsAddEditView", navigationContext, text, text2, items, doubleValue);
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "InvoiceId", text2 }, { "Filenames", items as List<string> ?? new List<string>(items) }, { "SizeOfDocumentsAdded", doubleValue } });
         }
     }
 }
