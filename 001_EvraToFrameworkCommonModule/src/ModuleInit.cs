@@ -285,6 +285,7 @@ namespace EvraTo.Framework.Common.Module
             moduleService.RegisterView<AuxiliaryListLookupView, AuxiliaryListLookupViewModel>("Common", "AuxiliaryListLookupView");
             moduleService.RegisterView<VoyageLookupView, VoyageLookupViewModel>("Common", "VoyageLookupView");
             moduleService.RegisterView<PFVoyageLookupView, PFVoyageLookupViewModel>("Common", "PFVoyageLookupView");
+            moduleService.RegisterView<CharterAdvancedLookupView, CharterAdvancedLookupViewModel>("Common", "CharterAdvancedLookupView");
             moduleService.RegisterView<CreateMemoView, CreateMemoViewModel>("Common", "CreateMemoView");
             moduleService.RegisterView<VesselLookupView, VesselLookupViewModel>("Common", "VesselLookupView");
             moduleService.RegisterView<CommonVesselLookupView, CommonVesselLookupViewModel>("Common", "CommonVesselLookupView");

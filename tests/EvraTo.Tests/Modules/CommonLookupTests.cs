@@ -51,6 +51,34 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public async Task TheCharterLookupsAdvancedSearchHandsTheChosenCharterBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCharterDetailLookupPaged", "{\"Result\":[{\"CharterId\":\"C1\",\"CharterNumber\":\"3096/VC/1\"}],\"TotalPages\":1,\"TotalRecords\":1,\"PageSize\":20,\"PageNumber\":1}");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, CharterAdvancedLookupViewModel>("Common", "CharterAdvancedLookupView");
+                var context = new NavigationContext("PortPlanning", "PortCallView");
+                var lookup = new CharterLookupViewModel(context, null, "V1", null, true);
+                lookup.SearchBySearchText("3096");
+                Assert.Equal("Common/CharterAdvancedLookupView", host.Dialogs.Shown.Single());
+                var search = (CharterAdvancedLookupViewModel)views.CreateViewModel("Common", "CharterAdvancedLookupView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => search.IsDataLoaded);
+                search.SearchChartNumber = "3096";
+                search.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => search.CharterList.Count == 1);
+                var request = JObject.Parse(host.BodyOf("GetCharterDetailLookupPaged"));
+                Assert.Equal("V1", (string)request.SelectToken("..VesselId"));
+                Assert.True((bool)request.SelectToken("..IsAdvancePortPlanning"));
+                search.CharterList.SelectedItem = search.CharterList[0];
+                search.SaveCommand.Execute(null);
+                Assert.Equal("C1", lookup.SelectedItem.Entity.Entity.CharterId);
+                lookup.Cleanup();
+            }
+        }
+
+        [Fact]
         public async Task AnEditedJobDescriptionCanBeSavedBackToTheJobThatOpenedIt()
         {
             using (var host = new ModuleHost())

@@ -200,6 +200,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
         #endregion
 
+        /// <summary>
+        /// Reads the charter lookup's dictionary (VesselId, SelectedItemChanged, ParentId, IsAdvancePortPlanning,
+        /// ParentNavigationContext) and creates the result list that Search fills.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            if (parameter is System.Collections.Generic.Dictionary<string, object> navigationParameters)
+            {
+                VesselId = navigationParameters.ContainsKey("VesselId") ? Convert.ToString(navigationParameters["VesselId"]) : null;
+                OnSelectedCompanyChange = navigationParameters.ContainsKey("SelectedItemChanged") ? navigationParameters["SelectedItemChanged"] as Action<BaseScrollItem<CharterDetailLookupViewModel>> : null;
+                _parentId = navigationParameters.ContainsKey("ParentId") ? Convert.ToString(navigationParameters["ParentId"]) : null;
+                IsAdvancePortPlanning = navigationParameters.ContainsKey("IsAdvancePortPlanning") && (bool)navigationParameters["IsAdvancePortPlanning"];
+                _parentNavigationContext = navigationParameters.ContainsKey("ParentNavigationContext") ? navigationParameters["ParentNavigationContext"] as INavigationContext : null;
+            }
+            if (CharterList == null)
+            {
+                CharterList = new ChartererLookupPreviewViewModel(NavigationContext);
+            }
+            GetVesselHeaderDetail(GetCurrentCancellationToken()).ConfigureAwait(false);
+        }
+
         public override void RaiseCommandChanges()
         {
             // The lazy getters create the commands, so these null checks always pass; each
