@@ -467,6 +467,8 @@ namespace EvraTo.Framework.Common.Module
             moduleService.RegisterView<AddEditManageCommonDiscountsDialogView, AddEditManageCommonDiscountsDialogViewModel>("Common", "AddEditManageCommonDiscountsDialogView");
             moduleService.RegisterView<ManageCommonDiscountsDialogView, ManageCommonDiscountsDialogViewModel>("Common", "ManageCommonDiscountsDialogView");
             moduleService.RegisterView<ViewManageDiscountsDialogView, ViewManageDiscountsDialogViewModel>("Common", "ViewManageDiscountsDialogView");
+            moduleService.RegisterView<AddEditAssignedCustomersDialogView, AddEditAssignedCustomersDialogViewModel>("Common", "AddEditAssignedCustomersDialogView");
+            moduleService.RegisterView<AddEditAssignedEmailDialogView, AddEditAssignedEmailDialogViewModel>("Common", "AddEditAssignedEmailDialogView");
             moduleService.RegisterView<MapCompanyAccountPayableGroupDialogView, MapCompanyAccountPayableGroupDialogViewModel>("Common", nameof(MapCompanyAccountPayableGroupDialogView));
             moduleService.RegisterView<MapOdsGasLandedItemsView, MapOdsGasLandedItemsViewModel>("Common", "MapOdsGasLandedItemsView");
             moduleService.RegisterView<GetWorkingListTypeFromUserView, GetWorkingListTypeFromUserViewModel>("Common", "GetWorkingListTypeFromUserView");

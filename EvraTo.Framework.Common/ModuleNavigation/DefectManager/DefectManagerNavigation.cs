@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            NavigateToView("DefectManager", "DefectOpenOrdersDialogView ", navigationContext, parameter);
+            NavigateToView("DefectManager", "DefectOpenOrdersDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

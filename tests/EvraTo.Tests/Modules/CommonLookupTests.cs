@@ -3,10 +3,12 @@ using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
@@ -75,6 +77,27 @@ namespace EvraTo.Tests.Modules
                 search.SaveCommand.Execute(null);
                 Assert.Equal("C1", lookup.SelectedItem.Entity.Entity.CharterId);
                 lookup.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task TheOcrSettingsOpenTheAssignedEmailsOfTheirCompany()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOCRAssignedEmailAddressByCompanyId", "[{\"Email\":\"ap@alpha.example\",\"CompanyId\":\"C1\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, AddEditAssignedEmailDialogViewModel>("Common", "AddEditAssignedEmailDialogView");
+                var context = new NavigationContext("Common", "CompanyMaintainerView");
+                var refreshed = false;
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().AccountMaintenance.NavigateAddEditAssignedEmailDialogView(context, "C1", new System.Action(() => refreshed = true));
+                Assert.Equal("Common/AddEditAssignedEmailDialogView", host.Dialogs.Shown.Single());
+                var dialog = (AddEditAssignedEmailDialogViewModel)views.CreateViewModel("Common", "AddEditAssignedEmailDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.AssignedEmails != null && dialog.AssignedEmails.Count == 1);
+                Assert.EndsWith("companyId=C1", host.Requests.Last(r => r.PathAndQuery.Contains("GetOCRAssignedEmailAddressByCompanyId")).PathAndQuery);
+                dialog.RefreshAfterSave();
+                Assert.True(refreshed);
             }
         }
 
