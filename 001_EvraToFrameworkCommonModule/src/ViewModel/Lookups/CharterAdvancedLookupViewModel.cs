@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 CharterList = new ChartererLookupPreviewViewModel(NavigationContext);
             }
-            GetVesselHeaderDetail(GetCurrentCancellationToken()).ConfigureAwait(false);
+            _ = GetVesselHeaderDetail(GetCurrentCancellationToken());
         }
 
         public override void RaiseCommandChanges()
