@@ -25,7 +25,7 @@ namespace EvraTo.Tests.Modules
                 start.HookContext(new NavigationContext("PositionList", "PositionListStartView"));
                 await start.OnNavigatedTo(new PositionListParameter { Filter = new VesselPreviewFilter { OfficeId = "O1" } });
                 var vessels = (StartItemsViewModel)start.SideList;
-                await ModuleHost.Until(() => vessels.SelectedItem != null);
+                await ModuleHost.Until(() => vessels.SelectedItem != null && vessels.Count() == 2);
 
                 Assert.Equal("O1", (string)JObject.Parse(host.BodyOf("GetVesselPreviewsPaged"))["RequestEntity"]["OfficeId"]);
                 Assert.Equal(new[] { "Aurora", "Borealis" }, vessels.Select(v => v.Entity.Name));
