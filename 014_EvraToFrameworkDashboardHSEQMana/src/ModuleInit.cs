@@ -53,6 +53,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager
         protected override void RegisterHomeViews(IRegionManager regionManager)
         {
             _container.RegisterType(typeof(object), typeof(TargetsMaxView), "TargetsMaxView");
+            _container.RegisterType(typeof(object), typeof(JobSafetyAnalysisMaxView), "JobSafetyAnalysisMaxView");
+            _container.RegisterType(typeof(object), typeof(View.OfficeSafetyAnalysis.OfficeSafetyAnalysisMaxView), "OfficeSafetyAnalysisMaxView");
             _container.RegisterType(typeof(object), typeof(WorkAndRestDetailsView), "WorkAndRestDetailsView");
             _container.RegisterType(typeof(object), typeof(HazardousOccurrencesView), "HSEQManagerHazardousOccurencesView");
             _container.RegisterType(typeof(object), typeof(HazardousOccurrencesMaxView), "HSEQManagerHazardousOccurencesMaxView");

@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
         /// </summary>
         protected override async void Refresh(object parameter)
         {
-            Messenger.Default.Send(NavigationContext, "Context");
+            Messenger.Default.Send<EvraTo.Framework.Common.Services.INavigationContext>(NavigationContext, "Context");
             await GetModulesForUser();
             Title = HeaderForDashboard;
             base.Refresh(parameter);

@@ -177,6 +177,11 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.Data
             /// </summary>
             [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "Purchase Order Assets", KeyValue = "FixedAssetPurchaseOrder")]
             FixedAssetPurchaseOrder = 27,
+
+            /// <summary>
+            /// Controller: the count with no date set (the name is the period its rows are asked for)
+            /// </summary>
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "No Date Set", KeyValue = "UnclearedEntries")]
             Controller,
             GeneralLedgerClosingIssue,
             PurchaseLedgerClosingIssue,

@@ -24,7 +24,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         CertificateExpiring = 6,
         CommenceOfContract = 7,
         DischargeCompletion = 8,
-        Docs = 9,
         ParticipationExpired = 10,
         ParticipationExpiringSoon = 11,
         PendingEmploymentMedical = 12,

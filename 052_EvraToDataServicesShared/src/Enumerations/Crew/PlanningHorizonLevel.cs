@@ -19,8 +19,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [EnumValueData(Name = "PHLevel3", KeyValue = "3")]
         PHLevel3 = 2,
+
+        [EnumValueData(Name = "Unsubstantiated", KeyValue = "4")]
         Unsubstantiated = 3,
+
+        [EnumValueData(Name = "Urgent", KeyValue = "5")]
         Urgent = 4,
+
+        [EnumValueData(Name = "Warning", KeyValue = "6")]
         Warning = 5,
     }
 }

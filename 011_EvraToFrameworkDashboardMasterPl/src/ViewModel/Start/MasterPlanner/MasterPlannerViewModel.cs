@@ -1,6 +1,8 @@
 using System;
 using System.Threading.Tasks;
+using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -14,6 +16,11 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
     {
         #region Private Members
         private MasterPlannerCollectionViewModel _planningCells;
+        private MPDPlanningCellSearchRequest _request;
+        private RelayCommand _searchCommand;
+        private RelayCommand _clearCommand;
+        private RelayCommand _runOptimiserCommand;
+        private RelayCommand _previousRunsCommand;
         #endregion
 
         #region Properties
@@ -29,6 +36,27 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 Set(() => PlanningCells, ref _planningCells, value);
             }
         }
+
+        /// <summary>
+        /// Searches again with the current request (ButtonSearch).
+        /// </summary>
+        public RelayCommand SearchCommand => _searchCommand ?? (_searchCommand = new RelayCommand(() => RefreshAsync(_request)));
+
+        /// <summary>
+        /// Loads again with a request with no filters (ButtonClear).
+        /// </summary>
+        public RelayCommand ClearCommand => _clearCommand ?? (_clearCommand = new RelayCommand(() => RefreshAsync(null)));
+
+        /// <summary>
+        /// Opens the run optimiser for the selected planning cells (PathButtonRunOptimiser).
+        /// </summary>
+        public RelayCommand RunOptimiserCommand => _runOptimiserCommand ?? (_runOptimiserCommand = new RelayCommand(() =>
+            VMService.DialogService.ShowInContext("MasterPlannerDashboard", "MasterPlannerRunOptimiserView", new MPDRunOptimiserEntityViewModel { PlanningCellIdList = PlanningCells?.GetSelectedPlanningCellIds() }, NavigationContext)));
+
+        /// <summary>
+        /// Opens the optimiser's previous runs (PathButtonPreviousRuns).
+        /// </summary>
+        public RelayCommand PreviousRunsCommand => _previousRunsCommand ?? (_previousRunsCommand = new RelayCommand(() => VMService.ModuleNavigationService.MasterPlanner.NavigatesToOptimiserResultView(NavigationContext)));
         #endregion
 
         #region Constructors
@@ -52,7 +80,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 _planningCells.Cleanup();
             }
 
-            var request = parameter as MPDPlanningCellSearchRequest ?? new MPDPlanningCellSearchRequest();
+            var request = _request = parameter as MPDPlanningCellSearchRequest ?? new MPDPlanningCellSearchRequest();
             var planningCells = PlanningCells = new MasterPlannerCollectionViewModel(NavigationContext);
             planningCells.UpdateRowDetails(request);
             try

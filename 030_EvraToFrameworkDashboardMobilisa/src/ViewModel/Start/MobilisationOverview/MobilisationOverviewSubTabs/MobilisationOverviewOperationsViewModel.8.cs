@@ -149,8 +149,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
     private void AwaitingAcceptanceUpdated(EvraTo.Framework.Common.Messaging.EntityChangedMessage<EvraTo.Contracts.Custom.Crew.SaveMobilisationAcceptanceRequest> obj)
     {
-      // Only Updated changes trigger a reload. Nulls and other change types are ignored.
-      if (obj == null || obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Updated)
+      // An update, an accept or a refresh from the acceptance screens triggers a reload. Nulls and other change types are ignored.
+      if (obj == null || (obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Updated && obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Accepted && obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Refresh))
         return;
       this.RefreshPage();
     }

@@ -268,7 +268,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                     var token = CreateCurrentCancelationToken();
                     // The combined task is not awaited. The setter returns at once, and each
                     // summary count fills in as its own load completes, in no fixed order.
-                    Task.WhenAll(GetActionSummaryCount(MobilisationOverviewCrewActions.Docs, token),
+                    Task.WhenAll(GetActionSummaryCount(MobilisationOverviewCrewActions.TravelDocs, token),
                         GetActionSummaryCount(MobilisationOverviewCrewActions.PEME, token),
                         GetActionSummaryCount(MobilisationOverviewCrewActions.CRA, token),
                         GetActionSummaryCount(MobilisationOverviewCrewActions.COC, token),
