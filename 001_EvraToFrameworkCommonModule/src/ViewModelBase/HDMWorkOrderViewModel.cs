@@ -3478,6 +3478,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void SendMessengers()
         {
             Messenger.Default.Send(true, "HdmCheckIntervalTypes");
+            Messenger.Default.Send(true, "HdmIsAllComponentsCalendarBasedToken");
         }
 
         private void MakeWorkOrderDirty()

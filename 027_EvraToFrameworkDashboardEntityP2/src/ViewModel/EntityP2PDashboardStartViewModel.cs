@@ -338,11 +338,10 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
                 return _viewEntityInvoicesCommand ?? (_viewEntityInvoicesCommand = new RelayCommand(() =>
                 {
                     // Companies with no invoices are not opened.
-                    if (SelectedComparator != null && SelectedComparator.InvoiceCount > 0)
+                    if (SelectedComparator != null && SelectedComparator.InvoiceCount > 0 && SideListFilter != null && SideListFilter.EntityCompany != null && SideListFilter.EntityCompany.FleetFilters != null)
                     {
-                        // _selectedTreeItem is never assigned in this class, so this command
-                        // depends on it being set from elsewhere.
-                        _selectedTreeItem.SetChildItemSelected(SelectedComparator.AccountingCompanyId);
+                        // The company is selected in the side list's entity tree, as the summary's links do.
+                        SideListFilter.EntityCompany.FleetFilters.SetChildItemSelected(SelectedComparator.AccountingCompanyId);
                     }
                 }));
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,6 +16,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// GET api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs
         /// </summary>
         Task<List<WeeklyMinuteAuditLog>> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VesselWeeklyMinuteAPI/GetVesselWeeklyMinutes
+        /// </summary>
+        Task<WeeklyMinutesDetails> GetVesselWeeklyMinutes(string vesselId, DateTime weekDate, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselWeeklyMinuteAPI/SaveVesselWeeklyMinutes

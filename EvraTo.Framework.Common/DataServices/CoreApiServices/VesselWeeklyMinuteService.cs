@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -23,6 +24,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<List<WeeklyMinuteAuditLog>> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken)
         {
             return this.Get<List<WeeklyMinuteAuditLog>>("api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs?wmnId={0}", cancellationToken, QueryString.Value(wmnId));
+        }
+
+        public Task<WeeklyMinutesDetails> GetVesselWeeklyMinutes(string vesselId, DateTime weekDate, CancellationToken cancellationToken)
+        {
+            return this.Get<WeeklyMinutesDetails>("api/v1/VesselWeeklyMinuteAPI/GetVesselWeeklyMinutes?vesselId={0}&weekDate={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(weekDate));
         }
 
         public Task<UpdateResponse<WeeklyMinutesDetails>> SaveVesselWeeklyMinutes(WeeklyMinutesDetails entity, CancellationToken cancellationToken)

@@ -32,6 +32,7 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels
         protected override INavigationChildCollection CreateSideList()
         {
             VesselListingSide = new VesselListingSideViewModel(NavigationContext, item => Detail?.Refresh(item));
+            VesselListingSide.VesselFilter.Initialise();
             return new StartItemsViewModel(NavigationContext);
         }
 

@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             : base(context, "RENTEVIA DETAILS", true, false)
         {
             _vesselId = VesselId;
+            // The vessel module's maintainer saves the same details and announces it on this token.
+            Messenger.Default.Register<bool>(this, "MaintainerDetailsChanged", changed => Cancel());
             // Loading starts without being awaited, so the list is still unset when the
             // constructor returns. In design mode the placeholder list set below may later be
             // replaced when that load finishes.
@@ -133,6 +136,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                                     VMService.DialogService.AlertOnUI(MessageType.Info, "Maintainer details saved successfully");
                                     CleanupDetails();
                                     Refresh();
+                                    Messenger.Default.Send(true, "RENTEVIAMaintainerDetailsChanged");
                                 }
                             }
                         }
@@ -332,6 +336,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         {
             // Only the save command is dropped here. The cancel command is kept.
             _saveCommand = null;
+            Messenger.Default.Unregister<bool>(this, "MaintainerDetailsChanged");
             CleanupProgess();
             CleanupDetails();
             base.Cleanup();

@@ -76,8 +76,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             existingWireTypeEntity.VesselId = _vesselId;
                         }
 
-                        // Any propeller type other than CP is stored as "V"; CP is stored as "F".
-                        var propellerType = motorEngine.SelectedPropellerType == PropellerType.CPP ? "F" : "V";
+                        // A fixed pitch propeller is stored as "F"; any other as "V".
+                        var propellerType = motorEngine.SelectedPropellerType == PropellerType.FixedPitchPropeller ? "F" : "V";
 
                         // An entry is written only when its answer changes, so unchanged answers
                         // are not touched again.

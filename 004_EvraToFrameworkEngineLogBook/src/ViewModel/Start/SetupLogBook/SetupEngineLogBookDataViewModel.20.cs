@@ -468,10 +468,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             case EngineLogBookSetup.PropType:
                                 if (SelectedPropulsionViewModel != null)
                                 {
-                                    // Only "F" selects FPP. Every other answer, including null or
-                                    // empty, gives CPP.
-                                    SelectedPropulsionViewModel.SelectedPropellerType = setupEntity.SetupAnswer == "F" ? PropellerType.FPP : PropellerType.CPP;
-                                    if (SelectedPropulsionViewModel.SelectedPropellerType == PropellerType.FPP)
+                                    // Only "F" selects the fixed pitch propeller. Every other answer,
+                                    // including null or empty, gives the variable pitch one.
+                                    SelectedPropulsionViewModel.SelectedPropellerType = setupEntity.SetupAnswer == "F" ? PropellerType.FixedPitchPropeller : PropellerType.VariablePitchPropeller;
+                                    if (SelectedPropulsionViewModel.SelectedPropellerType == PropellerType.FixedPitchPropeller)
                                     {
                                         // For FPP the pitch list is reset to empty. The PropCount
                                         // row then fills it, and pitch or make rows after that
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // For CPP the pitch list is left unchanged here. Pitch and
                                     // make rows then fill an empty list one item at a time in the
                                     // branches below.
-                                    if (SelectedPropulsionViewModel.SelectedPropellerType == PropellerType.FPP)
+                                    if (SelectedPropulsionViewModel.SelectedPropellerType == PropellerType.FixedPitchPropeller)
                                     {
                                         // Replacing the list drops any pitch or make values loaded
                                         // before this row.

@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Threading.Tasks;
 using System.Threading;
@@ -59,6 +60,9 @@ public class HotelWorkOrderAttachmentsSubTabViewModel : TabItemViewModel
         _vesselId = vesselId;
         _workOrderId = workOrderId;
         _jobId = jobId;
+        // The defect and report-work-done screens announce their uploads to the work order on these tokens.
+        Messenger.Default.Register<string>(this, "HdmAttachmentUploaded", uploaded => Refresh());
+        Messenger.Default.Register<string>(this, "HdmReportAttachmentUploaded", uploaded => Refresh());
         Refresh();
     }
 
@@ -199,6 +203,7 @@ public class HotelWorkOrderAttachmentsSubTabViewModel : TabItemViewModel
 
     public override void Cleanup()
     {
+        Messenger.Default.Unregister<string>(this);
         if (WorkOrderAttachments is not null)
         {
             WorkOrderAttachments.Cleanup();

@@ -203,7 +203,11 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
 
     public override void Refresh(object parameter)
     {
-      SelectedTreeItem = parameter as VesselFilterItem;
+      // A vessel picked in the side list is shown as the lookup shows one: as that vessel's instance.
+      var preview = parameter as EvraTo.Framework.Common.Module.ViewModel.Dashboard.VesselPreviewViewModel;
+      SelectedTreeItem = preview?.Entity != null
+          ? new VesselFilterItem(NavigationContext, null, new UserMenuItem { DisplayText = preview.Entity.Name, Identifier = preview.Entity.Id, UserMenuItemType = UserMenuItemType.LeftVesselInstance }, true)
+          : parameter as VesselFilterItem;
       // These menu types are not vessel lists, so the current listing and header stay unchanged
       // for them.
       if (SelectedTreeItem != null && SelectedTreeItem.Entity != null && !SelectedTreeItem.Entity.UserMenuItemType.Equals(UserMenuItemType.UserSetup) && !SelectedTreeItem.Entity.UserMenuItemType.Equals(UserMenuItemType.Search) && !SelectedTreeItem.Entity.UserMenuItemType.Equals(UserMenuItemType.VesselTimeLindness) && !SelectedTreeItem.Entity.UserMenuItemType.Equals(UserMenuItemType.VesselsinCommunication))

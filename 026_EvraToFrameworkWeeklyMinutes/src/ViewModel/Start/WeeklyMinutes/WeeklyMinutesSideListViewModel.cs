@@ -247,7 +247,7 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             await GetData();
             base.Refresh(parameter);
         }
-        protected override void OnSelectedItemChanged()
+        protected override async void OnSelectedItemChanged()
         {
             base.OnSelectedItemChanged();
             // Selects the newest week when selection is cleared, but not while dirty, so an edited
@@ -260,7 +260,40 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             // The start page shows the chosen week's date and status.
             if (SelectedItem != null)
             {
-                Messenger.Default.Send(SelectedItem.Entity, "SelectedWeeklyMinutesDate");
+                var week = SelectedItem;
+                await LoadSavedWeek(week);
+                Messenger.Default.Send(week.Entity, "SelectedWeeklyMinutesDate");
+            }
+        }
+
+        /// <summary>
+        /// A week not read yet takes the minutes saved for its vessel and date, when there are any.
+        /// </summary>
+        private async Task LoadSavedWeek(WeeklyMinutesDetailsViewModel week)
+        {
+            if (week.Entity == null || !string.IsNullOrWhiteSpace(week.Entity.WmnId))
+            {
+                return;
+            }
+
+            WeeklyMinutesDetails saved = null;
+            AddIsBusy();
+            try
+            {
+                saved = await VMService.DataService.VesselWeeklyMinuteService.GetVesselWeeklyMinutes(week.Entity.VesId, week.Entity.WeekDate, GetCurrentCancellationToken());
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            if (saved != null)
+            {
+                week.Entity = saved;
+                week.RaisePropertyChanged(string.Empty);
             }
         }
 
