@@ -48,6 +48,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel
                     await GetVesselHeaderDetail();
                     _startParameter = new LandingFormNavigationParameter()
                     {
+                        VesselId = _vesselId,
                         LandingItems = param?.LandingItems,
                         SelectedVessel = new UserMenuItem
                         {
@@ -67,6 +68,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel
                 {
                     _startParameter = new LandingFormNavigationParameter()
                     {
+                        VesselId = param.VesselId,
                         SelectedVessel = param.SelectedVessel,
                         LandingItems = param.LandingItems,
                         LfdId = param.LfdId,
@@ -80,7 +82,16 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel
                 }
             }           
             RaiseCommandChanges();
-        }       
+            base.Refresh(_startParameter);
+        }
+
+        /// <summary>
+        /// The side list starts from the start parameter that RefreshAsync builds, not from the raw argument.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+        }
+
         /// <summary>
         /// Side list and detail share this view model's navigation context and ID so they are tied
         /// to the same screen.

@@ -1543,7 +1543,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, new PMSNavigationParameter { SelectedVessel = value as EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, WorkOrderId = text, WorkOrderHistoryId = text2, ScheduleTaskId = text3, ComponentId = text4, JobId = text5, ParentId = text6 });
+            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, new PMSNavigationParameter { SelectedVessel = value as EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, WorkOrderId = text, WorkOrderHistoryId = text2, ScheduleTaskId = text3, ComponentId = text4, JobId = text5, ParentId = text6, IsRejectRWDView = flag, IsRWDRejected = flag2, IsFromBreakInPassage = flag3 });
         }
 
         /// <inheritdoc />

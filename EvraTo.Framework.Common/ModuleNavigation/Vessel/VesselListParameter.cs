@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Gets or sets Filter.
         /// </summary>
-        public VesselPreviewFilter Filter { get; set; }
+        public VesselPreviewFilter Filter { get; set; } = new VesselPreviewFilter();
 
         /// <summary>
         /// Gets or sets HasElevatedAccess.

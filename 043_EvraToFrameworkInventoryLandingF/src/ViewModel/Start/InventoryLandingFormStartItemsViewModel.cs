@@ -244,6 +244,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             // Refresh requests come in as a form id to reselect. The expected-items dialog sends
             // its selected items on this view's ID, and a cancel result arrives as a bool that
             // decides whether to reload.
+            _parentNavigationId = parentNavigationId;
             Messenger.Default.Register<string>(this, _parentNavigationId + "RefreshLandingForm", RefreshList);
             Messenger.Default.Register<List<ExpectedReceiveItemResponseViewModel>>(this, this.ID, CreateReceiveForm);
             Messenger.Default.Register<bool>(this, this.ID + "CancelLandingFormToken", RefreshListing);
@@ -881,7 +882,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
         /// </summary>
         public override void Cleanup()
         {
-            Messenger.Default.Unregister<string>(this, this.ID + "RefreshLandingForm", RefreshList);
+            Messenger.Default.Unregister<string>(this, _parentNavigationId + "RefreshLandingForm", RefreshList);
             Messenger.Default.Unregister<List<ExpectedReceiveItemResponseViewModel>>(this, this.ID, CreateReceiveForm);
             Messenger.Default.Unregister<bool>(this, this.ID + "CancelLandingFormToken", RefreshListing);
             if (_menuItemExpectedReturnItems != null)

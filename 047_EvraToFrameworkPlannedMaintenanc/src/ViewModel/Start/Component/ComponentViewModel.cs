@@ -139,7 +139,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
         private void NavigateComponentDetail()
         {
             var component = ComponentDetailsList.SelectedItem;
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, component.SystemAreaId, component.ComponentId, null, SelectedVessel);
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ComponentDetailsList.ID, component.SystemAreaId, component.ComponentId, null, SelectedVessel);
         }
 
         private bool CanAddComponent()
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
 
         private void AddComponent()
         {
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, null, null, null, SelectedVessel);
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ComponentDetailsList.ID, null, null, null, SelectedVessel);
         }
 
         #endregion

@@ -65,12 +65,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 
         #region Methods
         /// <summary>
-        /// Sends the spare id on the "DuplicateSpare" token, which a listener must register for,
-        /// then closes the screen only if it may be closed.
+        /// Hands the spare to the spare editor on the "DuplicateSpareToken" token, as the find-spare
+        /// dialog does, then closes the screen only if it may be closed.
         /// </summary>
         private void LoadSpare()
         {
-            Messenger.Default.Send<string>(SharedObject.VivId, "DuplicateSpare");
+            Messenger.Default.Send(new FindSpareResponseViewModel(NavigationContext) { VesselInventoryId = SharedObject.VivId }, "DuplicateSpareToken");
             if (CanClose())
             {
                 CloseAfterSave();

@@ -1076,7 +1076,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 		    {
 			    if (!string.IsNullOrWhiteSpace(response.VesselInventoryId))
 			    {
-					Messenger.Default.Send(response.VesselInventoryId, "DuplicateSpareToken");
+					Messenger.Default.Send(response, "DuplicateSpareToken");
 			    }
 			    else if (!string.IsNullOrWhiteSpace(response.PartId))
 			    {

@@ -47,7 +47,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             {
                 navigationParam = await ViewModelLocator.ParameterTransform.Transform(parameter) as PMSNavigationParameter;
             }
-            if (navigationParam == null || string.IsNullOrWhiteSpace(navigationParam.WorkOrderHistoryId))
+            // Rejecting reported work done opens the work order's last report, which has no history id yet.
+            if (navigationParam == null || (string.IsNullOrWhiteSpace(navigationParam.WorkOrderHistoryId) && !navigationParam.IsRejectRWDView))
             {
                 return;
             }
@@ -71,6 +72,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             {
                 CbmExternalReportParameters = navigationParam.CbmExternalReportParameters
             };
+            if (string.IsNullOrWhiteSpace(navigationParam.WorkOrderHistoryId))
+            {
+                await WorkOrderDetails.RefreshLastReportWorkDoneDetails();
+                return;
+            }
             await WorkOrderDetails.RefreshWorkOrderDetails();
         }
 

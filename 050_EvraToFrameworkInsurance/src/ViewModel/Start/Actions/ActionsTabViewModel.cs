@@ -183,24 +183,9 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Actions
 
         private void AddAction()
         {
-            // Adding needs a loaded claim; the new action is pre-linked to it by id.
+            // Adding needs a loaded claim; the new action is opened for that claim, as the overview opens it.
             if (_claims == null) return;
-            InsuranceClaimActions newAction = new InsuranceClaimActions()
-            {
-                InsuranceClaimId = _claims.Id,
-            };
-
-            ActionsDialogParameters param = new ActionsDialogParameters(CallGetInsuranceClaimsActionsById, newAction);
-
-            ParameterOverrides overrides = new ParameterOverrides
-            {
-                { "parameters", param },
-                { "navigationContext", this.NavigationContext }
-            };
-
-            // The dialog receives its constructor arguments by name through Unity overrides, so
-            // the "parameters" and "navigationContext" keys must match those parameter names.
-            VMService.DialogService.ShowInContext("Insurance", "ActionsAddEditView", overrides, NavigationContext);
+            VMService.ModuleNavigationService.Insurance.NavigateAddEditAction(NavigationContext, _claims.Id, "");
         }
 
         private bool CanAddAction()
@@ -210,17 +195,8 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Actions
 
         private void EditAction()
         {
-            // Passes the list item itself, so edits made in the dialog act on the same object
-            // shown in the list.
-            ActionsDialogParameters param = new ActionsDialogParameters(CallGetInsuranceClaimsActionsById, _selectedAction);
-
-            ParameterOverrides overrides = new ParameterOverrides
-            {
-                { "parameters", param },
-                { "navigationContext", this.NavigationContext }
-            };
-            
-            VMService.DialogService.ShowInContext("Insurance", "ActionsAddEditView", overrides, NavigationContext);
+            // The dialog reads the action again by its id and the claim's.
+            VMService.ModuleNavigationService.Insurance.NavigateAddEditAction(NavigationContext, _claims.Id, _selectedAction.Id);
         }
 
         private bool CanEditAction()
