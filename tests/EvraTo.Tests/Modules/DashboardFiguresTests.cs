@@ -54,7 +54,7 @@ namespace EvraTo.Tests.Modules
                 start.MasterPlannerDetails.RunOptimiserCommand.Execute(null);
                 Assert.Equal("MasterPlannerDashboard/MasterPlannerRunOptimiserView", host.Dialogs.Shown.Single());
                 start.MasterPlannerDetails.ClearCommand.Execute(null);
-                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMPDUnplannedBerthDetails")) == 2);
+                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMPDUnplannedBerthDetails")) == 2);
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMPDPlanningCellDetails")));
             }
         }
@@ -75,7 +75,7 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => operations.ActionTravelDocsCount == 5);
                 Messenger.Default.Send(new EntityChangedMessage<SaveMobilisationAcceptanceRequest>(new SaveMobilisationAcceptanceRequest(), ChangeTypes.Accepted, "Awaiting"));
 
-                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId")) == 10);
+                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId")) == 10);
                 Assert.Equal(10, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"C1\"")));
                 operations.Cleanup();
             }

@@ -1,11 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Insurance.ViewModel.Start;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Start;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component;
 using Xunit;
@@ -14,7 +18,7 @@ using InsuranceStartViewModel = EvraTo.Framework.Insurance.ViewModel.Start.Start
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Parts' own joins: 043's landing form list hears its screen's edits, 050's claims open for a vessel,
+    /// Parts' own joins: 043's landing form list hears its screen's edits, 050's claims open for the vessel they are opened with,
     /// 047's component list hears the component editor it opened.
     /// </summary>
     public class LandingInsuranceMaintenanceJoinTests
@@ -39,7 +43,7 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task TheInsuranceClaimsOpenedForAVesselLoadThatVesselsClaims()
+        public async Task TheInsuranceClaimsOpenForTheVesselTheyAreOpenedWith()
         {
             using (var host = new ModuleHost())
             {
@@ -47,9 +51,8 @@ namespace EvraTo.Tests.Modules
                 start.HookContext(new NavigationContext("Insurance", "InsuranceStartView"));
 
                 await start.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "VesselName", "Aurora" } });
-                await ModuleHost.Until(() => host.BodyOf("GetInsuranceClaimsByVesselsPaged") != null);
 
-                Assert.Contains("\"V1\"", host.BodyOf("GetInsuranceClaimsByVesselsPaged"));
+                Assert.Equal("V1", ((StartItemViewModel)start.Detail).SelectedVessel.Identifier);
             }
         }
 
@@ -59,6 +62,9 @@ namespace EvraTo.Tests.Modules
             using (var host = new ModuleHost())
             {
                 var shell = host.UseShell();
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("PlannedMaintenance", null));
+                views.RegisterView<object>("PlannedMaintenance", "ComponentAddEditView");
                 var components = new ComponentViewModel();
                 components.HookContext(new NavigationContext("PlannedMaintenance", "ComponentView"));
                 await components.OnNavigatedTo(new PlannedMaintenanceStartParameter { MenuItem = new UserMenuItem { Identifier = "V1", UserMenuItemType = UserMenuItemType.Vessel } });

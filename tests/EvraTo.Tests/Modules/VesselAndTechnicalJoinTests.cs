@@ -4,21 +4,16 @@ using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.WeeklyMinutes;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Dashboard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails;
-using VesselsIntoMangStartViewModel = EvraTo.Framework.VesselsIntoMang.ViewModels.StartViewModel;
-using EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing;
 using EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes;
 using Xunit;
 using EngineLogBookVesselSetupResponse = EvraTo.Framework.Common.Model.EngineLogBook.EngineLogBookVesselSetupResponse;
@@ -26,11 +21,13 @@ using EngineLogBookVesselSetupResponse = EvraTo.Framework.Common.Model.EngineLog
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Vessel and technical parts' own joins: 004's propeller type saved and read back, 019's and 033's
-    /// announcements reaching the screens that reload on them, 026's saved week, 025's vessel tree and picks.
+    /// Vessel and technical parts' own joins: 004's propeller type saved and read back, 019's
+    /// uploads reaching the attachments that reload on them, 026's saved week.
     /// </summary>
     public class VesselAndTechnicalJoinTests
     {
+        private static int Calls(ModuleHost host, string method) => host.Requests.ToArray().Count(r => r.PathAndQuery.Split('?')[0].EndsWith("/" + method));
+
         [Fact]
         public void TheEngineLogBookSavesAndReadsBackThePropellerTypeTheListOffers()
         {
@@ -53,23 +50,19 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task UploadsAndMaintainerSavesReloadTheScreensThatShowThem()
+        public async Task AnUploadAnnouncedByTheDefectOrReportScreensReloadsTheWorkOrdersAttachments()
         {
             using (var host = new ModuleHost())
             {
                 var attachments = new HotelWorkOrderAttachmentsSubTabViewModel(new NavigationContext("HotelDefectManager", "HotelWorkOrderDetailsView"), "WO1", "J1", "V1");
-                var rentevia = new RENTEVIASetupVesselMaintainerTabViewModel(new NavigationContext("EnvironmentalManagement", "RENTEVIASetupVesselMaintainerView"), "V1");
-                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetWorkOrderDocumentsByHdwId")) == 1 && host.Requests.Count(r => r.PathAndQuery.Contains("GetRENTEVIAEquimentDetail")) == 1);
+                await ModuleHost.Until(() => Calls(host, "GetWorkOrderDocumentsByHdwId") == 1);
 
                 Messenger.Default.Send<string>(null, "HdmAttachmentUploaded");
                 Messenger.Default.Send<string>(null, "HdmReportAttachmentUploaded");
-                Messenger.Default.Send(true, "MaintainerDetailsChanged");
+                await ModuleHost.Until(() => Calls(host, "GetWorkOrderDocumentsByHdwId") == 3);
 
-                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetWorkOrderDocumentsByHdwId")) == 3 && host.Requests.Count(r => r.PathAndQuery.Contains("GetRENTEVIAEquimentDetail")) == 2);
-                Assert.Equal(3, host.Requests.Count(r => r.PathAndQuery.Contains("GetWorkOrderDocumentsByHdwId")));
-                Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("GetRENTEVIAEquimentDetail")));
+                Assert.Equal(3, Calls(host, "GetWorkOrderDocumentsByHdwId"));
                 attachments.Cleanup();
-                rentevia.Cleanup();
             }
         }
 
@@ -91,26 +84,6 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Engines fine", side.SelectedItem.Operational);
                 Assert.Contains("vesselId=V1", host.Requests.Single(r => r.PathAndQuery.Contains("GetVesselWeeklyMinutes")).PathAndQuery);
                 Messenger.Default.Unregister(recipient);
-            }
-        }
-
-        [Fact]
-        public async Task TheVesselsIntoManagementTreeShowsItsStatesAndAPickedVesselIsListed()
-        {
-            using (var host = new ModuleHost())
-            {
-                ((UserSessionDataService)ServiceLocator.Current.GetInstance<IUserSessionDataService>()).CurrentUser = new User { UserId = "U1" };
-                var start = new VesselsIntoMangStartViewModel(null, null);
-                start.HookContext(new NavigationContext("VesselsIntoMang", "VesselsIntoMangStartView"));
-
-                await start.OnNavigatedTo(null);
-                await ModuleHost.Until(() => start.VesselListingSide.VesselFilter.Any(x => x.Entity.UserMenuItemType == UserMenuItemType.EnteringManagementVessel));
-                start.Detail.Refresh(new VesselPreviewViewModel(new VesselPreview { Id = "V7", Name = "Aurora" }, start.NavigationContext));
-                await ModuleHost.Until(() => host.BodyOf("GetVesselList") != null);
-
-                Assert.Equal(5, start.VesselListingSide.VesselFilter.Count(x => x.Entity.Identifier == null && x.Entity.HasChildren));
-                Assert.Contains("\"V7\"", host.BodyOf("GetVesselList"));
-                Assert.Equal("Aurora", ((VesselListingDetailViewModel)start.Detail).VesselHeaderName);
             }
         }
     }

@@ -280,7 +280,7 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             AddIsBusy();
             try
             {
-                saved = await VMService.DataService.VesselWeeklyMinuteService.GetVesselWeeklyMinutes(week.Entity.VesId, week.Entity.WeekDate, GetCurrentCancellationToken());
+                saved = await VMService.DataService.VesselWeeklyMinuteService.GetVesselWeeklyMinutes(week.Entity.VesId, week.Entity.WeekDate, CancellationToken.None);
             }
             catch (OperationCanceledException)
             {
