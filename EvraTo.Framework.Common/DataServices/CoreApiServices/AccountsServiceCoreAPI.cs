@@ -49,6 +49,7 @@ using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -1629,7 +1630,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> ProcessRateScheduleExcelExport(string selectedAccountingCompany, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/AccountsAPI/ProcessRateScheduleExcelExport?selectedAccountingCompany={0}", cancellationToken, QueryString.Value(selectedAccountingCompany));
+            return NotificationService.Follow(this.Get<string>("api/v1/AccountsAPI/ProcessRateScheduleExcelExport?selectedAccountingCompany={0}", cancellationToken, QueryString.Value(selectedAccountingCompany)));
         }
 
         public Task<string> RegenerateConsolidatedSalesDocument(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)

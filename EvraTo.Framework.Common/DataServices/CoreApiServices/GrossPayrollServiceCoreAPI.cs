@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -152,17 +153,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GenerateGuernseyReport(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/GenerateGuernseyReport?payId={0}", cancellationToken, QueryString.Value(payId));
+            return NotificationService.Follow(this.Get<string>("api/v1/GrossPayrollAPI/GenerateGuernseyReport?payId={0}", cancellationToken, QueryString.Value(payId)));
         }
 
         public Task<List<string>> GeneratePaySlip(List<PayrollPayslipRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, List<PayrollPayslipRequest>>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<List<string>, List<PayrollPayslipRequest>>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken));
         }
 
         public Task<List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip_MV", request, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip_MV", request, cancellationToken));
         }
 
         public Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(List<AllotmentRequest> allotmentRequests, CancellationToken cancellationToken)
@@ -187,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GeneratePayrollSummaryReport_MV(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/GeneratePayrollSummaryReport_MV?payId={0}", cancellationToken, QueryString.Value(payId));
+            return NotificationService.Follow(this.Get<string>("api/v1/GrossPayrollAPI/GeneratePayrollSummaryReport_MV?payId={0}", cancellationToken, QueryString.Value(payId)));
         }
 
         public Task<string> GeneratePayrollTransactionExcelByPayPeriodBatch(PayrollTransactionSummaryExportRequest payrollTransactionSummaryExportRequest, CancellationToken cancellationToken)
@@ -1207,7 +1208,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<string>> PreviewBankFileBatch(List<GenerateBankFileRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, List<GenerateBankFileRequest>>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<List<string>, List<GenerateBankFileRequest>>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken));
         }
 
         public Task<List<Lookup>> ProcessPayrollBatch(PayrollProcessRequest request, CancellationToken cancellationToken)

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -261,17 +262,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<string> InitiateReportRequest(ReportLight reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateReportRequest", reportRequest, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateReportRequest", reportRequest, cancellationToken));
         }
 
         public Task<string> InitiateShipsureAggregateReportRequest(ReportLight request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest", request, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest", request, cancellationToken));
         }
 
         public Task<string> InitiateShipsureMIReportRequest(ReportLight reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken);
+            return NotificationService.Follow(this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken));
         }
 
         public Task<bool> MapMenuAndControlToRole(MenuControlRoleMappingDetailRequest request, CancellationToken cancellationToken)

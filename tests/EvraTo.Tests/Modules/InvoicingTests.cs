@@ -543,7 +543,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("PDF", request["ReportFormat"].Type == JTokenType.String ? (string)request["ReportFormat"] : ((ReportExportTypes)(int)request["ReportFormat"]).ToString());
                 Assert.Equal("C01", (string)request["ReportParameters"][0]["ValueToSet"][0]);
                 Assert.False(request["ReportParameters"][1]["ValueToSet"]?.HasValues ?? false);
-                Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.Single());
+                Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.First());
             }
         }
 

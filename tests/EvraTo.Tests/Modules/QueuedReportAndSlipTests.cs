@@ -44,6 +44,7 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.Dialogs.Alerts.Any() && !logs.IsBusy);
 
                 Assert.Equal("R7", (string)JObject.Parse(host.BodyOf("GetReportFilePath"))["request"]["RequestId"]);
+                Assert.Single(host.Requests, r => r.PathAndQuery.Contains("GetReportFilePath"));
                 Assert.Equal("Success: The audit log for OrderNo: PO7,CoyId: C1 has been downloaded successfully.", host.Dialogs.Alerts.Single());
                 Assert.False(logs.IsBusy);
             }
