@@ -152,6 +152,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<int> GetMaxAuthLevelOfUserByWorkFlow(GetMaxAuthLevelOfUserByWorkRequest request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// POST api/v1/SSSharedAPI/GetMenuAndControlMappingForRole: the role's controls, menus and quick links
+        /// with its access, in the shape MapMenuAndControlToRole takes.
+        /// </summary>
+        Task<MenuControlRoleMappingDetailRequest> GetMenuAndControlMappingForRole(AccessRoleRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/SSSharedAPI/GetModuleDetailsByRole
         /// </summary>
         Task<List<MappingDetails>> GetModuleDetailsByRole(AccessRoleRequest request, CancellationToken cancellationToken);

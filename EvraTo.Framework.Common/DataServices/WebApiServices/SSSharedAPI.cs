@@ -159,6 +159,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
         }
 
+        public Task<MenuControlRoleMappingDetailRequest> GetMenuAndControlMappingForRole(AccessRoleRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<MenuControlRoleMappingDetailRequest, AccessRoleRequest>("api/v1/SSSharedAPI/GetMenuAndControlMappingForRole", request, cancellationToken);
+        }
+
         public Task<List<MappingDetails>> GetModuleDetailsByRole(AccessRoleRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<MappingDetails>, AccessRoleRequest>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);

@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
 
             await GetAccountingCompanyDetails();
 
-            CreateMemoView = new CreateInvoiceMemoViewModel();
+            CreateMemoView = new CreateInvoiceMemoViewModel(NavigationContext, RaiseCommandChanges, _invoiceDetail, _invoiceDetail?.Reference, _isVessel);
 
             // Recipient choice by invoice origin: a vessel-sourced invoice of a non-office
             // accounting company offers only the vessel login, a non-head-office invoice only

@@ -613,8 +613,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             get { return _selectedRecipient; }
             set
             {
-                _selectedRecipient = value;
-                RaisePropertyChanged(() => SelectedRecipient);
+                if (Set(() => SelectedRecipient, ref _selectedRecipient, value))
+                {
+                    if (!IsDirty)
+                        AddIsDirty();
+                    // The recipient's details are looked up without waiting; OnRecipientChanged
+                    // raises SelectedRecipient again once they arrive.
+                    if (value.HasValue)
+                        Task.WhenAll(OnRecipientChanged());
+                    OnPropertyChanged();
+                }
             }
         }
 
@@ -633,8 +641,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             get { return _selectedMemoNoteType; }
             set
             {
-                _selectedMemoNoteType = value;
-                RaisePropertyChanged(() => SelectedMemoNoteType);
+                if (Set(() => SelectedMemoNoteType, ref _selectedMemoNoteType, value))
+                {
+                    Entity.MemoNoteTypeId = value?.MntId;
+                    if (!IsDirty)
+                        AddIsDirty();
+                    OnPropertyChanged();
+                }
             }
         }
 

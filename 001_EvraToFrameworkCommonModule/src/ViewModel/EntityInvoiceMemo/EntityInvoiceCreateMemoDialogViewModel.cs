@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -72,8 +73,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
             : base("Create Memo", "Create Memo", new ResourceIcon("InvoiceGeometry"))
         {
 
-            // Sample data is filled in only for the designer; at runtime CreateMemoView is left
-            // for the caller to set.
+            // Sample data is filled in only for the designer; at runtime RefreshAsync builds
+            // CreateMemoView.
             if (IsInDesignMode)
             {
                 CreateMemoView = new EntityInvoiceCreateMemoViewModel();
@@ -91,6 +92,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                 CreateMemoView.CcEmail = "team@company.example";
             }
 
+        }
+
+        /// <summary>
+        /// Builds the memo for the invoice it is opened with (CommonNavigation.EntityInvoiceCreateMemoDialog);
+        /// a reply carries the memo it answers in the invoice's Reference.
+        /// </summary>
+        public override async Task RefreshAsync(object parameter)
+        {
+            await base.RefreshAsync(parameter);
+            _invoiceDetail = parameter as EntityInvoiceHeader;
+            CreateMemoView = new EntityInvoiceCreateMemoViewModel(NavigationContext, RaiseCommandChanges, _invoiceDetail, _invoiceDetail?.Reference);
+            IsSalesInvoiceMemo = CreateMemoView.IsSalesInvoiceMemo;
         }
 
         public override void RaiseCommandChanges()

@@ -146,6 +146,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             return fileParams;
         }
 
+        /// <summary>
+        /// The chosen files are uploaded; a cancelled dialog uploads nothing.
+        /// </summary>
+        protected override void ExecuteAdd()
+        {
+            VMService.DialogService.OpenFileDialog(GetDialogParameters(), (b, result) =>
+            {
+                if (b == true && result.FileNames != null && result.FileNames.Any())
+                {
+                    AddDocuments(result.FileNames);
+                }
+            });
+        }
+
         private void AddDocuments(IEnumerable<string> files)
         {
             VMService.ModuleNavigationService.Common.UploadCloudDocuments(NavigationContext, files.ToList(), _id, _category, _fileType);

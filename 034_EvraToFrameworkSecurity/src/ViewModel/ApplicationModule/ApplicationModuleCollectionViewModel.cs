@@ -68,6 +68,14 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
             return SelectedItem != null;
         }
 
+        /// <summary>
+        /// Opens the module editor for the module; a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(ModuleDetailsViewModel item)
+        {
+            VMService.DialogService.ShowInContext("Security", "AddApplicationModuleView", new Dictionary<string, object> { { "SelectedId", item.ModuleIdentifier }, { "Action", new Action(Refresh) } }, NavigationContext);
+        }
+
         protected override void RaiseCommandChanges()
         {
             // Accessing the property creates the command if needed, so this never sees null.

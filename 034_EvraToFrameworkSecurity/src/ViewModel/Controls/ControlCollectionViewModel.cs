@@ -98,6 +98,14 @@ namespace EvraTo.Framework.Security.ViewModel.Controls
             return SelectedItem != null;
         }
 
+        /// <summary>
+        /// Opens the control editor for the control; a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(ControlDetailsViewModel item)
+        {
+            VMService.DialogService.ShowInContext("Security", "AddEditControlView", new Dictionary<string, object> { { "SelectedId", item.ControlIdentifier }, { "Action", new System.Action(Refresh) } }, NavigationContext);
+        }
+
         protected override void RaiseCommandChanges()
         {
             MapRolesAccessCommand.RaiseCanExecuteChanged();

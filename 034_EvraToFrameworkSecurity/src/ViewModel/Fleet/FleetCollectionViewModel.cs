@@ -194,14 +194,58 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
             {
                 return SelectedItem != null;
             }
-            else if (_fleetType == FleetType.AccountsManagers)
+            else if (_fleetType == FleetType.AccountsManagers || _fleetType == FleetType.UsersFleet || _fleetType == FleetType.Request)
             {
                 return SelectedItem != null;
             }
-            // Any unhandled type, or a denied key, disables Edit.
+            // Any unhandled type, or a denied key, disables Edit. The accounts and fund request
+            // tabs (UsersFleet, Request) offer Edit only under their own keys.
             return false;
         }
         #endregion
+
+        /// <summary>
+        /// Opens the editor of the list's fleet kind with the keys it reads; a save there reloads
+        /// this list. Claims managers fleets have no editor.
+        /// </summary>
+        protected override void ExecuteEdit(FleetDetailViewModel item)
+        {
+            var parameters = new Dictionary<string, object> { { "SelectedId", item.FleetIdentifier }, { "Action", new Action(Refresh) } };
+            string viewName = null;
+            if (_fleetType == FleetType.Office)
+            {
+                viewName = "AddEditFleetView";
+            }
+            else if (_fleetType == FleetType.User)
+            {
+                viewName = "AddEditUserFleetView";
+                parameters.Add("SelectedUserId", item.UserId);
+            }
+            else if (_fleetType == FleetType.Client)
+            {
+                viewName = "AddEditFleetClientView";
+            }
+            else if (_fleetType == FleetType.Technical)
+            {
+                viewName = "AddEditTechnicalFleetView";
+            }
+            else if (_fleetType == FleetType.Request)
+            {
+                viewName = "AddEditFundRequestFleetView";
+                parameters.Add("FleetType", FleetType.FundRequestFleet);
+            }
+            else if (_fleetType == FleetType.Payroll || _fleetType == FleetType.AccountsManagers || _fleetType == FleetType.UsersFleet)
+            {
+                // The payroll editor saves an accounts fleet when handed AccountsFleet.
+                viewName = "AddEditPayrollFleetView";
+                parameters.Add("FleetType", _fleetType == FleetType.Payroll ? FleetType.Payroll : FleetType.AccountsFleet);
+            }
+
+            if (viewName != null)
+            {
+                VMService.DialogService.ShowInContext("Security", viewName, parameters, NavigationContext);
+            }
+        }
 
         protected override void RaiseCommandChanges()
         {

@@ -82,6 +82,14 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
         {
             return SelectedItem != null;
         }
+
+        /// <summary>
+        /// Opens the post-fixture fleet editor for the fleet; a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(FleetDetailViewModel item)
+        {
+            VMService.DialogService.ShowInContext("Security", "AddEditPostFixtureFleetView", new Dictionary<string, object> { { "SelectedId", item.FleetIdentifier }, { "Action", new Action(Refresh) }, { "FleetType", FleetType.PostFixtureFleet } }, NavigationContext);
+        }
         #endregion
 
     }

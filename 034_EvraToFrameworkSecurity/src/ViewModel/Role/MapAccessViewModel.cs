@@ -90,6 +90,40 @@ namespace EvraTo.Framework.Security.ViewModel.Role
         #region Methods
 
         /// <summary>
+        /// The parameter holds the role's identifier and name (see NavigateMapAccessView); the role's
+        /// controls, menus and quick links are loaded into the three tabs.
+        /// </summary>
+        public override async Task RefreshAsync(object parameter)
+        {
+            var role = parameter as object[];
+            if (role == null || role.Length < 2)
+            {
+                return;
+            }
+
+            _roleIdentifier = role[0] as string;
+            RoleName = role[1] as string;
+            ReleaseCurrentCancelationToken();
+            CancellationToken token = CreateCurrentCancelationToken();
+            AddIsBusy();
+            MenuControlRoleMappingDetailRequest mapping = null;
+            try
+            {
+                mapping = await VMService.DataService.SSSharedAPI.GetMenuAndControlMappingForRole(new AccessRoleRequest { RoleIdentifier = _roleIdentifier }, token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            RemoveIsBusy();
+
+            var menus = mapping?.MenuMappingList ?? new List<MenuDetailsForMapping>();
+            MapAccessControlsTab = new MapAccessControlsTabViewModel(NavigationContext, mapping?.ControlsMappingList ?? new List<ControlModuleMappingDetail>(), AddIsDirty);
+            MapAccessMenusTab = new MapAccessMenusTabViewModel(NavigationContext, menus.Where(x => !x.IsQuickLink).ToList(), AddIsDirty);
+            MapAccessQucikLinksTab = new MapAccessQuickLinksTabViewModel(NavigationContext, menus.Where(x => x.IsQuickLink).ToList(), AddIsDirty);
+            TabItems = new TabCollectionViewModel(NavigationContext, MapAccessControlsTab, MapAccessMenusTab, MapAccessQucikLinksTab);
+        }
+
+        /// <summary>
         ///To Save the Role Mapping Details against Role 
         /// </summary>
         void SaveMapAccess()

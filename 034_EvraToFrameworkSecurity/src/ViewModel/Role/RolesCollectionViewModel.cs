@@ -123,6 +123,14 @@ namespace EvraTo.Framework.Security.ViewModel.Role
         }
 
         /// <summary>
+        /// Opens the role editor for the role; a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(RoleDetailsViewModel item)
+        {
+            VMService.DialogService.ShowInContext("Security", "AddEditRoleView", new Dictionary<string, object> { { "SelectedId", item.RoleIdentifier }, { "Action", new Action(Refresh) } }, NavigationContext);
+        }
+
+        /// <summary>
         /// The mapping commands are owned here, so their enabled state has to be refreshed before
         /// the base class refreshes its own commands.
         /// </summary>

@@ -217,6 +217,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             return SelectedItem != null && !IsReadOnly;
         }
 
+        /// <summary>
+        /// Opens the document editor for the document (a document not yet saved opens there with its
+        /// file); a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(CommonDocumentViewModel item)
+        {
+            VMService.DialogService.ShowInContext("Common", "CommonDocumentsAddView", new Dictionary<string, object>
+            {
+                { "CceId", item.CceId },
+                { "Files", new List<string> { item.FileName } },
+                { "CompanyId", _companyId },
+                { "CloudEntityExtensionDetail", _cloudEntityExtensionDetails },
+                { "Action", new Action(Refresh) }
+            }, NavigationContext);
+        }
+
         protected override bool CanDelete()
         {
             return SelectedItem != null && !IsReadOnly;

@@ -51,6 +51,19 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile
                 return true;
             }
         }
+
+        /// <summary>
+        /// Opens the profile editor for the profile; a save there reloads this list.
+        /// </summary>
+        protected override void ExecuteEdit(VesselProfilerDetailViewModel item)
+        {
+            VMService.DialogService.ShowInContext("DatabaseReplication", "AddEditVesselProfileDialogView", new Dictionary<string, object>
+            {
+                { "ProfilerId", item.VesselProfileId },
+                { "Action", new Action(Refresh) }
+            }, NavigationContext);
+        }
+
         protected override List<MenuItem> InitialiseContextMenu()
         {
             // The menu holds only Edit and uses the shared EditCommand, so its availability

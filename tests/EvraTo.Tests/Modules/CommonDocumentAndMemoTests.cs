@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo;
+using EvraTo.Framework.Common.Services.Default;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 001: a memo written on an invoice.
+    /// </summary>
+    public class CommonDocumentAndMemoTests
+    {
+        [Fact]
+        public async Task AMemoSavedFromTheInvoiceDialogPostsTheInvoiceItsRecipientAndCategory()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAccountingCompanyMemoTypes", "[{\"MntId\":\"GLAS00000001\",\"MntName\":\"For Information Only\"}]")
+                    .Answer("GetInvoiceMemoRecipientDetail", "{\"UserId\":\"U5\",\"UserName\":\"Ann Lee\",\"UserEmail\":\"ann@crew.example\"}")
+                    .Answer("SaveInvoiceMemo", "true");
+                var dialog = new CreateInvoiceMemoDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "CreateInvoiceMemoDialogView"));
+                await dialog.OnNavigatedTo(new InvoiceHeader { InvoiceHeaderId = "INV1", AccountingCompanyID = "AC1", CoyId = "C2", VoucherNumber = "V1" });
+                var memo = dialog.CreateMemoView;
+                await ModuleHost.Until(() => memo.SelectedRecipientDetails != null && memo.MemoTypeList.Count == 1);
+                Assert.Contains("INV1", host.BodyOf("GetInvoiceMemoRecipientDetail"));
+
+                memo.SelectedMemoNoteType = memo.MemoTypeList.Single();
+                memo.Title = "Short paid";
+                memo.Message = "Please check the freight line.";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveInvoiceMemo") != null);
+
+                var saved = JObject.Parse(host.BodyOf("SaveInvoiceMemo"));
+                Assert.Equal("INV1", (string)saved["InvoiceMemoToSave"]["InvoiceId"]);
+                Assert.Equal("U5", (string)saved["InvoiceMemoToSave"]["ToUserId"]);
+                Assert.Equal("GLAS00000001", (string)saved["InvoiceMemoToSave"]["MemoNoteTypeId"]);
+                Assert.Equal("ann@crew.example", (string)saved["EmailParameters"]["Recipients"][0]);
+            }
+        }
+    }
+}
