@@ -30,11 +30,11 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                var forms = new InventoryLandingFormStartItemsViewModel(new NavigationContext("InventoryLandingForm", "InventoryLandingFormStartView"), "P1");
+                var forms = new InventoryLandingFormStartItemsViewModel(new NavigationContext("InventoryLandingForm", "InventoryLandingFormStartView"), "LandingJoin");
                 forms.Refresh("{\"VesselId\":\"V1\"}");
                 await ModuleHost.Until(() => Calls(host, "GetLandingFormPreviewPaged") == 1);
 
-                Messenger.Default.Send("LF2", "P1RefreshLandingForm");
+                Messenger.Default.Send("LF2", "LandingJoinRefreshLandingForm");
                 await ModuleHost.Until(() => Calls(host, "GetLandingFormPreviewPaged") == 2);
 
                 Assert.Equal(2, Calls(host, "GetLandingFormPreviewPaged"));
