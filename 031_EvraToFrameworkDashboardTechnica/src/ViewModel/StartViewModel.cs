@@ -152,6 +152,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
       // Only Lookup messages sent with this token reach OnTreeSelectionChanged. Other Lookup
       // messages are ignored here.
       Messenger.Default.Register<Lookup>(this, "DashboardTechnicalManagerFetchLTI", OnTreeSelectionChanged);
+      // The tile tree: it sends the tile-open and LTI messages registered above and reloads on OnRefreshView.
+      Overview = Container.Resolve<Overview.OverviewViewModel>();
       MaximizingContentCommand = new RelayCommand<string>(MaximizingContentExecute);
       MinimizingContentCommand = new RelayCommand<string>(MinimizingContentExecute);
       // The office slot opens on the extended performance view, and this is also the field that
@@ -368,6 +370,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
       get { return _isCollapseVisible; }
       set { Set(() => IsCollapseVisible, ref _isCollapseVisible, value); }
     }
+
+    public Overview.OverviewViewModel Overview { get; }
 
     public int? LTI
     {
@@ -1092,6 +1096,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
       _vesselResponsibilitiesCommand = null;
       MinimizingContentCommand = null;
       MaximizingContentCommand = null;
+      Overview.Cleanup();
 
       // The displayed property and its Min or Max field often point to the same instance. Cleanup
       // can therefore reach one object more than once, and the tile view models must tolerate

@@ -266,6 +266,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Overview
             : base(null, "", true)
         {
             _data = new List<BaseSummaryViewModel>();
+            this.DashboardSideView = new SideListFilterViewModel(this.NavigationContext, this.FilterVessels);
             Messenger.Default.Register<EntityChangedMessage<VesselFilterItem>>(this, this.GetData);
 
             Messenger.Default.Register<bool>(this, "SSDashboardTechnicalManagerOnRefresh", this.OnRefresh);
