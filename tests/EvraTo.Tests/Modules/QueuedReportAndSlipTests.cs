@@ -1,8 +1,10 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.PositionList;
@@ -14,6 +16,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder;
 using EvraTo.Framework.PositionList.ViewModel;
 using EvraTo.Framework.PositionList.ViewModel.Start;
+using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -36,7 +39,10 @@ namespace EvraTo.Tests.Modules
             {
                 host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@accountingCompanyId\"},{\"ParameterName\":\"@orderNumber\"}]}");
                 host.Answer("InitiateReportRequest", "\"R7\"");
-                host.Answer("GetReportFilePath", "\"C:\\\\Reports\\\\R7.pdf\"");
+                // The server answers when the report is ready, which is after the screen announced its request.
+                var announced = new ManualResetEventSlim();
+                Messenger.Default.Register<EntityChangedMessage<CustomQueueRequest>>(announced, m => { if (m.Entity.AdditionalInformation != null) announced.Set(); });
+                host.Answer("GetReportFilePath", body => announced.Wait(5000) ? "\"C:\\\\Reports\\\\R7.pdf\"" : "null");
                 var logs = new ViewOrderLogsTabViewModel(new NavigationContext("PlannedMaintenance", "ViewOrderView"), false);
                 logs.Refresh(new ViewOrderParamters { AccountingCompanyId = "C1", OrderNumber = "PO7" });
 
@@ -47,6 +53,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Single(host.Requests, r => r.PathAndQuery.Contains("GetReportFilePath"));
                 Assert.Equal("Success: The audit log for OrderNo: PO7,CoyId: C1 has been downloaded successfully.", host.Dialogs.Alerts.Single());
                 Assert.False(logs.IsBusy);
+                Messenger.Default.Unregister(announced);
             }
         }
 
