@@ -13,12 +13,33 @@ namespace EvraTo.Tests.Updater
     /// </summary>
     internal sealed class LoopbackServer : IDisposable
     {
-        private readonly HttpListener _listener = new HttpListener();
+        /// <summary>
+        /// One listener a prefix for the whole run: closing a listener while a late request of an earlier
+        /// test's view model connects stops Mono's test process, so each listener stays open and hands its
+        /// requests to the prefix's current server (a request with none is answered 503).
+        /// </summary>
+        private static readonly Dictionary<string, LoopbackServer> Current = new Dictionary<string, LoopbackServer>();
+        private readonly string _prefix;
+        private Func<RecordedRequest, string> _answer;
+        private HttpStatusCode _status;
+        private int _remaining;
+        private TaskCompletionSource<bool> _served;
 
         public LoopbackServer(string prefix)
         {
-            _listener.Prefixes.Add(prefix);
-            _listener.Start();
+            _prefix = prefix;
+            lock (Current)
+            {
+                if (!Current.ContainsKey(prefix))
+                {
+                    var listener = new HttpListener();
+                    listener.Prefixes.Add(prefix);
+                    listener.Start();
+                    Task.Run(() => Pump(listener, prefix));
+                }
+
+                Current[prefix] = this;
+            }
         }
 
         public List<RecordedRequest> Requests { get; } = new List<RecordedRequest>();
@@ -36,11 +57,34 @@ namespace EvraTo.Tests.Updater
         /// </summary>
         public Task Serve(int count, Func<RecordedRequest, string> answer, HttpStatusCode status = HttpStatusCode.OK)
         {
-            return Task.Run(async () =>
+            lock (Current)
             {
-                for (var i = 0; i < count; i++)
+                _answer = answer;
+                _status = status;
+                _remaining = count;
+                _served = new TaskCompletionSource<bool>();
+                return _served.Task;
+            }
+        }
+
+        public void Dispose()
+        {
+            lock (Current)
+            {
+                if (Current.TryGetValue(_prefix, out var current) && current == this)
                 {
-                    var context = await _listener.GetContextAsync();
+                    Current[_prefix] = null;
+                }
+            }
+        }
+
+        private static async Task Pump(HttpListener listener, string prefix)
+        {
+            while (true)
+            {
+                var context = await listener.GetContextAsync();
+                try
+                {
                     string requestBody;
                     using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                     {
@@ -54,21 +98,42 @@ namespace EvraTo.Tests.Updater
                         Authorization = context.Request.Headers["Authorization"],
                         Body = requestBody
                     };
-                    Requests.Add(recorded);
+                    LoopbackServer server;
+                    lock (Current)
+                    {
+                        server = Current[prefix];
+                        if (server == null || server._remaining <= 0)
+                        {
+                            server = null;
+                        }
+                        else
+                        {
+                            server._remaining--;
+                        }
+                    }
 
-                    var bytes = Encoding.UTF8.GetBytes(answer(recorded) ?? string.Empty);
-                    context.Response.StatusCode = (int)status;
+                    var bytes = Encoding.UTF8.GetBytes(server == null ? string.Empty : server.Answer(recorded) ?? string.Empty);
+                    context.Response.StatusCode = server == null ? (int)HttpStatusCode.ServiceUnavailable : (int)server._status;
                     context.Response.ContentType = "application/json";
                     context.Response.ContentLength64 = bytes.Length;
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     context.Response.Close();
+                    if (server != null && server._remaining == 0)
+                    {
+                        server._served.TrySetResult(true);
+                    }
                 }
-            });
+                catch (Exception)
+                {
+                    // A client that went away: the next request is served all the same.
+                }
+            }
         }
 
-        public void Dispose()
+        private string Answer(RecordedRequest recorded)
         {
-            _listener.Close();
+            Requests.Add(recorded);
+            return _answer(recorded);
         }
 
         internal sealed class RecordedRequest
