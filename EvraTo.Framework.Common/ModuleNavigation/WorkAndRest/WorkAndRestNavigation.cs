@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestCrewMonthlySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            NavigateToView("WorkAndRest", "CrewMonthlySummaryView", navigationContext, text);
+            NavigateToView("WorkAndRest", "CrewMonthlySummaryView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />

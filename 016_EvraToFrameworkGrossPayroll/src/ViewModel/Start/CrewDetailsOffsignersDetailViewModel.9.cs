@@ -75,9 +75,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             }
         }
 
-        /// <summary>
-        /// As on the awaiting review screen, the crew contracts action opens nothing yet.
-        /// </summary>
         private void ViewCrewContracts()
         {
         }

@@ -173,7 +173,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
         }
         private void EntityUpdatedMessage(EntityChangedMessage<CrewPoolDetail> message)
         {            
-            if (message != null && message.Entity != null && message.ChangeType == ChangeTypes.Save)
+            if (message != null && message.Entity != null && (message.ChangeType == ChangeTypes.Update || message.ChangeType == ChangeTypes.Updated))
             { 
                 // Reset on every save so that a save without a CrewPoolId does not reselect an
                 // earlier group; with an empty id GetItems falls back to the first item.
