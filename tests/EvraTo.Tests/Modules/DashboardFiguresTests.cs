@@ -71,12 +71,12 @@ namespace EvraTo.Tests.Modules
                 });
                 var operations = new MobilisationOverviewOperationsViewModel(new NavigationContext("MobilisationOverviewDashboard", "Operations"));
 
-                operations.Refresh(new MobilisationTabRefreshParameter { MobilisationCell = new Lookup { Identifier = "C1" } });
+                operations.Refresh(new MobilisationTabRefreshParameter { MobilisationCell = new Lookup { Identifier = "TravelDocsCell" } });
                 await ModuleHost.Until(() => operations.ActionTravelDocsCount == 5);
                 Messenger.Default.Send(new EntityChangedMessage<SaveMobilisationAcceptanceRequest>(new SaveMobilisationAcceptanceRequest(), ChangeTypes.Accepted, "Awaiting"));
 
-                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId")) == 10);
-                Assert.Equal(10, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"C1\"")));
+                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"TravelDocsCell\"")) == 10);
+                Assert.Equal(10, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"TravelDocsCell\"")));
                 operations.Cleanup();
             }
         }

@@ -62,7 +62,6 @@ namespace EvraTo.Tests.Modules
                 Assert.True(operations.IsTravel30DaysSelected);
                 Assert.Equal("C1", (string)upcoming()["MobCellId"]);
                 Assert.Equal(DateTime.Today.AddDays(30), ((DateTime)upcoming()["TravelUpToDate"]).Date);
-                operations.Cleanup();
             }
         }
 
