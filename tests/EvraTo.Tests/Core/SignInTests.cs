@@ -29,14 +29,14 @@ namespace EvraTo.Tests.Core
 
                 Assert.True(security.CheckValidLogin("captain", "secret"));
 
-                var signIn = host.Requests.Single();
+                var signIn = host.Requests.Single(r => r.PathAndQuery.EndsWith("/SignIn"));
                 Assert.Equal("/api/v1/SignInService/SignIn", signIn.PathAndQuery);
                 Assert.Contains("\"UserName\":\"captain\"", signIn.Body);
                 Assert.Contains("\"Password\":\"secret\"", signIn.Body);
                 Assert.Equal("captain", security.LoggedInUser);
 
                 await ServiceLocator.Current.GetInstance<IDataService>().VesselServiceCoreAPI.CheckCanCreateUserFleet(new object(), CancellationToken.None);
-                Assert.Equal("Bearer issued", host.Requests.Last().Authorization);
+                Assert.Equal("Bearer issued", host.Requests.Last(r => r.PathAndQuery.EndsWith("/CheckCanCreateUserFleet")).Authorization);
             }
         }
 
@@ -55,7 +55,7 @@ namespace EvraTo.Tests.Core
                 Assert.False(security.CheckValidLogin(string.Empty, "secret"));
 
                 // An empty user name is not sent.
-                Assert.Single(server.Requests);
+                Assert.Single(server.Requests, r => r.PathAndQuery.EndsWith("/SignIn"));
                 Assert.False(security.IsLoggedIn);
                 Assert.Null(security.GetCurrentJWTToken());
             }

@@ -76,7 +76,7 @@ namespace EvraTo.Tests.Modules
                 Messenger.Default.Send(new EntityChangedMessage<SaveMobilisationAcceptanceRequest>(new SaveMobilisationAcceptanceRequest(), ChangeTypes.Accepted, "Awaiting"));
 
                 await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"TravelDocsCell\"")) == 10);
-                Assert.Equal(10, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"TravelDocsCell\"")));
+                Assert.Equal(10, host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMOActionDetailsByPoolId") && r.Body.Contains("\"TravelDocsCell\"")));
                 operations.Cleanup();
             }
         }

@@ -35,7 +35,7 @@ namespace EvraTo.Tests.Modules
                 var tile = (HSEQSuperintendent.HazOcc.HazardousOccurrencesViewModel)Locator(typeof(HSEQSuperintendent.StartViewModel), "HazardousOccurrences");
 
                 ServiceLocator.Current.GetInstance<HSEQSuperintendent.StartViewModel>().Actions.Actions.Items[0].Command.Execute(null);
-                await ModuleHost.Until(() => tile.HazOcsVesselData != null);
+                await ModuleHost.Until(() => tile.HazOcsVesselData != null && tile.Total != 0);
 
                 Assert.Equal(6, tile.Total);
                 Assert.Equal(2, tile.HazOcsVesselData.Single(d => d.Label == "Incident").IncidentOpen);
@@ -53,7 +53,7 @@ namespace EvraTo.Tests.Modules
                 var tile = (HSEQManager.HazOcc.HazardousOccurrencesViewModel)Locator(typeof(HSEQManager.StartViewModel), "HazardousOccurrences");
 
                 ServiceLocator.Current.GetInstance<HSEQManager.StartViewModel>().Actions.Actions.Items[0].Command.Execute(null);
-                await ModuleHost.Until(() => tile.HazOcsVesselData != null);
+                await ModuleHost.Until(() => tile.HazOcsVesselData != null && tile.Total != 0);
 
                 Assert.Equal(6, tile.Total);
                 Assert.Equal(2, tile.HazOcsVesselData.Single(d => d.Label == "Incident").IncidentOpen);

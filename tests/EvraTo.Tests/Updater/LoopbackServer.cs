@@ -16,7 +16,7 @@ namespace EvraTo.Tests.Updater
         /// <summary>
         /// One listener a prefix for the whole run: closing a listener while a late request of an earlier
         /// test's view model connects stops Mono's test process, so each listener stays open and hands its
-        /// requests to the prefix's current server (a request with none is answered 503).
+        /// requests to the prefix's current server (a request with none is dropped, as a closed listener drops it).
         /// </summary>
         private static readonly Dictionary<string, LoopbackServer> Current = new Dictionary<string, LoopbackServer>();
         private readonly string _prefix;
@@ -42,7 +42,19 @@ namespace EvraTo.Tests.Updater
             }
         }
 
-        public List<RecordedRequest> Requests { get; } = new List<RecordedRequest>();
+        private readonly List<RecordedRequest> _requests = new List<RecordedRequest>();
+
+        /// <summary>What the server has received so far (a copy: requests keep arriving while a test reads it).</summary>
+        public List<RecordedRequest> Requests
+        {
+            get
+            {
+                lock (_requests)
+                {
+                    return new List<RecordedRequest>(_requests);
+                }
+            }
+        }
 
         /// <summary>
         /// Answers the next <paramref name="count"/> requests with the given status and body.
@@ -112,8 +124,14 @@ namespace EvraTo.Tests.Updater
                         }
                     }
 
-                    var bytes = Encoding.UTF8.GetBytes(server == null ? string.Empty : server.Answer(recorded) ?? string.Empty);
-                    context.Response.StatusCode = server == null ? (int)HttpStatusCode.ServiceUnavailable : (int)server._status;
+                    if (server == null)
+                    {
+                        context.Response.Abort();
+                        continue;
+                    }
+
+                    var bytes = Encoding.UTF8.GetBytes(server.Answer(recorded) ?? string.Empty);
+                    context.Response.StatusCode = (int)server._status;
                     context.Response.ContentType = "application/json";
                     context.Response.ContentLength64 = bytes.Length;
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -132,7 +150,10 @@ namespace EvraTo.Tests.Updater
 
         private string Answer(RecordedRequest recorded)
         {
-            Requests.Add(recorded);
+            lock (_requests)
+            {
+                _requests.Add(recorded);
+            }
             return _answer(recorded);
         }
 
