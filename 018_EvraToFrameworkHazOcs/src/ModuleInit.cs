@@ -78,6 +78,8 @@ namespace EvraTo.Framework.HazOcs
             moduleService.RegisterView<GenerateReportView>("HazOcs", "GenerateReportView");
             moduleService.RegisterView<HzMainAnalysisView>("HazOcs", "HzMainAnalysisView");
             moduleService.RegisterView<HzMainAnalysisSummaryView>("HazOcs", "HzMainAnalysisSummaryView");
+            // The side list's analysis action opens the analysis view under this name, with the view model it builds.
+            moduleService.RegisterView<AnalysisView, AnalysisViewModel>("HazOcs", "AnalysisPageView");
             moduleService.RegisterView<SendReportView>("HazOcs", "SendReportView");
             moduleService.RegisterView<SummaryView>("HazOcs", "SummaryView");
             moduleService.RegisterView<StatementDetailsDialogView, StatementDetailsDialogViewModel>("HazOcs", "StatementDetailsDialogView");

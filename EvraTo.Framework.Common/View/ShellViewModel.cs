@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight;
@@ -13,12 +12,11 @@ namespace EvraTo.Framework.Common.View
 {
     /// <summary>
     /// The shell's view model: lists the modules and opens each one's start view (or any registered
-    /// view) as a tab with its own navigation context; under each module the list also offers the
-    /// module's other start views that nothing else opens.
+    /// view) as a tab with its own navigation context; under each module the list also offers every
+    /// other view the module registers.
     /// </summary>
     public class ShellViewModel : ViewModelBase, IShellNavigation
     {
-        private static readonly string[] NavigationNames = typeof(IModuleNavigationService).GetProperties().SelectMany(p => p.PropertyType.GetMethods()).Select(m => m.Name).ToArray();
         private readonly IModuleService _moduleService;
         private readonly IDialogService _dialogService;
         private readonly INavigationService _navigationService;
@@ -34,7 +32,7 @@ namespace EvraTo.Framework.Common.View
             _moduleService = moduleService ?? throw new ArgumentNullException(nameof(moduleService));
             _dialogService = dialogService;
             Modules = new ObservableCollection<ModuleInfo>(moduleService.Modules.OrderBy(m => m.Name, StringComparer.CurrentCultureIgnoreCase)
-                .SelectMany(m => new[] { m }.Concat(GetOtherStartViews(m))));
+                .SelectMany(m => new[] { m }.Concat(GetOtherViews(m))));
             Tabs = new ObservableCollection<ShellTab>();
             OpenModuleCommand = new RelayCommand<ModuleInfo>(OpenModule, m => m != null);
             CloseTabCommand = new RelayCommand<ShellTab>(CloseTab, t => t != null);
@@ -50,7 +48,7 @@ namespace EvraTo.Framework.Common.View
         }
 
         /// <summary>
-        /// Gets the modules, by name, each followed by its other start views (entries whose
+        /// Gets the modules, by name, each followed by its other registered views (entries whose
         /// <see cref="ModuleInfo.StartViewName"/> names the view).
         /// </summary>
         public ObservableCollection<ModuleInfo> Modules { get; private set; }
@@ -145,16 +143,14 @@ namespace EvraTo.Framework.Common.View
         }
 
         /// <summary>
-        /// Gets an entry for each view of <paramref name="module"/> registered under a name ending in
-        /// "StartView", other than the one the module opens with and those a module navigation is
-        /// named for (as NavigateToWorkPlanningStartView is): screens that only the shell opens.
+        /// Gets an entry for each view registered by <paramref name="module"/> other than the one the module
+        /// opens with, in the order of registration: the program's own list of the module's screens.
         /// </summary>
-        private IEnumerable<ModuleInfo> GetOtherStartViews(ModuleInfo module)
+        private IEnumerable<ModuleInfo> GetOtherViews(ModuleInfo module)
         {
             var startView = (_moduleService as ModuleService)?.GetStartViewName(module.Name);
             return _moduleService.GetViewRegistrations(module.Name)
-                .Where(v => v.ViewName.EndsWith("StartView", StringComparison.OrdinalIgnoreCase) && !string.Equals(v.ViewName, startView, StringComparison.OrdinalIgnoreCase)
-                    && !NavigationNames.Any(n => n.EndsWith(v.ViewName, StringComparison.OrdinalIgnoreCase)))
+                .Where(v => !string.Equals(v.ViewName, startView, StringComparison.OrdinalIgnoreCase))
                 .Select(v => new ModuleInfo(module.Name, module.Icon, module.LayoutAnchorable) { StartViewName = v.ViewName });
         }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Messaging;
@@ -10,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.PositionList;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder;
@@ -23,15 +21,10 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// A queued report coming back to the screen that waits for it, the position list's side filter,
-    /// and the shell's module list with each module's other start views.
+    /// A queued report coming back to the screen that waits for it, and the position list's side filter.
     /// </summary>
     public class QueuedReportAndSlipTests
     {
-        public class SampleView
-        {
-        }
-
         [Fact]
         public async Task AQueuedAuditLogReportIsFollowedToItsFileAndTheOrdersLogTabIsTold()
         {
@@ -74,25 +67,6 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetVesselPreviewsPaged")) > loads);
 
                 Assert.Equal("V9", (string)JObject.Parse(host.BodyOf("GetVesselPreviewsPaged"))["RequestEntity"]["VesselId"]);
-            }
-        }
-
-        [Fact]
-        public void TheShellListsUnderAModuleItsOtherStartViewsThatNoNavigationIsNamedFor()
-        {
-            using (new ModuleHost())
-            {
-                var modules = ServiceLocator.Current.GetInstance<IModuleService>();
-                modules.RegisterModule(new ModuleInfo("Sample", null));
-                modules.RegisterView<SampleView>("Sample", "SampleStartView");
-                modules.RegisterView<SampleView>("Sample", "SampleReportManagerStartView");
-                modules.RegisterView<SampleView>("Sample", "SampleReportDialogView");
-                modules.RegisterView<SampleView>("Sample", "WorkPlanningStartView");
-
-                var shell = new ShellViewModel(modules, null, null);
-
-                Assert.Equal(new[] { "Sample/", "Sample/SampleReportManagerStartView" }, shell.Modules.Select(m => m.Name + "/" + m.StartViewName));
-                Assert.Equal("1 modules", shell.Status);
             }
         }
     }
