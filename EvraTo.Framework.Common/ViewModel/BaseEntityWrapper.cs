@@ -8,9 +8,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Events;
+using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ValidationAttributes;
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -255,7 +257,8 @@ namespace EvraTo.Framework.Common.ViewModel
 
         /// <summary>
         /// Validates and saves the entity: on success the saved entity replaces the wrapped one, the wrapper is no
-        /// longer new nor dirty, and <see cref="SaveExecuted"/> tells the outcome.
+        /// longer new nor dirty, and the lists that show it hear an <see cref="EntityChangedMessage{TEntity}"/>
+        /// (<see cref="ChangeTypes.Add"/> when it was new, <see cref="ChangeTypes.Update"/> otherwise); <see cref="SaveExecuted"/> tells the outcome.
         /// </summary>
         public async Task Save()
         {
@@ -286,6 +289,7 @@ namespace EvraTo.Framework.Common.ViewModel
                     IsNew = false;
                     ClearIsDirty();
                     LastOperationMessage = wasNew ? GetSuccessCreateMessage(Entity) : GetSuccessSaveMessage(Entity);
+                    Messenger.Default.Send(new EntityChangedMessage<T>(Entity, wasNew ? ChangeTypes.Add : ChangeTypes.Update, NavigationContext?.ID));
                 }
             }
             catch (OperationCanceledException)
@@ -302,7 +306,8 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Deletes the entity; <see cref="DeleteExecuted"/> tells the outcome.
+        /// Deletes the entity; on success the lists that show it hear an <see cref="EntityChangedMessage{TEntity}"/> with
+        /// <see cref="ChangeTypes.Delete"/>, and <see cref="DeleteExecuted"/> tells the outcome.
         /// </summary>
         public async Task Delete()
         {
@@ -316,6 +321,7 @@ namespace EvraTo.Framework.Common.ViewModel
                 {
                     ClearIsDirty();
                     LastOperationMessage = GetSuccessDeleteMessage(Entity);
+                    Messenger.Default.Send(new EntityChangedMessage<T>(Entity, ChangeTypes.Delete, NavigationContext?.ID));
                 }
             }
             catch (OperationCanceledException)

@@ -1,16 +1,20 @@
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer;
 using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 029: the side list of combined-experience templates and its name search.
+    /// Part 029: the side list of combined-experience templates and its name search, and the rank list after a delete.
     /// </summary>
     public class CrewMaintenanceTests
     {
@@ -61,6 +65,26 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "T1", "T4" }, templates.Select(t => t.TemplateId));
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("GetCrwCombinedExpTemplates")));
                 templates.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task DeletingARankDeactivatesItAndReloadsTheDepartmentsRanks()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewRankDetailsByDepartmentId", "[{\"RankId\":\"R1\",\"RankDescription\":\"Master\",\"IsActive\":1}]")
+                    .Answer("SaveCrewRank", "true");
+                var ranks = new RankMaintainerStartItemViewModel(new NavigationContext("CrewMaintenance", "RankMaintainerStartView"));
+                ranks.Refresh(new RankMaintainerGroupWrapper(new Lookup { Identifier = "D1", Description = "Deck" }));
+                await ModuleHost.Until(() => ranks.CrewRankSelectedItem != null);
+
+                ranks.DeleteRankCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetCrewRankDetailsByDepartmentId")) == 2);
+
+                Assert.Equal(0, (int)JObject.Parse(host.BodyOf("SaveCrewRank"))["IsActive"]);
+                Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("GetCrewRankDetailsByDepartmentId")));
+                ranks.Cleanup();
             }
         }
     }

@@ -2,19 +2,28 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Helpers;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools.SubViewModels;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOrderOverview;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules;
+using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -24,7 +33,8 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Part 028: sales invoicing: the invoice operations list, the quotes and orders of a status in the overview,
-    /// saving a rate schedule and the detail tab of an entity sales invoice.
+    /// saving a rate schedule (and the invoice-issuing tab hearing it), the detail tab of an entity sales invoice, and
+    /// what a saved basic line item tells its list.
     /// </summary>
     public class SalesInvoicingTests
     {
@@ -230,6 +240,80 @@ namespace EvraTo.Tests.Modules
                 dialog.DescriptionList.Single(c => c.AttributeName == "Month").IsSelected = true;
                 Assert.Equal(64, dialog.RateDetails.FnlDescAttribute);
                 Assert.Equal("Month", dialog.SelectedDesc.AttributeName);
+            }
+        }
+
+        private static IModuleService Views<TViewModel>(string view) where TViewModel : class
+        {
+            var views = ServiceLocator.Current.GetInstance<IModuleService>();
+            views.RegisterModule(new ModuleInfo("SalesInvoicing", null));
+            views.RegisterView<object, TViewModel>("SalesInvoicing", view);
+            return views;
+        }
+
+        [Fact]
+        public async Task AnAddedRateScheduleReloadsTheInvoiceIssuingTabsSchedules()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetTableAttributesByName", JsonConvert.SerializeObject(Definitions(Bit(InvScheduleOfRateAttribute.IsActive, 1), Bit(InvScheduleOfRateAttribute.Internal, 4), Bit(InvScheduleOfRateAttribute.External, 8))));
+                var views = Views<AddRateScheduleDialogViewModel>("AddRateScheduleDialogView");
+                var context = new NavigationContext("SalesInvoicing", "RateScheduleStartView");
+                var tab = new InvoiceIssuingTabViewModel(context, Definitions<InvoiceScheduleRateDetailsAttribute>());
+                tab.IsSelected = true;
+                tab.NavigateRefresh(new AccountingCompanyPreviewWrapperViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C01" }, context));
+                Func<int> loads = () => host.Requests.Count(r => r.PathAndQuery.Contains("GetRateSchedules"));
+                await ModuleHost.Until(() => loads() == 1);
+
+                tab.AddRateScheduleCommand.Execute(null);
+                var dialog = (AddRateScheduleDialogViewModel)views.CreateViewModel("SalesInvoicing", "AddRateScheduleDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.IsDataLoaded);
+                dialog.ScheduleDetail.ScheduleName = "Crew rates";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => loads() > 1);
+
+                Assert.Equal("C01", (string)JObject.Parse(host.BodyOf("AddRateSchedule"))["CoyId"]);
+                Assert.True(loads() > 1);
+                Assert.Equal(new[] { "Info: Rate schedule saved sucessfully." }, host.Dialogs.Alerts);
+                tab.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task ASavedNewBasicLineItemTellsTheBasicLineItemsListItWasAddedAndARefusedOneDoesNot()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveBasicServiceItem", "[\"The reference exists.\"]");
+                var views = Views<AddEditCopyBasicLineItemDialogViewModel>("AddEditCopyBasicLineItemDialogView");
+                var context = new NavigationContext("SalesInvoicing", "AdministrativeToolsStartView");
+                var heard = new List<EntityChangedMessage<InvoiceBasicServiceItemMain>>();
+                Messenger.Default.Register<EntityChangedMessage<InvoiceBasicServiceItemMain>>(heard, heard.Add);
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().SalesInvoicing.AddEditCopyBasicLineItemsDialog(context, null, "C01", "Add ", "CH1", "USD");
+                var dialog = (AddEditCopyBasicLineItemDialogViewModel)views.CreateViewModel("SalesInvoicing", "AddEditCopyBasicLineItemDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.IsDataLoaded);
+                var item = dialog.SelectedBasicLineItem;
+                item.AccountCode = "748006";
+                item.CurrencyId = "USD";
+                item.LineItemDescription = "Manning fees";
+                item.LineItemQuantity = 1;
+                item.LineItemRate = 75;
+                item.LineItemUom = "each";
+                item.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+                Assert.Equal(new[] { "The reference exists." }, host.Dialogs.Alerts);
+                Assert.Empty(heard);
+
+                host.Answer("SaveBasicServiceItem", "[]");
+                item.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => heard.Any());
+
+                Messenger.Default.Unregister(heard);
+                var added = Assert.Single(heard);
+                Assert.Equal(ChangeTypes.Add, added.ChangeType);
+                Assert.Same(item.Entity, added.Entity);
+                Assert.Equal(dialog.NavigationContext.ID, added.ContextId);
+                Assert.Equal("C01", (string)JObject.Parse(host.BodyOf("SaveBasicServiceItem"))["AccountingCompanyId"]);
             }
         }
 

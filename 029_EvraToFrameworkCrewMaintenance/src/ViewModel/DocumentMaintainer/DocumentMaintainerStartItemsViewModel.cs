@@ -158,8 +158,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
         /// </summary>
         private void DocumentTypeGroupCreated(EntityChangedMessage<CrewDocumentTypeGroup> message)
         {
-            //Refresh after create of Document Type Group
-            if (message.ChangeType == ChangeTypes.Created)
+            //Refresh after create or edit of Document Type Group
+            if (message.ChangeType == ChangeTypes.Add || message.ChangeType == ChangeTypes.Update)
             {
                 _refreshFromLocalCache = false;
                 Refresh();

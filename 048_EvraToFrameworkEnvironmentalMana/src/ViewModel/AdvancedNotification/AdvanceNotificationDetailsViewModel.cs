@@ -135,7 +135,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
         void AdvancedNotificationDetailRefresh(EntityChangedMessage<AdvancedNotificationDetail> advanceNotificationDetailMessage)
         {
             // if saved
-            if (advanceNotificationDetailMessage.ChangeType == ChangeTypes.Saved)
+            if (advanceNotificationDetailMessage.ChangeType == ChangeTypes.Add || advanceNotificationDetailMessage.ChangeType == ChangeTypes.Update)
             {
                 // On save, the view is rebuilt from the saved entity carried by the message rather
                 // than reloaded from the service. The old detail view model is replaced here

@@ -191,9 +191,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                             // filled in, so listeners get a partial entity.
                             Messenger.Default.Send<EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>>(
                   new EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>(
-                      new InvoiceRateScheduleMainWrapperViewModel(new InvoiceRateScheduleMain { ScheduleName = scheduleName }, NavigationContext.DesignContext(), _listOfAttribute),
+                      new InvoiceRateScheduleMainWrapperViewModel(new InvoiceRateScheduleMain { ScheduleName = scheduleName }, NavigationContext, _listOfAttribute),
                       ChangeTypes.Added,
-                      NavigationContext.DesignContext().ID));
+                      NavigationContext.ID));
 
                             VMService.DialogService.AlertOnUI(MessageType.Info, "Rate schedule saved sucessfully.");
                             if (userSelection.HasValue && userSelection.Value)

@@ -306,7 +306,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             // Three message channels are registered: list updates from the add-schedule flow,
             // detail updates from the add and update dialogs, and selection messages keyed by this
             // tab's id. Cleanup must unregister all three with the same tokens.
-            Messenger.Default.Register<string>(this, "Add rate schedule invoice issuing token", OnRateScheduleListUpdated);
+            Messenger.Default.Register<EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>>(this, OnRateScheduleListUpdated);
             Messenger.Default.Register<InvoiceSchRateDetailsWrapperViewModel>(this, "Add Update Rate Schedule Detail Token", OnItemSelectionChanged);
             Messenger.Default.Register<InvoiceSchRateDetailsWrapperViewModel>(this, this.NavigationContext.ID, OnItemSelectionChanged);
         }
@@ -494,11 +494,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
         /// <summary>
         /// OnRateScheduleListUpdated
         /// </summary>
-        private void OnRateScheduleListUpdated(string obj)
+        private void OnRateScheduleListUpdated(EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel> message)
         {
-            // The message text is shown as sent. The flag handler then rebuilds the filter and
-            // refreshes the list, and the list is refreshed once more after that.
-            VMService.DialogService.AlertOnUI(MessageType.Information, obj);
+            // An added or copied schedule (the dialog has told the user): the flag handler rebuilds
+            // the filter and refreshes the list, and the list is refreshed once more after that.
             if (RateScheduleList != null)
             {
                 OnIsActiveInActiveFlagChanged();
@@ -1543,7 +1542,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             // These calls use the same tokens and handlers as the registrations in the
             // constructor, so no handler stays attached after cleanup.
             Messenger.Default.Unregister<InvoiceSchRateDetailsWrapperViewModel>(this, "Add Update Rate Schedule Detail Token", OnItemSelectionChanged);
-            Messenger.Default.Unregister<string>(this, "Add rate schedule invoice issuing token", OnRateScheduleListUpdated);
+            Messenger.Default.Unregister<EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>>(this, OnRateScheduleListUpdated);
             Messenger.Default.Unregister<InvoiceSchRateDetailsWrapperViewModel>(this, this.NavigationContext.ID, OnItemSelectionChanged);
             // The base cleanup runs last, after this tab has released its own state.
             base.Cleanup();

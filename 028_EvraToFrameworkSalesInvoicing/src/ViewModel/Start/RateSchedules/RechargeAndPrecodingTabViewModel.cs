@@ -365,7 +365,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             _attributeDefinitionsForInvSRDetails = attributeDefinitionsForInvSRDetails;
 
             //register to update rate shedule list after adding/updating rate schedules
-            Messenger.Default.Register<string>(this, "Add rate schedule recharge and precoding token", OnRateScheduleListUpdated);
+            Messenger.Default.Register<EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>>(this, OnRateScheduleListUpdated);
 
             //register to update rate detail list items after adding/updating rate schedules
             Messenger.Default.Register<InvoiceSchRateDetailsWrapperViewModel>(this, "Add Update Rate Schedule Recharge and Precoding Token", OnItemSelectionChanged);
@@ -499,11 +499,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             RaiseCommandChanges();
         }
 
-        private void OnRateScheduleListUpdated(string obj)
+        private void OnRateScheduleListUpdated(EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel> message)
         {
-            // The message payload is the text shown to the user as an info alert.
-            this.VMService.DialogService.AlertOnUI(MessageType.Info, obj);
-
+            // An added or copied schedule; the dialog has told the user.
             if (RateScheduleList != null)
             {
                 // Reapplying the flags rebuilds the filter before the list is reloaded.
@@ -1297,7 +1295,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             // These unregister calls match the three constructor registrations, token for token.
             // They stop messages from reaching this view model after cleanup.
             Messenger.Default.Unregister<InvoiceSchRateDetailsWrapperViewModel>(this, "Add Update Rate Schedule Recharge and Precoding Token", OnItemSelectionChanged);
-            Messenger.Default.Unregister<string>(this, "Add rate schedule recharge and precoding token", OnRateScheduleListUpdated);
+            Messenger.Default.Unregister<EntityChangedMessage<InvoiceRateScheduleMainWrapperViewModel>>(this, OnRateScheduleListUpdated);
             Messenger.Default.Unregister<InvoiceSchRateDetailsWrapperViewModel>(this, NavigationContext.ID, OnItemSelectionChanged);
 
             // Base cleanup runs last, after the owned view models and menus are released.

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
         /// </summary>
         private async void AttributeGroupCreated(EntityChangedMessage<AttributeGroupDetail> message)
         {
-            if (message.ChangeType == ChangeTypes.Added ||
+            if (message.ChangeType == ChangeTypes.Add ||
                 message.ChangeType == ChangeTypes.Update)
             {
                 this._refreshFromLocalCache = default;

@@ -204,7 +204,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
         /// </summary>
         private void EntityChangedMessage(EntityChangedMessage<CrewCombineExpTemplateResponse> obj)
         {
-            if (obj.ChangeType == ChangeTypes.Add || obj.ChangeType == ChangeTypes.Edit)
+            if (obj.ChangeType == ChangeTypes.Add || obj.ChangeType == ChangeTypes.Update)
             {
                 _refreshFromLocalCache = false;
                 Refresh();

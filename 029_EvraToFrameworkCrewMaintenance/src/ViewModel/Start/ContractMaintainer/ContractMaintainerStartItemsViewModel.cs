@@ -328,9 +328,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
 
         private void EntityUpdated(EntityChangedMessage<PayrollContractMain> message)
         {
-            // Only inserts and updates trigger a reload. Other change types leave the cached list
+            // Only adds and updates trigger a reload. Other change types leave the cached list
             // as it is.
-            if (message != null && ((message.ChangeType == ChangeTypes.Insert) || (message.ChangeType == ChangeTypes.Update)))
+            if (message != null && ((message.ChangeType == ChangeTypes.Add) || (message.ChangeType == ChangeTypes.Update)))
             {
                 // Clearing this flag makes the next GetItems fetch from the service again instead
                 // of filtering the cache.

@@ -289,7 +289,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
         {
             // Updates are ignored, because only create and delete change which templates are in
             // the list.
-            if (message != null && (message.ChangeType == ChangeTypes.Create || message.ChangeType == ChangeTypes.Delete))
+            if (message != null && (message.ChangeType == ChangeTypes.Add || message.ChangeType == ChangeTypes.Delete))
             {
                 _refreshFromLocalCache = false;
                 Refresh();

@@ -356,7 +356,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
 
         private void EntityChangedMessage(EntityChangedMessage<CrewRank> message)
         {
-            if (message.ChangeType == ChangeTypes.Delete || message.ChangeType == ChangeTypes.Change || message.ChangeType == ChangeTypes.Add)
+            if (message.ChangeType == ChangeTypes.Delete || message.ChangeType == ChangeTypes.Update || message.ChangeType == ChangeTypes.Add)
             {
                 // Reuses the current parameter so the same department is reloaded.
                 Refresh(Parameter);

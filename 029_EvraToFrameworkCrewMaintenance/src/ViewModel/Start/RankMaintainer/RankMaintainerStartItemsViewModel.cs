@@ -300,8 +300,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
 
         private void EntityChangedMessage(EntityChangedMessage<DepartmentLight> message)
         {
-            // Only Add and Edit changes reload the list; other change types are ignored.
-            if (message.ChangeType != ChangeTypes.Add && message.ChangeType != ChangeTypes.Edit)
+            // Only Add and Update changes reload the list; other change types are ignored.
+            if (message.ChangeType != ChangeTypes.Add && message.ChangeType != ChangeTypes.Update)
                 return;
 
             // Before the view exists there is nothing to refresh; the first GetItems call will

@@ -1,9 +1,13 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.SalesInvoicing.Model;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
+using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Attachment
@@ -89,7 +93,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Atta
                 if (fileNameList != null && fileNameList.Any())
                 {
                     attachmentFilenames = fileNameList;
-                    Attachment = new SalesInvoicingSupportingDocumentData(NavigationContext, parameter, attachmentFilenames, Close, "GLAS00000146", CloseAfterSave);
+                    Attachment = new SalesInvoicingSupportingDocumentData(NavigationContext, parameter, attachmentFilenames, Close, "GLAS00000146", CloseAfterUpload);
                 }
                 else
                 {
@@ -110,6 +114,20 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Atta
             base.Refresh(parameter);
         }
         
+        /// <summary>
+        /// Tells the invoice list how many documents were uploaded to the invoice, then closes.
+        /// </summary>
+        private void CloseAfterUpload()
+        {
+            var uploaded = Attachment.Items.OfType<SalesInvoicingSupportingDocumentWrapper>().Where(x => x.UploadState == UploadStates.Uploaded).ToList();
+            if (uploaded.Any())
+            {
+                Messenger.Default.Send(new SalesInvoiceDetail { InvoiceId = uploaded[0].MatchedId, DocumentCount = uploaded.Count }, Constant.RefreshDocumentCountOnUIToken);
+            }
+
+            CloseAfterSave();
+        }
+
         /// <summary>Removes all resources being used</summary>
         public override void Cleanup()
         {
