@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
@@ -21,9 +22,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			{
 				AddRange(hSEAssessmentList.Select(x => new DefectReportWorkOrderHSEViewModel(x, NavigationContext)).ToList());
 			}
+
+			// The add/edit screen sends the saved assessment back on its origin token.
+			Messenger.Default.Register<DefectReportWorkOrderHSE>(this, "HSEStepOrigin", SetHSEAssessment);
 		}
 
 		#region Methods
+
+		/// <summary>
+		/// An edited assessment keeps its number and replaces the row with that number; an added one
+		/// is numbered one past the highest and added.
+		/// </summary>
+		private void SetHSEAssessment(DefectReportWorkOrderHSE hseAssessment)
+		{
+			var edited = hseAssessment.HSENumber.HasValue ? this.FirstOrDefault(x => x.HSENumber == hseAssessment.HSENumber) : null;
+			if (edited != null)
+			{
+				this[IndexOf(edited)] = new DefectReportWorkOrderHSEViewModel(hseAssessment, NavigationContext);
+			}
+			else
+			{
+				hseAssessment.HSENumber = (this.Max(x => x.HSENumber) ?? 0) + 1;
+				Add(new DefectReportWorkOrderHSEViewModel(hseAssessment, NavigationContext));
+			}
+		}
 
 		protected override void ExecuteAdd()
 		{
@@ -39,6 +61,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		protected override void ExecuteEdit(DefectReportWorkOrderHSEViewModel item)
 		{
 			VMService.ModuleNavigationService.DefectManager.NavigateAddEditHSE(NavigationContext, item.Entity, true, "HSEStepOrigin");
+		}
+
+		public override void Cleanup()
+		{
+			Messenger.Default.Unregister<DefectReportWorkOrderHSE>(this, "HSEStepOrigin", SetHSEAssessment);
+			base.Cleanup();
 		}
 
 		#endregion

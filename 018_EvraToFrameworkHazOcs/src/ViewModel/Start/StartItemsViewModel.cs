@@ -1052,10 +1052,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                 _startDate = SideFilters.FromDate.Value;
                 _endDate = SideFilters.ToDate.Value;
 
+                // A list opened without a vessel (ExtractParameters makes the item only for one)
+                // gets an item for the vessel it has, so the first vessel chosen is written here.
+                _filter.UserMenuItem = _filter.UserMenuItem ?? new UserMenuItem { Identifier = _vesselId };
                 if (SideFilters.SelectedVesselFilter != null && SideFilters.SelectedVesselFilter.UserMenuItemType == UserMenuItemType.Vessel)
                 {
-                    // This writes into _filter.UserMenuItem, which must already exist. It exists
-                    // only when a vessel was set in ExtractParameters.
                     _filter.UserMenuItem.UserMenuItemType = UserMenuItemType.Vessel;
                     _filter.UserMenuItem.DisplayText = SideFilters.SelectedVesselFilter.DisplayText;
                     _filter.UserMenuItem.Identifier = SideFilters.SelectedVesselFilter.Identifier;

@@ -65,8 +65,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
         /// <summary>
         /// With a parameter, the date range comes from the transformed filter; without one, it
         /// defaults to the last twelve months ending at the close of today, e.g. run at noon on a
-        /// given day gives one year earlier at noon to 23:59:59 that day. base.Refresh is only
-        /// called when a parameter was passed.
+        /// given day gives one year earlier at noon to 23:59:59 that day, and the list starts on
+        /// that range with no vessel until one is chosen.
         /// </summary>
         protected override async void Refresh(object parameter)
         {
@@ -94,6 +94,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                 // Formatting then reparsing drops the current time of day and pins the end to the
                 // last second of today.
                 ToDate = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd 23:59:59.000"));
+                base.Refresh(new HazOcsParameter { IncidentFilter = new IncidentFilter { StartDateTime = FromDate, EndDateTime = ToDate } });
             }
         }
     }

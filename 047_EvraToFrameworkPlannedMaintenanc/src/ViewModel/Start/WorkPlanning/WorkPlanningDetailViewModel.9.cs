@@ -437,10 +437,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
         /// </summary>
         public override void Cleanup()
         {
-            // Both message registrations are removed, so the messenger no longer holds this view
+            // These message registrations are removed, so the messenger no longer holds this view
             // model or calls refresh after cleanup.
             Messenger.Default.Unregister<bool>(this, "RefreshWorkPlanningList", this.RefreshListing);
             Messenger.Default.Unregister<bool>(this, this.ID, this.RefreshListing);
+            Messenger.Default.Unregister<bool>(this, "JSAMappedToken", this.RefreshListing);
             if (_userAuthorityDetail != null)
             {
                 this._userAuthorityDetail = null;

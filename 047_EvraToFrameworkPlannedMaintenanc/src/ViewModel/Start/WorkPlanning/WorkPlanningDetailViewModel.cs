@@ -129,12 +129,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
         {
             _vesselId = vesselId;
 
-            // Three tokens lead to the same refresh: this instance's own ID, a shared name that
-            // every work planning list listens on, and this ID plus a suffix sent once safety
-            // precautions are saved. Changing a token string breaks whichever sender uses it.
+            // Four tokens lead to the same refresh: this instance's own ID, a shared name that
+            // every work planning list listens on, this ID plus a suffix sent once safety
+            // precautions are saved, and the one sent when a JSA is mapped to or unmapped from a
+            // work order (the jobs show the mapped JSA). Changing a token string breaks whichever
+            // sender uses it.
             Messenger.Default.Register<bool>(this, this.ID, this.RefreshListing);
             Messenger.Default.Register<bool>(this, "RefreshWorkPlanningList", this.RefreshListing);
             Messenger.Default.Register<bool>(this, this.ID + "SafetyPrecautionsSaved", this.RefreshListing);
+            Messenger.Default.Register<bool>(this, "JSAMappedToken", this.RefreshListing);
 
             // Paging is switched on only after the handlers are registered. The overload that
             // takes autoPage runs this constructor first and then overrides the value.

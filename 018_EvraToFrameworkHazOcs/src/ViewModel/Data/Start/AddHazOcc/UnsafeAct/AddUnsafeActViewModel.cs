@@ -139,8 +139,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.UnsafeAct
 
         private void SaveExecuted(object sender, EventArgs<bool> e)
         {
+            // A failed validation or save keeps the screen open with the report.
             var report = sender as IncidentLightViewModel;
-            if (report != null)
+            if (report != null && e.Data)
             {
                 ClearIsDirty();
                 if (Items != null)
