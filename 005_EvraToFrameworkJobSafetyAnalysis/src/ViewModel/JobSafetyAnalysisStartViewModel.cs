@@ -4,6 +4,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using Report = EvraTo.Contracts.DtoClasses.ReportGroupLightTypes.Report;
 
@@ -50,9 +51,10 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
         protected override void Refresh(object parameter)
         {
 
-            // Each refresh replaces the detail with a fresh instance; the previous one is not
-            // cleaned up here.
+            // Each refresh replaces the detail with a fresh instance, shown in this view's context
+            // and loaded with its parameter; the previous one is not cleaned up here.
             Detail = new JobSafetyAnalysisLandingViewModel();
+            Detail.NavigateTo(new NavigationInfo(NavigationContext, false), parameter);
         }
 
 

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone;
 using EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.NearMiss;
 using EvraTo.Framework.HazOcs.ViewModel.Start;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -20,12 +21,31 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// HSEQ lists reached as the program joins them: the hazardous occurrences opened from the module list
-    /// (018), a near miss whose save fails (018), and a defect's HSE assessments added and edited in their
-    /// dialog (006 with 001's list).
+    /// HSEQ lists reached as the program joins them: a vessel's job safety analyses (005), the hazardous
+    /// occurrences opened from the module list (018), a near miss whose save fails (018), and a defect's
+    /// HSE assessments added and edited in their dialog (006 with 001's list).
     /// </summary>
     public class HseqListsJoinTests
     {
+        [Fact]
+        public async Task AVesselsJobSafetyAnalysesLoadUnderTheRiskFilterAll()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJsaJobDetailPaged", "{\"Result\":[{\"JobId\":\"J1\",\"JobName\":\"Enclosed space entry\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                var list = new JobSafetyAnalysisListDetailViewModel();
+                list.HookContext(new NavigationContext("JobSafetyAnalysis", "JobSafetyAnalysisListDetailView"));
+                await list.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "VesselName", "Aurora" }, { "IsVesselClickedKey", true } });
+                var jobs = (JobSafetyAnalysisStartItemsViewModel)list.SideList;
+                await ModuleHost.Until(() => jobs.Count() == 1);
+
+                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("GetJsaJobDetailPaged"))["RequestEntity"]["VesselId"]);
+                Assert.Equal("Enclosed space entry", jobs.SelectedItem.Entity.JobName);
+                Assert.Equal(new[] { "All", "Low", "Medium & High" }, jobs.SideFilter.RiskFilter.Items.Select(i => i.Label));
+                Assert.True(jobs.SideFilter.RiskFilter.Items[0].IsChecked);
+            }
+        }
+
         [Fact]
         public async Task HazOcsOpenedFromTheModuleListLoadsTheReportsOfTheVesselChosen()
         {

@@ -993,6 +993,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         {
             var menuGroupMultiSelect = new MenuItemCheckbox<List<Lookup>>(name, null, (menuItem, isChecked) =>
             {
+                // "All" is checked while its list is being built, before the list is assigned.
+                if (this._jobTypeList == null)
+                {
+                    return;
+                }
+
                 var checkboxItems = this._jobTypeList.Items.OfType<MenuItemCheckbox<Lookup>>().ToList();
                 var otherItems = this._jobTypeList.MultiSelectItems.Where(x => !Equals(x, menuItem)).ToList();
                 var remainingItems = ((MenuItemCheckbox<List<Lookup>>)menuItem).Entity;
@@ -1176,6 +1182,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         {
             var menuGroupMultiSelect = new MenuItemCheckbox<List<Lookup>>(name, null, (menuItem, isChecked) =>
             {
+                // "All" is checked while its list is being built, before the list is assigned.
+                if (this._riskFactorList == null)
+                {
+                    return;
+                }
+
                 var checkboxItems = this._riskFactorList.Items.OfType<MenuItemCheckbox<Lookup>>().ToList();
                 var otherItems = this._riskFactorList.MultiSelectItems.Where(x => !Equals(x, menuItem)).ToList();
                 var remainingItems = ((MenuItemCheckbox<List<Lookup>>)menuItem).Entity;

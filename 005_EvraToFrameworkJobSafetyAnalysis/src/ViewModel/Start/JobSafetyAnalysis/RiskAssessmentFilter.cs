@@ -23,10 +23,13 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         {
             switch (stage)
             {
-                // None means no risk filter, so it shows the all-levels icon.
+                // None means no risk filter, and Total (the side list's "All"), so both show the
+                // all-levels icon.
                 case RiskAssessment.None:
+                case RiskAssessment.Total:
                     return @"AllRiskAssesmentGeometry";
                 case RiskAssessment.MediumHigh:
+                case RiskAssessment.MediumOrHigher:
                     return @"MediumHighRiskAssesmentGeometry";
                 case RiskAssessment.Average:
                     return @"AverageRiskAssesmentGeometry";
