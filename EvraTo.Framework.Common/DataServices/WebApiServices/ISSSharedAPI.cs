@@ -102,6 +102,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<SiteInfo> GetCurrentSiteInfo(CancellationToken cancellationToken);
 
         /// <summary>
+        /// GET api/v1/SSSharedAPI/GetCurrentUser
+        /// </summary>
+        Task<User> GetCurrentUser(CancellationToken cancellationToken);
+
+        /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentVeselUser
         /// </summary>
         Task<VesselUserMain> GetCurrentVeselUser(CancellationToken cancellationToken);

@@ -110,6 +110,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<SiteInfo>("api/v1/SSSharedAPI/GetCurrentSiteInfo", cancellationToken);
         }
 
+        public Task<User> GetCurrentUser(CancellationToken cancellationToken)
+        {
+            return this.Get<User>("api/v1/SSSharedAPI/GetCurrentUser", cancellationToken);
+        }
+
         public Task<VesselUserMain> GetCurrentVeselUser(CancellationToken cancellationToken)
         {
             return this.Get<VesselUserMain>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <inheritdoc />
-        public string LoggedInUser { get; private set; }
+        public string LoggedInUser { get; private set; } = Environment.UserName;
 
         /// <inheritdoc />
         public EvraTo.Contracts.Custom.Common.UserLoginLogDetail UserLoginLogDetail { get; private set; }

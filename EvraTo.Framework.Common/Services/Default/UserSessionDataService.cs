@@ -1,49 +1,55 @@
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.DataServices;
 
 namespace EvraTo.Framework.Common.Services.Default
 {
     /// <summary>
-    /// Keeps the data of the signed-in user's session; the login flow stores the user here.
+    /// Keeps the data of the signed-in user's session: the user and the site are asked of the data
+    /// service the first time they are needed after a sign-in and kept until the login changes.
     /// </summary>
     public class UserSessionDataService : IUserSessionDataService
     {
         private readonly IModuleService _moduleService;
+        private readonly IDataService _dataService;
+        private Task<User> _currentUser;
+        private Task<EvraTo.Contracts.Custom.Common.SiteInfo> _currentSiteInfo;
 
         /// <summary>
-        /// Creates the service; global settings are those the module service holds.
+        /// Creates the service; global settings are those the module service holds, and a login change
+        /// forgets the user and the site.
         /// </summary>
-        public UserSessionDataService(IModuleService moduleService)
+        public UserSessionDataService(IModuleService moduleService, IDataService dataService, ISecurityService securityService)
         {
             _moduleService = moduleService;
+            _dataService = dataService;
+            securityService.LoginChanged += LoginChangeEvent;
         }
-
-        /// <summary>
-        /// Gets or sets the signed-in user.
-        /// </summary>
-        public User CurrentUser { get; set; }
-
-        /// <summary>
-        /// Gets or sets the site the user works at.
-        /// </summary>
-        public EvraTo.Contracts.Custom.Common.SiteInfo CurrentSiteInfo { get; set; }
 
         /// <inheritdoc />
         public Task<EvraTo.Contracts.Custom.Common.SiteInfo> GetCurrentSiteInfo()
         {
-            return Task.FromResult(CurrentSiteInfo);
+            return _currentSiteInfo ?? (_currentSiteInfo = _dataService.SSSharedAPI.GetCurrentSiteInfo(CancellationToken.None));
         }
 
         /// <inheritdoc />
         public Task<User> GetCurrentUser()
         {
-            return Task.FromResult(CurrentUser);
+            return _currentUser ?? (_currentUser = _dataService.SSSharedAPI.GetCurrentUser(CancellationToken.None));
         }
 
         /// <inheritdoc />
         public Task<GlobalSettings> GetGlobalSettings()
         {
             return Task.FromResult(_moduleService.GlobalSettings);
+        }
+
+        private void LoginChangeEvent(object sender, EventArgs e)
+        {
+            _currentUser = null;
+            _currentSiteInfo = null;
         }
     }
 }

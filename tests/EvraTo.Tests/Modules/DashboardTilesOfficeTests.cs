@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -21,11 +20,6 @@ namespace EvraTo.Tests.Modules
         private const string Counts = "[{\"DisplayText\":\"Serious Incidents\",\"VesselCount\":2,\"KeyValue\":\"Incident\"}]";
 
         private static object Get(object owner, string property) => owner.GetType().GetProperty(property).GetValue(owner);
-
-        private static void SignIn()
-        {
-            ((UserSessionDataService)ServiceLocator.Current.GetInstance<IUserSessionDataService>()).CurrentUser = new User { UserId = "U9" };
-        }
 
         [Fact]
         public async Task TheTechnicalDirectorsOverviewLoadsTheUsersVesselsAndRefreshesOnAllVessels()
@@ -49,8 +43,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                SignIn();
-                host.Answer("GetTechnicalManagerVesselCountList", Counts)
+                host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts)
                     .Answer("GetNavigationTreeTopLevel", "[{\"Identifier\":\"OF1\",\"DisplayText\":\"Leeds\",\"UserMenuItemType\":\"HomeOffice\"}]");
                 var start = new OfficeAnalytics.StartViewModel();
                 start.HookContext(new NavigationContext("OfficeAnalyticsDashboard", "StartView"));
@@ -73,8 +66,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                SignIn();
-                host.Answer("GetTechnicalManagerVesselCountList", Counts).Answer("GetTMDBLTIFigure", "4");
+                host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts).Answer("GetTMDBLTIFigure", "4");
                 var start = new TechnicalManager.StartViewModel();
                 await ModuleHost.Until(() => start.LTI != null);
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -19,8 +18,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<EntityO2CDashboardStartViewModel> Open(ModuleHost host)
         {
-            ((UserSessionDataService)ServiceLocator.Current.GetInstance<IUserSessionDataService>()).CurrentUser = new User { UserId = "U9" };
-            host.Answer("GetDashboardSalesQuoteCount", "{\"Count\":3,\"AmountUSD\":\"40.00\"}");
+            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":3,\"AmountUSD\":\"40.00\"}");
             var dashboard = new EntityO2CDashboardStartViewModel();
             dashboard.HookContext(new NavigationContext("EntityO2CDashboard", "EntityO2CDashboardStartView"));
             await dashboard.OnNavigatedTo(null);

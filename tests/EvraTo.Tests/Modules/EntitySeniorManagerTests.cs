@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -22,8 +21,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<EntitySeniorMgmtStartViewModel> Open(ModuleHost host)
         {
-            ((UserSessionDataService)ServiceLocator.Current.GetInstance<IUserSessionDataService>()).CurrentUser = new User { UserId = "U9" };
-            host.Answer("GetDashboardSalesQuoteCount", "{\"Count\":2,\"AmountUSD\":\"12.50\"}");
+            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":2,\"AmountUSD\":\"12.50\"}");
             var dashboard = new EntitySeniorMgmtStartViewModel();
             dashboard.HookContext(new NavigationContext("EntitySeniorManagementDashboard", "EntitySeniorMgmtStartView"));
             await dashboard.OnNavigatedTo(null);

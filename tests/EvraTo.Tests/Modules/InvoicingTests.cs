@@ -530,7 +530,7 @@ namespace EvraTo.Tests.Modules
                 await report.OnNavigatedTo(null);
 
                 report.PrintCommand.Execute(null);
-                Assert.Empty(host.Requests);
+                Assert.Equal(new[] { "/api/v1/SSSharedAPI/GetCurrentUser" }, host.Requests.Select(r => r.PathAndQuery));
 
                 report.AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C01" }, report.NavigationContext);
                 report.IsExcel = false;

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -21,8 +20,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<SystemAdminDashboardStartViewModel> Open(ModuleHost host)
         {
-            ((UserSessionDataService)ServiceLocator.Current.GetInstance<IUserSessionDataService>()).CurrentUser = new User { UserId = "U9" };
-            host.Answer("GetSystemAdminActivitiesCount", "{}").Answer("UpdateAuxControlAccount", "0");
+            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetSystemAdminActivitiesCount", "{}").Answer("UpdateAuxControlAccount", "0");
             var dashboard = new SystemAdminDashboardStartViewModel();
             dashboard.HookContext(new NavigationContext("SystemAdminDashboard", "SystemAdminDashboardStartView"));
             await dashboard.OnNavigatedTo(null);

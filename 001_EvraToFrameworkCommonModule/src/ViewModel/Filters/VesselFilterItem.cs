@@ -300,6 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             switch (dataType)
             {
                 case UserMenuItemType.MENU_GROUP_TOP_LEVEL:
+                case UserMenuItemType.NodeResponsibilityVessels:
                     resourceName = "AllVesselsGeometry";
                     break;
                 case UserMenuItemType.MENU_GROUP:

@@ -649,8 +649,7 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
 
         /// <summary>
         /// With nothing selected in the tree, a responsibility-vessels node is built as the
-        /// default, but no reload runs on that path. Only a real tree selection triggers
-        /// RefreshPageDetails.
+        /// default; either node is then loaded, so the list fills when the tree first reports.
         /// </summary>
         private void RefreshDetails()
         {
@@ -666,8 +665,8 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
                 {
                     SelectedVessel = LeftTree.SelectedMenuItem;
                     SelectedTreeNodeItem = LeftTree.SideListSelectedItem;
-                    RefreshPageDetails();
                 }
+                RefreshPageDetails();
             }
         }
 

@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
             if (!container.IsRegistered<ISecurityService>())
             {
                 // The login view's check signs in at the sign-in service; the clients then carry its token.
-                container.RegisterInstance<ISecurityService>(new SecurityService { Authenticate = (userName, password) => new SignInService().SignIn(userName, password) });
+                container.RegisterInstance<ISecurityService>(new SecurityService { Authenticate = (userName, password) => new DataServices.WebApiServices.SignInService(container.Resolve<EvraTo.Framework.AppUpdater.Helpers.LogMonitoring>()).SignIn(userName, password) });
             }
 
             RegisterSingleton<IUserSessionDataService, UserSessionDataService>(container);

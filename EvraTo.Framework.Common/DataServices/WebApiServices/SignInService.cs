@@ -2,11 +2,10 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services.Default;
 
-namespace EvraTo.Framework.Common.Services.Default
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
     /// Signs a user in at the sign-in service at the address in appSettings["SignInService"]; its one
@@ -14,8 +13,8 @@ namespace EvraTo.Framework.Common.Services.Default
     /// </summary>
     public class SignInService : WebApiService
     {
-        public SignInService()
-            : base(ConfigurationManager.AppSettings["SignInService"], requiresToken: false, null, new LogMonitoring(DataServiceClients.LogName))
+        public SignInService(LogMonitoring logger)
+            : base(ConfigurationManager.AppSettings["SignInService"], requiresToken: false, null, logger)
         {
         }
 
