@@ -29,7 +29,7 @@ namespace EvraTo.Tests.Core
 
                 Assert.True(security.CheckValidLogin("captain", "secret"));
 
-                var signIn = host.Requests.Single();
+                var signIn = host.Requests.Last();
                 Assert.Equal("/api/v1/SignInService/SignIn", signIn.PathAndQuery);
                 Assert.Contains("\"UserName\":\"captain\"", signIn.Body);
                 Assert.Contains("\"Password\":\"secret\"", signIn.Body);

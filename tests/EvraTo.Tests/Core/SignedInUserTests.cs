@@ -32,7 +32,7 @@ namespace EvraTo.Tests.Core
                 var user = await session.GetCurrentUser();
                 Assert.Same(user, await session.GetCurrentUser());
                 Assert.Equal("U7", user.UserId);
-                Assert.Equal("Bearer issued", host.Requests.Single(r => r.PathAndQuery == "/api/v1/SSSharedAPI/GetCurrentUser").Authorization);
+                Assert.Single(host.Requests, r => r.PathAndQuery == "/api/v1/SSSharedAPI/GetCurrentUser" && r.Authorization == "Bearer issued");
                 Assert.Equal("S1", (await session.GetCurrentSiteInfo()).SITID);
 
                 host.Answer("GetCurrentUser", "{\"UserId\":\"U8\"}");
@@ -47,7 +47,7 @@ namespace EvraTo.Tests.Core
             using (var host = new ModuleHost())
             {
                 // The list's rows are left unanswered: clearing a shown list needs WPF's dispatcher.
-                host.Answer("GetCurrentUser", "{\"UserId\":\"U7\"}");
+                host.SignIn("{\"UserId\":\"U7\"}");
                 var start = new OperationalRiskAnalyzerStartViewModel();
                 start.HookContext(new NavigationContext("OperationalRiskAnalyzer", "OperationalRiskAnalyzerStartView"));
 

@@ -30,7 +30,7 @@ namespace EvraTo.Tests.Modules
 
                 await crew.RefreshAsync();
                 Assert.Empty(crew);
-                Assert.Empty(host.Requests);
+                Assert.Null(host.BodyOf("GetCrewDetailForCMPDashboard"));
 
                 crew.DashboardRequest = new CMPDashboardRequest { TechnicalOfficeIds = new List<string> { "C2" }, ClientIds = new List<string> { "CL1" } };
                 await crew.RefreshAsync();

@@ -43,7 +43,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts)
+                host.SignIn("{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts)
                     .Answer("GetNavigationTreeTopLevel", "[{\"Identifier\":\"OF1\",\"DisplayText\":\"Leeds\",\"UserMenuItemType\":\"HomeOffice\"}]");
                 var start = new OfficeAnalytics.StartViewModel();
                 start.HookContext(new NavigationContext("OfficeAnalyticsDashboard", "StartView"));
@@ -66,7 +66,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts).Answer("GetTMDBLTIFigure", "4");
+                host.SignIn("{\"UserId\":\"U9\"}").Answer("GetTechnicalManagerVesselCountList", Counts).Answer("GetTMDBLTIFigure", "4");
                 var start = new TechnicalManager.StartViewModel();
                 await ModuleHost.Until(() => start.LTI != null);
 

@@ -18,7 +18,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<EntityO2CDashboardStartViewModel> Open(ModuleHost host)
         {
-            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":3,\"AmountUSD\":\"40.00\"}");
+            host.SignIn("{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":3,\"AmountUSD\":\"40.00\"}");
             var dashboard = new EntityO2CDashboardStartViewModel();
             dashboard.HookContext(new NavigationContext("EntityO2CDashboard", "EntityO2CDashboardStartView"));
             await dashboard.OnNavigatedTo(null);

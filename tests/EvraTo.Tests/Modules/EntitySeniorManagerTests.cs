@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<EntitySeniorMgmtStartViewModel> Open(ModuleHost host)
         {
-            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":2,\"AmountUSD\":\"12.50\"}");
+            host.SignIn("{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":2,\"AmountUSD\":\"12.50\"}");
             var dashboard = new EntitySeniorMgmtStartViewModel();
             dashboard.HookContext(new NavigationContext("EntitySeniorManagementDashboard", "EntitySeniorMgmtStartView"));
             await dashboard.OnNavigatedTo(null);

@@ -38,6 +38,9 @@ namespace EvraTo.Tests.Modules
                 var method = path.Substring(path.LastIndexOf('/') + 1);
                 return _answers.TryGetValue(method, out var answer) ? answer(request.Body) : "null";
             });
+
+            // The signed-in user is asked for here, so that the screens find it kept (none, until SignIn).
+            ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser().Wait();
         }
 
         public Bootstrapper Bootstrapper { get; }
@@ -58,6 +61,15 @@ namespace EvraTo.Tests.Modules
         public ModuleHost Answer(string method, Func<string, string> answer)
         {
             _answers[method] = answer;
+            return this;
+        }
+
+        /// <summary>Signs in again as the login does, with the server answering <paramref name="userJson"/> for the signed-in user, and asks for it.</summary>
+        public ModuleHost SignIn(string userJson)
+        {
+            Answer("GetCurrentUser", userJson);
+            ServiceLocator.Current.GetInstance<ISecurityService>().SetLogin("user", new AccessToken { Token = "t" }, null);
+            ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser().Wait();
             return this;
         }
 

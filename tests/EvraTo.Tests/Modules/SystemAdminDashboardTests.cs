@@ -20,7 +20,7 @@ namespace EvraTo.Tests.Modules
     {
         private static async Task<SystemAdminDashboardStartViewModel> Open(ModuleHost host)
         {
-            host.Answer("GetCurrentUser", "{\"UserId\":\"U9\"}").Answer("GetSystemAdminActivitiesCount", "{}").Answer("UpdateAuxControlAccount", "0");
+            host.SignIn("{\"UserId\":\"U9\"}").Answer("GetSystemAdminActivitiesCount", "{}").Answer("UpdateAuxControlAccount", "0");
             var dashboard = new SystemAdminDashboardStartViewModel();
             dashboard.HookContext(new NavigationContext("SystemAdminDashboard", "SystemAdminDashboardStartView"));
             await dashboard.OnNavigatedTo(null);
