@@ -45,9 +45,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Download(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), null, progress, null, cancellationToken);
         }
 
-        public Task<object> DownloadDocumentsFromCloud(DocumentDownloadParameters documentDownloadParameters)
+        public async Task<object> DownloadDocumentsFromCloud(DocumentDownloadParameters documentDownloadParameters)
         {
-            return this.PostAsJSon<object, DocumentDownloadParameters>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters, CancellationToken.None);
+            // The route answers the documents, each as a download route answers one; they are written into the chosen folder.
+            var answer = await this.PostAsJSon<List<JObject>, DocumentDownloadParameters>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters, CancellationToken.None);
+            var paths = new List<string>();
+            foreach (var document in answer ?? new List<JObject>())
+            {
+                paths.Add(await Write(document, null, new CustomQueueRequest { FolderPath = documentDownloadParameters.SelectedPath, HideDownloadedDocumentOnUI = documentDownloadParameters.QueueRequest?.HideDownloadedDocumentOnUI ?? true }));
+            }
+
+            return paths;
         }
 
         public Task<string> DownloadMOCCloudDocument(string ettId, string datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)
@@ -102,8 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public async Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, CustomQueueRequest request)
         {
-            // The file goes where the caller names it, else under the document's name into the downloads folder.
-            var path = !string.IsNullOrWhiteSpace(request?.FilePath) ? request.FilePath : Path.Combine(DownloadsDirectory(), response.Identifier);
+            // The file goes where the caller names it, else under the document's name into the folder it names, else the downloads folder.
+            var folder = !string.IsNullOrWhiteSpace(request?.FolderPath) ? request.FolderPath : Directories.GetWindowsDefaultDownloadsDirectory();
+            var path = !string.IsNullOrWhiteSpace(request?.FilePath) ? request.FilePath : Path.Combine(folder, response.Identifier);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             using (var file = File.Create(path))
             {
@@ -145,19 +154,20 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return response;
         }
 
-        private static string DownloadsDirectory()
-        {
-            var directory = Directories.GetWindowsDefaultDownloadsDirectory();
-            return Directory.Exists(directory) ? directory : Path.Combine(Directories.GetLocalDirectory(), "Shipsure", "Documents");
-        }
-
         /// <summary>
         /// Posts <paramref name="body"/> to a download route and writes the document it answers as
         /// <see cref="ProcessDocumentDownload"/> does; without a queue request the file isn't opened (the caller opens it).
         /// </summary>
         private async Task<string> Download(string targetUri, object body, ProgressIndicator progress, CustomQueueRequest request, CancellationToken cancellationToken)
         {
-            var answer = await this.PostAsJSon<JObject, object>(targetUri, body, cancellationToken);
+            return await Write(await this.PostAsJSon<JObject, object>(targetUri, body, cancellationToken), progress, request ?? new CustomQueueRequest { HideDownloadedDocumentOnUI = true });
+        }
+
+        /// <summary>
+        /// Writes a document a route answered (null when it has no bytes) as <see cref="ProcessDocumentDownload"/> does.
+        /// </summary>
+        private async Task<string> Write(JObject answer, ProgressIndicator progress, CustomQueueRequest request)
+        {
             var bytes = answer?["ByteStream"]?.ToObject<byte[]>();
             if (bytes == null)
             {
@@ -165,7 +175,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             }
 
             var response = new ShipSureDocumentDownloadResponse { Identifier = (string)answer["Identifier"], Mimetypestring = (string)answer["Mimetypestring"], ByteStream = new MemoryStream(bytes) };
-            return await ProcessDocumentDownload(response, progress, request ?? new CustomQueueRequest { HideDownloadedDocumentOnUI = true });
+            return await ProcessDocumentDownload(response, progress, request);
         }
     }
 }

@@ -11,9 +11,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
-        /// Opens the view MobilisationOverviewNavigateReleasedCrewView stands for.
+        /// Opens the view MobilisationOverviewNavigateReleasedCrewView stands for, with the tab refresh parameter its view model reads.
         /// </summary>
-        void MobilisationOverviewNavigateReleasedCrewView(EvraTo.DataServices.Shared.Contracts.Common.Lookup lookup);
+        void MobilisationOverviewNavigateReleasedCrewView(object parameter);
 
         /// <summary>
         /// Opens the view MobilisationOverviewNavigationCrewScheduleActivityView stands for.

@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         }
 
         /// <inheritdoc />
-        public void MobilisationOverviewNavigateReleasedCrewView(EvraTo.DataServices.Shared.Contracts.Common.Lookup lookup)
+        public void MobilisationOverviewNavigateReleasedCrewView(object parameter)
         {
-            NavigateToView("MobilisationOverviewDashboard", "CrewReleasedDetailsView", lookup);
+            NavigateToView("MobilisationOverviewDashboard", "CrewReleasedDetailsView", parameter);
         }
 
         /// <inheritdoc />

@@ -242,10 +242,19 @@ namespace EvraTo.Framework.Common.Services.Default
                 return null;
             }
 
+            // Constructors get the context and the parameter by their types (a parameter typed object takes it
+            // too); the caller's overrides come after these, so they win.
+            var all = new List<ResolverOverride> { new DependencyOverride<INavigationContext>(navigationContext), new DependencyOverride<object>(parameter) };
+            if (parameter != null)
+            {
+                all.Add(new DependencyOverride(parameter.GetType(), parameter));
+            }
+
+            all.AddRange(overrides ?? new ResolverOverride[0]);
             var key = Key(modulePath, viewName);
             var viewModel = _container.IsRegistered(viewModelType, key)
-                ? _container.Resolve(viewModelType, key, overrides ?? new ResolverOverride[0])
-                : _container.Resolve(viewModelType, overrides ?? new ResolverOverride[0]);
+                ? _container.Resolve(viewModelType, key, all.ToArray())
+                : _container.Resolve(viewModelType, all.ToArray());
             ViewModelBinder.Attach(viewModel, navigationContext, parameter);
             return viewModel;
         }

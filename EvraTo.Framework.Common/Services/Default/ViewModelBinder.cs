@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
@@ -46,8 +47,9 @@ namespace EvraTo.Framework.Common.Services.Default
                 return;
             }
 
-            var parameterProperty = type.GetProperty("Parameter", Flags);
-            if (parameter != null && parameterProperty != null && parameterProperty.CanWrite && parameterProperty.PropertyType.IsInstanceOfType(parameter))
+            // A typed tab or tile hides the base Parameter with its own, so the one that takes the parameter is set.
+            var parameterProperty = type.GetProperties(Flags).FirstOrDefault(p => p.Name == "Parameter" && p.CanWrite && p.PropertyType.IsInstanceOfType(parameter));
+            if (parameter != null && parameterProperty != null)
             {
                 parameterProperty.SetValue(viewModel, parameter);
             }

@@ -1,5 +1,6 @@
 using CommonServiceLocator;
 using Unity;
+using Unity.Resolution;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview;
 
@@ -36,7 +37,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start
 
         public static CrewPoolVesselDetailsDialogViewModel CrewPoolVesselDetailsDialogViewModel => Container.Resolve<CrewPoolVesselDetailsDialogViewModel>();
 
-        public static CrewReleasedDetailsViewModel CrewReleasedDetailsViewModel => Container.Resolve<CrewReleasedDetailsViewModel>();
+        // The view's own context reaches it when the view opens (the module service hooks it in).
+        public static CrewReleasedDetailsViewModel CrewReleasedDetailsViewModel => Container.Resolve<CrewReleasedDetailsViewModel>(new DependencyOverride<INavigationContext>(Common.Services.Default.NavigationContext.DesignContext()));
 
         public static CrewScheduledActivityViewModel CrewScheduledActivityViewModel => Container.Resolve<CrewScheduledActivityViewModel>();
     }

@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
             if (SelectedMobilisationCell != null && !string.IsNullOrWhiteSpace(SelectedMobilisationCell.Identifier))
             {
-                VMService.ModuleNavigationService.MobilisationOverview.MobilisationOverviewNavigateReleasedCrewView(SelectedMobilisationCell);
+                VMService.ModuleNavigationService.MobilisationOverview.MobilisationOverviewNavigateReleasedCrewView(new MobilisationTabRefreshParameter { MobilisationCell = SelectedMobilisationCell });
             }
         }
 
