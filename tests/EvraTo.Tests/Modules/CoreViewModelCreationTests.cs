@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetCellMaintainerDetailsByType", "[{\"CrewPoolId\":\"C1\",\"CrewPoolDescription\":\"North\",\"IsDefaultCell\":true}]");
+                host.Answer("GetCellMaintainerDetailsByType", "[{\"CrewPoolId\":\"R9\",\"CrewPoolDescription\":\"Released\",\"IsDefaultCell\":true}]");
                 var views = ServiceLocator.Current.GetInstance<IModuleService>();
                 views.RegisterModule(new ModuleInfo("MobilisationOverviewDashboard", null));
                 views.RegisterView<object, CrewReleasedDetailsViewModel>("MobilisationOverviewDashboard", "CrewReleasedDetailsView");
@@ -37,9 +37,10 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.BodyOf("GetMOPlanningDetailByPoolId") != null);
 
                 Assert.Same(context, released.NavigationContext);
-                Assert.Equal("C1", released.SelectedMobilisationCell.Identifier);
-                Assert.Equal("C1", (string)JObject.Parse(host.BodyOf("GetMOPlanningDetailByPoolId"))["CrewPoolId"]);
+                Assert.Equal("R9", released.SelectedMobilisationCell.Identifier);
+                Assert.Equal("R9", (string)JObject.Parse(host.BodyOf("GetMOPlanningDetailByPoolId"))["CrewPoolId"]);
                 Assert.NotNull(ViewModelLocator.CrewReleasedDetailsViewModel);
+                start.Cleanup();
             }
         }
     }
