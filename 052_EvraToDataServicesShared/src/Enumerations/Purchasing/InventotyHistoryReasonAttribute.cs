@@ -5,7 +5,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
     /// <summary>
     /// Integer values are set explicitly and out of order, and the keys are powers of two from 1 up
     /// to 16384. For example, RequireProjectCode is 6 with key 4. Several members share the display
-    /// name "RequireReasonComment", so that name does not identify a member.
+    /// name "RequireReasonComment", so that name does not identify a member. The members added for
+    /// the inventory movement screen take the key of the flag they stand for: HasFromAndToWarehouses
+    /// is RequireWarehouse, HasObsoleteWarehouse AllowWarehouse, UseMovementReason
+    /// RequireReasonComment, UseReasonAsInstruction AllowReasonComment, HasVessel RequireVessel and
+    /// Required (the office) RequireOffice.
     /// </summary>
     public enum InventotyHistoryReasonAttribute
     {
@@ -39,11 +43,17 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         RequireVessel = 13,
         [EnumValueData(Name = "RequireOffice", KeyValue = "16384")]
         RequireOffice = 14,
+        [EnumValueData(KeyValue = "64")]
         HasFromAndToWarehouses = 15,
+        [EnumValueData(KeyValue = "32")]
         HasObsoleteWarehouse = 16,
+        [EnumValueData(KeyValue = "8192")]
         HasVessel = 17,
+        [EnumValueData(KeyValue = "16384")]
         Required = 18,
+        [EnumValueData(KeyValue = "16")]
         UseMovementReason = 19,
+        [EnumValueData(KeyValue = "8")]
         UseReasonAsInstruction = 20,
     }
 }
