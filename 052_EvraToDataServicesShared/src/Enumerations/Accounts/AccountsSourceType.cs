@@ -3,8 +3,9 @@ using EvraTo.DataServices.Shared.DataAttributes;
 namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 {
     /// <summary>
-    /// Keys run 1 to 30, then 35 and 40; the gaps are not filled, so new keys must not reuse them
-    /// by guesswork. Only the entries with a LiveKeyValue have a second lookup key.
+    /// Keys run 1 to 30 (the member's number + 1), then 35 and 40; the gaps are not filled, so new
+    /// keys must not reuse them by guesswork. PURCHASE_ORDERS takes its number + 1 (69). Only the
+    /// entries with a LiveKeyValue have a second lookup key.
     /// </summary>
     public enum AccountsSourceType
     {
@@ -117,6 +118,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Onboard_Crew = 65,
         OthersInvoiceRequisition = 66,
         PAV = 67,
+        /// <summary>
+        /// The LiveKeyValue is the commitment type that purchase order commitments show, which the
+        /// non-PO commitment actions leave out.
+        /// </summary>
+        [EnumValueData(KeyValue = "GLAS00000069", LiveKeyValue = "Purchase Orders")]
         PURCHASE_ORDERS = 68,
         Payment = 69,
         PortDisbursements = 70,
