@@ -177,7 +177,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     /// <summary>
     /// Keys are the ordinals "1" to "7" written as strings, while the implicit integer values run
     /// from 0 to 6. Any enum-to-key conversion must go through the attribute, not through the
-    /// integer value.
+    /// integer value. The members from 7 on are the names the memo screens use for those same
+    /// memo types and carry their keys (CRQ and CentralisedRequest "2", CrewPromotion "1",
+    /// ShoreCrewLineup "3", CrewRecruitment "4", CrewRecruitmentTracking "5", CadetTracking "6");
+    /// OperationlWorkingCrew names none of them and keeps the ordinal rule ("14").
     /// </summary>
     public enum CrewMemoType
     {
@@ -201,13 +204,29 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Crew Personal Details", KeyValue = "7")]
         CRWPersonalDetails,
+
+        [DataAttributes.EnumValueData(KeyValue = "2")]
         CRQ = 7,
+
+        [DataAttributes.EnumValueData(KeyValue = "6")]
         CadetTracking = 8,
+
+        [DataAttributes.EnumValueData(KeyValue = "2")]
         CentralisedRequest = 9,
+
+        [DataAttributes.EnumValueData(KeyValue = "1")]
         CrewPromotion = 10,
+
+        [DataAttributes.EnumValueData(KeyValue = "4")]
         CrewRecruitment = 11,
+
+        [DataAttributes.EnumValueData(KeyValue = "5")]
         CrewRecruitmentTracking = 12,
+
+        [DataAttributes.EnumValueData(KeyValue = "14")]
         OperationlWorkingCrew = 13,
+
+        [DataAttributes.EnumValueData(KeyValue = "3")]
         ShoreCrewLineup = 14,
     }
 
@@ -508,26 +527,47 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         RecruitmentCell = 6,
         [DataAttributes.EnumValueData(Name = "Travel Cell", KeyValue = "7")]
         TravelCell = 7,
+        [DataAttributes.EnumValueData(KeyValue = "8")]
         Assessment = 8,
+        [DataAttributes.EnumValueData(KeyValue = "9")]
         AwaitingContract = 9,
+        [DataAttributes.EnumValueData(KeyValue = "10")]
         CMP = 10,
+        [DataAttributes.EnumValueData(KeyValue = "11")]
         Cell = 11,
+        [DataAttributes.EnumValueData(KeyValue = "12")]
         CrewQueue = 12,
+        [DataAttributes.EnumValueData(KeyValue = "13")]
         Generic = 13,
+        [DataAttributes.EnumValueData(KeyValue = "14")]
         HOBCMPCELL = 14,
+        [DataAttributes.EnumValueData(KeyValue = "15")]
         HiddenRecruitmentCell = 15,
+        [DataAttributes.EnumValueData(KeyValue = "16")]
         Mobilisation = 16,
+        [DataAttributes.EnumValueData(KeyValue = "17")]
         Offshore = 17,
+        [DataAttributes.EnumValueData(KeyValue = "18")]
         PLC = 18,
+        [DataAttributes.EnumValueData(KeyValue = "19")]
         Permanent = 19,
+        [DataAttributes.EnumValueData(KeyValue = "20")]
         Planning = 20,
+        [DataAttributes.EnumValueData(KeyValue = "21")]
         Pooling = 21,
+        [DataAttributes.EnumValueData(KeyValue = "22")]
         Private = 22,
+        [DataAttributes.EnumValueData(KeyValue = "23")]
         QCL = 23,
+        [DataAttributes.EnumValueData(KeyValue = "24")]
         RES = 24,
+        [DataAttributes.EnumValueData(KeyValue = "25")]
         RecruitmentPool = 25,
+        [DataAttributes.EnumValueData(KeyValue = "26")]
         Relief = 26,
+        [DataAttributes.EnumValueData(KeyValue = "27")]
         Reliever = 27,
+        [DataAttributes.EnumValueData(KeyValue = "28")]
         SP = 28,
     }
 
@@ -793,24 +833,62 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Future", KeyValue = "3")]
         Future = 3,
+
+        [DataAttributes.EnumValueData(KeyValue = "4")]
         Accepted = 4,
+
+        [DataAttributes.EnumValueData(KeyValue = "5")]
         Active = 5,
+
+        [DataAttributes.EnumValueData(KeyValue = "6")]
         Confirmed = 6,
+
+        [DataAttributes.EnumValueData(KeyValue = "7")]
         Contracted = 7,
+
+        [DataAttributes.EnumValueData(KeyValue = "8")]
         FinishedWithEngines = 8,
+
+        [DataAttributes.EnumValueData(KeyValue = "9")]
         InService = 9,
+
+        [DataAttributes.EnumValueData(KeyValue = "10")]
         InactiveforPayment = 10,
+
+        [DataAttributes.EnumValueData(KeyValue = "11")]
         NotInactiveforPayment = 11,
+
+        [DataAttributes.EnumValueData(KeyValue = "12")]
         OnBoard = 12,
+
+        [DataAttributes.EnumValueData(KeyValue = "13")]
         OnboardCrew = 13,
+
+        [DataAttributes.EnumValueData(KeyValue = "14")]
         Onleave = 14,
+
+        [DataAttributes.EnumValueData(KeyValue = "15")]
         Onshore = 15,
+
+        [DataAttributes.EnumValueData(KeyValue = "16")]
         PartialAssigned = 16,
+
+        [DataAttributes.EnumValueData(KeyValue = "17")]
         RA = 17,
+
+        [DataAttributes.EnumValueData(KeyValue = "18")]
         RelievingForNonActiveStatus = 18,
+
+        [DataAttributes.EnumValueData(KeyValue = "19")]
         Standby = 19,
+
+        [DataAttributes.EnumValueData(KeyValue = "20")]
         Training = 20,
+
+        [DataAttributes.EnumValueData(KeyValue = "21")]
         TrainingAllocatedToVessel = 21,
+
+        [DataAttributes.EnumValueData(KeyValue = "22")]
         Upcoming = 22,
     }
 

@@ -3,7 +3,9 @@ using EvraTo.DataServices.Shared.DataAttributes;
 namespace EvraTo.DataServices.Shared.Enumerations.Crew
 {
     /// <summary>
-    /// Service Note Type enum
+    /// Service Note Type enum. Keys are the member's number plus one, except for OnBoardNote and
+    /// CrewServicePlanning: they are the on-board and planning notes again and carry the keys of
+    /// Onboard ("1") and Planning ("2").
     /// </summary>
     public enum ServiceNoteType
     {
@@ -18,10 +20,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// </summary>
         [EnumValueData(Name = "Planning", KeyValue = "2")]
         Planning = 1,
+
+        [EnumValueData(KeyValue = "3")]
         BroadCastNote = 2,
+
+        [EnumValueData(KeyValue = "2")]
         CrewServicePlanning = 3,
+
+        [EnumValueData(KeyValue = "5")]
         Mobilisation = 4,
+
+        [EnumValueData(KeyValue = "1")]
         OnBoardNote = 5,
+
+        [EnumValueData(KeyValue = "7")]
         PayOffReason = 6,
     }
 }

@@ -3,7 +3,9 @@ using EvraTo.DataServices.Shared.DataAttributes;
 namespace EvraTo.DataServices.Shared.Enumerations.Crew
 {
     /// <summary>
-    /// User task status.
+    /// User task status. Keys run in steps of ten in declaration order, from Open ("0") to
+    /// Unassigned ("50"); the members after Unassigned continue the steps ("60" to "100"), so
+    /// their keys differ from their integer values.
     /// </summary>
     public enum UserTaskStatus
     {
@@ -42,10 +44,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// </summary>
         [EnumValueData(Name = "Unassigned", KeyValue = "50")]
         Unassigned = 50,
+
+        [EnumValueData(KeyValue = "60")]
         AwaitingAcceptance = 51,
+
+        [EnumValueData(KeyValue = "70")]
         InProgress = 52,
+
+        [EnumValueData(KeyValue = "80")]
         New = 53,
+
+        [EnumValueData(KeyValue = "90")]
         NotApplicable = 54,
+
+        [EnumValueData(KeyValue = "100")]
         NotStarted = 55,
     }
 }
