@@ -27,11 +27,14 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
         {
             switch (stage)
             {
+                // Total is the side list's "All" and MediumOrHigher its "Medium & High".
+                case RiskAssessment.Total:
                 case RiskAssessment.N: return "AllRiskAssesmentGeometry";
+                case RiskAssessment.MediumOrHigher:
                 case RiskAssessment.Medium: return "MediumHighRiskAssesmentGeometry";
                 case RiskAssessment.Average: return "AverageRiskAssesmentGeometry";
-                // Only the three listed levels have an icon; any other level fails here, before
-                // the base constructor runs.
+                // Only the listed levels have an icon; any other level fails here, before the
+                // base constructor runs.
                 default: throw new ArgumentOutOfRangeException("stage", stage, null);
             }
         }

@@ -71,8 +71,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
 
         /// <summary>
-        /// Values are distinct powers of two, and KeyValue holds the same number as text. Combining
-        /// Rates and Bandings gives 2 + 4 = 6, which matches no single member and no KeyValue.
+        /// Standard to ContractBased are distinct powers of two, and KeyValue holds the same number
+        /// as text. Combining Rates and Bandings gives 2 + 4 = 6, which matches no single member and
+        /// no KeyValue. Bands and Banding are the wage scale screens' names for Bandings and carry
+        /// its key "4".
         /// </summary>
         public enum WageScaleSeniorityType
         {
@@ -87,7 +89,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             [EnumValueData(Name = "ContractBased", KeyValue = "8")]
             ContractBased = 8,
+            [EnumValueData(KeyValue = "4")]
             Bands,
+            [EnumValueData(KeyValue = "4")]
             Banding,
         }
 

@@ -13,10 +13,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "What If Scenario", KeyValue = "3")]
         WhatIfScenario = 2,
+        [DataAttributes.EnumValueData(KeyValue = "4")]
         BestEfficientSolution = 3,
+        [DataAttributes.EnumValueData(KeyValue = "5")]
         Critical = 4,
+        [DataAttributes.EnumValueData(KeyValue = "6")]
         Full = 5,
+        [DataAttributes.EnumValueData(KeyValue = "7")]
         Solve = 6,
+        [DataAttributes.EnumValueData(KeyValue = "8")]
         WithPredeployment = 7,
     }
 }

@@ -2,7 +2,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 {
     /// <summary>
     /// The values start at 1 and each key equals its value. Member names say "Contacts" while the
-    /// display names omit the word.
+    /// display names omit the word. DueToday, OverDue, DueThisWeek and All are the scheduled
+    /// activity screen's names for the first four and carry their keys "1" to "4".
     /// </summary>
     public enum MobilisationScheduledContractOverDueStatus : int
     {
@@ -23,9 +24,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Due", KeyValue = "5")]
         ScheduleContactsDue = 5,
+        [DataAttributes.EnumValueData(KeyValue = "4")]
         All = 6,
+        [DataAttributes.EnumValueData(KeyValue = "3")]
         DueThisWeek = 7,
+        [DataAttributes.EnumValueData(KeyValue = "1")]
         DueToday = 8,
+        [DataAttributes.EnumValueData(KeyValue = "2")]
         OverDue = 9,
     }
 }

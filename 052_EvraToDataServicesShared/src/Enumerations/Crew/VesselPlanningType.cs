@@ -3,7 +3,8 @@ using EvraTo.DataServices.Shared.DataAttributes;
 namespace EvraTo.DataServices.Shared.Enumerations.Crew
 {
     /// <summary>
-    /// The implicit integers 0 and 1 are each one less than the KeyValues "1" and "2".
+    /// Each KeyValue is one more than the member's integer: the implicit 0 and 1 give "1" and "2",
+    /// and Crew = 4 gives "5".
     /// </summary>
     public enum VesselPlanningType
     {
@@ -12,14 +13,23 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [EnumValueData(Name = "Forward Planning", KeyValue = "2")]
         ForwardPlanning,
+        [EnumValueData(KeyValue = "3")]
         Cargo = 2,
+        [EnumValueData(KeyValue = "4")]
         Commercial = 3,
+        [EnumValueData(KeyValue = "5")]
         Crew = 4,
+        [EnumValueData(KeyValue = "6")]
         General = 5,
+        [EnumValueData(KeyValue = "7")]
         Officer = 6,
+        [EnumValueData(KeyValue = "8")]
         Operational = 7,
+        [EnumValueData(KeyValue = "9")]
         Plan = 8,
+        [EnumValueData(KeyValue = "10")]
         PossibleReliefs = 9,
+        [EnumValueData(KeyValue = "11")]
         Tanker = 10,
     }
 }

@@ -30,10 +30,10 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         private List<RunOptimiserDefaultValueDetail> _defaultValueDetails;
 
         /// <summary>
-        /// Keyed by attribute enum, holding the attribute id as a string; starts empty rather than
-        /// null.
+        /// Keyed by attribute enum, holding the attribute id as a string; null until
+        /// InitialiseOptimiserParameters first builds it.
         /// </summary>
-        private Dictionary<RunOptimiserDefaultValueAttribute, string> _attributeIdByEnum = new Dictionary<RunOptimiserDefaultValueAttribute, string>();
+        private Dictionary<RunOptimiserDefaultValueAttribute, string> _attributeIdByEnum;
         private string _requestId;
         private List<CrewRankViewModel> _ranksList;
         public SpecialisedObservableCollection<LookupViewModel> DepartmentsList
