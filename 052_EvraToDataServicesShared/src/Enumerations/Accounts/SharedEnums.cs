@@ -139,6 +139,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
     /// Status codes are numeric strings with gaps, running from "5" up to "99", and they rise
     /// roughly as an invoice moves from commitment through posting to payment. Treat them as text
     /// codes: they are not the enum's integer values, which run from 0 in declaration order.
+    /// The members after InvoiceDeleted carry the code of the status they name (Approved,
+    /// Authorised and FinalApproved "10", Dispute "6", Disputed "11", Posted and AvailableForPayment
+    /// "20", Confirmed "26", Paid and Cleared "30", Delete "99", ...); the others carry their own
+    /// number, which no code above uses, shared by the member that names the same state (New and
+    /// PendingInvoice "45", Finalized and FinalisePayment "39", Complete and Completed "54").
     /// </summary>
     public enum InvoiceStatus
     {
@@ -192,69 +197,117 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 
         [EnumValueData(Name="Invoice deleted", KeyValue= ("99"))]
         InvoiceDeleted,
+        [EnumValueData(KeyValue = "17")]
         Allocated = 17,
+        [EnumValueData(KeyValue = "18")]
         AllowModification = 18,
+        [EnumValueData(KeyValue = "10")]
         ApprovalAuthorised = 19,
         [EnumValueData(Name = "Approved", KeyValue = "10")]
         Approved = 20,
+        [EnumValueData(KeyValue = "10")]
         Authorised = 21,
+        [EnumValueData(KeyValue = "20")]
         AvailableForPayment = 22,
         [EnumValueData(Name = "AvailableForPosting", KeyValue = "10")]
         AvailableForPosting = 23,
+        [EnumValueData(KeyValue = "30")]
         Cleared = 24,
+        [EnumValueData(KeyValue = "54")]
         Complete = 25,
+        [EnumValueData(KeyValue = "54")]
         Completed = 26,
+        [EnumValueData(KeyValue = "26")]
         ConfirmPayment = 27,
+        [EnumValueData(KeyValue = "26")]
         Confirmed = 28,
+        [EnumValueData(KeyValue = "6")]
         DISPUTE = 29,
+        [EnumValueData(KeyValue = "99")]
         Delete = 30,
         [EnumValueData(Name = "Deleted", KeyValue = "99")]
         Deleted = 31,
+        [EnumValueData(KeyValue = "32")]
         Discounted = 32,
+        [EnumValueData(KeyValue = "32")]
         DiscountedInvoice = 33,
+        [EnumValueData(KeyValue = "6")]
         Dispute = 34,
+        [EnumValueData(KeyValue = "35")]
         DisputeResolved = 35,
+        [EnumValueData(KeyValue = "11")]
         Disputed = 36,
+        [EnumValueData(KeyValue = "37")]
         Draft = 37,
+        [EnumValueData(KeyValue = "10")]
         FinalApproved = 38,
+        [EnumValueData(KeyValue = "39")]
         FinalisePayment = 39,
+        [EnumValueData(KeyValue = "39")]
         Finalized = 40,
+        [EnumValueData(KeyValue = "41")]
         ForApproval = 41,
+        [EnumValueData(KeyValue = "30")]
         INVOICE_PAID = 42,
+        [EnumValueData(KeyValue = "43")]
         InApproval = 43,
+        [EnumValueData(KeyValue = "44")]
         In_PostProcessingQueue = 44,
+        [EnumValueData(KeyValue = "45")]
         New = 45,
+        [EnumValueData(KeyValue = "46")]
         OnHold = 46,
+        [EnumValueData(KeyValue = "24")]
         OnHoldPayment = 47,
         [EnumValueData(Name = "Open", KeyValue = "30")]
         Open = 48,
+        [EnumValueData(KeyValue = "49")]
         Overdue = 49,
         [EnumValueData(Name = "Paid", KeyValue = "30")]
         Paid = 50,
         [EnumValueData(Name = "PaidPartial", KeyValue = "27")]
         PaidPartial = 51,
+        [EnumValueData(KeyValue = "52")]
         PartiallyCompleted = 52,
         [EnumValueData(Name = "PartiallyPaid", KeyValue = "27")]
         PartiallyPaid = 53,
+        [EnumValueData(KeyValue = "54")]
         PaymentCompleted = 54,
+        [EnumValueData(KeyValue = "55")]
         PaymentPending = 55,
+        [EnumValueData(KeyValue = "56")]
         Pending = 56,
+        [EnumValueData(KeyValue = "45")]
         PendingInvoice = 57,
+        [EnumValueData(KeyValue = "58")]
         PostPartial = 58,
         [EnumValueData(Name = "Posted", KeyValue = "20")]
         Posted = 59,
+        [EnumValueData(KeyValue = "60")]
         QuarantineHold = 60,
+        [EnumValueData(KeyValue = "61")]
         Query = 61,
+        [EnumValueData(KeyValue = "62")]
         ReDisputed = 62,
+        [EnumValueData(KeyValue = "63")]
         Recorded = 63,
+        [EnumValueData(KeyValue = "64")]
         Requested = 64,
+        [EnumValueData(KeyValue = "65")]
         RequestedForApproval = 65,
+        [EnumValueData(KeyValue = "66")]
         RequestedForDelete = 66,
+        [EnumValueData(KeyValue = "67")]
         RequestedForMatch = 67,
+        [EnumValueData(KeyValue = "68")]
         Settled = 68,
+        [EnumValueData(KeyValue = "69")]
         Unapproved = 69,
+        [EnumValueData(KeyValue = "70")]
         WaitingApproval = 70,
+        [EnumValueData(KeyValue = "70")]
         WaitingForApproval = 71,
+        [EnumValueData(KeyValue = "72")]
         ReceivedInvoice = 72,
     }
     /// <summary>
