@@ -21,7 +21,7 @@ using MobilisationOverviewEnum = EvraTo.Framework.Common.Module.ViewModel.Data.E
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 38, crew planning share: the jobs that stopped where a crew planning enumeration member had no
+    /// Crew planning screens: the jobs that stopped where a crew planning enumeration member had no
     /// numeric key (012's planning search badges, 030's scheduled contacts by due state, 011's run optimiser
     /// and the publishing of its result), and 021's side list, whose risk filter had no icon for Total and
     /// MediumOrHigher.

@@ -12,7 +12,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 38, the crew statuses' keys: 030's released crew with a partially assigned service, and 029's crew
+    /// Crew statuses read as numbers: 030's released crew with a partially assigned service, and 029's crew
     /// cell maintainer with a RES cell's vessels and users.
     /// </summary>
     public class CrewStatusKeyTests

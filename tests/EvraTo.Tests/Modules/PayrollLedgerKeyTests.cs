@@ -20,7 +20,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 38, the payroll and ledger share: a crew's pay summary sorts its transactions into its lists by
+    /// Payroll and ledger screens: a crew's pay summary sorts its transactions into its lists by
     /// their pay attribute, a claim's linked invoices show their status colours, a consolidated listing of
     /// closed transactions offers to open them, and a vessel sales ledger's receipts search offers the
     /// settled status. Each stopped at a key read as a number, or compared a key that was the
