@@ -30,7 +30,7 @@ namespace EvraTo.Tests.Modules
                 start.HookContext(new NavigationContext("EntityFinanceDashboard", "EntityFinanceDashboardStartView"));
 
                 await start.OnNavigatedTo(null);
-                await ModuleHost.Until(() => start.PendingActivitiesCount != null);
+                await ModuleHost.Until(() => start.PendingActivitiesCount != null && host.BodyOf("GetEntityInvoiceOverviewCount") != null);
 
                 Assert.Equal(0, (int)JObject.Parse(host.BodyOf("GetEntityInvoiceOverviewCount"))["CompanyPriorityType"]);
                 Assert.Equal(12m, start.PendingActivitiesCount.AccCompAPPosted);
