@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 case OBTransactionType.CashAdvances:
                     returnVal = KPI.OnBoard;
                     break;
-                case OBTransactionType.Other:
+                case OBTransactionType.Others:
                     returnVal = KPI.AvailabilityRequest;
                     break;
                 case OBTransactionType.AllotmentsRemittances:

@@ -478,9 +478,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         if (task.TaskIntervalValue == null) continue;
                         // An interval with a blank PjiId is counted as running hours, so interval
                         // rows with no type set also block removing the running hours counter.
-                        _hasRunningHoursJobsMapped |= IsRunningHoursCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && (string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == JobIntervalType.RUNNING_HOURS.GetKeyValue()));
-                        _hasRevolutionsJobsMapped |= IsRevolutionCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == JobIntervalType.REVOLUTION.GetKeyValue());
-                        _hasEventsJobsMapped |= IsEventCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == JobIntervalType.EVENT.GetKeyValue());
+                        _hasRunningHoursJobsMapped |= IsRunningHoursCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && (string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == JobIntervalType.RunningHours.GetKeyValue()));
+                        _hasRevolutionsJobsMapped |= IsRevolutionCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == JobIntervalType.Revolutions.GetKeyValue());
+                        _hasEventsJobsMapped |= IsEventCounter && task.TaskIntervalValue.Any(x => x.IsDeleted == false && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == JobIntervalType.Events.GetKeyValue());
                     }
                 }
                 else

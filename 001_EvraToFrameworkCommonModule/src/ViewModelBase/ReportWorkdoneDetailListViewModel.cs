@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The next due counter is the last recorded reading plus the frequency, with a
                 // missing reading treated as 0.
-                if (FrequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Running_Hours))
+                if (FrequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
                 {
                     // Example: last 1200 running hours, frequency 500 gives 1700 before
                     // subtracting the current runtime.

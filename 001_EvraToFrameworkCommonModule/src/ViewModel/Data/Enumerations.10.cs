@@ -29,8 +29,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MOC = 7,
             MOCForRescheduleInDraft = 8,
             POR = 9,
-            REPORT_PERFORMANCE = 10,
-            RESCHEDULE = 11,
+            [EnumValueData(Name = "Report Performance", KeyValue = "SYST00000273")]
+            REPORT_PERFORMANCE = ReportPerformance,
+            [EnumValueData(Name = "Reschedule", KeyValue = "SYST00000153")]
+            RESCHEDULE = Reschedule,
         }
 
         /// <summary>

@@ -725,7 +725,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             [EnumValueData(Name = "Other", KeyValue = "SYST00000362")]
             Other = 0,
-            Others = 1,
+            [EnumValueData(Name = "Other", KeyValue = "SYST00000362")]
+            Others = Other,
         }
 
         /// <summary>
@@ -753,7 +754,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CheckOffJob,
             PlanMaintenance,
             CrewWorkOutsideOfOfficePlans = 2,
-            WORKORDER = 3,
+            [EnumValueData(Name = "Work Order", KeyValue = "SYST00000455")]
+            WORKORDER = WorkOrder,
         }
 
         /// <summary>

@@ -160,8 +160,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ConditionZero,
             Right,
             Unknown,
-            _Satisfactory,
-            Maximum,
+            [EnumValueData(Name = "Satisfactory", KeyValue = "GLAS00000002")]
+            _Satisfactory = Satisfactory,
+            Maximum = 15,
         }
 
         /// <summary>

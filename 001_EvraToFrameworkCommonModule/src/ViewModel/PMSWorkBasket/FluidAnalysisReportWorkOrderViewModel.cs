@@ -1379,11 +1379,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     && x.IntervalValue > 0);
 
                 hasRev = this.Entity.JobIntervalValues.Any(x =>
-                    x.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS)
+                    x.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions)
                     && x.IntervalValue > 0);
 
                 hasEvents = this.Entity.JobIntervalValues.Any(x =>
-                    x.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS)
+                    x.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Events)
                     && x.IntervalValue > 0);
             }
 

@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             // RunningHour interval types; any other type opens the screen read-only.
             var isDeleteAllowed = FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Running) ||
                 FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Date) ||
-                FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHour);
+                FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHours);
 
             // Only PwoId identifies the record passed to the reschedule screen; the null argument
             // leaves the remaining selection unset.

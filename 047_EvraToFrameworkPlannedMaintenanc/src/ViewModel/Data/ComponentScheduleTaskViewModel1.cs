@@ -677,13 +677,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         RunningHoursForm = taskItervalValue.IntervalValue;
                         RunningHoursTo = taskItervalValue.IntervalToValue;
                     }
-                    else if (taskItervalValue.PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Revolution))
+                    else if (taskItervalValue.PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Revolutions))
                     {
                         // Only IntervalValue is read for revolutions. Any IntervalToValue on this
                         // entry is not shown.
                         Revolution = taskItervalValue.IntervalValue;
                     }
-                    else if (taskItervalValue.PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Event))
+                    else if (taskItervalValue.PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Events))
                     {
                         // Only IntervalValue is read for events, the same as for revolutions.
                         Events = taskItervalValue.IntervalValue;

@@ -361,7 +361,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     return false;
                 }
 
-                if (this._selectedCounter.Identifier == EnumsHelper.GetKeyValue(JobIntervalType.Revolution) && this.Entity.IsRevolutionCounter != true)
+                if (this._selectedCounter.Identifier == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions) && this.Entity.IsRevolutionCounter != true)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("{0} does not match with counter type of the component '{1}'.", "Revolutions", this.ComponentName));
                     return false;

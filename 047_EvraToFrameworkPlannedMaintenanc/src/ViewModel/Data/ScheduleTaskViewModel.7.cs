@@ -35,11 +35,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private void OnRevolutionValueChanged()
         {
-            this.AddTaskIntervalToMultipleCounter(JobIntervalType.Revolution);
-            UpdateCompletionCountersVisibility(JobIntervalType.Revolution);
+            this.AddTaskIntervalToMultipleCounter(JobIntervalType.Revolutions);
+            UpdateCompletionCountersVisibility(JobIntervalType.Revolutions);
             // Only the first non-deleted revolution interval is updated. If none exists, the new
             // value stays on the view model only.
-            var revolution = this.Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Revolution) && !interval.IsDeleted);
+            var revolution = this.Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions) && !interval.IsDeleted);
             if (revolution != null)
             {
                 revolution.IntervalValue = RevolutionValue;
@@ -87,13 +87,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         private void OnEventsValueChanged()
         {
-            this.AddTaskIntervalToMultipleCounter(JobIntervalType.Event);
+            this.AddTaskIntervalToMultipleCounter(JobIntervalType.Events);
             // The event description is shown only for a positive count; null and zero hide it.
             this.IsDecriptionOfEventVisible = this.EventsValue.HasValue && this.EventsValue.Value > 0;
-            UpdateCompletionCountersVisibility(JobIntervalType.Event);
+            UpdateCompletionCountersVisibility(JobIntervalType.Events);
             // As with revolutions, the event value goes only into an existing non-deleted event
             // interval.
-            var events = this.Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Event) && !interval.IsDeleted);
+            var events = this.Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Events) && !interval.IsDeleted);
             if (events != null)
             {
                 events.IntervalValue = EventsValue;
@@ -109,11 +109,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             if (this.DoesIntervalTypeHasMultipleCounters())
             {
-                if (counterType == JobIntervalType.Revolution)
+                if (counterType == JobIntervalType.Revolutions)
                 {
                     IsRevolutionVisible = Convert.ToBoolean(Entity.IsRevolutionCounter) && this.RevolutionValue.HasValue;
                 }
-                else if (counterType == JobIntervalType.Event)
+                else if (counterType == JobIntervalType.Events)
                 {
                     IsEventsVisible = Convert.ToBoolean(Entity.IsEventCounter) && this.EventsValue.HasValue;
                 }

@@ -29,7 +29,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "NumericCountPopup", KeyValue = "6")]
         NumericCountPopup = 6,
         Boolean = 7,
-        DropDown = 8,
+        [EnumValueData(Name = "Dropdown", KeyValue = "4")]
+        DropDown = Dropdown,
         MultiSelectList = 9,
         Number = 10,
         Popup = 11,

@@ -21,16 +21,19 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "Scrapped", KeyValue = "SYST00000248")]
         Scrapped = 4,
         NAS = 5,
-        NEW = 6,
+        [EnumValueData(Name = "New", KeyValue = "SYST00000004")]
+        NEW = New,
         Normal = 7,
         Opened = 8,
-        RECONDITIONED = 9,
+        [EnumValueData(Name = "Reconditioned", KeyValue = "SYST00000005")]
+        RECONDITIONED = Reconditioned,
         Refurbished = 10,
         Repaired = 11,
         SLC = 12,
         Sealed = 13,
         Serviceable = 14,
-        USED = 15,
+        [EnumValueData(Name = "Used (No Value)", KeyValue = "SYST00000015")]
+        USED = Used,
         Unserviceable = 16,
         WriteOff = 17,
         Locked = 18,

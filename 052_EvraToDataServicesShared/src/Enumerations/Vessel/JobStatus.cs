@@ -61,7 +61,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Approved = 22,
         AwaitingOfficeApproval = 23,
         AwaitingVesselApproval = 24,
-        CANCELLED = 25,
+        [EnumValueData(Name = "CAN", KeyValue = "GLAS00000014")]
+        CANCELLED = Cancelled,
         Cancel = 26,
         Canceled = 27,
         Carried = 28,

@@ -200,7 +200,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         DefectItemRejectReason = 66,
         EquipmentCategoryType = 67,
         FluidAnalysisSource = 68,
-        FuelOiLSource = 69,
+        [EnumValueData(Name = "FuelOilSource", KeyValue = "FuelOilSource")]
+        FuelOiLSource = FuelOilSource,
         FuelOilGrade = 70,
         ICON = 71,
         INVENTORATY_COMMENT = 72,

@@ -381,9 +381,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
             // Only Approved and Rejected statuses act. Any other status makes Save do nothing.
             // _rescheduleRequestDetail is dereferenced here before its null check, so a request
             // that failed to load throws here.
-            if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.Approved)
+            if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.APPROVED)
                 ApproveRescheduleRequest();
-            else if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.Rejected)
+            else if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.REJECTED)
                 RejectRescheduleRequest();
         }
 
@@ -469,7 +469,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
                 {
                     // The status is already Rejected when this path is reached from Save. This
                     // line only re-asserts it before saving.
-                    _rescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.Rejected;
+                    _rescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.REJECTED;
 
                     Task _ = RejectRescheduleRequestAsync();
                 }
@@ -587,7 +587,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
                 // While approved, both COC and flag expiry dates track the new due date. Any other
                 // status restores the loaded values and clears the changed flags, so nothing
                 // edited is saved.
-                if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.Approved)
+                if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.APPROVED)
                 {
                     _updateCOCTab.DefectCOCDetails.COCExpiryDate = _rescheduleRequestDetail.NewDueDate;
                     _updateCOCTab.DefectCOCDetails.FlagExpiryDate = _rescheduleRequestDetail.NewDueDate;

@@ -402,17 +402,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             {
                 return JobIntervalType.Calendar.GetDescription();
             }
-            else if (interval.PjiId == JobIntervalType.Running_Hour.GetKeyValue())
+            else if (interval.PjiId == JobIntervalType.RunningHours.GetKeyValue())
             {
-                return JobIntervalType.Running_Hour.GetDescription();
+                return JobIntervalType.RunningHours.GetDescription();
             }
-            else if (interval.PjiId == JobIntervalType.Revolution.GetKeyValue())
+            else if (interval.PjiId == JobIntervalType.Revolutions.GetKeyValue())
             {
-                return JobIntervalType.Revolution.GetDescription();
+                return JobIntervalType.Revolutions.GetDescription();
             }
-            else if (interval.PjiId == JobIntervalType.Event.GetKeyValue())
+            else if (interval.PjiId == JobIntervalType.Events.GetKeyValue())
             {
-                return JobIntervalType.Event.GetDescription();
+                return JobIntervalType.Events.GetDescription();
             }
             else if (interval.PjiId == JobIntervalType.Counter.GetKeyValue())
             {

@@ -645,7 +645,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 
                 // The interval type id decides the counter's maximum and label. An id outside
                 // these three leaves both unchanged.
-                if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHour))
+                if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
                 {
                     _maximumValue = CommonModuleConstants.MaximumRunningHours;
                     _intervalType = "Running Hours";
@@ -655,10 +655,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
                     _maximumValue = CommonModuleConstants.MaximumEvents;
                     _intervalType = EnumsHelper.GetDescription(JobIntervalType.Events);
                 }
-                else if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolution))
+                else if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
                 {
                     _maximumValue = CommonModuleConstants.MaximumRevolutions;
-                    _intervalType = EnumsHelper.GetDescription(JobIntervalType.Revolution);
+                    _intervalType = EnumsHelper.GetDescription(JobIntervalType.Revolutions);
                 }
 
                 RaisePropertyChanged(() => IntervalType);
@@ -674,7 +674,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
                 // Fuel mode readings are requested only for running-hour counters on a vessel with
                 // dual mode enabled, and only when both ids are present. Otherwise the response
                 // stays null and no fuel mode lists are built.
-                if (!string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_componentId) && _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHour) && VesselHeaderDetail?.VesselDetail != null && VesselHeaderDetail.VesselDetail.ComponentDualModeApplicable == true)
+                if (!string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_componentId) && _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) && VesselHeaderDetail?.VesselDetail != null && VesselHeaderDetail.VesselDetail.ComponentDualModeApplicable == true)
                 {
                     response = await VMService.DataService.VesselPMSService.GetParentComponentFuelTypes(_vesselId, _componentId, cancelToken);
                 }

@@ -557,7 +557,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
                     // months and weeks read the calendar limit. Any other interval type keeps the
                     // default of 1.
                     if (_frequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Days) ||
-                        _frequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Running_Hours) ||
+                        _frequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) ||
                         _frequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Hours))
                     {
                         var vesselAttributeCalenderRescheduleMaxCount = _vesselSpecificAttributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.Maximum_Reschedule_Attempts_For_RH_Spec_WO));

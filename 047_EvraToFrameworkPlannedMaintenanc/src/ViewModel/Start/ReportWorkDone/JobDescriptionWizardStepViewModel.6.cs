@@ -125,7 +125,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.WEEKLY) && SharedData.DueInterval >= maxWeeks)
                         || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.HOURLY) && SharedData.DueInterval >= maxCounterReading)
                         || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RPM) && SharedData.DueInterval >= maxCounterReading)
-                        || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS) && SharedData.DueInterval >= maxCounterReading)))
+                        || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events) && SharedData.DueInterval >= maxCounterReading)))
                     {
                         // Daily jobs of one day or more, weekly jobs of at least maxWeeks, and
                         // counter-based jobs of at least maxCounterReading use the wider

@@ -165,7 +165,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
             // setting. A setting of zero or less keeps the default of 1.
             if (!string.IsNullOrWhiteSpace(_intervalTypeId) && VMService.ModuleService != null && VMService.ModuleService.GlobalSettings != null)
             {
-                if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.CUMULATIVE_HOURS) || _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.DIRECT_HOURS) || _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RUNNING_HOURS))
+                if (_intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.CUMULATIVE_HOURS) || _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.DIRECT_HOURS) || _intervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
                 {
                     _maxResheduleCount = (VMService.ModuleService.GlobalSettings.CounterWorkOrderRescheduleMaxLimit > 0 ? VMService.ModuleService.GlobalSettings.CounterWorkOrderRescheduleMaxLimit : _maxResheduleCount);
                 }
@@ -518,7 +518,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                     // the ones just loaded. Counter-based jobs take the shared
                     // `RescheduledInterval`, and others take `ExtendedBy` as both the requested
                     // and the rescheduled interval.
-                    if (SharedData.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.REJECTED))
+                    if (SharedData.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Rejected))
                     {
                         if (SharedData != null && SharedData.Entity != null && SharedData.Entity.WorkOrdersToReschedule != null && SharedData.Entity.WorkOrdersToReschedule.Any())
                         {

@@ -780,7 +780,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                     revolutionsData.Add(new HotelComponentReadingViewModel(NavigationContext)
                     {
                         Category = "Present",
-                        IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS),
+                        IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Revolutions),
                         ReadingDate = WorkDoneDate,
                         SortOrder = 2,
                         IsReadingEditable = true,
@@ -793,7 +793,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                     eventsData.Add(new HotelComponentReadingViewModel(NavigationContext)
                     {
                         Category = "Present",
-                        IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.EVENTS),
+                        IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Events),
                         ReadingDate = WorkDoneDate,
                         SortOrder = 2,
                         IsReadingEditable = true,
@@ -824,28 +824,28 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                                 };
                                 if (runningHoursData != null) { runningHoursData.Add(mostRecentdata); }
                             }
-                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS))
+                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
                             {
                                 SharedData.MostRecentRevolutionReading = item.RunningHours;
                                 SharedData.MostRecentRevolutionReadingDate = item.RunDate;
                                 var mostRecentdata = new HotelComponentReadingViewModel(NavigationContext)
                                 {
                                     Category = "Most Recent",
-                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS),
+                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Revolutions),
                                     ReadingDate = item.RunDate,
                                     Reading = item.RunningHours,
                                     SortOrder = 1
                                 };
                                 if (revolutionsData != null) { revolutionsData.Add(mostRecentdata); }
                             }
-                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS))
+                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
                             {
                                 SharedData.MostRecentEventReading = item.RunningHours;
                                 SharedData.MostRecentEventReadingDate = item.RunDate;
                                 var mostRecentdata = new HotelComponentReadingViewModel(NavigationContext)
                                 {
                                     Category = "Most Recent",
-                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.EVENTS),
+                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Events),
                                     ReadingDate = item.RunDate,
                                     Reading = item.RunningHours,
                                     SortOrder = 1
@@ -893,28 +893,28 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                                 };
                                 if (runningHoursData != null) { runningHoursData.Add(previousData); }
                             }
-                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS))
+                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
                             {
                                 SharedData.PreviousRevolutionReading = item.RunningHours;
                                 SharedData.PreviousRevolutionReadingDate = item.RunDate;
                                 var previousData = new HotelComponentReadingViewModel(NavigationContext)
                                 {
                                     Category = "Previous",
-                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS),
+                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Revolutions),
                                     ReadingDate = item.RunDate,
                                     Reading = item.RunningHours,
                                     SortOrder = 3
                                 };
                                 if (revolutionsData != null) { revolutionsData.Add(previousData); }
                             }
-                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS))
+                            else if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
                             {
                                 SharedData.PreviousEventReading = item.RunningHours;
                                 SharedData.PreviousEventReadingDate = item.RunDate;
                                 var previousData = new HotelComponentReadingViewModel(NavigationContext)
                                 {
                                     Category = "Previous",
-                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.EVENTS),
+                                    IntervalTypeId = EnumsHelper.GetKeyValue(JobIntervalType.Events),
                                     ReadingDate = item.RunDate,
                                     Reading = item.RunningHours,
                                     SortOrder = 3
@@ -1004,14 +1004,14 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                         SharedData.RunningHoursReading = item.Reading;
                     }
                 }
-                else if (item.IntervalTypeId.Equals(EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS)))
+                else if (item.IntervalTypeId.Equals(EnumsHelper.GetKeyValue(JobIntervalType.Revolutions)))
                 {
                     if (SharedData != null && item.Category.Equals("Present"))
                     {
                         SharedData.CounterRevolutionsReading = item.Reading;
                     }
                 }
-                else if (item.IntervalTypeId.Equals(EnumsHelper.GetKeyValue(JobIntervalType.EVENTS)))
+                else if (item.IntervalTypeId.Equals(EnumsHelper.GetKeyValue(JobIntervalType.Events)))
                 {
                     if (SharedData != null && item.Category.Equals("Present"))
                     {
@@ -1114,8 +1114,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                     && (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.DAYS) && SharedData.DueInterval >= 1)
                     || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.WEEKS) && SharedData.DueInterval >= weeksValue)
                     || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RUN_HOURS) && SharedData.DueInterval >= counterValue)
-                    || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTIONS) && SharedData.DueInterval >= counterValue)
-                    || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS) && SharedData.DueInterval >= counterValue))
+                    || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions) && SharedData.DueInterval >= counterValue)
+                    || (SharedData.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events) && SharedData.DueInterval >= counterValue))
                 {
                     // The timeline reason is needed only when the done date is more than
                     // daysGreater days from the due date, in either direction. For example, with a

@@ -605,17 +605,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Rounds
         /// </summary>
         private string GetIntervalType(JobIntervalValue interval)
         {
-            if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHour))
+            if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
             {
-                return EnumsHelper.GetDescription(JobIntervalType.RunningHour);
+                return EnumsHelper.GetDescription(JobIntervalType.RunningHours);
             }
-            else if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Revolution))
+            else if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
             {
-                return EnumsHelper.GetDescription(JobIntervalType.Revolution);
+                return EnumsHelper.GetDescription(JobIntervalType.Revolutions);
             }
-            else if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Event))
+            else if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
             {
-                return EnumsHelper.GetDescription(JobIntervalType.Event);
+                return EnumsHelper.GetDescription(JobIntervalType.Events);
             }
             else if (interval.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Day))
             {

@@ -226,7 +226,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             // Due dates driven by operating hours, running hours or a condition are opened
             // read-only in the reschedule screen. Only the other interval types open as editable.
             Boolean isReadOnly = WorkOrderDetail.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.OperatingHours) ||
-                                 WorkOrderDetail.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHour) ||
+                                 WorkOrderDetail.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) ||
                                  WorkOrderDetail.DueDateIntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Conditional);
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToRescheduleDetail(NavigationContext, workOrderId: WorkOrderDetail.PwoId, pwhId: WorkOrderDetail.PwhId, isFromReport: false, isReadOnly: isReadOnly);
         }

@@ -637,15 +637,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
         /// <param name="frequencyId">The frequency type id</param>
         private string GetCounterBasedJobName(string frequencyId)
         {
-            if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTION))
+            if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
             {
                 return System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Constant.RevolutionsUnit);
             }
-            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RUNNING_HOURS))
+            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
             {
                 return System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Constant.RunningHoursUnit);
             }
-            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS))
+            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
             {
                 return System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Constant.EventsUnit);
             }
@@ -659,15 +659,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
         /// <param name="frequencyId">The frequency type id</param>
         private string GetCounterBasedIntervalName(string frequencyId)
         {
-            if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTION))
+            if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions))
             {
                 return Constant.RevolutionsUnit;
             }
-            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RUNNING_HOURS))
+            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
             {
                 return Constant.HoursUnit;
             }
-            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS))
+            else if (frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
             {
                 return Constant.EventsUnit;
             }
@@ -692,9 +692,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
         /// <param name="frequencyId">The frequency type id</param>
         private bool IsCounterBasedWO(string frequencyId)
         {
-            return frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.REVOLUTION) ||
-                   frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RUNNING_HOURS) ||
-                   frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.EVENTS);
+            return frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions) ||
+                   frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) ||
+                   frequencyId == EnumsHelper.GetKeyValue(JobIntervalType.Events);
         }
 
         private async Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(RescheduleWorkOrderDetailViewModel selectedWorkOrder)
