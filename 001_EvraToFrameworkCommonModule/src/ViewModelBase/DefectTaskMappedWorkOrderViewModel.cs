@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (WorkOrdersStatus == DefectWorkOrderStatus.New)
                     return KPI.opportunity;
                 else if (WorkOrdersStatus == DefectWorkOrderStatus.Due)
-                    return KPI.warning;
+                    return KPI.Warning;
                 else if (WorkOrdersStatus == DefectWorkOrderStatus.Postponed)
                     return KPI.data;
                 else if (WorkOrdersStatus == DefectWorkOrderStatus.Overdue)

@@ -1020,11 +1020,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Approved))
                 {
-                    DischargeStatusColor = KPI.red;
+                    DischargeStatusColor = KPI.Red;
                 }
                 else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Verified))
                 {
-                    DischargeStatusColor = KPI.red;
+                    DischargeStatusColor = KPI.Red;
                 }
             }
             // The deleted check runs last on purpose, so it overrides whatever the status branch

@@ -1008,7 +1008,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         case CrewExpenseStatusEnum.Draft:
                             return KPI.GREY;
                         case CrewExpenseStatusEnum.Submitted:
-                            return KPI.GREEN;
+                            return KPI.Green;
                         case CrewExpenseStatusEnum.CorrectionRequired:
                             return KPI.ORANGE;
                         case CrewExpenseStatusEnum.Approved:
@@ -1016,9 +1016,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         case CrewExpenseStatusEnum.Processed:
                             return KPI.PURPLE;
                         case CrewExpenseStatusEnum.Rejected:
-                            return KPI.RED;
+                            return KPI.Red;
                         case CrewExpenseStatusEnum.InProcess:
-                            return KPI.YELLOW;
+                            return KPI.Yellow;
                         case CrewExpenseStatusEnum.Validate:
                             return KPI.LIGHT_BLUE;
                         case CrewExpenseStatusEnum.SentForPayment:

@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The colour rule ignores StatusDescription. A non-template StatusId gets GREEN even
             // when the description was blank and has just been set to Template.
             StatusColor = (string.IsNullOrWhiteSpace(StatusId) || StatusId == EnumsHelper.GetKeyValue(InspectionMaintainerStatus.Template))
-                  ? KPI.TEXTLABEL : KPI.GREEN;
+                  ? KPI.TEXTLABEL : KPI.Green;
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             FindingDueDate > InspectionDoneDate ? FindingDueDate : InspectionDoneDate,
                             _vesselId, VstId, InspectionsFilter.SEARCH, new UserMenuItem
                             {
-                                UserMenuItemType = UserMenuItemType.VESSELS,
+                                UserMenuItemType = UserMenuItemType.Vessel,
                                 Identifier = _vesselId,
                             },
                             "",
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 InspectionFilter = InspectionsFilter.SEARCH,
                 Filter = new UserMenuItem
                 {
-                    UserMenuItemType = UserMenuItemType.VESSELS,
+                    UserMenuItemType = UserMenuItemType.Vessel,
                     Identifier = _vesselId,
                 },
                 FindingId = FindingId,

@@ -289,14 +289,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     case PayrollStatus.PRCCAN:
                     case PayrollStatus.PRCREV:
                         {
-                            StatusColour = KPI.CAUTION;
+                            StatusColour = KPI.Caution;
                             StatusShortCode = "PP";
                             break;
                         }
 
                     case PayrollStatus.PRCSTA:
                         {
-                            StatusColour = KPI.CRITICAL;
+                            StatusColour = KPI.Critical;
                             StatusShortCode = "PS";
                             break;
                         }

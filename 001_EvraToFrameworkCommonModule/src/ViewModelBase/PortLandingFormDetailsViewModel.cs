@@ -405,11 +405,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (LandingStatusId == EnumsHelper.GetKeyValue(LandingFormStatus.Completed))
                 {
-                    LandingFormStatusKPI = KPI.AMBER;
+                    LandingFormStatusKPI = KPI.Amber;
                 }
                 else if (LandingStatusId == EnumsHelper.GetKeyValue(LandingFormStatus.Confirm))
                 {
-                    LandingFormStatusKPI = KPI.GREEN;
+                    LandingFormStatusKPI = KPI.Green;
                 }
                 else if (LandingStatusId == EnumsHelper.GetKeyValue(LandingFormStatus.Cancelled))
                 {

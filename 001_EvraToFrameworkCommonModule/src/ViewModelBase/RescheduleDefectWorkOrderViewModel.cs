@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Identifier = _vesselId,
                     DisplayText = _vesselName,
-                    UserMenuItemType = UserMenuItemType.VESSEL
+                    UserMenuItemType = UserMenuItemType.Vessel
                 },
                 DrydockId = DrydockDetail?.VdiId,
                 StartDate = DrydockDetail?.EstimatedStartDate,

@@ -919,7 +919,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Identifier = _vesselId,
                     DisplayText = _vesselName,
-                    UserMenuItemType = UserMenuItemType.Vessels,
+                    UserMenuItemType = UserMenuItemType.Vessel,
                 }
             };
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(nParam);

@@ -614,7 +614,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void ViewDetail()
         {
-            var userMenu = new UserMenuItem { Identifier = VesId, UserMenuItemType = UserMenuItemType.VESSEL };
+            var userMenu = new UserMenuItem { Identifier = VesId, UserMenuItemType = UserMenuItemType.Vessel };
             if (!string.IsNullOrWhiteSpace(VivId))
             {
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, userMenu, VivId, PtrId, null, true);

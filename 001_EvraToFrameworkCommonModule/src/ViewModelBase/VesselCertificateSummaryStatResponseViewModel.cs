@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 switch (Entity.Statistic) 
                 {
                     case VesselCertificateStatistic.ExpiringInNextThirtyDays:
-                        return KPI.WARNING;
+                        return KPI.Warning;
                     case VesselCertificateStatistic.Overdue:
                         return KPI.OVERDUE;
                     case VesselCertificateStatistic.WithinSurveyRange:

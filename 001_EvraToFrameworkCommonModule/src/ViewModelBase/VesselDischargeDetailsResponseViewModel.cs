@@ -359,11 +359,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (StatusId == EnumsHelper.GetKeyValue<EnvironmentalStatus>(EnvironmentalStatus.Approved))
                 {
-                    DischargeStatusColor = KPI.GOOD;
+                    DischargeStatusColor = KPI.Good;
                 }
                 else if (StatusId == EnumsHelper.GetKeyValue<EnvironmentalStatus>(EnvironmentalStatus.OutForApproval))
                 {
-                    DischargeStatusColor = KPI.GOOD;
+                    DischargeStatusColor = KPI.Good;
                 }
             }
 

@@ -185,7 +185,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 {"UserMenuItemParam",new UserMenuItem(){
                         Identifier = _vesselId ,
                         DisplayText =  _vesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? _vesselHeaderDetail.VesselDetail.Name : null,
-                        UserMenuItemType = UserMenuItemType.VESSEL
+                        UserMenuItemType = UserMenuItemType.Vessel
 } },
                 {"WorkBasketResquest",new DefectWorkBasketResquest
                 {

@@ -95,13 +95,13 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel
                     VesselsTree.ApplyFilterAction += () =>
                     {
                         // Tree selection takes precedence over the lookup, and a tree item counts
-                        // only when it is a VESSEL menu item that is still selected.
+                        // only when it is a Vessel menu item that is still selected.
                         if (VesselsTree != null)
                         {
                             if (VesselsTree.Vessels != null
                                 && VesselsTree.Vessels.SelectedItem != null
                                 && VesselsTree.Vessels.SelectedItem.Entity != null
-                                && VesselsTree.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(DataServices.Shared.Enumerations.Common.UserMenuItemType.VESSEL)
+                                && VesselsTree.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel)
                                 && VesselsTree.Vessels.SelectedItem.IsSelected)
                             {
                                 VesselsTree.IsVesselsOpen = false;

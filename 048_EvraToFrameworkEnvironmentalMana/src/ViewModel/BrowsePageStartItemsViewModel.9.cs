@@ -231,7 +231,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                             !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.Colombia) &&
                             !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.SouthKorea) &&
                             !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.Indonesia) &&
-                            !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.VesselGroups)))
+                            !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.VesselGroup)))
                         {
                             SideFilter.IsVesselsOpen = false;
                             // A vessel picked in the lookup takes precedence over the tree

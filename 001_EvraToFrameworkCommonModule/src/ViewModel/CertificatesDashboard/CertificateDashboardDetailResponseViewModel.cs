@@ -1263,7 +1263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CertificatesDashboard
                 nav.Filter.UserMenuItem=new UserMenuItem()
                 {
                     Identifier = selectedCraft.VesselId,
-                    UserMenuItemType = UserMenuItemType.VESSEL
+                    UserMenuItemType = UserMenuItemType.Vessel
                 };
                 // Tells the certificates view that it was opened from the vessel dashboard.
                 nav.IsFromVesselDashboard = true;

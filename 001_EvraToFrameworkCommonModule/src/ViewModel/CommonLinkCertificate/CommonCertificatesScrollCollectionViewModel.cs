@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             VesselPreview vesselDetail = null;
             // Header details are fetched only when the menu item is a vessel with a non-blank
             // identifier. In every other case an empty header view model is created.
-            if (_parameter != null && _parameter.MenuItem != null && !string.IsNullOrWhiteSpace(_parameter.MenuItem.Identifier) && _parameter.MenuItem.UserMenuItemType == UserMenuItemType.VESSEL)
+            if (_parameter != null && _parameter.MenuItem != null && !string.IsNullOrWhiteSpace(_parameter.MenuItem.Identifier) && _parameter.MenuItem.UserMenuItemType == UserMenuItemType.Vessel)
             {
                 AddIsBusy();
                 try

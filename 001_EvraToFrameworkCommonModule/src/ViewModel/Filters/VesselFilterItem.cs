@@ -342,7 +342,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                     resourceName = "FleetGeometry";
                     break;
                 case UserMenuItemType.VESSEL_TYPE_VESSEL_UNDER_COY_SELF:
-                case UserMenuItemType.VESSEL:
+                case UserMenuItemType.Vessel:
                 case UserMenuItemType.OFFICE_VESSEL_TYPE_VESSEL_UNDER_COY_SELF:
                 case UserMenuItemType.OFFICE_VESSEL:
                 case UserMenuItemType.OFFICE_FLEET_COY_VESSEL:

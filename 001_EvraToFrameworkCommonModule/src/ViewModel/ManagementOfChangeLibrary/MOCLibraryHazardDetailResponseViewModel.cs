@@ -1340,7 +1340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
                     return KPI.KPI_Nocolor;
                 case 3:
                 case 4:
-                    return KPI.KPI_Yellow;
+                    return KPI.KPIYellow;
                 case 5:
                 case 6:
                     return KPI.KPI_Red;

@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
             }
             else if (riskCount >= 3 && riskCount < 5)
             {
-                return EvraTo.Framework.Common.Model.KPI.KpiYellow;
+                return EvraTo.Framework.Common.Model.KPI.KPIYellow;
             }
             else if (riskCount >= 5 && riskCount < 7)
             {

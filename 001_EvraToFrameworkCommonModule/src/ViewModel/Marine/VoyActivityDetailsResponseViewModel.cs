@@ -667,12 +667,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
                 }
                 else if (PriorityId == AlertPriority.Low.GetKeyValue<AlertPriority>())
                 {
-                    PortAlertStatusKPI = KPI.KPI_GREEN;
+                    PortAlertStatusKPI = KPI.KPIGreen;
                     PortAlertStatusTooltip = AlertPriority.Low.GetDescription<AlertPriority>();
                 }
                 else if (PriorityId == AlertPriority.Normal.GetKeyValue<AlertPriority>())
                 {
-                    PortAlertStatusKPI = KPI.KPI_GREEN;
+                    PortAlertStatusKPI = KPI.KPIGreen;
                     PortAlertStatusTooltip = AlertPriority.Normal.GetDescription<AlertPriority>();
                 }
             }

@@ -104,17 +104,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 if (HealthColor == SentinelDashboardColor.Red.GetKeyValue())
                 {
                     _colorSortOrder = 1;
-                    _healthColorKPI = KPI.RED;
+                    _healthColorKPI = KPI.Red;
                 }
                 else if (HealthColor == SentinelDashboardColor.Amber.GetKeyValue())
                 {
                     _colorSortOrder = 2;
-                    _healthColorKPI = KPI.AMBER;
+                    _healthColorKPI = KPI.Amber;
                 }
                 else if (HealthColor == SentinelDashboardColor.Green.GetKeyValue())
                 {
                     _colorSortOrder = 3;
-                    _healthColorKPI = KPI.GREEN;
+                    _healthColorKPI = KPI.Green;
                 }
                 else
                 {

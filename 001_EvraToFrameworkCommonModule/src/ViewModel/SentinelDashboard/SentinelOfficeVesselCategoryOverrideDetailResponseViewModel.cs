@@ -376,7 +376,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 {
                     // This writes the backing field directly, so no change notification goes out
                     // per branch; one notification is raised after both mappings.
-                    _currentScoreColorKPI = KPI.RED;
+                    _currentScoreColorKPI = KPI.Red;
                 }
                 else if (CategoryCurrentScoreColor == EnumsHelper.GetKeyValue<SentinelDashboardColor>(SentinelDashboardColor.BLUE))
                 {
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 }
                 else if (CategoryCurrentScoreColor == EnumsHelper.GetKeyValue<SentinelDashboardColor>(SentinelDashboardColor.GREEN))
                 {
-                    _currentScoreColorKPI = KPI.GREEN;
+                    _currentScoreColorKPI = KPI.Green;
                 }
                 else
                 {
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             {
                 if (OverrideScoreColor == EnumsHelper.GetKeyValue<SentinelDashboardColor>(SentinelDashboardColor.RED))
                 {
-                    _overrideScoreColorKPI = KPI.RED;
+                    _overrideScoreColorKPI = KPI.Red;
                 }
                 else if (OverrideScoreColor == EnumsHelper.GetKeyValue<SentinelDashboardColor>(SentinelDashboardColor.BLUE))
                 {
@@ -405,7 +405,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 }
                 else if (OverrideScoreColor == EnumsHelper.GetKeyValue<SentinelDashboardColor>(SentinelDashboardColor.GREEN))
                 {
-                    _overrideScoreColorKPI = KPI.GREEN;
+                    _overrideScoreColorKPI = KPI.Green;
                 }
                 else
                 {

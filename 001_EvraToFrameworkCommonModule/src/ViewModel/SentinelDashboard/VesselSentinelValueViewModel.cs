@@ -204,11 +204,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 }
                 else if (this.SentinelTotalValueColor == EnumsHelper.GetKeyValue(SentinelDashboardColor.Amber))
                 {
-                    _shieldIconColorKPI = KPI.KPI_Amber;
+                    _shieldIconColorKPI = KPI.KPIAmber;
                 }
                 else if (this.SentinelTotalValueColor == EnumsHelper.GetKeyValue(SentinelDashboardColor.Green))
                 {
-                    _shieldIconColorKPI = KPI.KPI_Green;
+                    _shieldIconColorKPI = KPI.KPIGreen;
                 }
                 else
                 {

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 // wrapper must hold an entity before they are bound.
                 if (Entity.PriorityErr == "3" || Entity.PriorityErr == "2")
                 {
-                    return KPI.GREEN;
+                    return KPI.Green;
                 }
                 else if(Entity.PriorityErr == "1")
                 {
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     // green, one gives orange.
                     if (!string.IsNullOrWhiteSpace(Entity.ErrorMsg) && Entity.ErrorMsg.Split('¬').ToList().Count > 1)
                     {
-                        return KPI.GREEN;
+                        return KPI.Green;
                     }
                     return KPI.ORANGE;
                 }

@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         case 1:
           return KPI.ON;
         case 2:
-          return KPI.AMBER;
+          return KPI.Amber;
         case 3:
           return KPI.AMBER2;
         case 4:
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         case 5:
           return KPI.ALARM;
         default:
-          return KPI.AMBER;
+          return KPI.Amber;
       }
     }
 

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 _inspectionsFilter = null;
                 // The vessel menu item is set to the current vessel first, because the start
                 // parameters read _selectedVesselMenuItem when they are built.
-                setSelectedVesselMenuItem(UserMenuItemType.Vessels, _vesselName, _vesselId);
+                setSelectedVesselMenuItem(UserMenuItemType.Vessel, _vesselName, _vesselId);
                 InspectionsStartParameters inspectionsStartParameters = new InspectionsStartParameters(_fromDate, _toDate,
                   _vesselId, null, _inspectionsFilter, _selectedVesselMenuItem, "", "")
                 {

@@ -847,7 +847,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             {
                 if (this.Status.Equals("Approved"))
                 {
-                    this.StatusColor = KPI.GREEN;
+                    this.StatusColor = KPI.Green;
                 }
                 else if (this.Status.Equals("Pending"))
                 {

@@ -173,7 +173,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
                     break;
 
                 case UserMenuItemType.Fleet:
-                case UserMenuItemType.Subfleet:
+                case UserMenuItemType.SubFleet:
                 case UserMenuItemType.ListOfAssets:
                     iconTypeName = "FleetGeometry";
                     break;

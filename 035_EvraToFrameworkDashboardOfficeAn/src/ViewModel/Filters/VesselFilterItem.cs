@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
 
             switch (dataType)
             {
-                case UserMenuItemType.AllVessel:
+                case UserMenuItemType.AllVessels:
                     iconId = "AllVesselsGeometry";
                     break;
                 case UserMenuItemType.HomeOffice:

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                 decimal? thisValue = Balance;
                 if (!(thisValue == 0m))
                 {
-                    return KPI.BAD;
+                    return KPI.Bad;
                 }
 
                 return KPI.NONE;
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             get
             {
-                if (this.InhTotalBase.HasValue && (this.InhTotalBase.Value < 0m)) return KPI.BAD;
+                if (this.InhTotalBase.HasValue && (this.InhTotalBase.Value < 0m)) return KPI.Bad;
 
                 return KPI.NONE;
             }

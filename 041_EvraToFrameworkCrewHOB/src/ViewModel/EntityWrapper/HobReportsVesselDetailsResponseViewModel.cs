@@ -458,7 +458,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper
             // gives WHITE. If either count is null the result is WHITE. No change notification is
             // raised for this property when VesselBudgetCount or OnboardCrewCount change, so a
             // bound view keeps the colour it read last.
-            get { return VesselBudgetCount < OnboardCrewCount ? KPI.RED : KPI.WHITE; }
+            get { return VesselBudgetCount < OnboardCrewCount ? KPI.Red : KPI.WHITE; }
         }
 
         #endregion Property

@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
 
             UserMenuItem searchedVessel = new UserMenuItem
             {
-                UserMenuItemType = UserMenuItemType.Vessels,
+                UserMenuItemType = UserMenuItemType.Vessel,
                 DisplayText = selectedInspection.VesselName,
                 Identifier = selectedInspection.VesselId
             };

@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.WorkAndRest
                         reqParam.UserMenuItemType = UserMenuItemType.Dpa;
                         reqParam.Identifier = parameter.SelectedFilterId;
                         break;
-                    case QueryParameterType.Vessel: reqParam.UserMenuItemType = UserMenuItemType.Vessels; reqParam.Identifier = parameter.FltId; break;
+                    case QueryParameterType.Vessel: reqParam.UserMenuItemType = UserMenuItemType.Vessel; reqParam.Identifier = parameter.FltId; break;
                     case QueryParameterType.Fleet: reqParam.UserMenuItemType = UserMenuItemType.Fleet; reqParam.Identifier = parameter.FltId; break;
                 }
                 return reqParam;

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 				}
 
 				// Should never fall into this case - just in case
-				return KPI.WARNING;
+				return KPI.Warning;
 			}
 		}
 

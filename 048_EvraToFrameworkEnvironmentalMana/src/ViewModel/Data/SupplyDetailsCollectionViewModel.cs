@@ -137,7 +137,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         {
             if (token)
             {
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.VESSEL }, SelectedItem.VivId, null, null, true);
+                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel }, SelectedItem.VivId, null, null, true);
             }
         }
 

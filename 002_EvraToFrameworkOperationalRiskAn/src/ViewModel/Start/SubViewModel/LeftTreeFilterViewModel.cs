@@ -157,7 +157,7 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start.SubViewModel
                 {
                     Identifier = selectedItem.Entity.VesselId,
                     DisplayText = selectedItem.Entity.VesselName,
-                    UserMenuItemType = UserMenuItemType.Vessels
+                    UserMenuItemType = UserMenuItemType.Vessel
                 };
 
                 RaiseFilterChange();

@@ -250,7 +250,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.PendingReviews
 
             if (IsVesselView)
             {
-                vessel = new UserMenuItem() { UserMenuItemType = UserMenuItemType.Vessels, Identifier = _vesselId };
+                vessel = new UserMenuItem() { UserMenuItemType = UserMenuItemType.Vessel, Identifier = _vesselId };
             }
             else
             {

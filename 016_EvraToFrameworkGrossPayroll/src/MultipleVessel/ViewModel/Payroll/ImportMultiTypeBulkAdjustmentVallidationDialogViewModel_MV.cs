@@ -219,7 +219,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         StatusShortCode = "OP";
                         break;
                     case PayrollStatus.Submitted:
-                        StatusColour = KPI.KpiYellow;
+                        StatusColour = KPI.KPIYellow;
                         StatusShortCode = "SM";
                         break;
                     
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         StatusShortCode = "PS";
                         break;
                     case PayrollStatus.Confirmed:
-                        StatusColour = KPI.KpiGreen;
+                        StatusColour = KPI.KPIGreen;
                         StatusShortCode = "PC";
                         break;
                     case PayrollStatus.Posted:

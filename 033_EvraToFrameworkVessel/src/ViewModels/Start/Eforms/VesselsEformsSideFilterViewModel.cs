@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
             AddIsBusy();
             // The tree offers both office nodes and individual vessels.
             Vessels = new VesselFilters(NavigationContext, true,
-                new[] { UserMenuItemType.OFFICE_NODE, UserMenuItemType.VESSEL });
+                new[] { UserMenuItemType.OFFICE_NODE, UserMenuItemType.Vessel });
             // Subscribed before Initialise, so the completion callback cannot be missed.
             Vessels.Initialised += VesselTreeInitialised;
 
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 {
                     Identifier = VesselLookup.SelectedItem.Entity.VesselId,
                     DisplayText = VesselLookup.SelectedItem.Entity.VesselName,
-                    UserMenuItemType = UserMenuItemType.VESSEL
+                    UserMenuItemType = UserMenuItemType.Vessel
                 };
                 if (Vessels != null && Vessels.SelectedItem != null)
                 {

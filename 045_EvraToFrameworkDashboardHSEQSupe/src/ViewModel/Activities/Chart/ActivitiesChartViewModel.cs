@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cha
             if (Inspection.LastOccured == null)
                 return;
             var parentUserMenuItem = new UserMenuItem();
-            parentUserMenuItem.UserMenuItemType = UserMenuItemType.VESSEL;
+            parentUserMenuItem.UserMenuItemType = UserMenuItemType.Vessel;
             parentUserMenuItem.DisplayText = Inspection.VesselName;
             parentUserMenuItem.Identifier = Inspection.VesselId;
             // The same date is passed as both the start and the end of the range, so the
@@ -410,7 +410,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cha
             // Expects the selected row to be a FindingSummary.
             var Inspection = this.SelectedActivity as FindingSummary;
             var parentUserMenuItem = new UserMenuItem();
-            parentUserMenuItem.UserMenuItemType = UserMenuItemType.VESSEL;
+            parentUserMenuItem.UserMenuItemType = UserMenuItemType.Vessel;
             parentUserMenuItem.DisplayText = Inspection.VesselName;
             parentUserMenuItem.Identifier = Inspection.VesId;
             // Opens the inspection screen on the finding's inspection date and names the findings

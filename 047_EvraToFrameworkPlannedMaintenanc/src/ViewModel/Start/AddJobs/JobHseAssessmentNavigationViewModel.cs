@@ -170,7 +170,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             HseAsssessment.RiskType = "Low Risk : Acceptable";
                             HseAsssessment.RiskLevel = 1;
-                            HseAsssessment.RiskColor = KPI.GREEN;
+                            HseAsssessment.RiskColor = KPI.Green;
                             break;
                         }
 
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             HseAsssessment.RiskType = "Low to Medium : Acceptable - Action should be considered";
                             HseAsssessment.RiskLevel = 2;
-                            HseAsssessment.RiskColor = KPI.GREEN;
+                            HseAsssessment.RiskColor = KPI.Green;
                             break;
                         }
 
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             HseAsssessment.RiskType = "Medium Risk : Action required";
                             HseAsssessment.RiskLevel = 3;
-                            HseAsssessment.RiskColor = KPI.YELLOW;
+                            HseAsssessment.RiskColor = KPI.Yellow;
                             break;
                         }
 
@@ -194,7 +194,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             HseAsssessment.RiskType = "Medium to High : Action required";
                             HseAsssessment.RiskLevel = 4;
-                            HseAsssessment.RiskColor = KPI.YELLOW;
+                            HseAsssessment.RiskColor = KPI.Yellow;
                             break;
                         }
 
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             HseAsssessment.RiskType = "High Risk : Unacceptable";
                             HseAsssessment.RiskLevel = 5;
-                            HseAsssessment.RiskColor = KPI.RED;
+                            HseAsssessment.RiskColor = KPI.Red;
                             break;
                         }
                 }

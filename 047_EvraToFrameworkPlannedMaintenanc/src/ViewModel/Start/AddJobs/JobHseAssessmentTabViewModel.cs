@@ -129,7 +129,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     ResponsibilityIdentifier = "",
                     ResponsibilityDescription = "2ND ENG",
                     IsRequired = false,
-                    RiskColor = KPI.YELLOW
+                    RiskColor = KPI.Yellow
                 });
             }
         }

@@ -653,7 +653,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                     {
                         Identifier = _vesselId,
-                        UserMenuItemType = UserMenuItemType.VESSEL,
+                        UserMenuItemType = UserMenuItemType.Vessel,
                     },
                     QuantityRequired = x.QuantityRequired,
                     IsDeleted = x.IsDeleted,
@@ -857,7 +857,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 x.SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                 {
                     Identifier = _vesselId,
-                    UserMenuItemType = UserMenuItemType.VESSEL,
+                    UserMenuItemType = UserMenuItemType.Vessel,
                 }; x.RaiseItemDeleted += SelectedItemDeleted;
                 x.RaiseSelectedQuantityRequiredChanged += SelectedItemQuantityChanged;
                 x.SetStartMarkDirty();

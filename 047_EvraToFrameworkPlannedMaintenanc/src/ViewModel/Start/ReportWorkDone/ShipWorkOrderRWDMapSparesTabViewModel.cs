@@ -132,7 +132,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         {
             if (Parameter != null)
             {
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, Parameter.SystemAreaId, Parameter.PtrId, null, new UserMenuItem { Identifier = Parameter.VesId, UserMenuItemType = UserMenuItemType.VESSEL });
+                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, Parameter.SystemAreaId, Parameter.PtrId, null, new UserMenuItem { Identifier = Parameter.VesId, UserMenuItemType = UserMenuItemType.Vessel });
             }
         }
 

@@ -389,7 +389,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                 {
                     DisplayText = _vesselHeaderDetail.VesselDetail.Name,
                     Identifier = _vesselHeaderDetail.VesselDetail.Id,
-                    UserMenuItemType = UserMenuItemType.VESSEL,
+                    UserMenuItemType = UserMenuItemType.Vessel,
                 };
             }
             return null;

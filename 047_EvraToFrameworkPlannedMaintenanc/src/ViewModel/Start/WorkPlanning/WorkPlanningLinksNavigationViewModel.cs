@@ -352,15 +352,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             {
                 case 1:
                 case 2:
-                    return Common.Model.KPI.GREEN;
+                    return Common.Model.KPI.Green;
                 case 3:
                 case 4:
                     return Common.Model.KPI.ORANGE;
                 case 5:
                 case 6:
-                    return Common.Model.KPI.RED;
+                    return Common.Model.KPI.Red;
                 default:
-                    return Common.Model.KPI.GREEN;
+                    return Common.Model.KPI.Green;
             }
         }
         /// <summary>

@@ -177,7 +177,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                                     {
                                         DisplayText = SideFilterView.VesselLookup.SelectedItem.Entity.VesselName + " - " + SideFilterView.VesselLookup.SelectedItem.Entity.AccountingCompanyId,
                                         Identifier = SideFilterView.VesselLookup.SelectedItem.Entity.VesselId,
-                                        UserMenuItemType = UserMenuItemType.VesselDetail
+                                        UserMenuItemType = UserMenuItemType.VesselDetails
                                     };
                                     IsVesselSelected = true; 
                                 }
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                                     // Selecting a non-vessel entry clears IsVesselSelected but
                                     // leaves _vesselId unchanged unless the entry has an
                                     // identifier.
-                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetail);
+                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetails);
                                 }
                             }
                             else if(SideFilterView.Vessels is not null && SideFilterView.VesselLookup is not null && SideFilterView.VesselLookup.SelectedItem != null)
@@ -200,14 +200,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                                     {
                                         DisplayText = SideFilterView.VesselLookup.SelectedItem.Entity.VesselName + " - " + SideFilterView.VesselLookup.SelectedItem.Entity.AccountingCompanyId,
                                         Identifier = SideFilterView.VesselLookup.SelectedItem.Entity.VesselId,
-                                        UserMenuItemType = UserMenuItemType.VesselDetail
+                                        UserMenuItemType = UserMenuItemType.VesselDetails
                                     };
                                     IsVesselSelected = true;
                                 }
                                 else
                                 {
                                     SelectedVessel = SideFilterView.Vessels.SelectedItem.Entity;
-                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetail);
+                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetails);
                                 }
                             }
                             else
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                                 if (SideFilterView.Vessels is not null && SideFilterView.Vessels.SelectedItem is not null)
                                 {
                                     SelectedVessel = SideFilterView.Vessels.SelectedItem.Entity;
-                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetail);
+                                    IsVesselSelected = (SelectedVessel.UserMenuItemType == UserMenuItemType.VesselDetails);
                                     _vesselId = SelectedVessel.Identifier;
                                 }
                             }

@@ -775,15 +775,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             {
                 case 1:
                 case 2:
-                    return KPI.AMBER;
+                    return KPI.Amber;
                 case 3:
                 case 4:
                     return KPI.ORANGE;
                 case 5:
                 case 6:
-                    return KPI.RED;
+                    return KPI.Red;
                 default:
-                    return KPI.AMBER;
+                    return KPI.Amber;
             }
         }
 

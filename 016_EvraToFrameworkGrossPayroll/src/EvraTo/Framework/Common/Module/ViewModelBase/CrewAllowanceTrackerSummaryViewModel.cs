@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             if (StatusId == EnumsHelper.GetKeyValue(CrewAllowanceStatus.FILLED))
             {
-                StatusColour = KPI.GREEN;
+                StatusColour = KPI.Green;
             }
             if (StatusId == EnumsHelper.GetKeyValue(CrewAllowanceStatus.APPROVED))
             {

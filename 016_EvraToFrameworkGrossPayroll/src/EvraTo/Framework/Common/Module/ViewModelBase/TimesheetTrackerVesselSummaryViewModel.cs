@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // later edits to TimesheetStatusDescription do not recolour it.
             if (TimesheetStatusDescription == EnumsHelper.GetDescription(TimesheetTrackerStatus.Completed))
             {
-                StatusColour = KPI.GREEN;
+                StatusColour = KPI.Green;
             }
             if (TimesheetStatusDescription == EnumsHelper.GetDescription(TimesheetTrackerStatus.InProgress))
             {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             if (TimesheetStatusDescription == EnumsHelper.GetDescription(TimesheetTrackerStatus.AwaitingSendToOffice))
             {
-                StatusColour = KPI.AMBER;
+                StatusColour = KPI.Amber;
             }
             if (TimesheetStatusDescription == EnumsHelper.GetDescription(TimesheetTrackerStatus.AwaitingReceiptFromOffice))
             {
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             if (TimesheetStatusDescription == EnumsHelper.GetDescription(TimesheetTrackerStatus.AwaitingApproval))
             {
-                StatusColour = KPI.RED;
+                StatusColour = KPI.Red;
             }
 
         }
