@@ -517,7 +517,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         ShortCode = searchText
                     };
 
-                    data = await VMService.DataService.AccountServiceAPI.GetGeneralAuxListByTypePaged(request, AuxCodeType.HfmC1.ToString(),
+                    data = await VMService.DataService.AccountServiceAPI.GetGeneralAuxListByTypePaged(request, AuxCodeType.HFMC1.ToString(),
                         searchRequest.SearchText, cancelToken);
                 }
 
@@ -530,7 +530,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         ShortCode = searchText
                     };
 
-                    data = await VMService.DataService.AccountServiceAPI.GetGeneralAuxListByTypePaged(request, AuxCodeType.HfmC3.ToString(),
+                    data = await VMService.DataService.AccountServiceAPI.GetGeneralAuxListByTypePaged(request, AuxCodeType.HFMC3.ToString(),
                         searchRequest.SearchText, cancelToken);
                 }
             }

@@ -35,7 +35,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         MaterialCost = 23,
         None = 24,
         Normal = 25,
-        P = 26,
+        [EnumValueData(Name = "Posting", KeyValue = "P")]
+        P = Posting,
         Postable = 27,
         PostingAccount = 28,
         SpecialAccount = 29,

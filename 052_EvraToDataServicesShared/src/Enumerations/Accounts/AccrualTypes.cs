@@ -17,7 +17,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Other Accruals", KeyValue = "OtherAccruals")]
         OtherAccruals,
         InvoiceOrderAccruals = 3,
-        OtherAccrual = 4,
-        POAccruals = 5,
+        [EnumValueData(Name = "Other Accruals", KeyValue = "OtherAccruals")]
+        OtherAccrual = OtherAccruals,
+        [EnumValueData(Name = "PO Accrual", KeyValue = "POAccrual")]
+        POAccruals = POAccrual,
     }
 }

@@ -135,14 +135,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		GroupLookup = 84,
 		HFM1 = 85,
 		HFM3 = 86,
-		HFM_C1 = 87,
-		HFM_C3 = 88,
-		HfmC1 = 89,
-		HfmC3 = 90,
-		Hfmc1 = 91,
+		[EnumValueData(Name = "HFMC1", KeyValue = "HFMC1")]
+		HFM_C1 = HFMC1,
+		[EnumValueData(Name = "HFMC3", KeyValue = "HFMC3")]
+		HFM_C3 = HFMC3,
+		[EnumValueData(Name = "HFMC1", KeyValue = "HFMC1")]
+		HfmC1 = HFMC1,
+		[EnumValueData(Name = "HFMC3", KeyValue = "HFMC3")]
+		HfmC3 = HFMC3,
+		[EnumValueData(Name = "HFMC1", KeyValue = "HFMC1")]
+		Hfmc1 = HFMC1,
 		Hfmc1Lookup = 92,
 		Hfmc1ShortCode = 93,
-		Hfmc3 = 94,
+		[EnumValueData(Name = "HFMC3", KeyValue = "HFMC3")]
+		Hfmc3 = HFMC3,
 		Hfmc3Lookup = 95,
 		Hfmc3ShortCode = 96,
 		HfmcTypeOne = 97,
@@ -178,8 +184,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		VesselRecorded = 127,
 		VesselType = 128,
 		Vesselmgmt = 129,
-		Vessels = 130,
-		claims = 131,
+		[EnumValueData(Name = "Vessel", KeyValue = "Vessel")]
+		Vessels = Vessel,
+		[EnumValueData(Name = "Claims", KeyValue = "Claims")]
+		claims = Claims,
 
 	}
 

@@ -42,7 +42,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		AuthorisedPreCoding = 14,
 		AwaitingApprovalAdvances = 15,
 		AwaitingApprovalInvoices = 16,
-		Commitment = 17,
+		[EnumValueData(Name = "Commitments", KeyValue = "COMMIT")]
+		Commitment = Commitments,
 		CostApproval = 18,
 		CostApprovalInvoices = 19,
 		CrewAccrual = 20,

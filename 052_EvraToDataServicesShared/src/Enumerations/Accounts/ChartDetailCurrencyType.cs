@@ -32,7 +32,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         InvoiceCurrency = 18,
         Local = 19,
         M = 20,
-        Multicurrency = 21,
+        [EnumValueData(Name = "Multi currency", KeyValue = "2")]
+        Multicurrency = MultiCurrency,
         Multiple = 22,
         NotSpecified = 23,
         Origin = 24,

@@ -46,7 +46,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Dollar = 19,
         EURCurrency = 20,
         EURO = 21,
-        Eur = 22,
+        [EnumValueData(Name = "Euro", KeyValue = "EUR")]
+        Eur = EUR,
         Euro = 23,
         GroupCurrency = 24,
         HostCurrency = 25,
@@ -55,7 +56,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         TC = 28,
         USDCurrency = 29,
         USDollars = 30,
-        Usd = 31,
+        [EnumValueData(Name = "US Dollar", KeyValue = "USD")]
+        Usd = USD,
         UtilitySystemCode = 32,
 
     }

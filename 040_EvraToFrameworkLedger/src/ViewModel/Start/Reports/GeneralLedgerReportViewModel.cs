@@ -949,7 +949,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                 {
                     return ReportMaster.GeneralLedgerAuxFunctionDetail.GetKeyValue();
                 }
-                else if (selectedAuxType.Identifier == AuxCodeType.DEPARTMENT.GetKeyValue())
+                else if (selectedAuxType.Identifier == AuxCodeType.Department.GetKeyValue())
                 {
                     return ReportMaster.GeneralLedgerAuxDepartmentDetail.GetKeyValue();
                 }
@@ -997,7 +997,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                 {
                     return ReportMaster.General_ledger_Aux_Excel_FunctionDetail.GetKeyValue();
                 }
-                else if (selectedAuxType.Identifier == AuxCodeType.DEPARTMENT.GetKeyValue())
+                else if (selectedAuxType.Identifier == AuxCodeType.Department.GetKeyValue())
                 {
                     return ReportMaster.General_ledger_Aux_Excel_DepartmentDetail.GetKeyValue();
                 }

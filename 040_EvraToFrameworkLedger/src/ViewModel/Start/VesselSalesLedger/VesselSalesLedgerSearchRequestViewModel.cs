@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
         private SalesInvoiceStatusViewCategory? _selectedClientInvoiceStatus;
         /// <summary>
         /// Choosing a category writes it into the request and refreshes the dependent dates and
-        /// visibility flags. A null value is never kept: it falls back to OutStanding.
+        /// visibility flags. A null value is never kept: it falls back to Outstanding.
         /// </summary>
         public SalesInvoiceStatusViewCategory? SelectedClientInvoiceStatus
         {
@@ -108,8 +108,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                 }
                 else
                 {
-                    Entity.StatusCategory = SalesInvoiceStatusViewCategory.OutStanding;
-                    _selectedClientInvoiceStatus = SalesInvoiceStatusViewCategory.OutStanding;
+                    Entity.StatusCategory = SalesInvoiceStatusViewCategory.Outstanding;
+                    _selectedClientInvoiceStatus = SalesInvoiceStatusViewCategory.Outstanding;
                     RaisePropertyChanged(() => SelectedClientInvoiceStatus);
                 }
                 // The category decides which dates are used, so the dates go back to their
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
 
         public bool IsAtDateVisible
         {
-            get { return SelectedClientInvoiceStatus == SalesInvoiceStatusViewCategory.OutStanding; }
+            get { return SelectedClientInvoiceStatus == SalesInvoiceStatusViewCategory.Outstanding; }
         }
 
         public bool IsReceiptBankLookupVisible
@@ -207,8 +207,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
             Entity.AccountingCompanyId = accountingCompanyId;
             _clientInvoiceStatusList = EnumsHelper.GetValues<SalesInvoiceStatusViewCategory>().ToList();
             // SetDefaultParameters below sets the category to null, which brings it back to
-            // OutStanding.
-            SelectedClientInvoiceStatus = SalesInvoiceStatusViewCategory.OutStanding;
+            // Outstanding.
+            SelectedClientInvoiceStatus = SalesInvoiceStatusViewCategory.Outstanding;
             _chartHeaderId = chartHeaderId;
             BindData();
             SetDefaultParameters();
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                 {
                     SelectedclientInvoiceStatusCategoryList = _clientInvoiceStatusCategoryList.Where(x => x.StatusCategory == InvoiceStatusCategory.CreditNote.GetKeyValue()).Select(x => x).ToList();
                 }
-                if (SelectedClientInvoiceStatus == SalesInvoiceStatusViewCategory.OutStanding)
+                if (SelectedClientInvoiceStatus == SalesInvoiceStatusViewCategory.Outstanding)
                 {
                     SelectedclientInvoiceStatusCategoryList = _clientInvoiceStatusCategoryList.Where(x => x.StatusCategory == InvoiceStatusCategory.SalesInvoice.GetKeyValue()).Select(x => x).ToList();
                 }
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
 
         public void SetDefaultParameters()
         {
-            // Null is turned into OutStanding by the category setter, which also resets the dates,
+            // Null is turned into Outstanding by the category setter, which also resets the dates,
             // so SetDefaultDates below runs a second time.
             SelectedClientInvoiceStatus = null;
             SetDefaultDates();
