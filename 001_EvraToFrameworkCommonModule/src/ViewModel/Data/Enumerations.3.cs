@@ -638,8 +638,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             V,
             W,
             J,
-            APPROVED,
-            CONVERTTOORDER,
+            [EnumValueData(Name = "Approved", KeyValue = "GLAS00000053")]
+            APPROVED = Approved,
+            CONVERTTOORDER = 26,
             Quoted,
             SentAckNote,
             PartiallyAllocated,

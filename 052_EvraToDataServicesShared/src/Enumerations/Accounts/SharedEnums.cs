@@ -247,8 +247,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Finalized = 40,
         [EnumValueData(KeyValue = "41")]
         ForApproval = 41,
-        [EnumValueData(KeyValue = "30")]
-        INVOICE_PAID = 42,
+        [EnumValueData(Name="Invoice Paid", KeyValue= ("30"))]
+        INVOICE_PAID = InvoicePaid,
         [EnumValueData(KeyValue = "43")]
         InApproval = 43,
         [EnumValueData(KeyValue = "44")]
@@ -355,7 +355,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 
         [EnumValueData(Name="Partial Payment", KeyValue="Part Payment", LiveKeyValue="27")]
         PartialPayment,
-        APPROVED = 13,
+        [EnumValueData(Name="Approved", KeyValue="Approved", LiveKeyValue="10")]
+        APPROVED = Approved,
         AUTHORISED = 14,
         Allocated = 15,
         ApprovedDeferred = 16,
@@ -374,11 +375,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         MasterInvoice = 29,
         OnHold = 30,
         Outstanding = 31,
-        PAID = 32,
+        [EnumValueData(Name    = "Paid", KeyValue = ("Paid"), LiveKeyValue = ("30"))]
+        PAID = Paid,
         PARTLY_PAID = 33,
         PAYMENT_HELD = 34,
         PENDING = 35,
-        POSTED = 36,
+        [EnumValueData(Name="Posted", KeyValue="Posted", LiveKeyValue="20")]
+        POSTED = Posted,
         PartPaid = 37,
         PartialPaidVarianceApproved = 38,
         PartialPaidVarianceNotApproved = 39,
@@ -473,7 +476,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         OnHold = 43,
         OpenStatus = 44,
         Outstanding = 45,
-        PAID = 46,
+        [EnumValueData(Name = "Paid", KeyValue = ("Paid"))]
+        PAID = Paid,
         PAYMENT_BATCH = 47,
         PAYMENT_HELD = 48,
         PENDING = 49,
@@ -582,7 +586,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Completed = 6,
         Failed = 7,
         Fatal = 8,
-        Inprogress = 9,
+        [EnumValueData(Name="In Progress", KeyValue="GLAS00000001")]
+        Inprogress = InProgress,
         OK = 10,
         Pending = 11,
         Posted = 12,
@@ -850,7 +855,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         FATRF = 184,
         FC = 185,
         FQ = 186,
-        FR = 187,
+        [EnumValueData(Name = "Fund Request", KeyValue = ("FR"))]
+        FR = FundRequest,
         FUND_TRANSFER = 188,
         FromRev = 189,
         FundRecharge = 190,
@@ -869,11 +875,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         GroupInvoice = 203,
         GuaranteedHoldingsSPA = 204,
         H = 205,
-        IC = 206,
-        INTER_VESSEL = 207,
+        [EnumValueData(Name = "Interco Voucher", KeyValue = ("IC"))]
+        IC = IntercoVoucher,
+        [EnumValueData(Name = "Inter Vessel", KeyValue = ("IV"))]
+        INTER_VESSEL = InterVessel,
         INV = 208,
         INVIND = 209,
-        IV = 210,
+        [EnumValueData(Name = "Inter Vessel", KeyValue = ("IV"))]
+        IV = InterVessel,
         ImportJournal = 211,
         InterAccount = 212,
         InterCoReversing = 213,

@@ -48,8 +48,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         ShorebasedOfficer,
         Suez,
         TDMS,
-        TECHNICAL,
-        TechnicalShorebased,
+        [EnumValueData(Name = "Technical", KeyValue = "TECH")]
+        TECHNICAL = Technical,
+        TechnicalShorebased = 38,
         Tms,
         Unknown,
         VesselAccountAdministrator,

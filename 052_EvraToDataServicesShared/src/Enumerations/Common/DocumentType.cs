@@ -24,8 +24,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [EnumValueData(KeyValue = "3")]
         MarineGuidance,
         [EnumValueData(KeyValue = "2")]
-        WebLink,
+        WebLink = Weblink,
         [EnumValueData(KeyValue = "3")]
-        WebDocument,
+        WebDocument = 7,
     }
 }

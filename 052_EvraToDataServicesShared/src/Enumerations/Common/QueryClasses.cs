@@ -145,7 +145,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Account = 11,
         AccountsFleet = 12,
         AccountsManagers = 13,
-        C = 14,
+        [DataServices.Shared.DataAttributes.EnumValueData(Name = "Client", KeyValue = "C")]
+        C = Client,
         ClaimsManagers = 15,
         ClientFleet = 16,
         Clientfleet = 17,
@@ -168,7 +169,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Technical = 34,
         TechnicalFleet = 35,
         UserFleet = 36,
-        Users = 37,
+        [DataServices.Shared.DataAttributes.EnumValueData(Name = "User", KeyValue = "U")]
+        Users = User,
         UsersFleet = 38,
     }
 

@@ -36,7 +36,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Standard = 18,
         StandardPlus = 19,
         Stat = 20,
-        URGENT = 21,
+        [EnumValueData(Name = "Urgent", KeyValue = "Urgent")]
+        URGENT = Urgent,
         VeryUrgent = 22,
     }
 }

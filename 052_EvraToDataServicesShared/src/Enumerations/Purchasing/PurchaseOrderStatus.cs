@@ -125,7 +125,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         ConfirmedInVoyage = 66,
         CreateEnquiry = 67,
         CreatedInPorts = 68,
-        DW = 69,
+        [EnumValueData(Name = "Delivery to Warehouse", KeyValue = "DW")]
+        DW = DeliveryToWarehouse,
         Decline = 70,
         Declined = 71,
         DeclinedSupplierNotify = 72,
@@ -244,7 +245,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Revert = 185,
         Revised = 186,
         SPLIT = 187,
-        SW = 188,
+        [EnumValueData(Name = "Stored at Warehouse", KeyValue = "SW")]
+        SW = StoredAtWarehouse,
         ScheduledForDelivery = 189,
         SendEnquiry = 190,
         SendToSupplier = 191,

@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             }
             else
             {
-                companySearchRequest.CmtIds = new List<string>{CompanyTypeEnum.AGENT.GetKeyValue(), CompanyTypeEnum.CLIENT.GetKeyValue()};
+                companySearchRequest.CmtIds = new List<string>{CompanyTypeEnum.AGENT.GetKeyValue(), CompanyTypeEnum.Client.GetKeyValue()};
 
             }
 

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         // When editing is enabled, child voucher handling is offered only for a
                         // voucher that is new, or that is neither a child voucher nor posted or
                         // exported.
-                        IsChildVoucher = ((generalLedger != null && (generalLedger.IsChildVoucher == true || generalLedger.Status == GLVoucherStatus.POSTED || generalLedger.Status == GLVoucherStatus.EXPORTED)) ? false : true);
+                        IsChildVoucher = ((generalLedger != null && (generalLedger.IsChildVoucher == true || generalLedger.Status == GLVoucherStatus.Posted || generalLedger.Status == GLVoucherStatus.EXPORTED)) ? false : true);
                     }
 
                 }
@@ -432,7 +432,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 {
                     // The posted status is set before Save, and the flag tells Save which action
                     // started it.
-                    _voucher.Entity.Status = GLVoucherStatus.POSTED;
+                    _voucher.Entity.Status = GLVoucherStatus.Posted;
                     _savingAsApproved = true;
                     await Save();
                 }

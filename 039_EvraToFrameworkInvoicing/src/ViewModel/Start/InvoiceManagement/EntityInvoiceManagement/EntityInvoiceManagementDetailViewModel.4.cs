@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 {
                     FetchAPValid = false,
                     FetchOnlyActivatedAccountingCompanies = true,
-                    CompanyTypeIds = new List<string>() { CompanyTypeEnum.Clients.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() },
+                    CompanyTypeIds = new List<string>() { CompanyTypeEnum.Client.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() },
                     FetchActiveCompServType = false,
                     FetchDefaultCredit = false
                 };
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 {
                     FetchAPValid = true,
                     FetchOnlyActivatedAccountingCompanies = true,
-                    CompanyTypeIds = new List<string>() { CompanyTypeEnum.Clients.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() },
+                    CompanyTypeIds = new List<string>() { CompanyTypeEnum.Client.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() },
                     FetchActiveCompServType = false,
                     FetchDefaultCredit = false
                 };
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 List<ChartAccountDetailResponse> recoveryChartAccountDetail = new List<ChartAccountDetailResponse>();
                 List<CompanySearchResponse> rechargeCompany = await rechargeTask ?? new List<CompanySearchResponse>();
                 List<CompanySearchResponse> recoveryCompany = await recoveryTask ?? new List<CompanySearchResponse>();
-                List<string> rechargeRecoveryType = new List<string>() { CompanyTypeEnum.Clients.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() };
+                List<string> rechargeRecoveryType = new List<string>() { CompanyTypeEnum.Client.GetKeyValue(), CompanyTypeEnum.GroupCompanies.GetKeyValue(), CompanyTypeEnum.VesselOwners.GetKeyValue() };
                 List<FNAttributeLookupCodeDetails> crewSpecificAccountType = await crewSpecificAccountTypeTask ?? new List<FNAttributeLookupCodeDetails>();
                 List<AcccompanyAuxMain> accCompanyEntityAux = await accCompanyEntityAuxTask ?? new List<AcccompanyAuxMain>();
                 List<RechargeDetailsFromChartHeaderResponse> rechargeDetailsFromChartHeader = new List<RechargeDetailsFromChartHeaderResponse>();
@@ -819,7 +819,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                                     AppendError(ref item.Errors, "Group company missing in chart header.");
                                 }
                             }
-                            if (item.IndRechargeType == CompanyTypeEnum.Clients.GetKeyValue())
+                            if (item.IndRechargeType == CompanyTypeEnum.Client.GetKeyValue())
                             {
                                 if (rechargeAccount == null || string.IsNullOrWhiteSpace(rechargeAccount.ChartHeaderClientRechargeAccountId))
                                 {
