@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The alert comes first and the change message second, so the user sees the result
                 // before listeners begin to reload.
-                this.VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "Success! This document has been un-archived.");
+                this.VMService.DialogService.AlertOnUI(MessageType.Success, "Success! This document has been un-archived.");
                 // PARTIAL tells listeners that this entity changed, so they can refresh the
                 // archive list or the document state. This is the only place this class sends a
                 // change.

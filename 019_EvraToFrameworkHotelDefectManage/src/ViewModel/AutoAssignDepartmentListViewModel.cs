@@ -143,7 +143,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
 
             if (response != null && response.Result)
             {
-                VMService.DialogService.AlertOnUI(MessageType.SUCCESS, changed.Any(x => x.IsDeleted) ? Messages.AutoAssignDepartmentDeletedSuccessfully : Messages.AutoAssignDepartmentSaveSuccessfully);
+                VMService.DialogService.AlertOnUI(MessageType.Success, changed.Any(x => x.IsDeleted) ? Messages.AutoAssignDepartmentDeletedSuccessfully : Messages.AutoAssignDepartmentSaveSuccessfully);
                 await LoadAsync();
             }
             else if (response != null)

@@ -202,7 +202,7 @@ namespace EvraTo.Tests.Modules
                 var saved = JArray.Parse(host.BodyOf("SaveAutoAssignDepartments")).Single();
                 Assert.Equal("A2", (string)saved["HaoId"]);
                 Assert.True((bool)saved["IsDeleted"]);
-                Assert.Equal("SUCCESS: Auto Assign Department deleted successfully.", host.Dialogs.Alerts.Single());
+                Assert.Equal("Success: Auto Assign Department deleted successfully.", host.Dialogs.Alerts.Single());
             }
         }
 

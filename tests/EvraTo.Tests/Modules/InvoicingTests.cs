@@ -540,7 +540,7 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=EntityInvoiceComparator_PDF"));
                 var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
-                Assert.Equal("PDF", request["ReportFormat"].Type == JTokenType.String ? (string)request["ReportFormat"] : ((ReportExportTypes)(int)request["ReportFormat"]).ToString());
+                Assert.Equal("PDF", request["ReportFormat"].Type == JTokenType.String ? (string)request["ReportFormat"] : ((ReportExportTypes)(int)request["ReportFormat"]).GetDescription());
                 Assert.Equal("C01", (string)request["ReportParameters"][0]["ValueToSet"][0]);
                 Assert.False(request["ReportParameters"][1]["ValueToSet"]?.HasValues ?? false);
                 Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.First());
@@ -691,7 +691,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=EXCEPTION_INVOICE_REPORT"));
                 var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
                 Assert.Equal(new[] { "O1", "London" }, request["ReportParameters"].Select(p => (string)p["ValueToSet"][0]));
-                Assert.Equal("SUCCESS: Report print request has been queued for processing.", host.Dialogs.Alerts.Last());
+                Assert.Equal("Success: Report print request has been queued for processing.", host.Dialogs.Alerts.Last());
             }
         }
 

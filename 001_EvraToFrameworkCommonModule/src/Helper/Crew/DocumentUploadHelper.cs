@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
             }
             if (!string.IsNullOrWhiteSpace(invalidReason))
             {
-                VMService.DialogService.AlertOnUI(MessageType.WARNING, invalidReason.Trim());
+                VMService.DialogService.AlertOnUI(MessageType.Warning, invalidReason.Trim());
             }
             return items;
         }
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
             }
             if (!string.IsNullOrWhiteSpace(invalidReason))
             {
-                VMService.DialogService.AlertOnUI(MessageType.WARNING, invalidReason.Trim());
+                VMService.DialogService.AlertOnUI(MessageType.Warning, invalidReason.Trim());
             }
             return items;
         }

@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 // is shown as information.
                 if (result != null && string.IsNullOrWhiteSpace(result.Result))
                 {
-                    VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "Voucher(s) unlocked successfully.");
+                    VMService.DialogService.AlertOnUI(MessageType.Success, "Voucher(s) unlocked successfully.");
                     // The grid refresh and the count refresh run together, and RefreshCount is
                     // called here without a null check.
                     if (RefreshAfterLockInProcessReqIsUnlocked != null)

@@ -237,7 +237,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             // this branch still shows the success message.
             if (approveHoursStatus != null)
             {
-                VMService.DialogService.AlertOnUI(MessageType.success, "Committed hours have been approved. Hours without mandatory comments have not been approved.");
+                VMService.DialogService.AlertOnUI(MessageType.Success, "Committed hours have been approved. Hours without mandatory comments have not been approved.");
 
                 if (RefreshCrewHoursDetails != null)
                     RefreshCrewHoursDetails();
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             // reports a failure.
             if (unApproveHoursStatus != null && unApproveHoursStatus.OperationSuccess)
             {
-                VMService.DialogService.AlertOnUI(MessageType.success, "Unapprove Hours successfully.");
+                VMService.DialogService.AlertOnUI(MessageType.Success, "Unapprove Hours successfully.");
 
                 if (RefreshCrewHoursDetails != null)
                     RefreshCrewHoursDetails();

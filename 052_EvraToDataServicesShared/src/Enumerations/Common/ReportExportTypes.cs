@@ -39,12 +39,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         WordDOCX,
         AcrobatPdf = 10,
         Attach = 11,
-        Csv = 12,
+        [EnumValueData(Name = "CSV", KeyValue = ".csv")]
+        Csv = CSV,
         DOCX = 13,
-        Doc = 14,
+        [EnumValueData(Name = "Word", KeyValue = ".doc")]
+        Doc = Word,
         Document = 15,
         Docx = 16,
-        EXCEL = 17,
+        [EnumValueData(Name = "Excel", KeyValue = ".xls")]
+        EXCEL = Excel,
         EXCELOLDBIFF = 18,
         EXCELOPENXML = 19,
         ExcelOpenXML = 20,
@@ -57,17 +60,24 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         NotSpecified = 27,
         PDFDocument = 28,
         PDFFormat = 29,
-        Pdf = 30,
+        [EnumValueData(Name = "PDF", KeyValue = ".pdf")]
+        Pdf = PDF,
         PdfLandscape = 31,
         PdfPrinted = 32,
         Pptx = 33,
-        WORD = 34,
+        [EnumValueData(Name = "Word", KeyValue = ".doc")]
+        WORD = Word,
         WORDOPENXML = 35,
         WordOpenXml = 36,
-        XLS = 37,
-        XLSX = 38,
-        Xls = 39,
-        Xlsx = 40,
-        pdf = 41,
+        [EnumValueData(Name = "Excel", KeyValue = ".xls")]
+        XLS = Excel,
+        [EnumValueData(Name = "ExcelXLSX", KeyValue = ".xlsx")]
+        XLSX = ExcelXLSX,
+        [EnumValueData(Name = "Excel", KeyValue = ".xls")]
+        Xls = Excel,
+        [EnumValueData(Name = "ExcelXLSX", KeyValue = ".xlsx")]
+        Xlsx = ExcelXLSX,
+        [EnumValueData(Name = "PDF", KeyValue = ".pdf")]
+        pdf = PDF,
     }
 }

@@ -659,7 +659,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         InspectionReport = 357,
         InspectionSectionRatings = 358,
         InspectionTemplateDocument = 359,
-        Inspections = 360,
+        [EnumValueData(Name = "Inspection", KeyValue = "Inspection"), CloudDocument(Prefix = "", CloudFolder = Enumerations.Storage.CloudFolder.VEntity)]
+        Inspections = Inspection,
         InsuranceClaimDocuments = 361,
         InsuranceEnquiry = 362,
         Investigation = 363,
@@ -815,7 +816,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Undefined = 513,
         UnplannedWorkOrder = 514,
         UploadByUser = 515,
-        VESSEL = 516,
+        [EnumValueData(Name = "Vessel", KeyValue = "Vessel"), CloudDocument(Prefix = "", CloudFolder = Enumerations.Storage.CloudFolder.VEntity)]
+        VESSEL = Vessel,
         VESSELEPERMIT = 517,
         VESSELPERFORMANCE = 518,
         VESSEL_PERFORMANCE = 519,

@@ -118,11 +118,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         BMP = 33,
         Bmp = 34,
         DATA_SERVICE_DOCUMENT = 35,
-        DOC = 36,
+        [EnumValueData(Name = "application/msword", KeyValue = ".doc")]
+        DOC = Doc,
         DOCUMENT_GIF = 37,
         DOCUMENT_PNG = 38,
         DOCUMENT_XLS = 39,
-        DOCX = 40,
+        [EnumValueData(Name = "application/vnd.openxmlformats-officedocument.wordprocessingml.document", KeyValue = ".docx")]
+        DOCX = Docx,
         DWG = 41,
         Dwg = 42,
         EXCEL = 43,
@@ -133,8 +135,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         GIF = 48,
         HTM = 49,
         Html = 50,
-        JPEG = 51,
-        JPG = 52,
+        [EnumValueData(Name = "image/jpeg", KeyValue = ".jpeg")]
+        JPEG = Jpeg,
+        [EnumValueData(Name = "image/jpeg", KeyValue = ".jpg")]
+        JPG = Jpg,
         MP3 = 53,
         MSTOPDF = 54,
         Msg = 55,
@@ -142,9 +146,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Odp = 57,
         Ods = 58,
         Odt = 59,
-        PDF = 60,
-        PDf = 61,
-        PNG = 62,
+        [EnumValueData(Name = "application/pdf", KeyValue = ".pdf")]
+        PDF = Pdf,
+        [EnumValueData(Name = "application/pdf", KeyValue = ".pdf")]
+        PDf = Pdf,
+        [EnumValueData(Name = "image/png", KeyValue = ".png")]
+        PNG = Png,
         POWER_POINT = 63,
         POWER_POINT_2007 = 64,
         Ppt = 65,
@@ -165,7 +172,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Xml = 80,
         ZIP = 81,
         Zip = 82,
-        pdf = 83,
+        [EnumValueData(Name = "application/pdf", KeyValue = ".pdf")]
+        pdf = Pdf,
 
     }
 }

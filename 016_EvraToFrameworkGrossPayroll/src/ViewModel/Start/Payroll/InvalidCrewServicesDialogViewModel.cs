@@ -183,7 +183,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
             if (!string.IsNullOrWhiteSpace(path))
             {
-                VMService.DialogService.AlertOnUI(Common.Model.MessageType.SUCCESS, "Data Exported successfully.");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Data Exported successfully.");
                 Process.Start(path);
             }
         }

@@ -142,7 +142,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
             // shown.
             if (response != null)
             {
-                VMService.DialogService.AlertOnUI(Common.Model.MessageType.SUCCESS, "Links Updated successfully");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Links Updated successfully");
             }
         }
 

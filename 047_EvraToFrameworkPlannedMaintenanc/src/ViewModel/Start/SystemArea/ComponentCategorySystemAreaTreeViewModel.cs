@@ -304,7 +304,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SystemArea
                         {
                             if (SelectedCategoryComponent.IsComponent)
                             {
-                                VMService.DialogService.AlertOnUI(MessageType.warning, "Component can be added only to a sub level system area.");
+                                VMService.DialogService.AlertOnUI(MessageType.Warning, "Component can be added only to a sub level system area.");
                             }
                             else
                             {
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SystemArea
                     }
                     else
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.warning, "Component can be added only to a sub level system area.");
+                        VMService.DialogService.AlertOnUI(MessageType.Warning, "Component can be added only to a sub level system area.");
                     }
                 }
             }

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
                 if (response != null)
                 {
 
-                    VMService.DialogService.AlertOnUI(Common.Model.MessageType.SUCCESS, "Report unlinked successfully.");
+                    VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Report unlinked successfully.");
 
                     Refresh();
                 }

@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
                     RemoveIsBusy();
                     if (reportResponse.IsSuccess)
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "The exception invoice report has been downloaded successfully.");
+                        VMService.DialogService.AlertOnUI(MessageType.Success, "The exception invoice report has been downloaded successfully.");
                     }
                     else
                     {
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
                     // report is ready.
                     SendRequestMessenger();
 
-                    VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "Report print request has been queued for processing.");
+                    VMService.DialogService.AlertOnUI(MessageType.Success, "Report print request has been queued for processing.");
                 }
             }
         }

@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
                     RemoveIsBusy();
                     if (reportResponse.IsSuccess)
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "The invoice comparator report has been downloaded successfully.");
+                        VMService.DialogService.AlertOnUI(MessageType.Success, "The invoice comparator report has been downloaded successfully.");
                     }
                     else
                     {
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
                 {
                     SendRequestMessenger();
 
-                    VMService.DialogService.AlertOnUI(MessageType.SUCCESS, "Report print request has been queued for processing.");
+                    VMService.DialogService.AlertOnUI(MessageType.Success, "Report print request has been queued for processing.");
                 }
             }
         }

@@ -1977,7 +1977,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             if (response != null && response.RecordsAffected > 0)
             {
-                VMService.DialogService.AlertOnUI(Common.Model.MessageType.SUCCESS, "Adhoc job rejected successfully.");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Adhoc job rejected successfully.");
                 ClearAllIsDirty();
                 RaiseOnWorkPlanningJobSaved();
                 CloseAfterSave();
@@ -2040,7 +2040,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             if (response != null && response.RecordsAffected > 0)
             {
-                VMService.DialogService.AlertOnUI(Common.Model.MessageType.SUCCESS, "Adhoc job reopened successfully.");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Adhoc job reopened successfully.");
                 ClearAllIsDirty();
                 RaiseOnWorkPlanningJobSaved();
                 CloseAfterSave();

@@ -707,7 +707,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
             }
             if (response != null && response.Result)
             {
-                VMService.DialogService.AlertOnUI(MessageType.SUCCESS,
+                VMService.DialogService.AlertOnUI(MessageType.Success,
                     string.Format("Links mapped to {0} successfully.", Title));
             }
         }

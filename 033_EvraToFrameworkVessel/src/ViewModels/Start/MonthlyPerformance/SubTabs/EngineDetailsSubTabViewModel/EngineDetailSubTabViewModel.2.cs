@@ -748,9 +748,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
             // coolers, then turbochargers. The return value does not depend on showAlert.
             if (showAlert)
             {
-                if (!cylinderFlag) VMService.DialogService.AlertOnUI(MessageType.warning, string.Format("Enter all mandatory fields for {0}", "Cylinders Grid"));
-                if (!airCooler) VMService.DialogService.AlertOnUI(MessageType.warning, string.Format("Enter all mandatory fields for {0}", "Air Coolers Grid"));
-                if (!turboCharger) VMService.DialogService.AlertOnUI(MessageType.warning, string.Format("Enter all mandatory fields for {0}", "Turbo Chargers Grid"));
+                if (!cylinderFlag) VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Enter all mandatory fields for {0}", "Cylinders Grid"));
+                if (!airCooler) VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Enter all mandatory fields for {0}", "Air Coolers Grid"));
+                if (!turboCharger) VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Enter all mandatory fields for {0}", "Turbo Chargers Grid"));
             }
 
             return cylinderFlag && airCooler && turboCharger;
