@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else
                 {
-                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Day)).AddDays(-1);
+                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Days)).AddDays(-1);
                 }
                 // The grace period narrows the window on both sides. With a grace of 2 days, a
                 // start of 10 Mar and an end of 9 Apr, the checked window is 12 Mar to 7 Apr, so

@@ -1152,7 +1152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // issue date.
                     CrdExpiry = CrdIssued.GetValueOrDefault().AddDays(_selectedDocument.Entity.DocExpiryLength * 7);
                 }
-                else if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Day)))
+                else if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Days)))
                 {
                     // The length is added as days directly. A unit value matching none of Month,
                     // Week or Day leaves CrdExpiry unchanged.

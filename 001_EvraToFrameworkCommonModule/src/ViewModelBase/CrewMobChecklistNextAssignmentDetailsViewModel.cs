@@ -1268,10 +1268,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     PlanningStatusShortCode = EnumsHelper.GetDescription(CrewPlanningStatus.SIGNEDOFF);
                     PlanningStatusDescription = CrewPlanningStatus.SIGNEDOFF.ToString();
                 }
-                else if (this.CsaId == EnumsHelper.GetKeyValue(CrewPlanningStatus.REJECTED))
+                else if (this.CsaId == EnumsHelper.GetKeyValue(CrewPlanningStatus.Rejected))
                 {
-                    PlanningStatusShortCode = EnumsHelper.GetDescription(CrewPlanningStatus.REJECTED);
-                    PlanningStatusDescription = CrewPlanningStatus.REJECTED.ToString();
+                    PlanningStatusShortCode = EnumsHelper.GetDescription(CrewPlanningStatus.Rejected);
+                    PlanningStatusDescription = CrewPlanningStatus.Rejected.ToString();
                 }
                 else if (this.CsaId == EnumsHelper.GetKeyValue(CrewPlanningStatus.WL))
                 {

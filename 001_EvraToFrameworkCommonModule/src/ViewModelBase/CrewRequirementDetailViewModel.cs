@@ -1135,12 +1135,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // therefore depends on how the helper treats a key with no matching enum value.
             RequirementStatusDescription = EnumsHelper.GetEnumNameFromKeyValue(typeof(RecruitmentStatus), RequirementStatusId.ToString());
 
-            // Defaults the unit to the description of ContractLengthUnit.Day only when none is
+            // Defaults the unit to the description of ContractLengthUnit.Days only when none is
             // set. Because this goes through the property setter, it can mark the wrapper dirty if
             // dirty-marking is already active (isStartMarkingDirty).
             if (string.IsNullOrWhiteSpace(ContractLengthUnit))
             {
-                ContractLengthUnit = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Day);
+                ContractLengthUnit = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Days);
             }
 
             // HasNationality is computed once here from CrewNationalities. Later changes to

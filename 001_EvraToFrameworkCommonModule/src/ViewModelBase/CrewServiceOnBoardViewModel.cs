@@ -770,12 +770,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // paid-period guards return to these defaults rather than to blank.
             if (string.IsNullOrWhiteSpace(ExtensionUnit))
             {
-                ExtensionUnit = EnumsHelper.GetDescription(ContractLengthUnit.Day);
+                ExtensionUnit = EnumsHelper.GetDescription(ContractLengthUnit.Days);
             }
 
             if (string.IsNullOrWhiteSpace(InitialContractLengthUnit))
             {
-                InitialContractLengthUnit = EnumsHelper.GetDescription(ContractLengthUnit.Day);
+                InitialContractLengthUnit = EnumsHelper.GetDescription(ContractLengthUnit.Days);
             }
 
             if (Entity != null && Entity.CrewServiceDetailExtensions != null && Entity.CrewServiceDetailExtensions.Any())
@@ -839,7 +839,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (value == null)
             {
                 // A cleared unit falls back to Day.
-                value = EnumsHelper.GetKeyValue(ContractLengthUnit.Day);
+                value = EnumsHelper.GetKeyValue(ContractLengthUnit.Days);
             }
         }
 
@@ -883,7 +883,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (value == null)
             {
-                value = EnumsHelper.GetKeyValue(ContractLengthUnit.Day);
+                value = EnumsHelper.GetKeyValue(ContractLengthUnit.Days);
             }
         }
 
@@ -1275,7 +1275,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             switch (daysUnit)
             {
-                case ContractLengthUnit.Day:
+                case ContractLengthUnit.Days:
                     return startDate.AddDays(days);
                 case ContractLengthUnit.Week:
                     return startDate.AddDays(days * (int)daysUnit);

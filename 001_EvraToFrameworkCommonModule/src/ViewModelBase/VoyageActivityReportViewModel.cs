@@ -1302,10 +1302,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     case PositionListEventStatus.FAOP:
                         return reportEvent.IsEstimatedEventDate ? (isSeaPassage ? "ETD" : "ETS") : "F.A.O.P.";
 
-                    case PositionListEventStatus.Berthed:
+                    case PositionListEventStatus.BERTHED:
                         return reportEvent.IsEstimatedEventDate ? "ETB" : "BTHD";
 
-                    case PositionListEventStatus.Unberthed:
+                    case PositionListEventStatus.UNBERTHED:
                         return reportEvent.IsEstimatedEventDate ? "ETD BRTH" : "UNBTHD";
 
                     default:

@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         /// <summary>
         /// Name and KeyValue both repeat the member name, and the integers 0 to 8 are explicit, so
-        /// reordering the lines keeps each value.
+        /// reordering the lines keeps each value. CrewLineUp is CrewLineup under another spelling.
         /// </summary>
         public enum PortPlanningModules
         {
@@ -282,8 +282,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Certificate,
             Contracts,
             CrewChanges,
-            CrewLineUp,
-            Defects,
+            [EnumValueData(Name = "CrewLineup", KeyValue = "CrewLineup")]
+            CrewLineUp = CrewLineup,
+            Defects = 14,
             ExpectedDeliveries,
             Inspection,
             Inspections,

@@ -61,7 +61,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         Available = 16,
         Deboarded = 17,
         Embarked = 18,
-        OnBoard = 19,
+        [DataAttributes.EnumValueData(Name = "ONBOARD", KeyValue = "OB")]
+        OnBoard = Onboard,
         Optimised = 20,
         RequiredRelief = 21,
         WaitingForVessel = 22,

@@ -50,7 +50,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [EnumValueData(Name = "Wet Vessels", KeyValue = "W")]
         WetVessels,
-        OffShore = 14,
+        [EnumValueData(Name = "Offshore", KeyValue = "DO")]
+        OffShore = Offshore,
 
     }
 

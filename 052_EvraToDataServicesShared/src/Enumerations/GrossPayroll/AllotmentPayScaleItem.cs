@@ -19,7 +19,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Other Deduction", KeyValue = "ODES00000001", LiveKeyValue = "Other Deduction")]
         OtherDeduction,
         Allotment = 5,
-        Fixed_Allotment = 6,
+        [EnumValueData(Name = "Fixed", KeyValue = "GLAS00000004", LiveKeyValue = "Allotment (Fixed)")]
+        Fixed_Allotment = FixedAllotment,
 
 
     }

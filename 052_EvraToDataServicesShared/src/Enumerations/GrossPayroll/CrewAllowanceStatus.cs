@@ -18,7 +18,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         Approved,
         [EnumValueData(Name = "Revision In Progress", KeyValue = "GLAS00000041")]
         RevisionInProgress,
-        APPROVED = 4,
+        [EnumValueData(Name = "Approved", KeyValue = "GLAS00000042")]
+        APPROVED = Approved,
         ApprovedCompleted = 5,
         Draft = 6,
         FILLED = 7,

@@ -5,9 +5,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
     /// <summary>
     /// Kinds of crew pay transaction. The stored key is the numeric value written as a string, so
     /// renumbering a member changes its stored code too. A member that names the same pay attribute
-    /// as another (Expenses and Expense, DEDUCTION and Deduction, PayrollContribution and
-    /// Contribution, AdditionalEarnings and AdditionalEarning, EarningContractual and
-    /// ContractualEarning) carries that member's key instead of its own number.
+    /// as another (Expenses and Expense, PayrollContribution and Contribution, AdditionalEarnings
+    /// and AdditionalEarning, EarningContractual and ContractualEarning) carries that member's key
+    /// instead of its own number; DEDUCTION is Deduction itself.
     /// </summary>
     public enum CrewTransactionType
     {
@@ -37,8 +37,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         ContractualEarning = 11,
         [EnumValueData(KeyValue = "12")]
         ContractualPayment = 12,
-        [EnumValueData(KeyValue = "0")]
-        DEDUCTION = 13,
+        [EnumValueData(Name = "Deduction", KeyValue = "0")]
+        DEDUCTION = Deduction,
         [EnumValueData(KeyValue = "14")]
         Deducted = 14,
         [EnumValueData(KeyValue = "15")]

@@ -25,7 +25,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         FAIL = 9,
         FundRequested = 10,
         Open = 11,
-        PENDING = 12,
+        [EnumValueData(Name = "Pending", KeyValue = "GLAS00000001")]
+        PENDING = Pending,
         PartiallyProcessed = 13,
         Processed = 14,
         Pushed = 15,

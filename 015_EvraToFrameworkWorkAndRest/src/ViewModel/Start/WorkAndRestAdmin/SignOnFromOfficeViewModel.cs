@@ -255,10 +255,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                                 case CrewPlanningStatus.servicecomplete:
                                     x.CrewPlanningStatusColour = KPI.Blue;
                                     break;
-                                case CrewPlanningStatus.cancelled:
+                                case CrewPlanningStatus.Cancelled:
                                     x.CrewPlanningStatusColour = KPI.Green;
                                     break;
-                                case CrewPlanningStatus.released:
+                                case CrewPlanningStatus.Released:
                                     x.CrewPlanningStatusColour = KPI.Yellow;
                                     break;
                                 default:

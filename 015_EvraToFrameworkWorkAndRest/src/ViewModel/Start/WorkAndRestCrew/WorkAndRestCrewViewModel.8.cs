@@ -70,14 +70,14 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         private bool CanClearGrid()
         {
             // Clear is allowed only when at least one row is checked and no checked row has a null
-            // status or is APPROVED. Clearing also needs either the vessel view or the permission
+            // status or is Approved. Clearing also needs either the vessel view or the permission
             // behind the security key. The key is sent only when IsVesselView is false, because ||
             // stops at the first true.
             return WorkAndRestDetailsList != null &&
                 WorkAndRestDetailsList.Any(x => x.IsChecked) &&
                 !WorkAndRestDetailsList
                 .ToList()
-                .Where(x => x.IsChecked && (x.Status == null || x.Status == WorkAndRestStatus.APPROVED))
+                .Where(x => x.IsChecked && (x.Status == null || x.Status == WorkAndRestStatus.Approved))
                 .Any() &&
                 (IsVesselView || VMService.ModuleService.GetSecurityKey("WorkAndRest", "903FBB7F-5584-4075-B766-AEAB565E66EB").Permission);
         }

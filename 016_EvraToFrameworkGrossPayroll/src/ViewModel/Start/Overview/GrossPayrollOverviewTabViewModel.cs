@@ -444,7 +444,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.ReadyForPayslipGeneration, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PayslipGenerated:
-                    VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.PaySlipGenerated, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
+                    VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.PayslipGenerated, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
             }
         }
@@ -480,7 +480,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.ReadyForPayslipGeneration, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PayslipGenerated:
-                    VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.PaySlipGenerated, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
+                    VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.PayslipGenerated, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
             }
         }
@@ -702,9 +702,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.ReadyForPayslipGeneration);
                     break;
                 case DashboardStatusTracker.PayslipGenerated:
-                    InitialiseCrewDetails(EnumsHelper.GetKeyValue(PayrollStatus.PaySlipGenerated));
+                    InitialiseCrewDetails(EnumsHelper.GetKeyValue(PayrollStatus.PayslipGenerated));
                     StageName = EnumsHelper.GetDescription(DashboardStatusTracker.PayslipGenerated);
-                    _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.PaySlipGenerated);
+                    _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.PayslipGenerated);
                     break;
                 default:
                     break;
@@ -794,7 +794,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     case DashboardStatusTracker.PayslipGenerated:
                         IsContractualEarningVisible = true;
                         IsOffSignerContributionVisible = true;
-                        InitialiseOffSignerCrewList(new List<string>() { EnumsHelper.GetKeyValue(PayrollStatus.PaySlipGenerated) });
+                        InitialiseOffSignerCrewList(new List<string>() { EnumsHelper.GetKeyValue(PayrollStatus.PayslipGenerated) });
                         StageName = EnumsHelper.GetDescription(DashboardStatusTracker.PayslipGenerated);
                         break;
                 }

@@ -150,7 +150,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 PayrollStatus.Offboarded,
                 PayrollStatus.PayrollProcessed,
                 PayrollStatus.PayrollProcessedWithrecovery,
-                PayrollStatus.PaySlipGenerated,
+                PayrollStatus.PayslipGenerated,
                 PayrollStatus.PASendforApproval,
                 PayrollStatus.PAReviewCompleted,
                 PayrollStatus.PayPeriodClosed,

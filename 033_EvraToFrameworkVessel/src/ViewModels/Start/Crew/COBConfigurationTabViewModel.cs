@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
             // not be restored.
             GetSiteList();
 
-            // This also sets ReviewContractUnit to DAYS. The stored unit, when present, overrides
+            // This also sets ReviewContractUnit to Days. The stored unit, when present, overrides
             // it later in SetConfigurationDetails.
             GetContractUnitList();
 
@@ -795,11 +795,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
         void GetContractUnitList()
         {
             ContractLengthUnitList = new List<ContractLengthUnit>();
-            ContractLengthUnitList.Add(ContractLengthUnit.DAYS);
+            ContractLengthUnitList.Add(ContractLengthUnit.Days);
             ContractLengthUnitList.Add(ContractLengthUnit.SERVICE);
 
             //Default as Days
-            ReviewContractUnit = ContractLengthUnit.DAYS;
+            ReviewContractUnit = ContractLengthUnit.Days;
         }
 
         private void SetConfigurationDetails()
@@ -914,7 +914,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 
 
             // Restores the unit from the key stored in Identifier. If no unit matches,
-            // FirstOrDefault gives the default SitePrefix value rather than DAYS.
+            // FirstOrDefault gives the default SitePrefix value rather than Days.
             if (ContractLengthUnitList != null && ContractLengthUnitList.Any() && nextReview != null)
             {
                 if (nextReview.AttributeDetail != null && !string.IsNullOrWhiteSpace(nextReview.AttributeDetail.Identifier))

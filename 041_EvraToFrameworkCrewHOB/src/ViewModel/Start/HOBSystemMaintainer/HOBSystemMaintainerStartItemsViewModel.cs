@@ -203,7 +203,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
         }
         private void GetActiveStatusCrewDetails()
         {
-            SelectedCrewCellStatus = StatusFilter.ACTIVE;
+            SelectedCrewCellStatus = StatusFilter.Active;
         }
         private void GetInactivectiveStatusCrewDetails()
         {

@@ -244,7 +244,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
             AddIsBusy();
             try
             {
-                AllotmentFileOptionList = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPrlAttributeDefinition(PrlAttributeDefTableName.ALLOTMENT_FILE_OPTIONS, token);
+                AllotmentFileOptionList = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPrlAttributeDefinition(PrlAttributeDefTableName.AllotmentFileOption, token);
             }
             catch (OperationCanceledException)
             { }

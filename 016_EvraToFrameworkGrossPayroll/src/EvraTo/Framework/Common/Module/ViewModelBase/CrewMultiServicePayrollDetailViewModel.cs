@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     StatusColour = KPI.Amber;
                     StatusShortCode = "IP";
                 }
-                else if (EnumsHelper.GetKeyValue(PayrollStatus.Openpayroll).Equals(PayrollStatusId))
+                else if (EnumsHelper.GetKeyValue(PayrollStatus.OpenPayroll).Equals(PayrollStatusId))
                 {
                     StatusColour = KPI.Green;
                     StatusShortCode = "OP";
