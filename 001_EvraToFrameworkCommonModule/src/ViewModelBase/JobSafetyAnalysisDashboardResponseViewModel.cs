@@ -346,7 +346,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ValueData = Convert.ToInt32(OverdueForClosureCount),
                 Description = "Overdue for Closure",
                 CommandData = ActionMethod,
-                Type = JSAStatus.ClosureOverdue,
+                Type = JSAStatus.ClosureOverDue,
                 ParametersData = Paramters
             };
             OfficeApprovalPending = new LandingPageDetails

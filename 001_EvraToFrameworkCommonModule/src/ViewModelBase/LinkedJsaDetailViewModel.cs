@@ -440,11 +440,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             List<JSAStatus> jsaList = new List<JSAStatus>
             {
                 JSAStatus.PUBLISHED,
-                JSAStatus.ACTIVE,
+                JSAStatus.Active,
                 JSAStatus.OPEN,
                 JSAStatus.PLANNED,
                 JSAStatus.READY,
-                JSAStatus.CLOSED
+                JSAStatus.Closed
             };
 
             parameters.Add("VesselId", _vesselId);
@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // with no end date is never flagged. An end date of 10:00 today, checked at 10:05,
             // flags the job.
             IsClosureOverdue = !string.IsNullOrWhiteSpace(StatusId) &&
-                StatusId == JSAStatus.ACTIVE.GetKeyValue() &&
+                StatusId == JSAStatus.Active.GetKeyValue() &&
                  (EstimatedEndDate < DateTime.Now);
         }
 
@@ -567,9 +567,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 StatusColor = KPI.RedLight;
                 JobStatusShortCode = "ZZ";
             }
-            else if (StatusId == JSAStatus.CLOSED.GetKeyValue())
+            else if (StatusId == JSAStatus.Closed.GetKeyValue())
             {
-                JobStatus = JSAStatus.CLOSED;
+                JobStatus = JSAStatus.Closed;
                 StatusColor = KPI.Yellow;
                 JobStatusShortCode = "C";
             }
@@ -597,9 +597,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 StatusColor = KPI.Green;
                 JobStatusShortCode = "RO";
             }
-            else if (StatusId == JSAStatus.ACTIVE.GetKeyValue())
+            else if (StatusId == JSAStatus.Active.GetKeyValue())
             {
-                JobStatus = JSAStatus.ACTIVE;
+                JobStatus = JSAStatus.Active;
                 StatusColor = KPI.Yellow;
                 JobStatusShortCode = "A";
             }

@@ -293,8 +293,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Validations are registered before the headers and flags below are set, so the
             // changes those setters raise are checked against the rules.
             CreateValidations();
-            this.EospDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus1), PortEventType.Eosp);
-            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus4), PortEventType.Faop);
+            this.EospDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus1), PortEventType.EOSP);
+            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus4), PortEventType.FAOP);
             this.BerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus2), PortEventType.Berthed);
             this.UnBerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(PosStatus3), PortEventType.UnBerthed);
             this.IsHighAlert = PortAlertAdded == null ? false : PortAlertAdded.Value;
@@ -613,7 +613,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         default:
                             return "ETB";
                     }
-                case PortEventType.Eosp:
+                case PortEventType.EOSP:
                     switch (dateStatus)
                     {
                         case PositionListDateStatus.BTHD:
@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         default:
                             return "ETA";
                     }
-                case PortEventType.Faop:
+                case PortEventType.FAOP:
                     switch (dateStatus)
                     {
                         case PositionListDateStatus.BTHD:

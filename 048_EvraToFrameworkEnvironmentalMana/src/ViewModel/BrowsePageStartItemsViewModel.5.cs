@@ -330,7 +330,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             // _startParameter is still passed on to GetAddPopupAsync.
             if (_startParameter != null)
             {
-                _startParameter.DischargedType = DischargeType.GasSupply;
+                _startParameter.DischargedType = DischargeType.GasSupplys;
                 _startParameter.IsEditMode = false;
             }
             var task =

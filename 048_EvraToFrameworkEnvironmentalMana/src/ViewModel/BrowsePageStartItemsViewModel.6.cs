@@ -418,7 +418,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.SludgeWasteTanks))
                     return AddSludgeWasteCommand;
 
-                if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.VoyageWeeklyRobs))
+                if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.VoyageWeeklyRob))
                     return AdtalteFenWeeklyRobCommand;
                 if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.VoyageWeeklyRobsSludge))
                     return AdtalteFenWeeklySludgeRobCommand;
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     return AddEquipmentMaintenanceLogViewCommand;
                 if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.EquipmentRechargeRepairLog))
                     return AddEquipmentRechargeRepairLogViewCommand;
-                if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.DischargeToAtmosphere))
+                if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.DischargetoAtmosphere))
                     return AddDischargeToAtmosphereViewCommand;
                 if (dischargeType == EnumsHelper.GetKeyValue(DischargeType.BlackWaterDischarge))
                     return AddSewageBlackGreyCommand;

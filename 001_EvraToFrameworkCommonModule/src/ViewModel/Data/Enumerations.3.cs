@@ -251,8 +251,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             OptionDefectStatusWithin7Days,
             OptionDefectSystemArea,
             OptionDefectVOI,
-            OverDue,
-            PendingReschedule,
+            [EnumValueData(Name = "Overdue", KeyValue = "Overdue")]
+            OverDue = Overdue,
+            PendingReschedule = 46,
             PlannedAtPort,
             PlannedAtPortApproved,
             PlannedAtSea,

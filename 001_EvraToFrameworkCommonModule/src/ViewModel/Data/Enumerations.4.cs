@@ -351,7 +351,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Unsafe_Actand_Condition = 32,
             Showmore = 33,
             DaughterCraftOpenSoon = 34,
-            DaughterCraftOpenOfficeReview = 35,
+            [DataAttributes.EnumValueData(Name = "Office Reviews", KeyValue = "DaughterCraftOpenOfficeReviews")]
+            DaughterCraftOpenOfficeReview = DaughterCraftOpenOfficeReviews,
             DaughterCraftObservationCount = 36,
             OpenThirdPartyInjuryCount = 37,
             OpenPassengerInjuryCount = 38,

@@ -36,10 +36,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CommunicationProtocol = 4,
             [EnumValueData(Name = "CrewMeetingGuidelines", KeyValue = "CrewMeetingGuidelines")]
             CrewMeetingGuidelines = 5,
-            CommunicationProtocols,
-            OfficeApproval,
+            [EnumValueData(Name = "CommunicationProtocol", KeyValue = "CommunicationProtocol")]
+            CommunicationProtocols = CommunicationProtocol,
+            OfficeApproval = 7,
             PermitInfo,
-            SafetyPrecautions,
+            [EnumValueData(Name = "SafetyPrecaution", KeyValue = "SafetyPrecaution")]
+            SafetyPrecautions = SafetyPrecaution,
         }
 
         /// <summary>

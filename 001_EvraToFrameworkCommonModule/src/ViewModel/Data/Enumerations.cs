@@ -510,8 +510,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Closed,
             [EnumValueData(Name = "Reopened", KeyValue = "GLAS00000582")]
             Reopened,
-            OPEN,
-            ReopenMarine,
+            [EnumValueData(Name = "Open", KeyValue = "GLAS00000548")]
+            OPEN = Open,
+            ReopenMarine = 4,
 
 
         }
@@ -796,7 +797,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Onboard,
             [EnumValueData(Name = "Ashore", KeyValue = "Ashore")]
             Ashore,
-            OnBoard,
+            [EnumValueData(Name = "Onboard", KeyValue = "Onboard")]
+            OnBoard = Onboard,
         }
 
         /// <summary>

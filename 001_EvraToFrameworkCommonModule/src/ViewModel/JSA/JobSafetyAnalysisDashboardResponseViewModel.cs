@@ -1097,7 +1097,7 @@ using GalaSoft.MvvmLight.Messaging;
 				ValueData = Convert.ToInt32(OverdueForClosureCount),
 				Description = "Overdue for Closure",
 				CommandData = ActionMethod,
-				Type = JSAStatus.ClosureOverdue,
+				Type = JSAStatus.ClosureOverDue,
 				ParametersData = Paramters
 			};
 			OfficeApprovalPending = new LandingPageDetails()

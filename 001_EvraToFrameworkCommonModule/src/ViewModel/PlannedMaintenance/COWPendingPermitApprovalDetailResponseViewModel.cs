@@ -1191,7 +1191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 {
                     LinkedJsaStatusShortCode = "OP";
                 }
-                else if (LinkedJsaStatusId == EnumsHelper.GetKeyValue(JSAStatus.Reopen))
+                else if (LinkedJsaStatusId == EnumsHelper.GetKeyValue(JSAStatus.ReOpen))
                 {
                     LinkedJsaStatusShortCode = "RO";
                 }

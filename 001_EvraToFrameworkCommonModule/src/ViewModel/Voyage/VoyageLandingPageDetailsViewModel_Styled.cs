@@ -70,8 +70,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
 
             var eospStauts = GetPositionListDateStatus(EospStatus);
-            EospDateHeader = GetDateHeader(eospStauts, PortEventType.Eosp);
-            FaopDateHeader = GetDateHeader(GetPositionListDateStatus(FaopStatus), PortEventType.Faop);
+            EospDateHeader = GetDateHeader(eospStauts, PortEventType.EOSP);
+            FaopDateHeader = GetDateHeader(GetPositionListDateStatus(FaopStatus), PortEventType.FAOP);
             BerthDateHeader = GetDateHeader(GetPositionListDateStatus(BerthStatus), PortEventType.Berth);
             UnBerthDateHeader = GetDateHeader(GetPositionListDateStatus(UnBerthStatus), PortEventType.UnBerth);
             // EospSeapassageHeader is set only for sea passages: the EOSP name when attained,
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // header unchanged.
             if (isSeapassageActivity && eospStauts.HasValue && eospStauts.Value == PositionListDateStatus.Attained)
             {
-                EospSeapassageHeader = PortEventType.Eosp.ToString();
+                EospSeapassageHeader = PortEventType.EOSP.ToString();
             }
             else if (isSeapassageActivity && (!eospStauts.HasValue || eospStauts.Value == PositionListDateStatus.Estimated))
             {

@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities
             new FilterItemViewModel { FilterItemType =InspectionActivityType.PSC, Text = "PSC"},
             new FilterItemViewModel { FilterItemType = InspectionActivityType.OMV, Text = "OMV"},
             new FilterItemViewModel { FilterItemType =  InspectionActivityType.CDI, Text = "CDI"},
-            new FilterItemViewModel { FilterItemType = InspectionActivityType.CoC, Text = "CoC"},
+            new FilterItemViewModel { FilterItemType = InspectionActivityType.COC, Text = "CoC"},
             new FilterItemViewModel { FilterItemType = InspectionActivityType.CargoAudit, Text = "CargoAudit"},
             new FilterItemViewModel { FilterItemType = InspectionActivityType.CyberSecurity, Text = "CyberSecurity"},
             new FilterItemViewModel { FilterItemType = InspectionActivityType.AllInspection, Text = "All"},

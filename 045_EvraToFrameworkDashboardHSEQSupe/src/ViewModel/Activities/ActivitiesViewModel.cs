@@ -565,7 +565,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.Coc,
+                FilterItemType = InspectionActivityType.COC,
                 Text = "Coc",
             },
             new FilterItemViewModel

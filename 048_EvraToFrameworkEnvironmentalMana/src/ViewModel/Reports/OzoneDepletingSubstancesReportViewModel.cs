@@ -23,7 +23,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Reports
 
         public OzoneDepletingSubstancesReportViewModel() : base("Ozone Depleting Substances Report", "Ozone Depleting Substances Report")
         {
-            Title = EnumsHelper.GetDescription(DischargeType.OZONE_DEPLETING_SUBSTANCES) + " Report";
+            Title = EnumsHelper.GetDescription(DischargeType.OzoneDepletingSubstances) + " Report";
 
             if (IsInDesignMode)
             {

@@ -74,9 +74,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP
                 CanEdit = _seempParameter != null && _seempParameter.CanEditView;
                 if (_seempParameter != null && _seempParameter.Status.HasValue)
                 {
-                    // PENDING means reopen and REJECTED means reject; any other status leaves a
+                    // PENDING means reopen and Rejected means reject; any other status leaves a
                     // blank title.
-                    this.Title = (_seempParameter.Status == SeempStatus.PENDING ? "Re-open SEEMP" : (_seempParameter.Status == SeempStatus.REJECTED ? "Reject SEEMP" : string.Empty));
+                    this.Title = (_seempParameter.Status == SeempStatus.PENDING ? "Re-open SEEMP" : (_seempParameter.Status == SeempStatus.Rejected ? "Reject SEEMP" : string.Empty));
                 }
                 // In read-only mode the stored comment is loaded into Remarks for display.
                 if (!CanEdit)
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP
                     NavigationContext.ClearIsDirty();
                 }
                 this.CloseAfterSave();
-                if (response.Result.Status == SeempStatus.REJECTED)
+                if (response.Result.Status == SeempStatus.Rejected)
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Information, "SEEMP rejected successfully.");
                 }

@@ -461,7 +461,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         {
             // Only discharge-to-atmosphere records open the edit view. Other discharge types make
             // this command do nothing.
-            if (_parameter.DischargeType == DischargeType.DischargeToAtmosphere)
+            if (_parameter.DischargeType == DischargeType.DischargetoAtmosphere)
             {
                 EnvironmentalManagementParameter environmentalManagementParameter = new EnvironmentalManagementParameter
                 {

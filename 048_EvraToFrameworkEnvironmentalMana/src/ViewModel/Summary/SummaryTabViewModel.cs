@@ -168,7 +168,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             {
                 this.SummaryDetail = new AdditionalOperationalEventSummaryViewModel(this.Parameter, this.NavigationContext);
             }
-            else if (Parameter?.DischargeType == DischargeType.DischargeToAtmosphere)
+            else if (Parameter?.DischargeType == DischargeType.DischargetoAtmosphere)
             {
                 this.SummaryDetail = new DischargeToAtmosphereEventSummaryViewModel(this.Parameter, this.NavigationContext);
             }
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 // summary view model.
                 this.SummaryDetail = new LoadingAndBallastingDetailSummaryViewModel(this.Parameter, this.NavigationContext);
             }
-            else if (Parameter?.DischargeType == DischargeType.InternalTransfers || Parameter?.DischargeType == DischargeType.InternalTransferOfCargoAndBallast)
+            else if (Parameter?.DischargeType == DischargeType.InternalTransfer || Parameter?.DischargeType == DischargeType.InternalTransferOfCargoAndBallast)
             {
                 this.SummaryDetail = new InternalTransferSummaryViewModel(this.Parameter, this.NavigationContext);
             }

@@ -319,7 +319,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         /// <returns></returns>
         private async Task GetWasteTanksAsync(string dischargeId, CancellationToken token)
         {
-            WasteROBTankDetailRequest request = new WasteROBTankDetailRequest() { EnhId = dischargeId, EventDate = VoyageWeeklyDetail.WasteDischarge.StartDate, VesselId = _parameter?.SelectedVessel?.Identifier,DischargeType=_parameter.DischargeType ?? DischargeType.GARBAGE };
+            WasteROBTankDetailRequest request = new WasteROBTankDetailRequest() { EnhId = dischargeId, EventDate = VoyageWeeklyDetail.WasteDischarge.StartDate, VesselId = _parameter?.SelectedVessel?.Identifier,DischargeType=_parameter.DischargeType ?? DischargeType.Garbage };
             List<WasteROBTankDetailResponse> response = null;
   
             base.AddIsBusy();
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 MenuItem = _parameter.SelectedVessel,
                 VesselId = _parameter.SelectedVessel.Identifier,
                 WasteDischargeId = _parameter.DischargeId,
-                DischargedType = _parameter.DischargeType ?? DischargeType.GARBAGE
+                DischargedType = _parameter.DischargeType ?? DischargeType.Garbage
             };
             VMService.ModuleNavigationService.EnvironmentalManagement.NavigateToAdtalteFenWeeklyRobReportView(NavigationContext, envparameter);
         }

@@ -29,7 +29,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 
         [EnumValueData(Name = "Deleted", KeyValue = "GLAS00000051")]
         Deleted = 6,
-        ALL = 7,
+        [EnumValueData(Name = "All", KeyValue = "")]
+        ALL = All,
         Accepted = 8,
         Acknowledge = 9,
         Active = 10,
@@ -108,7 +109,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Waiting_For_Approval = 83,
         YetToSignOff = 84,
         YetToVerify = 85,
-        PENDING = 86,
+        [EnumValueData(Name = "Pending", KeyValue = "GLAS00000002")]
+        PENDING = Pending,
         SUBMITTED = 87,
         SubmittedForApproval = 88,
         Waiting_for_Approval = 89,

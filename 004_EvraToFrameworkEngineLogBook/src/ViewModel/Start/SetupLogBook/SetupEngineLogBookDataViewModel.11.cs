@@ -66,7 +66,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                 // Diesel-electric uses the propulsion motor count as the number of individual flow
                 // meters.
-                if (_propulsionType == EngineType.Diesel_Electric)
+                if (_propulsionType == EngineType.DieselElectric)
                 {
                     var motorEngine = _selectedPropulsionViewModel as DieselElectricEngineViewModel;
 
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                 // Steam and steam turbine use the main boiler count, since fuel is metered per
                 // boiler.
-                if(_propulsionType == EngineType.Steam || _propulsionType == EngineType.Steam_Turbine)
+                if(_propulsionType == EngineType.Steam || _propulsionType == EngineType.SteamTurbine)
                 {
                     var steamEngine = _selectedPropulsionViewModel as SteamEngineViewModel;
                     if (steamEngine != null)

@@ -1110,7 +1110,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             case EngineLogBookSetup.FWGCommonFlowmeter:
                                 IsFWGCommonFlowMeterFitted = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.FWGFlowmeterCount:
+                            case EngineLogBookSetup.FWGFlowMeterCount:
                                 FWGFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
                             case EngineLogBookSetup.IsROFitted:

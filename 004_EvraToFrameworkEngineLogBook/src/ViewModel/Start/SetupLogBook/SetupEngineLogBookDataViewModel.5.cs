@@ -118,7 +118,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     {
                         if (_entityCollection != null)
                         {
-                            var setupSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.MainCompressorCounts);
+                            var setupSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.MainCompressorCount);
                             var setupItem = _entityCollection.Where(x => x.EngineLogBookSetupId == setupSetupId).FirstOrDefault();
                             // With the compressor marked unavailable, the count record stays in
                             // the collection but is flagged deleted. Its old answer is kept. This

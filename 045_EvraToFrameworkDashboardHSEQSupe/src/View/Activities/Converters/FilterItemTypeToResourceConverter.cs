@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.View.Activities.Converte
                         returnValue = this.InspectionPath;
                         break;
                     // Coc uses InspectionPath, not CocPath.
-                    case InspectionActivityType.Coc:
+                    case InspectionActivityType.COC:
                         returnValue = this.InspectionPath;
                         break;
                     case InspectionActivityType.JobSafety:

@@ -1215,7 +1215,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 InternalTransferDetail.WasteDischargeDetailModel.VesselId = _vesselId;
                 InternalTransferDetail.WasteDischargeDetailModel.EnhType = Convert.ToInt32(EnumsHelper.GetKeyValue(_param.DischargedType));
                 // A new entry defaults to at sea whenever sea applies; otherwise it is at port.
-                InternalTransferDetail.WasteDischargeDetailModel.DischargeMethod = _param.ApplicableForSea ? DischargeMethod.ATSEA : DischargeMethod.ATPORT;
+                InternalTransferDetail.WasteDischargeDetailModel.DischargeMethod = _param.ApplicableForSea ? DischargeMethod.AtSea : DischargeMethod.AtPort;
                 // Latitude and longitude validation is switched off for internal transfers.
                 InternalTransferDetail.WasteDischargeDetailModel.ValidateLatitudeLongitude = new Func<bool>(() => { return false; });
                 InternalTransferDetail.WasteDischargeDetailModel.PropertyChanged += OnPropertyChange;
