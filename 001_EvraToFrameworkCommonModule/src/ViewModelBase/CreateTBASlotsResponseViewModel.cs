@@ -536,17 +536,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The end date comes from the contract length. Months use calendar arithmetic, for
                 // example 31 Jan plus 1 month gives the last day of February. Weeks and days are
                 // inclusive and end one day early.
-                if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Month.GetCachedKey())
+                if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Months.GetCachedKey())
                 {
                     // A missing contract length counts as 0 months here, so the end date equals
                     // the start date.
                     tbaEndDate = Convert.ToDateTime(TBAStartDate).AddMonths(ContractLength.GetValueOrDefault());
                 }
-                else if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week.GetCachedKey())
+                else if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Weeks.GetCachedKey())
                 {
-                    // The enum value of Week is used as the number of days per unit. Minus one
+                    // The enum value of Weeks is used as the number of days per unit. Minus one
                     // makes the end day inclusive.
-                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week)).AddDays(-1);
+                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Weeks)).AddDays(-1);
                 }
                 else
                 {

@@ -1138,7 +1138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return;
                 }                
 
-                if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Month)))
+                if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Months)))
                 {
                     // Months are counted as 30 days each, not calendar months. For example, an
                     // issue date of 1 Jan with a DocExpiryLength of 6 gives an expiry 180 days
@@ -1146,7 +1146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // every month-based expiry date.
                     CrdExpiry = CrdIssued.GetValueOrDefault().AddDays(_selectedDocument.Entity.DocExpiryLength * 30);
                 }
-                else if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Week)))
+                else if (_selectedDocument.Entity.DocExpiryLengthUnit.Equals(EnumsHelper.GetKeyValue(ContractLengthUnit.Weeks)))
                 {
                     // Weeks become 7 days each. For example, a length of 4 adds 28 days to the
                     // issue date.

@@ -1277,9 +1277,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 case ContractLengthUnit.Days:
                     return startDate.AddDays(days);
-                case ContractLengthUnit.Week:
+                case ContractLengthUnit.Weeks:
                     return startDate.AddDays(days * (int)daysUnit);
-                case ContractLengthUnit.Month:
+                case ContractLengthUnit.Months:
                     // AddMonths clamps to the last day of the target month, so 31 Jan plus 1 month
                     // gives 28 or 29 Feb.
                     return startDate.AddMonths(days);
@@ -1318,7 +1318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Day and week lengths are treated as inclusive, so one day comes off the end.
                     // A 30-day contract signed on 1 Jan ends on 30 Jan, not 31 Jan. A month in
                     // either part removes the offset: 1 Jan plus 1 month stays 1 Feb.
-                    var offsetFactor = (initialContractUnit.Value != ContractLengthUnit.Month && extensionUnit.Value != ContractLengthUnit.Month) ? -1 : 0;
+                    var offsetFactor = (initialContractUnit.Value != ContractLengthUnit.Months && extensionUnit.Value != ContractLengthUnit.Months) ? -1 : 0;
                     updatedSignOffDate = offsetFactor != 0 ? initialContractEndDate.Value.AddDays(offsetFactor) : initialContractEndDate.Value;
                 }
             }

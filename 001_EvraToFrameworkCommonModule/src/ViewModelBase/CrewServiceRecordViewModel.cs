@@ -655,7 +655,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // This goes through the property setter, so it can mark the record dirty when
                 // dirty marking is on from the start.
-                ContractLengthUnit = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Month);
+                ContractLengthUnit = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Months);
             }
 
             if (this.IsAvailabilityRecord)

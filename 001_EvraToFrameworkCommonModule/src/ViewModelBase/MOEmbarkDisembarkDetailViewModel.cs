@@ -691,7 +691,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Stores the enum's key value, not display text, so the combined contract text
                 // shows that key.
-                ContractLengthUnit = EnumsHelper.GetKeyValue<ContractLengthUnit>(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Month);
+                ContractLengthUnit = EnumsHelper.GetKeyValue<ContractLengthUnit>(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Months);
             }
 
             // Unlike the presence view, only the last name is required here. With "Doe", a null
