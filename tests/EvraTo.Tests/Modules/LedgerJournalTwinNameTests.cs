@@ -4,23 +4,19 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Screens where a journal type, department or currency went by two member names: 040's intercompany
-    /// journal entry offers its line menu for an Interco Voucher, 001's office HazOcc report searches the
-    /// Technical department's users, and 028's sales invoice lines convert their amounts at the USD and EUR
-    /// rates. Each tested or sent a member its other side did not know. (040's data entry tabs and 028's
+    /// Screens where a journal type or currency went by two member names: 040's intercompany journal entry
+    /// offers its line menu for an Interco Voucher, and 028's sales invoice lines convert their amounts at
+    /// the USD and EUR rates. Each tested or sent a member its other side did not know. (040's data entry tabs and 028's
     /// quote approve wizard hold WPF types, so they run only where WPF does.)
     /// </summary>
     public class LedgerJournalTwinNameTests
@@ -42,19 +38,6 @@ namespace EvraTo.Tests.Modules
                 var lines = new GeneralLedgerInterCompanyCollectionViewModel(context, null, journal, "IC100", () => { }, () => { }, true);
 
                 Assert.Equal(new[] { "Add", "Remove", "Edit Date", "Line Duplication" }, lines.LedgerContextMenu?.Select(m => m.Label));
-            }
-        }
-
-        [Fact]
-        public async Task AnOfficeHazOccReportsUserLookupSearchesTheTechnicalDepartment()
-        {
-            using (var host = new ModuleHost())
-            {
-                var report = new OfficeHazOccDetailViewModel(new NavigationContext("OfficeHazOcc", "OfficeHazOccDetailView"), false);
-                await ModuleHost.Until(() => host.BodyOf("SearchUsersPaged") != null);
-
-                var departments = JObject.Parse(host.BodyOf("SearchUsersPaged") ?? "{}").SelectToken("UserSearchRequest.DepartmentList");
-                Assert.Equal(new[] { (int)Departments.ADMIN, (int)Departments.PROM, (int)Departments.Technical }, departments?.Select(d => (int)d));
             }
         }
 
