@@ -241,11 +241,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
         {
             if (IsApprove)
             {
-                RescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.APROVE;
+                RescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.APPROVED;
             }
             else
             {
-                RescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.REJECT;
+                RescheduleRequestDetail.RescheduleStatus = DefectWorkOrderRescheduleStatus.REJECTED;
                 RescheduleRequestDetail.NewDueDate = null;
             }
         }
