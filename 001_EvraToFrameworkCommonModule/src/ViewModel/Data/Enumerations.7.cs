@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         /// <summary>
         /// Name and KeyValue both repeat the member name, and the integers 0 to 8 are explicit, so
-        /// reordering the lines keeps each value. CrewLineUp is CrewLineup under another spelling.
+        /// reordering the lines keeps each value.
         /// </summary>
         public enum PortPlanningModules
         {
