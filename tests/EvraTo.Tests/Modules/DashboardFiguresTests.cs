@@ -54,7 +54,8 @@ namespace EvraTo.Tests.Modules
                 start.MasterPlannerDetails.RunOptimiserCommand.Execute(null);
                 Assert.Equal("MasterPlannerDashboard/MasterPlannerRunOptimiserView", host.Dialogs.Shown.Single());
                 start.MasterPlannerDetails.ClearCommand.Execute(null);
-                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMPDUnplannedBerthDetails")) == 2);
+                await ModuleHost.Until(() => host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMPDUnplannedBerthDetails")) == 2
+                    && host.Requests.ToArray().Count(r => r.PathAndQuery.EndsWith("/GetMPDPlanningCellDetails")) == 2);
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetMPDPlanningCellDetails")));
             }
         }
