@@ -125,6 +125,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             base.RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// The component parameter opens the list with its ID (the token the chosen grades go back on),
+        /// the grades it holds (shown checked) and whether it is only viewed.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            var parameters = parameter as object[];
+            if (parameters != null)
+            {
+                _parentId = parameters[0] as string;
+                _selectedIds = parameters[1] as List<string>;
+                IsInViewMode = (bool)parameters[2];
+                SetTitle();
+            }
+
+            OilGradeTypeList = new OilGradeTypeListCollection(NavigationContext, SearchText, _selectedIds, RaiseCommandChanges);
+            OilGradeTypeList.Refresh();
+        }
+
         private void SetTitle()
         {
             if (IsInViewMode)

@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _crewFullName;
         private string _crewStatus;
         private bool _isSelected;
-        private bool _isCrewSelectionEnable;
+        private bool _isCrewSelectionEnable = true;
 
         /// <summary>
         /// FullName keeps its old value when both names are blank, because no branch assigns it in

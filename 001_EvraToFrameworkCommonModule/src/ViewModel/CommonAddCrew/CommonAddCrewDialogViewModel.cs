@@ -50,6 +50,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddCrew
         {
             Messenger.Default.Register<EvraTo.Contracts.Custom.CrewOBTeamStructure.VesselCrewTeamHierarchyResponse>(this, ID, SetSelectedTeam);
         }
+
+        /// <summary>
+        /// Takes the caller's vessel, its ID (the token the chosen crew go back on) and the crew it
+        /// already holds, then lists the vessel's crew with those locked. Reopened with
+        /// IsAlreadyAddedCrewList, it lists only the crew passed in, locked, and runs no search.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            _refreshParameter = parameter as CommonViewNavigationParameter;
+            if (_refreshParameter != null)
+            {
+                ParentId = _refreshParameter.ParentId;
+                VesselId = _refreshParameter.VesselId;
+                _warningDialog = _refreshParameter.IsAlreadyAddedCrewList;
+                if (_warningDialog)
+                {
+                    _alreadySelectedCrews = _refreshParameter.SelectedCrewList as List<OnboardCrewSearchResponse>;
+                }
+                else
+                {
+                    _selectedCrewMemberList = _refreshParameter.SelectedCrewList as List<OnboardCrewSearchResponse>;
+                }
+            }
+
+            CrewMemberList = new CommonSelectCrewCollectionViewModel(NavigationContext, new OnboardCrewSearchRequest() { VesselId = _vesselId }, RaiseCommandChanges);
+            if (_warningDialog)
+            {
+                CrewMemberList.AddRange(_alreadySelectedCrews.Select(x => new OnboardCrewSearchResponseViewModel(x, NavigationContext, false) { IsCrewSelectionEnable = false }));
+            }
+            else
+            {
+                CrewMemberList.OnRefreshComplete = SetSelectAllEnability;
+                CrewMemberList.Refresh();
+                var task = GetConfigurationDetails(GetCurrentCancellationToken());
+            }
+        }
+
         /// <summary>
         /// Already-added crew are locked first, so Select All is offered only when at least one row
         /// can still be picked.

@@ -160,6 +160,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 AddGuidanceDocumentCommand.RaiseCanExecuteChanged();
             }
         }
+        /// <summary>
+        /// Takes the guidance document's details from the navigation parameter, then builds the
+        /// attachments, which show the document.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            ExtractNavigationParameters(parameter);
+            InitialiseAttachments();
+        }
+
         private void ExtractNavigationParameters(object parameter)
         {
             // A parameter of another type leaves every field unchanged and only sets

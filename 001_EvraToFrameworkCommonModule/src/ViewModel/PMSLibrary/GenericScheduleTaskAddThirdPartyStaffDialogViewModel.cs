@@ -69,6 +69,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
 
         #endregion Constructor
         #region Methods
+        /// <summary>
+        /// The schedule task opens the dialog with what takes the added third party; the details
+        /// start as a new mapped rank.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            OnThirdPartyAdded = parameter as Action<GenericScheduleTaskMappedRank>;
+            ThirdPartyDetails = new GenericScheduleTaskMappedRankViewModel(NavigationContext);
+        }
+
         public override bool Validate()
         {
             // ThirdPartyDetails is checked first, so a missing detail fails validation without

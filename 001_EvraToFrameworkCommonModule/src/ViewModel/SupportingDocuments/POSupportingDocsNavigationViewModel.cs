@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Document;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
@@ -74,6 +75,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
             }
         }
         #endregion
+
+        /// <summary>
+        /// The order's supporting documents open the pane with the order's company, number, vessel,
+        /// stage, sub module, allowed file types and the files to add; the categories, the vessel's
+        /// attachment status and the allowed extensions are loaded before the attachment is built.
+        /// </summary>
+        public override async Task RefreshAsync(object parameter)
+        {
+            var parameters = parameter as Dictionary<string, object>;
+            if (parameters == null)
+            {
+                return;
+            }
+
+            ReleaseCurrentCancelationToken();
+            var token = CreateCurrentCancelationToken();
+            _vesselId = parameters["VesselId"] as string;
+            _stage = parameters["PurchaseOrderStage"] as PurchaseOrderStage?;
+            _fileExtensions = parameters.ContainsKey("FileExtensions") ? parameters["FileExtensions"] as string : null;
+            await GetAttachmentCategoryTypes((SubModule)parameters["SubModule"], token);
+            var attachmentStatus = await GetVesselAttachmentProfile(token);
+            await GetAllowedExtension(token);
+            Attachment = new POSupportingDocumentData(NavigationContext, Close, parameters["FilesToUpload"] as List<string>, parameters["AccountingCompanyId"] as string, parameters["OrderNumber"] as string, _vesselId, attachmentStatus, _fileExtensions)
+            {
+                CloudEntityExtensionDetails = _cloudEntityExtensionDetails
+            };
+        }
 
         #region service calls
         /// <summary>
@@ -188,6 +216,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
         private string _orderNumber;
         private string _vesselId;
         private int? _attachmentStatus;
+        #endregion
+        #region Constructor
+        /// <summary>
+        /// Documents of the files for the order of the accounting company on the vessel; each new
+        /// document takes the vessel's attachment status.
+        /// </summary>
+        public POSupportingDocumentData(INavigationContext navigationContext, Action closeAction, List<string> files, string coyId, string orderNumber, string vesselId, int? attachmentStatus, string fileFilter)
+            : base(navigationContext, closeAction, null, files, null, fileFilter)
+        {
+            _coyId = coyId;
+            _orderNumber = orderNumber;
+            _vesselId = vesselId;
+            _attachmentStatus = attachmentStatus;
+        }
         #endregion
         #region Abstract Methods        
         /// <summary>

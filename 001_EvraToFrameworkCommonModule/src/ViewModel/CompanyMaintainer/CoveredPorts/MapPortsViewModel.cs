@@ -62,6 +62,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
             }
         }
 
+        /// <summary>
+        /// The company's covered ports open the dialog with the company and what refreshes them after a
+        /// save; the countries to pick ports from are loaded here.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            var parameters = parameter as object[];
+            if (parameters != null)
+            {
+                CompanyId = parameters[0] as string;
+                _refreshParentAfterSave = parameters[1] as Action;
+                var task = GetCountriesForDropDown();
+            }
+        }
+
         private async void RaiseCountryChanged()
         {
             if (SelectedCountry != null)

@@ -47,6 +47,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.Text = vesselFilterItem.Entity.DisplayText;
                 this.SetValuesForCustomDataType(vesselFilterItem.Entity, vesselFilterItem.Entity.Identifier);
                 this._selectedItem = vesselFilterItem;
+                // The fleet type is the one the input publishes for the node's menu item type.
+                object fleetType;
+                this.DependentParam.Values.TryGetValue("UserMenuItemType", out fleetType);
+                this.SetFleetType(fleetType as string);
             }
             else
             {
@@ -54,6 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.Text = string.Empty;
                 this.SetValuesForCustomDataType(null, "");
                 this._selectedItem = null;
+                this.SetFleetType(null);
             }
         }
 

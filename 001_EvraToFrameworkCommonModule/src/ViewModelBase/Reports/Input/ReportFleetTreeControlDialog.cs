@@ -2,6 +2,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 {
     using System;
     using GalaSoft.MvvmLight.Command;
+    using Newtonsoft.Json;
+    using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.Module.ViewModel.Filters;
     using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
     using EvraTo.Framework.Common.ViewModel;
@@ -22,6 +24,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         public RelayCommand ClearSelectedItemsCommand
         {
             get { return this._clearSelectedItemsCommand ?? (this._clearSelectedItemsCommand = new RelayCommand(this.ClearSelectedItems, this.CanClearSelectedItems)); }
+        }
+
+        /// <summary>
+        /// The report input opens the dialog with its callback, the parameter's JSON (the menu item
+        /// types the tree offers at its top level, none for the default ones) and the item it last chose.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            var parameters = parameter as object[];
+            if (parameters != null)
+            {
+                this.selectedItemChanged = parameters[0] as Action<object>;
+                var json = parameters[1] as string;
+                this._selectedItem = parameters[2] as VesselFilterItem;
+                this.ListViewModel = new FleetTreeListViewModel(this.NavigationContext, false, this.RaiseCommandChanges, string.IsNullOrWhiteSpace(json) ? null : JsonConvert.DeserializeObject<UserMenuItemType[]>(json));
+            }
         }
 
         private void SelectVessel()

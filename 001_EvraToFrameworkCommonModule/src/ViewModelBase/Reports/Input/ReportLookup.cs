@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             : base(entity, context, null, null, null)
         {
             Lookup = lookup;
+            SetContextVariableValue();
         }
 
         public override void SetDependentProperty(DependentParameterValue parameter, string key)

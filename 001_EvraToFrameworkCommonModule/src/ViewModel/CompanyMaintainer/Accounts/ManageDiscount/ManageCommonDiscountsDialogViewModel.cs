@@ -29,6 +29,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
         }
 
         /// <summary>
+        /// The payment terms open the dialog with their company and what refreshes their discounts
+        /// after a save; the company's discounts are loaded here.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            var parameters = parameter as object[];
+            if (parameters != null)
+            {
+                _companyId = parameters[0] as string;
+                _onSave = parameters[1] as Action;
+            }
+
+            DiscountCollection = new CommonEarlyPaymentDiscountCollectionViewModel(NavigationContext, _companyId, RaiseCommandChanges);
+            DiscountCollection.Refresh();
+        }
+
+        /// <summary>
         /// Saving is allowed only while the shared navigation context reports unsaved changes.
         /// </summary>
         private bool CanSave()
