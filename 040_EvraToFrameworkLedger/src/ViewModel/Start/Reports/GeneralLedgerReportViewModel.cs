@@ -1447,6 +1447,21 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
         }
 
         /// <summary>
+        /// The ledger opens the report with its accounting company's details, the report's title, the
+        /// company's name and whether it is a vessel's; the report is set to that company.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            var parameters = parameter as object[];
+            var accountingCompany = parameters != null ? parameters[0] as AccCompanyDetail : null;
+            if (accountingCompany != null)
+            {
+                AccountingCompanyId = accountingCompany.CoyId;
+                var result = AccountingCompanyChanged(AccountingCompanyId);
+            }
+        }
+
+        /// <summary>
         /// Method that is triggered upon clean up of this viewmodel.
         /// </summary>
         public override void Cleanup()
