@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ValidationAttributes;
 using GalaSoft.MvvmLight.Command;
@@ -164,7 +165,7 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets the message of the last save or delete.
+        /// Gets the message of the last save or delete, which is shown as a success alert.
         /// </summary>
         public string LastOperationMessage { get; private set; }
 
@@ -289,6 +290,7 @@ namespace EvraTo.Framework.Common.ViewModel
                     IsNew = false;
                     ClearIsDirty();
                     LastOperationMessage = wasNew ? GetSuccessCreateMessage(Entity) : GetSuccessSaveMessage(Entity);
+                    AlertLastOperationMessage();
                     Messenger.Default.Send(new EntityChangedMessage<T>(Entity, wasNew ? ChangeTypes.Add : ChangeTypes.Update, NavigationContext?.ID));
                 }
             }
@@ -321,6 +323,7 @@ namespace EvraTo.Framework.Common.ViewModel
                 {
                     ClearIsDirty();
                     LastOperationMessage = GetSuccessDeleteMessage(Entity);
+                    AlertLastOperationMessage();
                     Messenger.Default.Send(new EntityChangedMessage<T>(Entity, ChangeTypes.Delete, NavigationContext?.ID));
                 }
             }
@@ -420,14 +423,15 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Called when a subclass has initialised itself from its entity.
+        /// Called when a subclass has initialised itself from its entity; runs <see cref="AfterInitialised"/>.
         /// </summary>
         protected virtual void OnInitialised()
         {
+            AfterInitialised();
         }
 
         /// <summary>
-        /// Called after the initialisation has finished.
+        /// Called after the initialisation has finished (by <see cref="OnInitialised"/>).
         /// </summary>
         protected virtual void AfterInitialised()
         {
@@ -570,6 +574,17 @@ namespace EvraTo.Framework.Common.ViewModel
                 }
 
                 method.Invoke(this, null);
+            }
+        }
+
+        /// <summary>
+        /// Shows the message of the last save or delete as a success alert; an empty message shows nothing.
+        /// </summary>
+        private void AlertLastOperationMessage()
+        {
+            if (!string.IsNullOrEmpty(LastOperationMessage))
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Success, LastOperationMessage);
             }
         }
 

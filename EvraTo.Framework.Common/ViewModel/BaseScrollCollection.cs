@@ -4,15 +4,18 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
     /// <summary>
     /// A collection that loads its items page by page from a paged query (<see cref="GetItems(PagedRequest, CancellationToken)"/>):
     /// a refresh starts again at page 1, further pages load on demand (when the view scrolls to the end) or all
-    /// together when <see cref="AutoPage"/> is set.
+    /// together when <see cref="AutoPage"/> is set. An item created or updated elsewhere reaches the list through an
+    /// <see cref="EntityChangedMessage{TEntity}"/> about the item type.
     /// </summary>
     /// <typeparam name="T">The item type.</typeparam>
     public abstract class BaseScrollCollection<T> : SpecialisedObservableCollection<T>
@@ -81,6 +84,7 @@ namespace EvraTo.Framework.Common.ViewModel
             EnableGenericNavigation = enableGenericNavigation;
             AutoDownload = autoDownload;
             AutoCheckNumberOfItemsPerPage = autoCheckNumberOfItemsPerPage;
+            Messenger.Default.Register<EntityChangedMessage<T>>(this, OnEntityChanged);
         }
 
         /// <summary>
@@ -382,6 +386,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             OnRefreshComplete = null;
+            Messenger.Default.Unregister<EntityChangedMessage<T>>(this, OnEntityChanged);
             base.Cleanup();
         }
 
@@ -434,7 +439,7 @@ namespace EvraTo.Framework.Common.ViewModel
 
         /// <summary>
         /// Shows an item that was created elsewhere: it is added at the top of the list when the list doesn't
-        /// hold it yet, and becomes the selection.
+        /// hold it yet (nor is loading, as after a subclass's refresh), and becomes the selection.
         /// </summary>
         protected virtual void EntityCreated(T entity)
         {
@@ -443,7 +448,7 @@ namespace EvraTo.Framework.Common.ViewModel
                 return;
             }
 
-            if (IndexOf(entity) < 0)
+            if (IndexOf(entity) < 0 && !IsBusy)
             {
                 Insert(0, entity);
             }
@@ -553,6 +558,28 @@ namespace EvraTo.Framework.Common.ViewModel
             return Task.FromResult(ScrollResult<List<T>>.EmptyResult());
         }
 
+        /// <summary>
+        /// Hands an item created (<see cref="ChangeTypes.Created"/>, <see cref="ChangeTypes.Added"/>,
+        /// <see cref="ChangeTypes.AddCompleted"/>) or updated (<see cref="ChangeTypes.Updated"/>, <see cref="ChangeTypes.Update"/>,
+        /// <see cref="ChangeTypes.UpdateCompleted"/>) elsewhere to <see cref="EntityCreated"/> or <see cref="EntityUpdated"/>.
+        /// </summary>
+        private void OnEntityChanged(EntityChangedMessage<T> message)
+        {
+            switch (message.ChangeType)
+            {
+                case ChangeTypes.Created:
+                case ChangeTypes.Added:
+                case ChangeTypes.AddCompleted:
+                    EntityCreated(message.Entity);
+                    break;
+                case ChangeTypes.Updated:
+                case ChangeTypes.Update:
+                case ChangeTypes.UpdateCompleted:
+                    EntityUpdated(message.Entity);
+                    break;
+            }
+        }
+
         private void ResetPaging()
         {
             _pageNumber = 0;
@@ -598,6 +625,15 @@ namespace EvraTo.Framework.Common.ViewModel
                 }
 
                 var items = result?.Result ?? new List<T>();
+                for (var i = 0; i < items.Count; i++)
+                {
+                    var item = items[i] as IScrollItem;
+                    if (item != null)
+                    {
+                        item.Index = Count + i;
+                    }
+                }
+
                 AddRange(items);
                 _pageNumber = request.PageNumber;
                 _totalPages = result?.TotalPages ?? _pageNumber;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Interactivity;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
@@ -17,7 +19,8 @@ namespace EvraTo.Framework.Resource.Controls
 {
     /// <summary>
     /// The data grid of the views: the grid stand-in with the views' own additions, i.e. behaviours
-    /// listed in XAML, columns hidden while grouped, and export of the shown rows to a workbook.
+    /// listed in XAML, columns hidden while grouped, and export of the shown rows to a workbook. A row's add,
+    /// edit, validation, update and delete are handed to the <see cref="IEditableCollection"/> the grid is bound to.
     /// </summary>
     public class VGridView : RadGridView
     {
@@ -257,6 +260,8 @@ namespace EvraTo.Framework.Resource.Controls
             Behaviors = new ObservableCollection<object>();
             Behaviors.CollectionChanged += OnBehaviorsChanged;
             Columns.CollectionChanged += OnColumnsChanged;
+            AddingNewDataItem += OnAddingNewDataItem;
+            RowEditEnded += OnRowEditEnded;
         }
 
         /// <summary>
@@ -349,6 +354,52 @@ namespace EvraTo.Framework.Resource.Controls
         public void Rebind()
         {
             Items.Refresh();
+        }
+
+        /// <summary>
+        /// Deletes the selected rows through the bound editable collection on the Delete key, when the user may
+        /// delete rows and no cell is being edited.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e.Key == Key.Delete && CanUserDeleteRows && !IsReadOnly && RowInEditMode == null && ItemsSource is IEditableCollection editable)
+            {
+                foreach (object item in SelectedItems.ToList())
+                {
+                    editable.Delete(item);
+                }
+
+                e.Handled = true;
+            }
+
+            base.OnKeyDown(e);
+        }
+
+        /// <summary>
+        /// The item of a new row comes from the bound editable collection, which begins its edit (or refuses it).
+        /// </summary>
+        private void OnAddingNewDataItem(object sender, GridViewAddingNewEventArgs e)
+        {
+            if (ItemsSource is IEditableCollection editable)
+            {
+                var cancel = false;
+                e.NewObject = editable.Create();
+                editable.BeginEdit(e.NewObject, ref cancel);
+                e.Cancel = cancel || e.NewObject == null;
+            }
+        }
+
+        /// <summary>
+        /// An ended row edit (a new row or a changed cell) is validated by the bound editable collection and, when
+        /// valid, updated and ended there; the grid keeps no values from before the edit.
+        /// </summary>
+        private void OnRowEditEnded(object sender, GridViewRowEditEndedEventArgs e)
+        {
+            if (ItemsSource is IEditableCollection editable && editable.Validate(e.NewData, new Dictionary<string, object>()))
+            {
+                editable.Update(e.NewData);
+                editable.EndEdit(e.NewData);
+            }
         }
 
         private static void OnHeaderStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -8,7 +8,8 @@ namespace EvraTo.Framework.Common.Services.Default
 {
     /// <summary>
     /// Keeps the data of the signed-in user's session: the user and the site are asked of the data
-    /// service the first time they are needed after a sign-in and kept until the login changes.
+    /// service the first time they are needed after a sign-in and kept until the login changes; the
+    /// global settings are asked once after each sign-in and kept in the module service.
     /// </summary>
     public class UserSessionDataService : IUserSessionDataService
     {
@@ -16,10 +17,11 @@ namespace EvraTo.Framework.Common.Services.Default
         private readonly IDataService _dataService;
         private Task<User> _currentUser;
         private Task<EvraTo.Contracts.Custom.Common.SiteInfo> _currentSiteInfo;
+        private Task<GlobalSettings> _globalSettings;
 
         /// <summary>
         /// Creates the service; global settings are those the module service holds, and a login change
-        /// forgets the user and the site.
+        /// forgets the user and the site and asks the global settings again.
         /// </summary>
         public UserSessionDataService(IModuleService moduleService, IDataService dataService, ISecurityService securityService)
         {
@@ -43,13 +45,23 @@ namespace EvraTo.Framework.Common.Services.Default
         /// <inheritdoc />
         public Task<GlobalSettings> GetGlobalSettings()
         {
-            return Task.FromResult(_moduleService.GlobalSettings);
+            return _globalSettings ?? Task.FromResult(_moduleService.GlobalSettings);
         }
 
         private void LoginChangeEvent(object sender, EventArgs e)
         {
             _currentUser = null;
             _currentSiteInfo = null;
+            _globalSettings = AskGlobalSettings();
+        }
+
+        /// <summary>
+        /// Asks the global settings and keeps them in the module service, where the screens read them;
+        /// without an answer the settings held so far stay.
+        /// </summary>
+        private async Task<GlobalSettings> AskGlobalSettings()
+        {
+            return _moduleService.GlobalSettings = await _dataService.SSSharedAPI.GetGlobalSettings(CancellationToken.None) ?? _moduleService.GlobalSettings;
         }
     }
 }

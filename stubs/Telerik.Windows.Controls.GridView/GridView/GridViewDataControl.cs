@@ -225,13 +225,15 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// Adds a new item to the bound list (when its item type can be created) and reports it as inserted.
+        /// Adds a new item to the bound list (the one the AddingNewDataItem handler gives, else a new one when its
+        /// item type can be created) and reports it as inserted.
         /// </summary>
         public void BeginInsert()
         {
-            AddingNewDataItem?.Invoke(this, new GridViewAddingNewEventArgs());
+            var adding = new GridViewAddingNewEventArgs();
+            AddingNewDataItem?.Invoke(this, adding);
             var list = ItemsSource as IList;
-            if (list == null || list.IsReadOnly || list.IsFixedSize)
+            if (adding.Cancel || list == null || list.IsReadOnly || list.IsFixedSize)
             {
                 return;
             }
@@ -240,12 +242,12 @@ namespace Telerik.Windows.Controls.GridView
                 .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))
                 .Select(i => i.GetGenericArguments()[0])
                 .FirstOrDefault();
-            if (itemType == null || itemType.IsAbstract || itemType.GetConstructor(Type.EmptyTypes) == null)
+            if (adding.NewObject == null && (itemType == null || itemType.IsAbstract || itemType.GetConstructor(Type.EmptyTypes) == null))
             {
                 return;
             }
 
-            object newItem = Activator.CreateInstance(itemType);
+            object newItem = adding.NewObject ?? Activator.CreateInstance(itemType);
             list.Add(newItem);
             if (!(list is INotifyCollectionChanged))
             {

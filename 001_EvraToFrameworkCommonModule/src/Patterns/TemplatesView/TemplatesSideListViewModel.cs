@@ -42,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
         {
             _userId = userId;
             _moduleId = moduleId;
+            base.OnSelectedItemChanged = item => OnSelectedItemChanged();
         }
 
         #endregion Constructors
