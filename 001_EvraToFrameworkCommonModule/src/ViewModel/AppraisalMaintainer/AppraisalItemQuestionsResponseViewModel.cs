@@ -215,6 +215,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             this.OnCreated();
             this.OnInitialised();
         }
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// An error message means invalid and null means valid. Both title and section level must
         /// contain non-whitespace text.

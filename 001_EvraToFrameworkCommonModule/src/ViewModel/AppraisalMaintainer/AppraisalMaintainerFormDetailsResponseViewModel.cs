@@ -76,6 +76,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		}
 		#endregion
 
+		private void OnInitialised()
+		{
+			CreateValidations();
+		}
+
 		/// <summary>
 		/// Both messages are recomputed from the current values, and whitespace-only text counts as
 		/// blank.

@@ -147,6 +147,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
 
         #region Related to validation
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// The rule fails on both a null and an empty selection, so clearing the list blocks saving
         /// just as much as never filling it.

@@ -1447,6 +1447,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 
         #region Create Validations
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Several rules are conditional on view-model flags: IsOVMType, DisableSystemArea,
         /// IsCausesSectionVisible, IsRankSelected, IsRoleSelected, IsPositionSelected,

@@ -308,6 +308,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary {
 			RaisePropertyChanged(()=>SelectedType);
 		}
 
+		private void OnInitialised(){
+			CreateValidations();
+		}
+
 		/// <summary>
 		/// Tells the base entity wrapper what it needs to validate. 
 		/// </summary>

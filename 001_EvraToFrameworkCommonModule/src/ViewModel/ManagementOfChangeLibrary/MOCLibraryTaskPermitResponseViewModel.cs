@@ -353,6 +353,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary {
 		#endregion
 
 		#region Methods
+		private void OnInitialised(){
+			CreateValidations();
+			InitialiseRowGuid();
+		}
+
 		/// <summary>
 		/// Tells the base entity wrapper what it needs to validate. 
 		/// </summary>

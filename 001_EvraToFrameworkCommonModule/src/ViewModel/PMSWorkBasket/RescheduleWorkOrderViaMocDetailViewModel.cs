@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         public RescheduleWorkOrderViaMocDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RescheduleWorkOrderViaMocDetail(), context, true)
         {
+            OnInitialised();
         }
 
     	#region Main Constructor
@@ -198,6 +199,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         }		
         #endregion
         #region CreateValidation
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns an empty string when the property is valid and a message when it is
         /// not. Both properties must pass before the request is complete.

@@ -225,6 +225,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             // The blank check comes first, so a blank type reports only "cannot be blank" even

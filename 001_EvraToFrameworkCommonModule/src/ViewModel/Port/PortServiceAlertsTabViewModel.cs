@@ -28,6 +28,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             }
         }
 
+        public override void Refresh(string parameter)
+        {
+            InitialiseAlertsList();
+            RefreshAlertsList();
+        }
+
         private void InitialiseAlertsList()
         {
             // Created only once, with the current NavigationContext and Parameter; later calls

@@ -405,6 +405,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.OnIsDirtyChanged();
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns a message while its field is empty and null once it is filled. Numbers
         /// are checked only for a missing value, so zero or negative values pass. Text is checked
@@ -460,6 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         public YardBerthDetailViewModel(YardBerthDetail entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -336,6 +336,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             OnInitialised();
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
 
@@ -412,11 +417,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         public YardDetailViewModel(YardDetail entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public YardDetailViewModel(INavigationContext context)
             : base(new YardDetail(), context, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -186,6 +186,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ThirdPartyCrew
         #endregion
 
         #region Validations
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Name, position and company are required. Whitespace-only text counts as blank, and an
         /// empty message means valid. Identity number and notes have no rule.

@@ -337,6 +337,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             VtbWeight = (decimal)result;
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// The CreateValidations
         /// </summary>

@@ -324,6 +324,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             TbgWeight = (decimal)result;
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// The CreateValidations
         /// </summary>

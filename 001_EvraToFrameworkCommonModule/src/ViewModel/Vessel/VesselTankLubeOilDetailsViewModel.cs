@@ -92,6 +92,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             TloWeight = (decimal)tloWeight;
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             #region Validation for TloName

@@ -88,6 +88,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             TslWeight = (decimal)tslWeight;
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             #region Validation for TslCompart

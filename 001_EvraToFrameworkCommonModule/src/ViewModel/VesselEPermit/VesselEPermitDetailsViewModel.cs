@@ -28,6 +28,7 @@ public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework
         public VesselEPermitDetailsViewModel(Framework.Common.Model.Marine.VesselEPermit.VesselEPermitDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
  #region External Action Events
@@ -747,6 +748,11 @@ public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework
             {
                 LinkedJsaId = null;
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         void CreateValidations()

@@ -428,6 +428,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 				);
 			}
 		}
+		private void OnInitialised()
+		{
+			InitialiseChildCategories();
+		}
 		/// <summary>
 		/// Builds one child view model per entity child, each wired back to this item.
 		/// ChildItemSelectionChanged lets a child's change recompute this item, and ParentItem lets

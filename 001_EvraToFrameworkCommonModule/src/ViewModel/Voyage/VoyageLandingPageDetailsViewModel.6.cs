@@ -113,6 +113,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
 
+        private void OnInitialised()
+        {
+            InitialiseFuelDetailList();
+        }
+
         /// <summary>
         /// Builds the fuel grid so it shows at least four fuel types. Missing types are filled with
         /// zero rows in enum order, and SortOrder continues from the loaded rows.

@@ -789,6 +789,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnSelectedItemChange?.Invoke();
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             AddPropertyValidation(() => MlaIdRiskFactor, () => string.IsNullOrWhiteSpace(MlaIdRiskFactor) ? "Risk factor cannot be null." : string.Empty);

@@ -69,6 +69,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI
             _activitiesHelper = new TargetsHelper();
 
             this.PropertyChanged += InspectionsChartViewModel_PropertyChanged;
+
+            InitializeCommands();
         }
 
         #endregion

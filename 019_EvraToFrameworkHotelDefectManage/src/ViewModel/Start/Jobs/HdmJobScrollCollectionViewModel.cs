@@ -38,6 +38,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         string _categoryId, _jobId, _topsystemAreaId;
         DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;
         bool _isDetailsToggleEnabled;
+        List<MenuItem> _contextMenu;
         #endregion
 
         #region Properties
@@ -61,6 +62,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         {
             get { return _isDetailsToggleEnabled; }
             set { Set(() => IsDetailsToggleEnabled, ref _isDetailsToggleEnabled, value); }
+        }
+
+        public List<MenuItem> ContextMenu
+        {
+            get => _contextMenu ?? (_contextMenu = InitialiseContextMenu());
         }
         #endregion
 
@@ -469,6 +475,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
             _editJobCommand = null;
             _viewJobCommand = null;
             _deleteJobCommand = null;
+            if (_contextMenu != null)
+            {
+                _contextMenu.Clear();
+                _contextMenu = null;
+            }
 
             base.Cleanup();
         }

@@ -490,40 +490,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         }
 
         /// <summary>
-        /// Wraps a loaded invoice. The limits come from the vessel management row of the invoice's
-        /// accounting company, and the roles that did and must authorise it from the roles per
+        /// Wraps a loaded invoice. The limits come from the vessel management rows (the invoice's
+        /// own limits without them), and the roles that did and must authorise it from the roles per
         /// authorisation level.
         /// </summary>
         public NonPOInvoiceForApprovalViewModel(InvoiceForApproval entity, INavigationContext context, Action onSelectionChanged, List<AccountVesselManagementDetail> vesManagementDetails, bool isForEntity, Dictionary<int?, List<string>> authRoles = null)
             : base(entity, context, onSelectionChanged)
         {
             _isForEntity = isForEntity;
-            if (entity != null && vesManagementDetails != null)
-            {
-                Authlimits = vesManagementDetails.FirstOrDefault(x => x.CoyId == entity.AccountingCompanyId);
-                if (Authlimits != null)
-                {
-                    VesselLimit = Authlimits.WelnerenAuthVesselLimit;
-                    AuthLimit1 = Authlimits.WelnerenAuthLevel1;
-                    AuthLimit2 = Authlimits.WelnerenAuthLevel2;
-                    AuthLimit3 = Authlimits.WelnerenAuthLevel3;
-                    OfficeLimit = Authlimits.WelnerenAuthOfficeLimit;
-                }
-            }
-
-            if (entity != null && authRoles != null)
-            {
-                List<string> roles;
-                if (authRoles.TryGetValue(AuthLevelDone, out roles) && roles != null)
-                {
-                    AuthDoneByRole = string.Join(", ", roles);
-                }
-
-                if (authRoles.TryGetValue(entity.InvoiceAuthorisationLevel, out roles) && roles != null)
-                {
-                    AuthRequiredByRole = string.Join(", ", roles);
-                }
-            }
+            InitializeInvoice(vesManagementDetails, authRoles);
         }
 
         #endregion
