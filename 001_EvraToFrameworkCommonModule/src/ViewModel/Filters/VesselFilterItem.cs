@@ -301,6 +301,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             {
                 case UserMenuItemType.MENU_GROUP_TOP_LEVEL:
                 case UserMenuItemType.NodeResponsibilityVessels:
+                case UserMenuItemType.EnteringManagement:
+                case UserMenuItemType.ResponsibleEnteringManagement:
+                case UserMenuItemType.LeavingManagement:
                     resourceName = "AllVesselsGeometry";
                     break;
                 case UserMenuItemType.MENU_GROUP:
@@ -310,10 +313,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                 case UserMenuItemType.LOCATION_COY_SELF:
                 case UserMenuItemType.XXCOY_LOCATION_COY:
                 case UserMenuItemType.XXCOY_LOCATION_VESSEL:
+                case UserMenuItemType.Company:
+                case UserMenuItemType.TechnicalSuperintendentGrp:
+                case UserMenuItemType.DimensionsGrp:
                     resourceName = "OfficesGeometry";
                     break;
                 case UserMenuItemType.MENU_GROUP_OFFICE:
                 case UserMenuItemType.OFFICE_COY:
+                case UserMenuItemType.Office:
+                case UserMenuItemType.TechnicalOffice:
                     resourceName = "GroupGeometry";
                     break;
                 case UserMenuItemType.COY_VESSEL:
@@ -323,10 +331,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                 case UserMenuItemType.PORT_AGENT_COY_VESSEL:
                 case UserMenuItemType.LOCATION_COY_VESSEL:
                 case UserMenuItemType.XXCOY_VESSEL:
+                case UserMenuItemType.FleetGroup:
                     resourceName = "ClientsGeometry";
                     break;
                 case UserMenuItemType.VESSEL_TYPE_COY:
                 case UserMenuItemType.OFFICE_VESSEL_TYPE_COY:
+                case UserMenuItemType.VesselTypesGrp:
                     resourceName = "VesselTypeGeometry";
                     break;
                 case UserMenuItemType.VESSEL_TYPE_VESSEL:
@@ -339,6 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                 case UserMenuItemType.PORT_AGENT_LOCATION_VESSEL:
                 case UserMenuItemType.LOCATION_COY:
                 case UserMenuItemType.COY_LOCATION:
+                case UserMenuItemType.Fleet:
                     resourceName = "FleetGeometry";
                     break;
                 case UserMenuItemType.VESSEL_TYPE_VESSEL_UNDER_COY_SELF:
@@ -357,6 +368,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                     break;
                 case UserMenuItemType.FLEET_COY_VESSEL_UNDER_COY_SELF:
                 case UserMenuItemType.PORT_AGENT_COY_VESSEL_UNDER_COY_SELF:
+                case UserMenuItemType.LeftManagement:
+                case UserMenuItemType.ResponsibleLeftManagement:
                     resourceName = "VesselLeftManagementGeometry";
                     break;
                 case UserMenuItemType.COY_INACTIVE:

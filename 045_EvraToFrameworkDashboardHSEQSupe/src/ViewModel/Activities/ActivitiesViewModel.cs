@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.EnvCompliance,
+                FilterItemType = InspectionActivityType.EnvironmentalCompliance,
                 Text = "Env. Compliance",
             },
             new FilterItemViewModel
@@ -550,12 +550,12 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.PSC,
+                FilterItemType = InspectionActivityType.PortState,
                 Text = "PSC",
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.OMV,
+                FilterItemType = InspectionActivityType.OilMajorVetting,
                 Text = "OMV",
             },
             new FilterItemViewModel
@@ -575,17 +575,17 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.Cybersecurity,
+                FilterItemType = InspectionActivityType.CyberSecurity,
                 Text = "Cyber Security",
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.All,
+                FilterItemType = InspectionActivityType.Total,
                 Text = "All",
             },
             new FilterItemViewModel
             {
-                FilterItemType = InspectionActivityType.Other,
+                FilterItemType = InspectionActivityType.Custom,
                 Text = "Other",
             }
         };

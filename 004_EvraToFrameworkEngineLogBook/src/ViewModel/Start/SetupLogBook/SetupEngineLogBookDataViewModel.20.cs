@@ -37,12 +37,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             // values.
             if ((_entityCollection != null) && _entityCollection.Any())
             {
-                // Rows are read in ascending setup id order, not stored order. This order decides
-                // whether a count row, which builds a list, comes before the make, name, pitch or
-                // description rows that look items up in that list. A detail row read before its
-                // list exists is passed over by the guards below, so the order of
-                // EngineLogBookSetup key values matters for loading.
-                var vesselSetupList = _entityCollection.OrderBy(x => x.EngineLogBookSetupId);
+                // Rows are read so that the rows that build things come before the rows that fill
+                // them in: the propulsion type, main engine count and propeller type rows first (the
+                // first two build the propulsion view model), then the other item-less rows (flags
+                // and counts), then the rows of item 1, 2, ... by SequenceNumber, and the rows that
+                // name a sub-part (CylinderCounter) last; within each group by setup id. A detail
+                // row read before its list exists is passed over by the guards below.
+                var engineRows = new[] { EnumsHelper.GetKeyValue(EngineLogBookSetup.MainEnginePropulsionType), EnumsHelper.GetKeyValue(EngineLogBookSetup.NoOfPropeller), EnumsHelper.GetKeyValue(EngineLogBookSetup.PropellerType) };
+                var vesselSetupList = _entityCollection.OrderBy(x => x.CylinderCounter.HasValue).ThenBy(x => x.SequenceNumber).ThenBy(x => !engineRows.Contains(x.EngineLogBookSetupId)).ThenBy(x => x.EngineLogBookSetupId);
                 foreach (var setupEntity in vesselSetupList)
                 {
                     // A setup id with no matching enum key gives null or empty text, and that row
@@ -55,15 +57,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         var engineLogBookSetup = (EngineLogBookSetup)Enum.Parse(typeof(EngineLogBookSetup), setupText);
                         switch (engineLogBookSetup)
                         {
-                            case EngineLogBookSetup.EngineType:
+                            case EngineLogBookSetup.MainEnginePropulsionType:
                                 // The answer holds an EngineType key value, not a name. If the key
                                 // maps to no member, the helper's result cannot be parsed and
                                 // Enum.Parse throws, which ends the whole load.
                                 var engineType = (EngineType)Enum.Parse(typeof(EngineType), EnumsHelper.GetEnumItemFromKeyValue(typeof(EngineType), setupEntity.SetupAnswer));
                                 switch (engineType)
                                 {
-                                    case EngineType.MainEngine:
-                                    case EngineType.MainAndAux:
+                                    default:
                                         IsSteamPropulsionAvailable = false;
                                         IsDieselElectricSelected = engineType == EngineType.DieselElectric;
                                         SelectedPropulsionViewModel = new MotorEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); }, () => { SetMainEngineOtherDetails(); }, () => { SetMainEngineEquipmentDetails(); });
@@ -82,18 +83,19 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                         SelectedPropulsionViewModel = new DieselElectricEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); });
                                         SelectedPropulsionViewModel.IsGearBoxEnable = true;
                                         break;
-                                    // Any engine type other than the motor and diesel electric
-                                    // types is treated as steam propulsion.
-                                    default:
+                                    // Steam and gas turbines are steam propulsion; every other
+                                    // type is a motor, as the propulsion tab treats them.
+                                    case EngineType.SteamTurbine:
+                                    case EngineType.GasTurbine:
                                         IsSteamPropulsionAvailable = true;
                                         SelectedPropulsionViewModel = new SteamEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); });
                                         SelectedPropulsionViewModel.IsGearBoxEnable = true;
                                         break;
                                 }
                                 break;
-                            case EngineLogBookSetup.NumberofOnboardofMainEngines:
+                            case EngineLogBookSetup.NoOfPropeller:
                                 // This builds a new MotorEngineViewModel in place of whatever the
-                                // EngineType row created. Flags set on the earlier instance, such
+                                // propulsion type row created. Flags set on the earlier instance, such
                                 // as IsGearBoxEnable, do not carry over to this one.
                                 SelectedPropulsionViewModel = new MotorEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); }, () => { SetMainEngineOtherDetails(); }, () => { SetMainEngineEquipmentDetails(); });
                                 if (SelectedPropulsionViewModel != null)
@@ -122,7 +124,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.MainEngineMake:
+                            case EngineLogBookSetup.EngineListForMainEnginesPresent:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -151,7 +153,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ZeroingNoOfCylinders:
+                            case EngineLogBookSetup.NumberOfCylinder:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -182,7 +184,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ZeroingNoOfAirCooler:
+                            case EngineLogBookSetup.NumberOfACs:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -203,7 +205,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ZeroingNoOfTurboCharger:
+                            case EngineLogBookSetup.NumberOfTCs:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -224,7 +226,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.MainCylinderNumberDescription:
+                            case EngineLogBookSetup.Cylinders:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -284,9 +286,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            // Despite the name of this case, it reads and writes the air cooler
-                            // mapping of the engine.
-                            case EngineLogBookSetup.AuxCylinderNumberDescription:
+                            case EngineLogBookSetup.AirCoolers:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -336,9 +336,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            // Despite the name of this case, it reads and writes the turbo charger
-                            // mapping of the engine.
-                            case EngineLogBookSetup.TurnCylinderNumberDescription:
+                            case EngineLogBookSetup.TurboChargers:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -388,7 +386,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 break;
                             // These four yes/no answers apply only when the propulsion view model
                             // is the motor type. For other types the rows are ignored.
-                            case EngineLogBookSetup.TachometersCount:
+                            case EngineLogBookSetup.RevolutionCounterAvailable:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
@@ -440,7 +438,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 break;
 
-                            case EngineLogBookSetup.LogFrequency:
+                            case EngineLogBookSetup.TimeSlot:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // The answer is a TimeSlotType key. An unknown key makes
@@ -448,7 +446,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     SelectedPropulsionViewModel.SelectedTimeSlotType = (TimeSlotType)Enum.Parse(typeof(TimeSlotType), EnumsHelper.GetEnumItemFromKeyValue(typeof(TimeSlotType), setupEntity.SetupAnswer));
                                 }
                                 break;
-                            case EngineLogBookSetup.GearBoxReqMonitoring:
+                            case EngineLogBookSetup.GearBox:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // The flag is set first because the call below is passed the
@@ -465,7 +463,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     SelectedPropulsionViewModel.GearBoxCount = int.Parse(setupEntity.SetupAnswer);
                                 }
                                 break;
-                            case EngineLogBookSetup.PropType:
+                            case EngineLogBookSetup.PropellerType:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // Only "F" selects the fixed pitch propeller. Every other answer,
@@ -480,7 +478,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.PropCount:
+                            case EngineLogBookSetup.PropellerTotalNumber:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     SelectedPropulsionViewModel.PropellerCount = int.Parse(setupEntity.SetupAnswer);
@@ -501,7 +499,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.CPPPropellerPitchA:
+                            case EngineLogBookSetup.PropellerPhysicalPitch:
                                 // A pitch row is ignored until some earlier row has created the
                                 // pitch list.
                                 if (SelectedPropulsionViewModel != null && SelectedPropulsionViewModel.PropellerPitchCollection != null)
@@ -532,7 +530,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.PropellerMake:
+                            case EngineLogBookSetup.PropellerPitch:
                                 if (SelectedPropulsionViewModel != null && SelectedPropulsionViewModel.PropellerPitchCollection != null)
                                 {
                                     // When items exist, the make only updates the item with the
@@ -566,27 +564,27 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.TorsionMeterCount:
+                            case EngineLogBookSetup.IsTorsionMeterAvailable:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // Only the exact answer "Y" makes this true.
                                     SelectedPropulsionViewModel.IsTorsionMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 }
                                 break;
-                            case EngineLogBookSetup.TorsionMeterAvailable:
+                            case EngineLogBookSetup.PropellerCountWithTorsion:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // int.Parse throws on a non-numeric answer.
                                     SelectedPropulsionViewModel.TorsionMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 }
                                 break;
-                            case EngineLogBookSetup.ThrusterCount:
+                            case EngineLogBookSetup.IsThrusterAvailable:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     SelectedPropulsionViewModel.IsThrusterAvailable = setupEntity.SetupAnswer == "Y";
                                 }
                                 break;
-                            case EngineLogBookSetup.NumberOfThrusters:
+                            case EngineLogBookSetup.ThrusterCount:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     SelectedPropulsionViewModel.ThrusterCount = int.Parse(setupEntity.SetupAnswer);
@@ -631,7 +629,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ThrusterMake:
+                            case EngineLogBookSetup.ThrusterDeviceName:
                                 if (SelectedPropulsionViewModel != null && SelectedPropulsionViewModel.SelectedThrusterTypeCollection != null)
                                 {
                                     // This follows the same two paths as the propeller make:
@@ -664,34 +662,34 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.FlowMeterCount:
+                            case EngineLogBookSetup.FlowMeterAvailable:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // Only the exact answer "Y" makes this true.
                                     SelectedPropulsionViewModel.IsFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 }
                                 break;
-                            case EngineLogBookSetup.CommonFlowMeterAvailable:
+                            case EngineLogBookSetup.FlowMeterCount:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     SelectedPropulsionViewModel.IsCommonFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 }
                                 break;
-                            case EngineLogBookSetup.NumberOfLogs:
+                            case EngineLogBookSetup.FlowMeterCommonCount:
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     // int.Parse throws on a non-numeric answer.
                                     SelectedPropulsionViewModel.FlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 }
                                 break;
-                            case EngineLogBookSetup.IsDieselGeneratorAvailable:
+                            case EngineLogBookSetup.IsGeneratorAvailable:
                                 // The backing field is written directly and a change notice is
                                 // raised by hand. This updates the binding without running the
                                 // property setter.
                                 _isDieselGeneratorAvailable = setupEntity.SetupAnswer == "Y";
                                 this.RaisePropertyChanged(() => IsDieselGeneratorAvailable);
                                 break;
-                            case EngineLogBookSetup.GeneratorCount:
+                            case EngineLogBookSetup.DGCount:
                                 // The backing field is written directly and a change notice is
                                 // raised by hand. This updates the binding without running the
                                 // property setter.
@@ -711,7 +709,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.GeneratorMake:
+                            case EngineLogBookSetup.Generator_Maker_Model:
                                 // The count check relies on the GeneratorCount row having been
                                 // read before this row. The count row is what built GeneratorList.
                                 if (_generatorCount > 0)
@@ -735,7 +733,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 break;
                             // Despite the name of this case, the answer is a SpeedType key for one
                             // generator, chosen by its 1-based SequenceNumber.
-                            case EngineLogBookSetup.GenCount:
+                            case EngineLogBookSetup.Diesel_Compressor_Crank_Shaft_Count:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     if (GeneratorList.Count > setupEntity.SequenceNumber - 1)
@@ -745,7 +743,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.GenCylCount:
+                            case EngineLogBookSetup.Number_Of_Cylinders:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     // With 3 generators, SequenceNumber 1 to 3 pass and 4 is
@@ -763,7 +761,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.GenAirCoolCount:
+                            case EngineLogBookSetup.Diesel_Generator_AirCoolers:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     if (GeneratorList.Count > setupEntity.SequenceNumber - 1)
@@ -778,7 +776,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.GenTurboCount:
+                            case EngineLogBookSetup.Diesel_Generator_TurboChargers:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     if (GeneratorList.Count > setupEntity.SequenceNumber - 1)
@@ -794,7 +792,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.DGCylinderNumberDescription:
+                            case EngineLogBookSetup.Cylinder_Detail:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     // A generator whose cylinder mapping is empty is not matched,
@@ -835,7 +833,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.DGAuxCylinderNumberDescription:
+                            case EngineLogBookSetup.Diesel_Generator_EngineBore:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     // A generator with no air cooler entries is not matched, so
@@ -875,7 +873,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.DGTurnCylinderNumberDescription:
+                            case EngineLogBookSetup.Diesel_CompressorTurboCharger:
                                 if (GeneratorList != null && GeneratorList.Any())
                                 {
                                     // A generator with no turbo charger entries is not matched, so
@@ -915,7 +913,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsTurboAlternatorAvailable:
+                            case EngineLogBookSetup.IsTurboAvailable:
                                 IsTurboAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
                             case EngineLogBookSetup.TurboAlternatorCount:
@@ -930,7 +928,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     TurboAlternatorMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Turbo Alternator", () => { SetTurboAlternatorEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.TurboAlternatorMake:
+                            case EngineLogBookSetup.ShaftAlternator:
                                 // A make row read before its count row finds a null list and is
                                 // ignored. A label with no entry is also ignored.
                                 if (TurboAlternatorMappingCollection != null)
@@ -959,7 +957,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     ShaftGeneratorMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Shaft Generator", () => { SetShaftGeneratorEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.ShaftGenMake:
+                            case EngineLogBookSetup.ShaftGenerator:
                                 if (ShaftGeneratorMappingCollection != null)
                                 {
                                     var cylinderDetail = ShaftGeneratorMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -973,21 +971,21 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsFlowMeterGenAvailable:
+                            case EngineLogBookSetup.IsGeneratorFlowMeterInstalled:
                                 IsGeneratorFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.GenCommonFlowMeterAvailable:
+                            case EngineLogBookSetup.IsGeneratorCommonFlowMeterInstalled:
                                 IsGeneratorCommonFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.GenFlowMeterCount:
+                            case EngineLogBookSetup.GeneratorFlowMeterCount:
                                 // int.Parse throws on a non-numeric answer. The same holds for
                                 // every count row below.
                                 GeneratorFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.IsAuxiliaryBoilerOnboard:
+                            case EngineLogBookSetup.IsBoilerOnboard:
                                 IsBoilerOnboard = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.NumberOfAuxiliaryBoilers:
+                            case EngineLogBookSetup.AuxiliaryBoilersCount:
                                 AuxiliaryBoilersCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -997,7 +995,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     AuxBoilerMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Aux Boiler", () => { SetAuxBoilerEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.AuxiliaryBoilerMake:
+                            case EngineLogBookSetup.BoilerUnit:
                                 if (AuxBoilerMappingCollection != null)
                                 {
                                     var cylinderDetail = AuxBoilerMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1011,19 +1009,19 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.BoilerDailyLogAvailable:
+                            case EngineLogBookSetup.IsBoilerFlowMeterAvailable:
                                 IsBoilerFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.BoilerCommonDailyLogAvailable:
+                            case EngineLogBookSetup.BoilerCommonFlowMeter:
                                 IsBoilerCommonFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.NumberofBoilerDailyLogs:
+                            case EngineLogBookSetup.BoilerFlowMeter:
                                 BoilerFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.IsThermalBoilerOnboard:
+                            case EngineLogBookSetup.IsThermalBoilerAvailable:
                                 IsThermalBoilerAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.NumberOfThermalBoilers:
+                            case EngineLogBookSetup.ThermalBoilerCount:
                                 ThermalBoilerCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1033,7 +1031,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     ThermalBoilerMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Thermal Boiler", () => { SetThermalBoilerEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.ThermalBoilerMake:
+                            case EngineLogBookSetup.DedicatedHeater:
                                 if (ThermalBoilerMappingCollection != null)
                                 {
                                     var cylinderDetail = ThermalBoilerMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1047,43 +1045,43 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ThermalBoilerDailyLogAvailable:
+                            case EngineLogBookSetup.ThermalBoilerFlowmeter:
                                 IsThermalBoilerFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.ThermalBoilerCommonDailyLogAvailable:
+                            case EngineLogBookSetup.ThermalBoilerCommonFlowmeter:
                                 IsThermalBoilerCommonFlowMeterAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.NumberofThermalBoilerDailyLogs:
+                            case EngineLogBookSetup.ThermalBoilerFlowmeterCount:
                                 ThermalBoilerFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.NumberofBallastPumps:
+                            case EngineLogBookSetup.BallastPumpsCount:
                                 BallastPumpsCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.VesselMainType:
+                            case EngineLogBookSetup.VesselType:
                                 // This uses the saved vessel type if the list has it. Otherwise it
                                 // falls back to the entry matching _vesselType. It is null when
                                 // neither matches or the list is null.
                                 SelectedVesselType = _vesselTypeList != null ? (_vesselTypeList.Any(x => x.Identifier == setupEntity.SetupAnswer) ? _vesselTypeList.FirstOrDefault(x => x.Identifier == setupEntity.SetupAnswer) : (_vesselTypeList.Any(x => x.Identifier == _vesselType) ? _vesselTypeList.FirstOrDefault(x => x.Identifier == _vesselType) : null)) : null;
                                 break;
-                            case EngineLogBookSetup.IsReductionGearAvailable:
+                            case EngineLogBookSetup.IsVesselGeared:
                                 IsVesselGeared = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.NoOfDeckCrane:
+                            case EngineLogBookSetup.CraneCount:
                                 CranesCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
                             case EngineLogBookSetup.CompressorCount:
                                 CompressorCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.NoOfCargoPumps:
+                            case EngineLogBookSetup.CargoPumpCount:
                                 CargoPumpsCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.NoOfStrippingPumps:
+                            case EngineLogBookSetup.StrippingPumpCount:
                                 StrippingPumpsCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.IsFWGFitted:
+                            case EngineLogBookSetup.FWGFitted:
                                 IsFWGFitted = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.FWGCount:
+                            case EngineLogBookSetup.NoOfFWGPlant:
                                 FWGPlantCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1093,7 +1091,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     FWGMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "FWG", () => { SetFWGEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.FWGMake:
+                            case EngineLogBookSetup.FWGEquipmentMapping:
                                 if (FWGMappingCollection != null)
                                 {
                                     var cylinderDetail = FWGMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1107,16 +1105,16 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.FWGCommonFlowmeter:
+                            case EngineLogBookSetup.FWGSetup1:
                                 IsFWGCommonFlowMeterFitted = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.FWGFlowMeterCount:
+                            case EngineLogBookSetup.FWGSetup2:
                                 FWGFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.IsROFitted:
+                            case EngineLogBookSetup.ROSetup1:
                                 IsROFitted = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.ROCount:
+                            case EngineLogBookSetup.ROSetup2:
                                 ROPlantCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1126,7 +1124,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     ROMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "RO", () => { SetROEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.ROMake:
+                            case EngineLogBookSetup.RO:
                                 if (ROMappingCollection != null)
                                 {
                                     var cylinderDetail = ROMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1140,13 +1138,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.ROCommonDailyLog:
+                            case EngineLogBookSetup.ROSetup3:
                                 IsROCommonFlowMeterFitted = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.ROCommonFlowmeterCount:
+                            case EngineLogBookSetup.ROSetup4:
                                 ROFlowMeterCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.NumberOfFOPurifiers:
+                            case EngineLogBookSetup.FOPSetup:
                                 FuelPurifiersCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1156,7 +1154,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     FuelPurifierMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "FO Purifier", () => { SetFOPurifierEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.FOPurifierMake:
+                            case EngineLogBookSetup.FO_PURIFIER:
                                 if (FuelPurifierMappingCollection != null)
                                 {
                                     var cylinderDetail = FuelPurifierMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1170,7 +1168,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.NoefSetsofLOPurifiers:
+                            case EngineLogBookSetup.LOPSetup:
                                 LubOilPurifiersCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1180,7 +1178,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     LubPurifierMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "LO Purifier", () => { SetLOPurifierEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.LOPurifierMake:
+                            case EngineLogBookSetup.LO_PURIFIER:
                                 if (LubPurifierMappingCollection != null)
                                 {
                                     var cylinderDetail = LubPurifierMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1194,7 +1192,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.NoefSetsofDOPurifiers:
+                            case EngineLogBookSetup.DOPSetup:
                                 DieselOilPurifiersCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1204,7 +1202,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     DieselPurifierMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "DO Purifier", () => { SetDOPurifierEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.DOPurifierMake:
+                            case EngineLogBookSetup.DieselPurifierComponentIds:
                                 if (DieselPurifierMappingCollection != null)
                                 {
                                     var cylinderDetail = DieselPurifierMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1218,7 +1216,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsMainAirCompressorAvailable:
+                            case EngineLogBookSetup.MainCompressorAvailable:
                                 IsMainCompressorAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
                             case EngineLogBookSetup.MainCompressorCount:
@@ -1231,7 +1229,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     MainCompressorMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Air Compressor", () => { SetMainAirCompressorsEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.MainCompressorMake:
+                            case EngineLogBookSetup.MainAirCompressorComponentIds:
                                 if (MainCompressorMappingCollection != null)
                                 {
                                     var cylinderDetail = MainCompressorMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1245,10 +1243,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsRefrigerationCompressorAvailable:
+                            case EngineLogBookSetup.RefCompressorsAvailable:
                                 IsRefCompressorAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.RefCompressorCount:
+                            case EngineLogBookSetup.RefCompressorsCount:
                                 RefCompressorCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1258,7 +1256,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     RefCompressorMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "Ref Compressor", () => { SetRefCompressorsEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.RefCompressorMake:
+                            case EngineLogBookSetup.RefAirCompressorComponentIds:
                                 if (RefCompressorMappingCollection != null)
                                 {
                                     var cylinderDetail = RefCompressorMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1272,10 +1270,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.AreRefrigerationCompartmentsAvailable:
+                            case EngineLogBookSetup.RefCompartmentAvailable:
                                 IsRefCompartmentAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.RefComparmentCount:
+                            case EngineLogBookSetup.RefCompartmentCount:
                                 RefCompartmentCount = int.Parse(setupEntity.SetupAnswer);
                                 // Compartments are tank view models with 1-based positions. Name
                                 // rows later overwrite the default name text by position.
@@ -1285,7 +1283,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     RefCompartments.Add(new TankDataViewModel(NavigationContext, false, false, "Name of Comaprtment", (i + 1), (ChangeType) => { SetTanksChanges(ChangeType); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.RefComparmentName:
+                            case EngineLogBookSetup.Running_Hrs_of_Compressors:
                                 if (RefCompartments != null && RefCompartments.Any())
                                 {
                                     // The name is written only when its 1-based position is within
@@ -1300,10 +1298,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsAirConditionerAvailable:
+                            case EngineLogBookSetup.AirConditionAvail:
                                 IsAirConditionAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.AirConditionerCount:
+                            case EngineLogBookSetup.AirConditionCount:
                                 AirConditionCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt here, with 1-based labels for the
                                 // make rows.
@@ -1313,7 +1311,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     AirConditionMappingCollection.Add(new ComponentDetailViewModel(NavigationContext, (i + 1), "AC Compressor", () => { SetACCompressorsEquipmentDetails(); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.AirConditionerMake:
+                            case EngineLogBookSetup.Compartment_AC_Electricity:
                                 if (AirConditionMappingCollection != null)
                                 {
                                     var cylinderDetail = AirConditionMappingCollection.Where(x => x.LabelCount == setupEntity.SequenceNumber).FirstOrDefault();
@@ -1327,10 +1325,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.IsAccommodationBlowerAvailable:
+                            case EngineLogBookSetup.AccomodationBlowerAvail:
                                 IsAccomodationBlowerAvailable = setupEntity.SetupAnswer == "Y";
                                 break;
-                            case EngineLogBookSetup.AccBlowersCount:
+                            case EngineLogBookSetup.AccomodationBlowerCount:
                                 AccomodationBlowerCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
                             // These three answers are read but not mapped to anything on this
@@ -1341,7 +1339,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 break;
                             case EngineLogBookSetup.TurboChargerDrainTankName:
                                 break;
-                            case EngineLogBookSetup.MECamShaftLubOilSumpTankCount:
+                            case EngineLogBookSetup.ME_CAMSHAFT_SUMP_TANKS:
                                 MECamShaftLubOilSumpTankCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
                             case EngineLogBookSetup.MEExpansionTankCount:
@@ -1350,22 +1348,28 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             case EngineLogBookSetup.DGExpansionTankCount:
                                 DGExpansionTankCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.FuelOilSettlingTankCount:
+                            case EngineLogBookSetup.MESumpTankCount:
+                                MESumpTankCount = int.Parse(setupEntity.SetupAnswer);
+                                break;
+                            case EngineLogBookSetup.DGSumpTankCount:
+                                DGSumpTankCount = int.Parse(setupEntity.SetupAnswer);
+                                break;
+                            case EngineLogBookSetup.SETTLING_TANKS:
                                 FuelOilSettlingTankCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.FuelOilServiceTankCount:
+                            case EngineLogBookSetup.SERVICE_TANKS:
                                 FuelOilServiceTankCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.FvCoolingTanksCount:
+                            case EngineLogBookSetup.FW_COOLING_WATER_TANKS:
                                 FVCoolingTanksCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.SternTubeDrainTanksCount:
+                            case EngineLogBookSetup.STERN_TUBE_DRAIN_TANKS:
                                 SternTubeDrainTanksCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.TCDrainTanksCount:
+                            case EngineLogBookSetup.TCDrainTankCount:
                                 TCDrainTanksCount = int.Parse(setupEntity.SetupAnswer);
                                 break;
-                            case EngineLogBookSetup.FreshWaterTankCount:
+                            case EngineLogBookSetup.FRESH_WATER_TANKS:
                                 FWTankCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt, so names loaded before this row are
                                 // lost. Positions are 1-based.
@@ -1375,7 +1379,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     WaterTankList.Add(new TankDataViewModel(NavigationContext, false, true, null, (i + 1), (ChangeType) => { SetTanksChanges(ChangeType); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.FreshWaterTankName:
+                            case EngineLogBookSetup.Cargo_Tanks:
                                 if (WaterTankList != null && WaterTankList.Any())
                                 {
                                     // The name is written only when its 1-based position is within
@@ -1389,7 +1393,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
                                 break;
-                            case EngineLogBookSetup.MarpolTankCount:
+                            case EngineLogBookSetup.MARPOL_TANKS_COUNT:
                                 MarpolTankCount = int.Parse(setupEntity.SetupAnswer);
                                 // The list is always rebuilt, so names loaded before this row are
                                 // lost. Positions are 1-based.
@@ -1399,7 +1403,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     MarpolTankList.Add(new TankDataViewModel(NavigationContext, true, false, null, (i + 1), (ChangeType) => { SetTanksChanges(ChangeType); }));
                                 }
                                 break;
-                            case EngineLogBookSetup.MarpolTankName:
+                            case EngineLogBookSetup.Cargo_Tanks_Marpol:
                                 if (MarpolTankList != null && MarpolTankList.Any())
                                 {
                                     // The name is written only when its 1-based position is within

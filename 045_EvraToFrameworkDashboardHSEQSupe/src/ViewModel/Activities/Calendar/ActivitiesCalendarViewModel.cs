@@ -138,9 +138,9 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cal
                     IsEnabled = true,
                     Text = "Flag"
                 }},
-                {InspectionActivityType.EnvCompliance, new FilterItemViewModel
+                {InspectionActivityType.EnvironmentalCompliance, new FilterItemViewModel
                 {
-                    FilterItemType = InspectionActivityType.EnvCompliance,
+                    FilterItemType = InspectionActivityType.EnvironmentalCompliance,
                     IsEnabled = true,
                     Text = "Env. Compliance"
                 }},
@@ -150,15 +150,15 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cal
                     IsEnabled = true,
                     Text = "Navigation"
                 }},
-                {InspectionActivityType.PSC, new FilterItemViewModel
+                {InspectionActivityType.PortState, new FilterItemViewModel
                 {
-                    FilterItemType = InspectionActivityType.PSC,
+                    FilterItemType = InspectionActivityType.PortState,
                     IsEnabled = true,
                     Text = "PSC"
                 }},
-                {InspectionActivityType.OMV, new FilterItemViewModel
+                {InspectionActivityType.OilMajorVetting, new FilterItemViewModel
                 {
-                    FilterItemType = InspectionActivityType.OMV,
+                    FilterItemType = InspectionActivityType.OilMajorVetting,
                     IsEnabled = true,
                     Text = "OMV"
                 }},
