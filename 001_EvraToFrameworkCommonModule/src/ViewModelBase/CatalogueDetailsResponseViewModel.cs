@@ -1317,12 +1317,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
-
         public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
         {
-            get { return _attachmentsValue; }
-            set { Set(() => Attachments, ref _attachmentsValue, value); }
+            get { return _attachments; }
+            set { Set(() => Attachments, ref _attachments, value); }
         }
 
         private string _orderLineIdValue;
@@ -1341,12 +1339,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
         }
 
-        private EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel _imageAttachmentValue;
-
         public EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel ImageAttachment
         {
-            get { return _imageAttachmentValue; }
-            set { Set(() => ImageAttachment, ref _imageAttachmentValue, value); }
+            get { return _imageAttachment; }
+            set { Set(() => ImageAttachment, ref _imageAttachment, value); }
         }
     }
 }

@@ -3193,20 +3193,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private EvraTo.Framework.Common.Module.ViewModelBase.Vessel.StaffCollectionViewModel _staffListValue;
-
         public EvraTo.Framework.Common.Module.ViewModelBase.Vessel.StaffCollectionViewModel StaffList
         {
-            get { return _staffListValue; }
-            set { Set(() => StaffList, ref _staffListValue, value); }
+            get { return _staffList; }
+            set { Set(() => StaffList, ref _staffList, value); }
         }
-
-        private EvraTo.Framework.Common.Module.ViewModelBase.Vessel.ThirdPartyCollectionViewModel _thirdPartyListValue;
 
         public EvraTo.Framework.Common.Module.ViewModelBase.Vessel.ThirdPartyCollectionViewModel ThirdPartyList
         {
-            get { return _thirdPartyListValue; }
-            set { Set(() => ThirdPartyList, ref _thirdPartyListValue, value); }
+            get { return _thirdPartyList; }
+            set { Set(() => ThirdPartyList, ref _thirdPartyList, value); }
         }
     }
 }

@@ -1528,20 +1528,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
-        private string _vesselIdValue;
-
         public string VesselId
         {
-            get { return _vesselIdValue; }
-            set { Set(() => VesselId, ref _vesselIdValue, value); }
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
         }
-
-        private string _vesselNameValue;
 
         public string VesselName
         {
-            get { return _vesselNameValue; }
-            set { Set(() => VesselName, ref _vesselNameValue, value); }
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
         }
     }
 }

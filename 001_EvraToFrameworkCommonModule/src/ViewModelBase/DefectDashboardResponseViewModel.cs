@@ -756,15 +756,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => PendingCoc, ref _pendingCoc, value); }
         }
 
-        private bool _isCheckedValue;
-
         /// <summary>
         /// Whether the row is the checked one of the dashboard.
         /// </summary>
         public bool IsChecked
         {
-            get { return _isCheckedValue; }
-            set { Set(() => IsChecked, ref _isCheckedValue, value); }
+            get { return _isChecked; }
+            set { Set(() => IsChecked, ref _isChecked, value); }
         }
     }
 }

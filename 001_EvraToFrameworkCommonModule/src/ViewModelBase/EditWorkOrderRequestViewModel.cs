@@ -2404,30 +2404,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _calendarBasedListValue;
-
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> CalendarBasedList
         {
-            get { return _calendarBasedListValue; }
-            set { Set(() => CalendarBasedList, ref _calendarBasedListValue, value); }
+            get { return _calendarBasedList; }
+            set { Set(() => CalendarBasedList, ref _calendarBasedList, value); }
         }
 
         private bool _canUpdateName;
 
-        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _counterBasedListValue;
-
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> CounterBasedList
         {
-            get { return _counterBasedListValue; }
-            set { Set(() => CounterBasedList, ref _counterBasedListValue, value); }
+            get { return _counterBasedList; }
+            set { Set(() => CounterBasedList, ref _counterBasedList, value); }
         }
-
-        private bool _isInHistoryModeValue;
 
         public bool IsInHistoryMode
         {
-            get { return _isInHistoryModeValue; }
-            set { Set(() => IsInHistoryMode, ref _isInHistoryModeValue, value); }
+            get { return _isInHistoryMode; }
+            set { Set(() => IsInHistoryMode, ref _isInHistoryMode, value); }
         }
 
         private bool _isIntervalTypeEnabledValue;
@@ -2438,20 +2432,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsIntervalTypeEnabled, ref _isIntervalTypeEnabledValue, value); }
         }
 
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> _jobIntervalTypeListValue;
-
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> JobIntervalTypeList
         {
-            get { return _jobIntervalTypeListValue; }
-            set { Set(() => JobIntervalTypeList, ref _jobIntervalTypeListValue, value); }
+            get { return _jobIntervalTypeList; }
+            set { Set(() => JobIntervalTypeList, ref _jobIntervalTypeList, value); }
         }
-
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _jobTypeListValue;
 
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup> JobTypeList
         {
-            get { return _jobTypeListValue; }
-            set { Set(() => JobTypeList, ref _jobTypeListValue, value); }
+            get { return _jobTypeList; }
+            set { Set(() => JobTypeList, ref _jobTypeList, value); }
         }
 
         private string _requesterComment;

@@ -948,15 +948,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private bool _isCopyComponentValue;
-
         /// <summary>
         /// Whether the details are those of a component being copied.
         /// </summary>
         public bool IsCopyComponent
         {
-            get { return _isCopyComponentValue; }
-            set { Set(() => IsCopyComponent, ref _isCopyComponentValue, value); }
+            get { return _isCopyComponent; }
+            set { Set(() => IsCopyComponent, ref _isCopyComponent, value); }
         }
 
         private bool _isInViewModeValue;

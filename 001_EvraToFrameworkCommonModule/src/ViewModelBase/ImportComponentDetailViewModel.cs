@@ -1238,20 +1238,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        private string _classCodeMaxLengthErrorMsgValue;
-
         public string ClassCodeMaxLengthErrorMsg
         {
-            get { return _classCodeMaxLengthErrorMsgValue; }
-            set { Set(() => ClassCodeMaxLengthErrorMsg, ref _classCodeMaxLengthErrorMsgValue, value); }
+            get { return _classCodeMaxLengthErrorMsg; }
+            set { Set(() => ClassCodeMaxLengthErrorMsg, ref _classCodeMaxLengthErrorMsg, value); }
         }
-
-        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _componentWarrantyYesNoValue;
 
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ComponentWarrantyYesNo
         {
-            get { return _componentWarrantyYesNoValue; }
-            set { Set(() => ComponentWarrantyYesNo, ref _componentWarrantyYesNoValue, value); }
+            get { return _componentWarrantyYesNo; }
+            set { Set(() => ComponentWarrantyYesNo, ref _componentWarrantyYesNo, value); }
         }
 
         private bool _isInvalidValue;

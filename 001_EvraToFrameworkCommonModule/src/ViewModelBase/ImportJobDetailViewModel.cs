@@ -849,12 +849,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        private string _vesselNameValue;
-
         public string VesselName
         {
-            get { return _vesselNameValue; }
-            set { Set(() => VesselName, ref _vesselNameValue, value); }
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
         }
     }
 }

@@ -34,12 +34,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsAddButton, ref _isAddButton, value); }
         }
 
-        private bool _hasPurchasingAccess;
-
         public bool HasPurchasingAccess
         {
-            get { return _hasPurchasingAccess; }
-            set { Set(() => HasPurchasingAccess, ref _hasPurchasingAccess, value); }
+            get { return _hasPurchasingAcccess; }
+            set { Set(() => HasPurchasingAccess, ref _hasPurchasingAcccess, value); }
         }
 
         public InsuranceRequisitionLinkResponseViewModel()

@@ -825,12 +825,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	        }
 	    }
 
-	    private bool _isValidateVesselStockValue;
-
 	    public bool IsValidateVesselStock
 	    {
-	        get { return _isValidateVesselStockValue; }
-	        set { Set(() => IsValidateVesselStock, ref _isValidateVesselStockValue, value); }
+	        get { return _isValidateVesselStock; }
+	        set { Set(() => IsValidateVesselStock, ref _isValidateVesselStock, value); }
 	    }
 
 	    public string LocationName

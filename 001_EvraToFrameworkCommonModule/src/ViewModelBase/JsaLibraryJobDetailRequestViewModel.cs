@@ -848,14 +848,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsExpandable, ref _isExpandable, value); }
         }
 
-        private JSAHazardDetailViewModel _workActivity;
         /// <summary>
         /// The work activity row shown above the hazards; SetWorkActivity rebuilds it.
         /// </summary>
         public JSAHazardDetailViewModel WorkActivity
         {
-            get { return _workActivity; }
-            set { Set(() => WorkActivity, ref _workActivity, value); }
+            get { return workActivity; }
+            set { Set(() => WorkActivity, ref workActivity, value); }
         }
 
         public SpecialisedObservableCollection<JSAHazardDetailViewModel> HazardList

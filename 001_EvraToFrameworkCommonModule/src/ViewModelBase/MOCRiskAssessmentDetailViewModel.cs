@@ -11,7 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCRiskAssessmentDetailViewModel : BaseEntityWrapper<MOCRiskAssessmentDetail>
     {
-        private MOCHazardDetailViewModel _workActivity;
         #region private fields
 
         /// <summary>
@@ -698,10 +697,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public MOCHazardDetailViewModel WorkActivity
         {
-            get { return _workActivity; }
+            get { return workActivity; }
             set
             {
-                _workActivity = value;
+                workActivity = value;
                 RaisePropertyChanged(() => WorkActivity);
             }
         }

@@ -1061,20 +1061,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsAdditionalParameterEnable, ref _isAdditionalParameterEnableValue, value); }
         }
 
-        private bool _isCertificatesSelectedValue;
-
         public bool IsCertificatesSelected
         {
-            get { return _isCertificatesSelectedValue; }
-            set { Set(() => IsCertificatesSelected, ref _isCertificatesSelectedValue, value); }
+            get { return _isCertificatesSelected; }
+            set { Set(() => IsCertificatesSelected, ref _isCertificatesSelected, value); }
         }
-
-        private bool _isComponentMappedValue;
 
         public bool IsComponentMapped
         {
-            get { return _isComponentMappedValue; }
-            set { Set(() => IsComponentMapped, ref _isComponentMappedValue, value); }
+            get { return _isComponentMapped; }
+            set { Set(() => IsComponentMapped, ref _isComponentMapped, value); }
         }
 
         public bool IsDeleted

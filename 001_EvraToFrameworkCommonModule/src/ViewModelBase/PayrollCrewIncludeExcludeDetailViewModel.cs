@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 {"VesselId",obj.VesselId },
                 {"VesselName",obj.VesselName },
-                {"PayRollPeriodStartDate", _payPeriodStartDate},
+                {"PayRollPeriodStartDate", PayPeriodStartDate},
             };
 
             var dataRefine = new CrewEarningDeductionSummaryResponse
@@ -623,7 +623,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private KPI _statusColour;
         private string _statusShortCode;
         private bool _hasCrewListAccess;
-        private DateTime _payPeriodStartDate;
 
         /// <summary>
         /// Used for programmatic selection changes; they apply only while IsPaidUpToDateNull holds,

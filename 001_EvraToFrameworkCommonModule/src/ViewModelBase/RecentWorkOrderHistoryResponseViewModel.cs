@@ -778,20 +778,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private string _selectedIntervalTypeIdValue;
-
         public string SelectedIntervalTypeId
         {
-            get { return _selectedIntervalTypeIdValue; }
-            set { Set(() => SelectedIntervalTypeId, ref _selectedIntervalTypeIdValue, value); }
+            get { return _selectedIntervalTypeId; }
+            set { Set(() => SelectedIntervalTypeId, ref _selectedIntervalTypeId, value); }
         }
-
-        private string _vesselIdValue;
 
         public string VesselId
         {
-            get { return _vesselIdValue; }
-            set { Set(() => VesselId, ref _vesselIdValue, value); }
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
         }
     }
 }

@@ -1015,12 +1015,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsJobCompletedYes, ref _isJobCompletedYesValue, value); }
         }
 
-        private bool _isValidateChangeInTimelineValue;
-
         public bool IsValidateChangeInTimeline
         {
-            get { return _isValidateChangeInTimelineValue; }
-            set { Set(() => IsValidateChangeInTimeline, ref _isValidateChangeInTimelineValue, value); }
+            get { return _isValidateChangeInTimeline; }
+            set { Set(() => IsValidateChangeInTimeline, ref _isValidateChangeInTimeline, value); }
         }
 
         public string JobName
@@ -1048,12 +1046,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => PpwId, ref _ppwId, value); }
         }
 
-        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _reasonsListValue;
-
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ReasonsList
         {
-            get { return _reasonsListValue; }
-            set { Set(() => ReasonsList, ref _reasonsListValue, value); }
+            get { return _reasonsList; }
+            set { Set(() => ReasonsList, ref _reasonsList, value); }
         }
 
         private bool _reportFormCompletedValue;

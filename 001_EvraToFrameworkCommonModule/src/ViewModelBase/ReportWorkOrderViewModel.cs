@@ -4422,12 +4422,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => LinkedHazoccCount, ref _linkedHazoccCountValue, value); }
         }
 
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.LinkedWorkPlanningEPermitResponseViewModel> _linkedPermitsValue;
-
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.LinkedWorkPlanningEPermitResponseViewModel> LinkedPermits
         {
-            get { return _linkedPermitsValue; }
-            set { Set(() => LinkedPermits, ref _linkedPermitsValue, value); }
+            get { return _linkedPermits; }
+            set { Set(() => LinkedPermits, ref _linkedPermits, value); }
         }
 
         private int _mappedHseCountValue;
@@ -4486,20 +4484,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => MostRecentRevolutionReadingDate, ref _mostRecentRevolutionReadingDateValue, value); }
         }
 
-        private DateTime? _noonEndDateValue;
-
         public DateTime? NoonEndDate
         {
-            get { return _noonEndDateValue; }
-            set { Set(() => NoonEndDate, ref _noonEndDateValue, value); }
+            get { return _noonEndDate; }
+            set { Set(() => NoonEndDate, ref _noonEndDate, value); }
         }
-
-        private DateTime? _noonStartDateValue;
 
         public DateTime? NoonStartDate
         {
-            get { return _noonStartDateValue; }
-            set { Set(() => NoonStartDate, ref _noonStartDateValue, value); }
+            get { return _noonStartDate; }
+            set { Set(() => NoonStartDate, ref _noonStartDate, value); }
         }
 
         private string _otherSafetyPrecautionValue;
@@ -4590,12 +4584,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => SecondLastHistoricalReadingDate, ref _secondLastHistoricalReadingDateValue, value); }
         }
 
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecautionWrapper> _selectedSafetyPrecautionsValue;
-
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecautionWrapper> SelectedSafetyPrecautions
         {
-            get { return _selectedSafetyPrecautionsValue; }
-            set { Set(() => SelectedSafetyPrecautions, ref _selectedSafetyPrecautionsValue, value); }
+            get { return _selectedSafetyPrecautions; }
+            set { Set(() => SelectedSafetyPrecautions, ref _selectedSafetyPrecautions, value); }
         }
 
         private bool _showOldHseDetailsValue;

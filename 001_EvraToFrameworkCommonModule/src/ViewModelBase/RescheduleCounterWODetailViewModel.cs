@@ -1276,12 +1276,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => MaxRiskDescription, ref _maxRiskDescriptionValue, value); }
         }
 
-        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _reasonsListValue;
-
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ReasonsList
         {
-            get { return _reasonsListValue; }
-            set { Set(() => ReasonsList, ref _reasonsListValue, value); }
+            get { return _reasonsList; }
+            set { Set(() => ReasonsList, ref _reasonsList, value); }
         }
 
         public string RescheduleStatus

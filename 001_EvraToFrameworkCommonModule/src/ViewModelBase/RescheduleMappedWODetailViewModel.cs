@@ -1430,12 +1430,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => MaximumExtensionPercentage, ref _maximumExtensionPercentageValue, value); }
         }
 
-        private string _vesselIdValue;
-
         public string VesselId
         {
-            get { return _vesselIdValue; }
-            set { Set(() => VesselId, ref _vesselIdValue, value); }
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
         }
     }
 }

@@ -2855,12 +2855,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => ApproverRoleDescription, ref _approverRoleDescription, value); }
         }
 
-        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
-
         public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
         {
-            get { return _attachmentsValue; }
-            set { Set(() => Attachments, ref _attachmentsValue, value); }
+            get { return _attachments; }
+            set { Set(() => Attachments, ref _attachments, value); }
         }
 
         private bool _getCriticalRAValue;

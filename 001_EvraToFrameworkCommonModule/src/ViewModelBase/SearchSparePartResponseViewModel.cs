@@ -887,12 +887,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private bool _isAddToPurchaseBasketValue;
-
         public bool IsAddToPurchaseBasket
         {
-            get { return _isAddToPurchaseBasketValue; }
-            set { Set(() => IsAddToPurchaseBasket, ref _isAddToPurchaseBasketValue, value); }
+            get { return _isAddToPurchaseBasket; }
+            set { Set(() => IsAddToPurchaseBasket, ref _isAddToPurchaseBasket, value); }
         }
 
         public bool IsDeleted

@@ -1211,28 +1211,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel> _conditionListValue;
-
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel> ConditionList
         {
-            get { return _conditionListValue; }
-            set { Set(() => ConditionList, ref _conditionListValue, value); }
+            get { return _conditionList; }
+            set { Set(() => ConditionList, ref _conditionList, value); }
         }
-
-        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel _selectedConditionValue;
 
         public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedCondition
         {
-            get { return _selectedConditionValue; }
-            set { Set(() => SelectedCondition, ref _selectedConditionValue, value); }
+            get { return _selectedCondition; }
+            set { Set(() => SelectedCondition, ref _selectedCondition, value); }
         }
-
-        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel _selectedStatusValue;
 
         public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedStatus
         {
-            get { return _selectedStatusValue; }
-            set { Set(() => SelectedStatus, ref _selectedStatusValue, value); }
+            get { return _selectedStatus; }
+            set { Set(() => SelectedStatus, ref _selectedStatus, value); }
         }
     }
 }

@@ -160,20 +160,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
-        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel> _historicalReadingsToUpdateValue;
-
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel> HistoricalReadingsToUpdate
         {
-            get { return _historicalReadingsToUpdateValue; }
-            set { Set(() => HistoricalReadingsToUpdate, ref _historicalReadingsToUpdateValue, value); }
+            get { return _historicalReadingsToUpdate; }
+            set { Set(() => HistoricalReadingsToUpdate, ref _historicalReadingsToUpdate, value); }
         }
-
-        private EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel _selectedCounterHistoryReadingValue;
 
         public EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel SelectedCounterHistoryReading
         {
-            get { return _selectedCounterHistoryReadingValue; }
-            set { Set(() => SelectedCounterHistoryReading, ref _selectedCounterHistoryReadingValue, value); }
+            get { return _selectedCounterHistoryReading; }
+            set { Set(() => SelectedCounterHistoryReading, ref _selectedCounterHistoryReading, value); }
         }
 
         private DateTime? _selectedHistoryDateValue;

@@ -1461,12 +1461,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType _childDangerousGoodsTypeValue;
-
         public EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType ChildDangerousGoodsType
         {
-            get { return _childDangerousGoodsTypeValue; }
-            set { Set(() => ChildDangerousGoodsType, ref _childDangerousGoodsTypeValue, value); }
+            get { return _childDangerousGoodsType; }
+            set { Set(() => ChildDangerousGoodsType, ref _childDangerousGoodsType, value); }
         }
 
         public string DangerousGoods
@@ -1511,12 +1509,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private EvraTo.Framework.Common.Module.ViewModel.Spares.ConsumableGradeDetailViewModel _lubeOilConsumableDetailValue;
-
         public EvraTo.Framework.Common.Module.ViewModel.Spares.ConsumableGradeDetailViewModel LubeOilConsumableDetail
         {
-            get { return _lubeOilConsumableDetailValue; }
-            set { Set(() => LubeOilConsumableDetail, ref _lubeOilConsumableDetailValue, value); }
+            get { return _lubeOilConsumableDetail; }
+            set { Set(() => LubeOilConsumableDetail, ref _lubeOilConsumableDetail, value); }
         }
 
         private int _quantityRequiredValue;
@@ -1586,12 +1582,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => VesselDetail, ref _vesselDetailValue, value); }
         }
 
-        private EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType _parentDangerousGoodsTypeValue;
-
         public EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType ParentDangerousGoodsType
         {
-            get { return _parentDangerousGoodsTypeValue; }
-            set { Set(() => ParentDangerousGoodsType, ref _parentDangerousGoodsTypeValue, value); }
+            get { return _parentDangerousGoodsType; }
+            set { Set(() => ParentDangerousGoodsType, ref _parentDangerousGoodsType, value); }
         }
     }
 }

@@ -1406,12 +1406,10 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
             CleanupProgess();
         }
 
-    private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
-
     public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
     {
-        get { return _attachmentsValue; }
-        set { Set(() => Attachments, ref _attachmentsValue, value); }
+        get { return _attachments; }
+        set { Set(() => Attachments, ref _attachments, value); }
     }
 
     private bool _isItemNotValidatedWithMarketPlaceValue;
@@ -1454,11 +1452,9 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
     }
 
-    private EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel _imageAttachmentValue;
-
     public EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel ImageAttachment
     {
-        get { return _imageAttachmentValue; }
-        set { Set(() => ImageAttachment, ref _imageAttachmentValue, value); }
+        get { return _imageAttachment; }
+        set { Set(() => ImageAttachment, ref _imageAttachment, value); }
     }
 }

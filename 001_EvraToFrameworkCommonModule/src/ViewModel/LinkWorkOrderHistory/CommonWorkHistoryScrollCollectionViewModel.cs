@@ -24,14 +24,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
         #region Properties
 
 
-        /// <summary>
-        /// Never assigned in this class, so it stays null unless set elsewhere, which rules out the
-        /// defect branch below.
-        /// </summary>
         private UserMenuItem _selectedVessel;
         public UserMenuItem SelectedVessel
         {
             get { return _selectedVessel; }
+            set { _selectedVessel = value; }
         }
 
         private readonly InvalidResultEntityViewModel _invalidResultEntityView = new InvalidResultEntityViewModel();

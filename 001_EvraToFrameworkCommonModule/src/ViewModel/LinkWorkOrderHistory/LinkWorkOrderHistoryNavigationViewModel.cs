@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
             {
                 WorkHistoryList = new CommonWorkHistoryScrollCollectionViewModel(workHistory, NavigationContext, () =>
                 {
-                });
+                }) { SelectedVessel = SelectedVessel };
             }
             else
             {

@@ -13,8 +13,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public partial class DocumentNameLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<CrewDocumentTypeLookup>>
     {
         public DocumentNameLookupControlViewModel(Services.INavigationContext navigationContext, System.Action<BaseScrollItem<CrewDocumentTypeLookup>> selectionAction = null)
-            : base(navigationContext, selectionAction)
+            : base(navigationContext)
         {
+            _selectionAction = selectionAction;
         }
 
         #region Members
@@ -72,8 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         protected override void OnSelectedItemChanged()
         {
-            // _selectionAction is never assigned here; if it stays null, any selection change
-            // throws before the base handler runs.
             _selectionAction(SelectedItem);
             base.OnSelectedItemChanged();
         }

@@ -20,8 +20,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 	public class OnboardDocumentNameLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<OBCrewDocumentTypeLookup>>
 	{
         public OnboardDocumentNameLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<OBCrewDocumentTypeLookup>> selectionAction = null)
-            : base(navigationContext, selectionAction)
+            : base(navigationContext)
         {
+            _selectionAction = selectionAction;
         }
 
 		/// <summary>
@@ -57,8 +58,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         protected override void OnSelectedItemChanged()
         {
-            // _selectionAction is never assigned here, so it must be set before any selection or
-            // this throws.
             _selectionAction(SelectedItem);
             base.OnSelectedItemChanged();
         }

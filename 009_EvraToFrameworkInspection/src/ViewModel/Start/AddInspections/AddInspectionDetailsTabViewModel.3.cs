@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
         public bool _isScreeningExists = true;
         private string _companyLabel = "Company";
         private bool _isInspectionVisible = true;
-        private Action ExternalChanges;
+        private Action ExternalChanges { get { return _externalChanges; } set { _externalChanges = value; } }
         #endregion
 
         #region Constructor

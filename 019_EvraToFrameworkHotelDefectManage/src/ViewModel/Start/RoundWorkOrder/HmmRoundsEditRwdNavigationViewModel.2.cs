@@ -143,6 +143,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder
             if (componentDetail != null)
             {
                 ComponentDetails = new ComponentSearchResponseViewModel(componentDetail, NavigationContext);
+                _systemAreaId = componentDetail.SystemAreaId;
             }
         }
         private async Task GetVesselHeaderDetail()

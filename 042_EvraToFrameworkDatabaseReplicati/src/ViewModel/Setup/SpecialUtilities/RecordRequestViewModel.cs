@@ -24,9 +24,6 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 		private ReplicationSiteDetailsLookupControlViewModel _siteListLookupControl;
 		private TableNameLookupControlViewModel _tableNameLookupControl;
 		private ManualChangeLogRequestViewModel _recordGenerationDetail;
-		/// <summary>
-		/// Never assigned here, so the request always carries the default 0 as TableId.
-		/// </summary>
 		private int _tableId;
 
 		private RelayCommand _regenerateCommand;
@@ -176,9 +173,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 		{
 			if (selectedTable != null && selectedTable.Entity != null)
 			{
-				// Only TableName is copied from the selection; the table id used in the request is
-				// not set from it.
 				RecordGenerationDetail.TableName = selectedTable.Entity.TableName;
+				_tableId = selectedTable.Entity.TableId;
 			}
 
 			RaiseCommandChanges();

@@ -42,6 +42,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetai
         /// </summary>
         public LandingFormAttachmentsTabViewModel(Common.Services.INavigationContext context, string parentNavigationId) : base(context, "ATTACHMENTS", true, false)
         {
+            _parentNavigationId = parentNavigationId;
             Messenger.Default.Register<LandingFormDetailViewModel>(this, $"{_parentNavigationId}RefreshLandingFormAttachments", RefreshList);
         }
 

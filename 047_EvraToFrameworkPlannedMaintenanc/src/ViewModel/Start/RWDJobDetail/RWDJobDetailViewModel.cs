@@ -34,9 +34,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RWDJobDetail
         private string _jobId;
         private string _vesselId;
         private string _workOrderId;
-        /// <summary>
-        /// Never assigned here, so the office request always sends a null WorkOrderHistoryId.
-        /// </summary>
         private string _workOrderHistoryId;
         private bool _showVesselGuildelines = false;
         private string _officeJobDescription;
@@ -109,6 +106,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RWDJobDetail
                 _vesselId = parameters.VesselId;
                 _jobId = parameters.JobId;
                 _workOrderId = parameters.WorkOrderId;
+                _workOrderHistoryId = parameters.WorkOrderHistoryId;
             }
         }
 

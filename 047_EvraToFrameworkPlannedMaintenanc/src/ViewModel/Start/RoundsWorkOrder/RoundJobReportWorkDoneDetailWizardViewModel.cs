@@ -208,6 +208,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
           : base(context, "Component Task", raiseCommandChangesAction, sharedData, stepNumber)
         {
             this._parameters = parameters;
+            this._vesselId = parameters.VesselId;
             // The Identifier values must match the cases in SetSelectedColumnsNumber, or a column
             // will never be shown.
             List<Lookup> list = new List<Lookup>()
