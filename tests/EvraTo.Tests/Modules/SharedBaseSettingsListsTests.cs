@@ -1,18 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer;
+using EvraTo.Framework.Dashboard.EntityP2P.Data;
 using EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Crew;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoice;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Overview;
 using EvraTo.Framework.PositionList.ViewModel.Start.PositionList;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -25,44 +26,29 @@ namespace EvraTo.Tests.Modules
     public class SharedBaseSettingsListsTests
     {
         [Fact]
-        public async Task TheQuoteWonDialogAcceptsADocumentUnderTheServersSizeLimit()
+        public async Task AnInvoiceIsWarnedOfWithinTheServersOverdueThresholdOnceSignedIn()
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetGlobalSettings", "{\"DefaultAttachmentMaxSize\":5.0}").SignIn("{\"UserId\":\"U9\"}");
+                host.Answer("GetGlobalSettings", "{\"AccountPayableOverdueThreshold\":5}").SignIn("{\"UserId\":\"U9\"}");
                 await ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetGlobalSettings();
-                var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-                File.WriteAllBytes(file, new byte[1024 * 1024]);
-                try
-                {
-                    var dialog = new EntitySalesQuoteWonDialogViewModel();
-                    dialog.HookContext(new NavigationContext("SalesInvoicing", "EntitySalesQuoteWonDialogView"));
-                    await dialog.OnNavigatedTo(new Dictionary<string, object> { { "AccountingCompanyId", "C1" }, { "SelectedItem", "SLO1" }, { "RefreshList", new Action(() => { }) } });
-                    host.Dialogs.FileToOpen = file;
 
-                    dialog.OpenFileCommand.Execute(null);
+                var invoice = new InvoiceDetailsCollectionViewModel(new InvoiceDetailsOverviewModel { InvoiceSupplyDate = DateTime.Today.AddDays(-40), InvoiceDueDate = DateTime.Today.AddDays(5) });
 
-                    Assert.DoesNotContain(host.Dialogs.Alerts, a => a.Contains("less than 10 MB"));
-                    Assert.Equal(file, dialog.UploadConfirmationFileName);
-                }
-                finally
-                {
-                    File.Delete(file);
-                }
+                Assert.Equal(KPI.Warning, invoice.OverDueStatus);
             }
         }
 
         [Fact]
-        public async Task ChangingAnInvoicesHeaderAmountKeepsTheBalanceAgainstItsLines()
+        public async Task ChangingAnInvoicesHeaderAmountKeepsTheBalanceAgainstItsStartingTotal()
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetInvoiceByCoyAndVoucher", "{\"CoyId\":\"C1\",\"InhTotalCurr\":100.0,\"InhDateSupInv\":\"2026-01-01T00:00:00\",\"InhDateSupPay\":\"2026-01-31T00:00:00\","
-                    + "\"InvoiceDetails\":[{\"IndAmountCurr\":100.0}]}");
-                var dialog = new AddEditCrewInvoiceDialogViewModel();
-                dialog.HookContext(new NavigationContext("Invoicing", "AddEditCrewInvoiceDialogView"));
-                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "CoyId", "C1" }, { "InvoiceNumber", "I1" }, { "VoucherNumber", "V1" }, { "AwaitingInvoiceApprovalType", AwaitingApprovalInvoiceTypeEnum.CrewPayroll } });
-                await ModuleHost.Until(() => dialog.InvoiceHeader?.Entity.InvoiceDetailsRemovedEntitiesTracker != null);
+                host.Answer("GetEntityInvoiceByCoyAndVoucher", "{\"InhId\":\"H1\",\"InhTotalCurr\":100.0,\"InhDateSupInv\":\"2026-01-01T00:00:00\",\"InhDateSupPay\":\"2026-01-31T00:00:00\"}");
+                var dialog = new EntityAllocateAccountDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "EntityAllocateAccountDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "CoyId", "C1" }, { "VoucherNumber", "V1" }, { "InvoiceNumber", "I1" }, { "InvoiceApprovalStatus", "New" }, { "InvoiceSourceType", AwaitingApprovalInvoiceTypeEnum.NonPo } });
+                await ModuleHost.Until(() => dialog.InvoiceHeader?.Entity.DeletedInvoiceDetails != null);
 
                 dialog.InvoiceHeader.InhTotalCurr = 150m;
 
@@ -75,7 +61,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("ValidateAttributeDetail", "true").Answer("SaveAttributeTypeDetail", "{\"Result\":{\"AttributeTypeId\":\"A1\"}}");
+                host.Answer("GetAttributeGroups", "[{\"AttributeGroupId\":\"G1\"}]").Answer("ValidateAttributeDetail", "true").Answer("SaveAttributeTypeDetail", "{\"Result\":{\"AttributeTypeId\":\"A1\"}}");
                 var dialog = new AddEditAttributeTypeViewModel();
                 dialog.HookContext(new NavigationContext("CrewMaintenance", "AddEditAttributeTypeView"));
                 await dialog.OnNavigatedTo(new Dictionary<string, object> { { "AttributeGroupId", "G1" } });
