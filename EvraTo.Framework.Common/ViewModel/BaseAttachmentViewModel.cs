@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private List<CloudEntityExtensionDetail> _cloudEntityExtensionDetails;
         private bool _isAddMode = true;
         private bool _isForEditDocument;
+        private bool _isInitialised;
         private RelayCommand _saveCommand;
         private RelayCommand _cancelCommand;
         private RelayCommand _addCommand;
@@ -244,10 +245,12 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Takes what the documents are attached to.
+        /// Takes what the documents are attached to; the base runs it before it makes the first items,
+        /// unless an owner has handed the parameter already.
         /// </summary>
         public virtual void Initialise(object parameter)
         {
+            _isInitialised = true;
             Parameter = parameter;
         }
 
@@ -292,11 +295,18 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Adds the allowed ones of the files as new items and shows the first of them.
+        /// Adds the allowed ones of the files as new items and shows the first of them; before the first
+        /// items the view model takes its parameter (<see cref="Initialise(object)"/>), once.
         /// </summary>
         /// <param name="files">The paths of the files.</param>
         protected void ExecuteAdd(List<string> files)
         {
+            if (!_isInitialised)
+            {
+                _isInitialised = true;
+                Initialise(Parameter);
+            }
+
             var created = OnItemCreation(CanUploadFiles(files))?.ToList() ?? new List<IDocumentUpload>();
             if (created.Count == 0)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;
@@ -55,6 +56,61 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             }
 
             _canChangeTabOnDirty = canChangeTabOnDirty;
+        }
+
+        /// <summary>
+        /// Choosing a tab deselects the one shown and selects the chosen one, which loads it; a dirty tab
+        /// is kept unless the tabs may change on dirty.
+        /// </summary>
+        public override TabItemViewModel SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                if (_selectedItem == value)
+                {
+                    return;
+                }
+
+                if (_selectedItem != null && _selectedItem.IsDirty && !_canChangeTabOnDirty)
+                {
+                    RaisePropertyChanged(nameof(SelectedItem));
+                    return;
+                }
+
+                if (_selectedItem != null)
+                {
+                    _selectedItem.IsSelected = false;
+                }
+
+                _selectedItem = value;
+                if (_selectedItem != null)
+                {
+                    _selectedItem.IsSelected = true;
+                }
+
+                RaisePropertyChanged(nameof(SelectedItem));
+                OnSelectedItemChanged?.Invoke(value);
+            }
+        }
+
+        /// <summary>
+        /// Each tab added tells the collection when it is hidden or shown.
+        /// </summary>
+        protected override void InsertItem(int index, TabItemViewModel item)
+        {
+            item.VisiblityChanged += ItemOnVisiblityChanged;
+            base.InsertItem(index, item);
+        }
+
+        /// <summary>
+        /// Each tab added tells the collection when it is hidden or shown.
+        /// </summary>
+        public override void AddRange(IEnumerable<TabItemViewModel> items)
+        {
+            var list = items?.ToList();
+            list?.ForEach(x => x.VisiblityChanged += ItemOnVisiblityChanged);
+            base.AddRange(list);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// <summary>
         /// Defines the _steps
         /// </summary>
-        private SpecialisedObservableCollection<WizardStepViewModel> _steps;
+        private SpecialisedObservableCollection<WizardStepViewModel> _steps = new SpecialisedObservableCollection<WizardStepViewModel>();
 
         /// <summary>
         /// Defines the _currentStep
@@ -56,6 +56,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// Defines the _backCommand
         /// </summary>
         private RelayCommand _backCommand;
+
+        /// <summary>
+        /// Builds the steps from CreateItems.
+        /// </summary>
+        protected override void Initialise()
+        {
+            base.Initialise();
+            Steps = new SpecialisedObservableCollection<WizardStepViewModel>(CreateItems(NavigationContext));
+        }
 
         /// <summary>
         /// The CreateItems
@@ -277,6 +286,18 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         /// <summary>
+        /// Refreshes Next, Back and Cancel, and the Next label (Finish on the last visible step).
+        /// </summary>
+        public override void RaiseCommandChanges()
+        {
+            base.RaiseCommandChanges();
+            NextLabel = Steps != null && Steps.Contains(CurrentStep) && GetNextStep() == null ? "Finish" : "Next";
+            NextCommand.RaiseCanExecuteChanged();
+            BackCommand.RaiseCanExecuteChanged();
+            CancelCommand.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
         /// The ClearAllIsDirty
         /// </summary>
         public void ClearAllIsDirty()
@@ -363,8 +384,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             get { return _currentStep; }
             set
             {
+                // The step left is deselected and the step shown selected, which runs its OnSelected.
+                if (_currentStep != null && _currentStep != value)
+                {
+                    _currentStep.IsSelected = false;
+                }
+
                 _currentStep = value;
+                if (_currentStep != null)
+                {
+                    _currentStep.IsSelected = true;
+                }
+
                 RaisePropertyChanged(() => CurrentStep);
+                RaiseCommandChanges();
             }
         }
 
@@ -414,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// <summary>
         /// Defines the _steps
         /// </summary>
-        private SpecialisedObservableCollection<WizardStepViewModel<T>> _steps;
+        private SpecialisedObservableCollection<WizardStepViewModel<T>> _steps = new SpecialisedObservableCollection<WizardStepViewModel<T>>();
 
         /// <summary>
         /// Defines the _currentStep
@@ -440,6 +473,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// Defines the _backCommand
         /// </summary>
         private RelayCommand _backCommand;
+
+        /// <summary>
+        /// Builds the steps from CreateItems.
+        /// </summary>
+        protected override void Initialise()
+        {
+            base.Initialise();
+            Steps = new SpecialisedObservableCollection<WizardStepViewModel<T>>(CreateItems(NavigationContext));
+        }
 
         /// <summary>
         /// The CreateItems
@@ -637,6 +679,18 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         /// <summary>
+        /// Refreshes Next, Back and Cancel, and the Next label (Finish on the last visible step).
+        /// </summary>
+        public override void RaiseCommandChanges()
+        {
+            base.RaiseCommandChanges();
+            NextLabel = Steps != null && Steps.Contains(CurrentStep) && GetNextStep() == null ? "Finish" : "Next";
+            NextCommand.RaiseCanExecuteChanged();
+            BackCommand.RaiseCanExecuteChanged();
+            CancelCommand.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
         /// The ClearAllIsDirty
         /// </summary>
         public void ClearAllIsDirty()
@@ -717,8 +771,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             get { return _currentStep; }
             set
             {
+                // The step left is deselected and the step shown selected, which runs its OnSelected.
+                if (_currentStep != null && _currentStep != value)
+                {
+                    _currentStep.IsSelected = false;
+                }
+
                 _currentStep = value;
+                if (_currentStep != null)
+                {
+                    _currentStep.IsSelected = true;
+                }
+
                 RaisePropertyChanged(() => CurrentStep);
+                RaiseCommandChanges();
             }
         }
 
