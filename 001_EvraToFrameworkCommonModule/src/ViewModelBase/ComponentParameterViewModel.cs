@@ -103,9 +103,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var parameterValue = parameterValues != null && parameterValues.Any() ? parameterValues.Where(x => ParameterId == x.PpsId) : null;
                 Entity.ParameterValue = parameterValue != null && parameterValue.Any() ? parameterValue.FirstOrDefault().ParameterValue : null;
             }
-            // Unlike the other constructor, the dropdown selection is restored only for DropDown
+            // Unlike the other constructor, the dropdown selection is restored only for Dropdown
             // parameters.
-            if (ComponentParameterDatatype == ComponentParameterDataType.DropDown && DropdownList != null && DropdownList.Any(x => x.VlkId == ParameterValue))
+            if (ComponentParameterDatatype == ComponentParameterDataType.Dropdown && DropdownList != null && DropdownList.Any(x => x.VlkId == ParameterValue))
             {
                 DropdownSelectedItem = DropdownList.FirstOrDefault(x => x.VlkId == ParameterValue);
             }
@@ -276,8 +276,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Methods
         /// <summary>
-        /// Derives the single editor kind from the data type; DropDown splits on whether Param1
-        /// ends with "Method", so Param1 must not be null for DropDown rows.
+        /// Derives the single editor kind from the data type; Dropdown splits on whether Param1
+        /// ends with "Method", so Param1 must not be null for Dropdown rows.
         /// </summary>
         void OnInitialised()
         {
@@ -285,8 +285,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsCheckBox = ComponentParameterDatatype == ComponentParameterDataType.Boolean;
             IsNumeric = ComponentParameterDatatype == ComponentParameterDataType.Numeric;
             IsLookup = ComponentParameterDatatype == ComponentParameterDataType.Lookup;
-            IsDropDown = ComponentParameterDatatype == ComponentParameterDataType.DropDown && !Param1.EndsWith("Method");
-            IsDropDownMethod = ComponentParameterDatatype == ComponentParameterDataType.DropDown && Param1.EndsWith("Method");
+            IsDropDown = ComponentParameterDatatype == ComponentParameterDataType.Dropdown && !Param1.EndsWith("Method");
+            IsDropDownMethod = ComponentParameterDatatype == ComponentParameterDataType.Dropdown && Param1.EndsWith("Method");
             IsPopupButton = ComponentParameterDatatype == ComponentParameterDataType.Popup;
             if (IsLookup)
             {

@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // IsOnboard is derived only here. Most onboard-only validation and the wage-date
             // syncing depend on it.
-            IsOnboard = (!string.IsNullOrWhiteSpace(StsId) && StsId.Equals(EnumMetadataCache.EnumMetadataExtensions.GetCachedKey(CrewStatus.OnBoard)));
+            IsOnboard = (!string.IsNullOrWhiteSpace(StsId) && StsId.Equals(EnumMetadataCache.EnumMetadataExtensions.GetCachedKey(CrewStatus.Onboard)));
         }
 
         #endregion

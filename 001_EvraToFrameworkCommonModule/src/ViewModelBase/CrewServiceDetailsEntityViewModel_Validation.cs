@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => RnkIdBudgeted, () =>
             {
-                if (StsId == EnumMetadataCache.EnumMetadataExtensions.GetCachedKey(CrewStatus.OnBoard) && string.IsNullOrWhiteSpace(RnkIdBudgeted))
+                if (StsId == EnumMetadataCache.EnumMetadataExtensions.GetCachedKey(CrewStatus.Onboard) && string.IsNullOrWhiteSpace(RnkIdBudgeted))
                 {
                     return "Rank cannot be blank.";
                 }

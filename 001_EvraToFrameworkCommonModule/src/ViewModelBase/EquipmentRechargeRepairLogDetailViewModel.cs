@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 if (Entity != null)
-                    return DischargeMethod == DischargeMethod.AtDischargePort;
+                    return DischargeMethod == DischargeMethod.AtPort;
                 return false;
             }
 
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // the same option again still clears ToDate and Remarks.
                 if (Entity != null && value)
                 {
-                    DischargeMethod = DischargeMethod.AtDischargePort;
+                    DischargeMethod = DischargeMethod.AtPort;
                     ResetFields(DischargeMethod);
                 }
             }
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A port is required only for discharge at port; at sea an empty PrtId is
                 // accepted.
-                if (DischargeMethod == DischargeMethod.AtDischargePort)
+                if (DischargeMethod == DischargeMethod.AtPort)
                 {
                     if (string.IsNullOrWhiteSpace(PrtId))
                     {
@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 case DischargeMethod.AtSea:
                     PortLookupControl.SelectedItem = null;
                     break;
-                case DischargeMethod.AtDischargePort:
+                case DischargeMethod.AtPort:
                     break;
                 default:
                     break;

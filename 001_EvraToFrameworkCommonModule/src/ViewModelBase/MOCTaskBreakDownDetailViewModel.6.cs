@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						// Which fields are required depends on the staff type. Vessel staff need a
 						// rank, third parties need a position and company, and additional or
 						// third-party staff need a forename and surname.
-						if (IsOfType(MOCStaffType.VesselStaff) && string.IsNullOrWhiteSpace(RankId))
+						if (IsOfType(MOCStaffType.Ship) && string.IsNullOrWhiteSpace(RankId))
 						{
 							return "Responsibility crew cannot be blank.";
 						}
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					AddPropertyValidation(() => Forename, () =>
 					{
-						if ((IsOfType(MOCStaffType.AdditionalStaff) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Forename))
+						if ((IsOfType(MOCStaffType.Office) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Forename))
 						{
 							return "Forename crew cannot be blank.";
 						}
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					AddPropertyValidation(() => Surname, () =>
 					{
-						if ((IsOfType(MOCStaffType.AdditionalStaff) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Surname))
+						if ((IsOfType(MOCStaffType.Office) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Surname))
 						{
 							return "Surname crew cannot be blank.";
 						}

@@ -2454,7 +2454,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         // Each responsibility rule applies only to its staff type. For example,
                         // RankId is required only for Crew, and a role only for OnShore.
-                        if(IsOfType(MOCStaffType.Crew) && string.IsNullOrWhiteSpace(RankId))
+                        if(IsOfType(MOCStaffType.Ship) && string.IsNullOrWhiteSpace(RankId))
                         {
                             return $"Responsibility crew cannot be blank.";
                         }
@@ -2466,7 +2466,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     AddPropertyValidation(() => SelectedRole, () =>
                     {
-                        if (IsOfType(MOCStaffType.OnShore) && string.IsNullOrWhiteSpace(VrtId))
+                        if (IsOfType(MOCStaffType.Office) && string.IsNullOrWhiteSpace(VrtId))
                         {
                             return $"Role cannot be blank.";
                         }
@@ -2504,7 +2504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         // Forename and Surname are required for both OnShore and ThirdParty staff,
                         // but not for Crew. Crew names come from the selected crew member.
-                        if ((IsOfType(MOCStaffType.OnShore) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Forename))
+                        if ((IsOfType(MOCStaffType.Office) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Forename))
                         {
                             return $"Forename crew cannot be blank.";
                         }
@@ -2516,7 +2516,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     AddPropertyValidation(() => Surname, () =>
                     {
-                        if ((IsOfType(MOCStaffType.OnShore) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Surname))
+                        if ((IsOfType(MOCStaffType.Office) || IsOfType(MOCStaffType.ThirdParty)) && string.IsNullOrWhiteSpace(Surname))
                         {
                             return $"Surname crew cannot be blank.";
                         }

@@ -1009,7 +1009,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    return this.DischargeMethod == DischargeMethod.DischargeAtPort;
+                    return this.DischargeMethod == DischargeMethod.AtPort;
                 }
                 return false;
             }
@@ -1019,7 +1019,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (value)
                     {
-                        this.DischargeMethod = DischargeMethod.DischargeAtPort;
+                        this.DischargeMethod = DischargeMethod.AtPort;
 
                         // ResetFields runs only when the value is true. Radio buttons bound to
                         // these properties also push false to the option being unselected, and
@@ -1037,7 +1037,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    return this.DischargeMethod == DischargeMethod.DischargeAtSea;
+                    return this.DischargeMethod == DischargeMethod.AtSea;
                 }
                 return false;
             }
@@ -1047,7 +1047,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (value)
                     {
-                        this.DischargeMethod = DischargeMethod.DischargeAtSea;
+                        this.DischargeMethod = DischargeMethod.AtSea;
 
                         // This is the same guard as IsDischargeAtPort: only the option being
                         // turned on triggers the reset. If the method was already DischargeAtSea,
@@ -1219,7 +1219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
             AddPropertyValidation(() => PrtId, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtPort)
+                if (this.DischargeMethod == DischargeMethod.AtPort)
                 {
                     if (string.IsNullOrWhiteSpace(PrtId))
                     {
@@ -1232,7 +1232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // the method is DischargeAtPort. ResetFields nulls the related fields on that switch.
             AddPropertyValidation(() => DistanceFromNearestCoast, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea)
+                if (this.DischargeMethod == DischargeMethod.AtSea)
                 {
                     if (!DistanceFromNearestCoast.HasValue)
                     {
@@ -1244,7 +1244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => EalIdSpecialArea, () =>
             {
                 // The special area is required only for passenger vessels discharging at sea.
-                if (IsPassengerVessel && this.DischargeMethod == DischargeMethod.DischargeAtSea)
+                if (IsPassengerVessel && this.DischargeMethod == DischargeMethod.AtSea)
                 {
                     if (string.IsNullOrWhiteSpace(EalIdSpecialArea))
                     {
@@ -1265,7 +1265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
             AddPropertyValidation(() => Receiver, () =>
             {
-                if (string.IsNullOrWhiteSpace(this.Receiver) && this.DischargeMethod == DischargeMethod.DischargeAtPort)
+                if (string.IsNullOrWhiteSpace(this.Receiver) && this.DischargeMethod == DischargeMethod.AtPort)
                 {
                     return string.Format("{0} cannot be blank", "Receiver");
                 }
@@ -1273,7 +1273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
             AddPropertyValidation(() => ShipSpeed, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea)
+                if (this.DischargeMethod == DischargeMethod.AtSea)
                 {
                     if (!this.ShipSpeed.HasValue)
                         return string.Format("{0} cannot be blank", "Ships speed");
@@ -1338,15 +1338,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Both this check and the one below require an end latitude from 0 to 90 inclusive
                 // when at sea. For a null value, the comparisons against 0 and 90 evaluate to
                 // false.
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.EndLatitudeDeg.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.EndLatitudeDeg.HasValue)
                 {
                     return "Degree value should be between 0 to 90.";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLatitudeDeg < 0 || this.EndLatitudeDeg > degree))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.EndLatitudeDeg < 0 || this.EndLatitudeDeg > degree))
                 {
                     return "Degree value should be between 0 to 90.";
                 }
-                else if (this.EndLatitudeDeg.HasValue && this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLatitudeDeg < 0 || this.EndLatitudeDeg > degree))
+                else if (this.EndLatitudeDeg.HasValue && this.DischargeMethod == DischargeMethod.AtSea && (this.EndLatitudeDeg < 0 || this.EndLatitudeDeg > degree))
                 {
                     return "Degree value should be between 0 to 90.";
                 }
@@ -1355,15 +1355,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => EndLatitudeMin, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.EndLatitudeMin.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.EndLatitudeMin.HasValue)
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLatitudeMin < 0 || Math.Round(this.EndLatitudeMin.Value, 1) >= 60))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.EndLatitudeMin < 0 || Math.Round(this.EndLatitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.EndLatitudeMin.HasValue && this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLatitudeMin < 0 || Math.Round(this.EndLatitudeMin.Value, 1) >= 60))
+                else if (this.EndLatitudeMin.HasValue && this.DischargeMethod == DischargeMethod.AtSea && (this.EndLatitudeMin < 0 || Math.Round(this.EndLatitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
@@ -1374,7 +1374,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A null direction fails, but an empty string passes, because the test is only a
                 // null check.
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && this.EndLatDirection == null)
+                if (this.DischargeMethod == DischargeMethod.AtSea && this.EndLatDirection == null)
                 {
                     return "End latitude direction cannot be blank.";
                 }
@@ -1383,7 +1383,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => EndLongDirection, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && this.EndLongDirection == null)
+                if (this.DischargeMethod == DischargeMethod.AtSea && this.EndLongDirection == null)
                 {
                     return "End longitude direction cannot be blank.";
                 }
@@ -1393,15 +1393,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => EndLongitudeDeg, () =>
             {
                 int degree = 180;
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.EndLongitudeDeg.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.EndLongitudeDeg.HasValue)
                 {
                     return "Degree value should be between 0 to 180.";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLongitudeDeg < 0 || this.EndLongitudeDeg > degree))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.EndLongitudeDeg < 0 || this.EndLongitudeDeg > degree))
                 {
                     return "Degree value should be between 0 to 180.";
                 }
-                else if (this.EndLongitudeDeg.HasValue && this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLongitudeDeg < 0 || this.EndLongitudeDeg > degree))
+                else if (this.EndLongitudeDeg.HasValue && this.DischargeMethod == DischargeMethod.AtSea && (this.EndLongitudeDeg < 0 || this.EndLongitudeDeg > degree))
                 {
                     return "Degree value should be between 0 to 180.";
                 }
@@ -1410,15 +1410,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => EndLongitudeMin, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.EndLongitudeMin.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.EndLongitudeMin.HasValue)
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLongitudeMin < 0 || Math.Round(this.EndLongitudeMin.Value, 1) >= 60))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.EndLongitudeMin < 0 || Math.Round(this.EndLongitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.EndLongitudeMin.HasValue && this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.EndLongitudeMin < 0 || Math.Round(this.EndLongitudeMin.Value, 1) >= 60))
+                else if (this.EndLongitudeMin.HasValue && this.DischargeMethod == DischargeMethod.AtSea && (this.EndLongitudeMin < 0 || Math.Round(this.EndLongitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
@@ -1427,7 +1427,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => StartLatDirection, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && this.StartLatDirection == null)
+                if (this.DischargeMethod == DischargeMethod.AtSea && this.StartLatDirection == null)
                 {
                     return "Start latitude direction cannot be blank.";
                 }
@@ -1437,7 +1437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => StartLatitudeDeg, () =>
             {
                 int degree = 90;
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.StartLatitudeDeg.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.StartLatitudeDeg.HasValue)
                 {
                     return "Degree value should be between 0 to 90.";
                 }
@@ -1450,11 +1450,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => StartLatitudeMin, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.StartLatitudeMin.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.StartLatitudeMin.HasValue)
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.StartLatitudeMin < 0 || Math.Round(this.StartLatitudeMin.Value, 1) >= 60))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.StartLatitudeMin < 0 || Math.Round(this.StartLatitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
@@ -1463,7 +1463,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => StartLongDirection, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && this.StartLongDirection == null)
+                if (this.DischargeMethod == DischargeMethod.AtSea && this.StartLongDirection == null)
                 {
                     return "Start longitude direction cannot be blank.";
                 }
@@ -1473,11 +1473,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => StartLongitudeDeg, () =>
             {
                 int degree = 180;
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.StartLongitudeDeg.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.StartLongitudeDeg.HasValue)
                 {
                     return "Degree value should be between 0 to 180.";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.StartLongitudeDeg < 0 || this.StartLongitudeDeg > degree))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.StartLongitudeDeg < 0 || this.StartLongitudeDeg > degree))
                 {
                     return "Degree value should be between 0 to 180.";
                 }
@@ -1486,11 +1486,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => StartLongitudeMin, () =>
             {
-                if (this.DischargeMethod == DischargeMethod.DischargeAtSea && !this.StartLongitudeMin.HasValue)
+                if (this.DischargeMethod == DischargeMethod.AtSea && !this.StartLongitudeMin.HasValue)
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
-                else if (this.DischargeMethod == DischargeMethod.DischargeAtSea && (this.StartLongitudeMin < 0 || Math.Round(this.StartLongitudeMin.Value, 1) >= 60))
+                else if (this.DischargeMethod == DischargeMethod.AtSea && (this.StartLongitudeMin < 0 || Math.Round(this.StartLongitudeMin.Value, 1) >= 60))
                 {
                     return "Minutes value should be between 0.0 to 59.9";
                 }
@@ -1512,7 +1512,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.ValveNumber = null;
             switch (method)
             {
-                case DischargeMethod.DischargeAtSea:
+                case DischargeMethod.AtSea:
                     // Clearing the selection is expected to reach
                     // PortLookupControlOnSelectedItemChanged, which nulls PrtId and PortName. This
                     // relies on PortLookupControl having been built by BindLookups, which happens
@@ -1523,7 +1523,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     IsDirectlyOverboardYes = true;
                     break;
 
-                case DischargeMethod.DischargeAtPort:
+                case DischargeMethod.AtPort:
                     this.StartLatDirection = null;
                     this.EndLatDirection = null;
                     this.StartLatitudeDeg = null;

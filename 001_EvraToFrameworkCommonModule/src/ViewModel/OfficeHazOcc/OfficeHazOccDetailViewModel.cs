@@ -886,7 +886,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                  {
                      new UserDepartmentViewModel(Departments.ADMIN, NavigationContext),
                      new UserDepartmentViewModel(Departments.PROM, NavigationContext),
-                     new UserDepartmentViewModel(Departments.TECHNICAL, NavigationContext)
+                     new UserDepartmentViewModel(Departments.Technical, NavigationContext)
                  },
                  null, SetDetailsOnRefresh, false);
 

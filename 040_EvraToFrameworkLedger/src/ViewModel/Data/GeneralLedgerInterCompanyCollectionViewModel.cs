@@ -520,7 +520,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
             // Menu entries are offered only for IC and inter-company reversing journals; other
             // types get an empty menu.
-            if (LedgerViewModel != null && (LedgerViewModel.VoucherType == EnumsHelper.GetDescription(JournalType.IC) ||
+            if (LedgerViewModel != null && (LedgerViewModel.VoucherType == EnumsHelper.GetDescription(JournalType.IntercoVoucher) ||
                 LedgerViewModel.VoucherType == EnumsHelper.GetDescription(JournalType.InterCoReversing)))
             {
                 _items.Add(new MenuItem { Label = "Add", Command = AddCommand, Icon = new ResourceIcon("PlusGeometry") });

@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// Statuses that appear neither here nor in AreFromToDatesVisible show no date fields at
         /// all. The date validation rules also skip them.
         /// </summary>
-        public bool IsAtDateVisible { get { return (SelectedClientInvoiceStatus == InvoiceStatusViewCategory.PAID || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.HELD_BATCH || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.POSTED_INVOICES || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.ALL); } }
+        public bool IsAtDateVisible { get { return (SelectedClientInvoiceStatus == InvoiceStatusViewCategory.Paid || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.HELD_BATCH || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.POSTED_INVOICES || SelectedClientInvoiceStatus == InvoiceStatusViewCategory.ALL); } }
 
         public string AtDateLabel
         {
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                  || x.StatusCategory == EnumsHelper.GetKeyValue(InvoiceStatusCategory.APPROVED)).Select(x => x).ToList();
                 }
 
-                if (SelectedClientInvoiceStatus == InvoiceStatusViewCategory.PAID)
+                if (SelectedClientInvoiceStatus == InvoiceStatusViewCategory.Paid)
                 {
                     SelectedclientInvoiceStatusCategoryList = _clientInvoiceStatusCategoryList.Where(x => x.StatusCategory == EnumsHelper.GetKeyValue(InvoiceStatusCategory.PAID) || x.StatusCategory == EnumsHelper.GetKeyValue(InvoiceStatusCategory.HOLD)
                                  || x.StatusCategory == EnumsHelper.GetKeyValue(InvoiceStatusCategory.PAYMENT_HELD)).Select(x => x).ToList();

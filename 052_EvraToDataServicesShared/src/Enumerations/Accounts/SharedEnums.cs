@@ -476,8 +476,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         OnHold = 43,
         OpenStatus = 44,
         Outstanding = 45,
-        [EnumValueData(Name = "Paid", KeyValue = ("Paid"))]
-        PAID = Paid,
+        PAID = 46,
         PAYMENT_BATCH = 47,
         PAYMENT_HELD = 48,
         PENDING = 49,
@@ -855,8 +854,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         FATRF = 184,
         FC = 185,
         FQ = 186,
-        [EnumValueData(Name = "Fund Request", KeyValue = ("FR"))]
-        FR = FundRequest,
+        FR = 187,
         FUND_TRANSFER = 188,
         FromRev = 189,
         FundRecharge = 190,
@@ -875,14 +873,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         GroupInvoice = 203,
         GuaranteedHoldingsSPA = 204,
         H = 205,
-        [EnumValueData(Name = "Interco Voucher", KeyValue = ("IC"))]
-        IC = IntercoVoucher,
-        [EnumValueData(Name = "Inter Vessel", KeyValue = ("IV"))]
-        INTER_VESSEL = InterVessel,
+        IC = 206,
+        INTER_VESSEL = 207,
         INV = 208,
         INVIND = 209,
-        [EnumValueData(Name = "Inter Vessel", KeyValue = ("IV"))]
-        IV = InterVessel,
+        IV = 210,
         ImportJournal = 211,
         InterAccount = 212,
         InterCoReversing = 213,

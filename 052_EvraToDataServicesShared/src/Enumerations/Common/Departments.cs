@@ -48,9 +48,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         ShorebasedOfficer,
         Suez,
         TDMS,
-        [EnumValueData(Name = "Technical", KeyValue = "TECH")]
-        TECHNICAL = Technical,
-        TechnicalShorebased = 38,
+        TECHNICAL,
+        TechnicalShorebased,
         Tms,
         Unknown,
         VesselAccountAdministrator,

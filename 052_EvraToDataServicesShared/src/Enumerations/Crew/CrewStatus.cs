@@ -61,8 +61,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         Available = 16,
         Deboarded = 17,
         Embarked = 18,
-        [DataAttributes.EnumValueData(Name = "ONBOARD", KeyValue = "OB")]
-        OnBoard = Onboard,
+        OnBoard = 19,
         Optimised = 20,
         RequiredRelief = 21,
         WaitingForVessel = 22,

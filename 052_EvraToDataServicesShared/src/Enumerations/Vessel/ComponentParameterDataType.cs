@@ -29,8 +29,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "NumericCountPopup", KeyValue = "6")]
         NumericCountPopup = 6,
         Boolean = 7,
-        [EnumValueData(Name = "Dropdown", KeyValue = "4")]
-        DropDown = Dropdown,
+        DropDown = 8,
         MultiSelectList = 9,
         Number = 10,
         Popup = 11,

@@ -33,10 +33,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Shore,
         InBulk,
         /// <summary>
-        /// The names some callers use for the same two methods.
+        /// Other names for AtSea and AtPort; without a key each gives its own name, so callers name AtSea and AtPort.
         /// </summary>
-        DischargeAtSea = AtSea,
-        DischargeAtPort = AtPort,
-        AtDischargePort = AtPort,
+        DischargeAtSea,
+        DischargeAtPort,
+        AtDischargePort,
     }
 }

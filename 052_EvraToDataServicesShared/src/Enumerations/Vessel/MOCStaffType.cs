@@ -11,11 +11,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Office,
         ThirdParty,
         /// <summary>
-        /// The names some callers use for the same staff types.
+        /// Other names for Ship and Office; without a key each gives its own name, so callers name Ship and Office.
         /// </summary>
-        Crew = Ship,
-        VesselStaff = Ship,
-        OnShore = Office,
-        AdditionalStaff = Office,
+        Crew,
+        VesselStaff,
+        OnShore,
+        AdditionalStaff,
     }
 }

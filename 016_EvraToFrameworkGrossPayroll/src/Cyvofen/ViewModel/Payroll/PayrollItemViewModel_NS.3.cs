@@ -100,7 +100,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
             {
                 // Only crew who are on board and whose contract has expired count as overdue;
                 // expired contracts for crew in any other status are left out.
-                OverDueContractCount = EarningDeductionList.Where(x => x.IsCrewContractExpired && x.StsId == CrewStatus.OnBoard.GetKeyValue()).Count();
+                OverDueContractCount = EarningDeductionList.Where(x => x.IsCrewContractExpired && x.StsId == CrewStatus.Onboard.GetKeyValue()).Count();
                 // The overdue badge shows only when the restriction is enabled and at least one
                 // crew member is overdue.
                 IsOverDueCountVisible = _isOverdueContractRestricted && OverDueContractCount > 0;

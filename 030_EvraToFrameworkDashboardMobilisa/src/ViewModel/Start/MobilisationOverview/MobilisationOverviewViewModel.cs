@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 var isAllCrewSelected = true;
                 // Searching for on-board crew always passes the all-crew flag as false.
-                if (crewStatus == CrewStatus.OnBoard.GetKeyValue())
+                if (crewStatus == CrewStatus.Onboard.GetKeyValue())
                 {
                     isAllCrewSelected = false;
                 }

@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 ParentWELNERENOwner = parameter.Entity.AccoutingCompanyDetails.VesselManagementDetail != null && parameter.Entity.AccoutingCompanyDetails.VesselManagementDetail.Any() ? parameter.Entity.AccoutingCompanyDetails.VesselManagementDetail.Select(x => x.WelnerenOwner).FirstOrDefault() : null;
                 ParentCoyCurr = parameter.Entity.AccoutingCompanyDetails.CoyCurr;
                 ParentCoyId = parameter.Entity.AccoutingCompanyDetails.CoyId;
-                IsInterVesselVoucher = _voucher!=null && _voucher.VoucherType == JournalType.INTER_VESSEL;
+                IsInterVesselVoucher = _voucher!=null && _voucher.VoucherType == JournalType.InterVessel;
 
                 // A voucher opened as a child never enables child voucher handling itself. Its
                 // loan label points back to the parent.
@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 {
                     return NavigationContext != null && NavigationContext.IsDirty && DataEntry != null && DataEntry.Any() && !DataEntry.IsAddnew;
                 }
-                else if(_voucher.VoucherType == JournalType.INTER_VESSEL)
+                else if(_voucher.VoucherType == JournalType.InterVessel)
                 {
                     // Inter-vessel vouchers need only unsaved changes, even with no lines or while
                     // a line is being added.
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 {
                     VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, EvraTo.Framework.Ledger.Model.Messages.SaveVoucherChangesMessage);
                 }
-                else if (_voucher != null && _voucher.VoucherType == JournalType.INTER_VESSEL && _isInterVesselCoyChanges)
+                else if (_voucher != null && _voucher.VoucherType == JournalType.InterVessel && _isInterVesselCoyChanges)
                 {
                     VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, EvraTo.Framework.Ledger.Model.Messages.SaveVoucherChangesMessage);
                 }

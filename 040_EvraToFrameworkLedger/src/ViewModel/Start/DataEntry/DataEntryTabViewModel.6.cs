@@ -106,14 +106,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                     this._voucher = new GeneralLedgerVoucherHeaderViewModel(data, NavigationContext);
                     this._voucher.ChartHeaderId = parameter.Entity.AccoutingCompanyDetails.ChhId;
-                    if (_voucher.VoucherType == JournalType.IV)
+                    if (_voucher.VoucherType == JournalType.InterVessel)
                     {
                         this.SetInterVesselDetails(parameter, data); 
                     }
                     // Fund request details are fetched only when the caller did not already supply
                     // them. The result is stored through Parameter, not the local parameter, so
                     // the two are expected to refer to the same object.
-                    if (_voucher.VoucherType == JournalType.FR && parameter.Entity.FundRequestDetail == null)
+                    if (_voucher.VoucherType == JournalType.FundRequest && parameter.Entity.FundRequestDetail == null)
                     {
                         var details = await this.GetFundDetailByVoucherAndCoy(parameter.Entity.AccoutingCompanyDetails.CoyId, parameter.Entity.VoucherNo, cancelToken);
 
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                                                                   CoyId);
                     this._voucher.ChartHeaderId = parameter.Entity.AccoutingCompanyDetails.ChhId;
                     parameter.VoucherType = EnumsHelper.GetDescription(_voucher.VoucherType);
-                    if (this._voucher.VoucherType == JournalType.IV)
+                    if (this._voucher.VoucherType == JournalType.InterVessel)
                     {
                         this.SetInterVesselDetails(parameter, null);
                     }
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     this.DataEntry.Reset();
                     await this.DataEntry.RefreshItems(cancelToken);
 
-                    if (this._voucher != null && this._voucher.VoucherType == JournalType.FR)
+                    if (this._voucher != null && this._voucher.VoucherType == JournalType.FundRequest)
                     {
                         await this.GetFundRequestDetails(parameter, cancelToken);
                     }

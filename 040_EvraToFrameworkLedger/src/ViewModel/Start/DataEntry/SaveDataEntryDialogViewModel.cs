@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                                 result = await VMService.DataService.AccountsServiceCoreAPI.SaveGeneralLedgerVoucher(SaveDataEntryDetails.EditedVoucher.Entity, CreateCurrentCancelationToken());
 
-                                if (SaveDataEntryDetails.EditedVoucher.VoucherType == JournalType.FR)
+                                if (SaveDataEntryDetails.EditedVoucher.VoucherType == JournalType.FundRequest)
                                 {
                                     // The mapping links the number returned by the save to the
                                     // number the voucher held before saving. Without a fund

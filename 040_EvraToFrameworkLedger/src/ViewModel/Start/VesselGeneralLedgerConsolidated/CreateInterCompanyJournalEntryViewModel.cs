@@ -723,7 +723,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
         {
             if (this.Parameter != null && this.Parameter.Entity != null && this.Parameter.Entity.EnableEdit)
             {
-                if (!string.IsNullOrEmpty(this._voucherType) && (this._voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || this._voucherType == EnumsHelper.GetKeyValue(JournalType.IC)))
+                if (!string.IsNullOrEmpty(this._voucherType) && (this._voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || this._voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher)))
                 {
                     if (this._currentStatus == null)
                     {
@@ -1106,7 +1106,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                     this.VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Cannot upload more than {0} files.", 10));
                 }
             }
-            if ((voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || voucherType == EnumsHelper.GetKeyValue(JournalType.IC)) && detailLineVouchers != null && detailLineVouchers.Any())
+            if ((voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher)) && detailLineVouchers != null && detailLineVouchers.Any())
             {
                 CopyGLVoucherRequest request = new CopyGLVoucherRequest();
                 request.CoyId = accountingCompanyId;
@@ -1327,7 +1327,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                         }
                         transactionDetails.Add(parentCoydetails);
 
-                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IC) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
+                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
                         {
                             var reverseEntryDetailsForParentCoy = new GeneralLedgerIntercoVoucherDetail();
                             reverseEntryDetailsForParentCoy.AccountingCompanyId = accoutingCompanyDetails.CoyId;
@@ -1368,7 +1368,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                         }
                         transactionDetails.Add(balCoydetails);
 
-                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IC) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
+                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
                         {
                             var reverseEntryDetailsForBalCoy = new GeneralLedgerIntercoVoucherDetail();
                             reverseEntryDetailsForBalCoy.AccountingCompanyId = accoutingCompanyDetails.CoyId;
@@ -1408,7 +1408,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                         }
                         transactionDetails.Add(intCoCoydetails);
 
-                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IC) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
+                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
                         {
                             var reverseEntryDetailsForMainInterCo = new GeneralLedgerIntercoVoucherDetail();
                             reverseEntryDetailsForMainInterCo.AccountingCompanyId = item.InterCoCoyId;
@@ -1448,7 +1448,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                         }
                         transactionDetails.Add(intCoBalCoydetails);
 
-                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IC) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
+                        if (voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher) || voucherType == EnumsHelper.GetKeyValue(JournalType.ADJ))
                         {
                             var reverseEntryDetailsForInterCoBal = new GeneralLedgerIntercoVoucherDetail();
                             reverseEntryDetailsForInterCoBal.AccountingCompanyId = item.InterCoCoyId;
@@ -1561,7 +1561,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
         {
             if (this.Parameter != null && this.Parameter.Entity != null && this.Parameter.Entity.EnableEdit)
             {
-                if (!string.IsNullOrEmpty(this._voucherType) && (this._voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || this._voucherType == EnumsHelper.GetKeyValue(JournalType.IC)))
+                if (!string.IsNullOrEmpty(this._voucherType) && (this._voucherType == EnumsHelper.GetKeyValue(JournalType.JI) || this._voucherType == EnumsHelper.GetKeyValue(JournalType.IntercoVoucher)))
                 {
                     return this.NavigationContext != null && this.NavigationContext.IsDirty && this.DataEntry != null && this.DataEntry.Any() && !this.DataEntry.IsAddnew;
                 }
