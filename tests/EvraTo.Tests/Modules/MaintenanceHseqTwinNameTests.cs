@@ -83,7 +83,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetEngineLogBookSetupDetail", "[{\"EngineLogBookSetupId\":\"" + EngineLogBookSetup.IsMainAirCompressorAvailable.GetKeyValue() + "\",\"SetupAnswer\":\"Y\",\"VesselId\":\"V1\"}]");
+                host.Answer("GetEngineLogBookSetupDetail", "[{\"EngineLogBookSetupId\":\"" + EngineLogBookSetup.MainCompressorAvailable.GetKeyValue() + "\",\"SetupAnswer\":\"Y\",\"VesselId\":\"V1\"}]");
                 var context = new NavigationContext("EngineLogBook", "SetupEngineLogBookStartView");
                 var setup = new SetupEngineLogBookStartViewModel();
                 setup.HookContext(context);

@@ -40,7 +40,7 @@ namespace EvraTo.Tests.Modules
                 data.PropulsionType = EngineType.MotorTankers;
                 data.EntityCollection = new SpecialisedObservableCollection<EngineLogBookVesselSetupViewModel>(context)
                 {
-                    new EngineLogBookVesselSetupViewModel(new EngineLogBookVesselSetupResponse { EngineLogBookSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.PropType), SetupAnswer = "F" }, context)
+                    new EngineLogBookVesselSetupViewModel(new EngineLogBookVesselSetupResponse { EngineLogBookSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.PropellerType), SetupAnswer = "F" }, context)
                 };
 
                 Assert.Equal(PropellerType.FixedPitchPropeller, engine.SelectedPropellerType);
