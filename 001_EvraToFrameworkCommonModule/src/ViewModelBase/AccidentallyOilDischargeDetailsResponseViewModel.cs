@@ -122,6 +122,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            InitialiseData();
+        }
+
         private void InitialiseData()
         {
             // Wraps the existing detail or creates a new one, passing the parent's IsMarkDirty so
@@ -218,11 +223,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AccidentallyOilDischargeDetailsResponseViewModel(AccidentallyOilDischargeDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public AccidentallyOilDischargeDetailsResponseViewModel(AccidentallyOilDischargeDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -231,6 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AccidentallyOilDischargeDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isNew = true)
             : base(new AccidentallyOilDischargeDetailsResponse(), context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -100,6 +100,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            InitialisedWasteDischarge();
+        }
+
         private void InitialisedWasteDischarge()
         {
             // The existing detail is wrapped when present; otherwise a new child view model is
@@ -142,6 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AdditionalOperationalGeneralRemarkDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new AdditionalOperationalGeneralRemarkDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -149,6 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AdditionalOperationalGeneralRemarkDetailViewModel(bool isCopy, AdditionalOperationalGeneralRemarkDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

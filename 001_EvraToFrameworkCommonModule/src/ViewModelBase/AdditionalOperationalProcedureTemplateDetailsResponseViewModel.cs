@@ -94,6 +94,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            InitialiseData();
+        }
+
         private void InitialiseData()
         {
             // The true flag matches the other environmental records that build a
@@ -157,16 +162,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new AdditionalOperationalProcedureTemplateDetailsResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(AdditionalOperationalProcedureTemplateDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(AdditionalOperationalProcedureTemplateDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

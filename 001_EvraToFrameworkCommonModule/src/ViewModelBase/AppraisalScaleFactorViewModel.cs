@@ -186,6 +186,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Validation
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Blank is tested before repeated, so an empty field shows the blank message and the
         /// duplicate checker is never called with it empty.

@@ -164,6 +164,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            InitialisedWasteDischarge();
+        }
+
         private void InitialisedWasteDischarge()
         {
             WasteDischarge = WasteDischargeDetail != null ? new WasteDischargeDetailViewModel(WasteDischargeDetail, NavigationContext, IsMarkDirty,true) : new WasteDischargeDetailViewModel(NavigationContext, IsMarkDirty, true);
@@ -253,6 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public BallastingCleaningFuelTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new BallastingCleaningFuelTankDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -260,6 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public BallastingCleaningFuelTankDetailViewModel(bool isCopy, BallastingCleaningFuelTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -520,6 +520,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (StartOnlyDateChange != null) StartOnlyDateChange(this, EventArgs.Empty);
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+            InitialisePortLookupControl();
+        }
+
         /// <summary>
         /// Each rule returns the first message that applies, or null when the property is valid.
         /// Later checks can assume the earlier null checks passed.
@@ -998,6 +1004,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
@@ -1007,6 +1014,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleanBallastTankDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CleanBallastTankDetailViewModel()

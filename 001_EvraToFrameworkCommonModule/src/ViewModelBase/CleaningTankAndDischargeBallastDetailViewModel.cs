@@ -192,6 +192,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OnInitialised()
+        {
+            InitialiseWasteDischarge();
+            InitialiseOilRecordModel();
+        }
+
         /// <summary>
         /// Initialise Waste Discharge View
         /// </summary>
@@ -396,6 +402,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleaningTankAndDischargeBallastDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new CleaningTankAndDischargeBallastDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CleaningTankAndDischargeBallastDetailViewModel()
@@ -406,6 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isEditable)
             : base(entity, context, isEditable)
         {
+            OnInitialised();
         }
     }
 }

@@ -1185,6 +1185,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Validations
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Registers the fixed rules, then the rules that depend on IncludeAllCrew. The dependent
         /// rules read IncludeAllCrew when evaluated, so they hold for either setting;

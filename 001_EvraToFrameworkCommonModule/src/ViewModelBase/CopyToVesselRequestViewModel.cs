@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CopyToVesselRequestViewModel(CopyToVesselRequest entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CopyToVesselRequestViewModel(CopyToVesselRequest entity, Services.INavigationContext context)
@@ -48,6 +49,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // later access builds a fresh command.
                 return _viewComponentsCommand ?? (_viewComponentsCommand = new RelayCommand(this.ViewComponents));
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+            InitialiseMappedComponents();
         }
 
         /// <summary>

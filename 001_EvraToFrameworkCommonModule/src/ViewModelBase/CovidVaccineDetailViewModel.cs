@@ -356,6 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CovidVaccineDetailViewModel(CovidVaccineDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -409,6 +410,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Registers the field rules; an empty string from a rule means the field is valid.
         /// </summary>

@@ -414,6 +414,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns an error text, or an empty or null value when the field passes. Only
         /// PoolEmailAddress returns null instead of an empty string.

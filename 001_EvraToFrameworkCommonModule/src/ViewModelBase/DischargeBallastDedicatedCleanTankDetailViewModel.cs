@@ -75,6 +75,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return string.Empty;
         }
 
+        private void OnInitialised()
+        {
+            InitialiseData();
+        }
+
         /// <summary>
         /// Wraps both tank sections in child view models that share this view's navigation context
         /// and dirty-marking setting. A missing section gets a new blank model.
@@ -611,16 +616,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DischargeBallastDedicatedCleanTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new DischargeBallastDedicatedCleanTankDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public DischargeBallastDedicatedCleanTankDetailViewModel(DischargeBallastDedicatedCleanTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public DischargeBallastDedicatedCleanTankDetailViewModel(DischargeBallastDedicatedCleanTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

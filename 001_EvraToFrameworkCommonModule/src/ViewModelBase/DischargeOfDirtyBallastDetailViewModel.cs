@@ -62,6 +62,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private bool _isInitialise;
+
+        private void OnInitialised()
+        {
+            InitialisedWasteDischarge();
+        }
+
         private void InitialisedWasteDischarge()
         {
                 // Children are built from the entity's existing parts when present; when a part is
@@ -263,6 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DischargeOfDirtyBallastDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new DischargeOfDirtyBallastDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; with <paramref name="isReadOnly"/> set (a copy) it is saved as a new record.
@@ -270,6 +277,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DischargeOfDirtyBallastDetailViewModel(bool isReadOnly, DischargeOfDirtyBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isReadOnly, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EditWorkOrderRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new EditWorkOrderRequest(), context, true)
         {
+            OnInitialised();
         }
 
         public EditWorkOrderRequestViewModel()
@@ -31,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EditWorkOrderRequestViewModel(EditWorkOrderRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -972,6 +974,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddIsDirty();
             RaiseExternalChanges();
             CheckCanUpdateInterval();
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

@@ -22,6 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isExistingRecord;
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// A value passes each rule when the rule returns null or an empty string. The two counts
         /// must be above zero, the ids must be non-blank, and the uncertainty value must be present
@@ -499,6 +504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EmissionSourceDetailsViewModel(EmissionSourceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

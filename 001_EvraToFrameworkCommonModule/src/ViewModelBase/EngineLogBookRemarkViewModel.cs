@@ -396,6 +396,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.OnIsDirtyChanged();
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// A blank Remarks is an error only once LogBookId is set. Without a log book, an empty
         /// remark passes.

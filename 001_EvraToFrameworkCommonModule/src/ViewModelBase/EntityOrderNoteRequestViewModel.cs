@@ -236,6 +236,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Registers the rules that Title, Message and CategoryId must be filled in. A rule returns
         /// its error text when it fails and null when it passes.
@@ -286,6 +291,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityOrderNoteRequestViewModel(EntityOrderNoteRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public EntityOrderNoteRequestViewModel(INavigationContext context) : this(context, true)
@@ -295,6 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityOrderNoteRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntityOrderNoteRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

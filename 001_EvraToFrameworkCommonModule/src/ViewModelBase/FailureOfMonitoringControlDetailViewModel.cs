@@ -39,6 +39,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return VMService.DataService.VesselEnvManService.SaveFailureOfMonitoringControlDetail(entity, true, token);
         }
 
+        private void OnInitialised()
+        {
+            InitialisedWasteDischarge();
+        }
+
         /// <summary>
         /// Builds child view models over the linked waste and oil entities. When a link is missing,
         /// a new child is created and its entity is written back, so the parent always refers to
@@ -211,16 +216,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public FailureOfMonitoringControlDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new FailureOfMonitoringControlDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public FailureOfMonitoringControlDetailViewModel(FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public FailureOfMonitoringControlDetailViewModel(FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -228,6 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public FailureOfMonitoringControlDetailViewModel(bool isCopy, FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return await VMService.DataService.VesselEUMRVService.SaveFuelTypeAndEmissionFactor(entity, token);
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// These rules run through the base validation. The three ID checks reject null, empty and
         /// whitespace-only values.
@@ -270,11 +275,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public FuelTypeEmissionFactorViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new FuelTypeEmissionFactor(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public FuelTypeEmissionFactorViewModel(FuelTypeEmissionFactor entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -19,11 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccPassengerAccidentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccPassengerAccidentDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public HazOccPassengerAccidentDetailViewModel(HazOccPassengerAccidentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -36,6 +38,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The literal true is passed on every save from this model; no path here sends false.
             return VMService.DataService.VesselHazoccService.SavePassengerAccidentDetail(entity, true, token);
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

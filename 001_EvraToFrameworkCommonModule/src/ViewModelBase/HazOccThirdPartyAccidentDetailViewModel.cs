@@ -17,11 +17,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazOccThirdPartyAccidentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccThirdPartyAccidentDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public HazOccThirdPartyAccidentDetailViewModel(HazOccThirdPartyAccidentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -33,6 +35,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected override Task<UpdateResponse<HazOccThirdPartyAccidentDetail>> ExecuteSave(HazOccThirdPartyAccidentDetail entity, System.Threading.CancellationToken token)
         {
             return VMService.DataService.VesselHazoccService.SaveThirdPartyAccidentDetail(entity, true, token);
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

@@ -914,6 +914,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isReorderQuantityValid = true;
         private bool _isRemarkValid = true;
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns an empty string to mean valid and a message to mean invalid.
         /// </summary>

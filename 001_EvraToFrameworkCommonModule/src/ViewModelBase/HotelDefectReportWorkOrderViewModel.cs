@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HotelDefectReportWorkOrder(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -23,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectReportWorkOrderViewModel(HotelDefectReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -687,6 +689,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isNextDueDateEnabled;
         private string _statusId;
         private string _fixedType;
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
 
         /// <summary>
         /// Each rule returns an empty string when valid and a message otherwise; rules are tied to

@@ -20,11 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IllnessReportSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IllnessReportSummary(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IllnessReportSummaryViewModel(IllnessReportSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -643,6 +645,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     ActionedByRoleNames = applicableWorkflowDetail.ApplicableRolesStatusPriority.Where(x => x.StatusId == HazOccReportStatus.REJECTED.GetKeyValue()).Select(y => y.RoleName).Distinct().OrderBy(o => o).ToList();
                 }
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidation();
+            InitialiseParentLookup();
         }
 
         /// <summary>

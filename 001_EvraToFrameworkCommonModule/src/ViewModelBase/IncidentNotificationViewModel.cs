@@ -31,11 +31,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentNotificationViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentNotification(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentNotificationViewModel(IncidentNotification entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -51,6 +53,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return await VMService.DataService.VesselHazoccService.SaveIncidentNotification(entity, token);
         }
 
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
 
         /// <summary>
         /// Each rule returns an empty string when the value is valid and a message otherwise.

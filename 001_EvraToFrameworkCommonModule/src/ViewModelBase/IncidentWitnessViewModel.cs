@@ -27,18 +27,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public IncidentWitnessViewModel(IncidentWitness entity, INavigationContext context, bool isStartMarkingDirty = true)
 			: base(entity, context, false, isStartMarkingDirty)
 		{
+			OnInitialised();
 		}
 
 		public IncidentWitnessViewModel(INavigationContext context, string vesselId, bool isStartMarkingDirty = true)
 			: base(new IncidentWitness(), context, true, isStartMarkingDirty)
 		{
 			_vesselId = vesselId;
+			OnInitialised();
 		}
 
 		public IncidentWitnessViewModel(IncidentWitness entity, string vesselId, INavigationContext context, bool isStartMarkingDirty = true)
 			: base(entity, context, false, isStartMarkingDirty)
 		{
 			_vesselId = vesselId;
+			OnInitialised();
 		}
 
 		#endregion
@@ -562,6 +565,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Rank affects which commands are enabled, so command states are refreshed after every
 			// selection change.
 			RaiseCommandChanges();
+		}
+
+		private void OnInitialised()
+		{
+			InitialiseValidation();
 		}
 
 		/// <summary>

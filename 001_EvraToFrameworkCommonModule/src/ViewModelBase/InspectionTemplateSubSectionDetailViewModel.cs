@@ -334,6 +334,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns an empty string when the value is valid and the message text
         /// otherwise.
@@ -454,11 +459,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
             : base(entity, context, false, true, true)
         {
+            OnInitialised();
         }
 
         public InspectionTemplateSubSectionDetailViewModel(INavigationContext context)
             : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Creates a new section line for a question mapped from the question library.
@@ -474,10 +481,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 QalId = question.QalId
             }, context, true, true, true)
         {
+            OnInitialised();
         }
         public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

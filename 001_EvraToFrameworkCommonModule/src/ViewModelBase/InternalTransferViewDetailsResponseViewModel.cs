@@ -79,6 +79,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#endregion
 
 				#region Initalise
+		private void OnInitialised()
+		{
+			InitialiseData();
+		}
+
 		/// <summary>
 		/// Children wrap existing parts, or new empty ones when a part is missing.
 		/// </summary>
@@ -234,11 +239,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	    public InternalTransferViewDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
 	        : base(new InternalTransferViewDetailsResponse(), context, true, isStartMarkingDirty, true)
 	    {
+	        OnInitialised();
 	    }
 
 	    public InternalTransferViewDetailsResponseViewModel(InternalTransferViewDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
 	        : base(entity, context, isNew)
 	    {
+	        OnInitialised();
 	    }
 	}
 }

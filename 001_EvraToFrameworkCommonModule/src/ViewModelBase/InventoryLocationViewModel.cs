@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InventoryLocationViewModel(InventoryLocation entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public InventoryLocationViewModel(INavigationContext context)
@@ -29,6 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InventoryLocationViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new InventoryLocation(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Public Fields
@@ -220,6 +222,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             this.AddPropertyValidation(() => this.LocationName, () => string.IsNullOrWhiteSpace(this.LocationName) ? "Location cannot be blank." : string.Empty);

@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public JobComponentMappingDetailViewModel(JobComponentMappingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context, false, true, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -77,6 +78,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Validations
 
         #region Protected Methods
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+            InitialiseIntervals();
+            InitialiseMappedComponents();
+            InitialiseRankLookup();
+        }
 
         void CreateValidations()
         {

@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
             _vesselId = vesselId;
+            Initialise(vesselId);
         }
 
         /// <summary>
@@ -28,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(context, true)
         {
             _vesselId = vesselId;
+            Initialise(vesselId);
         }
 
         /// <summary>

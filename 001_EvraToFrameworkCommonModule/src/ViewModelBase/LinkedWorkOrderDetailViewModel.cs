@@ -878,6 +878,11 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             }
         }
 
+        private void OnInitialised()
+        {
+            InitialiseMappedJsa();
+        }
+
         /// <summary>
         /// Initialises the mapped jsa.
         /// </summary>
@@ -1391,6 +1396,7 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
         public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public string RescheduleType

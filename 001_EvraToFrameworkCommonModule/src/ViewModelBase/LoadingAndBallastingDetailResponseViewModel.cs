@@ -99,6 +99,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        private void OnInitialised()
+        {
+            InitialiseData();
+        }
+
         /// <summary>
         /// Builds the child models, starting from blank entities when the data has none, then
         /// writes any new child entity back so that saving includes it.
@@ -163,16 +168,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LoadingAndBallastingDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LoadingAndBallastingDetailResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public LoadingAndBallastingDetailResponseViewModel(LoadingAndBallastingDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public LoadingAndBallastingDetailResponseViewModel(LoadingAndBallastingDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -31,6 +31,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return AdditionalColumns != null && AdditionalColumns.Any(x => x.Entity != null && x.Entity.IsChecked && x.Entity.AttributeName == "Other"); }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// OtherAppliedToSource is required only while IsOtherType holds, so that rule must be
         /// re-evaluated whenever a category is checked or unchecked.
@@ -287,11 +292,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public MeasuringEquipmentViewModel(MeasuringEquipment entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public MeasuringEquipmentViewModel(MeasuringEquipment entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

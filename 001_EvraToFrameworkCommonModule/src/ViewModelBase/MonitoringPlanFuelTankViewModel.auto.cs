@@ -253,6 +253,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
+		private void OnInitialised()
+		{
+			CreateValidations();
+		}
+
 		/// <summary>
 		/// Registers the input rules. With no fuels checked (count 0) the tank is invalid. A null
 		/// uncertainty level gives the blank message. The source id fails on null, empty or
@@ -737,11 +742,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -381,6 +381,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private List<ODSGasPartSerialNumberDetailViewModel> _serialNumberListForDocuments;
         private List<ODSGasPartSerialNumberDetailViewModel> _partSerialNumberDetailModel;
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             // The VivId rule tests PartName, not VivId, so a part selection reports an error
@@ -412,16 +417,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ODSGasSupplytoShipDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new ODSGasSupplytoShipDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -481,6 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.WasteTypeCode = value;
                         AddConditionalIsDirty();
+                        OnWasteTypeCodeChanged();
                     }
                     RaisePropertyChanged(() => WasteTypeCode);
                 }

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderLineSerialNumberDetailResponseViewModel(OrderLineSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
       
@@ -601,6 +602,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void OnInitialised()
+        {
+            InitialiseAttachments();
+            SetStatusColor();
+        }
+
         /// <summary>
         /// The collection is created only once, but the vessel and source ids are copied in again
         /// on every call. This keeps a reused collection pointing at the current SsnId and VesId

@@ -391,6 +391,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #region Private Method
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Registers the blank checks for Title and Message. Each rule is evaluated against the
         /// entity's current value through the property getter.
@@ -414,11 +419,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderMemoDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new OrderMemoDetail(), context, true)
         {
+            OnInitialised();
         }
 
         public OrderMemoDetailViewModel(OrderMemoDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

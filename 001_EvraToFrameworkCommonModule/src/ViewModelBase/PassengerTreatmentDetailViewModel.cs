@@ -15,11 +15,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PassengerTreatmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new PassengerTreatmentDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public PassengerTreatmentDetailViewModel(PassengerTreatmentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -380,6 +382,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected async override Task<UpdateResponse<PassengerTreatmentDetail>> ExecuteSave(PassengerTreatmentDetail entity, CancellationToken token)
         {
             return await VMService.DataService.VesselHazoccService.SavePassengerTreatmentDetail(entity, false, token);
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         private void CreateValidations()

@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PortPlanningActivityDetailViewModel(PortPlanningActivityDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public PortPlanningActivityDetailViewModel(PortPlanningActivityDetail entity, Services.INavigationContext context)
@@ -44,6 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PortPlanningActivityDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new PortPlanningActivityDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         private bool _canAdd;
@@ -1293,6 +1295,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 { "VlkIdModule", VlkIdModule},
                 { "SharedObject", string.IsNullOrWhiteSpace(PpaId) ? Entity : null },                
             };
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+            InitialiseCrewLookup();
+            InitialiseRankLookup();
         }
 
         /// <summary>

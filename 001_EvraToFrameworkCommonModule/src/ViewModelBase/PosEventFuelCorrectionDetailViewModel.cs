@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PosEventFuelCorrectionDetailViewModel(PosEventFuelCorrectionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for an existing entity with the given adjustment columns.</summary>
@@ -49,6 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PosEventFuelCorrectionDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new PosEventFuelCorrectionDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>
@@ -468,6 +470,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                 }
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

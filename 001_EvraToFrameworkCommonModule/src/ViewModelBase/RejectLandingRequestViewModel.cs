@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RejectLandingRequestViewModel(RejectLandingRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -38,6 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RejectLandingRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new RejectLandingRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>
@@ -83,6 +85,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Save
 
         #region Validations
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
 
         private void CreateValidations()
         {

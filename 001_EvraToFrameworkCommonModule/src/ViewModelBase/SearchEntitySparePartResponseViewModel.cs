@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
          public SearchEntitySparePartResponseViewModel(SearchEntitySparePartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
              : base(entity, context, false, isStartMarkingDirty, true)
          {
+             OnInitialised();
          }
 
          public SearchEntitySparePartResponseViewModel(SearchEntitySparePartResponse entity, Services.INavigationContext context)
@@ -512,6 +513,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 RequestedQuantityChanged();
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

@@ -337,6 +337,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     EEDICertificateUnit = EEDICertificateUnit + " " + NewUnit;
                 }
             }
+
+            CreateValidations();
         }
 
         /// <summary>

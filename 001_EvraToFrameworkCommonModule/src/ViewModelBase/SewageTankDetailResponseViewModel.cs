@@ -331,6 +331,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             // A blank tank is reported before a duplicate one, so only one message shows at a
@@ -390,16 +395,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SewageTankDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new SewageTankDetailResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public SewageTankDetailResponseViewModel(SewageTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public SewageTankDetailResponseViewModel(SewageTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

@@ -257,6 +257,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             // Blank is checked before duplicate, so an empty name reports only the blank message.

@@ -45,6 +45,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Methods
 
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             AddPropertyValidation(() => AverageComplement,
@@ -84,6 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselExtraInfoViewModel(VesselExtraInfo entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VesselExtraInfoViewModel(INavigationContext context) : this(context, true)
@@ -93,6 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselExtraInfoViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselExtraInfo(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselServiceRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new VesselServiceRequest(), context, true)
         {
+            OnInitialised();
         }
 
         public VesselServiceRequestViewModel()
@@ -25,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselServiceRequestViewModel(VesselServiceRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -240,6 +242,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
         /// <summary>
         /// Each rule returns an empty string when the value is valid and a message when it is not.
         /// Whitespace-only text counts as blank, and these three are the only fields checked.

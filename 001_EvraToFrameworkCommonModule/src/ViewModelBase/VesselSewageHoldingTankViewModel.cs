@@ -56,6 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselSewageHoldingTankViewModel(INavigationContext context)
             : base(new VesselSewageHoldingTank(), context, true, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -67,6 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselSewageHoldingTankViewModel(VesselSewageHoldingTank entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -230,6 +232,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // This writes the entity directly, so the Weight setter's dirty check and change
             // notification are not run from here.
             this.Entity.Weight = weight;
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         /// <summary>

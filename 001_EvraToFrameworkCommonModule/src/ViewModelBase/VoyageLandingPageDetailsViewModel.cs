@@ -1580,6 +1580,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       // match.
       VesselProfileTypeIcon = string.IsNullOrWhiteSpace(this.VesselProfileType) ? EnumsHelper.GetDescription(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType.Tanker) : EnumsHelper.GetDescription((EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType)Enum.Parse(typeof(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType), this.VesselProfileType)));
 
+      InitialiseFuelDetailList();
+
       FreshWaterDetailList = new List<RobDetailViewModel>
         {
           new RobDetailViewModel("Dom.", DomesticFWRob, FWDomesticCapacity),

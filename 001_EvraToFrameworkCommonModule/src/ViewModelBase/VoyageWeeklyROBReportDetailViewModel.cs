@@ -128,6 +128,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return VMService.DataService.VesselEnvManService.SaveVoyageWeeklyROBReportDetail(entity, true, token);
         }
 
+        private void OnInitialised()
+        {
+            InitialisedWasteDischarge();
+        }
+
         /// <summary>
         /// The child view models are created first, because a new child builds its own entity,
         /// which is then written back to the parent so both refer to the same object and a later
@@ -202,11 +207,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageWeeklyROBReportDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new VoyageWeeklyROBReportDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public VoyageWeeklyROBReportDetailViewModel(VoyageWeeklyROBReportDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
         /// <summary>
         /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
@@ -214,6 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageWeeklyROBReportDetailViewModel(bool isCopy, VoyageWeeklyROBReportDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         public RoundWOPlannedForResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RoundWOPlannedForResponse(), context, true)
         {
+            OnInitialised();
         }
 
         private string _plannedForReason;
@@ -120,6 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             _plannedForMaxLimit = plannedForMaxLimit;
             _validDays = validDays;
             AddRoundWorkOrders();
+            OnInitialised();
         }
 
         #endregion
@@ -181,6 +183,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             }
 
             RaiseExternalChanges();
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidations();
         }
 
         private void CreateValidations()
