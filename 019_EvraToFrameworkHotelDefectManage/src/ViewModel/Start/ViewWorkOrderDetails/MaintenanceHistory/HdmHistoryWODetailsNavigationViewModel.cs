@@ -266,6 +266,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
             if (componentDetail != null)
             {
                 ComponentDetails = new ComponentSearchResponseViewModel(componentDetail, NavigationContext);
+                _systemAreaId = componentDetail.SystemAreaId;
             }
         }
 
