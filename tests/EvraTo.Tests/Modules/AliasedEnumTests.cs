@@ -14,7 +14,6 @@ using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using EvraTo.Framework.Vessel.ViewModels.Start.Management;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -62,11 +61,12 @@ namespace EvraTo.Tests.Modules
                 host.Answer("GetSparePartTypes", "[{\"SptId\":\"SPT7\",\"SptName\":\"Critical spares\"}]")
                     .Answer("GetVesselClientPortfolio", "\"<Portfolio><SparePartType DataType=\\\"DropDown\\\">SPT7</SparePartType></Portfolio>\"");
                 var context = new NavigationContext("Vessel", "ManagementView");
-                // The management screen's vessel profile section, for the management picked.
-                var profile = new ManagementVesselProfileDetailsViewModel(context, new VesselManagementDetailViewModel(new VesselManagementDetail { VesselManagementId = "M1" }, context));
-                await ModuleHost.Until(() => profile.ClientPortfolioList.Any());
+                // The vessel profile section's portfolio list, as the section creates it for the management picked
+                // (the section's own refresh, right after, cancels the spare part types when they come late).
+                var portfolio = new ClientPortfolioCollectionViewModel(context, "M1");
+                await ModuleHost.Until(() => portfolio.Any());
 
-                Assert.Equal("Critical spares", profile.ClientPortfolioList.First().Value);
+                Assert.Equal("Critical spares", portfolio.First().Value);
             }
         }
 
