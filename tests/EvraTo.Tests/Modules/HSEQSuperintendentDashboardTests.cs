@@ -55,7 +55,7 @@ namespace EvraTo.Tests.Modules
                 var start = ServiceLocator.Current.GetInstance<StartViewModel>();
 
                 start.Actions.Actions.Items[0].Command.Execute(null);
-                await ModuleHost.Until(() => published != null && CrewTileValue(overview, "Pending Approval") != null);
+                await ModuleHost.Until(() => published?.Data != null && published.HazOccsData != null && CrewTileValue(overview, "Pending Approval") != null);
 
                 Assert.Equal(3, Assert.IsType<InspectionDashboardDetails>(published.Data).InternalAuditsOverdue);
                 Assert.Equal(4, Assert.IsType<IncidentDashboardSummary>(published.HazOccsData).NearMissNew);
