@@ -20,7 +20,7 @@ namespace EvraTo.Tests.DataServices
     public class DataServiceClientTests : IDisposable
     {
         private const string Address = "http://127.0.0.1:5392/";
-        private readonly LoopbackServer _server = new LoopbackServer(Address);
+        private readonly LoopbackServer _server = new LoopbackServer(Address, "Bearer token-2");
         private readonly string _logName = "ClientTest" + Guid.NewGuid().ToString("N");
         private readonly LogMonitoring _logger;
         private readonly AccessToken _token = new AccessToken { Token = "token-2" };

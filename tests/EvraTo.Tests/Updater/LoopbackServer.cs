@@ -20,14 +20,18 @@ namespace EvraTo.Tests.Updater
         /// </summary>
         private static readonly Dictionary<string, LoopbackServer> Current = new Dictionary<string, LoopbackServer>();
         private readonly string _prefix;
+        private readonly string _authorization;
         private Func<RecordedRequest, string> _answer;
         private HttpStatusCode _status;
         private int _remaining;
         private TaskCompletionSource<bool> _served;
 
-        public LoopbackServer(string prefix)
+        /// <param name="authorization">When given, requests with another Authorization header (a late request of
+        /// an earlier test's view model) are dropped without being counted.</param>
+        public LoopbackServer(string prefix, string authorization = null)
         {
             _prefix = prefix;
+            _authorization = authorization;
             lock (Current)
             {
                 if (!Current.ContainsKey(prefix))
@@ -114,7 +118,8 @@ namespace EvraTo.Tests.Updater
                     lock (Current)
                     {
                         server = Current[prefix];
-                        if (server == null || server._remaining <= 0)
+                        if (server == null || server._remaining <= 0
+                            || (server._authorization != null && server._authorization != recorded.Authorization))
                         {
                             server = null;
                         }

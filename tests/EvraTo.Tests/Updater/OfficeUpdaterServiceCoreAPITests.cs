@@ -18,7 +18,7 @@ namespace EvraTo.Tests.Updater
     public class OfficeUpdaterServiceCoreAPITests : IDisposable
     {
         private const string Address = "http://127.0.0.1:5391/";
-        private readonly LoopbackServer _server = new LoopbackServer(Address);
+        private readonly LoopbackServer _server = new LoopbackServer(Address, "Bearer token-1");
         private readonly string _logName = "UpdaterTest" + Guid.NewGuid().ToString("N");
         private readonly LogMonitoring _logger;
 
