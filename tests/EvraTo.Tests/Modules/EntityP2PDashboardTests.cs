@@ -44,6 +44,8 @@ namespace EvraTo.Tests.Modules
             using (var host = new ModuleHost())
             {
                 var start = await Open(host);
+                // The totals are summed once the merged rows are in.
+                await ModuleHost.Until(() => start.AllInvoicesSummaryCount?.VesselInvoicePieChartCountSummary != null);
 
                 var request = JObject.Parse(host.BodyOf("GetEntityInvoiceOverviewCount"));
                 Assert.Equal(1, (int?)request["CompanyPriorityType"]);

@@ -102,6 +102,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Attachment
             AttachmentParam = attachmentParam;
             _localSave = localSave;
             FileName = fileName;
+            _changeType = ChangeTypes.Create;
             Entity = new CloudDocumentSearchResponse();
             // Both the short name and the description drop the extension, e.g. "passport.scan.pdf"
             // gives "passport.scan"; the second call strips one more dot segment, so the
@@ -164,8 +165,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Attachment
             }
             else // For new records.
             {
-                // In this branch _changeType stays at its default value, so ExecuteSave uploads
-                // only if that default is Create.
+                _changeType = ChangeTypes.Create;
                 AttachmentParam = attachmentParam;
                 FileName = fileName;
                 DocumentFilename = System.IO.Path.GetFileName(fileName);

@@ -269,7 +269,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingFo
             // whenever a save reports success. Here lfdId may be empty and _sharedObject may be
             // null.
             Messenger.Default.Send(lfdId, _parentId + "RefreshLandingForm");
-            Messenger.Default.Send(_sharedObject, $"{_parentId}RefreshLandingFormAttachments");
+            Messenger.Default.Send<LandingFormDetailViewModel>(_sharedObject, $"{_parentId}RefreshLandingFormAttachments");
             CloseAfterSave();
         }
 
