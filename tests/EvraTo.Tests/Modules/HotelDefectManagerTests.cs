@@ -278,7 +278,8 @@ namespace EvraTo.Tests.Modules
                     { "SelectedWorkOrder", new HotelDefectWorkBasketResponseViewModel(new HotelDefectWorkBasketResponse { HdwId = "W1" }, close.NavigationContext, false) },
                     { "ParentId", "P1" }, { "IsComponentCounterUpdated", false }
                 });
-                await ModuleHost.Until(() => close.ReportedWODetails != null);
+                // The symptoms are read after the details are kept, the other symptoms' comment last.
+                await ModuleHost.Until(() => close.OtherSymptomsObserved != null);
 
                 Assert.Equal(new[] { "V1", "W1" }, new[] { "VesselId", "HdwId" }.Select(k => (string)JObject.Parse(host.BodyOf("GetScheduledHotelWODetail"))[k]));
                 Assert.Equal("Leak, Other", close.SymptomsObeserved);

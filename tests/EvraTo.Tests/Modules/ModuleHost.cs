@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Core.Application.Bootstrappers;
@@ -26,6 +27,9 @@ namespace EvraTo.Tests.Modules
 
         public ModuleHost()
         {
+            // Mono keeps the connection of a request cancelled in flight (a screen's refresh cancels its earlier
+            // loads), so with the default two connections a screen's later requests can wait for good.
+            ServicePointManager.FindServicePoint(new Uri(Address)).ConnectionLimit = 64;
             // The start's own bootstrapper, so that a part's view-model locator finds its container set up.
             Bootstrapper = Bootstrapper.Instance;
             var container = Bootstrapper.CreateContainer();
