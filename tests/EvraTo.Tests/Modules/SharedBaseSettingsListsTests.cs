@@ -136,7 +136,7 @@ namespace EvraTo.Tests.Modules
                 dialog.HookContext(new NavigationContext("PortPlanning", "LoadSearchTemplatesView"));
                 await dialog.OnNavigatedTo(new Dictionary<string, object> { { "ParentId", "P1" }, { "UserIdentifier", "U9" } });
 
-                await ModuleHost.Until(() => dialog.TemplateDetails?.TemplateId != null);
+                await ModuleHost.Until(() => dialog.TemplateDetails?.TemplateName != null);
 
                 Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetPortPlanningTemplateDetail?templateId=T1"));
                 Assert.Equal("Baltic ports", dialog.TemplateDetails.TemplateName);
