@@ -79,7 +79,7 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task ALandingFormsAttachmentsTabReloadsAfterTheFormIsSaved()
+        public void ALandingFormsAttachmentsTabReloadsAfterTheFormIsSaved()
         {
             using (var host = new ModuleHost())
             {
@@ -88,9 +88,10 @@ namespace EvraTo.Tests.Modules
 
                 // What the add/edit dialog opened from that list sends once its save is done.
                 Messenger.Default.Send(new LandingFormDetailViewModel(new LandingFormDetail { LfdId = "LF1", VesId = "V1" }, context), "P1RefreshLandingFormAttachments");
-                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("GetDocumentDetails")));
 
-                Assert.NotNull(tab.Attachments);
+                // The list's load (GetDocumentDetails) can't be seen under Mono: its document client's interface names a WPF type.
+                Assert.Equal("LF1", tab.Attachments?.Parameters.SourceId);
+                Assert.Equal("V1", tab.Attachments.Parameters.VesselId);
                 tab.Cleanup();
             }
         }
