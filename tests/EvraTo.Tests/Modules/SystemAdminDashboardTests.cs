@@ -36,7 +36,7 @@ namespace EvraTo.Tests.Modules
                 host.Answer("GetGroupInterCompanyTotals", "[{\"AccountingCompanyId\":\"C1\",\"AccountedCompanyAccRecivablePosted\":1.004,\"UnaccountedCompanyAccPayablePosted\":2.5},"
                     + "{\"AccountingCompanyId\":\"C2\",\"AccountedCompanyAccRecivablePosted\":2.003,\"UnaccountedCompanyAccPayablePosted\":null}]");
                 var dashboard = await Open(host);
-                await ModuleHost.Until(() => dashboard.PendingActivitiesCount.AccCompARPosted != 0);
+                await ModuleHost.Until(() => dashboard.PendingActivitiesCount.UnAccCompAPPosted != 0);
 
                 Assert.Equal("U9", (string)JObject.Parse(host.BodyOf("GetSystemAdminActivitiesCount"))["UserIdentifier"]);
                 Assert.False((bool)JObject.Parse(host.BodyOf("GetGroupInterCompanyTotals"))["ShowOnlyAssignCoyData"]);
