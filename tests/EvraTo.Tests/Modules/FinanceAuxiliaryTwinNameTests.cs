@@ -44,7 +44,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("FetchEntityAccrualDetailsOverview", "[{\"AccountingCompanyId\":\"C1\"}]");
+                host.Answer("GetEntityPendingActivitiesOverviewCount", "{}").Answer("FetchEntityAccrualDetailsOverview", "[{\"AccountingCompanyId\":\"C1\"}]");
                 var start = new EntityFinanceStartViewModel();
                 start.HookContext(new NavigationContext("EntityFinanceDashboard", "EntityFinanceDashboardStartView"));
                 await start.OnNavigatedTo(null);

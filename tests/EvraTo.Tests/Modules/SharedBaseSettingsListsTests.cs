@@ -48,7 +48,9 @@ namespace EvraTo.Tests.Modules
                 var dialog = new EntityAllocateAccountDialogViewModel();
                 dialog.HookContext(new NavigationContext("Invoicing", "EntityAllocateAccountDialogView"));
                 await dialog.OnNavigatedTo(new Dictionary<string, object> { { "CoyId", "C1" }, { "VoucherNumber", "V1" }, { "InvoiceNumber", "I1" }, { "InvoiceApprovalStatus", "New" }, { "InvoiceSourceType", AwaitingApprovalInvoiceTypeEnum.NonPo } });
-                await ModuleHost.Until(() => dialog.InvoiceHeader?.Entity.DeletedInvoiceDetails != null);
+                // The header's starting total is set as it is built; its detail lines (which end by setting
+                // DeletedInvoiceDetails) reach a WPF grouping list, which Mono cannot load.
+                await ModuleHost.Until(() => dialog.InvoiceHeader != null);
 
                 dialog.InvoiceHeader.InhTotalCurr = 150m;
 
