@@ -430,11 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DateTime? EndDateSelectedValue
         {
             get { return _endDateSelectedValue; }
-            set
-            {
-                _endDateSelectedValue = value;
-                RaisePropertyChanged(() => EndDateSelectedValue);
-            }
+            set { Set(() => EndDateSelectedValue, ref _endDateSelectedValue, value); }
         }
 
         public string CmpId
@@ -522,7 +518,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private string _accId;
         public string AccountCodeDescription
         {
             get { return Entity != null ? Entity.AccountCodeDescription : default(string); }
@@ -542,8 +537,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string AccId
         {
-            get { return _accId; }
-            set { Set(() => AccId, ref _accId, value); }
+            get { return Entity != null ? Entity.AccId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AccId, value))
+                    {
+                        Entity.AccId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccId);
+                }
+            }
         }
 
         public string CompanyName

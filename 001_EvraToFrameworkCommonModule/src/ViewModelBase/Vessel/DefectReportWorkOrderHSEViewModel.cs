@@ -11,9 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
   public partial class DefectReportWorkOrderHSEViewModel : BaseEntityWrapper<DefectReportWorkOrderHSE>
   {
-        private string _responsibility;
-        private string _hseImpact;
-        private string _hseLikelihood;
     private int _riskLevel;
     private KPI _riskColor;
     private string _riskLevelDescription;
@@ -282,31 +279,52 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
         public string Responsibility
         {
-            get { return _responsibility; }
+            get { return Entity != null ? Entity.Responsibility : default(string); }
             set
             {
-                _responsibility = value;
-                RaisePropertyChanged(() => Responsibility);
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Responsibility, value))
+                    {
+                        Entity.Responsibility = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Responsibility);
+                }
             }
         }
 
         public string HSEImpact
         {
-            get { return _hseImpact; }
+            get { return Entity != null ? Entity.HSEImpact : default(string); }
             set
             {
-                _hseImpact = value;
-                RaisePropertyChanged(() => HSEImpact);
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HSEImpact, value))
+                    {
+                        Entity.HSEImpact = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HSEImpact);
+                }
             }
         }
 
         public string HSELikelihood
         {
-            get { return _hseLikelihood; }
+            get { return Entity != null ? Entity.HSELikelihood : default(string); }
             set
             {
-                _hseLikelihood = value;
-                RaisePropertyChanged(() => HSELikelihood);
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HSELikelihood, value))
+                    {
+                        Entity.HSELikelihood = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HSELikelihood);
+                }
             }
         }
 

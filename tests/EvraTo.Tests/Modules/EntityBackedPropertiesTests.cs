@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone;
+using EvraTo.Framework.Vessel.ViewModels.Start.Contracts;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and
+    /// 006's HSE assessments.
+    /// </summary>
+    public class EntityBackedPropertiesTests
+    {
+        [Fact]
+        public async Task AStoredContractSupplierOpensWithItsAccountAndSavesThePickedOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselContractSupplierDetailForEdit", "{\"VcsId\":\"S1\",\"VesselId\":\"V1\",\"CmpId\":\"C1\",\"CompanyName\":\"Harbour Supplies\",\"CurrenyId\":\"USD\",\"AccId\":\"A1\",\"AccountCodeDescription\":\"Repairs\",\"StartDate\":\"2024-01-01T00:00:00\",\"Area\":\"Technical\",\"IsAuthorised\":true}")
+                    .Answer("GetCurrencyListForSupplier", "[{\"CurId\":\"USD\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterView<object, ContractSupplierDialogViewModel>("Vessel", "ContractSupplierAddEditView");
+                // As the contracts list opens a stored supplier: vessel, supplier type, supplier, list id.
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().Vessel.VesselNavigationEditContractSupplier(new NavigationContext("Vessel", "ContractsListView"), "V1", "CST1", "S1", "P1");
+                var dialog = (ContractSupplierDialogViewModel)views.CreateViewModel("Vessel", "ContractSupplierAddEditView", new NavigationContext("Vessel", "ContractSupplierAddEditView"), host.Dialogs.ShownParameters.Single());
+                await ModuleHost.Until(() => dialog.Items != null);
+
+                var supplier = dialog.ContractSupplierEntity;
+                Assert.Equal("A1", supplier.AccountCodeLookup.SelectedItem?.Entity.Identifier);
+                supplier.AccountCodeLookup.SelectedItem = new BaseScrollItem<AccountLookupWrapper>(new AccountLookupWrapper(new Lookup { Identifier = "A2", Description = "Stores" }), supplier.NavigationContext);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveVesselContractSupplierDetail") != null);
+
+                var saved = JObject.Parse(host.BodyOf("SaveVesselContractSupplierDetail"));
+                Assert.Equal("A2", (string)saved["AccId"]);
+                Assert.Equal("Stores", (string)saved["AccountCodeDescription"]);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedHseAssessmentOpensWithItsRankAndSendsBackThePickedNames()
+        {
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterView<object, DefectHseAssessmentAddEditViewModel>("DefectManager", "DefectHseAssessmentAddEditView");
+                var context = new NavigationContext("DefectManager", "HSEAssessmentHistoryTabView");
+                var list = new DefectHSECollectionViewModel(context, new List<DefectReportWorkOrderHSE>
+                {
+                    new DefectReportWorkOrderHSE { HSENumber = 1, HSEHazard = "Hot surface", RnkId = "R1", Responsibility = "Chief Engineer", HSEImpactId = "HSETYPE00001", HSEImpact = "1. Low", HSELikelihoodId = "HSETYPE00001", HSELikelihood = "1. Low" }
+                });
+                list.SelectedItem = list[0];
+                list.EditCommand.Execute(null);
+                var edit = (DefectHseAssessmentAddEditViewModel)views.CreateViewModel("DefectManager", "DefectHseAssessmentAddEditView", context, host.Dialogs.ShownParameters.Single());
+                await ModuleHost.Until(() => edit.IsDataLoaded);
+
+                var assessment = edit.HseAssessment;
+                Assert.Equal("Chief Engineer", assessment.RankLookup.SelectedItem?.Entity.RankDescription);
+                assessment.RankLookup.SelectedItem = new BaseScrollItem<SearchCrewRankResponse>(new SearchCrewRankResponse { RankId = "R2", RankDescription = "Second Engineer" }, context);
+                assessment.HSEImpactId = "HSETYPE00003";
+                assessment.HSELikelihoodId = "HSETYPE00002";
+                edit.AddCommand.Execute(null);
+
+                var sent = list.Single().Entity;
+                Assert.Equal(new[] { "R2", "Second Engineer", "High", "Medium" }, new[] { sent.RnkId, sent.Responsibility, sent.HSEImpact, sent.HSELikelihood });
+                list.Cleanup();
+            }
+        }
+    }
+}
