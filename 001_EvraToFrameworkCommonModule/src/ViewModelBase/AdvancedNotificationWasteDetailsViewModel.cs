@@ -466,10 +466,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
+                    OnMarPolChanging(ref value);
                     if (!object.Equals(Entity.MarPol, value))
                     {
                         Entity.MarPol = value;
                         AddConditionalIsDirty();
+                        OnMarPolChanged();
                     }
                     RaisePropertyChanged(() => this.MarPol);
                 }
@@ -487,6 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.WasteTypeId = value;
                         AddConditionalIsDirty();
+                        OnWasteTypeIdChanged();
                     }
                     RaisePropertyChanged(() => this.WasteTypeId);
                 }

@@ -170,6 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
+                    OnLocationChanging(ref value);
                     if (!Equals(Entity.Location, value))
                     {
                         Entity.Location = value;

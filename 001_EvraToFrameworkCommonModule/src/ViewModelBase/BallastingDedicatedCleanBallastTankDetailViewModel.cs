@@ -887,6 +887,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _wasteTypeLookup = value;
                 RaisePropertyChanged(() => WasteTypeLookup);
+                OnWasteTypeLookupChanged();
             }
         }
 

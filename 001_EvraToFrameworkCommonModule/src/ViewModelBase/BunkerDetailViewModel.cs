@@ -946,6 +946,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PlkIdBunkerActivtyType = value;
                         AddConditionalIsDirty();
+                        OnPlkIdBunkerActivtyTypeChanged();
                     }
                     RaisePropertyChanged(() => this.PlkIdBunkerActivtyType);
                 }

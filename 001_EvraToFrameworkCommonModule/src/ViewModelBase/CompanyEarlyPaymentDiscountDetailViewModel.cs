@@ -277,6 +277,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _discountDays = value;
                 RaisePropertyChanged(() => DiscountDays);
+                OnDiscountDaysChanged();
             }
         }
 
@@ -287,6 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _discountRate = value;
                 RaisePropertyChanged(() => DiscountRate);
+                OnDiscountRateChanged();
             }
         }
     }

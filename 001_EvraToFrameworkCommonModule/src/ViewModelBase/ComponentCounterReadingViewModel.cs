@@ -304,6 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _lastCounterReading = value;
                 RaisePropertyChanged(() => LastCounterReading);
+                SetLastCounterReadingForFuels();
             }
         }
 
@@ -368,6 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.RunningHours = value;
                         AddConditionalIsDirty();
+                        CalculateTotalRunningHours();
                     }
                     RaisePropertyChanged(() => this.RunningHours);
                 }

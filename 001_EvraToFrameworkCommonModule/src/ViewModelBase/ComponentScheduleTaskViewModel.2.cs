@@ -1022,6 +1022,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // lookup, so they always refer to the same department.
                         this.ResponsibleDepartmentId = this._selectedResponsibleDepartment.Identifier;
                         this.ResponsibleDepartment = this._selectedResponsibleDepartment.Description;
+                        this.OnResponsibleDepartmentIdChanged();
                     }
                 }
             }

@@ -2851,8 +2851,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _calendarFromValue; }
             set
             {
-                _calendarFromValue = value;
-                RaisePropertyChanged(() => CalendarFromValue);
+                if (Set(() => CalendarFromValue, ref _calendarFromValue, value) == true)
+                {
+                    OnCalendarFromValueChanged();
+                }
             }
         }
 
@@ -2861,8 +2863,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _calendarToValue; }
             set
             {
-                _calendarToValue = value;
-                RaisePropertyChanged(() => CalendarToValue);
+                if (Set(() => CalendarToValue, ref _calendarToValue, value) == true)
+                {
+                    OnCalendarToValueChanged();
+                }
             }
         }
 

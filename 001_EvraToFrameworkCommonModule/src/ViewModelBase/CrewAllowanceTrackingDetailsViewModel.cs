@@ -1401,6 +1401,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _allowanceDaysNew = value;
                 RaisePropertyChanged(() => AllowanceDaysNew);
+                OnAllowanceDaysNewChanged();
             }
         }
     }

@@ -2709,6 +2709,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             GetContractCompany();
             SetLOIStatus();
             GetNANStatusList();
+            _ = GetReleasedSubStatus();
+            GetRejectReasonList();
             SetCanAccessNAN();
             SetPoolStatusDescription();
             SetPlanningSearchTypeBackground();

@@ -670,6 +670,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedIsCrewSignedOff = value;
                 RaisePropertyChanged(() => SelectedIsCrewSignedOff);
+                OnSelectedIsCrewSignedOffChanged();
             }
         }
 
@@ -680,6 +681,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedIsTreatedAshore = value;
                 RaisePropertyChanged(() => SelectedIsTreatedAshore);
+                OnSelectedIsTreatedAshoreChanged();
             }
         }
 

@@ -1290,6 +1290,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _startDateTime = value;
                 RaisePropertyChanged(() => StartDateTime);
+                OnStartDateTimeChanged();
             }
         }
 

@@ -795,7 +795,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DrillCampaignStatus? StatusEnum
         {
             get { return _statusEnum; }
-            set { Set(() => StatusEnum, ref _statusEnum, value); }
+            set
+            {
+                if (Set(() => StatusEnum, ref _statusEnum, value))
+                {
+                    UpdateStatusColor(value);
+                    UpdateStatusShortCode(value);
+                    UpdateStatusDescription(value);
+                }
+            }
         }
 
         public String StatusShortCode

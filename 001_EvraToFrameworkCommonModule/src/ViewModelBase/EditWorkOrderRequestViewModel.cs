@@ -1732,8 +1732,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isSelectAllComponents; }
             set
             {
-                _isSelectAllComponents = value;
-                RaisePropertyChanged(() => IsSelectAllComponents);
+                if (Set(() => IsSelectAllComponents, ref _isSelectAllComponents, value))
+                {
+                    OnIsSelectAllComponentsChanged();
+                }
             }
         }
 
@@ -2022,8 +2024,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCalendarType; }
             set
             {
-                _requestedCalendarType = value;
-                RaisePropertyChanged(() => RequestedCalendarType);
+                if (Set(() => RequestedCalendarType, ref _requestedCalendarType, value))
+                {
+                    OnRequestedCalendarTypeChanged();
+                }
             }
         }
 
@@ -2032,8 +2036,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCounterType; }
             set
             {
-                _requestedCounterType = value;
-                RaisePropertyChanged(() => RequestedCounterType);
+                if (Set(() => RequestedCounterType, ref _requestedCounterType, value))
+                {
+                    OnRequestedCounterTypeChanged();
+                }
             }
         }
 
@@ -2042,8 +2048,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCounter; }
             set
             {
-                _requestedCounter = value;
-                RaisePropertyChanged(() => RequestedCounter);
+                if (Set(() => RequestedCounter, ref _requestedCounter, value))
+                {
+                    OnRequestedCounterChanged();
+                }
             }
         }
 
@@ -2052,8 +2060,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCalendar; }
             set
             {
-                _requestedCalendar = value;
-                RaisePropertyChanged(() => RequestedCalendar);
+                if (Set(() => RequestedCalendar, ref _requestedCalendar, value))
+                {
+                    OnRequestedCalendarChanged();
+                }
             }
         }
 
@@ -2092,8 +2102,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedDescription; }
             set
             {
-                _requestedDescription = value;
-                RaisePropertyChanged(() => RequestedDescription);
+                if (Set(() => RequestedDescription, ref _requestedDescription, value))
+                {
+                    OnRequestedDescriptionChanged();
+                }
             }
         }
 
@@ -2112,8 +2124,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedFromHours; }
             set
             {
-                _requestedFromHours = value;
-                RaisePropertyChanged(() => RequestedFromHours);
+                if (Set(() => RequestedFromHours, ref _requestedFromHours, value))
+                {
+                    OnRequestedFromHoursChanged();
+                }
             }
         }
 
@@ -2122,8 +2136,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedToHours; }
             set
             {
-                _requestedToHours = value;
-                RaisePropertyChanged(() => RequestedToHours);
+                if (Set(() => RequestedToHours, ref _requestedToHours, value))
+                {
+                    OnRequestedToHoursChanged();
+                }
             }
         }
 
@@ -2172,8 +2188,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCalendarFrom; }
             set
             {
-                _requestedCalendarFrom = value;
-                RaisePropertyChanged(() => RequestedCalendarFrom);
+                if (Set(() => RequestedCalendarFrom, ref _requestedCalendarFrom, value))
+                {
+                    OnRequestedCalendarFromChanged();
+                }
             }
         }
 
@@ -2182,8 +2200,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedCalendarTo; }
             set
             {
-                _requestedCalendarTo = value;
-                RaisePropertyChanged(() => RequestedCalendarTo);
+                if (Set(() => RequestedCalendarTo, ref _requestedCalendarTo, value))
+                {
+                    OnRequestedCalendarToChanged();
+                }
             }
         }
 
@@ -2362,7 +2382,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedJobIntervalType; }
             set
             {
-                _requestedJobIntervalType = value;
+                OnRequestedJobIntervalTypeChanging(ref value);
+                if (!Equals(_requestedJobIntervalType, value))
+                {
+                    _requestedJobIntervalType = value;
+                    OnRequestedJobIntervalTypeChanged();
+                }
                 RaisePropertyChanged(() => RequestedJobIntervalType);
             }
         }
@@ -2372,8 +2397,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedJobType; }
             set
             {
-                _requestedJobType = value;
-                RaisePropertyChanged(() => RequestedJobType);
+                if (Set(() => RequestedJobType, ref _requestedJobType, value))
+                {
+                    OnRequestedJobTypeChanged();
+                }
             }
         }
 

@@ -997,6 +997,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Captures the certificate state once at start-up. Later changes to
             // CertificateReceived do not update this field.
             _isCertificateSelected = CertificateReceived ?? false;
+            UpdateTotalReceivedAmount();
             // Validations are registered after the amounts above are set, so their first
             // evaluation sees the initial values.
             CreateValidations();
@@ -1018,6 +1019,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // quantities, prices and discounts count as zero.
                 TotalReceivedAmount = decimal.Round(((decimal)(ReceivedQty ?? 0) * ((PreviouslyReceivedUnitPrice ?? 0) - ((PreviouslyReceivedUnitPrice ?? 0) * (DiscountPercent ?? 0) / 100))), 2);
             }
+        }
+
+        partial void OnReceivedQtyChanged()
+        {
+            UpdateTotalReceivedAmount();
+        }
+
+        partial void OnPreviouslyReceivedUnitPriceChanged()
+        {
+            UpdateTotalReceivedAmount();
+        }
+
+        partial void OnDiscountPercentChanged()
+        {
+            UpdateTotalReceivedAmount();
         }
 
         public async Task UploadAttachments()

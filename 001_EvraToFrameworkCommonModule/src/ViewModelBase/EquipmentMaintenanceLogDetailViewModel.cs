@@ -1014,6 +1014,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _startDateTime = value;
                 RaisePropertyChanged(() => StartDateTime);
+                OnStartDateTimeChanged();
             }
         }
 

@@ -880,6 +880,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _startDateTime = value;
                 RaisePropertyChanged(() => StartDateTime);
+                OnStartDateTimeChanged();
             }
         }
 

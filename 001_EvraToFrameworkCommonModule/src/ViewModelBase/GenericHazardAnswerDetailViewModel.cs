@@ -488,6 +488,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedAnswer = value;
                 RaisePropertyChanged(() => SelectedAnswer);
+                UpdateSelectedRisk();
             }
         }
 
@@ -498,6 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedLikelihood = value;
                 RaisePropertyChanged(() => SelectedLikelihood);
+                UpdateSelectedRisk();
             }
         }
 
@@ -508,6 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedSeverity = value;
                 RaisePropertyChanged(() => SelectedSeverity);
+                UpdateSelectedRisk();
             }
         }
 

@@ -889,6 +889,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 			{
 				_selectedUserDefinedListValue = value;
 				RaisePropertyChanged(() => SelectedUserDefinedListValue);
+				OnSelectedUserDefinedListValueChanged();
 			}
 		}
 

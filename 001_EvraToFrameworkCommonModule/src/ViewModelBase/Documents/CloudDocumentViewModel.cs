@@ -220,6 +220,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             }
         }
 
+        public override void Cleanup()
+        {
+            CleanupThumbnail();
+            base.Cleanup();
+        }
+
         public List<Lookup> CategoryLookup
         {
             get { return _categoryLookup; }
@@ -247,6 +253,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             {
                 _fileName = value;
                 RaisePropertyChanged(() => FileName);
+                OnFileNameChanged();
             }
         }
 

@@ -1265,6 +1265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             {
                 _selectedPreferredCommunication = value;
                 RaisePropertyChanged(() => SelectedPreferredCommunication);
+                OnSelectedPreferredCommunicationChanged();
             }
         }
 
