@@ -2477,7 +2477,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Overview
                 GetCrewingOverview(),
                 GetCrewAppraisalSummary(),
                 GetCrewPendingApprovalSummary(),
-                GetControlOfWorkOverview());
+                GetControlOfWorkOverview(),
+                GetTORVALIXOverview());
             // Must run after the three crew loaders, because it only copies the counts they left
             // in the fields.
             GetSelectedCrews();
