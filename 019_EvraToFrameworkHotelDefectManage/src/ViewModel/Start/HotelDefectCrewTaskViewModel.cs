@@ -1019,6 +1019,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             var cancelToken = CreateCurrentCancelationToken();
             if (SelectedVessel != null)
             {
+                await CheckIfComponentCounterUpdated(cancelToken);
                 // A full reload (position, header, tree setting, statistics, category tree and
                 // task list) happens only when the vessel differs from the last one loaded, or
                 // when the view was opened from the dashboard. Otherwise only the defect list is
@@ -1514,6 +1515,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
 
         private async Task RefreshListingAsync()
         {
+            await CheckIfComponentCounterUpdated(GetCurrentCancellationToken());
             await GetHeaderStatistics(GetCurrentCancellationToken());
             await DefectWorkOrders.GetHotelDefectWorkOrdersAsync();
         }

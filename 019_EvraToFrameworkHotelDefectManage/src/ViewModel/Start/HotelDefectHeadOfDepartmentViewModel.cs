@@ -1110,6 +1110,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             CancellationToken token = CreateCurrentCancelationToken();
             if (SelectedVessel != null)
             {
+                await CheckIfComponentCounterUpdated(token);
                 // A full reload (position, header, tree setting, statistics, category tree, task
                 // list) runs only when the vessel differs from the last loaded one or when the
                 // screen was opened from the dashboard. Otherwise only the defect list is fetched
@@ -1359,6 +1360,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
         /// </summary>
         private async Task RefreshListingAsync()
         {
+            await CheckIfComponentCounterUpdated(GetCurrentCancellationToken());
             await GetHeaderStatistics(GetCurrentCancellationToken());
             await DefectWorkOrders.GetHotelDefectWorkOrdersAsync();
         }
