@@ -540,7 +540,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
             {
                 var token = GetCurrentCancellationToken();
                 AddIsBusy();
-                await Task.WhenAll(PrepareAttributeManager(token), GetSupplierBanks(token));
+                await Task.WhenAll(GetInvoiceRoutingList(token), PrepareAttributeManager(token), GetSupplierBanks(token));
             }
             catch (OperationCanceledException)
             {
