@@ -69,6 +69,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 OnTabSelected(this);
             }
         }
+        public override void Refresh(string parameter)
+        {
+            var task = GetPortAgents();
+        }
+
         #region Private Methods
         /// <summary>
         /// Loads agents for the port; a blank parameter skips the call and leaves an empty list.

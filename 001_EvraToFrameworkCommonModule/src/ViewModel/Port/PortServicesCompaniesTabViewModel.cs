@@ -71,6 +71,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 OnTabSelected(this);
             }
         }
+        public override void Refresh(string parameter)
+        {
+            var task = GetPortCompanies();
+        }
+
         #region Private Methods
         /// <summary>
         /// Loads companies for the port; a blank parameter skips the call and leaves an empty list.

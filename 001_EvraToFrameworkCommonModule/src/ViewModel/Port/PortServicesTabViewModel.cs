@@ -46,6 +46,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         #region support methods
 
+        public override void Refresh(string parameter)
+        {
+            var task = GetPortServices();
+        }
+
         /// <summary>
         /// Subscribers are notified before the base selection logic runs. Both steps happen only
         /// while the tab is selected.
