@@ -423,6 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedTable = value;
                 RaisePropertyChanged(() => SelectedTable);
+                var loadTask = GetTableFieldList();
             }
         }
     }

@@ -651,6 +651,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             CreateValidation();
             InitialiseParentLookup();
+            var task = GetParentReportDetails();
         }
 
         /// <summary>

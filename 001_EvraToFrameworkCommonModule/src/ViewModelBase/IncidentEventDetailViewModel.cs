@@ -19,11 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentEventDetail(), context, true, isStartMarkingDirty)
         {
+            var task = GetDropdownData();
         }
 
         public IncidentEventDetailViewModel(IncidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            var task = GetDropdownData();
         }
 
         #endregion

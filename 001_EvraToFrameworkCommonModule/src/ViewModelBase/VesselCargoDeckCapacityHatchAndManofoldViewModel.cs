@@ -370,6 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselCargoDeckCapacityHatchAndManofoldViewModel(VesselCargoDeckCapacityHatchAndManofold entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            var task = BindLookups();
         }
 
         public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context)
@@ -380,6 +381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselCargoDeckCapacityHatchAndManofold(), context, true, isStartMarkingDirty, true)
         {
+            var task = BindLookups();
         }
     }
 }

@@ -90,6 +90,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
                 SharedData.LfiIds = (SharedData.SelectedLandingItems != null && SharedData.SelectedLandingItems.Any()) ? SharedData.SelectedLandingItems.Select(x => x.LfiId).ToList() : null;
             }
         }
+
+        /// <summary>
+        /// Loads the items of the landing form chosen on the previous step each time this step is shown.
+        /// </summary>
+        protected override void OnSelected()
+        {
+            var task = GetLandingFormItemsAsync();
+        }
         #endregion Methods
 
         #region Helpers

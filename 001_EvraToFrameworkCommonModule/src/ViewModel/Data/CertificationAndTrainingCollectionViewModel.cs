@@ -54,6 +54,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ReleaseCurrentCancelationToken();
         }
 
+        /// <summary>
+        /// Runs the search the dialog set in SearchRequest.
+        /// </summary>
+        public override void Refresh()
+        {
+            var task = GetCertificationAndTrainingDocumentsAsync();
+        }
+
         #endregion Public Methods
 
         #region Private Methods

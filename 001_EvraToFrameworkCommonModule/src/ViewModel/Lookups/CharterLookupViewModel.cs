@@ -110,14 +110,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
         }
         /// <summary>
-        /// A charter sent to this lookup (with its ID as the token) becomes the selection.
+        /// A charter sent to this lookup (with its ID as the token) is loaded in full and becomes
+        /// the selection.
         /// </summary>
         private void SetSelectedItem(CharterDetailLookupViewModel charter)
         {
-            if (charter != null)
-            {
-                SelectedItem = new BaseScrollItem<CharterDetailLookupViewModel>(charter, NavigationContext);
-            }
+            var task = GetCharterDetails(charter);
         }
 
         /// <summary>

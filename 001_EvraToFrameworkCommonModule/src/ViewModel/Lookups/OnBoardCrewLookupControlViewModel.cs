@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private bool _enableRefresh = true;
         private Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> _selectionAction;
 
-        public string VesselId { get => _vesselId; set => _vesselId = value; }
+        public string VesselId { get => _vesselId; set { _vesselId = value; var task = GetConfigurationDetails(); } }
         public DateTime SelectedTransactionDate { get => _selectedTransactionDate; set => _selectedTransactionDate = value; }
         public string DepartmentId { get => _departmentId; }
         public bool CrewChangedUsingAdvanceLookup { get => _crewChangedUsingAdvanceLookup; }

@@ -2498,6 +2498,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        /// <summary>
+        /// A changed IMO number is checked against the other vessels.
+        /// </summary>
+        private void OnVesImonumberChanged()
+        {
+            var task = CheckDuplicateImoNumberAsync();
+        }
+
         private async Task CheckDuplicateImoNumberAsync()
         {
             this.AddIsBusy();
@@ -3281,7 +3289,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVesNameChanging(ref string value);
         partial void OnVesNameChanged();
         partial void OnVesImonumberChanging(ref string value);
-        partial void OnVesImonumberChanged();
         partial void OnVtyIdChanging(ref string value);
         partial void OnVtyIdChanged();
         partial void OnVesClassIdChanging(ref string value);

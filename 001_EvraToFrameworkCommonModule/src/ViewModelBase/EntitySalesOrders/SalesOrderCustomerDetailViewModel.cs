@@ -188,6 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public SalesOrderCustomerDetailViewModel(SalesOrderCustomerDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            var task = GetCompanyDetailsByCmpId();
         }
 
         public SalesOrderCustomerDetailViewModel(INavigationContext context)
