@@ -337,6 +337,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         /// <summary>
         /// Arrival is checked against both neighbours, and each neighbour is checked against
         /// arrival. An invalid pair is therefore reported on both fields.
@@ -889,11 +894,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AdvancedNotificationDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new AdvancedNotificationDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public AdvancedNotificationDetailViewModel(AdvancedNotificationDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -279,6 +279,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Validation
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         private void AddValidation()
         {
             this.AddPropertyValidation(() => this.ArrivalDischargeVol, () =>
@@ -563,11 +568,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AdvancedNotificationWasteDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public AdvancedNotificationWasteDetailsViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CloseHazoccActionRequestViewModel(EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazoccActionRequest entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -38,6 +39,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private DateTime? _incidentDate;
         private DateTime? _actionDate;
 
+
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
 
         /// <summary>
         /// Each rule returns an error text, or an empty string when the value is fine. Only one

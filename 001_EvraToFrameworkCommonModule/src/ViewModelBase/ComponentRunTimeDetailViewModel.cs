@@ -288,6 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnInitialised()
         {
+            CreateRunningHoursValidation();
             if (Entity == null) return;
             if (Entity.InitialDate != default(DateTime))
             {

@@ -103,13 +103,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Public Properties
 
         #region Validation
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Creates the validation rules.
         /// </summary>
         private void CreateValidationRules()
         {
-            // CreateValidationRules has no caller in this class, so this rule takes effect only if
-            // something invokes it.
             AddPropertyValidation(() => TemplateName, () =>
             {
                 // Whitespace-only names count as blank, so "   " fails the same as null or empty.

@@ -189,6 +189,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return Object.Equals(vm.TemplateId, TemplateId);
         }
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             // The TemplateName rule's message calls it the "description", which is how the field

@@ -160,6 +160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         /// <summary>
         /// The check is on NationalityDescription rather than NationalityId. A whitespace-only
         /// description counts as blank, and a passing value returns null.

@@ -118,6 +118,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Custom Methods
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             // The description is the only required field for a rank group; whitespace alone counts

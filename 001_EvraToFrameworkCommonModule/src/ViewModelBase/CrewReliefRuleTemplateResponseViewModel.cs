@@ -88,6 +88,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             AddPropertyValidation(() => TemplateName, () =>

@@ -160,6 +160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool IsDuplicateRankIdCombinationExist { get { return CheckDuplicateRankIdCombinationRequested == null || CheckDuplicateRankIdCombinationRequested(this); } }
         #endregion
 
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         private void AddValidations()
         {
             // The checks run in order: blank, then same as the other rank, then duplicate. Only

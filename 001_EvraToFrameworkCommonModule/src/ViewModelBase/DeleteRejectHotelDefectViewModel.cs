@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DeleteRejectHotelDefectViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new DeleteRejectHotelDefect(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -25,7 +26,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DeleteRejectHotelDefectViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new DeleteRejectHotelDefect(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
+
+		private void OnInitialised()
+		{
+			CreateValidation();
+		}
 
 		/// <summary>
 		///  Create Validation rules

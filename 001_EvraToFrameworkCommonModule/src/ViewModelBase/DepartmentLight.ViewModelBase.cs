@@ -243,6 +243,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return object.Equals(vm.DepartmentId, this.DepartmentId);
         }
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Creates the validation rules.
         /// </summary>

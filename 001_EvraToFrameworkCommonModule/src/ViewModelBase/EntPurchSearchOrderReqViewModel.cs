@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntPurchSearchOrderReqViewModel(EntPurchSearchOrderReq entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -34,6 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntPurchSearchOrderReqViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntPurchSearchOrderReq(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>
@@ -218,6 +220,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
       
         #region Validations
+
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
 
         /// <summary>
         /// The rules are only registered when this method is called; nothing shown here calls it.

@@ -175,6 +175,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Rules return string.Empty when valid. Whitespace-only names and reference numbers fail,
         /// but MeasurementUnit fails only when null, so an empty or blank unit passes.
@@ -218,6 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityInventoryViewModel(EntityInventory entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public EntityInventoryViewModel(INavigationContext context)
@@ -231,6 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityInventoryViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntityInventory(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         // important for XAML designer

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action OnAnnexureIdChangeAction;
         private bool _isAnnexureDetailVisible;
 
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         /// <summary>
         /// Each rule returns an error message, or null when the property is valid.
         /// </summary>
@@ -247,6 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EnvironmentLogbookDocumentRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new EnvironmentLogbookDocumentRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EquipmentContainingODSDetailViewModel: BaseEntityWrapper<EquipmentContainingODSDetail>
     {
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         private void AddValidations()
         {
             // Only SubstanceName carries this rule, so changing RefrigerantType alone leaves a
@@ -205,6 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EquipmentContainingODSDetailViewModel(EquipmentContainingODSDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public EquipmentContainingODSDetailViewModel(INavigationContext context)
@@ -215,6 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EquipmentContainingODSDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EquipmentContainingODSDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -95,6 +95,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         #region Validation
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Only the crew id is required; a null, empty or whitespace-only value fails, while the
         /// other ids are not checked.

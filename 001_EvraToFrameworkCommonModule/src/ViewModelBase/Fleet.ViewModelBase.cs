@@ -226,6 +226,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return object.Equals(vm.FltId, this.FltId);
         }
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Creates the validation rules.
         /// </summary>

@@ -19,10 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public GenericHazardAnswerDetailViewModel(GenericHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public GenericHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new GenericHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -323,6 +325,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public event Predicate<GenericHazardAnswerDetailViewModel> AnswerTypeValidating;
         public event Func<string, RiskTypeDetailViewModel> RiskTypeDetailRequested;
         public event Func<string, GenericHazardAnswerType> AnswerTypeDetailRequested;
+
+        private void OnInitialised()
+        {
+            AddPropertyValidations();
+        }
 
         private void AddPropertyValidations()
         {

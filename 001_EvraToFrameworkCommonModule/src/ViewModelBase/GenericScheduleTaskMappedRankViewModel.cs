@@ -206,6 +206,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (SelectionChanged != null)
                 SelectionChanged();
         }
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             // Null gives the blank message, and zero or negative gives the range message; for
@@ -251,6 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public GenericScheduleTaskMappedRankViewModel(INavigationContext context) : this(context, true)
@@ -260,6 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public GenericScheduleTaskMappedRankViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new GenericScheduleTaskMappedRank(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

@@ -253,6 +253,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Lifecycle
 
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         private void CreateValidation()
         {
             // Null gives the blank message, and zero or negative gives the range message; for
@@ -304,6 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public GenericScheduleTaskSparePartViewModel(GenericScheduleTaskSparePart entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public GenericScheduleTaskSparePartViewModel(INavigationContext context) : this(context, true)
@@ -313,6 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public GenericScheduleTaskSparePartViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new GenericScheduleTaskSparePart(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

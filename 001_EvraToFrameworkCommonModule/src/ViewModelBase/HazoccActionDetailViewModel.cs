@@ -13,6 +13,7 @@ public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActio
     public HazoccActionDetailViewModel(HazoccActionDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
         : base(entity, context, false, isStartMarkingDirty)
     {
+        OnInitialised();
     }
 
     /// <summary>
@@ -428,6 +429,11 @@ public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActio
     protected override async Task<UpdateResponse<HazoccActionDetail>> ExecuteSave(HazoccActionDetail entity, CancellationToken token)
     {
         return await VMService.DataService.VesselHazoccService.SaveHazoccAction(entity, token);
+    }
+
+    private void OnInitialised()
+    {
+        AddValidation();
     }
 
     /// <summary>

@@ -372,6 +372,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region ValidationRules
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Each rule returns an empty string when the value is valid and an error message
         /// otherwise. When both checks in a rule fail, the later message replaces the earlier one.

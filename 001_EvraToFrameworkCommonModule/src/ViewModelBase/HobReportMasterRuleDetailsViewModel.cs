@@ -227,6 +227,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region ValidationRules
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             #region Property Validations

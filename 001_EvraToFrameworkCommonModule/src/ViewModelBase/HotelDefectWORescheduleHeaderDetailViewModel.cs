@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWORescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new HotelDefectWORescheduleHeaderDetail(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -22,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -30,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
 

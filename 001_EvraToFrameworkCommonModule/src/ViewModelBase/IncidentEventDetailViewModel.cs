@@ -19,11 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public IncidentEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentEventDetail(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public IncidentEventDetailViewModel(IncidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -47,6 +49,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return response;
         }
 
+
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
 
         /// <summary>
         /// Both oil quantities must be present, but zero passes, so "no spill" is recorded as 0

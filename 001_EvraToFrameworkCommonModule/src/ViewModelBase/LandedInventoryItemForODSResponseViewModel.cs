@@ -13,16 +13,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandedInventoryItemForODSResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LandedInventoryItemForODSResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Private Variable(s)
@@ -622,6 +625,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action<LandedInventoryItemForODSResponseViewModel> OnSelcetionChanged;
         #endregion
         #region Functions
+
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
 
         /// <summary>
         /// Registers the rules checked when the record is validated; each rule returns an empty

@@ -79,6 +79,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region -- Methods --
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// Both rules treat whitespace-only input as missing. Each returns null when valid, so only
         /// blank fields show a message.
@@ -102,6 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ManualChangeLogRequestViewModel(ManualChangeLogRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ManualChangeLogRequestViewModel(INavigationContext context)
@@ -112,6 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ManualChangeLogRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new ManualChangeLogRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ManualChangeLogRequestViewModel()

@@ -21,11 +21,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public NearMissSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new NearMissSummary(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public NearMissSummaryViewModel(NearMissSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
@@ -63,6 +65,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             UpdateResponse<NearMissSummary> response = await VMService.DataService.VesselHazoccService.SaveNearMissSummary(entity, token);
             return response;
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidation();
         }
 
         /// <summary>

@@ -180,6 +180,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => this.EstDischargeQuantity);
         }
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         /// <summary>
         /// Adds the validation.
         /// </summary>

@@ -281,6 +281,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             PayName = PeriodEndDate == null ? PeriodStartDate?.Date.ToShortDateString() : Convert.ToString(PeriodStartDate?.Date.ToShortDateString()) + " - " + Convert.ToString(PeriodEndDate?.Date.ToShortDateString());
         }
 
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         /// <summary>
         /// Validation rules for pay name and start date; each rule returns an error text, or null
         /// when the value passes.

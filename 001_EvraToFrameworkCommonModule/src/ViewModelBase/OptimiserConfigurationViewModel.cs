@@ -2156,6 +2156,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IncludeSfCCount = 1;
             }
         }
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         /// <summary>
         /// Registers the date and rank-category rules. An empty string or null means the field is
         /// valid.

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PurchaseOrderSearchRequestViewModel(PurchaseOrderSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -30,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PurchaseOrderSearchRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new PurchaseOrderSearchRequest(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>
@@ -373,6 +375,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 FromOrderDate = null;
                 ToOrderDate = null;
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidation();
         }
 
         /// <summary>

@@ -221,6 +221,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
 
         #endregion Properties
+        private void OnInitialised()
+        {
+            AddPropertyValidations();
+        }
+
         /// <summary>
         /// Create validation rules
         /// </summary>
@@ -260,6 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReleaseVersionHistoryDetailViewModel(ReleaseVersionHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ReleaseVersionHistoryDetailViewModel(INavigationContext context)
@@ -270,6 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReleaseVersionHistoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new ReleaseVersionHistoryDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public ReleaseVersionHistoryDetailViewModel()

@@ -17,19 +17,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReopenReportRequestViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new ReopenReportRequest(), context, true, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         public ReopenReportRequestViewModel(ReopenReportRequest entity, INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         #endregion
 
         #region Validation
 
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         /// <summary>
-        /// Validation is registered here, but nothing in this class calls CreateValidation.
+        /// Validation is registered here, when the record is assigned.
         /// </summary>
         void CreateValidation()
         {

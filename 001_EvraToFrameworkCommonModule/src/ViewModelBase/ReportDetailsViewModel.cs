@@ -221,8 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The wrapper always starts on a fresh, empty record. OnInitialised is defined in another
-        /// part of this partial class.
+        /// The wrapper always starts on a fresh, empty record.
         /// </summary>
         public ReportDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) :
             base(new ReportDetails(), context, true, isStartMarkingDirty, true)
@@ -254,6 +253,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 OnReportFileNameChanged();
             }
+        }
+
+        private void OnInitialised()
+        {
+            CreateValidationRules();
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RoundReportHotelWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new RoundReportHotelWorkOrder(), context, true)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -25,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RoundReportHotelWorkOrderViewModel(RoundReportHotelWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Properties
@@ -182,9 +184,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         /// <summary>
-        /// Private, and no call to it appears here, so the rule takes effect only if something else
-        /// calls it.
+        /// Run by OnInitialised when the record is assigned.
         /// </summary>
         private void CreateValidation()
         {

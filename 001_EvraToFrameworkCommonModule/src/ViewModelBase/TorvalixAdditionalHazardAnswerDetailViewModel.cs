@@ -291,6 +291,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsAnswerTypeAlreadyExist => AnswerTypeValidating?.Invoke(this) ?? false;
 
+        private void OnInitialised()
+        {
+            AddPropertyValidations();
+        }
+
         private void AddPropertyValidations()
         {
             AddPropertyValidation(() => RhtId, () =>
@@ -529,6 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixAdditionalHazardAnswerDetailViewModel(TorvalixAdditionalHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public TorvalixAdditionalHazardAnswerDetailViewModel(INavigationContext context) : this(context, true)
@@ -538,6 +544,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixAdditionalHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new TorvalixAdditionalHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
     }
 }

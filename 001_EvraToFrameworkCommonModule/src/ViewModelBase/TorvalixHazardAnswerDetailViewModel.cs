@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixHazardAnswerDetailViewModel(TorvalixHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public TorvalixHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new TorvalixHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         #region Constant(s)
@@ -124,6 +126,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Method(s)
+        private void OnInitialised()
+        {
+            AddPropertyValidations();
+        }
+
         /// <summary>
         /// An answer, a likelihood and a severity are all required. Whitespace-only text counts as
         /// blank.

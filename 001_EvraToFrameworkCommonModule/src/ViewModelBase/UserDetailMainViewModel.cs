@@ -524,6 +524,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         private void CreateValidationRules()
         {
             AddPropertyValidation(() => LastName, () => string.IsNullOrWhiteSpace(LastName) ? "Last Name is mandatory." : null);
@@ -567,6 +572,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public UserDetailMainViewModel(UserDetailMain entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public UserDetailMainViewModel(INavigationContext context)
@@ -577,6 +583,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public UserDetailMainViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new UserDetailMain(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public UserDetailMainViewModel()

@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselCashAccountMappingResponseViewModel : BaseEntityWrapper<VesselCashAccountMappingResponse>
     {
-        public VesselCashAccountMappingResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new VesselCashAccountMappingResponse(), context, true, isStartMarkingDirty, true) { }
+        public VesselCashAccountMappingResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new VesselCashAccountMappingResponse(), context, true, isStartMarkingDirty, true) { OnInitialised(); }
 
-        public VesselCashAccountMappingResponseViewModel(VesselCashAccountMappingResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { }
+        public VesselCashAccountMappingResponseViewModel(VesselCashAccountMappingResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { OnInitialised(); }
 
         /// <summary>
         /// One row mapping an onboard cash transaction type to a chart-of-account code; the
@@ -150,6 +150,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AccountType);
             }
         }
+        private void OnInitialised()
+        {
+            CreateValidationRules();
+        }
+
         /// <summary>
         /// The ContainsKey guards let this run more than once without registering a rule twice.
         /// </summary>

@@ -80,6 +80,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Method
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         private void AddValidation()
         {
             this.AddPropertyValidation<Nullable<decimal>>((System.Linq.Expressions.Expression<Func<Nullable<decimal>>>) (() => this.VpvAmount), (Func<string>) (() =>
@@ -103,6 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselContractValueDetailsViewModel(VesselContractValueDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
     }
 }

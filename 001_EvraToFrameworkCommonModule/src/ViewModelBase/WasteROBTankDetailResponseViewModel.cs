@@ -177,6 +177,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         /// <summary>
         /// Current ROB is checked against capacity only when it has a value; a null capacity counts
         /// as zero, so any positive current ROB fails, e.g. current 5 with no capacity gives the
@@ -192,11 +197,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WasteROBTankDetailResponseViewModel(WasteROBTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public WasteROBTankDetailResponseViewModel(WasteROBTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
+            OnInitialised();
         }
     }
 }

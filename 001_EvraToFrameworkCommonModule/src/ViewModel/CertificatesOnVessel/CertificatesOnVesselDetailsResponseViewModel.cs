@@ -273,6 +273,11 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
         }
     }
 
+    private void OnInitialised()
+    {
+        CreateValidation();
+    }
+
     /// <summary>
     ///     The CreateValidation
     /// </summary>
@@ -300,6 +305,7 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
         public CertificatesOnVesselDetailsResponseViewModel(CertificatesOnVesselDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context)
@@ -310,6 +316,7 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
         public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CertificatesOnVesselDetailsResponse(), context, true, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public CertificatesOnVesselDetailsResponseViewModel()

@@ -26,11 +26,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public VesselInventoryResponseWrapper(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse entity, Services.INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         public VesselInventoryResponseWrapper(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, isStartMarkingDirty)
         {
+            OnInitialised();
         }
 
         /// <summary>
@@ -39,6 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public VesselInventoryResponseWrapper(Services.INavigationContext context)
             : base(context, true)
         {
+            OnInitialised();
         }
 
         #region Public
@@ -516,6 +519,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #endregion
 
         #region Private/Protected methods
+
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
 
         private void CreateValidation()
         {

@@ -326,6 +326,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
 
         #region Validation
 
+        private void OnInitialised()
+        {
+            CreateValidation();
+        }
+
         private void CreateValidation()
         {
             AddPropertyValidation(() => OkuStartDate, () => IsValidOkuStartDate());

@@ -273,6 +273,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         #region method
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         /// <summary>
         /// WaterLevel rule: null gives "cannot be blank", 0 or any negative value such as -0.5
         /// gives the "less than or equal to zero" message, and only a positive value such as 0.1

@@ -93,6 +93,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        private void OnInitialised()
+        {
+            AddValidations();
+        }
+
         private void AddValidations()
         {
             // An empty string means the property is valid. Any other text is shown as the error.

@@ -440,6 +440,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 CreateParameterAnalysisValidations();
             }
 
+            //validations for fluid analysis
+            if (_isAnOilJob)
+            {
+                CreateFluidAnalysisValidations();
+            }
+
             AddPropertyValidation(() => LastEvent, () =>
             {
                 if (IsEventsVisible)

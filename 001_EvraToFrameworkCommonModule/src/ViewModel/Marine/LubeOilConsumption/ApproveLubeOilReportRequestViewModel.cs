@@ -150,6 +150,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
                     }
                 }
 
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
+
         /// <summary>
         /// Remarks are required: null, empty or whitespace fails with the message below.
         /// </summary>

@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         public LubeOilGradeAdjustmentDetailViewModel(LubeOilGradeConsumptionDetail entity, INavigationContext context)
             : base(entity, context)
         {
+            OnInitialised();
         }
 
         #region Fields
@@ -45,6 +46,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         #endregion
 
         #region Methods
+
+        private void OnInitialised()
+        {
+            AddValidation();
+        }
 
         void AddValidation()
         {
