@@ -316,6 +316,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _wasteTypeLookup = value;
                 RaisePropertyChanged(() => WasteTypeLookup);
+                if (value != null)
+                {
+                    WasteTypeCodeId = value.Identifier;
+                }
             }
         }
 

@@ -47,8 +47,6 @@ namespace EvraTo.Tests.Modules
                 var detail = transfer.InternalTransferDetail;
                 Assert.NotNull(detail.WasteDischargeDetailModel);
                 transfer.SelectedFromTank = transfer.FromTankList.First();
-                // The waste type picker's value, which its binding sets from the chosen type under WPF.
-                detail.OilRecordModel.WasteTypeCodeId = detail.OilRecordModel.WasteTypeLookup.Identifier;
                 detail.WasteDischargeDetailModel.EndDate = detail.WasteDischargeDetailModel.StartDate;
                 detail.InternalWasteDischargeModel.FromInitialQty = 50;
                 detail.InternalWasteDischargeModel.FromFinalQty = 20;
