@@ -8,6 +8,12 @@ namespace EvraTo.Framework.AppUpdater.Helpers
     /// </summary>
     public class LogMonitoring
     {
+        /// <summary>
+        /// One writer at a time: the data-service clients write their shared log from many threads at once
+        /// (a dashboard's loads fail together), and a second writer while the file is open fails with a
+        /// sharing violation that escapes the clients' catch blocks.
+        /// </summary>
+        private static readonly object FileLock = new object();
         private string root;
         private string _path;
         /// <summary>
@@ -28,7 +34,10 @@ namespace EvraTo.Framework.AppUpdater.Helpers
                 Directory.CreateDirectory(root);
             }
 
-            File.AppendAllText(_path, "----------------------------------------------------------------------------------------- " + Environment.NewLine);
+            lock (FileLock)
+            {
+                File.AppendAllText(_path, "----------------------------------------------------------------------------------------- " + Environment.NewLine);
+            }
 
         }
         /// <summary>
@@ -37,7 +46,10 @@ namespace EvraTo.Framework.AppUpdater.Helpers
         /// <param name="message">Message</param>
         public void WriteLog(string message)
         {
-            File.AppendAllText(_path, DateTime.Now.ToString() + " - " + message + Environment.NewLine);
+            lock (FileLock)
+            {
+                File.AppendAllText(_path, DateTime.Now.ToString() + " - " + message + Environment.NewLine);
+            }
         }
         /// <summary>
         /// Method to open logs
