@@ -1210,7 +1210,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
                 GetCrewAppraisalSummary(),
                 GetCrewPendingApprovalSummary(),
                 GetControlOfWorkOverview(),
-                GetCrewingOverview()
+                GetCrewingOverview(),
+                GetTORVALIXOverview()
             );
 
               // LoadData is not awaited, so the MOC, work/rest, crew and certificate tiles may
