@@ -790,6 +790,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         await CompleteWorkPlanningJob(SharedData.Entity.PwoId, SharedData.Entity.PwhId, SharedData.Entity.WorkDoneDate);
                     }
 
+                    await UpdateRescheduleWorkOrderMocOnRwdAsync();
+
                     await SaveAttachmentsAndImages(SharedData.Entity.PwhId);
 
                     if (SharedData.ReportFormRequired != null && (bool)SharedData.ReportFormRequired)

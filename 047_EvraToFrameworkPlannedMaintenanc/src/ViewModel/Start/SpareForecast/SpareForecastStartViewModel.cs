@@ -703,10 +703,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
 
                 try
                 {
-                    // The six calls run in parallel. A cancel from any of them is swallowed, and
+                    // The seven calls run in parallel. A cancel from any of them is swallowed, and
                     // RemoveIsBusy in finally balances the AddIsBusy above.
                     await Task.WhenAll(
                         this.GetVesselHeaderDetail(),
+                        this.GetVesselPosition(cancelToken),
                         this.GetVesselSpecificAttributes(cancelToken),
                         this.GetPurchaseBasketCount(cancelToken),
                         this.GetSpareForecastStatistic(cancelToken),

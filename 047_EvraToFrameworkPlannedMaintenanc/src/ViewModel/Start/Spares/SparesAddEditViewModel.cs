@@ -733,6 +733,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 // Runs after the parallel loads because it needs SharedObject.VivId, which
                 // GetSparesData sets.
                 await GetConsumableGradeDetail(cancelToken);
+                // The catalogues of the spare's mapped components, and the matches found in them,
+                // are what Validate In Catalogue offers; both need the spare GetSparesData loaded.
+                await GetCatalogueIds();
+                await CheckAndValidateSpares();
                 if (_sharedObject != null)
                 {
                     _sharedObject.VesselDetail = this.VesselHeaderDetail != null ? this.VesselHeaderDetail.VesselDetail : null;

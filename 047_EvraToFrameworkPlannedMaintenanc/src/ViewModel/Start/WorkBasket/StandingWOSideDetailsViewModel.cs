@@ -193,7 +193,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 AddIsBusy();
                 try
                 {
-                    // The four loads run concurrently and each writes its own fields, so their
+                    // The five loads run concurrently and each writes its own fields, so their
                     // order does not matter. A cancelled load returns quietly and leaves its
                     // fields at the values Reset left, rather than failing the whole refresh.
                     var tasks = Task.WhenAll(
@@ -201,7 +201,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                         //This also has calculations for critcal parts
                         GetSpareDetails(_selectedScheduleTask.PstId, token),
                         GetWorkOrderHistory(_selectedScheduleTask.PwoId, token),
-                        GetWorkOrderResponsibleRanks(_selectedScheduleTask.PstId, token)
+                        GetWorkOrderResponsibleRanks(_selectedScheduleTask.PstId, token),
+                        GetRelatedJobDetails(token)
                         );
                     await tasks;
                 }
