@@ -438,11 +438,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         }
 
         /// <summary>
-        /// Wraps a loaded invoice row; the callback is kept for the row's selection changes.
+        /// Wraps a loaded invoice row; the callback is kept for the row's selection changes. The
+        /// account lines, matched invoice and dispute callouts load their details when opened.
         /// </summary>
         public EntityNonPOInvoiceForApprovalViewModel(EntityCostApprovalDetailsResult entity, INavigationContext context, Action onSelectionChanged)
             : base(entity, context, onSelectionChanged)
         {
+            AccountDetails = new CalloutViewModel<EntityNonPOInvoiceForApprovalViewModel, List<Lookup>>(context, GetLineDetailsList);
+            MatchedInvoiceDetail = new CalloutViewModel<InvoiceForApprovalViewModel, List<AccountsPayableInvoiceViewModel>>(context, GetMatchedInvoiceDetails);
+            DisputeDetail = new CalloutViewModel<InvoiceApprovalStatus, InvoiceAuditLogDetailViewModel>(context, GetDisputeDetails);
         }
 
         /// <summary>

@@ -492,12 +492,17 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// <summary>
         /// Wraps a loaded invoice. The limits come from the vessel management rows (the invoice's
         /// own limits without them), and the roles that did and must authorise it from the roles per
-        /// authorisation level.
+        /// authorisation level. The account lines, matched invoice and dispute callouts load their
+        /// details when opened.
         /// </summary>
         public NonPOInvoiceForApprovalViewModel(InvoiceForApproval entity, INavigationContext context, Action onSelectionChanged, List<AccountVesselManagementDetail> vesManagementDetails, bool isForEntity, Dictionary<int?, List<string>> authRoles = null)
             : base(entity, context, onSelectionChanged)
         {
             _isForEntity = isForEntity;
+            AccountDetails = new CalloutViewModel<NonPOInvoiceForApprovalViewModel, List<Lookup>>(context, GetLineDetailsList);
+            AccountDetailsForCrewSubTab = new CalloutViewModel<NonPOInvoiceForApprovalViewModel, AccountDetailByVoucherCollectionViewModel>(context, GetLineDetailsForCrewSubTabList);
+            MatchedInvoiceDetail = new CalloutViewModel<InvoiceForApprovalViewModel, List<AccountsPayableInvoiceViewModel>>(context, GetMatchedInvoiceDetails);
+            DisputeDetail = new CalloutViewModel<InvoiceApprovalStatus, InvoiceAuditLogDetailViewModel>(context, GetDisputeDetails);
             InitializeInvoice(vesManagementDetails, authRoles);
         }
 

@@ -389,9 +389,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
 
         /// <summary>
         /// Opens the invoice dialog in cash invoice mode for the selected approved account line; the list
-        /// reloads after the invoice is saved.
+        /// reloads after the invoice is saved. A line whose transaction types lack account codes shows
+        /// them instead.
         /// </summary>
-        private void GenerateCashInvoice()
+        private async void GenerateCashInvoice()
         {
             if (!CanGenerateCashInvoice())
             {
@@ -399,6 +400,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
             }
 
             var selectedLine = SelectedItem;
+            var validation = await GenerateInvoiceValidaition(selectedLine.AccountHeaderId, selectedLine.AccountingCompanyId);
+            if (validation != null && validation.AccCodes != null && validation.AccCodes.Any())
+            {
+                VMService.DialogService.ShowInContext("Invoicing", "VesselCashAccountCodeValidationDialog", validation.AccCodes, NavigationContext);
+                return;
+            }
             Dictionary<string, object> parameters = new Dictionary<string, object>
             {
                 { "Title", "Generate Cash Invoice" },
