@@ -3065,8 +3065,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _descriptionOfEvent; }
             set
             {
-                _descriptionOfEvent = value;
-                RaisePropertyChanged(() => DescriptionOfEvent);
+                if (Set(() => DescriptionOfEvent, ref _descriptionOfEvent, value))
+                {
+                    UpdateDescriptionOfEvents();
+                }
             }
         }
 
@@ -3125,8 +3127,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedJobIntervalType; }
             set
             {
-                _selectedJobIntervalType = value;
-                RaisePropertyChanged(() => SelectedJobIntervalType);
+                if (Set(() => SelectedJobIntervalType, ref _selectedJobIntervalType, value))
+                {
+                    OnSelectedJobIntervalTypeChanged();
+                }
             }
         }
 
@@ -3165,8 +3169,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _runningHoursFromValue; }
             set
             {
-                _runningHoursFromValue = value;
-                RaisePropertyChanged(() => RunningHoursFromValue);
+                if (Set(() => RunningHoursFromValue, ref _runningHoursFromValue, value))
+                {
+                    OnRunningHoursFromValueChanged();
+                }
             }
         }
 
@@ -3175,8 +3181,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _runningHoursToValue; }
             set
             {
-                _runningHoursToValue = value;
-                RaisePropertyChanged(() => RunningHoursToValue);
+                if (Set(() => RunningHoursToValue, ref _runningHoursToValue, value))
+                {
+                    OnRunningHoursToValueChanged();
+                }
             }
         }
 
@@ -3185,8 +3193,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _runningHoursValue; }
             set
             {
-                _runningHoursValue = value;
-                RaisePropertyChanged(() => RunningHoursValue);
+                if (Set(() => RunningHoursValue, ref _runningHoursValue, value))
+                {
+                    OnRunningHoursValueChanged();
+                }
             }
         }
 
@@ -3195,8 +3205,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _revolutionValue; }
             set
             {
-                _revolutionValue = value;
-                RaisePropertyChanged(() => RevolutionValue);
+                if (Set(() => RevolutionValue, ref _revolutionValue, value))
+                {
+                    OnRevolutionValueChanged();
+                }
             }
         }
 
@@ -3205,8 +3217,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _eventsValue; }
             set
             {
-                _eventsValue = value;
-                RaisePropertyChanged(() => EventsValue);
+                if (Set(() => EventsValue, ref _eventsValue, value))
+                {
+                    OnEventsValueChanged();
+                }
             }
         }
 
@@ -3215,8 +3229,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedCounter; }
             set
             {
-                _selectedCounter = value;
-                RaisePropertyChanged(() => SelectedCounter);
+                if (Set(() => SelectedCounter, ref _selectedCounter, value))
+                {
+                    OnSelectedCounterChanged();
+                }
             }
         }
 
@@ -3225,8 +3241,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedCalendar; }
             set
             {
-                _selectedCalendar = value;
-                RaisePropertyChanged(() => SelectedCalendar);
+                if (Set(() => SelectedCalendar, ref _selectedCalendar, value))
+                {
+                    OnSelectedCalendarChanged();
+                }
             }
         }
 
@@ -3255,8 +3273,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isApproverRequired; }
             set
             {
-                _isApproverRequired = value;
-                RaisePropertyChanged(() => IsApproverRequired);
+                if (Set(() => IsApproverRequired, ref _isApproverRequired, value))
+                {
+                    OnIsApproverRequiredChanged();
+                }
             }
         }
 

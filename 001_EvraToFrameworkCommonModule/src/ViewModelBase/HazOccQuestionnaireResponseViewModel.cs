@@ -657,8 +657,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _levelOfSecNone; }
             set
             {
-                _levelOfSecNone = value;
-                RaisePropertyChanged(() => LevelOfSecNone);
+                if (Set(() => LevelOfSecNone, ref _levelOfSecNone, value))
+                {
+                    OnLevelOfSecNoneChanged();
+                }
             }
         }
 
@@ -667,8 +669,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _levelOfSecDirect; }
             set
             {
-                _levelOfSecDirect = value;
-                RaisePropertyChanged(() => LevelOfSecDirect);
+                if (Set(() => LevelOfSecDirect, ref _levelOfSecDirect, value))
+                {
+                    OnLevelOfSecDirectChanged();
+                }
             }
         }
 
@@ -677,8 +681,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _levelOfSecIndirect; }
             set
             {
-                _levelOfSecIndirect = value;
-                RaisePropertyChanged(() => LevelOfSecIndirect);
+                if (Set(() => LevelOfSecIndirect, ref _levelOfSecIndirect, value))
+                {
+                    OnLevelOfSecIndirectChanged();
+                }
             }
         }
 

@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Set(() => IsChecked, ref _isChecked, value))
                 {
-                    IsCheckedChanged?.Invoke();
+                    RaiseIsCheckedChanged();
                 }
             }
         }

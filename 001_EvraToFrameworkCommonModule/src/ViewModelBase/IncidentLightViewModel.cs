@@ -1450,8 +1450,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _nullReportDate; }
             set
             {
-                _nullReportDate = value;
-                RaisePropertyChanged(() => NullReportDate);
+                if (Set(() => NullReportDate, ref _nullReportDate, value))
+                {
+                    OnNullReportDateChanged();
+                }
             }
         }
 
@@ -1460,8 +1462,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _nullOccuranceDate; }
             set
             {
-                _nullOccuranceDate = value;
-                RaisePropertyChanged(() => NullOccuranceDate);
+                if (Set(() => NullOccuranceDate, ref _nullOccuranceDate, value))
+                {
+                    OnNullOccuranceDateChanged();
+                }
             }
         }
 

@@ -738,6 +738,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.Number = value;
                         AddConditionalIsDirty();
+                        OnNumberChanged();
                     }
                     RaisePropertyChanged(() => this.Number);
                 }

@@ -1159,8 +1159,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedCleaningTank; }
             set
             {
-                _selectedCleaningTank = value;
-                RaisePropertyChanged(() => SelectedCleaningTank);
+                if (Set(() => SelectedCleaningTank, ref _selectedCleaningTank, value))
+                {
+                    OnSelectedCleaningTank();
+                }
             }
         }
 
@@ -1325,6 +1327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.FromTankId = value;
                         AddConditionalIsDirty();
+                        OnFromTankIdChanged();
                     }
                     RaisePropertyChanged(() => this.FromTankId);
                 }
@@ -1342,6 +1345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.ToTankId = value;
                         AddConditionalIsDirty();
+                        OnToTankIdChanged();
                     }
                     RaisePropertyChanged(() => this.ToTankId);
                 }

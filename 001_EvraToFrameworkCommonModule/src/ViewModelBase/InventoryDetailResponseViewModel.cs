@@ -700,6 +700,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PltId = value;
                         AddConditionalIsDirty();
+                        OnPltIdChanged();
                     }
                     RaisePropertyChanged(() => this.PltId);
                 }

@@ -1153,8 +1153,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _notInCompanyList; }
             set
             {
-                _notInCompanyList = value;
-                RaisePropertyChanged(() => NotInCompanyList);
+                if (Set(() => NotInCompanyList, ref _notInCompanyList, value))
+                {
+                    OnNotInCompanyListChanged();
+                }
             }
         }
 
@@ -1173,8 +1175,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _supplierNotInCompanyList; }
             set
             {
-                _supplierNotInCompanyList = value;
-                RaisePropertyChanged(() => SupplierNotInCompanyList);
+                if (Set(() => SupplierNotInCompanyList, ref _supplierNotInCompanyList, value))
+                {
+                    OnSupplierNotInCompanyListChanged();
+                }
             }
         }
 

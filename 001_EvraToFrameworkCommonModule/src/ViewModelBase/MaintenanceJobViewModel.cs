@@ -860,8 +860,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isRoundsJob; }
             set
             {
-                _isRoundsJob = value;
-                RaisePropertyChanged(() => IsRoundsJob);
+                if (Set(() => IsRoundsJob, ref _isRoundsJob, value))
+                {
+                    OnIsRoundsJobChanged();
+                }
             }
         }
 
@@ -940,6 +942,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.EtpId = value;
                         AddConditionalIsDirty();
+                        OnEtpIdChanged();
                     }
                     RaisePropertyChanged(() => this.EtpId);
                 }

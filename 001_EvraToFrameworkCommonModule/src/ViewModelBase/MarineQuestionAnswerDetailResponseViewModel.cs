@@ -1019,8 +1019,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedUserDefinedListValue; }
             set
             {
-                _selectedUserDefinedListValue = value;
-                RaisePropertyChanged(() => SelectedUserDefinedListValue);
+                if (Set(() => SelectedUserDefinedListValue, ref _selectedUserDefinedListValue, value))
+                {
+                    OnSelectedUserDefinedListValueChanged();
+                }
             }
         }
 

@@ -24,6 +24,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             IsReadOnly = isReadOnly;
+            SetFullName();
+            SetCrewFullName();
         }
 
         /// <summary>

@@ -1274,12 +1274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public KPI PriorityKPI
         {
-            get { return _priorityKPI; }
-            set
-            {
-                _priorityKPI = value;
-                RaisePropertyChanged(() => PriorityKPI);
-            }
+            get { return _priorityKPI = GetKPIForPriority(); }
         }
 
         public int AgentCount

@@ -487,13 +487,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The crew member's names (first, middle, last) that are present, joined by spaces.
+        /// The crew member's name as "Last, First Middle", from the names that are present.
         /// </summary>
         public string CrewFullName
         {
             get
             {
-                return Entity == null ? string.Empty : string.Join(" ", new[] { Entity.FirstName, Entity.MiddleName, Entity.LastName }.Where(name => !string.IsNullOrWhiteSpace(name)));
+                return GetCrewFullName();
             }
         }
 

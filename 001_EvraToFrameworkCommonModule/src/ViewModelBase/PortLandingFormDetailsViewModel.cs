@@ -542,14 +542,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The crew member's fore name and surname, followed by the rank in brackets when one is known.
+        /// The crew member's fore name and surname, followed by a comma and the rank when one is known.
         /// </summary>
         public string CrewNameWithRank
         {
             get
             {
-                var name = string.Join(" ", new[] { CrewForeName, CrewSurname }.Where(part => !string.IsNullOrWhiteSpace(part)));
-                return string.IsNullOrWhiteSpace(Entity?.CrewRankDescription) ? name : name + " (" + Entity.CrewRankDescription + ")";
+                return GetCrewNameWithRank();
             }
         }
 

@@ -1174,7 +1174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return string.Join(" - ", new[] { CountryCode, PortName }.Where(part => !string.IsNullOrWhiteSpace(part)));
+                return GetFullPortName();
             }
         }
 

@@ -468,8 +468,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isCreateTemplate; }
             set
             {
-                _isCreateTemplate = value;
-                RaisePropertyChanged(() => IsCreateTemplate);
+                if (Set(() => IsCreateTemplate, ref _isCreateTemplate, value))
+                {
+                    OnIsCreateTemplateChanged();
+                }
             }
         }
 
@@ -478,8 +480,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isUpdateTemplate; }
             set
             {
-                _isUpdateTemplate = value;
-                RaisePropertyChanged(() => IsUpdateTemplate);
+                if (Set(() => IsUpdateTemplate, ref _isUpdateTemplate, value))
+                {
+                    OnIsUpdateTemplateChanged();
+                }
             }
         }
 

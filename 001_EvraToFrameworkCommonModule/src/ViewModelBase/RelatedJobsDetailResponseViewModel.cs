@@ -828,8 +828,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showChangeInTimeline; }
             set
             {
-                _showChangeInTimeline = value;
-                RaisePropertyChanged(() => ShowChangeInTimeline);
+                if (Set(() => ShowChangeInTimeline, ref _showChangeInTimeline, value))
+                {
+                    OnShowChangeInTimelineChanged();
+                }
             }
         }
 
@@ -925,6 +927,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsJobCompleted = value;
                         AddConditionalIsDirty();
+                        OnIsJobCompletedChanged();
                     }
                     RaisePropertyChanged(() => this.IsJobCompleted);
                 }

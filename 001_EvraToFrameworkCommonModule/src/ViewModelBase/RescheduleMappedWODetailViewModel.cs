@@ -1326,6 +1326,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    RaiseOnSelected();
+                }
+            }
+        }
+
         public string IntervalTypeId
         {
             get { return Entity != null ? Entity.IntervalTypeId : default(string); }

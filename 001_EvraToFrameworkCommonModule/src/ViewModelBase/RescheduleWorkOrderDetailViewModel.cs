@@ -2323,8 +2323,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _extendedDays; }
             set
             {
-                _extendedDays = value;
-                RaisePropertyChanged(() => ExtendedDays);
+                if (Set(() => ExtendedDays, ref _extendedDays, value))
+                {
+                    OnExtendedDaysChanged();
+                }
             }
         }
 
@@ -2333,8 +2335,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _approvedExtendedDays; }
             set
             {
-                _approvedExtendedDays = value;
-                RaisePropertyChanged(() => ApprovedExtendedDays);
+                if (Set(() => ApprovedExtendedDays, ref _approvedExtendedDays, value))
+                {
+                    OnApprovedExtendedDaysChanged();
+                }
             }
         }
 
@@ -2393,8 +2397,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _approverReasonId; }
             set
             {
-                _approverReasonId = value;
-                RaisePropertyChanged(() => ApproverReasonId);
+                if (Set(() => ApproverReasonId, ref _approverReasonId, value))
+                {
+                    OnSelectedApproverReasonIdChanged();
+                }
             }
         }
 
@@ -2476,6 +2482,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PjiId = value;
                         AddConditionalIsDirty();
+                        OnPjiIdChanged();
                     }
                     RaisePropertyChanged(() => this.PjiId);
                 }
@@ -2595,6 +2602,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PwrId = value;
                         AddConditionalIsDirty();
+                        OnPwrIdChanged();
                     }
                     RaisePropertyChanged(() => this.PwrId);
                 }

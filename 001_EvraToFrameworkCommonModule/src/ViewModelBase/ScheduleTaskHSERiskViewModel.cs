@@ -504,6 +504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.ImpactId = value;
                         AddConditionalIsDirty();
+                        OnImpactIdChanged();
                     }
                     RaisePropertyChanged(() => this.ImpactId);
                 }
@@ -521,6 +522,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.LikelehoodId = value;
                         AddConditionalIsDirty();
+                        OnLikelehoodIdChanged();
                     }
                     RaisePropertyChanged(() => this.LikelehoodId);
                 }

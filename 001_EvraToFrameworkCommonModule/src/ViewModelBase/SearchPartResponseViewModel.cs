@@ -1045,6 +1045,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsMarkedForReorder = value;
                         AddConditionalIsDirty();
+                        OnIsMarkedForReorderChanged();
                     }
                     RaisePropertyChanged(() => IsMarkedForReorder);
                 }

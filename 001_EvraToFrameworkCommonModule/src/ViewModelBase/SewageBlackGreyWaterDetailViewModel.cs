@@ -1684,6 +1684,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }
         }

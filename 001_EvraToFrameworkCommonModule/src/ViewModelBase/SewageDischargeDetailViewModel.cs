@@ -409,8 +409,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _dischargeQuantity; }
             set
             {
-                _dischargeQuantity = value;
-                RaisePropertyChanged(() => DischargeQuantity);
+                if (Set(() => DischargeQuantity, ref _dischargeQuantity, value))
+                {
+                    OnDischargeQuantity();
+                }
             }
         }
 

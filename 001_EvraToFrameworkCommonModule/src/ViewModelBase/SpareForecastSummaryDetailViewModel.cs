@@ -1427,8 +1427,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _requestedQuantity; }
             set
             {
-                _requestedQuantity = value;
-                RaisePropertyChanged(() => RequestedQuantity);
+                if (Set(() => RequestedQuantity, ref _requestedQuantity, value))
+                {
+                    OnRequestedQuantityChanged();
+                }
             }
         }
 

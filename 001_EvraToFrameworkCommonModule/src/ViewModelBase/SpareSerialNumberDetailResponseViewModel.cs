@@ -1220,13 +1220,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedCondition
         {
             get { return _selectedCondition; }
-            set { Set(() => SelectedCondition, ref _selectedCondition, value); }
+            set
+            {
+                if (Set(() => SelectedCondition, ref _selectedCondition, value))
+                {
+                    OnSelectedConditionChanged();
+                }
+            }
         }
 
         public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedStatus
         {
             get { return _selectedStatus; }
-            set { Set(() => SelectedStatus, ref _selectedStatus, value); }
+            set
+            {
+                if (Set(() => SelectedStatus, ref _selectedStatus, value))
+                {
+                    OnSelectedStatusChanged();
+                }
+            }
         }
     }
 }

@@ -487,8 +487,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedAnswer; }
             set
             {
-                _selectedAnswer = value;
-                RaisePropertyChanged(() => SelectedAnswer);
+                if (Set(() => SelectedAnswer, ref _selectedAnswer, value))
+                {
+                    UpdateSelectedRisk();
+                }
             }
         }
 
@@ -497,8 +499,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedLikelihood; }
             set
             {
-                _selectedLikelihood = value;
-                RaisePropertyChanged(() => SelectedLikelihood);
+                if (Set(() => SelectedLikelihood, ref _selectedLikelihood, value))
+                {
+                    UpdateSelectedRisk();
+                }
             }
         }
 
@@ -507,8 +511,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedSeverity; }
             set
             {
-                _selectedSeverity = value;
-                RaisePropertyChanged(() => SelectedSeverity);
+                if (Set(() => SelectedSeverity, ref _selectedSeverity, value))
+                {
+                    UpdateSelectedRisk();
+                }
             }
         }
 

@@ -625,6 +625,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CoyId = value;
                         AddConditionalIsDirty();
+                        OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => CoyId);
                 }
@@ -642,6 +643,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.OrderNo = value;
                         AddConditionalIsDirty();
+                        OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => OrderNo);
                 }

@@ -1568,6 +1568,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.TrackSerialNumber = value;
                         AddConditionalIsDirty();
+                        RaiseTrackSerialNumberChanged();
                     }
                     RaisePropertyChanged(() => this.TrackSerialNumber);
                 }

@@ -1198,8 +1198,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isGenerateCompany; }
             set
             {
-                _isGenerateCompany = value;
-                RaisePropertyChanged(() => IsGenerateCompany);
+                if (Set(() => IsGenerateCompany, ref _isGenerateCompany, value))
+                {
+                    OnIsGenerateCompanyChanged();
+                }
             }
         }
 
@@ -1456,6 +1458,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.ManagementOfficeTypeId = value;
                         AddConditionalIsDirty();
+                        OnManagementOfficeTypeIdChanged();
                     }
                     RaisePropertyChanged(() => this.ManagementOfficeTypeId);
                 }

@@ -552,6 +552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.Imonumber = value;
                         AddConditionalIsDirty();
+                        OnImonumberChanged();
                     }
                     RaisePropertyChanged(() => this.Imonumber);
                 }

@@ -1141,6 +1141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }
         }
@@ -1376,6 +1377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.DischargeMethod = value;
                         AddConditionalIsDirty();
+                        OnDischargeMethodChanged();
                     }
                     RaisePropertyChanged(() => this.DischargeMethod);
                 }
@@ -1393,6 +1395,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CertifiedByFirstName = value;
                         AddConditionalIsDirty();
+                        OnCertifiedByFirstNameChanged();
                     }
                     RaisePropertyChanged(() => this.CertifiedByFirstName);
                 }
@@ -1410,6 +1413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CertifiedByLastName = value;
                         AddConditionalIsDirty();
+                        OnCertifiedByLastNameChanged();
                     }
                     RaisePropertyChanged(() => this.CertifiedByLastName);
                 }

@@ -65,8 +65,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get { return _hasEngine; }
             set
             {
-                _hasEngine = value;
-                RaisePropertyChanged(() => HasEngine);
+                if (Set(() => HasEngine, ref _hasEngine, value))
+                {
+                    AddIsDirty();
+                    RaiseHasEngineChanged();
+                }
             }
         }
 

@@ -272,8 +272,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get { return _isSelectAll; }
             set
             {
-                _isSelectAll = value;
-                RaisePropertyChanged(() => IsSelectAll);
+                if (Set(() => IsSelectAll, ref _isSelectAll, value))
+                {
+                    SelectIsSelectAll();
+                }
             }
         }
 

@@ -157,8 +157,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             get { return _selectedItem; }
             set
             {
-                _selectedItem = value;
-                RaisePropertyChanged(() => SelectedItem);
+                if (Set(() => SelectedItem, ref _selectedItem, value))
+                {
+                    OnSelectedItemChanged();
+                }
             }
         }
     }

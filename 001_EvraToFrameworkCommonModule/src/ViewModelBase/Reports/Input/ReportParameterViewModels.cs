@@ -527,7 +527,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         public GeneralParameterValueResponseViewModel SelectedItem
         {
             get { return _selectedItem; }
-            set { Set(() => SelectedItem, ref _selectedItem, value); }
+            set
+            {
+                if (Set(() => SelectedItem, ref _selectedItem, value))
+                {
+                    OnSelectedItemChanged();
+                }
+            }
         }
     }
 
