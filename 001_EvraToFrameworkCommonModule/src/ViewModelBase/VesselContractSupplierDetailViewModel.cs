@@ -631,6 +631,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CoyId = value;
                         AddConditionalIsDirty();
+                        OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => CoyId);
                 }
@@ -648,6 +649,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.OrderNo = value;
                         AddConditionalIsDirty();
+                        OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => OrderNo);
                 }
