@@ -1289,6 +1289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                if (_isInitialised) FromDate = value;
                 RaisePropertyChanged(() => StartDateTime);
                 OnStartDateTimeChanged();
             }

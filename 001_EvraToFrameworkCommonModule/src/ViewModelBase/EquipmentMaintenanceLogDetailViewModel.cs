@@ -1013,6 +1013,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                if (_isInitialised) FromDate = value;
                 RaisePropertyChanged(() => StartDateTime);
                 OnStartDateTimeChanged();
             }

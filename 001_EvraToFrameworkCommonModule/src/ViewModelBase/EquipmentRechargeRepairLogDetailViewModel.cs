@@ -879,6 +879,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                if (_isInitialised) FromDate = value;
                 RaisePropertyChanged(() => StartDateTime);
                 OnStartDateTimeChanged();
             }

@@ -272,8 +272,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// This mirrors OnToDateChanged but compares against StartDateTime, which is separate from
-        /// FromDate.
+        /// This mirrors OnToDateChanged but compares against StartDateTime, the start the pickers set,
+        /// which its setter writes to FromDate before this runs.
         /// </summary>
         private void OnFromDateChanged()
         {
@@ -1172,6 +1172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                FromDate = value;
                 RaisePropertyChanged(() => StartDateTime);
             }
         }

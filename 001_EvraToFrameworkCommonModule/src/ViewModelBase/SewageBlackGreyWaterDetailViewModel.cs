@@ -1684,6 +1684,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                if (_isInitialised) FromDate = value;
                 OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }

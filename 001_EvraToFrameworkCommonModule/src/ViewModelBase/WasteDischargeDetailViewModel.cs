@@ -1141,6 +1141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
+                if (_isInitialised && value.HasValue) StartDate = value.Value;
                 OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }
