@@ -1289,7 +1289,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
-                if (_isInitialised) FromDate = value;
+                if (_isInitialised)
+                {
+                    FromDate = value;
+                }
                 RaisePropertyChanged(() => StartDateTime);
                 OnStartDateTimeChanged();
             }

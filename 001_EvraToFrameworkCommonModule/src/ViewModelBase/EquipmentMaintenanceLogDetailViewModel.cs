@@ -1013,7 +1013,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
-                if (_isInitialised) FromDate = value;
+                if (_isInitialised)
+                {
+                    FromDate = value;
+                }
                 RaisePropertyChanged(() => StartDateTime);
                 OnStartDateTimeChanged();
             }

@@ -1684,7 +1684,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
-                if (_isInitialised) FromDate = value;
+                if (_isInitialised)
+                {
+                    FromDate = value;
+                }
                 OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }

@@ -1141,7 +1141,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _startDateTime = value;
-                if (_isInitialised && value.HasValue) StartDate = value.Value;
+                if (_isInitialised && value.HasValue)
+                {
+                    StartDate = value.Value;
+                }
                 OnStartDateTimeChanged();
                 RaisePropertyChanged(() => StartDateTime);
             }
