@@ -40,11 +40,13 @@ namespace EvraTo.Tests.Modules
             {
                 var path = request.PathAndQuery.Split('?')[0];
                 var method = path.Substring(path.LastIndexOf('/') + 1);
+                UiThread.Instance.AwaitTurn();
                 return _answers.TryGetValue(method, out var answer) ? answer(request.Body) : "null";
             });
 
-            // The signed-in user is asked for here, so that the screens find it kept (none, until SignIn).
-            ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser().Wait();
+            // The signed-in user is asked for here, so that the screens find it kept (none, until SignIn); off the
+            // tests' UI thread, which the wait holds.
+            UiThread.Instance.Wait(Task.Run(() => ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser()));
         }
 
         public Bootstrapper Bootstrapper { get; }
@@ -73,7 +75,7 @@ namespace EvraTo.Tests.Modules
         {
             Answer("GetCurrentUser", userJson);
             ServiceLocator.Current.GetInstance<ISecurityService>().SetLogin("user", new AccessToken { Token = "t" }, null);
-            ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser().Wait();
+            UiThread.Instance.Wait(Task.Run(() => ServiceLocator.Current.GetInstance<IUserSessionDataService>().GetCurrentUser()));
             return this;
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
@@ -60,6 +61,12 @@ namespace EvraTo.Tests.Updater
             return File.ReadAllBytes(zip);
         }
 
+        /// <summary>Runs the fix as the updater window's background worker does, off the UI thread.</summary>
+        private static bool ApplyInTheBackground()
+        {
+            return Task.Run(() => new CriticalFixUpdater("9.9").StartCriticalFix()).Result;
+        }
+
         [Fact]
         public void ANewFixIsAppliedOnceAndTheSameKeyIsNotAppliedAgain()
         {
@@ -68,7 +75,7 @@ namespace EvraTo.Tests.Updater
             var archive = FixArchive();
             var serving = _server.Serve(2, request => FileReply(request.PathAndQuery.Contains("fix1.zip") ? archive : metadata));
 
-            Assert.True(new CriticalFixUpdater("9.9").StartCriticalFix());
+            Assert.True(ApplyInTheBackground());
             serving.Wait();
 
             Assert.Equal("/api/v1/OfficeUpdaterAPI/CriticalFix?version=9.9&FileName=CriticalFixMetaData.xml", _server.Requests[0].PathAndQuery);
@@ -78,7 +85,7 @@ namespace EvraTo.Tests.Updater
 
             // The installed metadata now carries the same key, so only the metadata is fetched again.
             serving = _server.Serve(1, request => FileReply(metadata));
-            Assert.True(new CriticalFixUpdater("9.9").StartCriticalFix());
+            Assert.True(ApplyInTheBackground());
             serving.Wait();
             Assert.Equal(3, _server.Requests.Count);
         }
