@@ -108,36 +108,6 @@ namespace EvraTo.Tests
             }
         }
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == _thread)
-            {
-                d(state);
-                return;
-            }
-
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(s =>
-                {
-                    try
-                    {
-                        d(s);
-                    }
-                    finally
-                    {
-                        done.Set();
-                    }
-                }, state);
-                done.Wait();
-            }
-        }
-
-        public override SynchronizationContext CreateCopy()
-        {
-            return this;
-        }
-
         /// <summary>
         /// Waits, up to a second, until the callback the thread runs now has returned, unless it waits for
         /// <see cref="Wait"/>: a server's answer reaches the program only once the code that sent the request has
