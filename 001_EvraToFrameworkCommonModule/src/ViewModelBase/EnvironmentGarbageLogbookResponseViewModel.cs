@@ -16,8 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
            
         #region call backs
         /// <summary>
-        /// The owner assigns these callbacks. They are invoked from selection setters that are not
-        /// in this file, so they may be null when nothing has subscribed.
+        /// The owner assigns these callbacks. They are invoked from the selection setters, so they
+        /// may be null when nothing has subscribed.
         /// </summary>
         public Action<EnvironmentGarbageLogbookResponseViewModel> OnLogbookSignOffSelectionChanged;
         public Action<EnvironmentGarbageLogbookResponseViewModel> OnApproveSelectionChanged;
@@ -1090,6 +1090,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsApproveSelected = value;
                         AddConditionalIsDirty();
+                        OnApproveSelectionChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsApproveSelected);
                 }
@@ -1107,6 +1108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsEventSelected = value;
                         AddConditionalIsDirty();
+                        OnLogbookSignOffSelectionChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsEventSelected);
                 }
@@ -1124,6 +1126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsReopenSelected = value;
                         AddConditionalIsDirty();
+                        OnReopenSelectionChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsReopenSelected);
                 }

@@ -599,6 +599,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsApproveSelected = value;
                         AddConditionalIsDirty();
+                        IsApproveChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsApproveSelected);
                 }
@@ -633,6 +634,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsEventSelected = value;
                         AddConditionalIsDirty();
+                        IsSelectionChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsEventSelected);
                 }
@@ -650,6 +652,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsReopenSelected = value;
                         AddConditionalIsDirty();
+                        IsReopenChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsReopenSelected);
                 }

@@ -639,6 +639,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                   {
                       Entity.IsApproveSelected = value;
                       AddConditionalIsDirty();
+                      IsApproveChanged?.Invoke(this);
                   }
                   RaisePropertyChanged(() => IsApproveSelected);
               }
@@ -673,6 +674,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                   {
                       Entity.IsEventSelected = value;
                       AddConditionalIsDirty();
+                      IsSelectionChanged?.Invoke(this);
                   }
                   RaisePropertyChanged(() => IsEventSelected);
               }
@@ -690,6 +692,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                   {
                       Entity.IsReopenSelected = value;
                       AddConditionalIsDirty();
+                      IsReopenChanged?.Invoke(this);
                   }
                   RaisePropertyChanged(() => IsReopenSelected);
               }

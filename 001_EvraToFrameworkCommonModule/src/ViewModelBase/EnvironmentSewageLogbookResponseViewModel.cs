@@ -1052,6 +1052,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsApproveSelected = value;
                         AddConditionalIsDirty();
+                        IsApproveChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsApproveSelected);
                 }
@@ -1086,6 +1087,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsEventSelected = value;
                         AddConditionalIsDirty();
+                        IsSelectionChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsEventSelected);
                 }
@@ -1103,6 +1105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsReopenSelected = value;
                         AddConditionalIsDirty();
+                        IsReopenChanged?.Invoke(this);
                     }
                     RaisePropertyChanged(() => IsReopenSelected);
                 }

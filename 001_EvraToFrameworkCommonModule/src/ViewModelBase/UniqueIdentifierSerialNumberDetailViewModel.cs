@@ -17,8 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class UniqueIdentifierSerialNumberDetailViewModel : BaseEntityWrapper<UniqueIdentifierSerialNumberDetail>
     {
         /// <summary>
-        /// Callback slot for the owning view to react when the row's selection changes; nothing in
-        /// this part of the class invokes it.
+        /// Callback slot for the owning view to react when the row's selection changes.
         /// </summary>
         public Action IsSelectionChanged;
         private bool _isSelected;
@@ -631,6 +630,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // the record dirty.
             AttachmentCount = DocumentItems != null ? DocumentItems.AttachmentCount : 0;
             HasAttachments = AttachmentCount > 0;
+        }
+
+        protected override void OnIsSelectedChanged()
+        {
+            IsSelectionChanged?.Invoke();
         }
         #endregion
 
