@@ -1199,6 +1199,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IreAccidentRelatedToWorkOrder = value;
                         AddConditionalIsDirty();
+                        if (value == false && ClearLinkWorkOrderHistoryList != null)
+                        {
+                            ClearLinkWorkOrderHistoryList();
+                        }
                     }
                     RaisePropertyChanged(() => IreAccidentRelatedToWorkOrder);
                 }
@@ -1357,8 +1361,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _accidentRelatedYes; }
             set
             {
-                _accidentRelatedYes = value;
-                RaisePropertyChanged(() => AccidentRelatedYes);
+                if (Set(() => AccidentRelatedYes, ref _accidentRelatedYes, value))
+                {
+                    IreAccidentRelatedToWorkOrder = value;
+                }
             }
         }
 
@@ -1367,8 +1373,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _accidentRelatedNo; }
             set
             {
-                _accidentRelatedNo = value;
-                RaisePropertyChanged(() => AccidentRelatedNo);
+                if (Set(() => AccidentRelatedNo, ref _accidentRelatedNo, value))
+                {
+                    IreAccidentRelatedToWorkOrder = !value;
+                }
             }
         }
 

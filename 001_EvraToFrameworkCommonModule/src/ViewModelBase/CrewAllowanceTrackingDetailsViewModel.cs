@@ -903,6 +903,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event EventHandler OnIsSelectedChanged;
 
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    if (OnIsSelectedChanged != null)
+                    {
+                        OnIsSelectedChanged(this, EventArgs.Empty);
+                    }
+                }
+            }
+        }
+
         public bool IsAdditionalColumnsEditable
         {
             get

@@ -283,6 +283,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CompanyAccountingId = value;
                         AddConditionalIsDirty();
+                        if (ExpenseHeaderCoyIdChangeRequested != null)
+                        {
+                            ExpenseHeaderCoyIdChangeRequested();
+                        }
                     }
                     this.RaisePropertyChanged(() => this.CompanyAccountingId);
                 }

@@ -913,8 +913,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isCaptureCounterReadings; }
             set
             {
-                _isCaptureCounterReadings = value;
-                RaisePropertyChanged(() => IsCaptureCounterReadings);
+                if (Set(() => IsCaptureCounterReadings, ref _isCaptureCounterReadings, value))
+                {
+                    if (OnIsCaptureCounterReadingsChange != null)
+                        OnIsCaptureCounterReadingsChange();
+                }
             }
         }
 

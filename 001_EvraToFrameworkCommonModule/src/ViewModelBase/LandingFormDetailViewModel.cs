@@ -1160,6 +1160,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool SameAsLandingDetails
+        {
+            get { return _sameAsLandingDetails; }
+            set
+            {
+                if (Set(() => SameAsLandingDetails, ref _sameAsLandingDetails, value))
+                {
+                    SameAsLandingDetailsChanged?.Invoke(value);
+                }
+            }
+        }
+
         public CompanyMainViewModel SupplierCompany
         {
             get { return _supplierCompany; }

@@ -1374,6 +1374,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsComponentSelectable, ref _isComponentSelectable, value); }
         }
 
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    if (OnSelected != null)
+                    {
+                        OnSelected();
+                    }
+                }
+            }
+        }
+
         private EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? _statusValue;
 
         public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? Status

@@ -186,6 +186,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    if (RaiseSelectionChange != null)
+                    {
+                        RaiseSelectionChange();
+                    }
+                }
+            }
+        }
+
         public bool IsSelectionEnable
         {
             get { return _isSelectionEnable; }
