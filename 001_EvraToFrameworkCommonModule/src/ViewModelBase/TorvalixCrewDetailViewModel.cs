@@ -902,8 +902,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _noOfAirportRhtId; }
             set
             {
-                _noOfAirportRhtId = value;
-                RaisePropertyChanged(() => NoOfAirportRhtId);
+                if (Set(() => NoOfAirportRhtId, ref _noOfAirportRhtId, value))
+                {
+                    if (NoOfAirportRhtIdChanged != null)
+                    {
+                        AddConditionalIsDirty();
+                        NoOfAirportRhtIdChanged(this);
+                    }
+                }
             }
         }
 
@@ -912,8 +918,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _travelTimeRhtId; }
             set
             {
-                _travelTimeRhtId = value;
-                RaisePropertyChanged(() => TravelTimeRhtId);
+                if (Set(() => TravelTimeRhtId, ref _travelTimeRhtId, value))
+                {
+                    if (TravelTimeRhtIdChanged != null)
+                    {
+                        AddConditionalIsDirty();
+                        TravelTimeRhtIdChanged(this);
+                    }
+                }
             }
         }
 

@@ -231,6 +231,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event EventHandler IsSelectedChanged;
 
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    if (IsSelectedChanged != null)
+                    {
+                        AddConditionalIsDirty();
+                        IsSelectedChanged(this, EventArgs.Empty);
+                    }
+                }
+            }
+        }
+
         public DateTime? ActualApprovedOn
         {
             get

@@ -663,11 +663,11 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                                     var crewAnswer = hazard.HazardAnswerDetails.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.JclId) ? Equals(x.SetId, crewDetails.SetId) : Equals(x.JclId, crewDetails.JclId));
                                     if (crewAnswer != null && answerType == "Number of airports")
                                     {
-                                        crewDetails.NoOfAirportRhtId = crewAnswer.RhtId;
+                                        crewDetails.UpdateNoOfAirportRhtIdInternally(crewAnswer.RhtId);
                                     }
                                     if (crewAnswer != null && answerType == "Hours")
                                     {
-                                        crewDetails.TravelTimeRhtId = crewAnswer.RhtId;
+                                        crewDetails.UpdateTravelTimeRhtIdInternally(crewAnswer.RhtId);
                                     }
                                 }
                             }

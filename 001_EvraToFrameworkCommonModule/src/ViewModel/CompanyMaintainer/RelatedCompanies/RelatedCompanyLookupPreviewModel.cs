@@ -103,6 +103,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             }
         }
 
+        protected override void OnIsBusyChanged()
+        {
+            base.OnIsBusyChanged();
+            if (OnIsBusyChange != null)
+            {
+                OnIsBusyChange();
+            }
+        }
+
         /// <summary>
         /// The argument must really be a List&lt;RelatedCompanyMappingWrapper&gt;, or the cast
         /// throws. Matched companies are moved out of this list into SelectedMappingCompany so they
