@@ -967,6 +967,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnStartDateChanged();
         partial void OnIsAttributeCheckedChanged();
 
+        partial void OnStartDateChanged()
+        {
+            StartDateTime = StartDate;
+            OnStartDateTimeChanged();
+        }
+
         public DateTime? StartDateTime
         {
             get { return _startDateTime; }

@@ -2323,10 +2323,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _extendedDays; }
             set
             {
-                if (Set(() => ExtendedDays, ref _extendedDays, value))
-                {
-                    OnExtendedDaysChanged();
-                }
+                _extendedDays = value;
+                RaisePropertyChanged(() => ExtendedDays);
             }
         }
 
@@ -2335,10 +2333,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _approvedExtendedDays; }
             set
             {
-                if (Set(() => ApprovedExtendedDays, ref _approvedExtendedDays, value))
-                {
-                    OnApprovedExtendedDaysChanged();
-                }
+                _approvedExtendedDays = value;
+                RaisePropertyChanged(() => ApprovedExtendedDays);
             }
         }
 

@@ -1095,6 +1095,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnStartDateChanged();
 
+        partial void OnStartDateChanged()
+        {
+            if (StartDateTime != StartDate)
+            {
+                StartDateTime = StartDate;
+            }
+        }
+
         public DateTime? MaxValidDate
         {
             get { return _maxValidDate; }

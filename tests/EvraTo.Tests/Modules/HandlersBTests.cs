@@ -15,9 +15,9 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Issue 57, 001's ViewModelBase from HDMWorkOrderViewModel on: handlers of the first commit that the added
-    /// properties' setters now run. A postponement asked for in days never reached the extension, so the work
-    /// order's due date stayed; 048's discharge start date never told the screen that loads its voyage; 019's work
-    /// orders kept none of the interval values entered on a job's components tab.
+    /// properties' setters now run. A postponement, in days as the wizard hands it to its jobs, moves the work
+    /// order's due date by exactly the days asked (issue 61); 048's discharge start date never told the screen that
+    /// loads its voyage; 019's work orders kept none of the interval values entered on a job's components tab.
     /// </summary>
     public class HandlersBTests
     {
@@ -40,10 +40,9 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => step.AssociatedJobs != null && step.AssociatedJobs.Any(j => j.IsSelected));
                 var job = step.AssociatedJobs.Single();
 
-                wizard.SharedData.ExtendedDays = 45;
+                wizard.SharedData.ExtendedBy = 45;
 
-                Assert.Equal(1.5m, wizard.SharedData.ExtendedBy);
-                Assert.True(job.RequestedDueDate > due);
+                Assert.Equal(due.AddDays(45), job.RequestedDueDate);
             }
         }
 
