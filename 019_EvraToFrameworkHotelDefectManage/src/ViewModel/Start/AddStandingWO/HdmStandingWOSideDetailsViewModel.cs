@@ -375,6 +375,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO
                 try
                 {
                     await GetWorkOrderDetails(_selectedWorkOrder.PwoId, token);
+                    await GetRelatedJobDetails(_selectedWorkOrder, token);
                 }
                 catch (OperationCanceledException)
                 {
@@ -559,11 +560,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO
         private async Task GetRelatedJobDetails(TriggerStandingWorkOrderViewModel selectedWorkOrder,
                                                 CancellationToken token)
         {
-            // This uses _vesselId, which is never set in this class, whereas the side-detail
-            // request reads the vessel id from SelectedVessel.
             var request = new RelatedJobsDetailRequest()
             {
-                VesselId = _vesselId,
+                VesselId = _selectedVessel.Identifier,
                 WorkOrderId = selectedWorkOrder.PwoId,
             };
 

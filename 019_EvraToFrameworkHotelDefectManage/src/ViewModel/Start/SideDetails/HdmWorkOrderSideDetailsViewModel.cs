@@ -374,6 +374,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
                 try
                 {
                     await GetWorkOrderDetails(this._selectedWorkOrder.HdwId, token);
+                    await GetRelatedJobDetails(token);
                 }
                 catch (OperationCanceledException)
                 {
@@ -486,15 +487,15 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
         }
 
         /// <summary>
-        /// Loads related jobs for the given work order on the vessel named by VesselId. On
+        /// Loads related jobs for the selected work order on the selected vessel. On
         /// cancellation or an empty result the list becomes a new empty collection instead of null.
         /// </summary>
-        private async Task GetRelatedJobDetails(EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectWorkBasketResponseViewModel selectedWorkOrder, CancellationToken token)
+        private async Task GetRelatedJobDetails(CancellationToken token)
         {
             RelatedJobsDetailRequest request = new RelatedJobsDetailRequest()
             {
-                VesselId = this.VesselId,
-                WorkOrderId = selectedWorkOrder.HdwId,
+                VesselId = _selectedVessel.Identifier,
+                WorkOrderId = _selectedWorkOrder.HdwId,
 
             };
 
