@@ -1528,8 +1528,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
         }
 
         /// <summary>
-        /// Marks only the clicked vessel row as selected and moves its arrows to the clicked cell.
-        /// If the vessel is not in the current table, the selection does not change.
+        /// Marks only the clicked vessel row as selected, moves its arrows to the clicked cell and
+        /// loads the vessel's next position. If the vessel is not in the current table, the
+        /// selection does not change.
         /// </summary>
         private void ExpandFooterListing(LandingPageDetails details)
         {
@@ -1542,6 +1543,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                     responseViewModel.IsSelected = true;
                     responseViewModel.SetArrowsPointers(details);
                     SelectedItem = responseViewModel;
+                    var vesselPositionTask = GetVesselPosition(GetCurrentCancellationToken());
                 }
             }
         }
