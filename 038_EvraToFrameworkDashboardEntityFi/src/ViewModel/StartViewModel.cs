@@ -911,6 +911,9 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
                    GetPendingActivitiesCount(token),
                    GetLedgerClosingAutoScheduleNotificationCount(token)
            );
+            // The inter-company totals are written into PendingActivitiesCount, so they follow
+            // the counts.
+            await GetInterCompanySettlementCount();
         }
         /// <summary>
         /// A cancelled request leaves the result null, so the counts are cleared.
@@ -1396,6 +1399,13 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
                         else if (IsAutoScheduleNotificationSelected)
                         {
                             await GetLedgerClosingAutoScheduleNotificationDetails(selectedFlag);
+                        }
+                        else if (selectedFlag == PeriodEndProcessOverviewEnum.FixedAssetDepreciationNoDate
+                            || selectedFlag == PeriodEndProcessOverviewEnum.FixedAssetDepreciationSixMonths
+                            || selectedFlag == PeriodEndProcessOverviewEnum.FixedAssetDepreciationThreeMonths
+                            || selectedFlag == PeriodEndProcessOverviewEnum.FixedAssetDepreciation1Month)
+                        {
+                            await GetDepreciationSection((PeriodEndProcessOverviewPeriod)Enum.Parse(typeof(PeriodEndProcessOverviewPeriod), EnumsHelper.GetEnumItemFromDescription(typeof(PeriodEndProcessOverviewPeriod), SelectedItemHeader)));
                         }
                         else
                         {
