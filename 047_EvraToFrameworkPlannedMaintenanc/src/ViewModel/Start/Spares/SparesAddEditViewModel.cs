@@ -724,8 +724,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 // Header detail runs first on its own, because it sets _vesselCurrency and the
                 // vessel display name that InitialiseItems and the menus use.
                 await GetVesselHeaderDetail(this.SelectedVessel.Identifier, cancelToken);
-                // These five loads do not wait on each other and run in parallel.
+                // These six loads do not wait on each other and run in parallel.
                 await Task.WhenAll(GetSparesData(cancelToken),
+                    GetVesselPosition(cancelToken),
                     GetComponentDetails(cancelToken),
                     this.GetPurchaseBasketCount(cancelToken),
                     GetSpareStatistics(cancelToken),

@@ -2465,11 +2465,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 {
                     if (SelectedVessel != null)
                     {
-                        // The header, the tree-version flag and the sentinel value are awaited
-                        // before the second batch starts. The tree flag
+                        // The header, the next position, the tree-version flag and the sentinel
+                        // value are awaited before the second batch starts. The tree flag
                         // (_useTreeWithComponentHierarchy) must be known before the root is
                         // selected further down and its children are requested.
-                        await Task.WhenAll(GetVesselHeaderDetail(SelectedVessel.Identifier), CheckNewSysteamAreaComponentTreeApplicable(SelectedVessel.Identifier, token), GetVesselSentinelValue(SelectedVessel.Identifier, token));
+                        await Task.WhenAll(GetVesselHeaderDetail(SelectedVessel.Identifier), GetVesselPosition(), CheckNewSysteamAreaComponentTreeApplicable(SelectedVessel.Identifier, token), GetVesselSentinelValue(SelectedVessel.Identifier, token));
                     }
                     // This batch only runs when the filter carried a menu item. The statistics are
                     // fetched by that menu item's identifier, not by SelectedVessel.
