@@ -312,6 +312,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     SetVesselEnviromentManagementDetailsAsync(null, canceltoken),
                     GetVesselHeaderDetail(_vesselId, canceltoken)
                     );
+                    // The next position follows the header, whose vessel name it shows when no
+                    // position is found.
+                    await GetVesselPositionAsync(canceltoken);
                     RemoveIsBusy();
                 }
             }

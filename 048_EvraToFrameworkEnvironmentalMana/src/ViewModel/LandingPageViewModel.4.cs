@@ -281,9 +281,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     .FirstOrDefault();
             }
             catch (OperationCanceledException) { }
-            // The fallback reads SelectedVesselEnviromentManagementDetails, so that must be
-            // non-null whenever no position is returned.
-            VesselNextPosition = vesselNextPosition != null ? new EvraTo.Framework.Common.Module.ViewModel.Vessel.VesselPostionViewModel(vesselNextPosition, NavigationContext) : new EvraTo.Framework.Common.Module.ViewModel.Vessel.VesselPostionViewModel(NavigationContext, SelectedVesselEnviromentManagementDetails.VesselId, SelectedVesselEnviromentManagementDetails.VesselName);
+            // With no position, the header's vessel is shown without one.
+            VesselNextPosition = vesselNextPosition != null ? new EvraTo.Framework.Common.Module.ViewModel.Vessel.VesselPostionViewModel(vesselNextPosition, NavigationContext) : new EvraTo.Framework.Common.Module.ViewModel.Vessel.VesselPostionViewModel(NavigationContext, _vesselId, SelectedVessel.DisplayText);
         }
 
     }

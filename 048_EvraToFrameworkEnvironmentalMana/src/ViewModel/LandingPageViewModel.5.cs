@@ -167,6 +167,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     DischargeDetails = OutstandingAttachmentDetail;
                     return;
                 }
+                else if (details.Type.Equals(EnvLAndingCountType.AttachmentOutstanding) || details.Type.Equals(EnvLAndingCountType.Attachment))
+                {
+                    SelectedValue = EnumsHelper.GetDescription(EnvLAndingCountType.AttachmentOutstanding);
+                    SelectedValueCount = details.ValueData;
+                    if (SelectedVesselEnviromentManagementDetails != null)
+                        SelectedVesselEnviromentManagementDetails.AttachmentOutstanding.ArrowFlag = true;
+                    var setAttachmentOutstanding = SetAttachmentOutstandingDetailsAsync(new VesselDischargeDetailsRequest() { VesselId = vesselId }, GetCurrentCancellationToken());
+                    return;
+                }
                 
             }
             DischargeDetails = null;
