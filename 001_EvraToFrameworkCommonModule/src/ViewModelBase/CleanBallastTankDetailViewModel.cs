@@ -971,6 +971,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             StartDateTime = StartDate;
             OnStartDateTimeChanged();
+            RaiseOnStartDateValueChanged();
         }
 
         public DateTime? StartDateTime

@@ -43,6 +43,25 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public async Task ADedicatedCleanTanksStartChangeLoadsTheBallastingsVoyageOfTheNewDate()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVoyageDetailsForHeader", body => "{\"ChtVoyCode\":\"" + ((DateTime)JObject.Parse(body)["SelectedDate"]).ToString("yyyyMMddHHmm") + "\"}");
+                var screen = new AddBallastingOfDedicatedCleanBallastTankViewModel();
+                screen.HookContext(new NavigationContext("EnvironmentalManagement", "AddBallastingOfDedicatedCleanBallastTankView"));
+                await screen.OnNavigatedTo(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, ApplicableForSea = true });
+                await ModuleHost.Until(() => screen.VoyageDetails != null);
+
+                var start = DateTime.Today.AddDays(-2);
+                screen.BallastingDetail.DedicatedCleanBallastTank.StartOnlyDate = start;
+
+                await ModuleHost.Until(() => screen.VoyageDetails?.Entity?.ChtVoyCode == start.ToString("yyyyMMddHHmm"));
+                Assert.Equal(start, (DateTime)JObject.Parse(host.BodyOf("GetVoyageDetailsForHeader"))["SelectedDate"]);
+            }
+        }
+
+        [Fact]
         public async Task ANewGarbageDischargeShowsTodaysStartAndPassesACutOffBeforeIt()
         {
             using (var host = new ModuleHost())
