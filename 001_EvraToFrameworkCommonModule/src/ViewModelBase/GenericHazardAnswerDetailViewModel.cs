@@ -495,6 +495,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedAnswer = value;
                 RaisePropertyChanged(() => SelectedAnswer);
+                if (!_initialising)
+                {
+                    RhtId = value != null ? value.RhtId : null;
+                    RhtValue = value != null ? value.RhtValue : null;
+                }
+
                 UpdateSelectedRisk();
             }
         }
@@ -506,6 +512,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedLikelihood = value;
                 RaisePropertyChanged(() => SelectedLikelihood);
+                if (!_initialising)
+                {
+                    RhaLikelihood = value != null ? value.RAT_ID : null;
+                    RhaLikelihoodDescription = value != null ? value.RAT_Description : null;
+                }
+
                 UpdateSelectedRisk();
             }
         }
@@ -517,6 +529,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedSeverity = value;
                 RaisePropertyChanged(() => SelectedSeverity);
+                if (!_initialising)
+                {
+                    RhaSeverity = value != null ? value.RAT_ID : null;
+                    RhaSeverityDescription = value != null ? value.RAT_Description : null;
+                }
+
                 UpdateSelectedRisk();
             }
         }
@@ -528,6 +546,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedRisk = value;
                 RaisePropertyChanged(() => SelectedRisk);
+                if (!_initialising)
+                {
+                    RhaRisk = value != null ? value.RAT_ID : null;
+                    RhaRiskDescription = value != null ? value.RAT_Description : null;
+                }
             }
         }
     }

@@ -2403,6 +2403,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseExternalChanges();
         }
 
+        private void OnCounterChanged()
+        {
+            InitialiseTaskInterval();
+            UpdateSingleIntervalValue(false, _counter);
+
+            AddIsDirty();
+            RaiseExternalChanges();
+        }
+
+        private void OnCalendarChanged()
+        {
+            InitialiseTaskInterval();
+            UpdateSingleIntervalValue(true, _calendar);
+
+            AddIsDirty();
+            RaiseExternalChanges();
+        }
+
         private void OnRunningHoursValueChanged()
         {
             InitialiseTaskInterval();
@@ -3149,8 +3167,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _counter; }
             set
             {
-                _counter = value;
-                RaisePropertyChanged(() => Counter);
+                if (Set(() => Counter, ref _counter, value))
+                {
+                    OnCounterChanged();
+                }
             }
         }
 
@@ -3159,8 +3179,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _calendar; }
             set
             {
-                _calendar = value;
-                RaisePropertyChanged(() => Calendar);
+                if (Set(() => Calendar, ref _calendar, value))
+                {
+                    OnCalendarChanged();
+                }
             }
         }
 

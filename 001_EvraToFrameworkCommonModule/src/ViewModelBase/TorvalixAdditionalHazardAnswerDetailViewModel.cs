@@ -494,6 +494,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Set(() => SelectedAnswer, ref _selectedAnswer, value))
                 {
+                    if (!_initialising)
+                    {
+                        RhtId = value != null ? value.RhtId : null;
+                        RhtValue = value != null ? value.RhtValue : null;
+                    }
+
                     UpdateSelectedRisk();
                 }
             }
@@ -506,6 +512,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Set(() => SelectedLikelihood, ref _selectedLikelihood, value))
                 {
+                    if (!_initialising)
+                    {
+                        JarLikelihood = value != null ? value.RAT_ID : null;
+                        JarLikelihoodDescription = value != null ? value.RAT_Description : null;
+                    }
+
                     UpdateSelectedRisk();
                 }
             }
@@ -518,6 +530,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Set(() => SelectedSeverity, ref _selectedSeverity, value))
                 {
+                    if (!_initialising)
+                    {
+                        JarSeverity = value != null ? value.RAT_ID : null;
+                        JarSeverityDescription = value != null ? value.RAT_Description : null;
+                    }
+
                     UpdateSelectedRisk();
                 }
             }
@@ -528,8 +546,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedRisk; }
             set
             {
-                _selectedRisk = value;
-                RaisePropertyChanged(() => SelectedRisk);
+                if (Set(() => SelectedRisk, ref _selectedRisk, value) && !_initialising)
+                {
+                    JarRisk = value != null ? value.RAT_ID : null;
+                    JarRiskCount = value != null ? value.RAT_Risk : (int?)null;
+                    JarRiskDescription = value != null ? value.RAT_Description : null;
+                }
             }
         }
 

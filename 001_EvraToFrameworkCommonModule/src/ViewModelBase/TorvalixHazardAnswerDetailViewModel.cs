@@ -322,6 +322,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedAnswer = value;
                 RaisePropertyChanged(() => SelectedAnswer);
+                if (!_initialising)
+                {
+                    RhtId = value != null ? value.RhtId : null;
+                    RhtDescription = value != null ? value.RhtValue : null;
+                    LoadGenericValues();
+                }
             }
         }
 
@@ -332,6 +338,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedLikelihood = value;
                 RaisePropertyChanged(() => SelectedLikelihood);
+                if (!_initialising)
+                {
+                    JchLikelihood = value != null ? value.RAT_ID : null;
+                    JchLikelihoodDescription = value != null ? value.RAT_Description : null;
+                    UpdateSelectedRisk();
+                }
             }
         }
 
@@ -342,6 +354,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedSeverity = value;
                 RaisePropertyChanged(() => SelectedSeverity);
+                if (!_initialising)
+                {
+                    JchSeverity = value != null ? value.RAT_ID : null;
+                    JchSeverityDescription = value != null ? value.RAT_Description : null;
+                    UpdateSelectedRisk();
+                }
             }
         }
 
@@ -352,6 +370,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedRisk = value;
                 RaisePropertyChanged(() => SelectedRisk);
+                if (!_initialising)
+                {
+                    JchRiskCount = value != null ? value.RAT_Risk : 0;
+                    JchRiskDescription = value != null ? value.RAT_Description : null;
+                }
             }
         }
 

@@ -953,7 +953,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             }
             else if (_isAnOilJob)
             {
-                // Oil jobs have no extra checks beyond the interval check and the base validation.
+                valid = ValidateOilParameters() && valid;
                 IsValidScheduleTask = base.Validate() && valid;
             }
             else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetVibration))

@@ -357,12 +357,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         void CheckScheduleTaskType()
         {
-            // Any non-blank CBM id counts as a CBM task. Only the TBN attributes and fuel and COA
-            // ids count as oil jobs.
+            // Any non-blank CBM id counts as a CBM task. Only the lube oil (TBN attributes) and fuel
+            // oil (fuel and COA) analysis ids count as oil jobs.
             _isCbmTask = !string.IsNullOrWhiteSpace(_cbmTaskId);
 
             //Condition to determine that the schedule is a CBM task for oil analysis
-            _isAnOilJob = _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.TBNAttributes) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelAndCOA);
+            _isAnOilJob = _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil);
         }
 
         /// <summary>
