@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.HazOcs.ViewModel.Start.Summary;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingForm;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder;
 using Xunit;
 using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
@@ -20,10 +21,34 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Issue 60: callbacks that the screens subscribe to and that their rows and details never raised. A ticked
     /// order line never told its list; the landing form's "same as landing details" and the
-    /// accident's "not related to a work order" never reached their screens.
+    /// accident's "not related to a work order" never reached their screens; an edited part's Validate In Catalogue never
+    /// closed its popup, as its details never handed the general tab's close on.
     /// </summary>
     public class RaisedCallbacksBTests
     {
+        [Fact]
+        public async Task ValidatingAnEditedPartInCatalogueClosesTheEditPartPopup()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSparePartDetailsByVivId", "{\"VivId\":\"P1\"}");
+                host.Answer("ValidateCatalogue", "{\"Result\":[{}]}");
+                var part = new AddNewPartDetailsViewModel(new NavigationContext("PlannedMaintenance", "AddNewPartView"), new EvraTo.Framework.Common.Module.ViewModel.Data.OrderLineParameters
+                {
+                    IsEditMode = true, VesselId = "V1", VesselInventoryId = "P1",
+                    CatalogueIds = new List<EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse> { new EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse { CatId = "C1" } }
+                });
+                await part.Refresh();
+                var closed = 0;
+                part.ClosePopup += () => closed++;
+                await ModuleHost.Until(() => host.BodyOf("ValidateCatalogue") != null && !part.GeneralTab.IsBusy);
+
+                part.GeneralTab.ValidateInCatalogueCommand.Execute(null);
+
+                Assert.Equal(1, closed);
+            }
+        }
+
         [Fact]
         public async Task TickingAnOrderLineOpensItsDetails()
         {

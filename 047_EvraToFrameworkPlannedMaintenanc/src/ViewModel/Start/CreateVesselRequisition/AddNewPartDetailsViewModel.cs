@@ -177,7 +177,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         private void SetTabItems()
         {
-            GeneralTab = new AddNewPartGeneralTabViewModel(NavigationContext, PartDetails, Parameters);
+            // The general tab's Validate In Catalogue closes the popup through this view model's
+            // ClosePopup, which the add/edit part dialog sets after this runs.
+            GeneralTab = new AddNewPartGeneralTabViewModel(NavigationContext, PartDetails, Parameters)
+            {
+                ClosePopup = () => ClosePopup?.Invoke()
+            };
             // The attachments tab is editable here, and its changes are passed on through
             // RaiseValueChanged to this view model's ValueChanged.
             AttachmentTab = new SparesAttachmentTabViewModel(NavigationContext, PartDetails.VivId, PartDetails)
