@@ -465,8 +465,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           BankAccount,
           [EnumValueData(Name = "Payment Card", KeyValue = "7")]
           PaymentCard,
-          ExpenseBank,
-          ExpensePaymentCard,
       }
 
       /// <summary>

@@ -60,11 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ParameterAnalysis,
 
             Unspecified,
-            AssetVibration,
-            AssetThermographic,
-            AssetParameters,
-            TBNAttributes,
-            FuelAndCOA,
             SmartAnalysisReport,
             MeasurementTrends,
             MeasurementDirectUpdate,

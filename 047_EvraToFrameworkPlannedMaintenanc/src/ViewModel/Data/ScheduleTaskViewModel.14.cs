@@ -216,11 +216,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 }
                 #endregion
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetVibration))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
             {
                 SetVibrationDetails();
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetThermographic))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
                 // The thermographic branch reuses an existing Items collection. The
                 // refresh-complete handler is attached only when the collection is created here,
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 SetScheduleTaskExtraInfo();
                 Task oilSetupTask = FuelAndLubeOilSetupAsync(cancellationToken);
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetParameters))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ParameterAnalysis))
             {
                 // Parameter extra info is set first. The parameter setup then runs without being
                 // awaited, under the same cancellation token.
@@ -956,17 +956,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 valid = ValidateOilParameters() && valid;
                 IsValidScheduleTask = base.Validate() && valid;
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetVibration))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
             {
                 valid = ValidateMeasurementPoints() && valid;
                 IsValidScheduleTask = base.Validate() && valid;
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetThermographic))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
                 valid = ValidateThermographicAnalysis() && valid;
                 IsValidScheduleTask = base.Validate() && valid;
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.AssetParameters))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ParameterAnalysis))
             {
                 valid = ValidateParameters() && valid;
                 IsValidScheduleTask = base.Validate() && valid;

@@ -532,13 +532,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
                     var crewHasBankAccount = await CheckIfCrewHasExpenseBankAccount(selectedCrew.Entity.CrewId);
                     if (crewHasBankAccount)
                     {
-                        // This is set only if PaymentMethods has an ExpenseBank entry; otherwise
+                        // This is set only if PaymentMethods has a Bank Account entry; otherwise
                         // it becomes null, not a fallback value.
-                        CrewExpenseHeaderDetails.SelectedExpensePaymentMethodType = PaymentMethods == null ? null : PaymentMethods.Any(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.ExpenseBank)) ? PaymentMethods.First(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.ExpenseBank)).Identifier : null;
+                        CrewExpenseHeaderDetails.SelectedExpensePaymentMethodType = PaymentMethods == null ? null : PaymentMethods.Any(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.BankAccount)) ? PaymentMethods.First(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.BankAccount)).Identifier : null;
                     }
                     else if (await CheckIsExpensePayrolCardAvailable(selectedCrew.Entity.CrewId))
                     {
-                        CrewExpenseHeaderDetails.SelectedExpensePaymentMethodType = PaymentMethods == null ? null : PaymentMethods.Any(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.ExpensePaymentCard)) ? PaymentMethods.First(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.ExpensePaymentCard)).Identifier : null;
+                        CrewExpenseHeaderDetails.SelectedExpensePaymentMethodType = PaymentMethods == null ? null : PaymentMethods.Any(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.PaymentCard)) ? PaymentMethods.First(x => x.Identifier == EnumsHelper.GetKeyValue(CrewExpensePaymentTypeEnum.PaymentCard)).Identifier : null;
                     }
                     else
                     {
