@@ -183,6 +183,8 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.Dialogs.Shown.Any());
 
                 Assert.Equal("EngineLogBook/InitiateLogbookView", host.Dialogs.Shown.Single());
+                // The side list rebuilds its days once the vessel header loads; a save before then has its reload cancelled.
+                await ModuleHost.Until(() => ((EngineLogBookSideListViewModel)start.SideList).Any(d => d.Entity.ShowInitiatedDateText));
                 var initiate = new InitiateLogbookViewModel();
                 initiate.HookContext(new NavigationContext("EngineLogBook", "InitiateLogbookView"));
                 await initiate.OnNavigatedTo(host.Dialogs.ShownParameters.Single());
