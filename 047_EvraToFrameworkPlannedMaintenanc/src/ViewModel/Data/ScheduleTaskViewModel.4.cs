@@ -357,8 +357,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         void CheckScheduleTaskType()
         {
-            // Any non-blank CBM id counts as a CBM task. Only the lube oil (TBN attributes) and fuel
-            // oil (fuel and COA) analysis ids count as oil jobs.
+            // Any non-blank CBM id counts as a CBM task. Only the lube oil and fuel oil fluid analysis
+            // ids count as oil jobs.
             _isCbmTask = !string.IsNullOrWhiteSpace(_cbmTaskId);
 
             //Condition to determine that the schedule is a CBM task for oil analysis
