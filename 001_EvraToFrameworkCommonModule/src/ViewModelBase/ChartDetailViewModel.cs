@@ -1331,13 +1331,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // ChdType holds the enum's key value, not its name, so comparisons go through
             // GetKeyValue().
-            if (this.ChdType == ChartDetailAccountType.Assets.GetKeyValue())
+            if (this.ChdType == ChartDetailAccountType.Asset.GetKeyValue())
             {
                 this.IsAccountTypeAsset = true;
                 this.IsAccountTypeExpense = false;
                 this.IsDepreciationChargeAccount = false;
             }
-            else if (this.ChdType == ChartDetailAccountType.Expenses.GetKeyValue())
+            else if (this.ChdType == ChartDetailAccountType.Expense.GetKeyValue())
             {
                 this.IsAccountTypeExpense = true;
                 this.IsAccountTypeAsset = false;

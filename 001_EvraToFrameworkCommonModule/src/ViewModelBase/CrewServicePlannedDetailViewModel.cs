@@ -4100,7 +4100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // For TPA users, a record with no crew member in TBA status is a locked slot. The
                 // lock is shown unless the onboard crew is also from a TPA.
-                IsTBALocked = string.IsNullOrWhiteSpace(CrewId) && Object.Equals(PlanningStatusId, CrewPlanningStatus.TBA.GetKeyValue());
+                IsTBALocked = string.IsNullOrWhiteSpace(CrewId) && Object.Equals(PlanningStatusId, CrewPlanningStatus.ToBeAssigned.GetKeyValue());
                 IsLockVisible = !IsCrewOnboardTPA.GetValueOrDefault();
             }
             else
@@ -4433,7 +4433,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A slot record is a TBA plan with no crew member assigned, and it skips the contract
             // type, company and status checks.
-            IsSlotRecord = string.IsNullOrWhiteSpace(CrewId) && Object.Equals(PlanningStatusId, CrewPlanningStatus.TBA.GetKeyValue());
+            IsSlotRecord = string.IsNullOrWhiteSpace(CrewId) && Object.Equals(PlanningStatusId, CrewPlanningStatus.ToBeAssigned.GetKeyValue());
         }
 
         private void SetCrewFullName()

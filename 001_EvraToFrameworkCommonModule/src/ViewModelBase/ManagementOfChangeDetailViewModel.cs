@@ -1535,7 +1535,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 StatusColor = KPI.C02StatusColorYellow;
             }
-            else if (StatusId == MOCStatus.ReOpen.GetKeyValue())
+            else if (StatusId == MOCStatus.Reopen.GetKeyValue())
             {
                 StatusColor = KPI.C02StatusColorYellow;
             }

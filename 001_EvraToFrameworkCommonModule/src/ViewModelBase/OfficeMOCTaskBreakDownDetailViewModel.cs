@@ -1352,7 +1352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var request = new LinkedModuleDetailRequest()
             {
                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.JSA),
-                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JsaJobDetail),
+                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA_JobDetail),
                 SourceId = MtdId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.OfficeMocTaskBreakDownDetail),
                 VesselId = _vesselId
@@ -2210,7 +2210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var request = new LinkedModuleDetailRequest()
             {
                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.JSA),
-                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JsaJobDetail),
+                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA_JobDetail),
                 SourceId = MtdId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.OfficeMocTaskBreakDownDetail),
                 VesselId = _vesselId
@@ -2657,7 +2657,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.JSA),
                         RelatedId = jsa.JsaId,
-                        RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JsaJobDetail),
+                        RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA_JobDetail),
                         SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.OfficeMocTaskBreakDownDetail),
                         VesId = _vesselId,
                         SourceId = MtdId,

@@ -979,7 +979,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
             // Approvers can be changed only while the job awaits a decision, and only with the
             // same permission key as submit.
             return SelectedItem != null && (SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Submitted)
-                || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Reopened))
+                || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.ReOpened))
                 && VMService.ModuleService.GetSecurityKey("CrewRiskAssessment", "99EE10C0-A3EC-4022-82D6-298865A003D3").Permission && NavigationContext != null && !NavigationContext.IsDirty;
         }
 
@@ -1178,7 +1178,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
             // Reject needs three things. The job must be Submitted or Reopened. The login user's
             // approver row must not yet carry a status, so a role that has already decided cannot
             // decide again. The reject permission key must be granted.
-            return SelectedItem != null && (SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Submitted) || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Reopened))
+            return SelectedItem != null && (SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Submitted) || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.ReOpened))
                 && (approver != null && string.IsNullOrWhiteSpace(approver.TorvalixJobStatusId))
                 && VMService.ModuleService.GetSecurityKey("CrewRiskAssessment", "81DE9DC8-0AFF-4F3E-B9F2-07031D7E0D9B").Permission && NavigationContext != null && !NavigationContext.IsDirty;
         }
@@ -1216,7 +1216,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
 
             // Uses the same gate as reject, with the approve permission key. An approver row with
             // any status already set keeps the command disabled.
-            return SelectedItem != null && (SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Submitted) || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Reopened))
+            return SelectedItem != null && (SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.Submitted) || SelectedItem.StatusId == EnumsHelper.GetKeyValue(TorvalixJobStatus.ReOpened))
                 && (approver != null && string.IsNullOrWhiteSpace(approver.TorvalixJobStatusId))
                 && VMService.ModuleService.GetSecurityKey("CrewRiskAssessment", "C89BDA7D-0DB4-45BC-B898-FD6B3733D76A").Permission && NavigationContext != null && !NavigationContext.IsDirty;
         }

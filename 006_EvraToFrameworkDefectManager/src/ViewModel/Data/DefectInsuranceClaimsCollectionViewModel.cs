@@ -177,7 +177,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
                     VesselId = _vesselId,
                     RelatedId = _defectWorkOrderId,
                     AssociationTypeId = EnumsHelper.GetKeyValue<VesselModuleAssociationType>(VesselModuleAssociationType.DefectWorkOrderInsuranceClaim),
-                    SourceName = EnumsHelper.GetKeyValue<VesselModuleAssociationTable>(VesselModuleAssociationTable.DefectWorkOrders),
+                    SourceName = EnumsHelper.GetKeyValue<VesselModuleAssociationTable>(VesselModuleAssociationTable.DefectWorkOrder),
                     RelatedToName = EnumsHelper.GetKeyValue<VesselModuleAssociationTable>(VesselModuleAssociationTable.IncidentsManager),
                     IsSource = false
                 };

@@ -166,7 +166,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             VesModuleAssociationDetail vesModuleAssociationDetail = new VesModuleAssociationDetail
             {
                 SourceId = _sharedObject.HdwId,
-                SourceName = VesselModuleAssociationTable.HotelDefectWorkOrders.GetKeyValue(),
+                SourceName = VesselModuleAssociationTable.HotelDefectWorkOrder.GetKeyValue(),
                 RelatedTo = VesselModuleAssociationTable.Orders.GetKeyValue(),
                 AssociationTypeId = VesselModuleAssociationType.HotelDefectWorkOrderOrders.GetKeyValue(),
                 VesId = _vesselId
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
                     VesselId = _vesselId,
                     SourceId = _defectWorkOrderId,
                     AssociationTypeId = VesselModuleAssociationType.HotelDefectWorkOrderOrders.GetKeyValue(),
-                    SourceName = VesselModuleAssociationTable.HotelDefectWorkOrders.GetKeyValue(),
+                    SourceName = VesselModuleAssociationTable.HotelDefectWorkOrder.GetKeyValue(),
                     RelatedToName = VesselModuleAssociationTable.Orders.GetKeyValue()
                 };
                 AddIsBusy();

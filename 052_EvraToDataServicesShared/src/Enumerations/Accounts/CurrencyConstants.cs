@@ -45,17 +45,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         DefaultCurrencyCodeUsed = 18,
         Dollar = 19,
         EURCurrency = 20,
-        EURO = 21,
+        [EnumValueData(Name = "Euro", KeyValue = "EUR")]
+        EURO = EUR,
         [EnumValueData(Name = "Euro", KeyValue = "EUR")]
         Eur = EUR,
-        Euro = 23,
+        [EnumValueData(Name = "Euro", KeyValue = "EUR")]
+        Euro = EUR,
         GroupCurrency = 24,
         HostCurrency = 25,
         MYR = 26,
         SGD = 27,
         TC = 28,
         USDCurrency = 29,
-        USDollars = 30,
+        [EnumValueData(Name = "US Dollar", KeyValue = "USD")]
+        USDollars = USD,
         [EnumValueData(Name = "US Dollar", KeyValue = "USD")]
         Usd = USD,
         UtilitySystemCode = 32,

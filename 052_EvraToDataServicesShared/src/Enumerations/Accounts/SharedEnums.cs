@@ -583,7 +583,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name="Successful with warnings", KeyValue="GLAS00000006")]
         SuccessfulWithWarnings,
         Completed = 6,
-        Failed = 7,
+        [EnumValueData(Name="Failed", KeyValue="GLAS00000003")]
+        Failed = Fail,
         Fatal = 8,
         [EnumValueData(Name="In Progress", KeyValue="GLAS00000001")]
         Inprogress = InProgress,

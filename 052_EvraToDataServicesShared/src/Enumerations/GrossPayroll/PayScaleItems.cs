@@ -22,8 +22,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         CompanySeniorityAllowance = 5,
         BasicSalary = 6,
         NoticePayBasicSalary = 7,
-        ONBOARDDAYS = 8,
-        OVERTIMEHOURS = 9,
-        TRAVELDAYS = 10,
+        [EnumValueData(Name = "Onboard Days", KeyValue = "WAGI00000028")]
+        ONBOARDDAYS = OnboardDays,
+        [EnumValueData(Name = "Overtime Hours", KeyValue = "VSHP00000043")]
+        OVERTIMEHOURS = OvertimeHours,
+        [EnumValueData(Name = "Travel Days", KeyValue = "WAGI00000031")]
+        TRAVELDAYS = TravelDays,
     }
 }

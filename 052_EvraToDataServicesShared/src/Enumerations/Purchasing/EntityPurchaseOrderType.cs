@@ -24,12 +24,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         [EnumValueData(Name = "Stock", KeyValue = "GLAS00000013")]
         Stock,
         AppStock = 4,
-        FixedAssets = 5,
+        [EnumValueData(Name = "Fixed Asset", KeyValue = "GLAS00000015")]
+        FixedAssets = Spares,
         General = 6,
         General_Service = 7,
         Quote = 8,
         Reimbursement = 9,
-        Service = 10,
+        [EnumValueData(Name = "Services", KeyValue = "GLAS00000014")]
+        Service = Services,
         ServiceOrder = 11,
     }
 }

@@ -927,7 +927,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                 switch (stage)
                 {
                     case DashboardAllotmentStatusTracker.All:
-                        InitialiseShipManOfficeAllotmentDetails(EnumsHelper.GetKeyValue(DashboardAllotmentStatusTracker.All));
+                        InitialiseShipManOfficeAllotmentDetails(EnumsHelper.GetKeyValue(DashboardAllotmentStatusTracker.AllAllotments));
                         StageName = displayText + " - " + EnumsHelper.GetDescription(DashboardAllotmentStatusTracker.All);
                         break;
                     case DashboardAllotmentStatusTracker.FundRequestPending:

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
                             OrderNo = linkOrd.OrderNumber,
                             RelatedId = linkOrd.OrderId,
                             SourceId = linkOrd.HDwoId,
-                            SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.HOTEL_DEFECT_WORK_ORDER),
+                            SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.HotelDefectWorkOrder),
                             RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.CLM_PURCHASE_ORDER),
                             AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.REPAIR_DETAILS),
                             IsDeleted = linkOrd.IsDeleted
