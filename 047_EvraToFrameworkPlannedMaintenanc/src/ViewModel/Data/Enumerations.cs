@@ -796,8 +796,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             RunningHoursRange,
             AlarmParameterSet,
             CLoad,
-            Calender,
-            Condition,
+            [EnumValueData(Name = "Calender Based", KeyValue = "GLAS00000012")]
+            Calender = CalendarBased,
+            Condition = 10,
             MeterBased,
             Revolutions,
             RevolutionsRange,

@@ -52,17 +52,22 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         BothDaysAndCounter = 17,
         ByCalendarMonths = 18,
         ByPortStay = 19,
-        CALENDAR = 20,
-        CALENDAR_VS_SINGLE_COUNTER = 21,
+        [EnumValueData(Name = "Calender Based", KeyValue = "GLAS00000012")]
+        CALENDAR = CalendarBased,
+        [EnumValueData(Name = "Calendar or Single Counter", KeyValue = "GLAS00000013")]
+        CALENDAR_VS_SINGLE_COUNTER = CalendarOrSingleCounter,
         CLoad = 22,
         CONDITIONBASED_HOURLYINTERVAL = 23,
         CONDITIONBASED_RPMINTERVAL = 24,
-        COUNTER = 25,
+        [EnumValueData(Name = "Counter Based", KeyValue = "GLAS00000011")]
+        COUNTER = CounterBased,
         CalDA_InitialFreq = 26,
         CalanderVsMultipleCounter = 27,
         CalanderVsSingleCounter = 28,
-        Calendar = 29,
-        CalendarBasedRange = 30,
+        [EnumValueData(Name = "Calender Based", KeyValue = "GLAS00000012")]
+        Calendar = CalendarBased,
+        [EnumValueData(Name = "Calendar Range", KeyValue = "GLAS00000024")]
+        CalendarBasedRange = CalendarRange,
         CalendarDateRange = 31,
         CalendarDayPlusRange = 32,
         CalendarDays = 33,
@@ -71,15 +76,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         CalendarOrMultipleCounter = CalendarOrMultipleCounters,
         CalendarRunningHourRange = 36,
         CalendarTimeBased = 37,
-        CalendarVsSingleCounter = 38,
+        [EnumValueData(Name = "Calendar or Single Counter", KeyValue = "GLAS00000013")]
+        CalendarVsSingleCounter = CalendarOrSingleCounter,
         Calendar_Days_RunningHrs = 39,
         [EnumValueData(Name = "Calendar Range", KeyValue = "GLAS00000024")]
         Calendar_Range = CalendarRange,
         Calendar_Revision_Or_Event_Or_Running_Hours = 41,
         Calendaranddoubleintervals = 42,
         Calendarfrom_to = 43,
-        Calender = 44,
-        CalenderBased = 45,
+        [EnumValueData(Name = "Calender Based", KeyValue = "GLAS00000012")]
+        Calender = CalendarBased,
+        [EnumValueData(Name = "Calender Based", KeyValue = "GLAS00000012")]
+        CalenderBased = CalendarBased,
         CalenderHrsRange = 46,
         CalenderRange = 47,
         ClaendarBasedAndRunningHours = 48,
@@ -87,7 +95,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ConditionBased = 50,
         ConsecutiveDaysRange = 51,
         CountbasedIntervalOnly = 52,
-        Counter = 53,
+        [EnumValueData(Name = "Counter Based", KeyValue = "GLAS00000011")]
+        Counter = CounterBased,
         CounterConditionalTrigger = 54,
         CounterContinius = 55,
         CounterDays = 56,
@@ -183,7 +192,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         RunningHoursRevolutionsMonths = 143,
         RunningHrRange = 144,
         RunningHrs = 145,
-        RunningHrsRange = 146,
+        [EnumValueData(Name = "Running Hours Range", KeyValue = "GLAS00000018")]
+        RunningHrsRange = RunningHoursRange,
         RunningMonth = 147,
         RuntimeHours = 148,
         ShutDownParameterSet = 149,
