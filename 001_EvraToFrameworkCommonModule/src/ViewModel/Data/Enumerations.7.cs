@@ -279,9 +279,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "DefectManager", KeyValue = "DefectManager")]
             DefectManager = 8,
             PortActivity,
-            Certificate,
-            Contracts,
-            CrewChanges,
+            [EnumValueData(Name = "Certificates", KeyValue = "Certificates")]
+            Certificate = Certificates,
+            Contracts = 11,
+            [EnumValueData(Name = "CrewChange", KeyValue = "CrewChange")]
+            CrewChanges = CrewChange,
             [EnumValueData(Name = "CrewLineup", KeyValue = "CrewLineup")]
             CrewLineUp = CrewLineup,
             Defects = 14,

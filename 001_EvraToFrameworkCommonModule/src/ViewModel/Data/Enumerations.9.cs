@@ -10,10 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     {
         /// <summary>
         /// Every report layout the screens can offer. Each member pairs a Name, the text a screen
-        /// lists, with a KeyValue, the report file that renders it. No member sets an explicit
-        /// number, so each one's underlying int is its zero-based position:
+        /// lists, with a KeyValue, the report file that renders it. Each member's underlying int
+        /// is its zero-based position:
         /// PurchasingInvoiceComparatorReport is 0, PurchasingDefaultPortExcelReport is 1 and
-        /// FundRequestMemoReport is 7. Inserting, deleting or moving one entry renumbers every
+        /// FundRequestMemoReport is 7. An added spelling declared as the member it names shares
+        /// that member's value instead, and the entry after it states its position number.
+        /// Inserting, deleting or moving one entry renumbers every
         /// entry after it. That changes the meaning of any value kept as a number, so new entries
         /// go at the end. Renaming a member changes its ToString() text and what Enum.Parse
         /// accepts, even though Name and KeyValue stay the same. The order does not group reports
@@ -2908,15 +2910,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ORBPartBVerifiedRecord,
             ORB_PART_II,
             OilRecordBookForCargoWaste,
-            OilyWaterWasteDischargeReport,
-            OzoneDepletingSubstancesReport,
+            [EnumValueDataAttribute(Name = "Oily Water Waste Discharge Report", KeyValue = "MarineOilRecordBookForOilWaterReport.rpt")]
+            OilyWaterWasteDischargeReport = MarineOilRecordBookForOilWaterReport,
+            OzoneDepletingSubstancesReport = 832,
             PayItemSummaryExcel,
             PayItemSummaryPDF,
             RENTEVIADetailExport,
             RPTSeempReportPreviewSummary,
             SRBLogbook,
-            SludgeWasteDischargeReport,
-            VesselWasteSummaryExcelReport,
+            [EnumValueDataAttribute(Name = "Sludge Waste Discharge Report", KeyValue = "MarineOilRecordBookForSludgeWasteReport.rpt")]
+            SludgeWasteDischargeReport = MarineOilRecordBookForSludgeWasteReport,
+            VesselWasteSummaryExcelReport = 839,
             VesselWasteSummaryReport,
             PCAuditReport_Excel,
             PCAuditVesselYearly,
@@ -3054,8 +3058,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             GeneratorMonthlyPerformanceReport,
             VSL_Engine_Performance,
             VesselSeaTrialReport,
-            VesselsInManagementReport,
-            IndividualHotelDefect,
+            [EnumValueDataAttribute(Name = "Vessels in Management Report", KeyValue = "Analytics_And_Dashboard_Vessels_In_Management_Report")]
+            VesselsInManagementReport = AnalyticsAndDashboardVesselsInManagementReport,
+            IndividualHotelDefect = 975,
             HotelDefectManagerDetailsReport,
             HotelWorkOrderDetail,
             D_FORWADER_SHIPPING_REQUEST,
@@ -3096,9 +3101,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             InventoryValueReport_ExcelFormat,
             Inventory_By_Location_Excel,
             Inventory_By_Location_PDF,
-            MARINE_SPARE_USED_IN_WORK_ORDER_REPORT,
-            Marine_Spare_Used_List_Report,
-            Marine_Spare_Used_List_ReportViaPDF,
+            [EnumValueDataAttribute(Name = "Marine Spare Used In Work Order Report", KeyValue = "MarineSpareUsedInWorkOrderReport.rpt")]
+            MARINE_SPARE_USED_IN_WORK_ORDER_REPORT = MarineSpareUsedInWorkOrderReport,
+            [EnumValueDataAttribute(Name = "Marine Spare Used List PDF Report", KeyValue = "MarineSpareUsedListReport.rpt")]
+            Marine_Spare_Used_List_Report = MarineSpareUsedListReport,
+            Marine_Spare_Used_List_ReportViaPDF = 1017,
             OrderDetailsExcelReport,
             OrderDetailsPdfReport,
             Order_Audit_Log,

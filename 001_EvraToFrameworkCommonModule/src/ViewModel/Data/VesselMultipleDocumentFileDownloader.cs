@@ -399,25 +399,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     // (Eml through Odt) are always downloaded instead of viewed, whatever the
                     // permission.
                     if ((VMService.ModuleService.GetSecurityKey("DocumentManager", "A95621F7-6815-44F4-843F-00A3C139262A").Permission &&
-                         (_documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Xlsm) ||
+                         (_documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.xlsm) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Xlsb) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Csv) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Xlsx) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Ods) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Odp) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Xls) ||
-                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Ppt) ||
-                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Pptx) ||
+                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.ppt) ||
+                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.pptx) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Html) ||
-                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Rtf) ||
+                          _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.rtf) ||
                           _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Xml))) ||
                         _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Eml) ||
-                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Rar) ||
+                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.rar) ||
                         _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Dwg) ||
-                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Zip) ||
+                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.zip) ||
                         _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocFileType.Mpp) ||
-                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Msg) ||
-                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.Odt))
+                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.msg) ||
+                        _documentFileCommentRequest.FileType == EnumsHelper.GetKeyValue(DocumentFileType.odt))
                     {
                         _ettId = _documentFileCommentRequest.EttId;
                         // The stored folder file name keeps its extension. It is stripped here so

@@ -273,14 +273,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 }
                 else if (fileType == EnumsHelper.GetKeyValue(DocumentFileType.Xls) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Xlsx)
                     || fileType == EnumsHelper.GetKeyValue(DocumentFileType.HTM) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Html)
-                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Msg) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Zip)
+                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.msg) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.zip)
                     || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Csv) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Ods)
                     || fileType == EnumsHelper.GetKeyValue(DocumentFileType.SIRE_TXT) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Xml)
                     || fileType == EnumsHelper.GetKeyValue(DocFileType.Unknown)
-                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Rtf) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Sus)
+                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.rtf) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Sus)
                     || fileType == EnumsHelper.GetKeyValue(DocumentFileType.DWG) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.FileA7)
                     || fileType == EnumsHelper.GetKeyValue(DocumentFileType.FileB) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.SIRECY)
-                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Ppt) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.Pptx))
+                    || fileType == EnumsHelper.GetKeyValue(DocumentFileType.ppt) || fileType == EnumsHelper.GetKeyValue(DocumentFileType.pptx))
                 {
                     Previewer = new OtherDocumentDetailPreviewerViewModel(NavigationContext, _docDetail.EttId, _documentCategory, _docDetail.DatId, _docDetail.FilePath);
                 }

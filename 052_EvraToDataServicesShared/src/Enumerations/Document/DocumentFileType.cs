@@ -132,7 +132,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         EXE = 45,
         FileA7 = 46,
         FileB = 47,
-        GIF = 48,
+        [EnumValueData(Name = "image/gif", KeyValue = ".gif")]
+        GIF = Gif,
         HTM = 49,
         Html = 50,
         [EnumValueData(Name = "image/jpeg", KeyValue = ".jpeg")]
@@ -170,7 +171,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Xlsb = 78,
         Xlsm = 79,
         Xml = 80,
-        ZIP = 81,
+        [EnumValueData(Name = "application/zip", KeyValue = ".zip")]
+        ZIP = zip,
         Zip = 82,
         [EnumValueData(Name = "application/pdf", KeyValue = ".pdf")]
         pdf = Pdf,

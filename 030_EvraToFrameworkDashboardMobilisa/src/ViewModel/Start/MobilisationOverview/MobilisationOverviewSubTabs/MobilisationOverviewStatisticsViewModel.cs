@@ -603,10 +603,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 }
 
                 // for officers count
-                if (moManningFactorDetail.Any(x => x.RankCategoryId == EnumsHelper.GetKeyValue(RankCategoryType.Officer)))
+                if (moManningFactorDetail.Any(x => x.RankCategoryId == EnumsHelper.GetKeyValue(RankCategoryType.Officers)))
                 {
                     OfficerManningFactorSummary = 
-                    new MOManningFactorSummaryViewModel(moManningFactorDetail.Where(x => x.RankCategoryId == EnumsHelper.GetKeyValue(RankCategoryType.Officer)).FirstOrDefault(), NavigationContext);
+                    new MOManningFactorSummaryViewModel(moManningFactorDetail.Where(x => x.RankCategoryId == EnumsHelper.GetKeyValue(RankCategoryType.Officers)).FirstOrDefault(), NavigationContext);
                     if (OfficerManningFactorSummary.OnboardCount != 0)
                     {
                         OfficerManningFactorRatio =
