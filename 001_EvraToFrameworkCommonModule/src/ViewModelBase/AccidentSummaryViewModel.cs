@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The work-related answer is required only when a report type is chosen and that
                 // type is not NearMiss. With no report type yet, the rule passes.
-                if (!string.IsNullOrWhiteSpace(ReportTypeId) && ReportTypeId != EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.NearMiss) && !IsAccidentWorkRelated.HasValue)
+                if (!string.IsNullOrWhiteSpace(ReportTypeId) && ReportTypeId != EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.NM) && !IsAccidentWorkRelated.HasValue)
                 {
                     return "Please select whether accident is work related or not.";
                 }

@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
             {
                 var observationTypes = new List<string>
                 {
-                    EnumsHelper.GetKeyValue(HazOccTypeCodes.Observation),
+                    EnumsHelper.GetKeyValue(HazOccTypeCodes.SO),
                     EnumsHelper.GetKeyValue(HazOccTypeCodes.PolicyProcedureAndStandards)
                 };
 
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
             {
                 var nearMissTypes = new List<string>
                 {
-                    EnumsHelper.GetKeyValue(HazOccTypeCodes.NearMiss)
+                    EnumsHelper.GetKeyValue(HazOccTypeCodes.NM)
                 };
 
                 result = result.Where(x => !nearMissTypes.Contains(x.ReportTypeId)).ToList();
@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
                     EnumsHelper.GetKeyValue(HazOccTypeCodes.SevereAccident),
                     EnumsHelper.GetKeyValue(HazOccTypeCodes.MinorAccident),
                     EnumsHelper.GetKeyValue(HazOccTypeCodes.MinorInjury),
-                    EnumsHelper.GetKeyValue(HazOccTypeCodes.Accident)
+                    EnumsHelper.GetKeyValue(HazOccTypeCodes.AC)
                 };
 
                 result = result.Where(x => !accidentTypes.Contains(x.ReportTypeId)).ToList();

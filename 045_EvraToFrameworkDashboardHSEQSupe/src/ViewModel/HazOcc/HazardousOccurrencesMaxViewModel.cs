@@ -317,13 +317,13 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.HazOcc
             if (!IsUnsafeActsChecked)
             {
                 // Unchecking Unsafe Acts also hides reports of type Observation.
-                var observationTypes = new List<string>() { HazOccTypeCodes.UnsafeAct.GetKeyValue(), HazOccTypeCodes.Observation.GetKeyValue() };
+                var observationTypes = new List<string>() { HazOccTypeCodes.UnsafeAct.GetKeyValue(), HazOccTypeCodes.SO.GetKeyValue() };
                 result = result.Where(x => !observationTypes.Contains(x.ReportTypeId)).ToList();
             }
 
             if (!IsNearMissChecked)
             {
-                var nearMissTypes = new List<string>() { HazOccTypeCodes.NearMiss.GetKeyValue() };
+                var nearMissTypes = new List<string>() { HazOccTypeCodes.NM.GetKeyValue() };
                 result = result.Where(x => !nearMissTypes.Contains(x.ReportTypeId)).ToList();
             }
 
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.HazOcc
             {
                 // The Accident box covers accident, lost time, lost-time accident and oil spill
                 // types.
-                var accidentTypes = new List<string>() { HazOccTypeCodes.Accident.GetKeyValue(), HazOccTypeCodes.LostTime.GetKeyValue(), HazOccTypeCodes.LostTimeAccident.GetKeyValue(), HazOccTypeCodes.OilSpill.GetKeyValue() };
+                var accidentTypes = new List<string>() { HazOccTypeCodes.AC.GetKeyValue(), HazOccTypeCodes.LostTime.GetKeyValue(), HazOccTypeCodes.LostTimeAccident.GetKeyValue(), HazOccTypeCodes.OilSpill.GetKeyValue() };
 
                 result = result.Where(x => !accidentTypes.Contains(x.ReportTypeId)).ToList();
             }

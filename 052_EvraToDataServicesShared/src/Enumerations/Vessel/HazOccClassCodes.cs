@@ -57,11 +57,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         S_LT_Illness = 22,
         S_LT_Incident = 23,
         SafeAct = 24,
-        SafeCondition = 25,
-        SafeConditions = 26,
+        [EnumValueData(Name = "Safe Condition", KeyValue = "INCMAN000092")]
+        SafeCondition = SD,
+        [EnumValueData(Name = "Safe Condition", KeyValue = "INCMAN000092")]
+        SafeConditions = SD,
         UNDETERMINED = 27,
         Unsafe = 28,
-        UnsafeAct = 29,
-        UnsafeCondition = 30,
+        [EnumValueData(Name = "Unsafe Act", KeyValue = "INCMAN000088")]
+        UnsafeAct = UA,
+        [EnumValueData(Name = "Unsafe Condition", KeyValue = "INCMAN000089")]
+        UnsafeCondition = UC,
     }
 }

@@ -37,10 +37,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Good = 12,
         LTI = 13,
         LowRisk = 14,
-        MINOR = 15,
+        [EnumValueData(Name = "Minor", KeyValue = "INCMAN000006")]
+        MINOR = MN,
         MajorAccident = 16,
         Minimal = 17,
-        Minor = 18,
+        [EnumValueData(Name = "Minor", KeyValue = "INCMAN000006")]
+        Minor = MN,
         Minorinjury = 19,
         NA = 20,
         NM = 21,

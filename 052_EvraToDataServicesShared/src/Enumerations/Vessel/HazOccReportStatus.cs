@@ -23,16 +23,21 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ActionRequired = 6,
         Approved = 7,
         AwaitingClosure = 8,
-        CLOSED = 9,
+        [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
+        CLOSED = Cl,
         Close = 10,
-        Closed = 11,
+        [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
+        Closed = Cl,
         ClosedAddedChanged = 12,
         Completed = 13,
         CompletedWithComment = 14,
-        DRAFT = 15,
-        Draft = 16,
+        [EnumValueData(Name = "Draft", KeyValue = "INCMAN000001")]
+        DRAFT = DR,
+        [EnumValueData(Name = "Draft", KeyValue = "INCMAN000001")]
+        Draft = DR,
         FinalSave = 17,
-        InReview = 18,
+        [EnumValueData(Name = "In Review", KeyValue = "INCMAN000003")]
+        InReview = IR,
         InvestigationReviewPending = 19,
         OfficeReview = 20,
         Open = 21,

@@ -88,9 +88,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         AlcoholTestingRefusal = 34,
         AlcoholTestingUnauthorized = 35,
         Asset = 36,
-        Collision = 37,
-        CrewAccident = 38,
-        CrewIllness = 39,
+        [EnumValueData(Name = "Collision", KeyValue = "INCMAN000041")]
+        Collision = IO,
+        [EnumValueData(Name = "Crew Accident", KeyValue = "INCMAN000001")]
+        CrewAccident = CA,
+        [EnumValueData(Name = "Crew Illness", KeyValue = "INCMAN000038")]
+        CrewIllness = CI,
         CrewRelatedHOC = 40,
         Disc = 41,
         EQUIPMENTFAILURE = 42,
@@ -99,21 +102,25 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         HazTSOB = 45,
         INCIDENTTYPE_ENVIRONMENTAL = 46,
         INCIDENTTYPE_PEOPLE = 47,
-        Illness = 48,
+        [EnumValueData(Name = "Illness", KeyValue = "INCMAN000037")]
+        Illness = ILL,
         IllnessInjuryCrew = 49,
         Inc = 50,
         Incident = 51,
         MedicalCases = 52,
         NearMiss = 53,
         NearMissAudit = 54,
-        Near_Miss = 55,
+        [EnumValueData(Name = "Near Miss", KeyValue = "INCMAN000003")]
+        Near_Miss = NM,
         NonConformityAudit = 56,
         Obs = 57,
         Observation = 58,
         ObservationAudit = 59,
         Other = 60,
-        PassengerAccident = 61,
-        PassengerIllness = 62,
+        [EnumValueData(Name = "Passenger Accident", KeyValue = "INCMAN000006")]
+        PassengerAccident = PA,
+        [EnumValueData(Name = "Passenger Illness", KeyValue = "INCMAN000039")]
+        PassengerIllness = PI,
         PassengerInjury = 63,
         PerFATAL = 64,
         PerMDI = 65,
@@ -125,8 +132,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         SafeConditions = 71,
         SafeObs = 72,
         Safe_Act_and_Condition = 73,
-        ThirdPartyAccident = 74,
-        ThirdPartyIllness = 75,
+        [EnumValueData(Name = "Third Party Accident", KeyValue = "INCMAN000018")]
+        ThirdPartyAccident = TA,
+        [EnumValueData(Name = "Third Party Illness", KeyValue = "INCMAN000040")]
+        ThirdPartyIllness = TI,
         ThirdPartyInjury = 76,
         UnsafeActOrCondition = 77,
         UnsafeObs = 78,
