@@ -62,7 +62,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             // Triggered and rounds jobs keep their interval type fixed regardless of permission.
             CanUpdateIntervalType = VMService.ModuleService.GetSecurityKey("PlannedMaintenance", "1F5B0D4B-E200-4105-8770-4C2A34C4A5C0").Permission
-                && !_isRoundsJob && JobIntervalTypeId != ScheduleJobIntervalType.Triggered.GetKeyValue()
+                && !_isRoundsJob && JobIntervalTypeId != ScheduleJobIntervalType.TriggerBased.GetKeyValue()
                 && !_isInViewMode && !_isRoundsJob && !_hasRescheduleRequest;
         }
 
@@ -238,11 +238,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             {
                 IsMultipleCounter = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalanderVsSingleCounter.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue())
             {
                 IsCalendarVsSingleCounter = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalanderVsMultipleCounter.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 IsCalendarBased = true;
                 IsMultipleCounter = true;
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             {
                 IsRunningHoursRange = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.Triggered.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue())
             {
                 // Triggered jobs have no next due date, so its interval type is cleared and the
                 // visibility refreshed.

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     Calendar = null;
                     // For date ranges, the range bounds are carried over onto the entry because
                     // switching the unit does not raise their own change handlers.
-                    if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateRange.GetKeyValue())
+                    if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue())
                     {
                         taskInterval.IntervalValue = CalendarFromValue;
                         taskInterval.IntervalToValue = CalendarToValue;
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     return;
                 }
 
-                if (JobIntervalTypeId == ScheduleJobIntervalType.DaysOrRunningHoursRange.GetKeyValue())
+                if (JobIntervalTypeId == ScheduleJobIntervalType.RunningHoursRange.GetKeyValue())
                 {
                     IsRunningHoursVisible = Convert.ToBoolean(Entity.IsRunningHoursCounter);
                     IsEventsVisible = false;
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // Reads Entity.JobIntervalTypeId directly rather than the selected lookup, and the
             // backing field is set without notification, hence the explicit RaisePropertyChanged
             // next.
-            _isCalendarRange = !string.IsNullOrWhiteSpace(Entity.JobIntervalTypeId) ? Entity.JobIntervalTypeId == ScheduleJobIntervalType.DateRange.GetKeyValue() : false;
+            _isCalendarRange = !string.IsNullOrWhiteSpace(Entity.JobIntervalTypeId) ? Entity.JobIntervalTypeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue() : false;
             RaisePropertyChanged(() => IsCalendarRange);
             // The indication type depends on JobIntervalTypeId, so it must be computed after that
             // value is assigned.
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 return WorkOrderIndicationType.Certificate.GetKeyValue();
             }
 
-            if (JobIntervalTypeId == ScheduleJobIntervalType.TriggerBasedOnException.GetKeyValue())
+            if (JobIntervalTypeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue())
             {
                 return WorkOrderIndicationType.Dependent.GetKeyValue();
             }
@@ -283,29 +283,29 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             // One calendar-based entry is created for every interval type that includes a date
             // part, including DateOrSingleCounter, which also gets a counter entry below.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.AbsoluteDateAndTime.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateOrMultipleCounters.GetKeyValue() ||
-                SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateOrSingleCounter.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateRange.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarBased.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue() ||
+                SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue())
             {
                 Entity.TaskIntervalValues.Add(new TaskIntervalValue { IsCalenderBased = true, PstId = PstId });
             }
 
             // A counter entry with no kind yet; its PjiId is filled in when the user picks a
             // counter in OnSelectedCounterChanged.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.AbsoluteRunningHours.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateOrSingleCounter.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CounterBased.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue())
             {
                 Entity.TaskIntervalValues.Add(new TaskIntervalValue { IsCalenderBased = false, PstId = PstId });
             }
 
             // Running-hours range types get their counter entry with the kind already fixed, since
             // the user has no counter selector to choose it.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DaysOrRunningHoursRange.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.RunningHoursRange.GetKeyValue())
             {
                 Entity.TaskIntervalValues.Add(new TaskIntervalValue { IsCalenderBased = false, PjiId = JobIntervalType.RunningHours.GetKeyValue(), IntervalType = JobIntervalType.RunningHours.GetDescription(), PstId = PstId });
             }
 
             // Exception-triggered tasks have no counters, so the counter displays and last
             // readings are cleared.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBasedOnException.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue())
             {
                 IsEventsVisible = false;
                 IsRevolutionVisible = false;
@@ -361,22 +361,22 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 _previousNextDueDate = NextDueDate;
             }
 
-            NextDueDate = JobIntervalTypeId != ScheduleJobIntervalType.TriggerBasedOnException.GetKeyValue() ? _previousNextDueDate : null;
+            NextDueDate = JobIntervalTypeId != ScheduleJobIntervalType.TriggerBased.GetKeyValue() ? _previousNextDueDate : null;
         }
 
         private void SetIntervalVisibilities()
         {
             IsDecriptionOfEventVisible = false;
-            IsCalendarBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.AbsoluteDateAndTime.GetKeyValue();
-            IsCalendarVsSingleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateOrSingleCounter.GetKeyValue();
-            IsCounterBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.AbsoluteRunningHours.GetKeyValue();
-            IsMultipleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.AbsoluteCounters.GetKeyValue();
-            IsRunningHoursRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DaysOrRunningHoursRange.GetKeyValue();
-            IsCalendarRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateRange.GetKeyValue();
-            IsTriggeredJob = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBasedOnException.GetKeyValue();
+            IsCalendarBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarBased.GetKeyValue();
+            IsCalendarVsSingleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue();
+            IsCounterBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CounterBased.GetKeyValue();
+            IsMultipleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.MultipleCounters.GetKeyValue();
+            IsRunningHoursRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.RunningHoursRange.GetKeyValue();
+            IsCalendarRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue();
+            IsTriggeredJob = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue();
             // Date-or-multiple-counters combines both modes, so both flags are set after the
             // single-type assignments above.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateOrMultipleCounters.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 IsCalendarBased = true;
                 IsMultipleCounter = true;

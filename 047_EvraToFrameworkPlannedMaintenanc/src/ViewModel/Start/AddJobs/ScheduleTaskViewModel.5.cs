@@ -97,7 +97,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 IsCalendarVsSingleCounter = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.MULTIPLE_CALENDAR_COUNTER.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 // The multiple calendar-counter type turns on both flags, so the calendar part
                 // gets filled in SetScheduleTaskIntervalValues.
