@@ -644,7 +644,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // for it.
             _selectedStandardId = PttId == null && !string.IsNullOrWhiteSpace(PstId) ? "User Defined" : PttId;
 
-            if (JobIntervalTypeId == MaintenanceSettings.ScheduleJobIntervalType.ExternalEvent.GetKeyValue())
+            if (JobIntervalTypeId == MaintenanceSettings.ScheduleJobIntervalType.TriggerBased.GetKeyValue())
             {
                 IsTriggeredJob = true;
                 IsNextDueDateVisible = IsNextIntervalTypeVisible = false;
@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                               Entity.RescheduleStatusId == MaintenanceSettings.WorkOrderRescheduleStatus.Requested.GetKeyValue());
             RaisePropertyChanged(() => HasRescheduleRequest);
 
-            _isCalendarRange = !string.IsNullOrWhiteSpace(Entity.JobIntervalTypeId) && Entity.JobIntervalTypeId == MaintenanceSettings.ScheduleJobIntervalType.FromToCalendar.GetKeyValue();
+            _isCalendarRange = !string.IsNullOrWhiteSpace(Entity.JobIntervalTypeId) && Entity.JobIntervalTypeId == MaintenanceSettings.ScheduleJobIntervalType.CalendarRange.GetKeyValue();
             RaisePropertyChanged(() => IsCalendarRange);
 
             // A job is a range work order when it uses a running-hours range or a calendar range.
@@ -818,7 +818,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // For a calendar range, the From and To values that were already entered are
                 // copied onto the interval, because the unit change does not touch them.
-                if (SelectedJobInterval.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.FromToCalendar.GetKeyValue())
+                if (SelectedJobInterval.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.CalendarRange.GetKeyValue())
                 {
                     calendarInterval.IntervalValue = CalendarFromValue;
                     calendarInterval.IntervalToValue = CalendarToValue;
@@ -892,7 +892,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Only external-event jobs get an indication type here. Every other interval type
                 // clears it, including any round or certificate type.
-                Entity.MlaIndicationTypeId = JobIntervalTypeId == ScheduleJobIntervalType.ExternalEvent.GetKeyValue() ? WorkOrderIndicationType.External.GetKeyValue() : null;
+                Entity.MlaIndicationTypeId = JobIntervalTypeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue() ? WorkOrderIndicationType.External.GetKeyValue() : null;
                 RaisePropertyChanged(() => MlaIndicationTypeId);
             }
         }
@@ -929,13 +929,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // A DateRange job gets only the calendar interval here. Its counter intervals are
             // added one at a time by AddTaskIntervalToMultipleCounter as each counter value is
             // entered.
-            if (id == MaintenanceSettings.ScheduleJobIntervalType.Calendar.GetKeyValue() || id == MaintenanceSettings.ScheduleJobIntervalType.Both.GetKeyValue() ||
-                id == MaintenanceSettings.ScheduleJobIntervalType.DateRange.GetKeyValue())
+            if (id == MaintenanceSettings.ScheduleJobIntervalType.Calendar.GetKeyValue() || id == MaintenanceSettings.ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue() ||
+                id == MaintenanceSettings.ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 Entity.TaskIntervalValue.Add(new TaskIntervalValue { IsCalenderBased = true, PstId = PstId });
             }
 
-            if (id == MaintenanceSettings.ScheduleJobIntervalType.Counter.GetKeyValue() || id == MaintenanceSettings.ScheduleJobIntervalType.Both.GetKeyValue())
+            if (id == MaintenanceSettings.ScheduleJobIntervalType.Counter.GetKeyValue() || id == MaintenanceSettings.ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue())
             {
                 Entity.TaskIntervalValue.Add(new TaskIntervalValue { IsCalenderBased = false, PstId = PstId });
             }
@@ -953,14 +953,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 });
             }
 
-            if (id == MaintenanceSettings.ScheduleJobIntervalType.FromToCalendar.GetKeyValue())
+            if (id == MaintenanceSettings.ScheduleJobIntervalType.CalendarRange.GetKeyValue())
             {
                 Entity.TaskIntervalValue.Add(new TaskIntervalValue { IsCalenderBased = true, PstId = PstId });
             }
 
             // An external-event job has no counter completion readings, so the flags and last
             // readings are cleared.
-            if (SelectedJobInterval.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.ExternalEvent.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.TriggerBased.GetKeyValue())
             {
                 IsEvents = false;
                 IsRevolution = false;
@@ -1009,23 +1009,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // NextDueDate is remembered before it is cleared for an external-event job. Switching
             // back to another interval type restores the last non-null date instead of losing it.
-            NextDueDate = JobIntervalTypeId == ScheduleJobIntervalType.ExternalEvent.GetKeyValue() ? null : _previousNextDueDate;
+            NextDueDate = JobIntervalTypeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue() ? null : _previousNextDueDate;
         }
 
         private void SetIntervalVisibilities()
         {
             IsDecriptionOfEventVisible = false;
             IsCalendarBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.Calendar.GetKeyValue();
-            IsCalendarVsSingleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.Both.GetKeyValue();
+            IsCalendarVsSingleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue();
             IsCounterBased = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.Counter.GetKeyValue();
             IsMultipleCounter = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.MultipleCounter.GetKeyValue();
             IsRunningHoursRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.RunningHoursRange.GetKeyValue();
-            IsCalendarRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.FromToCalendar.GetKeyValue();
-            IsTriggeredJob = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.ExternalEvent.GetKeyValue();
+            IsCalendarRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue();
+            IsTriggeredJob = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue();
 
             // DateRange is treated as calendar plus multiple counters. It sets both flags after
             // the individual equality checks above have cleared them.
-            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.DateRange.GetKeyValue())
+            if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 IsCalendarBased = true;
                 IsMultipleCounter = true;
@@ -1795,7 +1795,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // mode, for round jobs, for external-event jobs, and while a reschedule request is
             // pending, approved, automatic or requested.
             CanEditIntervalDetails = _canEditMaintenanceDetails && !_isInViewMode && !_isRoundJob
-                                         && JobIntervalTypeId != ScheduleJobIntervalType.ExternalEvent.GetKeyValue() && !_hasRescheduleRequest;
+                                         && JobIntervalTypeId != ScheduleJobIntervalType.TriggerBased.GetKeyValue() && !_hasRescheduleRequest;
         }
 
         private void UpdateApplicableForControlOfWorkEnability()
@@ -2260,11 +2260,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 IsMultipleCounter = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.Both.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue())
             {
                 IsCalendarVsSingleCounter = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.DateRange.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 IsCalendarBased = true;
                 IsMultipleCounter = true;
@@ -2273,7 +2273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 IsRunningHoursRange = true;
             }
-            else if (JobIntervalTypeId == ScheduleJobIntervalType.FromToCalendar.GetKeyValue())
+            else if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue())
             {
                 IsCalendarRange = true;
             }
@@ -2506,8 +2506,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool DoesIntervalTypeHasCounters()
         {
             return JobIntervalTypeId == ScheduleJobIntervalType.Counter.GetKeyValue()
-                                                || JobIntervalTypeId == ScheduleJobIntervalType.Both.GetKeyValue()
-                                                || JobIntervalTypeId == ScheduleJobIntervalType.DateRange.GetKeyValue()
+                                                || JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue()
+                                                || JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue()
                                                 || JobIntervalTypeId == ScheduleJobIntervalType.MultipleCounter.GetKeyValue();
         }
       
@@ -2552,7 +2552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // oil jobs may only use Counter and then Calendar, in that order.
             if (_isCertificateJob)
             {
-                IEnumerable<MaintenanceAttributeLookup> certificateExpiryList = jobIntervalTypeList.Where(x => x.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.Calendar.GetKeyValue() || x.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.FromToCalendar.GetKeyValue()).ToList();
+                IEnumerable<MaintenanceAttributeLookup> certificateExpiryList = jobIntervalTypeList.Where(x => x.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.Calendar.GetKeyValue() || x.AttributeId == MaintenanceSettings.ScheduleJobIntervalType.CalendarRange.GetKeyValue()).ToList();
                 JobIntervalTypeList = new SpecialisedObservableCollection<MaintenanceAttributeLookup>(NavigationContext);
                 JobIntervalTypeList.AddRange(certificateExpiryList);
             }
@@ -2610,7 +2610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Only Calendar and FromToCalendar jobs count as not time-based for the reschedule
             // detail. Every other interval type, including counters, passes true.
-            bool isTimeBased = !(JobIntervalTypeId == ScheduleJobIntervalType.Calendar.GetKeyValue() || JobIntervalTypeId == ScheduleJobIntervalType.FromToCalendar.GetKeyValue());
+            bool isTimeBased = !(JobIntervalTypeId == ScheduleJobIntervalType.Calendar.GetKeyValue() || JobIntervalTypeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue());
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToRescheduleDetail(NavigationContext, PwoId, null, false, isTimeBased);
         }
 

@@ -1132,9 +1132,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _rescheduleReqNoAndStatus = _rescheduleReqNoAndStatus + " " + RequestNumber;
             }
             RaisePropertyChanged(() => RescheduleReqNoAndStatus);
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(JobIntervalTypeId) && JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.HourRange);
+            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(JobIntervalTypeId) && JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(JobIntervalTypeId) && JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.MonthRange);
+            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(JobIntervalTypeId) && JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.CalendarRange);
             RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
             // Only the backing fields of the two range kinds are read here, so both must be
             // assigned before this line.

@@ -507,7 +507,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             //Range
 
-            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.TimeBaseRange);
+            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.CalendarRange);
             RaisePropertyChanged(() => IsCalendarRange);
 
             // A range replaces the plain value, e.g. counter "3", upper bound "6", type "Months"
@@ -517,7 +517,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 CalendarCounterValue = CalendarBasedCounter + "-" + CalendarToRangeValue + " " + CalenderType;
             }
 
-            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.RunningHoursBaseRange);
+            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => IsRunningHrsRange);
 
             // This writes straight to the entity, so no dirty flag or change notification is

@@ -834,10 +834,10 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             // A range work order is one whose interval type is the running-hours or calendar
             // initial frequency type. The two checks compare against the same id, so at most one
             // of them can be true.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(this.IntervalTypeId) && this.IntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RH_IntialFreq);
+            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(this.IntervalTypeId) && this.IntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => this.IsRunningHrsRangeWorkOrder);
 
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(this.IntervalTypeId) && this.IntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalDA_InitialFreq);
+            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(this.IntervalTypeId) && this.IntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
             RaisePropertyChanged(() => this.IsCalendarRangeWorkOrder);
 
             _isInRangeWorkOrder = _isCalendarRangeWorkOrder || _isRunningHrsRangeWorkOrder;

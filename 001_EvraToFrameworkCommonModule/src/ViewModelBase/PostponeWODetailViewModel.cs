@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             if (!string.IsNullOrWhiteSpace(JobIntervalTypeJalId))
             {
-                _isCalendarRangeWorkOrder = JobIntervalTypeJalId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Range);
+                _isCalendarRangeWorkOrder = JobIntervalTypeJalId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
                 RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
 
                 // A range work order is always set to the same value as a calendar-range work

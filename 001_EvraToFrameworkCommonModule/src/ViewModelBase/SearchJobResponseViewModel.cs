@@ -697,7 +697,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 CalendarCounterValue = CalendarBasedCounter + "-" + CalendarToRangeValue + " " + CalenderType;
             }
 
-            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHrRange);
+            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => IsRunningHrsRange);
 
             // This writes straight into the entity rather than through the RunningHoursCounter

@@ -138,10 +138,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnInitialised()
         {
-            this._isRunningHoursRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHourRange);
+            this._isRunningHoursRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
             this.RaisePropertyChanged(() => this.IsRunningHoursRange);
 
-            this._isCalendarRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendarfrom_to);
+            this._isCalendarRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
             this.RaisePropertyChanged(() => this.IsCalendarRange);
 
             // With no short name or no interval value, Interval keeps its earlier text.

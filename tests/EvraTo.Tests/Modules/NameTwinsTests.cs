@@ -26,7 +26,8 @@ namespace EvraTo.Tests.Modules
     /// Issue 68: members added under a keyed member's spelling give its key, so a HazOcc report of status
     /// INCMAN000001 is a draft and of category INCMAN000001 a crew accident, 048's oily water waste discharge
     /// report asks for the oil record book's oily water layout, and a job of interval type GLAS00000012 is
-    /// calendar-based.
+    /// calendar-based. Issue 71: jobs of GLAS00000013, GLAS00000024 and GLAS00000023 read as calendar or single
+    /// counter, calendar range and triggered.
     /// </summary>
     public class NameTwinsTests
     {
@@ -77,7 +78,7 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task AComponentsCalendarBasedJobReadsAsCalendarBasedOnItsMaintenanceTab()
+        public async Task AComponentsJobsReadAsTheirIntervalTypesOnItsMaintenanceTab()
         {
             using (var host = new ModuleHost())
             {
@@ -86,13 +87,16 @@ namespace EvraTo.Tests.Modules
                 var component = new ComponentMainViewModel(new ComponentMain
                 {
                     PtrId = "C1", VesId = "V1",
-                    ScheduleTask = new List<ComponentScheduleTask> { new ComponentScheduleTask { PstId = "S1", JobIntervalTypeId = "GLAS00000012" } }
+                    ScheduleTask = new List<ComponentScheduleTask> { new ComponentScheduleTask { PstId = "S1", JobIntervalTypeId = "GLAS00000012" },
+                        new ComponentScheduleTask { PstId = "S2", JobIntervalTypeId = "GLAS00000013" }, new ComponentScheduleTask { PstId = "S3", JobIntervalTypeId = "GLAS00000024" },
+                        new ComponentScheduleTask { PstId = "S4", JobIntervalTypeId = "GLAS00000023" } }
                 }, context);
                 var tab = new MaintenanceTabViewModel(context, "A1", "C1", component, new UserMenuItem { Identifier = "V1" }, false, null);
                 var jobs = tab.Items.OfType<MaintainanceSubTabViewModel>().Single().ComponentMaintenanceDetails;
-                await ModuleHost.Until(() => jobs.Any());
+                await ModuleHost.Until(() => jobs.Count() == 4);
 
-                Assert.True(jobs.Single().IsCalendarBased);
+                var job = jobs.ToDictionary(j => j.PstId);
+                Assert.Equal(new[] { true, true, true, true }, new[] { job["S1"].IsCalendarBased, job["S2"].IsCalendarVsSingleCounter, job["S3"].IsCalendarRange, job["S4"].IsTriggeredJob });
             }
         }
     }

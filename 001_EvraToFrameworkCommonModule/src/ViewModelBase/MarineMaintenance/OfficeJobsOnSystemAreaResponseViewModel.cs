@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
             // For DateToDate intervals the counter is rewritten as a range; a counter of 6, upper
             // value 12 and type "Months" becomes "6-12 Months".
-            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.DateToDate);
+            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
             if (_isCalendarRange)
             {
                 // This overwrites CalendarBasedCounter itself, so running this step twice would

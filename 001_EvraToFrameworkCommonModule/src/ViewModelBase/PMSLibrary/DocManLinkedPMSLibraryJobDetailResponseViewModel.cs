@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                 this.CalendarCounterValue = this.CalendarBasedCounter + "-" + this.CalendarToRangeValue + " " + this.CalendarType;
             }
 
-            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHours);
+            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => IsRunningHrsRange);
             if (IsRunningHrsRange)
             {

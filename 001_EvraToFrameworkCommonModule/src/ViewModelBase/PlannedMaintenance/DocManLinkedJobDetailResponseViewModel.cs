@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 CalendarCounterValue = CalendarBasedCounter + "-" + CalendarToRangeValue+ " "+CalendarType;
             }
 
-            _isRunningHrsRange = this.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHours);
+            _isRunningHrsRange = this.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
             RaisePropertyChanged(() => IsRunningHrsRange);
             if (IsRunningHrsRange)
             {

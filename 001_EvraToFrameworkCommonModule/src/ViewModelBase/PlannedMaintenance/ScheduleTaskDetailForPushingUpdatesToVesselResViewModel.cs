@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             // AutoGenerate has to come after the plain equality checks. Those checks have just set
             // every flag to false for it, and this block turns on both the calendar and
             // multiple-counter paths.
-            if (JobIntervalTypeId == ScheduleJobIntervalType.AutoGenerate.GetKeyValue())
+            if (JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
                 IsCalendarBased = true;
                 IsMultipleCounter = true;
@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 
         private bool DoesIntervalTypeHasMultipleCounters()
         {
-            return JobIntervalTypeId == ScheduleJobIntervalType.AutoGenerate.GetKeyValue() || JobIntervalTypeId == ScheduleJobIntervalType.MultipleCounter.GetKeyValue();
+            return JobIntervalTypeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue() || JobIntervalTypeId == ScheduleJobIntervalType.MultipleCounter.GetKeyValue();
         }
 
         #endregion
