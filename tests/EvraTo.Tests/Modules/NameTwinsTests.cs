@@ -14,6 +14,8 @@ using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
+using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewSubTabs;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Reports;
 using EvraTo.Framework.HazOcs.ViewModel.Start;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
@@ -26,7 +28,7 @@ namespace EvraTo.Tests.Modules
     /// Issue 68: members added under a keyed member's spelling give its key, so a HazOcc report of status
     /// INCMAN000001 is a draft and of category INCMAN000001 a crew accident, 048's oily water waste discharge
     /// report asks for the oil record book's oily water layout, and a job of interval type GLAS00000012 is
-    /// calendar-based.
+    /// calendar-based. Issue 71: 030's mobilisation statistics count the categories "Cadets" and "Petty Officers".
     /// </summary>
     public class NameTwinsTests
     {
@@ -93,6 +95,23 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => jobs.Any());
 
                 Assert.True(jobs.Single().IsCalendarBased);
+            }
+        }
+
+        [Fact]
+        public async Task TheMobilisationStatisticsCountCadetsAndPettyOfficers()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMORankCategorySummary", "[{\"CategoryDescription\":\"Senior Officers\",\"RankCategoryCount\":4},"
+                    + "{\"CategoryDescription\":\"Cadets\",\"RankCategoryCount\":2},{\"CategoryDescription\":\"Petty Officers\",\"RankCategoryCount\":3}]");
+                // As the overview tab builds its statistics tab and hands it the chosen cell.
+                var statistics = new MobilisationOverviewStatisticsViewModel(new NavigationContext("MobilisationOverviewDashboard", "Statistics"));
+
+                statistics.Refresh(new MobilisationTabRefreshParameter { MobilisationCell = new Lookup { Identifier = "C1", Description = "North" } });
+                await ModuleHost.Until(() => statistics.RankCategorySeniorOfficersCount == 4);
+
+                Assert.Equal(new[] { 2, 3 }, new[] { statistics.RankCategoryCadetsCount, statistics.RankCategoryPettyOfficersCount });
             }
         }
     }

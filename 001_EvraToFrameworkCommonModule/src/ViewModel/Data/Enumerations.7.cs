@@ -278,7 +278,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             LandingForm = 7,
             [EnumValueData(Name = "DefectManager", KeyValue = "DefectManager")]
             DefectManager = 8,
-            PortActivity,
+            [EnumValueData(Name = "PortActivities", KeyValue = "PortActivities")]
+            PortActivity = PortActivities,
             [EnumValueData(Name = "Certificates", KeyValue = "Certificates")]
             Certificate = Certificates,
             Contracts = 11,

@@ -333,10 +333,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Ratings,
             [EnumValueData(Name = "Other", KeyValue = "VSHP00000015")]
             Other,
-            Cadet,
-            Officer,
-            Others,
-            PettyOfficer,
+            [EnumValueData(Name = "Cadets", KeyValue = "VSHP00000020")]
+            Cadet = Cadets,
+            [EnumValueData(Name = "Officers", KeyValue = "VSHP00000009")]
+            Officer = Officers,
+            [EnumValueData(Name = "Other", KeyValue = "VSHP00000015")]
+            Others = Other,
+            [EnumValueData(Name = "Petty Officers", KeyValue = "VSHP00000002")]
+            PettyOfficer = PettyOfficers,
         }
 
         public enum RecruitmentStatusDescription

@@ -27,8 +27,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Barrel = 5,
         Barrels = 6,
         LITR = 7,
-        M3 = 8,
-        MT = 9,
+        [EnumValueData(Name = "m3", KeyValue = "m3")]
+        M3 = CubicMeter,
+        [EnumValueData(Name = "mt", KeyValue = "Tonne")]
+        MT = MetricTonne,
         Mt = 10,
         Mtcbm = 11,
         RunningHour = 12,
