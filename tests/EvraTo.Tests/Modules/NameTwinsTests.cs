@@ -24,31 +24,33 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Issue 68: members added under a keyed member's spelling give its key, so a HazOcc report of status
-    /// INCMAN000001 is a draft and of category INCMAN000001 a crew accident, 048's oily water waste discharge
+    /// INCMAN000001 is a draft, of INCMAN000004 closed (issue 71) and of category INCMAN000001 a crew accident, 048's oily water waste discharge
     /// report asks for the oil record book's oily water layout, and a job of interval type GLAS00000012 is
     /// calendar-based.
     /// </summary>
     public class NameTwinsTests
     {
         [Fact]
-        public async Task AReportOfStatusOneIsADraftAndAHazPagReportOfCategoryOneIsACrewAccident()
+        public async Task ReportsOfStatusOneAndFourAreDraftAndClosedAndAHazPagReportOfCategoryOneIsACrewAccident()
         {
             using (var host = new ModuleHost())
             {
                 host.Answer("GetHazOccPreviewPaged", "{\"Result\":[{\"Identifier\":\"H1\",\"StatusId\":\"INCMAN000001\"},"
-                    + "{\"Identifier\":\"H2\",\"StatusId\":\"INCMAN000002\",\"TypeId\":\"" + HazOccReportCodes.HazPag.GetKeyValue() + "\",\"CategoryId\":\"INCMAN000001\"}],"
-                    + "\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                    + "{\"Identifier\":\"H2\",\"StatusId\":\"INCMAN000002\",\"TypeId\":\"" + HazOccReportCodes.HazPag.GetKeyValue() + "\",\"CategoryId\":\"INCMAN000001\"},"
+                    + "{\"Identifier\":\"H3\",\"StatusId\":\"INCMAN000004\"}],"
+                    + "\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":3}");
                 var start = new StartViewModel();
                 start.HookContext(new NavigationContext("HazOcs", "HazOcsStartView"));
                 var period = new IncidentFilter { VesselIds = new List<string> { "V1" }, StartDateTime = new DateTime(2026, 1, 1), EndDateTime = new DateTime(2026, 6, 30) };
                 await start.OnNavigatedTo(new HazOcsParameter { IncidentFilter = period });
                 var reports = (StartItemsViewModel)start.SideList;
-                await ModuleHost.Until(() => reports.Count() == 2);
+                await ModuleHost.Until(() => reports.Count() == 3);
 
                 var draft = reports.First().IncidentCommon;
-                var crewAccident = reports.Last();
+                var crewAccident = reports.ElementAt(1);
                 Assert.Equal(new[] { true, false }, new[] { draft.IsDraft, draft.IsCrewAccident });
                 Assert.Equal(new[] { false, true, true }, new[] { crewAccident.IncidentCommon.IsDraft, crewAccident.IncidentCommon.IsCrewAccident, crewAccident.ShowActualSeverity });
+                Assert.True(reports.Last().IncidentCommon.IsClosed);
             }
         }
 

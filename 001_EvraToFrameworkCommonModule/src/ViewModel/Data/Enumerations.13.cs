@@ -856,8 +856,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PickedUp,
             New,
             Deferred,
-            AwaitingAreaOrAuthorityApproval,
-            Ready,
+            [EnumValueData(Name = "Awaiting Area Authority Approval", KeyValue = "SYST00000366")]
+            AwaitingAreaOrAuthorityApproval = AwaitingAreaAuthorityApproval,
+            Ready = 44,
             AwaitingAcceptance,
             Assessment,
             PendingPhotoUpdate,

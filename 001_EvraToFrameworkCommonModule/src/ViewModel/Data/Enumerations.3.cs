@@ -300,8 +300,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ApprovedJobs,
             ApprovedTotal,
             CompletedTotal,
-            GaurenteeClaim,
-            OpenJobs,
+            [EnumValueData(Name = "Gurantee Claim", KeyValue = "GuranteeClaim")]
+            GaurenteeClaim = GuranteeClaim,
+            OpenJobs = 16,
             OpenTotal,
             RejectedCoc,
             TotalOffHire,
@@ -626,9 +627,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             [EnumValueData(Name = "Canceled", KeyValue = "GLAS00000079")]
             Canceled = 11,
-            Cancelled,
-            CANCELLED,
-            INVOICED,
+            [EnumValueData(Name = "Canceled", KeyValue = "GLAS00000079")]
+            Cancelled = Canceled,
+            [EnumValueData(Name = "Canceled", KeyValue = "GLAS00000079")]
+            CANCELLED = Canceled,
+            INVOICED = 14,
             Created,
             Reopened,
             S,

@@ -64,9 +64,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         public PayrollTrackerDetailWrapperViewModel(PayrollTrackerDetail entity, INavigationContext navigationContext)
             : base(entity, navigationContext)
         {
-            // True only when the entity exists, its status is PartiallyProcessed or Processed, and
+            // True only when the entity exists, its status is PartialProcessed or Processed, and
             // IsCompleted is also set. A processed status without completion gives false.
-            IsPartialOrProcessed= entity!=null && !string.IsNullOrEmpty(entity.PalIdStatus) && (entity.PalIdStatus == EnumsHelper.GetKeyValue(PayrollStatus.PartiallyProcessed) || entity.PalIdStatus == EnumsHelper.GetKeyValue(PayrollStatus.Processed)) && entity.IsCompleted;
+            IsPartialOrProcessed= entity!=null && !string.IsNullOrEmpty(entity.PalIdStatus) && (entity.PalIdStatus == EnumsHelper.GetKeyValue(PayrollStatus.PartialProcessed) || entity.PalIdStatus == EnumsHelper.GetKeyValue(PayrollStatus.Processed)) && entity.IsCompleted;
         }
 
         protected void OnInitialised()

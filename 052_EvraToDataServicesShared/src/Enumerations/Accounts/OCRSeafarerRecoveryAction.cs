@@ -23,7 +23,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Local = 8,
         Others = 9,
         PASS_THROUGH = 10,
-        Recover = 11,
+        [EnumValueData(Name = "Recovery", KeyValue = "GLAS00000090")]
+        Recover = Recovery,
         SUSPENSE = 12,
         Voyage = 13,
     }

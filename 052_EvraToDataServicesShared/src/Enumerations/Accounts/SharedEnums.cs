@@ -582,7 +582,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 
         [EnumValueData(Name="Successful with warnings", KeyValue="GLAS00000006")]
         SuccessfulWithWarnings,
-        Completed = 6,
+        [EnumValueData(Name="Complete", KeyValue="GLAS00000005")]
+        Completed = Complete,
         [EnumValueData(Name="Failed", KeyValue="GLAS00000003")]
         Failed = Fail,
         Fatal = 8,
@@ -592,7 +593,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Pending = 11,
         Posted = 12,
         Progress = 13,
-        Sucess = 14,
+        [EnumValueData(Name="Successful", KeyValue="GLAS00000002")]
+        Sucess = Successful,
     }
 
     /// <summary>

@@ -90,7 +90,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Registered = 64,
         Reject = 65,
         Rejected = 66,
-        Reopened = 67,
+        [EnumValueData(Name = "Reopen", KeyValue = "GLAS00000029")]
+        Reopened = Reopen,
         ReturnedForRevision = 68,
         ReturnedtotheShipForFurtherActions = 69,
         RowStatus = 70,

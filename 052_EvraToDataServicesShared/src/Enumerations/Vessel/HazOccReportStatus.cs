@@ -25,11 +25,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         AwaitingClosure = 8,
         [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
         CLOSED = Cl,
-        Close = 10,
+        [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
+        Close = Cl,
         [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
         Closed = Cl,
         ClosedAddedChanged = 12,
-        Completed = 13,
+        [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
+        Completed = Cl,
         CompletedWithComment = 14,
         [EnumValueData(Name = "Draft", KeyValue = "INCMAN000001")]
         DRAFT = DR,

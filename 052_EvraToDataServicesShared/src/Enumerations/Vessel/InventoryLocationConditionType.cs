@@ -35,7 +35,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "Used (No Value)", KeyValue = "SYST00000015")]
         USED = Used,
         Unserviceable = 16,
-        WriteOff = 17,
+        [EnumValueData(Name = "Written Off", KeyValue = "SYST00000006")]
+        WriteOff = WrittenOff,
         Locked = 18,
         Ready = 19,
         SadgatInventory = 20,

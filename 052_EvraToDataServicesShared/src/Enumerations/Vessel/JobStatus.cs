@@ -64,7 +64,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "CAN", KeyValue = "GLAS00000014")]
         CANCELLED = Cancelled,
         Cancel = 26,
-        Canceled = 27,
+        [EnumValueData(Name = "CAN", KeyValue = "GLAS00000014")]
+        Canceled = Cancelled,
         Carried = 28,
         ChiefOfficer = 29,
         Close = 30,

@@ -257,7 +257,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // Both posting to accounts and payslip generation are gated by permission alone in
                 // this state.
-                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostedToAccounts:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostToAccount:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsDownloadPortageBillVisible = CommonFunctions.GetSecurityAccessPermission("74780B4D-D5CA-43B0-B967-A799E733AEE5");
                     ActionsVisibility.IsGeneratePaySlipVisible = CommonFunctions.GetSecurityAccessPermission("E70BC626-CC9F-4293-8892-21422CC170C0");

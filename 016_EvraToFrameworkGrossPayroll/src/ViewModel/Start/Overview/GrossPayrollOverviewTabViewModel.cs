@@ -432,7 +432,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.AwaitingReviewInVessel, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PartialProcessed:
-                    VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.PartiallyProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
+                    VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.PartialProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PayrollProcessed:
                     VMService.ModuleNavigationService.GrossPayroll.NavigateCrewDetailsOffsignersView(fleetId, PayrollStatus.PayrollProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
@@ -468,7 +468,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.AwaitingReviewInVessel, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PartialProcessed:
-                    VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.PartiallyProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
+                    VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.PartialProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
                     break;
                 case DashboardStatusTracker.PayrollProcessed:
                     VMService.ModuleNavigationService.GrossPayroll.OpenAwaitingReviewInOffice(fleetId, PayrollStatus.PayrollProcessed, SelectedMonth != null ? new DateTime(SelectedMonth.Value.Year, SelectedMonth.Value.Month, 1) : new DateTime());
@@ -680,10 +680,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                     _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.AwaitingReviewInVessel);
                     break;
                 case DashboardStatusTracker.PartialProcessed:
-                    InitialiseCrewDetails(EnumsHelper.GetKeyValue(PayrollStatus.PartiallyProcessed));
+                    InitialiseCrewDetails(EnumsHelper.GetKeyValue(PayrollStatus.PartialProcessed));
                     StageName = EnumsHelper.GetDescription(DashboardStatusTracker.PartialProcessed);
                     CommentsFlag = true;
-                    _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.PartiallyProcessed);
+                    _payrollStatusId = EnumsHelper.GetKeyValue(PayrollStatus.PartialProcessed);
                     break;
                 case DashboardStatusTracker.PayrollProcessed:
                     InitialiseCrewDetails(EnumsHelper.GetKeyValue(PayrollStatus.PayrollProcessed));

@@ -61,7 +61,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         private Boolean CanRollbackOffsigner()
         {
             // A null period status disables rollback, as does a missing crew selection.
-            if (CheckCrewSelected() && _status != null && _status != PayrollStatus.PayPeriodClosed && _status != PayrollStatus.APIncludedinSage && _status != PayrollStatus.PostedToAccounts)
+            if (CheckCrewSelected() && _status != null && _status != PayrollStatus.PayPeriodClosed && _status != PayrollStatus.APIncludedinSage && _status != PayrollStatus.PostToAccount)
             {
                 var CrewStatus = GetSelectedCrewStatus();
                 if (IsCrewOnBoardDetailsViewVisible)
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             // A completed "posted to accounts" step in the tracker blocks any reset, crew or
             // period.
-            if (PayrollProcessTrackerList != null && PayrollProcessTrackerList.Any(x => x.PalIdStatus == PayrollStatus.PostedToAccounts.GetKeyValue() && x.IsCompleted))
+            if (PayrollProcessTrackerList != null && PayrollProcessTrackerList.Any(x => x.PalIdStatus == PayrollStatus.PostToAccount.GetKeyValue() && x.IsCompleted))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot reset as pay period is posted to accounts.");
                 return;
