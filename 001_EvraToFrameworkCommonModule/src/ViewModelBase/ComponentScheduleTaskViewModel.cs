@@ -926,7 +926,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             string id = SelectedJobInterval.AttributeId;
 
-            // A DateRange job gets only the calendar interval here. Its counter intervals are
+            // A CalendarOrMultipleCounters job gets only the calendar interval here. Its counter intervals are
             // added one at a time by AddTaskIntervalToMultipleCounter as each counter value is
             // entered.
             if (id == MaintenanceSettings.ScheduleJobIntervalType.Calendar.GetKeyValue() || id == MaintenanceSettings.ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue() ||
@@ -1023,7 +1023,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsCalendarRange = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue();
             IsTriggeredJob = SelectedJobInterval.AttributeId == ScheduleJobIntervalType.TriggerBased.GetKeyValue();
 
-            // DateRange is treated as calendar plus multiple counters. It sets both flags after
+            // CalendarOrMultipleCounters is calendar plus multiple counters. It sets both flags after
             // the individual equality checks above have cleared them.
             if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue())
             {
@@ -1183,7 +1183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Only pure counter types are meant here. Both and DateRange also use a calendar, so they
+        /// Only pure counter types are meant here. CalendarOrSingleCounter and CalendarOrMultipleCounters also use a calendar, so they
         /// are excluded.
         /// </summary>
         private bool IsOnlyCounterBased()
@@ -2548,7 +2548,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public void SetJobIntervalTypeList(List<MaintenanceAttributeLookup> jobIntervalTypeList)
         {
-            // Certificate jobs may only use Calendar or FromToCalendar intervals. Fuel and lube
+            // Certificate jobs may only use Calendar or CalendarRange intervals. Fuel and lube
             // oil jobs may only use Counter and then Calendar, in that order.
             if (_isCertificateJob)
             {
@@ -2608,7 +2608,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void NavigateRescheduleHistory()
         {
-            // Only Calendar and FromToCalendar jobs count as not time-based for the reschedule
+            // Only Calendar and CalendarRange jobs count as not time-based for the reschedule
             // detail. Every other interval type, including counters, passes true.
             bool isTimeBased = !(JobIntervalTypeId == ScheduleJobIntervalType.Calendar.GetKeyValue() || JobIntervalTypeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue());
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToRescheduleDetail(NavigationContext, PwoId, null, false, isTimeBased);

@@ -282,7 +282,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         private void CreateNewTaskIntervalValues()
         {
             // One calendar-based entry is created for every interval type that includes a date
-            // part, including DateOrSingleCounter, which also gets a counter entry below.
+            // part, including CalendarOrSingleCounter, which also gets a counter entry below.
             if (SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarBased.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrMultipleCounters.GetKeyValue() ||
                 SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarOrSingleCounter.GetKeyValue() || SelectedJobInterval.AttributeId == ScheduleJobIntervalType.CalendarRange.GetKeyValue())
             {
