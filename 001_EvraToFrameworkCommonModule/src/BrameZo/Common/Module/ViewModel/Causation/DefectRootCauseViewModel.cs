@@ -184,7 +184,7 @@ namespace BrameZo.Common.Module.ViewModel.Causation
                 // loop.
                 Children.ToList().ForEach(child =>
                 {
-                    child.AddChildren(items.Where(item => item.IdaParent == child.IadId).ToList(), isOthersGroupingEnabled: false);
+                    child.AddChildren(items, isOthersGroupingEnabled: false);
                 });
             }
         }
