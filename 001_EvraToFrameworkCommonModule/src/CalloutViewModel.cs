@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module
 
         /// <summary>
         /// async void runs on the caller's context; an exception other than
-        /// OperationCanceledException escapes to the dispatcher, and RemoveIsBusy is then skipped.
+        /// OperationCanceledException escapes to the dispatcher after RemoveIsBusy has run.
         /// </summary>
         private async void GetDetails(Input parameter)
         {
@@ -68,7 +68,10 @@ namespace EvraTo.Framework.Common.Module
                 Detail = await _serviceCall(parameter, token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         /// <summary>
         /// After Cleanup the command property returns null, so bindings must not invoke it again.
