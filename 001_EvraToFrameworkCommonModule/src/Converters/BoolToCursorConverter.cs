@@ -15,11 +15,11 @@ namespace EvraTo.Framework.Common.Module.Converters
         {
             // A null or non-bool value throws on this unboxing.
             var isCrossHairs = (bool)value;
-            // Returns cursor names as strings, relying on the binding target to convert them.
+            // Returns the matching WPF cursor.
             if (isCrossHairs)
-                return "Cross";
+                return System.Windows.Input.Cursors.Cross;
             else
-                return "Hand";
+                return System.Windows.Input.Cursors.Hand;
         }
 
         /// <summary>
