@@ -179,8 +179,8 @@ namespace EvraTo.Framework.Common.ViewModel.Data
         }
 
         /// <summary>
-        /// Rows already marked deleted only go to the deleted list. Note the AddRange here still
-        /// wraps every entry, deleted ones too, whenever at least one live entry exists.
+        /// Rows already marked deleted only go to the deleted list. Note the AddRange here wraps
+        /// only the live entries.
         /// </summary>
         public void AddItems(List<POSBunkeringFuelDetailResponse> bunkeringFuelDetail)
         {
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.ViewModel.Data
 
             if (bunkeringFuelDetail != null && bunkeringFuelDetail.Any(x => !x.IsDeleted))
             {
-                this.AddRange(bunkeringFuelDetail.Select(x => new POSBunkeringFuelDetailResponseViewModel(x, NavigationContext)));
+                this.AddRange(bunkeringFuelDetail.Where(x => !x.IsDeleted).Select(x => new POSBunkeringFuelDetailResponseViewModel(x, NavigationContext)));
                 UpdateAggregates();
                 if (Items != null && Items.Any())
                 {
