@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
             }
             catch(OperationCanceledException)
             {
-               
+                isSuccessful = false;
             }
 
             // A line-up detail without an AtdId is skipped, leaving the result to the metadata
@@ -181,6 +181,10 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
                     await Task.WhenAll(tasks);
                 }
                 catch (OperationCanceledException)
+                {
+
+                }
+                catch (Exception)
                 {
 
                 }
