@@ -46,9 +46,9 @@ public static partial class ExtensionMethodsHelper
                     return new List<CrewTraingBookingDetails>() { trainingRecord.CompareServiceRecords(serviceRecord1, crewMovementTypesResponses) };
                 }
 
-                // A booking whose ServiceRecordId matches no service record is dropped here, and
-                // step 4 does not pick it up either.
-                return Enumerable.Empty<CrewTraingBookingDetails>();
+                // Bookings whose ServiceRecordId matches no service record are passed through here,
+                // since step 4 does not pick them up.
+                return group.Select(x => x.MapToTrainingBookingDetails());
             }).ToList();
         }
 
