@@ -85,7 +85,7 @@ internal partial class LookupCache<T> : ILookupCache<T>, IDisposable
             else
             {
                 // Start the actual fetch (one in-flight call to loadDataFunc).
-                ongoingFetchTask = _loadDataFunc(cancellationToken);
+                ongoingFetchTask = _loadDataFunc(CancellationToken.None);
                 _ongoingFetchTask = ongoingFetchTask; // publish in-flight
             }
         }
@@ -99,13 +99,18 @@ internal partial class LookupCache<T> : ILookupCache<T>, IDisposable
         try
         {
             // Callers that attached to an in-flight fetch all receive that fetch's result or its
-            // exception.
+            // exception, unless their own token is cancelled first.
+            var cancelled = new TaskCompletionSource<bool>();
+            using (cancellationToken.Register(() => cancelled.TrySetCanceled()))
+                await Task.WhenAny(ongoingFetchTask, cancelled.Task).ConfigureAwait(false);
+            cancellationToken.ThrowIfCancellationRequested();
             data = await ongoingFetchTask.ConfigureAwait(false);
         }
         catch
         {
             // a failed fetch must not stay published, so the next caller retries
-            Interlocked.CompareExchange(ref _ongoingFetchTask, null, ongoingFetchTask);
+            if (ongoingFetchTask.IsFaulted || ongoingFetchTask.IsCanceled)
+                Interlocked.CompareExchange(ref _ongoingFetchTask, null, ongoingFetchTask);
             throw;
         }
 
