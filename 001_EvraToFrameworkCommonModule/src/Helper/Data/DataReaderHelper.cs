@@ -209,11 +209,13 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
         {
             if (_gridView != null && displayIndexByUniqueName != null)
             {
-                // ToDictionary throws if two columns share a UniqueName.
+                // Columns without a UniqueName are skipped. When names repeat, the first column is used.
                 var columnDictionary = _gridView
                     .Columns
                     .Cast<Telerik.Windows.Controls.GridViewColumn>()
-                    .ToDictionary(x => x.UniqueName, y => y);
+                    .Where(x => x.UniqueName != null)
+                    .GroupBy(x => x.UniqueName)
+                    .ToDictionary(g => g.Key, g => g.First());
 
                 // Names that match no column are ignored. Columns not listed keep their current
                 // display index.
