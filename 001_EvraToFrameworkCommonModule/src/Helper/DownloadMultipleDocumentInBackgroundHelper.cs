@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.Helper
         /// </summary>
         /// <param name="sender">The background worker instance.</param>
         /// <param name="eventArgs">Worker arguments containing document download parameters.</param>
-        private async void NewWorker_DoWork(object sender, DoWorkEventArgs eventArgs)
+        private void NewWorker_DoWork(object sender, DoWorkEventArgs eventArgs)
         {
             DocumentDownloadParameters parameters = null;
             // Only a DocumentDownloadParameters argument is acted on; anything else leaves the
@@ -111,18 +111,17 @@ namespace EvraTo.Framework.Common.Module.Helper
                 // Any ServiceMethod value other than these three is ignored without a message.
                 if (parameters.ServiceMethod == DocumentDownloadServiceMethod.Invoice)
                 {
-                    // As an async void handler, DoWork returns at its first await, so
-                    // RunWorkerCompleted can fire before the downloads finish. Exceptions escaping
-                    // after that point are not reported through the worker.
-                    await DownloadInvoiceDocuments(parameters);
+                    // DoWork waits for the downloads to finish, so RunWorkerCompleted fires only
+                    // afterwards and exceptions are reported through the worker.
+                    DownloadInvoiceDocuments(parameters).GetAwaiter().GetResult();
                 }
                 else if (parameters.ServiceMethod == DocumentDownloadServiceMethod.Custom)
                 {
-                    await DownloadCustomDocuments(parameters);
+                    DownloadCustomDocuments(parameters).GetAwaiter().GetResult();
                 }
                 else if (parameters.ServiceMethod == DocumentDownloadServiceMethod.Invoice_And_CashAccount)
                 {
-                    await DownloadInvAndCashAccountDocuments(parameters);
+                    DownloadInvAndCashAccountDocuments(parameters).GetAwaiter().GetResult();
                 }
             }
         }
@@ -272,9 +271,8 @@ namespace EvraTo.Framework.Common.Module.Helper
             if (parameters != null && !string.IsNullOrWhiteSpace(parameters.SelectedPath) && parameters.Parameters != null)
             {
                 CustomQueueRequest customQueueRequest = parameters.QueueRequest;
-                // This dereferences QueueRequest before the null check inside the loop, so a null
-                // QueueRequest throws here.
-                customQueueRequest.HideAlertOnUIMessage = true;
+                // A null QueueRequest is left as is; the loop below checks for it.
+                if (customQueueRequest != null) customQueueRequest.HideAlertOnUIMessage = true;
 
                 List<VoucherDocumentCount> invoiceList = null;
                 if (parameters.Parameters is List<VoucherDocumentCount>)
@@ -426,10 +424,9 @@ namespace EvraTo.Framework.Common.Module.Helper
                 bool shouldMergeGroup = group.Any(x => x.IsMergeByVoucher);
 
                 // Normalize identifiers to ensure secure filesystem compatibility
-                string cleanCoyId = string.Join("", group.Key.CoyId.Split(Path.GetInvalidFileNameChars()));
-                // These lines throw on a null CoyId or Voucher, and they are outside any try
-                // block, so that one bad group ends the whole run without a final alert.
-                string cleanVoucher = string.Join("", group.Key.Voucher.Split(Path.GetInvalidFileNameChars()));
+                string cleanCoyId = string.Join("", (group.Key.CoyId ?? string.Empty).Split(Path.GetInvalidFileNameChars()));
+                // A null CoyId or Voucher is treated as an empty string.
+                string cleanVoucher = string.Join("", (group.Key.Voucher ?? string.Empty).Split(Path.GetInvalidFileNameChars()));
 
                 // 2. PHYSICAL MERGE BRANCH
                 if (shouldMergeGroup)
