@@ -67,6 +67,26 @@ namespace EvraTo.Framework.Common.Module.Helper
                 gridView.Unloaded -= OnGridViewUnloaded;
                 gridView.ElementExporting -= OnGridElementExporting;
                 gridView.InitializingExcelMLStyles -= OnGridInitializingExcelMLStyles;
+                gridView.Loaded -= OnGridViewLoaded;
+                gridView.Loaded += OnGridViewLoaded;
+            }
+        }
+
+        private static void OnGridViewLoaded(object sender, RoutedEventArgs e)
+        {
+            var gridView = sender as RadGridView;
+            if (gridView != null)
+            {
+                gridView.Loaded -= OnGridViewLoaded;
+                if ((bool)gridView.GetValue(UseExportHelperProperty))
+                {
+                    gridView.Unloaded -= OnGridViewUnloaded;
+                    gridView.Unloaded += OnGridViewUnloaded;
+                    gridView.ElementExporting -= OnGridElementExporting;
+                    gridView.ElementExporting += OnGridElementExporting;
+                    gridView.InitializingExcelMLStyles -= OnGridInitializingExcelMLStyles;
+                    gridView.InitializingExcelMLStyles += OnGridInitializingExcelMLStyles;
+                }
             }
         }
 
