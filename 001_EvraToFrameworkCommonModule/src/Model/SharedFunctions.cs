@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.Model
             using (imageBitmap)
             {
                 var bitmapdata = imageBitmap.LockBits(new Rectangle(0, 0, imageBitmap.Width, imageBitmap.Height),
-                System.Drawing.Imaging.ImageLockMode.ReadOnly, imageBitmap.PixelFormat);
+                System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                 // BitmapSource.Create copies the pixel buffer. That is why the bits can be
                 // unlocked and the bitmap disposed while the returned source stays valid.
@@ -1036,7 +1036,7 @@ namespace EvraTo.Framework.Common.Module.Model
             while (File.Exists(fileName))
             {
                 fileName = cnt == 0
-                     ? fileName.Replace(ext, $"({++cnt}){ext}")
+                     ? fileName.Insert(fileName.Length - ext.Length, $"({++cnt})")
                      : fileName.Replace($"({cnt}){ext}", $"({++cnt}){ext}");
             }
 
