@@ -33,9 +33,8 @@ public static class PagingFunctions
             request.PageNumber = 1;
         }
 
-        // The response records the default page size, not the size the caller asked for; a request
-        // for 50 with a default of 20 still reports 20.
-        response.RequestedPageSize = pageSize;
+        // The response records the size the caller asked for, or the default when none was given.
+        response.RequestedPageSize = request.PageSize;
 
     }
 
