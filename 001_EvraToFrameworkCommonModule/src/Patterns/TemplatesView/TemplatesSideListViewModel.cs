@@ -109,8 +109,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
                 throw;
             }
 
-            // Busy is removed here and again in the private Refresh, so each call pairs one
-            // AddIsBusy with two RemoveIsBusy calls.
+            // Busy is removed here; the private Refresh adds and removes its own busy count
+            // around the service call, so each AddIsBusy is paired with one RemoveIsBusy.
             RemoveIsBusy();
 
             RaiseOnRefreshComplete();
@@ -133,6 +133,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
             List<UserPreferenceCategoryDetailReposne> result = null;
 
             var request = GetRequest();
+
+            AddIsBusy();
 
             try
             {
