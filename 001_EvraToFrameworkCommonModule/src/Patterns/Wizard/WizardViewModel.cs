@@ -123,13 +123,13 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         {
             // Checked again because the command may be invoked without the UI having requested
             // CanExecute first.
-            if (CanBack())
+            if (CanBack() && GetPreviousStep() != null)
             {
                 // The current step gets its GoBack hook before the switch, while it is still the
                 // current step.
                 CurrentStep.GoBack();
                 // Hidden steps are skipped; if all earlier steps are hidden the current step
-                // becomes null, which disables both commands.
+                // stays as it is.
                 CurrentStep = GetPreviousStep();
             }
         }
@@ -536,7 +536,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// </summary>
         protected virtual void Back()
         {
-            if (CanBack())
+            if (CanBack() && GetPreviousStep() != null)
             {
                 CurrentStep.GoBack();
                 CurrentStep = GetPreviousStep();
