@@ -34,9 +34,6 @@ namespace EvraTo.Framework.Common.Module.View.QuestionLibrary
 				// Set new instance of UI layer to make the paste content more configurable
 				this.RichTextBoxQuestionRemarks.UILayersBuilder = new UILayersBuilder();
 
-				//Paste the clipboard content with the default option
-				this.RichTextBoxQuestionRemarks.Paste(PasteOption.Default);
-
 				// Use the English dictionary for the US, UK and Indian cultures
 				DocumentSpellChecker spellChecker = this.RichTextBoxQuestionRemarks.SpellChecker as DocumentSpellChecker;
 				// Default dictionaries stay off so the three cultures below all resolve to the one
