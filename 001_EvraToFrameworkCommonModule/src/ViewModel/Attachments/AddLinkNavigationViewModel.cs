@@ -125,9 +125,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 {
                     Parameters = (AttachmentParameters)paramDictionary["Parameters"];
                     _isAuditLog = Parameters?.IsAuditLog ?? false;
-                    // This reads the backing field directly, so a null Parameters throws here even
-                    // though the line above tolerates null.
-                    HasDocumentManagerLinking = _parameters.HasDocumentManagerLinking;
+                    // A null Parameters is tolerated here as on the line above.
+                    HasDocumentManagerLinking = Parameters?.HasDocumentManagerLinking ?? false;
                     string documentId = (string)paramDictionary["DocumentId"];
                     DocumentDetail document = (DocumentDetail)paramDictionary["SelectedDocument"];
                     ParentId = (string)paramDictionary["ParentNavigationIdKey"];
@@ -529,8 +528,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             {
                 await GetModuleList();
             }
-            // A failed or cancelled fetch leaves _moduleList null, so this line would throw.
-            return _moduleList.Any(x => x.ModuleName == "DocumentManager");
+            // A failed or cancelled fetch leaves _moduleList null, which counts as no access.
+            return _moduleList != null && _moduleList.Any(x => x.ModuleName == "DocumentManager");
         }
 
         public async Task GetModuleList()
