@@ -642,7 +642,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// </summary>
         private async Task<bool> UploadCloudDocuments(List<DocumentDetail> documents, string msgSavePrefix, string msgDeletePrefix, DocumentCategory category)
         {
-            bool isSuccess = false;
+            bool isSuccess = true;
             try
             {
                 // Extensions are needed to match each file, so they are loaded here if no fetch
@@ -708,7 +708,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                     }
                 }
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { isSuccess = false; }
 
             return isSuccess;
         }
