@@ -30,8 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// </summary>
         public OnboardDocumentDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.Document.OnboardDocumentDetails(), context, true, isStartMarkingDirty, true)
         {
-            // The label and thumbnail are computed once, here, so a later change to SsmId does not
-            // update Type.
+            // The thumbnail is created once, here; Type is read from the current SsmId.
             OnInitialised();
         }
         #endregion
@@ -143,6 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                     }
 
                     RaisePropertyChanged(() => this.SsmId);
+                    RaisePropertyChanged(() => this.Type);
                 }
             }
         }
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         private string _type;
         public string Type
         {
-            get { return _type; }
+            get { return (!string.IsNullOrWhiteSpace(this.SsmId) && this.SsmId.Equals(EnumsHelper.GetKeyValue(CrewOnboardAttachmentType.Adm10)) ? "ADM 10" : "Cash Advance Summary"); }
             set { Set(() => Type, ref _type, value); }
         }
 
@@ -810,9 +810,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
                 foreach (var item in documents)
                 {
-                    // A document is sent for deletion only when it has an EttId, a cloud file name
-                    // and is already flagged deleted.
-                    if (!string.IsNullOrWhiteSpace(item.EttId) && item.IsDeleted && !string.IsNullOrWhiteSpace(item.CloudFileName))
+                    // A document is sent for deletion only when it has an EttId and a cloud file name.
+                    if (!string.IsNullOrWhiteSpace(item.EttId) && !string.IsNullOrWhiteSpace(item.CloudFileName))
                     {
                         isSuccess = await base.VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(item.EttId, cancellationToken);
                     }
@@ -820,7 +819,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
                 // Attachment lists listening on the "RefreshAttachments" token are told to reload
                 // only after at least one successful delete.
-                if (isSuccess && documents.Any(x => x.IsDeleted))
+                if (isSuccess)
                 {
                     Messenger.Default.Send<bool>(true, "RefreshAttachments");
                 }
