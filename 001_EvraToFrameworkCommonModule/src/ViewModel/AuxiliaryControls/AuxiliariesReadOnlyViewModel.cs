@@ -111,6 +111,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             if (!_isLoaded)
             {
                 AddIsBusy();
+                try
+                {
 
                 // Any earlier token is released before a new one is created, so this request runs
                 // with its own token.
@@ -158,8 +160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 // IsAnyAuxiliaryAvailable is computed from Flags and raises no change of its own.
                 // The UI is notified here because Flags may have just been set.
                 RaisePropertyChanged(() => IsAnyAuxiliaryAvailable);
-                
-                RemoveIsBusy();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 // Marked loaded only after the awaits finish without throwing.
                 _isLoaded = true;
             }
