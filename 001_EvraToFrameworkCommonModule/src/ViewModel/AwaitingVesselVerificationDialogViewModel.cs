@@ -379,7 +379,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
         /// <summary>
         /// Reuses the existing header view model across refreshes and only changes its vessel id.
-        /// No try/finally, so an exception from RefreshDetail leaves the busy counter raised.
+        /// The busy counter is released even when RefreshDetail throws.
         /// </summary>
         private async Task GetVesselHeaderDetail(string vesselId)
         {
@@ -389,8 +389,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         #endregion
         /// <summary>
