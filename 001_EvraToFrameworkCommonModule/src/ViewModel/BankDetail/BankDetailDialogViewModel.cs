@@ -51,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BankDetail
                     bankAccountsDetails = await VMService.DataService.AccountsServiceCoreAPI.GetCompanyBankDetails(req, token);
                 }
                 catch (System.OperationCanceledException) { }
+                catch (System.Exception) { }
                 finally
                 {
                     // Runs even when the call throws, so every AddIsBusy is paired with exactly
