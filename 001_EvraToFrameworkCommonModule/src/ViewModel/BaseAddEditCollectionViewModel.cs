@@ -117,8 +117,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel
 
         /// <summary>
         /// async void: callers cannot await it. The token is replaced first so an overlapping
-        /// refresh is cancelled. On any exception other than cancellation the method exits without
-        /// calling RemoveIsBusy, so the busy state stays set.
+        /// refresh is cancelled. On any exception other than cancellation the busy state is
+        /// cleared before the exception is rethrown.
         /// </summary>
         public override async void Refresh()
         {
@@ -141,6 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
             catch ( Exception )
             {
+                RemoveIsBusy();
                 throw;
             }
             RemoveIsBusy();
