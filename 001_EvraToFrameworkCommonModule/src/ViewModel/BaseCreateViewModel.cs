@@ -31,8 +31,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             get => _selectedStep;
             set
             {
+                var previous = _selectedStep;
                 if (Set(() => SelectedStep, ref _selectedStep, value))
                 {
+                    if (previous != null)
+                    {
+                        previous.IsSelected = false;
+                    }
                     OnSelectedStepChanged(value);
                 }
             }
@@ -181,10 +186,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         protected async Task OnFinishClick()
         {
             AddIsBusy();
-            var result = await Finish();
-            // Busy is removed before the success or failure callbacks run, and is not removed if
-            // Finish throws.
-            RemoveIsBusy();
+            bool result;
+            try
+            {
+                result = await Finish();
+            }
+            catch (System.Exception)
+            {
+                result = false;
+            }
+            finally
+            {
+                // Busy is removed before the success or failure callbacks run, including when
+                // Finish throws, which is treated as a failure.
+                RemoveIsBusy();
+            }
             if (result)
             {
                 OnSuccess();
