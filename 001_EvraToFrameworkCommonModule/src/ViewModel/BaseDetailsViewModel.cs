@@ -199,7 +199,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         public override void Cleanup()
