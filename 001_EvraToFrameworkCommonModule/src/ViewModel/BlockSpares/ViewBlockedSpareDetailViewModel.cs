@@ -197,12 +197,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
             };
 
             #region Entity Collections/Command Intialisations
-            // The collection is created only once. Later refreshes reuse it with the request
-            // captured the first time, so changed ids on a second navigation are not passed to it.
-            if (WorkOrders == null)
+            // The collection is recreated on every refresh so that it always uses the current ids.
+            // Any previous collection is cleaned up first.
+            if (WorkOrders != null)
             {
-                WorkOrders = new BlockedSpareDetailEntityCollection(NavigationContext, requestParam, navigationParameter);
+                WorkOrders.Cleanup();
             }
+            WorkOrders = new BlockedSpareDetailEntityCollection(NavigationContext, requestParam, navigationParameter);
             WorkOrders.Refresh();
             #endregion
 
