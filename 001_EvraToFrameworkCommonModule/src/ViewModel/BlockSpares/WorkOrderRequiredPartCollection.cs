@@ -145,9 +145,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
         {
             if (partsList != null && partsList.Entity != null && partsList.Entity.Any())
             {
-                // Parts added this way get no PropertyChanged handler and no CalculateTotalCost
-                // call, unlike the rows loaded in RefreshItems.
-                AddRange(partsList.Entity.Select(x => TransformData(x)));
+                // Parts added this way get a PropertyChanged handler and a CalculateTotalCost
+                // call, like the rows loaded in RefreshItems.
+                var newParts = partsList.Entity.Select(x => TransformData(x)).ToList();
+                AddRange(newParts);
+                newParts.ForEach((WorkOrderRequiredSpareDetailViewModel spare) =>
+                {
+                    spare.CalculateTotalCost();
+                    spare.PropertyChanged += (sender, eventArgs) =>
+                    {
+                        RaiseCommandChanges();
+                    };
+                });
             }
         }
 
