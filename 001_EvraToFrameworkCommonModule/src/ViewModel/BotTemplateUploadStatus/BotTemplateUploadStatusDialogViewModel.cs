@@ -308,9 +308,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BotTemplateUploadStatus
 
             AddIsBusy();
 
-            string outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string outputPath = null;
+            try
+            {
+                outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                // The download did not complete; outputPath stays empty and nothing is opened.
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // The file is opened only when a path comes back; an empty path means no alert and
             // nothing is opened.
             if (!string.IsNullOrWhiteSpace(outputPath))
