@@ -50,11 +50,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
                 return;
             _notificationSearchRequest = parameter as NotificationSearchRequest;
             FileHtmlUrl = ConfigurationManager.AppSettings["ShipsureShowChatNotificationUrl"];
-            OnWebBrowserInitialise();
+            await OnWebBrowserInitialise();
         }
         #endregion Public Methods
         #region Private 
-        private void OnWebBrowserInitialise()
+        private async Task OnWebBrowserInitialise()
         {
             if (WebBrowser != null)
             {
@@ -68,11 +68,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
                     // the name again.
                     WebBrowser.JavascriptObjectRepository.Register("chatViewRecord", this, true);
                 }
-                // Blocks in one-second steps until the browser is initialised.
-                while (!WebBrowser.IsBrowserInitialized)
+                // Waits in one-second steps until the browser is initialised.
+                while (WebBrowser != null && !WebBrowser.IsBrowserInitialized)
                 {
-                    Thread.Sleep(1000);
+                    await Task.Delay(1000);
                 }
+                if (WebBrowser == null)
+                    return;
                 string notificationsJson = JsonConvert.SerializeObject(_notificationSearchRequest);
 
                 // The double serialisation hands LoadChat a JavaScript string holding the JSON,
