@@ -210,6 +210,11 @@ public partial class ChatViewModel : BaseViewModel
                 // replaced in place, so the reopened box moves to the end of the list.
                 var index = VChatBoxes.IndexOf(existingChat);
 
+                if (!ReferenceEquals(existingChat, chatBox))
+                {
+                    existingChat.Cleanup();
+                }
+
                 VChatBoxes.RemoveAt(index);
                 VChatBoxes.Add(chatBox);
             }
