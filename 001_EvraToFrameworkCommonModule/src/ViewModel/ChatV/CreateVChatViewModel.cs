@@ -85,24 +85,24 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
         var hostUrl =
             $"{System.Configuration.ConfigurationManager.AppSettings["VChatListURL"]}{_vChatReferences?.CreateNewConversation}";
 
-        // Each value is added as "&name=value" without URL encoding, so this assumes the
+        // Each value is added as "&name=value" with the value URL encoded, so this assumes the
         // CreateNewConversation path already contains a query string. For example, a title "A" and
         // tags "B" add "&title=A&tags=B".
         if (_pageSourceParameters != null)
         {
             if (!string.IsNullOrWhiteSpace(_pageSourceParameters.Title))
             {
-                hostUrl += "&title=" + _pageSourceParameters.Title;
+                hostUrl += "&title=" + Uri.EscapeDataString(_pageSourceParameters.Title);
             }
 
             if (!string.IsNullOrWhiteSpace(_pageSourceParameters.PageTags))
             {
-                hostUrl += "&tags=" + _pageSourceParameters.PageTags;
+                hostUrl += "&tags=" + Uri.EscapeDataString(_pageSourceParameters.PageTags);
             }
 
             if (!string.IsNullOrWhiteSpace(_pageSourceParameters.PageSource))
             {
-                hostUrl += "&SourceURL=" + _pageSourceParameters.PageSource;
+                hostUrl += "&SourceURL=" + Uri.EscapeDataString(_pageSourceParameters.PageSource);
             }
         }
 
@@ -180,11 +180,11 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
         {
             WebBrowser.Load(Url);
 
-            // This blocks the calling thread one second at a time until the browser is
-            // initialised, or until the view stops being a dialog.
-            while (!WebBrowser.IsBrowserInitialized && IsDialog)
+            // This waits asynchronously one second at a time until the browser is
+            // initialised, until the view stops being a dialog, or until Cleanup drops the browser.
+            while (WebBrowser != null && !WebBrowser.IsBrowserInitialized && IsDialog)
             {
-                Thread.Sleep(1000);
+                await Task.Delay(1000);
             }
         }
     }
