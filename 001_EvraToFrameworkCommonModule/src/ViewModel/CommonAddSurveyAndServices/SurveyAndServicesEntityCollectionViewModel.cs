@@ -212,6 +212,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                response = null;
+            }
             finally
             {
                 RemoveIsBusy();
