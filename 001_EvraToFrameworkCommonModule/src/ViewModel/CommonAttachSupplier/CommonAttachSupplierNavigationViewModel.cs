@@ -113,6 +113,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
 
         private void NavigateMappedOffice()
         {
+            if (SelectedSupplier == null)
+            {
+                return;
+            }
             // The mapping screen gets the currently chosen offices as ExistingIds so they come up
             // preselected, and ID as ParentId so its reply reaches SetSelectedOffices.
             var parameter = new MarineMaintenanceParameter
@@ -126,8 +130,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
             VMService.ModuleNavigationService.MarineMaintenance.NavigateToMapResponsibleOfficeNavigationView(NavigationContext, parameter);
         }
         /// <summary>
-        /// Reads SelectedSupplier without a null check, so the mapped-office command assumes a
-        /// supplier has been picked.
+        /// Reads SelectedSupplier without a null check, so callers check first that a supplier
+        /// has been picked.
         /// </summary>
         private object GetSelectedSupplier()
         {
@@ -179,10 +183,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
                 catch (OperationCanceledException)
                 {
                 }
+                catch (Exception)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Information, "Document could not be downloaded.");
+                }
             }
 
-            // A null path, left when the download was cancelled, shows no message and only clears
-            // the busy state.
+            // A null path, left when the download was cancelled or failed, opens nothing and only
+            // clears the busy state.
             if (!string.IsNullOrWhiteSpace(documentPath))
             {
                 if (System.IO.File.Exists(documentPath))
@@ -195,8 +203,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
                 }
             }
 
-            // Runs after both success and cancellation, so the progress indicator and busy count
-            // are always reset.
+            // Runs after success, cancellation and a failed download, so the progress indicator
+            // and busy count are always reset.
             CleanupProgess();
             RemoveIsBusy();
         }
@@ -333,8 +341,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
             {
             }
 
-            // If the load was cancelled currencyList is null, and this line and the next will then
-            // throw.
+            // If the load was cancelled currencyList is null and nothing more is set.
+            if (currencyList == null)
+            {
+                return;
+            }
             CurrencyList = new SpecialisedObservableCollection<CmpCurrDetail>(currencyList);
             // Preselects the supplier's own currency if it is in the list; otherwise nothing is
             // selected and CanSave stays false.
