@@ -202,14 +202,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
                 // When none match, the list keeps its earlier value instead of becoming empty.
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.IncidentImpact.GetDescription().ToString())))
                 {
-                    // The Where here has no null check. It runs only after Any has found a
-                    // non-blank match, but items with a null LookupCode would still throw at this
-                    // point.
-                    ImpactList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.IncidentImpact.GetDescription().ToString())).ToList();
+                    // The Where runs only after Any has found a non-blank match, and items with a
+                    // null LookupCode are skipped.
+                    ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.IncidentImpact.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.UnavailableDuration.GetDescription().ToString())))
                 {
-                    OffHirePeriodList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.UnavailableDuration.GetDescription().ToString())).ToList();
+                    OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.UnavailableDuration.GetDescription().ToString())).ToList();
                 }
             }
         }
