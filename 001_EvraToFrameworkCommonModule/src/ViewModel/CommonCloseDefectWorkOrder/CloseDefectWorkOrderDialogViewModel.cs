@@ -216,10 +216,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             }
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
-            // Unlike the other loaders this call has no try/finally, so an exception here leaves
-            // the busy counter raised.
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            // A failed header refresh leaves the header as it was and does not stop the rest of
+            // the dialog from loading.
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         private async Task GetSystemAreaPath(System.Threading.CancellationToken token)
         {
