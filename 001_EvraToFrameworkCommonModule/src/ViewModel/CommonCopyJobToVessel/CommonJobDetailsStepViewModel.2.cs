@@ -453,9 +453,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             CBMTestList.AddRange(EnumsHelper.GetValues<ConditionBasedMonitoringParameters>());
             // Both loads share one token and run concurrently. Busy is removed only after both
             // have finished.
-            await Task.WhenAll(GetJobTypes(token), GetJobDropDownsBasedOnAttributes(token));
-
-            this.RemoveIsBusy();
+            try
+            {
+                await Task.WhenAll(GetJobTypes(token), GetJobDropDownsBasedOnAttributes(token));
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         #endregion
