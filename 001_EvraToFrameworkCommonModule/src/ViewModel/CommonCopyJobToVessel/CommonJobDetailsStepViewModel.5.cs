@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             // current interval type.
             Messenger.Default.Send<MaintenanceAttributeLookup>(SelectedJobIntervalType, Constant.ComponentMappingTabToken);
 
-            if (SelectedJobIntervalType != null)
+            if (SelectedJobIntervalType != null && this.SharedObject != null && (this.SharedObject).Entity != null)
             {
                 // The interval list is created if missing so the Add calls below have a list to
                 // add to.
