@@ -9,6 +9,7 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServices;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -60,9 +61,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 RaisePropertyChanged(() => ToDate);
 
                 // The task is not awaited, so the constructor returns before the inspection types
-                // and the first search finish. An exception thrown in InitialiseData is not
-                // observed here.
-                var t = InitialiseData();
+                // and the first search finish. An exception thrown in InitialiseData goes to the
+                // error handling service, which logs it and alerts the user.
+                InitialiseData().FireAndForgetSafeAsync(VMService.ErrorHandlingService);
             }
         }
 
