@@ -273,8 +273,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             this._isSearchDone = true;
 
             // Runs after the collection is rebuilt so ids already chosen elsewhere override the
-            // enablement set above; it only ever sets the flag, so a finding absent from
-            // ExistingIds gets enabled even if it was linked.
+            // enablement set above; it only ever clears the flag, so a finding absent from
+            // ExistingIds keeps the enablement set above.
             ExistingIdDefaultSelection();
 
             RaisePropertyChanged(() => FindingsCount);
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             if (SharedData != null && SharedData.ExistingIds != null && SharedData.ExistingIds.Any()
                 && Findings != null && Findings.Any())
             {
-                Findings.ForEach(x => x.IsCheckBoxEnable = !SharedData.ExistingIds.Contains(x.FindingId));
+                Findings.ForEach(x => x.IsCheckBoxEnable = x.IsCheckBoxEnable && !SharedData.ExistingIds.Contains(x.FindingId));
             }
         }
 
