@@ -620,13 +620,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         private KPI _parentRiskColor;
 
         /// <summary>
-        /// The getter works the colour out from the first digit of RiskFactorDescription on every
-        /// read. For example, "6…" gives KPI.Warning. A blank description gives KPI.Default. The
-        /// value written by the setter is not what the getter returns.
+        /// The colour is worked out from the first digit of RiskFactorDescription whenever the
+        /// description changes. For example, "6…" gives KPI.Warning. A blank description gives
+        /// KPI.Default. A value written by the setter is kept until the description next changes.
         /// </summary>
         public KPI RiskColor
         {
-            get => !string.IsNullOrWhiteSpace(RiskFactorDescription) ? GetColorBrush(Convert.ToInt16(RiskFactorDescription.Substring(0, 1))) : KPI.Default;
+            get => _riskColor;
             set => Set(() => RiskColor, ref _riskColor, value);
         }
 
@@ -680,6 +680,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         /// </summary>
         private void OnRiskFactorDescriptionChanged()
         {
+            RiskColor = !string.IsNullOrWhiteSpace(RiskFactorDescription) ? GetColorBrush(Convert.ToInt16(RiskFactorDescription.Substring(0, 1))) : KPI.Default;
             if (!string.IsNullOrWhiteSpace(InitialRiskFactorDescription) && !string.IsNullOrWhiteSpace(RiskFactorDescription))
             {
                 // Both descriptions must start with a digit, or Convert.ToInt32 throws a
