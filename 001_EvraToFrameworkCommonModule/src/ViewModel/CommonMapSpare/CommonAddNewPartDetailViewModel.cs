@@ -144,6 +144,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             var cancelToken = CreateCurrentCancelationToken();
             
             await this.GetSpareDetails(cancelToken);
+            if (this.PartDetails == null)
+            {
+                return;
+            }
+
             SetTabItems();
             
             this.TabItems = new TabCollectionViewModel(NavigationContext, true, GeneralTab, AttachmentTab);
