@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             // location.
             if (!Parameters.AddPartWithoutLocation)
             {
-                if (MappedComponentsList != null && MappedComponentsList.Any())
+                if (MappedComponentsList != null && MappedComponentsList.Any(component => !(component.Deleted)))
                 {
                     MappedComponentsList.Where(component => !(component.Deleted)).ToList().ForEach(component =>
                     {
