@@ -153,8 +153,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             if (item != null)
             {
                 // Only the type is compared, so each alternative part type may appear once per
-                // item whatever its value. A row whose MlaId is null throws here.
-                item.IsDuplicate = Items.Any(x => !x.Equals(item) && x.MlaId.Equals(item.MlaId));
+                // item whatever its value. A row whose MlaId is null is compared without throwing.
+                item.IsDuplicate = Items.Any(x => !x.Equals(item) && object.Equals(x.MlaId, item.MlaId));
 
                 // IsDuplicate is set before Validate runs, so validation can see it.
                 return item.Validate();
