@@ -114,6 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         public CommonComponentDetailsScrollCollectionViewModel(INavigationContext context, string vesselId, List<string> componentIds, string parentId, SearchJobMapComponentRequest searchRequest, bool isFirstTimeLoadNotRequired = false) : base(context, false)
         {
             _isFirstTimeLoad = !isFirstTimeLoadNotRequired;
+            _isValidate = false;
 
             // Store the passed variables
             _vesselId = vesselId;
@@ -312,6 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                     AddIsBusy();
 
                     PagedResponse<List<SearchJobMapComponentResponse>> result = null;
+                    var isRequestBuilt = _searchRequest == null;
 
                     // Build the search command (if not already)
                     if (_searchRequest == null)
@@ -374,7 +376,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                         OnSelectedComponentChanged();
 
                         // Reset the variables after search results return
-                        _searchRequest = null;
+                        if (isRequestBuilt)
+                            _searchRequest = null;
 
                         // A cancelled call or a null result skips this and returns an empty page.
                         return new ScrollResult<List<SearchJobMapComponentResponseViewModel>>(data, result.TotalPages, result.TotalRecords, result.PageSize, result.PageNumber);
