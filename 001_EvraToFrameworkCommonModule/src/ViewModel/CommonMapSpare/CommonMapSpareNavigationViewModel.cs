@@ -309,14 +309,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             return true;
         }
 
-        private void Save()
+        private async void Save()
         {
             if (NewPartDetails != null && NewPartDetails.Validate())
             {
 
                 #region Carry forward the updated data
                 // Only stock rows without a PilId, which are rows not yet stored, are appended to
-                // the entity's locations. Running Save twice would append the same rows again.
+                // the entity's locations. Rows already in the entity's locations are not added again.
                 if (NewPartDetails.PartDetails != null)
                 {
                     if (NewPartDetails.PartDetails.Entity != null)
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                         }
                         if (NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails != null && NewPartDetails.GeneralTab != null && NewPartDetails.GeneralTab.StockDetailList != null && NewPartDetails.GeneralTab.StockDetailList.Any())
                         {
-                            NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.AddRange(NewPartDetails.GeneralTab.StockDetailList.Where(x => string.IsNullOrWhiteSpace(x.PilId)).Select(x => x.Entity).ToList());
+                            NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.AddRange(NewPartDetails.GeneralTab.StockDetailList.Where(x => string.IsNullOrWhiteSpace(x.PilId) && !NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.Contains(x.Entity)).Select(x => x.Entity).ToList());
                         }
                     }
                     if (NewPartDetails != null)
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                             // check.
                             if (NewPartDetails.PartDetails.Entity.MappedComponents != null && NewPartDetails.GeneralTab.MappedComponentsList != null && NewPartDetails.GeneralTab.MappedComponentsList.Any())
                             {
-                                NewPartDetails.PartDetails.Entity.MappedComponents.AddRange(NewPartDetails.GeneralTab.MappedComponentsList.Where(x => string.IsNullOrWhiteSpace(x.VaiId) && !x.Deleted).Select(x => x.Entity).ToList());
+                                NewPartDetails.PartDetails.Entity.MappedComponents.AddRange(NewPartDetails.GeneralTab.MappedComponentsList.Where(x => string.IsNullOrWhiteSpace(x.VaiId) && !x.Deleted && !NewPartDetails.PartDetails.Entity.MappedComponents.Contains(x.Entity)).Select(x => x.Entity).ToList());
                             }
                         }
 
@@ -378,10 +378,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                         }
                         else
                         {
-                            // SavePart is not awaited, so Save returns before the part is stored.
-                            // An exception other than cancellation is raised on the unobserved
-                            // task.
-                            SavePart();
+                            // SavePart is awaited, so an exception other than cancellation is
+                            // raised back on the UI context.
+                            await SavePart();
                         }
                     }
                 }
