@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 {
                     // Select-all ticks only selectable rows, so a lone remaining row is never
                     // picked for unmapping.
-                    Items.Where(y => y.IsComponentSelectable)?.ToList().ForEach(x => x.IsSelected = true);
+                    Items.Where(y => y.IsComponentSelectable && !y.Deleted)?.ToList().ForEach(x => x.IsSelected = true);
                 }
                 else
                 {
