@@ -76,13 +76,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonVesselMapping
         /// With final save and a source id the selection is persisted through the mapper; otherwise
         /// the selected entities are handed back through the callback for the caller to save.
         /// </summary>
-        private void MapVessels()
+        private async void MapVessels()
         {
             if (_isFinalsave && !string.IsNullOrWhiteSpace(_sourceId))
             {
-                // The save task is not awaited, so the dialog closes below while the save may
-                // still be running.
-                var response = this.MapVesselsSave();
+                // The save is awaited, so the dialog closes below only after the save call has
+                // returned; an exception propagates and the dialog stays open.
+                await this.MapVesselsSave();
             }
             else
             {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonVesselMapping
             }
             catch (Exception)
             {
-
+                throw;
             }
             finally
             {
