@@ -96,6 +96,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     // The old chart header is cleared before the new company is applied. If the
                     // new company has no Entity, CHH_ID stays null and no account lookup is built.
                     this.CHH_ID = null;
+                    this.AccountId = null;
+                    this.AccountDescription = null;
                     this.CoyId = accountingCompany.AccountingCompanyId;
                     this.CoyCompanyDescription = accountingCompany.AccountingCompanyName;
                     // The previous account lookup is disposed first, because it was filtered by
@@ -170,6 +172,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 if (selectedVessel != null)
                 {
                     this.CHH_ID = null;
+                    this.AccountId = null;
+                    this.AccountDescription = null;
                     this.CoyId = selectedVessel.Entity != null ? selectedVessel.Entity.AccountingCompanyId : null;
                     this.CoyCompanyDescription = selectedVessel.Entity != null ? selectedVessel.Entity.VesselName : null;
                     // The old account lookup is removed before the fetch, so the user cannot pick
@@ -181,9 +185,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
                     try
                     {
-                        // selectedVessel.Entity was null-checked above only for the two
-                        // assignments; here it is dereferenced directly.
-                        chartHeaderDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVessel.Entity.AccountingCompanyId, GetCurrentCancellationToken());
+                        // selectedVessel.Entity is checked again here before it is dereferenced.
+                        if (selectedVessel.Entity != null)
+                        {
+                            chartHeaderDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVessel.Entity.AccountingCompanyId, GetCurrentCancellationToken());
+                        }
                         // Set to true once the fetch returns, even if no chart header comes back.
                         // In that case the flag is true but AccountLookupControl stays null.
                         IsAccountCodeLookUpVisible = true;
