@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 {  
                     // No other account in this currency is the default, so this one must become
                     // it. Otherwise the save is refused with an alert.
-                    if (BankDetails != null && !BankDetails.DefaultBank)
+                    if ((RequestedChanges ?? BankDetails) != null && !(RequestedChanges ?? BankDetails).DefaultBank)
                     {
                         VMService.DialogService.Alert($"As there are already bank account(s) with currency {identifier},\none should be marked as 'Default bank currency'.");
 
