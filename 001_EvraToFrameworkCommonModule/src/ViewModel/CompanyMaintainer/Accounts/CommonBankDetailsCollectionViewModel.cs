@@ -156,7 +156,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     }
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
