@@ -205,6 +205,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     catch (OperationCanceledException)
                     {
                     }
+                    catch (Exception)
+                    {
+                    }
                     finally
                     {
                         RemoveIsBusy();
@@ -251,8 +254,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
         private void Cancel()
         {
-            // Throws if no details have loaded yet, since the dirty check is not null-guarded.
-            if (CreditControlDetails.IsDirty)
+            // Skips the abandon prompt if no details have loaded yet.
+            if (CreditControlDetails != null && CreditControlDetails.IsDirty)
             {
                 var parameters = new DialogParameters()
                 {
