@@ -289,13 +289,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 // model as is.
                 CompanySettingDetails companySetting = result.FirstOrDefault(x => x.CompanyId == _companyId);
                 Settings = new CompanySettingDetailsViewModel(companySetting, NavigationContext);
-                // The handler is attached only to settings loaded from the service, not to the
+                // The handler is attached both to settings loaded from the service and to the
                 // blank instance created in the else branch.
                 Settings.PropertyChanged += Settings_PropertyChanged;
             }
             else
             {
                 Settings = new CompanySettingDetailsViewModel(NavigationContext);
+                Settings.PropertyChanged += Settings_PropertyChanged;
             }
 
         }
@@ -332,10 +333,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
             try
             {
-                // The token is not passed to this call, so cancellation only takes effect if the
-                // service raises OperationCanceledException on its own; the same holds for the
-                // other ShipsureMaintainerService loaders.
+                // The token is not passed to this call, so it is checked once the call returns; the
+                // other ShipsureMaintainerService loaders check it the same way.
                 result = await VMService.DataService.ShipsureMaintainerService.GetCASApprovedDetailsByCompanyId(_companyId);
+                token.ThrowIfCancellationRequested();
             }
             catch (OperationCanceledException)
             {
@@ -364,6 +365,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             try
             {
                 result = await VMService.DataService.ShipsureMaintainerService.GetOCRBillingCompanyEmailAddressByCompanyId(_companyId);
+                token.ThrowIfCancellationRequested();
 
             }
             catch (OperationCanceledException)
@@ -391,6 +393,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             try
             {
                 result = await VMService.DataService.ShipsureMaintainerService.GetOCRAssignedEmailAddressByCompanyId(_companyId);
+                token.ThrowIfCancellationRequested();
 
                 if (result != null)
                 {
@@ -433,6 +436,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             try
             {
                 result = await VMService.DataService.ShipsureMaintainerService.GetAssignedCustomerDetailsByCompanyId(_companyId);
+                token.ThrowIfCancellationRequested();
             }
             catch (OperationCanceledException)
             {
