@@ -532,9 +532,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     SupplierInvoicingMethodList = await VMService.DataService.ShipsureMaintainerService.GetVettingAttributeDetailsByType("CompanyInvoicingMethod");
                 }
                 catch (OperationCanceledException) { }
-                // RemoveIsBusy is outside a finally block, so an exception other than cancellation
-                // skips it and the busy count stays raised.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    this.VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("{0} could not be loaded", "Company Payment Terms"));
+                    return;
+                }
+                // RemoveIsBusy runs in a finally block, so the busy count is always lowered.
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
 
             if (companyPaymentTerms == null)
@@ -796,7 +803,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 OkButtonContent = "Yes",
                 Closed = new Action<bool?>(value =>
                 {
-                    if (Equals(value, false))
+                    if (value != true)
                     {
                         return;
                     }
@@ -853,7 +860,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 OkButtonContent = "Yes",
                 Closed = new Action<bool?>(value =>
                 {
-                    if (Equals(value, false))
+                    if (value != true)
                     {
                         return;
                     }
