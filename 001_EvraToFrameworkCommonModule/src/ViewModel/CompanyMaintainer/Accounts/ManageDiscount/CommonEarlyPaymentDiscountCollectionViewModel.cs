@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
 
             if (companyDiscounts != null && companyDiscounts.Any())
             {
-                var companyDiscountsVM = companyDiscounts.Select(y => new CompanyEarlyPaymentDiscountDetailViewModel(y, NavigationContext, false));
+                var companyDiscountsVM = companyDiscounts.Select(y => new CompanyEarlyPaymentDiscountDetailViewModel(y, NavigationContext, false)).ToList();
                 // Dirty tracking starts after construction so that loaded rows begin clean.
                 companyDiscountsVM.ToList().ForEach(x => x.SetStartMarkDirty());
                 AddRange(companyDiscountsVM);
