@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         {
             // Account number is not required for a child bank, or for new details with no id that
             // are linked to a child bank; otherwise a blank number fails.
-            AddPropertyValidation(() => BankDetail.AccountNumber, () => IsChildBank || BankDetail != null && (string.IsNullOrWhiteSpace(BankDetail.BankDetailId)) && !string.IsNullOrWhiteSpace(CmbIdChildBank) ? string.Empty : string.IsNullOrWhiteSpace(BankDetail.AccountNumber) ? "Account number is missing." : string.Empty);
+            AddPropertyValidation(() => BankDetail.AccountNumber, () => IsChildBank || BankDetail != null && (string.IsNullOrWhiteSpace(BankDetail.BankDetailId)) && !string.IsNullOrWhiteSpace(CmbIdChildBank) ? string.Empty : BankDetail == null || string.IsNullOrWhiteSpace(BankDetail.AccountNumber) ? "Account number is missing." : string.Empty);
         }
         #endregion
 
