@@ -81,6 +81,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                     catch (OperationCanceledException ex)
                     {
                     }
+                    catch (Exception)
+                    {
+                    }
                     RemoveIsBusy();
                     if (success)
                     {
