@@ -212,14 +212,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                 _ = this.SaveAsync();
         }
         /// <summary>
-        /// The duplicate check runs before the busy flag is set, so the dialog is not marked busy
+        /// The busy flag is set before the duplicate check, so the dialog is marked busy
         /// during the check itself.
         /// </summary>
         private async Task SaveAsync()
         {
-            if(!await CheckCmpGroupAssociateExists())
+            this.AddIsBusy();
+            var exists = await CheckCmpGroupAssociateExists();
+            if (exists)
+                this.RemoveIsBusy();
+            if(!exists)
             {
-                this.AddIsBusy();
                 this.ReleaseCurrentCancelationToken();
                 var token = this.CreateCurrentCancelationToken();
                 var companyAssociate = new CompanyAssociate()
