@@ -168,9 +168,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
             catch (OperationCanceledException ex)
             {
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
 
-            RestoreCulture();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported successfully.");
@@ -201,8 +204,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
 
                 if (!string.Equals(System.Threading.Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                    _cultureToRestore = culture;
                 }
             }
         }
@@ -235,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
             }
 
 
-            AddDataRows(workbook, worksheet, rowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, rowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
 
             return workbook;
@@ -362,11 +365,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
             try
             {
                 var auditLogList = await VMService.DataService.PurchasingDataserviceAPI.GetCompanyAuditLogs(this._companyId, token);
-                // An empty or null result leaves the previous AuditLogList in place and does not
-                // requery the export command.
+                // An empty or null result replaces AuditLogList with an empty list and requeries
+                // the export command.
                 if (auditLogList != null && auditLogList.Any())
                 {
                     AuditLogList = auditLogList.Select(x => new CompanyAuditLogViewModel(x, NavigationContext)).ToList();
+                    RaiseCommandChange();
+                }
+                else
+                {
+                    AuditLogList = new List<CompanyAuditLogViewModel>();
                     RaiseCommandChange();
                 }
             }
