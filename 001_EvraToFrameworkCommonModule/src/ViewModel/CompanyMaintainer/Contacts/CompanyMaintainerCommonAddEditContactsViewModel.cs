@@ -180,8 +180,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
                 var token = this.CreateCurrentCancelationToken();
                 AddIsBusy();
                 var saveCompleted = false;
-                // Only cancellation is caught here. Any other exception from the save escapes this
-                // async void method and is not reported through the error alert below.
+                // Any exception from the save leaves saveCompleted false, so a failure is reported
+                // through the error alert below.
                 try
                 {
                     saveCompleted = await VMService.DataService.PurchasingDataserviceAPI.SaveCompanyContact(CurrentCompanyContactEntity.Entity, token);
@@ -190,6 +190,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
                 catch (OperationCanceledException)
                 {
                     // swallow
+                }
+                catch (Exception)
+                {
+                    // reported through the error alert below
                 }
                 finally
                 {
