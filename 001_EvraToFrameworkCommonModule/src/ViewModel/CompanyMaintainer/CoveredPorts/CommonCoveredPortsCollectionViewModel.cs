@@ -173,9 +173,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
             {
                 // Ignore
             }
-           // Outside a finally block, so this is skipped if anything other than cancellation is
-           // thrown.
-           this.RemoveIsBusy();
+            finally
+            {
+                // Inside a finally block, so this runs whatever is thrown.
+                this.RemoveIsBusy();
+            }
         }
 
         /// <summary>
