@@ -171,6 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             CancellationToken token = CreateCurrentCancelationToken();
 
             AddIsBusy();
+            var loadFailed = false;
             // Both lists are set to empty collections first, so the range removal at the end of
             // the load always has non-null lists, even when a fetch returns null or is cancelled.
             AvailableCommoditiesList = new SpecialisedObservableCollection<Lookup>();
@@ -192,6 +193,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             }
             catch (OperationCanceledException)
             { }
+            catch (Exception)
+            {
+                loadFailed = true;
+            }
 
             //Mapped commodity details
             try
@@ -205,11 +210,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             }
             catch (OperationCanceledException)
             { }
+            catch (Exception)
+            {
+                loadFailed = true;
+            }
 
             //Removing the mapped commodities from the available commodities list
             AvailableCommoditiesList.RemoveRange(AvailableCommoditiesList.Where(x => MappedCommoditiesList.Select(s => s.Identifier).Contains(x.Identifier)));
 
             RemoveIsBusy();
+
+            if (loadFailed)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, $"{"Company Commodities"} could not be loaded");
+            }
         }
 
         /// <summary>
