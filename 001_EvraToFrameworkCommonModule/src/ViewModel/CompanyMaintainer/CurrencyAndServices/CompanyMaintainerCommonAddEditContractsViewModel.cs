@@ -111,6 +111,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // A failed load leaves the list empty.
+            }
 
             try
             {
@@ -127,6 +131,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception)
+            {
+                // A failed load leaves the list empty.
             }
 
             // Types already linked to the company are taken out of the available list, so a type
