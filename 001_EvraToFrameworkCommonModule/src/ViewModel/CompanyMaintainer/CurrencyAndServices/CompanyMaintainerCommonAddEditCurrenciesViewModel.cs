@@ -197,6 +197,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
 
             try
             {
@@ -208,6 +212,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
 
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
 
             // This drops every currency that is already assigned to the company from the available
             // list, so no currency shows in both lists. For example, if USD, EUR and GBP are
@@ -237,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                         CurrencyCode = currencyName.CurrencyCode,
                         Currency = new CompanyCurrencyTypes.Currency()
                         {
-                            CurrencyName = item.CurrencyCode
+                            CurrencyName = currencyName.Currency.CurrencyName
                         },
                         Default = false
                     };
