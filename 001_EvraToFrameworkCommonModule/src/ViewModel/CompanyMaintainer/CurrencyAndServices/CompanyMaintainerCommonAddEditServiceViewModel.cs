@@ -158,9 +158,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 {
                     saveCompleted = false;
                 }
+                catch (Exception)
+                {
+                    saveCompleted = false;
+                }
 
-                // Busy is cleared after both success and cancellation; any other exception escapes
-                // before this point and leaves the screen busy.
+                // Busy is cleared after success, cancellation and any other failed save.
                 RemoveIsBusy();
 
                 if (saveCompleted)
