@@ -135,8 +135,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             {
                 var result = new List<EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.SearchCompanyServicesByCompanyIdResponse>();
                     // Unlike the other three loaders, this call takes no token. A cancelled
-                    // Refresh still lets it finish and fill ServiceList.
+                    // Refresh lets it finish, but its result is discarded.
                     result = await VMService.DataService.ShipsureMaintainerService.GetServicesByCompanyIdV2(this.CompanyId); ;
+                    token.ThrowIfCancellationRequested();
 
                 var services = ConvertServicesDataToViewModel(result);
 
