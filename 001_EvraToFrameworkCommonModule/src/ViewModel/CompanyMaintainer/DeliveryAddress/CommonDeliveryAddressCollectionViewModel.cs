@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAdd
                 OkButtonContent = "Yes",
                 Closed = async value =>
                 {
-                    // A false result means the user picked "No"; any other value, including null,
-                    // goes on to delete.
-                    if (Equals(value, false))
+                    // Only a true result, the user picking "Yes", goes on to delete; any other
+                    // value, including null, returns.
+                    if (!Equals(value, true))
                     {
                         return;
                     }
