@@ -125,6 +125,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAdd
                             Town = CurrentDeliveryAddress.DeaTown;
                             PostCode = CurrentDeliveryAddress.DeaPostCode;
                             Email = CurrentDeliveryAddress.DeaEmail;
+                            if (!string.IsNullOrEmpty(CurrentDeliveryAddress.DeaLatIndicator))
+                            {
+                                SelectedLatitudeIndicator = CurrentDeliveryAddress.DeaLatIndicator;
+                            }
+                            if (!string.IsNullOrEmpty(CurrentDeliveryAddress.DeaLongIndicator))
+                            {
+                                SelectedLongitudeIndicator = CurrentDeliveryAddress.DeaLongIndicator;
+                            }
                         }
                     }
                     else
