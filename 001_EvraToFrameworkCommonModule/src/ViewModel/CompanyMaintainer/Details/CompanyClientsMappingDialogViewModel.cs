@@ -242,10 +242,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
 
             if (allClientCompanies != null && allClientCompanies.Any())
             {
+                allClientCompanies.RemoveAll(x => x.Identifier == _companyId);
                 if (MappedClientsList != null && MappedClientsList.Any())
                 {
-                   // Excludes companies that are already mapped and the supplier itself; the
-                   // supplier is kept when nothing is mapped yet.
+                   // Excludes companies that are already mapped and the supplier itself.
                    allClientCompanies.RemoveAll(x => MappedClientsList.Select(s => s.Identifier).Contains(x.Identifier) || x.Identifier == _companyId);
                 }
                 AvailableClientsList = new SpecialisedObservableCollection<Lookup>(allClientCompanies.OrderBy(o => o.Description).ToList());               
