@@ -437,9 +437,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
                         OkButtonContent = "Yes",
                         Closed = (value) =>
                         {
-                            // Only an explicit false keeps the edits. Any other result, including
-                            // null, discards them and reloads from the last parameter.
-                            if (Equals(value, false))
+                            // Only an explicit Yes discards the edits and reloads from the last
+                            // parameter. No or a closed dialog keeps them.
+                            if (!Equals(value, true))
                                 return;
                             ClearIsDirtyForAll();
                             Refresh(_currentParameter);
@@ -498,15 +498,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
                     RemoveIsBusy();
                 }
 
-                // result stays null only when the main save was cancelled. In that case the
-                // follow-up saves are skipped and the error alert is shown.
-                if (result != null)
+                // When the main save was cancelled or not successful, the follow-up saves are
+                // skipped and the error alert is shown.
+                if (result != null && result.OperationSuccess)
                 {
                     // clientMappingList is non-null only after the mapping dialog returned a
                     // non-empty list, so unchanged mappings are never resent.
                     if (clientMappingList != null)
                     {
                         await SaveClientMappings();
+                        clientMappingList = null;
                     }
                     // The logo is uploaded only when one was picked from disk and _logoFilePath
                     // was set. A logo that was loaded from the server has no path, so SaveLogo
@@ -683,13 +684,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
                 var fileName = fileOpenDialog.FileName;
                 if (fileName != null)
                 {
-                    _logoFilePath = fileOpenDialog.FileName;
-                    // The check compares "*" plus the extension with exact, case-sensitive
-                    // matching. A file named "logo.JPG" gives "*.JPG" and is rejected as invalid.
+                    // The check compares "*" plus the extension, ignoring case.
                     // .bmp passes here even though the dialog filter does not offer it.
                     var fileExtList = new[] { "*.jpg", "*.jpeg", "*.png", "*.gif", "*.bmp" };
                     var fileExtension = Path.GetExtension(fileOpenDialog.FileName);
-                    if (fileExtList.Any(s => s.Equals("*" + fileExtension)))
+                    if (fileExtList.Any(s => s.Equals("*" + fileExtension, StringComparison.OrdinalIgnoreCase)))
                     {
                         var fileInfo = new FileInfo(fileOpenDialog.FileName);
                         var fileSizeInBytes = fileInfo.Length;
@@ -727,6 +726,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
 
                             // The logo is marked dirty only after it decodes, so Save can run and
                             // upload it.
+                            _logoFilePath = fileOpenDialog.FileName;
                             AddIsDirty();
                             _uploaded = true;
                         }
@@ -1080,8 +1080,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
 
         private bool CanOpenClientMappingDialog()
         {
-            // The dialog can be opened only while no mapping result is pending. Refresh for a new
-            // company resets the pending mapping to null.
+            // The dialog can be opened only while no mapping result is pending. Refresh and a
+            // successful save reset the pending mapping to null.
             return clientMappingList == null;
         }
 
@@ -1175,10 +1175,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
             else
             {
                 CanEditCompanyDetails = VMService.ModuleService.GetSecurityKey("ProcurementMaintenance", "20EBC4D4-547F-427B-8034-E2A185A323B7").Permission;
-
-                // A new company starts with no pending client mappings.
-                clientMappingList = null;
             }
+
+            // Every refresh starts with no pending client mappings.
+            clientMappingList = null;
 
             IsAllowSetupDetailsToEdit = VMService.ModuleService.GetSecurityKey(null, "F0B7D854-B6F7-4BC7-BC2D-64CBE97D2BA9").Permission;
             if (parameter != null)
