@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 list = await VMService.DataService.ShipsureMaintainerService.GetCompanyDocumentList(request,
                     CreateCurrentCancelationToken());
             }
-            catch (Exception)
+            catch (OperationCanceledException)
             {
             }
             finally
