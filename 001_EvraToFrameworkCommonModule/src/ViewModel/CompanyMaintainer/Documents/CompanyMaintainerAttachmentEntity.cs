@@ -348,6 +348,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             {
                 //do nothing - this is OK
             }
+            finally
+            {
+                CleanupProgess();
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(documentPath))
             {
@@ -361,10 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 }
                
             }
-            // Busy state and progress are cleared on every path that reaches here. An exception
-            // other than cancellation skips them.
-            CleanupProgess();
-            RemoveIsBusy();
+            // Busy state and progress are cleared once the download ends, on every path.
         }
 
         /// <summary>
