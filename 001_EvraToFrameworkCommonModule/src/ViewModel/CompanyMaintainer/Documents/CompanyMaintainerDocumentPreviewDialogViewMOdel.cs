@@ -132,6 +132,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 {
                     // Ignore
                 }
+                catch (Exception)
+                {
+                    // Ignore
+                }
                 finally
                 {
                     RemoveIsBusy();
