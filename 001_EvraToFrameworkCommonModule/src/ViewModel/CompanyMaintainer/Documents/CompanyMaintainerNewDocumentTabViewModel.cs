@@ -237,16 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 
             }
 
-            if (list != null && list.Any())
-            {
-                AttachmentList.AddRange(list);
-                // Selecting the first item raises OnSelectedItemChanged, which rebuilds
-                // DocumentDetails and starts its download before the reset below runs.
-                AttachmentList.SelectedItem = list.FirstOrDefault();
-            }
-
-            // Clears the temp folder and blanks the preview fields after the selection is set. The
-            // preview ends up showing no document details even though an item is selected.
+            // Clears the temp folder and blanks the preview fields before the selection is set.
             if (DocumentDetails != null)
             {               
                 DeleteAllFilesFromDirectory();
@@ -257,6 +248,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 DocumentDetails.PdfDocument = null;
                 DocumentDetails.PdfDocumentPath = null;
                 DocumentDetails.DocumentImage = null;
+            }
+
+            if (list != null && list.Any())
+            {
+                AttachmentList.AddRange(list);
+                // Selecting the first item raises OnSelectedItemChanged, which rebuilds
+                // DocumentDetails and starts its download.
+                AttachmentList.SelectedItem = list.FirstOrDefault();
             }
 
             // Edit and delete depend on the active or archived mode, so their enabled state is
@@ -650,9 +649,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                     DocumentCategory = DocumentCategory.SolmeLixThirdPartyVettingDocuments
                 };
 
-                // The local file name is the document title plus the extension, so two documents
-                // with the same title and type share one temp path.
-                string fileName = AttachmentList.SelectedItem.DocumentTitle + extension;
+                // The local file name is the document id plus the extension, so each document
+                // has its own temp path.
+                string fileName = AttachmentList.SelectedItem.DocumentId + extension;
                 CheckIfDirectoryExists();
 
                 CustomQueueRequest customQueue = new CustomQueueRequest()
@@ -673,7 +672,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 }
 
                 string tempPath = null;
-                DocumentDetails.AddIsBusy();
+                var details = DocumentDetails;
+                details.AddIsBusy();
                 try
                 {
                     tempPath = await this.VMService.DataService.DocumentService.GetCloudDocumentDownloadedPath(downloadRequest, new ProgressIndicator(),
@@ -684,7 +684,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 }
                 finally
                 {
-                    DocumentDetails.RemoveIsBusy();
+                    details.RemoveIsBusy();
+                }
+
+                if (details != DocumentDetails)
+                {
+                    return;
                 }
 
                 // An empty path, including after cancellation, marks the preview as having no
@@ -720,9 +725,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                                 ThumbnailId= AttachmentList.SelectedItem.ThumbnailId
                             };
 
+                            var details = DocumentDetails;
                             // WithCatchCancellation is used so a cancelled thumbnail request can
                             // fall through to the placeholder.
                             var response = await this.VMService.DataService.SolmeLixDocumentServiceAPI.DownloadThumbnail(request, token).WithCatchCancellation();
+                            if (details != DocumentDetails)
+                            {
+                                return;
+                            }
 
                             if (response != null && response.DocumentBytes != null)
                             {
