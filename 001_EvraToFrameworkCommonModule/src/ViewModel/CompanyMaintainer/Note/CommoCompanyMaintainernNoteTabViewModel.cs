@@ -118,12 +118,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Note
         #region Private Methods
 
         /// <summary>
-        /// This dereferences _currentParameter without a null check, so the command should only be
-        /// evaluated after Refresh has received a parameter.
+        /// Adding is disabled until Refresh has received a parameter.
         /// </summary>
         private bool CanAddNotes()
         {
-            return !string.IsNullOrEmpty(NoteText) && !_currentParameter.IsReadOnly;
+            return !string.IsNullOrEmpty(NoteText) && _currentParameter != null && !_currentParameter.IsReadOnly;
         }
         /// <summary>
         /// The edit flag is set even when selectedItem is null, but the text and button change only
@@ -183,11 +182,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Note
             }
         }
         /// <summary>
-        /// This leaves _isEdit and the selected item as they are. The next save after Cancel can
-        /// therefore still carry the earlier note's identifier.
+        /// This leaves the selected item as it is but clears the edit flag, so the next save after
+        /// Cancel adds a new note.
         /// </summary>
         private void CancelNote()
         {
+            _isEdit = false;
             this.NoteText = string.Empty;
             this.SaveNoteButtonContent = "Add";
         }
