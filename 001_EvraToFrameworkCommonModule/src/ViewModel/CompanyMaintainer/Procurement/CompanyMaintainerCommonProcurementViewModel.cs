@@ -151,12 +151,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
                     }
 
                     // Refresh resets the backing fields directly instead of going through this
-                    // setter, so loading data never marks the tab dirty here. The check only
-                    // applies after statistics have loaded.
-                    if (!this._isInitialLoad)
-                    {
-                        this.AddIsDirty();
-                    }
+                    // setter, so loading data never marks the tab dirty here.
+                    this.AddIsDirty();
                 }
             }
         }
@@ -834,9 +830,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
             {
                 var saveCompleted = true;
 
-                // A detail that fails validation is skipped without a message, but saveCompleted
-                // stays true. The document upload and the dirty-flag reset below still run in that
-                // case.
+                // A detail that fails validation is not sent and the save counts as failed. The
+                // document upload below still runs in that case.
                 if (this.ProcurementDetail.IsDirty && this.ProcurementDetail.Validate())
                 {
                     this.ReleaseCurrentCancelationToken();
@@ -871,15 +866,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
                             string.Format("{0} save failed", "Company Procurement Detail"));
                     }
                 }
+                else if (this.ProcurementDetail.IsDirty)
+                {
+                    saveCompleted = false;
+                    this.VMService.DialogService.AlertOnUI(
+                        MessageType.Error,
+                        string.Format("{0} save failed", "Company Procurement Detail"));
+                }
 
                 // The document is uploaded after the detail save whatever the save's outcome.
                 // UploadDocument returns true when there is nothing to upload.
                 var docsUpload = await this.UploadDocument();
 
-                // One successful part is enough to clear the dirty flags and reload. If the detail
-                // save was cancelled but the upload succeeded, unsaved edits are dropped by the
-                // Refresh.
-                if (saveCompleted || docsUpload)
+                // Both parts must succeed to clear the dirty flags and reload, so unsaved edits or
+                // a pending document are kept when either part fails.
+                if (saveCompleted && docsUpload)
                 {
                     this.ClearIsDirty();
 
@@ -889,7 +890,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
                     }
                 }
 
-                if ((saveCompleted || docsUpload) && this.Parameter != null)
+                if ((saveCompleted && docsUpload) && this.Parameter != null)
                 {
                     // Refresh reloads the stored document id, so the next upload replaces the same
                     // document (EttId) instead of adding a new one.
