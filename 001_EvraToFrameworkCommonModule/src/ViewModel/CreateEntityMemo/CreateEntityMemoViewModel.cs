@@ -56,6 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateEntityMemo
         private ObservableCollection<string> _toCCRecipients;
         private SpecialisedObservableCollection<Lookup> _recipientList;
         private List<Lookup> _categories;
+        private Task _bindRecipientListTask;
         #endregion
         private string _orderNotes;
         private bool _isUserLookupVisible;
@@ -101,9 +102,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateEntityMemo
         /// </summary>
         protected override void Initialise()
         {
-            // BindRecipientList is async and is not awaited, so RecipientList can still be null
-            // when RefreshAsync reaches the SelectedMemoTo lookup.
-            BindRecipientList(); //Bind Receipient List
+            // BindRecipientList is async; RefreshAsync awaits its task before the SelectedMemoTo
+            // lookup.
+            _bindRecipientListTask = BindRecipientList(); //Bind Receipient List
             InitialiseUserLookup(); //Intialise user look up
             ToCCRecipients = new ObservableCollection<string>();
             base.Initialise();
@@ -143,6 +144,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateEntityMemo
             await Task.WhenAll(GetMemoTypesAsync(token), //Fetch order note types available
                                GetOrderNotesAsync(token) //Get order notes for the orderno
                               );
+
+            if (_bindRecipientListTask != null)
+            {
+                await _bindRecipientListTask;
+            }
 
             if (!string.IsNullOrWhiteSpace(this._parameter.SelectedMemoTo))
             {
