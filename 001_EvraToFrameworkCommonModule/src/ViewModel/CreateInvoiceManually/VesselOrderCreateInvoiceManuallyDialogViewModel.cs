@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
                 // global default.
                 CreditDays = companyPaymentTerm != null && (companyPaymentTerm.LocationCode == "GLAS" || companyPaymentTerm.LocationCode == null) ? companyPaymentTerm.CreditDays
                               : (int?)null;
-                if (!CreditDays.HasValue)
+                if (!CreditDays.HasValue && VMService.ModuleService.GlobalSettings != null)
                 {
                     CreditDays = VMService.ModuleService.GlobalSettings.DefaultCreditDays;
                 }
@@ -448,7 +448,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
             {
                 //Ignore canceled errors
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         private async Task GetDocumentPath(string uploadInvoiceFileName)
         {
