@@ -357,10 +357,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
                         }
                     }
                     catch (OperationCanceledException) { }
-
-                    // Runs after success, failure or cancellation, and only then are listeners
-                    // notified and the dialog closed.
-                    RemoveIsBusy();
+                    catch (Exception)
+                    {
+                        this.VMService.DialogService.AlertOnUI(MessageType.Error, "Memo creation failed.");
+                    }
+                    finally
+                    {
+                        // Runs after success, failure or cancellation, and only then are listeners
+                        // notified and the dialog closed.
+                        RemoveIsBusy();
+                    }
 
                     // Tells other views that a memo was created so they can refresh.
                     Messenger.Default.Send<CreateMemoSource>(CreateMemoSource.Default);
