@@ -385,9 +385,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
                     {
                         MemoTypeList = new SpecialisedObservableCollection<MemoNoteTypeResponse>(result.Where(x => x.MntId == EnumsHelper.GetKeyValue(MemoNoteTypeEnum.Invoice)));
                         // If the service returns no Invoice type, FirstOrDefault gives null and
-                        // the next line throws.
+                        // no category is preselected.
                         _selectedMemoNoteType = MemoTypeList.FirstOrDefault();
-                        Entity.MemoNoteTypeId = _selectedMemoNoteType.MntId;
+                        if (_selectedMemoNoteType != null)
+                            Entity.MemoNoteTypeId = _selectedMemoNoteType.MntId;
                         RaisePropertyChanged(() => SelectedMemoNoteType);
                     }
                     else
