@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         private async Task GetData(string accountingCompanyId, string orderNumber, PurchaseOrderStage orderStage, RecipientType? recipientType)
         {
             // The busy indicator is raised once for all three loads. It is lowered only after they
-            // have all finished or been cancelled.
+            // have all finished, failed or been cancelled.
             AddIsBusy();
             var cancelToken = CreateCurrentCancelationToken();
  
@@ -320,6 +320,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.Alert("Memo details could not be loaded.");
             }
 
             RemoveIsBusy();
