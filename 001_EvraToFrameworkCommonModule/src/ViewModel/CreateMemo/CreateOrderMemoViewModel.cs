@@ -538,7 +538,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                         RemoveIsBusy();
                     }
                     // When the supplier lookup is cancelled or returns nothing,
-                    // SelectedRecipientDetails keeps its previous value instead of being cleared.
+                    // SelectedRecipientDetails is cleared.
                     if (data != null)
                     {
                         var supplierDetail = new MemoRecipientDetail
@@ -559,6 +559,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                         {
                             SelectedRecipientDetails = null;
                         }
+                    }
+                    else
+                    {
+                        SelectedRecipientDetails = null;
                     }
                 }
                 else
