@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         private String _planningStatusDescription;
         private bool _isSubStatusDropDownVisisble;
         private bool _isSubStatusRequired;
+        private bool _isSaved;
 
         private RelayCommand _addNoteCommand;
 
@@ -76,6 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         /// </summary>
         public override async Task RefreshAsync(object parameter)
         {
+            _isSaved = false;
             if (parameter != null)
             {
                 _parameter = parameter as CrewNavParam;
@@ -146,12 +148,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 
         /// <summary>
         /// When the dialog closes, a local-save caller with a SaveExecuted callback is told false
-        /// with no memos. This also runs after a successful save closes the dialog, so the caller
-        /// may get a false call after the true one.
+        /// with no memos. This is skipped when a successful save closed the dialog.
         /// </summary>
         private void AddDisputeMemoDialogViewModel_Closed(object sender, EventArgs e)
         {
-            if(_parameter != null && _parameter.IsLocalSave && _parameter.SaveExecuted != null && Memos != null)
+            if(!_isSaved && _parameter != null && _parameter.IsLocalSave && _parameter.SaveExecuted != null && Memos != null)
             {
                 _parameter.SaveExecuted?.Invoke(false, null);
             }
@@ -244,8 +245,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         }
 
         /// <summary>
-        /// async void because it is a command handler. Exceptions other than cancellation are not
-        /// caught here.
+        /// async void because it is a command handler. Exceptions from the server save are caught
+        /// and treated as a failed save.
         /// </summary>
         private async void Save()
         {
@@ -278,6 +279,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 {
 
                 }
+                catch (Exception)
+                {
+                    isSuccess = false;
+                }
                 finally
                 {
                     RemoveIsBusy();
@@ -296,13 +301,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Failed To Save Memo");
             }
 
-            // SaveExecuted can be called a second time here for a local save that already ran the
-            // first branch.
-            if (_parameter != null && _parameter.SaveExecuted != null)
+            // SaveExecuted is called here only for a server save; a local save already ran it in
+            // the first branch or is told on close.
+            if (_parameter != null && !_parameter.IsLocalSave && _parameter.SaveExecuted != null)
             {
                 _parameter.SaveExecuted?.Invoke(isSuccess, Memos == null || !Memos.Any() ? null : Memos.Select(x => x.Entity).ToList());
             }
 
+            _isSaved = isSuccess;
             CloseAfterSave();
         }
 
