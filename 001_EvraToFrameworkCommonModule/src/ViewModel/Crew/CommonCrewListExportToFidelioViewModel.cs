@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 }
                 catch (OperationCanceledException)
                 {
-                    // ignored
+                    return;
                 }
                 finally
                 {
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 try
                 {
                     // The service's string is written as it comes back; any file error is logged,
-                    // and the success alert below still appears and the file is opened.
+                    // and no success alert appears and no file is opened.
                     File.WriteAllText(customFilePath, result);
                 }
                 catch (Exception ex)
@@ -132,6 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                         "A problem occurred exporting the crew list data.",
                         ex.Message,
                         ex);
+                    customFilePath = string.Empty;
                 }
             }
             else
