@@ -126,6 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                         "A problem occurred exporting the crew list data.",
                         ex.Message,
                         ex);
+                    return;
                 }
             }
             else
@@ -133,8 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 customFilePath = string.Empty;
             }
 
-            // Reaching this point only means a path was chosen; if the write failed, the success
-            // alert still appears and the open is still attempted.
+            // Reaching this point with a path means the file was written successfully.
             if (customFilePath != null && !string.IsNullOrEmpty(customFilePath))
             {
                 VMService.DialogService.AlertOnUI(VSFW.Model.MessageType.Success, "Data exported successfully");
