@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 
                 // The two pseudo ranks are put ahead of the fetched items only when the fetch
                 // returned at least one rank. An empty page gets no pseudo entries.
-                if(IsForComplliance)
+                if(IsForComplliance && (Items == null || !Items.Any()))
                 {
                     SearchCrewRankResponse allRank = new SearchCrewRankResponse { RankId = "All Ranks", RankDescription = "All Ranks", RankShortCode = "All Ranks" };
                     allRankList.Add(new SearchCrewRankResponseViewModel(allRank, NavigationContext, SelectionActionChange));
