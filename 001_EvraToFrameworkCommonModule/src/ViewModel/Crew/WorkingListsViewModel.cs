@@ -317,6 +317,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                ServiceLocator.Current.GetInstance<ILoggerService>().Error("A problem occurred while removing crew from Working List.", ex.Message, ex, false, "");
+            }
             // This keeps IsWorkingListButtonEnable true for at least a second. It runs after
             // cancellation as well as after success.
             await Task.Delay(1000);
