@@ -526,8 +526,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
 
 
                 // When the tracking fix is missing or older than a day, the latest noon report may
-                // give a newer position. It replaces the fix only when it is strictly later than
-                // LastReported.
+                // give a newer position. It replaces the fix when there is no LastReported, or when
+                // it is strictly later than LastReported.
                 if (!IsPositionValid && !string.IsNullOrEmpty(Entity.Imo))
                 {
                     List<NoonReportInfo> noonReports = await VMService.DataService.RoutingForVesselService.GetAllNoonReports(Entity.Imo);
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                     {
                         var latest = noonReports.OrderByDescending(x => x.spaDate).First();
 
-                        if (latest.spaDate > LastReported && !string.IsNullOrWhiteSpace(latest.coordinates))
+                        if ((LastReported == null || latest.spaDate > LastReported) && !string.IsNullOrWhiteSpace(latest.coordinates))
                         {
                             var splitcoords = latest.coordinates.Split(',');
                             if (splitcoords.Length == 2)
