@@ -241,8 +241,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 if (Items != null && Items.Any())
                 {
-                    // A tank whose TankName is null makes Equals throw here.
-                    currentTank.IsDuplicate = Items.Any(tank => tank.ID != currentTank.ID && tank?.IsDeleted != true && tank.TankName.Equals(currentTank.TankName));
+                    // A tank whose TankName is null matches no other tank here.
+                    currentTank.IsDuplicate = Items.Any(tank => tank.ID != currentTank.ID && tank?.IsDeleted != true && tank.TankName != null && tank.TankName.Equals(currentTank.TankName));
                 }
                 return currentTank.Validate();
             }
