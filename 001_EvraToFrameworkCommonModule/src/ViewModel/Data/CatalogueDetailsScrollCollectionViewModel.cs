@@ -424,6 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
 				// Items are appended only after all pages arrive, so a cancelled or failed run
 				// adds none of the pages fetched so far.
+				this.Clear();
 				if (catalogItems != null && catalogItems.Any())
 				{
 					this.AddRange(catalogItems.Select(x => new ViewModelBase.CatalogueDetailsResponseViewModel(x, NavigationContext, false) { CatalogueName = catalogName, IsSorted = true }));
