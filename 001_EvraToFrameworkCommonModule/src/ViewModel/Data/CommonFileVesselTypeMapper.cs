@@ -264,18 +264,24 @@ public class CommonFileVesselTypeMapper : EvraTo.Framework.Common.ViewModel.Base
                     if (mappingToBeSaved != null && mappingToBeSaved.Any())
                     {
                         // The same request object is reused, and only its list is swapped for each
-                        // batch. After the loop it holds the last batch, and response holds only
-                        // the last batch's result.
+                        // batch. A failed or cancelled batch stops the loop, and response is then
+                        // cleared, so true means every batch was saved.
                         request.VesselMappingList = mappingToBeSaved.ToList();
+                        response = null;
                         try
                         {
                             response = await VMService.DataService.SSMarineAPI.SaveVesselTypeMapping(request, token);
                         }
                         catch (OperationCanceledException)
                         { }
-                        finally
+                        catch
                         {
                             RemoveIsBusy();
+                            throw;
+                        }
+                        if (response is null || !response.Result)
+                        {
+                            break;
                         }
                     }
                     // Progress is the share of batches done, as a whole percent. Batch 1 of 3
@@ -283,6 +289,11 @@ public class CommonFileVesselTypeMapper : EvraTo.Framework.Common.ViewModel.Base
                     ProgressBarValue = (int)(((double)counter / (double)_numberOfBatches) * 100);
                     counter++;
                 }
+                if (counter <= _numberOfBatches)
+                {
+                    response = null;
+                }
+                RemoveIsBusy();
             }
             else
             {
