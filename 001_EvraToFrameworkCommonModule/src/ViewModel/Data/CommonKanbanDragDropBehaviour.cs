@@ -37,11 +37,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <returns></returns>
         private IDragDropBehavior<DragDropState> GetDraggedItem(DragDropState state)
         {
-            // Cast throws an InvalidCastException when a dragged item is not a behaviour, so a
-            // board whose cards are plain data objects fails here rather than falling back.
-            if (state != null && state.DraggedItems != null && state.DraggedItems.Cast<IDragDropBehavior<DragDropState>>().Any())
+            // The first dragged item is returned only when it is a behaviour; a board whose cards
+            // are plain data objects gets null here and falls back to the column rule.
+            if (state != null && state.DraggedItems != null)
             {
-                return state.DraggedItems.Cast<IDragDropBehavior<DragDropState>>().FirstOrDefault();
+                return state.DraggedItems.Cast<object>().FirstOrDefault() as IDragDropBehavior<DragDropState>;
             }
 
             return null;
