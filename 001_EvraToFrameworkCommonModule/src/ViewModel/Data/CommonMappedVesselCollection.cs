@@ -53,6 +53,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MarineVesselDetailRequest searchRequest = this.GetMarineVesselDetailRequest(pageRequest);
             CancellationToken token = this.GetCurrentCancellationToken();
 
+            // Earlier results are dropped so each refresh holds only the pages fetched now.
+            this._localList?.Clear();
+            this.Clear();
+
             //Add busy
             this.AddIsBusy();
             try
@@ -93,8 +97,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 this.RemoveIsBusy();
             }
 
-            // The list is never cleared here, so a second refresh adds the earlier pages again
-            // along with the new ones.
+            // The list and collection were cleared at the start, so only this refresh's pages are
+            // added.
             if (this._localList != null && this._localList.Any())
             {
                 // The view models are added once after all pages arrive, so the collection does
