@@ -194,11 +194,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         }
         #endregion
-        public override void Refresh()
+        public override async void Refresh()
         {
-            // The fetch is not awaited here, so the parent ids may be cleared before the details
-            // arrive; RefreshAsync waits for the fetch first.
+            // The fetch is awaited so that the parent ids are cleared only after the details
+            // arrive, as RefreshAsync does.
             var refreshVesselDetails = GetDetailsAsync();
+            await refreshVesselDetails;
 
             if (_isUpdateVersion)
             {
