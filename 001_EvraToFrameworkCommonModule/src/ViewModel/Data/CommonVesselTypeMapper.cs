@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
-        /// The tuples are appended, not replaced, so a second refresh adds duplicates of the saved
+        /// The tuples are replaced on each refresh, so they always match the loaded saved
         /// mappings.
         /// </summary>
         private void SetParentChildTuple()
@@ -236,6 +236,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 parentChildNodes = VesselMappingDetails.Entity.TreeNodeMappingList.Select(entity => new Tuple<string, string, string>(entity.VlkIdCategory, entity.ParentId, entity.MtnSubCategory)).ToList();
             }
 
+            if (_parentChildTupleList != null)
+            {
+                _parentChildTupleList.Clear();
+            }
             if (parentChildNodes != null)
             {
                 if (_parentChildTupleList == null)
@@ -310,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 return new MarineTreeNodeMappingResponse()
                 {
                     MtnSourceId = _sourceId,
-                    VlkIdSourceType = MarineVesselMapping.PortOfRegistry.GetKeyValue(),
+                    VlkIdSourceType = _sourceType.GetKeyValue(),
                     VlkIdCategory = menu.TopParentIdentifier ?? GetMenuItemIdentifier(menu.ParentRef ?? menu),
                     MtnSubCategory = GetMenuItemIdentifier(menu.ParentRef != null ? menu : null)
                 };
@@ -329,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             //This list will contain the existing entries, where the MtnId is not NULL
             List<MarineTreeNodeMappingResponse> updatedList = treeNodeMappingList.Where(enitiy => !string.IsNullOrWhiteSpace(enitiy.MtnId)).ToList();
             //This list will contain all the newly found CheckableMenuItem as MarineTreeNodeMappingResponse
-            List<MarineTreeNodeMappingResponse> currentList = _selectedMenuItems != null && _selectedMenuItems.Any() ? _selectedMenuItems.Select(menu => GetMarineTreeNodeMappingResponse(menu)).ToList() : null;
+            List<MarineTreeNodeMappingResponse> currentList = _selectedMenuItems != null && _selectedMenuItems.Any() ? _selectedMenuItems.Select(menu => GetMarineTreeNodeMappingResponse(menu)).ToList() : new List<MarineTreeNodeMappingResponse>();
 
             //Do a Soft Delete to the previous list of IDs if MtnId was not NULL with the current Checked Flow of MarineTreeNodeMappingResponse
             //If Element is Present in Current Flow, Leave it untoutched
@@ -390,8 +394,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         /// <summary>
         /// Marks every existing entry as deleted or not, matching on category and sub category.
-        /// When nothing is ticked the current list is null and nothing is marked; the existing
-        /// entries keep their flags.
+        /// When nothing is ticked the current list is empty, so every existing entry is marked
+        /// deleted.
         /// </summary>
         private void DeletePreviousListIfNotPresentInCurrentList(List<MarineTreeNodeMappingResponse> originalList, List<MarineTreeNodeMappingResponse> updatedListing)
         {
