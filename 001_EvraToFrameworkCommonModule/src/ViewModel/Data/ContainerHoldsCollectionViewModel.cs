@@ -187,8 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CheckIsMaximumRows();
             SelectedItem = Items.FirstOrDefault();
             RaiseCommandChanges();
-            // The finally block has already released the busy flag once; this is a second release.
-            this.RemoveIsBusy();
         }
 
         public override object Create()
@@ -216,9 +214,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 if (Items != null && Items.Any())
                 {
                     // Name compare is ordinal and case sensitive; deleted rows and the row itself
-                    // are skipped. A row with a null HoldName makes this call throw.
+                    // are skipped. A row with a null HoldName never matches.
                     currentContainer.IsDuplicate = Items.Any(container => (container.ID != currentContainer.ID && container.IsDeleted != true
-                   && container.HoldName.Equals(currentContainer.HoldName)));
+                   && container.HoldName != null && container.HoldName.Equals(currentContainer.HoldName)));
                 }
                 return currentContainer.Validate();
             }
