@@ -219,7 +219,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }
 
                 // Start processing the request.
+                bool wasRunning = _runningRequest.Contains(crewId);
                 FetchImageIfNotInCacheInternalAsync(crewId, callback);
+
+                // A cached or already running id starts no download, so move on to the next one.
+                if ((wasRunning || !_runningRequest.Contains(crewId)) && _runningRequest.Count < CacheManagerConfig.MAX_RUNNING_PROCESS)
+                {
+                    ExecuteNextRequestFromQueueIfExist();
+                }
             }
         }
 
