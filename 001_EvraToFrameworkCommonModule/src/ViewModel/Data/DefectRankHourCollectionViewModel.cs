@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		{
 			// More than one match means another ship row already has this rank, since the item
 			// being checked counts itself. Several rows with a null RnkId also match one another.
-			if (Items != null && Items.Count(x => x.RnkId == item.RnkId && !x.IsShoreStaff) > 1)
+			if (Items != null && Items.Count(x => x.RnkId == item.RnkId && !x.IsShoreStaff && !x.IsDeleted) > 1)
 			{
 				VMService.DialogService.AlertOnUI(MessageType.Warning, "Rank already exists.");
 				return false;
