@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 Condition = selectedSpare.Condition,
                 Stock = selectedSpare.QuantityROB,
                 IsCritical = SelectedItem.IsCritical
-            }, NavigationContext);
+            }, NavigationContext) { VesselId = _request.VesselId, SourceTypeId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<AllocateSpareSource>(AllocateSpareSource.PlannedMaintenance), SourceId = _request.DefectWorkOrderId, OnReorderAction = RaiseCommandChanged };
         }
         #endregion
 
