@@ -202,11 +202,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     if (AssociationTypeId == EnumsHelper.GetKeyValue<VesselModuleAssociationType>(VesselModuleAssociationType.InsurancePolicy))
                     {
 
+                        var allowedItems = new List<DefectWorkBasketResponseViewModel>();
                         foreach (var item in selectedItems)
                         {
-                            // A defect linked to another claim is deselected after the alert. Note
-                            // that the callback runs once for each allowed item, with the whole
-                            // selection each time.
+                            // A defect linked to another claim is deselected after the alert. The
+                            // callback runs once, with the remaining selection.
                             if (!item.IsAlreadyLinked && MappedDefectsIds != null && MappedDefectsIds.Any() && MappedDefectsIds.Any(x => x.Equals(item.DwoId)))
                             {
                                 VMService.DialogService.Alert("Selected Defect is already linked with Other Insurance claim");
@@ -214,9 +214,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                                 item.IsSelected = false;
                             }
                             else
-                                RaiseSelectedItemsChanged(selectedItems.ToList());
+                                allowedItems.Add(item);
 
                         }
+                        RaiseSelectedItemsChanged(allowedItems);
                     }
                     else
                         RaiseSelectedItemsChanged(selectedItems.ToList());
