@@ -180,11 +180,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     if (_fileDetails == null)
                     {
                         _fileDetails = await GetDocManFileDetails();
-                        OpenFileByByteStream();
                     }
-                    else if (_fileDetails != null && !string.IsNullOrWhiteSpace(_fileDetails.Filetype) && _fileDetails.Filetype == ".url")
+                    if (_fileDetails != null && !string.IsNullOrWhiteSpace(_fileDetails.Filetype) && _fileDetails.Filetype == ".url")
                     {
                         Task result = ViewDocumentManagerURLAsync();
+                    }
+                    else
+                    {
+                        OpenFileByByteStream();
                     }
                 }
             }
@@ -435,6 +438,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public async Task DownloadDocument()
         {
             AddIsBusy();
+            try
+            {
             var documentPath = await DownloadDocumentAsync();
             if (string.IsNullOrWhiteSpace(documentPath) || !File.Exists(documentPath))
             {
@@ -445,7 +450,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 Process.Start(documentPath);
                 LogFileDownload();
             }
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         protected async Task<string> DownloadDocumentAsync()
         {
@@ -475,8 +484,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 // Canceled
             }
-            CleanupProgess();
-            RemoveIsBusy();
+            finally
+            {
+                CleanupProgess();
+                RemoveIsBusy();
+            }
             return documentPath;
         }
         private void CreateProgess()
