@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             : base(context)
         {
             // Not awaited: the user loads in the background, and until it arrives the folder check
-            // treats the user as unknown and allows access.
+            // treats the user as unknown and denies access to role-restricted folders.
             GetCurrentUser();
             // The token is scoped by ID, so only refresh messages meant for this instance reach
             // it. Cleanup unregisters it with the same token.
@@ -1142,12 +1142,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         private bool CheckLoggedInUserHasFolderSecurity()
         {
-            // With no mapped roles, or no known user or user roles, folder security defaults to
-            // allowed. Only when both the folder and the user have roles is a match required.
+            // With no mapped roles, folder security defaults to allowed. When the folder has roles,
+            // an unknown user or a user without roles is denied and otherwise a match is required.
             bool result = true;
             if (_selectedItemFolderMappedRoles != null && _selectedItemFolderMappedRoles.Any())
             {
                 IEnumerable<string> roleIds = _selectedItemFolderMappedRoles.Select(x => x.RoleIdentifier);
+                result = false;
                 if (_user != null && _user.Roles != null && _user.Roles.Any() && roleIds != null && roleIds.Any())
                 {
                     // Any single shared role is enough: a user holding roles A and B passes for a
