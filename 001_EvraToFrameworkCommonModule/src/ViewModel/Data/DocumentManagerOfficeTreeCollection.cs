@@ -42,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private List<OfficeDocManDirectoryResponse> _flatList;
         private string _parentId;
         private bool _loggedInUserHasFolderSecurity = false;
+        private List<string> _deleteDmIds;
 
         private SpecialisedObservableCollection<BreadcrumbItem> _breadcrumbItems;
         private OfficeDocManDirectoryResponseViewModel _selectedTreeNode;
@@ -847,6 +848,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             string message = GetDeleteFolderMessage(folderDetails, linkedModulesCount);
             var dialogParameters = this.GetDeleteFolderAlertDialogParameters(message);
 
+            _deleteDmIds = dmIds;
             dialogParameters.Closed = this.OnDeleteTreeFolderAlertClosed;
             this.VMService.DialogService.Confirm(dialogParameters);
         }
@@ -924,11 +926,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         private void OnDeleteTreeFolderAlertClosed(bool? shouldDelete)
         {
-            // When the dialog closes, the node that is selected at that moment is deleted, not the
-            // one that was captured when the delete was started.
-            if (shouldDelete == true && this._selectedTreeNode != null && !string.IsNullOrWhiteSpace(_selectedTreeNode.DmId))
+            // When the dialog closes, the folders captured when the delete was started are
+            // deleted, not the node that is selected at that moment.
+            if (shouldDelete == true && _deleteDmIds != null && _deleteDmIds.Any())
             {
-                DocumentManagerFolderFileActionRequest request = GetDocumentManagerFolderFileActionRequest(new List<string> { this._selectedTreeNode.DmId });
+                DocumentManagerFolderFileActionRequest request = GetDocumentManagerFolderFileActionRequest(_deleteDmIds);
                 _ = this.DeleteDocumentManagerFolderHierarchy(request, "Folder(s)/File(s) deleted successfully.", "Failed to delete Folder(s)/File(s).");
             }
         }
