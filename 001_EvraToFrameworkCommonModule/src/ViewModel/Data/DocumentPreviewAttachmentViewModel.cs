@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public DocumentPreviewAttachmentViewModel(INavigationContext context, DocumentPreviewRequest requestParamater, Action CloseOnCancelAction, Action CloseOnSaveAction)
             : base(context, CloseOnCancelAction, CloseOnSaveAction, requestParamater.Files, requestParamater, requestParamater.MaxUploadFileCountAllowed.GetValueOrDefault(), requestParamater.Files != null ? requestParamater.Files.Count : 0)
         {
-
+            _requestParameter = requestParamater;
         }
 
         #region Overrides
