@@ -107,10 +107,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             // Produces a name of the form "<form>_<short date> H-M-S", with "Report form" used
-            // when the cleaned name is blank. The short date follows the culture set above and may
-            // itself contain "/" characters.
+            // when the cleaned name is blank. The short date follows the culture set above, with
+            // any "/" characters replaced by "-".
             saveFileDialog.FileName = string.Format("{0}_{1} {2}-{3}-{4}",
-                string.IsNullOrWhiteSpace(formatName) ? "Report form" : formatName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                string.IsNullOrWhiteSpace(formatName) ? "Report form" : formatName, DateTime.Now.ToShortDateString().Replace("/", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             // The filter extension comes from the xlsx provider. Because the first format argument
             // is null, the description reads " Excel Files".
