@@ -855,9 +855,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             if (this.IsCalendarRangeBasedInterval())
             {
-                // Job records for a calendar range always use the month id and month bounds; week
-                // bounds are dropped.
-                var jobIntervalValue = this.GetIntervalType(EnumsHelper.GetKeyValue(Enumerations.CalendarIntervalTypes.Month), this._calendarRangeFrom, this._calendarRangeTo);
+                // Job records for a calendar range use month bounds when a month is set, otherwise
+                // week bounds.
+                var jobIntervalValue = this._calendarRangeFrom.HasValue
+                    ? this.GetIntervalType(EnumsHelper.GetKeyValue(Enumerations.CalendarIntervalTypes.Month), this._calendarRangeFrom, this._calendarRangeTo)
+                    : this.GetIntervalType(EnumsHelper.GetKeyValue(Enumerations.CalendarIntervalTypes.Week), this._fromWeek, this._toWeek);
                 jobIntervalValue.IsCalendarBased = true;
                 intervals.Add(jobIntervalValue);
             }
@@ -904,7 +906,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 intervals.Add(this.GetTaskIntervalType(EnumsHelper.GetKeyValue(Enumerations.CounterIntervalTypes.RunningHours), this._runningHoursFrom, this._runningHoursTo));
             }
 
-            // Unlike job intervals, task intervals fall back to week bounds when no month is set.
+            // Like job intervals, task intervals fall back to week bounds when no month is set.
             if (this.IsCalendarRangeBasedInterval())
             {
                 var interval1 = this._calendarRangeFrom.HasValue ? EnumsHelper.GetKeyValue(Enumerations.CalendarIntervalTypes.Month) : EnumsHelper.GetKeyValue(Enumerations.CalendarIntervalTypes.Week);
