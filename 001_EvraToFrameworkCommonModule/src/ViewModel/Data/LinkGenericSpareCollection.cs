@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 new MenuItem()
                 {
                     Label = "Delete Spare",
-                    Command = DeleteCommand,
+                    Command = DeleteSpareCommand,
                     Icon = new ResourceIcon("DeleteGeometry")
                 }
             };
