@@ -55,10 +55,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 // Newest FromDate first; null dates sort last under descending order.
                 this.AddRange(response.OrderByDescending<PortCallPendingAlertDetail, DateTime?>((Func<PortCallPendingAlertDetail, DateTime?>)(x => x.FromDate)).Select<PortCallPendingAlertDetail, PortCallPendingAlertDetailViewModel>((Func<PortCallPendingAlertDetail, PortCallPendingAlertDetailViewModel>)(x => new PortCallPendingAlertDetailViewModel(x, this.NavigationContext, false))));
-                // ActivitiesCount is only updated when rows come back, so an empty or cancelled
+                // ActivitiesCount is updated whenever a response comes back, so only a cancelled
                 // load keeps the previous count.
                 this._activitiesCount = response.Count;
             }
+            else if (response != null)
+                this._activitiesCount = 0;
             if (this._onRefreshComplete == null)
                 return;
             this._onRefreshComplete();
