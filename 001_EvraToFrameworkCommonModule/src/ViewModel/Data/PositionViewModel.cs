@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
 		public bool IswithinCharterTolerance {
 			get => this._iswithinCharterTolerance;
-		    set => this._iswithinCharterTolerance = value;
+		    set => this.Set(() => this.IswithinCharterTolerance, ref this._iswithinCharterTolerance, value);
 		}
 
 		public double SpeedReported =>  this._speedReported;
