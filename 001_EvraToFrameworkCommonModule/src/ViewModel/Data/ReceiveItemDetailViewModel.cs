@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 // The condition reduces to "not a component, or a replacement component": a
                 // component received as the same equipment skips every quantity check. The
                 // landed-quantity cap applies only when a landed quantity is present.
-                if (!(!IsComponent || IsReplacementComponent) || !IsComponent)
+                if (!IsComponent || IsReplacementComponent)
                 {
                     if (!ReceivedQuantity.HasValue)
                     {
