@@ -57,10 +57,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 {
                     // do nothing
                 }
-
-                // Busy is removed after the try block rather than in finally, so only cancellation
-                // is caught before it runs; any other exception skips it.
-                RemoveIsBusy();
+                finally
+                {
+                    // Busy is removed in finally, so it runs whether the call completes, is
+                    // cancelled or throws.
+                    RemoveIsBusy();
+                }
 
                 if (searchResponse != null && searchResponse.Result != null && searchResponse.Result.Any())
                 {
