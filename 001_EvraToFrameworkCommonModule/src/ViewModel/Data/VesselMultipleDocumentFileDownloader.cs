@@ -176,9 +176,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
 
             }
-
-            CleanupProgess();
-            RemoveIsBusy();
+            finally
+            {
+                CleanupProgess();
+                RemoveIsBusy();
+            }
 
             return documentPath;
         }
@@ -281,6 +283,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }
                 catch (OperationCanceledException)
                 {
+                }
+                catch (Exception)
+                {
+                    RemoveIsBusy();
+                    throw;
                 }
                 
             }
