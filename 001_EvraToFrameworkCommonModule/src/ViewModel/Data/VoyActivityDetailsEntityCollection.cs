@@ -154,13 +154,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
 
 
-            // A null or empty response adds nothing and leaves ActivitiesCount at its previous
-            // value.
+            // A null or empty response adds nothing and sets ActivitiesCount to zero.
             if (response != null && response.Any())
             {
                 this.AddRange(response.Select(x => new VoyActivityDetailsResponseViewModel(x, this.NavigationContext, false)));
-                this.ActivitiesCount = response.Count;
             }
+            this.ActivitiesCount = response != null ? response.Count : 0;
 
             // The callback runs after every refresh, including cancelled or empty ones, so the
             // owner can update its own state.
