@@ -261,10 +261,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             AddIsBusy();
             try
             {
-                // The four loads run concurrently, and each one swallows its own cancellation. A
-                // cancelled token therefore ends the wait quietly and leaves the fields partly
-                // filled, not thrown.
-                await Task.WhenAll(GetDefectDetail(_dwoId, token), GetRequisitionDetail(_dwoId, token), GetSparePartList(_dwoId, token), GetSystemAreaPath(token));
+                // The loads run concurrently, except the system area path, which waits for the
+                // defect detail. Each one swallows its own cancellation. A cancelled token
+                // therefore ends the wait quietly and leaves the fields partly filled, not thrown.
+                var defectDetailTask = GetDefectDetail(_dwoId, token);
+                await Task.WhenAll(defectDetailTask, GetRequisitionDetail(_dwoId, token), GetSparePartList(_dwoId, token), GetSystemAreaPathAfter(defectDetailTask, token));
             }
             finally
             {
@@ -482,7 +483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                                                            { "ParentComponentIdKey", ListEntity.SelectedCategoryComponent?.ParentComponentId },
                                                            { "IsViewMode", false },
                                                            { "DefectWorkOrderId", _dwoId },
-                                                           { "SharedObject", SharedObject.Entity }
+                                                           { "SharedObject", SharedObject?.Entity }
                                                        };
                 VMService.ModuleNavigationService.Common.NavigateToDefectRequiredSparesView(NavigationContext, paramters);
             }
@@ -507,6 +508,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         #endregion Public Methods
 
         #region Private Methods
+
+        /// <summary>
+        /// Gets the system area path once the defect detail load has finished.
+        /// </summary>
+        private async Task GetSystemAreaPathAfter(Task defectDetailTask, CancellationToken token)
+        {
+            await defectDetailTask;
+            await GetSystemAreaPath(token);
+        }
 
         /// <summary>
         /// Gets the system area path.
@@ -556,8 +566,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     // After the descending sort by Index, LastOrDefault picks the entry with the
                     // lowest Index.
                     componentHierarchy = componentHierarchy.OrderByDescending(x => x.Index).ToList();
-                    // The note is built only when the defect detail loaded, but it runs in
-                    // parallel with that load. If this call finishes first, the note is skipped.
+                    // The note is built only when the defect detail loaded. GetDetails starts
+                    // this call after that load has finished.
                     if (SharedObject != null)
                     {
                         var component = componentHierarchy.LastOrDefault();
