@@ -39,6 +39,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         private string _vesselId;
 
+        private EvraTo.Contracts.Custom.Common.DefectWorkOrderDetailRequest _defectsRequest;
+
         private CultureInfo _cultureToRestore;
 
         private DateTime? _fromDate;
@@ -218,11 +220,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         private void InitialiseDefectList()
         {
-            // The collection is created once per view model and reused on later refreshes. Later
-            // navigations do not replace the request it was built with.
-            if (Defects == null)
+            // The collection is created once per request and reused on later refreshes with the
+            // same request. A navigation with a different request rebuilds it.
+            if (Defects == null || !ReferenceEquals(_defectsRequest, _request))
             {
+                if (Defects != null)
+                {
+                    Defects.Cleanup();
+                }
                 Defects = new DefectWorkOrderDetailEntityCollection(NavigationContext, _request);
+                _defectsRequest = _request;
             }
             Defects.Refresh();
         }
@@ -259,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             var saveFileDialog = new SaveFileDialog()
             {
-                FileName = string.Format("Defects_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Defects_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace('/', '-').Replace('\\', '-'), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
             if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
