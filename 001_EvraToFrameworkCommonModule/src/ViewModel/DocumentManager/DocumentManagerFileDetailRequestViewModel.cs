@@ -629,10 +629,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                         {
                             tag.Tag = item;
                         }
-                        // Only records without a DmtId are added, which covers new records and any
-                        // existing one that never received an id; such an existing record is
-                        // already in the list, so it is added a second time.
-                        if (String.IsNullOrWhiteSpace(tag.DmtId))
+                        // Only records without a DmtId are added, which covers new records; an
+                        // existing one that never received an id is already in the list, so it is
+                        // not added again.
+                        if (String.IsNullOrWhiteSpace(tag.DmtId) && !Entity.FileTags.Contains(tag))
                         {
                             Entity.FileTags.Add(tag);
                         }
