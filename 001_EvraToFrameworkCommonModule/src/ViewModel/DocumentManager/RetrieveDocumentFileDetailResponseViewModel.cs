@@ -1045,8 +1045,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
 		/// <summary>
 		/// Raises the outer busy callback and adds the local busy state before the viewer opens,
-		/// and removes them after it. The removal is not in a finally block, so if
-		/// OpenDocumentViewer throws, both stay set.
+		/// and removes them after it. The removal is in a finally block, so both are cleared
+		/// even if OpenDocumentViewer throws.
 		/// </summary>
 		private async Task ViewFileAsync()
 		{
@@ -1065,9 +1065,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 				DatId = this.DatId
 			};
 			DocumentFileOpener fileOpener = new DocumentFileOpener(this.NavigationContext, fileDetails);
-			await fileOpener.OpenDocumentViewer();
-			RemoveIsBusy();
-			RaiseOnRemoveIsBusyCalled();
+			try
+			{
+				await fileOpener.OpenDocumentViewer();
+			}
+			finally
+			{
+				RemoveIsBusy();
+				RaiseOnRemoveIsBusyCalled();
+			}
 		}
 
 		private void RaiseOnAddIsBusyCalled()
