@@ -112,6 +112,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 }
 
             }
+            else
+            {
+                RemoveIsBusy();
+            }
             // This runs even when _request is null or the call was cancelled, so the flag matches
             // whatever items are currently held.
             UpdateIsControlledFolderFlag();
