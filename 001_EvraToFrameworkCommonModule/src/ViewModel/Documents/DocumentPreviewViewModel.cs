@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
         /// </summary>
         void OnDocumentPreviewViewModelClosed(object sender, EventArgs e)
         {
-            if (this._request.CloseOnCancelAction != null)
+            if (this._request != null && this._request.CloseOnCancelAction != null)
             {
                 this._request.CloseOnCancelAction();
             }
