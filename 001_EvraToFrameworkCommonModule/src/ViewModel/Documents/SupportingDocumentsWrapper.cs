@@ -316,6 +316,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
                     }
                     catch (OperationCanceledException)
                     { }
+                    catch (Exception)
+                    {
+                        response = null;
+                    }
                 }
                 if (response != null)
                 {
