@@ -77,8 +77,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             if (!string.IsNullOrWhiteSpace(_localFilePath) && System.IO.File.Exists(_localFilePath))
             {
                 TxtFormatProvider provider = null;
-                // FileShare.None makes the open fail while another process has the file open.
-                using (var fileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.None))
+                // FileShare.ReadWrite lets the open succeed while another process has the file open.
+                using (var fileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (var ms = new MemoryStream())
                     {
