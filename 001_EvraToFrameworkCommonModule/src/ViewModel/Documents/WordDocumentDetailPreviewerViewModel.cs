@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
         {
             if (!string.IsNullOrWhiteSpace(_localFilePath) && System.IO.File.Exists(_localFilePath))
             {
-                using (var fileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.None))
+                using (var fileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (var ms = new MemoryStream())
                     {
