@@ -570,9 +570,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 			{
 				if (latestEntity.AttributesList != null)
 				{
-					SelectedFormGroups = new List<EFormMaintainerAttributeDetailResponse>();
 					// Keeps only attributes of the Main type whose bit value is set.
-					SelectedFormGroups.AddRange(latestEntity.AttributesList.Where(x => x.VlkIdAttributeType == EnumsHelper.GetKeyValue(EFormAttributeEnum.Main) && x.EtaAttributeValueBit));
+					SelectedFormGroups = new List<EFormMaintainerAttributeDetailResponse>(latestEntity.AttributesList.Where(x => x.VlkIdAttributeType == EnumsHelper.GetKeyValue(EFormAttributeEnum.Main) && x.EtaAttributeValueBit));
 				}
 			}
 		}
