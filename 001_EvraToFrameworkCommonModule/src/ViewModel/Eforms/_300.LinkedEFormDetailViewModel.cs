@@ -112,6 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 			{
 				// Loaded rows get no OnMappingChange callback, unlike newly mapped rows, so
 				// changes to them do not refresh the count.
+				this.Clear();
 				AddRange(response.Select(x => new LinkedEFormDetailViewModel(x, NavigationContext, false) { VesselId = _vesselId, UserDetail = _user }));
 			}
 			// Runs even when nothing was returned, so the count resets to 0 for an empty
