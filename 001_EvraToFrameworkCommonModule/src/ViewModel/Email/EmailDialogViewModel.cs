@@ -335,6 +335,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Email
             // invalid address stops the send.
             if (Validate())
             {
+                AddToSearchTextToToRecipients();
                 AddIsBusy();
                 var emailMessage = GetMessageInstance();
                 // The mail service call runs off the UI thread. The await resumes here, so the
