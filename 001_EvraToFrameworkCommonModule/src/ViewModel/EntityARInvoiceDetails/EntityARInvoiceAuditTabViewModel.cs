@@ -177,11 +177,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             // the xlsx extension.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
-            // The busy flag covers only the download call; if that call throws, RemoveIsBusy is
-            // not reached.
+            // The busy flag covers only the download call and is cleared even if that call throws.
             this.AddIsBusy();
-            string path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            this.RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                this.VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // An empty path means nothing was saved, so no success message is shown and no file is
             // opened.
@@ -305,6 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                 // A fresh token for the second call; the token from the lookup is released here.
                 this.ReleaseCurrentCancelationToken();
                 var token1 = this.CreateCurrentCancelationToken();
+                _reportRequestId = null;
 
            
 
