@@ -63,8 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         }
 
         /// <summary>
-        /// Read-only; set once in Refresh and raised by hand, so the UI only sees it after a header
-        /// with a positive discount loads.
+        /// Read-only; set in Refresh on every header load and raised by hand.
         /// </summary>
         public decimal DiscountPercent
         {
@@ -331,8 +330,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
 
                     if (InvoiceHeader != null)
                     {
-                        // A zero or missing discount leaves DiscountPercent and
-                        // IsApplicableForDiscount at their last values.
+                        // A zero or missing discount resets DiscountPercent and
+                        // IsApplicableForDiscount.
                         if (InvoiceHeader.Amount != null && InvoiceHeader.DiscountAmount != null && InvoiceHeader.DiscountAmount > decimal.Zero)
                         {
                             // The result is the share of the amount left after discount, not the
@@ -343,6 +342,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                             this.RaisePropertyChanged(() => this.DiscountPercent);
 
                             _isApplicableForDiscount = true;
+                            this.RaisePropertyChanged(() => this.IsApplicableForDiscount);
+                        }
+                        else
+                        {
+                            this._discountPercent = decimal.Zero;
+                            this.RaisePropertyChanged(() => this.DiscountPercent);
+
+                            _isApplicableForDiscount = false;
                             this.RaisePropertyChanged(() => this.IsApplicableForDiscount);
                         }
                         _gltVoucher = "AUTO";
@@ -484,9 +491,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                 catch (OperationCanceledException)
                 {
                 }
-                // Not in a finally block: an exception other than cancellation skips this and
-                // leaves the busy count raised.
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
