@@ -59,6 +59,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         /// Print Reply 
         /// </summary>
         private RelayCommand _printCommand;
+
+        /// <summary>
+        /// Cancellation for the print in progress, kept apart from the memo load
+        /// </summary>
+        private CancellationTokenSource _printCancellation;
         #endregion
 
         #region Properties
@@ -260,6 +265,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                 // Cancels any earlier load still running so a slow older response cannot overwrite
                 // memos for a newer invoice.
                 ReleaseCurrentCancelationToken();
+                if (_printCancellation != null)
+                {
+                    _printCancellation.Cancel();
+                }
                 var token = CreateCurrentCancelationToken();
 
                 //Filling the grid if parameter is not null
@@ -303,14 +312,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                     else
                     {
                         InvoiceMemoDetail.IsEnabled = false;
-                        InvoiceMemoDetail.IsVisible = false;
+                        IsMemoDetailVisible = false;
                     }
 
                 }
                 else
                 {
                     InvoiceMemoDetail.IsEnabled = false;
-                    InvoiceMemoDetail.IsVisible = false;
+                    IsMemoDetailVisible = false;
                 }
             }
             catch (OperationCanceledException) { }
@@ -340,10 +349,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         {
             ReportLight reportRequest = null;
             AddIsBusy();
-            // Printing shares the tab's cancellation token, so starting a print cancels any memo
-            // load still in flight, and a refresh cancels a pending print.
-            ReleaseCurrentCancelationToken();
-            var token = CreateCurrentCancelationToken();
+            // Printing uses its own cancellation token, so starting a print leaves any memo load
+            // still in flight running, and a refresh cancels a pending print.
+            if (_printCancellation != null)
+            {
+                _printCancellation.Cancel();
+            }
+            _printCancellation = new CancellationTokenSource();
+            var token = _printCancellation.Token;
             try
             {
                 reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(EnumsHelper.GetKeyValue(ReportMaster.FinanceEntityARSalesInvoiceMemoReport), token);
@@ -383,10 +396,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
 
                 AddIsBusy();
 
-                // A fresh token is taken because the earlier one was released above; token1 only
-                // covers the queueing call.
-                ReleaseCurrentCancelationToken();
-                var token1 = CreateCurrentCancelationToken();
+                // The print token also covers the queueing call.
+                var token1 = token;
                 try
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token1);
@@ -460,6 +471,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             {
                 _invoiceMemoDetail.Cleanup();
                 _invoiceMemoDetail = null;
+            }
+
+            if (_printCancellation != null)
+            {
+                _printCancellation.Cancel();
+                _printCancellation = null;
             }
 
             _createMemoCommand = null;
