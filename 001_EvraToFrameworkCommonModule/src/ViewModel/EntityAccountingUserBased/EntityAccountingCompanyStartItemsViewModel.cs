@@ -171,6 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
                     {
                         isFromAP = (bool)inputParameter["IsFromAP"];
                     }
+                    _isFromInvOp = false;
                     if (inputParameter.ContainsKey("IsFromInvOp"))
                     {
                         _isFromInvOp = (bool)inputParameter["IsFromInvOp"];
@@ -323,6 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
                     // The pending selection is used once, whether or not this page contained it.
                     // Later pages and refreshes then keep the user's own choice.
                     _selectedCoy = null;
+                    _parameterFromAP = null;
                 }
                 else
                 {
