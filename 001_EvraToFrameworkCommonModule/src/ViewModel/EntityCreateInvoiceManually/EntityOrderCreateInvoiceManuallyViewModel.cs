@@ -237,10 +237,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
         public decimal? Tax4
         {
             get { return _tax4; }
-            // Unlike the other tax setters, this one neither marks the screen dirty nor
-            // recalculates TotalAmount, so a Tax4 change shows up in the total only after another
-            // amount changes.
-            set { Set(() => Tax4, ref _tax4, value); }
+            // Like the other tax setters, this one marks the screen dirty and recalculates
+            // TotalAmount.
+            set
+            {
+                if (Set(() => Tax4, ref _tax4, value))
+                {
+                    AddIsDirty();
+                    OnTaxGoodsFreightChange();
+                }
+            }
         }
         public string InvoiceNumber
         {
@@ -339,14 +345,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                     if (items.ContainsKey("SuuplierReferenceNumber"))
                         _invoiceNumber = (string)items["SuuplierReferenceNumber"];
                     RaisePropertyChanged(() => InvoiceNumber);
-                    // For a freight order the same amount is put into both Freight and GoodsValue,
-                    // so TotalAmount counts it twice.
+                    // For a freight order the amount is put into Freight only, so TotalAmount
+                    // counts it once.
                     if (items.ContainsKey("IsFreightOrder"))
                     {
                         if (items.ContainsKey("Amount"))
                         {     
                             Freight = (decimal?)items["Amount"];
-                            GoodsValue= (decimal?)items["Amount"];
+                            GoodsValue = null;
                         }
                     }
                     else
@@ -491,9 +497,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                 CreditDays = companyPaymentTerm != null && (companyPaymentTerm.LocationCode == "GLAS" || companyPaymentTerm.LocationCode == null) ? companyPaymentTerm.CreditDays : null;
             }
             catch (OperationCanceledException) { }
-            // RemoveIsBusy sits outside a finally block, so an exception other than cancellation
-            // skips it and leaves the busy count raised.
-            RemoveIsBusy();
+            // RemoveIsBusy sits in a finally block, so any exception still lowers the busy count.
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void OpenFile()
@@ -737,8 +745,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
                         CreateInvoiceOrderDetails = await VMService.DataService.PurchasingDataserviceAPI.GetEntityOrderDetailsToCreateInvoice(request, cancelToken);
                     }
-                    catch (OperationCanceledException) { }
-                    // An order that comes back null (including when the fetch was cancelled) or
+                    catch (OperationCanceledException)
+                    {
+                        RemoveIsBusy();
+                        return;
+                    }
+                    // An order that comes back null or
                     // whose status is Accrued or Closed is rejected. The second Reset clears any
                     // details that were partly loaded, so nothing can be entered against that
                     // order.
