@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             }
             if (SelectedItems != null && SelectedItems.Any())
             {
-                foreach (var item in SelectedItems.OfType<EntityPORecoveryDetailWrapperViewModel>())
+                foreach (var item in SelectedItems.OfType<EntityPORecoveryDetailWrapperViewModel>().ToList())
                 {
                     // Lines with an ErdId already exist in storage, so they are only flagged as
                     // deleted.
@@ -189,9 +189,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                     }
                     else
                     {
-                        // Removes every selected line at once, including saved ones that were just
-                        // flagged, while the same selection is being iterated.
-                        this.RemoveRange(SelectedItems.OfType<EntityPORecoveryDetailWrapperViewModel>());
+                        // Lines not yet saved are removed outright.
+                        this.RemoveRange(new List<EntityPORecoveryDetailWrapperViewModel> { item });
                     }
                 }
                 // Allows the following item validation to pass even when lines are incomplete.
