@@ -176,6 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             {
                 // Set returns false when the value is unchanged. Reselecting the same type
                 // therefore keeps the existing company lookup and its selection.
+                var previousCompanyType = _selectedCompanyType;
                 if (Set(() => SelectedCompanyType, ref _selectedCompanyType, value))
                 {
                     //Creating lookup with new params
@@ -195,6 +196,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                                                 FetchAPValid = true,
                                                 FetchOnlyActivatedAccountingCompanies = true
                                             }, CompanyLookup_SelectedItemChanged,false);
+                        if (previousCompanyType != null)
+                        {
+                            CompanyLookup_SelectedItemChanged(null);
+                        }
                     }
                 }
             }
@@ -658,65 +663,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
         /// <summary>
         /// IsAuxMandatoryDetailsMissing is only ever ORed toward true in these rules. Once one
-        /// required code is found empty, every rule returns an error until something else resets
-        /// the flag.
+        /// required code is found empty, the flag stays true until something else resets it; each
+        /// rule reports an error only for its own empty required code.
         /// </summary>
         private void AddAuxiliaryValidationRules()
         {
             AddPropertyValidation(() => IndVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.Vessel) : null;
+                return AuxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel) ? AuxiliaryLookups.GetValidationError(Auxiliary.Vessel) : null;
             });
             AddPropertyValidation(() => IndAuxGen1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.General1) : null;
+                return AuxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1) ? AuxiliaryLookups.GetValidationError(Auxiliary.General1) : null;
             });
             AddPropertyValidation(() => IndAuxgen2, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.General2) : null;
+                return AuxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2) ? AuxiliaryLookups.GetValidationError(Auxiliary.General2) : null;
             });
             AddPropertyValidation(() => IndAuxgen3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.General3) : null;
+                return AuxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3) ? AuxiliaryLookups.GetValidationError(Auxiliary.General3) : null;
             });
             AddPropertyValidation(() => IndAuxVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.VesselMgmt) : null;
+                return AuxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel) ? AuxiliaryLookups.GetValidationError(Auxiliary.VesselMgmt) : null;
             });
             AddPropertyValidation(() => IndSeasonal, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.Seasonal) : null;
+                return AuxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal) ? AuxiliaryLookups.GetValidationError(Auxiliary.Seasonal) : null;
             });
             AddPropertyValidation(() => IndNationality, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.Nationality) : null;
+                return AuxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality) ? AuxiliaryLookups.GetValidationError(Auxiliary.Nationality) : null;
             });
             AddPropertyValidation(() => IndRank, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.Rank) : null;
+                return AuxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank) ? AuxiliaryLookups.GetValidationError(Auxiliary.Rank) : null;
             });
             AddPropertyValidation(() => AuoShortCode, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
+                return AuxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode) ? AuxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
             });
             AddPropertyValidation(() => IndHfmc1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.HFMC1) : null;
+                return AuxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1) ? AuxiliaryLookups.GetValidationError(Auxiliary.HFMC1) : null;
             });
             AddPropertyValidation(() => IndHfmc3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (AuxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3));
-                return IsAuxMandatoryDetailsMissing ? AuxiliaryLookups.GetValidationError(Auxiliary.HFMC3) : null;
+                return AuxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3) ? AuxiliaryLookups.GetValidationError(Auxiliary.HFMC3) : null;
             });
         }
 
