@@ -96,10 +96,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityFilters
 
 			if(entity.Children != null && entity.Children.Any())
 			{
-				// Children are built recursively through the constructor without the navigation
-				// flag, so accounting companies nested anywhere in the tree also select
-				// themselves.
-				var items = entity.Children.Select(x => new EntityCompanyFilterItem(NavigationContext, this, x)).ToList();
+				// Children are built recursively through the constructor with the same navigation
+				// flag, so accounting companies nested anywhere in the tree follow this node's
+				// selection rule.
+				var items = entity.Children.Select(x => new EntityCompanyFilterItem(NavigationContext, this, x, fromNavigation)).ToList();
 				Items.AddRange(items);
 
 				_isLoaded = true;
