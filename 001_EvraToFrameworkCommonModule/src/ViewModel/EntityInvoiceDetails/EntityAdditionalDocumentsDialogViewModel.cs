@@ -44,8 +44,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         }
 
         /// <summary>
-        /// The list is replaced only when the service returns rows, so an empty or cancelled result
-        /// leaves the previously shown documents in place.
+        /// The list is replaced whenever the service returns a result, even an empty one, so only a
+        /// cancelled call leaves the previously shown documents in place.
         /// </summary>
         private async Task GetAdditionalCloudDocsByInhId(string inhId)
         {
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                 RemoveIsBusy();
             }
 
-            if (result != null && result.Any())
+            if (result != null)
             {
                 // A fresh collection is assigned rather than cleared so the binding gets one
                 // property change instead of one per item.
