@@ -25,8 +25,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
     partial class EntityInvoiceAuditTabViewModel : TabItemViewModel<EntityInvoiceHeader>
     {
         /// <summary>
-        /// Kept as a field, so a value from an earlier successful print stays set and is checked
-        /// again by later prints.
+        /// Kept as a field and cleared at the start of each print, so only the id from the
+        /// current print is checked.
         /// </summary>
         private string _reportRequestId;
         private List<InvoiceAuditLogDetailWrapperViewModel> _auditLogslist;
@@ -148,6 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         private bool CanClearFilters(VGridView dataGrid) => AuditLogsList != null && AuditLogsList.Any();
         private async Task PrintAsync()
         {
+            _reportRequestId = null;
             this.AddIsBusy();
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
@@ -188,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                 this.RemoveIsBusy();
 
                 // Runs in finally, so a cancelled request still reaches this check and shows the
-                // error unless an earlier print left the id set.
+                // error.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                     this.VMService.DialogService.AlertOnUI(MessageType.Warning, "Error occurred while generating report, please try again later.");
                 else
@@ -243,9 +244,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             // The extension comes from the provider, giving a name such as "Entity Invoice Audit
             // Logs Report.xlsx".
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
+            string path = null;
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Error occurred while exporting, please try again later.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(path))
             {
