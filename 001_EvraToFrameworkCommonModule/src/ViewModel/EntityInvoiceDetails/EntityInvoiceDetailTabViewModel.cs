@@ -868,8 +868,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                     }
                 }
                 catch (OperationCanceledException) { }
-
-                RemoveIsBusy();
+                finally { RemoveIsBusy(); }
             }
         }
 
@@ -950,16 +949,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                         EttId = remittanceDocId,
                         EtxId = "GLAS00000020"
                     }, null, GetCurrentCancellationToken());
+
+                    if (!string.IsNullOrWhiteSpace(path))
+                    {
+                        Process.Start(path);
+                    }
                 }
                 catch (OperationCanceledException) { }
-
-                if (!string.IsNullOrWhiteSpace(path))
+                finally
                 {
-                    Process.Start(path);
+                    // The busy count is removed after the file has been handed to Process.Start,
+                    // or when the download or the open fails.
+                    RemoveIsBusy();
                 }
-
-                // The busy count is removed only after the file has been handed to Process.Start.
-                RemoveIsBusy();
             }
         }
 
