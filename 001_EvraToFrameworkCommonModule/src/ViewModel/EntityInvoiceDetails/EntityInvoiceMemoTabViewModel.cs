@@ -359,9 +359,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                 {
                     // The two loads run side by side on the same token, so a newer Refresh cancels
                     // both.
-                    await Task.WhenAll(
-                      GetInvoiceMemoList(parameter.InvoiceHeaderId, token),
-                      GetAccouingCompanyInfo(parameter.AccountingCompanyID, token));
+                    try
+                    {
+                        await Task.WhenAll(
+                          GetInvoiceMemoList(parameter.InvoiceHeaderId, token),
+                          GetAccouingCompanyInfo(parameter.AccountingCompanyID, token));
+                    }
+                    catch (Exception)
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Danger, "Error occurred while loading memos, please try again later.");
+                    }
 
                 }
                 RaiseCommandChanges();
