@@ -166,6 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                     _createMemoView.Entity.Message = _createMemoView.Entity.Message.Trim();
                     _createMemoView.Entity.Title = _createMemoView.Entity.Title.Trim();
 
+                    var failed = false;
                     AddIsBusy();
                     try
                     {
@@ -199,20 +200,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                             VMService.DialogService.AlertOnUI(MessageType.Information, "Memo created successfully.");
                         }
                         else
+                        {
+                            failed = true;
                             VMService.DialogService.AlertOnUI(MessageType.Error, "Memo creation failed.");
+                        }
                     }
                     catch (OperationCanceledException)
                     {
 
                     }
-                    // This is reached on success, failure and cancellation alike; any other
-                    // exception skips it and leaves the busy count raised.
-                    RemoveIsBusy();
+                    catch (Exception)
+                    {
+                        failed = true;
+                        VMService.DialogService.AlertOnUI(MessageType.Error, "Memo creation failed.");
+                    }
+                    finally
+                    {
+                        // This is reached on success, failure, cancellation and any other
+                        // exception alike.
+                        RemoveIsBusy();
+                    }
 
-                    // The same string serves as both message and token, so only listeners
-                    // registered with that token receive it.
-                    Messenger.Default.Send("RefreshEntityMemo", "RefreshEntityMemo");
-                    CloseAfterSave();
+                    if (!failed)
+                    {
+                        // The same string serves as both message and token, so only listeners
+                        // registered with that token receive it.
+                        Messenger.Default.Send("RefreshEntityMemo", "RefreshEntityMemo");
+                        CloseAfterSave();
+                    }
 
                 }
             }
