@@ -338,7 +338,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                         // raised by hand so the view shows the choice.
                         MemoTypeList = new SpecialisedObservableCollection<MemoNoteTypeResponse>(result.Where(x => x.MntId == EnumsHelper.GetKeyValue(MemoNoteTypeEnum.Reply)));
                         _selectedMemoNoteType = MemoTypeList.FirstOrDefault();
-                        Entity.MemoNoteTypeId = _selectedMemoNoteType.MntId;
+                        if (_selectedMemoNoteType != null)
+                        {
+                            Entity.MemoNoteTypeId = _selectedMemoNoteType.MntId;
+                        }
                         RaisePropertyChanged(() => SelectedMemoNoteType);
                     }
                     else
@@ -370,6 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                     // This is written before the lookup is reset, so the lookup's selection
                     // callback finds details already null.
                     SelectedRecipientDetails = null;
+                    Entity.ToCompanyId = null;
                     UsersLookup.SelectedItem = null;
                 }
                 else
@@ -418,11 +422,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
                         if (SelectedRecipient.Value == MemoRecipientType.Supplier || SelectedRecipient.Value == MemoRecipientType.Customer)
                         {
                             Entity.ToCompanyId = SelectedRecipientDetails.ExternalUserId;
+                            Entity.ToUserId = null;
                             Entity.AlternateToUserName = SelectedRecipientDetails.CompanyName;
                         }
                         else
                         {
                             Entity.ToUserId = SelectedRecipientDetails.UserId;
+                            Entity.ToCompanyId = null;
                             Entity.AlternateToUserName = SelectedRecipientDetails.UserName;
                         }
 
