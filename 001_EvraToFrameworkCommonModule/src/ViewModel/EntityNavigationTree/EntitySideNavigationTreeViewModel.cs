@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
         /// <summary>
         /// Looks for the target (path[0]) among the children of childToExpand. If it is not there,
         /// the method moves to the child matching path[index] and recurses. It stops once index
-        /// reaches the last path position.
+        /// reaches the target's path position.
         /// </summary>
         public void SelectByMenuItem(EntityCompanyFilterItem childToExpand, List<FilterItemTree<UserMenuItem>> path, int index)
         {
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                 child1.IsSelected = true;
                 SendNavigationParamerter(child1.Entity);
             }
-            else if ((path.Count - 1) > index)
+            else if (index > 0)
             {
                 var nextChildToExpand = childToExpand.Items.Where(item =>
                         item.Entity.Identifier == path[index].Entity.Identifier
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                 {
                     (nextChildToExpand as EntityCompanyFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
                 }
-                SelectByMenuItem((nextChildToExpand as EntityCompanyFilterItem), path, index + 1);
+                SelectByMenuItem((nextChildToExpand as EntityCompanyFilterItem), path, index - 1);
             }
 
         }
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                     },
                    GetCurrentCancellationToken());
             }
-            catch (OperationCanceledException)
+            catch (Exception)
             {
 
             }
