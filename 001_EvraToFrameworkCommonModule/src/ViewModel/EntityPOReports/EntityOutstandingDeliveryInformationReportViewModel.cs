@@ -230,6 +230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             // fresh cancellation token.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 // The Excel format has its own report definition; PDF and Word share the other
@@ -271,8 +272,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             }
             finally
             {
-                // The final alert depends only on _reportRequestId; the field keeps its value from
-                // any earlier successful print.
+                // The final alert depends only on _reportRequestId; the field is cleared at the
+                // start of each print.
                 RemoveIsBusy();
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
