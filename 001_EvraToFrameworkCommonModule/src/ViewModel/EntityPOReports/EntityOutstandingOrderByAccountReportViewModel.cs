@@ -159,6 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
         {
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
 
             try
