@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
                 // This balances the AddIsBusy made before the queue call, which the finally block
-                // in PrintAsync also releases.
+                // in PrintAsync releases only when no request was queued.
                 RemoveIsBusy();
 
                 if (reportResponse.IsSuccess)
@@ -136,6 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             ReleaseCurrentCancelationToken();
 
             var token = CreateCurrentCancelationToken();
+            var holdsBusy = true;
 
             ReportLight reportRequest;
 
@@ -145,6 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(IsExcel ? EnumsHelper.GetKeyValue(ReportMaster.PurchasingEntityStoredOrdersExcelReport) : EnumsHelper.GetKeyValue(ReportMaster.PurchasingEntityStoredOrdersReport), token);
 
                 RemoveIsBusy();
+                holdsBusy = false;
 
                 if (reportRequest != null)
                 {
@@ -164,9 +166,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                     }
 
                     AddIsBusy();
+                    holdsBusy = true;
                     // The same token serves both calls, so a single cancellation stops the lookup
                     // or the queueing, whichever is running.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
+                    holdsBusy = string.IsNullOrWhiteSpace(_reportRequestId);
                 }
                 else
                 {
@@ -181,7 +185,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             {
                 // On a clean run this leaves the screen busy until ReportCreated removes the count
                 // matched with the AddIsBusy above.
-                RemoveIsBusy();
+                if (holdsBusy)
+                {
+                    RemoveIsBusy();
+                }
 
                 // This runs after the "No details found" and cancel paths too, so they also show
                 // the error, unless an earlier request id is still stored, which makes them show
