@@ -234,6 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
         private async Task PrintAsync()
         {
             AddIsBusy();
+            var isBusyHeld = true;
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
 
@@ -251,6 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 // Busy ends after the definition is fetched and starts again just before the
                 // request is queued.
                 RemoveIsBusy();
+                isBusyHeld = false;
                 if (reportRequest != null)
                 {
                     // Excel takes precedence, then PDF. Anything else falls through to Word.
@@ -289,11 +291,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                     }
 
                     AddIsBusy();
+                    isBusyHeld = true;
 
                     // Stored so ReportCreated can match the later queue response and end the busy
                     // state.
                     _reportRequestId =
                         await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
+                    isBusyHeld = string.IsNullOrWhiteSpace(_reportRequestId);
                 }
                 else
                 {
@@ -307,7 +311,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             {
                 // Whether the run succeeded, failed or was cancelled, the message depends only on
                 // whether a request id is stored.
-                RemoveIsBusy();
+                if (isBusyHeld)
+                    RemoveIsBusy();
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error,
