@@ -28,8 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
         #region Fields
 
         /// <summary>
-        /// Stays set after a successful request; a later failed call returns a fresh value that
-        /// overwrites it.
+        /// Cleared before each queue call and set from that call's result.
         /// </summary>
         private string _reportRequestId;
         public AccountingCompanyLookupControlViewModel _accountingCompanyLookup;
@@ -243,6 +242,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 // cancelled separately.
                 this.ReleaseCurrentCancelationToken();
                 CancellationToken token1 = this.CreateCurrentCancelationToken();
+                _reportRequestId = null;
                 try
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token1);
