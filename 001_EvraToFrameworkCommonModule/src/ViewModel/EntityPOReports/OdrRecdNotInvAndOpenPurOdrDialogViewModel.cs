@@ -238,6 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 this.ReleaseCurrentCancelationToken();
                 // A separate token so cancelling the lookup does not affect the queue request.
                 CancellationToken token1 = this.CreateCurrentCancelationToken();
+                _reportRequestId = null;
                 try
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token1);
