@@ -1046,9 +1046,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         {
             get
             {
-                // IsNextPositionAvailable is nullable, and .Value throws InvalidOperationException
-                // when it is null. That includes the case where Entity is null.
-                return (IsNextPositionAvailable.Value) ? EvraTo.Framework.Common.Model.KPI.Good : EvraTo.Framework.Common.Model.KPI.Low;
+                // IsNextPositionAvailable is nullable. A null value, including the case where
+                // Entity is null, is treated as false.
+                return (IsNextPositionAvailable == true) ? EvraTo.Framework.Common.Model.KPI.Good : EvraTo.Framework.Common.Model.KPI.Low;
             }
         }
 
