@@ -243,12 +243,12 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             if (Children != null && Children.Any())
             {
                 // Each child takes its own children from the same flat list, so any depth is built
-                // from one list. A null list here throws because Where has no null check.
+                // from one list.
                 Children.ToList().ForEach(child =>
                 {
                     // Grouping is passed as false so that only the top call gathers parentless
                     // items.
-                    child.AddChildren(items.Where(item => item.IdaParent == child.IadId).ToList(), false);
+                    child.AddChildren(items, false);
                 });
             }
         }
