@@ -201,14 +201,14 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
 
             if (Children != null && Children.Any())
             {
-                // Recursion passes only each child's own items and never re-enables grouping.
-                // ToList takes a snapshot, so the collection is not changed while it is being
-                // enumerated. If items is null but Children is not empty, the Where call throws.
+                // Recursion passes the whole list, from which each child takes its own items, and
+                // never re-enables grouping. ToList takes a snapshot, so the collection is not
+                // changed while it is being enumerated.
                 Children.ToList().ForEach(child =>
                 {
                     // An item that names itself, or that forms a parent loop, would recurse
                     // without end.
-                    child.AddChildren(items.Where(item => item.IdaParent == child.IadId).ToList());
+                    child.AddChildren(items);
                 });
             }
         }
