@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.Children.ToList()
                     .ForEach(child =>
                     {
-                        child.AddChildren(items.Where(a => a.ParentIadId == child.IadId).ToList());
+                        child.AddChildren(items);
                         child.RootCauseAnswerChanged = RaiseRootCauseAnswerChanged;
                     });
             }
