@@ -346,13 +346,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         /// <summary>
         /// Expects a flat list of all questions linked by ParentIadId. Each level picks out its own
-        /// direct children and then recurses into each one with only that child's direct children.
+        /// direct children and then recurses into each one with the same list.
         /// </summary>
         public void AddChildren(List<OfficeHazOccQuestions> items)
         {
-            // A null list skips the adding step, but the recursion below would still call
-            // items.Where on it. It is only reached if Children already holds entries, for example
-            // from an earlier call.
+            // A null list skips the adding step, and the recursion below passes it on unchanged.
             if (items != null && items.Any(item => item.ParentIadId == this.IadId))
             {
                 // Calling this twice with the same list adds the same children a second time,
@@ -369,9 +367,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 // collection is changed during it.
                 this.Children.ToList().ForEach(child =>
                 {
-                    // Each child receives only its own direct children. A grandchild is therefore
-                    // not in the child's list, so the child adds nothing below its own level.
-                    child.AddChildren(items.Where(item => item.ParentIadId == child.IadId).ToList());
+                    // Each child receives the whole list and picks out its own children, so any
+                    // depth is built.
+                    child.AddChildren(items);
                     // The child's answers are wired to bubble up through this node's callback. The
                     // changed question itself is passed on unchanged, so a root listener receives
                     // the leaf that was ticked and not the intermediate parent.
