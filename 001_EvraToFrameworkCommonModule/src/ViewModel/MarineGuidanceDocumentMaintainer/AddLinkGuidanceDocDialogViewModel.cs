@@ -343,8 +343,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 await GetModuleList();
             }
 
-            // If GetModuleList was cancelled, _moduleList can still be null when this line runs.
-            return _moduleList.Any(x => x.ModuleName == "DocumentManager");
+            // If GetModuleList was cancelled, _moduleList can still be null, which counts as no access.
+            return _moduleList != null && _moduleList.Any(x => x.ModuleName == "DocumentManager");
         }
 
         public async Task GetModuleList()
