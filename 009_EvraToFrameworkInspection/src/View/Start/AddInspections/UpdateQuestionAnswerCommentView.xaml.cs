@@ -25,7 +25,6 @@ namespace EvraTo.Framework.Inspection.View.Start.AddInspections
             if (this.RichTextBoxComment != null)
             {
                 this.RichTextBoxComment.UILayersBuilder = new UILayersBuilder();
-                this.RichTextBoxComment.Paste(PasteOption.None);
 
                 // The same en-US dictionary is registered for three cultures, so en-GB and en-IN
                 // text is checked with en-US spellings.
