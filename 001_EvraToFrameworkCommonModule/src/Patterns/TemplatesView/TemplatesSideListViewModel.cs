@@ -98,7 +98,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
                 // A cancelled load is swallowed here, so busy state is still removed and
-                // OnRefreshComplete still fires; any other exception is rethrown and skips both.
+                // OnRefreshComplete still fires; any other exception removes busy state and is
+                // rethrown, skipping OnRefreshComplete.
                 await Refresh(token);
             }
             catch (OperationCanceledException)
@@ -106,6 +107,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
             }
             catch (Exception)
             {
+                RemoveIsBusy();
                 throw;
             }
 
