@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
 
         /// <summary>
         /// The query string is appended with "&amp;", so the reference is expected to already
-        /// contain "?". Title, tags and source are appended without URL encoding. If the reference
+        /// contain "?". Title, tags and source are appended URL encoded. If the reference
         /// is blank, the URL starts with "&amp;" and has no base.
         /// </summary>
         private string GetChatUrl()
@@ -330,9 +330,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
 
             if (navigationDetails != null)
             {
-                if (!string.IsNullOrWhiteSpace(navigationDetails.Title)) chatURL = chatURL + "&title=" + navigationDetails.Title;
-                if (!string.IsNullOrWhiteSpace(navigationDetails.PageTags)) chatURL = chatURL + "&tags=" + navigationDetails.PageTags;
-                if (!string.IsNullOrWhiteSpace(navigationDetails.PageSource)) chatURL = chatURL + "&SourceURL=" + navigationDetails.PageSource;
+                if (!string.IsNullOrWhiteSpace(navigationDetails.Title)) chatURL = chatURL + "&title=" + Uri.EscapeDataString(navigationDetails.Title);
+                if (!string.IsNullOrWhiteSpace(navigationDetails.PageTags)) chatURL = chatURL + "&tags=" + Uri.EscapeDataString(navigationDetails.PageTags);
+                if (!string.IsNullOrWhiteSpace(navigationDetails.PageSource)) chatURL = chatURL + "&SourceURL=" + Uri.EscapeDataString(navigationDetails.PageSource);
             }
 
             return chatURL;
