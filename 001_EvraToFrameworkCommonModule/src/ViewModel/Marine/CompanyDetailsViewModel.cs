@@ -498,6 +498,10 @@ private async Task DownloadFile(string documentIdentifier)
         {
             // User cancelled download
         }
+        catch (Exception)
+        {
+            VMService.DialogService.AlertOnUI(MessageType.Information, "Document could not be downloaded.");
+        }
     }
     // A path that no longer exists on disk shows an alert instead of starting a process.
     if (!string.IsNullOrWhiteSpace(documentPath))
@@ -512,8 +516,7 @@ private async Task DownloadFile(string documentIdentifier)
             VMService.DialogService.AlertOnUI(MessageType.Information, "Document does not exist.");
         }
     }
-    // Runs after both success and cancellation, but an exception other than cancellation skips
-    // this and the busy removal.
+    // Runs after success, cancellation and a failed download.
     CleanupProgess();
     RemoveIsBusy();
 }
