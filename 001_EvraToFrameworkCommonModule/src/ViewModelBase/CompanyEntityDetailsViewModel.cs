@@ -166,6 +166,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     documentPath = await VMService.DataService.DocumentService.DownloadCloudDocument(documentIdentifier, null, DocumentCategory.COMPANYDOCUMENTS, Progress, cancelToken);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Information, "Document could not be downloaded.");
+                }
             }
 
             // A cancelled download leaves documentPath null, so nothing is opened and no alert
@@ -185,8 +189,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
 
-            // Runs after success, cancellation, or a blank identifier. The progress indicator and
-            // busy state are cleared in every case that reaches here.
+            // Runs after success, cancellation, failure, or a blank identifier. The progress
+            // indicator and busy state are cleared in every case that reaches here.
             CleanupProgess();
             RemoveIsBusy();
         }
