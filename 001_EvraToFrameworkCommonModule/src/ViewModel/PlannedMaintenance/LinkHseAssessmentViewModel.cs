@@ -411,15 +411,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
                 // A list is replaced only when at least one attribute carries that lookup code.
                 // Otherwise the list from an earlier load is kept.
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString()))) {
-                    _siteTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
+                    _siteTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString()))) {
-                    _staffTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
+                    _staffTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString()))) {
-                    _priorityList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
+                    _priorityList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
                 }
             }
         }
