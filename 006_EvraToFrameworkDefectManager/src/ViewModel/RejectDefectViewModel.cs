@@ -264,20 +264,19 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) &&
                                 x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())))
                 {
-                    // The Any check above rules out blank codes, but this filter calls Equals
-                    // directly, so an entry with a null LookupCode would throw here if this check
-                    // were removed.
-                    this.ImpactList = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())).ToList();
+                    // The Any check above rules out blank codes, and this filter skips entries
+                    // with a null LookupCode.
+                    this.ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) &&
                                 x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHire).ToString())))
                 {
-                    this.OffHirePeriodList = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHire).ToString())).ToList();
+                    this.OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHire).ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) &&
                                 x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Owner).ToString())))
                 {
-                    this.OwnerSpecifics = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Owner).ToString())).ToList();
+                    this.OwnerSpecifics = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Owner).ToString())).ToList();
                 }
             }
         }
