@@ -1802,12 +1802,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             // code. Any list without entries keeps its earlier value.
             if (filters != null && filters.Any())
             {
-                // The Any check skips entries with a blank lookup code. The Where filter that
-                // follows calls Equals on every entry, so it relies on the response having no null
-                // lookup codes.
+                // The Any check skips entries with a blank lookup code, and the Where filter that
+                // follows skips entries with a null lookup code.
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())))
                 {
-                    CategoryList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())).ToList();
+                    CategoryList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())).ToList();
                     // Defects raised from a break in passage or a port call event default to the
                     // "Repair" category. This happens only when no category has been chosen and
                     // that category exists in the list.
@@ -1822,32 +1821,32 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())))
                 {
-                    SiteTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
+                    SiteTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())))
                 {
-                    StaffTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
+                    StaffTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())))
                 {
-                    PriorityList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
+                    PriorityList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())))
                 {
-                    ImpactList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())).ToList();
+                    ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.OffHirePeriod.GetDescription().ToString())))
                 {
-                    OffHirePeriodList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.OffHirePeriod.GetDescription().ToString())).ToList();
+                    OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.OffHirePeriod.GetDescription().ToString())).ToList();
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())))
                 {
-                    OwnerSpecifics = filters.Where(x => x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())).ToList();
+                    OwnerSpecifics = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())).ToList();
                 }
             }
         }
