@@ -405,31 +405,31 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             {
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())))
                 {
-                    CategoryList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())).ToList();
+                    CategoryList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Category.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())))
                 {
-                    SiteTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
+                    SiteTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.SiteType.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())))
                 {
-                    StaffTypeList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
+                    StaffTypeList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.StaffType.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())))
                 {
-                    PriorityList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
+                    PriorityList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Priority.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())))
                 {
-                    ImpactList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())).ToList();
+                    ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.Impact.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.OffhirePeriod.GetDescription().ToString())))
                 {
-                    OffHirePeriodList = filters.Where(x => x.LookupCode.Equals(DefectAttribute.OffhirePeriod.GetDescription().ToString())).ToList();
+                    OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.OffhirePeriod.GetDescription().ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())))
                 {
-                    OwnerSpecifics = filters.Where(x => x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())).ToList();
+                    OwnerSpecifics = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(DefectAttribute.OwnerSpecific.GetDescription().ToString())).ToList();
                 }
             }
 
