@@ -388,11 +388,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
             {
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.PropulsionAvailability).ToString())))
                 {
-                    ImpactList = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.PropulsionAvailability).ToString())).ToList();
+                    ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.PropulsionAvailability).ToString())).ToList();
                 }
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHirePeriod).ToString())))
                 {
-                    OffHirePeriodList = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHirePeriod).ToString())).ToList();
+                    OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHirePeriod).ToString())).ToList();
                 }
             }
             _selectedVessel = selectedVessel;
