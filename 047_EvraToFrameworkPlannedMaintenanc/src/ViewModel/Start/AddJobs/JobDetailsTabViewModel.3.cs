@@ -293,8 +293,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 			};
 
 			// Both loads finish before attachments are set up, so job details and dropdowns are in
-			// place first.
-			await Task.WhenAll(tasks);
+			// place first. A failed load releases the busy count before the error goes on.
+			try
+			{
+				await Task.WhenAll(tasks);
+			}
+			catch (Exception)
+			{
+				RemoveIsBusy();
+				throw;
+			}
 			if (Items == null)
 			{
 				Items = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters()
