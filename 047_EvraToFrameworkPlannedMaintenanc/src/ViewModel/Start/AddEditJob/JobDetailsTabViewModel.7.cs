@@ -40,7 +40,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // when it is null.
             Messenger.Default.Send(SelectedJobIntervalType, Constant.ComponentMappingTabToken);
 
-            if (SelectedJobIntervalType != null)
+            if (SelectedJobIntervalType != null && SharedObject != null && SharedObject.Entity != null)
             {
                 // The branches below call Add on this list without a null check. Creating it here
                 // prevents a NullReferenceException when the loaded entity carries no interval
