@@ -25,7 +25,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
             // Sent before the null check, so the component mapping tab is notified even when the
             // selection is cleared to null.
             Messenger.Default.Send(SelectedJobIntervalType, Constant.ComponentMappingTabToken);
-            if (SelectedJobIntervalType != null) {
+            if (SelectedJobIntervalType != null && SharedObject != null && SharedObject.Entity != null) {
                 // Initialize job interval value list if not already done, so data can be easily displayed from it.
                 if (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.JobIntervalValue == null) {
                     SharedObject.Entity.JobIntervalValue = new List<JobIntervalValue>();
