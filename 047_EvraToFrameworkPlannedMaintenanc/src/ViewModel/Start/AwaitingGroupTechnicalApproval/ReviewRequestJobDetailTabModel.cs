@@ -949,11 +949,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private void OnSelectedJobIntervalTypeChanged()
         {
             IsDecriptionOfEventVisible = false;
-            if (SelectedJobIntervalType != null)
+            if (SelectedJobIntervalType != null && SharedObject != null && SharedObject.Entity != null)
             {
                 // An empty list is created so that the branches below can append placeholder rows.
-                // Those branches dereference SharedObject.Entity, so they expect it to be
-                // non-null.
+                // Those branches dereference SharedObject.Entity, which the check above ensures is
+                // set.
                 if (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.JobIntervalValue == null)
                 {
                     SharedObject.Entity.JobIntervalValue = new List<JobIntervalValue>();
