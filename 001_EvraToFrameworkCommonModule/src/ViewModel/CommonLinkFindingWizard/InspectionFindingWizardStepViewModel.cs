@@ -231,8 +231,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 ToggleVisibilityBasedOnFilter(_selectedFilter);
             }
             _isSearchDone = true;
-            // This runs after the filter and overrides IsCheckBoxEnable, so findings in
-            // ExistingIds stay locked even when the "Defect Details" rule above enabled them.
+            // This runs after the filter and only clears IsCheckBoxEnable, so findings in
+            // ExistingIds stay locked even when the "Defect Details" rule above enabled them, and
+            // findings locked by that rule stay locked.
             ExistingIdDefaultSelection();
             RaisePropertyChanged(() => FindingsCount);
             RaiseCommandChanges();
@@ -243,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             if (SharedData != null && SharedData.ExistingIds != null && SharedData.ExistingIds.Any() &&
                 Findings != null && Findings.Any())
             {
-                Findings.ForEach(x => x.IsCheckBoxEnable = !SharedData.ExistingIds.Contains(x.FindingId));
+                Findings.ForEach(x => x.IsCheckBoxEnable = x.IsCheckBoxEnable && !SharedData.ExistingIds.Contains(x.FindingId));
             }
         }
 
