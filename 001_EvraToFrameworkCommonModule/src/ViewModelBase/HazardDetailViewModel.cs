@@ -91,14 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                if (!string.IsNullOrWhiteSpace(this.RiskFactorDescription))
-                {
-                    return this.GetColorBrush(Convert.ToInt16(this.RiskFactorDescription.Substring(0, 1)));
-                }
-                else
-                {
-                    return KPI.NA;
-                }
+                return _riskColor;
             }
 
             set
@@ -119,6 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void OnRiskFactorDescriptionChanged()
         {
+            this.RiskColor = !string.IsNullOrWhiteSpace(this.RiskFactorDescription) ? this.GetColorBrush(Convert.ToInt16(this.RiskFactorDescription.Substring(0, 1))) : KPI.NA;
             if (!string.IsNullOrWhiteSpace(this.InitialRiskFactorDescription) &&
                 !string.IsNullOrWhiteSpace(this.RiskFactorDescription))
             {
