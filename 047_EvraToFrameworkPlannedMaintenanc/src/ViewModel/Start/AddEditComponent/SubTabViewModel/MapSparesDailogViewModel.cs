@@ -387,7 +387,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 || (NewPartDetails != null && NewPartDetails.GeneralTab != null && NewPartDetails.GeneralTab.StockDetailList != null && NewPartDetails.GeneralTab.StockDetailList.Any(x => x.IsNew || x.IsDirty))
                 || NavigationContext != null && NavigationContext.IsDirty;
         }
-        private void Save()
+        private async void Save()
         {
             if (NewPartDetails != null)
             {
@@ -409,16 +409,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         {
                             // Only rows without a PilId are added, which keeps locations that
                             // already have one from being added twice. This runs on every Save
-                            // click, including when Validate then fails.
-                            NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.AddRange(NewPartDetails.GeneralTab.StockDetailList.Where(x => string.IsNullOrWhiteSpace(x.PilId)).Select(x => x.Entity).ToList());
+                            // click, including when Validate then fails, so rows already in the
+                            // list are skipped.
+                            NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.AddRange(NewPartDetails.GeneralTab.StockDetailList.Where(x => string.IsNullOrWhiteSpace(x.PilId) && !NewPartDetails.PartDetails.Entity.VesselInventoryLocationDetails.Contains(x.Entity)).Select(x => x.Entity).ToList());
                         }
                     }
 
                     if (NewPartDetails != null && NewPartDetails.Validate())
                     {
-                        // The task is discarded; the result comes back through the SaveExecuted
+                        // SavePart is awaited, so an exception other than cancellation is raised
+                        // back on the UI context; the result comes back through the SaveExecuted
                         // event handled in PartDetails_SaveExecuted.
-                        _ = SavePart();
+                        await SavePart();
                     }
                 }
             }
