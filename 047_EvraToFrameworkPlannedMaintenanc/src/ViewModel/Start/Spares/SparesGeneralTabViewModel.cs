@@ -765,7 +765,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 		public override bool Validate()
         {
             var isValid = true;
-			if (MappedComponentsList != null && MappedComponentsList.Any())
+			if (MappedComponentsList != null && MappedComponentsList.Any(component => !component.Deleted))
 			{
 				// Every live component is validated, not just up to the first failure: Validate is
 				// called before the && so it always runs and each row can mark its own error.
