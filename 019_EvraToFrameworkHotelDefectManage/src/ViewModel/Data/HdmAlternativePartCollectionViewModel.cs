@@ -158,8 +158,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             if (item != null)
             {
                 
-                // Calls Equals on MlaId, so this assumes every row already has a type set.
-                item.IsDuplicate = Items.Any(x => !x.Equals(item) && x.MlaId.Equals(item.MlaId));
+                // A row whose MlaId is null is compared without throwing.
+                item.IsDuplicate = Items.Any(x => !x.Equals(item) && object.Equals(x.MlaId, item.MlaId));
 
                 return item.Validate();
             }
