@@ -1289,9 +1289,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (selectedVessel != null)
                     {
-                        // selectedVessel.Entity is not checked for null here, unlike the two lines
-                        // above.
-                        chartHeaderDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVessel.Entity.AccountingCompanyId, GetCurrentCancellationToken());
+                        // selectedVessel.Entity is checked again here before it is dereferenced.
+                        if (selectedVessel.Entity != null)
+                        {
+                            chartHeaderDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVessel.Entity.AccountingCompanyId, GetCurrentCancellationToken());
+                        }
                         IsAccountCodeLookUpVisible = true;
                     }
                     else
