@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
                 // the account number is blank.
                 if (IsChildBank || ((this.BankDetail != null && string.IsNullOrWhiteSpace(this.BankDetail.BankDetailId)) && !string.IsNullOrWhiteSpace(this.CmbIdChildBank)))
                     return string.Empty;
-                return string.IsNullOrWhiteSpace(this.BankDetail.AccountNumber) ? "Account number is missing." : string.Empty;
+                return this.BankDetail == null || string.IsNullOrWhiteSpace(this.BankDetail.AccountNumber) ? "Account number is missing." : string.Empty;
             });
         }
         #endregion
