@@ -1327,11 +1327,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                 // culture.
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    // The culture that was current before is kept, so RestoreCulture puts it back.
+                    _cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = culture;
-                    // What is stored here is the grid's culture, not the culture that was current
-                    // before, so RestoreCulture sets the grid culture again rather than putting
-                    // back the earlier one.
-                    _cultureToRestore = culture;
                 }
             }
         }
