@@ -951,8 +951,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 // Otherwise _cultureToRestore stays null and RestoreCulture does nothing.
                 if (!string.Equals(System.Threading.Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                    _cultureToRestore = culture;
                 }
             }
         }
