@@ -529,8 +529,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
                 culture = _dataGrid.Language.GetSpecificCulture();
                 if (!string.Equals(System.Threading.Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                    _cultureToRestore = culture;
                 }
             }
         }
