@@ -291,7 +291,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
 
             //Write all the data
             SetHeaderDetail(worksheet, rowIndex, 0, grid.Items, columns);
-            AddDataRows(workbook, worksheet, rowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, rowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
