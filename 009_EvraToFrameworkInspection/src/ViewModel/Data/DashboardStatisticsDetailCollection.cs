@@ -284,16 +284,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 rowIndex = 1;
             }
             this.SetHeaderDetail(worksheet, rowIndex, 0, grid.Items, columns);
-            this.AddDataRows(workbook, worksheet, rowIndex, 0, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, rowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            // Header cells are shifted right by one column per group descriptor, while data cells
-            // always start at column 0, so header and data only line up when the grid is not
-            // grouped.
+            // Header cells are shifted right by one column per group descriptor, as the data cells
+            // are.
             int columnIndex = numberOfGroupDescriptors;
             // Row 10 is fixed as the header row; rows 4 to 9 hold the title and vessel details,
             // and the rows above them are left to the image header.
