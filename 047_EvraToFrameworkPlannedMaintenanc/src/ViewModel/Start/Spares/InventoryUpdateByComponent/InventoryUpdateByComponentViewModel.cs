@@ -1269,7 +1269,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             // Ship and component details are written before the data rows; both rely on the same
             // columns list, so merges across columns.Count - 1 span the exported table width.
             this.SetHeaderDetail(worksheet, rowIndex, 0, grid.Items, columns);
-            this.AddDataRows(workbook, worksheet, rowIndex, 0, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, rowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
             return workbook;
         }
 
