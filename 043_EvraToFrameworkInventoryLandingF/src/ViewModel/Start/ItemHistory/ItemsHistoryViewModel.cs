@@ -325,7 +325,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ItemHistory
             // startColumnIndex.
             SetHeaderDetail(worksheet, rowIndex, 0, grid.Items, columns);
 
-            this.AddDataRows(workbook, worksheet, rowIndex, 0, grid.ItemsSource as IList, columns);
+            this.AddDataRows(workbook, worksheet, rowIndex, grid.GroupDescriptors.Count, grid.ItemsSource as IList, columns);
 
             return workbook;
         }
