@@ -283,9 +283,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     OkButtonContent = "Yes",
                     Closed = new Action<bool?>(value =>
                     {
-                        // Only an explicit false aborts; a null result from closing the dialog any
-                        // other way still discards and reloads.
-                        if (Equals(value, false))
+                        // Only an explicit true discards and reloads; No or closing the dialog any
+                        // other way keeps the edits.
+                        if (!Equals(value, true))
                         {
                             return;
                         }
