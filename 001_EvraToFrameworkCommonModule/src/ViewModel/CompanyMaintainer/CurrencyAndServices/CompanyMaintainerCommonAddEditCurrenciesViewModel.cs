@@ -144,9 +144,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                     OkButtonContent = MyResources.Resources.LBL_YES,
                     Closed = delegate (bool? value)
                     {
-                        // Only an explicit No stops the discard. A null result goes on to reset
-                        // _isChanged and reload.
-                        if (Equals(value, false))
+                        // Only an explicit Yes resets _isChanged and reloads. No or a null result
+                        // stops the discard.
+                        if (!Equals(value, true))
                         {
                             return;
                         }
