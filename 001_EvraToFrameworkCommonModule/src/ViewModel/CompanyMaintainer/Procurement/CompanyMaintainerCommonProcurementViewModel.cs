@@ -1001,9 +1001,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
                     OkButtonContent = "Yes",
                     Closed = value =>
                     {
-                        // Only an explicit "No" (false) keeps the edits. Any other dialog result
-                        // discards them and reloads.
-                        if (Equals(value, false)) return;
+                        // Only an explicit "Yes" (true) discards the edits and reloads. Any other
+                        // dialog result keeps them.
+                        if (!Equals(value, true)) return;
 
                         this.NavigationContext.ClearIsDirty();
                         this.Refresh(this._currentParameter);
