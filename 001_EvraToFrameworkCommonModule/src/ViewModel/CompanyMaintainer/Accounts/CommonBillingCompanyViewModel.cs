@@ -336,9 +336,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     OkButtonContent = "Yes",
                     Closed = value =>
                     {
-                        // Only an explicit false aborts; any other dialog result goes on to
-                        // discard and reload.
-                        if (Equals(value, false))
+                        // Only an explicit true goes on to discard and reload; any other dialog
+                        // result aborts.
+                        if (!Equals(value, true))
                             return;
 
                         NavigationContext.ClearIsDirty();
