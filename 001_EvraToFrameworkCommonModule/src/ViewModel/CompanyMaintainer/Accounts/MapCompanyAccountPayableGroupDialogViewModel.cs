@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     OkButtonContent = "Yes",
                     Closed = value =>
                     {
-                        if (Equals(value, false))
+                        if (!Equals(value, true))
                             return;
 
                         this.ClearIsDirty();
