@@ -65,8 +65,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                 OkButtonContent = "Yes",
                 Closed = async value =>
                 {
-                    // A false result means the user chose "No", and nothing is deleted.
-                    if (Equals(value, false)) return;
+                    // Only a true result, the user choosing "Yes", goes on to delete.
+                    if (!Equals(value, true)) return;
                     this.AddIsBusy();
                     bool success = false;
                     // Any pending operation's token is released before the delete's token is
