@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
                 Closed = async value =>
                 {
                     // stop if action was not confirmed
-                    if (Equals(value, false))
+                    if (!Equals(value, true))
                     {
                         return;
                     }
