@@ -190,8 +190,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.UploadLogo
             {
                 if (openFileDialog.FileName != null)
                 {
-                    _logoFilePath = openFileDialog.FileName;
-
                     string[] graphicsTypes = { "*.jpg", "*.jpeg", "*.png", "*.gif", "*.bmp", "*.JPG", "*.JPEG", "*.PNG", "*.GIF", "*.BMP" };
                     string fileExtension = Path.GetExtension(openFileDialog.FileName);
 
@@ -236,6 +234,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.UploadLogo
                                 VMService.DialogService.AlertOnUI(MessageType.Error, $"File cannot be opened. {ex.Message}.");
                                 return;
                             }
+
+                            // The path is kept only once the file has passed every check and
+                            // decoded, so Save uploads it.
+                            _logoFilePath = openFileDialog.FileName;
                         }
                     }
                     else
