@@ -558,8 +558,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                         RemoveIsBusy();
                     }
 
-                    // If the supplier lookup returns nothing, the previous recipient details are
-                    // kept.
+                    // If the supplier lookup returns nothing, the recipient details are cleared.
                     if (data != null)
                     {
                         var supplierDetail = new EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail()
@@ -581,6 +580,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                         {
                             SelectedRecipientDetails = null;
                         }
+                    }
+                    else
+                    {
+                        SelectedRecipientDetails = null;
                     }
                 }
                 else if (SelectedRecipient.Value == RecipientType.ManagingDirector || SelectedRecipient.Value == RecipientType.CEO)
