@@ -512,7 +512,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             {
                 //Ignore
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task Save()
@@ -1495,7 +1498,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             {
                 //Ignore
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void NavigateToVoucher(string selectedVoucher)
