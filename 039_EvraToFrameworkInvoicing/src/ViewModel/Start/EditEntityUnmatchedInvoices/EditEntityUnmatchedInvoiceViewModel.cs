@@ -519,9 +519,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EditEntityUnmatchedInvoices
             catch (OperationCanceledException)
             {
             }
-            // This is outside a finally block, so a failure other than cancellation leaves the
-            // busy counter raised.
-            RemoveIsBusy();
+            // In a finally block, so a failure other than cancellation still lowers the busy
+            // counter.
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private Boolean CanAddTax()
