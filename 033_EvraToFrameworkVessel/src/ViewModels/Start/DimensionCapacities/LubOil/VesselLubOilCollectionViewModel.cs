@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.LubOil {
         protected override bool ValidateItem(VesselTankLubeOilDetailsViewModel lubeOilEntity, IDictionary<string, object> oldValues) {
             if (lubeOilEntity != null && !lubeOilEntity.TloDeleted) {
                 if (Items != null && Items.Any())
-                    lubeOilEntity.IsDuplicate = Items.Any(x => !x.Equals(lubeOilEntity) && !x.TloDeleted && x.TloName.Equals(lubeOilEntity.TloName));
+                    lubeOilEntity.IsDuplicate = Items.Any(x => !x.Equals(lubeOilEntity) && !x.TloDeleted && x.TloName != null && x.TloName.Equals(lubeOilEntity.TloName));
                 // Duplicate flag is set before validating so the item's own validation can take it
                 // into account; null or deleted items are always invalid.
                 return lubeOilEntity.Validate();
