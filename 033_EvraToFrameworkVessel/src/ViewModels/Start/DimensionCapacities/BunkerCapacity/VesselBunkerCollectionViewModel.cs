@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BunkerCap
 			{
 				if (Items != null && Items.Any())
 				{
-					bunkerOilEntity.IsDuplicate = Items.Any(x => !x.Equals(bunkerOilEntity) && !x.BntDeleted && x.BntName.Equals(bunkerOilEntity.BntName));
+					bunkerOilEntity.IsDuplicate = Items.Any(x => !x.Equals(bunkerOilEntity) && !x.BntDeleted && x.BntName != null && x.BntName.Equals(bunkerOilEntity.BntName));
 				}
 
 				return bunkerOilEntity.Validate();
