@@ -149,9 +149,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BallastTa
             {
                 if (Items != null && Items.Any())
                 {
-                    // x.VtbCompart.Equals is called on the other row's value, so a live row with a
-                    // null compartment would throw here. The match is exact and case-sensitive.
-                    ballastTankEntity.IsDuplicate = Items.Any(x => !x.Equals(ballastTankEntity) && !x.VtbDeleted && x.VtbCompart.Equals(ballastTankEntity.VtbCompart));
+                    // A live row with a null compartment matches no other row here. The match is
+                    // exact and case-sensitive.
+                    ballastTankEntity.IsDuplicate = Items.Any(x => !x.Equals(ballastTankEntity) && !x.VtbDeleted && x.VtbCompart != null && x.VtbCompart.Equals(ballastTankEntity.VtbCompart));
                 }
                 return ballastTankEntity.Validate();
             }
