@@ -397,8 +397,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         }
 
         /// <summary>
-        /// async void because it is a command handler; an exception other than a cancellation is
-        /// not caught here.
+        /// async void because it is a command handler; an error from the server save is caught
+        /// and treated as a failed save.
         /// </summary>
         private async void Save()
         {
@@ -434,6 +434,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 catch (OperationCanceledException)
                 {
                     // ignored
+                }
+                catch (Exception)
+                {
+                    isSuccess = false;
                 }
                 finally
                 {
