@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             string message = GetDeleteMessage(folderDetails);
 
             var dialogParameters = GetDeleteAlertDialogParameters(message);
-            dialogParameters.Closed = OnDeleteAlertClosed;
+            dialogParameters.Closed = shouldDelete => OnDeleteAlertClosed(shouldDelete, dmIds, dmfIds);
             VMService.DialogService.Confirm(dialogParameters);
         }
 
@@ -382,16 +382,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             return response;
         }
 
-        private void OnDeleteAlertClosed(bool? shouldDelete)
+        private void OnDeleteAlertClosed(bool? shouldDelete, List<string> dmIds, List<string> dmfIds)
         {
-            // The selection is read again after the dialog closes rather than reusing the lists
-            // built before it opened. Any change made while the dialog was open therefore decides
-            // what is deleted.
-            if (shouldDelete == true && this.Any(i => i.IsSelected))
+            // The lists built before the dialog opened decide what is deleted, so a selection
+            // change made in the meantime does not.
+            if (shouldDelete == true)
             {
-                List<string> dmIds = this.Any(i => i.IsSelected && !i.IsFile) ? (from i in this where i.IsSelected && !i.IsFile select i.DmId).ToList() : new List<string>();
-                List<string> dmfIds = this.Any(i => i.IsSelected && i.IsFile) ? (from i in this where i.IsSelected && i.IsFile select i.DmfId).ToList() : new List<string>();
-
                 var request = GetDocumentManagerFolderFileActionRequest(dmIds, dmfIds);
                 // Not awaited. The method shows its own result alert and refreshes, so the caller
                 // never waits on it.
