@@ -607,8 +607,8 @@ void ViewDocument()
 
         /// <summary>
         /// The busy count is added here and released with RemoveIsBusy, unlike the subscribe
-        /// methods, which use ClearIsBusy. If OpenDocumentViewer throws, the busy state is never
-        /// released.
+        /// methods, which use ClearIsBusy. It is released in a finally block, so also when
+        /// OpenDocumentViewer throws.
         /// </summary>
         async Task ViewDocumentAsync()
         {
@@ -617,8 +617,14 @@ void ViewDocument()
             var fileDetails = new DocumentManagerFileCommentRequest() { EttId = EttId, FileType = FileType, DmcId = DmcId, FolderFileName = FileName , VersionNumber = VersionNumber, IsControlledFolder = IsControlledFolder, DatId=DatId };
 
             var fileOpener = new Data.VesselMultipleDocumentFileDownloader(NavigationContext, fileDetails, RefreshFileListing, IsControlledFolder, NavigationContext?.ID);
-            await fileOpener.OpenDocumentViewer();
-            RemoveIsBusy();
+            try
+            {
+                await fileOpener.OpenDocumentViewer();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
