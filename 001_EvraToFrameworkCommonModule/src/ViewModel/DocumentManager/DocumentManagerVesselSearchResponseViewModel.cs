@@ -595,8 +595,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         }
 
         /// <summary>
-        /// Sets the busy indicator around the download and viewer launch. RemoveIsBusy runs only
-        /// after OpenDocumentViewer completes.
+        /// Sets the busy indicator around the download and viewer launch. RemoveIsBusy runs once
+        /// OpenDocumentViewer completes or throws.
         /// </summary>
         private async Task ViewDocumentAsync()
         {
@@ -607,8 +607,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             // RefreshFileListing is handed to the downloader as a callback. The navigation context
             // ID is passed as null-propagated, so a null context gives a null ID.
             VesselMultipleDocumentFileDownloader fileOpener = new VesselMultipleDocumentFileDownloader(this.NavigationContext, fileDetails, RefreshFileListing, this.IsControlledFolder, this.NavigationContext?.ID);
-            await fileOpener.OpenDocumentViewer();
-            RemoveIsBusy();
+            try
+            {
+                await fileOpener.OpenDocumentViewer();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
