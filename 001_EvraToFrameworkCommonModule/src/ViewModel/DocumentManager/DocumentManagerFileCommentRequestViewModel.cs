@@ -589,11 +589,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             // When IsControlledFolder is unknown it is treated as false.
             DocumentFileOpener fileOpener = new DocumentFileOpener(NavigationContext, fileDetails, Entity?.IsControlledFolder ?? false);
 
-            // RemoveIsBusy below only runs if opening completes without an exception. If it
-            // throws, the busy state is left on.
-            await fileOpener.OpenDocumentViewer();
-
-            RemoveIsBusy();
+            // RemoveIsBusy below runs in finally, so the busy state is cleared even if opening
+            // throws.
+            try
+            {
+                await fileOpener.OpenDocumentViewer();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         /// <summary>
         /// Returns null when there is no EttId, so callers must check for null.
