@@ -788,8 +788,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
         private async Task ViewFileAsync()
         {
-            // The busy state is raised before the viewer opens and is released only after
-            // OpenDocumentViewer completes.
+            // The busy state is raised before the viewer opens and is released once
+            // OpenDocumentViewer completes or throws.
             AddIsBusy();
 
             var fileDetails = new DocumentManagerFileCommentRequest
@@ -805,9 +805,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
             // A null IsControlledFolder is treated as not controlled.
             var fileOpener = new DocumentFileOpener(NavigationContext, fileDetails, IsControlledFolder.HasValue && IsControlledFolder.Value);
-            await fileOpener.OpenDocumentViewer();
-
-            RemoveIsBusy();
+            try
+            {
+                await fileOpener.OpenDocumentViewer();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private bool CanViewFolderDetail()
