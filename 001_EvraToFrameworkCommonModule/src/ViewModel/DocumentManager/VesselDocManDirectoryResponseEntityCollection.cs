@@ -505,9 +505,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 // and download paths.
                 VesselMultipleDocumentFileDownloader fileOpener = new VesselMultipleDocumentFileDownloader(this.NavigationContext, fileDetails, RefreshFileListing, selectedItem.IsControlledFolder, NavigationContext?.ID);
 
-                await fileOpener.OpenDocumentViewer();
-
-                RemoveIsBusy();
+                try
+                {
+                    await fileOpener.OpenDocumentViewer();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
