@@ -896,9 +896,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     DmfId = _selectedEntity.DmfId
                 };
                 DocumentFileOpener fileOpener = new DocumentFileOpener(NavigationContext, fileDetails, _selectedEntity.IsControlledFolder);
-                await fileOpener.OpenDocumentViewer();
-                RemoveIsBusy();
-                RaiseOnRemoveIsBusyCalled();
+                try
+                {
+                    await fileOpener.OpenDocumentViewer();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                    RaiseOnRemoveIsBusyCalled();
+                }
             }
         }
 
