@@ -92,7 +92,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 new MenuItem
                 {
                     Label = "Delete Spare",
-                    Command = DeleteCommand,
+                    Command = DeleteSpareCommand,
                     Icon = new ResourceIcon("DeleteGeometry")
                 }
             };
