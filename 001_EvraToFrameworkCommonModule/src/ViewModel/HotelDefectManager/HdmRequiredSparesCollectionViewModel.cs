@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 new MenuItem
                 {
                     Label = "Delete Staff",
-                    Command = DeleteCommand,
+                    Command = DeleteSpareCommand,
                     Icon = new EvraTo.Framework.Common.Model.Icons.ResourceIcon("DeleteGeometry")
                 }
             };
