@@ -1186,6 +1186,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             response = await VMService.DataService.ReplicationCoreAPI.GenerateNewDocumentRequest(requestDetails, cancelToken);
           }
           catch (OperationCanceledException) { }
+          catch (Exception)
+          {
+            response = null;
+          }
         }
 
         if (response != null)
