@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             // A local file path takes precedence over the cloud stream.
             if (isLocalFile)
             {
-                // FileShare.None keeps other processes from opening the file while it is being
-                // read.
-                using (FileStream localPdfFileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.None))
+                // FileShare.ReadWrite lets the open succeed while another process has the file
+                // open.
+                using (FileStream localPdfFileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     Image = new RadBitmap(SharedFunctions.GetImage(localPdfFileStream));
                 }
