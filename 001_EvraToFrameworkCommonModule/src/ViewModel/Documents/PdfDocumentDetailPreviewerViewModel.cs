@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
 
             if (isLocalFile)
             {
-                using (FileStream localPdfFileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.None))
+                using (FileStream localPdfFileStream = new FileStream(_localFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
