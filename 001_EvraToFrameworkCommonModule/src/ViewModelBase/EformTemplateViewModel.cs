@@ -579,10 +579,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// clearing it.
 			if (latestEntity != null && latestEntity.AttributesList != null)
 			{
-				SelectedFormGroups = new List<EFormMaintainerAttributeDetailResponse>();
 				// Keeps rows whose type is the FormGroup key and whose bit is true; for example,
 				// five attributes with two selected form groups yield a list of two.
-				SelectedFormGroups.AddRange(from x in latestEntity.AttributesList
+				SelectedFormGroups = new List<EFormMaintainerAttributeDetailResponse>(from x in latestEntity.AttributesList
 					where x.VlkIdAttributeType == EnumsHelper.GetKeyValue<EFormAttributeEnum>(EFormAttributeEnum.FormGroup) && x.EtaAttributeValueBit
 					select x);
 			}
