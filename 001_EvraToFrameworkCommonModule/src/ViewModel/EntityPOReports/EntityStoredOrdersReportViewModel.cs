@@ -137,6 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
 
             var token = CreateCurrentCancelationToken();
             var holdsBusy = true;
+            _reportRequestId = null;
 
             ReportLight reportRequest;
 
@@ -191,8 +192,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 }
 
                 // This runs after the "No details found" and cancel paths too, so they also show
-                // the error, unless an earlier request id is still stored, which makes them show
-                // the queued message.
+                // the error; the request id is cleared at the start of each print.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
