@@ -237,6 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             var isBusyHeld = true;
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
 
             try
