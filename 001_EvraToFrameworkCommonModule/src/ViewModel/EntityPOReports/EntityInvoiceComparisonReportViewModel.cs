@@ -168,6 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             // still in progress.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 //Get ReportRequest Object
@@ -206,8 +207,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
 
                     }
 
-                    // Only a completed queue call sets the id; a null or cancelled fetch leaves
-                    // the earlier value.
+                    // Only a completed queue call sets the id; it is cleared at the start of each
+                    // print.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
@@ -222,8 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 RemoveIsBusy();
             }
 
-            // This runs after cancellation too, so a cancelled run shows the error alert unless an
-            // earlier request id is still kept.
+            // This runs after cancellation too, so a cancelled run shows the error alert.
             if (string.IsNullOrWhiteSpace(_reportRequestId))
                 VMService.DialogService.AlertOnUI(MessageType.Warning,
                     "Error occurred while generating report, please try again later.");
