@@ -260,6 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             // Cancels any earlier request still in flight before starting a new one.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 AddIsBusy();
@@ -304,8 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             {
                 RemoveIsBusy();
                 // Runs even after cancellation or a missing report, so the failure message also
-                // shows in those cases; a stale id from an earlier request would instead show
-                // success.
+                // shows in those cases; the id is cleared at the start of each print.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Failure, "Error occurred while generating report, please try again later.");
