@@ -249,6 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 AddIsBusy();
                 ReleaseCurrentCancelationToken();
                 var token1 = CreateCurrentCancelationToken();
+                _reportRequestId = null;
 
                 try
                 {
@@ -263,8 +264,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                     RemoveIsBusy();
                 }              
 
-                // The id field is not cleared before the call, so after a cancellation the id from
-                // an earlier request can still count as success here.
+                // The id field is cleared before the call, so after a cancellation no id from an
+                // earlier request counts as success here.
                 if (!string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Message, "Report print request has been queued for processing.");
