@@ -259,6 +259,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 AddIsBusy();
                 ReleaseCurrentCancelationToken();
                 var token1 = CreateCurrentCancelationToken();
+                _reportRequestId = null;
                 try
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token1);
