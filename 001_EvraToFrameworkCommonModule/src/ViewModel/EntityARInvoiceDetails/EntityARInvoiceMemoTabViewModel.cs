@@ -398,6 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
 
                 // The print token also covers the queueing call.
                 var token1 = token;
+                _reportRequestId = null;
                 try
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token1);
@@ -409,8 +410,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                 }
 
 
-                // A cancelled queueing call leaves _reportRequestId as it was, so a value from an
-                // earlier print may be resent here.
+                // The id is cleared before the queueing call, so a cancelled call is reported as a
+                // failure.
                 if (!string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Info, "Report print request has been queued for processing.");
