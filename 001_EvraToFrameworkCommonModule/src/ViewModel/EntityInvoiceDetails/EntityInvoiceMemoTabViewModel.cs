@@ -409,13 +409,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                         // With no memos the detail pane is disabled and hidden, so it shows no
                         // stale content.
                         InvoiceMemoDetail.IsEnabled = false;
-                        InvoiceMemoDetail.IsVisible = false;
+                        IsMemoDetailVisible = false;
                     }
                 }
                 else
                 {
                     InvoiceMemoDetail.IsEnabled = false;
-                    InvoiceMemoDetail.IsVisible = false;
+                    IsMemoDetailVisible = false;
                 }
             }
             catch (OperationCanceledException)
