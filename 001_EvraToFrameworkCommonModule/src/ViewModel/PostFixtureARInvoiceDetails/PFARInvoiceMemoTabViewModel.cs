@@ -325,13 +325,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
                             else
                             {
                                 InvoiceMemoDetail.IsEnabled = false;
-                                InvoiceMemoDetail.IsVisible = false;
+                                IsMemoDetailVisible = false;
                             }
                         }
                         else
                         {
                             InvoiceMemoDetail.IsEnabled = false;
-                            InvoiceMemoDetail.IsVisible = false;
+                            IsMemoDetailVisible = false;
                         }
                     }
                 }
