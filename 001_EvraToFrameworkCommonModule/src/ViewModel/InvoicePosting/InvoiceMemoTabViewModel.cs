@@ -393,13 +393,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
                             else
                             {
                                 InvoiceMemoDetail.IsEnabled = false;
-                                InvoiceMemoDetail.IsVisible = false; 
+                                IsMemoDetailVisible = false; 
                             }
                         }
                         else
                         {
                             InvoiceMemoDetail.IsEnabled = false;
-                            InvoiceMemoDetail.IsVisible = false;
+                            IsMemoDetailVisible = false;
                         }
 
                     }
