@@ -599,10 +599,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 
                     if (InvoiceHeader != null)
                     {
-                        // The percent is computed only for a positive discount. Neither
-                        // _discountPercent nor _isApplicableForDiscount is ever reset here, so a
-                        // later refresh with no discount leaves the values from the earlier
-                        // invoice in place.
+                        // The percent is computed only for a positive discount. Otherwise
+                        // _discountPercent and _isApplicableForDiscount are reset, so a later
+                        // refresh with no discount shows none.
                         if (InvoiceHeader.Amount != null && (InvoiceHeader.DiscountAmount != null && InvoiceHeader.DiscountAmount > 0))
                         {
                             // Worked example: Amount 200.00 and DiscountAmount 10.00 give ((200 -
@@ -615,6 +614,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                             RaisePropertyChanged(() => DiscountPercent);
 
                             _isApplicableForDiscount = true;
+                            RaisePropertyChanged(() => IsApplicableForDiscount);
+                        }
+                        else
+                        {
+                            _discountPercent = decimal.Zero;
+                            RaisePropertyChanged(() => DiscountPercent);
+
+                            _isApplicableForDiscount = false;
                             RaisePropertyChanged(() => IsApplicableForDiscount);
                         }
 
