@@ -529,12 +529,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 					{
 						// The share is (amount - discount) / amount, taken as a percentage and
 						// rounded to two places. For example, amount 200 and discount 10 give 190
-						// / 200 = 0.95, shown as 95.00. A zero or negative discount leaves the
-						// previous percent and flag untouched.
+						// / 200 = 0.95, shown as 95.00. A zero or negative discount resets the
+						// percent and flag below.
 						decimal? discountShare = (amount - discountAmount) / amount;
 						_discountPercent = Math.Round(Convert.ToDecimal(discountShare * 100m), 2);
 						RaisePropertyChanged(() => DiscountPercent);
 						_isApplicableForDiscount = true;
+						RaisePropertyChanged(() => IsApplicableForDiscount);
+					}
+					else
+					{
+						_discountPercent = 0m;
+						RaisePropertyChanged(() => DiscountPercent);
+						_isApplicableForDiscount = false;
 						RaisePropertyChanged(() => IsApplicableForDiscount);
 					}
 					// The ledger voucher is always set to the fixed text "AUTO" here.
