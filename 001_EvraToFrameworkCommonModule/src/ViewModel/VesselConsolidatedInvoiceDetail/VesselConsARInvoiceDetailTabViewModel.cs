@@ -342,6 +342,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                         _isApplicableForDiscount = true;
                         RaisePropertyChanged(() => IsApplicableForDiscount);
                     }
+                    else
+                    {
+                        _discountPercent = decimal.Zero;
+                        RaisePropertyChanged(() => DiscountPercent);
+                        _isApplicableForDiscount = false;
+                        RaisePropertyChanged(() => IsApplicableForDiscount);
+                    }
 
                     // The ledger voucher is always "AUTO". NavigateToLedger passes it as voucherId
                     // and as the prefix of the ledger view key.
