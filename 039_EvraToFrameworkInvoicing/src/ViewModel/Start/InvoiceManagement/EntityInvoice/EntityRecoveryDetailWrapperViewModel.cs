@@ -986,83 +986,83 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         /// </summary>
         private void AddAuxiliaryValidationRules()
         {
-            // Each rule adds to the shared missing flag and returns the lookup's error text while
-            // that flag is set. Whether a code is required is taken from _auxiliaryLookups.
+            // Each rule adds to the shared missing flag and returns the lookup's error text when its
+            // own required code is empty. Whether a code is required is taken from _auxiliaryLookups.
             AddPropertyValidation(() => IndVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.VesselRecorded) : null;
+                return _auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.VesselRecorded) : null;
             });
 
             AddPropertyValidation(() => IndAuxGen1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.General1) : null;
+                return _auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1) ? _auxiliaryLookups.GetValidationError(Auxiliary.General1) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen2, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.General2) : null;
+                return _auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2) ? _auxiliaryLookups.GetValidationError(Auxiliary.General2) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.General3) : null;
+                return _auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3) ? _auxiliaryLookups.GetValidationError(Auxiliary.General3) : null;
             });
 
             AddPropertyValidation(() => IndAuxVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.VesselManagement) : null;
+                return _auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.VesselManagement) : null;
             });
 
             AddPropertyValidation(() => IndSeasonal, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Claims) : null;
+                return _auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal) ? _auxiliaryLookups.GetValidationError(Auxiliary.Claims) : null;
             });
 
             AddPropertyValidation(() => IndNationality, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Nationality) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality) ? _auxiliaryLookups.GetValidationError(Auxiliary.Nationality) : null;
             });
 
             AddPropertyValidation(() => IndRank, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.CrewRank) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank) ? _auxiliaryLookups.GetValidationError(Auxiliary.CrewRank) : null;
             });
 
             AddPropertyValidation(() => AuoShortCode, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
             });
 
             AddPropertyValidation(() => IndHfmc1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
+                return _auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
             });
 
             AddPropertyValidation(() => IndHfmc3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3));
 
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
+                return _auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
             });
         }
 
