@@ -632,57 +632,57 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
             AddPropertyValidation(() => IndVessel, () =>
             {
                 // IsAuxMandatoryDetailsMissing only ever moves from false to true here, and it is
-                // never reset. Once it is set, every auxiliary rule returns its error, including
-                // rules for codes that have been filled.
+                // never reset. Each auxiliary rule returns its error only for its own empty
+                // required code.
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.EntityVessel) : null;
+                return _auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.EntityVessel) : null;
             });
             AddPropertyValidation(() => IndAuxGen1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen1) : null;
+                return _auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen1) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen2, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen2) : null;
+                return _auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen2) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen3) : null;
+                return _auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.AuxGen3) : null;
             });
 
             AddPropertyValidation(() => IndAuxVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Group) : null;
+                return _auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Group) : null;
             });
 
             AddPropertyValidation(() => IndSeasonal, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Expense) : null;
+                return _auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Expense) : null;
             });
 
             AddPropertyValidation(() => IndNationality, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux7) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux7) : null;
             });
 
             AddPropertyValidation(() => IndRank, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux8) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux8) : null;
             });
 
             AddPropertyValidation(() => AuoShortCode, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux9) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode) ? _auxiliaryLookups.GetValidationError(EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux9) : null;
             });
         }
         private void RemoveAuxiliaryValidationRules()
