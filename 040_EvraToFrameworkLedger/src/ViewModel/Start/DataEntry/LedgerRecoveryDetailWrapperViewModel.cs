@@ -644,64 +644,64 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
         }
 
         /// <summary>
-        /// Each rule makes IsAuxMandatoryDetailsMissing sticky: once true it stays true and every
-        /// later aux rule then reports its own error too. The rules read _auxiliaryLookups, which
-        /// must be built before validation runs.
+        /// Each rule makes IsAuxMandatoryDetailsMissing sticky: once true it stays true, while each
+        /// aux rule reports an error only for its own empty required code. The rules read
+        /// _auxiliaryLookups, which must be built before validation runs.
         /// </summary>
         private void AddAuxiliaryValidationRules()
         {
             AddPropertyValidation(() => Vessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(Vessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Entity) : null;
+                return _auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(Vessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.Entity) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(AuxGeneral1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
+                return _auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(AuxGeneral1) ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral2, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(AuxGeneral2));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.MiscGeneral1) : null;
+                return _auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(AuxGeneral2) ? _auxiliaryLookups.GetValidationError(Auxiliary.MiscGeneral1) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(AuxGeneral3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.MiscGeneral2) : null;
+                return _auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(AuxGeneral3) ? _auxiliaryLookups.GetValidationError(Auxiliary.MiscGeneral2) : null;
             });
 
             AddPropertyValidation(() => AuxVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(AuxVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.AuxiliaryGroup) : null;
+                return _auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(AuxVessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.AuxiliaryGroup) : null;
             });
 
             AddPropertyValidation(() => AuxSeasonal, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(AuxSeasonal));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux6) : null;
+                return _auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(AuxSeasonal) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux6) : null;
             });
 
             AddPropertyValidation(() => AuxNationality, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(AuxNationality));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(AuxNationality) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
             });
 
             AddPropertyValidation(() => AuxRank, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(AuxRank));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(AuxRank) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
             });
 
             AddPropertyValidation(() => AuoShortCode, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
             });
         }
 
