@@ -926,8 +926,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry.EntityRecovery
         }
 
         /// <summary>
-        /// Each rule ORs into IsAuxMandatoryDetailsMissing. Once any aux field is found missing,
-        /// every aux rule evaluated afterwards returns its own error message.
+        /// Each rule ORs into IsAuxMandatoryDetailsMissing, and returns its own error message only
+        /// when its own required aux field is empty.
         /// </summary>
         private void AddAuxiliaryValidationRules()
         {
@@ -936,67 +936,67 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry.EntityRecovery
                 // Reads _auxiliaryLookups directly. The rules assume the lookups were built by
                 // CheckAuxCount before they are evaluated.
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(Vessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.EntityVessel) : null;
+                return _auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(Vessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.EntityVessel) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(AuxGeneral1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
+                return _auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(AuxGeneral1) ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral2, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(AuxGeneral2));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Employee) : null;
+                return _auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(AuxGeneral2) ? _auxiliaryLookups.GetValidationError(Auxiliary.Employee) : null;
             });
 
             AddPropertyValidation(() => AuxGeneral3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(AuxGeneral3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Project) : null;
+                return _auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(AuxGeneral3) ? _auxiliaryLookups.GetValidationError(Auxiliary.Project) : null;
             });
 
             AddPropertyValidation(() => AuxVessel, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(AuxVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Group) : null;
+                return _auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(AuxVessel) ? _auxiliaryLookups.GetValidationError(Auxiliary.Group) : null;
             });
 
             AddPropertyValidation(() => AuxSeasonal, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(AuxSeasonal));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Expense) : null;
+                return _auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(AuxSeasonal) ? _auxiliaryLookups.GetValidationError(Auxiliary.Expense) : null;
             });
 
             AddPropertyValidation(() => AuxNationality, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(AuxNationality));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(AuxNationality) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
             });
 
             AddPropertyValidation(() => AuxRank, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(AuxRank));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(AuxRank) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
             });
 
             AddPropertyValidation(() => AuoShortCode, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
+                return _auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
             });
 
             AddPropertyValidation(() => GltHfmc1, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(GltHfmc1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
+                return _auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(GltHfmc1) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
             });
 
             AddPropertyValidation(() => GltHfmc3, () =>
             {
                 IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(GltHfmc3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
+                return _auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(GltHfmc3) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
             });
         }
 
