@@ -156,6 +156,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 // Work runs only when the value actually changes, so reassigning the same type
                 // keeps the existing company lookup and selection.
+                var previousCompanyType = _selectedCompanyType;
                 if (Set(() => SelectedCompanyType, ref _selectedCompanyType, value))
                 {
                     if (value != null)
@@ -172,6 +173,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                             FetchAPValid = true,
                             FetchOnlyActivatedAccountingCompanies = true
                         }, CompanyLookup_SelectedItemChanged, false);
+                        if (previousCompanyType != null)
+                        {
+                            CompanyLookup_SelectedItemChanged(null);
+                        }
                     }
                     else
                     {
