@@ -177,6 +177,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
             {
                 // The lookup is rebuilt only when the type actually changes, and never for null.
                 // Clearing the type keeps the previous company lookup and recharge type.
+                var previousCompanyType = _selectedCompanyType;
                 if (Set(() => SelectedCompanyType, ref _selectedCompanyType, value))
                 {
                     if (value != null)
@@ -187,7 +188,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         IdrRechargeType = EnumsHelper.GetEnumMetadata<CompanyTypeEnum, RechargeRecoveryType>(value.Value).TypeCode;
                         // The new lookup is limited to the chosen company type and to activated
                         // accounting companies. It replaces the old lookup, so any company picked
-                        // before is no longer shown in it.
+                        // before is no longer shown in it; a change from an earlier type also
+                        // clears that company.
                         CompanyLookup = new CompanyLookupControlViewModel(NavigationContext,
                                                                            new CompanyLookupParameters
                                                                            {
@@ -196,6 +198,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                                                                                FetchAPValid = true,
                                                                                FetchOnlyActivatedAccountingCompanies = true
                                                                            }, CompanyLookup_SelectedItemChanged, false);
+                        if (previousCompanyType != null)
+                        {
+                            CompanyLookup_SelectedItemChanged(null);
+                        }
                     }
                 }
             }
