@@ -822,6 +822,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
             {
                 if (ValidateSendersEmail())
                 {
+                    AddToSearchTextToToRecipients();
                     if (_isSalesQuoteEmail)
                     {
                         // A quote email always moves the order to Quoted first. The email is sent
