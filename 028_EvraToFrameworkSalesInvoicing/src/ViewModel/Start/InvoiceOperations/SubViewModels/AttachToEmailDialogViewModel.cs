@@ -554,6 +554,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             //Validate all properties i.e. subject, cc and to recepient fields which are empty
             if (this.Validate() && this.ValidateSendersEmail())
             {
+                this.AddToSearchTextToToRecipients();
                 this.ReleaseCurrentCancelationToken();
                 var token = this.CreateCurrentCancelationToken();
 
