@@ -662,8 +662,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         /// </summary>
         private bool CanSend()
         {
-            // The typed To text is not added to ToRecipients here, so a valid address left in the
-            // box only enables the button. The request is built from ToRecipients alone.
+            // A valid address left in the To box enables the button; Send adds it to ToRecipients
+            // before the request is built from ToRecipients.
             return (!string.IsNullOrWhiteSpace(ToSearchText) && _emailRegex.IsMatch(ToSearchText)) ||
                 (string.IsNullOrWhiteSpace(ToSearchText) && (ToRecipients != null && ToRecipients.Any()));
 
@@ -681,6 +681,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             // itself is valid. A failure shows only the alert and sends nothing.
             if (Validate() && ValidateSendersEmail())
             {
+                AddToSearchTextToToRecipients();
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
 
