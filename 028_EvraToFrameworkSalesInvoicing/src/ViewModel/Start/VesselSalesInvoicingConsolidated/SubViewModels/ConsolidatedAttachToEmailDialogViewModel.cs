@@ -480,6 +480,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             // sending even when recipients are present.
             if (Validate() && ValidateSendersEmail())
             {
+                AddToSearchTextToToRecipients();
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
                 SalesInvoicingEmailRequest request = new SalesInvoicingEmailRequest();
