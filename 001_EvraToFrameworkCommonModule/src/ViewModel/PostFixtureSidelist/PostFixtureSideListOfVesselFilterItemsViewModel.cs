@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
                 itemToBeSelected.IsSelected = true;
                 SendNavigationParamerter(itemToBeSelected.Entity);
             }
-            else if (path.Count - 1 > index)
+            else if (index > 0)
             {
                 var itemToExpand = childToExpand.Items.Where(item => item.Entity.Identifier == path[index].Entity.Identifier &&
                           item.Entity.UserMenuItemType == path[index].Entity.UserMenuItemType).FirstOrDefault();
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
                 }
                 // itemToExpand may be null here when no child matched, and the recursive call then
                 // reads Items from it.
-                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index + 1);
+                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
             }
         }
         /// <summary>
