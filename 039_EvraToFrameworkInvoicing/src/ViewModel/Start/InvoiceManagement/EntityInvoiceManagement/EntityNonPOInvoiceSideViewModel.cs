@@ -223,14 +223,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 childTo.IsSelected = true;
                 SendNavigationParamerter(childTo.Entity);
             }
-            else if (path.Count - 1 > index)
+            else if (index > 0)
             {
                 var matchingItem = childToExpand.Items.Where(item => item.Entity.Identifier == path[index].Entity.Identifier && item.Entity.UserMenuItemType == path[index].Entity.UserMenuItemType).FirstOrDefault();
                 if (matchingItem != null)
                 {
                     (matchingItem as EntityCompanyFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
                 }
-                SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, index + 1);
+                SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, index - 1);
             }
         }
 
