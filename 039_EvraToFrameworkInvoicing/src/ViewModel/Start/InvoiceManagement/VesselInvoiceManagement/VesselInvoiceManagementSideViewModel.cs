@@ -447,14 +447,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                 SendNavigationParamerter(itemToBeSelected.Entity);
 
             }
-            else if (path.Count - 1 > index)
+            else if (index > 0)
             {
                 var itemToExpand = childToExpand.Items.Where(item => item.Entity.Identifier == path[index].Entity.Identifier && item.Entity.UserMenuItemType == path[index].Entity.UserMenuItemType).FirstOrDefault();
                 if (itemToExpand != null)
                 {
                     await (itemToExpand as VesselFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
                 }
-                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index + 1);
+                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
             }
         }
 
