@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                     IsCalledFromAP = false
                 }, this.GetCurrentCancellationToken());
             }
-            catch (OperationCanceledException) { }
+            catch (Exception) { }
             finally
             {
                 this.RemoveIsBusy();
