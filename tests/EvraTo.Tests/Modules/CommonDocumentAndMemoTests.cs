@@ -4,12 +4,15 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo;
 using EvraTo.Framework.Common.Services.Default;
 using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Module.ViewModel.Crew;
+using EvraTo.Framework.Common.ModuleNavigation.Crew;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 001: a memo written on an invoice.
+    /// Part 001: a memo written on an invoice, and a crew dispute memo kept for a local save.
     /// </summary>
     public class CommonDocumentAndMemoTests
     {
@@ -39,6 +42,27 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("U5", (string)saved["InvoiceMemoToSave"]["ToUserId"]);
                 Assert.Equal("GLAS00000001", (string)saved["InvoiceMemoToSave"]["MemoNoteTypeId"]);
                 Assert.Equal("ann@crew.example", (string)saved["EmailParameters"]["Recipients"][0]);
+            }
+        }
+    
+
+        [Fact]
+        public async Task ALocalDisputeMemoSaveTellsTheCallerOnceThatItSucceeded()
+        {
+            using (new ModuleHost())
+            {
+                var told = new List<bool>();
+                var context = new NavigationContext("Common", "AddDisputeMemoDialogView");
+                var dialog = new AddDisputeMemoDialogViewModel();
+                dialog.HookContext(context);
+                await dialog.OnNavigatedTo(new CrewNavParam { CrewId = "C1", IsLocalSave = true, SaveExecuted = (ok, memos) => told.Add(ok) });
+                dialog.MemoNotes = "Not released by the owner.";
+                dialog.AddNoteCommand.Execute(null);
+                context.AddIsDirty();
+
+                dialog.SaveCommand.Execute(null);
+
+                Assert.Equal(new[] { true }, told);
             }
         }
     }

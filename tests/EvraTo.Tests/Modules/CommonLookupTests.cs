@@ -13,13 +13,15 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using Newtonsoft.Json.Linq;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Part 001: the lookups and dialogs other screens open with a parameter and a way back (the vessel
-    /// lookup, the job description editor).
+    /// lookup, the job description editor), a customer row's vessel lookup and an imported job's intervals.
     /// </summary>
     public class CommonLookupTests
     {
@@ -128,6 +130,41 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Clean the filters and strainers", job.GuidelineDescription);
                 job.Cleanup();
+            }
+        }
+    
+
+        [Fact]
+        public async Task PickingAVesselOfAnotherCompanyDropsTheAccountOfTheFormerChart()
+        {
+            using (new ModuleHost())
+            {
+                var row = new AssignedCustomersDetailsViewModel(new AssignedCustomersDetails { CoyId = "C1", CoyCompanyDescription = "First", AccountId = "A1", AccountDescription = "Repairs" }, new NavigationContext("Common", "CompanyMaintainerView"), true);
+                row.SetIsInitialised(true);
+
+                row.VesselLookup_SelectedItemChanged(new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V2", VesselName = "Second", AccountingCompanyId = "C2" })));
+                await ModuleHost.Until(() => row.IsAccountCodeLookUpVisible);
+
+                Assert.Equal("C2", row.CoyId);
+                Assert.Null(row.AccountId);
+                Assert.Null(row.AccountDescription);
+            }
+        }
+
+        [Fact]
+        public void AnImportedJobsWeekRangeIsSavedInWeeks()
+        {
+            using (new ModuleHost())
+            {
+                var intervals = new EvraTo.Framework.Common.Module.ViewModel.Data.ImportJobIntervalDetails(new NavigationContext("PlannedMaintenance", "ImportJobsView"),
+                    EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.CalendarRange));
+                intervals.SetIntervals(4, 8, null, null, null, null, "W");
+
+                var calendar = intervals.GetIntervalValues().Single();
+
+                Assert.Equal(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CalendarIntervalTypes.Week), calendar.PjiId);
+                Assert.Equal(4, calendar.IntervalValue);
+                Assert.Equal(8, calendar.ToIntervalValue);
             }
         }
     }

@@ -24,7 +24,7 @@ namespace EvraTo.Tests.Modules
     /// Crew planning screens: the jobs that stopped where a crew planning enumeration member had no
     /// numeric key (012's planning search badges, 030's scheduled contacts by due state, 011's run optimiser
     /// and the publishing of its result), and 021's side list, whose risk filter had no icon for Total and
-    /// MediumOrHigher.
+    /// MediumOrHigher; and the training bookings merged with a seafarer's service records.
     /// </summary>
     public class CrewPlanningKeyTests
     {
@@ -130,6 +130,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(RiskAssessment.MediumOrHigher, jobs.SideFilter.RiskAssesmentType);
                 Assert.Contains("\"VesselId\":\"V1\"", host.BodyOf("GetTorvalixJobDetailPaged"));
             }
+        }
+    
+
+        [Fact]
+        public void ATrainingBookingWhoseServiceRecordIsMissingIsKept()
+        {
+            var booking = new EvraTo.Framework.Common.Model.Crew.SeafarerCalenderEventDetailsResponse
+            {
+                Request = new EvraTo.Framework.Common.Model.Crew.SeafarerCalenderEventRequest { ServiceRecordId = "SR1" },
+                StartDateTime = new DateTime(2024, 3, 3),
+                EndDateTime = new DateTime(2024, 3, 10)
+            };
+
+            var merged = EvraTo.Framework.Common.Module.Helper.Crew.ExtensionMethodsHelper.GetOverlappedTrainingServiceRecords(
+                new List<EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse>(),
+                new List<EvraTo.Framework.Common.Model.Crew.SeafarerCalenderEventDetailsResponse> { booking }, null);
+
+            Assert.Equal("Training Booking", Assert.Single(merged).TrainingType);
         }
     }
 }

@@ -3,12 +3,15 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.DefectManager.ViewModel;
 using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using BrameZo.Common.Module.ViewModel.Causation;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 006: the defect manager's dashboard of the user's responsibilities with their open defect counts (its vessel rows build WPF colours, so none are given).
+    /// Part 006: the defect manager's dashboard of the user's responsibilities with their open defect counts (its vessel rows build WPF colours, so none are given), and the root cause tree of its cause tabs.
     /// </summary>
     public class DefectManagerTests
     {
@@ -30,6 +33,27 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Responsibilities", start.SelectedMenuItemText);
                 Assert.Empty(start.VesselDefectDetails);
                 Assert.Equal(new[] { 7, 1 }, start.OpenDefectStatisticsList.Take(2).Select(s => s.Count));
+            }
+        }
+    
+
+        [Fact]
+        public void ARootCauseTreeBuildsItsNodesThreeLevelsDown()
+        {
+            using (new ModuleHost())
+            {
+                var items = new List<HazOccStatDetailResponse>
+                {
+                    new HazOccStatDetailResponse { IadId = "B", IdaParent = "A" },
+                    new HazOccStatDetailResponse { IadId = "C", IdaParent = "B" },
+                    new HazOccStatDetailResponse { IadId = "D", IdaParent = "C" }
+                };
+                var root = new DefectRootCauseViewModel(new NavigationContext("DefectManager", "DirectCauseSubTabView"), new HazOccStatDetailResponse { IadId = "A" }, false);
+
+                root.AddChildren(items);
+
+                var c = Assert.Single(Assert.Single(root.Children).Children);
+                Assert.Equal("D", Assert.Single(c.Children).IadId);
             }
         }
     }

@@ -20,13 +20,14 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add;
 using Newtonsoft.Json.Linq;
+using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAddress;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Dialogs that take their caller's navigation parameter and answer the caller: the add crew dialog of
-    /// 047's toolbox talk, the company's discounts, a component parameter's oil grades.
+    /// 047's toolbox talk, the company's discounts and delivery addresses, a component parameter's oil grades.
     /// </summary>
     public class NavigationParameterTests
     {
@@ -121,6 +122,25 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "G1", "G2" }, row.ParamIds);
                 row.Cleanup();
+            }
+        }
+    
+
+        [Fact]
+        public async Task EditingADeliveryAddressKeepsItsStoredSouthAndWestIndicators()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCountries", "[{\"CntId\":\"GBR\",\"CntDesc\":\"United Kingdom\"}]");
+                host.Answer("GetDeliveryAddressByDeaId", "{\"DeaId\":\"D1\",\"CmpId\":\"CMP1\",\"CntId\":\"GBR\",\"DeaAddr\":\"1 Quay St\",\"DeaLatIndicator\":\"S\",\"DeaLongIndicator\":\"W\"}");
+                var views = Register<CompanyMaintainerCommonAddEditDeliveryAddressViewModel>("CompanyMaintainerCommonAddEditDeliveryAddressView");
+                var dialog = (CompanyMaintainerCommonAddEditDeliveryAddressViewModel)views.CreateViewModel("Common", "CompanyMaintainerCommonAddEditDeliveryAddressView", new NavigationContext("Common", "CompanyMaintainerCommonAddEditDeliveryAddressView"),
+                    new Dictionary<string, object> { { "DeaId", "D1" }, { "CmpId", "CMP1" }, { "Action", new System.Action(() => { }) } });
+                await ModuleHost.Until(() => dialog.CurrentDeliveryAddress != null);
+
+                Assert.Equal("S", dialog.SelectedLatitudeIndicator);
+                Assert.Equal("W", dialog.SelectedLongitudeIndicator);
+                dialog.Cleanup();
             }
         }
     }
