@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.Accounts;
 using System.Linq;
@@ -285,7 +286,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             CachedEmailList = new ObservableCollection<string>();
             ToRecipients = new ObservableCollection<string>();
             CcRecipients = new ObservableCollection<string>();
-            ToRecipients.CollectionChanged += (sender, e) => RaiseCommandChanges();
+            ToRecipients.CollectionChanged += (sender, e) => { RemoveFromCachedEmailList(e); RaiseCommandChanges(); };
+            CcRecipients.CollectionChanged += (sender, e) => RemoveFromCachedEmailList(e);
+        }
+
+        private void RemoveFromCachedEmailList(NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null && CachedEmailList != null)
+            {
+                foreach (string item in e.OldItems)
+                {
+                    CachedEmailList.Remove(item);
+                }
+            }
         }
 
         /// <summary>
