@@ -64,10 +64,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             FilePath = null;
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            var requestSent = false;
             try
             {
-                // The busy count raised here is lowered in ReportCreated, not in a finally block,
-                // so it stays raised until a queue response arrives.
+                // Once a request is sent, the busy count raised here is lowered in ReportCreated
+                // when the matching queue response arrives; otherwise it is lowered in the finally block.
                 AddIsBusy();
                 if (!string.IsNullOrEmpty(invoiceId))
                 {
@@ -77,6 +78,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                         // Hands the request id to the download queue; the file path arrives later
                         // through ReportCreated.
                         SendRequestMessenger();
+                        requestSent = true;
                     }
                     else
                     {
@@ -90,6 +92,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             }
             catch (OperationCanceledException)
             {
+            }
+            finally
+            {
+                if (!requestSent)
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -106,9 +115,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
 
         void ReportCreated(object sender, CustomQueueResponse reportGenerationMessage)
         {
-            // Any response whose id does not match this request, or that has no file path, marks
-            // the document as not available.
-            if (reportGenerationMessage != null && string.Equals(reportGenerationMessage.ResponseId, _reportRequestId) && !string.IsNullOrWhiteSpace(reportGenerationMessage.FilePath))
+            // Responses for other requests are ignored; a matching response without a file path
+            // marks the document as not available.
+            if (reportGenerationMessage == null || !string.Equals(reportGenerationMessage.ResponseId, _reportRequestId))
+            {
+                return;
+            }
+            if (!string.IsNullOrWhiteSpace(reportGenerationMessage.FilePath))
             {
                 SetSourceForViewer(reportGenerationMessage.FilePath);
             }
@@ -116,7 +129,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             {
                 IsDocumentNotAvailable = true;
             }
-            // Runs for every queue response, including ones for other requests.
+            // Runs only for the response matching this request.
             RemoveIsBusy();
         }
 
