@@ -308,6 +308,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                         //Getting invoice details for invoice which we want reversal.
                         _invoiceDetails = await GetInvoiceDetails(_selectedInvoiceId);
 
+                        if (_invoiceDetails == null)
+                        {
+                            return;
+                        }
+
                         ConsolidatedVessInvoiceHeaderRequest request = new ConsolidatedVessInvoiceHeaderRequest();
 
                         // This needs _invoiceDetails from the line above. It must finish before
@@ -401,8 +406,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
 
             try
             {
-                // A cancelled fetch leaves invoiceResult null, and the attribute step below then
-                // dereferences it.
+                // A cancelled fetch leaves invoiceResult null, and then no invoice is returned.
                 invoiceResult = await VMService.DataService.SSFinanceAPI.GetConsolidatedVesselSalesInvoiceById(invoiceId, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException)
@@ -411,6 +415,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
             finally
             {
                 RemoveIsBusy();
+            }
+
+            if (invoiceResult == null)
+            {
+                return null;
             }
 
             AttributeManager<TemporaryInvoiceHeaderAttribute> attributeManagerParentInvoice =
