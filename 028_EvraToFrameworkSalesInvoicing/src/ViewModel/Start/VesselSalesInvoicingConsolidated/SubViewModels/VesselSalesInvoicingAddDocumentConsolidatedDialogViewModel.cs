@@ -129,7 +129,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                                    {
                                        // Length in bytes over 1048576 gives megabytes, so a
                                        // 5242880-byte file counts as 5.
-                                       size = (new FileInfo(d.FileName).Length / 1048576d)
+                                       size = (!string.IsNullOrWhiteSpace(d.FileName) && File.Exists(d.FileName)
+                                           ? new FileInfo(d.FileName).Length / 1048576d
+                                           : 0d)
                                    };
 
                     bool isValidSize = docSizes?.Sum(x => x.size) <= 20d;
