@@ -445,7 +445,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                 foreach (var line in Items)
                 {
                     line.HeaderCurrency = headerCurrency;
-                    if (isCurrencyRateRequired)
+                    if (isCurrencyRateRequired && currencyHistories != null)
                     {
                         // GetCurrencyRate returns null when the request is cancelled.
                         line.CalculateAmounts(currencyHistories.ToList());
