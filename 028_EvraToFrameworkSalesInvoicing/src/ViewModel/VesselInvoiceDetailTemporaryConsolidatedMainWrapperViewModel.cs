@@ -134,7 +134,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
             {
                 if (Set(() => SelectedUnitOfMeasure, ref _selectedUnitOfMeasure, value))
                 {
-                    LineItemUom = SelectedUnitOfMeasure.UnitOfMeasureDesciption;
+                    LineItemUom = SelectedUnitOfMeasure != null ? SelectedUnitOfMeasure.UnitOfMeasureDesciption : null;
                 }
             }
         }
@@ -762,7 +762,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
         {
             decimal discPercentage = 0;
             SubTotal = Convert.ToDecimal(LineItemQty) * LineItemRate;
-            if (DiscountAmount != null && SubTotal != null)
+            if (DiscountAmount != null && SubTotal != null && SubTotal.Value != decimal.Zero)
             {
                 discPercentage = (DiscountAmount.Value * 100) / SubTotal.Value;
                 if (discPercentage != DiscountPercentage)
@@ -837,6 +837,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
         /// </summary>
         protected override void AfterTaxCodeChanged()
         {
+            if (IsTaxLine)
+            {
+                return;
+            }
             if (SelectedTaxCode != null)
             {
                 TaxPercentage = SelectedTaxCode.TaxRate * 100;
