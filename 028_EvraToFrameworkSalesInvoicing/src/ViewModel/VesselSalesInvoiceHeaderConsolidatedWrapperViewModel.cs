@@ -458,6 +458,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
                 DestinationCoyId = string.IsNullOrWhiteSpace(selectedItem.Entity.AccountingCompanyId) ? null : selectedItem.Entity.AccountingCompanyId;
                 DestinationCompanyId = selectedItem.Entity.CompanyId;
                 await GetCompanyAddress(DestinationCompanyId);
+                addressPreamble = CustAddress;
                 if (SalesInvoiceDetail != null)
                 {
                     SalesInvoiceDetail.CustomerCoyId = selectedItem.Entity.AccountingCompanyId;
