@@ -51,8 +51,8 @@ namespace EvraTo.Framework.CrewMaintenance.View.Start.Helper
                 // own handling of Backspace sees it.
                 control.PreviewKeyDown += OnControlPreviewKeyDownChanged;
 
-                // Handlers are detached on unload; if the element is loaded again it stays unwired
-                // until the property changes to true once more.
+                // Handlers are detached on unload and wired again when the element is loaded again
+                // while the property is still true.
                 control.Unloaded += OnControlUnloaded;
             }
             else if (control != null && !(bool)eventArg.NewValue)
@@ -62,6 +62,23 @@ namespace EvraTo.Framework.CrewMaintenance.View.Start.Helper
                 control.PreviewKeyDown -= OnControlPreviewKeyDownChanged;
 
                 control.Unloaded -= OnControlUnloaded;
+                control.Loaded -= OnControlLoaded;
+            }
+        }
+
+        private static void OnControlLoaded(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement control = sender as FrameworkElement;
+            if (control != null)
+            {
+                control.Loaded -= OnControlLoaded;
+                if (GetHandleBackKey(control))
+                {
+                    control.PreviewKeyDown -= OnControlPreviewKeyDownChanged;
+                    control.Unloaded -= OnControlUnloaded;
+                    control.PreviewKeyDown += OnControlPreviewKeyDownChanged;
+                    control.Unloaded += OnControlUnloaded;
+                }
             }
         }
 
@@ -72,6 +89,8 @@ namespace EvraTo.Framework.CrewMaintenance.View.Start.Helper
             {
                 control.Unloaded -= OnControlUnloaded;
                 control.PreviewKeyDown -= OnControlPreviewKeyDownChanged;
+                control.Loaded -= OnControlLoaded;
+                control.Loaded += OnControlLoaded;
             }
         }
 
