@@ -106,14 +106,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                 new DummyEntityAppraisalMaintainer(){ParentId="P4", Rank="Cadets"},
             };
 
-            // AddRange appends to Items. Each call to Refresh adds these groups again, on top of
-            // whatever is already there.
+            // AddRange appends to Items; RefreshAsync clears them before this runs, so a second
+            // refresh does not add the groups twice.
             AddRange(filterData);
 
             // This hook has to run after AddRange, because it walks Items as they stand. It lets a
-            // change to a top-level group's selection re-query the commands. Child ranks get no
-            // hook here.
+            // change to a group's or a child rank's selection re-query the commands.
             Items.ToList().ForEach(x => x.RaiseIsSelected = new Action(RaiseCommandChanges));
+            Items.ToList().Where(x => x.ChildRankList != null).SelectMany(x => x.ChildRankList).ToList().ForEach(y => y.RaiseIsSelected = new Action(RaiseCommandChanges));
             return base.Refresh(token);
         }
 
@@ -123,9 +123,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// <returns></returns>
         protected override bool CanAdd()
         {
-            // Add is enabled only when Items exists, at least one top-level group is selected, and
-            // IsAllRankChecked is not true. Selecting a child rank alone leaves this false.
-            return Items != null && Items.ToList().Any(x => x.IsRankSelected == true) ? IsAllRankChecked != true : false;
+            // Add is enabled only when Items exists, at least one group or child rank is selected, and
+            // IsAllRankChecked is not true.
+            return Items != null && Items.ToList().Any(x => x.IsRankSelected == true || (x.ChildRankList != null && x.ChildRankList.Any(y => y.IsRankSelected == true))) ? IsAllRankChecked != true : false;
         }
 
         /// <summary>
@@ -185,6 +185,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
             // not read.
             if(Items!=null && Items.ToList().Any(x=>x.IsRankSelected==true))
             {
+                // Entries moved back re-query the commands of the list they land in.
+                MapRankCollectionViewModel target = RankList as MapRankCollectionViewModel;
+                Action raiseTarget = target != null ? new Action(target.RaiseCommandChanges) : null;
                 foreach(var parentRank in Items.ToList().Where(x => x.IsRankSelected == true))
                 {
                     // An entry whose ParentId matches the Id of a group in RankList goes back into
@@ -194,13 +197,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                     {
                         foreach(var filterrank in RankList.ToList().Where(x => x.Id == parentRank.ParentId))
                         {
-                            filterrank.ChildRankList.AddRange(new SpecialisedObservableCollection<DummyEntityAppraisalMaintainer>(Items.ToList().Where(x => x.IsRankSelected == true))
+                            filterrank.ChildRankList.AddRange(new SpecialisedObservableCollection<DummyEntityAppraisalMaintainer>(new[] { parentRank })
                             .Select(y => new DummyEntityAppraisalMaintainer
                             {
                                 IsRankSelected = false,
                                 Rank = y.Rank,
                                 ChildRankList = y.ChildRankList,
-                                ParentId=y.ParentId
+                                ParentId=y.ParentId,
+                                RaiseIsSelected = raiseTarget
                             }));
                         }
                     }
@@ -209,7 +213,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                         // Top-level entries are rebuilt with their selection cleared. Their
                         // children are copied as fresh objects, and Id is kept so children can be
                         // matched back to this group later.
-                        RankList.AddRange(new List<DummyEntityAppraisalMaintainer>(Items.ToList().Where(x => x.IsRankSelected == true))
+                        RankList.AddRange(new List<DummyEntityAppraisalMaintainer>(new[] { parentRank })
                     .Select(y => new DummyEntityAppraisalMaintainer
                     {
                         IsRankSelected = false,
@@ -218,10 +222,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                             .Select(z => new DummyEntityAppraisalMaintainer
                             {
                                 IsRankSelected = false,
-                                Rank = z.Rank,ParentId=z.ParentId
+                                Rank = z.Rank,ParentId=z.ParentId,
+                                RaiseIsSelected = raiseTarget
                             })) : null,
-                        Id=y.Id
-                    }));
+                        Id=y.Id,
+                        RaiseIsSelected = raiseTarget
+                    }).ToList());
                     }
                 }
                 // Removal comes last, after every selected entry has been copied.
