@@ -56,7 +56,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
             {
                 // The result has no declaration and no indentation, so it is one compact fragment
                 // of XML.
-                XmlWriterSettings xmlWriterSettings = new XmlWriterSettings { Indent = false, OmitXmlDeclaration = true };
+                XmlWriterSettings xmlWriterSettings = new XmlWriterSettings { Indent = false, OmitXmlDeclaration = true, Encoding = new UTF8Encoding(false) };
 
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 
                     // Reading happens only after the writer is disposed, because disposing flushes
                     // it; reading earlier could return truncated XML. The UTF-8 encoding matches
-                    // the writer's default.
+                    // the writer's encoding.
                     xmlString = Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
             }
