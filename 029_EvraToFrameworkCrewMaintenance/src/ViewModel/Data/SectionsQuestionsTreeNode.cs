@@ -89,7 +89,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
             if (!string.IsNullOrWhiteSpace(node.ChdParent) && node.AppraisalItemQuestionList != null && 
                 node.AppraisalItemQuestionList.Any(x => !string.IsNullOrWhiteSpace(x.AihId) && x.AihId.Equals(node.AihId)))
             {
-                var scaleColumnList = node.AppraisalItemQuestionList.FirstOrDefault(x => x.AihId.Equals(node.AihId));
+                var scaleColumnList = node.AppraisalItemQuestionList.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.AihId) && x.AihId.Equals(node.AihId));
                 if (scaleColumnList != null)
                 {
                     foreach (var itemScale in scaleColumnList.AppraisalItemDetailList)
@@ -106,8 +106,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
             }
             if (children != null)
             {
-                // Children stay null when none are passed, and AppendChild and RemoveChild would
-                // then throw.
+                // Children stay null when none are passed until AppendChild creates them;
+                // RemoveChild would then throw.
                 _children = new ObservableCollection<ITreeNode<AppraisalItemSectionsResponseViewModel>>();
                 using (var enumerator = children.GetEnumerator())
                 {
@@ -145,6 +145,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         {
             if (child != null)
             {
+                if (_children == null)
+                {
+                    _children = new ObservableCollection<ITreeNode<AppraisalItemSectionsResponseViewModel>>();
+                    RaisePropertyChanged(() => Children);
+                }
                 _children.Add(child);
                 // Keeps the parent link in step with the children list; RemoveChild clears it
                 // again.
