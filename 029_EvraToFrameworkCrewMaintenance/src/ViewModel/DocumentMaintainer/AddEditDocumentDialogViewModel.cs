@@ -537,7 +537,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
 
         private void AvailableDocumentsSelectionChanged(Lookup selectedItem)
         {
-            if (this.AvailableDocumentTypeList != null && this.AvailableDocumentTypeList.Any())
+            if (this.AvailableDocumentTypeList != null && this.AvailableDocumentTypeList.Any() && selectedItem != null)
             {
                 // This matches by identifier, so the list holds one id, or none if the selection
                 // is no longer present. The load is started without being awaited.
@@ -591,7 +591,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (data != null && data.Any() && this.AvailableDocumentsList != null)
             {
                 // Documents loaded for the available grid start inactive. They are not yet covered
