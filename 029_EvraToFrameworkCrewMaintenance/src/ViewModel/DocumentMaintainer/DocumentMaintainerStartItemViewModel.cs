@@ -178,6 +178,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
             if(DocumentTypeList != null && DocumentTypeList.Any())
             {
                 DocumentTypeList.Reset();
+                SelectedItem = null;
             }
 
             if (Parameter is CrewDocTypeGroupWrapper groupWrapper && groupWrapper.Entity != null)
@@ -205,8 +206,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
                 }
                 if (resultList != null && resultList.Any())
                 {
-                    // The first item is selected only when rows came back. With no rows the
-                    // previous selection stays in place.
+                    // The first item is selected only when rows came back. With no rows nothing
+                    // is selected.
                     DocumentTypeList.AddRange(resultList.Select(x => new CrewDocumentTypeLightViewModel(x, NavigationContext)));
                     SelectedItem = DocumentTypeList.FirstOrDefault();
                 }
@@ -242,7 +243,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
                     }
 
                 }
-                else
+                else if (_isTypeAllDocuments || (Parameter is CrewDocTypeGroupWrapper groupWrapper && Equals(groupWrapper.Entity?.Identifier, updatedDocument.Entity.CrewDocumentTypeGroupId)))
                 {
                     // Inserts after the last entry whose SequenceNumber is not above the new one.
                     // Example: sequences 1, 3, 5 and a new 4 give index 2; with no such entry,
