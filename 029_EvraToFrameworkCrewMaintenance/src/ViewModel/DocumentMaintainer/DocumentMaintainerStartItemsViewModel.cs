@@ -68,8 +68,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
 
         protected override async Task<ScrollResult<List<CrewDocTypeGroupWrapper>>> GetItems(PagedRequest request, object parameter, CancellationToken token)
         {
-            // The first call after construction or after a created group fetches from the crewing
-            // service; every later call only filters the cached _allItems locally.
+            // The first call after construction, after a created group or after a cancelled fetch
+            // fetches from the crewing service; every later call only filters the cached _allItems
+            // locally.
             if (!_refreshFromLocalCache)
             {
                 // Set before the await, so a refresh that arrives while the fetch is still running
@@ -82,7 +83,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
                     resultList = await VMService.DataService.CrewingDataserviceAPI.GetCrewDocTypeGroupDetails(false, token);
 
                 }
-                catch (System.OperationCanceledException) { }
+                catch (System.OperationCanceledException)
+                {
+                    _refreshFromLocalCache = false;
+                }
 
 
                 // An empty service result also returns EmptyResult and leaves _allItems unset.
