@@ -290,6 +290,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             CrewTemplateMatrixItemDetailsRequest request = new CrewTemplateMatrixItemDetailsRequest() { TemplateIds = new List<string>() { TemplateId }, DocId = DocumentId };
             AddIsBusy();
             try { _crewTrainingMatrixItemDetails = await VMService.DataService.ComplianceAPI.TemplateRuleMappingDetails(request, token); } catch (OperationCanceledException) { } finally { RemoveIsBusy(); }
+            UpdateTmiID();
 
             // Ranks are cleared even if the new fetch yields none, so ranks from an earlier
             // document disappear.
@@ -374,6 +375,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         public static async Task LoadSubstituitionCachedData(IViewModelService vmService, System.Threading.CancellationToken token)
         {
             CrewTrainingMatrixItemSubstitutionDetailsViewModel.CleanupPersitentCache();
+            CleanupPersitentCache();
             // The four caches load concurrently, and this method completes when all of them are
             // done.
             await Task.WhenAll(
@@ -416,6 +418,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             if (documentDetailsList != null && documentDetailsList.Any())
             {
                 // Sorted by description for the dropdown.
+                if (_documentDetailsList == null) { DocumentDetailsList = new SpecialisedObservableCollection<CrewMasterDocumentDetailResponse>(); }
                 _documentDetailsList.AddRange(documentDetailsList.OrderBy(x => x.DocDescription).ToList());
             }
 
@@ -449,6 +452,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
 
             if (rankDetailList != null && rankDetailList.Any())
             {
+                if (_rankDetailsList == null) { RankDetailsList = new SpecialisedObservableCollection<CrewRanksDetailsResponse>(); }
                 _rankDetailsList.AddRange(rankDetailList.OrderBy(x => x.Description).ToList());
             }
 
@@ -511,7 +515,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         #region Events
         /// <summary>
         /// Writes the document id and description, then starts the rank fetch without awaiting it.
-        /// UpdateTmiID therefore runs against the items as they were before that fetch completes.
+        /// UpdateTmiID therefore runs here against the earlier items, and again once that fetch completes.
         /// </summary>
         void SelectedDocumentChange(CrewMasterDocumentDetailResponse selectedDocument)
         {
