@@ -18,24 +18,23 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         #region -- Methods --
       private void CreateValidationRules()
       {
-        // Each rule returns an empty string when satisfied; only a null value fails, so an empty
-        // string entered by the user is accepted.
+        // Each rule returns an empty string when satisfied; a null or empty value fails.
         this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.ShortCode), (Func<string>) (() =>
         {
-          if (this.ShortCode == null)
+          if (string.IsNullOrEmpty(this.ShortCode))
             return "Short Code cannot be blank.";
           return string.Empty;
         }));
         this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
         {
-          if (this.Description == null)
+          if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
         }));
         // DsgId is shown to the user as the document group, hence the wording of this message.
         this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.DsgId), (Func<string>) (() =>
         {
-          if (this.DsgId == null)
+          if (string.IsNullOrEmpty(this.DsgId))
             return "Document Group cannot be blank.";
           return string.Empty;
         }));
