@@ -24,6 +24,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
         private static Common.Services.IViewModelService VMService => CommonServiceLocator.ServiceLocator.Current.GetInstance<Common.Services.IViewModelService>();
         private static string _directory;
 
+        private static string RemoveTrailing(string value, string suffix)
+        {
+            return value != null && value.EndsWith(suffix, StringComparison.Ordinal) ? value.Substring(0, value.Length - suffix.Length) : value;
+        }
+
         private static List<string> GetConvertedImagesFromPdfFileInternal(string pdfFilePath, string saveFolderPath, bool isSaveAsJpeg)
         {
             //http://www.e-iceblue.com/KnowledgeBase/Spire.PDF/Topic/Convert-PDF-to-Image.html
@@ -41,7 +46,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
                 // Reserves a free base name by probing the "_01" file that page one will use, then
                 // strips the "_01" so each page can append its own number. If "doc_01.png" exists,
                 // the probe gives "doc(1)_01.png" and the base becomes "doc(1)".
-                string availablePathWithoutExtension = savepathForPrimaryCheck.AsFilePath().GetAvailableFilePath(prefix).GetFileNameWithoutExtension().Replace(prefix, string.Empty);
+                string availablePathWithoutExtension = RemoveTrailing(savepathForPrimaryCheck.AsFilePath().GetAvailableFilePath(prefix).GetFileNameWithoutExtension(), prefix);
                 for (int i = 0; i < document.Pages.Count; i++)
                 {
                     Image bmp = document.SaveAsImage(i);
@@ -206,8 +211,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
                     string savepathForPrimaryCheck = Path.Combine(saveFolderPath, primaryfileName);
                     // Probes the "_1" name the first split page will get, then drops "_1" to get a
                     // base that does not clash. If "a_1.pdf" exists, the base becomes "a(1)".
-                    string availablePathWithoutExtension = savepathForPrimaryCheck.AsFilePath().GetAvailableFilePath(postfixOriginal).GetFileNameWithoutExtension().Replace(postfixOriginal, string.Empty);
-                    savepathForPrimaryCheck = Path.Combine(saveFolderPath, availablePathWithoutExtension.AsFilePath().GetFileNameWithoutExtension());
+                    string availablePathWithoutExtension = RemoveTrailing(savepathForPrimaryCheck.AsFilePath().GetAvailableFilePath(postfixOriginal).GetFileNameWithoutExtension(), postfixOriginal);
+                    savepathForPrimaryCheck = Path.Combine(saveFolderPath, availablePathWithoutExtension);
                     // The pattern "{base}_{0}.pdf" is handed to Spire's Split, which fills in the
                     // 1-based page index. The paths listed below must use the same pattern so they
                     // match the files it writes.
