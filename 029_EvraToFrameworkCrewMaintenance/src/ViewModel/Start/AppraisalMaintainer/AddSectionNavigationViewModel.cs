@@ -77,6 +77,7 @@ public class AddSectionNavigationViewModel : BaseNavigationViewModel
         }
         else if (RefreshParameter != null && RefreshParameter.SharedEntity == null)
         {
+            _sharedData = null;
             Description = Title = "Add Section";
             SectionDetail = new AppraisalItemSectionsResponseViewModel(NavigationContext);
         }
