@@ -235,8 +235,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                             {
                                 // The FirstOrDefault check above guarantees a match with a
                                 // non-blank AslId exists, and this lookup finds the same item.
-                                SubSection.ScaleList.FirstOrDefault(x => x.AslId.Equals(scale.Identifier)).ScaleName = scale.Header;
-                                SubSection.ScaleList.FirstOrDefault(x => x.AslId.Equals(scale.Identifier)).ScaleColor = scale.ScaleColor;
+                                SubSection.ScaleList.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.AslId) && x.AslId.Equals(scale.Identifier)).ScaleName = scale.Header;
+                                SubSection.ScaleList.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.AslId) && x.AslId.Equals(scale.Identifier)).ScaleColor = scale.ScaleColor;
                             }
                         }                        
                     }
