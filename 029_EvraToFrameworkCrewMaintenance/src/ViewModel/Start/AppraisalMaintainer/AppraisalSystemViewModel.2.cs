@@ -21,9 +21,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
             // section, comment and question library steps all rely on Entity being non-null.
             if (FormDetails != null && FormDetails.Entity != null && FormDetails.Validate())
             {
+                if (AppraiserCommentsList != null && AppraiserCommentsList.Any(x => !x.IsDeleted.GetValueOrDefault()))
+                    AppraiserCommentsList.Where(x => !x.IsDeleted.GetValueOrDefault()).ToList().ForEach(y => isValid = y.Validate() && isValid);
+
                 // Sections are processed only when the tree has nodes. Comments and question
                 // library links are still processed without them.
-                if (SectionsQuestionsList != null && SectionsQuestionsList.Any() && FormDetails != null)
+                if (isValid && SectionsQuestionsList != null && SectionsQuestionsList.Any() && FormDetails != null)
                 {
                     if (FormDetails.Entity.AppraisalItemSectionList != null && FormDetails.Entity.AppraisalItemSectionList.Any())
                     {
@@ -96,9 +99,6 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
 
                 if (AppraiserCommentsList != null && AppraiserCommentsList.Any())
                 {
-                    if (AppraiserCommentsList.Any(x => !x.IsDeleted.GetValueOrDefault()))
-                        AppraiserCommentsList.Where(x => !x.IsDeleted.GetValueOrDefault()).ToList().ForEach(y => isValid = y.Validate() && isValid);
-
                     // When a comment is invalid, the header list is left as it was and the save at
                     // the end is skipped.
                     if (isValid)
@@ -110,8 +110,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         {
                             // A new header that is not deleted produces one row per selected
                             // filler role. A new header with no filler roles is dropped. A new
-                            // header that was deleted before saving falls through to the last
-                            // branch.
+                            // header that was deleted before saving is dropped as well.
                             if (string.IsNullOrWhiteSpace(item.ActId) && !item.IsDeleted.GetValueOrDefault() && item.FilledByCount > 0)
                             {
                                 foreach (var itemToAdd in item.FilledByList.Where(x => x.Entity.IsSelected))
@@ -145,7 +144,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                         IsDeleted = true
                                     });
                             }
-                            else
+                            else if (!string.IsNullOrWhiteSpace(item.ActId))
                             {
                                 // A saved header still in use. Selected fillers are sent with
                                 // their ActId, which is blank for newly added fillers. Fillers
@@ -188,7 +187,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                     }
                 }
 
-                if (QuestionDetailList != null && QuestionDetailList.Any())
+                if (isValid && QuestionDetailList != null && QuestionDetailList.Any())
                 {
                     // A new list is created when none exists, so new links have somewhere to go.
                     if (FormDetails.Entity.MappedQuestionLibrary == null)
