@@ -93,21 +93,26 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                             scale.IsDeleted = true;
                                         }
                                     }
+                                }
 
-                                    if (newChildNode.Node.Columns != null)
+                                if (newChildNode.Node.Columns != null)
+                                {
+                                    // Columns without an AidId have never been saved, so each
+                                    // one is appended as a new scale. Its AslId comes from the
+                                    // column Identifier.
+                                    foreach (var newRow in newChildNode.Node.Columns.Where(obj => string.IsNullOrWhiteSpace(obj.AidId)))
                                     {
-                                        // Columns without an AidId have never been saved, so each
-                                        // one is appended as a new scale. Its AslId comes from the
-                                        // column Identifier.
-                                        foreach (var newRow in newChildNode.Node.Columns.Where(obj => string.IsNullOrWhiteSpace(obj.AidId)))
+                                        if (question.AppraisalItemDetailList == null)
                                         {
-                                            question.AppraisalItemDetailList.Add(new AppraisalItemDetailsResponse
-                                            {
-                                                ScaleDescription = newRow.Value != null ? newRow.Value.ToString() : null,
-                                                AslId = newRow.Identifier,
-                                                IsTrainingRequired = newRow.IsTrainingRequired
-                                            });
+                                            question.AppraisalItemDetailList = new List<AppraisalItemDetailsResponse>();
                                         }
+
+                                        question.AppraisalItemDetailList.Add(new AppraisalItemDetailsResponse
+                                        {
+                                            ScaleDescription = newRow.Value != null ? newRow.Value.ToString() : null,
+                                            AslId = newRow.Identifier,
+                                            IsTrainingRequired = newRow.IsTrainingRequired
+                                        });
                                     }
                                 }
                             }
