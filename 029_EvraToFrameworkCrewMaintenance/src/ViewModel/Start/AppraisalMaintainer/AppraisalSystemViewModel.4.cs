@@ -164,7 +164,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                 child.Node.Entity.AppraisalItemQuestionList != null &&
                                 child.Node.Entity.AppraisalItemQuestionList.Any(x => !string.IsNullOrWhiteSpace(x.AihId) && x.AihId.Equals(question.AihId) && x.AppraisalItemDetailList != null && x.AppraisalItemDetailList.Any()))
                             {
-                                question.AppraisalItemDetailList = new List<AppraisalItemDetailsResponse>(child.Node.Entity.AppraisalItemQuestionList.FirstOrDefault(x => x.AihId.Equals(question.AihId)).AppraisalItemDetailList);
+                                question.AppraisalItemDetailList = new List<AppraisalItemDetailsResponse>(child.Node.Entity.AppraisalItemQuestionList.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.AihId) && x.AihId.Equals(question.AihId) && x.AppraisalItemDetailList != null && x.AppraisalItemDetailList.Any()).AppraisalItemDetailList);
                             }
                             else
                             {
@@ -193,13 +193,19 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
         }
 
         /// <summary>
-        /// The busy indicator is cleared after Save; if Save throws, RemoveIsBusy is never reached.
+        /// The busy indicator is cleared after Save, whether or not Save throws.
         /// </summary>
         private async Task SaveAsync()
         {
             AddIsBusy();
-            await FormDetails.Save();
-            RemoveIsBusy();
+            try
+            {
+                await FormDetails.Save();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // After a save that should keep the screen open, the form is reloaded by its id. The
             // flag is reset so the next save behaves normally.
             if (_canSkipCloseAfterSave)
@@ -270,9 +276,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                     };
                     // Stored details for this question win over the node's columns. The columns
                     // are copied only when they are present.
-                    if (SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList != null && SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList.Any(x => SectionsQuestionsList.SelectedQuestionItem.Node.AihId.Equals(x.AihId)))
+                    if (SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList != null && !string.IsNullOrWhiteSpace(SectionsQuestionsList.SelectedQuestionItem.Node.AihId) && SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList.Any(x => SectionsQuestionsList.SelectedQuestionItem.Node.AihId.Equals(x.AihId)))
                     {
-                        SelectedQuestion.AppraisalItemDetailList = new List<AppraisalItemDetailsResponse>(SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList.FirstOrDefault(x => SectionsQuestionsList.SelectedQuestionItem.Node.AihId.Equals(x.AihId)).AppraisalItemDetailList);
+                        SelectedQuestion.AppraisalItemDetailList = new List<AppraisalItemDetailsResponse>(SectionsQuestionsList.SelectedQuestionItem.Node.AppraisalItemQuestionList.FirstOrDefault(x => SectionsQuestionsList.SelectedQuestionItem.Node.AihId.Equals(x.AihId)).AppraisalItemDetailList ?? new List<AppraisalItemDetailsResponse>());
                         if (SectionsQuestionsList.SelectedQuestionItem.Columns != null)
                         {
                             SelectedQuestion.Columns = SectionsQuestionsList.SelectedQuestionItem.Columns.ToList();
