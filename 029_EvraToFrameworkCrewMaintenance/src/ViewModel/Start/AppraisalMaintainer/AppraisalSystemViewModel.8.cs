@@ -80,6 +80,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         if (item.AppraisalItemQuestionList != null && item.AppraisalItemQuestionList.Any())
                         {
                             int decimalIncrement = 0;
+                            decimal decimalScale = (decimal)Math.Pow(10, item.AppraisalItemQuestionList.Count().ToString().Length);
 
                             foreach (var question in item.AppraisalItemQuestionList)
                             {
@@ -99,7 +100,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                     // e.g. section 3, question 2 gives "3.2"; a missing SortOrder
                                     // shows as 0.
                                     SequenceNumber = $"{item.SortOrder.GetValueOrDefault()}.{question.SortOrder.GetValueOrDefault()}",
-                                    SrNo = Convert.ToDecimal($"{integerIncrement}.{++decimalIncrement}"),
+                                    SrNo = integerIncrement + (++decimalIncrement) / decimalScale,
                                     ChdParent = item.AihId
                                 };
 
@@ -185,12 +186,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         foreach (var item in formDetailsResponse.AppraisalCommentsHeaderList.Where(x => x.CategoryId == categoryId))
                         {
                             // The filled-by option is matched on LongDescription equal to CanId; a
-                            // CanId with no matching option makes FirstOrDefault return null and
-                            // this line throw.
-                            model.FilledByList.FirstOrDefault(x => x.Entity.Item.LongDescription == item.CanId).Entity.IsSelected = true;
-                            // After selection, LongDescription is overwritten with ActId, so the
-                            // same option cannot be found again by CanId.
-                            model.FilledByList.FirstOrDefault(x => x.Entity.Item.LongDescription == item.CanId).Entity.Item.LongDescription = item.ActId;
+                            // CanId with no matching option is skipped.
+                            var filledBy = model.FilledByList.FirstOrDefault(x => x.Entity.Item.LongDescription == item.CanId);
+                            if (filledBy != null)
+                            {
+                                filledBy.Entity.IsSelected = true;
+                                // After selection, LongDescription is overwritten with ActId, so the
+                                // same option cannot be found again by CanId.
+                                filledBy.Entity.Item.LongDescription = item.ActId;
+                            }
                         }
 
                         model.SelectedCategory = CategoryList != null && CategoryList.Any() ? CategoryList.FirstOrDefault(x => x.LongDescription == comment.CategoryId) : null;
