@@ -134,6 +134,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                 // still clears the busy state.
                 return;
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                return;
+            }
             finally
             {
                 RemoveIsBusy();
