@@ -322,7 +322,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                 int masterCount = _mappedClientList.Count();
                 // A ticked client is added only if its CmpId is not already in the list. A client
                 // that was previously soft-deleted is matched here, so it is not added again and
-                // its IsDeleted flag stays set.
+                // its IsDeleted flag is cleared below.
                 _mappedClientList.AddRange(checkedtems.Where(client => !_mappedClientList.Any(x => x.CmpId == client.CmpId)).Select(client => client.Entity));
                 _mappedClientList.ForEach(entity =>
                 {
@@ -339,6 +339,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         {
                             entitiesToRemove.Add(entity);
                         }
+                    }
+                    else if (entity.IsDeleted && checkedtems.Any(client => client.CmpId == entity.CmpId))
+                    {
+                        entity.IsDeleted = false;
                     }
                 });
 
@@ -384,6 +388,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
             if (this.ClientList == null)
             {
                 this.ClientList = new MapClientsCollectionViewModel(this.NavigationContext);
+            }
+            else if (this.ClientList.Any())
+            {
+                this.ClientList.CleanupItems();
+                this.ClientList.Clear();
             }
 
             if (this._clientAllList != null && this._clientAllList.Any())
