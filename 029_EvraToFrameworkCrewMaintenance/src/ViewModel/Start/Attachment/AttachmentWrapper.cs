@@ -252,45 +252,50 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Attachment
             AddIsBusy();
 
             bool uploadSuccess = false;
-            if (isEditMode)
+            try
             {
-                var cloudFile = new CloudFileRequestNew()
+                if (isEditMode)
                 {
-                    EtxTableName = entity.DocumentCateogoryId, EttId = entity.CloudDocumentIdentifier,
-                    FileName = entity.DocumentFilename, FriendlyFileName = entity.DocumentFilename, DocumentFileSize = entity.DocumentSizeInBytes, Reference2 = entity.EntityReference2, MatchedId = entity.MatchedId
-                    ,FileDescription = entity.DocumentDescription.Trim()
-                };
-                uploadSuccess = await VMService.DataService.SolmeLixDocumentServiceAPI.UpdateCloudDocumentMetatdata(cloudFile, token);
+                    var cloudFile = new CloudFileRequestNew()
+                    {
+                        EtxTableName = entity.DocumentCateogoryId, EttId = entity.CloudDocumentIdentifier,
+                        FileName = entity.DocumentFilename, FriendlyFileName = entity.DocumentFilename, DocumentFileSize = entity.DocumentSizeInBytes, Reference2 = entity.EntityReference2, MatchedId = entity.MatchedId
+                        ,FileDescription = entity.DocumentDescription.Trim()
+                    };
+                    uploadSuccess = await VMService.DataService.SolmeLixDocumentServiceAPI.UpdateCloudDocumentMetatdata(cloudFile, token);
+                }
+                else
+                {
+                    ApiCloudDocumentUploadResponse cloudResponse = null;
+                    CreateProgess();
+                    try
+                    {
+                        var cloudFile = new CloudFileRequestNew
+                            { CrewId = entity.CrewId, Reference2 = AttachmentParam.EttRefrence2,  EtxTableName = AttachmentParam.DocumentCategoryType.GetCachedKey() };
+                        cloudResponse = await DocumentUploadHelper.UpdateDocumentOnCloudInternalAsync(cloudFile, AttachmentParam.ForeignKeyMatchedId, FileName, entity.DocumentDescription.Trim(),token);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        // We just exit, no need to do anything.
+                    }
+
+                    // A cancelled upload leaves cloudResponse null and is reported as Failed, not
+                    // Complete.
+                    uploadSuccess = cloudResponse != null && cloudResponse.OperationSuccess;
+
+                    // Cleared to null when the upload produced no response.
+                    entity.CloudDocumentIdentifier = cloudResponse?.Identifier;
+                }
             }
-            else
+            finally
             {
-                ApiCloudDocumentUploadResponse cloudResponse = null;
-                CreateProgess();
-                try
-                {
-                    var cloudFile = new CloudFileRequestNew
-                        { CrewId = entity.CrewId, Reference2 = AttachmentParam.EttRefrence2,  EtxTableName = AttachmentParam.DocumentCategoryType.GetCachedKey() };
-                    cloudResponse = await DocumentUploadHelper.UpdateDocumentOnCloudInternalAsync(cloudFile, AttachmentParam.ForeignKeyMatchedId, FileName, entity.DocumentDescription.Trim(),token);
-                }
-                catch (OperationCanceledException)
-                {
-                    // We just exit, no need to do anything.
-                }
-
-                // A cancelled upload leaves cloudResponse null and is reported as Failed, not
-                // Complete.
-                uploadSuccess = cloudResponse != null && cloudResponse.OperationSuccess;
-
-                // Cleared to null when the upload produced no response.
-                entity.CloudDocumentIdentifier = cloudResponse?.Identifier;
+                // Busy state is released and the state set on every path; an exception leaves the
+                // upload marked Failed.
+                CleanupProgess();
+                RemoveIsBusy();
+                UploadState = uploadSuccess ? UploadStates.Complete : UploadStates.Failed;
+                RaiseCommandChanges();
             }
-
-            // Busy state is released and the state set only on the normal path; an exception other
-            // than cancellation skips these lines.
-            CleanupProgess();
-            RemoveIsBusy();
-            UploadState = uploadSuccess ? UploadStates.Complete : UploadStates.Failed;
-            RaiseCommandChanges();
         }
 
         /// <summary>
