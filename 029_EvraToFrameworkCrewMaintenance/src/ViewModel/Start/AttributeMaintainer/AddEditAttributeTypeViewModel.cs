@@ -102,6 +102,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
         /// Backing field for <see cref="SaveAttributeTypeCommand"/>.
         /// </summary>
         private RelayCommand _saveAttributeTypeCommand;
+
+        /// <summary>
+        /// The detail instance that already has the save-completed handler attached.
+        /// </summary>
+        private AttributeTypeDetailViewModel _saveHandlerOwner;
         #endregion
 
         #region Public Properties
@@ -260,7 +265,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
                 {
                     if (this.AttributeTypeDetail != null)
                     {
-                        this.AttributeTypeDetail.AttributeTypeDefaultValue = value.ToString();
+                        this.AttributeTypeDetail.AttributeTypeDefaultValue = (!value).ToString();
                     }
                 }
             }
@@ -596,9 +601,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
 
             if (validate)
             {
-                // A new handler is attached on every save attempt, so repeated attempts add
-                // further handlers; the screen closes only when the save reports success.
-                this.AttributeTypeDetail.SaveExecuted += (sender, e) => { if (e.Data) this.CloseAfterSave(); };
+                // The handler is attached once per detail instance; the screen closes only when
+                // the save reports success.
+                if (this._saveHandlerOwner != this.AttributeTypeDetail)
+                {
+                    this.AttributeTypeDetail.SaveExecuted += (sender, e) => { if (e.Data) this.CloseAfterSave(); };
+                    this._saveHandlerOwner = this.AttributeTypeDetail;
+                }
                 await this.AttributeTypeDetail.Save();
             }
         }
