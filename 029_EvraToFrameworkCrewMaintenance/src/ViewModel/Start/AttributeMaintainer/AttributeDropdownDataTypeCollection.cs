@@ -164,6 +164,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
         protected override void RaiseCommandChanges()
         {
             _deleteDropdownDetailsCommand?.RaiseCanExecuteChanged();
+            _raiseCommandChanges?.Invoke();
         }
 
         private void OnItemIsSelectedChanged(object sender, EventArgs e)
