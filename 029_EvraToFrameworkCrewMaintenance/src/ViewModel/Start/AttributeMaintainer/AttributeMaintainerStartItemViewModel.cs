@@ -196,12 +196,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
             {
                 var item = AttributeTypesList.Where(x => x.AttributeTypeId == result.AttributeTypeId)
                 .FirstOrDefault();
-                // If the changed type now belongs to a different group than the selected item, the
-                // selected item is removed, because it is treated as having moved out of this
+                // If a group is shown and the changed type now belongs to a different group, its
+                // listed entry is removed, because it is treated as having moved out of this
                 // group.
-                if (AttributeTypesList.Any() && AttributeTypesList.SelectedItem != null && !string.Equals(result.Entity.AttributeGroupId, AttributeTypesList.SelectedItem.AttributeGroupId))
+                if (_attributeTypeId != null && !string.Equals(result.Entity.AttributeGroupId, _attributeTypeId))
                 {
-                    AttributeTypesList.Remove(AttributeTypesList.SelectedItem);
+                    if (item != null)
+                    {
+                        AttributeTypesList.Remove(item);
+                    }
                 }
                 else
                 {
