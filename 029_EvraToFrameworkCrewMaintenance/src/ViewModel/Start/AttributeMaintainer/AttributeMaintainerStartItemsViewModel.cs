@@ -180,9 +180,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
                     RemoveIsBusy();
                 }
 
-                // With an empty or null result nothing is cached and the method falls through to
-                // an empty result. _allItems then keeps the list from the previous fetch, and
-                // later filter-only passes work on that list.
+                // With an empty or null result the cache is emptied and the method falls through
+                // to an empty result, so later filter-only passes find no items.
                 if (resultList?.Any() is true)
                 {
                     // The "all groups" selection is sent before the new items are built, so detail
@@ -203,6 +202,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
                     // The whole set comes back as one page; TotalPages and PageSize are both fixed
                     // at 1.
                     return new ScrollResult<List<AttributeGroupDetailViewModel>>(this._allItems, pResult.TotalPages, pResult.TotalRecords, pResult.PageSize, pResult.PageNumber);
+                }
+                else
+                {
+                    this._allItems = new List<AttributeGroupDetailViewModel>();
+                    this.FilteredItems = this._allItems;
                 }
             }
             else
