@@ -66,7 +66,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (response != null)
             {
                 // The loaded template replaces the blank one created in Initialise, so handlers
