@@ -277,13 +277,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
                 response = await VMService.DataService.CrewingDataserviceAPI.SaveCrwCombinedExpMaintainData(crewReliefRulesDetails, token);
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // A null response means the call was cancelled, and it is reported the same way as a
-            // failed save.
+            // A null response means the call was cancelled or threw, and it is reported the same
+            // way as a failed save.
             if (response != null && response.OperationSuccess)
             {
                 VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Combined Experience saved successfully");
@@ -298,7 +299,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
 
         /// <summary>
         /// The collection is created once and wired to the lookups and to command notifications.
-        /// Later refreshes only reset it, so the handler is never attached twice.
+        /// Later refreshes reset it and pass the lookups again, so the handler is never attached twice.
         /// </summary>
         private void InitCombinedExperience()
         {
@@ -314,6 +315,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
             {
                 CombinedExperience.CleanupPropertyChanged();
                 CombinedExperience.Reset();
+                CombinedExperience.RankTypes = RankTypes;
+                CombinedExperience.CombinedExpTypes = CombinedExpTypes;
+                CombinedExperience.CombinedExpMatrixTypes = CombinedExpMatrixTypes;
             }
 
             if (NavParameter != null && NavParameter.Entity != null)
