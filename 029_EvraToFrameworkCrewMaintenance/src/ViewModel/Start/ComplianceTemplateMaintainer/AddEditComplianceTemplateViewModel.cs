@@ -151,6 +151,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // Any other error also leaves the response null and is reported below as a
+                // failed save.
+            }
             finally
             {
                 // The busy indicator is cleared even when the call throws or is cancelled.
