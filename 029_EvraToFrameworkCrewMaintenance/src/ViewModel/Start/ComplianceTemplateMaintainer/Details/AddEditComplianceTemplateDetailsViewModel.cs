@@ -195,20 +195,20 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 // This repeats what the IsVTYAll setter does, because the setter only changes
                 // items when the value changes. If the flag was already true, the items would not
                 // be touched.
-                VesselTypes.ToList().ForEach(x => x.IsSelected = true);
+                VesselTypes?.ToList().ForEach(x => x.IsSelected = true);
             }
-            else if (templateDetails.AutoAssociation != null && templateDetails.AutoAssociation.VtyIds != null && templateDetails.AutoAssociation.VtyIds.Any())
+            else
             {
-                VesselTypes.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation.VtyIds.Contains(x.Identifier));
+                VesselTypes?.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation?.VtyIds != null && templateDetails.AutoAssociation.VtyIds.Contains(x.Identifier));
             }
 
             if (IsVMOAll)
             {
-                VesselManOffTypes.ToList().ForEach(x => x.IsSelected = true);
+                VesselManOffTypes?.ToList().ForEach(x => x.IsSelected = true);
             }
-            else if (templateDetails.AutoAssociation != null && templateDetails.AutoAssociation.VmoIds != null && templateDetails.AutoAssociation.VmoIds.Any())
+            else
             {
-                VesselManOffTypes.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation.VmoIds.Contains(x.Identifier));
+                VesselManOffTypes?.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation?.VmoIds != null && templateDetails.AutoAssociation.VmoIds.Contains(x.Identifier));
             }
         }
 
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 }
 
                 // An empty or failed response leaves VesselTypes null, so the next Refresh tries
-                // the fetch again. InitialiseMappedValues would then throw on the null list.
+                // the fetch again. InitialiseMappedValues then skips the null list.
                 if (response != null && response.Any())
                 {
                     // Every item reports selection changes through OnItemSelectionChanged, which
