@@ -65,6 +65,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
         /// Backer for the IsVMOAll header select
         /// </summary>
         private bool _isVMOAll;
+        /// <summary>
+        /// Source for the token of the latest Refresh
+        /// </summary>
+        private CancellationTokenSource _refreshTokenSource;
 
         #endregion
 
@@ -219,7 +223,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
 
             }
 
-            if (templateMaintainerDetails != null)
+            if (templateMaintainerDetails != null && !token.IsCancellationRequested)
             {
                 //Set the flag to show we are initialising, to prevent IsDirty setting
                 this._isIntialising = true;
@@ -250,27 +254,27 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             //Selecte all VTY if necessary
             if (IsVTYAll)
             {
-               VesselTypes.ToList().ForEach(x => x.IsSelected = true); //Handle VTY all
+               VesselTypes?.ToList().ForEach(x => x.IsSelected = true); //Handle VTY all
             }
             //If not, then update the selections as appropriate (in the case of loading an existing template only)
-            else if(templateDetails.AutoAssociation != null && templateDetails.AutoAssociation.VtyIds != null && templateDetails.AutoAssociation.VtyIds.Any())
+            else
             {
                 // Items whose id is not in VtyIds are deselected. For example, with 4 vessel types
                 // and VtyIds holding 2 of them, 2 items end up selected. An empty or null list
-                // leaves the current selections untouched.
-                VesselTypes.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation.VtyIds.Contains(x.Identifier)); //Handle VTY selections if relevant
+                // clears all selections.
+                VesselTypes?.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation?.VtyIds?.Contains(x.Identifier) == true); //Handle VTY selections if relevant
             }
             //Selecte all VMO if necessary
             if (IsVMOAll)
             {
-                VesselManOffTypes.ToList().ForEach(x => x.IsSelected = true); //Handle VMO all
+                VesselManOffTypes?.ToList().ForEach(x => x.IsSelected = true); //Handle VMO all
             }
             //If not, then update the selections as appropriate (in the case of loading an existing template only)
-            else if (templateDetails.AutoAssociation != null && templateDetails.AutoAssociation.VmoIds != null && templateDetails.AutoAssociation.VmoIds.Any())
+            else
             {
                 // This follows the same rule as the vessel types above: a non-matching item is
-                // cleared, and an empty list changes nothing.
-                VesselManOffTypes.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation.VmoIds.Contains(x.Identifier)); //Handle VMO selections if relevant
+                // cleared, and an empty list clears every item.
+                VesselManOffTypes?.ToList().ForEach(x => x.IsSelected = templateDetails.AutoAssociation?.VmoIds?.Contains(x.Identifier) == true); //Handle VMO selections if relevant
             }
 
         }
@@ -486,7 +490,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 //Release the cancelation token so that we don't overload the call chain (this is too slow for the DB)
                 ReleaseCurrentCancelationToken();
                 //init a local token for the reptitive queries
-                CancellationToken token = new CancellationToken();
+                _refreshTokenSource?.Cancel();
+                _refreshTokenSource = new CancellationTokenSource();
+                CancellationToken token = _refreshTokenSource.Token;
 
                 //Flag that we are initialising
                 _isIntialising = true;
@@ -497,7 +503,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
 
                 #region Core Content
                 //Set the template details
-                await SetComplianceTemplateDetailsAsync(parameter.TemplateId, token);
+                if (!token.IsCancellationRequested)
+                    await SetComplianceTemplateDetailsAsync(parameter.TemplateId, token);
                 #endregion
 
             }
@@ -510,6 +517,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             // The backing field is cleared directly, because the setter would write the flag back
             // into TemplateDetails.
             _selectedFlag = null;
+            _refreshTokenSource?.Cancel();
 
             if (VesselTypes != null)
             {
