@@ -168,12 +168,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
         }
 
         /// <summary>
-        /// Does nothing when the collection is null or empty. The request combines edited rows with
+        /// Does nothing when the collection is null, or empty with no queued removals. The request combines edited rows with
         /// rows queued for removal, so one call applies both.
         /// </summary>
         private async void SubstitutionSave()
         {
-            if (SubstitutionCollection != null && SubstitutionCollection.Any())
+            if (SubstitutionCollection != null && (SubstitutionCollection.Any() || (SubstitutionCollection.RemoveSubstitutionDetails != null && SubstitutionCollection.RemoveSubstitutionDetails.Any())))
             {
                 List<CrewTrainingMatrixItemSubstitutionDetailsResponse> request = SubstitutionCollection.Where(x => x.IsDirty).Select(y => y.Entity).ToList();
                 if (SubstitutionCollection.RemoveSubstitutionDetails != null && SubstitutionCollection.RemoveSubstitutionDetails.Any())
