@@ -138,15 +138,24 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             if (!string.IsNullOrWhiteSpace(templateId))
             {
                 // The lookup is copied so later replacement of MappedDocumentDetails by
-                // UpdateDocumentSelection does not change what the reporting grid offers. This
-                // throws if the document fetch was cancelled before any list was ever set.
-                ReportingDetails = new ComplianceReportingEditableCollectionViewModel(NavigationContext) { TemplateId = templateId, MappedDocumentLookup = new List<Lookup>(MappedDocumentDetails) };
+                // UpdateDocumentSelection does not change what the reporting grid offers. An empty
+                // lookup is used if the document fetch was cancelled before any list was ever set.
+                ReportingDetails = new ComplianceReportingEditableCollectionViewModel(NavigationContext) { TemplateId = templateId, MappedDocumentLookup = new List<Lookup>(MappedDocumentDetails ?? new List<Lookup>()) };
 
                 AddIsBusy();
-                // This has no try/finally, so a cancellation or failure here skips RemoveIsBusy
-                // and leaves the busy count raised.
-                await ReportingDetails.RefreshItems(token);
-                RemoveIsBusy();
+                // The busy count is always lowered, whether the load completes, is cancelled or fails.
+                try
+                {
+                    await ReportingDetails.RefreshItems(token);
+                }
+                catch (OperationCanceledException)
+                {
+                    //  Nothing to do here - just stop processing
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         #endregion
