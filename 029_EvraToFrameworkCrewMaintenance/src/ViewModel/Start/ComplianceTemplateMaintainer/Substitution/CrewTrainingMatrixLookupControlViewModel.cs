@@ -81,9 +81,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 return false;
             }
 
-            // Matches word by word, so a pattern anchored at the start can match any word in the
-            // description. For example, "fire%" matches "basic fire safety".
-            return sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
+            // Matches the whole description, then word by word, so a pattern anchored at the start
+            // can match any word in the description. For example, "fire%" matches "basic fire safety".
+            return expression.IsMatch(sentence.ToLower()) || sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
         }
 
         public static async Task LoadPersitentCacheAsync(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken token, bool isFetchAllData = false)
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 TemplateDesc = searchText
             };
 
-            await LoadPersitentCacheAsync(templateRequest, token);
+            await LoadPersitentCacheAsync(templateRequest, token, true);
 
             if(_persistentLookupCache != null && _persistentLookupCache.Any())
             {
