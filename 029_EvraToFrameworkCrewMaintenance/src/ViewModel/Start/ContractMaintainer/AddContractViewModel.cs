@@ -101,10 +101,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
             {
                 // Ignore cancelation
             }
-
-            // A cancelled load still clears the busy flag. Any other exception skips this line and
-            // leaves the screen busy.
-            RemoveIsBusy();
+            finally
+            {
+                // The busy flag is cleared however the load ends.
+                RemoveIsBusy();
+            }
         }
         #endregion Get Details
 
@@ -164,8 +165,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
         }
 
         /// <summary>
-        /// Save is async void, so its exceptions are not returned to the command. The busy
-        /// indicator is removed only if ContractDetails.Save() completes without throwing.
+        /// Save is async void, so exceptions from ContractDetails.Save() are caught here. The busy
+        /// indicator is removed whether or not the save throws.
         /// </summary>
         private async void Save()
         {
@@ -206,8 +207,18 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
                 // LocalSaveAttachment records the ContractId the contract had before the save, so
                 // the uploads are rebound to the ContractId of the saved entity.
                 ContractDetails.SaveAttachmentsAction = SaveAttachmentsToCloud;
-                await ContractDetails.Save();
-                RemoveIsBusy();
+                try
+                {
+                    await ContractDetails.Save();
+                }
+                catch (Exception)
+                {
+                    // A failed save leaves the screen open so the contract can be saved again.
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
