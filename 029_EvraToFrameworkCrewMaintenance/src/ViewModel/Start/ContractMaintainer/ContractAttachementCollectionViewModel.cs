@@ -87,30 +87,36 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
             if (downloadRequestList != null && downloadRequestList.Any())
             {
                 AddIsBusy();
-                foreach (CloudDocumentDownloadRequest downloadRequest in downloadRequestList)
+                try
                 {
-                    try
+                    foreach (CloudDocumentDownloadRequest downloadRequest in downloadRequestList)
                     {
-                        CustomQueueRequest customQueue = new CustomQueueRequest()
+                        try
                         {
-                            HideDownloadedDocumentOnUI = false,
-                            ShowFileDownloadedMessage = true,
-                            ShortFileName = downloadRequest.FileName,
-                        };
+                            CustomQueueRequest customQueue = new CustomQueueRequest()
+                            {
+                                HideDownloadedDocumentOnUI = false,
+                                ShowFileDownloadedMessage = true,
+                                ShortFileName = downloadRequest.FileName,
+                            };
 
-                        documentPath = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest()
+                            documentPath = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest()
+                            {
+                                EttId = downloadRequest.Identifier,
+                                EtxId = "GLAS00000177"
+                            }, customQueue, token);
+
+                            documentPaths.Add(documentPath);
+                        }
+                        catch (OperationCanceledException)
                         {
-                            EttId = downloadRequest.Identifier,
-                            EtxId = "GLAS00000177"
-                        }, customQueue, token);
-
-                        documentPaths.Add(documentPath);
-                    }
-                    catch (OperationCanceledException)
-                    {
+                        }
                     }
                 }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
             return documentPaths;
         }
