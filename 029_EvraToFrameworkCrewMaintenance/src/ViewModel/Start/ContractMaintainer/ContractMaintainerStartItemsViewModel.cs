@@ -239,7 +239,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
                     try
                     {_resultList =await VMService.DataService.CrewingDataserviceAPI.GetPayrollContracts(StatusFilter.InUse,token);}
                     catch (OperationCanceledException){}
-                    RemoveIsBusy();
+                    finally { RemoveIsBusy(); }
                 }
                 else
                 {
@@ -248,8 +248,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
                     try
                     { _resultList = await VMService.DataService.CrewingDataserviceAPI.GetPayrollContracts(StatusFilter.Unused, token); }
                     catch (OperationCanceledException) { }
-
-                    RemoveIsBusy();
+                    finally { RemoveIsBusy(); }
                 }
             }
 
