@@ -160,12 +160,18 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
             AddIsBusy();
             try
             {
-                // If the load is cancelled, the name list stays null, and building line view
-                // models from it below would then fail.
+                // If the load is cancelled, the name list stays null, so no line view models are
+                // built from it below.
                 _contractLineItemNameList = await VMService.DataService.CrewingDataserviceAPI.GetPayrollContractItemNames(CreateCurrentCancelationToken());
             }
-            catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            catch (OperationCanceledException)
+            {
+                return;
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (_contractLineList != null && _contractLineList.Any())
             {
