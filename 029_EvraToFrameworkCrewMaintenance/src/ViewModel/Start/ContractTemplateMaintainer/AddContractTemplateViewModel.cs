@@ -233,9 +233,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                         }
                         else
                         {
-                            ClearDirtyMarks();
-                            VMService.DialogService.AlertOnUI(MessageType.Warning, "Contract template cannot be saved.");
-                            CloseAfterSave();
+                            // The screen stays open and dirty so the document upload can be retried.
+                            VMService.DialogService.AlertOnUI(MessageType.Warning, "Contract template document could not be uploaded.");
                         }
                     }
                 }
