@@ -600,7 +600,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                 // For a template loaded from storage, the field list comes from the saved mappings
                 // instead of the file. Cancelled mappings are left out, so fields replaced by an
                 // earlier upload do not show again.
-                ContractTemplateCollection.UpdateFormFields(null, ContractTemplateDetails.Entity.CrewFormFieldTemplateMappings.Where(x => !x.IsCancelled).ToList());
+                if (ContractTemplateCollection != null)
+                {
+                    ContractTemplateCollection.UpdateFormFields(null, (ContractTemplateDetails.Entity.CrewFormFieldTemplateMappings ?? new List<CrewFormFieldTemplateMapping>()).Where(x => !x.IsCancelled).ToList());
+                }
 
             }
             else
@@ -747,7 +750,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                     }
                     // With fixed signature positions, no signature maps are saved. The list is
                     // emptied even if the user placed some.
-                    if (ContractTemplateDetails.UsesDynamicSignaturePosition == false)
+                    if (ContractTemplateDetails.UsesDynamicSignaturePosition == false && ContractTemplateDetails.Entity.CrewContractTemplateSignatureMaps != null)
                     {
                         ContractTemplateDetails.Entity.CrewContractTemplateSignatureMaps.Clear();
                     }
