@@ -162,6 +162,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
 
             // The previous selection is cleared when the service returns no templates.
             SelectedItem = null;
+            if (_sideListFilter == null)
+                return ScrollResult<List<ContractTemplateWrapper>>.EmptyResult();
             if (string.IsNullOrWhiteSpace(_sideListFilter.SearchText))
             {
                 Filtered(resultSet.ToList());
