@@ -368,8 +368,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                 {
 
                 }
-
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
             }
 
@@ -380,9 +382,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                 ContractDocument = new Document(documentPath);
                 InitialiseNewDocument(ContractDocument);
             }
-            else if (Signatures != null)
+            else
             {
-                Signatures.Clear();
+                ContractDocument = null;
+                _contractPageCount = 0;
+                PageImageSource = null;
+                InitialiseNewDocument(null);
+                if (Signatures != null)
+                {
+                    Signatures.Clear();
+                }
             }
         }
 
@@ -425,6 +434,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
         /// </summary>
         private void AddCrewSignature()
         {
+            if (Signatures == null)
+            {
+                return;
+            }
             var signature = new CrewContractTemplateSignatureMapViewModel(new CrewContractTemplateSignatureMap(), NavigationContext)
             {
                 Page = _currentPage,
@@ -447,6 +460,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
         /// </summary>
         private void AddManagerSignature()
         {
+            if (Signatures == null)
+            {
+                return;
+            }
             var signature = new CrewContractTemplateSignatureMapViewModel(new CrewContractTemplateSignatureMap(), NavigationContext)
             {
                 Page = _currentPage,
