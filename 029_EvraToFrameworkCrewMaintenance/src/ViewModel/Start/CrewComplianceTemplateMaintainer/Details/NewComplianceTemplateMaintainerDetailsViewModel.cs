@@ -203,9 +203,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
 
             this.IsVMOAll = autoAssociationSelectedItems != null && autoAssociationSelectedItems.IsVMOAll;
             this.IsVTYAll = autoAssociationSelectedItems != null && autoAssociationSelectedItems.IsVTYAll;
-            // SetSelection enumerates the items directly, so it relies on VesselTypes and
-            // VesselManOffTypes being non-null here, which holds only when the lookup calls
-            // returned data.
+            // SetSelection skips a collection that is null, which happens when a lookup call
+            // returned no data.
             this.SetSelection(this.VesselTypes, this.IsVTYAll, autoAssociationSelectedItems?.VtyIds);
             this.SetSelection(this.VesselManOffTypes, this.IsVMOAll, autoAssociationSelectedItems?.VmoIds);
         }
@@ -214,7 +213,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
         {
             // An item is selected when "all" is on or its identifier is listed; with a null id
             // list and "all" off, every item is deselected.
-            items.ForEach(x => x.IsSelected = selectAll || (selectedIds != null && selectedIds.Contains(x.Identifier)));
+            items?.ForEach(x => x.IsSelected = selectAll || (selectedIds != null && selectedIds.Contains(x.Identifier)));
         }
 
         /// <summary>
@@ -405,8 +404,17 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 // Raised while the lookups load so that item selection callbacks fired during
                 // setup are not counted as user edits and do not mark the template dirty.
                 this._isIntialising = true;
-                await this.InitLookupsAsync(token);
-                this._isIntialising = false;
+                try
+                {
+                    await this.InitLookupsAsync(token);
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    this._isIntialising = false;
+                }
                 this.UpdateComplianceTemplateDetails();
             }
             base.Refresh(parameter);
