@@ -584,12 +584,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             DynamicList.Add(columnToBeRemoved);
             if (columnToBeRemoved != null)
             {
+                DynamicColumnList.Remove(columnToBeRemoved);
                 foreach (var doc in MappedItemsList)
                 {
                     foreach (var item in DynamicList)
                     {
-                        // Removing the same column on every pass over the rows is harmless. After
-                        // the first pass Remove finds nothing.
+                        // The column has already left DynamicColumnList above, so this Remove
+                        // finds nothing and is harmless.
                         DynamicColumnList.Remove(item);
                         doc.MappedItems[item.ID].TmcId = null;
                         doc.MappedItems[item.ID].IsCellDeleted = true;
