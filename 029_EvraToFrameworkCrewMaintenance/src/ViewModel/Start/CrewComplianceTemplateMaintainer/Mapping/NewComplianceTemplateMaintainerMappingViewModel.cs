@@ -661,6 +661,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 // as the cell key inside the loop.
                 foreach (IDataColumn<ComplianceTemplateMaintainerRankDynamicColumnDetails> dynamicColumnFill in columnToRemove)
                 {
+                    DynamicColumnList.Remove(dynamicColumnFill);
                     dynamicColumnFill.Cleanup();
                 }
             }
