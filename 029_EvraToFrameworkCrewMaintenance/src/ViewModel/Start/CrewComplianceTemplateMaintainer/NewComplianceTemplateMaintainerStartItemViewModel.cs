@@ -371,7 +371,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 item.IsSelected = true;
                 item.IsSelected = false;
             }
-            selectedItem.IsSelected = true;
+            if (selectedItem != null)
+                selectedItem.IsSelected = true;
             
         }
 
