@@ -123,7 +123,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 ReportingDetails.TemplateId = templateId;
                 // The lookup is a copy, so later changes to MappedDocumentDetails do not reach an
                 // existing collection.
-                ReportingDetails.MappedDocumentLookup = new List<Lookup>(MappedDocumentDetails);
+                ReportingDetails.MappedDocumentLookup = new List<Lookup>(MappedDocumentDetails ?? new List<Lookup>());
                 ReportingDetails.SetItems(_complianceTemplateReportingDetails);
             }
         }
