@@ -159,6 +159,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             {
 
             }
+            catch (Exception)
+            {
+                response = null;
+            }
             finally
             {
                 RemoveIsBusy();
