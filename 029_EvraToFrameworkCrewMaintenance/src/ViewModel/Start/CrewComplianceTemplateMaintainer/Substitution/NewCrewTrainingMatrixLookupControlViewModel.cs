@@ -74,10 +74,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             {
                 return false;
             }
-            // Matches when any space-separated word fits the pattern; with "\A...\z" anchors, the
+            // Matches when the whole text or any space-separated word fits the pattern; with "\A...\z" anchors, the
             // search "ab" becomes "ab.*" and matches the word "abc" in "x abc" but not the word
             // "cab".
-            return sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
+            return expression.IsMatch(sentence.ToLower()) || sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
         }
         public static async Task LoadPersitentCacheAsync(CrewTrainingMatrixTemplateRequest templateRequest, System.Threading.CancellationToken token, bool isFetchAllData = false)
         {
