@@ -286,9 +286,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                 catch (OperationCanceledException)
                 {
                 }
-                // Not in a finally block, so a non-cancellation exception from the save leaves the
-                // busy counter raised.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    response = null;
+                }
+                // Released in a finally block, so any outcome of the save lowers the busy counter.
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
             if (response != null && response.OperationSuccess)
             {
