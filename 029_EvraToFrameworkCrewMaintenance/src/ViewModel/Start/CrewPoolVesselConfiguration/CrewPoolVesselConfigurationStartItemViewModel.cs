@@ -273,10 +273,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                     isvalidUserData = false;
                 }
 
-                // This result replaces the coordinator flag set above, so its outcome decides
+                // This result is combined with the coordinator flag set above, so both decide
                 // whether saving continues.
                 if (_vesselTab.UserCrewPoolVessel != null && _vesselTab.UserCrewPoolVessel.Any())
-                    isvalidUserData = _vesselTab.UserCrewPoolVessel.Any(x => x.Validate());
+                    isvalidUserData &= _vesselTab.UserCrewPoolVessel.All(x => x.Validate());
             }
 
             if (isvalidUserData)
