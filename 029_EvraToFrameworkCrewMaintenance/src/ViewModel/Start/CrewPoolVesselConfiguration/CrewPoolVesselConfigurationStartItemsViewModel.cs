@@ -227,7 +227,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // The whole search result is reported as a single page. No further pages are ever
             // requested.
@@ -427,6 +430,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
         {
             var item = new MenuItemCheckbox<List<Lookup>>(name, null, (menuItem, isChecked) =>
              {
+                 if (_cellTypes == null)
+                 {
+                     return;
+                 }
                  var singleFilters = _cellTypes.Items.OfType<MenuItemCheckbox<Lookup>>().ToList();
                  // The item being toggled is excluded so that checking "All" does not uncheck
                  // itself.
