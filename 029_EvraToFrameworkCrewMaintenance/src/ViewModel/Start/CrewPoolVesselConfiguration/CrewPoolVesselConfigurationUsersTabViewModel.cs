@@ -84,6 +84,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                 // summary's detail until saved.
                 _crewPoolDetails = new CrewPoolDetailViewModel(_crewPoolDetailSummary.CrewPoolDetail.GetClone(), NavigationContext);
             }
+            else
+            {
+                _crewPoolDetails = null;
+            }
         }
 
         private void GetAssignUserTabDetails()
@@ -131,15 +135,18 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                 try
                 {
                     // A cancelled request leaves CellEditPermission at the fresh default set in
-                    // Refresh. RemoveIsBusy sits outside a finally, so any other exception would
-                    // leave the busy count raised.
+                    // Refresh. RemoveIsBusy sits in a finally, so the busy count is always
+                    // lowered.
                     CellEditPermission = await VMService.DataService.CrewingDataserviceAPI.CheckUserHasEditAccess(null, _crewPoolDetailSummary.CrewPoolId, GetCurrentCancellationToken());
                 }
                 catch (OperationCanceledException)
                 {
                     /* Do Nothing */
                 }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
             }
         }
@@ -203,7 +210,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                 // to start the tab with no unsaved changes.
                 if (NavigationContext != null && NavigationContext.IsDirty)
                 {
-                    CrewPoolUserList.ToList().ForEach(x => x.ClearIsDirty());
+                    if (CrewPoolUserList != null)
+                    {
+                        CrewPoolUserList.ToList().ForEach(x => x.ClearIsDirty());
+                    }
                     NavigationContext.ClearIsDirty();
                 }
             }
