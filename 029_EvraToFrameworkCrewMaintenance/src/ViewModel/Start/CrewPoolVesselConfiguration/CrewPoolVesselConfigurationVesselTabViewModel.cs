@@ -257,13 +257,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
             set
             {
                 Set(() => CellEditPermission, ref _cellEditPermission, value);
-                // The message is only set while the tab is selected and access is denied. It is
-                // not cleared here, so a value from an earlier cell stays until something else
-                // overwrites it.
+                // The message is only set while the tab is selected and access is denied.
+                // Otherwise it is cleared.
                 if (IsVesselTabSelected && CellEditPermission != null && !CellEditPermission.HasEditAccess)
                 {
                     NoPermissionToEditMessage = string.Format("Only the users of this Cell have rights to perform operations. Kindly contact its Cell Manager {0} for same.",
                         CellEditPermission.PlanningCellManager);
+                }
+                else
+                {
+                    NoPermissionToEditMessage = "";
                 }
             }
         }
@@ -455,10 +458,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                     // Get all vessel
                     await GetAllVessel(token, true);
                 }
-                // The busy indicator is removed here only when the summary and its detail were
-                // present.
-                RemoveIsBusy();
             }
+            // The busy indicator is removed whether or not the summary and its detail were
+            // present.
+            RemoveIsBusy();
         }
 
         /// <summary>
@@ -816,6 +819,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                             // Access is granted before the lists read it, so both lists allow drag
                             // and drop for non-planning cells.
                             CellEditPermission.HasEditAccess = true;
+                            NoPermissionToEditMessage = "";
                         }
                         //Pass AddVesselEnabled to rsetric drag and drop for pool vessel
                         if (VesselList != null)
