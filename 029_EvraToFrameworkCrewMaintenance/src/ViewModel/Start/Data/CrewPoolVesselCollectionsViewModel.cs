@@ -216,7 +216,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
 
         public bool CanDrop(IEnumerable<IDragData> data)
         {
-            return ((_isForCrewCellMaintainer && UserHasCellPermission && VesselsToRemoveList.Where(x => x.IsVesselSelected).Any()) || true);
+            return ((_isForCrewCellMaintainer && UserHasCellPermission && VesselsToRemoveList != null && VesselsToRemoveList.Where(x => x.IsVesselSelected).Any()) || !_isForCrewCellMaintainer);
         }
 
         public void Drop(IEnumerable<IDragData> data)
