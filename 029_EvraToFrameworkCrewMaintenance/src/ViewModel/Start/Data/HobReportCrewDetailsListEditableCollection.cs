@@ -107,8 +107,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
             try
             {
                 await InitHobReportStatusAsync(VMService.DataService, token);
-                // Takes the shared list itself, not a copy.
-                HobReportStatusList = _hobReportStatusPersistant;
+                // Takes a copy of the shared list, not the list itself.
+                HobReportStatusList = _hobReportStatusPersistant?.ToList();
             }
             catch (OperationCanceledException)
             {
@@ -133,8 +133,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
         {
             if (HobReportStatusList != null)
             {
-                // Clears the shared static list too, since the property holds that same instance;
-                // the next load finds it empty and fetches again.
+                // Clears only this instance's copy; the shared static list stays as loaded.
                 HobReportStatusList.Clear();
                 HobReportStatusList = null;
             }
