@@ -102,14 +102,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
             // Sequence numbers are cleared on the moved items before copying, so moved elements
             // arrive without a sequence.
             payElementList.ForEach(x => x.SequenceNumber = null);
-            // If any moved item's PayscaleItemId is already present, none of the batch is added,
-            // but the batch is still removed from the source list below.
-            var isItemExist = Items.Any(x => payElementList.Any(y => y.PayscaleItemId == x.PayscaleItemId));
-            if (!isItemExist)
+            // Moved items whose PayscaleItemId is already present are not added again; the whole
+            // batch is still removed from the source list below.
+            var itemsToAdd = payElementList.Where(y => !Items.Any(x => x.PayscaleItemId == y.PayscaleItemId)).ToList();
+            if (itemsToAdd.Any())
             {
                 // New view models are built over the same entities with this list's selection
                 // callback, rather than reusing the source instances.
-                AddRange(selectedPayElement.OfType<PayscaleMapViewModel>().Where(x => x!= null)
+                AddRange(itemsToAdd.Where(x => x!= null)
                     .Select(x => new PayscaleMapViewModel(x.Entity, NavigationContext, true , SelectionChangeAction)));
             }
 
