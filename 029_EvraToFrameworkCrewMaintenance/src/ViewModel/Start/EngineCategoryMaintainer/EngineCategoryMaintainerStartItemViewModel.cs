@@ -101,9 +101,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.EngineCategoryMaintai
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Main Engine Details cannot be saved.");
             }
 
-            // Dirty flags are cleared even when the save failed, so failed edits stop counting as
-            // unsaved and the Save button disables.
-            if (CrewEngineCategoryEditableCollection.Any(x=>x.IsDirty))
+            // Dirty flags are cleared only when the save succeeded, so failed edits still count as
+            // unsaved and the Save button stays enabled.
+            if (result && CrewEngineCategoryEditableCollection.Any(x=>x.IsDirty))
             {
                 CrewEngineCategoryEditableCollection.Where(x=>x.IsDirty).ToList().ForEach(x => x.ClearIsDirty());
             }
