@@ -30,6 +30,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
         private SpecialisedObservableCollection<CrewRankViewModel> _filteredRankList;
         private List<Lookup> _nationalityList;
         private Lookup _selectedNationality;
+        private Lookup _searchedNationality;
         private ExpectedWagesCollectionViewModel _crewExpectedWagesCostList;
         private RelayCommand _deptCheckUnchecked;
         private RelayCommand _rankCatCheckUnchecked;
@@ -292,7 +293,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
                     allNationalities.Insert(count++, new Lookup { Identifier = EnumsHelper.GetKeyValue<PreferredNationalities>(x), Description = EnumsHelper.GetDescription<PreferredNationalities>(x) });
                 }
 
-                NationalityList.AddRange(allNationalities);
+                NationalityList = allNationalities;
             }
         }
 
@@ -318,13 +319,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
 
         private async void Save()
         {
-            // Only rows marked dirty are sent, and every row takes the nationality selected at
-            // save time. With no edits this still calls the save with an empty list.
+            // Only rows marked dirty are sent, and every row takes the nationality the list was
+            // loaded for. With no edits this still calls the save with an empty list.
             bool successful = await SaveExpectedWagesCostDetailsAsync(ExpectedWagesList.Where(cost => cost.IsDirty).Select(cost => new CrewExpectedWagesResponse
             {
                 CEWId = cost.CEWId,
                 RankId = cost.RankId,
-                NatId = SelectedNationality.Identifier,
+                NatId = _searchedNationality?.Identifier,
                 ExpectedWages = cost.ExpectedWages
             }).ToList());
             // Cleanup runs before the reload. A failed save keeps the edited rows on screen.
@@ -346,12 +347,17 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
                     result = await VMService.DataService.CrewingDataserviceAPI.SaveExpectedWageDetails(changedCrewExpectedWagesCost, CreateCurrentCancelationToken());
                 }
             }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception)
+            {
+            }
             finally
             {
                 RemoveIsBusy();
-                // The message is shown from the finally block, so a thrown exception also shows
-                // the error alert before it propagates. A cancelled or false save shows the same
-                // alert.
+                // The message is shown from the finally block, so a failed call also shows the
+                // error alert. A cancelled or false save shows the same alert.
                 if (result)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Info, "Crew Expected change cost details saved successfully.");
@@ -470,6 +476,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
             }
 
             var request = GetSelectedRanksDepAndCategory();
+            Lookup searchedNationality = SelectedNationality;
             List<CrewExpectedWagesResponse> expectedWagesCostDetails = null;
             AddIsBusy();
             try
@@ -491,6 +498,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintain
             {
                 // A new collection is created for every search, bound to the same
                 // NavigationContext so its edits mark the context dirty.
+                _searchedNationality = searchedNationality;
                 ExpectedWagesList = new ExpectedWagesCollectionViewModel(NavigationContext);
                 ExpectedWagesList.InitCollection(expectedWagesCostDetails);
             }
