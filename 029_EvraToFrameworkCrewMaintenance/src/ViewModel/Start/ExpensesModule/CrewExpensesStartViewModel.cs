@@ -1215,10 +1215,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule
             List<ExpenseExportAndMergeDetails> listExportAndMergeDetails = new List<ExpenseExportAndMergeDetails>();
             // This gate checks images on any line, not only on checked lines. Checked lines
             // without images therefore produce entries with an empty ImageIds list. If
-            // ExpenseImages is null on a checked line, it throws.
+            // ExpenseImages is null on a checked line, that line is skipped.
             if (LineDetailsCollection != null && LineDetailsCollection.Any(x => x.ExpenseImages != null && x.ExpenseImages.Any()))
             {
-                foreach (var item in LineDetailsCollection.Where(x => x.IsCheckBoxSelected))
+                foreach (var item in LineDetailsCollection.Where(x => x.IsCheckBoxSelected && x.ExpenseImages != null))
                 {
                     ExpenseExportAndMergeDetails expenseExportAndMerge = new ExpenseExportAndMergeDetails();
                     expenseExportAndMerge.ImageIds = new List<int>();
