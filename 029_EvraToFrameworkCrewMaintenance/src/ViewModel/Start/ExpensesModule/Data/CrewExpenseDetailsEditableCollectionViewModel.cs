@@ -318,7 +318,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                             // exchange rate needs to be rounded to 4 decimal points as this is to be stored in database
                             // can't use CalculatedValue as it needs to be there as with decimal values
                             // so we are calculating using ToCurrencyAmount and FromCurrencyAmount (which is same as lineItem.Value)
-                            lineItem.ExchangeRate = Math.Round(item.ToCurrencyAmount / item.FromCurrencyAmount, 4);
+                            lineItem.ExchangeRate = item.FromCurrencyAmount == decimal.Zero ? decimal.Zero : Math.Round(item.ToCurrencyAmount / item.FromCurrencyAmount, 4);
                             lineItem.CalculatedValue = item.ToCurrencyAmount;
                         }
                     }
