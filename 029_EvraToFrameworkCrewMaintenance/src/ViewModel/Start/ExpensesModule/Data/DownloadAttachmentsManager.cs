@@ -197,12 +197,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
       }
       // The downloads for one PDF run concurrently, and all of them must finish before any path is
       // read.
-      if (taskList.Any()) await Task.WhenAll(taskList);
+      try
+      {
+        if (taskList.Any()) await Task.WhenAll(taskList);
+      }
+      catch (Exception ex) when (!(ex is OperationCanceledException)) { }
 
-      // Only tasks that did not fault are read, but a task whose download was cancelled, failed or
+      // Only tasks that did not fault or get cancelled are read, but a task whose download was cancelled, failed or
       // was rejected by the folder check still yields a null path, so nulls can reach the PDF
       // conversion below.
-      return taskList.Where(x => !x.IsFaulted).Select(t => t.Result).ToList();
+      return taskList.Where(x => !x.IsFaulted && !x.IsCanceled).Select(t => t.Result).ToList();
     }
 
     private async Task GetPDFFilePath(string folderPath, int imageCount, ExpenseExportAndMergeDetails fileDetails, List<ExpenseExportAndMergeDetails> imageDetails, List<string> attachmentPathList, bool isDistinctCrewsSelectd,bool isMergeFile)
@@ -237,6 +241,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
         // Example: vessel "Aurora", surname "Smith", rank "CO", number "123", 2 images gives
         // "Aurora_Smith_CO_123_2.pdf"; blank parts are left out.
         string fileName = string.Join("_", components) + ".pdf";
+        foreach (var invalidChar in Path.GetInvalidFileNameChars()) fileName = fileName.Replace(invalidChar, '_');
         string pdfDownloadFolderPath = Path.Combine(folderPath, fileName);
         var filePath = await FileProcessingHelper.GetMergePdfFileAsync(pdfFilePathist, pdfDownloadFolderPath);
         if (!string.IsNullOrWhiteSpace(filePath))
