@@ -688,10 +688,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                 // Reset runs even when loading was cancelled and images is null, so a cancelled
                 // refresh leaves the collection empty.
                 Reset();
+                _selectedAttachmentIndex = Math.Max(0, Math.Min(_selectedAttachmentIndex, (images?.Count ?? 0) - 1));
                 if (images != null && images.Any())
                 {
-                    // The selected index is not reset here, so the one-based display position
-                    // comes from the index kept before the refresh.
+                    // The selected index is kept, limited to the new item count, so the one-based
+                    // display position comes from the index kept before the refresh.
                     AddRange(images.Select(x => CreateExpenseAttachmentViewmodel(x)).ToList());
                     SelectedItemIndex = _selectedAttachmentIndex + 1;
                 }
