@@ -648,9 +648,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
             {
                 try
                 {
-                    // File.OpenWrite does not truncate an existing file, so the workbook is
-                    // written over the start of the old content.
-                    using (FileStream output = File.OpenWrite(customFilePath))
+                    // File.Create truncates an existing file, so the workbook replaces the
+                    // old content.
+                    using (FileStream output = File.Create(customFilePath))
                     {
                         var crewExpenseWorkbook = CreateWorkbook(crewExpenseLinesDetails);
                         provider.Export(crewExpenseWorkbook, output);
@@ -1156,7 +1156,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                         var conversionResultDetails = result.FirstOrDefault();
                         // The rate is derived from the converted result. For example, 100 EUR
                         // converted to 108.25 USD gives a rate of 1.0825, rounded to 4 decimals.
-                        lineItem.ExchangeRate = Math.Round(Convert.ToDecimal(conversionResultDetails.ToCurrencyAmount / conversionResultDetails.FromCurrencyAmount), 4);
+                        // A zero amount has no rate, so it is stored as zero.
+                        lineItem.ExchangeRate = conversionResultDetails.FromCurrencyAmount == decimal.Zero ? decimal.Zero : Math.Round(Convert.ToDecimal(conversionResultDetails.ToCurrencyAmount / conversionResultDetails.FromCurrencyAmount), 4);
                         lineItem.CalculatedValue = conversionResultDetails.ToCurrencyAmount;
                     }
                 }
@@ -1185,8 +1186,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
         private void AllCheckBoxSelectedChanged()
         {
             // Only rows whose state differs from the new value are changed.
-            // UpdateIsSelectedInternally sets the state without going through the row's change
-            // callback.
+            // UpdateIsSelectedInternally goes through the row's setter, so the row's change
+            // callback keeps the checked list in step.
             this.Where(x => x.IsCheckBoxSelected != _isAllSelected).ToList().ForEach(x => x.UpdateIsSelectedInternally(_isAllSelected));
             RaiseCommandChanges();
         }
@@ -1320,7 +1321,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
         {
             if (ExpenseHeaderItems != null && ExpenseHeaderItems.Any())
             {
-                var currentExpenseHeaderId = ExpenseHeaderItems.First().HeaderId;
+                var currentExpenseHeaderId = this.First(x => x.IsCheckBoxSelected).ExpenseHeaderId.Value;
                 var selectedExpenseDetailIds = this.Where(x => x.IsCheckBoxSelected).Select(x => x.Entity.Id).ToList();
                 VMService.ModuleNavigationService.CrewMaintenance.NavigateAddCrewExpenseDetailsDialogView(NavigationContext, currentExpenseHeaderId, selectedExpenseDetailIds);
             }
@@ -1504,7 +1505,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
             {
                 // Only crew registered as mobile users are notified. A failure alert is shown for
                 // each crew member whose notification fails.
-                if (registerMobileCrewIds.Contains(crewId))
+                if (registerMobileCrewIds != null && registerMobileCrewIds.Contains(crewId))
                 {
                     UpdateCrewSeafarerNotification updateDetails = new UpdateCrewSeafarerNotification
                     {
