@@ -470,7 +470,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
                     // and Id is reset to 0, so the request no longer points at the original
                     // record. This check comes before the edit-mode check, so a split is never
                     // sent as an update, even though split mode also sets IsInEditMode.
-                    saveRequest.ParentHeaderId = saveRequest.Id;
+                    if (saveRequest.Id != 0)
+                        saveRequest.ParentHeaderId = saveRequest.Id;
                     saveRequest.Id = 0;
                     result = await VMService.DataService.CrewExpensesService.SplitExpense(saveRequest, token);
                 }
@@ -988,7 +989,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
             {
                 activityList.AddRange(ActivityList.Select(item => new Lookup { Identifier = item.Identifier, Description = $"{item.ShortCode} - {item.Description}", ShortCode = item.ShortCode }));
             }
-            // This uses CrewExpenseHeaderDetails without a null check. Activity items are shown as
+            if (CrewExpenseHeaderDetails == null)
+                return;
+            // This uses CrewExpenseHeaderDetails, which is checked for null above. Activity items are shown as
             // "ShortCode - Description", and only Payment-type categories are passed as line
             // categories.
             CrewExpenseDetails = new CrewExpenseDetailsEditableCollectionViewModel(crewExpenseHeaderId, NavigationContext, CurrencyList,
