@@ -271,7 +271,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
                     VMService.DialogService.AlertOnUI(MessageType.Success, successMessage);
                     // Notifications are sent only after a successful save, and the dialog stays
                     // open until they finish.
-                    await SendNotification(token);
+                    if (_crewIds != null)
+                    {
+                        await SendNotification(token);
+                    }
                 }
                 else if (result != null)
                 {
