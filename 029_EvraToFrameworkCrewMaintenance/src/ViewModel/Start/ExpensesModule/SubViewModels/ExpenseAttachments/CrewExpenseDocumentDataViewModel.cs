@@ -81,15 +81,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
 
         public override IEnumerable<IDocumentUpload> OnItemCreation(IEnumerable<string> files)
         {
-            // Every file in one batch receives the same sequence number, since the counter is read
-            // inside the Select.
-            var list = new SpecialisedObservableCollection<CrewExpenseDetailsAttachmentsViewModel>(NavigationContext, files.Select(x => new CrewExpenseDetailsAttachmentsViewModel(NavigationContext, x, _attachmentParameters, _parentId, _expenseDetailId, _imageSequence)));
+            // Each file in one batch receives its own sequence number, offset by its position in
+            // the batch.
+            var list = new SpecialisedObservableCollection<CrewExpenseDetailsAttachmentsViewModel>(NavigationContext, files.Select((x, i) => new CrewExpenseDetailsAttachmentsViewModel(NavigationContext, x, _attachmentParameters, _parentId, _expenseDetailId, _imageSequence + i)));
             // ToList forces the lazy Select to run, so each item gets validation rules and its
             // starting dirty state before it is returned.
             list.ToList().ForEach(x => { x.AddValidationRules(); x.SetStartMarkDirty(); });
-            // Advanced once per call rather than once per file, so each batch moves the number on
-            // by exactly one.
-            _imageSequence++;
+            // Advanced by the number of files in the batch, so the next batch continues the
+            // numbering.
+            _imageSequence += list.Count();
             return list; 
         }
 
