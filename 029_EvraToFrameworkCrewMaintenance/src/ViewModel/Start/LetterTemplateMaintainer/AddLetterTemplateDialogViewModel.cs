@@ -130,9 +130,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                         // 5,242,880 bytes gives 5.0, and anything above 10.0 is rejected.
                         double fileSize = (fS.Length / 1048576d);
 
-                        // The name is set before the checks so the alerts can show it. It
-                        // therefore reaches TemplateDetails.FileName even when the file is
-                        // rejected.
+                        // The name is set before the checks so the alerts can show it, and the
+                        // previous name is restored when the file is rejected.
+                        string previousFileName = UploadedFileName;
                         UploadedFileName = Path.GetFileName(result.FileName);
                         fS.Close();
 
@@ -141,22 +141,30 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                         if (fileSize > 10d)
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is greater than 2 MB!", UploadedFileName));
+                            UploadedFileName = previousFileName;
                             return;
                         }
                         else if (fileSize <= 0)
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is a 0 byte file!", UploadedFileName));
+                            UploadedFileName = previousFileName;
                             return;
                         }
                         else if (!fileParameters.ValidateSelectedFileForExtension())
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is not an acceptable type!", UploadedFileName));
+                            UploadedFileName = previousFileName;
                             return;
                         }
 
                         // The bytes are read only after the size and type checks pass. The dialog
                         // is then marked dirty so Save can be enabled.
-                        _uploadedFileStream = File.ReadAllBytes(result.FileName);
+                        using (FileStream readStream = new FileStream(result.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        using (MemoryStream memoryStream = new MemoryStream())
+                        {
+                            readStream.CopyTo(memoryStream);
+                            _uploadedFileStream = memoryStream.ToArray();
+                        }
                         AddIsDirty();
                     }
 
@@ -256,7 +264,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                 // name.
                 if (response.Result != null && _uploadedFileStream != null)
                 {
-                    // A failed upload shows no error, and the success alert for the template still
+                    // A failed upload shows an error, and the success alert for the template still
                     // follows.
                     await UploadFile(response.Result.FileName, response.Result.CftId, token);
                 }
@@ -302,6 +310,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
             if (result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Template uploaded successfully");                
+            }
+            else
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to upload Template.");
             }
         }
         #endregion
