@@ -258,6 +258,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
             // Dropping the file name and clearing the dirty flag before reloading discards the
             // browsed file choice.
             UploadedFileName = null;
+            _uploadedFileStream = null;
             if (NavigationContext != null)
             {
                 NavigationContext.ClearIsDirty();
@@ -352,27 +353,33 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                         // Length in MB: 3145728 bytes gives 3.0, which is rejected.
                         var length = str.Length / 1048576.00d;
 
-                        // The name is set before the checks, so a rejected file still shows its
-                        // name while the earlier bytes stay in memory.
-                        UploadedFileName = Path.GetFileName(result.FileName);
+                        // The name is taken before the checks so the messages can show it; it is
+                        // set on the template only for an accepted file.
+                        var fileName = Path.GetFileName(result.FileName);
                         str.Close();
                         if (length > 2.00)
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is greater than 2 MB!", UploadedFileName));
+                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is greater than 2 MB!", fileName));
                             return;
                         }
                         if (length <= 0.00)
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is a 0 byte file!", UploadedFileName));
+                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is a 0 byte file!", fileName));
                             return;
                         }
                         if (!fileParameters.ValidateSelectedFileForExtension())
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is not an acceptable type!", UploadedFileName));
+                            VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("File {0} is not an acceptable type!", fileName));
                             return;
                         }
                         // Marking dirty here is what enables Save for a file-only change.
-                        _uploadedFileStream = File.ReadAllBytes(result.FileName);
+                        using (var fs = new FileStream(result.FileName, FileMode.Open, System.IO.FileAccess.Read, FileShare.ReadWrite))
+                        using (var ms = new MemoryStream())
+                        {
+                            fs.CopyTo(ms);
+                            _uploadedFileStream = ms.ToArray();
+                        }
+                        UploadedFileName = fileName;
                         AddIsDirty();
                     }
                     RaiseCommandChanges();
