@@ -215,11 +215,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                 // it stands rather than added again.
                 if (updatedTemplateDetail != null && prevSelectedItem != null && Items.Any(x => string.Equals(x.CftId, prevSelectedItem)))
                 {
-                    int prevSelectItemIndex = IndexOf(SelectedItem);
+                    int prevSelectItemIndex = IndexOf(Items.First(x => string.Equals(x.CftId, prevSelectedItem)));
                     var selectedIndex = prevSelectItemIndex;
                     // The replacement goes into the slot of the current selection and keeps its
                     // Index, so the row order does not move.
-                    this[selectedIndex] = new CrewFormTemplateSummaryViewModel(updatedTemplateDetail, NavigationContext) { Index = prevSelectItemIndex };
+                    this[selectedIndex] = new CrewFormTemplateSummaryViewModel(updatedTemplateDetail, NavigationContext) { Index = prevSelectItemIndex, OnSaveRefresh = RefreshOnEditSaveExecuted };
                 }
                 else
                 {
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                     // example, with Index values 1 to 5 the new row gets 6. On an empty list it
                     // gets 1.
                     int maxIndex = Items.Any() ? Items.Max(c => c.Index) : 0;
-                    Add(new CrewFormTemplateSummaryViewModel(updatedTemplateDetail, NavigationContext) { Index = maxIndex + 1 });
+                    Add(new CrewFormTemplateSummaryViewModel(updatedTemplateDetail, NavigationContext) { Index = maxIndex + 1, OnSaveRefresh = RefreshOnEditSaveExecuted });
                 }
 
                 // The earlier selection is kept when it still exists. Otherwise, after an add, the
@@ -494,7 +494,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                 result = await VMService.DataService.SSCrewingAPI.SearchCrewFormTemplates(searchRequest, token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            finally
+            { RemoveIsBusy(); }
 
             data.TotalPages = 1;
             data.TotalRecords = result.Count();
