@@ -215,7 +215,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                 response = await VMService.DataService.SSCrewingAPI.SaveFormTemplateTypeDetail(typeDetail, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            catch (Exception) { response = null; }
+            finally { RemoveIsBusy(); }
 
             if (response != null && response.OperationSuccess)
             {
@@ -266,7 +267,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                         if (string.Equals(updatedRecord.FttId, recordToUpdate.FttId))
                         {
                             recordToUpdate.ShortCode = updatedRecord.ShortCode ;
-                            recordToUpdate.Description = updatedRecord.ShortCode ;
+                            recordToUpdate.Description = updatedRecord.Description ;
                             recordToUpdate.ScannedGroupDesc = updatedRecord.ScannedGroupDesc;
                             recordToUpdate.IsActive = updatedRecord.IsActive;
                             recordToUpdate.UpdatedBy = updatedRecord.UpdatedBy;              
