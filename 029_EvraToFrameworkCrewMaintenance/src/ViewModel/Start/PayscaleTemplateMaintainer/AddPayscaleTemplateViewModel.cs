@@ -31,6 +31,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
         private PayElementCollectionViewModel _availablePayElementList;
         private PayElementCollectionViewModel _selectedPayElememtList;
         private RelayCommand _saveCommand;
+        private PayrollPayscaleTemplateMainViewModel _saveExecutedSource;
 
         #endregion
 
@@ -154,21 +155,25 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
                 PayscaleTemplateDetails.UpdatePayscaleMaps(payscaleMap);
                 // Marks the screen and its parent clean before closing only on a successful save,
                 // so no unsaved-changes prompt appears on close.
-                PayscaleTemplateDetails.SaveExecuted += (sender, args) =>
+                if (_saveExecutedSource != PayscaleTemplateDetails)
                 {
-                    if (args.Data)
+                    _saveExecutedSource = PayscaleTemplateDetails;
+                    PayscaleTemplateDetails.SaveExecuted += (sender, args) =>
                     {
-                        if(NavigationContext != null)
+                        if (args.Data)
                         {
-                            NavigationContext.ClearIsDirty();
-                            if(NavigationContext.ParentNavigationContext != null)
+                            if(NavigationContext != null)
                             {
-                                NavigationContext.ParentNavigationContext.ClearIsDirty();
+                                NavigationContext.ClearIsDirty();
+                                if(NavigationContext.ParentNavigationContext != null)
+                                {
+                                    NavigationContext.ParentNavigationContext.ClearIsDirty();
+                                }
                             }
+                            CloseAfterSave();
                         }
-                        CloseAfterSave();
-                    }
-                };
+                    };
+                }
                 // Set before saving so the template shows its validation state from now on.
                 if (!PayscaleTemplateDetails.IsSavePressed)
                 {
@@ -231,6 +236,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
             // The start-dirty mark and the CollectionChanged subscription come after the
             // pre-selected items are added, so loading them does not count as a user change.
             SelectedPayElememtList.ToList().ForEach(x => x.SetStartMarkDirty());
+            SelectedPayElememtList.CollectionChanged -= SelectedPayElememtList_CollectionChanged;
             SelectedPayElememtList.CollectionChanged += SelectedPayElememtList_CollectionChanged;
 
             PayscaleTemplateDetails.IsActive = true;
@@ -298,6 +304,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
                 _payscaleItems = null;
             }
             _saveCommand = null;
+            _saveExecutedSource = null;
 
             base.Cleanup();
         }
