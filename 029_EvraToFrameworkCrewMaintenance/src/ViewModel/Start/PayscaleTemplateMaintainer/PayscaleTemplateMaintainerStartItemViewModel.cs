@@ -276,11 +276,17 @@ public class PayscaleTemplateMaintainerStartItemViewModel : DetailViewModel<Crew
                 PayscaleTemplateDetails.IsSavePressed = true;
             }
 
-            // The busy indicator surrounds only the awaited save. An exception from Save skips
-            // RemoveIsBusy.
+            // The busy indicator surrounds only the awaited save. An exception from Save still
+            // runs RemoveIsBusy.
             AddIsBusy();
-            await PayscaleTemplateDetails.Save();
-            RemoveIsBusy();
+            try
+            {
+                await PayscaleTemplateDetails.Save();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
     }
 
