@@ -152,6 +152,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
 
                     return new ScrollResult<List<CrewPayscaleTemplateWrapper>>(_allItems, models.TotalPages, models.TotalRecords, models.PageSize, models.PageNumber);
                 }
+                _allItems = new List<CrewPayscaleTemplateWrapper>();
+                FilteredItems = _allItems;
+                SelectedItem = FilteredItems.FirstOrDefault();
             }
             else
             {
@@ -219,9 +222,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
                     catch (OperationCanceledException)
                     {
                     }
-                    // Not in a finally block, so any exception other than cancellation leaves the
-                    // busy count raised.
-                    RemoveIsBusy();
+                    // In a finally block, so any other exception still lowers the busy count.
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
                 else
                 {
@@ -233,7 +238,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
                     catch (OperationCanceledException)
                     {
                     }
-                    RemoveIsBusy();
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
 
