@@ -57,8 +57,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PlanningFleetMaintain
         }
 
         /// <summary>
-        /// async void because it is a command handler; exceptions other than cancellation are not
-        /// caught here.
+        /// async void because it is a command handler; exceptions from the save call are caught
+        /// here.
         /// </summary>
         private async void Save()
         {
@@ -83,9 +83,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PlanningFleetMaintain
                 response = await VMService.DataService.CrewingDataserviceAPI.SaveFleetDetail(saveFleet, cancelationToken);
             }
             catch (OperationCanceledException) { }
-            // Not in a finally block, so busy state is only removed when the call returns or is
-            // cancelled.
-            RemoveIsBusy();
+            catch (Exception) { }
+            finally
+            {
+                // Busy state is removed however the call ends.
+                RemoveIsBusy();
+            }
 
             if (response)
             {
