@@ -73,8 +73,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PlanningFleetMaintain
             if (VesselsToRemoveList != null)
             {
                 // The added items are new copies, so the original instances are removed from the
-                // other list.
-                VesselsToRemoveList.RemoveRange(selected);
+                // other list. A vessel that cannot be dropped stays there, unless none of the
+                // selection can (vessels taken out of the fleet, which are never added here).
+                var moved = selected.Where(x => x.CanDropVessel).ToList();
+                VesselsToRemoveList.RemoveRange(moved.Any() ? moved : selected);
                 // The other list's contents changed, so its command states are refreshed too.
                 VesselsToRemoveList.SelectionChangeAction();
             }
