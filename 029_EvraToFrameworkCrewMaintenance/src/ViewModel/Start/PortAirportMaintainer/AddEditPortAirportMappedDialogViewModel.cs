@@ -134,7 +134,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
                 var portName = parameters["PortName"] as string;
                 var portCountryCode = parameters["PortCountrycode"] as string;
 
-                PortLookup.SelectedItem = new PortLookupWrapper
+                _previouslySelectedPort = new PortLookupWrapper
                 {
                     Entity = new PortDetail
                     {
@@ -143,6 +143,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
                         CountryCode = portCountryCode
                     }
                 };
+                PortLookup.SelectedItem = _previouslySelectedPort;
             }
 
             if (!string.IsNullOrWhiteSpace(_portId))
@@ -263,7 +264,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
         {
             // Detached while the lists are reset and refilled so that loading does not run
             // OnSelectedAirportListCollectionChanged and mark the dialog dirty. It is attached
-            // again at the end, so only user changes count as edits.
+            // again at the end of a load that was not cancelled, so only user changes count as edits.
             DetachSelectedAirportListChanged();
 
             if (AirportList != null && AirportList.Any())
@@ -290,6 +291,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
             finally
             {
                 RemoveIsBusy();
+            }
+
+            if (token.IsCancellationRequested)
+            {
+                return;
             }
 
             if ((result != null && result.Any()) && AirportList != null)
@@ -371,11 +377,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
             {
                 _previouslySelectedPort = selectedPort;
                 _portId = selectedPort.Entity.PortIdentifier;
-                await GetAirportDetailsAsync(_portId, GetCurrentCancellationToken());
+                // A new token cancels the fetch of a port chosen just before.
+                await GetAirportDetailsAsync(_portId, CreateCurrentCancelationToken());
             }
             else if (_isInitialLoad && selectedPort == null && canChangePort)
             {
                 _portId = null;
+                PortIdForValidation = null;
             }
 
             // Feeds the validation rule, so Save passes validation only once a port has been
