@@ -106,13 +106,20 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortCrewChangeCostMai
         {
             // Only rows marked dirty are sent, copied into new detail objects holding the IDs and
             // the cost; an empty list is still sent to the service.
-            await SaveTravelCostDetailsAsync(CrewPortCostEditableCollection.Where(cost => cost.IsDirty).Select(cost =>
+            try
+            {
+                await SaveTravelCostDetailsAsync(CrewPortCostEditableCollection.Where(cost => cost.IsDirty).Select(cost =>
                        new EvraTo.Contracts.Custom.Crew.PortCrewChangeCostDetail
                        {
                            PortExtensionID = cost.PortExtensionID,
                            PortID = cost.PortID,
                            PortCrewChangeCost = cost.PortCrewChangeCost
                        }).ToList());
+            }
+            catch (Exception)
+            {
+                // The failure has already been reported to the user by SaveTravelCostDetailsAsync.
+            }
 
             // Reloading after saving, whether or not it succeeded, clears dirty state and shows
             // what the server now holds.
