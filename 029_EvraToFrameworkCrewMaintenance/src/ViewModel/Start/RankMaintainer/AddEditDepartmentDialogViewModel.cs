@@ -122,6 +122,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                 {
 
                 }
+                catch (Exception)
+                {
+                    RemoveIsBusy();
+                    return;
+                }
 
             }
 
