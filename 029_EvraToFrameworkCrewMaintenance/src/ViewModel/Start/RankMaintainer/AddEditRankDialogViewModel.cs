@@ -580,6 +580,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
         {
             if (CrewRankDetails != null)
             {
+                if (CrewRankDetails.CrewRankOneUp == null)
+                {
+                    CrewRankDetails.CrewRankOneUp = new CrewRankOneUp();
+                }
+
                 if (selectedItem != null && selectedItem.Entity != null)
                 {
                     CrewRankDetails.RnkIdOneUp = selectedItem.Entity.RankId;
