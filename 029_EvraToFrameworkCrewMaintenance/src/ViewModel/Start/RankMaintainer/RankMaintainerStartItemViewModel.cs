@@ -252,7 +252,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
         private bool CanDeleteRank()
         {
             // Only active ranks can be deleted; IsActive is numeric here, with 1 meaning active.
-            return CrewRankSelectedItem != null && CrewRankSelectedItem.IsActive == 1;
+            return CrewRankSelectedItem != null && CrewRankSelectedItem.IsActive == 1 && VMService.ModuleService.GetSecurityKey("CrewMaintenance", "3272BFA5-9D69-4B26-AF87-58403427A144").Permission;
         }
 
         private async void DeleteRank()
@@ -327,6 +327,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
             // Cleared first so a previous department's ranks never stay visible while the new list
             // loads or when it comes back empty.
             CrewRankList = null;
+            CrewRankSelectedItem = null;
             if (NavParameter != null && NavParameter.Entity != null)
             {
                 List<CrewRank> data = null;
@@ -343,7 +344,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                     RemoveIsBusy();
                 }
 
-                // A cancelled or empty result leaves the list null and the selection unchanged.
+                // A cancelled or empty result leaves the list null and nothing selected.
                 if (data != null && data.Any())
                 {
                     CrewRankList = data.Select(x => new CrewRankViewModel(x, NavigationContext)).ToList();
