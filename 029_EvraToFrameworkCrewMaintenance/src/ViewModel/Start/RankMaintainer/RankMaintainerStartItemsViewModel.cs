@@ -137,9 +137,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
             if (_refreshFromLocalCache == false)
             {
 
-                // The flag is set before the await, so a second refresh during the load takes the
-                // cache branch; there _allItems may still be null from the first load.
-                _refreshFromLocalCache = true;
+                // The flag is set only once a load has filled _allItems, so a second refresh during
+                // the load also goes to the server.
                 var departmentList = new List<Lookup>();
                 var filter = new DepartmentFilter();
 
@@ -152,9 +151,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                 catch (OperationCanceledException)
                 {
                 }
-                // This sits outside the try, so an exception other than cancellation skips it and
-                // leaves the busy count raised.
-                base.RemoveIsBusy();
+                finally
+                {
+                    // The busy count is released whatever the outcome of the call.
+                    base.RemoveIsBusy();
+                }
 
                 // A null or empty server result keeps the previous _allItems and FilteredItems and
                 // returns an empty scroll result.
@@ -175,6 +176,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                     };
                     // The wrapped list becomes the cache that all later filter passes read from.
                     _allItems = pr.Result.Select(x => new RankMaintainerGroupWrapper(x)).ToList();
+                    _refreshFromLocalCache = true;
 
                     FilteredItems = _allItems;
 
