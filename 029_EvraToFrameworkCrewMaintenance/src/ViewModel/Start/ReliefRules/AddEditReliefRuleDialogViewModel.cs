@@ -101,11 +101,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules {
             try {
                 response = await VMService.DataService.CrewingDataserviceAPI.GetReliefRuleTemplateDetails(templateId, token);
             } catch (OperationCanceledException) {
+            } finally {
+                // Runs after a cancelled or failed request too, so the busy counter stays balanced.
+                RemoveIsBusy();
             }
 
-            // Runs after a cancelled request too, so the busy counter stays balanced. On
-            // cancellation, response stays null and the template set up by Initialise is kept.
-            RemoveIsBusy();
+            // On cancellation, response stays null and the template set up by Initialise is kept.
             if (response != null) {
                 ReliefRuleTemplate = new CrewReliefRuleTemplateResponseViewModel(response, NavigationContext, false);
             }
