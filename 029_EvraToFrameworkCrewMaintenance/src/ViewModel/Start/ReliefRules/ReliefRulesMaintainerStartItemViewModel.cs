@@ -230,6 +230,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules
                 // command changes.
                 ReliefRules.CleanupPropertyChanged();
                 ReliefRules.Reset();
+                ReliefRules.RankTypes = _rankTypes;
             }
 
             if (NavParameter != null && NavParameter.Entity != null)
