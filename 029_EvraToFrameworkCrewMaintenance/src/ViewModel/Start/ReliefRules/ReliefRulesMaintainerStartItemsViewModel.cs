@@ -28,7 +28,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules
         #region Fields
         /// <summary>
         /// False means the next GetItems call fetches from the service; it becomes true as soon as
-        /// a fetch starts and is reset only by an Add or Update entity message.
+        /// a fetch starts and is reset by an Add or Update entity message or a cancelled fetch.
         /// </summary>
         private bool _refreshFromLocalCache = false;
         private List<CrewMaintainerTemplateResponse> _resultList;
@@ -110,6 +110,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules
                 }
                 catch (OperationCanceledException)
                 {
+                    _refreshFromLocalCache = false;
                 }
                 finally
                 {
@@ -129,7 +130,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules
                 }
                 else
                 {
-                    FilteredItems = _allItems.Where(item => item.TemplateName.StartsWith(_sideListFilter.ContractName, StringComparison.InvariantCultureIgnoreCase)).ToList();
+                    FilteredItems = _allItems?.Where(item => item.TemplateName.StartsWith(_sideListFilter.ContractName, StringComparison.InvariantCultureIgnoreCase)).ToList();
                 }
             }
 
