@@ -160,7 +160,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RunOptimiser
             set
             {
                 // Unlike the other option setters, this runs even when the value did not change,
-                // and it never marks the screen dirty.
+                // and it marks the screen dirty only after initialisation.
                 Set(() => SelectedDocsLeadTimeOption, ref _selectedDocsLeadTimeOption, value);
 
                 if (SelectedDocsLeadTimeOption != null)
@@ -178,6 +178,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RunOptimiser
                     else
                     {
                         IsEnableDocsLeadTime = true;
+                    }
+
+                    if (_initialised)
+                    {
+                        AddIsDirty();
+                        RaiseCommandChanges();
                     }
                 }
             }
