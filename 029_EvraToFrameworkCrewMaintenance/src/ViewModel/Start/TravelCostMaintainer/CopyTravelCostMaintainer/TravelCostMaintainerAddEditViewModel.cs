@@ -251,9 +251,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer.
 
                         Title = "Edit Travel Cost";
 
-                        // Returns null if the call was cancelled or returned no rows; the
-                        // dereferences of travelCosts below assume a row was found.
+                        // Returns null if the call was cancelled or returned no rows; in that
+                        // case the details are left unset, and _isInitialLoad stays set so the
+                        // airport-changed callbacks do not write into the missing details.
                         TravelCostHeaderResponse travelCosts = await GetCrewTravelCostDetails(identifier);
+                        if (travelCosts == null)
+                        {
+                            Refresh(parameter);
+                            return;
+                        }
 
                         TravelCostDetails = new TravelCostHeaderResponseViewModel(travelCosts, NavigationContext, OnDestinationCountryChanged, OnSourceCountryChanged);
 
@@ -431,8 +437,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer.
         }
 
         /// <summary>
-        /// async void because it is bound to a RelayCommand. An exception from the save call is not
-        /// caught here; the finally block only clears the busy state.
+        /// async void because it is bound to a RelayCommand. A cancelled save ends quietly; any other
+        /// exception from the save call is reported as a failed save.
         /// </summary>
         private async void Save()
         {
@@ -448,6 +454,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer.
                 try
                 {
                     result = await VMService.DataService.CrewTravelAPI.SaveTravelCostDetails(new List<TravelCostHeaderResponse>() { TravelCostDetails.Entity }, token);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
+                catch (Exception)
+                {
+                    result = false;
                 }
                 finally
                 {
