@@ -129,14 +129,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer.
 		}
 
 		/// <summary>
-		/// Needs both a selected destination and a loaded departure country, as both identifiers
-		/// are read without a null check.
+		/// Without a selected destination the dialog opens with none preset; needs a loaded
+		/// departure country, as its identifier is read without a null check.
 		/// </summary>
 		private void Add()
 		{
 			var navigationParameter = new Dictionary<string, object>
 			                          {
-				                          {"DestinationCountryId", _destinationCountry.Identifier},
+				                          {"DestinationCountryId", _destinationCountry?.Identifier},
 				                          {"DepartureCountryId", _departureCountry.Identifier}
 			                          };
 
