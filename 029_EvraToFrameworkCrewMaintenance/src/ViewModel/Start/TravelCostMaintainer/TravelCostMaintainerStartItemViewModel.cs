@@ -85,6 +85,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
             if (saveCheckListStatus)
             {
                 // Only dirty rows are sent, each stamped with the selected country as CountryFrom.
+                try
+                {
                 await SaveTravelCostDetailsAsync(
                     CrewTravelCostEditableCollection.Where(cost => cost.IsDirty).Select(cost =>
                        new CrewTravelCostDetail
@@ -96,6 +98,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
                            TravelCost = cost.TravelCost
                        }).ToList()
                        );
+                }
+                catch (Exception)
+                {
+                    // The error alert has already been shown by SaveTravelCostDetailsAsync.
+                }
                 
                 // Reloads after every permitted save, whether or not it succeeded, which discards
                 // any unsaved edits.
