@@ -115,7 +115,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
                 {
                     // Null selection falls back to seniority type 1; the header always carries a
                     // seniority value.
-                    PayScaleHeaderDetails.SeniorityType = SelectedWageScaleSeniorityType != null ? Convert.ToInt32(SelectedWageScaleSeniorityType.BitValue) : 1;
+                    if (PayScaleHeaderDetails != null)
+                        PayScaleHeaderDetails.SeniorityType = SelectedWageScaleSeniorityType != null ? Convert.ToInt32(SelectedWageScaleSeniorityType.BitValue) : 1;
                     OnSelectedWageScaleSeniorityTypeChanged();
                 }
             }
