@@ -873,8 +873,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
             {
                 payscaleHeaderResponseDetails = await SaveWagescaleHeaderAndPayItemDetailsAsync();
 
-                // If the header save is cancelled, payscaleHeaderResponseDetails is null and this
-                // line throws NullReferenceException, which the catch below does not handle.
+                // If the header save is cancelled, payscaleHeaderResponseDetails is null and
+                // nothing further is saved.
+                if (payscaleHeaderResponseDetails == null)
+                {
+                    return;
+                }
+
                 this.SeniorityRateDetails.PayScaleHeaderId = payscaleHeaderResponseDetails.PayscaleHeaderId;
                 // Clearing the row ids makes the rate rows save as new records under the new
                 // header rather than update the source's rows.
