@@ -788,7 +788,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
                 // Both banding collections receive the same _bandingsRankList instance.
                 // OnPaysceleDetailsRefreshComplete fills that list in place, so both see the ranks
                 // even though they are created before the pay items finish loading.
-                SeniorityBandingDetails = new SeniorityBandingEditableCollectionViewModel(NavigationContext, RaiseCommandChanges, _bandingsRankList, SeniorityType.Bands);
+                SeniorityBandingDetails = new SeniorityBandingEditableCollectionViewModel(NavigationContext, RaiseCommandChanges, _bandingsRankList ?? (_bandingsRankList = new List<Lookup>()), SeniorityType.Bands);
                 SeniorityBandingDetails.PayScaleHeaderId = _payScaleHeaderId;
                 SeniorityBandingDetails.Refresh();
 
