@@ -56,13 +56,25 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data
 
 		/// <summary>
 		/// Detaches both handlers when the button unloads, so the static handlers stop holding the
-		/// button.
+		/// button. They are attached again when the button loads.
 		/// </summary>
 		private static void OnBtnUnloaded(object sender, RoutedEventArgs e)
 		{
 			var btn = sender as Button;
 			btn.Click -= OnBtnClick;
 			btn.Unloaded -= OnBtnUnloaded;
+			btn.Loaded -= OnBtnLoaded;
+			btn.Loaded += OnBtnLoaded;
+		}
+
+		private static void OnBtnLoaded(object sender, RoutedEventArgs e)
+		{
+			var btn = sender as Button;
+			btn.Loaded -= OnBtnLoaded;
+			btn.Click -= OnBtnClick;
+			btn.Click += OnBtnClick;
+			btn.Unloaded -= OnBtnUnloaded;
+			btn.Unloaded += OnBtnUnloaded;
 		}
 
 		private static void OnBtnClick(object sender, RoutedEventArgs e)
