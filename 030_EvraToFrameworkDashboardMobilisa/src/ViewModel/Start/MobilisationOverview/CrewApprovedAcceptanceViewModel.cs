@@ -991,9 +991,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
             if (CrewApprovedAcceptanceDetailsList != null && CrewApprovedAcceptanceDetailsList.Any())
             {
-                // This typed list is always created empty, so the condition below never holds and
-                // the booking loop that follows does not run.
-                var allCrewList = new List<object>().Select(x => new { TravelType = default(TravelType), CrewDetails = default(CrewPlanningDetailsViewModel) }).ToList();
+                // Each loaded row is paired with its travel type so the booking loop below can
+                // enrich it.
+                var allCrewList = CrewApprovedAcceptanceDetailsList.Select(x => new { TravelType = TravelType.Onboard, CrewDetails = x }).ToList();
 
                 var triIds = new List<string>();
                 triIds.AddRange(CrewApprovedAcceptanceDetailsList.Where(x => !string.IsNullOrWhiteSpace(x.TriId)).Select(x => x.TriId));
@@ -1242,7 +1242,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 List<CrewPlanningPreview> overlapFromServiceRecords = new List<CrewPlanningPreview>();
 
-                overlapFromServiceRecords = await GetCrewFutureAndOverlapServiceRecords(crewData);
+                overlapFromServiceRecords = await GetCrewFutureAndOverlapServiceRecords(crewData) ?? new List<CrewPlanningPreview>();
 
                 bool isOverlapServiceRecordsExists = false;
                 bool isOverlapLocalServiceRecordsExists = false;
