@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             }
 
             CrewAvailabilityDetails?.Clear();
-            if (data != null && data.Any())
+            if (CrewAvailabilityDetails != null && data != null && data.Any())
             {
                 // Rows are sorted by EndDate ascending, earliest first, and the first row is
                 // selected so that AddContact is enabled at once when the row is not locked.
