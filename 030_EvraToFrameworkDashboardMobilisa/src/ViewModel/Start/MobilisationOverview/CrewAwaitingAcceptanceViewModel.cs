@@ -64,8 +64,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             set
             {
                 // Set has already stored the new value and raised the change notice before the
-                // dirty check, so when edits are pending the field is rolled back silently without
-                // a second notification.
+                // dirty check, so when edits are pending the field is rolled back and the change
+                // notice is raised again.
                 if (Set(() => SelectedMobilisationCell, ref _selectedMobilisationCell, value))
                 {
                     if (NavigationContext != null && NavigationContext.IsDirty == true)
@@ -74,6 +74,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         // writing it back here undoes a selection change the user is not allowed
                         // to make while edits are pending.
                         _selectedMobilisationCell = _oldMobilisationCell;
+                        RaisePropertyChanged(() => SelectedMobilisationCell);
                         VMService.DialogService.AlertOnUI(MessageType.WarningMessage, "The current record has changes! Accept or cancel to proceed.");
                     }
                     else
@@ -256,6 +257,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// </summary>
         private void Cancel()
         {
+            if (SelectedMobilisationCell == null || CrewPlanningDetails == null)
+            {
+                return;
+            }
             CrewPlanningDetails.CrewPoolId = SelectedMobilisationCell.Identifier;
             CrewPlanningDetails.Refresh();
         }
@@ -457,9 +462,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 try
                 {
-                    // OpenWrite does not truncate, so overwriting a larger existing file can leave
-                    // trailing bytes from it.
-                    using (var stream = File.OpenWrite(customFilePath))
+                    // Create truncates an existing file, so no trailing bytes from it remain.
+                    using (var stream = File.Create(customFilePath))
                     {
                         var workbook = CreateWorkbook(crewPlanningDetails);
                         provider.Export(workbook, stream);
