@@ -28,10 +28,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 	public class CrewOffSignersViewModel : TabItemViewModel<MobilisationTabRefreshParameter>
 	{
 		/// <summary>
-		/// In a custom format "/" is replaced by the current culture's date separator, so 5 March
-		/// 2025 gives OffSigners_05/03/2025 only where that separator is "/".
+		/// The date parts are joined with hyphens, which no culture replaces, so 5 March
+		/// 2025 gives OffSigners_05-03-2025.
 		/// </summary>
-		public String ExportFileName => $"OffSigners_{DateTime.Now:dd/MM/yyyy}";
+		public String ExportFileName => $"OffSigners_{DateTime.Now:dd-MM-yyyy}";
 		int? _nextDays = null;
 		public int? NextDays
 		{
@@ -149,6 +149,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 				Request.CrewPoolId = SelectedMobilisationCell.Identifier;
 				// A null NextDays is passed as it is.
 				Request.SigningOffInNextDays = NextDays;
+				Request.ServiceId = null;
 				CrewOffSignerList.SearchRequest = Request;
 				this.CrewOffSignerList.Refresh();
 				// Detaching before attaching keeps exactly one SetSelectedMobCell handler on the
@@ -178,7 +179,13 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 				x.SelectedMobilisationCell = SelectedMobilisationCell;
 			});
 			// Initialize the travel details required for fly2c booking
-			await this.InitTravelDetailsForFly2cRecordsAsync();
+			try
+			{
+				await this.InitTravelDetailsForFly2cRecordsAsync();
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		private bool CanSearch()
@@ -190,7 +197,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 		{
 			if (this.CrewOffSignerList != null && this.CrewOffSignerList.Any())
 			{
-				var allCrewList = (new List<object>()).Select(x => new { TravelType = TravelType.Extra, CrewDetails = (CrewMOOffSignerDetailResponseViewModel)null }).ToList();
+				var allCrewList = this.CrewOffSignerList.Select(x => new { TravelType = TravelType.OnBoard, CrewDetails = x }).ToList();
 				var triIds = new List<string>();
 				// Reset first, so a cancelled or failed fetch leaves no booking details from an
 				// earlier search.
