@@ -79,8 +79,14 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 {
 
                 }
-
-                RemoveIsBusy();
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
                 if (vesselDetails != null && vesselDetails.Any())
                     VesselDetails = new SpecialisedObservableCollection<CrewMOVesselDetailsViewModel>(vesselDetails.Select(x => new CrewMOVesselDetailsViewModel(x, NavigationContext, false)));
@@ -107,7 +113,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
             // The name holds the short date, hour and minute; the extension from the format
             // provider is appended below.
-            string FileName = string.Format("Vessel_Details_{0}_{1}_{2}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour,
+            string FileName = string.Format("Vessel_Details_{0}_{1}_{2}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour,
                    DateTime.Now.Minute, DateTime.Now.Second);
 
             FileDialogParameters dialogParameters = new FileDialogParameters(false);
