@@ -184,6 +184,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             if (newStatus)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Acknowledge done for selected released crew.");
+                if (SelectedMobilisationCell != null)
+                {
+                    await GetPlanningDetails(MOPlanningTypes.Released);
+                }
             }
             else
             {
@@ -287,7 +291,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 try
                 {
-                    using (var export = File.OpenWrite(customFilePath))
+                    using (var export = File.Create(customFilePath))
                     {
                         Workbook wb = CreateWorkbook(crewReleasedCrewDetails);
                         formatProvider.Export(wb, export);
