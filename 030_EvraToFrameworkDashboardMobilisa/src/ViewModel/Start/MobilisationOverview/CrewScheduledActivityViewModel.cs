@@ -280,6 +280,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 if (Set(() => SelectedContactStatus, ref _selectedContactStatus, value))
                 {
+                    SelectedContactId = value?.Key.GetKeyValue();
                     RaiseCommandChanges();
                 }
             }
@@ -839,10 +840,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             catch (OperationCanceledException)
             {
             }
-
-            // This runs outside a finally block, so any exception other than cancellation leaves
-            // the busy counter raised.
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A cancelled or failed delete leaves response false, and then neither the refresh nor
             // the success message happens.
@@ -986,10 +987,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// </summary>
         private async void RefreshData()
         {
-            // Unlike Search, this skips the assignee-only case and the mobilisation cell check for
-            // TPA users, so a refresh with only an assignee set does nothing.
+            // Unlike Search, this skips the mobilisation cell check for TPA users.
             if ((SelectedMobilisationCell != null || SelectedSFCOffice != null) && SelectedContactStatus.HasValue
-                || (SelectedPlanningCell != null && SelectedContactStatus.HasValue))
+                || (SelectedPlanningCell != null && SelectedContactStatus.HasValue)
+                || (SelectedAssignee.HasValue && SelectedContactStatus.HasValue))
             {
                 await GetScheduleActivityList();
             }
