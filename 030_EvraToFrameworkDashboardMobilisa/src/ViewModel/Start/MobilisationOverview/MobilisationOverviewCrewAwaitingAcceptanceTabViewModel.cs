@@ -60,10 +60,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 {
                     if (NavigationContext != null && NavigationContext.IsDirty)
                     {
-                        // Set has already stored and announced the new cell, so this only rewinds
-                        // the backing field; no change is raised for the rollback, so the bound
-                        // selector can keep showing the rejected cell.
+                        // Set has already stored and announced the new cell, so this rewinds
+                        // the backing field and announces the rollback, so the bound selector
+                        // shows the restored cell.
                         _selectedMobilisationCell = _oldMobilisationCell;
+                        RaisePropertyChanged(() => SelectedMobilisationCell);
                         VMService.DialogService.AlertOnUI(MessageType.Warning, "The current record has changes! Accept or cancel to proceed.");
                     }
                     else if (SelectedMobilisationCell != null)
@@ -224,6 +225,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// </summary>
         private void Cancel()
         {
+            if (SelectedMobilisationCell == null)
+                return;
             CrewPlanningDetails.CrewPoolId = SelectedMobilisationCell.Identifier;
             CrewPlanningDetails.Refresh();
         }
@@ -275,9 +278,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 try
                 {
-                    // OpenWrite does not truncate, so writing over a larger existing file leaves
-                    // its old trailing bytes after the new content.
-                    using (FileStream output = File.OpenWrite(customFilePath))
+                    // Create truncates an existing file, so no old trailing bytes remain after
+                    // the new content.
+                    using (FileStream output = File.Create(customFilePath))
                     {
                         Workbook workbook = CreateWorkbook(crewPlanningDetails);
                         formatProvider.Export(workbook, output);
