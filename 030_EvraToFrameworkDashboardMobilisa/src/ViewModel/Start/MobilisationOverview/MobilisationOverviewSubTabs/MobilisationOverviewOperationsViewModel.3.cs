@@ -412,11 +412,14 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         }
 
         /// <summary>
-        /// Unlike the other navigation methods there is no selection check, so this throws when no
-        /// cell is selected.
+        /// Like the other navigation methods, nothing happens when no cell is selected.
         /// </summary>
         private void NavigateToScheduleContacts(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview flag)
         {
+            if (SelectedMobilisationCell == null)
+            {
+                return;
+            }
             Dictionary<string, object> arguments = new Dictionary<string, object>()
             {
                 {"ContactStatus", flag },
@@ -510,11 +513,14 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         }
 
         /// <summary>
-        /// SelectedMobilisationCell is dereferenced without a null check, unlike the file name
-        /// built above, so callers must make sure a cell is selected first.
+        /// Nothing is loaded when no cell is selected, so the details collection stays as it was.
         /// </summary>
         private async Task GetTravelDetails(TravelSummaryCountType type)
         {
+            if (SelectedMobilisationCell == null)
+            {
+                return;
+            }
             var result = await CrewCellTravelDetailsHelper.GetCrewTravelDetails(NavigationContext, MobilisationFlag.ToDescription(), SelectedMobilisationCell.Identifier, true, type.ToString());
             // The grid is filled from the helper's TravelDetails property after the awaited call,
             // not from the returned value, so it shows whatever that property holds once the call
