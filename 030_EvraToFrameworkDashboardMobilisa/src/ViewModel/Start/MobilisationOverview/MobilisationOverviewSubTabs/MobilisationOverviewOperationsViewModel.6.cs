@@ -287,6 +287,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         public async Task GetMODispensationDetailsByCplId(CrewMODispensationsDetailType type)
         {
             List<CrewMoDispensationDetail> data = null;
+            CrewMoDispensationDetailList = new List<CrewMoDispensationDetailViewModel>();
 
             // The busy counter is raised before the try block and lowered in finally, so it stays
             // balanced even when the request throws.
@@ -308,7 +309,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             finally { RemoveIsBusy(); }
 
             // The dispensation list and the header are assigned only when data was returned.
-            // Otherwise both keep their earlier values.
+            // Otherwise the list stays empty and the header keeps its earlier value.
             if (data != null && data.Any())
             {
                 CrewMoDispensationDetailList = data.Select(x => new CrewMoDispensationDetailViewModel(x, NavigationContext, false)).ToList();
