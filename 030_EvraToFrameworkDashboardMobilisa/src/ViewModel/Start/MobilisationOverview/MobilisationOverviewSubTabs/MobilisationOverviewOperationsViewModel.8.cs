@@ -99,6 +99,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
     private async Task GetActionSummaryCount(EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions flag, CancellationToken token)
     {
       this.AddIsBusy();
+      try
+      {
       // The security key gates all action counts. Without permission the counts keep their
       // previous values, and the busy flag is still added and removed.
       if (this.VMService.ModuleService.GetSecurityKey("MobilisationOverviewDashboard", "949DD0AF-D5F6-4DCC-B7B1-10FB98C9058D").Permission)
@@ -144,7 +146,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             break;
         }
       }
-      this.RemoveIsBusy();
+      }
+      finally
+      {
+        this.RemoveIsBusy();
+      }
     }
 
     private void AwaitingAcceptanceUpdated(EvraTo.Framework.Common.Messaging.EntityChangedMessage<EvraTo.Contracts.Custom.Crew.SaveMobilisationAcceptanceRequest> obj)
@@ -454,7 +460,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
           // The workbook is built and written inside the using block so the stream is closed
           // before the file is opened below.
-          using (FileStream output = File.OpenWrite(customFilePath))
+          using (FileStream output = File.Create(customFilePath))
             workbookFormatProvider.Export(this.CreateWorkbook(taskDetailsList), (Stream) output);
         }
         catch (IOException ex)
