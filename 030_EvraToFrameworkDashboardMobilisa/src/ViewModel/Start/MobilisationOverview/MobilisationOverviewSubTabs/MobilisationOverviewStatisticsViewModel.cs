@@ -718,6 +718,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
             if (SelectedMobilisationOverviewPlanningDetailFlags != null)
             {
+                this.IsDigitalPresenceSectionSelected = false;
                 // Staffing and shore/onboard rows open the mobilisation section. Other flags close
                 // it, unless the switch below opens it again.
                 if (SelectedMobilisationOverviewPlanningDetailFlags.Value == Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.Ratings ||
@@ -806,6 +807,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
             DateTime? startDate = null;
             DateTime? endDate = null;
+            var requestedYear = ActualPlannedGraphSelectedYear;
 
             if (ActualPlannedGraphSelectedYear != null)
             {
@@ -856,7 +858,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             }
             // If the result is empty or the request was cancelled, the previous series and axis
             // maximum are kept.
-            if (tempCrewSignOnOffCountList != null && tempCrewSignOnOffCountList.Any())
+            if (tempCrewSignOnOffCountList != null && tempCrewSignOnOffCountList.Any() && requestedYear == ActualPlannedGraphSelectedYear)
             {
                 CrewSignOnOffCountList = tempCrewSignOnOffCountList;
                 int _maxValueSignOn = CrewSignOnOffCountList.Max(x => x.SignOnCount);
