@@ -391,6 +391,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
         private void ShowOnshoreSummary()
         {
+            if (SelectedMobilisationCell == null)
+            {
+                return;
+            }
+
             // The task is not awaited, so exceptions from the onshore summary load are not
             // observed here.
             var task = GetCrewOnshoreSummary();
@@ -497,6 +502,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// </summary>
         private void CrewScheduleContactNavigation()
         {
+            if (SelectedMobilisationCell == null)
+            {
+                return;
+            }
+
             var parameters = new Dictionary<string, object>
                                  {
                                     { "ContactStatus", Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.ScheduledContact },
