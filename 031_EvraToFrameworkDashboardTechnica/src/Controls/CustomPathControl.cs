@@ -68,8 +68,8 @@ new PropertyMetadata(false));
         }
 
         /// <summary>
-        /// Each template application resets the icon to the minus shape at 8 by 5, overwriting any
-        /// style chosen from Value so far.
+        /// Each template application resets the icon to the minus shape at 8 by 5, then reapplies
+        /// the style chosen from Value once Value differs from its default.
         /// </summary>
         public override void OnApplyTemplate()
         {
@@ -77,6 +77,8 @@ new PropertyMetadata(false));
             Fill = this.FindResource("BrushBlack") as Brush;
             this.Height = 8;
             this.Width = 5;
+            if (!Equals(Value, ValueProperty.DefaultMetadata.DefaultValue))
+                OnValueChange(this, new DependencyPropertyChangedEventArgs(ValueProperty, null, Value));
 
         }
 
