@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Converters
                 double number1 = 0;
                 double number2 = 0;
 
-                // An unparsable value counts as zero; a null value throws on ToString.
-                double.TryParse(values[0].ToString(), out number1);
-                double.TryParse(values[1].ToString(), out number2);
+                // An unparsable or null value counts as zero.
+                double.TryParse(System.Convert.ToString(values[0]), out number1);
+                double.TryParse(System.Convert.ToString(values[1]), out number2);
 
                 if(operationType.HasValue)
                 {
