@@ -218,14 +218,14 @@ namespace EvraTo.Framework.Dashboards.TechnicalManager
         }
 
         /// <summary>
-        /// Exactly 0, exactly 80, and anything from 91 up fall outside both bands and return green.
+        /// Exactly 0 and anything from 91 up fall outside both bands and return green.
         /// </summary>
         private static ReturnTemplateForPathButton CheckCrewRetention(double value)
         {
             if (value > 0 && value < 80)
                 return redDiamond;
 
-            if (value > 80 && value < 91)
+            if (value >= 80 && value < 91)
                 return amberUpArrow;
 
             return greenCircle;
