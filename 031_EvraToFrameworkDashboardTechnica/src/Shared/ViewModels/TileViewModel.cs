@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels
     {
         private string _viewKey;
         private bool _allowAllVessels;
+        private Task _vesselListLoad;
         public VesselListViewModel VesselList { get; private set; }
 
         public int? TabIndex { get; set; }
@@ -22,8 +23,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels
         public string AdditionalProperty { get; set; }
         public DateTime Refreshed;
         /// <summary>
-        /// Starts true so the first vessel-list load triggers a refresh. Any Refresh call clears
-        /// it, after which vessel changes refresh the tile.
+        /// Starts true so each vessel-list load triggers a refresh. Refresh() or a dashboard event
+        /// for this tile clears it, after which vessel changes refresh the tile.
         /// </summary>
         private bool _refresh = true;
 
@@ -33,7 +34,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels
             _viewKey = viewKey;
             _allowAllVessels = allowAllVessels;
             // Not awaited, so the constructor returns before the vessel options exist.
-            InitialiseVesselList();
+            _vesselListLoad = InitialiseVesselList();
         }
 
         private async Task InitialiseVesselList()
@@ -54,8 +55,9 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels
 
         public async Task RefreshVessels()
         {
-            if (VesselList != null) VesselList.PropertyChanged -= VesselList_PropertyChanged;
-            InitialiseVesselList();
+            if (VesselList != null) { VesselList.PropertyChanged -= VesselList_PropertyChanged; VesselList.Cleanup(); }
+            _refresh = true;
+            _vesselListLoad = InitialiseVesselList();
         }
 
         private void VesselList_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -81,12 +83,13 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels
         /// </summary>
         public override async void Refresh(DashboardContentParameters parameter)
         {
-            _refresh = false;
-
             if (parameter != null && (String.IsNullOrEmpty(parameter.ViewKey) || parameter.ViewKey == _viewKey))
             {
-                // Polls every 250 ms until the unawaited vessel load has produced options.
-                while (VesselList == null || VesselList.VesselOptions == null) { await Task.Delay(250); }
+                _refresh = false;
+
+                // Polls every 250 ms until the unawaited vessel load has produced options or has finished.
+                while ((VesselList == null || VesselList.VesselOptions == null) && !_vesselListLoad.IsCompleted) { await Task.Delay(250); }
+                if (VesselList == null || VesselList.VesselOptions == null) { base.Refresh(parameter); return; }
 
                 var selection = VesselList.VesselOptions.Where(x => x.VesselId == parameter.VesselId).FirstOrDefault();
                 if (selection != null && VesselList.SelectedVesselOption != selection)
