@@ -154,12 +154,15 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
             finally
             {
                 RemoveIsBusy();
             }
-            // Runs after the busy marker is removed, and only when no exception other than
-            // cancellation escaped.
+            // Runs after the busy marker is removed, whatever the outcome of the load.
             base.Refresh(parameter);
         }
         #endregion
