@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
                     // per-vessel rows. For nullable selectors, null rows are skipped, and the
                     // result is null only when every row is null.
                     TotalSeriousIncidentsRag = data.Min(x => x.SolmelixSeriousIncidentsRAG);
-                    // This one sums rather than taking the minimum. For averages of 2, 3 and null,
-                    // the total is 5.
-                    TotalCrewOverdueRAG = data.Where(z => z.SolmelixOverdueReliefsAverage.HasValue).Sum(y => y.SolmelixOverdueReliefsAverage);
+                    // This one also takes the minimum. For averages of 2, 3 and null,
+                    // the total is 2.
+                    TotalCrewOverdueRAG = data.Where(z => z.SolmelixOverdueReliefsAverage.HasValue).Min(y => y.SolmelixOverdueReliefsAverage);
                     // The red totals are read from the first row only. They are taken as
                     // fleet-level values repeated on every row, so the row order does not change
                     // them.
@@ -125,9 +125,9 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
                     OfficeSummaryFooterCellToolTip.TotalPSCDeficienciesTrendToolTip = GetCombinedTrendToolTip("(PSC Deficiency Ratio L3M)", (data.Min(z => z.SolmelixPscDeficienciesTrend)) - (data.Min(z => z.SolmelixPscDeficienciesTrendPrior)), true);
                     OfficeSummaryFooterCellToolTip.TotalLTIFRAGToolTip = "Fleet(Lost Time Injury Frequency) L3M = " + data.Min(y => y.SolmelixLtifAverage);
                     OfficeSummaryFooterCellToolTip.TotalLTIFTrendToolTip = GetCombinedTrendToolTip("(Lost Time Injuriy Frequency L3M)", (data.Min(y => y.SolmelixLtifTrend)) - (data.Min(y => y.SolmelixLtifTrendPrior)), true);
-                    // .Value throws InvalidOperationException if every row's SolmelixOffHireAverage
-                    // is null. This is not caught, because only cancellation is handled below.
-                    OfficeSummaryFooterCellToolTip.TotalOffHireRagToolTip = "OffHire Ratio to Vessels = " + data.Min(y => y.SolmelixOffHireAverage).Value.ToString("0.##") + " hours";
+                    // If every row's SolmelixOffHireAverage is null, the number is left out of the
+                    // text, as with the other tooltips.
+                    OfficeSummaryFooterCellToolTip.TotalOffHireRagToolTip = "OffHire Ratio to Vessels = " + data.Min(y => y.SolmelixOffHireAverage)?.ToString("0.##") + " hours";
                     OfficeSummaryFooterCellToolTip.TotalOffHireDaysTrendToolTip = GetCombinedTrendToolTip("(Offire Ratio to Vessels)", (data.Min(y => y.SolmelixOffHireTrend)) - (data.Min(y => y.SolmelixOffHireTrendPrior)), true);
                     OfficeSummaryFooterCellToolTip.TotalRightShipRAGToolTip = "Average RightShip = " + data.Min(x => x.SolmelixRightShipAverage);
                     OfficeSummaryFooterCellToolTip.TotalRightShipTrendToolTip = GetCombinedTrendToolTip("(Right Ship)", data.Min(y => y.SolmelixRightShipTrend) - data.Min(y => y.SolmelixRightShipTrendPrior), false);
