@@ -37,10 +37,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             // null.
             TotalSeriousIncidentsRag = tempList.Min(x => x.SolmelixSeriousIncidentsRAG);
 
-            // Sum over nullable values skips nulls and returns 0 when nothing remains. For
-            // example, rows of 2, null and 3 give 5.
+            // Min over nullable values skips nulls and returns null when nothing remains. For
+            // example, rows of 2, null and 3 give 2.
             TotalCrewOverdueRAG = tempList.Where(z => z.SolmelixOverdueReliefsAverage != null)
-                .Sum(y => y.SolmelixOverdueReliefsAverage);
+                .Min(y => y.SolmelixOverdueReliefsAverage);
 
             // The office red totals are read from the first row only, so every row is expected to
             // carry the same office-level total.
@@ -183,12 +183,12 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
                 tempList.Min(y => y.SolmelixLtifTrend)
                     - tempList.Min(y => y.SolmelixLtifTrendPrior), true);
 
-            // .Value throws InvalidOperationException when every row's off-hire average is null,
-            // because Min then returns null. "0.##" keeps at most two decimals, so 4.5 shows as
+            // When every row's off-hire average is null, Min returns null and the figure is left
+            // blank. "0.##" keeps at most two decimals, so 4.5 shows as
             // "4.5" and 4.567 as "4.57".
             this.OfficeSummaryFooterCellToolTip.TotalOffHireRagToolTip =
                 "OffHire Ratio to Vessels = " +
-                 tempList.Min(y => y.SolmelixOffHireAverage).Value.ToString("0.##") + " hours";
+                 string.Format("{0:0.##}", tempList.Min(y => y.SolmelixOffHireAverage)) + " hours";
 
 
             this.OfficeSummaryFooterCellToolTip.TotalOffHireDaysTrendToolTip =
