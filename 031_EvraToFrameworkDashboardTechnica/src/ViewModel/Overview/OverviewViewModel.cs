@@ -310,11 +310,11 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
         }
 
         /// <summary>
-        /// Handles a change of the vessel or office filter. It records the new choice and starts
-        /// loading the tiles without awaiting them. Busy state and cancellation are handled inside
-        /// GenerateFilters.
+        /// Handles a change of the vessel or office filter. It records the new choice, starts
+        /// loading the tiles and awaits them after closing the vessel list. Busy state,
+        /// cancellation and load errors are handled inside GenerateFilters.
         /// </summary>
-        private void GetData(EntityChangedMessage<VesselFilterItem> selectedData)
+        private async void GetData(EntityChangedMessage<VesselFilterItem> selectedData)
         {
             // Marks the next selection as refresh-driven, so that restoring the highlighted tile
             // after the load does not clear it.
@@ -326,18 +326,20 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
                 // The root node of the side filter reads "Offices" and is shown as "All Offices".
                 // For that node, " " is sent as the office id instead of the node identifier.
                 Header = SelectedData.Entity.DisplayText.Equals("Offices") ? "All Offices" : SelectedData.Entity.DisplayText;
+                Task T;
                 if(Header.Equals("All Offices"))
                 {
-                   Task T = GenerateFilters(" ");
+                   T = GenerateFilters(" ");
                 }
                 else
                 {
-                   Task T = GenerateFilters(SelectedData.Entity.Identifier);
+                   T = GenerateFilters(SelectedData.Entity.Identifier);
                 }
                 // Closes the vessel list in the side panel once a node has been chosen.
                 // DashboardSideView must already be assigned when a message with an entity
                 // arrives.
                 DashboardSideView.IsVesselsOpen = false;
+                await T;
             }
         }
 
@@ -688,6 +690,12 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
                 Messenger.Default.Send<EvraTo.DataServices.Shared.Contracts.Common.Lookup>(lti, "DashboardTechnicalManagerFetchLTI");
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                // A failed count load is logged; the tiles already loaded and the saved selection
+                // below are still restored.
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
             finally
             {
                 RemoveIsBusy();
