@@ -1014,9 +1014,9 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     /// <param name="message">The message.</param>
     private void UpdateRightSideSection(TechnicalManagerNavigationParameter message)
     {
-      // Only a message with display text and a vessel count above zero selects a key-specific
-      // view. Any other message falls back to the "Performance" view.
-      if (message != null && message.DisplayText != null && message.VesselCount > 0)
+      // Only a message with display text, a key value and a vessel count above zero selects a
+      // key-specific view. Any other message falls back to the "Performance" view.
+      if (message != null && message.DisplayText != null && message.KeyValue != null && message.VesselCount > 0)
       {
         if (message.KeyValue != null)
         {
