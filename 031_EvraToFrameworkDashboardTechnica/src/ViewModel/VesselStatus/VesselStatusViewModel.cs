@@ -218,6 +218,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
                 {
                     var request = new PagedRequest();
                     var totalPages = 1;
+                    var isFirstPage = true;
 
                     do
                     {
@@ -236,13 +237,17 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
 
                             if (Vessels != null)
                             {
-                                Vessels.Clear();
+                                if (isFirstPage)
+                                {
+                                    Vessels.Clear();
+                                }
                             }
                             else
                             {
                                 Vessels = new SpecialisedObservableCollection<VesselPreviewViewModel>(NavigationContext);
                             }
                             Vessels.AddRange(data.Result.Select(x => new VesselPreviewViewModel(NavigationContext, x, CentreMap)));
+                            isFirstPage = false;
                         }
                         else
                         {
@@ -311,9 +316,17 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
             // end date of yesterday gives -1.
             CrewInfo = await VMService.DataService.SuperintendentDashboardService.GetActivitiesOverviewCrew(_selectedVesselId);
 
+            if (CrewInfo == null)
+            {
+                return;
+            }
+
             foreach (var item in CrewInfo)
             {
-                item.DaysLeft = ((DateTime)item.SetEndDate.Value.Date - DateTime.Today.Date).Days;
+                if (item.SetEndDate.HasValue)
+                {
+                    item.DaysLeft = ((DateTime)item.SetEndDate.Value.Date - DateTime.Today.Date).Days;
+                }
             }
         }
 
@@ -412,7 +425,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
                     // Vessel is taken from Vessels after the load, so it is null when the load
                     // returned nothing. Vessels itself stays null if no page was ever received.
                     await LoadFleet();
-                    Vessel = Vessels.FirstOrDefault();
+                    Vessel = Vessels != null ? Vessels.FirstOrDefault() : null;
                     Ports = await GetPortInfo();
                     // GetCrewInfo is async void and is not awaited, so the busy indicator can
                     // clear before crew data arrives.
