@@ -97,8 +97,8 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
 
-            // Marks the dialog busy; RemoveIsBusy after the try keeps the count balanced on both
-            // success and cancellation.
+            // Marks the dialog busy; RemoveIsBusy in the finally keeps the count balanced whatever
+            // the outcome.
             AddIsBusy();
 
             try
@@ -114,8 +114,10 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
             {
 
             }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         
         /// <summary>
@@ -171,6 +173,7 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
             }
             catch
             {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Saving the new Fleet failed");
             }
             return newFleet;
         }
