@@ -348,8 +348,8 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
         {      
             base.ReleaseCurrentCancelationToken();
             var cancelToken = base.CreateCurrentCancelationToken();
-            // Paired with RemoveIsBusy below; that call is not in a finally, so any error other
-            // than cancellation leaves the busy count raised.
+            // Paired with RemoveIsBusy in the finally below, so the busy count is lowered on any
+            // outcome.
             base.AddIsBusy();
             
             try
@@ -363,7 +363,10 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
             catch(OperationCanceledException)
             {
             }
-            base.RemoveIsBusy(); 
+            finally
+            {
+                base.RemoveIsBusy(); 
+            }
         }
         #endregion
 
@@ -415,23 +418,31 @@ namespace EvraTo.Framework.Settings.ViewModel.Vessel
         /// <returns></returns>
         private async Task RefreshView()
         {
-            // Busy is raised before the token is replaced, and it is not lowered if a call throws,
-            // including on cancellation.
+            // Busy is raised before the token is replaced, and it is lowered in the finally below
+            // whatever the outcome; a cancelled refresh is ignored.
             base.AddIsBusy();
             base.ReleaseCurrentCancelationToken();
             var cancelToken = base.CreateCurrentCancelationToken();
 
-            // With no fleet selected, both lists keep their current contents.
-            if (SelectedFleet != null)
+            try
             {
-                AvailableFleet = await base.VMService.DataService.VesselServiceCoreAPI.GetFleetAvailableVessels(SelectedFleet.Identifier, cancelToken);
-                ExistingFleet = await base.VMService.DataService.VesselServiceCoreAPI.GetFleetById(SelectedFleet.Identifier,cancelToken);
-                // The fleet vessel list is updated only when the fleet loads; a null result leaves
-                // the previous fleet's vessels on screen.
-                if (ExistingFleet != null) FleetVessel = ExistingFleet.FleetVessels;
+                // With no fleet selected, both lists keep their current contents.
+                if (SelectedFleet != null)
+                {
+                    AvailableFleet = await base.VMService.DataService.VesselServiceCoreAPI.GetFleetAvailableVessels(SelectedFleet.Identifier, cancelToken);
+                    ExistingFleet = await base.VMService.DataService.VesselServiceCoreAPI.GetFleetById(SelectedFleet.Identifier,cancelToken);
+                    // The fleet vessel list is updated only when the fleet loads; a null result leaves
+                    // the previous fleet's vessels on screen.
+                    if (ExistingFleet != null) FleetVessel = ExistingFleet.FleetVessels;
+                }
             }
-            
-            base.RemoveIsBusy();
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                base.RemoveIsBusy();
+            }
         }  
         #endregion
 
