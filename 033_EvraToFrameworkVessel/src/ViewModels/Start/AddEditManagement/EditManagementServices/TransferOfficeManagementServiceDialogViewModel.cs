@@ -38,6 +38,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
         private string _welnerenId;
         private string _cmpId;
         private TransferManagementOfficeServiceRequestViewModel _request;
+        private CancellationTokenSource _newFleetsTokenSource;
         #endregion
 
         #region Commands
@@ -386,10 +387,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
                     NewService.ServiceCompany = newCompany;
 
                     // Cancel if any other thread is running
-                    ReleaseCurrentCancelationToken();
+                    _newFleetsTokenSource?.Cancel();
+                    _newFleetsTokenSource = new CancellationTokenSource();
                     // Each new selection cancels the previous fleet lookup, so a slow reply for an
                     // older company cannot fill the list.
-                    CancellationToken token = CreateCurrentCancelationToken();
+                    CancellationToken token = _newFleetsTokenSource.Token;
 
                     // Get Service Company Vessels Fleets
                     var result = GetNewFleets(token);
@@ -517,6 +519,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
                 _newFleetList.Cleanup();
                 _newFleetList = null;
             }
+
+            _newFleetsTokenSource?.Cancel();
+            _newFleetsTokenSource = null;
 
             _saveCommand = null;
             base.Cleanup();
