@@ -32,6 +32,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
         private string _welnerenId;
         private string _cmpId;
         private string _coyId;
+        private CancellationTokenSource _newFleetsTokenSource;
 
         #region Properties
         private VesselHeaderDetailViewModel _vesselHeaderDetail;
@@ -121,7 +122,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
                 NewService = new VesselManagementOfficeServiceViewModel(new VesselManagementOfficeService
                 {
                     OfficeType = _currentService.OfficeType,
-                    ValidFromDate = _currentService.ValidToDate,
+                    ValidFromDate = _currentService.ValidToDate?.AddDays(1),
                 }, navigationContext, false);
                 // The new service is open-ended here, so its end date is not checked.
                 NewService.IsValidateValidTodate = false;
@@ -301,12 +302,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
                 else
                 {
                     NewService.ServiceCompany = company;
-                    // Releases the current token before taking a new one. GetMappedFleetsDetails
-                    // uses the same current token, so a company pick made while the mapped fleets
-                    // are still loading also cancels that load.
-                    ReleaseCurrentCancelationToken();
-                    CancellationToken token = CreateCurrentCancelationToken();
-                    var task = GetNewFleets(token);
+                    // Cancels an earlier load of offered fleets before starting another. The
+                    // mapped fleet load uses the current token and is left running.
+                    if (_newFleetsTokenSource != null)
+                    {
+                        _newFleetsTokenSource.Cancel();
+                    }
+                    _newFleetsTokenSource = new CancellationTokenSource();
+                    var task = GetNewFleets(_newFleetsTokenSource.Token);
 
                 }
 
@@ -482,6 +485,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
             {
                 CompanyLookup.Cleanup();
                 CompanyLookup = null;
+            }
+            if (_newFleetsTokenSource != null)
+            {
+                _newFleetsTokenSource.Cancel();
+                _newFleetsTokenSource.Dispose();
+                _newFleetsTokenSource = null;
             }
             base.Cleanup();
         }
