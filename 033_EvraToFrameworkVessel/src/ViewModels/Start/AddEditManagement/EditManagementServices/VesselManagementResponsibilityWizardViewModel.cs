@@ -444,6 +444,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
             // The steps below depend on each other: AddMappedResponsibilities needs the mapped
             // collection, and RemoveAvailableResponsibilities needs the available list.
             await Task.WhenAll(GetAvailableResponsibilities(token), GetMappedResponsibilities(token));
+            if (token.IsCancellationRequested) return;
             InitialiseAvailableResponsibilities();
             InitialiseMappedResponsibilities();
             AddMappedResponsibilities();
