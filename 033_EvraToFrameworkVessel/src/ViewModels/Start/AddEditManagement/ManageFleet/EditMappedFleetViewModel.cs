@@ -202,9 +202,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet
                 }
                 else if (_newFleet.FromDate != null &&
                     _newFleet.ToDate == null &&
-                    _mappedFleets.Any(f => f.FromDate != null && f.ToDate != null && (f.FromDate) >= _newFleet.FromDate.Value.Date))
+                    _mappedFleets.Any(f => f.FromDate != null && (f.FromDate) >= _newFleet.FromDate.Value.Date))
                 {
-                    var existingFleet = _mappedFleets.FirstOrDefault(f => f.FromDate != null && f.ToDate != null && (f.FromDate) >= _newFleet.FromDate.Value.Date);
+                    var existingFleet = _mappedFleets.FirstOrDefault(f => f.FromDate != null && (f.FromDate) >= _newFleet.FromDate.Value.Date);
                     message += "Dates for new fleet is overlapping for the mapped fleet '" + existingFleet.FleetName + "'. ";
                     result = false;
                 }
