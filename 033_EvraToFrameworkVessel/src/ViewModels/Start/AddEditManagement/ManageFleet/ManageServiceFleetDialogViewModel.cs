@@ -277,11 +277,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet
                               isValid = false;
                         }
 
-                        // A new fleet with no end date runs indefinitely. Any closed mapped fleet
-                        // starting on or after its start is therefore an overlap.
-                        if (_newFleet.FromDate.HasValue && !_newFleet.ToDate.HasValue && _mappedFleets.Any(f => f.FromDate != null && f.ToDate != null && f.FromDate.Value >= _newFleet.FromDate.Value.Date))
+                        // A new fleet with no end date runs indefinitely. Any mapped fleet, closed or
+                        // open-ended, starting on or after its start is therefore an overlap.
+                        if (_newFleet.FromDate.HasValue && !_newFleet.ToDate.HasValue && _mappedFleets.Any(f => f.FromDate != null && f.FromDate.Value >= _newFleet.FromDate.Value.Date))
                         {
-                              var fleet = _mappedFleets.FirstOrDefault(f => f.FromDate != null && f.ToDate != null && f.FromDate.Value >= _newFleet.FromDate.Value.Date);
+                              var fleet = _mappedFleets.FirstOrDefault(f => f.FromDate != null && f.FromDate.Value >= _newFleet.FromDate.Value.Date);
                               validationMsg += "Dates for new fleet is overlapping for the mapped fleet '" + fleet.FleetName + "'. ";
                               isValid = false;
                         }
@@ -364,11 +364,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet
             }
 
             /// <summary>
-            /// This method calls RemoveIsBusy without a matching AddIsBusy, unlike the other two
-            /// loaders.
+            /// This method pairs AddIsBusy with RemoveIsBusy, like the other two loaders.
             /// </summary>
             private async Task GetManagementDetails(CancellationToken token)
             {
+                  AddIsBusy();
                   try
                   {
                         if (!string.IsNullOrWhiteSpace(_welnerenId))
