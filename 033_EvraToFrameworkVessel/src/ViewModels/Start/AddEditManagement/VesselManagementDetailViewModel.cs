@@ -717,7 +717,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                 if (!string.IsNullOrWhiteSpace(Parameter.ManagementOfficeTypeId))
                 {
                     // needed for the particular management office for which data is loaded to hide the right corner controls if it does not have permission
-                    bool hasAccess = ManagementTypes.FirstOrDefault(x => x.ManagementTypeId == Parameter.ManagementOfficeTypeId).NeedElevatedAccess;
+                    bool hasAccess = ManagementTypes.FirstOrDefault(x => x.ManagementTypeId == Parameter.ManagementOfficeTypeId)?.NeedElevatedAccess ?? false;
                     // Only office types flagged as needing elevated access require the extra key.
                     // Every other type keeps the HasElevatedAccess value of true that Refresh set.
                     if (hasAccess) { HasElevatedAccess = VMService.ModuleService.GetSecurityKey("Vessel", "395FA9B4-197E-4A96-812C-01A375FAADE8").Permission; }
@@ -839,12 +839,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
         private void ManagementEndDateChanged()
         {
             if (HasProcEndDateRights && Parameter != null && !Parameter.ProcurementEndDate.HasValue
+                && Parameter.ManagementEndDate.HasValue
                 && !string.IsNullOrWhiteSpace(Parameter.CoyId)
                 && (Parameter.ManagementOfficeTypeId == EnumsHelper.GetKeyValue(VesselManagementOfficeType.DirectManagement)
                 || Parameter.ManagementOfficeTypeId == EnumsHelper.GetKeyValue(VesselManagementOfficeType.Marcview)))
             {
-                // Reached only when this callback fires after the end date was set, which the code
-                // assumes with .Value.
+                // Reached only when the management end date is set, so .Value is safe here.
                 Parameter.ProcurementEndDate = Parameter.ManagementEndDate.Value.AddMonths(3);
             }
         }
