@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                             currentUpcoming.IsDeleted = responsibility.UpcomingDetails.IsDeleted;
                             currentUpcoming.ValidFromDate = responsibility.UpcomingDetails.ValidFromDate;
                             currentUpcoming.ValidToDate = responsibility.UpcomingDetails.ValidToDate;
-                            if (responsibility.ResponsibleUser != null)
+                            if (responsibility.UpcomingDetails.ResponsibleUser != null)
                             {
                                 currentUpcoming.ResponsibleUser = responsibility.UpcomingDetails.ResponsibleUser;
                             }
@@ -576,6 +576,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
             // Replaces the token of any earlier load so that only this load's token is current.
             // The two fetches below take it and swallow OperationCanceledException, so a cancelled
             // fetch leaves its list as it was and the steps after it still run.
+            CleanupLists();
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
 
