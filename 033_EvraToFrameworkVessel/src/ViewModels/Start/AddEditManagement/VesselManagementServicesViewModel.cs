@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                         {
                             if (service.Entity.RequiredForManagementType != null && service.Entity.RequiredForManagementType.Any())
                             {
-                                if (service.Entity.RequiredForManagementType.Contains(Parameter.ManagementOfficeTypeId) && (MappedServices == null || !MappedServices.Any(x => x.OfficeTypeId == service.OfficeTypeId)))
+                                if (service.Entity.RequiredForManagementType.Contains(Parameter.ManagementOfficeTypeId) && (MappedServices == null || !MappedServices.Any(x => !x.IsDeleted && x.OfficeTypeId == service.OfficeTypeId)))
                                 {
                                     IsTabValid = false;
                                     VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Information, $"{service.OfficeType} cannot be blank.");
@@ -469,7 +469,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                 foreach (VesselManagementOfficeServiceViewModel item in selectedItems)
                 {
                     VesselManagementOfficeService service =
-                        _services.SingleOrDefault(obj => obj.OfficeTypeId == item.OfficeTypeId);
+                        _services?.SingleOrDefault(obj => obj.OfficeTypeId == item.OfficeTypeId);
 
                     if (service != null)
                     {
