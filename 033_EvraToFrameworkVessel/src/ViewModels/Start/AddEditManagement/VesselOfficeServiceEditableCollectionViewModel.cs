@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
         public async Task SaveMappedFleet(string vesselManagementId, string coyId)
         {
             var requestList = new List<VesselManageFleetDetail>();
-            if (MappedFleetList != null && MappedFleetList.Any() && _mappedFleetResponse != null && _mappedFleetResponse.Any())
+            if (MappedFleetList != null && _mappedFleetResponse != null && _mappedFleetResponse.Any())
             {
                 MappedFleetList.ForEach(x =>
                 {
@@ -609,7 +609,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                     VesselId = _vesselId,
                     WelnerenId = _welnerenId,
                     TechnicalOfficeId = Items != null && Items.Any(y => y.OfficeTypeId == EnumsHelper.GetKeyValue(VesselOfficeType.TechnicalOffice) && !y.IsDeleted)
-                        ? Items.FirstOrDefault(y => y.OfficeTypeId == EnumsHelper.GetKeyValue(VesselOfficeType.TechnicalOffice) && !y.IsDeleted).ServiceCompany.CompanyId
+                        ? Items.FirstOrDefault(y => y.OfficeTypeId == EnumsHelper.GetKeyValue(VesselOfficeType.TechnicalOffice) && !y.IsDeleted)?.ServiceCompany?.CompanyId
                         : null,
                     MappedFleetIds = _mappedFleetList != null && _mappedFleetList.Any() ? _mappedFleetList.Select(m => m.FltId).ToList() : null,
                     MappedFleets = _mappedFleetList != null && _mappedFleetList.Any(f => f.FltId != fleet.FltId)
