@@ -782,7 +782,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
 
         private void CrewProfile_PropertyChanged(object sender, PropertyChangedEventArgs eventArgs)
         {
-            _raiseCommandChanges();
+            if (_raiseCommandChanges != null)
+            {
+                _raiseCommandChanges();
+            }
         }
 
         /// <summary>
