@@ -127,11 +127,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ViewHistory
                 HeaderDetails = new VesselHeaderDetailViewModel(NavigationContext, ID);
             }
             HeaderDetails.VesselId = _vesselId;
-            // This busy count is not guarded by finally. If RefreshDetail throws, RemoveIsBusy is
-            // skipped.
+            // This busy count is lowered in finally, so it stays balanced even if RefreshDetail
+            // throws.
             AddIsBusy();
-            await HeaderDetails.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await HeaderDetails.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetVesselManagementServiceHistory(CancellationToken token)
