@@ -398,9 +398,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel
             }
             else if (!_isInitialLoad && EngineTypeList != null)
             {
-                // Clears the list in place rather than replacing it, so no property change is
-                // raised.
-                EngineTypeList.Clear();
+                // Replaces the list with an empty one, so a property change is raised.
+                EngineTypeList = new List<Lookup>();
             }
         }
 
