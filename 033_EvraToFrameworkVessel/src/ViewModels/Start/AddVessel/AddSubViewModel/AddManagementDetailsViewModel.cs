@@ -456,6 +456,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel
 
             this.RaisePropertyChanged(() => this.SelectedManagementType);
             this.SetGrids();
+            this.RaiseCommandChanges();
         }
 
         public override void Cleanup()
