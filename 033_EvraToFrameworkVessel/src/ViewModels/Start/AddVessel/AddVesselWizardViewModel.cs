@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel
             var services = step.Service.Where(x => x.CompanyLookupData.SelectedItem != null && x.CompanyLookupData.SelectedItem.Entity != null && !string.IsNullOrWhiteSpace(x.CompanyLookupData.SelectedItem.Entity.CompanyId))
                     .Select(x => new VesselOfficeService()
                     {
-                        IsPrimary = x.Entity.VesselOfficeType != null && x.Entity.VesselOfficeType.VotPrimary.HasValue && x.Entity.VesselOfficeType.VotPrimary.Value ? 0 : 1,
+                        IsPrimary = x.Entity.VesselOfficeType != null && x.Entity.VesselOfficeType.VotPrimary.HasValue && x.Entity.VesselOfficeType.VotPrimary.Value ? 1 : 0,
                         OfficeId = x.Entity.CmpId,
                         VesselOfficeTypeId = x.Entity.VotId
                     }).ToList();
