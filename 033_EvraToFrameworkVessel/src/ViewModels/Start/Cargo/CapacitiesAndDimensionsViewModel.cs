@@ -133,14 +133,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             catch (OperationCanceledException)
             {
                 /* This try-feedback-catch is to avoid situations where the viewmodel is removed before the task is completed*/
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
                 this.RemoveIsBusy();
             }
 
-            // A null response covers both cancellation and a failed call; either way the screen
-            // closes afterwards.
+            // A null response means a failed call; either way the screen closes afterwards.
             if (tankDimensionCapacities != null)
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Info, "Cargo Capacity and Dimensions saved successfully.");
