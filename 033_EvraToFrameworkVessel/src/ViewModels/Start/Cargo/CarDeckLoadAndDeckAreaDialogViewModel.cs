@@ -141,6 +141,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             catch (OperationCanceledException)
             {
                 /* This try-feedback-catch is to avoid situations where the viewmodel is removed before the task is completed*/
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
