@@ -61,6 +61,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
                 catch (System.OperationCanceledException)
                 {
                 }
+                catch
+                {
+                    RemoveIsBusy();
+                    throw;
+                }
 
                 CompanyDetail = new CompanyEntityDetailsViewModel(companyDetail, NavigationContext);
 
