@@ -246,8 +246,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 item.IsSelected = false;
             }
 
-            // Throws if no tab was selected beforehand, because FirstOrDefault returns null.
-            selectedItem.IsSelected = true;
+            // With no tab selected beforehand, FirstOrDefault returns null and no tab is reselected.
+            if (selectedItem != null)
+                selectedItem.IsSelected = true;
 
         }
         public override void Initialise()
