@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 				try
 				{
 					//Avoid writing Xml declaration
-					XmlWriterSettings settings = new XmlWriterSettings() { Indent = false, OmitXmlDeclaration = true };
+					XmlWriterSettings settings = new XmlWriterSettings() { Indent = false, OmitXmlDeclaration = true, Encoding = new UTF8Encoding(false) };
 
 					// The writer must be disposed before the stream is read, or buffered output
 					// would be missing from the text.
@@ -34,8 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 							serializer.Serialize(xmlWriter, data, new XmlSerializerNamespaces(new[] { XmlQualifiedName.Empty }));
 						}
 
-						// Decoded as UTF-8 because the writer settings leave the default encoding
-						// in place.
+						// Decoded as UTF-8, the writer's encoding, which writes no byte-order mark.
 						xmlRequest = Encoding.UTF8.GetString(memStm.ToArray());
 					}
 				}
