@@ -908,6 +908,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             var settings = new XmlWriterSettings();
             settings.Indent = false;
             settings.OmitXmlDeclaration = true;
+            settings.Encoding = new UTF8Encoding(false);
 
             MemoryStream memoryStream = new MemoryStream();
             // Any serialization error is swallowed, and whatever bytes were written so far are
@@ -958,6 +959,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             var settings = new XmlWriterSettings();
             settings.Indent = false;
             settings.OmitXmlDeclaration = true;
+            settings.Encoding = new UTF8Encoding(false);
 
             MemoryStream memoryStream = new MemoryStream();
             try
