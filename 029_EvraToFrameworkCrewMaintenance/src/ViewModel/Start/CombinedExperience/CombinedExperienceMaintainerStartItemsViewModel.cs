@@ -118,8 +118,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
             if (!_refreshFromLocalCache)
             {
                 // The list starts empty so the finally block can still build _allItems if the call
-                // is cancelled. A cancelled load shows an empty list until the next entity change
-                // resets the flag.
+                // is cancelled. A cancelled load clears the flag again, so the next refresh fetches
+                // anew.
                 _resultList = new List<CrewMaintainerTemplateResponse>();
                 // The flag is set before the await, so a second refresh while the load is still
                 // running goes to the filter branch instead of fetching again.
@@ -129,7 +129,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
                 {
                     _resultList = await VMService.DataService.CrewingDataserviceAPI.GetCrwCombinedExpTemplates(false, null, token);
                 }
-                catch (System.OperationCanceledException) { }
+                catch (System.OperationCanceledException)
+                {
+                    _refreshFromLocalCache = false;
+                }
                 finally
                 {
                     // This runs in finally so that the busy count is always released and
