@@ -276,6 +276,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             {
                 RemoveIsBusy();
             }
+            UpdateTmiID();
 
             // The rank list is emptied first. If no item names a rank, it stays empty and only the
             // blank-rank case is left.
