@@ -19,11 +19,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         #region -- Methods --
       private void CreateValidationRules()
       {
-        // Only null is rejected; an empty or whitespace description passes, and returning an empty
-        // string means no error.
+        // A null or empty description is rejected; returning an empty string means no error.
         this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
         {
-          if (this.Description == null)
+          if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
         }));
