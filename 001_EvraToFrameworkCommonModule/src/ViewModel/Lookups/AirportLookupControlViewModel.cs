@@ -249,9 +249,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             if (string.IsNullOrWhiteSpace(sentence))
                 return false;
 
-            // Splits on single spaces only, so any word that matches the pattern counts as a match
-            // for the whole string.
-            return sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
+            // The whole string matches, or, split on single spaces, any word that matches the pattern
+            // counts as a match for the whole string.
+            return expression.IsMatch(sentence.ToLower()) || sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
         }
 
         private void SelectedItemChanged(AirportLookupWrapper selectedAirport)
