@@ -114,8 +114,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 return false;
             }
-            // Matching is per space-separated word, so "CH" finds "Second Chief" through "Chief".
-            return sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
+            // Matching is on the whole text or per space-separated word, so "CH" finds "Second Chief" through "Chief".
+            return expression.IsMatch(sentence.ToLower()) || sentence.ToLower().Split(' ').Any(word => expression.IsMatch(word));
         }
 
         public async Task LoadPersitentCacheAsync(string vesselId, CancellationToken token)
