@@ -114,9 +114,9 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Data
             {
                 await InitHobReportStatusAsync(VMService.DataService, token);
 
-                // Every instance points at the same static list, so clearing it here would also
-                // clear the shared cache.
-                HobReportStatusList = _hobReportStatusPersistant;
+                // Each instance takes a copy of the shared static list, so clearing it here leaves
+                // the shared cache as loaded.
+                HobReportStatusList = _hobReportStatusPersistant?.ToList();
             }
             catch (OperationCanceledException) { }
             finally
@@ -137,8 +137,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Data
         {
             if (HobReportStatusList != null)
             {
-                // Clearing the list empties the static cache it points to, so the next
-                // InitHobReportStatusAsync call fetches again.
+                // Clears only this instance's copy; the shared static list stays as loaded.
                 HobReportStatusList.Clear();
                 HobReportStatusList = null;
             }
