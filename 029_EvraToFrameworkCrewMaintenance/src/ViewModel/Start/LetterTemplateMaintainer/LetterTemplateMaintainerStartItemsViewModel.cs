@@ -391,6 +391,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
             // its own list. Unticking "All" unticks every type, so no type ids are sent.
             MenuItemCheckbox<List<Lookup>> allItems = new MenuItemCheckbox<List<Lookup>>(name, null, (menuItem, isChecked) =>
             {
+                if (_letterTemplates == null)
+                {
+                    return;
+                }
                 List<MenuItemCheckbox<Lookup>> cellTypes = LetterTemplates.Items.OfType<MenuItemCheckbox<Lookup>>().ToList();
                 List<MenuItem> otherMenuItems =
                     LetterTemplates.MultiSelectItems.Where(x => !Equals(x, menuItem))
