@@ -715,8 +715,10 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                         .CheckUserHasEditAccess(null, _crewPoolDetailSummary.CrewPoolId, GetCurrentCancellationToken());
                 }
                 catch (OperationCanceledException) { }
-
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
                 if (VesselList != null && CellEditPermission != null)
                 {
