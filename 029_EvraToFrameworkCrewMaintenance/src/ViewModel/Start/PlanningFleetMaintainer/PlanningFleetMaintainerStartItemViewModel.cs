@@ -315,6 +315,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PlanningFleetMaintain
                 response = await VMService.DataService.CrewingDataserviceAPI.SaveFleetDetail(saveFleet, CreateCurrentCancelationToken());
             }
             catch (OperationCanceledException) { }
+            // Any other failure is reported like a refused save, and the busy state is released.
+            catch (Exception) { }
             this.RemoveIsBusy();
             if (response)
             {
