@@ -244,8 +244,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
                     ContractDetails.IsSavePressed = true;
 
                 AddIsBusy();
-                await ContractDetails.Save();
-                RemoveIsBusy();
+                try
+                {
+                    await ContractDetails.Save();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
 
         }
