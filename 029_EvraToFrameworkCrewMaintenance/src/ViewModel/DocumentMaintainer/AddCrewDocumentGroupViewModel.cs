@@ -80,16 +80,19 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer
         /// </summary>
         public async void SaveDocumentGroup()
         {
-            // Subscribes again on every call, so repeated saves on the same group add further
-            // handlers; closing happens only when the event data is true.
-            CrewDocumentGroupDetails.SaveExecuted += (sender,e) =>
-            {
-                if (e.Data)
-                {
-                    CloseAfterSave();
-                }
-            };
+            // Removed before it is added, so repeated saves on the same group keep one handler;
+            // closing happens only when the event data is true.
+            CrewDocumentGroupDetails.SaveExecuted -= OnCrewDocumentGroupSaveExecuted;
+            CrewDocumentGroupDetails.SaveExecuted += OnCrewDocumentGroupSaveExecuted;
             await CrewDocumentGroupDetails.Save();
+        }
+
+        private void OnCrewDocumentGroupSaveExecuted(object sender, EventArgs<bool> e)
+        {
+            if (e.Data)
+            {
+                CloseAfterSave();
+            }
         }
 
         public bool CanSaveDocumentGroup()
