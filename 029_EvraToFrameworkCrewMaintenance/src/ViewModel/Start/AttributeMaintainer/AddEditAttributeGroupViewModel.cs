@@ -102,18 +102,21 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
                 isValid = await CheckIsAttributeTypeValid();
             if (isValid)
             {
-                // The dialog closes only when the save reports success. A new handler is attached
-                // on each successful validation, so repeated saves add more handlers.
-                Request.SaveExecuted += (sender, e) =>
-                {
-                    if (e.Data)
-                    {
-                        this.CloseAfterSave();
-                    }
-                };
+                // The dialog closes only when the save reports success. The handler is removed
+                // before it is added, so repeated saves keep one handler.
+                Request.SaveExecuted -= OnRequestSaveExecuted;
+                Request.SaveExecuted += OnRequestSaveExecuted;
                 await Request.Save();
             }
 
+        }
+
+        private void OnRequestSaveExecuted(object sender, EvraTo.Framework.Common.Events.EventArgs<bool> e)
+        {
+            if (e.Data)
+            {
+                this.CloseAfterSave();
+            }
         }
         /// <summary>
         /// Asks the server whether the name is free, passing the id so an edited type is not
