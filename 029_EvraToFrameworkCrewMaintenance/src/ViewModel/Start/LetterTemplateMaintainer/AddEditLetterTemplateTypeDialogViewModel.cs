@@ -172,7 +172,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
                 response = await VMService.DataService.SSCrewingAPI.SaveFormTemplateTypeDetail(TypeGroupDetail.Entity, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            catch (Exception) { response = null; }
+            finally { RemoveIsBusy(); }
 
             if (response != null && response.OperationSuccess)
             {
