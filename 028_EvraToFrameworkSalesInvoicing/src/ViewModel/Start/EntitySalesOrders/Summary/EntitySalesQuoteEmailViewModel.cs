@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -415,9 +416,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
             CcRecipients = new ObservableCollection<string>();
             // The Send state follows changes to the To list, because CanSend looks at its
             // contents.
-            ToRecipients.CollectionChanged += (sender, e) => RaiseCommandChanges();
+            ToRecipients.CollectionChanged += (sender, e) => { RemoveFromCachedEmailList(e); RaiseCommandChanges(); };
+            CcRecipients.CollectionChanged += (sender, e) => RemoveFromCachedEmailList(e);
             AttachementVisibility = false;
 
+        }
+
+        private void RemoveFromCachedEmailList(NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null && CachedEmailList != null)
+            {
+                foreach (string item in e.OldItems)
+                {
+                    CachedEmailList.Remove(item);
+                }
+            }
         }
 
         /// <summary>
