@@ -4,6 +4,7 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -330,7 +331,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             this.CcRecipients = new ObservableCollection<string>();
             // Adding or removing To recipients has to re-evaluate CanSend. Without this handler
             // the Send button would stay disabled after the first recipient chip is added.
-            this.ToRecipients.CollectionChanged += (sender, e) => this.RaiseCommandChanges();
+            this.ToRecipients.CollectionChanged += (sender, e) => { this.RemoveFromCachedEmailList(e); this.RaiseCommandChanges(); };
+            this.CcRecipients.CollectionChanged += (sender, e) => this.RemoveFromCachedEmailList(e);
+        }
+
+        private void RemoveFromCachedEmailList(NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null && this.CachedEmailList != null)
+            {
+                foreach (string item in e.OldItems)
+                {
+                    this.CachedEmailList.Remove(item);
+                }
+            }
         }
 
         /// <summary>
