@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -416,8 +417,20 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             // Only ToRecipients is hooked, because CanSend looks at ToRecipients and the To box
             // alone. A collection assigned later through the setter, for example by the null
             // branch in AddToSearchTextToToRecipients, does not get this handler.
-            ToRecipients.CollectionChanged += (sender, e) => RaiseCommandChanges();
+            ToRecipients.CollectionChanged += (sender, e) => { RemoveFromCachedEmailList(e); RaiseCommandChanges(); };
+            CcRecipients.CollectionChanged += (sender, e) => RemoveFromCachedEmailList(e);
 
+        }
+
+        private void RemoveFromCachedEmailList(NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null && CachedEmailList != null)
+            {
+                foreach (string item in e.OldItems)
+                {
+                    CachedEmailList.Remove(item);
+                }
+            }
         }
 
         /// <summary>
