@@ -106,7 +106,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
             {
                 // Sizes are read from disk on every add and converted to megabytes by dividing
                 // bytes by 1048576, so a 5,242,880-byte file counts as 5.0.
-                var attachedDocuments = DocumentList.Select(d => new { size = new System.IO.FileInfo(d.FileName).Length / 1048576.0 }).ToArray();
+                var attachedDocuments = DocumentList.Select(d => new { size = !string.IsNullOrWhiteSpace(d.FileName) && System.IO.File.Exists(d.FileName) ? new System.IO.FileInfo(d.FileName).Length / 1048576.0 : 0.0 }).ToArray();
 
                 // 10 MB Upload size Limit on Add Document, Max file count at 10
                 if (attachedDocuments.Sum(x => x.size) <= 10.0 && DocumentList.Count <= 10)
