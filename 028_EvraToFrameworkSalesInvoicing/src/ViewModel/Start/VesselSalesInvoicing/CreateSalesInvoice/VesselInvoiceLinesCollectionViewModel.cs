@@ -373,7 +373,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.C
                 foreach (var line in Items)
                 {
                     line.HeaderCurrency = headerCurrency;
-                    if (isCurrencyRateRequired)
+                    if (isCurrencyRateRequired && currencyHistories != null)
                     {
                         // Amounts are recalculated only when the caller asks for it. Otherwise
                         // each line just takes the new header currency.
