@@ -1165,10 +1165,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
 			SubTotal = rate == null ? (decimal?)null : qty * (decimal)rate;
 
-			if (DiscountAmount != null && SubTotal != null)
+			if (DiscountAmount != null && SubTotal != null && SubTotal != decimal.Zero)
 			{
 				// The percentage is derived from the pre-discount subtotal. A zero subtotal (zero
-				// quantity or rate) divides by zero here.
+				// quantity or rate) leaves the percentage as it is.
 				discPercentage = (decimal)DiscountAmount * 100 / (decimal)SubTotal;
 
 				if (discPercentage != DiscountPercentage)
