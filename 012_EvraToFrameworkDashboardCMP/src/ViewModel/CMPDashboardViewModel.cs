@@ -721,9 +721,8 @@ namespace EvraTo.Framework.Dashboard.CMP.ViewModel
             {
                 try
                 {
-                    // File.OpenWrite does not truncate, so a shorter export over a longer existing
-                    // file keeps the old file's trailing bytes.
-                    using (FileStream output = File.OpenWrite(customFilePath))
+                    // File.Create truncates an existing file, so none of its old bytes remain.
+                    using (FileStream output = File.Create(customFilePath))
                     {
                         Workbook workbook = this.CreateWorkbook(dashboardResultList);
                         formatProvider.Export(workbook, output);
