@@ -901,7 +901,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            string FileName = string.Format("Compliance_{0}_{1}_{2}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string FileName = string.Format("Compliance_{0}_{1}_{2}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             FileDialogParameters dialogParameters = new FileDialogParameters(false);
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
