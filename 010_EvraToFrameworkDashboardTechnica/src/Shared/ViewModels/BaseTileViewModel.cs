@@ -114,6 +114,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels
         private bool _refresh = false;
         private string _viewKey;
         private bool _allowAllVessels;
+        private Task _vesselListLoad;
 
         public DateTime Refreshed;
         public VesselListViewModel VesselList { get; private set; }
@@ -128,7 +129,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels
             Refreshed = DateTime.Now;
             // Not awaited. The constructor returns before the vessel options load, and Refresh()
             // runs later once they arrive.
-            InitialiseVesselList();
+            _vesselListLoad = InitialiseVesselList();
         }
 
         private async Task InitialiseVesselList()
@@ -146,11 +147,14 @@ namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels
         public async Task RefreshVessels()
         {
             if (VesselList != null)
+            {
                 VesselList.PropertyChanged -= VesselList_PropertyChanged;
+                VesselList.Cleanup();
+            }
 
-            // Not awaited. A new VesselListViewModel replaces the old one, and the old one is not
-            // cleaned up.
-            InitialiseVesselList();
+            // Not awaited. A new VesselListViewModel replaces the old one, which is cleaned up
+            // above.
+            _vesselListLoad = InitialiseVesselList();
         }
 
         private void VesselList_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -177,11 +181,16 @@ namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels
             // matching key reacts.
             if (parameter != null && (string.IsNullOrEmpty(parameter.ViewKey) || parameter.ViewKey == _viewKey))
             {
-                // Polls every 250 ms until the vessel list and its options exist. It never stops
-                // if the options stay null.
-                while (VesselList == null || VesselList.VesselOptions == null)
+                // Polls every 250 ms until the vessel list and its options exist, or the load has
+                // finished without them.
+                while ((VesselList == null || VesselList.VesselOptions == null) && !_vesselListLoad.IsCompleted)
                 {
                     await Task.Delay(250);
+                }
+                if (VesselList == null || VesselList.VesselOptions == null)
+                {
+                    base.Refresh(parameter);
+                    return;
                 }
 
                 var selection = VesselList.VesselOptions
