@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             // details.
             if (!ContainerHoldsCollection.Where(x => x.IsDeleted != true).Any(x => !x.Validate()))
             {
-                // Fire-and-forget; SaveContainerHolds catches cancellation and shows the outcome
+                // Fire-and-forget; SaveContainerHolds catches its errors and shows the outcome
                 // itself.
                 _ = this.SaveContainerHolds();
             }
@@ -133,13 +133,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             catch (OperationCanceledException)
             {
                 /* This try-feedback-catch is to avoid situations where the viewmodel is removed before the task is completed*/
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
                 this.RemoveIsBusy();
             }
 
-            // Null means cancelled or failed; the screen closes in both branches.
+            // Null means the save failed; the screen closes in both branches.
             if (containerHoldsList != null)
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Info, "Container holds saved successfully.");
