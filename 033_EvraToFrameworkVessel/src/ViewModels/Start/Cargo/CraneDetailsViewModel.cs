@@ -91,12 +91,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             }
             catch (OperationCanceledException)
             {
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
                 RemoveIsBusy();
             }
-            // A null response means the save failed or was cancelled. The screen closes in both
+            // A null response means the save failed. The screen closes in both
             // cases, so unsaved edits are lost after a failure.
             if (craneDetails != null)
             {
