@@ -207,6 +207,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             }
             catch (OperationCanceledException)
             {
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
