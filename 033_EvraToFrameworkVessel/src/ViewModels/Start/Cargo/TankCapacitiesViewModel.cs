@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             //Save TANK CAPACITIES tank details.
             if (!CargoTankCollection.Where(x => x.IsDeleted != true).Any(x => !x.Validate()))
             {
-                // Discarded task; errors other than cancellation are not observed here.
+                // Discarded task; SaveTankCapacities catches its own errors.
                 _ = SaveTankCapacities();
             }
             else
@@ -186,18 +186,23 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
             }
             catch (OperationCanceledException)
             {
+                return;
+            }
+            catch (Exception)
+            {
+                // A failed call leaves the response null and is reported below.
             }
             finally
             {
                 RemoveIsBusy();
             }
-            // The dirty flag is cleared whatever the outcome, so closing after a failed save does
+            // The dirty flag is cleared on success and on failure, so closing after a failed save does
             // not prompt about unsaved changes.
             if (NavigationContext.IsDirty == true)
             {
                 NavigationContext.ClearIsDirty();
             }
-            // Null means failure or cancellation; the screen closes either way.
+            // Null means failure; the screen closes either way.
             if (tankCapacities is not null)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Cargo details saved successfully.");
