@@ -231,6 +231,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             {
 
             }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
             finally
             {
                 RemoveIsBusy();
