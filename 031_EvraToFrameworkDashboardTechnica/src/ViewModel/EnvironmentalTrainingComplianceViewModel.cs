@@ -174,6 +174,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             {
 
             }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
             finally
             {
                 RemoveIsBusy();
