@@ -66,8 +66,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
         }
 
         /// <summary>
-        /// Async void, so callers cannot await it; only cancellation is caught, and any other
-        /// exception escapes after the busy flag is released.
+        /// Async void, so callers cannot await it; cancellation is swallowed, and any other
+        /// exception is logged before the busy flag is released.
         /// </summary>
         public override async void Refresh(object parameter)
         {
@@ -110,6 +110,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             catch (OperationCanceledException)
             {
                
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
             finally
             {
