@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 
         /// <summary>
         /// Async void, so callers cannot await it; cancellation is swallowed, and any other
-        /// exception escapes after the busy flag is released in finally.
+        /// exception is logged before the busy flag is released in finally.
         /// </summary>
         public override async void Refresh(object parameter)
         {
@@ -161,6 +161,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             catch (OperationCanceledException)
             {
                 
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
             finally
             {
