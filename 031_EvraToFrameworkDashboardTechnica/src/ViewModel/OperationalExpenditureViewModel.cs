@@ -155,6 +155,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             {
                 //Handle task Cancellation
             }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
             finally
             {
                 base.RemoveIsBusy();
