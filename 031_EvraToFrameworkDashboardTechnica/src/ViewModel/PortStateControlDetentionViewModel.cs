@@ -120,6 +120,10 @@ public class PortStateControlDetentionViewModel : BaseTileViewModel
         catch (OperationCanceledException)
         {
         }
+        catch (Exception ex)
+        {
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+        }
         finally
         {
             RemoveIsBusy();
