@@ -157,8 +157,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 
         /// <summary>
         /// async void is used because it overrides the base refresh; exceptions other than
-        /// cancellation escape to the caller's context, while the busy counter is always released
-        /// in finally.
+        /// cancellation are logged, and the busy counter is always released in finally.
         /// </summary>
         public override async void Refresh(object parameter)
         {
@@ -216,6 +215,10 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
             finally
             {
