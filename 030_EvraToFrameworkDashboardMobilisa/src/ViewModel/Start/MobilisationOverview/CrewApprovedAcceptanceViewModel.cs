@@ -705,9 +705,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 try
                 {
-                    // OpenWrite does not truncate, so overwriting a larger existing file may leave
-                    // trailing bytes from the old file.
-                    using (Stream output = File.OpenWrite(customFilePath))
+                    // File.Create truncates an existing file, so none of its old bytes remain.
+                    using (Stream output = File.Create(customFilePath))
                     {
                         Workbook workbook = CreateWorkbook(crewApprovedAcceptanceDetails);
 
