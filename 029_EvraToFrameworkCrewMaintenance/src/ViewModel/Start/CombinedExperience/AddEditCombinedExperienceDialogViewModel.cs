@@ -39,17 +39,18 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
         }
         private async Task SaveAsync()
         {
-            // A new handler is attached on every save and never removed, so repeated saves add
-            // further handlers to the same template.
-            CombinedExperienceTemplate.SaveExecuted += (sender, e) =>
-            {
-                if (e.Data)
-                {
-                    CloseAfterSave();
-                }
-            };
+            // Removed before it is added, so repeated saves keep one handler on the template.
+            CombinedExperienceTemplate.SaveExecuted -= OnCombinedExperienceSaveExecuted;
+            CombinedExperienceTemplate.SaveExecuted += OnCombinedExperienceSaveExecuted;
 
             await CombinedExperienceTemplate.Save();
+        }
+        private void OnCombinedExperienceSaveExecuted(object sender, EventArgs<bool> e)
+        {
+            if (e.Data)
+            {
+                CloseAfterSave();
+            }
         }
         /// <summary>
         /// A cancelled load is swallowed and leaves the current template in place; the busy
