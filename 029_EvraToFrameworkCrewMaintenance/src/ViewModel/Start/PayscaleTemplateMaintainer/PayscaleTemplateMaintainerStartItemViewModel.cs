@@ -258,18 +258,9 @@ public class PayscaleTemplateMaintainerStartItemViewModel : DetailViewModel<Crew
             var payscaleMap = SelectedPayElememtList.Select(x => x.Entity).ToList();
             PayscaleTemplateDetails.UpdatePayscaleMaps(payscaleMap);
 
-            // A new handler is attached on every save and never removed. After several saves, the
-            // same success clears the dirty state more than once.
-            PayscaleTemplateDetails.SaveExecuted += (sender, args) =>
-            {
-                // Dirty flags are cleared only when the save reports success. A failed save keeps
-                // the edits so they can be saved again or cancelled.
-                if (args.Data)
-                {
-                    PayscaleTemplateDetails.ClearIsDirty();
-                    SelectedPayElememtList.ClearIsDirty();
-                }
-            };
+            // Removed before it is added, so repeated saves keep one handler.
+            PayscaleTemplateDetails.SaveExecuted -= OnPayscaleTemplateSaveExecuted;
+            PayscaleTemplateDetails.SaveExecuted += OnPayscaleTemplateSaveExecuted;
 
             if (PayscaleTemplateDetails.IsSavePressed == false)
             {
@@ -287,6 +278,17 @@ public class PayscaleTemplateMaintainerStartItemViewModel : DetailViewModel<Crew
             {
                 RemoveIsBusy();
             }
+        }
+    }
+
+    private void OnPayscaleTemplateSaveExecuted(object sender, EventArgs<bool> args)
+    {
+        // Dirty flags are cleared only when the save reports success. A failed save keeps
+        // the edits so they can be saved again or cancelled.
+        if (args.Data)
+        {
+            PayscaleTemplateDetails.ClearIsDirty();
+            SelectedPayElememtList.ClearIsDirty();
         }
     }
 
