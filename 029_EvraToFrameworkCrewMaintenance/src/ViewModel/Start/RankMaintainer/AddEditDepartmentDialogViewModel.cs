@@ -70,20 +70,23 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
 
 
         /// <summary>
-        /// Each call adds another SaveExecuted handler to the same DepartmentDetails. The dialog
-        /// closes only when the event reports success.
+        /// The SaveExecuted handler is removed before it is added, so repeated saves keep one. The
+        /// dialog closes only when the event reports success.
         /// </summary>
         private async void Save()
         {
-            DepartmentDetails.SaveExecuted += (sender, e) =>
-            {
-                if (e.Data)
-                {
-                    CloseAfterSave();
-                }
-            };
+            DepartmentDetails.SaveExecuted -= OnDepartmentSaveExecuted;
+            DepartmentDetails.SaveExecuted += OnDepartmentSaveExecuted;
 
             await DepartmentDetails.Save();
+        }
+
+        private void OnDepartmentSaveExecuted(object sender, EventArgs<bool> e)
+        {
+            if (e.Data)
+            {
+                CloseAfterSave();
+            }
         }
 
 
