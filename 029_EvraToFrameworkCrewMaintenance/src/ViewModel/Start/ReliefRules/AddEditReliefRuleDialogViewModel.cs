@@ -78,17 +78,19 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules {
         }
 
         private async Task SaveAsync() {
-            // A new handler is added on every save and never removed, so repeated saves stack
-            // handlers. The dialog closes only when the save reports success.
-            ReliefRuleTemplate.SaveExecuted += (sender, e) => {
-                if (e.Data) {
-                    CloseAfterSave();
-                }
-            };
+            // Removed before it is added, so repeated saves keep one handler. The dialog closes
+            // only when the save reports success.
+            ReliefRuleTemplate.SaveExecuted -= OnReliefRuleSaveExecuted;
+            ReliefRuleTemplate.SaveExecuted += OnReliefRuleSaveExecuted;
 
             await ReliefRuleTemplate.Save();
 
 
+        }
+        private void OnReliefRuleSaveExecuted(object sender, EventArgs<bool> e) {
+            if (e.Data) {
+                CloseAfterSave();
+            }
         }
         private async Task GetCombinedExperienceTemplate(string templateId) {
             // Cancels any earlier load still running, so a late response cannot overwrite the
