@@ -180,8 +180,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
                     PayscaleTemplateDetails.IsSavePressed = true;
                 }
                 AddIsBusy();
-                await PayscaleTemplateDetails.Save();
-                RemoveIsBusy();
+                try
+                {
+                    await PayscaleTemplateDetails.Save();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         #endregion
