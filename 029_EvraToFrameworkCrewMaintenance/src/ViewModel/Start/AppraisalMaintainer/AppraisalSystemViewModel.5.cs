@@ -74,16 +74,17 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                         if (node.Children != null && node.Children.Any())
                                         {
                                             // Children are numbered from their section's new
-                                            // number and get 0.1 added for each child, deleted
-                                            // ones included. They keep their SortOrder.
+                                            // number, deleted ones included. They keep their
+                                            // SortOrder.
                                             decimal parentSrNo = srNo;
+                                            decimal childScale = (decimal)Math.Pow(10, node.Children.Count().ToString().Length);
                                             foreach (var chdNode in node.Children)
                                             {
-                                                // Each child adds 0.1 to the section number, so
-                                                // children of section 2 become 2.1, 2.2, 2.3. From a
-                                                // tenth child on, the value runs into the next whole
-                                                // number: the tenth child of section 2 gets 3.0.
-                                                parentSrNo = parentSrNo + Convert.ToDecimal(.1);
+                                                // Each child adds one step to the section number,
+                                                // a tenth below ten children and a hundredth from
+                                                // ten on, so children of section 2 become 2.1, 2.2,
+                                                // 2.3 and never reach 3.
+                                                parentSrNo = parentSrNo + 1 / childScale;
                                                 chdNode.Node.SrNo = parentSrNo;
                                             }
                                         }
@@ -99,9 +100,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                 // the old 4.3 into 4.2 with SortOrder 2.
                                 var seq = 1;
                                 var parentSrno = SectionsQuestionsList.SelectedQuestionItem.ParentNode.Node.SrNo;
-                                foreach (var chd in SectionsQuestionsList.SelectedQuestionItem.ParentNode.Children.Where(obj => !obj.Node.IsDeleted.GetValueOrDefault()).ToList())
+                                var liveSiblings = SectionsQuestionsList.SelectedQuestionItem.ParentNode.Children.Where(obj => !obj.Node.IsDeleted.GetValueOrDefault()).ToList();
+                                decimal siblingScale = (decimal)Math.Pow(10, liveSiblings.Count.ToString().Length);
+                                foreach (var chd in liveSiblings)
                                 {
-                                    parentSrno = parentSrno + Convert.ToDecimal(.1);
+                                    parentSrno = parentSrno + 1 / siblingScale;
                                     chd.Node.SrNo = parentSrno;
                                     chd.Node.SortOrder = seq;
                                     seq++;
@@ -162,13 +165,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                 }
 
                                 var count = 1;
-                                foreach (var item in parentSection.Children.Where(x => !x.Node.IsDeleted.HasValue || (x.Node.IsDeleted.HasValue && !x.Node.IsDeleted.Value)).ToList())
+                                var liveChildren = parentSection.Children.Where(x => !x.Node.IsDeleted.HasValue || (x.Node.IsDeleted.HasValue && !x.Node.IsDeleted.Value)).ToList();
+                                decimal childScale = (decimal)Math.Pow(10, liveChildren.Count.ToString().Length);
+                                foreach (var item in liveChildren)
                                 {
                                     // Children that are not deleted are renumbered in list order
                                     // from the parent's SrNo. With the parent at 3 and three live
-                                    // children they get 3.1, 3.2 and 3.3; deleted children keep
-                                    // their old number.
-                                    item.Node.SrNo = parentSection.Node.SrNo + (count * Convert.ToDecimal(.1));
+                                    // children they get 3.1, 3.2 and 3.3, and with ten or more
+                                    // 3.01, 3.02 and so on; deleted children keep their old number.
+                                    item.Node.SrNo = parentSection.Node.SrNo + count / childScale;
                                     count++;
                                 }
                             }
