@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -131,7 +132,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                         // The new number follows the highest existing child, or the section itself
                         // when it has none. For example, under section 2 with children 2.1 and 2.2
                         // the dragged node becomes 2.3; under an empty section 3 it becomes 3.1.
-                        _sourceDraggedTreeSectionNode.Node.SrNo = newChild.Children.Any() ? newChild.Children.Max(obj => obj.Node.SrNo) + (decimal)0.1 : newChild.Node.SrNo + (decimal)0.1;
+                        // From a tenth child on the step is a hundredth, so 2.9 is followed by 2.91.
+                        decimal step = 1 / (decimal)Math.Pow(10, (newChild.Children.Count() + 1).ToString().Length);
+                        _sourceDraggedTreeSectionNode.Node.SrNo = newChild.Children.Any() ? newChild.Children.Max(obj => obj.Node.SrNo) + step : newChild.Node.SrNo + step;
                         // Captured before ChdParent is overwritten so the old section can be
                         // renumbered afterwards.
                         currentSourceParent = _sourceDraggedTreeSectionNode.Node.ChdParent;
@@ -151,11 +154,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                             // Closes the gap left behind. For example, remaining children of
                             // section 4 become 4.1, 4.2 and so on in their current order, skipping
                             // rows flagged as deleted.
-                            decimal srNo = oldChild.Node.SrNo + (decimal)0.1;
-                            foreach (var children in oldChild.Children.Where(obj => !obj.Node.IsDeleted.GetValueOrDefault()))
+                            var liveChildren = oldChild.Children.Where(obj => !obj.Node.IsDeleted.GetValueOrDefault()).ToList();
+                            decimal step = 1 / (decimal)Math.Pow(10, liveChildren.Count.ToString().Length);
+                            decimal srNo = oldChild.Node.SrNo + step;
+                            foreach (var children in liveChildren)
                             {
                                 children.Node.SrNo = srNo;
-                                srNo += (decimal)0.1;
+                                srNo += step;
                             }
                         }
                     }
