@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
             }
             if (_companyDetails != null)
             {
-                ExportFileName = String.Format(this._companyDetails.CmpName + "_" + DateTime.Now.ToShortDateString());
+                ExportFileName = String.Format(this._companyDetails.CmpName + "_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             }
         }
 
