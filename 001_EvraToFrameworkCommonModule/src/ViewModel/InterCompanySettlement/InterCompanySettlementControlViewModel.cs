@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
         {
             // The two modes produce differently named files, but the sheet layout is the same.
             var fileName = ShowOnlyAssignCoyData ? "Inter-Co Invoices {0}-{1}-{2}" : "InterCompanyBalance_{0}-{1}-{2}";
-            fileName = string.Format(fileName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            fileName = string.Format(fileName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             // The header shows the cut-off date as dd MMM yyyy, or nothing after the label when no
             // date is set.
