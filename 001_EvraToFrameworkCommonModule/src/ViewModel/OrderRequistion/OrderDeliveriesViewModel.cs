@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 			IWorkbookFormatProvider workbookFormatProvider = new XlsxFormatProvider();
 			System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog
 			{
-				FileName = $"Orders_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
+				FileName = $"Orders_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
 				Filter = $"{null} Excel Files|*{workbookFormatProvider.SupportedExtensions.First()}"
 			};
 			if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
