@@ -994,7 +994,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderSearch
         private async Task ExportAsync(VGridView dataGrid)
         {
             string header = string.Format("PURCHASE ORDER");
-            string fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            string fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
 
@@ -1018,8 +1018,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderSearch
             ShipSureDocumentDownloadResponse response = new ShipSureDocumentDownloadResponse();
             response.ByteStream = stream;
             // The name is the header, the short date and the provider's extension, for example
-            // "PURCHASE ORDER 10/03/2022.xlsx" under a day/month culture; the date may contain
-            // slashes depending on culture.
+            // "PURCHASE ORDER 10-03-2022.xlsx" under a day/month culture.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
             this.AddIsBusy();
             string path = null;
