@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
             var fileName = string.Empty;
             // Hour, minute and second are joined without padding, so 9:05:07 gives "957" and two
             // different times can produce the same name.
-            fileName = string.Format("{0} {1} {2}{3}{4}", ExportFileName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            fileName = string.Format("{0} {1} {2}{3}{4}", ExportFileName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             IWorkbookFormatProvider formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
             Stream stream = new MemoryStream();
