@@ -33,7 +33,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
             IWorkbookFormatProvider provider = new XlsxFormatProvider();
             SaveFileDialog dialog = new SaveFileDialog
             {
-                FileName = string.Format("DefectWorkOrders_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("DefectWorkOrders_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
             };
 
