@@ -386,7 +386,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start
             var saveFileDialog = new SaveFileDialog();
             // The file name is built after SetCulture, so the short date follows the grid's
             // culture.
-            saveFileDialog.FileName = string.Format("Defect_Manager_Planning_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(),
+            saveFileDialog.FileName = string.Format("Defect_Manager_Planning_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // With a null first argument, the filter reads " Excel Files|*" plus the provider's
             // first extension.
