@@ -540,7 +540,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             // The file extension is taken from the format provider, so the name and the bytes stay
             // consistent if the provider changes.
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            string fileName = string.Format("ReportList_{0} {1}-{2}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("ReportList_{0} {1}-{2}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
             formatProvider.Export(workbook, stream); //Export the Document to the Stream.
