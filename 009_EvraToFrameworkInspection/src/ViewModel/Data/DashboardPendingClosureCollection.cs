@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.FileName = string.Format("Inspection_Manager_Pending_Closure_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dialog.FileName = string.Format("Inspection_Manager_Pending_Closure_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The first argument is null, so the description reads " Excel Files". The pattern
             // uses the provider's first supported extension, for example "*.xlsx".
             dialog.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
