@@ -178,9 +178,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             SaveFileDialog dialog = new SaveFileDialog();
             // The file name uses the short date of the current culture, and hours, minutes and
-            // seconds are separated by dashes. On cultures whose short date contains '/', the
-            // suggested name includes that character.
-            dialog.FileName = $"Inspection_Manager_Planning_Details_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            // seconds are separated by dashes. A '/' or '\' in the short date becomes '-'.
+            dialog.FileName = $"Inspection_Manager_Planning_Details_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             dialog.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
             if (dialog.ShowDialog() != DialogResult.Cancel)
             {
