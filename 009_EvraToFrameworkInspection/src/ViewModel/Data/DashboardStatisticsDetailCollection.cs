@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             SaveFileDialog dialog = new SaveFileDialog();
             // The default name carries the short date plus hour, minute and second so repeated
             // exports in one day get distinct names.
-            dialog.FileName = String.Format("Inspection_Manager_Statistics_Details_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dialog.FileName = String.Format("Inspection_Manager_Statistics_Details_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             dialog.Filter = String.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
             if (dialog.ShowDialog() != DialogResult.Cancel)
             {
