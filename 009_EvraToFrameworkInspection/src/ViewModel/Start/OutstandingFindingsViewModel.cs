@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             IWorkbookFormatProvider xlsx = new XlsxFormatProvider();
             SaveFileDialog dialog = new SaveFileDialog()
             {
-                FileName = string.Format("Outstanding Findings & Actions_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Outstanding Findings & Actions_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, xlsx.SupportedExtensions.First())
             };
 
