@@ -155,9 +155,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             string fileName = string.Format("Invalid Crew Services - {0} - {1} - {2}_{3}{4}{5}{6}",
                  _clientName,
-                 _periodStartDate.ToShortDateString(),
-                 _periodEndDate.ToShortDateString(),
-                 DateTime.Now.ToShortDateString(),
+                 _periodStartDate.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
+                 _periodEndDate.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
+                 DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                  DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             string header = string.Format("Invalid Crew Services - {0} - {1} - {2}",
