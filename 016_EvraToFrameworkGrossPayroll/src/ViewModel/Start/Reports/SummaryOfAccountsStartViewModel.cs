@@ -202,9 +202,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
         {
             string filename = string.Empty;
             this.SetCulture();
-            // The time part is hour-minute, for example "SummaryOfAccount_Vessel 05/03/2024-14-7".
+            // The time part is hour-minute, for example "SummaryOfAccount_Vessel 05-03-2024-14-7".
             // The extension is appended from the format provider below.
-            filename = string.Format("SummaryOfAccount_{0} {1}-{2}-{3}", this.VesselName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            filename = string.Format("SummaryOfAccount_{0} {1}-{2}-{3}", this.VesselName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             Workbook workbook = this.CreateWorkbook(this._dataGrid);
