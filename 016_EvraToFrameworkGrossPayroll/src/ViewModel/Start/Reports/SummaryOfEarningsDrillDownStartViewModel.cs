@@ -202,7 +202,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
         {            
             string fileName = string.Empty;
             SetCulture();
-            fileName = string.Format("SummaryOfEarning_{0} {1}-{2}-{3}", this.VesselName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            fileName = string.Format("SummaryOfEarning_{0} {1}-{2}-{3}", this.VesselName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             Workbook workbook = this.CreateWorkbook(_dataGrid);
