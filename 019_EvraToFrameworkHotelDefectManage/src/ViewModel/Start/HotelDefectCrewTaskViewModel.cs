@@ -460,7 +460,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             var myDlg1 = new SaveFileDialog
             {
                 FileName =
-                    string.Format("HMM_My Tasks_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour,
+                    string.Format("HMM_My Tasks_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour,
                         DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
