@@ -440,7 +440,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             var sfd = new System.Windows.Forms.SaveFileDialog
             {
                 FileName = string.Format("HMM_ HOD Overview_{0} {1}-{2}-{3}",
-                DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|{1}", null, "*" + exportProvider.SupportedExtensions.First())
             };
 
