@@ -1020,7 +1020,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             // The default name combines the short date with hour, minute and second, so repeated
             // exports in one day get different names.
-            saveFileDialog.FileName = string.Format("HMM_Maintenance History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            saveFileDialog.FileName = string.Format("HMM_Maintenance History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // Only the first extension supported by the xlsx provider is offered. The null
             // argument formats as an empty string.
             saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", null, defaultProvider.SupportedExtensions.First());
