@@ -987,7 +987,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
             // The default file name uses the short date and the time in hyphens, because the
             // colons in a time would not be allowed in a file name.
-            ficheroGuardar.FileName = $"Port Planning_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            ficheroGuardar.FileName = $"Port Planning_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             ficheroGuardar.Filter = $" Excel Files|*{workbookFormatProvider.SupportedExtensions.First()}";
 
             if (ficheroGuardar.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
