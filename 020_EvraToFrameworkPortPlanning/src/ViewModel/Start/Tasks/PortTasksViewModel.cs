@@ -375,9 +375,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
             {
                 // The default file name is built from the current date and time, e.g. "Port
                 // Planning_<short date> 14-5-9"; parts are not zero-padded, and the short date
-                // uses the culture set just above, so it may hold characters such as '/' that a
-                // file name cannot.
-                sfd.FileName = $"Port Planning_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+                // uses the culture set just above, with '/' and '\' turned into '-'.
+                sfd.FileName = $"Port Planning_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
                 sfd.Filter = $"{null} Excel Files|*{formatProvider.SupportedExtensions.First()}";
                 // Any result other than Cancel, not only OK, is treated as a confirmed save.
                 if (sfd.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
