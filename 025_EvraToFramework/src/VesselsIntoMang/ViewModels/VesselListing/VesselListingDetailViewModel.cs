@@ -280,7 +280,7 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
       var provider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
       var saveDialog = new System.Windows.Forms.SaveFileDialog
       {
-        FileName = string.Format("Vessel_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+        FileName = string.Format("Vessel_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
         Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First()),
       };
 
