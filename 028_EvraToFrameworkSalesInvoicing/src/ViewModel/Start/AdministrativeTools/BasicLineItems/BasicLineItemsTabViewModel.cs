@@ -377,7 +377,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools.Ba
       // The time parts are not zero-padded: 9:05:03 gives "905 3"... more exactly "953", so names
       // are built from the company id, the short date and that unpadded time.
       var fileName = string.Format("{0} {1} {2}{3}{4}", _accountingCompanyId,
-          DateTime.Now.ToShortDateString(),
+          DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
           DateTime.Now.Hour,
           DateTime.Now.Minute,
           DateTime.Now.Second);
