@@ -102,8 +102,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Enti
             string entityProjectDetails = "Entity Project Details - {0}";
             string header = string.Format(entityProjectDetails, _coyId);
             // The file name is the header plus today's short date, for example "Entity Project
-            // Details - X 01/02/2024"; the extension is added below.
-            string fileName = $"{header} {DateTime.Now.ToShortDateString()}";
+            // Details - X 01-02-2024"; the extension is added below.
+            string fileName = $"{header} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
