@@ -681,7 +681,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Invo
             // (C1-SO9) ". The file name adds a space and today's short date after that trailing
             // space.
             var header = $"Entity Sales Order Invoices ({_accountingCompanyId}-{_orderNumber}) ";
-            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
             Stream stream = new MemoryStream();
