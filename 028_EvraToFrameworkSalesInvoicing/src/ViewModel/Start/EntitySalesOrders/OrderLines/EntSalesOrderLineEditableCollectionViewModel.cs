@@ -292,7 +292,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Orde
             // Example: company "C1", order "42" gives "Order lines (C1-42) " followed by the short
             // date in the current culture. The first supported extension of the xlsx provider is
             // appended to this as the file name.
-            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             // Only bound columns are exported; template and other unbound columns are left out.
