@@ -300,7 +300,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySearchSalesQuote
         private async Task ExportAsync(VGridView dataGrid)
         {
             string header = $"Sales Quotes And Order";
-            string fileName = $"{header} {DateTime.Now.ToShortDateString()}";
+            string fileName = $"{header} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
             var formatProvider = new XlsxFormatProvider();
             var stream = new MemoryStream();
             var columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
