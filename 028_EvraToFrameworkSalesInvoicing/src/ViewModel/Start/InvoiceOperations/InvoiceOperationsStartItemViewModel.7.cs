@@ -282,11 +282,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
         private async Task ExportSalesInvoicesListAsync()
         {
             IWorkbookFormatProvider formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
-            // Example name: "SalesInvoice(s)_12_(Draft)_01/02/2024 9-5-7". Hour, minute and second
-            // are not zero-padded, and the short date follows the current culture, so it may
-            // contain characters such as '/'.
+            // Example name: "SalesInvoice(s)_12_(Draft)_01-02-2024 9-5-7". Hour, minute and second
+            // are not zero-padded, and the short date follows the current culture, with '/' and
+            // '\' turned into '-'.
             string fileName = string.Format("SalesInvoice(s)_{0}_({1})_{2} {3}-{4}-{5}", (Parameter as SalesInvoicingAccountingCompanyPreviewViewModel).AccountingCompanyId, EnumsHelper.GetDescription(_salesInvoiceSearchRequest.Status),
-                DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
             IList<GridViewBoundColumnBase> columns = _dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
             // In the ToBeApproved view the first bound column is dropped from the export, which
