@@ -210,11 +210,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     // "(s)" appended.
                     if (_searchedStatus == SalesInvoiceStatus.PendingApprovalResults)
                     {
-                        ExportFileName = string.Format($"{coy_Id}_{_searchedStatus.GetDescription()}_{DateTime.Now.ToShortDateString()}");
+                        ExportFileName = string.Format($"{coy_Id}_{_searchedStatus.GetDescription()}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}");
                     }
                     else
                     {
-                        ExportFileName = string.Format($"{coy_Id}_{_searchedStatus.GetDescription()}(s)_{DateTime.Now.ToShortDateString()}");
+                        ExportFileName = string.Format($"{coy_Id}_{_searchedStatus.GetDescription()}(s)_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}");
                     }
                 }
             }
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
-            string fileName = $"SalesInvoice(s)_{_coy_Id}_({_searchedStatus.GetDescription()})_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            string fileName = $"SalesInvoice(s)_{_coy_Id}_({_searchedStatus.GetDescription()})_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
 
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
