@@ -411,14 +411,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             if (exportType == "DetailExport")
             {
                 // Example file name: "..._{company}_{short date}_14 5-9" for 14:05:09. The time
-                // parts are not zero-padded, and the short date follows the current culture, so it
-                // may contain characters that are not valid in a file name.
-                fileName = string.Format("HOB Billing Detail report(s)_{0}_{1}_{2} {3}-{4}", AccountingCompanyDetails.AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                // parts are not zero-padded, and the short date follows the current culture, with
+                // '/' and '\' turned into '-'.
+                fileName = string.Format("HOB Billing Detail report(s)_{0}_{1}_{2} {3}-{4}", AccountingCompanyDetails.AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
                 header = string.Format("HOB Billing Detail report_{0} - {1}", AccountingCompanyDetails.AccountingCompanyId, AccountingCompanyDetails.AccountingCompanyName);
             }
             else if (exportType == "LinesExport")
             {
-                fileName = string.Format("HOB Billing Lines report(s)_{0}_{1}_{2} {3}-{4}", AccountingCompanyDetails.AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                fileName = string.Format("HOB Billing Lines report(s)_{0}_{1}_{2} {3}-{4}", AccountingCompanyDetails.AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
                 // The Lines export reads the selected summary row. It throws if no summary is
                 // selected or if HOBSummaryDetails is null.
                 header = string.Format("HOB Billing Line report_{0} - {1}\nCustomer: {2}", AccountingCompanyDetails.AccountingCompanyId, AccountingCompanyDetails.AccountingCompanyName, HOBSummaryDetails.SelectedItem.InvoicedCompany);
