@@ -270,7 +270,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         {
             // The name ends with the short date followed by hour, minute and second with no
             // padding, e.g. 9:05:07 gives "957", so two names can match.
-            string ExportFileName = $"Invoiced Companies-{AccountingCompanyDetails.AccountingCompanyId} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            string ExportFileName = $"Invoiced Companies-{AccountingCompanyDetails.AccountingCompanyId} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
             string header = $"{AccountingCompanyDetails.AccountingCompanyId} - {AccountingCompanyDetails.AccountingCompanyName}";
 
             await Export(dataGrid, ExportFileName, header);
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 
         private async void ExportLine(VGridView dataGrid)
         {
-            string ExportFileName = $"Lines-{AccountingCompanyDetails.AccountingCompanyId} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            string ExportFileName = $"Lines-{AccountingCompanyDetails.AccountingCompanyId} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
             // Uses the selected summary row's company name as the sheet header, so this export
             // expects a summary row to be selected.
             string header = $"{SummaryDetails.SelectedItem.CompanyName}";
