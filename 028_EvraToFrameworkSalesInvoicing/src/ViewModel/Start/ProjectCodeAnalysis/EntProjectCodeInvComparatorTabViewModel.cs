@@ -190,9 +190,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         private async Task ExportAsync(VGridView dataGrid)
         {
             var header = string.Format("Purchase Comparator");
-            // The file name uses the short date, for example "Purchase Comparator 05/03/2024", and
+            // The file name uses the short date, for example "Purchase Comparator 05-03-2024", and
             // the extension is appended below.
-            var fileName = $"{header}" + " " + $"{DateTime.Now.ToShortDateString()}";
+            var fileName = $"{header}" + " " + $"{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             IList<GridViewBoundColumnBase> columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
