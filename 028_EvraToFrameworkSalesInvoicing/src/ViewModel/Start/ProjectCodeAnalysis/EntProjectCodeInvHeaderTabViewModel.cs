@@ -246,9 +246,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
             // The Filename along with the headers..
             var header = string.Format("Purchase Invoice");
             // The name carries the date in the current culture's short format, e.g. "Purchase
-            // Invoice 31/01/2024"; that format can include '/', a separator character in file
-            // paths.
-            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            // Invoice 31-01-2024", with '/' and '\' turned into '-'.
+            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
             // Get the workbook format from the provider..                            
             var formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
