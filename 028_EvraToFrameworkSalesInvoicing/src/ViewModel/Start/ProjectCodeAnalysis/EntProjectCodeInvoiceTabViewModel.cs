@@ -250,9 +250,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         {
             // The Filename along with the headers..
             var header = string.Format("Sales Invoice");
-            // The date uses the current culture's short format, e.g. "Sales Invoice 31/01/2024",
-            // and may contain '/', a path separator character.
-            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            // The date uses the current culture's short format, e.g. "Sales Invoice 31-01-2024",
+            // with '/' and '\' turned into '-'.
+            var fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
             // Get the workbook format from the provider..                            
             var formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
