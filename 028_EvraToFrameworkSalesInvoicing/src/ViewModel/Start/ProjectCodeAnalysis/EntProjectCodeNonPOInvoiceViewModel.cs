@@ -163,9 +163,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         private async Task ExportAsync(VGridView dataGrid)
         {
             var header = $"Non PO Invoice";
-            // The file name uses the local short date format, so it may contain characters such as
-            // '/' depending on culture.
-            var fileName = $"{header} {DateTime.Now.ToShortDateString()}";
+            // The file name uses the local short date format, with '/' and '\' turned into '-'.
+            var fileName = $"{header} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
             var formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             // Only bound columns are exported; template and other unbound columns are left out.
