@@ -175,7 +175,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         {
             var header = $"Sales Order";
             // The date part follows the current culture's short date format.
-            var fileName = $"{header} {DateTime.Now.ToShortDateString()}";
+            var fileName = $"{header} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
             var formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             // Only bound columns go into the workbook; unbound columns are skipped.
