@@ -165,7 +165,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         private async Task ExportAsync(VGridView dataGrid)
         {
             var header = String.Format("Purchase Order");
-            var fileName = String.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            var fileName = String.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             // The stream is rewound after writing so the download service reads the workbook from
             // its first byte.
@@ -180,7 +180,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
 
             var response = new ShipSureDocumentDownloadResponse();
             response.ByteStream = stream;
-            // Extension comes from the provider, e.g. "Purchase Order 01/02/2024" plus ".xlsx";
+            // Extension comes from the provider, e.g. "Purchase Order 01-02-2024" plus ".xlsx";
             // the date part follows the current culture's short date format.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
