@@ -174,7 +174,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
         private async Task ExportAsync(VGridView dataGrid)
         {
             var header = String.Format("Sales Quotes");
-            var fileName = String.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            var fileName = String.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             // The stream is rewound after export so the download service reads from the start.
             Stream stream = new MemoryStream();
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
 
             var response = new ShipSureDocumentDownloadResponse();
             response.ByteStream = stream;
-            // The name gets the provider's extension, e.g. "Sales Quotes 01/02/2024.xlsx", with
+            // The name gets the provider's extension, e.g. "Sales Quotes 01-02-2024.xlsx", with
             // the date in the current culture's short format.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
