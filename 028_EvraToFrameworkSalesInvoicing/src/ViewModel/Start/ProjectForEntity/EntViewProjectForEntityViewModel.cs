@@ -167,8 +167,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectForEntity
         {
             string header = string.Format("Project Per Entity");
             // The file name carries the current date in the local short date format, e.g. "Project
-            // Per Entity 01/02/2024", and the extension from the provider is appended below.
-            string fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString());
+            // Per Entity 01-02-2024", and the extension from the provider is appended below.
+            string fileName = string.Format("{0} {1}", header, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
             var formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
             var stream = new System.IO.MemoryStream();
