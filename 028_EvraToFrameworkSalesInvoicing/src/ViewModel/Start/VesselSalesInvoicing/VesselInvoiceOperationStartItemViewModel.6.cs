@@ -343,7 +343,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
             // company 12, status Draft at 14:05:09 gives "..._12_(Draft)_<date> 14-5-9", so
             // repeated exports within a minute still differ by seconds.
             string fileName = string.Format("VesselSalesInvoice(s)_{0}_({1})_{2} {3}-{4}-{5}",
-                                            _coy_Id, _searchedStatus, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                                            _coy_Id, _searchedStatus, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
