@@ -2053,10 +2053,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         {
 
             // The file name combines the company, the status and the local date and time. The time
-            // parts are not zero-padded, for example 9-5-3. The short date can contain characters
-            // that the culture uses as separators.
+            // parts are not zero-padded, for example 9-5-3. Any '/' or '\' in the short date
+            // becomes '-'.
             string fileName = "SalesInvoice(s)_" + NavParameter.AccountingCompanyId + "_(" + EnumsHelper.GetDescription(SalesInvoiceSearchRequest.Status) +
-                ")_" + DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
+                ")_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-") + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
 
             string header = "SALES INVOICES  -  " + NavParameter.AccountingCompanyDisplay + " \n Status  -  " + EnumsHelper.GetDescription(SalesInvoiceSearchRequest.Status);
 
