@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
             SaveFileDialog dialog;
 
             SaveFileDialog dialog1 = new SaveFileDialog();
-            dialog1.FileName = String.Format("CrewList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString()
+            dialog1.FileName = String.Format("CrewList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")
                 , DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The first placeholder is always null and so renders empty, which leaves the
             // description as " Excel Files".
