@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             SaveFileDialog sfd = new SaveFileDialog();
             // The date and time make each export's default name distinct, for example "… 14-5-9"
             // at 14:05:09. Its date format follows the culture set above.
-            sfd.FileName = string.Format("Daughter Craft_Certificates_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            sfd.FileName = string.Format("Daughter Craft_Certificates_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The extension comes from the provider, so the filter always matches the xlsx output.
             sfd.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
 
