@@ -358,7 +358,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             var worbookFormatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
             SaveFileDialog dlg = new SaveFileDialog
             {
-                FileName = string.Format("Daughter Craft_Defects_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Daughter Craft_Defects_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", string.Empty, worbookFormatProvider.SupportedExtensions.First())
             };
 
