@@ -326,7 +326,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
             SaveFileDialog dialog = new SaveFileDialog
             {
-                FileName = string.Format("Daughter Craft_Inspection Findings_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Daughter Craft_Inspection Findings_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
 
