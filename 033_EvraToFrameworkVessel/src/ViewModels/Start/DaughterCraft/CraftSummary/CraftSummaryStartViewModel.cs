@@ -386,9 +386,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             IWorkbookFormatProvider provider = new XlsxFormatProvider();
             FProvider.SaveFileDialog sdf = new FProvider.SaveFileDialog();
             // Default name is the title plus the current short date and h-m-s time. Example:
-            // "Daughter Craft Summary_<date> 14-5-9". The short date may contain characters such
-            // as "/" depending on culture.
-            sdf.FileName = string.Format("Daughter Craft Summary_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // "Daughter Craft Summary_<date> 14-5-9". Any "/" or "\" in the short date becomes
+            // "-".
+            sdf.FileName = string.Format("Daughter Craft Summary_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // Formats the filter from the provider's first supported extension. The null argument
             // leaves a leading space before "Excel Files".
             sdf.Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First());
