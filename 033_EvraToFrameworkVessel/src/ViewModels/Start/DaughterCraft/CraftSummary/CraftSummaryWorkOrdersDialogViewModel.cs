@@ -456,7 +456,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             SaveFileDialog dialog;
             // The format argument is null, so the filter reads " Excel Files|*" followed by the
             // provider's first extension.
-            dialog = new SaveFileDialog { FileName = string.Format("Daughter Craft_Work Orders_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First()) };
+            dialog = new SaveFileDialog { FileName = string.Format("Daughter Craft_Work Orders_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First()) };
             // Any result other than Cancel goes on to write the file.
             if (dialog.ShowDialog() != DialogResult.Cancel)
             {
