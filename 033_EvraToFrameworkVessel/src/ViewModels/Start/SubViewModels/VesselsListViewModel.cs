@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             var saveFileDialog = new System.Windows.Forms.SaveFileDialog()
             {
-                FileName = string.Format("Vessel_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Vessel_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
 
