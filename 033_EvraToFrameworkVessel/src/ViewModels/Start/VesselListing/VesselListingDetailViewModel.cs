@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
             var sfd = new SaveFileDialog();
             // Example: at 14:05:09 this gives "Vessel_<short date> 14-5-9". Minutes and seconds
             // are not zero-padded.
-            sfd.FileName = $"Vessel_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            sfd.FileName = $"Vessel_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             sfd.Filter = String.Format("{0} Excel Files|*{1}", null, formatProviders.SupportedExtensions.First());
             if (sfd.ShowDialog() != DialogResult.Cancel)
             {
