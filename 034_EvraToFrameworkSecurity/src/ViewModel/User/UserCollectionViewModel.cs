@@ -393,7 +393,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
             // The file name is built from the short date, the hour, the minute and the second. For
             // example, the date followed by "14-5-9" means 14:05:09, since the time parts are not
             // zero-padded.
-            sf.FileName = string.Format("UserList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            sf.FileName = string.Format("UserList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The filter takes its extension from the first extension the xlsx provider supports.
             sf.Filter = string.Format("{0} Excel Files|*{1}", selectedExportFormat, workbookForamt.SupportedExtensions.First());
             if (sf.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
@@ -868,7 +868,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
             SetCulture();
             var workbookForamt = new XlsxFormatProvider();
             var sf = new System.Windows.Forms.SaveFileDialog();
-            sf.FileName = string.Format("UserList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            sf.FileName = string.Format("UserList_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             sf.Filter = string.Format("{0} Excel Files|*{1}", selectedExportFormat, workbookForamt.SupportedExtensions.First());
             if (sf.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
             {
