@@ -263,8 +263,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         public async Task ExportExcelAsync(VGridView grid)
         {
             // The file name carries the current date in the user's short date format. For example,
-            // "Comparator Exception 05/03/2024" followed by the provider's extension.
-            string fileName = string.Format("{0} {1}", "Comparator Exception", DateTime.Now.ToShortDateString());
+            // "Comparator Exception 05-03-2024" followed by the provider's extension.
+            string fileName = string.Format("{0} {1}", "Comparator Exception", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             string header = "Comparator Exception";
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
