@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
             // The name combines the accounting company with the local date and time to the second,
             // e.g. company 12 at 14:05:09 ends in "14-5-9"; components are not zero-padded and the
             // date uses the current culture's short format.
-            string fileName = $"Invoice_Comparator_{InvoiceComparatorList.AccountingCompanyId}_{ DateTime.Now.ToShortDateString()} {(DateTime.Now.Hour)}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            string fileName = $"Invoice_Comparator_{InvoiceComparatorList.AccountingCompanyId}_{ DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {(DateTime.Now.Hour)}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             string header = $"INVOICE COMPARATOR ({InvoiceComparatorList.AccountingCompanyId})";
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
