@@ -659,8 +659,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
         {
 
             // Time parts are not zero-padded; 09:05:03 becomes "9-5-3". The short-date part
-            // follows the current culture and may contain path separators.
-            var fileName = $"Invoice_Comparator_{AccountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            // follows the current culture, with '/' and '\' turned into '-'.
+            var fileName = $"Invoice_Comparator_{AccountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
 
             string header = $"INVOICE COMPARATOR ({AccountingCompanyId})";
 
