@@ -921,7 +921,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
             var headerName = string.IsNullOrWhiteSpace(SearchParameter.AccountingCompanyId) ? _headerName : $"{_headerName} - {SearchParameter.AccountingCompanyId}";
             // The time part of the file name is not zero-padded. For example 09:05:07 gives "957",
             // so different times can produce the same name.
-            var fileName = $"{headerName} {DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            var fileName = $"{headerName} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
 
             string header = headerName;
 
