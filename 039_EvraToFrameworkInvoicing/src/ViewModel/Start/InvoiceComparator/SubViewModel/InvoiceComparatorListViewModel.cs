@@ -500,7 +500,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
 
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            var FileName = string.Format("Invoice_Comparator_{0}_{1} {2}-{3}-{4}", InvoiceComparatorList.AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            var FileName = string.Format("Invoice_Comparator_{0}_{1} {2}-{3}-{4}", InvoiceComparatorList.AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             FileDialogParameters dialogParameters = new FileDialogParameters(true);
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
