@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             _request.Status = input.Status;
             _request.UserMenuItemType = input.UserMenuItemType;
             SetControlRightsForNonPOInvoices();
-            ExportFileName = string.Format(_accountingCompanyId + "_Non PO Invoice_" + DateTime.Now.ToShortDateString());
+            ExportFileName = string.Format(_accountingCompanyId + "_Non PO Invoice_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             ContextMenu = InitialiseContextMenu();
             AutoPage = true;
             Messenger.Default.Register<EntityChangedMessage<EntityNonPOInvoiceForApprovalViewModel>>(this, EntityUpdated);
@@ -1116,7 +1116,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         {
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            var FileName = string.Format("NonPO_Invoice_{0}_{1} {2}-{3}-{4}", _accountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            var FileName = string.Format("NonPO_Invoice_{0}_{1} {2}-{3}-{4}", _accountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             FileDialogParameters dialogParameters = new FileDialogParameters(true);
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
