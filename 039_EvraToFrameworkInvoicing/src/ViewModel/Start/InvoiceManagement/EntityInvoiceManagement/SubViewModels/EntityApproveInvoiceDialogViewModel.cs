@@ -840,7 +840,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         {
             string header = string.Format("Cost Approval (Non PO Invoice) Requested For Approval");
             // The file name is the header plus the current date in the local short date format.
-            string ExportFileName = $"{header} {DateTime.Now.ToShortDateString()}";
+            string ExportFileName = $"{header} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
 
             await Export(dataGrid, ExportFileName, header);
         }
