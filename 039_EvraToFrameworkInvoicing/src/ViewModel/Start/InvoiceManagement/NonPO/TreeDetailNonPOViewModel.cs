@@ -356,12 +356,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
             if (_request.AwaitingApprovalInvoiceType == AwaitingApprovalInvoiceTypeEnum.Normal)
             {
                 SetControlRightsForNonPOInvoices();
-                ExportFileName = string.Format(_accountingCompanyId + "_Non PO Invoice_" + DateTime.Now.ToShortDateString());
+                ExportFileName = string.Format(_accountingCompanyId + "_Non PO Invoice_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             }
             else if (_request.AwaitingApprovalInvoiceType == AwaitingApprovalInvoiceTypeEnum.Commitments)
             {
                 SetControlRightsForCommitment();
-                ExportFileName = string.Format(_accountingCompanyId + "_Commitment_" + DateTime.Now.ToShortDateString());
+                ExportFileName = string.Format(_accountingCompanyId + "_Commitment_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
             }
             else if (_request.AwaitingApprovalInvoiceType == AwaitingApprovalInvoiceTypeEnum.CrewAccrual ||
                    _request.AwaitingApprovalInvoiceType == AwaitingApprovalInvoiceTypeEnum.Payroll ||
@@ -374,11 +374,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
                 SetControlRightsForAgents();
                 if (_request.AwaitingApprovalInvoiceType == AwaitingApprovalInvoiceTypeEnum.Advances)
                 {
-                    ExportFileName = string.Format(_accountingCompanyId + "_Advance_" + DateTime.Now.ToShortDateString());
+                    ExportFileName = string.Format(_accountingCompanyId + "_Advance_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                 }
                 else
                 {
-                    ExportFileName = string.Format(_accountingCompanyId + "_Agent Invoice_" + DateTime.Now.ToShortDateString());
+                    ExportFileName = string.Format(_accountingCompanyId + "_Agent Invoice_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                 }
             }
 
@@ -1655,10 +1655,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
             SetCulture();
 
             var formatProvider = new XlsxFormatProvider();
-            string FileName = _isForCommitments ? string.Format($"Commitments_{_accountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
-                              _isForAdvances ? string.Format($"Advances_{_accountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
-                              _isForAgentInvoice ? string.Format($"AgentInvoices_{_accountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
-                              string.Format($"NonPO_Invoice_{_accountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}");
+            string FileName = _isForCommitments ? string.Format($"Commitments_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
+                              _isForAdvances ? string.Format($"Advances_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
+                              _isForAgentInvoice ? string.Format($"AgentInvoices_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}") :
+                              string.Format($"NonPO_Invoice_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}");
             var dialogParameters = new FileDialogParameters(true);
             var stream = new MemoryStream();
             var workbook = CreateWorkbook(_dataGrid);
