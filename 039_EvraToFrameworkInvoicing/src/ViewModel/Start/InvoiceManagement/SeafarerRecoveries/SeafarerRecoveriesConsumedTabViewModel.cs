@@ -456,9 +456,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
         private async Task ExportAsync(VGridView gridView)
         {
             // The file name includes the company identifier and the local date and time, for
-            // example "SeafarerDetails_X_01/02/2024 9-5-7". The short date string depends on the
-            // culture and can contain slashes.
-            string fileName = string.Format("SeafarerDetails_{0}_{1} {2}-{3}-{4}", Parameter.Entity.Identifier, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // example "SeafarerDetails_X_01-02-2024 9-5-7". The short date string depends on the
+            // culture, with '/' and '\' turned into '-'.
+            string fileName = string.Format("SeafarerDetails_{0}_{1} {2}-{3}-{4}", Parameter.Entity.Identifier, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format("SEAFARER RECOVERIES ({0})\nCONSUMED & DUPLICATES", Parameter.Entity.Identifier);
             var provider = new XlsxFormatProvider();
 
