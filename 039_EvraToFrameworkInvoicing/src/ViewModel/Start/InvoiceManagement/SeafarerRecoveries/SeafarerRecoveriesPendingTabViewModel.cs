@@ -697,11 +697,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
         private async Task ExportAsync(VGridView gridView)
         {
             // The time parts are not zero-padded; for example, 9:05:03 gives "9-5-3".
-            // ToShortDateString follows the current culture and may contain '/' characters.
+            // ToShortDateString follows the current culture; its '/' and '\' become '-'.
             string fileName = string.Format(
                 "SeafarerDetails_{0}_{1} {2}-{3}-{4}",
                 Parameter.Entity.Identifier,
-                DateTime.Now.ToShortDateString(),
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour,
                 DateTime.Now.Minute,
                 DateTime.Now.Second
