@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
 		{
 			// The file name embeds the title and the local date and time; hour, minute and second
 			// are not zero-padded, so 9:05:03 gives "903".
-			string fileName = string.Format("{0}_{1}{2}{3}{4}", Title, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+			string fileName = string.Format("{0}_{1}{2}{3}{4}", Title, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 			var header = Title;
 
 			Telerik.Windows.Documents.Spreadsheet.FormatProviders.IWorkbookFormatProvider formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
