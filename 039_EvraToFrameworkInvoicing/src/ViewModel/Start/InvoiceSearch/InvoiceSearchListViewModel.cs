@@ -1005,9 +1005,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 			}
 
 			// The name is the header plus a short date, then hour, minute and second with no
-			// padding. For example "Invoice 01/02/2024 9 5 7" is built with the numbers run
+			// padding. For example "Invoice 01-02-2024 9 5 7" is built with the numbers run
 			// together as "957", so different times can produce the same name.
-			string fileName = $"{_headerName} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+			string fileName = $"{_headerName} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
 			string header = string.Format($"{_headerName + title}");
 
 			IWorkbookFormatProvider formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
