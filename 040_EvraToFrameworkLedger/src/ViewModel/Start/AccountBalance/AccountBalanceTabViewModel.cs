@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                 // CoyPostFixtureDataLoy set to true.
                 IsVisibleVoy = IsDloy == true && !IsEntity ? true : false;
 
-                ExportFileName = string.Format(parameter.Entity.AccoutingCompanyDetails.CoyId + "_Account Balance_" + DateTime.Now.ToShortDateString());
+                ExportFileName = string.Format(parameter.Entity.AccoutingCompanyDetails.CoyId + "_Account Balance_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
                 _coy_Id = string.Empty;
                 _coy_Id = parameter.Entity.AccoutingCompanyDetails.CoyId;
@@ -1085,7 +1085,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
         {
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            var fileName = string.Format("AccountBalance_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            var fileName = string.Format("AccountBalance_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
             var workbook = CreateWorkbook(_dataGrid);
             formatProvider.Export(workbook, stream);
