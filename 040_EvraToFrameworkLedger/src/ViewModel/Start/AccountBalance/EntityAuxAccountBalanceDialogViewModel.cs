@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
 		private async Task ExportAsync(EvraTo.Framework.Resource.Controls.VGridView dataGrid)
 		{
-			string fileName = string.Format("{0}-{1} {2}{3}{4}{5}", Title, CoyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+			string fileName = string.Format("{0}-{1} {2}{3}{4}{5}", Title, CoyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 			string header = string.Format("{0}-{1}", Title, CoyId);
 
 
