@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             // The name is the title, company, current short date and then hour, minute and second
             // with no separators or padding. For example 9:05:07 gives "957", so two different
             // times can produce the same name.
-            var fileName = $"{Title}-{CoyId} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            var fileName = $"{Title}-{CoyId} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
             var header = $"{Title}-{CoyId}";
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
