@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
             // The file name carries the company id and the current date and time down to the
             // second, so exports made at different seconds do not overwrite each other.
             string fileName = string.Format("AccountBalance_{0}_{1} {2}-{3}-{4}", _acccompanyEntity.CoyId,
-                 DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                 DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = $"ACCOUNT BALANCE - " + $"{_acccompanyEntity.CoyName}\n From Date  - " +
                 $"{_fromDate.Value.Date.ToString("dd MMM yyyy")}" +
                 $"    To Date - " + $"{_toDate.Value.Date.ToString("dd MMM yyyy")}";
