@@ -835,7 +835,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
             IWorkbookFormatProvider formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
             string fileName = string.Format("AgentLedger_{0}_{1} {2}-{3}-{4}",
                 AccountingCompanyId,
-                DateTime.Now.ToShortDateString(),
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             Stream stream = new MemoryStream();
