@@ -368,7 +368,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
             // The time parts are not zero-padded. For example, voucher V1 at 9:05:03 gives
             // "Voucher_V1_<short date> 9-5-3".
-            string fileName = string.Format("Voucher_{0}_{1} {2}-{3}-{4}", voucher, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("Voucher_{0}_{1} {2}-{3}-{4}", voucher, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
 
             // Export the RadGridView to a Workbook using the current culture formatting (language must be set)
