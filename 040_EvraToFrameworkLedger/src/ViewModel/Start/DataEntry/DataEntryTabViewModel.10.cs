@@ -351,7 +351,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             }
             // The name combines the voucher number with the current date and time, and the
             // extension comes from the format provider.
-            string fileName = string.Format("Voucher_{0}_{1} {2}-{3}-{4}", voucher, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("Voucher_{0}_{1} {2}-{3}-{4}", voucher, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream stream = new MemoryStream();
             var workbook = CreateWorkbook(_dataGrid);
             formatProvider.Export(workbook, stream);
