@@ -166,9 +166,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             }
 
             // The name carries the voucher number and the local short date plus hour, minute and
-            // second, e.g. "Voucher_V100_01/02/2024 9-5-7"; culture date separators end up in the
-            // name as they are.
-            string fileName = $@"Voucher_{voucher}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            // second, e.g. "Voucher_V100_01-02-2024 9-5-7"; a '/' or '\' in the date becomes '-'.
+            string fileName = $@"Voucher_{voucher}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(DataEntry);
             formatProvider.Export(workbook, stream);
