@@ -429,7 +429,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
             // The file name is the company id, the short date, then hour, minute and second with
             // no padding or separators. For example, 9:05:07 gives "957", so two different times
             // can give the same name.
-            string fileName = string.Format("{0} {1} {2}{3}{4}", _accountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("{0} {1} {2}{3}{4}", _accountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format("SALES LEDGER({0})", _accountingCompanyId);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
