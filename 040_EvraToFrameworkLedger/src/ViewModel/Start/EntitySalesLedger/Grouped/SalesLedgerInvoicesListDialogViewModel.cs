@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
         {
             // Example: at 09:05:07 the time part is "957", since hour, minute and second are not
             // zero-padded.
-            var fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            var fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             var header = string.Format(Title);
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
