@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
                 _fuctionalCurrency = accountingCompanyParameter.FunctionalCurrency;
                 if (accountingCompanyParameter.Entity.AccountingCompanyId != null)
                 {
-                    ExportFileName = string.Format(accountingCompanyParameter.Entity.AccountingCompanyId + @"_Sales Ledger_" + DateTime.Now.ToShortDateString());
+                    ExportFileName = string.Format(accountingCompanyParameter.Entity.AccountingCompanyId + @"_Sales Ledger_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                     // The id is replaced wholesale here; it also drives the export header and the
                     // line-details lookup.
                     _accountingCompanyId = string.Empty;
@@ -377,9 +377,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
         private async Task ExportAsync(VGridView dataGrid)
         {
             // File name is the tab title, the short date, then hour, minute and second run
-            // together without separators, e.g. "INVOICES 01/02/2024 945" for 9:04:05, so
+            // together without separators, e.g. "INVOICES 01-02-2024 945" for 9:04:05, so
             // different times can yield the same name.
-            string fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString(),
+            string fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             string header = !string.IsNullOrWhiteSpace(_accountingCompanyId)
