@@ -123,9 +123,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.InvoicesSupp
         private async Task PrintAsync(VGridView grid)
         {
             // The name holds the company id and the local date and time to the second, for example
-            // a company id, then 05/03/2024 14-7-9. The short date follows the current culture and
-            // may contain '/'.
-            string fileName = string.Format("SalesLedgerInvoiceCustomerDetails_{0}_{1} {2}-{3}-{4}", this._accountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // a company id, then 05-03-2024 14-7-9. The short date follows the current culture,
+            // with '/' and '\' turned into '-'.
+            string fileName = string.Format("SalesLedgerInvoiceCustomerDetails_{0}_{1} {2}-{3}-{4}", this._accountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string gridHeader = string.Format("SALES LEDGER  -  {0}" + " \n " + "{1}", this._coyIdShortName, this._exportSubHeaderText);
 
             IWorkbookFormatProvider exportFormat = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
