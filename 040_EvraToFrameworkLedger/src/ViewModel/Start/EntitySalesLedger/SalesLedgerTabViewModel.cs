@@ -291,7 +291,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
                     // the current culture's short format.
                     ExportFileName = string.Format("{0}_Sales Ledger_{1}",
                         accountingCompanyLedger.Entity.AccountingCompanyId,
-                        DateTime.Now.ToShortDateString());
+                        DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
                     // A new search request is built for each refresh; the previous one is replaced
                     // without Cleanup being called on it.
