@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
         {
             // Hour, minute and second are joined without padding. For example, 9:05:07 gives
             // "957", so names at different times can be the same.
-            string fileName = string.Format("Prepayments ({0}) {1} {2}{3}{4}", _coyDisplayName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("Prepayments ({0}) {1} {2}{3}{4}", _coyDisplayName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format("Prepayments ({0})", _coyDisplayName);
 
             // Prepare SpreadSheet provider.
