@@ -183,8 +183,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
 
         private async Task ExportAsync(VGridView dataGrid) {
             // Hour, minute and second are joined without padding, so 9:05:07 gives "957". The date
-            // part follows the current culture and may contain '/'.
-            var fileName = string.Format("Prepayments ({0}) {1} {2}{3}{4}", this._coyDisplayName, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // part follows the current culture, with '/' and '\' turned into '-'.
+            var fileName = string.Format("Prepayments ({0}) {1} {2}{3}{4}", this._coyDisplayName, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             var header = string.Format("Prepayments ({0})", this._coyDisplayName);
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
