@@ -434,8 +434,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
             if (accountingcompanyWrapper != null && accountingcompanyWrapper.Entity != null)
             {
                 // The file name uses the current culture's short date format, so separators and
-                // order depend on the machine, for example "C01_14/03/2024".
-                ExportPurchaseLedgerFileName = String.Format(accountingcompanyWrapper.Entity.AccountingCompanyId + "_" + System.DateTime.Now.ToShortDateString());
+                // order depend on the machine, for example "C01_14-03-2024".
+                ExportPurchaseLedgerFileName = String.Format(accountingcompanyWrapper.Entity.AccountingCompanyId + "_" + System.DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                 _coy_Id = String.Empty;
                 _coy_Id = accountingcompanyWrapper.Entity.AccountingCompanyId;
                 _coyIdShortName = accountingcompanyWrapper.CoyAndCoyNameDisplay;
@@ -480,8 +480,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
         private async Task ExportAsync()
         {
             // The name adds the hour, minute and second so that repeated exports on the same day
-            // get different names. Example: "GroupedPurchaseLedger_C01_14/03/2024 9-5-7".
-            var fileName = String.Format("GroupedPurchaseLedger_{0}_{1} {2}-{3}-{4}", _coy_Id, System.DateTime.Now.ToShortDateString(), System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
+            // get different names. Example: "GroupedPurchaseLedger_C01_14-03-2024 9-5-7".
+            var fileName = String.Format("GroupedPurchaseLedger_{0}_{1} {2}-{3}-{4}", _coy_Id, System.DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
             var header = String.Format("PURCHASE LEDGER  -  {0} \n {1}", _coyIdShortName, _exportSubHeaderText);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             var stream = new MemoryStream();
