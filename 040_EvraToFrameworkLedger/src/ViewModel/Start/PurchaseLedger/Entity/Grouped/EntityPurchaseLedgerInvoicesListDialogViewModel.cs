@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
 
         private async Task ExportAsync(VGridView dataGrid)
         {
-            string fileName = string.Format($"{Title} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}");
+            string fileName = string.Format($"{Title} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}");
 
             string header = string.Format($"{Title}");
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
