@@ -104,8 +104,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             if (_parameter != null && _parameter.Entity != null)
             {
                 FunctionalAmountHeader = "FUNCTIONAL AMOUNT " + (string.IsNullOrWhiteSpace(_parameter.Entity.BaseCurrency) ? "" : "(" + _parameter.Entity.BaseCurrency + ")");
-                ExportPurchaseLedgerFileName = string.Format(_parameter.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString());
-                ExportInvoiceComparatorFileName = string.Format(_parameter.Entity.AccountingCompanyId + "_Purchase Ledger_Invoice Comparator_" + DateTime.Now.ToShortDateString());
+                ExportPurchaseLedgerFileName = string.Format(_parameter.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
+                ExportInvoiceComparatorFileName = string.Format(_parameter.Entity.AccountingCompanyId + "_Purchase Ledger_Invoice Comparator_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                 _coy_Id = string.Empty;
                 _coy_Id = _parameter.Entity.AccountingCompanyId;
 
@@ -897,9 +897,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             // The time is appended as hour-minute-second, without padding; for example, 9:05:03
             // becomes "9-5-3". The date part uses the current culture's short date.
             if (IsInvoiceComparatorSelected)
-                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             else
-                fileName = string.Format("PurchaseLedger_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                fileName = string.Format("PurchaseLedger_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             // The header repeats the company label from Refresh together with the sub-header built
             // at the last ledger search. A comparator search does not rebuild that text.
