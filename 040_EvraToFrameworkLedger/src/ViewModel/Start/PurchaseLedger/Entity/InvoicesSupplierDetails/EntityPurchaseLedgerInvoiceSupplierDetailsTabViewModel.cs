@@ -90,9 +90,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
         private async Task ExportAsync(VGridView grid)
         {
             // The file name combines company id, short date and time, so repeated exports do not
-            // overwrite each other. The short date follows the current culture and can contain
-            // separators such as '/'.
-            string fileName = string.Format("PurchaseLedgerInvoiceSupplierDetails_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(),
+            // overwrite each other. The short date follows the current culture, with '/' and '\'
+            // turned into '-'.
+            string fileName = string.Format("PurchaseLedgerInvoiceSupplierDetails_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                                                                                               DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The sub-header comes from the last search, not from the current filter values.
             string header = string.Format("PURCHASE LEDGER  -  {0} \n {1}", _coyIdShortName, _exportSubHeaderText);
@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                 // The currency suffix is left off when the company has no base currency, e.g.
                 // "FUNCTIONAL AMOUNT (USD)" or just "FUNCTIONAL AMOUNT ".
                 this.FunctionalAmountHeader = "FUNCTIONAL AMOUNT " + (string.IsNullOrWhiteSpace(accountingCompanyPreview.Entity.BaseCurrency) ? "" : "(" + accountingCompanyPreview.Entity.BaseCurrency + ")");
-                this.ExportPurchaseLedgerFileName = string.Format(accountingCompanyPreview.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString());
+                this.ExportPurchaseLedgerFileName = string.Format(accountingCompanyPreview.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
                 _coy_Id = string.Empty;
                 this._coy_Id = accountingCompanyPreview.Entity.AccountingCompanyId;
