@@ -566,10 +566,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
 
                 if (accountingCompanyLedgerViewModel.Entity != null && accountingCompanyLedgerViewModel.Entity.AccountingCompanyId != null)
                 {
-                    // The names carry the machine's short date format, so they can contain
-                    // characters such as '/' depending on the culture.
-                    ExportPurchaseLedgerFileName = string.Format(accountingCompanyLedgerViewModel.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString());
-                    ExportInvoiceComparatorFileName = string.Format(accountingCompanyLedgerViewModel.Entity.AccountingCompanyId + "_Purchase Ledger_Invoice Comparator_" + DateTime.Now.ToShortDateString());
+                    // The names carry the machine's short date format, with '/' and '\' turned
+                    // into '-'.
+                    ExportPurchaseLedgerFileName = string.Format(accountingCompanyLedgerViewModel.Entity.AccountingCompanyId + "_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
+                    ExportInvoiceComparatorFileName = string.Format(accountingCompanyLedgerViewModel.Entity.AccountingCompanyId + "_Purchase Ledger_Invoice Comparator_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
                     // The request is given RaiseCanSearchCommandExecute so that changes to its
                     // fields can enable or disable SearchCommand.
                     PurchaseLedgerSearchRequest = new PurchaseLedgerSearchRequestViewModel(base.NavigationContext, accountingCompanyLedgerViewModel.Entity.AccountingCompanyId, accountingCompanyLedgerViewModel.ChartHeaderId, this.RaiseCanSearchCommandExecute, _isEntity, new UserMenuItem());
