@@ -1362,9 +1362,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
             // The time parts are not zero-padded, so 9:05:07 gives "9-5-7". The date part follows
             // the current culture's short date format.
             if (IsInvoiceComparatorSelected)
-                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1} {2}-{3}-{4}", AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1} {2}-{3}-{4}", AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             else
-                fileName = string.Format(IsCrewLedgerView?"CrewLedger_{0}_{1} {2}-{3}-{4}":"PurchaseLedger_{0}_{1} {2}-{3}-{4}", AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                fileName = string.Format(IsCrewLedgerView?"CrewLedger_{0}_{1} {2}-{3}-{4}":"PurchaseLedger_{0}_{1} {2}-{3}-{4}", AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             // The title and the filter summary go on two lines of the sheet header.
             var header = string.Format(IsCrewLedgerView ? "CREW LEDGER  -  {0} \n {1}" : "PURCHASE LEDGER  -  {0} \n {1}", HeaderTitle, _exportSubHeaderText);
