@@ -236,8 +236,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.RecentTransaction
         private async Task ExportAsync(VGridView dataGrid)
         {
             // The timestamp makes each export name differ per second, e.g. "RECENT VOUCHERS-ABC
-            // 01/02/2024 93007"; the date uses the current culture's short format.
-            String fileName = String.Format("{0}-{1} {2}{3}{4}{5}", Title, _accountingCompanyId, DateTime.Now.ToShortDateString(),
+            // 01-02-2024 93007"; the date uses the current culture's short format.
+            String fileName = String.Format("{0}-{1} {2}{3}{4}{5}", Title, _accountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             String header = String.Format("{0}-{1}", Title, _accountingCompanyId);
