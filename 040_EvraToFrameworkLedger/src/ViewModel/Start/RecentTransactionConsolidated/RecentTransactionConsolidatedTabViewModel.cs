@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.RecentTransactionConsolidated
         {
             // Hour, minute and second are concatenated without padding or separators, e.g. 9:05:07
             // gives "957".
-            string fileName = string.Format("{0}-{1} {2}{3}{4}{5}", Title, _parentCoy, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("{0}-{1} {2}{3}{4}{5}", Title, _parentCoy, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format("{0}-{1}", Title, _parentCoy);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             System.IO.Stream stream = new System.IO.MemoryStream();
