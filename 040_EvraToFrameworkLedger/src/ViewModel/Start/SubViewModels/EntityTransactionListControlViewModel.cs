@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         {
             // The local name hides the ExportFileName property, which stays unchanged. The time
             // parts are not zero-padded, so 9:05:03 becomes "953".
-            string ExportFileName = string.Format("{0}-{1} {2}{3}{4}", SelectedAccount, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string ExportFileName = string.Format("{0}-{1} {2}{3}{4}", SelectedAccount, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // Format with only one argument returns SelectedAccount as the format string itself.
             string header = String.Format(SelectedAccount);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
