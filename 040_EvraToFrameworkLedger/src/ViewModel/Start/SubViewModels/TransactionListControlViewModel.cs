@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // times can produce the same text.
             string exportFileName = (string.Format("{0}-{1} {2}{3}{4}",
                                                     SelectedAccount,
-                                                    DateTime.Now.ToShortDateString(),
+                                                    DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                                                     DateTime.Now.Hour,
                                                     DateTime.Now.Minute,
                                                     DateTime.Now.Second));
