@@ -894,7 +894,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
             if (parameter != null && parameter.Entity != null && parameter.Entity.AccoutingCompanyDetails != null)
             {
-                TransactionListControl.ExportFileName = string.Format($"{parameter.Entity.AccoutingCompanyDetails.CoyId}_Transaction_" + DateTime.Now.ToShortDateString());
+                TransactionListControl.ExportFileName = string.Format($"{parameter.Entity.AccoutingCompanyDetails.CoyId}_Transaction_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
                 _allowedDate = parameter.ActionAllowanceDate;
                 _coy_Id = string.Empty;
@@ -1448,7 +1448,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
         {
             SetCulture();
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            string fileName = String.Format("Transaction_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(), System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
+            string fileName = String.Format("Transaction_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
             var stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
 
