@@ -825,7 +825,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
             if (parameter != null && parameter.Entity != null && parameter.Entity.AccoutingCompanyDetails != null)
             {
-                TransactionListControl.ExportFileName = string.Format(parameter.Entity.AccoutingCompanyDetails.CoyId + "_Transaction_" + DateTime.Now.ToShortDateString());
+                TransactionListControl.ExportFileName = string.Format(parameter.Entity.AccoutingCompanyDetails.CoyId + "_Transaction_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"));
 
                 this._allowedDate = parameter.ActionAllowanceDate;
 
@@ -1451,7 +1451,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
-            string fileName = string.Format("Transaction_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("Transaction_{0}_{1} {2}-{3}-{4}", _coy_Id, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             Stream stream = new MemoryStream();
 
