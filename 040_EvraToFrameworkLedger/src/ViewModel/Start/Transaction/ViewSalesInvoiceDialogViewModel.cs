@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
         {
             // Time parts are not zero padded, so 09:05:07 gives "957" and different times can
             // produce the same name.
-            var fileName = $"{Title} {DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            var fileName = $"{Title} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
             var header = $"{Title}";
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
