@@ -1391,7 +1391,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         {
             SetCulture(dataGrid);
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
-            string fileName = string.Format("Transaction_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("Transaction_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             Stream outputStream = new MemoryStream();
 
             Workbook workbook = CreateWorkbook(dataGrid, dataGrid) ;
