@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         private async Task ExportAsync(VGridView dataGrid)
         {
             // Hour, minute and second are joined without separators or padding, so 9:05:07 gives
-            // "957". The short date follows the current culture and may hold characters that a
-            // file name does not allow.
-            var fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // "957". The short date follows the current culture, with '/' and '\' turned into
+            // '-'.
+            var fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format(Title);
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
