@@ -1839,7 +1839,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                 }
             }
 
-            var fileName = $"InterCompanyVoucher_{this._parentCoyId}_{DateTime.Now.ToShortDateString()}";
+            var fileName = $"InterCompanyVoucher_{this._parentCoyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}";
 
             Stream stream = new MemoryStream();
 
