@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
         {
             // The time parts are not zero-padded, so 10:05:07 becomes "1057" and different times
             // can give the same name.
-            String fileName = $"{Title} {DateTime.Now.ToShortDateString()}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+            String fileName = $"{Title} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
             var header = string.Format(Title);
             var formatProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();
             var stream = new System.IO.MemoryStream();
