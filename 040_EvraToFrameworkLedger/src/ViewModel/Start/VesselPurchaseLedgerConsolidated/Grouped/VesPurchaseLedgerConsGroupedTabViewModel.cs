@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
         {
             // The name is built from the short date, hour, minute and second. For example,
             // "GroupedPurchaseLedger_<date>_9 5-7". The extension comes from the xlsx provider.
-            var fileName = String.Format("GroupedPurchaseLedger_{0}_{1} {2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            var fileName = String.Format("GroupedPurchaseLedger_{0}_{1} {2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             // The sub-header describes the filters that are currently entered. It is rebuilt on
             // every export.
