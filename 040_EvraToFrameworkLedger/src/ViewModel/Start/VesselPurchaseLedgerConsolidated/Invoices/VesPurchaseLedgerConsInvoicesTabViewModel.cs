@@ -645,9 +645,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
             string fileName = string.Empty;
 
             if (IsInvoiceComparatorSelected)
-                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1}", null, DateTime.Now.ToShortDateString()) + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
+                fileName = string.Format("PurchaseLedger_InvoiceComparator_{0}_{1}", null, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")) + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
             else
-                fileName = string.Format("PurchaseLedger_{0}_{1}", null, DateTime.Now.ToShortDateString()) + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
+                fileName = string.Format("PurchaseLedger_{0}_{1}", null, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")) + " " + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
 
             // Subheader Text
 
