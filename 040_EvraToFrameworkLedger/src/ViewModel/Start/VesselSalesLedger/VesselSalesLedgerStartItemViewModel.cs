@@ -677,7 +677,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
             var formatProvider = new XlsxFormatProvider();
             // The file name embeds the company id, the short date and the time as
             // hour-minute-second with no zero padding, for example "SalesLedger_X_<date> 9-5-3".
-            string fileName = $"SalesLedger_{_accountingCompanyId}_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+            string fileName = $"SalesLedger_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             Stream stream = new MemoryStream();
             Workbook workbook = CreateWorkbook(_dataGrid);
             formatProvider.Export(workbook, stream);
