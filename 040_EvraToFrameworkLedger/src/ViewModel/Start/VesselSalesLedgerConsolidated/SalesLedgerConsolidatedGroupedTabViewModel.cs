@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
         {
             // Hour, minute and second are joined without padding. For example, 9:05:07 becomes
             // "957", and the date part follows the current culture's short date format.
-            string fileName = string.Format("{0} {1} {2}{3}{4}", Parameter.AccountingCompanyDetail.AccountingCompanyId, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("{0} {1} {2}{3}{4}", Parameter.AccountingCompanyDetail.AccountingCompanyId, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             string header = string.Format("SALES LEDGER - {0}", Parameter.AccountingCompanyDetail.AccountingCompanyId);
 
             var formatProvider = new XlsxFormatProvider();
