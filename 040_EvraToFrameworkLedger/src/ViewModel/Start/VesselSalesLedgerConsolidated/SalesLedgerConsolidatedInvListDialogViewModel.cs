@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
             // The name is Title plus the short date and the hour, minute and second run together
             // without padding, so 9:05:07 gives "957"; two exports in the same second get the same
             // name.
-            string fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string fileName = string.Format("{0} {1} {2}{3}{4}", Title, DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             var header = string.Format(Title, new object[] { });
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
