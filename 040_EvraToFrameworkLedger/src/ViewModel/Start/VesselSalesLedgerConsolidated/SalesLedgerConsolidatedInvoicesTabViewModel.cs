@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
             string fileName = string.Format("{0}_{1}_{2} {3}-{4}",
                 "Sales Ledger",
                 this.Parameter.AccountingCompanyDetail.AccountingCompanyId,
-                DateTime.Now.ToShortDateString(),
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
             string header = string.Format("SALES LEDGER - {0}", this.Parameter.AccountingCompanyDetail.AccountingCompanyId);
