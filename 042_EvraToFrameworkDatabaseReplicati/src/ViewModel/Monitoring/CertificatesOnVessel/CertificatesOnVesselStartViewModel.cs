@@ -534,7 +534,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
 
             var saveFileDialog = new SaveFileDialog
             {
-                FileName = $"Onboard Shipsure Installed Certificates_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
+                FileName = $"Onboard Shipsure Installed Certificates_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
                 Filter = $" Excel Files|*{formatProvider.SupportedExtensions.First()}",
             };
 
