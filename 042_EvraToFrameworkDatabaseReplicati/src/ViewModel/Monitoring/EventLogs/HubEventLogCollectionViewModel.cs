@@ -382,7 +382,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
             // The dialog proposes a file name such as "EventLogs_<short date>_14-5-9". Hour,
             // minute and second are not zero-padded, and the date follows the current culture's
             // short date pattern.
-            dialog.FileName = string.Format("EventLogs_{0}_{1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dialog.FileName = string.Format("EventLogs_{0}_{1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The first argument is null, so the description begins with a space. The pattern
             // comes from the first extension the xlsx provider supports.
             dialog.Filter = string.Format("{0} Excel Files|*{1}", null, workbookFormatProvider.SupportedExtensions.First());
