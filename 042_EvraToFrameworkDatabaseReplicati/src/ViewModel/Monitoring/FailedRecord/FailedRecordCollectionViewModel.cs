@@ -694,7 +694,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
             SetCulture();
             IWorkbookFormatProvider provider = new XlsxFormatProvider();
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
-            dialog.FileName = string.Format("FailedRecords_{0}_{1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dialog.FileName = string.Format("FailedRecords_{0}_{1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             dialog.Filter = string.Format("{0} Excel Files|*{1}",
                                               null, provider.SupportedExtensions.First());
             // Any result other than Cancel is treated as accepted.
