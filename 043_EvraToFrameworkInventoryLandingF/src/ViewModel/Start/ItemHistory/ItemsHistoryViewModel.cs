@@ -222,7 +222,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ItemHistory
 
                 SaveFileDialog saveFileDialog = new SaveFileDialog
                 {
-                    FileName = string.Format("Landed Item History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                    FileName = string.Format("Landed Item History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                     Filter = string.Format("{0} Excel Files|*{1}", null, workbookFormatProvider.SupportedExtensions.First())
                 };
 
