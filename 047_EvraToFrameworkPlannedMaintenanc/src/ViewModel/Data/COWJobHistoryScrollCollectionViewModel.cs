@@ -534,7 +534,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             SaveFileDialog dialog = new SaveFileDialog()
             {
                 FileName = string.Format("Control Of Work_History_{0} {1}-{2}-{3}",
-                                DateTime.Now.ToShortDateString(),
+                                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                                 DateTime.Now.Hour,
                                 DateTime.Now.Minute,
                                 DateTime.Now.Second),
