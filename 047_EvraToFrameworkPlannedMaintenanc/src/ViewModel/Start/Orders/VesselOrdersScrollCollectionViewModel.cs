@@ -714,7 +714,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 
             var saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             saveFileDialog.FileName = string.Format("VesselOrders_{0} {1}-{2}-{3}",
-                DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The filter takes the first extension the xlsx provider supports; the leading
             // placeholder is filled with null and so renders as nothing.
             saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
