@@ -411,7 +411,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
             var provider = new XlsxFormatProvider();
             var dialog = new SaveFileDialog
             {
-                FileName = $"Component Request History Export_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
+                FileName = $"Component Request History Export_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
                 Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
             };
             if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
