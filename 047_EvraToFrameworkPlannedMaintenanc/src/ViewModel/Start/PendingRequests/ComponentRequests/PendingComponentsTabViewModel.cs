@@ -365,7 +365,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
             // extension the xlsx provider supports.
             SaveFileDialog saveFileDialog = new SaveFileDialog()
             {
-                FileName = string.Format("Component Request Export_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                FileName = string.Format("Component Request Export_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First()),
             };
 
