@@ -504,7 +504,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
             // exports rarely collide. The filter uses the provider's first supported extension.
             SaveFileDialog storageDialog = new SaveFileDialog
             {
-                FileName = string.Format("Job Request History Export_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(),
+                FileName = string.Format("Job Request History Export_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                    DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", "", formatProvider.SupportedExtensions.First()),
             };
