@@ -435,7 +435,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
             var saveFileDialog = new System.Windows.Forms.SaveFileDialog
             {
                 FileName = string.Format("Job Request Export_{0} {1}-{2}-{3}",
-                    DateTime.Now.ToShortDateString(), DateTime.Now.Hour,
+                    DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour,
                     DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = $" Excel Files|*{formatProvider.SupportedExtensions.First()}"
             };
