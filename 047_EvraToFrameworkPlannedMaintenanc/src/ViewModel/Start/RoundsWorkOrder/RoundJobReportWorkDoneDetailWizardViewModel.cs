@@ -438,7 +438,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             // The file name carries the current short date and the hour, minute and second, so
             // repeated exports in one session get distinct default names.
-            saveFileDialog.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", (object)DateTime.Now.ToShortDateString(), (object)DateTime.Now.Hour, (object)DateTime.Now.Minute, (object)DateTime.Now.Second);
+            saveFileDialog.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", (object)DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), (object)DateTime.Now.Hour, (object)DateTime.Now.Minute, (object)DateTime.Now.Second);
             saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", (object)null, (object)Enumerable.First<string>(workbookFormatProvider.SupportedExtensions));
             // On cancel, FileName is cleared so the success message and opening the file further
             // down are skipped.
