@@ -530,7 +530,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             SaveFileDialog dlg = new SaveFileDialog();
             // The default file name carries the current date and time, so repeated exports do not
             // share a name.
-            dlg.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dlg.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             dlg.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
 
             if (dlg.ShowDialog() != DialogResult.Cancel)
