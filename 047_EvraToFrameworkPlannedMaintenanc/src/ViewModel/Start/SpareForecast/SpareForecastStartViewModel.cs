@@ -1408,9 +1408,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
 
             SaveFileDialog saveFileDialog;
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            // The default name uses the short date and the time. Separators such as '/' in some
-            // cultures' short dates are not valid in file names.
-            saveFileDialog1.FileName = string.Format("SpareForecast_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // The default name uses the short date and the time. The short date's '/' and '\' are
+            // not valid in file names and become '-'.
+            saveFileDialog1.FileName = string.Format("SpareForecast_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             saveFileDialog1.Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First());
             saveFileDialog = saveFileDialog1;
 
