@@ -134,7 +134,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             var saveFileDialog = new SaveFileDialog()
             {
                 FileName = string.Format("Spare Reconcile Consumption History_{0} {1}-{2}-{3}",
-                    DateTime.Now.ToShortDateString(),
+                    DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                     DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
