@@ -402,7 +402,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                 DefaultExt = format,
                 Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First()),
                 FilterIndex = 1,
-                FileName = string.Format("Inventory Update by Location_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second)
+                FileName = string.Format("Inventory Update by Location_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second)
             };
 
             // On cancel the file name is cleared, so the success message and the opening of the
