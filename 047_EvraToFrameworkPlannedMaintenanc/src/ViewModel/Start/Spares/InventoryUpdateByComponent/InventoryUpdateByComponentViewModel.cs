@@ -1197,7 +1197,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             SaveFileDialog sfd = new SaveFileDialog();
             // The file name uses the short date of the current culture plus hour, minute and
             // second, so two exports in the same second propose the same name.
-            sfd.FileName = string.Format("Inventory Update by Component_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            sfd.FileName = string.Format("Inventory Update by Component_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The {0} argument is null, so the filter label starts with a space followed by "Excel
             // Files"; the pattern uses the first extension the xlsx provider lists.
             sfd.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
