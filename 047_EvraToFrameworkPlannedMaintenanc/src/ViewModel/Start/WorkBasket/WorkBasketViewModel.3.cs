@@ -480,7 +480,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             // The default name joins the short date with the hour, minute and second. Single-digit
             // values are not padded, so 14:05:09 gives "14-5-9".
             saveFileDialog.FileName = string.Format("WorkBasket_{0} {1}-{2}-{3}",
-                DateTime.Now.ToShortDateString(),
+                DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"),
                 DateTime.Now.Hour,
                 DateTime.Now.Minute, DateTime.Now.Second);
 
