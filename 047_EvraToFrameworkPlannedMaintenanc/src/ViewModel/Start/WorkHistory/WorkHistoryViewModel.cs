@@ -1766,7 +1766,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             IWorkbookFormatProvider provider = new XlsxFormatProvider();
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog()
             {
-                FileName = $"MaintenanceHistory_{DateTime.Now.ToShortDateString()} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
+                FileName = $"MaintenanceHistory_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}",
                 Filter = $" Excel Files|*{provider.SupportedExtensions.First()}"
             };
             if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
