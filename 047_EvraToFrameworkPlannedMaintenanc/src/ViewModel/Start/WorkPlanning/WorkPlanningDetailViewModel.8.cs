@@ -136,7 +136,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 new System.Windows.Forms.SaveFileDialog()
                 {
                     FileName =
-                        string.Format("Control Of Work_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                        string.Format("Control Of Work_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                     Filter = string.Format("{0} Excel Files|*{1}", "", provider.SupportedExtensions.First())
                 };
 
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 new System.Windows.Forms.SaveFileDialog()
                 {
                     FileName =
-                        string.Format("Control Of Work_History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
+                        string.Format("Control Of Work_History_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                     Filter = string.Format("{0} Excel Files|*{1}", "", provider.SupportedExtensions.First())
                 };
 
