@@ -605,7 +605,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
             SetCulture();
             IWorkbookFormatProvider provider = new XlsxFormatProvider();
             System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
-            sfd.FileName = string.Format("VoyageResults_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            sfd.FileName = string.Format("VoyageResults_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The first format argument is null, so the filter description starts with a space
             // before "Excel Files".
             sfd.Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First());
