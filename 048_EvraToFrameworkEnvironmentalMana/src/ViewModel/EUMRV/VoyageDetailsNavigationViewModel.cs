@@ -242,7 +242,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             // Example name: "VoyageResults_<short date> 14-5-9". The time parts are not
             // zero-padded.
-            SaveFileDialog saveFileDialog = new SaveFileDialog { FileName = string.Format("VoyageResults_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First()) };
+            SaveFileDialog saveFileDialog = new SaveFileDialog { FileName = string.Format("VoyageResults_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First()) };
 
             if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
             {
