@@ -227,7 +227,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails
             SaveFileDialog saveDialog = new SaveFileDialog();
             // The name is built from the current date and time: short date followed by
             // hour-minute-second.
-            saveDialog.FileName = string.Format("VoyageDetails_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString(), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            saveDialog.FileName = string.Format("VoyageDetails_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // Uses the provider's first supported extension as the filter pattern.
             saveDialog.Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First());
 
