@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
         {
             string fileName = string.Empty;
             SetCulture();
-            fileName = "InsuranceDetails_" + DateTime.Now.ToShortDateString();
+            fileName = "InsuranceDetails_" + DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-");
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
 
