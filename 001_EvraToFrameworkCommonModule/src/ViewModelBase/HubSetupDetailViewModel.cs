@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The email pattern is looked up through EnumsHelper rather than written out
                     // here. IgnoreCase makes letter case irrelevant.
-                    var regex = new System.Text.RegularExpressions.Regex(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(RegexType.Email), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    var regex = new System.Text.RegularExpressions.Regex(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(RegexType.EmailRegex), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     var match = regex.Match(MailAddress ?? "");
                     // The address is valid only if the first match is the entire string. Matching
                     // just part of the input, such as one with extra text around it, still fails.

@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         private RelayCommand<string> _communicationTypeChangedCommand;
         private RelayCommand _saveCommand;
         private RelayCommand _onEmailAddressChangedCommand;
-        Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue<RegexType>(RegexType.EmailPattern), RegexOptions.IgnoreCase);
+        Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue<RegexType>(RegexType.EmailRegex), RegexOptions.IgnoreCase);
         private bool _isCommunicationVisible = true;
 
         #region Public Constructor

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				// accepted. The blank case has already returned above, so only the regex result
 				// matters here.
 				var isMatch = !string.IsNullOrWhiteSpace(FccEmail) ?
-					Regex.IsMatch(FccEmail.Trim(), EnumsHelper.GetKeyValue(RegexType.EmailId)) : true;
+					Regex.IsMatch(FccEmail.Trim(), EnumsHelper.GetKeyValue(RegexType.EmailRegex)) : true;
 				if (!isMatch)
 				{
 					return "Enter valid email id.";

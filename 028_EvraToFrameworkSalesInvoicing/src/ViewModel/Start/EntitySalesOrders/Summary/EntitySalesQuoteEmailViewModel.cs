@@ -282,7 +282,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
 
         #region Private Method
 
-        private Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.Email), RegexOptions.IgnoreCase);
+        private Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.EmailRegex), RegexOptions.IgnoreCase);
 
         #endregion
 

@@ -216,7 +216,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         /// IgnoreCase makes the pattern match regardless of letter case. The same regex checks To,
         /// Cc and the sender address.
         /// </summary>
-        Regex _emailRegex = new Regex(RegexType.Email.GetKeyValue(), RegexOptions.IgnoreCase);
+        Regex _emailRegex = new Regex(RegexType.EmailRegex.GetKeyValue(), RegexOptions.IgnoreCase);
         #endregion
 
         #region Constructor

@@ -262,7 +262,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         #region Members -----------------
 
         //Variable to validate the email field.
-        private readonly Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.Email),
+        private readonly Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.EmailRegex),
             RegexOptions.IgnoreCase);
         #endregion
 

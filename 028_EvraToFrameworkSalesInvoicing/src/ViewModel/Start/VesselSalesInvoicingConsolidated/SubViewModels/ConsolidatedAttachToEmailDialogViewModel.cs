@@ -41,7 +41,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         /// Built once per instance; the same pattern checks the typed text, the added recipients
         /// and the sender's address.
         /// </summary>
-        Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.Email), RegexOptions.IgnoreCase);
+        Regex _emailRegex = new Regex(EnumsHelper.GetKeyValue(RegexType.EmailRegex), RegexOptions.IgnoreCase);
         string _userEmailId;
 
         public ObservableCollection<string> CachedEmailList
