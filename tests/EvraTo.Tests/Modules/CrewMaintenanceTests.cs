@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer;
 using GalaSoft.MvvmLight.Messaging;
@@ -14,7 +17,8 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 029: the side list of combined-experience templates and its name search, and the rank list after a delete.
+    /// Part 029: the side list of combined-experience templates and its name search, the rank list after a delete,
+    /// the expected wages saved for the nationality searched, and a yes/no attribute's stored default.
     /// </summary>
     public class CrewMaintenanceTests
     {
@@ -85,6 +89,50 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(0, (int)JObject.Parse(host.BodyOf("SaveCrewRank"))["IsActive"]);
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("GetCrewRankDetailsByDepartmentId")));
                 ranks.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task EditedExpectedWagesAreSavedUnderTheNationalityTheyWereSearchedFor()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetExpectedWagesDetails", "[{\"CEWId\":\"W1\",\"RankId\":\"R1\",\"NatId\":\"N1\",\"ExpectedWages\":100}]")
+                    .Answer("SaveExpectedWageDetails", "true");
+                var wages = new CrewExpectedWagesMaintainerViewModel();
+                wages.HookContext(new NavigationContext("CrewMaintenance", "CrewExpectedWagesMaintainerView"));
+                await wages.OnNavigatedTo(null);
+                wages.SelectedNationality = new Lookup { Identifier = "N1", Description = "Greek" };
+                wages.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => wages.ExpectedWagesList != null && wages.ExpectedWagesList.Count == 1);
+
+                wages.SelectedNationality = new Lookup { Identifier = "N2", Description = "Polish" };
+                wages.ExpectedWagesList[0].ExpectedWages = 120;
+                wages.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveExpectedWageDetails") != null);
+
+                var saved = JArray.Parse(host.BodyOf("SaveExpectedWageDetails")).Single();
+                Assert.Equal("N1", (string)saved["NatId"]);
+                Assert.Equal(120, (double)saved["ExpectedWages"]);
+                wages.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task AYesNoAttributeStoredWithNoOpensWithNoAndKeepsItsDefault()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAttributeTypes", "[{\"AttributeTypeId\":\"A1\",\"AttributeTypeDesc\":\"Smoker\",\"AttributeTypeDataTypeId\":4,\"AttributeTypeDefaultValue\":\"False\"}]");
+                var editor = new AddEditAttributeTypeViewModel();
+                editor.HookContext(new NavigationContext("CrewMaintenance", "AddEditAttributeTypeView"));
+                await editor.OnNavigatedTo(new Dictionary<string, object> { { "AttributeTypeId", "A1" } });
+                await ModuleHost.Until(() => editor.AttributeTypeDetail != null && editor.IsRadioButtonVisible);
+
+                Assert.True(editor.IsDefaultNo);
+                Assert.False(editor.IsDefaultYes);
+                Assert.Equal("False", editor.AttributeTypeDetail.AttributeTypeDefaultValue);
+                editor.Cleanup();
             }
         }
     }

@@ -1,14 +1,20 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start;
+using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using MobilisationOverviewEnum = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 030: the mobilisation overview dashboard opens on the user's default cell and shows its summary.
+    /// Part 030: the mobilisation overview dashboard opens on the user's default cell and shows its summary, and
+    /// the scheduled contacts are searched with the status picked.
     /// </summary>
     public class MobilisationOverviewTests
     {
@@ -36,6 +42,26 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains("identifier=C2", host.Requests.Last(r => r.PathAndQuery.Contains("GetMobilisationSummaryByCplId")).PathAndQuery);
                 Assert.Equal(7, overview.MobilisationSummary.VesselCount);
                 Assert.True(overview.ShowOnshoreSummaryCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public async Task TheScheduledContactsAreSearchedWithTheStatusPicked()
+        {
+            using (var host = new ModuleHost())
+            {
+                var contacts = new CrewScheduledActivityViewModel();
+                contacts.HookContext(new NavigationContext("MobilisationOverviewDashboard", "CrewScheduledActivityView"));
+                await contacts.OnNavigatedTo(null);
+                await ModuleHost.Until(() => host.BodyOf("GetMOScheduledContactSummaryDetail") != null);
+
+                contacts.SelectedContactStatus = contacts.ContactStatusList.Single(s => s.Key == MobilisationOverviewEnum.ScheduleContactsOverDue);
+                contacts.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetMOScheduledContactSummaryDetail")) == 2);
+
+                var overDue = Convert.ToInt32(MobilisationScheduledContractOverDueStatus.OverDue.GetKeyValue());
+                Assert.Equal(overDue, (int)JObject.Parse(host.BodyOf("GetMOScheduledContactSummaryDetail"))["ScheduleContactDueId"]);
+                contacts.Cleanup();
             }
         }
     }

@@ -23,6 +23,7 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOrderO
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingConsolidated.SubViewModels;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -34,7 +35,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Part 028: sales invoicing: the invoice operations list, the quotes and orders of a status in the overview,
     /// saving a rate schedule (and the invoice-issuing tab hearing it), the detail tab of an entity sales invoice, and
-    /// what a saved basic line item tells its list.
+    /// what a saved basic line item tells its list, and a recipient removed from a consolidated invoice's email.
     /// </summary>
     public class SalesInvoicingTests
     {
@@ -354,6 +355,26 @@ namespace EvraTo.Tests.Modules
                 var tab = await InvoiceDetail(host, 0x400 + 0x20000000);
 
                 Assert.Equal(new[] { "FINAL_INV_CREATED" }, tab.SalesInvoiceHeaderAttributeList.Select(a => a.AttributeName));
+            }
+        }
+
+        [Fact]
+        public async Task ARecipientRemovedFromAConsolidatedInvoicesEmailCanBeAddedAgain()
+        {
+            using (new ModuleHost())
+            {
+                var email = new ConsolidatedAttachToEmailDialogViewModel();
+                email.HookContext(new NavigationContext("SalesInvoicing", "ConsolidatedAttachToEmailDialogView"));
+                await email.OnNavigatedTo(null);
+                email.ToSearchText = "ops@fleet.example";
+                email.ToItemAddedCommand.Execute(null);
+                email.ToRecipients.Remove("ops@fleet.example");
+
+                email.ToSearchText = "ops@fleet.example";
+                email.ToItemAddedCommand.Execute(null);
+
+                Assert.Equal(new[] { "ops@fleet.example" }, email.ToRecipients);
+                Assert.Null(email.ToSearchText);
             }
         }
     }

@@ -1,20 +1,25 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
+using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet;
 using EvraTo.Framework.Vessel.ViewModels.Start.Crew;
 using EvraTo.Framework.Vessel.ViewModels.Start.Performance;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using VesselManageFleetDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.VesselManageFleetDetailViewModel;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 033: a vessel's main engine trials and the crew member editor.
+    /// Part 033: a vessel's main engine trials, the crew member editor, and the overlap check of an edited mapped fleet.
     /// </summary>
     public class VesselTests
     {
@@ -88,6 +93,33 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("D2", crew.SelectedDepartment.Identifier);
                 Assert.Equal("D2", crew.RankLookup.DepartmentId);
                 Assert.Equal("R7", crew.SelectedRank.Entity.RankId);
+            }
+        }
+
+        [Fact]
+        public async Task AnOpenEndedFleetStartingBeforeAnOpenEndedMappedFleetIsRefused()
+        {
+            using (var host = new ModuleHost())
+            {
+                var sent = new List<VesselManageFleetDetailViewModel>();
+                Messenger.Default.Register<VesselManageFleetDetailViewModel>(sent, "MapNewServiceFleetP1", sent.Add);
+                var editor = new EditMappedFleetViewModel();
+                editor.HookContext(new NavigationContext("Vessel", "EditMappedFleetView"));
+                await editor.OnNavigatedTo(new VesselListParameter
+                {
+                    VesselId = "V1",
+                    ParentId = "P1",
+                    CurrentMappedFleet = new VesselManageFleetDetail { FltId = "F1", FleetName = "South", FromDate = new DateTime(2026, 1, 1) },
+                    MappedFleets = new List<VesselManageFleetDetail> { new VesselManageFleetDetail { FltId = "F2", FleetName = "North", FromDate = new DateTime(2026, 6, 1) } }
+                });
+                editor.NewFleet.FromDate = new DateTime(2026, 2, 1);
+
+                editor.SaveCommand.Execute(null);
+
+                Assert.Empty(sent);
+                Assert.Contains(host.Dialogs.Alerts, a => a.Contains("overlapping for the mapped fleet 'North'"));
+                Messenger.Default.Unregister(sent);
+                editor.Cleanup();
             }
         }
     }
