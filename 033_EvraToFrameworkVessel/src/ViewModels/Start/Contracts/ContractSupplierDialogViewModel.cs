@@ -331,9 +331,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
                 }
                 ContractValueList.AddRange(PassedContractValueList.Select(x => new VesselContractValueDetailsViewModel(x, base.NavigationContext)).ToList());
             }
-            else
+            else if (SelectedContractLength != null)
             {
-                // With no length unit selected, or with no rows, the passed list is dropped. The
+                // With a length unit selected but no rows, the passed list is dropped. The
                 // save merge then treats this as "delete all stored rows".
                 PassedContractValueList = null;
             }
@@ -812,9 +812,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
         /// <returns></returns>
         public override bool CanClose()
         {
-            // Closing is blocked while the entity is busy, for example during a save, and also
-            // when no entity was loaded.
-            return ContractSupplierEntity != null && !ContractSupplierEntity.IsBusy;
+            // Closing is blocked while the entity is busy, for example during a save. A failed
+            // load leaves no entity, and the dialog can still be closed.
+            return ContractSupplierEntity == null || !ContractSupplierEntity.IsBusy;
         }
 
         public override void RaiseCommandChanges()
@@ -861,9 +861,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
             {
                 RemoveIsBusy();
             }
-            // Paired with the RemoveIsBusy at the end of the method. An exception in between
-            // leaves the busy count raised.
+            // Paired with the RemoveIsBusy in the finally block at the end of the method.
             AddIsBusy();
+            try
+            {
             if (parameter != null)
             {
                 Dictionary<string, string> parameterdictionary = parameter as Dictionary<string, string>;
@@ -951,7 +952,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
                 InitialiseFileAttachments();
                 RaiseCommandChanges();
             }
-            RemoveIsBusy();
+            }
+            catch (OperationCanceledException) { }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
