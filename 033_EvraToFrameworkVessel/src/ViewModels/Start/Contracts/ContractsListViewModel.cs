@@ -379,10 +379,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
             {
                 // Ignore
             }
-
-            // Busy is removed outside a finally block, so an exception other than cancellation
-            // leaves the busy count raised.
-            this.RemoveIsBusy();
+            finally
+            {
+                // Busy is removed in a finally block, so any exception still clears the busy count.
+                this.RemoveIsBusy();
+            }
         }
 
         // Retrieves crew service details based on the provided request and cancellation token
