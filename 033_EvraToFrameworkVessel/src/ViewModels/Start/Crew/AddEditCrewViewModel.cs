@@ -341,9 +341,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 }
                 else
                 {
-                    // Add mode starts from an empty details object. The previous selections stay
-                    // as they were.
+                    // Add mode starts from an empty details object. The previous selections are
+                    // cleared so they match it.
                     CrewServiceDetails = new CrewServiceDetailResponseViewModel(NavigationContext, true);
+                    SelectedCountry = null;
+                    SelectedDepartment = null;
                 }
             }
         }
