@@ -149,6 +149,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 response = await VMService.DataService.VesselServiceCoreAPI.SaveVesselSpecificAttributesV2(_saveRequest, true, token);
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { response = null; }
             finally
             {
                 RemoveIsBusy();
