@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 var selectedResponsibilityTypes = _configDetails.First(x => x.VlkIdLookupCode == VesselSpecificAttributeType.VM_Crew_MgmtRequireAppr.GetKeyValue())
                     .AttributeDetail.AttributeIDs;
                 // Entries with a null LookUp are skipped, so they can never be preselected.
-                ResponsibilityTypesList.Where(item => item.LookUp != null && selectedResponsibilityTypes.Contains(item.LookUp.Identifier))
+                ResponsibilityTypesList.Where(item => item.LookUp != null && selectedResponsibilityTypes != null && selectedResponsibilityTypes.Contains(item.LookUp.Identifier))
                     .ToList()
                     .ForEach(item => item.IsSelected = true);
                 // Passes false so that restoring saved selections does not mark the tab dirty.
