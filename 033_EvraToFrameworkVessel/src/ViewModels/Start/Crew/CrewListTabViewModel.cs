@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 
             _temp.Items.Add(new MenuItem("Sign On", "Sign On", "SignOn", SignOnCommand, null) { DisplaySize = DisplaySize.Auto });
             _temp.Items.Add(new MenuItem("Sign Off", "Sign Off", "SignOff", SignOffCommand, null) { DisplaySize = DisplaySize.Auto });
-            _temp.Items.Add(new MenuItem("De-Activate", "De-Activate", "DeactivateRiskAssessmentGeometry", SignOffCommand, null) { DisplaySize = DisplaySize.Auto });
+            _temp.Items.Add(new MenuItem("De-Activate", "De-Activate", "DeactivateRiskAssessmentGeometry", DeactiveCrewCommand, null) { DisplaySize = DisplaySize.Auto });
 
             return _temp;
         }
@@ -480,7 +480,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 // Drops the earlier token first, so a search still in flight is cancelled before a
                 // new token is handed out.
                 ReleaseCurrentCancelationToken();
-                var _temp = GetCurrentCancellationToken();
+                var _temp = SearchCrewHistoryDetails(GetCurrentCancellationToken());
             }
         }
 
@@ -498,7 +498,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                     LastName = SearchLastName,
                     VesId = SelectedVessel.Identifier,
                     PcnNumber = string.IsNullOrWhiteSpace(SearchPcnNumber) ? string.Empty : SearchPcnNumber.Trim(),
-                    DepId = SelectedDepartment.Identifier
+                    DepId = SelectedDepartment != null ? SelectedDepartment.Identifier : null
                 };
 
             if (_request != null)
@@ -614,7 +614,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 
             // Runs after both branches; in the vessel view with no current vessel, SideListFilter
             // was never assigned in this call and is read as it stands.
-            SideListFilter.IsSideListControl = false;
+            if (SideListFilter != null)
+            {
+                SideListFilter.IsSideListControl = false;
+            }
         }
 
         /// <summary>
