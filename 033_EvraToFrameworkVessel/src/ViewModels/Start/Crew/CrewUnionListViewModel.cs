@@ -52,8 +52,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 RemoveIsBusy();
             }
 
-            // An empty or failed load returns early, so the rows shown before stay as they were.
-            if (unionList != null && unionList.Any())
+            // A failed load returns early, so the rows shown before stay as they were.
+            if (unionList != null)
             {
                 if (Items.Any())
                 {
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                     unionList
                     .Select(x => new VesselAgreementUnionAndSubscriptionViewModel(x, NavigationContext, false))
                     );
-                // Picks the first row so the list never ends up with no selection after a reload.
+                // Picks the first row, if there is one, after a reload.
                 SelectedItem = Items.FirstOrDefault();
             }
         }
