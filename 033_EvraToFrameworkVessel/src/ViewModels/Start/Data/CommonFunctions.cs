@@ -53,9 +53,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         public double CalculateApparentSpeed(int windDirection, double windSpeed, int speedOverGround)
         {
             double apparentAngle = CalculateApparentAngle(windDirection, windSpeed, speedOverGround);
-            // Law of sines. Example: direction 90, wind 10, apparent angle 45 gives 10/sin45,
-            // about 14.14. The result is undefined when the apparent angle is 0.
-            double result = (windSpeed * Math.Sin(ConvertDegreeToRadian(windDirection)) / Math.Sin(ConvertDegreeToRadian(apparentAngle)));
+            // Law of cosines. Example: direction 90, wind 10, SOG 10 gives sqrt(10² + 10²),
+            // about 14.14. Defined for every direction, including head wind and zero wind.
+            double result = Math.Sqrt(windSpeed * windSpeed + (double)speedOverGround * speedOverGround + 2 * windSpeed * speedOverGround * Math.Cos(ConvertDegreeToRadian(windDirection)));
             return result;
         }
 
