@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.ComparePerformance
             StringBuilder strBuilder = new StringBuilder();
             if (words != null && !string.IsNullOrWhiteSpace(words))
             {
-                var wordArray = words.Split(' ');
+                var wordArray = words.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < (wordArray.Length >= 2 ? 2 : wordArray.Length); i++)
                 {
                     // since only first two letters are taken, localization check is not implemented 
