@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
     {
         [DataMember]
         public string CraftId { get; set; }
+        [DataMember]
+        public int PageNumber { get; set; }
     }
 }

@@ -28,6 +28,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.DaughterCraft
             {
                 EvraTo.DataServices.Shared.PagedResponse<List<DaughterCraftMovementDetailsResponse>> response = null;
 
+                _request.PageNumber = request.PageNumber;
+
                 this.AddIsBusy();
 
                 try
@@ -56,8 +58,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.DaughterCraft
             return ScrollResult<List<DaughterCraftMovementDetailsResponseViewModel>>.EmptyResult();
         }
         /// <summary>
-        /// The request is used as given, with no reset of its page number or size; a null request
-        /// is ignored.
+        /// The request is used as given, with no reset of its page size; its page number follows the
+        /// collection's paging. A null request is ignored.
         /// </summary>
         public void RefreshCollection(DaughterCraftMovementRequest request)
         {
