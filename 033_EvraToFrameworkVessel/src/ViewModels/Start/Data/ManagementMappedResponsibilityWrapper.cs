@@ -143,6 +143,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         /// </summary>
         private void UserLookupDataOnSelectionChanged(BaseScrollItem<UserSearchResponse> selectedItem)
         {
+            string previousUserId = Entity != null ? Entity.UsrId : null;
             if (Entity != null)
             {
                 UserID = UserLookupData.SelectedItem == null || UserLookupData.SelectedItem.Entity == null ? string.Empty : UserLookupData.SelectedItem.Entity.UserId;
@@ -161,6 +162,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
                     // Clearing SelectedItem can re-enter this handler with no selection, which
                     // then passes the check.
                     UserID = null;
+                    if (Entity != null)
+                    {
+                        Entity.UsrId = previousUserId;
+                    }
                     if (UserLookupData != null)
                     {
                         UserLookupData.SelectedItem = null;
