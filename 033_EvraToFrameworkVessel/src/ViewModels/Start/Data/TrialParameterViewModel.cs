@@ -78,10 +78,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         }
 
         /// <summary>
-        /// Starts true and nothing in this class sets it false, so once loaded the value edits
-        /// below stay suppressed unless a subclass or caller changes the flag.
+        /// Starts false, so edits are tracked from the first value change. A new key re-arms load
+        /// mode, which the next ParameterValue assignment clears.
         /// </summary>
-        private bool _isFirstTimeLoad = true;
+        private bool _isFirstTimeLoad = false;
         private bool _canSendMessageOnParameterValueChanged = false;
         private string _parameterValue;
         /// <summary>
@@ -110,6 +110,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
                         }
                     }
                 }
+                _isFirstTimeLoad = false;
             }
         }
 
