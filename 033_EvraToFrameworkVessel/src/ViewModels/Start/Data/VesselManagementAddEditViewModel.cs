@@ -174,9 +174,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
             AddPropertyValidation(() => this.WelnerenManageStart, () => this.WelnerenManageStart != null && this.WelnerenManageStart != null && this.WelnerenManageEnd != null && this.WelnerenManageStart >= this.WelnerenManageEnd ? "Management start date cannot be greater than or equal to management end date." : (this.WelnerenManageStart == null ? "Management start date cannot be blank." : string.Empty));
             AddPropertyValidation(() => this.WelnerenVesselName, () => String.IsNullOrWhiteSpace(WelnerenVesselName) ? "Vessel management name cannot be blank." : string.Empty);
             AddPropertyValidation(() => this.WelnerenManageEnd, () => this.WelnerenManageStart != null && this.WelnerenManageEnd != null && this.WelnerenManageStart >= this.WelnerenManageEnd ? "Management end date cannot be less than or equal to management start date." : string.Empty);
-            // A missing limit reports blank. Only an exact 0 gives the "less than or equal"
-            // message; a negative value passes this check.
-            AddPropertyValidation(() => this.OfficeLimit, () => this.OfficeLimit != null && this.OfficeLimit != null && this.OfficeLimit == 0 ? "Office limit cannot be less than or equal to 0" : (this.OfficeLimit == null ? "Office limit cannot be blank." : string.Empty));
+            // A missing limit reports blank. Zero or a negative value gives the "less than or equal"
+            // message.
+            AddPropertyValidation(() => this.OfficeLimit, () => this.OfficeLimit != null && this.OfficeLimit != null && this.OfficeLimit <= 0 ? "Office limit cannot be less than or equal to 0" : (this.OfficeLimit == null ? "Office limit cannot be blank." : string.Empty));
             // Level 1 must be strictly above the larger of the vessel and office limits, with null
             // taken as 0. With vessel 500 and office 1000, level 1 must exceed 1000. Level 1 may
             // be blank only while level 2 is blank too.
