@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
         private string _craftId;
         private string _assignedToId;
         private bool _iscollapseVisible;
+        private CancellationTokenSource _detailsCancellation;
         #endregion
 
         #region Properties
@@ -258,8 +259,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
             try
             {
-                // Unassigned crafts can have a blank AssignedToId. In that case no call is made,
-                // data stays null and the previous VoyageReporting is kept.
+                // Unassigned crafts can have a blank AssignedToId. In that case no call is made
+                // and data stays null.
                 if (!string.IsNullOrWhiteSpace(_assignedToId))
                 {
                     data = await VMService.DataService.SSMarineAPI.GetVesselDashboartalteFenDetail(request, cancelToken);
@@ -273,11 +274,21 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
                 RemoveIsBusy();
             }
 
-            // A cancelled or skipped call leaves data null, so VoyageReporting is replaced only on
-            // a real result.
+            // A cancelled call changes nothing. Otherwise the voyage details are replaced, and a
+            // skipped call or an empty result clears them, so no other craft's data is shown.
+            if (cancelToken.IsCancellationRequested)
+            {
+                return;
+            }
+
+            VoyageDashboardExtraDetails = null;
             if (data != null)
             {
-                VoyageReporting = new VoyageReportingViewModel(data, this.NavigationContext, _assignedToId);
+                VoyageReporting = new VoyageReportingViewModel(data, this.NavigationContext, request.VesselId);
+            }
+            else
+            {
+                VoyageReporting = null;
             }
         }
 
@@ -317,7 +328,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
                 RemoveIsBusy();
             }
 
-            if (response != null && response.Any())
+            if (response != null && response.Any() && !cancelToken.IsCancellationRequested)
             {
 
                 // If several responses share the vessel id, the last one wins.
@@ -344,16 +355,27 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
             // craft is assigned to.
             VesselHeaderDetail.VesselId = _craftId;
 
-            // Unlike the other loads, this busy pair is not in a finally block, so an exception
-            // from RefreshDetail leaves the busy count raised.
+            // As in the other loads, the busy pair is closed in a finally block.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetVesselHeaderAndCurrentLocationDetailsAsync()
         {
-            CancellationToken token = GetCurrentCancellationToken();
+            // A new selection cancels the detail loads of the previous one.
+            if (_detailsCancellation != null)
+            {
+                _detailsCancellation.Cancel();
+            }
+            _detailsCancellation = CancellationTokenSource.CreateLinkedTokenSource(GetCurrentCancellationToken());
+            CancellationToken token = _detailsCancellation.Token;
 
             // The header and the voyage detail do not depend on each other, so they run in
             // parallel. The extra-info call must wait for both, because it reads VoyageReporting,
@@ -365,8 +387,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
             });
 
             // This runs after the parallel step because its request is built from VoyageReporting.
-            // If that call produced no data, VoyageReporting keeps the previous craft's value and
-            // its ids are used here.
+            // It is skipped when a newer selection or a refresh cancelled this one.
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
             await GetVoyageDashboardExtraInfoDetails(token);
         }
 
@@ -491,7 +516,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
                 RaiseFilterPropertyChange();
 
-                if (_allDaughterVessels != null && _allDaughterVessels.Any())
+                if (_allDaughterVessels != null && _allDaughterVessels.Any() && DaughterVessels != null)
                 {
                     DaughterVessels.Clear();
                     // AssignmentType is compared with case-sensitive string equality, so these
@@ -514,7 +539,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
                 RaiseFilterPropertyChange();
 
-                if (_allDaughterVessels != null && _allDaughterVessels.Any())
+                if (_allDaughterVessels != null && _allDaughterVessels.Any() && DaughterVessels != null)
                 {
                     DaughterVessels.Clear();
                     DaughterVessels.AddRange(_allDaughterVessels.Where(x => x.AssignmentType == "Workshop"));
@@ -534,7 +559,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
                 RaiseFilterPropertyChange();
 
-                if (_allDaughterVessels != null && _allDaughterVessels.Any())
+                if (_allDaughterVessels != null && _allDaughterVessels.Any() && DaughterVessels != null)
                 {
                     DaughterVessels.Clear();
                     DaughterVessels.AddRange(_allDaughterVessels.Where(x => x.AssignmentType == "Unassigned"));
@@ -566,8 +591,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
         {
             // A refresh first drops the current cancellation token, so work started under it is
             // cancelled before the new load begins. The detail loads in
-            // GetVesselHeaderAndCurrentLocationDetailsAsync take the current token without
-            // replacing it, so they are cancelled together with the list load that started them.
+            // GetVesselHeaderAndCurrentLocationDetailsAsync take a token linked to the current
+            // one, so they are cancelled together with the list load that started them.
             ReleaseCurrentCancelationToken();
             CancellationToken token = GetCurrentCancellationToken();
 
@@ -755,6 +780,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
                 _voyageDashboardExtraDetails = null;
             }
 
+
+            if (_detailsCancellation != null)
+            {
+                _detailsCancellation.Cancel();
+                _detailsCancellation.Dispose();
+                _detailsCancellation = null;
+            }
 
             _mapUnassignedCraftsCommand = null;
             _updateCraftMovementCommand = null;
