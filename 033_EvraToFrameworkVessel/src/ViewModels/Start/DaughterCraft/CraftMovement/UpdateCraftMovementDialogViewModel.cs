@@ -130,9 +130,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
                 if (Set(() => IsVesselSelected, ref _isVesselSelected, value))
                 {
                     // Setting the flag to false does nothing here. Only the flag being set to true
-                    // resets the lookup, so the other flag keeps whatever value it had.
+                    // resets the lookup and clears the other flag.
                     if (_isVesselSelected)
                     {
+                        IsWorkshopSelected = false;
                         LookupLabel = "Vessel";
 
                         // The previous selection belongs to the other assignment type, so it is
@@ -162,10 +163,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
             {
                 if (Set(() => IsWorkshopSelected, ref _isWorkshopSelected, value))
                 {
-                    // Mirrors IsVesselSelected for workshops. Setting this flag does not clear
+                    // Mirrors IsVesselSelected for workshops. Setting this flag clears
                     // IsVesselSelected.
                     if (_isWorkshopSelected)
                     {
+                        IsVesselSelected = false;
                         LookupLabel = "Workshop";
 
                         SelectedVessel = null;
