@@ -668,12 +668,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
                 //row height
                 if (index1 == 0)
                 {
-                    // Row height is set by the item index and not by the target row.
-                    worksheet.Rows[index1].SetHeight(new RowHeight(PointToPixelConverter(40), true));
+                    // Row height is set on the target row of the item.
+                    worksheet.Rows[startRowIndex + index1].SetHeight(new RowHeight(PointToPixelConverter(40), true));
                 }
                 else
                 {
-                    worksheet.Rows[index1].SetHeight(new RowHeight(PointToPixelConverter(20), true));
+                    worksheet.Rows[startRowIndex + index1].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 }
 
                 for (int index2 = 0; index2 < columns.Count; index2++)
