@@ -706,6 +706,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
             {
                 //-- pass to avoid the irregular behavior
             }
+            catch (Exception)
+            {
+                RemoveIsBusy();
+                throw;
+            }
             // When the service returns null or an empty list, or the call is cancelled, the
             // previous collections are left in place rather than cleared.
             if (oilCapacities != null && oilCapacities.Any())
@@ -755,8 +760,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
                 }
             }
 
-            // Unlike the other loaders, this has no finally, so a non-cancellation exception from
-            // the service skips RemoveIsBusy and the busy count stays raised.
+            // A non-cancellation exception from the service releases the busy count in its catch
+            // and is rethrown.
             RemoveIsBusy();
         }
 
@@ -771,6 +776,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
             catch (OperationCanceledException operationCanceled)
             {
                 //-- pass to avoid the irregular behavior
+            }
+            catch (Exception)
+            {
+                RemoveIsBusy();
+                throw;
             }
             if (vesselDimensionDetails != null)
             {
@@ -830,8 +840,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
                     CertificateLabel = "Please enter value as per " + VesselEntityDimensionInfo.CertificateName;
                 }
             }
-            // Same as GetOilCapacityDetails: a non-cancellation failure leaves the busy count
-            // raised because there is no finally.
+            // Same as GetOilCapacityDetails: a non-cancellation failure releases the busy count
+            // in its catch and is rethrown.
             RemoveIsBusy();
         }
 
@@ -971,7 +981,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
                 // without finishing its other parts.
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
-                await GetOilCapacityDetails(_selectedVessel, token);
+                if (_selectedVessel != null)
+                    await GetOilCapacityDetails(_selectedVessel, token);
             }
         }
 
