@@ -323,6 +323,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.OdsSetup
             // The old list is cleaned and replaced, not reused, so item callbacks from a previous
             // component are dropped.
             CleanUpWorkOrder();
+            IsShowSelectedWorkOrder = false;
+            _localEquipmentList?.Clear();
             List<ODSEquipmentWorkOrderResponse> response = null;
             ODSEquipmentWorkOrderRequest request = new ODSEquipmentWorkOrderRequest() { ComponentId = _componentId, VesselId = _vesselId };
             WorkOrders = new SpecialisedObservableCollection<ODSEquipmentWorkOrderResponseViewModel>();
