@@ -175,9 +175,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.OdsSetup
             VesselHeaderDetail.VesselId = vessId;
 
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            // Not in a finally, so if RefreshDetail throws the busy count is never decremented.
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetEquipmentList(CancellationToken cancelToken)
