@@ -187,7 +187,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.SewageHol
 
         protected override void Cancel(VesselSewageHoldingTankViewModel item, IDictionary<string, object> oldValues)
         {
-            // Only the dirty flag is reset; oldValues is not applied back to the row.
+            // The values from oldValues are applied back to the row before the dirty flag is reset.
+            if (item != null && oldValues != null)
+            {
+                foreach (var oldValue in oldValues)
+                {
+                    var property = item.GetType().GetProperty(oldValue.Key);
+                    if (property != null && property.CanWrite)
+                    {
+                        property.SetValue(item, oldValue.Value);
+                    }
+                }
+            }
             item?.ClearIsDirty();
         }
 
