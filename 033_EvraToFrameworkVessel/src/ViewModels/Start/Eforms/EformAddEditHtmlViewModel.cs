@@ -273,6 +273,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 
         private void CleanupWebBrowser()
         {
+            if (_webBrowser != null)
+            {
+                _webBrowser.LoadError -= browser_LoadError;
+                _webBrowser.Dispose();
+            }
             WebBrowser = null;
             _refreshAction = null;
         }
