@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 await SetLinkedWorkOrderDetails();
 
                 // The count comes from the list after loading. If nothing was returned, the list
-                // keeps whatever the previous refresh left.
+                // is empty.
                 SetCount();
             }
         }
@@ -94,17 +94,20 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 VesselHeaderDetail = new VesselHeaderDetailViewModel(NavigationContext, ID);
             }
 
-            // Any exception is swallowed. If RefreshDetail throws, RemoveIsBusy is skipped and the
-            // busy counter stays raised.
+            // Any exception is swallowed. The busy counter is always lowered once the refresh
+            // ends.
+            AddIsBusy();
             try
             {
                 VesselHeaderDetail.VesselId = _eformDetail.VesId;
-                AddIsBusy();
                 await VesselHeaderDetail.RefreshDetail();
-                RemoveIsBusy();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                RemoveIsBusy();
             }
         }
 
@@ -136,11 +139,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                     RemoveIsBusy();
                 }
 
-                // The list is replaced only when rows come back; an empty or null response leaves
-                // the previous list in place.
+                // The list is replaced on every load; an empty or null response leaves it empty.
+                LinkedWorkOrderHistoryList = new SpecialisedObservableCollection<LinkedWorkOrderDetailHistoryViewModel>(NavigationContext);
                 if (response != null && response.Any())
                 {
-                    LinkedWorkOrderHistoryList = new SpecialisedObservableCollection<LinkedWorkOrderDetailHistoryViewModel>(NavigationContext);
                     // Each row is given the form's vessel id as well as its work-order data.
                     LinkedWorkOrderHistoryList.AddRange(response.Select(wo => new LinkedWorkOrderDetailHistoryViewModel(wo, NavigationContext) { VesselId = _eformDetail.VesId }));
                 }
