@@ -335,14 +335,31 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 
             // The header load comes first because GetVesselHeaderDetail fills DisplayText, which
             // the root node title reads in LoadEformTemplates.
-            await GetVesselHeaderDetail(SelectedVessel.Identifier);
+            try
+            {
+                await GetVesselHeaderDetail(SelectedVessel.Identifier);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception e)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Failure, $"Cannot load vessel details {e.Message}");
+            }
 
             ReleaseCurrentCancelationToken();
             var token = GetCurrentCancellationToken();
 
             // Statistics and templates share one token, so a later refresh cancels both; loading
             // templates then selects the root, which swaps the token again for GetEforms.
-            await GetEformsStatisticsAsync(token);
+            try
+            {
+                await GetEformsStatisticsAsync(token);
+            }
+            catch (Exception e)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Failure, $"Cannot load Eform statistics {e.Message}");
+            }
 
             await LoadEformTemplates(token);
         }
@@ -482,8 +499,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // Only fills the name when the menu item had none, as with the item built from
             // VesselId in the vessel view.
@@ -586,7 +609,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 }
 
                 // Also hit when a reload returns nothing: _allEformTemplates keeps the previous
-                // list in that case, so the check fails only when no load has ever succeeded. The
+                // list in that case, so the check fails only when no load has succeeded since the
+                // vessel was last selected. The
                 // early return drops the busy marker here because the closing RemoveIsBusy at the
                 // end is skipped.
                 if (_allEformTemplates == null || !_allEformTemplates.Any())
@@ -896,7 +920,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Failure, "Cannot copy Eform");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         #endregion
@@ -960,7 +991,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
             catch (OperationCanceledException)
             {
             }
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Failure, "Cannot delete Eform");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         #endregion
@@ -981,8 +1019,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 {
                     if (result.HasValue && result.Value)
                     {
-                        // Modifies the selected record in place before saving, so the list shows
-                        // it unlocked even if the save fails.
+                        // Modifies the selected record in place before saving; UpdateEforms locks
+                        // it again if the save fails.
                         var historyEntity = SelectedEform.Entity;
                         historyEntity.IsLocked = false;
                         historyEntity.UnlockedBy = _user.UserDisplayName;
@@ -995,25 +1033,48 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 
         private async Task UpdateEforms(EformHistory updatedHistory)
         {
-            var response =
-                await VMService.DataService.VesselServiceCoreAPI.CreateUpdateEform(updatedHistory,
-                    GetCurrentCancellationToken());
-            // Success is judged only by RecordsAffected being above zero.
-            if (response.RecordsAffected > 0)
+            var unlocked = false;
+            try
             {
-                VMService.DialogService.AlertOnUI(MessageType.Success, "Eform successfuly unlocked");
+                var response =
+                    await VMService.DataService.VesselServiceCoreAPI.CreateUpdateEform(updatedHistory,
+                        GetCurrentCancellationToken());
+                // Success is judged only by RecordsAffected being above zero.
+                unlocked = response is not null && response.RecordsAffected > 0;
+                if (unlocked)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Success, "Eform successfuly unlocked");
 
-                // A fresh token cancels any load in progress before both reloads start.
-                ReleaseCurrentCancelationToken();
-                var token = GetCurrentCancellationToken();
-                await Task.WhenAll(
-                        GetEforms(token),
-                        GetEformsStatisticsAsync(token)
-                    );
+                    // A fresh token cancels any load in progress before both reloads start.
+                    ReleaseCurrentCancelationToken();
+                    var token = GetCurrentCancellationToken();
+                    await Task.WhenAll(
+                            GetEforms(token),
+                            GetEformsStatisticsAsync(token)
+                        );
+                }
+                else
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Failure, "Eform unlock failed");
+                }
             }
-            else
+            catch (OperationCanceledException)
             {
-                VMService.DialogService.AlertOnUI(MessageType.Failure, "Eform unlock failed");
+            }
+            catch (Exception)
+            {
+                // A failed reload after a successful save is not an unlock failure.
+                if (!unlocked)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Failure, "Eform unlock failed");
+                }
+            }
+
+            // The record was unlocked in place before the save, so it is locked again when the
+            // save did not succeed.
+            if (!unlocked)
+            {
+                updatedHistory.IsLocked = true;
             }
         }
 
@@ -1129,7 +1190,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                                     pagedData.Result.AddRange(pagedEformNext.Result);
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception e) when (e is not OperationCanceledException)
                             {
                                 // PageNumber was already incremented, so the failed page is
                                 // skipped, not retried.
@@ -1172,6 +1233,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                     }
                 }
             }
+            catch (OperationCanceledException)
+            {
+            }
             catch (Exception)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Failure, "History could not be loaded.");
@@ -1194,7 +1258,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
         {
             // GetSampleData builds a new tree, so filtering can replace child lists without
             // affecting a previous tree.
-            EformTemplateHierarchy = new List<EformTemplateHierarchy>(FilterCollection(GetSampleData(isExpandAll: true), SearchText));
+            if (_allEformTemplates is null || SelectedVessel is null)
+                return;
+
+            EformTemplateHierarchy = new List<EformTemplateHierarchy>(FilterCollection(GetSampleData(isExpandAll: true), SearchText) ?? new ObservableCollection<EformTemplateHierarchy>());
 
             if (EformTemplateHierarchy is not null &&
                 EformTemplateHierarchy.Any())
@@ -1312,8 +1379,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                     filteredCollection = new ObservableCollection<EformTemplateHierarchy>(collection);
                 }
             }
-            // Null when the input has no VESSEL node with children; Search passes this to a List
-            // constructor.
+            // Null when the input has no VESSEL node with children; Search then uses an empty
+            // collection.
             return filteredCollection;
         }
 
@@ -1329,6 +1396,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
         private void ClearSearch()
         {
             SearchText = null;
+            if (_allEformTemplates is null || SelectedVessel is null)
+                return;
+
             EformTemplateHierarchy = new List<EformTemplateHierarchy>(GetSampleData(isExpandAll: false));
 
             if (EformTemplateHierarchy is not null &&
@@ -1484,6 +1554,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
         /// </summary>
         private void CleanupEformProperties()
         {
+            _allEformTemplates = null;
             EformTemplateHierarchy = null;
             SelectedEformTemplate = null;
             SelectedEform = null;
