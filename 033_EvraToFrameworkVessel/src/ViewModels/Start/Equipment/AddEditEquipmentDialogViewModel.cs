@@ -206,10 +206,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
             MakerLookup = new MakerLookupControlViewModel(NavigationContext, OnSelectedMakerChange);
             if (this.SelectedMachinery != null && !string.IsNullOrWhiteSpace(SelectedMachinery.Maker))
             {
-                // Writes the field, not the property, so MakerLookup.SelectedItem is not updated
-                // from here and no SelectedMaker change is raised; the notice raised below is for
-                // SelectedMachinery.
-                this._selectedMaker = new BaseScrollItem<Lookup>(new Lookup() { Description = SelectedMachinery.Maker, Identifier = SelectedMachinery.PtrManufacturerId });
+                // Writes the property, so MakerLookup.SelectedItem is updated and a SelectedMaker
+                // change is raised; the notice raised below is for SelectedMachinery.
+                this.SelectedMaker = new BaseScrollItem<Lookup>(new Lookup() { Description = SelectedMachinery.Maker, Identifier = SelectedMachinery.PtrManufacturerId });
                 RaisePropertyChanged(() => SelectedMachinery);
             }
 
@@ -319,10 +318,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
 
         protected override async void Refresh(object parameter)
         {
-            // Runs before SelectedMachinery is replaced below, so the lookups are seeded from
-            // whatever machinery was selected before this refresh, not from the entity in the
-            // parameters.
-            BindLookups();
             FillAllSystemAreaList();
 
             Dictionary<string, object> parameters = parameter as Dictionary<string, object>;
@@ -343,6 +338,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
             {
                 Title = "Add Equipment";
             }
+
+            // Runs after SelectedMachinery is set, so the lookups are seeded from the entity in the
+            // parameters.
+            BindLookups();
         }
 
         public override void Cleanup()
