@@ -65,6 +65,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
         protected override async Task Refresh(VesselMachineryViewModel entity, CancellationToken token)
         {
             AddIsBusy();
+            try
+            {
             if (IsVisible && entity != null && !string.IsNullOrWhiteSpace(entity.PtrId))
             {
                 System.Collections.Generic.List<DataServices.Shared.Contracts.Vessel.VesselParticularSpecificDetail> equipmentDetail = null;
@@ -86,7 +88,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
             else
                 EquipmentDetail = new EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<VesselParticularSpecificDetailViewModel>();
 
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
