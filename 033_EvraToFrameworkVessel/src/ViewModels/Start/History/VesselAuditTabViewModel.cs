@@ -169,8 +169,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.History
                 VesselAuditLogList = new SpecialisedObservableCollection<VesselAuditLogDetailViewModel>(vesselAuditLogDetailList.Select(x => new VesselAuditLogDetailViewModel(x, NavigationContext)));
 
                 // The first entry is selected, which is taken to be the newest one if the service
-                // returns the log newest first; an empty result leaves the previous selection.
-                if (VesselAuditLogList != null && VesselAuditLogList.Any())
+                // returns the log newest first; an empty result clears the selection.
+                if (VesselAuditLogList != null)
                 {
                     VesselAuditLogSelectedItem = VesselAuditLogList.FirstOrDefault();
                 }
