@@ -172,9 +172,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Insurance
 			{
                 Entity.VesId = Parameter.Id;
             }
-            // If the save throws, RemoveIsBusy is never reached and the busy state stays set.
-            await Entity.Save();
-            RemoveIsBusy();
+            // The busy state is cleared whether or not the save throws.
+            try
+            {
+                await Entity.Save();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
