@@ -463,7 +463,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                 // The deviation is the average minus the cylinder's reading, so a positive value
                 // means the cylinder runs below the average. For example, with an average of 350
                 // and a reading of 340, 10 goes to the positive list.
-                var exhaustTemperatureDifference = (averageExtVal - item.ExhaustGasTemp).Value;
+                var exhaustTemperatureDifference = (averageExtVal - item.ExhaustGasTemp).GetValueOrDefault();
                 // A deviation of exactly zero falls into the negative list as 0. Both lists then
                 // hold 0 for that cylinder.
                 if (exhaustTemperatureDifference > 0)
@@ -496,7 +496,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             {
                 // Same sign rule as the exhaust deviation: the average minus the reading, so a
                 // cylinder below the average gives a positive value.
-                var firingPressureDifference = (AverageFiringPressure - item.FiringPressure).Value;
+                var firingPressureDifference = (AverageFiringPressure - item.FiringPressure).GetValueOrDefault();
                 if (firingPressureDifference > 0)
                 {
                     FiringPressurePositiveDifferenceList.Add(firingPressureDifference);
