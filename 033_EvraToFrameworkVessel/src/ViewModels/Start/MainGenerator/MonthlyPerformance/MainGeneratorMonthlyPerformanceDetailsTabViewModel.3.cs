@@ -40,10 +40,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             }
             catch (OperationCanceledException)
             { }
-
-            // The busy indicator is released before any navigation or property change, whether or
-            // not the call was cancelled.
-            RemoveIsBusy();
+            finally
+            {
+                // The busy indicator is released before any navigation or property change, whether or
+                // not the call was cancelled.
+                RemoveIsBusy();
+            }
             if (result != null)
             {
                 if (result.IsValid == true)
