@@ -32,8 +32,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                 {
                     // Writes the backing field and raises the notification by hand, so the
                     // SelectedGenerator setter logic does not run during load. If no generator
-                    // matches PtrId, or the list is null or empty, this is null and the next await
-                    // dereferences it.
+                    // matches PtrId, or the list is null or empty, this is null and the generator
+                    // details are not loaded.
                     _selectedGenerator = GeneratorList != null && GeneratorList.Any() ? GeneratorList.Where(x => x.VesselParticularId.Equals(SharedObject.PtrId)).FirstOrDefault() : null;
                     RaisePropertyChanged(() => SelectedGenerator);
                     IsInEditMode = true;
@@ -41,7 +41,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                     // awaited generator load lets code reached from that load tell the values
                     // being restored from edits the user makes.
                     _isFirstTimeEdit = true;
-                    await SetGeneratorDetails(_selectedGenerator.VesselParticularId);
+                    if (_selectedGenerator != null)
+                        await SetGeneratorDetails(_selectedGenerator.VesselParticularId);
                     // StartTime and EndTime are also set through their fields and announced
                     // afterwards, and this happens after the generator details are loaded, so the
                     // loaded period is the one that stays on screen.
