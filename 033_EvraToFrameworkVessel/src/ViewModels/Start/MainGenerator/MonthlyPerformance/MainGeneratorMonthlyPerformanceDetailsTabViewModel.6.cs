@@ -187,7 +187,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                         if (item.Entity != null)
                         {
                             var obj = this.SharedObject.Entity.VesPerformanceTurboChargers.Where(x => x.TurboChargerId == item.Entity.TurboChargerId).FirstOrDefault();
-                            obj = item.Entity;
+                            obj.InletValue = item.Entity.InletValue;
+                            obj.OutletValue = item.Entity.OutletValue;
+                            obj.RevolutionPerMinute = item.Entity.RevolutionPerMinute;
+                            obj.ETCExhGasInlet = item.Entity.ETCExhGasInlet;
+                            obj.ETCExhGasOutlet = item.Entity.ETCExhGasOutlet;
                         }
                     }
                 }
@@ -235,7 +239,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                         if (item.Entity != null)
                         {
                             var obj = this.SharedObject.Entity.VesPerformanceAirCoolers.Where(x => x.AirCoolerId == item.Entity.AirCoolerId).FirstOrDefault();
-                            obj = item.Entity;
+                            obj.PressureDrop = item.PressureDrop;
+                            obj.ScavAirTempOutlet = item.ScavAirTempOutlet;
+                            obj.EACInletTemp = item.EACInletTemp;
+                            obj.EACOutletTemp = item.EACOutletTemp;
                         }
                     }
                 }
