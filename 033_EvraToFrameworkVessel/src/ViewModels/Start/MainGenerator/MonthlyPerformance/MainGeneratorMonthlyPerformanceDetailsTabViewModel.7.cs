@@ -151,7 +151,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
         /// <param name="robTypeId">Type Id</param>      
         private void OnOilGradeSupplyTypesFetch(string robTypeId)
         {
-            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId))
+            // A fetch that finishes after another fuel type was picked is ignored, so it does not
+            // replace the grades of the current selection.
+            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId)
+                && SelectedFuelType != null && SelectedFuelType.PlkId == robTypeId)
             {
                 GradeTypes = _fuelGradeSupplyByFuelType[robTypeId];
 
@@ -186,13 +189,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             if (CurrentMaxOperatingLoad.HasValue && CurrentMaxOperatingLoad.Value > 0)
             {
                 // A missing start or end time counts as midnight (0 hours). A run that ends before
-                // it starts, such as 22:00 to 02:00, gives a negative duration and a negative
-                // SFOC.
+                // it starts, such as 22:00 to 02:00, is taken to cross midnight.
                 var start = (decimal)(StartTime.HasValue ? StartTime.Value.Hour : 0) +
                         ((StartTime.HasValue ? StartTime.Value.Minute : 0) / 60m);
 
                 var end = (decimal)(EndTime.HasValue ? EndTime.Value.Hour : 0) +
                         ((EndTime.HasValue ? EndTime.Value.Minute : 0) / 60m);
+
+                if (end < start)
+                {
+                    end += 24;
+                }
 
                 // SFOC is fuel times hours times one million over the max operating load. With
                 // fuel 2, start 08:00 and end 20:30 (12.5 hours) and load 500, that gives 2 * 12.5
