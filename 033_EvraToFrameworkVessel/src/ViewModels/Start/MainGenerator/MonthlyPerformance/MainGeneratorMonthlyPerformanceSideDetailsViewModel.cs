@@ -268,6 +268,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                 // default. Set only calls OnSelectedPeriodChange when the value actually changes,
                 // so re-selecting the same period fetches nothing here. History for a refresh is
                 // loaded below, once MaxDate comes from the new detail.
+                MaxDate = null;
                 SelectedPeriod = Periods.FirstOrDefault();
             }
             await GetComponentDetail(_componentRunTimeId, token);
@@ -281,6 +282,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             {
                 GetMinDate();
                 await GetComponentHistory(_componentRunTimeId, token);
+            }
+            else if (ComponentHistoryList != null)
+            {
+                ComponentHistoryList.CleanupItems();
+                ComponentHistoryList.Clear();
+                ComponentHistoryList.Cleanup();
+                ComponentHistoryList = null;
             }
             // Runs on every refresh with whatever performance date was last received. That date
             // may still be null if no message has arrived yet.
