@@ -178,8 +178,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             AddIsBusy();
 
             ClearIsDirty();
-            // The previous parameter is released before a new one is read, so a reload (including
-            // Cancel) always rebuilds from the incoming navigation data.
+            // The previous parameter is released before a new one is read, so a reload always
+            // rebuilds from the incoming navigation data.
             CleanUpPrameter();
 
             if (NavigationContext != null)
@@ -216,6 +216,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
 
                         var entityString = _navigationParameters["Entity"].ToString();
                         _parameter.Entity = JsonConvert.DeserializeObject<MainGeneratorPerformanceResponse>(entityString);
+                        _navigationParameters["SelectedRequest"] = _parameter;
                     }
                 }
                 else
@@ -239,8 +240,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                 _vesselId = _parameter.VesselPreviewEntity.Id;
                 _parentId = _parameter.ParentId;
                 // The view mode on the parameter object takes precedence over the value read from
-                // the navigation keys above.
-                IsViewMode = _parameter.IsViewMode;
+                // the navigation keys above, except for a parameter rebuilt from the stored address.
+                IsViewMode = parameter is string ? IsViewMode : _parameter.IsViewMode;
                 CleanupVesselNextPosition();
                 // Any pending load from an earlier refresh is cancelled before a new token is
                 // created for the position lookup.
@@ -617,7 +618,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             }
 
             // Cancel discards edits by reloading from the stored navigation parameters rather than
-            // reverting fields one by one.
+            // reverting fields one by one. The current parameter is held in those parameters, so
+            // it is detached without cleanup and read back by the reload.
+            _parameter = null;
             var task = RefreshAsync(_navigationParameters);
         }
 
