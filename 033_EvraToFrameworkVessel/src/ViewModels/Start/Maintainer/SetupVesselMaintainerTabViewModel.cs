@@ -180,9 +180,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Maintainer
                                     // null.
                                     data.RENTEVIAEquipmentDetailID = response.Result.Where(x => x.EquipmentTypeID == data.EquipmentTypeID).Select(x => x.RENTEVIAEquipmentDetailID).FirstOrDefault();
                                 }
-                                // Image uploads start without being awaited, so the success alert
-                                // and reload below run before the uploads finish.
-                                var task = SaveRenteviaEquipmentImage();
+                                // Image uploads are awaited, so the success alert and reload below
+                                // run only after the uploads finish.
+                                await SaveRenteviaEquipmentImage();
                             }
                             VMService.DialogService.AlertOnUI(MessageType.Info, "Maintainer details saved successfully");
                             
