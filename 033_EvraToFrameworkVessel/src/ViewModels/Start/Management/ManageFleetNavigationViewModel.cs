@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             // The office name is fetched from the service only when a management record id exists
             // and no name is set yet. Otherwise the name comes from the company passed in, if that
             // company has an id.
-            if (!string.IsNullOrWhiteSpace(_welnerenId) && TechnicalOffice == null)
+            if (!string.IsNullOrWhiteSpace(_welnerenId) && (TechnicalOffice == null || !IsTechnicalOfficeExists))
             {
                 AddIsBusy();
 
@@ -566,10 +566,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             List<VesselManageFleetDetail> requestList = new List<VesselManageFleetDetail>();
 
             // Final-save mode sends copies of the mapped fleets to the caller's callback and makes
-            // no service call. If the mapped list is empty, the callback is not invoked.
+            // no service call. If the mapped list is empty, the callback receives an empty list.
             if (_isFinalSave)
             {
-                if (MappedFleetList != null && MappedFleetList.Any())
+                if (MappedFleetList != null)
                 {
                     foreach (var item in MappedFleetList)
                     {
@@ -636,6 +636,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
                 catch (OperationCanceledException)
                 {
                     //No-Results
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Normal, ex.Message);
                 }
                 finally
                 {
