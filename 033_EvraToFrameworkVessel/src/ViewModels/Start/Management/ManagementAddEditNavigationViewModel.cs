@@ -181,13 +181,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             // when it is passed into the new SharedObject below. Task.WhenAll over a single task
             // behaves the same as awaiting that task directly.
             await Task.WhenAll(GetOfficeLimitValue());
-            // A fresh empty detail is created only when the setup carries no existing management
-            // detail. OfficeLimit is handed over so the authorisation checks use the loaded cost
+            // The shared object starts from a fresh empty detail, also when the setup carries a
+            // management detail (a different type that holds no detail fields), so it is always
+            // assigned. OfficeLimit is handed over so the authorisation checks use the loaded cost
             // limit.
-            if (VesselManagementContractSetup == null || VesselManagementContractSetup.Entity == null || VesselManagementContractSetup.Entity.VesselManagementDetail == null)
-            {
-                SharedObject = new VesselManagementAddEditViewModel(new VesselManagementDetail(), NavigationContext, OfficeLimit);
-            }
+            SharedObject = new VesselManagementAddEditViewModel(new VesselManagementDetail(), NavigationContext, OfficeLimit);
 
             // The tabs receive SharedObject, the contract setup and CopyOwnerDetail in their
             // constructors, so they must be built only after all three loads above have finished.
@@ -322,12 +320,20 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
         }
 
         /// <summary>
-        /// The returned task is not awaited. Busy state and closing are driven by
-        /// SaveManagementDetail and the SaveExecuted handler.
+        /// The returned task is awaited here so any error is reported. Busy state and closing are
+        /// driven by SaveManagementDetail and the SaveExecuted handler.
         /// </summary>
-        private void SaveMamagementDetails()
+        private async void SaveMamagementDetails()
         {
-            var isSaved = SaveManagementDetail();
+            try
+            {
+                await SaveManagementDetail();
+            }
+            catch (Exception ex)
+            {
+                RemoveIsBusy();
+                VMService.DialogService.AlertOnUI(MessageType.Information, "Management details could not be saved. " + ex.Message);
+            }
         }
 
         /// <summary>
