@@ -359,9 +359,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
 
                 if (vesselManagementContractSetup.Entity.ManagementCompany != null)
                 {
-                    // CompanyDetails is read here, and nothing in this class assigns it before
-                    // this branch, so this path depends on it already being set; the else branch
-                    // is the only place here that creates all three child view-models.
+                    // CompanyDetails is created here before it is read below. The setup's management
+                    // company carries no company fields, so the company view-model starts empty.
+                    CompanyDetails = new VessaccompDetailsViewModel(NavigationContext);
                     CompanyEntityDetails = new CompanyDetailsViewModel(CompanyDetails.Entity.Company, NavigationContext);
 
                     // Only the first currency of an existing company is edited; any others are
