@@ -278,14 +278,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             // call the parent vm methods to ensure the users know this view is in the process of doing some work
             this.AddIsBusy();
 
-            // cancel any previous pending cancelation request
-            this.ReleaseCurrentCancelationToken();
+            // cancel any previous pending load and get a new cancelation token
+            CancellationToken token = this.CreateCurrentCancelationToken();
 
-            // get the cancelation token
-            CancellationToken token = this.GetCurrentCancellationToken();
-
-            // This stays null when the id is blank, when the request is cancelled, or when nothing
-            // is found. In each case a blank detail view model is built below.
+            // This stays null when the id is blank or when nothing is found. In each case a blank
+            // detail view model is built below. A cancelled load stores nothing.
             VesselManagementDetail selectedManagementDetail = null;
 
             // Only cancellation is swallowed here. Any other failure propagates out of the async
@@ -296,12 +293,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
                 if (!string.IsNullOrWhiteSpace(this._selectedVesselManagementId))
                     selectedManagementDetail = await this.VMService.DataService.VesselServiceCoreAPI.GetVesselManagementDetailById(this._selectedVesselManagementId, token);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 // This runs whatever the outcome, so the busy counter added above stays balanced.
                 this.RemoveIsBusy();
             }
+
+            // A load superseded by a later selection stores nothing, even when its response
+            // arrived before the cancel.
+            if (token.IsCancellationRequested)
+                return;
 
             //Order descendingly by fromdate
             this.SortMappedFleets(selectedManagementDetail);
@@ -416,8 +418,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
         {
             // Get the selected vessel management details
             await this.GetSelectedVesselManagementDetails();
-            // select the first detail
-            SelectFirstDetail();
+            // select the first detail ( only when this load produced a detail )
+            if (this._selectedVesselManagementDetail != null)
+                SelectFirstDetail();
         }
 
         /// <summary>
