@@ -677,6 +677,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance
         public override async Task RefreshAsync(object parameter)
         {
             AddIsBusy();
+            try
+            {
             // Dirty flags and the earlier parameter are cleared before loading, so a reload
             // through Cancel starts from a clean state.
             ClearIsDirty();
@@ -760,9 +762,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance
                     SetURLImplementation();
                 }
             }
-            // Busy is removed even when no usable parameter arrives. An exception thrown above
-            // would skip this.
-            RemoveIsBusy();
+            }
+            finally
+            {
+                // Busy is removed even when no usable parameter arrives or an exception is thrown
+                // above.
+                RemoveIsBusy();
+            }
             RaiseCommandChanges();
         }
 
