@@ -541,6 +541,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
             // Both lines run after a normal finish and after a cancellation, so the busy counter
             // taken by AddIsBusy is always released. SetTrialGraphDetails does nothing while
             // TrialGraphDetailsList is null.
@@ -908,6 +909,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
             RemoveIsBusy();
         }
 
