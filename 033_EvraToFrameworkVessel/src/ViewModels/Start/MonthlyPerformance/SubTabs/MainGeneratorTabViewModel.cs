@@ -605,8 +605,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
             {
                 // Same sign rule as firing pressure. Generator 1 sample temperatures 430, 450,
                 // 460, 440 and 440 average 2220 / 5 = 444, giving deviations 14, -6, -16, 4 and 4.
-                // A null ExhaustGasTemp throws at .Value.
-                decimal _exhaustTempDifference = (_averageExhaustTemperature - cylinderEntity.ExhaustGasTemp).Value;
+                // A null ExhaustGasTemp gives a deviation of zero.
+                decimal _exhaustTempDifference = (_averageExhaustTemperature - cylinderEntity.ExhaustGasTemp).GetValueOrDefault();
 
                 if (_exhaustTempDifference > decimal.Zero)
                 {
@@ -635,8 +635,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
                 // Deviation is average minus reading, so a positive value means the cylinder is
                 // below average. With generator 1 sample data the average is 494 / 5 = 98.8,
                 // giving 0.8, -4.2, -1.2, 2.8 and 1.8. A null FiringPressure makes the difference
-                // null, and .Value then throws InvalidOperationException.
-                decimal _firingPressureDifference = (AverageFiringPressure - cylinderEntity.FiringPressure).Value;
+                // null, which is then taken as zero.
+                decimal _firingPressureDifference = (AverageFiringPressure - cylinderEntity.FiringPressure).GetValueOrDefault();
 
                 // Each cylinder adds exactly one entry to both lists, with zero in the list that
                 // does not apply. Both lists therefore stay index-aligned with CylinderList, with
@@ -659,15 +659,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
             decimal maxValue = FiringPressurePositiveDifferenceList.Max();
 
             // Math.Round on decimal rounds half to even by default, so 2.5 becomes 2. With the
-            // sample data, -4.2 rounds to -4 and 2.8 rounds to 3, and neither is adjusted below.
+            // sample data, -4.2 rounds to -4 and is lowered below, while 2.8 rounds to 3 and is kept.
             PressureAxisMinValue = Math.Round(minValue);
 
-            // The buffer of 1 is added only when rounding went below the value. For example, a max
-            // of 2.3 rounds to 2, which is below 2.3, so the axis max becomes 3. A min of -4.2
-            // rounds to -4, which is not below -4.2, so it stays -4.
-            if (PressureAxisMinValue < minValue)
+            // The buffer of 1 is applied only when rounding moved the bound inside the value. For
+            // example, a max of 2.3 rounds to 2, which is below 2.3, so the axis max becomes 3. A
+            // min of -4.2 rounds to -4, which is above -4.2, so it becomes -5.
+            if (PressureAxisMinValue > minValue)
             {
-                PressureAxisMinValue += buffer;
+                PressureAxisMinValue -= buffer;
             }
 
             PressureAxisMaxValue = Math.Round(maxValue);
