@@ -136,8 +136,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
             // Holds the distinct load percentages in order of first appearance; a fifth distinct
             // percentage would overflow this array and throw.
             int?[] loadPointsPercentage = new int?[4];
-            // A null LoadPercentage is treated as 0 here, so it takes a slot of its own but, being
-            // compared against 0 later, matches no stored detail.
+            // A null LoadPercentage is treated as 0 here, and is treated as 0 again when details are
+            // matched to their slot below.
             var loadPointPercentageList = _loadPointList != null && _loadPointList.Any() ? _loadPointList.Select(x => x.LoadPercentage ?? 0).Distinct() : null;
 
             int i = 0;
@@ -166,21 +166,21 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
 
                 // Details are grouped by matching percentage, so with saved percentages 50, 75 and
                 // 100 the points 1 to 3 get their rows and point 4 is empty.
-                if (_loadPointList != null && _loadPointList.Any(x => x.LoadPercentage == loadPointsPercentage[count - 1]))
+                if (_loadPointList != null && _loadPointList.Any(x => (x.LoadPercentage ?? 0) == loadPointsPercentage[count - 1]))
                 {
-                    loadPointDetail.AddRange(_loadPointList.Where(x => x.LoadPercentage == loadPointsPercentage[count - 1]).ToList());
+                    loadPointDetail.AddRange(_loadPointList.Where(x => (x.LoadPercentage ?? 0) == loadPointsPercentage[count - 1]).ToList());
                 }
 
                 // Rated revolutions are floored, so "104.8" becomes 104; unparsable text leaves 0.
-                // Entity is read without a null check here, unlike in the constructor.
+                // A missing entity leaves 0, as in the constructor.
                 decimal PMeMCR = 0;
-                if (decimal.TryParse(Entity.MCRevolutionsPerMin, out PMeMCR))
+                if (decimal.TryParse(Entity?.MCRevolutionsPerMin, out PMeMCR))
                 {
                     PMeMCR = decimal.Floor(PMeMCR);
                 }
 
 
-                var loadPointViewModel = new MainEngineDetailsLoadPointViewModel(NavigationContext, loadPointDetail, turboChargers, airCoolers, Entity.VesselParticularId, PMeMCR,
+                var loadPointViewModel = new MainEngineDetailsLoadPointViewModel(NavigationContext, loadPointDetail, turboChargers, airCoolers, Entity != null ? Entity.VesselParticularId : default, PMeMCR,
                                                                 IsRunSelectionChangedAction, ConvertStringToInt(NumberOfCylinders), IsViewMode)
                 {
                     IsLoadPointApplicable = loadPointDetail != null && loadPointDetail.Any(),
