@@ -110,8 +110,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
         {
             foreach (var engineItem in Items)
             {
-                // Exact type match: subclasses of EngineDetailSubTabViewModel are not saved here.
-                if (engineItem.GetType() == typeof(EngineDetailSubTabViewModel))
+                // Type check includes subclasses of EngineDetailSubTabViewModel.
+                if (engineItem is EngineDetailSubTabViewModel)
                 {
                     var subTab = (EngineDetailSubTabViewModel)engineItem;
                     subTab.SetSave();
@@ -121,15 +121,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
 
         private void RaiseValuesChanged()
         {
-            // The tab is valid when there are no sub-tabs or none is invalid.
-            IsTabValid = Items == null || !Items.Any() || !Items.Any(x => !x.IsTabValid);
-
-            // The engine-details flag is copied after the aggregate above, so this change does not
-            // reach IsTabValid until the next call.
+            // The engine-details flag is copied before the aggregate below, so this change
+            // reaches IsTabValid in the same call.
             if (EngineDetail is not null && EngineDetail.IsValidated)
             {
                 EngineDetail.IsTabValid = EngineDetail.IsValid;
             }
+
+            // The tab is valid when there are no sub-tabs or none is invalid.
+            IsTabValid = Items == null || !Items.Any() || !Items.Any(x => !x.IsTabValid);
 
             AddIsDirty();
 
