@@ -95,8 +95,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.Report
                     var engineParameterValueList = _vesselLoadPointsDetailList.Select(x => x.EngineParameterDetails).ToList();
                     // Row layout comes from the first load point's parameter list only, in its
                     // sort order; parameters present only in later load points get no row. An
-                    // empty load-point list makes FirstOrDefault return null here.
-                    var rangeParameterDetails = engineParameterValueList.FirstOrDefault().OrderBy(x => x.EngineParameterSortOrder).ToList();
+                    // empty load-point list gives no rows.
+                    var rangeParameterDetails = (engineParameterValueList.FirstOrDefault() ?? Enumerable.Empty<VesselPerformanceEngineParameterDetail>()).OrderBy(x => x.EngineParameterSortOrder).ToList();
 
                     // One entry per parameter id decides the branch below; the first entry's
                     // ParameterCount chooses single or multi-row handling.
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.Report
                         engineParameterValueInList.Add(filteredList);
                     }
 
-                    var rangeParameterDetails = engineParameterValueInList.FirstOrDefault();
+                    var rangeParameterDetails = engineParameterValueInList.FirstOrDefault() ?? new List<VesselPerformanceEngineParameterDetail>();
 
                     var DistinctList = rangeParameterDetails.GroupBy(x => x.EngineParameterId).Select(y => y.First()).ToList();
 
