@@ -133,10 +133,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.Report
                         // is set.
                         if (whereList != null)
                         {
-                            // Matches the row entry to the column by load point id; a null entry
-                            // from the step above would throw here when its properties are read.
+                            // Matches the row entry to the column by load point id; null entries
+                            // from the step above are skipped.
                             var lookUpValue = (from x in whereList
-                                               where x.SeaConditionLoadPointId == column.Identifier
+                                               where x != null && x.SeaConditionLoadPointId == column.Identifier
                                                select x.SeaConditionLookupValue).FirstOrDefault();
 
                             // A lookup value, when present and not blank, takes precedence over
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.Report
                                 // When no detail matches this column, Value becomes null and
                                 // CheckIsDecimal leaves IsDecimal unchanged.
                                 column.Value = (from x in whereList
-                                                where x.SeaConditionLoadPointId == column.Identifier
+                                                where x != null && x.SeaConditionLoadPointId == column.Identifier
                                                 select x.SeaConditionValue).FirstOrDefault();
                                 column.CheckIsDecimal();
                             }
