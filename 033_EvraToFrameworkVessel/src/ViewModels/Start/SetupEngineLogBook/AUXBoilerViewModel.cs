@@ -831,10 +831,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 {
                     // the task was canceled
                 }
+                catch (Exception)
+                {
+                    // the search failed; no components are offered for mapping
+                }
 
-                // When the search returns nothing, or is cancelled, both component lists stay as
-                // the empty collections created above. The step will not query again on a later
-                // visit because the lists are no longer null.
+                // When the search returns nothing, fails or is cancelled, both component lists are
+                // reset to null below, so the step queries again on a later visit.
                 if (componentsResponseList != null && componentsResponseList.Any())
                 {
                     // The single search result is split into the aux list and the thermal list by
@@ -888,6 +891,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             }
                         }
                     }
+                }
+                else
+                {
+                    this.AuxBoilerComponentList = null;
+                    this.ThermalBoilerComponentList = null;
                 }
 
                 if (this._isBusyRaised != null)
