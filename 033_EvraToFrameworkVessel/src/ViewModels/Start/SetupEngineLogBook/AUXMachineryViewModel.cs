@@ -888,7 +888,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     _isBusyRaised.Invoke(true);
                 }
 
-                // Only cancellation is caught here. In that case componentsResponseList stays
+                // Cancellation and service errors are caught here. In that case componentsResponseList stays
                 // null, the lists keep their current values, and the busy flag is still cleared
                 // below.
                 try
@@ -903,6 +903,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
                 catch (OperationCanceledException)
+                {
+
+                }
+                catch (Exception)
                 {
 
                 }
