@@ -466,6 +466,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 {
 
                 }
+                catch (Exception)
+                {
+                    // A failed search leaves the list null, so the next visit tries again.
+                }
 
                 // One search by the engine system area feeds every picker below. Each list is a
                 // filter of the same response by SystemAreaId, so a component appears in a list
