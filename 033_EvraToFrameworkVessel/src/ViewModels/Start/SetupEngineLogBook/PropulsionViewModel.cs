@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         thrusterComponentsResponseList = resultThruster.Result;
                     }
                 }
-                catch (OperationCanceledException)
+                catch (Exception)
                 {
                     
                 }
