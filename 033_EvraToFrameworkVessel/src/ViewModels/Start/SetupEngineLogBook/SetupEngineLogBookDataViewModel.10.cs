@@ -19,7 +19,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
             if (_entityCollection != null)
             {
-                _entityCollection.Clear();
                 _entityCollection = null;
             }
 
