@@ -174,10 +174,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         // can stay above the count.
                         if (motorPropulsionViewModel.MainEngineCount > existingCollection.Count)
                         {
-                            // The bound is read again on every pass while the list grows, so this
-                            // loop adds only about half of the missing rows. For example, going
-                            // from 1 row to 4 engines adds 2 rows, not 3.
-                            for (int i = 0; i < (motorPropulsionViewModel.MainEngineCount - existingCollection.Count); i++)
+                            // Rows are added from the current end of the list up to the engine
+                            // count. For example, going from 1 row to 4 engines adds 3 rows.
+                            for (int i = existingCollection.Count; i < motorPropulsionViewModel.MainEngineCount; i++)
                             {
                                 EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                 newData.EngineLogBookSetupId = setupValue;
@@ -195,6 +194,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 existingCollection[i].IsDeleted = true;
                             }
+                        }
+
+                        for (int i = 0; i < motorPropulsionViewModel.MainEngineCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
                         }
 
                         bool isDataChanged = false;
@@ -298,14 +302,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             #region CylinderDetailMapping
                             //Engine - Cylinder Detail
                             {
-                                // Cylinder detail rows are looked up by key only, not by engine,
-                                // so every engine in turn works on the same shared set of rows.
+                                // Cylinder detail rows are looked up by key and by the engine's
+                                // LabelCount, so each engine works on its own set of rows.
                                 string internalSetupValue = EngineLogBookSetup.Cylinder.GetKeyValue();
-                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).ToList();
+                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).ToList();
 
                                 // A zero cylinder count for this engine flags every cylinder row
-                                // deleted, including rows that earlier engines wrote on this same
-                                // call.
+                                // of this engine deleted.
                                 if (!(motorPropulsionViewModel.MotorPropulsionMainEngineList[i].CylinderCount > 0))
                                 {
                                     if (existingData != null && existingData.Any())
@@ -328,6 +331,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                         EngineLogBookVesselSetupViewModel existingItem = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         existingItem.EngineLogBookSetupId = internalSetupValue;
                                         existingItem.VesselId = _vesselId;
+                                        existingItem.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         existingItem.IsDeleted = false;
                                         existingData.Add(existingItem);
                                     }
@@ -335,11 +339,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                                 if (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].CylinderCount > existingData.Count)
                                 {
-                                    for (int j = 0; j < (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].CylinderCount - existingData.Count); j++)
+                                    for (int j = existingData.Count; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].CylinderCount; j++)
                                     {
                                         EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         newData.EngineLogBookSetupId = internalSetupValue;
                                         newData.VesselId = _vesselId;
+                                        newData.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         newData.IsDeleted = false;
                                         existingData.Add(newData);
                                     }
@@ -388,7 +393,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                 // loop.
                                 if (isDataChanged)
                                 {
-                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).
+                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).
                                                                                                          ToList();
                                     for (int k = 0; k < oldCollection.Count(); k++)
                                     {
@@ -471,11 +476,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             #region TurboChargersMapping
                             //Engine - TurboChargers
                             {
-                                // Turbocharger detail rows are keyed only by the turbocharger
-                                // setup value, so they are shared across engines in the same way
-                                // the cylinder rows are.
+                                // Turbocharger detail rows are keyed by the turbocharger setup
+                                // value and the engine's LabelCount, so each engine keeps its own
+                                // rows in the same way as the cylinder rows.
                                 string internalSetupValue = EngineLogBookSetup.TurboChargers.GetKeyValue();
-                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).ToList();
+                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).ToList();
 
                                 if (!(motorPropulsionViewModel.MotorPropulsionMainEngineList[i].TurboChargersCount > 0))
                                 {
@@ -497,6 +502,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                         EngineLogBookVesselSetupViewModel existingItem = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         existingItem.EngineLogBookSetupId = internalSetupValue;
                                         existingItem.VesselId = _vesselId;
+                                        existingItem.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         existingItem.IsDeleted = false;
                                         existingData.Add(existingItem);
                                     }
@@ -509,6 +515,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                         EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         newData.EngineLogBookSetupId = internalSetupValue;
                                         newData.VesselId = _vesselId;
+                                        newData.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         newData.IsDeleted = false;
                                         existingData.Add(newData);
                                     }
@@ -549,7 +556,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                                 if (isDataChanged)
                                 {
-                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).
+                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).
                                                                                                          ToList();
                                     for (int k = 0; k < oldCollection.Count(); k++)
                                     {
@@ -633,7 +640,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             //Engine - AirCoolers
                             {
                                 string internalSetupValue = EngineLogBookSetup.AirCoolers.GetKeyValue();
-                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).ToList();
+                                List<EngineLogBookVesselSetupViewModel> existingData = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).ToList();
 
                                 if (!(motorPropulsionViewModel.MotorPropulsionMainEngineList[i].AirCoolersCount > 0))
                                 {
@@ -655,6 +662,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                         EngineLogBookVesselSetupViewModel existingItem = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         existingItem.EngineLogBookSetupId = internalSetupValue;
                                         existingItem.VesselId = _vesselId;
+                                        existingItem.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         existingItem.IsDeleted = false;
                                         existingData.Add(existingItem);
                                     }
@@ -667,6 +675,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                         EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         newData.EngineLogBookSetupId = internalSetupValue;
                                         newData.VesselId = _vesselId;
+                                        newData.SequenceNumber = motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount;
                                         newData.IsDeleted = false;
                                         existingData.Add(newData);
                                     }
@@ -707,7 +716,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                                 if (isDataChanged)
                                 {
-                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue).
+                                    List<EngineLogBookVesselSetupViewModel> oldCollection = this._entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == motorPropulsionViewModel.MotorPropulsionMainEngineList[i].LabelCount).
                                                                                                          ToList();
                                     for (int k = 0; k < oldCollection.Count(); k++)
                                     {
@@ -911,6 +920,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.IsDeleted = false;
                         }
 
+                        existingData.IsDeleted = false;
+
                         if (existingData.SetupAnswer != _selectedPropulsionViewModel.GearBoxCount.ToString())
                         {
                             existingData.SetupAnswer = _selectedPropulsionViewModel.GearBoxCount.ToString();
@@ -948,6 +959,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.SequenceNumber = 0;
                             existingData.IsDeleted = false;
                         }
+
+                        existingData.IsDeleted = false;
 
                         string compareValue = _selectedPropulsionViewModel.IsFlowMeterAvailable ? "Y" : "N";
 
@@ -1139,7 +1152,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                     if (_selectedPropulsionViewModel.PropellerCount > existingCollection.Count)
                     {
-                        for (int i = 0; i < (_selectedPropulsionViewModel.PropellerCount - existingCollection.Count); i++)
+                        for (int i = existingCollection.Count; i < _selectedPropulsionViewModel.PropellerCount; i++)
                         {
                             EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                             newData.EngineLogBookSetupId = setupValue;
@@ -1319,6 +1332,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.IsDeleted = false;
                         }
 
+                        existingData.IsDeleted = false;
+
                         if (existingData.SetupAnswer != _selectedPropulsionViewModel.TorsionMeterCount.ToString())
                         {
                             existingData.SetupAnswer = _selectedPropulsionViewModel.TorsionMeterCount.ToString();
@@ -1387,6 +1402,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.IsDeleted = false;
                         }
 
+                        existingData.IsDeleted = false;
+
                         if (existingData.SetupAnswer != _selectedPropulsionViewModel.ThrusterCount.ToString())
                         {
                             existingData.SetupAnswer = _selectedPropulsionViewModel.ThrusterCount.ToString();
@@ -1433,7 +1450,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                         if (_selectedPropulsionViewModel.ThrusterCount > existingCollection.Count)
                         {
-                            for (int i = 0; i < (_selectedPropulsionViewModel.ThrusterCount - existingCollection.Count); i++)
+                            for (int i = existingCollection.Count; i < _selectedPropulsionViewModel.ThrusterCount; i++)
                             {
                                 EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                 newData.EngineLogBookSetupId = setupValue;
