@@ -91,6 +91,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    noOfDieselGeneratorsField.IsDeleted = false;
                     // Counts are stored as strings, so 3 becomes "3". A change is detected by
                     // string comparison.
                     if (noOfDieselGeneratorsField.SetupAnswer != _generatorCount.ToString())
@@ -151,12 +152,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         dieselGeneratorCylinderMakeModelNameField.Add(generatorSetup);
                     }
                 }
-                // Tops the list up to the generator count. The loop bound is re-evaluated after
-                // each Add, because Count grows as rows are appended.
+                // Tops the list up to the generator count. The loop starts at the current row
+                // count, so each Add fills the next missing index.
                 if (_generatorCount > dieselGeneratorCylinderMakeModelNameField.Count)
                 {
-                    for (int count = 0;
-                        count < _generatorCount - dieselGeneratorCylinderMakeModelNameField.Count;
+                    for (int count = dieselGeneratorCylinderMakeModelNameField.Count;
+                        count < _generatorCount;
                         count++)
                     {
                         EngineLogBookVesselSetupViewModel generatorSetup =
@@ -179,6 +180,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         count--)
                     {
                         dieselGeneratorCylinderMakeModelNameField[count].IsDeleted = true;
+                    }
+                }
+                if (_isDieselGeneratorAvailable)
+                {
+                    for (int count = 0; count < _generatorCount; count++)
+                    {
+                        dieselGeneratorCylinderMakeModelNameField[count].IsDeleted = false;
                     }
                 }
 
@@ -349,9 +357,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         if (_generatorList[count].CylinderDetail.CylinderCount >
                             cylinderComponentCollection.Count)
                         {
-                            for (int cylinderCount = 0;
-                                cylinderCount < _generatorList[count].CylinderDetail.CylinderCount -
-                                cylinderComponentCollection.Count;
+                            for (int cylinderCount = cylinderComponentCollection.Count;
+                                cylinderCount < _generatorList[count].CylinderDetail.CylinderCount;
                                 cylinderCount++)
                             {
                                 EngineLogBookVesselSetupViewModel generatorSetup =
@@ -1056,8 +1063,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 // zero and nothing is added.
                 if (_turboAlternatorCount >= turboAlternatorMakeModelNameField.Count)
                 {
-                    for (int count = 0;
-                        count < _turboAlternatorCount - turboAlternatorMakeModelNameField.Count;
+                    for (int count = turboAlternatorMakeModelNameField.Count;
+                        count < _turboAlternatorCount;
                         count++)
                     {
                         EngineLogBookVesselSetupViewModel turboAlternatorSetup =
@@ -1327,6 +1334,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    generatorFlowMeterAvailabilityField.IsDeleted = false;
                     // This branch only runs when the flag is true, so the value here is always
                     // "Y".
                     string genFlowMeterAvailValue = _isGeneratorFlowMeterAvailable ? "Y" : "N";
