@@ -93,6 +93,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         componentSetup.IsDeleted = false;
                     }
 
+                    componentSetup.IsDeleted = false;
                     // Counts are stored as their decimal text, so a count of 2 is saved as "2".
                     if (componentSetup.SetupAnswer != _auxiliaryBoilersCount.ToString())
                     {
@@ -146,6 +147,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         setup.VesselId = _vesselId;
                         setup.IsDeleted = false;
                         existingSetups.Add(setup);
+                    }
+                }
+                if (_isBoilerOnboard)
+                {
+                    for (int i = 0; i < Math.Min(_auxiliaryBoilersCount, existingSetups.Count); i++)
+                    {
+                        existingSetups[i].IsDeleted = false;
                     }
                 }
                 // The row list grows to match the count. For example, with 2 rows and a count of
@@ -275,6 +283,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         componentSetup.IsDeleted = false;
                     }
 
+                    componentSetup.IsDeleted = false;
                     // The common-meter flag is only consulted here, inside the branch where meters
                     // are available.
                     string auxBoilerCommonFlowMeterStatus = _isBoilerCommonFlowMeterAvailable ? "Y" : "N";
@@ -321,6 +330,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         componentSetup.IsDeleted = false;
                     }
 
+                    componentSetup.IsDeleted = false;
                     if (componentSetup.SetupAnswer != _boilerFlowMeterCount.ToString())
                     {
                         componentSetup.SetupAnswer = _boilerFlowMeterCount.ToString();
@@ -395,6 +405,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         componentSetup.IsDeleted = false;
                     }
 
+                    componentSetup.IsDeleted = false;
                     if (componentSetup.SetupAnswer != _thermalBoilerCount.ToString())
                     {
                         componentSetup.SetupAnswer = _thermalBoilerCount.ToString();
@@ -601,6 +612,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.IsDeleted = false;
                         }
 
+                        componentSetup.IsDeleted = false;
                         // Geared status is stored as "Y" or "N". The crane count below is written
                         // whether or not the vessel is geared.
                         string vesselGearedStatus = _isVesselGeared ? "Y" : "N";
@@ -632,6 +644,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.IsDeleted = false;
                         }
 
+                        componentSetup.IsDeleted = false;
                         if (componentSetup.SetupAnswer != _cranesCount.ToString())
                         {
                             componentSetup.SetupAnswer = _cranesCount.ToString();
