@@ -103,8 +103,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                     // The count is stored as its string form, for example 2 becomes "2". Comparing
                     // strings avoids a rewrite when the value is unchanged.
-                    if (eventListItemExists.SetupAnswer != _fwgPlantCount.ToString())
+                    if (eventListItemExists.IsDeleted || eventListItemExists.SetupAnswer != _fwgPlantCount.ToString())
                     {
+                        eventListItemExists.IsDeleted = false;
                         eventListItemExists.SetupAnswer = _fwgPlantCount.ToString();
 
                         var dataToRemove = _entityCollection.Where(x => x.EngineLogBookSetupId == lookupValue).FirstOrDefault();
@@ -155,13 +156,22 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                // The rows are resized to match the count. Extra units get new rows appended.
+                // The rows are resized to match the count. Extra units first reuse rows flagged
+                // deleted earlier, then get new rows appended.
                 // Surplus rows are flagged deleted from the end back, so the first rows keep their
                 // position. Example: 4 rows and a count of 2 flag indexes 3 and 2.
-                if (_fwgPlantCount > eventListItemExistsMulti.Count)
+                if (_fwgPlantCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _fwgPlantCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _fwgPlantCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            if (_isFWGFitted)
+                            {
+                                eventListItemExistsMulti[i].IsDeleted = false;
+                            }
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -407,10 +417,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_roPlantCount > eventListItemExistsMulti.Count)
+                if (_roPlantCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _roPlantCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _roPlantCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            if (_isROFitted)
+                            {
+                                eventListItemExistsMulti[i].IsDeleted = false;
+                            }
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -610,10 +628,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_fuelPurifiersCount > eventListItemExistsMulti.Count)
+                if (_fuelPurifiersCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _fuelPurifiersCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _fuelPurifiersCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -729,10 +752,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_lubOilPurifiersCount > eventListItemExistsMulti.Count)
+                if (_lubOilPurifiersCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _lubOilPurifiersCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _lubOilPurifiersCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -843,10 +871,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_dieselOilPurifiersCount > eventListItemExistsMulti.Count)
+                if (_dieselOilPurifiersCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _dieselOilPurifiersCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _dieselOilPurifiersCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -999,10 +1032,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_mainCompressorCount > eventListItemExistsMulti.Count)
+                if (_mainCompressorCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _mainCompressorCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _mainCompressorCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -1160,10 +1198,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_refCompressorCount > eventListItemExistsMulti.Count)
+                if (_refCompressorCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _refCompressorCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _refCompressorCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -1324,10 +1367,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_refCompartmentCount > eventListItemExistsMulti.Count)
+                if (_refCompartmentCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _refCompartmentCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _refCompartmentCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -1410,10 +1458,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
                     }
 
-                    if (_refCompartmentCount > eventListItemExistsMulti.Count)
+                    if (_refCompartmentCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                     {
-                        for (int i = eventListItemExistsMulti.Count; i < _refCompartmentCount; i++)
+                        for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _refCompartmentCount; i++)
                         {
+                            if (i < eventListItemExistsMulti.Count)
+                            {
+                                eventListItemExistsMulti[i].IsDeleted = false;
+                                continue;
+                            }
                             var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                             {
                                 EngineLogBookSetupId = lookupValue,
@@ -1574,10 +1627,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_airConditionCount > eventListItemExistsMulti.Count)
+                if (_airConditionCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _airConditionCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _airConditionCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
@@ -1746,10 +1804,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                 }
 
-                if (_accomodationBlowerCount > eventListItemExistsMulti.Count)
+                if (_accomodationBlowerCount > eventListItemExistsMulti.Count(x => x.IsDeleted == false))
                 {
-                    for (int i = eventListItemExistsMulti.Count; i < _accomodationBlowerCount; i++)
+                    for (int i = eventListItemExistsMulti.Count(x => x.IsDeleted == false); i < _accomodationBlowerCount; i++)
                     {
+                        if (i < eventListItemExistsMulti.Count)
+                        {
+                            eventListItemExistsMulti[i].IsDeleted = false;
+                            continue;
+                        }
                         var engineLogbookVesselSetupViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext)
                         {
                             EngineLogBookSetupId = lookupValue,
