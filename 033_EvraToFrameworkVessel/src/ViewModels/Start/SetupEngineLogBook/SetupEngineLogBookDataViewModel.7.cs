@@ -388,6 +388,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
                     }
 
+                    for (int i = 0; i < Math.Min(_fwTankCount, vModelList.Count); i++)
+                    {
+                        vModelList[i].IsDeleted = false;
+                    }
+
                     // The list is kept at or above the count. Extra rows are appended, for example
                     // 3 rows and a count of 5 adds 2 rows.
                     if (_fwTankCount > vModelList.Count)
@@ -518,6 +523,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             vModel.IsDeleted = false;
                             vModelList.Add(vModel);
                         }
+                    }
+
+                    for (int i = 0; i < Math.Min(_marpolTankCount, vModelList.Count); i++)
+                    {
+                        vModelList[i].IsDeleted = false;
                     }
 
                     if (_marpolTankCount > vModelList.Count)
