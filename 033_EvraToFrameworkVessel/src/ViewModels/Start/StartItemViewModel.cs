@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
                     VesselHeaderDetail = ContextDataHelper.GetAllSourceParameters(new VesselHeaderDetailViewModel(NavigationContext, string.Empty), parameter as string) as VesselHeaderDetailViewModel;
                 }
 
-                if (VesselHeaderDetail == null)
+                if (!(parameter is string) || VesselHeaderDetail == null)
                 {
                     // The transform gives a dictionary of optional keys. Each key is read only if
                     // present, so a missing key leaves the earlier value of the matching field in
@@ -396,15 +396,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
                         _vesselId = parameter as string;
                     }
 
-                    // This branch is reached only while VesselHeaderDetail is null, so
-                    // dereferencing it here throws whenever a VesselContractSupplierId was
-                    // supplied.
-                    if (!string.IsNullOrEmpty(_vcsId))
+                    await GetVesselHeaderDetail(_vesselId);
+
+                    // The header exists once the load above has run, so the supplier id is
+                    // applied to it afterwards.
+                    if (!string.IsNullOrEmpty(_vcsId) && this.VesselHeaderDetail.VesselDetail != null)
                     {
                         this.VesselHeaderDetail.VesselDetail.VcsId = _vcsId;
                     }
-
-                    await GetVesselHeaderDetail(_vesselId);
                 }
             }
             else if (parameter is VesselHeaderDetailViewModel)
