@@ -597,7 +597,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
         {
             if (Details.GetType() == typeof(VesselListingDetailViewModel))
             {
-                string selectedVesselId = ((VesselListingDetailViewModel)Details).VesselListing.SelectedVessel.VesselId;
+                string selectedVesselId = GetVesselId();
                 if (selectedVesselId is object)
                 {
                     VMService.ModuleNavigationService.Vessel.VesselNavigationComparePerformance(selectedVesselId);
@@ -607,7 +607,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
             {
                 // This branch reads VesselHeaderDetail, while the other commands read
                 // Parameter.Entity.Id for the same pane type.
-                string vesselId = ((StartItemViewModel)Details).VesselHeaderDetail.VesselId;
+                string vesselId = GetVesselId();
                 if (vesselId is object)
                 {
                     VMService.ModuleNavigationService.Vessel.VesselNavigationComparePerformance(vesselId);
@@ -617,7 +617,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
 
         private bool CanShowEngineComparePerformance()
         {
-            return true;
+            return !string.IsNullOrWhiteSpace(GetVesselId());
         }
 
         private void ShowGeneratorComparePerformance()
@@ -663,17 +663,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
         }
 
         /// <summary>
-        /// Starts the export without awaiting it. The try/catch only covers starting the task;
-        /// failures inside the async method are not caught here.
+        /// Runs the export and awaits it, so failures inside the async method are caught here and
+        /// reported to the user.
         /// </summary>
-        private void VesselDetailListReportExport()
+        private async void VesselDetailListReportExport()
         {
             try
             {
-                var r = VesselDetailListReportExportAsync();
+                await VesselDetailListReportExportAsync();
             }
             catch (Exception)
             {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Report could not be generated.");
             }
         }
 
@@ -707,7 +708,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
                 if (SideList is VesselListingSideViewModel sideList && sideList.VesselFilter != null)
                 {
                     menuType = sideList.GetMenuType();
-                    menuTypeIdentifier = sideList.VesselFilter.SelectedItem.Entity.Identifier;
+                    menuTypeIdentifier = sideList.VesselFilter.SelectedItem?.Entity.Identifier;
                 }
             }
             else if (Details.GetType() == typeof(StartItemViewModel))
