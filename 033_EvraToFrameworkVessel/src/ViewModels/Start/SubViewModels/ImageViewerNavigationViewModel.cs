@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                 // Indexes are renumbered 0..n-1 in collection order on every refresh; navigation
                 // relies on them being contiguous.
                 this.Attachments.ToList().ForEach(x => x.Index = index++);
-                // The first item already flagged selected becomes current, and the rest are then
-                // unselected.
-                this.ImageAttachment = this.Attachments.FirstOrDefault(x => x.IsSelected == true);
+                // The first item already flagged selected (or else the first item) becomes current,
+                // and the rest are then unselected.
+                this.ImageAttachment = this.Attachments.FirstOrDefault(x => x.IsSelected == true) ?? this.Attachments.First();
                 this.ImageAttachment.IsSelected = true;
                 _index = this.ImageAttachment.Index;
                 this.Attachments.Where(x => x.Index != _index).ToList().ForEach(y => y.IsSelected = false);
