@@ -160,10 +160,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             else
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "IWS/Dry Dock details save failed.");
+                return;
             }
 
-            // This runs after both the success and the failure alerts, so the screen closes either
-            // way.
+            // This runs only after the success alert, so the screen stays open when the save
+            // fails.
             CloseAfterSave();
         }
         #endregion
