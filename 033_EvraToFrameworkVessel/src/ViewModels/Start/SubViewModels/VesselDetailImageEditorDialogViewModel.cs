@@ -192,6 +192,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                 var cancellationToken = this.CreateCurrentCancelationToken();
                 await GetVesselImageDetail(_parameter.VesselId, cancellationToken);
             }
+            else if (_parameter != null)
+            {
+                _parentId = _parameter.ParentId;
+            }
         }
 
         /// <summary>
@@ -249,9 +253,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                 catch (Exception ex)
                 {
                     VMService.LoggerService.DocumentLog(ex.ToString());
+                    return;
                 }
-                // This runs even when the export above failed and was only logged, so the upload
-                // may get a missing or partial file. The returned task is not awaited, so
+                // This runs only when the export above succeeded. The returned task is not awaited, so
                 // SaveImage returns before the upload finishes.
                 var result = SaveVesselDetailImage(filePath);
             }
