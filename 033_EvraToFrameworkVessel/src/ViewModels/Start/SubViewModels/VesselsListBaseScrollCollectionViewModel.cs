@@ -572,8 +572,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             catch (OperationCanceledException)
             {
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Report could not be generated. " + ex.Message);
             }
             finally
             {
