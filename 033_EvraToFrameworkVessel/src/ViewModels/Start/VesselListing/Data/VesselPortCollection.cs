@@ -52,13 +52,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing.Data
             if (result?.Result != null)
             {
                 // Numbering starts at 1 for the first page; later pages continue from the current
-                // item count. Example: with 20 loaded items the next page is numbered 20, 21 and
+                // item count. Example: with 20 loaded items the next page is numbered 21, 22 and
                 // so on.
                 int count = 1;
 
                 if (this.Items != null && this.Items.Any())
                 {
-                    count = this.Items.Count;
+                    count = this.Items.Count + 1;
                 }
 
                 var items = result.Result.OrderBy(x => x.DateOfArrival).Select(x => new VesselPositionViewModel(x, this.NavigationContext, count++)).ToList();
