@@ -148,8 +148,13 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                         RemoveIsBusy();
                     }
 
-                    // Vessels are appended to the existing collection, which is not cleared here,
-                    // so repeated refreshes add rows again.
+                    // The existing collection is cleared after a completed load, so repeated
+                    // refreshes replace the rows rather than adding them again.
+                    if (mappedVesselList != null)
+                    {
+                        MappedVesselList.Clear();
+                    }
+
                     if (mappedVesselList != null && mappedVesselList.Any())
                     {
                         MappedVesselList.AddRange(mappedVesselList.Select(x => new ManagementVesselDetailViewModel(x, this.NavigationContext)));
