@@ -476,9 +476,9 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                 FleetDetails.VesselList.Any()
                 )
             {
-                foreach (var item in FleetDetails.MappedVesselList)
+                foreach (var item in FleetDetails.VesselList)
                 {
-                    var availableItemForAdd = FleetDetails.VesselList.FirstOrDefault(x => x.Entity.VesselManagementId != item.VesselManagementId);
+                    var availableItemForAdd = FleetDetails.MappedVesselList.Any(x => x.VesselManagementId == item.Entity.VesselManagementId) ? null : item;
                     if (availableItemForAdd != null)
                     {
                         var selectedItem = new ScrollableVesselDetailsViewModel(availableItemForAdd, NavigationContext);
