@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
         public override bool Validate()
         {
             // An empty mapped list gives false, so a user with no roles never passes.
-            IsTabValid = MappedRoleRights.Any(x => x.Entity.IsPrimary);
+            IsTabValid = MappedRoleRights != null && MappedRoleRights.Any(x => x.Entity.IsPrimary);
             _isTabAlreadyValidate = true;
             if (!IsTabValid)
             {
@@ -156,6 +156,10 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
             }
             finally
             {
