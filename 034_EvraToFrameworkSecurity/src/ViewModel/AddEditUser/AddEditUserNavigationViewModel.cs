@@ -261,6 +261,9 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
 
         private void SharedObject_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
+            if (eventArgs == null || !eventArgs.Data)
+                return;
+
             if (sender != null && sender is UserDetailMainViewModel)
             {
                 // Observer group updates are not awaited, so the screen closes while they may
@@ -268,8 +271,8 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                 var t = CreateObserverGroupByVessels((sender as UserDetailMainViewModel).Entity);
             }
 
-            // The calling list is refreshed and the screen closed after every SaveExecuted,
-            // whatever its bool result.
+            // The calling list is refreshed and the screen closed only after a successful
+            // SaveExecuted.
             _refreshParentAfterSave?.Invoke();
             CloseAfterSave();
         }
