@@ -66,11 +66,11 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
             List<ModuleDetails> result = null;
-            AddIsBusy();
-            // AddIsBusy runs on both paths, but RemoveIsBusy only runs inside this branch. In add
-            // mode the busy count is never released here.
+            // AddIsBusy and RemoveIsBusy both run only inside this branch, so add mode leaves the
+            // busy count untouched.
             if (!string.IsNullOrWhiteSpace(_selectedModuleIdentifier))
             {
+                AddIsBusy();
                 try
                 {
                     result = await VMService.DataService.SSSharedAPI.GetModules(new ModuleRequest() { ModuleIdentifier = _selectedModuleIdentifier }, token).WithCatchCancellation();
@@ -131,15 +131,15 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
             {
                 RemoveIsBusy();
             }
-            // The parent refresh, dirty-clear and close run even when the save fails or is
-            // cancelled. Only the success alert depends on the result.
+            // The success alert, parent refresh, dirty-clear and close run only when the save
+            // succeeds.
             if (result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Module saved successfully.");
+                _refreshParent?.Invoke();
+                ClearIsDirty();
+                CloseAfterSave();
             }
-            _refreshParent?.Invoke();
-            ClearIsDirty();
-            CloseAfterSave();
         }
 
         protected override void Refresh(object parameter)
@@ -161,6 +161,7 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
                     // Add mode starts from a blank module. GetData then skips the fetch because
                     // the identifier is blank.
                     Module = new ModuleDetailsViewModel(NavigationContext);
+                    Module.PropertyChanged += OnModulePropertyChanged;
                     Title = "Add Module";
                     Description = "Add Module";
                 }
