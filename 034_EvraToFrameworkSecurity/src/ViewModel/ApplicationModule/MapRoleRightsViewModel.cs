@@ -121,13 +121,16 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
 
         /// <summary>
         /// This is async void, so an exception thrown by the save is not observed by the caller.
-        /// ClearIsDirty and CloseAfterSave run whether the save succeeded or failed.
+        /// ClearIsDirty and CloseAfterSave run only when the save succeeded.
         /// </summary>
         private async void Save()
         {
             bool result = await SaveMapRoleRights();
-            ClearIsDirty();
-            CloseAfterSave();
+            if (result)
+            {
+                ClearIsDirty();
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> SaveMapRoleRights()
