@@ -127,6 +127,10 @@ namespace EvraTo.Framework.Security.ViewModel.Controls
                 moduleList = await VMService.DataService.SSSharedAPI.GetModules(new ModuleRequest() { ModuleName = "" }, token);
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
 
             if (moduleList != null)
             {
