@@ -157,10 +157,13 @@ namespace EvraTo.Framework.Security.ViewModel.Controls
         private async void Save()
         {
             bool result = await SaveMapRoleRights();
-            // The dirty flags are cleared and the view closed even when the save failed or was
-            // cancelled; the user only sees the error alert.
-            ClearIsDirty();
-            CloseAfterSave();
+            // The dirty flags are cleared and the view closed only after a successful save; a failed
+            // or cancelled save keeps the view open with the error alert.
+            if (result)
+            {
+                ClearIsDirty();
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> SaveMapRoleRights()
