@@ -109,6 +109,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
                 || (_fleetType == FleetType.Office && VMService.ModuleService.GetSecurityKey("Security", "2645FE9B-252A-4177-A3F9-3026BE30E833").Permission)
                 || (_fleetType == FleetType.Client && VMService.ModuleService.GetSecurityKey("Security", "53E44DDB-E97C-47EE-8C2B-88FAA1672D2A").Permission)
                 || (_fleetType == FleetType.Payroll && VMService.ModuleService.GetSecurityKey("Security", "5EAA8823-290B-403D-A8AB-49F69098A743").Permission)
+                || (_fleetType == FleetType.ClaimsManagers && VMService.ModuleService.GetSecurityKey("Security", "E157F931-B210-41F2-8315-875A8407F2A2").Permission)
                 || _fleetType == FleetType.AccountsManagers) && _fleetType != FleetType.User)
             {
                 menu.Add(new MenuItem { Label = "Map User", Command = MapUserCommand, Icon = new ResourceIcon("MapGeometry") });
