@@ -323,6 +323,11 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.FundRequesAddEdit
                     {
 
                     }
+                    catch (Exception)
+                    {
+                        RemoveIsBusy();
+                        throw;
+                    }
 
                     // If the lookup is cancelled or returns nothing, no fleet detail or mapped
                     // vessels are loaded, and a later Validate fails.
@@ -337,6 +342,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.FundRequesAddEdit
                         AvailableVesselList.Refresh();
                         MappedVesselList.SetFleetId(ExistingPayrollFleetDetail.FleetIdentifier);
                         MappedVesselList.SetFleetType(ExistingPayrollFleetDetail.FleetType);
+                        AddIsBusy();
                         MappedVesselList.Refresh();
                     }
                 }
