@@ -282,8 +282,11 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
             var result = await SaveMapUserToOfficeFleet();
             // The dirty state is cleared before closing, so the close does not see unsaved
             // changes.
-            ClearIsDirty();
-            CloseAfterSave();
+            if (result)
+            {
+                ClearIsDirty();
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> SaveMapUserToOfficeFleet()
