@@ -543,8 +543,14 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.OfficeFleetAddEdit
 					VMService.DialogService.AlertOnUI(MessageType.Information, "Fleet saved successfully.");
 				}
 
-				// The parent refresh, the observer group update and the close happen even when the
-				// save returned false. Only the success message depends on the result.
+				// A save that returned false keeps the screen open with its edits.
+				if (!result)
+				{
+					VMService.DialogService.AlertOnUI(MessageType.Warning, "Fleet could not be saved.");
+					RemoveIsBusy();
+					return;
+				}
+
 				if (_refreshParent != null)
 				{
 					_refreshParent();
