@@ -216,6 +216,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PayrollFleetAddEdit
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
 
             if (result)
             {
@@ -316,6 +317,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PayrollFleetAddEdit
                         ExistingPayrollFleetDetail = new FleetDetailViewModel(data, NavigationContext);
                         ExistingPayrollFleetDetail.PropertyChanged += ExistingPayrollFleetDetailOnPropertyChanged;
 
+                        AddIsBusy();
                         AddIsBusy();
                         // Both lists are filtered by the fleet identifier. The mapped list also
                         // needs the fleet type.
