@@ -202,6 +202,9 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PostFixtureAddEdit
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+            }
 
             if (result)
             {
@@ -377,6 +380,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PostFixtureAddEdit
 
                         MappedVesselList.SetFleetId(ExistingPFFleetDetail.FleetIdentifier);
                         MappedVesselList.SetFleetType(ExistingPFFleetDetail.FleetType);
+                        AddIsBusy();
                         MappedVesselList.Refresh();
                     }
                 }
