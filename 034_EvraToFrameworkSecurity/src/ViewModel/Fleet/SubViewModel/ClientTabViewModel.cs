@@ -173,8 +173,8 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
 
-            // The busy count is raised and later lowered on every path, but only if the call does
-            // not throw an error other than cancellation.
+            // The busy count is raised and later lowered on every path, including when the call
+            // throws an error.
             AddIsBusy();
 
             try
@@ -188,15 +188,17 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
             {
 
             }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (result != null)
             {
-                // Results are appended to the list created in Initialise; ClientList is a plain
-                // List, so views bound before this point are not notified by this addition.
-                ClientList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
+                // Results are appended to the entries of the list created in Initialise; a new list
+                // is assigned so that views bound before this point are notified.
+                ClientList = ClientList.Concat(result.Select(x => new LookupViewModel(x, NavigationContext))).ToList();
             }
-
-            RemoveIsBusy();
         }
 
         /// <summary>
