@@ -176,13 +176,16 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 			{
 
 			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 			if (result != null)
 			{
-				// Appends to the list created in Initialise, so OfficeList must already be
+				// Builds on the list created in Initialise, so OfficeList must already be
 				// non-null when this runs.
-				OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
+				OfficeList = OfficeList.Concat(result.Select(x => new LookupViewModel(x, NavigationContext))).ToList();
 			}
-			RemoveIsBusy();
 		}
 		#endregion
 
@@ -225,8 +228,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 		/// </summary>
 		public override void Initialise()
 		{
-			// Must be created before FillDropdownsAsync, which adds the loaded offices into this
-			// list.
+			// Must be created before FillDropdownsAsync, which extends it with the loaded offices.
 			OfficeList = new List<LookupViewModel>();
 			FleetList = new FleetCollectionViewModel(NavigationContext, FleetType.ShipFleet);
 			InitialiseFleetActiveStatusList();
