@@ -172,13 +172,16 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 			{
 
 			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 			if (result != null)
 			{
-				// Appends into the list created in Initialise. OfficeList must be non-null before
-				// this load completes.
-				OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
+				// Replaces the list created in Initialise with one extended by the loaded offices.
+				// OfficeList must be non-null before this load completes.
+				OfficeList = OfficeList.Concat(result.Select(x => new LookupViewModel(x, NavigationContext))).ToList();
 			}
-			RemoveIsBusy();
 		}
 		#endregion
 
@@ -210,7 +213,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 		/// </summary>
 		public override void Initialise()
 		{
-			// Created before FillDropdownsAsync, which only appends to it.
+			// Created before FillDropdownsAsync, which extends it with the loaded offices.
 			OfficeList = new List<LookupViewModel>();
 			FleetList = new FleetCollectionViewModel(NavigationContext , FleetType.Office);
 			InitialiseFleetActiveStatusList();
