@@ -260,6 +260,9 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.TechnicalFleetAddEdit
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+            }
             // A cancelled save leaves result false and is reported as a failure.
             if (result)
             {
@@ -430,7 +433,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.TechnicalFleetAddEdit
                     // offered.
                     existingOfficeList = await VMService.DataService.ShipsureMaintainerService.GetOfficeListByType(new List<CompanyTypeEnum>() { CompanyTypeEnum.MANAGEMENT, CompanyTypeEnum.CREW_MANAGEMENT }, cancelationToken);
                 }
-                catch { return; }
+                catch { RemoveIsBusy(); return; }
                 if (existingOfficeList != null) { OfficeList = existingOfficeList.Select(x => new LookupViewModel(x, NavigationContext)).ToList(); }
 
                 if (!string.IsNullOrWhiteSpace(_selectedFleetId))
@@ -440,7 +443,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.TechnicalFleetAddEdit
                     {
                         existingFleetDetail = await VMService.DataService.VesselServiceCoreAPI.GetFleetDetailById(_selectedFleetId, cancelationToken);
                     }
-                    catch { return; }
+                    catch { RemoveIsBusy(); return; }
                     if (existingFleetDetail != null)
                     {
                         ExistingFleetDetail = new FleetDetailViewModel(existingFleetDetail, NavigationContext);
@@ -458,9 +461,15 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.TechnicalFleetAddEdit
 
                         RaisePropertyChanged(() => SelectedDepartment);
                         RaisePropertyChanged(() => SelectedOffice);
-                        // This adds a second busy count for the mapped list load. It is balanced
-                        // by OnLoadVessels, while the RemoveIsBusy below balances the count taken
-                        // earlier in this method.
+                        if (_selectedoffice != null)
+                        {
+                            AddIsBusy();
+                            AvailableVesselList.SetProperties(ExistingFleetDetail.FleetIdentifier, _selectedoffice.Identifier, _selectedDepartment != null ? _selectedDepartment.Identifier : null);
+                            AvailableVesselList.Refresh();
+                        }
+                        // This adds a busy count for the mapped list load, as above for the
+                        // available list. Each is balanced by OnLoadVessels, while the RemoveIsBusy
+                        // below balances the count taken earlier in this method.
                         AddIsBusy();
 
                         MappedVesselList.Refresh();
