@@ -491,12 +491,15 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.UserFleetAddEdit
                         }
                     }
                 }
-                AvailableVesselList.SetFleetId(ExistingFleetDetail.FleetIdentifier);
+                if (ExistingFleetDetail != null)
+                {
+                    AvailableVesselList.SetFleetId(ExistingFleetDetail.FleetIdentifier);
 
-                // This increment is paired with the OnRefreshComplete raised by
-                // AvailableVesselList.
-                AddIsBusy();
-                AvailableVesselList.Refresh();
+                    // This increment is paired with the OnRefreshComplete raised by
+                    // AvailableVesselList.
+                    AddIsBusy();
+                    AvailableVesselList.Refresh();
+                }
 
                 RemoveIsBusy();
 
