@@ -164,14 +164,14 @@ namespace EvraTo.Framework.Security.ViewModel.Reports
         }
 
         /// <summary>
-        /// Validation rules are registered before the lists are created, so their null checks see
-        /// whatever state the lists had before Initialise.
+        /// Validation rules are registered after the lists are created, so their null checks see
+        /// the lists created in Initialise.
         /// </summary>
         protected override void Initialise()
         {
-            AddValidationRules();
             OfficeList = new List<LookupViewModel>();
             RoleList = new List<RoleDetails>();
+            AddValidationRules();
             // The office and role lists load in the background; the type default set below does
             // not wait for them.
             var loadTask = FillDropdownsAsync();
@@ -340,9 +340,9 @@ namespace EvraTo.Framework.Security.ViewModel.Reports
             }
             if (result != null)
             {
-                // Results are appended to the list created in Initialise, so the instance stays
-                // the same and only its contents change.
-                OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
+                // Results are appended to the current offices in a new list, so the bound view is
+                // notified of the change.
+                OfficeList = OfficeList.Concat(result.Select(x => new LookupViewModel(x, NavigationContext))).ToList();
             }
         }
 
