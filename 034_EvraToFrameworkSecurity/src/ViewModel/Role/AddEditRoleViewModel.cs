@@ -94,8 +94,8 @@ namespace EvraTo.Framework.Security.ViewModel.Role
         }
 
         /// <summary>
-        /// The refresh of the parent, ClearIsDirty and the close still run when the save returns
-        /// false or is cancelled; only the success message depends on the result.
+        /// The refresh of the parent, ClearIsDirty and the close run only when the save returns
+        /// true; otherwise a warning is shown and the dialog stays open with its changes.
         /// </summary>
         private async Task SaveRole()
         {
@@ -132,6 +132,11 @@ namespace EvraTo.Framework.Security.ViewModel.Role
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Role saved successfully.");
             }
+            else
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Role could not be saved.");
+                return;
+            }
 
             // Refresh the parent grid
             if (_refreshParent != null)
@@ -166,6 +171,10 @@ namespace EvraTo.Framework.Security.ViewModel.Role
                 }
                 catch (OperationCanceledException)
                 {
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Information, ex.Message);
                 }
             }
 
