@@ -217,10 +217,19 @@ namespace EvraTo.Framework.Security.ViewModel.Role
       }
       catch (OperationCanceledException)
       {
+        return;
       }
-      // This runs even after a cancellation, so the success alert and the close happen whether or
-      // not the save completed.
-      RemoveIsBusy();
+      catch (Exception)
+      {
+        VMService.DialogService.AlertOnUI("Module role permission could not be saved.");
+        return;
+      }
+      finally
+      {
+        RemoveIsBusy();
+      }
+      // This runs only after the save completed, so the success alert and the close follow a
+      // completed save.
       VMService.DialogService.AlertOnUI("Module role permission saved successfully.");
       ClearIsDirty();
       CloseAfterSave();
@@ -313,6 +322,10 @@ namespace EvraTo.Framework.Security.ViewModel.Role
           }
           catch (OperationCanceledException)
           { }
+          catch (Exception)
+          {
+            VMService.DialogService.AlertOnUI("Role details could not be loaded.");
+          }
           RemoveIsBusy();
         }
       }
