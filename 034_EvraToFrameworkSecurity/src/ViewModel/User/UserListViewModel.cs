@@ -427,10 +427,9 @@ namespace EvraTo.Framework.Security.ViewModel.User
             }
             if (result != null)
             {
-                // Adds to the list created in Initialise rather than replacing it, so OfficeList
-                // must be non-null before RefreshAsync runs. When the load is cancelled the result
-                // stays null and the list is left untouched.
-                OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
+                // Replaces the current list with the loaded offices. When the load is cancelled the
+                // result stays null and the list is left untouched.
+                OfficeList = result.Select(x => new LookupViewModel(x, NavigationContext)).ToList();
             }
         }
         /// <summary>
@@ -670,8 +669,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
         /// </summary>
         protected override void Initialise()
         {
-            // OfficeList must exist before RefreshAsync, because SetOfficeListAsync adds to it
-            // instead of assigning it.
+            // OfficeList starts empty until SetOfficeListAsync assigns the loaded offices.
             OfficeList = new List<LookupViewModel>();
             UserList = new UserCollectionViewModel(NavigationContext, IsVesselView);
             // The identifiers "All", "Yes" and "No" are the values SearchUser and the
