@@ -152,6 +152,12 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                         OfficeId = _navigationparameter.OfficeId,
                         UserId = _navigationparameter.UserId
                     },new System.Threading.CancellationToken());
+
+                // The tile may have been cleaned up while the load was awaited.
+                if (CrewDetailList == null || _navigationparameter == null)
+                {
+                    return;
+                }
                
                 if (environmentalComplianceData != null && environmentalComplianceData.Any())
                 {
