@@ -127,6 +127,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
 
         private async Task LoadItems()
         {
+            var busyAdded = false;
             try
             {
                 // The busy guard drops overlapping loads. A caller that awaits LoadItems during a
@@ -134,6 +135,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
                 if (IsBusy == false)
                 {
                     AddIsBusy();
+                    busyAdded = true;
 
                     // Without vessels, these left-side levels have nothing to show. They are
                     // marked childless and stay collapsed, and _isLoaded still becomes true, so a
@@ -183,6 +185,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
                     _isLoaded = true;
 
                     RemoveIsBusy();
+                    busyAdded = false;
 
                     // The callback runs after every completed load, including the childless
                     // left-side case.
@@ -195,6 +198,13 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
             catch (OperationCanceledException)
             {
 
+            }
+            finally
+            {
+                if (busyAdded)
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
