@@ -102,6 +102,10 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // A failed request also leaves the tree uninitialised.
+            }
             RemoveIsBusy();
         }
 
