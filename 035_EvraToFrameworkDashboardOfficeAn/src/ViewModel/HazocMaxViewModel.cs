@@ -48,6 +48,11 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
         /// </summary>
         private TechnicalManagerNavigationParameter _navigationParameters;
 
+        /// <summary>
+        /// Cancellation source for the pending data request
+        /// </summary>
+        private System.Threading.CancellationTokenSource _refreshCancellation;
+
         #endregion
 
         #region "Public Properties & Constants"
@@ -159,14 +164,18 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 
                 HazOccDataList.IsResetGroup = true;
 
-                // DisplayType selects the kind of record fetched; the token passed is never
-                // cancelled.
+                _refreshCancellation = new System.Threading.CancellationTokenSource();
+                var token = _refreshCancellation.Token;
+
+                // DisplayType selects the kind of record fetched; the token passed is
+                // cancelled on cleanup.
                 var hazoccData = await VMService.DataService.VesselHazoccService.GetTMDBSeriousIncidentAccidentDetails(new TMDBSeriousIncidentAccidentDetailsRequest()
                 {
                     Type = _navigationParameters.DisplayType,
                     OfficeId = _navigationParameters.OfficeId,
                     UserId = _navigationParameters.UserId,
-                }, new System.Threading.CancellationToken());
+                }, token);
+                token.ThrowIfCancellationRequested();
 
                 if (hazoccData != null && hazoccData.Any())
                 {
@@ -206,6 +215,10 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
         {
             // Builds a filter pinned to this single incident: one id, one vessel, one severity,
             // status and category, and a date range starting and ending on the incident date.
+            if (SelectedIncident == null)
+            {
+                return;
+            }
             var parameter = new HazOcsParameter();
             parameter.IncidentFilter.IncidentIds = new System.Collections.Generic.List<string> { SelectedIncident.IncidentId };
             // IncidentDate.Value throws when the selected incident has no date.
@@ -234,7 +247,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
             if (item != null)
             {
                 // A non-null item of another type leaves SelectedIncident null, and
-                // NavigateIncidentReport then throws on it.
+                // NavigateIncidentReport then does nothing.
                 SelectedIncident = item as SeriousIncidentDetails;
                 NavigateIncidentReport();
             }
@@ -242,6 +255,10 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 
         public override void Cleanup()
         {
+            if (_refreshCancellation != null)
+            {
+                _refreshCancellation.Cancel();
+            }
             if (_hazOccDataList != null)
             {
                 _hazOccDataList.Cleanup();
