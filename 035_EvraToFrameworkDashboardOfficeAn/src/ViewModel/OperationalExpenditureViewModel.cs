@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                     OperationalExpenditureList.AddRange(crewDetailList);
                     // The vessel count comes from the navigation parameter, not from the number of
                     // rows added.
-                    Header = _navigationparameter.VesselCount.ToString() + " Vessels with its OPEX 5% above its current Budget";
+                    Header = _navigationparameter?.VesselCount.ToString() + " Vessels with its OPEX 5% above its current Budget";
                 }
                 else
                 {
