@@ -147,6 +147,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                 else
                 {
                     PMSandOverdue.IsResetGroup = false;
+                    Header = null;
                 }
             }
             catch (OperationCanceledException)
