@@ -201,9 +201,8 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
             SelectedItemDisplayText = EnumsHelper.GetEnumNameFromKeyValue(typeof(UserMenuItemType), EnumsHelper.GetKeyValue(UserMenuItemType.AccountingCompany));
 
             _menuItem = new UserMenuItem() { UserMenuItemType = UserMenuItemType.Vessel };
-            // Unlike the constructor, this reads Permission without a null check. A missing key
-            // throws here.
-            IsNavigateVesselCostApprovalVisible = VMService.ModuleService.GetSecurityKey("EntityO2CDashboard", "20A9E7CC-D278-42C3-AA0A-E3058A1874D8").Permission;
+            // As in the constructor, a missing key is treated as no permission.
+            IsNavigateVesselCostApprovalVisible = VMService.ModuleService.GetSecurityKey("EntityO2CDashboard", "20A9E7CC-D278-42C3-AA0A-E3058A1874D8")?.Permission == true;
 
             // The user must be loaded before LoadData, because every request is built with
             // _userId.
@@ -685,13 +684,13 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
             { }
             finally
             {
-                if (seniorMgmtEntityInvoiceCountResult != null)
+                if (seniorMgmtEntityInvoiceCountResult != null && seniorMgmtEntityInvoiceCountResult.Status == TaskStatus.RanToCompletion)
                 {
-                    // Result is only read after WhenAll has finished. It blocks no further, but it
-                    // rethrows the task's exception if the task faulted.
+                    // Result is only read after WhenAll has finished, and only when the task
+                    // completed successfully, so it neither blocks nor rethrows.
                     CountDetail = seniorMgmtEntityInvoiceCountResult.Result;
                 }
-                if (salesOrderCount != null)
+                if (salesOrderCount != null && salesOrderCount.Status == TaskStatus.RanToCompletion)
                 {
                     // The sales quote count and amount are written onto the invoice count object.
                     // They must be written after CountDetail is replaced above, or they would be
