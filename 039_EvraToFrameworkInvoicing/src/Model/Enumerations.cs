@@ -108,11 +108,11 @@ namespace EvraTo.Framework.Invoicing.Model
             /// Lookups by KeyValue resolve through the KeyValue strings, so a key shared with
             /// another member leads to that member as well.
             /// </summary>
-            [EnumValueData(Name = "Agent Invoices Disputed", KeyValue = "AgentAdvancesDisputed")]
+            [EnumValueData(Name = "Agent Invoices Disputed", KeyValue = "AgentInvoicesDisputed")]
             AgentInvoicesDisputed = 25,
-            [EnumValueData(Name = "Agent Invoices Pending", KeyValue = "AgentAdvancesPending")]
+            [EnumValueData(Name = "Agent Invoices Pending", KeyValue = "AgentInvoicesPending")]
             AgentInvoicesPending = 26,
-            [EnumValueData(Name = "Agent Invoices Awaiting", KeyValue = "AgentAdvancesAwaiting")]
+            [EnumValueData(Name = "Agent Invoices Awaiting", KeyValue = "AgentInvoicesAwaiting")]
             AgentInvoicesAwaiting = 27,
             InvoicesTotal = 28
         }
