@@ -596,70 +596,70 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             AddPropertyValidation(() => IndVessel, () =>
             {
-                // Once any auxiliary is found missing, the flag stays set and every later
-                // auxiliary rule returns its own error message too.
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Vessel) : null;
+                // The flag reflects whether any required auxiliary is currently missing, and each
+                // rule returns an error only for its own field.
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(IndVessel)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Vessel) : null;
             });
 
             AddPropertyValidation(() => IndAuxGen1, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(IndAuxGen1)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Department) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen2, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Employee) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(IndAuxgen2)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Employee) : null;
             });
 
             AddPropertyValidation(() => IndAuxgen3, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Project) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(IndAuxgen3)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Project) : null;
             });
 
             AddPropertyValidation(() => IndAuxVessel, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Group) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(IndAuxVessel)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Group) : null;
             });
 
             AddPropertyValidation(() => IndSeasonal, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Expense) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(IndSeasonal)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Expense) : null;
             });
 
             AddPropertyValidation(() => IndNationality, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(IndNationality)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux7) : null;
             });
 
             AddPropertyValidation(() => IndRank, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(IndRank)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux8) : null;
             });
 
             AddPropertyValidation(() => AuoShortCode, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(AuoShortCode)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Aux9) : null;
             });
 
             AddPropertyValidation(() => IndHfmc1, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryHfmc1Required && string.IsNullOrEmpty(IndHfmc1)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc1) : null;
             });
 
             AddPropertyValidation(() => IndHfmc3, () =>
             {
-                IsAuxMandatoryDetailsMissing = IsAuxMandatoryDetailsMissing || (_auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3));
-                return IsAuxMandatoryDetailsMissing ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
+                IsAuxMandatoryDetailsMissing = !CheckAuxiliaryAccount();
+                return (_auxiliaryLookups.IsAuxiliaryHfmc3Required && string.IsNullOrEmpty(IndHfmc3)) ? _auxiliaryLookups.GetValidationError(Auxiliary.Hfmc3) : null;
             });
         }
 
