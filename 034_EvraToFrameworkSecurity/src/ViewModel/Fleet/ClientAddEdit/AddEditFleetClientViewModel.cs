@@ -475,11 +475,17 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.ClientAddEdit
                     //No logging required For Cancel
                 }
 
-                // The success message depends on the save result, but the parent refresh, clearing
-                // of dirty flags and closing happen whenever the existence check passed.
                 if (result)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "Fleet saved successfully.");
+                }
+
+                // A save that returned false keeps the screen open with its edits.
+                if (!result)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Warning, "Fleet could not be saved.");
+                    RemoveIsBusy();
+                    return;
                 }
                 if (_refreshParent != null) _refreshParent();
                 ClearIsDirty();
