@@ -197,9 +197,10 @@ namespace EvraTo.Framework.Security.ViewModel.User
             else
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Could not map roles.");
+                return;
             }
 
-            // Dirty state is cleared and the screen closes whether or not the save succeeded.
+            // Dirty state is cleared and the screen closes only after a successful save.
             ClearIsDirty();
             CloseAfterSave();
         }
