@@ -130,10 +130,15 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                         // The busy indicator is cleared even when the call throws or is cancelled.
                         RemoveIsBusy();
                     }
+                    // The existing rows are cleared after a completed load, so a repeated refresh
+                    // replaces them rather than adding the vessels a second time.
+                    if (mappedVesselList != null)
+                    {
+                        MappedVesselList.Clear();
+                    }
+
                     if (mappedVesselList != null && mappedVesselList.Any())
                     {
-                        // Results are appended rather than replacing the list, so refreshing again
-                        // with the same fleet adds the vessels a second time.
                         MappedVesselList.AddRange(mappedVesselList.Select(x => new ManagementVesselDetailViewModel(x, NavigationContext)));
                     }
                 }
