@@ -122,10 +122,15 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                         this.RemoveIsBusy();
                     }
 
+                    // The existing rows are cleared after a completed load, so a repeated refresh
+                    // replaces them rather than adding them again.
+                    if (mappedVesselList != null)
+                    {
+                        this.MappedVesselList.Clear();
+                    }
+
                     if (mappedVesselList != null && mappedVesselList.Any())
                     {
-                        // Results are appended, not replacing existing rows, so the list relies on
-                        // being fresh from Initialise for each fleet shown.
                         this.MappedVesselList.AddRange(mappedVesselList.Select(x => new ManagementVesselDetailViewModel(x, base.NavigationContext)));
                     }
                 }
