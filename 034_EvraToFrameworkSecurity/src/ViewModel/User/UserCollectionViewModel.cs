@@ -960,7 +960,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
             int startRowindex = 0;
             if (grid.ShowColumnHeaders)
             {
-                this.AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
+                this.AddHeaderRow(workbook, worksheet, 0, columns);
                 startRowindex = 1;
             }
             SetHeaderDetail(worksheet, startRowindex, 0, grid.Items, columns);
