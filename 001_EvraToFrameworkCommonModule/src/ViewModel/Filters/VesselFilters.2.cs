@@ -76,6 +76,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters {
         }
       } catch (OperationCanceledException) {
         // If an operation is canceled for any reason we ignore and the user can try again.
+      } catch (Exception) {
+        // A failed request also leaves the tree uninitialised.
       } finally {
         ReleaseCurrentCancelationToken();
         RemoveIsBusy();
