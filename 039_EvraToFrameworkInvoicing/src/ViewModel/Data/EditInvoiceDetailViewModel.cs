@@ -670,102 +670,102 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             {
                 this.AddPropertyValidation(() => this.IndVessel, () =>
                 {
-                    // The message returned depends on the accumulated flag, not only on this
-                    // field. After one missing aux, every aux field reports its own message.
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(this.IndVessel));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.EntityVessel) : null;
+                    // The flag reflects whether any required auxiliary is currently missing, and
+                    // each rule returns an error only for its own field.
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryEntityVesselRequired && string.IsNullOrEmpty(this.IndVessel)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.EntityVessel) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxGen1, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(this.IndAuxGen1));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Department) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryDepartmentRequired && string.IsNullOrEmpty(this.IndAuxGen1)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Department) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxgen2, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(this.IndAuxgen2));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Employee) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryEmployeeRequired && string.IsNullOrEmpty(this.IndAuxgen2)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Employee) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxgen3, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(this.IndAuxgen3));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Project) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryProjectRequired && string.IsNullOrEmpty(this.IndAuxgen3)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Project) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxVessel, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(this.IndAuxVessel));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Group) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryGroupRequired && string.IsNullOrEmpty(this.IndAuxVessel)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Group) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndSeasonal, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(this.IndSeasonal));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Expense) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(this.IndSeasonal)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Expense) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndNationality, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(this.IndNationality));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux7) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryAux7Required && string.IsNullOrEmpty(this.IndNationality)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux7) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndRank, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(this.IndRank));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux8) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryAux8Required && string.IsNullOrEmpty(this.IndRank)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux8) : null;
                 });
 
                 this.AddPropertyValidation(() => this.AuoShortCode, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(this.AuoShortCode));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux9) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryAux9Required && string.IsNullOrEmpty(this.AuoShortCode)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Aux9) : null;
                 });
             }
             else
             {
                 this.AddPropertyValidation(() => this.IndClaims, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryInsuranceClaimRequired && string.IsNullOrEmpty(this.IndClaims));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.InsuranceClaim) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryInsuranceClaimRequired && string.IsNullOrEmpty(this.IndClaims)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.InsuranceClaim) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxVessel, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryVesselRequired && string.IsNullOrEmpty(this.IndAuxVessel));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Vessel) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryVesselRequired && string.IsNullOrEmpty(this.IndAuxVessel)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Vessel) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxGen1, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryGeneral1Required && string.IsNullOrEmpty(this.IndAuxGen1));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.General1) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryGeneral1Required && string.IsNullOrEmpty(this.IndAuxGen1)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.General1) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndAuxgen3, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryGeneral3Required && string.IsNullOrEmpty(this.IndAuxgen3));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.General3) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryGeneral3Required && string.IsNullOrEmpty(this.IndAuxgen3)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.General3) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndNationality, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryNationalityRequired && string.IsNullOrEmpty(this.IndNationality));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Nationality) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryNationalityRequired && string.IsNullOrEmpty(this.IndNationality)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Nationality) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndRank, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliaryRankRequired && string.IsNullOrEmpty(this.IndRank));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Rank) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliaryRankRequired && string.IsNullOrEmpty(this.IndRank)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Rank) : null;
                 });
 
                 this.AddPropertyValidation(() => this.IndSeasonal, () =>
                 {
-                    this.IsAuxMandatoryDetailsMissing = this.IsAuxMandatoryDetailsMissing || (this._auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(this.IndSeasonal));
-                    return this.IsAuxMandatoryDetailsMissing ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Seasonal) : null;
+                    this.IsAuxMandatoryDetailsMissing = !this.CheckAuxiliaryAccount();
+                    return (this._auxiliaryLookups.IsAuxiliarySeasonalRequired && string.IsNullOrEmpty(this.IndSeasonal)) ? this._auxiliaryLookups.GetValidationError(CommonEnums.Auxiliary.Seasonal) : null;
                 });
             }
         }
