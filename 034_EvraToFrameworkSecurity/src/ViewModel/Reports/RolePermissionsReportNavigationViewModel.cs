@@ -89,13 +89,13 @@ namespace EvraTo.Framework.Security.ViewModel.Reports
         }
 
         /// <summary>
-        /// Validation rules are added before RoleList is assigned here, so the role rule depends on
-        /// the state RoleList had at that moment.
+        /// Validation rules are added after RoleList is created here, so the role rule is
+        /// registered.
         /// </summary>
         protected override void Initialise()
         {
-            AddValidationRules();
             RoleList = new List<RoleDetails>();
+            AddValidationRules();
             // The load runs without being awaited so the screen opens at once; busy state covers
             // the wait.
             var loadTask = GetRoleList();
