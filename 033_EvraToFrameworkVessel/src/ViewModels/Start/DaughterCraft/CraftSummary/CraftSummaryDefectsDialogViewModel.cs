@@ -245,8 +245,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             _defectsForFilter = new CraftSummaryDefectCollectionViewModel(NavigationContext);
 
             // If either source collection is missing, the combined list stays empty.
-            // SetFilterCounts then leaves the counts untouched, and the filter methods leave the
-            // grid as it is.
+            // SetFilterCounts then leaves the counts untouched.
             if (_openDefects != null && _overdueDefects != null)
             {
                 foreach (var item in _openDefects)
@@ -287,9 +286,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
         private void SetFilterCounts()
         {
-            // Counts change only when the combined list has items. On an empty result they keep
-            // their previous values, which are zero on a first load.
-            if (_defectsForFilter != null && _defectsForFilter.Any())
+            // Counts are set whenever the combined list and both sources exist, so an empty
+            // result resets them to zero.
+            if (_defectsForFilter != null && _openDefects != null && _overdueDefects != null)
             {
                 AllDefectCount = _defectsForFilter.Count();
                 // This uses the same IsOverDueVisible rule as OverdueDefectFilter, so the overdue
@@ -306,8 +305,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             IsOpenDefectFilterSelected = false;
 
             // The selection flags switch even when there is no data, but the grid contents are
-            // replaced only once the combined list holds items.
-            if (_defectsForFilter != null && _defectsForFilter.Any() && Defects != null)
+            // replaced only once the combined list exists.
+            if (_defectsForFilter != null && Defects != null)
             {
                 Defects.Clear();
                 Defects.AddRange(_defectsForFilter);
@@ -320,7 +319,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             IsOverdueDefectFilterSelected = true;
             IsOpenDefectFilterSelected = false;
 
-            if (_defectsForFilter != null && _defectsForFilter.Any() && Defects != null)
+            if (_defectsForFilter != null && _overdueDefects != null && Defects != null)
             {
                 Defects.Clear();
                 // The Overdue view shows only items flagged IsOverDueVisible. The first row is
@@ -336,7 +335,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             IsOverdueDefectFilterSelected = false;
             IsOpenDefectFilterSelected = true;
 
-            if (_defectsForFilter != null && _defectsForFilter.Any() && Defects != null)
+            if (_defectsForFilter != null && _openDefects != null && Defects != null)
             {
                 Defects.Clear();
                 Defects.AddRange(_openDefects);
