@@ -235,6 +235,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             else
             {
                 Inspections = new SpecialisedObservableCollection<Common.Module.ViewModel.Marine.DaughterCraft.InspOutstandingFindingDetailResponseViewModel>(NavigationContext);
+
+                // The master copy and counts are reset too, so the filters show no findings of a
+                // previous load.
+                AddAllInspectionsForFilter();
+
+                AllInspectionCount = 0;
+                OverdueInspectionCount = 0;
+                OutstandingInspectionCount = 0;
+                InspectionCount = 0;
             }
         }
 
