@@ -724,11 +724,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             {
                 if (rowIndex == 0)
                 {
-                    worksheet.Rows[rowIndex].SetHeight(new RowHeight(PointToPixelConverter(40), true));
+                    worksheet.Rows[startRowIndex + rowIndex].SetHeight(new RowHeight(PointToPixelConverter(40), true));
                 }
                 else
                 {
-                    worksheet.Rows[rowIndex].SetHeight(new RowHeight(PointToPixelConverter(20), true));
+                    worksheet.Rows[startRowIndex + rowIndex].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 }
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
