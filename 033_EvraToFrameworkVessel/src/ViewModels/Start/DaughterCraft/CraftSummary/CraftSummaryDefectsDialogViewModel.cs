@@ -588,11 +588,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             {
                 if (dataRowIndex == 0)
                 {
-                    worksheet.Rows[dataRowIndex].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight(PointToPixelConverter(40), true));
+                    worksheet.Rows[startRowIndex + dataRowIndex].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight(PointToPixelConverter(40), true));
                 }
                 else
                 {
-                    worksheet.Rows[dataRowIndex].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight(PointToPixelConverter(20), true));
+                    worksheet.Rows[startRowIndex + dataRowIndex].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight(PointToPixelConverter(20), true));
                 }
 
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
