@@ -571,11 +571,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             {
                 if (i == 0)
                 {
-                    worksheet.Rows[i].SetHeight(new RowHeight(this.PointToPixelConverter(40.0), true));
+                    worksheet.Rows[startRowIndex + i].SetHeight(new RowHeight(this.PointToPixelConverter(40.0), true));
                 }
                 else
                 {
-                    worksheet.Rows[i].SetHeight(new RowHeight(this.PointToPixelConverter(20.0), true));
+                    worksheet.Rows[startRowIndex + i].SetHeight(new RowHeight(this.PointToPixelConverter(20.0), true));
                 }
                 for (int j = 0; j < columns.Count; j++)
                 {
