@@ -624,15 +624,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
             for (int i = 0; i < items.Count; i++)
             {
-                // The first row index gets 40 px-converted height and later ones 20. Heights are
-                // applied at index i, not at startRowIndex + i.
+                // The first data row gets 40 px-converted height and later ones 20. Heights are
+                // applied at startRowIndex + i, the row the item is written to.
                 if (i == 0)
                 {
-                    worksheet.Rows[i].SetHeight(new RowHeight(PointToPixelConverter(40), true));
+                    worksheet.Rows[startRowIndex + i].SetHeight(new RowHeight(PointToPixelConverter(40), true));
                 }
                 else
                 {
-                    worksheet.Rows[i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
+                    worksheet.Rows[startRowIndex + i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 }
 
                 for (int j = 0; j < columns.Count; j++)
