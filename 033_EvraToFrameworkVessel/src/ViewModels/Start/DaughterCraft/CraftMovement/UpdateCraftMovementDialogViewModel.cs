@@ -405,8 +405,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
             VesselHeaderDetail.VesselId = _vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetDaughterCraftDetails(CancellationToken token)
