@@ -156,8 +156,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
             VesselHeaderDetail.VesselId = _vesselId;
 
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         #endregion
