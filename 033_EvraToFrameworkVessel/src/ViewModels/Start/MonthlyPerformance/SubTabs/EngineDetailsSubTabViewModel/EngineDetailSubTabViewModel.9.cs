@@ -223,7 +223,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
 
         private void OnOilGradeSupplyTypesFetch(string robTypeId)
         {
-            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId))
+            // A fetch that finishes after another fuel type was picked is ignored, so it does not
+            // replace the grades of the current selection.
+            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId)
+                && SelectedFuelType != null && SelectedFuelType.PlkId == robTypeId)
             {
                 GradeTypes = _fuelGradeSupplyByFuelType[robTypeId];
                 // A single grade is selected automatically; with several, the user must choose.
