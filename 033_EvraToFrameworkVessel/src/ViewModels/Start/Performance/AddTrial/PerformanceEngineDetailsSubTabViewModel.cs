@@ -643,7 +643,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
         }
         private void OnOilGradeSupplyTypesFetch(string robTypeId)
         {
-            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId))
+            // A fetch that finishes after another fuel type was picked is ignored, so it does not
+            // replace the grades of the current selection.
+            if (_fuelGradeSupplyByFuelType != null && _fuelGradeSupplyByFuelType.ContainsKey(robTypeId)
+                && SelectedFuelType != null && SelectedFuelType.PlkId == robTypeId)
             {
                 GradeTypes = _fuelGradeSupplyByFuelType[robTypeId];
 
