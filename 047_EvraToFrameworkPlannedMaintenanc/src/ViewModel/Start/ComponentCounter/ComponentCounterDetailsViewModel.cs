@@ -165,8 +165,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 
             if (Periods != null)
             {
-                // Returns to the first period on every refresh. Because of the setter, this
-                // reloads history only if the period changes and a MaxDate is already set.
+                // Returns to the first period on every refresh. MaxDate is cleared first, so the
+                // setter loads nothing with the previous counter's date; history for a refresh is
+                // loaded below, once MaxDate comes from the new detail.
+                MaxDate = null;
                 SelectedPeriod = Periods.FirstOrDefault();
             }
 
@@ -180,6 +182,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             {
                 GetMinDate();
                 await GetComponentHistory(_componentRunTimeId, token);
+            }
+            else if (ComponentHistoryList != null)
+            {
+                ComponentHistoryList.CleanupItems();
+                ComponentHistoryList.Clear();
+                ComponentHistoryList.Cleanup();
+                ComponentHistoryList = null;
             }
 
             // An empty data point clears the hover details left from the previous counter.
