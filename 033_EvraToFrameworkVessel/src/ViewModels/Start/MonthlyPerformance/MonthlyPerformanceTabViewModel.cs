@@ -712,6 +712,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance
 
                         string entity = _navigationParameters["Entity"].ToString();
                         _parameter.Entity = JsonConvert.DeserializeObject<MainEngineMonthlyPerformancePreview>(entity);
+                        _navigationParameters["SelectedRequest"] = _parameter;
                     }
                 }
                 else
