@@ -889,8 +889,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 }
 
                 // Cancellation and service errors are caught here. In that case componentsResponseList stays
-                // null, the lists keep their current values, and the busy flag is still cleared
-                // below.
+                // null, the lists keep their current values, FWGComponentList is reset so the next
+                // visit searches again, and the busy flag is still cleared below.
                 try
                 {
                     var corePagedRequest = new CorePagedRequest<SearchComponentsRequest>(pagerequest, searchRequest);
@@ -1107,6 +1107,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
                     }
                     
+                }
+                else
+                {
+                    // Nothing was loaded, so the next visit searches again.
+                    FWGComponentList = null;
                 }
 
                 if (_isBusyRaised != null)
