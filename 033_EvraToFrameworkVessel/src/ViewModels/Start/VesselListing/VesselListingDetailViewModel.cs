@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
 
             // The culture is switched before the workbook is built so that dates and numbers are
             // formatted in the grid's language; RestoreCulture puts it back after the dialog,
-            // whether or not it was cancelled.
+            // whether it was cancelled, completed or failed.
             SetCulture();
 
             var formatProviders = new XlsxFormatProvider();
@@ -257,22 +257,27 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
             // are not zero-padded.
             sfd.FileName = $"Vessel_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             sfd.Filter = String.Format("{0} Excel Files|*{1}", null, formatProviders.SupportedExtensions.First());
-            if (sfd.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                using (Stream stream = sfd.OpenFile())
+                if (sfd.ShowDialog() != DialogResult.Cancel)
                 {
-                    Workbook workbook = this.CreateWorkbook(dataGrid);
-                    formatProviders.Export(workbook, stream);
+                    using (Stream stream = sfd.OpenFile())
+                    {
+                        Workbook workbook = this.CreateWorkbook(dataGrid);
+                        formatProviders.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing the name on cancel is what stops the success alert and the file from
+                    // opening below.
+                    sfd.FileName = String.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing the name on cancel is what stops the success alert and the file from
-                // opening below.
-                sfd.FileName = String.Empty;
+                this.RestoreCulture();
             }
-
-            this.RestoreCulture();
 
             if (sfd != null && !String.IsNullOrEmpty(sfd.FileName))
             {
@@ -323,7 +328,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            int startIndex = numberOfGroupDescriptors;
+            // Data rows, column widths and formats all start at column 0, so the header starts
+            // there too, whatever the number of group descriptors.
+            int startIndex = 0;
             // Row indices are fixed: the header is always row 4, so its position does not depend
             // on the header image's height.
             worksheet.Rows[4].SetHeight(new RowHeight(PointToPixelConverter(30.75), true));
@@ -331,8 +338,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
             cellStyle = SpreadsheetHelper.SetGridHeaderRowStyle(cellStyle);
             // Throws if no column is left after filtering, since columns[0] is read.
             string previousGroupvalue = Convert.ToString(columns[0].ColumnGroupName) ?? string.Empty;
-            // The header is offset by the number of group descriptors, but data rows always start
-            // at column 0, so with grouping the headers and data no longer line up.
             CellIndex rowIndex = new CellIndex(11, startIndex);
             for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
             {
