@@ -228,25 +228,28 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             };
 
 
-            if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
+            try
             {
-                using (Stream output = saveFileDialog.OpenFile())
+                if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                 {
-                    Workbook workbook = this.CreateWorkbook(dataGrid);
-                    formatProvider.Export(workbook, output);
+                    using (Stream output = saveFileDialog.OpenFile())
+                    {
+                        Workbook workbook = this.CreateWorkbook(dataGrid);
+                        formatProvider.Export(workbook, output);
+                    }
+                }
+                else
+                {
+                    // An empty FileName is what suppresses the success alert and the file launch
+                    // below.
+                    saveFileDialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // An empty FileName is what suppresses the success alert and the file launch
-                // below.
-                saveFileDialog.FileName = string.Empty;
+                // The culture is restored whether the export completed, was cancelled or failed.
+                this.RestoreCulture();
             }
-
-
-            // The culture is restored on the normal path only. An exception during the export
-            // leaves the grid's culture set on the thread.
-            this.RestoreCulture();
 
             if (saveFileDialog != null && !string.IsNullOrEmpty(saveFileDialog.FileName))
             {
