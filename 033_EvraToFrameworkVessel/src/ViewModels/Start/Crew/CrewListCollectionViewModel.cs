@@ -147,22 +147,27 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
             dialog1.Filter = string.Format("{0} Excel Files|*{1}", (object)null, formatProvider.SupportedExtensions.First());
             dialog = dialog1;
 
-            if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
+            try
             {
-                using (var stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                 {
-                    Workbook workbook = CreateWorkbook(_gridControl);
-                    formatProvider.Export(workbook, stream);
+                    using (var stream = dialog.OpenFile())
+                    {
+                        Workbook workbook = CreateWorkbook(_gridControl);
+                        formatProvider.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing FileName on cancel is what stops the success alert and the attempt to
+                    // open the file below.
+                    dialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing FileName on cancel is what stops the success alert and the attempt to
-                // open the file below.
-                dialog.FileName = string.Empty;
+                this.RestoreCulture();
             }
-
-            this.RestoreCulture();
 
             if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
             {
