@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                         if (motorPropulsionViewModel.MainEngineCount > existingCollection.Count)
                         {
-                            for (int i = 0; i < (motorPropulsionViewModel.MainEngineCount - existingCollection.Count); i++)
+                            for (int i = existingCollection.Count; i < motorPropulsionViewModel.MainEngineCount; i++)
                             {
                                 EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                 newData.EngineLogBookSetupId = setupValue;
@@ -278,6 +278,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 existingCollection[i].IsDeleted = true;
                             }
+                        }
+
+                        for (int i = 0; i < motorPropulsionViewModel.MainEngineCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
                         }
 
                         bool isDataChanged = false;
@@ -355,6 +360,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                     {
                                         existingData[j].IsDeleted = true;
                                     }
+                                }
+
+                                for (int j = 0; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].CylinderCount; j++)
+                                {
+                                    existingData[j].IsDeleted = false;
                                 }
 
                                 // When the engine has no cylinder mappings yet, the rows are left
@@ -441,7 +451,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                         if (motorPropulsionViewModel.MainEngineCount > existingCollection.Count)
                         {
-                            for (int i = 0; i < (motorPropulsionViewModel.MainEngineCount - existingCollection.Count); i++)
+                            for (int i = existingCollection.Count; i < motorPropulsionViewModel.MainEngineCount; i++)
                             {
                                 EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                 newData.EngineLogBookSetupId = setupValue;
@@ -456,6 +466,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 existingCollection[i].IsDeleted = true;
                             }
+                        }
+
+                        for (int i = 0; i < motorPropulsionViewModel.MainEngineCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
                         }
 
                         bool isDataChanged = false;
@@ -510,7 +525,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                                 if (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].TurboChargersCount > existingData.Count)
                                 {
-                                    for (int j = 0; j < (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].TurboChargersCount - existingData.Count); j++)
+                                    for (int j = existingData.Count; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].TurboChargersCount; j++)
                                     {
                                         EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         newData.EngineLogBookSetupId = internalSetupValue;
@@ -526,6 +541,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                     {
                                         existingData[j].IsDeleted = true;
                                     }
+                                }
+
+                                for (int j = 0; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].TurboChargersCount; j++)
+                                {
+                                    existingData[j].IsDeleted = false;
                                 }
 
                                 for (int j = 0; j < existingData.Where(x => !x.IsDeleted).Count(); j++)
@@ -604,7 +624,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                         if (motorPropulsionViewModel.MainEngineCount > existingCollection.Count)
                         {
-                            for (int i = 0; i < (motorPropulsionViewModel.MainEngineCount - existingCollection.Count); i++)
+                            for (int i = existingCollection.Count; i < motorPropulsionViewModel.MainEngineCount; i++)
                             {
                                 EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                 newData.EngineLogBookSetupId = setupValue;
@@ -619,6 +639,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 existingCollection[i].IsDeleted = true;
                             }
+                        }
+
+                        for (int i = 0; i < motorPropulsionViewModel.MainEngineCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
                         }
 
                         bool isDataChanged = false;
@@ -670,7 +695,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                                 if (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].AirCoolersCount > existingData.Count)
                                 {
-                                    for (int j = 0; j < (motorPropulsionViewModel.MotorPropulsionMainEngineList[i].AirCoolersCount - existingData.Count); j++)
+                                    for (int j = existingData.Count; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].AirCoolersCount; j++)
                                     {
                                         EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                         newData.EngineLogBookSetupId = internalSetupValue;
@@ -686,6 +711,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                     {
                                         existingData[j].IsDeleted = true;
                                     }
+                                }
+
+                                for (int j = 0; j < motorPropulsionViewModel.MotorPropulsionMainEngineList[i].AirCoolersCount; j++)
+                                {
+                                    existingData[j].IsDeleted = false;
                                 }
 
                                 for (int j = 0; j < existingData.Where(x => !x.IsDeleted).Count(); j++)
@@ -1002,6 +1032,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.IsDeleted = false;
                         }
 
+                        existingData.IsDeleted = false;
+
                         string compareValue = _selectedPropulsionViewModel.IsCommonFlowMeterAvailable ? "Y" : "N";
 
                         if (existingData.SetupAnswer != compareValue)
@@ -1039,6 +1071,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             existingData.SequenceNumber = 0;
                             existingData.IsDeleted = false;
                         }
+
+                        existingData.IsDeleted = false;
 
                         if (existingData.SetupAnswer != _selectedPropulsionViewModel.FlowMeterCount.ToString())
                         {
@@ -1169,6 +1203,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
                     }
 
+                    for (int i = 0; i < _selectedPropulsionViewModel.PropellerCount; i++)
+                    {
+                        existingCollection[i].IsDeleted = false;
+                    }
+
                     bool isDataChanged = false;
                     for (int i = 0; i < existingCollection.Where(x => !x.IsDeleted).Count(); i++)
                     {
@@ -1233,7 +1272,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                     if (_selectedPropulsionViewModel.PropellerCount > existingCollection.Count)
                     {
-                        for (int i = 0; i < (_selectedPropulsionViewModel.PropellerCount - existingCollection.Count); i++)
+                        for (int i = existingCollection.Count; i < _selectedPropulsionViewModel.PropellerCount; i++)
                         {
                             EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                             newData.EngineLogBookSetupId = setupValue;
@@ -1248,6 +1287,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         {
                             existingCollection[i].IsDeleted = true;
                         }
+                    }
+
+                    for (int i = 0; i < _selectedPropulsionViewModel.PropellerCount; i++)
+                    {
+                        existingCollection[i].IsDeleted = false;
                     }
 
                     bool isDataChanged = false;
@@ -1467,6 +1511,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             }
                         }
 
+                        for (int i = 0; i < _selectedPropulsionViewModel.ThrusterCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
+                        }
+
                         bool isDataChanged = false;
                         for (int i = 0; i < existingCollection.Where(x => !x.IsDeleted).Count(); i++)
                         {
@@ -1528,7 +1577,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 
                     if (_selectedPropulsionViewModel.ThrusterCount > existingCollection.Count)
                     {
-                        for (int i = 0; i < (_selectedPropulsionViewModel.ThrusterCount - existingCollection.Count); i++)
+                        for (int i = existingCollection.Count; i < _selectedPropulsionViewModel.ThrusterCount; i++)
                         {
                             EngineLogBookVesselSetupViewModel newData = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                             newData.EngineLogBookSetupId = setupValue;
@@ -1542,6 +1591,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         for (int i = (existingCollection.Count - 1); i >= _selectedPropulsionViewModel.ThrusterCount; i--)
                         {
                             existingCollection[i].IsDeleted = true;
+                        }
+                    }
+
+                    if (_selectedPropulsionViewModel.IsThrusterAvailable)
+                    {
+                        for (int i = 0; i < _selectedPropulsionViewModel.ThrusterCount; i++)
+                        {
+                            existingCollection[i].IsDeleted = false;
                         }
                     }
 
