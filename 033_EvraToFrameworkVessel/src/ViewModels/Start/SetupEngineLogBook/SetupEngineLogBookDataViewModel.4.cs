@@ -322,15 +322,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
 
 
-                        // The cylinder component rows for all generators share one setup key. Each
-                        // pass of the generator loop re-reads the same set and resizes it to the
-                        // current generator's cylinder count. The last generator processed
-                        // therefore decides the final size.
+                        // The cylinder component rows are looked up by setup key and by the
+                        // generator's LabelCount, so each generator works on its own set of rows.
                         var internalSetupValue =
                             EnumsHelper.GetKeyValue(EngineLogBookSetup
                             .DieselGeneratorCylinderSectionName);
                         var cylinderComponentCollection = _entityCollection.ToList().Where(x => x.EngineLogBookSetupId ==
-                            internalSetupValue).ToList();
+                            internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                         if (cylinderComponentCollection == null ||
                             (cylinderComponentCollection != null &&
                             !cylinderComponentCollection.Any()))
@@ -346,6 +344,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -365,6 +364,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -423,10 +423,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         // the cylinder-count rows further down.
                         if (isModified)
                         {
-                            // Replaces every stored row under the cylinder component key with this
-                            // generator's working list.
+                            // Replaces this generator's stored rows under the cylinder component key
+                            // with its working list.
                             var existingSetupCollection = _entityCollection.Where(x => x.EngineLogBookSetupId ==
-                                 internalSetupValue).ToList();
+                                 internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                             for (int cylinderCount = 0; cylinderCount < existingSetupCollection.Count();
                                 cylinderCount++)
                             {
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         EnumsHelper.GetKeyValue(EngineLogBookSetup
                         .NumberOfTurboChargersDieselGenerator);
                 // Turbocharger count rows follow the same pattern as cylinder count rows: one per
-                // generator, with component rows shared under one key.
+                // generator, with component rows kept per generator under one key.
                 var noOfTurboChargerField =
                     _entityCollection.ToList().Where(x => x.EngineLogBookSetupId == generatorFieldSetup)
                         .ToList();
@@ -533,13 +533,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
 
 
-                        // Turbocharger component rows share one key across all generators. Each
-                        // generator pass resizes them to its own TurboChargersCount.
+                        // Turbocharger component rows are looked up by setup key and by the
+                        // generator's LabelCount, so each generator keeps its own rows.
                         var internalSetupValue =
                             EnumsHelper.GetKeyValue(EngineLogBookSetup
                             .DieselGeneratorTurboChargerSectionName);
                         var turboChargerComponentCollection = _entityCollection.ToList().Where(x => x.EngineLogBookSetupId ==
-                            internalSetupValue).ToList();
+                            internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                         if (turboChargerComponentCollection == null ||
                             (turboChargerComponentCollection != null &&
                             !turboChargerComponentCollection.Any()))
@@ -553,6 +553,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -571,6 +572,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -629,7 +631,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         if (isModified)
                         {
                             var existingSetupCollection = _entityCollection.Where(x => x.EngineLogBookSetupId ==
-                                 internalSetupValue).ToList();
+                                 internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                             for (int turboChargerCount = 0; turboChargerCount < existingSetupCollection.Count();
                                 turboChargerCount++)
                             {
@@ -736,13 +738,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         }
 
 
-                        // Air cooler component rows share one key across generators. They are
-                        // sized to each generator's AirCoolersCount in turn.
+                        // Air cooler component rows are looked up by setup key and by the
+                        // generator's LabelCount, so each generator keeps its own rows.
                         var internalSetupValue =
                             EnumsHelper.GetKeyValue(EngineLogBookSetup
                             .DieselGeneratorAirCoolerSectionName);
                         var airCoolerComponentCollection = _entityCollection.ToList().Where(x => x.EngineLogBookSetupId ==
-                            internalSetupValue).ToList();
+                            internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                         if (airCoolerComponentCollection == null ||
                             (airCoolerComponentCollection != null &&
                             !airCoolerComponentCollection.Any()))
@@ -756,6 +758,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -774,6 +777,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                                    new EngineLogBookVesselSetupViewModel(NavigationContext)
                                    {
                                        EngineLogBookSetupId = internalSetupValue,
+                                       SequenceNumber = _generatorList[count].CylinderDetail.LabelCount,
                                        VesselId = _vesselId,
                                        IsDeleted = false
                                    };
@@ -829,7 +833,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         if (isModified)
                         {
                             var existingSetupCollection = _entityCollection.Where(x => x.EngineLogBookSetupId ==
-                                 internalSetupValue).ToList();
+                                 internalSetupValue && x.SequenceNumber == _generatorList[count].CylinderDetail.LabelCount).ToList();
                             for (int turboChargerCount = 0; turboChargerCount < existingSetupCollection.Count();
                                 turboChargerCount++)
                             {
