@@ -272,8 +272,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                     if (_generatorCount > numberOfCylindersField.Count)
                     {
-                        for (int count = 0;
-                            count < _generatorCount - numberOfCylindersField.Count;
+                        for (int count = numberOfCylindersField.Count;
+                            count < _generatorCount;
                             count++)
                         {
                             EngineLogBookVesselSetupViewModel generatorSetup =
@@ -294,6 +294,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         {
                             numberOfCylindersField[count].IsDeleted = true;
                         }
+                    }
+                    for (int count = 0; count < _generatorCount; count++)
+                    {
+                        numberOfCylindersField[count].IsDeleted = false;
                     }
                     // From here on, isModified also picks up changes in the per-generator cylinder
                     // rows inside the loop. That can force the cylinder-count rows to be rewritten
@@ -380,6 +384,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 cylinderComponentCollection[cylinderCount].IsDeleted = true;
                             }
+                        }
+                        for (int cylinderCount = 0; cylinderCount < _generatorList[count].CylinderDetail.CylinderCount; cylinderCount++)
+                        {
+                            cylinderComponentCollection[cylinderCount].IsDeleted = false;
                         }
                         // Indexes CylinderMappingCollection in step with the active rows. That
                         // collection is expected to hold at least as many entries as there are
@@ -488,8 +496,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                     if (_generatorCount > noOfTurboChargerField.Count)
                     {
-                        for (int count = 0;
-                            count < _generatorCount - noOfTurboChargerField.Count;
+                        for (int count = noOfTurboChargerField.Count;
+                            count < _generatorCount;
                             count++)
                         {
                             EngineLogBookVesselSetupViewModel generatorSetup =
@@ -510,6 +518,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         {
                             noOfTurboChargerField[count].IsDeleted = true;
                         }
+                    }
+                    for (int count = 0; count < _generatorCount; count++)
+                    {
+                        noOfTurboChargerField[count].IsDeleted = false;
                     }
                     isModified = false;
                     for (int count = 0; count <
@@ -563,9 +575,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         if (_generatorList[count].CylinderDetail.TurboChargersCount >
                             turboChargerComponentCollection.Count)
                         {
-                            for (int turboChargerCount = 0;
-                                turboChargerCount < _generatorList[count].CylinderDetail.TurboChargersCount -
-                                turboChargerComponentCollection.Count;
+                            for (int turboChargerCount = turboChargerComponentCollection.Count;
+                                turboChargerCount < _generatorList[count].CylinderDetail.TurboChargersCount;
                                 turboChargerCount++)
                             {
                                 EngineLogBookVesselSetupViewModel generatorSetup =
@@ -588,6 +599,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 turboChargerComponentCollection[turboChargerCount].IsDeleted = true;
                             }
+                        }
+                        for (int turboChargerCount = 0; turboChargerCount < _generatorList[count].CylinderDetail.TurboChargersCount; turboChargerCount++)
+                        {
+                            turboChargerComponentCollection[turboChargerCount].IsDeleted = false;
                         }
                         // Reads TurboChargerMappingCollection by index, in step with the active
                         // turbocharger rows.
@@ -693,8 +708,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                     if (_generatorCount > noOfAirCoolersField.Count)
                     {
-                        for (int count = 0;
-                            count < _generatorCount - noOfAirCoolersField.Count;
+                        for (int count = noOfAirCoolersField.Count;
+                            count < _generatorCount;
                             count++)
                         {
                             EngineLogBookVesselSetupViewModel generatorSetup =
@@ -715,6 +730,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         {
                             noOfAirCoolersField[count].IsDeleted = true;
                         }
+                    }
+                    for (int count = 0; count < _generatorCount; count++)
+                    {
+                        noOfAirCoolersField[count].IsDeleted = false;
                     }
                     isModified = false;
                     for (int count = 0; count <
@@ -768,9 +787,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         if (_generatorList[count].CylinderDetail.AirCoolersCount >
                             airCoolerComponentCollection.Count)
                         {
-                            for (int turboChargerCount = 0;
-                                turboChargerCount < _generatorList[count].CylinderDetail.AirCoolersCount -
-                                airCoolerComponentCollection.Count;
+                            for (int turboChargerCount = airCoolerComponentCollection.Count;
+                                turboChargerCount < _generatorList[count].CylinderDetail.AirCoolersCount;
                                 turboChargerCount++)
                             {
                                 EngineLogBookVesselSetupViewModel generatorSetup =
@@ -793,6 +811,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             {
                                 airCoolerComponentCollection[turboChargerCount].IsDeleted = true;
                             }
+                        }
+                        for (int turboChargerCount = 0; turboChargerCount < _generatorList[count].CylinderDetail.AirCoolersCount; turboChargerCount++)
+                        {
+                            airCoolerComponentCollection[turboChargerCount].IsDeleted = false;
                         }
                         // The loop variable named turboChargerCount indexes air cooler rows and
                         // AirCoolersMappingCollection here.
@@ -894,8 +916,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     }
                     if (_generatorCount > dieselGeneratorRPMTypeField.Count)
                     {
-                        for (int count = 0;
-                            count < _generatorCount - dieselGeneratorRPMTypeField.Count;
+                        for (int count = dieselGeneratorRPMTypeField.Count;
+                            count < _generatorCount;
                             count++)
                         {
                             EngineLogBookVesselSetupViewModel generatorSetup =
@@ -916,6 +938,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         {
                             dieselGeneratorRPMTypeField[count].IsDeleted = true;
                         }
+                    }
+                    for (int count = 0; count < _generatorCount; count++)
+                    {
+                        dieselGeneratorRPMTypeField[count].IsDeleted = false;
                     }
                     isModified = false;
                     for (int count = 0; count <
@@ -1011,6 +1037,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    noOfTurboAlternatorsField.IsDeleted = false;
                     if (noOfTurboAlternatorsField.SetupAnswer != _turboAlternatorCount.ToString())
                     {
                         noOfTurboAlternatorsField.SetupAnswer = _turboAlternatorCount.ToString();
@@ -1089,6 +1116,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         count--)
                     {
                         turboAlternatorMakeModelNameField[count].IsDeleted = true;
+                    }
+                }
+                if (_isTurboAvailable)
+                {
+                    for (int count = 0; count < _turboAlternatorCount; count++)
+                    {
+                        turboAlternatorMakeModelNameField[count].IsDeleted = false;
                     }
                 }
 
@@ -1192,6 +1226,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    noOfShaftGeneratorsField.IsDeleted = false;
                     if (noOfShaftGeneratorsField.SetupAnswer != _shaftGeneratorCount.ToString())
                     {
                         noOfShaftGeneratorsField.SetupAnswer = _shaftGeneratorCount.ToString();
@@ -1248,8 +1283,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 // are soft-deleted from the end.
                 if (_shaftGeneratorCount > shaftGeneratorMakeModelNameField.Count)
                 {
-                    for (int count = 0;
-                        count < _shaftGeneratorCount - shaftGeneratorMakeModelNameField.Count;
+                    for (int count = shaftGeneratorMakeModelNameField.Count;
+                        count < _shaftGeneratorCount;
                         count++)
                     {
                         EngineLogBookVesselSetupViewModel shaftGeneratorSetup =
@@ -1269,6 +1304,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         count--)
                     {
                         shaftGeneratorMakeModelNameField[count].IsDeleted = true;
+                    }
+                }
+                if (_isShaftGeneratorAvailable)
+                {
+                    for (int count = 0; count < _shaftGeneratorCount; count++)
+                    {
+                        shaftGeneratorMakeModelNameField[count].IsDeleted = false;
                     }
                 }
 
@@ -1383,6 +1425,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    commonGeneratorFlowMeterAvailabilityField.IsDeleted = false;
                     string commonGenFlowMeterAvailValue = _isGeneratorCommonFlowMeterAvailable ? "Y" : "N";
                     if (commonGeneratorFlowMeterAvailabilityField.SetupAnswer != commonGenFlowMeterAvailValue)
                     {
@@ -1424,6 +1467,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+                    noOfGenFlowMetersField.IsDeleted = false;
                     if (noOfGenFlowMetersField.SetupAnswer != _generatorFlowMeterCount.ToString())
                     {
                         noOfGenFlowMetersField.SetupAnswer = _generatorFlowMeterCount.ToString();
