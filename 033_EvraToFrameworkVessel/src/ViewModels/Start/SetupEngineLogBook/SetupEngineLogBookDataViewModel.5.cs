@@ -452,6 +452,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         existingSetups.Add(setup);
                     }
                 }
+                if (_isThermalBoilerAvailable)
+                {
+                    for (int i = 0; i < Math.Min(_thermalBoilerCount, existingSetups.Count); i++)
+                    {
+                        existingSetups[i].IsDeleted = false;
+                    }
+                }
                 if (_thermalBoilerCount > existingSetups.Count)
                 {
                     int missingSetupsCount = _thermalBoilerCount - existingSetups.Count;
@@ -693,6 +700,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.IsDeleted = false;
                         }
 
+                        componentSetup.IsDeleted = false;
+
                         if (componentSetup.SetupAnswer != _strippingPumpsCount.ToString())
                         {
                             componentSetup.SetupAnswer = _strippingPumpsCount.ToString();
@@ -720,6 +729,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.SequenceNumber = 0;
                             componentSetup.IsDeleted = false;
                         }
+
+                        componentSetup.IsDeleted = false;
 
                         if (componentSetup.SetupAnswer != _cargoPumpsCount.ToString())
                         {
@@ -771,6 +782,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.IsDeleted = false;
                         }
 
+                        componentSetup.IsDeleted = false;
+
                         if (componentSetup.SetupAnswer != _strippingPumpsCount.ToString())
                         {
                             componentSetup.SetupAnswer = _strippingPumpsCount.ToString();
@@ -798,6 +811,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             componentSetup.SequenceNumber = 0;
                             componentSetup.IsDeleted = false;
                         }
+
+                        componentSetup.IsDeleted = false;
 
                         if (componentSetup.SetupAnswer != _compressorCount.ToString())
                         {
