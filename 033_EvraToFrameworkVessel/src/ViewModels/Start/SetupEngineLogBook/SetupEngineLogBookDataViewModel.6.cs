@@ -262,6 +262,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     // The Y/N answer comes from the flow meter flag, but it is only written while
                     // a generator is fitted.
                     var fwgFlowMeter = _isFWGCommonFlowMeterFitted ? "Y" : "N";
@@ -302,6 +304,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+
+                    eventListItemExists.IsDeleted = false;
 
                     var data = _fwgFlowMeterCount.ToString();
                     if (eventListItemExists.SetupAnswer != data)
@@ -367,6 +371,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+
+                    eventListItemExists.IsDeleted = false;
 
                     if (eventListItemExists.SetupAnswer != _roPlantCount.ToString())
                     {
@@ -508,6 +514,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     var roFlowMeter = _isROCommonFlowMeterFitted ? "Y" : "N";
                     if (eventListItemExists.SetupAnswer != roFlowMeter)
                     {
@@ -546,6 +554,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+
+                    eventListItemExists.IsDeleted = false;
 
                     var data = _roFlowMeterCount.ToString();
                     if (eventListItemExists.SetupAnswer != data)
@@ -985,6 +995,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     if (eventListItemExists.SetupAnswer != _mainCompressorCount.ToString())
                     {
                         eventListItemExists.SetupAnswer = _mainCompressorCount.ToString();
@@ -1154,6 +1166,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     if (eventListItemExists.SetupAnswer != _refCompressorCount.ToString())
                     {
                         eventListItemExists.SetupAnswer = _refCompressorCount.ToString();
@@ -1321,6 +1335,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+
+                    eventListItemExists.IsDeleted = false;
 
                     if (eventListItemExists.SetupAnswer != _refCompartmentCount.ToString())
                     {
@@ -1583,6 +1599,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     if (eventListItemExists.SetupAnswer != _airConditionCount.ToString())
                     {
                         eventListItemExists.SetupAnswer = _airConditionCount.ToString();
@@ -1720,6 +1738,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                         };
                     }
 
+                    eventListItemExists.IsDeleted = false;
+
                     var amboBlower = _isAccomodationBlowerAvailable ? "Y" : "N";
                     if (eventListItemExists.SetupAnswer != amboBlower)
                     {
@@ -1758,6 +1778,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                             IsDeleted = false
                         };
                     }
+
+                    eventListItemExists.IsDeleted = false;
 
                     if (eventListItemExists.SetupAnswer != _accomodationBlowerCount.ToString())
                     {
