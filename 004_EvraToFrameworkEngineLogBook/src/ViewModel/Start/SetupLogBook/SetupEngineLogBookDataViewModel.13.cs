@@ -143,11 +143,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count > thrusterTypes.Count)
                             {
-                                // The limit is computed again on every pass while
-                                // thrusterTypes.Count grows, so fewer than the full shortfall are
-                                // added. For example, 5 selected types and 2 stored entries give 3
-                                // at the first test, 2 after one add and 1 after two adds.
-                                for (int i = 0; i < (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count - thrusterTypes.Count); i++)
+                                // Entries are added from the current end of the list up to the
+                                // selected count. For example, 5 selected types and 2 stored
+                                // entries add 3.
+                                for (int i = thrusterTypes.Count; i < _selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count; i++)
                                 {
                                     EngineLogBookVesselSetupViewModel setupEntityViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                     setupEntityViewModel.EngineLogBookSetupId = key;
@@ -253,7 +252,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count > thrusterTypes.Count)
                             {
-                                for (int i = 0; i < (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count - thrusterTypes.Count); i++)
+                                for (int i = thrusterTypes.Count; i < _selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count; i++)
                                 {
                                     EngineLogBookVesselSetupViewModel setupEntityViewModel = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                     setupEntityViewModel.EngineLogBookSetupId = key;

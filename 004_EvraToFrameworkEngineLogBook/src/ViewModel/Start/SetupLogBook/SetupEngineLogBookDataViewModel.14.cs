@@ -91,7 +91,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // The add step appends blank entries, with the same setup id and
                             // vessel id, after the existing ones. This keeps the existing entries
                             // at the front, lined up by index with the first generators.
-                            for (int i = 0; i < _generatorList.Count - multipleEntity.Count; i++)
+                            for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                             {
                                 var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                 vesselSetup.EngineLogBookSetupId = setupValue;
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
-                        for (int i = 0; i < _generatorList.Count - multipleEntity.Count; i++)
+                        for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             vesselSetup.EngineLogBookSetupId = setupValue;
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
-                        for (int i = 0; i < _generatorList.Count - multipleEntity.Count; i++)
+                        for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             vesselSetup.EngineLogBookSetupId = setupValue;
@@ -419,7 +419,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.CylinderMappingCollection.Count > internalCylinderCollection.Count)
                             {
-                                for (int j = 0; j < _generatorList[i].CylinderDetail.CylinderMappingCollection.Count - internalCylinderCollection.Count; j++)
+                                for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.CylinderMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                     vesselSetup.EngineLogBookSetupId = internalSetupValue;
@@ -575,7 +575,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
-                        for (int i = 0; i < _generatorList.Count - multipleEntity.Count; i++)
+                        for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             vesselSetup.EngineLogBookSetupId = setupValue;
@@ -648,7 +648,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count > internalCylinderCollection.Count)
                             {
-                                for (int j = 0; j < _generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count - internalCylinderCollection.Count; j++)
+                                for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                     vesselSetup.EngineLogBookSetupId = internalSetupValue;
@@ -790,7 +790,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
-                        for (int i = 0; i < _generatorList.Count - multipleEntity.Count; i++)
+                        for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             vesselSetup.EngineLogBookSetupId = setupValue;
@@ -867,7 +867,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count > internalCylinderCollection.Count)
                             {
-                                for (int j = 0; j < _generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count - internalCylinderCollection.Count; j++)
+                                for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                     vesselSetup.EngineLogBookSetupId = internalSetupValue;

@@ -296,7 +296,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // are appended after the existing ones.
                     if (_fwgMappingCollection != null && _fwgMappingCollection.Count > fwgEquipmentMapping.Count)
                     {
-                        for (int counter = 0; counter < _fwgMappingCollection.Count - fwgEquipmentMapping.Count; counter++)
+                        for (int counter = fwgEquipmentMapping.Count; counter < _fwgMappingCollection.Count; counter++)
                         {
                             EngineLogBookVesselSetupViewModel setup = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             setup.EngineLogBookSetupId = setupValue;

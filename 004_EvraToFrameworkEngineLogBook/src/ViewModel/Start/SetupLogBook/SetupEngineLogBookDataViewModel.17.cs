@@ -63,7 +63,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // again.
                     if (_roMappingCollection != null && _roMappingCollection.Any() && _roMappingCollection.Count > collectionRoSetup.Count)
                     {
-                        for (int i = 0; i < _roMappingCollection.Count - collectionRoSetup.Count; i++)
+                        for (int i = collectionRoSetup.Count; i < _roMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
                             {
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // every row live again.
                     if (_fuelPurifierMappingCollection != null && _fuelPurifierMappingCollection.Count > collectionRoSetup.Count)
                     {
-                        for (int i = 0; i < _fuelPurifierMappingCollection.Count - collectionRoSetup.Count; i++)
+                        for (int i = collectionRoSetup.Count; i < _fuelPurifierMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
                             {
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // live again.
                     if (_lubPurifierMappingCollection != null && _lubPurifierMappingCollection.Count > collectionRoSetup.Count)
                     {
-                        for (int i = 0; i < _lubPurifierMappingCollection.Count - collectionRoSetup.Count; i++)
+                        for (int i = collectionRoSetup.Count; i < _lubPurifierMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
                             {

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_dieselPurifierMappingCollection != null && _dieselPurifierMappingCollection.Count > allSetupData.Count)
                     {
-                        for (var i = 0; i < _dieselPurifierMappingCollection.Count - allSetupData.Count; i++)
+                        for (var i = allSetupData.Count; i < _dieselPurifierMappingCollection.Count; i++)
                         {
                             var dataEntity = new EngineLogBookVesselSetupViewModel(NavigationContext);
                             dataEntity.EngineLogBookSetupId = setupValue;
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_mainCompressorMappingCollection != null && _mainCompressorMappingCollection.Count > collection.Count)
                     {
-                        for (var i = 0; i < _mainCompressorMappingCollection.Count - collection.Count; i++)
+                        for (var i = collection.Count; i < _mainCompressorMappingCollection.Count; i++)
                         {
 
                             var dataEntity = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_refCompressorMappingCollection != null && _refCompressorMappingCollection.Count > collection.Count)
                     {
-                        for (var i = 0; i < _refCompressorMappingCollection.Count - collection.Count; i++)
+                        for (var i = collection.Count; i < _refCompressorMappingCollection.Count; i++)
                         {
 
                             var dataEntity = new EngineLogBookVesselSetupViewModel(NavigationContext);

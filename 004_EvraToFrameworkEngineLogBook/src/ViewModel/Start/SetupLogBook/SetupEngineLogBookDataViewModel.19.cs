@@ -94,9 +94,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // add 
                     if (_airConditionMappingCollection.Count > entityList.Count)
                     {
-                        // The bound reads entityList.Count on every pass, and Add grows that count
-                        // during the loop.
-                        for (int i = 0; i < _airConditionMappingCollection.Count - entityList.Count; i++)
+                        // Records are added from the current end of the list up to the selected
+                        // count.
+                        for (int i = entityList.Count; i < _airConditionMappingCollection.Count; i++)
                         {
                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                             entity.EngineLogBookSetupId = setupValue;
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_refCompartmentCount > entityList.Count)
                                     {
-                                        for (int i = 0; i < _refCompartmentCount - entityList.Count; i++)
+                                        for (int i = entityList.Count; i < _refCompartmentCount; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                             entity.EngineLogBookSetupId = setupValue;
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_waterTankList.Count > entityList.Count)
                                     {
-                                        for (int i = 0; i < _waterTankList.Count - entityList.Count; i++)
+                                        for (int i = entityList.Count; i < _waterTankList.Count; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                             entity.EngineLogBookSetupId = setupValue;
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_marpolTankList.Count > entityList.Count)
                                     {
-                                        for (int i = 0; i < _marpolTankList.Count - entityList.Count; i++)
+                                        for (int i = entityList.Count; i < _marpolTankList.Count; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
                                             entity.EngineLogBookSetupId = setupValue;

@@ -475,7 +475,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // isChanged branch below.
                                 if(_refCompartments != null && _refCompartments.Count > setupItems.Count)
                                 {
-                                    for (int iCount = 0; iCount < _refCompartments.Count - setupItems.Count; iCount++)
+                                    for (int iCount = setupItems.Count; iCount < _refCompartments.Count; iCount++)
                                     {
                                         var setupItem = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                         setupItem.EngineLogBookSetupId = setupSetupId;

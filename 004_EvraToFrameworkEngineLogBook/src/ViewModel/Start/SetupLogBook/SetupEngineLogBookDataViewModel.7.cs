@@ -356,7 +356,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // for the difference. With 3 records and 5 tanks, 2 are added.
                                 if (_waterTankList.Count > alreadyIncludedModel.Count)
                                 {
-                                    for (var index = 0; index < (_waterTankList.Count - alreadyIncludedModel.Count); index++)
+                                    for (var index = alreadyIncludedModel.Count; index < _waterTankList.Count; index++)
                                     {
                                         var setupModel = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                         setupModel.EngineLogBookSetupId = setupValue;
