@@ -79,12 +79,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<PagedResponse<List<VesselLookupForCraftResponse>>> GetVesselLookupForCraft(VesselLookupForCraftRequest lookupRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft
+        /// POST api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft
         /// </summary>
         Task<UpdateResponse<bool>> MapUnassignedCraft(object value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails
+        /// POST api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails
         /// </summary>
         Task<UpdateResponse<string>> UpdateMovementDetails(object value, CancellationToken cancellationToken);
     }

@@ -88,12 +88,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<UpdateResponse<bool>> MapUnassignedCraft(object value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft", value, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> UpdateMovementDetails(object value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<string>>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails", value, cancellationToken);
         }
     }
 }
