@@ -19,8 +19,8 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and
-    /// 006's HSE assessments.
+    /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
+    /// rows, and 006's HSE assessments.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -47,6 +47,30 @@ namespace EvraTo.Tests.Modules
                 var saved = JObject.Parse(host.BodyOf("SaveVesselContractSupplierDetail"));
                 Assert.Equal("A2", (string)saved["AccId"]);
                 Assert.Equal("Stores", (string)saved["AccountCodeDescription"]);
+            }
+        }
+
+        [Fact]
+        public async Task AStoredContractSuppliersValueRowsAreKeptWhenAnotherFieldIsSaved()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselContractSupplierDetailForEdit", "{\"VcsId\":\"S1\",\"VesselId\":\"V1\",\"CmpId\":\"C1\",\"CurrenyId\":\"USD\",\"AccId\":\"A1\",\"StartDate\":\"2024-01-01T00:00:00\",\"Area\":\"Technical\",\"IsAuthorised\":true,"
+                    + "\"ContractValueDetails\":[{\"VpvId\":\"P1\",\"VpvYear\":1,\"VpvAmount\":100},{\"VpvId\":\"P2\",\"VpvYear\":2,\"VpvAmount\":120}]}")
+                    .Answer("GetCurrencyListForSupplier", "[{\"CurId\":\"USD\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterView<object, ContractSupplierDialogViewModel>("Vessel", "ContractSupplierAddEditView");
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().Vessel.VesselNavigationEditContractSupplier(new NavigationContext("Vessel", "ContractsListView"), "V1", "CST1", "S1", "P1");
+                var dialog = (ContractSupplierDialogViewModel)views.CreateViewModel("Vessel", "ContractSupplierAddEditView", new NavigationContext("Vessel", "ContractSupplierAddEditView"), host.Dialogs.ShownParameters.Single());
+                await ModuleHost.Until(() => dialog.Items != null);
+
+                dialog.ContractSupplierEntity.Comment = "Renewed";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveVesselContractSupplierDetail") != null);
+
+                var rows = JObject.Parse(host.BodyOf("SaveVesselContractSupplierDetail"))["ContractValueDetails"];
+                Assert.Equal(new[] { "P1", "P2" }, rows.Select(r => (string)r["VpvId"]));
+                Assert.All(rows, r => Assert.False((bool)r["IsVpvDelete"]));
             }
         }
 

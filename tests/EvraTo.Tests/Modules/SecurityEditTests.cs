@@ -5,12 +5,14 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile;
 using EvraTo.Framework.Security.ViewModel.Role;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Parts 034 and 042: a list's Edit menu opens the list's registered editor with the keys its view model reads.
+    /// Parts 034 and 042: a list's Edit menu opens the list's registered editor with the keys its view model reads, and
+    /// the role editor keeps a save the server refuses.
     /// </summary>
     public class SecurityEditTests
     {
@@ -35,6 +37,32 @@ namespace EvraTo.Tests.Modules
                 ((Action)parameter["Action"])();
                 await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("/GetRoleList")) == 2);
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("/GetRoleList")));
+            }
+        }
+
+        [Fact]
+        public async Task ARoleTheServerRefusesToSaveStaysOpenWithItsChanges()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRoleByIdentifier", "{\"RoleIdentifier\":\"R7\",\"RoleName\":\"Buyer\"}").Answer("SaveRole", "false");
+                var refreshed = false;
+                var closed = false;
+                var role = new AddEditRoleViewModel();
+                role.HookContext(new NavigationContext("Security", "AddEditRoleView"));
+                role.Closed += (s, e) => closed = true;
+                await role.OnNavigatedTo(new Dictionary<string, object> { { "SelectedId", "R7" }, { "Action", (Action)(() => refreshed = true) } });
+                await ModuleHost.Until(() => role.RoleDetail?.RoleName == "Buyer");
+
+                role.RoleDetail.RoleName = "Buyers";
+                role.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => refreshed || host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Buyers", (string)JObject.Parse(host.BodyOf("SaveRole"))["RoleName"]);
+                Assert.Contains("Warning: Role could not be saved.", host.Dialogs.Alerts);
+                Assert.False(refreshed);
+                Assert.False(closed);
+                Assert.True(role.RoleDetail.IsDirty);
             }
         }
 

@@ -3,14 +3,21 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
+using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet;
 using EvraTo.Framework.Vessel.ViewModels.Start.Crew;
+using EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement;
 using EvraTo.Framework.Vessel.ViewModels.Start.Performance;
+using EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -19,7 +26,8 @@ using VesselManageFleetDetailViewModel = EvraTo.Framework.Common.Module.ViewMode
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 033: a vessel's main engine trials, the crew member editor, and the overlap check of an edited mapped fleet.
+    /// Part 033: a vessel's main engine trials and a trial run's relative wind, the crew member editor and the crew
+    /// history search, a daughter craft's move, and the overlap check of an edited mapped fleet.
     /// </summary>
     public class VesselTests
     {
@@ -72,6 +80,22 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public void ATrialRunWithTheWindDeadAheadGetsItsRelativeWindSpeed()
+        {
+            using (new ModuleHost())
+            {
+                var run = new SeaConditionRunViewModel(new NavigationContext("Vessel", "PerformanceDialogView"), new List<VesselPerformanceTrialSeaConditionDetail>());
+
+                run.WindSpeed.ParameterValue = 5;
+                run.SpeedOverGround.ParameterValue = 10;
+                run.WindDirection.ParameterValue = 0;
+
+                // 5 m/s is 9.7 knots, met head on at 10 knots over ground.
+                Assert.Equal(20m, run.RelativeWindSpeed.ParameterValue);
+            }
+        }
+
+        [Fact]
         public async Task EditingACrewMemberOpensWithTheirNationalityDepartmentAndRankChosen()
         {
             using (var host = new ModuleHost())
@@ -93,6 +117,56 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("D2", crew.SelectedDepartment.Identifier);
                 Assert.Equal("D2", crew.RankLookup.DepartmentId);
                 Assert.Equal("R7", crew.SelectedRank.Entity.RankId);
+            }
+        }
+
+        [Fact]
+        public async Task ACrewHistorySearchByNameWithNoDepartmentListsTheCrewFound()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewMemberFromHistory", "[{\"FirstName\":\"Ann\",\"LastName\":\"Lee\"}]");
+                var crewList = new CrewListTabViewModel();
+                crewList.HookContext(new NavigationContext("Vessel", "CrewListTabView"));
+                await crewList.OnNavigatedTo(null);
+                crewList.SelectedVessel = new UserMenuItem { Identifier = "V1", UserMenuItemType = UserMenuItemType.Vessel };
+                crewList.SearchFirstName = "Ann";
+                crewList.SearchLastName = "Lee";
+
+                crewList.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => crewList.OfficeList.Count == 1);
+
+                var sent = JObject.Parse(host.BodyOf("GetCrewMemberFromHistory"));
+                Assert.Equal("V1", (string)sent["VesId"]);
+                Assert.Equal("Lee", (string)sent["LastName"]);
+                Assert.Null((string)sent["DepId"]);
+                Assert.Equal("Ann", crewList.OfficeList.Single().Entity.FirstName);
+            }
+        }
+
+        [Fact]
+        public async Task ADaughterCraftMovedToAWorkshopIsSavedAsAWorkshopAssignment()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDaughterCraftDetails", "{\"CraftId\":\"DC1\",\"StartDate\":\"2026-01-01T00:00:00\"}")
+                    .Answer("UpdateMovementDetails", "{\"Result\":\"M1\"}");
+                var move = new UpdateCraftMovementDialogViewModel();
+                move.HookContext(new NavigationContext("Vessel", "UpdateCraftMovementDialogView"));
+                await move.OnNavigatedTo(new VesselListParameter { VesselId = "V1" });
+                await ModuleHost.Until(() => move.DaughterCraftDetails?.CraftId == "DC1");
+                // "Moving to Workshop", picked over the dialog's default of a mother vessel.
+                move.SelectedMovementReason = "GLAS00000545";
+                move.SelectedVessel = new VesselLookupForCraftResponseViewModel(new VesselLookupForCraftResponse { VesselId = "W1" }, move.NavigationContext);
+                move.Remarks = "Hull repairs";
+                move.EndDate = move.StartDate = new DateTime(2026, 3, 1);
+
+                move.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("UpdateMovementDetails") != null);
+
+                var assignment = JObject.Parse(host.BodyOf("UpdateMovementDetails"))["UnassignedCraftRequest"];
+                Assert.Equal("W1", (string)assignment["AssignedToVesId"]);
+                Assert.Equal("GLAS00000543", (string)assignment["VlkIdAssignemntType"]);
             }
         }
 
