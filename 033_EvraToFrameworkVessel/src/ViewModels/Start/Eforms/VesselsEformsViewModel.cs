@@ -610,9 +610,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 
                 // Also hit when a reload returns nothing: _allEformTemplates keeps the previous
                 // list in that case, so the check fails only when no load has succeeded since the
-                // vessel was last selected. The
-                // early return drops the busy marker here because the closing RemoveIsBusy at the
-                // end is skipped.
+                // vessel was last selected. The early return drops the busy marker here because the
+                // closing RemoveIsBusy at the end is skipped.
                 if (_allEformTemplates == null || !_allEformTemplates.Any())
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Failure, $"Cannot locate Eform Templates {string.Empty}");
