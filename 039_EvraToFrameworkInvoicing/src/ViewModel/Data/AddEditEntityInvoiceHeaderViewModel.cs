@@ -558,8 +558,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                     // Rates are units of a currency per one USD, so the header amount is first
                     // divided into USD. With a rate of 4 and a total of 100.00, the USD total is
                     // 25.00. Every other total is then derived from that USD figure.
-                    this.InhTotalUsd = this.InhTotalCurr / decimal.Parse(headerCurrencyRate.ToString(), NumberStyles.Float);
-                    this.InhTotalUsd = decimal.Round(this.InhTotalUsd.Value, 2);
+                    if (headerCurrencyRate.HasValue)
+                    {
+                        this.InhTotalUsd = this.InhTotalCurr / decimal.Parse(headerCurrencyRate.ToString(), NumberStyles.Float);
+                        this.InhTotalUsd = decimal.Round(this.InhTotalUsd.Value, 2);
+                    }
 
                     // Euro, local and base totals are only recomputed when the header currency has
                     // a rate. Otherwise they keep their previous values.
@@ -683,8 +686,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
 
                     // Each line uses the same USD-pivot conversion as the header, rounding every
                     // step to 2 places.
-                    d.IndAmountUsd = d.IndAmountCurr / decimal.Parse(rateHeaderCurrency.ToString(), NumberStyles.Float);
-                    d.IndAmountUsd = decimal.Round(d.IndAmountUsd.Value, 2);
+                    if (rateHeaderCurrency.HasValue)
+                    {
+                        d.IndAmountUsd = d.IndAmountCurr / decimal.Parse(rateHeaderCurrency.ToString(), NumberStyles.Float);
+                        d.IndAmountUsd = decimal.Round(d.IndAmountUsd.Value, 2);
+                    }
 
                     if (rateHeaderCurrency.HasValue)
                     {
@@ -1022,7 +1028,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             {
                 result = await this.VMService.DataService.AccountsServiceCoreAPI.GetEffectiveCurrHistoryByDate(currenciesForRates, DateTime.Now, token);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { result = null; }
             finally
             {
                 this.RemoveIsBusy();
