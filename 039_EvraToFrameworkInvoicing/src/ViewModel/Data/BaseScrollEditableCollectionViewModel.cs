@@ -622,6 +622,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             if (otherPageTask.Any())
             {
                 await Task.WhenAll(otherPageTask).WithCatchCancellation();
+                token.ThrowIfCancellationRequested();
 
                 foreach (Task<ScrollResult<List<T>>> task in otherPageTask)
                 {
