@@ -204,8 +204,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                 SupName = this.SupplierName
             };
 
-            // The busy count is paired with RemoveIsBusy below. Only cancellation is caught, so
-            // any other exception leaves the indicator raised.
+            // The busy count is paired with RemoveIsBusy below. Only cancellation is caught, and
+            // the indicator is lowered in finally whatever the outcome.
             AddIsBusy();
             try
             {
@@ -217,8 +217,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             {
 
             }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A cancelled or empty call yields an empty result instead of throwing, so the grid
             // shows no rows.
