@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                 _chhId = Convert.ToString((parameters["CharterId"]));
                 LineAdded = (Action<EntityPOInvoiceOrderLineDetailViewModel>)parameters["ActionToBePerformed"];
                 _poAccType = (InvoicePOAccountType)parameters["AccountType"];
-                orderType = parameters["OrderType"].ToString();
+                orderType = parameters["OrderType"]?.ToString();
                 currency = parameters["CurrencyId"].ToString();
                 baseCurrency = parameters["BaseCurrency"].ToString();
             }

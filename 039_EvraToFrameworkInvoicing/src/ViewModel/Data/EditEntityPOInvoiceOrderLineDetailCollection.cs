@@ -259,7 +259,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             // 2 and 5 the new line is 6.
             if (entity.LineNumber == 0)
             {
-                entity.LineNumber = this.Max(x => x.LineNumber) + 1;
+                entity.LineNumber = (this.Any() ? this.Max(x => x.LineNumber) : 0) + 1;
             }
 
             var orderLineVm = new EntityPOInvoiceOrderLineDetailViewModel(NavigationContext, entity, true, true, entity.OrderTypeId, true);
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                         { "AccountType", accountType },
                         { "CharterId", _chhId},
                         { "ActionToBePerformed", new Action<EntityPOInvoiceOrderLineDetailViewModel>(TaxOrDeliveryLineAdded) },
-                        { "OrderType", Items.FirstOrDefault().OrderTypeId},
+                        { "OrderType", Items.FirstOrDefault()?.OrderTypeId},
                         {"CurrencyId",_invoiceCurrency},
                         {"BaseCurrency",_coyCurrency}
                 };
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             {
                 // A line from the dialog is numbered one past the highest LineNumber held, as in
                 // GetOrderLineVM, so Remove can find it by number.
-                taxDeliveryLine.LineNumber = this.Max(x => x.LineNumber) + 1;
+                taxDeliveryLine.LineNumber = (this.Any() ? this.Max(x => x.LineNumber) : 0) + 1;
                 taxDeliveryLine.PropertyChanged += TaxDeliveryLine_PropertyChanged;
                 // IsFromPopup is cleared once the line belongs to the collection.
                 taxDeliveryLine.IsFromPopup = false;
