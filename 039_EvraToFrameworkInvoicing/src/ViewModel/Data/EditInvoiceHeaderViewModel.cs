@@ -417,12 +417,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
 				isMultiInvoiceNonPo,
 				_accCmpCurrRateHelper);
 
+			_newTotalDetailAfterChanges = InvoiceDetails.Select(x => x.IndAmountCurr).Sum();
+
 			ReleaseCurrentCancelationToken();
 			CancellationToken token = CreateCurrentCancelationToken();
 
 			await setupAccCmpCurrRateHelper(CoyId, token);
 
-			Balance = InhTotalCurr - InvoiceDetails.Select(x => x.IndAmountCurr).Sum();
+			_newTotalDetailAfterChanges = InvoiceDetails.Select(x => x.IndAmountCurr).Sum();
+			Balance = InhTotalCurr - _newTotalDetailAfterChanges;
 
 			InvoiceDetails.RechargeTotal = 0.00M;
 			InvoiceDetails.RecoveryTotalAmount = InvoiceDetails.Select(x => x.RecoveryTotal).Sum();
@@ -829,6 +832,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
 						//total in usd 
 						if (grpCurrency.ToUpper() == usd.ToUpper())
 						{
+							// A line without an amount is not converted and adds nothing to the totals.
+							if (d.IndAmountCurr == null)
+							{
+								return;
+							}
+
 							// use new logic if applicable otherwise use old logic
 							if (_accCmpCurrRateHelper != null && _accCmpCurrRateHelper.IsAccCompanyRateApplicable && _accCmpCurrRateHelper.CheckIfRateAvailable(CurId, usd, System.DateTime.Now))
 							{
