@@ -667,9 +667,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                 result = await VMService.DataService.AccountsServiceCoreAPI.ChangePartInvoiceStatus(new UpdatePartInvoiceReq() { ComparatorInvoiceId = SelectedItem.InvoiceId, IsPartInvoice = !SelectedItem.Entity.IsPartInvoice }, cancelToken);
             }
             catch (OperationCanceledException) { }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, "Invoice part status could not be changed.");
+            }
 
-            // Reached after both success and cancellation, so the busy count is always released; a
-            // cancelled call leaves result null and skips the messages and refresh.
+            // Reached after success, cancellation and failure, so the busy count is always released; a
+            // cancelled or failed call leaves result null and skips the messages and refresh.
             RemoveIsBusy();
 
             if (result != null)
