@@ -56,11 +56,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Lookups
                     // The shared request object is mutated on every search, so the last typed text
                     // and exclusions persist on it.
                     _searchRequest.InvoiceNumber = searchText;
-                    // ExcludeAdvances is only overwritten when selections exist, so after the
-                    // selection is emptied the previous exclusion list stays on the request.
+                    // ExcludeAdvances is set from the current selection, or cleared when there is
+                    // none.
                     if (_selectedInvoiceList != null && _selectedInvoiceList.Any())
                     {
                         _searchRequest.ExcludeAdvances = _selectedInvoiceList.Select(x => x.VoucherNumber).ToList();
+                    }
+                    else
+                    {
+                        _searchRequest.ExcludeAdvances = null;
                     }
                     AddIsBusy();
                     try
