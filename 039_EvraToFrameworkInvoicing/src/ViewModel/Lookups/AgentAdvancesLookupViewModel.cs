@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Lookups
 
         private async Task GetGlobalSettingsAsync()
         {
-            GlobalSettings result = new GlobalSettings();
+            GlobalSettings result = null;
             CancellationToken token = GetCurrentCancellationToken();
             // The busy indicator is removed in finally, so a failed or cancelled fetch does not
             // leave the screen busy.
