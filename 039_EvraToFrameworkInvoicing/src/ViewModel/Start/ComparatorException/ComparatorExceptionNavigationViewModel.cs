@@ -151,13 +151,16 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.ComparatorException
             {
                 //do nothing
             }
-            // result stays null when the call is cancelled, and then the list is left empty.
+            catch (Exception)
+            {
+                //do nothing
+            }
+            // result stays null when the call is cancelled or fails, and then the list is left empty.
             if (result != null)
             {
                 OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
             }
-            // Not in a finally block, so RemoveIsBusy is skipped if the call throws anything other
-            // than a cancellation.
+            // Both cancellation and failure of the call are caught above, so RemoveIsBusy is reached.
             RemoveIsBusy();
 
         }
