@@ -217,24 +217,29 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Aut
                 string accountingCompanyId = "GLAS00000153";
                 try
                 {
-                    tempInvoicePath = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest() { EttId = SelectedInvoiceForComparator.InvoiceDocumentId, EtxId = accountingCompanyId }, null, this.CreateCurrentCancelationToken());
-                }
-                catch (OperationCanceledException) { }
+                    try
+                    {
+                        tempInvoicePath = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest() { EttId = SelectedInvoiceForComparator.InvoiceDocumentId, EtxId = accountingCompanyId }, null, this.CreateCurrentCancelationToken());
+                    }
+                    catch (OperationCanceledException) { }
 
-                // An empty path covers both a cancelled download and a service that returned
-                // nothing. Either way the user sees "Document not found."
-                if (!string.IsNullOrWhiteSpace(tempInvoicePath))
-                {
-                    // Process.Start opens the downloaded file with its default associated
-                    // application.
-                    Process.Start(tempInvoicePath);
+                    // An empty path covers both a cancelled download and a service that returned
+                    // nothing. Either way the user sees "Document not found."
+                    if (!string.IsNullOrWhiteSpace(tempInvoicePath))
+                    {
+                        // Process.Start opens the downloaded file with its default associated
+                        // application.
+                        Process.Start(tempInvoicePath);
+                    }
+                    else
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Error, "Document not found.");
+                    }
                 }
-                else
+                finally
                 {
-                    VMService.DialogService.AlertOnUI(MessageType.Error, "Document not found.");
+                    this.RemoveIsBusy();
                 }
-
-                this.RemoveIsBusy();
             }
             else
             {
