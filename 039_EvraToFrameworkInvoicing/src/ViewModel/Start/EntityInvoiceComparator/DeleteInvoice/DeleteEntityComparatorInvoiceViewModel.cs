@@ -137,28 +137,38 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Del
                 AddIsBusy();
                 try
                 {
-                    // An empty document id passes the null check above but leaves the path empty,
-                    // which leads to the "Document not found" alert below.
-                    if (!String.IsNullOrEmpty(SelectedInvoiceForComparator.InvoiceDocumentId))
+                    try
                     {
-                        path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest { EttId = SelectedInvoiceForComparator.InvoiceDocumentId, EtxId = "GLAS00000153" }, null, GetCurrentCancellationToken());
+                        // An empty document id passes the null check above but leaves the path empty,
+                        // which leads to the "Document not found" alert below.
+                        if (!String.IsNullOrEmpty(SelectedInvoiceForComparator.InvoiceDocumentId))
+                        {
+                            path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest { EttId = SelectedInvoiceForComparator.InvoiceDocumentId, EtxId = "GLAS00000153" }, null, GetCurrentCancellationToken());
+                        }
+                    }
+                    catch (OperationCanceledException) { }
+
+                    if (!String.IsNullOrWhiteSpace(path))
+                    {
+                        // The downloaded file is opened with its associated application through the
+                        // shell.
+                        System.Diagnostics.Process.Start(@path);
+                    }
+                    else
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Error, "Document not found.");
+
                     }
                 }
-                catch (OperationCanceledException) { }
-
-                if (!String.IsNullOrWhiteSpace(path))
+                catch (Exception ex)
                 {
-                    // The downloaded file is opened with its associated application through the
-                    // shell.
-                    System.Diagnostics.Process.Start(@path);
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
                 }
-                else
+                finally
                 {
-                    VMService.DialogService.AlertOnUI(MessageType.Error, "Document not found.");
-
+                    RemoveIsBusy();
+                    CleanupProgess();
                 }
-                RemoveIsBusy();
-                CleanupProgess();
             }
             else
             {
@@ -262,6 +272,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Del
                 result = await VMService.DataService.AccountsServiceCoreAPI.DeleteEntityComparatorInvoice(request, cancelToken);
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex) { VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message); }
 
             // The dirty state is cleared before closing, so CloseAfterSave does not prompt about
             // unsaved changes, even after a failure.
@@ -293,6 +304,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Del
 
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception ex) { VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message); }
                 VMService.DialogService.AlertOnUI(MessageType.Info, "Invoice deleted successfully.");
 
                 // The order is broadcast as edited, so open views of that order reload and show
