@@ -486,8 +486,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
 
                         }
 
-                        // The upload below runs even when the update returned false or was
-                        // cancelled. Only the success message depends on the result.
+                        if (!result)
+                        {
+                            RemoveIsBusy();
+                            VMService.DialogService.Alert("Comparator invoice update failed.");
+                            return;
+                        }
+
+                        // The upload below runs only when the update succeeded.
                         CreateProgess();
                         if (!string.IsNullOrWhiteSpace(this._uploadInvoiceFileName))
                         {
@@ -508,8 +514,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
                                 extDetail = _cloudEntityExtensionDetails.FirstOrDefault(x => x.DetExtension != null && x.DetExtension.ToLower() == fileExtension.ToLower());
                             }
                             
-                            // A new token is created here, but the upload call is passed
-                            // cancellationToken, the token created before the duplicate check.
+                            // A new token is created here and passed to the upload call.
                             ReleaseCurrentCancelationToken();
                             var cancelToken = CreateCurrentCancelationToken();
                             try
@@ -522,7 +527,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
                                     {
                                         CoyId = this.ComparatorInvoiceDetails.Entity.AccountingCompanyId,
                                         EttId = this.ComparatorInvoiceDetails.Entity.InvoiceDocumentIdentifier
-                                    }, this.ComparatorInvoiceDetails.Entity.InvoiceIdentifier, UploadInvoiceFileName, "Invoice Document", true, extDetail, cancellationToken);
+                                    }, this.ComparatorInvoiceDetails.Entity.InvoiceIdentifier, UploadInvoiceFileName, "Invoice Document", true, extDetail, cancelToken);
                             }
                             catch(OperationCanceledException)
                             {
@@ -551,9 +556,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
                             VMService.DialogService.AlertOnUI(MessageType.Information, "Comparator invoice updated successfully");
                         }
 
-                        // This runs whether or not the update succeeded, so the list is refreshed
-                        // and the view is closed after every attempt that got past the duplicate
-                        // check.
+                        // This runs only after a successful update, so the list is refreshed
+                        // and the view is closed.
                         _refreshComparatorList();
                         CloseAfterSave();
                     }
