@@ -289,13 +289,23 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
 
             AddIsBusy();
 
-            string path = await VMService.DataService.DocumentService
-               .ProcessDocumentDownload(
-                    reponse,
-                    new ProgressIndicator(),
-                    new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService
+                   .ProcessDocumentDownload(
+                        reponse,
+                        new ProgressIndicator(),
+                        new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Export failed.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // The file is opened and success reported only when the download service returns a
             // path.
