@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
         private bool _isEntityCompanyOpen;
         public AccountingCompanyLookupControlViewModel _accountingCompanyLookup;
         private EntityCompanyFilterItem _selectedTreeItem;
+        private bool _isClearingAccountingCompany;
 
         public EntityCompanyFilters EntityCompany => _entityCompany;
         public bool IsEntityCompanyOpen { get => _isEntityCompanyOpen; set { if (Set(() => IsEntityCompanyOpen, ref _isEntityCompanyOpen, value)) { OnIsEntityCompanyOpenChanged(); } } }
@@ -92,7 +93,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
 
                 RaiseFilterChange();
             }
-            else if (AccountingCompanyLookup != null && EntityCompany != null)
+            else if (!_isClearingAccountingCompany && AccountingCompanyLookup != null && EntityCompany != null)
             {
 
                 // When the lookup is cleared, or the tree has nothing checked, the filter falls
@@ -123,7 +124,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
                 // Choosing a tree entity clears the accounting company, which calls
                 // AccountingCompanyLookup_SelectedItemChanged with no selection before
                 // SelectedTreeItem is set.
-                AccountingCompanyLookup.SelectedItem = null;
+                _isClearingAccountingCompany = true;
+                try
+                {
+                    AccountingCompanyLookup.SelectedItem = null;
+                }
+                finally
+                {
+                    _isClearingAccountingCompany = false;
+                }
                 SelectedTreeItem = (EntityCompanyFilterItem)_entityCompany.SelectedItem;
             }
             RaiseFilterChange();
