@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
             if (_selectedTreeItem != null)
             {
                 // The task is not awaited, so the base refresh runs before the summary arrives,
-                // and load errors other than cancellation are not observed here.
+                // and load errors are handled and logged inside the load itself.
                 Task summaryTask = GetEntityInvoiceComparatorSummary(_selectedTreeItem.Entity);
             }
             base.Refresh(parameter);
@@ -139,6 +139,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
                 }
                 catch (OperationCanceledException)
                 {
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.TraceError("Entity unmatched invoice summary load failed: " + ex);
                 }
 
                 finally
