@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
 
         /// <summary>
         /// The order header is fetched first, so navigation happens only for an order the service
-        /// can return. A missing id, a cancellation or a null result shows "Order not found."
+        /// can return. A missing id, a cancellation, a failed lookup or a null result shows "Order not found."
         /// </summary>
         private async Task NavigateOrderAsync(BaseScrollItem<EvraTo.Framework.Common.Module.ViewModelBase.EntityComparatorInvoiceSearchResponseViewModel> selectedPurchaseOrderDetails)
         {
@@ -107,6 +107,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
                         }, cancelToken);
                     }
                     catch (OperationCanceledException) { }
+                    catch (Exception) { }
                 }
 
                 // A null item or entity skips both navigation and the alert.
