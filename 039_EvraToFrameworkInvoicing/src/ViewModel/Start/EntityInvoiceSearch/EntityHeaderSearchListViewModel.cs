@@ -128,6 +128,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
         {
             // Every exit path must reach RemoveIsBusy so the busy count stays balanced.
             this.AddIsBusy();
+            try
+            {
 
             if (this.InvoiceList != null)
             {
@@ -140,7 +142,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
 
             this.InvoiceList = new Framework.Invoicing.ViewModel.Data.EntityInvoiceSearchCollectionViewModel();
             // If the parameter is not an EntityInvoiceSearchRequest, SearchRequest becomes null
-            // and the status check below throws before RemoveIsBusy runs.
+            // and the status check below throws; RemoveIsBusy still runs in the finally block.
             this.InvoiceList.SearchRequest = parameter as EntityInvoiceSearchRequest;
 
             if (this.InvoiceList != null)
@@ -175,7 +177,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
             }
 
 
-            this.RemoveIsBusy();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         public override void Cleanup()
