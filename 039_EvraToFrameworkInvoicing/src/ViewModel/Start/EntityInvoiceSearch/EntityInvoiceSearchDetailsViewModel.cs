@@ -69,8 +69,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
             {
                 
             }
-
-            this.RemoveIsBusy();
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         private void NavigateOrder(EntityInvoiceSideDetails invoiceDetails)
