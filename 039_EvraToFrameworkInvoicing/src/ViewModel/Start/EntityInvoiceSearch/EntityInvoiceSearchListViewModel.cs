@@ -925,6 +925,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
 
             string header = headerName;
 
+            string path = null;
+            try
+            {
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             // The workbook is written to memory and rewound to the start, so the download service
             // reads the whole stream from the beginning.
@@ -940,14 +943,25 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
             // Busy is raised only around the save; building the workbook runs before it on the
             // calling thread.
             AddIsBusy();
-
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator()
+            try
             {
-            }, new CustomQueueRequest()
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator()
+                {
+                }, new CustomQueueRequest()
+                {
+                    HideDownloadedDocumentOnUI = false,
+                });
+            }
+            finally
             {
-                HideDownloadedDocumentOnUI = false,
-            });
-            RemoveIsBusy();
+                RemoveIsBusy();
+            }
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+                return;
+            }
             if (!string.IsNullOrWhiteSpace(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Exported successfully.");
@@ -1013,10 +1027,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch
         }
         private void OnSelectedOcrInvoiceChanged(BaseScrollItem<SearchReceivedDocumentsResponseViewModel> selectedItem)
         {
-            // Selecting an OCR row does not set SelectedInvoiceIdentifier, so download stays
-            // disabled for it unless an id is left from an earlier selection.
+            // Selecting an OCR row clears SelectedInvoiceIdentifier, so download stays
+            // disabled for it.
             if (selectedItem != null && selectedItem.Entity != null && selectedItem.Entity.Entity != null)
             {
+                SelectedInvoiceIdentifier = null;
                 if (InvoiceDetailsView != null)
                     InvoiceDetailsView.IsVisible = false;
             }
