@@ -206,6 +206,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
         private async Task DownloadInvoiceAsync()
         {
             AddIsBusy();
+            try
+            {
 
             // Either identifier is enough for the download request; with neither, the user is told
             // the document is missing.
@@ -245,7 +247,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Document not found.");
             }
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task AuthoriseInvoice()
