@@ -105,6 +105,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.DeleteInv
         private async Task DownloadInvoiceAsync()
         {
             AddIsBusy();
+            try
+            {
             // A download needs either a document id or an EttId. If both are blank, the user gets
             // an error alert.
             if (SelectedInvoiceForComparator != null
@@ -134,7 +136,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.DeleteInv
             {
                 VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Document not found.");
             }
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void AddValidationRules()
@@ -184,6 +190,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.DeleteInv
         private async Task DeleteInvoice()
         {
             AddIsBusy();
+            try
+            {
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
 
@@ -223,9 +231,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.DeleteInv
                 GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EntityChangedMessage<EvraTo.DataServices.ShipSure.DAL.EntityClasses.PurchorderEntity>(new EvraTo.DataServices.ShipSure.DAL.EntityClasses.PurchorderEntity() { CoyId = SelectedInvoiceForComparator.AccountingCompanyId, OrdOrderNo = SelectedInvoiceForComparator.OrderNumber }, ChangeTypes.Updated, NavigationContext != null ? NavigationContext.ID : string.Empty));
                 _refreshComparatorList?.Invoke();
             }
-            // The view closes even when the delete did not succeed.
-            RemoveIsBusy();
-            CloseAfterSave();
+            }
+            finally
+            {
+                // The view closes even when the delete did not succeed.
+                RemoveIsBusy();
+                CloseAfterSave();
+            }
         }
 
         private async Task SaveMemoOrderNoteAsync(OrderNoteDetails memo, CancellationToken token)
