@@ -272,8 +272,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessIn
             // Get applicable for exchange rate of accounting companies.
             var accCompRateApplicable = await IsAccountingCompanyRateApplicable(new List<string>() { InvoiceComparatorDetail.AccountingCompanyId }, cancelToken);
             // The flag is true only when the service returns a row for this exact company with the
-            // flag set. An empty or failed lookup sends false.
-            bool isAccRateApplicable = accCompRateApplicable != null && accCompRateApplicable.Any(x => x.IsAccCompanyRateApplicable == true && x.CoyId == InvoiceComparatorDetail.AccountingCompanyId);
+            // flag set. An empty lookup sends false, and a failed lookup stops the save.
+            if (accCompRateApplicable == null)
+            {
+                RemoveIsBusy();
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Info, "The exchange rate setting of the accounting company could not be read. The invoice was not processed.");
+                return;
+            }
+            bool isAccRateApplicable = accCompRateApplicable.Any(x => x.IsAccCompanyRateApplicable == true && x.CoyId == InvoiceComparatorDetail.AccountingCompanyId);
 
             try
             {
@@ -320,9 +326,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessIn
                     accCompRateApplicable = await VMService.DataService.AccountsServiceCoreAPI
                                                 .IsAccountingCompanyRateApplicable(coyIds.Distinct().ToList(), cancellationToken);
             }
-            catch (Exception ex) { }
+            catch (OperationCanceledException) { }
+            catch (Exception) { return null; }
 
-            return accCompRateApplicable ?? new List<AccCompanyApplicableRateRes>();
+            // The service client answers a failed call with null, which is passed on as a failure.
+            return accCompRateApplicable;
         }
 
         public override void Cleanup()
