@@ -240,6 +240,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.ERROR, "Error occurred while loading offices, please try again later.");
+            }
 
             // officeList is created locally and never reassigned, so it is never null here. The
             // list is always published, with at least the "All Office" entry.
