@@ -655,10 +655,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
                 catch (OperationCanceledException)
                 {
                 }
-
-                // This runs both after a normal return and after a cancellation, because the
-                // cancellation is caught above.
-                RemoveIsBusy();
+                finally
+                {
+                    // This runs after a normal return, after a cancellation and after a failed
+                    // call.
+                    RemoveIsBusy();
+                }
 
                 // A new view model is only built when a summary came back.
                 if (summary != null)
