@@ -115,7 +115,7 @@ public class DisputedInvoiceViewModel : BaseNavigationViewModel
     private void RefreshDashboard()
     {
         this.CleanupDashboard();
-        this.Refresh();
+        this.Refresh(null);
     }
 
     /// <summary>
@@ -178,8 +178,9 @@ public class DisputedInvoiceViewModel : BaseNavigationViewModel
         }
         else
         {
-            // When the query returns nothing, _dataForReport keeps the rows from the previous
-            // range.
+            // When the query returns nothing, _dataForReport is cleared of the rows from the
+            // previous range.
+            this._dataForReport = null;
             this.RemoveIsBusy();
         }
 
