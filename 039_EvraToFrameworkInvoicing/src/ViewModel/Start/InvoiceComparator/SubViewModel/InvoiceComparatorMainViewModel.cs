@@ -296,16 +296,18 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
             List<ManagementVesselDetail> items = null;
             try
             {
-                // Cancellation is swallowed so that RemoveIsBusy still runs and the busy counter
-                // stays balanced. Other exceptions skip RemoveIsBusy.
+                // Cancellation is swallowed. RemoveIsBusy runs in every case so the busy counter
+                // stays balanced.
                 items = await this.VMService.DataService.VesselServiceCoreAPI.GetManagementVesselLookup(vesselFilter, token);
             }
             catch (OperationCanceledException)
             {
 
             }
-
-            this.RemoveIsBusy();
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             BaseScrollItem<VesselLookupWrapper> item = new BaseScrollItem<VesselLookupWrapper>
             {
