@@ -327,7 +327,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
         private async Task DownloadInvoiceAsync()
         {
             this.AddIsBusy();
-
+            try
+            {
             // A document can be fetched by either identifier, so only one of the two needs a
             // value. If both are blank, the user is told the document was not found.
             if (this.OrderInvoiceDetails != null && this.OrderInvoiceDetails.Entity != null &&
@@ -367,9 +368,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
                 this.VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warn, "Document not found.");
             }
 
-            // Reached on both branches, so the busy count added at the start is always released
-            // unless the service throws an exception other than a cancel.
-            this.RemoveIsBusy();
+            }
+            finally
+            {
+                // Reached on both branches, so the busy count added at the start is always released.
+                this.RemoveIsBusy();
+            }
         }
         /// <summary>
         /// Works out the match flags from the loaded order and invoice. If either side is missing,
