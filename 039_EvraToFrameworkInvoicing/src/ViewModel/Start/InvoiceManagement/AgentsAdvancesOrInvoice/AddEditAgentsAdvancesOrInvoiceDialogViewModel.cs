@@ -916,8 +916,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 							// the list only when the vessel, supplier and currency are all
 							// present. The AddRange lands before _allowToMarkDirty is set, so
 							// restoring links does not dirty the form.
-							SelectedInvoiceList.AddRange(new SpecialisedObservableCollection<InvoiceHeaderViewModel>(selectedAdvances));
-							AgentAdvancesLookup.UpdateSelectedInvoiceList(new SpecialisedObservableCollection<InvoiceHeaderViewModel>(selectedAdvances));
+							if (SelectedInvoiceList != null && AgentAdvancesLookup != null)
+							{
+								SelectedInvoiceList.AddRange(new SpecialisedObservableCollection<InvoiceHeaderViewModel>(selectedAdvances));
+								AgentAdvancesLookup.UpdateSelectedInvoiceList(new SpecialisedObservableCollection<InvoiceHeaderViewModel>(selectedAdvances));
+							}
 							RaisePropertyChanged(() => IsAgentReadOnly);
 
 						}
@@ -1730,9 +1733,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 		private void VesselLookupControl_SelectedItemChanged(BaseScrollItem<VesselLookupWrapper> selectedVessel)
 		{
 			SelectedVessel = selectedVessel;
-			// Voyage search is scoped to the chosen vessel. selectedVessel is dereferenced here
-			// without a null check.
-			VoyageLookUp.VesselId = selectedVessel.Entity.VesselId;
+			// Voyage search is scoped to the chosen vessel. A cleared selection clears the
+			// vessel filter.
+			VoyageLookUp.VesselId = selectedVessel != null && selectedVessel.Entity != null ? selectedVessel.Entity.VesselId : null;
 		}
 
 		public async Task GetDepartmentList()
@@ -1975,7 +1978,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 				catch (OperationCanceledException)
 				{
 				}
-				RemoveIsBusy();
+				finally
+				{
+					RemoveIsBusy();
+				}
 			}
 		}
 
@@ -2332,6 +2338,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 			bool response = false;
 			CloudEntityExtensionDetail extDetail = null;
 
+			string uploadFileName = _uploadFileName;
 			string documentDescription = !string.IsNullOrEmpty(_uploadFileName) ? _uploadFileName.Split('\\').Last() : null;
 
 			CloudDocumentDetailsSearchRequest cloudRequest = new CloudDocumentDetailsSearchRequest()
@@ -2356,16 +2363,17 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 						 && x.DetExtension.ToLower() == new FileInfo(_uploadFileName).Extension.ToLower());
 					}
 
-					_cloudSearchRes = await VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearchFirst(cloudRequest, cancellationToken);
+					var cloudSearchRes = await VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearchFirst(cloudRequest, cancellationToken);
+					_cloudSearchRes = cloudSearchRes;
 
 					var cloudDocument = await VMService.DataService.SolmeLixDocumentServiceAPI.UploadCloudDocument(
 						new CloudFileRequestNew()
 						{
 							CoyId = coyId,
-							EttId = _cloudSearchRes?.CloudDocumentIdentifier
+							EttId = cloudSearchRes?.CloudDocumentIdentifier
 						},
 						invoiceDocumentId,
-						_uploadFileName,
+						uploadFileName,
 						documentDescription,
 						false,
 						extDetail,
@@ -2379,7 +2387,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 						{
 							IndId = invoiceDocumentId,
 							CloudStatus = 2,
-							FileType = extDetail.DetExtension
+							FileType = extDetail != null ? extDetail.DetExtension : Path.GetExtension(uploadFileName)
 						};
 						response = await VMService.DataService.SSFinanceAPI.UpdateCloudStatusForInvoiceDocument(request, cancellationToken);
 					}
@@ -2387,6 +2395,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 				catch (OperationCanceledException)
 				{
 					VMService.DialogService.Alert("Failed to upload the invoice document.");
+				}
+				catch (Exception)
+				{
+					result = false;
 				}
 
 				if (result)
@@ -2413,8 +2425,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 
 				try
 				{
-					if (!string.IsNullOrWhiteSpace(UploadFileName) && File.Exists(UploadFileName))
-						File.Delete(UploadFileName);
+					if (!string.IsNullOrWhiteSpace(uploadFileName) && File.Exists(uploadFileName))
+						File.Delete(uploadFileName);
 
 					if (!string.IsNullOrWhiteSpace(_oldFilePath) && File.Exists(_oldFilePath))
 						File.Delete(_oldFilePath);
