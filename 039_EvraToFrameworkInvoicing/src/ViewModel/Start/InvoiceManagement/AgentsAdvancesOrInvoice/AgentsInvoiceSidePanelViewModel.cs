@@ -94,8 +94,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
         }
         protected override async Task Refresh(NonPOInvoiceForApprovalViewModel entity, CancellationToken token)
         {
-            // The incoming token is replaced by a fresh one from the base class, so any earlier
-            // refresh still in flight is cancelled first.
+            // The incoming token is replaced by a fresh one from the base class. Releasing does not
+            // cancel an earlier refresh still in flight, so each step below stops once another
+            // invoice has been selected.
             ReleaseCurrentCancelationToken();
             token = GetCurrentCancellationToken();
             AddIsBusy();
@@ -106,7 +107,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
                 invoiceList = await VMService.DataService.AccountsServiceCoreAPI.GetLinkedAdvancesForAgentInvoices(new GetLinkedAdvancesForAgentInvoicesRequest { CoyId = entity.AccountingCompanyId, VoucherNo = entity.InvoiceVoucherNumber }, token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
+            if (token.IsCancellationRequested || entity != Entity)
+                return;
             if (invoiceList != null)
             {
                 invoiceHeaderList = invoiceList.Select(ba => new InvoiceHeaderViewModel(ba, NavigationContext)).ToList();
@@ -123,6 +129,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
             token = GetCurrentCancellationToken();
 
             InvoiceHeaderEntityDetail invoicedetails = new InvoiceHeaderEntityDetail();
+            _invoiceTotal = 0;
             AddIsBusy();
             try
             {
@@ -130,6 +137,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
             }
             catch (OperationCanceledException) { }
             RemoveIsBusy();
+            if (token.IsCancellationRequested || entity != Entity)
+                return;
             if (invoicedetails != null && invoicedetails.InvoiceDetails != null && invoicedetails.InvoiceDetails.Any())
             {
                 // Credit lines are left out, so the total covers only the debit lines of the
@@ -137,7 +146,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
                 _invoiceTotal = invoicedetails.InvoiceDetails.Where(x => !x.IsCreditLine).Sum(x => x.IndAmountCurr) ?? 0;
             }
 
-            // The list is replaced even when the load was cancelled; it then becomes an empty list
+            // The list is replaced even when no advances were returned; it then becomes an empty list
             // rather than keeping stale rows.
             LinkedAdvancesList = new SpecialisedObservableCollection<InvoiceHeaderViewModel>(NavigationContext, invoiceHeaderList);
 
