@@ -229,7 +229,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                         {
                             // Switching a new commitment back to an editable type clears the
                             // placeholder, so the user must choose a real supplier.
-                            SupplierLookup.SelectedItem = null;
+                            if (SupplierLookup != null)
+                            {
+                                SupplierLookup.SelectedItem = null;
+                            }
                             SupplierLookupSelectedItem = null;
                         }
                     }
