@@ -144,12 +144,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                                 if (parameter.Entity.OtherIdentifiers.ContainsKey("CoyId"))
                                     coyId = (string)(parameter.Entity.OtherIdentifiers["CoyId"] ?? null);
                             }
-                            // Cancels any load still running from an earlier Refresh before a new
-                            // token is made, so a stale result does not overwrite this one.
-                            ReleaseCurrentCancelationToken();
+                            // Creating the token cancels any load still running from an earlier
+                            // Refresh, so a stale result does not overwrite this one.
                             // reset and get the current cancellation token
                             var token = CreateCurrentCancelationToken();
                             await GetAuthLevelOfUser(token);
+                            if (token.IsCancellationRequested)
+                                return;
 
                             if (parameter.Entity.UserMenuItemType == UserMenuItemType.EntityAllInvoices)
                             {
@@ -163,6 +164,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                                 // entry; for other entries the list stays null, because it was
                                 // cleared at the top of Refresh.
                                 await GetVesManagementDetails(coyId, newtoken);
+                                if (newtoken.IsCancellationRequested)
+                                    return;
 
                             }
                         }
