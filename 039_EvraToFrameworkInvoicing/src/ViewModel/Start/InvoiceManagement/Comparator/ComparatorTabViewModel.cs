@@ -87,23 +87,21 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Comparato
             // The company status must be known before the summary refresh below, because the
             // vessel list copies IsCoyInactive when it is built; async void means callers cannot
             // await this whole refresh.
-            await CheckCoyIsActiveOrInactive();
+            await CheckCoyIsActiveOrInactive(parameter);
 
             RefreshSummaryView(parameter);
 
             base.Refresh(parameter);
         }
 
-        private async Task CheckCoyIsActiveOrInactive()
+        private async Task CheckCoyIsActiveOrInactive(VesselFilterItem parameter)
         {
-            // Checks Parameter, the value from the previous refresh, not the incoming parameter,
-            // since base.Refresh runs only afterwards; the first refresh therefore always finds no
-            // company and reports active.
-            if (Parameter != null && Parameter.Entity != null
-                  && Parameter.Entity.OtherIdentifiers != null && Parameter.Entity.OtherIdentifiers.Any()
-                  && Parameter.Entity.OtherIdentifiers.ContainsKey("CoyId") && !string.IsNullOrWhiteSpace(Convert.ToString(Parameter.Entity.OtherIdentifiers["CoyId"])))
+            // Checks the incoming parameter, since base.Refresh has not yet stored it in Parameter.
+            if (parameter != null && parameter.Entity != null
+                  && parameter.Entity.OtherIdentifiers != null && parameter.Entity.OtherIdentifiers.Any()
+                  && parameter.Entity.OtherIdentifiers.ContainsKey("CoyId") && !string.IsNullOrWhiteSpace(Convert.ToString(parameter.Entity.OtherIdentifiers["CoyId"])))
             {
-                 await GetAccCompanyAdditionalInfo((string)Parameter.Entity.OtherIdentifiers["CoyId"]);
+                 await GetAccCompanyAdditionalInfo((string)parameter.Entity.OtherIdentifiers["CoyId"]);
 
             }
             else
