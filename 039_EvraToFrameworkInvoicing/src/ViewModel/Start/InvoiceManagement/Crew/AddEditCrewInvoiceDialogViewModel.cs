@@ -333,11 +333,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Crew
 
                 // Only the first file is measured; size in MB is bytes / 1,048,576, so 5,242,880
                 // bytes is 5.0 MB.
-                double fileSize = new System.IO.FileInfo(files[0]).Length;
+                System.IO.FileInfo droppedFile = new System.IO.FileInfo(files[0]);
+                double fileSize = droppedFile.Exists ? droppedFile.Length : 0;
                 fileSize = fileSize / (1024 * 1024);
 
-                // The file-count check comes after the first file's size is read, so the first
-                // file must still exist for the multiple-file message to appear.
+                // The file-count check comes after the first file's size is read; a first path
+                // that is not an existing file counts as 0 bytes.
                 if (files.Count() > 1)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot add more than one file");
