@@ -330,10 +330,21 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Crew.Crew
             documentResponse.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             AddIsBusy();
-            var result = await VMService.DataService.DocumentService.ProcessDocumentDownload(documentResponse,
+            string result = null;
+            try
+            {
+                result = await VMService.DataService.DocumentService.ProcessDocumentDownload(documentResponse,
                                                                                              new ProgressIndicator(),
                                                                                          new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            }
+            catch (Exception ex)
+            {
+                Diagnostics.Debug.WriteLine(ex);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // Only a non-blank result path is treated as success; that path is then opened with
             // the default program.
             if (!string.IsNullOrWhiteSpace(result))
