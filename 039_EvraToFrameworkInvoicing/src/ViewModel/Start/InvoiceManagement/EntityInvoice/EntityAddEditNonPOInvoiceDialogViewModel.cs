@@ -1217,10 +1217,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 			        InvoiceHeader.NetValue = null;
 			    }
 				_invoiceLookupRequest.SupplierId = selectedItem.Entity.CompanyId;
-				// Intergroup status must be known before the currency default is picked. Both
-				// tasks run at once, so the intergroup default applies only if that flag is
-				// already set when the currency list comes back.
-				await Task.WhenAll(SetIsEGroupCompany(selectedItem.Entity.CompanyId), GetCurrencyListByCompany());
+				// Intergroup status must be known before the currency default is picked, so the
+				// intergroup flag is loaded first and the currency list after it.
+				await SetIsEGroupCompany(selectedItem.Entity.CompanyId);
+				await GetCurrencyListByCompany();
 
 				if (InvoiceHeader != null)
 				{
@@ -1312,7 +1312,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 					}
 					string vesName = vesManagement.WelnerenVesselName;
                 }
-                else if (accountinCompany != null)
+                if (accountinCompany != null)
                 {
 					if (AccountingCompanyLookup != null)
 					{
@@ -1635,8 +1635,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 		private async Task GetCurrencyListByCompany()
 		{
 			
-			// This cancels any other request on the shared token, because GetCurrencyListByCompany
-			// and SetIsEGroupCompany both replace the current token.
+			// The current token is released without being cancelled and replaced by a new one;
+			// SupplierChanged awaits SetIsEGroupCompany before this runs.
 			ReleaseCurrentCancelationToken();
 			CancellationToken cancelToken = CreateCurrentCancelationToken();
 
@@ -2532,6 +2532,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 		{
 			bool result = false;
             bool response = false;
+			string uploadFileName = _uploadInvoiceFileName;
 
             CloudEntityExtensionDetail extDetail = null;
 			string documentDescription = !string.IsNullOrEmpty(_uploadInvoiceFileName) ? _uploadInvoiceFileName.Split('\\').Last() : null;
@@ -2565,7 +2566,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 								EttId = _cloudSearchRes?.CloudDocumentIdentifier
 							},
 							invoiceDocumentId,
-							_uploadInvoiceFileName,
+							uploadFileName,
 							documentDescription,
 							false,
 							extDetail,
@@ -2621,10 +2622,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 				// is ignored.
 				try
 				{
-					if (!string.IsNullOrWhiteSpace(UploadInvoiceFileName)
-						&& File.Exists(UploadInvoiceFileName))
+					if (!string.IsNullOrWhiteSpace(uploadFileName)
+						&& File.Exists(uploadFileName))
 					{
-						File.Delete(UploadInvoiceFileName);
+						File.Delete(uploadFileName);
 					}
 				}
 				catch (Exception)
