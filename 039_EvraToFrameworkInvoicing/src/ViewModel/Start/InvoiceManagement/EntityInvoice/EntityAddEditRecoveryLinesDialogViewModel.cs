@@ -243,8 +243,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         /// </summary>
         private async Task GetRecoveryLines(string indId)
         {
-            // Ends any earlier load still in flight, so a late response cannot overwrite lines
-            // from a newer refresh.
+            // The earlier token is released without being cancelled, so a load still in flight
+            // runs to its end.
             ReleaseCurrentCancelationToken();
             CancellationToken currentToken = CreateCurrentCancelationToken();
 
@@ -284,8 +284,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             else
             {
                 // Reached on an empty result and also when the load was cancelled, in which case
-                // recoveryLineRes is still null when it is passed to AddRange.
+                // recoveryLineRes is still null and is replaced by an empty list.
                 _recoveryLines.Clear();
+                recoveryLineRes = recoveryLineRes ?? new List<RecoveryEditEntityResponse>();
                 _recoveryLines.AddRange(recoveryLineRes);
                 RecoveryLineCollection = new EntityRecoveriesDetailCollectionViewModel(NavigationContext, recoveryLineRes,
                     _chhId, _coyId, RaiseCommandChanges, CurId, _coyCurrencyId, RemoveRecoveryLines, _description, _amount ?? 0, _customerCompany, _crewSpecificAccountType, deferredSeafarerManningPlacementId);
