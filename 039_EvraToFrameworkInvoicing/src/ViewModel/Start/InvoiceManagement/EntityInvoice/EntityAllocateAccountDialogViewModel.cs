@@ -226,9 +226,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             {
 
             }
-            // Outside a finally block, so a failure other than cancellation leaves the busy count
-            // raised.
-            RemoveIsBusy();
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void InvoiceHeader_PropertyChanged(object sender, PropertyChangedEventArgs e)
