@@ -1584,6 +1584,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
 
             // A cancelled or empty response leaves the cached chart details as they were. That can
             // be null, and a null makes the recharge handler report the account as missing.
