@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         {
           header.InhTotalUsd = header.InhTotalCurr;
         }
-        else
+        else if (rate != null)
         {
           // Rates are units per USD, so dividing gives USD. For example, 1000.00 at a rate of 10
           // gives 100.00 USD.
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         }
 
         // Unlike the detail lines, the header USD total is computed and rounded before this null
-        // check, so a null rate still gets past the division step above.
+        // check, and a null rate skips the division step above.
         if (rate != null)
         {
 
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             else
             {
               detailLine.IndAmountLocal = detailLine.IndAmountUsd *
-                                         decimal.Parse(historyCurrency[accountingCompanyBaseCurrency].ToString(), System.Globalization.NumberStyles.Float);
+                                         decimal.Parse(historyCurrency[accountingCompanyLocalCurrency].ToString(), System.Globalization.NumberStyles.Float);
               detailLine.IndAmountLocal = decimal.Round(detailLine.IndAmountLocal.Value, 2);
             }
             if (accountingCompanyBaseCurrency == currencyConstant1)
