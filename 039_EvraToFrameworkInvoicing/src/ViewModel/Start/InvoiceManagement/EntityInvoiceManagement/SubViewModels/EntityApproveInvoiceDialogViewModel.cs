@@ -541,11 +541,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 }
                 catch (OperationCanceledException)
                 {
-                    // do nothing
+                    this.RemoveIsBusy();
+                    return;
                 }
 
                 // The busy flag is cleared whether the call completes or is cancelled. A cancelled
-                // approval keeps the empty result list.
+                // approval returns before this point.
                 this.RemoveIsBusy();
 
                 this.CancelButtonText = "Close";
@@ -741,7 +742,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 {
                     // This snapshot is taken before any removal. It is used both to apply errors
                     // and as the total count.
-                    List<EntityApproveInvoiceViewModel> dummyInvoiceList = this.ApproveInvoicesCollection.ToList();
+                    List<EntityApproveInvoiceViewModel> dummyInvoiceList = this.ApproveInvoicesCollection.SelectedItems.ToList();
                     this.CancelButtonText = "Close";
 
                     this.GridHeaderTitle = "Failed Validation Details";
