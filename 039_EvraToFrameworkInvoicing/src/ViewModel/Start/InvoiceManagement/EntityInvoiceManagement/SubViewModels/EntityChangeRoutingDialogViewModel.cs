@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                     // This assignment fires before _isRefreshComplete is set, so preselecting the
                     // shared department does not mark the dialog dirty or enable Save. Find
                     // returns null when no department description matches.
-                    SelectedDepartmentItem = DepartmentList.Find(x => x.Description == _invoiceList.FirstOrDefault().DepartmentName);
+                    SelectedDepartmentItem = DepartmentList?.Find(x => x.Description == _invoiceList.FirstOrDefault().DepartmentName);
                 }
 
                 // Set only when the parameter holds at least one invoice; with a null or empty
@@ -141,9 +141,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             catch (OperationCanceledException)
             {
             }
-            // Not in a finally block, so an exception other than cancellation leaves the busy
-            // count raised.
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, $"Could not load departments.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
