@@ -157,6 +157,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityOve
                     }
                     catch (OperationCanceledException)
                     { }
+                    catch (Exception)
+                    { }
                 }
                 // A cancelled lookup also leaves order null and shows the not-found alert.
                 if (order != null)
@@ -169,8 +171,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityOve
                     VMService.DialogService.Alert("Order not found.");
                 }
             }
-            // RemoveIsBusy is not reached if the lookup throws anything other than
-            // OperationCanceledException, so the busy state would stay on.
+            // A failed lookup also leaves order null, so RemoveIsBusy is still reached and the
+            // busy state is cleared.
             RemoveIsBusy();
         }
 
