@@ -289,6 +289,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
 			else
 			//no recoveries exist, add new 
 			{
+				if (recoveries == null)
+				{
+					recoveries = new EntityCollection<InvoiceDetailRechargeEntity>();
+				}
+
 				_recoveryLines.Clear();
 				_recoveryLines.AddRange(recoveries);
 
