@@ -99,7 +99,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                             }
                             catch (Exception ex)
                             {
-
+                                encryptedFilePath = "";
+                                VMService.DialogService.AlertOnUI(MessageType.Error, EvraTo.Framework.Common.Module.Model.SharedFunctions.GetSpirePdfMergeExceptionMessage(ex));
                             }
                         }
                         finally
@@ -266,10 +267,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     parameters.FileName = fileName;
                     var fileValidateMessage = parameters.IsFileinUse();
 
-                    // The size is read before the lock check, so a file that cannot be opened as
-                    // FileInfo fails here before any message is gathered.
+                    // The size is read before the lock check; an entry that is not an existing
+                    // file, such as a folder, is given a size of zero.
                     var fileInfo = new FileInfo(fileName);
-                    var size = fileInfo.Length / (1024 * 1024.0);
+                    var size = fileInfo.Exists ? fileInfo.Length / (1024 * 1024.0) : 0;
                     // Ten megabytes is the default limit, used when no configured extension
                     // matches the file.
                     double maxUploadSize = 10.0;
@@ -342,8 +343,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
 
         async Task OnPurchaseOrderChanged()
         {
-            // Releasing the previous token before creating a new one lets a lookup for an earlier
-            // order number be cancelled when the number changes again.
+            // The previous token is released without being cancelled, so a lookup for an earlier
+            // order number is not cancelled when the number changes again.
             ReleaseCurrentCancelationToken();
             CancellationToken cancelToken = CreateCurrentCancelationToken();
             await GetOrderDetails(cancelToken);
@@ -355,6 +356,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
             // at the end must stay outside that check to keep the count balanced when either value
             // is empty.
             AddIsBusy();
+            try
+            {
             if (!string.IsNullOrEmpty(InvoiceHeader.CoyId) && !string.IsNullOrEmpty(OrderNumber))
             {
                 try
@@ -367,6 +370,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                 }
                 catch (OperationCanceledException ex)
                 {
+                    return;
                 }
                 // The order is rejected when no details came back, when its status is OrderIssued
                 // or Cancelled, or when it is Revised; any other status continues. With null
@@ -458,7 +462,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     }
                 }
             }
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
     }
 }
