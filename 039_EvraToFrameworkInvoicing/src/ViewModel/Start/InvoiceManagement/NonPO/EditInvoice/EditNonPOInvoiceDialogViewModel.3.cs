@@ -498,9 +498,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         }
                     }
                 }
-                // selectedVessel.Entity is dereferenced here without a null check, even though the
-                // lines below test it.
-                this._invoiceLookupRequest.AccountingCompanyId = selectedVessel.Entity.AccountingCompanyId;
+                // A vessel item without an entity clears the company and stops here.
+                this._invoiceLookupRequest.AccountingCompanyId = selectedVessel.Entity?.AccountingCompanyId;
+                if (selectedVessel.Entity == null)
+                {
+                    return;
+                }
 
                 if (selectedVessel.Entity != null)
                 {
