@@ -481,10 +481,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         {
                             IndId = invoiceDocumentId,
                             CloudStatus = 2,
-                            FileType = extDetail.DetExtension
+                            FileType = extDetail?.DetExtension ?? new FileInfo(_uploadInvoiceFileName).Extension
                         };
                         // Status 2 is sent once the upload has succeeded; FileType reads
-                        // extDetail, so it relies on a matching extension entry having been found.
+                        // extDetail, or the file's own extension when no matching entry was found.
                         response = await VMService.DataService.SSFinanceAPI.UpdateCloudStatusForInvoiceDocument(request, cancellationToken);
                     }
                 }
