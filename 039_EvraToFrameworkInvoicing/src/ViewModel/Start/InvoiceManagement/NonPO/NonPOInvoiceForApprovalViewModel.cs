@@ -804,6 +804,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
                 // balanced. A cancelled call leaves the audit list null.
                 RemoveIsBusy();
             }
+            catch (Exception)
+            {
+                // A failed call also removes busy and leaves the audit list null.
+                RemoveIsBusy();
+            }
             // With no audit entries, AuthoriserName keeps its previous value.
             if (auditLogDetail != null && auditLogDetail.Any())
             {
