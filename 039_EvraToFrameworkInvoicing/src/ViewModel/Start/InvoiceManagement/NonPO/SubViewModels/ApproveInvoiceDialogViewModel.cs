@@ -410,8 +410,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                                 Comment = x.Comment
                             }));
 
-                    // Cancels any earlier request before taking a new token, so only the latest
-                    // save can complete.
+                    // Releases the earlier token without cancelling it before taking a new one.
                     ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
 
@@ -441,6 +440,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                     }
                     catch (OperationCanceledException)
                     {
+                        RemoveIsBusy();
+                        return;
                     }
                     RemoveIsBusy();
 
