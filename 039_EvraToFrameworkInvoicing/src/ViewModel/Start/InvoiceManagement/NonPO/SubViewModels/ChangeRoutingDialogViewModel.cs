@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                 // name; mixed departments leave the choice empty.
                 if (_invoiceList.Select(x => x.DepartmentName).Distinct().Count() == 1)
                 {
-                    SelectedDepartmentItem = DepartmentList.Find(x => x.Description == _invoiceList.FirstOrDefault().DepartmentName);
+                    SelectedDepartmentItem = DepartmentList?.Find(x => x.Description == _invoiceList.FirstOrDefault().DepartmentName);
                 }
                 // Set last, so the preselection above does not count as a user change.
                 _isRefreshComplete = true;
@@ -128,7 +128,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
             }
             catch (OperationCanceledException)
             { }
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.ERROR, "Could not load departments.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private bool CanSave()
