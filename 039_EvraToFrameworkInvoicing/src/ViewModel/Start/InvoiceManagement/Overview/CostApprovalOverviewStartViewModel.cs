@@ -370,21 +370,21 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Overview 
                                     ComparatorTotalCount = b.b.b.b.comparatorInvoice != null ? b.b.b.b.comparatorInvoice.InvoiceCount : 0,
                                     ComparatorDisputedCount = b.b.b.b.comparatorInvoice != null ? b.b.b.b.comparatorInvoice.DisputedInvoiceCount : 0,
 
-                                    CommitmentTotalCount = b.b.b.commitmentDetail.TotalInvoices,
-                                    CommitmentPendingCount = b.b.b.commitmentDetail.TotalPendingInvoices,
-                                    CommitmentDisputedCount = b.b.b.commitmentDetail.TotalDisputedInvoices,
-                                    CommitmentAwaitingCount = b.b.b.commitmentDetail.TotalAwaitingApprovalInvoices,
-                                    CommitmentDraftCount = b.b.b.commitmentDetail.DraftInvoiceCount,
+                                    CommitmentTotalCount = b.b.b.commitmentDetail != null ? b.b.b.commitmentDetail.TotalInvoices : 0,
+                                    CommitmentPendingCount = b.b.b.commitmentDetail != null ? b.b.b.commitmentDetail.TotalPendingInvoices : 0,
+                                    CommitmentDisputedCount = b.b.b.commitmentDetail != null ? b.b.b.commitmentDetail.TotalDisputedInvoices : 0,
+                                    CommitmentAwaitingCount = b.b.b.commitmentDetail != null ? b.b.b.commitmentDetail.TotalAwaitingApprovalInvoices : 0,
+                                    CommitmentDraftCount = b.b.b.commitmentDetail != null ? b.b.b.commitmentDetail.DraftInvoiceCount : 0,
 
-                                    AgentAdvancesTotalCount = b.b.agentAdvanceDetail.TotalInvoices,
-                                    AgentAdvancesPendingCount = b.b.agentAdvanceDetail.TotalPendingInvoices,
-                                    AgentAdvancesDisputedCount = b.b.agentAdvanceDetail.TotalDisputedInvoices,
-                                    AgentAdvancesAwaitingCount = b.b.agentAdvanceDetail.TotalAwaitingApprovalInvoices,
+                                    AgentAdvancesTotalCount = b.b.agentAdvanceDetail != null ? b.b.agentAdvanceDetail.TotalInvoices : 0,
+                                    AgentAdvancesPendingCount = b.b.agentAdvanceDetail != null ? b.b.agentAdvanceDetail.TotalPendingInvoices : 0,
+                                    AgentAdvancesDisputedCount = b.b.agentAdvanceDetail != null ? b.b.agentAdvanceDetail.TotalDisputedInvoices : 0,
+                                    AgentAdvancesAwaitingCount = b.b.agentAdvanceDetail != null ? b.b.agentAdvanceDetail.TotalAwaitingApprovalInvoices : 0,
 
-                                    AgentInvoicesTotalCount = b.agentInvoiceDetail.TotalInvoices,
-                                    AgentInvoicesPendingCount = b.agentInvoiceDetail.TotalPendingInvoices,
-                                    AgentInvoicesDisputedCount = b.agentInvoiceDetail.TotalDisputedInvoices,
-                                    AgentInvoicesAwaitingCount = b.agentInvoiceDetail.TotalAwaitingApprovalInvoices
+                                    AgentInvoicesTotalCount = b.agentInvoiceDetail != null ? b.agentInvoiceDetail.TotalInvoices : 0,
+                                    AgentInvoicesPendingCount = b.agentInvoiceDetail != null ? b.agentInvoiceDetail.TotalPendingInvoices : 0,
+                                    AgentInvoicesDisputedCount = b.agentInvoiceDetail != null ? b.agentInvoiceDetail.TotalDisputedInvoices : 0,
+                                    AgentInvoicesAwaitingCount = b.agentInvoiceDetail != null ? b.agentInvoiceDetail.TotalAwaitingApprovalInvoices : 0
                                 }, NavigationContext)));
                             // Only these two lists are emptied after the merge. The other four
                             // keep their contents until the next fetch replaces them.
