@@ -231,8 +231,19 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
             // Every fetch, including later pages loaded by AutoPage, drops any pending copy source
             // and hides the copy note. Copy mode therefore never survives a reload, and the guards
             // that test _selectedCopyItem become enabled again.
+            if (_selectedCopyItem != null)
+            {
+                _selectedCopyItem.IsSelectedCopyLine = false;
+            }
             _selectedCopyItem = null;
             ShowCopyLineNote = false;
+            _viewLogsCommand?.RaiseCanExecuteChanged();
+            _navigateInvoiceLinkDetail?.RaiseCanExecuteChanged();
+            _confirmCreditReceivedCommand?.RaiseCanExecuteChanged();
+            _changeCompanyCommand?.RaiseCanExecuteChanged();
+            _editPCNCommand?.RaiseCanExecuteChanged();
+            _copyFromCommand?.RaiseCanExecuteChanged();
+            _applyCopyCommand?.RaiseCanExecuteChanged();
             PagedResponse<List<EntSeafarerRecoveriesDetailsResponse>> data = null;
             // The page size is forced to 500 whatever the caller asked for. The aux, service and
             // line-detail lookups below are sized from that page, so they are bounded by it too.
@@ -583,7 +594,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
 
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
                 if (result != null && result.Result != null && result.Result.Any())
                 {
