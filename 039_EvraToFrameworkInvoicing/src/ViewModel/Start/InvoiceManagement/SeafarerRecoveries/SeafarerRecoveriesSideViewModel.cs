@@ -76,7 +76,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
             _entityCompany = new EntityCompanyFilters(NavigationContext);
             // Opening the tree triggers its first initialisation through
             // OnIsEntityCompanyOpenChanged, which needs the new instance assigned above.
-            IsEntityCompanyOpen = true;
+            if (IsEntityCompanyOpen)
+            {
+                OnIsEntityCompanyOpenChanged();
+            }
+            else
+            {
+                IsEntityCompanyOpen = true;
+            }
 
             _entityCompany.ValueChanged += EntityCompanys_ValueChanged;
             RaisePropertyChanged(() => EntityCompany);
