@@ -116,13 +116,19 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                         CancelButtonContent = "No",
                         OkButtonContent = "Yes",
                         Content = "Are you sure you want to copy details to all selected invoices lines?",
-                        Closed = (value) =>
+                        Closed = async (value) =>
                         {
                             if (Equals(value, true))
                             {
-                                // The returned task is not awaited; errors in SaveCopyDetails are
-                                // not seen here.
-                                var task = SaveCopyDetails();
+                                // Errors in SaveCopyDetails are reported to the user here.
+                                try
+                                {
+                                    await SaveCopyDetails();
+                                }
+                                catch (Exception ex)
+                                {
+                                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                                }
                             }
                         }
                     });
