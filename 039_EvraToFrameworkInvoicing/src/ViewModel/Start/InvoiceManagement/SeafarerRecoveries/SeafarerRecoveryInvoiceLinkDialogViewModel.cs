@@ -261,10 +261,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                 {
 
                 }
-
-                // Not in a finally block, so only cancellation reaches it after a thrown
-                // exception.
-                RemoveIsBusy();
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         #endregion
