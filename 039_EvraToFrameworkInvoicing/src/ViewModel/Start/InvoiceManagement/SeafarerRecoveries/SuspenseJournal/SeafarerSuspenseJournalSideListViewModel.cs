@@ -74,7 +74,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
             // subscription, so handlers from earlier trees can still fire.
             _entityCompany = new EntityCompanyFilters(NavigationContext);
             // Opening the panel triggers tree initialisation through OnIsEntityCompanyOpenChanged.
-            IsEntityCompanyOpen = true;
+            if (IsEntityCompanyOpen)
+            {
+                OnIsEntityCompanyOpenChanged();
+            }
+            else
+            {
+                IsEntityCompanyOpen = true;
+            }
             EntityCompany.ValueChanged +=EntityCompanys_ValueChanged;
             RaisePropertyChanged(() => EntityCompany);
             base.Refresh(parameter);
