@@ -162,6 +162,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
             // Clearing the selection sets the id to an empty string. The validation rule then
             // reports that the vessel name is missing.
             DestinationCoyId = selectedVessel != null ? selectedVessel.Entity.AccountingCompanyId : string.Empty;
+            _selectedChartHeaderId = null;
             // Fire-and-forget. The chart id becomes available only after this completes, so
             // pressing Copy before then finds no chart and does nothing.
             _ = GetAccCompanyDetails();
