@@ -116,7 +116,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
             // share cancellation with an earlier fetch.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
-            await FetchDetails(token);
+            try
+            {
+                await FetchDetails(token);
+            }
+            finally
+            {
+                _recordsToRefresh = null;
+            }
         }
 
         /// <summary>
