@@ -44,6 +44,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
             Action<EntityAccountingCompanyStartParameter> applyFilterAction) : base(navigationContext)
         {
             _applyFilterAction = applyFilterAction;
+            _filter = filter;
 
             // The tree is built with an option flag and limited to the vessel/accounting-company
             // menu type, but it is not loaded until IsVesselsOpen becomes true.
