@@ -264,10 +264,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                             // Any load still pending from an earlier Refresh is cancelled before a
                             // new token is created, so a slow earlier call cannot finish after the
                             // current one.
-                            ReleaseCurrentCancelationToken();
                             var token = CreateCurrentCancelationToken();
 
                             await Task.WhenAll(new[] { GetAuthLevelOfUser(token) });
+                            if (token.IsCancellationRequested)
+                                return;
 
                             if (parameter.Entity.UserMenuItemType == UserMenuItemType.Vessel)
                             {
@@ -277,6 +278,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                                 ReleaseCurrentCancelationToken();
                                 var newtoken = CreateCurrentCancelationToken();
                                 await GetVesManagementDetails(coyId, newtoken);
+                                if (newtoken.IsCancellationRequested)
+                                    return;
                             }
 
                         }
