@@ -130,45 +130,50 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
     private async Task NavigateOrderAsync(BaseScrollItem<ComparatorInvoiceSearchResponseViewModel> selectedPurchaseOrderDetails)
     {
       AddIsBusy();
-      // Any earlier lookup is cancelled first, so only the latest click can navigate.
-      ReleaseCurrentCancelationToken();
-      CancellationToken cancelToken = CreateCurrentCancelationToken();
-
-      PurchOrderDetails order = null;
-
-      if (selectedPurchaseOrderDetails != null && selectedPurchaseOrderDetails.Entity != null)
+      try
       {
-        // Both the company id and the order number are needed to look up the order; if either is
-        // blank, order stays null and "Order not found." is shown.
-        if (!string.IsNullOrWhiteSpace(selectedPurchaseOrderDetails.Entity.AccountingCompanyId)
-          && !string.IsNullOrWhiteSpace(selectedPurchaseOrderDetails.Entity.OrderNumber))
-        {
-          PurchOrderDetails req = new PurchOrderDetails()
-          {
-            CoyId = selectedPurchaseOrderDetails.Entity.AccountingCompanyId,
-            OrdOrderNo = selectedPurchaseOrderDetails.Entity.OrderNumber
-          };
+        // Any earlier lookup is cancelled first, so only the latest click can navigate.
+        ReleaseCurrentCancelationToken();
+        CancellationToken cancelToken = CreateCurrentCancelationToken();
 
-          try
-          {
-            order = await VMService.DataService.PurchasingDataserviceAPI.GetPurchaseOrderDetails(req, cancelToken);
-          }
-          catch (OperationCanceledException)
-          {
-          }
-        }
+        PurchOrderDetails order = null;
 
-        if (order != null)
+        if (selectedPurchaseOrderDetails != null && selectedPurchaseOrderDetails.Entity != null)
         {
-          VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(order.OrdOrderNo, order.CoyId);
-        }
-        else
-        {
-          VMService.DialogService.Alert("Order not found.");
+          // Both the company id and the order number are needed to look up the order; if either is
+          // blank, order stays null and "Order not found." is shown.
+          if (!string.IsNullOrWhiteSpace(selectedPurchaseOrderDetails.Entity.AccountingCompanyId)
+            && !string.IsNullOrWhiteSpace(selectedPurchaseOrderDetails.Entity.OrderNumber))
+          {
+            PurchOrderDetails req = new PurchOrderDetails()
+            {
+              CoyId = selectedPurchaseOrderDetails.Entity.AccountingCompanyId,
+              OrdOrderNo = selectedPurchaseOrderDetails.Entity.OrderNumber
+            };
+
+            try
+            {
+              order = await VMService.DataService.PurchasingDataserviceAPI.GetPurchaseOrderDetails(req, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+          }
+
+          if (order != null)
+          {
+            VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(order.OrdOrderNo, order.CoyId);
+          }
+          else
+          {
+            VMService.DialogService.Alert("Order not found.");
+          }
         }
       }
-
-      RemoveIsBusy();
+      finally
+      {
+        RemoveIsBusy();
+      }
     }
 
     private void Initialise()
