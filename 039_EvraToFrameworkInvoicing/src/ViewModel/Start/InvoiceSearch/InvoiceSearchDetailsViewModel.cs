@@ -31,8 +31,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
             {
                 if (this.Set(() => SelectedInvoice, ref _selectedInvoice, value))
                 {
-                    // Fire-and-forget: the setter cannot await. OnSelectedInvoiceChanged catches
-                    // only cancellation, so any other failure stays in the discarded task.
+                    // Fire-and-forget: the setter cannot await. OnSelectedInvoiceChanged handles
+                    // its own failures, so nothing is left in the discarded task.
                     _ = OnSelectedInvoiceChanged();
                 }
             }
@@ -97,9 +97,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
             catch (OperationCanceledException)
             {
             }
-            // Not in a finally, so only a return or a cancellation reaches this line. Any other
-            // exception leaves the busy count raised.
-            RemoveIsBusy();
+            catch (Exception ex)
+            {
+                SelectedInvoiceDetails = null;
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private RelayCommand<InvoiceDetail> _navigateOrderCommand;
@@ -149,7 +155,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
                 }
 
                 // A cancelled load leaves SelectedInvoiceDetails as it was. When it is null or has
-                // no OcrStatus, both OCR properties keep the values from the last invoice.
+                // no OcrStatus, both OCR properties are cleared.
                 if (SelectedInvoiceDetails != null && SelectedInvoiceDetails.OcrStatus != null)
                 {
                     // 99 is handled before the enum parse and always shows "Error", whether or not
@@ -175,6 +181,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
                         OcrPassOrFailedStatus = (ocrPassOrFailedStatus == DocumentTrackerStatus.OcrPass
                             || ocrPassOrFailedStatus == DocumentTrackerStatus.OcrFailed) ? true : false;
                     }
+                }
+                else
+                {
+                    OcrStatusDesciption = null;
+                    OcrPassOrFailedStatus = false;
                 }
             }
         }
