@@ -888,7 +888,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 		{
 			if (CanDownloadInvoice())
 			{
-				// The task is discarded. Exceptions other than cancellation are not observed here.
+				// The task is discarded. GetInvoiceDocument reports its own errors.
 				var _ = GetInvoiceDocument();
 			}
 		}
@@ -927,10 +927,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 					}
 				}
 				catch (OperationCanceledException) { }
-
-				// This is not in a finally block, so if an exception other than cancellation
-				// escapes, the busy flag stays set.
-				RemoveIsBusy();
+				catch (Exception ex)
+				{
+					VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+				}
+				finally
+				{
+					RemoveIsBusy();
+				}
 			}
 		}
 		/// <summary>
@@ -969,9 +973,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 			}
 			else if (IsSearchCrewInvoice)
 			{
-				// The crew mode checks the loaded state of the header list, not the crew list.
-				if (_headerInvoices != null && _headerInvoices.InvoiceList != null && (!_headerInvoices.InvoiceList.IsBusy
-					&& (_headerInvoices.InvoiceList.IsAllPagesLoaded || !_headerInvoices.InvoiceList.Any())))
+				// The crew mode checks the loaded state of the crew list.
+				if (_crewInvoices != null && _crewInvoices.CrewInvoiceList != null && (!_crewInvoices.CrewInvoiceList.IsBusy
+					&& (_crewInvoices.CrewInvoiceList.IsAllPagesLoaded || !_crewInvoices.CrewInvoiceList.Any())))
 				{
 					await ExportAsync(_dataGrid);
 				}
@@ -1027,9 +1031,21 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 			};
 
 			AddIsBusy();
-			string path = await VMService.DataService.DocumentService.ProcessDocumentDownload
-				(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-			RemoveIsBusy();
+			string path = null;
+			try
+			{
+				path = await VMService.DataService.DocumentService.ProcessDocumentDownload
+					(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+			}
+			catch (OperationCanceledException) { }
+			catch (Exception ex)
+			{
+				VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 
 			if (!string.IsNullOrWhiteSpace(path))
 			{
@@ -1167,13 +1183,16 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
 
 
 		/// <summary>
-		/// An OCR selection never sets SelectedInvoiceIdentifier, so the download keeps whatever id
-		/// was picked earlier.
+		/// An OCR selection clears SelectedInvoiceIdentifier and the EttId, so the download does not
+		/// keep whatever id was picked earlier.
 		/// </summary>
 		private void OnSelectedOcrInvoiceChanged(BaseScrollItem<SearchReceivedDocumentsResponseViewModel> selectedItem)
 		{
             if (selectedItem != null && selectedItem.Entity != null && selectedItem.Entity.Entity != null)
             {
+                SelectedInvoiceIdentifier = null;
+                _ettIdOfSelectedInvoice = null;
+
                 if (InvoiceDetailsView != null)
                 {
                     InvoiceDetailsView.IsVisible = false;
@@ -1187,14 +1206,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
         }
 
 		/// <summary>
-		/// The crew selection does not change _ettIdOfSelectedInvoice, so the EttId from an earlier
-		/// selection is still sent with the download.
+		/// The crew selection clears _ettIdOfSelectedInvoice, so no EttId from an earlier
+		/// selection is sent with the download.
 		/// </summary>
 		private void OnSelectedCrewInvoiceChanged(BaseScrollItem<CrewInvoiceSearchResponseViewModel> selectedItem)
 		{
 			if (selectedItem != null && selectedItem.Entity != null)
 			{
 				SelectedInvoiceIdentifier = selectedItem.Entity.InvoiceDocumentId;
+				_ettIdOfSelectedInvoice = null;
 
 				if (InvoiceDetailsView != null)
 				{
