@@ -127,6 +127,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 // Rows with no base balance count as zero in the total.
                 SelectedFunctionalBalance = SelectedItems.Any() ? SelectedItems.Sum(x => x.BaseBalance.GetValueOrDefault()) : 0;
+                SetBudgetTotal(IsBudgetChecked);
             }
             base.SelectedItemsChanged(selectedItems);
         }
@@ -233,7 +234,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         // no proration.
                         if (SearchRequest.TransactionFromDate == item.BudgetData.BudgetStart && ToDate.Value == item.BudgetData.BudgetEnd)
                         {
-                            total = item.Entity.BudgetData.Budget.Value;
+                            total = item.Entity.BudgetData.Budget.HasValue ? item.Entity.BudgetData.Budget.Value : 0.0m;
                         }
                         else
                         {
