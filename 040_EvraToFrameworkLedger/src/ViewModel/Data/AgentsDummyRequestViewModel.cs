@@ -82,6 +82,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             get
             {
                 return
+                    SelectedClientInvoiceStatus == AgentsStatusViewCategory.OpenAdvancesAwaitingFinalInvoice ||
                     SelectedClientInvoiceStatus == AgentsStatusViewCategory.UnpostedAdvances ||
                     SelectedClientInvoiceStatus == AgentsStatusViewCategory.UnpostedAgentInvoices ||
                     SelectedClientInvoiceStatus == AgentsStatusViewCategory.UnpaidAdvances ||
@@ -328,6 +329,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         {
             // The defaults run from 1 January of the current year to today. Each assignment fires
             // the search callback, so one reset can trigger several searches.
+            Entity.ToEffectiveDate = null;
             FromDate = new System.DateTime(System.DateTime.Now.Year, 1, 1);
             AsAtDate = System.DateTime.Now;
             // ToDate is set after FromDate, so the range check compares against the new From date.
