@@ -2193,7 +2193,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     item.CreditAuxiliaryLookups.RestoreAuxiliary();
 
-                    var tmpAuxi = item.CreditAccount.Entity.Auxiliary;
+                    var tmpAuxi = item.CreditAuxiliaryLookups.Entity.Auxiliary;
 
                     if (item.CreditAccount.Auxiliary != null && tmpAuxi != null)
                     {
@@ -2204,7 +2204,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     {
                         AccountId = (string)oldValues["CreditAccountId"],
                         ChartHeaderId = _accountingCompany.ChhId,
-                        ChartCurrencyType = (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.DebitAccount.CurrencyType),
+                        ChartCurrencyType = (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.CreditAccount.CurrencyType),
                         ChartCurrencyId = item.CurrencyId,
                     }, NavigationContext);
                 }
