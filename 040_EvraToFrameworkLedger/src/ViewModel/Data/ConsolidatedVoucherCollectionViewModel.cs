@@ -42,16 +42,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             // voucher or from-date; otherwise an empty page is shown.
             if (SearchFilter != null && SearchFilter.GlVoucherRequest != null && SearchFilter.GlVoucherRequest.CoyId != null && (SearchFilter.GlVoucherRequest.JournalType != null || SearchFilter.GlVoucherRequest.Voucher != null || SearchFilter.GlVoucherRequest.FromDate != null))
             {
+                AddIsBusy();
                 try
                 {
                     // The paging window is written into the shared filter object, so whoever
                     // passed that filter in sees it change.
                     SearchFilter.PagedRequest = request;
-                    AddIsBusy();
                     var data = await VMService.DataService.SSFinanceAPI.GetConsolidatedGLVoucherDetails(_searchFilter, token);
-                    // When the call throws, including on cancellation, this line is skipped and
-                    // the busy count is not reduced.
-                    RemoveIsBusy();
                     if (data != null && data.Result != null &&
                                             data.Result.Any())
                     {
@@ -64,6 +61,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                     // So basically ignore it - return the empty below
+                }
+                finally
+                {
+                    RemoveIsBusy();
                 }
             }
             // An empty result covers a missing filter, no rows and a cancelled load alike.
