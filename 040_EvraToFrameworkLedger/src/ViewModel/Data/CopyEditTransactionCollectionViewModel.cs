@@ -73,9 +73,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         };
                         data = await this.VMService.DataService.SSFinanceAPI.GetVouchersSummaryList(SearchFilterApi, token);
                     }
-                    // Busy is cleared here on success and in the cancel handler; other exceptions
-                    // propagate without clearing it.
-                    RemoveIsBusy();
+                    // Busy is cleared in the finally block, whether the load succeeds, is
+                    // cancelled or fails.
                     if (data != null && data.Result != null)
                     {
                         List<CopyEditTransactionViewModel> vms = new List<CopyEditTransactionViewModel>();
@@ -89,6 +88,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     }
                 }
                 catch (OperationCanceledException)
+                {
+                    // A cancelled load returns an empty page.
+                }
+                finally
                 {
                     RemoveIsBusy();
                 }
