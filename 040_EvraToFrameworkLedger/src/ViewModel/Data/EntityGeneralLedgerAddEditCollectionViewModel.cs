@@ -784,10 +784,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                                                                                                                               item.Key.Date, token);
                         if (result != null)
                         {
-                            // FirstOrDefault().CrhRate throws when the service returns no row for
-                            // a requested currency. A cancellation leaves ConversionRate unset,
+                            // A requested currency for which the service returns no row gets a
+                            // rate of zero. A cancellation leaves ConversionRate unset,
                             // which the next step then reads.
-                            item.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault().CrhRate));
+                            item.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault()?.CrhRate));
                         }
                     }
                 }
@@ -2056,7 +2056,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 if (item.CreditAuxiliaryLookups != null)
                 {
                     item.CreditAuxiliaryLookups.RestoreAuxiliary();
-                    var revertedCreditAuxiliary = item.CreditAccount.Entity.Auxiliary;
+                    var revertedCreditAuxiliary = item.CreditAuxiliaryLookups.Entity.Auxiliary;
                     if (item.CreditAccount.Auxiliary != null && revertedCreditAuxiliary != null)
                     {
                         item.CreditAccount.Auxiliary.Entity = revertedCreditAuxiliary.Clone();
