@@ -227,8 +227,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         }
 
                         // Adds to the backing field without raising a change notification. The
-                        // total grows with each loaded page and is never reset here, so a reload
-                        // without a new instance would count pages twice.
+                        // total grows with each loaded page and starts again from zero when the
+                        // first page is loaded.
+                        if (request.PageNumber == 1)
+                            _totalPeriodAccountBalance = 0;
                         _totalPeriodAccountBalance += vms.Sum(item => item.GltAmountBase.HasValue ? item.GltAmountBase.Value : 0.00m);
 
 
@@ -325,8 +327,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     {
                         if (Equals(value, true))
                         {
-                            // Fire-and-forget. Errors other than cancellation are not observed
-                            // here.
+                            // Fire-and-forget. Errors other than cancellation are reported inside
+                            // UpdateState.
                             Task.WhenAll(UpdateState(State));
                         }
                     }
@@ -408,6 +410,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             catch (OperationCanceledException)
             {
 
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, Messages.TransactionFailedMessage);
             }
             finally
             {
