@@ -734,8 +734,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         if (result != null)
                         {
                             // FirstOrDefault returns null when the service has no rate for a
-                            // currency, and reading CrhRate on that null throws.
-                            item.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault().CrhRate));
+                            // currency, and that currency's rate then converts to zero.
+                            item.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault()?.CrhRate));
                         }
                     }
                 }
