@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
                     if (DebitAccount != null)
                     {
-                        if (transactionToCopy.DebitAccount != null)
+                        if (transactionToCopy.DebitAccount != null && transactionToCopy.Entity.DebitAccount?.Auxiliary != null)
                         {
                             // The auxiliary detail is cloned from the source entity and written
                             // back to this entity, so that the view model and the entity point to
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
                     if (CreditAccount != null)
                     {
-                        if (transactionToCopy.CreditAccount != null)
+                        if (transactionToCopy.CreditAccount != null && transactionToCopy.Entity.CreditAccount?.Auxiliary != null)
                         {
                             CreditAccount.Auxiliary = new AuxiliaryDetailViewModel(transactionToCopy.Entity.CreditAccount.Auxiliary.Clone(), NavigationContext);
                             Entity.CreditAccount.Auxiliary = CreditAccount.Auxiliary.Entity;
