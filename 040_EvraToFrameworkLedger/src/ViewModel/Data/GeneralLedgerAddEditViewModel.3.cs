@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         {
                             tempRateTcToUsd = Convert.ToDecimal(_currencyRates.Where(item => item.CurId == CurrencyId).FirstOrDefault().CrhRate);
                         }
-                        if (tempRateTcToUsd.HasValue)
+                        if (tempRateTcToUsd.HasValue && tempRateTcToUsd.Value != decimal.Zero)
                         {
                             // Rates are per USD, so dividing converts to USD: 150 units at a rate
                             // of 1.5 gives 100 USD.
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             {
                                 recoveryAmount = decimal.Round(amount.Value, 2);
                             }
-                            else if (_currencyRates.Any(item => item.CurId == _accountingCompanyDetails.CoyCurr))
+                            else if (rateTcToAcc.Value != 0f && _currencyRates.Any(item => item.CurId == _accountingCompanyDetails.CoyCurr) && _currencyRates.FirstOrDefault(item => item.CurId == _accountingCompanyDetails.CoyCurr).CrhRate.HasValue)
                             {
                                 rateTusdToAcc = _currencyRates.FirstOrDefault(item => item.CurId == _accountingCompanyDetails.CoyCurr).CrhRate;
                                 // Cross rate through the stored rates: 150 at a transaction rate
