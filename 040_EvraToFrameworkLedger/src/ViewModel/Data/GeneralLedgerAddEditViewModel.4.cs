@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             rate = AlternateRate.Value;
                             isAltrRateApplicable = true;
                         }
-                        else if (_currencyRates.Where(item => item.CurId == CurrencyId).FirstOrDefault() != null)
+                        else if (_currencyRates.Where(item => item.CurId == CurrencyId).FirstOrDefault() != null && _currencyRates.Where(item => item.CurId == CurrencyId).FirstOrDefault().CrhRate != null)
                         {
                             rate = (Convert.ToDecimal(_currencyRates.Where(item => item.CurId == CurrencyId).FirstOrDefault().CrhRate));
                         }
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             {
                                 AmountUSD = decimal.Round(((decimal)_amountCopy), 2);
                             }
-                            else if (_currencyRates.Any(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.USD)))
+                            else if (_currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.USD))?.CrhRate != null)
                             {
                                 var currencyHistoryDetailUSD = _currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.USD)).CrhRate;
                                 // Cross rate: amount times USD rate divided by the entered
@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             {
                                 AmountEuro = decimal.Round(((decimal)_amountCopy), 2);
                             }
-                            else if (_currencyRates.Any(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO)))
+                            else if (_currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO))?.CrhRate != null)
                             {
                                 var currencyHistoryDetailEuro = _currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO)).CrhRate;
                                 // Same cross rate for euro; with no euro rate loaded, AmountEuro
