@@ -185,9 +185,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 if (IsSplitType)
                 {
-                    // The chart header is read from the incoming selection, so chartDetail must be
-                    // non-null on this path.
-                    var tempChhId = chartDetail.ChartHeaderId;
+                    // The chart header is read from the incoming selection, or from the company
+                    // when the selection was cleared.
+                    var tempChhId = chartDetail != null ? chartDetail.ChartHeaderId : this._accountingCompanyDetails.ChhId;
 
                     defualtChart = new ChartAccountDetailResponse
                     {
@@ -247,12 +247,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         // existing ones are not overwritten.
                         if (!_iscopy)
                         {
-                            // The busy indicator wraps the await. RemoveIsBusy is skipped if
-                            // GetDebitAuxiliaryFlag throws anything other than a cancellation,
-                            // because that method handles only cancellation itself.
+                            // The busy indicator wraps the await. RemoveIsBusy runs even if
+                            // GetDebitAuxiliaryFlag throws, since that method handles only
+                            // cancellation itself.
                             this.AddIsBusy();
-                            await GetDebitAuxiliaryFlag();
-                            this.RemoveIsBusy();
+                            try
+                            {
+                                await GetDebitAuxiliaryFlag();
+                            }
+                            finally
+                            {
+                                this.RemoveIsBusy();
+                            }
                         }
                     }
                 }
