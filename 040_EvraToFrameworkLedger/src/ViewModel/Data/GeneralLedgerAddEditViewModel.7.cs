@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     // The header id is saved before chartDetail is replaced, because the new view
                     // model built below does not carry it over.
-                    string tempChhId = chartDetail.ChartCurrencyId;
+                    string tempChhId = chartDetail.ChartHeaderId;
                     VMService.DialogService.Alert(string.Format(Model.Messages.AccountCodeNotInPermitableCurrencyMessage, CurrencyId));
                     // CurrencyType is stored as a key string and turned back into the enum here. A
                     // null CurrencyType gives a null currency type, not a parse error.
@@ -107,8 +107,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             // The busy indicator wraps only the aux fetch. The rest of the handler
                             // runs after the await, back on the calling context.
                             AddIsBusy();
-                            await GetCreditAuxiliaryFlag();
-                            RemoveIsBusy();
+                            try
+                            {
+                                await GetCreditAuxiliaryFlag();
+                            }
+                            finally
+                            {
+                                RemoveIsBusy();
+                            }
 
                         }
                         #endregion
