@@ -380,8 +380,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         }
 
         /// <summary>
-        /// Once both accounts are selected, this fails whenever either one is a voyage account,
-        /// even when both are.
+        /// Once both accounts are selected, this fails when exactly one of them is a voyage
+        /// account.
         /// </summary>
         private string VoyageLineValidation()
         {
@@ -389,7 +389,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 if (this.DebitAccountLookup.SelectedItem != null && this.CreditAccountLookup.SelectedItem != null)
                 {
-                    if (this.DebitAccountLookup.SelectedItem.IsVoyAccount || this.CreditAccountLookup.SelectedItem.IsVoyAccount)
+                    if (this.DebitAccountLookup.SelectedItem.IsVoyAccount != this.CreditAccountLookup.SelectedItem.IsVoyAccount)
                     {
                         return $"The voyage code requirement must be the same for the both account codes.";
                     }
@@ -596,8 +596,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// <summary>
         /// The base amount is rounded to two places before it is stored. When manual entry is
         /// allowed and the company currency equals its local currency, the local amount mirrors the
-        /// base amount. This reads AmountBase before the new value is committed, so the previous
-        /// base value is what gets copied.
+        /// base amount. The new rounded base value is what gets copied.
         /// </summary>
         protected override void OnAmountBaseChanging(ref decimal? value)
         {
@@ -608,7 +607,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
             if (this._accountingCompanyDetails != null && this.AllowFunctionalCurrencyToBeManuallyEntered && (this._accountingCompanyDetails.CoyCurr == this._accountingCompanyDetails.CoyLocalCurr))
             {
-                this.AmountLocal = this.AmountBase;
+                this.AmountLocal = value;
             }
             // For a Normal company with manual functional entry, giving a base amount with no
             // transaction amount sets Amount to 0. The zero branch of OnAmountChanging keeps that
