@@ -405,8 +405,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 return base.IsDirty || (this.DebitAccount != null && this.DebitAccount.IsDirty)
                     || (this.CreditAccount != null && this.CreditAccount.IsDirty) ||
-                    (this.DebitAccount.Auxiliary != null && this.DebitAccount.Auxiliary.IsDirty) ||
-                    (this.CreditAccount.Auxiliary != null && this.CreditAccount.Auxiliary.IsDirty);
+                    (this.DebitAccount != null && this.DebitAccount.Auxiliary != null && this.DebitAccount.Auxiliary.IsDirty) ||
+                    (this.CreditAccount != null && this.CreditAccount.Auxiliary != null && this.CreditAccount.Auxiliary.IsDirty);
             }
         }
         private DateTime? _ledgerCutOffDate;
