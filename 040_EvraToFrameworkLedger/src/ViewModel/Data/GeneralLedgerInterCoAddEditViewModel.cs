@@ -1693,10 +1693,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
             if (this._currencyList != null)
             {
-                this._currencyList.Clear(); _currencyList = null;
+                _currencyList = null;
             }
             if (this._ledgerViewModel != null)
-            { this._ledgerViewModel.Cleanup(); _ledgerViewModel = null; }
+            { _ledgerViewModel = null; }
             if (this._currencyRates != null)
             {
                 this._currencyRates.Clear();
