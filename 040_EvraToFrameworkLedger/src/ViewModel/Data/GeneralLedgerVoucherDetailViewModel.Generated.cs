@@ -95,9 +95,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     // The backing field takes the value even when it is null or the entity was not
                     // updated, so the getter can hold a list the entity does not.
                     _recoveryDetails = value;
-                    // Raises the notice for DebitAccount, not RecoveryDetails, so bindings on
-                    // RecoveryDetails are not told of this change.
-                    RaisePropertyChanged(() => DebitAccount);
+                    // Raises the notice for RecoveryDetails so bindings on it are told of this change.
+                    RaisePropertyChanged(() => RecoveryDetails);
                 }
             }
         }
