@@ -67,9 +67,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { }
-                // Runs after cancellation too, keeping AddIsBusy and RemoveIsBusy paired; any
-                // other exception skips it.
-                this.RemoveIsBusy();
+                catch (Exception) { }
+                finally
+                {
+                    // Runs after cancellation and after any other error, keeping AddIsBusy and
+                    // RemoveIsBusy paired.
+                    this.RemoveIsBusy();
+                }
                 if (result != null)
                 {
                     // A supplier with every contact field empty counts as having no details, so
