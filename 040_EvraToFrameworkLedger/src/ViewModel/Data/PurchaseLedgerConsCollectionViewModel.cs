@@ -579,7 +579,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     catch (OperationCanceledException)
                     {
                     }
-                    RemoveIsBusy();
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
         }
@@ -657,6 +660,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             }
                             catch (Exception)
                             {
+                                VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to merge the selected documents.");
                             }
                         }
                         finally
