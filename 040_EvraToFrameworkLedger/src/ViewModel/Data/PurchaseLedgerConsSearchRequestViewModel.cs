@@ -513,8 +513,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         private void SetDefaultDates()
         {
             // The default range runs from January 1 of the current year to today. For example, on
-            // 2020-03-15 From is 2020-01-01 and To reads 2020-03-15 23:59:59. From is set first,
-            // so its check against the old To can reject it and clear it to null.
+            // 2020-03-15 From is 2020-01-01 and To reads 2020-03-15 23:59:59. The stored To is
+            // cleared first, so the check of From never sees the old To.
+            Entity.ToEffectiveDate = null;
             FromDate = new DateTime(DateTime.Now.Year, 1, 1);
             AsAtDate = DateTime.Now;
             ToDate = DateTime.Now;
