@@ -1125,8 +1125,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         #region Methods
 
         /// <summary>
-        /// async void, because it runs as a command handler. Exceptions other than cancellation
-        /// propagate out of the void method unobserved by any caller. A null id does nothing and
+        /// async void, because it runs as a command handler. Exceptions from the lookup are caught
+        /// inside, so none propagate out of the void method. A null id does nothing and
         /// leaves the previous SupplierDetail in place.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
@@ -1153,8 +1153,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { }
-                // Runs after both success and cancellation, so the busy count stays balanced. Any
-                // other exception skips it and leaves the row busy.
+                catch (Exception) { }
+                // Runs after success, cancellation or a failed lookup, so the busy count stays
+                // balanced.
                 RemoveIsBusy();
 
                 // A cancelled lookup leaves result null, so SupplierDetail keeps its old (already
