@@ -427,10 +427,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                 }
-
-                // Outside a finally block, a non-cancellation exception skips this call and leaves
-                // the busy counter raised.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    // Inside a finally block, the busy counter is lowered even when the call
+                    // throws.
+                    RemoveIsBusy();
+                }
 
                 if (details != null)
                 {
