@@ -687,7 +687,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     catch (OperationCanceledException)
                     {
                     }
-                    RemoveIsBusy();
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
         }
