@@ -1026,6 +1026,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// </summary>
         private void SetDefaultDates()
         {
+            Entity.ToEffectiveDate = null;
             FromDate = new DateTime(DateTime.Now.Year, 1, 1);
             AsAtDate = DateTime.Now;
             // ToDate is set after FromDate so that its range check compares against the new From
