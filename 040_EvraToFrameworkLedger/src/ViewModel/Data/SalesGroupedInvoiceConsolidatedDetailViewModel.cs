@@ -348,10 +348,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             if (selectedSupplierId != null)
             {
                 // The previous detail view model is cleaned up before the new request starts. The
-                // field still refers to it until a new result arrives.
+                // property is cleared at the same time.
                 if (_customerDetail != null)
                 {
                     _customerDetail.Cleanup();
+                    CustomerDetail = null;
                 }
                 // The previous request is released before a new token is created, so an older,
                 // slower call cannot overwrite the newer result.
@@ -366,7 +367,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     data = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { /* Expected */ }
-                RemoveIsBusy();
+                catch (Exception) { /* No details are shown when the lookup fails */ }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 if (data != null)
                 {
                     // All nine contact fields empty counts as having no details. CustomerDetail is
