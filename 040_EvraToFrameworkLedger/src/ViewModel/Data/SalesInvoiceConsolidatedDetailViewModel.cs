@@ -814,8 +814,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 }
                 catch (OperationCanceledException)
                 { }
-                // The busy flag is released after both success and cancellation. Any other
-                // exception skips this line.
+                catch (Exception)
+                { }
+                // The busy flag is released after success, cancellation and any other error.
                 RemoveIsBusy();
                 if (result != null)
                 {
