@@ -113,8 +113,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         }
 
         /// <summary>
-        /// Async void because it runs as a command handler; exceptions other than cancellation are
-        /// not caught here. It reads _searchRequest, so it assumes SetRequest has been called.
+        /// Async void because it runs as a command handler; exceptions are caught and written to the
+        /// debug output here. It reads _searchRequest, so it assumes SetRequest has been called.
         /// </summary>
         private async void DownloadInvoiceDocument(SalesInvoiceConsolidatedDetail selectedDocument)
         {
@@ -145,9 +145,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                 }
-                // RemoveIsBusy is not in a finally block, so only cancellation is caught before
-                // the busy count is decremented.
-                RemoveIsBusy();
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
+                finally
+                {
+                    // The busy count is decremented however the download ends.
+                    RemoveIsBusy();
+                }
             }
         }
 
