@@ -551,6 +551,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     _result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(Convert.ToString(selectedSupplierId), _cancelToken);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
                 // Busy is removed after the catch, so the busy count stays balanced when the call
                 // is cancelled.
                 RemoveIsBusy();
@@ -617,9 +621,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                 }
-                // This sits after the catch so that a cancelled download still clears the busy
-                // state it added.
-                RemoveIsBusy();
+                finally
+                {
+                    // This sits in finally so that a cancelled or failed download still clears the
+                    // busy state it added.
+                    RemoveIsBusy();
+                }
             }
         }
 
