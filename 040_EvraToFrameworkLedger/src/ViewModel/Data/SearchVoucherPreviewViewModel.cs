@@ -78,8 +78,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             if (data != null && data.Result != null)
             {
                 // Each page is appended to the running list, and grouping runs over all pages
-                // loaded so far. The list is never cleared, so calling Refresh again on the same
-                // instance adds pages on top of the old ones.
+                // loaded so far. The list is cleared when the first page arrives, so calling
+                // Refresh again on the same instance starts from an empty list.
+                if (data.PageNumber <= 1)
+                {
+                    _transactionList.Clear();
+                }
                 _transactionList.AddRange(data.Result);
                 // Rows with a null JournalType are left out of grouping, and the join below then
                 // drops them from the output. GltDateTran.Value throws if a grouped row has no
@@ -95,10 +99,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                                                     b.firstItem.GltVoucher,
                                                                     b.firstItem.JournalType.JrnCategory,
                                                                 b.firstItem.GltPayrunno));
-                // Every accumulated row is joined back to its group. The returned list therefore
-                // holds all loaded rows, not only the new page, while the paging numbers come from
-                // the latest response.
-                var query = _transactionList
+                // Each row of the new page is joined back to its group. The returned list holds
+                // only the new page, and the paging numbers come from the latest response.
+                var query = data.Result
                         .Join(groupByTypeAndTransactionDate, e => new { e.GltDateTran.Value, e.JrnType },
                         g => new { g.Date.Value, JrnType = g.JournalType },
                         (e, g) => new TransactionViewModelWrapper(e, NavigationContext, g)).ToList();
