@@ -116,11 +116,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     if (!IsReversalVoucher)
                     {
                         // Groups are keyed by company id, name and journal type. Each group's
-                        // TransactionList takes every line of that company, ordered by RecordNo,
-                        // whatever its journal type. OrderBy on a bool puts false first, so the
+                        // TransactionList takes that company's lines of the group's journal type,
+                        // ordered by RecordNo. OrderBy on a bool puts false first, so the
                         // parent company's groups lead. The sort is stable, so the other groups
                         // keep their grouping order.
-                        TransactionLinesByCoyId.AddRange(TransactionLines.GroupBy(x => new { x.AccountingCompanyId, x.AccountingCompanyName, x.Entity.VoucherJournalType }).Select(grp => new GeneralLedgerIntercoVoucherDetailViewModel(new GeneralLedgerIntercoVoucherDetail() { AccountingCompanyId = grp.Key.AccountingCompanyId, AccountingCompanyName = grp.Key.AccountingCompanyName, VoucherJournalType = grp.Key.VoucherJournalType }, NavigationContext, TransactionLines.Where(x => x.AccountingCompanyId == grp.Key.AccountingCompanyId).OrderBy(y => y.Entity.RecordNo).Select(y => y.Entity).ToList())).OrderBy(o => o.Entity.AccountingCompanyId != _transactionDetail.ParentCoyId).ToList());
+                        TransactionLinesByCoyId.AddRange(TransactionLines.GroupBy(x => new { x.AccountingCompanyId, x.AccountingCompanyName, x.Entity.VoucherJournalType }).Select(grp => new GeneralLedgerIntercoVoucherDetailViewModel(new GeneralLedgerIntercoVoucherDetail() { AccountingCompanyId = grp.Key.AccountingCompanyId, AccountingCompanyName = grp.Key.AccountingCompanyName, VoucherJournalType = grp.Key.VoucherJournalType }, NavigationContext, TransactionLines.Where(x => x.AccountingCompanyId == grp.Key.AccountingCompanyId && x.Entity.VoucherJournalType == grp.Key.VoucherJournalType).OrderBy(y => y.Entity.RecordNo).Select(y => y.Entity).ToList())).OrderBy(o => o.Entity.AccountingCompanyId != _transactionDetail.ParentCoyId).ToList());
                     }
                     else
                     {
@@ -199,10 +199,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 // Operation cancelled..
                 // We can ignore this exception..
             }
-
-            // Busy is cleared whether the download finished or was cancelled. Other exceptions
-            // skip this call.
-            RemoveIsBusy();
+            finally
+            {
+                // Busy is cleared whether the download finished, was cancelled or failed.
+                RemoveIsBusy();
+            }
 
             if (string.IsNullOrEmpty(path) == false)
             {
