@@ -194,6 +194,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     var nextItem = Items.ElementAt(index + 1);
                     currentItem.CurrentMonthDays = (nextItem.SplitDate.Value.Date - currentItem.SplitDate.Value.Date).TotalDays;
                 }
+                else
+                {
+                    currentItem.CurrentMonthDays = (EndDate.Date - currentItem.SplitDate.Value.Date).TotalDays + 1;
+                }
             }
             if (index > 0)
             {
