@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
             set
             {
-                // The two checks are joined by OR, so a value is rejected only when it falls both
-                // before the start limit and after the end limit. Otherwise it is stored.
-                if ((!SelectableStartDate.HasValue || (value >= SelectableStartDate)) ||
+                // The two checks are joined by AND, so a value is rejected when it falls either
+                // before the start limit or after the end limit. Otherwise it is stored.
+                if ((!SelectableStartDate.HasValue || (value >= SelectableStartDate)) &&
                     (!SelectableEndDate.HasValue || (value <= SelectableEndDate)))
                 {
                     _splitDate = value;
