@@ -247,6 +247,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 decimal runningBalanceOrig = default(decimal);
                 if (data.PageNumber == 1)
                 {
+                    _totalPeriodAccountBalance = decimal.Zero;
                     // The opening balance is fetched only for the first page, up to the date of
                     // its first posting (null when the page is empty). Later pages build on
                     // balances already held in Items instead.
@@ -307,13 +308,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                 else if (Items != null && Items.Any())
                                 {
                                     // For a later page the first row continues from the last row
-                                    // of the previous page, at index (PageNumber - 1) *
-                                    // RequestedPageSize - 1. With page 3 and a requested size of
-                                    // 50 that is Items[99], so this relies on Items already
-                                    // holding every earlier page in order.
-                                    vms[i].RunningBalance = (Items[(request.PageNumber - 1) * data.RequestedPageSize - 1].RunningBalance ?? decimal.Zero) + (vms[i].GltAmountBase ?? decimal.Zero);
+                                    // currently held in Items.
+                                    vms[i].RunningBalance = (Items[Items.Count - 1].RunningBalance ?? decimal.Zero) + (vms[i].GltAmountBase ?? decimal.Zero);
                                     TransactionViewModelWrapper grp = vms[i];
-                                    grp.RunningBalanceOrig = CanCalculateRunningBalance ? (Items[(request.PageNumber - 1) * data.RequestedPageSize - 1].RunningBalanceOrig ?? decimal.Zero) + (vms[i].GltAmountOrig == null ? default(decimal) : vms[i].GltAmountOrig) : default(decimal);
+                                    grp.RunningBalanceOrig = CanCalculateRunningBalance ? (Items[Items.Count - 1].RunningBalanceOrig ?? decimal.Zero) + (vms[i].GltAmountOrig == null ? default(decimal) : vms[i].GltAmountOrig) : default(decimal);
                                 }
                             }
                             else
