@@ -681,6 +681,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         GltVessel = null;
                         AuxiliaryEditable.Entity.Auxiliary.EntityVesselId = null;
                         break;
+                    case Auxiliary.Hfmc1:
+                        GltHfmc1 = null;
+                        AuxiliaryEditable.Entity.Auxiliary.Hfmc1ShortCode = null;
+                        break;
+                    case Auxiliary.Hfmc3:
+                        GltHfmc3 = null;
+                        AuxiliaryEditable.Entity.Auxiliary.Hfmc3ShortCode = null;
+                        break;
                 }
             }
         }
