@@ -181,10 +181,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                 }
-
-                // Outside a finally, so an exception other than cancellation leaves the busy
-                // indicator on.
-                this.RemoveIsBusy();
+                finally
+                {
+                    // In a finally, so the busy indicator is released on any outcome.
+                    this.RemoveIsBusy();
+                }
             }
         }
 
