@@ -654,8 +654,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
         void SetDefaultDates()
         {
-            // FromDate is checked against the To date still held at this point. ToDate is set only
-            // after it.
+            // The stored To date is cleared first so the default From date is not checked against
+            // an earlier To date. ToDate is set only after it.
+            this.Entity.ToEffectiveDate = null;
             FromDate = new DateTime(DateTime.Now.Year, 01, 01);
             AsAtDate = DateTime.Now;
             ToDate = DateTime.Now;
@@ -714,7 +715,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 lookups = await base.VMService.DataService.AccountsServiceCoreAPI.GetCurrenciesForLookup(token);
             }
             catch (OperationCanceledException) { /* do nothing */ }
-            base.RemoveIsBusy();
+            finally { base.RemoveIsBusy(); }
 
             if (lookups != null && lookups.Any())
             {
