@@ -192,8 +192,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         public VesPurchaseLedgerGroupedInvConsWrapperViewModel() { }
 
         /// <summary>
-        /// async void because it is a command handler; exceptions other than cancellation are not
-        /// caught here.
+        /// async void because it is a command handler; a failed or cancelled lookup is caught here
+        /// and leaves the result null.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
         {
@@ -222,11 +222,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 catch (OperationCanceledException)
                 {
                 }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    this.RemoveIsBusy();
+                }
 
-                // Not in a finally, so a non-cancellation exception leaves the busy count raised.
-                this.RemoveIsBusy();
-
-                // On cancellation result stays null and the previous SupplierDetail is kept, even
+                // On cancellation or failure result stays null and the previous SupplierDetail is kept, even
                 // though it was already cleaned up.
                 if (result != null)
                 {
