@@ -33,16 +33,22 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             if (_filters != null)
             {
                 // AddIsBusy and RemoveIsBusy come in pairs. If the call throws or is cancelled,
-                // RemoveIsBusy here is skipped.
+                // RemoveIsBusy still runs in the finally block.
                 AddIsBusy();
-                var result = await VMService.DataService.AccountsServiceCoreAPI.GetListTransactionByVoyage(new CorePagedRequest<GLTransactionFilter>(request, _filters), token);
-                RemoveIsBusy();
-                if (result != null && result.Result != null && result.Result.Any())
+                try
                 {
-                    var transList = result.Result.Select(x => new TransactionListDetailViewModel(x, NavigationContext)).ToList();
-                    // The paging figures come from the service response, not from the request, so
-                    // the list follows what the server actually returned.
-                    return new ScrollResult<List<TransactionListDetailViewModel>>(transList, result.TotalPages, result.TotalRecords, result.PageSize, result.PageNumber);
+                    var result = await VMService.DataService.AccountsServiceCoreAPI.GetListTransactionByVoyage(new CorePagedRequest<GLTransactionFilter>(request, _filters), token);
+                    if (result != null && result.Result != null && result.Result.Any())
+                    {
+                        var transList = result.Result.Select(x => new TransactionListDetailViewModel(x, NavigationContext)).ToList();
+                        // The paging figures come from the service response, not from the request, so
+                        // the list follows what the server actually returned.
+                        return new ScrollResult<List<TransactionListDetailViewModel>>(transList, result.TotalPages, result.TotalRecords, result.PageSize, result.PageNumber);
+                    }
+                }
+                finally
+                {
+                    RemoveIsBusy();
                 }
             }
 
