@@ -617,7 +617,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                     if (_toDate > Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value &&
                         _toDate > Parameter.Entity.AccoutingCompanyDetails.CoyFinYearEnd.Value)
                     {
-                        if (_fromDate.Value.Date < Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value)
+                        if (_fromDate.HasValue && _fromDate.Value.Date < Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value)
                         {
                             return "Selected range is not in financial period.";
                         }
@@ -988,12 +988,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                     else if (selectedDate < _financialCurrentYearStart)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(-months);
-                        financialYearEnd = financialYearEnd.AddMonths(-months);
+                        financialYearEnd = ShiftPeriodEnd(financialYearEnd, -months);
                     }
                     else if (selectedDate > financialYearEnd)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(months);
-                        financialYearEnd = financialYearEnd.AddMonths(months);
+                        financialYearEnd = ShiftPeriodEnd(financialYearEnd, months);
                     }
                 }
 
@@ -1004,6 +1004,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                         ToDate > Parameter.Entity.AccoutingCompanyDetails.CoyFinYearEnd.Value)
                         _financialCurrentYearStart = Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value;
             }
+        }
+
+        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
+        {
+            DateTime shifted = periodEnd.AddMonths(months);
+            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
+                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
+            return shifted;
         }
 
         /// <summary>
@@ -1119,8 +1127,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, gridCulture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = gridCulture;
-                    _cultureToRestore = gridCulture;
                 }
             }
         }
@@ -1280,7 +1288,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                 {
                     worksheet.Rows[i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 }
-                for (int j = 0; j < columns.Count; j++)
+                for (int j = 0; i < items.Count && j < columns.Count; j++)
                 {
                     object value = columns[j].GetValueForItem(items[i]);
                     // Dates are written as short date text without the time. Decimals are rounded
