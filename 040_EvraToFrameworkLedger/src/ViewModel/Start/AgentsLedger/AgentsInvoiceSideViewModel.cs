@@ -107,8 +107,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
         /// </summary>
         protected override async Task Refresh(PurchaseLedgerDetailsViewModel entity, CancellationToken token)
         {
-            // Releases any earlier token and takes a new one, so a request still in flight for a
-            // previous entity is superseded.
+            // Releases any earlier token, without cancelling it, and takes a new one. A request
+            // still in flight for a previous entity is dropped after each call below.
             ReleaseCurrentCancelationToken();
             token = GetCurrentCancellationToken();
             AddIsBusy();
@@ -124,6 +124,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
             }
             catch (OperationCanceledException) { }
             RemoveIsBusy();
+            // Releasing a token does not cancel it, so a refresh whose entity is no longer the
+            // selected one stops here instead of showing that entity's data.
+            if (token.IsCancellationRequested || entity != Entity)
+                return;
             // When the advance lookup returns nothing, the advance total, currency and company id
             // keep the values from the previous entity.
             if (invoiceList != null)
@@ -149,6 +153,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
             }
             catch (OperationCanceledException) { }
             RemoveIsBusy();
+            if (token.IsCancellationRequested || entity != Entity)
+                return;
             if (invoicedetails != null && invoicedetails.InvoiceDetails != null && invoicedetails.InvoiceDetails.Any())
             {
                 // Only non-credit lines count. For example, lines of 500 and 200 plus a credit
