@@ -179,12 +179,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes {
                 RaiseCommandChanges();
             }
             //Bind Attachments
-            this.VoucherDocumentList = new LedgerDocumentCollectionViewModel(NavigationContext, parameter.Entity.AccoutingCompanyDetails.CoyId, parameter.Entity.VoucherNo, null,
-                Parameter.Entity.EnableEdit, false, null, false, coyType, false, null);
+            this.VoucherDocumentList = new LedgerDocumentCollectionViewModel(NavigationContext, parameter?.Entity?.AccoutingCompanyDetails?.CoyId, parameter?.Entity?.VoucherNo, null,
+                parameter?.Entity?.EnableEdit ?? false, false, null, false, coyType, false, null);
             this.VoucherDocumentList.Refresh();
             // Line-level documents are loaded only when a voucher number exists.
             if (parameter!=null && parameter.Entity!=null && !string.IsNullOrEmpty(parameter.Entity.VoucherNo)) {
-                RefreshLineLevelDocument(parameter.Entity.AccoutingCompanyDetails.CoyId, parameter.Entity.VoucherNo, parameter.Entity.TransactionDate, parameter.Entity.EntryType);
+                RefreshLineLevelDocument(parameter.Entity.AccoutingCompanyDetails?.CoyId, parameter.Entity.VoucherNo, parameter.Entity.TransactionDate, parameter.Entity.EntryType);
             }
             base.Refresh(parameter);
         }
