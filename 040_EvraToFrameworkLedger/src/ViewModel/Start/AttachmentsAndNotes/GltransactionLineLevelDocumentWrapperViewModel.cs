@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
 
         /// <summary>
         /// This is async void because RelayCommand takes an Action. Exceptions other than
-        /// cancellation are not caught here.
+        /// cancellation are caught and written to the debug output.
         /// </summary>
         private async void View()
         {
@@ -112,9 +112,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
             {
 
             }
-            // A cancellation is swallowed above, so the busy state is still removed when the
-            // download is cancelled.
-            this.RemoveIsBusy();
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
+            finally
+            {
+                // The busy state is removed however the download ends.
+                this.RemoveIsBusy();
+            }
         }
     }
 }
