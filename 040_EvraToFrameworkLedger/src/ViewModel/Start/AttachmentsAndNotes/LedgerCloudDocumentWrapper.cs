@@ -354,8 +354,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
                 {
                     //Do Nothing, don't care.
                 }
-
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
 
             }
         }
@@ -626,8 +631,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
 
                 // Both sides are cleared and the line is refreshed on success and on failure.
                 // Setting IsDocumentAttached alone must not leave the voucher looking edited.
-                _voucherHeader.LineDetail.FirstOrDefault().DebitAccount.ClearIsDirty();
-                _voucherHeader.LineDetail.FirstOrDefault().CreditAccount.ClearIsDirty();
+                _voucherHeader.LineDetail.FirstOrDefault().DebitAccount?.ClearIsDirty();
+                _voucherHeader.LineDetail.FirstOrDefault().CreditAccount?.ClearIsDirty();
 
                 _voucherHeader.LineDetail.FirstOrDefault().RefreshIsDocumentAttached();
 
@@ -767,8 +772,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
                 // so the attachment change does not leave unsaved edits.
                 if (_voucherHeader != null)
                 {
-                    _voucherHeader.LineDetail.FirstOrDefault().DebitAccount.ClearIsDirty();
-                    _voucherHeader.LineDetail.FirstOrDefault().CreditAccount.ClearIsDirty();
+                    _voucherHeader.LineDetail.FirstOrDefault().DebitAccount?.ClearIsDirty();
+                    _voucherHeader.LineDetail.FirstOrDefault().CreditAccount?.ClearIsDirty();
 
                     _voucherHeader.LineDetail.FirstOrDefault().RefreshIsDocumentAttached();
                     _voucherHeader.LineDetail.FirstOrDefault().ClearIsDirty();
