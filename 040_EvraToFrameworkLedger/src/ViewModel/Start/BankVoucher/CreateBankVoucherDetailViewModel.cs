@@ -404,6 +404,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.BankVoucher
                 coyId = (para as LedgerCustomEntity).AccoutingCompanyDetails.CoyId;
             }
 
+            if (ledgerDetail == null)
+            {
+                this.RemoveIsBusy();
+                return null;
+            }
+
             System.Threading.CancellationToken token = this.CreateCurrentCancelationToken();
             try
             {
