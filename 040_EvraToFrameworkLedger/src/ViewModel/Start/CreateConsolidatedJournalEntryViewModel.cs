@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                 // Authorisation limits are loaded only for entity companies that have an
                 // accounting company id. Both requests share one cancellation token, so a later
                 // Refresh cancels both of them together.
-                if (_parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
+                if (_parameterPassed.AccoutingCompanyDetails != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
                 { 
                         ReleaseCurrentCancelationToken();
                         CancellationToken cancellationtoken = CreateCurrentCancelationToken();
@@ -837,8 +837,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
         {
             // Entity companies check busy state and, when approval is required, the amount limits.
             // All other companies only check whether the Approve and Reject actions are shown. An
-            // inactive company never gets the entity path and falls through to that visibility
-            // check.
+            // inactive company never gets the entity path, and Approve stays disabled for it.
             if (!_isCoyInactive && IsEntity())
             {
                 if (_isRequireApproval)
@@ -852,7 +851,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
             }
             else
             {
-                return IsApproveAndRejectVisible;
+                return IsApproveAndRejectVisible && !_isCoyInactive;
             }            
         }
 
