@@ -253,9 +253,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
               
                 await GetAccountCompanyAdditionalInfo(LastSelected);
 
-                // This assumes AccoutingCompanyDetails and AccCompPreview are both non-null by
-                // now. Only entity companies load authorisation limits.
-                if (_parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
+                // AccoutingCompanyDetails and AccCompPreview can be null if the company lookup was
+                // cancelled. Only entity companies load authorisation limits.
+                if (_parameterPassed.AccoutingCompanyDetails != null && _parameterPassed.AccCompPreview != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
                 {
                     // The previous request is cancelled before a new token is created, so a
                     // refresh started earlier cannot overwrite the limits. If the calls are
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                         else
                         {
                             if ((LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToEntity || LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToVessel) &&
-                                (_parameterPassed.TitleName != "Edit Voucher"))
+                                (_parameterPassed.TitleName != "Edit Voucher" || _parameterPassed.CallingView != MainGridMenu.SearchForVoucher))
                             {
                                 _dataEntryInterCompanyTabViewModel.IsSaveAsDraftVisible =  false;
                             }
@@ -393,10 +393,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                         }
                         else
                         {
-                            // For a non-entity company, Copy always updates the standard tab, even
-                            // for intercompany types. With an intercompany type that tab was never
-                            // created.
-                            _dataEntryTabViewModel.IsSaveAsDraftVisible = _isSaveAsDraftPermission;
+                            // For a non-entity company, Copy updates the tab that matches the
+                            // entry type.
+                            if (LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToEntity || LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToVessel)
+                            {
+                                _dataEntryInterCompanyTabViewModel.IsSaveAsDraftVisible = _isSaveAsDraftPermission;
+                            }
+                            else
+                            {
+                                _dataEntryTabViewModel.IsSaveAsDraftVisible = _isSaveAsDraftPermission;
+                            }
                         }
                     }
                     else if (LastSelected.Entity.CallingView == MainGridMenu.CreateJournalEntry)
@@ -466,6 +472,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                         if (IsEntity())
                         {
                             _entityDataEntryTabViewModel.IsSaveAsDraftVisible = _isSaveAsDraftPermission;
+                        }
+                        else if (LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToEntity || LastSelected.Entity.EntryType == JournalType.InterCompanyJournalToVessel)
+                        {
+                            _dataEntryInterCompanyTabViewModel.IsSaveAsDraftVisible = _isSaveAsDraftPermission;
                         }
                         else
                         {
@@ -654,6 +664,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                 ledgerDetail = para as LedgerCustomEntity;
 
                 coyId = (para as LedgerCustomEntity).AccoutingCompanyDetails.CoyId;
+            }
+
+            if (ledgerDetail == null)
+            {
+                RemoveIsBusy();
+                return null;
             }
 
             // If the lookup is cancelled, AccoutingCompanyDetails stays null and no preview is
