@@ -183,6 +183,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 //if cancellation is requested
             }
+            catch (Exception)
+            {
+                //load failed; the current lines are kept
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // Collection stays null on cancellation, which leaves the current lines in place.
             if (collection != null)
@@ -193,7 +201,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 RaisePropertyChanged(() => RecoveryLineCollection);
 
             }
-            RemoveIsBusy();
         }
 
 
