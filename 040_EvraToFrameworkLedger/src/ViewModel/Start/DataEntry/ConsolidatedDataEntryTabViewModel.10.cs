@@ -73,13 +73,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     // Any earlier lookup is cancelled first, so a newer selection supersedes
                     // pending owner and chart fetches. Both fetches below share this token and run
                     // one after the other.
-                    ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
                     await GetVesselOwer(selectedVessel.Entity.AccountingCompanyId, token);
                     await GetChartId(selectedVessel.Entity.AccountingCompanyId, token);
+                    if (token.IsCancellationRequested)
+                    {
+                        return;
+                    }
                 }
-                // This compares whatever child values are currently held. If a fetch was cancelled
-                // or returned nothing, the values from an earlier selection stay in place and are
+                // This compares whatever child values are currently held. If a fetch returned
+                // nothing, the values from an earlier selection stay in place and are
                 // compared instead.
                 if (selectedVessel != null && (ChildCHHId != ParentCHHId || ChildWELNERENOwner != ParentWELNERENOwner || ChildCoyCurr != ParentCoyCurr))
                 {
@@ -386,12 +389,23 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
 
+            string path = null;
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator()
-                , new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator()
+                    , new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.Alert("Data export failed.");
+            }
+            finally
+            {
+                RemoveIsBusy();
 
-            RestoreCulture();
+                RestoreCulture();
+            }
 
             // An empty path means nothing was saved, so no message is shown and no file is opened.
             if (!string.IsNullOrEmpty(path))
