@@ -99,11 +99,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     }
                     else if (_newVoucherDocList != null && documentsSavedSuccessfully == _newVoucherDocList.Count)
                     {
-                        // ForEach with an async lambda neither awaits nor observes these calls, so
-                        // the audit-log requests start together and this method continues before
-                        // they finish; each call also replaces the shared cancellation token,
-                        // which may cancel the previous one's request.
-                        _newVoucherDocList.ToList().ForEach(async x => await GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false));
+                        // Each audit-log request is awaited in turn, so the requests run one after
+                        // another and this method continues only once they finish.
+                        foreach (var x in _newVoucherDocList.ToList())
+                        {
+                            await GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false);
+                        }
                     }
 
                     // The header-document copy is requested only when at least one upload
@@ -254,9 +255,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         }
 
                         await DataEntry.SelectedItem.DebitAuxiliaryLookups.GetAuxiliaries();
-                        // This assumes the debit auxiliary exists; when it was null above, this
-                        // line throws.
-                        DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        // The clean state is marked only when the debit auxiliary exists.
+                        if (DataEntry.SelectedItem.DebitAccount.Auxiliary != null)
+                        {
+                            DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException)
                     {
@@ -316,9 +319,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         }
 
                         await DataEntry.SelectedItem.CreditAuxiliaryLookups.GetAuxiliaries();
-                        // This assumes the credit auxiliary exists; when it was null above, this
-                        // line throws.
-                        DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        // The clean state is marked only when the credit auxiliary exists.
+                        if (DataEntry.SelectedItem.CreditAccount.Auxiliary != null)
+                        {
+                            DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException)
                     {
