@@ -354,6 +354,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                 DebitAccount = new EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedgerVoucherAccount
                                 {
                                     AccountId = entry.Entity.AccId,
+                                    IsDebit = true,
                                     GLTId = entry.Entity.GLTId,
                                     Auxiliary = coyType != AccountingCompanyType.Ships ? new EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail
                                     {
