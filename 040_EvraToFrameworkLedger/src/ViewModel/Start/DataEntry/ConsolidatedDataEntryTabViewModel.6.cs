@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 // a two-decimal amount.
                 _totalOrignalAmt = _totalOrignalAmt != null ? Math.Round(_totalOrignalAmt.Value, 2) : _totalOrignalAmt;
 
-                if (baseCHD != null && baseCHD.CrhRate != null)
+                if (baseCHD != null && baseCHD.CrhRate != null && otherCHD != null && otherCHD.CrhRate != null)
                 {
                     // Converts the outstanding amount from the fund request currency into the
                     // debit account's chart currency: amount times the debit currency rate,
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 // Approval requires saved lines. Pending edits, deletions or a line being added
                 // bring up a prompt to save first.
-                if ((!DataEntry.Where(item => item.IsEntityChanged).Any() && !DataEntry.DeletedList.Any()) || DataEntry.IsAddnew)
+                if (DataEntry.Where(item => item.IsEntityChanged).Any() || DataEntry.DeletedList.Any() || DataEntry.IsAddnew)
                 {
                     VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, EvraTo.Framework.Ledger.Model.Messages.SaveVoucherChangesMessage);
                 }
