@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
         {
             if (this.DataEntry != null && this.DataEntry.Any())
             {
-                // && binds tighter than ||, so a new voucher alerts whether or not lines have
-                // changes or deletions.
-                if (!this.DataEntry.Where(item => item.IsEntityChanged).Any() && !this.DataEntry.DeletedList.Any() || this.DataEntry.IsAddnew)
+                // Any changed or deleted line alerts, and a new voucher alerts whether or not lines
+                // have changes or deletions.
+                if (this.DataEntry.Where(item => item.IsEntityChanged).Any() || this.DataEntry.DeletedList.Any() || this.DataEntry.IsAddnew)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Error, Messages.SaveVoucherChangesMessage);
                     return;
