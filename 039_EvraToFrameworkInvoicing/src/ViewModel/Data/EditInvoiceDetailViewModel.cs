@@ -1406,6 +1406,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                                 this.IndAmountUsd = decimal.Round(this.IndAmountUsd.Value, 2);
                             }
                             // Calculate Usd Amount when group currency is USD - end
+                            this.IndAmountGrpCurr = this.IndAmountUsd;
 
                             if (this._accCmpCurrRateHelper != null && this._accCmpCurrRateHelper.IsAccCompanyRateApplicable)
                             {
