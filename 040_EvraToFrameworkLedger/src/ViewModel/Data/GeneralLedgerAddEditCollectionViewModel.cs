@@ -1201,9 +1201,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     item.CreditAuxiliaryLookups.RestoreAuxiliary();
 
-                    // Unlike the debit branch, the original credit auxiliary is read from the
-                    // account entity, not from the auxiliary lookup.
-                    DataServices.Shared.Contracts.Accounts.AuxiliaryDetail originalCreditAuxiliary = item.CreditAccount.Entity.Auxiliary;
+                    DataServices.Shared.Contracts.Accounts.AuxiliaryDetail originalCreditAuxiliary = item.CreditAuxiliaryLookups.Entity.Auxiliary;
                     if (item.CreditAccount.Auxiliary != null && originalCreditAuxiliary != null)
                     {
                         item.CreditAccount.Auxiliary.Entity = originalCreditAuxiliary.Clone();
