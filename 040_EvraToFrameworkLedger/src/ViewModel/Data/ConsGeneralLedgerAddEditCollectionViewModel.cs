@@ -817,8 +817,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         if (result != null)
                         {
                             // Each requested currency is expected to appear in the service result;
-                            // a currency missing from it throws at FirstOrDefault().CrhRate.
-                            grp.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault().CrhRate));
+                            // a currency missing from it gets a rate of zero.
+                            grp.ToList().ForEach(x => x.ConversionRate = Convert.ToDecimal(result.Where(dbRates => dbRates.CurId == x.FromCurrency).FirstOrDefault()?.CrhRate));
                         }
                     }
 
