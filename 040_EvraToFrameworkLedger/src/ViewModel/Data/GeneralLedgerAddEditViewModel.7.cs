@@ -49,8 +49,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 if (IsSplitType)
                 {
                     // The header id is saved before chartDetail is replaced, because the new view
-                    // model built below does not carry it over.
-                    string tempChhId = chartDetail.ChartHeaderId;
+                    // model built below does not carry it over. A cleared selection takes the
+                    // company's chart header.
+                    string tempChhId = chartDetail != null ? chartDetail.ChartHeaderId : _accountingCompanyDetails.ChhId;
                     VMService.DialogService.Alert(string.Format(Model.Messages.AccountCodeNotInPermitableCurrencyMessage, CurrencyId));
                     // CurrencyType is stored as a key string and turned back into the enum here. A
                     // null CurrencyType gives a null currency type, not a parse error.
