@@ -335,11 +335,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
         }
 
         /// <summary>
-        /// FromDate is set first and checked against the ToDate currently held. The defaults are
-        /// January 1 of this year up to now.
+        /// The held ToDate is cleared first, so FromDate is not checked against it. The defaults
+        /// are January 1 of this year up to now.
         /// </summary>
         private void SetDefaultDates()
         {
+            Entity.ToEffectiveDate = null;
             FromDate = new System.DateTime(System.DateTime.Now.Year, 1, 1);
             AsAtDate = DateTime.Now;
             ToDate = DateTime.Now;
