@@ -569,6 +569,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
         /// </summary>
         private void SetDefaultDates()
         {
+            Entity.ToEffectiveDate = null;
             FromDate = new DateTime(DateTime.Now.Year, 1, 1);
             AsAtDate = DateTime.Now;
             ToDate = DateTime.Now;
