@@ -248,9 +248,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                     if (vms != null && vms.Any())
                     {
                         await CalculateRunningBalance(details, vms, request, token);
-                        // The period total accumulates across every loaded page and is never reset
-                        // here, so reloading pages into the same instance would add their amounts
-                        // again. Missing base amounts count as zero.
+                        // The period total accumulates across every loaded page and is reset when
+                        // page 1 is loaded again. Missing base amounts count as zero.
+                        if (details.PageNumber == 1)
+                        {
+                            _totalPeriodAccountBalance = 0.00M;
+                        }
                         _totalPeriodAccountBalance += (vms.Sum(item => item.GltAmountBase.HasValue ? item.GltAmountBase.Value : 0.00M));
                         // calculation total for accounts
                         if (request.PageNumber == details.TotalPages)
@@ -402,13 +405,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                                 else if (Items != null && Items.Any())
                                 {
                                     // For pages after the first, the opening balance is the
-                                    // running balance of the last item on the previous page, found
-                                    // by index in the accumulated Items. Example: page 3 with
-                                    // RequestedPageSize 50 reads Items[99], the 100th loaded row.
-                                    // This depends on pages being loaded in order and on every
-                                    // earlier page having been full.
-                                    vms[i].RunningBalance = (Items[(request.PageNumber - 1) * data.RequestedPageSize - 1].RunningBalance ?? 0.00M) + (vms[i].GltAmountBase ?? 0.00M);
-                                    vms[i].RunningBalanceOrig = !CanCalculateRunningBalance ? 0.00M : ((Items[(request.PageNumber - 1) * data.RequestedPageSize - 1].RunningBalanceOrig ?? 0.00M) + (vms[i].GltAmountOrig ?? 0.00M));
+                                    // running balance of the last item currently held in Items.
+                                    vms[i].RunningBalance = (Items[Items.Count - 1].RunningBalance ?? 0.00M) + (vms[i].GltAmountBase ?? 0.00M);
+                                    vms[i].RunningBalanceOrig = !CanCalculateRunningBalance ? 0.00M : ((Items[Items.Count - 1].RunningBalanceOrig ?? 0.00M) + (vms[i].GltAmountOrig ?? 0.00M));
                                 }
                             }
                             else
