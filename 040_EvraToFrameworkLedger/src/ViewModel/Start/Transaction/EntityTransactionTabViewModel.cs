@@ -1590,7 +1590,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                     worksheet.Rows[i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 }
 
-                if (_dataGrid.ItemsSource != null)
+                if (_dataGrid.ItemsSource != null && i < items.Count)
                 {
                     for (int j = 0; j < columns.Count; j++)
                     {
