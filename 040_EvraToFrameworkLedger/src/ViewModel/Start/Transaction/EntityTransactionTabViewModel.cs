@@ -1481,8 +1481,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, cultureToUse.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = cultureToUse;
-                    _cultureToRestore = cultureToUse;
                 }
             }
         }
