@@ -1426,8 +1426,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                 newCulture = dataGrid.Language.GetSpecificCulture();
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, newCulture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = newCulture;
-                    _cultureToRestore = newCulture;
                 }
             }
         }
