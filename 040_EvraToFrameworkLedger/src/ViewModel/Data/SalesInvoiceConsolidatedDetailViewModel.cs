@@ -798,9 +798,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 if (_customerDetail != null)
                 {
-                    // The previous detail is cleaned up before the request starts. The property
-                    // itself still holds the old instance until a new result arrives.
+                    // The previous detail is cleaned up and cleared before the request starts.
                     _customerDetail.Cleanup();
+                    CustomerDetail = null;
                 }
                 // Any earlier lookup that is still running is cancelled first. This way a slow
                 // earlier reply cannot overwrite the detail for the newly requested customer.
