@@ -538,6 +538,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 if (_customerDetail != null)
                 {
                     _customerDetail.Cleanup();
+                    CustomerDetail = null;
                 }
                 // The earlier token is released before a new one is created, so each lookup runs
                 // under its own token.
