@@ -521,9 +521,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 {
 
                 }
+                catch (Exception)
+                {
 
-                // Runs on both success and cancellation so the busy count stays balanced; any
-                // other exception escapes before reaching it.
+                }
+
+                // Runs on success, cancellation and any other error, so the busy count stays
+                // balanced.
                 this.RemoveIsBusy();
 
                 if (_temp != null)
