@@ -495,8 +495,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         private CompanyEntityDetailsViewModel _customerDetail;
         /// <summary>
         /// async void because it runs straight from a command. The previous call's token is
-        /// released before a new one is made, so a fresh request cancels a pending one. A cancelled
-        /// request leaves _temp null and the current detail unchanged.
+        /// released before a new one is made, so a fresh request cancels a pending one. The old
+        /// detail is cleared first, so a cancelled or empty request shows no detail.
         /// </summary>
         private async void GetCustomerDetail(string selectedSupplierId)
         {
@@ -505,6 +505,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 if (this._customerDetail != null)
                 {
                     this._customerDetail.Cleanup();
+                    this.CustomerDetail = null;
                 }
 
                 this.ReleaseCurrentCancelationToken();
