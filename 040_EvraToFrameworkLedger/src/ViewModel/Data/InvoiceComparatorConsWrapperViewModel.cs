@@ -390,8 +390,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
         #region GetSupplier Detail
         /// <summary>
-        /// Async void because it runs from the command; any error other than cancellation will
-        /// escape to the caller's context.
+        /// Async void because it runs from the command; a failed or cancelled lookup is caught
+        /// here and leaves the result null.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
         {
@@ -418,6 +418,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { }
 
                 // A cancelled lookup leaves result null, so SupplierDetail keeps its previous
                 // value.
