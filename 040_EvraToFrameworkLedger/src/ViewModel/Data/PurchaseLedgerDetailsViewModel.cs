@@ -650,8 +650,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     // ignored
                 }
-                // This is not in a finally block, so an exception other than cancellation would
-                // leave the busy count raised.
+                catch (Exception)
+                {
+                    // ignored
+                }
+                // Every exception is caught above, so the busy count is always lowered here.
                 RemoveIsBusy();
 
                 if (companyEntityDetail != null)
