@@ -302,8 +302,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         }
 
         /// <summary>
-        /// Runs as an async void command handler, so only OperationCanceledException is caught
-        /// here. Any other fault from the service call escapes the handler.
+        /// Runs as an async void command handler, so every fault from the service call is caught
+        /// here and leaves the result null.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
         {
@@ -328,6 +328,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     result = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException)
+                {
+                }
+                catch (Exception)
                 {
                 }
                 finally
