@@ -188,9 +188,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
         #region #METHODS
 
         /// <summary>
-        /// This is async void, so any exception other than cancellation is not observed by the
-        /// caller. Cancellation is swallowed, and result then stays null and SupplierDetail is left
-        /// unchanged.
+        /// This is async void, so every exception is caught here. Cancellation or a failed lookup
+        /// leaves result null and SupplierDetail unchanged.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
         {
@@ -216,6 +215,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
                     result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException)
+                {
+                }
+                catch (Exception)
                 {
                 }
                 finally
