@@ -73,6 +73,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
                     companyProfileResult = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { }
                 finally
                 {
                     RemoveIsBusy();
