@@ -992,8 +992,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
 
         /// <summary>
         /// Approval limits are checked only for an active entity company that requires approval.
-        /// For an inactive company or a non-entity company, approval depends only on whether the
-        /// Approve/Reject buttons are visible.
+        /// For an active non-entity company, approval depends only on whether the Approve/Reject
+        /// buttons are visible; an inactive company cannot approve, as it cannot reject.
         /// </summary>
         private bool CanApprove()
         {
@@ -1011,7 +1011,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
             }
             else
             {
-                return IsApproveAndRejectVisible;
+                return IsApproveAndRejectVisible && !_isCoyInactive;
             }
         }
 
