@@ -76,17 +76,20 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 {
                     // Any lookup still running for an earlier selection is cancelled first, so it
                     // cannot overwrite the child owner, chart or currency for this one.
-                    ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
                     // Owner, then chart and currency, are fetched before the comparisons below,
                     // which read the child values these calls set.
                     await GetVesselOwer(selectedVessel.Entity.AccountingCompanyId, token);
                     await GetChartId(selectedVessel.Entity.AccountingCompanyId, token);
+                    if (token.IsCancellationRequested)
+                    {
+                        return;
+                    }
                 }
 
                 // A chart or currency mismatch is a hard stop that clears the selection; an owner
-                // mismatch only asks for confirmation. If a lookup was cancelled or empty, the
-                // child values from the previous selection stay and are compared.
+                // mismatch only asks for confirmation. If a lookup was empty, the child values from
+                // the previous selection stay and are compared.
                 if (selectedVessel != null && (ChildCHHId != ParentCHHId || ChildCoyCurr != ParentCoyCurr))
                 {
                     var validationMsg = "";
