@@ -365,12 +365,23 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 ByteStream = stream,
                 Identifier = fileName + formatProvider.SupportedExtensions.First()
             };
+            string path = null;
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
-                                                                                              new ProgressIndicator(),
-                                                                                              new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
+                                                                                           new ProgressIndicator(),
+                                                                                           new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.Alert("Data export failed.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             // An empty path means nothing was saved, so no success message is shown and no file is
             // opened.
             if (!string.IsNullOrEmpty(path))
