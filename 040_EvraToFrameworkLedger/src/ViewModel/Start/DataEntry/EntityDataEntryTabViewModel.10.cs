@@ -180,10 +180,21 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             // The extension is the provider's first supported one, appended to the built name.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
+            string path = null;
             this.AddIsBusy();
-            string path = await VMService.DataService.DocumentService
-                .ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            this.RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService
+                    .ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.Alert("Data export failed.");
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // Success is reported and the file opened only when the download returns a path.
             if (!string.IsNullOrEmpty(path))
