@@ -239,7 +239,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                         // Marking the start state after the reload means values filled in by the
                         // lookup are not counted as user edits.
-                        this.DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        if (this.DataEntry.SelectedItem.DebitAccount.Auxiliary != null)
+                        {
+                            this.DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException) { }
                 }
@@ -297,7 +300,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         }
                         await this.DataEntry.SelectedItem.CreditAuxiliaryLookups.GetAuxiliaries();
 
-                        this.DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        if (this.DataEntry.SelectedItem.CreditAccount.Auxiliary != null)
+                        {
+                            this.DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException) { }
                 }
