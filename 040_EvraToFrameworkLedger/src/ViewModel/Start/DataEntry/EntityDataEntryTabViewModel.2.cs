@@ -45,9 +45,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                         await DataEntry.SelectedItem.DebitAuxiliaryLookups.GetAuxiliaries();
                         // This runs after the await, so it reaches whatever Auxiliary holds at
-                        // that moment. If Auxiliary was null and the lookups did not set it, this
-                        // throws.
-                        DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        // that moment, and only when that is not null.
+                        if (DataEntry.SelectedItem.DebitAccount.Auxiliary != null)
+                        {
+                            DataEntry.SelectedItem.DebitAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException)
                     {
@@ -110,8 +112,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                         await DataEntry.SelectedItem.CreditAuxiliaryLookups.GetAuxiliaries();
                         // This runs after the await, so it reaches the current
-                        // CreditAccount.Auxiliary. It throws if that value is still null.
-                        DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        // CreditAccount.Auxiliary, and only when that is not null.
+                        if (DataEntry.SelectedItem.CreditAccount.Auxiliary != null)
+                        {
+                            DataEntry.SelectedItem.CreditAccount.Auxiliary.SetStartMarkDirty();
+                        }
                     }
                     catch (OperationCanceledException)
                     {
