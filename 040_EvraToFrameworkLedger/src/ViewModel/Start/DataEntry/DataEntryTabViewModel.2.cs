@@ -107,7 +107,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     if (_newVoucherDocList != null && documentsSavedSuccessfully != _newVoucherDocList.Count)
                         VMService.DialogService.AlertOnUI(MessageType.Info, string.Format("Could not save {0} out of {1} document(s).", _newVoucherDocList.Count - documentsSavedSuccessfully, _newVoucherDocList.Count));
                     else if (_newVoucherDocList != null && documentsSavedSuccessfully == _newVoucherDocList.Count)
-                        _newVoucherDocList.ToList().ForEach(async x => await this.GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false));
+                    {
+                        foreach (var x in _newVoucherDocList.ToList())
+                        {
+                            await this.GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false);
+                        }
+                    }
 
                     // An inter-vessel voucher pending approval has its header documents copied
                     // once at least one upload succeeded, even if others failed.
