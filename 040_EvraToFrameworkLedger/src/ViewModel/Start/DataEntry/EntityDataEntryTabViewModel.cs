@@ -429,11 +429,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     }
                     else if (_newVoucherDocList != null && documentsSavedSuccessfully == _newVoucherDocList.Count)
                     {
-                        // Runs only when every document uploaded. The async lambda makes each
-                        // audit-log call fire and forget, so the calls are not awaited and their
-                        // failures never reach this method; each call also releases the token of
-                        // the one before it.
-                        _newVoucherDocList.ToList().ForEach(async x => await GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false));
+                        // Runs only when every document uploaded. Each audit-log call is awaited
+                        // in turn, so its failure reaches this method; each call also releases the
+                        // token of the one before it.
+                        foreach (var x in _newVoucherDocList.ToList())
+                        {
+                            await GetLogsOnDocument(accountingCompanyId, voucherNumber, null, x.DocumentDescriptionTrimWrapper, false);
+                        }
                     }
 
                     // The pending list is cleared on both success and partial failure, so
