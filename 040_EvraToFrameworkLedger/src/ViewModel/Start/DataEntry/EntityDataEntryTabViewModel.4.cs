@@ -351,6 +351,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                 {
                                     AccountDescription = entry.Entity.AccountDescription,
                                     AccountId = entry.Entity.AccId,
+                                    IsDebit = true,
                                     GLTId = entry.Entity.GLTId,
                                     CurrencyType = entry.Entity.ChdCurrType,
                                     Auxiliary = new AuxiliaryDetail
