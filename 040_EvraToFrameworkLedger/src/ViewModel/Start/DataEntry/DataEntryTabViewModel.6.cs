@@ -212,14 +212,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                             {
                                 // Currency type and bank-account flag come from the first
                                 // auxiliary entry whose AccountCode matches the line's account.
-                                // With no matching entry, FirstOrDefault returns null and the
-                                // property access throws.
-                                var drCurType = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account) && !string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType : null;
-                                var drIsBankAcc = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().IsBankAccount : false;
+                                // With no matching entry the currency type is null and the
+                                // flag false.
+                                var drCurType = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account) && !string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault()?.ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType : null;
+                                var drIsBankAcc = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account) ? (auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault()?.IsBankAccount ?? false) : false;
                                         
 
-                                var crCurType = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account) && !string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType : null;
-                                var crIsBankAcc = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().IsBankAccount : false;
+                                var crCurType = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account) && !string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault()?.ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType : null;
+                                var crIsBankAcc = auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account) ? (auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault()?.IsBankAccount ?? false) : false;
 
 
                                 // drAux and crAux stay null when the lookup returned nothing or
