@@ -164,11 +164,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                             {
                                 // The lookups below use FirstOrDefault on an account code, so an
                                 // account with no returned flags would give null here.
-                                string drCurType = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account)) ? (!string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType : null ) : null;
-                                bool drIsBankAcc = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account)) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().IsBankAccount : false;
+                                string drCurType = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account)) ? (!string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault()?.ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault().ChartCurrencyType : null ) : null;
+                                bool drIsBankAcc = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.DR_Account)) ? (auxlist.Result.Where(x => x.AccountCode == item.DR_Account).FirstOrDefault()?.IsBankAccount ?? false) : false;
                                 
-                                string crCurType = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account)) ? (!string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType : null) : null;
-                                bool crIsBankAcc = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account)) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().IsBankAccount : false;
+                                string crCurType = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account)) ? (!string.IsNullOrEmpty(auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault()?.ChartCurrencyType) ? auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault().ChartCurrencyType : null) : null;
+                                bool crIsBankAcc = (auxlist != null && auxlist.Result != null && auxlist.Result.Any() && !string.IsNullOrEmpty(item.CR_Account)) ? (auxlist.Result.Where(x => x.AccountCode == item.CR_Account).FirstOrDefault()?.IsBankAccount ?? false) : false;
 
                                 // The whole flag record is kept per side, so each analysis code is
                                 // only copied when that account enables it.
