@@ -469,8 +469,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             if (DataEntry != null && DataEntry.Any())
             {
                 // Initial Check to see if there are changes in the transaction pane and verify that changes exists in deletedItems
-                if ((!DataEntry.Where(item => item.IsEntityChanged ).Any() &&
-                    !DataEntry.DeletedList.Any()) || DataEntry.IsAddnew)
+                if (DataEntry.Where(item => item.IsEntityChanged ).Any() ||
+                    DataEntry.DeletedList.Any() || DataEntry.IsAddnew)
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warning, EvraTo.Framework.Ledger.Model.Messages.SaveVoucherChangesMessage);
                 }
