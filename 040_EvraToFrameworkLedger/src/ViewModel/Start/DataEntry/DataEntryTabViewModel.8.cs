@@ -28,9 +28,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             if (DataEntry != null && DataEntry.Any())
             {
                 #region Does not have items neither changed nor deleted
-                // && binds tighter than ||, so a new voucher always warns, even with changed or
-                // deleted lines.
-                if (!DataEntry.Where(item => item.IsEntityChanged).Any() && !DataEntry.DeletedList.Any() || DataEntry.IsAddnew)
+                // Changed or deleted lines warn, and a new voucher always warns.
+                if (DataEntry.Where(item => item.IsEntityChanged).Any() || DataEntry.DeletedList.Any() || DataEntry.IsAddnew)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Warning, Messages.SaveVoucherChangesMessage); return;
                 }
