@@ -323,9 +323,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 bool requiredApproval = _voucher.VoucherType== JournalType.BankVoucher?(_acccompanyEntity.CoyReqApprovalBankVoucher.HasValue? _acccompanyEntity.CoyReqApprovalBankVoucher.Value : false)
                     :(VMService.ModuleService.GlobalSettings.IsEntityLedgerApprovalAvailable && _acccompanyEntity.CoyReqApproval.HasValue)? _acccompanyEntity.CoyReqApproval.Value : false;
 
-                // Nothing to approve unless some line changed or a line was deleted; the IsAddnew
-                // test ends the condition, so a pending new line always blocks.
-                if (!DataEntry.Where(item => item.IsEntityChanged).Any() && !DataEntry.DeletedList.Any()
+                // Unsaved changed or deleted lines block approval, and so does a pending new line.
+                if (DataEntry.Where(item => item.IsEntityChanged).Any() || DataEntry.DeletedList.Any()
                     || DataEntry.IsAddnew)
                 {
                     this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, Model.Messages.SaveVoucherChangesMessage);
@@ -368,7 +367,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
         {
             if (DataEntry != null && DataEntry.Any())
             {
-                if (!DataEntry.Where(item => item.IsEntityChanged).Any() && !DataEntry.DeletedList.Any()
+                if (DataEntry.Where(item => item.IsEntityChanged).Any() || DataEntry.DeletedList.Any()
                     || DataEntry.IsAddnew)
                 {
                     this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, Model.Messages.SaveVoucherChangesMessage);
