@@ -500,12 +500,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
                     MemoTo = "System",
                     CategoryId = EntityOrderMemoType.EntityPurchasingModuleMemo.GetKeyValue()
                 };
+                var umiId = SelectedItem.UmiId;
+                var invoiceDocumentId = SelectedItem.InvoiceDocumentId;
 
                 AddIsBusy();
 
                 try
                 {
-                    response = await VMService.DataService.AccountsServiceCoreAPI.DeleteUnmatchedPoInvoice(SelectedItem.UmiId, token);
+                    response = await VMService.DataService.AccountsServiceCoreAPI.DeleteUnmatchedPoInvoice(umiId, token);
 
                     if (response != null && response.OperationSuccess)
                     {
@@ -513,7 +515,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
                         // continuation throws and is surfaced through WhenAll.
                         await Task.WhenAll(
                             SaveEntityMemoOrderNoteAsync(memo, token).ContinueWith(res => { responseMemo = res.Result; }),
-                            DeleteDocumentAsync(SelectedItem.InvoiceDocumentId, token));
+                            DeleteDocumentAsync(invoiceDocumentId, token));
                     }
                 }
                 catch (OperationCanceledException)
