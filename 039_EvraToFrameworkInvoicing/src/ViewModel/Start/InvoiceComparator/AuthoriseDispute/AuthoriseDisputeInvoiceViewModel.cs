@@ -267,10 +267,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
             // as argument 0.
             string memoTitle = string.Format(EnumsHelper.GetDescription(OrderMemoTitle.InvoiceAuthorisedAndReceived), SelectedInvoiceForComparator.InvoiceNumber );
 
-            // This call sits outside the try below. IsAccountingCompanyRateApplicable swallows its
-            // own errors and returns an empty list, so a failure there means "not applicable"
-            // rather than an abort.
+            // This call sits outside the try below. A failed lookup gives null and stops the
+            // authorisation.
             var accCompRateApplicable = await IsAccountingCompanyRateApplicable(new List<string>() { SelectedInvoiceForComparator.AccountingCompanyId }, cancelToken);
+            if (accCompRateApplicable == null)
+            {
+                RemoveIsBusy();
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "The exchange rate setting of the accounting company could not be read. The invoice was not authorised.");
+                return;
+            }
 
             // The rate applies only if the response has a row for this exact company flagged true.
             bool isAccRateApplicable = accCompRateApplicable != null && accCompRateApplicable.Any(x => x.IsAccCompanyRateApplicable == true && x.CoyId == SelectedInvoiceForComparator.AccountingCompanyId);
@@ -333,6 +338,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
             string memoTitle = string.Format(EnumsHelper.GetDescription(OrderMemoTitle.InvoiceNotAuthorisedAndNotReceived), SelectedInvoiceForComparator.InvoiceNumber);
 
             var accCompRateApplicable = await IsAccountingCompanyRateApplicable(new List<string>() { SelectedInvoiceForComparator.AccountingCompanyId }, cancelToken);
+            if (accCompRateApplicable == null)
+            {
+                RemoveIsBusy();
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "The exchange rate setting of the accounting company could not be read. The invoice was not disputed.");
+                return;
+            }
 
             // The dispute sends the applicability flag but no company currency.
             bool isAccRateApplicable = accCompRateApplicable != null && accCompRateApplicable.Any(x => x.IsAccCompanyRateApplicable == true && x.CoyId == SelectedInvoiceForComparator.AccountingCompanyId);
@@ -452,7 +463,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
 
         private async Task<List<AccCompanyApplicableRateRes>> IsAccountingCompanyRateApplicable(List<string> coyIds, CancellationToken cancellationToken)
         {
-            List<AccCompanyApplicableRateRes> accCompRateApplicable = null;
+            List<AccCompanyApplicableRateRes> accCompRateApplicable = new List<AccCompanyApplicableRateRes>();
             try
             {
                 if (coyIds != null && coyIds.Any())
@@ -466,8 +477,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Authorise
             }
             catch (Exception) { }
 
-            // Never returns null: errors and skipped calls both produce an empty list.
-            return accCompRateApplicable ?? new List<AccCompanyApplicableRateRes>();
+            // The service client answers a failed call with null, which is passed on as a failure;
+            // a skipped or cancelled call gives an empty list.
+            return accCompRateApplicable;
         }
 
         public override void Cleanup()
