@@ -1802,7 +1802,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 					var fileValid = true;
 					fileparemeters.FileName = item;
 					var fileValidateMessage = fileparemeters.IsFileinUse();
-					double fileSize = new FileInfo(item).Length / 1048576.0;
+					double fileSize = File.Exists(item) ? new FileInfo(item).Length / 1048576.0 : 0;
 					double allowedMaxSize = 10;
 
 					if (_cloudEntityExtensionDetails != null && _cloudEntityExtensionDetails.Any(x => x.DetExtension != null &&
