@@ -2053,7 +2053,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                     bool isValid = true;
                     docParams.FileName = fileName;
                     string fileValidateMessage = docParams.IsFileinUse();
-                    double size = new FileInfo(fileName).Length / (1024.0 * 1024);
+                    double size = File.Exists(fileName) ? new FileInfo(fileName).Length / (1024.0 * 1024) : 0;
                     double maxSize = 10;
                     if(_cloudEntityExtensionDetails!=null)
                     {
