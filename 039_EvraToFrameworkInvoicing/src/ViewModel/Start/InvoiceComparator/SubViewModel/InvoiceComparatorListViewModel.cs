@@ -444,6 +444,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
         private async Task DownloadInvoiceAsync(InvoiceComparatorDetailViewModel selectedInvoiceDetails)
         {
             AddIsBusy();
+            try
+            {
             if (selectedInvoiceDetails != null && (!string.IsNullOrWhiteSpace(selectedInvoiceDetails.EttId) || !string.IsNullOrWhiteSpace(selectedInvoiceDetails.InvoiceDocumentId)))
             {
                 ReleaseCurrentCancelationToken();
@@ -464,7 +466,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Document not found.");
             }
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         private void NavigateOrder(InvoiceComparatorDetailViewModel selectedPurchaseOrderDetails)
         {
