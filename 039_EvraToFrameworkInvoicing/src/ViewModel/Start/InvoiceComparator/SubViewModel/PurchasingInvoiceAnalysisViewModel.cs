@@ -122,9 +122,9 @@ public class PurchasingInvoiceAnalysisViewModel : BaseNavigationViewModel
     private void RefreshDashboard()
     {
         this.CleanupDashboard();
-        // Not awaited; the rebuild runs in the background and exceptions other than cancellation
-        // are not observed here.
-        this.Refresh();
+        // Runs through the navigation entry point, which clears the busy state however the
+        // rebuild ends.
+        this.Refresh(null);
     }
 
     /// <summary>
@@ -179,8 +179,8 @@ public class PurchasingInvoiceAnalysisViewModel : BaseNavigationViewModel
 
     /// <summary>
     /// Runs two queries one after the other: the invoice comparator list feeds InvoiceDataSource
-    /// and the purchasing invoices feed PurchasingdataSource. An empty result leaves the earlier
-    /// list in place.
+    /// and the purchasing invoices feed PurchasingdataSource. An empty result clears the earlier
+    /// list.
     /// </summary>
     private async Task GetData(string userId, CancellationToken token)
     {
@@ -209,6 +209,7 @@ public class PurchasingInvoiceAnalysisViewModel : BaseNavigationViewModel
             }
             else
             {
+                this._dataForInvoiceReport = null;
                 this.RemoveIsBusy();
             }
         }
@@ -256,6 +257,7 @@ public class PurchasingInvoiceAnalysisViewModel : BaseNavigationViewModel
             }
             else
             {
+                this._dataForReport = null;
                 this.RemoveIsBusy();
             }
         }
