@@ -165,9 +165,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Comparato
             catch (OperationCanceledException)
             {
             }
-            // Busy is removed after a cancellation as well, because the cancellation is caught
-            // above; any other exception skips this and leaves the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // Busy is removed however the lookup ends.
+                RemoveIsBusy();
+            }
             if (items != null)
             {
                 var item = new BaseScrollItem<VesselLookupWrapper>();
