@@ -167,19 +167,20 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 
                 // Cancels any load still running from an earlier refresh, so a late reply cannot
                 // fill this one.
-                ReleaseCurrentCancelationToken();
                 CancellationToken token = CreateCurrentCancelationToken();
 
                 try
                 {
-                    // A cancelled load is swallowed and the collection is still built, with
-                    // whatever details and limits have arrived.
+                    // A cancelled load is swallowed; the refresh that cancelled it builds the
+                    // collection.
                     await Task.WhenAll(GetVesManagementDetails(_coyId, token), GetAuthLevelOfUser(token));
                 }
                 catch (OperationCanceledException)
                 { }
                 finally
                 { }
+                if (token.IsCancellationRequested)
+                    return;
 
                 TreeDetailNonPOInputParameterViewModel nonPOInput = new TreeDetailNonPOInputParameterViewModel();
                 nonPOInput.AccountingCompanyId = _coyId;
