@@ -154,6 +154,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             {
                 _entityCompany = new EntityCompanyFilters(NavigationContext);              
             }
+            if (IsEntityCompanyOpen)
+            {
+                OnIsEntityCompanyOpenChanged();
+            }
             IsEntityCompanyOpen = true;
             _entityCompany.ValueChanged += EntityCompanys_ValueChanged;
             _entityCompany.Initialised += EntityCompanyTreeInitialised;
