@@ -213,8 +213,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                     if (matchingItem != null)
                     {
                         (matchingItem as EntityCompanyFilterItem).SetChildItemSelected(path[path.Count - 1].Entity.Identifier);
+                        SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, path.Count - 2);
                     }
-                    SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, path.Count - 2);
                 }
             }
         }
@@ -233,8 +233,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 if (matchingItem != null)
                 {
                     (matchingItem as EntityCompanyFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
+                    SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, index - 1);
                 }
-                SelectByMenuItem(matchingItem as EntityCompanyFilterItem, path, index - 1);
             }
         }
 
