@@ -268,6 +268,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 }
 
                 _fromNavigation = false;
+                _isComparatorInvoice = false;
+                _awaitingApprovalInvoiceType = null;
             }
         }
         private List<FilterItemTree<UserMenuItem>> GetPath()
