@@ -182,8 +182,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                     if (entity != null)
                     {
                         ((entity as EntityCompanyFilterItem)).SetChildItemSelected(traversePath[traversePath.Count - 1].Entity.Identifier);
+                        SelectByMenuItem((entity as EntityCompanyFilterItem), traversePath, traversePath.Count - 2);
                     }
-                    SelectByMenuItem((entity as EntityCompanyFilterItem), traversePath, traversePath.Count - 2);
                 }
             }
         }
@@ -214,8 +214,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                 if (nextChildToExpand != null)
                 {
                     (nextChildToExpand as EntityCompanyFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
+                    SelectByMenuItem((nextChildToExpand as EntityCompanyFilterItem), path, index - 1);
                 }
-                SelectByMenuItem((nextChildToExpand as EntityCompanyFilterItem), path, index - 1);
             }
 
         }
