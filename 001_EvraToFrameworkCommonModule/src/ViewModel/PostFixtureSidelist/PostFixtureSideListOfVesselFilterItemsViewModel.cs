@@ -360,10 +360,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
                 if (itemToExpand != null)
                 {
                     await (itemToExpand as VesselFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
+                    SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
                 }
-                // itemToExpand may be null here when no child matched, and the recursive call then
-                // reads Items from it.
-                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
             }
         }
         /// <summary>
@@ -391,8 +389,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
                     if (itemToExpand != null)
                     {
                         await (itemToExpand as VesselFilterItem).SetChildItemSelected(traversePath[traversePath.Count - 1].Entity.Identifier);
+                        SelectByMenuItem(itemToExpand as VesselFilterItem, traversePath, traversePath.Count - 2);
                     }
-                    SelectByMenuItem(itemToExpand as VesselFilterItem, traversePath, traversePath.Count - 2);
                 }
             }
         }
