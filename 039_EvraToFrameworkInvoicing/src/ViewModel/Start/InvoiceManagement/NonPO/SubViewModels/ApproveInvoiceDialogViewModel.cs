@@ -635,7 +635,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                 {
                     // Takes a snapshot so that rows can be removed from the live collection while
                     // the snapshot is walked.
-                    var dummyInvoiceList = ApproveInvoicesCollection.ToList();
+                    var dummyInvoiceList = ApproveInvoicesCollection.SelectedItems.ToList();
                     CancelButtonText = "Close";
                     GridHeaderTitle = "Failed Validation Details";
                     if (result != null && result.FailedInvoiceIds != null && result.FailedInvoiceIds.Any())
@@ -652,8 +652,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                         dummyInvoiceList.Where(x => x.Errors == null || (x.Errors != null && !x.Errors.Any()))
                                         .ToList().ForEach(x => ApproveInvoicesCollection.Remove(x));
                         FaildPostingInvoicesCount = result.FailedInvoiceIds.Count();
-                        // The total counts every row that was shown, selected or not. For example,
-                        // 6 rows with 2 failed ids give Success 4.
+                        // The total counts the selected rows that were sent. For example, 6
+                        // selected rows with 2 failed ids give Success 4.
                         TotalInvoicesCount = dummyInvoiceList.Count();
                         SuccessfullyPostedInvoicesCount = TotalInvoicesCount - FaildPostingInvoicesCount;
                     }
