@@ -574,16 +574,17 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 							{
 								// Spire.PDF merges the files in list order, so the first
 								// attachment becomes the first pages of the uploaded document. If
-								// the merge throws, no file is written and the File.Exists check
+								// the merge throws, the path is cleared and the File.Exists check
 								// below sends the flow to the branch that clears the selection.
 								Spire.Pdf.PdfDocumentBase targetPdf =
 						Spire.Pdf.PdfDocument.MergeFiles(_documentPath.Select(x => x.Identifier).ToArray());
 								targetPdf.Save(encryptedFilePath, Spire.Pdf.FileFormat.PDF);
 								targetPdf.Close();
 							}
-							catch (Exception)
+							catch (Exception ex)
 							{
-
+								encryptedFilePath = "";
+								VMService.DialogService.AlertOnUI(MessageType.Error, SharedFunctions.GetSpirePdfMergeExceptionMessage(ex));
 							}
 						}
 						finally
