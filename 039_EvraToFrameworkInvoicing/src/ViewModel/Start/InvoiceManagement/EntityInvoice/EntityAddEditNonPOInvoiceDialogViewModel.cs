@@ -914,7 +914,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
 					fileParameters.FileName = fileName;
 					string fileValidateMessage = fileParameters.IsFileinUse();
 
-					double size = new FileInfo(fileName).Length / (1024.0 * 1024.0); // In MB
+					double size = File.Exists(fileName) ? new FileInfo(fileName).Length / (1024.0 * 1024.0) : 0; // In MB
 					double maxSize = 10;
 
 					if (_cloudEntityExtensionDetails != null && _cloudEntityExtensionDetails.Any(x => x.DetExtension != null && x.DetExtension.ToLower() == new FileInfo(fileName).Extension.ToLower()))
