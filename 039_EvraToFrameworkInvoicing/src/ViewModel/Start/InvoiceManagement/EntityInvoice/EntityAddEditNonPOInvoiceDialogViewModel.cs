@@ -2580,7 +2580,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                         {
                             IndId = invoiceDocumentId,
                             CloudStatus = 2,
-							FileType = extDetail.DetExtension
+							FileType = extDetail?.DetExtension ?? new FileInfo(uploadFileName).Extension
                         };
 
                         response = await VMService.DataService.SSFinanceAPI.UpdateCloudStatusForInvoiceDocument(request, cancellationToken);
