@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                 
                 // The company selection is rebuilt from the stored id and the name on Company, and
                 // its change handler writes the same id back.
-                if (IdrRechargeCode != null && Company != null)
+                if (IdrRechargeCode != null && Company != null && CompanyLookup != null)
                 {
                     CompanyLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(new CompanySearchResponse()
                     {
