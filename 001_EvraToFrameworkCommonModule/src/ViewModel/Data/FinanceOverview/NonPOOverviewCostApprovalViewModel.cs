@@ -509,6 +509,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
             {
                 RemoveIsBusy();
             }
+            catch (Exception)
+            {
+                RemoveIsBusy();
+            }
 
             // Only levels 1 to 3 have a matching approval event. Any other value clears the name.
             if (auditLogDetail != null && auditLogDetail.Any())
