@@ -220,6 +220,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
