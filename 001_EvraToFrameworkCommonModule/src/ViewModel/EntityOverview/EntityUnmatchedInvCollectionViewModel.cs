@@ -138,6 +138,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityOverview
                     {
 
                     }
+                    catch (Exception)
+                    {
+
+                    }
 
                 }
 
@@ -154,8 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityOverview
                 }
             }
 
-            // This is not in a finally block, so an exception other than cancellation from the
-            // lookup or navigation leaves the busy counter raised.
+            // A failed lookup also leaves order null, so the busy counter is still lowered here.
             RemoveIsBusy();
         }
         #endregion
