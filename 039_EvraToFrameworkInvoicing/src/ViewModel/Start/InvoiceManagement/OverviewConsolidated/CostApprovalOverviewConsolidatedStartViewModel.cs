@@ -662,6 +662,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OverviewC
                         order = await VMService.DataService.PurchasingDataserviceAPI.GetPurchaseOrderDetails(req, cancelToken);
                     }
                     catch (OperationCanceledException) { }
+                    catch (Exception) { }
                 }
                 if (order != null)
                 {
@@ -674,8 +675,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OverviewC
 
             }
 
-            // The busy marker is removed even when the selection was null. Cancellation is caught
-            // above, but any other exception from the lookup skips this line.
+            // The busy marker is removed even when the selection was null, and also after a
+            // cancelled or failed lookup.
             RemoveIsBusy();
         }
 
