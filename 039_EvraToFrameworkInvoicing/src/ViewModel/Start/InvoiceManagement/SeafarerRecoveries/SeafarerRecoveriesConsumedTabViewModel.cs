@@ -304,9 +304,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                     // conversion when the request is serialised.
                     SeafarerRecoveriesSearchRequest.Entity.ToDate = DateTime.SpecifyKind(DateTime.Now.Date, DateTimeKind.Unspecified);
                 }
-                // Search runs only when a parameter is given. Search reads Parameter.Entity, and
-                // base.Refresh, which comes later, is what stores the new parameter, so this
-                // search uses whatever Parameter held before this call.
+                // Search runs only when a parameter is given. Search reads Parameter.Entity, which
+                // NavigateRefresh has already set to the new parameter before this call.
                 Search();
             }
             // Filters are cleared on every Refresh, even when the parameter is null. _dataGrid is
