@@ -628,8 +628,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                             VesselId = item.VesselId
                         });
                     }
-                    // Everything from here on runs even if the call was cancelled; result is then
-                    // null, so the success message shows and the data reloads.
+                    // If the call is cancelled, the method returns without a message, without
+                    // clearing the dirty state and without reloading the data.
                     CancellationToken cancellationToken = CreateCurrentCancelationToken();
                     Dictionary<string, string> result = null;
                     AddIsBusy();
@@ -639,7 +639,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                     }
                     catch (OperationCanceledException)
                     {
-                        // Do nothing
+                        return;
                     }
                     finally
                     {
