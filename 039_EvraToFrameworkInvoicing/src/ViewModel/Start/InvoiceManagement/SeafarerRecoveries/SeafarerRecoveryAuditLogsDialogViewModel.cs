@@ -98,9 +98,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                 catch (OperationCanceledException) { }
                 finally { RemoveIsBusy(); }
 
-                // An empty result leaves the previous collection bound rather than clearing the
-                // grid.
-                if (auditLogs != null && auditLogs.Any())
+                // An empty result replaces the previous collection, so the grid is cleared.
+                if (auditLogs != null)
                 {
                     SeafarerRecoveryLogs = new SpecialisedObservableCollection<SeafarerRecoveriesAuditLogsResponse>(auditLogs);
                 }
