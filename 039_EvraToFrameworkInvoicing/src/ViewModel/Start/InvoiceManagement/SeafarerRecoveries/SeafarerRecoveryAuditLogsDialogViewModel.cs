@@ -89,7 +89,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                 AddIsBusy();
                 // Any earlier load still running is cancelled first, so a late reply cannot
                 // overwrite a newer one.
-                ReleaseCurrentCancelationToken();
                 var cancellationToken = CreateCurrentCancelationToken();
                 try
                 {
