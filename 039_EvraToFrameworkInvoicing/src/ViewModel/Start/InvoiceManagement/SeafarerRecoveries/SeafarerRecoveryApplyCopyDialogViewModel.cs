@@ -236,11 +236,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                     {
                         result = await VMService.DataService.SSFinanceAPI.SaveOCRSeafarerRecoveryDetails(saveRequest, cancellationToken);
                     }
-                    catch (OperationCanceledException) { }
+                    catch (OperationCanceledException) { return; }
                     finally { RemoveIsBusy(); }
 
-                    // A null or empty result counts as full success. Cancellation also leaves
-                    // result null, so a cancelled save takes this path too.
+                    // A null or empty result counts as full success. A cancelled save returns
+                    // above without a message.
                     if (result == null || result.Count == 0)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Success, "Seafarer recovery details copied successfully.");
