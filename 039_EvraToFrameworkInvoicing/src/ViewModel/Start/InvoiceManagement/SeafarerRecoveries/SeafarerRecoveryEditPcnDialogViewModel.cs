@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                 }
             };
 
-            // A cancelled call leaves result null, which falls into the success branch below.
+            // A cancelled call returns without a message and leaves the dialog open.
             System.Threading.CancellationToken token = CreateCurrentCancelationToken();
             Dictionary<string, string> result = null;
             AddIsBusy();
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
             {
                 result = await VMService.DataService.SSFinanceAPI.SaveOCRSeafarerRecoveryDetails(saveRequest, token);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
