@@ -422,8 +422,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
             }
             catch (OperationCanceledException) { }
 
-            // If the call was cancelled, items stays null and FirstOrDefault throws on it.
+            // If the call was cancelled, items stays null and no vessel is returned.
             RemoveIsBusy();
+            if (items == null)
+            {
+                return null;
+            }
             return new BaseScrollItem<VesselLookupWrapper>()
             {
                 Entity = new VesselLookupWrapper(items.FirstOrDefault()),
@@ -453,8 +457,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                 if (itemToExpand != null)
                 {
                     await (itemToExpand as VesselFilterItem).SetChildItemSelected(childToExpand.Entity.Identifier);
+                    SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
                 }
-                SelectByMenuItem(itemToExpand as VesselFilterItem, path, index - 1);
             }
         }
 
