@@ -489,11 +489,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                         // continues one level down. The identifier passed here is the root's own
                         // identifier.
                         await (itemToExpand as VesselFilterItem).SetChildItemSelected(traversePath[traversePath.Count - 1].Entity.Identifier);
-                    }
 
-                    // The walk starts at Count - 2 because the last path entry is the root just
-                    // matched. Each recursive step then indexes one level deeper.
-                    SelectByMenuItem(itemToExpand as VesselFilterItem, traversePath, traversePath.Count - 2);
+                        // The walk starts at Count - 2 because the last path entry is the root just
+                        // matched. Each recursive step then indexes one level deeper.
+                        SelectByMenuItem(itemToExpand as VesselFilterItem, traversePath, traversePath.Count - 2);
+                    }
                 }
             }
         }
