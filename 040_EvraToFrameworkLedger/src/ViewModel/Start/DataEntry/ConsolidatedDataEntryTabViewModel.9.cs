@@ -143,9 +143,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         RemoveDeletedAndChangedTrack();
                         ClearNavigationContext();
                         // The dialog closes the tab only when it is not dirty and the voucher was
-                        // not approved or rejected from the pending-approval list and not an undo
-                        // journal entry, or when it came from the rejected-voucher list; export
-                        // keeps the tab open.
+                        // approved or rejected from the pending-approval list, is an undo journal
+                        // entry, or came from the rejected-voucher list; export keeps the tab open.
                         if (this.Parameter != null &&
                             (!(!(this.Parameter.Entity.CallingView == EvraTo.Framework.Ledger.ViewModel.Data.Enumerations.MainGridMenu.RetrievePendingApprovalVouchers &&
                             this._voucher.Status == GLVoucherStatus.Approved) &&
