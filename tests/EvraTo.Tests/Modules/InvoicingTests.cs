@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Invoicing.ViewModel.Data;
 using EvraTo.Framework.Invoicing.ViewModel.Lookups;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.AuthoriseDispute;
@@ -248,6 +249,22 @@ namespace EvraTo.Tests.Modules
                 Assert.True((bool)request["IsApplicableForAccCompanyRate"]);
                 Assert.Equal(new DateTime(2026, 3, 2), (DateTime)request["InvoiceDate"]);
                 Assert.Contains("Info: Invoice processed successfully.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task AnInvoiceIsNotProcessedWhenItsCompanysRateSettingCannotBeRead()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("ProcessInvoiceFromComparator", "true");
+                var dialog = await Process(host, "{\"AccountingCompanyId\":\"C01\",\"InvoiceDate\":\"2026-03-02T00:00:00\",\"OrderGoodsAmount\":300,\"InvoiceGoodsAmount\":100}", null);
+
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.DoesNotContain(host.Requests, r => r.PathAndQuery.Contains("ProcessInvoiceFromComparator"));
+                Assert.Contains("could not be read", host.Dialogs.Alerts.Single());
             }
         }
 
@@ -752,6 +769,36 @@ namespace EvraTo.Tests.Modules
                 var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
                 Assert.Equal(new[] { "C01", string.Join(",", report.StatusList.Select(st => st.TypeValue.GetKeyValue())), "Aurora" }, request["ReportParameters"].Select(p => (string)p["ValueToSet"][0]));
                 Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task AComparatorInvoicesFirstLineWithoutANumberIsNumberedOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInvoiceDetailsByEicId", "[{\"IedId\":\"D1\",\"LineNumber\":0,\"POAccType\":\"M\",\"InvoiceText\":\"Paint\"}]");
+                var lines = new EditEntityPOInvoiceOrderLineDetailCollection(new NavigationContext("Invoicing", "EditEntityComparatorInvoiceView"), "E1", null);
+
+                await lines.RefreshItems(System.Threading.CancellationToken.None);
+
+                Assert.Equal(1, lines.Single().LineNumber);
+                Assert.Equal("Paint", lines.Single().InvoiceText);
+            }
+        }
+
+        [Fact]
+        public void AnInvoiceLinesAmountIsAlsoGivenInTheGroupCurrencyWhenThatIsUsd()
+        {
+            using (var host = new ModuleHost())
+            {
+                var line = new Framework.Invoicing.ViewModel.Data.EditInvoiceDetailViewModel(new InvoiceDetailEntityDetail { CurId = "GBP" }, new NavigationContext("Invoicing", "EditNonPOInvoiceDialogView"), null, "CH1", "GBP", "GBP",
+                    AccountingCompanyType.VGL, false, null, new Dictionary<string, float?> { { "GBP", 0.8f }, { "EUR", 0.9f }, { "USD", 1f } }, null);
+
+                line.IndAmountCurr = 100m;
+
+                Assert.Equal(125m, line.IndAmountUsd);
+                Assert.Equal(125m, line.IndAmountGrpCurr);
             }
         }
     }

@@ -61,6 +61,10 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new decimal?[] { 1100m, 1070m, 1075m }, list.Select(t => t.RunningBalance));
                 Assert.Equal(75m, list.TotalPeriodAccountBalance);
                 Assert.Empty(host.Dialogs.Alerts);
+
+                list.Refresh();
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetTransactionsByAccountCodePaged")) == 4 && list.Count() == 3);
+                Assert.Equal(75m, list.TotalPeriodAccountBalance);
             }
         }
 
