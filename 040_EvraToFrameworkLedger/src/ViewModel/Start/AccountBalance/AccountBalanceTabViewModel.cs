@@ -1006,7 +1006,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             }
         }
 
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
+        internal static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
         {
             DateTime shifted = periodEnd.AddMonths(months);
             if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))

@@ -390,12 +390,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
                     if (selectedDate < _financialCurrentYearStart)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(-years);
-                        end = ShiftPeriodEnd(end, -years);
+                        end = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(end, -years);
                     }
                     else if (selectedDate > end)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(years);
-                        end = ShiftPeriodEnd(end, years);
+                        end = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(end, years);
                     }
                 }
                 // When To Date is past the end of the base financial year, the opening date sent
@@ -407,20 +407,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
                 }
             }
 
-        }
-
-        /// <summary>
-        /// Shifts a period end by whole months and keeps a month-end date at the month end, so a
-        /// year ending 28 February reaches 29 February in a leap year.
-        /// </summary>
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
-        {
-            DateTime shifted = periodEnd.AddMonths(months);
-            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
-            {
-                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
-            }
-            return shifted;
         }
         #endregion
         public void RaiseCommandChanges()

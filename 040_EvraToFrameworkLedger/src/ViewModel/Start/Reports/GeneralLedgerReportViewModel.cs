@@ -785,12 +785,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     else if (selectedDate < _financialCurrentYearStart)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(-number);
-                        endDate = ShiftPeriodEnd(endDate, -number);
+                        endDate = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(endDate, -number);
                     }
                     else if (selectedDate > endDate)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(number);
-                        endDate = ShiftPeriodEnd(endDate, number);
+                        endDate = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(endDate, number);
                     }
                 }
 
@@ -802,20 +802,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     _financialCurrentYearStart = AccoutingCompanyDetails.CoyFinYearStart.Value;
                 }
             }
-        }
-
-        /// <summary>
-        /// Shifts a period end by whole months and keeps a month-end date at the month end, so a
-        /// year ending 28 February reaches 29 February in a leap year.
-        /// </summary>
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
-        {
-            DateTime shifted = periodEnd.AddMonths(months);
-            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
-            {
-                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
-            }
-            return shifted;
         }
 
         public override void RaiseCommandChanges()

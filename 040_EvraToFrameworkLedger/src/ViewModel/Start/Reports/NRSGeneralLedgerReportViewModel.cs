@@ -921,12 +921,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     else if (selectedDate < _financialCurrentYearStart)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(-noOfMonths);
-                        diff = ShiftPeriodEnd(diff, -noOfMonths);
+                        diff = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(diff, -noOfMonths);
                     }
                     else if (selectedDate > diff)
                     {
                         _financialCurrentYearStart = _financialCurrentYearStart.Value.AddMonths(noOfMonths);
-                        diff = ShiftPeriodEnd(diff, noOfMonths);
+                        diff = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(diff, noOfMonths);
                     }
                 }
 
@@ -944,20 +944,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
 
             #endregion
 
-        }
-
-        /// <summary>
-        /// Shifts a period end by whole months and keeps a month-end date at the month end, so a
-        /// year ending 28 February reaches 29 February in a leap year.
-        /// </summary>
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
-        {
-            DateTime shifted = periodEnd.AddMonths(months);
-            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
-            {
-                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
-            }
-            return shifted;
         }
 
 

@@ -1400,29 +1400,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                     if (selectedDate < financialStartDate)
                     {
                         financialStartDate = financialStartDate.AddMonths(-monthDays);
-                        financialEndDate = ShiftPeriodEnd(financialEndDate, -monthDays);
+                        financialEndDate = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(financialEndDate, -monthDays);
                     }
                     else if (selectedDate > financialEndDate)
                     {
                         financialStartDate = financialStartDate.AddMonths(monthDays);
-                        financialEndDate = ShiftPeriodEnd(financialEndDate, monthDays);
+                        financialEndDate = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(financialEndDate, monthDays);
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// Shifts a period end by whole months and keeps a month-end date at the month end, so a
-        /// year ending 28 February reaches 29 February in a leap year.
-        /// </summary>
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
-        {
-            DateTime shifted = periodEnd.AddMonths(months);
-            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
-            {
-                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
-            }
-            return shifted;
         }
 
         #endregion

@@ -1371,29 +1371,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                     else if (selectedDate < start)
                     {
                         start = start.AddMonths(-months);
-                        end = ShiftPeriodEnd(end, -months);
+                        end = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(end, -months);
                     }
                     else if (selectedDate > end)
                     {
                         start = start.AddMonths(months);
-                        end = ShiftPeriodEnd(end, months);
+                        end = AccountBalance.AccountBalanceTabViewModel.ShiftPeriodEnd(end, months);
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// Shifts a period end by whole months and keeps a month-end date at the month end, so a
-        /// year ending 28 February reaches 29 February in a leap year.
-        /// </summary>
-        private static DateTime ShiftPeriodEnd(DateTime periodEnd, int months)
-        {
-            DateTime shifted = periodEnd.AddMonths(months);
-            if (periodEnd.Day == DateTime.DaysInMonth(periodEnd.Year, periodEnd.Month))
-            {
-                shifted = shifted.AddDays(DateTime.DaysInMonth(shifted.Year, shifted.Month) - shifted.Day);
-            }
-            return shifted;
         }
 
         private async Task UpdateInvoiceWithVcaDocument(IEnumerable<TransactionViewModelWrapper> items)
