@@ -102,6 +102,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     _debitCurrId = response.DebitAccount.ChartCurrencyId;
                     _baseCurrId = response.Currency;
                     _totalAmt = parameter.Entity.FundRequestDetail.OutstandingAmt;
+                    _totalOrignalAmt = null;
                         
                     if (response.DebitAccount.ChartCurrencyId != null)
                     {
@@ -192,18 +193,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     var BaseAmount = CurrHisList.Where(x => x.CurId == _baseCurrId).FirstOrDefault();
                     var DebitAmount = CurrHisList.Where(x => x.CurId == _debitCurrId).FirstOrDefault();
 
-                    // This rounds whatever value is left from an earlier call. It keeps the result
-                    // on two decimals when the base rate is missing and the formula below is
-                    // skipped.
+                    // GetFundRequestDetails clears the value before each fund request, so a
+                    // missing rate below leaves no amount from an earlier request.
                     _totalOrignalAmt = _totalOrignalAmt != null ? Math.Round((decimal)_totalOrignalAmt, 2) : _totalOrignalAmt;
 
-                    if (BaseAmount != null && BaseAmount.CrhRate != null)
+                    if (BaseAmount != null && BaseAmount.CrhRate != null && DebitAmount != null && DebitAmount.CrhRate != null)
                     {
                         // Converts the outstanding amount from the base currency into the debit
                         // account's currency as amount * debitRate / baseRate. Example: 1000 at a
-                        // debit rate of 1.25 and a base rate of 0.5 gives 2500. If only the base
-                        // rate is found, DebitAmount is null here and this line throws; if no base
-                        // rate is found, the earlier rounded value is kept.
+                        // debit rate of 1.25 and a base rate of 0.5 gives 2500. If either rate is
+                        // not found, no amount is set here and it becomes zero below.
                         _totalOrignalAmt = ((_totalAmt * decimal.Parse(DebitAmount.CrhRate.ToString(), System.Globalization.NumberStyles.Float)) / decimal.Parse(BaseAmount.CrhRate.ToString(), System.Globalization.NumberStyles.Float));
                     }
 
