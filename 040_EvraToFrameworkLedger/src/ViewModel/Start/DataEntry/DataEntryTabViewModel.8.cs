@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 }
                 #endregion
                 #region Inter Vessel CoyChanges does not have voucher object      
-                if (_voucher != null && _voucher.VoucherType == DataServices.Shared.Enumerations.Accounts.JournalType.Cash && _isInterVesselCoyChanges)
+                if (_voucher == null || (_voucher.VoucherType == DataServices.Shared.Enumerations.Accounts.JournalType.Cash && _isInterVesselCoyChanges))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Warning, Messages.SaveVoucherChangesMessage); return;
                 }
