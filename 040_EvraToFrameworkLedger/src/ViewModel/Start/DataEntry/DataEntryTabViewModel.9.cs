@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                         if (this.DataEntry.IsPreviousYearVoucher)
                                             isTransactionDateValid = true;
                                         else
-                                            isTransactionDateValid = this.DataEntry.ToList().All(x => x.TransactionDate.Value > cutoffDate && x.TransactionDate.Value <= allowedDate);
+                                            isTransactionDateValid = !cutoffDate.HasValue || !allowedDate.HasValue || this.DataEntry.ToList().All(x => x.TransactionDate.Value > cutoffDate && x.TransactionDate.Value <= allowedDate);
 
                                         //GL details transaction date should be greater than cut off date
                                         this.DataEntry.ToList().ForEach(x => { if (!x.Validate()) { isLineDetailInvalid = true; } });
@@ -276,7 +276,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                                     {
                                                         _voucher.Entity.IsFirstApproval = true;
                                                     }
-                                                    result = await VMService.DataService.AccountsServiceCoreAPI.SaveGeneralLedgerVoucher(_voucher.Entity, CreateCurrentCancelationToken());
+                                                    try
+                                                    {
+                                                        result = await VMService.DataService.AccountsServiceCoreAPI.SaveGeneralLedgerVoucher(_voucher.Entity, CreateCurrentCancelationToken());
+                                                    }
+                                                    catch (OperationCanceledException)
+                                                    {
+                                                        _isBusyStatusChanged.Invoke(_voucher, false);
+                                                        throw;
+                                                    }
                                                     // A save counts as successful only when the result
                                                     // is present and has no validation message. Anything
                                                     // else takes the warning branch.
