@@ -39,31 +39,31 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             // Each flag is true if at least one entry line has a non-blank value for that debit
             // analysis code. Blank and whitespace-only values do not count, so a code filled only
             // with spaces gets no column.
-            this._isDrVesselAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.EntityVesselId));
-            this._isDrDepartmentAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.DepartmentId));
-            this._isDrHFMC1Aux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Hfmc1ShortCode));
-            this._isDrEmployeeAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.EmployeeId));
-            this._isDrProjectAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.ProjectId));
-            this._isDrGroupAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.GroupId));
-            this._isDrExpenseAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.ExpenseId));
-            this._isDrAuxiliary7 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux7Id));
-            this._isDrAuxiliary8 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux8Id));
-            this._isDrAuxiliary9 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux9Id));
-            this._isDrHFMC3Aux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Hfmc3ShortCode));
+            this._isDrVesselAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.EntityVesselId)) == true;
+            this._isDrDepartmentAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.DepartmentId)) == true;
+            this._isDrHFMC1Aux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Hfmc1ShortCode)) == true;
+            this._isDrEmployeeAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.EmployeeId)) == true;
+            this._isDrProjectAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.ProjectId)) == true;
+            this._isDrGroupAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.GroupId)) == true;
+            this._isDrExpenseAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.ExpenseId)) == true;
+            this._isDrAuxiliary7 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux7Id)) == true;
+            this._isDrAuxiliary8 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux8Id)) == true;
+            this._isDrAuxiliary9 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Aux9Id)) == true;
+            this._isDrHFMC3Aux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.DebitAccount.Auxiliary.Hfmc3ShortCode)) == true;
 
             // The credit flags follow the same rule as the debit flags. They are kept separately,
             // so a code can get a column on one side only.
-            this._isCrVesselAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.EntityVesselId));
-            this._isCrDepartmentAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.DepartmentId));
-            this._isCrHFMC1Aux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Hfmc1ShortCode));
-            this._isCrEmployeeAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.EmployeeId));
-            this._isCrProjectAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.ProjectId));
-            this._isCrGroupAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.GroupId));
-            this._isCrExpenseAux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.ExpenseId));
-            this._isCrAuxiliary7 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux7Id));
-            this._isCrAuxiliary8 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux8Id));
-            this._isCrAuxiliary9 = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux9Id));
-            this._isCrHFMC3Aux = DataEntry.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Hfmc3ShortCode));
+            this._isCrVesselAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.EntityVesselId)) == true;
+            this._isCrDepartmentAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.DepartmentId)) == true;
+            this._isCrHFMC1Aux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Hfmc1ShortCode)) == true;
+            this._isCrEmployeeAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.EmployeeId)) == true;
+            this._isCrProjectAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.ProjectId)) == true;
+            this._isCrGroupAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.GroupId)) == true;
+            this._isCrExpenseAux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.ExpenseId)) == true;
+            this._isCrAuxiliary7 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux7Id)) == true;
+            this._isCrAuxiliary8 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux8Id)) == true;
+            this._isCrAuxiliary9 = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Aux9Id)) == true;
+            this._isCrHFMC3Aux = DataEntry?.Any(x => !string.IsNullOrWhiteSpace(x.CreditAccount.Auxiliary.Hfmc3ShortCode)) == true;
 
 
             // Row index 2 is the header row, so only that row gets the taller fixed height of 32
