@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     // Only distinct, non-empty account ids are sent, so lines without an account
                     // keep their auxiliary codes unchanged.
                     acc.AddRange(GLTransactionLines.Where(x => !string.IsNullOrEmpty(x.Entity.AccId)).Select(y => y.Entity.AccId).Distinct().ToList());
-                    accountAuxiliariesFlagList = await UpdateAuxiliaryForExtistingVoucher(acc, cancelToken);
+                    accountAuxiliariesFlagList = await UpdateAuxiliaryForExtistingVoucher(acc, cancelToken) ?? new List<ApplicableAccountAuxiliaries>();
                     if (accountAuxiliariesFlagList != null)
                     {
                         accountAuxiliariesFlagList.ToList().ForEach(x =>
