@@ -142,10 +142,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     var _ledgerCutOffDate =parameter.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.HasValue ? 
                         parameter.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.Value.Date :parameter.Entity.AccoutingCompanyDetails.CoyMgmtStart.HasValue? parameter.Entity.AccoutingCompanyDetails.CoyMgmtStart.Value.AddDays(-1) : parameter.Entity.AccoutingCompanyDetails.CoyMgmtStart;
 ;
-                    // Deleted vouchers are checked only when a cut-off exists, but Posted vouchers
-                    // always take this branch, so a Posted voucher with no cut-off date reaches
-                    // _ledgerCutOffDate.Value below while it is null.
-                    if ((_ledgerCutOffDate.HasValue && _voucher.Status == GLVoucherStatus.Deleted) || _voucher.Status == GLVoucherStatus.Posted)
+                    // Deleted and Posted vouchers are checked only when a cut-off exists.
+                    if (_ledgerCutOffDate.HasValue && (_voucher.Status == GLVoucherStatus.Deleted || _voucher.Status == GLVoucherStatus.Posted))
                     {
                         // Min() throws when no line has a transaction date, so at least one dated
                         // line is assumed here.
