@@ -409,7 +409,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                         //Remove Cutoff if Exists to revert Cutoff date from Company Cutoff date
                                         DateTime? cutoffDateValue = Parameter.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.HasValue
                                             ? cutoffDate.Value.AddDays(1)
-                                            : Parameter.Entity.AccoutingCompanyDetails.CoyMgmtStart;
+                                            : Parameter.Entity.AccoutingCompanyDetails.CoyMgmtStart ?? cutoffDate?.AddDays(1);
 
                                         if (cutoffDateValue != null || cutoffDate != null)
                                         {
