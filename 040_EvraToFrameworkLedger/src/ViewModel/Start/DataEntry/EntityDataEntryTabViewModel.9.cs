@@ -399,7 +399,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             // every row, or .Value throws.
             if (DataEntry.Any(x => x.TransactionDate.Value.Date > new DateTime(DateTime.Today.Date.Year, DateTime.Today.Date.Month, lastDayOfMonth))
                 && (_savingAsApproved
-                    || (_currentStatus == null && _currentStatus == GLVoucherStatus.Posted) || _currentStatus == GLVoucherStatus.Approved || (_voucher.Status == GLVoucherStatus.Draft && !requiredApproval)) && (_voucher.VoucherType == JournalType.BankVoucher || _voucher.VoucherType == JournalType.APSBankFile))
+                    || (_currentStatus != null && _currentStatus == GLVoucherStatus.Posted) || _currentStatus == GLVoucherStatus.Approved || (_voucher.Status == GLVoucherStatus.Draft && !requiredApproval)) && (_voucher.VoucherType == JournalType.BankVoucher || _voucher.VoucherType == JournalType.APSBankFile))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, Messages.PostingDateGreaterThanMonthEndDateMessage);
                 return;
