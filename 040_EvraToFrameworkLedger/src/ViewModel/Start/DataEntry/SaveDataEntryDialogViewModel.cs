@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     // 500 lines all go through the single-call path. For example, an OwnedManaged
                     // voucher with 501 lines takes the batch path in the else branch below.
                     if (!(!isEntityAccountingCompany.HasValue ||
-                        isEntityAccountingCompany.Value) || (SaveDataEntryDetails.EditedVoucher.Entity.Details != null && !SaveDataEntryDetails.EditedVoucher.Entity.Details.Any()) || (SaveDataEntryDetails.EditedVoucher.Entity.Details.Any() && SaveDataEntryDetails.EditedVoucher.Entity.Details.Count <= 500))
+                        isEntityAccountingCompany.Value) || (SaveDataEntryDetails.EditedVoucher.Entity.Details == null || !SaveDataEntryDetails.EditedVoucher.Entity.Details.Any()) || (SaveDataEntryDetails.EditedVoucher.Entity.Details.Any() && SaveDataEntryDetails.EditedVoucher.Entity.Details.Count <= 500))
                     {
                         try
                         {
@@ -618,7 +618,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 // The first entry flagged as text supplies the heading. Only entries flagged as
                 // questions become checkable rows.
-                JournalApprovalText = result.Where(x => x.JaqIsText).FirstOrDefault().JaqDescription;
+                JournalApprovalText = result.Where(x => x.JaqIsText).FirstOrDefault()?.JaqDescription;
                 JournalApprovalQuestion = new SpecialisedObservableCollection<JournalApprovalQuestionDetailViewModel>(result.Where(x => x.JaqIsQuestion)
                     .Select(x => new JournalApprovalQuestionDetailViewModel(x, NavigationContext)
                     {
