@@ -383,10 +383,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
                 _recentTransactionTabVM.Cleanup();
                 _recentTransactionTabVM = null;
             }
-            // The preview is only dereferenced here. Its Cleanup runs in SetSelectedAccountBalance
-            // after a completed load.
+            // The preview is unhooked and cleaned up here as well, in case its load is still
+            // running.
             if (_transactionAccount != null)
             {
+                _transactionAccount.OnRefreshComplete -= SetSelectedAccountBalance;
+                _transactionAccount.Cleanup();
                 _transactionAccount = null;
             }
             if (_accountingCompanyPreview != null)
