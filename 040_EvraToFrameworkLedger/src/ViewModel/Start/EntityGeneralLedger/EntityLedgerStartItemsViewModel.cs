@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
                     pagedAccounts = await this.VMService.DataService.AccountsServiceCoreAPI.GetEntityAccCompanyByUser(new AccountingCompanySearchRequest { AccountingCompanyId = param.Filter.SearchString, 
                         AccountingCompanyName = param.Filter.SearchString }, token);
                 }
-                catch (OperationCanceledException) { }
+                catch (OperationCanceledException) { return Common.ViewModel.ScrollResult<List<AccountingCompanyPreviewWrapperViewModel>>.EmptyResult(); }
 
                 if (pagedAccounts != null && pagedAccounts.Any())
                 {
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
             }
             else
             {
-                _selectedCoy = (string)parameter;
+                _selectedCoy = parameter as string;
             }
 
             // The filter is refreshed before the base load runs.
