@@ -385,7 +385,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
             {
                 _customerId = SalesLedgerGroupedInvoiceList.SelectedItem.CustomerId;
             }
-            SalesLedgerGroupedInvoiceList.Refresh();
+            if (SalesLedgerGroupedInvoiceList != null)
+            {
+                SalesLedgerGroupedInvoiceList.Refresh();
+            }
         }
 
         private void OnRefreshComplete()
