@@ -209,9 +209,20 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
 
             AddIsBusy();
 
-            var result = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string result;
+            try
+            {
+                result = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, "Export failed: " + ex.Message);
+                return;
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A blank result means the download did not produce a file, so nothing is announced or
             // opened.
