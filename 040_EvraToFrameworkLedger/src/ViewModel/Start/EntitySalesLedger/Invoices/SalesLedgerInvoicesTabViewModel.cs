@@ -424,9 +424,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
             // before the indicator appears.
             AddIsBusy();
 
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest {HideDownloadedDocumentOnUI = false});
-
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest {HideDownloadedDocumentOnUI = false});
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Export failed.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty path means nothing was saved, so no success message is shown and no file is
             // opened.
