@@ -135,6 +135,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
             // request can finish.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             AddIsBusy();
             try
