@@ -154,6 +154,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                 
                                 string detailAccountRequest = CompressToMemoryStream(serializeJSON);
                                 var res = await VMService.DataService.SSFinanceAPI.ValidateEntityVoucherDetails(detailAccountRequest, Entity.AccoutingCompanyDetails.CoyId, VMService.ModuleService.GetSecurityKey("Ledger", "1587BA90-38A1-48A4-ABA2-EC607D3BD003").Permission, CreateCurrentCancelationToken());
+                                // A failed call answers null; the lines are then not validated,
+                                // so no voucher screen opens.
+                                if (res == null)
+                                {
+                                    VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                                    return;
+                                }
                                 // When the service flags an error, its detail list becomes the
                                 // error set and the import stops; the balance message is shown
                                 // only when both the difference and the company currency are
@@ -180,13 +187,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                             }
                             catch (Exception ex)
                             {
-
+                                throw;
                             }
                         }
                         var fileName = Entity.AccoutingCompanyDetails.CoyId + Guid.NewGuid().ToString();
                         // The error export is chosen only when validationErrors was set; an
-                        // exception swallowed during validation leaves it null, so execution falls
-                        // through to the navigation branch.
+                        // exception during validation is rethrown to the outer handler, so the
+                        // navigation branch is not reached.
                         if (validationErrors != null)
                         {
                             ConvertDataToExcelAndDownLoad(validationErrors, data);
@@ -306,11 +313,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                 {
                                     validationErrors = detailsList;
                                 }
-                                else
+                                else if (detailsList != null)
                                 {
-                                    // When detailsList is null this throws NullReferenceException;
-                                    // the empty catch below swallows it, so importRequest keeps
-                                    // the unvalidated lines and navigation still proceeds.
+                                    // A null detailsList means every line passed, so the lines
+                                    // stay as they are.
                                     List<int> uniqueLineNum = detailsList.Select(x => x.LineNumber).ToList();
                                     importRequest.RemoveAll(x => uniqueLineNum.Any(y => y == x.LineNumber));
                                     importRequest.AddRange(detailsList);
@@ -319,7 +325,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                             }
                             catch (Exception ex)
                             {
-
+                                throw;
                             }
                         }
                         var fileName = Entity.AccoutingCompanyDetails.CoyId + Guid.NewGuid().ToString();
