@@ -405,9 +405,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                 }
             }
 
-            // While a request id is set, the handler detaches itself on the first message it
-            // receives, whether or not that message matched. Later responses are not seen here.
-            if (!string.IsNullOrWhiteSpace(_voucherSaveRequestId))
+            // While a request id is set, the handler detaches itself once the matching response
+            // arrives. Later responses are not seen here.
+            if (!string.IsNullOrWhiteSpace(_voucherSaveRequestId) && voucherSavedMessage != null && string.Equals(voucherSavedMessage.ResponseId, _voucherSaveRequestId))
             {
                 ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= VoucherSaved;
             }
