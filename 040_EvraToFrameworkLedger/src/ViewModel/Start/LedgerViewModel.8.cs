@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
             // lines dated 1 April onward through.
             DateTime? ledgerCutOffDate = Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.HasValue ? Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.Value.AddDays(1) : null;
 
-            DateTime? managementStartDate = Entity.AccoutingCompanyDetails.VesselManagementDetail is not null && Entity.AccoutingCompanyDetails.VesselManagementDetail.FirstOrDefault().WelnerenManageStart is not null ? Entity.AccoutingCompanyDetails.VesselManagementDetail.FirstOrDefault().WelnerenManageStart.Value : null;
+            DateTime? managementStartDate = Entity.AccoutingCompanyDetails.VesselManagementDetail is not null && Entity.AccoutingCompanyDetails.VesselManagementDetail.FirstOrDefault()?.WelnerenManageStart is not null ? Entity.AccoutingCompanyDetails.VesselManagementDetail.FirstOrDefault().WelnerenManageStart.Value : null;
 
             // The general ledger cut-off takes precedence over the vessel management start date.
             // The date window is enforced only when one of them is present.
@@ -105,10 +105,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
             List<CurrencyRateRequest> request = new List<CurrencyRateRequest>();
 
             // Rate requests are built only when at least one line has both a currency and a date.
-            // Once that is true, every line is added to the request.
+            // Once that is true, every line with a date is added to the request.
             if (detailAccountRequest is not null && detailAccountRequest.Any(x => !string.IsNullOrWhiteSpace(x.Curr) && x.Trans_Date.HasValue))
             {
-                foreach (var line in detailAccountRequest)
+                foreach (var line in detailAccountRequest.Where(x => x.Trans_Date.HasValue))
                 {
                     request.Add(new CurrencyRateRequest()
                     {
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
 
             rateEntityList = task1.Result;
             List<AccountDetailsResponse> chartAuxs = task2.Result;
-            currencyList = currListTask.Result;
+            currencyList = await currListTask;
 
             if (task3.Result != null)
             {
