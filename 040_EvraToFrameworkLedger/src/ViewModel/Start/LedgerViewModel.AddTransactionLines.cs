@@ -150,6 +150,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
 
                                 var res = await VMService.DataService.AccountsServiceCoreAPI.ValidateEntityTransactionVoucherDetails(validateEntityTransactionRequest, CreateCurrentCancelationToken());
 
+                                // A failed call answers null; the lines are then not validated,
+                                // so nothing is sent.
+                                if (res == null)
+                                {
+                                    VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                                    return;
+                                }
+
                                 // validationErrors stays null when the service reports no errors.
                                 // The export branch at the end relies on that null.
                                 if (res != null && res.IsError)
@@ -198,9 +206,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
 
 
 
-                                    // When no company at all is returned, this check is skipped
-                                    // and no line is marked with "Invalid Company."
-                                    if (searchMultiCompaniesPaged != null && searchMultiCompaniesPaged.Any())
+                                    // When no company at all is returned, every line with a
+                                    // Recharge Type is marked with "Invalid Company."
+                                    if (searchMultiCompaniesPaged != null)
                                     {
                                         foreach (var req in importRequest)
                                         {
@@ -291,13 +299,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                             }
                             catch (Exception ex)
                             {
-
+                                throw;
                             }
                         }
 
 
                         // This is true only when the sheet had data rows that were all blank. When
-                        // the sheet has no rows, importRequest stays null and no message is shown.
+                        // the sheet has no rows, importRequest stays null and no message is shown here.
                         if (importRequest != null && !importRequest.Any())
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Error, "Selected Excel file does not contain lines to import");
@@ -412,6 +420,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                 };
 
                                 var res = await VMService.DataService.AccountsServiceCoreAPI.ValidateEntityRecoveryDetails(validateEntityRecoveryRequest, CreateCurrentCancelationToken());
+
+                                // A failed call answers null; the lines are then not validated,
+                                // so nothing is sent.
+                                if (res == null)
+                                {
+                                    VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                                    return;
+                                }
 
                                 if (res != null && res.IsError)
                                 {
@@ -558,7 +574,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                             }
                             catch (Exception ex)
                             {
-
+                                throw;
                             }
                             
                         }
@@ -617,6 +633,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                         importReq.RecoveryList = recoveryList;
                                     }
                                 }
+                            }
+
+                            if (importRequest == null || !importRequest.Any())
+                            {
+                                if (importRequest == null)
+                                {
+                                    VMService.DialogService.AlertOnUI(MessageType.Error, string.IsNullOrWhiteSpace(transactionError) ? "Selected Excel file does not contain lines to import" : transactionError);
+                                }
+                                return;
                             }
 
                             string requestId = null;
