@@ -107,9 +107,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
             get
             {
                 // A multi-vessel company has no single vessel, so the id is cleared to null;
-                // otherwise the first vessel management supplies it. FirstOrDefault on an empty
-                // list returns null, and reading VesselId from it then throws.
-                if (Entity != null && Entity.AccCompPreview.VesselManagements != null)
+                // otherwise the first vessel management supplies it. An empty list gives a null
+                // id.
+                if (Entity != null && Entity.AccCompPreview != null && Entity.AccCompPreview.VesselManagements != null)
                 {
                     if (Entity.AccCompPreview.IsMultiVesselCompany)
                     {
@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                     }
                     else
                     {
-                        _vesselID = Entity.AccCompPreview.VesselManagements.FirstOrDefault().VesselId;
+                        _vesselID = Entity.AccCompPreview.VesselManagements.Select(vm => vm.VesselId).FirstOrDefault();
                     }
                 }
                 // When Entity or VesselManagements is null, the value cached by the last
@@ -415,15 +415,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
         {
             get
             {
-                // When the name is missing, only the id is shown. That branch still reads
-                // AccCompPreview, so a null Entity throws here.
+                // When the name is missing, only the id is shown. Without Entity or its preview,
+                // empty text is shown.
                 if (Entity != null && Entity.AccCompPreview != null && !string.IsNullOrEmpty(Entity.AccCompPreview.AccountingCompanyName))
                 {
                     return string.Format("{0} - {1}", Entity.AccCompPreview.AccountingCompanyId, Entity.AccCompPreview.AccountingCompanyName.Trim());
                 }
                 else
                 {
-                    return Entity.AccCompPreview.AccountingCompanyId;
+                    return AccountingCompanyID;
                 }
             }
         }
