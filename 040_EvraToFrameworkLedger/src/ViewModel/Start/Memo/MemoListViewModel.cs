@@ -96,8 +96,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Memo
                 // here instead of adding its rows.
                 var memoList = await VMService.DataService.AccountsServiceCoreAPI.GetGeneralLedgerMemosByCoyId(new GetGeneralLedgerMemosByCoyIdRequest { AccountingCompanyId = this._accountingCompanyId, VoucherId = this._voucherNumber }, token);
 
-                // Rows are appended to whatever the list already holds; nothing here clears it
-                // before adding.
+                // Existing rows are cleared before the fetched memos are added.
+                Clear();
                 AddRange(memoList.Select(x => new GeneralLedgerMemoMainViewModel(x, NavigationContext)));
                 // Reselecting the first memo also fires the selection callback, and the reply and
                 // print buttons are re-evaluated for the new selection.
@@ -196,6 +196,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Memo
             // refresh, and a save during printing cancels the print.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            var selectedMemo = this.SelectedItem;
             ReportLight reportRequest = null;
 
             try
@@ -222,9 +223,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Memo
                     // filled, and the first matching branch wins for each parameter.
                     if (p.ParameterName.Contains("@MemoId"))
                     {
-                        // SelectedItem is read after the awaits; the print button only checks that
-                        // it is non-null when clicked.
-                        p.ValueToSet = new List<object> { this.SelectedItem.GeneralLedgerMemoId };
+                        // The memo selected when printing started is used; the print button only
+                        // checks that it is non-null when clicked.
+                        p.ValueToSet = new List<object> { selectedMemo.GeneralLedgerMemoId };
                     }
                     else if (p.ParameterName.Contains("VesselName"))
                     {
