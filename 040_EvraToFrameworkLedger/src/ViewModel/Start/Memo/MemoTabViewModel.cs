@@ -209,6 +209,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Memo
                                 // Cleanup, so it is assumed to be non-null here.
                                 MemoDetails.IsEnabled = false;
                                 MemoDetails.IsVisible = false;
+                                ContextMenus = null;
                             }
                         }
                     }
