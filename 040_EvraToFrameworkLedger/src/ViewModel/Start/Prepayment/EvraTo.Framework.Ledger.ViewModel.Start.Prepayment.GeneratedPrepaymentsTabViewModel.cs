@@ -228,8 +228,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 
 	private void DownloadInvoiceDocument(EntityPrepaymentLineDetailResponseViewModel selectedItem)
 	{
-		// The task is not awaited. Cancellation is caught inside, and no other exception is
-		// handled here.
+		// The task is not awaited. Cancellation and other failures are caught inside.
 		Task task = GetInvoiceDocument(selectedItem);
 	}
 
@@ -259,7 +258,14 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 			catch (OperationCanceledException)
 			{
 			}
-			((BaseViewModel)this).RemoveIsBusy();
+			catch (Exception)
+			{
+				VMService.DialogService.AlertOnUI(MessageType.Warning, "Could not download the invoice document.");
+			}
+			finally
+			{
+				((BaseViewModel)this).RemoveIsBusy();
+			}
 		}
 	}
 
@@ -296,14 +302,15 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		}
 		// The mapped GL vouchers are fetched first. Each await cancels the previous token, so the
 		// steps run strictly one after another.
+		EntityPrepaymentDocumentWrapperViewModel selectedItem = PrepaymentList.SelectedItem;
 		List<string> list = await VoucherNumberList();
 		((BaseViewModel)this).AddIsBusy();
 		if (list != null && list.Any())
 		{
 			PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest = new PrepaymentGLVoucherDetailsRequest();
-			prepaymentGLVoucherDetailsRequest.CoyId = PrepaymentList.SelectedItem.CoyId;
-			prepaymentGLVoucherDetailsRequest.VoucherNo = PrepaymentList.SelectedItem.VoucherNumber;
-			prepaymentGLVoucherDetailsRequest.AccId = PrepaymentList.SelectedItem.AccountCode;
+			prepaymentGLVoucherDetailsRequest.CoyId = selectedItem.CoyId;
+			prepaymentGLVoucherDetailsRequest.VoucherNo = selectedItem.VoucherNumber;
+			prepaymentGLVoucherDetailsRequest.AccId = selectedItem.AccountCode;
 			prepaymentGLVoucherDetailsRequest.GlVoucherNo = list;
 			UpdateResponse<string> updateResponse = null;
 			ReleaseCurrentCancelationToken();
@@ -328,7 +335,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 			// reason it is blocked and is shown to the user.
 			if (updateResponse.Result == null)
 			{
-				await ExecuteRollback();
+				await ExecuteRollback(selectedItem);
 			}
 			else
 			{
@@ -368,16 +375,16 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		return voucherList;
 	}
 
-	private async Task ExecuteRollback()
+	private async Task ExecuteRollback(EntityPrepaymentDocumentWrapperViewModel selectedItem)
 	{
 		((BaseViewModel)this).AddIsBusy();
 		// The request is captured before the awaits so the id sent in the broadcast matches the
 		// voucher that was rolled back.
 		RollbackPrepaymentVoucherRequest request = new RollbackPrepaymentVoucherRequest
 		{
-			IndId = PrepaymentList.SelectedItem.IndId,
-			CoyId = PrepaymentList.SelectedItem.CoyId,
-			VoucherNo = PrepaymentList.SelectedItem.VoucherNumber
+			IndId = selectedItem.IndId,
+			CoyId = selectedItem.CoyId,
+			VoucherNo = selectedItem.VoucherNumber
 		};
 		ReleaseCurrentCancelationToken();
 		CancellationToken cancelToken = CreateCurrentCancelationToken();
