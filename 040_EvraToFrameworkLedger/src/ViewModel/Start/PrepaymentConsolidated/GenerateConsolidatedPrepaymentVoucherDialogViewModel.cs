@@ -674,7 +674,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
                     // The size limit defaults to 10 MB. It is replaced by the per-extension limit
                     // in bytes when the extension is configured. For example, 5242880 bytes gives
                     // 5 MB.
-                    var fileSizeInMB = new FileInfo(fileName).Length / (1024.0 * 1024.0);
+                    var fileSizeInMB = File.Exists(fileName) ? new FileInfo(fileName).Length / (1024.0 * 1024.0) : 0;
 
                     var maxSize = 10.0;
 
@@ -882,7 +882,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
                         {
                             IndId = invoiceDocument.Result.IndId,
                             CloudStatus = 2,
-                            FileType = extDetail.DetExtension,
+                            FileType = extDetail?.DetExtension,
                         };
 
                         response = await VMService.DataService.SSFinanceAPI.UpdateCloudStatusForInvoiceDocument(request, token);
@@ -1556,7 +1556,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
                 // Any month that ends before the invoice posted date is given the posted month's
                 // month-end date instead. Several early months can therefore share one transaction
                 // date, and the next pass starts from the day after the posted month end.
-                if (DE.Date < PostedDate.Value.Date)
+                if (PostedDate.HasValue && DE.Date < PostedDate.Value.Date)
                 {
                     DateTime PD = PostedDate.Value.Date;
                     DE = new DateTime(PD.Year, PD.Month, DateTime.DaysInMonth(PD.Year, PD.Month));
