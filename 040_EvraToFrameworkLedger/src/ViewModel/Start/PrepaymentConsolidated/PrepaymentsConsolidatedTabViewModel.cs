@@ -214,11 +214,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
             // document service uses as the identifier.
             documentRequest.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
-            // The busy counter is only released if ProcessDocumentDownload returns normally. A
-            // thrown exception leaves it raised.
+            // The busy counter is released whether ProcessDocumentDownload returns normally or
+            // throws.
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(documentRequest, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path;
+            try {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(documentRequest, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            } finally {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(path)) {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Data Exported successfully.");
@@ -280,9 +284,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
                     }
                 } catch (OperationCanceledException) {
                     //Do nothing when task is canceled.
+                } finally {
+                    // This runs after a cancellation and after any other exception too.
+                    RemoveIsBusy();
                 }
-                // This runs after a cancellation too, but not after any other exception.
-                RemoveIsBusy();
             }
         }
 
