@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearJournalLedger
 				_parameterPassed = await GetRequiredData(parameter as Dictionary<string, object>);
 			}
 
-			if (_parameterPassed != null)
+			if (_parameterPassed != null && _parameterPassed.AccoutingCompanyDetails != null)
 			{
 
 				// Refreshes that come back from a save clear this flag, so the existing tabs are
@@ -405,8 +405,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearJournalLedger
 				RemoveIsBusy();
 			}
 
-			// A cancelled company lookup leaves the details and preview null. Refresh then throws
-			// when it reads CoyCoyType.
+			// A cancelled company lookup leaves the details and preview null. Refresh then skips
+			// the rest of its work.
 			if (ledgerDetail.AccoutingCompanyDetails != null)
 			{
 				if (ledgerDetail.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity)
