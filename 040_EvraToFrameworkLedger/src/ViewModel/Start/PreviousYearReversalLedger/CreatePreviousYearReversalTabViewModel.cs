@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearReversalLedger
                 _parameterPassed = await GetRequiredData(parameter as Dictionary<string, object>);
             }
 
-            if (_parameterPassed != null)
+            if (_parameterPassed != null && _parameterPassed.AccoutingCompanyDetails != null)
             {
                 // RefreshAfterSave sets this to false and nothing shown sets it back, so after the
                 // first save the existing tab view models are kept and refreshed instead of
@@ -583,10 +583,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearReversalLedger
         {
             bool canApprove = false;
 
-            // For an inactive company or a non-entity company, approval follows visibility only.
+            // An inactive company cannot approve. For a non-entity company, approval follows visibility only.
             // The authorisation-level check below applies to active entity companies alone.
             if (_isCoyInactive || !IsEntity())            
-                canApprove = IsApproveAndRejectVisible;                        
+                canApprove = IsApproveAndRejectVisible && !_isCoyInactive;                        
             else
             {
                 if (_isRequireApproval)
