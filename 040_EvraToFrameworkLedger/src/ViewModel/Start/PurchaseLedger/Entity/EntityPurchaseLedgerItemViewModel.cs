@@ -119,8 +119,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity
 				catch (OperationCanceledException)
 				{
 				}
-				// Busy state is removed even when the fetch was cancelled.
-				RemoveIsBusy();
+				finally
+				{
+					// Busy state is removed even when the fetch was cancelled.
+					RemoveIsBusy();
+				}
 				// A cancelled fetch leaves result null, so the fields keep the previous company's
 				// values.
 				if (result != null)
