@@ -639,11 +639,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
                         item.ValueToSet = new List<Object>() { GroupedInvoicesList.PurchaseLedgerSearchRequest.IsAsAtDateAmount };
                 }
 
+                _reportRequestId = null;
                 try
                 {
-                    // _reportRequestId is a field and is never reset. If this call is cancelled,
-                    // the id from an earlier request stays, and the success message and the queue
-                    // message are sent again for it.
+                    // _reportRequestId is a field and is reset before each request. If this call is
+                    // cancelled, it stays empty and the failure message is shown.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 catch (OperationCanceledException)
