@@ -379,6 +379,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
 
         private void Search()
         {
+            if (SearchRequest == null) return;
             if (IsInitialLoad) IsInitialLoad = false;
 
             // Both result lists are disposed before every search, so only one of the two grids
