@@ -128,6 +128,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity
             // the latest request can finish.
             base.ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             this.AddIsBusy();
             try
             {
@@ -260,12 +261,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+            }
             finally
             {
                 this.RemoveIsBusy();
-                // _reportRequestId is never cleared before a new export, so after a failed or
-                // cancelled run this can still hold the id from an earlier run and queue that
-                // request again.
+                // _reportRequestId is cleared at the start of each export, so it only holds an id
+                // created by this run.
                 if (!string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Info, "Report print request has been queued for processing.");
