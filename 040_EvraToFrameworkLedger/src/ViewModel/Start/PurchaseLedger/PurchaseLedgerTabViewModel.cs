@@ -396,9 +396,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
         {
             if (selectedDocument != null)
             {
-                // AddIsBusy and RemoveIsBusy have to stay paired. Only cancellation is caught
-                // here, so any other exception skips RemoveIsBusy and leaves the busy count
-                // raised.
+                // AddIsBusy and RemoveIsBusy have to stay paired, so RemoveIsBusy runs in the
+                // finally block whatever the outcome.
                 base.AddIsBusy();
 
                 try
@@ -424,8 +423,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
                 {
                     // If due to cancel swallow cancellation.
                 }
-
-                base.RemoveIsBusy();
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
+                finally
+                {
+                    base.RemoveIsBusy();
+                }
             }
 
 
@@ -469,8 +474,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
                 {
                     // If due to cancel swallow cancellation.
                 }
-
-                base.RemoveIsBusy();
+                finally
+                {
+                    base.RemoveIsBusy();
+                }
             }
         }
         private async Task GetRemittanceAdviceDocument(string documentId)
@@ -498,8 +505,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
                 {
                     // If due to cancel swallow cancellation.
                 }
-
-                base.RemoveIsBusy();
+                finally
+                {
+                    base.RemoveIsBusy();
+                }
             }
         }
 
