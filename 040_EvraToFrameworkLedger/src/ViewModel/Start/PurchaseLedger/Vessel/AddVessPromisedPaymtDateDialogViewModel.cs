@@ -106,6 +106,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
             {
                 //Ignore silently
             }
+            catch (Exception)
+            {
+                // Any other error leaves response false and is reported below as a failed save.
+            }
             finally
             {
                 this.RemoveIsBusy();
