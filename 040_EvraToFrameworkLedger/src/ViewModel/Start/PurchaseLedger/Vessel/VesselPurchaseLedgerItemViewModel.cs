@@ -1086,7 +1086,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
 
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -1132,8 +1135,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
                     }
                 }
                 catch (OperationCanceledException) { }
-
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -1169,7 +1174,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
 
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -1388,11 +1396,17 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
             // Busy is only set around the save. The workbook is built before it, on the calling
             // thread.
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(
-                reportResponse, new ProgressIndicator(),
-                new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(
+                    reportResponse, new ProgressIndicator(),
+                    new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (!string.IsNullOrWhiteSpace(path))
             {
                 VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Data Exported Successfully.");
