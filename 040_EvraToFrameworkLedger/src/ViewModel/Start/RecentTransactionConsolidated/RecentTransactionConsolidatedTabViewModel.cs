@@ -160,9 +160,20 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.RecentTransactionConsolidated
             // The identifier takes the provider's first supported extension, so the download is
             // named as an xlsx file.
             response.Identifier=fileName+formatProvider.SupportedExtensions.First();
+            string path = null;
             AddIsBusy();
-            var path = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                path = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception ex)
+            {
+                base.VMService.DialogService.AlertOnUI(MessageType.Info, "Data export failed: " + ex.Message);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // An empty or whitespace path means nothing was saved, so no message is shown and no
             // file is opened.
             if (!string.IsNullOrWhiteSpace(path))
