@@ -621,7 +621,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     // When ToDate is after the configured company year, only the lower bound is
                     // checked: FromDate must not be before CoyFinYearStart, and every other rule
                     // below is skipped.
-                    if (_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart.Value && _toDate > AccoutingCompanyDetails.CoyFinYearEnd.Value)
+                    if (_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart && _toDate > AccoutingCompanyDetails.CoyFinYearEnd)
                     {
                         if (_fromDate.Value.Date < AccoutingCompanyDetails.CoyFinYearStart.Value)
                         {
@@ -692,7 +692,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                 {
                     // Mirrors the FromDate rule: a ToDate past the configured company year is
                     // accepted as long as FromDate is not before CoyFinYearStart.
-                    if ((_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart.Value && _toDate > AccoutingCompanyDetails.CoyFinYearEnd.Value))
+                    if ((_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart && _toDate > AccoutingCompanyDetails.CoyFinYearEnd))
                     {
                         if (_fromDate != null && _fromDate.HasValue)
                         {
@@ -772,14 +772,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                 var number = (int)Math.Ceiling(Math.Abs(interval.TotalDays / 30.436806));
 
                 // Walks the configured company year backwards or forwards in whole steps of
-                // "number" months until the selected date falls inside a window, then records that
-                // window as the financial period used by the date validators.
+                // "number" months until the selected date falls inside a window or before the next
+                // window starts, then records that window as the financial period used by the date
+                // validators.
                 while (_financialCurrentYearStart.Value.Year >= 1998 || endDate.Year <= (DateTime.Now.AddYears(1)).Year)
                 {
-                    if (selectedDate >= _financialCurrentYearStart && selectedDate <= endDate)
+                    if (selectedDate >= _financialCurrentYearStart && (selectedDate <= endDate || selectedDate < _financialCurrentYearStart.Value.AddMonths(number)))
                     {
                         _financialPeriodStart = _financialCurrentYearStart.Value;
-                        _financialPeriodEnd = endDate;
+                        _financialPeriodEnd = selectedDate > endDate ? _financialCurrentYearStart.Value.AddMonths(number).AddDays(-1) : endDate;
                         break;
                     }
                     else if (selectedDate < _financialCurrentYearStart)
@@ -1379,6 +1380,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     }
 
                     IsFromLookupEnabled = AccoutingCompanyDetails.CoyId != null;
+                    SetFinancialYear();
                     // The year must be cleared before the dates are assigned so the setter's
                     // fallback logic sets the selectable range first and the FromDate and ToDate
                     // setters see the new period state.
@@ -1388,9 +1390,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     // company has none, the value left by an earlier company is used.
                     FromDate = _financialCurrentYearStart;
                     ToDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                    // SetFinancialYear runs after SelectedFinancialYear is cleared, so during that
-                    // clearing the list still holds the previous company's years.
-                    SetFinancialYear();
                     BindLookControls();
                     RaiseCommandChanges();
 
