@@ -729,7 +729,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     // This branch applies when ToDate is past the end of the company's configured
                     // financial year; in that case only the lower bound, the configured year
                     // start, is enforced.
-                    if ((AccoutingCompanyDetails != null && _toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart.Value && _toDate > AccoutingCompanyDetails.CoyFinYearEnd.Value))
+                    if ((AccoutingCompanyDetails != null && _toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart && _toDate > AccoutingCompanyDetails.CoyFinYearEnd))
                     {
                         if (_fromDate.Value.Date < AccoutingCompanyDetails.CoyFinYearStart)
                         {
@@ -821,7 +821,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
             {
                 if (_toDate != null)
                 {
-                    if (_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart.Value && _toDate > AccoutingCompanyDetails.CoyFinYearEnd.Value)
+                    if (_toDate != null && _toDate > AccoutingCompanyDetails.CoyFinYearStart && _toDate > AccoutingCompanyDetails.CoyFinYearEnd)
                     {
                         if (_fromDate.HasValue && _fromDate.Value.Date < AccoutingCompanyDetails.CoyFinYearStart)
                         {
@@ -897,7 +897,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
 
             // Only four-digit years are processed, which ignores partial years typed while the
             // date picker is still being edited.
-            if (selectedDate.Year.ToString().Length == 4 && _clearFinancialPeriod)
+            if (selectedDate.Year.ToString().Length == 4 && _clearFinancialPeriod && AccoutingCompanyDetails?.CoyFinYearStart != null && AccoutingCompanyDetails.CoyFinYearEnd != null)
             {
                 _financialCurrentYearStart = AccoutingCompanyDetails.CoyFinYearStart.Value;
                 var diff = AccoutingCompanyDetails.CoyFinYearEnd.Value;
@@ -912,10 +912,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                 // selected date.
                 while (_financialCurrentYearStart.Value.Year >= 1998 || diff.Year <= DateTime.Now.AddYears(1).Year)
                 {
-                    if (selectedDate >= _financialCurrentYearStart && selectedDate <= diff)
+                    if (selectedDate >= _financialCurrentYearStart && (selectedDate <= diff || selectedDate < _financialCurrentYearStart.Value.AddMonths(noOfMonths)))
                     {
                         _financialPeriodStart = _financialCurrentYearStart.Value;
-                        _financialPeriodEnd = diff;
+                        _financialPeriodEnd = selectedDate > diff ? _financialCurrentYearStart.Value.AddMonths(noOfMonths).AddDays(-1) : diff;
                         break;
                     }
                     else if (selectedDate < _financialCurrentYearStart)
@@ -1513,6 +1513,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
             _chhId = null;
             _entityOrVesselName = string.Empty;
             AccountingCompanyId = null;
+            AccoutingCompanyDetails = null;
+            _financialCurrentYearStart = null;
             IsSelectAllCompanies = false;
             IsFromLookupEnabled = false;
 
