@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.ReverseLedger
 			// Only entity companies with a preview record load the authorisation limits and the
 			// user's maximum level. Both calls run in parallel under one cancellation token, and a
 			// cancellation is swallowed so the screen still finishes refreshing.
-			if (_parameterPassed.AccCompPreview != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
+			if (_parameterPassed?.AccCompPreview != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
 			{
 				_isCoyInactive = _parameterPassed.AccCompPreview != null && _parameterPassed.AccCompPreview.IsInactive;
 				ReversalTitle = " - Journal Reversing";
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.ReverseLedger
 			// Company currency rates are loaded only for vessel reversing entries that have a
 			// company id. The rate helper was already handed to the vessel data entry tab when it
 			// was created.
-			if (_parameterPassed.AccCompPreview != null && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId) && !IsEntity() && _parameterPassed.EntryType == JournalType.CreateReversingEntry)
+			if (_parameterPassed?.AccCompPreview != null && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId) && !IsEntity() && _parameterPassed.EntryType == JournalType.CreateReversingEntry)
 			{
 				_accCompanyCurrencyRateHelper.setAccCompany(_parameterPassed.AccCompPreview.AccountingCompanyId);                
 				await _accCompanyCurrencyRateHelper.GetAccCompanyRatesIfApplicable(_parameterPassed.AccCompPreview.BaseCurrency, GetCurrentCancellationToken());
