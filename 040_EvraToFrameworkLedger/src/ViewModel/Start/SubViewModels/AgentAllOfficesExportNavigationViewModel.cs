@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         public string _userId;
         private PurchaseLedgerSearchRequestViewModel _exportRequest;
         private SpecialisedObservableCollection<UserMenuItem> _offices;
+        private CancellationTokenSource _officesCancellation;
         #region Properties
 
         public PurchaseLedgerSearchRequestViewModel ExportRequest
@@ -79,7 +80,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         private async void ShowAllOffices()
         {
             // Cancels any office load still running, so only the latest request fills the list.
-            ReleaseCurrentCancelationToken();
+            if (_officesCancellation != null)
+            {
+                _officesCancellation.Cancel();
+            }
+            _officesCancellation = new CancellationTokenSource();
+            CancellationToken officesToken = _officesCancellation.Token;
             UserMenuItem item = null;
             Offices.AddIsBusy();
             try
@@ -91,7 +97,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.COY,
                     },
                     ShowVessels = false
-                },CreateCurrentCancelationToken());
+                },officesToken);
             }
             catch (OperationCanceledException) { }
             if (item != null)
@@ -234,6 +240,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             {
                 _offices.Clear();
                 _offices = null;
+            }
+            if (_officesCancellation != null)
+            {
+                _officesCancellation.Cancel();
+                _officesCancellation = null;
             }
             _showAllOfficesCommand = null;
             _exportCommand = null;
