@@ -152,9 +152,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                             // if we have any issues then err skip
                             if (res.IsError)
                             {
-                                // On a validation error the errors are kept but the unvalidated
-                                // lines still go on to the draft journal.
+                                // On a validation error the errors are shown and nothing is posted
+                                // to the draft journal.
                                 validationErrors = res.DetailsList;
+                                VMService.DialogService.AlertOnUI(MessageType.Error, "Validation failed for line(s): " + (validationErrors != null ? string.Join(", ", validationErrors.Select(x => x.LineNumber)) : ""));
+                                return;
                             }
                             else
                             {
