@@ -54,6 +54,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         private bool _import;
         private JournalType jrnType;
         private RelayCommand _createVoucherCommand;
+        private Task _ledgerEntityTask;
 
         public ConsolidatedGLCoyListingDialogViewModel()
            : base(ConstantValues.ConsolidatedGLCoyListingTitle, ConstantValues.ConsolidatedGLCoyListingTitle, null)
@@ -77,10 +78,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 {
                     this._journalType = _legerEntity.EntryType;
                     _mainGridMenu = _legerEntity.CallingView;
+                    // The company list loads only when the entity carries a company preview.
+                    await GetParentChildCoyListAsync(_legerEntity.AccCompPreview.AccountingCompanyId);
                 }
-                // This runs even when the inner check failed, so an entity whose AccCompPreview is
-                // null throws here.
-                await GetParentChildCoyListAsync(_legerEntity.AccCompPreview.AccountingCompanyId);
             }
 
             if(parameter != null && parameter is Dictionary<string, object>)
@@ -111,10 +111,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             set
             {
                 Set(() => SelectedAccountingCompanyId, ref _selectedAccountingCompanyId, value);
-                // Fire-and-forget. The ledger entity loads in the background, so CreateVoucher can
-                // run before _selectedCoylegerEntity matches the new selection. The command's
-                // enablement depends only on CoyId.
-                var t = GetLedgerEntityAsync();
+                // The ledger entity loads in the background, and CreateVoucher awaits that load
+                // before using _selectedCoylegerEntity. The command's enablement depends only on
+                // CoyId.
+                _selectedCoylegerEntity = null;
+                _ledgerEntityTask = GetLedgerEntityAsync();
                 RaiseCommandChanges();
 
             }
@@ -165,8 +166,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     // preview finds the company, and the detail may be null.
                     List<AccountingCompanyPreview> accPreview = await GetAccCompanyDetailsAsync(accountingCompanyRequest);
                     AccCompanyDetail acccompnayDetail = await GetAccountingCompanyDetailsAsync(SelectedAccountingCompanyId.CoyId);
-                    // With no preview, the earlier entity for a previous selection is kept.
-                    if (accPreview != null && accPreview.Any())
+                    // With no preview, the entity stays empty.
+                    if (accPreview != null && accPreview.Any() &&
+                        SelectedAccountingCompanyId != null &&
+                        SelectedAccountingCompanyId.CoyId == accountingCompanyRequest.AccountingCompanyId)
                     {
                         _selectedCoylegerEntity = new LedgerCustomEntity()
                         {
@@ -254,6 +257,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
         private async void CreateVoucher()
         {
+            if (_ledgerEntityTask != null)
+            {
+                try
+                {
+                    await _ledgerEntityTask;
+                }
+                catch (Exception)
+                { }
+            }
             // In import mode the dialog closes once the import method returns, whatever the
             // result: success, validation errors, or an early return.
             if (_import)
@@ -466,6 +478,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     string detailAccountRequest = CompressToMemoryStream(serializeJSON);
 
                     ValidateVesselVoucherDetailsResponse res = null;
+                    CancellationToken token = CreateCurrentCancelationToken();
                     AddIsBusy();
                     try
                     {
@@ -475,7 +488,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                                 AccountingCompanyId = SelectedAccountingCompanyId.CoyId,
                                 DetailAccountRequest = detailAccountRequest
                             },
-                            CreateCurrentCancelationToken());
+                            token);
                     }
                     catch (Exception)
                     { }
@@ -510,8 +523,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     else
                     {
                         // Any response that is not an error and has no detail lines ends the
-                        // import silently. This includes a null response from a failed or
-                        // cancelled call, which the catch above swallows.
+                        // import. A failed call answers null and is reported; a cancelled call
+                        // ends silently.
+                        if (res == null && !token.IsCancellationRequested)
+                        {
+                            VMService.DialogService.AlertOnUI(MessageType.Warning, "Voucher creation has failed as the lines could not be validated.");
+                        }
                         return;
                     }
                 }
@@ -676,6 +693,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     string detailAccountRequest = CompressToMemoryStream(serializeJSON);
 
                     ValidateInterCoVoucherImportDetailsResponse res = null;
+                    CancellationToken token = CreateCurrentCancelationToken();
                     AddIsBusy();
                     try
                     {
@@ -686,7 +704,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                                 VoucherDetails = detailAccountRequest,
                                 JournalType = EnumsHelper.GetKeyValue<JournalType>(journalType)
                             },
-                            CreateCurrentCancelationToken());
+                            token);
                     }
                     catch (Exception)
                     { }
@@ -708,8 +726,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     }
                     else
                     {
-                        // A null response (failed or cancelled call) or an empty detail list ends
-                        // the import with no message.
+                        // A null response or an empty detail list ends the import. A failed call
+                        // answers null and is reported; a cancelled call ends silently.
+                        if (res == null && !token.IsCancellationRequested)
+                        {
+                            VMService.DialogService.AlertOnUI(MessageType.Warning, "Voucher creation has failed as the lines could not be validated.");
+                        }
                         return;
                     }
                 }
