@@ -1468,7 +1468,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
                     // The cached line-level list is emptied once documents have been handled, so a
                     // later delete reads a fresh list.
-                    _lineLevelDocuments.Clear();
+                    _lineLevelDocuments?.Clear();
 
                     VMService.DialogService.AlertOnUI(MessageType.Success, $"Voucher {VoucherList.SelectedItem.Entity.VoucherId} deleted successfully.");
                     Search();
@@ -1618,7 +1618,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     }
                     else
                     {
-                        VMService.DialogService.Alert(string.Format(newVoucherNo != null ? newVoucherNo.Result : Model.Messages.UndoVoucherFailedMessage));
+                        VMService.DialogService.Alert(string.Format("{0}", newVoucherNo != null && !string.IsNullOrEmpty(newVoucherNo.Result) ? newVoucherNo.Result : Model.Messages.UndoVoucherFailedMessage));
                     }
                 }
                 catch (OperationCanceledException) { }
