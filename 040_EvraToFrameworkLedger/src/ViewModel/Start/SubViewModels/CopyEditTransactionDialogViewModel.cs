@@ -1039,6 +1039,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         selectedVoucher.Entity.JournalTypeId.ToUpper().Equals(JournalType.OE.GetKeyValue())))
                     {
                         accCompRateApplicable = await IsAccountingCompanyRateApplicable(new List<string> { _accountingCompanyId }, token);
+                        if (accCompRateApplicable == null)
+                        {
+                            return;
+                        }
                     }
 
                     // The company rate flag is only requested for non-entity RA and OE vouchers;
@@ -1062,8 +1066,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     }
                     else
                     {
-                        // When newVoucherNo is null this line throws.
-                        VMService.DialogService.Alert(string.Format(newVoucherNo.Result));
+                        // With no response or no message the general undo failure message is shown.
+                        VMService.DialogService.Alert(newVoucherNo != null && !string.IsNullOrEmpty(newVoucherNo.Result) ? newVoucherNo.Result : Messages.UndoVoucherFailedMessage);
                     }
                 }
                 catch (OperationCanceledException) { }
@@ -1332,8 +1336,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                             VMService.DialogService.AlertOnUI(MessageType.Error, $"Failed to delete voucher {VoucherList.SelectedItem.Entity.VoucherId} documents.");
                             RemoveIsBusy();
                         }
-                        // When the document list is still null, this line throws.
-                        _lineLevelDocuments.Clear();
+                        // When the document list is still null, there is nothing to clear.
+                        _lineLevelDocuments?.Clear();
                     }
                     VMService.DialogService.AlertOnUI(MessageType.Information, $"Voucher {VoucherList.SelectedItem.Entity.VoucherId} deleted successfully.");
                     Search();
@@ -1833,13 +1837,22 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             {
                 if (coyIds != null && coyIds.Any())
                 {
-                    // Every failure is swallowed, and the method then returns an empty list, never
-                    // null.
+                    // A failure other than cancellation (the client answers a failed call with
+                    // null) is reported and the method then returns null; otherwise it returns a
+                    // list, never null.
                     result = await VMService.DataService.AccountsServiceCoreAPI.IsAccountingCompanyRateApplicable(coyIds.Distinct().ToList(), cancellationToken);
+                    if (result == null)
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                        return null;
+                    }
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex) when (!(ex is OperationCanceledException))
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                return null;
+            }
 
             return result ?? new List<AccCompanyApplicableRateRes>();
         }
