@@ -427,9 +427,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 {
 
                 }
-                // Reached after success or cancellation; any other exception skips it and leaves
-                // the busy count raised.
-                RemoveIsBusy();
+                // Runs after success, cancellation or any other exception.
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -461,7 +463,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 }
 
                 // The ledger view needs the company details loaded earlier by
-                // SetAccoutingCompanyDetails; it reads them here without a null check.
+                // SetAccoutingCompanyDetails; without them navigation stops.
+                if (LedgerParameterForAuxTransaction == null || LedgerParameterForAuxTransaction.Entity == null || LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails == null)
+                    return;
                 var ledgerCustom = new LedgerCustomEntity
                 {
                     VoucherNo = txn.GltVoucher,
@@ -551,7 +555,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         /// </summary>
         private async void Export(VGridView dataGrid)
         {
-            await ExportTransaction(dataGrid);
+            try
+            {
+                await ExportTransaction(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
         private void NavigateOrder(EntityTransactionViewModelWrapper purchaseOrder)
         {
@@ -598,11 +609,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // provider ".xlsx".
             response.Identifier = ExportFileName + formatProvider.SupportedExtensions.First();
 
-            // Busy covers only the save step, not building the workbook, and is left raised if the
-            // save throws.
+            // Busy covers only the save step, not building the workbook, and is released even if
+            // the save throws.
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Framework.Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Framework.Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (!string.IsNullOrWhiteSpace(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.OK, "Exported successfully.");
