@@ -360,10 +360,21 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 Identifier = fileName + formatProvider.SupportedExtensions.First()
             };
 
+            string path = null;
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
                              new ProgressIndicator(), new Common.Model.CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warning, $"Data export failed.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty path means nothing was saved, so no success message is shown and nothing is
             // opened.
