@@ -492,7 +492,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     }
 
                     //Updating the datasource not working, so we have no choice but to refresh.
-                    _items.Update(_items[i]);
+                    _items.Update(_items[index - 1]);
                 }
 
                 // Delete rows
