@@ -29,6 +29,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         private LedgerCustomEntity _ledgerCustomParameter;
         private SearchVoucherPreviewViewModel _transactionList;
         private AccountingCompanyType _coyType;
+        private LedgerViewModel _ledgerViewModel;
+        private int _refreshVersion;
 
         public AccountingCompanyDetailViewModel AccountingCompanyDetail
         {
@@ -94,8 +96,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
         private void NavigateVessel()
         {
-            // This does nothing unless Parameter is a LedgerViewModel with a VesselId.
-            LedgerViewModel vm = Parameter as LedgerViewModel;
+            // This does nothing unless the ledger view model built on refresh has a VesselId.
+            LedgerViewModel vm = _ledgerViewModel;
             if (vm != null && vm.VesselId != null)
             {
                 VMService.ModuleNavigationService.Vessel.VesselNavigateItem(vm.VesselId, false, false);
@@ -106,8 +108,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         {
             // Any earlier company load is cancelled first, so a slower old response cannot
             // overwrite the newly selected company.
-            this.ReleaseCurrentCancelationToken();
-            var token = GetCurrentCancellationToken();
+            var token = this.CreateCurrentCancelationToken();
             AddIsBusy();
             AccountingCompanyDetail entity = null;
             try
@@ -144,8 +145,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             {
                 var viewModel = parameter as AccountingCompanyPreviewWrapperViewModel;
                 LedgerCustomEntity customLedger = new LedgerCustomEntity();
+                var refreshVersion = ++_refreshVersion;
                 await GetAccountCompanyAdditionalInfo(viewModel.AccountingCompanyId);
+                if (refreshVersion != _refreshVersion) return;
                 LedgerViewModel Parameter = new LedgerViewModel(new LedgerCustomEntity() { AccCompPreview = viewModel.Entity }, NavigationContext, true);
+                _ledgerViewModel = Parameter;
                 TransactionList = new SearchVoucherPreviewViewModel();
 
                 // This block loads the company by id and then builds a fresh
@@ -162,6 +166,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                             .GetAccountingCompanyById(Parameter.Entity.AccCompPreview.AccountingCompanyId, cancelToken);
                     }
                     catch (OperationCanceledException) { }
+                    catch (Exception) { }
                     finally { RemoveIsBusy(); }
 
                     // The voucher number is cleared on every company change, so CanSearch is false
