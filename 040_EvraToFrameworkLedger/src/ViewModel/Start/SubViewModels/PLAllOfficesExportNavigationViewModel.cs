@@ -164,6 +164,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         }
         private async Task ExportAsync()
         {
+            _reportRequestId = null;
 
             ReleaseCurrentCancelationToken();
 
@@ -250,8 +251,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         }
                     }
 
-                    // The id is kept in a field, so a later failed attempt still sees an earlier
-                    // id and would queue it again.
+                    // The id is kept in a field and cleared at the start of each export, so only
+                    // the id from this attempt is queued.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
 
                 }
