@@ -77,12 +77,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         }
         /// <summary>
         /// The callback runs only when a bank file reference is present and the voucher reference
-        /// passes validation, but the dialog closes either way, so an invalid entry closes without
-        /// posting.
+        /// passes validation; the dialog stays open while the voucher reference is invalid.
         /// </summary>
         private void Create()
         {
-            if (!string.IsNullOrWhiteSpace(this.BankFileReferance) &&  Validate())
+            if (!Validate())
+                return;
+
+            if (!string.IsNullOrWhiteSpace(this.BankFileReferance))
             {
                 if (_saveExecuted != null)
                     _saveExecuted(this.BankFileReferance, this.VoucherReferanceNumber);
