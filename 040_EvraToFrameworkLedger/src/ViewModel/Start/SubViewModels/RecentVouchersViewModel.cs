@@ -130,7 +130,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 LedgerCustomEntity editView = new LedgerCustomEntity();
                 editView.VoucherNo = selectedVoucher.Entity.VoucherId;
                 editView.CallingView = MainGridMenu.SearchForVoucher;
-                editView.AccoutingCompanyDetails = await this.VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVoucher.CoyId, currentTaskToken);
+                try
+                {
+                    editView.AccoutingCompanyDetails = await this.VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(selectedVoucher.CoyId, currentTaskToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
                 // Only allocated-billed and vendor-bill journals set EntryType; the vendor-bill
                 // case is set only when the company details were found.
                 if (selectedVoucher.Entity.JournalTypeId == EnumsHelper.GetKeyValue(JournalType.AllocatedBilled))
