@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         {
             if (selectedDocument != null)
             {
-                // Busy is added once per download and removed after the try block.
+                // Busy is added once per download and removed in the finally block.
                 AddIsBusy();
                 {
                     try
@@ -477,8 +477,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         }
                     }
                     catch (OperationCanceledException) { }
-
-                    RemoveIsBusy();
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
         }
@@ -571,12 +573,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         }
 
         /// <summary>
-        /// Because this is async void, an exception thrown by the export reaches the dispatcher
-        /// instead of a caller.
+        /// Because this is async void, an exception thrown by the export is shown as an alert
+        /// here instead of reaching a caller.
         /// </summary>
         private async void Export(VGridView dataGrid)
         {
-            await ExportTransaction(dataGrid);
+            try
+            {
+                await ExportTransaction(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                base.VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportTransaction(VGridView dataGrid)
@@ -614,8 +623,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // Busy covers only the hand-off to the document service, not building the workbook.
             AddIsBusy();
             {
-                string file = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator() { }, new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-                RemoveIsBusy();
+                string file;
+                try
+                {
+                    file = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator() { }, new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 // The success alert and opening the file happen only when the service returns a
                 // file path.
                 if (!string.IsNullOrWhiteSpace(file))
