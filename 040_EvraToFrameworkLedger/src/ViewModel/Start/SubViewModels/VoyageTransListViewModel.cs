@@ -220,11 +220,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     CancellationToken cancelToken = CreateCurrentCancelationToken();
                     AddIsBusy();
                     LedgerParameterForAuxTransaction = new LedgerViewModel(new LedgerCustomEntity(), this.NavigationContext, false);
-                    // If cancelled, the exception is swallowed and the company details stay unset,
-                    // so the ledger opens without them or fails on CoyId below.
+                    // If cancelled, the exception is swallowed and the ledger is not opened for
+                    // this request.
                     LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(CoyId, cancelToken);
                 }
-                catch (OperationCanceledException) { }
+                catch (OperationCanceledException) { return; }
                 finally
                 {
                     RemoveIsBusy();
