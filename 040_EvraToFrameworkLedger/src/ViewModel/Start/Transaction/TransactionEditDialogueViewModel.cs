@@ -329,8 +329,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 if (TransactionVM != null)
                 {
                     // The wrapper is replaced with the freshly loaded entity. If that load was
-                    // cancelled, newEntity is null and is wrapped anyway.
-                    TransactionVM = new TransactionViewModelWrapper(newEntity, this.NavigationContext);
+                    // cancelled, newEntity is null and the current wrapper is kept.
+                    if (newEntity != null)
+                        TransactionVM = new TransactionViewModelWrapper(newEntity, this.NavigationContext);
 
                     IsExceptionalCostChecked = !string.IsNullOrEmpty(TransactionVM.Entity.GltExcptCost);
                     // Change tracking is attached only after loading, so the load itself does not
