@@ -588,6 +588,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
 
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { VMService.DialogService.AlertOnUI(MessageType.Error, Messages.TransactionFailedMessage); }
             finally { RemoveIsBusy(); }
             // The result is always null, and callers do not use it.
             return null;
