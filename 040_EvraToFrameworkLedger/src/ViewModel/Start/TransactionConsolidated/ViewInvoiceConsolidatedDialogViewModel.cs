@@ -208,7 +208,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         /// </summary>
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
         }
 
         private async Task ExportAsync(VGridView dataGrid)
@@ -233,10 +240,17 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
             response.ByteStream = stream;
             // The extension comes from the first extension the XLSX provider supports.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
-            // The busy state is cleared only if the save completes without an exception.
+            // The busy state is cleared once the save finishes, whether or not it throws.
             AddIsBusy();
-            var savedFilePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string savedFilePath;
+            try
+            {
+                savedFilePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // Only a non-blank saved path counts as success; the file is then opened with its
             // associated application.
