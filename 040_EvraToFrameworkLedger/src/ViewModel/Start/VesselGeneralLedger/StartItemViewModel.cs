@@ -156,14 +156,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
                             // of 5 days gives 6 Apr (31 Mar + 6 days).
                             ledgerData.ActionAllowanceDate = ledgerData.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.Value.AddDays(VMService.ModuleService.GlobalSettings.AccVesselTransactionThresholdDays + 1);
                         }
-                        else if (ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenManageStart <= DateTime.Now) == true)
+                        else if (ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenManageStart) <= DateTime.Now)
                         {
                             // Entries are allowed from the earliest manage start plus the
                             // threshold. For example, 10 Jan 2020 with a threshold of 5 days gives
                             // 15 Jan 2020. No day is added here, unlike the cutoff case.
                             ledgerData.ActionAllowanceDate = ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenManageStart).Value.AddDays(VMService.ModuleService.GlobalSettings.AccVesselTransactionThresholdDays);
                         }
-                        else if (ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenPurchStart <= DateTime.Now) == true)
+                        else if (ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenPurchStart) <= DateTime.Now)
                         {
                             ledgerData.ActionAllowanceDate = ledgerData.Entity.AccoutingCompanyDetails.VesselManagementDetail.Min(x => x.WelnerenPurchStart).Value.AddDays(VMService.ModuleService.GlobalSettings.AccVesselTransactionThresholdDays);
                             
@@ -322,18 +322,26 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
                     {
                         // With no matching financial year and a posted date before the range, the
                         // range is moved back by whole years, keeping the start month and day. For
-                        // example, FromDate 1 Apr 2023 and a posted date in 2021 give 1 Apr 2021
-                        // to 31 Mar 2022.
+                        // example, FromDate 1 Apr 2023 and a posted date in Jun 2021 give 1 Apr 2021
+                        // to 31 Mar 2022; one in Feb 2021 gives 1 Apr 2020 to 31 Mar 2021.
                         var yearisDifferenceBy = _transactionAccount.FromDate.Value.Year - _postedDateToSearch.Value.Year;
                         _transactionTabVM.AccountBalanceParameter.FromDate = new DateTime(_transactionAccount.FromDate.Value.Year - yearisDifferenceBy, _transactionAccount.FromDate.Value.Month, _transactionAccount.FromDate.Value.Day);
+                        if (_transactionTabVM.AccountBalanceParameter.FromDate > _postedDateToSearch.Value)
+                        {
+                            _transactionTabVM.AccountBalanceParameter.FromDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddYears(-1);
+                        }
                         _transactionTabVM.AccountBalanceParameter.ToDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddMonths(12).AddDays(-1);
                     }
                     if (_postedDateToSearch.Value > _transactionAccount.ToDate.Value)
                     {
-                        // A posted date after the range starts the year in the posted date's
-                        // calendar year, on the preview's start month and day. The range then runs
-                        // for 12 months less one day.
+                        // A posted date after the range starts the year on the preview's start
+                        // month and day last reached on or before the posted date. The range then
+                        // runs for 12 months less one day.
                         _transactionTabVM.AccountBalanceParameter.FromDate = new DateTime(_postedDateToSearch.Value.Year, _transactionAccount.FromDate.Value.Month, _transactionAccount.FromDate.Value.Day);
+                        if (_transactionTabVM.AccountBalanceParameter.FromDate > _postedDateToSearch.Value)
+                        {
+                            _transactionTabVM.AccountBalanceParameter.FromDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddYears(-1);
+                        }
                         _transactionTabVM.AccountBalanceParameter.ToDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddMonths(12).AddDays(-1);
                     }
                 }
@@ -497,8 +505,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
             }
             if (_transactionAccount != null)
             {
-                // Dropped without Cleanup here. It is cleaned up in SetSelectedAccountBalance once
-                // its refresh completes.
+                // Unhooked and cleaned up here, so a refresh still running does not call back
+                // into this view model.
+                _transactionAccount.OnRefreshComplete -= SetSelectedAccountBalance;
+                _transactionAccount.Cleanup();
                 _transactionAccount = null;
             }
             _navigateVesselCommand = null;
