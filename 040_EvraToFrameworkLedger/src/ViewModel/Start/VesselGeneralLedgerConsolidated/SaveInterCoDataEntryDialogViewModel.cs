@@ -272,8 +272,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                     _exportData.Invoke(false);
                 }
             }
-            // Runs after both a successful and an unsuccessful save, and also when validation
-            // fails, so the dialog closes in every case except the missing-document alert.
+            else
+            {
+                return;
+            }
+            // Runs after both a successful and an unsuccessful save, so the dialog closes in
+            // every case except the missing-document alert and a failed validation.
             Close();
         }
 
