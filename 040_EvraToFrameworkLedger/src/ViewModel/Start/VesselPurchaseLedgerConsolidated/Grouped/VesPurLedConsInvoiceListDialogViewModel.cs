@@ -90,7 +90,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
 
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
         }
 
         private async Task ExportAsync(VGridView dataGrid)
