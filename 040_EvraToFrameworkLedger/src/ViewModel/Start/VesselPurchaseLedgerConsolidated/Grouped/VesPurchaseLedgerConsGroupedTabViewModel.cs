@@ -272,6 +272,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
 
         private void Clear()
         {
+            if (SearchRequest == null)
+            {
+                return;
+            }
+
             SearchRequest.SetDefaultParameters();
 
             SearchRequest.ResetAdvFilters();
