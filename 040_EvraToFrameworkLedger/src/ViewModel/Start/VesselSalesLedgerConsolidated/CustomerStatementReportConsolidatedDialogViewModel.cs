@@ -344,14 +344,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
 
                 StringBuilder requestedCustomersXml = new StringBuilder();
                 // Builds one CustomerStatement element per customer/currency pair, with values in
-                // CDATA so that identifiers containing markup characters stay intact. This throws
-                // if CustomerCurrList is null.
+                // CDATA so that identifiers containing markup characters stay intact. A null
+                // CustomerCurrList gives an empty group.
                 var xmlResult = new XElement("CustomerStatementGroup",
-                                    from cust in _dataRequest.CustomerCurrList
+                                    _dataRequest.CustomerCurrList == null ? null :
+                                    (from cust in _dataRequest.CustomerCurrList
                                     select new XElement("CustomerStatement",
                                          new XElement("CustomerId", new XCData(cust.Identifier)),
                                          new XElement("CurId", new XCData(cust.LookupCode))
-                                     )
+                                     ))
                                     );
 
                 if (xmlResult != null)
