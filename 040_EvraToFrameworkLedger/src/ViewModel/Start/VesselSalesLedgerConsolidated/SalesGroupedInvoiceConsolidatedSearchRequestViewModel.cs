@@ -624,9 +624,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
 			catch (OperationCanceledException)
 			{
 			}
-			// RemoveIsBusy is outside a finally block and runs only if no exception other than
-			// cancellation is thrown.
-			RemoveIsBusy();
+			finally
+			{
+				// RemoveIsBusy runs whether the call succeeds, is cancelled or fails.
+				RemoveIsBusy();
+			}
 		}
 		private void OnSelectedBankChanged(BankLookupWrapper selectedItem)
 		{
