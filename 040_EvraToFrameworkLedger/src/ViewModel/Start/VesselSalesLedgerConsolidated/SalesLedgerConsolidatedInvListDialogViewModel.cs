@@ -175,11 +175,22 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
                 Identifier = fileName + formatProvider.SupportedExtensions.First()
             };
 
-            // Busy is removed only after the download returns; if ProcessDocumentDownload throws,
-            // RemoveIsBusy is skipped and the exception escapes the async void Export.
+            // Busy is removed once the download returns or fails; a failure is reported to the
+            // user and leaves the path empty.
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, ex.Message);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty or whitespace path means nothing was saved, so no alert is shown and no
             // file is opened.
