@@ -144,9 +144,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
                     }
 
 
-                    // Entity is dereferenced here without the null check used above, so a selected
-                    // vessel with no Entity throws at this point.
-                    if (SalesLedgerConsolidatedSearchRequest.SelectedVessel.Entity.UserMenuItemType == UserMenuItemType.VesselCompany)
+                    // A selected vessel with no Entity is not treated as a vessel company.
+                    if (SalesLedgerConsolidatedSearchRequest.SelectedVessel.Entity != null && SalesLedgerConsolidatedSearchRequest.SelectedVessel.Entity.UserMenuItemType == UserMenuItemType.VesselCompany)
                     {
                         // Only vessel companies reload the accounting company; other menu item
                         // types keep whatever AccountingCompany was already set, and ChartHeaderId
