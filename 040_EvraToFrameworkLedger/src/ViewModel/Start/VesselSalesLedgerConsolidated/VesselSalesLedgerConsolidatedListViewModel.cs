@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
                 {
                     var documentParam = new DocumentDownloadParameters
                     {
-                        Parameters = SelectedItems.Where(x => !string.IsNullOrWhiteSpace(x.DocumentId)).Select(y => new VoucherDocumentCount { AccountingCompanyId = y.CoyId, VoucherNo = y.VoucherNumber, InvoiceDocumentId = y.DocumentId, UserDefinedFileName = y.CoyId + "_" + y.VoucherNumber, InvoiceDocumentEttId = y.DocumentEttId, DocumentEtxId = "SYST00000001" }).ToList(),
+                        Parameters = SelectedItems.Where(x => !string.IsNullOrWhiteSpace(x.DocumentId) || !string.IsNullOrWhiteSpace(x.DocumentEttId)).Select(y => new VoucherDocumentCount { AccountingCompanyId = y.CoyId, VoucherNo = y.VoucherNumber, InvoiceDocumentId = y.DocumentId, UserDefinedFileName = y.CoyId + "_" + y.VoucherNumber, InvoiceDocumentEttId = y.DocumentEttId, DocumentEtxId = "SYST00000001" }).ToList(),
                         QueueRequest = new CustomQueueRequest { HideDownloadedDocumentOnUI = true, OpenDownloadedFile = false },
                         SelectedPath = browserFolder.SelectedPath,
                         DownloadStartMessage = "Documents download have been queued for processing.",
