@@ -524,14 +524,14 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper
             set
             {
                 // The entity fields are copied only when Set reports a change. Assigning null
-                // dereferences SelectedBerthType and throws.
+                // clears the berth fields.
                 if (Set(() => SelectedBerthType, ref _selectedBerthType, value))
                 {
-                    BerthTypeId = SelectedBerthType.Identifier;
+                    BerthTypeId = SelectedBerthType?.Identifier;
                     // The berth short code is taken from the lookup's LongDescription, not from a
                     // short-code field.
-                    BerthTypeShortCode = SelectedBerthType.LongDescription;
-                    BerthTypeDescription = SelectedBerthType.Description;
+                    BerthTypeShortCode = SelectedBerthType?.LongDescription;
+                    BerthTypeDescription = SelectedBerthType?.Description;
                 }
             }
         }
@@ -543,11 +543,11 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper
             set
             {
                 // Same pattern as the berth lookup: fields are copied only on change, a null value
-                // throws, and RankCategoryShortName is not updated from the lookup.
+                // clears them, and RankCategoryShortName is not updated from the lookup.
                 if (Set(() => SelectedRankCategoryType, ref _selectedRankCategoryType, value))
                 {
-                    RankCategoryId = SelectedRankCategoryType.Identifier;
-                    RankCategoryDescription = SelectedRankCategoryType.Description;
+                    RankCategoryId = SelectedRankCategoryType?.Identifier;
+                    RankCategoryDescription = SelectedRankCategoryType?.Description;
                 }
             }
         }
