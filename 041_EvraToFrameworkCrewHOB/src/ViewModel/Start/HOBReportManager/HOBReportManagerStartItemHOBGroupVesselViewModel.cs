@@ -472,14 +472,6 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
         }
         private async Task SaveHOBReportVesselCrewDetails(bool isCrewConfirmed)
         {
-            // Dirty flags on the context and on each crew row are cleared before the request is
-            // sent. A failed or cancelled save therefore leaves the screen marked clean, so
-            // CanSave depends on the selected report's status alone.
-            RemoveIsDirty();
-            if (HOBCrewDetailsList != null && HOBCrewDetailsList.Any(x => x.IsDirty))
-            {
-                HOBCrewDetailsList.Where(x=>x.IsDirty).ForEach(y=>y.ClearIsDirty());
-            }
             bool result = false;
             SaveHobReportCrewDetailsRequest request = GetSaveRequestForHOBCrewDetails(isCrewConfirmed);
             AddIsBusy();
@@ -494,6 +486,16 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
             finally
             {
                 RemoveIsBusy();
+            }
+            // Dirty flags on the context and on each crew row are cleared only after the save
+            // succeeds. A failed or cancelled save leaves the screen marked dirty.
+            if (result)
+            {
+                RemoveIsDirty();
+                if (HOBCrewDetailsList != null && HOBCrewDetailsList.Any(x => x.IsDirty))
+                {
+                    HOBCrewDetailsList.Where(x=>x.IsDirty).ForEach(y=>y.ClearIsDirty());
+                }
             }
             if (result && GroupReportVesselDetailsList != null && GroupReportVesselDetailsList.SelectedItem != null)
             {
