@@ -221,15 +221,14 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
             }
             catch (OperationCanceledException)
             {
-                // Ignore
+                return;
             }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // Runs even after a cancellation. In that case statusList is null, so the existing
-            // list is cleaned up and the dropdown stays empty until a later load.
+            // Skipped after a cancellation, so the newer load decides the list.
             SetStatusList(statusList);
         }
         /// <summary>
@@ -439,13 +438,17 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 
             if (!String.IsNullOrWhiteSpace(_hobGroupId))
             {
-                // The previous load's token is released before a new one is created, so a slower
-                // earlier status load cannot overwrite this one.
-                ReleaseCurrentCancelationToken();
+                // Creating the new token cancels the previous load's, so a slower earlier status
+                // load cannot overwrite this one.
                 CancellationToken token = CreateCurrentCancelationToken();
 
                 // update status list
                 await GetStatusList(token);
+
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
 
                 // update report detail list
                 if (GroupReportVesselDetailsList != null && GroupReportVesselDetailsList.Any())
