@@ -484,9 +484,13 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
             if (!string.IsNullOrWhiteSpace(_cmpCellId) && !string.IsNullOrWhiteSpace(_hobReportStatus) && !IsBasicView)
             {
                 StatusList.ForEach(x => x.IsSelected = false);
-                // The pending status id is expected to exist in the loaded status list.
-                StatusList.FirstOrDefault(x => x.Identifier == _hobReportStatus).IsSelected = true;
-                SelectedCMPCell = CMPCellList.FirstOrDefault(x => x.Identifier == _cmpCellId);
+                // The pending status id is ticked when it exists in the loaded status list.
+                var pendingStatus = StatusList.FirstOrDefault(x => x.Identifier == _hobReportStatus);
+                if (pendingStatus != null)
+                {
+                    pendingStatus.IsSelected = true;
+                }
+                SelectedCMPCell = CMPCellList?.FirstOrDefault(x => x.Identifier == _cmpCellId);
                 var request = new HOBVesselReportDetailRequest
                 {
                     CmpCellId = SelectedCMPCell != null ? SelectedCMPCell.Identifier : null,
