@@ -78,12 +78,16 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
                 parameters["CMPCellId"] is string) ? parameters["CMPCellId"] as string : null;
 
             // Filters only go to the group view; when another view is shown they are kept in
-            // fields and applied when the group view is first built.
+            // fields, and in the cached group view, and applied when the group view is next shown.
             if (Detail != null && Detail is HOBReportManagerStartItemHOBViewModel)
             {
                 var hobVM = Detail as HOBReportManagerStartItemHOBViewModel;
                 hobVM.SetAdvanceSearchFilters(_hobReportStatus,_cmpCellId);
                 hobVM.Search();
+            }
+            else if (_hOBReportManagerStartItemHOBViewModel is HOBReportManagerStartItemHOBViewModel cachedHobVM)
+            {
+                cachedHobVM.SetAdvanceSearchFilters(_hobReportStatus, _cmpCellId);
             }
         }
 
