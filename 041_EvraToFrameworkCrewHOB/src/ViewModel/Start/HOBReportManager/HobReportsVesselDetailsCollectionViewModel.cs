@@ -305,9 +305,8 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
                     RemoveIsBusy();
                 }
 
-                // Matches on HrpId alone, so with several rows for one report the first one is
-                // replaced.
-                var existingItem = this.FirstOrDefault(x => x.HrpId == SelectedItem.HrpId);
+                // Matches on HrpId and HvsId, so only the selected vessel's row is replaced.
+                var existingItem = this.FirstOrDefault(x => x.HrpId == SelectedItem.HrpId && x.HvsId == SelectedItem.HvsId);
                 if (data != null && data.Any(x => x.HrpId == SelectedItem.HrpId && x.HvsId == SelectedItem.HvsId))
                 {
                     HobReportsVesselDetailsResponseViewModel newItem = new HobReportsVesselDetailsResponseViewModel(
