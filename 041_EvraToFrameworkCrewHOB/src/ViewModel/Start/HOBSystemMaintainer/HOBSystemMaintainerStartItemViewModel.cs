@@ -99,6 +99,10 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
                 {
                     _previousVessels = CrewPoolDetails.CrewPoolVessels.GetClone();
                 }
+                else if (CrewPoolDetails != null)
+                {
+                    _previousVessels = null;
+                }
                 if (CrewPoolDetails != null)
                 {
 
