@@ -349,7 +349,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
             // The whole result comes back as one page. TotalPages is 1, and TotalRecords is the
             // number of rows, for example 12 groups gives 12.
             data.TotalPages = 1;
-            data.TotalRecords = crewPoolData.Count();
+            data.TotalRecords = crewPoolData?.Count() ?? 0;
             data.PageSize = 1;
             if (crewPoolData != null && crewPoolData.Any())
             {
