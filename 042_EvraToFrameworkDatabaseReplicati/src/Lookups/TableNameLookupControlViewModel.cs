@@ -38,9 +38,7 @@ namespace EvraTo.Framework.DatabaseReplication.Lookups
                        items= await VMService.DataService.ReplicationCoreAPI.GetTableList(searchText, token);
                     }
                     catch (OperationCanceledException) {
-                    // On cancellation RemoveIsBusy runs here and again below, so the busy count is
-                    // decremented twice for one AddIsBusy.
-                    RemoveIsBusy();
+                    // On cancellation no items are returned; RemoveIsBusy runs once below.
                     }
                 RemoveIsBusy();
                 if (items != null)
