@@ -186,9 +186,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
 
         private async void SearchCertificates()
         {
-            // The busy indicator goes on the collection shown at entry. When that collection is
-            // swapped out, the finally block clears it from the new collection instead.
-            CertificateOnVesselDetails.AddIsBusy();
+            // The busy indicator goes on the collection shown at entry, and the finally block
+            // clears it from that same collection.
+            var busyCollection = CertificateOnVesselDetails;
+            busyCollection.AddIsBusy();
             try
             {
                 if (SearchCertificateDetailParameter != null && CertificateOnVesselDetails != null)
@@ -200,29 +201,28 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
                     {
                         if (_certificateDetailsLocalList != null && _certificateDetailsLocalList.Count > 0)
                         {
-                            // Clearing all filters shows the local list itself, not a copy. Once
-                            // this runs, rows added or removed through the grid change the list
-                            // that SaveAsync sends.
-                            CertificateOnVesselDetails = _certificateDetailsLocalList;
+                            // Clearing all filters shows a copy of the local list without deleted
+                            // rows, so grid changes do not alter the list that SaveAsync sends.
+                            CertificateOnVesselDetails = new SpecialisedObservableCollection<CertificatesOnVesselDetailsResponseViewModel>(_certificateDetailsLocalList.Where(x => !x.IsDeleted).ToList());
                         }
                         else
                         {
-                            await GetAllCertificateOnVesselDetails();
-                            // After a reload with an empty local list, the refetched rows are left
-                            // out of the local list, so a save afterwards sends no rows.
+                            // The local list is emptied before the reload, which fills it with the
+                            // refetched rows.
                             _certificateDetailsLocalList.Clear();
+                            await GetAllCertificateOnVesselDetails();
                         }
 
                     }
                     else
                     {
-                        // Filters run over the rows currently shown, not the full local list, so
-                        // one search narrows the result of the one before. Each filter applies
+                        // Filters run over the full local list, leaving out deleted rows, so each
+                        // search starts from all rows. Each filter applies
                         // only when its value is set. Organisation filters match a
                         // case-insensitive substring, so "mar" matches "Maritime Board". Date
                         // filters compare the calendar day only, so 10:00 and 18:30 on the same
                         // day match.
-                        var filtered = CertificateOnVesselDetails.Where(x =>
+                        var filtered = _certificateDetailsLocalList.Where(x => !x.IsDeleted &&
                           (string.IsNullOrWhiteSpace(SearchCertificateDetailParameter.IssuedByOrganisation) ||
                              (!string.IsNullOrEmpty(x.IssuedByOrganisation) &&
                               x.IssuedByOrganisation.IndexOf(SearchCertificateDetailParameter.IssuedByOrganisation, StringComparison.OrdinalIgnoreCase) >= 0))
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
                 // The count always follows the collection now shown. The Edit and Delete checks
                 // rely on it.
                 CertificateDetailsCount = CertificateOnVesselDetails.Count;
-                CertificateOnVesselDetails.RemoveIsBusy();
+                busyCollection.RemoveIsBusy();
             }
         }
         private void AddCertificateDetail()
@@ -389,10 +389,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
             {
                 certificateDetail.SequenceNumber = _sequenceNumber;
                 CertificateOnVesselDetails.Add(certificateDetail);
-                // Adding makes the local list the same collection as the grid. From then on, a
-                // delete that removes a row from the grid also drops it from the request, instead
-                // of sending it with IsDeleted set.
-                _certificateDetailsLocalList = CertificateOnVesselDetails;
+                // The new row is also added to the local list, which stays a separate collection
+                // from the grid, so the save request keeps all rows and flagged deletions.
+                _certificateDetailsLocalList.Add(certificateDetail);
                 CertificateDetailsCount = CertificateOnVesselDetails.Count;
                 _sequenceNumber++;
             }
