@@ -349,8 +349,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
                         }
 
                         // If the list failed to load or was cancelled, ConnectivityList is null
-                        // and this lookup throws.
-                        SelectedConnectivity = ConnectivityList.Where(x => x.VesselProfileId == result.VesselProfileId).FirstOrDefault();
+                        // and no connectivity is selected.
+                        SelectedConnectivity = ConnectivityList?.Where(x => x.VesselProfileId == result.VesselProfileId).FirstOrDefault();
                     }
                 }
                 catch (OperationCanceledException) { }
