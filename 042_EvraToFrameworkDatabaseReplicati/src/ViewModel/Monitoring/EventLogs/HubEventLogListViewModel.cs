@@ -185,9 +185,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
                 EventLogSearchFilter.Status = false;
             }
             // This subscribes again on every clear, and Refresh calls ClearDetails too, so the
-            // handler can run several times for one property change. It also dereferences
-            // EventLogSearchFilter outside the null check above.
-            EventLogSearchFilter.PropertyChanged += EventLogSearchFilter_PropertyChanged;
+            // handler can run several times for one property change. It is skipped while no
+            // filter exists yet.
+            if (EventLogSearchFilter != null)
+                EventLogSearchFilter.PropertyChanged += EventLogSearchFilter_PropertyChanged;
             if (SiteListLookupControl != null)
             {
                 SiteListLookupControl.SelectedItem = null;
@@ -277,8 +278,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
                 ClearDetails();
                 Dictionary<string, object> options = parameter as Dictionary<string, object>;
                 int siteId = (int)options["SiteId"];
-                string siteName = options["VesselName"] as string;
-                string siteNumber = options["VesselId"] as string;
+                string siteName = options.ContainsKey("VesselName") ? options["VesselName"] as string : null;
+                string siteNumber = options.ContainsKey("VesselId") ? options["VesselId"] as string : null;
 
                 if (SiteListLookupControl != null)
                 {
