@@ -28,6 +28,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
         private bool _isPendingConflict = true;
         private bool _isOnHub;
         private bool _showPendingColumns = true;
+        private Task _statusListFillTask;
 
         #endregion
 
@@ -384,7 +385,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
             // The task is not awaited, so the status list fills in the background and callers
             // carry on while it is still empty. The hub view asks for "O" statuses and the vessel
             // view asks for "V".
-            _ = IsOnHub ? FillStatusListAsync("O") : FillStatusListAsync("V");
+            _statusListFillTask = IsOnHub ? FillStatusListAsync("O") : FillStatusListAsync("V");
         }
 
         /// <summary>
@@ -558,6 +559,28 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
             }
         }
 
+        /// <summary>
+        /// Waits for the status list to be filled, then selects the Failed status and searches
+        /// </summary>
+        private async Task SelectFailedStatusAndSearchAsync()
+        {
+            if (_statusListFillTask != null)
+            {
+                await _statusListFillTask;
+            }
+
+            if (CurrentFilter == null || StatusList == null)
+            {
+                return;
+            }
+
+            CurrentFilter.SelectedFailedRecordStatus = StatusList.FirstOrDefault(x => object.Equals(x.Identifier, FailedRecordStatus.Failed.GetKeyValue()));
+
+            // The search runs only if CanSearchFailedRecords and Validate pass for the
+            // pre-filled filter.
+            SearchFailedRecordsDetails();
+        }
+
         #endregion
 
         #region Protected Methods
@@ -613,14 +636,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
                     CurrentFilter.ConflictRetryExceed = null;
                 }
 
-                // This picks the Failed status only if the list already holds it. The list is
-                // filled asynchronously after a view switch, so while it is still empty this
-                // yields null.
-                CurrentFilter.SelectedFailedRecordStatus = StatusList.FirstOrDefault(x => object.Equals(x.Identifier, FailedRecordStatus.Failed.GetKeyValue()));
-
-                // The search runs only if CanSearchFailedRecords and Validate pass for the
-                // pre-filled filter.
-                SearchFailedRecordsDetails();
+                // The list is filled asynchronously after a view switch, so the Failed status is
+                // picked and the search run once that fill has finished.
+                _ = SelectFailedStatusAndSearchAsync();
             }
         }
 
