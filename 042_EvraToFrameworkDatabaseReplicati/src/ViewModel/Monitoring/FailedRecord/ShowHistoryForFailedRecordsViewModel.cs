@@ -176,10 +176,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
                 {
                     //Load has been cancelled
                 }
-
-                // Unlike the other loaders there is no finally block, so an exception other than
-                // cancellation leaves the busy state set.
-                RemoveIsBusy();
+                finally
+                {
+                    // The busy state is cleared whether the call succeeds, fails or is cancelled.
+                    RemoveIsBusy();
+                }
 
                 if (result != null)
                 {
