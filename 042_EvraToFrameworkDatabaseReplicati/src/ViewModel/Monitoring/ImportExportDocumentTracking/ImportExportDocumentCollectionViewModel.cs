@@ -76,7 +76,14 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ImportExport
                                       .Where(x => x.IsValidForIgnore
                                                 && x.IsSelected).Select(x => x.DocumentId).ToList();
             var token = GetCurrentCancellationToken();
-            result = await VMService.DataService.ReplicationCoreAPI.IgnoreDocuments(isvessel, documentToIgnoreList, token);
+            try
+            {
+                result = await VMService.DataService.ReplicationCoreAPI.IgnoreDocuments(isvessel, documentToIgnoreList, token);
+            }
+            catch (OperationCanceledException)
+            {
+                // A cancelled call leaves result false and is reported below.
+            }
             // Busy is removed before the alert so the message is not shown over a busy overlay.
             RemoveIsBusy();
             VMService.DialogService.AlertOnUI(result ? MessageType.Information : MessageType.Error, result ? "Document ignored successfully." : "Failed to ignore document.");
