@@ -299,7 +299,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ManageSuppor
           // empty, an empty Lookup is used so CategoryName below can be read without a null check.
           SupportIssue.SelectedCategoryType = this.CategoryTypeList != null && this.CategoryTypeList.Any() ? this.CategoryTypeList.FirstOrDefault(x => x.Identifier == typeId.ToString())
                                 : new Lookup();
-          SupportIssue.CategoryName = SupportIssue.SelectedCategoryType.Description;
+          SupportIssue.CategoryName = SupportIssue.SelectedCategoryType != null ? SupportIssue.SelectedCategoryType.Description : null;
         }
       }
       else if (!supportIssueId.HasValue)
