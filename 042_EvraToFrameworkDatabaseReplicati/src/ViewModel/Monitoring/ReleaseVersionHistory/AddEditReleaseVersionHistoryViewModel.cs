@@ -154,8 +154,14 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ReleaseVersi
                     AddIsBusy();
                     IsEditMode = true;
                     Title = "Edit Release History";
-                    await GetReleaseHistoryDetails(releaseVersion);
-                    RemoveIsBusy();
+                    try
+                    {
+                        await GetReleaseHistoryDetails(releaseVersion);
+                    }
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
 
                 // Marks the current state as clean, so only later edits count as dirty.
