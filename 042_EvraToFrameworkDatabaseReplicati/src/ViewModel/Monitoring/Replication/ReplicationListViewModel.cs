@@ -171,6 +171,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Replication
                 catch (OperationCanceledException)
                 {
                 }
+                finally
+                {
+                    base.RemoveIsBusy();
+                }
 
                 // A cancelled call leaves result null, so the previous schedule stays visible.
                 if (result != null)
@@ -178,7 +182,6 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Replication
                     SchedulerFrequency =
                         new SchedulerFrequencyDetailViewModel(result, NavigationContext);
                 }
-                base.RemoveIsBusy();
             }
         }
 
@@ -250,7 +253,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Replication
             {
 
             }
-            base.RemoveIsBusy();
+            finally
+            {
+                base.RemoveIsBusy();
+            }
             // Not awaited, so the schedule loads while the list search starts. It runs after the
             // hub check because it depends on IsHUB. Its first step replaces the shared
             // cancellation token.
