@@ -108,10 +108,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.SiteWisePack
                 catch (OperationCanceledException)
                 {
                 }
-
-                // Outside a finally block, so an exception other than cancellation leaves the busy
-                // indicator set.
-                RemoveIsBusy();
+                finally
+                {
+                    // In a finally block, so any exception still clears the busy indicator.
+                    RemoveIsBusy();
+                }
 
                 if (result != null)
                 {
