@@ -388,17 +388,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.VesselDashbo
                 RemoveIsBusy();
             }
 
-            // This runs right after the delayed start is scheduled, before its tick, so
-            // _isApplicationStarted still holds the value from the previous toggle (false on the
-            // first one), and the message can report a restart failure even though the restart has
-            // not been tried yet.
+            // This runs right after the delayed start is scheduled, before its tick, so only a
+            // stop failure is reported here; the delayed start reports the restart result.
             if (_isQuickImportExportFlagUpdated)
             {
-                if (_isApplicationStopped && _isApplicationStarted)
-                {
-                    this.VMService.DialogService.Alert("Quick import export flag updated successfully. Services restarted successfully.");
-                }
-                else if (!_isApplicationStopped || !_isApplicationStarted)
+                if (!_isApplicationStopped)
                 {
                     this.VMService.DialogService.Alert("Quick import export flag updated successfully. Services couldn't restarted due to limited rights.");
                 }
@@ -421,6 +415,18 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.VesselDashbo
             {
                 StartApplication();
                 t.Stop();
+
+                if (_isQuickImportExportFlagUpdated)
+                {
+                    if (_isApplicationStarted)
+                    {
+                        this.VMService.DialogService.Alert("Quick import export flag updated successfully. Services restarted successfully.");
+                    }
+                    else
+                    {
+                        this.VMService.DialogService.Alert("Quick import export flag updated successfully. Services couldn't restarted due to limited rights.");
+                    }
+                }
 
                 RefreshManual();
                 // Balances the AddIsBusy in StopApplication, which stays held across the whole
@@ -512,7 +518,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.VesselDashbo
 
                             using (var sc = new System.ServiceProcess.ServiceController(EnumsHelper.GetKeyValue(schedulerEnumItem)))
                             {
-                                sc.Stop();
+                                if (sc.Status != System.ServiceProcess.ServiceControllerStatus.Stopped)
+                                {
+                                    sc.Stop();
+                                }
                             }
 
                         }
