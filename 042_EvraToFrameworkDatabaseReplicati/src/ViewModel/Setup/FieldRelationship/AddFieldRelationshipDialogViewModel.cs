@@ -361,10 +361,13 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.FieldRelationship
             else
                 this.VMService.DialogService.AlertOnUI(MessageType.Error, "Field relationship saving failed.");
 
-            // Dirty flags are cleared and the dialog closes whether the save succeeded or failed.
-            ClearAllIsDirty();
+            // Dirty flags are cleared and the dialog closes only when the save succeeded.
+            if (result)
+            {
+                ClearAllIsDirty();
 
-            this.CloseAfterSave();
+                this.CloseAfterSave();
+            }
         }
 
         /// <summary>
