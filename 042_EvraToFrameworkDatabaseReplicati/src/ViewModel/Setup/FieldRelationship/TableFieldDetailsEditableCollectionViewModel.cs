@@ -225,6 +225,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.FieldRelationship
                     // The child field id is captured before the field list is replaced, so the
                     // previous choice can be selected again from the newly loaded list.
                     int currentField = SelectedItem.Entity.ChildFieldId;
+                    var item = SelectedItem;
                     // Any earlier field-list load still running is cancelled before a new token is
                     // created, so a slow earlier response cannot be applied after a newer one.
                     ReleaseCurrentCancelationToken();
@@ -239,9 +240,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.FieldRelationship
 
                     // After cancellation or an empty result no field is reselected, and
                     // SelectedField keeps its previous value.
-                    if (SelectedItem.FieldList != null && SelectedItem.FieldList.Any())
+                    if (item.FieldList != null && item.FieldList.Any())
                     {
-                        SelectedItem.SelectedField = SelectedItem.FieldList.Where(
+                        item.SelectedField = item.FieldList.Where(
                             field => field.FieldId == currentField).FirstOrDefault();
                     }
                 }
