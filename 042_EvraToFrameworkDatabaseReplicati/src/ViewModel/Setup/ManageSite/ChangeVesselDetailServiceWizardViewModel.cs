@@ -163,7 +163,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite
             {
                 
                 SharedData.SiteEmailAddress = vesselDetails.SiteEmailAddress;
-                SharedData.TransportTypeId = vesselDetails.TransportTypeId;
+                if (!SelectedTransportType.HasValue)
+                    SharedData.TransportTypeId = vesselDetails.TransportTypeId;
                 SharedData.ConnectivityLimit = vesselDetails.ConnectivityLimit;
                 SharedData.VesselProfileId = vesselDetails.VesselProfileId;
                 SharedData.PurchasingStartDate = vesselDetails.PurchasingStartDate;
