@@ -197,7 +197,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite
                 catch (OperationCanceledException)
                 {
                 }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 if (result != null)
                 {
                     // Status 1 is the only result treated as success.
