@@ -166,7 +166,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
                         result = await VMService.DataService.ReplicationCoreAPI.SaveHUBSetupDetail(SetupDetails.Entity, token);
                     }
                     catch (OperationCanceledException) { }
-                    RemoveIsBusy();
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                     if (result)
                     {
                         VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Info, "HUB setup updated successfully.");
