@@ -216,6 +216,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
                     result = await VMService.DataService.ReplicationCoreAPI.SavePackageGeneration((long)PackageId, int.Parse(EnumsHelper.GetKeyValue((PackageSubType)SelectedPackageType)), token);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { result = false; }
                 RemoveIsBusy();
                 if(result)
                 {
