@@ -231,9 +231,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 					{
 
 					}
-					// Reached after success or cancellation, keeping the busy count balanced.
-					// Other exceptions skip it.
-					RemoveIsBusy();
+					finally
+					{
+						// Reached after success, cancellation or failure, keeping the busy count balanced.
+						RemoveIsBusy();
+					}
 
 					if (result != null)
 					{
