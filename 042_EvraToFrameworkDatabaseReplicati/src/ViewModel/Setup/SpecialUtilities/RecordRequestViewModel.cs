@@ -231,8 +231,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 					{
 
 					}
-					// Runs after success or cancellation only, so the busy count stays balanced in
-					// those cases.
+					catch (Exception)
+					{
+						// result stays false, so the failure alert is shown below.
+					}
+					// Runs after success, cancellation or failure, so the busy count stays balanced.
 					RemoveIsBusy();
 
 					if (result)
