@@ -41,9 +41,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             // results do not overwrite the voucher being opened now.
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
-            // parameter.Entity is read here before the null checks below, so a null parameter or
-            // entity fails at this line rather than falling into the new-voucher branch.
-            if(parameter.Entity.CallingView == MainGridMenu.CreateJournalEntry)
+            // A null parameter or entity is not a draft save and falls through to the checks below.
+            if(parameter != null && parameter.Entity != null && parameter.Entity.CallingView == MainGridMenu.CreateJournalEntry)
             {
                 _isDraftSave = true; 
             }
@@ -72,9 +71,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 if (_isBusyStatusChanged != null)
                     _isBusyStatusChanged(_voucher, true);
 
-                // The header is loaded before the mapping; if it comes back null the method
-                // returns early, so the busy flag raised above is never cleared and tab visibility
-                // is not refreshed.
+                // The header is loaded before the mapping. A Company voucher always comes back
+                // null and loads through OnPagedListLoaded, which clears the busy flag; for any
+                // other company a null voucher clears the busy flag raised above, refreshes tab
+                // visibility and returns early.
                 var data = await GetVoucherAsync(cancelToken, parameter);                
 
                  //get voucher mapping
@@ -128,6 +128,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 }
                 else
                 {
+                    if (parameter.Entity.AccoutingCompanyDetails.CoyCoyType != AccountingCompanyType.Company)
+                    {
+                        if (_isBusyStatusChanged != null)
+                            _isBusyStatusChanged(_voucher, false);
+                        if (_changeTabsVisibility != null)
+                        {
+                            _changeTabsVisibility();
+                        }
+                    }
                     return;
                 }
 
@@ -430,8 +439,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     }
                 }
             }
-            // Runs on both the open and create paths, except when an existing voucher failed to
-            // load.
+            // Runs on both the open and create paths; an existing voucher that comes back null
+            // refreshes tab visibility before returning early, or in OnPagedListLoaded.
             if (_changeTabsVisibility != null)
             {
                 _changeTabsVisibility();
