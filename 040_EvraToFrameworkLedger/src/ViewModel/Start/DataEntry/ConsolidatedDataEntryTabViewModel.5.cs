@@ -62,8 +62,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 // The busy callback is raised around the load and cleared after the details are
                 // set.
                 if (_isBusyStatusChanged != null) _isBusyStatusChanged(_voucher, true);
-                // A null result returns at once, so the busy callback is not reset and the tab
-                // visibility and command updates at the end are skipped.
+                // A GeneralLedger voucher always comes back null and loads through
+                // OnPagedListLoaded, which resets the busy callback; for any other company a null
+                // result resets it, refreshes tab visibility and returns at once.
                 GeneralLedgerVoucher data = await GetVoucherAsync(cancelToken, parameter);
                 if (data != null)
                 {
@@ -91,7 +92,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     _voucher.SetStartMarkDirty();
                 }
                 else
-                { return; }
+                {
+                    if (parameter.Entity.AccoutingCompanyDetails.CoyCoyType != AccountingCompanyType.GeneralLedger)
+                    {
+                        if (_isBusyStatusChanged != null) _isBusyStatusChanged(_voucher, false);
+                        if (_changeTabsVisibility != null)
+                            _changeTabsVisibility();
+                    }
+                    return;
+                }
 
                 if (_voucher != null)
                 {
@@ -296,8 +305,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     if (_voucher != null) _voucher.SetStartMarkDirty();
                 }
             }
-            // Runs for both the open and new paths, but not when loading an existing voucher
-            // returned nothing.
+            // Runs for both the open and new paths; an existing voucher that comes back null
+            // refreshes tab visibility before returning, or in OnPagedListLoaded.
             if (_changeTabsVisibility != null)
                 _changeTabsVisibility();
             RaiseCommandChanges();
