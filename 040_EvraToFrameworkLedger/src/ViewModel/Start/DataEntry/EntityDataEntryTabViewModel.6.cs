@@ -152,9 +152,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                             accountList = accountList.Distinct().ToList();
                             Task<List<ApplicableAccountAuxiliaries>> auxlist = null;
                             Task<List<CurrencyHistoryDetail>> curRateList = null;
-                            // Auxiliary flags and currency rates load in parallel. If either is
-                            // cancelled, WithCatchCancellation lets execution continue, and
-                            // reading a cancelled task's Result later throws.
+                            // Auxiliary flags and currency rates load in parallel. Both helpers
+                            // catch their own cancellation and return null or an empty list, so
+                            // their Results can be read below.
                             await Task.WhenAll(auxlist = GetApplicableAuxFlags(parameter.Entity.AccoutingCompanyDetails.CoyId, accountList, cancelToken), curRateList = GetCurrencyRate(cancelToken, parameter.ExcelRequest, parameter.Entity.AccoutingCompanyDetails.CoyCurr, parameter.Entity.AccoutingCompanyDetails.CoyLocalCurr)).WithCatchCancellation();
                             // Line numbers start at 1 and follow spreadsheet row order;
                             // RecordNumber and SortOrderNumber take the same value, for example 1,
