@@ -110,6 +110,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     this._debitCurrId = response.DebitAccount.ChartCurrencyId;
                     this._baseCurrId = response.Currency;
                     this._totalAmt = parameter.Entity.FundRequestDetail.OutstandingAmt;
+                    this._totalOrignalAmt = null;
                     // Converts only when the debit account has its own chart currency. Otherwise
                     // the outstanding amount is used as is.
                     if (response.DebitAccount.ChartCurrencyId != null)
@@ -192,8 +193,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                 var baseCHD = CurrHisList.Where(x => x.CurId == _baseCurrId).FirstOrDefault();
                 var otherCHD = CurrHisList.Where(x => x.CurId == _debitCurrId).FirstOrDefault();
 
-                // Rounds the value left from an earlier call, so a skipped conversion still leaves
-                // a two-decimal amount.
+                // The value is cleared before each fund request, so a skipped conversion leaves
+                // no amount from an earlier request.
                 _totalOrignalAmt = _totalOrignalAmt != null ? Math.Round(_totalOrignalAmt.Value, 2) : _totalOrignalAmt;
 
                 if (baseCHD != null && baseCHD.CrhRate != null && otherCHD != null && otherCHD.CrhRate != null)
