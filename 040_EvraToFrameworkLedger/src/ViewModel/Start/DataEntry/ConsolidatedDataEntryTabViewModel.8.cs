@@ -229,10 +229,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                         else
                                         {
                                             // Every line is checked in this branch, not only the
-                                            // changed ones. A comparison with a null cut-off or
-                                            // allowed date is false, so no line passes when either
-                                            // date is missing.
-                                            isTransactionDateValid = DataEntry.ToList().All(x => x.TransactionDate.Value > cutoffDate && x.TransactionDate.Value <= allowedDate);
+                                            // changed ones. If either date is missing, the check
+                                            // is skipped, as in the Approved or Finalized branch.
+                                            isTransactionDateValid = !cutoffDate.HasValue || !allowedDate.HasValue || DataEntry.ToList().All(x => x.TransactionDate.Value > cutoffDate && x.TransactionDate.Value <= allowedDate);
                                         }
                                         // All lines are validated, with no early exit, so each
                                         // invalid line gets marked before the save stops.
