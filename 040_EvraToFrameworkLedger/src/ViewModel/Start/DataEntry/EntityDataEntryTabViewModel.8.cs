@@ -214,12 +214,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                     }
                                     else
                                     {
-                                        // Lifted comparisons with a null cutoffDate or allowedDate
-                                        // evaluate to false. With no cut-off at all, any non-empty
-                                        // set of lines fails here, and the date alert below
-                                        // follows. TransactionDate.Value throws if a line has no
-                                        // date.
-                                        isTransactionDateValid = DataEntry.ToList().
+                                        // With no cut-off or allowed date the check is skipped, as
+                                        // in the approved branch above. TransactionDate.Value
+                                        // throws if a line has no date.
+                                        isTransactionDateValid = cutoffDate == null || allowedDate == null || DataEntry.ToList().
                                                                       All(x => x.TransactionDate.Value > cutoffDate && x.TransactionDate.Value <= allowedDate);
                                     }
 
