@@ -522,8 +522,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry.EntityRecovery
                     }
                 }
 
-                // The company is restored only when both the id and the name are stored.
-                if (!string.IsNullOrEmpty(RecoverFromCmpId) && !string.IsNullOrEmpty(RecoverFromCmpName))
+                // The company is restored only when both the id and the name are stored and a
+                // stored type matched a listed one, which created CompanyLookup.
+                if (CompanyLookup != null && !string.IsNullOrEmpty(RecoverFromCmpId) && !string.IsNullOrEmpty(RecoverFromCmpName))
                 {
                     CompanyLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(new CompanySearchResponse
                     {
