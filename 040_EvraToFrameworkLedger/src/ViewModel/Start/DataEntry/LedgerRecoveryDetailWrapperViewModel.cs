@@ -339,9 +339,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         }
                     }
                 }
-                // The company is restored only when both id and name are stored; CompanyLookup is
-                // non-null here only when the type above was matched.
-                if (!string.IsNullOrEmpty(RecoverFromCmpId) && !string.IsNullOrEmpty(RecoverFromCmpName))
+                // The company is restored only when both id and name are stored and the type above
+                // was matched, which is when CompanyLookup exists.
+                if (CompanyLookup != null && !string.IsNullOrEmpty(RecoverFromCmpId) && !string.IsNullOrEmpty(RecoverFromCmpName))
                 {
                     CompanyLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(new CompanySearchResponse()
                     {
