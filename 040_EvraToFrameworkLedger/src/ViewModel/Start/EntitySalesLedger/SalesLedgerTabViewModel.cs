@@ -178,6 +178,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
                 {
                     SalesLedgerInvoiceList = new SalesLedgerListViewModel(NavigationContext);
                     SalesLedgerInvoiceList.SearchRequest = new SalesLedgerInvoiceSearchRequestViewModel(new DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceSearchRequest(), NavigationContext);
+                    SetColumnVisibility();
                 }
 
                 SalesLedgerInvoiceList.SearchRequest.StatusCategory = SalesLedgerSearchRequest.Entity.StatusCategory;
@@ -319,8 +320,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
 
         private void SetColumnVisibility()
         {
-            // SalesLedgerInvoiceList is read without a null check in both branches, so this must
-            // only run after Search has created the list.
+            // Nothing is applied until Search has created the list; Search applies it then.
+            if (SalesLedgerInvoiceList == null)
+            {
+                return;
+            }
+
             if (AdditionalColumnsWrapper != null && AdditionalColumnsWrapper.Any() && SalesLedgerInvoiceList.SearchRequest != null)
             {
                 foreach (var wrapper in AdditionalColumnsWrapper)
