@@ -473,7 +473,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
 
 
 
-                                    if (searchMultiCompaniesPaged != null && searchMultiCompaniesPaged.Any())
+                                    if (searchMultiCompaniesPaged != null)
                                     {
                                         foreach (var req in importRecoveryRequest)
                                         {
