@@ -684,7 +684,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
                     string fileValidateMessage = parameters.IsFileinUse();
                     // Bytes converted to MB. The limit is 10 MB unless the extension's entry gives
                     // its own maximum in bytes (5242880 gives 5.0).
-                    var size = (new FileInfo(file).Length) / 1048576.0;
+                    var size = File.Exists(file) ? (new FileInfo(file).Length) / 1048576.0 : 0;
                     var maxSize = 10.0;
 
                     if (_cloudEntityExtensionDetails != null && _cloudEntityExtensionDetails.Any(x => x.DetExtension != null && x.DetExtension.ToLower() == new FileInfo(file).Extension.ToLower()))
@@ -1591,9 +1591,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
         /// </summary>
         private void GenerateJournalVouchers()
         {
-            // StartDate, EndDate and PostedDate are read with .Value. This relies on
-            // ViewJournalDetails having validated the dates and on RefreshAsync having set
-            // PostedDate from the invoice line.
+            // StartDate and EndDate are read with .Value. This relies on ViewJournalDetails
+            // having validated the dates. PostedDate, set by RefreshAsync from the invoice line,
+            // is only applied when the line has one.
             DateTime transactionStartDate = StartDate.Value;
             decimal cumulativeAmount = default(decimal);
             double totalActualDays = 0;
@@ -1624,7 +1624,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
                 // month, so the first journal covers every day from StartDate up to then. Example:
                 // start Jan 10, posted Mar 5 gives a first journal dated Mar 31 that spans Jan 10
                 // to Mar 31.
-                if (lastDayOfMonth.Date < PostedDate.Value.Date)
+                if (PostedDate.HasValue && lastDayOfMonth.Date < PostedDate.Value.Date)
                 {
                     lastDayOfMonth = new DateTime(PostedDate.Value.Date.Year, PostedDate.Value.Date.Month, DateTime.DaysInMonth(PostedDate.Value.Date.Year, PostedDate.Value.Date.Month));
                 }
