@@ -611,19 +611,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearJournalLedger
 		private bool CanApprove()
 		{
 
-			// An inactive entity company skips the entity checks and uses only the visibility flag
-			// here. Reject always blocks inactive companies.
+			// An inactive company cannot approve, as it cannot reject. A vessel company uses only
+			// the visibility flag here.
 			if (!_isCoyInactive && IsEntity())
 			{
 				// When approval is required, entity approval also depends on the authorisation
 				// bands. Otherwise it only needs an entity data entry tab that is not busy. A
 				// vessel company, or any inactive company, falls through to the approve/reject
-				// visibility flag.
+				// visibility flag, which an inactive company never passes.
 				return _isRequireApproval ? IsEntityApproveValid() && _entityDataEntryTabViewModel != null && !_entityDataEntryTabViewModel.IsBusy : _entityDataEntryTabViewModel != null && !_entityDataEntryTabViewModel.IsBusy;
 			}
 			else
 			{
-				return IsApproveAndRejectVisible;
+				return IsApproveAndRejectVisible && !_isCoyInactive;
 			}
 
 
