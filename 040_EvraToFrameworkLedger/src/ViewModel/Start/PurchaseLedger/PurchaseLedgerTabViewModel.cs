@@ -594,14 +594,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger
                     // Creating a new token besed on new search.
                     System.Threading.CancellationToken cancelToken = base.CreateCurrentCancelationToken();
 
-                    // This runs before base.Refresh, so it goes through CanSearch while Parameter
-                    // may still hold the previous company, and Search reads Parameter for the
-                    // comparator company id.
+                    // Parameter already holds this company, since the tab sets it before calling
+                    // Refresh, so CanSearch and Search, which reads it for the comparator company
+                    // id, see the current company.
                     this.SearchCommand.Execute(true);
                 }
             }
 
-            // Parameter is assigned here, after the search above has already run.
+            // Parameter was set before this call; the base refresh does not assign it.
             base.Refresh(parameter);
         }
 
