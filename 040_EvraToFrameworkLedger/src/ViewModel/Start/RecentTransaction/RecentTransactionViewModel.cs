@@ -253,9 +253,20 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.RecentTransaction
                 ByteStream = output,
                 Identifier = fileName + formatProvider.SupportedExtensions.First()
             };
+            string localFilePath = null;
             AddIsBusy();
-            string localFilePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(data, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                localFilePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(data, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.INFO, "Data export failed: " + ex.Message);
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // An empty path means the download did not produce a file, so no success message is
             // shown and nothing is opened.
             if (!string.IsNullOrWhiteSpace(localFilePath))
