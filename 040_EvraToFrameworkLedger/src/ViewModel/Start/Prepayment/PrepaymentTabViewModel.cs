@@ -305,8 +305,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
                 catch (OperationCanceledException)
                 {
                 }
-
-                base.RemoveIsBusy();
+                finally
+                {
+                    base.RemoveIsBusy();
+                }
             }
         }
 
