@@ -530,13 +530,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
                     if (!string.IsNullOrWhiteSpace(path))
                     {
                         // The downloaded file opens in the program Windows has for its type.
-                        // Exceptions other than cancellation skip RemoveIsBusy and leave the busy
-                        // state counted.
                         Process.Start(path);
                     }
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -561,7 +562,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
                     }
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -595,7 +599,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
                     }
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         
@@ -670,12 +677,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
-            // Busy is counted only around the save. A failure in ProcessDocumentDownload skips
-            // RemoveIsBusy.
+            // Busy is counted only around the save, and released even when it fails.
             AddIsBusy();
 
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // A blank path means nothing was saved, so no success message is shown.
             if (!string.IsNullOrWhiteSpace(path))
             {
