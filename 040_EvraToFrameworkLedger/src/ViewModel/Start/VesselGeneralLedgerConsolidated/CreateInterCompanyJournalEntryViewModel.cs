@@ -1852,9 +1852,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             this.AddIsBusy();
-            string path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false});
-            this.RemoveIsBusy();
-            this.RestoreCulture();
+            string path = null;
+            try
+            {
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false});
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+                this.RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Success, "Data exported successfully.");
