@@ -500,6 +500,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         return;
                     }
                 }
+                if (LedgerParameterForAuxTransaction == null || LedgerParameterForAuxTransaction.Entity == null || LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails == null)
+                    return;
                 base.VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(new LedgerCustomEntity()
                 {
                     VoucherNo = selectedVoucher.Entity.GltVoucher,
