@@ -74,12 +74,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
         }
 
         /// <summary>
-        /// Async void because a command cannot await; exceptions from ExportAsync are not caught
-        /// here.
+        /// Async void because a command cannot await; exceptions from ExportAsync are caught and
+        /// written to the debug output here.
         /// </summary>
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
         }
         private async Task ExportAsync(VGridView dataGrid)
         {
@@ -98,11 +105,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
             // The first supported extension of the xlsx provider is appended to form the file
             // name.
             response.Identifier = $"{fileName}" + $"{formatProvider.SupportedExtensions.First()}";
-            // The busy indicator covers only the download; an exception in it leaves the busy
-            // count raised.
+            // The busy indicator covers only the download; it is lowered even if the download
+            // throws.
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty path means no file was saved, so nothing is announced or opened.
             if (!string.IsNullOrWhiteSpace(path))
