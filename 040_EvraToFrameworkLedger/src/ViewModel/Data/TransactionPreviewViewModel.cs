@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 var response = await VMService.DataService.AccountsServiceCoreAPI.UpdateGLTransactionState(new UpdGlTransactionStateReq { State = state, GltIds = gltIds }, tempCurrentCancelationToken);
                 // Rows leave the grid only when the server reports at least one record changed.
                 // Otherwise the whole selection stays and an error is shown.
-                if (response.RecordsAffected > 0)
+                if (response != null && response.RecordsAffected > 0)
                 {
                     // The selection is copied first so it is not being enumerated while Remove
                     // changes the collection. Each removed row is cleaned up after leaving the
