@@ -471,8 +471,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                     }
                 }
                 catch (OperationCanceledException) { }
-
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -666,7 +668,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
 
         private async void ExportSalesLedgerList()
         {
-          await  ExportSalesLedgerListAsync();
+            try
+            {
+                await ExportSalesLedgerListAsync();
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, "Data export failed");
+            }
         }
 
         private async Task ExportSalesLedgerListAsync()
@@ -674,26 +683,33 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
             // The culture switch must come before the file name and the workbook are built,
             // because ToShortDateString in both reads the thread culture.
             SetCulture();
-            var formatProvider = new XlsxFormatProvider();
-            // The file name embeds the company id, the short date and the time as
-            // hour-minute-second with no zero padding, for example "SalesLedger_X_<date> 9-5-3".
-            string fileName = $"SalesLedger_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
-            Stream stream = new MemoryStream();
-            Workbook workbook = CreateWorkbook(_dataGrid);
-            formatProvider.Export(workbook, stream);
-            // The stream is rewound so the download service reads the workbook from its first byte
-            // rather than from the end of what was written.
-            stream.Seek(0, SeekOrigin.Begin);
-
-            ShipSureDocumentDownloadResponse response = new ShipSureDocumentDownloadResponse();
-            response.ByteStream = stream;
-            response.Identifier = fileName + formatProvider.SupportedExtensions.First();
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            // The culture is put back only after the download completes. Until then the UI thread
-            // keeps running under the grid's culture.
-            RestoreCulture();
+            string path;
+            try
+            {
+                var formatProvider = new XlsxFormatProvider();
+                // The file name embeds the company id, the short date and the time as
+                // hour-minute-second with no zero padding, for example "SalesLedger_X_<date> 9-5-3".
+                string fileName = $"SalesLedger_{_accountingCompanyId}_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
+                Stream stream = new MemoryStream();
+                Workbook workbook = CreateWorkbook(_dataGrid);
+                formatProvider.Export(workbook, stream);
+                // The stream is rewound so the download service reads the workbook from its first byte
+                // rather than from the end of what was written.
+                stream.Seek(0, SeekOrigin.Begin);
+
+                ShipSureDocumentDownloadResponse response = new ShipSureDocumentDownloadResponse();
+                response.ByteStream = stream;
+                response.Identifier = fileName + formatProvider.SupportedExtensions.First();
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                // The culture is put back only after the download completes or fails. Until then
+                // the UI thread keeps running under the grid's culture.
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported successfully");
