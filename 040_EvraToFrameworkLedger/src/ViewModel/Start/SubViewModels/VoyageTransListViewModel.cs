@@ -111,7 +111,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
         private async void Export(VGridView dataGrid)
         {
-            await ExportTransaction(dataGrid);
+            try
+            {
+                await ExportTransaction(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, ex.Message);
+            }
         }
         private async Task ExportTransaction(VGridView dataGrid)
         {
@@ -137,8 +144,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
             // The busy indicator covers only the download call, not the workbook build above it.
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty path means nothing was saved, so no message is shown and no file is opened.
             if (!string.IsNullOrWhiteSpace(path))
