@@ -1379,7 +1379,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         {
             if (dataGrid != null)
             {
-                await ExportTransactionListAsync(dataGrid);
+                try
+                {
+                    await ExportTransactionListAsync(dataGrid);
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, ex.Message);
+                }
             }
         }
 
@@ -1403,9 +1410,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
             response.ByteStream = outputStream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(Common.Model.MessageType.Information, "Data exported successfully");
