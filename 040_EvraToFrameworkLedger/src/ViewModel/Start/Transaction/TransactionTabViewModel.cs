@@ -1442,7 +1442,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
         private async void ExportTransactionList()
         {
-            await ExportTransactionListAsync();
+            try
+            {
+                await ExportTransactionListAsync();
+            }
+            catch (Exception ex)
+            {
+                this.VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportTransactionListAsync()
@@ -1463,10 +1470,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
             AddIsBusy();
 
-            var path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
-            this.RestoreCulture();
+            string path;
+            try
+            {
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                this.RestoreCulture();
+            }
 
             if (!string.IsNullOrEmpty(path))
             {
