@@ -1436,7 +1436,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
             if (TransactionListControl.TransactionList != null && !TransactionListControl.TransactionList.IsBusy
                     && (TransactionListControl.TransactionList.IsAllPagesLoaded || !TransactionListControl.TransactionList.Any()))
             {
-                await ExportTransactionListAsync();
+                try
+                {
+                    await ExportTransactionListAsync();
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
             }
             else
             {
@@ -1460,12 +1467,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+            string path;
+            try
             {
-                HideDownloadedDocumentOnUI = false
-            });
-            RemoveIsBusy();
-            RestoreCulture();
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+                {
+                    HideDownloadedDocumentOnUI = false
+                });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Data exported successfully");
