@@ -154,11 +154,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
         /// <summary>
         /// RelayCommand needs a void handler. Any exception from ExportAsync other than
-        /// cancellation surfaces through this async void method.
+        /// cancellation is shown as an alert here.
         /// </summary>
         private async void Export()
         {
-            await ExportAsync(TransactionLinesByCoyId);
+            try
+            {
+                await ExportAsync(TransactionLinesByCoyId);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         /// <summary>
