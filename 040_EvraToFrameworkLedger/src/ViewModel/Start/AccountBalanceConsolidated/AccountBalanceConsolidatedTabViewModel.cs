@@ -574,7 +574,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
         {
             if (AccountBalanceCollection != null && !AccountBalanceCollection.IsBusy)
             {
-                await ExportAsync(gridView);
+                try
+                {
+                    await ExportAsync(gridView);
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
             }
             else
             {
@@ -604,12 +611,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
             ShipSureDocumentDownloadResponse response = new ShipSureDocumentDownloadResponse();
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
-            // Keeps the tab busy only while the file is saved. If ProcessDocumentDownload throws,
-            // RemoveIsBusy is not reached.
+            // Keeps the tab busy only while the file is saved, whether or not the save throws.
             this.AddIsBusy();
-            // async saving the excel
-            var path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            this.RemoveIsBusy();
+            string path;
+            try
+            {
+                // async saving the excel
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
             // An empty path means nothing was saved, so no message is shown and no file is opened.
             if (!string.IsNullOrWhiteSpace(path))
             {
