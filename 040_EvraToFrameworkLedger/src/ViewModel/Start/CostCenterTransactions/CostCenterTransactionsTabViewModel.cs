@@ -1603,7 +1603,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions
         {
             if (dataGrid != null)
             {
-                await ExportTransactionListAsync(dataGrid);
+                try
+                {
+                    await ExportTransactionListAsync(dataGrid);
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
             }
         }
 
@@ -1624,9 +1631,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions
             response.ByteStream = stream;
             response.Identifier = fileName + (formatProvider.SupportedExtensions).First();
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported successfully");
