@@ -825,7 +825,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
         private async void ExportAgentsList(VGridView grid)
         {
             _dataGrid = grid;
-            await ExportAgentListAsync();
+            try
+            {
+                await ExportAgentListAsync();
+            }
+            catch (Exception ex)
+            {
+                base.VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportAgentListAsync()
@@ -850,9 +857,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
             AddIsBusy();
-            string path = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            string path;
+            try
+            {
+                path = await base.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
 
             if (!string.IsNullOrEmpty(path))
             {
