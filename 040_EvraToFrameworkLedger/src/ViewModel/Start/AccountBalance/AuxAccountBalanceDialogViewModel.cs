@@ -400,7 +400,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportAsync(VGridView dataGrid)
@@ -423,8 +430,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(path))
             {
