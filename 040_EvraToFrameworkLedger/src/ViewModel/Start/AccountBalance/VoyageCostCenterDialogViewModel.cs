@@ -201,11 +201,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
         /// <summary>
         /// async void is needed because a RelayCommand action cannot be awaited. Any exception from
-        /// ExportAsync surfaces on the UI thread instead of being returned to a caller.
+        /// ExportAsync is shown as an alert here instead of being returned to a caller.
         /// </summary>
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportAsync(VGridView dataGrid)
@@ -243,11 +250,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                 Identifier = fileName + formatProvider.SupportedExtensions.First()
             };
 
-            // The busy indicator covers only the save step, not the workbook build. If
-            // ProcessDocumentDownload throws, RemoveIsBusy is never reached.
+            // The busy indicator covers only the save step, not the workbook build, and is removed
+            // even if ProcessDocumentDownload throws.
             AddIsBusy();
-            var filePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(document, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string filePath;
+            try
+            {
+                filePath = await VMService.DataService.DocumentService.ProcessDocumentDownload(document, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty or blank path is treated as a cancelled or failed save: no message is shown
             // and no file is opened.
