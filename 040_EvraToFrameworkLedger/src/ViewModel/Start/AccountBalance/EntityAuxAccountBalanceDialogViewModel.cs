@@ -357,7 +357,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
 		private async void Export(EvraTo.Framework.Resource.Controls.VGridView dataGrid)
 		{
-			await ExportAsync(dataGrid);
+			try
+			{
+				await ExportAsync(dataGrid);
+			}
+			catch (Exception ex)
+			{
+				VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+			}
 		}
 
 		private async Task ExportAsync(EvraTo.Framework.Resource.Controls.VGridView dataGrid)
@@ -377,8 +384,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 			response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
 			AddIsBusy();
-			var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-			RemoveIsBusy();
+			string path;
+			try
+			{
+				path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 
 			if (!string.IsNullOrWhiteSpace(path))
 			{
