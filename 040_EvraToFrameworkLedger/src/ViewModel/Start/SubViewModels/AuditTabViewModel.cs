@@ -78,7 +78,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // list.
             if (AuditLogsList != null && !AuditLogsList.IsBusy)
             {
-                await ExportAsync(gridView);
+                try
+                {
+                    await ExportAsync(gridView);
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
             }
         }
         private async Task ExportAsync(VGridView dataGrid)
@@ -105,9 +112,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             tempResponse.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(tempResponse, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(tempResponse, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty or blank path is taken as a failed download. No alert is shown and no file
             // is opened.
