@@ -1076,7 +1076,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             if (!_isEntity || _isEntity && AccountBalanceList != null && !AccountBalanceList.IsBusy && (AccountBalanceList.IsAllPagesLoaded || !AccountBalanceList.Any()))
             {
                 _dataGrid = grid;
-                await ExportAccountBalanceListAsync();
+                try
+                {
+                    await ExportAccountBalanceListAsync();
+                }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
             }
             else if (_isEntity)
             {
@@ -1103,9 +1110,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             // extension added, so repeated exports get distinct names.
             var exportStream = new ShipSureDocumentDownloadResponse { ByteStream = stream, Identifier = fileName + System.Convert.ToString(formatProvider.SupportedExtensions.First()) };
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(exportStream, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(exportStream, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Data exported successfully.");
