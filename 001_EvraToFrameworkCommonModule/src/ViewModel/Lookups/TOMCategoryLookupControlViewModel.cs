@@ -107,9 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
                 catch (OperationCanceledException)
                 {
-                    // RemoveIsBusy also runs below after this catch, so a cancellation calls it
-                    // twice for one AddIsBusy.
-                    RemoveIsBusy();
+                    // RemoveIsBusy runs once below after this catch.
                 }
 
                 // Any exception other than cancellation propagates past this point, and then
