@@ -78,6 +78,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
 
         private CultureInfo _cultureToRestore;
 
+        private int _refreshVersion;
+
         private OfficeListingSideFilterViewModel _officeListFilterView;
 
         private string _selectedOfficeName;
@@ -319,11 +321,24 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
         /// </summary>
         private async void RefreshDetails()
         {
+            var refreshVersion = ++_refreshVersion;
             await GetVesselDetailsCompanyId(OfficeListFilterView.SelectedOfficeId);
+            if (refreshVersion != _refreshVersion)
+            {
+                return;
+            }
 
             if (_vesselDetailsForCertificates != null && _vesselDetailsForCertificates.Any())
             {
                 await GetCertificateDetailsByVesselIds(_vesselDetailsForCertificates);
+                if (refreshVersion != _refreshVersion)
+                {
+                    return;
+                }
+            }
+            else
+            {
+                CertificateDetailsByVesselIds.Clear();
             }
             // Status filtering happens after the fetch because the request only carries vessel
             // ids, so the response holds every status.
@@ -390,9 +405,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
                 RemoveIsBusy();
             }
 
-            // An empty, null or cancelled response keeps the previous vessel list, so the
+            // A null or cancelled response keeps the previous vessel list, so the
             // certificates of the last vessels loaded are fetched again.
-            if (response != null && response.Any())
+            if (response != null)
             {
                 _vesselDetailsForCertificates = response;
             }
@@ -580,8 +595,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
 
                 if (!string.Equals(System.Threading.Thread.CurrentThread.CurrentCulture.Name, cultureToSet.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = cultureToSet;
-                    _cultureToRestore = cultureToSet;
                 }
             }
         }
