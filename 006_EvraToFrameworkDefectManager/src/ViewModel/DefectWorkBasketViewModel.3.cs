@@ -342,8 +342,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 // cultureToRestore is set only in that case.
                 if (!String.Equals(Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    this.cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = culture;
-                    this.cultureToRestore = culture;
                 }
             }
         }
