@@ -602,8 +602,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
                 // The cast throws if the navigation data lacks "SiteId" or holds a non-int value.
                 // VesselName and VesselId come back null when missing or of another type.
                 int siteId = (int)navigationData["SiteId"];
-                string vesselname = navigationData["VesselName"] as string;
-                string vesselId = navigationData["VesselId"] as string;
+                string vesselname = navigationData.ContainsKey("VesselName") ? navigationData["VesselName"] as string : null;
+                string vesselId = navigationData.ContainsKey("VesselId") ? navigationData["VesselId"] as string : null;
 
                 if (SiteListLookupControl != null)
                 {
