@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.ReverseLedger
 			// Only entity companies with a preview record load the authorisation limits and the
 			// user's maximum level. Both calls run in parallel under one cancellation token, and a
 			// cancellation is swallowed so the screen still finishes refreshing.
-			if (_parameterPassed.AccCompPreview != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
+			if (_parameterPassed?.AccCompPreview != null && _parameterPassed.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity && !string.IsNullOrWhiteSpace(_parameterPassed.AccCompPreview.AccountingCompanyId))
 			{
 				_isCoyInactive = _parameterPassed.AccCompPreview != null && _parameterPassed.AccCompPreview.IsInactive;
 				ReversalTitle = " - Journal Reversing";
