@@ -40,6 +40,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
         private PurchaseLedgerSearchRequestViewModel _exportRequest;
         private SpecialisedObservableCollection<UserMenuItem> _offices;
+        private System.Threading.CancellationTokenSource _officesCancellation;
         private bool _isCrewLedgerView= false;
 
         public PurchaseLedgerSearchRequestViewModel ExportRequest
@@ -127,9 +128,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         }
         private async void ShowAllOffices()
         {
-            // Any earlier pending call is released before a new token is made, so an older
-            // response does not race this one.
-            ReleaseCurrentCancelationToken();
+            // Any earlier office load is cancelled before a new token is made, so an older
+            // response does not race this one; a running export keeps its own token.
+            if (_officesCancellation != null)
+            {
+                _officesCancellation.Cancel();
+            }
+            _officesCancellation = new System.Threading.CancellationTokenSource();
 
             UserMenuItem userMenuItem = null;
 
@@ -141,7 +146,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 {
                     Item = new UserMenuItem { UserMenuItemType = UserMenuItemType.RootDirectory },
                     ShowVessels = false
-                }, CreateCurrentCancelationToken());
+                }, _officesCancellation.Token);
             }
             catch (OperationCanceledException) { }
 
@@ -334,6 +339,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             {
                 _offices.Clear();
                 _offices = null;
+            }
+
+            if (_officesCancellation != null)
+            {
+                _officesCancellation.Cancel();
+                _officesCancellation = null;
             }
 
             _showAllOfficesCommand = null;
