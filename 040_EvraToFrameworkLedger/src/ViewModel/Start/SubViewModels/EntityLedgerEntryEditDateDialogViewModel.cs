@@ -302,8 +302,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             }
             else
             {
-                // The document view fills this same collection and replies on
-                // "ReverseHeaderDocumentToken", handled by SetDocumentForReverseVoucher.
+                // The document view copies this collection into its own list and replies with
+                // that list on "ReverseHeaderDocumentToken", handled by SetDocumentForReverseVoucher.
                 VMService.ModuleNavigationService.Ledger.AddVoucherHeaderDocumentView(NavigationContext, _newVoucherDocList, AccountingCompanyType.AllCompanies, MainGridMenu.ReverseJournalEntry);
             }            
         }
