@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         i++;
                     }
 
-                    _items.Update(_items[j]);
+                    _items.Update(_items[i - 1]);
                 }
 
                 // Surplus old rows follow the last row that was updated, from index i onward. They
