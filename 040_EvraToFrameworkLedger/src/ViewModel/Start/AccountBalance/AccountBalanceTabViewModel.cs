@@ -976,13 +976,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
                 // Each pass shifts start and end by the same number of months, so the window keeps
                 // its length. The loop ends through the break once selectedDate falls inside the
-                // window.
+                // window or before the next window starts.
                 while ((_financialCurrentYearStart.Value.Year >= 1998 || financialYearEnd.Year <= DateTime.Now.AddYears(1).Year))
                 {
-                    if (selectedDate >= _financialCurrentYearStart && selectedDate <= financialYearEnd)
+                    if (selectedDate >= _financialCurrentYearStart && (selectedDate <= financialYearEnd || selectedDate < _financialCurrentYearStart.Value.AddMonths(months)))
                     {
                         _financialPeriodStart = _financialCurrentYearStart.Value;
-                        _financialPeriodEnd = financialYearEnd;
+                        _financialPeriodEnd = selectedDate > financialYearEnd ? _financialCurrentYearStart.Value.AddMonths(months).AddDays(-1) : financialYearEnd;
                         break;
                     }
                     else if (selectedDate < _financialCurrentYearStart)
