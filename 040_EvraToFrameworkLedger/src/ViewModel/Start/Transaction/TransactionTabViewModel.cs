@@ -1361,10 +1361,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                 while (start.Year >= 1998 || end.Year <= (DateTime.Now.Year + 1))
                 {
-                    if (selectedDate >= start && selectedDate <= end)
+                    if (selectedDate >= start && (selectedDate <= end || selectedDate < start.AddMonths(months)))
                     {
                         _financialPeriodStart = start;
-                        _financialPeriodEnd = end;
+                        _financialPeriodEnd = selectedDate > end ? start.AddMonths(months).AddDays(-1) : end;
 
                         break;
                     }
