@@ -1391,10 +1391,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                 while (financialStartDate.Year >= 1998 || financialEndDate.Year <= DateTime.Now.AddYears(1).Year)
                 {
-                    if (selectedDate >= financialStartDate && selectedDate <= financialEndDate)
+                    if (selectedDate >= financialStartDate && (selectedDate <= financialEndDate || selectedDate < financialStartDate.AddMonths(monthDays)))
                     {
                         _financialPeriodStart = financialStartDate;
-                        _financialPeriodEnd = financialEndDate;
+                        _financialPeriodEnd = selectedDate > financialEndDate ? financialStartDate.AddMonths(monthDays).AddDays(-1) : financialEndDate;
                         break;
                     }
                     if (selectedDate < financialStartDate)
