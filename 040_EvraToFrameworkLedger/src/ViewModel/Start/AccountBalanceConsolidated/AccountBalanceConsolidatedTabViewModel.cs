@@ -377,14 +377,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
                 // short or long first year gives a different step.
                 var years = (int)Math.Ceiling(Math.Abs(yearspan.TotalDays / 30.436806));
                 // Shifts the base financial year back or forward one step at a time until the
-                // selected date falls inside it, then records that period as the one the From/To
-                // range must stay within.
+                // selected date falls inside it or before the next step starts, then records that
+                // period as the one the From/To range must stay within.
                 while (_financialCurrentYearStart.Value.Year >= 1998 || end.Year <= (DateTime.Now.AddYears(1).Year))
                 {
-                    if (selectedDate >= _financialCurrentYearStart && selectedDate <= end)
+                    if (selectedDate >= _financialCurrentYearStart && (selectedDate <= end || selectedDate < _financialCurrentYearStart.Value.AddMonths(years)))
                     {
                         _financialPeriodStart = _financialCurrentYearStart.Value;
-                        _financialPeriodEnd = end;
+                        _financialPeriodEnd = selectedDate > end ? _financialCurrentYearStart.Value.AddMonths(years).AddDays(-1) : end;
                         break;
                     }
                     if (selectedDate < _financialCurrentYearStart)
