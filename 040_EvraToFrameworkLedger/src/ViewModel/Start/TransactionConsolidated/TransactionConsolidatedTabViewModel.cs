@@ -954,10 +954,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                 }
                 while ((startDate.Year >= 1998 || endDate.Year <= DateTime.Now.AddYears(1).Year))
                 {
-                    if (selectedDate >= startDate && selectedDate <= endDate)
+                    if (selectedDate >= startDate && (selectedDate <= endDate || selectedDate < startDate.AddMonths(monthDifference)))
                     {
                         this._financialPeriodStart = startDate;
-                        this._financialPeriodEnd = endDate;
+                        this._financialPeriodEnd = selectedDate > endDate ? startDate.AddMonths(monthDifference).AddDays(-1) : endDate;
                         break;
                     }
 
