@@ -1075,10 +1075,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions
                 }
                 while (startDate.Year >= 1998 || endDate.Year <= DateTime.Now.AddYears(1).Year)
                 {
-                    if (selectedDate >= startDate && selectedDate <= endDate)
+                    if (selectedDate >= startDate && (selectedDate <= endDate || selectedDate < startDate.AddMonths((int)numOfMonths)))
                     {
                         _financialPeriodStart = startDate;
-                        _financialPeriodEnd = endDate;
+                        _financialPeriodEnd = selectedDate > endDate ? startDate.AddMonths((int)numOfMonths).AddDays(-1) : endDate;
                         break;
                     }
                     else if (selectedDate < startDate)
