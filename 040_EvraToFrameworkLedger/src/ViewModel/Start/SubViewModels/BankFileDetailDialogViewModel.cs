@@ -149,6 +149,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                             // send the request 
                             var detailAccountRequest = CompressToMemoryStream(serializeJSON);
                             var res = await VMService.DataService.SSFinanceAPI.ValidateEntityVoucherDetails(detailAccountRequest, _parameterPassed.AccoutingCompanyDetails.CoyId, VMService.ModuleService.GetSecurityKey("Ledger", "1587BA90-38A1-48A4-ABA2-EC607D3BD003").Permission, CreateCurrentCancelationToken());
+                            // A failed call answers null; the lines are then not validated,
+                            // so no draft journal opens.
+                            if (res == null)
+                            {
+                                VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+                                return;
+                            }
                             // if we have any issues then err skip
                             if (res.IsError)
                             {
