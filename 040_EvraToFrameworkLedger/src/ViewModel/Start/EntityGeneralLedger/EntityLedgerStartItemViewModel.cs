@@ -290,18 +290,27 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
                 if (_transactionTabVM.AccountBalanceParameter.SelectedFinancialYear == null)
                 {
                     // No year contains the posted date, so the loaded period is shifted whole
-                    // years to the posted year, keeping its month and day, and is 12 months long.
-                    // For example, FromDate 1 Apr 2024 with a posted date in 2021 gives 1 Apr 2021
-                    // to 1 Apr 2022.
+                    // years to the last start on or before the posted date, keeping its month and
+                    // day, and is 12 months long. For example, FromDate 1 Apr 2024 with a posted
+                    // date in Jun 2021 gives 1 Apr 2021 to 1 Apr 2022; one in Feb 2021 gives
+                    // 1 Apr 2020 to 1 Apr 2021.
                     if (_postedDateToSearch.Value < _transactionAccount.FromDate.Value)
                     {
                         int diff = _transactionAccount.FromDate.Value.Year - _postedDateToSearch.Value.Year;
                         _transactionTabVM.AccountBalanceParameter.FromDate = new DateTime(_transactionAccount.FromDate.Value.Year - diff, _transactionAccount.FromDate.Value.Month, _transactionAccount.FromDate.Value.Day);
+                        if (_transactionTabVM.AccountBalanceParameter.FromDate > _postedDateToSearch.Value)
+                        {
+                            _transactionTabVM.AccountBalanceParameter.FromDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddYears(-1);
+                        }
                         _transactionTabVM.AccountBalanceParameter.ToDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddMonths(12);
                     }
                     if (_postedDateToSearch.Value > _transactionAccount.ToDate.Value)
                     {
                         _transactionTabVM.AccountBalanceParameter.FromDate = new DateTime(_postedDateToSearch.Value.Year, _transactionAccount.FromDate.Value.Month, _transactionAccount.FromDate.Value.Day);
+                        if (_transactionTabVM.AccountBalanceParameter.FromDate > _postedDateToSearch.Value)
+                        {
+                            _transactionTabVM.AccountBalanceParameter.FromDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddYears(-1);
+                        }
                         _transactionTabVM.AccountBalanceParameter.ToDate = _transactionTabVM.AccountBalanceParameter.FromDate.AddMonths(12);
                     }
                 }
