@@ -424,7 +424,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
 
         private async void Export(VGridView dataGrid)
         {
-            await ExportAsync(dataGrid);
+            try
+            {
+                await ExportAsync(dataGrid);
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
         }
 
         private async Task ExportAsync(VGridView dataGrid)
@@ -472,12 +479,18 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
             AddIsBusy();
             // The busy state wraps only the download step. The workbook is built before AddIsBusy
             // is called.
-            var resultedPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+            string resultedPath;
+            try
             {
-                HideDownloadedDocumentOnUI = false
-            });
-
-            RemoveIsBusy();
+                resultedPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+                {
+                    HideDownloadedDocumentOnUI = false
+                });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(resultedPath))
             {
