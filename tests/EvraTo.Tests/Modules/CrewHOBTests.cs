@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager;
 using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -7,7 +9,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 041: adding a HOB group.
+    /// Part 041: adding a HOB group, and refreshing one vessel's row of a HOB report.
     /// </summary>
     public class CrewHOBTests
     {
@@ -41,6 +43,30 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Oslo", (string)sent["SiteName"]);
                 Assert.True((bool)sent["IsCrewPoolActive"]);
                 Assert.Contains("Success: HOB group details added successfully.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task ARefreshedVesselRowOfAReportReplacesThatVesselsRowAndNotAnotherVesselsOfTheSameReport()
+        {
+            using (var host = new ModuleHost())
+            {
+                string Rows(params string[] rows) => "{\"Result\":[" + string.Join(",", rows) + "],\"PageNumber\":1,\"PageSize\":" + rows.Length + ",\"TotalPages\":1,\"TotalRecords\":" + rows.Length + "}";
+                host.Answer("GetAllHobReportsVesselDetails", body => (string)JObject.Parse(body)["HvsId"] == "S2"
+                    ? Rows("{\"HrpId\":\"R1\",\"HvsId\":\"S2\",\"VesselName\":\"Beta\",\"HobReportStatus\":\"Confirmed\"}")
+                    : Rows("{\"HrpId\":\"R1\",\"HvsId\":\"S1\",\"VesselName\":\"Alpha\",\"HobReportStatus\":\"Open\"}",
+                        "{\"HrpId\":\"R1\",\"HvsId\":\"S2\",\"VesselName\":\"Beta\",\"HobReportStatus\":\"Open\"}"));
+                var reports = new HobReportsVesselDetailsCollectionViewModel(new NavigationContext("HOB Report Manager", "HOB Reports"));
+                reports.Request.HobGroupId = "G1";
+                await reports.RefreshItems();
+                Assert.Equal(2, reports.Count);
+                reports.SelectedItem = reports[1];
+
+                reports.RefreshSelectedItem();
+                await ModuleHost.Until(() => reports.SelectedItem.HobReportStatus == "Confirmed");
+
+                Assert.Equal(new[] { "S1", "S2" }, reports.Select(r => r.HvsId));
+                Assert.Equal(new[] { "Open", "Confirmed" }, reports.Select(r => r.HobReportStatus));
             }
         }
     }

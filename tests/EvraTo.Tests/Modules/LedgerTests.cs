@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using CommonServiceLocator;
@@ -20,7 +21,7 @@ using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 040: the ledger's listing of an account's postings with its running balance, the recent vouchers
+    /// Part 040: the ledger's listing of an account's postings with its running balance and their change of state, the recent vouchers
     /// and the date of a copied or undone journal entry. (The transaction list dialog, the transaction tab and
     /// the start page's company detail hold grid-typed members, so they load only where WPF does; the
     /// listing they build is driven here as they build it.)
@@ -79,6 +80,28 @@ namespace EvraTo.Tests.Modules
                 Assert.False(list.CanCalculateRunningBalance);
                 Assert.All(list, t => Assert.Equal(0m, t.RunningBalanceOrig));
                 Assert.Equal(new decimal?[] { 100m, 70m, 75m }, list.Select(t => t.RunningBalance));
+            }
+        }
+
+        [Fact]
+        public async Task PostingsWhoseStateChangeGetsNoAnswerStayListedAndTheFailureIsShown()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetTransactionsByAccountCodePaged", "{\"Result\":[{\"GltId\":\"T1\",\"CurId\":\"USD\",\"GltAmountBase\":50,\"GltAmountOrig\":50},"
+                    + "{\"GltId\":\"T2\",\"CurId\":\"USD\",\"GltAmountBase\":-50,\"GltAmountOrig\":-50}],\"PageNumber\":1,\"PageSize\":2,\"TotalPages\":1,\"TotalRecords\":2}");
+                var filter = new GLTransactionFilter { AccountCode = "1000", AccountingCompanyId = "C1", FromDate = new DateTime(2026, 1, 1), ToDate = new DateTime(2026, 3, 31), TransactionState = TransactionState.Valid };
+                var list = new TransactionPreviewViewModel(new NavigationContext("Ledger", Constants.TransactionListDialogView), filter, null, new DateTime(2026, 1, 1), "CH1", AccountingCompanyType.VGL, false);
+                list.Refresh();
+                await ModuleHost.Until(() => list.Count() == 2);
+                list.SelectedItemsChanged(new ObservableCollection<TransactionViewModelWrapper>(list));
+
+                list.OpenTransactionsCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(new[] { "T1", "T2" }, JObject.Parse(host.BodyOf("UpdateGLTransactionState"))["GltIds"].Select(t => (string)t));
+                Assert.Equal("Error: " + Messages.TransactionFailedMessage, host.Dialogs.Alerts.Single());
+                Assert.Equal(2, list.Count());
             }
         }
 
