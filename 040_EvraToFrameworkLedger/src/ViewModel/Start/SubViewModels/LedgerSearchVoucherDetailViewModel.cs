@@ -166,7 +166,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                             .GetAccountingCompanyById(Parameter.Entity.AccCompPreview.AccountingCompanyId, cancelToken);
                     }
                     catch (OperationCanceledException) { }
-                    catch (Exception) { }
                     finally { RemoveIsBusy(); }
 
                     // The voucher number is cleared on every company change, so CanSearch is false

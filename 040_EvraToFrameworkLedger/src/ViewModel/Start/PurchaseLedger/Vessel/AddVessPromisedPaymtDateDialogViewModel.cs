@@ -106,10 +106,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
             {
                 //Ignore silently
             }
-            catch (Exception)
-            {
-                // Any other error leaves response false and is reported below as a failed save.
-            }
             finally
             {
                 this.RemoveIsBusy();
