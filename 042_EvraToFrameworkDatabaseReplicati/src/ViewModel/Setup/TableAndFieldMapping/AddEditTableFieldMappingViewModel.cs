@@ -793,7 +793,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.TableAndFieldMapp
 
             if (TableTypeSync != null && TableTypeSync.Any())
             {
-                if (UnMappedTableFieldsDetails != null && UnMappedTableFieldsDetails.TableSyncTypeId.HasValue)
+                if (UnMappedTableFieldsDetails != null && UnMappedTableFieldsDetails.TableSyncTypeId.HasValue && UnMappedTableFieldsDetails.TableSyncTypeId.Value != 0)
                 {
                     // Converts the stored integer key back to the enum through its key-string
                     // mapping. This is the reverse of the conversion in SelectedTableTypeSync.
@@ -828,7 +828,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.TableAndFieldMapp
                 // With RegexOptions.Multiline, ^ matches at the start of every line, so the
                 // leading indentation is removed from each line of the stored query, not only the
                 // first.
-                UnMappedTableFieldsDetails.UpdateQuery = Regex.Replace(UnMappedTableFieldsDetails.UpdateQuery, @"^\s+", "", RegexOptions.Multiline);
+                if (UnMappedTableFieldsDetails != null && UnMappedTableFieldsDetails.UpdateQuery != null)
+                {
+                    UnMappedTableFieldsDetails.UpdateQuery = Regex.Replace(UnMappedTableFieldsDetails.UpdateQuery, @"^\s+", "", RegexOptions.Multiline);
+                }
 
                 if (IsEditMode && UnMappedTableFieldsDetails != null)
                 {
