@@ -100,9 +100,10 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile
                     else if (result.Status == 0)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Warning, "Failed to save profile.");
+                        return;
                     }
 
-                    // Any status other than 2, including the failure status 0, clears the dirty
+                    // Any status other than 2 and the failure status 0 clears the dirty
                     // flag, refreshes the parent list and closes the dialog.
                     ClearIsDirty();
                     if (_refreshParent != null)
