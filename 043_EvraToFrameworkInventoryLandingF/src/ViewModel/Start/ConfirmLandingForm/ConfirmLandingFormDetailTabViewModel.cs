@@ -733,7 +733,10 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingFo
             else if (!sameAsLandingDetails)
             {
                 // Unticking clears the receiving agent in both the lookup and the form fields.
-                ReceivingCompanyLookup.SelectedItem = null;
+                if (ReceivingCompanyLookup != null)
+                {
+                    ReceivingCompanyLookup.SelectedItem = null;
+                }
                 _landingFormDetails.ReceivingAgentCmpId = null;
                 _landingFormDetails.ReceivingAgentCompanyName = null;
             }
