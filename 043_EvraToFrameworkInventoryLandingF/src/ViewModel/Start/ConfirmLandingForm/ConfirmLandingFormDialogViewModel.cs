@@ -254,11 +254,17 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingFo
                 // Save Attachments
                 if (_attachmentsTab != null && _attachmentsTab.Attachments != null && _attachmentsTab.Attachments.Any())
                 {
-                    // The busy count is raised and lowered around the upload with no try/finally,
-                    // so it stays raised if the upload throws.
+                    // The busy count is raised and lowered around the upload in a try/finally,
+                    // so it is lowered even if the upload throws.
                     AddIsBusy();
-                    await _attachmentsTab.UploadAttachments(_vesselId, lfdId);
-                    RemoveIsBusy();
+                    try
+                    {
+                        await _attachmentsTab.UploadAttachments(_vesselId, lfdId);
+                    }
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
 
                 // Save Freight and Supplier
