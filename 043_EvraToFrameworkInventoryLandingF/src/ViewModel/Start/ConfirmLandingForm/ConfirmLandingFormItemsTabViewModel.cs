@@ -99,7 +99,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingFo
                 // An item returning to the vessel needs both a receiving port and a receiving
                 // agent company. A blank or whitespace value in either one fails the tab. A null
                 // ReturnBackToVessel counts as false.
-                if (LandingItems.Any(x => x.ReturnBackToVessel.GetValueOrDefault()
+                if (LandingItems.Any(x => !x.IsDeleted && x.ReturnBackToVessel.GetValueOrDefault()
                                             && (string.IsNullOrWhiteSpace(x.ReceivingPosId)
                                                 || string.IsNullOrWhiteSpace(x.ReceivingAgentCmpId))))
                 {
