@@ -876,7 +876,10 @@ public class LandingFormDetailsTabViewModel : TabItemViewModel
         }
         else if(!sameAsLandingDetails)
         {
-            ReceivingCompanyLookup.SelectedItem = null;
+            if (ReceivingCompanyLookup != null)
+            {
+                ReceivingCompanyLookup.SelectedItem = null;
+            }
             _landingFormDetails.ReceivingAgentCmpId = null;
             _landingFormDetails.ReceivingAgentCompanyName = null;
         }
