@@ -364,6 +364,10 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetai
         {
             if (LandingDetails != null)
             {
+                LandedWithCompanyDetails = null;
+                ForwardingCompanyDetails = null;
+                SupplierCompanyDetails = null;
+                ReceivingCompanyDetails = null;
                 await Task.WhenAll(
                     GetLandedWithCompanyDetailsAsync(),
                     GetForwardingCompanyDetailsAsync(),
@@ -429,9 +433,8 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetai
         }
 
         /// <summary>
-        /// A company is fetched only when its id is set and nothing is loaded yet, so after the
-        /// first load a refresh keeps the earlier company even if the form now names a different
-        /// one.
+        /// A company is fetched only when its id is set and nothing is loaded yet; GetCompanyDetailsAsync
+        /// clears the loaded companies first, so a refresh follows the company the form now names.
         /// </summary>
         public async Task GetForwardingCompanyDetailsAsync()
         {
