@@ -211,10 +211,10 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
                     Attachments = CopyAttachments(item.Attachments, item.LfiId)
                 };
 
-                item.SetStartMarkDirty();
-                item.PropertyChanged += Item_PropertyChanged;
+                itm.SetStartMarkDirty();
+                itm.PropertyChanged += Item_PropertyChanged;
 
-                return item;
+                return itm;
             }
             return null;
         }
