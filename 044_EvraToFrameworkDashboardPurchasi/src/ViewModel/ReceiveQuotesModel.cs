@@ -295,10 +295,9 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 sql += "and (IHM_orderno = @orderno or @orderno='') ";
                 sql += "order by IHM_DateReceived desc";
                  
-                // The wrapping means @SupplierName is never '' here. An empty or null name becomes
-                // "%%", which matches every non-NULL name, so rows with a NULL IHM_CMP_Name are
-                // left out even when no supplier is entered.
-                QuotesReceived = await ReadDataBaseUsingParams(sql, date, webtype, filename,"%"+suppliername+"%", rsp_id, coy_id, orderno).ConfigureAwait(true);
+                // An empty or null name is passed as '', so the supplier filter is skipped and rows
+                // with a NULL IHM_CMP_Name are kept when no supplier is entered.
+                QuotesReceived = await ReadDataBaseUsingParams(sql, date, webtype, filename, string.IsNullOrEmpty(suppliername) ? "" : "%"+suppliername+"%", rsp_id, coy_id, orderno).ConfigureAwait(true);
             }
             catch (Exception exception) 
             {
