@@ -352,8 +352,8 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 if (IncludeDate) sql += "and convert(date,EHM_DateSent) = convert(date,@Date) ";
                 sql += "and (EHM_Filename =  @FileName or @FileName='') ";
                 // Supplier name is a contains match; the caller wraps the text in %, e.g. "Acme"
-                // becomes "%Acme%". An empty name becomes "%%", which matches every name that is
-                // not null, rather than hitting the '' shortcut.
+                // becomes "%Acme%". An empty name is sent as '' so the shortcut matches every row,
+                // including rows whose name is null.
                 sql += "and (EHM_CMP_Name like @SupplierName or @SupplierName='') ";
                 sql += "and (EHM_rsp_id = @rsp_id or  @rsp_id='') ";
                 sql += "and (EHM_coy_id = @coy_id or @coy_id='') ";
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 sql += "order by EHM_DateSent desc";
 
                 // Any exception is swallowed here, leaving the previous results in the grid.
-                SentRFQs = await ReadDataBaseUsingParams(sql, date, webtype, filename, "%" + suppliername + "%", rsp_id, coy_id, orderno);
+                SentRFQs = await ReadDataBaseUsingParams(sql, date, webtype, filename, string.IsNullOrEmpty(suppliername) ? "" : "%" + suppliername + "%", rsp_id, coy_id, orderno);
             }
             catch (System.Exception)
             {
