@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.Common.Controls.Map
 
             double lat1 = loc.Y * Math.PI / 180.0;
             double lon1 = loc.X * Math.PI / 180.0;
+            bearing = bearing * Math.PI / 180.0;
             double lat2 = Math.Asin((Math.Sin(lat1) * Math.Cos(d)) + (Math.Cos(lat1) * Math.Sin(d) * Math.Cos(bearing)));
             double lon2 = lon1 + Math.Atan2(Math.Sin(bearing) * Math.Sin(d) * Math.Cos(lat1), Math.Cos(d) - (Math.Sin(lat1) * Math.Sin(lat2)));
 
