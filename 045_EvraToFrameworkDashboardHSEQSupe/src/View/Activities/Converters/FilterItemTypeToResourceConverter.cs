@@ -80,6 +80,11 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.View.Activities.Converte
                 }
             }
 
+            if (returnValue == null)
+            {
+                return null;
+            }
+
             // A WPF element can have only one visual parent, so each bound item gets its own copy.
             // Reusing the template Path across rows would fail when a second row shows it.
             Path paint = new Path
