@@ -646,13 +646,14 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities
                                                   parameter.ViewKey == "ActivitiesView" || parameter.ViewKey == "DefaultView"
                                                   || parameter.IsAutoRefresh == true)
                 {
+                    string previousId = _selectedId;
                     // Not awaited, so the counts update with no waiting on the navigation below.
                     UpdateCounts(_navParameter);
 
                     // Navigation is skipped when the tile is already set up for the same vessel,
                     // tab index and filter index, so repeated refreshes keep the view the user
                     // currently has open.
-                    if (!(_isInitialised && _selectedId == parameter.SelectedFilterId && _currentTab == parameter.TabIndex && _currentFilter == parameter.FilterIndex))
+                    if (!(_isInitialised && previousId == parameter.SelectedFilterId && _currentTab == parameter.TabIndex && _currentFilter == parameter.FilterIndex))
                     {
                         _isInitialised = true;
                         _selectedId = parameter.SelectedFilterId;
