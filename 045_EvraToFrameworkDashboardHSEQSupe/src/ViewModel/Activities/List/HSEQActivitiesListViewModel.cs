@@ -50,6 +50,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Lis
         private int _typeId;
         private object _selectedActivity;
         private RelayCommand _selectActivityCommand;
+        private int _filterRequestId;
 
         #endregion fields
 
@@ -469,26 +470,30 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Lis
         private async Task FilterData()
         {
             var filter = (SelectedFilterItem != null) ? SelectedFilterItem : FilterItems.First();
+            var requestId = ++_filterRequestId;
+            IEnumerable<object> activities = null;
             SelectedActivities = null;
             AddIsBusy();
             switch (_currentContentType)
             {
                 case ActivityCategoryType.OverdueInspections:
-                    if (filter.RefreshOverdueInspections != null) SelectedActivities = await filter.RefreshOverdueInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
+                    if (filter.RefreshOverdueInspections != null) activities = await filter.RefreshOverdueInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
                     break;
                 case ActivityCategoryType.OpenFindings:
-                    if (filter.RefreshOpenFindings != null) SelectedActivities = await filter.RefreshOpenFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
+                    if (filter.RefreshOpenFindings != null) activities = await filter.RefreshOpenFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
                     break;
                 case ActivityCategoryType.OverdueFindings:
-                    if (filter.RefreshOverdueFindings != null) SelectedActivities = await filter.RefreshOverdueFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
+                    if (filter.RefreshOverdueFindings != null) activities = await filter.RefreshOverdueFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
                     break;
                 case ActivityCategoryType.NeverDone:
-                    if (filter.RefreshNeverDone != null) SelectedActivities = await filter.RefreshNeverDone(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
+                    if (filter.RefreshNeverDone != null) activities = await filter.RefreshNeverDone(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
                     break;
                 case ActivityCategoryType.DueInspections:
-                    if (filter.RefreshDueInspection != null) SelectedActivities = await filter.RefreshDueInspection(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
+                    if (filter.RefreshDueInspection != null) activities = await filter.RefreshDueInspection(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
                     break;
             }
+            if (requestId == _filterRequestId)
+                SelectedActivities = activities;
             RemoveIsBusy();
         }
 
