@@ -370,7 +370,7 @@ Approved = JsaJobDetails.Count(x => x.Status == "Approved"),
 summaries.Add(new JSAOverviewDetails()
 {
 Label = "Reopened",
-Reopened = JsaJobDetails.Count(x => x.Status == "ReOpened"),
+Reopened = JsaJobDetails.Count(x => string.Equals(x.Status, "Reopened", StringComparison.OrdinalIgnoreCase)),
 });
 
 }
