@@ -124,8 +124,10 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.OfficeSafetyAn
                     {
                         if (IsAllChecked)
                         {
+                            _refreshing = true;
                             IsPendingChecked = false;
                             IsHighChecked = false;
+                            _refreshing = false;
                         }
 
                         GetJsa(IsHighChecked, IsPendingChecked, IsAllChecked);
