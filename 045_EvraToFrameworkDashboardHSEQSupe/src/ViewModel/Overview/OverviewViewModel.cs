@@ -1338,10 +1338,9 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
             if (_vesselTypeList != null && !string.IsNullOrWhiteSpace(vesselId)
                 && _vesselTypeList.Any(x => x.VesselId.Equals(vesselId)))
             {
-                // This checks that some entry has this CoyId, not that one entry matches both the
-                // vessel and the CoyId. If no single entry matches both, FirstOrDefault returns
-                // null and reading MgmtType throws.
-                if (!string.IsNullOrWhiteSpace(parentCoyId) && _vesselTypeList.Any(x => parentCoyId.Equals(x.CoyId)))
+                // This checks that one entry matches both the vessel and the CoyId before reading
+                // MgmtType.
+                if (!string.IsNullOrWhiteSpace(parentCoyId) && _vesselTypeList.Any(x => x.VesselId.Equals(vesselId) && parentCoyId.Equals(x.CoyId)))
                 {
                     managementType = _vesselTypeList.FirstOrDefault(x => x.VesselId.Equals(vesselId) && parentCoyId.Equals(x.CoyId)).MgmtType;
                 }
@@ -1472,7 +1471,11 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
                     Item = item,
                     ShowVessels = false
                 }, token);
-                additionalNodesWithVessel.Add(node);
+                // A failed request answers null; it is skipped so the other nodes still load.
+                if (node != null)
+                {
+                    additionalNodesWithVessel.Add(node);
+                }
             }
 
             if (additionalNodesWithVessel != null && additionalNodesWithVessel.Any())
