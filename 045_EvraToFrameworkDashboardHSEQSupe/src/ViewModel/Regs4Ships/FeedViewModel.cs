@@ -69,14 +69,14 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Regs4Ships
         }
 
         /// <summary>
-        /// Accepts only absolute URIs with the http scheme; https and relative links are rejected,
+        /// Accepts only absolute URIs with the http or https scheme; other schemes and relative links are rejected,
         /// and null or empty input returns false.
         /// </summary>
         private bool CheckURLValid(string source)
         {
             Uri uriResult;
             bool result = Uri.TryCreate(source, UriKind.Absolute, out uriResult)
-                && uriResult.Scheme == Uri.UriSchemeHttp;
+                && (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
             return result;
         }
 
@@ -106,10 +106,10 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Regs4Ships
                     Regs4ShipsFeed = result;
                 }
 
-                // The field is set directly, so no change notification is raised for IsInitialLoad
+                // Set through the property so a change notification is raised for IsInitialLoad
                 // here.
                 if (_isInitialLoad)
-                    _isInitialLoad = false;
+                    IsInitialLoad = false;
                
             }
             catch (Exception)
