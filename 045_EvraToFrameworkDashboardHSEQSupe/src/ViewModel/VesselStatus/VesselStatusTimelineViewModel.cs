@@ -187,15 +187,15 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
                 SelectedCourses.Clear();
 
                 // A course named "All" selects every course in Courses, including itself if it is
-                // in the list. Reading Name throws if the value is null.
-                if (_selectedCourse.Name == "All")
+                // in the list. A null value leaves the selection empty.
+                if (_selectedCourse != null && _selectedCourse.Name == "All")
                 {
                     foreach (Course item in Courses)
                     {
                         SelectedCourses.Add(item);
                     }
                 }
-                else
+                else if (_selectedCourse != null)
                 {
                     SelectedCourses.Add(_selectedCourse);
                 }
