@@ -1005,7 +1005,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
 
                     // Forecast alerts are matched to the voyage by IMO number. The first rolled-up
                     // journey found for that IMO is used.
-                    var alertsForVessel = this._rolledUpForecastAlerts.FirstOrDefault(x => x.Imo == voyageReporting.VesselImoNumber);
+                    var alertsForVessel = this._rolledUpForecastAlerts?.FirstOrDefault(x => x.Imo == voyageReporting.VesselImoNumber);
                     if (alertsForVessel != null)
                     {
                         this.SpaceOutAlerts(voyageReporting, alertsForVessel.RouteForecastAlerts);
@@ -1034,8 +1034,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
                     (!this.IsWeatherAlertChecked ? "&windForceFilter=13" : string.Empty) +
                     (this.IsSpeedAlertChecked ? "&isSpeedAlert=true" : string.Empty) +
                     (this.IsConsumptionAlertChecked ? "&isConsumptionAlert=true" : string.Empty) +
-                    (!this.IsOffHireAlertChecked ? "&isOffHireAlert=true" : string.Empty) +
-                    (!this.IsReplicationAlertChecked ? "&isReplicationAlert=true" : string.Empty);
+                    (this.IsOffHireAlertChecked ? "&isOffHireAlert=true" : string.Empty) +
+                    (this.IsReplicationAlertChecked ? "&isReplicationAlert=true" : string.Empty);
             }
         }
 
