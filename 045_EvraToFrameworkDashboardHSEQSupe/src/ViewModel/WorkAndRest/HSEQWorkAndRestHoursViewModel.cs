@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.WorkAndRest
                     Messenger.Default.Send<OverviewWorkAndRestViewModel>(new OverviewWorkAndRestViewModel("TargetsContentKey", "HSEQWorkAndRestDetailsView", 0)
                     {
                         SelectedDateTime = data == null || data.DateMonth == null ? (DateTime?)null : data.DateMonth.Value.DateTime,
-                        SelectedMonth = data.MonthLabel
+                        SelectedMonth = data?.MonthLabel
                     });
                 }
             }
