@@ -119,7 +119,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.AddEditCa
         {
             if (Validate())
             {
-                string result = "";
+                string result = null;
                 ReleaseCurrentCancelationToken();
                 CancellationToken token = GetCurrentCancellationToken();
 
@@ -147,8 +147,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.AddEditCa
                     catch (OperationCanceledException)
                     { }
 
-                    // result starts as an empty string, so after a cancelled call this is still
-                    // true and an empty CatId is sent.
+                    // result starts as null, so after a cancelled call nothing is saved or sent.
                     if (result != null)
                     {
                         request.CatId = result;
