@@ -108,9 +108,12 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer
 
                     // The chain always holds two entries, top-level parent then direct parent,
                     // even when either name is null.
-                    this.CategoryHierarchyList.Clear();
-                    this.CategoryHierarchyList.Add(data.Level1ParentCategoryName);
-                    this.CategoryHierarchyList.Add(data.ParentCategoryName);
+                    if (data != null)
+                    {
+                        this.CategoryHierarchyList.Clear();
+                        this.CategoryHierarchyList.Add(data.Level1ParentCategoryName);
+                        this.CategoryHierarchyList.Add(data.ParentCategoryName);
+                    }
                     
 
                 }
@@ -119,8 +122,10 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer
             {
                 //Cancelation is expected, do nothing
             }
-            // Outside a finally, so busy is not cleared if a non-cancellation exception escapes.
-            this.RemoveIsBusy();
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         #endregion
