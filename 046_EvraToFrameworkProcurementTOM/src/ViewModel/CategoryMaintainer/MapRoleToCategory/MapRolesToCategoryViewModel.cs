@@ -267,43 +267,48 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.MapRoleTo
                 _refreshRoleList = (Action<PtomcategoryDetailMain>)input["Action"];
 
                 AddIsBusy(); 
-                // The previous token is released first so an earlier load still running is
-                // cancelled and this one gets a fresh token.
-                ReleaseCurrentCancelationToken();
-                CancellationToken cancellationToken = GetCurrentCancellationToken();
-
                 try
                 {
-                    CategoryDetail data = await VMService.DataService.PurchasingDataserviceAPI.GetCategoryDetailById(catId, cancellationToken);
-                    Category = new CategoryDetailViewModel(data, NavigationContext);
+                    // The previous token is released first so an earlier load still running is
+                    // cancelled and this one gets a fresh token.
+                    ReleaseCurrentCancelationToken();
+                    CancellationToken cancellationToken = GetCurrentCancellationToken();
+
+                    try
+                    {
+                        CategoryDetail data = await VMService.DataService.PurchasingDataserviceAPI.GetCategoryDetailById(catId, cancellationToken);
+                        Category = new CategoryDetailViewModel(data, NavigationContext);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        return;
+                    }
+
+                    // If the detail load was cancelled, the method has already returned, so Category
+                    // is set here.
+                    AvailableRoles.SetParameter(Category.CategoryId);
+                    MappedRoles.SetParameter(Category.CategoryId);
+
+                    // Available roles load before mapped roles, one after the other, not in parallel.
+                    await AvailableRoles.GetAvailableRolesAsync();
+                    await MappedRoles.GetMappedRolesAsync();
+
+                    if (AvailableRoles != null && MappedRoles != null)
+                    {
+                        //Command use to update above listing
+                        AvailableRoles.TransferItemsAction += MappedRoles.UnMapselectedItems;
+                        MappedRoles.TransferItemsAction += AvailableRoles.UnMapselectedItems;
+                        MappedRoles.OnSelectedItemsChanged += RaiseCommandChanges;
+                        MappedRoles.CollectionChanged += MappedRoles_CollectionChanged;
+                        AvailableRoles.CollectionChanged += AvailableRoles_CollectionChanged;
+                        AvailableRoles.OnSelectedItemsChanged += RaiseCommandChanges;
+                    }
                 }
-                catch (OperationCanceledException)
+                finally
                 {
+                    // In a finally block, so an exception after AddIsBusy still lowers the busy count.
+                    RemoveIsBusy();
                 }
-
-                // If the detail load was cancelled, Category may still be null here and this line
-                // throws.
-                AvailableRoles.SetParameter(Category.CategoryId);
-                MappedRoles.SetParameter(Category.CategoryId);
-
-                // Available roles load before mapped roles, one after the other, not in parallel.
-                await AvailableRoles.GetAvailableRolesAsync();
-                await MappedRoles.GetMappedRolesAsync();
-
-                if (AvailableRoles != null && MappedRoles != null)
-                {
-                    //Command use to update above listing
-                    AvailableRoles.TransferItemsAction += MappedRoles.UnMapselectedItems;
-                    MappedRoles.TransferItemsAction += AvailableRoles.UnMapselectedItems;
-                    MappedRoles.OnSelectedItemsChanged += RaiseCommandChanges;
-                    MappedRoles.CollectionChanged += MappedRoles_CollectionChanged;
-                    AvailableRoles.CollectionChanged += AvailableRoles_CollectionChanged;
-                    AvailableRoles.OnSelectedItemsChanged += RaiseCommandChanges;
-                }
-
-                // Not in a finally block, so an exception after AddIsBusy leaves the busy count
-                // raised.
-                RemoveIsBusy();
             }
         }
 
