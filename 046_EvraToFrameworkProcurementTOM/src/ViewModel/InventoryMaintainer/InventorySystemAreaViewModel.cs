@@ -48,12 +48,12 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer
                ?? (_cancelCommand = new RelayCommand(Cancel));
 
         /// <summary>
-        /// SaveSystemArea is not awaited, so ClearIsDirty, Reset and Refresh run as soon as it
-        /// reaches its first await, while the save request is still in flight.
+        /// SaveSystemArea is awaited, so ClearIsDirty, Reset and Refresh run only after the save
+        /// request has completed.
         /// </summary>
-        private void Save()
+        private async void Save()
         {
-            SaveSystemArea();
+            await SaveSystemArea();
             ClearIsDirty();
             Reset();
             Refresh();
