@@ -180,8 +180,8 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer.MapCateg
                     result = await VMService.DataService.PurchasingDataserviceAPI.SavePTOMPartTypeAndCategory
                        (parts, CreateCurrentCancelationToken());
                 }
-                catch (OperationCanceledException) { }
-                // A cancelled save leaves result false, so nothing is shown, the dirty state stays
+                catch (OperationCanceledException) { return; }
+                // A cancelled save returns here, so nothing is shown, the dirty state stays
                 // and the screen stays open for another try.
                 if (result)
                 {
@@ -195,11 +195,15 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer.MapCateg
                         _refreshParts();
                     }
                 }
+                else
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, "Part(s) update failed.");
+                }
             }
             else
             {
-                // This failure alert appears only when no parts were loaded to build requests
-                // from; a save call that returns false shows no message here.
+                // This failure alert appears when no parts were loaded to build requests
+                // from; a save call that returns false is reported above.
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Part(s) update failed.");
             }
         }
