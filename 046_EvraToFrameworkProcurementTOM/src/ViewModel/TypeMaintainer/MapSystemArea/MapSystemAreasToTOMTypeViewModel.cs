@@ -184,14 +184,18 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.TypeMaintainer.MapSystemArea
                 if (result)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Success, "System area(s) mapped successfully.");
+                    // Closes and notifies listeners only when the save succeeded.
+                    var typeId = Type.TypeId;
+                    this.CloseAfterSave();
+                    // Listeners receive a new PTOMTypeDetail holding just the TypeId, followed by a
+                    // null mapping message.
+                    GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new PTOMTypeDetail() { TypeId = typeId });
+                    GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<PTOMPPMVesselComponentMappingDetail>(null);
                 }
-                // Closes and notifies listeners even when the save failed or was cancelled; only
-                // the success alert depends on the result.
-                this.CloseAfterSave();
-                // Listeners receive a new PTOMTypeDetail holding just the TypeId, followed by a
-                // null mapping message.
-                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new PTOMTypeDetail() { TypeId = Type.TypeId });
-                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<PTOMPPMVesselComponentMappingDetail>(null);
+                else
+                {
+                    this.VMService.DialogService.AlertOnUI(MessageType.Error, "System area(s) could not be mapped.");
+                }
             }
             else
             {
