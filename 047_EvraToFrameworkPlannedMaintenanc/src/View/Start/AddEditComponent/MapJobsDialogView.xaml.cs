@@ -56,9 +56,14 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent
                 incrementalElement = VisualTreeHelper.GetParent(incrementalElement as DependencyObject) as UIElement;
             }
 
-            // A right click on empty tree space finds no item, so the value here is null and the
-            // next two lines throw.
+            // A right click on empty tree space finds no item, so the value here is null and
+            // there is nothing to select.
             treeViewItem = incrementalElement as RadTreeViewItem;
+            if (treeViewItem == null)
+            {
+                return;
+            }
+
             // Selecting and focusing the clicked node before any context menu opens makes menu
             // commands act on that node, not on the earlier selection.
             treeViewItem.IsSelected = true;
