@@ -37,7 +37,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob
                 RichTextBoxDescription.UILayersBuilder = new Telerik.Windows.Documents.UI.Layers.UILayersBuilder();
                 
 
-                RichTextBoxDescription.Paste();//Rad Error Fix
                 DocumentSpellChecker instance = this.RichTextBoxDescription.SpellChecker as DocumentSpellChecker;
                 // Default dictionaries are disabled so only the cultures added below are checked.
                 instance.AutomaticallyLoadDefaultDictionaries = false;
