@@ -39,7 +39,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.PendingRequests.JobRequ
                 // The UILayersBuilder is assigned before the spell checker is set up, so both
                 // editors get the default layer set.
                 RichTextBoxDescription.UILayersBuilder = new UILayersBuilder();
-                RichTextBoxDescription.Paste();
                 DocumentSpellChecker spellchecker = RichTextBoxDescription.SpellChecker as DocumentSpellChecker;
                 spellchecker.AutomaticallyLoadDefaultDictionaries = false;
                 // The same US English dictionary is registered under three cultures, so text
