@@ -57,6 +57,10 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.RescheduleWorkOrder.Lin
             }
 
             item = element as RadTreeViewItem;
+            if (item == null)
+            {
+                return;
+            }
 
             // A right-click does not select a tree item by itself, so it is selected here to make
             // later actions apply to the clicked node.
