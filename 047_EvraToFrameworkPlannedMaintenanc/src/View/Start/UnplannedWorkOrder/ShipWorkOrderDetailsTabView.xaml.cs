@@ -24,7 +24,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.UnplannedWorkOrder
             if (this.RichTextBoxJobDescription != null)
             {
                 this.RichTextBoxJobDescription.UILayersBuilder = new UILayersBuilder();
-                this.RichTextBoxJobDescription.Paste();
                 DocumentSpellChecker spell = this.RichTextBoxJobDescription.SpellChecker as DocumentSpellChecker;
                 // Without this the default dictionaries would load alongside the ones added below.
                 spell.AutomaticallyLoadDefaultDictionaries = false;
