@@ -23,8 +23,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning
             if (this.RichTextBoxCrewMeetingGuidelines == null)
                 return;
             this.RichTextBoxCrewMeetingGuidelines.UILayersBuilder = (IUILayersBuilder)new UILayersBuilder();
-            // Runs once, before the spell checker is set up.
-            this.RichTextBoxCrewMeetingGuidelines.Paste();
             // Assumes the checker is a DocumentSpellChecker; another type would fail on the next
             // line.
             DocumentSpellChecker spellChecker = this.RichTextBoxCrewMeetingGuidelines.SpellChecker as DocumentSpellChecker;
