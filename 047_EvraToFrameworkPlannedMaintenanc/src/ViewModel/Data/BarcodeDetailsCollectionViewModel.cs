@@ -57,7 +57,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 // A barcode counts as a duplicate only against other items (by ID) that are not
                 // deleted; the comparison is exact and case-sensitive, on text that UpdateItem has
                 // already trimmed.
-                item.IsDuplicate = Items.Any(barcode => barcode.ID != item.ID && !barcode.IsDeleted && barcode.BarcodeText.Equals(item.BarcodeText));
+                item.IsDuplicate = Items.Any(barcode => barcode.ID != item.ID && !barcode.IsDeleted && barcode.BarcodeText != null && barcode.BarcodeText.Equals(item.BarcodeText));
                 return item.Validate();
             }
             // A null item, or an empty collection, always fails validation.
