@@ -332,7 +332,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     {
                         return string.Format(MarineMessages.Required_Conditional_Component_ReadingLess, MostRecentReadingDetail.MeterReading);
                     }
-                    else if(IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) && PreviousReadingDetail != null && PreviousReadingDetail.MeterReading != null && this.MeterReading != null && ReadingDate != null && (this.MeterReading - PreviousReadingDetail.MeterReading) > (25*((ReadingDate - PreviousReadingDetail.ReadingDate).Value.Days)))
+                    else if(IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours) && PreviousReadingDetail != null && PreviousReadingDetail.MeterReading != null && this.MeterReading != null && ReadingDate != null && PreviousReadingDetail.ReadingDate != null && (this.MeterReading - PreviousReadingDetail.MeterReading) > (25*((ReadingDate - PreviousReadingDetail.ReadingDate).Value.Days)))
                     {
                         return MarineMessages.Required_Invalid_Component_Reading;
                     }
