@@ -135,6 +135,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             try
             {
                 OnboardCrewSearchRequest request = new OnboardCrewSearchRequest() { VesselId = _vesselId, IsTempCrewRequired = true, DepartmentUsedInMarine = true, IsCrewLookup = true };
+                _onboardCrewSearchResponses = null;
 
                 // Null means the page count is not yet known; only the first successful response
                 // sets it.
