@@ -3395,7 +3395,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             if (canReset.HasValue && canReset.Value)
             {
                 ResetDate = DateTime.Now;
-                RunningHours = 31444;
+                RunningHours = 0;
             }
         }
 
@@ -3424,7 +3424,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             if (canReset.HasValue && canReset.Value)
             {
                 RevolutionResetDate = DateTime.Now;
-                Revolutions = 31444;
+                Revolutions = 0;
             }
         }
 
@@ -3453,7 +3453,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             if (canReset.HasValue && canReset.Value)
             {
                 EventResetDate = DateTime.Now;
-                Events = 31444;
+                Events = 0;
             }
         }
 
