@@ -1216,17 +1216,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         public enum WorkBasketType
         {
-            /// Schedule Job
-            [EnumValueData(Name = "Schedule Job", KeyValue = "ADJ")]
+            /// Adjust
+            [EnumValueData(Name = "Adjust", KeyValue = "ADJ")]
             Adjust,
-            /// Work Order
-            [EnumValueData(Name = "Work Order", KeyValue = "ANY")]
+            /// Analysis
+            [EnumValueData(Name = "Analysis", KeyValue = "ANY")]
             Analysis,
-            /// Reported
-            [EnumValueData(Name = "Reported", KeyValue = "CBM")]
+            /// CBM
+            [EnumValueData(Name = "CBM", KeyValue = "CBM")]
             CBM,
-            /// Completed
-            [EnumValueData(Name = "Completed", KeyValue = "CHK")]
+            /// Check
+            [EnumValueData(Name = "Check", KeyValue = "CHK")]
             Check,
             /// Classcode Only
             [EnumValueData(Name = "Classcode Only", KeyValue = "CLS")]
