@@ -164,41 +164,45 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             if (CanViewFile())
             {
                 // The IsInDesignMode busy counter and the progress indicator are both released at
-                // the end of this block, but only when the service call returns normally or is
-                // cancelled.
+                // the end of this block, whether the view succeeds, is cancelled or fails.
                 AddIsBusy();
-
-                CreateProgess();
-
-                // Releases any token from an earlier view before creating a new one, so only the
-                // latest request is tied to this item's token.
-                ReleaseCurrentCancelationToken();
-                var cancelToken = CreateCurrentCancelationToken();
-
-                string documentPath = null;
-
                 try
                 {
-                    documentPath = await VMService.DataService.DocumentService.GetTechnicalDocument(Entity.DocumentIdentifier, Progress, cancelToken);
-                }
-                catch (OperationCanceledException)
-                {
-                }
+                    CreateProgess();
 
-                if (!string.IsNullOrWhiteSpace(documentPath))
-                {
-                    if (File.Exists(documentPath))
+                    // Releases any token from an earlier view before creating a new one, so only the
+                    // latest request is tied to this item's token.
+                    ReleaseCurrentCancelationToken();
+                    var cancelToken = CreateCurrentCancelationToken();
+
+                    string documentPath = null;
+
+                    try
                     {
-                        // Opens the file with the shell's default handler for its extension.
-                        Process.Start(documentPath);
+                        documentPath = await VMService.DataService.DocumentService.GetTechnicalDocument(Entity.DocumentIdentifier, Progress, cancelToken);
                     }
-                    else
-                        VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot view document. File does not exist.");
+                    catch (OperationCanceledException)
+                    {
+                    }
+
+                    if (!string.IsNullOrWhiteSpace(documentPath))
+                    {
+                        if (File.Exists(documentPath))
+                        {
+                            // Opens the file with the shell's default handler for its extension.
+                            Process.Start(documentPath);
+                        }
+                        else
+                            VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot view document. File does not exist.");
+                    }
+
                 }
+                finally
+                {
+                    CleanupProgess();
 
-                CleanupProgess();
-
-                RemoveIsBusy();
+                    RemoveIsBusy();
+                }
 
             }
         }
