@@ -76,16 +76,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         /// <summary>
-        /// RemoveIsBusy is only reached if ViewFile completes without throwing. Otherwise the busy
-        /// count stays raised.
+        /// RemoveIsBusy is reached whether or not ViewFile throws, so the busy count is always
+        /// lowered again.
         /// </summary>
         private async Task DownloadFile()
         {
             AddIsBusy();
 
-            await SelectedItem.ViewFile();
-
-            RemoveIsBusy();
+            try
+            {
+                await SelectedItem.ViewFile();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         #endregion View File
