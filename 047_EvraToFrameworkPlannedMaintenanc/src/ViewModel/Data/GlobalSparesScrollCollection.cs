@@ -329,12 +329,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             var token = CreateCurrentCancelationToken();
 
-            // Both lookups use the same token and run at the same time. The steps below wait for
-            // both, so the client owner is already known when the part search types are built.
+            // The lookups all use the same token and run at the same time. The steps below wait for
+            // all of them, so the client owner is already known when the part search types are built.
             await Task.WhenAll(new[]
             {
                 GetPartTypes(token),
                 GetVesselClientOwner(token),
+                GetVesselTechnicalOffice(token),
             });
 
 
