@@ -267,7 +267,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 JobDescriptionRequest searchRequest = new JobDescriptionRequest()
                 {
                     VesselId = _vesselId,
-                    IsFullTextSearch = true,
+                    IsFullTextSearch = IsSearchAllText,
                     JobName = JobName,
                     JobDescriptionKeyword = this.JobDescription,
                     RequiredJobInterval = IsMapJob
