@@ -356,7 +356,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         _searchRequest = new SearchJobMapComponentRequest
                         {
                             VesselId = _vesselId,
-                            IsFullTextSearch = true,
+                            IsFullTextSearch = IsSearchAllText,
                             ComponentName = ComponentName,
                             ComponentId = _componentId,
                             SyatemAreaId = _categoryId,
