@@ -185,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             SearchJobRequest searchRequest = GetSearchJobRequest();
 
-            if (request != null)
+            if (request != null && searchRequest != null)
             {
                 searchRequest.PageNumber = request.PageNumber;
                 // Page size is fixed at 1000 whatever the request asks for.
