@@ -78,6 +78,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             base.UpdateItem(item);
             RaiseCommandChanges();
+            RaiseCommandChanged?.Invoke();
         }
 
         /// <summary>
