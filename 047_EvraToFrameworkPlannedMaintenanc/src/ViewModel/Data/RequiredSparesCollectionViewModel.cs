@@ -221,9 +221,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 {
                     foreach (var id in deletedSpareIds)
                     {
-                        // Spares with an MlaId are matched first, and only when none is left does
-                        // a spare without MlaId of the same part get marked.
-                        var spare = Items.FirstOrDefault(staff => staff.MlaId != null && staff.PartId == id && !staff.IsDeleted);
+                        // Selected spares with an MlaId are matched first, and only when none is left
+                        // does a selected spare without MlaId of the same part get marked.
+                        var spare = Items.FirstOrDefault(staff => staff.MlaId != null && staff.PartId == id && !staff.IsDeleted && staff.IsSelected);
                         if (spare != null)
                         {
                             // Spares are marked rather than removed so they stay in the
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         }
                         else
                         {
-                            var newSpare = Items.FirstOrDefault(newRank => newRank.MlaId == null && newRank.PartId == id && !newRank.IsDeleted);
+                            var newSpare = Items.FirstOrDefault(newRank => newRank.MlaId == null && newRank.PartId == id && !newRank.IsDeleted && newRank.IsSelected);
                             if(newSpare != null)
                             {
                                 newSpare.IsDeleted = true;
