@@ -942,10 +942,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 valid = ValidateIntervalTypes() && valid;
             }
 
-            // An ordinary task here means a null cbm id, unlike OnInitialised, which also treats
-            // an empty id as ordinary. Ordinary tasks must not have a zero spare quantity or zero
+            // An ordinary task here means an empty or whitespace cbm id, as in OnInitialised.
+            // Ordinary tasks must not have a zero spare quantity or zero
             // man-hours.
-            if (_cbmTaskId == null)
+            if (string.IsNullOrWhiteSpace(_cbmTaskId))
             {
                 valid = !IsAnySpareQuantityZero() && valid;
                 valid = !IsAnyManHourZero() && valid;
