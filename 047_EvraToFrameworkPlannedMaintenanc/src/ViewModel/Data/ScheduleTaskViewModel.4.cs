@@ -509,9 +509,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         return "Calendar cannot be blank.";
                     }
 
-                    // A zero value passes this check even though the message says "greater than
-                    // zero". Only negative values are rejected before the maximum check.
-                    if (Calendar<0)
+                    // Zero and negative values are rejected before the maximum check.
+                    if (Calendar<=0)
                     {
                         return "Calendar value should be greater than zero.";
                     }
@@ -533,7 +532,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         return "Counters cannot be blank.";
                     }
 
-                    if (Counter<0)
+                    if (Counter<=0)
                     {
                         return "Counter value should be greater than zero.";
                     }
