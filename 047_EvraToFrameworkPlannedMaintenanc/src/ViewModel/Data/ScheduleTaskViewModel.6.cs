@@ -23,9 +23,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private void AddTaskIntervalToMultipleCounter(JobIntervalType counterType)
         {
-            // The duplicate check does not filter on IsDeleted, so an entry flagged as deleted
-            // still blocks a new one of the same kind.
-            if (IsMultipleCounter && !Entity.TaskIntervalValues.Any(interval => interval.PjiId == counterType.GetKeyValue()))
+            // The duplicate check ignores entries flagged as deleted, so only a live entry blocks
+            // a new one of the same kind.
+            if (IsMultipleCounter && !Entity.TaskIntervalValues.Any(interval => !interval.IsDeleted && interval.PjiId == counterType.GetKeyValue()))
             {
                 Entity.TaskIntervalValues.Add(new TaskIntervalValue
                 {
