@@ -88,13 +88,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
         /// <summary>
         /// Totals are recomputed on every collection change, with null quantities counted as 0.
-        /// When the collection becomes empty, the totals keep their last values, because the block
-        /// is skipped.
+        /// When the collection becomes empty, the totals return to 0.
         /// </summary>
         protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             base.OnCollectionChanged(e);
-            if (Items != null && Items.Any())
+            if (Items != null)
             {
                 // For example, the rows 2/null/5 and 4/2/1 give New 6, Reconditioned 2 and Used 6.
                 NewCount = Items.Sum(x => x.NewStockQuantity.GetValueOrDefault());
