@@ -43,8 +43,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 			get { return _quantity; }
 			set
 			{
-				// SubTotal and SubTotalKPI are raised only on quantity changes; changing UnitPrice
-				// or Discount alone does not raise them.
+				// SubTotalKPI is raised only on quantity changes; SubTotal is also raised when
+				// UnitPrice or Discount changes.
 				if (Set(() => Quantity, ref _quantity, value))
 				{
 					RaisePropertyChanged(() => SubTotal);
@@ -56,13 +56,25 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 		public decimal UnitPrice
 		{
 			get { return _unitPrice; }
-			set { Set(() => UnitPrice, ref _unitPrice, value); }
+			set
+			{
+				if (Set(() => UnitPrice, ref _unitPrice, value))
+				{
+					RaisePropertyChanged(() => SubTotal);
+				}
+			}
 		}
 
 		public decimal Discount
 		{
 			get { return _discount; }
-			set { Set(() => Discount, ref _discount, value); }
+			set
+			{
+				if (Set(() => Discount, ref _discount, value))
+				{
+					RaisePropertyChanged(() => SubTotal);
+				}
+			}
 		}
 
 		/// <summary>
