@@ -257,13 +257,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
       
         private bool CanMoveUp()
         {
-            return SelectedItem != null && SelectedItem.PreviousTask != null;
+            return SelectedItem != null && SelectedItem.IsDeleted == false && SelectedItem.PreviousTask != null;
         }
 
         private void MoveUp()
         {
             // Repeats the CanMoveUp check, because Execute can be called without CanExecute.
-            if (SelectedItem != null && SelectedItem.PreviousTask != null)
+            if (SelectedItem != null && SelectedItem.IsDeleted == false && SelectedItem.PreviousTask != null)
             {
                 // The numbers are swapped with the previous neighbour, so the active numbers stay
                 // 1..n.
@@ -290,12 +290,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         private bool CanMoveDown()
         {
-            return SelectedItem != null && SelectedItem.NextTask != null;
+            return SelectedItem != null && SelectedItem.IsDeleted == false && SelectedItem.NextTask != null;
         }
 
         private void MoveDown()
         {
-            if (SelectedItem != null && SelectedItem.NextTask != null)
+            if (SelectedItem != null && SelectedItem.IsDeleted == false && SelectedItem.NextTask != null)
             {
                 // Mirror of MoveUp: the number is swapped with the next active neighbour.
                 var tempSeqNo = SelectedItem.SeqNo;
