@@ -67,15 +67,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 		protected override bool CanAdd() => true;
 
 		/// <summary>
-		/// Every value sent to the create-memo screen is a fixed literal, so the new memo never
-		/// takes the loaded order's company or number.
+		/// The create-memo screen receives the loaded order's company and number.
 		/// </summary>
 		protected override void ExecuteAdd()
 		{
 			CreateMemoParameter memoData = new CreateMemoParameter
 			{
-				AccountingCompanyId = "3486",
-				OrderNumber = "00573",
+				AccountingCompanyId = this.OrderDetails?.AccountingCompanyId,
+				OrderNumber = this.OrderDetails?.OrderNumber,
 				OrderStage = PurchaseOrderStage.Approved
 			};
 			this.VMService.ModuleNavigationService.Common.NavigateCreateMemo(this.NavigationContext, memoData);
