@@ -117,8 +117,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             _isReportWorkDone = isReportWorkDone;
             // Runs once, before any item is added, so at construction Items holds no live rows and
-            // CanAddMeasurementPoints starts true as long as the base has created Items. Nothing
-            // else in this class recomputes it against the limit of five.
+            // CanAddMeasurementPoints starts true as long as the base has created Items. It is
+            // recomputed against the limit of five whenever the count is refreshed.
             CheckMaximumRows();
         }
 
@@ -161,9 +161,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 }
             }
 
-            // Add is re-enabled unconditionally even when no item was selected. The count is then
+            // Add is re-enabled only while fewer than five live rows remain. The count is then
             // refreshed so that deleted rows are excluded.
-            CanAddMeasurementPoints = true;
+            CheckMaximumRows();
             SetMeasurementPointCount();
         }
 
@@ -338,6 +338,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             // With a null Items the count is 0 instead of throwing.
             MeasurementPointsCount = Items != null ? Items.Count(x => !x.IsDeleted) : 0;
+            if (Items != null)
+            {
+                CheckMaximumRows();
+            }
         }
 
         /// <summary>
