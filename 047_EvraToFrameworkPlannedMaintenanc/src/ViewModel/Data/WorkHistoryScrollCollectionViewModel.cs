@@ -259,7 +259,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // nothing opens. SelectedItem is read again after the await, so it uses whatever row
             // is selected when the check finishes.
             bool result = await ValidateEditClosedWorkOrder();
-            if (result)
+            if (result && SelectedItem != null)
             {
                 string workOrderId = SelectedItem.WorkOrderId;
                 string componentId = SelectedItem.ComponentId;
