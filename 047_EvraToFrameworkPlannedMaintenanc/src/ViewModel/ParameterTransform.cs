@@ -50,8 +50,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel
                         if (result != null)
                         {
                             // The replacement is built without WorkOrderRequest or SpareDetail, so
-                            // the key checks below can reach them while they are unset.
+                            // fresh ones are set only where a key below writes to them.
                             navigationParameter = this.TransformToWONavigationParameter(result);
+                            if (param.ContainsKey("Criticality"))
+                            {
+                                navigationParameter.WorkOrderRequest = new WorkBasketDetailRequest();
+                            }
+                            if (param.ContainsKey("VesselId") || param.ContainsKey("Critical") || param.ContainsKey("ROBLessThanMin"))
+                            {
+                                navigationParameter.SpareDetail = new SearchSparePartRequest();
+                            }
                         }
                     }
                     // Keys are matched case-sensitively, so "vesselId" or "VESSELID" is ignored.
