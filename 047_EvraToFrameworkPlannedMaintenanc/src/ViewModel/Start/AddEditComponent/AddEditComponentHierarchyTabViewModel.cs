@@ -102,9 +102,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         }
 
         /// <summary>
-        /// The attribute check and the top-node load run together without being awaited. Loading
-        /// the top node sets the selection, which reads _useTreeWithComponentHierarchy, so the tree
-        /// may be built with the old flag value if the attribute reply arrives later.
+        /// The attribute check runs before the top-node load, and neither is awaited by the caller.
+        /// Loading the top node sets the selection, which reads _useTreeWithComponentHierarchy, so
+        /// the flag is loaded first.
         /// </summary>
         public override void Refresh(ComponentMainViewModel parameter)
         {
@@ -112,7 +112,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             // parameter keeps the ids from the previous refresh.
             ExtractParameter(parameter);
             InitialiseComponentList();
-            var tasks = Task.WhenAll(CheckNewSysteamAreaComponentTreeApplicable(), GetComponentHierarchyTopNode());
+            var tasks = LoadAttributeThenTopNode();
+        }
+
+        private async Task LoadAttributeThenTopNode()
+        {
+            await CheckNewSysteamAreaComponentTreeApplicable();
+            await GetComponentHierarchyTopNode();
         }
 
         /// <summary>
@@ -170,10 +176,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             if (topComponent == null)
                 return;
 
-            // The backing field is set directly, so no property-changed notification is raised for
+            // The property is set so a property-changed notification is raised for
             // CategoryComponent when it is first created here.
             if (_categoryComponent == null)
-                _categoryComponent = new SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel>(NavigationContext);
+                CategoryComponent = new SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel>(NavigationContext);
+
+            _categoryComponent.Clear();
 
             _categoryComponent.Add(
                 new ComponentCategoryTreeResponseViewModel(
@@ -186,8 +194,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                         Name = topComponent.Name
                     }, NavigationContext));
 
-            // Always selects the first node, which is the first one added; on a repeated refresh
-            // the earlier node stays first and the new one is not selected.
+            // Always selects the first node, which is the only one added; on a repeated refresh
+            // the earlier node is replaced and the new one is selected.
             SelectedCategoryComponent = _categoryComponent.FirstOrDefault();
         }
         private void OnSelectedCategoryComponentChanged()
