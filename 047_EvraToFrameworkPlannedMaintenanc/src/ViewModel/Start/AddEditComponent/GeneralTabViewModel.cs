@@ -1821,9 +1821,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                 });
             }
 
-            // This runs only when at least one category is selected. Clearing every category in
-            // multi-select mode therefore flags nothing as deleted.
-            if (AllowMultiSelectForEquipmentCategory && SelectedEquipmentCategories != null && SelectedEquipmentCategories.Any())
+            // This runs in multi-select mode even when no category is selected, so clearing every
+            // category flags the stored categories as deleted.
+            if (AllowMultiSelectForEquipmentCategory && SelectedEquipmentCategories != null)
             {
                 if (SharedObject.Entity.ComponentAttributes == null)
                 {
@@ -1847,12 +1847,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                     }
                 });
 
-                // This loop goes through every component attribute, including fuel-type attributes
-                // added above. Any attribute whose id is not among the selected categories is
-                // flagged as deleted.
+                // This loop goes through every component attribute. Any equipment-category
+                // attribute whose id is not among the selected categories is flagged as deleted.
                 SharedObject.Entity.ComponentAttributes.ForEach(x =>
                 {
-                    if (!SelectedEquipmentCategories.Any(e => e.AttributeId == x.MlaIdAttribute))
+                    if (EquipmentCategoriesList != null && EquipmentCategoriesList.Any(c => c.AttributeId == x.MlaIdAttribute)
+                        && !SelectedEquipmentCategories.Any(e => e.AttributeId == x.MlaIdAttribute))
                     {
                         x.IsDeleted = true;
                     }
@@ -2415,6 +2415,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         private void ViewDefectWorkOrderDetails()
         {
             LatesConditionCalloutIsOpen = false;
+
+            if (this.DefectReportWorkOrderSummary == null)
+            {
+                return;
+            }
 
             // Navigate to Add/Edit Defect route with DWO ID.
             VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(this.NavigationContext, this.ID, this._selectedSystemAreaId, this._componentId, this._selectedVessel.Identifier, this._selectedVessel.DisplayText, this.DefectReportWorkOrderSummary.DwoId, null, this._parentPtrId, false, true);
