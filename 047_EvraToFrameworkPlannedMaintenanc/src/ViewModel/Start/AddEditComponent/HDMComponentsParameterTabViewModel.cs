@@ -317,7 +317,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                     {
                         // Adds a mapping only when no row for this defect type exists yet, so
                         // saving twice does not create duplicate rows for the same HdaId.
-                        if(!SharedObject.Entity.MapDefectTypeToComponentDetail.Any(detail => detail.HdaIdDefectType == x.Symptom.HdaId))
+                        var existing = SharedObject.Entity.MapDefectTypeToComponentDetail.FirstOrDefault(detail => detail.HdaIdDefectType == x.Symptom.HdaId);
+                        if (existing != null)
+                            existing.IsDeleted = false;
+                        else
                         {
                             SharedObject.Entity.MapDefectTypeToComponentDetail.Add( new MapDefectTypeToComponent
                             {
@@ -329,6 +332,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                     });                    
                 }
 
+                if (SelectedTypes != null)
+                    SharedObject.Entity.MapDefectTypeToComponentDetail.RemoveAll(x => string.IsNullOrWhiteSpace(x.HctId) && !SelectedTypes.Any(y => y.Symptom.HdaId == x.HdaIdDefectType));
+
                 if (SharedObject.Entity.MapDefectTypeToComponentDetail != null && SharedObject.Entity.MapDefectTypeToComponentDetail.Any())
                 {
                     SharedObject.Entity.MapDefectTypeToComponentDetail.ForEach(x =>
@@ -337,8 +343,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                         {
                             // Only rows with an HctId are flagged for deletion when their defect
                             // type is no longer in SelectedTypes. Rows without one were added in
-                            // this editor and are left as they are, including ones added above in
-                            // this same call.
+                            // this editor and are removed above when no longer mapped.
                             if (SelectedTypes != null && !SelectedTypes.Any(y => y.Symptom.HdaId == x.HdaIdDefectType))
                                 x.IsDeleted = true;
                         }
