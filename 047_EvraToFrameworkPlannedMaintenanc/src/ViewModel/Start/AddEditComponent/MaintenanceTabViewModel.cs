@@ -187,10 +187,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             // saved component id, so a new component has no history tab.
             Items = new TabCollectionViewModel(NavigationContext, true, _maintenanceSubTab);
             
-            if (!string.IsNullOrWhiteSpace(_componentId))
+            if (!string.IsNullOrWhiteSpace(_componentId) && SharedObject != null)
             {
-                // SharedObject must not be null here, because its linked component id and name are
-                // read without a check.
+                // SharedObject is null after Cleanup, so the history tab is only built while it is
+                // set, because its linked component id and name are read here.
                 _maintenanceHistoryTab = new MaintenanceHistorySubTabViewModel(NavigationContext, _componentId, _selectedVessel, SharedObject.LinkedHDMComponentId, SharedObject.LinkedHDMComponentName);
                 Items.Add(_maintenanceHistoryTab);
             }
