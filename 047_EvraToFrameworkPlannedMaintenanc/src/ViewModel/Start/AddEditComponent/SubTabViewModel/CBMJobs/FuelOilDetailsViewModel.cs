@@ -771,7 +771,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 }
             }
 
-            else
+            else if (CBMConditionalTriggers != null)
             {
                 // An empty trigger list means the user removed them all, so stored triggers are
                 // flagged deleted rather than dropped, letting the save remove them.
