@@ -337,8 +337,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         private void OnInitialised()
         {
             SetParameterList();
-            SelectedJob.SetApprover();
-            SelectedJob.SetResponsibleDepartment();
+            if (SelectedJob != null)
+            {
+                SelectedJob.SetApprover();
+                SelectedJob.SetResponsibleDepartment();
+            }
         }
 
         /// <summary>
@@ -387,9 +390,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             {
                 // The standard values, the job list and the dropdowns load at the same time. If
                 // any of them throws, the steps after the finally block do not run.
-                await Task.WhenAll(new Task[]{ SelectedJob.GetSelectedStandardValues(cancelToken),
-                                               SelectedJob.GetJobList(cancelToken),
-                                               GetDropdownValues(cancelToken)});
+                if (SelectedJob != null)
+                {
+                    await Task.WhenAll(new Task[]{ SelectedJob.GetSelectedStandardValues(cancelToken),
+                                                   SelectedJob.GetJobList(cancelToken),
+                                                   GetDropdownValues(cancelToken)});
+                }
             }
             finally
             {
