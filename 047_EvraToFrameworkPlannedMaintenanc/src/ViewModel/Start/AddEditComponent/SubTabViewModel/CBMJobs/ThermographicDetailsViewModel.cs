@@ -241,10 +241,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
             // The task is not awaited, so the constructor returns while the dropdowns are still
             // loading, and the rest of this method runs in the meantime.
-            var getDropdownsTask = GetDropdownValues(cancelToken);
-            // Makes sure a job object exists, so the department and approver calls below have a
-            // target.
+            // Makes sure a job object exists, so the dropdown load and the department and approver
+            // calls below have a target.
             GetThermographicDetails();
+            var getDropdownsTask = GetDropdownValues(cancelToken);
             SelectedJob.SetResponsibleDepartment();
             SelectedJob.SetApprover();
         }
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     }
                 }
             }
-            else
+            else if (CBMConditionalTriggers != null)
             {
                 if (SelectedJob != null && SelectedJob.Entity != null && SelectedJob.Entity.CBMConditionalTriggerJob != null && SelectedJob.Entity.CBMConditionalTriggerJob.Any())
                 {
