@@ -332,11 +332,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         {
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
+            GetVibrationDetails();
             // Releasing the previous token first cancels any load still in flight from an earlier
             // call.
             var selectedStandardValues = GetDropdownValues(cancelToken);
             var documents = GetDocuments(cancelToken);
-            GetVibrationDetails();
             SelectedJob.SetResponsibleDepartment();
             SelectedJob.SetApprover();
         }
@@ -582,7 +582,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     // SectionNumber. A location with nothing ticked yields none, which Validate
                     // blocks.
                     SelectedJob.Entity.CBMTaskParameterValue = new List<CBMTaskParameterValue>();
-                    foreach (var item in VibrationList)
+                    foreach (var item in VibrationList.Where(x => !x.IsDeleted))
                     {
                         parameter = new CBMTaskParameterValue { Section = item.SectionName, SectionNumber = item.SectionNo, IsDeleted = false };
 
@@ -978,6 +978,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         {
             Messenger.Default.Unregister<ImageSource>(this, SelectedJob.ID, SetImage);
             Messenger.Default.Unregister<string>(this, SelectedJob.ID, SetImageLocation);
+            SelectedJob.IsMessengerRegistered = false;
         }
         #endregion
     }
