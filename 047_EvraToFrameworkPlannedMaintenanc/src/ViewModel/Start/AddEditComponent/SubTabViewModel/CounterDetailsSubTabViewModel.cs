@@ -721,7 +721,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         var counterId = EnumsHelper.GetKeyValue(counterValue);
                         if (SharedObject.Entity != null && SharedObject.Entity.ComponentRunTimeDetail != null && SharedObject.Entity.ComponentRunTimeDetail.Any())
                         {
-                            var runningHoursDetail = SharedObject.Entity.ComponentRunTimeDetail.FirstOrDefault(x => x.IsDeleted != true && x.PjiId == counterId);
+                            var runningHoursDetail = SharedObject.Entity.ComponentRunTimeDetail.FirstOrDefault(x => x.IsDeleted != true && (x.PjiId == counterId || (counterValue == CH.CounterIntervalTypes.RunningHours && string.IsNullOrWhiteSpace(x.PjiId))));
                             if (runningHoursDetail != null)
                             {
                                 SharedObject.Entity.ComponentRunTimeDetail.Remove(runningHoursDetail);
@@ -1115,15 +1115,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
             if (response != null && response.Any())
             {
-                // Each condition group only controls whether its three slots are filled. The
-                // record for each counter is matched by PprId alone, whatever its condition. The
-                // same response entry can therefore fill both a calibration slot and a broken
-                // slot.
+                // Each condition group fills its three slots with the record for each counter
+                // that matches both the counter's PprId and one of the group's conditions.
                 if (response.Any(x => x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.CALIBRATION) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.RESET)))
                 {
                     if (RunningHoursDetails != null && !String.IsNullOrWhiteSpace(RunningHoursDetails.PprId))
                     {
-                        var runningHrsLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == RunningHoursDetails.PprId);
+                        var runningHrsLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == RunningHoursDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.CALIBRATION) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.RESET)));
                         if (runningHrsLastCalibrationDetail != null)
                         {
                             RunningHrsLastMeterCalibrationDetail = new ComponentLastResetMeterReadingViewModel(runningHrsLastCalibrationDetail, NavigationContext);
@@ -1132,7 +1130,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
                     if (RevolutionDetails != null && !String.IsNullOrWhiteSpace(RevolutionDetails.PprId))
                     {
-                        var revolutionLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == RevolutionDetails.PprId);
+                        var revolutionLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == RevolutionDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.CALIBRATION) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.RESET)));
                         if (revolutionLastCalibrationDetail != null)
                         {
                             RevolutionLastMeterCalibrationDetail = new ComponentLastResetMeterReadingViewModel(revolutionLastCalibrationDetail, NavigationContext);
@@ -1140,7 +1138,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     }
                     if (EventsDetails != null && !string.IsNullOrWhiteSpace(EventsDetails.PprId))
                     {
-                        var eventsLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == EventsDetails.PprId);
+                        var eventsLastCalibrationDetail = response.FirstOrDefault(x => x.PprId == EventsDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.CALIBRATION) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.RESET)));
                         if (eventsLastCalibrationDetail != null)
                         {
                             EventsLastMeterCalibrationDetail = new ComponentLastResetMeterReadingViewModel(eventsLastCalibrationDetail, NavigationContext);
@@ -1151,7 +1149,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 {
                     if (RunningHoursDetails != null && !String.IsNullOrWhiteSpace(RunningHoursDetails.PprId))
                     {
-                        var runningHrsLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == RunningHoursDetails.PprId);
+                        var runningHrsLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == RunningHoursDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.Broken) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.NOT_REGISTERED)));
                         if (runningHrsLastMeterBrokenDetail != null)
                         {
                             RunningHrsLastMeterBrokenDetail = new ComponentLastResetMeterReadingViewModel(runningHrsLastMeterBrokenDetail, NavigationContext);
@@ -1160,7 +1158,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
                     if (RevolutionDetails != null && !String.IsNullOrWhiteSpace(RevolutionDetails.PprId))
                     {
-                        var revolutionLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == RevolutionDetails.PprId);
+                        var revolutionLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == RevolutionDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.Broken) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.NOT_REGISTERED)));
                         if (revolutionLastMeterBrokenDetail != null)
                         {
                             RevolutionLastMeterBrokenDetail = new ComponentLastResetMeterReadingViewModel(revolutionLastMeterBrokenDetail, NavigationContext);
@@ -1168,7 +1166,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     }
                     if (EventsDetails != null && !string.IsNullOrWhiteSpace(EventsDetails.PprId))
                     {
-                        var eventsLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == EventsDetails.PprId);
+                        var eventsLastMeterBrokenDetail = response.FirstOrDefault(x => x.PprId == EventsDetails.PprId && (x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.Broken) || x.MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.NOT_REGISTERED)));
                         if (eventsLastMeterBrokenDetail != null)
                         {
                             EventsLastMeterBrokenDetail = new ComponentLastResetMeterReadingViewModel(eventsLastMeterBrokenDetail, NavigationContext);
