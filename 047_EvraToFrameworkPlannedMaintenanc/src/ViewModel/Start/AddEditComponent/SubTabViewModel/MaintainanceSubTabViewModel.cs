@@ -160,7 +160,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         var scheduleTask = SharedObject.Entity.ScheduleTask.FirstOrDefault(x => x.PjbId == item.PjbId && !x.IsDeleted);
                         if (scheduleTask != null)
                         {
-                            scheduleTask = item.Entity;
+                            SharedObject.Entity.ScheduleTask.Remove(scheduleTask);
+                            SharedObject.Entity.ScheduleTask.Add(item.Entity);
                         }
                         else
                         {
