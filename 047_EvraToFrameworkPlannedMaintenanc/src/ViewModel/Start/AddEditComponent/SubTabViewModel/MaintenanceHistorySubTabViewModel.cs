@@ -746,7 +746,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
 
             // Rows are merged from all pages before sorting, so the newest closed date comes first
             // across the whole result and not just within one page.
-            if (workOrderHistory != null && workOrderHistory.Any())
+            if (workOrderHistory != null && workOrderHistory.Any() && !token.IsCancellationRequested)
             {
                 workOrderHistory = workOrderHistory.OrderByDescending(x => x.WOClosedDate).ToList();
                 workOrderHistory.ForEach(x =>
