@@ -139,6 +139,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             if (parameter is Dictionary<string, object> parameters)
             {
                 _parentId = Convert.ToString(parameters["ParentId"]);
+                _departmentId = null;
                 // Assigning through the property runs OnSelectedDepartmentChanged, so the ranks of
                 // the incoming department load straight away.
                 DepartmentId = Convert.ToString(parameters["DeparementId"]);
