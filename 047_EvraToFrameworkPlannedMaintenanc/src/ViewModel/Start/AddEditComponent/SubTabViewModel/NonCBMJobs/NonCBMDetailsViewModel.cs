@@ -269,7 +269,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 // Only staff rows with no TmrId are pushed into the entity, which means rows not
                 // yet saved. Rows that already have a TmrId are already in TaskMappedRanks and are
                 // updated through their view models.
-                SelectedJob.Entity.TaskMappedRanks.AddRange(SelectedJob.StaffList.Where(x => string.IsNullOrWhiteSpace(x.TmrId)).Select(staff => staff.Entity).ToList());
+                SelectedJob.Entity.TaskMappedRanks.AddRange(SelectedJob.StaffList.Where(x => string.IsNullOrWhiteSpace(x.TmrId) && !SelectedJob.Entity.TaskMappedRanks.Contains(x.Entity)).Select(staff => staff.Entity).ToList());
             }
             RaiseExternalChanges();
         }
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 // Third-party rows also live in TaskMappedRanks. They are told apart from staff by
                 // an empty RnkId, as InitialiseThirdPartyList shows. Only rows without a TmrId are
                 // appended.
-                SelectedJob.Entity.TaskMappedRanks.AddRange(SelectedJob.ThirdPartyList.Where(x => string.IsNullOrWhiteSpace(x.TmrId)).Select(staff => staff.Entity).ToList());
+                SelectedJob.Entity.TaskMappedRanks.AddRange(SelectedJob.ThirdPartyList.Where(x => string.IsNullOrWhiteSpace(x.TmrId) && !SelectedJob.Entity.TaskMappedRanks.Contains(x.Entity)).Select(staff => staff.Entity).ToList());
             }
             RaiseExternalChanges();
         }
@@ -505,9 +505,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         PartType = spare.PartType,
                     };
 
-                    // The new part is added only when the entity list already holds a part that is
-                    // not deleted, or when the list is null and is created here.
-                    if (SelectedJob.Entity != null && SelectedJob.Entity.TaskSparePart != null && SelectedJob.Entity.TaskSparePart.Any(x => !x.IsDeleted))
+                    // The new part is added to the entity list, which is created here when it is
+                    // null.
+                    if (SelectedJob.Entity != null && SelectedJob.Entity.TaskSparePart != null)
                     {
                         SelectedJob.Entity.TaskSparePart.Add(part);
                     }
@@ -612,9 +612,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 }
                 if (cert != null && cert.CertificateMappingDetail != null && cert.CertificateMappingDetail.Any())
                 {
-                    // For a new job, every unsaved row (no CmdId) is appended to the entity.
+                    // For a new job, earlier unsaved rows for this DocId are replaced by every
+                    // unsaved row (no CmdId) of the certificate.
                     if (string.IsNullOrWhiteSpace(cert.PstId))//Newly added non cbm jobs
                     {
+                        SelectedJob.Entity.CertificateMappingDetail.RemoveAll(x => string.IsNullOrWhiteSpace(x.CmdId) && x.DocId == cert.DocId);
                         if (cert.CertificateMappingDetail.Any(x => string.IsNullOrWhiteSpace(x.CmdId)))
                         {
                             SelectedJob.Entity.CertificateMappingDetail.AddRange(cert.CertificateMappingDetail.Where(x => string.IsNullOrWhiteSpace(x.CmdId)).Select(x => x));
@@ -903,7 +905,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 foreach (var spare in RequiredSparesList)
                 {
                     int index = SelectedJob.Entity.TaskSparePart.IndexOf(SelectedJob.Entity.TaskSparePart.Where(part => !part.IsDeleted && part.PartId.Equals(spare.PartId)).FirstOrDefault());
-                    if (SelectedJob.Entity.TaskSparePart[index].QuantityNeeded != (int?)spare.QuantityRequired)
+                    if (index >= 0 && SelectedJob.Entity.TaskSparePart[index].QuantityNeeded != (int?)spare.QuantityRequired)
                     {
                         SelectedJob.Entity.TaskSparePart[index].QuantityNeeded = Convert.ToInt32((int?)spare.QuantityRequired);
                         SelectedJob.AddIsDirty();
