@@ -166,14 +166,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             {
                 if (SharedObject != null && SharedObject.Entity != null)
                 {
+                    var isNewList = SpareDetailsList == null;
                     if (SpareDetailsList == null)
                     {
                         SpareDetailsList = new SpareDetailsCollection(NavigationContext, _componentId, _vesselId);
                     }
-                    if (SharedObject.Entity.MappedSpareParts != null && SharedObject.Entity.MappedSpareParts.Any())
+                    if (isNewList && SharedObject.Entity.MappedSpareParts != null && SharedObject.Entity.MappedSpareParts.Any())
                     {
-                        // AddRange is called on every refresh, so refreshing more than once in
-                        // copy mode appends the same mapped parts again.
+                        // AddRange runs only when the list is first created, so a later refresh
+                        // in copy mode does not append the same mapped parts again.
                         SpareDetailsList.AddRange(SharedObject.Entity.MappedSpareParts.Select(x => new SearchSparePartResponseViewModel(x, NavigationContext)));
                     }
                     SpareDetailsList.IsInViewMode = IsInViewMode;
