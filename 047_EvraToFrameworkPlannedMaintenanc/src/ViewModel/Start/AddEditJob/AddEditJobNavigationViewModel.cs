@@ -331,10 +331,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             AddBlueRibbonButtons();
             try
             {
-                // The four loads run in parallel and share one cancellation token. InitialiseTabs
+                // The loads share one cancellation token. The system area lookup runs after the
+                // job details load, and the rest run in parallel. InitialiseTabs
                 // must run only after all of them finish, because the tabs read SharedObject,
                 // VesselHeaderDetail.VesselDetail and the lookup lists that these loads fill.
-                await Task.WhenAll(GetJobDetails(cancelToken), GetSystemAreaPath(cancelToken), GetVesselHeaderDetail(), GetJobDropDownsBasedOnAttributes(cancelToken));
+                await Task.WhenAll(GetJobDetailsAndSystemAreaPath(cancelToken), GetVesselHeaderDetail(), GetJobDropDownsBasedOnAttributes(cancelToken));
             }
             finally
             {
@@ -632,7 +633,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(jobDetails, NavigationContext);
                 }
                 // The job's own group id takes precedence over the system area passed by
-                // navigation. That change affects the hierarchy lookup, which runs in parallel,
+                // navigation. That change affects the hierarchy lookup, which runs after this load,
                 // and the tabs.
                 if (!string.IsNullOrWhiteSpace(SharedObject.PgrId))
                 {
@@ -674,6 +675,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     _ = SaveAttachments();
                 }
             }
+        }
+
+        private async Task GetJobDetailsAndSystemAreaPath(CancellationToken cancelToken)
+        {
+            await GetJobDetails(cancelToken);
+            await GetSystemAreaPath(cancelToken);
         }
 
         private async Task GetSystemAreaPath(CancellationToken cancelToken)
