@@ -734,7 +734,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 // off, every row that still has mapped certificates is marked dirty. Those rows
                 // are then included in the save below and pick up the cleared flag. This block
                 // must run before the dirty pass at 698, or the rows it marks would be skipped.
-                if (!string.IsNullOrWhiteSpace(SharedObject.PjbId) && ComponentMappedList != null && ComponentMappedList.Any(x => x.MappedCertificatesList != null && x.MappedCertificatesList.Any()) && !(bool)SharedObject.CertificationAndTrainingRequired)
+                if (!string.IsNullOrWhiteSpace(SharedObject.PjbId) && ComponentMappedList != null && ComponentMappedList.Any(x => x.MappedCertificatesList != null && x.MappedCertificatesList.Any()) && !Convert.ToBoolean(SharedObject.CertificationAndTrainingRequired))
                 {
                     var page = ComponentMappedList.Where(x => x.MappedCertificatesList != null && x.MappedCertificatesList.Any());
                     foreach (var item in page)
@@ -764,9 +764,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     }
                 }
             }
+            if (SharedObject == null || SharedObject.Entity == null)
+            {
+                return;
+            }
             // Collects the ids of rows that are dirty, deleted or not yet saved. A row that has
             // never been saved has a blank PstId, so a null or empty id can appear in this list.
-            List<string> scheduleTaskIds = ComponentMappedList.Where(x => x.IsDirty || x.IsDeleted || string.IsNullOrWhiteSpace(x.PstId)).Select(x => x.PstId).ToList();
+            List<string> scheduleTaskIds = ComponentMappedList != null ? ComponentMappedList.Where(x => x.IsDirty || x.IsDeleted || string.IsNullOrWhiteSpace(x.PstId)).Select(x => x.PstId).ToList() : null;
             // Trims the payload so only changed rows are sent. Any entity that is new (blank
             // PstId), flagged deleted, or whose id is in the list above is kept. When no list rows
             // qualify, only deleted entities are kept. If nothing remains, ScheduleTask becomes
