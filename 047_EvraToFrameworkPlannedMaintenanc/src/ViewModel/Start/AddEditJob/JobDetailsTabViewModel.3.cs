@@ -505,7 +505,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 }
                 else
                 {
-                    IsVesselApproverEnabled = true;
+                    IsVesselApproverEnabled = VMService.ModuleService.GetSecurityKey("PlannedMaintenance", "FED63376-8B68-4304-A2A6-969F0EA386D8").Permission && !SharedObject.IsRoundsJob && !_isInViewMode;
                     // Other tests restore the full interval list; when JobIntervalTypeList is null
                     // the current list is kept.
                     if (JobIntervalTypeList != null) { IntervalTypes = new SpecialisedObservableCollection<MaintenanceAttributeLookup>(NavigationContext, JobIntervalTypeList); }
