@@ -80,7 +80,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 // Choosing a guideline template also clears PjdId, even when a standard
                 // description was selected above, so this block must stay after the description
                 // block.
-                if (_isGuidelineChanged)
+                if (_isGuidelineChanged && this.SelectedGuidelineTemplate != null)
                 {
                     // JobDescription is assigned earlier in this method whenever it was null, so
                     // it is not null here.
@@ -190,8 +190,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             if (selectedPermit == null)
                 return;
             // Adding only when the PermitId is absent stops a repeated save from creating
-            // duplicate entries. A flagged entry that is selected again is matched here and is not
-            // revived.
+            // duplicate entries. A flagged entry that is selected again is matched here and has its
+            // deleted flag cleared.
+            this.SharedObject.Entity.RecommendedPermitList.Where(permit => permit.PermitId == selectedPermit.Identifier).ToList().ForEach(permit => permit.Isdeleted = false);
             if (!this.SharedObject.Entity.RecommendedPermitList.Any(permit => permit.PermitId == selectedPermit.Identifier))
                 this.SharedObject.Entity.RecommendedPermitList.Add(new PPMJobParameterMap
                 {
