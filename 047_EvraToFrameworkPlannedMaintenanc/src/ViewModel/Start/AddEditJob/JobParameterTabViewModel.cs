@@ -96,11 +96,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             // filled in.
             if (attributeLookupList != null && attributeLookupList.Any())
             {
-                // The list is created only on the first successful load; a later refresh adds to
-                // the same collection, so each refresh appends another full set of rows.
-                if (AdditionalParameterList == null)
+                // Each successful load builds a fresh collection; the rows of a previous load are
+                // released once they are replaced.
+                var previousList = AdditionalParameterList;
+                AdditionalParameterList = new SpecialisedObservableCollection<PmsAttributeValueParameterViewModel>(NavigationContext);
+                if (previousList != null)
                 {
-                    AdditionalParameterList = new SpecialisedObservableCollection<PmsAttributeValueParameterViewModel>(NavigationContext);
+                    previousList.ForEach(x => x.Cleanup());
+                    previousList.Cleanup();
                 }
 
                 attributeLookupList.ForEach(x =>
