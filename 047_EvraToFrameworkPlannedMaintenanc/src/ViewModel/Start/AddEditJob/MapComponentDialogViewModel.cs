@@ -212,6 +212,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     Convert.ToString(jobParameters["VlkIdModule"]) : null;
 
                 AddIsBusy();
+                try
+                {
 
                 var componentCategoryTreeResponse = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse() { Name = _vesselName }, NavigationContext);
 
@@ -252,8 +254,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 
                 // Null filters load the components for the whole vessel at the root node.
                 ComponentDetailList.RefreshComponentdetails(null, null, null, _moduleId);
-                // Not reached if the tree load throws, so the busy indicator would then stay on.
-                RemoveIsBusy();
+                }
+                finally
+                {
+                    // Runs even if the tree load throws, so the busy indicator is always cleared.
+                    RemoveIsBusy();
+                }
             }
         }
 
