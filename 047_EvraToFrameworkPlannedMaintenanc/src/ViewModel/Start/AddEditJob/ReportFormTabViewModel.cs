@@ -287,6 +287,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             ReleaseCurrentCancelationToken();
             var cancelToken = GetCurrentCancellationToken();
 
+            var reportForm = SelectedReportForm;
             string formId = null;
             AddIsBusy();
             try
@@ -299,13 +300,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 RemoveIsBusy();
             }
 
-            if (!string.IsNullOrWhiteSpace(formId))
+            if (!string.IsNullOrWhiteSpace(formId) && reportForm != null)
             {
-                // The returned id is stored on the selected item, so selecting the item again goes
-                // straight to RefreshDetails without migrating a second time.
-                SelectedReportForm.FormId = formId;
-                _formId = formId;
-                await RefreshDetails();
+                // The returned id is stored on the migrated item, so selecting the item again goes
+                // straight to RefreshDetails without migrating a second time. The details load
+                // only while that item is still the selected one.
+                reportForm.FormId = formId;
+                if (reportForm == SelectedReportForm)
+                {
+                    _formId = formId;
+                    await RefreshDetails();
+                }
             }
         }
 
@@ -317,12 +322,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         private async Task RefreshDetails()
         {
             AddIsBusy();
-            await GetAssociatedFormTemplates();
-            await GetFormArrangementTemplates();
-            RefreshPreview();
-            LoadValuesFromFormData();
-            GetReportFormVGrid();
-            RemoveIsBusy();
+            try
+            {
+                await GetAssociatedFormTemplates();
+                await GetFormArrangementTemplates();
+                RefreshPreview();
+                LoadValuesFromFormData();
+                GetReportFormVGrid();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // Export depends on _gridViewForm, which is only known after the grid lookup. Its
             // CanExecute is re-evaluated at the end.
@@ -355,6 +366,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     // loading both follow that order.
                     _templateIds = templates.Select(x => x.TemplateId).ToList();
                     Templates = new SpecialisedObservableCollection<FormTemplateArrangementLightWrapper>(templates.Select(x => new FormTemplateArrangementLightWrapper(x, NavigationContext)).ToList());
+                }
+                else
+                {
+                    _templateIds = new List<string>();
                 }
             }
             else
@@ -416,7 +431,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 
         private void LoadValuesFromFormData()
         {
-            if (_formTemplates is null)
+            if (_formTemplates is null || TemplateContent == null)
                 return;
 
             foreach (var formTemplate in _formTemplates)
@@ -551,7 +566,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 
         private void GetReportFormVGrid()
         {
-            if (_formTemplates == null)
+            _gridViewForm = null;
+            if (_formTemplates == null || TemplateContent == null)
                 return;
 
             foreach (var formTemplate in _formTemplates)
