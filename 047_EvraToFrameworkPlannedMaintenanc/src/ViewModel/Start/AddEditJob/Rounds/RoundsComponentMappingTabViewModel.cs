@@ -257,8 +257,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Rounds
                     }
                 }
             }
+            if (SharedObject == null || SharedObject.Entity == null)
+            {
+                return;
+            }
+
             // These are the ids to send: changed, deleted, or new (an empty PstId).
-            var scheduleTaskIds = ComponentMappedList.Where(x => x.IsDirty || x.IsDeleted || string.IsNullOrWhiteSpace(x.PstId)).Select(x => x.PstId).ToList();
+            var scheduleTaskIds = ComponentMappedList != null ? ComponentMappedList.Where(x => x.IsDirty || x.IsDeleted || string.IsNullOrWhiteSpace(x.PstId)).Select(x => x.PstId).ToList() : null;
 
             if (SharedObject.Entity.ScheduleTask != null && SharedObject.Entity.ScheduleTask.Any() && scheduleTaskIds != null)
             {
