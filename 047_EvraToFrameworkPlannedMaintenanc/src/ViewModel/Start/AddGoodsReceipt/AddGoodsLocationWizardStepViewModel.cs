@@ -937,9 +937,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
 
         private EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? GetOrderlineStatus(GoodReceiptDetailResponseViewModelWrapper part)
         {
-            // This test comes first. Two nulls also compare equal, so a line with no received and
-            // no damaged quantity is marked PartiallyRejected before the Ordered check is reached.
-            if (part.ReceivedQty == part.DamagedQuantity)
+            // This test comes first. A line with no received and no damaged quantity is skipped
+            // here, so it reaches the Ordered check.
+            if (part.ReceivedQty == part.DamagedQuantity && part.ReceivedQty.GetValueOrDefault() != 0)
             {
                 return EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus.PartiallyRejected;
             }
