@@ -536,10 +536,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             // IsCommentVisible has no backing field, so the view only re-reads it when this
             // notification is raised.
             RaisePropertyChanged(() => IsCommentVisible);
-            // Set returns false when the value does not change, so setting IsAllPart and
-            // IsAllService to true when they are already true would not refill the lists. In that
-            // case the lists are refilled here directly; otherwise setting the flags to true fills
-            // them through their setters.
+            // Set returns false when the value does not change, so setting IsAllPart or
+            // IsAllService to true when it is already true would not refill its list. Each list
+            // whose flag is already true is refilled here directly; otherwise setting the flag to
+            // true fills it through its setter.
             if (IsAllPart && IsAllService)
             {
                 PartList.Clear();
@@ -549,6 +549,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             }
             else
             {
+                if (IsAllPart)
+                {
+                    PartList.Clear();
+                    PartList.AddRange(_Localparts.Where(x => x.Unit != "serv"));
+                }
+                if (IsAllService)
+                {
+                    ServiceList.Clear();
+                    ServiceList.AddRange(_Localparts.Where(x => x.Unit == "serv"));
+                }
                 IsAllPart = true;
                 IsAllService = true;
             }
