@@ -295,7 +295,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                                         // The matching schedule task's PstId becomes the SourceId
                                         // of the component's documents and image. Components with
                                         // no id found here are skipped.
-                                        pstId = SharedObject.Entity.ScheduleTask.Where(x => component.PtrId == x.PtrId).FirstOrDefault().PstId;
+                                        pstId = SharedObject.Entity.ScheduleTask.Where(x => component.PtrId == x.PtrId).FirstOrDefault()?.PstId;
                                     }
                                     if (!string.IsNullOrWhiteSpace(pstId))
                                     {
