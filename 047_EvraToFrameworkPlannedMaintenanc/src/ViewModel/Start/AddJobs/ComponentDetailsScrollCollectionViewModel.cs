@@ -414,7 +414,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         _searchRequest = new SearchJobMapComponentRequest
                         {
                             VesselId = _vesselId,
-                            IsFullTextSearch = true,
+                            IsFullTextSearch = IsSearchAllText,
                             ComponentName = ComponentName,
                             ComponentId = _componentId,
                             SyatemAreaId = _categoryId,
