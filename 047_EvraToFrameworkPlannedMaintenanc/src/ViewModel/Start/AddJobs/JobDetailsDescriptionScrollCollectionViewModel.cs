@@ -279,7 +279,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 var searchRequest = new JobDescriptionRequest()
                 {
                     VesselId = _vesselId,
-                    IsFullTextSearch = true,
+                    IsFullTextSearch = IsSearchAllText,
                     JobName = JobName,
                     JobDescriptionKeyword = JobDescription,
                     RequiredJobInterval = IsMapJob
