@@ -282,13 +282,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 foreach (SearchPartResponseViewModel spare in RequiredSpareList)
                 {
-                    // List items are matched to task entries by PartId. A match only gets its
-                    // quantity updated. Anything unmatched is appended below as a new, not-deleted
-                    // entry.
+                    // List items are matched to task entries by PartId. A match gets its quantity
+                    // updated and is marked not deleted. Anything unmatched is appended below as a
+                    // new, not-deleted entry.
                     Contracts.Custom.PlannedMaintenance.TaskSparePart _task = ResourceDetails.Entity.TaskSparePart != null && ResourceDetails.Entity.TaskSparePart.Any() ? ResourceDetails.Entity.TaskSparePart.Where(x => x.PartId == spare.PartId).FirstOrDefault() : null;
                     if (_task != null)
                     {
                         _task.QuantityNeeded = Convert.ToInt32(spare.QuantityRequired);
+                        _task.IsDeleted = false;
                     }
                     else
                     {
