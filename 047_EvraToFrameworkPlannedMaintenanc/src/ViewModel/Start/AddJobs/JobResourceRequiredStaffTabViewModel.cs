@@ -474,6 +474,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 AfterWindow = null;
                 BeforeWindow = null;
+                ResourceDetails.ToleranceValue = null;
+                ResourceDetails.ToleranceToValue = null;
             }
 
             SetUpBeforeWindowAndAfterWindow(selectedJobIntervalType);
