@@ -269,10 +269,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
             // On a repeat Refresh the interval type is compared with the newly passed one; a
             // difference sets isJobIntervalTypeChanged for the staff tab. If the current type is
-            // set but no new one is passed, AttributeId is read on null and throws.
+            // set but no new one is passed, the current type is kept.
             if (_selectedJobIntervalType != null)
             {
-                if (_selectedJobIntervalType.AttributeId != lastSelectedJobIntervalType.AttributeId)
+                if (lastSelectedJobIntervalType != null
+                    && _selectedJobIntervalType.AttributeId != lastSelectedJobIntervalType.AttributeId)
                 {
                     isJobIntervalTypeChanged = true;
                     _selectedJobIntervalType = lastSelectedJobIntervalType;
