@@ -325,10 +325,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             VesselId = _vesselId,
                             ShowMasterTree = false,
-                            RefreshTree = false
+                            RefreshTree = false,
+                            UseTreeWithComponentHierarchy = _useTreeWithComponentHierarchy
                         };
-                        // The request omits UseTreeWithComponentHierarchy, so the vessel attribute
-                        // does not reach this refresh.
+                        // The request carries UseTreeWithComponentHierarchy, so the vessel attribute
+                        // reaches this refresh.
                         await ParentCategoryComponent.RefreshInventoryComponentSystemAreaTree(searchRequest, token);
                     }
                 }
