@@ -533,8 +533,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
         private bool IsAnyManHourZero()
         {
-            // Counts every row, deleted ones included, and rejects zero and negative hours.
-            if (StaffList != null && StaffList.Any(rank => rank.ManHours <= 0))
+            // Deleted rows are ignored; zero and negative hours are rejected.
+            if (StaffList != null && StaffList.Any(rank => !rank.IsDeleted && rank.ManHours <= 0))
             {
                 this.VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "Man hours should be greater than zero.");
                 return true;
