@@ -217,44 +217,53 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
             }
             this.AddIsBusy();
-            // Must finish before the tree request is built, because it sets
-            // _useTreeWithComponentHierarchy, which is sent with that request.
-            await this.CheckNewSysteamAreaComponentTreeApplicable(_vesselId, token);
+            try
+            {
+                // Must finish before the tree request is built, because it sets
+                // _useTreeWithComponentHierarchy, which is sent with that request.
+                await this.CheckNewSysteamAreaComponentTreeApplicable(_vesselId, token);
 
 
-            var categoryComponent = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse(), NavigationContext);
-            if (CategoryComponent == null)
-            {
-                CategoryComponent = new ComponentCategoryTreeResponseViewModel();
-            }
-            if (!string.IsNullOrWhiteSpace(_systemAreaId))
-            {
-                var areaPathList = new List<SystemAreaHierarchyResponse>();
-                areaPathList = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(_systemAreaId, token);
-                if (areaPathList != null)
+                var categoryComponent = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse(), NavigationContext);
+                if (CategoryComponent == null)
                 {
-                    SystemAreaHierarchyList = new List<SystemAreaHierarchyResponseViewModel>(areaPathList.Select(x => new SystemAreaHierarchyResponseViewModel(x, NavigationContext)));
-                    // Sorted by Index descending, though the order does not change the match,
-                    // which only checks whether an id is in the list.
-                    SystemAreaHierarchyList = SystemAreaHierarchyList.OrderByDescending(x => x.Index).ToList();
+                    CategoryComponent = new ComponentCategoryTreeResponseViewModel();
                 }
+                if (!string.IsNullOrWhiteSpace(_systemAreaId))
+                {
+                    var areaPathList = new List<SystemAreaHierarchyResponse>();
+                    areaPathList = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(_systemAreaId, token);
+                    if (areaPathList != null)
+                    {
+                        SystemAreaHierarchyList = new List<SystemAreaHierarchyResponseViewModel>(areaPathList.Select(x => new SystemAreaHierarchyResponseViewModel(x, NavigationContext)));
+                        // Sorted by Index descending, though the order does not change the match,
+                        // which only checks whether an id is in the list.
+                        SystemAreaHierarchyList = SystemAreaHierarchyList.OrderByDescending(x => x.Index).ToList();
+                    }
+                }
+                // The hierarchy list is filled before the tree is replaced and the load handler
+                // attached, so the handler can find the path when the top level arrives.
+                CategoryComponent = categoryComponent;
+                this.CategoryComponent.OnChildCategoryComponentLoaded += this.SetSelectedCategoryComponentTree;
+                var searchRequest = new SystemAreaTreeSearchRequest
+                {
+                    VesselId = _vesselId,
+                    ShowMasterTree = false,
+                    RefreshTree = false,
+                    HierarchyTemplateId = _hierarchyTemplateId,
+                    UseTreeWithComponentHierarchy = _useTreeWithComponentHierarchy
+                };
+                // Not awaited, so the busy flag is removed while the tree is still loading; the
+                // selection is restored later by the load event.
+                var b = categoryComponent.RefreshPMSSystemAreaTree(searchRequest, token);
             }
-            // The hierarchy list is filled before the tree is replaced and the load handler
-            // attached, so the handler can find the path when the top level arrives.
-            CategoryComponent = categoryComponent;
-            this.CategoryComponent.OnChildCategoryComponentLoaded += this.SetSelectedCategoryComponentTree;
-            var searchRequest = new SystemAreaTreeSearchRequest
+            catch (OperationCanceledException)
             {
-                VesselId = _vesselId,
-                ShowMasterTree = false,
-                RefreshTree = false,
-                HierarchyTemplateId = _hierarchyTemplateId,
-                UseTreeWithComponentHierarchy = _useTreeWithComponentHierarchy
-            };
-            // Not awaited, so the busy flag is removed while the tree is still loading; the
-            // selection is restored later by the load event.
-            var b = categoryComponent.RefreshPMSSystemAreaTree(searchRequest, token);
-            this.RemoveIsBusy();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         public override void RaiseCommandChanges()
