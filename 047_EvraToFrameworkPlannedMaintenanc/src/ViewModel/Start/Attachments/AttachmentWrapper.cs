@@ -361,9 +361,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments
 
         public void ViewFile()
         {
-            // The task is not awaited, so exceptions other than cancellation are not seen by the
-            // command.
-            ViewDocument();
+            // The task is not awaited; a failure is reported and the busy state is reset here.
+            ViewDocument().ContinueWith(t =>
+            {
+                var error = t.Exception;
+                CleanupProgess();
+                RemoveIsBusy();
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot view document. " + error.GetBaseException().Message);
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         #endregion Command Methods
@@ -399,6 +404,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments
                     }
                     catch (OperationCanceledException)
                     {
+                    }
+                    catch (Exception ex)
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot view document. " + ex.Message);
                     }
                 }
                 else if (!string.IsNullOrWhiteSpace(FileName))
