@@ -169,7 +169,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             if (_requests == null)
             {
-                _requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+                Requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
             }
         }
 
@@ -189,7 +189,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             // Added jobs are loaded first, then edited jobs, so new job requests come before
             // work-order edits in the list.
-            await GetAddedJobs();
+            var addedJobs = GetAddedJobs();
+            var token = GetCurrentCancellationToken();
+            await addedJobs;
+
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             await GetEditedJobs();
 
@@ -225,16 +232,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             AddIsBusy();
             List<PendingJobResponse> requests = null;
 
-            var request = GetRequestParameter();
+            var request = _selectedVessel != null ? GetRequestParameter() : null;
 
             // Any earlier load is cancelled here; GetEditedJobs then reuses this same token rather
             // than creating its own.
-            ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
             try
             {
-                // GetRequestParameter reads _selectedVessel without a null check, so a Refresh
-                // without a UserMenuItem fails here, while GetEditedJobs checks for null first.
+                // Without a selected vessel no parameter is built, so nothing is loaded here,
+                // as GetEditedJobs also checks for null first.
                 if (request != null)
                 {
                     requests = await VMService.DataService.SSMarinePMSJobAPI.GetPendingJobRequestList(request, token);
@@ -246,7 +252,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 RemoveIsBusy();
             }
 
-            if (requests != null && requests.Any())
+            if (requests != null && requests.Any() && !token.IsCancellationRequested)
             {
                 Requests.AddRange(requests.Select(req => new PendingJobResponseViewModel(req, NavigationContext)
                 {
@@ -297,7 +303,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                     RemoveIsBusy();
                 }
 
-                if (response != null && response.Any())
+                if (response != null && response.Any() && !token.IsCancellationRequested)
                 {
                     Requests.AddRange(response.Select(req => new PendingJobResponseViewModel(req, NavigationContext)
                     {
