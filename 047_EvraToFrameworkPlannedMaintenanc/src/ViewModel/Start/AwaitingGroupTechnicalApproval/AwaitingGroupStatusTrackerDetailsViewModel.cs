@@ -217,7 +217,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                     {
                         source.TrackerStatus = TrackerStatus.Closed;
                     }
-                    else
+                    else if (index + 1 < _statusTrackerList.Count)
                     {
                         Stats sourceNext = _statusTrackerList[index + 1];
                         sourceNext.CurrentStatus = TrackerStatus.InProgress;
@@ -288,9 +288,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 StatusTrackerList.RemoveAll(x => x.CurrentStatus == TrackerStatus.NotStarted);
             }
 
-            if (state != null)
+            if (state != null && _statusTrackerList.Any())
             {
-                // If every row was NotStarted, the list is now empty and this index is -1.
+                // If every row was NotStarted, the list is now empty and no row is marked.
                 int index = _statusTrackerList.Count() - 1;
                 StatusTrackerList[index].Description = state.StatusDesc;
                 StatusTrackerList[index].ShowFirstScenario = false;
