@@ -256,12 +256,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         IsVesselSelected = true;
                         await GetVesselHeaderDetail(_navigationParam.VesselId);
 
-                        if (_navigationParam.SelectedVessel != null)
+                        if (_navigationParam.SelectedVessel != null &&
+                            SelectedVessel != null &&
+                            SelectedVessel.Identifier == _navigationParam.SelectedVessel.Identifier)
                         {
-                            // Copies the display text from the current selection onto the
-                            // navigation parameter's vessel before RefreshDetails assigns that
-                            // vessel to the picker.
-                            _navigationParam.SelectedVessel.DisplayText = SelectedVessel?.DisplayText;
+                            // Copies the display text from the current selection, when it is the
+                            // same vessel, onto the navigation parameter's vessel before
+                            // RefreshDetails assigns that vessel to the picker.
+                            _navigationParam.SelectedVessel.DisplayText = SelectedVessel.DisplayText;
                         }
                     }
 
@@ -316,9 +318,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 else if (_navigationParam != null &&
                          _navigationParam.SelectedVessel != null)
                 {
-                    // Here _navigationParam is not cleared, so every later refresh resets the
-                    // picker to the navigated vessel.
+                    // The parameter is dropped afterwards so later filter changes are not
+                    // overridden by it.
                     SideView.SelectedMenuItem = _navigationParam.SelectedVessel;
+                    _navigationParam = null;
                 }
 
                 SelectedVessel = SideView.SelectedMenuItem;
