@@ -213,7 +213,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             if (_jobs == null)
             {
-                _jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+                Jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
             }
         }
         private void ClearRequests()
@@ -227,6 +227,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 // context resources.
                 _jobs.CleanupItems();
                 _jobs.Clear();
+                _selectedJob = null;
+                RaisePropertyChanged(() => SelectedJob);
+                RaiseCommandChanges();
             }
         }
         private void OnSelectedRequestChanged()
