@@ -138,7 +138,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             // The collection is replaced before ClearRequests runs, so _jobs is never null there
             // and RefreshStat fires on every refresh. ClearRequests then drops this empty
             // collection, and InitialiseRequests assigns a fresh one with NavigationContext
-            // straight to the field.
+            // through the property.
             Jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>();
             // The token is captured before the list is rebuilt so that both loaders share the same
             // cancellation.
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             if (_jobs == null)
             {
-                _jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+                Jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
             }
         }
 
@@ -201,7 +201,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             AddIsBusy();
             List<PendingJobResponse> requests = null;
-            var requestParameter = GetRequestParameter();
+            var requestParameter = _selectedVessel != null ? GetRequestParameter() : null;
 
             try
             {
