@@ -220,7 +220,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             if (Jobs != null)
             {
                 RefreshStat();
-                Jobs.Clear();
+                ClearRequests();
                 // Jobs is set to a new collection here, and ClearRequests and InitialiseRequests
                 // then act on that new instance. As a result, the InitialiseRequests branch that
                 // passes NavigationContext is not reached, because _jobs is already non-null at
