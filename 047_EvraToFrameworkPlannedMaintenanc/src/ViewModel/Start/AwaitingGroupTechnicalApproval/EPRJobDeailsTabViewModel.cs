@@ -510,9 +510,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 }
             }
 
-            if (_sharedObject != null && _jobDetails != null)
+            if (_sharedObject != null && _sharedObject.Entity != null && _jobDetails != null)
             {
-                // The shared object's Entity is not null-checked here.
+                // The edit request is copied only when the shared object has an Entity.
                 _sharedObject.Entity.EditRequest = _jobDetails.Entity;
             }
         }
