@@ -106,10 +106,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         }
         private void InitVesselList()
         {
-            // The collection is created only once and is reused on later refreshes, so each
-            // refresh appends the fetched vessels to the rows already there.
+            // The collection is created only once and is emptied on later refreshes before the
+            // fetched vessels are added.
             if (VesselList == null)
                 VesselList = new SpecialisedObservableCollection<MarineVesselDetailResponseViewModel>();
+            else
+                VesselList.Clear();
             VesselList.OnSelectedItemChanged = OnSelectedItemChanged;
             // The task is not awaited, so the vessels arrive after Refresh returns, while the busy
             // indicator stays on until the fetch ends.
