@@ -272,12 +272,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
 
-            // The information alert appears only on a reported success; the callback and close
-            // below run even when the save failed or was cancelled.
-            if (saveResponse != null && saveResponse.OperationSuccess)
+            // The information alert, the callback and the close run only on a reported success;
+            // otherwise the dialog stays open with the remark kept.
+            if (saveResponse == null || !saveResponse.OperationSuccess)
             {
-                VMService.DialogService.AlertOnUI(MessageType.Information, "The job request has been completed.");
+                return;
             }
+
+            VMService.DialogService.AlertOnUI(MessageType.Information, "The job request has been completed.");
 
             // Runs before the dialog closes so the caller can refresh its own data first.
             if (onSaveAction != null)
