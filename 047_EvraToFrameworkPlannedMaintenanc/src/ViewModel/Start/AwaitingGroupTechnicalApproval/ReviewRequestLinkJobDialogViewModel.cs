@@ -275,6 +275,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private async Task GetCheckListAndVesselMappingAsync(CancellationToken token)
         {
             PMSJobCheckListResponse pmsJobCheckListResponse = null;
+            this.AddIsBusy();
             try
             {
                 if (!string.IsNullOrWhiteSpace(_vesselId))
