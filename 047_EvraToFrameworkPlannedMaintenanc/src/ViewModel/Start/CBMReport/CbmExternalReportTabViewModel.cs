@@ -56,9 +56,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CBMReport
                 {
                     // The report view model is built once and kept; later refreshes reuse it, so
                     // the parameters passed at construction are the only ones it ever sees. It is
-                    // assigned to the field directly, so no change notification is raised for
+                    // assigned through the property, so a change notification is raised for
                     // CbmExternalReportView here.
-                    _cbmExternalReportView = new CbmExternalReportViewModel(NavigationContext, _cbmExternalReportParameters);
+                    CbmExternalReportView = new CbmExternalReportViewModel(NavigationContext, _cbmExternalReportParameters);
                 }
             }
             catch (OperationCanceledException)
