@@ -118,11 +118,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
             
             try
             {
-                // Thresholds and history are fetched at the same time. The parameter list is built
-                // only after both have finished, so it can receive the loaded StandardValues.
-                await Task.WhenAll(GetStandardThresholdValues(token), GetFluidAnalysisHistoricalReadings(token));
+                // Thresholds are fetched first. The parameter list is built after them, so it can
+                // receive the loaded StandardValues, and history is then applied to that list.
+                await GetStandardThresholdValues(token);
                 
                 InitialiseParametersData();
+                
+                await GetFluidAnalysisHistoricalReadings(token);
             }
             catch (OperationCanceledException ex)
             {
@@ -239,6 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
                 {
                     // Each historical value is matched to a parameter by CtvId.
                     var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                    if (parameter == null) continue;
                     parameter.LastHistoricalReading = item.Value;
                     parameter.LastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                 }
@@ -251,6 +254,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
                     foreach (var item in groupedData.ElementAt(1))
                     {
                         var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                        if (parameter == null) continue;
                         parameter.SecondLastHistoricalReading = item.Value;
                         parameter.SecondLastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                     }
