@@ -201,10 +201,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
             AddIsBusy();
 
 
-            // Replaces the reference without moving the RaiseFilterChanged subscription, so the
-            // new filter's events are not handled here and Cleanup unsubscribes and cleans up the
-            // new instance instead.
-            _filter = filter;
+            // Moves the RaiseFilterChanged subscription to the new filter and cleans up the
+            // replaced instance, which this view model owns.
+            if (!ReferenceEquals(_filter, filter))
+            {
+                if (_filter != null)
+                {
+                    _filter.RaiseFilterChanged -= RaiseFilterChange;
+                    _filter.Cleanup();
+                }
+
+                _filter = filter;
+
+                if (_filter != null)
+                {
+                    _filter.RaiseFilterChanged += RaiseFilterChange;
+                }
+            }
 
             RemoveIsBusy();
         }
