@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.Common.Controls.Map
             // Degrees to radians. The result is converted back to degrees at the return.
             double centerLat = loc.Y * Math.PI / 180;
             double centerLon = loc.X * Math.PI / 180;
+            bearing = bearing * Math.PI / 180;
             double latOut = Math.Asin(Math.Sin(centerLat) *
                             Math.Cos(distanceRadians) + Math.Cos(centerLat) *
                             Math.Sin(distanceRadians) *
