@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
         private IList<InspectionActivityType> _selectedFilters;
         private DateTime? _currentDate;
         private RelayCommand _currentDateChangeCommand;
+        private int _filterVersion;
 
         public ActivitiesCalendarViewModel(IEventAggregator eventAggregator)
         {
@@ -204,11 +205,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
         private Dictionary<string, List<VesselActivityCountEventViewModel>> CreateAllWeeklyEvents(List<InspectionActivitySummary> activities)
         {
             var allVessels = activities.GroupBy(x => x.VesselId).Select(x => x.Key).ToList();
-            // Unlike the daily path, these dates are grouped on the raw Date, so any time
-            // component is kept. The per-date builders compare activity.Date.Date == date, and
-            // that only matches dates that are exactly at midnight. An activity with a time of day
-            // would not be counted.
-            var allDates = activities.GroupBy(x => x.Date).Select(x => x.Key).ToList();
+            // As in the daily path, these dates are normalized to midnight, which the per-date
+            // builders need because they compare activity.Date.Date == date.
+            var allDates = activities.GroupBy(x => x.Date.Date).Select(x => x.Key).ToList();
 
             var weeklyEvents = new Dictionary<string, List<VesselActivityCountEventViewModel>>
             {
@@ -225,8 +224,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
         private Dictionary<string, List<TotalActivityCountEventViewModel>> CreateAllMonthlyEvents(List<InspectionActivitySummary> activities)
         {
             var allVessels = activities.GroupBy(x => x.VesselId).Select(x => x.Key).ToList();
-            // Same raw-Date grouping as the weekly builder, so only midnight dates produce counts.
-            var allDates = activities.GroupBy(x => x.Date).Select(x => x.Key).ToList();
+            // Same midnight-normalized grouping as the weekly builder.
+            var allDates = activities.GroupBy(x => x.Date.Date).Select(x => x.Key).ToList();
 
             var monthlyEvents = new Dictionary<string, List<TotalActivityCountEventViewModel>>
             {
@@ -363,7 +362,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
 
         /// <summary>
         /// Builds one entry per date and activity type, not per date. Each VesselEvents child
-        /// carries the count of the whole type group, not a count filtered to the vessel.
+        /// covers only the selected vessel's activities and carries that vessel's count.
         /// </summary>
         private List<TotalActivityCountEventViewModel> CreateMonthlyEventsById(string vesselId, List<InspectionActivitySummary> activities,
             IEnumerable<DateTime> dates)
@@ -393,13 +392,13 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
                             }
                         }
 
-                        activityTypeByDateGroup.VesselEvents = activitiesTypeByDateGroup.Select(x =>
+                        activityTypeByDateGroup.VesselEvents = activitiesTypeByDateGroup.Where(x => vesselId == "" || x.VesselId == vesselId).Select(x =>
                                                                    new VesselActivityCountEventViewModel()
                                                                    {
                                                                        Date = x.Date,
                                                                        Description = x.Details,
                                                                        ActivityType = x.ActivityType,
-                                                                       ActivityCount = activitiesTypeByDateGroup.Count()
+                                                                       ActivityCount = activityTypeByDateGroup.ActivityCount
                                                                    })
                                                                .ToList();
                         if (activityTypeByDateGroup.ActivityCount > 0)
@@ -415,7 +414,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
 
         /// <summary>
         /// Called fire-and-forget from the command, the event handler and navigation, so
-        /// overlapping calls can finish out of order, and the last one to finish sets the bound
+        /// overlapping calls can finish out of order; only the most recent call sets the bound
         /// lists.
         /// </summary>
         private async Task FilterData(string vesselId, CalendarFilterItemType calendarType,
@@ -425,6 +424,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
             // at 23:59:59, and Monthly for February 2024 runs from 1 Feb 00:00 to 29 Feb 23:59:59.
             var from = DateTime.MinValue;
             var to = DateTime.MaxValue;
+            var version = ++_filterVersion;
 
             switch (calendarType)
             {
@@ -434,6 +434,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
                     from = CurrentDate.Value;
                     to = CurrentDate.Value.AddDays(1).AddSeconds(-1);
                     var dailyActivities = await GetAllActivities(filters, from, to);
+                    if (version != _filterVersion) return;
                     var dailyEvents = CreateAllDailyEvents(dailyActivities);
                     DailyEvents = dailyEvents.TryGetValue(vesselId, out var vesselDailyEvents)
                         ? vesselDailyEvents
@@ -446,6 +447,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
                     to = sunday.AddDays(7);
                     to = to.AddSeconds(-1);
                     var activities = await GetAllActivities(filters, from, to);
+                    if (version != _filterVersion) return;
                     var weeklyEvents = CreateAllWeeklyEvents(activities);
                     var vesselWeeklyEvents = weeklyEvents.TryGetValue(vesselId, out var weeklyFound)
                         ? weeklyFound
@@ -462,6 +464,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
                     to = sunday.AddDays(14);
                     to = to.AddSeconds(-1);
                     var activities = await GetAllActivities(filters, from, to);
+                    if (version != _filterVersion) return;
                     var weeklyEvents = CreateAllWeeklyEvents(activities);
                     var vesselWeeklyEvents = weeklyEvents.TryGetValue(vesselId, out var weeklyFound)
                         ? weeklyFound
@@ -474,6 +477,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar
                     to = from.AddMonths(1);
                     to = to.AddSeconds(-1);
                     var monthlyActivities = await GetAllActivities(filters, from, to);
+                    if (version != _filterVersion) return;
                     var monthlyEvents = CreateAllMonthlyEvents(monthlyActivities);
                     MonthlyEvents = monthlyEvents.TryGetValue(vesselId, out var vesselMonthlyEvents)
                         ? vesselMonthlyEvents
