@@ -73,14 +73,14 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Regs4Ships
 
         #region Private Methods
         /// <summary>
-        /// Only absolute URLs with the http scheme pass. Any other scheme, https included, is not
+        /// Only absolute URLs with the http or https scheme pass. Any other scheme is not
         /// opened.
         /// </summary>
         private bool CheckURLValid(string source)
         {
             Uri uriResult;
             return Uri.TryCreate(source, UriKind.Absolute, out uriResult)
-            && uriResult.Scheme == Uri.UriSchemeHttp;
+            && (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
         }
         private void NavigateFeedURL(string url)
         {
@@ -103,9 +103,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Regs4Ships
 
                 if (_isInitialLoad == true)
                 {
-                    // The field is written directly, so this change raises no property
-                    // notification.
-                    _isInitialLoad = false;
+                    // Set through the property so a change notification is raised.
+                    IsInitialLoad = false;
                 }
             }
             catch (Exception)
