@@ -741,7 +741,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                     }
 
                     var alertsForVessel =
-                        _rolledUpForecastAlerts.FirstOrDefault(x => x.Imo == voyageLandingPageDetailsViewModel.VesselImoNumber);
+                        _rolledUpForecastAlerts?.FirstOrDefault(x => x.Imo == voyageLandingPageDetailsViewModel.VesselImoNumber);
                     if (alertsForVessel != null)
                     {
                         SpaceOutAlerts(voyageLandingPageDetailsViewModel, alertsForVessel.RouteForecastAlerts);
@@ -760,8 +760,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                 var imoList = VoyageList != null && VoyageList.Any() ? string.Join("&", VoyageList.Select(s => "imoList=" + s.VesselImoNumber)) : string.Empty;
 
                 FleetTrackerURL = _baseFleetTrackerUrl + "/Home/" + _twoThreeDView + "?" + imoList + (!IsWeatherAlertChecked ? "&windForceFilter=13" : string.Empty) + (IsSpeedAlertChecked ? "&isSpeedAlert=true" : string.Empty) + (IsConsumptionAlertChecked ? "&isConsumptionAlert=true" : string.Empty)
-                   + (!IsOffHireAlertChecked ? "&isOffHireAlert=true" : string.Empty)
-                   + (!IsReplicationAlertChecked ? "&isReplicationAlert=true" : string.Empty);
+                   + (IsOffHireAlertChecked ? "&isOffHireAlert=true" : string.Empty)
+                   + (IsReplicationAlertChecked ? "&isReplicationAlert=true" : string.Empty);
             }
         }
 
