@@ -156,6 +156,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cha
         }
 
         private RelayCommand _selectActivityCommand;
+        private int _filterRequestId;
         public RelayCommand SelectActivityCommand
         {
             get
@@ -332,6 +333,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cha
         private async Task FilterData()
         {
             var filter = SelectedFilterItem != null ? SelectedFilterItem : FilterItems.First();
+            var requestId = ++_filterRequestId;
+            IEnumerable<object> activities = null;
             // Clears the list before loading, so a slow or absent loader never leaves the previous
             // filter's rows on screen.
             SelectedActivities = null;
@@ -343,17 +346,21 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Cha
             {
                 case ActivityCategoryType.OverdueInspections:
                     if (filter.RefreshOverdueInspections != null)
-                        SelectedActivities = await filter.RefreshOverdueInspections(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
+                        activities = await filter.RefreshOverdueInspections(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
                     break;
                 case ActivityCategoryType.OpenFindings:
                     if (filter.RefreshOpenFindings != null)
-                        SelectedActivities = await filter.RefreshOpenFindings(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
+                        activities = await filter.RefreshOpenFindings(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
                     break;
                 case ActivityCategoryType.OverdueFindings:
                     if (filter.RefreshOverdueFindings != null)
-                        SelectedActivities = await filter.RefreshOverdueFindings(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
+                        activities = await filter.RefreshOverdueFindings(this._typeId, this._isEnteringMgmt, this._isLeftMgmt, this._isLeavingMgmt, this._selectedId);
                     break;
             }
+            // Only the most recent call sets the list, so an older load finishing last does not
+            // overwrite it.
+            if (requestId == _filterRequestId)
+                SelectedActivities = activities;
             RemoveIsBusy();
         }
 
