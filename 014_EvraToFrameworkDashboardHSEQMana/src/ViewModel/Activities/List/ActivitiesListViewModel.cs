@@ -56,6 +56,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List
 		private FilterItemViewModel _selectedFilterItem;
 		private object _selectedActivity;
 		private RelayCommand _selectActivityCommand;
+		private int _filterRequestId;
 
 		public IEnumerable<object> SelectedActivities
 		{
@@ -392,6 +393,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List
 			// Falls back to the first filter when nothing is selected yet; this throws if
 			// FilterItems is empty.
 			var filter = SelectedFilterItem != null ? SelectedFilterItem : FilterItems.First();
+			var requestId = ++_filterRequestId;
+			IEnumerable<object> activities = null;
 			// Clears the list before the query so rows from the previous filter or vessel are not
 			// shown while loading.
 			SelectedActivities = null;
@@ -399,24 +402,28 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List
 			switch (_currentContentType)
 			{
 				case ActivityCategoryType.OpenInspections:
-					if (filter.RefreshOpenInspections != null) SelectedActivities = await filter.RefreshOpenInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshOpenInspections != null) activities = await filter.RefreshOpenInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 				case ActivityCategoryType.OverdueInspections:
-					if (filter.RefreshOverdueInspections != null) SelectedActivities = await filter.RefreshOverdueInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshOverdueInspections != null) activities = await filter.RefreshOverdueInspections(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 				case ActivityCategoryType.OpenFindings:
-					if (filter.RefreshOpenFindings != null) SelectedActivities = await filter.RefreshOpenFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshOpenFindings != null) activities = await filter.RefreshOpenFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 				case ActivityCategoryType.OverdueFindings:
-					if (filter.RefreshOverdueFindings != null) SelectedActivities = await filter.RefreshOverdueFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshOverdueFindings != null) activities = await filter.RefreshOverdueFindings(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 				case ActivityCategoryType.NeverDone:
-					if (filter.RefreshNeverDone != null) SelectedActivities = await filter.RefreshNeverDone(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshNeverDone != null) activities = await filter.RefreshNeverDone(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 				case ActivityCategoryType.DueInspections:
-					if (filter.RefreshDueInspection != null) SelectedActivities =await filter.RefreshDueInspection(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
+					if (filter.RefreshDueInspection != null) activities = await filter.RefreshDueInspection(_typeId, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _currentVesselId);
 					break;
 			}
+			// Only the most recent call sets the list, so an older load finishing last does not
+			// overwrite it.
+			if (requestId == _filterRequestId)
+				SelectedActivities = activities;
 			RemoveIsBusy();
 		}
 
