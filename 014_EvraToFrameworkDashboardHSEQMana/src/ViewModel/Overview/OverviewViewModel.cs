@@ -1900,7 +1900,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Overview
             {
                 // When the selection carries a parent company id, the match must be on both the
                 // vessel and that company. The same vessel can appear under more than one company.
-                if (!string.IsNullOrWhiteSpace(_vesselParentCoyId) && _vesselTypeList.Any(x => _vesselParentCoyId.Equals(x.CoyId)))
+                if (!string.IsNullOrWhiteSpace(_vesselParentCoyId) && _vesselTypeList.Any(x => x.VesselId.Equals(vesselId) && _vesselParentCoyId.Equals(x.CoyId)))
                 {
                     _userMenuItemType = _vesselTypeList.FirstOrDefault(x => x.VesselId.Equals(vesselId) && _vesselParentCoyId.Equals(x.CoyId)).MgmtType;
                 }
