@@ -958,7 +958,11 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Overview
                 };
 
                 var res = await VMService.DataService.VesselServiceCoreAPI.GetNavigationTreeLevel(req, token);
-                additionalNodesWithVessel.Add(res);
+                // A failed request answers null; it is skipped so the other nodes still load.
+                if (res != null)
+                {
+                    additionalNodesWithVessel.Add(res);
+                }
             }
             if (additionalNodesWithVessel != null && additionalNodesWithVessel.Any())
             {
