@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
                 Messenger.Default.Send(new OverviewWorkAndRestViewModel("TargetsContentKey", "WorkAndRestDetailsView", 0)
                 {
                     SelectedDateTime = violation != null && violation.DateMonth.HasValue ? violation.DateMonth.Value.DateTime : (DateTime?)null,
-                    SelectedMonth = violation.MonthLabel
+                    SelectedMonth = violation?.MonthLabel
                 }
                 );
             }
