@@ -112,6 +112,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW
             // is no auto-refresh path here.
             if (parameter?.ViewKey == "ControlOfWorkDashboardMaxView" && (parameter.SelectedFilterId != _selectedFilter || parameter.TabIndex != _tabIndex))
             {
+                _selectedFilter = parameter.SelectedFilterId;
+                _tabIndex = parameter.TabIndex;
                 _selectedMenutype = parameter.VesselDetailForSelected;
                 // The tab must be chosen before the filter ids are set, because those ids are read
                 // from SelectedTabItem.
@@ -165,6 +167,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW
             if (model != null && SelectedTabItem != null && SelectedTabItem.ContentType != model.ContentType)
             {
                 SelectedTabItem = TabItems.FirstOrDefault(tabItem => tabItem.ContentType == model.ContentType);
+                // Kept in step with the shown tab, so a later refresh asking for another tab reloads.
+                _tabIndex = TabItems.IndexOf(SelectedTabItem);
 
                 SetStatusIdsForCowDashboardDetails(model);
                 GetCowDashboardList();
