@@ -55,6 +55,11 @@ namespace EvraTo.Framework.HotelDefectManager.View.Start.AddEditComponent
                 dependencyParent = VisualTreeHelper.GetParent(dependencyParent) as UIElement;
             }
             treeViewItem = dependencyParent as RadTreeViewItem;
+            if (treeViewItem == null)
+            {
+                return;
+            }
+
             // Right-clicking does not select by default; the node under the pointer becomes
             // selected and focused.
             treeViewItem.IsSelected = true;
