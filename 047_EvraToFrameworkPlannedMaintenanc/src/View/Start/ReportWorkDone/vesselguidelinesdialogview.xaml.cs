@@ -22,8 +22,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
     public partial class VesselGuidelinesDialogView : UserControl
     {
         /// <summary>
-        /// This sets up the guideline editor the same way as the job description screen, plus
-        /// pasting in the clipboard text.
+        /// This sets up the guideline editor the same way as the job description screen.
         /// </summary>
         public VesselGuidelinesDialogView()
         {
@@ -36,9 +35,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
             if (this.RichTextBoxVesselJobDescription != null)
             {
                 this.RichTextBoxVesselJobDescription.UILayersBuilder = new UILayersBuilder();
-                // This pastes whatever the clipboard holds at construction time, before spell
-                // checking is configured, so the editor opens with that content.
-                this.RichTextBoxVesselJobDescription.Paste(); // Paste from clipboard for updated content
                 var documentSpellChecker = this.RichTextBoxVesselJobDescription.SpellChecker as DocumentSpellChecker;
                 documentSpellChecker.AutomaticallyLoadDefaultDictionaries = false;
                 documentSpellChecker.AddDictionary(new RadEn_USDictionary(), new System.Globalization.CultureInfo("en-US"));
