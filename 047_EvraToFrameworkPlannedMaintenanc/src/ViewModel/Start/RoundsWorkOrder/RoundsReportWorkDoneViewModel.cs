@@ -835,8 +835,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                 // recorded.
                 if (!String.Equals(Thread.CurrentThread.CurrentCulture.Name, ci.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    this.cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = ci;
-                    this.cultureToRestore = ci;
                 }
             }
         }
