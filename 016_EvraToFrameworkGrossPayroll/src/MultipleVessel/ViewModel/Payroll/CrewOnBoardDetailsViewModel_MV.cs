@@ -1353,8 +1353,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, currentCulture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = currentCulture;
-                    _cultureToRestore = currentCulture;
                 }
             }
         }
