@@ -239,8 +239,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 				CultureInfo specificCulture = dataGrid.Language.GetSpecificCulture();
 				if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, specificCulture.Name, StringComparison.OrdinalIgnoreCase))
 				{
+					_cultureToRestore = Thread.CurrentThread.CurrentCulture;
 					Thread.CurrentThread.CurrentCulture = specificCulture;
-					_cultureToRestore = specificCulture;
 				}
 			}
 		}
@@ -384,8 +384,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 		{
 			if (_cultureToRestore != null)
 			{
-				// This assigns the grid culture that was stored in SetCulture, not the culture in
-				// use before it, so the thread stays on the grid culture.
 				Thread.CurrentThread.CurrentCulture = _cultureToRestore;
 				_cultureToRestore = null;
 			}
