@@ -204,8 +204,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails
 
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, cultureInfo.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    cultureToRestore = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = cultureInfo;
-                    cultureToRestore = cultureInfo;
                 }
             }
         }
