@@ -480,6 +480,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             {
                 dialog.FileName = string.Empty;
             }
+
+            if (_cultureToRestore != null)
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = _cultureToRestore;
+                _cultureToRestore = null;
+            }
         }
 
         private bool CanExportToExcel(RadGridView dataGrid)
@@ -702,7 +708,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         private void SetCulture(RadGridView dataGrid)
         {
             // The thread culture is switched to the grid's language so that exported values format
-            // the same way as on screen. The culture is kept in _cultureToRestore.
+            // the same way as on screen. The earlier culture is kept in _cultureToRestore.
             if (dataGrid.IsLocalizationLanguageRespected)
             {
                 System.Windows.Markup.XmlLanguage language = dataGrid.Language;
@@ -711,8 +717,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 if (!string.Equals(System.Threading.Thread.CurrentThread.CurrentCulture.Name,
                     culture.Name, StringComparison.OrdinalIgnoreCase))
                 {
+                    _cultureToRestore = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                    _cultureToRestore = culture;
                 }
             }
         }
