@@ -260,10 +260,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
 
                 if (PartDetails.Entity.VesselInventoryLocationDetails != null && StockDetailList != null && StockDetailList.Any())
                 {
-                    // Same filter as in SetSave: only rows with a blank PilId are appended to the
-                    // existing location list.
+                    // Only rows with a blank PilId that are not in the location list yet are
+                    // appended, so a repeated Save does not add them twice.
                     PartDetails.Entity.VesselInventoryLocationDetails.AddRange(StockDetailList.Where(stock =>
-                                                                      string.IsNullOrWhiteSpace(stock.PilId)).Select(
+                                                                      string.IsNullOrWhiteSpace(stock.PilId) && !PartDetails.Entity.VesselInventoryLocationDetails.Contains(stock.Entity)).Select(
                                                                       stock => stock.Entity).ToList());
                 }
             }
