@@ -167,7 +167,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
                             // Example: with PartId P held by one mapped and one unmapped item,
                             // both selected, P appears twice. The first pass marks the mapped item
                             // and the second marks the unmapped one.
-                            var spare = Items.FirstOrDefault(staff => staff.MlaId != null && staff.PartId == id && !staff.IsDeleted);
+                            var spare = Items.FirstOrDefault(staff => staff.MlaId != null && staff.PartId == id && !staff.IsDeleted && staff.IsSelected);
 
                             if (spare != null)
                             {
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
                             }
                             else
                             {
-                                var newRankDeleted = Items.FirstOrDefault(newRank => newRank.MlaId == null && newRank.PartId == id && !newRank.IsDeleted);
+                                var newRankDeleted = Items.FirstOrDefault(newRank => newRank.MlaId == null && newRank.PartId == id && !newRank.IsDeleted && newRank.IsSelected);
 
                                 if (newRankDeleted != null)
                                 {
