@@ -265,8 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             var items = Items.Where(spare => spare.IsSelected).ToList();
             if (items != null && items.Any())
             {
-                // Spares are matched by PartId, so selecting one row affects the first undeleted
-                // spare with that PartId. Saved spares are tried before new ones.
+                // Selected spares are matched by PartId; saved spares are tried before new ones.
                 var selectedSparesPartIds = items.Select(x => x.Entity.PartId).ToList();
                 if (Items != null && Items.Any())
                 {
@@ -274,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                     {
                         // A non-null HspId marks a spare that is already saved. It is only flagged
                         // IsDeleted and unselected, so the deletion can be persisted later.
-                        HDMWorkOrderMappedSparesViewModel savedSpare = Items.FirstOrDefault(spare => spare.HspId != null && spare.PartId == id && !spare.IsDeleted);
+                        HDMWorkOrderMappedSparesViewModel savedSpare = Items.FirstOrDefault(spare => spare.HspId != null && spare.PartId == id && !spare.IsDeleted && spare.IsSelected);
                         if (savedSpare != null)
                         {
                             savedSpare.IsDeleted = true;
@@ -284,7 +283,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                         {
                             // A spare without an HspId was never saved, so it is taken out of the
                             // collection instead of flagged.
-                            var addedSpare = Items.FirstOrDefault(newSpare => newSpare.HspId == null && newSpare.PartId == id && !newSpare.IsDeleted);
+                            var addedSpare = Items.FirstOrDefault(newSpare => newSpare.HspId == null && newSpare.PartId == id && !newSpare.IsDeleted && newSpare.IsSelected);
                             Remove(addedSpare);
                         }
                     }
