@@ -3049,9 +3049,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		private void AddTaskIntervalToMultipleCounter(JobIntervalType counterType)
 		{
-			// A counter entry is added only when none of that type exists yet, so repeated edits
+			// A counter entry is added only when no live one of that type exists, so repeated edits
 			// reuse one entry.
-			if (!Entity.TaskIntervalValue.Any(interval => interval.PjiId == EnumsHelper.GetKeyValue(counterType)))
+			if (!Entity.TaskIntervalValue.Any(interval => !interval.IsDeleted && interval.PjiId == EnumsHelper.GetKeyValue(counterType)))
 			{
 				Entity.TaskIntervalValue.Add(new GenericScheduleTaskIntervalValue { IsCalenderBased = false, PstId = PstId, PjiId = EnumsHelper.GetKeyValue(counterType), IntervalType = EnumsHelper.GetDescription(counterType) });
 			}
