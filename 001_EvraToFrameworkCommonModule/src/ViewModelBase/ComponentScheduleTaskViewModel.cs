@@ -2232,9 +2232,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void AddTaskIntervalToMultipleCounter(JobIntervalType counterType)
         {
-            // Deleted rows also count here. A saved row flagged IsDeleted for this counter means
-            // no new row is added.
-            if (!Entity.TaskIntervalValue.Any(interval => interval.PjiId == counterType.GetKeyValue()))
+            // Rows flagged IsDeleted are ignored here, so only a live row of this counter blocks a
+            // new one.
+            if (!Entity.TaskIntervalValue.Any(interval => !interval.IsDeleted && interval.PjiId == counterType.GetKeyValue()))
             {
                 Entity.TaskIntervalValue.Add(new TaskIntervalValue
                 {
