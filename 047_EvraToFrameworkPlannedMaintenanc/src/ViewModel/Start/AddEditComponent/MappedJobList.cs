@@ -638,6 +638,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                 }
             }
 
+            // The selection may have been cleared while the details were loading; then there is
+            // no job to show.
+            if (SelectedItem == null)
+            {
+                return;
+            }
+
             if (JobsDetails == null)
             {
                 JobsDetails = new JobsDetailsViewModel(NavigationContext, SelectedItem.CbtId, SelectedItem, _vesselId,
