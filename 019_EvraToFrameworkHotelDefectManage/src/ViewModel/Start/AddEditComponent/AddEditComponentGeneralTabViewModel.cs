@@ -488,7 +488,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
                 {
                     SelectedTypes.ToList().ForEach(x =>
                     {
-                        if (!SharedObject.Entity.MapDefectTypeToComponentDetail.Any(detail => detail.HdaIdDefectType == x.HdaId))
+                        var existing = SharedObject.Entity.MapDefectTypeToComponentDetail.FirstOrDefault(detail => detail.HdaIdDefectType == x.HdaId);
+                        if (existing != null)
+                        {
+                            existing.IsDeleted = false;
+                        }
+                        else
                         {
                             SharedObject.Entity.MapDefectTypeToComponentDetail.Add
                             (new MapDefectTypeToComponent()
@@ -499,12 +504,16 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
                         }
                     });
                 }
+                if (SelectedTypes != null)
+                {
+                    SharedObject.Entity.MapDefectTypeToComponentDetail.RemoveAll(x => string.IsNullOrWhiteSpace(x.HctId) && !SelectedTypes.Any(y => y.HdaId == x.HdaIdDefectType));
+                }
                 if (SharedObject.Entity.MapDefectTypeToComponentDetail != null && SharedObject.Entity.MapDefectTypeToComponentDetail.Any())
                 {
                     SharedObject.Entity.MapDefectTypeToComponentDetail.ForEach(x =>
                     {
                         // Only mappings that already exist, identified by a set HctId, are flagged
-                        // deleted when unticked. Unsaved mappings are left in the list.
+                        // deleted when unticked. Unsaved mappings are removed above when unticked.
                         if (!string.IsNullOrWhiteSpace(x.HctId) && SelectedTypes != null && !SelectedTypes.Any(y => y.HdaId == x.HdaIdDefectType))
                         {
                             x.IsDeleted = true;
