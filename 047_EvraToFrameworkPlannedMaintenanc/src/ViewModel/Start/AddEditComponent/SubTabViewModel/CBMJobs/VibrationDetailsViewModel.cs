@@ -556,7 +556,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                         }
                     }
                 }
-                else
+                else if (CBMConditionalTriggers != null)
                 {
                     // When the screen holds no triggers, the stored ones are flagged deleted
                     // rather than removed, so the deletion reaches the data service on save.
