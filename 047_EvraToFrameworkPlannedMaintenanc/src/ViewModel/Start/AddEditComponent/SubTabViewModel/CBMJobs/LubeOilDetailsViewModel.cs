@@ -846,7 +846,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     }
                 }
             }
-            else
+            else if (CBMConditionalTriggers != null)
             {
                 // When no triggers remain, the stored ones are flagged deleted rather than
                 // removed, so the deletion is saved.
