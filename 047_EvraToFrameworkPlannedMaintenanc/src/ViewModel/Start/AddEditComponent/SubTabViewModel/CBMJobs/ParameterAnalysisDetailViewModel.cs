@@ -549,7 +549,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     }
                 }
             }
-            else
+            else if (CBMConditionalTriggers != null)
             {
                 if (SelectedJob.Entity.CBMConditionalTriggerJob != null && SelectedJob.Entity.CBMConditionalTriggerJob.Any())
                 {
