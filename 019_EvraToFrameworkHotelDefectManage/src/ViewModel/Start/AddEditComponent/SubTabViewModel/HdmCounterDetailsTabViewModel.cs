@@ -693,7 +693,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                             // as deleted stay in the list so the deletion is still sent.
                             var deletedCounter =
                                 SharedObject.Entity.ComponentRunTimeDetail.FirstOrDefault(
-                                    x => Convert.ToBoolean(x.IsDeleted) == false && x.PjiId == counterId);
+                                    x => Convert.ToBoolean(x.IsDeleted) == false && (x.PjiId == counterId || (counterIntervalType == CounterIntervalTypes.RunningHours && string.IsNullOrWhiteSpace(x.PjiId))));
                             if (deletedCounter != null)
                             {
                                 SharedObject.Entity.ComponentRunTimeDetail.Remove(deletedCounter);
