@@ -133,14 +133,16 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
             {
                 if (SharedObject != null && SharedObject.Entity != null)
                 {
+                    var isNewList = SpareDetailsList == null;
                     if (SpareDetailsList == null)
                     {
                         SpareDetailsList = new HDMSparesDetailsCollection(NavigationContext, _componentId);
                     }
-                    if (SharedObject.Entity.MappedSpareParts != null && SharedObject.Entity.MappedSpareParts.Any())
+                    if (isNewList && SharedObject.Entity.MappedSpareParts != null && SharedObject.Entity.MappedSpareParts.Any())
                     {
                         // Each mapped spare is wrapped as a new view model, so later edits do not
-                        // touch the source entity objects.
+                        // touch the source entity objects. They are added only when the list is
+                        // first created, so a later refresh does not append them again.
                         SpareDetailsList.AddRange(SharedObject.Entity.MappedSpareParts.Select(x => TransformCopySpare(x)));
                         // Handlers are attached after AddRange, so edits to the copied spares mark
                         // the tab dirty.
