@@ -257,6 +257,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             ReleaseCurrentCancelationToken();
             var cancelToken = GetCurrentCancellationToken();
+            var reportForm = SelectedReportForm;
             var formId = default(string);
 
             AddIsBusy();
@@ -272,14 +273,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 RemoveIsBusy();
             }
 
-            // The migrated id is written back onto the selected item, so choosing it again goes
-            // straight to RefreshDetails. A cancelled or empty result leaves the preview as it
-            // was.
-            if (!string.IsNullOrWhiteSpace(formId))
+            // The migrated id is written back onto the migrated item, so choosing it again goes
+            // straight to RefreshDetails. The details load only while that item is still the
+            // selected one. A cancelled or empty result leaves the preview as it was.
+            if (!string.IsNullOrWhiteSpace(formId) && reportForm != null)
             {
-                SelectedReportForm.FormId = formId;
-                _formId = formId;
-                await RefreshDetails();
+                reportForm.FormId = formId;
+                if (reportForm == SelectedReportForm)
+                {
+                    _formId = formId;
+                    await RefreshDetails();
+                }
             }
         }
 
@@ -291,16 +295,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         async Task RefreshDetails()
         {
             AddIsBusy();
+            try
+            {
+                await GetAssociatedFormTemplates();
 
-            await GetAssociatedFormTemplates();
+                await GetFormArrangementTemplates();
 
-            await GetFormArrangementTemplates();
+                RefreshPreview();
 
-            RefreshPreview();
-
-            LoadValuesFromFormData();
-
-            RemoveIsBusy();
+                LoadValuesFromFormData();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
 
@@ -324,13 +332,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 {
                 }
 
-                // When nothing is returned, Templates stays null and _templateIds keeps its
-                // previous ids. Because of that, the previous form's templates can still be
-                // fetched in the next step.
+                // When nothing is returned, Templates stays null and _templateIds is emptied, so
+                // the previous form's templates are not fetched in the next step.
                 if (templates != null && templates.Any())
                 {
                     _templateIds = templates.Select(x => x.TemplateId).ToList();
                     Templates = new SpecialisedObservableCollection<FormTemplateArrangementLightWrapper>(templates.Select(x => new FormTemplateArrangementLightWrapper(x, NavigationContext)).ToList());
+                }
+                else
+                {
+                    _templateIds = new List<string>();
                 }
             }
             else
