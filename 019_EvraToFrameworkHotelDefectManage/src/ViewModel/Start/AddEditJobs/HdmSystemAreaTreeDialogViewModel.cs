@@ -353,7 +353,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             {
                 List<SystemAreaHierarchyResponse> areaPathList = new List<SystemAreaHierarchyResponse>();
                 //For getting the expanded tree
-                areaPathList = await this.VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(_systemAreaId, token);
+                try
+                {
+                    areaPathList = await this.VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(_systemAreaId, token);
+                }
+                catch (OperationCanceledException)
+                { }
 
                 if (areaPathList != null)
                 {
@@ -546,11 +551,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
                     ComponentCategoryTreeResponseViewModel childSelectedCategoryComponent = null;
                     if (_isInitialLoad)
                     {
-                        // The first pass looks among the top-level nodes. Later passes look only
-                        // among the children of the node selected in the previous step, so the
-                        // walk descends one level per load. Path ids are trimmed, but CategoryId
-                        // is compared as it stands.
-                        childSelectedCategoryComponent = CategoryComponent
+                        // The first pass looks among the children of the vessel root. Later
+                        // passes look among the children of the node selected in the previous
+                        // step, so the walk descends one level per load. Path ids are trimmed,
+                        // but CategoryId is compared as it stands.
+                        childSelectedCategoryComponent = this.SelectedCategoryComponent.ChildCategoryComponent
                                 .Where(x => _systemAreaHierarchyList
                                 .Where(z => !string.IsNullOrWhiteSpace(z.SystemAreaId))
                                 .Select(y => y.SystemAreaId.Trim()).ToList()
