@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                         _searchRequest = new SearchJobMapComponentRequest
                         {
                             VesselId = _vesselId,
-                            IsFullTextSearch = true,
+                            IsFullTextSearch = IsSearchAllText,
                             ComponentName = ComponentName,
                             ComponentId = _componentId,
                             SyatemAreaId = _categoryId,
