@@ -155,7 +155,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         private bool IsAnyManHourZero()
         {
             bool isManHourZero = false;
-            if (StaffList != null && StaffList.Any(rank => rank.ManHours <= 0))
+            if (StaffList != null && StaffList.Any(rank => !rank.IsDeleted && rank.ManHours <= 0))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Man hours should be greater than zero.");
                 isManHourZero = true;
