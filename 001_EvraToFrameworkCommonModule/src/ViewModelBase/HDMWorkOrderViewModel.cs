@@ -1559,9 +1559,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool IsAnyManHourZero()
         {
-            // Every row in the staff list is checked, with no filter on IsDeleted. A null or
-            // non-positive hour count fails.
-            if (StaffList != null && StaffList.Any(rank => rank.ManHours <= 0 || rank.ManHours == null))
+            // Rows flagged IsDeleted are skipped. A null or non-positive hour count fails.
+            if (StaffList != null && StaffList.Any(rank => !rank.IsDeleted && (rank.ManHours <= 0 || rank.ManHours == null)))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Alert, "Hours should be greater than 0.");
                 return true;
