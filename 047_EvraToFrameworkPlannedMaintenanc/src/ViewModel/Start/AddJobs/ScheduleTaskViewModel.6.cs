@@ -83,11 +83,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 foreach (SearchPartResponseViewModel spare in RequiredSpareList)
                 {
-                    // Spare parts are matched by PartId. For a part that already exists, only the
-                    // quantity needed is updated and its other fields are kept.
+                    // Spare parts are matched by PartId. For a part that already exists, the
+                    // quantity needed is updated and it is marked not deleted; its other fields
+                    // are kept.
                     TaskSparePart newSpare = (Entity.TaskSparePart != null && Entity.TaskSparePart.Any()) ? Entity.TaskSparePart.Where(x => x.PartId == spare.PartId).FirstOrDefault() : null;
                     if (newSpare != null)
+                    {
                         newSpare.QuantityNeeded = Convert.ToInt32(spare.QuantityRequired);
+                        newSpare.IsDeleted = false;
+                    }
                     else
                     {
                         TaskSparePart spareinfo = new TaskSparePart();
