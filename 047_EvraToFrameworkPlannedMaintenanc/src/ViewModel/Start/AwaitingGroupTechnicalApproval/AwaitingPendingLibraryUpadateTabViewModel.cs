@@ -138,7 +138,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             // The collection is replaced before ClearRequests runs, so _jobs is never null there
             // and RefreshStat fires on every refresh. ClearRequests then drops this empty
             // collection, and InitialiseRequests assigns a fresh one with NavigationContext
-            // through the property.
+            // through the property. The old items are cleaned up before they are dropped.
+            _jobs?.CleanupItems();
             Jobs = new SpecialisedObservableCollection<PendingJobResponseViewModel>();
             // The token is captured before the list is rebuilt so that both loaders share the same
             // cancellation.
