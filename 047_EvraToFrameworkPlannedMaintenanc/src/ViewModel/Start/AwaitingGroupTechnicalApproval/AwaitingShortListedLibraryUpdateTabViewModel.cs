@@ -302,7 +302,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             AddIsBusy();
 
             List<PendingJobResponse> requests = null;
-            PendingJobRequest requestParameter = GetRequestParameter();
+            PendingJobRequest requestParameter = _selectedVessel != null ? GetRequestParameter() : null;
             try
             {
                 if (requestParameter != null)
@@ -363,8 +363,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
 
         private PendingJobRequest GetRequestParameter()
         {
-            // This needs _selectedVessel to be set. Until Refresh has received a UserMenuItem, it
-            // throws before any request is sent.
+            // This needs _selectedVessel to be set, so the callers check it before calling this.
             var menuType = SharedFunctions.GetSelectedUserMenuType(_selectedVessel.UserMenuItemType);
             return new PendingJobRequest()
             {
