@@ -139,7 +139,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             AddIsBusy();
             var response = new List<PendingJobResponse>();
-            PendingJobRequest request = GetRequestParameter();
+            PendingJobRequest request = _selectedVessel != null ? GetRequestParameter() : null;
             var token = GetCurrentCancellationToken();
             int? totalPages = null;
             int pageNumber = 1;
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         {
             AddIsBusy();
             List<PendingJobResponse> requests = null;
-            PendingJobRequest requestParameter = GetRequestParameter();
+            PendingJobRequest requestParameter = _selectedVessel != null ? GetRequestParameter() : null;
             var token = GetCurrentCancellationToken();
             try
             {
