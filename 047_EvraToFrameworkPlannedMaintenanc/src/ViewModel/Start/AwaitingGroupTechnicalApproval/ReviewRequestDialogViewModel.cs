@@ -383,8 +383,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 base.RemoveIsBusy();
             }
 
-            // A success alert is shown only when the service reports success. Failure and
-            // cancellation show nothing here.
+            // The success alert and the close run only when the service reports success. On
+            // failure or cancellation the dialog stays open with the entered details kept.
             if (saveResponse != null && saveResponse.OperationSuccess)
             {
                 if (_isLinkJobRequest)
@@ -395,10 +395,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "Request has been successfully sent to the PMS team.");
                 }
-            }
 
-            // The dialog closes whatever the outcome, including failure or cancellation.
-            CloseAction();
+                CloseAction();
+            }
         }
 
         /// <summary>
