@@ -1256,13 +1256,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// Returns true when any staff or third-party row has hours of zero or below. Negative
+		/// Returns true when any staff row not deleted, or any third-party row, has hours of zero or below. Negative
 		/// hours count too. The alert is shown here, so Validate needs no message of its own for
 		/// this case.
 		/// </summary>
 		private bool IsAnyManHourZero()
 		{
-			if ((StaffList != null && StaffList.Any(rank => rank.ManHours <= 0)) || (ThirdPartyList != null && ThirdPartyList.Any(rank => rank.ManHours <= 0)))
+			if ((StaffList != null && StaffList.Any(rank => !rank.IsDeleted && rank.ManHours <= 0)) || (ThirdPartyList != null && ThirdPartyList.Any(rank => rank.ManHours <= 0)))
 			{
 				VMService.DialogService.AlertOnUI(MessageType.Error, "Hours should be greater than 0.");
 				return true;
