@@ -447,7 +447,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
         /// <summary>
         /// Only the checks for the current monitoring type run; a task with no monitoring type
-        /// (_cbmTaskId null) is checked for spare quantities and man hours instead. The base rules
+        /// (_cbmTaskId empty) is checked for spare quantities and man hours instead. The base rules
         /// always run, and IsInValid records the combined result.
         /// </summary>
         public override bool Validate()
@@ -520,7 +520,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     this.VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "At least one lube oil parameter should be present.");
                 }
             }
-            else if (_cbmTaskId == null)
+            else if (string.IsNullOrWhiteSpace(_cbmTaskId))
             {
                 // Both checks are called before isValid is combined, so both messages can appear
                 // in one pass.
