@@ -207,14 +207,17 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.MapSystem
                 if (result)
                 {
                     VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Success, "System area(s) mapped successfully.");
+                    // Closes and notifies listeners only when the save succeeded.
+                    var categoryId = Category.CategoryId;
+                    CloseAfterSave();
+                    // Tells other screens that this category's mappings changed.
+                    Messenger.Default.Send(new PtomcategoryDetailMain() { CatId = categoryId });
+                    Messenger.Default.Send<PTOMPPMVesselComponentMappingDetail>(null);
                 }
-                // The screen closes and the messages go out even when the call failed or was
-                // cancelled; only the success alert depends on the result.
-                CloseAfterSave();
-                // Tells other screens that this category's mappings changed.
-                Messenger.Default.Send(new PtomcategoryDetailMain() { CatId = Category.CategoryId });
-                Messenger.Default.Send<PTOMPPMVesselComponentMappingDetail>(null);
-
+                else
+                {
+                    VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Error, "System area(s) could not be mapped.");
+                }
             }
             else
             {
