@@ -588,7 +588,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ItemHistory
 
                         // Data rows are placed from sheet row 10 plus startRowIndex, so they begin
                         // at row 11 when the column header row (row 10) is written and at row 10
-                        // when it is not. Columns always start at index 0 here.
+                        // when it is not. Columns start at startColumnIndex.
                         int rowIndex = startRowIndex + i + 10;
                         int columnIndex = startColumnIndex + j;
 
