@@ -539,8 +539,14 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingForm
                 if (_attachmentsTab != null && _attachmentsTab.Attachments != null && _attachmentsTab.Attachments.Any())
                 {
                     AddIsBusy();
-                    await _attachmentsTab.UploadAttachments(_vesselId, lfdId);
-                    RemoveIsBusy();
+                    try
+                    {
+                        await _attachmentsTab.UploadAttachments(_vesselId, lfdId);
+                    }
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
 
                 await SaveFreightAndSupplierDetails(lfdId);
