@@ -592,8 +592,14 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
             if (savedObject != null && savedObject.Entity != null && savedObject.Entity.LandingItems != null && savedObject.Entity.LandingItems.Any() && _itemsToBeReceived != null)
             {
                 AddIsBusy();
-                await _receivedItems.UploadAttachments(savedObject.Entity.LandingItems);
-                RemoveIsBusy();
+                try
+                {
+                    await _receivedItems.UploadAttachments(savedObject.Entity.LandingItems);
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
 
             //Close then Send Message to Parent VM that Save has been done and data may need refreshing.
