@@ -174,12 +174,13 @@ public class MapCategoriesToRoleViewModel : BaseNavigationViewModel
                     RoleId = SelectedRole.TroId,
                     CategoryIds = categoryIds
                 };
-                // A cancelled call keeps response false, so no success message is shown and the
-                // screen stays open.
+                // A cancelled call returns below, so no message is shown and the screen stays
+                // open.
                 response = await VMService.DataService.PurchasingDataserviceAPI.MapTOMCategoryListToRole(request, CreateCurrentCancelationToken());
             }
             catch (OperationCanceledException)
             {
+                return;
             }
             finally
             {
@@ -202,6 +203,10 @@ public class MapCategoriesToRoleViewModel : BaseNavigationViewModel
                     GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<PtomcategoryDetailMain>(null);
                 }
                 CloseAfterSave();
+            }
+            else
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Category(s) mapping failed.");
             }
         }
         else
