@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,8 +7,11 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.DatabaseReplication.Data;
 using EvraTo.Framework.DatabaseReplication.ViewModel;
 using EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom;
+using EvraTo.Framework.DatabaseReplication.ViewModel.Setup.TableAndFieldMapping;
+using EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -92,6 +96,60 @@ namespace EvraTo.Tests.Modules
                 var link = Assert.IsType<Dictionary<string, object>>(opened[1].Item2);
                 Assert.Equal(7, link["SiteId"]);
                 Assert.Equal("Aurora", link["VesselName"]);
+            }
+        }
+
+        [Fact]
+        public async Task ANewMappingsPickedTableLoadsItsFieldsAndAClearedSyncTypeLetsTheNextTableLoad()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAvailableTableList", "[{\"TableId\":1,\"TableName\":\"Orders\"},{\"TableId\":2,\"TableName\":\"Lines\"}]")
+                    .Answer("GetAllFieldsByStatus", body => body.Contains("\"Orders\"")
+                        ? "[{\"FieldId\":11,\"FieldName\":\"ORD_ID\",\"DataTypeName\":\"varchar\"}]"
+                        : "[{\"FieldId\":21,\"FieldName\":\"LIN_ID\",\"DataTypeName\":\"varchar\"}]");
+                var mapping = new AddEditTableFieldMappingViewModel();
+                mapping.HookContext(new NavigationContext("DatabaseReplication", "AddEditTableFieldMappingView"));
+                // What the mapping list's Add passes: no id, so a new mapping with no update query.
+                await mapping.OnNavigatedTo(new Dictionary<string, object> { { "SelectedId", null }, { "Action", new Action(() => { }) } });
+
+                mapping.SelectedUnMappedTable = mapping.UnMappedTableList[0];
+                await ModuleHost.Until(() => mapping.PrimaryKeys != null);
+                Assert.Equal(new[] { "ORD_ID" }, mapping.PrimaryKeys?.Select(k => k.Entity.FieldName));
+
+                // A sync type picked and cleared again is stored as 0.
+                mapping.SelectedTableTypeSync = TablesyncType.CommonTable;
+                mapping.SelectedTableTypeSync = null;
+                mapping.SelectedUnMappedTable = mapping.UnMappedTableList[1];
+                await ModuleHost.Until(() => mapping.PrimaryKeys?.FirstOrDefault()?.Entity.FieldName == "LIN_ID");
+
+                Assert.Equal(new[] { "LIN_ID" }, mapping.PrimaryKeys?.Select(k => k.Entity.FieldName));
+                Assert.Equal(new[] { "LIN_ID" }, mapping.UniqueIdentifiers?.Select(f => f.FieldName));
+            }
+        }
+
+        [Fact]
+        public async Task AProfileSaveThatFailsKeepsTheDialogOpenWithItsEdits()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselProfilerDetailById", "{\"VesselProfileId\":5,\"VesselProfileName\":\"Tankers\",\"UpperLimitSizeInKB\":100,\"AutoSyncAttachmentLimitInKB\":50}")
+                    .Answer("SaveVesselProfileDetail", "{\"Status\":0}");
+                var refreshed = false;
+                var context = new NavigationContext("DatabaseReplication", "AddEditVesselProfileDialogView");
+                var dialog = new AddEditVesselProfileDialogViewModel();
+                dialog.HookContext(context);
+                // What the profile list's Edit passes.
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "ProfilerId", 5 }, { "Action", new Action(() => refreshed = true) } });
+                dialog.ProfileDetail.VesselProfileName = "Tankers East";
+
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(new[] { "Warning: Failed to save profile." }, host.Dialogs.Alerts);
+                Assert.True(context.IsDirty);
+                Assert.False(context.IsClosed);
+                Assert.False(refreshed);
             }
         }
     }

@@ -7,8 +7,10 @@ using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.HazOcc;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Prism.PubSubEvents;
+using Sdcontracts.Enums.Common;
 using Unity;
 using Xunit;
 
@@ -98,6 +100,28 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("MarineSuperintendentVesselStatusView", requested?.ViewKey);
                 Assert.Equal("V7", requested.CoyId);
+            }
+        }
+
+        [Fact]
+        public async Task AReopenedJobIsCountedInTheFleetsReopenedBarOfTheJobSafetyAnalysisTile()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJobSafetyDashboardOverviewDetailsV2", "[{\"Status\":\"Reopened\",\"VesselName\":\"Aurora\"}]");
+                var tile = ServiceLocator.Current.GetInstance<IXMETORJobSafetyAnalysisMaxViewModel>();
+
+                // What the overview publishes for the maximised tile of one fleet, with the "All" tab.
+                ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<RefreshDashboardContentEvent>().Publish(new DashboardContentParameters
+                {
+                    ViewKey = "IXMETORJobSafetyAnalysisMaxView",
+                    ParameterType = QueryParameterType.PARTICULAR_FLEET,
+                    SelectedFilterId = "F1",
+                    TabIndex = 2
+                });
+                await ModuleHost.Until(() => tile.JSAVesselData != null);
+
+                Assert.Equal(1, tile.JSAVesselData?.Single(d => d.Label == "Reopened").Reopened);
             }
         }
     }
