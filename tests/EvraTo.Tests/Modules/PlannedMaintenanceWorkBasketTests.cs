@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechnicalApproval;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
 using Newtonsoft.Json.Linq;
@@ -80,5 +83,57 @@ namespace EvraTo.Tests.Modules
             }
         }
 
+        [Fact]
+        public async Task PendingLibraryUpdatesLoadNothingBeforeAVesselIsGivenAndShowTheVesselsJobsInTheListTheViewIsToldOf()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPendingJobRequestList", "[{\"JobId\":\"J1\",\"RequestId\":\"R1\",\"VesselId\":\"V1\"},{\"JobId\":\"J2\",\"RequestId\":\"R2\",\"VesselId\":\"V1\"}]");
+                var pending = new AwaitingPendingLibraryUpadateTabViewModel(new NavigationContext("PlannedMaintenance", "AwaitingGroupTechnicalApprovalView"), null);
+                SpecialisedObservableCollection<PendingJobResponseViewModel> shown = null;
+                pending.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == "Jobs")
+                    {
+                        shown = pending.Jobs;
+                    }
+                };
+
+                pending.Refresh(null);
+                await ModuleHost.Until(() => !pending.IsBusy);
+                Assert.False(pending.IsBusy);
+                Assert.Empty(shown);
+                Assert.Null(host.BodyOf("GetPendingJobRequestList"));
+
+                pending.Refresh(new UserMenuItem { Identifier = "V1", DisplayText = "Aurora" });
+                await ModuleHost.Until(() => pending.SelectedJob != null && !pending.IsBusy);
+                Assert.Equal(new[] { "J1", "J2" }, shown.Select(j => j.JobId));
+            }
+        }
+
+        [Fact]
+        public async Task AJobRequestWhoseCompletionFailsToSaveKeepsTheDialogOpenWithItsRemarkAndDoesNotRunTheListsSaveAction()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The save is left unanswered, so the client returns null as it does for a failed call; the contract's
+                // OperationSuccess always reads true, so an answer cannot report the failure.
+                var saved = false;
+                var closed = false;
+                var complete = new ReviewRequestCompleteDialogViewModel();
+                complete.Closed += (s, e) => closed = true;
+                complete.HookContext(new NavigationContext("PlannedMaintenance", "ReviewRequestCompleteDialogView"));
+                await complete.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1", JobId = "J1", RequestId = "R1", SaveAction = () => saved = true });
+
+                complete.Remark = "x";
+                complete.CompleteCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveCheckListAndVesselMapping") != null && !complete.IsBusy);
+
+                Assert.Equal("x", (string)JObject.Parse(host.BodyOf("SaveCheckListAndVesselMapping"))["ClosureRemarks"]);
+                Assert.False(saved);
+                Assert.False(closed);
+                Assert.Equal("x", complete.Remark);
+            }
+        }
     }
 }
