@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Services.Default;
@@ -13,6 +14,11 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
@@ -184,6 +190,56 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("February", (string)request["Remarks"]);
                 Assert.Equal(new[] { "Information: Selected monthly lube oil report submitted for approval successfully." }, host.Dialogs.Alerts);
                 Assert.Equal(new[] { true }, saved);
+            }
+        }
+
+        [Fact]
+        public async Task AStoredDefectTypeUnmappedAndMappedAgainIsSavedAsMapped()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHotelDefectAttribute", "[{\"HdaId\":\"A\",\"AttributeName\":\"Leak\",\"LookupCode\":\"DEFECT_TYPE\"}]");
+                var mapping = new MapDefectTypeToComponent { HctId = "H1", HdaIdDefectType = "A", VesId = "V1" };
+                var component = new ComponentMainViewModel(new ComponentMain { PtrId = "C1", MapDefectTypeToComponentDetail = new List<MapDefectTypeToComponent> { mapping } }, new NavigationContext("PlannedMaintenance", "ComponentAddEditNavigationView"));
+                var tab = new HDMComponentsParameterTabViewModel(new NavigationContext("PlannedMaintenance", "ComponentAddEditNavigationView"), component, "V1");
+                tab.Refresh(component);
+                await ModuleHost.Until(() => tab.SelectedTypes != null && tab.SelectedTypes.Count() == 1);
+
+                tab.SelectedTypes.MarkSelectedItems(tab.SelectedTypes.ToList());
+                tab.UnmapCommand.Execute(tab.SelectedTypes.SelectedItems.ToList());
+                tab.SetSave();
+                Assert.True(mapping.IsDeleted);
+
+                tab.DefectTypes.MarkSelectedItems(tab.DefectTypes.ToList());
+                tab.MapCommand.Execute(tab.DefectTypes.SelectedItems.ToList());
+                tab.SetSave();
+
+                Assert.Same(mapping, component.Entity.MapDefectTypeToComponentDetail.Single());
+                Assert.False(mapping.IsDeleted);
+            }
+        }
+
+        [Fact]
+        public async Task ADeletedTaskCannotBeMovedUpOrDown()
+        {
+            using (var host = new ModuleHost())
+            {
+                var saved = Enumerable.Range(1, 3).Select(i => new WorkPlanningTaskBreakdownResponse { WtbId = "T" + i, SeqNo = i, TaskDescription = "Task " + i }).ToList();
+                var breakdown = new AdhocJobTasksBreakdownViewModel(new NavigationContext("PlannedMaintenance", "AddEditAdhocJobNavigationView"), false, null, saved);
+                breakdown.Refresh(new WorkPlanningDetailResponseViewModel(new WorkPlanningDetailResponse { VesselId = "V1", PpwId = "W1" }, new NavigationContext("PlannedMaintenance", "AddEditAdhocJobNavigationView")));
+                var tasks = breakdown.TaskBreakdownItems;
+                await ModuleHost.Until(() => tasks.Count() == 3 && !tasks.IsBusy);
+
+                var deleted = tasks.Single(t => t.WtbId == "T2");
+                tasks.SelectedItem = deleted;
+                tasks.DeleteCommand.Execute(null);
+                tasks.SelectedItem = deleted;
+
+                Assert.True(deleted.IsDeleted);
+                Assert.False(tasks.MoveUpCommand.CanExecute(null));
+                Assert.False(tasks.MoveDownCommand.CanExecute(null));
+                tasks.MoveUpCommand.Execute(null);
+                Assert.Equal(new[] { 1, 2 }, tasks.Where(t => !t.IsDeleted).Select(t => t.SeqNo).OrderBy(n => n));
             }
         }
     }
