@@ -269,8 +269,8 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.MapRoleTo
                 AddIsBusy(); 
                 try
                 {
-                    // The previous token is released first so an earlier load still running is
-                    // cancelled and this one gets a fresh token.
+                    // The previous token is released without being cancelled, and this load gets a
+                    // fresh token.
                     ReleaseCurrentCancelationToken();
                     CancellationToken cancellationToken = GetCurrentCancellationToken();
 
@@ -284,8 +284,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.MapRoleTo
                         return;
                     }
 
-                    // If the detail load was cancelled, the method has already returned, so Category
-                    // is set here.
+                    // Category is set here; a cancelled detail load has returned above.
                     AvailableRoles.SetParameter(Category.CategoryId);
                     MappedRoles.SetParameter(Category.CategoryId);
 
