@@ -165,6 +165,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
                 // Uses an empty collection rather than null so that bindings always have a list.
                 // This also covers cancellation and empty results.
                 ComponentList = new SpecialisedObservableCollection<RetrieveComponentDetailViewModel>(NavigationContext);
+                SelectedItem = null;
             }
         }
         public override void Cleanup()
