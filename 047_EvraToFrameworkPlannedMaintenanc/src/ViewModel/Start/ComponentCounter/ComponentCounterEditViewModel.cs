@@ -772,7 +772,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
         {
             var counterReadingEntityDto = new ComponentCounterReading
               {
-                  ForecastedRunTime = (int)Convert.ToInt16(ComponentCounterDetail.ForecastAverage),
+                  ForecastedRunTime = Convert.ToInt32(ComponentCounterDetail.ForecastAverage),
                   HistoryDate = Convert.ToDateTime(ComponentCounterDetail.ReadingDate),
                   PprId = ComponentCounterDetail.ComponentRunTimeId,
                   PrhId = ComponentCounterDetail.ComponentHistoryId,
