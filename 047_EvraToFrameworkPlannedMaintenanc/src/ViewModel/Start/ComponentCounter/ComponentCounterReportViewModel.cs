@@ -122,6 +122,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, ex.Message);
+            }
             finally
             {
                 // Runs on success, failure and cancellation, so the busy count stays balanced and
