@@ -273,14 +273,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToUpdatePreviousReadingView(NavigationContext, navParams);
         }
         /// <summary>
-        /// The handler is added again on every queued update, so one response can reach it more
-        /// than once, and Refresh then runs more than once. Cleanup removes only one of those
-        /// additions.
+        /// The handler is detached before it is added on every queued update, so it is attached
+        /// at most once and Cleanup removes it.
         /// </summary>
         void OnUpdateHistoricalCounterReadingQueued(string reportRequestId)
         {
             _reportRequestId = reportRequestId;
-            ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived += OnHistoricalCounterReadingUpdate;
+            var notificationService = ServiceLocator.Current.GetInstance<INotificationService>();
+            notificationService.OnQueueResponseReceived -= OnHistoricalCounterReadingUpdate;
+            notificationService.OnQueueResponseReceived += OnHistoricalCounterReadingUpdate;
         }
         /// <summary>
         /// The notification service reports all queue responses, so only a successful one whose id
