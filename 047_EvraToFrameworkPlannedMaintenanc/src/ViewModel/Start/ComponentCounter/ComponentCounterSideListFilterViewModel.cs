@@ -251,8 +251,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
         }
 
         /// <summary>
-        /// Swaps the filter used by later selections and reloads. The RaiseFilterChanged
-        /// subscription made in the constructor stays on the filter passed there.
+        /// Swaps the filter used by later selections without reloading; the owning screen loads
+        /// itself. The RaiseFilterChanged subscription made in the constructor stays on the filter
+        /// passed there.
         /// </summary>
         public void Refresh(PlannedMaintenanceStartParameter filter)
         {
