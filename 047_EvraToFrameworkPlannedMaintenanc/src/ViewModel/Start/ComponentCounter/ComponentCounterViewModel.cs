@@ -666,13 +666,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             // skipped, their resources stay alive.
             if (CategoryComponent != null)
             {
+                SelectedCategoryComponent = null;
                 CategoryComponent.CleanupItems();
                 CategoryComponent.Clear();
             }
 
             // A new collection replaces the old one, so existing bindings see a fresh instance.
-            // The first category is picked only when none was selected before, so a reload keeps
-            // the user's category.
+            // The selection was cleared with the old list, so the first new category is picked.
             if (components != null && components.Any())
             {
                 CategoryComponent = new SpecialisedObservableCollection<CounterComponentTreeResponseViewModel>(NavigationContext, components.Select(component => new CounterComponentTreeResponseViewModel(component, NavigationContext)));
