@@ -297,7 +297,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
                         {
                             x.NewCurrentReading = x.CurrentReading;
                             x.NewLastMeterReading = x.MeterReading; // default values users will choose
-                            x.NewTotalMeterReading = x.CurrentReading;
+                            x.NewTotalMeterReading = x.CumulativeReading;
                             x.IntervalTypeId = _intervalTypeId;
                         });
                     }
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
                                 // decides whether a seed exists. Later readings always get the
                                 // values the previous pass carried forward. Because that guard is
                                 // checked here, a null seed is never copied for the first reading.
-                                if (previousHistoryReading != null)
+                                if (previousHistoryReading != null || results.Any())
                                 {
                                     viewModel.LastMeterReading = previousReadingMeter;
                                     viewModel.LastCumulativeReading = previousReadingCumulative;
