@@ -254,9 +254,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
         {
             if (SharedData != null)
             {
-                // With no rows, WorkOrderHistoryToUpdate is left as it was instead of being
-                // cleared.
-                if (WorkOrders != null && WorkOrders.Any())
+                // With no rows, WorkOrderHistoryToUpdate is set to an empty list.
+                if (WorkOrders != null)
                 {
                     // Only rows the user changed are sent on.
                     SharedData.Entity.WorkOrderHistoryToUpdate = WorkOrders.Where(wo => wo.IsDirty).Select(x => x.Entity).ToList();
