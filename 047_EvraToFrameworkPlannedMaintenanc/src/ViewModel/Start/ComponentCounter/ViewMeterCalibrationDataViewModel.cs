@@ -202,12 +202,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             }
 
             VesselHeaderDetail.VesselId = _vesselId;
-            // This busy marker is not in a finally block, so if RefreshDetail throws it is never
-            // removed.
+            // This busy marker is removed in a finally block, so it is cleared even if
+            // RefreshDetail throws.
             AddIsBusy();
-            // The token is not passed on, so this call cannot be cancelled through it.
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                // The token is not passed on, so this call cannot be cancelled through it.
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         async Task GetComponentHierarchy(System.Threading.CancellationToken cancelToken)
