@@ -720,12 +720,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentGrouping
                 
                 // The component list is reloaded only after the tree refresh completes, so the
                 // search uses the selection as it stands after the refresh.
-                await SelectedCategoryComponent.RefreshPMSComponentSystemAreaTree(searchRequest, token);
-                GetSelectedComponents();
-
-                // This runs after the awaited refresh. If the refresh throws, this line is not
-                // reached.
-                RemoveIsBusy();
+                try
+                {
+                    await SelectedCategoryComponent.RefreshPMSComponentSystemAreaTree(searchRequest, token);
+                    GetSelectedComponents();
+                }
+                finally
+                {
+                    // This runs after the awaited refresh. If the refresh throws, this line is still
+                    // reached.
+                    RemoveIsBusy();
+                }
             }
         }
 
