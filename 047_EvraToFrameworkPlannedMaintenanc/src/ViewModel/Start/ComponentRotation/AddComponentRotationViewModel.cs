@@ -279,8 +279,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentRotation
 			AddIsBusy();
 			ParentSystemAreaList = new List<ComponentRotationSystemArea>();
 
-			// Every loader releases the current token before creating its own, so starting any
-			// load cancels the one still running.
+			// Every loader releases the current token before creating its own, so starting a load
+			// does not cancel one still running.
 			ReleaseCurrentCancelationToken();
 
 			try
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentRotation
 			{
 				// Entries with no CrsIdParent are top-level parent areas. Their children are
 				// picked out later by matching CrsIdParent to the selected parent's CrsId.
-				ParentSystemAreaList.AddRange(_crSystemAreaList.Where(item => string.IsNullOrWhiteSpace(item.CrsIdParent)).OrderBy(ord=> ord.VesComponentName));
+				ParentSystemAreaList = _crSystemAreaList.Where(item => string.IsNullOrWhiteSpace(item.CrsIdParent)).OrderBy(ord=> ord.VesComponentName).ToList();
 			}
 		}
 
