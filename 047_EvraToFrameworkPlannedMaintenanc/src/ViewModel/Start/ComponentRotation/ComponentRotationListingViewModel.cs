@@ -330,12 +330,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentRotation
         }
 
         /// <summary>
-        /// In a vessel view Add is allowed without a selection, but Add still reads
-        /// SelectedVessel.Identifier.
+        /// Add reads SelectedVessel.Identifier, so it is allowed only with a selected vessel.
         /// </summary>
         private bool CanAdd()
         {
-            return SelectedVessel != null || IsVesselView;
+            return SelectedVessel != null;
         }
         /// <summary>
         /// Retrieve the Component Rotation List
