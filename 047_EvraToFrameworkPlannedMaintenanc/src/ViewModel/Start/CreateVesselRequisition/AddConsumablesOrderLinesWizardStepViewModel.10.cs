@@ -192,10 +192,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// </returns>
         private async Task ShowImagePreviewAsync(string ettId, DocumentCategory docCategory, string cloudFileName, string title)
         {
-            // This guard checks the section's attachments even when the method is called for a
-            // catalogue item preview. If the selected section has no attachments, an item preview
-            // does nothing.
-            if (SelectedSectionGroup != null && SelectedSectionGroup.Attachments != null && SelectedSectionGroup.Attachments.Any())
+            // This guard checks only the identifier passed in, so section and catalogue item
+            // previews are handled alike.
+            if (!string.IsNullOrWhiteSpace(ettId))
             {
                 CloudDocumentDownloadRequest request = new CloudDocumentDownloadRequest()
                 {
@@ -274,10 +273,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private void OnCatalogueDocumentLoaded()
         {
             // By the time the refresh completes, the selection may have changed. The first
-            // attachment is then stored on whichever item is selected at that moment.
-            if (CataloguePartList != null && CataloguePartList.SelectedItem != null && !string.IsNullOrWhiteSpace(CataloguePartList.SelectedItem.EttId))
+            // attachment is therefore stored on every item whose attachments are loaded.
+            if (CataloguePartList != null)
             {
-                CataloguePartList.SelectedItem.ImageAttachment = CataloguePartList.SelectedItem.Attachments.FirstOrDefault();
+                foreach (var item in CataloguePartList.Where(x => x != null && x.Attachments != null && x.ImageAttachment == null))
+                {
+                    item.ImageAttachment = item.Attachments.FirstOrDefault();
+                }
                 RaiseCommandChanges();
             }
         }
