@@ -256,12 +256,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     }, NavigationContext, false);
                 _orderLineParameters.IsValidateFromCatalogue = true;
                 _orderLineParameters.VesselInventoryId = selectedItem.VesselInventoryId;
-                // SelectedCategoryComponent is dereferenced here without a null check, so this
-                // path requires a selected tree node.
-                _orderLineParameters.IsBelvitoCatalogAvailable = SharedData.IsMarketPlaceCatalogAvailable || SelectedCategoryComponent.IsBelvitoCatalogAvailable || !string.IsNullOrWhiteSpace(SelectedCategoryComponent.BelvitoCategoryId);
-                _orderLineParameters.ComponentId = SelectedCategoryComponent.ComponentId;
-                _orderLineParameters.SyaId = SelectedCategoryComponent.SyaId;
-                _orderLineParameters.SystemAreaId = SelectedCategoryComponent.CategoryId;
+                // Without a selected tree node the node-based values stay empty.
+                _orderLineParameters.IsBelvitoCatalogAvailable = SharedData.IsMarketPlaceCatalogAvailable || SelectedCategoryComponent?.IsBelvitoCatalogAvailable == true || !string.IsNullOrWhiteSpace(SelectedCategoryComponent?.BelvitoCategoryId);
+                _orderLineParameters.ComponentId = SelectedCategoryComponent?.ComponentId;
+                _orderLineParameters.SyaId = SelectedCategoryComponent?.SyaId;
+                _orderLineParameters.SystemAreaId = SelectedCategoryComponent?.CategoryId;
                 if (SharedData.IsMarketPlaceCatalogAvailable)
                 {
                     _orderLineParameters.MarketPlaceCategoryDetail = _marketPlaceCategoryDetail;
