@@ -67,10 +67,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     }
                     else if (!string.IsNullOrWhiteSpace(item.ParentId) &&
                              this._selectedCategoryComponent.ChildCategoryComponent.Any(x =>
-                                 x.ComponentId != item.ParentId))
+                                 x.ComponentId == item.ParentId))
                     {
                         this._selectedCategoryComponent = this._selectedCategoryComponent.ChildCategoryComponent
-                            .FirstOrDefault(x => x.ComponentId != item.ParentId);
+                            .FirstOrDefault(x => x.ComponentId == item.ParentId);
                     }
                 }
             }
