@@ -146,12 +146,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             if (selectedOption)
             {
-                // IsItemAddedInBasket is also true for an empty basket, because All on an empty
-                // sequence returns true.
+                // IsItemAddedInBasket is true only when the basket has at least one live line.
                 OrderLineParameters orderLineParameters = new OrderLineParameters()
                 {
                     IsItemAddedInBasket = SharedData.SelectedItemBasket != null &&
-                        SharedData.SelectedItemBasket.All(x => !x.IsDeleted),
+                        SharedData.SelectedItemBasket.Any(x => !x.IsDeleted),
                     OnSaveNoCatalogOrderLineReason = OnSaveNoCatalogOrderLineReason
                 };
                 // The reason view calls OnSaveNoCatalogOrderLineReason back, and that callback
