@@ -71,8 +71,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 }
                 else if (item != null)
                 {
-                    // The catalogue item is already in the basket, so only its quantity is updated
-                    // and no second entry is created.
+                    // The catalogue item is already in the basket, so its quantity is updated, any
+                    // deletion flag is cleared and no second entry is created.
+                    item.IsDeleted = false;
                     item.QuantityRequired = selectedItem.RequiredQuantity;
                 }
             }
@@ -105,9 +106,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
             //Get estimate total cost
             EstimatedTotalCost = CataloguePartList.Sum(x => x.EstimatedCostValue);
-            // Lines whose estimated cost is zero or null are counted as excluded, so a caller can
-            // tell how many lines the total leaves out.
-            ExcludedOrderLine = CataloguePartList.Count(x => x.EstimatedCostValue == 0 || x.EstimatedCostValue == null);
+            // Lines with a quantity whose estimated cost is zero or null are counted as excluded,
+            // so a caller can tell how many lines the total leaves out.
+            ExcludedOrderLine = CataloguePartList.Count(x => x.RequiredQuantity > 0 && (x.EstimatedCostValue == 0 || x.EstimatedCostValue == null));
 
             // The matching catalogue row is deselected without raising the normal selection
             // change, before the list is re-sorted.
