@@ -481,8 +481,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         IsEditMode = _orderlineParameters.IsEditMode;
                     }
                     // A catalogue already chosen on the requisition is selected again. When the
-                    // marketplace is on, only a token is fetched. Otherwise the first catalogue is
-                    // selected.
+                    // marketplace is on, a token and the marketplace catalogues are fetched.
+                    // Otherwise the first catalogue is selected.
                     if (!string.IsNullOrWhiteSpace(_orderlineParameters.CatalogueId))
                     {
                         // If the id is not in CatalogueIds this sets null, and the setter then
@@ -494,6 +494,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         if (_belvitoToken == null)
                         {
                             await GetBelvitoToken();
+                        }
+                        if (_belvitoToken != null)
+                        {
+                            await GetBelvitoCatalogueAsync();
                         }
                     }
                     else
@@ -581,7 +585,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         private async Task ShowImagePreviewAsync(string ettId, DocumentCategory docCategory, string cloudFileName, string title)
         {
-            if (SelectedSectionGroup != null && SelectedSectionGroup.Attachments != null && SelectedSectionGroup.Attachments.Any())
+            if (!string.IsNullOrWhiteSpace(ettId))
             {
                 var request = new CloudDocumentDownloadRequest();
                 request.Identifier = ettId;
