@@ -161,6 +161,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
             await GetSpareDeatils(cancelToken);
+            if (PartDetails == null)
+            {
+                return;
+            }
             // Tabs are built only after the part has loaded, because both tabs are constructed
             // around PartDetails.
             SetTabItems();
@@ -196,15 +200,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             // In edit mode the part is fetched by VesselInventoryId. If the id is blank, the call
             // is cancelled, or it returns null, PartDetails keeps its previous value, which may be
-            // null. SetTabItems then reads PartDetails.VivId and would throw on null.
+            // null. Refresh then skips building the tabs while PartDetails is null.
             if (Parameters.IsEditMode)
             {
-                // The busy indicator is only released inside the id-guarded block. With a blank
-                // VesselInventoryId, AddIsBusy is never matched by RemoveIsBusy.
-                AddIsBusy();
+                // The busy indicator is raised and released inside the id-guarded block, so a blank
+                // VesselInventoryId leaves it untouched.
                 VesselInventory data = null;
                 if (!string.IsNullOrWhiteSpace(Parameters.VesselInventoryId))
                 {
+                    AddIsBusy();
                     try
                     {
                         data = await VMService.DataService.VesselServiceCoreAPI.GetSparePartDetailsByVivId(Parameters.VesselInventoryId, cancelToken);
