@@ -502,8 +502,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             if (PartDetails != null)
                 PartDetails.SetStartMarkDirty();
 
-            if (AddLocationCommand != null)
-                AddLocationCommand.RaiseCanExecuteChanged();
+            RaiseCommandChanges();
 
             // The component rule is only added for line-item orders that offer components,
             // matching the extra base validation in Validate.
