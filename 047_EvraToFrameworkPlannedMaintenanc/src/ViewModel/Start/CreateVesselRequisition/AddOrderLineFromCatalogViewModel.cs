@@ -395,6 +395,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 CataloguePartList = new CatalogueItemScrollCollectionViewModel(NavigationContext, _vesselId);
             }
 
+            CataloguePartList.OnRefreshComplete -= OnCataloguePartListLoaded;
             CataloguePartList.OnRefreshComplete += OnCataloguePartListLoaded;
 
             CataloguePartList.SelectedItemChanged = OnSelectedCatalogueItemChanged;
@@ -651,8 +652,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
             else
             {
-                // With no sections the section box is hidden, and the old tree is left as it was.
+                // With no sections the section box is hidden, and the old tree, selection and parts are cleared.
                 IsSectionGroupBoxVisible = false;
+                SectionsGroupTree?.Clear();
+                SelectedSectionGroup = null;
+                CataloguePartList?.Clear();
             }
         }
 
