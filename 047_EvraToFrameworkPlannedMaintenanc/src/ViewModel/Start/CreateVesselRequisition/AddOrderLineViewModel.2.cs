@@ -146,11 +146,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 ConsumablePartList.ComponentId = this.ConsumableLookup.SelectedItem != null && this.ConsumableLookup.SelectedItem.Entity != null ? this.ConsumableLookup.SelectedItem.Entity.Identifier : null;
                 ConsumablePartList.MakersRefNumber = this.MakersRefNumber;
                 ConsumablePartList.ConsumableName = this.ConsumableName;
-            }
 
-            _isPartListLoaded = true;
-            AddIsBusy();
-            ConsumablePartList.Refresh();
+                _isPartListLoaded = true;
+                AddIsBusy();
+                ConsumablePartList.Refresh();
+            }
         }
         #endregion
 
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
                 if (!isFromValidateSpares)
                 {
-                    selectedParts.ForEach(x => _localPartList.Add(x));
+                    selectedParts.Where(x => !_localPartList.Any(y => y.VesselInventoryId == x.VesselInventoryId)).ToList().ForEach(x => _localPartList.Add(x));
                 }
                                
                 _addtoOrderLine = true;
