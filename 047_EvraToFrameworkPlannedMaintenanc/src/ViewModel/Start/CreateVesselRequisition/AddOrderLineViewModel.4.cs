@@ -83,6 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 _addtoOrderLine = true;
                 VMService.DialogService.AlertOnUI(MessageType.Success, string.Format(IsConsumable ? "{0} Consumable(s) successfully added to the order lines." : "{0} Part(s) successfully added to the order lines.", LinesSelectedCount));
 
+                var vOrderLines = PartList.Where(x => x.IsSorted && x.QuantityRequired != null && x.QuantityRequired != 0 && string.IsNullOrWhiteSpace(x.CatalogueItemId)).ToList();
                 // Every IsSorted is reset first, so the sort below orders by line number then
                 // component name alone.
                 PartList.ToList().ForEach(x => x.IsSorted = false);
@@ -97,9 +98,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 // unsaved edits.
                 PartList.ToList().ForEach(x => x.ClearIsDirty());
 
-                // Every IsSorted was reset above, so this filter matches no line and an empty list
-                // is sent.
-                Messenger.Default.Send(PartList.Where(x => x.IsSorted && x.QuantityRequired != null && x.QuantityRequired != 0 && string.IsNullOrWhiteSpace(x.CatalogueItemId)).ToList(), "Order Lines");
+                // The order lines were taken before IsSorted was reset above, so the sorted lines
+                // are sent.
+                Messenger.Default.Send(vOrderLines, "Order Lines");
                 _addtoOrderLine = false;
                 RaiseCommandChanges();
                 RefreshOrderLineSelected();
