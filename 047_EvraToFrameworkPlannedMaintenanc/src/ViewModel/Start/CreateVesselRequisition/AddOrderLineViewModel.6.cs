@@ -319,8 +319,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         }
 
         /// <summary>
-        /// Clears a part's quantity and line number and steps the sequence back by one. This does
-        /// not renumber the other lines.
+        /// Clears a part's quantity and line number and steps the sequence back by one when the part
+        /// held the last line number. This does not renumber the other lines.
         /// </summary>
         private void RemoveOldSpareQuantiy(string vivId)
         {
@@ -328,8 +328,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             {
                 // The quantity is reset before the line number.
                 this.PartList.FirstOrDefault(x => x.VesselInventoryId == vivId).QuantityRequired = 0;
+                if (_orderSequenceCount > 0 && this.PartList.FirstOrDefault(x => x.VesselInventoryId == vivId).OrderLineNumber == _orderSequenceCount)
+                    _orderSequenceCount--;
                 this.PartList.FirstOrDefault(x => x.VesselInventoryId == vivId).OrderLineNumber = 0;
-                _orderSequenceCount--;
             }
         }
 
