@@ -773,8 +773,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
             if (_isInitialLoad && ((SharedData.IsEditMode || SharedData.IsCopyOrder) || SharedData.IsFromCheckSpares))
             {
-                // Cleared so the order lines are fetched once per load; SetPartListLoaded sets it
-                // back to true.
+                // Cleared so the order lines are fetched only on the first load.
                 _isInitialLoad = false;
                 Task t = GetOrderLinesForEdit();
             }
@@ -821,7 +820,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
             // Parts without a catalogue id take their catalogue source id, so the cost rule treats
             // source-catalogue parts as catalogue parts.
-            PartList.ToList().ForEach(x => { _isInitialLoad = true; x.CatalogueId = x.CatalogueId ?? x.CatalogueSourceId; });
+            PartList.ToList().ForEach(x => { x.CatalogueId = x.CatalogueId ?? x.CatalogueSourceId; });
 
             // Once true it stays true; otherwise it becomes true when no part has a non-zero
             // recommended quantity, the larger of the technical and operational figures. Example:
@@ -1173,8 +1172,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             {
                 PartList.SelectedCategoryComponent = SelectedCategoryComponent; PartList.PartName = PartName;
                 PartList.MakerRefNumber = MakerRefNumber;
-                // The handler is added on every search, so PartListLoaded runs once more per
-                // earlier search.
+                // The handler is removed before it is added, so PartListLoaded runs once per
+                // refresh.
+                PartList.OnRefreshComplete -= PartListLoaded;
                 PartList.OnRefreshComplete += PartListLoaded;
                 await RefreshPartList();
             }
@@ -1402,9 +1402,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.CategoryId == item.PgrId);
 
                     }
-                    else if (!string.IsNullOrWhiteSpace(item.ParentId) && _selectedCategoryComponent.ChildCategoryComponent.Any(x => x.ComponentId != item.ParentId))
+                    else if (!string.IsNullOrWhiteSpace(item.ParentId) && _selectedCategoryComponent.ChildCategoryComponent.Any(x => x.ComponentId == item.ParentId))
                     {
-                        _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.ComponentId != item.ParentId);
+                        _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.ComponentId == item.ParentId);
                     }
                 }
             }
@@ -1884,19 +1884,33 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         /// <summary>
         /// Deleting from the basket sets the row's quantity to 0 after selecting it, so
-        /// QuantityRequiredChanged removes the line or flags it deleted.
+        /// QuantityRequiredChanged removes the line or flags it deleted. A line whose part is not
+        /// in the loaded list is removed or flagged deleted here.
         /// </summary>
         private void SelectedItemDeleted(VesselInventoryResponseWrapper selectedItem)
         {
             VesselInventoryResponseWrapper basketSelectedItem = null;
             PartList.SelectedItem = PartList.FirstOrDefault(x => x.VesselInventoryId == selectedItem.VesselInventoryId);
-            if (SharedData.SelectedItemBasket != null && SharedData.SelectedItemBasket.Any(x => x.VesselInventoryId == PartList.SelectedItem.VesselInventoryId))
+            if (SharedData.SelectedItemBasket != null && SharedData.SelectedItemBasket.Any(x => x.VesselInventoryId == selectedItem.VesselInventoryId))
             {
-                basketSelectedItem = SharedData.SelectedItemBasket.FirstOrDefault(x => x.VesselInventoryId == PartList.SelectedItem.VesselInventoryId);
+                basketSelectedItem = SharedData.SelectedItemBasket.FirstOrDefault(x => x.VesselInventoryId == selectedItem.VesselInventoryId);
             }
             if (PartList.Any(x => x.VesselInventoryId == selectedItem.VesselInventoryId))
             {
                 PartList.FirstOrDefault(x => x.VesselInventoryId == selectedItem.VesselInventoryId).QuantityRequired = 0;
+            }
+            else if (basketSelectedItem != null)
+            {
+                if (!string.IsNullOrWhiteSpace(selectedItem.OrderLineId))
+                {
+                    basketSelectedItem.IsDeleted = true;
+                    basketSelectedItem.QuantityRequired = 0;
+                }
+                else
+                {
+                    SharedData.SelectedItemBasket.Remove(basketSelectedItem);
+                }
+                RefreshOrderLineSelected();
             }
         }
 
