@@ -238,7 +238,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 			if (MappedComponentList.Any(x => x.IsSelected && !string.IsNullOrWhiteSpace(x.OrderId)))
 			{
 				//Set delete flag only to make the selected components invisible
-				foreach (var item in MappedComponentList.Where(x => x.IsSelected && !string.IsNullOrWhiteSpace(x.OrderId)))
+				foreach (var item in MappedComponentList.Where(x => x.IsSelected && !string.IsNullOrWhiteSpace(x.OrderId) && x.IsComponentSelectable))
 				{
 					item.IsDeleted = true;
 				}
@@ -465,9 +465,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 					result.Result.Select(x => new VesselInventoryResponseWrapper(x, NavigationContext, false) { IsSorted = true }).ToList());
 
 				// Points the parameters at the first running-hour line's component. If the result
-				// has no running-hour line, FirstOrDefault returns null and this line throws.
+				// has no running-hour line, the current component id is kept.
 				_orderLineParameters.ComponentId = SharedData.PartList.FirstOrDefault(x => x.MeasurUnit ==
-					EnumsHelper.GetKeyValue(MeasurementUnit.RunningHour)).ComponentId;
+					EnumsHelper.GetKeyValue(MeasurementUnit.RunningHour))?.ComponentId ?? _orderLineParameters.ComponentId;
 
 				//Add existing items
 				AddExistingComponents();
