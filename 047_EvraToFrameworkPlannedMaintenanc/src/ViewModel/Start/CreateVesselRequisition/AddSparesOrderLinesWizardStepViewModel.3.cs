@@ -235,14 +235,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
                 _orderLineParameters.IsValidateFromCatalogue = true;
                 _orderLineParameters.VesselInventoryId = selectedItem.VesselInventoryId;
-                // SelectedCategoryComponent is dereferenced without a null check;
+                // SelectedCategoryComponent may be null here;
                 // CanValidateFromCatalogue can pass with it null when IsBelvitoCatalogueAvailable
                 // is true.
-                _orderLineParameters.IsBelvitoCatalogAvailable = SharedData.IsMarketPlaceCatalogAvailable || SelectedCategoryComponent.IsBelvitoCatalogAvailable
-                    || !string.IsNullOrWhiteSpace(SelectedCategoryComponent.BelvitoCategoryId);
-                _orderLineParameters.ComponentId = SelectedCategoryComponent.ComponentId;
-                _orderLineParameters.SyaId = SelectedCategoryComponent.SyaId;
-                _orderLineParameters.SystemAreaId = SelectedCategoryComponent.CategoryId;
+                _orderLineParameters.IsBelvitoCatalogAvailable = SharedData.IsMarketPlaceCatalogAvailable || SelectedCategoryComponent?.IsBelvitoCatalogAvailable == true
+                    || !string.IsNullOrWhiteSpace(SelectedCategoryComponent?.BelvitoCategoryId);
+                _orderLineParameters.ComponentId = SelectedCategoryComponent?.ComponentId;
+                _orderLineParameters.SyaId = SelectedCategoryComponent?.SyaId;
+                _orderLineParameters.SystemAreaId = SelectedCategoryComponent?.CategoryId;
                 if (SharedData.IsMarketPlaceCatalogAvailable)
                 {
                     _orderLineParameters.MarketPlaceCategoryDetail = _marketPlaceCategoryDetail;
