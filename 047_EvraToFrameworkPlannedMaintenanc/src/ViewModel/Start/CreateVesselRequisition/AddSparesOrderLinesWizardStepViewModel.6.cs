@@ -243,11 +243,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     });
                 }
 
-                // Every line is set to the highest line number currently in the list; with an
-                // empty list the value is 0.
+                // The running sequence is set to the highest line number currently in the list;
+                // with an empty list the value is 0.
                 PartList.ToList().ForEach(a =>
                 {
-                    a.OrderLineNumber = PartList.Where(b => a != null && a.OrderLineId != string.Empty)
+                    _orderSequenceCount = PartList.Where(b => b != null)
                         .OrderByDescending(b => b.OrderLineNumber).FirstOrDefault()?.OrderLineNumber ?? 0;
                 });
                 // A basket item flagged deleted is restored when its list line has no saved order
