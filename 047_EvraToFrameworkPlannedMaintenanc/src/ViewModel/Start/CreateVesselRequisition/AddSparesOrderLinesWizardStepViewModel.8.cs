@@ -42,12 +42,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             if (selectedOption)
             {
-                // IsItemAddedInBasket is true only when a basket exists and none of its lines is
-                // marked deleted. An empty basket gives true, because All is true on an empty
-                // sequence.
+                // IsItemAddedInBasket is true only when a basket exists and at least one of its
+                // lines is not marked deleted. An empty basket gives false.
                 var orderLineParameters = new OrderLineParameters
                 {
-                    IsItemAddedInBasket = SharedData.SelectedItemBasket != null && SharedData.SelectedItemBasket.All(x => !x.IsDeleted),
+                    IsItemAddedInBasket = SharedData.SelectedItemBasket != null && SharedData.SelectedItemBasket.Any(x => !x.IsDeleted),
                     OnSaveNoCatalogOrderLineReason = OnSaveNoCatalogOrderLineReason
                 };
                 // The option does not change here. The reason view calls
