@@ -146,6 +146,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 }
                 else if (existingStockIndicatorItem != null)
                 {
+                    existingStockIndicatorItem.IsDeleted = false;
                     existingStockIndicatorItem.QuantityRequired = selectedItem.RequiredQuantity;
                 }
             }
