@@ -593,6 +593,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         private void CalculateMinPriceForItem()
         {
+            _localPartList = SharedData.PartList.Where(x => !x.IsDeleted).ToList();
             if (_localPartList != null && _localPartList.Any() && SupplierDetails != null && SupplierDetails.Any())
             {
                 foreach (var orderLine in _localPartList)
