@@ -254,7 +254,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 {
                     // Looks up the inventory unit by its id; EquivalentMunId is a comma-separated
                     // list of ids that also count as a match.
-                    MeasurementUnitResponse marketPlaceUOMUnit = this._measurementUnits.FirstOrDefault(x => x.MunId == this.SelectedInventoryDetail.MeasurUnit);
+                    MeasurementUnitResponse marketPlaceUOMUnit = this._measurementUnits?.FirstOrDefault(x => x.MunId == this.SelectedInventoryDetail.MeasurUnit);
                     List<string> uomStrings = new List<string>();
                     uomStrings.Add(this.SelectedInventoryDetail.MeasurUnit);
                     if (marketPlaceUOMUnit != null && string.IsNullOrWhiteSpace(marketPlaceUOMUnit.EquivalentMunId) == false)
@@ -474,8 +474,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
         }
         /// <summary>
-        /// On cancellation the units stay null; the UOM comparison then depends on them being
-        /// present.
+        /// On cancellation the units stay null; the UOM comparison then uses no equivalents.
         /// </summary>
         private async Task GetMeasurementUnits()
         {
