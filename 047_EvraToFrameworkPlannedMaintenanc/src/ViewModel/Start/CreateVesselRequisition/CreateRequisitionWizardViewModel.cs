@@ -314,7 +314,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
                     // Every property change on the requisition re-evaluates the wizard commands,
                     // so Next and Finish stay in step with the data.
-                    RequisitionDetails.PropertyChanged += (sender, eventArgs) => RaiseCommandChanges();
+                    if (RequisitionDetails != null)
+                    {
+                        RequisitionDetails.PropertyChanged += (sender, eventArgs) => RaiseCommandChanges();
+                    }
                 }
 
                 if (RequisitionDetails != null && _createRequisitionParameter != null && !string.IsNullOrWhiteSpace(_createRequisitionParameter.ComponentId))
@@ -1488,7 +1491,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         /// <summary>
         /// The source order is read with the caller's company id and copied into the vessel's
-        /// current company. OrderCopiedFromCoyId is set to the current company id.
+        /// current company. OrderCopiedFromCoyId is set to the source company id.
         /// </summary>
         private async Task GetRequisitionDetailsForCopyOrder()
         {
@@ -1525,7 +1528,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     SystemAreaHierarchyList = _componentHierarchy != null ? new List<ComponentHierarchyResponseViewModel>(_componentHierarchy.Select(x => new ComponentHierarchyResponseViewModel(x, NavigationContext))).OrderByDescending(x => x.Index).ToList() : null,
                     ServiceDetails = _serviceDetails,
                     AccessoryWorkList = _accessoryWorkList,
-                    OrderCopiedFromCoyId = _companyAccountDetails.COY_ID,
+                    OrderCopiedFromCoyId = _createRequisitionParameter.CoyId,
                     OrderCopiedFromOrderNumber = _createRequisitionParameter.OrderNumber,
                 };
             }
@@ -2049,6 +2052,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private async Task GetCatalogHeaderDetail(string catalogId)
         {
             CancellationToken cancellationToken = default(CancellationToken);
+            _catalogHeaderDetail = null;
             try
             {
                 if (!String.IsNullOrWhiteSpace(catalogId))
