@@ -429,8 +429,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 }).ToList());
             }
 
-            // With no incoming parts there is nothing to enrich, so the view closes straight away.
-            if (_parts.Any())
+            // With no inventory ids there is nothing to enrich, so the view closes straight away.
+            if (_unMappedCatalogues.Any())
             {
                 await GetSparePartsWithDetails(_unMappedCatalogues);
             }
@@ -501,9 +501,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             if (selectedDoc != null &&
                 !string.IsNullOrWhiteSpace(selectedDoc.CatalogueItemId))
             {
-                // Starts as an empty instance rather than null. If no documents are found or the
-                // lookup is cancelled, the download below still runs using that empty instance.
-                DocumentDetail previousComponentImage = new DocumentDetail();
+                // Starts as null. If no documents are found or the lookup is cancelled, the
+                // download below does not run.
+                DocumentDetail previousComponentImage = null;
                 var cancelToken = GetCurrentCancellationToken();
                 AddIsBusy();
                 try
