@@ -135,7 +135,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 if (Set(() => SelectedOrderPriority, ref _selectedOrderPriority, value))
                 {
                     OnSelectedOrderPriorityChanged();
-                    AddIsDirty();
+                    if (_isInitialLoad)
+                        AddIsDirty();
                     RaiseCommandChanges();
                 }
             }
