@@ -713,6 +713,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 // SystemNotes is assigned first, so each visit starts over instead of appending to
                 // the previous text.
                 SystemNotes = SharedData.ServiceDetails.ServiceDescription;
+                SharedData.CompleteNote = null;
                 if (!string.IsNullOrWhiteSpace(SystemNotes))
                 {
                     // The separator after the description is written only when the description is
