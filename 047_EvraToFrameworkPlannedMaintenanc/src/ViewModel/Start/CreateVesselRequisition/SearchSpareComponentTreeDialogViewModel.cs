@@ -402,7 +402,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// </summary>
         private void ScrollToSelectedTreeNode()
         {
-            var item = treeView.ContainerFromItemRecursive(SelectedCategoryComponent);
+            var item = treeView != null ? treeView.ContainerFromItemRecursive(SelectedCategoryComponent) : null;
             if (item != null)
             {
                 item.BringIntoView();
