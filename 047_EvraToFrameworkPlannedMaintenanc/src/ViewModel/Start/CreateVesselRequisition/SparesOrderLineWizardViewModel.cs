@@ -637,7 +637,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         IsDeleted = x.IsDeleted,
                         EstimatedCostValue = !string.IsNullOrWhiteSpace(x.CatalogueId) ? (Convert.ToDecimal(x.QuantityRequired) * Convert.ToDecimal(x.BaseSupplierUnitCost))
                             : (Convert.ToDecimal(x.QuantityRequired) * x.LastPurchaseCostValue),
-                        CatalogueName = IsFromCatalog && _orderLineFromCatalogView != null && _orderLineFromCatalogView.SelectedCatalogue != null ? _orderLineFromCatalogView.SelectedCatalogue.CatalogName : x.ComponentId,
+                        CatalogueName = IsFromCatalog && _orderLineFromCatalogView != null && _orderLineFromCatalogView.SelectedCatalogue != null ? _orderLineFromCatalogView.SelectedCatalogue.CatalogName : x.CatalogueName,
                         ComponentId = IsFromCatalog && _orderLineFromCatalogView != null && _orderLineFromCatalogView.SelectedCatalogueComponent != null ?
                                                     _orderLineFromCatalogView.SelectedCatalogueComponent.ComponentId : x.ComponentId,
                         ComponentName = IsFromCatalog && _orderLineFromCatalogView != null && _orderLineFromCatalogView.SelectedCatalogueComponent != null ?
