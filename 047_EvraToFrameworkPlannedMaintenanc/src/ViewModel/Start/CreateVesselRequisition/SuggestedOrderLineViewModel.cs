@@ -273,6 +273,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                         case "Specifics":
                             this.IsSpecificstVisible = item.IsSelected;
                             break;
+                        case "Min Reorder Level":
+                            this.IsMinOrderlevelVisible = item.IsSelected;
+                            break;
+                        case "Pending Order":
+                            this.IsPendingOrderVisible = item.IsSelected;
+                            break;
                     }
                 }
             }
