@@ -142,9 +142,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
                         if (files != null)
                         {
-                            // One view model is created for every entry in files, including any
-                            // that CanUploadFiles rejected, not just the valid ones.
-                            Documents = new SpecialisedObservableCollection<SupportingDocumentViewModel>(this.NavigationContext, files.Select(x => new SupportingDocumentViewModel(NavigationContext, null, null, x, ID, null)));
+                            // One view model is created for every entry that CanUploadFiles
+                            // accepted.
+                            Documents = new SpecialisedObservableCollection<SupportingDocumentViewModel>(this.NavigationContext, validFiles.Select(x => new SupportingDocumentViewModel(NavigationContext, null, null, x, ID, null)));
                             SelectedDocument = Documents.FirstOrDefault();
                         }
                     }
