@@ -126,9 +126,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
 
         /// <summary>
-        /// Attachments load before the profile status and allowed extensions. Wrappers built in
-        /// GetAttachments therefore receive whatever _vesselProfileStatus held before this refresh
-        /// (null on the first refresh).
+        /// The profile status and allowed extensions load before the attachments. Wrappers built in
+        /// GetAttachments therefore receive the _vesselProfileStatus loaded by this refresh.
         /// </summary>
         protected override async Task Refresh(CancellationToken token)
         {
@@ -136,8 +135,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
             try
             {
-                await GetAttachments(token);
                 await GetDataAsync();
+                await GetAttachments(token);
             }
             finally
             {
@@ -491,13 +490,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         #region Cloud Upload
 
         /// <summary>
-        /// Uploads new local files and deletes cloud copies flagged as deleted. isSuccess is
-        /// overwritten on every processed item, so the result and the success messages reflect only
-        /// the last item that was handled. An empty list returns false and shows no messages.
+        /// Uploads new local files and deletes cloud copies flagged as deleted. The result and the
+        /// success messages are true and shown only when every processed item succeeded. An empty
+        /// list returns false and shows no messages.
         /// </summary>
         public async Task<bool> UploadCloudDocuments(List<DocumentDetail> documents, string msgSavePrefix, string msgDeletePrefix, DocumentCategory category)
         {
             bool isSuccess = false;
+            bool hasFailure = false;
 
             ReleaseCurrentCancelationToken();
             var cancellationToken = CreateCurrentCancelationToken();
@@ -529,20 +529,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
                             var response = await this.VMService.DataService.SolmeLixDocumentServiceAPI.UploadCloudDocument(cloudFileRequest, item.SourceId, item.FilePath, item.Title, item.RequiredToSync, extDetail, cancellationToken);
                             isSuccess = response != null && response.OperationSuccess;
+                            hasFailure |= !isSuccess;
                         }
                         else
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Information, $"Attachment not uploaded.");
                             isSuccess = false;
+                            hasFailure = true;
                         }
                         extDetail = null;
                     }
                     else if (!string.IsNullOrWhiteSpace(item.EttId) && item.IsDeleted && !string.IsNullOrWhiteSpace(item.CloudFileName))
                     {
                         isSuccess = await this.VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(item.EttId, cancellationToken);
+                        hasFailure |= !isSuccess;
                     }
                 }
 
+                isSuccess = isSuccess && !hasFailure;
                 if (isSuccess)
                 {
                     // Both messages can appear when the batch mixes deletions and saves.
