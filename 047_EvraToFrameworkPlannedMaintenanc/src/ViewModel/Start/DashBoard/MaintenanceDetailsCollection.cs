@@ -168,7 +168,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
 
             AddIsBusy();
             #region CommandName Based
-            _completeResult = new SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.WorkBasketDetailResponseViewModel>();
+            var completeResult = new SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.WorkBasketDetailResponseViewModel>();
+            _completeResult = completeResult;
             #endregion
             var token = CreateCurrentCancelationToken();
 
@@ -192,7 +193,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
 
                     if (result != null && result.Result != null)
                     {
-                        _completeResult.AddRange(result.Result.Select(x => new EvraTo.Framework.Common.Module.ViewModelBase.WorkBasketDetailResponseViewModel(x, NavigationContext)));
+                        completeResult.AddRange(result.Result.Select(x => new EvraTo.Framework.Common.Module.ViewModelBase.WorkBasketDetailResponseViewModel(x, NavigationContext)));
 
                         // The totals are read only from the first page that returns rows; later
                         // pages do not update them.
@@ -222,8 +223,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
             }
 
             // The rows are added after busy is removed, and they are also added when the load was
-            // cancelled partway.
-            AddRange(_completeResult);
+            // cancelled partway, unless a newer load has started since.
+            if (ReferenceEquals(completeResult, _completeResult))
+            {
+                AddRange(completeResult);
+            }
         }
         public override void Cleanup()
         {
