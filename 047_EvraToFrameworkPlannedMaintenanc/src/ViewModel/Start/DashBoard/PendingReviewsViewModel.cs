@@ -360,8 +360,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
                             CompletedWorkOrderDetail = new CompletedWorkOrderDetailViewModel(item, NavigationContext)
                         };
 
-                        // An empty DwoId marks the entry as a defect work order close.
-                        if (string.IsNullOrWhiteSpace(item.DwoId))
+                        // A non-empty DwoId marks the entry as a defect work order close.
+                        if (!string.IsNullOrWhiteSpace(item.DwoId))
                         {
                             review.ReviewType = "Close Defect Work Order";
                         }
