@@ -757,6 +757,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
                     if (!this._isSelectedItemSet)
                     {
                         this.SelectedJobDescription = this.Items.FirstOrDefault();
+                        this._isSelectedItemSet = true;
                     }
 
                 }
@@ -785,9 +786,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
         protected override async Task<ScrollResult<List<SearchJobResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
 
-            // This is cleared before every page request, so after a refresh the first item can be
-            // selected again unless an edited job id asks for a specific row.
-            this._isSelectedItemSet = false;
+            // This is cleared before the first page request, so after a refresh the first item can
+            // be selected again unless an edited job id asks for a specific row. Further pages keep
+            // the selection.
+            if (request == null || request.PageNumber <= 1)
+            {
+                this._isSelectedItemSet = false;
+            }
             // Loading stays off until a vessel id is set and the first page request has passed.
             // The first request after construction or ResetCollection only clears the initial-load
             // flag and returns an empty result, so the list stays empty until the user picks a
