@@ -618,6 +618,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
 
         private async Task GetOriginalSource(CancellationToken token)
         {
+            if (OriginalSourceList != null)
+            {
+                return;
+            }
+
             AddIsBusy();
             List<MaintenanceAttributeLookup> result = null;
             try
@@ -638,8 +643,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
             if (result != null && result.Any())
             {
                 // The "All" entry is added only when the list is first created, so it always stays
-                // first. Later calls append to the same list, so calling this again adds the
-                // results a second time.
+                // first. Once the list exists, later calls return early, so it is loaded once.
                 if (OriginalSourceList == null)
                 {
                     OriginalSourceList = new SpecialisedObservableCollection<MaintenanceAttributeLookup>(NavigationContext);
@@ -897,8 +901,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
             _vesselName = (SelectedVessel != null && !string.IsNullOrWhiteSpace(SelectedVessel.DisplayText) ? SelectedVessel.DisplayText : null);
             _vesselId = (SelectedVessel != null && !string.IsNullOrWhiteSpace(SelectedVessel.Identifier) ? SelectedVessel.Identifier : null);
             // The system-area picker dialog opens when no node is selected, when the node has no
-            // ParentId, or when its CategoryId differs from its ParentId. Add-job opens directly
-            // only when both ids are present and equal after trimming. The trailing ParentId check
+            // ParentId, or when its CategoryId equals its ParentId after trimming: such a node is
+            // top level, where a job cannot be added. Add-job opens directly when a ParentId is
+            // present and the CategoryId is blank or differs from it. The picker call
             // dereferences SelectedCategoryComponent, so CanAdd must keep Add disabled while
             // nothing is selected.
             if (!(SelectedCategoryComponent != null && (string.IsNullOrWhiteSpace(SelectedCategoryComponent.CategoryId) || string.IsNullOrWhiteSpace(SelectedCategoryComponent.ParentId) || (SelectedCategoryComponent.CategoryId.Trim() != SelectedCategoryComponent.ParentId.Trim()))) || string.IsNullOrWhiteSpace(SelectedCategoryComponent.ParentId))
@@ -1424,7 +1429,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
                 // child and leaves the deepest node found selected.
                 if (string.IsNullOrWhiteSpace(areaPath.SystemAreaId))
                 {
-                    _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    var topAreaChild = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    if (topAreaChild == null)
+                    {
+                        break;
+                    }
+                    _selectedCategoryComponent = topAreaChild;
                 }
                 else if (_selectedCategoryComponent.ChildCategoryComponent.Any(child => child.CategoryId == areaPath.SystemAreaId))
                 {
