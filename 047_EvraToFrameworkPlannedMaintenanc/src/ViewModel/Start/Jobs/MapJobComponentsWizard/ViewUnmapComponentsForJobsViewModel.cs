@@ -25,6 +25,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
         private VesselHeaderDetailViewModel _vesselHeaderDetail;
         private RelayCommand _unmapComponentsCommand;
         private RelayCommand _saveCommand;
+        private readonly List<SearchJobMapComponentResponseViewModel> _unmappedComponents = new List<SearchJobMapComponentResponseViewModel>();
 
         #endregion Fields
 
@@ -146,6 +147,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
         #region Methods
         private void ExtractParameters(object parameter)
         {
+            _unmappedComponents.Clear();
+
             if (parameter is Dictionary<string, object>)
             {
                 var parameterDictionary = parameter as Dictionary<string, object>;
@@ -218,6 +221,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
                     _selectedVessel.MapComponents(_mappedComponents.ToList());
                 }
 
+                _unmappedComponents.ForEach(c => c.Cleanup());
+                _unmappedComponents.Clear();
+
                 CloseAfterSave();
             }
         }
@@ -252,10 +258,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
 
                 foreach (var mappedVessel in mappedComponentsToRemove)
                 {
-                    // Each item is unhooked before its cleanup, so a removed component no longer
-                    // triggers command refreshes.
+                    // Each item is unhooked before removal, so a removed component no longer
+                    // triggers command refreshes; its cleanup waits for Save, as the vessel still
+                    // holds it until then.
                     mappedVessel.SelectionChanged -= OnSelectedComponentChanged;
-                    mappedVessel.Cleanup();
+                    _unmappedComponents.Add(mappedVessel);
                     MappedComponents.Remove(mappedVessel);
 
                     // The dirty mark and command refresh run once per removed item, not once per
