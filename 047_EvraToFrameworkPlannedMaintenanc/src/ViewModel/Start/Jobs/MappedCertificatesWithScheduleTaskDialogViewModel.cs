@@ -247,10 +247,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     private void SetMappedCertificatesList(List<MappedCertificatesWithScheduleTaskResponse> list)
     {
       var distinctScheduleTaskIds = list.Select(y => y.ScheduleTaskId).Distinct();
+      MappedCertificatesList.Clear();
       foreach (var scheduleTaskId in distinctScheduleTaskIds)
       {
-        // Rows are appended to the existing collection, which is never cleared here. A second
-        // refresh with results therefore adds to the rows already shown.
+        // Rows are appended to the existing collection, which is cleared above. A second
+        // refresh with results therefore replaces the rows already shown.
         List<MappedCertificatesWithScheduleTaskResponse> distinctSchedules = new List<MappedCertificatesWithScheduleTaskResponse>();
         distinctSchedules = list.Where(x => x.ScheduleTaskId == scheduleTaskId).Select(x => x).ToList();
         var docIdList = distinctSchedules.Select(y => y.DocId).Distinct();
