@@ -214,6 +214,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
         private async Task GetComponentDetails(CancellationToken token)
         {
             Contracts.Custom.PlannedMaintenance.ComponentMain componentDetail = null;
+            AddIsBusy();
             try
             {
 
@@ -227,8 +228,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
             }
             finally
             {
-                // Runs on every completion, so the busy counter is decremented here as well as in
-                // RefreshAsync's finally.
+                // Runs on every completion and balances the AddIsBusy at the start of this
+                // method.
                 RemoveIsBusy();
             }
 
