@@ -237,6 +237,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
         private async Task GetComponentDetails(CancellationToken token)
         {
             Contracts.Custom.PlannedMaintenance.ComponentMain componentDetail = null;
+            AddIsBusy();
             try
             {
                 if (!string.IsNullOrWhiteSpace(_ptrId))
