@@ -113,7 +113,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                     auditLogs = await VMService.DataService.VesselPMSService.GetLubeOilConsumptionAuditLog(request, cancelToken);
                 }
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
@@ -124,6 +124,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
             {
                 AuditLogs = new SpecialisedObservableCollection<LubeOilConsumptionAuditLogDetailViewModel>(NavigationContext,
                     auditLogs.Select(x => new LubeOilConsumptionAuditLogDetailViewModel(x, NavigationContext)));
+            }
+            else
+            {
+                AuditLogs = new SpecialisedObservableCollection<LubeOilConsumptionAuditLogDetailViewModel>(NavigationContext,
+                    Enumerable.Empty<LubeOilConsumptionAuditLogDetailViewModel>());
             }
 
         }
