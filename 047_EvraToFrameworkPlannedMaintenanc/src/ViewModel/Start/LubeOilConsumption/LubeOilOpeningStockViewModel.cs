@@ -288,7 +288,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 
             // This query is lazy. The loop below writes zeros into the same items that ToList
             // later reads, so blank readings are sent as 0 and not as missing values.
-            var openingStockData = LubeOilGrades.Where(g => g.ConsumptionAndRobData != null).SelectMany(x => x.ConsumptionAndRobData);
+            var openingStockData = (LubeOilGrades ?? Enumerable.Empty<LubeOilOpeningStockGradeDetailViewModel>()).Where(g => g.ConsumptionAndRobData != null).SelectMany(x => x.ConsumptionAndRobData);
             if (openingStockData != null && openingStockData.Any())
             {
                 // Any entry left without a numeric value is saved as zero.
