@@ -298,6 +298,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
         /// </summary>
         private async Task SaveVesselInventoryLocation(Boolean addAnotherLocation)
         {
+            _isSaveSuccess = false;
             AddIsBusy();
             try
             {
@@ -306,6 +307,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
             finally
             {
                 RemoveIsBusy();
+            }
+            if (!_isSaveSuccess)
+            {
+                return;
             }
             // Dirty flags are cleared on this screen, the detail and the parent context so closing
             // does not prompt about unsaved changes.
