@@ -185,6 +185,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
             if (!string.IsNullOrWhiteSpace(_vesselId))
                 await GetVesselHeaderDetail();
 
+            if (cancelToken.IsCancellationRequested)
+                return;
+
             // The filter selection and the tabs wait for header details to load, so a failed
             // header lookup leaves both unchanged.
             if (VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null)
@@ -213,9 +216,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations
                 if (this.MapLocationFilterView is not null)
                     this.MapLocationFilterView.IsVesselsOpen = false;
 
-                ReleaseCurrentCancelationToken();
-
-                var cancelToken = GetCurrentCancellationToken();
+                // Cancels the previous vessel's loads, so they stop before setting the selection
+                // and tabs.
+                var cancelToken = CreateCurrentCancelationToken();
 
                 // Not awaited; the loads run on while the handler returns.
                 _ = Task.WhenAll(
