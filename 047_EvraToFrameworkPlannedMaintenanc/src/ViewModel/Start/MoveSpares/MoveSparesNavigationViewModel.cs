@@ -231,7 +231,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
                     IsCertificateRequired = spare.IsCertificateRequired,
                     IsCritical = spare.IsCritical,
                     IsDangerousGoods = spare.IsDangerousGoods,
-                    IsOperationalCritical = spare.IsDangerousGoods,
                     MakerReferenceNumber = spare.MakerReference,
                     MappedComponentsCount = spare.MappedComponentCount,
                     PtrId = spare.PtrId,
@@ -332,7 +331,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
             // This runs after the finally block, so the busy count is already released. A
             // cancelled or empty lookup leaves nextPosition null and builds a placeholder from the
             // vessel's identifier and display text.
-            this.VesselNextPosition = (nextPosition != null) ? new VesselPostionViewModel(nextPosition, this.NavigationContext) : new VesselPostionViewModel(this.NavigationContext, this.SelectedVessel.Identifier, this.SelectedVessel.DisplayText);
+            this.VesselNextPosition = (nextPosition != null) ? new VesselPostionViewModel(nextPosition, this.NavigationContext) : (this.SelectedVessel != null ? new VesselPostionViewModel(this.NavigationContext, this.SelectedVessel.Identifier, this.SelectedVessel.DisplayText) : null);
         }
 
         private void ExtractParameters(object parameter)
@@ -383,6 +382,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
                     // The vessel is set first, so the list and the loads below see the new
                     // selection.
                     this.SelectedVessel = this.SideFilterView.Filter.MenuItem;
+                    this._vesselId = this._selectedVessel?.Identifier;
                 }
 
                 if (this._sparesList != null)
@@ -421,8 +421,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
                 this.VesselHeaderDetail = new VesselHeaderDetailViewModel(this.NavigationContext, this.ID);
             }
 
-            // _vesselId is set only from the navigation parameter. A vessel picked in the filter
-            // does not update it here.
+            // _vesselId is set from the navigation parameter and from a vessel picked in the
+            // filter.
             this.VesselHeaderDetail.VesselId = this._vesselId;
             this.AddIsBusy();
             await this.VesselHeaderDetail.RefreshDetail();
