@@ -140,6 +140,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
         /// </summary>
         private void FilterPartListBasedOnParam(string orderParam)
         {
+            IsAllFilterSelected = false;
+            IsReceivedFilterSelected = false;
+            IsPDFilterSelected = false;
+            IsNotReceivedFilterSelected = false;
+
             if (orderParam.Equals("PD"))
             {
                 IsPDFilterSelected = true;
