@@ -370,10 +370,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             }
             this._vesselHeaderDetail.VesselId = vesselId;
             this.AddIsBusy();
-            // Cancellation is not passed on here and exceptions are not caught, so a failure
-            // leaves the busy counter raised.
-            await this._vesselHeaderDetail.RefreshDetail();
-            this.RemoveIsBusy();
+            // Cancellation is not passed on here; a failure still lowers the busy counter.
+            try
+            {
+                await this._vesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         private async Task GetOrderHeaderDetails(CancellationToken cancelToken)
