@@ -117,10 +117,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                 RemoveIsBusy();
             }
 
-            // Results are appended, not replaced, so repeated refreshes add to the existing list.
-            if (data != null && data.Any())
+            // Results replace the existing list, so repeated refreshes do not accumulate rows.
+            if (data != null)
             {
-                ExpectedOrderList.AddRange(data.Select(x => new ExpectedOrderDetailViewModel(x, NavigationContext)).ToList());
+                ExpectedOrderList.Clear();
+                if (data.Any())
+                    ExpectedOrderList.AddRange(data.Select(x => new ExpectedOrderDetailViewModel(x, NavigationContext)).ToList());
             }
         }
 
