@@ -124,8 +124,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
             UpdateResponse<CertificateReceivedRequest> spareResult = null;
             UpdateResponse<List<PendingCertificateServiceOrder>> serviceResult = null;
 
-            // Busy is added once, but RemoveIsBusy runs only inside a branch that sends a request.
-            // When there is nothing to send, the busy count is not released by this method.
+            // Busy is added once and released once on every path: after the request is sent, or
+            // straight away when there is nothing to send.
             AddIsBusy();
 
             if (_spareTab != null && _spareTab.IsSelected)
@@ -190,6 +190,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCerti
                         RemoveIsBusy();
                     }
                 }
+                else
+                {
+                    RemoveIsBusy();
+                }
+            }
+            else
+            {
+                RemoveIsBusy();
             }
 
             // Attachments are uploaded only after the certificate save reports changed records. A
