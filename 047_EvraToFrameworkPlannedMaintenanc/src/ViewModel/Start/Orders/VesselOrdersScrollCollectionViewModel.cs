@@ -805,7 +805,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             SetHeaderDetail(worksheet, startRowIndex, 0, grid.Items, columns);
 
             //Add entries
-            this.AddDataRows(workbook, worksheet, startRowIndex, 0, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
