@@ -50,6 +50,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
         private string _header;
         private RelayCommand _viewCommand;
         private RelayCommand<VGridView> _exportToExcelCommand;
+        private int _refreshVersion;
         #endregion
 
         #region Properties
@@ -231,7 +232,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
         {
             // Added jobs are awaited before edited jobs, so they appear first in Requests. The
             // second fetch only replaces the token once the first has finished.
+            int version = ++_refreshVersion;
             await GetAddedJobs();
+            if (version != _refreshVersion)
+                return;
             await GetEditedJobs();
             // Command state is re-evaluated only after both fetches finish, since export depends
             // on the list being non-empty.
@@ -245,6 +249,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
         private async Task GetEditedJobs()
         {
             AddIsBusy();
+            int version = _refreshVersion;
             List<PendingJobResponse> response = new List<PendingJobResponse>();
             PendingJobRequest request = GetRequestParameter();
             // The current token is replaced before this fetch, so it runs under its own token
@@ -292,9 +297,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
                 RemoveIsBusy();
             }
 
-            // Results are added only after busy state is released. A cancelled fetch still adds
-            // whatever pages arrived before the cancellation.
-            if (response != null && response.Any())
+            // Results are added only after busy state is released. A cancelled fetch, or one
+            // superseded by a newer refresh, adds nothing.
+            if (version == _refreshVersion && !token.IsCancellationRequested && response != null && response.Any())
             {
                 Requests.AddRange(response.Select(req => new PendingJobResponseViewModel(req, this.NavigationContext)));
             }
@@ -307,6 +312,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
         private async Task GetAddedJobs()
         {
             AddIsBusy();
+            int version = _refreshVersion;
             List<PendingJobResponse> requests = null;
             PendingJobRequest requestParameter = GetRequestParameter();
             // The current token is replaced before the call, so this fetch gets a token of its
@@ -326,8 +332,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
             {
                 RemoveIsBusy();
             }
-            // A cancelled or empty fetch adds nothing and leaves the list unchanged.
-            if (requests != null && requests.Any())
+            // A cancelled, empty or superseded fetch adds nothing and leaves the list unchanged.
+            if (version == _refreshVersion && requests != null && requests.Any())
             {
                 Requests.AddRange(requests.Select(req => new PendingJobResponseViewModel(req, this.NavigationContext)));
             }
