@@ -42,6 +42,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 	{
 		private UserMenuItem _selectedVessel;
 		private CultureInfo _cultureToRestore;
+		private int _loadVersion;
 
 		#region Properties
 
@@ -175,7 +176,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 			// Added jobs are appended first and edited work orders after them, so the list keeps
 			// that order. Command states are refreshed only once both fetches have finished, which
 			// re-enables export once rows exist.
+			var version = ++_loadVersion;
 			await GetAddedJobs();
+			if (version != _loadVersion)
+			{
+				return;
+			}
 			await GetEditedJobs();
 			RaiseCommandChanges();
 		}
@@ -183,6 +189,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 		private async Task GetEditedJobs()
 		{
 			AddIsBusy();
+			var version = _loadVersion;
 			var response = new List<PendingJobResponse>();
 			PendingJobRequest request = GetRequestParameter();
 			// Each fetch releases the previous token before creating its own. The two fetches in
@@ -235,8 +242,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 			}
 
 			// Rows collected before a cancellation are still added, because the catch only stops
-			// the paging loop.
-			if (response != null && response.Any())
+			// the paging loop, unless a newer refresh has started since.
+			if (version == _loadVersion && response != null && response.Any())
 			{
 				Requests.AddRange(response.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
 			}
@@ -245,6 +252,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 		private async Task GetAddedJobs()
 		{
 			AddIsBusy();
+			var version = _loadVersion;
 			List<PendingJobResponse> requests = null;
 			PendingJobRequest requestParameter = GetRequestParameter();
 			ReleaseCurrentCancelationToken();
@@ -269,7 +277,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 				RemoveIsBusy();
 			}
 
-			if (requests != null && requests.Any())
+			if (version == _loadVersion && requests != null && requests.Any())
 			{
 				Requests.AddRange(requests.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
 			}
