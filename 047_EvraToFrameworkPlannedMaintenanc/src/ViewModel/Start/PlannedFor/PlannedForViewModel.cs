@@ -291,12 +291,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor
 
             this.VesselHeaderDetail.VesselId = this._vesselId;
 
-            // The busy count is not released if RefreshDetail throws.
+            // The busy count is released in finally, even if RefreshDetail throws.
             this.AddIsBusy();
 
-            await this.VesselHeaderDetail.RefreshDetail();
-
-            this.RemoveIsBusy();
+            try
+            {
+                await this.VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         private async Task GetComponentHierarchy(CancellationToken cancelToken)
