@@ -247,11 +247,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor
             }
 
             VesselHeaderDetail.VesselId = _vesselId;
-            // A separate busy mark is kept while the header loads; if RefreshDetail throws, the
-            // mark is not removed.
+            // A separate busy mark is kept while the header loads; it is removed even if
+            // RefreshDetail throws.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetPlannedForMaxLimit(CancellationToken token)
