@@ -364,10 +364,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PostponeWO
                             response = null;
                             counter++;
                         }
-                        // This counts postponed items over the whole collection while the
-                        // comparison uses the selected count, so success means every selected item
-                        // was confirmed by a successful batch.
-                        totalWorkOrdersPostponed = WorkOrdersToPostpone.Count(y => y.IsWorkOrderPostponed);
+                        // This counts postponed items among the selected items and compares them
+                        // with the selected count, so success means every selected item was
+                        // confirmed by a successful batch.
+                        totalWorkOrdersPostponed = WorkOrdersToPostpone.SelectedItems.Count(y => y.IsWorkOrderPostponed);
                         allWorkOrdersPostponed = WorkOrdersToPostpone.SelectedItemCount == totalWorkOrdersPostponed;
                     }
                 }
