@@ -642,12 +642,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
         private async Task<bool> SaveLocationQrCode(string directory)
         {
             var isSuccess = false;
-            // The loop runs until every loaded location is marked as generated, so each pass takes
-            // the next 100 pending items in load order and one upload request covers at most 100
-            // labels.
+            // The loop runs until every loaded location is marked as generated or an upload fails.
+            // Each pass takes the next 100 pending items in load order and one upload request
+            // covers at most 100 labels.
             while (this._locations.Any(x => !x.IsQrCodeGenerated))
             {
                 var qrCodes = new List<QrCodeUploadRequest>();
+                var batch = new List<QRCodeResponseViewModel<LocationGroupTreeViewModel>>();
                 foreach (var location in this._locations.Where(x => !x.IsQrCodeGenerated).Take(100))
                 {
                     StringBuilder qRCodeText = new StringBuilder();
@@ -691,6 +692,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                         // An item is marked as generated only after its image is written and read.
                         // If the grid lookup fails, the item stays pending for the next pass.
                         location.IsQrCodeGenerated = true;
+                        batch.Add(location);
                         qrCodes.Add(qrCodeItem);
                     }
                 }
@@ -714,11 +716,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                             this.QrCodeStats.GeneratedQRCodeCount = this.QrCodeStats.TotalRecords - this.QrCodeStats.PendingQRCodeCount;
                         }
                     }
+                    else
+                    {
+                        foreach (var failed in batch)
+                        {
+                            failed.IsQrCodeGenerated = false;
+                        }
+
+                        break;
+                    }
                 }
             }
 
-            // Only the result of the last uploaded batch is returned, so an earlier batch that
-            // failed is not reflected here.
+            // The loop stops at the first failed batch and its items stay pending, so a failure
+            // is returned rather than hidden by later batches.
             return isSuccess;
         }
 
