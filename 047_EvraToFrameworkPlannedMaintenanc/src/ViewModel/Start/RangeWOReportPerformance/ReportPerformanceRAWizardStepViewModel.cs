@@ -495,7 +495,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
         /// <summary>
         /// A hazard with a null PrzId has not been saved yet, so a new additional hazard is built
         /// for it. In that case the Initial* fields copy the current values, because there is no
-        /// prior assessment. A hazard with a PrzId updates the matching non-deleted entry in place.
+        /// prior assessment. A hazard with a PrzId updates the matching entry in place and clears its deleted flag.
         /// Only new hazards are returned, and null is returned for empty input.
         /// </summary>
         private List<HazardDetail> SetAdditionalHazardDetail(SpecialisedObservableCollection<HazardDetailViewModel> hazards)
@@ -532,9 +532,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
                             FurtherControlMeasure = item.Entity.FurtherControlMeasure,
                         });
                     }
-                    else if (SharedData.Entity.AdditionalHazardList.Any(x => x.PrzId == item.PrzId && !x.IsDeleted))
+                    else if (SharedData.Entity.AdditionalHazardList.Any(x => x.PrzId == item.PrzId))
                     {
-                        exSignHaz = SharedData.Entity.AdditionalHazardList.Where(x => x.PrzId == item.PrzId && !x.IsDeleted).FirstOrDefault();
+                        exSignHaz = SharedData.Entity.AdditionalHazardList.Where(x => x.PrzId == item.PrzId).FirstOrDefault();
                         if (exSignHaz != null)
                         {
                             exSignHaz.Consequences = item.Consequences;
@@ -556,6 +556,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
                             // A hazard that is still listed is made active again, even if it had
                             // been deactivated before.
                             exSignHaz.IsActive = true;
+                            exSignHaz.IsDeleted = false;
                         }
                     }
                 }
