@@ -306,8 +306,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
             SharedData.SaveExecuted += SharedData_SaveExecuted;
             SharedData.SetStartMarkDirty();
             // A default risk assessment is loaded for a report that has never been saved, or for a
-            // saved report that has no risk assessment rows. A non-null _defaultRiskAssessment
-            // from an earlier refresh is kept and passed to the new step.
+            // saved report that has no risk assessment rows. Any _defaultRiskAssessment from an
+            // earlier refresh is dropped first.
+            _defaultRiskAssessment = null;
             if (string.IsNullOrWhiteSpace(SharedData.PorRequestId) || (!string.IsNullOrWhiteSpace(SharedData.PorRequestId) && (SharedData.Entity.RiskAssessment == null || (SharedData.Entity.RiskAssessment != null && SharedData.Entity.RiskAssessment.Any() == false))))
             {
                 _defaultRiskAssessment = new RiskAssessmentViewModel(NavigationContext, SharedData.VesselId, null, EnumsHelper.GetKeyValue(RiskAssessmentSource.Risk_Assessment), SharedData.GetCriticalRA);
@@ -661,6 +662,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                VMService.DialogService.Alert("Failed to upload the attachments.");
+            }
             finally
             {
                 RemoveIsBusy();
@@ -738,8 +743,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
                                 // Number of repeats that fit before the latest rescheduled date.
                                 // For example, a 40-day gap with a 2-week recurrence gives 40 / 14
                                 // = 2, because integer division drops the remainder. A null
-                                // estMaxRescDate throws at .Value.
-                                x.NoOfWorkOrderToCreate = (estMaxRescDate - x.DueDate).Value.Days / (x.RecurrenceValue * itemType);
+                                // estMaxRescDate or a recurrence value of zero gives 0.
+                                x.NoOfWorkOrderToCreate = (estMaxRescDate.HasValue && x.RecurrenceValue > 0) ? (estMaxRescDate - x.DueDate).Value.Days / (x.RecurrenceValue * itemType) : 0;
                             }
                         });
                     }
