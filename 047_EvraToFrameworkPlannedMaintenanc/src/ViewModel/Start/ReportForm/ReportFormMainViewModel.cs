@@ -682,7 +682,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
             foreach (var item in _arrangedTemplateIds)
             {
                 var template = await GeneratedFormsHelper.GetFormTemplate(item);
-                FormName = template.Name;
+                if (string.IsNullOrEmpty(FormName))
+                {
+                    FormName = template.Name;
+                }
                 _formTemplates.Add(template);
             }
         }
