@@ -163,6 +163,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         void SetSelectedCategoryComponentTree()
         {
 
+            // The selected node, whose children have just loaded, takes part in the walk only once.
+            if (SelectedCategoryComponent != null)
+            {
+                SelectedCategoryComponent.OnChildCategoryComponentLoaded -= SetSelectedCategoryComponentTree;
+            }
             if (_systemAreaHierarchyList != null && _systemAreaHierarchyList.Any())
             {
 
@@ -334,6 +339,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
             }
 
             AddIsBusy();
+            try
+            {
 
             // This must finish before the search request is built, because the request carries the
             // flag it sets.
@@ -396,7 +403,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
             }
 
              
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
         }
 
