@@ -334,7 +334,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         }
         /// <summary>
         /// This command has no CanExecute, so search is always available. SearchReportForms does
-        /// nothing when no vessel is selected.
+        /// nothing when no vessel or tree node is selected.
         /// </summary>
         public GalaSoft.MvvmLight.Command.RelayCommand SearchCommand
         {
@@ -391,7 +391,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         }
         private bool CanMapForm()
         {
-            return SelectedVessel != null;
+            return SelectedVessel != null && SelectedCategoryComponent != null;
         }
         private void ViewReportForm()
         {
@@ -474,8 +474,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         }
         private void MapForm()
         {
-            // SelectedCategoryComponent is read without a null check. CanMapForm checks only the
-            // vessel.
+            // SelectedCategoryComponent is read without a null check. CanMapForm checks the
+            // vessel and the selected node.
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateMapFormMasterSystemTree(NavigationContext, SelectedVessel, ID,SelectedCategoryComponent.CategoryId, SelectedCategoryComponent.SyaId);
         }
         private void OnSelectedCategoryComponentChange()
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         }
         private void SearchReportForms()
         {
-            if (SelectedVessel != null)
+            if (SelectedVessel != null && SelectedCategoryComponent != null)
             {
                 MappedReportFormRequest mappedReportFormRequest = GetSearchRequestForReportForms();
                 // The list is created on first search. OnRefreshComplete re-evaluates command
@@ -648,6 +648,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
                     MappedReportFormRequest mappedReportFormRequest = GetSearchRequestForReportForms();
                     MappedReportForms.RefreshComponentdetails(mappedReportFormRequest);
                 }
+            }
+            else
+            {
+                _isLocatingComponent = false;
+                MappedReportFormRequest mappedReportFormRequest = GetSearchRequestForReportForms();
+                MappedReportForms.RefreshComponentdetails(mappedReportFormRequest);
             }
         }
         private List<MenuItem> InitialiseContextMenu()
