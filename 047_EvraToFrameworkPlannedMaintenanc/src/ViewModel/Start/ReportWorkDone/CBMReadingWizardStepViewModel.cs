@@ -577,7 +577,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             {
                 StandardValues =
                     new SpecialisedObservableCollection<CBMTaskConditionViewModel>(NavigationContext,
-                        standardValues.Select(x => new CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
+                        (standardValues ?? new List<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition>()).Select(x => new CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
                 StandardThresholdList = new BaseStackMeasurementCollection(NavigationContext);
                 var stats = new List<MeasurementStats>();
                 if (StandardValues != null && StandardValues.Any())
@@ -700,7 +700,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         // Each point gets the threshold bands for colouring. Its value-change
                         // callback redraws the comparison graph and refreshes commands.
                         VibrationParameterValueList.Add(new VibrationMeasurementPoints(NavigationContext, sectionList1, true,
-                            StandardValues.Select(x => x.Entity).ToList(),
+                            StandardValues?.Select(x => x.Entity).ToList(),
                             SharedData?.Frequency)
                         { ParamterValuesChanged = RaiseParameterValueChanged});
                     }
@@ -977,7 +977,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             {
                 var measuredValues = new List<WorkOrderHistoryForCompareReponseViewModel>();
                 var thresholdList =
-                    _standardValues.Select(
+                    _standardValues?.Select(
                         x => x.Entity).ToList();
                 foreach (var vibrationMeasurementPoints in VibrationParameterValueList)
                 {
@@ -1046,7 +1046,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 // rebuilt on the next value change.
                 ComparisionData = new SpecialisedObservableCollection<WorkOrderHistoryForCompareReponseViewModel>(NavigationContext);
                 var standardValues =
-                        _standardValues.Select(x => x.Entity).ToList();
+                        _standardValues?.Select(x => x.Entity).ToList();
                 var groupedData = result.OrderBy(y=> y.CompletedDate).GroupBy(x => x.CompletedDate);
                 foreach (var group in groupedData)
                 {
