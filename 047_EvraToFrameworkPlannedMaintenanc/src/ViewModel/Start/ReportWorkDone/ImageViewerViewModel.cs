@@ -215,8 +215,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 // Renumbers from zero in collection order, so loaded items get consecutive indexes
                 // for next and previous.
                 Attachments.ToList().ForEach(x => x.Index = index++);
-                // The first item is selected after each load, but _index is not reset here.
+                // The first item is selected after each load and _index follows it.
                 Attachments.FirstOrDefault().IsSelected = true;
+                _index = Attachments.FirstOrDefault().Index;
                 ImageAttachment = Attachments.Where(x => x.IsSelected).FirstOrDefault();
             }
             RaiseCommandChanges();
