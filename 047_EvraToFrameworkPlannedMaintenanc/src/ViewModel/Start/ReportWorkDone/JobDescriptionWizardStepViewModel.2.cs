@@ -211,6 +211,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 SharedData.CommentForReason = !string.IsNullOrWhiteSpace(SharedData.CommentForReason) ?
                     SharedData.CommentForReason.Trim() : default;
 
+                if (SharedData.Entity.WorkOrderSymptoms != null)
+                {
+                    SharedData.Entity.WorkOrderSymptoms = SharedData.Entity.WorkOrderSymptoms
+                        .Where(s => SelectedSymptoms != null && SelectedSymptoms.Any(x => x.Identifier == s.PwsId)).ToList();
+                    SharedData.SymptomsObserved = string.Join(", ",
+                        SharedData.Entity.WorkOrderSymptoms.Select(x => x.SymptomDescription));
+                }
+
                 if (SelectedSymptoms != null && SelectedSymptoms.Any())
                 {
                     if (SharedData.Entity.WorkOrderSymptoms == null)
@@ -224,7 +232,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     {
                         // Symptoms that are already on the work order are not added again, so
                         // revisiting the step does not duplicate them. Symptoms that have been
-                        // deselected are not removed here.
+                        // deselected were removed above.
                         var myWorkOrderSymptom = SharedData.Entity.WorkOrderSymptoms.FirstOrDefault(s => s.PwsId == symptom.Identifier);
 
                         if (myWorkOrderSymptom == null)
