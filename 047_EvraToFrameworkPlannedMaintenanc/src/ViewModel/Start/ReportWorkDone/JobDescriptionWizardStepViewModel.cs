@@ -418,9 +418,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             // mix with the remarks-copy messages registered on the plain ID.
             Messenger.Default.Register<JsaJobDetailResponseViewModel>(this, ID + "LinkJSA", AddJsaItem);
 
-            // DetailsView is built here, before SelectedVessel and IsEdit are assigned from the
-            // constructor arguments.
-            DetailsView = new JobDescriptionDetailViewModel(NavigationContext, true, IsEdit);
+            // DetailsView is built here, before IsEdit is assigned, so it takes the isEdit
+            // argument rather than the property.
+            DetailsView = new JobDescriptionDetailViewModel(NavigationContext, true, isEdit);
             SelectedSymptoms = new SpecialisedObservableCollection<Lookup>(context);
             SelectedVessel = selectedVessel;
             IsEdit = isEdit;
