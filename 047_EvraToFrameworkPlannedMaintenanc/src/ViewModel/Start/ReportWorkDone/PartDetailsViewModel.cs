@@ -140,12 +140,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 
             // Cancellation and a missing result both fall to the empty detail, so SparePartDetails
             // is never null after Refresh.
+            AlternativePartNumbers = null;
             if (sparePartDetail != null)
             {
                 SparePartDetails = new WorkOrderSparePartDetailViewModel(sparePartDetail, NavigationContext);
 
-                // Alternative part numbers are only replaced when the part has some; a part
-                // without them keeps the previous part's list.
+                // Alternative part numbers are only filled when the part has some; a part
+                // without them shows no list.
                 if (sparePartDetail.AlternativePartNumber != null && sparePartDetail.AlternativePartNumber.Any())
                 {
                     AlternativePartNumbers = new SpecialisedObservableCollection<AlternativePartNumberViewModel>(NavigationContext,
@@ -157,11 +158,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 SparePartDetails = new WorkOrderSparePartDetailViewModel(NavigationContext);
             }
 
-            // The barcode is only set when an inventory id exists; otherwise the previous part's
-            // barcode text stays.
+            // The barcode is only set when an inventory id exists; otherwise the barcode text
+            // is cleared.
             if (SparePartDetails != null && SparePartDetails.VesselInventoryDetail != null && !string.IsNullOrWhiteSpace(SparePartDetails.VesselInventoryDetail.VivId))
             {
                 BarcodeText = $"SP-{SparePartDetails.VesselInventoryDetail.VivId}";
+            }
+            else
+            {
+                BarcodeText = null;
             }
         }
 
