@@ -438,20 +438,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         }
 
         /// <summary>
-        /// This check also records the job's schedule task id. SetHseAssessment later uses that id
-        /// to find which job the returned risks belong to.
+        /// This check reads the job's schedule task id without recording it. NavigateHseAssessment
+        /// records the id that SetHseAssessment later uses to find the job.
         /// </summary>
         private bool CanNavigateHseAssessment(object relatedJob)
         {
             bool canNavigate = false;
             RelatedJobsDetailResponseViewModel job = relatedJob as RelatedJobsDetailResponseViewModel;
+            string scheduleTaskId = _scheduleTaskId;
             if (job != null)
             {
-                _scheduleTaskId = job.PstId;
+                scheduleTaskId = job.PstId;
             }
             if (RelatedJobs != null)
             {
-                var relatedJob1 = RelatedJobs.Where(x => x.PstId == _scheduleTaskId);
+                var relatedJob1 = RelatedJobs.Where(x => x.PstId == scheduleTaskId);
 
                 // With work planning access, the assessment can always be opened (in view mode),
                 // even for jobs that are not completed. Without it, only completed jobs qualify.
@@ -660,7 +661,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         }
         /// <summary>
         /// Messenger handler for the older HSE screen. The risks go to the job whose id was last
-        /// recorded by CanNavigateHseAssessment or NavigateHseAssessment.
+        /// recorded by NavigateHseAssessment.
         /// </summary>
         private void SetHseAssessment(List<ScheduleTaskHSERisk> hseAssessments)
         {
