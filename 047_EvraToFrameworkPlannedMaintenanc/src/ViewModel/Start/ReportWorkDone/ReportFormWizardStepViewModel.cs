@@ -355,7 +355,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                                     var currentRow = cell.ParentOfType<GridViewRow>();
                                     var currentObj = currentRow.Item;
                                     var currentCellValue = cell.Content as TextBox;
-                                    dynamic currentCellValueBoxValue = null;
+                                    dynamic currentCellValueBoxValue = currentObjProp.GetValue(currentObj);
 
                                     if (currentCellValue != null)
                                     {
@@ -561,7 +561,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         {
                             // Saved grid layouts add columns in ColumnIndex order, each with its
                             // stored name, type and position, and a star width.
-                            var controlColumns = _formAssignment.FormGridLayouts.OrderBy(x => x.ColumnIndex);
+                            var controlColumns = _formAssignment.FormGridLayouts.Where(x => x.FieldName == control.Name).OrderBy(x => x.ColumnIndex);
                             foreach (var gridLayout in controlColumns)
                             {
                                 var currentColumns = control.Columns;
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         /// </summary>
         private void CollectTemplateFieldValues()
         {
-            if (_formTemplates == null || _formAssignment == null) return;
+            if (_formTemplates == null || _formAssignment == null || TemplateContent == null) return;
 
             foreach (var template in _formTemplates)
             {
@@ -1123,6 +1123,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         /// </summary>
         private void GetReportFormVGrid()
         {
+            if (_formTemplates == null || TemplateContent == null) return;
+
             foreach (var template in _formTemplates)
             {
                 foreach (var control in template.FormTemplateControls)
