@@ -53,7 +53,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 // count, so a slower older response does not overwrite the list.
                 if (Set(nameof(NumberOfRecords), ref _numberOfRecords, value))
                 {
-                    ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
                     // Fire-and-forget; the token is the only guard against overlapping fetches.
                     var t = FechWorkOrderHistoryAsync(_workOrderId, value, token, OnFechWorkOrderHistory);
@@ -126,8 +125,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         }
 
         /// <summary>
-        /// Cancellation is swallowed, so onCompleted runs with a null response, which clears the
-        /// list.
+        /// Cancellation is swallowed, and onCompleted is skipped once the token is cancelled, so
+        /// the list is left as it is.
         /// </summary>
         private async Task FechWorkOrderHistoryAsync(string workOrderId, int? numberOfRecordRequired, CancellationToken token, Action<List<WorkOrderHistoryLog>> onCompleted)
         {
@@ -146,7 +145,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             {
                 RemoveIsBusy();
             }
-            onCompleted?.Invoke(response);
+            if (!token.IsCancellationRequested)
+            {
+                onCompleted?.Invoke(response);
+            }
         }
 
         private void OnFechWorkOrderHistory(List<WorkOrderHistoryLog> response)
