@@ -463,10 +463,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                         SelectedCategoryComponent = selectedCategoryComponent;
 
                         SelectedCategoryComponent.IsSelected = true;
-                        // The handler is added each time a level is passed through. It continues
-                        // the descent after this node's children arrive.
-                        SelectedCategoryComponent.OnChildCategoryComponentLoaded += async () =>
+                        // The handler is added each time a level is passed through. It detaches
+                        // itself and continues the descent once this node's children arrive.
+                        var levelCategoryComponent = SelectedCategoryComponent;
+                        levelCategoryComponent.OnChildCategoryComponentLoaded += async () =>
                         {
+                            levelCategoryComponent.OnChildCategoryComponentLoaded = null;
                             await SetSelectedCategoryComponentTree();
                         };
 
