@@ -172,14 +172,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                     VMService.DialogService.AlertOnUI(MessageType.Error, "No details found.");
                 }
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { isReportFailed = true; }
+            catch (Exception ex)
+            {
+                isReportFailed = true;
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
                 if (!isReportFailed)
                 {
-                    // Also shown after a cancellation or an exception other than cancellation,
-                    // because it depends only on the not-found flag.
+                    // Shown only when the request completed without cancellation or error.
                     VMService.DialogService.AlertOnUI(MessageType.Information, "Report queued for generation.");
                 }
                 CleanupProgess();
