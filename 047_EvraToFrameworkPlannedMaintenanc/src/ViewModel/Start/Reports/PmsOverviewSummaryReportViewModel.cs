@@ -215,6 +215,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
