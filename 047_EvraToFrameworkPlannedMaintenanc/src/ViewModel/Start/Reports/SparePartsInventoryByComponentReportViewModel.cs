@@ -223,7 +223,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                 if (ReportExportTypesList != null && ReportExportTypesList.Any() && ReportExportTypesList.SelectedItem != null)
                 {
                     var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(ReportExportTypesList.SelectedItem.ReportFormat == ReportExportTypes.Excel
-                        ? ReportMaster.SparePartsInventoryExport.GetKeyValue() : ReportMaster.SparePartsInventoryExportExcel.GetKeyValue(), token);
+                        ? ReportMaster.SparePartsInventoryExportExcel.GetKeyValue() : ReportMaster.SparePartsInventoryExport.GetKeyValue(), token);
 
                     if (reportRequest != null)
                     {
