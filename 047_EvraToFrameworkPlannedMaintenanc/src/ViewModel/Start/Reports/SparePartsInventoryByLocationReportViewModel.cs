@@ -119,6 +119,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
 
                 if (SelectedVessel != null)
                 {
+                    LocationId = null;
+                    _locationName = null;
                     LocationLookup = new LocationLookupControlViewModel(NavigationContext, SelectedVessel.Identifier, OnSelectedLocationChanged);
                     VesselName = SelectedVessel.DisplayText;
                 }
@@ -231,6 +233,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
             catch (OperationCanceledException)
             {
 
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
             }
             finally
             {
