@@ -319,8 +319,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                 }
 
                 await SetSelectedCategoryComponentTree();
-                // Cleared here too because SetSelectedCategoryComponentTree leaves the flag set
-                // when no matching node is found.
+                // Cleared here too, once SetSelectedCategoryComponentTree has finished.
                 _isSelectSystemArea = false;
             }
             finally
@@ -613,10 +612,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                         // toward the component.
                         SelectedCategoryComponent = selectCategoryComponent;
                         SelectedCategoryComponent.IsSelected = true;
-                        // Each pass adds another handler to the node; Cleanup clears the event
-                        // only on the final selection.
+                        // The handler detaches itself from the node the first time it fires.
                         SelectedCategoryComponent.OnChildCategoryComponentLoaded += async () =>
                         {
+                            selectCategoryComponent.OnChildCategoryComponentLoaded = null;
                             await SetSelectedCategoryComponentTree();
                         };
 
@@ -630,6 +629,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
             // Cleared even when no node matched, so later passes never use the top-level rule
             // again.
             _isInitialLoad = false;
+            _isSelectSystemArea = false;
 
             RemoveIsBusy();
         }
