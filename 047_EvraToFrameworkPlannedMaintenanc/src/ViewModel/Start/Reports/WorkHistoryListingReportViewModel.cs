@@ -195,6 +195,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Unable to print the report. " + ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
