@@ -399,8 +399,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleViaMOC
                 {
                     if (SharedData != null && job.WorkOrderId != _workOrderId)
                     {
-                        // NextDueDate.Value throws if the date is cleared to null.
-                        job.IsEnabledForSelection = (SharedData.NextDueDate.Value > job.DueDate);
+                        // A cleared new due date leaves the job unavailable for selection.
+                        job.IsEnabledForSelection = (SharedData.NextDueDate > job.DueDate);
                     }
                 });
             }
