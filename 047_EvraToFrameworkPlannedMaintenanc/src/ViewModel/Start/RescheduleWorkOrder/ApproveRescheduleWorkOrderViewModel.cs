@@ -445,13 +445,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         }
 
         /// <summary>
-        /// At the threshold this saves nothing here, because the save for approval runs from the
-        /// confirmation callback instead. Below the threshold, or with unknown counts, the save
-        /// runs directly.
+        /// At the threshold an approval saves nothing here, because the save for approval runs from the
+        /// confirmation callback instead. Below the threshold, with unknown counts, or for any
+        /// other status, the save runs directly.
         /// </summary>
         private async Task SaveAsync()
         {
-            if (!CheckRescheduleCountForConfirmation())
+            if (!CheckRescheduleCountForConfirmation()
+                || _rescheduleRequestDetail?.RescheduleStatusId != EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Approved))
             {
                 await SaveRescheduleRequestAsync();
             }
