@@ -157,9 +157,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             if (_isCounterRequest)
             {
                 RescheduleCounterWODetailViewModel entity = SaveRequest as RescheduleCounterWODetailViewModel;
-                // The handler is attached on every click and never detached here, so pressing send
-                // or draft twice subscribes twice and a later save raises OnSaveExecuted once per
-                // subscription.
+                // The handler is detached before it is attached, so pressing send or draft more
+                // than once keeps a single subscription.
+                entity.SaveExecuted -= OnSaveExecuted;
                 entity.SaveExecuted += OnSaveExecuted;
                 // Status is set before Validate, so a failed validation still leaves the entity
                 // marked New.
@@ -175,6 +175,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             else 
             {
                 RescheduleWorkOrderDetailViewModel entity = SaveRequest as RescheduleWorkOrderDetailViewModel;
+                entity.SaveExecuted -= OnSaveExecuted;
                 entity.SaveExecuted += OnSaveExecuted;
                 entity.RescheduleStatusId = EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.New);
                 if (entity.Validate())
@@ -265,6 +266,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             if (_isCounterRequest)
             {
                 RescheduleCounterWODetailViewModel entity = SaveRequest as RescheduleCounterWODetailViewModel;
+                entity.SaveExecuted -= OnSaveExecuted;
                 entity.SaveExecuted += OnSaveExecuted;
                 // Same flow as sending, differing only in the Draft status stored on the entity.
                 entity.RescheduleStatus = EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Draft);
@@ -277,6 +279,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             else
             {
                 RescheduleWorkOrderDetailViewModel entity = SaveRequest as RescheduleWorkOrderDetailViewModel;
+                entity.SaveExecuted -= OnSaveExecuted;
                 entity.SaveExecuted += OnSaveExecuted;
                 entity.RescheduleStatusId = EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Draft);
 
