@@ -585,10 +585,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             if (headerDetails != null)
             {
                 HeaderDetails = new WorkOrderRescheduleHeaderDetailViewModel(headerDetails, NavigationContext, false);
-                // DueDate is cast directly, so a header returned without a due date throws here.
+                // A header returned without a due date gives default(DateTime).
                 // When no header comes back at all, _dueDate keeps its earlier value, which is
                 // default(DateTime) on a first load.
-                _dueDate = (DateTime)headerDetails.DueDate;
+                _dueDate = headerDetails.DueDate.GetValueOrDefault();
             }
             else
             {
