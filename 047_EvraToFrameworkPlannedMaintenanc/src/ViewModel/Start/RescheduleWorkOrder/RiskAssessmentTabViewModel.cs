@@ -504,9 +504,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             return list;
         }
         /// <summary>
-        /// Builds a new risk detail for an activity not yet stored on the request. The activity
-        /// must have a parent risk factor description starting with a digit and a non-empty risk
-        /// area, since both are cut to their first character.
+        /// Builds a new risk detail for an activity not yet stored on the request. A non-null
+        /// parent risk factor description must start with a digit and the risk area must be
+        /// non-empty, since both are cut to their first character.
         /// </summary>
         private RiskAssessmentDetail SetRiskAssessment(HazardDetailViewModel activity)
         {
@@ -516,7 +516,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
                 MlaIdSource = RiskAssessmentSource.Workhead.GetKeyValue(),
                 AverageRiskCount = Convert.ToDouble(activity.AvgCount),
                 AverageRiskFactorDescription = activity.AvgCount,
-                MaxRiskCount = Convert.ToInt32(activity.ParentRiskFactorDescription.Substring(0, 1)),
                 MaxRiskFactorDescription = activity.ParentRiskFactorDescription,
                 Originator = activity.RiskArea.Substring(0, 1),
                 SystemAreaDescription = activity.SystemAreaDescription,
@@ -526,6 +525,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
                 RefNumber = activity.RefNum,
                 HazardList = new List<HazardDetail>()
             };
+
+            if (activity.ParentRiskFactorDescription != null)
+            {
+                risk.MaxRiskCount = Convert.ToInt32(activity.ParentRiskFactorDescription.Substring(0, 1));
+            }
 
             if (activity.ActiveHazards != null && activity.ActiveHazards.Any())
             {
