@@ -144,10 +144,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         /// </summary>
         public override void GoNext()
         {
-            if (SharedData != null)
+            if (SharedData != null && TabItems != null)
             {
-                // TabItems is filled by an async load when the step is selected; GoNext expects
-                // that load to have finished.
+                // TabItems is filled by an async load when the step is selected; until that load
+                // has finished there is nothing to copy.
                 foreach (TabItemViewModel tab in TabItems)
                 {
                     if (tab is LinkHseAssessmentTabViewModel)
