@@ -292,9 +292,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             this.AddIsBusy();
             CancellationToken cancelToken = new CancellationToken();
 
-            // Form data is read from the page first. If the read fails, the previous
-            // _formJsonData, which may be null, is what gets saved.
+            // Form data is read from the page first. If the read fails, nothing is saved.
             await GetFormDataToSave();
+            if (_formJsonData == null)
+            {
+                VMService.LoggerService.Error("Error occurred. Could not save report e-form", "Form data could not be read from the page.", new Exception("Form data could not be read from the page."), false, "");
+                this.RemoveIsBusy();
+                return;
+            }
             UpdateResponse<PmsReportEformHistoryDetail> response = null;
             PmsReportEformHistoryDetail eformDetail = new PmsReportEformHistoryDetail()
             {
@@ -328,6 +333,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         public async Task GetFormDataToSave()
         {
             JavascriptResponse response = null;
+            _formJsonData = null;
             this.AddIsBusy();
             try
             {
@@ -338,9 +344,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                     response = await _webBrowser.EvaluateScriptAsync("PMSRPTFormDataToObject(document.getElementById('profile'))");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                VMService.LoggerService.Error("Error occurred. Could not read e-form data", ex.Message, ex, false, "");
             }
             finally
             {
