@@ -161,7 +161,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 // Keeps the text being replaced so CopyRemarksAndFindings can tell copied remarks
                 // apart from ones typed by hand.
-                if (this._prevRemarksAndFindings != null)
+                if (this._copyAllRemarksAndFindingsText != null)
                     this._prevRemarksAndFindings = this._copyAllRemarksAndFindingsText;
                 this.Set<string>((Expression<Func<string>>)(() => this.CopyAllRemarksAndFindingsText), ref this._copyAllRemarksAndFindingsText, value);
             }
