@@ -648,14 +648,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 RoundJobReportEformWizardStepViewModel currentStep = CurrentStep as RoundJobReportEformWizardStepViewModel;
 
-                // In view mode the eform step does not advance, so Next does nothing on that step.
+                // In view mode the eform step advances without saving.
                 if (currentStep != null && !IsInViewMode)
                 {
                      // The eform history is saved before moving on. If the save throws, the step
                      // stays where it is.
                      await currentStep.SaveReportEformHistory();
-                     base.Next();
                 }
+                base.Next();
             }
             else
             {
