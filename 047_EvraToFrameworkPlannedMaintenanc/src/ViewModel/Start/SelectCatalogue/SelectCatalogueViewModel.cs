@@ -504,6 +504,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SelectCatalogue
             {
 
             }
+            SelectedComponent = null;
             if (result != null && result.Any())
             {
                 MappedComponents = new SpecialisedObservableCollection<CatalogueMappedComponentResponse>(NavigationContext, result);
