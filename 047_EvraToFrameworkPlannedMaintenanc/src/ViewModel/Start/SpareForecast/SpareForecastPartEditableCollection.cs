@@ -144,9 +144,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
                 var pagedRequest = JsonConvert.DeserializeObject<CorePagedRequest<SpareForecastSummaryRequest>>(
                                                                             JsonConvert.SerializeObject(request));
                 pagedRequest.RequestEntity = _spareForecastSummaryRequest;
-                // Loads all pages 500 rows at a time; the lambda ignores its page argument and
-                // always sends the same pagedRequest.
-                response = await SharedFunctions.GetTotalItemsByPagedServiceAsync<SpareForecastSummaryDetail>(500, (PagedRequest pageRequest) => VMService.DataService.VesselPMSService.GetSpareForecastSummary(pagedRequest, token));
+                // Loads all pages 500 rows at a time; each page request carries its own paging
+                // values together with the filter.
+                response = await SharedFunctions.GetTotalItemsByPagedServiceAsync<SpareForecastSummaryDetail>(500, (PagedRequest pageRequest) =>
+                {
+                    var pageFilterRequest = JsonConvert.DeserializeObject<CorePagedRequest<SpareForecastSummaryRequest>>(
+                                                                            JsonConvert.SerializeObject(pageRequest));
+                    pageFilterRequest.RequestEntity = _spareForecastSummaryRequest;
+                    return VMService.DataService.VesselPMSService.GetSpareForecastSummary(pageFilterRequest, token);
+                });
             }
             catch (OperationCanceledException)
             { }
