@@ -357,7 +357,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
             
             // SelectedItem is read again after the await, so the selection could have changed
             // while the detail was loading; VesId also requires a selected vessel.
-            if (sparePartDetail != null)
+            if (sparePartDetail != null && SelectedItem != null)
             {
                 List<SearchSparePartResponse> sparesList = new List<SearchSparePartResponse>()
                         {
