@@ -299,6 +299,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
 
             // The filters are added only after the awaited lookups finish, so SpareForecastFilters
             // stays empty until both calls have returned or been cancelled.
+            if (_spareForecastFilters == null)
+            {
+                return;
+            }
             _spareForecastFilters.Add(DepartmentResponsibilityTree);
             _spareForecastFilters.Add(_priorityList);
             _spareForecastFilters.Add(_statusList);
@@ -503,7 +507,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
 
             // ShowCritical overrides the all-checked default: true leaves Critical on and
             // NonCritical off, false the reverse, and any other priority stays checked.
-            if (_filter.ShowCritical.HasValue)
+            if (_filter != null && _filter.ShowCritical.HasValue)
             {
                 var criticalMenu = _priorityList.Items
                     .ToList()
