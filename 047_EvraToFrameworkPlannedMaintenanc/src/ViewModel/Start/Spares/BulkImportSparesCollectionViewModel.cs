@@ -334,10 +334,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                         // The location list is created here so that the later duplicate rows in
                         // the merge branch can append to it. That branch skips adding when the
                         // list is null.
-                        if (vesselInventory.Entity.VesselInventoryLocationDetails == null)
-                        {
-                            vesselInventory.Entity.VesselInventoryLocationDetails = new List<VesselInventoryLocation>();
-                        }
+                        vesselInventory.Entity.VesselInventoryLocationDetails = new List<VesselInventoryLocation>();
                         if (!string.IsNullOrWhiteSpace(item.LocationDescription))
                         {
                             if (vesselInventory.Entity != null && vesselInventory.Entity.VesselInventoryLocationDetails != null && !vesselInventory.Entity.VesselInventoryLocationDetails.Any(x => item.LocationDescription.Trim().Equals(x.LocationName)))
