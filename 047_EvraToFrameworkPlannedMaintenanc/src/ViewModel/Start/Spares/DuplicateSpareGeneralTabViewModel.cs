@@ -142,9 +142,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 catch (System.OperationCanceledException)
                 {
                 }
-                // Busy is removed after a completed or cancelled load; any other exception skips
-                // this line and leaves the busy count raised.
-                RemoveIsBusy();
+                finally
+                {
+                    // Busy is removed after a completed, cancelled or failed load.
+                    RemoveIsBusy();
+                }
             }
         }
         #endregion
