@@ -168,12 +168,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         }
 
         /// <summary>
-        /// A response without a PartId loads nothing, although the lookup itself uses
+        /// A response without a VesselInventoryId loads nothing, as the lookup uses
         /// VesselInventoryId.
         /// </summary>
         protected override async Task Refresh(FindSpareResponseViewModel entity, System.Threading.CancellationToken token)
         {
-            if (entity != null && !string.IsNullOrWhiteSpace(entity.PartId))
+            if (entity != null && !string.IsNullOrWhiteSpace(entity.VesselInventoryId))
             {
                 AddIsBusy();
                 VesselInventory data = null;
