@@ -173,8 +173,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
         /// </summary>
         protected override void Reset()
         {
-            // Reset only releases the details view model; the stock and alternative part number
-            // collections are released in Cleanup.
+            // Reset releases the details view model, the stock and alternative part number
+            // collections, and clears the totals.
             if (InventoryDetails != null)
             {
                 // Cleanup runs before the field is cleared, while the instance can still be
@@ -182,6 +182,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                 InventoryDetails.Cleanup();
                 InventoryDetails = null;
             }
+
+            if (StockLocationList != null)
+            {
+                StockLocationList.Cleanup();
+                StockLocationList = null;
+            }
+
+            if (AlternativePartNumbers != null)
+            {
+                AlternativePartNumbers.Cleanup();
+                AlternativePartNumbers = null;
+            }
+
+            NewTotalQuantity = 0;
+            ReconditionedTotalQuantity = 0;
+            UsedTotalQuantity = 0;
+            TotalQuantity = 0;
         }
 
         /// <summary>
