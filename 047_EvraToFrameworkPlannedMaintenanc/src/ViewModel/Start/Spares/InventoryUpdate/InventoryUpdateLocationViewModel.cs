@@ -575,10 +575,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
 
                 worksheet.Cells[7, 1].SetIsBold(false);
                 worksheet.Cells[7, 1].SetFontSize(PointToPixelConverter(10));
-                // Convert.ToInt32 on an empty or non-numeric IMO throws; an empty string is
-                // possible only when the vessel detail is missing, which the check above rules
-                // out.
-                worksheet.Cells[7, 1].SetValue(Convert.ToInt32(_vesselHeaderDetail != null && _vesselHeaderDetail.VesselDetail != null ? _vesselHeaderDetail.VesselDetail.Imo : ""));
+                // A numeric IMO is written as a number; any other value is written as text.
+                string imoText = _vesselHeaderDetail != null && _vesselHeaderDetail.VesselDetail != null ? _vesselHeaderDetail.VesselDetail.Imo : "";
+                int imoNumber;
+                if (int.TryParse(imoText, out imoNumber))
+                    worksheet.Cells[7, 1].SetValue(imoNumber);
+                else
+                    worksheet.Cells[7, 1].SetValue(imoText ?? string.Empty);
                 worksheet.Cells[7, 1].SetVerticalAlignment(RadVerticalAlignment.Bottom);
                 worksheet.Cells[7, 1].SetHorizontalAlignment(RadHorizontalAlignment.Center);
 
@@ -655,9 +658,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            // Header cells start at row 13 and shift right by one column for each grouping on the
-            // grid.
-            int startRowIndex = 13, startColumnIndex = numberOfGroupDescriptors;
+            // Header cells start at row 13 and column 0, the same column where data rows start.
+            int startRowIndex = 13, startColumnIndex = 0;
 
             worksheet.Rows[13].SetHeight(new RowHeight(PointToPixelConverter(30.75), true));
 
