@@ -154,9 +154,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             {
                 RemoveIsBusy();
             }
-            // An empty or failed result keeps the previous list and totals, so a cancelled reload
-            // leaves the old figures showing.
-            if (result != null && result.Any())
+            // A failed result keeps the previous list and totals, so a cancelled reload leaves the
+            // old figures showing; an empty result clears them.
+            if (result != null)
             {
                 StockLocationList = new SpecialisedObservableCollection<InventoryStockDetailsViewModel>(
                     NavigationContext,
@@ -180,10 +180,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                 VesselHeaderDetail = new VesselHeaderDetailViewModel(NavigationContext, ID);
             }
             VesselHeaderDetail.VesselId = _vesselId;
-            // No try/finally here: if RefreshDetail throws, this busy mark is never removed.
+            // The busy mark is removed in finally, even if RefreshDetail throws.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetSpareHeaderDetails(CancellationToken cancelToken)
