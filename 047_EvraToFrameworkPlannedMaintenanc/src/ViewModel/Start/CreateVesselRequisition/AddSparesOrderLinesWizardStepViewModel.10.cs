@@ -286,7 +286,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         }
         private async Task ShowImagePreviewAsync(string ettId, DocumentCategory docCategory, string cloudFileName,string title)
         {
-            if (SelectedSectionGroup != null && SelectedSectionGroup.Attachments != null && SelectedSectionGroup.Attachments.Any())
+            if (!string.IsNullOrWhiteSpace(ettId))
             {
                 // The file type is matched by comparing each enum key value with the extension,
                 // dot included. When nothing matches, the enum's default value is used.
@@ -355,11 +355,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         }
         private void OnCatalogueDocumentLoaded()
         {
-            if (CataloguePartList != null && CataloguePartList.SelectedItem != null && !string.IsNullOrWhiteSpace(CataloguePartList.SelectedItem.EttId))
+            if (CataloguePartList != null)
             {
                 // The first loaded attachment becomes the item's preview image. This enables the
-                // catalogue image preview command.
-                CataloguePartList.SelectedItem.ImageAttachment = CataloguePartList.SelectedItem.Attachments.FirstOrDefault();
+                // catalogue image preview command. The selection may have moved, so every loaded
+                // item without an image gets one.
+                foreach (var item in CataloguePartList.Where(x => x != null && x.Attachments != null && x.ImageAttachment == null))
+                {
+                    item.ImageAttachment = item.Attachments.FirstOrDefault();
+                }
 
                 RaiseCommandChanges();
             }
