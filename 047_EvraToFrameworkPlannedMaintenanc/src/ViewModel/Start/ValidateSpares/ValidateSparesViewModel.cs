@@ -163,7 +163,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ValidateSpares
         {
             if (selectedDoc != null && !string.IsNullOrWhiteSpace(selectedDoc.CatalogueItemId))
             {
-                DocumentDetail previousComponentImage = new DocumentDetail();
+                DocumentDetail previousComponentImage = null;
                 CancellationToken cancelToken = GetCurrentCancellationToken();
 
                 AddIsBusy();
