@@ -638,7 +638,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
         /// <summary>
         /// Uploads files for newly saved items and deletes cloud files for deleted items. The
-        /// return value reflects the last item processed, not all of them.
+        /// return value is true only when every item processed succeeded.
         /// </summary>
         private async Task<bool> UploadCloudDocuments(List<DocumentDetail> documents, string msgSavePrefix, string msgDeletePrefix, DocumentCategory category)
         {
@@ -677,7 +677,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                             var response = await VMService.DataService.SolmeLixDocumentServiceAPI.UploadCloudDocument(
                                 cloudFileRequest, item.DatId, item.FilePath, item.Title, item.RequiredToSync, extDetail, token);
 
-                            isSuccess = response != null && response.OperationSuccess;
+                            isSuccess &= response != null && response.OperationSuccess;
                         }
                         else
                         {
@@ -689,11 +689,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                     }
                     else if (!string.IsNullOrWhiteSpace(item.EttId) && item.IsDeleted && !string.IsNullOrWhiteSpace(item.CloudFileName))
                     {
-                        isSuccess = await VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(item.EttId, token);
+                        isSuccess &= await VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(item.EttId, token);
                     }
                 }
 
-                // Success messages appear only when the last operation succeeded and the caller
+                // Success messages appear only when every operation succeeded and the caller
                 // has not turned messages off.
                 if (isSuccess && (Parameters == null || Parameters.ShowSuccessMessage))
                 {
