@@ -178,14 +178,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             // cancelled, PartDetails keeps its previous value.
             if (Parameters.IsEditMode)
             {
-                // The busy flag is added here but removed only inside the fetch block, so a blank
-                // VesselInventoryId leaves it set.
-                AddIsBusy();
-
+                // The busy flag is added and removed inside the fetch block, so a blank
+                // VesselInventoryId leaves it untouched.
                 VesselInventory data = null;
 
                 if (!string.IsNullOrWhiteSpace(Parameters.VesselInventoryId))
                 {
+                    AddIsBusy();
                     try
                     {
                         data = await VMService.DataService.VesselServiceCoreAPI.GetSparePartDetailsByVivId(Parameters.VesselInventoryId, cancelToken);
