@@ -360,8 +360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             // filled in by loading does not count as a user edit.
             if (PartDetails != null)
                 PartDetails.SetStartMarkDirty();
-            if (AddLocationCommand != null)
-                AddLocationCommand.RaiseCanExecuteChanged();
+            RaiseCommandChanges();
         }
 
         /// <summary>
