@@ -388,12 +388,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService
                     {
                         _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.CategoryId == item.PgrId);
                     }
-                    else if (!string.IsNullOrWhiteSpace(item.ParentId) && _selectedCategoryComponent.ChildCategoryComponent.Any(x => x.ComponentId != item.ParentId))
+                    else if (!string.IsNullOrWhiteSpace(item.ParentId) && _selectedCategoryComponent.ChildCategoryComponent.Any(x => x.ComponentId == item.ParentId))
                     {
-                        // The ParentId branch moves to the first child whose ComponentId differs
-                        // from the step's ParentId, and this branch continues even when neither
-                        // condition matched, so the walk stays on the current node for that step.
-                        _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.ComponentId != item.ParentId);
+                        // The ParentId branch moves to the child whose ComponentId is the step's
+                        // ParentId, and this branch continues even when neither condition matched,
+                        // so the walk stays on the current node for that step.
+                        _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(x => x.ComponentId == item.ParentId);
                     }
                     continue;
                 }
