@@ -681,16 +681,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
         }
 
         /// <summary>
-        /// Loads one vessel. The header, attributes, basket count, statistics, tree setting and
-        /// operational types are loaded only when the vessel identifier differs from the one last
-        /// loaded. The tree root is then rebuilt, and selecting it loads the list.
+        /// Loads one vessel. The header, attributes, basket count, tree setting and operational
+        /// types are loaded only when the vessel identifier differs from the one last loaded; the
+        /// statistics also when the filter is applied again. The tree root is then rebuilt, and
+        /// selecting it loads the list.
         /// </summary>
         private async Task GetSpareForecastViewDataAsync(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
             bool isSameVessel = false;
 
             // Because this flag is true only for a change of vessel, applying the filter again for
-            // the same vessel skips the header and statistics calls.
+            // the same vessel skips the header calls. Its statistics are reloaded further below.
             if (!String.Equals(_previousVesselId, _selectedVessel.Identifier))
             {
                 isSameVessel = true;
@@ -762,6 +763,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
                     // again, so the visible list is refreshed with the current request.
                     if (!String.IsNullOrWhiteSpace(_previousVesselId)) // Means reload data
                     {
+                        _ = this.GetSpareForecastStatistic(this.GetCurrentCancellationToken());
+
                         if (ShowWorkOrders)
                         {
                             this.SpareForecast.RefreshList(GetSearchRequestForComponent());
@@ -1948,6 +1951,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
             };
 
             List<MaintenanceAttributeLookup>? result = null;
+            this.AddIsBusy();
             try
             {
                 result = await this.VMService.DataService.SSMarineAPI.GetMaintenanceAttributeDetail(request, cancelToken);
