@@ -209,7 +209,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
                          }, token);
                 }
                 // Restores the selection down the tree using the hierarchy just loaded. The flag
-                // is reset afterwards because that method can return without clearing it.
+                // is reset here too, once that method has finished.
                 await SetSelectedCategoryComponentTree();
                 _isSelectSystemArea = false;
             }
@@ -479,6 +479,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Reports
             }
 
             _isInitialLoad = false;
+            _isSelectSystemArea = false;
             RemoveIsBusy();
         }
         void CleanupProgess()
