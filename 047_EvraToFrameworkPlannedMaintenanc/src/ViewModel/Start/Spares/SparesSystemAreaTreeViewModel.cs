@@ -383,8 +383,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         private async Task SetSelectedCategoryComponentTree()
         {
             // This flag stops the SelectedCategoryComponent setter from starting its own child
-            // load while this method sets the selection. It is cleared once a node has matched, or
-            // by RefreshAsync.
+            // load while this method sets the selection. It is cleared when this method ends.
             _isSelectSystemArea = true;
             AddIsBusy();
             if (_componentHierarchyList != null && _componentHierarchyList.Any())
@@ -431,6 +430,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                         SelectedCategoryComponent.IsSelected = true;
                         SelectedCategoryComponent.OnChildCategoryComponentLoaded += async () =>
                         {
+                            selectedCategoryComponent.OnChildCategoryComponentLoaded = null;
                             await SetSelectedCategoryComponentTree();
                         };
                         await GetChildComponents();
@@ -443,6 +443,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             // This is reset even when the path is empty, so later selections count as user
             // changes.
             _isInitialLoad = false;
+            _isSelectSystemArea = false;
             RemoveIsBusy();
         }
 
