@@ -743,7 +743,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
                 await RefreshSystemAreaTree();
                 if (string.IsNullOrWhiteSpace(areaPath.SystemAreaId))
                 {
-                    _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    var topAreaChild = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    if (topAreaChild == null)
+                    {
+                        break;
+                    }
+                    _selectedCategoryComponent = topAreaChild;
                 }
                 else if (_selectedCategoryComponent.ChildCategoryComponent.Any(child => child.CategoryId == areaPath.SystemAreaId))
                 {
