@@ -256,9 +256,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                // The previous text is remembered only once _prevRemarksAndFindings is non-null.
-                // Copying uses it to recognise remarks that still hold the old copied text.
-                if (_prevRemarksAndFindings != null)
+                // The previous text is remembered whenever there was one. Copying uses it to
+                // recognise remarks that still hold the old copied text.
+                if (_copyAllRemarksAndFindingsText != null)
                 {
                     _prevRemarksAndFindings = _copyAllRemarksAndFindingsText;
                 }
