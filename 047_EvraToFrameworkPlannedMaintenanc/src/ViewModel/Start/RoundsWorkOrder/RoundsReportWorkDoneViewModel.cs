@@ -1033,9 +1033,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                         _totalWorkOrdersToReport =  scheduleTask.Count(y => y.IsSelected == true);
                         RaisePropertyChanged(()=>TotalWorkOrdersToReport);
 
-                        // The batch count is rounded up. For example, 25 tasks with a batch size
-                        // of 10 gives (25 + 9) / 10 = 3 batches.
-                        var batches = (scheduleTask.Count() + (_updateRoundWorkOrderRWDBatchSize - 1)) / _updateRoundWorkOrderRWDBatchSize;
+                        // The batch count is rounded up from the highest task Index. For example,
+                        // a highest Index of 25 with a batch size of 10 gives (25 + 9) / 10 = 3 batches.
+                        var batches = (scheduleTask.Max(x => x.Index) + (_updateRoundWorkOrderRWDBatchSize - 1)) / _updateRoundWorkOrderRWDBatchSize;
 
                         // The loop stops before the next batch once cancellation is requested.
                         // Jobs already sent stay marked as reported.
