@@ -485,10 +485,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                         _totalWorkOrdersToReport = scheduleTask.Count(y => y.IsSelected == true);
                         RaisePropertyChanged(() => TotalWorkOrdersToReport);
 
-                        // Ceiling division: with 23 tasks and a batch size of 10, (23 + 9) / 10
-                        // gives 3 batches. The count is over every task, selected or not, so
-                        // batches may turn out empty.
-                        int batches = (scheduleTask.Count + (_updateRoundWorkOrderRWDBatchSize - 1)) / _updateRoundWorkOrderRWDBatchSize;
+                        // Ceiling division over the highest task Index: with a highest Index of 23
+                        // and a batch size of 10, (23 + 9) / 10 gives 3 batches. Batches holding
+                        // no reported task may turn out empty.
+                        int batches = (scheduleTask.Max(x => x.Index) + (_updateRoundWorkOrderRWDBatchSize - 1)) / _updateRoundWorkOrderRWDBatchSize;
 
                         // The component id is taken from the first task in the list; the Any check
                         // above guarantees the list is not empty.
@@ -501,7 +501,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
                             // Batches are chosen by each task's Index, not by its position in the
                             // list. With a batch size of 10, the second pass takes Index 11 to 20.
-                            // Tasks whose Index falls outside 1 to batches × size are never sent.
                             var roundJobsToBeReported = scheduleTask.Where(y => y.Index >= fromIndex && y.Index <= toIndex && y.IsSelected == true);
 
                             if (roundJobsToBeReported != null && roundJobsToBeReported.Any())
