@@ -354,8 +354,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             CancellationToken cancelToken = default(CancellationToken);
 
             // The form data is read from the page before the record is built. If script evaluation
-            // fails, _formJsonData keeps its previous value, which may be null.
+            // fails, nothing is saved.
             await GetFormDataToSave();
+            if (_formJsonData == null)
+            {
+                RemoveIsBusy();
+                return;
+            }
             UpdateResponse<PmsReportEformHistoryDetail> response = null;
             PmsReportEformHistoryDetail eformDetail = new PmsReportEformHistoryDetail()
             {
@@ -394,6 +399,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         public async Task GetFormDataToSave()
         {
             JavascriptResponse response =null;
+            _formJsonData = null;
             AddIsBusy();
             try
             {
