@@ -810,8 +810,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                     // 2-month recurrence gives 90 / 60 = 1 in integer division.
                     if(this.SharedData.IsApprove)
                     {
-                        // With no orders to reschedule this is null and the .Value below throws
-                        // for any recurring order.
+                        // With no orders to reschedule this is null, and a recurring order then
+                        // gets a count of 0, as it does for a recurrence value of zero.
                         var estMaxRescDate = this.SharedData.Entity.WorkOrdersToReschedule == null || (this.SharedData.Entity.WorkOrdersToReschedule != null
                         && !this.SharedData.Entity.WorkOrdersToReschedule.Any()) ? null : this.SharedData.Entity.WorkOrdersToReschedule.Select(x => x.NewDueDate).Max();
                         this.SharedData.SupportingWorkOrders.ToList().ForEach(x =>
@@ -819,7 +819,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                             if (x.IsRecurrence)
                             {
                                 var intervalValue = x.RecurrenceIntervalId == EnumsHelper.GetKeyValue(JobIntervalType.CalendarWeeks) ? 7 : x.RecurrenceIntervalId == EnumsHelper.GetKeyValue(JobIntervalType.CalendarMonths) ? 30 : 1;
-                                x.NoOfWorkOrderToCreate = (((estMaxRescDate - x.DueDate).Value.Days) / (x.RecurrenceValue * intervalValue));
+                                x.NoOfWorkOrderToCreate = (estMaxRescDate.HasValue && x.RecurrenceValue > 0) ? (((estMaxRescDate - x.DueDate).Value.Days) / (x.RecurrenceValue * intervalValue)) : 0;
                             }
                         });
                        
