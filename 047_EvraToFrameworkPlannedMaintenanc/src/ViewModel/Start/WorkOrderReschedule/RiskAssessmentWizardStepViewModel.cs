@@ -495,8 +495,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
         /// <summary>
         /// New additional hazards (null PrzId) are returned with each Initial* value copied from
         /// its current value, and with IsActive and IsAdditionalHazard set. Hazards with a PrzId
-        /// update the first non-deleted stored match in place and are not returned. A PrzId with no
-        /// live match is ignored.
+        /// update the first stored match in place, clear its deleted flag, and are not returned. A
+        /// PrzId with no match is ignored.
         /// </summary>
         private List<HazardDetail> SetAdditionalHazardDetail(SpecialisedObservableCollection<HazardDetailViewModel> hazards)
         {
@@ -534,9 +534,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                             FurtherControlMeasure = item.Entity.FurtherControlMeasure
                         });
                     }
-                    else if (SharedData.Entity.AdditionalHazardList.Any(x => x.PrzId == item.PrzId && !x.IsDeleted))
+                    else if (SharedData.Entity.AdditionalHazardList.Any(x => x.PrzId == item.PrzId))
                     {
-                        var findExistingHazard = SharedData.Entity.AdditionalHazardList.FirstOrDefault(x => x.PrzId == item.PrzId && !x.IsDeleted);
+                        var findExistingHazard = SharedData.Entity.AdditionalHazardList.FirstOrDefault(x => x.PrzId == item.PrzId);
 
                         if (findExistingHazard != null)
                         {
@@ -557,6 +557,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
                             findExistingHazard.ReportedDate = item.ReportedDate;
                             findExistingHazard.FurtherControlMeasure = item.Entity.FurtherControlMeasure;
                             findExistingHazard.IsActive = true;
+                            findExistingHazard.IsDeleted = false;
                         }
                     }
                 }
