@@ -745,6 +745,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
             while (this._components.Any(x => !x.IsQrCodeGenerated))
             {
                 var qrCodes = new List<QrCodeUploadRequest>();
+                var batch = new List<QRCodeResponseViewModel<ComponentSearchResponseViewModel>>();
                 foreach (var component in this._components.Where(x => !x.IsQrCodeGenerated).Take(100))
                 {
                     StringBuilder qRCodeText = new StringBuilder();
@@ -783,6 +784,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                         // The item is marked generated only after its file has been exported and
                         // read back.
                         component.IsQrCodeGenerated = true;
+                        batch.Add(component);
                         qrCodes.Add(qrCodeItem);
                     }
                 }
@@ -802,6 +804,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                             this.QrCodeStats.GeneratedQRCodeCount = this.QrCodeStats.TotalRecords - this.QrCodeStats.PendingQRCodeCount;
                         }
                     }
+                    else
+                    {
+                        foreach (var failed in batch)
+                        {
+                            failed.IsQrCodeGenerated = false;
+                        }
+
+                        break;
+                    }
                 }
             }
 
@@ -820,6 +831,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
             while (this._sparesItems.Any(x => !x.IsQrCodeGenerated))
             {
                 var qrCodes = new List<QrCodeUploadRequest>();
+                var batch = new List<QRCodeResponseViewModel<FindSpareResponseViewModel>>();
                 foreach (var spareItem in this._sparesItems.Where(x => !x.IsQrCodeGenerated).Take(100))
                 {
                     StringBuilder qRCodeText = new StringBuilder();
@@ -848,6 +860,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                         qrCodeItem.ByteStream = this.ReadStream(fileStream1);
                         Thread.Sleep(20);
                         spareItem.IsQrCodeGenerated = true;
+                        batch.Add(spareItem);
                         qrCodes.Add(qrCodeItem);
                     }
                 }
@@ -866,6 +879,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
                             this.QrCodeStats.PendingQRCodeCount = this._sparesItems.Count(x => !x.IsQrCodeGenerated);
                             this.QrCodeStats.GeneratedQRCodeCount = this.QrCodeStats.TotalRecords - this.QrCodeStats.PendingQRCodeCount;
                         }
+                    }
+                    else
+                    {
+                        foreach (var failed in batch)
+                        {
+                            failed.IsQrCodeGenerated = false;
+                        }
+
+                        break;
                     }
                 }
             }
