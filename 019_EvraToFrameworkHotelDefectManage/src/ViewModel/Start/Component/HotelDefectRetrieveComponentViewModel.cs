@@ -202,8 +202,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
             }
 
             // A non-empty result preselects the first row, so Retrieve is enabled at once. An
-            // empty, cancelled or skipped load gives an empty list and leaves the selection as it
-            // was.
+            // empty, cancelled or skipped load gives an empty list and clears the selection.
             if (deletedComponentList != null && deletedComponentList.Any())
             {
                 ComponentList = new SpecialisedObservableCollection<RetrieveComponentDetailViewModel>(NavigationContext, deletedComponentList.Select(x => new RetrieveComponentDetailViewModel(x, NavigationContext)));
@@ -212,6 +211,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
             else
             {
                 ComponentList = new SpecialisedObservableCollection<RetrieveComponentDetailViewModel>(NavigationContext);
+                SelectedItem = null;
             }
 
         }
