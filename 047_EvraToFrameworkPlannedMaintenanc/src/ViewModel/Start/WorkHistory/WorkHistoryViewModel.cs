@@ -1356,9 +1356,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
 
                 if (!string.IsNullOrWhiteSpace(areaPath.TopSystemAreaId) && string.IsNullOrWhiteSpace(areaPath.PgrId))
                 {
-                    // This branch does not check for a match, so the node can become null and the
-                    // next refresh would fail.
-                    _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    // The walk stops here when no child matches, as it does in the other branches.
+                    var topAreaChild = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    if (topAreaChild == null)
+                    {
+                        break;
+                    }
+                    _selectedCategoryComponent = topAreaChild;
                 }
                 else if (!string.IsNullOrWhiteSpace(areaPath.PtrId) && _selectedCategoryComponent.ChildCategoryComponent.Any(child => child.ComponentId == areaPath.PtrId))
                 {
