@@ -171,10 +171,13 @@ namespace EvraTo.Framework.DefectManager.ViewModel
 
                 if (!String.IsNullOrWhiteSpace(areaPath.TopSystemAreaId) && String.IsNullOrWhiteSpace(areaPath.PgrId))
                 {
-                    // The top system area match uses FirstOrDefault with no Any check, so a
-                    // missing child leaves the selection null and the next pass or refresh will
-                    // fail on it.
-                    this._selectedCategoryComponent = this._selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    // The walk stops here when no child matches, as it does in the other branches.
+                    var topAreaChild = this._selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    if (topAreaChild == null)
+                    {
+                        break;
+                    }
+                    this._selectedCategoryComponent = topAreaChild;
                 }
                 else if (!String.IsNullOrWhiteSpace(areaPath.PtrId) && this._selectedCategoryComponent.ChildCategoryComponent.Any(child => child.ComponentId == areaPath.PtrId))
                 {
