@@ -421,7 +421,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 // and TopSystemAreaId, not by CategoryId.
                 if (string.IsNullOrWhiteSpace(areaPath.SystemAreaId))
                 {
-                    _selectedCategoryComponent = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    var topAreaChild = _selectedCategoryComponent.ChildCategoryComponent.FirstOrDefault(child => child.SyaId == areaPath.TopSystemAreaId);
+                    if (topAreaChild == null)
+                    {
+                        break;
+                    }
+                    _selectedCategoryComponent = topAreaChild;
                 }
                 else if (_selectedCategoryComponent.ChildCategoryComponent.Any(child => child.CategoryId == areaPath.SystemAreaId))
                 {
