@@ -247,6 +247,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
                     if (!_hoursRequest.SupportingWorkOrders.Any(x => x.ID == workOrder.ID))
                     {
                         _hoursRequest.SupportingWorkOrders.Add(workOrder);
+                        UpdateSupportingWorkOrderCount();
                     }
                 }
             }
