@@ -182,7 +182,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
         private async Task GetComponentDetails(CancellationToken token)
         {
             ComponentMain componentDetail = null;
-
+            AddIsBusy();
             try
             {
                 if (!string.IsNullOrWhiteSpace(_ptrId))
