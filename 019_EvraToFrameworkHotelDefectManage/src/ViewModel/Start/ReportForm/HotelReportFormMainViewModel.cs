@@ -700,7 +700,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
             foreach (var item in _arrangedTemplateIds)
             {
                 var template = await GeneratedFormsHelper.GetFormTemplate(item);
-                FormName = template.Name;
+                if (string.IsNullOrEmpty(FormName))
+                {
+                    FormName = template.Name;
+                }
                 _formTemplates.Add(template);
             }
         }
