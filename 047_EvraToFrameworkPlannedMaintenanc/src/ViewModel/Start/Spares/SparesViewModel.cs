@@ -1532,7 +1532,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 IsConsumable = spare.IsConsumable,
                 IsCritical = spare.IsCritical,
                 IsDangerousGoods = spare.IsDangerousGoods,
-                IsOperationalCritical = spare.IsDangerousGoods,
+                IsOperationalCritical = spare.IsOperationalCritical,
                 IsTechnicalCritical = spare.IsTechnicalCritical,
                 MappedComponentsCount = spare.MappedComponentsCount,
                 MeasurementUnit = spare.MeasurementUnit,
