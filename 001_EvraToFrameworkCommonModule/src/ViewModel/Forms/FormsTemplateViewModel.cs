@@ -374,7 +374,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
 
                         if (_formAssignment.FormGridLayouts != null && _formAssignment.FormGridLayouts.Any())
                         {
-                            foreach (var layout in _formAssignment.FormGridLayouts.OrderBy(x => x.ColumnIndex))
+                            foreach (var layout in _formAssignment.FormGridLayouts.Where(x => x.FieldName == control.Name).OrderBy(x => x.ColumnIndex))
                             {
                                 var column = new GridViewDataColumn
                                 {
