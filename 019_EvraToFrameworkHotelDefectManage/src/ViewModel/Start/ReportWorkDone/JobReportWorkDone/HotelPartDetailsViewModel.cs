@@ -148,10 +148,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
 			}
 			// A cancelled or null-id refresh leaves sparePartDetail null, since cancellation is
 			// swallowed above, so it still ends here with an empty details view model.
+			this.AlternativePartNumbers = null;
 			if (sparePartDetail != null)
 			{
 				this.SparePartDetails = new WorkOrderSparePartDetailViewModel(sparePartDetail, this.NavigationContext);
-				// The alternative-number list is replaced only when the service returns at least
+				// The alternative-number list is filled only when the service returns at least
 				// one entry.
 				if (sparePartDetail.AlternativePartNumber != null && sparePartDetail.AlternativePartNumber.Any())
 					this.AlternativePartNumbers = new SpecialisedObservableCollection<AlternativePartNumberViewModel>(this.NavigationContext, sparePartDetail.AlternativePartNumber.Select(x => new AlternativePartNumberViewModel(x, NavigationContext, false)));
@@ -167,6 +168,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
 			if (this.SparePartDetails != null && this.SparePartDetails.VesselInventoryDetail != null && !string.IsNullOrWhiteSpace(this.SparePartDetails.VesselInventoryDetail.VivId))
 			{
 				this.BarcodeText = "SP-" + this.SparePartDetails.VesselInventoryDetail.VivId;
+			}
+			else
+			{
+				this.BarcodeText = null;
 			}
 		}
 
