@@ -964,10 +964,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private void OnCatalogueDocumentLoaded()
         {
             // This runs when the load completes. The selection may have moved since then, so the
-            // image is set on the part selected now.
-            if (CataloguePartList != null && CataloguePartList.SelectedItem != null && !string.IsNullOrWhiteSpace(CataloguePartList.SelectedItem.EttId))
+            // image is set on every part whose attachments are loaded and that has none yet.
+            if (CataloguePartList != null)
             {
-                CataloguePartList.SelectedItem.ImageAttachment = CataloguePartList.SelectedItem.Attachments.FirstOrDefault();
+                foreach (var item in CataloguePartList.Where(x => x != null && x.Attachments != null && x.ImageAttachment == null))
+                {
+                    item.ImageAttachment = item.Attachments.FirstOrDefault();
+                }
                 RaiseCommandChanges();
             }
         }
@@ -1083,7 +1086,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
         private async Task ShowImagePreviewAsync(string ettId, DocumentCategory docCategory, string cloudFileName, string title)
         {
-            if (SelectedSectionGroup != null && SelectedSectionGroup.Attachments != null && SelectedSectionGroup.Attachments.Any())
+            if (!string.IsNullOrWhiteSpace(ettId))
             {
 
                 CloudDocumentDownloadRequest request = new CloudDocumentDownloadRequest()
