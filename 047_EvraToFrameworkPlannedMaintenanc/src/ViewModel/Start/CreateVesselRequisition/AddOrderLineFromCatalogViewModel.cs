@@ -595,6 +595,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             {
             }
 
+            SelectedCatalogueComponent = null;
             if (result != null && result.Any())
             {
                 MappedComponents = new SpecialisedObservableCollection<CatalogueMappedComponentResponse>(NavigationContext, result);
