@@ -634,9 +634,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             if (selectedDoc != null && !string.IsNullOrWhiteSpace(selectedDoc.CidId))
             {
-                // Starts as an empty detail, so when no documents are found the download below
-                // runs with empty identifiers.
-                var previousComponentImage = new DocumentDetail();
+                // Starts as null, so when no documents are found or the lookup is cancelled the
+                // download below does not run.
+                DocumentDetail previousComponentImage = null;
                 var cancelToken = GetCurrentCancellationToken();
                 AddIsBusy();
                 try
