@@ -696,9 +696,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SelectCatalogue
 
         private void OnCatalogueDocumentLoaded()
         {
-            if (PartList != null && PartList.SelectedItem != null && !string.IsNullOrWhiteSpace(PartList.SelectedItem.EttId))
+            // The selection may have moved since the load started, so every item whose
+            // attachments are loaded and that has no image yet gets its first attachment.
+            if (PartList != null)
             {
-                PartList.SelectedItem.ImageAttachment = PartList.SelectedItem.Attachments.FirstOrDefault();
+                foreach (var item in PartList.Where(x => x != null && x.Attachments != null && x.ImageAttachment == null))
+                {
+                    item.ImageAttachment = item.Attachments.FirstOrDefault();
+                }
             }
         }
 
