@@ -173,11 +173,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 }
             }
 
-            // Totals are recomputed over the whole part list on every quantity change. Lines whose
-            // estimated cost is null or zero are counted in ExcludedOrderLine, so the user can see
-            // how many lines the total leaves out.
+            // Totals are recomputed over the whole part list on every quantity change. Lines with a
+            // quantity whose estimated cost is null or zero are counted in ExcludedOrderLine, so
+            // the user can see how many lines the total leaves out.
             EstimatedTotalCost = CataloguePartList.Sum(x => x.EstimatedCostValue);
-            ExcludedOrderLine = CataloguePartList.Count(x => x.EstimatedCostValue == 0 || x.EstimatedCostValue == null);
+            ExcludedOrderLine = CataloguePartList.Count(x => x.RequiredQuantity > 0 && (x.EstimatedCostValue == 0 || x.EstimatedCostValue == null));
 
             if (CataloguePartList.Any(x => x.CidId == selectedItem.CidId))
             {
