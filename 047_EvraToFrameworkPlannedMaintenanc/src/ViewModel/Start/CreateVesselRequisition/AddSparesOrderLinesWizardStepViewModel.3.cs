@@ -449,8 +449,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 PartList.SelectedCategoryComponent = SelectedCategoryComponent;
             PartList.PartName = PartName;
             PartList.MakerRefNumber = MakerRefNumber;
-            // The handler is attached on every search without detaching, so with a reused PartList
-            // PartListLoaded runs once for each search made so far.
+            // The handler is removed before it is added, so PartListLoaded runs once per refresh.
+            PartList.OnRefreshComplete -= PartListLoaded;
             PartList.OnRefreshComplete += PartListLoaded;
             _isRecommendedOrderLineOpen = _orderLineParameters.IsRecommendedOrderLineOpen;
 
