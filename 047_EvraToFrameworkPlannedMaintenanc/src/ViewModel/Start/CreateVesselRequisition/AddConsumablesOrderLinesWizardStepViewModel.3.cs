@@ -524,8 +524,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 PartList.Clear();
             }
 
-            // The handler is subscribed on every load, so a reused PartList gets PartListLoaded
-            // attached again each time this runs.
+            // The handler is removed before it is added, so PartListLoaded runs once per refresh.
+            PartList.OnRefreshComplete -= PartListLoaded;
             PartList.OnRefreshComplete += PartListLoaded;
             await RefreshPartList();
         }
