@@ -342,7 +342,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
                         // resolved from the stored type name.
                         if (_formAssignment.FormGridLayouts != null && _formAssignment.FormGridLayouts.Any())
                         {
-                            foreach (var layout2 in _formAssignment.FormGridLayouts.OrderBy(x => x.ColumnIndex))
+                            foreach (var layout2 in _formAssignment.FormGridLayouts.Where(x => x.FieldName == control.Name).OrderBy(x => x.ColumnIndex))
                             {
                                 control.Columns.Add(new GridViewDataColumn()
                                 {
