@@ -58,6 +58,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
             // A cancelled request leaves result null, so it takes the same path as an empty
             // answer, including the alert.
+            SelectedCatalogueComponent = null;
             if (result != null && result.Any())
             {
                 MappedComponents = new SpecialisedObservableCollection<CatalogueMappedComponentResponse>(this.NavigationContext, result);
