@@ -320,6 +320,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 //Request was cancelled.
             }
 
+            SelectedCatalogueComponent = null;
             if (result != null && result.Any())
             {
                 MappedComponents = new SpecialisedObservableCollection<CatalogueMappedComponentResponse>(NavigationContext, result);
