@@ -560,7 +560,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             SetHeaderDetail(sheet, currentRowIndex, 0, grid.Items, columns);
             // ItemsSource is passed only if it is an IList. Any other source type arrives here as
             // null.
-            AddDataRows(workbook, sheet, currentRowIndex, 0, grid.ItemsSource as IList, columns);
+            AddDataRows(workbook, sheet, currentRowIndex, grid.GroupDescriptors.Count, grid.ItemsSource as IList, columns);
             return workbook;
         }
 
