@@ -592,7 +592,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
 
             // Add data
-            AddDataRows(workbook, summaryWorksheet, rowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, summaryWorksheet, rowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
