@@ -486,7 +486,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                 this.AddHeaderRow(workbook, summaryWorksheet, grid.GroupDescriptors.Count, list);
                 num = 1;
             }
-            this.AddDataRows(workbook, summaryWorksheet, num, 0, grid.Items, list);
+            this.AddDataRows(workbook, summaryWorksheet, num, grid.GroupDescriptors.Count, grid.Items, list);
             return workbook;
         }
 
@@ -610,8 +610,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            // Header cells are shifted right by the number of group descriptors. Data cells start
-            // at column 0, so the two line up only when there is no grouping.
+            // Header cells are shifted right by the number of group descriptors, as the data cells
+            // are.
             int index = numberOfGroupDescriptors;
             worksheet.Rows[10].SetHeight(new RowHeight(this.PointToPixelConverter(30.75), true));
             CellStyle style = workbook.Styles.Add("GridHeaderRowStyle", CellStyleCategory.Custom, true);
