@@ -1832,7 +1832,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                 startRowIndex = 1;
             }
             SetHeaderDetail(worksheet, startRowIndex, 0, grid.Items, columns);
-            AddDataRows(workbook, worksheet, startRowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
