@@ -1504,7 +1504,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
             this.SetHeaderDetail(worksheet, startRowIndex, 0, grid.Items, columns);
             // The rows come from ItemsSource in source order, so grid-side sorting and filtering
             // are not reflected.
-            this.AddDataRows(workbook, worksheet, startRowIndex, 0, grid.ItemsSource as IList, columns);
+            this.AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.ItemsSource as IList, columns);
 
             return workbook;
         }
