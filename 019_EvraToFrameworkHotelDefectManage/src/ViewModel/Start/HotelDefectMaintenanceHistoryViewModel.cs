@@ -1072,7 +1072,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                 AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 startRowIndex = 1;
             }
-            AddDataRows(workbook, worksheet, startRowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
