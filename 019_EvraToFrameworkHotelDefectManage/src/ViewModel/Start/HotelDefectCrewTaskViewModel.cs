@@ -525,7 +525,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                 startIndex = 1;
             }
 
-            AddDataRows(workbook, worksheet, startIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, startIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
@@ -632,8 +632,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, Int32 numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            // Header cells are shifted right by one column for each grid group descriptor. Data
-            // rows start at column 0, so with grouping the two do not line up.
+            // Header cells are shifted right by one column for each grid group descriptor, as the
+            // data rows are.
             var rowIndex = numberOfGroupDescriptors;
 
             worksheet.Rows[9].SetHeight(new RowHeight(PointToPixelConverter(30.75), true));
