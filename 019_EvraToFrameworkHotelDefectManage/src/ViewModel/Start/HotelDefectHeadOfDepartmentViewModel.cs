@@ -483,8 +483,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             IList<GridViewBoundColumnBase> columns = grid.Columns.OfType<GridViewBoundColumnBase>().Where(c => c.IsVisible && c.Name != "GridViewDataColumnSpecifics").OrderBy(c => c.DisplayIndex).ToList();
 
             worksheet = worksheet.AddImageHeader(columns.Count);
-            // Column widths and the header row are offset by the number of group descriptors. Data
-            // rows always start at column 0.
+            // The header row and the data rows are offset by the number of group descriptors. The
+            // column widths are not: SetWidthOfColumns sizes from column 0.
             worksheet = worksheet.SetWidthOfColumns(grid.GroupDescriptors.Count, columns);
             worksheet = worksheet.SetFormatForColumn(columns);
 
@@ -501,7 +501,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                 startRowIndex = 1;
             }
 
-            AddDataRows(workbook, worksheet, startRowIndex, 0, grid.Items, columns);
+            AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
 
             return workbook;
