@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 startRow = 1;
             }
             SetHeaderDetail(worksheet, startRow, 0, grid.Items, columns);
-            this.AddDataRows(workbook, worksheet, startRow, 0, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, startRow, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
