@@ -31,6 +31,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
         private bool _isAll;
         private SpecialisedObservableCollection<PendingJobResponseViewModel> _requests;
         private PendingJobResponseViewModel _selectedRequest;
+        private int _refreshVersion;
 
         #endregion // fields
 
@@ -139,16 +140,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
 
         /// <summary>
         /// Added jobs load first, then edited work orders, so added jobs appear at the top. Each
-        /// fetch replaces the shared cancellation token, so a new filter selection cancels
-        /// whichever fetch is running.
+        /// fetch releases the token before creating its own, which cancels nothing, so a load from
+        /// an earlier filter selection keeps running; once a newer load has started it adds no rows
+        /// and skips its edited fetch.
         /// </summary>
         private async Task GetPendingRequests() {
+            int version = ++_refreshVersion;
             await GetAddedJobs();
+            if(version != _refreshVersion) return;
             await GetEditedJobs();
         }
 
         private async Task GetEditedJobs() {
             AddIsBusy();
+            int version = _refreshVersion;
 
             List<PendingJobResponse> response = new List<PendingJobResponse>();
             PendingJobRequest request = GetRequestParameter();
@@ -204,9 +209,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
                 RemoveIsBusy();
             }
 
-            if(response is not null && response.Any()) {
+            if(version == _refreshVersion && response is not null && response.Any()) {
                 // Rows already collected before a cancellation are still appended, because the
-                // cancel is caught inside the try.
+                // cancel is caught inside the try; a fetch superseded by a newer load adds none.
                 Requests.AddRange(   response.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
             }
 
@@ -215,6 +220,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
 
         private async Task GetAddedJobs() {
             AddIsBusy();
+            int version = _refreshVersion;
 
             List<PendingJobResponse> requests = null;
             PendingJobRequest requestParameter = GetRequestParameter();
@@ -233,7 +239,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
                 RemoveIsBusy();
             }
 
-            if(requests is not null && requests.Any()) {
+            if(version == _refreshVersion && requests is not null && requests.Any()) {
                 Requests.AddRange(requests.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
             }
 
