@@ -47,6 +47,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         private bool _isAll;
         private DateTime? _closedDateFrom;
         private DateTime? _closedDateTo;
+        private int _refreshVersion;
         #endregion
 
         #region Properties
@@ -181,18 +182,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
 
         /// <summary>
         /// Added jobs are fetched first and edited jobs after. Both append to the same collection,
-        /// so added jobs come first in the list.
+        /// so added jobs come first in the list. A load superseded by a newer one adds no rows.
         /// </summary>
         private async Task GetPendingRequests() {
+            int version = ++_refreshVersion;
             await GetAddedJobs();
+            if (version != _refreshVersion) return;
             await GetEditedJobs();
         }
         private async Task GetEditedJobs() {
             AddIsBusy();
+            int version = _refreshVersion;
             List<PendingJobResponse> response = new List<PendingJobResponse>();
             PendingJobRequest request = GetRequestParameter();
-            // Releasing the current token before creating a new one lets a newer load supersede a
-            // fetch still in flight. This also applies between the added and edited steps.
+            // Releasing the current token before creating a new one cancels nothing, so a fetch
+            // still in flight runs on; the version check below keeps its rows out of a newer load.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
             int? totalPages = null;
@@ -226,12 +230,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
 
             // Rows are appended only after all pages have been gathered, so the list receives one
             // batch per step.
-            if (response != null && response.Any()) {
+            if (version == _refreshVersion && response != null && response.Any()) {
                 Requests.AddRange(response.Select((req) => new PendingJobResponseViewModel(req, NavigationContext)));
             }
         }
         private async Task GetAddedJobs() {
             AddIsBusy();
+            int version = _refreshVersion;
             List<PendingJobResponse> requests = null;
             PendingJobRequest requestParameter = GetRequestParameter();
             ReleaseCurrentCancelationToken();
@@ -246,7 +251,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
                 RemoveIsBusy();
             }
 
-            if (requests != null && requests.Any()) {
+            if (version == _refreshVersion && requests != null && requests.Any()) {
                 Requests.AddRange(requests.Select((req) => new PendingJobResponseViewModel(req, NavigationContext)));
             }
         }
