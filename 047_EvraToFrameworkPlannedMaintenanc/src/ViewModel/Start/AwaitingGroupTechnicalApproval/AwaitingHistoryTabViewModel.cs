@@ -37,6 +37,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private DateTime? _closedDateTo;
         private AwaitingGroupStatusTrackerDetailsViewModel _statusTrackerDetails;
         private RelayCommand _viewJobHistoryCommand;
+        private int _refreshVersion;
         public PendingJobResponseViewModel SelectedJob
         {
             get => _selectedJob;
@@ -125,8 +126,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private async Task GetPendingRequests()
         {
             // Added jobs load first and edited jobs are appended after them. The first selected
-            // job is therefore an added job whenever any exist.
+            // job is therefore an added job whenever any exist. Both fetches share one token that
+            // only Cleanup cancels, so a load superseded by a newer one stops and adds no rows.
+            int version = ++_refreshVersion;
             await GetAddedJobs();
+            if (version != _refreshVersion)
+                return;
             await GetEditedJobs();
             if (Jobs != null && Jobs.Any())
             {
@@ -138,6 +143,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private async Task GetEditedJobs()
         {
             AddIsBusy();
+            int version = _refreshVersion;
             var response = new List<PendingJobResponse>();
             PendingJobRequest request = _selectedVessel != null ? GetRequestParameter() : null;
             var token = GetCurrentCancellationToken();
@@ -181,7 +187,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             }
             // Pages fetched before a cancellation are still added, so a cancelled load can leave a
             // partial list.
-            if (response != null && response.Any())
+            if (version == _refreshVersion && response != null && response.Any())
             {
                 Jobs.AddRange(response.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
             }
@@ -189,6 +195,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         private async Task GetAddedJobs()
         {
             AddIsBusy();
+            int version = _refreshVersion;
             List<PendingJobResponse> requests = null;
             PendingJobRequest requestParameter = _selectedVessel != null ? GetRequestParameter() : null;
             var token = GetCurrentCancellationToken();
@@ -204,7 +211,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             {
                 RemoveIsBusy();
             }
-            if (requests != null && requests.Any())
+            if (version == _refreshVersion && requests != null && requests.Any())
             {
                 Jobs.AddRange(requests.Select(req => new PendingJobResponseViewModel(req, NavigationContext)));
             }
