@@ -417,8 +417,15 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                 SharedData.Remark = !string.IsNullOrWhiteSpace(SharedData.Remark) ? SharedData.Remark.Trim() : null;
                 SharedData.CommentForReason = !string.IsNullOrWhiteSpace(SharedData.CommentForReason) ? SharedData.CommentForReason.Trim() : null;
 
-                // Symptoms are only added, never removed. Existing entries matched by PwsId are
-                // kept, so a symptom cleared in this step remains in WorkOrderSymptoms.
+                // A cleared symptom that is stored (it has an HwsId) stays in the list flagged
+                // IsDeleted, so the save asks the server to delete it; one not yet stored is dropped.
+                // A symptom ticked again is unflagged. Existing entries matched by PwsId are kept.
+                if (SharedData.Entity.WorkOrderSymptoms != null)
+                {
+                    SharedData.Entity.WorkOrderSymptoms.ForEach(s => s.IsDeleted = SelectedSymptoms == null || !SelectedSymptoms.Any(x => x.Identifier == s.PwsId));
+                    SharedData.Entity.WorkOrderSymptoms.RemoveAll(s => s.IsDeleted && string.IsNullOrWhiteSpace(s.HwsId));
+                    SharedData.SymptomsObserved = string.Join(", ", SharedData.Entity.WorkOrderSymptoms.Where(x => !x.IsDeleted).Select(x => x.SymptomDescription));
+                }
                 if (SelectedSymptoms != null && SelectedSymptoms.Any())
                 {
                     // Entity is dereferenced without a null check, so Next with selected symptoms
@@ -445,9 +452,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                             SharedData.Entity.WorkOrderSymptoms.Add(workOrderSymptom);
                         }
                     }
-                    // The summary is built from every stored symptom, including ones carried over
-                    // from earlier, and is joined with ", ".
-                    SharedData.SymptomsObserved = string.Join(", ", SharedData.Entity.WorkOrderSymptoms.Select(x => x.SymptomDescription));
+                    // The summary is built from every symptom on the work order that is not flagged
+                    // deleted, including ones carried over from earlier, and is joined with ", ".
+                    SharedData.SymptomsObserved = string.Join(", ", SharedData.Entity.WorkOrderSymptoms.Where(x => !x.IsDeleted).Select(x => x.SymptomDescription));
                 }
                 if (HoursDetailCollection != null && HoursDetailCollection.Any())
                 {
