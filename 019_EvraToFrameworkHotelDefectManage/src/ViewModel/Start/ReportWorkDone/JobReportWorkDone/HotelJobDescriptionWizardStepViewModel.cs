@@ -233,9 +233,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
         public RelayCommand NavigateComponentDetailCommand => _navigateComponentDetailCommand ?? (_navigateComponentDetailCommand = new RelayCommand(NavigateComponentDetail));
         public HotelJobDescriptionWizardStepViewModel(INavigationContext context, Action raiseCommandChangesAction, HDMReportWorkOrderViewModel sharedData, UserMenuItem selectedVessel, bool isEdit) : base(context, "Description & Details", raiseCommandChangesAction, sharedData, 1)
         {
-            // IsEdit is still false at this point because it is assigned afterwards. The detail
-            // view is therefore always built with false.
-            DetailsView = new HotelJobDescriptionDetailViewModel(NavigationContext, true, IsEdit);
+            // DetailsView is built here, before IsEdit is assigned, so it takes the isEdit
+            // argument rather than the property.
+            DetailsView = new HotelJobDescriptionDetailViewModel(NavigationContext, true, isEdit);
             SelectedSymptoms = new SpecialisedObservableCollection<Lookup>(context);
             SelectedVessel = selectedVessel;
             IsEdit = isEdit;
