@@ -3684,7 +3684,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<GuaranteeClaimApproval>> GuaranteeClaimApprovalStatus(GuaranteeClaimApproval entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/ImportSpareParts
+        /// POST api/v1/VesselAPI/ImportSpareParts
         /// </summary>
         Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken);
 

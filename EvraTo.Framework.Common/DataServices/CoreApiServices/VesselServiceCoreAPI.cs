@@ -3694,7 +3694,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/VesselAPI/ImportSpareParts?bulkSpares={0}", cancellationToken, QueryString.Value(bulkSpares));
+            return this.PostAsJSon<string, object>("api/v1/VesselAPI/ImportSpareParts", bulkSpares, cancellationToken);
         }
 
         public Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(InspectionSectionRatingDocument request, CancellationToken cancellationToken)
