@@ -281,9 +281,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         {
             if (Validate())
             {
-                // The revise flag is set before navigating. The status and save are applied later,
-                // in ReviseWorkOrder, once the comment is returned.
+                // The revise flag is set, and the others cleared, before navigating. The status and
+                // save are applied later, in ReviseWorkOrder, once the comment is returned.
                 _rescheduleRequestDetail.IsRevise = true;
+                _rescheduleRequestDetail.IsApprove = false;
+                _rescheduleRequestDetail.IsReject = false;
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateReopenReschedule(NavigationContext, ReviseWorkOrder, _vesselId, _workOrderId, _headerDetails?.DueDate);
             }
         }
@@ -556,6 +558,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
             if(Validate())
             {
                 _rescheduleRequestDetail.IsReject = true;
+                _rescheduleRequestDetail.IsApprove = false;
                 SetSave(EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Rejected), false);
                 var task = SaveAsync();
             }           
