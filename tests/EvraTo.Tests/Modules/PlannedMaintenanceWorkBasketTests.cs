@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechnicalApproval;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
 using Newtonsoft.Json.Linq;
@@ -19,7 +20,8 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 047: the work basket, control of work (work planning), jobs and the awaiting-approval lists.
+    /// Part 047: the work basket, control of work (work planning), jobs, the awaiting-approval lists and the
+    /// dashboard's pending reviews.
     /// </summary>
     public class PlannedMaintenanceWorkBasketTests
     {
@@ -133,6 +135,19 @@ namespace EvraTo.Tests.Modules
                 Assert.False(saved);
                 Assert.False(closed);
                 Assert.Equal("x", complete.Remark);
+            }
+        }
+
+        [Fact]
+        public async Task PendingReviewsLabelAWorkOrderWithADefectWorkOrderAsADefectClosure()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPendingReviewWorkOrders", "{\"CompletedWorkOrdersToReview\":[{\"VesId\":\"V1\",\"PwoId\":\"W1\",\"DwoId\":\"D1\"},{\"VesId\":\"V1\",\"PwoId\":\"W2\"}]}");
+                var reviews = new PendingReviewsViewModel(new NavigationContext("PlannedMaintenance", "PlannedMaintenanceStartView"));
+                await ModuleHost.Until(() => reviews.ReviewSummary != null);
+
+                Assert.Equal(new[] { "Close Defect Work Order", "Close Work Order" }, reviews.ReviewSummary.Single().Reviews.Select(r => r.ReviewType));
             }
         }
     }

@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CloseWorkOrder;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PostponeWO;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -14,7 +18,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 047: a vessel's work orders as the user postpones and closes them.
+    /// Part 047: a vessel's work orders as the user postpones, reports and closes them.
     /// </summary>
     public class PlannedMaintenanceWorkOrderTests
     {
@@ -139,6 +143,29 @@ namespace EvraTo.Tests.Modules
                 await Task.Delay(200);
 
                 Assert.Empty(host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task ASymptomUntickedOnTheWayBackThroughTheReportIsNotKeptOnTheWorkOrder()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetWorkOrderSymptoms", "[{\"Identifier\":\"S1\",\"Description\":\"Leak\"},{\"Identifier\":\"S2\",\"Description\":\"Noise\"}]");
+                var context = new NavigationContext("PlannedMaintenance", "ReportWorkDoneWizardView");
+                var order = new ReportWorkOrderViewModel(new ReportWorkOrder { PwoId = "W1", PstId = "T1", VesId = "V1" }, context);
+                // The details step as 047's report work done wizard builds it for a new report.
+                var details = new JobDescriptionWizardStepViewModel(context, () => { }, order, new UserMenuItem { Identifier = "V1" }, false);
+                await ModuleHost.Until(() => details.Symptoms != null && !details.IsBusy);
+                details.WorkDoneDate = new DateTime(2026, 3, 1);
+
+                details.Symptoms.ToList().ForEach(s => s.IsSelected = true);
+                details.GoNext();
+                details.Symptoms.Single(s => s.Symptom.Identifier == "S2").IsSelected = false;
+                details.GoNext();
+
+                Assert.Equal(new[] { "S1" }, order.Entity.WorkOrderSymptoms.Select(s => s.PwsId));
+                Assert.Equal("Leak", order.SymptomsObserved);
             }
         }
     }
