@@ -10,6 +10,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket;
@@ -129,6 +131,35 @@ namespace EvraTo.Tests.Modules
                 Assert.False(dialog.Validate());
                 Assert.Empty(host.Dialogs.Alerts);
                 Assert.Null(host.BodyOf("ChangeSpareLocation"));
+            }
+        }
+
+        [Fact]
+        public async Task ABulkImportedSpareWhoseLocationIsChangedAfterValidationIsImportedOnlyAtTheNewLocation()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("ImportSpareParts", "\"Q1\"");
+                // The list and its row as the bulk import screen builds them after loading component C1 and reading the file.
+                var context = new NavigationContext("PlannedMaintenance", "BulkImportView");
+                var spares = new BulkImportSparesCollectionViewModel(context, "V1", "Vessel one", "C1", true);
+                spares.MappedComponents = new SpecialisedObservableCollection<VesselInventoryEquipViewModel>(context) { new VesselInventoryEquipViewModel(new VesselInventoryEquip { PtrId = "C1" }, context) };
+                var row = new BulkImportVesselInventoryViewModel(context, true) { VesId = "V1", VesselInventoryName = "Filter", MakerReferenceNumber = "F-1", LocationDescription = "A", Quantity = 2 };
+                spares.Add(row);
+
+                // The screen's save validates the list and opens the summary; left unconfirmed, the location is changed.
+                Assert.True(await spares.ValidateBulkImport());
+                row.LocationDescription = "B";
+                // Saving again validates once more, and the summary's confirmation imports.
+                Assert.True(await spares.ValidateBulkImport());
+                Assert.Equal("Q1", await spares.Save());
+
+                var spare = Assert.Single(JArray.Parse(host.BodyOf("ImportSpareParts")));
+                Assert.Equal("Filter", (string)spare["VesselInventoryName"]);
+                Assert.Equal("V1", (string)spare["VesId"]);
+                Assert.Equal(new[] { "C1" }, spare["MappedComponents"].Select(c => (string)c["PtrId"]));
+                Assert.Equal(new[] { "B" }, spare["VesselInventoryLocationDetails"].Select(l => (string)l["LocationName"]));
+                Assert.Equal(2, (int)spare["VesselInventoryLocationDetails"][0]["Quantity"]);
             }
         }
 
