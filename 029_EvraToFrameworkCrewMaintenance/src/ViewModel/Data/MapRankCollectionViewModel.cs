@@ -263,12 +263,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// </summary>
         public override void Cleanup()
         {
-            // RankList is cleaned up and released before the base cleanup runs. The null check
-            // covers the case where no list was ever assigned.
+            // RankList is released before it is cleaned up, so that the linked list's own cleanup
+            // finds no link back to this one. The null check covers the case where no list was ever assigned.
             if (RankList != null)
             {
-                RankList.Cleanup();
+                var rankList = RankList;
                 RankList = null;
+                rankList.Cleanup();
             }
             base.Cleanup();
         }
