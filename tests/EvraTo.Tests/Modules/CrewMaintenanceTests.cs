@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintainer;
@@ -18,7 +19,8 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Part 029: the side list of combined-experience templates and its name search, the rank list after a delete,
-    /// the expected wages saved for the nationality searched, and a yes/no attribute's stored default.
+    /// the expected wages saved for the nationality searched, a yes/no attribute's stored default, and the Map Rank
+    /// screen's closing.
     /// </summary>
     public class CrewMaintenanceTests
     {
@@ -133,6 +135,21 @@ namespace EvraTo.Tests.Modules
                 Assert.False(editor.IsDefaultYes);
                 Assert.Equal("False", editor.AttributeTypeDetail.AttributeTypeDefaultValue);
                 editor.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task TheMapRankScreenWithItsTwoListsLinkedCloses()
+        {
+            using (new ModuleHost())
+            {
+                var screen = new MapRankNavigationViewModel();
+                screen.HookContext(new NavigationContext("CrewMaintenance", "MapRankNavigationView"));
+                await screen.OnNavigatedTo(null);
+                Assert.Same(screen.MappedRankCollection, screen.RankCollection.RankList);
+
+                screen.Cleanup();
+                Assert.Null(screen.RankCollection);
             }
         }
     }
