@@ -217,7 +217,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         private async Task GetViewDataAsync()
         {
             // The job detail is loaded on its own and awaited before the parallel loads start,
-            // outside the busy and cancellation scope below.
+            // outside the busy and cancellation scope below, after the work order it is planned
+            // from.
+            await GetWorkOrderDetails(GetCurrentCancellationToken());
             if (_isCopy)
                 await GetWorkPlanningDetailForCopyAsync();
             else

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Add;
 using EvraTo.Framework.Resource;
@@ -137,6 +138,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
 #endregion            
+        }
+
+        /// <summary>
+        /// Loads the header of the work order a job planned from a work order comes from, so the
+        /// new job takes its task name and the links their JSA from it.
+        /// </summary>
+        private async Task GetWorkOrderDetails(System.Threading.CancellationToken token)
+        {
+            try
+            {
+                if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.WorkOrder) && !string.IsNullOrWhiteSpace(_sourceId))
+                {
+                    var data = await VMService.DataService.VesselServiceCoreAPI.GetWorkOrderHeaderDetail(_sourceId, token);
+                    if (data != null)
+                        WorkOrderDetail = new WorkOrderHeaderDetailViewModel(data, NavigationContext, false) { VesselId = _vesselId };
+                }
+            }
+            catch (OperationCanceledException) { }
         }
 
         /// <summary>
