@@ -880,6 +880,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 }
             }
 
+            _jobParameterTab = new JobParameterTabViewModel(NavigationContext, true, SharedObject, _isInViewMode);
+            Items.Add(_jobParameterTab);
+
             // VesselHeaderDetail must already be loaded, which RefreshAsync guarantees by awaiting
             // it first. SetSave later reads ReportFormTab.IsVisible.
             ReportFormTab = new ReportFormTabViewModel(NavigationContext, true, SharedObject, VesselHeaderDetail.VesselDetail, this.RaiseCommandChanges, _selectedSystemAreaId, _vesselId) { IsInViewMode = _isInViewMode };
