@@ -1039,9 +1039,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 // A null RemainingOnBoard is passed as 0.
                 this._workOrdersTab = new SparesWorkOrderTabViewModel(NavigationContext, SharedObject.VivId, SharedObject.VesId, SharedObject.RemainingOnBoard.HasValue ? SharedObject.RemainingOnBoard.Value : 0);
                 this._historyTab = new SparesHistoryTabViewModel(NavigationContext, SharedObject);
+                this._stockHistoryTab = new SparesStocktakeHistoryTabViewModel(NavigationContext, SharedObject.VivId, SharedObject);
                 _auditLogTab = new SparesLogTabViewModel(NavigationContext, SharedObject.VivId);
                 this.Items.Add(this._workOrdersTab);
                 this.Items.Add(this._historyTab);
+                this.Items.Add(this._stockHistoryTab);
                 this.Items.Add(_auditLogTab);
             }
 
@@ -1049,8 +1051,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         }
 
         /// <summary>
-        /// Selects the stocktake history tab if one exists. _stockHistoryTab is never assigned in
-        /// this class, so the call does nothing unless it is set elsewhere.
+        /// Selects the stocktake history tab if one exists; a spare being added has none.
         /// </summary>
         private void NavigateToStocktakeHistory()
         {
