@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
@@ -514,6 +515,31 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 _menuItemAwaitingApproval.Count = AwaitingApprovaCount;
                 _menuItemAwaitingApproval.ShowCount = AwaitingApprovaCount > 0;                
             }
+        }
+
+        /// <summary>
+        /// The next port is the position with the earliest arrival date; without one, a position
+        /// holding only the vessel is shown.
+        /// </summary>
+        private async Task GetVesselPosition(string vesselId, CancellationToken token)
+        {
+            AddIsBusy();
+            List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition> vesselPositions = null;
+            try
+            {
+                vesselPositions = await VMService.DataService.VesselServiceCoreAPI.GetVesselCurrentPositions(new[] { vesselId }, token);
+            }
+            catch (OperationCanceledException)
+            {
+                // Do nothings
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            var nextPosition = vesselPositions != null ? vesselPositions.OrderBy(x => x.DateOfArrival).FirstOrDefault() : null;
+            VesselNextPosition = nextPosition != null ? new VesselPostionViewModel(nextPosition, NavigationContext) : new VesselPostionViewModel(NavigationContext, vesselId, _vesselName);
         }
 
         private async Task GetVesselSpecificAttributes(CancellationToken token)

@@ -240,9 +240,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                     // been cleared while they ran.
                     if (this.SelectedVessel != null)
                     {
-                        // These four lookups only need the vessel id, so they run at the same time
+                        // These five lookups only need the vessel id, so they run at the same time
                         // instead of one after another.
                         await Task.WhenAll(
+                            this.GetVesselPosition(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
                             this.GetPendingRequestCount(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
                             this.GetPostponementDetails(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
                             this.GetAwaitingRequestCount(this.SelectedVessel.Identifier, GetCurrentCancellationToken()),
