@@ -78,6 +78,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
             _refreshRemarksTab = refreshRemarksTab;
             _parentRaiseCommandChanges = parentRaiseCommandChanges;
             _timeSlotRemarksChanged = timeSlotRemarkChanged;
+            LogBookRemarks = new LogBookRemarksViewModel(navigationContext);
             // The token ID + "Remarks" matches the "ParentId" passed to the comment editor, so
             // only that editor's reply reaches UpdateRemarks on this instance.
             Messenger.Default.Register<string>(this, ID + "Remarks", UpdateRemarks);
@@ -99,6 +100,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
 
         public override async Task RefreshItems(CancellationToken token)
         {
+            // The default remarks come first, as each row is marked by whether its time slot has any.
+            await LogBookRemarks.GetEngineLogBookDefaultRemarks(VesselId, LogDate, token);
             var remarks = await VMService.DataService.VesselServiceCoreAPI.GetEngineLogBookRemarks(LogId, token);
 
             // A cancelled load leaves the previous ItemsSource in place rather than clearing it.
