@@ -519,6 +519,14 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
                 _sparesTab,
                 _maintenanceHistoryTab);
 
+            // The maintenance tab exists for an already saved component, or for a copy that copies its maintenance; it
+            // comes before the maintenance history.
+            if (!String.IsNullOrWhiteSpace(_componentId) || copyMaintenance)
+            {
+                _maintenanceTab = new AddEditComponentMaintenanceTabViewModel(NavigationContext, _systemAreaId, _componentId, ComponentDetails, _selectedVessel, IsInViewMode) { ValuesChanged = RaiseCommandChanges };
+                Items.Insert(Items.IndexOf(_maintenanceHistoryTab), _maintenanceTab);
+            }
+
             // The logs tab exists only for an already saved component.
             if (!String.IsNullOrWhiteSpace(_componentId))
             {
@@ -836,6 +844,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
                         if (t.GetType() == typeof(AddEditComponentCounterTabViewModel))
                         {
                             ((AddEditComponentCounterTabViewModel)t).SetSave();
+                        }
+                        if (t.GetType() == typeof(AddEditComponentMaintenanceTabViewModel))
+                        {
+                            ((AddEditComponentMaintenanceTabViewModel)t).SetSave();
                         }
                     }
                     // The save runs without being awaited. Completion is reported back through the
