@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment;
@@ -222,11 +223,31 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 		}
 
 		/// <summary>
-		/// Selection changes affect which of the map, edit and remove commands can run.
+		/// Selection changes affect which of the map, edit and remove commands can run, and the
+		/// context menu is rebuilt for the selected row: a mapped risk assessment can be unmapped,
+		/// an additional hazard edited or deleted.
 		/// </summary>
 		private void OnSelectedWorkActivityChanged()
 		{
 			RaiseCommandChange();
+
+			if (MasterContextMenu == null)
+			{
+				MasterContextMenu = new SpecialisedObservableCollection<Common.ViewModel.Menu.MenuItem>();
+			}
+			MasterContextMenu.Clear();
+			if (SelectedWorkActivity != null)
+			{
+				if (string.IsNullOrWhiteSpace(SelectedWorkActivity.ParentId) && SelectedWorkActivity.RiskArea != "Additional Job Hazards")
+				{
+					MasterContextMenu.Add(new Common.ViewModel.Menu.MenuItem() { Label = " Unmap RA", Command = RemoveRiskAssessmentCommand, Icon = new ResourceIcon("RemoveGeometry") });
+				}
+				else if (string.IsNullOrWhiteSpace(SelectedWorkActivity.RiskArea) && SelectedWorkActivity.ParentId == "Additional Job Hazards" && SelectedWorkActivity.ActiveHazards == null)
+				{
+					MasterContextMenu.Add(new Common.ViewModel.Menu.MenuItem() { Label = " Edit Additional Hazard", Command = EditHazardCommand, Icon = new ResourceIcon("EditGeometry") });
+					MasterContextMenu.Add(new Common.ViewModel.Menu.MenuItem() { Label = " Delete Additional Hazard", Command = RemoveHazardCommand, Icon = new ResourceIcon("RemoveGeometry") });
+				}
+			}
 		}
 
 		private bool CanMapRiskAssessment()
