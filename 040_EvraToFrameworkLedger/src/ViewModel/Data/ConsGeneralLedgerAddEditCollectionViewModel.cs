@@ -558,6 +558,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         public ConsGeneralLedgerAddEditCollectionViewModel(INavigationContext context, List<GeneralLedgerAddEditViewModel> items, AccCompanyDetail accountingCompany, GeneralLedgerVoucherHeaderViewModel voucherHeader, Action onDataEntryCommit, bool canEditCollection = true)
             : base(context)
         {
+            // The view keeps the grid's selected lines in this list.
+            CustomSelectedItems = new SpecialisedObservableCollection<GeneralLedgerAddEditViewModel>(context);
+
             if (accountingCompany != null)
             {
                 // _isVessel is true when the company type is anything other than Vessel; it stays
