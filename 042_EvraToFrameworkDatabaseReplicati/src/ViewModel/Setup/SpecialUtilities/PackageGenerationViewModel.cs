@@ -212,7 +212,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
                 {
                     // The casts are reached only after Validate, whose rules require PackageId and
                     // SelectedPackageType to be set. The type is sent as the integer parsed from
-                    // its enum key value, so a non-numeric key throws here.
+                    // its enum key value, its sub type id.
                     result = await VMService.DataService.ReplicationCoreAPI.SavePackageGeneration((long)PackageId, int.Parse(EnumsHelper.GetKeyValue((PackageSubType)SelectedPackageType)), token);
                 }
                 catch (OperationCanceledException) { }
