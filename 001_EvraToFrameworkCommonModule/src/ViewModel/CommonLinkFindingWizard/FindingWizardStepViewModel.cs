@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 {
                     case (int)FindingsFilter.AllFindings:
                         Findings.ForEach(x => x.IsHidden = false); break;
-                    case (int)FindingsFilter.Cleared:
+                    case (int)FindingsFilter.Closed:
                         Findings.ForEach(x =>
                         {
                             if (x.DateCleared.HasValue)

@@ -71,7 +71,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         /// <summary>
         /// KeyValue is the member's value as text, so the key "2" and Outstanding = 2 name the same
-        /// filter.
+        /// filter. Cleared and Open keep keys of their own, as the filter lists built from every value
+        /// show them as entries; a caller that means cleared or open findings names Closed or
+        /// Outstanding.
         /// </summary>
         public enum FindingsFilter
         {
@@ -83,7 +85,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Outstanding = 2,
             [DataAttributes.EnumValueData(Name = "Overdue", KeyValue = "3")]
             Overdue = 3,
+            [DataAttributes.EnumValueData(Name = "Cleared", KeyValue = "4")]
             Cleared = 4,
+            [DataAttributes.EnumValueData(Name = "Open", KeyValue = "5")]
             Open,
         }
 

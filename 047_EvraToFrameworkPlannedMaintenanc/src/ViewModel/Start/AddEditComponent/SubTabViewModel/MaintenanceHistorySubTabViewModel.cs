@@ -1027,7 +1027,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         }
 
         /// <summary>
-        /// This opens the findings section with the Open filter, and includes child components
+        /// This opens the findings section on Outstanding, and includes child components
         /// whenever the component has any. If that changes ShowInspectionFindingOfChildComponent,
         /// its setter starts a search too. The search below then releases that first one's token.
         /// </summary>
@@ -1035,7 +1035,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         {
             if (FindingFilters != null)
             {
-                SelectedFilter = FindingFilters.FirstOrDefault(x => x.Key.ToString() == EnumsHelper.GetKeyValue(FindingsFilter.Open));
+                SelectedFilter = FindingFilters.FirstOrDefault(x => x.Key.ToString() == EnumsHelper.GetKeyValue(FindingsFilter.Outstanding));
 
             }
 
