@@ -219,7 +219,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Ordinal order and key order differ. All is 0 but keyed "-1", Critical is 1 and keyed
         /// "1", and NonCritical is 2 but keyed "0". Casting the enum to int never gives the stored
-        /// key.
+        /// key. All_Modes, which the criticality lists built from every value show beside All,
+        /// keeps a key of its own, its number; a caller that means every criticality names All.
         /// </summary>
         public enum SpareCriticality
         {
@@ -233,6 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Critical = 1,
             [EnumValueData(Name = "Non Critical", KeyValue = "0")]
             NonCritical = 2,
+            [EnumValueData(Name = "All_Modes", KeyValue = "3")]
             All_Modes,
         }
 

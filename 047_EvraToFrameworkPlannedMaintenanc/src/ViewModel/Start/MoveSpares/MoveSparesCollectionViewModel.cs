@@ -111,8 +111,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
         #region Constructors
 
         /// <summary>
-        /// Criticality choices are filled before the default is set, so the default "All_Modes" is
-        /// always one of the listed values.
+        /// Criticality choices are filled before the default is set, so the default "All" is always
+        /// one of the listed values.
         /// </summary>
         public MoveSparesCollectionViewModel(INavigationContext context, string parentId, UserMenuItem selectedVessel) : base(context, false)
         {
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
 
         private void SetDefaultSelectedCriticality()
         {
-            SelectedCriticality = SpareCriticality.All_Modes;
+            SelectedCriticality = SpareCriticality.All;
         }
 
         private bool CanClearSearch()
