@@ -5,7 +5,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 {
     /// <summary>
     /// Stored keys run "1" to "5" while the enum ordinals run 0 to 4, so each key is one more than
-    /// its ordinal. Persisted data should be matched on KeyValue, not on a cast of the enum.
+    /// its ordinal. Persisted data should be matched on KeyValue, not on a cast of the enum. The
+    /// members added after them follow the same rule, except those that name one of the five's
+    /// states: AwaitingApproval is AwatingApproval, and AwaitingApprovalInvoice, Aged and
+    /// AgedInvoice (old invoices), DisputedInvoice and All (total invoices) carry that state's key.
     /// </summary>
     public enum EntityInvoiceApprovalStatus
     {
@@ -19,17 +22,29 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Disputed,
         [EnumValueData(KeyValue = "5", Name = "Total Invoices")]
         TotalInvoice,
+        [EnumValueData(KeyValue = "2")]
         Aged = 5,
+        [EnumValueData(KeyValue = "2")]
         AgedInvoice = 6,
+        [EnumValueData(KeyValue = "5")]
         All = 7,
-        AwaitingApproval = 8,
+        [EnumValueData(KeyValue = "1", Name = "Awaiting Approval")]
+        AwaitingApproval = AwatingApproval,
+        [EnumValueData(KeyValue = "1")]
         AwaitingApprovalInvoice = 9,
+        [EnumValueData(KeyValue = "4")]
         DisputedInvoice = 10,
+        [EnumValueData(KeyValue = "12")]
         InProcessRequestor = 11,
+        [EnumValueData(KeyValue = "13")]
         NonCodedAccount = 12,
+        [EnumValueData(KeyValue = "14")]
         NonDraftInvoices = 13,
+        [EnumValueData(KeyValue = "15")]
         NthApproval = 14,
+        [EnumValueData(KeyValue = "16")]
         QueryReview = 15,
+        [EnumValueData(KeyValue = "17")]
         Undefined = 16,
     }
     /// <summary>
