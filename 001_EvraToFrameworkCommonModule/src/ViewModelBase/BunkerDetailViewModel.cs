@@ -408,6 +408,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBunkering);
             }
 
+            // The attachments dialog shows this list; a new record has no id yet, so there is
+            // nothing to load.
+            Items = new DocumentDetailCollectionViewModel(NavigationContext, GetAttachmentParameters());
+            Items.OnDocumentCollectionChanged += RaiseCommandChanges;
+            if (!IsNew)
+            {
+                Items.Refresh();
+            }
+
             AddValidations();
         }
 
@@ -749,7 +758,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OpenAttachments()
         {
             // The current item collection is passed on so the dialog works with the items already
-            // loaded here; it may be null if none were loaded.
+            // loaded here.
             var parameters = new Dictionary<string, object>
                 {
                     {"ParentId", ID},
@@ -766,6 +775,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return new AttachmentParameters
             {
                 VesselId = VesId,
+                SourceId = PbnId,
                 DocumentSubModule = SubModule.Bunkering,
                 Category = DocumentCategory.VoyageReporting,
                 EtxId = "GLAS00000233"
