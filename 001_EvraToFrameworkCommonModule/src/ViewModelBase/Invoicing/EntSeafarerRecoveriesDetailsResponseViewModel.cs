@@ -705,6 +705,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 
                 };
                 RaisePropertyChanged(() => AccountAuxFlags);
+                // The lookups work on the line's own codes under its account and flags; a pick is
+                // copied back to the line through Auxiliary_SelectedChanged.
+                AuxiliaryLookups = new AuxiliaryLookupsViewModel(_accountingCompany?.CoyId, new GeneralLedgerVoucherAccount()
+                {
+                    AccountId = Account,
+                    Auxiliary = auxiliaryDetailViewModel.Entity
+                }, AccountAuxFlags, context, Auxiliary_SelectedChanged, "Aux Code", true);
                 // The line is flagged only when all three hold: the action is exactly "Suspense",
                 // the invoice status is at or past ReceivedInvoice, and the crew member is marked
                 // onboard. A null IsOnboard counts as not onboard.
