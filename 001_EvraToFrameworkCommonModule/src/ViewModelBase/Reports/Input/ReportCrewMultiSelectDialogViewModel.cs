@@ -197,6 +197,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             }
         }
 
+        protected override void Initialise()
+        {
+            this.AvailableCrewList = new CrewMappingCollectionViewModel(this.NavigationContext);
+            this.MappedCrewList = new CrewMappingCollectionViewModel(this.NavigationContext);
+
+            // A selection change in either list re-evaluates whether Add, Remove and Save can run.
+            this.AvailableCrewList.OnSelectedItemsChanged += this.RaiseCommandChanges;
+            this.MappedCrewList.OnSelectedItemsChanged += this.RaiseCommandChanges;
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter != null)
