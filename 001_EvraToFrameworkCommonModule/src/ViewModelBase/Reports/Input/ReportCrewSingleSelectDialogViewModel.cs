@@ -137,6 +137,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             this.CloseAfterSave();
         }
 
+        protected override void Initialise()
+        {
+            this.CrewList = new SpecialisedObservableCollection<ReportCrewControlResponseViewModel>(this.NavigationContext);
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter != null)
