@@ -267,6 +267,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 
         }
 
+        protected override void Initialise()
+        {
+            this.AvailableParameterValueList = new GeneralParameterValueMappingCollectionViewModel();
+            this.MappedParameterValueList = new GeneralParameterValueMappingCollectionViewModel();
+
+            // A selection change in either list re-evaluates whether Add, Remove and Save can run.
+            this.AvailableParameterValueList.OnSelectedItemsChanged += this.RaiseCommandChanges;
+            this.MappedParameterValueList.OnSelectedItemsChanged += this.RaiseCommandChanges;
+        }
+
         protected override async void Refresh(object parameter)
         {
             if (parameter != null)
