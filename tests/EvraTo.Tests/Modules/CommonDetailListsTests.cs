@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.DtoClasses.ReportLightTypes;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 001: the lists its report dialogs and detail rows make for themselves (the report crew and
+    /// parameter value pickers, a seafarer recovery line's aux codes, a bunker record's attachments).
+    /// </summary>
+    public class CommonDetailListsTests
+    {
+        /// <summary>Registers the dialog as 001's ModuleInit does (the view types need WPF).</summary>
+        private static IModuleService Views<TViewModel>(string view)
+            where TViewModel : class
+        {
+            var views = ServiceLocator.Current.GetInstance<IModuleService>();
+            views.RegisterModule(new ModuleInfo("Common", null));
+            views.RegisterView<object, TViewModel>("Common", view);
+            return views;
+        }
+
+        [Fact]
+        public async Task TheReportCrewMultiSelectDialogListsTheCrewFoundAndHandsTheMappedCrewBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportControlCrewList", "[{\"CrewId\":\"C1\",\"ForeName\":\"Ann\",\"SurName\":\"Lee\"},{\"CrewId\":\"C2\",\"ForeName\":\"Bo\",\"SurName\":\"Lee\"}]")
+                    .Answer("SaveMultiSelectParameters", "\"S1\"");
+                var views = Views<ReportCrewMultiSelectDialogViewModel>("ReportCrewMultiSelectDialogView");
+                var context = new NavigationContext("Reports", "ReportView");
+                var input = new ReportCrewMultiSelect(new ReportParameter { Title = "Crew" }, context, () => { }, null, "RPT1");
+                input.OpenMultiSelectDialogCommand.Execute(null);
+                var dialog = (ReportCrewMultiSelectDialogViewModel)views.CreateViewModel("Common", "ReportCrewMultiSelectDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.IsDataLoaded);
+
+                dialog.LastName = "Lee";
+                dialog.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => dialog.AvailableCrewList.Count == 2);
+                dialog.AvailableCrewList.MarkSelectedItems(new[] { dialog.AvailableCrewList[1] });
+                dialog.AddCrewCommand.Execute(dialog.AvailableCrewList.SelectedItems);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => input.MappedCrews.Any());
+
+                Assert.Equal("Lee", (string)JObject.Parse(host.BodyOf("GetReportControlCrewList"))["LastName"]);
+                var saved = JObject.Parse(host.BodyOf("SaveMultiSelectParameters"));
+                Assert.Equal(new[] { "C2" }, saved["ParameterIds"].Select(i => (string)i));
+                Assert.Equal("RPT1", (string)saved["RptId"]);
+                Assert.Equal(new[] { "C2" }, input.MappedCrews.Select(c => c.CrewId));
+            }
+        }
+
+        [Fact]
+        public async Task TheReportCrewSingleSelectDialogListsTheCrewFound()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportControlCrewList", "[{\"CrewId\":\"C1\",\"ForeName\":\"Ann\",\"SurName\":\"Lee\"}]");
+                var views = Views<ReportCrewSingleSelectDialogViewModel>("ReportCrewSingleSelectDialogView");
+                var context = new NavigationContext("Reports", "ReportView");
+                var input = new ReportCrewSingleSelect(new ReportParameter { Title = "Crew" }, context, () => { }, null);
+                input.OpenCrewSelectDialogCommand.Execute(null);
+                var dialog = (ReportCrewSingleSelectDialogViewModel)views.CreateViewModel("Common", "ReportCrewSingleSelectDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.IsDataLoaded);
+
+                dialog.FirstName = "Ann";
+                dialog.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => dialog.CrewList.Count == 1);
+
+                Assert.Equal("Ann", (string)JObject.Parse(host.BodyOf("GetReportControlCrewList"))["ForeName"]);
+                Assert.Equal("C1", dialog.CrewList[0].CrewId);
+            }
+        }
+
+        [Fact]
+        public async Task TheParameterValueMultiSelectDialogListsTheValuesWithTheMappedOnesAndSavesAnAddedOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetParameterDataSource", "[{\"ValueId\":\"V1\",\"Description\":\"One\"},{\"ValueId\":\"V2\",\"Description\":\"Two\"}]")
+                    .Answer("SaveMultiSelectParameters", "\"S1\"");
+                var views = Views<GeneralParameterValueMultiSelectDialog>("GeneralParameterValueMultiSelectDialogView");
+                var context = new NavigationContext("Reports", "ReportView");
+                var input = new ReportGeneralParameterValueMultiSelect(new ReportParameter { Title = "Values", RrpId = "P1" }, context, () => { }, "RPT1", new List<string> { "V2" });
+                input.OpenMultiSelectDialogCommand.Execute(null);
+                var dialog = (GeneralParameterValueMultiSelectDialog)views.CreateViewModel("Common", "GeneralParameterValueMultiSelectDialogView", context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => dialog.MappedParameterValueList?.Any() == true);
+
+                Assert.Equal(new[] { "V1", "V2" }, dialog.AvailableParameterValueList.Select(v => v.ValueId));
+                Assert.Equal(new[] { "V2" }, dialog.MappedParameterValueList.Select(v => v.ValueId));
+                dialog.AvailableParameterValueList.MarkSelectedItems(new[] { dialog.AvailableParameterValueList[0] });
+                dialog.AddParameterValueCommand.Execute(dialog.AvailableParameterValueList.SelectedItems);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => input.Text != null);
+
+                Assert.Equal(new[] { "V2", "V1" }, JObject.Parse(host.BodyOf("SaveMultiSelectParameters"))["ParameterIds"].Select(i => (string)i));
+                Assert.Equal(new[] { "V2", "V1" }, input.MappedIds);
+            }
+        }
+
+        [Fact]
+        public async Task ASeafarerRecoveryLinesAuxDetailsAskForTheDescriptionsOfItsCodes()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("FetchOCRSeafarerRecoveryDetailsPaged", "{\"Result\":[{\"SeafarerRecoveryId\":\"R1\",\"Account\":\"6000\",\"Aux7ShortCode\":\"N1\",\"InvLineId\":\"L1\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":1}")
+                    .Answer("GetAccCompanyEntityAuxDetail", "{\"Result\":[{\"AccId\":\"6000\",\"Aux7\":1}],\"PageNumber\":1,\"PageSize\":2,\"TotalPages\":1,\"TotalRecords\":1}");
+                var list = new SeafarerRecoveriesCollectionViewModel(new NavigationContext("Invoicing", "SeafarerRecoveriesStartView"), null, () => { });
+                list.SetSeafarerDetails(new SeafarerRecoveriesSearchRequest { CoyIds = new List<string> { "C1" } });
+                list.SetAccountingCompany(new AccCompanyDetail { CoyId = "C1", ChhId = "H1" });
+                list.Refresh();
+                await ModuleHost.Until(() => list.Count == 1);
+
+                list.GetAuxiliariesCommand.Execute(list[0]);
+                await ModuleHost.Until(() => host.BodyOf("GetAuxiliaryDetails") != null);
+
+                var asked = JObject.Parse(host.BodyOf("GetAuxiliaryDetails"));
+                Assert.Equal("N1", (string)asked["Aux7Id"]);
+                Assert.Equal("C1", (string)asked["CoyId"]);
+            }
+        }
+
+        [Fact]
+        public async Task ABunkerRecordsAttachmentsDialogGetsItsListBuiltForTheRecord()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetBunkerDetailById", "{\"PbnId\":\"B1\",\"VesId\":\"V1\"}");
+                Views<ViewAttachmentsDialogViewModel>("ViewAttachmentsDialogView");
+                var context = new NavigationContext("EnvironmentalManagement", "SummaryTabView");
+                var discharge = new VesselDischargeDetailsResponseViewModel(new VesselDischargeDetailsResponse { DischargeId = "B1", PosId = "P1", DischargeType = DischargeType.Bunkering }, context, false);
+                var summary = new BunkeringOfFuelEventSummaryViewModel(discharge, context, null);
+                await ModuleHost.Until(() => summary.BunkerDetail != null);
+
+                summary.BunkerDetail.OpenAttachmentsCommand.Execute(null);
+
+                var shown = Assert.IsType<Dictionary<string, object>>(host.Dialogs.ShownParameters.Single());
+                var attachments = Assert.IsType<DocumentDetailCollectionViewModel>(shown["Attachments"]);
+                Assert.Same(summary.BunkerDetail.Items, attachments);
+                Assert.Equal("B1", attachments.Parameters.SourceId);
+                Assert.Equal("V1", attachments.Parameters.VesselId);
+            }
+        }
+    }
+}
