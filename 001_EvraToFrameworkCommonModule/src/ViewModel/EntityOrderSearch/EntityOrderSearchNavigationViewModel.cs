@@ -9,6 +9,7 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model;
@@ -199,6 +200,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityOrderSearch
         /// </summary>
         /// <returns>True or False.</returns>
         private bool CanSearch() => this.SearchRequest != null && this.SearchRequest.Entity != null && (string.IsNullOrWhiteSpace(this.SearchRequest.CoyId) && string.IsNullOrWhiteSpace(this.SearchRequest.OrderNumber) ? this.IsAdvanceSearch && (!string.IsNullOrWhiteSpace(this.SearchRequest.OrderTitle) || this.OrderStageList.SelectedItem != null || !string.IsNullOrWhiteSpace(this.SearchRequest.StatusId) || !string.IsNullOrWhiteSpace(this.SearchRequest.TypeId) || !string.IsNullOrWhiteSpace(this.SearchRequest.SupplierId) || !string.IsNullOrWhiteSpace(this.SearchRequest.AccountCode) || this.SearchRequest.FromOrderDate.HasValue || this.SearchRequest.ToOrderDate.HasValue) : true);
+
+        /// <summary>
+        /// Builds the child view models the bindings depend on. The company lookup is limited to
+        /// suppliers, and its selection sets SupplierId on the search request.
+        /// </summary>
+        protected override void Initialise()
+        {
+            this.SearchRequest = new EntityOrderSearchRequestViewModel();
+
+            this.OrderList = new Data.EntityOrderSearchCollectionViewModel();
+            this.OrderList.OnSelectionRaiseCommandChanged = this.RaiseCommandChanges;
+
+            this.CompanyLookupControl = new Lookups.CompanyLookupControlViewModel(this.NavigationContext, new Lookups.Data.CompanyLookupParameters
+            {
+                CompanyType = null,
+                SelectedItem = null,
+                CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.Supplier },
+                ShowCurrency = true,
+                ShowCredit = false
+            }, this.CompanyLookupOnSelectedItemChanged, false);
+        }
 
         /// <summary>
         /// Refreshes this instance.
