@@ -22,6 +22,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Builds the ranks list before the first refresh, so the linked ids and the search reach it;
+        /// a rank ticked or unticked in it re-evaluates Select.
+        /// </summary>
+        protected override void Initialise()
+        {
+            RanksList = new LinkRankScrollCollectionViewModel(NavigationContext, RaiseCommandChanges);
+        }
         #endregion
 
         #region Public member
@@ -161,8 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 IsSingleSelect = navigationParameter.IsSingleSelect;
                 SelectedRankToLink = navigationParameter.SelectedRankToLink;
                 _selectedRankIds = navigationParameter.SelectedIds;
-                // Linked ids reach the list only if it already exists at this point; a null or
-                // empty id list leaves earlier LinkedRanks unchanged.
+                // A null or empty id list leaves earlier LinkedRanks unchanged.
                 if (_selectedRankIds != null && _selectedRankIds.Any() && RanksList != null)
                 {
                     RanksList.LinkedRanks = _selectedRankIds;
