@@ -30,6 +30,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddThirdPartyCrew
         /// </summary>
         public RelayCommand AddThirdPartyCrewCommand => _addThirdPartyCrewCommand ?? (_addThirdPartyCrewCommand = new RelayCommand(AddThirdPartyCrew, CanAddThirdPartyCrew));
 
+        /// <summary>
+        /// Builds the crew rows list the grid edits; a changed row re-evaluates the add command.
+        /// </summary>
+        protected override void Initialise()
+        {
+            ThirdPartyCrewList = new CommonAddThirdPartyCrewCollectionViewModel(NavigationContext);
+            ThirdPartyCrewList.RaiseExternalCommandChanges = RaiseCommandChanges;
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter is CommonViewNavigationParameter viewNavigationParameter)
