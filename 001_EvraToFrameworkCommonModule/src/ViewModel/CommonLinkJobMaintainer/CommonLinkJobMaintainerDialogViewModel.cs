@@ -128,6 +128,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         /// </summary>
         protected async override Task GetInitialiseAsync()
         {
+            // The jobs list is built once the parameter is read, so it flags the jobs the caller
+            // already links; ticking a job re-evaluates Map.
+            JobsMaintainerData = new JobLinksMaintainerScrollCollectionViewModel(NavigationContext) { MappedJobs = _existingIds, OnRaiseChanges = RaiseCommandChanges };
+
             AddIsBusy();
             CancellationToken token = GetCurrentCancellationToken();
 
