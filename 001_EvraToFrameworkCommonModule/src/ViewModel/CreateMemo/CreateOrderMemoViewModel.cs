@@ -68,6 +68,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         public CreateOrderMemoViewModel()
             : base("Create Memo", "Create Memo", new ResourceIcon("PurchasingGeometry"))
         {
+            CCRecipientsList = new ObservableCollection<string>();
+
             //NOTE : Created For Designer To Work
             if (IsInDesignMode)
             {
