@@ -82,6 +82,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             }
         }
 
+		protected override void Initialise()
+		{
+			// Starts empty; the formats come from the navigation parameter in Refresh.
+			this.ReportExportTypesList = new SpecialisedObservableCollection<ReportExportTypesViewModel>(NavigationContext);
+		}
+
         protected override void Refresh(object parameter)
 		{
             if (parameter != null)

@@ -59,6 +59,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #endregion Action
 
         #region Methods
+        protected override void Initialise()
+        {
+            // Starts empty; the formats come from the navigation parameter in Refresh.
+            ReportExportTypesList = new SpecialisedObservableCollection<ReportExportTypesViewModel>(NavigationContext);
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter != null)
