@@ -99,6 +99,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUnmapRoles
             }
         }
 
+        protected override void Initialise()
+        {
+            _allAvailableRoles = new List<SecRoleResponse>();
+
+            AvailableRoles = new SpecialisedObservableCollection<SecRoleResponseViewModel>(NavigationContext);
+
+            MappedRoles = new SpecialisedObservableCollection<SecRoleResponseViewModel>(NavigationContext);
+        }
+
         public override async Task RefreshAsync(object parameter)
         {
             ExtractParameters(parameter);
