@@ -160,6 +160,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SystemAreaList.IsInitialLoad = false;
             }
         }
+
+        protected override void Initialise()
+        {
+            // Created here so Search can call Clear and AddRange without a null check.
+            SystemAreaList = new SpecialisedObservableCollection<LookupViewModel>();
+
+            base.Initialise();
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter != null)
