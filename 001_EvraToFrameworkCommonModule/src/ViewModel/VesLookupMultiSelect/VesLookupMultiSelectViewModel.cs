@@ -104,6 +104,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesLookupMultiSelect
 
         #region Protected
 
+        protected override void Initialise()
+        {
+            // Created here so a search can clear and fill it.
+            VesselList = new SpecialisedObservableCollection<VesselLookupWrapper>(NavigationContext);
+        }
+
         protected override void Refresh(object parameter)
         {
             if (parameter != null)
