@@ -82,6 +82,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             // The same callback runs on both select and unselect, so the owner is told of any
             // selection change.
             _onTabSelected?.Invoke();
+            // Each selection loads the vessel's basket items again.
+            InitialiseLandingItems();
             base.OnSelected();
         }
 

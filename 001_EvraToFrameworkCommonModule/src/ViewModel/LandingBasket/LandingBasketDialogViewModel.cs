@@ -115,6 +115,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         {
             try
             {
+                this.ExtractNavigationParameters(parameter);
+
+                // The details tab comes first, so it is selected and loads the basket items; the
+                // logs tab loads the vessel's audit logs when it is chosen.
+                this._detailsTab = new LandingBasketDetailsTabViewModel(this.NavigationContext, this._navigationParameter, this.RaiseCommandChanges, this.OnDetailsTabSelected);
+                this.Items = new TabCollectionViewModel(this.NavigationContext, this._detailsTab, new LandingBasketLogsTabViewModel(this.NavigationContext, this._vesselId));
+
+                await this.GetVesselHeaderDetail();
             }
             catch (Exception exception)
             {
