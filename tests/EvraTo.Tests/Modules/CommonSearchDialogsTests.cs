@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Module.ViewModel.EntityOrderSearch;
+using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
+using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.MapUnmapRoles;
+using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
+using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 001: dialogs that build their request and lists when they open (the entity order search that
+    /// 028's delivery tab opens to link a purchase order, the link rank dialog, the system area lookup, the
+    /// role mapping dialog, the print dialogs).
+    /// </summary>
+    public class CommonSearchDialogsTests
+    {
+        [Fact]
+        public async Task TheEntityOrderSearchOpenedToLinkAnOrderSearchesItsCompanyAndListsTheOrders()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SearchEntityPurchaseOrderPaged", "{\"Result\":[{\"CoyId\":\"C1\",\"OrderNumber\":\"PO1\"},{\"CoyId\":\"C1\",\"OrderNumber\":\"PO2\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, EntityOrderSearchNavigationViewModel>("Common", "EntityOrderSearchNavigationView");
+                var context = new NavigationContext("SalesInvoicing", "EntitySalesOrderDeliveryTabView");
+                // What 028's delivery tab hands over to link a purchase order to sales order SO1.
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().Common.NavigateToEntityOrderSearchDialogView(context,
+                    new Dictionary<string, object> { { "AccountingCompanyId", "C1" }, { "IsLinkedPurchaseOrder", true }, { "OrderNumber", "SO1" } });
+                var search = (EntityOrderSearchNavigationViewModel)views.CreateViewModel("Common", host.Dialogs.Shown.Single().Split('/')[1], context, host.Dialogs.ShownParameters[0]);
+                await ModuleHost.Until(() => search.IsInitialised && !search.IsBusy && search.SearchRequest?.CoyId != null);
+
+                Assert.True(search.SearchCommand.CanExecute(null));
+                search.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => search.OrderList.Count == 2);
+
+                Assert.Equal("C1", (string)JObject.Parse(host.BodyOf("SearchEntityPurchaseOrderPaged")).SelectToken("..CoyId"));
+                Assert.Equal(new[] { "PO1", "PO2" }, search.OrderList.Select(o => o.Entity.OrderNumber));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkRankDialogsSearchListsTheRanksAndHandsTheTickedOneBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SearchCrewRankPaged", "{\"Result\":[{\"RankId\":\"R1\",\"RankDescription\":\"Master\"},{\"RankId\":\"R2\",\"RankDescription\":\"Master Mariner\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                IEnumerable<SearchCrewRankResponse> linked = null;
+                var dialog = new LinkRankDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "LinkRankDialogView"));
+                await dialog.OnNavigatedTo(new CommonViewNavigationParameter { ParentId = "P1", SelectedRankToLink = ranks => linked = ranks.ToList() });
+
+                dialog.SearchText = "Master";
+                dialog.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => dialog.RanksList.Count == 2);
+                Assert.Equal("Master", (string)JObject.Parse(host.BodyOf("SearchCrewRankPaged")).SelectToken("..RankSearchText"));
+                dialog.RanksList[1].IsSelected = true;
+                Assert.True(dialog.SelectCommand.CanExecute(null));
+                dialog.SelectCommand.Execute(null);
+
+                Assert.Equal("R2", linked.Single().RankId);
+            }
+        }
+
+        [Fact]
+        public async Task TheSystemAreaLookupListsTheSearchedAreasAndHandsThePickedOneToItsControl()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPTOMSystemAreaListForLookup", "[{\"Identifier\":\"A1\",\"Description\":\"Engine Room\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, TOMSystemAreaLookupViewModel>("Common", "TOMSystemAreaLookupView");
+                var context = new NavigationContext("ProcurementTOM", "CategoryMaintainerView");
+                var picker = new TOMSystemAreaLookupControlViewModel(context);
+                picker.SearchBySearchText("Eng");
+                var lookup = (TOMSystemAreaLookupViewModel)views.CreateViewModel("Common", "TOMSystemAreaLookupView", context, host.Dialogs.ShownParameters.Single());
+                await ModuleHost.Until(() => lookup.IsInitialised);
+
+                lookup.SearchText = "Eng";
+                lookup.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => lookup.SystemAreaList.Count == 1);
+                lookup.SelectedSystemArea = lookup.SystemAreaList[0];
+                lookup.SelectCommand.Execute(null);
+
+                Assert.Equal("A1", picker.SelectedItem.Entity.Identifier);
+            }
+        }
+
+        [Fact]
+        public async Task TheRoleMappingDialogListsTheServersRolesAndSendsTheMappedOnes()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSecRoles", "[{\"RoleId\":\"R1\",\"RoleName\":\"Master\"},{\"RoleId\":\"R2\",\"RoleName\":\"Chief Officer\"},{\"RoleId\":\"R3\",\"RoleName\":\"Bosun\"}]");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, MapUnmapRolesDialogViewModel>("Common", "MapUnmapRolesDialogView");
+                var context = new NavigationContext("Common", "CommonEPermitSectionView");
+                List<SecRoleResponse> saved = null;
+                var recipient = new object();
+                Messenger.Default.Register<List<SecRoleResponse>>(recipient, "S1", roles => saved = roles);
+                // What an e-permit section's Map Roles hands over: its id and the roles it maps.
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().Common.NavigateToMapUnmapRolesDialog(context,
+                    new MarineMaintenanceParameter { ParentId = "S1", StatusName = "Hot Work", RoleIds = new List<string> { "R1" } });
+                var dialog = (MapUnmapRolesDialogViewModel)views.CreateViewModel("Common", "MapUnmapRolesDialogView", context, host.Dialogs.ShownParameters.Single());
+                await ModuleHost.Until(() => dialog.AvailableRoles?.Count == 2);
+
+                Assert.Equal(new[] { "R1" }, dialog.MappedRoles.Select(r => r.RoleId));
+                dialog.AvailableRoles.MarkSelectedItems(new[] { dialog.AvailableRoles[1] });
+                dialog.MapRoleCommand.Execute(dialog.AvailableRoles.SelectedItems);
+                dialog.SaveCommand.Execute(null);
+                Messenger.Default.Unregister(recipient);
+
+                Assert.Equal(new[] { "R1", "R3" }, saved.Select(r => r.RoleId));
+            }
+        }
+
+        [Fact]
+        public async Task ThePrintDialogsListTheCallersFormatsAndPrintTheChosenOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, ExportToPdfAndExcelViewModel>("Common", "ExportToPdfAndExcelView");
+                views.RegisterView<object, HazOcsExportPdfAndExcelViewModel>("Common", "HazOcsExportPdfAndExcelView");
+                var context = new NavigationContext("Inspection", "ReportsSummaryTabView");
+                var printed = new List<ReportExportTypes>();
+                var navigation = ServiceLocator.Current.GetInstance<IModuleNavigationService>().Common;
+                navigation.NavigateToExportToPdfAndExcelView(context, "Print Report Summary", new List<ReportExportTypes> { ReportExportTypes.PDF, ReportExportTypes.Excel }, (Action<ReportExportTypes>)printed.Add);
+                navigation.NavigateHazOcsToExportToPdfAndExcelView(context, "Print", new List<ReportExportTypes> { ReportExportTypes.Excel, ReportExportTypes.PDF }, (Action<ReportExportTypes>)printed.Add);
+                var print = (ExportToPdfAndExcelViewModel)views.CreateViewModel("Common", "ExportToPdfAndExcelView", context, host.Dialogs.ShownParameters[0]);
+                var hazOcsPrint = (HazOcsExportPdfAndExcelViewModel)views.CreateViewModel("Common", "HazOcsExportPdfAndExcelView", context, host.Dialogs.ShownParameters[1]);
+                await ModuleHost.Until(() => print.IsInitialised && hazOcsPrint.IsInitialised);
+
+                Assert.True(new[] { ReportExportTypes.PDF, ReportExportTypes.Excel }.SequenceEqual(print.ReportExportTypesList.Select(f => f.ReportFormat)));
+                print.PrintCommand.Execute(null);
+                hazOcsPrint.PrintCommand.Execute(null);
+                Assert.True(new[] { ReportExportTypes.PDF, ReportExportTypes.Excel }.SequenceEqual(printed));
+            }
+        }
+    }
+}
