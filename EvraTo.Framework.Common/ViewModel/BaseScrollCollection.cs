@@ -37,6 +37,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private int _pageNumber;
         private int _totalPages;
         private int? _totalRecords;
+        private int _loadVersion;
         private List<GroupedItemSummary> _groupSummaries = new List<GroupedItemSummary>();
         private SortDefinitionCollection _sortDefinitions;
         private GroupDefinitionCollection _groupDefinitions;
@@ -326,10 +327,11 @@ namespace EvraTo.Framework.Common.ViewModel
         public async Task RefreshAsync()
         {
             var token = CreateCurrentCancelationToken();
+            var version = ++_loadVersion;
             ResetPaging();
             Clear();
             await LoadPagesAsync(token);
-            if (token.IsCancellationRequested)
+            if (version != _loadVersion)
             {
                 return;
             }
@@ -386,6 +388,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             OnRefreshComplete = null;
+            _loadVersion++;
             Messenger.Default.Unregister<EntityChangedMessage<T>>(this, OnEntityChanged);
             base.Cleanup();
         }
@@ -592,8 +595,14 @@ namespace EvraTo.Framework.Common.ViewModel
             RaisePropertyChanged(nameof(IsAllPagesLoaded));
         }
 
+        /// <summary>
+        /// Loads the next page (every page when <see cref="AutoPage"/> is set). A page answered after a newer refresh
+        /// or a cleanup is dropped; a loader may start the collection's token anew for its own call, which cancels
+        /// <paramref name="token"/> but supersedes no load.
+        /// </summary>
         private async Task LoadPagesAsync(CancellationToken token)
         {
+            var version = _loadVersion;
             do
             {
                 var request = new PagedRequest
@@ -619,7 +628,7 @@ namespace EvraTo.Framework.Common.ViewModel
                     RemoveIsBusy();
                 }
 
-                if (token.IsCancellationRequested)
+                if (version != _loadVersion)
                 {
                     return;
                 }
