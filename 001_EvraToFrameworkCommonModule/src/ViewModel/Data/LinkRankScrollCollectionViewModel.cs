@@ -67,9 +67,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         protected override async Task<ScrollResult<List<SearchCrewRankResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
+            // This token is used instead of the one passed in, so cancellation follows the
+            // collection's own current token.
+            var cancelToken = CreateCurrentCancelationToken();
+
             // Unlike the other searches, a cancelled call is not caught here and the exception
             // reaches the caller.
-            PagedResponse <List<SearchCrewRankResponse>> data = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged( new CorePagedRequest<SearchCrewRankRequest>(request, RankFilter), token).ConfigureAwait(true);
+            PagedResponse <List<SearchCrewRankResponse>> data = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged( new CorePagedRequest<SearchCrewRankRequest>(request, RankFilter), cancelToken).ConfigureAwait(true);
 
             // Only Result is checked, so a null response would throw here.
             if (data.Result != null)
