@@ -205,11 +205,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                             ComponentName = _selectedInventoryLocation.ComponentName
                         };
                         modifiedLocationList.Add(_newLocation);
-                        // The message is sent inside the loop, so with N changed locations the
-                        // parent gets N messages, each with the list built so far: 1 item, then 2,
-                        // and so on.
-                        Messenger.Default.Send(modifiedLocationList.Select(x => x.Entity).ToList(), _parentId);
                     }
+                    // The message is sent once after the loop, so the parent gets a single
+                    // message holding every changed location.
+                    Messenger.Default.Send(modifiedLocationList.Select(x => x.Entity).ToList(), _parentId);
                 }
             }
             CloseAfterSave();
@@ -239,7 +238,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             }
             catch (OperationCanceledException)
             {
-
+                return;
             }
             finally { RemoveIsBusy(); }
             if (inventoryDetails != null)
