@@ -246,6 +246,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
         private async Task GetSystemAreaTree()
         {
             this.AddIsBusy();
+            try
+            {
             // The root node is named after the vessel, and the vessel's tree is loaded beneath it.
             var categoryComponent = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse { Name = this._selectedVessel.DisplayText }, this.NavigationContext);
             if (this.CategoryComponent == null)
@@ -288,8 +290,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             this._selectedCategoryComponent = categoryComponent;
 
             this.RaisePropertyChanged(() => this.SelectedCategoryComponent);
-
-            this.RemoveIsBusy();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         private async Task GetChildComponents()
