@@ -261,9 +261,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryVa
                 ReportLight reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(IsExcel ? EnumsHelper.GetKeyValue<ReportMaster>(ReportMaster.InventoryValueReport_ExcelFormat) : EnumsHelper.GetKeyValue<ReportMaster>(ReportMaster.InventoryValueReport), token);
                 if (reportRequest != null)
                 {
-                    // The non-Excel case exports with the Doc type even though the dialog labels
-                    // it PDF.
-                    reportRequest.ReportFormat = IsExcel ? ReportExportTypes.Xls : ReportExportTypes.Doc;
+                    // The non-Excel case exports with the Pdf type, matching the dialog label.
+                    reportRequest.ReportFormat = IsExcel ? ReportExportTypes.Xls : ReportExportTypes.Pdf;
                     foreach (EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter reportParameter in reportRequest.ReportParameters)
                     {
                         // Names are matched with Contains, so the order of these checks decides
