@@ -132,6 +132,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             else
             {
                 SpareDetailsList = new SpecialisedObservableCollection<RetrieveSpareDetailViewModel>(NavigationContext);
+                SelectedItem = null;
             }
         }
 
