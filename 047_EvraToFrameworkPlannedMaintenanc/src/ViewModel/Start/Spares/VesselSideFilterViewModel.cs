@@ -205,15 +205,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         }
 
         /// <summary>
-        /// This swaps only the reference. The new filter's RaiseFilterChanged is not subscribed
-        /// here, while the old one stays subscribed, and Cleanup later unsubscribes and cleans up
-        /// the new one only.
+        /// This swaps the reference and moves the RaiseFilterChanged subscription from the old
+        /// filter to the new one, and Cleanup later unsubscribes and cleans up the new one only.
         /// </summary>
         public void Refresh(PlannedMaintenanceStartParameter filter)
         {
             AddIsBusy();
 
+            if (_filter != null)
+            {
+                _filter.RaiseFilterChanged -= RaiseFilterChange;
+            }
+
             _filter = filter;
+
+            if (_filter != null)
+            {
+                _filter.RaiseFilterChanged += RaiseFilterChange;
+            }
 
             RemoveIsBusy();
         }
