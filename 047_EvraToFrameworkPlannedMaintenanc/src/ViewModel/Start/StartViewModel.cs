@@ -832,8 +832,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                     _selectedVessel = new UserMenuItem { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.Vessel };
                     AddIsBusy();
                     // The listing and the header are loaded in parallel under one busy marker.
-                    await Task.WhenAll(GetVesselMaintenanceListing(cancelToken), GetVesselHeaderDetail(_vesselId, cancelToken));
-                    RemoveIsBusy();
+                    try
+                    {
+                        await Task.WhenAll(GetVesselMaintenanceListing(cancelToken), GetVesselHeaderDetail(_vesselId, cancelToken));
+                    }
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
             else
@@ -1348,8 +1354,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
 
         /// <summary>
         /// Applies the side-view selection and reloads the listing. A pending navigation vessel
-        /// takes precedence. On the first pass it is consumed (set to null); on later passes it is
-        /// kept, so it is applied again on each refresh until it is consumed.
+        /// takes precedence. It is consumed (set to null) once applied, so later refreshes keep
+        /// the side-view selection.
         /// </summary>
         void RefreshDetails()
         {
@@ -1373,6 +1379,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 else if (_navigationParam != null && _navigationParam.SelectedVessel != null)
                 {
                     SideView.SelectedMenuItem = _navigationParam.SelectedVessel;
+                    _navigationParam = null;
                 }
                 SelectedVessel = SideView.SelectedMenuItem;
             }
