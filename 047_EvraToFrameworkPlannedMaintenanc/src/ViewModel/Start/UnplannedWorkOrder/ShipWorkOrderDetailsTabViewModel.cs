@@ -523,6 +523,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
                 {
                     _standardDescription = SharedFunctions.GetJobDescriptionInHtmlFormat(selectedJobDescription.JobDescription);
                 }
+                else
+                {
+                    _standardDescription = selectedJobDescription.JobDescription;
+                }
 
                 RaisePropertyChanged(() => StandardDescription);
 
