@@ -183,8 +183,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
         /// <returns></returns>
         private async Task GetSystemAreaComponentTreeDetail()
         {
-            // Busy state is added here and removed at the end. An exception in between skips
-            // RemoveIsBusy.
+            // Busy state is added here and removed at the end, also when the tree load fails or is
+            // cancelled.
             AddIsBusy();
 
             // The root node carries only the vessel name; the tree below it is filled by the
@@ -221,19 +221,27 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
                 UseTreeWithComponentHierarchy = _useTreeWithComponentHierarchy
             };
 
-            if (!string.IsNullOrWhiteSpace(_vesselId))
+            try
             {
-                // The detail list is built per vessel, before the tree refresh starts.
-                ComponentDetailList = new ComponentDetailsScrollCollectionViewModel(NavigationContext, _vesselId, null, false);
-                await Task.WhenAll(rootComponent.RefreshPMSComponentSystemAreaTree(searchRequest, cancelToken));
+                if (!string.IsNullOrWhiteSpace(_vesselId))
+                {
+                    // The detail list is built per vessel, before the tree refresh starts.
+                    ComponentDetailList = new ComponentDetailsScrollCollectionViewModel(NavigationContext, _vesselId, null, false);
+                    await Task.WhenAll(rootComponent.RefreshPMSComponentSystemAreaTree(searchRequest, cancelToken));
+                }
             }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                // The field is written directly instead of through the setter, so no child load starts
+                // for the root. The change notification is still raised for the view.
+                _selectedCategoryComponent = rootComponent;
+                RaisePropertyChanged(() => SelectedCategoryComponent);
 
-            // The field is written directly instead of through the setter, so no child load starts
-            // for the root. The change notification is still raised for the view.
-            _selectedCategoryComponent = rootComponent;
-            RaisePropertyChanged(() => SelectedCategoryComponent);
-
-            RemoveIsBusy();
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
