@@ -1948,7 +1948,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                     //Get Json String from HTML
                     JavascriptResponse jsonData = await GetJsonData();
 
-                    if (jsonData != null)
+                    if (jsonData != null && _sectionList != null && _sectionList.Any())
                     {
                         //Set Section Result
                         _ePermit.SetJsonData(_sectionList.FirstOrDefault().EspId, ConvertToJson(jsonData.Result));
