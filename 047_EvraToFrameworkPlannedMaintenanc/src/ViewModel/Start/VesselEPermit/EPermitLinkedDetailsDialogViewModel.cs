@@ -123,8 +123,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                 GetJSAList(token),
                 GetLinkedWorkPlanningsList(token));
             // Runs only after every load has finished, so the count covers all three lists. A list
-            // that came back empty keeps the contents from the previous refresh, and those are
-            // still counted.
+            // that came back empty is cleared, so it adds nothing to the count.
             SetCount();
         }
 
@@ -165,11 +164,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             try
             {
                 VesselHeaderDetail.VesselId = _vesselId;
-                // Any exception from the refresh is swallowed. When that happens RemoveIsBusy is
-                // skipped and the busy marker added here stays in place.
+                // Any exception from the refresh is swallowed. The busy marker added here is
+                // removed either way.
                 AddIsBusy();
-                await VesselHeaderDetail.RefreshDetail();
-                RemoveIsBusy();
+                try { await VesselHeaderDetail.RefreshDetail(); }
+                finally { RemoveIsBusy(); }
             }
             catch (Exception ) { }
             #endregion
@@ -194,11 +193,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
             #endregion
-            // The list is replaced only when there are results. A null or empty response leaves
-            // the earlier list in place.
-            if (response != null && response.Any())
+            // The list is replaced unless the load was cancelled. A null or empty response gives
+            // an empty list.
+            if (!token.IsCancellationRequested)
             {
-                LinkedWorkOrderHistoryList = new SpecialisedObservableCollection<LinkedWorkOrderDetailHistoryViewModel>(NavigationContext, response.Select(wo => new LinkedWorkOrderDetailHistoryViewModel(wo, NavigationContext) { VesselId = _vesselId }));
+                LinkedWorkOrderHistoryList = new SpecialisedObservableCollection<LinkedWorkOrderDetailHistoryViewModel>(NavigationContext, (response ?? new List<LinkedWorkOrderDetailHistoryResponse>()).Select(wo => new LinkedWorkOrderDetailHistoryViewModel(wo, NavigationContext) { VesselId = _vesselId }));
 
             }
         }
@@ -252,9 +251,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             #endregion
 
             #region Fill JSAList
-            if (result != null && result.Any())
+            if (!token.IsCancellationRequested)
             {
-                JSAList = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(NavigationContext, result.Select(jsa => new LinkedJsaDetailViewModel(jsa, NavigationContext) { VesselId = _vesselId }));
+                JSAList = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(NavigationContext, (result ?? new List<LinkedJsaDetail>()).Select(jsa => new LinkedJsaDetailViewModel(jsa, NavigationContext) { VesselId = _vesselId }));
             }
             #endregion
         }
@@ -305,11 +304,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             #endregion
 
             #region 3. Fill WorkPlanningList
-            if (response != null && response.Any())
+            if (!cancelToken.IsCancellationRequested)
             {
                 // Unlike the other two lists, this one is built without NavigationContext.
                 WorkPlanningList = new SpecialisedObservableCollection<LinkedWorkPlanningDetailResponseViewModel>(
-                    response.Select(x => new LinkedWorkPlanningDetailResponseViewModel(x, NavigationContext, false) { VesselId = _vesselId }));
+                    (response ?? new List<LinkedWorkPlanningDetailResponse>()).Select(x => new LinkedWorkPlanningDetailResponseViewModel(x, NavigationContext, false) { VesselId = _vesselId }));
             }
             #endregion
         }
