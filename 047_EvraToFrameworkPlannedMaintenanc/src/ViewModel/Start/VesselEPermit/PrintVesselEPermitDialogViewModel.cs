@@ -160,7 +160,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             if (_webBrowser != null)
             {
                 // A null or blank permit name gives a file named ".pdf".
-                string savefilePath = GetNextFileName(Path.Combine(Directories.GetWindowsDefaultDownloadsDirectory(), _permitName + ".pdf"));
+                string savefilePath = GetNextFileName(Path.Combine(Directories.GetWindowsDefaultDownloadsDirectory(), string.Join("_", (_permitName ?? string.Empty).Split(Path.GetInvalidFileNameChars())) + ".pdf"));
                 bool result = await _webBrowser.PrintToPdfAsync(savefilePath);
                 if (result)
                 {
