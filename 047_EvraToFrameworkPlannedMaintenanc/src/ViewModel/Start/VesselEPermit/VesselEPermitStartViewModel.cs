@@ -649,7 +649,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
             // overwrites DisplayText only later.
             SetURL(new PageSourceParameters
             {
-                Title = $"Vessel E-Permits - {_selectedVessel.DisplayText}",
+                Title = $"Vessel E-Permits - {_selectedVessel?.DisplayText}",
                 NavigationDetails = new PageSourceNavigationDetails
                 {
                     ModuleName = "PlannedMaintenance",
