@@ -176,7 +176,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService
                 if (ComponentNameLookup != null && !string.IsNullOrWhiteSpace(_ordelineParameters.ComponentId))
                 {
                     await GetComponentDetails(_ordelineParameters.ComponentId);
-                    if (ServiceDetails != null)
+                    if (ComponentDetails != null)
                     {
                         ComponentNameLookup.SelectedItem = new BaseScrollItem<ComponentDetail>(new ComponentDetail
                         {
@@ -427,6 +427,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService
         /// </summary>
         private void HierarchyExplorer()
         {
+            if (_hierarchyParameter == null)
+            {
+                return;
+            }
             if (ComponentNameLookup != null && ComponentNameLookup.SelectedItem != null && ComponentNameLookup.SelectedItem.Entity != null)
             {
                 _hierarchyParameter.ComponentId = ComponentNameLookup.SelectedItem.Entity.ComponentId;
