@@ -246,21 +246,26 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
             // fetch of the previous one together.
             AddIsBusy();
 
-            // signal to cancel the current command token if warranted
-            ReleaseCurrentCancelationToken();
-
-            //create a new cancelation token
-            var cancelToken = CreateCurrentCancelationToken();
-
-            if (!string.IsNullOrWhiteSpace(_coyId) && !string.IsNullOrWhiteSpace(_freightOrderNumber))
+            try
             {
-                // The fetches run in parallel and each handles its own cancellation, so WhenAll
-                // completes normally when cancelled. Any other exception escapes here and skips
-                // RemoveIsBusy.
-                await Task.WhenAll(GetDeliveryHistory(cancelToken), GetSupplier(cancelToken), GetDeliveryDetails(cancelToken), GetPickupDetails(cancelToken), GetOrderInvoiceDeliveryDetail(cancelToken));
-            }
+                // signal to cancel the current command token if warranted
+                ReleaseCurrentCancelationToken();
 
-            RemoveIsBusy();
+                //create a new cancelation token
+                var cancelToken = CreateCurrentCancelationToken();
+
+                if (!string.IsNullOrWhiteSpace(_coyId) && !string.IsNullOrWhiteSpace(_freightOrderNumber))
+                {
+                    // The fetches run in parallel and each handles its own cancellation, so WhenAll
+                    // completes normally when cancelled. Any other exception escapes here, and the
+                    // finally block still calls RemoveIsBusy.
+                    await Task.WhenAll(GetDeliveryHistory(cancelToken), GetSupplier(cancelToken), GetDeliveryDetails(cancelToken), GetPickupDetails(cancelToken), GetOrderInvoiceDeliveryDetail(cancelToken));
+                }
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
