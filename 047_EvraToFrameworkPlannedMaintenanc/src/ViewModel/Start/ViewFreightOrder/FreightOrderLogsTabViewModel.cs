@@ -61,31 +61,34 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
         private async Task GetItemsAsync()
         {
             base.AddIsBusy();
-
-            var cancelToken = this.GetCurrentCancellationToken();
-
-            List<AuditLogDetail> logsList = null;
-            // With a blank company id or order number no request is made and the list simply stays
-            // empty.
-            if (!string.IsNullOrWhiteSpace(this._coyId) && !string.IsNullOrWhiteSpace(this._freightOrderNumber))
+            try
             {
-                try
+                var cancelToken = this.GetCurrentCancellationToken();
+
+                List<AuditLogDetail> logsList = null;
+                // With a blank company id or order number no request is made and the list simply
+                // stays empty.
+                if (!string.IsNullOrWhiteSpace(this._coyId) && !string.IsNullOrWhiteSpace(this._freightOrderNumber))
                 {
-                    logsList = await VMService.DataService.PurchasingDataserviceAPI.GetAuditLogs(new GetAuditLogsRequest { OrderNumber = this._freightOrderNumber, AccountingCompanyId = this._coyId }, cancelToken);
+                    try
+                    {
+                        logsList = await VMService.DataService.PurchasingDataserviceAPI.GetAuditLogs(new GetAuditLogsRequest { OrderNumber = this._freightOrderNumber, AccountingCompanyId = this._coyId }, cancelToken);
+                    }
+                    catch (OperationCanceledException e) { } // dont worry normal if token is cancelled upon. i.e. fast scolling
+
                 }
-                catch (OperationCanceledException e) { } // dont worry normal if token is cancelled upon. i.e. fast scolling
-
+                if (logsList != null)
+                {
+                    // Entries are appended, so callers must empty the list first; Refresh does this
+                    // before loading.
+                    this.AuditLogsList.AddRange(logsList);
+                }
             }
-            if (logsList != null)
+            finally
             {
-                // Entries are appended, so callers must empty the list first; Refresh does this
-                // before loading.
-                this.AuditLogsList.AddRange(logsList);
+                // In a finally block, so the busy count is lowered whatever the outcome.
+                this.RemoveIsBusy();
             }
-
-            // Not in a finally block, so an error other than cancellation leaves the busy count
-            // raised.
-            this.RemoveIsBusy();
             
         }
         public override void Refresh(ViewOrderParamters parameter)
