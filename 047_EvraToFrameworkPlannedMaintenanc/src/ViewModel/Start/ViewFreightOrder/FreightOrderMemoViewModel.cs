@@ -169,13 +169,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
 
                 }
             }
-            catch (OperationCanceledException e) { } // dont worry normal if token is cancelled upon. i.e. fast scolling
+            catch (OperationCanceledException e) { return; } // dont worry normal if token is cancelled upon. i.e. fast scolling
             finally
             {
                 RemoveIsBusy();
             }
 
-            // Null, empty and cancelled results all give an empty collection rather than null, so
+            // Null and empty results give an empty collection rather than null, so
             // bindings always have a list.
             if (detail != null && detail.Any())
             {
