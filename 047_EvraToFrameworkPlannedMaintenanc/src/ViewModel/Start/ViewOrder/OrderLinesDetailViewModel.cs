@@ -216,12 +216,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // Any other failure keeps the current detail and only releases the busy count.
+                RemoveIsBusy();
+                return;
+            }
 
             // On cancellation partdetails stays null and a detail view model is still built from
             // null, so the panel is replaced rather than left showing the previous part.
             PartDetail = new PartDetailViewModel(partdetails, NavigationContext);
-            // Reached only when the call returns or is cancelled; any other exception skips this
-            // and the busy count stays raised.
+            // Reached only when the call returns or is cancelled; any other exception releases the
+            // busy count in its own handler.
             RemoveIsBusy();
         }
         #endregion
