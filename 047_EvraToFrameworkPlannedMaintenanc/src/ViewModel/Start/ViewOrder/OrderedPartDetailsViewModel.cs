@@ -300,7 +300,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
         /// <returns>Task</returns>
         private async Task GetPlannedMaintenanceDetail(string inventoryId, CancellationToken token)
         {
-            // A blank inventory id skips the lookup and leaves the earlier job list in place.
+            // A blank inventory id skips the lookup and shows an empty job list.
             if (!string.IsNullOrWhiteSpace(inventoryId))
             {
                 // Stays null when the call is cancelled, which then leads to the empty list below.
@@ -329,6 +329,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                 {
                     PlannedMaintenanceDetail = new SpecialisedObservableCollection<InventoryRequiredInJobDetailViewModel>(this.NavigationContext);
                 }
+            }
+            else
+            {
+                PlannedMaintenanceDetail = new SpecialisedObservableCollection<InventoryRequiredInJobDetailViewModel>(this.NavigationContext);
             }
         }
 
