@@ -242,11 +242,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder.UniqueId
                 VesselHeaderDetail = new VesselHeaderDetailViewModel(NavigationContext, ID);
             }
             VesselHeaderDetail.VesselId = _vesselId;
-            // No try/finally here: if RefreshDetail throws, RemoveIsBusy is skipped and the busy
-            // count stays raised.
+            // RemoveIsBusy runs in a finally block, so the busy count is lowered even if
+            // RefreshDetail throws.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         public override void Cleanup()
