@@ -1184,12 +1184,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
         }
 
         /// <summary>
-        /// Builds a new tab set on every call. The order of Add calls is the display order. Summary
+        /// Builds a new tab set on every call once the order header has loaded. The order of Add
+        /// calls is the display order. Summary
         /// and lines always appear, then tabs that depend on stage and status, then attachments,
         /// links, chat when permitted, and logs last.
         /// </summary>
         private void InitializeSubTabs()
         {
+            if (OrderHeaderDetail == null)
+                return;
+
             Parameter = new ViewOrderParamters
             {
                 ParentId = ID,
@@ -1558,7 +1562,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
                 // Tabs are built last so that every value they read (header, hierarchy, vessel
                 // name, market place texts, service details) has been loaded. InitializeSubTabs
-                // reads OrderHeaderDetail without a null check.
+                // does nothing while OrderHeaderDetail is null.
                 InitializeSubTabs();
             }
 
