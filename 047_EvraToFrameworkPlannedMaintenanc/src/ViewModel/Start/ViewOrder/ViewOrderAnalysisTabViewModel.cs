@@ -418,6 +418,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
         private void SelectAllAction()
         {
+            if (this.SupplierQuotes == null)
+            {
+                return;
+            }
             if (this.IsSelectAll)
             {
                 this.SupplierQuotes.ToList().ForEach(x => x.IsVisible = true);
@@ -754,7 +758,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                     var orderLines = new SpecialisedObservableCollection<SupplierOrderLineQuoteDetailViewModel>();
                     foreach (var quote in this.SupplierQuotes)
                     {
-                        if(quote != null && quote.Items != null && quote.Items.Any())
+                        if(quote != null && quote.IsVisible && quote.Items != null && quote.Items.Any())
                         {
                             var orderLineQuote = quote.Items.FirstOrDefault(x => x != null && orderLine != null && orderLine.Entity != null && x.OrderLineId == orderLine.Entity.OrderLineId);
                             if (orderLineQuote != null)
