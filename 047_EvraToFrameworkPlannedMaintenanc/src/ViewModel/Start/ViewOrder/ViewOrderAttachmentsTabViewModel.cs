@@ -348,7 +348,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
         private void Save()
         {
-            var task = SaveOrderNotesAsync();
+            var task = SaveOrderNotesAsync().ContinueWith(
+                t => Debug.WriteLine("ViewOrder:: SaveOrderNotes() failed " + t.Exception),
+                TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private async Task SaveOrderNotesAsync()
@@ -403,6 +405,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                 Debug.WriteLine("ViewOrder:: Operation cancel for SaveOrderNotes()" + op.ToString());
                 // Do nothing SaveAndContinue cancel
             }
+            finally
+            {
+                RemoveIsBusy();
+                RaiseCommandChanges();
+            }
 
             // If the save was cancelled, result stays null and no confirmation is shown.
             if (result != null)
@@ -412,7 +419,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                                                 "Order notes saved successfully.");
             }
 
-            RemoveIsBusy();
         }
 
         #endregion
