@@ -210,10 +210,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             // The five loads run together and all share one token. Each one catches
             // OperationCanceledException and assigns only a non-null result, so a cancelled or
             // empty load leaves its property as ClearDeliveryDetails left it. Any other exception
-            // faults the WhenAll, RemoveIsBusy is then skipped, and the busy count stays raised.
-            await Task.WhenAll(GetOrderDeliveryDetails(token), GetSupplierInformation(token), GetDeliveryToInformation(token), GetDeliveryHistoryDetails(token), GetPickupFromDetails(token));
-
-            RemoveIsBusy();
+            // faults the WhenAll, and RemoveIsBusy still runs so the busy count is lowered.
+            try
+            {
+                await Task.WhenAll(GetOrderDeliveryDetails(token), GetSupplierInformation(token), GetDeliveryToInformation(token), GetDeliveryHistoryDetails(token), GetPickupFromDetails(token));
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetPickupFromDetails(CancellationToken token)
@@ -251,7 +256,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             }
             catch (OperationCanceledException) { } // this is not an error
             // The old history is cleared only after the request has finished, even if it was
-            // cancelled. When no rows come back, the old list stays assigned but is now empty.
+            // cancelled. When no rows come back, an empty list stays assigned.
             ClearDeliveryHistory();
 
             if (deliveryHistory != null && deliveryHistory.Any())
@@ -440,10 +445,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             if (DeliveryHistory != null)
             {
                 // ToList takes a snapshot before calling Cleanup on each item, and the list is
-                // cleared afterwards. The property keeps the same, now empty, instance, so no
-                // change notification is raised.
+                // cleared afterwards. A new empty list is assigned so that a change notification
+                // is raised.
                 DeliveryHistory.ToList().ForEach(x => x.Cleanup());
                 DeliveryHistory.Clear();
+                DeliveryHistory = new List<OrderDeliveryDetailsViewModel>();
             }
         }
 
