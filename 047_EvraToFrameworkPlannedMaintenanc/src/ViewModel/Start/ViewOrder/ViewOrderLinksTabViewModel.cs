@@ -402,7 +402,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             // are left as they were.
             if (OrderHeaderDetail != null && !string.IsNullOrWhiteSpace(OrderHeaderDetail.OrderId))
             {
-                // The lists are created only when null and are never replaced here. All four
+                // The lists are recreated empty on each refresh before the lookups run. All four
                 // lookups append to them with AddRange, so the results merge. For example, 3 order
                 // links plus 2 service links give 5 rows in WorkOrderList.
                 InitWorkOrderList();
@@ -417,17 +417,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
         private void InitWorkOrderList()
         {
-            if (WorkOrderList == null)
+            if (WorkOrderList != null)
             {
-                WorkOrderList = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>();
+                WorkOrderList.Cleanup();
             }
+            WorkOrderList = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>();
         }
         private void InitWorkOrderHistoryList()
         {
-            if (WorkOrderHistoryList == null)
+            if (WorkOrderHistoryList != null)
             {
-                WorkOrderHistoryList = new SpecialisedObservableCollection<Common.Module.ViewModelBase.PlannedMaintenance.WorkOrderHistoryResponseViewModel>();
+                WorkOrderHistoryList.Cleanup();
             }
+            WorkOrderHistoryList = new SpecialisedObservableCollection<Common.Module.ViewModelBase.PlannedMaintenance.WorkOrderHistoryResponseViewModel>();
         }
 
         /// <summary>
