@@ -417,6 +417,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
     private void RefreshList(bool isSuccess)
     {
+      if (_parameter == null)
+      {
+        return;
+      }
+
       Refresh(_parameter);
     }
 
