@@ -371,12 +371,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewParameterPerfo
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
             CmtParameterReadingHistoryRequest request = GetRequest();
-            // The old list is disposed through the field, without raising a change notification.
-            // The UI keeps the old reference until TrendList is set again.
+            // The old list is disposed and cleared through the property, so the UI drops the old
+            // reference straight away.
             if(_trendList != null)
             {
                 _trendList.Cleanup();
-                _trendList = null;
+                TrendList = null;
             }
             List<CmtParameterReadingHistory> list = null;
             try
@@ -466,12 +466,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewParameterPerfo
                         // within range and the band is never used.
                         var acceptableCondition = StandardValues.FirstOrDefault(x => x.TcmDescription == "Unacceptable");
                         // A reading outside its own min–max range takes the band described exactly
-                        // as "Unacceptable". If no condition has that description, the next line
-                        // throws a null reference.
+                        // as "Unacceptable". If no condition has that description, the reading
+                        // keeps its current colour and sort order.
                         if (item.ParameterValue > item.MaximumValue || item.ParameterValue < item.MinimumValue)
                         {
-                            item.ConditionColor = acceptableCondition.ConditionColor;
-                            item.SortOrder = acceptableCondition.SortOrder;
+                            if (acceptableCondition != null)
+                            {
+                                item.ConditionColor = acceptableCondition.ConditionColor;
+                                item.SortOrder = acceptableCondition.SortOrder;
+                            }
                         }
                         else
                         {
