@@ -275,6 +275,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// </summary>
         private async Task CheckIfComponentCounterUpdated(CancellationToken cancelToken)
         {
+            ReportWorkdoneDetailListViewModel job = SelectedJob;
             bool counterUpdated = true;
 
             NonUpdatedCounterComponentRequest request = new NonUpdatedCounterComponentRequest()
@@ -306,13 +307,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
                 counterUpdated = true;
             }
 
-            // SelectedJob is read after the await, so it reflects whatever row is selected when
-            // the query finishes.
+            // The row selected when View was pressed is opened, whatever is selected when the
+            // query finishes.
             PMSNavigationParameter navigationParameters = new PMSNavigationParameter()
             {
-                WorkOrderId = SelectedJob.WorkOrderId,
-                ScheduleTaskId = SelectedJob.PstId,
-                ComponentId = SelectedJob.ComponentId,
+                WorkOrderId = job.WorkOrderId,
+                ScheduleTaskId = job.PstId,
+                ComponentId = job.ComponentId,
                 ParentId = this.ID,
                 ShowBlueRibbonActions = true,
                 SelectedVessel = new UserMenuItem
