@@ -130,11 +130,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// <summary>
         /// A false value is ignored; a true one reloads without reporting a new count.
         /// </summary>
-        public void RefreshList(bool obj)
+        public async void RefreshList(bool obj)
         {
             if (obj)
             {
-                GetVesselWOPlannedForDetailsAsync(false);
+                await GetVesselWOPlannedForDetailsAsync(false);
             }
         }
         private async Task GetVesselWOPlannedForDetailsAsync(bool raiseWorkOrderCountUpdate)
@@ -157,6 +157,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
             }
             catch (OperationCanceledException)
             { }
+            catch (Exception)
+            {
+                PlannedForWorkOrders = new SpecialisedObservableCollection<VesselPlannedForWODetailResViewModel>(NavigationContext);
+                throw;
+            }
             finally
             {
                 RemoveIsBusy();
@@ -184,9 +189,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
             // validation.
             return FromDate != null && ToDate != null && FromDate <= ToDate;
         }
-        private void Search()
+        private async void Search()
         {
-            GetVesselWOPlannedForDetailsAsync(true);
+            await GetVesselWOPlannedForDetailsAsync(true);
         }
 
         private void CleanupWorkOrders()
