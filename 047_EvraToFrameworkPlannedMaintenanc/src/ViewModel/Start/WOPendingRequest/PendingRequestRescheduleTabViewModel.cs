@@ -292,11 +292,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest
                 if (response != null && response.OperationSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "Reschedule request cancelled successfully.");
-                    // The list is reloaded and rebuilt explicitly. If IsVesselSubmission is
-                    // already true, the assignment inside GetJobListing changes nothing and so
-                    // does not rebuild the list by itself.
+                    // The list is reloaded, and GetJobListing rebuilds it.
                     await GetJobListing();
-                    SetJobDescriptionList();
                 }
                 else
                 {
@@ -475,8 +472,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest
             {
                 RemoveIsBusy();
             }
-            // Forces the vessel submission filter on. This rebuilds the list only if the flag was
-            // false before.
+            // Forces the vessel submission filter on and rebuilds the list, whether or not the
+            // flag was already set.
+            if (IsVesselSubmission)
+            {
+                SetJobDescriptionList();
+            }
             IsVesselSubmission = true;
         }
 
@@ -761,12 +762,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest
             int? frequencyValue = selectedWorkOrder.IsReportPerformance ? selectedWorkOrder.IntervalToValue : selectedWorkOrder.IntervalValue;
 
             // A weekly interval is sent as a calendar interval. For example, 10 weeks becomes 10 /
-            // 4 = 2 months, because integer division truncates. A report-performance request keeps
-            // IntervalToValue without any conversion.
+            // 4 = 2 months, because integer division truncates. A report-performance request has
+            // its IntervalToValue converted the same way.
             if (convertWeeksToMonth && IsWeeklyBasedWO(frequencyId))
             {
                 frequencyId = EnumsHelper.GetKeyValue(JobIntervalType.CalendarBased);
-                frequencyValue = selectedWorkOrder.IsReportPerformance ? selectedWorkOrder.IntervalToValue : ConvertWeeksToMonths(selectedWorkOrder.IntervalValue);
+                frequencyValue = ConvertWeeksToMonths(frequencyValue);
             }
 
             PMSRescheduleRulesRequest request = new PMSRescheduleRulesRequest
