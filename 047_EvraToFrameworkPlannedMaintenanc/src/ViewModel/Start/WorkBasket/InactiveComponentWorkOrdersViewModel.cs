@@ -32,6 +32,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
         private List<EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailResponse> _workBasketList;
 
+        private int _workBasketLoadVersion;
+
         private EvraTo.Contracts.Custom.Vessel.VesselConfigurationDetails _vesselConfiguration;
 
         #endregion Fields
@@ -329,6 +331,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
         private async Task GetWorkBasketDetails(System.Threading.CancellationToken token)
         {
+            var loadVersion = ++_workBasketLoadVersion;
             if (WorkOrders == null)
             {
                 WorkOrders = new SpecialisedObservableCollection<WorkBasketDetailResponseViewModel>(NavigationContext);
@@ -372,6 +375,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                     request.PageSize = 500;
 
                     var result = await VMService.DataService.SSMarineWorkBasketAPI.GetInactiveComponentWorkOrders(request, token);
+                    if (loadVersion != _workBasketLoadVersion) return;
 
                     if (result != null && result.Result != null)
                     {
@@ -402,6 +406,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
             }
         
+
+            if (loadVersion != _workBasketLoadVersion) return;
 
             if (_workBasketList != null && _workBasketList.Any())
             {
