@@ -63,6 +63,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket.MapJsa
         private RelayCommand _copyJobCommand;
         private RelayCommand _viewJobCommand;
 
+        // Search
+        private CancellationTokenSource _searchTokenSource;
+
         #endregion Fields
 
         #region Properties
@@ -254,9 +257,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket.MapJsa
             List<JsaJobDetailResponse> jobs = null;
             var request = GetJobRequest();
 
-            // The search replaces the shared token, the same one GetData and MapJsaAsync use.
-            ReleaseCurrentCancelationToken();
-            var token = CreateCurrentCancelationToken();
+            // The search uses its own token, so it does not cancel the loads GetData started.
+            if (_searchTokenSource != null)
+            {
+                _searchTokenSource.Cancel();
+                _searchTokenSource.Dispose();
+            }
+            _searchTokenSource = new CancellationTokenSource();
+            var token = _searchTokenSource.Token;
 
             try
             {
@@ -698,6 +706,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket.MapJsa
             if (_selectedSystemArea != null)
             {
                 _selectedSystemArea = null;
+            }
+
+            if (_searchTokenSource != null)
+            {
+                _searchTokenSource.Cancel();
+                _searchTokenSource.Dispose();
+                _searchTokenSource = null;
             }
 
             base.Cleanup();
