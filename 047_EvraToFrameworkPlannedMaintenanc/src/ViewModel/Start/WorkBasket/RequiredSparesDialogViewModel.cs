@@ -186,8 +186,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             // This busy mark nests inside the one set by GetHeaderDetails, so both must be removed
             // before the dialog stops showing busy.
             AddIsBusy();
-            await this.VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await this.VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetComponentHierarchy(CancellationToken cancelToken)
