@@ -285,11 +285,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         }
 
         /// <summary>
-        /// Reads _selectedVessel without a null check, so it needs a vessel to be selected before
-        /// it runs. The work order fields fall back to null when details have not loaded.
+        /// Does nothing until a vessel is selected. The work order fields fall back to null when
+        /// details have not loaded.
         /// </summary>
         private void ViewReportForm()
         {
+            if (_selectedVessel == null)
+            {
+                return;
+            }
             var reportFormParameters = new ReportFormParameters
             {
                 ParentTable = FormParentTable.WorkOrderDailyLog,
