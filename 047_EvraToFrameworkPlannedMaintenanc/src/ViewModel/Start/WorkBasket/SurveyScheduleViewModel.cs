@@ -783,7 +783,7 @@ public class SurveyScheduleViewModel : BaseNavigationViewModel
                     {
                         reportParameter.ValueToSet = new List<object> { _vesselId };
                     }
-                    else if (reportParameter.ParameterName.Contains("SystemArea"))
+                    else if (reportParameter.ParameterName.Contains("SystemArea") && !reportParameter.ParameterName.Equals("@TopSystemArea"))
                     {
                         reportParameter.ValueToSet = new List<object> { string.Empty };
                     }
