@@ -117,6 +117,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             {
                 ExtractParameter(param);
 
+                // A repeat navigation starts from empty panels and no cached tabs.
+                VesselApprovalDetail?.Cleanup();
+                AwaitingOfficeApprovalDetail?.Cleanup();
+                Initialise();
+                Context = null;
+                _officeAwaitingApprobalJob = null;
+                _officeAwaitingApprovalReschedule = null;
+                _officeAwaitingApprovalRWO = null;
+                _officeAwaitingApprovalComponent = null;
+                _officePlannedForWODetail = null;
+                _vesselAcknowledgeRejectedRWD = null;
+                _vesselCounterNotUpdated = null;
+                _vesselPendingRequestComponent = null;
+                _vesselPendingRequestJob = null;
+                _vesselPendingReschedule = null;
+                _vesselPendingRWOApproval = null;
+                _initialLoad = true;
+
                 // Any earlier operation's token is released before the vessel header is loaded.
                 ReleaseCurrentCancelationToken();
 
@@ -379,11 +397,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             }
 
             VesselHeaderDetail.VesselId = vesselId;
-            // Busy is added and removed around the await. It is not in a finally block, so an
-            // exception from RefreshDetail leaves the counter raised.
+            // Busy is added and removed around the await, in a finally block so an exception
+            // from RefreshDetail still lowers the counter.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         #endregion
 
