@@ -46,10 +46,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                         if (ShowGanttChart)
                         {
                             // Gantt mode builds recurrence view models bounded by
-                            // VisibleRange.Start and VisibleRange.End. Every item must have a
-                            // DueDate, because DueDate.Value throws on null.
+                            // VisibleRange.Start and VisibleRange.End. An item without a
+                            // DueDate uses the default date.
                             WorkOrders.AddRange(_workBasketList.Select(x => new RecurrenceWorkBasketJobDetailViewModel(NavigationContext, x, null,
-                           x.DueDate.Value.Date, x.DueDate.Value.Date, null, RaiseConditionalRaiseCommandChanges,
+                           x.DueDate.GetValueOrDefault().Date, x.DueDate.GetValueOrDefault().Date, null, RaiseConditionalRaiseCommandChanges,
                            VisibleRange.Start, VisibleRange.End)).ToList());
                         }
                         else
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                             // operation can trigger a reload. The Gantt branch above does not pass
                             // it.
                             WorkOrders.AddRange(_workBasketList.Select(x => new WorkBasketJobDetailViewModel(NavigationContext, x, null,
-                                x.DueDate.Value.Date, x.DueDate.Value.Date, null, RaiseConditionalRaiseCommandChanges, RefreshList)));
+                                x.DueDate.GetValueOrDefault().Date, x.DueDate.GetValueOrDefault().Date, null, RaiseConditionalRaiseCommandChanges, RefreshList)));
                         }
 
                         // This reads _workOrders, while the rest of the method uses WorkOrders.
@@ -291,13 +291,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                         if (ShowGanttChart)
                         {
                             WorkOrders.AddRange(_workBasketList.Select(x => new RecurrenceWorkBasketJobDetailViewModel(NavigationContext, x, null,
-                                x.DueDate.Value.Date, x.DueDate.Value.Date, null, RaiseConditionalRaiseCommandChanges,
+                                x.DueDate.GetValueOrDefault().Date, x.DueDate.GetValueOrDefault().Date, null, RaiseConditionalRaiseCommandChanges,
                                 VisibleRange.Start, VisibleRange.End)).ToList());
                         }
                         else
                         {
                             WorkOrders.AddRange(_workBasketList.Select(x => new WorkBasketJobDetailViewModel(NavigationContext, x, null,
-                                x.DueDate.Value.Date, x.DueDate.Value.Date, null, RaiseConditionalRaiseCommandChanges, RefreshList)));
+                                x.DueDate.GetValueOrDefault().Date, x.DueDate.GetValueOrDefault().Date, null, RaiseConditionalRaiseCommandChanges, RefreshList)));
                         }
 
                        if (_workOrders.Any() && _selectedVessel != null)
