@@ -456,7 +456,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             }
             else
             {
-                if (selectedWorkOrder != null && (selectedWorkOrder.JobStatus == JobStatus.ToBeCompleted || (selectedWorkOrder.WorkBasketJobDetail != null && !string.IsNullOrWhiteSpace(selectedWorkOrder.WorkBasketJobDetail.ScheduleTaskId))))
+                if (selectedWorkOrder != null && selectedWorkOrder.WorkBasketJobDetail != null && (selectedWorkOrder.JobStatus == JobStatus.ToBeCompleted || (selectedWorkOrder.WorkBasketJobDetail != null && !string.IsNullOrWhiteSpace(selectedWorkOrder.WorkBasketJobDetail.ScheduleTaskId))))
                 {
                     // The linkable assessment view is used when the vessel allows risk assessment
                     // for work orders, when precautions are enabled for a to-be-completed order,
