@@ -581,14 +581,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
                         if (reportParameter.ParameterName.Contains("@dDateFrom"))
                         {
-                            // .Value is used here, so this report needs both filter dates to be
-                            // set. The forecast report passes the nullable dates as they are.
-                            reportParameter.ValueToSet = new List<object> { WorkBasketFilterView.Filter.StartDate.Value };
+                            // The nullable filter dates are passed as they are, the same as in
+                            // the forecast report.
+                            reportParameter.ValueToSet = new List<object> { WorkBasketFilterView.Filter.StartDate };
                         }
 
                         if (reportParameter.ParameterName.Contains("@dDateTo"))
                         {
-                            reportParameter.ValueToSet = new List<object> { WorkBasketFilterView.Filter.EndDate.Value };
+                            reportParameter.ValueToSet = new List<object> { WorkBasketFilterView.Filter.EndDate };
                         }
 
                         // Equals is used rather than Contains, so that a longer name that merely
