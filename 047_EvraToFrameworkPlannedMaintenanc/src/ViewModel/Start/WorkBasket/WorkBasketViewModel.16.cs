@@ -96,6 +96,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 }
             }
 
+            // The detail panel and the positions take the selected vessel's id. _vesselId is left
+            // as it was, so that GetVesselDataAsync still sees a change of vessel.
+            var vesselId = selectedVessel != null ? selectedVessel.Identifier : this._vesselId;
+
             isFromVesselDashboard = pMSNavigationParameter != null ? pMSNavigationParameter.IsFromVesselDashboard : false;
             this._locateComponent = pMSNavigationParameter != null ? pMSNavigationParameter.LocateComponent : false;
             this._systemAreaId = this._request != null ? this._request.CategoryId : null;
@@ -345,15 +349,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
             if (this.WorkOrderJobDetailView == null)
             {
-                // _vesselId is only set in a vessel view that has vessel details. Otherwise it may
-                // be null, or still hold the value from an earlier navigation.
-                this.WorkOrderJobDetailView = new WorkOrderSideDetailsViewModel(this.NavigationContext, this._vesselId, false);
+                this.WorkOrderJobDetailView = new WorkOrderSideDetailsViewModel(this.NavigationContext, vesselId, false);
             }
             else
             {
                 // A reused detail panel is pointed at the current vessel instead of being
                 // recreated.
-                this.WorkOrderJobDetailView.VesselId = this._vesselId;
+                this.WorkOrderJobDetailView.VesselId = vesselId;
             }
 
             if (startParam != null)
@@ -374,7 +376,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 // now, and a missing end date falls back to 30 days from now.
                 this.Positions = new VesselPostionCollection(
                     this.NavigationContext,
-                    this._vesselId,
+                    vesselId,
                     startParam.StartDate ?? DateTime.Now,
                     startParam.EndDate ?? DateTime.Now.AddDays(30));
             }
@@ -382,7 +384,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             // view the vessel picker is opened instead so the user can choose one.
             if (selectedVessel != null)
             {
-                this.Positions.VesselId = this._vesselId;
+                this.Positions.VesselId = vesselId;
 
                 this.Positions.Refresh();
 
