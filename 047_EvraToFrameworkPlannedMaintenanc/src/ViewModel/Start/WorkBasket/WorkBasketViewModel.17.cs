@@ -234,7 +234,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 {
                     await GetWorkBasketDetails();
 
-                    await GetVesselHeaderDetail(this.SelectedVessel.Identifier);
+                    if (this.SelectedVessel != null)
+                        await GetVesselHeaderDetail(this.SelectedVessel.Identifier);
 
                     // The vessel is checked again after the awaits, because the selection may have
                     // been cleared while they ran.
