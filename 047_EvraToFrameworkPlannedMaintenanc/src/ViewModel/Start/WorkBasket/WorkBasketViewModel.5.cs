@@ -272,8 +272,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         private async Task ApproveWorkDone()
         {
             var workIds = new List<string>();
-            // result starts non-null. When the call is cancelled, the catch leaves this default in
-            // place, and the success path below still runs.
+            // result starts non-null. When the call fails or is cancelled, the catch clears it, so
+            // the success path below is skipped.
             UpdateResponse<bool> result = new UpdateResponse<bool>();
             workIds.Add(SelectedWorkOrder.WorkBasketJobDetail.WorkOrderId);
 
@@ -298,6 +298,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 }
                 catch (OperationCanceledException)
                 {
+                    result = null;
+                }
+                catch (Exception)
+                {
+                    result = null;
+                    VMService.DialogService.AlertOnUI(MessageType.Message, "Work order could not be completed.");
                 }
             }
             
