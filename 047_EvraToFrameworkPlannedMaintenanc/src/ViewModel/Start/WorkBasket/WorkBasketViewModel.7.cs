@@ -285,10 +285,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             }
 
             // Only the first character of MaxRiskFactorDesc is read as the risk factor, so "3 -
-            // High" gives 3. A description whose first character is not a digit makes
-            // Convert.ToInt32 throw, and a null or empty description throws here as well. A risk
+            // High" gives 3. A null or empty description, or one whose first character is not a
+            // digit, fails the check. A risk
             // factor of 0 fails the check even when precautions exist.
-            if (response != null && Convert.ToInt32(response.MaxRiskFactorDesc.Substring(0, 1)) > 0 && response.SafetyPrecautionsCount > 0)
+            int riskFactor;
+            if (response != null && !string.IsNullOrEmpty(response.MaxRiskFactorDesc) && int.TryParse(response.MaxRiskFactorDesc.Substring(0, 1), out riskFactor) && riskFactor > 0 && response.SafetyPrecautionsCount > 0)
             {
                 isValid = true;
             }
