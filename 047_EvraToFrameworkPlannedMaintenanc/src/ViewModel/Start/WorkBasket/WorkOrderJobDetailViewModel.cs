@@ -1205,8 +1205,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
         /// <example>ViewCounterHistory();</example>
         private void ViewCounterHistory()
         {
-            // Uses SelectedVessel and WorkOrderDetails directly, so both must be set before this
-            // command runs.
+            // Uses SelectedVessel and WorkOrderDetails, so the command does nothing until both
+            // are set.
+            if (SelectedVessel == null || WorkOrderDetails == null)
+            {
+                return;
+            }
+
             VMService.ModuleNavigationService.PlannedMaintenance.
                 NavigateComponentCounterEditRunningHourDetails(
                     NavigationContext,
