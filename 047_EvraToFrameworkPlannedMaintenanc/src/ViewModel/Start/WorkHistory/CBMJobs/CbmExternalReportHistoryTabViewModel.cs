@@ -59,7 +59,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 // report parameters never reach an existing view.
                 if (_cbmExternalReportView == null)
                 {
-                    _cbmExternalReportView = new CbmExternalReportViewModel(NavigationContext, _cbmExternalReportParameters);
+                    CbmExternalReportView = new CbmExternalReportViewModel(NavigationContext, _cbmExternalReportParameters);
                 }
             }
             catch (OperationCanceledException)
