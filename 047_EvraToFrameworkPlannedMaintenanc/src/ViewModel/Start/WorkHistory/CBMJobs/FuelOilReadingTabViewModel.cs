@@ -353,7 +353,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 if (parameterDetails.Parameters != null && parameterDetails.Parameters.Any())
                 {
                     // Needs `_standardValues` already loaded by GetStandardThresholdValues.
-                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, _standardValues.ToList());
+                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, _standardValues != null ? _standardValues.ToList() : new List<CBMTaskConditionViewModel>());
                     ParametersList.AddRange(parameterDetails.Parameters.Select(x => new CBMTaskParameterValueViewModel(x, NavigationContext)));
 
                     if (_workOrderDetails != null && _workOrderDetails.Entity != null && _workOrderDetails.Entity.WorkOrderHistoryCBMValues != null
@@ -423,6 +423,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     // Each historical reading is matched to a parameter by CtvId and coloured with
                     // the same banding as the current reading.
                     var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                    if (parameter == null)
+                        continue;
                     parameter.LastHistoricalReading = item.Value;
                     parameter.LastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                 }
@@ -433,6 +435,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     foreach (var item in groupedData.ElementAt(1))
                     {
                         var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                        if (parameter == null)
+                            continue;
                         parameter.SecondLastHistoricalReading = item.Value;
                         parameter.SecondLastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                     }
@@ -569,6 +573,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
         {
             // Re-applies saved values and also sets their condition colour. Parameters with no
             // saved value keep their existing reading and colour.
+            if (_workOrderDetails == null || _workOrderDetails.Entity == null || _workOrderDetails.Entity.WorkOrderHistoryCBMValues == null)
+                return;
             foreach (var item in ParametersList)
             {
                 var temp = _workOrderDetails.Entity.WorkOrderHistoryCBMValues.FirstOrDefault(x => x.CtvId == item.CtvId);
