@@ -316,9 +316,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 FluidAnalysisDetail = new FluidAnalysisDetailsViewModel(result, NavigationContext);
                 if (result.Parameters != null && result.Parameters.Any())
                 {
-                    // _standardValues is only set when bands were returned; if none came back this
-                    // call dereferences null.
-                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, _standardValues.ToList());
+                    // _standardValues is only set when bands were returned; if none came back an
+                    // empty list is passed.
+                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, _standardValues?.ToList() ?? new System.Collections.Generic.List<CBMTaskConditionViewModel>());
                     ParametersList.AddRange(result.Parameters.Select(x => new CBMTaskParameterValueViewModel(x, NavigationContext)));
 
                     if (_workOrderDetails != null && _workOrderDetails.Entity != null && _workOrderDetails.Entity.WorkOrderHistoryCBMValues != null && _workOrderDetails.Entity.WorkOrderHistoryCBMValues.Any())
