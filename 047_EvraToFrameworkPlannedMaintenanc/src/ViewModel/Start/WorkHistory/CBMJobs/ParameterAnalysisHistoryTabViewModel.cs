@@ -366,6 +366,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 foreach (var item in groupedData.ElementAt(0))
                 {
                     var parameter = this.ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                    if (parameter == null)
+                    {
+                        continue;
+                    }
                     parameter.LastHistoricalReading = item.Value;
                     parameter.LastReadingConditionColor = this.SetColorForHistoricalReading(parameter, item.Value);
                 }
@@ -378,6 +382,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     foreach (var item in groupedData.ElementAt(1))
                     {
                         var parameter = this.ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                        if (parameter == null)
+                        {
+                            continue;
+                        }
                         parameter.SecondLastHistoricalReading = item.Value;
                         parameter.SecondLastReadingConditionColor = this.SetColorForHistoricalReading(parameter, item.Value);
                     }
@@ -418,7 +426,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     // "Unacceptable".
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        color = stdVal.ConditionColor;
+                        color = stdVal?.ConditionColor;
                     }
                     else
                     {
