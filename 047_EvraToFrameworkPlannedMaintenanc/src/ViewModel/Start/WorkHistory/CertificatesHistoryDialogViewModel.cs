@@ -257,8 +257,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             }
             VesselHeaderDetail.VesselId = _vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
