@@ -249,8 +249,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                 RemoveIsBusy();
             }
 
-            // The counts are updated only when rows come back; an empty result keeps the previous
-            // All and Pending numbers.
+            // The counts are taken from the rows that come back; an empty result sets the All and
+            // Pending numbers to zero.
             if (result != null && result.Any())
             {
                 string vesselId = _selectedVessel != null ? _selectedVessel.Identifier : null;
@@ -266,6 +266,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             else
             {
                 RejectedRWDList = new SpecialisedObservableCollection<RejectedReportWorkDoneDetailViewModel>(NavigationContext);
+                RejectedWOAllCount = 0;
+                RejectedWOPendingCount = 0;
             }
         }
 
