@@ -75,8 +75,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
         /// <summary>
         /// The _report fields are filled by SetParameterForMaintainanceHistoryListReport just
         /// before the list report is printed. The id lists hold comma-joined strings. A list is
-        /// only overwritten when its filter is a real subset, so an earlier subset can carry over
-        /// into a later print where all items are checked.
+        /// cleared on each call and only set when its filter is a real subset.
         /// </summary>
         private bool _reportCritical;
         private string _reportDeptIds;
@@ -900,6 +899,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                             _rescheduleTypeIds =
                                 ((MenuItem)rescheduletypesMenuItem).Items.Where(x => x.IsChecked).Select(y => ((MenuItemCheckbox<MaintenanceAttributeLookup>)y).Entity.AttributeId).ToList<string>();
                     }
+
+                    _reportJobtypeIds = null;
+                    _reportRespIds = null;
+                    _reportRescheduleTypeIds = null;
+                    _reportDoneByRankIds = null;
 
                     var jobs = jobTypeIds;
                     if (jobs != null)
