@@ -172,14 +172,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             allTasks.Add(GetLinkedHazoccDetail());
             allTasks.Add(GetLinkedRequisitions());
             // All six loads run at once; if any throws something other than a cancellation,
-            // WhenAll rethrows it and the busy flag and the count below are never updated.
-            await Task.WhenAll(allTasks);
+            // WhenAll rethrows it, but the busy flag and the count below are still updated.
+            try
+            {
+                await Task.WhenAll(allTasks);
+            }
+            finally
+            {
+                RemoveIsBusy();
 
-            RemoveIsBusy();
-
-            // The count is taken only after every load has finished, so it reflects the final
-            // state of all six sources.
-            SetLinksCount();
+                // The count is taken only after every load has finished, so it reflects the final
+                // state of all six sources.
+                SetLinksCount();
+            }
         }
 
         private async Task GetLinkedHazoccDetail()
