@@ -44,7 +44,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             }
         }
 
-        protected override void Refresh(object parameter)
+        protected override async void Refresh(object parameter)
         {
             var tempParameters = parameter as Dictionary<string, object>;
             // When the parameter is not a dictionary, the ids from the previous refresh are
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             }
             if (!string.IsNullOrWhiteSpace(_componentId) && !string.IsNullOrWhiteSpace(_jobId))
             {
-                GetConditionalTriggerData();
+                await GetConditionalTriggerData();
             }
         }
 
