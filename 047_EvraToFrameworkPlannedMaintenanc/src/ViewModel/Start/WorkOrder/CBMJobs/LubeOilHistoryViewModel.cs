@@ -227,7 +227,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             {
                 // Sorting by FromValue puts the bands in ascending order, so segment i's width can
                 // be taken as the gap to band i+1.
-                StandardValues = new SpecialisedObservableCollection<CBMTaskConditionViewModel>(NavigationContext, standardValues.Select(x => new CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
+                StandardValues = new SpecialisedObservableCollection<CBMTaskConditionViewModel>(NavigationContext, (standardValues ?? new List<CBMTaskCondition>()).Select(x => new CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
 
                 StandardThresholdList = new BaseStackMeasurementCollection(NavigationContext);
                 List<MeasurementStats> stats = new List<MeasurementStats>();
@@ -323,10 +323,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                 {
                     // The parameter collection is given the threshold bands so it can judge its
                     // own parameters against them.
-                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, StandardValues.ToList());
+                    ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, StandardValues != null ? StandardValues.ToList() : new List<CBMTaskConditionViewModel>());
                     ParametersList.AddRange(
                             result.Parameters.Select(
                                 x => new CBMTaskParameterValueViewModel(x, NavigationContext)));
+                }
+                else
+                {
+                    ParametersList = new FuelOilSourceCollectionViewModel();
                 }
             }
             else
@@ -390,6 +394,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                 {
                     var parameter =
                         ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                    if (parameter == null)
+                    {
+                        continue;
+                    }
                     parameter.LastHistoricalReading =
                         item.Value;
 
@@ -406,6 +414,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                     {
                         var parameter =
                             ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                        if (parameter == null)
+                        {
+                            continue;
+                        }
                         parameter.SecondLastHistoricalReading =
                             item.Value;
                         parameter.SecondLastReadingConditionColor =
