@@ -316,7 +316,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                 WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Water_Distillate))
             {
                 //Calculate Red;Green;Amber Percentage Range based on Order.
-                this.StandardValues = new SpecialisedObservableCollection<ViewModelBase.CBMTaskConditionViewModel>(NavigationContext, standardValues.Select(x => new ViewModelBase.CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
+                this.StandardValues = new SpecialisedObservableCollection<ViewModelBase.CBMTaskConditionViewModel>(NavigationContext, (standardValues ?? new List<CBMTaskCondition>()).Select(x => new ViewModelBase.CBMTaskConditionViewModel(x, NavigationContext)).OrderBy(y => y.FromValue));
                 this.StandardThresholdList = new BaseStackMeasurementCollection(NavigationContext);
 
                 var stats = new List<MeasurementStats>();
@@ -420,9 +420,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 
                 if (result.Parameters != null && result.Parameters.Any())
                 {
-                    // The collection receives the condition bands that were loaded earlier, so a
-                    // null StandardValues here fails the ToList call.
-                    this.ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, StandardValues.ToList());
+                    // The collection receives the condition bands that were loaded earlier, or an
+                    // empty list when none were loaded.
+                    this.ParametersList = new FuelOilSourceCollectionViewModel(NavigationContext, true, StandardValues != null ? StandardValues.ToList() : new List<ViewModelBase.CBMTaskConditionViewModel>());
                     this.ParametersList.AddRange(result.Parameters.Select(x => new ViewModelBase.CBMTaskParameterValueViewModel(x, NavigationContext)));
                 }
             }
@@ -531,17 +531,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                 }
                 else if (item.MinimumRange != null)
                 {
-                    // A minimum of zero with a reading of zero writes the "Unsatisfactory" colour
-                    // and sort order straight onto the parameter and returns null. Because of
-                    // that, a caller that assigns the return value as the colour overwrites what
-                    // was just written.
+                    // A minimum of zero with a reading of zero writes the "Unsatisfactory" sort
+                    // order onto the parameter and returns that band's colour.
                     if (item.MinimumRange == 0 && value == 0)
                     {
                         var value_ = this.StandardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = value_.ConditionColor;
                         item.SortOrder = value_.SortOrder;
 
-                        return null;
+                        return value_.ConditionColor;
                     }
 
                     //Calculate percentage
@@ -570,10 +567,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                     if (item.MaximumRange == 0 && value == 0)
                     {
                         var value_ = this.StandardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = value_.ConditionColor;
                         item.SortOrder = value_.SortOrder;
 
-                        return null;
+                        return value_.ConditionColor;
                     }
 
                     //Calculate percentage
