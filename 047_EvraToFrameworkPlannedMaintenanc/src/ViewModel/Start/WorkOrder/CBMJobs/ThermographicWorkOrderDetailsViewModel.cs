@@ -163,9 +163,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 
         #region Methods
         //Initialise the view model.
-        private void Initialise()
+        private async void Initialise()
         {
-            _ = RefreshDetails();
+            await RefreshDetails();
         }
 
         private void GetUpdatedVesselJobDescription(string obj)
@@ -241,14 +241,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 
             try
             {
-                // The vessel description is loaded first. The office description is then built
-                // locally from the work order, with no service call.
-                await GetVesselJobDescription(cancelToken);
-
+                // The office description is built first, locally from the work order, with no
+                // service call. The vessel description is then loaded.
                 if (WorkOrderDetail != null)
                 {
                     OfficeJobDescription = GetOfficeJobDescription();
                 }
+
+                await GetVesselJobDescription(cancelToken);
             }
             finally
             {
