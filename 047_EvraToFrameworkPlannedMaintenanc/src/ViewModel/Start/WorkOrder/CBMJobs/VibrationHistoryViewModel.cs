@@ -618,6 +618,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 
                 foreach (var group in groupedData)
                 {
+                    if (ComparisonData.Any(x => x.ReportWorkDoneDate == group.Key))
+                    {
+                        continue;
+                    }
                     List<WorkOrderHistoryForCompareReponseViewModel> historyData = new List<WorkOrderHistoryForCompareReponseViewModel>();
                     foreach (var item in group)
                     {
