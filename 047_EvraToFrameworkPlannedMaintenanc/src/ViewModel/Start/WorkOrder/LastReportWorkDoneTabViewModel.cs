@@ -85,26 +85,38 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         {
             AddIsBusy();
 
-            await GetReportWorkDoneDetails();
-
-            // Migration runs before the tabs are built, so the report form tab always opens on
-            // migrated data.
-            if (_workOrderDetails != null && _workOrderDetails.WorkOrderDetail != null && _workOrderDetails.WorkOrderDetail.ReportFormRequired == true &&
-                _workOrderDetails.WorkOrderDetail.ReportFormDataMigrationRequired)
-                await CheckForExistingPlannedMaintenanceReports(_workOrderDetails.WorkOrderDetail.PwhId);
-
-            // Sub-tabs are rebuilt on every refresh, so any state held in them is lost.
-            InitialiseTabs();
-
-            if (SubTabs != null && SubTabs.Any())
+            try
             {
-                foreach (TabItemViewModel tab in SubTabs)
-                {
-                    tab.Refresh(parameter);
-                }
+                await GetReportWorkDoneDetails();
+
+                // Migration runs before the tabs are built, so the report form tab always opens on
+                // migrated data.
+                if (_workOrderDetails != null && _workOrderDetails.WorkOrderDetail != null && _workOrderDetails.WorkOrderDetail.ReportFormRequired == true &&
+                    _workOrderDetails.WorkOrderDetail.ReportFormDataMigrationRequired)
+                    await CheckForExistingPlannedMaintenanceReports(_workOrderDetails.WorkOrderDetail.PwhId);
+            }
+            catch (System.Exception)
+            {
+                // The tabs are still built below with whatever details were loaded.
             }
 
-            RemoveIsBusy();
+            try
+            {
+                // Sub-tabs are rebuilt on every refresh, so any state held in them is lost.
+                InitialiseTabs();
+
+                if (SubTabs != null && SubTabs.Any())
+                {
+                    foreach (TabItemViewModel tab in SubTabs)
+                    {
+                        tab.Refresh(parameter);
+                    }
+                }
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetReportWorkDoneDetails()
