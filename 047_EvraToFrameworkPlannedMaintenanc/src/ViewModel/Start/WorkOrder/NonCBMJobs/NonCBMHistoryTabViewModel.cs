@@ -478,15 +478,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
             // A round work order is one whose indication type key equals the key of
             // WorkOrderIndicationType.Round_Running_Hour_Half. The field has no setter, so the
             // change notification on the next line is what tells bindings about it.
-            _isRoundWorkOrder = workOrderDetail.IndicationTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<WorkOrderIndicationType>(WorkOrderIndicationType.Round_Running_Hour_Half);
+            _isRoundWorkOrder = workOrderDetail?.IndicationTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<WorkOrderIndicationType>(WorkOrderIndicationType.Round_Running_Hour_Half);
 
             RaisePropertyChanged(() => IsRoundWorkOrder);
             // A work order is a range work order if it is a calendar range or a running-hours
             // range order.
-            IsRangeWO = workOrderDetail.IsCalendarRangeWorkOrder || workOrderDetail.IsRunningHrsRangeWorkOrder;
+            IsRangeWO = workOrderDetail != null && (workOrderDetail.IsCalendarRangeWorkOrder || workOrderDetail.IsRunningHrsRangeWorkOrder);
             // Parameters are wrapped only when the entity has any. Otherwise ParameterList stays
             // null.
-            if (workOrderDetail.Entity != null && workOrderDetail.Entity.Parameters != null && workOrderDetail.Entity.Parameters.Any())
+            if (workOrderDetail?.Entity != null && workOrderDetail.Entity.Parameters != null && workOrderDetail.Entity.Parameters.Any())
             {
                 ParameterList = new List<RoundsJobParameterViewModel>(workOrderDetail.Entity.Parameters.Select(x => new RoundsJobParameterViewModel(x, NavigationContext)));
             }
