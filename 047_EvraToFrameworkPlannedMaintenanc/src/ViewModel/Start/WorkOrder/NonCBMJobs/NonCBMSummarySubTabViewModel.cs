@@ -1774,6 +1774,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
 
             if (result != null && result.Any())
             {
+                MappedCertificatesList = new SpecialisedObservableCollection<MappedCertificatesWithScheduleTaskResponseViewModel>(NavigationContext);
                 SetMappedCertificatesList(result);
             }
             else
@@ -1878,8 +1879,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                         {
                             CertificatesRequiredByDesc = string.Join(", ", certsData.Select(x => x.RequiredByDesc).ToList())
                         };
-                        // Rows are appended to the existing list. This method does not clear it
-                        // first, so repeated calls keep adding rows.
+                        // Rows are appended to the list, which the caller replaces before each
+                        // call.
                         MappedCertificatesList.Add(mappedCertificateScheduleTask);
                     }
                 }
