@@ -116,6 +116,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 result = await VMService.DataService.VesselServiceCoreAPI.UpdateWorkOrderStatus(request, false, token);
             }
             catch (System.OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                result = null;
+                VMService.DialogService.AlertOnUI(MessageType.Action, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
