@@ -92,9 +92,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
 
 
         /// <summary>
-        /// The context argument is not passed to the base class here.
+        /// The context argument is passed to the base class here.
         /// </summary>
         public SupportingNotesViewModel(INavigationContext context, string scheduleTaskId)
+            : base(context)
         {
             //Get the parameters
             _scheduleTaskId = scheduleTaskId;
