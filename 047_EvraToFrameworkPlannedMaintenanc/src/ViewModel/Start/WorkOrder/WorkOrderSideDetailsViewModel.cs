@@ -170,11 +170,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 SparePartDetails = new Common.Module.ViewModelBase.RequiredSparePartDetailViewModel(this.NavigationContext);
             }
 
-            // BarcodeText is only set when a VivId exists, so it keeps the previous part's value
+            // BarcodeText is set from the VivId when one exists, and cleared
             // when the new detail has none.
             if (SparePartDetails != null && SparePartDetails.VesselInventoryDetail != null && !string.IsNullOrWhiteSpace(SparePartDetails.VesselInventoryDetail.VivId))
             {
                 this.BarcodeText = "SP-" + SparePartDetails.VesselInventoryDetail.VivId;
+            }
+            else
+            {
+                this.BarcodeText = null;
             }
         }
 
