@@ -1028,9 +1028,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
             }
             else
             {
-                // HeaderDetails is read here without a null check, so this line needs a loaded
-                // header for non-Rounds orders.
-                workhistoryTab = new WorkOrderHistoryTabViewModel(NavigationContext, true, _workOrderId, _vesselId, _scheduleTaskId, HeaderDetails.CbtId, VesselName, _workOrderHistoryId, _pmsWorkOrdersCanUseRiskAssessment, _cbmExternalReportParameters);
+                // Without a loaded header the history tab receives no CBT id.
+                workhistoryTab = new WorkOrderHistoryTabViewModel(NavigationContext, true, _workOrderId, _vesselId, _scheduleTaskId, HeaderDetails?.CbtId, VesselName, _workOrderHistoryId, _pmsWorkOrdersCanUseRiskAssessment, _cbmExternalReportParameters);
             }
 
             Items = new TabCollectionViewModel(NavigationContext, true);
@@ -1045,8 +1044,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 Items.Add(new LastReportWorkDoneTabViewModel(NavigationContext, true, _workOrderId, _selectedVessel, HeaderDetails.WorkOrderStatusId, _scheduleTaskId, HeaderDetails.CbtId, _pmsWorkOrdersCanUseRiskAssessment, _cbmExternalReportParameters));
             }
 
-            // ComponentDetails.Entity is read without a null check, so this line needs the
-            // component header load to have succeeded.
+            // Without loaded component details the tab receives no component entity.
             var workOrderParameters = new NavigateWorkOrderViewModel
             {
                 WorkOrderId = _workOrderId,
@@ -1056,7 +1054,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 ComponentId = _componentId,
                 HeaderDetail = HeaderDetails,
                 VesselName = VesselName,
-                ComponentDetails = ComponentDetails.Entity,
+                ComponentDetails = ComponentDetails?.Entity,
                 PmsWorkOrdersCanUseRiskAssessment = _pmsWorkOrdersCanUseRiskAssessment,
                 WorkPlanningId = _workPlanningId,
                 WorkPlanningStatusId = _workPlanningStatusId,
@@ -2150,7 +2148,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
             // popup without reading the rules.
             bool isShipsWO = string.IsNullOrWhiteSpace(_scheduleTaskId);
 
-            isValidWorkOrder = !WorkOrderHasActivePostponeviaMocRequest("Work order cannot be further rescheduled as it is linked to MOC.");
+            isValidWorkOrder = !WorkOrderHasActivePostponeviaMocRequest("Work order cannot be further rescheduled as it is linked to MOC.") && isValidWorkOrder;
 
             if (isValidWorkOrder)
             {
