@@ -140,8 +140,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
             // Busy is raised for the whole load. GetFilters catches cancellation itself, so
             // RemoveIsBusy still runs when the load is cancelled.
             AddIsBusy();
-            await GetFilters();
-            RemoveIsBusy();
+            try
+            {
+                await GetFilters();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetFilters()
