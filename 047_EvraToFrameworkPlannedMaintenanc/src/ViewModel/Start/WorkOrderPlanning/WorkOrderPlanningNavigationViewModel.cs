@@ -93,7 +93,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
             set
             {
                 // A department change reloads the orders only when the value really changes. The
-                // reload uses the current cancellation token and is not awaited.
+                // reload cancels any earlier load and is not awaited.
                 if (Set(() => DepId, ref _depId, value))
                 {
                     RefreshWorkOrders(WorkBasketFilterView?.Filter);
@@ -256,12 +256,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
 
         /// <summary>
         /// The fetch is fire-and-forget. Any exception other than cancellation is not observed
-        /// here. It reuses the current token, so a later RefreshAsync that releases this token also
-        /// stops the fetch.
+        /// here. Creating the new current token cancels any earlier load, so a slower, older
+        /// response does not overwrite this one.
         /// </summary>
         private void RefreshWorkOrders(object parameter)
         {
-            CancellationToken cancelToken = GetCurrentCancellationToken();
+            CancellationToken cancelToken = CreateCurrentCancelationToken();
             Task workOrders = GetWorkOrderDetails(cancelToken);
         }
 
@@ -352,6 +352,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
                 RemoveIsBusy();
             }
 
+            if (cancelToken.IsCancellationRequested)
+            {
+                return;
+            }
+
             if (CrewRanks == null)
             {
                 CrewRanks = new SpecialisedObservableCollection<WorkOrderPlanningRankDetailViewModel>(NavigationContext);
@@ -378,7 +383,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderPlanning
             }
             else
             {
-                // An empty result, including one caused by cancellation, resets the total to 0. A
+                // An empty result resets the total to 0. A
                 // non-empty load keeps the total reported by the server, not the count of rows
                 // actually fetched.
                 TotalWorkOrders = 0;
