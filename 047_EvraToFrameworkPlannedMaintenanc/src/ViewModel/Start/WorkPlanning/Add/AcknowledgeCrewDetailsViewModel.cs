@@ -474,6 +474,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 {
                     _isVerified = false;
                     this.RaisePropertyChanged(() => IsVerified);
+                    RaiseCommandChanges();
                 }
             }
         }
