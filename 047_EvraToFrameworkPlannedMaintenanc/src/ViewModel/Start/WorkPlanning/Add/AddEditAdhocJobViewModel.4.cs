@@ -340,7 +340,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     foreach (var item in result.Where(x => x.LookupCode == MaintenanceAttributeLookupCode.RiskFactor.GetKeyValue()))
                     {
                         var json = item.MlaParam2;
-                        WorkPlanningRiskFactorDetails obj = Newtonsoft.Json.JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(json);
+                        WorkPlanningRiskFactorDetails obj = (string.IsNullOrWhiteSpace(json) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(json)) ?? new WorkPlanningRiskFactorDetails();
                         // AttributeName must hold an integer string; Convert.ToInt32 throws
                         // FormatException on any other text, and null yields 0.
                         obj.RiskFactor = Convert.ToInt32(item.AttributeName);
