@@ -130,10 +130,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 }
                 else
                 {
-                    // The first value with this attribute id is taken even if it is already
-                    // flagged deleted, so ticking and unticking a saved precaution more than once
-                    // leaves both the old flagged entry and any new one in the list.
-                    var item = SharedObject.Entity.AttributeValues.FirstOrDefault(x => x.MlaIdAttribute == selectedSafetyPrecaution.AttributeId);
+                    // The first value with this attribute id that is not already flagged deleted
+                    // is taken.
+                    var item = SharedObject.Entity.AttributeValues.FirstOrDefault(x => x.IsDeleted != true && x.MlaIdAttribute == selectedSafetyPrecaution.AttributeId);
                     // A value that already has a PwvId exists on the server, so it is flagged as
                     // deleted and sent with the save; a value added in this session is just
                     // dropped from the list.
@@ -192,13 +191,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     {
                         item.SetSafetyPrecautionSelection(true);
 
-                        // Each matching saved value overwrites the Other flag and text, so the
-                        // last precaution in list order that has a saved value decides them.
-                        _isOtherSafetyPrecautionEnabled = (isSelectedSafetyPrecaution.MlaIdAttribute == WorkPlanningSafetyPrecaution.Other.GetKeyValue());
-                        RaisePropertyChanged(() => IsOtherSafetyPrecautionEnabled);
+                        // Only the saved value of the Other precaution sets the Other flag and text.
+                        if (isSelectedSafetyPrecaution.MlaIdAttribute == WorkPlanningSafetyPrecaution.Other.GetKeyValue())
+                        {
+                            _isOtherSafetyPrecautionEnabled = true;
+                            RaisePropertyChanged(() => IsOtherSafetyPrecautionEnabled);
 
-                        _otherSafetyPrecaution = isSelectedSafetyPrecaution.Comments;
-                        RaisePropertyChanged(() => OtherSafetyPrecaution);
+                            _otherSafetyPrecaution = isSelectedSafetyPrecaution.Comments;
+                            RaisePropertyChanged(() => OtherSafetyPrecaution);
+                        }
                     }
                 });
             }
@@ -244,10 +245,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                                 x.SetSafetyPrecautionSelection(true);
                                 OnSafetyPrecautionSelectionChanged(x);
                             }
-                            // The free-text fallback only ticks the Other precaution. For every
-                            // other precaution the else branch clears the Other flag and text, so
-                            // the outcome depends on list order and the last processed item
-                            // decides what stays set.
+                            // The free-text fallback only ticks the Other precaution. The else
+                            // branch clears the Other flag and text only for the Other precaution
+                            // when it is not ticked.
                             if (item.PermitNumber == null && item.JslId == null && item.IsDeleted == false && x.AttributeId == WorkPlanningSafetyPrecaution.Other.GetKeyValue())
                             {
                                 _isOtherSafetyPrecautionEnabled = true;
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                                 // updated here directly.
                                 OnOtherSafetyPrecautionChanged();
                             }
-                            else
+                            else if (x.AttributeId == WorkPlanningSafetyPrecaution.Other.GetKeyValue() && !x.IsSelected)
                             {
                                 _isOtherSafetyPrecautionEnabled = false;
                                 RaisePropertyChanged(() => IsOtherSafetyPrecautionEnabled);
