@@ -115,8 +115,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private async Task ReopenWorkPlanningJobAsync(ReopenWorkPlanningJobRequest request)
         {
-            // Two AddIsBusy calls are made when the request is non-null, but only one RemoveIsBusy
-            // is shown, so the busy counter stays raised after this method.
+            // Each AddIsBusy call is matched by a RemoveIsBusy call, so the busy counter is
+            // lowered again before the success path runs.
             AddIsBusy();
             // Any earlier pending operation's token is released before a new one is created.
             // Starting a reopen therefore supersedes the previous in-flight call that uses the
@@ -140,6 +140,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 }
                 finally { RemoveIsBusy(); }
             }
+            RemoveIsBusy();
 
             // At least one affected record counts as success. Attachments are uploaded only after
             // the job exists or is updated on the server, so they can attach to its id. Only then
@@ -155,8 +156,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
         private async Task RejectWorkAsync(RejectWorkPlanningJobRequest request)
         {
-            // The busy flag is raised twice when the request is valid, and only one RemoveIsBusy
-            // is shown.
+            // Each AddIsBusy call is matched by a RemoveIsBusy call.
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             CancellationToken cancelToken = CreateCurrentCancelationToken();
@@ -177,6 +177,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 finally { RemoveIsBusy(); }
 
             }
+            RemoveIsBusy();
 
             if (response?.RecordsAffected > 0)
             {
@@ -369,7 +370,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         private void InitialiseFileAttachments()
         {
             // The attachment collection is built once per vessel. When the vessel id is blank,
-            // Items stays null and the Refresh call below is reached on null.
+            // Items stays null and the Refresh call below is skipped.
             if (Items == null && !string.IsNullOrWhiteSpace(_vesselId))
             {
                 Items = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters
@@ -386,7 +387,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 Items.OnDocumentCollectionChanged += OnDocumentCollectionChanged;
             }
 
-            Items.Refresh();
+            Items?.Refresh();
         }
 
         private void OnDocumentCollectionChanged()
