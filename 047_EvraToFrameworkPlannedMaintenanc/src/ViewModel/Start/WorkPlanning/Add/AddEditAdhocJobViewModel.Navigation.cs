@@ -125,11 +125,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     this._permitApprovalView.PermitAuthorityApprovalDetails.All(x => x.IsApproved ||
                     ((x.IsRejected || x.IsReopened) && !string.IsNullOrWhiteSpace(x.Remarks))))
                 {
-                    this.UpdateBookMarkValidation("Awaiting Approval", true);
+                    this.UpdateBookMarkValidation("Awaiting Authority Approval", true);
                 }
                 else
                 {
-                    this.UpdateBookMarkValidation("Awaiting Approval", false);
+                    this.UpdateBookMarkValidation("Awaiting Authority Approval", false);
                 }
             }
         }
@@ -449,7 +449,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // The selection is cleared first, so assigning the item raises a change even when
                 // it was already selected. This makes the screen move to the section.
                 this.Bookmarks.SelectedItem = null;
-                this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Awaiting Approval");
+                this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Awaiting Authority Approval");
             }
         }
 
@@ -526,13 +526,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 (this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InTraining) ||
                 this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))))
             {
+                this._cowMaxRiskCount = 0;
+                this._mlaIdRiskfactor = null;
                 this.SharedObject.ChecklistCollection.ForEach(x =>
                 {
                     // Takes the risk factor of the "yes" answer with the highest CowRiskCount.
                     // Only a strictly larger count replaces the current one, so on a tie the
                     // earlier item wins. For example, yes answers with counts 2, 5 and 5 keep the
-                    // factor of the first 5. The maximum is held in fields, so on a later call
-                    // only a count above the stored one changes it.
+                    // factor of the first 5. The stored maximum is reset before each pass, so
+                    // every call reflects the current answers.
                     if (x.BooleanAnswerYes && x.CowRiskCount > this._cowMaxRiskCount)
                     {
                         this._cowMaxRiskCount = x.CowRiskCount;
