@@ -345,11 +345,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     permitsToCheck = SharedObject.ChecklistCollection.FirstOrDefault(x => x.QudId == qudId).Entity.RequiredPermits.Select(y => y.EPermitId).ToList();
                 }
 
-                // Removes every permit that another question also lists, whatever that question's
-                // answer is. What remains is required only by the changed question.
+                // Removes every permit that another question answered Yes also lists. What
+                // remains is required only by the changed question.
                 SharedObject.ChecklistCollection.ForEach(x =>
                 {
-                    if (x.QudId != qudId)
+                    if (x.QudId != qudId && x.BooleanAnswerYes)
                     {
                         if (x.Entity != null && x.Entity.RequiredPermits != null)
                         {
