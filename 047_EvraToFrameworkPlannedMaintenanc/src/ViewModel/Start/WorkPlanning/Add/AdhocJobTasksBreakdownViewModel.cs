@@ -107,11 +107,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private void LinkJSA()
         {
-            // Only the first link is run. If that first link has no action while a later one does,
-            // this throws.
+            // Only the first link that has an action is run.
             if (RequirementLinksToLink != null && RequirementLinksToLink.Any(x => x.CommandAction != null))
             {
-                var item = RequirementLinksToLink.FirstOrDefault();
+                var item = RequirementLinksToLink.FirstOrDefault(x => x.CommandAction != null);
                 item.CommandAction(null);
             }
         }
