@@ -801,8 +801,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         /// <summary>
         /// Fetches the logged-in vessel user that is used for the performing-authority check.
-        /// Unlike the other loads this has no finally block, so any exception other than
-        /// cancellation leaves the busy count raised.
+        /// Like the other loads, the busy count is always lowered when the call ends.
         /// </summary>
         private async Task GetCurrentUser(System.Threading.CancellationToken token)
         {
@@ -812,7 +811,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 _user = await ServiceLocator.Current.GetInstance<Common.DataServices.IDataService>().SSSharedAPI.GetCurrentVeselUser(token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         #endregion
         /// <summary>
