@@ -116,6 +116,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // A new collection replaces the old one on every search. The selection is therefore
             // lost and the handler is attached afresh below.
             AdhocJobs = new SpecialisedObservableCollection<COWCopyAdhocJobResponseViewModel>();
+            var jobs = AdhocJobs;
             var response = new List<COWCopyAdhocJobResponse>();
             var request = new COWCopyAdhocJobRequest
             {
@@ -170,7 +171,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 RemoveIsBusy();
             }
-            if (response != null && response.Any())
+            if (response != null && response.Any() && ReferenceEquals(jobs, AdhocJobs))
             {
 
                 AdhocJobs.AddRange(response.Select(x=> new COWCopyAdhocJobResponseViewModel(x,NavigationContext) { UserAuthorityDetail = _userAuthorityDetail }));
