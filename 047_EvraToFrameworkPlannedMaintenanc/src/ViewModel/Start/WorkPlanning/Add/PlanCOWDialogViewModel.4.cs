@@ -476,7 +476,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         // MlaParam2 holds JSON for the risk factor. AttributeName must parse as an
                         // integer or Convert.ToInt32 throws.
                         string riskJson = item.MlaParam2;
-                        WorkPlanningRiskFactorDetails risk = JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(riskJson);
+                        WorkPlanningRiskFactorDetails risk = (string.IsNullOrWhiteSpace(riskJson) ? null : JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(riskJson)) ?? new WorkPlanningRiskFactorDetails();
                         risk.RiskFactor = Convert.ToInt32(item.AttributeName);
                         risk.RiskFactorDescription = item.AttributeDescription;
                         risk.MlaIdRiskFactor = item.AttributeId;
