@@ -167,14 +167,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             RaiseCommandChanges();
         }
 
-        void SharedObject_SaveExecuted(object sender, EventArgs<bool> e)
+        async void SharedObject_SaveExecuted(object sender, EventArgs<bool> e)
         {
             // Saves only when the event carries true; a null argument or false does nothing.
             if (e != null && e.Data)
             {
-                // The task is not awaited, so this handler returns before saving finishes. Any
-                // exception is observed only inside SaveExecutedAsync, never here.
-                Task save = SaveExecutedAsync();
+                // The task is awaited, so any exception from saving is rethrown here on the
+                // calling context instead of going unobserved.
+                await SaveExecutedAsync();
             }
         }
 
