@@ -157,8 +157,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private async Task ReopenWorkPlanningJobAsync(ReopenWorkPlanningJobRequest request)
         {
-            // This call is paired with the inner AddIsBusy, but only the inner one has a matching
-            // RemoveIsBusy in this method.
+            // This outer busy marker is released once the request has completed, separately from
+            // the inner one.
             AddIsBusy();
 
             // Releasing the current token before creating a new one means a second request from
@@ -182,6 +182,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     RemoveIsBusy();
                 }
             }
+            RemoveIsBusy();
 
             // Attachments are uploaded only after the server reports at least one affected record,
             // so a failed reopen never pushes files.
@@ -201,8 +202,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private async Task RejectWorkAsync(RejectWorkPlanningJobRequest request)
         {
-            // As with reopen, the outer AddIsBusy here has no matching RemoveIsBusy in this
-            // method.
+            // As with reopen, the outer AddIsBusy here is released once the request has
+            // completed.
             AddIsBusy();
 
             ReleaseCurrentCancelationToken();
@@ -224,6 +225,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     RemoveIsBusy();
                 }
             }
+            RemoveIsBusy();
 
             if (response != null && response.RecordsAffected > 0)
             {
@@ -418,9 +420,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 });
                 Items.OnDocumentCollectionChanged += OnDocumentCollectionChanged;
             }
-            // If no vessel id was set on first call, Items is still null here and Refresh would
-            // throw.
-            Items.Refresh();
+            // If no vessel id was set on first call, Items is still null here and is not
+            // refreshed.
+            if (Items != null)
+            {
+                Items.Refresh();
+            }
         }
 
         private void OnDocumentCollectionChanged()
