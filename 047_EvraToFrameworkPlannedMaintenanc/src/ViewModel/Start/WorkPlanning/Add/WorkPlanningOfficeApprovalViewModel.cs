@@ -23,6 +23,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private bool _isInViewMode;
 
+        private bool _openedInViewMode;
+
         public bool IsInViewMode
         {
             get { return this._isInViewMode; }
@@ -59,6 +61,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             : base(navigationContext)
         {
             this._isInViewMode = isInViewMode;
+            this._openedInViewMode = isInViewMode;
             this.RaisePropertyChanged(() => this.IsInViewMode);
             this._stepNumber = stepNumber;
             this.RaisePropertyChanged(() => this.StepNumber);
@@ -83,6 +86,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             if (this.SharedObject != null)
             {
+                if (this.OfficeApprovalDetail != null)
+                {
+                    this.OfficeApprovalDetail.PropertyChanged -= this.OfficeApprovalDetail_PropertyChanged;
+                    this.OfficeApprovalDetail = null;
+                }
+
                 // Only the approval entry whose authority is WorkPlanningOfficeApproval belongs to
                 // this step; if there are several, the first one is used.
                 if (this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null &&
@@ -160,7 +169,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                                                        EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approve);
                 this.OfficeApprovalDetail.IsRejected = this.OfficeApprovalDetail.MlaIdAuthorityStatus ==
                                                        EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Reject);
-                if (!this.IsInViewMode)
+                if (!this._openedInViewMode)
                 {
                     // When the screen was not opened read-only, the plan's status decides: only
                     // PGVGeneratedClosed leaves the approval editable, and any other status
