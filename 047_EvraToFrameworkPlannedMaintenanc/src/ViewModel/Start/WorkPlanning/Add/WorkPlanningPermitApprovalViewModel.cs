@@ -260,7 +260,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         if (_userDetail != null)
                         {
                             permitAuthorityApproval.ApproverUsrId = _userDetail.UserId;
-                            permitAuthorityApproval.ApproverUsrRoleId = _userDetail.PrimaryRole.RoleId;
+                            if (_userDetail.PrimaryRole != null)
+                            {
+                                permitAuthorityApproval.ApproverUsrRoleId = _userDetail.PrimaryRole.RoleId;
+                            }
+
                             permitAuthorityApproval.ApproverUserName = _userDetail.UserDisplayName;
                             permitAuthorityApproval.ApproverUsrRole = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleDescription : null;
                         }
@@ -271,11 +275,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         // After filling in, an entry stays editable only when its approver user id
                         // equals the current user's id, so an entry approved by another user
                         // becomes read only even if the authority matches.
-                        permitAuthorityApproval.CanUserUpdateDetails = permitAuthorityApproval.CanUserUpdateDetails && !string.IsNullOrWhiteSpace(permitAuthorityApproval.ApproverUsrId) && string.Equals(permitAuthorityApproval.ApproverUsrId, _userDetail.UserId);
+                        permitAuthorityApproval.CanUserUpdateDetails = permitAuthorityApproval.CanUserUpdateDetails && !string.IsNullOrWhiteSpace(permitAuthorityApproval.ApproverUsrId) && string.Equals(permitAuthorityApproval.ApproverUsrId, _userDetail?.UserId);
                     }
                     else
                     {
-                        permitAuthorityApproval.CanUserUpdateDetails = permitAuthorityApproval.CanUserUpdateDetails && !string.IsNullOrWhiteSpace(permitAuthorityApproval.ApproverUsrId) && string.Equals(permitAuthorityApproval.ApproverUsrId, _userDetail.UserId);
+                        permitAuthorityApproval.CanUserUpdateDetails = permitAuthorityApproval.CanUserUpdateDetails && !string.IsNullOrWhiteSpace(permitAuthorityApproval.ApproverUsrId) && string.Equals(permitAuthorityApproval.ApproverUsrId, _userDetail?.UserId);
                     }
 
                     if (!this.IsInViewMode)
