@@ -321,6 +321,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // response stays null, so the failure alert below is shown.
+            }
             finally
             {
                 RemoveIsBusy();
