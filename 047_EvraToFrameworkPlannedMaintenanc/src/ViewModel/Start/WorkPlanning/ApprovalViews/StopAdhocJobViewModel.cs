@@ -226,12 +226,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             {
 
             }
+            catch (Exception)
+            {
+
+            }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // A cancelled call, a null response or a false result all count as failure.
+            // A cancelled or failed call, a null response or a false result all count as failure.
             if (response != null && response.Result == true)
             {
                 _ = VMService.DialogService.AlertOnUI(MessageType.Success, Strings.StopWorkSuccessMessage);
