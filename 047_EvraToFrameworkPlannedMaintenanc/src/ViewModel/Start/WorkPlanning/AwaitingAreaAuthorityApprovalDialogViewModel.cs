@@ -417,6 +417,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             {
                 //Ignore
             }
+            catch (Exception)
+            {
+                // The response stays null and the failure alert below is shown.
+            }
             finally
             {
                 RemoveIsBusy();
