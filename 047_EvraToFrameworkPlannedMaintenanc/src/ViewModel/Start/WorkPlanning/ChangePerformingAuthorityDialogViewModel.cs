@@ -127,12 +127,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 				RankIdList = WorkPlanningHeaderDetail == null || string.IsNullOrWhiteSpace(WorkPlanningHeaderDetail.PerformingAuthorityRnkId) ? null : new List<System.String> { WorkPlanningHeaderDetail.PerformingAuthorityRnkId }
 			};
 
-			// WorkPlanningHeaderDetail is dereferenced here without a null check, even though the
-			// request above allows for a null header.
+			// As in the request above, a null header leaves the rank id null.
 			CrewLookup = new OnBoardCrewLookupControlViewModel(NavigationContext, SelectedCrewChanged, request)
 			{
 				VesselId = _vesselId,
-				RankId = WorkPlanningHeaderDetail.PerformingAuthorityRnkId,
+				RankId = WorkPlanningHeaderDetail == null ? null : WorkPlanningHeaderDetail.PerformingAuthorityRnkId,
 				OnRefreshComplete = SetOldPerformingAuthority
 			};
 
@@ -374,8 +373,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 		}
 
 		/// <summary>
-		/// Validate runs before the async save starts. The returned task is not awaited, so
-		/// exceptions other than cancellation are not observed here.
+		/// Validate runs before the async save starts. The returned task is not awaited; SaveAsync
+		/// handles its own errors.
 		/// </summary>
 		void Save()
 		{
@@ -418,12 +417,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 			catch (OperationCanceledException)
 			{
 			}
+			catch (Exception)
+			{
+			}
 			finally
 			{
 				RemoveIsBusy();
 			}
 
-			// A cancelled call leaves the response null and is reported as a failure.
+			// A cancelled or failed call leaves the response null and is reported as a failure.
 			if (response != null && response.Result)
 			{
 				VMService.DialogService.AlertOnUI(MessageType.Info, "Performing Authority changed successfully.");
