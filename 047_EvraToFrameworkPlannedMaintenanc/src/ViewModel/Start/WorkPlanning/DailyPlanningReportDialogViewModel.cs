@@ -264,9 +264,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             {
                 var date = DateTime.Now;
                 FromDate = new DateTime(date.Year, date.Month, 1);
-                // This ends at midnight on the last day of the month, unlike the other options,
-                // which end at 23:59:59.999, e.g. 1 March to 31 March 00:00.
-                ToDate = FromDate.Value.AddMonths(1).AddDays(-1);
+                // Like the other options, this ends at 23:59:59.999 on the last day of the month,
+                // e.g. 1 March to 31 March 23:59:59.999.
+                ToDate = FromDate.Value.AddMonths(1).AddMilliseconds(-1);
             }
         }
         private void CreateValidationRules()
