@@ -186,9 +186,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
         public void Refresh(PlannedMaintenanceStartParameter filter)
         {
             AddIsBusy();
-            // Only the reference is replaced; the change handler stays on the previous filter and
-            // is not attached to the new one.
+            // The change handler is moved from the previous filter to the new one.
+            if (_filter != null)
+            {
+                _filter.RaiseFilterChanged -= RaiseFilterChange;
+            }
             _filter = filter;
+            if (_filter != null)
+            {
+                _filter.RaiseFilterChanged += RaiseFilterChange;
+            }
             RemoveIsBusy();
         }
 
