@@ -37,6 +37,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
         private string _vesselId;
         private PlannedMaintenanceStartParameter _startParameters;
         private WorkPlanningCurrentUserDetail _userAuthorityDetail;
+        private CancellationToken _refreshToken;
 
         private UserMenuItem _selectedVessel;
 
@@ -436,6 +437,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
             // Any load still running from an earlier refresh is replaced by a new token.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _refreshToken = token;
 
             // The two loads run side by side. The combined task is not awaited, so errors other
             // than cancellation are not observed here.
@@ -1161,10 +1163,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
 
             AddIsBusy();
 
-            // The sentinel call gets its own token, which replaces the one created in
-            // RefreshDetails.
-            ReleaseCurrentCancelationToken();
-            var cancellationToken = CreateCurrentCancelationToken();
+            // The sentinel call shares the token created in RefreshDetails.
+            var cancellationToken = _refreshToken;
 
             List<VesselSentinelScoreResponse> vesselSentinelValues = null;
 
