@@ -134,6 +134,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             {
                 AuthorityCrewList = new SpecialisedObservableCollection<AuthorityCrewResponseViewModel>(NavigationContext);
             }
+            MapCrewCommand.RaiseCanExecuteChanged();
         }
 
         private bool CanMapCrew()
