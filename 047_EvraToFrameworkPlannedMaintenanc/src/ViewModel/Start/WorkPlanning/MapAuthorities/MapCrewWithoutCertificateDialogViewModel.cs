@@ -23,6 +23,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
     {
         private PlannedMaintenanceStartParameter _parameter;
         private string _authorityCertificate;
+        private object _crewVesselId;
+        private object _crewMlaId;
 
         private CrewAuthorityMappingEditableCollection _crewList;
         public CrewAuthorityMappingEditableCollection CrewList
@@ -74,10 +76,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
 
         private void GetCrewDetails()
         {
-            if (CrewList == null)
+            if (CrewList == null || !object.Equals(_crewVesselId, _parameter.MenuItem.Identifier) || !object.Equals(_crewMlaId, _parameter.MlaId))
             {
-                // Vessel and MlaId are fixed when the collection is created; later refreshes with
-                // other parameters still query the first values.
+                // Vessel and MlaId are fixed when the collection is created, so it is created again
+                // when either of them changes.
+                _crewVesselId = _parameter.MenuItem.Identifier;
+                _crewMlaId = _parameter.MlaId;
                 CrewList = new CrewAuthorityMappingEditableCollection(NavigationContext, _parameter.MenuItem.Identifier, _parameter.MlaId, RaiseCommandChanges);
             }
             CrewList.Refresh();
