@@ -155,6 +155,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MyWor
                 {
                     // Incoming parameters carry the vessel chosen elsewhere, so it becomes the
                     // selection before the filter is built.
+                    _vesselId = _startParameters.MenuItem != null ? _startParameters.MenuItem.Identifier : _vesselId;
                     SelectedVessel = _startParameters.MenuItem;
                 }
 
