@@ -367,10 +367,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Revie
                             x.IsSelected = true;
                         }
                     });
-                    // Select-all starts ticked only when every job is selected. Setting it runs
-                    // SelectAllAction, which applies the same value to every job, so this can only
-                    // confirm the selection, never change it.
-                    IsSelectAll = !RelatedJobs.Any(x => !x.IsSelected);
+                    // Select-all starts ticked only when every job is selected. The backing field
+                    // is set directly so SelectAllAction does not run, and the selection is never
+                    // changed here.
+                    _isSelectAll = !RelatedJobs.Any(x => !x.IsSelected);
+                    RaisePropertyChanged(nameof(IsSelectAll));
                 }
             }
         }
