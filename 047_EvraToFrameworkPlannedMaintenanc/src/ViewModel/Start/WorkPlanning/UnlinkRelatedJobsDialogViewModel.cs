@@ -286,6 +286,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             }
             catch (OperationCanceledException)
             { }
+            catch (Exception)
+            { }
             finally
             {
                 RemoveIsBusy();
