@@ -171,10 +171,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         .Select(x => x.Entity)
                         .ToList();
             }
-            // Navigation depends on Items having a checked row, even when a single selectedItem
-            // was passed in. A row command with nothing checked in the list therefore does
-            // nothing.
-            if (Items != null && Items.Any(x => x.IsSelected == true))
+            // Navigation needs either a single passed selectedItem or at least one checked row
+            // in Items.
+            if (selectedItem != null || (Items != null && Items.Any(x => x.IsSelected == true)))
             {
                 var navigationParameter = new PMSNavigationParameter
                 {
