@@ -113,7 +113,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                     object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
                     int cellRowIndex = startRowIndex + rowIndex;
                     int cellColumnIndex = startColumnIndex + columnIndex;
-                    worksheet.Cells[cellRowIndex, cellColumnIndex].SetValue(value.ToString());
+                    worksheet.Cells[cellRowIndex, cellColumnIndex].SetValue(value != null ? value.ToString() : string.Empty);
                     worksheet.Cells[cellRowIndex, cellColumnIndex].SetStyleName("GridDataRowStyle");
                 }
             }
