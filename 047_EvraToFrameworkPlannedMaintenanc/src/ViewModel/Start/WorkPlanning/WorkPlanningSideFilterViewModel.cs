@@ -784,7 +784,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             // A set ShowCriticalWorkOrder narrows the choice to Critical only or NonCritical only.
             // A null value keeps every priority checked. Both lookups assume the enum contains
             // Critical and NonCritical.
-            if (_filter.ShowCriticalWorkOrder.HasValue)
+            if (_filter != null && _filter.ShowCriticalWorkOrder.HasValue)
             {
                 if (_filter.ShowCriticalWorkOrder.Value)
                 {
