@@ -878,7 +878,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
         {
             // The saved job is selected before the reload so that the list can highlight it once
             // the data arrives.
-            WorkOrderList.SetSelectedJobId(ppwId);
+            WorkOrderList?.SetSelectedJobId(ppwId);
             RefreshData();
         }
 
