@@ -178,11 +178,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             _statusId = entity.StatusId;
             TaskName = entity.TaskName;
             JobNumber = entity.JobNumber;
+            _parentCOWDetails = null;
             if (!string.IsNullOrWhiteSpace(entity.ParentPpwId))
             {
                 // Fetched before the tracker is built, because the completion date override
-                // further down reads _parentCOWDetails. Nothing clears this field here, so an
-                // entity without a parent keeps any value loaded earlier.
+                // further down reads _parentCOWDetails. The field is cleared above, so an
+                // entity without a parent has no parent details.
                 await GetParentCOWDetailForNavigationAsync(entity.PpwId);
             }
             AddIsBusy();
