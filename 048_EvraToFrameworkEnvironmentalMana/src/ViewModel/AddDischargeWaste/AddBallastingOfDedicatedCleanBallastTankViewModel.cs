@@ -631,7 +631,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 {
                     response = await VMService.DataService.VesselServiceCoreAPI.GetOilItemSubCode(new GetOilItemSubCodeRequest
                     {
-                        EnoCode = WasteTypeList.FirstOrDefault().Description,
+                        EnoCode = _ballastingDetail?.WasteTypeCode ?? WasteTypeList.FirstOrDefault().Description,
                         EnoType = Convert.ToInt32(EnumsHelper.GetKeyValue(DischargeType.ListBallastingDedicatedCleanBallastTank))
                     }, token);
                 }
@@ -655,9 +655,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
                 TransferMethodByBoolean = new SpecialisedObservableCollection<OilItemsViewModel>(NavigationContext,
                     response.Select(x => new OilItemsViewModel(x, NavigationContext, false)));
-                // Selecting the first method replaces any earlier choice. With an empty filtered
-                // list it becomes null and fails the property validation.
-                SelectedTransferMethod = TransferMethodByBoolean.FirstOrDefault();
+                // The entry's recorded method is selected when present, otherwise the first. With an
+                // empty filtered list it becomes null and fails the property validation.
+                SelectedTransferMethod = TransferMethodByBoolean.FirstOrDefault(x => x.EnoId == _ballastingDetail.WasteTypeSubItemId) ?? TransferMethodByBoolean.FirstOrDefault();
             }
             else
             {
@@ -765,6 +765,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // here needs a matching removal there.
                 BallastingDetail.PropertyChanged += BallastingDetail_PropertyChanged;
                 BallastingDetail.SaveExecuted += BallastingDetail_SaveExecuted;
+                BallastingDetail.SetElectronicLogbookDates(ElectronicLockDate, "Cut Off");
             }
         }
 
@@ -895,6 +896,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             }
             if (response != null && response.Any())
             {
+                TankDetailsList.ToList().ForEach(x => x.PropertyChanged -= TankDetailsList_PropertyChanged);
+                TankDetailsList.Clear();
                 TankDetailsList.AddRange(response.Select(x => new BallastCargoTankDetailViewModel(x, NavigationContext)));
                 // Every tank change re-evaluates Save. CleanupObjects removes these handlers
                 // before disposing the list.
@@ -935,8 +938,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
         private void InitialiseTankDetailsList()
         {
-            // Created once and kept across refreshes. GetTankList appends with AddRange, so a
-            // second refresh adds the tanks again.
+            // Created once and kept across refreshes. GetTankList replaces its contents on each
+            // refresh.
             if (_tankDetailList == null)
             {
                 TankDetailsList = new SpecialisedObservableCollection<BallastCargoTankDetailViewModel>(NavigationContext);
