@@ -649,6 +649,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     catch (OperationCanceledException) { }
                     finally { RemoveIsBusy(); }
 
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!resp && Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        return;
+                    }
+
                     // Dirty flags are cleared before the close, so CloseAfterSave does not treat
                     // the screen as holding unsaved changes.
                     ClearAllIsDirty();
@@ -921,8 +928,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         }
 
         /// <summary>
-        /// The busy counter here is not inside try/finally, so a failing refresh leaves the counter
-        /// raised.
+        /// The busy counter is released in a finally block, so a failing refresh still lowers the
+        /// counter.
         /// </summary>
         private async Task GetVesselHeaderDetail(string vesselId)
         {
@@ -932,8 +939,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             }
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally { RemoveIsBusy(); }
         }
         #endregion Load data
 
@@ -979,9 +989,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", obj =>
                     {
-                        // A false answer to the report question means "save without attachment". A
-                        // null answer (dialog dismissed) or a true answer stops the save.
-                        if (obj.HasValue && !obj.Value)
+                        // A true answer to the report question means "save without attachment". A
+                        // null answer (dialog dismissed) or a false answer stops the save.
+                        if (obj.HasValue && obj.Value)
                         {
                             if (!IsFromApprovePopup)
                             {
