@@ -1506,7 +1506,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             {
                 // The full save runs for a new record, or when any part of the discharge is dirty.
                 // Otherwise only attachments are uploaded.
-                if (_isEntityCreated || (CargoDischarge != null && CargoDischarge.WasteDischarge != null && CargoDischarge.OilRecordDetail != null && CargoDischarge.InternalWasteDetail != null && (CargoDischarge.IsDirty == true || CargoDischarge.WasteDischarge.IsDirty == true || CargoDischarge.OilRecordDetail.IsDirty == true || CargoDischarge.InternalWasteDetail.IsDirty == true)))
+                if (_isEntityCreated || (CargoDischarge != null && CargoDischarge.WasteDischarge != null && CargoDischarge.OilRecordDetail != null && (CargoDischarge.IsDirty == true || CargoDischarge.WasteDischarge.IsDirty == true || CargoDischarge.OilRecordDetail.IsDirty == true || (CargoDischarge.InternalWasteDetail != null && CargoDischarge.InternalWasteDetail.IsDirty == true))))
                 {
                     if (CargoDischarge != null && SelectedTransferMethod != null && CargoDischarge.OilRecordDetail != null)
                     {
