@@ -509,6 +509,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 RemoveIsBusy();
             }
 
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
             // Handlers are detached from the old categories before cleanup so they stop raising
             // Total and command updates on this view model.
             if (CategoryList != null)
@@ -528,8 +533,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 CategoryList = new SpecialisedObservableCollection<DischargeCategoryViewModel>(NavigationContext);
             }
 
-            // On a cancelled or empty fetch the list stays empty, so no volumes can be entered
-            // until a later fetch succeeds.
+            // On an empty fetch the list stays empty, so no volumes can be entered until a later
+            // fetch succeeds.
             if (response != null && response.Any())
             {
                 var encCode = EnumsHelper.GetKeyValue(EnvironmentCategoriesType.Type);
@@ -699,8 +704,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         }
                     }
                 }
-                // Only the result of the last upload decides whether the form closes; an earlier
-                // failure followed by a later success still closes it.
+                // Only the result of the last upload is checked; an earlier failure followed by a
+                // later success counts as success.
                 if (response)
                 {
                     // Only the first record's id goes out in the change message, even when several
@@ -710,6 +715,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
                     ClearAllIsDirty();
                     ClearIsBusy();
+                    Close();
+                }
+                else
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Critical, "Garbage records created but attachments could not be uploaded");
+                    ClearAllIsDirty();
+                    ClearIsBusy();
+                    Messenger.Default.Send(new DischargeEntityChangeMessage(results.First().WasteDischargeDetail.DischargeId, DischargeType.Garbage, Common.Messaging.ChangeTypes.Insert));
                     Close();
                 }
             }
