@@ -547,6 +547,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         this.RemoveIsBusy();
                     }
 
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!response && this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        return;
+                    }
+
                     // Dirty flags are cleared before the messages are sent and the screen closes,
                     // so closing isn't blocked as having unsaved changes.
                     this.ClearAllIsDirty();
@@ -718,9 +725,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             this.VesselHeaderDetail.VesselId = vesselId;
             this.AddIsBusy();
-            // Busy is removed only when the refresh finishes without throwing.
-            await this.VesselHeaderDetail.RefreshDetail();
-            this.RemoveIsBusy();
+            // Busy is removed whether or not the refresh throws.
+            try
+            {
+                await this.VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
         private void InitialiseLatitudeLongitudeDirection()
@@ -906,9 +919,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     "A discharge or service report is expected for this Event.\nSave without adding an attachment?",
                     obj =>
                     {
-                        // The save continues only on an explicit false result from the attachment
-                        // prompt. A true or null result leaves the entry unsaved.
-                        if (obj != null && obj == false)
+                        // The save continues only on an explicit true result from the attachment
+                        // prompt. A false or null result leaves the entry unsaved.
+                        if (obj != null && obj == true)
                         {
                             // Entries opened from the approval popup skip the reminder to submit
                             // for approval and save at once.
