@@ -829,15 +829,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // during load must not wipe the stored waste type of an edited entry.
                 if (!_isinitialised)
                 {
-                    List<MachineryWasteTypeResponse> oilTypes = new List<MachineryWasteTypeResponse>();
-                    foreach (var item in OilWasteTypeList)
+                    // The list is reloaded for the new method. The reload clears the old instance
+                    // and assigns a new list, so Set sees a different reference and the bound
+                    // control rebinds.
+                    if (MachineryDischarge.WasteDischarge != null)
                     {
-                        oilTypes.Add(item);
+                        _ = SetOilWasteTypeAsync(MachineryDischarge.WasteDischarge.DischargeMethod, GetCurrentCancellationToken());
                     }
-                    // Clearing the old instance and assigning a new list ensures that Set sees a
-                    // different reference and the bound control rebinds.
-                    OilWasteTypeList.Clear();
-                    OilWasteTypeList = oilTypes;
                     MachineryDischarge.OilRecordDetail.WasteTypeResponse = null;
                     MachineryDischarge.OilRecordDetail.WasteTypeCodeId = null;
                 }
@@ -915,14 +913,18 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             {
                 OilWasteTypeList = new List<MachineryWasteTypeResponse>(response);
                 // For entries opened from the engine logbook, the waste type matching the bilge
-                // event's parent is preselected. The lookups after the first one assume that match
-                // exists.
+                // event's parent is preselected. The remaining fields are copied only when that
+                // match exists.
                 if (OilWasteTypeList != null && OilWasteTypeList.Any() && MachineryDischarge != null && MachineryDischarge.OilRecordDetail != null && _elbBilgeEventDetails != null)
                 {
-                    MachineryDischarge.OilRecordDetail.WasteTypeResponse = OilWasteTypeList.FirstOrDefault(x => x.EnoId == _elbBilgeEventDetails.ParentEnoId);
-                    MachineryDischarge.OilRecordDetail.WasteTypeCode = OilWasteTypeList.FirstOrDefault(x => x.EnoId == _elbBilgeEventDetails.ParentEnoId).Description;
-                    MachineryDischarge.OilRecordDetail.WasteTypeCodeId = OilWasteTypeList.FirstOrDefault(x => x.EnoId == _elbBilgeEventDetails.ParentEnoId).EnoId;
-                    MachineryDischarge.OilRecordDetail.WasteTypeDescription = OilWasteTypeList.FirstOrDefault(x => x.EnoId == _elbBilgeEventDetails.ParentEnoId).LongDescription;
+                    var bilgeWasteType = OilWasteTypeList.FirstOrDefault(x => x.EnoId == _elbBilgeEventDetails.ParentEnoId);
+                    MachineryDischarge.OilRecordDetail.WasteTypeResponse = bilgeWasteType;
+                    if (bilgeWasteType != null)
+                    {
+                        MachineryDischarge.OilRecordDetail.WasteTypeCode = bilgeWasteType.Description;
+                        MachineryDischarge.OilRecordDetail.WasteTypeCodeId = bilgeWasteType.EnoId;
+                        MachineryDischarge.OilRecordDetail.WasteTypeDescription = bilgeWasteType.LongDescription;
+                    }
                 }
             }
         }
@@ -1019,7 +1021,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     // If the stored waste type is still offered, the transfer method list is
                     // rebuilt from it. Otherwise tank panel visibility falls back to the option
                     // type saved on the record.
-                    if (OilWasteTypeList.Any(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId))
+                    if (OilWasteTypeList != null && OilWasteTypeList.Any(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId))
                     {
                         MachineryDischarge.OilRecordDetail.WasteTypeResponse = OilWasteTypeList.FirstOrDefault(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId);
                         await UpdateListTransferMethodByBoolean(token);
