@@ -251,12 +251,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             base.RaiseCommandChanges();
         }
         /// <summary>
-        /// Closing is blocked while any of the three levels is loading or saving, and also while
-        /// OzoneDischarge is null, which is the case before the record finishes loading.
+        /// Closing is blocked while any of the three levels that exist is loading or saving.
         /// </summary>
         public override bool CanClose()
         {
-            return !IsBusy && OzoneDischarge != null && !OzoneDischarge.IsBusy && OzoneDischarge.WasteDischarge != null && !OzoneDischarge.WasteDischarge.IsBusy;
+            return !IsBusy && (OzoneDischarge == null || (!OzoneDischarge.IsBusy && (OzoneDischarge.WasteDischarge == null || !OzoneDischarge.WasteDischarge.IsBusy)));
         }
 
         /// <summary>
@@ -462,6 +461,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             {
                 var task = UploadAttachments();
             }
+            else
+            {
+                _canCallSave = true;
+            }
         }
 
         private async Task UploadAttachments()
@@ -497,6 +500,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     // Updated, so list screens can add or refresh the row.
                     Messenger.Default.Send(new DischargeEntityChangeMessage(OzoneDischarge.Entity.WasteDischargeDetail.DischargeId, DischargeType.OzoneSubstances, (_isEntityCreated || IsCopyWaste()) ? Common.Messaging.ChangeTypes.Inserted : Common.Messaging.ChangeTypes.Updated));
                     base.CloseAfterSave();
+                }
+                else
+                {
+                    _canCallSave = true;
                 }
             }
             else
@@ -576,9 +583,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             AddIsBusy();
             try
             {
-                // Once set to false this flag never goes back to true in the shown code, so this
-                // view model runs at most one save per instance. A second click while a save is
-                // running, or after a save that failed, does nothing.
+                // This flag goes back to true only when a save fails or is cancelled, so a second
+                // click while a save is running does nothing.
                 if (_canCallSave)
                 {
                     _canCallSave = false;
@@ -607,7 +613,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             }
             catch (OperationCanceledException)
             {
-
+                _canCallSave = true;
             }
             finally
             {
