@@ -1105,6 +1105,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             AddIsBusy();
             await VesselHeaderDetail.RefreshDetail();
             RemoveIsBusy();
+
+            if (SewageDetail != null)
+            {
+                SewageDetail.IsPassengerVessel = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null && VesselHeaderDetail.VesselDetail.VgtId == "P";
+            }
         }
 
         #endregion Vessel Header
