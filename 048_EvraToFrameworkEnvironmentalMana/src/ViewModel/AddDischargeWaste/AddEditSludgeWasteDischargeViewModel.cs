@@ -1216,6 +1216,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     {
                         RemoveIsBusy();
                     }
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (flag || !this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
                     {
                         this.ClearAllIsDirty();
                         ClearIsBusy();
@@ -1294,7 +1297,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     // reloaded so the stored sub item can be reselected. Otherwise the panel
                     // visibility comes straight from the stored option type, and the method list
                     // stays empty.
-                    if (SludgeWasteTypeList.Any(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId))
+                    if (SludgeWasteTypeList != null && SludgeWasteTypeList.Any(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId))
                     {
                         MachineryDischarge.OilRecordDetail.WasteTypeResponse = SludgeWasteTypeList.FirstOrDefault(obj => obj.EnoId == MachineryDischarge.OilRecordDetail.WasteTypeCodeId);
                         await UpdateListTransferMethodByBoolean(token);
@@ -1643,7 +1646,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 {
                     this.VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (bool? obj) =>
                     {
-                        if (obj != null && obj == false)
+                        if (obj != null && obj == true)
                         {
                             // Outside the approve popup the user first confirms a reminder about
                             // approval. From the approve popup the save goes ahead straight away.
