@@ -1219,11 +1219,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         Messenger.Default.Send<string>(FailureMonitoringDetail.Entity.WasteDischargeDetail.DischargeId, _param.ParentId);
                     }
                     Messenger.Default.Send<string>(null, "EnvironmentAttachmentUploaded");
-                    // The change is reported as Add for a copy or when _isEntityCreated is set,
-                    // and as Update otherwise. _isEntityCreated is also set for edits once loading
-                    // finishes, so edits can be reported as Add on this path.
+                    // The change is reported as Update only when an existing id was passed in and
+                    // the form is not a copy, and as Add otherwise.
                     Messenger.Default.Send(new DischargeEntityChangeMessage(FailureMonitoringDetail.Entity.WasteDischargeDetail.DischargeId,
-                    discharge, _isEntityCreated || IsCopyWaste() ? ChangeTypes.AddAction : ChangeTypes.UpdateAction));
+                    discharge, !string.IsNullOrWhiteSpace(_param.WasteDischargeId) && !IsCopyWaste() ? ChangeTypes.UpdateAction : ChangeTypes.AddAction));
                 }
                 else
                 {
