@@ -1308,11 +1308,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     // lock date itself. With a lock date of 10 March and a failure start of 12
                     // March the boundary is 12 March and the label is "Failure Event"; with a
                     // failure start of 8 March it is 10 March and the label is "Cut Off". A null
-                    // lock date makes the comparison false, so the boundary becomes null.
-                    ServiceMonitoringDetail.WasteDischarge.MaxValidDate = FailureMonitoringDetail !=null && FailureMonitoringDetail.WasteDischarge != null && FailureMonitoringDetail.WasteDischarge.StartDate >= ElectronicLockDate ? FailureMonitoringDetail.WasteDischarge.StartDate : ElectronicLockDate;
+                    // lock date uses the failure start date.
+                    ServiceMonitoringDetail.WasteDischarge.MaxValidDate = FailureMonitoringDetail !=null && FailureMonitoringDetail.WasteDischarge != null && (ElectronicLockDate == null || FailureMonitoringDetail.WasteDischarge.StartDate >= ElectronicLockDate) ? FailureMonitoringDetail.WasteDischarge.StartDate : ElectronicLockDate;
                     // The label uses the same condition as the boundary above, so the two must be
                     // changed together or the message shown will not match the date enforced.
-                    ServiceMonitoringDetail.WasteDischarge.ValidEvent = FailureMonitoringDetail !=null && FailureMonitoringDetail.WasteDischarge != null && FailureMonitoringDetail.WasteDischarge.StartDate >= ElectronicLockDate ? "Failure Event" : "Cut Off";
+                    ServiceMonitoringDetail.WasteDischarge.ValidEvent = FailureMonitoringDetail !=null && FailureMonitoringDetail.WasteDischarge != null && (ElectronicLockDate == null || FailureMonitoringDetail.WasteDischarge.StartDate >= ElectronicLockDate) ? "Failure Event" : "Cut Off";
                 }
             }
         }
@@ -1477,10 +1477,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     });
 
                 // Links held on the failure event whose defect is no longer in the list are
-                // flagged as deleted rather than removed. This dereferences
-                // FailureMonitoringDetail and its Entity, so it needs them to be loaded whenever
-                // the defect list is enabled.
-                FailureMonitoringDetail.Entity.DefectLinkingDetail.ToList().ForEach(link =>
+                // flagged as deleted rather than removed. This is skipped when no failure event
+                // is loaded.
+                FailureMonitoringDetail?.Entity.DefectLinkingDetail.ToList().ForEach(link =>
                 {
                     if (!Defectlist.Any(defect => link.RelatedId == defect.DwoId))
                     {
