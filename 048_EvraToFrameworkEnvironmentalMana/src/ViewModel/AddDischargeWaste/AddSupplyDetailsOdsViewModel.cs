@@ -517,10 +517,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             // only if nothing has been selected yet.
             if (SelectedGas == null && !string.IsNullOrWhiteSpace(OdsGasSupplyDetail.OdsGasTypeId))
             {
+                var substanceName = OdsGasSupplyDetail.SubstanceName;
                 SelectedGas = GasTypeList != null &&
                               GasTypeList.FirstOrDefault(x => x.EncId == OdsGasSupplyDetail.OdsGasTypeId) != null
                     ? GasTypeList.FirstOrDefault(x => x.EncId == OdsGasSupplyDetail.OdsGasTypeId)
                     : null;
+                OdsGasSupplyDetail.SubstanceName = substanceName;
             }
         }
 
