@@ -723,9 +723,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     }
 
                     _isinitialised = false;
-                    CreateValidations();
                 }
             }
+
+            CreateValidations();
         }
 
         /// <summary>
@@ -1397,13 +1398,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         private bool CanSaveVoyageWeeklyDetail()
         {
 
-            // Because && binds tighter than ?:, this returns false only when both sides hold. The
-            // first side is: busy, no navigation context, or nothing dirty. The second side is: no
-            // attachment collection, or no attachment that is new or dirty. So saving is enabled
-            // when the page is dirty and not busy, or whenever any attachment is new or dirty,
-            // even while busy.
-            return (IsBusy || NavigationContext == null || !NavigationContext.IsDirty) && (Items == null
-          || !Items.Any(x => x.IsNew || x.IsDirty)) ? false : true;
+            // Saving is disabled while busy. Otherwise it is enabled when the page is dirty, or
+            // whenever any attachment is new or dirty.
+            return IsBusy || ((NavigationContext == null || !NavigationContext.IsDirty) && (Items == null
+          || !Items.Any(x => x.IsNew || x.IsDirty))) ? false : true;
         }
 
         /// <summary>
