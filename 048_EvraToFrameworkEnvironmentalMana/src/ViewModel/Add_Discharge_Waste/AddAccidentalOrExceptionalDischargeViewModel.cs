@@ -1034,13 +1034,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
             if (GarbageDischarge != null && GarbageDischarge.Validate())
             {
                 // At port with no attachment left (deleted ones do not count), the user must first
-                // agree to save without one; choosing No (false) is what continues, while Yes or
+                // agree to save without one; choosing Yes (true) is what continues, while No or
                 // dismissing cancels the save.
                 if (GarbageDischarge != null && GarbageDischarge.WasteDischarge != null && GarbageDischarge.WasteDischarge.IsDischargeAtPort && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (obj) =>
                     {
-                        if (obj.HasValue && !obj.Value)
+                        if (obj.HasValue && obj.Value)
                         {
                             // Outside the approval popup the user is reminded to submit for
                             // approval and the save runs only on OK.
