@@ -278,8 +278,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
             else
                 Attachments.Refresh();
 
+            Attachments.OnRefreshComplete -= OnRefreshComplete;
             Attachments.OnRefreshComplete += OnRefreshComplete;
 
+            Attachments.OnDocumentCollectionChanged -= RaiseCommandChanges;
             Attachments.OnDocumentCollectionChanged += RaiseCommandChanges;
 
         }
@@ -287,6 +289,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
         {
             if (_attachments != null)
             {
+                _attachments.OnPropertyValuesChanged -= RaiseCommandChanges;
                 _attachments.OnPropertyValuesChanged += RaiseCommandChanges;
                 // After a server refresh, merge back the edits held on the item. Documents with no
                 // DatId have not been uploaded yet, so they are added to the collection.
