@@ -617,6 +617,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                                             MlaIdUISource = EnumsHelper.GetKeyValue(SpareSerailNoUISource.Waste),
                                             VesselId = _vesId,
                                             IsDeleted = false,
+                                            ManufacturerName = item.ManufacturerName,
                                             UniqueIdentifier = item.UniqueIdentifier
                                         });
                                     });
