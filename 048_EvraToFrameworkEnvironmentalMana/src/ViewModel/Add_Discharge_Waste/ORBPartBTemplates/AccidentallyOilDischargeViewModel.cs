@@ -460,7 +460,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 {
                     _isinitialised = true;
                     Title = string.Format(_param.CopyDischarge ? "Copy {0}" : (IsViewMode ? "View {0}" : "Edit {0}"), eventName);
-                    Task getDataTask = FetchDataAsync(_param.WasteDischargeId, _vesselId, token);
+                    await FetchDataAsync(_param.WasteDischargeId, _vesselId, token);
                 }
                 else
                 {
@@ -611,6 +611,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 
                 if (this.TemplateDetail.OilRecordModel != null)
                 {
+                    this.TemplateDetail.OilRecordModel.WasteTypeCodeChanged += this.OnWasteTypeCodeChanged;
                     this.TemplateDetail.OilRecordModel.PropertyChanged += this.OnPropertyChange;
                 }
             }
@@ -904,6 +905,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
         {
             // The "Item code cannot be blank" rule is removed while the list is rebuilt and added
             // again at the end, so an empty selection does not show an error during the reload.
+            if (this.TemplateDetail == null || this.TemplateDetail.OilRecordModel == null || this.TemplateDetail.OilRecordModel.WasteTypeLookup == null)
+            {
+                return;
+            }
+
             RemovePropertyValidation<OilItemsViewModel>(() => this.SelectedTransferMethod);
             List<OilItems> response = null;
             if (this.TransferMethodByBoolean != null)
@@ -978,6 +984,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 if (!string.IsNullOrWhiteSpace(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId))
                 {
                     this.Items.Parameters.SourceId = this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId;
+                    // With no new or changed attachment nothing is uploaded, and the save
+                    // completes as it is.
+                    var nothingToUpload = !this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty);
                     var response = false;
                     this.AddIsBusy();
                     try
@@ -993,14 +1002,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                         this.RemoveIsBusy();
                     }
 
-                    if (true)
+                    if (response || nothingToUpload)
                     {
                         this.ClearAllIsDirty();
                         this.ClearIsBusy();
                         Messenger.Default.Send<string>(null, "EnvironmentAttachmentUploaded");
                         // A first save or a copy is reported to listeners as Added, and an edit of
                         // an existing event as Modified.
-                        Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId, this._param.DischargedType, (this._isEntityCreated || this.IsCopyWaste()) ? ChangeTypes.Added : ChangeTypes.Modified));
+                        Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId, this._param.DischargedType, (string.IsNullOrWhiteSpace(this._param.WasteDischargeId) || this.IsCopyWaste()) ? ChangeTypes.Added : ChangeTypes.Modified));
                         // When a parent screen opened this form, the parent's id is used as the
                         // message token so that only the parent receives the new discharge id.
                         if (this._param != null && !string.IsNullOrWhiteSpace(this._param.ParentId))
@@ -1021,7 +1030,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     Messenger.Default.Send<string>(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId, this._param.ParentId);
                 }
 
-                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId, this._param.DischargedType, (this._isEntityCreated || this.IsCopyWaste()) ? ChangeTypes.Added : ChangeTypes.Modified));
+                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(this.TemplateDetail.Entity.WasteDischargeDetail.DischargeId, this._param.DischargedType, (string.IsNullOrWhiteSpace(this._param.WasteDischargeId) || this.IsCopyWaste()) ? ChangeTypes.Added : ChangeTypes.Modified));
                 this.CloseAfterSave();
             }
         }
@@ -1222,7 +1231,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
         private void CreateNewTemplateDetail()
         {
             var date = DateTime.Now;
-            this.TemplateDetail = new AccidentallyOilDischargeDetailsResponseViewModel(this.NavigationContext, isNew: false);
+            this.TemplateDetail = new AccidentallyOilDischargeDetailsResponseViewModel(this.NavigationContext, isNew: true);
             this.TemplateDetail.SaveExecuted += this.TemplateDetailSaveExecuted;
             this.TemplateDetail.PropertyChanged += this.OnPropertyChange;
 
@@ -1366,7 +1375,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     if (this.TemplateDetail.OilRecordModel != null)
                     {
                         this.TemplateDetail.OilRecordModel.ValidateDischargeQuantity = () => { return true; };
-                        if (!string.IsNullOrWhiteSpace(this.TemplateDetail.OilRecordModel.WasteTypeCodeId))
+                        if (!string.IsNullOrWhiteSpace(this.TemplateDetail.OilRecordModel.WasteTypeCodeId) && this.WasteTypeList != null)
                         {
                             // A stored waste type id is resolved to its lookup entry after the
                             // waste types load. This entry is what
