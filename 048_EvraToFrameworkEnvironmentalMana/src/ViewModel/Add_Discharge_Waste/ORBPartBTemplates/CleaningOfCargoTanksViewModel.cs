@@ -1214,14 +1214,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
             if (Validate())
             {
                 // Asks only when attachments are expected and none is left undeleted. The save
-                // then runs only if the dialog returns an explicit false; true or null cancels it.
+                // then runs only if the dialog returns an explicit true; false or null cancels it.
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm(
                        "A discharge or service report is expected for this Event.\nSave without adding an attachment?",
                        obj =>
                        {
-                           if (obj.HasValue && !obj.Value)
+                           if (obj.HasValue && obj.Value)
                            {
                                SetSave();
                                var saveTask = SaveAsync();
