@@ -436,8 +436,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     // The saved waste-type id is matched against the freshly loaded list before
                     // item codes are fetched, because the item-code request reads the lookup's
                     // Description.
-                    TemplateDetail.WasteTypeLookup = WasteTypeList.FirstOrDefault(obj => obj.Identifier == TemplateDetail.WasteTypeCodeId);
-                    await UpdateListTransferMethodByBooleanAsync(token);
+                    TemplateDetail.WasteTypeLookup = WasteTypeList != null ? WasteTypeList.FirstOrDefault(obj => obj.Identifier == TemplateDetail.WasteTypeCodeId) : null;
+                    if (TemplateDetail.WasteTypeLookup != null)
+                    {
+                        await UpdateListTransferMethodByBooleanAsync(token);
+                    }
                 }
                 catch (OperationCanceledException)
                 {
@@ -461,6 +464,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                         TemplateDetail.DischargeCleanTankDetailModel.ValidEvent = "Cut Off";
                     }
                 }
+                TemplateDetail.WasteTypeCodeChanged -= OnWasteTypeCodeChanged;
+                TemplateDetail.WasteTypeCodeChanged += OnWasteTypeCodeChanged;
                 if (TemplateDetail.DischargeCleanTankDetailModel != null)
                 {
                     TemplateDetail.DischargeCleanTankDetailModel.PropertyChanged += OnPropertyChange;
@@ -1142,7 +1147,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     Messenger.Default.Send<string>(null, "EnvironmentAttachmentUploaded");
                     // New and copied discharges are announced as Add. Everything else is announced
                     // as Update.
-                    Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(TemplateDetail.Entity.DischargeId, _param.DischargedType, (_isEntityCreated || IsCopyWaste()) ? ChangeTypes.Add : ChangeTypes.Update));
+                    Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(TemplateDetail.Entity.DischargeId, _param.DischargedType, (string.IsNullOrWhiteSpace(_param.WasteDischargeId) || IsCopyWaste()) ? ChangeTypes.Add : ChangeTypes.Update));
                     if (_param != null && !string.IsNullOrWhiteSpace(_param.ParentId))
                     {
                         Messenger.Default.Send<string>(TemplateDetail.Entity.DischargeId, _param.ParentId);
@@ -1159,7 +1164,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 {
                     Messenger.Default.Send<string>(TemplateDetail.Entity.DischargeId, _param.ParentId);
                 }
-                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(TemplateDetail.Entity.DischargeId, _param.DischargedType, (_isEntityCreated || IsCopyWaste()) ? ChangeTypes.Add : ChangeTypes.Update));
+                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(TemplateDetail.Entity.DischargeId, _param.DischargedType, (string.IsNullOrWhiteSpace(_param.WasteDischargeId) || IsCopyWaste()) ? ChangeTypes.Add : ChangeTypes.Update));
                 CloseAfterSave();
             }
         }
