@@ -889,7 +889,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     // Change versus Add tells listeners whether to refresh an existing row or
                     // insert one. A copy counts as Change, as does an entry that was loaded.
                     Messenger.Default.Send(new DischargeEntityChangeMessage(InternalTransferDetail.Entity.WasteDischargeDetail.DischargeId,
-                        _param.DischargedType, (_isEntityCreated || IsCopyWaste()) ? ChangeTypes.Change : ChangeTypes.Add));
+                        _param.DischargedType, (!string.IsNullOrWhiteSpace(_param.WasteDischargeId) || IsCopyWaste()) ? ChangeTypes.Change : ChangeTypes.Add));
 
                     if (_param != null && !string.IsNullOrWhiteSpace(_param.ParentId))
                     {
@@ -909,7 +909,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 }
 
                 Messenger.Default.Send(new DischargeEntityChangeMessage(InternalTransferDetail.Entity.WasteDischargeDetail.DischargeId,
-                        _param.DischargedType, (_isEntityCreated || IsCopyWaste()) ? ChangeTypes.Change : ChangeTypes.Add));
+                        _param.DischargedType, (!string.IsNullOrWhiteSpace(_param.WasteDischargeId) || IsCopyWaste()) ? ChangeTypes.Change : ChangeTypes.Add));
 
                 CloseAfterSave();
             }
@@ -996,12 +996,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
             if (Validate())
             {
                 // The prompt appears only when the chosen code requires an attachment and every
-                // attachment is missing or deleted. Answering "no" means "save anyway".
+                // attachment is missing or deleted. Answering "yes" means "save anyway".
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", obj =>
                     {
-                        if (obj.HasValue && !obj.Value)
+                        if (obj.HasValue && obj.Value)
                         {
                             // When opened from the approve popup, the reminder to submit for
                             // approval is skipped and the save runs at once.
@@ -1299,13 +1299,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 {
                     await Task.WhenAll(new Task[] { GetVoyageDetailsAsync(InternalTransferDetail.WasteDischargeDetailModel.StartDate, token), GetOilWasteTypeAsync(InternalTransferDetail.WasteDischargeDetailModel.DischargeMethod, token) });
                     // Needs WasteTypeList from the batch above. If GetOilWasteTypeAsync got an
-                    // empty or failed response, WasteTypeList may be null here, and this line then
-                    // throws.
-                    InternalTransferDetail.OilRecordModel.WasteTypeLookup = WasteTypeList.FirstOrDefault(obj => obj.Identifier == InternalTransferDetail.OilRecordModel.WasteTypeCodeId);
-                    // Runs after WasteTypeLookup is set, because the sub-code request reads
-                    // WasteTypeLookup.Description. The saved transfer method can only be
-                    // reselected once that list exists.
-                    await UpdateListTransferMethodByBooleanAsync(token);
+                    // empty or failed response, WasteTypeList may be null here, and these steps
+                    // are then skipped.
+                    if (WasteTypeList != null)
+                    {
+                        InternalTransferDetail.OilRecordModel.WasteTypeLookup = WasteTypeList.FirstOrDefault(obj => obj.Identifier == InternalTransferDetail.OilRecordModel.WasteTypeCodeId);
+                        // Runs after WasteTypeLookup is set, because the sub-code request reads
+                        // WasteTypeLookup.Description. The saved transfer method can only be
+                        // reselected once that list exists.
+                        await UpdateListTransferMethodByBooleanAsync(token);
+                    }
                 }
                 catch (OperationCanceledException) { }
                 finally
@@ -1334,6 +1337,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                         }
                         if (InternalTransferDetail.OilRecordModel != null)
                         {
+                            InternalTransferDetail.OilRecordModel.WasteTypeCodeChanged += OnWasteTypeCodeChanged;
                             InternalTransferDetail.OilRecordModel.PropertyChanged += OnPropertyChange;
                             InternalTransferDetail.OilRecordModel.SetStartMarkDirty();
                         }
