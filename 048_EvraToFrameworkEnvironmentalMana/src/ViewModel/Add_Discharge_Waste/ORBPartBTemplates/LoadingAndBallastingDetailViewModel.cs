@@ -1144,7 +1144,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     Messenger.Default.Send<string>(null, "EnvironmentAttachmentUploaded");
                     // Copies and records built on load are announced as Modified. Only a record
                     // created on this screen is announced as Added.
-                    Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(LoadingAndBallastingDetail.Entity.WasteDischargeDetail.DischargeId, _param.DischargedType, (IsCopyWaste() || _isEntityCreated) ? ChangeTypes.Modified : ChangeTypes.Added));
+                    Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(LoadingAndBallastingDetail.Entity.WasteDischargeDetail.DischargeId, _param.DischargedType, (IsCopyWaste() || !string.IsNullOrWhiteSpace(_param.WasteDischargeId)) ? ChangeTypes.Modified : ChangeTypes.Added));
                     // When a parent id was passed in, the parent also gets the saved id on a
                     // message channel keyed by that parent id.
                     if (_param != null && !string.IsNullOrWhiteSpace(_param.ParentId))
@@ -1164,7 +1164,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 {
                     Messenger.Default.Send<string>(LoadingAndBallastingDetail.Entity.WasteDischargeDetail.DischargeId, _param.ParentId);
                 }
-                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(LoadingAndBallastingDetail.Entity.WasteDischargeDetail.DischargeId, _param.DischargedType, (IsCopyWaste() || _isEntityCreated) ? ChangeTypes.Modified : ChangeTypes.Added));
+                Messenger.Default.Send<DischargeEntityChangeMessage>(new DischargeEntityChangeMessage(LoadingAndBallastingDetail.Entity.WasteDischargeDetail.DischargeId, _param.DischargedType, (IsCopyWaste() || !string.IsNullOrWhiteSpace(_param.WasteDischargeId)) ? ChangeTypes.Modified : ChangeTypes.Added));
                 CloseAfterSave();
             }
         }
@@ -1441,11 +1441,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     if (TankDetailsList != null && TankDetailsList.Any(x => (x.InitialQty.HasValue || (HideInitialQtyColumn && x.DischargeQty.HasValue)) || !string.IsNullOrWhiteSpace(x.EidId)))
                     {
                         // A row that was saved before (it has an EidId) but whose initial quantity
-                        // has now been cleared is flagged as deleted instead of being dropped.
+                        // (or loading quantity, while the initial column is hidden) has now been
+                        // cleared is flagged as deleted instead of being dropped.
                         // That way the save still carries it and can remove it.
                         TankDetailsList.ToList().ForEach(item =>
                         {
-                            if (!string.IsNullOrWhiteSpace(item.EidId) && !item.InitialQty.HasValue)
+                            if (!string.IsNullOrWhiteSpace(item.EidId) && !item.InitialQty.HasValue && !(HideInitialQtyColumn && item.DischargeQty.HasValue))
                             {
                                 item.IsDeleted = true;
                             }
