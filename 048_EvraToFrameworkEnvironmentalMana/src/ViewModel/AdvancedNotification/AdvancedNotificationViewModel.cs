@@ -325,8 +325,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
             // Editing needs a live notification in Initial or Reject status created under the edit
             // window. Then either the user's primary role matches the notification's initiator
             // role, or the workflow granted edit rights. If the user has no role flagged
-            // IsPrimary, FirstOrDefault returns null and reading RoleId throws.
-            return this.SelectedNotification != null && !this.SelectedNotification.IsDeleted && isUserValidForEdit && (this.SelectedNotification.Status == EnvironmentalStatus.Initial || this.SelectedNotification.Status == EnvironmentalStatus.Reject) && ((this._startParameter != null && this.SelectedNotification.InitiatorRole != null && this._startParameter.loginUser != null && this._startParameter.loginUser.Roles != null && this._startParameter.loginUser.Roles.Where(x => x.IsPrimary).FirstOrDefault().RoleId == this.SelectedNotification.InitiatorRole)
+            // IsPrimary, the role check fails and only the edit rights apply.
+            return this.SelectedNotification != null && !this.SelectedNotification.IsDeleted && isUserValidForEdit && (this.SelectedNotification.Status == EnvironmentalStatus.Initial || this.SelectedNotification.Status == EnvironmentalStatus.Reject) && ((this._startParameter != null && this.SelectedNotification.InitiatorRole != null && this._startParameter.loginUser != null && this._startParameter.loginUser.Roles != null && this._startParameter.loginUser.Roles.Where(x => x.IsPrimary).FirstOrDefault()?.RoleId == this.SelectedNotification.InitiatorRole)
                 ? true : this._hasEditRights);
         }
 
@@ -517,7 +517,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
             {
                 // The existing collection is emptied and reused rather than replaced, so the
                 // grid's bound instance stays the same. On an empty or failed response the list
-                // stays empty and SelectedNotification keeps its previous value.
+                // stays empty and SelectedNotification is cleared.
                 this.AdvanceNotifications.Cleanup();
             }
             if (response != null && response.Any())
@@ -535,6 +535,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
                 {
                     this.SelectedNotification = this.AdvanceNotifications.FirstOrDefault();
                 }
+            }
+            else
+            {
+                this.SelectedNotification = null;
             }
         }
 
