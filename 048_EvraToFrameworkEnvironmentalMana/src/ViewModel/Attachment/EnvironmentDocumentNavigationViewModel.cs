@@ -176,9 +176,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
         private async Task SaveEnvDocumentDetailsAsync()
         {
             AddIsBusy();
-            // Requires EnvDocumentDetail to be set, which happens only in edit mode.
-            await EnvDocumentDetail.Save();
-            RemoveIsBusy();
+            try
+            {
+                // Requires EnvDocumentDetail to be set, which happens only in edit mode.
+                await EnvDocumentDetail.Save();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private bool CanSaveEnvDocumentDetails()
