@@ -431,6 +431,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         private void ViewVoyageDetails()
         {
             // The voyage screen opens read only and uses the voyage id from the current parameter.
+            if (_parameter == null || _parameter.SelectedVessel == null) { return; }
             VMService.ModuleNavigationService.VoyageReporting.NavigateToAddEditVoyageCruise(NavigationContext,
                 new VoyageListParameter
                 {
