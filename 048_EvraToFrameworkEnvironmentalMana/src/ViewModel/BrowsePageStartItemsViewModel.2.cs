@@ -453,14 +453,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                         if (!string.IsNullOrWhiteSpace(_dischargeId) && _dischargeType.HasValue)
                         {
                             // When earlier pages are already in Items the pending record is
-                            // searched there; the page just fetched is only searched when Items is
-                            // empty. A match that exists only on this last page is therefore not
-                            // found and the fallback below takes the first item instead.
-                            SelectedItem = Items != null && Items.Any()
+                            // searched there first; the page just fetched is searched when Items
+                            // holds no match, so a record only on this last page is still found.
+                            SelectedItem = (Items != null && Items.Any()
                                 ? Items.FirstOrDefault(entity =>
                                     entity.DischargeId == _dischargeId &&
                                     entity.DischargeType == _dischargeType.Value)
-                                : data.FirstOrDefault(entity =>
+                                : null) ?? data.FirstOrDefault(entity =>
                                     entity.DischargeId == _dischargeId &&
                                     entity.DischargeType == _dischargeType.Value);
 
