@@ -247,6 +247,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         private async Task GetRoleRights()
         {
             _availableActionRights = new List<string>();
+            var requestedItem = this.SelectedItem;
             this.AddIsBusy();
             try
             {
@@ -273,6 +274,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             finally
             {
                 this.RemoveIsBusy();
+            }
+
+            // The selection changed while the rights were loading; the newer selection handles its own rights.
+            if (this.SelectedItem == null || !ReferenceEquals(this.SelectedItem, requestedItem))
+            {
+                return;
             }
 
             if (_availableActionRights != null && _availableActionRights.Any())
