@@ -83,6 +83,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             // This is the shared start parameter, so the view-mode flags stay on it after
             // navigation.
             var parameter = _startParameter;
+            if (parameter == null)
+                return;
             parameter.IsForApprove = false;
             parameter.IsForSignOff = false;
             parameter.IsForLogView = true;
