@@ -183,7 +183,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 parentFilterItem.Items.Add(new MenuItemCheckbox<EnvironmentLogbookDischargeEvent>(value.DischargeEventName, null, GetCheckUncheckAction("All", parentFilterItem))
                 {
                     Entity = value,
-                    IsChecked = _startParameter == null || _startParameter.SelectedEventIds == null || (_startParameter != null && _startParameter.SelectedEventIds != null && _startParameter.SelectedEventIds.Any(x => x == value.DischargeEventName))
+                    IsChecked = _startParameter == null || _startParameter.SelectedEventIds == null || (_startParameter != null && _startParameter.SelectedEventIds != null && _startParameter.SelectedEventIds.Any(x => x == value.DischargeEventCode.ToString()))
                 });
             }
 
@@ -308,9 +308,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 }
             });
             // && binds tighter than ||, so this reads (discharge type and no event preselection)
-            // or (not discharge type and no status preselection). _startParameter is dereferenced
-            // without a null check here.
-            if (isDischargeType == true && _startParameter.SelectedEventIds == null || isDischargeType == false && _startParameter.SelectedStatusIds == null)
+            // or (not discharge type and no status preselection). A null _startParameter counts
+            // as no preselection.
+            if (_startParameter == null || isDischargeType == true && _startParameter.SelectedEventIds == null || isDischargeType == false && _startParameter.SelectedStatusIds == null)
                 menu.Check();
             return menu;
         }
