@@ -62,7 +62,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 }
                 else
                 {
-                    multiSelction.UnSelectMulti();
+                    multiSelction?.UnSelectMulti();
                 }
             };
         }
