@@ -140,10 +140,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     {
                         this._startParameter.MenuItem.Identifier = this.VMService.ModuleService.VesselDetails.VesselId;
                         this._startParameter.MenuItem.UserMenuItemType = UserMenuItemType.Vessel;
-                        // These casts run again here and require DateTime values even when the
-                        // string form was used, where the dates were stored as text.
-                        this._startParameter.FromDate = (DateTime)dictionaryObject["FromDate"];
-                        this._startParameter.ToDate = (DateTime)dictionaryObject["ToDate"];
+                        // These conversions run again here and accept DateTime values as well as
+                        // the text values of the string form.
+                        this._startParameter.FromDate = Convert.ToDateTime(dictionaryObject["FromDate"]);
+                        this._startParameter.ToDate = Convert.ToDateTime(dictionaryObject["ToDate"]);
                         this._startParameter.SelectedEventIds = dictionaryObject.ContainsKey("SelectedEventTypeIds") ? dictionaryObject["SelectedEventTypeIds"] as List<string> : null;
                         this._startParameter.SelectedStatusIds = dictionaryObject.ContainsKey("SelectedStatusIds") ? dictionaryObject["SelectedStatusIds"] as List<string> : null;
                         this._startParameter.BunkringId = dictionaryObject.ContainsKey("BunkeringId") ? dictionaryObject["BunkeringId"] as string : null;
