@@ -258,6 +258,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
                     // selection as it was.
                     SelectedItem = this.FirstOrDefault();
                 }
+                OnItemsChange();
             }
         }
 
@@ -551,9 +552,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         {
             AddIsBusy();
             CloudDocumentDeleteResponse deleteResponse = null;
+            var successful = true;
             try
             {
-                var successful = true;
                 // Cloud deletes and the save only run when at least one row has a cloud
                 // identifier; otherwise nothing is sent and the callback is never invoked.
                 if (this.Any(obj => !string.IsNullOrWhiteSpace(obj.EttId)))
@@ -586,11 +587,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
             }
 
             // The callback fires only when at least one cloud delete returned a response, and it
-            // reports that last response alone. A cancellation before any response means no alert
-            // is shown.
+            // reports the combined result of the cloud deletes and the save. A cancellation before
+            // any response means no alert is shown.
             if (onCompleted != null && deleteResponse != null)
             {
-                onCompleted(deleteResponse.OperationSuccess);
+                onCompleted(successful);
             }
         }
 
