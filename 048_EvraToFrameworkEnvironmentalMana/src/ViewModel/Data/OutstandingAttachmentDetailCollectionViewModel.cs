@@ -33,15 +33,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         /// Clears first so stale rows never stay visible; with no request set the list is left
         /// empty and no service call is made.
         /// </summary>
-        public void RefreshCollection()
+        public async void RefreshCollection()
         {
             this.Clear();
             var token = GetCurrentCancellationToken();
 
             if (RequestObject != null)
             {
-                // Not awaited; the result arrives later and is appended when the load completes.
-                var t = GetOutstandingAttachmentDetailList(token);
+                // The result arrives later and is appended when the load completes.
+                await GetOutstandingAttachmentDetailList(token);
             }
         }
 
