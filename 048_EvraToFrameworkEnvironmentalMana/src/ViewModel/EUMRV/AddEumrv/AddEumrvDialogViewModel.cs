@@ -241,11 +241,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
             ReleaseCurrentCancelationToken();
             try
             {
-                // A cancelled or failed call leaves response false, which is treated as "no report
-                // exists".
+                // A cancelled call ends here without further action; a false response is treated
+                // as "no report exists".
                 response = await VMService.DataService.VesselEUMRVService.CheckEUMRVReportExists(request, CreateCurrentCancelationToken());
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
