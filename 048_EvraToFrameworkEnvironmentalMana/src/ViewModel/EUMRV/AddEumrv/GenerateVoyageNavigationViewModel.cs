@@ -242,11 +242,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
                 var token = CreateCurrentCancelationToken();
                 // Both loads start before either is awaited so they run side by side; the busy
                 // counter is raised here and again inside each load, and each load lowers its own.
-                var taskVoyageDetails = GetVoyageDetails(token);
-                var taskHeaderDetail = GetVesselHeaderDetail(_parameter.VesselId);
-                await Task.WhenAll(taskVoyageDetails, taskHeaderDetail);
-                
-                RemoveIsBusy();
+                try
+                {
+                    var taskVoyageDetails = GetVoyageDetails(token);
+                    var taskHeaderDetail = GetVesselHeaderDetail(_parameter.VesselId);
+                    await Task.WhenAll(taskVoyageDetails, taskHeaderDetail);
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -308,14 +313,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
                     dtl.EvhId = _parameter.EvhId;
                     dtl.PerformancePoint = EnumsHelper.GetKeyValue(EUMRVPerformancePoints.NA);
                     response = await VMService.DataService.VesselEUMRVService.GetEUMRVVoyageSummary(dtl, CreateCurrentCancelationToken());
-                    // Zero-filling happens before the duplicate merge, so the merge sees zeros
-                    // where the service returned null.
+                    // Saved summaries skip the duplicate merge, so they are zero-filled here.
                     ResetNullValueToZero(response);
                 }
                 else
                 {
                     response = await VMService.DataService.VesselEUMRVService.GetEUMRVVoyageDetail(request, CreateCurrentCancelationToken());
-                    ResetNullValueToZero(response);
                 }
             }
             catch (OperationCanceledException)
@@ -359,6 +362,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
                                                   }
                                               })
                                               .ToList();
+
+                ResetNullValueToZero(voyageDetailCollection);
 
                 if (voyageDetailCollection != null && voyageDetailCollection.Any())
                 {
@@ -413,8 +418,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
 
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void OnItemsPropertyChanged(object sender, PropertyChangedEventArgs eventArgs)
