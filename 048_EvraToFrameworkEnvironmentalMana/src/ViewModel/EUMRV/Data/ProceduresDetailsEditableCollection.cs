@@ -113,6 +113,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data
             // Both loads run in parallel and both must finish before rows are built, since the
             // overlay step needs both lists.
             await Task.WhenAll(new[] { GetDefaultGetProcedures(canceltoken), GetProcedures(canceltoken)});
+            if (canceltoken.IsCancellationRequested)
+                return;
             if (_defaultProcedureList != null && _defaultProcedureList.Any())
             {
                 // Only the first "Title" entry sets the collection header; with none it is an
