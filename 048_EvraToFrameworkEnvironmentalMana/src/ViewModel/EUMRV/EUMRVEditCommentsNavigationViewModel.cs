@@ -96,11 +96,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
             {
                 RemoveIsBusy();
             }
-            // An empty or blank comment leaves Remarks as it was, so the text from the last load
-            // stays.
+            // An empty or blank comment clears Remarks, so the text from the last load does not
+            // stay.
             if (!String.IsNullOrWhiteSpace(response))
             {
                 Remarks = response;
+            }
+            else if (!cancelToken.IsCancellationRequested)
+            {
+                Remarks = String.Empty;
             }
             // Reset even when the call was cancelled, so later edits mark the page dirty again.
             _isInitialised = false;
@@ -126,6 +130,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 
             }
             catch (OperationCanceledException) { return; }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Message, ex.Message);
+                return;
+            }
             finally
             {
                 RemoveIsBusy();
