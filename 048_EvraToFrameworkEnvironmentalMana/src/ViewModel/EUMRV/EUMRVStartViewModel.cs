@@ -331,7 +331,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 
                                 // The list is reloaded only when the menu item differs from the
                                 // current selection, so re-applying the same item does nothing.
-                                if (SideFilter.SelectedMenuItem.Identifier != SelectedVessel.Identifier)
+                                if (SelectedVessel == null || SideFilter.SelectedMenuItem.Identifier != SelectedVessel.Identifier)
                                 {
                                     // If the Vessel doesn't exist then select the responsbility users VesselMenu item as the default.
                                     SelectedVessel = SideFilter.SelectedMenuItem;
