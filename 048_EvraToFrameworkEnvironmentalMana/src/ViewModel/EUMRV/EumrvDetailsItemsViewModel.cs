@@ -535,6 +535,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 		private async Task GetXmlData()
 		{
 			AddIsBusy();
+			try
+			{
 			ReleaseCurrentCancelationToken();
 			CancellationToken cancelToken = CreateCurrentCancelationToken();
 			List<ExportEumrvXMLResponse> data = null;
@@ -580,8 +582,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 						// description part, and an existing file of the same name is overwritten.
 						fileName = downloadFolder + item.XmlName.GetDescription() + "_" + _vesselName + "_" + SelectedItem.Originator + SelectedItem.ReferenceNumber + SelectedItem.FromDate.ToString("yy") + "_" + count + ".xml";
 						System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
-						// LoadXml throws on malformed data, and such exceptions are not caught
-						// here. RemoveIsBusy then does not run, because it sits outside a finally
+						// LoadXml throws on malformed data, and such exceptions are reported by
+						// the outer catch. RemoveIsBusy still runs, because it sits in a finally
 						// block.
 						xmlDoc.LoadXml(item.XmlData);
 						if (xmlDoc != null)
@@ -597,7 +599,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 					}
 				}
 			}
-			RemoveIsBusy();
+			}
+			catch (Exception ex)
+			{
+				VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 		}
 		#endregion
 
