@@ -247,7 +247,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ValidateSpares
         }
 
         /// <summary>
-        /// Walks the candidates grouped by inventory item and stops at the first group that has a
+        /// Walks the candidates grouped by inventory item and stops at the first group that has no
         /// selected row.
         /// </summary>
         private bool IsAllPotencialMatchSelected()
@@ -261,11 +261,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ValidateSpares
                 if (inventory.Any(x => x.IsSelected))
                 {
                     isAllPotencialMatchSelected = true;
-                    break;
                 }
                 else
                 {
                     isAllPotencialMatchSelected = false;
+                    break;
                 }
             }
 
@@ -651,7 +651,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ValidateSpares
                     VesselInventoryId = y
                 }));
 
-                if (_unMappedCatalogues != null && _unMappedCatalogues.Any() && !_isFromSpare && !_isEditSparesPopup)
+                if (_unMappedCatalogues != null && _unMappedCatalogues.Any() && !_isFromSpare && !_isFromEditSpares && !_isEditSparesPopup)
                 {
                     await GetSparePartsWithDetails(_unMappedCatalogues);
                 }
