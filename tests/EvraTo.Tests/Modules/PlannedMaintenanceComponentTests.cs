@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
@@ -271,6 +272,22 @@ namespace EvraTo.Tests.Modules
                 Assert.False(tasks.MoveDownCommand.CanExecute(null));
                 tasks.MoveUpCommand.Execute(null);
                 Assert.Equal(new[] { 1, 2 }, tasks.Where(t => !t.IsDeleted).Select(t => t.SeqNo).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public async Task ANewServiceForAComponentTheServerNoLongerFindsOpensWithNoComponentChosen()
+        {
+            using (var host = new ModuleHost())
+            {
+                var add = new AddVesselServiceNavigationViewModel();
+                add.HookContext(new NavigationContext("PlannedMaintenance", "AddVesselServiceNavigationView"));
+
+                await add.OnNavigatedTo(new OrderLineParameters { VesselId = "V1", VesselName = "Aurora", ComponentId = "C1" });
+
+                Assert.Contains("componentId=C1", host.Requests.Single(r => r.PathAndQuery.Contains("GetComponentHeaderDetails")).PathAndQuery);
+                Assert.Null(add.ComponentDetails);
+                Assert.True(add.ComponentNameLookup.SelectedItem?.Entity?.ComponentId == null);
             }
         }
     }
