@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CloseWorkOrder;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PostponeWO;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -166,6 +167,29 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "S1" }, order.Entity.WorkOrderSymptoms.Select(s => s.PwsId));
                 Assert.Equal("Leak", order.SymptomsObserved);
+            }
+        }
+
+        [Fact]
+        public async Task ADescriptionCopiedIntoAShipsWorkOrderThatIsAlreadyHtmlReplacesTheOldText()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJobDescriptionGuideline", "[{\"Identifier\":\"G1\",\"Description\":\"Overhaul\",\"LongDescription\":\"Open and inspect\"}]");
+                var context = new NavigationContext("PlannedMaintenance", "UnplannedWorkOrderView");
+                var order = new UnplannedWorkOrderDetailViewModel(new UnplannedWorkOrderDetail { VesselId = "V1", JobDescription = new JobDescription { Description = "Old text" } }, context);
+                // The details tab as 047's ship work order screen builds it and hands it the order.
+                var details = new ShipWorkOrderDetailsTabViewModel(context, () => { }, "P1", "W1") { IsSelected = true };
+                details.NavigateRefresh(order);
+                await ModuleHost.Until(() => details.GuidelineTemplateList != null && !details.IsBusy);
+
+                // The copy description dialog answers on the tab's id.
+                const string copied = "<!DOCTYPE html><html><body>Clean the filter</body></html>";
+                Messenger.Default.Send(new JobDescriptionResponseViewModel(new JobDescriptionResponse { JobDescription = copied, JobDescriptionId = "J2", JobGuidelineTemplateId = "G1" }, context), details.ID);
+
+                Assert.Equal(copied, details.StandardDescription);
+                Assert.Equal(copied, order.JobDescription.Description);
+                Assert.Equal("J2", order.JobDescription.PjdId);
             }
         }
     }
