@@ -249,6 +249,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private async Task GetSystemAreaTree()
         {
             AddIsBusy();
+            try
+            {
             var categoryComponent = new ComponentCategoryTreeResponseViewModel(
                 new ComponentCategoryTreeResponse() { Name = _vesselName }, this.NavigationContext);
             if (CategoryComponent == null)
@@ -293,8 +295,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             // start a second tree load for the same node.
             _selectedCategoryComponent = categoryComponent;
             RaisePropertyChanged(() => SelectedCategoryComponent);
-
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
