@@ -199,9 +199,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
             }
             else
             {
-                // An empty list leaves SelectedItem unchanged, so a previous selection can still
-                // enable the command.
                 JobDescriptionList = new SpecialisedObservableCollection<RetrieveJobDetailViewModel>(NavigationContext);
+                SelectedItem = null;
             }
         }
 
