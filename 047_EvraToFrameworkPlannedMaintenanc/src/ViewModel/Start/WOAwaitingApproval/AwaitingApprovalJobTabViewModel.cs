@@ -256,12 +256,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
             }
         }
         /// <summary>
-        /// Assigns the field without raising a change, so the collection is created only once.
+        /// Assigns the property and raises a change, and the collection is created only once.
         /// Later loads reuse the same instance that the view is already bound to.
         /// </summary>
         private void InitialiseRequests() {
             if (_requests == null) {
-                _requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+                Requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
             }
         }
 
