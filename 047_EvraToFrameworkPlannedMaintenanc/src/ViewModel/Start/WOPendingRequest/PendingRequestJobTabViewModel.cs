@@ -248,7 +248,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest {
         private void InitialiseRequests() {
             // Created lazily and reused; Cleanup sets it to null, so this recreates it if a filter
             // changes after cleanup.
-            _requests ??= new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+            Requests ??= new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
         }
 
         private void ClearRequests() {
