@@ -287,7 +287,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 		{
 			if (_requests == null)
 			{
-				_requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
+				Requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(NavigationContext);
 			}
 		}
 
