@@ -225,7 +225,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
         {
             // The collection is created once and reused across refreshes.
             if (_requests == null)
-                _requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(this.NavigationContext);
+                Requests = new SpecialisedObservableCollection<PendingJobResponseViewModel>(this.NavigationContext);
         }
 
         private async Task GetPendingRequests()
