@@ -825,8 +825,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
         private async Task GetLinkedWorkOrders(CancellationToken token)
         {
-            // Both collections are created only when null and then appended to. The four requests
-            // below add into the same two collections, and each adds its own count to LinkedCount.
+            // Both collections are recreated empty on each refresh and then appended to. The four
+            // requests below add into the same two collections, and each adds its own count to
+            // LinkedCount.
             if (OrderHeaderDetail != null)
             {
                 InitWorkOrderList();
@@ -957,18 +958,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
         private void InitWorkOrderList()
         {
-            if (WorkOrderList == null)
+            if (WorkOrderList != null)
             {
-                WorkOrderList = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>();
+                WorkOrderList.Cleanup();
             }
+            WorkOrderList = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>();
         }
 
         private void InitWorkOrderHistoryList()
         {
-            if (WorkOrderHistoryList == null)
+            if (WorkOrderHistoryList != null)
             {
-                WorkOrderHistoryList = new SpecialisedObservableCollection<WorkOrderHistoryResponseViewModel>();
+                WorkOrderHistoryList.Cleanup();
             }
+            WorkOrderHistoryList = new SpecialisedObservableCollection<WorkOrderHistoryResponseViewModel>();
         }
 
         private async Task GetLinkedDefectCorrectiveActionDetails(CancellationToken token)
