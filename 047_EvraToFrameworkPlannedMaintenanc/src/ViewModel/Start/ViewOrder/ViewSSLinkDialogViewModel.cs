@@ -426,11 +426,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                 VesselHeaderDetail = new VesselHeaderDetailViewModel(NavigationContext, ID);
             }
             VesselHeaderDetail.VesselId = vesselId;
-            // Every Add must be matched by a Remove, or the busy indicator stays on. The other
-            // loaders pair them in a finally block for that reason.
+            // Every Add must be matched by a Remove, or the busy indicator stays on, so they are
+            // paired in a finally block as in the other loaders.
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void ExtractParameter(object parameter)
