@@ -350,9 +350,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
             VesselHeaderDetail.VesselId = vesselId;
             AddIsBusy();
             // This method does not take the token, so this load is not cancelled with the others.
-            // An exception here skips RemoveIsBusy.
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            // RemoveIsBusy runs in finally, so an exception here still lowers the busy count.
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         bool CanNavigateVessel()
