@@ -598,8 +598,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 
             this.VesselHeaderDetail.VesselId = vesselId;
             this.AddIsBusy();
-            await this.VesselHeaderDetail.RefreshDetail();
-            this.RemoveIsBusy();
+            try
+            {
+                await this.VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
 
 
