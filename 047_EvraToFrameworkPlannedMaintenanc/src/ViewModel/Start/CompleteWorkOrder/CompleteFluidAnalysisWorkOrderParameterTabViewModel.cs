@@ -291,7 +291,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
                     // value either below min and above max
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        resultColor = unacceptable.ConditionColor;
+                        resultColor = unacceptable?.ConditionColor;
                     
                         // break here
                         return resultColor;
