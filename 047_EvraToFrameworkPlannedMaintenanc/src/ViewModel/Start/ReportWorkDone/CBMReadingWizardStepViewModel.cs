@@ -1438,7 +1438,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     // A reading outside the allowed range is Unacceptable whatever the bands say.
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        return unacceptableCondition.ConditionColor;
+                        return unacceptableCondition?.ConditionColor;
                     }
                     foreach (var standardItem in _standardValues)
                     {
