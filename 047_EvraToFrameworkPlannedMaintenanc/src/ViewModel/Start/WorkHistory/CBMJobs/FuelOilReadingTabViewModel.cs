@@ -463,7 +463,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     // condition's colour, whatever the bands say.
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        return unacceptable.ConditionColor;
+                        return unacceptable?.ConditionColor;
                     }
                     else
                     {
