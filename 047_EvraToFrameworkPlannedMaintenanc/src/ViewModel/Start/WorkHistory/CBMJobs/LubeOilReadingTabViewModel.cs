@@ -447,7 +447,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     //Unacceptable
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        return unAcceptable.ConditionColor;
+                        return unAcceptable?.ConditionColor;
                     }
 
                     foreach (var x in _standardValues)
