@@ -472,7 +472,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                     // say.
                     if (value < item.MinimumRange || value > item.MaximumRange)
                     {
-                        return unacceptable.ConditionColor;
+                        return unacceptable?.ConditionColor;
                     }
 
                     // Bands are checked in list order and the first match wins. A value that lies
