@@ -522,7 +522,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                 {
                     if ((value < item.MinimumRange) || (value > item.MaximumRange))
                     {
-                        return this._standardValues.FirstOrDefault(x => x.TcmDescription == "Unacceptable").ConditionColor;
+                        return this._standardValues.FirstOrDefault(x => x.TcmDescription == "Unacceptable")?.ConditionColor;
                     }
                     else if (this._standardValues.Any(standard => this.IsValueOutOfStandardRange(item, standard, value)))
                     {
