@@ -22,6 +22,8 @@ using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselService;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
@@ -288,6 +290,50 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains("componentId=C1", host.Requests.Single(r => r.PathAndQuery.Contains("GetComponentHeaderDetails")).PathAndQuery);
                 Assert.Null(add.ComponentDetails);
                 Assert.True(add.ComponentNameLookup.SelectedItem?.Entity?.ComponentId == null);
+            }
+        }
+
+        [Fact]
+        public async Task AnOrderWhoseHeaderTheServerDoesNotFindOpensWithoutItsTabs()
+        {
+            using (var host = new ModuleHost())
+            {
+                var order = new VesselViewOrderDetailsViewModel();
+                order.HookContext(new NavigationContext("PlannedMaintenance", "VesselViewOrderDetailsView"));
+
+                await order.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "VesselId", "V1" }, { "ComponentId", "" }, { "OrderNumber", "PO1" }, { "AccountingCompanyId", "C1" }, { "CategoryId", "" },
+                });
+
+                Assert.NotNull(host.BodyOf("GetOrdersByAccountingCompanyIdAndOrderNumber"));
+                Assert.Null(order.OrderHeaderDetail);
+                Assert.Null(order.Items);
+            }
+        }
+
+        [Fact]
+        public async Task AnOrdersLinksShownAgainListEachLinkedWorkOrderOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                var purchaseOrder = VesselModuleAssociationType.PMS_PurchaseOrder.GetKeyValue();
+                host.Answer("GetOrdersByAccountingCompanyIdAndOrderNumber", "{\"OrderId\":\"O1\",\"OrderNumber\":\"PO1\"}")
+                    .Answer("GetLinkedWorkOrders", body => (string)JObject.Parse(body)["AssociationTypeId"] == purchaseOrder ? "[{\"WorkOrderId\":\"W1\",\"JobName\":\"Overhaul\"}]" : "[]");
+                var links = new ViewOrderLinksTabViewModel(new NavigationContext("PlannedMaintenance", "VesselViewOrderDetailsView"),
+                    new PMSNavigationParameter { VesselId = "V1", OrderNumber = "PO1", AccountingCompanyId = "C1" });
+                links.IsSelected = true;
+                var parameter = new ViewOrderParamters { VesselId = "V1", OrderNumber = "PO1", AccountingCompanyId = "C1" };
+
+                for (var shown = 1; shown <= 2; shown++)
+                {
+                    links.NavigateRefresh(parameter);
+                    await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetLinkedWorkOrderHistory")) == 2 * shown && !links.IsBusy);
+                    await Task.Delay(200);
+                }
+
+                Assert.Equal(new[] { "W1" }, links.WorkOrderList.Select(w => w.WorkOrderId));
+                Assert.Equal(1, links.LinkedCount);
             }
         }
     }
