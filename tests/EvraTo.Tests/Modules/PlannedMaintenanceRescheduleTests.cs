@@ -5,10 +5,13 @@ using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerformance;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest;
+using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -79,6 +82,50 @@ namespace EvraTo.Tests.Modules
                 var sent = JObject.Parse(host.BodyOf("UpdateRangeWOReportedPerformanceStatus") ?? "{}")["AdditionalHazardList"].Single();
                 Assert.Equal("Z1", (string)sent["PrzId"]);
                 Assert.False((bool)sent["IsDeleted"]);
+            }
+        }
+
+        private static string RescheduleRequest(string porId, string statusId, string extra = "")
+        {
+            return "{\"PorId\":\"" + porId + "\",\"PwoId\":\"W" + porId + "\",\"RescheduleStatusId\":\"" + statusId + "\"" + extra + "}";
+        }
+
+        [Fact]
+        public async Task AWeeklyReportPerformanceRequestAsksForTheRulesOfItsIntervalInMonths()
+        {
+            using (var host = new ModuleHost())
+            {
+                var pending = WorkOrderRescheduleStatus.PendingApproval.GetKeyValue();
+                host.Answer("GetRescheduleRequestList", "[" + RescheduleRequest("R1", pending, ",\"PjiId\":\"" + JobIntervalType.Calendarweeks.GetKeyValue()
+                    + "\",\"IntervalValue\":8,\"IntervalToValue\":12,\"RescheduleTypeId\":\"" + Enumerations.RescheduleType.ReportPerformance.GetKeyValue() + "\"") + "]");
+                var tab = new PendingRequestRescheduleTabViewModel(new NavigationContext("PlannedMaintenance", "WOPendingRequestsNavigationView"), "V1");
+                await ModuleHost.Until(() => tab.JobDescriptionList?.Count == 1 && !tab.IsBusy);
+
+                tab.SelectedJob = tab.JobDescriptionList.Single();
+                await ModuleHost.Until(() => host.BodyOf("GetRescheduleWorkOrderRules") != null);
+
+                // Twelve weeks, the upper end of the request's range, are asked for as three calendar months.
+                var rules = JObject.Parse(host.BodyOf("GetRescheduleWorkOrderRules") ?? "{}");
+                Assert.Equal(JobIntervalType.CalendarBased.GetKeyValue(), (string)rules["IntervalTypeId"]);
+                Assert.Equal(3, (int?)rules["IntervalValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task ThePendingReschedulesShowTheRequestsTheServerHasWhenOpenedAndAgainAfterARefresh()
+        {
+            using (var host = new ModuleHost())
+            {
+                var pending = WorkOrderRescheduleStatus.PendingApproval.GetKeyValue();
+                host.Answer("GetRescheduleRequestList", "[" + RescheduleRequest("R1", pending) + "]");
+                var tab = new PendingRequestRescheduleTabViewModel(new NavigationContext("PlannedMaintenance", "WOPendingRequestsNavigationView"), "V1");
+                await ModuleHost.Until(() => tab.JobDescriptionList?.Count == 1 && !tab.IsBusy);
+
+                host.Answer("GetRescheduleRequestList", "[" + RescheduleRequest("R1", pending) + "," + RescheduleRequest("R2", pending) + "]");
+                Messenger.Default.Send(true, tab.ID);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("/GetRescheduleRequestList")) == 2 && !tab.IsBusy);
+
+                Assert.Equal(new[] { "R1", "R2" }, tab.JobDescriptionList.Select(r => r.PorId));
             }
         }
     }
