@@ -14,6 +14,9 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechnical
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest;
+using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -148,6 +151,36 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => reviews.ReviewSummary != null);
 
                 Assert.Equal(new[] { "Close Defect Work Order", "Close Work Order" }, reviews.ReviewSummary.Single().Reviews.Select(r => r.ReviewType));
+            }
+        }
+
+        [Fact]
+        public async Task AVesselsJobRequestTabsShowTheirRequestsInTheListTheViewIsToldOfWhenFirstSelected()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPendingJobRequestList", "[{\"JobId\":\"J1\",\"RequestId\":\"R1\",\"VesselId\":\"V1\"},{\"JobId\":\"J2\",\"RequestId\":\"R2\",\"VesselId\":\"V1\"}]");
+                var context = new NavigationContext("PlannedMaintenance", "WOAwaitingApprovalNavigationView");
+                var awaiting = new AwaitingApprovalJobTabViewModel(context, "V1");
+                var pending = new PendingRequestJobTabViewModel(context, "V1");
+                var tabs = new (TabItemViewModel Tab, Func<IEnumerable<PendingJobResponseViewModel>> Requests)[] { (awaiting, () => awaiting.Requests), (pending, () => pending.Requests) };
+
+                foreach (var (tab, requests) in tabs)
+                {
+                    IEnumerable<PendingJobResponseViewModel> shown = null;
+                    tab.PropertyChanged += (s, e) =>
+                    {
+                        if (e.PropertyName == "Requests")
+                        {
+                            shown = requests();
+                        }
+                    };
+
+                    tab.IsSelected = true;
+                    await ModuleHost.Until(() => shown != null && shown.Count() == 2 && !tab.IsBusy);
+
+                    Assert.Equal(new[] { "J1", "J2" }, shown?.Select(r => r.JobId));
+                }
             }
         }
     }
