@@ -368,7 +368,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 {
                     Positions = new VesselPostionCollection(this.NavigationContext, _vesselId, VisibleRange.Start, VisibleRange.End);
                 }
-                Positions.VesselId = _vesselId;
+                Positions.VesselId = SelectedVessel != null ? SelectedVessel.Identifier : _vesselId;
                 Positions.Refresh();
 
                 // The ruler behaviour is rebuilt with the positions list, so vessel positions can
