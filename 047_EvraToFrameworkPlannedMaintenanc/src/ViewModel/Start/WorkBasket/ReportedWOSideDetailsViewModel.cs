@@ -271,10 +271,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
         /// <summary>
         /// Opens the report form grouped by the reported job record, with the work order as the
-        /// group.
+        /// group. Does nothing until a vessel is selected.
         /// </summary>
         private void ViewReportForm()
         {
+            if (_selectedVessel == null)
+            {
+                return;
+            }
             // Migration is only requested when a PjlId exists; with no details loaded the grouping
             // and work order ids are null.
             var reportParam = new ReportFormParameters
