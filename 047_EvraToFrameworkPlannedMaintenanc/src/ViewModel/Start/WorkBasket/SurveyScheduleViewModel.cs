@@ -725,13 +725,12 @@ public class SurveyScheduleViewModel : BaseNavigationViewModel
 
             if (_workBasketList != null && _workBasketList.Any())
             {
-                // Every row must carry a DueDate, because .Value is read without a check and a
-                // null would throw here. Each bar spans the whole calendar month of its due date.
-                // For example, a due date in February of a leap year gives a bar from the 1st to
-                // the 29th.
+                // A row without a DueDate uses the default date. Each bar spans the whole calendar
+                // month of its due date. For example, a due date in February of a leap year gives
+                // a bar from the 1st to the 29th.
                 WorkOrders.AddRange(_workBasketList.Select(x => new RecurrenceWorkBasketJobDetailViewModel(NavigationContext, x, null,
-                       new DateTime(x.DueDate.Value.Year, x.DueDate.Value.Month, 1),
-                       new DateTime(x.DueDate.Value.Year, x.DueDate.Value.Month, DateTime.DaysInMonth(x.DueDate.Value.Year, x.DueDate.Value.Month)),
+                       new DateTime(x.DueDate.GetValueOrDefault().Year, x.DueDate.GetValueOrDefault().Month, 1),
+                       new DateTime(x.DueDate.GetValueOrDefault().Year, x.DueDate.GetValueOrDefault().Month, DateTime.DaysInMonth(x.DueDate.GetValueOrDefault().Year, x.DueDate.GetValueOrDefault().Month)),
                        null, null, VisibleRange.Start, VisibleRange.End)).ToList());
 
                 SelectedWorkOrder = WorkOrders.FirstOrDefault();
