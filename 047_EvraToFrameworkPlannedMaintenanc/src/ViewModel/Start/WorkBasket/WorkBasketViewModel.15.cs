@@ -117,14 +117,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                         }
                         if (reportParameter.ParameterName.Contains("@dDateFrom"))
                         {
-                            // StartDate and EndDate are read with .Value, so a null date throws
-                            // InvalidOperationException here, which is not caught by the
-                            // OperationCanceledException handler.
-                            reportParameter.ValueToSet = new List<object>() { WorkBasketFilterView.Filter.StartDate.Value };
+                            // The nullable filter dates are passed as they are, the same as in
+                            // the forecast report.
+                            reportParameter.ValueToSet = new List<object>() { WorkBasketFilterView.Filter.StartDate };
                         }
                         if (reportParameter.ParameterName.Contains("@dDateTo"))
                         {
-                            reportParameter.ValueToSet = new List<object>() { WorkBasketFilterView.Filter.EndDate.Value };
+                            reportParameter.ValueToSet = new List<object>() { WorkBasketFilterView.Filter.EndDate };
                         }
                         if (reportParameter.ParameterName.Equals("@TopSystemArea"))
                         {
