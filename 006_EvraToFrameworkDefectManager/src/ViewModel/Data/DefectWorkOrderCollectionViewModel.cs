@@ -2091,9 +2091,10 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
 
             // The first character of MaxRiskFactorDesc is read as the risk level, so "3 - High"
             // gives 3. The check passes only when that level is above 0 and at least one safety
-            // precaution exists. A description starting with a non-digit makes Convert.ToInt32
-            // throw, and an empty one makes Substring throw.
-            if(response!=null && Convert.ToInt32(response.MaxRiskFactorDesc.Substring(0,1))>0 && response.SafetyPrecautionsCount > 0)
+            // precaution exists. A null or empty description, or one starting with a non-digit,
+            // fails the check.
+            int riskFactor;
+            if(response!=null && !string.IsNullOrEmpty(response.MaxRiskFactorDesc) && int.TryParse(response.MaxRiskFactorDesc.Substring(0,1), out riskFactor) && riskFactor>0 && response.SafetyPrecautionsCount > 0)
             {
                 isValid = true;
             }
