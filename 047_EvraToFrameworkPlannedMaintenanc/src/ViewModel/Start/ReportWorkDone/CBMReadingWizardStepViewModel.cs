@@ -1369,6 +1369,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 foreach (var item in groupedData.ElementAt(0))
                 {
                     var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                    if (parameter == null)
+                    {
+                        continue;
+                    }
                     parameter.LastHistoricalReading = item.Value;
                     parameter.LastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                 }
@@ -1380,6 +1384,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     foreach (var item in groupedData.ElementAt(1))
                     {
                         var parameter = ParametersList.FirstOrDefault(x => x.CtvId == item.CtvId);
+                        if (parameter == null)
+                        {
+                            continue;
+                        }
                         parameter.SecondLastHistoricalReading = item.Value;
                         parameter.SecondLastReadingConditionColor = SetColorForHistoricalReading(parameter, item.Value);
                     }
