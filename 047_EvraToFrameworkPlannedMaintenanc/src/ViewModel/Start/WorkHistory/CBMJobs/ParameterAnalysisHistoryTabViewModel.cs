@@ -588,6 +588,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
         /// </summary>
         private void SetCurrentReadings()
         {
+            if (this._workOrderDetails == null || this._workOrderDetails.Entity == null || this._workOrderDetails.Entity.WorkOrderHistoryCBMValues == null)
+            {
+                return;
+            }
             foreach (var item in this.ParametersList)
             {
                 var readingValue = this._workOrderDetails.Entity.WorkOrderHistoryCBMValues.FirstOrDefault(x => x.CtvId == item.CtvId);
