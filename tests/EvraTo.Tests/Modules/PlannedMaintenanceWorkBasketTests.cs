@@ -17,6 +17,8 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
+using System.Threading;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -181,6 +183,62 @@ namespace EvraTo.Tests.Modules
 
                     Assert.Equal(new[] { "J1", "J2" }, shown?.Select(r => r.JobId));
                 }
+            }
+        }
+
+        [Fact]
+        public async Task AReloadAskedForWhileInactiveComponentWorkOrdersLoadListsEachWorkOrderOnce()
+        {
+            using (var host = new ModuleHost())
+            using (var firstAnswered = new ManualResetEventSlim())
+            {
+                // The first load's answer waits until the reload has been asked for, so that both loads are running.
+                var calls = 0;
+                host.Answer("GetInactiveComponentWorkOrders", body =>
+                {
+                    if (Interlocked.Increment(ref calls) == 1)
+                    {
+                        firstAnswered.Wait(5000);
+                    }
+
+                    return "{\"Result\":[{\"WorkOrderId\":\"W1\"}],\"TotalPages\":1,\"TotalRecords\":1}";
+                });
+                var inactive = new InactiveComponentWorkOrdersViewModel();
+                inactive.HookContext(new NavigationContext("PlannedMaintenance", "InactiveComponentWorkOrdersView"));
+                try
+                {
+                    var opening = inactive.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1" });
+                    await ModuleHost.Until(() => calls == 1);
+                    GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(true, inactive.ID);
+                    firstAnswered.Set();
+                    await opening;
+                    await ModuleHost.Until(() => calls == 2);
+                    await Task.Delay(500);
+
+                    Assert.Equal(new[] { "W1" }, inactive.WorkOrders.Select(w => w.WorkOrderId));
+                }
+                finally
+                {
+                    firstAnswered.Set();
+                    inactive.Cleanup();
+                }
+            }
+        }
+
+        [Fact]
+        public async Task TheCounterHistoryOfTheWorkBasketsEmptyDetailPanelOpensNothingAndDoesNotFail()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The panel the work basket shows before a work order is chosen: no vessel and no details.
+                var side = new WorkOrderSideDetailsViewModel(new NavigationContext("PlannedMaintenance", "WorkBasketView"), "V1", false);
+                var panel = (WorkOrderJobDetailViewModel)side.SideDetails;
+
+                var error = Record.Exception(() => panel.ViewCounterHistoryCommand.Execute(null));
+                await Task.Delay(200);
+
+                Assert.Null(error);
+                Assert.Empty(host.Dialogs.Shown);
             }
         }
     }
