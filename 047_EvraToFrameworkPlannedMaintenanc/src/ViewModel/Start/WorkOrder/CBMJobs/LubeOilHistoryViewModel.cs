@@ -446,8 +446,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
         /// This returns the colour of the condition band that a reading falls in, or null when no
         /// band applies. The band is judged against the parameter's MinimumRange and MaximumRange.
         /// Three shapes of range are handled: both limits, minimum only, and maximum only. The
-        /// Unsatisfactory branches for a zero reading write the parameter's ConditionColor and
-        /// SortOrder directly. They do not return a colour, so the call still returns null.
+        /// Unsatisfactory branches for a zero reading write the parameter's SortOrder and return
+        /// that band's colour.
         /// </summary>
         private string SetColorForHistoricalReading(CBMTaskParameterValueViewModel item, decimal? value)
         {
@@ -500,8 +500,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                         if (item.MinimumRange == 0 && value == 0)
                         {
                             var unat = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                            item.ConditionColor = unat.ConditionColor;
                             item.SortOrder = unat.SortOrder;
+                            return unat.ConditionColor;
                         }
                         else
                         {
@@ -547,8 +547,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
                         {
                             var unsatisfactory =
                                 _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                            item.ConditionColor = unsatisfactory.ConditionColor;
                             item.SortOrder = unsatisfactory.SortOrder;
+                            return unsatisfactory.ConditionColor;
                         }
                         else
                         {
