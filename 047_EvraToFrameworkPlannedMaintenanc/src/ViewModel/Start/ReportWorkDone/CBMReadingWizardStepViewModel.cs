@@ -1467,13 +1467,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 else if (item.MinimumRange != null)
                 {
                     // With a zero minimum and a zero reading no percentage can be formed. The
-                    // Unsatisfactory colour and sort order are written straight onto the item, and
-                    // null is returned.
+                    // Unsatisfactory sort order is written onto the item, and its colour is
+                    // returned.
                     if (item.MinimumRange == 0 && value == 0)
                     {
                         var unSatisfactoryCondition = _standardValues.FirstOrDefault(x=>x.TcmDescription =="Unsatisfactory");
-                        item.ConditionColor = unSatisfactoryCondition.ConditionColor;
                         item.SortOrder = unSatisfactoryCondition.SortOrder;
+                        return unSatisfactoryCondition.ConditionColor;
                     }
                     else
                     {
@@ -1504,13 +1504,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 }
                 else if (item.MaximumRange != null)
                 {
-                    // Zero maximum with zero reading: same direct write of the Unsatisfactory
-                    // colour and sort order as the minimum-only case, with null returned.
+                    // Zero maximum with zero reading: same write of the Unsatisfactory sort order
+                    // as the minimum-only case, with its colour returned.
                     if (item.MaximumRange == 0 && value == 0)
                     {
                         var unSatisfactoryCondition = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = unSatisfactoryCondition.ConditionColor;
                         item.SortOrder = unSatisfactoryCondition.SortOrder;
+                        return unSatisfactoryCondition.ConditionColor;
                     }
                     else
                     {
