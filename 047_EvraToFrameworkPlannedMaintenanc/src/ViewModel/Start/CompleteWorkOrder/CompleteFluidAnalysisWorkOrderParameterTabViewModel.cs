@@ -329,14 +329,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
                     if (item.MinimumRange != null)
                     {
                         // When the only limit is zero and the reading is zero, no percentage can
-                        // be formed. In that case the "Unsatisfactory" colour and sort order are
-                        // written onto the parameter itself rather than returned, and the method
-                        // falls through to return null.
+                        // be formed. In that case the "Unsatisfactory" sort order is written onto
+                        // the parameter itself and its colour is returned.
                         if (item.MinimumRange == 0 && value == 0)
                         {
                             unacceptable = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                            item.ConditionColor = unacceptable.ConditionColor;
                             item.SortOrder = unacceptable.SortOrder;
+                            return unacceptable.ConditionColor;
                         }
                         else
                         {
@@ -375,8 +374,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
                         if (item.MaximumRange == 0 && value == 0)
                         {
                             unacceptable = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                            item.ConditionColor = unacceptable.ConditionColor;
                             item.SortOrder = unacceptable.SortOrder;
+                            return unacceptable.ConditionColor;
                         }
                         else
                         {
