@@ -488,13 +488,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 else if (item.MinimumRange != null)
                 {
                     // When the only bound and the value are both zero, the parameter's own
-                    // ConditionColor and SortOrder are set to the "Unsatisfactory" condition. This
-                    // branch returns no colour, so the method falls through to null.
+                    // SortOrder is set to the "Unsatisfactory" condition, and that condition's
+                    // colour is returned.
                     if (item.MinimumRange == 0 && value == 0)
                     {
                         var unsat = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = unsat.ConditionColor;
                         item.SortOrder = unsat.SortOrder;
+                        return unsat.ConditionColor;
                     }
                     else
                     {
@@ -531,8 +531,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     if (item.MaximumRange == 0 && value == 0)
                     {
                         var unsat = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = unsat.ConditionColor;
                         item.SortOrder = unsat.SortOrder;
+                        return unsat.ConditionColor;
                     }
                     else
                     {
