@@ -473,15 +473,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                 }
                 else
                 {
-                    // A zero minimum with a zero reading sets the item's own ConditionColor and
-                    // SortOrder to the "Unsatisfactory" band instead of returning a colour, so
-                    // this path always returns null. That lookup throws if no band has that
-                    // description.
+                    // A zero minimum with a zero reading sets the item's own SortOrder to the
+                    // "Unsatisfactory" band and returns that band's colour. That lookup throws if
+                    // no band has that description.
                     if (item.MinimumRange != null && item.MinimumRange == 0 && value == 0)
                     {
                         var unSatisfactory = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = unSatisfactory.ConditionColor;
                         item.SortOrder = unSatisfactory.SortOrder;
+                        return unSatisfactory.ConditionColor;
                     }
 
                     else if (item.MinimumRange != null)
@@ -510,13 +509,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     }
                     else if (item.MaximumRange != null)
                     {
-                        // Same zero-with-zero case for a maximum-only parameter: the item is
-                        // changed directly and null is returned.
+                        // Same zero-with-zero case for a maximum-only parameter: the item's sort
+                        // order is changed directly and the band's colour is returned.
                         if (item.MaximumRange == 0 && value == 0)
                         {
                             var unSatisfactory = _standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                            item.ConditionColor = unSatisfactory.ConditionColor;
                             item.SortOrder = unSatisfactory.SortOrder;
+                            return unSatisfactory.ConditionColor;
                         }
                         else
                         {
