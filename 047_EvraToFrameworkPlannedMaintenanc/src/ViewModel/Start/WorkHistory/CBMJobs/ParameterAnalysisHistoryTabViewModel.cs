@@ -463,14 +463,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     int jobCycleuom = percentage;
 
 
-                    // A zero reading against a zero maximum writes the Unsatisfactory colour and
-                    // sort order onto the item itself. The returned colour stays null in this
-                    // case.
+                    // A zero reading against a zero maximum writes the Unsatisfactory sort order
+                    // onto the item itself and returns that band's colour.
                     if (item.MaximumRange != null && item.MaximumRange == 0 && value == 0)
                     {
                         var stdVal = this._standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = stdVal.ConditionColor;
                         item.SortOrder = stdVal.SortOrder;
+                        return stdVal.ConditionColor;
                     }
                     else
                     {
@@ -520,14 +519,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJob
                     // With only a minimum known, the reading is expressed as its percentage above
                     // that minimum. Example: value 50 with Min 40 gives 25.
                     decimal cycleUom = 100;
-                    // A zero reading against a zero minimum writes the Unsatisfactory colour and
-                    // sort order onto the item itself. The returned colour stays null in this
-                    // case.
+                    // A zero reading against a zero minimum writes the Unsatisfactory sort order
+                    // onto the item itself and returns that band's colour.
                     if (item.MinimumRange != null && item.MinimumRange == 0 && value == 0)
                     {
                         var unsatVal = this._standardValues.FirstOrDefault(x => x.TcmDescription == "Unsatisfactory");
-                        item.ConditionColor = unsatVal.ConditionColor;
                         item.SortOrder = unsatVal.SortOrder;
+                        return unsatVal.ConditionColor;
                     }
                     else
                     {
