@@ -130,11 +130,15 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                 SparePartDetails = new RequiredSparePartDetailViewModel(NavigationContext);
             }
 
-            // BarcodeText is not cleared when this check fails, so the previous part's barcode
-            // stays shown after an empty or cancelled fetch.
+            // BarcodeText is set from the VivId when one exists, and cleared after an empty or
+            // cancelled fetch.
             if (SparePartDetails?.VesselInventoryDetail != null && !string.IsNullOrWhiteSpace(SparePartDetails.VesselInventoryDetail.VivId))
             {
                 BarcodeText = "SP-" + SparePartDetails.VesselInventoryDetail.VivId;
+            }
+            else
+            {
+                BarcodeText = null;
             }
         }
 
