@@ -1221,7 +1221,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
                     else
                     {
-                        worksheet.Cells[rowIndex, finalColumn].SetValue(value.ToString());
+                        worksheet.Cells[rowIndex, finalColumn].SetValue(value != null ? value.ToString() : string.Empty);
                     }
 
                     worksheet.Cells[rowIndex, finalColumn].SetStyleName("GridDataRowStyle");
