@@ -19,6 +19,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using System.Threading;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -239,6 +240,23 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Null(error);
                 Assert.Empty(host.Dialogs.Shown);
+            }
+        }
+
+        [Fact]
+        public async Task ThePerformingAuthorityDialogOfAJobWhoseHeaderIsNotFoundStillListsTheVesselsCrew()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The job's header is not answered, so the dialog has none, as for a job the server does not find.
+                host.Answer("SearchVesselCrewPaged", "{\"Result\":[{\"CrewId\":\"C1\",\"FullName\":\"Ann Lee\"}],\"TotalPages\":1,\"TotalRecords\":1,\"PageSize\":50,\"PageNumber\":1}");
+                var dialog = new ChangePerformingAuthorityDialogViewModel();
+                dialog.HookContext(new NavigationContext("PlannedMaintenance", "ChangePerformingAuthorityDialogView"));
+                await dialog.OnNavigatedTo(new PMSNavigationParameter { VesselId = "V1", WorkPlanningId = "PW1" });
+                await ModuleHost.Until(() => dialog.CrewLookup != null && dialog.CrewLookup.Any() && !dialog.IsBusy);
+
+                Assert.Equal("V1", (string)JObject.Parse(host.BodyOf("SearchVesselCrewPaged"))["RequestEntity"]["VesselId"]);
+                Assert.Equal(new[] { "C1" }, dialog.CrewLookup.Select(c => c.Entity.CrewId));
             }
         }
     }
