@@ -1362,13 +1362,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             if (Validate())
             {
                 // With a mandatory proof attribute and no remaining (non-deleted) attachment, the
-                // user is asked first. The save continues only when the dialog returns false.
+                // user is asked first. The save continues only when the dialog returns true.
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?",
                       (obj) =>
                       {
-                          if (obj.HasValue && !obj.Value)
+                          if (obj.HasValue && obj.Value)
                           {
                               // The approval reminder is skipped when the screen was opened from
                               // the approval popup, and there the save starts immediately.
