@@ -1186,13 +1186,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 }
 
                 // The attachment prompt appears only when the chosen sewage type marks attachments
-                // as mandatory and no attachment is left undeleted. Answering false (save without
+                // as mandatory and no attachment is left undeleted. Answering true (save without
                 // one) goes on to save; any other answer cancels the save.
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (obj) =>
                     {
-                        if (obj.HasValue && !obj.Value)
+                        if (obj.HasValue && obj.Value)
                         {
                             // Outside the approve popup the user must also acknowledge the
                             // approval reminder before saving; from the approve popup the save
