@@ -1582,12 +1582,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
             {
                 // The extra prompt appears only when an attachment is expected and every
                 // attachment is missing or deleted. The save continues only when that prompt
-                // returns false.
+                // returns true.
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     this.VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (obj) =>
                     {
-                        if (obj.HasValue && !obj.Value)
+                        if (obj.HasValue && obj.Value)
                         {
                             // Outside the approval pop-up, the user must confirm the reminder
                             // about submitting for approval before the save runs. From the
