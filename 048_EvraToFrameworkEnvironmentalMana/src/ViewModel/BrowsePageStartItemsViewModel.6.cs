@@ -61,6 +61,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             // This is the same object as _startParameter, not a copy. The flags set here stay on
             // it and are seen by later commands that reuse the start parameter.
             var parameter = _startParameter;
+            if (parameter == null)
+                return;
             parameter.IsForApprove = false;
             parameter.IsForSignOff = false;
             parameter.IsForLogView = true;
