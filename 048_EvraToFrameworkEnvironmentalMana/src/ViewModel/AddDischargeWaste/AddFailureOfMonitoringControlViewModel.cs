@@ -897,12 +897,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         SelectedTransferMethod = TransferMethodByBoolean.FirstOrDefault();
                     }
 
-                    // After the first rebuild, later waste-type changes clear the item code. The
-                    // validation is added back only when the fetch returned a list.
+                    // After the first rebuild, later waste-type changes clear the item code.
                     _isinitialised = false;
-                    CreateValidations();
                 }
             }
+
+            CreateValidations();
         }
 
         /// <summary>
@@ -940,8 +940,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
         private void CreateValidations()
         {
-            // The rule is added only when missing, because CreateValidations runs on every
-            // successful item-code rebuild.
+            // The rule is added only when missing, because CreateValidations runs after every
+            // item-code rebuild.
             if (ValidationRules != null && !ValidationRules.ContainsKey(ObservableObject.GetPropertyName(() => SelectedTransferMethod)))
             {
                 AddPropertyValidation(() => SelectedTransferMethod, () => SelectedTransferMethod == null ? "Item code cannot be blank" : string.Empty);
