@@ -1573,8 +1573,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // This ends the initial-load phase, so later method or waste type changes reset
                 // the dependent fields.
                 _isinitialised = false;
-                CreateValidations();
             }
+
+            CreateValidations();
         }
 
         /// <summary>
