@@ -775,7 +775,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 RemoveIsBusy();
             }
 
-            // On cancellation the list stays null and the flag and rule are not restored.
+            // On cancellation the list stays null and the flag is not restored; the rule is.
             if (response != null)
             {
                 // Items are filtered by where the discharge happens. At port keeps port items and
@@ -801,8 +801,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Loading ends here. From now on, a transfer method change resets the dependent
                 // fields.
                 _isinitialised = false;
-                CreateValidations();
             }
+
+            CreateValidations();
         }
 
         /// <summary>
