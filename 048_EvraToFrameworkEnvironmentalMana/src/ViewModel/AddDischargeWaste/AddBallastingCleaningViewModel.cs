@@ -1232,8 +1232,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         /// <summary>
         /// Rebuilds the transfer or disposal code list for the selected waste type. It is filtered
         /// to codes applicable at port or at sea, following the current discharge method. The
-        /// blank-code validation is removed at the start and added again only when a response
-        /// arrives. This keeps it from firing while the list is briefly empty.
+        /// blank-code validation is removed at the start and added again at the end. This keeps
+        /// it from firing while the list is briefly empty.
         /// </summary>
         private async Task UpdateListTransferMethodByBoolean(CancellationToken token)
         {
@@ -1311,8 +1311,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Ends the initial-load phase. From here on, changes to the discharge method or
                 // waste type clear dependent fields instead of keeping the loaded values.
                 _isinitialised = false;
-                CreateValidations();
             }
+
+            CreateValidations();
         }
 
         private void OnSelectedTransferMethod()
