@@ -1167,10 +1167,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         // state, so the prefill alone does not enable Save.
                         if (_elbSludgeEventDetails != null)
                         {
-                            MachineryDischarge.OilRecordDetail.WasteTypeResponse = SludgeWasteTypeList.FirstOrDefault(x => x.EnoId == _elbSludgeEventDetails.ParentEnoId);
-                            MachineryDischarge.OilRecordDetail.WasteTypeCode = SludgeWasteTypeList.FirstOrDefault(x => x.EnoId == _elbSludgeEventDetails.ParentEnoId).Description;
-                            MachineryDischarge.OilRecordDetail.WasteTypeCodeId = SludgeWasteTypeList.FirstOrDefault(x => x.EnoId == _elbSludgeEventDetails.ParentEnoId).EnoId;
-                            MachineryDischarge.OilRecordDetail.WasteTypeDescription = SludgeWasteTypeList.FirstOrDefault(x => x.EnoId == _elbSludgeEventDetails.ParentEnoId).LongDescription;
+                            var sludgeWasteType = SludgeWasteTypeList.FirstOrDefault(x => x.EnoId == _elbSludgeEventDetails.ParentEnoId);
+                            MachineryDischarge.OilRecordDetail.WasteTypeResponse = sludgeWasteType;
+                            if (sludgeWasteType != null)
+                            {
+                                MachineryDischarge.OilRecordDetail.WasteTypeCode = sludgeWasteType.Description;
+                                MachineryDischarge.OilRecordDetail.WasteTypeCodeId = sludgeWasteType.EnoId;
+                                MachineryDischarge.OilRecordDetail.WasteTypeDescription = sludgeWasteType.LongDescription;
+                            }
                             if (_param.IsFromEngineLogBook)
                             {
                                 MachineryDischarge.OilRecordDetail.SetStartMarkDirty();
