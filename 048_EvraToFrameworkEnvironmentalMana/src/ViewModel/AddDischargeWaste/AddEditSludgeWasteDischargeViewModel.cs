@@ -864,18 +864,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 MachineryDischarge.OilRecordDetail.OfficerId = null;
                 MachineryDischarge.OilRecordDetail.InitialQuantity = null;
                 MachineryDischarge.OilRecordDetail.DischargedQuantity = null;
-                // The waste type is cleared only after the first load. The list is copied into a
-                // new instance before the old one is cleared, so the setter sees a different
-                // reference and raises the change that makes the view rebind.
+                // The waste type is cleared only after the first load. The list is reloaded for
+                // the new method into a new instance, so the setter sees a different reference
+                // and raises the change that makes the view rebind.
                 if (!this._isinitialised)
                 {
-                    var temp = new List<MachineryWasteTypeResponse>(); 
-                    foreach (var item in SludgeWasteTypeList)
+                    if (MachineryDischarge.WasteDischarge != null)
                     {
-                        temp.Add(item);
+                        _ = SetSludgeWasteTypeAsync(MachineryDischarge.WasteDischarge.DischargeMethod, GetCurrentCancellationToken());
                     }
-                    this.SludgeWasteTypeList.Clear();
-                    this.SludgeWasteTypeList = temp;
                     MachineryDischarge.OilRecordDetail.WasteTypeResponse = null;
                     MachineryDischarge.OilRecordDetail.WasteTypeCodeId = null;
                 }
