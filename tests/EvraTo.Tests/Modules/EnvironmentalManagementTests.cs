@@ -1,7 +1,12 @@
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -31,6 +36,39 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(3, sent["VesselRatings"].Count());
                 Assert.True((System.DateTime)sent["StartDate"] <= (System.DateTime)sent["EndDate"]);
                 Assert.Empty(host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedDedicatedCleanBallastEntryKeepsItsWasteTypeAndRecordedTransferMethod()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetBallastingDedicatedCleanBallastTankDetail", "{\"DischargeId\":\"D1\",\"VesselId\":\"V1\",\"WasteTypeCodeId\":\"W2\",\"WasteTypeCode\":\"B\",\"WasteTypeSubItemId\":\"M2\"}");
+                host.Answer("GetCargoWasteType", "[{\"Identifier\":\"W1\",\"Description\":\"A\"},{\"Identifier\":\"W2\",\"Description\":\"B\"}]");
+                host.Answer("GetOilItemSubCode", "[{\"EnoId\":\"M1\",\"ApplicableAtSea\":true,\"ApplicableAtport\":true},{\"EnoId\":\"M2\",\"ApplicableAtSea\":true,\"ApplicableAtport\":true}]");
+                var screen = new AddBallastingOfDedicatedCleanBallastTankViewModel();
+                screen.HookContext(new NavigationContext("EnvironmentalManagement", "AddBallastingOfDedicatedCleanBallastTankView"));
+                await screen.OnNavigatedTo(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, WasteDischargeId = "D1", IsEditMode = true });
+                await ModuleHost.Until(() => screen.SelectedTransferMethod != null);
+
+                Assert.Equal("B", (string)JObject.Parse(host.BodyOf("GetOilItemSubCode"))["EnoCode"]);
+                Assert.Equal("M2", screen.SelectedTransferMethod.EnoId);
+            }
+        }
+
+        [Fact]
+        public async Task AnEditedOilyWasteEntryStillLoadsWhenNoWasteTypesComeBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMachineryWasteDetail", "{\"WasteDischargeDetail\":{\"DischargeId\":\"D1\",\"VesselId\":\"V1\"},\"OilRecord\":{\"WasteTypeCodeId\":\"W1\",\"WasteTypeSubItemOptionType\":\"" + EnumsHelper.GetKeyValue(OilItemOptionType.Tank) + "\"}}");
+                var screen = new AddEditOilyWasteDischargeViewModel();
+                screen.HookContext(new NavigationContext("EnvironmentalManagement", "AddEditOilyWasteDischargeView"));
+                await screen.OnNavigatedTo(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, WasteDischargeId = "D1", IsEditMode = true });
+
+                Assert.Null(screen.OilWasteTypeList);
+                Assert.True(screen.IsTanksDetailVisible);
             }
         }
     }
