@@ -491,8 +491,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         RemoveIsBusy();
                     }
 
-                    // These steps run even when the upload returns false or is cancelled, so the
-                    // screen closes whatever the upload result.
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!response && Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        _canCallSave = true;
+                        return;
+                    }
+
                     ClearAllIsDirty();
                     base.ClearIsBusy();
                     Messenger.Default.Send<string>(null, "EnvironmentAttachmentUploaded"); // This is to refresh the document page
