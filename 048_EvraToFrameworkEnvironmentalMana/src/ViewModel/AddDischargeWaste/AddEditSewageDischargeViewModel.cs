@@ -628,6 +628,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         RemoveIsBusy();
                     }
 
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!request && Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        return;
+                    }
+
                     // Dirty and busy state are cleared before the messages are sent and the screen
                     // closes, so closing is not blocked by pending changes.
                     ClearAllIsDirty();
