@@ -1198,6 +1198,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     {
                         RemoveIsBusy();
                     }
+
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!response && this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        return;
+                    }
                     DischargeType discharge = GetDischargeType();
 
                     // The navigate-to-service message is sent on the parent's channel, which is
