@@ -989,6 +989,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                         RemoveIsBusy();
                     }
 
+                    // A failed upload keeps the screen open and dirty. Nothing to upload, as
+                    // when the attachments are unchanged, is no failure.
+                    if (!response && Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    {
+                        return;
+                    }
 
                     ClearAllIsDirty();
                     ClearIsBusy();
