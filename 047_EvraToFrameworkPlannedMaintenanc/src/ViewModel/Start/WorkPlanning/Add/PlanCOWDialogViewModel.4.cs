@@ -126,11 +126,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // Blank or whitespace-only remarks do not justify a rejection or reopening.
                 if (_permitApprovalView.PermitAuthorityApprovalDetails != null && _permitApprovalView.PermitAuthorityApprovalDetails.All(x => x.IsApproved || ((x.IsRejected || x.IsReopened) && !string.IsNullOrWhiteSpace(x.Remarks))))
                 {
-                    UpdateBookMarkValidation("Awaiting Approval", true);
+                    UpdateBookMarkValidation("Awaiting Authority Approval", true);
                 }
                 else
                 {
-                    UpdateBookMarkValidation("Awaiting Approval", false);
+                    UpdateBookMarkValidation("Awaiting Authority Approval", false);
                 }
             }
         }
@@ -382,11 +382,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (!IsInViewMode && _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingApproval))
             {
                 // Clearing the selection first makes assigning the same item raise a change, so
-                // the view scrolls even if it was already selected. The header searched for here
-                // differs from the one added above, so the match depends on another bookmark with
-                // that name.
+                // the view scrolls even if it was already selected.
                 Bookmarks.SelectedItem = null;
-                Bookmarks.SelectedItem = Bookmarks.FirstOrDefault(x => x.HeaderName == "Awaiting Approval");
+                Bookmarks.SelectedItem = Bookmarks.FirstOrDefault(x => x.HeaderName == "Awaiting Authority Approval");
             }
         }
 
