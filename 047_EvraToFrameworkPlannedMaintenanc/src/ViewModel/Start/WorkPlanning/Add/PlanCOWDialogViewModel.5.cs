@@ -301,7 +301,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
           
         /// <summary>
-        /// Raises the risk factor to the highest CowRiskCount among checklist items answered Yes,
+        /// Sets the risk factor from the highest CowRiskCount among checklist items answered Yes,
         /// then lets the server rules raise it further. This happens only while the job has no
         /// status, or is Awaiting Approval or Active.
         /// </summary>
@@ -311,12 +311,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                       && (string.IsNullOrWhiteSpace(SharedObject.StatusId) || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingApproval)
                       || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Active)))
             {
+                _cowMaxRiskCount = 0;
+                _mlaIdRiskfactor = null;
                 SharedObject.ChecklistCollection.ForEach(x =>
                 {
                     // The comparison is strict, so on a tie the first item found keeps its risk
-                    // factor. Because _cowMaxRiskCount is a field that is never reset here, a
-                    // later run can only raise the level. For example, a Yes answer with count 2
-                    // after an earlier 3 leaves it at 3.
+                    // factor. The stored maximum is reset before each pass, so every run reflects
+                    // the current answers.
                     if (x.BooleanAnswerYes && x.CowRiskCount > _cowMaxRiskCount)
                     {
                         _cowMaxRiskCount = x.CowRiskCount;
