@@ -490,9 +490,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Revie
                 foreach (var item in result)
                 {
                     string abc = item.MlaParam2;
-                    // A null result is used in the lines below before the null check further down
-                    // runs.
-                    var riskFactor = JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(abc);
+                    var riskFactor = (string.IsNullOrWhiteSpace(abc) ? null : JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(abc)) ?? new WorkPlanningRiskFactorDetails();
                     // AttributeName must hold an integer; Convert.ToInt32 throws on any other
                     // text.
                     riskFactor.RiskFactor = Convert.ToInt32(item.AttributeName);
