@@ -322,16 +322,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             RaiseCommandChanges();
         }
 
-        private void SharedObject_SaveExecuted(object sender, EventArgs<bool> e)
+        private async void SharedObject_SaveExecuted(object sender, EventArgs<bool> e)
         {
             if (e != null && e.Data)
             {
                 // The id is read after a successful save, so a new job already has the id the
                 // server gave it.
                 _workPlanningId = (SharedObject != null && !string.IsNullOrWhiteSpace(SharedObject.PpwId)) ? SharedObject.PpwId : null;
-                // Fire and forget: the event handler returns at once and any exception from the
-                // follow-up work is not observed here.
-                _ = SaveExecutedAsync();
+                // The follow-up work is awaited, so any exception from it is rethrown here on the
+                // calling context instead of going unobserved.
+                await SaveExecutedAsync();
             }
         }
         private async Task SaveExecutedAsync()
