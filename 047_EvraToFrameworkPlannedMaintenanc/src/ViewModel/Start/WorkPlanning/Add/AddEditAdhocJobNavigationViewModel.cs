@@ -1364,11 +1364,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// Runs only after a successful save. The links are saved afterwards because they need the
         /// PpwId the save produces.
         /// </summary>
-        private void SharedObject_SaveExecuted(object sender, Framework.Common.Events.EventArgs<bool> e)
+        private async void SharedObject_SaveExecuted(object sender, Framework.Common.Events.EventArgs<bool> e)
         {
             if (e != null && e.Data)
             {
-                _ = SaveRequiredLinks();
+                await SaveRequiredLinks();
             }
         }
 
