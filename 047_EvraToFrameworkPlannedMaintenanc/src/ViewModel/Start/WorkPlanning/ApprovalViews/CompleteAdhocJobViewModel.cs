@@ -287,13 +287,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // response stays null, so the failure alert below is shown.
+            }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // Only Result true counts as success. A null response or a cancelled call shows the
-            // error.
+            // Only Result true counts as success. A null response or a cancelled or failed call
+            // shows the error.
             if (response != null && response.Result == true)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Work completed successfully.");
