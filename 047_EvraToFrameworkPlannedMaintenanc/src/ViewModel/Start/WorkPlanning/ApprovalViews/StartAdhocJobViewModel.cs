@@ -668,9 +668,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
                 }
             }
             catch (OperationCanceledException) { } // don't alert  
+            catch (Exception) { } // response stays null, so failure is reported below
             finally { RemoveIsBusy(); }
-            // Only an explicit true result counts as success. A null response, a false result or a
-            // cancellation all report failure.
+            // Only an explicit true result counts as success. A null response, a false result, a
+            // cancellation or a failed call all report failure.
             if (response != null && response.Result == true)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Informational, "Work started successfully.");
