@@ -61,6 +61,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             _parameter = parameter as PlannedMaintenanceStartParameter;
             if (_parameter != null && _parameter.MenuItem != null)
             {
+                if (_mlaId != _parameter.MlaId || _vesselId != _parameter.MenuItem.Identifier)
+                {
+                    MappedCrewList = null;
+                }
                 _mlaId = _parameter.MlaId;
                 _vesselId = _parameter.MenuItem.Identifier;
                 // A blank MlaId leaves AuthorityCertificate as it was, but the crew list is still
@@ -80,8 +84,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             base.RaiseCommandChanges();
         }
         /// <summary>
-        /// The collection is built once, so vessel and MLA ids passed on a later Refresh do not
-        /// reach it; only the first pair is used.
+        /// The collection is built again whenever a Refresh passes another vessel or MLA id.
         /// </summary>
         private void GetMappedCrewDetails()
         {
