@@ -528,6 +528,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 {
                     _isVerified = false;
                     RaisePropertyChanged(() => IsVerified);
+                    RaiseCommandChanges();
                 }
             }
         }
