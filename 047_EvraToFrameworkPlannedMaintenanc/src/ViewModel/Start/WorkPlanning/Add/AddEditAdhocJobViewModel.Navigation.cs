@@ -380,7 +380,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
                     if (string.IsNullOrWhiteSpace(this.SharedObject.DutyOfficerInformedByUserRole))
                     {
-                        this.SharedObject.DutyOfficerInformedByUserRole = this._userDetails.PrimaryRole.RoleDescription;
+                        this.SharedObject.DutyOfficerInformedByUserRole = this._userDetails.PrimaryRole?.RoleDescription;
                         this.RemoveIsDirty();
                     }
                 }
