@@ -417,8 +417,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     }
                     if (string.IsNullOrWhiteSpace(SharedObject.DutyOfficerInformedByUserRole))
                     {
-                        // This assumes the current user has a primary role set.
-                        SharedObject.DutyOfficerInformedByUserRole = _userDetail.PrimaryRole.RoleDescription;
+                        SharedObject.DutyOfficerInformedByUserRole = _userDetail.PrimaryRole?.RoleDescription;
                         RemoveIsDirty();
                     }
                 }
