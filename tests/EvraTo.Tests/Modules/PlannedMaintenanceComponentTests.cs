@@ -336,5 +336,57 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(1, links.LinkedCount);
             }
         }
+
+        [Fact]
+        public async Task RelatedJobsStillLinkedStayChosenWhenTheDialogLoadsAgainAndAreNotSentAsDeleted()
+        {
+            using (var host = new ModuleHost())
+            {
+                const string both = "[{\"PwoId\":\"W1\",\"PpwId\":\"P1\",\"WorkOrderMaxRiskFactorRatId\":\"R1\",\"SafetyPrecautionsCount\":1},{\"PwoId\":\"W2\",\"PpwId\":\"P1\",\"WorkOrderMaxRiskFactorRatId\":\"R1\",\"SafetyPrecautionsCount\":1}]";
+                const string first = "[{\"PwoId\":\"W1\",\"PpwId\":\"P1\",\"WorkOrderMaxRiskFactorRatId\":\"R1\",\"SafetyPrecautionsCount\":1},{\"PwoId\":\"W2\",\"WorkOrderMaxRiskFactorRatId\":\"R1\",\"SafetyPrecautionsCount\":1}]";
+                host.Answer("GetCOWRelatedJobsForMapping", both);
+                List<COWRelatedJobsDetailResponse> saved = null;
+                var parameter = new PMSNavigationParameter { VesselId = "V1", WorkPlanningId = "P1", SourceId = "S1", RelatedJobsForSave = jobs => saved = jobs };
+                var dialog = new EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Review.SelectRelatedJobsDialogViewModel();
+                dialog.HookContext(new NavigationContext("PlannedMaintenance", "SelectRelatedJobsDialogView"));
+                await dialog.OnNavigatedTo(parameter);
+                await ModuleHost.Until(() => dialog.RelatedJobs != null && dialog.RelatedJobs.Count() == 2 && !dialog.IsBusy);
+                Assert.True(dialog.IsSelectAll);
+
+                host.Answer("GetCOWRelatedJobsForMapping", first);
+                await dialog.OnNavigatedTo(parameter);
+                await ModuleHost.Until(() => dialog.RelatedJobs != null && dialog.RelatedJobs.Count() == 2 && !dialog.IsBusy);
+
+                Assert.False(dialog.IsSelectAll);
+                Assert.Equal(new[] { "W1" }, dialog.RelatedJobs.Where(j => j.IsSelected).Select(j => j.PwoId));
+                dialog.SaveCommand.Execute(null);
+                var linked = Assert.Single(saved);
+                Assert.Equal("W1", linked.PwoId);
+                Assert.False(linked.IsDeleted);
+            }
+        }
+
+        [Fact]
+        public async Task CrewToMapWithoutCertificateAreListedForTheVesselAndAuthorityTheDialogIsOpenedForAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SearchVesselCrewPaged", body => body.Contains("\"V2\"")
+                    ? "{\"Result\":[{\"CrewId\":\"C2\",\"FirstName\":\"Ben\"}],\"TotalPages\":1,\"TotalRecords\":1}"
+                    : "{\"Result\":[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\"}],\"TotalPages\":1,\"TotalRecords\":1}");
+                var dialog = new EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAuthorities.MapCrewWithoutCertificateDialogViewModel();
+                dialog.HookContext(new NavigationContext("PlannedMaintenance", "MapCrewWithoutCertificateDialogView"));
+                await dialog.OnNavigatedTo(new PlannedMaintenanceStartParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, MlaId = "M1" });
+                await ModuleHost.Until(() => dialog.CrewList != null && dialog.CrewList.Count() == 1 && !dialog.CrewList.IsBusy);
+                Assert.Equal("C1", dialog.CrewList.Single().CrewId);
+
+                await dialog.OnNavigatedTo(new PlannedMaintenanceStartParameter { MenuItem = new UserMenuItem { Identifier = "V2" }, MlaId = "M2" });
+                await ModuleHost.Until(() => dialog.CrewList != null && dialog.CrewList.Any(c => c.CrewId == "C2") && !dialog.CrewList.IsBusy);
+
+                var crew = Assert.Single(dialog.CrewList);
+                Assert.Equal("C2", crew.CrewId);
+                Assert.Equal("M2", crew.MlaId);
+            }
+        }
     }
 }
