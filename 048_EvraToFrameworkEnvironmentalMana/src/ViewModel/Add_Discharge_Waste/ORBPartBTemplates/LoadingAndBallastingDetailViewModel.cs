@@ -920,8 +920,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                                        );
                     // The stored waste type id is matched against the freshly loaded list. The
                     // transfer-method load below needs WasteTypeLookup.
-                    LoadingAndBallastingDetail.OilRecordModel.WasteTypeLookup = WasteTypeList.FirstOrDefault(obj => obj.Identifier == LoadingAndBallastingDetail.OilRecordModel.WasteTypeCodeId);
-                    await UpdateListTransferMethodByBooleanAsync(token);
+                    LoadingAndBallastingDetail.OilRecordModel.WasteTypeLookup = WasteTypeList != null ? WasteTypeList.FirstOrDefault(obj => obj.Identifier == LoadingAndBallastingDetail.OilRecordModel.WasteTypeCodeId) : null;
+                    if (LoadingAndBallastingDetail.OilRecordModel.WasteTypeLookup != null)
+                    {
+                        await UpdateListTransferMethodByBooleanAsync(token);
+                    }
                 }
                 catch (OperationCanceledException)
                 {
