@@ -1305,9 +1305,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                     {
                         InternalTransferDetail.OilRecordModel.WasteTypeLookup = WasteTypeList.FirstOrDefault(obj => obj.Identifier == InternalTransferDetail.OilRecordModel.WasteTypeCodeId);
                         // Runs after WasteTypeLookup is set, because the sub-code request reads
-                        // WasteTypeLookup.Description. The saved transfer method can only be
-                        // reselected once that list exists.
-                        await UpdateListTransferMethodByBooleanAsync(token);
+                        // WasteTypeLookup.Description; a saved waste type missing from the list
+                        // skips it. The saved transfer method can only be reselected once that
+                        // list exists.
+                        if (InternalTransferDetail.OilRecordModel.WasteTypeLookup != null)
+                        {
+                            await UpdateListTransferMethodByBooleanAsync(token);
+                        }
                     }
                 }
                 catch (OperationCanceledException) { }
