@@ -423,7 +423,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     // RoleId "R1" with InitiatorRole "R1" gives true; "R2" against "R1" leaves the
                     // earlier value.
                     _parameter.IsEditable = _parameter != null && ((_parameter.InitiatorRole != null && _currentUser.Roles != null &&
-                        _currentUser.Roles.Where(x => x.IsPrimary).FirstOrDefault().RoleId == _parameter.InitiatorRole) || _parameter.IsEditable);
+                        _currentUser.Roles.Where(x => x.IsPrimary).FirstOrDefault()?.RoleId == _parameter.InitiatorRole) || _parameter.IsEditable);
                 }
             }
         }
