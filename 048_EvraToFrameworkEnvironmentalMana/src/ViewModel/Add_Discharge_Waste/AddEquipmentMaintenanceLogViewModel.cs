@@ -727,9 +727,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 
         private void InitialiseFileAttachments(string vesselId, string dischargeId, DischargeType type)
         {
-            // The collection is created only once per instance. The handler is attached again on
-            // every call, so after repeated refreshes RaiseCommandChanges can fire several times
-            // per change.
+            // The collection is created only once per instance, and the handler is attached with
+            // it, so repeated refreshes do not attach it again.
             if (Items == null)
             {
                 Items = new DocumentDetailCollectionViewModel(base.NavigationContext, new AttachmentParameters
@@ -747,7 +746,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 });
                 Items.OnDocumentCollectionChanged += RaiseCommandChanges;
             }
-            Items.OnDocumentCollectionChanged += RaiseCommandChanges;
             // A new entry has no DischargeId yet, so there is nothing to load.
             if (!string.IsNullOrWhiteSpace(dischargeId))
             {
