@@ -856,12 +856,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     EtxId = "GLAS00000082"
                 });
 
-                // The handler is added here and again just below when Items is created, so a new
-                // collection raises command changes twice per change.
                 Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
             }
-
-            Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
 
             // Existing attachments are fetched only for a stored record.
             if (!string.IsNullOrWhiteSpace(dischargeId))
