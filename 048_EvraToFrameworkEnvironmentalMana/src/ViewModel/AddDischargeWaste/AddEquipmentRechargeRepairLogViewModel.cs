@@ -667,7 +667,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // refreshes reuse it.
                 Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
             }
-            Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
             if (!string.IsNullOrWhiteSpace(dischargeId))
             {
                 //Refresh
