@@ -1566,7 +1566,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 });
                 this.Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
             }
-            this.Items.OnDocumentCollectionChanged += this.RaiseCommandChanges;
             // The existing attachments are loaded only for a saved record that is not being
             // copied.
             if (!string.IsNullOrWhiteSpace(dischargeId) && !this._param.CopyDischarge)
