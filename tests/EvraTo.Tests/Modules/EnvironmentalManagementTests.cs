@@ -7,6 +7,11 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste.ORBPartBTemplates;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -69,6 +74,125 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Null(screen.OilWasteTypeList);
                 Assert.True(screen.IsTanksDetailVisible);
+            }
+        }
+
+        [Fact]
+        public async Task OpeningASavedAccidentalOilDischargeLoadsItWithPortAndSeaFixed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAccidentallyOilDischargeTemplateDetails", "{\"WasteDischargeDetail\":{\"DischargeId\":\"D1\",\"VesselId\":\"V1\"},\"OilRecord\":{}}");
+                var discharge = new AccidentallyOilDischargeViewModel();
+                discharge.HookContext(new NavigationContext("EnvironmentalManagement", "AccidentallyOilDischargeView"));
+
+                await discharge.OnNavigatedTo(new EnvironmentalManagementParameter
+                {
+                    MenuItem = new UserMenuItem { Identifier = "V1" },
+                    DischargedType = DischargeType.AccidentallyOilDischarge,
+                    WasteDischargeId = "D1",
+                    IsEditMode = true,
+                    ApplicableForPort = true,
+                    ApplicableForSea = true
+                });
+
+                Assert.Equal("D1", discharge.TemplateDetail.WasteDischargeDetail.DischargeId);
+                Assert.False(discharge.IsAtPortEnabled);
+                Assert.False(discharge.IsAtSeaEnabled);
+            }
+        }
+
+        [Fact]
+        public async Task AnsweringYesToSavingAnInternalTransferWithoutItsExpectedAttachmentSavesIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCargoWasteType", "[{\"Identifier\":\"W1\",\"Description\":\"Slops\"}]");
+                host.Answer("GetOilItemSubCode", "[{\"EnoId\":\"E1\",\"EalIdOptionType\":\"X\",\"ApplicableAtSea\":true,\"ApplicableAtport\":true},"
+                    + "{\"EnoId\":\"E2\",\"EalIdOptionType\":\"X\",\"ApplicableAtSea\":true,\"ApplicableAtport\":true}]");
+                host.Answer("GetWasteTankDetails", "[{\"TankId\":\"T1\",\"TankName\":\"Slop 1\",\"TankCapacity\":100}]");
+                host.Answer("GetAttributesByItemCodeId", "[{\"LookupCode\":\"" + EnvironmentAttributeLookup.AttachmentRequired.GetKeyValue()
+                    + "\",\"LongDescription\":\"" + EnvironmentAttachmentMandatoryType.Yes.GetKeyValue() + "\"}]");
+                host.Answer("SaveInternalTransferTemplateDetails", "{\"OperationSuccess\":true}");
+                var transfer = new InternalTransferViewModel();
+                transfer.HookContext(new NavigationContext("EnvironmentalManagement", "InternalTransferView"));
+                await transfer.OnNavigatedTo(new EnvironmentalManagementParameter
+                {
+                    MenuItem = new UserMenuItem { Identifier = "V1" },
+                    DischargedType = DischargeType.InternalTransferOfCargoAndBallast,
+                    ApplicableForSea = true,
+                    IsForApprove = true
+                });
+                await ModuleHost.Until(() => transfer.TransferMethodByBoolean?.Count == 2 && transfer.FromTankList?.Count == 1);
+                transfer.SelectedTransferMethod = transfer.TransferMethodByBoolean.First();
+                await ModuleHost.Until(() => transfer.AttachmentMandatoryObject != null && !transfer.IsBusy);
+                var detail = transfer.InternalTransferDetail;
+                transfer.SelectedFromTank = transfer.FromTankList.First();
+                detail.WasteDischargeDetailModel.EndDate = detail.WasteDischargeDetailModel.StartDate;
+                detail.InternalWasteDischargeModel.FromInitialQty = 50;
+                detail.InternalWasteDischargeModel.FromFinalQty = 20;
+
+                transfer.SaveCommand.Execute(null);
+
+                await ModuleHost.Until(() => host.BodyOf("SaveInternalTransferTemplateDetails") != null);
+                Assert.Contains("A discharge or service report is expected for this Event.\nSave without adding an attachment?", host.Dialogs.Alerts);
+                Assert.NotNull(host.BodyOf("SaveInternalTransferTemplateDetails"));
+            }
+        }
+
+        [Fact]
+        public async Task AReportWithoutACommentDoesNotShowTheCommentOfTheReportOpenedBefore()
+        {
+            using (var host = new ModuleHost())
+            {
+                var calls = 0;
+                host.Answer("GetEUMRVReportComment", body => ++calls == 1 ? "\"Bunkers from two suppliers\"" : "null");
+                var comments = new EUMRVEditCommentsNavigationViewModel();
+                comments.HookContext(new NavigationContext("EnvironmentalManagement", "EUMRVEditCommentsNavigationView"));
+                await comments.OnNavigatedTo(new EumrvNavParameter { VesselId = "V1", EvhId = "H1" });
+                await ModuleHost.Until(() => comments.Remarks == "Bunkers from two suppliers");
+                Assert.Equal("Bunkers from two suppliers", comments.Remarks);
+
+                await comments.OnNavigatedTo(new EumrvNavParameter { VesselId = "V1", EvhId = "H2" });
+
+                await ModuleHost.Until(() => calls == 2 && !comments.IsBusy);
+                Assert.True(string.IsNullOrEmpty(comments.Remarks));
+            }
+        }
+
+        [Fact]
+        public async Task SavingALoadingWhoseTemplateHidesTheInitialQuantityKeepsItsSavedTankRows()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetLoadingAndBallastingTemplateDetails", "{\"WasteDischargeDetail\":{\"DischargeId\":\"D1\",\"VesselId\":\"V1\",\"StartDate\":\"2026-03-01T10:00:00\",\"EndDate\":\"2026-03-01T12:00:00\"},"
+                    + "\"OilRecord\":{\"WasteTypeCodeId\":\"W1\",\"WasteTypeSubItemId\":\"E1\"}}");
+                host.Answer("GetCargoWasteType", "[{\"Identifier\":\"W1\",\"Description\":\"Cargo\"}]");
+                host.Answer("GetOilItemSubCode", "[{\"EnoId\":\"E1\",\"EalIdOptionType\":\"X\",\"ApplicableAtSea\":true,\"ApplicableAtport\":true}]");
+                host.Answer("GetWasteTankDetails", "[{\"EidId\":\"R1\",\"TankId\":\"T1\",\"TankName\":\"Cargo 1\",\"TankCapacity\":100,\"DischargeQty\":40}]");
+                host.Answer("SaveLoadingAndBallastingTemplateDetails", "{\"OperationSuccess\":true}");
+                var loading = new LoadingAndBallastingDetailViewModel();
+                loading.HookContext(new NavigationContext("EnvironmentalManagement", "LoadingAndBallastingDetailView"));
+                await loading.OnNavigatedTo(new EnvironmentalManagementParameter
+                {
+                    MenuItem = new UserMenuItem { Identifier = "V1" },
+                    DischargedType = DischargeType.Ballasting,
+                    WasteDischargeId = "D1",
+                    IsEditMode = true,
+                    IsForApprove = true,
+                    Param1 = "{\"HideInitialQtyColumn\":\"1\"}",
+                    SharedObject = new EnvironmentLogbookDischargeEventViewModel(new EnvironmentLogbookDischargeEvent { DischargeEventId = "EV1" }, null)
+                });
+                await ModuleHost.Until(() => loading.SelectedTransferMethod != null && loading.TankDetailsList?.Count == 1 && !loading.IsBusy);
+
+                loading.TankDetailsList.Single().DischargeQty = 45;
+                loading.SaveCommand.Execute(null);
+
+                await ModuleHost.Until(() => host.BodyOf("SaveLoadingAndBallastingTemplateDetails") != null);
+                var tank = JObject.Parse(host.BodyOf("SaveLoadingAndBallastingTemplateDetails"))["WasteROBDetail"].Single();
+                Assert.Equal("R1", (string)tank["EidId"]);
+                Assert.False((bool)tank["IsDeleted"]);
+                Assert.Equal(45m, (decimal)tank["DischargeQty"]);
             }
         }
     }
