@@ -132,6 +132,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                result = null;
+            }
             finally
             {
                 // Busy indication is removed even when the call is cancelled or throws.
