@@ -349,11 +349,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
         {
             // Add is silently skipped unless the details validate, both fuel-type and
             // monitoring-method option lists loaded with at least one option, and an uncertainty
-            // level is chosen; checked counts are not required here.
+            // level and a source type are chosen; checked counts are not required here.
             if (SelectedEmissionSourceDetails != null && SelectedEmissionSourceDetails.Entity != null && SelectedEmissionSourceDetails.Validate()
                 && SelectedEmissionSourceDetails.AdditionalColumnsPotentialFuelTypes != null && SelectedEmissionSourceDetails.AdditionalColumnsPotentialFuelTypes.Any()
                 && SelectedEmissionSourceDetails.AdditionalColumnsMonitoringMethod != null && SelectedEmissionSourceDetails.AdditionalColumnsMonitoringMethod.Any()
-                && SelectedLevelOfUncertainty != null)
+                && SelectedLevelOfUncertainty != null && SelectedEmissionSourceType != null)
             {
                 // The checked fuel types' BitValues are folded into one integer factor by
                 // GetActualValueFromBinaryValues; Convert.ToInt32 throws if the result is outside
@@ -399,8 +399,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                                                    }).ToList()
                         : new List<MeasuringEquipmentSource>()
                        );
-                // SelectedEmissionSourceType is dereferenced without a null check, so this throws
-                // if no source type is chosen.
+                // SelectedEmissionSourceType is known to be set here, since the guard above
+                // requires a chosen source type.
                 SelectedEmissionSourceDetails.SourceTypeDescription = SelectedEmissionSourceType.EALName;
                 SelectedEmissionSourceDetails.LevelOfUncertainitySource = SelectedLevelOfUncertainty.EALName;
 
