@@ -134,11 +134,18 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 (EmissionSourceList != null && (EmissionSourceList.Any(x => x.IsDirty || string.IsNullOrWhiteSpace(x.EasId))));
         }
 
-        private void Save()
+        private async void Save()
         {
-            // The task is not awaited, so Save returns at once. Exceptions other than cancellation
-            // thrown inside SaveEmissionSourceDetails are never observed here.
-            var sql = SaveEmissionSourceDetails();
+            // The task is awaited. Exceptions other than cancellation thrown inside
+            // SaveEmissionSourceDetails are reported to the user as a failed save.
+            try
+            {
+                await SaveEmissionSourceDetails();
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Emission source saved failed.");
+            }
         }
 
         /// <summary>
