@@ -241,12 +241,15 @@ public class FuelConsumptionTabViewModel : TabItemViewModel
                     EumrvAttributeEnum.procedureConsumptionSea ,
                     EumrvAttributeEnum.procedureAnnexITableC5 });
             }
-            // When the vessel id is empty and no collection was built earlier, this dereference
-            // throws.
-            FuelConsumptionProceduresList!.Refresh();
-            // Assigned after Refresh so loading the rows does not trigger command re-evaluation
-            // for each value.
-            FuelConsumptionProceduresList.ValueChanged = RaiseCommandChanges;
+            // When the vessel id is empty and no collection was built earlier, there is nothing
+            // to refresh.
+            if (FuelConsumptionProceduresList is not null)
+            {
+                FuelConsumptionProceduresList.Refresh();
+                // Assigned after Refresh so loading the rows does not trigger command re-evaluation
+                // for each value.
+                FuelConsumptionProceduresList.ValueChanged = RaiseCommandChanges;
+            }
             // Forces an immediate CanExecute update, since the new collection starts clean and
             // Save must disable.
             RaiseCommandChanges();
