@@ -358,10 +358,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
 
 		private async Task SaveAsync()
 		{
-			// The busy indicator is cleared only if Save completes without throwing.
+			// The busy indicator is cleared whether or not Save throws.
 			AddIsBusy();
-			await FuelType.Save();
-			RemoveIsBusy();
+			try
+			{
+				await FuelType.Save();
+			}
+			finally
+			{
+				RemoveIsBusy();
+			}
 		}
 
 		private void FuelType_PropertyChanged(object sender, PropertyChangedEventArgs eventOccurred)
