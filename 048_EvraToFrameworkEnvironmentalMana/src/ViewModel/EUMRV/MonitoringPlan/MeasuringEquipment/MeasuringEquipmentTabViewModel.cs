@@ -194,11 +194,19 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 (MeasuringEquipmentList != null && MeasuringEquipmentList.Any(x => x.IsDirty));
         }
 
-        private void Save()
+        private async void Save()
         {
-            // The task is not awaited, so the command returns at once. An exception thrown after
-            // the first await is not seen here.
-            var service = SaveMeasuringEquipment();
+            // The task is awaited, and an exception from it is reported to the user and the
+            // lists are reloaded.
+            try
+            {
+                await SaveMeasuringEquipment();
+            }
+            catch (Exception)
+            {
+                NavigateRefresh(Parameter);
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "Measuring equipment saved failed.");
+            }
         }
 
         private async Task SaveMeasuringEquipment()
