@@ -267,6 +267,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
         private async Task GetXmlData()
         {
             AddIsBusy();
+            try
+            {
             // Cancels any earlier request from this view model before starting a new one.
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
@@ -315,7 +317,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
 
                         var xmlDoc = new System.Xml.XmlDocument();
                         // LoadXml throws on malformed or null XmlData. Nothing here catches that,
-                        // so RemoveIsBusy would not run.
+                        // but the finally block below still calls RemoveIsBusy.
                         xmlDoc.LoadXml(item.XmlData);
 
                         if (xmlDoc != null)
@@ -333,7 +335,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 }
             }
 
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
