@@ -75,8 +75,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
         }
         private void Save()
         {
-            // Fire-and-forget: the task is not awaited, so any exception other than cancellation
-            // surfaces only on the unobserved task.
+            // Fire-and-forget: the task is not awaited; SaveProcedures catches service errors
+            // and reports them itself.
             Task saveProcedures = SaveProcedures();
         }
 
@@ -102,12 +102,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
             {
                 System.Diagnostics.Debug.WriteLine(oex);
             }
+            catch (System.Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
             finally
             {
                 this.RemoveIsBusy();
             }
 
-            // A cancelled call leaves result null and so is reported as a failure; both branches
+            // A cancelled or failed call leaves result null and so is reported as a failure; both branches
             // reload from the vessel id so the screen drops local edits.
             if (result != null && result.Result)
             {                
