@@ -110,6 +110,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
             if (_selectedPerformance != EUMRVPerformancePoints.THIRTY_PERCENT_PERFORMANCE_DETAILS)
             {
                 SelectedPerformance = PerformanceDetails.FirstOrDefault();
+
+                // The change handler skips while EumrvDetails is not built; OnInitialised then refreshes.
+                if (EumrvDetails == null)
+                {
+                    _shouldRefreshEuMrvDetails = true;
+                }
             }
             else if (EumrvDetails != null && !string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_evhId))
             {
