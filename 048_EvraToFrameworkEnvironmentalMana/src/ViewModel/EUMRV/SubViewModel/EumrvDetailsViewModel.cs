@@ -56,6 +56,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
         private string _performancePoint;
         private string _vesselId;
         private string _evhId;
+        private CancellationTokenSource _emissionFactorsTokenSource = new CancellationTokenSource();
 
         #endregion private properties
 
@@ -429,7 +430,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
 
             // Each call cancels the previous request that used the shared token, so a fast change
             // of selection doesn't let an older response overwrite a newer one. This also cancels
-            // a factor fetch or comment fetch still running on that token.
+            // a comment fetch still running on that token.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
 
@@ -574,8 +575,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
         {
             AddIsBusy();
 
-            ReleaseCurrentCancelationToken();
-            var token = CreateCurrentCancelationToken();
+            var token = _emissionFactorsTokenSource.Token;
 
             List<SeempAttributeLookup> emissionFactors = null;
 
@@ -598,7 +598,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
                 RemoveIsBusy();
             }
 
-            if (emissionFactors != null && emissionFactors.Any())
+            if (emissionFactors != null && emissionFactors.Any() && _emissionFactors != null && !_emissionFactors.Any())
             {
                 // Appends without clearing. This is correct only because the fetch runs just while
                 // the list is empty.
@@ -654,6 +654,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
         public override void Cleanup()
         {
             Messenger.Default.Unregister<string>(this, "RefreshEumrvComments", OnRefreshComments);
+            _emissionFactorsTokenSource.Cancel();
 
             if (_columnList != null)
             {
