@@ -63,9 +63,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         {
             _selectOnlyVessel = selectOnlyVessel;
             _startParameter = filter;
-            // Subscribe only when a parameter was given; Refresh swaps the parameter without
-            // moving this subscription, so FilterChanged on a refreshed parameter does not reach
-            // this filter.
+            // Subscribe only when a parameter was given; Refresh moves this subscription to the
+            // new parameter.
             if (_startParameter != null) _startParameter.FilterChanged += RaiseFilterChange;
             Initialise();
         }
@@ -105,9 +104,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             // change the filter.
             if (Vessels?.SelectedItem?.Entity != null && (_selectOnlyVessel == false || Vessels.SelectedItem.Entity.UserMenuItemType == UserMenuItemType.Vessel))
             {
-                // Assumes the start parameter is not null; a null filter passed to the constructor
-                // would throw here.
-                _startParameter.MenuItem = Vessels.SelectedItem.Entity;
+                // The menu item is stored only when a start parameter is present.
+                if (_startParameter != null) _startParameter.MenuItem = Vessels.SelectedItem.Entity;
                 // Clears the lookup so the tree choice and the lookup never both show a selection.
                 if (VesselLookup != null && VesselLookup.SelectedItem != null)
                     VesselLookup.SelectedItem = null;
@@ -162,7 +160,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         public void Refresh(LogbookSetupStartParameter filter)
         {
             AddIsBusy();
+            if (_startParameter != null) _startParameter.FilterChanged -= RaiseFilterChange;
             _startParameter = filter;
+            if (_startParameter != null) _startParameter.FilterChanged += RaiseFilterChange;
             RemoveIsBusy();
         }
 
