@@ -191,8 +191,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         private async Task SaveAsync(CancellationToken token)
         {
             AddIsBusy();
-            // AddIsBusy runs before this check, and RemoveIsBusy only runs inside it. When nothing
-            // is dirty or no data was fetched, the method does nothing further.
+            // AddIsBusy runs before this check. When nothing is dirty or no data was fetched, the
+            // busy count is released and the method does nothing further.
             if (LogBookSetupList != null && LogBookSetupList.Any(x => x.IsDirty)
                 && _fetchResponse != null && _fetchResponse.Any())
             {
@@ -274,6 +274,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Warning, "Failed to save data.");
                 }
+            }
+            else
+            {
+                RemoveIsBusy();
             }
         }
 
