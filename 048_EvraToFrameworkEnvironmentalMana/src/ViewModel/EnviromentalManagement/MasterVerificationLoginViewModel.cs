@@ -149,6 +149,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             catch (System.OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
