@@ -740,6 +740,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                     }
                 });
             }
+            else if (!string.IsNullOrWhiteSpace(selectedId) && SignOffEvents != null)
+            {
+                // A single-record refresh with no rows drops only that record. A cancelled one
+                // keeps the list as it is.
+                if (response != null)
+                {
+                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList());
+                }
+            }
             else
             {
                 // An empty or cancelled response leaves an empty list rather than null, so the
