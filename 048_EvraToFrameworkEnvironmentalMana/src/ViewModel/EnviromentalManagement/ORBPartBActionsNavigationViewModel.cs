@@ -787,9 +787,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                     // A targeted refresh replaces only the matching row. The refreshed row is
                     // merged with the remaining rows, old row view models are cleaned up, and the
                     // list is rebuilt in LogbookDate order.
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
+                    var replacedEvents = new SpecialisedObservableCollection<EnvironmentORBPartBLogbookReportResponseViewModel>(
+                        SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList());
+                    SignOffEvents.RemoveRange(replacedEvents);
                     signOffEvents.AddRange(SignOffEvents);
-                    SignOffEvents.CleanupItems();
+                    replacedEvents.CleanupItems();
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.LogbookDate));
                 }
