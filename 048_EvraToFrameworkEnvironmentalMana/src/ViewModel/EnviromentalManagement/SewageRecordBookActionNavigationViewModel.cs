@@ -780,12 +780,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 if (SignOffEvents != null && SignOffEvents.Any() && signOffEvents != null)
                 {
                     // The old copy of the record is removed first, and the remaining rows are
-                    // merged with the fresh one. Old items are cleaned up before Clear, and the
+                    // merged with the fresh one. Only the removed copy is cleaned up, and the
                     // merged set is added back in start-date order. The order rules in the
                     // selection handlers rely on that order.
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
+                    var removedEvents = SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList();
+                    SignOffEvents.RemoveRange(removedEvents);
+                    removedEvents.ForEach(x => x.Cleanup());
                     signOffEvents.AddRange(SignOffEvents);
-                    SignOffEvents.CleanupItems();
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.StartDate));
                 }
