@@ -369,7 +369,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                 // When opened for a specific port, the date range is removed so that all records
                 // for that port, vessel and pending filter are found, and the search runs at once.
                 // Otherwise the lookups start empty and no search runs until the user asks.
-                if (!string.IsNullOrWhiteSpace(_startParameter.PortId))
+                if (_startParameter != null && !string.IsNullOrWhiteSpace(_startParameter.PortId))
                 {
                     SearchRequest.StartDate = null;
                     SearchRequest.EndDate = null;
@@ -798,16 +798,23 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
             // The list is replaced before the call so that a cancelled or failed lookup leaves it
             // empty rather than holding the previous record's rights.
             _availableActionRights = new List<string>();
+            var selected = SelectedInadequacy;
             AddIsBusy();
             try
             {
                 GetEnvManagerControlRightsRequest request = new GetEnvManagerControlRightsRequest();
                 // The record is read from SelectedInadequacy at the start of the call. The caller
                 // only starts this method when a selection exists.
-                request.DischargeId = SelectedInadequacy.EnpId;
+                request.DischargeId = selected.EnpId;
                 request.TemplateId = EnumsHelper.GetKeyValue(WorkflowTemplateEnum.Inadequacy);
 
-                _availableActionRights = await VMService.DataService.VesselServiceCoreAPI.GetEnvManagerControlRights(request, GetCurrentCancellationToken());
+                var rights = await VMService.DataService.VesselServiceCoreAPI.GetEnvManagerControlRights(request, GetCurrentCancellationToken());
+                if (!ReferenceEquals(selected, SelectedInadequacy))
+                {
+                    return;
+                }
+
+                _availableActionRights = rights;
             }
             catch (OperationCanceledException)
             {
@@ -881,12 +888,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                         : Inadequacies.FirstOrDefault(obj => obj.EnpId == _enpid);
 
                 // Falling back to the first row keeps a selection whenever results exist. An empty
-                // result leaves the previous selection value in place, even though the collection
-                // has been emptied.
+                // result clears the selection, since the collection has been emptied.
                 if (SelectedInadequacy == null)
                 {
                     SelectedInadequacy = Inadequacies.FirstOrDefault();
                 }
+            }
+            else
+            {
+                SelectedInadequacy = null;
             }
         }
 
