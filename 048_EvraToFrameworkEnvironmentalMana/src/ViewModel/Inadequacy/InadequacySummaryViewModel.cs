@@ -152,13 +152,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
         }
 
         /// <summary>
-        /// Closing is blocked while loading and also while no inadequacy is loaded yet, since a
-        /// null PortInadequacies makes this false.
+        /// Closing is blocked while loading; a null PortInadequacies does not block it.
         /// </summary>
         public override bool CanClose()
         {
             return !base.IsBusy
-                && PortInadequacies != null && !PortInadequacies.IsBusy;
+                && (PortInadequacies == null || !PortInadequacies.IsBusy);
         }
 
         /// <summary>
