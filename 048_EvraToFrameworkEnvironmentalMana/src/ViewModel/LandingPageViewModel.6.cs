@@ -180,7 +180,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             }
             this._portRestrictionList.Cleanup();
             this.DischargeDetails = this._portRestrictionList;
-            this._portRestrictionList.AddIsDirty();
+            this._portRestrictionList.AddIsBusy();
             global::System.Collections.Generic.List<VesselNotificationResponse> response = null;
             try
             {
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             }
             this._portRestrictionList.Cleanup();
             this.DischargeDetails = this._portRestrictionList;
-            this._portRestrictionList.AddIsDirty();
+            this._portRestrictionList.AddIsBusy();
             global::System.Collections.Generic.List<VesselNotificationResponse> response = null;
             try
             {
