@@ -57,7 +57,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Logs
                     // AIRCC and EMISSION entries are logged as voyage events, so they are looked
                     // up by record id and vessel in the voyage event audit log, not the
                     // environmental one.
-                    await GetVoyageAuditLogs(parameter.DischargeId, parameter.SelectedVessel.Identifier);
+                    await GetVoyageAuditLogs(parameter.DischargeId, this._vesselId);
                 }
                 else
                 {
