@@ -99,9 +99,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Lookups
             {
                 // catch silently
             }
-            // RemoveIsBusy runs after the try so the busy counter is released on success and on
-            // cancellation; any other exception skips it.
-            RemoveIsBusy();
+            finally
+            {
+                // RemoveIsBusy runs in finally so the busy counter is released on success, on
+                // cancellation and on any other exception.
+                RemoveIsBusy();
+            }
             if (response != null && response.Result != null)
             {
                 var result = response.Result.Select(x => new BaseScrollItem<CrewSearchResultViewModel>(new CrewSearchResultViewModel(x, NavigationContext)))
