@@ -220,7 +220,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Lookups
             {
                 // catching here as we dont want this operation to go to background
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty or cancelled response leaves the previous RankList in place.
             if (vaccancyResponse != null && vaccancyResponse.Any())
