@@ -24,10 +24,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps
             VesselPosition = new Location(Latitude.Value, Longitude.Value);
             MapCenter = new Location(Latitude.Value, Longitude.Value);
             IsVesselVisible = true;
-            // Math.Cos and Math.Sin take radians, so the raw latitude and longitude values are
-            // used as radians in this projection.
-            Double VesselPositionX = 6371 * Math.Cos(Latitude.Value) * Math.Cos(Longitude.Value);
-            Double VesselPositionY = 6371 * Math.Cos(Latitude.Value) * Math.Sin(Longitude.Value);
+            // Math.Cos and Math.Sin take radians, so the latitude and longitude values are
+            // converted from degrees to radians in this projection.
+            Double VesselPositionX = 6371 * Math.Cos(Latitude.Value * Math.PI / 180) * Math.Cos(Longitude.Value * Math.PI / 180);
+            Double VesselPositionY = 6371 * Math.Cos(Latitude.Value * Math.PI / 180) * Math.Sin(Longitude.Value * Math.PI / 180);
             var mainPolygon = new Polygon();
             // Three points one unit apart give the vessel a small triangle, since a single point
             // would have no edges to test.
@@ -39,8 +39,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps
             var islandPolygon = new Polygon();
             IslandOfWestCoast.ToList().ForEach(dt =>
             {
-                Double IslandOfWestCoastX = 6371 * Math.Cos(dt.Latitude) * Math.Cos(dt.Longitude);
-                Double IslandOfWestCoastY = 6371 * Math.Cos(dt.Latitude) * Math.Sin(dt.Longitude);
+                Double IslandOfWestCoastX = 6371 * Math.Cos(dt.Latitude * Math.PI / 180) * Math.Cos(dt.Longitude * Math.PI / 180);
+                Double IslandOfWestCoastY = 6371 * Math.Cos(dt.Latitude * Math.PI / 180) * Math.Sin(dt.Longitude * Math.PI / 180);
                 islandPolygon.Points.Add(new Vector((float)IslandOfWestCoastX, (float)IslandOfWestCoastY));
              });
             // BuildEdges must run after all points are added so the edge lists match the final
