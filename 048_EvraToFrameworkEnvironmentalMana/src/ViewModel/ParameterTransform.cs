@@ -22,7 +22,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 
             if (parameter != null && parameter is string)
             {
-                // Values are read with ToString or Convert.ToDateTime, so a key present with a
+                // Values other than VesselId are read with ToString or Convert.ToDateTime, so a key present with a
                 // null value throws here rather than being skipped.
                 Dictionary<string, object> param = JsonConvert.DeserializeObject<Dictionary<string, object>>(Convert.ToString(parameter));
                 if (param != null)
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                         await Task.WhenAll();
                     }
 
-                    if (param.ContainsKey("VesselId"))
+                    if (param.ContainsKey("VesselId") && param["VesselId"] != null)
                     {
                         item.VesselId = param["VesselId"].ToString();
                         // MenuItem is always null at this point, so a VesselId always creates a
