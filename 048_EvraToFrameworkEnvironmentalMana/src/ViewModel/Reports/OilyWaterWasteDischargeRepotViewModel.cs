@@ -256,6 +256,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Reports
             {
 
             }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, "The report could not be exported.");
+            }
             finally
             {
                 RemoveIsBusy();
