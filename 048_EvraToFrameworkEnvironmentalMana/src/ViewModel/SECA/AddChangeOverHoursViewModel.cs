@@ -595,17 +595,17 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
                 renteviaDetailValidation = true;
             }
-            // This throws if any equipment detail was never loaded, because the three details are
-            // not null-checked here.
-            if (EngineDetail.Validate())
+            // An equipment detail that was never loaded has nothing to validate and counts as
+            // valid.
+            if (EngineDetail == null || EngineDetail.Validate())
             {
                 EngineValidation = true;
             }
-            if (GeneratorDetail.Validate())
+            if (GeneratorDetail == null || GeneratorDetail.Validate())
             {
                 GeneratorValidation = true;
             }
-            if (BoilerDetail.Validate())
+            if (BoilerDetail == null || BoilerDetail.Validate())
             {
                 BoilerValidation = true;
             }
