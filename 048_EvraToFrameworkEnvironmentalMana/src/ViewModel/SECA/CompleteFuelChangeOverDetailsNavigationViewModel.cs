@@ -451,13 +451,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to save.");
                 }
 
-                // Dirty flags are cleared and the screen closes whether the save succeeded or
-                // failed, so after a failure the entered values are not kept on this screen.
-                ClearAllIsDirty();
-                if (NavigationContext != null)
-                    NavigationContext.ClearIsDirty();
+                // Dirty flags are cleared and the screen closes only when the save succeeded, so
+                // after a failure the entered values are kept on this screen.
+                if (response != null && response.OperationSuccess)
+                {
+                    ClearAllIsDirty();
+                    if (NavigationContext != null)
+                        NavigationContext.ClearIsDirty();
 
-                CloseAfterSave();
+                    CloseAfterSave();
+                }
                 RemoveIsBusy();
             }
         }
