@@ -496,8 +496,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         }
 
         /// <summary>
-        /// Asks the UI to re-query each edit command after the parameter changes. The
-        /// complete-changeover command is not raised here.
+        /// Asks the UI to re-query each edit command after the parameter changes.
         /// </summary>
         public void RaiseCommandChanges()
         {
@@ -524,6 +523,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             if (this.EditRENTEVIAExitCommand != null)
             {
                 this.EditRENTEVIAExitCommand.RaiseCanExecuteChanged();
+            }
+
+            if (this.EditCompleteChangeOverCommand != null)
+            {
+                this.EditCompleteChangeOverCommand.RaiseCanExecuteChanged();
             }
 
         }
@@ -702,9 +706,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             }
 
             // A date and at least one equipment hours value are both needed. The start date is
-            // always in the list even when null, so the list is never empty. Max over nullable
-            // dates skips nulls, and if every date is null, reading .Value below throws.
-            if (dateList != null && dateList.Any() && hoursList != null && hoursList.Any())
+            // always in the list even when null, so only dates that have a value count. Max over
+            // nullable dates skips nulls.
+            if (dateList != null && dateList.Any(x => x.HasValue) && hoursList != null && hoursList.Any())
             {
 
 
