@@ -169,9 +169,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
                 isValidNavigation = true;
             }
-            // Throws if the detail has not been created yet, as happens before the first load
+            // Fails if the detail has not been created yet, as happens before the first load
             // completes.
-            if (ExitLatLongDetail.Validate())
+            if (ExitLatLongDetail != null && ExitLatLongDetail.Validate())
             {
                 isValidDetail = true;
             }
@@ -344,6 +344,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 // A fresh, empty detail is created on every load, so an entry with no exit record
                 // shows blank fields and null dates.
                 ExitLatLongDetail = new RENTEVIALatitudeLongitudeDetailViewModel(new RENTEVIALatitudeLongitudeDetail(), NavigationContext, false);
+                EndDateOnly = null;
+                EndTimeOnly = null;
                 //Filling the data.
                 if (ListOfRENTEVIAFuelChangeOver != null && ListOfRENTEVIAFuelChangeOver.Any())
                 {
@@ -379,6 +381,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Fail, "Failed to load.");
             }
             finally
             {
