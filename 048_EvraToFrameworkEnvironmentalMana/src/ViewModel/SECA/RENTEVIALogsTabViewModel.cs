@@ -57,21 +57,28 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             catch (OperationCanceledException)
             {
             }
-
-            // Not in a finally block, so an exception other than cancellation leaves the busy
-            // count raised.
-            base.RemoveIsBusy();
+            finally
+            {
+                // In a finally block, so the busy count is lowered whatever the outcome.
+                base.RemoveIsBusy();
+            }
         }
 
         /// <summary>
-        /// async void: base.Refresh runs only after the logs have loaded, and exceptions from the
+        /// async void: base.Refresh runs only after the log fetch has finished, and exceptions from the
         /// fetch are not seen by the caller.
         /// </summary>
         public async override void Refresh(RENTEVIADetailResponseViewModel parameter)
         {
             if (parameter != null)
             {
-                await GetAuditLogs(parameter.RENTEVIADetailId);
+                try
+                {
+                    await GetAuditLogs(parameter.RENTEVIADetailId);
+                }
+                catch (Exception)
+                {
+                }
             }
 
             base.Refresh(parameter);
