@@ -168,22 +168,23 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                     foreach (var regionName in distinctRegion)
                     {
                         LocationCollection locationList = new LocationCollection();
-                        // A region whose name is null or whitespace fails this test and is still
-                        // added, but with an empty outline.
+                        // A region whose name is whitespace fails this test and is still added,
+                        // but with an empty outline; a null name is not added.
                         if (_coordinateList.Any(x => !String.IsNullOrWhiteSpace(x.RegionName) && x.RegionName.Equals(regionName)))
                         {
-                            // The test above guarantees the name is not blank, so Equals is never
-                            // called on a null RegionName here.
-                            foreach (var location in _coordinateList.Where(x => x.RegionName.Equals(regionName))
+                            // The test above guarantees regionName is not null, so Equals is
+                            // called on it rather than on a RegionName that may be null.
+                            foreach (var location in _coordinateList.Where(x => regionName.Equals(x.RegionName))
                         .ToList())
                             {
                                 locationList.Add(location.LocationValue);
                             }
                         }
                         // Keys come from distinct group keys, so Add never meets a duplicate. A
-                        // null region name would make Add throw, because Dictionary keys cannot be
+                        // null region name is skipped, because Dictionary keys cannot be
                         // null.
-                        RegionCollection.Add(regionName, locationList);
+                        if (regionName != null)
+                            RegionCollection.Add(regionName, locationList);
                     }
                 }
             }
