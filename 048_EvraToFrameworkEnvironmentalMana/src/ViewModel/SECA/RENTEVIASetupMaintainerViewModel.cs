@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight;
+using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
@@ -38,7 +39,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         }
 
         /// <summary>
-        /// Runs as async void, so exceptions from the header load are not observed by the caller.
+        /// Runs as async void; a failed header load ends the refresh before the URL is set.
         /// </summary>
         protected override async void Refresh(object parameter)
         {
@@ -57,7 +58,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 var token = GetCurrentCancellationToken();
 
                 // Awaited so that the URL is only set after the header has loaded.
-                await GetVesselHeaderDetail(vesselId);
+                try
+                {
+                    await GetVesselHeaderDetail(vesselId);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
 
                 SetURL(new PageSourceParameters
                 {
@@ -96,10 +104,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 
             AddIsBusy();
 
-            // An exception here skips RemoveIsBusy, leaving the busy count raised.
-            await VesselHeaderDetail.RefreshDetail();
-
-            RemoveIsBusy();
+            // RemoveIsBusy runs even if the load throws, so the busy count is always lowered.
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         #region [Cleanup]
