@@ -63,10 +63,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
 
             }
-
-            // Runs after cancellation as well, but any other exception skips it and leaves the
-            // busy count raised.
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                // A failed request keeps the previous list.
+            }
+            finally
+            {
+                // Runs after success, cancellation or failure, so the busy count is always lowered.
+                RemoveIsBusy();
+            }
         }
         public override async void Refresh(object parameter)
         {
