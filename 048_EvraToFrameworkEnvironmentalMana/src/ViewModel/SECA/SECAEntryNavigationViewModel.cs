@@ -623,6 +623,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
                 // No need to log on: This is just the result of action of canceling an busy operation
             }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // On cancellation renteviaVoyageDetail stays null, so the cleared fields remain empty.
             if (renteviaVoyageDetail != null)
@@ -638,8 +642,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 RENTEVIADetail.CharterVoyage = renteviaVoyageDetail.CharterVoyage;
                 RENTEVIADetail.VoyageNumber = GetVoyageNumberFromCharterDetails(renteviaVoyageDetail);
             }
-            // Not in a finally block; an exception other than cancellation skips this call.
-            RemoveIsBusy();
         }
 
         /// <summary>
@@ -1036,8 +1038,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                         this.VMService.DataService.VesselServiceCoreAPI.
                         SaveStageWiseChangeOverDetail(renteviaChangeOverDetail, cancelToken);
 
-                    // Runs only when the save call returned without cancellation.
-                    ClearIsAllDirty();
+                    // Runs only when the save call returned successfully without cancellation.
+                    if (response != null && response.OperationSuccess)
+                        ClearIsAllDirty();
                 }
                 catch (OperationCanceledException)
                 {
@@ -1066,9 +1069,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 else
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Failure, "Failed to save.");
+                    return;
                 }
 
-                // Cleared and closed even when the save failed.
+                // Cleared and closed only when the save succeeded.
                 if (NavigationContext != null)
                 {
                     NavigationContext.ClearIsDirty();
