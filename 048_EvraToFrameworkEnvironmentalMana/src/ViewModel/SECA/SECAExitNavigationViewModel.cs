@@ -782,6 +782,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to load.");
+            }
             finally
             {
                 RemoveIsBusy();
@@ -1058,9 +1062,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 else
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to save.");
+                    RemoveIsBusy();
+                    return;
                 }
-                // Reached whether the save succeeded or failed, so dirty state is cleared and the
-                // screen closes in both cases.
+                // Reached only after a successful save, so dirty state is cleared and the
+                // screen closes only then.
                 ClearAllIsDirty();
                 if (NavigationContext != null)
                 {
