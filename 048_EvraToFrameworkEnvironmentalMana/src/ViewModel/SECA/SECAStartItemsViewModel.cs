@@ -171,8 +171,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         public SECAStartItemsViewModel(INavigationContext navigationContext)
             : base(navigationContext, "RENTEVIA")
         {
-            // Registers for messages raised by other screens; only "ValidDate" is unregistered in
-            // Cleanup, so the other three handlers stay registered after cleanup.
+            // Registers for messages raised by other screens; all four are unregistered in
+            // Cleanup.
             Messenger.Default.Register<string>(this, "AddedNewRENTEVIAEntry", NewEntryAdded);
             Messenger.Default.Register<DateTime?>(this, "ValidDate", SetDateToValidateCompleteFO);
             Messenger.Default.Register<string>(this, "RENTEVIAUpdated", RefreshAsync);
@@ -201,9 +201,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         /// </summary>
         protected override async Task<ScrollResult<List<RENTEVIADetailResponseViewModel>>> GetItems(PagedRequest request, object parameter, CancellationToken token)
         {
-            // The busy counter is released right after the call, not in a finally block, so only a
-            // cancellation is caught before it is decremented; any other exception leaves it
-            // raised.
+            // The busy counter is released in a finally block, so it is decremented whatever the
+            // call throws.
             AddIsBusy();
             var filterRequest = new RENTEVIADetailRequest()
             {
@@ -221,8 +220,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 result = await VMService.DataService.VesselServiceCoreAPI.GetRENTEVIADetailsPaged(coreRequest, token);
             }
             catch (OperationCanceledException) { }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (result != null && result.Result != null && result.Result.Any())
             {
                 var data = result.Result.Select(x => new RENTEVIADetailResponseViewModel(x, NavigationContext)).ToList();
@@ -276,8 +277,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                     // user set.
                     SideFilter.FromDate = DateTime.Today.AddMonths(-1);
                 }
-                // The handler is added on every call that gets this far, so after N refreshes an
-                // applied filter runs RefreshDetails N times.
+                // The handler is removed before it is added, so an applied filter runs
+                // RefreshDetails once however many refreshes happened.
+                SideFilter.ApplyFilterAction -= RefreshDetails;
                 SideFilter.ApplyFilterAction += RefreshDetails;
                 base.Refresh(parameter);
             }
@@ -985,12 +987,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         }
 
         /// <summary>
-        /// Only the "ValidDate" registration is removed here; the commands are cleared so the next
+        /// All four message registrations are removed here; the commands are cleared so the next
         /// access builds new ones.
         /// </summary>
         public override void Cleanup()
         {
             Messenger.Default.Unregister<DateTime?>(this, "ValidDate", SetDateToValidateCompleteFO);
+            Messenger.Default.Unregister<string>(this, "AddedNewRENTEVIAEntry", NewEntryAdded);
+            Messenger.Default.Unregister<string>(this, "RENTEVIAUpdated", RefreshAsync);
+            Messenger.Default.Unregister<decimal?>(this, "maxHours", SetMaxHours);
             if (SideFilter != null)
             {
                 SideFilter.Cleanup();
