@@ -197,6 +197,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             // position view models are created above first, because both loads write into them.
             var geTankdetails = Task.WhenAll(this.GetEquipmentDetails(_vesselID, _renteviaDetailID, cancelToken),
                   this.GetTankLatitudeLongitudeDetailsAsync(_renteviaDetailID, _changeOverStageIDs, cancelToken));
+            geTankdetails.ContinueWith(t =>
+            {
+                t.Exception.Handle(ex => true);
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to load details.");
+            }, TaskContinuationOptions.OnlyOnFaulted);
 
 
 
@@ -263,15 +268,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 isTankDetailValid = true;
             }
 
-            if (this.EngineDetail.IsEquipmentTypeApplicable == false || this.EngineLatLongDetail.Validate())
+            if (this.EngineDetail == null || this.EngineDetail.IsEquipmentTypeApplicable == false || this.EngineLatLongDetail.Validate())
             {
                 isEngineDetailValid = true;
             }
-            if (this.GeneratorDetail.IsEquipmentTypeApplicable == false || this.GeneratorLatLongDetail.Validate())
+            if (this.GeneratorDetail == null || this.GeneratorDetail.IsEquipmentTypeApplicable == false || this.GeneratorLatLongDetail.Validate())
             {
                 isGeneratorDetailValid = true;
             }
-            if (this.BoilerDetail.IsEquipmentTypeApplicable == false || this.BoilerLatLongDetail.Validate())
+            if (this.BoilerDetail == null || this.BoilerDetail.IsEquipmentTypeApplicable == false || this.BoilerLatLongDetail.Validate())
             {
                 isBoilerDetailValid = true;
             }
@@ -342,18 +347,18 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 // Only applicable equipment contributes a position entry. A null applicability
                 // value is treated as not applicable, so with none applicable an empty list is
                 // sent.
-                if (EngineDetail.IsEquipmentTypeApplicable == true)
+                if (EngineDetail?.IsEquipmentTypeApplicable == true)
                 {
                     lstRENTEVIALatitudeLongitudeDetail.Add(UpdateLatitudeDetailsForSave(EngineLatLongDetail));
                 }
 
-                if (GeneratorDetail.IsEquipmentTypeApplicable == true)
+                if (GeneratorDetail?.IsEquipmentTypeApplicable == true)
                 {
                     lstRENTEVIALatitudeLongitudeDetail.Add(UpdateLatitudeDetailsForSave(GeneratorLatLongDetail));
 
                 }
 
-                if (BoilerDetail.IsEquipmentTypeApplicable == true)
+                if (BoilerDetail?.IsEquipmentTypeApplicable == true)
                 {
                     lstRENTEVIALatitudeLongitudeDetail.Add(UpdateLatitudeDetailsForSave(BoilerLatLongDetail));
                 }
@@ -390,14 +395,17 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 }
 
 
-                // Dirty state is cleared and the screen is closed after either outcome of the
+                // Dirty state is cleared and the screen is closed only after a successful
                 // save.
-                ClearAllIsDirty();
-                if (this.NavigationContext != null)
+                if (response != null && response.OperationSuccess)
                 {
-                    this.NavigationContext.ClearIsDirty();
+                    ClearAllIsDirty();
+                    if (this.NavigationContext != null)
+                    {
+                        this.NavigationContext.ClearIsDirty();
+                    }
+                    CloseAfterSave();
                 }
-                CloseAfterSave();
 
             }
         }
