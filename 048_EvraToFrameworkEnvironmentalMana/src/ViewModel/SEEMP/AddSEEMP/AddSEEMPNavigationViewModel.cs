@@ -335,9 +335,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
             {
                 FromDate = DateTime.SpecifyKind(FromDate.Value, DateTimeKind.Unspecified);
                 // Moves the end to 23:59 so voyages on the last selected day are included. The
-                // value is read back from ToDate, so each call adds another 23:59 to a range that
-                // was already extended.
-                ToDate = DateTime.SpecifyKind(ToDate.Value.AddHours(23).AddMinutes(59), DateTimeKind.Unspecified);
+                // time is taken from the start of the ToDate day, so repeated calls give the same
+                // end.
+                ToDate = DateTime.SpecifyKind(ToDate.Value.Date.AddHours(23).AddMinutes(59), DateTimeKind.Unspecified);
             }
         }
 
