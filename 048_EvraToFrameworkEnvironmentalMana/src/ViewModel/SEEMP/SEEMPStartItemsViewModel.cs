@@ -854,7 +854,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			};
 		}
 		// If the status lookup failed, _statusList is not rebuilt here. The group may then hold a
-		// null item or a list from an earlier refresh.
+		// list from an earlier refresh, or no status list at all.
 		if (StatusCodeList != null)
 		{
 			foreach (SeempAttributeLookup item in StatusCodeList)
@@ -866,7 +866,10 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				});
 			}
 		}
-		((MenuItem)otherFilters).Items.Add(_statusList);
+		if (_statusList != null)
+		{
+			((MenuItem)otherFilters).Items.Add(_statusList);
+		}
 		// When the link asks for all statuses and some filter item is unchecked, the "All" entry
 		// is checked again.
 		if (_startParameter != null && _startParameter.IsStatusAllFilter == true && _statusList != null && _statusList.MultiSelectItems != null)
@@ -1654,9 +1657,8 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 					}
 					if (reportParameter.ParameterName.Contains("@sVES_ID"))
 					{
-						// VesselId is the public property. It is only set by RefreshDetails, while
-						// the other paths set _vesselId directly.
-						reportParameter.ValueToSet = new List<object> { VesselId };
+						// _vesselId is set by every path that selects a vessel.
+						reportParameter.ValueToSet = new List<object> { _vesselId };
 					}
 				}
 				CreateProgess();
