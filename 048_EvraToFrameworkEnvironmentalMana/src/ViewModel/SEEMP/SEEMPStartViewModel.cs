@@ -30,15 +30,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP
         {
             Dictionary<string, object> param = null;
 
-            // Any non-null parameter goes through the transform, so the dictionary branch below is
-            // reached only when that check fails.
-            if (parameter != null)
-            {
-                _startParameter = await ViewModelLocator.ParameterTransform.Transform(parameter);
-            }
-            else if (parameter is Dictionary<string, object>)
+            // A dictionary supplies the filters directly; any other non-null parameter goes
+            // through the transform.
+            if (parameter is Dictionary<string, object>)
             {
                 param = parameter as Dictionary<string, object>;
+            }
+            else if (parameter != null)
+            {
+                _startParameter = await ViewModelLocator.ParameterTransform.Transform(parameter);
             }
 
             // The rest of the method assumes a parameter and menu item exist, so both are created
