@@ -577,7 +577,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP
                 SeempVesParameterViewModel cargoCapacity = new SeempVesParameterViewModel(new SeempVesParameter(), NavigationContext, false);
                 // If several cargo attributes come back, the last one is kept; if none, the
                 // placeholder with an empty entity remains.
-                foreach (var attribute in response.Where(x => x.SalLookupCode == EnumsHelper.GetKeyValue(SeempAttrbuteLookupCode.Cargo)))
+                foreach (var attribute in response.Where(x => x.SalLookupCode == EnumsHelper.GetDescription(SeempAttrbuteLookupCode.Cargo)))
                 {
                     SeempVesParameter cargo = new SeempVesParameter() { ParameterId = attribute.SalId, VesId = _vesselID };
                     cargoCapacity = new SeempVesParameterViewModel(cargo, NavigationContext, false) { ParameterName = attribute.SalName };
