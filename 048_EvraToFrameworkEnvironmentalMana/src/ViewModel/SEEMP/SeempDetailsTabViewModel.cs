@@ -80,9 +80,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP
         /// </summary>
         public override void Refresh(SeempHeaderResponseViewModel parameter)
         {
-            _parameter = parameter;
-            if (_parameter != null)
+            if (parameter != null)
             {
+                _parameter = parameter;
                 // Cancels any load still running for the previous plan before starting a new one,
                 // so a late response is less likely to overwrite the newer plan's data.
                 this.ReleaseCurrentCancelationToken();
