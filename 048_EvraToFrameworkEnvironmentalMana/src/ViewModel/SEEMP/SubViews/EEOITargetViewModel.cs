@@ -371,11 +371,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             
             // The dirty baseline is captured only after the default comments and target values are
             // applied, so those assignments do not count as user edits. ParameterDetail is
-            // dereferenced without a null check on this path.
+            // tracked only when it is present.
             if (CanEditView)
             {
-                ParameterDetail.SetStartMarkDirty();
-                ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                if (ParameterDetail != null)
+                {
+                    ParameterDetail.SetStartMarkDirty();
+                    ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                }
                 TargetList.ForEach(x => x.SetStartMarkDirty());
                 TargetList.ForEach(x => x.PropertyChanged += RaiseExternalChanges);
             }
