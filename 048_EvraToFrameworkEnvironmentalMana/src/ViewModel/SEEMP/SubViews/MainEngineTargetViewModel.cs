@@ -209,7 +209,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// </summary>
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 int count = 0;
                 // Indexes are numbered 1-based over all voyages before filtering. The chart
@@ -407,8 +407,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
                 // The clean-state snapshot is taken before handlers are attached. The values
                 // loaded above, apart from the default comment, therefore do not count as user
                 // edits.
-                this.ParameterDetail.SetStartMarkDirty();
-                this.ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                if (this.ParameterDetail != null)
+                {
+                    this.ParameterDetail.SetStartMarkDirty();
+                    this.ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                }
                 TargetList.ForEach(x => x.SetStartMarkDirty());
                 // Any property change on a row is passed on to the screen, not only changes to the
                 // target value.
