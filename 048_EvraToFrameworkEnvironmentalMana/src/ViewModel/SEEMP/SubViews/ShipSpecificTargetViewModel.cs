@@ -143,6 +143,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitTargetList()
         {
+            if (_parameter == null)
+            {
+                return;
+            }
+
             // The collection receives the same callback so that changes inside it reach the parent
             // screen too.
             TargetList = new ShipSpecificTargetCollectionViewModel(NavigationContext, _parameter.VesselId, _parameter.SphId, _raiseExternalCommand);
