@@ -348,8 +348,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
                 // The dirty baseline is taken before the handlers are attached, so the state at
                 // load counts as unchanged. Handlers are attached only for editable views, so only
                 // edits there are forwarded to the host.
-                ParameterDetail.SetStartMarkDirty();
-                ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                if (ParameterDetail != null)
+                {
+                    ParameterDetail.SetStartMarkDirty();
+                    ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                }
                 TargetList.ForEach(x => x.SetStartMarkDirty());
                 TargetList.ForEach(x => x.PropertyChanged += RaiseExternalChanges);
             }
