@@ -457,11 +457,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             // are attached last for the same reason.
             if (CanEditView)
             {
-                ParameterDetail.SetStartMarkDirty();
+                ParameterDetail?.SetStartMarkDirty();
                 // Any property change on the parameter or on a target goes to the host through
                 // RaiseExternalChanges, so the host can re-evaluate its commands such as save and
                 // approve.
-                ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                if (ParameterDetail != null)
+                {
+                    ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                }
 
                 TargetList.ForEach(x => x.SetStartMarkDirty());
                 TargetList.ForEach(x => x.PropertyChanged += RaiseExternalChanges);
