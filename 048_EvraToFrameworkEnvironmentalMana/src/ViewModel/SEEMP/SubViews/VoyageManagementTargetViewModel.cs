@@ -591,11 +591,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             // already marked dirty by AddIsDirty.
             if (CanEditView == true)
             {
-                ParameterDetail.SetStartMarkDirty();
-                // Any property change on the parameter detail or on a target is forwarded to the
-                // host through RaiseExtenalCommand. This only happens for editable views, matching
-                // the callback being stored only in that case.
-                ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                if (ParameterDetail != null)
+                {
+                    ParameterDetail.SetStartMarkDirty();
+                    // Any property change on the parameter detail or on a target is forwarded to the
+                    // host through RaiseExtenalCommand. This only happens for editable views, matching
+                    // the callback being stored only in that case.
+                    ParameterDetail.PropertyChanged += RaiseExternalChanges;
+                }
 
                 TargetList.ForEach(x => x.SetStartMarkDirty());
                 TargetList.ForEach(x => x.PropertyChanged += RaiseExternalChanges);
