@@ -436,9 +436,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails
             worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].Merge();
             worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetIsBold(true);
             worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetFontSize(PointToPixelConverter(11));
-            // SeempHeader is read without a null check, so it must be set before export. It is
+            // Without a SeempHeader the title is written without the period. It is
             // null when the navigation parameter carried no header.
-            worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetValue("Voyage Details (" + SeempHeader.FromDate.ToShortDateString() + " to " + SeempHeader.ToDate.ToShortDateString() + ")");
+            worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetValue(SeempHeader != null ? "Voyage Details (" + SeempHeader.FromDate.ToShortDateString() + " to " + SeempHeader.ToDate.ToShortDateString() + ")" : "Voyage Details");
             worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetVerticalAlignment(RadVerticalAlignment.Center);
             worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
