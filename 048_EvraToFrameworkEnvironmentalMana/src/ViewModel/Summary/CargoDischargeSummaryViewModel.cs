@@ -190,7 +190,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 // The two loads run at the same time and may finish in either order. Both end by
                 // calling CalculateROBDetails, so free capacity is set by whichever finishes last,
                 // once both the record and the tank figures are present.
-                var _ = Task.WhenAll(SetCargoDetailAsync(parameter.DischargeId, token), GetDischargeTankSummaryAsync(token));
+                var _ = ObserveLoadAsync(Task.WhenAll(SetCargoDetailAsync(parameter.DischargeId, token), GetDischargeTankSummaryAsync(token)));
             }
 
             // Refreshes the commands straight away, because the parameter that CanSubmit and
@@ -282,6 +282,18 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 
                     }
                 });
+            }
+        }
+        private async Task ObserveLoadAsync(Task load)
+        {
+            try
+            {
+                await load;
+            }
+            catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                VMService.DialogService.Alert(ex.Message);
             }
         }
         private async Task SetCargoDetailAsync(string cargoDischargeId, CancellationToken token)
