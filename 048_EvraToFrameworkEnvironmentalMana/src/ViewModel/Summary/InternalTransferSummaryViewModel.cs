@@ -282,14 +282,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             {
                 if (this.InternalTransferDetail?.InternalWasteDischarge != null)
                 {
-                    // FirstOrDefault returns null when no tank matches the id, and reading
-                    // TankName then throws.
-                    this.FromTank = response.Where(x => x.TankId == this.InternalTransferDetail.InternalWasteDischarge.FromTankId).FirstOrDefault().TankName;
+                    // FirstOrDefault returns null when no tank matches the id, and the tank
+                    // name is then null.
+                    this.FromTank = response.Where(x => x.TankId == this.InternalTransferDetail.InternalWasteDischarge.FromTankId).FirstOrDefault()?.TankName;
 
                     if (this.IsTankDetailVisible)
                     {
                         // ToTank is looked up only when the receiving tank is shown.
-                        this.ToTank = response.Where(x => x.TankId == this.InternalTransferDetail.InternalWasteDischarge.ToTankId).FirstOrDefault().TankName;
+                        this.ToTank = response.Where(x => x.TankId == this.InternalTransferDetail.InternalWasteDischarge.ToTankId).FirstOrDefault()?.TankName;
                     }
                 }
             }
