@@ -324,7 +324,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 RemoveIsBusy();
             }
 
-            if (response != null && response.Any())
+            if (response != null && response.Any() && AdditionalDetalControlList != null)
             {
                 // Rows are shown in EamSortNo order. The section is hidden when nothing comes
                 // back, including after a cancelled request.
