@@ -343,7 +343,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             RaisePropertyChanged(() => IsReceiverVisible);
             RaisePropertyChanged(() => IsLongLatVisible);
             // Called even when OilRecordDetail or its description is null. setTransferLabel
-            // dereferences both without checks.
+            // then uses the plain quantity label.
             setTransferLabel();
         }
 
@@ -351,11 +351,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         {
             // The label is chosen by matching text in the description. "Incinerated" is checked
             // before "Evaporated", so a description containing both gets the incinerated label.
-            if (MachineryDischarge.OilRecordDetail.WasteTypeSubItemDescription.Contains("Incinerated"))
+            string description = MachineryDischarge.OilRecordDetail != null ? MachineryDischarge.OilRecordDetail.WasteTypeSubItemDescription : null;
+            if (description != null && description.Contains("Incinerated"))
             {
                 TransferLabel = "Incinerated Quantity (m³)";
             }
-            else if (MachineryDischarge.OilRecordDetail.WasteTypeSubItemDescription.Contains("Evaporated"))
+            else if (description != null && description.Contains("Evaporated"))
             {
                 TransferLabel = "Evaporated Quantity (m³)";
             }
