@@ -232,6 +232,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                this.VMService.DialogService.Alert(ex.Message);
+            }
             finally
             {
                 this.RemoveIsBusy();
