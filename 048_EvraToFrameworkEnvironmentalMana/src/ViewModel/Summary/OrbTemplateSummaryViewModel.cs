@@ -77,6 +77,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             : base(navigationContext)
         {
             _viewName = viewName;
+            Parameter = parameter;
             if (parameter != null && parameter.DischargeType != null)
             {
                 string dischargeTypeDesc = EnumsHelper.GetDescription(parameter.DischargeType.Value);
@@ -147,7 +148,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                     {
                         ChangeWasteDischargeStatusRequest resource = new ChangeWasteDischargeStatusRequest()
                         {
-                            DischargeType = Parameter.DischargeType.Value,
+                            DischargeType = Parameter.DischargeType == null ? DischargeType.MARPOLTOTALRETENTIONDISCHARGE : Parameter.DischargeType.Value,
                             Status = EnvironmentalStatus.SUBMITTED,
                             WasteId = Parameter.DischargeId,
                             DischargeTypeId = Parameter.DischargeTypeId
