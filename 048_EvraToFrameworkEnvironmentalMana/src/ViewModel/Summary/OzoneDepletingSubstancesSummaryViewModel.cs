@@ -76,9 +76,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                                                         INavigationContext context) : base(context)
         {
             Parameter = parameter;
-            // Unlike the machinery summary, this dereferences parameter and SelectedVessel without
-            // a null check. Loading needs both a vessel id and a discharge id.
-            if (!String.IsNullOrWhiteSpace(parameter.SelectedVessel.Identifier) && !String.IsNullOrWhiteSpace(parameter.DischargeId))
+            // Like the machinery summary, this checks parameter and SelectedVessel for null
+            // first. Loading needs both a vessel id and a discharge id.
+            if (parameter != null && parameter.SelectedVessel != null &&
+                !String.IsNullOrWhiteSpace(parameter.SelectedVessel.Identifier) && !String.IsNullOrWhiteSpace(parameter.DischargeId))
             {
                 ReleaseCurrentCancelationToken();
                 CancellationToken token = CreateCurrentCancelationToken();
