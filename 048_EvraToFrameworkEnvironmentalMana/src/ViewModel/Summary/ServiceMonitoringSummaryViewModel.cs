@@ -282,9 +282,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                                                            if (obj.HasValue && obj.Value)
                                                            {
                                                                var request = new ChangeWasteDischargeStatusRequest();
-                                                               // DischargeType.Value throws if the parameter has no
-                                                               // discharge type.
-                                                               request.DischargeType = Parameter.DischargeType.Value;
+                                                               // A parameter with no discharge type falls back to
+                                                               // service monitoring control failure.
+                                                               request.DischargeType = Parameter.DischargeType ?? EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ServiceMonitoringControlFailure;
                                                                request.Status = EnvironmentalStatus.Submitted;
                                                                request.WasteId = Parameter.DischargeId;
                                                                // The status change is only broadcast on this token
