@@ -233,9 +233,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                     if (obj.HasValue && obj.Value)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
-                        // Throws if DischargeType is null, unlike the constructor and edit, which
-                        // fall back to a default.
-                        request.DischargeType = Parameter.DischargeType.Value;
+                        // A null DischargeType falls back to GARBAGE, as edit and the tank load do.
+                        request.DischargeType = Parameter.DischargeType ?? DischargeType.Garbage;
                         request.Status = EnvironmentalStatus.PENDING;
                         request.WasteId = Parameter.DischargeId;
                         // The status change is not done here; it is handed to whoever listens on
