@@ -147,7 +147,10 @@ namespace EvraTo.Framework.AppUpdater.Helpers
 
 								try
 								{
-									File.Copy(this._downloadXMLPath, this._downloadXMLPath.Replace(this._downloadLocalFolder, unZippedPath), true);
+									if (isFailed && fileName.Equals(this._availableFileList.Last()))
+									{
+										File.Copy(this._downloadXMLPath, this._downloadXMLPath.Replace(this._downloadLocalFolder, unZippedPath), true);
+									}
 								}
 								catch (Exception ex)
 								{
