@@ -87,8 +87,8 @@ namespace EvraTo.Framework.AppUpdater
             worker.WorkerSupportsCancellation = true;
             GetCurrentVersion(true);
             SetVisibility();
-            worker.RunWorkerAsync();
             officeUpdaterServiceCoreAPI = new OfficeUpdaterServiceCoreAPI(logger);
+            worker.RunWorkerAsync();
         }
 
         public bool IsBusy
@@ -1309,11 +1309,11 @@ namespace EvraTo.Framework.AppUpdater
                     {
                         MessageWindow messageWindow = new MessageWindow("Please close Shipsure application and try again.", MessageType.Success);
                     }
-                    else if (numberOfAvailableUpdates.GetValueOrDefault() == 0)
+                    else if (numberOfAvailableUpdates.GetValueOrDefault() == 0 && e.Error == null && !_isUpdateFailed)
                     {
                         MessageWindow messageWindow = new MessageWindow("No update found.", MessageType.Success);
                     }
-                    else if (!_isUpdateFailed && _currentVersion == TextBlockLatestVersion.Text)
+                    else if (e.Error == null && !_isUpdateFailed && _currentVersion == TextBlockLatestVersion.Text)
                     {
                         MessageWindow messageWindow = new MessageWindow("Shipsure Updated Successfully!", MessageType.Success);
                     }
