@@ -162,8 +162,9 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Actions
             token = new System.Threading.CancellationToken();
             try
             {
-                var result = await VMService.DataService.VesselServiceCoreAPI.GetAllActionsByClaimId(_param.Entity.Id, token);
-                if (result != null)
+                var requestedParam = _param;
+                var result = await VMService.DataService.VesselServiceCoreAPI.GetAllActionsByClaimId(requestedParam.Entity.Id, token);
+                if (result != null && requestedParam == _param)
                 {
                     ActionsList = new SpecialisedObservableCollection<InsuranceClaimActions>(result);
                     if (ActionsList != null)
