@@ -371,6 +371,8 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
             // token different from the one the data load used.
             ReleaseCurrentCancelationToken();
             var cancellationToken = GetCurrentCancellationToken();
+            try
+            {
             
                 // Tabs are visited in the order InitialiseTabs built them, so uploads run one
                 // after another: nature of incident, effects on vessel, then repairs required. The
@@ -408,9 +410,14 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
                         }
                     }
                 }
-                // Busy is only released when the loop finishes without throwing; an exception in
-                // an upload skips this, the dirty clearing and the close.
+            }
+            catch (Exception) { }
+            finally
+            {
+                // Busy is released whether or not an upload throws; the dirty clearing and the
+                // close still follow.
                 RemoveIsBusy();
+            }
             
             // Clearing dirty state on both this view model and its navigation context stops the
             // unsaved-changes prompt from showing when the dialog closes after a save.
