@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
 
             // The caller's PropertyChangedDelegate is copied onto the new wrapper because Add
             // hands the result back through it.
-            Survey = new InsuranceClaimUserDetailslistResponseViewModel(survey, NavigationContext) { PropertyChangedAction = RaiseCommandChanges, PropertyChangedDelegate = param.PropertyChangedDelegate };
+            Survey = new InsuranceClaimUserDetailslistResponseViewModel(survey, NavigationContext) { PropertyChangedAction = RaiseCommandChanges, PropertyChangedDelegate = param?.PropertyChangedDelegate };
 
             // Not awaited: the dialog opens while the company and survey type lookups still load,
             // so selections appear later.
@@ -227,10 +227,10 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
                 // The result reaches the caller only through this delegate, and only when
                 // validation passes.
                 Survey.PropertyChangedDelegate(Survey);
-            }
 
-            // The dialog closes even when validation fails, and the changes are then not returned.
-            CloseAfterSave();
+                // The dialog closes only when validation passes, so failed input can be corrected.
+                CloseAfterSave();
+            }
         }
 
         public override void Cleanup()
