@@ -74,8 +74,8 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
                 InsuranceClaimDamageReportRequest request = new InsuranceClaimDamageReportRequest() { ClaimId = Parameter.Id, VesselId = Parameter.VesId };
 
                 AddIsBusy();
-                // The tab collection's busy flag is cleared only after a successful load. A null
-                // or cancelled response leaves it set.
+                // The tab collection's busy flag is cleared once the request completes, whatever
+                // its outcome.
                 DamageReportTabs.AddIsBusy();
 
                 var token = GetCurrentCancellationToken();
@@ -91,6 +91,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
                 finally
                 {
                     RemoveIsBusy();
+                    DamageReportTabs?.RemoveIsBusy();
                 }
             }
 
@@ -102,7 +103,6 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
                 // The tabs receive the wrapped details, so DamageDetailsTabViewModel's exact-type
                 // check accepts them.
                 DamageReportTabs.Refresh(DamageDetails);
-                DamageReportTabs.RemoveIsBusy();
             }
         }
 
