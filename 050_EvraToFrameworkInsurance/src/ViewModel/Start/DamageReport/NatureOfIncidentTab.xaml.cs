@@ -94,6 +94,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         }
 
         private DocumentDetailCollectionViewModel _natureOfIncidentAttachments;
+        private string _attachmentSourceId;
         public DocumentDetailCollectionViewModel NatureOfIncidentAttachments
         {
             get { return _natureOfIncidentAttachments; }
@@ -224,13 +225,16 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         }
 
         /// <summary>
-        /// The attachment collection is built once. Its SourceId comes from the DamageReportId
-        /// present on the first call only.
+        /// The attachment collection is rebuilt whenever the DamageReportId differs from the one
+        /// it was built with, which becomes its SourceId.
         /// </summary>
         async Task InitialiseAttachments()
         {
-            if (_natureOfIncidentAttachments == null)
+            if (_natureOfIncidentAttachments == null || _attachmentSourceId != _damageDetails?.DamageReportId)
             {
+                if (_natureOfIncidentAttachments != null)
+                    _natureOfIncidentAttachments.Cleanup();
+                _attachmentSourceId = _damageDetails?.DamageReportId;
                 NatureOfIncidentAttachments = new DocumentDetailCollectionViewModel(
                                     NavigationContext,
                                     new AttachmentParameters()
