@@ -371,6 +371,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
         {
             this.AddIsBusy();
             CloudDocumentDeleteResponse deleteResponse = null;
+            bool failed = false;
             try
             {
                 // The request goes out only for a flagged item that already has an EttId, so a
@@ -393,9 +394,17 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
             {
                 
             }
+            catch (Exception)
+            {
+                failed = true;
+            }
             finally
             {
                 this.RemoveIsBusy();
+            }
+            if (onCompleted != null && failed)
+            {
+                onCompleted(false);
             }
             // When the request is cancelled or skipped, deleteResponse stays null and the caller
             // is not notified, so neither the success nor the failure alert appears.
