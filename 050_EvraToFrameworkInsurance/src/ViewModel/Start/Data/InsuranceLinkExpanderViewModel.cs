@@ -159,8 +159,9 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
         protected void SetInfoIconText(string infoIconText)
         {
             _infoIconText = infoIconText;
-            // A null, empty or whitespace text hides the icon. InfoIconText itself raises no
-            // change notification, so the text should be set before the icon becomes visible.
+            this.RaisePropertyChanged(() => InfoIconText);
+            // A null, empty or whitespace text hides the icon. InfoIconText raises its own
+            // change notification before the icon visibility is updated.
             _isInfoIconVisible = !(string.IsNullOrWhiteSpace(infoIconText));
             this.RaisePropertyChanged(() => IsInfoIconVisible);
         }
