@@ -155,6 +155,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
                     vesselDetail = await VMService.DataService.SSMarineAPI.GetVesselHeaderDetail(Identifier, token);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { }
                 finally { this.RemoveIsBusy(); }
             }
 
