@@ -61,8 +61,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Logs
         #endregion
         #region private methods
         /// <summary>
-        /// Async void: callers do not wait, and exceptions other than cancellation escape to the
-        /// synchronisation context.
+        /// Async void: callers do not wait, and a failed load leaves the list empty.
         /// </summary>
         private async void CallGetAuditLogs(string inspectionId)
         {
@@ -89,9 +88,12 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Logs
                 }
             }
             catch (OperationCanceledException) { }
-            // Not in a finally block, so an exception other than cancellation leaves the busy
-            // marker set.
-            RemoveIsBusy();
+            catch (Exception) { }
+            finally
+            {
+                // In a finally block, so the busy marker is always removed.
+                RemoveIsBusy();
+            }
         }
         public override void Cleanup()
         {
