@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Overview
         /// <summary>
         /// A null parameter or a claim without an entity leaves the previous data shown.
         /// </summary>
-        public override void Refresh(InsuranceClaimViewModel parameter)
+        public override async void Refresh(InsuranceClaimViewModel parameter)
         {
             if (parameter != null)
             {
@@ -159,10 +159,9 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Overview
                     var token = CreateCurrentCancelationToken();
                     try
                     {
-                        // Both loads run without being awaited, so the finally block removes the
-                        // busy marker before they finish and cancellations surface inside each
-                        // loader, not here.
-                        Task.WhenAll(GetInsuranceClaimDetails(token), GetInsuranceClaimActions(token));
+                        // Both loads run together and are awaited, so the busy marker stays until
+                        // they finish; cancellations surface inside each loader, not here.
+                        await Task.WhenAll(GetInsuranceClaimDetails(token), GetInsuranceClaimActions(token));
 
                     }
                     catch (OperationCanceledException) { }
