@@ -138,11 +138,17 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start
             }
             VesselHeaderDetail.VesselId = vesselId;
          
-            // Add and remove must stay paired; an exception from RefreshDetail would skip
-            // RemoveIsBusy and leave the view busy.
+            // Add and remove must stay paired; RemoveIsBusy runs even if RefreshDetail throws,
+            // so the view is not left busy.
             base.AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            base.RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                base.RemoveIsBusy();
+            }
         }
 
         /// <summary>
