@@ -48,6 +48,8 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
 
     private AccountCompanyInfo _accountCompanyInfo;
 
+    private int _accountCompanyInfoRequest;
+
     private MenuItem _reportList;
 
     private MenuItem _deleteAction;
@@ -202,12 +204,12 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
         _insuranceClaimId = null;
         UserMenuItem userMenu = null;
 
-        // In the vessel view the parameter must be a VesselListParameter, because it is cast and
-        // then used without a null check.
+        // In the vessel view the parameter is either a VesselListParameter or a plain menu item
+        // passed by the side filter.
         if (IsVesselView)
         {
             VesselListParameter vesVessel = parameter as VesselListParameter;
-            userMenu = vesVessel.UserMenuFilter;
+            userMenu = vesVessel != null ? vesVessel.UserMenuFilter : parameter as UserMenuItem;
         }
         else
         {
@@ -235,10 +237,9 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
                 }
 
                 _insuranceClaimId = param.ClaimId;
-                if (SideFilter != null)
+                if (SideFilter != null && param.UserMenuFilter != null)
                 {
-                    // param.UserMenuFilter is read without a null check. The check above only
-                    // covers userMenu being used for the vessel component test.
+                    // The search text is only taken over when the parameter carries a menu item.
                     SideFilter.SearchText = param.UserMenuFilter.DisplayText;
                 }
             }
@@ -500,6 +501,7 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
     private async Task GetAccountingCompanyInfoAsync()
     {
         AccountCompanyInfo accountCompanyInfo = null;
+        var request = ++_accountCompanyInfoRequest;
         AddIsBusy();
         var token = GetCurrentCancellationToken();
         try
@@ -517,7 +519,10 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
         {
             RemoveIsBusy();
         }
-        AccountCompanyInfo = accountCompanyInfo;
+        if (request == _accountCompanyInfoRequest)
+        {
+            AccountCompanyInfo = accountCompanyInfo;
+        }
     }
 
 
