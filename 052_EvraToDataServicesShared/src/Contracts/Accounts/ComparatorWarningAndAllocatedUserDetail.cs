@@ -42,10 +42,12 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember]
         public decimal InvoiceGoodsServiceAmountUSD { get; set; }
         /// <summary>
-        /// This property has no DataMember attribute. Under DataContract it is not serialised, so a
-        /// receiver always sees it as zero. The next property behaves the same way.
+        /// This property has the DataMember attribute. Under DataContract it is serialised, so a
+        /// receiver sees the amount sent. The next property behaves the same way.
         /// </summary>
+        [DataMember]
         public decimal InvoiceDeliveryAmountInUSD { get; set; }
+        [DataMember]
         public decimal InvoicePackagingAmountInUSD { get; set; }
         /// <summary>
         /// Non-nullable. An absent limit reads as zero, not as "no limit".
