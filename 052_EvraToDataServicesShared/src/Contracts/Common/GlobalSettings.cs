@@ -392,6 +392,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public int PCAuditDateLimitInMonth { get; set; }
 
+        [DataMember]
         public int PortAlertAcknowledgeValidity { get; set; }
 
         [DataMember]
