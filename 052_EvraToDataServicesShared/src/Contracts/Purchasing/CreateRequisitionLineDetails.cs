@@ -28,9 +28,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string AccountId { get; set; }
         /// <summary>
-        /// No [DataMember], so this is never serialized; receivers always see null however the
-        /// sender set it.
+        /// Serialized with the line; receivers see null only when the sender left it unset.
         /// </summary>
+        [DataMember]
         public string OrderNumber { get; set; }
         [DataMember]
         public string Unit { get; set; }
