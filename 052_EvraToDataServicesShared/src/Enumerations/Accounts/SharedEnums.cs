@@ -734,7 +734,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         IntercoVoucher,
         [EnumValueData(Name = "Interco Voucher (Reversing)", KeyValue = ("IR"))]
         IntVoucherReversing,
-        [EnumValueData(Name = "Interco Voucher (Reversing)", KeyValue = ("IA"))]
+        [EnumValueData(Name = "Interco Accruals", KeyValue = ("IA"))]
         IntercoAccruals,
         AC = 66,
         ADJ = 67,
