@@ -218,11 +218,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         TravelPortAgencyHeaderEntryAdded = 60,
 
         /// <summary>
-        /// The display name and key are the same as TravelHeaderEntryAdded's, and the key is the
-        /// same as TravelHeaderEntryUpdated's (value 79); the display text does not describe a port
-        /// agency update.
+        /// The key is the same as TravelHeaderEntryUpdated's (value 79).
         /// </summary>
-        [DataAttributes.EnumValueData(Name = "Travel Header Entry Added", KeyValue = ("GLAS00000080"))]
+        [DataAttributes.EnumValueData(Name = "Travel Port Agency Header Entry Updated", KeyValue = ("GLAS00000080"))]
         TravelPortAgencyHeaderEntryUpdated = 61,
 
         [DataAttributes.EnumValueData(Name = "Travel Port Agency Detail Entry Added", KeyValue = ("GLAS00000063"))]
