@@ -9,7 +9,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
     /// </summary>
     public enum RegexType
     {
-        [EnumValueData(Name = "EmailRegex", KeyValue = @"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$")]
+        [EnumValueData(Name = "EmailRegex", KeyValue = @"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])?@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$")]
         EmailRegex,
 
         [EnumValueData(Name = "CoyIdRegex", KeyValue = @"^[A-Za-z0-9][A-Za-z0-9]*$")]
