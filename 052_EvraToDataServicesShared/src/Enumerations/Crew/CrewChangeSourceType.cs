@@ -46,13 +46,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// <summary>
         /// The join reliever report
         /// </summary>
-        [EnumValueData(Name = "Sign Off Vessel Module", KeyValue = "#JOIN_RelieverReport")]
+        [EnumValueData(Name = "Sign On Reliever Report", KeyValue = "#JOIN_RelieverReport")]
         JoinRelieverReport = 6,
 
         /// <summary>
         /// The sign off reliever report
         /// </summary>
-        [EnumValueData(Name = "Sign Off Vessel Module", KeyValue = "#SOFF_RelieverReport")]
+        [EnumValueData(Name = "Sign Off Reliever Report", KeyValue = "#SOFF_RelieverReport")]
         SignOffRelieverReport = 7
     }
 }
