@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -46,9 +47,9 @@ namespace EvraTo.DataServices.Shared.Helpers
 
             foreach (var item in items)
             {
-                // Items are appended as-is, and the result is read back by
+                // Items are escaped for XML, and the result is read back by
                 // ConvertXmlValueListToList.
-                valueList.Append("<Value>" + item + "</Value>");
+                valueList.Append("<Value>" + System.Security.SecurityElement.Escape(item) + "</Value>");
             }
 
             valueList.Append("</Values>");
@@ -131,9 +132,10 @@ namespace EvraTo.DataServices.Shared.Helpers
         {
             var theta = startLongitude - endLongitude;
             // This is the spherical law of cosines on the unit sphere. When the two points
-            // coincide, rounding can push the value just above 1, and Math.Acos then returns NaN.
+            // coincide, rounding can push the value just above 1, so it is kept within [-1, 1]
+            // before Math.Acos.
             var dist = Math.Sin(DecimalDegreesToRadians(startLatitude)) * Math.Sin(DecimalDegreesToRadians(endLatitude)) + Math.Cos(DecimalDegreesToRadians(startLatitude)) * Math.Cos(DecimalDegreesToRadians(endLatitude)) * Math.Cos(DecimalDegreesToRadians(theta));
-            dist = Math.Acos(dist);
+            dist = Math.Acos(Math.Max(-1.0, Math.Min(1.0, dist)));
             dist = RadiansToDecimalDegrees(dist);
             // Each degree of arc is taken as 60 × 1.1515 statute miles, and the next line scales
             // that back by 0.8684. For 1° of arc: 60 × 1.1515 = 69.09, and 69.09 × 0.8684 ≈ 60.0
@@ -168,7 +170,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             // The central angle in radians is multiplied by 3440.0665, so the result is a distance
             // in nautical miles, not a speed. Polar angles (90 − latitude) are used, so latitudes
             // north are positive.
-            var distance = Math.Acos(Math.Cos(DecimalDegreesToRadians(90 - startLatitude)) * Math.Cos(DecimalDegreesToRadians(90 - endLatitude)) + Math.Sin(DecimalDegreesToRadians(90 - startLatitude)) * Math.Sin(DecimalDegreesToRadians(90 - endLatitude)) * Math.Cos(DecimalDegreesToRadians(startLongitude - endLongitude))) * 3440.0665;
+            var distance = Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Cos(DecimalDegreesToRadians(90 - startLatitude)) * Math.Cos(DecimalDegreesToRadians(90 - endLatitude)) + Math.Sin(DecimalDegreesToRadians(90 - startLatitude)) * Math.Sin(DecimalDegreesToRadians(90 - endLatitude)) * Math.Cos(DecimalDegreesToRadians(startLongitude - endLongitude))))) * 3440.0665;
             return distance;
         }
         public static Double DecimalDegreesToRadians(Double decimalDegrees)
@@ -911,8 +913,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             settings.Encoding = new UTF8Encoding(false);
 
             MemoryStream memoryStream = new MemoryStream();
-            // Any serialization error is swallowed, and whatever bytes were written so far are
-            // returned, possibly an empty string.
+            // Any serialization error is passed on to the caller.
             try
             {
                 using (XmlWriter xmlWriter = XmlWriter.Create(memoryStream, settings))
@@ -923,8 +924,8 @@ namespace EvraTo.DataServices.Shared.Helpers
                     //Add a default namespace and prefix (empty string). 
                     namespaces.Add(string.Empty, string.Empty);
                     // The runtime type is used, so a derived object is written with its own
-                    // members. A null requestObject throws inside the try and yields an empty
-                    // string.
+                    // members. A null requestObject throws inside the try and the error is
+                    // passed on to the caller.
                     XmlSerializer xmlSerializer = new XmlSerializer(requestObject.GetType(), "");
 
                     xmlSerializer.Serialize(xmlWriter, requestObject, namespaces);
@@ -932,6 +933,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             }
             catch (Exception exp)
             {
+                throw;
                 
             }
             finally
@@ -973,13 +975,14 @@ namespace EvraTo.DataServices.Shared.Helpers
                     namespaces.Add(string.Empty, string.Empty);
                     // The root element is named "Response", which matches the default rootNode of
                     // GetObjectFromXML.
-                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<T>), new XmlRootAttribute("Response"));
+                    XmlSerializer xmlSerializer = GetListSerializer(typeof(List<T>), "Response");
 
                     xmlSerializer.Serialize(xmlWriter, requestObject, namespaces);
                 }
             }
             catch (Exception exp)
             {
+                throw;
                 
             }
             finally
@@ -1011,7 +1014,7 @@ namespace EvraTo.DataServices.Shared.Helpers
                     // XML 1.0 rejects that character.
                     xmlData = RemoveInvalidXMLCharacters(xmlData);
                     stringReader = new StringReader(xmlData);
-                    serializer = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNode));
+                    serializer = GetListSerializer(typeof(List<T>), rootNode);
                     xmlTextReader = new XmlTextReader(stringReader);
                     element = serializer.Deserialize(xmlTextReader) as List<T>;
                 }
@@ -1037,6 +1040,13 @@ namespace EvraTo.DataServices.Shared.Helpers
         {
             var result = textIn.Replace("&#x1A;", "");
             return result;
+        }
+
+        private static readonly ConcurrentDictionary<Tuple<Type, String>, XmlSerializer> listSerializers = new ConcurrentDictionary<Tuple<Type, String>, XmlSerializer>();
+
+        private static XmlSerializer GetListSerializer(Type listType, String rootNode)
+        {
+            return listSerializers.GetOrAdd(Tuple.Create(listType, rootNode), key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2)));
         }
 
         public static List<List<T>> ChunkBy<T>(this List<T> source, int chunkSize)
