@@ -188,12 +188,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         #region Private Methods
         /// <summary>
-        /// Builds the produced and design CO2 series for the at-sea voyages. graphDetails must not
-        /// be null, because Any is called on it directly.
+        /// Builds the produced and design CO2 series for the at-sea voyages. A null graphDetails
+        /// counts as no voyages.
         /// </summary>
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 var count = 0;
                 // The index is assigned before filtering, so each point keeps its position in the
