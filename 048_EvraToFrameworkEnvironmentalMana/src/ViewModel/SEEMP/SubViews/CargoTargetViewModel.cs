@@ -151,9 +151,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         #region Graph Methods
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // A null list throws here; an empty list only sets HasVoyageDetails to false and
+            // A null or empty list only sets HasVoyageDetails to false and
             // leaves OilBoilerConsCollection as it was.
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 //Voyage/Cargo Block
                 int count = 0;
