@@ -225,9 +225,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// <param name="graphDetails">Graph details.</param>
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // graphDetails must not be null here; only an empty list takes the no-data branch.
+            // A null or empty list takes the no-data branch.
             // When it is empty, the collections and IsEEDICertificate keep their previous values.
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 // Filter list if voyage type is lading or compute serial number on its basis
                 var startIndex = 0;
