@@ -139,8 +139,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         }
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // Throws when graphDetails is null; callers must pass an empty list instead.
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 int _counter = 0;
                 // Voyage indexes are numbered over the full list before filtering, so the chart
