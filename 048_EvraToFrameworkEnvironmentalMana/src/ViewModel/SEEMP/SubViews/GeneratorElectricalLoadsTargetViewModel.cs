@@ -167,7 +167,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
 		private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
 		{
-			if (graphDetails.Any())
+			if (graphDetails != null && graphDetails.Any())
 			{
 				var count = 0;
 				// VoyageIndex is the 1-based position in the full list, taken before the port-stay
