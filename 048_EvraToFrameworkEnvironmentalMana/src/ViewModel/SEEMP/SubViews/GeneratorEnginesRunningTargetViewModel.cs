@@ -151,9 +151,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // graphDetails must not be null here: Any() is called on it directly, so a null list
-            // from the navigation parameter throws.
-            if (graphDetails.Any())
+            // A null list from the navigation parameter counts as no voyages.
+            if (graphDetails != null && graphDetails.Any())
             {
                 var count = 0;
                 // Voyage indexes are numbered 1..n over every voyage before filtering, so the
