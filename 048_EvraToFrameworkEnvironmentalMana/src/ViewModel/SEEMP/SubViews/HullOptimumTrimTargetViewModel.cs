@@ -174,9 +174,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // graphDetails must not be null. An empty list gives empty series and HasVoyageDetails
+            // A null or empty list gives empty series and HasVoyageDetails
             // false.
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 int count = 0;
                 // The voyage index is given before filtering, so each point keeps its position in
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
                     {
                         foreach (SeempVesselMasterCommentViewModel obj in TargetList)
                         {
-                            if (obj.ScaId == SeempSubCategory.HOPTT.GetKeyValue())
+                            if (obj.ScaId == SeempSubCategory.HOPTT.GetKeyValue() && _graphDetails != null)
                             {
                                 // The measured value is averaged over every voyage in
                                 // _graphDetails, including non-sea-passage ones, unlike the chart.
