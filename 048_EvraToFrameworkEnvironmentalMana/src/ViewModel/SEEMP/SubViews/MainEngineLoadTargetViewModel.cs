@@ -230,9 +230,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // A null graphDetails throws here. An empty list hides the charts, but the legends are
+            // A null or empty graphDetails hides the charts, but the legends are
             // still built.
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 int count = 0;
                 // Voyage indexes are numbered over all reports before the noon-report filter, so
