@@ -249,9 +249,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         {
             // When graphDetails is not empty, this sets HasVoyageDetails to true, overriding
             // param.HasVoyageData from the constructor. It does so even if no entry is at sea and
-            // every series ends up empty. On an empty list it sets the flag to false. A null list
-            // throws here, because Any is called on it.
-            if (graphDetails.Any())
+            // every series ends up empty. On a null or empty list it sets the flag to false.
+            if (graphDetails != null && graphDetails.Any())
             {
                 #region ShaftAlternator Graph
                 int count = 0;
