@@ -161,7 +161,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 var count = 0;
                 // Each voyage is numbered by its position in the full list before the berth filter
