@@ -162,7 +162,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         #region Init Methods
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 // The counter is incremented inside the projection, so indices are 1-based and
                 // follow the order of graphDetails. ToList runs the projection exactly once, which
