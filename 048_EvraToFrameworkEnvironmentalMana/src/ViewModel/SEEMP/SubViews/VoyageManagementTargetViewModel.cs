@@ -230,10 +230,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            // Any() throws if the list is null, so callers must pass an empty list when there is
-            // no voyage data. On an empty list the collections are left as they were (null) and
-            // only the flag and legends are set.
-            if (graphDetails.Any())
+            // On a null or empty list the collections are left as they were (null) and only the
+            // flag and legends are set.
+            if (graphDetails != null && graphDetails.Any())
             {
                 int count = 0;
                 // The index is assigned before filtering, so each point keeps its position in the
