@@ -177,7 +177,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// </summary>
         private void InitGraphDetails(List<VoyageSummarySeemp> graphDetails)
         {
-            if (graphDetails.Any())
+            if (graphDetails != null && graphDetails.Any())
             {
                 var count = 0;
                 // The counter numbers every summary from 1 before the filter below runs, so each
