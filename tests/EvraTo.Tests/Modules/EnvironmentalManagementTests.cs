@@ -12,6 +12,10 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste.ORBPartBTemplates;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -193,6 +197,64 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("R1", (string)tank["EidId"]);
                 Assert.False((bool)tank["IsDeleted"]);
                 Assert.Equal(45m, (decimal)tank["DischargeQty"]);
+            }
+        }
+
+        [Fact]
+        public async Task APlanWithoutAVoyageSummaryStillShowsItsMainEngineTargets()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSeempVesselMasterComments", "[{\"ScaId\":\"" + SeempCategory.MainEngine.GetKeyValue() + "\",\"SphId\":\"P1\"}]");
+                var details = new SeempDetailsTabViewModel(new NavigationContext("EnvironmentalManagement", "SEEMPStartView"));
+
+                details.Refresh(new SeempHeaderResponseViewModel(new SeempHeaderResponse { SphId = "P1", VesId = "V1" }, details.NavigationContext));
+                await ModuleHost.Until(() => details.SelectedTargetView != null || (details.PerformanceParameterList != null && !details.IsBusy));
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("/GetSeempVoyageSummary?sphId=P1"));
+                Assert.IsType<MainEngineTargetViewModel>(details.SelectedTargetView);
+                Assert.False(((MainEngineTargetViewModel)details.SelectedTargetView).HasVoyageDetails);
+            }
+        }
+
+        [Fact]
+        public async Task TheSeempPlansOfAVesselLoadWhenNoStatusesComeBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSeempHeaderPreviewsPaged", "{\"Result\":[{\"SphId\":\"P1\",\"VesId\":\"V1\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}");
+                var plans = new SEEMPStartItemsViewModel(new NavigationContext("EnvironmentalManagement", "SEEMPStartView"));
+
+                plans.Refresh(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" } });
+                await ModuleHost.Until(() => plans.SelectedItem != null);
+
+                Assert.Equal(new[] { "P1" }, plans.Select(p => p.SphId));
+                var sent = JObject.Parse(host.BodyOf("GetSeempHeaderPreviewsPaged"))["RequestEntity"];
+                Assert.Equal("V1", (string)sent["VesId"]);
+                Assert.Empty(sent["StatusIds"]);
+            }
+        }
+
+        [Fact]
+        public async Task AskingForTheVoyagesOfADateRangeAgainSendsTheSameEndOfTheLastDay()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.SignIn("{\"UserId\":\"U1\"}");
+                var add = new AddSEEMPNavigationViewModel();
+                add.HookContext(new NavigationContext("EnvironmentalManagement", "AddSEEMPNavigationView"));
+                await add.OnNavigatedTo(new SeempNavParameter { VesselId = "V1" });
+                add.IsDateSelection = true;
+                add.FromDate = new System.DateTime(2025, 3, 1);
+                add.ToDate = new System.DateTime(2025, 3, 20);
+
+                add.GetVoyageCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveSeempDetails") != null && !add.IsBusy);
+                add.GetVoyageCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/SaveSeempDetails")) == 2 && !add.IsBusy);
+
+                var sent = host.Requests.Where(r => r.PathAndQuery.EndsWith("/SaveSeempDetails")).Select(r => (System.DateTime)JObject.Parse(r.Body)["ToDate"]).ToList();
+                Assert.Equal(new[] { new System.DateTime(2025, 3, 20, 23, 59, 0), new System.DateTime(2025, 3, 20, 23, 59, 0) }, sent);
             }
         }
     }

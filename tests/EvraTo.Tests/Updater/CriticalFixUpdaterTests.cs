@@ -98,5 +98,26 @@ namespace EvraTo.Tests.Updater
             Assert.False(new CriticalFixUpdater("9.9").StartCriticalFix());
             Assert.Empty(_server.Requests);
         }
+
+        [Fact]
+        public void AFixWhoseLaterFileIsMissingIsNotMarkedAppliedAndIsFetchedAgainOnTheNextRun()
+        {
+            var metadata = Encoding.UTF8.GetBytes(
+                "<CriticalFix><SecretKey>key-2</SecretKey><ShipsureUpdateFile>fix1.zip</ShipsureUpdateFile><ShipsureUpdateFile>fix2.zip</ShipsureUpdateFile></CriticalFix>");
+            var archive = FixArchive();
+            var serving = _server.Serve(3, request => request.PathAndQuery.Contains("fix2.zip")
+                ? JsonConvert.SerializeObject(new { IsFileExists = false })
+                : FileReply(request.PathAndQuery.Contains("fix1.zip") ? archive : metadata));
+
+            Assert.False(ApplyInTheBackground());
+            serving.Wait();
+            Assert.False(File.Exists(Path.Combine(_applicationPath, "CriticalFixMetaData.xml")));
+
+            serving = _server.Serve(3, request => FileReply(request.PathAndQuery.Contains(".zip") ? archive : metadata));
+            Assert.True(ApplyInTheBackground());
+            serving.Wait();
+            Assert.Equal("/api/v1/OfficeUpdaterAPI/CriticalFix?version=9.9&FileName=fix2.zip", _server.Requests[5].PathAndQuery);
+            Assert.Equal(metadata, File.ReadAllBytes(Path.Combine(_applicationPath, "CriticalFixMetaData.xml")));
+        }
     }
 }
