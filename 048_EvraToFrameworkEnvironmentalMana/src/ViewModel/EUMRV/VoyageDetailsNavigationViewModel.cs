@@ -136,8 +136,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
                 var token = CreateCurrentCancelationToken();
                 // The voyage rows and the vessel header load at the same time. IsBusy stays raised
                 // until both finish, because each call adds and removes its own busy count.
-                await Task.WhenAll(GetVoyageDetails(token), GetVesselHeaderDetail(_parameter.VesselId));
-                RemoveIsBusy();
+                try
+                {
+                    await Task.WhenAll(GetVoyageDetails(token), GetVesselHeaderDetail(_parameter.VesselId));
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -204,8 +210,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
             VesselHeaderDetail.VesselId = vesselId;
 
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try
+            {
+                await VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void OnItemsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
