@@ -124,6 +124,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                result = null;
+            }
             finally
             {
                 RemoveIsBusy();
@@ -223,13 +227,16 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                         this.NavigationContext, _vesselId, new List<EumrvAttributeEnum>() { EumrvAttributeEnum.CargoQtyFlashUndetected, EumrvAttributeEnum.CargoQtyFlashAuditor, EumrvAttributeEnum.CargoTonnageWhenBunkered});
                 }
 
-                // Throws if no collection exists yet, that is, when no valid vessel id has been
-                // passed so far.
-                ProceduresForCargoList.Refresh();
+                // No collection exists yet when no valid vessel id has been passed so far, and
+                // then there is nothing to refresh.
+                if (ProceduresForCargoList != null)
+                {
+                    ProceduresForCargoList.Refresh();
 
-                // The handler is set again here because the collection may have just been
-                // replaced.
-                ProceduresForCargoList.ValueChanged = RaiseCommandChanges;
+                    // The handler is set again here because the collection may have just been
+                    // replaced.
+                    ProceduresForCargoList.ValueChanged = RaiseCommandChanges;
+                }
 
                 RaiseCommandChanges();
             }
