@@ -241,12 +241,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 }
 
                 // If no collection was ever built, because the first parameter was not a non-empty
-                // string, this line throws.
-                ProceduresForControlActivitiesList.Refresh();
+                // string, there is nothing to refresh.
+                if (ProceduresForControlActivitiesList != null)
+                {
+                    ProceduresForControlActivitiesList.Refresh();
 
-                // Assigned on each refresh so that edits inside the new collection update the
-                // command enabled states.
-                ProceduresForControlActivitiesList.ValueChanged = RaiseCommandChanges;
+                    // Assigned on each refresh so that edits inside the new collection update the
+                    // command enabled states.
+                    ProceduresForControlActivitiesList.ValueChanged = RaiseCommandChanges;
+                }
 
                 RaiseCommandChanges();
             }
