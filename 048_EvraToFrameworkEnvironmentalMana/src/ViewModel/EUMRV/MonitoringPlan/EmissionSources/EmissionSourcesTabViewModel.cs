@@ -323,8 +323,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                     NavigationContext.ClearIsDirty();
                 }
                 // A parameter that is not a string sets _vesselId to null. In that case no lists
-                // are created, and the Refresh calls below throw if the lists were never set
-                // before.
+                // are created, and if the lists were never set before there is nothing to
+                // refresh.
                 _vesselId = parameter as string;
                 if (!string.IsNullOrEmpty(_vesselId))
                 {
@@ -336,14 +336,17 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 }
                 // When the vessel id is empty, this refreshes the previous lists rather than new
                 // ones.
-                ProceduresList.Refresh();
-                EmissionSourceList.Refresh();
-                // Procedure edits are reported through a callback instead of a collection event,
-                // so command states update when a value changes.
-                ProceduresList.ValueChanged = RaiseCommandChanges;
-                // The handler is added on every refresh. If an empty vessel id keeps the same
-                // collection, the handler can end up attached more than once.
-                EmissionSourceList.CollectionChanged += EmissionSourceList_CollectionChanged;
+                if (ProceduresList != null && EmissionSourceList != null)
+                {
+                    ProceduresList.Refresh();
+                    EmissionSourceList.Refresh();
+                    // Procedure edits are reported through a callback instead of a collection event,
+                    // so command states update when a value changes.
+                    ProceduresList.ValueChanged = RaiseCommandChanges;
+                    // The handler is added on every refresh. If an empty vessel id keeps the same
+                    // collection, the handler can end up attached more than once.
+                    EmissionSourceList.CollectionChanged += EmissionSourceList_CollectionChanged;
+                }
             }
         }
         /// <summary>
