@@ -450,7 +450,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 _vesselId = parameter as string;
 
                 // With a null or empty vessel id the existing collections are kept. On the first
-                // visit they are still null, so the Refresh calls below throw.
+                // visit they are still null, and then there is nothing to refresh.
                 if (!String.IsNullOrEmpty(_vesselId))
                 {
                     ProceduresForRecordingList = new ProceduresDetailsEditableCollection(NavigationContext, _vesselId, new List<EumrvAttributeEnum> { EumrvAttributeEnum.ProceduresForRecording });
@@ -466,18 +466,21 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                     MeasuringEquipmentList = new MeasuringEquipmentsDetailsCollection(NavigationContext, _vesselId);
                 }
 
-                // Each collection is loaded here, after it has been created above.
-                ProceduresForRecordingList.Refresh();
-                EnsuringQualityList.Refresh();
-                MeasuringEquipmentList.Refresh();
+                if (ProceduresForRecordingList != null && EnsuringQualityList != null && MeasuringEquipmentList != null)
+                {
+                    // Each collection is loaded here, after it has been created above.
+                    ProceduresForRecordingList.Refresh();
+                    EnsuringQualityList.Refresh();
+                    MeasuringEquipmentList.Refresh();
 
-                // ValueChanged is a single delegate, so assigning it replaces rather than adds,
-                // and repeat refreshes stay safe.
-                ProceduresForRecordingList.ValueChanged = RaiseCommandChanges;
-                EnsuringQualityList.ValueChanged = RaiseCommandChanges;
-                // This is added to the new collection each time. An older collection replaced
-                // above keeps its handler, because only Cleanup unsubscribes.
-                MeasuringEquipmentList.CollectionChanged += MeasuringEquipmentList_CollectionChanged;
+                    // ValueChanged is a single delegate, so assigning it replaces rather than adds,
+                    // and repeat refreshes stay safe.
+                    ProceduresForRecordingList.ValueChanged = RaiseCommandChanges;
+                    EnsuringQualityList.ValueChanged = RaiseCommandChanges;
+                    // This is added to the new collection each time. An older collection replaced
+                    // above keeps its handler, because only Cleanup unsubscribes.
+                    MeasuringEquipmentList.CollectionChanged += MeasuringEquipmentList_CollectionChanged;
+                }
             }
         }
 
