@@ -190,7 +190,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 }
 
                 // A non-string parameter yields a null id; the list is then not rebuilt, and if
-                // none was built before, the Refresh call below throws.
+                // none was built before, there is nothing to refresh.
                 _vesselId = parameter as string;
                 if (!string.IsNullOrEmpty(_vesselId))
                 {
@@ -209,10 +209,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                             EumrvAttributeEnum.ReferenceToExistingProcedure
                          });
                 }
-                ProceduresForRecordingList.Refresh();
-                // Assigned rather than subscribed, so rebuilding the list cannot stack handlers;
-                // any edit re-evaluates Save and Cancel.
-                ProceduresForRecordingList.ValueChanged = RaiseCommandChanges;
+                if (ProceduresForRecordingList != null)
+                {
+                    ProceduresForRecordingList.Refresh();
+                    // Assigned rather than subscribed, so rebuilding the list cannot stack handlers;
+                    // any edit re-evaluates Save and Cancel.
+                    ProceduresForRecordingList.ValueChanged = RaiseCommandChanges;
+                }
                 RaiseCommandChanges();
             }
         }
