@@ -707,13 +707,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
 
                 if (SignOffEvents != null && SignOffEvents.Any() && signOffEvents != null)
                 {
-                    // The old row for selectedId is removed. The remaining rows are moved into the
-                    // new collection, and SignOffEvents is then refilled in LogbookDate order.
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
+                    // The old row for selectedId is removed and cleaned up. The remaining rows are
+                    // moved into the new collection, and SignOffEvents is then refilled in
+                    // LogbookDate order.
+                    var removedEvents = SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList();
+                    SignOffEvents.RemoveRange(removedEvents);
+                    removedEvents.ForEach(x => x.Cleanup());
                     signOffEvents.AddRange(SignOffEvents);
-                    // CleanupItems runs before Clear on the old items. They are still held in
-                    // signOffEvents and are added back straight away.
-                    SignOffEvents.CleanupItems();
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.LogbookDate));
                 }
