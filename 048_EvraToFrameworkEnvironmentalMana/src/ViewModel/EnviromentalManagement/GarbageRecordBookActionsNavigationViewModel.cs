@@ -1300,11 +1300,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 });
                 if (GarbageEventDataList != null && GarbageEventDataList.Any() && garbageDataList != null)
                 {
-                    // The old copy of the row is dropped and the list is rebuilt sorted by
-                    // StartDate, which keeps the date order the selection rules depend on.
-                    GarbageEventDataList.RemoveRange(GarbageEventDataList.Where(obj => obj.RecordId == selectedId));
+                    // The old copy of the row is dropped and cleaned up, and the list is rebuilt
+                    // sorted by StartDate, which keeps the date order the selection rules depend on.
+                    var removedEvents = GarbageEventDataList.Where(obj => obj.RecordId == selectedId).ToList();
+                    GarbageEventDataList.RemoveRange(removedEvents);
+                    removedEvents.ForEach(x => x.Cleanup());
                     garbageDataList.AddRange(GarbageEventDataList);
-                    GarbageEventDataList.CleanupItems();
                     GarbageEventDataList.Clear();
                     GarbageEventDataList.AddRange(garbageDataList.OrderBy(x => x.StartDate));
                 }
@@ -1330,6 +1331,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                         x.OnReopenSelectionChanged += OnReopenSelectionChanged;
                     }
                 });
+            }
+            else if (!string.IsNullOrWhiteSpace(selectedId) && GarbageEventDataList != null)
+            {
+                // A single-record refresh with no rows drops only that record. A cancelled one
+                // keeps the list as it is.
+                if (response != null)
+                {
+                    GarbageEventDataList.RemoveRange(GarbageEventDataList.Where(obj => obj.RecordId == selectedId).ToList());
+                }
             }
             else
             {
