@@ -777,11 +777,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 });
                 if (SignOffEvents != null && SignOffEvents.Any() && signOffEvents != null)
                 {
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
-                    signOffEvents.AddRange(SignOffEvents);
-                    // Listed rows are cleaned up before Clear. The kept rows were just copied into
+                    // Only the replaced row is cleaned up; the kept rows are moved into
                     // signOffEvents, so the new list still holds them.
-                    SignOffEvents.CleanupItems();
+                    var removedEvents = SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList();
+                    SignOffEvents.RemoveRange(removedEvents);
+                    removedEvents.ForEach(x => x.Cleanup());
+                    signOffEvents.AddRange(SignOffEvents);
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.StartDate));
                 }
@@ -804,6 +805,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                         x.IsReopenChanged += ReopenSelected;
                     }
                 });
+            }
+            else if (!string.IsNullOrWhiteSpace(selectedId) && SignOffEvents != null)
+            {
+                // A single-record refresh with no rows drops only that record. A cancelled one
+                // keeps the list as it is.
+                if (response != null)
+                {
+                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList());
+                }
             }
             else
             {
