@@ -839,22 +839,23 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 // returned.
                 if (SignOffEvents != null && SignOffEvents.Any() && signOffEvents != null)
                 {
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
+                    var removedEvents = SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList();
+                    SignOffEvents.RemoveRange(removedEvents);
                     signOffEvents.AddRange(SignOffEvents);
 
-                    // The old view models are cleaned up before the list is cleared. The same
-                    // items are added back from signOffEvents, so cleanup must not make them
-                    // unusable. This is why the copy is taken before the cleanup.
-                    SignOffEvents.CleanupItems();
+                    // Only the replaced view model is cleaned up. The other items are added back
+                    // from signOffEvents and stay in use.
+                    removedEvents.ForEach(x => x.Cleanup());
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.StartDate));
                 }
             }
             else if (response != null && response.Any() && string.IsNullOrWhiteSpace(selectedId))
             {
-                // An empty or failed response in the partial-refresh branch leaves the list
-                // unchanged. In the full branch, the else below replaces it with an empty list,
-                // which also disables all the commands that need selected rows.
+                // An empty response in the partial-refresh branch drops only that record, and a
+                // cancelled one leaves the list unchanged. In the full branch, the else below
+                // replaces it with an empty list, which also disables all the commands that need
+                // selected rows.
                 SignOffEvents = new SpecialisedObservableCollection<EnvironmentODSLogbookResponseViewModel>(response.Select(x => new EnvironmentODSLogbookResponseViewModel(x, NavigationContext)));
                 SignOffEvents.ToList().ForEach(x =>
                 {
@@ -871,6 +872,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                         x.IsReopenChanged += ReopenSelected;
                     }
                 });
+            }
+            else if (!string.IsNullOrWhiteSpace(selectedId) && SignOffEvents != null)
+            {
+                if (response != null)
+                {
+                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList());
+                }
             }
             else
             {
