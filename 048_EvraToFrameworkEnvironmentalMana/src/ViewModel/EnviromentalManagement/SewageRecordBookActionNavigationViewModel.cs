@@ -812,6 +812,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                     }
                 });
             }
+            else if (!String.IsNullOrWhiteSpace(selectedId) && SignOffEvents != null)
+            {
+                // A single-record refresh with no rows drops only that record. A cancelled one
+                // keeps the list as it is.
+                if (response != null)
+                {
+                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList());
+                }
+            }
             else
             {
                 SignOffEvents = new SpecialisedObservableCollection<EnvironmentSewageLogbookResponseViewModel>(NavigationContext);
