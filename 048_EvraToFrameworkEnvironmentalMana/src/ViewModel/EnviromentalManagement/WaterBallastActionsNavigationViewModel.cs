@@ -665,12 +665,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 // unchanged.
                 if (SignOffEvents != null && SignOffEvents.Any() && signOffEvents != null)
                 {
-                    SignOffEvents.RemoveRange(SignOffEvents.Where(obj => obj.RecordId == selectedId));
+                    var removedEvents = SignOffEvents.Where(obj => obj.RecordId == selectedId).ToList();
+                    SignOffEvents.RemoveRange(removedEvents);
+                    removedEvents.ForEach(x => x.Cleanup());
                     // The surviving old rows are moved into the new collection before the original
-                    // collection is cleaned up and cleared. CleanupItems runs while those rows are
-                    // still in it.
+                    // collection is cleared; only the replaced row is cleaned up.
                     signOffEvents.AddRange(SignOffEvents);
-                    SignOffEvents.CleanupItems();
                     SignOffEvents.Clear();
                     SignOffEvents.AddRange(signOffEvents.OrderBy(x => x.LogbookDate));
                 }
