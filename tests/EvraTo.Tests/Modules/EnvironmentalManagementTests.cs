@@ -257,5 +257,67 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { new System.DateTime(2025, 3, 20, 23, 59, 0), new System.DateTime(2025, 3, 20, 23, 59, 0) }, sent);
             }
         }
+
+        [Fact]
+        public async Task AnInadequacySummaryWhoseDetailDoesNotComeBackCanStillBeClosed()
+        {
+            using (var host = new ModuleHost())
+            {
+                var summary = new EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy.InadequacySummaryViewModel();
+                summary.HookContext(new NavigationContext("EnvironmentalManagement", "InadequacySummaryView"));
+
+                await summary.OnNavigatedTo(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, InadequacyId = "I1" });
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("GetPortInadequacyDetail"));
+                Assert.Null(summary.PortInadequacies);
+                Assert.True(summary.CloseCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public async Task AnInadequacySearchThatFindsNoRowsLeavesNoRecordSelected()
+        {
+            using (var host = new ModuleHost())
+            {
+                var searches = 0;
+                host.Answer("GetPortInadequacyRecords", body => ++searches == 1 ? "[{\"EnpId\":\"P1\"}]" : "[]");
+                var dialog = new EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy.InadequacyDialogViewModel();
+                dialog.HookContext(new NavigationContext("EnvironmentalManagement", "InadequacyDilaogView"));
+                await dialog.OnNavigatedTo(new EnvironmentalManagementParameter { MenuItem = new UserMenuItem { Identifier = "V1" }, VesselId = "V1", PortId = "PT1" });
+                await ModuleHost.Until(() => dialog.SelectedInadequacy != null && !dialog.IsBusy);
+                Assert.Equal("P1", dialog.SelectedInadequacy.EnpId);
+
+                dialog.SearchCommand.Execute(null);
+
+                await ModuleHost.Until(() => searches == 2 && !dialog.IsBusy);
+                Assert.Empty(dialog.Inadequacies);
+                Assert.Null(dialog.SelectedInadequacy);
+                Assert.False(dialog.ViewCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public async Task SavingAnEditedAndANewMeasuringEquipmentKeepsTheListedKeyAndSendsNoScreenKeyForTheNewOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMeasuringEquipment", "[{\"EmeId\":\"E1\",\"EquipmentName\":\"Flow meter\",\"VesId\":\"V1\"}]");
+                host.Answer("SaveMeasuringEquipment", "{\"Result\":true}");
+                var context = new NavigationContext("EnvironmentalManagement", "MonitoringPlanNavigationView");
+                var tab = new EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.MeasuringEquipment.MeasuringEquipmentTabViewModel(context) { IsSelected = true };
+                tab.NavigateRefresh("V1");
+                await ModuleHost.Until(() => tab.MeasuringEquipmentList?.Count == 1 && !tab.MeasuringEquipmentList.IsBusy);
+
+                // What the add/edit dialog hands back: the listed equipment edited (opened with IsNew false), and a new one.
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new MeasuringEquipmentViewModel(new EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV.MeasuringEquipment { EmeId = "E1", EquipmentName = "Flow meter 2", VesId = "V1" }, context, false) { IsExistingRecord = false }, "AddEditEquipementDetails");
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new MeasuringEquipmentViewModel(new EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV.MeasuringEquipment { EquipmentName = "Sounding tape", VesId = "V1" }, context, false) { IsExistingRecord = true }, "AddEditEquipementDetails");
+                tab.SaveCommand.Execute(null);
+
+                await ModuleHost.Until(() => host.BodyOf("SaveMeasuringEquipment") != null);
+                var sent = JObject.Parse(host.BodyOf("SaveMeasuringEquipment"))["MeasuringEquipment"];
+                Assert.Equal("E1", (string)sent.Single(e => (string)e["EquipmentName"] == "Flow meter 2")["EmeId"]);
+                Assert.Null((string)sent.Single(e => (string)e["EquipmentName"] == "Sounding tape")["EmeId"]);
+            }
+        }
     }
 }
