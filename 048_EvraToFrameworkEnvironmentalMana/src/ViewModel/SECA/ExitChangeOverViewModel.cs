@@ -192,9 +192,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 else
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "Failed to save.");
+                    RemoveIsBusy();
+                    return;
                 }
-                // Dirty state is cleared and the screen closes whether the save succeeded or
-                // failed, so edits that failed to save are dropped.
+                // Reached only after a successful save, so dirty state is cleared and the screen
+                // closes only then; after a failure the edits stay on the screen.
                 ClearAllIsDirty();
                 if (NavigationContext != null)
                 {
