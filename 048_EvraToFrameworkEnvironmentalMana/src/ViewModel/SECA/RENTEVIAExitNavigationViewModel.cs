@@ -299,9 +299,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 else
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Fail, "Failed to save.");
+                    return;
                 }
-                // Dirty flags are cleared and the screen is closed even after a failed save, so
-                // the entered values are not kept.
+                // Dirty flags are cleared and the screen is closed only after a successful save,
+                // so after a failure the entered values are kept.
                 ClearAllIsDirty();
                 CloseAfterSave();
             }
