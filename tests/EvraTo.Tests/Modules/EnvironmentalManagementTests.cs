@@ -319,5 +319,69 @@ namespace EvraTo.Tests.Modules
                 Assert.Null((string)sent.Single(e => (string)e["EquipmentName"] == "Sounding tape")["EmeId"]);
             }
         }
+
+        [Fact]
+        public async Task AFailedSaveOfACompleteFuelChangeOverKeepsTheScreenOpenWithItsEdits()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRENTEVIAFuelChangeOverDetail", "[{\"TankDetailId\":\"T1\",\"FromQuantity\":10,\"ToQuantity\":5,\"LatitudeLongitudeId\":\"L1\",\"LatLongStageId\":\""
+                    + EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIAChangeOverStage.RENTEVIAStage.GetKeyValue() + "\",\"LatitudeDegree\":12,\"LatitudeMinute\":30,\"LatitudeIndicator\":\"N\",\"LongitudeDegree\":4,\"LongitudeMinute\":15,\"LogitudeIndicator\":\"E\"}]");
+                var context = new NavigationContext("EnvironmentalManagement", "CompleteFuelChangeOverDetailsNavigationView");
+                var complete = new EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA.CompleteFuelChangeOverDetailsNavigationViewModel();
+                complete.HookContext(context);
+                await complete.OnNavigatedTo(new RENTEVIAParameter { VesselId = "V1", RENTEVIADetailId = "R1", ListOfStageIds = new System.Collections.Generic.List<string> { EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIAChangeOverStage.CompleteFuelChangeOver.GetKeyValue() } });
+                await ModuleHost.Until(() => complete.TankDetail?.TankDetailId == "T1" && !complete.IsBusy);
+
+                complete.TankDetail.ToQuantity = 6;
+                complete.SaveCommand.Execute(null);
+
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Contains("Error: Failed to save."));
+                Assert.Equal(6m, (decimal)JObject.Parse(host.BodyOf("SaveStageWiseChangeOverDetail"))["RENTEVIATankDetail"]["ToQuantity"]);
+                Assert.False(context.IsClosed);
+                Assert.True(context.IsDirty);
+                Assert.Equal(6m, complete.TankDetail.ToQuantity);
+            }
+        }
+
+        [Fact]
+        public async Task AnInternalTransferSummaryShowsItsReceivingTankWhenTheSourceTankIsNoLongerListed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInternalTransferTemplateDetails", "{\"InternalWasteDischarge\":{\"FromTankId\":\"T9\",\"ToTankId\":\"T2\"},"
+                    + "\"OilRecord\":{\"WasteTypeSubItemOptionType\":\"" + EnumsHelper.GetKeyValue(OilItemOptionType.SludgeStacked) + "\"}}");
+                host.Answer("GetWasteTankDetails", "[{\"TankId\":\"T1\",\"TankName\":\"Slop 1\"},{\"TankId\":\"T2\",\"TankName\":\"Sludge 2\"}]");
+                var context = new NavigationContext("EnvironmentalManagement", "SummaryTabView");
+                var row = new VesselDischargeDetailsResponseViewModel(new VesselDischargeDetailsResponse { DischargeId = "D1", DischargeType = DischargeType.InternalTransfer }, context)
+                {
+                    SelectedVessel = new UserMenuItem { Identifier = "V1" }
+                };
+
+                var summary = new EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary.InternalTransferSummaryViewModel(row, context);
+
+                await ModuleHost.Until(() => summary.ToTank != null);
+                Assert.True(summary.IsTankDetailVisible);
+                Assert.Equal("Sludge 2", summary.ToTank);
+                Assert.Null(summary.FromTank);
+            }
+        }
+
+        [Fact]
+        public async Task TheRegionMapOutlinesItsRegionsWhenACoordinateHasNoRegionName()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRenteviaRegionCoordinates", "[{\"RegionName\":\"North Sea\",\"LatitudeCoordinate\":51.5,\"LongitudeCoordinate\":2.5},"
+                    + "{\"LatitudeCoordinate\":52,\"LongitudeCoordinate\":3},{\"RegionName\":\"North Sea\",\"LatitudeCoordinate\":53,\"LongitudeCoordinate\":4}]");
+                var map = new EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA.RENTEVIARegionMapViewModel();
+                map.HookContext(new NavigationContext("EnvironmentalManagement", "RENTEVIARegionMapView"));
+
+                await map.GetPositionList();
+
+                Assert.Equal(new[] { "North Sea" }, map.RegionCollection.Keys);
+                Assert.Equal(new[] { 51.5, 53.0 }, map.RegionCollection["North Sea"].Select(l => l.Latitude));
+            }
+        }
     }
 }
