@@ -85,6 +85,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         }
 
         private DocumentDetailCollectionViewModel _effectsOnVesselAttachments;
+        private string _attachmentSourceId;
         public DocumentDetailCollectionViewModel EffectsOnVesselAttachments
         {
             get { return _effectsOnVesselAttachments; }
@@ -213,14 +214,16 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         }
 
         /// <summary>
-        /// The attachment collection is built once and reused. Its SourceId is therefore whatever
-        /// DamageReportId was present on the first call, and later changes to DamageDetails do not
-        /// update it.
+        /// The attachment collection is rebuilt whenever the DamageReportId differs from the one
+        /// it was built with, which becomes its SourceId.
         /// </summary>
         async Task InitialiseAttachments()
         {
-            if (_effectsOnVesselAttachments == null)
+            if (_effectsOnVesselAttachments == null || _attachmentSourceId != _damageDetails?.DamageReportId)
             {
+                if (_effectsOnVesselAttachments != null)
+                    _effectsOnVesselAttachments.Cleanup();
+                _attachmentSourceId = _damageDetails?.DamageReportId;
                 EffectsOnVesselAttachments = new DocumentDetailCollectionViewModel(
                                     NavigationContext,
                                     new AttachmentParameters()
