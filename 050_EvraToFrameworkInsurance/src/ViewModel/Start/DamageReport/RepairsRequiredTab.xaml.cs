@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         ProgressIndicator _progress;
         InsuranceClaimDamageDetailsResponseViewModel _damageDetails;
         DocumentDetailCollectionViewModel _repairsRequiredAttachments;
+        string _attachmentSourceId;
         GalaSoft.MvvmLight.Command.RelayCommand _editDamageReportCommand;
         /// <summary>
         /// Defaults to true, so the edit command is enabled unless the three-argument constructor
@@ -201,13 +202,16 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
         }
 
         /// <summary>
-        /// The attachment collection is built once, with the SourceId taken from the DamageReportId
-        /// present on the first call.
+        /// The attachment collection is rebuilt whenever the DamageReportId differs from the one
+        /// it was built with, which becomes its SourceId.
         /// </summary>
         async Task InitialiseAttachments()
         {
-            if (_repairsRequiredAttachments == null)
+            if (_repairsRequiredAttachments == null || _attachmentSourceId != _damageDetails?.DamageReportId)
             {
+                if (_repairsRequiredAttachments != null)
+                    _repairsRequiredAttachments.Cleanup();
+                _attachmentSourceId = _damageDetails?.DamageReportId;
                 RepairsRequiredAttachments = new DocumentDetailCollectionViewModel(
                                     NavigationContext,
                                     new AttachmentParameters()
