@@ -349,8 +349,14 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Claims
 
             this.VesselHeaderDetail.VesselId = vesselId;
             base.AddIsBusy();
-            await this.VesselHeaderDetail.RefreshDetail();
-            base.RemoveIsBusy();
+            try
+            {
+                await this.VesselHeaderDetail.RefreshDetail();
+            }
+            finally
+            {
+                base.RemoveIsBusy();
+            }
         }
         /// <summary>
         /// Invoked when insurance claim propert changed
