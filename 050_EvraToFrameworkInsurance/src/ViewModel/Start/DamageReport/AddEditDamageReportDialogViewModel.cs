@@ -258,9 +258,15 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
             }
             VesselHeaderDetails.VesselId = vesselId;
             AddIsBusy();
-            // Busy is not released if RefreshDetail throws.
-            await VesselHeaderDetails.RefreshDetail();
-            RemoveIsBusy();
+            // Busy is released even if RefreshDetail throws.
+            try
+            {
+                await VesselHeaderDetails.RefreshDetail();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         #endregion
 
