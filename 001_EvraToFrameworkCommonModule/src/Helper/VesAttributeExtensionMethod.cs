@@ -1,6 +1,7 @@
 #region using
 
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml.Serialization;
 using EvraTo.Framework.Common.Model;
@@ -12,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.Helper
 {
     public static partial class VesAttributeExtensionMethod
     {
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> _listSerializers = new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+
         /// <summary>
         /// Deserializes a List&lt;T&gt; from XML whose root element is named rootNode. Returns null
         /// for blank input and for any parse failure, since all exceptions are swallowed.
@@ -32,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.Helper
                     // would throw on them.
                     xmlData = EvraTo.DataServices.Shared.Helpers.StaticMethods.RemoveInvalidXMLCharacters(xmlData);
                     reader = new StringReader(xmlData);
-                    deserializer = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNode));
+                    deserializer = _listSerializers.GetOrAdd(Tuple.Create(typeof(List<T>), rootNode), key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2)));
                     xmlReader = new System.Xml.XmlTextReader(reader);
                     // A null resolver stops external entities and DTDs from being fetched while
                     // reading.
