@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
@@ -6,6 +7,7 @@ using EvraTo.Framework.Common.Services.Default;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Crew;
 using Xunit;
 
@@ -63,6 +65,24 @@ namespace EvraTo.Tests.Modules
                 dialog.SaveCommand.Execute(null);
 
                 Assert.Equal(new[] { true }, told);
+            }
+        }
+
+        [Fact]
+        public async Task AnOrderMemoAddressTypedWithoutItsAtSignAndDomainIsRefusedAtOnce()
+        {
+            using (new ModuleHost())
+            {
+                var memo = new EvraTo.Framework.Common.Module.ViewModel.CreateMemo.CreateOrderMemoViewModel();
+                memo.HookContext(new NavigationContext("Common", "CreateOrderMemoView"));
+                await memo.OnNavigatedTo(new CreateMemoParameter { AccountingCompanyId = "C1", OrderNumber = "O1" });
+                memo.EnterEmailAddress = "thechiefengineeroftheaurora";
+
+                // Off the UI thread, so that a check that never ends fails the test instead of holding the run.
+                var check = Task.Run(() => memo.OnEmailAddressChangedCommand.Execute(null));
+
+                Assert.Same(check, await Task.WhenAny(check, Task.Delay(TimeSpan.FromSeconds(5))));
+                Assert.Empty(memo.CCRecipientsList);
             }
         }
     }

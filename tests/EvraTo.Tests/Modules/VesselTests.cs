@@ -196,5 +196,29 @@ namespace EvraTo.Tests.Modules
                 editor.Cleanup();
             }
         }
+
+        [Fact]
+        public void AMonthlyReportOfAVesselThatLayAtOnePositionGetsASpeedOverGroundOfNought()
+        {
+            using (new ModuleHost())
+            {
+                // A report opened for edit: twelve hours at anchor, 2 degrees 30' N, 0 degrees 0' E, the end position still to enter.
+                var report = new EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceViewModel(new EvraTo.Contracts.DtoClasses.VesselPerformance
+                {
+                    PerformanceId = "P1",
+                    StartTime = new DateTime(2026, 3, 1, 8, 0, 0),
+                    EndTime = new DateTime(2026, 3, 1, 20, 0, 0),
+                    StartLatitudeDegrees = 2, StartLatitudeMinutes = 30, StartLatitudeDirection = "N",
+                    StartLongitudeDegrees = 0, StartLongitudeMinutes = 0, StartLongitudeDirection = "E"
+                }, new NavigationContext("Vessel", "MonthlyPerformanceTabView"));
+
+                report.EndLatitudeDegrees = 2;
+                report.EndLatitudeMinutes = 30;
+                report.EndLongitudeDegrees = 0;
+                report.EndLongitudeMinutes = 0;
+
+                Assert.Equal(0m, report.SpeedOverGround);
+            }
+        }
     }
 }
