@@ -143,12 +143,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
 
         private async Task LoadItems()
         {
+            var addedBusy = false;
             try
             {
                 // A second expand during a load is ignored while the busy flag is set.
                 if (!IsBusy)
                 {
                     AddIsBusy();
+                    addedBusy = true;
                     // Company-level nodes have only vessels beneath them, so when vessels are
                     // excluded the node is marked childless and never fetched, and it is not
                     // marked expanded.
@@ -191,6 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
                     // only toggle the flag and do not call the service again.
                     _isLoaded = true;
                     RemoveIsBusy();
+                    addedBusy = false;
 
                     // The custom filter runs after every load attempt, including the skipped
                     // company case, so it always sees the final child list.
@@ -202,6 +205,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             }
             catch (OperationCanceledException)
             {
+            }
+            finally
+            {
+                if (addedBusy)
+                {
+                    RemoveIsBusy();
+                    if (!_isLoaded && Entity != null && Entity.HasChildren && !Items.Any())
+                    {
+                        Items.Insert(0, DummyItem);
+                    }
+                }
             }
         }
 
