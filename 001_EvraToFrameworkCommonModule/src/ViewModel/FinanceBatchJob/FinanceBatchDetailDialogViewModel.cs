@@ -327,9 +327,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FinanceBatchJob
 
             if (accrualPrints != null && accrualPrints.Any())
             {
-                // Print is async void, so an exception other than cancellation raised while
-                // downloading is not caught here and is not returned to the command.
-                await PrintReport(accrualPrints, false, GetCurrentCancellationToken());
+                // Print is async void, so an exception raised while downloading is caught here
+                // because it cannot be returned to the command.
+                try
+                {
+                    await PrintReport(accrualPrints, false, GetCurrentCancellationToken());
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
