@@ -97,9 +97,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FinanceBatchJob
                                 }
                                 else
                                 {
-                                    // On No, setting the field to its own value raises no change,
-                                    // so a bound picker may keep showing the rejected date.
+                                    // On No, the field keeps its value and a change is raised so a
+                                    // bound picker shows the kept date again.
                                     Set(() => FromDate, ref _fromDate, _fromDate);
+                                    RaisePropertyChanged(() => FromDate);
                                 }
                             }),
                         });
@@ -155,6 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FinanceBatchJob
                                 else
                                 {
                                     Set(() => ToDate, ref _toDate, _toDate);
+                                    RaisePropertyChanged(() => ToDate);
                                 }
                             }),
                         });
