@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
                 default:
                     // Any later edit undoes a Delete. Delete sets _isDeleted directly after its
                     // property resets, so those resets do not clear it.
-                    if (_isDeleted)
+                    if (_isDeleted && name != "IsDeleted")
                     {
                         _isDeleted = false;
                     }
@@ -297,9 +297,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
             SelectedControlColumn = null;
             ColumnSpan = 1;
             IsRequired = false;
-            // GridColumns becomes null here, so later edits add nothing; the old collection's
-            // CollectionChanged handler stays attached.
-            GridColumns = null;
+            // GridColumns is replaced with an empty collection here, so later edits start empty;
+            // the old collection's CollectionChanged handler is detached.
+            if (_gridColumns != null)
+            {
+                _gridColumns.CollectionChanged -= _gridColumns_CollectionChanged;
+            }
+            GridColumns = new SpecialisedObservableCollection<FormTemplateControlsContent>();
+            GridColumns.CollectionChanged += _gridColumns_CollectionChanged;
             _isDeleted = true;
         }
 
