@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             {
                 Label = NewColumn,
                 Name = newName,
-                ItemIndex = GridColumns.Count(),
+                ItemIndex = GridColumns.Any() ? GridColumns.Max(x => x.ItemIndex) + 1 : 0,
                 RowIndex = null
             });
 
