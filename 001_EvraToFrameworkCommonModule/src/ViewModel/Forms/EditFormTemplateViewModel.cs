@@ -971,6 +971,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                 Template.IsTopLabel = IsLabelPositionTop;
                 if (Template.FormTemplateControls == null)
                     Template.FormTemplateControls = new List<FormTemplateControl>();
+                foreach (var previousControl in _addedControls)
+                {
+                    Template.FormTemplateControls.Remove(previousControl);
+                }
+                _addedControls.Clear();
 
                 //Build Controls
                 var row = 0;
@@ -1367,9 +1372,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                         for (int i = 0; i < column.GridColumns.Count; i++)
                         {
                             var label = column.GridColumns[i].Label;
-                            // Dropdown items are written without escaping, so a label that
-                            // contains a quote or "<" breaks the markup.
-                            sb.AppendLine(string.Format("<telerik:RadComboBoxItem Content='{0}'/>", label));
+                            // Dropdown item labels are escaped before being written into the
+                            // markup.
+                            sb.AppendLine(string.Format("<telerik:RadComboBoxItem Content='{0}'/>", ParseSpecialCharacters(label ?? string.Empty)));
                         }
                     }
                     sb.AppendLine("</telerik:RadComboBox>");
@@ -1472,9 +1477,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             for (int i = 0; i < 2; i++)
             {
                 if (i == 0)
-                    sb.AppendLine(string.Format("<GroupBox Header='{0}' Margin='{{StaticResource MarginLTR}}'>", TemplateName));
+                    sb.AppendLine(string.Format("<GroupBox Header='{0}' Margin='{{StaticResource MarginLTR}}'>", ParseSpecialCharacters(TemplateName)));
                 else
-                    sb.AppendLine(string.Format("<GroupBox Header='{0}' Grid.Column='1' Margin='{{StaticResource MarginRT}}'>", TemplateName));
+                    sb.AppendLine(string.Format("<GroupBox Header='{0}' Grid.Column='1' Margin='{{StaticResource MarginRT}}'>", ParseSpecialCharacters(TemplateName)));
                 sb.AppendLine("<Grid>");
                 sb.AppendLine("<Grid.ColumnDefinitions>");
                 sb.AppendLine("<ColumnDefinition Width='*'/>");
