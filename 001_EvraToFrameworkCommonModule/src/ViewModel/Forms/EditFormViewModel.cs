@@ -507,6 +507,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                             item.PropertyChanged += this.item_PropertyChanged;
                         }
                     }
+                    else
+                    {
+                        this.Templates = new SpecialisedObservableCollection<FormTemplateArrangementLightWrapper>();
+                        this.Templates.CollectionChanged += this.Templates_CollectionChanged;
+                    }
                 }
                 else
                 {
