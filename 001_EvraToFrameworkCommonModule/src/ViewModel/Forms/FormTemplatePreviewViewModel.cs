@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                 Template.TemplateXaml = TemplateContents;
 
                 var i = 0;
-                foreach (var layoutRow in Layout)
+                foreach (var layoutRow in Layout ?? Enumerable.Empty<FormLayout>())
                 {
                     SaveColumnControl(layoutRow.Column1, i, 0);
                     i++;
@@ -380,7 +380,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
 
                 foreach (var addedControl in _addedControls)
                 {
-                    Template.FormTemplateControls.Add(addedControl);
+                    if (!Template.FormTemplateControls.Contains(addedControl))
+                        Template.FormTemplateControls.Add(addedControl);
                 }
 
                 var result = await GeneratedFormsHelper.SaveFormTemplate(Template);
