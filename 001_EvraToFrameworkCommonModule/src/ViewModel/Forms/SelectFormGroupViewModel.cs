@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
         private string _groupingId;
         private List<FormGroupTable> _formGroups;
         private FormGroupTable _SelectedFormGroup;
+        private bool _isFormGroupSelected;
         private RelayCommand _saveCommand;
        
         #region Public Properties
@@ -46,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             }
             set
             {
+                _isFormGroupSelected = true;
                 Set(() => SelectedFormGroup, ref _SelectedFormGroup, value);
             }
         }
@@ -104,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
         }
         private async void Save()
         {
-            if (SelectedFormGroup == null)
+            if (!_isFormGroupSelected)
                 return;
             try
             {
