@@ -184,13 +184,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             }
             SaveCommand.RaiseCanExecuteChanged();
         }
-        private void SelectedVesselChanged(BaseScrollItem<Lookups.Data.VesselLookupWrapper> selectedItem)
+        private async void SelectedVesselChanged(BaseScrollItem<Lookups.Data.VesselLookupWrapper> selectedItem)
         {
             if (selectedItem != null)
                 SelectedVessel = selectedItem.Entity;
-            // This call is not awaited, so the allocated list may still be loading when
-            // SelectedVesselChanged returns.
-            GetFormVesselAllocations();
+            // The allocated list is loaded before the available forms are filtered again.
+            await GetFormVesselAllocations();
+            if (AllForms != null)
+                FilterForms();
         }
         /// <summary>
         /// The collection is reset before the null check, so clearing the vessel selection also
@@ -250,9 +251,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                         savedCount++;
                     }
                 }
-                // A single successful save is enough for the success message and for closing, even
-                // when other saves in the loop failed.
-                if (savedCount > 0)
+                // Every save in the loop must succeed for the success message and for closing.
+                if (savedCount == AllocatedForms.Count())
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "All forms allocated to vessel successfully.");
                     Close();
