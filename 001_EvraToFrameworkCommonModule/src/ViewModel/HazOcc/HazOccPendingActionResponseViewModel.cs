@@ -590,9 +590,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
 		void NavigateShipRefIncidentReporting()
 		{
-			// Only ImrId is checked here; a null OccurenceDate makes the .Value reads below throw
-			// InvalidOperationException.
-			if(!string.IsNullOrWhiteSpace(this.ImrId))
+			// Both ImrId and OccurenceDate must be present, as the .Value reads below need a date.
+			if(!string.IsNullOrWhiteSpace(this.ImrId) && this.OccurenceDate.HasValue)
 			{
 
 				HazOcsParameter hazOcsParameter = new HazOcsParameter();
