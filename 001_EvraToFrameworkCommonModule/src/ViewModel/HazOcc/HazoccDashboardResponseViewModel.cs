@@ -2321,6 +2321,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                 {
 
                 }
+                catch (Exception)
+                {
+                    // The flyout names stay unset when the officers cannot be loaded.
+                }
                 RemoveIsBusy();
             }
         }
@@ -2380,8 +2384,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             UnsafeConditionDetails.ArrowFlag = false;
             UnsafeActDetails.ArrowFlag = false;
             MexpHrsDetails.ArrowFlag = false;
-            LTIDetails.ArrowFlag = false;
-            TRCDetails.ArrowFlag = false;
+            if (LTIDetails != null)
+            {
+                LTIDetails.ArrowFlag = false;
+            }
+            if (TRCDetails != null)
+            {
+                TRCDetails.ArrowFlag = false;
+            }
             OpenItems.ArrowFlag = false;
             OpenActions.ArrowFlag = false;
             MyReviewsObj.ArrowFlag = false;
@@ -2513,21 +2523,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             int maxValue = MaxValue;
 
             // Each series is checked against the running value left by the series before it. The
-            // count taken is the first month above that value, so the order Safe, UnSafe, NearMiss
-            // decides which month sets the scale.
+            // count taken is the largest month in that series, so the highest month across all
+            // three series sets the scale.
             if (SafeSummary != null && SafeSummary.MonthTotal != null && SafeSummary.MonthTotal.Any(x => x.Count > maxValue))
             {
-                maxValue = (SafeSummary.MonthTotal.Where(x => x.Count > maxValue).FirstOrDefault()).Count;
+                maxValue = SafeSummary.MonthTotal.Max(x => x.Count);
             }
 
             if (UnSafeSummary != null && UnSafeSummary.MonthTotal != null && UnSafeSummary.MonthTotal.Any(x => x.Count > maxValue))
             {
-                maxValue = (UnSafeSummary.MonthTotal.Where(x => x.Count > maxValue).FirstOrDefault()).Count;
+                maxValue = UnSafeSummary.MonthTotal.Max(x => x.Count);
             }
 
             if (NearMissSummary != null && NearMissSummary.MonthTotal != null && NearMissSummary.MonthTotal.Any(x => x.Count > maxValue))
             {
-                maxValue = (NearMissSummary.MonthTotal.Where(x => x.Count > maxValue).FirstOrDefault()).Count;
+                maxValue = NearMissSummary.MonthTotal.Max(x => x.Count);
             }
             // The new maximum is rounded up to a multiple of 4, so the axis always has exactly
             // four major steps. For example, 37 gives 37 / 4 = 9 remainder 1, so the step is 10
