@@ -57,10 +57,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             OnInitialised();
         }
         /// <summary>
-        /// FullDescription and the status KPI are computed once, from the entity values present at
-        /// this point. Later property setters do not recompute them, so assigning
-        /// ShipReferenceNumber, Type or StatusId afterwards leaves both values stale until this
-        /// runs again.
+        /// FullDescription and the status KPI are computed from the entity values present at
+        /// this point. The ShipReferenceNumber, Type and StatusId setters run this again, so
+        /// both values follow later assignments.
         /// </summary>
         private void OnInitialised()
         {
@@ -225,6 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => ShipReferenceNumber);
+                OnInitialised();
             }
         }
 
@@ -265,6 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => Type);
+                OnInitialised();
             }
         }
 
@@ -365,6 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => StatusId);
+                OnInitialised();
             }
         }
 
