@@ -230,7 +230,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
                 }
 
                 // Show ComponentLookup
-                _showComponentLookup = copyAlternativeNumberToComponentCode;
+                bool showComponentLookup = false;
+                var showComponentLookupAttribute =
+                    vesselSpecificAttributes.FirstOrDefault(x => x.VlkId ==
+                    EnumsHelper.GetKeyValue(VesselSpecificAttributeType.BitShowComponentLookup));
+                if (showComponentLookupAttribute != null)
+                {
+                    if (showComponentLookupAttribute.BitValue.HasValue)
+                        showComponentLookup = showComponentLookupAttribute.BitValue.Value;
+                    else
+                        bool.TryParse(showComponentLookupAttribute.GlobalValue, out showComponentLookup);
+                }
+                _showComponentLookup = showComponentLookup;
                 RaisePropertyChanged(() => ShowComponentLookup);
 
             }
