@@ -136,9 +136,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
             // Pickers send their result under the ParentId token, so only this control receives
             // picks meant for it. Accepted payloads are a system area, a single mapping row or a
             // list of mapping rows; anything else is ignored.
-            Messenger.Default.Register<object>(this, _parameter.ParentId, RecieveObject);
             if (_parameter != null)
             {
+                Messenger.Default.Register<object>(this, _parameter.ParentId, RecieveObject);
                 IsVcalloutVisible = _parameter.IsVcalloutVisible;
                 IsPopupOpen = _parameter.IsPopupOpen;
             }
@@ -443,6 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
             SelectedComponent = newComponent;
             HierarchyExplorerContent = newComponent.ComponentName;
             AddIsDirty();
+            RaiseCommandChanges();
         }
         private void AddNewSystemArea(ComponentCategoryTreeResponseViewModel newSystemArea)
         {
@@ -465,6 +466,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
             SelectedSystemArea = newSystemArea;
             HierarchyExplorerContent = newSystemArea.BreadCrumb;
             AddIsDirty();
+            RaiseCommandChanges();
         }
 
         private void RemoveRecentComponent()
@@ -523,8 +525,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
         public override void Cleanup()
         {
             // Must use the same ParentId token as the registration, so it runs before the
-            // parameter is cleaned up and cleared below.
-            Messenger.Default.Unregister<object>(this, Parameter.ParentId, RecieveObject);
+            // parameter is cleaned up and cleared below. Without a parameter nothing was
+            // registered.
+            if (Parameter != null)
+            {
+                Messenger.Default.Unregister<object>(this, Parameter.ParentId, RecieveObject);
+            }
             if (_selectedSystemArea != null)
             {
                 _selectedSystemArea.Cleanup();
