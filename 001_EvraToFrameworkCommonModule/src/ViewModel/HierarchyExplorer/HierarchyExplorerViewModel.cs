@@ -1354,7 +1354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
                     componentCategory = SelectedCategoryComponent.ChildCategoryComponent.Where
                                         (x => _componentHierarchy.Where(a => !string.IsNullOrWhiteSpace(a.TopSystemAreaId)).Select(b => b.TopSystemAreaId).ToList().Contains(x.SyaId) &&
                                               _componentHierarchy.Where(a => !string.IsNullOrWhiteSpace(a.ParentId)).Select(b => b.ParentId).ToList().Contains(x.ComponentId) ||
-                                              _componentHierarchy.Where(z => !string.IsNullOrWhiteSpace(z.PgrId)).Select(y => y.PgrId).ToList().Contains(x.CategoryId)).First();
+                                              _componentHierarchy.Where(z => !string.IsNullOrWhiteSpace(z.PgrId)).Select(y => y.PgrId).ToList().Contains(x.CategoryId)).FirstOrDefault();
                 }
 
                 if (componentCategory is not null)
@@ -1525,7 +1525,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
             {
                 // Rows in new search results are ticked again when they sit in the side list but
                 // were not sent in by the caller. Rows that are not selectable stay unticked.
-                data.Where(y => !_selectedComponents.Contains(y.ComponentId) &&
+                data.Where(y => (_selectedComponents is null || !_selectedComponents.Contains(y.ComponentId)) &&
                             _selectedComponentsList.Any(c => string.Equals(c.ComponentId, y.ComponentId))).
                             ToList().ForEach(x => { if (x.IsComponentSelectable) { x.IsComponentSelected = true; } });
             }
