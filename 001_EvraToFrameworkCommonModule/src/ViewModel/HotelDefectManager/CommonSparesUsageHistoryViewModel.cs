@@ -112,6 +112,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                // A failed load leaves the history null, so the empty list below replaces the
+                // previous spare's entries.
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
             finally
             {
                 RemoveIsBusy();
