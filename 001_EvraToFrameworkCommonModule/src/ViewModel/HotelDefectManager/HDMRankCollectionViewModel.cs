@@ -288,10 +288,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 if (Items != null && Items.Any()) {
                     foreach (var id in staffIdList)
                     {
-                        // Rows that already have an HmrId are matched first, so when a saved row
-                        // and an unsaved row share the same RnkId, the saved one is the one marked
-                        // deleted for that id.
-                        var oldRank = Items.FirstOrDefault(staff => staff.HmrId != null && staff.RnkId == id && !staff.IsDeleted);
+                        // Selected rows that already have an HmrId are matched first, so when a
+                        // selected saved row and a selected unsaved row share the same RnkId, the
+                        // saved one is the one marked deleted first for that id.
+                        var oldRank = Items.FirstOrDefault(staff => staff.IsSelected && staff.HmrId != null && staff.RnkId == id && !staff.IsDeleted);
                         if (oldRank != null) { 
                         // Rows are only flagged, not removed, so the deletion can be carried to
                         // the parent through StaffCollectionUpdated; clearing IsSelected stops
@@ -301,9 +301,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                         }
                         else
                         {
-                            // Only when no undeleted saved row has this RnkId does the unsaved row
-                            // (HmrId null) get marked instead.
-                            var newRank = Items.FirstOrDefault(rank => rank.HmrId == null && rank.RnkId == id && !rank.IsDeleted);
+                            // Only when no undeleted selected saved row has this RnkId does the
+                            // selected unsaved row (HmrId null) get marked instead.
+                            var newRank = Items.FirstOrDefault(rank => rank.IsSelected && rank.HmrId == null && rank.RnkId == id && !rank.IsDeleted);
                             if (newRank != null) { 
                                 newRank.IsDeleted = true;
                                 newRank.IsSelected = false;
