@@ -763,9 +763,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             // that order.
             HdmJobDivision.Add(OverdueCount);
             HdmJobDivision.Add(DueCount);
-            // Reads .Value on both counts, so DueCount and OverdueCount must both be non-null at
-            // this point. The flag is true only when both are zero.
-            IsJobDivisionVisible = HdmJobDivision.All(x => x.Value == 0);
+            // A null count is treated as 0, like on the tiles. The flag is true only when both
+            // are zero.
+            IsJobDivisionVisible = HdmJobDivision.All(x => (x ?? 0) == 0);
             // A single placeholder entry, independent of the real counts.
             HdmJobDivisionList = new List<int?>() { 1 };
             if (Paramters == null)
