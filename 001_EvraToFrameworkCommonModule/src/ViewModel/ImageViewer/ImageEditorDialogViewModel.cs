@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
                 {
                     Image = new RadBitmap(_parameter.Image);
                 }
-                else
+                else if (!string.IsNullOrWhiteSpace(_filePath))
                 {
                     Image = new RadBitmap(await GetImageAsync(_filePath));
                 }
@@ -267,6 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
                 catch (Exception e)
                 {
                     VMService.LoggerService.DocumentLog(e.ToString());
+                    return;
                 }
 
 
