@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
             {
                 // The last remaining row may never be removed, so the list always keeps at least
                 // one photograph detail.
-                if (Items != null && Items.Count == 1)
+                if (Items != null && Items.Count(x => x.IsDeleted == false) == 1)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Photograph details should have atleast one item.");
                     return;
