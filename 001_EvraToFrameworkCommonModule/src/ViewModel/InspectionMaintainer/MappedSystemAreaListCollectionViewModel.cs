@@ -103,8 +103,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
                 systemAreas.ForEach(x =>
                 {
                     // The reference id is the category id when present, otherwise the system area
-                    // id; an area already in Items, even one flagged deleted, is not added again.
-                    if (!Items.Any(y => y.ReferenceId == (x.CategoryId ?? x.SyaId)))
+                    // id; an area already in Items and not flagged deleted is not added again.
+                    if (!Items.Any(y => !y.IsDeleted && y.ReferenceId == (x.CategoryId ?? x.SyaId)))
                     {
                         Add(new InspectionTemplateSubSectionDetailViewModel(NavigationContext)
                         {
