@@ -164,10 +164,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
                 SelectedPort = null;
             }
             List<PortPlanningReport> ports = null;
-            // FromDate.Value and ToDate.Value throw when either date is null; SearchCommand is
-            // gated by CanSearch, but RefreshAsync calls this directly with whatever dates the
-            // navigation parameter carried.
-            PortPlanningReportRequest request = new PortPlanningReportRequest() { DateFrom = FromDate.Value, DateTo = ToDate.Value, VesselId = _vesselId };
+            // No request is built when either date is null; SearchCommand is gated by CanSearch,
+            // but RefreshAsync calls this directly with whatever dates the navigation parameter
+            // carried.
+            PortPlanningReportRequest request = FromDate.HasValue && ToDate.HasValue ? new PortPlanningReportRequest() { DateFrom = FromDate.Value, DateTo = ToDate.Value, VesselId = _vesselId } : null;
             try
             {
                 if (request != null)
