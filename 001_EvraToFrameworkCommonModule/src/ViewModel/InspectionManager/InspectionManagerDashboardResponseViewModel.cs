@@ -2109,10 +2109,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
                 catch (OperationCanceledException)
                 {
                 }
-
-                // Busy is released here after success or cancellation, to match the AddIsBusy call
-                // above.
-                RemoveIsBusy();
+                finally
+                {
+                    // Busy is released here on every outcome, to match the AddIsBusy call
+                    // above.
+                    RemoveIsBusy();
+                }
             }
         }
 
