@@ -431,36 +431,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         private void ExportDetails()
         {
             AddIsBusy();
-            if (NeverDoneList != null && NeverDoneList.Any())
+            try
             {
-                var xlsxFormatProvider = new XlsxFormatProvider();
-                // hh is the 12-hour clock, so the timestamp does not tell morning from afternoon.
-                // fff adds milliseconds, so repeated exports get different default names.
-                var sfd = new System.Windows.Forms.SaveFileDialog { FileName = "InspectionShowPlanningDetails" + DateTime.Now.ToString("yyyyMMddhhmmssfff"), Filter = $" Excel Files|*{xlsxFormatProvider.SupportedExtensions.First()}" };
-                if (!(sfd.ShowDialog() == System.Windows.Forms.DialogResult.Cancel))
+                if (NeverDoneList != null && NeverDoneList.Any())
                 {
-                    using (var stream = sfd.OpenFile())
+                    var xlsxFormatProvider = new XlsxFormatProvider();
+                    // hh is the 12-hour clock, so the timestamp does not tell morning from afternoon.
+                    // fff adds milliseconds, so repeated exports get different default names.
+                    var sfd = new System.Windows.Forms.SaveFileDialog { FileName = "InspectionShowPlanningDetails" + DateTime.Now.ToString("yyyyMMddhhmmssfff"), Filter = $" Excel Files|*{xlsxFormatProvider.SupportedExtensions.First()}" };
+                    if (!(sfd.ShowDialog() == System.Windows.Forms.DialogResult.Cancel))
                     {
-                        var document = CreateWorkbook();
-                        xlsxFormatProvider.Export(document, stream);
+                        using (var stream = sfd.OpenFile())
+                        {
+                            var document = CreateWorkbook();
+                            xlsxFormatProvider.Export(document, stream);
+                        }
                     }
-                }
-                else
-                {
-                    // Clearing the name on cancel is what stops the success alert and the file
-                    // open that follow.
-                    sfd.FileName = string.Empty;
-                }
+                    else
+                    {
+                        // Clearing the name on cancel is what stops the success alert and the file
+                        // open that follow.
+                        sfd.FileName = string.Empty;
+                    }
                 
-                if (sfd != null && !string.IsNullOrEmpty(sfd.FileName))
-                {
-                    VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported successfully.");
-                    // Opens the exported file in whatever program the shell associates with .xlsx.
-                    Process.Start(sfd.FileName);
-                }
+                    if (sfd != null && !string.IsNullOrEmpty(sfd.FileName))
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported successfully.");
+                        // Opens the exported file in whatever program the shell associates with .xlsx.
+                        Process.Start(sfd.FileName);
+                    }
 
+                }
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private Workbook CreateWorkbook()
