@@ -433,6 +433,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
             AddIsBusy();
             // As with retrieval, the time of day is dropped before the batch is sent.
             DateTime settleDate = new DateTime(SettlementCutOffDate.Value.Year, SettlementCutOffDate.Value.Month, SettlementCutOffDate.Value.Day);
+            _requestId = "";
             try
             {
                 _requestId = await VMService.DataService.AccountsServiceCoreAPI.ProcessInterCompanySettlementBatch(settleDate, isCommit, CreateCurrentCancelationToken());
@@ -520,6 +521,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
 
                 // The command states depend on the list and its selection, so they are re-queried
                 // after the list is replaced.
+                RaiseCommandChanges();
+            }
+            else
+            {
+                RaisePropertyChanged(() => InterCompanyBalancesList);
                 RaiseCommandChanges();
             }
             // This flag is cleared after every retrieval attempt, including one that returns
