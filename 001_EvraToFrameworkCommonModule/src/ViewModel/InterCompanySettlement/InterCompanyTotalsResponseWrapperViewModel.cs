@@ -94,10 +94,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
                 catch (OperationCanceledException)
                 {
                 }
-
-                // Runs after both success and cancellation, so the busy count stays balanced; any
-                // other exception skips it.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    // A failed call also leaves result null, so the current detail is kept.
+                }
+                finally
+                {
+                    // Runs after success, cancellation and failure, so the busy count stays balanced.
+                    RemoveIsBusy();
+                }
 
                 if (result != null)
                 {
