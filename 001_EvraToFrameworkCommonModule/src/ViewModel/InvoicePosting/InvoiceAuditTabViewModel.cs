@@ -182,6 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(ReportMaster.FinanceInvoiceAuditLogsReport.GetKeyValue(), token);
@@ -212,8 +213,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             finally
             {
                 RemoveIsBusy();
-                // This check runs after both success and failure, and _reportRequestId is a field,
-                // so an id kept from an earlier print can count as success here.
+                // This check runs after both success and failure; _reportRequestId is cleared at the
+                // start of each print, so only an id from this request counts as success here.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
@@ -270,10 +271,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            // RemoveIsBusy is not in a finally block, so an exception thrown by the download
-            // leaves the busy count raised.
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while exporting, please try again later.");
+            }
+            finally
+            {
+                // RemoveIsBusy is in a finally block, so the busy count is lowered even when the
+                // download throws.
+                RemoveIsBusy();
+            }
             if (!string.IsNullOrWhiteSpace(path))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Exported successfully.");
