@@ -290,9 +290,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
                         }
                     }
                     await GetCompany(selectedItem.Entity.RechargeCode);
-                    // _companyResult stays null if GetCompany was cancelled, and then this line
-                    // throws.
-                    SelectedCompanyName = _companyResult.CmpName;
+                    // _companyResult stays null if GetCompany was cancelled or found no company,
+                    // and then no name is shown.
+                    SelectedCompanyName = _companyResult?.CmpName;
                 }
                 else if (selectedItem.Entity.HasRecoveryLines)
                 {
@@ -465,6 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
             AddIsBusy();
+            _companyResult = null;
 
             try
             {
