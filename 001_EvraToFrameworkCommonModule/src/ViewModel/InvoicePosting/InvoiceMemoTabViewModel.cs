@@ -59,8 +59,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
         }
 
         /// <summary>
-        /// Remains set after a successful print, so a later print that fails before reaching the
-        /// service still reports as queued with the old id.
+        /// Cleared at the start of each print, so only the id from the current request is
+        /// reported as queued.
         /// </summary>
         private string _reportRequestId;
         private bool _isFetchAllMemos;
@@ -225,6 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
         private async Task PrintAsync()
         {
             AddIsBusy();
+            _reportRequestId = null;
             // Cancels any earlier report or refresh request still running, so only the latest one
             // runs.
             ReleaseCurrentCancelationToken();
@@ -261,7 +262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
                 RemoveIsBusy();
 
                 // Runs even after cancellation or an empty report lookup, so those cases also show
-                // the error alert unless an earlier request id is still stored.
+                // the error alert.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Warning, "Error occurred while generating report, please try again later.");
@@ -330,8 +331,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             return new InvoiceMemoPreviewViewModel(NavigationContext, memoEntity);
         }
         /// <summary>
-        /// This is async void, so any exception other than cancellation escapes to the dispatcher
-        /// and RemoveIsBusy is never reached.
+        /// This is async void, so other exceptions are caught and reported here, and RemoveIsBusy
+        /// always runs.
         /// </summary>
         public override async void Refresh(InvoiceHeader parameter)
         {
@@ -408,9 +409,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
                 {
                     /* Ignore cancelation errors */
                 }
-                // Not in a finally block, so the busy counter stays raised if a non-cancellation
-                // exception occurs.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Warning, "Error occurred while loading memos, please try again later.");
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
