@@ -1205,10 +1205,13 @@ using GalaSoft.MvvmLight.Messaging;
 					
 				}
 				catch (OperationCanceledException) { }
-
-				// This pairs with the AddIsBusy call above. It is reached only after the try block
-				// completes or a cancellation is caught.
-				RemoveIsBusy();
+				catch (Exception) { }
+				finally
+				{
+					// This pairs with the AddIsBusy call above. It is reached however the try
+					// block ends.
+					RemoveIsBusy();
+				}
 			}
 		}
 		//---------------------------------------------------------------- 
