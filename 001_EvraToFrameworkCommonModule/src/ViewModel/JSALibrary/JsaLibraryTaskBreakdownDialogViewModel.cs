@@ -67,8 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSALibrary
 
         private async Task GetTaskBreakDownListByJobIdAsync(System.Threading.CancellationToken token)
         {
-            // The list is created once and then only appended to; reloading without clearing it
-            // adds the same rows again.
+            // The list is created once and cleared before the rows of each reload are added.
             if (TaskBreakdownList == null) { TaskBreakdownList = new SpecialisedObservableCollection<JSALibraryTaskBreakdownDetailViewModel>(); }
 
             List<JSALibraryTaskBreakdownDetail> response = null;
@@ -86,7 +85,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSALibrary
                 // call is cancelled or throws.
                 RemoveIsBusy();
             }
-            // When the call is cancelled or returns nothing, the list keeps its current rows.
+            // When the call is cancelled, the list keeps its current rows.
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+            TaskBreakdownList.Clear();
             if (response != null && response.Any())
             {
                 TaskBreakdownList.AddRange(response.Select(x => new JSALibraryTaskBreakdownDetailViewModel(x, NavigationContext)));
