@@ -309,10 +309,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         /// </summary>
         private List<LandingFormItemDetail> TransformSelectedItems()
         {
-            // Only items that are both selected and dirty are carried to the landing form, while
-            // the commands are enabled when any item is selected or dirty. A run can therefore end
-            // with no items to transform.
-            var selectedItems = LandingItems.Where(x => x.IsSelected && x.IsDirty);
+            // Every selected item is carried to the landing form, whether or not it was edited.
+            // An edited item that is not selected stays in the basket.
+            var selectedItems = LandingItems.Where(x => x.IsSelected);
 
             // Stays null rather than empty when nothing qualifies. The Messenger message then
             // carries null, so receivers of either token must handle a null list.
