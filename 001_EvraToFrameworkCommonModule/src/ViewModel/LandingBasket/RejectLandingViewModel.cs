@@ -200,9 +200,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
                 LandingRejectRequest = new RejectLandingRequestViewModel(NavigationContext);
             }
                 
-            // These handlers are attached on every refresh, even when the request already exists.
-            // A second refresh on the same instance subscribes them twice, so SaveExecuted would
-            // send and close twice.
+            // These handlers are detached and attached again on every refresh, so each one stays
+            // subscribed once even when the request already exists.
+            LandingRejectRequest.PropertyChanged -= RejectLandingRequest_PropertyChanged;
+            LandingRejectRequest.SaveExecuted -= RejectLandingRequest_SaveExecuted;
             LandingRejectRequest.PropertyChanged += RejectLandingRequest_PropertyChanged;
             LandingRejectRequest.SaveExecuted += RejectLandingRequest_SaveExecuted;
 
