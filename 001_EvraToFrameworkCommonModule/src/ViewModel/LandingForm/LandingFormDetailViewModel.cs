@@ -823,8 +823,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
         }
 
         /// <summary>
-        /// The parameters receive the passed ids, but the upload call itself is given this form's
-        /// current VesId and LfdId. Both sets of ids should agree when this is called after a save.
+        /// The parameters and the upload call both receive the passed ids, so a newly saved form
+        /// can upload before this form's own VesId and LfdId are set.
         /// Nothing happens when attachments were never created or were cleaned up.
         /// </summary>
         public async Task UploadAttachments(string vesselId, string lfdId)
@@ -836,7 +836,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
                     _attachments.Parameters.SourceId = lfdId;
                     _attachments.Parameters.VesselId = vesselId;
                 }
-                await _attachments.UploadAttachments(VesId, LfdId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.InventoryLandingForm, null);
+                await _attachments.UploadAttachments(vesselId, lfdId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.InventoryLandingForm, null);
             }
         }
 
