@@ -146,6 +146,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingPort
                     {
                         PortLookup.PlaIdLocationType = PortCallLocTypeSelectedItem.Id;
                     }
+                    if (PortCallLocTypeSelectedItem != null && SharedObject != null)
+                    {
+                        SharedObject.PortLocType = PortCallLocTypeSelectedItem.Param1;
+                    }
                 }
             }
         }
@@ -371,6 +375,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingPort
             finally
             {
                 RemoveIsBusy();
+            }
+
+            if (SharedObject != null && SharedObject.PosTrade == null && _tradeList != null && _tradeList.Any())
+            {
+                SharedObject.PosTrade = _tradeList.First().Description;
             }
         }
 
