@@ -245,6 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                     // The token is the bare parent id, unlike the "LinkDrills" token used when
                     // returning the selection.
                     Messenger.Default.Send(true, _parentId);
+                    OnDrillAndCampaignsMappingSaved?.Invoke(true);
 
                     CloseAfterSave();
                 }
