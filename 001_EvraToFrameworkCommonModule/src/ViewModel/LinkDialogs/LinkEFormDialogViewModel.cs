@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                     IsTemplateNodeSelected = string.Equals(SelectedEformTemplate.Node, "TEMPLATE");
                     // Fire-and-forget. Every change of selection starts a fresh history load that
                     // replaces EformList. Two quick selections can both be in flight, and the
-                    // later one to finish wins.
+                    // list of the later selection is the one shown.
                     _ = GetEforms();
                 }
             }
@@ -339,8 +339,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             // A new collection is built on every load instead of being cleared. The selection
             // callback has to be reattached each time so that MapCommand's CanExecute keeps
             // tracking the selected item.
-            EformList = new SpecialisedObservableCollection<EformHistoryViewModel>();
-            EformList.OnSelectedItemsChanged = () => OnSelectedItemsChanged();
+            var eformList = new SpecialisedObservableCollection<EformHistoryViewModel>();
+            EformList = eformList;
+            eformList.OnSelectedItemsChanged = () => OnSelectedItemsChanged();
             PagedRequest pageRequest = new PagedRequest();
             pageRequest.PageNumber = 1;
             try
@@ -378,10 +379,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                     {
                         foreach (var eformHistory in pagedData.Result)
                         {
-                            EformList.Add(new EformHistoryViewModel(eformHistory, NavigationContext));
+                            eformList.Add(new EformHistoryViewModel(eformHistory, NavigationContext));
                         }
 
-                        if (EformList != null && EformList.Any())
+                        if (eformList != null && eformList.Any())
                         {
                             // Root and TYPE nodes have no EformDescription, so they list only the
                             // latest record per form, and every row gets its overdue state. A
@@ -391,11 +392,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
                             if (islatestRecordsOnly)
                             {
-                                EformList.ToList().ForEach(x => x.SetOverDue());
+                                eformList.ToList().ForEach(x => x.SetOverDue());
                             }
                             else
                             {
-                                var lastest = EformList.FirstOrDefault();
+                                var lastest = eformList.FirstOrDefault();
                                 lastest?.SetOverDue();
                             }
                         }
@@ -491,6 +492,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             {
                 
             }
+            catch (Exception e)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("E-Form could not be linked. {0}", e.Message));
+            }
             finally
             {
                 RemoveIsBusy();
@@ -518,6 +523,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             // FilterCollection prunes Children in place on the nodes it is given, so filtering a
             // freshly built tree keeps the cached templates intact. If FilterCollection returns
             // null, the List constructor throws.
+            if (_allEformTemplates == null)
+            {
+                return;
+            }
             EformTemplateHierarchy = new List<EformTemplateHierarchy>(FilterCollection(GetSampleData(true), SearchText));
             if (EformTemplateHierarchy != null && EformTemplateHierarchy.Any())
             {
@@ -655,6 +664,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             ToDate = null;
             // Rebuilt collapsed (isExpandAll false), apart from the root, which is always created
             // expanded.
+            if (_allEformTemplates == null)
+            {
+                return;
+            }
             EformTemplateHierarchy = new List<EformTemplateHierarchy>(GetSampleData(false));
             if (EformTemplateHierarchy != null && EformTemplateHierarchy.Any())
             {
