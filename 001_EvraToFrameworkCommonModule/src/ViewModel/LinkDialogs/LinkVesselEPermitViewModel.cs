@@ -210,9 +210,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             // an allowed-status list exists. Otherwise only the base rules apply.
             if (_popupOriginModule == EnumsHelper.GetKeyValue(VesselModules.Epermit) && _statusIdsToBeSelected != null)
             {
-                // SelectedEpermit is read without a null check here, so this branch expects a
-                // single permit to be selected.
-                if (!_statusIdsToBeSelected.Any(status => status == SelectedEpermit.MlaIdStatus))
+                // A single selected permit is checked when present, otherwise every permit in the
+                // list selection is checked.
+                if (SelectedEpermit != null ? !_statusIdsToBeSelected.Any(status => status == SelectedEpermit.MlaIdStatus)
+                    : (VesselEPermitList != null && VesselEPermitList.SelectedItems != null && VesselEPermitList.SelectedItems.Any(p => !_statusIdsToBeSelected.Any(status => status == p.MlaIdStatus))))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Invalid status selected for linking. Allowed statuses : " + StatusIdsToSelectKeyValues());
                     return false;
@@ -316,23 +317,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 foreach (var item in permitStatuses)
                 {
                     // Blank ids and the Cancelled status get no dropdown entry, so Cancelled
-                    // permits can never be searched for from this dialog. Every entry that is
-                    // added starts selected.
+                    // permits can never be searched for from this dialog. Entries in the allowed
+                    // list start selected, and every entry does when there is no allowed list.
                     if (!string.IsNullOrWhiteSpace(item.AttributeId) && item.AttributeId != EnumsHelper.GetKeyValue(VesEPermitStatus.Cancelled))
                     {
                         PermitStatus.Add(new MultiSelectDropdownItemViewModel<MaintenanceAttributeLookup>()
                         {
                             Entity = item,
-                            IsSelected = true,
-                            IsSelectionEnable = true
+                            IsSelected = CheckForSelectionEnable(item.AttributeId),
+                            IsSelectionEnable = CheckForSelectionEnable(item.AttributeId)
                         });
                     }
                 }
 
-                // The allowed-status list is replaced by every fetched status except Cancelled, so
-                // whatever the caller passed as default statuses no longer applies once statuses
-                // load. Validate and Clear both read this list afterwards.
-                _statusIdsToBeSelected = new List<string>(permitStatuses.Where(x => x.AttributeId != EnumsHelper.GetKeyValue(VesEPermitStatus.Cancelled)).Select(x => x.AttributeId));
+                // When the caller passed no default statuses, the allowed-status list becomes every
+                // fetched status except Cancelled. Validate and Clear both read this list afterwards.
+                if (_statusIdsToBeSelected == null || !_statusIdsToBeSelected.Any())
+                    _statusIdsToBeSelected = new List<string>(permitStatuses.Where(x => x.AttributeId != EnumsHelper.GetKeyValue(VesEPermitStatus.Cancelled)).Select(x => x.AttributeId));
             }
 
             if (PermitStatus != null)
@@ -506,8 +507,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 }
             }
 
-            // Saving an association takes priority over multi-select. In that case the record is
-            // built only from SelectedEpermit, not from the list selection.
+            // Saving an association takes priority over multi-select. In that case the records are
+            // built from the selected permits.
             if (_saveModuleAssociation)
             {
                 _ = SaveVesModuleAssociation();
@@ -604,24 +605,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
         private async Task SaveVesModuleAssociation()
         {
+            var permitIds = GetSelectedPermits();
+            if (permitIds == null || !permitIds.Any())
+            {
+                return;
+            }
+
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
             var request = new VesselModuleAssociationRequest
             {
                 SourcePkId = _sourceId,
-                ModuleAssociations = new List<VesModuleAssociationDetail>
-                {
+                ModuleAssociations = permitIds.Select(id =>
                     new VesModuleAssociationDetail
                     {
                         VesId = _vesselId,
                         AssociationTypeId = _sourceTypeId,
-                        RelatedId = SelectedEpermit.EphId,
+                        RelatedId = id,
                         SourceName = _sourceName,
                         RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.VESEPermitDetails),
                         IsDeleted = false
-                    }
-                }
+                    }).ToList()
             };
 
             UpdateResponse<bool> response = null;
