@@ -828,16 +828,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             List<WorkBasketDetailResponse> workOrderList = null;
            
             // The match is a case-insensitive substring search on job name or component name. A
-            // null JobName or ComponentName throws here.
+            // null JobName or ComponentName does not match.
             if (!string.IsNullOrWhiteSpace(this.SearchName))
             {
                 string searchNameLowerText = this._searchName.ToLower();
 
                 // When no row matches, or the input is empty, the method returns null, not an
                 // empty list. Callers must handle null.
-                if (workOrders != null && workOrders.Any(wo => wo.JobName.ToLower().Contains(searchNameLowerText) || wo.ComponentName.ToLower().Contains(searchNameLowerText)))
+                if (workOrders != null && workOrders.Any(wo => (wo.JobName?.ToLower().Contains(searchNameLowerText) ?? false) || (wo.ComponentName?.ToLower().Contains(searchNameLowerText) ?? false)))
                 {
-                    workOrderList = workOrders.Where(wo => wo.JobName.ToLower().Contains(searchNameLowerText) || wo.ComponentName.ToLower().Contains(searchNameLowerText)).ToList();
+                    workOrderList = workOrders.Where(wo => (wo.JobName?.ToLower().Contains(searchNameLowerText) ?? false) || (wo.ComponentName?.ToLower().Contains(searchNameLowerText) ?? false)).ToList();
                 }
             }
             else if (workOrders != null && workOrders.Any())
