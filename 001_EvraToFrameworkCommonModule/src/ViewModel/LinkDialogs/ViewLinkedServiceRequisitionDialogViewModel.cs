@@ -318,8 +318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             if ((LinkedRequisition != null && LinkedRequisition.Any(x => x.IsDeleted && !string.IsNullOrWhiteSpace(x.VmaId))))
             {
                 // The save runs without being awaited so the command handler returns at once;
-                // exceptions other than cancellation are not caught inside SaveAsync, so they
-                // surface on the discarded task rather than here.
+                // SaveAsync handles its own exceptions and reports failures to the user.
                 _ = SaveAsync();
             }
         }
@@ -363,6 +362,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 catch (OperationCanceledException)
                 {
                 }
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Information, ex.Message);
+                    return;
+                }
                 finally
                 {
                     RemoveIsBusy();
@@ -376,8 +380,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 }
             }
 
-            // The dialog closes whether the call succeeded, returned null or was cancelled, so a
-            // failed unlink still dismisses the dialog without an alert.
+            // The dialog closes whether the call succeeded, returned null or was cancelled, so an
+            // unlink that returns null still dismisses the dialog without an alert.
             CloseAfterSave();
         }
         #endregion
