@@ -393,12 +393,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
 
                     // The history listing is requested only after the tree refresh for the
                     // selected node completes.
-                    await Task.WhenAll(new Task[] { SelectedCategoryComponent.RefreshPMSComponentSystemAreaTree(searchRequest, _cancelToken) });
+                    try
+                    {
+                        await Task.WhenAll(new Task[] { SelectedCategoryComponent.RefreshPMSComponentSystemAreaTree(searchRequest, _cancelToken) });
 
-                    await GetWorkHistoryListing();
-                    // RemoveIsBusy is not in a finally block, so an exception from the tree
-                    // refresh or the listing leaves the busy counter raised.
-                    RemoveIsBusy();
+                        await GetWorkHistoryListing();
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
+                    finally
+                    {
+                        // RemoveIsBusy is in a finally block, so the busy counter is lowered even
+                        // when the tree refresh or the listing fails or is cancelled.
+                        RemoveIsBusy();
+                    }
                 }
             }
         }
