@@ -94,18 +94,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Login
         private void UserLogin(string _userName, PasswordBox _password)
         {
             AddIsBusy();
+            bool loginFailed = true;
             try
             {
-                // A cancelled check leaves IsLoginFailed at its previous value, so a stale false
-                // could still close the view below.
-                IsLoginFailed = !VMService.SecurityService.CheckValidLogin(UserName, _password.Password);
+                // A cancelled check leaves IsLoginFailed at its previous value and does not close
+                // the view below.
+                loginFailed = !VMService.SecurityService.CheckValidLogin(UserName, _password.Password);
+                IsLoginFailed = loginFailed;
             }
             catch (OperationCanceledException)
             { }
-            // Not in a finally block, so any exception other than cancellation leaves the busy
-            // count raised.
-            RemoveIsBusy();
-            if (!IsLoginFailed)
+            finally
+            {
+                // In a finally block, so every outcome lowers the busy count.
+                RemoveIsBusy();
+            }
+            if (!loginFailed)
             {
                 // The view is closed before the message goes out, so listeners react after the
                 // login screen is gone.
