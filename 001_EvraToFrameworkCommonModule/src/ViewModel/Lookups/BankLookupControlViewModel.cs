@@ -49,8 +49,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #region Constructor
         /// <summary>
-        /// Any supplied payment type is replaced by ALL; only a null argument leaves the enum's
-        /// default value. When preloaded, the fetch starts before the currency is stored and is not
+        /// A null payment type leaves the enum's default value.
+        /// When preloaded, the fetch starts before the currency is stored and is not
         /// awaited.
         /// </summary>
         public BankLookupControlViewModel(INavigationContext context, Action<BankLookupWrapper> selectionAction, string accountingCompanyId, InvoicePaymentTypeEnum? selectedPaymentType = null, bool isPreLoaded = false, string coyFunctionalCurrency = null)
@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _coyId = accountingCompanyId;
             if (selectedPaymentType.HasValue)
             {
-                _selectedPaymentType = InvoicePaymentTypeEnum.ALL;
+                _selectedPaymentType = selectedPaymentType.Value;
             }
 
             AllowLookup = true;
@@ -135,9 +135,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             else
             {
-                // GetData is async void and is not awaited, so this returns the previous load's
-                // list. It throws if no load has finished yet.
-                GetData(_selectedPaymentType, searchText);
+                // Fetch the matching rows and wait for them before building the page.
+                var bankList = await VMService.DataService.AccountsServiceCoreAPI.GetBankDetailByCoyIdAndPayType(new GetBankDetailByCoyIdAndPayTypeRequest()
+                {
+                    AccountingCompanyId = _coyId,
+                    PaymentType = _selectedPaymentType,
+                    SearchAccountCode = searchText,
+                    SearchAccountDescription = searchText
+                }, token);
+                // A failed call answers null: the page is empty rather than the previous search's
+                // rows, or a crash when nothing has loaded yet.
+                if (bankList == null)
+                {
+                    return ScrollResult<List<BankLookupWrapper>>.EmptyResult();
+                }
+                _bankDetailList = bankList;
                 return new ScrollResult<List<BankLookupWrapper>>(BankDetailList.Select(entity => new BankLookupWrapper(entity, NavigationContext)).ToList(),
                                            1, BankDetailList.Count, 100, 1);
             }
@@ -168,16 +180,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
             finally
             {
                 // The completion callback runs even after cancellation or failure.
-                // Non-cancellation exceptions skip RemoveIsBusy.
+                // The busy indicator is cleared in every case.
                 if (OnPreloadedDataCompletion != null && _preLoaded)
                 {
                     OnPreloadedDataCompletion();
                 }
+                RemoveIsBusy();
             }
-            RemoveIsBusy();
         }
 
         public override void Cleanup()
