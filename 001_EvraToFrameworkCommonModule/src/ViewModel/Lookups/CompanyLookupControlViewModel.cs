@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             // A search runs when there is text or a single company type was given. With only a
             // type, the name filter is sent empty, so the first page lists every company of that
             // type.
-            if (!string.IsNullOrEmpty(searchText) || _companySearchParameters.CompanyType.HasValue)
+            if (_companySearchParameters != null && (!string.IsNullOrEmpty(searchText) || _companySearchParameters.CompanyType.HasValue))
             {
                 var companySearchRequest = new CompanySearchRequest();
                 companySearchRequest.FetchActiveCompServType = _companySearchParameters.FetchActiveCompServType;
