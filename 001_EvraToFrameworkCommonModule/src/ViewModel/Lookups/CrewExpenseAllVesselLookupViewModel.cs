@@ -135,6 +135,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 this.VesselList.VesselName = this.VesselName;
                 this.VesselList.CheckCoyId = this._checkForVesselCoy;
                 var result = await this.VesselList.GetItems();
+                if (this.VesselList == null)
+                {
+                    return;
+                }
                 if (result != null && result.Any())
                 {
                     this.VesselList.AddRange(result.Select(x => new VesselDetailsForLookupViewModel(x, this.NavigationContext, false)).ToList());
