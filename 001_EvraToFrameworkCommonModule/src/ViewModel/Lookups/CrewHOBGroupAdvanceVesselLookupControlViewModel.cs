@@ -242,9 +242,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 await Task.WhenAll(GetCountries(token), GetVesselType(token));
             }
             catch (OperationCanceledException) { }
-            // RemoveIsBusy sits outside a finally, so an exception other than cancellation leaves
-            // the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // RemoveIsBusy sits in a finally, so the busy count drops even when a load fails.
+                RemoveIsBusy();
+            }
         }
 
         public async Task GetCountries(CancellationToken token)
