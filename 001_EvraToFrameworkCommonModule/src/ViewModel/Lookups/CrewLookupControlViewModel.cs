@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public string VesselId
         {
-            get { return _vesselId; }
+            get { return _vesselId ?? (_crewSearchRequest != null ? _crewSearchRequest.VesselId : null); }
         }
 
         private Action<BaseScrollItem<CrewSearchResultViewModel>> _selectionAction;
@@ -84,7 +84,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 { }
                 // This also runs after a cancellation, so every AddIsBusy has a matching
                 // RemoveIsBusy. A cancelled or null response ends up as the empty result below.
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 if (response != null && response.Result != null)
                 {
                     List<BaseScrollItem<CrewSearchResultViewModel>> baseScrollItemList = response.Result.Select(x => new BaseScrollItem<CrewSearchResultViewModel>(new CrewSearchResultViewModel(x, NavigationContext))).ToList();
