@@ -270,7 +270,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             catch (OperationCanceledException)
             { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
             // With no active berth ranks, RankList becomes null rather than an empty list.
             if (result != null && result.Any())
             {
@@ -282,6 +285,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private void Search()
         {
             // The search writes straight into the preview's own filter and then refreshes it.
+            if (CrewList == null)
+            {
+                return;
+            }
             CrewList.CrewSearchFilter.FirstName = this.CrewFirstName;
             CrewList.CrewSearchFilter.LastName = this.CrewLastName;
 
