@@ -317,9 +317,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             catch (OperationCanceledException)
             { }
-            // Not in a finally block: a failure other than cancellation skips this and leaves the
-            // busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // In a finally block, so the busy count is lowered whatever way the load ends.
+                RemoveIsBusy();
+            }
         }
 
 
@@ -364,9 +366,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private void Search()
         {
-            // Throws if SearchText is null. RefreshAsync and Clear set it to an empty string, but
-            // a search on the IMO number alone with SearchText never set would fail here.
-            VesselList.VesselFilter.VesName = SearchText.Trim();
+            // A null SearchText is treated as an empty string. RefreshAsync and Clear set it to an
+            // empty string, and a search on the IMO number alone with SearchText never set also works.
+            VesselList.VesselFilter.VesName = (SearchText ?? string.Empty).Trim();
             VesselList.VesselFilter.VtyId = SelectedVesselTypeId;
             VesselList.VesselFilter.CountryId = SelectedCountryId;
             VesselList.VesselFilter.VssId = SelectedVesselStatusId;
