@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             get
             {
                 // Reading this triggers the lazy Children build.
-                if (Children.Count == 0)
+                if (Children == null || Children.Count == 0)
                     return true;
                 else
                     return false;
