@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// </summary>
         public override void Cleanup()
         {
-            VesselFilter = null;
+            _vesselFilter = null;
             OnSelectedItemChange = null;
             base.Cleanup();
         }
