@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// </summary>
         public override void Cleanup()
         {
-            Filter = null;
+            _filter = null;
             OnSelectedItemChange = null;
             base.Cleanup();
         }
