@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                 Chapter = entity.Chapter,
                 Description = entity.Description,
                 IcrId = entity.IcrId,
-                InspectionReferenceNumber = entity.IcrId,
+                InspectionReferenceNumber = entity.InspectionReferenceNumber,
                 NtyId = entity.NtyId,
                 QuestionNumber = entity.QuestionNumber,
                 RiskAssessmentArea = entity.RiskAssessmentArea
