@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public InsuranceClaimLookupPreviewViewModel(INavigationContext context, string vesselId) : base(context, false)
         {
             _vesselId = vesselId;
-            SearchRequest = new LinkedInsuranceClaimRequest();
+            _searchRequest = new LinkedInsuranceClaimRequest();
         }
         /// <summary>
         /// Loads one page of linked insurance claims. A null search request, a cancelled call or a
