@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         public override void Cleanup()
         {
-            VesselFilter = null;
+            _vesselFilter = null;
             OnSelectedItemChange = null;
 
             base.Cleanup();
