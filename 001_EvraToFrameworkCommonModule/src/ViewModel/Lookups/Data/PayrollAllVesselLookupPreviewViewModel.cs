@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
             if (VesselFilter != null)
             {
-                VesselFilter = null;
+                _vesselFilter = null;
             }
             base.Cleanup();
         }
