@@ -87,8 +87,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                 catch (OperationCanceledException)
                 {
                 }
-                // Reached after success or cancellation; any other exception skips it and leaves
-                // busy set.
+                catch (Exception)
+                {
+                }
+                // Reached after success, cancellation or a failed call, so busy is always cleared.
                 RemoveIsBusy();
             }
             else
