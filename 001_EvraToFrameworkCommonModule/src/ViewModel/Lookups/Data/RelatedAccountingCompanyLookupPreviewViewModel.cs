@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #region Protected Method
         /// <summary>
         /// Searches related accounting companies page by page; the response paging is copied
-        /// through, except for the page number.
+        /// through.
         /// </summary>
         protected override async Task<ScrollResult<List<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>>> GetItems(PagedRequest request, CancellationToken token)
         {
@@ -58,8 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                     var items = await VMService.DataService.SSFinanceAPI.GetRelatedAccountingCompanyDetails(RelatedAccountingCompany, token);
                     if (items != null && items.Result != null && items.Result.Any())
                     {
-                        // PageNumber is not set here, so the value passed on is the PagedResponse
-                        // default, not the page the server returned.
+                        // PageNumber is taken from the page the server returned.
                         PagedResponse<List<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>> data
                              = new PagedResponse<List<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>>()
                              {
@@ -67,6 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                                  TotalPages = items.TotalPages,
                                  TotalRecords = items.TotalRecords,
                                  PageSize = items.PageSize,
+                                 PageNumber = items.PageNumber,
                              };
 
                         // Returns only when at least one item came back; an empty or cancelled
