@@ -34,9 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                     AddIsBusy();
                     List<ManagementVesselDetail> items = await VMService.DataService.VesselServiceCoreAPI.GetManagementVesselLookup(_vesselFilter, token);
                     
-                    // Busy is removed right after the await, before the null check, so a null list
-                    // still clears it. An exception other than cancellation leaves busy set.
-                    RemoveIsBusy();
+                    // Busy is removed in the finally block, so a null list, a cancellation or any
+                    // other exception still clears it.
                     if (items != null)
                     {
                         PagedResponse<List<BaseScrollItem<VesselLookupWrapper>>> data = new PagedResponse<List<BaseScrollItem<VesselLookupWrapper>>>();
@@ -51,6 +50,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                     }
                 }
                 catch (OperationCanceledException)
+                {
+                }
+                finally
                 {
                     RemoveIsBusy();
                 }
