@@ -40,6 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private bool _isFundReq;
         private FundingReportRequest _fundRequest;
+        private bool _fundReqPending;
 
         private RelayCommand _vesselChartsDetailsCommand;
 
@@ -134,12 +135,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         public FleetVesselsListControlViewModel(INavigationContext navigationContext, Action<string> getReportTypeList, SearchFleetRequest request, bool showFleetLabel = true, bool isChartValidationRequired = true,bool isHideCharts  = false)
+            : base(navigationContext)
         {
             _getReportTypeList = getReportTypeList;
             ShowFleetLabel = showFleetLabel;
-            FleetLookup = new FleetLookupControlViewModel(NavigationContext, FleetLookup_SelectedItemChanged, request);
+            FleetLookup = new FleetLookupControlViewModel(navigationContext, FleetLookup_SelectedItemChanged, request);
             _isChartValidationRequired = isChartValidationRequired;
-            VesselChartList = new VesselChartInfoCollectionViewModel(NavigationContext);
+            VesselChartList = new VesselChartInfoCollectionViewModel(navigationContext);
             VesselChartList.OnRefreshComplete += OnVesselChartRefreshComplete;
             IsHideCharts = isHideCharts;
             CreateValidationRules();
@@ -164,11 +166,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             FleetId = selectedFleet?.Identifier;
             // In funding mode the funding check starts here and runs alongside the chart refresh.
-            // CheckForFleetValidation reads whatever FundReqValidationRes holds when the refresh
-            // ends, which can still be the previous fleet's result if this call has not returned
-            // yet.
+            // Validation runs once both the refresh and this call have finished.
             if (IsFundReq && !string.IsNullOrWhiteSpace(FleetId))
             {
+                _fundReqPending = true;
+                FundReqValidationRes = null;
                 GetFundReqValidationMessage(FleetId);
             }
 
@@ -215,7 +217,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             AddIsBusy();
             try
             {
-                FundReqValidationRes = await VMService.DataService.AccountsServiceCoreAPI.GetFundReqValidationByFleet(FundRequest, token);
+                var result = await VMService.DataService.AccountsServiceCoreAPI.GetFundReqValidationByFleet(FundRequest, token);
+                if (fleetID == FleetId)
+                {
+                    FundReqValidationRes = result;
+                    _fundReqPending = false;
+                    if (!_fleetSelectionChanged && _isChartValidationRequired)
+                    {
+                        CheckForFleetValidation();
+                    }
+                }
             }
             catch (OperationCanceledException)
             {
@@ -265,6 +276,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _fleetValidationMessage = string.Empty;
             if (IsFundReq)
             {
+                if (_fundReqPending)
+                {
+                    return;
+                }
                 if (FundReqValidationRes != null && !string.IsNullOrEmpty(FundReqValidationRes.ValidationMsg))
                 {
                     _fleetValidationMessage = FundReqValidationRes.ValidationMsg;
