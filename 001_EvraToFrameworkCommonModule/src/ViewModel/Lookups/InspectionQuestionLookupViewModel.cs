@@ -50,10 +50,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 response = await VMService.DataService.VesselServiceCoreAPI.SearchInspectionQuestionDetail(corePagedRequest, token);
             }
             catch (OperationCanceledException) { }
-
-            // This sits outside a finally block. The busy count is released after a cancellation,
-            // but not if the call throws any other exception.
-            RemoveIsBusy();
+            finally
+            {
+                // This sits in a finally block. The busy count is released after a cancellation,
+                // and also if the call throws any other exception.
+                RemoveIsBusy();
+            }
 
             if (response != null && response.Result != null)
             {
