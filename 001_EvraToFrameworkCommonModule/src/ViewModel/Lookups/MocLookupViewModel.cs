@@ -578,6 +578,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
 
             }
+            catch (Exception ex)
+            {
+                VMService.LoggerService.Error("An error occurred saving the MOC link:\r\n", ex.Message, ex);
+            }
             finally
             {
                 RemoveIsBusy();
