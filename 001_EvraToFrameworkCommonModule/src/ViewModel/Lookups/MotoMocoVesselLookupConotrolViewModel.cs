@@ -34,9 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 AddIsBusy();
                 var items = await VMService.DataService.OfficeInspectionService.GetMotoMocoVesselLookup(searchText, token);
-                // Busy is released here on success and in the catch on cancellation; any other
-                // exception propagates and leaves busy set.
-                RemoveIsBusy();
+                // Busy is released once, in the finally block, whether the call succeeds, is
+                // cancelled or fails.
 
                 if (items != null)
                 {
@@ -53,7 +52,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             catch (System.OperationCanceledException)
             {
-
+            }
+            finally
+            {
                 RemoveIsBusy();
             }
             return ScrollResult<List<BaseScrollItem<VesselLookupWrapper>>>.EmptyResult();
