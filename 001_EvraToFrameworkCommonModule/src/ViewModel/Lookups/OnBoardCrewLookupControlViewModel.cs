@@ -121,9 +121,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             catch (OperationCanceledException) //if it is cancelled
             {
             }
-            // Runs after a cancelled request too, since the cancellation is swallowed; any other
-            // exception skips it and leaves the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs on every path, cancelled or failed, so the busy count is always lowered.
+                RemoveIsBusy();
+            }
             if (response != null && response.Result != null)
             {
                 var baseScrollItemList = response.Result.Select(x => new BaseScrollItem<OnboardCrewSearchResponseViewModel>(new OnboardCrewSearchResponseViewModel(x, NavigationContext))).ToList();
