@@ -72,10 +72,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         Result = items.Result.Select(x => new BaseScrollItem<ParentAccountingCompanyLookupWrapper>(new ParentAccountingCompanyLookupWrapper(x, NavigationContext))).ToList(),
                         TotalPages = items.TotalPages,
                         TotalRecords = items.TotalRecords,
-                        PageSize = items.PageSize
+                        PageSize = items.PageSize,
+                        PageNumber = items.PageNumber
                     };
-                    // The page number is read from the new response object, where it was never
-                    // set, rather than from the service response.
+                    // The page number is read from the new response object, where it was copied
+                    // from the service response.
                     return new ScrollResult<List<BaseScrollItem<ParentAccountingCompanyLookupWrapper>>>(data.Result, data.TotalPages, data.TotalRecords, data.PageSize, data.PageNumber);
                 }
             }
