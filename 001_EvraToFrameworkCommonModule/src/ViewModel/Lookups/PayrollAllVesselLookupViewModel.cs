@@ -262,9 +262,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                             GetVesselType(token));
             }
             catch (OperationCanceledException) { }
-            // This sits outside a finally, so an exception other than cancellation leaves the busy
-            // count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // This sits in a finally, so the busy count is lowered whatever the outcome.
+                RemoveIsBusy();
+            }
         }
 
         public async Task GetCountries(CancellationToken token)
@@ -316,9 +318,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         private void Search()
         {
-            // Trim is called on SearchText without a null check; it is safe only after
-            // RefreshAsync or Clear has set it to a non-null value.
-            this.VesselList.VesselFilter.VesName = SearchText.Trim();
+            // Trim is applied only when SearchText is set; a null search text stays null.
+            this.VesselList.VesselFilter.VesName = SearchText?.Trim();
             this.VesselList.VesselFilter.VtyId = SelectedVesselTypeId;
             this.VesselList.VesselFilter.CountryId = SelectedCountryId;
             this.VesselList.VesselFilter.VssId = SelectedVesselStatusId;
