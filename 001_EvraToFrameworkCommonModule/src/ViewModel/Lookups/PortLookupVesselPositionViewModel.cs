@@ -47,9 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                             new GetVesselPositionListRequest { VesselId = _vesselId,FromDate = System.DateTime.Now, ToDate = null },
                             cancellationToken);
 
-                    // Busy is removed here and in the cancellation catch only; any other exception
-                    // from the call leaves the busy state set.
-                    RemoveIsBusy();
+                    // Busy is removed once, in the finally block, whatever way the call ends.
 
                     // The projection is lazy, so a PositionListViewModel is created each time the
                     // returned sequence is enumerated.
@@ -59,6 +57,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     return result;
                 }
                 catch (OperationCanceledException)
+                {
+                }
+                finally
                 {
                     RemoveIsBusy();
                 }
