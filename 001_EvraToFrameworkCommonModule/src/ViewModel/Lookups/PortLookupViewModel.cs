@@ -428,7 +428,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             // one fresh token.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
-            await GetCountry(token);
+            try
+            {
+                await GetCountry(token);
+            }
+            catch (Exception)
+            {
+                // Countries stay unloaded; location types are still loaded below.
+            }
 
             await GetPortLocationType(token);
             // A preset location type is applied only after the type list has loaded; a preset id
@@ -454,9 +461,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 //no-op
             }
-            // RemoveIsBusy is outside a finally here, so an exception other than cancellation
-            // leaves the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (Countries != null && Countries.Any())
             {                
@@ -501,9 +509,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             if (activityTypeList != null && activityTypeList.Any())
             {
-                // The list is filled in place rather than replaced, so no property change is
+                // The list is replaced rather than filled in place, so a property change is
                 // raised for PortLocTypeList here.
-                PortLocTypeList.AddRange(activityTypeList);
+                PortLocTypeList = PortLocTypeList.Concat(activityTypeList).ToList();
             }
         }
         #endregion
