@@ -101,9 +101,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 							PageSize = items.PageSize
 						};
 
-					// PageNumber is read from the new wrapper, which never sets it, so it carries
-					// that type's default value rather than the service's page number.
-					return new ScrollResult<List<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>>(data.Result, data.TotalPages, data.TotalRecords, data.PageSize, data.PageNumber);
+					// PageNumber is read from the service reply, because the new wrapper
+					// does not set it.
+					return new ScrollResult<List<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>>(data.Result, data.TotalPages, data.TotalRecords, data.PageSize, items.PageNumber);
 				}
 			}
 			catch (OperationCanceledException)
