@@ -160,7 +160,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 catch (OperationCanceledException)
                 {
                 }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         /// <summary>
