@@ -44,6 +44,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             _vesselId = vesselId;
             AllowLookup = true;
+            if (componentDetails != null)
+            {
+                // Written to the field, as the other pickers do, so the caller's own component is
+                // not handed back to its selection action while it builds the picker.
+                _selectedItem = new BaseScrollItem<ComponentDetail>(componentDetails);
+            }
             // The filter is only ever set here, so searches always go by component name unless a
             // subclass changes the field.
             _selectedFilter = ComponentFilter.ComponentName;
