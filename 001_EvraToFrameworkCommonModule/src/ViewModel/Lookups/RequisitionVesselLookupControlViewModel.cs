@@ -135,9 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 // The service returns the whole match list unpaged, so it is wrapped below as a
                 // single page holding every item.
                 List<ManagementVesselDetail> items = await VMService.DataService.ProcurementServiceAPI.GetManagementVesselLookup(vesselFilter,token);
-                // Busy is cleared on success and on cancellation, but any other exception leaves
-                // the busy count raised.
-                RemoveIsBusy();
+                // Busy is cleared in the finally block whatever the outcome.
                 if (items != null)
                 {
                     var data = new PagedResponse<List<BaseScrollItem<VesselLookupWrapper>>>()
@@ -156,6 +154,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 // For search cancellation token will be cancelled on each key press - most (if not all typing) will cancel current task and retry
                 // - just catch any task cancelled error and ingore it
+            }
+            finally
+            {
                 RemoveIsBusy();
             }
 
@@ -174,8 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 parameter.IsVesselsCurrentlyInManagement = IsVesselsCurrentlyInManagement;
                 parameter.SelectedVesselChange = SelectedItemChanged;
                 parameter.ShowPurchasingDateColumns = ShowPurchasingDateColumns;
-                // FetchOnlyActivatedCoys is not passed on, so the full lookup does not receive
-                // that filter.
+                parameter.FetchOnlyActivatedCoys = this._fetchOnlyActivatedCoys;
                 parameter.FetchOnlyActivatedAccountingCompanies = this._fetchOnlyActivatedAccountingCompanies;
                 parameter.AvoidCoyIdCheck = this._avoidCoyIdCheck;
                 parameter.IsVesselsInPurchasingManagement = this._isVesselsInPurchasingManagement;
