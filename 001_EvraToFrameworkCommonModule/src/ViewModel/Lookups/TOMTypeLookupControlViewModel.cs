@@ -64,9 +64,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 var items = await VMService.DataService.PurchasingDataserviceAPI
                     .GetTOMTypeList(req, token);
 
-                // RemoveIsBusy is called on success and in the cancellation catch; any other
-                // exception leaves the busy count raised.
-                RemoveIsBusy();
+                // RemoveIsBusy is called once, in the finally block, on success, cancellation or
+                // any other exception.
 
                 if (items != null)
                 {
@@ -88,6 +87,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
             }
             catch (OperationCanceledException)
+            {
+            }
+            finally
             {
                 RemoveIsBusy();
             }
