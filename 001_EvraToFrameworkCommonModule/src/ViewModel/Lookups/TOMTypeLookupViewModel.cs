@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             // Unlike the system area dialog, the callback runs only when a type is selected and
             // the list is not empty.
-            if (CanSelect())
+            if (CanSelect() && _onSelectedTypeChange != null)
             {
                 _onSelectedTypeChange(SelectedType);
             }
