@@ -284,9 +284,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 AddIsBusy();
                 var items = await VMService.DataService.VesselServiceCoreAPI.GetManagementVesselLookup(vesselFilter, token);
-                // Busy is cleared on success and on cancellation only; any other exception escapes
-                // with the busy count left raised.
-                RemoveIsBusy();
+                // Busy is cleared once, in the finally block; any exception other than
+                // cancellation escapes after the busy count is lowered.
                 if (items is not null)
                 {
                     // The service returns everything in one batch, so it is shown as a single
@@ -303,6 +302,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
             }
             catch (OperationCanceledException)
+            {
+            }
+            finally
             {
                 RemoveIsBusy();
             }
