@@ -185,7 +185,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     CompanyDetail = await VMService.DataService.PurchasingDataserviceAPI.GetSupplierDetailById(request, token);
                 }
                 catch (OperationCanceledException) { }
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
