@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                         // group) offers only the unmap entry. The additional group row falls
                         // through every branch and gets an empty menu.
                         if (string.IsNullOrWhiteSpace(SelectedWorkActivity.ParentId)
-                            && !SelectedWorkActivity.RiskArea.Equals("Additional Job Hazards"))
+                            && SelectedWorkActivity.RiskArea != "Additional Job Hazards")
                         {
                             MasterContextMenu.Add(new MenuItem()
                             {
@@ -574,6 +574,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
 
                 // New mappings are appended at the end, but the selection then moves to the first
                 // row of the list, not to the newly added one.
+                AddIsDirty();
                 WorkActivityList.Add(SetWorkActivity(new MaintainerRiskAssessmentDetailViewModel(RiskAssessment, NavigationContext)));
                 SelectedWorkActivity = WorkActivityList.FirstOrDefault();
                 IsActivated = true;
@@ -836,6 +837,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                     RiskArea.ActiveHazards.Add(AdditionalHazardDetail);
                 }
             }
+            AddIsDirty();
             // This switches back to the active view so that the hazard just added is visible.
             IsActivated = true;
             SetAdditionalHazardData();
@@ -1145,7 +1147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                     // mapped group has more than one active hazard, or when this hazard's own
                     // group has more than one. This keeps at least one active hazard on the
                     // screen.
-                    if (WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Where(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards.Count > 1).Count() > 0 || WorkActivityList.Where(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).FirstOrDefault().ActiveHazards.Count > 1)
+                    if (WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Where(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards != null && x.ActiveHazards.Count > 1).Count() > 0 || WorkActivityList.Where(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).FirstOrDefault().ActiveHazards.Count > 1)
                     {
                         VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", obj =>
                         {
@@ -1456,7 +1458,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                 AverageRiskFactorDescription = activity.AvgCount,
                 MaxRiskCount = !string.IsNullOrWhiteSpace(activity.ParentRiskFactorDescription) ? Convert.ToInt32(activity.ParentRiskFactorDescription.Substring(0, 1)) : 0,
                 MaxRiskFactorDescription = !string.IsNullOrWhiteSpace(activity.ParentRiskFactorDescription) ? activity.ParentRiskFactorDescription : null,
-                Originator = activity.RiskArea.Substring(0, 1),
+                Originator = !string.IsNullOrWhiteSpace(activity.RiskArea) ? activity.RiskArea.Substring(0, 1) : null,
                 SystemAreaDescription = activity.SystemAreaDescription,
                 RagId = activity.RagId,
                 WorkActivityId = activity.WorkActivityId,
