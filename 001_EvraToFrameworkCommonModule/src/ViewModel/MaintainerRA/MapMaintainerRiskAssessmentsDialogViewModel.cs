@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
         /// receives the chosen assessment.
         /// </summary>
         string _parentId;
+        System.Threading.CancellationTokenSource _hazardCancel;
         #region [Public Properties]
         private RiskAssessmentFilterResponseViewModel _selectedItem;
         public RiskAssessmentFilterResponseViewModel SelectedItem
@@ -278,10 +279,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                     List<GenericHazardsDetail> hazardList = new List<GenericHazardsDetail>();
                     try
                     {
-                        // Shares the dialog's single token slot, so choosing an item cancels a
-                        // running search or refresh, and vice versa.
-                        ReleaseCurrentCancelationToken();
-                        hazardList = await VMService.DataService.VesselServiceCoreAPI.GetVesselHazardDetailList(SelectedItem.RagId, CreateCurrentCancelationToken());
+                        // Uses its own token, so choosing an item cancels only an earlier hazard
+                        // load and leaves a running search or refresh alone.
+                        _hazardCancel?.Cancel();
+                        _hazardCancel = new System.Threading.CancellationTokenSource();
+                        hazardList = await VMService.DataService.VesselServiceCoreAPI.GetVesselHazardDetailList(SelectedItem.RagId, _hazardCancel.Token);
                     }
                     catch (OperationCanceledException)
                     {
@@ -407,6 +409,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
             this._saveCommand = null;
             this._selectedItem = null;
             this._clearCommand = null;
+            _hazardCancel?.Cancel();
+            _hazardCancel = null;
             base.Cleanup();
         }
         #endregion
