@@ -215,8 +215,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
             // empty one, stops every later call.
             if (_onBoardSeniorOfficer == null)
             {
-                // AddIsBusy and RemoveIsBusy must stay paired. Only OperationCanceledException is
-                // caught below, so any other exception from the service call skips RemoveIsBusy.
+                // AddIsBusy and RemoveIsBusy must stay paired. Exceptions from the service call are
+                // caught below, so RemoveIsBusy always runs.
                 AddIsBusy();
 
                 //Release current cancelation token and create a new instance
@@ -242,6 +242,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 catch (OperationCanceledException)
                 {
 
+                }
+                catch (Exception)
+                {
+                    // The list stays null, so a later call fetches again.
                 }
 
                 RemoveIsBusy();
