@@ -61,10 +61,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 {
                     OnCommentChanging(ref value);
 
-                    // The record is marked dirty whenever a comment already exists, even if the
-                    // new value is the same. The first comment typed into an empty field does not
-                    // mark it dirty here.
-                    if (!string.IsNullOrWhiteSpace(Entity.Comment))
+                    // The record is marked dirty whenever the comment actually changes,
+                    // including the first comment typed into an empty field.
+                    if (!Equals(Entity.Comment, value))
                     {
                         AddIsDirty();
                     }
@@ -91,9 +90,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 {
                     OnMoaIdStatusChanging(ref value);
 
-                    // Same rule as Comment: the record is marked dirty only when a status was
-                    // already set, whether or not it changes.
-                    if (!string.IsNullOrWhiteSpace(Entity.MoaIdStatus))
+                    // Same rule as Comment: the record is marked dirty whenever the status
+                    // actually changes.
+                    if (!Equals(Entity.MoaIdStatus, value))
                     {
                         AddIsDirty();
                     }
