@@ -217,6 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
             {
 
                 DepartmentsLookup = _onboardDepartments;
+                Departments = _onboardDepartments.Any() ? _onboardDepartments : new();
             }
             else
             {
