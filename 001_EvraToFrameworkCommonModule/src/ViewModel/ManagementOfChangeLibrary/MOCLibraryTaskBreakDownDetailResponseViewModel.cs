@@ -346,10 +346,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
                 {
                     Entity.ChildDetail.Add( child.Entity );
                     // A leaf child is not recursed into. Its own permits and checklist are
-                    // therefore not written into its record by this method.
+                    // written into its record directly.
                     if ( child.ChildDetail != null && child.ChildDetail.Any() )
                     {
                         child.SetChildForSave();
+                    }
+                    else
+                    {
+                        child.AddPermitsInEntity();
+                        child.AddCheckListInEntity();
                     }
                 }
             }
