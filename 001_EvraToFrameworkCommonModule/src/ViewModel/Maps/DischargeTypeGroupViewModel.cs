@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         private string _groupDescription;
         private PathGeometry _icon;
         private List<SeaWasteDischargeTypeResponseViewModel> _dischargeList;
+        private INavigationContext _navigationContext;
 
         #endregion
 
@@ -61,6 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         /// </summary>
         public DischargeTypeGroupViewModel(INavigationContext context, SeaWasteDischargeTypeResponse group, IEnumerable<SeaWasteDischargeTypeResponse> groupItemList)
         {
+            _navigationContext = context;
             if (group != null)
             {
                 _groupName = group.GroupName;
@@ -103,7 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
                         // The first row of the type supplies the item's entity. All rows of the
                         // type, including that first one, become its rules.
                         var _entity = dischargeList.Where(x => x.SeaWasteDischargeTypeId == typeId).FirstOrDefault();
-                        SeaWasteDischargeTypeResponseViewModel item = new SeaWasteDischargeTypeResponseViewModel(_entity, NavigationContext);
+                        SeaWasteDischargeTypeResponseViewModel item = new SeaWasteDischargeTypeResponseViewModel(_entity, _navigationContext);
                         item.RuleList = new System.Collections.ObjectModel.ObservableCollection<Tuple<string, string>>();
                         // Each rule is a pair of label and colour. Distance-from-shore rows append
                         // their range to the label, for example "Coastal (3 to 12)".
