@@ -88,11 +88,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
         /// </summary>
         public UserVesselFilterItem(INavigationContext context, FilterItemTree<UserMenuItem> parent, UserMenuItem entity, string userSitId) : base(context, parent, entity.DisplayText, GetIconByType(entity.UserMenuItemType), "", entity)
         {
-            // Runs before the sit id field is assigned, so children built from preloaded entities
-            // get a null sit id.
+            // The sit id field is assigned first, so children built from preloaded entities
+            // inherit it.
+            _userSitId = userSitId;
             InitializeItems(entity);
             this.IsFleetVesselMatchingUserSitId = true;
-            _userSitId = userSitId;
         }
 
         private void InitializeItems(UserMenuItem entity)
@@ -113,12 +113,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
 
         private async Task LoadItems()
         {
+            var busy = false;
             try
             {
                 // A second expand while a load is running is ignored rather than queued.
                 if (!IsBusy)
                 {
                     AddIsBusy();
+                    busy = true;
                     if (Entity != null && Entity.HasChildren)
                     {
                         var token = GetCurrentCancellationToken();
@@ -145,6 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
                     OnFleetNodeLoaded?.Invoke();
 
                     RemoveIsBusy();
+                    busy = false;
 
                     // Runs after the busy flag is cleared, because filtering may expand a sibling
                     // fleet and start that node's own load.
@@ -154,6 +157,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
             catch (OperationCanceledException)
             {
                 //ignore
+            }
+            finally
+            {
+                if (busy)
+                {
+                    RemoveIsBusy();
+                    if (!Items.Any())
+                    {
+                        Items.Insert(0, DummyItem);
+                    }
+                }
             }
         }
 
