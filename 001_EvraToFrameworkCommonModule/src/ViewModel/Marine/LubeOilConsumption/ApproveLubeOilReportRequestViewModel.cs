@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
                 }
 
                 /// <summary>
-                /// On a change, including a change back to false, the status is set to APPROVED;
+                /// On a change to true, the status is set to APPROVED; clearing the flag or
                 /// setting the same value again does nothing.
                 /// </summary>
                 public bool IsApproveReport
@@ -131,12 +131,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
                     get { return _isApproveReport; }
                     set
                     {
-                        if (Set(() => IsApproveReport, ref _isApproveReport, value))
+                        if (Set(() => IsApproveReport, ref _isApproveReport, value) && value)
                             MlaIdStatus = LubeOilConsumptionStatus.APPROVED.GetKeyValue();
                     }
                 }
                 /// <summary>
-                /// If both flags change, the last one to change sets MlaIdStatus.
+                /// If both flags change, the last change that sets a status decides MlaIdStatus.
                 /// </summary>
                 public bool IsReopenReport
                 {
