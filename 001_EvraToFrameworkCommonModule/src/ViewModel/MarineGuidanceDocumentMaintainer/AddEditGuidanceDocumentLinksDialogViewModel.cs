@@ -419,6 +419,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             if(documentList != null && documentList is List<DocumentDetail> && GuidanceDocLinksCollection.SelectedItem != null)
             {
                 var docList = documentList as List<DocumentDetail>;
+                var editedItem = GuidanceDocLinksCollection.SelectedItem;
                 foreach(var doc in docList)
                 {
                     if(doc.IsDeleted)
@@ -428,15 +429,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                         // the save can remove it from storage.
                         if(string.IsNullOrWhiteSpace(doc.DatId))
                         {
-                            // Each deleted entry removes or flags the item selected at that
-                            // moment, not an entry matched to doc; after a new entry is added
-                            // below, the selection points at that new entry.
-                            GuidanceDocLinksCollection.Remove(GuidanceDocLinksCollection.SelectedItem);
+                            // Each deleted entry removes or flags the item that was selected when
+                            // the upload view reported back, even after new entries are added below.
+                            GuidanceDocLinksCollection.Remove(editedItem);
                         }
                         else
                         {
-                            GuidanceDocLinksCollection.SelectedItem.IsDeleted = true;
-                            GuidanceDocLinksCollection.SelectedItem.AddIsDirty();
+                            editedItem.IsDeleted = true;
+                            editedItem.AddIsDirty();
                         }
                     }
                     else
@@ -454,8 +454,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                         }, ID, true);
 
                         _guidanceDocLinksCollection.Add(doc_vm);
-                        // The new entry becomes the selection, so later deleted entries in the
-                        // same list act on it.
+                        // The new entry becomes the selection; later deleted entries in the
+                        // same list still act on the item selected beforehand.
                         _guidanceDocLinksCollection.SelectedItem = doc_vm;
                         _guidanceDocLinksCollection.SelectedItem.SetDocumentFileType();
                     }
