@@ -220,6 +220,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 // An existing entity that carries a DmfId came from the document manager, so that
                 // option opens selected.
                 IsDocManSelected = !string.IsNullOrWhiteSpace(selectedDocumentEntity.DmfId);
+                _isWebLinkSelected = !IsDocManSelected;
+                RaisePropertyChanged(() => IsWebLinkSelected);
                 // A JSON round trip gives a separate copy, so edits made here don't touch the
                 // caller's entity until AddLink passes it back.
                 var detail = JsonConvert.DeserializeObject<DocumentDetail>(JsonConvert.SerializeObject(selectedDocumentEntity));
