@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             {
                 // The rows marked here are the old versions the new file replaces. Marking them
                 // deleted lets the upload remove them along with adding the new file.
-                var existingFiles = Items.Where(x => (!string.IsNullOrWhiteSpace(x.EttId) && x.EttId == _docDetail.DatId) || (!string.IsNullOrWhiteSpace(x.DatId) && string.IsNullOrWhiteSpace(x.EttId)) || x.DatId == _docDetail.DatId);
+                var existingFiles = Items.Where(x => (!string.IsNullOrWhiteSpace(x.EttId) && x.EttId == _docDetail.EttId) || (!string.IsNullOrWhiteSpace(x.DatId) && string.IsNullOrWhiteSpace(x.EttId)) || x.DatId == _docDetail.DatId);
                 if(existingFiles is not null && existingFiles.Any())
                 {
                     existingFiles.ToList().ForEach(x => x.IsDeleted = true);
