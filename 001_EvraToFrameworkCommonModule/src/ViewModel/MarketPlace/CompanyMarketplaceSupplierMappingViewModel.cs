@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
             }
         }
 
-        private void GetCompanyDetail()
+        private async void GetCompanyDetail()
         {
             // With no company id the command does nothing and any detail already shown stays.
             if (string.IsNullOrWhiteSpace(CmpId))
@@ -50,9 +50,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
                 return;
             }
 
-            // The task is not awaited, so the command returns at once and the detail is filled in
-            // later.
-            Task task = GetCompanyDetailAsync();
+            // The command returns at the first await and the detail is filled in later; a failure
+            // is raised to the application's error handling.
+            await GetCompanyDetailAsync();
         }
 
         private async Task GetCompanyDetailAsync()
@@ -79,6 +79,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
             }
             catch (OperationCanceledException)// Throw in case of Parent User Control Changed
             {
+            }
+            catch (Exception)
+            {
+                CompanyDetail = new CompanyEntityDetailsViewModel(NavigationContext); // Assigned a Blank Company ID.
+                throw;
             }
             finally
             {
