@@ -46,6 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
                     {
                         Entity.url = value;
                         AddConditionalIsDirty();
+                        OnInitialised();
                     }
                     RaisePropertyChanged(() => ImageUrl);
                 }
@@ -57,8 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
         #region Constructors
 
         /// <summary>
-        /// The entity is always new and empty, so the image is built here only if the URL is filled
-        /// before the constructor's load runs.
+        /// The entity is always new and empty, so the image is built again whenever the URL is set.
         /// </summary>
         public MarketPlaceProductImageDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new MarketPlaceProductImageDetail(), context, true, isStartMarkingDirty, true)
         {
@@ -68,6 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarketPlace
         private void OnInitialised()
         {
             // An empty or blank URL leaves ProductImageSource null.
+            ProductImageSource = null;
             if (!string.IsNullOrWhiteSpace(ImageUrl))
             {
                 BitmapImage logo = new BitmapImage();
