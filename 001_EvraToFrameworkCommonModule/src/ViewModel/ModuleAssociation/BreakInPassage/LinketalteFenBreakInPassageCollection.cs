@@ -21,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
         private LinkVoyageBreakInPassageParameter _request;
         private string _vesselId;
         private LinkedModuleDetailRequest _linkedModuleRequest;
+        private System.Threading.CancellationTokenSource _loadTokenSource;
 
         public LinketalteFenBreakInPassageCollection(INavigationContext context, string vesselId, LinkVoyageBreakInPassageParameter request)
             : base(context)
@@ -51,9 +52,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
         {
             this.AddIsBusy();
             ReleaseCurrentCancelationToken();
-            // A default token is never cancelled, so the catch below only handles cancellation
-            // raised by the service itself.
-            System.Threading.CancellationToken token = new System.Threading.CancellationToken();
+            // Each load cancels the previous one, so a pending load never appends stale results.
+            if (this._loadTokenSource != null)
+            {
+                this._loadTokenSource.Cancel();
+            }
+
+            this._loadTokenSource = new System.Threading.CancellationTokenSource();
+            System.Threading.CancellationToken token = this._loadTokenSource.Token;
             List<LinketalteFenBreakInPassageDetail> breakInPassageDetail = null;
 
             try
@@ -73,6 +79,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
                 this.RemoveIsBusy();
             }
 
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
             if (breakInPassageDetail != null && breakInPassageDetail.Any())
             {
                 // Items are only appended; this relies on the base Refresh clearing the collection
@@ -89,8 +100,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
                 }));
             }
 
-            // Raised on every path, including an empty result, so listeners always see the final
-            // count.
+            // Raised on every load that is not superseded, including an empty result, so listeners
+            // always see the final count.
             this.RaiseOnRefreshComplete();
         }
 
@@ -114,6 +125,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
 
         public override void Cleanup()
         {
+            if (this._loadTokenSource != null)
+            {
+                this._loadTokenSource.Cancel();
+            }
+
             if (this.OnRefreshComplete != null)
             {
                 this.OnRefreshComplete = null;
