@@ -94,7 +94,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
                 RemoveIsBusy();
             }
 
-            // Loaded findings are appended to what the list already holds, not swapped in.
+            // Loaded findings replace what the list already holds.
+            if (Items != null)
+            {
+                RemoveRange(Items.ToList());
+            }
+
             if (linkedInspectionFindings != null && linkedInspectionFindings.Any())
             {
                 AddRange(linkedInspectionFindings.Select(x => new LinkedInspectionFindingsResponseViewModel(x, NavigationContext)
