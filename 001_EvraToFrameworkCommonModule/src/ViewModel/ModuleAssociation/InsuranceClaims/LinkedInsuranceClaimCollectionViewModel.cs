@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
         private RelayCommand _linkInsuranceClaimCommand;
         public RelayCommand LinkInsuranceClaimCommand
         {
-            get { return _linkInsuranceClaimCommand ?? (_linkInsuranceClaimCommand = new RelayCommand(LinkInsuranceClaim)); }
+            get { return _linkInsuranceClaimCommand ?? (_linkInsuranceClaimCommand = new RelayCommand(LinkInsuranceClaim, () => _request != null)); }
         }
 
         private RelayCommand<LinkedInsuranceClaimsResponseViewModel> _unmapInsuranceClaimCommand;
@@ -92,6 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
             var token = CreateCurrentCancelationToken();
 
             var linkedClaims = new System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.Shared.LinkedInsuranceClaimsResponse>();
+            var cancelled = false;
 
             AddIsBusy();
             try
@@ -103,13 +104,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
                     linkedClaims = await VMService.DataService.VesselServiceCoreAPI.GetLinkedInsuranceClaims(_linkedModuleRequest, token);
                 }  
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { cancelled = true; }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // Results are appended to the existing items; the list is not cleared here.
+            // The existing items are replaced by the results of a load that was not cancelled.
+            if (!cancelled && Items != null)
+            {
+                foreach (var existing in Items.ToList())
+                {
+                    Remove(existing);
+                }
+            }
             if (linkedClaims != null && linkedClaims.Any() && Items != null)
             {
                 // Each row takes its display and unlink settings from the shared request, and
