@@ -55,8 +55,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
         /// </summary>
         protected override async Task Refresh(CancellationToken token)
         {
-            // The incoming token is not passed on; GetLinkedRequisitions makes its own.
-            await GetLinkedRequisitions();
+            // The incoming token is passed on so the load stops when the refresh is cancelled.
+            await LoadLinkedRequisitions(token);
         }
 
         /// <summary>
@@ -64,19 +64,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
         /// </summary>
         public async Task GetLinkedRequisitions()
         {
+            // A new token cancels a load still running, and Cleanup cancels this one.
+            await LoadLinkedRequisitions(CreateCurrentCancelationToken());
+        }
+
+        private async Task LoadLinkedRequisitions(CancellationToken token)
+        {
             AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            // A default CancellationToken can never be cancelled, so the catch only runs if the
-            // service throws OperationCanceledException itself.
-            var token = new CancellationToken();
+            var request = _request;
+            var linkedModuleRequest = _linkedModuleRequest;
             List<LinkedOrderRequisitionDetail> linkedRequisitions = null;
             try
             {
                 // With no request or blank vessel id no call is made, but listeners are still
                 // notified below.
-                if (_linkedModuleRequest != null && !string.IsNullOrWhiteSpace(_linkedModuleRequest.VesselId))
+                if (linkedModuleRequest != null && !string.IsNullOrWhiteSpace(linkedModuleRequest.VesselId))
                 {
-                    linkedRequisitions = await VMService.DataService.VesselServiceCoreAPI.GetLinkedRequisitions(_linkedModuleRequest, token);
+                    linkedRequisitions = await VMService.DataService.VesselServiceCoreAPI.GetLinkedRequisitions(linkedModuleRequest, token);
                 }
             }
             catch (OperationCanceledException)
@@ -87,18 +91,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
                 RemoveIsBusy();
             }
             // Rows are appended, not replaced, so existing items remain.
-            if (linkedRequisitions != null && linkedRequisitions.Any())
+            if (!token.IsCancellationRequested && linkedRequisitions != null && linkedRequisitions.Any())
             {
                 AddRange(linkedRequisitions.Select(x => new LinkedOrderRequisitionDetailViewModel(x, NavigationContext)
                 {
                     VesselId = _vesselId,
-                    AssociationTypeId = _linkedModuleRequest.AssociationTypeId,
-                    ShowUnlinkButton = _request.ShowUnlinkButton,
-                    IsFinalDelete = _request.IsFinalDelete,
-                    ShowLinkTypeTag = _request.ShowLinkTypeTag,
-                    TagText = _request.TagText,
-                    ActionTitle = _request.ActionTitle,
-                    ShowActionTitle = _request.ShowActionTitle,
+                    AssociationTypeId = linkedModuleRequest.AssociationTypeId,
+                    ShowUnlinkButton = request.ShowUnlinkButton,
+                    IsFinalDelete = request.IsFinalDelete,
+                    ShowLinkTypeTag = request.ShowLinkTypeTag,
+                    TagText = request.TagText,
+                    ActionTitle = request.ActionTitle,
+                    ShowActionTitle = request.ShowActionTitle,
                     OnRequisitionUnmapped = RefreshLinkedRequisitions,
                     OnDeletedChanged = RaiseOnRefreshComplete
                 }));
