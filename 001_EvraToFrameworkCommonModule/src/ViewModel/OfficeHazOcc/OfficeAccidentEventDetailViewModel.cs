@@ -664,15 +664,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         private void CalculateTimeWithCompany()
         {
-            // The years value replaces the stored total outright, so the months step below must
-            // run after this one. Otherwise the months would be added to a stale total.
+            // The years value replaces the stored total outright.
             if (TimeWithCompanyYears.HasValue)
                 UserTimeWithCompany = TimeWithCompanyYears == null ? (decimal?)null : Convert.ToDecimal(TimeWithCompanyYears);
 
-            // Months are added on top of whatever total is present after the years step. Running
-            // this twice without the years step in between would add the months twice.
+            // Months are added to the entered years, or to zero when years is empty, so the total
+            // is rebuilt from the entry fields each time.
             if (TimeWithCompanyMonths.HasValue)
-                UserTimeWithCompany = UserTimeWithCompany.GetValueOrDefault() + (Convert.ToDecimal(TimeWithCompanyMonths) / 12);
+                UserTimeWithCompany = Convert.ToDecimal(TimeWithCompanyYears.GetValueOrDefault()) + (Convert.ToDecimal(TimeWithCompanyMonths) / 12);
         }
 
         /// <summary>
