@@ -1205,10 +1205,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                     // blank state exists only until a date is chosen.
                     if (value.HasValue)
                     {
-                        // Writes the entity field directly. The ActionDate Changing and Changed
-                        // hooks, dirty marking and the ActionDate notification are not run from
-                        // here.
-                        this.Entity.ActionDate = value.Value;
+                        // Goes through ActionDate so its Changing and Changed hooks, dirty
+                        // marking and the ActionDate notification all run.
+                        this.ActionDate = value.Value;
                     }
                 }
                 
