@@ -856,8 +856,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             await GetRoleList(token);
             InitialiseUserLookup();
             CreateValidations();
-            // SetDefaultValues runs after the validations are registered and overwrites the
-            // incident and report dates with the current time, including on an existing entity.
+            // SetDefaultValues runs after the validations are registered and fills the incident
+            // and report dates with the current time only when they are unset.
             SetDefaultValues();
             GetGenderList();
             // This must run after the report-type flags are set above, because editability depends
@@ -961,6 +961,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
                 FirstName = SelectedUser.Entity.UserForeName;
                 LastName = SelectedUser.Entity.UserSurName;
+                UserId = SelectedUser.Entity.UserId;
             }
             else if (Entity != null && _selectedUser == null)
             {
@@ -1005,8 +1006,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         /// <summary>
         /// Dates are stored with Unspecified kind so the local wall-clock time is kept without UTC
-        /// conversion. Both the entity dates and the nullable mirrors bound to the view are set to
-        /// the same moment.
+        /// conversion. Unset entity dates take the current time, and the nullable mirrors bound to
+        /// the view copy the entity dates.
         /// </summary>
         private void SetDefaultValues()
         {
@@ -1014,12 +1015,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             {
                 // The entity is written directly, not through the properties, so the change hooks
                 // do not run and the report is not marked dirty.
-                Entity.IncidentDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
-                Entity.ReportDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+                if (Entity.IncidentDate == default(DateTime))
+                    Entity.IncidentDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+                if (Entity.ReportDate == default(DateTime))
+                    Entity.ReportDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
             }
 
-            _nullReportDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
-            _nullOccuranceDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+            _nullReportDate = Entity != null ? Entity.ReportDate : DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+            _nullOccuranceDate = Entity != null ? Entity.IncidentDate : DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
 
             RaisePropertyChanged(() => NullOccuranceDate);
             RaisePropertyChanged(() => NullReportDate);
