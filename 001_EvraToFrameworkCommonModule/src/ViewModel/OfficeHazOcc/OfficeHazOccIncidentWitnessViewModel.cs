@@ -788,7 +788,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 RoleList = await VMService.DataService.SSSharedAPI.GetAllRoleList(new GetRoleListRequest { RoleName = null, LoadOnlyVesselRoles = false }, token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
