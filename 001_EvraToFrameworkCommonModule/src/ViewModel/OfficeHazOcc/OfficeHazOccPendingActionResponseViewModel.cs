@@ -398,8 +398,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         private void NavigateOffice()
         {
-            // A blank office id means there is nothing to filter on, so the command does nothing.
-            if (!string.IsNullOrWhiteSpace(OfficeId))
+            // A blank office id means there is nothing to filter on, and without an occurrence
+            // date there is no day to open, so the command does nothing.
+            if (!string.IsNullOrWhiteSpace(OfficeId) && OccurenceDate.HasValue)
             {
                 var navigationParameter = new OfficeHazOccNavigationParameter();
                 // The menu item selects the office context in the target view, with the office id
@@ -425,8 +426,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         private void NavigateShipRefIncidentReporting()
         {
             // This command is keyed on the incident id rather than the office id. With a blank
-            // ImrId it does nothing.
-            if (!string.IsNullOrWhiteSpace(ImrId))
+            // ImrId or no occurrence date it does nothing.
+            if (!string.IsNullOrWhiteSpace(ImrId) && OccurenceDate.HasValue)
             {
                 var navigationParameter = new OfficeHazOccNavigationParameter();
                 // The same one-day window as in NavigateOffice. The target list is also filtered
