@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             ClearQuestions();
             InitialiseQuestions();
             InitialiseUpdatedAnswers();
-            Entity.RootCauses = _updatedAnswers;
+            Entity.RootCauses = new List<OfficeHazOccQuestions>(_updatedAnswers);
         }
 
         private void InitialiseSelectedCauses()
