@@ -1263,7 +1263,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			CancellationToken token = this.CreateCurrentCancelationToken();
 
 			CreateValidations();
-			await StartAsync();
+			try
+			{
+				await StartAsync();
+			}
+			catch (Exception)
+			{
+				// A failed lookup load leaves its list unset; the form stays open without it.
+			}
 		}
 
 		#endregion
