@@ -74,11 +74,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
                     if (Entity != null)
                     {
                         OnCommentChanging(ref value);
-                        // Unlike the other setters, the dirty mark depends on the stored comment
-                        // before the change: any write over a non-blank comment marks the record
-                        // dirty, even with the same text, while a first entry over a null or blank
-                        // comment marks nothing.
-                        if (!string.IsNullOrWhiteSpace(Entity.Comment))
+                        // As in the other setters, the dirty mark is taken only when the text
+                        // really differs from the stored comment, including a first entry.
+                        if (!Equals(Entity.Comment, value))
                         {
                             // AddIsDirty is called here instead of AddConditionalIsDirty.
                             AddIsDirty();
