@@ -118,8 +118,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
             if (response != null)
             {
                 OfficeSetup = new OfficeStakeholdersSetupResponseViewModel(response, NavigationContext);
-                // Stakeholders are added to the existing list, not swapped in, so a second refresh
-                // without Cleanup adds the same entries again.
+                // Stakeholders are added to the existing list, not swapped in; the list is emptied
+                // first so a second refresh does not add the same entries again.
+                MappedOfficeStakeholderList.Clear();
                 if (response.MappedOfficeStakeholderList != null && response.MappedOfficeStakeholderList.Any())
                     MappedOfficeStakeholderList.AddRange(response.MappedOfficeStakeholderList.Select(x => new OfficeKeyStakeholderDetailViewModel(x, NavigationContext)));
             }
