@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 
         public decimal Balance
         {
-            get { return TotalEarnings + TotalDeduction; }
+            get { return TotalEarnings - TotalDeduction; }
         }
 
         #region For other purposes (Do not map to Entity)
