@@ -882,16 +882,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
                 // DateTime.Now is local machine time, so the age depends on the clock and time
                 // zone of the machine running the screen.
                 var date = DateTime.Now;
-                // Value can be read safely below because DateOfBirth was checked for null above,
-                // so the subtraction always yields a span.
-                TimeSpan? ts = date - DateOfBirth;
-                // Age is whole days divided by 365 using integer division, so leap days are not
-                // taken into account and the result can be one year too high just before a
-                // birthday. For example, 23 years and 360 days that include 6 leap days is 23*365
-                // + 6 + 360 = 8761 days, and 8761 / 365 gives 24 even though the 24th birthday has
-                // not been reached yet. For a date of birth in the future the span is negative and
-                // Age comes out as zero or less.
-                this.Age = ts.Value.Days / 365;
+                // Value can be read safely below because DateOfBirth was checked for null above.
+                // Age is counted in calendar years and drops by one until this year's birthday is
+                // reached. For a date of birth in the future Age comes out as zero or less.
+                var dob = DateOfBirth.Value.Date;
+                var age = date.Year - dob.Year;
+                if (dob > date.Date.AddYears(-age))
+                {
+                    age--;
+                }
+
+                this.Age = age;
             }
 
             // CrewFullName is built only once, so later edits to LastName, FirstName or MiddleName
