@@ -462,6 +462,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PCInventory
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.LoggerService.ErrorWithoutAlert(ex.Message, ex);
+            }
         }
         private void GetPCDetails(PcInventoryDetails InventoryDetail)
         {
