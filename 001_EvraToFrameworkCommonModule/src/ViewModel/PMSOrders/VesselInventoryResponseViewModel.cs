@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
+using System.Globalization;
 using System.Linq;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
@@ -1159,12 +1160,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             if (!string.IsNullOrWhiteSpace(UnitCost))
             {
                 // UnitCost is a comma-separated list of supplier prices, one per supplier. Each
-                // entry must parse as a decimal in the current culture, or decimal.Parse throws
+                // entry must parse as a decimal in the invariant culture, or decimal.Parse throws
                 // and construction fails. For example, "12.50,9.80,15" gives [12.50, 9.80, 15]
-                // under a culture that uses '.' as the decimal separator. Under a culture with ','
-                // as the decimal separator that same text would split into the wrong pieces, so
-                // the list format and the culture have to agree.
-                _supplierUnitCosts = UnitCost.Split(',').Select(u => decimal.Parse(u)).ToList();
+                // whatever the current culture is.
+                _supplierUnitCosts = UnitCost.Split(',').Select(u => decimal.Parse(u, CultureInfo.InvariantCulture)).ToList();
                 // The cheapest supplier price is the base for the estimated cost. For [12.50,
                 // 9.80, 15] this is 9.80. Because the list is only built from non-blank text it
                 // always has at least one entry here, so Min never runs on an empty list.
