@@ -1859,11 +1859,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 }
             }
 
-            // Each element is read with .Value in the next line, which throws if any of these
-            // three counts is null.
+            // In the next line a null count among these three is read as 0, as for the tiles
+            // above.
             JobDivision = new List<int?>() { DueCount, PeriodOverdueCount, OverdueCount };
             // This flag is true only when Due, PeriodOverdue and Overdue are all 0.
-            IsJobDivisionVisible = JobDivision.All(x => x.Value == 0) ? true : false;
+            IsJobDivisionVisible = JobDivision.All(x => x.GetValueOrDefault() == 0) ? true : false;
             JobDivisionList = new List<int?>() { 1 };
 
             // Other ratings are shown only when a GHG rating is present. The result is set on the
