@@ -47,6 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     if (!object.Equals(Entity.Date, value))
                     {
                         Entity.Date = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                         OnDateChanged();
                     }
@@ -103,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         }
 
         /// <summary>
-        /// Day is computed once here. Later changes to Date do not refresh it.
+        /// Day is computed here, and again whenever Date changes.
         /// </summary>
         private void OnInitialised()
         {
