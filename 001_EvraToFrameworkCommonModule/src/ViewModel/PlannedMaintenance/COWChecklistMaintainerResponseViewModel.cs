@@ -421,11 +421,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Validation
         private void CreateValidations()
         {
-            // Only a null description fails this rule. An empty or whitespace string returns
-            // String.Empty and passes.
+            // A null, empty or whitespace description fails this rule.
             AddPropertyValidation(() => QuestionDescription, () =>
             {
-                if (QuestionDescription == null)
+                if (String.IsNullOrWhiteSpace(QuestionDescription))
                 {
                     return "Question description cannot be blank.";
                 }
