@@ -158,7 +158,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// </summary>
         private void UpdateSelectedAnswer()
         {
-            AnswerSelected = AnswerList.FirstOrDefault(x => x.IsSelected).Entity;
+            var selected = AnswerList.FirstOrDefault(x => x.IsSelected);
+            AnswerSelected = selected != null ? selected.Entity : null;
         }
 
 
