@@ -81,8 +81,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 RiskAssessment.MappedRiskAssessmentDetailEntity = _mappedRisk;
                 RiskAssessment.IsFromBreakInPassage = _isFromBreakInPassage;
                 AddIsBusy();
-                await RiskAssessment.Refresh();
-                RemoveIsBusy();
+                try
+                {
+                    await RiskAssessment.Refresh();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         private MappedRiskAssessmentDetail GetRiskAssessment(object sharedObject)
