@@ -258,10 +258,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
                     // WhenAll.
                     await Task.WhenAll(new List<Task> { GetComponentDetails(token), GetComponentHierarchy(token), GetWorkOrderDetails(token) });
                 } else if (_isShowDefectHeader) {
-                    // The lookup lists load at the same time as the defect details.
+                    // The lookup lists load before the defect details.
                     // GetDefectDetails matches selections against whatever lists are present when
                     // its own call returns.
-                    await Task.WhenAll(new List<Task> { GetDropdownData(token), GetComponentDetails(token), GetComponentHierarchy(token),GetDefectDetails(token) });
+                    await GetDropdownData(token);
+                    await Task.WhenAll(new List<Task> { GetComponentDetails(token), GetComponentHierarchy(token),GetDefectDetails(token) });
                 }
                 // Runs after the other loads, is not given the token, and runs for every source
                 // type, including when both headers are hidden.
