@@ -725,13 +725,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             var token = GetCurrentCancellationToken();
             // The three lookups run at the same time on one token. Each catches its own
             // cancellation, so a cancelled load lets WhenAll finish and still reach RemoveIsBusy.
-            await Task.WhenAll(SetPortDetailsAsync(ActivityId, token),
-                                SetHeaderDetailsAsync(ActivityId, token),
-                                SetVesselHeaderDetailsAsync(VesselId, token));
-            // This is reached only if none of the lookups throws anything other than
-            // OperationCanceledException. Any other exception skips it, and the busy count added
-            // above stays raised.
-            RemoveIsBusy();
+            try
+            {
+                await Task.WhenAll(SetPortDetailsAsync(ActivityId, token),
+                                    SetHeaderDetailsAsync(ActivityId, token),
+                                    SetVesselHeaderDetailsAsync(VesselId, token));
+            }
+            finally
+            {
+                // This runs whether or not a lookup throws, so the busy count added above is
+                // always lowered again.
+                RemoveIsBusy();
+            }
         }
 
         private void NavigateVoyageReporting()
