@@ -532,9 +532,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// </summary>
         private void RaiseAlert(UnitOfMeasureResponse updatedValue)
         {
+            if (updatedValue == null)
+            {
+                return;
+            }
+
             string originalUnitid = GetOriginalUnitMapped();
-            // Dereferences updatedValue without a null check, so clearing the selection reaches
-            // this point with a null value.
+            // updatedValue is non-null here; a cleared selection returns above.
             if (!string.IsNullOrWhiteSpace(originalUnitid) && !string.IsNullOrWhiteSpace(_dbUnitDesc) && !originalUnitid.Equals(updatedValue.UomId))
             {
                 var originalUnit = string.Concat(_dbUnitDesc, " (", originalUnitid, ")");
