@@ -338,8 +338,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         /// <summary>
-        /// async void because it is called from the SelectedItem setter; exceptions other than
-        /// cancellation are not caught here.
+        /// async void because it is called from the SelectedItem setter; a failed hazard load is
+        /// reported to the user and not rethrown.
         /// </summary>
         private async void OnSelectedItemChanged()
         {
@@ -356,6 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                     if (DetailsView != null)
                     {
                         DetailsView.AddIsBusy();
+                        RaiseCommandChanges();
 
                         var hazardList = new List<GenericHazardsDetail>();
 
@@ -368,6 +369,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                         }
                         catch (OperationCanceledException)
                         {
+                        }
+                        catch (Exception)
+                        {
+                            hazardList = null;
+                            base.VMService.DialogService.AlertOnUI(MessageType.Information, "Hazards could not be loaded.");
                         }
                         finally
                         {
@@ -434,7 +440,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         private bool CanSave()
         {
             // Disabled while a load is in progress so the item sent on Save carries its hazards.
-            return !base.IsBusy && SelectedItem != null;
+            return !base.IsBusy && (DetailsView == null || !DetailsView.IsBusy) && SelectedItem != null;
         }
 
         private void Save()
