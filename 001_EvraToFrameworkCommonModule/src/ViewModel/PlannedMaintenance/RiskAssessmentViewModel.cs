@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                         // additional-hazards group row also has no ParentId, but the RiskArea test
                         // keeps it from getting this item.
                         if (string.IsNullOrWhiteSpace(SelectedWorkActivity.ParentId) 
-                            && !SelectedWorkActivity.RiskArea.Equals("Additional Job Hazards"))
+                            && !"Additional Job Hazards".Equals(SelectedWorkActivity.RiskArea))
                         {
                             MasterContextMenu.Add(new MenuItem { Label = " Unmap RA", Command = RemoveRiskAssessmentCommand, Icon = new ResourceIcon( "RemoveGeometry") });
                         }
@@ -1205,6 +1205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                             {
                                 ActionDate = fcm.ActionDate,
                                 RfcNumber = Convert.ToInt32(fcm.AdditionalControlRARNumber),
+                                RfcId = fcm.AdditionalControlMeasureId,
                                 FurtherRisk = fcm.FurtherRisk,
                                 PrzId = SelectedWorkActivity.PrzId,
                                 ReviewDate = fcm.ReviewDate,
@@ -1254,11 +1255,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             {
                 if (IsActivated)
                 {
-                    // Deactivation is allowed when there are no additional hazards and no mapped
-                    // RA has more than one active hazard, or when the selected hazard's own RA
+                    // Deactivation is allowed when additional hazards exist or more than one mapped
+                    // RA has an active hazard, or when the selected hazard's own RA
                     // still has more than one active hazard. The ActiveHazards.Count and
                     // FirstOrDefault calls throw on null.
-                    if ((!WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") && WorkActivityList.Count(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards.Count > 1) <= 0) || (WorkActivityList.FirstOrDefault(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).ActiveHazards.Count > 1))
+                    if ((WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Count(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards.Count > 0) > 1) || (WorkActivityList.FirstOrDefault(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).ActiveHazards.Count > 1))
                     {
                         VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", (obj) =>
                         {
@@ -1603,7 +1604,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 AverageRiskFactorDescription = activity.AvgCount,
                 MaxRiskCount = !string.IsNullOrWhiteSpace(activity.ParentRiskFactorDescription) ? Convert.ToInt32(activity.ParentRiskFactorDescription.Substring(0, 1)) :0,
                 MaxRiskFactorDescription = !string.IsNullOrWhiteSpace(activity.ParentRiskFactorDescription) ? activity.ParentRiskFactorDescription : null,
-                Originator = activity.RiskArea.Substring(0, 1),
+                Originator = !string.IsNullOrWhiteSpace(activity.RiskArea) ? activity.RiskArea.Substring(0, 1) : null,
                 SystemAreaDescription = activity.SystemAreaDescription,
                 RagId = activity.RagId,
                 WorkActivityId = activity.WorkActivityId,
