@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrec
             // A row counts as changed when it has a saved id but is now unselected, or has no
             // saved id but is selected. Example: saved and still selected is unchanged; new and
             // unselected is unchanged too.
-            return _safetyPrecautionList.Any(s => !(string.IsNullOrWhiteSpace(s.PspId) || s.IsSelected) || (string.IsNullOrWhiteSpace(s.PspId) && s.IsSelected));
+            return _safetyPrecautionList != null && _safetyPrecautionList.Any(s => !(string.IsNullOrWhiteSpace(s.PspId) || s.IsSelected) || (string.IsNullOrWhiteSpace(s.PspId) && s.IsSelected));
         }
 
         /// <summary>
