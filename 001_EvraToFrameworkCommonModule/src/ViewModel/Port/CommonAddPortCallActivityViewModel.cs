@@ -413,9 +413,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         private PortPlanningReportRequest GetRequest()
         {
-            // Assumes both dates are set; with a vessel id present, a missing date throws on
-            // .Value.
-            if (!string.IsNullOrWhiteSpace(_vesselId))
+            // A request is built only when the vessel id and both dates are set.
+            if (!string.IsNullOrWhiteSpace(_vesselId) && FromDate.HasValue && ToDate.HasValue)
             {
                 return new PortPlanningReportRequest()
                 {
