@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 RemoveIsBusy();
             }
 
-            // An empty or null result leaves _logs as it was. Logs is still raised, so bindings
+            // An empty or null result clears _logs. Logs is still raised, so bindings
             // re-read the property.
             if (_allLogs != null && _allLogs.Any())
             {
@@ -156,6 +156,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
                 _logs.AddRange((from l in _allLogs
                                 select new PortAlertLogDetailViewModel(l, NavigationContext, false)));
+            }
+            else
+            {
+                CleanupLogs();
             }
 
             RaisePropertyChanged(() => Logs);
