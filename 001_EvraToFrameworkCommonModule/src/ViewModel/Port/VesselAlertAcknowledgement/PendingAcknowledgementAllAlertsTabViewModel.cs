@@ -380,9 +380,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             }
 
             CleanupProgess();
-            // The command is dropped together with the expanders; the property getter creates a
-            // fresh one on next access.
-            _printReportsCommand = null;
+            // The command is kept so the bound button keeps receiving can-execute notifications;
+            // its state is refreshed now that the expanders are gone.
+            _printReportsCommand?.RaiseCanExecuteChanged();
         }
 
         public override void Cleanup()
