@@ -121,8 +121,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
      
             if (_tabItems != null) _tabItems.Refresh(parameter);
 
-            // Runs after tab refresh so the tab view models exist; it reads _activities without a
-            // null check, so a failed or skipped fetch leaves that list null here.
+            // Runs after tab refresh so the tab view models exist; a failed or skipped fetch
+            // leaves _activities null here, and both tabs then receive null.
             AssignTabProperties();
             
         }
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             {
                 // The outstanding tab only gets port calls with at least one rank entry for the
                 // current user's rank that is not yet acknowledged.
-                _outstandingAlertsTabViewModel.ExtractAlerts(_activities.Where(alert => alert.MappedRank != null && alert.MappedRank.Any(rank => rank.IsAcknowledged == false && rank.RnkId == VMService.ModuleService.VesselUserDetail.RankId)).ToList());
+                _outstandingAlertsTabViewModel.ExtractAlerts(_activities?.Where(alert => alert.MappedRank != null && alert.MappedRank.Any(rank => rank.IsAcknowledged == false && rank.RnkId == VMService.ModuleService.VesselUserDetail.RankId)).ToList());
                 _outstandingAlertsTabViewModel.SetSelectedPendingCount();
             }
         }
