@@ -556,15 +556,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                 this._portExpanderList.ForEach(x => x.Alerts.ForEach(y => y.Cleanup()));
                 this._portExpanderList.ForEach(x => x.Alerts.Cleanup());
                 this._portExpanderList.Cleanup();
-                // The field is cleared directly and no change notification is raised; the next
+                // The list is cleared through the property, so the view is notified; the next
                 // ExtractAlerts assigns a new list through the property.
-                this._portExpanderList = null;
+                this.PortExpanderList = null;
             }
 
             this.CleanupProgess();
-            // The command is recreated lazily on its next access, so bindings that read it again
-            // receive a new instance.
-            this._printReportsCommand = null;
+            // The command is kept, so bindings that already hold it still receive its changes.
         }
 
         /// <summary>
