@@ -367,9 +367,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         #region Save Async
 
         /// <summary>
-        /// Any exception from the data service is swallowed and null is returned, so a failed save
-        /// and a save that produced no response look the same to the caller. Cancellation through
-        /// the token also ends up as null rather than an exception.
+        /// Any exception from the data service is passed on to the caller, so a failed save can be
+        /// told apart from a save that produced no response. Cancellation through the token also
+        /// surfaces as an exception rather than null.
         /// </summary>
         protected override async Task<UpdateResponse<YardDetail>> ExecuteSave(YardDetail entity, CancellationToken token)
         {
@@ -380,6 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             }
             catch (Exception)
             {
+                throw;
             }
             return result;
         }
