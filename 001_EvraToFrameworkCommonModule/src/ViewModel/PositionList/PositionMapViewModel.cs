@@ -76,14 +76,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
         }
 
         /// <summary>
-        /// Reads VesselPorts without a null check, so this and VesselDestinationDaysOut throw
+        /// Returns null, and VesselDestinationDaysOut returns N/A, while VesselPorts is unset
         /// between CleanupPorts and the creation of the next collection.
         /// </summary>
         public VesselPosition NextPort
         {
             get
             {
-                if (VesselPorts.VesselNextPort == null) return null;
+                if (VesselPorts?.VesselNextPort == null) return null;
                 else return VesselPorts.VesselNextPort.Entity;
             }
         }
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
         {
             get
             {
-                if (VesselPorts.VesselNextPort == null) return "N/A";
+                if (VesselPorts?.VesselNextPort == null) return "N/A";
                 else return VesselPorts.VesselNextPort.RemainingDaysStatus;
             }
         }
