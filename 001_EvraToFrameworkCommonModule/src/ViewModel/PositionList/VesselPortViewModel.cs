@@ -260,8 +260,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
                     if (!_agentsLoaded)
                     {
                         // The flag is set before the await, so a quick deselect and reselect does
-                        // not start a second load. If the call fails or returns null, agents are
-                        // not tried again for this item.
+                        // not start a second load. If the call fails or returns null without being
+                        // cancelled, agents are not tried again for this item.
                         _agentsLoaded = true;
                         AddIsBusy();
                         ReleaseCurrentCancelationToken();
@@ -271,6 +271,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
                         if (agents != null)
                         {
                             Agents = new SpecialisedObservableCollection<VesselAgentViewModel>(agents.Select(x => new VesselAgentViewModel(x, this.NavigationContext)));
+                        }
+                        else if (token.IsCancellationRequested)
+                        {
+                            _agentsLoaded = false;
                         }
 
                         RemoveIsBusy();
