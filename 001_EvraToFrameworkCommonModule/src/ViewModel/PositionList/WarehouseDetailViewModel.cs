@@ -187,8 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
         }
 
         /// <summary>
-        /// async void, so exceptions other than cancellation are not caught here and reach the
-        /// caller's context.
+        /// async void, so every exception is caught here; a failed load leaves the list null.
         /// </summary>
         private async void InitialiseOrders()
         {
@@ -222,9 +221,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
             catch (OperationCanceledException)
             {
             }
-            // Reached after success and after cancellation, balancing AddIsBusy; any other
-            // exception skips it.
-            RemoveIsBusy();
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            finally
+            {
+                // Always reached, balancing AddIsBusy.
+                RemoveIsBusy();
+            }
         }
 
         private bool Filter(WarehouseOrderDetailsViewModel o)
