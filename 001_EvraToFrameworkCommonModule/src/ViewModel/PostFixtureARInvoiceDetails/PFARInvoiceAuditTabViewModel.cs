@@ -144,6 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
         private async Task PrintAsync()
         {
             AddIsBusy();
+            _reportRequestId = null;
 
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
@@ -184,9 +185,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
             finally
             {
                 RemoveIsBusy();
-                // _reportRequestId is never cleared here. A failed print after an earlier success
-                // still finds the old id and reports success again. It also stays empty after a
-                // cancel, which shows the error alert.
+                // _reportRequestId is cleared when each print starts, so only this request's id is
+                // reported. It also stays empty after a cancel, which shows the error alert.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Information, "Error occurred while generating report, please try again later.");
