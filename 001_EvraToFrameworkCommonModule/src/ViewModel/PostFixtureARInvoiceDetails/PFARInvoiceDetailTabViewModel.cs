@@ -150,10 +150,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
             {
                 
             }
-
-            // This is outside a finally block, so any exception other than cancellation skips
-            // RemoveIsBusy.
-            RemoveIsBusy();
+            catch (Exception)
+            {
+                // Other failures also leave InvoiceHeaderDetails as it was.
+            }
+            finally
+            {
+                // This runs on every path, so RemoveIsBusy is never skipped.
+                RemoveIsBusy();
+            }
         }
 
         #endregion
