@@ -288,8 +288,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
         }
 
         /// <summary>
-        /// async void, so exceptions other than cancellation escape to the dispatcher and
-        /// RemoveIsBusy is then skipped; only cancellation is caught here.
+        /// async void, so every exception is caught here; cancellation is silent, other errors
+        /// are reported, and RemoveIsBusy always runs.
         /// </summary>
         public override async void Refresh(InvoiceHeader parameter)
         {
@@ -338,7 +338,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
                 catch (OperationCanceledException)
                 {
                 }
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    base.VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while loading memos, please try again later.");
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
