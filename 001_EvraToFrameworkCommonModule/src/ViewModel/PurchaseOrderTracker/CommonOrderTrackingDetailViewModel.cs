@@ -140,8 +140,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
                 // told to re-read it here.
                 RaisePropertyChanged(() => IsVisible);
                 // Both service calls need a non-blank company id and order number, and nothing is
-                // loaded for a soft-deleted order. When skipped, OrderTrackerData stays as before
-                // and the stage list is built from it if it is not null.
+                // loaded for a soft-deleted order. When skipped, OrderTrackerData stays null after
+                // ResetProperties and no stage list is built.
                 if (!string.IsNullOrWhiteSpace(order.AccountingCompanyId) && !string.IsNullOrWhiteSpace(order.OrderNumber) && IsVisible)
                 {
                     // Must complete before GetDeliveryHistory, which reads
@@ -201,9 +201,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
                 catch (OperationCanceledException)
                 {
                 }
-                // Any exception other than cancellation propagates and skips this call, leaving
-                // the busy count raised.
-                RemoveIsBusy();
+                finally
+                {
+                    // Any exception other than cancellation still propagates after this runs.
+                    RemoveIsBusy();
+                }
             }
         }
 
@@ -549,6 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
             if (OrderTrackerData != null)
             {
                 OrderTrackerData.Cleanup();
+                OrderTrackerData = null;
             }
         }
 
