@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
         public OrderPreviewViewModel Parameter
         {
             get { return _parameter; }
-            set { Set(() => Parameter, ref _parameter, value); }
+            set { if (Set(() => Parameter, ref _parameter, value)) _authoriseCommand?.RaiseCanExecuteChanged(); }
         }
 
         #endregion ModelProperty
