@@ -157,6 +157,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Purchasing
                 catch (OperationCanceledException)
                 {
                 }
+                catch (Exception)
+                {
+                    RemoveIsBusy();
+                    throw;
+                }
             }
             else
             {
@@ -187,8 +192,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Purchasing
             // Shows the received port once a received date exists, otherwise the planned port;
             // null when there is no delivery detail.
             RecPort = DeliveryDetail == null || DeliveryDetail.ReceivedDate == null ? (DeliveryDetail == null ? null : DeliveryDetail.PortName) : DeliveryDetail.RecPortName;
-            // Not reached if a request fails with anything other than cancellation, so the busy
-            // count stays raised.
+            // Not reached if a request fails with anything other than cancellation; that case
+            // lowers the busy count in its own catch block.
             RemoveIsBusy();
         }
 
