@@ -98,10 +98,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.AlertMaintain
             }
             else
             {
-                // Validation is applied to every value, including deleted ones; isValid is placed
+                // Validation is applied to every value not marked deleted; isValid is placed
                 // last so each value is still validated and shows its own errors after the first
                 // failure.
-                ListValues.ToList().ForEach(x => { isValid = x.Validate() && isValid; });
+                ListValues.Where(x => !x.IsDeleted).ToList().ForEach(x => { isValid = x.Validate() && isValid; });
             }
 
             return isValid;
@@ -220,9 +220,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.AlertMaintain
 
         private void UserDefinedListDetail_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
-            // Dirty flags on the values are cleared on every save result, not only success, since
+            // Dirty flags on the values are cleared only on a successful save, since
             // the values are saved as part of the detail entity.
-            if (ListValues != null && ListValues.Any())
+            if (eventArgs != null && eventArgs.Data && ListValues != null && ListValues.Any())
             {
                 ListValues.ClearIsDirty();
                 ListValues.ToList().ForEach(x => x.ClearIsDirty());
