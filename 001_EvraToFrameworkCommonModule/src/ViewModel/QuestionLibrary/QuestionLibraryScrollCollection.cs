@@ -421,9 +421,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             if (CanDelete() == true)
             {
                 this.AddIsBusy();
-                // Busy is not cleared if the delete throws, because no finally protects this pair.
-                await ExecuteDelete(SelectedItem);
-                this.RemoveIsBusy();
+                // Busy is cleared in finally so a failed delete does not leave the indicator on.
+                try
+                {
+                    await ExecuteDelete(SelectedItem);
+                }
+                finally
+                {
+                    this.RemoveIsBusy();
+                }
             }
         }
         private async Task ExecuteDelete(QuestionLibraryResponseViewModel item)
