@@ -50,8 +50,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.RechargeRecovery
                     if (value.HasValue)
                     {
                         // Any company chosen under the old type no longer matches. It is swapped
-                        // for an empty item, and the empty item also satisfies the "Company is
-                        // missing" rule until a new company is picked.
+                        // for an empty item, which fails the "Company is missing" rule until a new
+                        // company is picked.
                         if (CompanyLookupSelectedItem != null)
                         {
                             CompanyLookupSelectedItem = null;
@@ -194,8 +194,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.RechargeRecovery
                 _companyResult = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, token);
             }
             catch (OperationCanceledException) { }
-            // The busy flag is cleared after a cancellation as well. Any other exception skips
-            // this line and leaves the dialog busy.
+            catch (Exception) { }
+            // The busy flag is cleared after a cancellation or a failed fetch as well, so the
+            // dialog never stays busy.
             RemoveIsBusy();
         }
 
@@ -219,8 +220,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.RechargeRecovery
         {
             if (Validate())
             {
-                // An empty item passes the null check but has no Entity. In that case nothing is
-                // sent, but the dialog still closes.
+                // An empty item passes the null check but has no Entity. Validation rejects such
+                // an item, so nothing is sent for it.
                 if (CompanyLookupSelectedItem != null && CompanyLookupSelectedItem.Entity != null && SelectedCompanyType.HasValue)
                 {
                     var results = new Dictionary<string, object>()
@@ -266,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.RechargeRecovery
             });
             ValidationRules.Add(nameof(CompanyLookupSelectedItem), () =>
             {
-                if (CompanyLookupSelectedItem == null)
+                if (CompanyLookupSelectedItem == null || CompanyLookupSelectedItem.Entity == null)
                 {
                     return "Company is missing.";
                 }
