@@ -234,6 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Any earlier print still running is cancelled before the new token is made.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             try
             {
