@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         }
 
         /// <summary>
-        /// The screen cannot close while any load, print or queued report still holds a busy mark.
+        /// The screen cannot close while any load or print still holds a busy mark.
         /// </summary>
         public override bool CanClose()
         {
@@ -201,14 +201,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         private void ReportCreated(object sender, CustomQueueResponse reportResponse)
         {
             // Notifications arrive for every queued request, so only the response whose id matches
-            // this screen's last request is handled; any other response is ignored and leaves the
-            // busy state alone.
+            // this screen's last request is handled; any other response is ignored. PrintAsync
+            // has already released its busy mark, so none is removed here.
             if (reportResponse != null && String.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-				// Balances the AddIsBusy taken just before the request was queued, which
-				// PrintAsync's finally already released, so a matching response removes one busy
-				// mark more than PrintAsync added on that request.
-				RemoveIsBusy();
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "Declined quotes report has been downloaded successfully");
@@ -296,6 +292,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // progress.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
             try
             {
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(ReportMaster.FN_DeclinedQuotesExl.GetKeyValue(), token);
@@ -397,15 +395,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                             }
                         }
                     }
-                    // Busy is raised only once the parameters are filled, right before queuing;
-                    // the finally block below removes it again whether or not the queue call
-                    // succeeds.
-                    AddIsBusy();
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
 				else{
-					// The report definition was not found by file name, so nothing is queued and
-					// busy was never raised.
+					// The report definition was not found by file name, so nothing is queued.
 					VMService.DialogService.AlertOnUI(MessageType.Error, "No details found");
 				}
             }
@@ -413,8 +406,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             finally
             {
 				RemoveIsBusy();
-                // _reportRequestId is never cleared before a new print, so after one successful
-                // queue a later failed or cancelled attempt still shows the queued message here.
+                // _reportRequestId is cleared at the start of each print, so only this attempt's
+                // queue result decides the message here.
                 if (String.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
