@@ -171,6 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // set _reportRequestId.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(GetFileName(), token);
