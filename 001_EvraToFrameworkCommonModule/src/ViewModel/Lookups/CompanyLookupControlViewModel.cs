@@ -192,8 +192,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 catch (OperationCanceledException)
                 {
                 }
-
-                RemoveIsBusy();
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
