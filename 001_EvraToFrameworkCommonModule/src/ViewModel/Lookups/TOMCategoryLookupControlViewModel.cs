@@ -107,12 +107,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
                 catch (OperationCanceledException)
                 {
-                    // RemoveIsBusy runs once below after this catch.
+                }
+                finally
+                {
+                    // Runs once on every path, so any exception other than cancellation still
+                    // lowers the busy count before it propagates.
+                    RemoveIsBusy();
                 }
 
-                // Any exception other than cancellation propagates past this point, and then
-                // RemoveIsBusy is never called.
-                RemoveIsBusy();
                 if (items != null)
                 {
                     // The server returns the whole matching list at once, so this builds a single
