@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             LookupViewModel selected = SelectedSystemArea;
 
-            if (selected != null)
+            if (selected != null && _onSelectedCategoryChange != null)
             {
                 // Called before Close so the caller gets the entry while this view model is still
                 // intact.
