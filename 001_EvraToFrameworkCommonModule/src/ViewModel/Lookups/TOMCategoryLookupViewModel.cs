@@ -265,10 +265,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             // If nothing is selected, the callback is skipped but the screen still closes.
             var vessel = this.SelectedCategory;
-            if (vessel != null)
+            if (vessel != null && this._onSelectedCategoryChange != null)
             {
-                // Refresh must have supplied the callback first. Otherwise this throws a
-                // NullReferenceException.
+                // Refresh supplies the callback; without it the screen just closes.
                 this._onSelectedCategoryChange.Invoke(vessel);
             }
 
