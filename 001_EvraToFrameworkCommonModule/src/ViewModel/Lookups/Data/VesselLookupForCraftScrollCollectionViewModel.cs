@@ -72,9 +72,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                     TotalPages = result.TotalPages,
                     TotalRecords = result.TotalRecords,
                     PageSize = result.PageSize,
+                    PageNumber = result.PageNumber,
                 };
-                // PageNumber is taken from data, which never sets it, so it passes the default
-                // value rather than the page the service returned.
+                // PageNumber is copied from the page the service returned.
                 return new ScrollResult<List<BaseScrollItem<VesselLookupForCraftResponseViewModel>>>
                 (data.Result, data.TotalPages, data.TotalRecords, data.PageSize, data.PageNumber);
             }
