@@ -86,7 +86,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     Result = result.Result.Select(x => new BaseScrollItem<VesselLookupForCraftResponseViewModel>(new VesselLookupForCraftResponseViewModel(x, NavigationContext))).ToList(),
                     TotalPages = result.TotalPages,
                     TotalRecords = result.TotalRecords,
-                    PageSize = result.PageSize
+                    PageSize = result.PageSize,
+                    PageNumber = result.PageNumber
                 };
                 return new ScrollResult<List<BaseScrollItem<VesselLookupForCraftResponseViewModel>>>(data.Result, data.TotalPages,
                     data.TotalRecords, data.PageSize, data.PageNumber);
