@@ -76,9 +76,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
             {
 
             }
-            // Runs after a cancel too, keeping busy calls paired; any other exception skips it and
-            // leaves the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs after a cancel or any other exception too, keeping busy calls paired.
+                RemoveIsBusy();
+            }
             if (response != null && response.Result != null)
             {
                 var itemList = response.Result.Select(x => new BaseScrollItem<CrewSearchResultViewModel>(new CrewSearchResultViewModel(x,NavigationContext))).ToList();
