@@ -167,5 +167,64 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(8, calendar.ToIntervalValue);
             }
         }
+
+        [Fact]
+        public async Task ABankSearchThatIsNotPreloadedAsksForTheGivenPaymentTypeAndListsWhatCameBack()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetBankDetailByCoyIdAndPayType", "[{\"ChartDetailAccountNo\":\"1210080\",\"AccountDesc\":\"City Bank - London (USD)\"}]");
+                var lookup = new BankLookupControlViewModel(new NavigationContext("Ledger", "SalesLedgerView"), null, "C1", EvraTo.DataServices.Shared.Enumerations.Accounts.InvoicePaymentTypeEnum.Cheque);
+                lookup.CurrentTextSearch = "City";
+                await lookup.RefreshAsync();
+
+                Assert.Equal("1210080", lookup.Single().Entity.ChartDetailAccountNo);
+                var request = JObject.Parse(host.BodyOf("GetBankDetailByCoyIdAndPayType"));
+                Assert.Equal("C1", (string)request["AccountingCompanyId"]);
+                Assert.Equal((int)EvraTo.DataServices.Shared.Enumerations.Accounts.InvoicePaymentTypeEnum.Cheque, (int)request["PaymentType"]);
+                Assert.Equal("City", (string)request["SearchAccountCode"]);
+                lookup.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task TheCrewLookupOpensWithoutASearchFilter()
+        {
+            using (new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, CrewLookupViewModel>("Common", "CrewLookupView");
+                var lookup = (CrewLookupViewModel)views.CreateViewModel("Common", "CrewLookupView", new NavigationContext("Crew", "CrewListView"), null);
+                await ModuleHost.Until(() => lookup.IsDataLoaded);
+
+                Assert.True(lookup.IsDataLoaded);
+                Assert.Null(lookup.CrewList);
+                lookup.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task TheUserVesselLookupOpenedWithoutAParameterSearchesByTheImoNumberAlone()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetUserVesselsLookup", "{\"Result\":[{\"VesselId\":\"V1\",\"VesselName\":\"Aurora\"}],\"TotalPages\":1,\"TotalRecords\":1,\"PageSize\":50,\"PageNumber\":1}");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, CrewUserVesselLookupViewModel>("Common", "CrewUserVesselLookupView");
+                var lookup = (CrewUserVesselLookupViewModel)views.CreateViewModel("Common", "CrewUserVesselLookupView", new NavigationContext("Crew", "CrewListView"), null);
+                await ModuleHost.Until(() => lookup.IsDataLoaded);
+                lookup.SearchTextImoNumber = " 9321483 ";
+                lookup.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => lookup.VesselList.Count == 1);
+
+                var request = JObject.Parse(host.BodyOf("GetUserVesselsLookup"));
+                Assert.Equal("9321483", (string)request.SelectToken("..VesselIMONumber"));
+                Assert.Equal(string.Empty, (string)request.SelectToken("..VesName"));
+                Assert.Single(lookup.VesselList);
+                lookup.Cleanup();
+            }
+        }
     }
 }
