@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
 
         /// <summary>
         /// Enabled when any row is selected or dirty, a looser test than TransformSelectedItems,
-        /// which needs both.
+        /// which takes the selected rows only.
         /// </summary>
         private bool CanAddToLandingForm()
         {
@@ -227,8 +227,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             {
                 List<LandingFormItemDetail> landingFormItems = TransformSelectedItems();
                 // The message token is the parent id plus a fixed suffix, so only the receiver
-                // registered for this parent gets it. The list can be null when no row is both
-                // selected and dirty.
+                // registered for this parent gets it. The list can be null when no row is
+                // selected.
                 Messenger.Default.Send<List<LandingFormItemDetail>>(landingFormItems, this._parentId + "AddItemsFromBasket");
                 this.CloseAfterSave();
             }
@@ -253,8 +253,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         }
 
         /// <summary>
-        /// Returns null, not an empty list, when there are no items or none is both selected and
-        /// dirty; receivers must allow for null.
+        /// Returns null, not an empty list, when there are no items or none is selected; receivers
+        /// must allow for null. A selected row is carried whether or not it was edited.
         /// </summary>
         private List<LandingFormItemDetail> TransformSelectedItems()
         {
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             // again.
             IEnumerable<LandingBasketItemResponseViewModel> selectedLandingItems = this._detailsTab != null && this._detailsTab.LandingItems != null
                 && this._detailsTab.LandingItems.Any() ? this._detailsTab.LandingItems
-                .Where(x => x.IsSelected && x.IsDirty) : null;
+                .Where(x => x.IsSelected) : null;
             List<LandingFormItemDetail> landingFormItems = null;
             if (selectedLandingItems != null && selectedLandingItems.Any())
             {
