@@ -658,6 +658,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             if (response != null && response.RecordsAffected > 0)
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Information, "Links saved successfully.");
+                this.OnWorkOrdersMappingSaved?.Invoke(true);
             }
         }
 
