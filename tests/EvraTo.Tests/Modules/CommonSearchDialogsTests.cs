@@ -157,5 +157,33 @@ namespace EvraTo.Tests.Modules
                 Assert.True(new[] { ReportExportTypes.PDF, ReportExportTypes.Excel }.SequenceEqual(printed));
             }
         }
+
+        [Fact]
+        public async Task APortCallAddedUnderAnotherLocationTypeIsSavedWithThatTypeAndShowsTheVesselsFirstTrade()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPosActivityType", "[{\"Id\":\"A1\",\"Type\":\"Port\",\"Description\":\"Loading\"},"
+                        + "{\"Id\":\"PRT\",\"Type\":\"Type\",\"Description\":\"Port\",\"Param1\":\"P\"},"
+                        + "{\"Id\":\"PLC\",\"Type\":\"Type\",\"Description\":\"Offshore Installation\",\"Param1\":\"O\"}]")
+                    .Answer("GetPosTradeTypeForVoyage", "[{\"Identifier\":\"T1\",\"Description\":\"Dry Bulk\"},{\"Identifier\":\"T2\",\"Description\":\"Tanker\"}]");
+                var dialog = new EvraTo.Framework.Common.Module.ViewModel.LandingPort.AddPortCallViewModel();
+                dialog.HookContext(new NavigationContext("Common", "AddPortCallView"));
+                // What a requisition's delivery step hands over to add a port call for vessel V1.
+                await dialog.OnNavigatedTo(new CommonViewNavigationParameter { VesselId = "V1", ParentId = "P1", FromDate = new DateTime(2026, 3, 10) });
+
+                Assert.Equal("Dry Bulk", dialog.SharedObject.PosTrade);
+                dialog.PortCallLocTypeSelectedItem = dialog.PortCallLocTypeList.Single(t => t.Id == "PLC");
+                dialog.SharedObject.PlkIdActivityStatus = "S1";
+                dialog.SharedObject.ActivityType = "A1";
+                dialog.SharedObject.PortId = "PORT1";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SavePortCallLocationDetail") != null);
+
+                var sent = JObject.Parse(host.BodyOf("SavePortCallLocationDetail"));
+                Assert.Equal("O", (string)sent["PortLocType"]);
+                Assert.Equal("PORT1", (string)sent["PortId"]);
+            }
+        }
     }
 }

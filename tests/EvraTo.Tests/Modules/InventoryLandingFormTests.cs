@@ -66,5 +66,36 @@ namespace EvraTo.Tests.Modules
                 Assert.Same(form, ((InventoryLandingFormStartItemViewModel)screen.Detail).NavParameter);
             }
         }
+
+        [Fact]
+        public async Task ABasketItemTheUserOnlyTickedGoesToTheLandingFormButAnEditedUntickedItemStaysInTheBasket()
+        {
+            using (var host = new ModuleHost())
+            {
+                var basket = new EvraTo.Framework.Common.Module.ViewModel.LandingBasket.LandingBasketNavigationViewModel();
+                basket.HookContext(new NavigationContext("Common", "LandingBasketNavigationView"));
+                // What the landing form LF1 hands over when it opens vessel V1's basket.
+                await basket.OnNavigatedTo(new EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter { VesselId = "V1", ParentId = "LF1" });
+                var reason = new EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup { AttributeId = "R1", AttributeName = "Repair" };
+                // Two stored basket rows, each with its quantity, package and reason.
+                var ticked = new LandingBasketItemResponseViewModel(new EvraTo.Contracts.Custom.LandingBasket.LandingBasketItemResponse { VivId = "VI1", ItemName = "Valve", LandingQuantity = 1 }, basket.NavigationContext) { PackageNumber = 1, SelectedLandingReason = reason };
+                var edited = new LandingBasketItemResponseViewModel(new EvraTo.Contracts.Custom.LandingBasket.LandingBasketItemResponse { VivId = "VI2", ItemName = "Gasket", LandingQuantity = 1 }, basket.NavigationContext) { PackageNumber = 2, SelectedLandingReason = reason };
+                basket.LandingItems.Add(ticked);
+                basket.LandingItems.Add(edited);
+                System.Collections.Generic.List<LandingFormItemDetail> carried = null;
+                var recipient = new object();
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<System.Collections.Generic.List<LandingFormItemDetail>>(recipient, "LF1AddItemsFromBasket", items => carried = items);
+
+                edited.LandingQuantity = 2;
+                ticked.IsSelected = true;
+                Assert.True(basket.AddToLandingFormCommand.CanExecute(null));
+                basket.AddToLandingFormCommand.Execute(null);
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(recipient);
+
+                Assert.NotNull(carried);
+                Assert.Equal(new[] { "VI1" }, carried.Select(i => i.VivId));
+                Assert.Equal(1, carried[0].LandingQuantity);
+            }
+        }
     }
 }
