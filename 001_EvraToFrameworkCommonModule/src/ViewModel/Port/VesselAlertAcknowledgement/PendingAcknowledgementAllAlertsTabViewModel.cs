@@ -376,7 +376,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                 _portExpanderList.ForEach(x => x.Alerts.ForEach(y => y.Cleanup()));
                 _portExpanderList.ForEach(x => x.Alerts.Cleanup());
                 _portExpanderList.Cleanup();
-                _portExpanderList = null;
+                // Cleared through the property, so the view lets go of the cleaned-up expanders.
+                PortExpanderList = null;
             }
 
             CleanupProgess();
