@@ -223,6 +223,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
                     ExpectedOrderList = await VMService.DataService.PurchasingDataserviceAPI.GetExpectedOrdersByPosition(position.PosId, cancelToken);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
             else
             {
