@@ -102,8 +102,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         }
 
         /// <summary>
-        /// Every value's Validate is called even after one fails, so each invalid row gets its own
-        /// error state; the isValid flag is placed second so the call is never short-circuited.
+        /// Every value not marked deleted is validated even after one fails, so each invalid row gets
+        /// its own error state; the isValid flag is placed second so the call is never short-circuited.
         /// </summary>
         public override bool Validate()
         {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             }
             else
             {
-                ListValues.ToList().ForEach(x =>
+                ListValues.Where(x => !x.IsDeleted).ToList().ForEach(x =>
                 {
                     isValid = x.Validate() && isValid;
                 });
@@ -256,12 +256,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         }
 
         /// <summary>
-        /// Dirty flags are always cleared after a save result, but the screen closes and the parent
-        /// is told to refresh only when the result is true.
+        /// Only a true result clears the dirty flags, closes the screen and tells the parent to
+        /// refresh.
         /// </summary>
         private void UserDefinedListDetail_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
-            if (ListValues != null && ListValues.Any())
+            if (eventArgs != null && eventArgs.Data && ListValues != null && ListValues.Any())
             {
                 ListValues.ClearIsDirty();
                 ListValues.ToList().ForEach(x =>
