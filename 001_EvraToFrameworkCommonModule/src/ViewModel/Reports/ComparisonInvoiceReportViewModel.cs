@@ -161,13 +161,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
         /// <summary>
         /// Raised for every queue response. The id comparison picks out the one for this screen's
-        /// request.
+        /// request; PrintAsync has already released its busy mark.
         /// </summary>
         private void ReportCreated(object sender, CustomQueueResponse reportResponse)
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                RemoveIsBusy();
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The comparison invoice report has been downloaded successfully");
@@ -235,6 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
             _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -336,8 +336,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         }
                     }
 
-                    // Busy is set only once a definition was found, just before queueing.
-                    AddIsBusy();
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
