@@ -314,6 +314,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             ReleaseCurrentCancelationToken();
 
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             UserLoginLogDetail currentUser = VMService.SecurityService.UserLoginLogDetail;
 
@@ -346,8 +348,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         if (reportParameter.ParameterName.Contains("@sUserId") && currentUser != null) { reportParameter.ValueToSet = new List<object>() { currentUser.UserId }; }
                     }
 
-                    AddIsBusy();
-
                     // The returned id is kept so that ReportCreated can recognise the queue
                     // response for this request when it arrives later.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
@@ -377,11 +377,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         private void ReportCreated(object sender, CustomQueueResponse reportResponse)
         {
             // The notification service is shared by every subscriber, so only the response whose
-            // id matches this screen's last queued request is handled here.
+            // id matches this screen's last queued request is handled here; PrintAsync has
+            // already released its busy mark.
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                RemoveIsBusy();
-
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "The all outstanding deliveries report has been downloaded successfully.");
