@@ -108,12 +108,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         private void ReportCreated(object sender, CustomQueueResponse reportResponse)
         {
             // The service raises this event for every queued response. Only the one whose id
-            // matches this screen's last request is handled here.
+            // matches this screen's last request is handled here. PrintReportAsync has already
+            // released its busy mark.
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                // This handler also removes a busy mark, so any busy state added for the report is
-                // cleared when its response arrives.
-                RemoveIsBusy();
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The disputed invoice report has been downloaded successfully.");
@@ -168,6 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // token.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(IsExcel? ReportMaster.PurchasingDisputedInvoicesExcelReport.GetKeyValue() : ReportMaster.PurchasingDisputedInvoicesReport.GetKeyValue(), token);
