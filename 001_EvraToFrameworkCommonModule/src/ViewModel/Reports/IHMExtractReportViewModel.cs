@@ -268,13 +268,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             try
             {
                 var request = new ProcessIHMExtractExcelExportRequest { Provider = this.SelectedProvider, FromDate = this.FromDate, ToDate = this.ToDate };
 
-                // A cancelled call leaves _reportRequestId holding the previous request's id, or
-                // null if none.
+                // A cancelled call leaves _reportRequestId null, as cleared above.
                 _reportRequestId = await this.VMService.DataService.PurchasingDataserviceAPI.ProcessIHMExtractExcelExport(request, token);
             }
             catch (OperationCanceledException)
