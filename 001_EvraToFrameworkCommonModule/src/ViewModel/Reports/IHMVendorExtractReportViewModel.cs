@@ -251,6 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             try
             {
                 ReportLight reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(ReportMaster.PurchasingIHMVendorDataExtractReport.GetKeyValue(), token);
@@ -292,8 +293,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 RemoveIsBusy();
             }
-            // This runs after the finally block, so a cancelled or not found request with an
-            // earlier id still left set shows the queued message again.
+            // This runs after the finally block; the id was cleared when this print started, so a
+            // cancelled or not found request shows the error message.
             if (string.IsNullOrWhiteSpace(_reportRequestId))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
