@@ -103,10 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, this._reportRequestId))
             {
-                // This busy count is released only when the matching response arrives; PrintAsync
-                // has already released its own.
-                RemoveIsBusy();
-
+                // PrintAsync has already released its busy count, so none is removed here.
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "The open po report has been downloaded successfully");
@@ -152,6 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
             AddIsBusy();
             try
             {
@@ -189,8 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             finally
             {
                 RemoveIsBusy();
-                // The alert depends only on _reportRequestId, which a cancelled call leaves at its
-                // previous value.
+                // The alert depends only on _reportRequestId, which a cancelled call leaves null.
                 if (string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Error occurred while generating report, please try again later.");
