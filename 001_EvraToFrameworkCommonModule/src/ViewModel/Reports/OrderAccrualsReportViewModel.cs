@@ -212,11 +212,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         private void ReportCreated(object sender, CustomQueueResponse reportResponse)
         {
             // Only the response whose id matches the last request started here is handled.
-            // Responses for other screens or earlier requests are ignored.
+            // Responses for other screens or earlier requests are ignored. PrintAsync has already
+            // released its busy mark.
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                RemoveIsBusy();
-
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Info, "The order accrual report has been downloaded successfully.");
@@ -292,6 +291,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             ReleaseCurrentCancelationToken();
 
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -351,8 +352,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         }
                     }
 
-                    AddIsBusy();
-
                     // The returned id is kept so ReportCreated can recognise the matching queue
                     // response.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
@@ -369,7 +368,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 RemoveIsBusy();
 
                 // The message depends on whether a request id is held. When the report definition
-                // was not found or the call was cancelled, no new id is assigned here.
+                // was not found or the call was cancelled, the id stays cleared.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "Error occurred while generating report, please try again later.");
