@@ -105,7 +105,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                RemoveIsBusy();
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "Order and invoice value report has been downloaded successfully");
@@ -174,6 +173,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // second click supersedes the first.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -209,9 +210,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         }
                     }
 
-                    // Busy is set only after the definition is found, just before the request is
-                    // queued.
-                    AddIsBusy();
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
