@@ -104,6 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             try
             {
