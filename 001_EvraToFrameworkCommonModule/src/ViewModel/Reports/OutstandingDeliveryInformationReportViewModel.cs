@@ -210,10 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                // Releases the busy mark added just before the request was queued, so the screen
-                // can close again.
-                RemoveIsBusy();
-
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The outstanding delivery information report has been downloaded successfully.");
@@ -284,14 +281,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             try
             {
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(IsExcel == true ? EnumsHelper.GetKeyValue<ReportMaster>(ReportMaster.PurchasingOutstandingDeliveryInformationExcelReport) : EnumsHelper.GetKeyValue<ReportMaster>(ReportMaster.PurchasingOutstandingDeliveryInformationReport), token);
-
-                // Busy is released after the lookup and set again only around queuing; the finally
-                // block removes the second mark.
-                RemoveIsBusy();
 
                 if (reportRequest != null)
                 {
@@ -340,7 +334,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                                 reportParameter.ValueToSet = new List<object>() { string.Empty };
                         }
                     }
-                    AddIsBusy();
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
@@ -354,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 RemoveIsBusy();
                 // A blank id, after a missing report, cancellation or an empty reply, shows the
-                // error alert; a stale id from an earlier request shows the queued alert instead.
+                // error alert.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
