@@ -101,9 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Only the response matching the last queued request id is handled.
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                // Releases the busy mark added when the request was queued.
-                RemoveIsBusy();
-
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The outstanding order by account report has been downloaded successfully");
@@ -151,6 +149,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -167,9 +167,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                             reportParameter.ValueToSet = new List<object>() { VesselLookupControl.SelectedItem.Entity.AccountingCompanyId };
                         }
                     }
-                    // Busy is set only around queuing and released in finally; ReportCreated
-                    // removes one more mark when the job ends.
-                    AddIsBusy();
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
@@ -183,7 +180,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 RemoveIsBusy();
                 // A blank id, after a missing report, cancellation or an empty reply, shows the
-                // error alert; an id kept from an earlier request shows the queued alert.
+                // error alert.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
