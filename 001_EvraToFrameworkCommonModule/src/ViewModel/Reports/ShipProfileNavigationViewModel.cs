@@ -124,6 +124,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
+            this._reportRequestId = null;
 
             try
             {
@@ -160,9 +161,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 this.RemoveIsBusy();
 
-                // _reportRequestId is never cleared, so after one successful print a later missing
-                // report or cancellation still counts as queued and sends another messenger notice
-                // with the old id.
+                // _reportRequestId is cleared when each print starts, so a missing report or a
+                // cancellation shows the error and sends no messenger notice.
                 if (string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Warning, "Error occurred while generating report, please try again later.");
