@@ -191,9 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, this._reportRequestId))
             {
-                // Clears busy a second time on completion; PrintAsync has already cleared it once
-                // the request was queued.
-                RemoveIsBusy();
+                // PrintAsync has already cleared busy once the request was queued.
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The supplier purchase order report has been downloaded successfully.");
@@ -281,6 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Any earlier request still in flight is cancelled before a new token is made.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
 
             try
             {
@@ -344,9 +343,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 RemoveIsBusy();
                 // Runs on success, on cancellation and on a missing definition alike: any empty
-                // request id, including after "No details found", also shows the generic error. A
-                // non-empty id is left over from an earlier request, so a later failure can still
-                // show the queued message.
+                // request id, including after "No details found", also shows the generic error. The
+                // id was cleared when this print started, so only this request's id counts.
                 if (string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
