@@ -214,10 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             if (reportResponse != null 
                 && string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                // The busy state is cleared again when the queued result arrives, not only when
-                // the queuing call returns.
-                RemoveIsBusy();
-
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if (reportResponse.IsSuccess)
                     VMService.DialogService.AlertOnUI(MessageType.Success, "The vessel order status report has been downloaded successfully");
                 else
@@ -284,6 +281,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // against its own token.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -483,10 +482,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 RemoveIsBusy();
 
                 // This runs after every path, including cancellation and "No details found". If no
-                // id was assigned on this run, the user gets the generic error. The same happens
-                // when the previous id was null or empty. If an earlier run left a non-empty id,
-                // the user sees the "queued" message, because the field is not cleared before a
-                // new run.
+                // id was assigned on this run, the user gets the generic error; the field is
+                // cleared before each run, so an earlier run's id does not count.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
                 else
