@@ -247,9 +247,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // last request is handled.
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, this._reportRequestId))
             {
-                // This releases busy state that no visible step here adds for the queued request,
-                // so the busy count depends on the request id matching.
-                this.RemoveIsBusy();
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if (reportResponse.IsSuccess)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Normal, "The vessel order status report has been downloaded successfully");
@@ -352,6 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
+            this._reportRequestId = null;
 
             try
             {
@@ -410,8 +409,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             finally
             {
                 this.RemoveIsBusy();
-                // No message appears on failure; a stale request id from an earlier run still
-                // shows the queued message.
+                // No message appears on failure; the id was cleared when this run started.
                 if (!string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Normal, "Report print request has been queued for processing.");
