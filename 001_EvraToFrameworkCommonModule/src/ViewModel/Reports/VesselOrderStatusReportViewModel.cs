@@ -166,7 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, this._reportRequestId))
             {
-                RemoveIsBusy();
                 if (reportResponse.IsSuccess)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "The vessel order status report has been downloaded successfully");
@@ -238,6 +237,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Cancels any earlier request before starting this one.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -282,9 +283,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
 
                     }
-                    // Busy is raised only once the parameters are filled, just before queuing, so
-                    // fetching the definition does not block closing.
-                    AddIsBusy();
                     _reportRequestId = await this.VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
                 else
@@ -300,7 +298,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 RemoveIsBusy();
                 // Runs after cancellation or a missing definition too, so those also end in the
-                // generic error unless an id remains from an earlier request.
+                // generic error; the id was cleared when this print started.
                 if (string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
