@@ -157,8 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             if (reportResponse != null &&
                 string.Equals(reportResponse.ResponseId, _reportRequestId))
             {
-                // Balances the AddIsBusy made before the request was sent.
-                RemoveIsBusy();
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if(reportResponse.IsSuccess)
                 { 
                     VMService.DialogService.AlertOnUI(MessageType.Success, "The vessel stored order report has been downloaded successfully");
@@ -197,6 +196,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Cancels any earlier print still running so only the latest request continues.
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
+            _reportRequestId = null;
+            AddIsBusy();
 
             try
             {
@@ -228,9 +229,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         }
                     }
 
-                    // Busy is raised only once a request is about to be sent, so the "No details
-                    // found" path leaves the screen usable.
-                    AddIsBusy();
                     // This id is the key ReportCreated matches queue responses against.
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(reportRequest, token);
                 }
@@ -244,11 +242,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             }
             finally
             {
-                // Drops the busy count raised before the send, so the screen stays busy only
-                // through the one added when the request went out.
+                // Drops the busy count raised when the print started.
                 RemoveIsBusy();
                 // An empty id means nothing was queued, including after cancellation or a missing
-                // report definition; the id from an earlier successful run is not cleared, though.
+                // report definition; the id from an earlier run was cleared when this one started.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Error occurred while generating report, please try again later.");
