@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem;
 using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
 using EvraTo.Framework.Common.Module.ViewModel.Port;
+using EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgement;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services.Default;
 using Newtonsoft.Json.Linq;
@@ -92,6 +94,57 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Fire", (string)JObject.Parse(host.BodyOf("GetDocumentDetailForMapping"))["DocDesc"]);
                 Assert.Equal(new[] { "D1", "D2" }, dialog.CertificateDocumentsList.Select(d => d.DocId));
+            }
+        }
+
+        [Fact]
+        public async Task ThePendingPortAlertsDialogOpenedWithoutAVesselShowsNoAlertsInsteadOfFailing()
+        {
+            using (var host = new ModuleHost())
+            {
+                var dialog = new PendingAcknowledgementDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "PendingAcknowledgementDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "" }, { "ParentId", "X" } });
+
+                var outstanding = dialog.TabItems.OfType<PendingAcknowledgementOutstandingAlertsTabViewModel>().Single();
+                Assert.Null(outstanding.PortExpanderList);
+                Assert.Null(host.BodyOf("GetPortCallWithPortAlert"));
+                Assert.False(dialog.AcknowledgeCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public async Task TheAddPortCallActivityScreenOpenedWithoutAToDateListsNoActivitiesAndIsNotLeftBusy()
+        {
+            using (var host = new ModuleHost())
+            {
+                var screen = new CommonAddPortCallActivityViewModel();
+                screen.HookContext(new NavigationContext("Common", "CommonAddPortCallActivityView"));
+                await screen.OnNavigatedTo(new CommonViewNavigationParameter { VesselId = "V1", FromDate = new DateTime(2024, 5, 1) });
+
+                Assert.False(screen.IsBusy);
+                Assert.Empty(screen.PortActivityList);
+                Assert.Null(host.BodyOf("GetPortActivitiesByVesselId"));
+            }
+        }
+
+        [Fact]
+        public async Task ThePortAlertLogsDialogShownForAnAlertWithoutLogsNoLongerShowsTheLogsOfTheAlertBefore()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPortAlertLogs", body => body.Contains("\"PA1\"") ? "[{\"PolId\":\"L1\",\"Description\":\"Alert raised\"}]" : "[]");
+                var dialog = new PortServicesLogDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "PortServicesLogDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "ParentId", "X" }, { "PortAlertId", "PA1" } });
+                await ModuleHost.Until(() => !dialog.IsBusy);
+                Assert.Equal("Alert raised", dialog.Logs.Single().Entity.Description);
+
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "ParentId", "X" }, { "PortAlertId", "PA2" } });
+                await ModuleHost.Until(() => !dialog.IsBusy);
+
+                Assert.Equal("PA2", (string)JObject.Parse(host.BodyOf("GetPortAlertLogs"))["PatId"]);
+                Assert.True(dialog.Logs == null || !dialog.Logs.Any());
             }
         }
     }

@@ -90,5 +90,30 @@ namespace EvraTo.Tests.Modules
                 dialog.Cleanup();
             }
         }
+
+        [Fact]
+        public async Task AnInvoiceLinesRechargeWhoseTypeIsChangedWithoutPickingACompanyStaysOpenAskingForTheCompany()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCompanyEntityDetails", "{\"CmpName\":\"Piraeus Supplies\"}");
+                var dialog = new EntityAddEditRechargeLinesDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "EntityAddEditRechargeLinesDialogView"));
+                var closed = false;
+                dialog.Closed += (s, e) => closed = true;
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "RechargeCompanyCode", "SUP1" }, { "RechargeCompanyType", "Supplier" }, { "AllowRecharge", true }, { "CustomerCompany", "CUST1" },
+                });
+                await ModuleHost.Until(() => dialog.CompanyLookupSelectedItem != null && dialog.CompanyLookupSelectedItem.Entity != null);
+                Assert.Equal("Piraeus Supplies", dialog.CompanyLookupSelectedItem.Entity.CompanyName);
+
+                dialog.SelectedCompanyType = CompanyTypeEnum.Customer;
+                dialog.SaveCommand.Execute(null);
+
+                Assert.False(closed);
+                Assert.Equal("Company is missing.", dialog[nameof(dialog.CompanyLookupSelectedItem)]);
+            }
+        }
     }
 }
