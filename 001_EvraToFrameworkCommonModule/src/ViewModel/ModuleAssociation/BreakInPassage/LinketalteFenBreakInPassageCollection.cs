@@ -84,10 +84,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
                 return;
             }
 
+            // Loaded rows replace what the list already holds.
+            this.Clear();
             if (breakInPassageDetail != null && breakInPassageDetail.Any())
             {
-                // Items are only appended; this relies on the base Refresh clearing the collection
-                // first.
                 this.AddRange(breakInPassageDetail.Select(x => new LinketalteFenBreakInPassageDetailViewModel(x, this.NavigationContext)
                 {
                     AssociationTypeId = this._linkedModuleRequest.AssociationTypeId,
