@@ -88,9 +88,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
                 RemoveIsBusy();
             }
 
+            // Loaded rows replace what the collection already holds.
+            this.Clear();
             if (portcallDetails != null && portcallDetails.Any())
             {
-                // Rows are appended to what the collection already holds, never replacing it.
                 this.AddRange(portcallDetails
                     .Select(x => new PortcallHeaderDetailResponseViewModel(x, NavigationContext)
                     {
@@ -128,6 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
                 RemoveIsBusy();
             }
 
+            this.Clear();
             if (portcallDetails != null && portcallDetails.Any())
             {
                 this.AddRange(portcallDetails
