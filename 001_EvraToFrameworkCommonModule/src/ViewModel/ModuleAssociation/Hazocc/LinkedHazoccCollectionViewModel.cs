@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Hazocc
         }
 
         /// <summary>
-        /// Loads the hazardous occurrences linked to the record and appends them as rows.
+        /// Loads the hazardous occurrences linked to the record and shows them as its rows.
         /// OnRefreshComplete is always raised at the end, even when nothing was loaded or the call
         /// was cancelled, so the header count still updates.
         /// </summary>
@@ -94,10 +94,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Hazocc
                 RemoveIsBusy();
             }
 
+            // Loaded rows replace existing ones.
+            Clear();
             if (linkedHazoccs != null && linkedHazoccs.Any())
             {
-                // Rows are appended, not replacing existing ones. _request is dereferenced here
-                // with no null check, so reaching this point requires a non-null request.
+                // _request is dereferenced here with no null check, so reaching this point
+                // requires a non-null request.
                 AddRange(linkedHazoccs.Select(x => new LinkedHazoccDetailViewModel(x, NavigationContext)
                 {
                     IsFinalDelete = _request.IsFinalDelete,
