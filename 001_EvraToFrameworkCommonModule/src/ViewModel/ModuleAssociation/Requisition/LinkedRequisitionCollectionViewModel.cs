@@ -90,8 +90,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
             {
                 RemoveIsBusy();
             }
-            // Rows are appended, not replaced, so existing items remain.
-            if (!token.IsCancellationRequested && linkedRequisitions != null && linkedRequisitions.Any())
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            // Loaded rows replace existing items.
+            Clear();
+            if (linkedRequisitions != null && linkedRequisitions.Any())
             {
                 AddRange(linkedRequisitions.Select(x => new LinkedOrderRequisitionDetailViewModel(x, NavigationContext)
                 {
@@ -107,8 +113,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
                     OnDeletedChanged = RaiseOnRefreshComplete
                 }));
             }
-            // Raised on every path, including empty or failed loads, so the header count is always
-            // recomputed.
+            // Raised on every load that is not cancelled, including empty loads, so the header
+            // count is always recomputed.
             RaiseOnRefreshComplete();
         }
         /// <summary>
