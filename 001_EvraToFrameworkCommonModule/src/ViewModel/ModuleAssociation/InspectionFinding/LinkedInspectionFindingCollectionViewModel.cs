@@ -68,14 +68,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
 
 
         /// <summary>
-        /// The earlier token is released, but this load uses a token that can never be cancelled.
+        /// A new token cancels a load still running, and Cleanup cancels this one.
         /// </summary>
         public async Task GetLinkedInspectionFindings()
         {
             AddIsBusy();
 
-            ReleaseCurrentCancelationToken();
-            var token = new CancellationToken();
+            var token = CreateCurrentCancelationToken();
 
             var linkedInspectionFindings = new List<LinkedInspectionFindingsResponse>();
             
@@ -92,6 +91,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
             finally
             {
                 RemoveIsBusy();
+            }
+
+            if (token.IsCancellationRequested)
+            {
+                return;
             }
 
             // Loaded findings replace what the list already holds.
@@ -117,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
                         }));
             }
 
-            // Fires on empty, failed and successful loads alike.
+            // Fires on empty and successful loads alike; a cancelled load returns before it.
             RaiseOnRefreshComplete();
         }
 
