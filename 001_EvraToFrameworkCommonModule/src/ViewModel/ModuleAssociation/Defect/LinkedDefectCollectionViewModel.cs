@@ -125,10 +125,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Defect
         public async Task GetLinkedDefects()
         {
             this.AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            // A default token can never be cancelled, so the OperationCanceledException catch
-            // below only handles cancellation raised inside the service call.
-            System.Threading.CancellationToken token = new System.Threading.CancellationToken();
+            // A new token cancels a load still running, and Cleanup cancels this one.
+            System.Threading.CancellationToken token = CreateCurrentCancelationToken();
             List<LinkedDefectWorkOrderDetail> defects = null;
 
             try
@@ -148,8 +146,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Defect
                 this.RemoveIsBusy();
             }
 
-            // Items are appended, not replaced; this relies on the base Refresh clearing the
-            // collection before calling here.
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            // Loaded items replace what the collection holds.
+            this.Clear();
             if (defects != null && defects.Any())
             {
                 this.AddRange(defects.Select(defect => new LinkedDefectWorkOrderDetailViewModel(defect, this.NavigationContext, false)
