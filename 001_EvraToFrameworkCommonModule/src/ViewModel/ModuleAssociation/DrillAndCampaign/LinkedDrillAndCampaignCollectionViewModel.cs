@@ -64,17 +64,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DrillAndCam
         }
 
         /// <summary>
-        /// Loads the drills and campaigns linked to the record. Rows are appended, and
-        /// OnRefreshComplete is raised on every path, including an empty result or a cancelled
-        /// load.
+        /// Loads the drills and campaigns linked to the record in place of the rows it holds, and
+        /// raises OnRefreshComplete on every load that is not cancelled, including an empty
+        /// result.
         /// </summary>
         public async Task GetLinkedDrillAndCampaigns()
         {
             AddIsBusy();
-            // The current base token is released, and the load then runs with a fresh default
-            // token that is never signalled.
-            ReleaseCurrentCancelationToken();
-            var token = new CancellationToken();
+            // A new token cancels a load still running, and Cleanup cancels this one.
+            var token = CreateCurrentCancelationToken();
 
             List<LinkedDrillCampaignResponse> linkedDrillCampaigns = null;
 
@@ -93,6 +91,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DrillAndCam
                 RemoveIsBusy();
             }
 
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            Clear();
             if (linkedDrillCampaigns != null && linkedDrillCampaigns.Any())
             {
                 // Every row takes its vessel and association type from the stored request, so the
