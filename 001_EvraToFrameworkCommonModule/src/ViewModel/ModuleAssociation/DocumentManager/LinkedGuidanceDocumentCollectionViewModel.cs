@@ -74,24 +74,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DocumentMan
         }
 
         /// <summary>
-        /// Loads the linked documents and always raises OnRefreshComplete, even when nothing was
-        /// loaded.
+        /// Loads the linked documents in place of the rows it holds and raises OnRefreshComplete
+        /// on every load that is not cancelled, even when nothing was loaded.
         /// </summary>
         public async Task GetLinkedTechnicalCirculars()
         {
             AddIsBusy();
 
-            ReleaseCurrentCancelationToken();
-
-            // This is a default token that can never be cancelled, so the
-            // OperationCanceledException catch only matters if the service throws it by itself.
-            var token = new CancellationToken();
+            // A new token cancels a load still running, and Cleanup cancels this one.
+            var token = CreateCurrentCancelationToken();
 
             List<LinkedDocumentManagerResponse> linkedRequisitions = null;
 
             try
             {
-                // Without a vessel id the service is not called and the list stays as it was.
+                // Without a vessel id the service is not called and nothing is loaded.
                 if (_linkedModuleRequest != null && !string.IsNullOrWhiteSpace(_linkedModuleRequest.VesselId))
                 {
                     linkedRequisitions = await VMService.DataService.DocumentManagerCoreAPI.GetLinkedDocumentManagerDetails(_linkedModuleRequest, token);
@@ -103,6 +100,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DocumentMan
                 RemoveIsBusy();
             }
 
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            Clear();
             // Linked rows come back with IsFinalDelete and OnDocumentUnmapped set, which picked
             // rows do not. Unmapping a linked row can trigger a full reload.
             if (linkedRequisitions != null && linkedRequisitions.Any())
