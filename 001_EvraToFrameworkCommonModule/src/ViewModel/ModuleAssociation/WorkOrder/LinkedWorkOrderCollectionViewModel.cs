@@ -53,10 +53,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
         public async Task GetLinkedWorkOrders()
         {
             AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            // A default CancellationToken can never be cancelled, so the catch below only runs if
-            // the service itself throws OperationCanceledException.
-            var token = new CancellationToken();
+            // A new token cancels a load still running, and Cleanup cancels this one.
+            var token = CreateCurrentCancelationToken();
             List<LinkedWorkOrderDetail> linkedWorkOrders = null;
             try
             {
@@ -76,8 +74,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
                 // the call fails or is cancelled.
                 RemoveIsBusy();
             }
-            // Rows are appended, not replaced, so whatever the collection already holds stays in
-            // it.
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            // Loaded rows replace whatever the collection already holds.
+            Clear();
             if (linkedWorkOrders != null && linkedWorkOrders.Any())
             {
                 // Loaded rows refresh the list after an unmap, while only a deleted-flag change
@@ -97,8 +100,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
                 }));
             }
 
-            // Raised on every path, including empty or failed loads, so the header count is always
-            // recomputed.
+            // Raised on every load that is not cancelled, including empty loads, so the header
+            // count is always recomputed.
             RaiseOnRefreshComplete();
         }
         private void RaiseOnRefreshComplete()
