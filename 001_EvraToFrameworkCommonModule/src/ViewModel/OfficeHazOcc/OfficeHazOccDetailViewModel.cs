@@ -853,7 +853,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             // The role list is awaited before the user lookup is built, because
             // SetDetailsOnRefresh auto-selects a role from RoleList; if the list were still null,
             // no role would be chosen for the refreshed user.
-            await GetRoleList(token);
+            try
+            {
+                await GetRoleList(token);
+            }
+            catch (Exception)
+            {
+                // A failed role load leaves RoleList unset; the form stays open without it.
+            }
             InitialiseUserLookup();
             CreateValidations();
             // SetDefaultValues runs after the validations are registered and fills the incident
@@ -1140,8 +1147,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             {
                 //Ignore operation cancel exception
             }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
