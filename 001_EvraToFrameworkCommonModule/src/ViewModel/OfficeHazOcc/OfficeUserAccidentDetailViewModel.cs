@@ -981,9 +981,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			{
 
 			}
-			// This runs only if the call either succeeds or is cancelled. Any other exception
-			// skips it and leaves the busy count raised.
-			RemoveIsBusy();
+			finally
+			{
+				RemoveIsBusy();
+			}
 		}
 
 		/// <summary>
