@@ -839,9 +839,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                // The two totals are added, not subtracted. With earnings 50 and deductions 125,
-                // Balance is 175.
-                return (TotalEarnings + TotalDeduction);
+                // Deductions are taken off the earnings. With earnings 50 and deductions 125,
+                // Balance is -75.
+                return (TotalEarnings - TotalDeduction);
             }
         }
 
