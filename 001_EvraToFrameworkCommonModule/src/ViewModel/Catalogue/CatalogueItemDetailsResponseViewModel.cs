@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -1274,10 +1275,10 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         {
             // UnitCost holds comma-separated supplier prices, and every entry must parse as a
             // decimal or decimal.Parse throws here. For example, "12.50,10,11.75" gives three
-            // costs, and the cheapest, 10, becomes the base. Parsing uses the current culture, so
-            // the decimal separator has to match it.
-            _supplierUnitCosts = UnitCost.Split(',').Select(decimal.Parse).ToList();
-            BaseSupplierUnitCost = UnitCost.Split(',').Select(decimal.Parse).ToList().Min();
+            // costs, and the cheapest, 10, becomes the base. Parsing uses the invariant culture,
+            // whatever the current culture is.
+            _supplierUnitCosts = UnitCost.Split(',').Select(u => decimal.Parse(u, CultureInfo.InvariantCulture)).ToList();
+            BaseSupplierUnitCost = UnitCost.Split(',').Select(u => decimal.Parse(u, CultureInfo.InvariantCulture)).ToList().Min();
         }
 
         // The image flags are set through their fields and then announced, so their setters do not
