@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ClearQuestions();
             InitialiseQuestions();
             InitialiseUpdatedAnswers();
-            Entity.RootCauses = _updatedAnswers;
+            Entity.RootCauses = new List<HazOccQuestions>(_updatedAnswers);
         }
 
         private void InitialiseSelectedCauses()
