@@ -108,8 +108,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 SafetyPrecaution.IsFromBreakInPassage = _isFromBreakInPassage;
                 SafetyPrecaution.ExternalChanges += RaiseCommandChanges;
                 AddIsBusy();
-                await SafetyPrecaution.Refresh();
-                RemoveIsBusy();
+                try
+                {
+                    await SafetyPrecaution.Refresh();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
         private void RaiseCommandChanges()
