@@ -306,8 +306,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
             VesselHeaderDetail.VesselId = _vesselId;
 
             AddIsBusy();
-            await VesselHeaderDetail.RefreshDetail();
-            RemoveIsBusy();
+            try {
+                await VesselHeaderDetail.RefreshDetail();
+            } finally {
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetComponentDetails(CancellationToken cancelToken) {
