@@ -176,5 +176,49 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Accident", ((HazOccReportViewModel)chosen).Description);
             }
         }
+
+        [Fact]
+        public async Task AReportsLinkedClaimsAreListedOnceWhenItsLinksTabLoadsAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetLinkedInsuranceClaims", "[{\"ClaimId\":\"C1\",\"VmaId\":\"M1\"},{\"ClaimId\":\"C2\",\"VmaId\":\"M2\"}]");
+                var links = new EvraTo.Framework.HazOcs.ViewModel.Start.Links.HazoccLinksTabViewModel(new NavigationContext("HazOcs", "StartDetailView"), true);
+                var report = new HazOccPreviewResponseViewModel(new HazOccPreviewResponse { Identifier = "H1", VesselId = "V1", VesselName = "Aurora" }, new NavigationContext("HazOcs", "StartDetailView"));
+                Func<int, Task> load = async times =>
+                {
+                    links.Refresh(report);
+                    await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetLinkedInsuranceClaims")) == times && !links.IsBusy);
+                };
+
+                await load(1);
+                await load(2);
+
+                Assert.Equal(new[] { "C1", "C2" }, links.InsuranceClaimExplander.InsuranceClaims.Select(c => c.ClaimId));
+            }
+        }
+
+        [Fact]
+        public async Task FindingsLinkedToAReportsActionsAreListedOnceWhenItsLinksTabLoadsAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazoccActions", "[{\"IaeId\":\"A1\",\"ActionToBeTaken\":\"Fix rail\"}]")
+                    .Answer("GetLinkedInspectionFindingDetails", "[{\"FindingId\":\"F1\",\"VmaId\":\"M1\"},{\"FindingId\":\"F2\",\"VmaId\":\"M2\"}]");
+                var links = new EvraTo.Framework.HazOcs.ViewModel.Start.Links.HazoccLinksTabViewModel(new NavigationContext("HazOcs", "StartDetailView"), true);
+                var report = new HazOccPreviewResponseViewModel(new HazOccPreviewResponse { Identifier = "H1", VesselId = "V1", VesselName = "Aurora" }, new NavigationContext("HazOcs", "StartDetailView"));
+                Func<int, Task> load = async times =>
+                {
+                    links.Refresh(report);
+                    await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.EndsWith("/GetLinkedInspectionFindingDetails")) == times && !links.IsBusy);
+                };
+
+                await load(1);
+                await load(2);
+
+                Assert.Equal(new[] { "F1", "F2" }, links.LinkedFindings.Select(f => f.FindingId));
+                Assert.Equal(2, links.LinksCount);
+            }
+        }
     }
 }

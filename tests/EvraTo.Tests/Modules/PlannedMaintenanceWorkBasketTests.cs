@@ -259,5 +259,35 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "C1" }, dialog.CrewLookup.Select(c => c.Entity.CrewId));
             }
         }
+
+        [Fact]
+        public void AVesselRowOfTheDashboardWithoutJobCountsIsStillBuiltAndCountsNoJobs()
+        {
+            using (new ModuleHost())
+            {
+                var row = new EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.MaintenanceDashboardResponseViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceDashboardResponse { VesselId = "V1", VesselName = "Aurora" },
+                    new NavigationContext("PlannedMaintenance", "PlannedMaintenanceStartView"));
+
+                Assert.Equal("Aurora", row.VesselName);
+                Assert.True(row.IsJobDivisionVisible);
+            }
+        }
+
+        [Fact]
+        public async Task AJobsSafetyPrecautionsWhoseListDidNotLoadGiveASaveRequestWithoutChangesRatherThanFailing()
+        {
+            using (new ModuleHost())
+            {
+                var precautions = new EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecaution.SafetyPrecautionViewModel(
+                    new NavigationContext("PlannedMaintenance", "UnplannedWorkOrderView"), "V1", "W1", "S1");
+                await precautions.Refresh();
+
+                Assert.False(precautions.IsSafetyPrecautionUpdated());
+                var request = precautions.GetSaveRequest();
+                Assert.Equal("W1", request.SourceId);
+                Assert.Null(request.SafetyPrecautionList);
+            }
+        }
     }
 }
