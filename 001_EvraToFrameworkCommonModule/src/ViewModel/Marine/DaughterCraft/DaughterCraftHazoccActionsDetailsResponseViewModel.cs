@@ -35,7 +35,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         public RelayCommand NavigateShipRefIncidentReportingCommand { get { return _navigateShipRefIncidentReportingCommand ?? (_navigateShipRefIncidentReportingCommand = new RelayCommand(NavigateShipRefIncidentReporting)); } }
         private void NavigateShipRefIncidentReporting()
         {
-            if (!string.IsNullOrWhiteSpace(ImrId))
+            // Both ImrId and OccurenceDate must be present, as the .Value reads below need a date.
+            if (!string.IsNullOrWhiteSpace(ImrId) && OccurenceDate.HasValue)
             {
                 HazOcsParameter param = new HazOcsParameter();
 
