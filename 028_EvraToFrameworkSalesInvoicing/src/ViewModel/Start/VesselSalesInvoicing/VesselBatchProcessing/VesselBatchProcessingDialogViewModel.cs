@@ -93,10 +93,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.V
                                 }
                                 else
                                 {
-                                    // Assigning the field to itself changes nothing, so the
-                                    // declined date is not stored and the bound picker keeps its
-                                    // old value until it rebinds.
+                                    // The declined date is not stored, and a change is raised so
+                                    // a bound picker shows the kept date again.
                                     Set(() => FromDate, ref _fromDate, _fromDate);
+                                    RaisePropertyChanged(() => FromDate);
                                 }
 
                                 RaiseCommandChanges();
@@ -155,6 +155,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.V
                                 else
                                 {
                                     Set(() => ToDate, ref _toDate, _toDate);
+                                    RaisePropertyChanged(() => ToDate);
                                 }
 
                                 RaiseCommandChanges();
