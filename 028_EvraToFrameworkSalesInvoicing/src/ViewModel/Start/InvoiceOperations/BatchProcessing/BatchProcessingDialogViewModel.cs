@@ -84,9 +84,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Batc
                                     }
                                     else
                                     {
-                                        // Setting the field to its own value changes nothing. This
-                                        // branch keeps the old From date when the user answers No.
+                                        // This branch keeps the old From date when the user answers
+                                        // No, and raises a change so a bound picker shows it again.
                                         Set(() => FromDate, ref _fromDate, _fromDate);
+                                        RaisePropertyChanged(() => FromDate);
                                     }
 
                                     RaiseCommandChanges();
@@ -149,6 +150,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Batc
                                     else
                                     {
                                         Set(() => ToDate, ref _toDate, _toDate);
+                                        RaisePropertyChanged(() => ToDate);
                                     }
 
                                     RaiseCommandChanges();
