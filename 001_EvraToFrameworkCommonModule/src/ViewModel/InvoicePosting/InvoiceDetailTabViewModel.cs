@@ -527,11 +527,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 					// denominator. A null discount amount or one at zero skips the whole block.
 					if (amount.HasValue && discountAmount.HasValue && discountAmount.Value > 0)
 					{
-						// The share is (amount - discount) / amount, taken as a percentage and
-						// rounded to two places. For example, amount 200 and discount 10 give 190
-						// / 200 = 0.95, shown as 95.00. A zero or negative discount resets the
+						// The share is discount / amount, taken as a percentage and
+						// rounded to two places. For example, amount 200 and discount 10 give 10
+						// / 200 = 0.05, shown as 5.00. A zero or negative discount resets the
 						// percent and flag below.
-						decimal? discountShare = (amount - discountAmount) / amount;
+						decimal? discountShare = discountAmount / amount;
 						_discountPercent = Math.Round(Convert.ToDecimal(discountShare * 100m), 2);
 						RaisePropertyChanged(() => DiscountPercent);
 						_isApplicableForDiscount = true;
