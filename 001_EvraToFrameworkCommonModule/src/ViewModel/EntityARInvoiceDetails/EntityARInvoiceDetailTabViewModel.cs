@@ -334,11 +334,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                         // IsApplicableForDiscount.
                         if (InvoiceHeader.Amount != null && InvoiceHeader.DiscountAmount != null && InvoiceHeader.DiscountAmount > decimal.Zero)
                         {
-                            // The result is the share of the amount left after discount, not the
-                            // discount rate. Example: amount 200, discount 20 gives
-                            // (200-20)/200*100 = 90.00. A zero amount with a positive discount
+                            // The result is the discount rate. Example: amount 200, discount 20
+                            // gives 20/200*100 = 10.00. A zero amount with a positive discount
                             // throws on division.
-                            this._discountPercent = Math.Round(Convert.ToDecimal(((InvoiceHeader.Amount - InvoiceHeader.DiscountAmount) / InvoiceHeader.Amount) * percentage), 2);
+                            this._discountPercent = Math.Round(Convert.ToDecimal((InvoiceHeader.DiscountAmount / InvoiceHeader.Amount) * percentage), 2);
                             this.RaisePropertyChanged(() => this.DiscountPercent);
 
                             _isApplicableForDiscount = true;
