@@ -333,11 +333,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                     if (InvoiceHeader != null && InvoiceHeader.Amount != null && InvoiceHeader.DiscountAmount != null 
                         && InvoiceHeader.DiscountAmount.GetValueOrDefault() > 0 && InvoiceHeader.DiscountAmount != null )
                     {
-                        // The result is the share of Amount left after the discount, not the
-                        // discount itself. Example: Amount 200 and DiscountAmount 50 give
-                        // (200-50)/200*100 = 75.00. The check above needs DiscountAmount > 0 but
-                        // does not guard Amount against zero.
-                        _discountPercent = Math.Round(Convert.ToDecimal(((InvoiceHeader.Amount - InvoiceHeader.DiscountAmount) / InvoiceHeader.Amount) * toPercentageFactor),2);
+                        // The result is the discount's share of Amount. Example: Amount 200 and
+                        // DiscountAmount 50 give 50/200*100 = 25.00. The check above needs
+                        // DiscountAmount > 0 but does not guard Amount against zero.
+                        _discountPercent = Math.Round(Convert.ToDecimal((InvoiceHeader.DiscountAmount / InvoiceHeader.Amount) * toPercentageFactor),2);
                         RaisePropertyChanged(() => DiscountPercent);
                         _isApplicableForDiscount = true;
                         RaisePropertyChanged(() => IsApplicableForDiscount);
