@@ -604,12 +604,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                         // refresh with no discount shows none.
                         if (InvoiceHeader.Amount != null && (InvoiceHeader.DiscountAmount != null && InvoiceHeader.DiscountAmount > 0))
                         {
-                            // Worked example: Amount 200.00 and DiscountAmount 10.00 give ((200 -
-                            // 10) / 200) * 100 = 95.00. The nullable arithmetic yields decimal?,
+                            // Worked example: Amount 200.00 and DiscountAmount 10.00 give (10 /
+                            // 200) * 100 = 5.00. The nullable arithmetic yields decimal?,
                             // so Convert.ToDecimal unwraps it before rounding to two places. If
                             // Amount is 0 while DiscountAmount is positive, the division throws
                             // DivideByZeroException.
-                            _discountPercent = Math.Round(Convert.ToDecimal(((InvoiceHeader.Amount - InvoiceHeader.DiscountAmount) / InvoiceHeader.Amount) * percent), 2);
+                            _discountPercent = Math.Round(Convert.ToDecimal((InvoiceHeader.DiscountAmount / InvoiceHeader.Amount) * percent), 2);
 
                             RaisePropertyChanged(() => DiscountPercent);
 
