@@ -18,6 +18,10 @@ using EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using System;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Tests.Modules
 {
@@ -156,6 +160,58 @@ namespace EvraTo.Tests.Modules
                 Assert.Same(summary.BunkerDetail.Items, attachments);
                 Assert.Equal("B1", attachments.Parameters.SourceId);
                 Assert.Equal("V1", attachments.Parameters.VesselId);
+            }
+        }
+
+        [Fact]
+        public async Task ThePhotographDetailsOfASubSectionKeepTheirLastLiveRowWhenTheOtherWasDeletedFirst()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("DeleteInspectionTemplateSectionDetail", "{\"Result\":true,\"RecordsAffected\":1}");
+                var context = new NavigationContext("Common", "InspectionTemplateMaintainerView");
+                var images = new ImageDetailListCollectionViewModel(context);
+                var first = new InspectionTemplateSubSectionDetailViewModel(new InspectionTemplateSubSectionDetail { SdlId = "D1", SecId = "S1", Description = "Bow" }, context);
+                var second = new InspectionTemplateSubSectionDetailViewModel(new InspectionTemplateSubSectionDetail { SdlId = "D2", SecId = "S1", Description = "Stern" }, context);
+                images.Add(first);
+                images.Add(second);
+
+                images.SelectedItem = first;
+                images.DeleteCommand.Execute(null);
+                await ModuleHost.Until(() => !images.IsBusy);
+                images.SelectedItem = second;
+                images.DeleteCommand.Execute(null);
+                await ModuleHost.Until(() => !images.IsBusy);
+
+                var deleted = host.Requests.Where(r => r.PathAndQuery.EndsWith("/DeleteInspectionTemplateSectionDetail")).Select(r => (string)JObject.Parse(r.Body)["SectionDetailId"]);
+                Assert.Equal(new[] { "D1" }, deleted);
+                Assert.False(second.IsDeleted);
+                Assert.Equal(1, images.ImageDetailCount);
+                Assert.Equal("Error: Photograph details should have atleast one item.", host.Dialogs.Alerts.Last());
+            }
+        }
+
+        [Fact]
+        public async Task ASystemAreaDeletedFromASubSectionCanBeMappedToItAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("DeleteInspectionTemplateSectionDetail", "{\"Result\":true,\"RecordsAffected\":1}");
+                var context = new NavigationContext("Common", "InspectionTemplateMaintainerView");
+                var areas = new MappedSystemAreaListCollectionViewModel(context);
+                var engineRoom = new InspectionTemplateSubSectionDetailViewModel(new InspectionTemplateSubSectionDetail { SdlId = "D1", SecId = "S1", ReferenceId = "A1", Description = "Engine room" }, context);
+                areas.Add(engineRoom);
+
+                areas.SelectedItem = engineRoom;
+                areas.DeleteCommand.Execute(null);
+                await ModuleHost.Until(() => engineRoom.IsDeleted && !areas.IsBusy);
+                // The hierarchy picker hands the same area back, now offered as unmapped.
+                Messenger.Default.Send(new List<SystemAreaHierarchy> { new SystemAreaHierarchy { SyaId = "A1", SystemAreaName = "Engine room" } }, areas.ID);
+
+                var mapped = areas.Where(a => !a.IsDeleted).ToList();
+                Assert.Equal("A1", mapped.Single().ReferenceId);
+                Assert.Equal(1, areas.MappedSystemAreaCount);
+                areas.Cleanup();
             }
         }
     }

@@ -16,6 +16,11 @@ using Newtonsoft.Json.Linq;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using Xunit;
+using System.Collections.Generic;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
+using EvraTo.Framework.Common.Module.ViewModel.Forms;
+using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 
 namespace EvraTo.Tests.Modules
 {
@@ -224,6 +229,59 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(string.Empty, (string)request.SelectToken("..VesName"));
                 Assert.Single(lookup.VesselList);
                 lookup.Cleanup();
+            }
+        }
+
+        [Fact]
+        public void AColumnAddedToTheGridContentEditorAfterADeleteKeepsTheRowsOfTheOtherColumns()
+        {
+            using (new ModuleHost())
+            {
+                // A saved grid of three columns with one row each, as a form template column hands it to the editor.
+                var contents = new SpecialisedObservableCollection<FormTemplateControlsContent>();
+                for (var i = 0; i < 3; i++)
+                {
+                    contents.Add(new FormTemplateControlsContent { Label = "Col" + i, Name = "Col" + i, ItemIndex = i });
+                    contents.Add(new FormTemplateControlsContent { Label = "Row" + i, Name = "Row" + i, ItemIndex = i, RowIndex = 0 });
+                }
+                SpecialisedObservableCollection<FormTemplateControlsContent> saved = null;
+                var editor = new EditFormTemplateGridViewControlViewModel(new EditFormTemplateControlViewModelParameters(result => saved = result, contents), null);
+                editor.HookContext(new NavigationContext("Common", "EditFormTemplateGridViewControlView"));
+
+                editor.DeleteCommand.Execute(editor.GridColumns[1]);
+                editor.NewColumn = "Extra";
+                editor.AddCommand.Execute(null);
+                editor.DeleteCommand.Execute(editor.GridColumns.Single(c => c.Name == "Extra"));
+                editor.GridColumn = editor.GridColumns.Single(c => c.Name == "Col2");
+
+                Assert.Equal(new[] { "Row2" }, editor.ColumnRows.Select(r => r.Label));
+                editor.SaveCommand.Execute(null);
+                Assert.Equal(new[] { "Col0", "Col2", "Row0", "Row2" }, saved.Select(c => c.Label));
+            }
+        }
+
+        [Fact]
+        public async Task AFormAllocationWhoseSaveFailsForOneFormIsNotReportedAsAllocated()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The first form is allocated, the second is refused by the service.
+                host.Answer("SaveFormVesselAllocation", body => (string)JObject.Parse(body)["FormId"] == "F1"
+                    ? "{\"Result\":{\"FormVesselAllocationId\":\"A1\"},\"RecordsAffected\":1}"
+                    : "{\"RecordsAffected\":0}");
+                var closed = false;
+                var allocation = new SelectFormVesselAllocationViewModel(new EditFormAllocationViewModelParameters(() => { }, "V1"), null);
+                allocation.HookContext(new NavigationContext("Common", "SelectFormAllocationView"));
+                allocation.Closed += (sender, e) => closed = true;
+                allocation.SelectedVessel = new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" });
+                allocation.AllocatedForms = new SpecialisedObservableCollection<FormLight> { new FormLight { FormId = "F1" }, new FormLight { FormId = "F2" } };
+
+                allocation.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.EndsWith("/SaveFormVesselAllocation")));
+                Assert.Equal("Error: Failed to allocate all forms to the selected vessel.", host.Dialogs.Alerts.Single());
+                Assert.False(closed);
             }
         }
     }

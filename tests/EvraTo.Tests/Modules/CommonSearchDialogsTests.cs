@@ -21,6 +21,9 @@ using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Tests.Modules
 {
@@ -183,6 +186,22 @@ namespace EvraTo.Tests.Modules
                 var sent = JObject.Parse(host.BodyOf("SavePortCallLocationDetail"));
                 Assert.Equal("O", (string)sent["PortLocType"]);
                 Assert.Equal("PORT1", (string)sent["PortId"]);
+            }
+        }
+
+        [Fact]
+        public async Task TheAddPortCallPopupOpenedWithoutADateRangeListsNoPortsAndIsNotLeftBusy()
+        {
+            using (var host = new ModuleHost())
+            {
+                var popup = new AddPortCallActivityAgainstInspectionViewModel();
+                popup.HookContext(new NavigationContext("Common", "AddPortCallActivityAgainstInspectionView"));
+                // What the never-done inspections view hands over when its search had no date range.
+                await popup.OnNavigatedTo(new CommonViewNavigationParameter { VesselId = "V1", PopupOrigin = "P1", SharedObject = new SpecialisedObservableCollection<InspectionOverviewPlanningResponseViewModel>() });
+
+                Assert.False(popup.IsBusy);
+                Assert.Empty(popup.PortActivityList);
+                Assert.Null(host.BodyOf("GetPortActivitiesByVesselId"));
             }
         }
     }

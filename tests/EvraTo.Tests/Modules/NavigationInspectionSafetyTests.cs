@@ -13,6 +13,9 @@ using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJo
 using EvraTo.Framework.Security.ViewModel.Role;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
+using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 
 namespace EvraTo.Tests.Modules
 {
@@ -140,6 +143,29 @@ namespace EvraTo.Tests.Modules
                 await access.OnNavigatedTo(shown[2]);
                 await ModuleHost.Until(() => host.BodyOf("GetRoleByIdentifier") != null);
                 Assert.Equal("R1", (string)JObject.Parse(host.BodyOf("GetRoleByIdentifier"))["RoleIdentifier"]);
+            }
+        }
+
+        [Fact]
+        public void APendingActionOpensItsIncidentOnItsOccurrenceDayAndOneWithoutADateOpensNothing()
+        {
+            using (var host = new ModuleHost())
+            {
+                Register("HazOcs/HazOcsStartView");
+                var opened = host.UseShell();
+                var context = new NavigationContext("HazOcs", "ViewPendingActionsView");
+                var undated = new HazOccPendingActionResponseViewModel(new HazOccPendingActionResponse { ImrId = "I1", VesselId = "V1" }, context);
+                var dated = new HazOccPendingActionResponseViewModel(new HazOccPendingActionResponse { ImrId = "I2", VesselId = "V1", OccurenceDate = new DateTime(2024, 3, 2, 14, 30, 0) }, context);
+
+                undated.NavigateShipRefIncidentReportingCommand.Execute(null);
+                dated.NavigateShipRefIncidentReportingCommand.Execute(null);
+
+                Assert.Equal("HazOcs/HazOcsStartView", opened.Single().Item1);
+                var parameter = Assert.IsType<HazOcsParameter>(opened.Single().Item2);
+                Assert.Equal("I2", parameter.SelectedIncidentId);
+                Assert.Equal(new[] { "I2" }, parameter.IncidentFilter.IncidentIds);
+                Assert.Equal(new DateTime(2024, 3, 2), parameter.IncidentFilter.StartDateTime);
+                Assert.Equal(new DateTime(2024, 3, 2, 23, 59, 59), parameter.IncidentFilter.EndDateTime);
             }
         }
     }
