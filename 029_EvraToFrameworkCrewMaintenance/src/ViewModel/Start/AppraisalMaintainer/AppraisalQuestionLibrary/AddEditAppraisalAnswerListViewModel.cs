@@ -199,9 +199,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer.A
 
         private void UserDefinedListDetail_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
-            // Dirty flags are cleared whatever the save result, so the save command becomes
-            // disabled.
-            if (AnswerListValues != null && AnswerListValues.Any())
+            // Only a true result clears the dirty flags, so a failed save can be made again.
+            if (eventArgs != null && eventArgs.Data && AnswerListValues != null && AnswerListValues.Any())
             {
                 AnswerListValues.ClearIsDirty();
                 AnswerListValues.ToList().ForEach(x => x.ClearIsDirty());
