@@ -399,11 +399,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         /// </summary>
         private Dictionary<string, object> GetNavigationParameter()
         {
-            // CompanyId here is a fixed literal, not this record's CompanyId property.
+            // CompanyId here is this record's CompanyId property.
             Dictionary<string, object> parameter = new Dictionary<string, object>
             {
                 { "ParentId", this.ID},
-                { "CompanyId", "GLAS00036629"},
+                { "CompanyId", CompanyId},
                 { "SelectedAction", new Action<CompanyContactViewModel>(OnContactLinked) }
             };
             return parameter;
