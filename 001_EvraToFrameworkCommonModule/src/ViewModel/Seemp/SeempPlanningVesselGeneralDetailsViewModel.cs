@@ -362,12 +362,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 
 		#region Initialization
 		/// <summary>
-		/// The truncated copy is refreshed only when the backing field already holds a non-blank
+		/// The truncated copy is refreshed only when CurrentClassNotation holds a non-blank
 		/// value.
 		/// </summary>
 		private void OnInitialised()
 		{
-			if (!string.IsNullOrWhiteSpace(_currentClassNotationTruncated))
+			if (!string.IsNullOrWhiteSpace(CurrentClassNotation))
 			{
 				// Example: a 50-character notation becomes its first 45 characters plus "...",
 				// which is 48 characters.
