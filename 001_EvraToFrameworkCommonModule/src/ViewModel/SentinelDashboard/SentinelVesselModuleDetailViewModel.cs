@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// <summary>
         /// Refreshes this instance.
         /// </summary>
-        public void Refresh()
+        public async void Refresh()
         {
             AddIsBusy();
 
@@ -203,8 +203,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             // share the token of this refresh only.
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
-            Task.WhenAll(new[] { GetSentinelVesselModelChildValueDetail(token), GetResidualScoreDescriptionAsync(token) });
-            RemoveIsBusy();
+            try
+            {
+                await Task.WhenAll(new[] { GetSentinelVesselModelChildValueDetail(token), GetResidualScoreDescriptionAsync(token) });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
