@@ -44,6 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// </summary>
         private bool _showVesselOverview = true;
         private SpecialisedObservableCollection<SentinelOfficeVesselCategoryOverrideDetailResponseViewModel> _activeOverrides;
+        private CancellationTokenSource _categoryTokenSource;
 
         #endregion
 
@@ -193,13 +194,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             if (_vesselId == null) return;
 
             AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            var token = CreateCurrentCancelationToken();
-            // GetVesselHealthAsync itself starts a category graph load, which replaces the current
-            // token. The other two requests still hold the earlier token, and that token can be
-            // released while they are running.
-            await Task.WhenAll(GetVesselHealthAsync(token), GetSentinelVesselHistoryGraphDetail(token), GetSentinelVesselCategoryActiveOverrides(token));
-            RemoveIsBusy();
+            try
+            {
+                ReleaseCurrentCancelationToken();
+                var token = CreateCurrentCancelationToken();
+                // GetVesselHealthAsync itself starts a category graph load, which uses its own
+                // token, so the other two requests keep running on this one.
+                await Task.WhenAll(GetVesselHealthAsync(token), GetSentinelVesselHistoryGraphDetail(token), GetSentinelVesselCategoryActiveOverrides(token));
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
 
@@ -358,10 +364,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             if (selectedVesselModule != null)
             {
                 AddIsBusy();
-                // Releasing the current token cancels any other load still running on it,
-                // including Refresh's parallel requests and any earlier category load.
-                ReleaseCurrentCancelationToken();
-                var token = CreateCurrentCancelationToken();
+                // Cancelling the category token cancels any earlier category load still running.
+                _categoryTokenSource?.Cancel();
+                _categoryTokenSource = new CancellationTokenSource();
+                var token = _categoryTokenSource.Token;
                 List<VesselSentinelValue> response = null;
                 SentinelVesselHistoryGraphDetailRequest request = new SentinelVesselHistoryGraphDetailRequest()
                 {
@@ -518,6 +524,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             
             _showModuleDetailsCommand = null;
             _navigateToCategoryDetailCommand = null;
+
+            if (_categoryTokenSource != null)
+            {
+                _categoryTokenSource.Cancel();
+                _categoryTokenSource = null;
+            }
             
             // Unregistration must repeat the same token and handler used at registration to remove
             // that subscription.
