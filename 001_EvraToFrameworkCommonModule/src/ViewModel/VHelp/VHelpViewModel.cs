@@ -207,11 +207,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
 
         /// <summary>
         /// Looks up the help page mapped to this screen, keyed by source address and module. A
-        /// reply for another source address, or with an empty help address, is ignored, so an
-        /// earlier mapping and help id stay as they were.
+        /// reply for another source address, or with an empty help address, counts as no mapping,
+        /// so the mapping and help id stay empty.
         /// </summary>
         private async Task GetDetails()
         {
+            LinkToMap = null;
+            _helpId = null;
+            IsLinkChanged = LinkToMap == NewLink ? false : true;
             var request = new VHelpRequest { sourceURL = SourceURL, tags = new List<Framework.Common.Model.VChat.KeyValueRequest> { new Framework.Common.Model.VChat.KeyValueRequest { Key = "MODULE_ID", Value = ModuleName } } };
             var response = await this.VMService.DataService.VHelpAPI.GetHelpURL(request);
             if (response != null && !String.IsNullOrWhiteSpace(response.sourceURL) && response.sourceURL == SourceURL && !String.IsNullOrWhiteSpace(response.helpURL))
@@ -298,6 +301,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
         {
             if (this._webBrowser != null)
             {
+                this._webBrowser.LoadingStateChanged -= OnLoadingStateChanged;
+                this._webBrowser.Dispose();
+                this.WebBrowser = null;
             }
         }
         #endregion public methods
