@@ -207,9 +207,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesLookupMultiSelect
             if (response != null && response.Any())
             {
                 // Vessels whose AccountingCompanyId appears in the list passed in as
-                // "SelectedVessel" are shown disabled. This throws if that key was never supplied,
-                // because _selectedVessels stays null.
-                VesselList.AddRange(response.Select(x=> new VesselLookupWrapper(x) { IsDisabled = _selectedVessels.Contains(x.AccountingCompanyId)}));
+                // "SelectedVessel" are shown disabled. If that key was never supplied, no vessel is
+                // disabled.
+                VesselList.AddRange(response.Select(x=> new VesselLookupWrapper(x) { IsDisabled = _selectedVessels != null && _selectedVessels.Contains(x.AccountingCompanyId)}));
             }
         }
 
