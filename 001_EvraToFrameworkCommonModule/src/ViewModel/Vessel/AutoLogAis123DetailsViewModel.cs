@@ -13,23 +13,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #region Latitude
 
         /// <summary>
-        /// Casts a nullable decimal, so a report without a latitude throws instead of giving zero;
-        /// unlike AisLatitude this has no null guard on Entity.
+        /// Casts a nullable decimal, so a report without a latitude gives zero;
+        /// a missing Entity also gives zero.
         /// </summary>
         public double Latitude
         {
-            get { return (double)(double)Entity.AisLatitude; }
+            get { return (double)(Entity?.AisLatitude ?? 0m); }
         }
         #endregion Latitude
 
         #region Longitude
 
         /// <summary>
-        /// Same as Latitude: a missing longitude throws on read.
+        /// Same as Latitude: a missing longitude reads as zero.
         /// </summary>
         public double Longitude
         {
-            get { return (double)(double)Entity.AisLongitude; }
+            get { return (double)(Entity?.AisLongitude ?? 0m); }
         }
         #endregion Longitude
 
