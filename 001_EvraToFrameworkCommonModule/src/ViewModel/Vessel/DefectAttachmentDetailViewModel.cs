@@ -348,6 +348,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                     {
                         //Ignore
                     }
+                    catch (Exception)
+                    {
+                        CleanupProgess();
+                        RemoveIsBusy();
+                        throw;
+                    }
                 }
                 else if (!string.IsNullOrWhiteSpace(FileName))
                 {
@@ -411,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 var size = new System.IO.FileInfo(file).Length / 1024.0 / 1024.0; //size in MB
                 if (size > 2)
                 { // in MB
-                    invalidMessages += string.Format("Sorry! Size of file {0} is greater than 10 MB.", file) + Environment.NewLine;
+                    invalidMessages += string.Format("Sorry! Size of file {0} is greater than 2 MB.", file) + Environment.NewLine;
                     valid = false;
                 }
                 else if (size <= 0)
