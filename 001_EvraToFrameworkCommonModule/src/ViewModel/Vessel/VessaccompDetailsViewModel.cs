@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                     () => CanUserUpdateDetails && string.IsNullOrWhiteSpace(VccShortCode)
                         ? "AUX code cannot be blank."
                         : IsVccShortCodeDuplicate ? "AUX code already exists." :
-                          (VccShortCode != null && VccShortCode.Length < 3 ) ? "AUX code should be of minimum 3 characters." :String.Empty);
+                          (!string.IsNullOrWhiteSpace(VccShortCode) && VccShortCode.Length < 3 ) ? "AUX code should be of minimum 3 characters." :String.Empty);
 
                 _hasValidations = true;
             }
