@@ -561,7 +561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
             return true;
         }
-        private Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-\.]+)([.]+[(\w)]{2,3})", RegexOptions.IgnoreCase);
+        private Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-\.]+)([.]+[(\w)]{2,})", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// The provider chosen in the lookup becomes the selected item.
