@@ -328,13 +328,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         private void CalculateWeight()
         {
             // A missing volume or density counts as 0, so the weight becomes 0, not null.
-            float height = Entity.VtbVolume == null ? 0 : (float)Math.Round(Entity.VtbVolume.Value, 2);
-            float diameter = Entity.VtbSg == null ? 0 : (float)Math.Round(Entity.VtbSg.Value, 4);
+            decimal height = Entity.VtbVolume == null ? 0 : Math.Round(Entity.VtbVolume.Value, 2);
+            decimal diameter = Entity.VtbSg == null ? 0 : Math.Round(Entity.VtbSg.Value, 4);
             // Weight = volume × density × 0.98, for example 100.00 × 1.0250 × 0.98 = 100.45. The
-            // arithmetic runs in float and double, so the decimal result can carry small binary
-            // rounding error before the four-place round.
-            double result = Math.Round(height * diameter * 0.98, 4);
-            VtbWeight = (decimal)result;
+            // arithmetic runs in decimal before the four-place round.
+            decimal result = Math.Round(height * diameter * 0.98M, 4);
+            VtbWeight = result;
         }
 
         private void OnInitialised()
