@@ -136,12 +136,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
 			_filter = filter;
 			_applyFilterAction = applyFilterAction;
 			_isPostFixture = isPostFixture;
+			_filters = new SpecialisedObservableCollection<object>();
 			_vessels = new VesselFilters(navigationContext, true, RemovePendingAccountingCompanies, UserMenuItemType.AccCompanies);
 			_vessels.ValueChanged += VesselsOnValueChanged;
 			_vessels.Initialised += VesselTreeInitialised;
 			_vessels.IsVesselWithPostFixture = isPostFixture;
 			VesselLookup = new VesselLookupControlViewModel(NavigationContext, VesselLookup_SelectedItemChanged, false, false, false, true);
 			VesselLookup.IsPostFixtureCoy = isPostFixture;
+			Initialise();
 		}
 		#endregion
 
