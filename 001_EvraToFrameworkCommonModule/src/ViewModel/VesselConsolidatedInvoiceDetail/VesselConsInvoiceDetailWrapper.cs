@@ -239,10 +239,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                 AuxiliaryList = await VMService.DataService.AccountsServiceCoreAPI.GetVesselAuxDetailByIndId(indId, token);
             }
             catch (OperationCanceledException) { }
-
-            // This sits outside a finally, so any exception other than cancellation skips
-            // RemoveIsBusy and leaves the busy count raised.
-            RemoveIsBusy();
+            catch (Exception) { }
+            finally
+            {
+                // This sits in a finally, so every exit lowers the busy count.
+                RemoveIsBusy();
+            }
         }
 
         private async System.Threading.Tasks.Task GetCompany(string companyId)
