@@ -193,7 +193,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
             }
             // Loading started.
             AddIsBusy();
-
+            try
+            {
             if (parameter != null)
             {
                 // This is an "as" cast, so a parameter that is not a Dictionary<string, object>
@@ -228,6 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
                     entityToUpdate = await VMService.DataService.VesselServiceCoreAPI.GetVesselContractSupplierDetailForEdit(Convert.ToString(parameterdictionary["VesselContractSupplierId"]), token);
                 }
                 if (ContractValueList == null) ContractValueList = new SpecialisedObservableCollection<VesselContractValueDetailsViewModel>(NavigationContext);
+                else ContractValueList.Clear();
 
                 if (entityToUpdate != null && entityToUpdate.ContractValueDetails != null && entityToUpdate.ContractValueDetails.Any())
                 {
@@ -250,9 +252,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
                 // re-evaluated here.
                 RaiseCommandChanges();
             }
-
+            }
             // Loading completed.
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         public override void RaiseCommandChanges()
