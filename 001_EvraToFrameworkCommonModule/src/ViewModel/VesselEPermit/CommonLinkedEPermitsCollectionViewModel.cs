@@ -130,7 +130,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             ExtractParameter(parameter);
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();
-            // Loaded permits are added after the items already in the collection.
+            if (Items != null)
+            {
+                foreach (var item in Items.ToList())
+                {
+                    Remove(item);
+                }
+            }
+            // Loaded permits replace the items already in the collection.
             await GetLinkedEPermit(token);
         }
 
