@@ -81,10 +81,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         {
             ExtractParamters(parameter);
 
-            // Releasing the previous token before taking a new one is meant to stop an earlier
-            // refresh from overwriting this one's results.
-            ReleaseCurrentCancelationToken();
-            CancellationToken cancelToken = GetCurrentCancellationToken();
+            // A new token cancels the previous one, so an earlier refresh still loading does not
+            // overwrite this one's results.
+            CancellationToken cancelToken = CreateCurrentCancelationToken();
 
             AddIsBusy();
             try
@@ -127,6 +126,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             catch (OperationCanceledException)
             {
             }
+            if (cancelToken.IsCancellationRequested)
+                return;
             if (vesselDetail != null)
             {
                 VesselHeaderDetail = new VesselPreviewViewModel(vesselDetail, NavigationContext);
@@ -152,6 +153,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             catch (OperationCanceledException)
             {
             }
+            if (token.IsCancellationRequested)
+                return;
 
             if (result != null)
             {
