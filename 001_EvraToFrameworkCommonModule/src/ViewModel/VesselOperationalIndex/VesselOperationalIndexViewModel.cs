@@ -589,6 +589,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             }
             catch (OperationCanceledException)
             { }
+            catch (Exception)
+            { }
             finally { RemoveIsBusy(); }
 
             // Cancellation also leaves result null, so a cancelled save is reported as a failure.
