@@ -343,12 +343,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselRouting
                 }
             }
 
-            // The map URL is rebuilt only when the number of shown voyages changes. A filter that
-            // swaps voyages but keeps the count leaves the map as it was.
-            int currentVoyages = VoyageList.Count();
+            // The map URL is rebuilt only when the shown voyages change.
+            List<string> currentVoyages = VoyageList.Select(s => s.VesselImoNumber).ToList();
             VoyageList.Clear();
             VoyageList.AddRange(voyageData);
-            if (VoyageList.Count() != currentVoyages)
+            if (!VoyageList.Select(s => s.VesselImoNumber).SequenceEqual(currentVoyages))
             {
                 VoyageListItemsChanged();
             }
