@@ -261,14 +261,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewComparatorInvoice
             // can finish and set data.
             this.ReleaseCurrentCancelationToken();
             CancellationToken token = this.CreateCurrentCancelationToken();
-            // Only cancellation is caught; any other error skips RemoveIsBusy and leaves the view
-            // busy.
+            // Cancellation and other errors are caught, so RemoveIsBusy still runs.
             try
             {
                 // fetch details from Server
                 result = await this.VMService.DataService.AccountsServiceCoreAPI.GetOrderDetailForInvComparator(invoiceId, token);
             }
-            catch (OperationCanceledException)
+            catch (Exception)
             {
             }
 
@@ -301,7 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewComparatorInvoice
                             token);
                     }
                 }
-                catch (OperationCanceledException)
+                catch (Exception)
                 {
                 }
 
