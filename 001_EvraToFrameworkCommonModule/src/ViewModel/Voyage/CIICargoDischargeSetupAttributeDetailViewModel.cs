@@ -384,9 +384,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                     ComponentId = projectMapping.PtrId,
                     ComponentName = projectMapping.ComponentName
                 };
-                // The picked component may not be in the loaded list; adding it afterwards lets
-                // the bound list show the current selection.
+                // The picked component may not be in the loaded list; adding it afterwards and
+                // selecting the list entry lets the bound list show the current selection.
                 CheckIfComponentExists();
+                SelectedComponent = ComponentList.FirstOrDefault(x => x.ComponentId == PtrId) ?? SelectedComponent;
             }
         }
 
