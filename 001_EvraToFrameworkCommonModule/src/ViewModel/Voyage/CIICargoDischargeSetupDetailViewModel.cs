@@ -113,6 +113,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, ex.Message);
+            }
             finally
             {
                 RemoveIsBusy();
@@ -170,8 +174,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // Records the count as loaded, before GetData runs, so the view has a baseline to
             // compare against.
             CompareValue = EquipmentCount ?? 0;
-            // Fire and forget. The constructor returns before the equipment list arrives, and any
-            // exception other than cancellation goes unobserved in the discarded task.
+            // Fire and forget. The constructor returns before the equipment list arrives; a failed
+            // equipment lookup is reported by GetVesselEquipmentListByPgrIdAsync.
             _ = GetData();
         }
         #endregion
@@ -473,11 +477,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             // Counts rows whose IsDeleted is null or false, which matches the !GetValueOrDefault()
             // test below. A null EquipmentCount makes the comparison false, so clearing the count
-            // never raises this warning. The warning does not restore the entered count, and
-            // CompareValue keeps the last accepted value.
+            // never raises this warning. After the warning the count is set back to the number of
+            // live rows.
             if (AttributeList != null && AttributeList.Any() && AttributeList?.Count(x => x.IsDeleted == null || x.IsDeleted == false) > EquipmentCount)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Equipment Count cannot be reduced.Kindly remove individual equipments");
+                EquipmentCount = AttributeList.Count(x => x.IsDeleted == null || x.IsDeleted == false);
             }
             else
             {
