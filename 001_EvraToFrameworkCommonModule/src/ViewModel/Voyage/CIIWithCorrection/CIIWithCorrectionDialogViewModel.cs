@@ -345,13 +345,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.CIIWithCorrection
             if (response != null && response.Any())
             {
                 // Rows are built only when the response has items. Otherwise ActivityList stays
-                // null and SelectedItem keeps its earlier value.
+                // null and the selection and columns are cleared.
                 ActivityList = new SpecialisedObservableCollection<PosEventFuelCorrectionDetailViewModel>(
                NavigationContext, response.Select(x => new PosEventFuelCorrectionDetailViewModel(x, NavigationContext, false, AdditionalColumns)));
                 EquipmentVisibility = ActivityList != null && ActivityList.Any(x => !string.IsNullOrEmpty(x.EquipmentName));
                 // The first row is preselected so ViewCorrectionCommand is enabled as soon as data
                 // arrives.
                 SelectedItem = ActivityList.FirstOrDefault();
+            }
+            else
+            {
+                SelectedItem = null;
+                AdditionalColumns = null;
             }
             // Footers are filled only when both columns and rows exist. RemoveEmptyColumns then
             // works on those computed footer strings.
@@ -423,7 +428,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.CIIWithCorrection
         private void SetColumnList(List<PosEventFuelCorrectionDetail> result)
         {
             List<PosEventFuelCorrectionAttributeDetail> fuels = new List<PosEventFuelCorrectionAttributeDetail>();
-            result.ToList().ForEach(x =>
+            result?.ToList().ForEach(x =>
             {
                 if (x.FuelConsumptions != null)
                 {
@@ -470,7 +475,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.CIIWithCorrection
         {
             if (AdditionalColumns != null && AdditionalColumns.Any())
             {
-                AdditionalColumns.RemoveRange(AdditionalColumns.Where(x => !string.IsNullOrWhiteSpace(x.FooterValue) && Convert.ToDecimal(x.FooterValue) > 0));
+                AdditionalColumns.RemoveRange(AdditionalColumns.Where(x => string.IsNullOrWhiteSpace(x.FooterValue) || Convert.ToDecimal(x.FooterValue) <= 0).ToList());
             }
         }
 
