@@ -2043,8 +2043,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         /// <summary>
-        /// Takes the same path as ViewVerification, with the same parameters, including
-        /// IsSelectEngineStep set to false.
+        /// Takes the same path as ViewVerification, with the same parameters, except that
+        /// IsSelectEngineStep is set to true.
         /// </summary>
         private void ViewVerificationWithEngineStepDetail()
         {
@@ -2059,7 +2059,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                     IsViewMode = true,
                     IsFromVerificationHistory = true,
                     StatusId = plkIdEventVerificationStatus,
-                    IsSelectEngineStep = false,
+                    IsSelectEngineStep = true,
                     PosId = posId
                 };
                 if (!isSeaPassage)
