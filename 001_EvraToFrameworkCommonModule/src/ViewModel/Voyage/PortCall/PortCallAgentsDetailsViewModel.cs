@@ -74,6 +74,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.PortCall
                 {
                     // Tabs are built in agent order, so positions in Tabs and agents line up.
                     var tabs = agents.Select(agent => new PortCallAgentsDetailsTabViewModel(this.NavigationContext, agent.AgentIndex, agent.AgentType)).ToArray();
+                    if (Tabs != null)
+                    {
+                        Tabs.Cleanup();
+                    }
                     Tabs = new TabCollectionViewModel(this.NavigationContext, tabs);
                     foreach (var agent in agents)
                     {
