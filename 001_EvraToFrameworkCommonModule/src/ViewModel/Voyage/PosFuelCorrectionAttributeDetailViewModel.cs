@@ -47,10 +47,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                     // container validation rules.
                     ContainerCountChecked = value;
                     this.CalculationAction?.Invoke();
-                    // This runs after the rebuild above, so it removes the rules that were just
-                    // created. The line has no validation rules until CreateContainerValidations
-                    // or CreateTankerValidations is called again.
-                    this.ValidationRules?.Clear();
                 }
             }
         }
@@ -1180,7 +1176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                {
                    return $"CII correction cannot be added during ice operation {this.Parameter.EventEntryDate} and {this.Parameter.EventExitDate}";
                }
-               else if (this.Parameter != null && this.Parameter.IsEventInIceCondition && this.StartDate <= this.Parameter.EventEntryDate && this.EndDate <= this.Parameter.EventExitDate)
+               else if (this.Parameter != null && this.Parameter.IsEventInIceCondition && this.StartDate <= this.Parameter.EventEntryDate && this.EndDate >= this.Parameter.EventEntryDate && this.EndDate <= this.Parameter.EventExitDate)
                {
                    return $"CII correction cannot be added during ice operation {this.Parameter.EventEntryDate} and {this.Parameter.EventExitDate}";
                }
