@@ -411,19 +411,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 			return IsDirty;
 		}
 		/// <summary>
-		/// Clears dirt recursively, but only into children that are themselves dirty. A clean child
-		/// with dirty descendants is not visited.
+		/// Clears dirt recursively through every child, including clean children with dirty
+		/// descendants.
 		/// </summary>
 		public void ClearIsCollectionDirty()
 		{            
 			if (IsDirty)
 				ClearIsDirty();
-			if (IsChildAvailable && ChildCategoriesCollection.Any(child => child.IsDirty))
+			if (IsChildAvailable && ChildCategoriesCollection != null)
 			{
 				ChildCategoriesCollection.ForEach(child =>
 				{
-					if (child.IsDirty) 
-						child.ClearIsCollectionDirty();
+					child.ClearIsCollectionDirty();
 				}
 				);
 			}
