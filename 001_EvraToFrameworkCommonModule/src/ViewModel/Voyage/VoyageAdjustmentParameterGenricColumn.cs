@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
@@ -151,9 +152,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             AddPropertyValidation(() => ParameterValue, () =>
             {
                 // A value is required either when the column itself is mandatory or when CompareId
-                // occurs inside MandatoryIds. This is a substring test, so a CompareId of "1" also
-                // matches a list holding "12".
-                bool mandatory = IsMandatory || (!string.IsNullOrWhiteSpace(MandatoryIds) && !string.IsNullOrWhiteSpace(CompareId) && MandatoryIds.Contains(CompareId));
+                // occurs inside MandatoryIds as a whole entry. Only whole entries match, so a
+                // CompareId of "1" does not match a list holding "12".
+                bool mandatory = IsMandatory || (!string.IsNullOrWhiteSpace(MandatoryIds) && !string.IsNullOrWhiteSpace(CompareId) && Regex.IsMatch(MandatoryIds, "(?<![A-Za-z0-9])" + Regex.Escape(CompareId) + "(?![A-Za-z0-9])"));
                 if (mandatory)
                 {
                     // The header is lower-cased first so ToTitleCase also rewrites all-capital
