@@ -22,20 +22,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     {
         private readonly decimal DecimalTolerance = 0.001m;
 
+        private static int? ParseWindForce(string windForce)
+        {
+            int force;
+            return int.TryParse(windForce, out force) ? force : (int?)null;
+        }
+
         public decimal? CPAdjustedAverageSpeed
         {
             get
             {
                 // Gives null when no charter wind force is set or when no "NN" passage has a wind
                 // force at or below it. A blank wind force counts as within the limit. A value
-                // that is not a whole number makes int.Parse throw.
-                if (!(CharterWindForceScale.HasValue && SeaPassages != null && SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || !(int.Parse(x.SpaWindForce) > CharterWindForceScale.Value)))))
+                // that is not a whole number counts as above the limit.
+                if (!(CharterWindForceScale.HasValue && SeaPassages != null && SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value))))
                 {
                     return null;
                 }
                 // Passages with zero or negative distance or steaming time are left out of the
                 // average, so they add nothing to either sum.
-                var eventPassages = SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || int.Parse(x.SpaWindForce) <= CharterWindForceScale.Value) && x.SpaDisToGr > 0 && x.SpaSteamD > 0);
+                var eventPassages = SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value) && x.SpaDisToGr > 0 && x.SpaSteamD > 0);
 
                 // Where is never null, so only the empty check matters here. This happens when
                 // every passage within the wind limit had no distance or no steaming time.
@@ -120,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             {
                 // Uses the same wind-force rule as CPAdjustedAverageSpeed. Unlike that speed,
                 // passages with zero distance or zero steaming time stay in.
-                if (!(CharterWindForceScale.HasValue && SeaPassages!=null && SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || !(int.Parse(x.SpaWindForce) > CharterWindForceScale.Value)))))
+                if (!(CharterWindForceScale.HasValue && SeaPassages!=null && SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value))))
                 {
                     return null;
                 }
@@ -128,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 // Only the charter wind-force limit is applied here, so this set can hold more
                 // passages than the one used for adjusted speed.
                 var cpAdjustedEventPassages = SeaPassages.Where(x => x.PlaId == "NN"
-                    && (string.IsNullOrWhiteSpace(x.SpaWindForce) || !(int.Parse(x.SpaWindForce) > CharterWindForceScale.Value))).ToList();
+                    && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value)).ToList();
 
                 return CalculateConsumption(cpAdjustedEventPassages);
             }
