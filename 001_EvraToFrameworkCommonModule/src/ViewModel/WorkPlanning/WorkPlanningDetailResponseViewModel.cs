@@ -2000,11 +2000,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                         IsMapped = this.IsHseMapped
                     };
 
-                    // Setting IsHseRequired marks the entity dirty through its setter.
-                    // ClearIsDirty is called straight after so that this automatic change on its
-                    // own does not leave the job flagged as edited.
-                    IsHseRequired = true;
-                    this.ClearIsDirty();
+                    // The entity is written directly rather than through the IsHseRequired setter,
+                    // so this automatic change on its own does not flag the job as edited, while
+                    // edits made earlier keep their dirty state.
+                    if (Entity != null)
+                    {
+                        var isHseRequired = true;
+                        OnIsHseRequiredChanging(ref isHseRequired);
+                        if (!object.Equals(Entity.IsHseRequired, isHseRequired))
+                        {
+                            Entity.IsHseRequired = isHseRequired;
+                            OnIsHseRequiredChanged();
+                        }
+                        RaisePropertyChanged(() => this.IsHseRequired);
+                    }
 
                     RequiredLinks.Add(requiredLink);
                 }
