@@ -197,11 +197,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.YTDBudget
                 RemoveIsBusy();
             }
 
-            // The collection is created lazily and never cleared here. Later calls append to the
-            // rows already present, so the totals below cover every row loaded so far.
+            // The collection is created lazily and cleared on later calls, so the rows and the
+            // totals below cover only the current load.
             if (BudgetDistributionDetails == null)
             {
                 BudgetDistributionDetails = new SpecialisedObservableCollection<BudgetDistributionDetailResponseViewModel>();
+            }
+            else
+            {
+                BudgetDistributionDetails.Clear();
+                BudgetDailyDistributionMonthlyTotal = 0;
+                BudgetDailyDistributionDailyTotal = 0;
             }
 
             // Converting Response List to ViewModel List
