@@ -190,9 +190,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         protected override void OnIsDirtyChanged()
         {
-            // The read-only flag depends on IsFixedAssetEnabled and FixedAsset, whose setters
-            // raise only their own names, so it is refreshed here each time any edit changes the
-            // dirty state.
+            // The read-only flag depends on IsFixedAssetEnabled and FixedAsset; it is also
+            // refreshed here each time any edit changes the dirty state.
             RaisePropertyChanged(() => this.IsDepecrRateReadOnly);
             RaisePropertyChanged(() => this.DepreciationRate);
             // The callback is invoked on every dirty-state change, in either direction.
@@ -615,13 +614,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (this.Entity != null)
                 {
                     // Changing FixedAsset also changes IsDepecrRateReadOnly, which is raised again
-                    // only by the dirty-state handler, not by this setter.
+                    // by this setter.
                     if (!object.Equals(this.Entity.FixedAsset, value))
                     {
                         this.Entity.FixedAsset = value;
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.FixedAsset);
+                    this.RaisePropertyChanged(() => this.IsDepecrRateReadOnly);
                 }
             }
         }
@@ -982,14 +982,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    // Changing this flag affects IsDepecrRateReadOnly, which is raised again only
-                    // through the dirty-state handler.
+                    // Changing this flag affects IsDepecrRateReadOnly, which is raised again by
+                    // this setter.
                     if (!object.Equals(this.Entity.IsFixedAssetEnabled, value))
                     {
                         this.Entity.IsFixedAssetEnabled = value;
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.IsFixedAssetEnabled);
+                    this.RaisePropertyChanged(() => this.IsDepecrRateReadOnly);
                 }
             }
         }
