@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // When years is null, GetValueOrDefault treats the base as 0, so months alone
                 // still produce a value. For example, 9 months gives 0.75. The decimal division
                 // keeps the fraction, where integer division would drop it.
-                CrewTimeWithCompany = CrewTimeWithCompany.GetValueOrDefault() + Convert.ToDecimal(TimeWithCompanyMonths) / 12;
+                CrewTimeWithCompany = TimeWithCompanyYears.GetValueOrDefault() + Convert.ToDecimal(TimeWithCompanyMonths) / 12;
             }
         }
 
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A null years value counts as 0 here, so months alone still give a value. For
                 // example, 3 months gives 0.25.
-                CrewtimeInRank = CrewtimeInRank.GetValueOrDefault() + Convert.ToDecimal(TimeInRankMonths) / 12;
+                CrewtimeInRank = TimeInRankYears.GetValueOrDefault() + Convert.ToDecimal(TimeInRankMonths) / 12;
             }
         }
 
