@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         {
             get
             {
-                return Entity != null ? Entity.IsActive ? "No" : "Yes" : string.Empty;
+                return Entity != null ? Entity.IsActive ? "Yes" : "No" : string.Empty;
             }
         }
 
@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         {
             get
             {
-                return Entity != null ? Entity.IsActive ? "N" : "Y" : string.Empty;
+                return Entity != null ? Entity.IsActive ? "Y" : "N" : string.Empty;
             }
         }
     }
