@@ -150,8 +150,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         }
 
         /// <summary>
-        /// The required-field rules are registered only in this constructor. The constructors that
-        /// create a new request register none.
+        /// The required-field rules are registered in this constructor and in the constructor that
+        /// creates a new request from a navigation context.
         /// </summary>
         public AddEditATCMaintainerDetailRequestViewModel(AddEditATCMaintainerDetailRequest entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
@@ -163,11 +163,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         }
 
         /// <summary>
-        /// No validation rules are added here, so a request created by this constructor reports no
+        /// The required-field rules are added here, so a request created by this constructor reports
         /// missing fields.
         /// </summary>
         public AddEditATCMaintainerDetailRequestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AddEditATCMaintainerDetailRequest(), context, true, isStartMarkingDirty, true)
         {
+            AddValidationsRules();
         }
 
         /// <summary>
