@@ -425,9 +425,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 if (Entity != null)
                 {
-                    // This returns true when the entity flag is null or false. It returns false
-                    // when the flag is true or when there is no entity.
-                    if (Entity.IsProformaInv == null || Entity.IsProformaInv == false)
+                    // This returns true when the entity flag is true. It returns false
+                    // when the flag is null or false or when there is no entity.
+                    if (Entity.IsProformaInv == true)
                     {
                         return true;
                     }
