@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 {
                     // Only the four-argument constructor assigns this callback, and Cleanup clears
                     // it. Rows built any other way have none to invoke here.
-                    _raiseCommandChanges();
+                    _raiseCommandChanges?.Invoke();
                 } 
             }
         }
