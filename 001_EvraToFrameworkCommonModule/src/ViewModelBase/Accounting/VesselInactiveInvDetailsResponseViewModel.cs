@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     {
                         // The request runs without blocking the dialog; busy state and alerts are
                         // handled inside it.
-                        var response = ActiveInactiveInvoiceRequest(selectedItem);
+                        await ActiveInactiveInvoiceRequest(selectedItem);
                     }
                 }
             };
@@ -176,6 +176,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
                 catch (OperationCanceledException)
                 {
+                }
+                catch (Exception)
+                {
+                    result = false;
                 }
                 finally
                 {
