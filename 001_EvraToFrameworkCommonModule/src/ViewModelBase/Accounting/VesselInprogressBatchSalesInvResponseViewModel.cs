@@ -152,6 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     result = await VMService.DataService.AccountsServiceCoreAPI.UnlockVesselConsInvoicesByBatchId(selectedCoy.BatchList.Where(x => x.Entity != null && x.IsSelectBatch).Select(x => x.Entity.BatchNo).ToList(), CreateCurrentCancelationToken());
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { result = false; }
                 finally { RemoveIsBusy(); }
 
                 if (result)
