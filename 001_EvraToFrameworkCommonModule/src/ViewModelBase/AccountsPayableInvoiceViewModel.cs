@@ -45,10 +45,14 @@ public class AccountsPayableInvoiceViewModel : BaseEntityWrapper<EvraTo.DataServ
                 // The command is created lazily on the first get and then cached, so every binding
                 // shares one instance. This command comes from the GalaSoft.MvvmLight.Command
                 // namespace, not the CommandWpf one imported above. Because of that, it does not
-                // hook into WPF's CommandManager requery, so a change of status does not update
-                // the enabled state by itself; the state only changes when RaiseCanExecuteChanged
-                // is called on this command.
-                return this._displayVoucherCommand ?? (this._displayVoucherCommand = new GalaSoft.MvvmLight.Command.RelayCommand(this.ShowVoucherDetail, this.CanShowVoucherDetail));
+                // hook into WPF's CommandManager requery, so RaiseCanExecuteChanged is called on
+                // this command whenever a property of this wrapper raises PropertyChanged.
+                if (this._displayVoucherCommand == null)
+                {
+                    this._displayVoucherCommand = new GalaSoft.MvvmLight.Command.RelayCommand(this.ShowVoucherDetail, this.CanShowVoucherDetail);
+                    this.PropertyChanged += (sender, e) => this._displayVoucherCommand.RaiseCanExecuteChanged();
+                }
+                return this._displayVoucherCommand;
             }
         }
 
@@ -581,7 +585,8 @@ public class AccountsPayableInvoiceViewModel : BaseEntityWrapper<EvraTo.DataServ
                 if (Entity != null)
                 {
                     // Changing the status here raises PropertyChanged for the status only. The
-                    // voucher command's enabled state is not refreshed, see DisplayVoucherCommand.
+                    // voucher command's enabled state is refreshed from that notification, see
+                    // DisplayVoucherCommand.
                     if (!Equals(Entity.InvoiceStatusCodeId, value))
                     {
                         Entity.InvoiceStatusCodeId = value;
