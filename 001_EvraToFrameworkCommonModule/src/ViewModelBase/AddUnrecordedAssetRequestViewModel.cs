@@ -57,12 +57,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// This is async void because it is an event handler. Cancellation is caught inside the
-        /// awaited method, but other exceptions from it reach this handler and are not handled
-        /// here.
+        /// awaited method, and other exceptions from it are caught here so that they do not
+        /// escape the handler.
         /// </summary>
         async void FixedAssetClassListSelectionChanged(FixedAssetClassWrapper fixedAssetClassWrapper)
         {
-            await GetFixedAssetSubClassList(fixedAssetClassWrapper);
+            try
+            {
+                await GetFixedAssetSubClassList(fixedAssetClassWrapper);
+            }
+            catch (Exception)
+            {
+            }
         }
 
 
@@ -81,6 +87,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // FacId is written before the request is made, so the class counts as chosen even if
             // the subclass load is cancelled or fails.
+            if (!Equals(FacId, fixedAssetClassWrapper.Identifier))
+                FasId = null;
             FacId = fixedAssetClassWrapper.Identifier;
             List<Lookup> result = null;
             try
