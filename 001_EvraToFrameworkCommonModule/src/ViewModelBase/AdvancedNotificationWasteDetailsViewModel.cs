@@ -195,8 +195,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Refreshes the description before the new key is stored, so bindings re-read it while the
-        /// old key may still be in place.
+        /// Refreshes the description before the new key is stored; OnMarPolChanged refreshes it
+        /// again once the new key is in place.
         /// </summary>
         private void OnMarPolChanging(ref string value)
         {
@@ -225,6 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.PlannedQty = null;
             this.DischargedRetained = null;
             this.MaximumCapacity = null;
+            this.RaisePropertyChanged(() => this.MarpolDescription);
             if (this.MarPolChanged != null)
             {
                 this.MarPolChanged(this, EventArgs.Empty);
