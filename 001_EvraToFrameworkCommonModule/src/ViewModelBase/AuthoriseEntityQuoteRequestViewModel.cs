@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public async Task GetEntSupDetails(string supplierOrderId)
         {
             // The token is taken before the busy count is raised. A cancelled request ends in the
-            // empty catch, and EntSupDetails is not replaced.
+            // catch, and EntSupDetails is not replaced.
             var cancelToken = GetCurrentCancellationToken();
             AddIsBusy();
 
@@ -313,9 +313,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch (OperationCanceledException)
             {
+                return;
             }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A null commitment cost counts as 0. For example, commitment 100 + freight accrual 20
             // + quote 500 = 620, with every figure in the PO company currency.
