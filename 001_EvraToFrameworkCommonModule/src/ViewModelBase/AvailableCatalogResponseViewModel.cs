@@ -319,9 +319,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                               cancelToken);
                 }
                 catch (OperationCanceledException) { }
-                // Only cancellation is caught; if the call throws anything else, RemoveIsBusy is
-                // skipped and the busy count stays raised.
-                RemoveIsBusy();
+                catch (Exception)
+                {
+                    // A failed load clears SupplierList so a later execution can request it again.
+                    SupplierList = null;
+                    throw;
+                }
+                finally
+                {
+                    // Only cancellation is swallowed; the busy count is released whatever the
+                    // outcome of the call.
+                    RemoveIsBusy();
+                }
 
                 // A null or empty result leaves SupplierList as the empty collection created
                 // above.
