@@ -155,11 +155,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             try
             {
-                // Only cancellation is caught; any other exception skips the assignments below and
-                // the RemoveIsBusy call at the end.
+                // Only cancellation is swallowed; any other exception lowers the busy count and is
+                // rethrown, skipping the assignments below.
                 catalogsSuppliers = await VMService.DataService.PurchasingDataserviceAPI.GetEntityCatalogueMappedSuppliers(EchId, token);
             }
             catch (OperationCanceledException) { }
+            catch
+            {
+                RemoveIsBusy();
+                throw;
+            }
 
             if (catalogsSuppliers != null && catalogsSuppliers.Any())
             {
@@ -171,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // lists are never left null after a completed load.
                 SupplierList = new SpecialisedObservableCollection<EntCatalogueSupplierDetailsViewModel>();
             }
-            // The busy count is lowered only after SupplierList has been assigned.
+            // On a completed load, the busy count is lowered only after SupplierList has been assigned.
             RemoveIsBusy();
         }
         #endregion
