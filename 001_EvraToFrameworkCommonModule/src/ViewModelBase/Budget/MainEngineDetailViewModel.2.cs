@@ -92,6 +92,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     {
                         _noOfDays = this.BudgetMonth * 30;
                     }
+
+                    if (_noOfDays == 0)
+                        this.PerDayUnitedStatesDollar = 0;
+                    else
+                        this.PerDayUnitedStatesDollar = this.PerYearUnitedStatesDollar / _noOfDays;
                 }
             }
         } 
@@ -236,8 +241,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 if (Set(() => PerYearUnitedStatesDollar, ref _perYearUnitedStatesDollar, value))
                 {
                     // This guards decimal division by zero when no month has been set. A later
-                    // change to the day count does not recompute the per-day cost; only a change
-                    // here does. For example, 90666.67 / 365 gives about 248.40 per day.
+                    // change to the day count recomputes the per-day cost in the BudgetMonth
+                    // setter. For example, 90666.67 / 365 gives about 248.40 per day.
                     if (_noOfDays == 0)
                         this.PerDayUnitedStatesDollar = 0;
                     else
