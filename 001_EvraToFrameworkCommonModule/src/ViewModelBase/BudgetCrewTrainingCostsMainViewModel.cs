@@ -57,9 +57,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 else if (BtcScoId == EnumsHelper.GetKeyValue(BudgetOtherCrewScopeCode.Monthly))
                     BtcTotalCost = BtcCost.GetValueOrDefault() * BtcQuantity.GetValueOrDefault() * _budgetMonths;
                 else if (BtcScoId == EnumsHelper.GetKeyValue(BudgetOtherCrewScopeCode.Quarterly))
-                    BtcTotalCost = BtcCost.GetValueOrDefault() * BtcQuantity.GetValueOrDefault() * (_budgetMonths / 12);
+                    BtcTotalCost = BtcCost.GetValueOrDefault() * BtcQuantity.GetValueOrDefault() * (_budgetMonths / 3);
                 else if (BtcScoId == EnumsHelper.GetKeyValue(BudgetOtherCrewScopeCode.Semiannually))
-                    BtcTotalCost = BtcCost.GetValueOrDefault() * BtcQuantity.GetValueOrDefault() * _budgetMonths;
+                    BtcTotalCost = BtcCost.GetValueOrDefault() * BtcQuantity.GetValueOrDefault() * (_budgetMonths / 6);
                 // Runs even when the scope code matched no branch, in which case listeners get the
                 // previous total again.
                 if(TotalCostChanged!=null)
