@@ -90,8 +90,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         
                     }
                     catch (OperationCanceledException) { }
-                    // Cancellation is swallowed so that this line still runs and balances the
-                    // AddIsBusy above.
+                    catch (Exception) { }
+                    // Cancellation and service errors are swallowed so that this line still runs
+                    // and balances the AddIsBusy above.
                     RemoveIsBusy();
             }
 
