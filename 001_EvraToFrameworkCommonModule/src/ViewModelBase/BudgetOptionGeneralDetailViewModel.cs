@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// it.
         /// </summary>
         public BudgetOptionGeneralDetailViewModel(BudgetOptionGeneralDetail entity, INavigationContext context, bool isStartMarkDirty, bool isAddValidation)
-            : base(entity, context, false,false,false)
+            : base(entity, context, false,isStartMarkDirty,false)
         {
             IsAddValidation = isAddValidation;
             // Must follow the assignment above. Otherwise IsAddValidation would still be false and
