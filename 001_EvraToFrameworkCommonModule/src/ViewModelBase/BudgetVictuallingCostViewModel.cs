@@ -52,6 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Must be set before AddValidations, which reads it to decide whether the crew item is
             // required.
             _isfromOther = isFromOther;
+            _accountId = accountId;
             if (isValidationApplied)
             {
                 AddValidations();
