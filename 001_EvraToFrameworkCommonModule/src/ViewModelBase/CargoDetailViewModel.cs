@@ -770,9 +770,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                // This branch also runs when TempValue is null, and the assignment then
-                // dereferences TempValue.
-                PortCountryCode = PortName = TempValue.DestinationPortId = null;
+                // This branch also runs when TempValue is null, and the pop-up state is then
+                // left untouched.
+                PortCountryCode = PortName = null;
+                if (TempValue != null)
+                    TempValue.DestinationPortId = null;
             }
         }
 
@@ -789,7 +791,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                TempValue.ChartererId = ChartererName = null;
+                ChartererName = null;
+                if (TempValue != null)
+                    TempValue.ChartererId = null;
             }
         }
 
