@@ -97,9 +97,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                          : new WasteDischargeDetailViewModel(this.NavigationContext, this.IsMarkDirty, true);
 
 
-            // The initialiser applies only to the existing-record branch; a new oil record gets no
-            // AddDischargeQty delegate.
-            this.OilRecordDetail = this.OilRecord == null ? new OilRecordViewModel(this.NavigationContext, this.IsMarkDirty) :
+            // Both branches get the AddDischargeQty delegate.
+            this.OilRecordDetail = this.OilRecord == null ? new OilRecordViewModel(this.NavigationContext, this.IsMarkDirty)
+                                                {
+                                                    AddDischargeQty = () => this.OilRecord != null && (this.OilRecord.WasteTypeCode == "E" || this.OilRecord.WasteTypeCode == "F")
+                                                } :
                                                 new OilRecordViewModel(this.OilRecord, this.NavigationContext, this.IsMarkDirty)
                                                 {
                                                     AddDischargeQty = () => this.OilRecord != null && (this.OilRecord.WasteTypeCode == "E" || this.OilRecord.WasteTypeCode == "F")
