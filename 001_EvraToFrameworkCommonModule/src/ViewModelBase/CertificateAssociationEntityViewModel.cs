@@ -124,10 +124,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             if (this.IsSire != null && !string.IsNullOrWhiteSpace(this.CraNumber))
             {
-                // Takes everything after the first four characters as the integer, for example
+                // Takes everything after the last dot as the integer, for example
                 // "2.1.7" gives 7. Convert.ToInt32 throws when that remainder is not a whole
-                // number, and Substring throws when CraNumber has fewer than four characters.
-                this._assocNumber = Convert.ToInt32(this.CraNumber.Substring(4));
+                // number.
+                this._assocNumber = Convert.ToInt32(this.CraNumber.Substring(this.CraNumber.LastIndexOf('.') + 1));
             }
 
             // Raised on every initialisation, even when the parse above was skipped.
