@@ -1380,11 +1380,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // too.
                 if (!string.IsNullOrWhiteSpace(ChdType))
                 {
-                    // This parses ChdType as an enum name or number, while the setter stores
-                    // GetKeyValue(). Reading back only works if the key value is also parseable by
-                    // Enum.Parse. An unknown code throws ArgumentException instead of returning
-                    // null.
-                    return (ChartDetailAccountType)Enum.Parse(typeof(ChartDetailAccountType), ChdType);
+                    // ChdType stores a key value, as written by the setter. It is first mapped back
+                    // to the enum item name, then parsed, because the key need not match the member
+                    // name.
+                    return (ChartDetailAccountType)Enum.Parse(typeof(ChartDetailAccountType), EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailAccountType), ChdType));
                 }
                 return null;
             }
@@ -1417,7 +1416,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (!string.IsNullOrWhiteSpace(ChdCurrType))
                 {
-                    // Same parse rule as DetailAccountType. An unparseable stored code throws.
+                    // Parses the stored code as an enum name or number. An unparseable stored code
+                    // throws.
                     return (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), ChdCurrType);
                 }
                 // A blank currency code is reported as Local, but nothing is written back. The
