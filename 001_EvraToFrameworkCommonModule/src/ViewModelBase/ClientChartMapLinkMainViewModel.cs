@@ -257,8 +257,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Writes the selection straight to the entity, bypassing the AccId and FromAccount
-        /// setters. This means no dirty flag is set and no property change is raised from here.
+        /// Writes the selection through the AccId and FromAccount setters, so the row is marked
+        /// dirty when the account changes and the property changes are raised from here.
         /// </summary>
         private void FromAccountMasterLookupSelectedItemChanged(BaseScrollItem<AccountMasterReposonse> selectedAccount)
         {
@@ -266,8 +266,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (selectedAccount != null && selectedAccount.Entity != null)
                 {
-                    Entity.AccId = selectedAccount.Entity.AccountCode;
-                    Entity.FromAccount = selectedAccount.Entity.Description;
+                    AccId = selectedAccount.Entity.AccountCode;
+                    FromAccount = selectedAccount.Entity.Description;
+                    RaisePropertyChanged(() => this.FromAccountDetail);
                     // The code is already on this row once it has been written above. A count
                     // above 1 therefore means another row uses it as either a from or a to
                     // account. The check also relies on _list containing this row.
@@ -301,8 +302,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (selectedAccount != null && selectedAccount.Entity != null)
                 {
-                    Entity.ToAccountId = selectedAccount.Entity.AccountCode;
-                    Entity.ToAccount = selectedAccount.Entity.Description;
+                    ToAccountId = selectedAccount.Entity.AccountCode;
+                    ToAccount = selectedAccount.Entity.Description;
+                    RaisePropertyChanged(() => this.ToAccountDetail);
                     if (_list != null && _list.Any() &&
                         _list.Where(x => x.AccId == selectedAccount.Entity.AccountCode ||
                                          x.ToAccountId == selectedAccount.Entity.AccountCode).Count() > 1)
