@@ -814,12 +814,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Starts loading the vessel list for the given client through the same method the command
+        /// Loads the vessel list for the given client through the same code the command
         /// uses.
         /// </summary>
         public async Task GetVesselDetails(ClientSetUpResponseViewModel client)
         {
-            GetClientVesselDetails(client);
+            await LoadClientVesselDetails(client);
         }
 
         /// <summary>
@@ -829,6 +829,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// this async void method to the calling synchronization context.
         /// </summary>
         private async void GetClientVesselDetails(ClientSetUpResponseViewModel client)
+        {
+            await LoadClientVesselDetails(client);
+        }
+
+        private async Task LoadClientVesselDetails(ClientSetUpResponseViewModel client)
         {
             // The identifier is the key sent to the service, so there is nothing to request
             // without it.
