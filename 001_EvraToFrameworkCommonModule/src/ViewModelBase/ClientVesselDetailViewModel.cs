@@ -351,7 +351,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// prefix. The validators close that gap by requiring the match to equal the whole trimmed
         /// address.
         /// </summary>
-        private Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-\.]+)([.]+[(\w)]{2,3})", RegexOptions.IgnoreCase);
+        private Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-\.]+)([.]+[(\w)]{2,})", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Cleared in Cleanup so that a listener does not keep this model alive after the screen
