@@ -635,8 +635,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// The local token and the progress indicator are created but not passed on. The download
         /// reads the current token again, and that gives the same one only if nothing replaces it
-        /// in between. Any exception other than cancellation skips RemoveIsBusy, so the busy count
-        /// is left raised.
+        /// in between. Any exception other than cancellation propagates to the caller, after
+        /// RemoveIsBusy has run.
         /// </summary>
         public async Task ViewFileUsingSolmeLixDocumentServiceAPI()
         {
@@ -664,7 +664,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Do nothing.
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
         #endregion
 
