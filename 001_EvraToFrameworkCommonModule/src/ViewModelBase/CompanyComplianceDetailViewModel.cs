@@ -668,6 +668,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
 
                     }
+                    catch (Exception)
+                    {
+                        CleanupProgess();
+                        RemoveIsBusy();
+                        throw;
+                    }
                 }
 
                 if (!string.IsNullOrWhiteSpace(documentPath))
