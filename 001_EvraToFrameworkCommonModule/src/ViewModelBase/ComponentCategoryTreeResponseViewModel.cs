@@ -262,8 +262,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				return;
 			}
 
-			// Every AddIsBusy in this method is paired with the RemoveIsBusy near the end. Early
-			// returns must keep that pairing.
+			// Every AddIsBusy in this method is paired with the RemoveIsBusy near the end, or with
+			// the one before a failed call's error is rethrown. Early returns must keep that pairing.
 			AddIsBusy();
 			IsLoaded = true;
 			IsLoadedOndemand = true;
@@ -317,6 +317,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -354,6 +359,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
