@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
 
-            _showComponentCodeColumn = !string.IsNullOrWhiteSpace(PtrId) && VMService.ModuleService.GlobalSettings.ShowComponentCodeColumn;
+            _showComponentCodeColumn = !string.IsNullOrWhiteSpace(PtrId) && VMService.ModuleService.GlobalSettings != null && VMService.ModuleService.GlobalSettings.ShowComponentCodeColumn;
             RaisePropertyChanged(() => ShowComponentCodeColumn);
 
             // A max length of 0, used when no global settings exist, disables the length check in
