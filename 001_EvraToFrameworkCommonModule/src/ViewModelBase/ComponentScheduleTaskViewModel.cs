@@ -1368,6 +1368,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 jobAttributeList = await VMService.DataService.VesselServiceCoreAPI.GetJobAttributes(lookupCodes, token);
             }
             catch (OperationCanceledException) { }
+            _counterBasedList = counterBasedList;
+            RaisePropertyChanged(() => CounterBasedList);
+            _calendarBasedList = calenderBasedList;
+            RaisePropertyChanged(() => CalendarBasedList);
             // The selected interval type is matched against the current list. Interval values are
             // only loaded when the job already has intervals.
             SetJobIntervalType();
@@ -1697,6 +1701,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 departments = await VMService.DataService.SSSharedAPI.GetDepartmentList(deptFilter, true, cancelToken);
             }
             catch (OperationCanceledException) { }
+
+            if (departments != null)
+            {
+                _departmentList = departments;
+                RaisePropertyChanged(() => DepartmentList);
+            }
 
             SetResponsibleDepartment();
         }
