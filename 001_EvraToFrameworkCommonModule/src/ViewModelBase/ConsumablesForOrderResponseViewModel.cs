@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -358,10 +359,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (!string.IsNullOrWhiteSpace(UnitCost))
             {
-                // Each comma-separated piece must parse as a decimal under the current culture, or
+                // Each comma-separated piece must parse as a decimal under the invariant culture, or
                 // decimal.Parse throws. Example: "12.50,9.75,11" gives prices 12.50, 9.75 and 11,
                 // and the base cost becomes 9.75.
-                _supplierUnitCosts = UnitCost.Split(',').Select(decimal.Parse).ToList();
+                _supplierUnitCosts = UnitCost.Split(',').Select(s => decimal.Parse(s, CultureInfo.InvariantCulture)).ToList();
                 _baseSupplierUnitCost = _supplierUnitCosts.Min();
             }
 
