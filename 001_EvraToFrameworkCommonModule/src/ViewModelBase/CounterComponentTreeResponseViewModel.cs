@@ -192,10 +192,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public async Task RefreshVesselComponents(SearchCounterRequest requestParameters, CancellationToken token)
         {
-            // Each AddIsBusy is matched by the RemoveIsBusy at the end; an exception other than
-            // cancellation skips it and leaves the node busy.
+            // Each AddIsBusy is matched by the RemoveIsBusy in the finally block, so an exception
+            // does not leave the node busy.
             AddIsBusy();
-
+            try
+            {
             IsLoaded = true;
             IsLoadedOndemand = true;
 
@@ -231,9 +232,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (ChildCategoryComponent != null && !ChildCategoryComponent.Any())
                 IsLoaded = false;
 
+            }
+            finally
+            {
             IsLoadedOndemand = false;
 
             RemoveIsBusy();
+            }
         }
 
         #endregion
