@@ -124,8 +124,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         public AppointmentViewModel(Appointment entity, INavigationContext context) : base(entity, context, true, true)
         {
             // A missing contact block is replaced by a fresh one, so ContactDetails is never null
-            // after construction; the new object is not attached back to entity.
-            ContactDetails = new ContactDetailsViewModel(entity.ContactDetails ?? new ContactDetails(), context);
+            // after construction; the new object is attached back to entity.
+            ContactDetails = new ContactDetailsViewModel(entity.ContactDetails ?? (entity.ContactDetails = new ContactDetails()), context);
             _startDateUTC = entity.StartDateUTC;
             _endDateUTC = entity.EndDateUTC;
             // Validations are registered after the dates are copied, so they run against the
