@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
             {
                 // Keeps the empty list created before the request and calls Reset on it instead of
                 // assigning a new one.
-                CrewPlanningPreviewList.Reset();
+                CrewPlanningPreviewList?.Reset();
             }
         }
 
