@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
         {
             get
             {
-                return Entity.Type == Enums.DocumentTemplateType.System;
+                return Entity != null && Entity.Type == Enums.DocumentTemplateType.System;
             }
         }
         public string Id
