@@ -701,6 +701,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => IsPaymentDetailRequired);
             RaisePropertyChanged(() => Amount);
             RaisePropertyChanged(() => AmountApprovedOn);
+            CanConfirmAmountChanged?.Invoke(AmountApprovedOn != null && !string.IsNullOrWhiteSpace(AmountApprovedBy));
         }
         void OnAmountApprovedOnChanged()
         {
