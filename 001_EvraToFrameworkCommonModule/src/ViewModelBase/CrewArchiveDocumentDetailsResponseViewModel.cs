@@ -56,8 +56,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // the error alert below.
             bool success = false;
             // Busy is added before the await and removed after the catch, so the indicator covers
-            // the whole call and is counted down once for each count up when the call returns or
-            // is cancelled.
+            // the whole call and is counted down once for each count up when the call returns,
+            // fails or is cancelled.
             this.AddIsBusy();
             try
             {
@@ -66,6 +66,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 success = await this.VMService.DataService.CrewingDataserviceAPI.UnArchiveCrewDocument(crewDocumentId, token);
             }
             catch (OperationCanceledException)
+            {
+            }
+            catch (Exception)
             {
             }
             // Busy is removed before any alert, so the busy state has cleared by the time the
@@ -83,8 +86,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                // The same message covers both a false result and a cancelled call, so the user is
-                // not told which one happened.
+                // The same message covers a false result, a failed call and a cancelled call, so
+                // the user is not told which one happened.
                 this.VMService.DialogService.AlertOnUI(MessageType.ERROR, "Sorry! This document has not been un-archived.");
             }            
         }
