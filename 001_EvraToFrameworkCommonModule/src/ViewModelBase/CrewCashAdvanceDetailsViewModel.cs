@@ -80,6 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.FirstName, value))
                     {
                         Entity.FirstName = value;
+                        UpdateCrewFullName();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => FirstName);
@@ -97,6 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.MiddleName, value))
                     {
                         Entity.MiddleName = value;
+                        UpdateCrewFullName();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MiddleName);
@@ -114,6 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.SurName, value))
                     {
                         Entity.SurName = value;
+                        UpdateCrewFullName();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => SurName);
@@ -407,6 +410,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.VesselId, value))
                     {
                         Entity.VesselId = value;
+                        CreatePortLookupControl();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
@@ -509,12 +513,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
            : base(new CrewCashAdvanceDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs once at construction; the name and the port lookup are built from the entity
-            // values present at that moment and are not rebuilt when those properties change
+            // values present at that moment and are rebuilt when those properties change
             // later.
             OnInitialised();
         }
 
         private void OnInitialised()
+        {
+            UpdateCrewFullName();
+            CreatePortLookupControl();
+            CreateValidations();
+        }
+
+        private void UpdateCrewFullName()
         {
 
             // Name format is "SurName, FirstName MiddleName", e.g. "Smith, John Paul"; with no
@@ -528,9 +539,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 CrewFullName = $"{SurName}, {(!string.IsNullOrWhiteSpace(FirstName) ? $"{FirstName} {MiddleName}" : MiddleName)}";
             }
+        }
 
+        private void CreatePortLookupControl()
+        {
             // The lookup is scoped by the VesselId read at this moment; setting VesselId
-            // afterwards does not re-scope it.
+            // afterwards replaces it with a newly scoped one.
+            PortLookupControl?.Cleanup();
             PortLookupControl = new PortLookupControlViewModel(NavigationContext, null, Entity.VesselId, (selectedItem) =>
             {
                 // A cleared selection, or an item without an entity, clears both SelectedPort and
@@ -546,8 +561,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     PortId = null;
                 }
             });
-
-            CreateValidations();
         }
 
         private void OnTransactionAmountChanging(ref decimal? value)
