@@ -2504,9 +2504,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void CalculateOffSignerTransitAndVacationDates()
         {
-            // Nothing is computed without a sign-off date or a leaver crew id. The previous dates
-            // stay as they are.
-            if (this.SignOffDate.HasValue && this.OffSignerCrewId != null)
+            // Nothing is computed without a sign-off date, a leaver crew id or a leaver sign-on
+            // date. The previous dates stay as they are.
+            if (this.SignOffDate.HasValue && this.OffSignerCrewId != null && this.OffSignerSignOnDate.HasValue)
             {
                 // Example: a sign-on on 1 Jan, a sign-off on 10 Mar and 2 travel days. Onboard
                 // days are 68, the vacation starts on 13 Mar and ends 69 days later, on 21 May,
