@@ -684,10 +684,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     Messenger.Default.Send(new EvraTo.Framework.Common.Messaging.EntityChangedMessage<CrewContactDetailResponse>(new CrewContactDetailResponse(), ChangeTypes.Deleted,
                   NavigationContext != null && NavigationContext.ParentNavigationContext != null ? (NavigationContext.ParentNavigationContext.ID) : string.Empty));
 
-                    // This send reads NavigationContext.ParentNavigationContext.ID with no null
-                    // check, unlike the message above, so it relies on a parent context being
-                    // present after a successful save.
-                    Messenger.Default.Send(MobilisationChecklistType.Crew.GetKeyValue(), (object)("CheckListTypeDetailsUpdated" + NavigationContext.ParentNavigationContext.ID));
+                    // This send reads NavigationContext.ParentNavigationContext.ID, so it is only
+                    // made when a parent context is present after a successful save.
+                    if (NavigationContext != null && NavigationContext.ParentNavigationContext != null)
+                    {
+                        Messenger.Default.Send(MobilisationChecklistType.Crew.GetKeyValue(), (object)("CheckListTypeDetailsUpdated" + NavigationContext.ParentNavigationContext.ID));
+                    }
 
                     return new UpdateResponse<CrewContactDetailResponse>() { Result = entity };
                 }
