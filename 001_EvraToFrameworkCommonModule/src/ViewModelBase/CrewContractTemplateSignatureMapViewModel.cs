@@ -32,11 +32,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.Height, value))
                     {
                         Entity.Height = value;
-                        // Height is multiplied here, but CalculateHelloSignXYCoordinates divides
-                        // by the same factor. The two paths give different HelloSignHeight values
-                        // for one Height, for example 100 gives 194.285002 here and about 51.47
-                        // there.
-                        HelloSignHeight = Height * HellosignHeightFactor;
+                        // Height is divided by the factor, as in CalculateHelloSignXYCoordinates,
+                        // so a height of 100 maps to about 51.47.
+                        HelloSignHeight = Height / HellosignHeightFactor;
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Height);
