@@ -389,7 +389,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     new CrewNextAssignmentRequest { CrewId = this.CrewId, ServiceRecordId = this.NextPlannedSetId }, token);
             }
             catch (OperationCanceledException) { }
-            finally { this.CrewPlanningPreviewList.RemoveIsBusy(); }
+            finally { this.CrewPlanningPreviewList?.RemoveIsBusy(); }
 
             //Filter...
             if (crewNextAssignmentDetails != null && crewNextAssignmentDetails.Any())
