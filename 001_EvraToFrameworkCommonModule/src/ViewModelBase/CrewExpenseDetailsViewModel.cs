@@ -211,6 +211,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         catch (OperationCanceledException)
                         {
                         }
+                        catch (Exception)
+                        {
+                            accountingCompany = null;
+                        }
                         finally
                         {
                             RemoveIsBusy();
