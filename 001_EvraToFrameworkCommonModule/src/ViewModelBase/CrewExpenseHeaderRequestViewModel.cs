@@ -661,8 +661,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (PaymentType.HasValue && PaymentType != 0 && !string.IsNullOrWhiteSpace(CrewId))
             {
                 // The load is started and not awaited, so the setter returns before the results
-                // arrive. A faster second change can be overwritten by a slower first response,
-                // because each load assigns the list when it finishes.
+                // arrive. A load that finishes after the payment type has changed again does not
+                // assign the list.
                 Task _result = GetPaymentMethodDetailsAsync();
             }
         }
@@ -865,6 +865,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetCrewPaymentCardDetailsAsync()
         {
             IEnumerable<CrewPaymentsCardDetails> paymentsCards = null;
+            var requestedPaymentType = PaymentType;
             AddIsBusy();
             try
             {
@@ -886,7 +887,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             // An empty or cancelled result does not assign the list. Whatever was there before
             // stays, which is normally null after the clear in OnPaymentTypeChanged.
-            if (paymentsCards != null && paymentsCards.Any())
+            if (paymentsCards != null && paymentsCards.Any() && PaymentType == requestedPaymentType)
             {
                 // Cards flagged as expense cards are listed first. OrderByDescending on a bool
                 // puts true before false, and a null IsExpense counts as false. For example, flags
@@ -918,6 +919,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetCrewPortageBillDetailsAsync()
         {
             IEnumerable<CrewPayrollResponse> crewPayrollResponses = null;
+            var requestedPaymentType = PaymentType;
             AddIsBusy();
             try
             {
@@ -938,7 +940,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
             // Portage bills keep the server order, with no expense-first sort.
-            if (crewPayrollResponses != null && crewPayrollResponses.Any())
+            if (crewPayrollResponses != null && crewPayrollResponses.Any() && PaymentType == requestedPaymentType)
             {
                 CrewExpensePaymentMethodsDetails = crewPayrollResponses.Select(x => CreatePortageBillsViewModel(x)).ToList();
             }
@@ -963,6 +965,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetCrewBankAllotmentDetailsAsync()
         {
             IEnumerable<CrewAllotmentPreview> allotments = null;
+            var requestedPaymentType = PaymentType;
             AddIsBusy();
             try
             {
@@ -978,7 +981,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RemoveIsBusy();
             }
             
-            if (allotments != null && allotments.Any())
+            if (allotments != null && allotments.Any() && PaymentType == requestedPaymentType)
             {
                 // Allotments follow the same rule: expense accounts come first, and a null
                 // IsExpenseAccount is treated as false.
