@@ -17,8 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _isSelected;
         /// <summary>
-        /// The list handed in by the screen that compares crews, held by reference and not copied.
-        /// The same list object may be shared with other rows.
+        /// A copy of the list handed in by the screen that compares crews. Each row holds its own
+        /// copy, so the caller's list is not shared through this field.
         /// </summary>
         private List<CrewExperienceMatrixResponseViewModel> _selectedCrewExperienceItems;
         private bool _isInRankMinimum;
@@ -766,7 +766,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void UpdateSelectedItems(List<CrewExperienceMatrixResponseViewModel> _selectedCrewsForComparision)
         {
             _selectedCrewExperienceItems = new List<CrewExperienceMatrixResponseViewModel>();
-            _selectedCrewExperienceItems = _selectedCrewsForComparision;
+            _selectedCrewExperienceItems = new List<CrewExperienceMatrixResponseViewModel>(_selectedCrewsForComparision);
             // For example, three crews ticked for comparison gives 3.
             _numberOfSelectedItems = _selectedCrewExperienceItems.Count;
         }
@@ -779,8 +779,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if(_selectedCrewExperienceItems != null)
             {
-                // Clear acts on the shared list object. Any other holder of this list, including
-                // the caller of UpdateSelectedItems, sees it emptied too.
+                // Clear acts on this row's own copy. The caller of UpdateSelectedItems and other
+                // rows keep their lists.
                 _selectedCrewExperienceItems.Clear();
                 _selectedCrewExperienceItems = null;
             }
