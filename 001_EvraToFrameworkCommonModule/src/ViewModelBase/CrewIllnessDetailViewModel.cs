@@ -51,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private List<MarineLookup> _maritalStatusLookup;
         private List<Lookup> _genderList;
         private List<Lookup> _illnessTypes;
+        private CancellationTokenSource _crewDetailCts;
 
         protected override async Task<UpdateResponse<CrewIllnessDetail>> ExecuteSave(CrewIllnessDetail entity, CancellationToken token)
         {
@@ -228,11 +229,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!string.IsNullOrWhiteSpace(crewId) || !string.IsNullOrWhiteSpace(crewTempId))
             {
                 this.AddIsBusy();
-                // Releasing the current token before creating a new one cancels any earlier crew
-                // or dropdown load that is still running. Only the latest request should fill the
-                // fields. GetDropdownValues shares this token, so each load can cancel the other.
-                this.ReleaseCurrentCancelationToken();
-                CancellationToken token = this.CreateCurrentCancelationToken();
+                // Cancelling the previous crew token before creating a new one stops any earlier
+                // crew load that is still running. Only the latest request should fill the
+                // fields. The dropdown loads use their own token and are not affected.
+                this._crewDetailCts?.Cancel();
+                this._crewDetailCts?.Dispose();
+                this._crewDetailCts = new CancellationTokenSource();
+                CancellationToken token = this._crewDetailCts.Token;
 
                 VesselCrewMember crewMemberDetails = null;
 
@@ -253,6 +256,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // finished, and clearing busy here keeps it balanced even when the fetch
                     // throws.
                     this.RemoveIsBusy();
+                }
+
+                if (token.IsCancellationRequested)
+                {
+                    return;
                 }
 
                 if (crewMemberDetails != null)
@@ -287,6 +295,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.MaritalStatus = crewMemberDetails.MaritalStatus;
+                    this.PassportNumber = null;
+                    this.BookNumber = null;
                     if (crewMemberDetails.Documents != null && crewMemberDetails.Documents.Any())
                     {
                         // Which key marks a document depends on the kind of crew record. Permanent
@@ -296,8 +306,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         if (!string.IsNullOrWhiteSpace(this.CrewId))
                         {
                             // Only the first matching document is used. When none matches,
-                            // PassportNumber and BookNumber keep their previous values rather than
-                            // being cleared.
+                            // PassportNumber and BookNumber stay cleared.
                             var passportNumber = crewMemberDetails.Documents.FirstOrDefault(doc => doc.DocId == EnumsHelper.GetKeyValue(CrewDocumentType.Passport));
                             if (passportNumber != null)
                             {
@@ -518,6 +527,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this._illnessTypes = null;
             }
 
+            if (this._crewDetailCts != null)
+            {
+                this._crewDetailCts.Cancel();
+                this._crewDetailCts.Dispose();
+                this._crewDetailCts = null;
+            }
 
             base.Cleanup();
         }
