@@ -611,7 +611,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         Entity.SettledAmount = value;
                         AddConditionalIsDirty();
                         // Runs only when the stored value really changed. Negative amounts are
-                        // replaced with zero and the exchange difference is recalculated.
+                        // replaced with zero unless the bank amount is in credit, and the exchange
+                        // difference is recalculated.
                         OnSettledAmountChanged();
                     }
 
@@ -668,7 +669,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnSettledAmountChanged()
         {
             // check for negative amount
-            if (SettledAmount.HasValue && SettledAmount.Value < 0)
+            if (SettledAmount.HasValue && SettledAmount.Value < 0 && BankAmount.GetValueOrDefault() >= 0)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Confirmation, "Settled amount should be greater than 0.");
                 // This assignment re-enters the setter. That nested call stores zero, marks the
@@ -704,8 +705,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             set
             {
-                // Writes go through the SettledAmount setter, so negatives are still reset and the
-                // exchange difference is recalculated. A negative value shown here is stored back
+                // Writes go through the SettledAmount setter, so negatives are still reset unless
+                // the bank amount is in credit, and the exchange difference is recalculated. A
+                // negative value shown here is stored back
                 // as its original sign, not as its magnitude.
                 SettledAmount = value;
             }
@@ -1013,6 +1015,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         // constructor for adding payment from ADD page
         public CrewInvoiceBeneficiaryDetailViewModel(CrewInvoiceBeneficiaryDetail entity, INavigationContext navigationContext, Action selectionChangeAction, AccountsPaymentMethod paymentMetnod) : this(entity, navigationContext, false)
         {
+            _selectionChanged = selectionChangeAction;
             // if payment type is bank transfer, set todays date as settlement date
             SettlementDate = paymentMetnod == AccountsPaymentMethod.BankTransfer ? DateTime.Now : SettlementDate;
             // calculate the exchange difference AMount
@@ -1064,8 +1067,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                  if (!SettledAmount.HasValue || SettledAmount.HasValue && SettledAmount.Value == 0)
                  {
                      // A missing amount and a zero amount are both rejected before any sign check.
-                     // Because negative entries are reset to zero by the setter, this branch is
-                     // also what reports them.
+                     // Because negative entries against a debit bank amount are reset to zero by
+                     // the setter, this branch is also what reports them.
                      return Messages.NegativeSettledAmountMessage;
                  }
                  // has to be debit i.e negative
@@ -1165,15 +1168,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var token = CreateCurrentCancelationToken();
 
                 EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail result = null;
-                // Busy is added and removed around the call on the normal and cancelled paths. Any
-                // other exception from the call propagates out of this async void method before
-                // RemoveIsBusy runs.
+                // Busy is added and removed around the call. A cancelled or failed request leaves
+                // the result null.
                 AddIsBusy();
                 try
                 {
                     result = await VMService.DataService.AccountsServiceCoreAPI.GetBankDetailByCoyIdAndAccID(new GetBankDetailByCoyIdAndAccIDRequest { AccountingCompanyId = AccountingCompanyId, AccountId = selectedAccountId }, token);
                 }
-                catch (OperationCanceledException) { }
+                catch (Exception) { }
                 RemoveIsBusy();
 
                 // A cancelled request leaves the result null, which clears BankDetail.
