@@ -268,9 +268,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (!object.Equals(Entity.OnboardBriefingByName, (string)value))
                     {
-                        // Changing this after construction does not recompute the full name here.
-                        // That name is built once, in OnInitialised.
+                        // Changing this after construction recomputes the full names through
+                        // OnInitialised.
                         Entity.OnboardBriefingByName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnboardBriefingByName);
@@ -289,9 +290,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (!object.Equals(Entity.OnboardBriefingByFirstName, (string)value))
                     {
-                        // Editing a name part after construction leaves the computed onboard full
-                        // name unchanged.
+                        // Editing a name part after construction recomputes the onboard full
+                        // name.
                         Entity.OnboardBriefingByFirstName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnboardBriefingByFirstName);
@@ -311,6 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.OnboardBriefingByLastName, (string)value))
                     {
                         Entity.OnboardBriefingByLastName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnboardBriefingByLastName);
@@ -444,6 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.OnshoreBriefingByName, (string)value))
                     {
                         Entity.OnshoreBriefingByName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnshoreBriefingByName);
@@ -463,6 +467,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.OnshoreBriefingByFirstName, (string)value))
                     {
                         Entity.OnshoreBriefingByFirstName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnshoreBriefingByFirstName);
@@ -482,6 +487,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     if (!object.Equals(Entity.OnshoreBriefingByLastName, (string)value))
                     {
                         Entity.OnshoreBriefingByLastName = value;
+                        OnInitialised();
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OnshoreBriefingByLastName);
@@ -646,8 +652,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Computes both briefer display names once. Later changes to the name, first-name or
-        /// last-name properties do not re-run this.
+        /// Computes both briefer display names. Later changes to the name, first-name or
+        /// last-name properties re-run this.
         /// </summary>
         private void OnInitialised()
         {
