@@ -1015,7 +1015,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                {
                    string result = string.Empty;
 
-                   if (this.JoiningDate == null)
+                   if (this.JoiningDate == default(DateTime))
                        result = "Plan To Join date cannot be blank.";
                    return result;
 
