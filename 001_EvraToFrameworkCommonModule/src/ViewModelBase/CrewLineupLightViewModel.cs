@@ -442,11 +442,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             try
             {
-                // Cancellation is swallowed; the caller then receives the empty detail created
-                // above instead of an exception.
+                // Cancellation is swallowed; the caller then receives null instead of an
+                // exception.
                 lineupData = await VMService.DataService.CrewingDataserviceAPI.GetLineupDetail(LineupId, CreateCurrentCancelationToken());
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { lineupData = null; }
 
             RemoveIsBusy();
 
@@ -610,8 +610,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // crew are appended to its existing on- and off-signers.
                 CrewLineupDetail lineupData = await GetLineupDetails();
 
-                // GetLineupDetails returns a new empty CrewLineupDetail rather than null when the
-                // fetch is cancelled, so a cancelled fetch still reaches the save.
+                // GetLineupDetails returns null when the fetch is cancelled, so a cancelled fetch
+                // does not reach the save.
                 if (lineupData is not null)
                 {
                     foreach (var record in crewList)
