@@ -306,11 +306,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public void SetStatusColumnVisibilities()
         {
-            // When PlanningStatusId is null, the negated first clause is already true, so the
-            // second Equals call is never reached on a null value.
+            // When PlanningStatusId is null, the negated first clause is true, and the second
+            // check uses != so it is safe on a null value.
             if ((!String.IsNullOrWhiteSpace(RelieverId) && BerthPlannedRecords == 1 &&
-                                            (!((PlanningStatusId != null) && (PlanningStatusId.Equals(EnumsHelper.GetKeyValue<CrewStatus>(CrewStatus.Optimised)))) ||
-                                            !PlanningStatusId.Equals(EnumsHelper.GetKeyValue<CrewPlanningStatus>(CrewPlanningStatus.Drafted)))))
+                                            (!((PlanningStatusId != null) && (PlanningStatusId.Equals(EnumsHelper.GetKeyValue<CrewStatus>(CrewStatus.Optimised)))) &&
+                                            PlanningStatusId != EnumsHelper.GetKeyValue<CrewPlanningStatus>(CrewPlanningStatus.Drafted))))
             {
                 _isPlanningStatusShortCodeVisible = true;
                 _isPlanningSearchTypeShortCodeVisible = PlanningSearchType != null;
