@@ -175,9 +175,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch(OperationCanceledException)
             {}
-            // This call is outside any finally block, so an exception other than cancellation from
-            // the update leaves the busy count raised.
-            RemoveIsBusy();
+            // This call is in a finally block, so the busy count is lowered even when the update
+            // fails.
+            finally
+            {
+                RemoveIsBusy();
+            }
             if(result != null && result.IsSuccessful)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Record updated successfully");
@@ -244,11 +247,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch(OperationCanceledException){}
 
-            // An empty or cancelled result keeps the last task list, so an earlier row's tasks
-            // stay on screen.
+            // A cancelled result keeps the last task list; an empty result clears it.
             if (data != null && data.Any())
             {
                 CrewTasksList = data.Select(x => new UserTaskDetailsViewModel(x, NavigationContext, false)).ToList();
+            }
+            else if (!cancelToken.IsCancellationRequested)
+            {
+                CrewTasksList = new List<UserTaskDetailsViewModel>();
             }
         }
 
