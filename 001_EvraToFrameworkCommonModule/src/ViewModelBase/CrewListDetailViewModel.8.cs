@@ -431,12 +431,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isCrewLineupAttachmentPopupOpen; }
             set
             {
-                // Runs only on a real change, in either direction. Both opening and closing set
-                // CanDragRow to false, and nothing in this setter sets it back to true. Listeners
+                // Runs only on a real change, in either direction. Opening sets CanDragRow to
+                // false and closing sets it back to true. Listeners
                 // receive the new open state.
                 if (Set(() => IsCrewLineupAttachmentPopupOpen, ref _isCrewLineupAttachmentPopupOpen, value))
                 {
-                    CanDragRow = false;
+                    CanDragRow = !value;
 
                     // The null-conditional call skips raising when no handler is attached.
                     IsCrewLineupAttachmentPopupOpenChanged?.Invoke(this, value);
