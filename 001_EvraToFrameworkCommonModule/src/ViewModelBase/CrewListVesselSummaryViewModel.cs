@@ -813,8 +813,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		/// <summary>
-		/// IsPaymentCardVisible and IsPaymentCardExpired depend on this value, but this setter
-		/// raises no change for them.
+		/// IsPaymentCardVisible and IsPaymentCardExpired depend on this value. This setter raises
+		/// their change and recomputes the payment card colour.
 		/// </summary>
 		public string PaymentCardProviderType
 		{ get { return this.Entity != null ? this.Entity.PaymentCardProviderType : null; }
@@ -828,6 +828,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => PaymentCardProviderType);
+					OnInitialised();
 				}
 			}
 		}
@@ -848,7 +849,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		/// <summary>
 		/// IsPaymentCardExpired and the payment card colour depend on this value. Changing it here
-		/// does not update either of them.
+		/// updates both of them.
 		/// </summary>
 		public DateTime? PaymentCardProviderEndDate
 		{ get { return this.Entity != null ? this.Entity.PaymentCardProviderEndDate : null; }
@@ -862,6 +863,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => PaymentCardProviderEndDate);
+					OnInitialised();
 				}
 			}
 		}
@@ -895,9 +897,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// The colour is worked out once here, at construction time. Later changes to
-		/// PaymentCardProviderType or PaymentCardProviderEndDate do not recompute it, and they
-		/// raise no change for IsPaymentCardVisible or IsPaymentCardExpired.
+		/// A newly loaded vessel recomputes the payment card colour.
+		/// </summary>
+		protected override void OnEntityChanged()
+		{
+			OnInitialised();
+		}
+
+		/// <summary>
+		/// The colour is worked out here, at construction time and again whenever the entity,
+		/// PaymentCardProviderType or PaymentCardProviderEndDate changes, together with changes
+		/// for IsPaymentCardVisible and IsPaymentCardExpired.
 		/// </summary>
 		private void OnInitialised()
 		{
