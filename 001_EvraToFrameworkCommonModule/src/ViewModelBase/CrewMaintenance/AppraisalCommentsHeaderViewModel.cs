@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         /// <summary>
         /// For checking that if there's any other model's category is same as this model's category or not.
         /// </summary>
-        private bool IsDuplicateCategory => CheckForDuplicateCategory == null || CheckForDuplicateCategory(this);
+        private bool IsDuplicateCategory => CheckForDuplicateCategory != null && CheckForDuplicateCategory(this);
 
         #endregion
 
@@ -121,8 +121,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             AddPropertyValidation(() => CategoryId, () =>
             {
                 if (string.IsNullOrWhiteSpace(CategoryId)) return "Category cannot be blank.";
-                // IsDuplicateCategory is already true whenever CheckForDuplicateCategory is unset.
-                // So with no callback every non-blank category is reported as a duplicate. With a
+                // IsDuplicateCategory is false whenever CheckForDuplicateCategory is unset.
+                // So with no callback a non-blank category is not reported as a duplicate. With a
                 // callback, its answer decides the result.
                 return IsDuplicateCategory || CheckForDuplicateCategory != null && CheckForDuplicateCategory(this) ? "Cannot add comment with same category already added." : null;
             });
