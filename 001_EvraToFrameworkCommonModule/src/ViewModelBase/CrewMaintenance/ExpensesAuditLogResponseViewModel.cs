@@ -18,10 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
       
         private void OnInitialised()
         {
-            if (this.Entity != null)
+            if (this.Entity != null && CreatedOn.HasValue)
             {
-                // Only the date part is kept so filtering matches whole days. CreatedOn must have
-                // a value here; a null value throws.
+                // Only the date part is kept so filtering matches whole days. No filter is set
+                // when CreatedOn has no value.
                 CreatedOnFilter = CreatedOn.Value.Date;
                 RaisePropertyChanged(() => CreatedOnFilter);
             }
