@@ -43,6 +43,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // This is raised even when the value did not change, so bindings re-read the
                     // property after a hook replaces an edit.
                     RaisePropertyChanged(() => HasDrill);
+                    RaisePropertyChanged(() => ShowErrorTriangle);
+                    RaisePropertyChanged(() => CommentMessage);
                 }
             }
         }
@@ -62,6 +64,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnHasMedicalLeaveChanged();
                     }
                     RaisePropertyChanged(() => HasMedicalLeave);
+                    RaisePropertyChanged(() => ShowErrorTriangle);
+                    RaisePropertyChanged(() => CommentMessage);
                 }
             }
         }
@@ -155,6 +159,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnIsErrorWithNoCommentChanged();
                     }
                     RaisePropertyChanged(() => IsErrorWithNoComment);
+                    RaisePropertyChanged(() => ShowErrorTriangle);
+                    RaisePropertyChanged(() => CommentMessage);
                 }
             }
         }
