@@ -352,10 +352,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 tempVesselSummaryList = await VMService.DataService.CrewingDataserviceAPI.GetOptResultVesselSummary(RequestId, PlanningCellId, token);
             }
             catch (OperationCanceledException) { }
-
-            // This must match the AddIsBusy above it. Otherwise the busy indicator stays on after
-            // the request returns.
-            RemoveIsBusy();
+            finally
+            {
+                // This must match the AddIsBusy above it. Otherwise the busy indicator stays on after
+                // the request returns.
+                RemoveIsBusy();
+            }
 
             if (tempVesselSummaryList != null && tempVesselSummaryList.Any())
             {
