@@ -663,8 +663,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// async void: only cancellation is caught here, so any other failure from the service
-        /// escapes and RemoveIsBusy is skipped.
+        /// async void: cancellation and any other failure from the service are caught here, so
+        /// RemoveIsBusy always runs.
         /// </summary>
         private async void GetBeneficiaryDetail(string ptaId)
         {
@@ -687,6 +687,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     result = await VMService.DataService.GrossPayrollServiceCoreAPI.GetCrewAllotmentDetail(ptaId, token);
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                }
                 // Busy is cleared before the result is applied, on both the success path and the
                 // cancel path.
                 RemoveIsBusy();
