@@ -485,6 +485,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => this.IsPaymentDetailRequired);
             RaisePropertyChanged(() => this.AmountApprovedOn);
             RaisePropertyChanged(() => this.AmountToPay);
+            if (CanConfirmAmountChanged != null)
+            {
+                CanConfirmAmountChanged((this.AmountApprovedOn.HasValue && !string.IsNullOrWhiteSpace(this.AmountApprovedBy)) ? true : false);
+            }
         }
 
         /// <summary>
@@ -498,8 +502,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => this.AmountApprovedBy);
             if (CanConfirmAmountChanged != null)
             {
-                // Only the approval date setter raises this event, so setting the approver alone
-                // never notifies subscribers.
+                // The approver setter raises this event as well, so either change notifies
+                // subscribers.
                 CanConfirmAmountChanged((this.AmountApprovedOn.HasValue && !string.IsNullOrWhiteSpace(this.AmountApprovedBy)) ? true : false);
             }
         }
