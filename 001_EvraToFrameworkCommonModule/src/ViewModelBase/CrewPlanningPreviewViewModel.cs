@@ -1019,16 +1019,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Saving needs a service id and non-blank current notes. It also needs a non-blank
-        /// snapshot taken before the edit, and the text must differ from that snapshot. If the
-        /// notes were blank before editing, the command stays disabled, and a whitespace-only
-        /// change never enables it.
+        /// Saving needs a service id and non-blank current notes, and the text must differ from
+        /// the snapshot taken before the edit. The snapshot may be blank.
         /// </summary>
         private bool CanSaveMobilisationNotes()
         {
             return !string.IsNullOrWhiteSpace(ServiceId)
                 && !string.IsNullOrWhiteSpace(MobilisationServiceNotes)
-                && !string.IsNullOrWhiteSpace(_mobilisationNotesBeforeEdit)
                 && !object.Equals(_mobilisationNotesBeforeEdit, MobilisationServiceNotes);
         }
 
@@ -1265,8 +1262,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Loads the approvers for the job into TorvalixJobApprovers. This runs as async void from a
-        /// RelayCommand, so the caller never sees a failure. Only cancellation is caught here; any
-        /// other exception leaves this method without being handled.
+        /// RelayCommand, so the caller never sees a failure. Cancellation and request failures are
+        /// caught here and leave the list empty.
         /// </summary>
         private async void ShowApproverDetails()
         {
@@ -1300,6 +1297,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
                 // continue
+            }
+            catch (Exception)
+            {
+                // The request failed; the approver list stays empty.
+                response = null;
             }
             finally
             {
