@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// compares the matched text with the whole input, so trailing characters outside the match
         /// make the address invalid.
         /// </summary>
-        Regex regex = new Regex("^([\\w\\.\\-]+)@([\\w\\-\\.]+)([.]+[(\\w)]{2,3})", RegexOptions.IgnoreCase);
+        Regex regex = new Regex("^([\\w\\.\\-]+)@([\\w\\-\\.]+)([.]+[(\\w)]{2,})", RegexOptions.IgnoreCase);
 
         public List<CrewPoolUserDetail> CrewPoolUserDetailList
         {
@@ -384,8 +384,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// This is async void because it is a command handler. Only cancellation is caught, so any
-        /// other fault from the API call escapes the handler.
+        /// This is async void because it is a command handler. Cancellation is ignored, and any
+        /// other fault from the API call is shown to the user.
         /// </summary>
         private async void GetCrewPoolUserDetail()
         {
@@ -400,7 +400,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Api call cancelled
                 return;
-            }            
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, ex.Message);
+            }
         }
 
 
