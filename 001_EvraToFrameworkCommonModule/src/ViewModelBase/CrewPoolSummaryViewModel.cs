@@ -39,8 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Both fields are set only by OnInitialised, so they reflect the pool type as it was at
-        /// construction time.
+        /// Both fields are set only by OnInitialised, so they reflect the current pool type.
         /// </summary>
         private bool _isShowVesselCount;
         private string _poolTypeDescription;
@@ -105,6 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CrewPoolType = value;
                         AddConditionalIsDirty();
+                        OnInitialised();
                     }
                     RaisePropertyChanged(() => CrewPoolType);
                 }
@@ -399,8 +399,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region  Constructor
         /// <summary>
-        /// The wrapper always starts from a new, empty CrewPoolSummary. OnInitialised therefore
-        /// sees the values that exist right after construction, not values assigned later.
+        /// The wrapper always starts from a new, empty CrewPoolSummary. OnInitialised runs here
+        /// and again whenever CrewPoolType changes.
         /// </summary>
         public CrewPoolSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewPoolSummary(), context, true, isStartMarkingDirty, true)
         {
@@ -410,11 +410,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Methods
         /// <summary>
-        /// This runs once, from the constructor. Setting CrewPoolType afterwards does not recompute
-        /// PoolTypeDescription or IsShowVesselCount.
+        /// This runs from the constructor and whenever CrewPoolType changes, recomputing
+        /// PoolTypeDescription and IsShowVesselCount.
         /// </summary>
         private void OnInitialised()
         {
+            IsShowVesselCount = false;
             // The int type is compared with the enum key as text, so the key must be the number's
             // decimal string. For example, a type of 2 only matches a key of "2". If no branch
             // matches, the description is not assigned here and the vessel count stays hidden.
