@@ -109,6 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public CrewPromotionExcludeIncludeRequestViewModel(INavigationContext context,bool isStartMarkingDirty) : base(new EvraTo.Contracts.Custom.Crew.CrewPromotionExcludeIncludeRequest(),  context, true, isStartMarkingDirty,true)
         {
+            AddPropertyValidations();
             OnInitialised();
             
         }
