@@ -1269,7 +1269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Reached when the request returns nothing, returns an empty list, or is
                 // cancelled.
-                CrewPlanningPreviewList.Reset();
+                CrewPlanningPreviewList?.Reset();
             }
 
         }
