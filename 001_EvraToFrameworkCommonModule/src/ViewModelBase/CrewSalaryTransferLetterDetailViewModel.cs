@@ -719,7 +719,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                                 entity, token);
             // The returned id is written to the wrapped Entity, which need not be the same object
             // as the entity argument, so a new letter keeps the id the service assigned.
-            Entity.CrewSalaryTransferId = result.CrewSalaryTransferId;
+            if (result != null)
+            {
+                Entity.CrewSalaryTransferId = result.CrewSalaryTransferId;
+            }
             // When the service reports failure, its message is shown and null is returned instead
             // of a response, so the caller gets no response object for a failed save.
             if (result != null && result.IsSaveSuccesful == false)
