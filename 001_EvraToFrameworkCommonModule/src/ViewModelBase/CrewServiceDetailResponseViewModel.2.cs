@@ -539,7 +539,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
                             NewDepartmentSelected = SelectedDepartment.Description;
-                            NewRankDescription = RankLookup.SelectedItem.Entity.RankDepartment;
+                            NewRankDescription = RankLookup.SelectedItem.Entity.RankDescription;
 
 
                             _isFirstTimeLoad = false;
