@@ -49,9 +49,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UpdateResponse<string> result = null;
             await NavigateBackDateDialog(async () => {
                 result = await VMService.DataService.CrewingDataserviceAPI.SaveCrewServiceDetail(entity, token);
-                // result.Result is read even when result is null. A null API response therefore
-                // throws here, not in the success check.
-                return new UpdateResponse<List<PrimaryKeyGuidMapper>>() { OperationSuccess = result != null && !string.IsNullOrWhiteSpace(result.Result), Result = new List<PrimaryKeyGuidMapper>() { new PrimaryKeyGuidMapper { PrimaryKeyId = result.Result } } };
+                // A null API response yields an unsuccessful result with a null primary key.
+                return new UpdateResponse<List<PrimaryKeyGuidMapper>>() { OperationSuccess = result != null && !string.IsNullOrWhiteSpace(result.Result), Result = new List<PrimaryKeyGuidMapper>() { new PrimaryKeyGuidMapper { PrimaryKeyId = result?.Result } } };
             });
 
             if (result != null && !string.IsNullOrWhiteSpace(result.Result))
