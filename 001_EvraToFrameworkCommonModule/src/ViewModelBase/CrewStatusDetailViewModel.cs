@@ -155,9 +155,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             bool isDateInPeriodRange = this._periodDetails != null && this.CheckDateinRange(this._periodDetails.PaidUptoDate, this.ToDate);
 
-            // The final clause is always true once IsPermanentEmployee holds, so any To date
-            // change is refused under the other conditions.
-            if (!this._canEditPayrollLinkServiceRecord && (this.SetActiveStatus == CrewServiceActiveStatus.Standby || this.SetActiveStatus == CrewServiceActiveStatus.Onleave) && !this._previousToDate.Equals(this.ToDate) && this._periodDetails != null && this._periodDetails.IsPermanentEmployee && (isDateInPeriodRange || this._periodDetails.IsPermanentEmployee))
+            // Only a To date on or before the paid-up date is refused under the other conditions.
+            if (!this._canEditPayrollLinkServiceRecord && (this.SetActiveStatus == CrewServiceActiveStatus.Standby || this.SetActiveStatus == CrewServiceActiveStatus.Onleave) && !this._previousToDate.Equals(this.ToDate) && this._periodDetails != null && this._periodDetails.IsPermanentEmployee && isDateInPeriodRange)
             {
                 this.ShowValidationConfirmation(string.Format(
                     "This service record has already been processed and paid until {0}.\nYou cannot change \"{1}\" to be less than this date.", this._periodDetails.PaidUptoDate.Value.ToString(Constants.ApplicationDateFormat), "To Date"));
