@@ -773,7 +773,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => RaisedOn, () =>
             {
-                if (RaisedOn == null)
+                if (RaisedOn == default(DateTime))
                 {
                     return "Raised on cannot be blank.";
                 }
