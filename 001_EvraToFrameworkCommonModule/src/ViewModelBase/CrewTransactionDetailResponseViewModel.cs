@@ -581,15 +581,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                // This is true when any attachment is not deleted. It is also true when every
-                // attachment is deleted and at least one deleted row has no DatId, a row never
-                // stored. The FirstOrDefault term always finds such a row once the Any before it
-                // is true.
+                // This is true when any attachment is not deleted.
                 return AttachmentList != null &&
-                       (AttachmentList.Any(x => !x.IsDeleted) ||
-                        (!AttachmentList.Any(x => string.IsNullOrWhiteSpace(x.DatId) && !x.IsDeleted) &&
-                         AttachmentList.Any(x => string.IsNullOrWhiteSpace(x.DatId) && x.IsDeleted) &&
-                         AttachmentList.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.DatId) && x.IsDeleted).IsDeleted));
+                       AttachmentList.Any(x => !x.IsDeleted);
             }
         }
 
