@@ -1183,7 +1183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // A result whose Errors text is blank counts as success and is returned. When the
             // service reports errors, the user is alerted and null is returned. A null result
             // returns null without an alert.
-            if (result != null && string.IsNullOrWhiteSpace(result.Result.Errors))
+            if (result != null && result.Result != null && string.IsNullOrWhiteSpace(result.Result.Errors))
             {
                 response = result;
             }
