@@ -19,8 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Always wraps a fresh, empty CrewTravelTargetCostSummaryDetails. The display strings are
-        /// computed once, here, from that new entity. Later changes to names or costs do not
-        /// recompute them.
+        /// computed here from that new entity, and recomputed when names, costs or the currency
+        /// change.
         /// </summary>
         public CrewTravelTargetCostSummaryDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CrewTravelTargetCostSummaryDetails(), context, true, isStartMarkingDirty, true)
@@ -76,9 +76,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
 
-                // This is raised on every set with an entity attached, changed or not. It does not
-                // refresh CrewFullName, which was computed at construction.
+                // This is raised on every set with an entity attached, changed or not. The display
+                // strings, including CrewFullName, are then recomputed.
                 RaisePropertyChanged(() => CrewLastName);
+                OnInitialised();
             }
         }
 
@@ -101,6 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 RaisePropertyChanged(() => CrewForeName);
+                OnInitialised();
             }
         }
 
@@ -291,8 +293,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Decimal? Properties
 
         /// <summary>
-        /// Editing this does not update FormatedTargetCost. The formatted text keeps its
-        /// construction-time value.
+        /// Editing this also updates FormatedTargetCost.
         /// </summary>
         public Decimal? TargetCost
         {
@@ -311,11 +312,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 RaisePropertyChanged(() => TargetCost);
+                OnInitialised();
             }
         }
 
         /// <summary>
-        /// Editing this does not update FormattedActualCost.
+        /// Editing this also updates FormattedActualCost.
         /// </summary>
         public Decimal? ActualCost
         {
@@ -332,6 +334,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 RaisePropertyChanged(() => ActualCost);
+                OnInitialised();
             }
         }
 
@@ -394,6 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 RaisePropertyChanged(() => CurrencyId);
+                OnInitialised();
             }
         }
 
