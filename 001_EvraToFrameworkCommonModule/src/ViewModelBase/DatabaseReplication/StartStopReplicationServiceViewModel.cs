@@ -141,6 +141,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DatabaseReplication
                         {
                             StartStopService("Start");
                         }
+                        else
+                        {
+                            RemoveIsBusyAndRefresh();
+                        }
                         break;
                     case "Stop":
                         if (AddIsBusyAction != null)
