@@ -106,12 +106,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// The chained constructor has already run OnInitialised before the vessel name is stored.
-        /// This second call rebuilds CategoryType, but Paramters already exists, so it is not
-        /// refilled.
+        /// This second call rebuilds CategoryType, and the existing Paramters gets the vessel name
+        /// first.
         /// </summary>
         public DefectCategoryViewModel(DefectCategory entity, INavigationContext context, string vesselName) : this(entity, context)
         {
             _vesselName = vesselName;
+            Paramters["VesselName"] = _vesselName;
             OnInitialised();
         }
 
