@@ -765,7 +765,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // ROB 2 with consumption rate 4 sets the flag; ROB 4 with rate 4 does not.
             _isRobBelowConsumptionRate = QuantityRob < ConsumptionRate;
             RaisePropertyChanged(() => IsRobBelowConsumptionRate);
-            _isRobBelowWorkOrderAllocatedQuantity = QuantityRob < ConsumptionRate;
+            _isRobBelowWorkOrderAllocatedQuantity = QuantityRob < TotalBlockedQuantity;
             RaisePropertyChanged(() => IsRobBelowWorkOrderAllocatedQuantity);
             // HasValue is true for any stored allocation, including 0, so a zero allocation still
             // counts as allocated and produces the allocation message.
