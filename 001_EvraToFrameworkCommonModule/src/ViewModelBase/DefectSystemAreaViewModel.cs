@@ -42,8 +42,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Paramters = new Dictionary<string, object>();
                     // FirstOrDefault returns null on an empty list, so this line and the
-                    // Description below throw unless the list has at least one item.
-                    Paramters.Add("VesselId", DefectSystemAreaList.FirstOrDefault().VesselId);
+                    // Description below fall back to null when the list has no items.
+                    Paramters.Add("VesselId", DefectSystemAreaList.FirstOrDefault()?.VesselId);
                     Paramters.Add("VesselName", _vesselName);
                     Paramters.Add("IsVesselClickedKey", true);
                     Paramters.Add("SystemAreaIds", systemAreaIds);
@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     ValueData = DefectSystemAreaList.Sum(x => x.Count),
                     CommandData = ActionMethod,
                     ParametersData = Paramters,
-                    Description = DefectSystemAreaList.FirstOrDefault().SystemAreaGroupShortCode,
+                    Description = DefectSystemAreaList.FirstOrDefault()?.SystemAreaGroupShortCode,
                     Type = Enumerations.DefectManagerType.SystemAreaType
                 };
             }
