@@ -48,9 +48,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
             _monthsBackCountForStartDateValidation = 6;
-            // When there is no FromDate, StartDateTime falls back to DateTime.MinValue instead of
-            // null.
-            StartDateTime = Entity != null && Entity.FromDate != null ? Entity.FromDate : new DateTime();
+            // When there is no FromDate, StartDateTime is left null.
+            StartDateTime = Entity != null && Entity.FromDate != null ? Entity.FromDate : null;
             _selectedEndDate = Entity?.ToDate;
             AddValidations();
             BindLookups();
