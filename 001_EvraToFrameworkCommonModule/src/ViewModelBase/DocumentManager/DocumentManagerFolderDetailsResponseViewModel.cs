@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager {
                             ChangesAppliedToDetails = true;
                             RaiseExternalChanges(!IsApplicableForAllOfficeUsers);
                         }
-                        else if (response == false) {
+                        else {
                             // Reverting through the property reruns this handler with false, which
                             // takes the else branch and reports the change.
                             IsApplicableForAllOfficeUsers = false;
