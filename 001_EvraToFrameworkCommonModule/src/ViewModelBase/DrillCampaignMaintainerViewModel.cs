@@ -1195,7 +1195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IsCampaignOverdue = DueDate.HasValue ? DueDate.GetValueOrDefault() < DateTime.Now.Date : false;
             }
 
-            OnDueDateChange();
+            OnDueDateChange?.Invoke();
             // The monthly description uses the due date's day of month, so it must be rebuilt
             // whenever the date changes.
             GetIntervalDescription();
