@@ -397,8 +397,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnSelectedRankChanged(BaseScrollItem<SearchCrewRankResponse> selectedItem)
         {
-            // Only the id is written back here; the stored rank description and short code keep
-            // their old values.
+            // The id, description and short code of the selected rank are all written back here.
+            ResponsibilityDescription = selectedItem == null || selectedItem.Entity == null ? null : selectedItem.Entity.RankDescription;
+            ResponsibilityShortCode = selectedItem == null || selectedItem.Entity == null ? null : selectedItem.Entity.RankShortCode;
             ResponsibilityId = selectedItem == null || selectedItem.Entity == null ? null : selectedItem.Entity.RankId;
         }
 
