@@ -364,9 +364,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 
         public bool CheckIsDirty()
         {
-            // Besides the entity's own flag, this looks only at the main section list and its
-            // items.
-            return IsDirty || (_sectionList != null && (_sectionList.IsDirty || _sectionList.Any(s => s.IsDirty)));
+            // Besides the entity's own flag, this looks at the main and COW section lists and
+            // their items.
+            return IsDirty || (_sectionList != null && (_sectionList.IsDirty || _sectionList.Any(s => s.IsDirty)))
+                || (_cowSectionList != null && (_cowSectionList.IsDirty || _cowSectionList.Any(s => s.IsDirty)));
         }
 
         public void SetSave()
