@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 		/// This constructor creates a new EPermitMaintainerResponseViewModel.
 		/// </summary>
         public EPermitMaintainerResponseViewModel(INavigationContext context)
-			: this(new EPermitMaintainerResponse(), context, true)
+			: this(context, true)
 		{
 		}
 
