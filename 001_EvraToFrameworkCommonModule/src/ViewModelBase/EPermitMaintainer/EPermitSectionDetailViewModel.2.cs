@@ -249,7 +249,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 if (Set(() => IsApplicableNo, ref _isApplicableNo, value))
                 {
                     AddConditionalIsDirty();
-                    RaiseCommandChanges();
                     // The section's own IsDeleted follows No in both directions.
                     IsDeleted = _isApplicableNo;
 
@@ -259,6 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                     {
                         RoleList.ForEach(x => x.IsDeleted = _isApplicableNo);
                     }
+                    RaiseCommandChanges();
                 }
             }
         }
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         }
 
         public EPermitSectionDetailViewModel(INavigationContext context)
-            : this(new EPermitSectionDetail(), context, true) { }
+            : this(context, true) { }
 
         /// <summary>
         /// Creates no role list and no validation, so RoleNamesList stays null and UpdateRoles
