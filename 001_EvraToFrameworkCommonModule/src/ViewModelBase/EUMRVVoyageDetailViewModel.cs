@@ -431,9 +431,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.EvdAnchorMgoconsumption = value;
                         AddConditionalIsDirty();
-                        // Only the anchorage MGO setter raises the fuel-flag notice among the MGO
-                        // setters, even though the flag reads sea consumption, not anchorage
-                        // consumption.
+                        // The anchorage MGO setter also raises the fuel-flag notice, even though
+                        // the flag reads sea consumption, not anchorage consumption.
                         OnEvdAnchorMgoconsumptionChanged();
                     }
                     RaisePropertyChanged(() => EvdAnchorMgoconsumption);
@@ -1134,9 +1133,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.EvdMgoconsumption = value;
                         AddConditionalIsDirty();
+                        RaisePropertyChanged(() => IsFuelComsumptionMandatory);
                     }
-                    // Unlike the other sea consumption setters, this one raises no fuel-flag
-                    // notice, yet IsFuelComsumptionMandatory reads this field.
+                    // Like the other sea consumption setters, this one raises the fuel-flag
+                    // notice, because IsFuelComsumptionMandatory reads this field.
                     RaisePropertyChanged(() => EvdMgoconsumption);
                 }
             }
@@ -1568,7 +1568,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The fuel flag is derived, so a setter whose field feeds it must raise this notice or
             // the bound indicator will not refresh. Only the setters that call one of these
-            // handlers do so.
+            // handlers, or raise it directly, do so.
             RaisePropertyChanged(() => IsFuelComsumptionMandatory);
         }
 
