@@ -551,6 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Entity.IntervalChangedStatus = IntervalApproval?.Status;
                 Entity.JobNameChangedStatus = NameApproval?.Status;
                 Entity.JobTypeChangedStatus = TypeApproval?.Status;
+                Entity.JobDescriptionChangedStatus = DescriptionApproval?.Status;
             }
         }
 
@@ -963,9 +964,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnRequestedDescriptionChanged()
         {
-            // This picks the first interval whose PjiId is neither months nor weeks, and unlike
-            // the other handlers it also matches by PjiId rather than IsCalenderBased.
-            TaskIntervalValue requestedDescriptionOfEvents = Entity.NewInterval.FirstOrDefault(interval => !interval.IsDeleted && !IsCalendarBasedInterval(interval));
+            // This picks the first non-deleted interval that is not calendar based, as the other
+            // handlers do.
+            TaskIntervalValue requestedDescriptionOfEvents = Entity.NewInterval.FirstOrDefault(interval => !interval.IsDeleted && !interval.IsCalenderBased);
             if (requestedDescriptionOfEvents != null)
             {
                 requestedDescriptionOfEvents.EventDescription = _requestedDescription;
