@@ -659,10 +659,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
             }
-
-            // This runs after a cancellation too, because OperationCanceledException is caught;
-            // any other exception leaves the busy count raised.
-            this.RemoveIsBusy();
+            finally
+            {
+                // This runs whether the call finishes, is cancelled or fails, so the busy count
+                // is always lowered.
+                this.RemoveIsBusy();
+            }
         }
 
         #endregion
