@@ -173,6 +173,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         }, token);
                     }
                     catch (OperationCanceledException) { }
+                    catch
+                    {
+                        IsLoadedOndemand = false;
+                        throw;
+                    }
                     finally
                     {
                         RemoveIsBusy();
