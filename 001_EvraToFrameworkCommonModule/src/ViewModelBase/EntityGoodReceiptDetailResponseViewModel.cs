@@ -867,10 +867,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (_isService)
             {
-                // For services, the balance is the quoted amount less the received amount, rounded
-                // to two decimals. For example, 1000.00 - 250.00 = 750.00. Null amounts count as
-                // zero.
-                BalanceAmount = decimal.Round((QuotedAmount ?? 0) - (PreviouslyReceivedUnitPrice ?? 0), 2);
+                // For services, the balance is the quoted amount less the rounded discount less the
+                // total received so far. For example, 1000.00 - 50.00 - 250.00 = 700.00. Null
+                // amounts count as zero.
+                BalanceAmount = (QuotedAmount ?? 0) - decimal.Round((QuotedAmount ?? 0) * (DiscountPercent ?? 0) / 100, 2) - (PreviouslyReceivedTotalAmount ?? 0);
             }
         }
 
