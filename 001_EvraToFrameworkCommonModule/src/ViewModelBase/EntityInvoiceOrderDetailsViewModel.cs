@@ -396,6 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 company = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyWithPaths(companyId, cancelToken);
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { }
             finally
             {
                 this.RemoveIsBusy();
