@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async System.Threading.Tasks.Task GetCompanyDetailId()
         {
             // The company is fetched only when there is a non-blank CompanyId and no Company is
-            // loaded yet. Any other case sets an empty company view model.
+            // loaded yet. A Company already loaded is kept; otherwise an empty one is set.
             if (this.CompanyInfo != null && !string.IsNullOrWhiteSpace(this.CompanyInfo.CompanyId) && this.Company == null)
             {
                 CompanyEntityDetails companyEntity = null;
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Company = new CompanyEntityDetailsViewModel(this.NavigationContext);
                 }
             }
-            else
+            else if (this.Company == null)
             {
                 this.Company = new CompanyEntityDetailsViewModel(this.NavigationContext);
             }
