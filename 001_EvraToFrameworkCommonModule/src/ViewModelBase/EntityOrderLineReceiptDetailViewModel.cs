@@ -386,8 +386,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Loads the auxiliary accounting entries for the given line into AuxiliaryList and records
         /// how many were read. It is async void because it is a command handler, so nothing awaits
-        /// it and exceptions other than cancellation escape to the caller's synchronization
-        /// context.
+        /// it; a cancelled or failed request is therefore caught here rather than escaping to the
+        /// caller's synchronization context.
         /// </summary>
         private async void ShowAuxDetails(EntityOrderLineReceiptDetailViewModel orderLine)
         {
@@ -399,8 +399,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
             // From here RemoveIsBusy must run on every path that returns normally, or the busy
-            // indicator stays on. A cancelled request is caught below so that it falls through to
-            // RemoveIsBusy; any other exception skips it.
+            // indicator stays on. A cancelled or failed request is caught below so that it falls
+            // through to RemoveIsBusy.
             AddIsBusy();
             try
             {
@@ -418,6 +418,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
                 // Ignore    
+            }
+            catch (Exception)
+            {
+                // The request failed; AuxiliaryList keeps its earlier contents.
             }
             RemoveIsBusy();
 
