@@ -137,6 +137,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 // ignored
             }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A cancelled load leaves officeList null, so the previous OfficeList is kept rather
             // than replaced with nothing.
@@ -144,9 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 OfficeList = officeList.Select(x => new LookupViewModel(x,NavigationContext)).ToList();
             }
-            // Busy is removed outside a finally block, so only cancellation is caught before this
-            // point.
-            RemoveIsBusy();
         }
 
         #region Command Methods
