@@ -152,14 +152,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             }
             catch (OperationCanceledException)
             { }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (Offices != null && result != null)
             {
                 // Items are appended to the existing collection.
                 Offices.AddRange((result.Select(x => new LookupViewModel(x, NavigationContext))).ToList());
             }
-
-            RemoveIsBusy();
         }
 
         public override bool CanClose()
