@@ -149,8 +149,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Result stays null when the load was cancelled, so the list is left unchanged.
             if (result != null)
             {
-                // Items are appended, not replaced; a second refresh that completes adds the
+                // Items are replaced, so a second refresh that completes does not add the
                 // providers again.
+                Providers.Clear();
                 Providers.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
                 // Only copies a selection that the collection already holds; otherwise
                 // SelectedProvider stays empty and validation asks the user to pick one.
