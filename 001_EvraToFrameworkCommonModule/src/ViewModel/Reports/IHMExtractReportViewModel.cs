@@ -153,6 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // A cancelled fetch leaves result null, and the provider list then stays as it was.
             if (result != null)
             {
+                Providers.Clear();
                 Providers.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
                 // A provider is preselected only when the collection already has a selected item;
                 // otherwise the provider rule keeps Print blocked until the user picks one.
