@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                     {
                         // A parameter not matched by any block below keeps whatever ValueToSet the
                         // fetched request already held. All the matched filters except the vessel
-                        // id are fixed, and FromDate, ToDate, IsPDF and IsExcel are never read
+                        // id and the dates are fixed, and IsPDF and IsExcel are never read
                         // here.
                         if (reportParameter.ParameterName.Contains("@VesselId"))
                         {
@@ -322,14 +322,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         {
                             reportParameter.ValueToSet = new List<object>
                             {
-                                null
+                                FromDate
                             };
                         }
                         if (reportParameter.ParameterName.Contains("@ToDate"))
                         {
                             reportParameter.ValueToSet = new List<object>
                             {
-                                null
+                                ToDate
                             };
                         }
                         if (reportParameter.ParameterName.Contains("@PgrId"))
