@@ -87,6 +87,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 //Its ok to ignore this, it happens when our Async operation is cancelled due to rapid navigation.
             }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // officeList is never null at this point, so OfficeList is always replaced, even after
             // a cancelled load.
@@ -94,8 +98,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 this.OfficeList = officeList.Select(x => new LookupViewModel(x, this.NavigationContext)).ToList();
             }
-
-            this.RemoveIsBusy();
         }
 
         #endregion
