@@ -256,6 +256,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
             catch (OperationCanceledException)
             {
             }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // This is always true because the list is local and never reassigned, so OfficeList is
             // always replaced.
@@ -263,8 +267,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
             {
                 OfficeList = new List<LookupViewModel>(officeList.Select(x => new LookupViewModel(x, this.NavigationContext)));
             }
-
-            this.RemoveIsBusy();
         }
 
         /// <summary>
