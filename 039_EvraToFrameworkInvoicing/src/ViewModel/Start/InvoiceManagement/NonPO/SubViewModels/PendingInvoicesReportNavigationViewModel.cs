@@ -292,12 +292,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
                 result = await VMService.DataService.ShipsureMaintainerService.GetOfficeListByType(new List<CompanyTypeEnum>() { CompanyTypeEnum.Office, CompanyTypeEnum.HomeOffice }, cancelToken);
             }
             catch (OperationCanceledException) { }
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (result != null)
             {
                 // Items are appended, not replaced; a second call would duplicate offices.
                 OfficeList.AddRange(result.Select(x => new LookupViewModel(x, NavigationContext)).ToList());
             }
-            RemoveIsBusy();
         }
 
         private void InitialiseLookup()
