@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
 
         /// <summary>
         /// Closing is blocked while a request is outstanding, because the busy state is cleared by
-        /// the print task or the queue response.
+        /// the print task.
         /// </summary>
         public override bool CanClose()
         {
@@ -191,9 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
         {
             if (reportResponse != null && string.Equals(reportResponse.ResponseId, this._reportRequestId))
             {
-                // Busy is cleared here as well as in PrintAsync, since the final outcome arrives
-                // later through the notification service.
-                RemoveIsBusy();
+                // PrintAsync has already released its busy mark, so none is removed here.
                 if (reportResponse.IsSuccess)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Success, "The order accrual report has been downloaded successfully.");
