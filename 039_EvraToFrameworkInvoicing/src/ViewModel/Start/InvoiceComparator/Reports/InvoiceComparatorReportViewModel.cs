@@ -218,11 +218,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
         {
             if (reportResponse != null)
             {
-                // Only the response whose id matches the last request this screen made clears busy
-                // and raises an alert.
+                // Only the response whose id matches the last request this screen made raises an
+                // alert; PrintReportAsync has already released its busy mark.
                 if (string.Equals(reportResponse.ResponseId, _reportRequestId))
                 {
-                    RemoveIsBusy();
                     if (reportResponse.IsSuccess)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Success, "The invoice comparator report has been downloaded successfully.");
