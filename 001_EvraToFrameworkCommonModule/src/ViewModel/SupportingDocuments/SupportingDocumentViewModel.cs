@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
                     var fileSize = new FileInfo(myFile).Length / 1048576.0;
                     if (fileSize > 2)
                     {
-                        stringBuilder += string.Format("Sorry! Size of file {0} is greater than 10 MB.", myFile) + Environment.NewLine;
+                        stringBuilder += string.Format("Sorry! Size of file {0} is greater than 2 MB.", myFile) + Environment.NewLine;
                         isValid = false;
                     }
                     else if (fileSize <= 0)
