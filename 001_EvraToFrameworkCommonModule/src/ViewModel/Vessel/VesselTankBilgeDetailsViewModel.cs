@@ -316,12 +316,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         private void CalculateWeight()
         {
             // A null volume or density yields a weight of 0, not null.
-            float height = Entity.TbgVolume == null ? 0 : (float)Math.Round(Entity.TbgVolume.Value, 2);
-            float diameter = Entity.TbgSg == null ? 0 : (float)Math.Round(Entity.TbgSg.Value, 4);
+            decimal height = Entity.TbgVolume == null ? 0 : Math.Round(Entity.TbgVolume.Value, 2);
+            decimal diameter = Entity.TbgSg == null ? 0 : Math.Round(Entity.TbgSg.Value, 4);
             // Weight = volume × density × 0.98, for example 10.00 × 0.9000 × 0.98 = 8.82, computed
-            // in float and double before being converted to decimal.
-            double result = Math.Round(height * diameter * 0.98, 4);
-            TbgWeight = (decimal)result;
+            // in decimal before the four-place round.
+            decimal result = Math.Round(height * diameter * 0.98M, 4);
+            TbgWeight = result;
         }
 
         private void OnInitialised()
