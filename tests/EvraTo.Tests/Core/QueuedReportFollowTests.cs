@@ -37,5 +37,44 @@ namespace EvraTo.Tests.Core
                 Assert.Equal("Success: The open po report has been downloaded successfully", host.Dialogs.Alerts.Last());
             }
         }
+
+        [Fact]
+        public async Task TheIhmVendorExtractListsEachProviderOnceWhenOpenedAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetIHMProviders", "[{\"Identifier\":\"P1\",\"Description\":\"One\"},{\"Identifier\":\"P2\",\"Description\":\"Two\"}]");
+                var report = new IHMVendorExtractReportViewModel();
+                report.HookContext(new NavigationContext("Common", "IHMVendorExtractReportView"));
+
+                await report.OnNavigatedTo(null);
+                await report.OnNavigatedTo(null);
+
+                Assert.Equal(new[] { "P1", "P2" }, report.Providers.Select(p => p.Identifier));
+            }
+        }
+
+        [Fact]
+        public async Task TheVesselDefectListSendsTheChosenDateRange()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@VesselId\"},{\"ParameterName\":\"@FromDate\"},{\"ParameterName\":\"@ToDate\"}]}")
+                    .Answer("InitiateReportRequest", "\"R1\"");
+                var report = new VesselDefectListReportViewModel();
+                report.HookContext(new NavigationContext("Common", "VesselDefectListReportView"));
+                await report.OnNavigatedTo(null);
+                report.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V1" }));
+                report.FromDate = new System.DateTime(2026, 3, 1);
+                report.ToDate = new System.DateTime(2026, 3, 31);
+
+                report.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var parameters = JObject.Parse(host.BodyOf("InitiateReportRequest")).SelectTokens("$..ReportParameters[*]").ToList();
+                Assert.Equal(new System.DateTime(2026, 3, 1), (System.DateTime)parameters.Single(x => (string)x["ParameterName"] == "@FromDate")["ValueToSet"][0]);
+                Assert.Equal(new System.DateTime(2026, 3, 31), (System.DateTime)parameters.Single(x => (string)x["ParameterName"] == "@ToDate")["ValueToSet"][0]);
+            }
+        }
     }
 }

@@ -383,5 +383,18 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { 51.5, 53.0 }, map.RegionCollection["North Sea"].Select(l => l.Latitude));
             }
         }
+
+        [Fact]
+        public void ASeempPlansVesselDetailsShowALongClassNotationShortened()
+        {
+            using (var host = new ModuleHost())
+            {
+                var details = new EvraTo.Framework.Common.Module.ViewModel.Seemp.SeempPlanningVesselGeneralDetailsViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails { CurrentClassNotation = new string('A', 50) },
+                    new NavigationContext("EnvironmentalManagement", "SEEMPStartView"));
+
+                Assert.Equal(new string('A', 45) + "...", details.CurrentClassNotationTruncated);
+            }
+        }
     }
 }
