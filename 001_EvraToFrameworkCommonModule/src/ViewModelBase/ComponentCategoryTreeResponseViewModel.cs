@@ -429,6 +429,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -510,6 +515,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					catch (OperationCanceledException)
 					{
 					}
+					catch
+					{
+						RemoveIsBusy();
+						throw;
+					}
 
 					if (childComponents != null && childComponents.Any())
 					{
@@ -544,6 +554,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 							}
 							catch (OperationCanceledException)
 							{
+							}
+							catch
+							{
+								RemoveIsBusy();
+								throw;
 							}
 
 							if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -607,6 +622,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -691,6 +711,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -723,6 +748,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -780,6 +810,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -857,6 +892,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -889,6 +929,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -946,6 +991,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -1022,6 +1072,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1054,6 +1109,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1111,6 +1171,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -1189,6 +1254,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1223,6 +1293,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1281,6 +1356,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -1359,6 +1439,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1393,6 +1478,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1453,6 +1543,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
@@ -1583,6 +1678,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1660,6 +1760,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1694,6 +1799,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1774,6 +1884,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -1808,6 +1923,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1887,6 +2007,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 
 				if (childComponents != null && childComponents.Any())
@@ -1920,6 +2045,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 						catch (OperationCanceledException)
 						{
+						}
+						catch
+						{
+							RemoveIsBusy();
+							throw;
 						}
 
 						if (childComponentsCheckList != null && childComponentsCheckList.Any())
@@ -1990,6 +2120,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				catch (OperationCanceledException)
 				{
 				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
+				}
 
 				if (childComponents != null && childComponents.Any())
 				{
@@ -2050,6 +2185,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 
@@ -2218,6 +2358,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 				catch (OperationCanceledException)
 				{
+				}
+				catch
+				{
+					RemoveIsBusy();
+					throw;
 				}
 
 				if (childComponents != null && childComponents.Any())
