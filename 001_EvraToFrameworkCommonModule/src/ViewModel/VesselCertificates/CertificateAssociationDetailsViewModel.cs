@@ -187,10 +187,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
             if (IsSire != null && !string.IsNullOrWhiteSpace(this.CraNumber))
             {
-                // Assumes a four-character prefix of the form built by SetAssociationNumber, e.g.
-                // "2.1.7" gives "7". A shorter CraNumber throws from Substring, and a non-numeric
+                // Takes everything after the last dot, e.g. "2.1.7" gives "7". A non-numeric
                 // tail throws from Convert.ToInt32.
-                _assocNumber = Convert.ToInt32(this.CraNumber.Substring(4));
+                _assocNumber = Convert.ToInt32(this.CraNumber.Substring(this.CraNumber.LastIndexOf('.') + 1));
             }
 
             // The field was set without the setter, so bindings are told here, and
