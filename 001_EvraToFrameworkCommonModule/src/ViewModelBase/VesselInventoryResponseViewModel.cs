@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
@@ -59,9 +60,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             #region UI Helpers
             if (!string.IsNullOrWhiteSpace(UnitCost))
             {
-                // Every comma-separated entry must parse as a decimal under the current culture.
+                // Every comma-separated entry must parse as a decimal under the invariant culture.
                 // An empty or malformed entry makes decimal.Parse throw and stops initialisation.
-                _supplierUnitCosts = UnitCost.Split(',').Select(decimal.Parse).ToList();
+                _supplierUnitCosts = UnitCost.Split(',').Select(u => decimal.Parse(u, CultureInfo.InvariantCulture)).ToList();
                 // The cheapest supplier price becomes the base for cost estimates. It stays null
                 // when UnitCost is blank.
                 _baseSupplierUnitCost = _supplierUnitCosts.Min();
