@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -942,13 +943,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // UnitCost holds the supplier prices as one comma-separated string, e.g.
                 // "12.50,9.80,11" gives the list [12.50, 9.80, 11]. Any part that Decimal.Parse
                 // cannot read throws here. That covers a trailing comma, which leaves an empty
-                // part. Parsing uses the current culture, so a culture that uses the comma as its
-                // decimal separator reads the text differently.
-                _supplierUnitCosts = UnitCost.Split(',').Select(Decimal.Parse).ToList();
+                // part. Parsing uses the invariant culture, so the dot is the decimal separator
+                // whatever the current culture.
+                _supplierUnitCosts = UnitCost.Split(',').Select(u => Decimal.Parse(u, CultureInfo.InvariantCulture)).ToList();
                 // The lowest supplier price is the base for the estimate. In the example above it
                 // is 9.80. The string is parsed a second time here rather than taking the minimum
                 // of the list built on the line above.
-                BaseSupplierUnitCost = UnitCost.Split(',').Select(Decimal.Parse).ToList().Min();
+                BaseSupplierUnitCost = UnitCost.Split(',').Select(u => Decimal.Parse(u, CultureInfo.InvariantCulture)).ToList().Min();
             }
             // The backing field is set directly, so the change notice for the image flag is raised
             // by hand on the next line.
