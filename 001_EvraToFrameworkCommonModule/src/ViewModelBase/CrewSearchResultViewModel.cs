@@ -1776,7 +1776,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             finally
             {
-                CrewPlanningPreviewList.RemoveIsBusy();
+                CrewPlanningPreviewList?.RemoveIsBusy();
             }
             // Replaces the whole collection rather than filling it, so bindings get a single
             // property change for the new list.
@@ -1786,7 +1786,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                CrewPlanningPreviewList.Clear();
+                CrewPlanningPreviewList?.Clear();
             }
         }
         /// <summary>
