@@ -38,5 +38,20 @@ namespace EvraTo.Tests.Modules
                 Assert.Empty(host.Dialogs.Alerts);
             }
         }
+
+        [Fact]
+        public async Task AClientsVesselsAreInPlaceOnceThePayrollHasAwaitedThem()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselDetailsByClientId", "[{\"ClientIdentifier\":\"CL1\",\"VesselIdentifier\":\"V1\",\"VesselName\":\"Aurora\"}]");
+                var client = new EvraTo.Framework.Common.Module.ViewModelBase.ClientSetUpResponseViewModel(
+                    new EvraTo.Contracts.Custom.GrossPayroll.ClientSetUpResponse { ClientIdentifier = "CL1" }, new NavigationContext("GrossPayroll", "PayrollItemView"));
+
+                await client.GetVesselDetails(client);
+
+                Assert.Equal(new[] { "V1" }, client.VesselDetails.Select(v => v.VesselIdentifier));
+            }
+        }
     }
 }

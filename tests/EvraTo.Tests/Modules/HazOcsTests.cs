@@ -220,5 +220,31 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(2, links.LinksCount);
             }
         }
+
+        [Fact]
+        public async Task AnIllnessReportSwitchedToACrewMemberWithoutDocumentsKeepsNoneOfThePreviousPassportAndBook()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOnboardCrewDetailById", body => body.Contains("\"C1\"")
+                    ? "{\"CrewId\":\"C1\",\"Surname\":\"Smith\",\"Documents\":[{\"DocId\":\"Passport\",\"Number\":\"P1\"},{\"DocId\":\"SeamansBook\",\"Number\":\"B1\"}]}"
+                    : "{\"CrewId\":\"C2\",\"Surname\":\"Jones\",\"Documents\":[]}");
+                var illness = new CrewIllnessDetailViewModel(new NavigationContext("HazOcs", "StartDetailView"));
+                Func<string, Task> pick = async crewId =>
+                {
+                    illness.CrewLookup.SelectedItem = new BaseScrollItem<OnboardCrewSearchResponseViewModel>(
+                        new OnboardCrewSearchResponseViewModel(new EvraTo.Contracts.Custom.Vessel.OnboardCrewSearchResponse { CrewId = crewId }, illness.NavigationContext));
+                    await ModuleHost.Until(() => illness.CrewId == crewId && !illness.IsBusy);
+                };
+
+                await pick("C1");
+                Assert.Equal("P1", illness.PassportNumber);
+                await pick("C2");
+
+                Assert.Equal("Jones", illness.CrewLastName);
+                Assert.Null(illness.PassportNumber);
+                Assert.Null(illness.BookNumber);
+            }
+        }
     }
 }

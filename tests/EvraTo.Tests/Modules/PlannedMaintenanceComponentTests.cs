@@ -388,5 +388,23 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("M2", crew.MlaId);
             }
         }
+
+        [Fact]
+        public async Task AMappedJobOffersTheLoadedDepartmentsAndIntervalTypesAndSelectsItsDepartment()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDepartmentList", "[{\"Identifier\":\"D1\",\"Description\":\"Deck\"},{\"Identifier\":\"D2\",\"Description\":\"Engine\"}]")
+                    .Answer("GetJobIntervalTypes", "[{\"Identifier\":\"I1\",\"Description\":\"Monthly\"}]");
+                var job = new ComponentScheduleTaskViewModel(new ComponentScheduleTask { PstId = "S1", ResponsibleDepartmentId = "D2" }, new NavigationContext("PlannedMaintenance", "AddComponentRotationView"), "P1");
+
+                await job.GetDropDownValues();
+
+                Assert.Equal(new[] { "D1", "D2" }, job.DepartmentList.Select(d => d.Identifier));
+                Assert.Equal("D2", job.SelectedResponsibleDepartment.Identifier);
+                Assert.Equal(new[] { "I1" }, job.CounterBasedList.Select(i => i.Identifier));
+                Assert.Equal(new[] { "I1" }, job.CalendarBasedList.Select(i => i.Identifier));
+            }
+        }
     }
 }
