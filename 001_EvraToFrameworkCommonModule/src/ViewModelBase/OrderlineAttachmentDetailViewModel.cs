@@ -796,6 +796,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         documentPath = await VMService.DataService.DocumentService.DownloadCloudDocument(EttId, DatId, (!string.IsNullOrWhiteSpace(SsnId) ? DocumentCategory.ShipMaintenance : DocumentCategory.Purchasing), Progress, cancelToken);
                     }
                     catch (OperationCanceledException) { }
+                    catch (Exception)
+                    {
+                        CleanupProgess();
+                        RemoveIsBusy();
+                        throw;
+                    }
                 }
                 else if (!string.IsNullOrWhiteSpace(FileName))
                 {
