@@ -378,8 +378,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!string.IsNullOrWhiteSpace(this.EttId))
             {
                 string documentPath = null;
-                // The busy mark is set before the download and cleared at the end. If a
-                // non-cancellation exception escapes, RemoveIsBusy is never reached.
+                // The busy mark is set before the download and cleared at the end, or before a
+                // failed download's error is rethrown.
                 AddIsBusy();
                 // Any earlier download still running on this model is released before a new token
                 // is made, so only the latest request keeps a live token.
@@ -392,6 +392,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 catch (OperationCanceledException)
                 {
 
+                }
+                catch (Exception)
+                {
+                    RemoveIsBusy();
+                    throw;
                 }
                 if (!string.IsNullOrWhiteSpace(documentPath))
                 {
