@@ -563,7 +563,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isRobBelowConsumptionRate = QuantityROB < ConsumptionRate;
             RaisePropertyChanged(() => IsRobBelowConsumptionRate);
 
-            _isRobBelowWorkOrderAllocatedQuantity = QuantityROB < ConsumptionRate;
+            _isRobBelowWorkOrderAllocatedQuantity = QuantityROB < TotalBlockedQuantity;
             RaisePropertyChanged(() => IsRobBelowWorkOrderAllocatedQuantity);
 
             MappedTo = IsMappedToJob ? "Job" : "Component";
