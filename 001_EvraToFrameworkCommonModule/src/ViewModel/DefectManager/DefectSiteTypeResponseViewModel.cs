@@ -189,6 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             : this(entity, context)
         {
             _vesselName = vesselName;
+            Paramters["VesselName"] = _vesselName;
             OnInitialised();
         }
 
@@ -197,8 +198,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         private void OnInitialised()
         {
-            // Parameters are created only once, so a second call keeps the first VesselId and
-            // VesselName.
+            // Parameters are created only once, so a second call keeps the first VesselId; the
+            // vessel-name constructor sets VesselName before it.
             if (Paramters == null)
             {
                 Paramters = new Dictionary<string, object>();
