@@ -155,7 +155,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             _vesselName = vesselName;
             // OnInitialised can run again here after the chained constructor, but the parameter
-            // dictionary is built only once because of the null check inside.
+            // dictionary is built only once because of the null check inside, so the vessel name
+            // is set in it here.
+            Paramters["VesselName"] = _vesselName;
             OnInitialised();
         }
 
