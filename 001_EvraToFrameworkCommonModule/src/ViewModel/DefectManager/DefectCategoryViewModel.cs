@@ -204,6 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             entity, context)
         {
             _vesselName = vesselName;
+            Paramters["VesselName"] = _vesselName;
             this.OnInitialised();
         }
 
@@ -215,8 +216,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         private void OnInitialised()
         {
             // The null check keeps a repeated call from adding the same keys twice, which
-            // Dictionary.Add would reject with an exception. It also means a second call keeps the
-            // first VesselName, which can be null.
+            // Dictionary.Add would reject with an exception. The vessel-name constructor sets
+            // VesselName in the existing dictionary before its second call.
             if (Paramters == null)
             {
                 Paramters = new Dictionary<string, object>();
