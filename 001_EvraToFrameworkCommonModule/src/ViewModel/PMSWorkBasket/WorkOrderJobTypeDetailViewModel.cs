@@ -49,7 +49,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             _vesselName = vesselName;
             // OnInitialised has already run once inside the chained constructor with a null vessel
             // name. Paramters is non-null by then, so this second call keeps the first dictionary
-            // and only rebuilds JobType and the KPI.
+            // and only rebuilds JobType and the KPI; the vessel name is set in it here.
+            Paramters["VesselName"] = _vesselName;
             OnInitialised();
         }
         public WorkOrderJobTypeDetailViewModel(WorkOrderJobTypeDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
@@ -315,8 +316,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         private void OnInitialised()
         {
 
-            // The dictionary is built only once per instance, so the VesselId and VesselName
-            // captured on the first call stay fixed even if VesId changes later.
+            // The dictionary is built only once per instance, so the VesselId captured on the
+            // first call stays fixed even if VesId changes later.
             if (Paramters == null)
             {
                 Paramters = new Dictionary<string, object>();
