@@ -273,11 +273,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 List<string> systemAreaIdList = new List<string>();
                 systemAreaIdList.AddRange(DefectSystemAreaList.Select(x => x.SystemAreaId));
                 // Existing parameters are kept. The vessel id and the first item's short code come
-                // from the first list element, so an empty list throws here or at the Description.
+                // from the first list element, and fall back to null when the list is empty.
                 if (Paramters == null)
                 {
                     Paramters = new Dictionary<string, object>();
-                    Paramters.Add("VesselId", DefectSystemAreaList.FirstOrDefault().VesselId);
+                    Paramters.Add("VesselId", DefectSystemAreaList.FirstOrDefault()?.VesselId);
                     // _vesselName is never assigned in this file, so the value is whatever it
                     // holds at this point.
                     Paramters.Add("VesselName", _vesselName);
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     ValueData = DefectSystemAreaList.Sum(x => x.Count),
                     CommandData = ActionMethod,
                     ParametersData = Paramters,
-                    Description = DefectSystemAreaList.FirstOrDefault().SystemAreaGroupShortCode,
+                    Description = DefectSystemAreaList.FirstOrDefault()?.SystemAreaGroupShortCode,
                     Type = ViewModel.Data.Enumerations.DefectManagerType.SystemAreaType
                 };
             }
