@@ -681,9 +681,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             _monthsBackCountForStartDateValidation = 6;
 
-            // A missing FromDate becomes DateTime.MinValue, not null, so the start date rule's
-            // blank check does not fire for a new entry.
-            StartDateTime = Entity?.FromDate ?? new DateTime();
+            // A missing FromDate leaves the start null, so the start date rule's blank check
+            // fires for a new entry.
+            StartDateTime = Entity?.FromDate;
 
             // Seeds the last-seen end date so the first OnToDateChanged compares against the
             // loaded value.
