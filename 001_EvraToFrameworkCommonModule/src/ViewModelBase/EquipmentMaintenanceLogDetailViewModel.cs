@@ -941,9 +941,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
             _monthsBackCountForStartDateValidation = 6;
-            // With no entity or no FromDate, the start falls back to new DateTime(), which is
-            // DateTime.MinValue, not null.
-            StartDateTime = Entity?.FromDate ?? new DateTime();            
+            // With no entity or no FromDate, the start is left null.
+            StartDateTime = Entity?.FromDate;            
             // Here the full ToDate, including its time, is stored. OnToDateChanged stores only the
             // date part, so the first comparison after loading may differ even when the day is the
             // same.
