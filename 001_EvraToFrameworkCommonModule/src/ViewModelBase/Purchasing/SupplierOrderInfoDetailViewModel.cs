@@ -1088,9 +1088,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
             catch (OperationCanceledException) { }
-            // Placed after the try/catch, so the busy counter is released both on success and on
-            // cancellation.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs on success, cancellation and failure, so the busy counter is always
+                // released.
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
