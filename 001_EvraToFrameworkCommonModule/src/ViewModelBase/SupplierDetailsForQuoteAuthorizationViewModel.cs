@@ -723,7 +723,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         async Task GetCompanyDetailId(string companyId)
         {
             // Marks the view model busy for the length of the lookup. It is paired with
-            // RemoveIsBusy after the try block.
+            // RemoveIsBusy in the finally block.
             this.AddIsBusy();
             try
             {
@@ -738,9 +738,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch (OperationCanceledException)
             { }
-            // Cancellation is swallowed, so a cancelled lookup still reaches this line and clears
-            // its busy mark.
-            this.RemoveIsBusy();
+            finally
+            {
+                // This runs whether the lookup finishes, is cancelled or fails, so its busy mark
+                // is always cleared.
+                this.RemoveIsBusy();
+            }
         }
         /// <summary>
         /// Drops the command and the loaded company before the base cleanup runs. This releases
