@@ -138,10 +138,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
 
             }
-
-            // Runs after both success and cancellation so the busy count stays balanced; any other
-            // exception skips it and leaves the view busy.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs after success, cancellation and failure alike, so the busy count stays
+                // balanced.
+                RemoveIsBusy();
+            }
         }
 
         public GalaSoft.MvvmLight.Command.RelayCommand<string> GetCompanyDetailCommand
