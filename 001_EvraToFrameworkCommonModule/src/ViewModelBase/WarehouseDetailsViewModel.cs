@@ -496,9 +496,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
 
             }
-
-            // Skipped if anything but cancellation is thrown, which leaves the busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs whether the call finishes, is cancelled or fails, so the busy count is
+                // always lowered.
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
