@@ -321,10 +321,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             }
 
                             // If sc.exe does not exit within 2 seconds, the start is skipped and
-                            // nothing clears the busy state on this path.
+                            // the busy state is cleared.
                             if (isServiceEnabled)
                             {
                                 StartStopService("Start");
+                            }
+                            else
+                            {
+                                RemoveIsBusyAndRefresh("");
                             }
                         }
                         else
