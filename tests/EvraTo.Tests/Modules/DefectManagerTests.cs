@@ -56,5 +56,47 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("D", Assert.Single(c.Children).IadId);
             }
         }
+
+        [Fact]
+        public void ADashboardCategoryTileCarriesTheVesselsName()
+        {
+            using (new ModuleHost())
+            {
+                var category = new EvraTo.Framework.Common.Module.ViewModelBase.DefectCategoryViewModel(
+                    new EvraTo.Contracts.Custom.DefectManager.DefectCategory { VesselId = "V1", CategoryId = "CAT1", Category = "Hull", Count = 3 },
+                    new NavigationContext("DefectManager", "DefectManagerStartView"), "Aurora");
+
+                Assert.Equal("Aurora", category.CategoryType.ParametersData["VesselName"]);
+            }
+        }
+
+        [Fact]
+        public void ASystemAreaTileWithNoAreasShowsNoneInsteadOfFailing()
+        {
+            using (new ModuleHost())
+            {
+                var area = new EvraTo.Framework.Common.Module.ViewModelBase.DefectSystemAreaViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea(),
+                    new NavigationContext("DefectManager", "DefectManagerStartView"),
+                    new List<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea>());
+
+                Assert.Equal(0, area.SystemAreaType.ValueData);
+                Assert.Null(area.SystemAreaType.Description);
+            }
+        }
+
+        [Fact]
+        public void APartUsedWarnsWhenItsStockIsBelowTheAllocatedQuantity()
+        {
+            using (new ModuleHost())
+            {
+                var part = new EvraTo.Framework.Common.Module.ViewModelBase.DefectReportWorkOrderPartsUsedViewModel(
+                    new EvraTo.Contracts.Custom.DefectManager.DefectReportWorkOrderPartsUsed { QuantityRob = 5, ConsumptionRate = 2, TotalBlockedQuantity = 8 },
+                    new NavigationContext("DefectManager", "ReportWorkDoneView"));
+
+                Assert.True(part.IsRobBelowWorkOrderAllocatedQuantity);
+                Assert.Equal("ROB is less than Allocated Quantity. ROB is 5 and Allocated Quantity is 8.", part.SpareAllocatedText);
+            }
+        }
     }
 }

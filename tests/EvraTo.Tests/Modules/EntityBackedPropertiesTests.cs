@@ -103,5 +103,20 @@ namespace EvraTo.Tests.Modules
                 list.Cleanup();
             }
         }
+
+        [Fact]
+        public void AServiceReceiptsBalanceIsTheDiscountedQuoteLessAllReceivedSoFar()
+        {
+            using (new ModuleHost())
+            {
+                var line = new EvraTo.Framework.Common.Module.ViewModelBase.EntityGoodReceiptDetailResponseViewModel(
+                    new EvraTo.Contracts.Custom.EntityPurchasing.EntityGoodReceiptDetailResponse { QuantityOrdered = 1, QuotedAmount = 1000m, DiscountPercent = 5m, PreviouslyReceivedUnitPrice = 100m, PreviouslyReceivedTotalAmount = 250m },
+                    new NavigationContext("EntityPurchasing", "GoodsReceiptView"), null, false, true);
+
+                line.PreviouslyReceivedQuantity = 1;
+
+                Assert.Equal(700m, line.BalanceAmount);
+            }
+        }
     }
 }
