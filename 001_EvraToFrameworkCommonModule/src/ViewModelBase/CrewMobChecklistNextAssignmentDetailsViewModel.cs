@@ -1146,16 +1146,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Save is enabled only when there is a set id, the edited notes are non-blank, the
-        /// snapshot taken before editing is non-blank, and the text differs from that snapshot.
-        /// Because the snapshot must be non-blank, notes that started empty or whitespace cannot be
-        /// saved through this command, whatever is typed.
+        /// Save is enabled only when there is a set id, the edited notes are non-blank, and the
+        /// text differs from the snapshot taken before editing. The snapshot may be blank.
         /// </summary>
         private bool CanSaveMobilisationNotes()
         {
             return !String.IsNullOrWhiteSpace(SetId)
                 && !String.IsNullOrWhiteSpace(MobilisationServiceNotes)
-                && !String.IsNullOrWhiteSpace(_mobilisationNotesBeforeEdit)
                 && !Equals(_mobilisationNotesBeforeEdit, MobilisationServiceNotes);
         }
 
