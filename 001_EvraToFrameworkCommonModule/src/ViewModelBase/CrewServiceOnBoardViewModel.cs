@@ -1061,9 +1061,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool CanSaveMobilisationNotes()
         {
-            // Saving notes needs an existing record, a value before the edit and an actual change.
-            // A note that was empty before editing therefore cannot be saved here.
-            return !string.IsNullOrWhiteSpace(CrewServiceId) && !string.IsNullOrWhiteSpace(MobilisationServiceNotes) && !string.IsNullOrWhiteSpace(_mobilisationNotesBeforeEdit) && !Equals(_mobilisationNotesBeforeEdit, MobilisationServiceNotes);
+            // Saving notes needs an existing record, non-blank notes and an actual change. A note
+            // that was empty before editing can be saved too.
+            return !string.IsNullOrWhiteSpace(CrewServiceId) && !string.IsNullOrWhiteSpace(MobilisationServiceNotes) && !Equals(_mobilisationNotesBeforeEdit, MobilisationServiceNotes);
         }
 
         private void SaveMobilisationNotes()
