@@ -3247,10 +3247,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 data = await this.VMService.DataService.CrewingDataserviceAPI.SearchUserTaskDetails(taskSearchRequest, this.GetCurrentCancellationToken());
             }
             catch (OperationCanceledException) { }
-            // An empty or cancelled result leaves the previous CrewTasksList in place.
+            // A cancelled result leaves the previous CrewTasksList in place; an empty result clears it.
             if (data != null && data.Any())
             {
                 this.CrewTasksList = data.Select(x => new UserTaskDetailsViewModel(x, this.NavigationContext, false)).ToList();
+            }
+            else if (!cancelToken.IsCancellationRequested)
+            {
+                this.CrewTasksList = new List<UserTaskDetailsViewModel>();
             }
         }
 
