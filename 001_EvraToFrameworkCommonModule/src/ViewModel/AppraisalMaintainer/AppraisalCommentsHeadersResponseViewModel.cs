@@ -291,10 +291,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         public bool IsTextBoxCommentType => CommentTypeId == EnumsHelper.GetKeyValue(AppraisalCommentType.TextBox);
 
         /// <summary>
-        /// With no checker assigned this reports a duplicate, which makes the category validation
-        /// below fail while the category is set.
+        /// With no checker assigned this reports no duplicate.
         /// </summary>
-        private bool IsDuplicateCategory => CheckForDuplicateCategory == null ? true : CheckForDuplicateCategory.Invoke(this);
+        private bool IsDuplicateCategory => CheckForDuplicateCategory == null ? false : CheckForDuplicateCategory.Invoke(this);
 
         /// <summary>
         /// The entity is created here, so Entity is never null right after construction.
@@ -324,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         {
             AddPropertyValidation(() => Name, () => string.IsNullOrWhiteSpace(Name) ? "Name cannot be blank." : null);
             // The duplicate message shows when either IsDuplicateCategory or the checker returns
-            // true; with no checker assigned it always shows once a category is chosen.
+            // true; with no checker assigned it never shows.
             AddPropertyValidation(() => CategoryId, () => string.IsNullOrWhiteSpace(CategoryId) ? "Category cannot be blank." :
                 !(!IsDuplicateCategory && (CheckForDuplicateCategory == null || !CheckForDuplicateCategory.Invoke(this))) ? "Cannot add comment with same category already added." : null);
             // FilledByCount is only updated by FilledBySelection, so this stays at zero until the
