@@ -69,5 +69,29 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "Open", "Confirmed" }, reports.Select(r => r.HobReportStatus));
             }
         }
+
+        [Fact]
+        public async Task AGroupWhosePoolEmailHasAFourLetterDomainEndingIsSavedWithIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetGlobalSiteOffices", "[{\"CompanyId\":\"O1\",\"CompanyName\":\"London\"}]")
+                    .Answer("SaveHobGroupDetails", "{\"OperationSuccess\":true,\"Result\":{\"CrewPoolId\":\"P1\"}}");
+                var group = new AddEditHOBGroupDialogViewModel();
+                var closed = false;
+                group.Closed += (s, e) => closed = true;
+                group.HookContext(new NavigationContext("HOB System Maintainer", "HOB Groups"));
+                await group.OnNavigatedTo(null);
+
+                group.HOBGroupDetail.CrewPoolDescription = "North Sea pool";
+                group.HOBGroupDetail.PoolEmailAddress = "hob.team@fleet.info";
+                group.SelectedOffice = group.Offices[0];
+                group.SaveCommand.Execute(null);
+                Assert.Null(group.HOBGroupDetail["PoolEmailAddress"]);
+                await ModuleHost.Until(() => closed);
+
+                Assert.Equal("hob.team@fleet.info", (string)JObject.Parse(host.BodyOf("SaveHobGroupDetails"))["PoolEmailAddress"]);
+            }
+        }
     }
 }

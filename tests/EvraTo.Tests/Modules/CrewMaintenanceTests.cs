@@ -9,6 +9,7 @@ using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpectedWagesMaintainer;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer;
 using GalaSoft.MvvmLight.Messaging;
@@ -150,6 +151,24 @@ namespace EvraTo.Tests.Modules
 
                 screen.Cleanup();
                 Assert.Null(screen.RankCollection);
+            }
+        }
+
+        [Fact]
+        public async Task AnExpenseLinesLogsOpenWhenALogHasNoCreationDate()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetExpensesAuditLogDetails", "[{\"CreatedBy\":\"U1\"},{\"CreatedBy\":\"U1\",\"CreatedOn\":\"2024-03-05T10:30:00\"}]");
+                var logs = new LineDetailsLogsDialogViewModel();
+                logs.HookContext(new NavigationContext("CrewMaintenance", "LineDetailsLogsDialogView"));
+                await logs.OnNavigatedTo(5);
+                await ModuleHost.Until(() => logs.ExpenseAuditLogs.Count == 2);
+
+                Assert.Equal(2, logs.ExpenseAuditLogs.Count);
+                Assert.Null(logs.ExpenseAuditLogs[0].CreatedOnFilter);
+                Assert.Equal(new System.DateTime(2024, 3, 5), logs.ExpenseAuditLogs[1].CreatedOnFilter);
+                logs.Cleanup();
             }
         }
     }
