@@ -160,6 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     result = await VMService.DataService.AccountsServiceCoreAPI.UnlockVesselConsInvWithoutBatchId(selectedItem.BatchList.Where(x => x.Entity != null && x.IsSelectBatch).Select(x => x.Entity.InvoiceId).ToList(), CreateCurrentCancelationToken());
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { result = false; }
                 finally { RemoveIsBusy(); }
 
                 if (result)
