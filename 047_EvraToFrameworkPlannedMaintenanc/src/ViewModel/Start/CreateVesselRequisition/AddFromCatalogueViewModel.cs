@@ -837,7 +837,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             }
             catch (OperationCanceledException)
             { }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
             if (result != null && result.Any())
             {
                 SelectedCatalogue.SupplierList.AddRange(result.Select(x => new CatalogSupplierDetailsViewModel(x, NavigationContext)).ToList());
