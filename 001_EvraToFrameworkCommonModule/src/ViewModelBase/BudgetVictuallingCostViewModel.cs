@@ -43,11 +43,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public event Action TotalCostChanged;
 
         /// <summary>
-        /// Wraps an existing or new entity; dirty tracking is passed as false to the base
-        /// regardless of isStartMarkingDirty.
+        /// Wraps an existing or new entity; dirty tracking starts as isStartMarkingDirty asks.
         /// </summary>
         public BudgetVictuallingCostViewModel(BudgetVictuallingCost entity, INavigationContext context, string accountId, Action parenRaiseCommandChanges, bool isNew, bool isValidationApplied, bool isStartMarkingDirty, bool isFromOther)
-            : base(entity, context, isNew, false, false)
+            : base(entity, context, isNew, isStartMarkingDirty, false)
         {
             // Must be set before AddValidations, which reads it to decide whether the crew item is
             // required.
