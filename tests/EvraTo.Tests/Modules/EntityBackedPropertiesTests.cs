@@ -118,5 +118,15 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(700m, line.BalanceAmount);
             }
         }
+
+        [Fact]
+        public void AConsolidatedPurchaseLedgerInvoiceIsProformaOnlyWhenItsRecordIsFlaggedProforma()
+        {
+            var ordinary = new EvraTo.Framework.Common.Module.ViewModelBase.Accounting.PurchaseLedgerInvConsResponseViewModel { Entity = new EvraTo.Framework.Common.Model.Finance.PurchaseLedgerInvConsResponse { IsProformaInv = false } };
+            var proforma = new EvraTo.Framework.Common.Module.ViewModelBase.Accounting.PurchaseLedgerInvConsResponseViewModel { Entity = new EvraTo.Framework.Common.Model.Finance.PurchaseLedgerInvConsResponse { IsProformaInv = true } };
+
+            Assert.False(ordinary.IsProformaInv);
+            Assert.True(proforma.IsProformaInv);
+        }
     }
 }

@@ -396,5 +396,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new string('A', 45) + "...", details.CurrentClassNotationTruncated);
             }
         }
+
+        [Fact]
+        public void AnAdvanceNotificationWasteRowShowsTheDescriptionOfTheMarpolItIsChangedTo()
+        {
+            using (new ModuleHost())
+            {
+                // As the advance notification screen loads a stored discharge row.
+                var rows = new EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotification.AdvanceNotificationCollectionViewModel(
+                    new System.Collections.Generic.List<AdvancedNotificationWasteDetails> { new AdvancedNotificationWasteDetails { EndId = "E1", MarPol = EnumsHelper.GetKeyValue(EnvironmentCategoriesType.AnnexI), DischargeToPort = true } },
+                    "V1", true, new NavigationContext("EnvironmentalManagement", "AddEditAdvanceNotificationView"));
+                var row = rows.Single();
+                string shown = null;
+                row.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(row.MarpolDescription)) shown = row.MarpolDescription; };
+
+                row.MarPol = EnumsHelper.GetKeyValue(EnvironmentCategoriesType.AnnexSix);
+
+                Assert.Equal(EnumsHelper.GetDescription(EnvironmentCategoriesType.AnnexSix), shown);
+            }
+        }
     }
 }
