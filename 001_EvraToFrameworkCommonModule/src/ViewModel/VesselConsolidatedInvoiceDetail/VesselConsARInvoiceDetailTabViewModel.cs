@@ -331,11 +331,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                 {
                     //Set the discount percent value for filter
                     if (InvoiceHeader != null && InvoiceHeader.Amount != null && InvoiceHeader.DiscountAmount != null 
-                        && InvoiceHeader.DiscountAmount.GetValueOrDefault() > 0 && InvoiceHeader.DiscountAmount != null )
+                        && InvoiceHeader.DiscountAmount.GetValueOrDefault() > 0 && InvoiceHeader.DiscountAmount != null && InvoiceHeader.Amount.GetValueOrDefault() != 0)
                     {
                         // The result is the discount's share of Amount. Example: Amount 200 and
                         // DiscountAmount 50 give 50/200*100 = 25.00. The check above needs
-                        // DiscountAmount > 0 but does not guard Amount against zero.
+                        // DiscountAmount > 0 and a non-zero Amount.
                         _discountPercent = Math.Round(Convert.ToDecimal((InvoiceHeader.DiscountAmount / InvoiceHeader.Amount) * toPercentageFactor),2);
                         RaisePropertyChanged(() => DiscountPercent);
                         _isApplicableForDiscount = true;
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
 
             // ShowVChat is set by the parent and can only be narrowed here, never widened. Once a
             // Refresh finds the permission missing, it stays false on later refreshes.
-            if (ShowVChat)
+            if (ShowVChat && InvoiceHeader != null)
             {
                 InitializeChatDetails();
             }
@@ -493,9 +493,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
             }
             catch (OperationCanceledException)
             { }
-            // This is not in a finally block. An exception other than cancellation skips
-            // RemoveIsBusy and leaves the busy count raised.
-            this.RemoveIsBusy();
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // The pay run section is shown only for Paid or Posted invoices, the same statuses
             // NavigateToLedger maps to a voucher type.
@@ -567,7 +568,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                 }
                 catch (OperationCanceledException)
                 { }
-                this.RemoveIsBusy();
+                finally
+                {
+                    this.RemoveIsBusy();
+                }
             }
         }
 
@@ -682,7 +686,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
             }
             catch (OperationCanceledException)
                 { }
-            this.RemoveIsBusy();
+            finally
+            {
+                this.RemoveIsBusy();
+            }
         }
         #endregion
 
