@@ -263,7 +263,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
                 AuxiliaryList = await VMService.DataService.AccountsServiceCoreAPI.GetVesselAuxDetailByIndId(indId, token);
             }
             catch (OperationCanceledException) { }
-            RemoveIsBusy();
+            catch (Exception) { }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
 
