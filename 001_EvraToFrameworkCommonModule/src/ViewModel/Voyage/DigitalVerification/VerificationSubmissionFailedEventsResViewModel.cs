@@ -2570,7 +2570,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                     IsViewMode = true,
                     IsFromVerificationHistory = true,
                     StatusId = plkIdEventVerificationStatus,
-                    IsSelectEngineStep = false,
+                    IsSelectEngineStep = true,
                     PosId = posId,
                 };
 
@@ -2602,7 +2602,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         /// <summary>
-        /// Same behaviour as the engine-step variant. Both pass IsSelectEngineStep as false.
+        /// Same behaviour as the engine-step variant, except that it passes IsSelectEngineStep as false.
         /// </summary>
         public void ViewVerification()
         {
