@@ -1768,21 +1768,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       }
     }
 
+    private static int? ParseWindForce(string windForce)
+    {
+      int force;
+      return int.TryParse(windForce, out force) ? force : (int?)null;
+    }
+
     public decimal? CPAdjustedAverageSpeed
     {
       get
       {
         // The charter wind-force rule keeps only noon passages whose wind force is blank or at
         // most the charter scale. A blank wind force counts as within the charter. A non-numeric
-        // wind force makes int.Parse throw.
-        if (!CharterWindForceScale.HasValue || SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || (int.Parse(x.SpaWindForce) <= CharterWindForceScale.Value))))
+        // wind force counts as above it.
+        if (!CharterWindForceScale.HasValue || SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || (ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value))))
           return default(decimal?);
         else
         {
           // This filter repeats the wind-force condition from the guard above and also drops
           // passages without distance or steaming time. Those extra conditions can empty the set
           // even after the guard passed, so the empty case is checked again.
-          var passages = SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || int.Parse(x.SpaWindForce) <= CharterWindForceScale.Value) && x.SpaDisToGr > 0 && x.SpaSteamD > 0);
+          var passages = SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value) && x.SpaDisToGr > 0 && x.SpaSteamD > 0);
           // The result is total distance over total steaming time, not an average of per-day
           // speeds, so longer days weigh more. Example: 300 nm over 24 h plus 100 nm over 12 h
           // gives 400 / 36 ≈ 11.1 knots rather than 10.4. Passages with zero distance or steaming
@@ -1852,11 +1858,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         // The charter wind-force filter here matches the one in CPAdjustedAverageSpeed. If the two
         // drift apart, speed and consumption would be judged over different days.
-        if (!CharterWindForceScale.HasValue || SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || int.Parse(x.SpaWindForce) <= CharterWindForceScale.Value)))
+        if (!CharterWindForceScale.HasValue || SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value)))
           return default(decimal?);
         else
         {
-          var seaPassages = this.SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || int.Parse(x.SpaWindForce) <= CharterWindForceScale.Value)).ToList();
+          var seaPassages = this.SeaPassages.Where(x => x.PlaId == "NN" && (string.IsNullOrWhiteSpace(x.SpaWindForce) || ParseWindForce(x.SpaWindForce) <= CharterWindForceScale.Value)).ToList();
           return CalculateConsumption(seaPassages);
         }
       }
