@@ -214,5 +214,24 @@ namespace EvraTo.Tests.Modules
                 areas.Cleanup();
             }
         }
+
+        [Fact]
+        public async Task AnAccountsBudgetDistributionRefreshedListsEachPeriodOnceWithItsTotal()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetBudIdFromBgdId", "{\"BudId\":\"B1\",\"BudgetYear\":2026}")
+                    .Answer("GetBudgetDistributionDetails", "[{\"PeriodID\":\"P1\",\"PeriodDesc\":\"January\",\"DistributionAmount\":310},{\"PeriodID\":\"P2\",\"PeriodDesc\":\"February\",\"DistributionAmount\":280}]");
+                var budget = new EvraTo.Framework.Common.Module.ViewModel.YTDBudget.YtdBudgetNavigationViewModel();
+                budget.HookContext(new NavigationContext("Common", "YtdBudgetNavigationView"));
+                var parameter = new Dictionary<string, object> { { "BudgetDetilId", "D1" }, { "AccId", "4000" }, { "Amount", 1200m } };
+
+                await budget.OnNavigatedTo(parameter);
+                await budget.RefreshAsync(parameter);
+
+                Assert.Equal(new[] { "P1", "P2" }, budget.BudgetDistributionDetails.Select(d => d.PeriodID));
+                Assert.Equal(590m, budget.BudgetDailyDistributionMonthlyTotal);
+            }
+        }
     }
 }

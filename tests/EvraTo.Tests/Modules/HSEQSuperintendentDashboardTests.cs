@@ -124,5 +124,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(1, tile.JSAVesselData?.Single(d => d.Label == "Reopened").Reopened);
             }
         }
+
+        [Fact]
+        public void AVesselsCharterAdjustedSpeedLeavesOutANoonReportWhoseWindForceIsNoWholeNumber()
+        {
+            using (var host = new ModuleHost())
+            {
+                // As the vessel status tile wraps each voyage it loads.
+                var voyage = new EvraTo.Framework.Common.Module.ViewModel.Voyage.VoyageLandingPageDetailsViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageLandingPageDetails { CharterWindForceScale = 5 },
+                    new EvraTo.Framework.Common.Services.Default.NavigationContext("HSEQSuperintendentDashboard", "StartView"));
+                voyage.SeaPassages = new System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosseapassageEntity>
+                {
+                    new EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosseapassageEntity { PlaId = "NN", SpaWindForce = "4", SpaDisToGr = 240, SpaSteamD = 24 },
+                    new EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosseapassageEntity { PlaId = "NN", SpaWindForce = "6-7", SpaDisToGr = 100, SpaSteamD = 20 }
+                };
+
+                Assert.Equal(10m, voyage.CPAdjustedAverageSpeed);
+            }
+        }
     }
 }

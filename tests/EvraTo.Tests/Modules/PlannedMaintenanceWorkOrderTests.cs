@@ -192,5 +192,26 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("J2", order.JobDescription.PjdId);
             }
         }
+
+        [Fact]
+        public async Task AReportedWorkOrdersLinkedPermitsLoadedAgainAreListedOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetLinkedEPermit", "[{\"EphId\":\"E1\",\"VmaId\":\"M1\",\"PermitNo\":\"PTW-1\"},{\"EphId\":\"E2\",\"VmaId\":\"M2\",\"PermitNo\":\"PTW-2\"}]");
+                // The report work order screen keeps its permit list and loads it again on each refresh.
+                var permits = new EvraTo.Framework.Common.Module.ViewModel.VesselEPermit.CommonLinkedEPermitsCollectionViewModel(new NavigationContext("PlannedMaintenance", "ReportWorkOrderView"));
+                var parameter = new EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter
+                {
+                    VesselId = "V1", SourceId = "H1", VlkIdAssociationType = "WHEP", SourceName = "PMH", IsViewMode = true
+                };
+
+                await permits.RefreshAsync(parameter);
+                await permits.RefreshAsync(parameter);
+
+                Assert.Equal(new[] { "E1", "E2" }, permits.Select(p => p.EphId));
+                Assert.Equal(2, permits.PermitsCount);
+            }
+        }
     }
 }
