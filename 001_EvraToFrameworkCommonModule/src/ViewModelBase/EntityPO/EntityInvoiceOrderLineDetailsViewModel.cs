@@ -131,9 +131,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
                 catch (OperationCanceledException)
                 {
                 }
-                // This is outside any finally block, so a non-cancellation exception would leave
-                // the busy counter raised.
-                RemoveIsBusy();
+                finally
+                {
+                    // The busy counter is lowered whatever the outcome of the request.
+                    RemoveIsBusy();
+                }
                 // After a cancellation, AuxiliaryList and AuxReadCount keep their earlier values.
                 if (AuxiliaryList != null)
                 {
