@@ -1613,9 +1613,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     //Ignored
                 }
-                // Called outside finally, so an exception other than cancellation leaves the busy
-                // counter raised.
-                RemoveIsBusy();
+                catch (Exception ex)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, ex.Message);
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 if (AuxiliaryList != null && AuxiliaryList.Any())
                 {
                     foreach (Lookup item in AuxiliaryList)
