@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// The email regex is used to determine email format
         /// </summary>
-        private readonly Regex _emailRegex = new Regex(@"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\." +
+        private readonly Regex _emailRegex = new Regex(@"\A[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\." +
                                   @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@" +
                                   @"(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9]" +
                                   @"(?:[a-z0-9-]*[a-z0-9])?\Z", RegexOptions.IgnoreCase);
