@@ -73,8 +73,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             set
             {
-                // Writes the entity field directly, so the year sync in BudgetStartDate's setter
-                // does not run when the date is edited through this property.
+                // Writes the entity field directly, then runs the same year sync as
+                // BudgetStartDate's setter.
                 if (value != null)
                 {
                     Entity.BudgetStartDate = (DateTime)value;
@@ -84,6 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     Entity.BudgetStartDate = DateTime.MinValue;
                 }
 
+                OnBudgetStartDateChanged();
                 RaisePropertyChanged(() => BudStartDate);
 
                 this.AddIsDirty();
