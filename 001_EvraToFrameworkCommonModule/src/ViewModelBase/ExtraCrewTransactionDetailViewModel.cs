@@ -278,9 +278,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => this.Value, () =>
             {
-                // Only null and exactly zero are rejected; negatives and fractions such as 0.5
-                // pass despite the message, so -5 is accepted while 0 is not.
-                return this.Value == null ? "Amount cannot be blank." : this.Value == 0 ? "Amount must be equal to or greater than one." : null;
+                // Null is reported as blank; any amount below one, including negatives and
+                // fractions such as 0.5, is rejected.
+                return this.Value == null ? "Amount cannot be blank." : this.Value < 1 ? "Amount must be equal to or greater than one." : null;
             });
         }
         #endregion
