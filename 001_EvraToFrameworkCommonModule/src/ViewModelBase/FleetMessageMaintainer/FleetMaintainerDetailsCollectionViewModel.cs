@@ -84,9 +84,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
                     {
                         AddIsDirty();
                     }
-                    // Find returns null when no message has this FMMId, and reading FMMMessage
-                    // then throws.
-                    item.FMMMsg = _fleetMsgList.Find(x => x.FMMId == item.FMMId).FMMMessage;
+                    // Find returns null when no message has this FMMId, and the message text
+                    // is then left empty.
+                    item.FMMMsg = _fleetMsgList.Find(x => x.FMMId == item.FMMId)?.FMMMessage;
                 }
                 _raiseCommandChanges?.Invoke();
             }
