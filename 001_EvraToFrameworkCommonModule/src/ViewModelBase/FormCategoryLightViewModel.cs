@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool Equals(FormCategoryLightViewModel vm)
         {
-            return object.Equals(vm.FormCategoryId, FormCategoryId);
+            return !object.ReferenceEquals(vm, null) && object.Equals(vm.FormCategoryId, FormCategoryId);
         }
     }
 }
