@@ -191,8 +191,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                     this.RemoveIsBusy();
                 }
 
-            // A null or empty reply keeps the previous list rather than clearing it.
-            if (result != null && result.Any())
+            // A null reply keeps the previous list; an empty reply clears it.
+            if (result != null)
                 {
                     // Each vessel row is wrapped with the same navigation context as this header.
                     this.VesselDetailList = result.Select(x => new FRVesselsByFrdIdResponseViewModel(x, this.NavigationContext)).ToList();
