@@ -77,7 +77,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
                     {
                         // The stored USD figure is rounded to two decimals in the same way as
                         // Amount.
-                        this.Entity.AmountUSD = Math.Round(value.Value, 2);
+                        this.Entity.AmountUSD = Math.Round(value ?? 0, 2);
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.AmountUSD);
