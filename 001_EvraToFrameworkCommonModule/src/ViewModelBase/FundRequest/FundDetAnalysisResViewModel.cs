@@ -80,11 +80,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             get
             {
                 var hundible = 100;
-                if (this.Entity != null && this.Entity.RequestedAmt != null)
+                if (this.Entity != null && this.Entity.RequestedAmt != null && this.Entity.RequestedAmt != 0)
                 {
                     // Remaining over requested, times 100; for example 250 remaining of 1000
                     // requested gives 25. A null remaining gives null, and a zero requested amount
-                    // throws a divide-by-zero error.
+                    // gives null as well.
                     var value = this.Entity.RemainingAmt / this.Entity.RequestedAmt;
                     return value * hundible;
                 }
