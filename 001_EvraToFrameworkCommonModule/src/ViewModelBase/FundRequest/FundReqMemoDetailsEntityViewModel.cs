@@ -88,9 +88,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 catch (OperationCanceledException)
                 {
                 }
-                // Outside any finally, so an exception other than cancellation skips this and
-                // leaves the busy count raised.
-                this.RemoveIsBusy();
+                finally
+                {
+                    // Inside finally, so the busy count is lowered whatever the outcome.
+                    this.RemoveIsBusy();
+                }
             }
         }
         #endregion
