@@ -109,9 +109,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public DateTime? DueDate
 		{
-			// Unlike the other getters this reads Entity without a null check, and a default
+			// Like the other getters this returns null without an entity, and a default
 			// DateTime is shown as empty rather than as the minimum date.
-			get => Entity.DueDate != default(DateTime) ? Entity.DueDate : null;
+			get => Entity != null && Entity.DueDate != default(DateTime) ? Entity.DueDate : null;
 			set
 			{
 				if (Entity != null)
@@ -127,8 +127,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		}
 
 		/// <summary>
-		/// This setter writes the entity but never calls AddConditionalIsDirty, so toggling
-		/// escalations alone does not mark the settings as changed.
+		/// This setter writes the entity and calls AddConditionalIsDirty, so toggling
+		/// escalations alone marks the settings as changed.
 		/// </summary>
 		public bool? IsDisableEscalations
 		{
@@ -140,6 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 					if (!Equals(Entity.IsDisableEscalations, value))
 					{
 						Entity.IsDisableEscalations = value;
+						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => IsDisableEscalations);
 				}
