@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		private string _tranchIndex;
 		private DateTime? _dueOn;
 		private decimal? _totalFundRequest;
+		private bool _syncingFromAmount;
 
 		public int? Days
 		{
@@ -99,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		private void OnPercentChanged()
 		{
 			int hundred = 100;
-			if (TotalFundRequest != null)
+			if (TotalFundRequest != null && !_syncingFromAmount)
 			{
 				var AmountNew = ((TotalFundRequest) * (Percent / hundred));
 				// The inequality guard and the setters' Equals checks stop the Percent and Amount
@@ -118,13 +119,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		private void OnAmountChanged()
 		{
 			int hundred = 100;
-			if (TotalFundRequest != null)
+			if (TotalFundRequest != null && TotalFundRequest != 0)
 			{
-				// A zero TotalFundRequest throws DivideByZeroException here.
+				// Skipped when TotalFundRequest is zero, as the division would fail.
 				var PercentNew = ((Amount / TotalFundRequest) * (decimal)hundred);
 				if (Percent != PercentNew)
 				{
-					Percent = PercentNew;
+					_syncingFromAmount = true;
+					try
+					{
+						Percent = PercentNew;
+					}
+					finally
+					{
+						_syncingFromAmount = false;
+					}
 				}
 			}
 		}
