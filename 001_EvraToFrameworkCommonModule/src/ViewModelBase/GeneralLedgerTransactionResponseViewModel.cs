@@ -283,6 +283,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         GltVessel = null;
                         AuxiliaryEditable.Entity.Auxiliary.EntityVesselId = null;
                         break;
+
+                    case Auxiliary.Hfmc1Lookup:
+                        GltHfmc1 = null;
+                        AuxiliaryEditable.Entity.Auxiliary.Hfmc1ShortCode = null;
+                        break;
+
+                    case Auxiliary.Hfmc3Lookup:
+                        GltHfmc3 = null;
+                        AuxiliaryEditable.Entity.Auxiliary.Hfmc3ShortCode = null;
+                        break;
                 }
             }
         }
