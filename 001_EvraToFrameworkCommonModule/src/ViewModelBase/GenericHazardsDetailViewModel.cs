@@ -438,13 +438,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 // Find risk factor in Likelihood
-                if (!string.IsNullOrWhiteSpace(SelectedLikelihood.LikelihoodDescription))
+                if (SelectedLikelihood != null && !string.IsNullOrWhiteSpace(SelectedLikelihood.LikelihoodDescription))
                 {
                     LikelihoodColor = GetColorBrush(Convert.ToInt16(SelectedLikelihood.LikelihoodDescription.Substring(0, 1)));
                 }
 
                 // Find risk factor in Severity
-                if (!string.IsNullOrWhiteSpace(SelectedSeverity.SeverityDescription))
+                if (SelectedSeverity != null && !string.IsNullOrWhiteSpace(SelectedSeverity.SeverityDescription))
                 {
                     SeverityColor = GetColorBrush(Convert.ToInt16(SelectedSeverity.SeverityDescription.Substring(0, 1)));
                 }
@@ -531,10 +531,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
             // The earlier block sets SelectedLikelihood and SelectedSeverity only when the risk
-            // factor is also present. This block does not check the risk factor, so a blank
-            // RghRiskFactor with filled likelihood and severity descriptions reaches the
-            // dereference here.
-            if (_likelihoodList != null && _likelihoodList.Any() && _severityList != null && _severityList.Any() && !string.IsNullOrEmpty(RghLikelihoodDescription) && !string.IsNullOrEmpty(RghSeverityDescription))
+            // factor is also present. This block does not check the risk factor, so it checks
+            // that both selections exist before setting their definitions.
+            if (SelectedLikelihood != null && SelectedSeverity != null && _likelihoodList != null && _likelihoodList.Any() && _severityList != null && _severityList.Any() && !string.IsNullOrEmpty(RghLikelihoodDescription) && !string.IsNullOrEmpty(RghSeverityDescription))
             {
                 // Definitions are found by a substring match against the lookup descriptions. A
                 // stored description that is a fragment of more than one entry takes the first
