@@ -766,12 +766,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// A fuel-oil or lube-oil fluid-analysis CbtId sets the FluidAnalysis type. Any other
-        /// value, including empty, sets the indication type to null. This handler does not look at
-        /// the rounds or certificate choices.
+        /// value, including empty, sets the indication type to null. A rounds or certificates job
+        /// keeps the order of precedence of SetIndicationTypeId.
         /// </summary>
         private void OnCbtIdChanged()
         {
-            if (!string.IsNullOrWhiteSpace(this.CbtId) && (this.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue() || this.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue()))
+            if (_isRoundsJob || _isCertificatesSelected)
+            {
+                SetIndicationTypeId();
+            }
+            else if (!string.IsNullOrWhiteSpace(this.CbtId) && (this.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue() || this.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue()))
             {
                 IndicationtypeId = WorkOrderIndicationType.FluidAnalysis.GetKeyValue();
             }            
