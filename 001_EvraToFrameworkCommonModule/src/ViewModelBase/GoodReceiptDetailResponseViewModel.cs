@@ -669,7 +669,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (!IsSelect) return string.Empty;
                 // Only the date part of the current time is compared, so any time on today's date
                 // is accepted.
-                if (ReceivedDate != null) return ReceivedDate > DateTime.Now.Date ? "Received date cannot be greater than current date." : string.Empty;
+                if (ReceivedDate != null) return ReceivedDate.Value.Date > DateTime.Now.Date ? "Received date cannot be greater than current date." : string.Empty;
                 return "Received date cannot be blank.";
             });
 
