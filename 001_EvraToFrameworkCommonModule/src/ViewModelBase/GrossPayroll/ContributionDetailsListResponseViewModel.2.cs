@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
             {
                 // Values are copied only when Set reports a different selection. Choosing the same
                 // lookup again changes nothing.
-                if (Set(() => SelectedNationality, ref _selectedNationality, value))
+                if (Set(() => SelectedNationality, ref _selectedNationality, value) && value != null)
                 {
                     // Written through the wrapper properties, so both the id and the description
                     // mark the record dirty and notify the screen.
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
             set {
                 
                     // Values are copied only when a different contribution type is selected.
-                    if (Set(() => ContributionTypeSelectedItem, ref _contributionTypeSelectedItem, value))
+                    if (Set(() => ContributionTypeSelectedItem, ref _contributionTypeSelectedItem, value) && value != null)
                     {
 
                         // The id goes through the PayScaleItemId property, so it reaches the
