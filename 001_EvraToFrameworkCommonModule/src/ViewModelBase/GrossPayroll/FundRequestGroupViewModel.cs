@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
         public override int GetHashCode()
         {
             int result;
-            if (GroupType != null)
+            if (Value is CrewPostAllotmentDetailsViewModel)
             {
                 result = GroupType == FundRequestGroupType.PayCenter ? (Value as CrewPostAllotmentDetailsViewModel).CrewPayCenter.GetHashCode() + GroupType.GetHashCode()
                : (!string.IsNullOrWhiteSpace((Value as CrewPostAllotmentDetailsViewModel).VoucherNumber)) ? (Value as CrewPostAllotmentDetailsViewModel).PayPeriodName.GetHashCode() + (Value as CrewPostAllotmentDetailsViewModel).VoucherNumber.GetHashCode()
