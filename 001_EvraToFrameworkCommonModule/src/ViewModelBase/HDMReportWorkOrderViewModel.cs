@@ -1398,7 +1398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return string.Format("Counter Reading should be between {0} and  {1}.", PreviousReading, MostRecentReading);
             }
-            else if (PreviousReading != null && ((RunningHoursReading - PreviousReading) > (25 * (WorkDoneDate - PreviousDate).Value.Days)))
+            else if (PreviousReading != null && WorkDoneDate != null && PreviousDate != null && ((RunningHoursReading - PreviousReading) > (25 * (WorkDoneDate - PreviousDate).Value.Days)))
             {
                 return "Invalid counter reading.";
             }
