@@ -406,8 +406,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private async Task GetApproverList()
         {
-            // This busy count is never removed in this method, while the inner one is removed in
-            // finally, so one extra count stays open per call.
+            // This busy count covers the whole load and is removed at the end of this method.
             AddIsBusy();
 
             if (!string.IsNullOrWhiteSpace(NewResponsibleDepartmentId))
@@ -448,6 +447,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     ApproversList.AddRange(approvers);
                 }
             }
+
+            RemoveIsBusy();
         }
 
         /// <summary>
