@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -972,7 +973,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Constructors cannot await, so the lookups load in the background. Each lookup
             // selects its own entry when it arrives, and that may happen after the view is already
             // shown.
-            var start = StartAsync();
+            // A failure of the load goes to the error handler (none at design time) rather than
+            // being lost.
+            StartAsync().FireAndForgetSafeAsync(VMService?.ErrorHandlingService);
         }
         #endregion
         partial void OnCrewNotFoundChanged();
