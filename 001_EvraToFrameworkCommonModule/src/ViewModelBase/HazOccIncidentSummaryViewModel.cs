@@ -627,7 +627,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             DockName = "";
             ManoeuvringId = null;
             // The port lookup may not exist yet, because it is only created for the
-            // port-with-manoeuvring locations.
+            // locations that show the port field.
             if (PortLookup != null)
                 PortLookup.SelectedItem = null;
         }
@@ -1769,11 +1769,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             ShowHideLocationFields();
 
-            // Only these two vessel locations show the port field together with manoeuvring, so
-            // only they get a port lookup at load; In_Port and Not_Moored also show the port field
-            // but do not create the lookup here.
+            // Every vessel location that shows the port field gets a port lookup at load.
             if (VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Under_Way_River_Canal) ||
-                VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Not_Moored_At_Sea))
+                VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Not_Moored_At_Sea) ||
+                VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.In_Port) ||
+                VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Not_Moored))
             {
                 InitialsePortLookup();
             }
@@ -1810,6 +1810,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             ClearVesselLocationFields();
             ShowHideLocationFields();
+
+            if (VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.In_Port) ||
+                VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Not_Moored))
+            {
+                InitialsePortLookup();
+            }
 
             if (VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Under_Way_River_Canal) ||
                 VesselLocationId == EnumsHelper.GetKeyValue(HazOccReportLocationAbr.Not_Moored_At_Sea))
