@@ -340,7 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // This block dereferences SelectedLikelihood and SelectedSeverity. Those are set only
             // by the block above, when the risk factor is also non-blank.
-            if (_likelihoodList != null && _likelihoodList.Any() && _severityList != null && _severityList.Any() && !string.IsNullOrEmpty(HazardLikelihoodDescription) && !string.IsNullOrEmpty(HazardseverityDescription))
+            if (_likelihoodList != null && _likelihoodList.Any() && _severityList != null && _severityList.Any() && !string.IsNullOrEmpty(HazardLikelihoodDescription) && !string.IsNullOrEmpty(HazardseverityDescription) && SelectedLikelihood != null && SelectedSeverity != null)
             {
                 // Definitions are found with Contains on the description, not with an exact match.
                 // The first row whose description includes the stored text is used.
