@@ -976,10 +976,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // ignored
                 }
-
-                // Busy is released after a normal finish or a cancellation. Any other exception
-                // escapes the async void method before this line runs.
-                this.RemoveIsBusy();
+                catch (Exception)
+                {
+                    // ignored; the cache stays null so the next command tries again.
+                }
+                finally
+                {
+                    // Busy is released after a normal finish, a cancellation or a failure.
+                    this.RemoveIsBusy();
+                }
             }
         }
         /// <summary>
@@ -1028,8 +1033,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         /// <summary>
         /// Closes every group and clears ArrowFlag on each tile. It relies on OnInitialised having
-        /// set the single tiles: any of them still null, including LTIDetails or TRCDetails when no
-        /// matching accident row arrived, throws here.
+        /// set the single tiles: any of them still null throws here, except LTIDetails and TRCDetails,
+        /// which are skipped when no matching accident row arrived.
         /// </summary>
         public void HideAllArrows()
         {
@@ -1039,8 +1044,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UnsafeConditionDetails.ArrowFlag = false;
             UnsafeActDetails.ArrowFlag = false;
             MexpHrsDetails.ArrowFlag = false;
-            LTIDetails.ArrowFlag = false;
-            TRCDetails.ArrowFlag = false;
+            if (LTIDetails != null)
+                LTIDetails.ArrowFlag = false;
+            if (TRCDetails != null)
+                TRCDetails.ArrowFlag = false;
             OpenItems.ArrowFlag = false;
             OpenActions.ArrowFlag = false;
             MyReviewsObj.ArrowFlag = false;
