@@ -423,11 +423,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     result = "Start date cannot be blank.";
                 }
-                // The comparison includes the time of day while the end date has been trimmed to
-                // midnight. A start at 09:00 on the same day as the end therefore counts as later
-                // than the end and fails. The check is skipped while either date is null, so the
+                // The comparison uses only the date part, since the end date has been trimmed to
+                // midnight. A start at 09:00 on the same day as the end therefore passes. The check
+                // is skipped while either date is null, so the
                 // blank-date message stands alone.
-                if (HobReportStartDate!=null && HobReportEndDate!=null && (HobReportStartDate > HobReportEndDate))
+                if (HobReportStartDate!=null && HobReportEndDate!=null && (HobReportStartDate.Value.Date > HobReportEndDate.Value.Date))
                 {
                     result = "Start Date cannot be greater than the End Date";
                 }
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // This mirrors the start-date rule, so the same invalid pair raises an error on
                 // both fields, each with its own wording.
-                if (HobReportStartDate != null && HobReportEndDate != null && (HobReportStartDate > HobReportEndDate))
+                if (HobReportStartDate != null && HobReportEndDate != null && (HobReportStartDate.Value.Date > HobReportEndDate.Value.Date))
                 {
                     result = "End Date cannot be less than the Start Date";
                 }
