@@ -644,11 +644,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (Entity != null)
             {
-                // Both dates default to the current local time with the kind set to Unspecified.
+                // Missing dates default to the current local time with the kind set to Unspecified.
                 // This is written to the entity directly, so a new report does not start out
                 // dirty.
-                Entity.ReportDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
-                Entity.IllnessDateTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+                Entity.ReportDate = Entity.ReportDate ?? DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+                Entity.IllnessDateTime = Entity.IllnessDateTime ?? DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
             }
 
             // The crew lookup must search crew aboard on the illness date, so it is seeded with
@@ -927,6 +927,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     MaritalStatus = crewMemberDetails.MaritalStatus;
+                    PassportNumber = null;
+                    BookNumber = null;
 
                     if (crewMemberDetails.Documents != null && crewMemberDetails.Documents.Any())
                     {
@@ -1060,7 +1062,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Asks only for the IsMedicalManager attribute of the current vessel. Access is granted
         /// only when that attribute comes back with a true boolean value. Any missing attribute,
-        /// missing detail, empty VesselId or cancelled request counts as no access.
+        /// missing detail or empty VesselId counts as no access; a cancelled request changes nothing.
         /// </summary>
         private async Task GetVesselAccessList()
         {
@@ -1084,7 +1086,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }, token);
                 }
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
@@ -1105,6 +1107,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!_hasAccessToMedicalManager)
             {
                 VMService.DialogService.Alert("");
+
+                VesselId = null;
 
                 if (VesselLookup != null)
                 {
