@@ -1227,6 +1227,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Each assignment goes through its setter, so a field that held a value marks the
             // entity dirty. Fields already null cause no change.
             CrewId = null;
+            CrewIdTp = null;
+            NewCrewId = null;
             RankId = null;
             FirstName = null;
             LastName = null;
