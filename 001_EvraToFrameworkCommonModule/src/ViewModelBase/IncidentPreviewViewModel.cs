@@ -857,25 +857,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Call for saving the report
         /// </summary>
         /// <returns>The update response holding the saved report</returns>
-        protected override Task<UpdateResponse<IncidentPreview>> ExecuteSave(IncidentPreview entity, CancellationToken token)
+        protected override async Task<UpdateResponse<IncidentPreview>> ExecuteSave(IncidentPreview entity, CancellationToken token)
         {
             //Save the incident details first
+            bool isSaved = false;
             try
             {
-                // The save call is neither awaited nor has its result read. Only a cancellation
-                // thrown synchronously while starting it is caught here, and any other exception
-                // goes to the caller.
-                VMService.DataService.VesselHazoccService.SaveIncidentPreview(entity, token);
+                // The save call is awaited and its answer read. A cancellation is caught here, and
+                // any other exception goes to the caller.
+                isSaved = await VMService.DataService.VesselHazoccService.SaveIncidentPreview(entity, token);
             }
             catch (OperationCanceledException)
             {
                 //// Ignore Cancellation Request.
             }
 
+            // A save the service refused, or one cancelled, gives no response, so it counts as
+            // failed.
+            if (!isSaved)
+            {
+                return null;
+            }
+
             // The response always carries the same entity that was passed in, not one read back
             // from the service. The token also governs Task.Run, so a token already cancelled
             // gives a cancelled task instead of this response.
-            return Task.Run(() => new UpdateResponse<IncidentPreview>
+            return await Task.Run(() => new UpdateResponse<IncidentPreview>
             {
                 Result = entity
             }, token);
