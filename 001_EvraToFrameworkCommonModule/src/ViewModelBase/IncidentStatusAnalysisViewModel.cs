@@ -257,6 +257,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Two wrappers are equal when their StatusAnalysisId strings match ordinally. Both
 			// null, as with two wrappers that have no entity, also counts as equal. No other field
 			// is compared, so the rest of the record may differ.
+			if (vm == null)
+				return false;
 			return Object.Equals(vm.StatusAnalysisId, StatusAnalysisId);
 		}
 	}
