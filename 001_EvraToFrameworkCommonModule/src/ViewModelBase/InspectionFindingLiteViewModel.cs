@@ -54,10 +54,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // Descriptions longer than 26 characters have their newlines flattened to spaces,
-                // are cut to 26 characters and get "..." appended. Shorter ones are returned
+                // are cut to at most 26 characters and get "..." appended. Shorter ones are returned
                 // unchanged, and null becomes "".
                 return !string.IsNullOrEmpty(Entity.Description) && Entity.Description.Length > 26
-                    ? $"{Entity.Description.Replace(Environment.NewLine, " ").Substring(0, 26)}..."
+                    ? $"{Entity.Description.Replace(Environment.NewLine, " ").Substring(0, Math.Min(26, Entity.Description.Replace(Environment.NewLine, " ").Length))}..."
                     : !string.IsNullOrEmpty(Entity.Description) ? Entity.Description : "";
             }
         }
