@@ -325,8 +325,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         async private Task SaveInspectionSectionRatingPhotograph()
         {
             // A section record is created only when VsdId is empty. The file dialog opens
-            // afterwards in every case, including when the save fails or is cancelled, and then
-            // VsdId stays empty.
+            // afterwards only when VsdId is set. If the save fails or is cancelled, VsdId stays
+            // empty and no dialog opens.
             if (string.IsNullOrWhiteSpace(VsdId))
             {
                 AddIsBusy();
@@ -358,7 +358,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     Entity.VsdId = response.Result;
                 }
             }
-            AddDocument();
+            if (!string.IsNullOrWhiteSpace(VsdId))
+            {
+                AddDocument();
+            }
         }
 
         private void AddSectionPhotograph(string vsdId, string fileName)
