@@ -316,8 +316,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
                     }
                 }
                 catch (OperationCanceledException) { }
-                // Busy is removed after either a normal finish or a cancellation, because a
-                // cancellation is caught and swallowed above.
+                catch (Exception) { }
+                // Busy is removed after a normal finish, a cancellation or a failure, because
+                // each exception is caught and swallowed above.
                 RemoveIsBusy();
             }
         }
