@@ -1095,7 +1095,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (ToInitialQty != null && ToFinalQty != null)
             {
-                decimal? quantity = ToInitialQty - ToFinalQty;
+                decimal? quantity = ToFinalQty - ToInitialQty;
                 ToDischargeQty = quantity >= 0 ? quantity : null;
             }
         }
