@@ -11,9 +11,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public InventoryAttributeDetailViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.InventoryAttributeDetail entity, INavigationContext navigationContext, string unit) : this(entity, navigationContext, false)
         {
-            // The check reads UnitName but appends UnitId. If UnitName is blank, the plain value
+            // The check reads UnitName and appends UnitName. If UnitName is blank, the plain value
             // is shown.
-            this.AttributeValueWithUnit = !string.IsNullOrWhiteSpace(this.UnitName) ? this.AttributeValue + " " + this.UnitId : this.AttributeValue;
+            this.AttributeValueWithUnit = !string.IsNullOrWhiteSpace(this.UnitName) ? this.AttributeValue + " " + this.UnitName : this.AttributeValue;
         }
         #endregion
         #region Variables
