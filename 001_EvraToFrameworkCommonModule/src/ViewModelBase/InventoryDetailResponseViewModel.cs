@@ -607,8 +607,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				bool valiationResult = true;
 				if (_isValidateVesselStock)
 				{
-					// True here means the total is over 999,999, not that it is within it.
-					valiationResult = TotalQuantity > 999999;
+					// True here means the total is within 999,999.
+					valiationResult = !(TotalQuantity > 999999);
 				}
 				// Raised in every case so the bound message refreshes.
 				RaisePropertyChanged(() => CriticalityMessage);
