@@ -150,8 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         private void OnInitialised()
         {
             // The lookup offers owners, charterers, managers and seafarers, only from activated
-            // accounting companies, and starts with an empty selection so no customer is chosen at
-            // first.
+            // accounting companies, and starts with the stored customer selected, if any.
             CompanyLookup = new CompanyLookupControlViewModel(
                 NavigationContext,
                 new CompanyLookupParameters()
@@ -161,8 +160,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                     ShowCredit = true,
                     SelectedItem = new global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse()
                     {
-                        CompanyId = null,
-                        CompanyName = null
+                        CompanyId = CustomerCompanyId,
+                        CompanyName = CustomerCmpName,
+                        AccountingCompanyId = CustomerCoyId
                     }
                 },CompanyLookup_SelectedItemChanged, false);
 
