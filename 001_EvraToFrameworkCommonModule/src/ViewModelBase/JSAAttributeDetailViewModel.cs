@@ -387,10 +387,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (JslId == CommonModuleConstants.OtherID)
             {
                 // For the other type the description is cleared and made mandatory. The added rule
-                // fails only when Other is null.
+                // fails when Other is blank.
                 Other = "";
                 IsDescriptionRequired = true;
-                AddPropertyValidation(() => Other, () => Other == null ? "Permit description cannot be blank" : string.Empty);
+                AddPropertyValidation(() => Other, () => string.IsNullOrWhiteSpace(Other) ? "Permit description cannot be blank" : string.Empty);
             }
 
             if (JslId != CommonModuleConstants.OtherID && PermitTypeList != null)
