@@ -408,8 +408,8 @@ OnSeverityDescriptionChanged();
 		}
 
         /// <summary>
-        /// A change here re-checks whether the initial and current risk ratings differ. It does not
-        /// update RiskColor, whose getter derives the colour from this text on each read.
+        /// A change here re-checks whether the initial and current risk ratings differ. It also
+        /// notifies RiskColor, whose getter derives the colour from this text on each read.
         /// </summary>
         public string RiskFactorDescription
 		{
@@ -424,6 +424,7 @@ OnSeverityDescriptionChanged();
 						
 						AddConditionalIsDirty();
 OnRiskFactorDescriptionChanged();
+						RaisePropertyChanged(() => this.RiskColor);
 					}
 					RaisePropertyChanged(() => this.RiskFactorDescription);
 				}
