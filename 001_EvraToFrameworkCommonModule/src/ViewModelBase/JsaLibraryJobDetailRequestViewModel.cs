@@ -713,6 +713,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AverageRiskCount = Sum / (double)Entity.HazardList.Count;
                 // Must follow the loop and the average, since it copies MaxRiskFactorDescription,
                 // RiskColor and AverageRiskCount into the work activity.
+                RiskColor = GetRiskColor(MaxRiskCount);
                 SetWorkActivity();
             }
             // Recomputed after the loop so the colour is set even when there are no hazards or no
