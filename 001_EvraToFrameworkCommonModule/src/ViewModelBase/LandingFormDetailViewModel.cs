@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     _attachments.Parameters.SourceId = lfdId;
                     _attachments.Parameters.VesselId = vesselId;
                 }
-                await _attachments.UploadAttachments(VesId, LfdId, DocumentCategory.LandingForm);
+                await _attachments.UploadAttachments(vesselId, lfdId, DocumentCategory.LandingForm);
             }
         }
         /// <summary>
