@@ -448,8 +448,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// StatusId is the value the status colour is derived from. Setting it after construction
-        /// marks the wrapper dirty but leaves the colour as it was.
+        /// StatusId is the value the status colour is derived from. Changing it after construction
+        /// marks the wrapper dirty and recomputes the colour.
         /// </summary>
         public string StatusId
         {
@@ -462,6 +462,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.StatusId = value;
                         AddConditionalIsDirty();
+                        OnInitialised();
                     }
                     this.RaisePropertyChanged(() => StatusId);
                 }
@@ -544,8 +545,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LinkBilgeSludgeEventDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkBilgeSludgeEventDetailResponse(), context, true, isStartMarkingDirty, true)
         {
-            // This runs once, straight after the base constructor. The colour is not recomputed
-            // when StatusId is set later, so it reflects only the status present at this point.
+            // This runs straight after the base constructor. The colour is recomputed again
+            // whenever StatusId changes later.
             OnInitialised();
         }
         private void OnInitialised()
