@@ -715,10 +715,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 foreach (var item in this.Hazards)
                 {
-                    // The digit is parsed before HazardActive is checked, so an inactive hazard
-                    // with a null or empty description still throws. When ratings are tied, the
+                    // HazardActive is checked before the digit is parsed, so an inactive hazard
+                    // is skipped without reading its description. When ratings are tied, the
                     // first hazard found is kept.
-                    if (maxCount < Convert.ToInt32(item.RiskFactorDescription.Substring(0, 1)) && item.HazardActive)
+                    if (item.HazardActive && maxCount < Convert.ToInt32(item.RiskFactorDescription.Substring(0, 1)))
                     {
                         maxCount = Convert.ToInt32(item.RiskFactorDescription.Substring(0, 1));
                         maxRiskFactorDescription = item.RiskFactorDescription;
