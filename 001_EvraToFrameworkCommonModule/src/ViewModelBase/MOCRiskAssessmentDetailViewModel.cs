@@ -465,9 +465,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     HazardList.Add(new MOCHazardDetailViewModel(hazard,NavigationContext,false) { ParentId = RiskNumber});
                 }
                 // Integer sum over integer count would truncate, but Sum is a double, so hazards
-                // scoring 3 and 4 give 3.5. An empty list divides by zero and yields NaN, not an
-                // exception.
-                AverageRiskCount =  Sum / Entity.HazardList.Count;
+                // scoring 3 and 4 give 3.5. An empty list gives an average of 0.
+                AverageRiskCount = Entity.HazardList.Count > 0 ? Sum / Entity.HazardList.Count : 0;
                 SetWorkActivity();
             }
             // Runs for the no-hazard case as well, so a zero maximum gets the default colour.
