@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Rebuilds the entity's permit list before saving. Permits with a JjdId are dropped from
+        /// Rebuilds the entity's permit list before saving. Permits with a JjdId or no MtpId are dropped from
         /// the entity first, then saved permits without one are refreshed from the matching view
         /// model, and new permits are appended. If TaskPermits is empty, the entity is left
         /// unchanged.
@@ -427,10 +427,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 if (Entity.TaskPermits.Any())
                 {
-                    // Permits carrying a JjdId are removed from the entity and never re-added. The
-                    // append below skips any permit flagged IsFromJSA, so those permits do not
-                    // reach the entity through this method.
-                    Entity.TaskPermits.RemoveAll(permit => !string.IsNullOrWhiteSpace(permit.JjdId));
+                    // Permits carrying a JjdId are removed from the entity and never re-added.
+                    // Unsaved permits with no MtpId are also removed, and the append below adds
+                    // them back. The append skips any permit flagged IsFromJSA, so those permits
+                    // do not reach the entity through this method.
+                    Entity.TaskPermits.RemoveAll(permit => !string.IsNullOrWhiteSpace(permit.JjdId) || string.IsNullOrWhiteSpace(permit.MtpId));
                     // After the RemoveAll, every remaining permit has an empty JjdId. This filter
                     // only matters if that removal step is moved or changed.
                     foreach (var savedPermit in Entity.TaskPermits.Where(p => string.IsNullOrWhiteSpace(p.JjdId)))
