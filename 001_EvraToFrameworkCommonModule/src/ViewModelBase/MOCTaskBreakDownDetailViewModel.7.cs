@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (_attachments != null)
             {
-                _attachments.OnDocumentCollectionChanged = RaiseExternalChanges;
+                _attachments.OnDocumentCollectionChanged = OnAttachmentsCollectionChanged;
             }
 
             if (_childDetail != null && _childDetail.Any())
@@ -599,12 +599,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 foreach (var child in _childDetail)
                 {
                     Entity.ChildDetail.Add(child.Entity);
-                    if (child.ChildDetail != null && child.ChildDetail.Any())
-                    {
-                        // A child's own permits and links are gathered only when that child has
-                        // sub-steps; a leaf child's entity is sent as it is.
-                        child.SetChildForSave();
-                    }
+                    // Every child, with or without sub-steps of its own, gathers its permits,
+                    // checklist and links here.
+                    child.SetChildForSave();
                 }
             }
         }
