@@ -48,12 +48,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Appends entity checklist rows to the existing collection. Nothing here clears it first,
-        /// so calling this twice on the same entity adds every row again.
+        /// Clears the existing collection, then appends the entity checklist rows, so calling this
+        /// twice on the same entity does not add every row again.
         /// </summary>
         private void RefreshCheckList()
         {
             InitialiseCheckList();
+            CheckList.Clear();
 
             // Skips the load when the entity is missing, its checklist is null or empty, or the
             // collection could not be created, which leaves the checklist empty instead of
