@@ -610,7 +610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // CrewFullName depends on this field, so its notification is raised alongside.
             RaisePropertyChanged(() => CrewFullName);
-            ExternalChanges = RaiseCommandChanges;
+            RaiseExternalChanges();
         }
 
         private void OnRankIdChanged()
