@@ -337,10 +337,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Only the two fluid-analysis monitoring parameters imply an indication type; any other
-        /// value, including empty, clears it.
+        /// value, including empty, clears it. Rounds and certificate jobs keep their own type.
         /// </summary>
         private void OnCbtIdChanged()
         {
+            if (_isRoundsJob || _isCertificatesSelected)
+            {
+                return;
+            }
+
             if (!string.IsNullOrWhiteSpace(CbtId) && (CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                 CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)))
             {
@@ -432,7 +437,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// The job-name rule is guarded because OnInitialised runs again on copy and the rule must
-        /// not be added twice; the component-title rule has no such guard.
+        /// not be added twice; the component-title rule has no such guard, and adding it again
+        /// replaces the earlier rule, since the rules are keyed by property name.
         /// </summary>
         private void CreateValidationRules()
         {
