@@ -1300,7 +1300,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     ApproverDetails = new MOCApproverStakeholderDetailViewModel(Entity.ApproverStakeholderDetail.FirstOrDefault(x => x.MoaId == MOCApproverType.VesselHead.GetKeyValue()), NavigationContext);
 
                     // Picks the Fleet entry whose TextValue equals the current user id. When no
-                    // user id is known, or none matches, an empty details model is used instead.
+                    // user id is known yet, or none matches, an empty details model is used instead;
+                    // a lookup that finishes later picks the entry in GetLoggedInUser.
                     if (!string.IsNullOrWhiteSpace(_userId) && Entity.ApproverStakeholderDetail.Any(x => x.MoaId == MOCApproverType.Fleet.GetKeyValue() && (x.TextValue.Equals(_userId))))
                     {
                         StakeholderDetails = new MOCApproverStakeholderDetailViewModel(Entity.ApproverStakeholderDetail.FirstOrDefault(x => x.MoaId == MOCApproverType.Fleet.GetKeyValue() && (x.TextValue.Equals(_userId))), NavigationContext);
@@ -1495,7 +1496,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public void AddEstimateCostPropertyValidations()
         {
-            AddPropertyValidation(() => EstCost, () => (BudgetAndCostRequired && (string.IsNullOrWhiteSpace(EstCost) || Convert.ToDouble(EstCost) <= 0) ? "Provide Estimated Cost to approve the MOC." : string.Empty));
+            AddPropertyValidation(() => EstCost, () => (BudgetAndCostRequired && (string.IsNullOrWhiteSpace(EstCost) || !double.TryParse(EstCost, out var estCostValue) || estCostValue <= 0) ? "Provide Estimated Cost to approve the MOC." : string.Empty));
 
             // Only a null BudgetInPlace fails this check. An explicit false (budget not in place)
             // is accepted.
@@ -1560,6 +1561,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetLoggedInUser()
         {
             await GetLoggedInUserAsync();
+            if (Entity != null && Entity.ApproverStakeholderDetail != null && !string.IsNullOrWhiteSpace(_userId))
+            {
+                var detail = Entity.ApproverStakeholderDetail.FirstOrDefault(x => x.MoaId == MOCApproverType.Fleet.GetKeyValue() && x.TextValue.Equals(_userId));
+                if (detail != null)
+                {
+                    StakeholderDetails = new MOCApproverStakeholderDetailViewModel(detail, NavigationContext);
+                }
+            }
         }
 
         /// <summary>
