@@ -239,6 +239,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         this.Entity.BankPaymentId = value;
                         this.AddConditionalIsDirty();
+                        this.OnCountryIdChanged();
                     }
 
                     this.RaisePropertyChanged(() => this.BankPaymentId);
@@ -282,8 +283,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// A change of country recomputes the UK flags; a change of payment type does not, so they
-        /// reflect the payment type held at the last country change.
+        /// A change of country recomputes the UK flags; a change of payment type does too, so they
+        /// reflect the payment type currently held.
         /// </summary>
         public string CountryId
         {
