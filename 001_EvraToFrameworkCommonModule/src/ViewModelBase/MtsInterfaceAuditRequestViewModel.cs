@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class MtsInterfaceAuditRequestViewModel : BaseEntityWrapper<MtsInterfaceAuditRequest>
 	{
+        public MtsInterfaceAuditRequestViewModel()
+        {
+            AddValidationRules();
+        }
+
         public string InvoiceNo
         {
             get
@@ -172,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Registers one rule per date. Each rule returns an empty string when valid and a message
-        /// otherwise. Nothing in this class calls this method.
+        /// otherwise. The constructor calls this method.
         /// </summary>
         private void AddValidationRules()
         {
