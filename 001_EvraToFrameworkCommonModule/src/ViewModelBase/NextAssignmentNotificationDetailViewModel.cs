@@ -13,8 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class NextAssignmentNotificationDetailViewModel : BaseEntityWrapper<NextAssignmentNotificationDetail>
     {
         /// <summary>
-        /// Backing field for the overdue flag. It is set once during initialisation from
-        /// CrewNanExpiryDate.
+        /// Backing field for the overdue flag. It is set during initialisation and whenever
+        /// CrewNanExpiryDate changes.
         /// </summary>
         private bool _isOverDueVisible;
         private bool _isStatusSelected;
@@ -117,6 +117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CrewNanExpiryDate = value;
                         AddConditionalIsDirty();
+                        IsOverDueVisible = CrewNanExpiryDate.HasValue && CrewNanExpiryDate.Value.Date < DateTime.Now;
                     }
                     RaisePropertyChanged(() => CrewNanExpiryDate);
                 }
@@ -249,8 +250,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
             // Compares the expiry date at midnight with the current time. An expiry dated today
-            // therefore counts as overdue once the day has started. The flag is only ever raised
-            // here and never cleared or re-evaluated after the expiry date changes.
+            // therefore counts as overdue once the day has started. The flag is also re-evaluated
+            // by the CrewNanExpiryDate setter whenever the expiry date changes.
             if (CrewNanExpiryDate.HasValue && CrewNanExpiryDate.Value.Date < DateTime.Now)
             {
                 IsOverDueVisible = true;
