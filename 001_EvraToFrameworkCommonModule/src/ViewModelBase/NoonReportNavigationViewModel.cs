@@ -738,11 +738,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.RaisePropertyChanged(() => SpaRouteChangedNo);
             }
 
-            // Each of these calls starts with ResetValidation.
-            ResetAndAddValidations();
+            // Each of these calls starts with ResetValidation, so the full set is applied last.
             DetailsResetAndAddValidations();
             NavigationResetAndAddValidations();
             CommentsResetAndAddValidations();
+            ResetAndAddValidations();
         }
         /// <summary>
         /// Dates for every event other than noon are normalised before the equality check in the
@@ -1533,7 +1533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return "Distance on passage should be between 0.01 to 600.";
                 }
-                else if (DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
+                else if (DisToGr.HasValue && DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
                 {
                     return "Distance on passage should be zero for time on passage 00:00 hrs.";
                 }
@@ -1662,7 +1662,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return "Distance on passage should be between 0.01 to 600.";
                 }
-                else if (DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
+                else if (DisToGr.HasValue && DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
                 {
                     return "Distance on passage should be zero for time on passage 00:00 hrs.";
                 }
@@ -2002,7 +2002,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return "Distance on passage should be between 0.01 to 600.";
                 }
-                else if (DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
+                else if (DisToGr.HasValue && DisToGr != 0 && SteamTime == DEFAULT_TIME_STRING)
                 {
                     return "Distance on passage should be zero for time on passage 00:00 hrs.";
                 }
