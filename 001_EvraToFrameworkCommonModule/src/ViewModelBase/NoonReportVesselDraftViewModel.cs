@@ -254,9 +254,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                // A missing forward or aft draft sets the mean to 0. When MaxVesselDraft has a
-                // value, 0 falls below the 0.001 lower bound of the mean rule.
-                SpaDraftMeanD = 0;
+                // A missing forward or aft draft leaves the mean empty, which the optional mean
+                // rule accepts.
+                SpaDraftMeanD = null;
             }
         }
         partial void OnSpaDraftMidDChanged();
