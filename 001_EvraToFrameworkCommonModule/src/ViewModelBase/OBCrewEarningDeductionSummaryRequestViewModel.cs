@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The submit is awaited before returning, so a failure or cancellation from the crew
             // service surfaces to the caller of the save.
             await this.VMService.DataService.VesselOnboardCrewService.SubmitEarningDeductionDetail(this.Entity, false, token);
-            return await new Task<UpdateResponse<OBCrewEarningDeductionSummaryRequest>>(null);
+            return await Task.FromResult<UpdateResponse<OBCrewEarningDeductionSummaryRequest>>(null);
         }
     }
 }
