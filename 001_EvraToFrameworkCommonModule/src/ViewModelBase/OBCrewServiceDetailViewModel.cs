@@ -357,9 +357,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
 
-            // A lifted comparison with a null EndDate is false, so such records fall through to
-            // the else branch.
-            if (this.ServiceActiveStatusId == 1 && EndDate <= DateTime.Today.Date)
+            // A record with no EndDate is counted up to today, like an active record whose
+            // EndDate has passed.
+            if (!EndDate.HasValue || (this.ServiceActiveStatusId == 1 && EndDate <= DateTime.Today.Date))
             {
                 // Inclusive count up to today. For example, a start of the 1st and today the 10th
                 // gives 9 + 1 = 10 days. StartDate must have a value here, or .Value throws.
