@@ -849,7 +849,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The strict less-than keeps the first hazard found at the highest level when
                     // several share it.
-                    if (maxCount < Convert.ToInt32(h.RiskFactorDescription.Substring(0, 1)) && h.HazardActive)
+                    if (h.HazardActive && !string.IsNullOrWhiteSpace(h.RiskFactorDescription) && maxCount < Convert.ToInt32(h.RiskFactorDescription.Substring(0, 1)))
                     {
                         maxCount = Convert.ToInt32(h.RiskFactorDescription.Substring(0, 1));
                         riskFactorDescription = h.RiskFactorDescription;
