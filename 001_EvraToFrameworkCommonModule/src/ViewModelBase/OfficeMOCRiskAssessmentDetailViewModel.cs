@@ -493,9 +493,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     vm.ParentId = RiskNumber;
                     HazardList.Add(vm);
                 }
-                // An empty but non-null list divides by zero. Because this is double division it
-                // yields NaN instead of throwing.
-                AverageRiskCount = Sum / Entity.HazardList.Count;
+                // An empty but non-null list gives an average of zero.
+                AverageRiskCount = Entity.HazardList.Count == 0 ? 0 : Sum / Entity.HazardList.Count;
                 // Runs after the loop so the work activity sees the final maximum, colour and
                 // average.
                 SetWorkActivity();
