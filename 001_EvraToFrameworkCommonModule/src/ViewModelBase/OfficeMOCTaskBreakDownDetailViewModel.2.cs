@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // CrewFullName is computed from the crew name fields, so it must be raised whenever
             // either name changes.
             RaisePropertyChanged(() => CrewFullName);
-            ExternalChanges = RaiseCommandChanges;
+            RaiseExternalChanges();
         }
 
         private void OnRankIdChanged()
