@@ -1843,6 +1843,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         _workOrderList.Remove(_selectedWorkOrder);
                     }
                 }
+
+                this.AddIsDirty();
+                RaiseExternalChanges();
+                UpdateLinkedVisibilities();
             }
         }
 
@@ -2362,11 +2366,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (Entity.TaskPermits.Any())
                 {
                     // Permits that came from a JSA (those with a JjdId) are stripped from the
-                    // entity before saving. They belong to the JSA, not to this task.
-                    Entity.TaskPermits.RemoveAll(permit => !string.IsNullOrWhiteSpace(permit.JjdId));
+                    // entity before saving. They belong to the JSA, not to this task. Unsaved
+                    // permits (no MtpId) are stripped too; the append below adds them back.
+                    Entity.TaskPermits.RemoveAll(permit => !string.IsNullOrWhiteSpace(permit.JjdId) || string.IsNullOrWhiteSpace(permit.MtpId));
                     foreach (var savedPermit in Entity.TaskPermits.Where(p => string.IsNullOrWhiteSpace(p.JjdId)))
                     {
-                        var taskPermit = _taskPermits.FirstOrDefault(permit => permit.MtpId == savedPermit.MtpId).Entity;
+                        var taskPermit = _taskPermits.FirstOrDefault(permit => permit.MtpId == savedPermit.MtpId)?.Entity;
                         if (taskPermit != null)
                         {
                             savedPermit.IsDeleted = taskPermit.IsDeleted;
@@ -2747,6 +2752,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // from it. RaisePropertyChanges below then refreshes every bound field.
                 Entity = result;
                 _hasTaskDetails = true;
+                _taskPermits?.Clear();
+                _checkList?.Clear();
                 RefreshTaskPermits();
                 RefreshCheckList();
                 InitialiseAttachments();
@@ -2823,20 +2830,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 foreach (var task in childDetail)
                 {
-                    // Only children not yet saved (no MtdId) are matched, by RowIdentifier. For
-                    // them the saved MtdId is pushed so that attachments and permits upload
-                    // against the new record.
-                    if (_childDetail.Any(item => string.IsNullOrWhiteSpace(item.MtdId) && item.Entity.RowIdentifier == task.RowIdentifier))
+                    // Children not yet saved (no MtdId) are matched by RowIdentifier, saved ones by
+                    // MtdId. For unsaved ones the saved MtdId is pushed so that attachments and
+                    // permits upload against the new record. Every matched child passes it down.
+                    var childTask = _childDetail.FirstOrDefault(item => string.IsNullOrWhiteSpace(item.MtdId) ? item.Entity.RowIdentifier == task.RowIdentifier : item.MtdId == task.MtdId);
+                    if (childTask != null)
                     {
-                        var childTask = _childDetail.FirstOrDefault(item => item.Entity.RowIdentifier == task.RowIdentifier);
-                        if (childTask != null)
+                        if (string.IsNullOrWhiteSpace(childTask.MtdId))
                         {
                             childTask.SetAttachmentsParameters(_vesselId, task.MtdId);
                             childTask.SetPermitAttachmentsParameter(task.TaskPermits);
-                            if (task.ChildDetail != null && task.ChildDetail.Any())
-                            {
-                                childTask.SetChildAttachmentParameters(task.ChildDetail);
-                            }
+                        }
+                        if (task.ChildDetail != null && task.ChildDetail.Any())
+                        {
+                            childTask.SetChildAttachmentParameters(task.ChildDetail);
                         }
                     }
                 }
@@ -3126,6 +3133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         DocumentItems = CopyPermitAttachments(anPermit.DocumentItems, anPermit.MtpId)
                     };
+                    newPermits.Add(newPermitItem);
                 }
 
                 return newPermits;
@@ -3360,12 +3368,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 foreach (var child in _childDetail)
                 {
                     Entity.ChildDetail.Add(child.Entity);
-                    if (child.ChildDetail != null && child.ChildDetail.Any())
-                    {
-                        // Children without their own children still get entity fields set through
-                        // their own list. Only those with children recurse here.
-                        child.SetChildForSave();
-                    }
+                    // Every child, with or without children of its own, prepares its entity here.
+                    child.SetChildForSave();
                 }
             }
         }
