@@ -956,10 +956,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 if (Entity != null && Entity.ApproverStakeholderDetail != null && Entity.ApproverStakeholderDetail.Any())
                 {
-                    // The current user id is needed below to pick this user's stakeholder row.
-                    // Until it is known, _userId stays blank and the empty stakeholder branch is
-                    // taken.
-                    GetLoggedInUser();
                     // Only rows of the Stakeholder type go into the list. The approver row is
                     // handled separately below.
                     StakeholderList = new SpecialisedObservableCollection<OfficeMOCApproverStakeholderDetailViewModel>(NavigationContext, Entity.ApproverStakeholderDetail.Where(x => x.MoaId == MOCApproverType.Stakeholder.GetKeyValue()).Select(x => new OfficeMOCApproverStakeholderDetailViewModel(x, NavigationContext)));
@@ -994,6 +990,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // bindings still have an object to read.
                         StakeholderDetails = new OfficeMOCApproverStakeholderDetailViewModel(NavigationContext);
                     }
+                    // The current user id is looked up asynchronously. Once it is known, this
+                    // user's stakeholder row replaces the empty detail.
+                    GetLoggedInUser();
                 }
                 else
                 {
@@ -1252,6 +1251,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetLoggedInUser()
         {
             await GetLoggedInUserAsync();
+            if (Entity != null && Entity.ApproverStakeholderDetail != null && !string.IsNullOrWhiteSpace(_userId))
+            {
+                var detail = Entity.ApproverStakeholderDetail.FirstOrDefault(x => x.MoaId == MOCApproverType.Stakeholder.GetKeyValue() && x.TextValue.Equals(_userId));
+                if (detail != null)
+                {
+                    StakeholderDetails = new OfficeMOCApproverStakeholderDetailViewModel(detail, NavigationContext);
+                }
+            }
         }
 
         private async Task GetLoggedInUserAsync()
