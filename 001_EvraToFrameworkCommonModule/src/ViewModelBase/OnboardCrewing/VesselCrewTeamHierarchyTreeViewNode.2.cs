@@ -49,9 +49,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
         }
 
         /// <summary>
-        /// Children exist only when the node was built with the children constructor, and Cleanup
-        /// sets them to null. This getter, Children, AppendChild and RemoveChild all need them
-        /// present.
+        /// Both constructors build the child list, and Cleanup sets it to null. This getter,
+        /// Children, AppendChild and RemoveChild all need it present.
         /// </summary>
         public bool IsNodeExpandable
         {

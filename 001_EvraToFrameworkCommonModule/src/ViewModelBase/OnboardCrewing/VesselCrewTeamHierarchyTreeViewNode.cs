@@ -38,8 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
         /// <param name="children">The children.</param>
         public VesselCrewTeamHierarchyTreeViewNode(VesselCrewTeamHierarchyResponseViewModel node, IEnumerable<VesselCrewTeamHierarchyTreeViewNode> children) : this(node)
         {
-            // The list is built fresh here, so nodes made with the single-argument constructor
-            // have no child list and AppendChild on them would fail on null.
+            // The list is built fresh here from the given children.
             _children = new ObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>>();
             foreach (VesselCrewTeamHierarchyTreeViewNode child in children)
             {
@@ -60,6 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
         {
             // The wrapped item may be null, in which case NodeDisplay shows an empty string.
             _node = node;
+            _children = new ObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>>();
             RaisePropertyChanged(() => Node);
         }
 
