@@ -607,6 +607,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     this.Entity.UnitPrice = value;
                     AddConditionalIsDirty();
+                    RaisePropertyChanged(() => this.SubTotal);
                 }
                 RaisePropertyChanged(() => this.UnitPrice);
             }
@@ -1166,7 +1167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 TemplateViewModel = new OrderLineAttachmentViewModel(base.NavigationContext,
                 new GoodReceiptDetailResponseViewModel(new GoodReceiptDetailResponse()
                 {
-                    OrderLineId = this.OrderlineNotes,
+                    OrderLineId = this.OrderLineId,
                     PartName = this.PartName,
                     PlateSheetNo = this.PlateSheetNumber,
                     MakerRefNo = this.MakerReference,
@@ -1214,7 +1215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The busy count is raised first and lowered at the end. A cancelled request is
             // swallowed by the catch, so the count is still lowered on that path; any other
-            // exception leaves the method before RemoveIsBusy.
+            // exception from the service lowers the count and is then rethrown.
             this.AddIsBusy();
             // Any earlier request's token is released before a new one is created, so only the
             // latest part lookup holds the current token.
@@ -1230,6 +1231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }, cancelToken);
             }
             catch (OperationCanceledException) { }
+            catch (Exception) { this.RemoveIsBusy(); throw; }
 
             // PartDetail is only replaced when the service returned data. A null result or a
             // cancelled request keeps the previous part detail shown.
