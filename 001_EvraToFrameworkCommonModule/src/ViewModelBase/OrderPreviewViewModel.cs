@@ -1220,9 +1220,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 catch (OperationCanceledException)
                 {
                     // A cancelled load is left as NeedsRefresh so that the guard above allows a
-                    // later retry. Any other exception is not caught here: it propagates to the
-                    // caller and leaves the state at Loading, which blocks further attempts.
+                    // later retry. Any other exception also resets the state to NeedsRefresh and
+                    // then propagates to the caller.
                     _accountDescriptionState = DataState.NeedsRefresh;
+                }
+                catch (Exception)
+                {
+                    _accountDescriptionState = DataState.NeedsRefresh;
+                    throw;
                 }
                 finally
                 {
