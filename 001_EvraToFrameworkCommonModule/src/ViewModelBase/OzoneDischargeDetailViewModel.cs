@@ -909,6 +909,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => IsDischargeAtmos);
             RaisePropertyChanged(() => IsDischargeNonAtmos);
             RaisePropertyChanged(() => IsRechargeDetailRequied);
+            this.OnDutyOfficerIdChanged();
             this.OnIsRechargeDetailRequiredRaised();
         }
 
@@ -919,6 +920,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnDischargeShoreChanged()
         {
             RaisePropertyChanged(() => IsRechargeDetailRequied);
+            this.OnDutyOfficerIdChanged();
             RaisePropertyChanged(() => IsDischargeOnboard);
             RaisePropertyChanged(() => IsDischargeShore);
             this.OnIsRechargeDetailRequiredRaised();
@@ -927,6 +929,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnDischargeOnboardChanged()
         {
             RaisePropertyChanged(() => IsRechargeDetailRequied);
+            this.OnDutyOfficerIdChanged();
             RaisePropertyChanged(() => IsDischargeOnboard);
             RaisePropertyChanged(() => IsDischargeShore);
             this.OnIsRechargeDetailRequiredRaised();
