@@ -613,7 +613,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private async Task GetVesselPartDetailAsync(string vesselPartId)
         {
-            // Each AddIsBusy here is paired with the RemoveIsBusy at the end of this method. Both
+            // Each AddIsBusy here is paired with the RemoveIsBusy in the finally block below. Both
             // must stay on the same path to keep the busy count balanced.
             AddIsBusy();
 
@@ -632,13 +632,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
             }
+            finally
+            {
+                // Runs however the service call ends, so the busy count stays balanced.
+                RemoveIsBusy();
+            }
 
             // After a cancellation, partdetails is still null here, so the new view model wraps
             // null rather than keeping the earlier PartDetail.
             PartDetail = new PartDetailViewModel(partdetails, NavigationContext);
-
-            // Reached only after the service call has completed or been cancelled.
-            RemoveIsBusy();
         }
 
         #endregion
