@@ -273,13 +273,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (entity != null)
             {
-                // Set before the trim and never cleared here, so after a save this instance stops
-                // checking later description edits for duplicates.
+                // Set only around the trim, so later description edits are still checked for
+                // duplicates.
                 _suppressDescriptionChangedNotification = true;
                 // Whitespace-only text turns into null rather than an empty string; for example "
                 // Deck  " is saved as "Deck".
                 entity.Description = !string.IsNullOrWhiteSpace(entity.Description) ? entity.Description.Trim() : default(string);
                 entity.TypeCode = !string.IsNullOrWhiteSpace(entity.TypeCode) ? entity.TypeCode.Trim() : default(string);
+                _suppressDescriptionChangedNotification = false;
             }
 
             var response = await VMService.DataService.CrewingDataserviceAPI.SavePayrollContractDetails(entity, token);
@@ -367,16 +368,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Sends the trimmed text and the record's own ContractId, so the record's saved
                 // description is not reported as a duplicate of itself.
-                var res = await VMService.DataService.CrewingDataserviceAPI.CheckContractDescriptionExists(new CheckContractDescriptionExistsRequest()
+                var requestedDescription = Entity.Description.Trim();
+                try
                 {
-                    ContractDescription = !string.IsNullOrWhiteSpace(Entity.Description) ? Entity.Description.Trim() : default(string),
-                    ContractId = Entity.ContractId
-                }, CreateCurrentCancelationToken());
+                    var res = await VMService.DataService.CrewingDataserviceAPI.CheckContractDescriptionExists(new CheckContractDescriptionExistsRequest()
+                    {
+                        ContractDescription = requestedDescription,
+                        ContractId = Entity.ContractId
+                    }, CreateCurrentCancelationToken());
 
-                _contractDescriptionAlreadyExists = res;
-                // Runs validation again after the result comes back so the duplicate message shows
-                // or clears without more input.
-                Validate();
+                    // A reply for text that has since changed is ignored.
+                    if (Entity == null || Entity.Description == null || Entity.Description.Trim() != requestedDescription)
+                    {
+                        return;
+                    }
+
+                    _contractDescriptionAlreadyExists = res;
+                    // Runs validation again after the result comes back so the duplicate message shows
+                    // or clears without more input.
+                    Validate();
+                }
+                catch (Exception)
+                {
+                    // The lookup is best effort; the previous answer stays in place.
+                }
             }
         }
 
