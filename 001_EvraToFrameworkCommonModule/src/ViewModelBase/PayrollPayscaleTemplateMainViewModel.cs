@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _payscaleTemplateDescriptionAlreadyExists = false;
         /// <summary>
         /// Set during save so the trimming in ExecuteSave does not start a duplicate lookup.
-        /// Nothing shown resets it, so later description edits on this instance skip the check.
+        /// It is reset right after the trim, so later description edits on this instance run the check.
         /// </summary>
         private bool _suppressDescriptionChangedNotification = false;
 
@@ -211,6 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // A blank or whitespace-only description is stored as null. Any other description
                 // is trimmed, for example "  Deck  " becomes "Deck".
                 entity.PayscaleTemplateDescription = !string.IsNullOrWhiteSpace(entity.PayscaleTemplateDescription) ? entity.PayscaleTemplateDescription.Trim() : null;
+                _suppressDescriptionChangedNotification = false;
             }
 
             var result = await VMService.DataService.CrewingDataserviceAPI.SavePayscaleTemplateDetails(entity, token);
