@@ -17,8 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PayrollPeriodHeaderViewModel : BaseEntityWrapper<PayrollPeriodHeader>
     {
         /// <summary>
-        /// Backing fields for display values derived from the entity once in OnInitialised; they
-        /// are not recomputed when PayPeriodStartDate, PayPeriodEndDate or PalIdStatus change
+        /// Backing fields for display values derived from the entity in OnInitialised; they
+        /// are recomputed when PayPeriodStartDate, PayPeriodEndDate or PalIdStatus change
         /// later.
         /// </summary>
         private string _payPeriodStartAndEndDate;
@@ -103,6 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Entity.PayPeriodStartDate = value;
                     AddConditionalIsDirty();
+                    OnInitialised();
                 }
 
                 RaisePropertyChanged(() => PayPeriodStartDate);
@@ -120,6 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Entity.PayPeriodEndDate = value;
                     AddConditionalIsDirty();
+                    OnInitialised();
                 }
 
                 RaisePropertyChanged(() => PayPeriodEndDate);
@@ -137,6 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     Entity.PalIdStatus = value;
                     AddConditionalIsDirty();
+                    OnInitialised();
                 }
 
                 RaisePropertyChanged(() => PalIdStatus);
