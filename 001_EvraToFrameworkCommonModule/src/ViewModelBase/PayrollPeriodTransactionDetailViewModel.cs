@@ -556,11 +556,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => Value,
               () =>
               {
-                  // A null amount and a zero amount get separate messages; negative amounts and
-                  // amounts between 0 and 1 pass this rule even though the message asks for one or
-                  // more.
+                  // A null amount and an amount below one get separate messages.
                   return Value == null ? "Amount cannot be blank." :
-                      Value == 0 ? "Amount must be equal to or greater than one."
+                      Value < 1 ? "Amount must be equal to or greater than one."
                        : null;
               }
             );
