@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 int auditMonthsOnly = auidtMonths - auditYearsOnly * 12;
 
                 //For Audit Date Over Due
-                if ((MaxAuidtDateLimit != null && (auditMonthsOnly > MaxAuidtDateLimit)))
+                if ((MaxAuidtDateLimit != null && (auidtMonths > MaxAuidtDateLimit)))
                 {
                     IsAuditDateOverdue = true;
                 }
@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 int auditMonthsOnly = auidtMonths - auditYearsOnly * 12;
 
                 //For Audit Date Over Due
-                if ((MaxAuidtDateLimit != null && (auditMonthsOnly > MaxAuidtDateLimit)))
+                if ((MaxAuidtDateLimit != null && (auidtMonths > MaxAuidtDateLimit)))
                 {
                     IsAuditDateOverdue = true;
                 }
