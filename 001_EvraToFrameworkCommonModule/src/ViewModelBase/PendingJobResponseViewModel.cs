@@ -1107,15 +1107,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         {
                             var firstNewInterval = editRequest.NewInterval.First();
                             NewInterval = $"{firstNewInterval.IntervalValue} {firstNewInterval.IntervalType}";
-                        }
 
-                        // This line runs whether or not the interval change was approved, and it
-                        // does not check NewInterval for null or empty. An empty or missing list
-                        // throws here. The catch below swallows that exception, so the job
-                        // interval keeps its previous text.
-                        var firstJobInterval = editRequest.NewInterval.First();
-                        Entity.JobInterval = $"{firstJobInterval.IntervalValue} {firstJobInterval.IntervalType}";
-                        RaisePropertyChanged(() => JobInterval);
+                            // The job interval follows the new interval only when that change was
+                            // approved and a new interval is present.
+                            Entity.JobInterval = $"{firstNewInterval.IntervalValue} {firstNewInterval.IntervalType}";
+                            RaisePropertyChanged(() => JobInterval);
+                        }
 
                     }
                     catch (Exception e)
