@@ -291,8 +291,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // shown.
                 if (!string.IsNullOrWhiteSpace(request.AccId) && !string.IsNullOrWhiteSpace(request.DataSource) && !string.IsNullOrWhiteSpace(request.ChhId) && !string.IsNullOrWhiteSpace(request.VesImoNumber) && request.Year > 0)
                 {
-                    // This is an async void method, so any exception other than cancellation is
-                    // not caught here and escapes to the caller's context.
+                    // This is an async void method, so any exception is caught here and leaves
+                    // the list empty instead of escaping to the caller's context.
                     tempSplitupList = await VMService.DataService.AccountsServiceCoreAPI.GetTechCostSplitupsByBudget(
                        request,
                        GetCurrentCancellationToken());
@@ -301,6 +301,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception)
+            {
+                tempSplitupList = null;
             }
             finally
             {
