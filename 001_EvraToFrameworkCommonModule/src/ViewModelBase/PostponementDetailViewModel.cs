@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// The check runs only for selected rows. A selected row needs a new due date that is no
         /// later than the current due date, so postponement here moves the date earlier or keeps
-        /// it. DueDate.Value is read here without a null check.
+        /// it. A row without a due date skips the comparison.
         /// </summary>
         private string ValidateNewDueDate()
         {
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return "Next due date cannot be blank.";
                 }
-                if(NewDueDate.Value.Date > DueDate.Value.Date)
+                if(DueDate.HasValue && NewDueDate.Value.Date > DueDate.Value.Date)
                 {
                     return "New due date cannot be greater than due date.";
                 }
