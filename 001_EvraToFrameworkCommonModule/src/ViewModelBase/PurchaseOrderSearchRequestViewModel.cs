@@ -344,7 +344,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnFromOrderDateChanged()
         {
-            RemoveIsDirty();
             RaisePropertyChanged(() => ToOrderDate);
         }
 
