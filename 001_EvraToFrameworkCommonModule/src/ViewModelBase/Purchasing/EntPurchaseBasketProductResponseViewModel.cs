@@ -45,15 +45,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
 
         /// <summary>
-        /// Compares against MinimumStock, not TechnicalMinStock. Lifted nullable comparison: if
-        /// either ROB or MinimumStock is null the result is false, so missing data never raises a
+        /// Compares against TechnicalMinStock. Lifted nullable comparison: if
+        /// either ROB or TechnicalMinStock is null the result is false, so missing data never raises a
         /// warning.
         /// </summary>
         public bool IsROBLessThanTechMin
         {
             get
             {
-                return ROB < MinimumStock;
+                return ROB < TechnicalMinStock;
             }
         }
 
