@@ -20,13 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Generated
         #region Properties
         public string Latitude
         {
-            get => _latitude = "18° 55' 32.0628'' N";
+            get => _latitude;
             set => Set(() => Latitude, ref _latitude, value);
         }
 
         public string Longitude
         {
-            get => _longitude = "72° 49' 27.1992'' E";
+            get => _longitude;
             set => Set(() => Longitude, ref _longitude, value);
         }
         /// <summary>
