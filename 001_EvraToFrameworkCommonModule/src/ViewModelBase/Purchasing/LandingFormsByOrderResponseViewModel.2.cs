@@ -161,6 +161,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
 
                     this.RaisePropertyChanged(() => this.StatusId);
+                    this.RaisePropertyChanged(() => this.Status);
+                    this.RaisePropertyChanged(() => this.LandingFormStatusKPI);
                 }
             }
         }
