@@ -78,11 +78,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
         private void CreateValidation()
         {
-            // Only a quantity of exactly zero is rejected here. The stock check uses the total
+            // A quantity of zero or less is rejected here. The stock check uses the total
             // across all allocations, not just this row.
             AddPropertyValidation(() => vtiQuantity, () =>
             {
-                if (vtiQuantity == 0)
+                if (vtiQuantity <= 0)
                 {
                     return "Quantity must be greater than zero.";
                 }
