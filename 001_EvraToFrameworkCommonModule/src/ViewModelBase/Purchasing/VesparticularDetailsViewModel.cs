@@ -107,11 +107,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 // ignored - cancel
             }
-
-
-            // This runs after both a normal result and a cancellation, but any other exception
-            // skips it and leaves the busy count raised.
-            this.RemoveIsBusy();
+            finally
+            {
+                // This runs after a normal result, a cancellation or any other exception.
+                this.RemoveIsBusy();
+            }
         }
 
         /// <summary>
