@@ -380,8 +380,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             if (IsSelect)
             {
-                //Validating received quantity and Damaged quantity of one line cant be zero or null.
-                if (RodQuantityRecieved == 0 && RodQuantityDamaged == null)
+                //Validating received quantity of one line cant be zero or null.
+                if ((RodQuantityRecieved ?? 0) == 0)
                 {
                     return "Received quantity cannot be zero or blank.";
                 }
