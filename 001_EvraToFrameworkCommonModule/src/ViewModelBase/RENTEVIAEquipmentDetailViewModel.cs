@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Bmp is accepted here although the dialog filter does not list it; the
                     // extension is compared in lower case.
-                    string[] fileTypeFilter = { "*.jpg", "*.jpeg", "*.png", "*.bmp" };
+                    string[] fileTypeFilter = { "*.jpg", "*.jpeg", "*.png", "*.gif", "*.bmp" };
                     string fileExtension = Path.GetExtension(file.FileName);
                     if (fileTypeFilter.Any(s => s.Equals("*" + fileExtension.ToLower())))
                     {
