@@ -99,10 +99,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private void OnInitialised()
         {
-            // .Value throws InvalidOperationException when a coordinate is null, so both must be
-            // set before this runs. The decimal to double cast may lose trailing precision, e.g.
+            // .Value throws InvalidOperationException when a coordinate is null, so the location
+            // is only built when both are set. The decimal to double cast may lose trailing precision, e.g.
             // 12.3456789012345678 becomes about 12.345678901234567.
-            LocationValue = new Location((Double)LatitudeCoordinate.Value, (Double)LongitudeCoordinate.Value);
+            if (LatitudeCoordinate.HasValue && LongitudeCoordinate.HasValue)
+                LocationValue = new Location((Double)LatitudeCoordinate.Value, (Double)LongitudeCoordinate.Value);
         }
 
         public Location LocationValue
