@@ -138,16 +138,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 if (LatitudeDegree.HasValue && LatitudeMinutes.HasValue && !string.IsNullOrWhiteSpace(LatitudeIndicator))
                 {
-                    // A ".0" seconds part is added so the string has the three-part shape
-                    // CalculateLatLong splits on. The seconds always add zero here.
-                    string lat = LatitudeDegree + "." + LatitudeMinutes + ".0" + LatitudeIndicator;
-                    latitude = CalculateLatLong(lat);
+                    // Degrees and minutes may carry decimal places, so they are combined directly
+                    // rather than through a dot-separated string. S and W give negative values.
+                    latitude = (double)(LatitudeDegree.Value + LatitudeMinutes.Value / 60)
+                        * (LatitudeIndicator.Contains("S") || LatitudeIndicator.Contains("W") ? -1 : 1);
                 }
 
                 if (LongitudeDegree.HasValue && LongitudeMinutes.HasValue && !string.IsNullOrWhiteSpace(LongitudeIndicator))
                 {
-                    string lon = LongitudeDegree + "." + LongitudeMinutes + ".0" + LongitudeIndicator;
-                    longitude = CalculateLatLong(lon);
+                    longitude = (double)(LongitudeDegree.Value + LongitudeMinutes.Value / 60)
+                        * (LongitudeIndicator.Contains("S") || LongitudeIndicator.Contains("W") ? -1 : 1);
                 }
 
                 // A point needs both axes, so one valid axis alone gives no location.
