@@ -733,15 +733,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Daily-rate plausibility check, made only when _selectedIntervalTypeId matches the
             // AbsoluteRunningHours key. The first three checks already return for a null
             // ReportedMeterReading, so that part of the condition always holds here.
-            if (_selectedIntervalTypeId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.AbsoluteRunningHours) && PreviousMeterCounterReading != null && ReportedMeterReading != null && ReportWorkDoneDate != null)
+            if (_selectedIntervalTypeId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.AbsoluteRunningHours) && PreviousMeterCounterReading != null && ReportedMeterReading != null && ReportWorkDoneDate != null && PreviousCounterReadingDate != null)
             {
                 // Hours run since the previous reading; both operands are non-null at this point.
                 var reportReading = ReportedMeterReading - PreviousMeterCounterReading;
                 // Allows at most 25 per whole elapsed day. For example, with previous 1000 on the
                 // 1st and work done on the 5th (4 days), the limit is 100, so 1100 passes and 1101
                 // fails. TimeSpan.Days truncates, so a same-day report allows 0 and any increase
-                // fails. PreviousCounterReadingDate is not checked for null here, and .Value
-                // throws when it is null.
+                // fails. PreviousCounterReadingDate is checked for null above, so .Value does
+                // not throw.
                 if (reportReading > 25 * (ReportWorkDoneDate - PreviousCounterReadingDate).Value.Days)
                 {
                     return "Invalid counter reading.";
