@@ -1105,9 +1105,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
 
             }
-            // Matches the AddIsBusy above. It sits outside a finally, so it runs after success or
-            // cancellation, but not when the call throws any other exception.
-            RemoveIsBusy();
+            finally
+            {
+                // Matches the AddIsBusy above. It sits in a finally, so it runs even when the call
+                // throws any other exception.
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
