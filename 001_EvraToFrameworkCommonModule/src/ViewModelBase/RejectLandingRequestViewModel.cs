@@ -105,9 +105,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => RejectReason, () =>
             {
-                // Only null fails, so an empty or whitespace comment is accepted. The rule reads
+                // Null, empty or whitespace fails when a comment is required. The rule reads
                 // IsCommentRequired, so it must be re-evaluated when the reason changes.
-                if (IsCommentRequired && RejectReason == null)
+                if (IsCommentRequired && string.IsNullOrWhiteSpace(RejectReason))
                 {
                     return "Comment cannot be blank.";
                 }
