@@ -207,6 +207,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
             }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Failed to upload file. Please try again.");
+                VMService.LoggerService.ErrorWithoutAlert(ex.Message, ex);
+            }
             finally
             {
                 RemoveIsBusy();
