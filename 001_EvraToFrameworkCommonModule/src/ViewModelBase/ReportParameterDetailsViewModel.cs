@@ -715,9 +715,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.SelectedFilterImplementation = selectedfilterimplementation;
             }
 
-            // A new list is created only when one already exists. When ParentParameterList is
-            // null, it stays null here.
-            if (this.ParentParameterList is not null)
+            // A new list is created only when none exists yet. An existing ParentParameterList
+            // is kept here.
+            if (this.ParentParameterList is null)
             {
                 this.ParentParameterList = new SpecialisedObservableCollection<ReportParameterDetails>();
             }
