@@ -87,9 +87,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             var days = GetNoOfDays(interval);
 
-            // With no last counter reading this yields a default DateTime rather than null, so the
-            // later null checks still pass.
-            DateTime? nextDueDate = LastCounterReadingDate == null ? new DateTime() : LastCounterReadingDate.Value.AddDays(days);
+            // With no last counter reading but a last completion this yields a default DateTime
+            // rather than null, so the later null checks still pass.
+            DateTime? nextDueDate = LastCounterReadingDate == null ? (LastCompletedDate == null ? (DateTime?)null : new DateTime()) : LastCounterReadingDate.Value.AddDays(days);
 
             // If the projected date falls before the last completion, the date is recomputed from
             // the completion using a counter average instead.
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return "From date cannot be greater than to date.";
                 }
-                else if (RequestedDueDate.HasValue && DrydockEndDate.HasValue && RequestedDueDate.Value.Date > DrydockEndDate.Value.Date)
+                else if (NewDueDate.HasValue && DrydockEndDate.HasValue && NewDueDate.Value.Date > DrydockEndDate.Value.Date)
                 {
                     return $"Reschdule requested date cannot be greater than Drydock end date: {DrydockEndDate.Value.Date:dd MMM yyyy}";
                 }
@@ -328,9 +328,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         }
                     }
                 }
-                // This refreshes the requested-date flags, not the new-date flags, after the
-                // approved date changes.
-                SetRequestedDueDateOverDueParameters();
+                // This refreshes the new-date flags after the approved date changes.
+                SetNewDueDateOverDueParameters();
                 RaisePropertyChanged(() => NewDueDate);
                 RaisePropertyChanged(() => NewToDueDate);
             }
