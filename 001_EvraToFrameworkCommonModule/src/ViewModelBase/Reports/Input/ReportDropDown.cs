@@ -104,9 +104,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             {               
                 // Only the first context value is used; its Identifier must equal an item's
                 // ValueId.
-                var  result  = Items.FirstOrDefault(x => x.ValueId == ContextVariableValue.FirstOrDefault().Identifier)?.Entity;
+                var  result  = Items.FirstOrDefault(x => x.ValueId == ContextVariableValue.FirstOrDefault().Identifier);
                 if(result!=null)
-                SelectedItem = new GeneralParameterValueResponseViewModel(result, NavigationContext, false);
+                SelectedItem = result;
             }
         }
 
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             {
                 // Matches on either ValueId or Description, so the parent may send either one;
                 // with no match SelectedItem becomes null.
-                SelectedItem = Items.Where(x => x.ValueId == value || x.Description == value).FirstOrDefault();
+                SelectedItem = Items?.Where(x => x.ValueId == value || x.Description == value).FirstOrDefault();
             }
         }
 
