@@ -65,10 +65,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 MappedIds = values["MappedIds"] as List<string>;
                 this.Text = !string.IsNullOrWhiteSpace(result) ? "Multi Select" : null;
 
-                // A blank result leaves the previous values in place and only clears the display
-                // text.
+                // A blank result clears both the previous values and the display text.
                 if(!string.IsNullOrWhiteSpace(result))
                     this.SetValues(new object[] { result });
+                else
+                    this.SetValuesForCustomDataType((List<object>)null);
             }
         }
 
@@ -378,10 +379,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             // Hidden because the value comes from the logged-in user, not from input.
             this.IsVisible = false;
-            // The value is fetched before PassCurrentUserName is assigned, so the id or display
-            // name depends on the field's initial false, not on passUserName.
-            this.SetValuesForBasicDataType(GetCurrentUser());
+            // PassCurrentUserName is assigned first, so the id or display name follows
+            // passUserName.
             this.PassCurrentUserName = passUserName;
+            this.SetValuesForBasicDataType(GetCurrentUser());
         }
 
         private string GetCurrentUser()
@@ -450,14 +451,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.ReleaseCurrentCancelationToken();
                 var token = this.CreateCurrentCancelationToken();
                 var lookups = await VMService.DataService.ReportMaintainerService.GetParameterDataSource(this.Entity.RrpId, token);
-                // If the service returns null, Select throws here; only cancellation is caught, so
-                // other failures leave Items unset with the flag still true.
-                this.Items = lookups.Select(x => new GeneralParameterValueResponseViewModel(x, NavigationContext, ItemSelected)).ToList();
+                // If the service returns null, Items stays null.
+                this.Items = lookups?.Select(x => new GeneralParameterValueResponseViewModel(x, NavigationContext, ItemSelected)).ToList();
             }
             catch (OperationCanceledException)
             {
                 // A cancelled load clears the flag, so the next read of Items tries again.
                 this._loaded = false;
+            }
+            catch (Exception)
+            {
+                // A failed load clears the flag, so a later read of Items tries again.
+                this._loaded = false;
+                return;
             }
             finally
             {
@@ -528,9 +534,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             {
                 string valueId = parameter.Values.FirstOrDefault(x => x.Key == key).Value.ToString();
                 // A dependent value may carry either the id or the display text, so both are
-                // matched; with no match the selection becomes null. Items must already be loaded
-                // or this throws.
-                this.SelectedItem = Items.Where(x => x.ValueId == valueId || x.Description == valueId).FirstOrDefault();
+                // matched; with no match or no loaded items the selection becomes null.
+                this.SelectedItem = Items?.Where(x => x.ValueId == valueId || x.Description == valueId).FirstOrDefault();
             }
         }
 
