@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // only in approval mode.
             AddPropertyValidation(() => SelectedReason, () => _isRequestedInterval && SelectedReason == null ? "Reason cannot be blank." : string.Empty);
             AddPropertyValidation(() => RequesterComment, () =>
-                _isRequestedInterval && (string.IsNullOrWhiteSpace(RequesterComment)) ? "Justification for Reschedule cannot be blank." :
+                !_isRequestedInterval ? string.Empty : (string.IsNullOrWhiteSpace(RequesterComment)) ? "Justification for Reschedule cannot be blank." :
                 RequesterComment.Trim().Length < 4 ? string.Format("{0} should be of atleast 4 characters.", "Justification for Reschedule") : string.Empty);
             AddPropertyValidation(() => ApproverComment, () =>  ValidateApproverComment());
         }
