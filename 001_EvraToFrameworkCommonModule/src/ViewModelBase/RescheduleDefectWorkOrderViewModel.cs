@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return "Please enter comments.";
             }
-            else if(ApproverComment != null && ApproverComment.Trim().Length < 4)
+            else if(!string.IsNullOrWhiteSpace(ApproverComment) && ApproverComment.Trim().Length < 4)
             {
                 return "Comments should be of atleast 4 characters.";
             }
