@@ -1015,7 +1015,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // For example, an interval of 500 with readings of 1200 now and 1000 at last work
             // leaves 300. With an average of 10 that is 300 / 10 * 30 * 0.9 = 810 days. An
             // interval already overrun gives a negative number of days.
-            double? percentage = (interval.GetValueOrDefault() - (CounterReading - LastWorkDoneReading.GetValueOrDefault()));
+            double? percentage = (interval.GetValueOrDefault() - (CounterReading.GetValueOrDefault() - LastWorkDoneReading.GetValueOrDefault()));
             // The average is floored at the type default in the same way as in GetNextDueDate.
             average = Average != null && Average >= defaultCounterAverage ? (double)Average : defaultCounterAverage;
             averageValue = percentage / average;
