@@ -1421,9 +1421,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 estimateDueDate = Entity.WorkOrdersToReschedule.Max(x => x.NewDueDate ?? x.RequestedDueDate);
             }
 
-            if (SupportingWorkOrders != null && SupportingWorkOrders.Any(x => !x.IsDeleted && !string.IsNullOrWhiteSpace(x.WorkOrderId) && x.WorkOrderId.StartsWith("TempSWOId_")))
+            if (SupportingWorkOrders != null && SupportingWorkOrders.Any(x => !string.IsNullOrWhiteSpace(x.WorkOrderId) && x.WorkOrderId.StartsWith("TempSWOId_")))
             {
-                count = SupportingWorkOrders.Count(x => !x.IsDeleted && !string.IsNullOrWhiteSpace(x.WorkOrderId) && x.WorkOrderId.StartsWith("TempSWOId_"));
+                count = SupportingWorkOrders.Count(x => !string.IsNullOrWhiteSpace(x.WorkOrderId) && x.WorkOrderId.StartsWith("TempSWOId_"));
                 count++;
             }
             Dictionary<string, object> resultDict = new Dictionary<string, object>
