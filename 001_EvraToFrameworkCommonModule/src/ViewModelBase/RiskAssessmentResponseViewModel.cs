@@ -170,6 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                 }
                 catch (OperationCanceledException) { }
+                catch (Exception) { }
                 RemoveIsBusy();
             }
         }
