@@ -646,8 +646,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 if (workOrder.MappedComponents != null && workOrder.MappedComponents.Any())
                 {
-                    // Incoming mapped components are added to the existing list, not swapped in
-                    // for it.
+                    // Incoming mapped components are swapped in for the existing list, not added
+                    // to it.
+                    selectedWO.MappedComponents.Clear();
                     foreach (var item in workOrder.MappedComponents)
                     {
                         selectedWO.MappedComponents.Add(new MappedComponentDetailViewModel(CreateMappedComponentEntity(item), NavigationContext));
