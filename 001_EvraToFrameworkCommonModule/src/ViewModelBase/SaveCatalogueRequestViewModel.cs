@@ -709,8 +709,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Do nothing
                 }
+                catch (Exception)
+                {
+                    // The name keeps counting as taken when the server gives no answer.
+                }
 
-                // This pairs with AddIsBusy above and is also reached after a cancelled check.
+                // This pairs with AddIsBusy above and is also reached after a cancelled or failed check.
                 this.RemoveIsBusy();
             }
         }
