@@ -358,20 +358,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ScheduleTaskHSERiskViewModel Clone(ScheduleTaskHSERiskViewModel entity)
         {
             // The copy is built with the settings of its constructor and takes its values from the
-            // argument, not from this instance. Its lists and the selected rank are the same
-            // objects as the source's, so cleaning up either instance clears the impact and
-            // likelihood lists of both.
+            // argument, not from this instance. Its lists and the selected rank are its own
+            // copies, so cleaning up either instance leaves the other's intact.
             return new ScheduleTaskHSERiskViewModel(this.NavigationContext, false)
             {
                 DeletedDate = entity.DeletedDate,
                 HsvId = entity.HsvId,
                 Impact =  entity.Impact,
                 ImpactId = entity.ImpactId,
-                ImpactList = entity.ImpactList,
+                ImpactList = entity.ImpactList == null ? null : new List<HseRiskType>(entity.ImpactList),
                 IsDeleted = entity.IsDeleted,
                 LikelehoodId = entity.LikelehoodId,
                 Likelihood = entity.Likelihood,
-                LikelihoodList = entity.LikelihoodList,
+                LikelihoodList = entity.LikelihoodList == null ? null : new List<HseRiskType>(entity.LikelihoodList),
                 PstId = entity.PstId,
                 Rank = entity.Rank,
                 RiskColor = entity.RiskColor,
@@ -379,7 +378,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RiskLevel = entity.RiskLevel,
                 RiskLevelDescription = entity.RiskLevelDescription,
                 RnkId = entity.RnkId,
-                SelectedRank = entity.SelectedRank,
+                SelectedRank = entity.SelectedRank == null ? null : new BaseScrollItem<SearchCrewRankResponse>(new SearchCrewRankResponse()
+                {
+                    RankId = entity.RnkId,
+                    RankDescription = entity.Rank
+                }),
                 TaskName = entity.TaskName,
                 VesId = entity.VesId,
                 VesselTaskRiskControlsRequired = entity.VesselTaskRiskControlsRequired,
