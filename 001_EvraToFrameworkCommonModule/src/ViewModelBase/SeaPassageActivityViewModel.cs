@@ -162,11 +162,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             // Average speed is derived only when both a distance and a non-blank elapsed time
             // exist; otherwise AverageSpeed keeps whatever the entity already holds.
-            if (Entity?.TotalDistance != null && !string.IsNullOrWhiteSpace(Entity?.TotalTime))
+            if (Entity?.TotalDistance != null && !string.IsNullOrWhiteSpace(Entity?.TotalTime)
+                && Entity.TotalTime.IndexOf(":") >= 0 && Entity.TotalTime.Length >= Entity.TotalTime.IndexOf(":") + 3)
             {
                 // TotalTime is read as hours, a colon, then exactly two minute digits, so "36:45"
-                // gives 36 + 45/60 = 36.75 hours. A value with no colon, a one-digit minute or
-                // non-numeric text throws here rather than being skipped.
+                // gives 36 + 45/60 = 36.75 hours. A value with no colon or a one-digit minute is
+                // skipped; non-numeric text throws here.
                 var iD = Entity.TotalTime.IndexOf(":");
                 var hr = Entity.TotalTime.Substring(0, iD);
                 var min = Entity.TotalTime.Substring(iD + 1, 2);
@@ -297,16 +298,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 ActivityDetails.ToList().ForEach(x =>
                 {
-                    // If any entry holds null for a quantity, the lifted addition makes that total
-                    // null from then on, and later entries cannot restore it.
+                    // An entry holding null for a quantity adds nothing to that total.
                     TotalLNG = TotalLNG + x.LNG;
                     TotalLngCargo = TotalLngCargo + x.LNGCargo;
                     TotalFreshWaterConsumptionDomestic = TotalFreshWaterConsumptionDomestic + x.FreshWaterConsumptionDomestic;
                     TotalFreshWaterConsumptionTechnial = TotalFreshWaterConsumptionTechnial + x.FreshWaterConsumptionTechnial;
-                    TotalLubeOilConsumptionClo = TotalLubeOilConsumptionClo + x.CloLubOilConsumption;
-                    TotalLubeOilConsumptionCrankCase = TotalLubeOilConsumptionCrankCase + x.CrankLubOilConsumption;
-                    TotalLubeOilConsumptionAux = TotalLubeOilConsumptionAux + x.AuxLubOilConsumption;
-                    TotalGeneralLubOilConsumption = TotalGeneralLubOilConsumption + x.GeneralLubOilConsumption;
+                    TotalLubeOilConsumptionClo = TotalLubeOilConsumptionClo + (x.CloLubOilConsumption ?? 0);
+                    TotalLubeOilConsumptionCrankCase = TotalLubeOilConsumptionCrankCase + (x.CrankLubOilConsumption ?? 0);
+                    TotalLubeOilConsumptionAux = TotalLubeOilConsumptionAux + (x.AuxLubOilConsumption ?? 0);
+                    TotalGeneralLubOilConsumption = TotalGeneralLubOilConsumption + (x.GeneralLubOilConsumption ?? 0);
                 });
             }
         }
