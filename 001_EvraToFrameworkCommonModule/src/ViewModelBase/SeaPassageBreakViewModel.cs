@@ -518,7 +518,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Rounding to two places first keeps the minutes at no more than two digits. For
                 // example, 1.256 becomes 1.26, which gives 26 min.
-                var temp = Math.Round(BreakTimeD.Value, 2).ToString();
+                var temp = Math.Round(BreakTimeD.Value, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 if (temp.Contains("."))
                 {
                     var indexValue = temp.IndexOf(".");
@@ -553,9 +553,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Derives the break length from From and To in the hours.minutes form. For example, 08:00
-        /// to 11:15 gives 3.15. Only the Hours and Minutes parts of the span are used. Nothing is
-        /// set unless both dates exist and From is before To. ApprovedHrs starts out equal to the
-        /// derived break time.
+        /// to 11:15 gives 3.15. The whole hours count the days too, so a span of 25 h 30 min gives
+        /// 25.30. Nothing is set unless both dates exist and From is before To. ApprovedHrs starts
+        /// out equal to the derived break time.
         /// </summary>
         private void SetBreakTimeD()
         {
@@ -564,7 +564,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var time = To - From;
                 if (time != null)
                 {
-                    double hours = time.Value.Hours;
+                    double hours = Math.Floor(time.Value.TotalHours);
                     double min = time.Value.Minutes;
                     BreakTimeD = Convert.ToDecimal(hours + (min / 100));
                     ApprovedHrs = Convert.ToDecimal(hours + (min / 100));
