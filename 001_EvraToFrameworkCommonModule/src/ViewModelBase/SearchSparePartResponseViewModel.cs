@@ -404,7 +404,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Events
         /// <summary>
         /// ROB comparisons involving a null lift to false in C#, so the HasValue checks only
-        /// restate that. For example, ROB 2 with MinimumStock 5 sets the flag, and ROB null leaves
+        /// restate that. For example, ROB 2 with TechnicalMinimumStock 5 sets the flag, and ROB null leaves
         /// every flag false.
         /// </summary>
         private void OnInitialised()
@@ -414,9 +414,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // flags are computed once here and no setter runs.
             _isRobBelowTotalAllocatedQuantity = RemainingOnBoard < TotalAllocatedQuantity && RemainingOnBoard.HasValue;
             RaisePropertyChanged(() => IsRobBelowTotalAllocatedQuantity);
-            // This flag compares against MinimumStock, not TechnicalMinimumStock, even though it
-            // is named after the technical minimum.
-            _isRobBelowTechMin = (RemainingOnBoard < MinimumStock && RemainingOnBoard.HasValue) && MinimumStock.HasValue;
+            // This flag compares against TechnicalMinimumStock, the technical minimum it is
+            // named after.
+            _isRobBelowTechMin = (RemainingOnBoard < TechnicalMinimumStock && RemainingOnBoard.HasValue) && TechnicalMinimumStock.HasValue;
             RaisePropertyChanged(() => IsRobBelowTechMin);
             _isRobBelowOperationalMin = (RemainingOnBoard < OperationalMinimumStock && RemainingOnBoard.HasValue) && OperationalMinimumStock.HasValue;
             RaisePropertyChanged(() => IsRobBelowOperationalMin);
