@@ -603,6 +603,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             catch (OperationCanceledException)
             {
             }
+            catch (Exception)
+            {
+                // A failed lookup is treated like an empty result so that the busy state is always released.
+                partdetails = null;
+            }
             if (partdetails != null)
             {
                 PartDetail = new PartDetailViewModel(partdetails, NavigationContext);
