@@ -1563,6 +1563,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// lookup whose description contains the text wins.
 			if ((_likelihoodList != null && _likelihoodList.Any()) &&
 				(_severityList != null && _severityList.Any()) &&
+				SelectedAdditionalHazardLikelihood != null && SelectedAdditionalHazardSeverity != null &&
 				!(string.IsNullOrEmpty(InitialLikelihoodDescription)) &&
 				!(string.IsNullOrEmpty(InitialSeverityDescription)))
 			{
@@ -1848,13 +1849,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// HazardAnswerDetails is read without a null check here, unlike in
+		/// HazardAnswerDetails is null-checked here, as in
 		/// UpdateIsAnswerTypeValid.
 		/// </summary>
 		private bool CanViewAnswerDetails()
 		{
 			return IsApplicableForCrew &&
 					Entity != null &&
+					Entity.HazardAnswerDetails != null &&
 					Entity.HazardAnswerDetails.Any();
 		}
 
