@@ -899,12 +899,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void SetTaskPriorityColor()
         {
-            // High priority uses the normal KPI colour and Low uses the low one; these colours are
+            // High priority uses the danger KPI colour and Low uses the low one; these colours are
             // what the view shows for each level.
             if (TaskPriorityId.ToString() == EnumsHelper.GetKeyValue(UserTaskPriority.High))
             {
                 TaskPriorityDescription = EnumsHelper.GetDescription(UserTaskPriority.High);
-                TaskPriorityColor = KPI.KPINormal;
+                TaskPriorityColor = KPI.KPIDanger;
             }
             if (TaskPriorityId.ToString() == EnumsHelper.GetKeyValue(UserTaskPriority.Medium))
             {
