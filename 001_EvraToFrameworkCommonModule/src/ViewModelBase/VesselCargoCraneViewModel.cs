@@ -16,8 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _safeWorkingLoad;
 
         /// <summary>
-        /// Records whether the last split produced at least one parsed number; while false, a blank
-        /// mask clears both loads.
+        /// Records whether the last split produced at least one parsed number.
         /// </summary>
         private bool _hasValuesSet = false;
 
@@ -316,9 +315,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void SeperateSafeWorkingLoad()
         {
-            // Clear both values only for an untouched mask when nothing was parsed before. After a
-            // value has been set, the else branch runs instead.
-            if (!_hasValuesSet && _safeWorkingLoad.Equals(_emptyMaskedInput))
+            // Clear both values for blank text or an untouched mask. Otherwise the else branch
+            // splits the text.
+            if (string.IsNullOrWhiteSpace(_safeWorkingLoad) || _safeWorkingLoad.Equals(_emptyMaskedInput))
             {
                 SafeWorkingLoadPerCrane = null;
                 SafeWorkingLoadPerGrab = null;
@@ -393,8 +392,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (emptyGrab)
                     SafeWorkingLoadPerGrab = null;
 
-                // Reset on every split, so a fully unparsable input rearms the clear-on-empty-mask
-                // path.
+                // Reset on every split to record whether anything was parsed.
                 _hasValuesSet = validCrane || validGrab;
             }
         }
