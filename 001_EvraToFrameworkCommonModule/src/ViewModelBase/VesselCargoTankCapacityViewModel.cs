@@ -151,8 +151,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void OnIsDeletedChanged()
         {
-            // These setters recurse only when the entity is not deleted. For a deleted entity they
-            // just raise change notifications, and the getters return 0.
+            // These setters keep the stored values and raise change notifications. For a deleted
+            // entity the getters return 0.
             VolumeNotDeleted = 0;
             WeightNotDeleted = 0;
             BarrelsNotDeleted = 0;
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    VolumeNotDeleted = Volume;
+                    Entity.Volume = Volume;
                 }
                 RaisePropertyChanged(() => VolumeNotDeleted);
             }
@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    WeightNotDeleted = Volume;
+                    Entity.Weight = Weight;
                 }
                 RaisePropertyChanged(() => WeightNotDeleted);
             }
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    BarrelsNotDeleted = Barrels;
+                    Entity.Barrels = Barrels;
                 }
                 RaisePropertyChanged(() => BarrelsNotDeleted);
             }
