@@ -335,10 +335,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             // so no checklist update request is sent.
                             if (crewIds != null && crewIds.Any())
                             {
-                                // The flag is always passed as false here, even when the new
-                                // supplier is a shipmoney company. Only crews found on board or on
+                                // The flag passed is whether the new supplier is a shipmoney
+                                // company. Only crews found on board or on
                                 // contract, and contracted, are sent.
-                                await this.UpdateChecklistConfirmationDetailsAsync(crewIds, false, token);
+                                await this.UpdateChecklistConfirmationDetailsAsync(crewIds, companyIsInShipMoney, token);
                             }
                         }
                     }
