@@ -126,6 +126,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public ReportDefinitionType ChartType
         {
+            get
+            {
+                return this.Entity == null ? default(ReportDefinitionType) : this.Entity.ChartType;
+            }
             set
             {
                 if (this.Entity != null)
