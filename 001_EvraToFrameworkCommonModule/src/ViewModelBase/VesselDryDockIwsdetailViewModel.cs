@@ -169,8 +169,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                // Clearing the yard nulls Company but leaves CmpIdYard at its last value.
+                // Clearing the yard nulls both Company and CmpIdYard.
                 Company = null;
+                CmpIdYard = null;
             }
 
         }
