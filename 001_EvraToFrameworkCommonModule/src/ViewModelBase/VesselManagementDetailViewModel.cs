@@ -447,6 +447,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
 
             }
+            catch (Exception)
+            {
+                company = null;
+            }
 
 
             // When the call was cancelled or returned nothing, the detail stays null. The
