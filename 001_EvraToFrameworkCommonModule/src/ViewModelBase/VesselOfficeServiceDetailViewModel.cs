@@ -108,12 +108,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
 
                 }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 // Runs even after cancellation, so CompanyDetail becomes non-null and no retry
                 // happens on a later call.
                 CompanyDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
-                // Runs only when no exception other than cancellation occurs; any other failure
-                // leaves the busy count raised.
-                RemoveIsBusy();
             }
         }
         private void NavigateToAssignedStakeholderDialog()
