@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // entity's details are added. Listeners are therefore attached when the initial items
             // arrive.
             ApprovalDetailsList = new VesselPlanningApprovalDetailsCollection(NavigationContext);
-            ApprovalDetailsList.ItemsPropertyChanged += ItemsPropertyChanged;
+            ApprovalDetailsList.ItemsPropertyChanged += (s, e) => ItemsPropertyChanged?.Invoke(s, e);
 
             // A null or empty ApprovalDetails leaves the list empty rather than failing.
             if (Entity.ApprovalDetails != null && Entity.ApprovalDetails.Any())
