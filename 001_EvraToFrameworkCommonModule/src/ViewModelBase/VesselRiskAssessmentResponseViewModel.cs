@@ -130,16 +130,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Paramters = new Dictionary<string, object>();
             }
 
-            // Dictionary.Add throws ArgumentException on a second call, because these keys already
-            // exist.
-            Paramters.Add("VesselName", vesselName);
+            // A later call overwrites the values stored under these keys.
+            Paramters["VesselName"] = vesselName;
             // The value is read from RavId at call time, so it must already be set when this runs.
-            Paramters.Add("RaNoKey", RavId);
+            Paramters["RaNoKey"] = RavId;
             
-            Paramters.Add("VesselId", vesselId);
+            Paramters["VesselId"] = vesselId;
             // Always false, whichever vessel or type is passed in.
-            Paramters.Add("IsVesselClickedKey", false);
-            Paramters.Add("RAStatusKey", riskAssessmentType);
+            Paramters["IsVesselClickedKey"] = false;
+            Paramters["RAStatusKey"] = riskAssessmentType;
         }
         #endregion
     }
