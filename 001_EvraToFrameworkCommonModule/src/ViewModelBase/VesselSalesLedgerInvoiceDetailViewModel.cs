@@ -876,10 +876,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     result = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(selectedSupplierId, token);
                 }
                 catch (OperationCanceledException) { } // Ignore cancel operation
-
-                // The busy flag is removed before the result is inspected, so it is released on
-                // cancellation as well as on success.
-                RemoveIsBusy();
+                catch (Exception) { } // A failed lookup leaves the result null
+                finally
+                {
+                    // The busy flag is removed before the result is inspected, so it is released on
+                    // cancellation and failure as well as on success.
+                    RemoveIsBusy();
+                }
 
                 if (result != null)
                 {
