@@ -229,9 +229,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // 0.98 = 10.045, stored as 10.0450.
             decimal weight = Math.Round((tempVolume * tempSpeGravity * (9.8M / 10.00M)), 4);
 
-            // This writes the entity directly, so the Weight setter's dirty check and change
-            // notification are not run from here.
+            // This writes the entity directly, so the Weight setter's dirty check is not run
+            // from here; the change notification is raised below.
             this.Entity.Weight = weight;
+            this.RaisePropertyChanged(() => this.Weight);
         }
 
         private void OnInitialised()
