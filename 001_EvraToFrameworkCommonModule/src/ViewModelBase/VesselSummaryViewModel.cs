@@ -500,10 +500,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnInitialised() 
         {
-            // Example: 3,653 days / 365.25 = 10.001, which Convert.ToInt16 rounds to 10; 3,835
-            // days / 365.25 = 10.5, which rounds to the even value 10 instead of 11. A missing
+            // Example: 3,653 days / 365.25 = 10.001, which is floored to 10; 3,835 days / 365.25
+            // = 10.5, which is also floored to 10, the whole years completed. A missing
             // build date gives age 0, not null.
-            VesselAge = !VesselBuildYear.HasValue ? 0 : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25);
+            VesselAge = !VesselBuildYear.HasValue ? 0 : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25));
         }
 
         #endregion
