@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // IsBlank holds the format-check result, not emptiness: it is true when the IMO text
             // matches the pattern. It must be set before Validate(), because the validation rule
             // reads it.
-            IsBlank = regexImoNumber.IsMatch(Imonumber);
+            IsBlank = Imonumber != null && regexImoNumber.IsMatch(Imonumber);
             Validate();
             // The duplicate lookup runs only for a non-blank number in a valid format. The task is
             // not awaited, so this handler returns before the service replies.
