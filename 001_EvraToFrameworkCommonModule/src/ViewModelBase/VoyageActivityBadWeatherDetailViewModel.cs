@@ -376,7 +376,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async void GetBreakDetails()
         {
 
-            await GetBreakDetailsAsync(Entity.SpaId, true, GetCurrentCancellationToken());
+            try
+            {
+                await GetBreakDetailsAsync(Entity.SpaId, true, GetCurrentCancellationToken());
+            }
+            catch (Exception)
+            {
+                return;
+            }
             // The vessel id is pushed onto the detail and its children only after the load
             // completes, and only when VesId has a value.
             if (BreakDetail != null && !string.IsNullOrWhiteSpace(VesId))
