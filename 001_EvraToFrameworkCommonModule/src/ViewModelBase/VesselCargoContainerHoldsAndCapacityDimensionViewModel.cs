@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    BaleNotDeleted = Bale;
+                    Entity.Bale = Bale;
                 }
 
                 RaisePropertyChanged(() => BaleNotDeleted);
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    BreadthNotDeleted = Breadth;
+                    Entity.Breadth = Breadth;
                 }
 
                 RaisePropertyChanged(() => BreadthNotDeleted);
@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    GrainNotDeleted = Grain;
+                    Entity.Grain = Grain;
                 }
 
                 RaisePropertyChanged(() => GrainNotDeleted);
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    LengthNotDeleted = Length;
+                    Entity.Length = Length;
                 }
 
                 RaisePropertyChanged(() => LengthNotDeleted);
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    Contain20NotDeleted = Contain20;
+                    Entity.Contain20 = Contain20;
                 }
 
                 RaisePropertyChanged(() => Contain20NotDeleted);
@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    Contain40NotDeleted = Contain40;
+                    Entity.Contain40 = Contain40;
                 }
 
                 RaisePropertyChanged(() => Contain40NotDeleted);
@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    Contain45NotDeleted = Contain45;
+                    Entity.Contain45 = Contain45;
                 }
 
                 RaisePropertyChanged(() => Contain45NotDeleted);
@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    ReeferPlugsNotDeleted = ReeferPlugs;
+                    Entity.ReeferPlugs = ReeferPlugs;
                 }
 
                 RaisePropertyChanged(() => ReeferPlugsNotDeleted);
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null && Entity.IsDeleted != true)
                 {
-                    VolumeNotDeleted = VchVolume;
+                    Entity.VchVolume = VchVolume;
                 }
 
                 RaisePropertyChanged(() => VolumeNotDeleted);
