@@ -314,6 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
                 {
                     this._selectedOperator = EnumsHelper.GetValues<RestrictionOperator>()
                                         .Where(x => x.GetDescription() == Entity.Operator)
+                                        .Select(x => (RestrictionOperator?)x)
                                         .FirstOrDefault();
                 }
                 // Shown when no type is chosen yet, so a new restriction starts with the value
