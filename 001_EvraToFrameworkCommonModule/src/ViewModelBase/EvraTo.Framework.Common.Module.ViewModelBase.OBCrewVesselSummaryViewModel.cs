@@ -838,12 +838,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </remarks>
         private void OnInitialised()
         {
-            // Age is the elapsed days divided by 365.25 to allow for leap years, and it is rounded
-            // to the nearest whole number rather than truncated. For example, 3,650 days gives
-            // 9.99, which becomes 10. A missing build date gives 0, and a build date in the future
-            // gives a negative age.
+            // Age is the elapsed days divided by 365.25 to allow for leap years, floored to the
+            // whole years completed. For example, 3,650 days gives 9.99, which becomes 9. A
+            // missing build date gives 0, and a build date in the future gives a negative age.
             VesselAge = VesselBuildYear == null ? 0 :
-                Convert.ToInt16((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25);
+                Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25));
             // With a blank status, the status name and colour are left as they were, so they keep
             // their defaults on a fresh wrapper.
             if (!String.IsNullOrWhiteSpace(PayrollStatus))
