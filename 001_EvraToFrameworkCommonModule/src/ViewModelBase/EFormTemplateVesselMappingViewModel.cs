@@ -538,12 +538,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
             // Age is whole years from the build date to now, using 365.25 days per year so leap
-            // years are averaged out. Convert.ToInt16 rounds to the nearest integer, with halves
-            // going to the even number. For example, 3,835 days / 365.25 = 10.4997, which gives
-            // 10, and 3,836 days = 10.5024, which gives 11. A null build date leaves the age null,
-            // and a future build date gives a negative age. The value is computed only once, here,
-            // so later changes to BuiltDate do not update it.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);
+            // years are averaged out, floored to the years completed. For example, 3,835 days /
+            // 365.25 = 10.4997 and 3,836 days = 10.5024 both give 10. A null build date leaves
+            // the age null, and a future build date gives a negative age. The value is computed
+            // only once, here, so later changes to BuiltDate do not update it.
+            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
             // Selection starts out matching the stored mapping, so rows that are already linked
             // appear ticked. The backing field is set directly so that loading the row does not
             // raise IsSelectedChanged.
