@@ -585,12 +585,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         {
             // Age is worked out once, at construction, from BuiltDate. Setting BuiltDate later
             // does not recompute it, so whoever changes the date must also set VesselAge. Whole
-            // elapsed days are divided by 365.25 to allow for leap years, and Convert.ToInt16
-            // rounds to the nearest whole year, with ties going to the even number. For example,
-            // 3652 days gives 9.9986, which rounds to 10. A built date in the future gives a
-            // negative age. The current local time is the reference, so the same record can show a
-            // different age on another day.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);
+            // elapsed days are divided by 365.25 to allow for leap years, and the result is
+            // floored to the whole years completed. For example, 3652 days gives 9.9986, which
+            // becomes 9. A built date in the future gives a negative age. The current local time is
+            // the reference, so the same record can show a different age on another day.
+            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
         }
         /// <summary>
         /// This changes the selection and refreshes bindings without calling OnSelected. Use it
