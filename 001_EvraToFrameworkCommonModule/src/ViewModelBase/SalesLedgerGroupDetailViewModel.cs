@@ -452,8 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Methods
         /// <summary>
         /// This is async void because it serves as a command handler. The caller cannot await it,
-        /// and any exception other than a cancellation escapes to the synchronization context. A
-        /// null id does nothing.
+        /// so a cancelled or failed lookup is caught here. A null id does nothing.
         /// </summary>
         private async void GetSupplierDetail(string selectedSupplierId)
         {
@@ -480,9 +479,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 catch (System.OperationCanceledException)
                 {
                 }
-                // Not in a finally block, so any exception other than cancellation skips this call
-                // and leaves the busy indicator raised.
-                RemoveIsBusy();
+                catch (System.Exception)
+                {
+                    // A failed lookup leaves the result null.
+                }
+                finally
+                {
+                    // Runs after success, cancellation and failure alike, so the busy indicator
+                    // is always lowered.
+                    RemoveIsBusy();
+                }
                 // A null result, from cancellation or from the service, keeps whatever detail was
                 // shown before.
                 if (result != null)
