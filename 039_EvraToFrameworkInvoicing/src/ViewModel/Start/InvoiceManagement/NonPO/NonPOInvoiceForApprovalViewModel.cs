@@ -926,8 +926,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
                     // dont need to do anything.
 
                 }
-                // Busy is removed after the catch, so it runs on both success and cancel.
-                this.RemoveIsBusy();
+                catch (Exception)
+                {
+                    // A failed lookup leaves the supplier details null.
+                }
+                finally
+                {
+                    // Busy is removed in finally, so it runs on success, cancel and failure.
+                    this.RemoveIsBusy();
+                }
 
                 // get the detials.
                 if (supplierDetails != null)
