@@ -801,5 +801,19 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(125m, line.IndAmountGrpCurr);
             }
         }
+
+        [Fact]
+        public void AVesselBuiltTenYearsAndEightMonthsAgoShowsTenYearsOfAgeInTheSubmittedCashAccountSummary()
+        {
+            using (new ModuleHost())
+            {
+                // As the submitted vessel cash account review wraps the vessel it loads.
+                var vessel = new OBCrewVesselSummaryViewModel(
+                    new EvraTo.Framework.Common.Model.OBCrewVesselSummary { VesselBuildYear = DateTime.Now.AddYears(-10).AddMonths(-8) },
+                    new NavigationContext("Invoicing", "ReviewSubmittedVcaDialogView"));
+
+                Assert.Equal(10, vessel.VesselAge);
+            }
+        }
     }
 }

@@ -220,5 +220,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(0m, report.SpeedOverGround);
             }
         }
+
+        [Fact]
+        public void ACargoTankDeletedAndThenRestoredCountsItsVolumeWeightAndBarrelsAgain()
+        {
+            using (new ModuleHost())
+            {
+                var tank = new EvraTo.Framework.Common.Module.ViewModelBase.VesselCargoTankCapacityViewModel(
+                    new EvraTo.Contracts.DtoClasses.VesselCargoTankCapacity { TankName = "No. 1 centre", Volume = 100f, Weight = 85f, Barrels = 629m },
+                    new NavigationContext("Vessel", "CargoTabView"));
+
+                tank.IsDeleted = true;
+                Assert.Equal(0f, tank.VolumeNotDeleted);
+                tank.IsDeleted = false;
+
+                Assert.Equal(100f, tank.VolumeNotDeleted);
+                Assert.Equal(85f, tank.WeightNotDeleted);
+                Assert.Equal(629m, tank.BarrelsNotDeleted);
+            }
+        }
     }
 }
