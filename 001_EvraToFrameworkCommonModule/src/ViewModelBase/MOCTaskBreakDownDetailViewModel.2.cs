@@ -281,11 +281,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Lists the permits stored with the task (paper permits only; e-permits are loaded apart);
-        /// each one forwards its changes to the task.
+        /// each one forwards its changes to the task. The list is cleared first, so a second
+        /// refresh does not add every permit again.
         /// </summary>
         private void RefreshTaskPermits()
         {
             InitialiseTaskPermits();
+            _taskPermits?.Clear();
             if (TaskPermits != null && Entity != null && Entity.TaskPermits != null && Entity.TaskPermits.Any())
             {
                 TaskPermits.AddRange(Entity.TaskPermits.Select(permit => new MOCTaskPermitViewModel(permit, NavigationContext)
