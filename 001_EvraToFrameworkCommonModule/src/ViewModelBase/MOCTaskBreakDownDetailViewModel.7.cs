@@ -16,10 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class MOCTaskBreakDownDetailViewModel : BaseEntityWrapper<MOCTaskBreakDownDetail>
     {
         /// <summary>
-        /// Matches saved rows back to their view models by RowIdentifier and hands each one the id
-        /// the save assigned, then recurses into the saved sub-steps. Only view models whose MtdId
-        /// is still blank are updated, so steps that already had an id keep their attachment source
-        /// untouched.
+        /// Matches saved rows back to their view models and hands each new one the id the save
+        /// assigned, then recurses into the saved sub-steps of every matched step. Only view models
+        /// whose MtdId is still blank are updated, so steps that already had an id keep their
+        /// attachment source untouched.
         /// </summary>
         public void SetChildAttachmentParameters(List<MOCTaskBreakDownDetail> childDetail)
         {
@@ -27,25 +27,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 foreach (var task in childDetail)
                 {
-                    // The blank MtdId test marks a step that was new before this save; a saved row
-                    // with no matching RowIdentifier is skipped without error.
-                    if (_childDetail.Any(item => string.IsNullOrWhiteSpace(item.MtdId) && item.Entity.RowIdentifier == task.RowIdentifier))
+                    // A step that was new before this save (blank MtdId) is matched by
+                    // RowIdentifier, a saved one by MtdId; a row with no match is skipped without
+                    // error.
+                    var detail = _childDetail.FirstOrDefault(item => string.IsNullOrWhiteSpace(item.MtdId) ? item.Entity.RowIdentifier == task.RowIdentifier : item.MtdId == task.MtdId);
+                    if(detail != null)
                     {
-                        // This lookup does not repeat the blank-id filter, so if two view models
-                        // shared a RowIdentifier the first one found would be updated even if it
-                        // already had an id.
-                        var detail = _childDetail.FirstOrDefault(item => item.Entity.RowIdentifier == task.RowIdentifier);
-                        if(detail != null)
+                        if (string.IsNullOrWhiteSpace(detail.MtdId))
                         {
                             // Pass this step's vessel, not the child's, because a child inherits
                             // the vessel of the step it belongs to.
                             detail.SetAttachmentsParameters(_vesselId, task.MtdId);
                             detail.SetPermitAttachmentsParameter(task.TaskPermits);
-                            if (task.ChildDetail != null &&
-                            task.ChildDetail.Any())
-                            {
-                                detail.SetChildAttachmentParameters(task.ChildDetail);
-                            }
+                        }
+                        if (task.ChildDetail != null &&
+                        task.ChildDetail.Any())
+                        {
+                            detail.SetChildAttachmentParameters(task.ChildDetail);
                         }
                     }
                 }
