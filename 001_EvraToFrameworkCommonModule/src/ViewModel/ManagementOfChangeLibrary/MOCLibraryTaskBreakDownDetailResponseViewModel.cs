@@ -1913,6 +1913,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
                 Entity = result;
                 _hasTaskDetails = true;
 
+                // The lists filled from the first record are emptied, so the refreshes below do
+                // not add their rows a second time.
+                _taskPermits?.Clear();
+                _checkList?.Clear();
                 RefreshTaskPermits();
 
                 RefreshCheckList();
