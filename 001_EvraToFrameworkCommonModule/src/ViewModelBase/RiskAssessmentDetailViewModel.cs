@@ -63,8 +63,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     HazardList.Add(new HazardDetailViewModel(hazardDetail, NavigationContext, false) { ParentId = RiskNumber });
                 }
                 // The average divides by all hazards. Example: counts 2, 4 and 6 give 4. An empty
-                // list gives 0/0, which is NaN for a double.
-                AverageRiskCount = (Sum / Entity.HazardList.Count);
+                // list gives an average of 0.
+                AverageRiskCount = Entity.HazardList.Count > 0 ? (Sum / Entity.HazardList.Count) : 0;
                 SetWorkActivity();
             }
             // Recomputed after the loop so the colour is set even when no active hazard raised the
