@@ -631,9 +631,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
                     // set before this loop.
                     HazardList.Add(new MOCLibraryHazardDetailResponseViewModel(hazard, NavigationContext, false) { ParentId = RiskNumber });
                 }
-                // With a non-null but empty hazard list, zero divided by a count of zero in double
-                // arithmetic gives NaN, not an exception.
-                AverageRiskCount = Sum / Entity.HazardList.Count;
+                // A non-null but empty hazard list gives an average of 0.
+                AverageRiskCount = Entity.HazardList.Count > 0 ? Sum / Entity.HazardList.Count : 0;
                 // Must run after the average, maximum and colour are known, because the summary
                 // copies them.
                 SetWorkActivity();
