@@ -813,9 +813,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                         foreach (var hazard in Activity.Hazards)
                         {
 
-                            // The digit parse comes before the IsActive check, so an inactive
-                            // hazard with a malformed description still throws.
-                            if (maxRiskCount < Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1)) && hazard.IsActive)
+                            // IsActive is checked before the digit is parsed, so an inactive
+                            // hazard is skipped without reading its description.
+                            if (hazard.IsActive && maxRiskCount < Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1)))
                             {
                                 maxRiskCount = Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1));
                                 RiskDesription = hazard.RiskFactorDescription;
