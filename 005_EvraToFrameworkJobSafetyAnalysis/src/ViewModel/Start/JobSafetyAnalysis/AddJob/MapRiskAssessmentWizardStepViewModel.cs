@@ -1473,7 +1473,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                             // level is the first character of RiskFactorDescription read as an
                             // integer. If no active hazard has a level above 0, RiskDesription
                             // stays empty and RiskColor keeps whatever value it had before.
-                            if (maxRiskCount < Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1)) && hazard.HazardActive)
+                            if (hazard.HazardActive && maxRiskCount < Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1)))
                             {
                                 maxRiskCount = Convert.ToInt32(hazard.RiskFactorDescription.Substring(0, 1));
                                 RiskDesription = hazard.RiskFactorDescription;
