@@ -233,5 +233,21 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(590m, budget.BudgetDailyDistributionMonthlyTotal);
             }
         }
+
+        [Fact]
+        public void AManagementOfChangeTasksUnsavedPermitGoesIntoTheSaveOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                var entity = new EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskBreakDownDetail { TaskPermits = new List<EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit> { new EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit { PermitNumber = "PTW-1" } } };
+                var task = new MOCTaskBreakDownDetailViewModel(entity, new NavigationContext("Common", "ManagementOfChangeView"), false);
+
+                // A retried save prepares the task's entity a second time.
+                task.AddPermitsInEntity();
+                task.AddPermitsInEntity();
+
+                Assert.Equal("PTW-1", entity.TaskPermits.Single().PermitNumber);
+            }
+        }
     }
 }

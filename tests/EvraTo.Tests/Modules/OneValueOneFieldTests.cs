@@ -95,5 +95,19 @@ namespace EvraTo.Tests.Modules
                 tab.Cleanup();
             }
         }
+
+        [Fact]
+        public void ACertificateJobKeepsItsIndicationWhenItsMonitoringParameterChanges()
+        {
+            using (var host = new ModuleHost())
+            {
+                var job = new MaintenanceJobViewModel(new MaintenanceJob { IndicationtypeId = "CERT", JobIntervalTypeId = "H" }, new NavigationContext("PlannedMaintenance", "AddEditJobView"));
+                job.IsCertificatesSelected = true;
+
+                job.CbtId = "VIB";
+
+                Assert.Equal("CERT", job.IndicationtypeId);
+            }
+        }
     }
 }
