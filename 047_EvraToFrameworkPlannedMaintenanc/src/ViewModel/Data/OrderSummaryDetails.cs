@@ -241,13 +241,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         AcocuntingCompanyId = order.AccountingCompanyId,
                         OrderNumber = order.OrderNumber
                     }, token);
-                    // Only cancellation is caught. Any other failure leaves the state at
-                    // InProgress, so no later read tries again.
                     _accountDescriptionState = DataState.Complete;
                 }
                 catch (OperationCanceledException)
                 {
                     _accountDescriptionState = DataState.Error;
+                }
+                catch (Exception)
+                {
+                    // A failed call is marked Error too, so a later read tries again.
+                    _accountDescriptionState = DataState.Error;
+                    throw;
                 }
             }
         }
