@@ -268,25 +268,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// async void: exceptions here are not observed by the caller, and the setter returns
-        /// before the result arrives.
+        /// async void: the setter returns before the result arrives. A lookup that fails, or is
+        /// cancelled by a newer one, leaves the previous answer in place.
         /// </summary>
         private async void SetPayscaleTemplateDescriptionExistsFlag()
         {
             if (Entity != null && !string.IsNullOrWhiteSpace(Entity.PayscaleTemplateDescription))
             {
-                // The current template id is sent so the lookup can tell another template's
-                // description from this one's own. The text is trimmed to match what save stores.
-                var result = await VMService.DataService.CrewingDataserviceAPI.CheckPaysacleTmpltDescExists(new CheckPaysacleTmpltDescExistsRequest()
+                try
                 {
-                    PayscaleTemplateDescription = !string.IsNullOrWhiteSpace(Entity.PayscaleTemplateDescription) ? Entity.PayscaleTemplateDescription.Trim() : null,
-                    PayscaleTemplateId = Entity.PayscaleTemplateId
-                }, CreateCurrentCancelationToken());
+                    // The current template id is sent so the lookup can tell another template's
+                    // description from this one's own. The text is trimmed to match what save stores.
+                    var result = await VMService.DataService.CrewingDataserviceAPI.CheckPaysacleTmpltDescExists(new CheckPaysacleTmpltDescExistsRequest()
+                    {
+                        PayscaleTemplateDescription = !string.IsNullOrWhiteSpace(Entity.PayscaleTemplateDescription) ? Entity.PayscaleTemplateDescription.Trim() : null,
+                        PayscaleTemplateId = Entity.PayscaleTemplateId
+                    }, CreateCurrentCancelationToken());
 
-                _payscaleTemplateDescriptionAlreadyExists = result;
-                // Validation runs again after the flag updates so a duplicate error appears or
-                // clears without further input.
-                Validate();
+                    _payscaleTemplateDescriptionAlreadyExists = result;
+                    // Validation runs again after the flag updates so a duplicate error appears or
+                    // clears without further input.
+                    Validate();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         #endregion Methods
