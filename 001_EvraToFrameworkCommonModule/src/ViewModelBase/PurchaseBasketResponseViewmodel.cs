@@ -736,16 +736,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Compares ROB against MinimumStock, not TechnicalMinStock, even though the name says Tech
-        /// Min. It is true only when both values are present and ROB is strictly lower. For
-        /// example, ROB 2 with minimum 3 gives true, ROB 3 with minimum 3 gives false, and a null
-        /// on either side gives false.
+        /// Compares ROB against TechnicalMinStock. It is true only when both values are present
+        /// and ROB is strictly lower. For example, ROB 2 with minimum 3 gives true, ROB 3 with
+        /// minimum 3 gives false, and a null on either side gives false.
         /// </summary>
         public bool IsROBLessThanTechMin
         {
             get
             {
-                return (ROB.GetValueOrDefault() < MinimumStock.GetValueOrDefault()) && (ROB.HasValue && MinimumStock.HasValue);
+                return (ROB.GetValueOrDefault() < TechnicalMinStock.GetValueOrDefault()) && (ROB.HasValue && TechnicalMinStock.HasValue);
             }
         }
 
