@@ -85,9 +85,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             catch (OperationCanceledException)
             {
             }
-            // This is skipped if the call throws anything other than cancellation, leaving the
-            // busy count raised.
-            RemoveIsBusy();
+            finally
+            {
+                // Runs after a result, a cancellation or any other exception.
+                RemoveIsBusy();
+            }
         }
 
         public VesparticularWrapperViewModel(VesparticularEntity entity)
