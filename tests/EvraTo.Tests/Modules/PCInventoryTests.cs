@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PcInventory;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.PCInventory.ViewModel.AddPcInventory;
 using Xunit;
@@ -44,6 +47,18 @@ namespace EvraTo.Tests.Modules
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void APcAuditedTwoYearsAgoIsOverdueAgainstATwelveMonthLimit()
+        {
+            using (new ModuleHost())
+            {
+                var pc = new PcInventorySummaryViewModel(new PcInventorySummary { PciAuditDate = DateTime.Today.AddMonths(-24) }, null, false) { MaxAuidtDateLimit = 12 };
+                pc.SetDueFlags();
+
+                Assert.True(pc.IsAuditDateOverdue);
             }
         }
     }

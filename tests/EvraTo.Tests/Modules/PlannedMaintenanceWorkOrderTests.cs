@@ -213,5 +213,17 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(2, permits.PermitsCount);
             }
         }
+
+        [Fact]
+        public void AReactivationRowWithoutADueDateTakesANewDueDate()
+        {
+            using (new ModuleHost())
+            {
+                var row = new PostponementDetailViewModel(new PostponementDetail(), null) { IsSelected = true };
+                row.NewDueDate = new DateTime(2026, 5, 1);
+
+                Assert.True(row.IsValid);
+            }
+        }
     }
 }
