@@ -816,11 +816,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// Clears every crew field through its property, so each one that changes marks the report
-        /// dirty and refreshes the view. NewCrewId and CrewIdTp are not reset here.
+        /// dirty and refreshes the view.
         /// </summary>
         private void UpdateIllnessPartyDetails()
         {
             CrewId = null;
+            CrewIdTp = null;
+            NewCrewId = null;
             RankId = null;
             FirstName = null;
             LastName = null;
