@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager;
 using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer;
@@ -91,6 +93,23 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => closed);
 
                 Assert.Equal("hob.team@fleet.info", (string)JObject.Parse(host.BodyOf("SaveHobGroupDetails"))["PoolEmailAddress"]);
+            }
+        }
+
+        [Fact]
+        public void AReportThatStartsInTheMorningOfTheDayItEndsIsValid()
+        {
+            using (new ModuleHost())
+            {
+                var report = new HobReportDetailsViewModel(new NavigationContext("HOB Report Manager", "HOB Reports"));
+                report.HobReportStartDate = new DateTime(2026, 3, 10, 9, 0, 0);
+                report.HobReportEndDate = new DateTime(2026, 3, 10, 17, 0, 0);
+                report.Validate();
+
+                Assert.True(string.IsNullOrEmpty(report["HobReportStartDate"]));
+                Assert.True(string.IsNullOrEmpty(report["HobReportEndDate"]));
+                report.HobReportStartDate = new DateTime(2026, 3, 11, 9, 0, 0);
+                Assert.Equal("Start Date cannot be greater than the End Date", report["HobReportStartDate"]);
             }
         }
     }

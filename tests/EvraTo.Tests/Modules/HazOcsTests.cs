@@ -246,5 +246,23 @@ namespace EvraTo.Tests.Modules
                 Assert.Null(illness.BookNumber);
             }
         }
+
+        [Fact]
+        public async Task AVesselRefusedForMedicalReportsIsNotKeptOnANewIllnessReport()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselSpecificAttributes", "[]");
+                var add = new AddIllnessViewModel();
+                add.HookContext(new NavigationContext("HazOcs", "AddIllnessView"));
+                await add.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "" }, { "ParentId", "P1" } });
+
+                add.Report.VesselLookup.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(
+                    new EvraTo.DataServices.Shared.Contracts.Common.ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" }));
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any() && !add.Report.IsBusy);
+
+                Assert.Null(add.Report.VesselId);
+            }
+        }
     }
 }
