@@ -316,10 +316,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isSupplierSelectedForIssueRFQ;
 
         /// <summary>
-        /// Case-insensitive address pattern. \Z anchors only the end, so a match is found wherever
-        /// the text ends in a valid address.
+        /// Case-insensitive address pattern, anchored at both ends, so the whole text must be one
+        /// valid address.
         /// </summary>
-        private readonly Regex _emailRegex = new Regex(@"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\Z", RegexOptions.IgnoreCase);
+        private readonly Regex _emailRegex = new Regex(@"\A[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\Z", RegexOptions.IgnoreCase);
         #endregion
 
         #region Properties
