@@ -1458,7 +1458,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // department.
             _selectedResponsibility = null;
             RaisePropertyChanged(() => SelectedResponsibility);
-            ResponsibleDepartment = DepartmentList.FirstOrDefault(dept => dept.Identifier == ResponsibleDepartmentId).LongDescription;
+            ResponsibleDepartment = DepartmentList.FirstOrDefault(dept => dept.Identifier == ResponsibleDepartmentId)?.LongDescription;
 
             if (RankLookup != null)
             {
