@@ -292,5 +292,25 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Information: Defect closed successfully.", host.Dialogs.Alerts.Single());
             }
         }
+
+        [Fact]
+        public async Task AWorkOrdersApproversLoadedForANewDepartmentLeaveTheDialogFree()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHMMWOResponsibilityDetails", "{\"HdwId\":\"W1\",\"ApprovalRequired\":true}")
+                    .Answer("GetCrewRanks", "[{\"Identifier\":\"R7\",\"Description\":\"Chief Steward\"}]");
+                var change = new HmmChangeResponsibilityDialogViewModel();
+                change.HookContext(new NavigationContext("HotelDefectManager", "HmmChangeResponsibilityDialogView"));
+                await change.OnNavigatedTo(new Dictionary<string, object> { { "WorkOrderId", "W1" }, { "VesselId", "V1" }, { "ParentId", "P1" } });
+                var detail = change.WorkOrderResponsibilityDetail;
+
+                detail.NewResponsibleDepartmentId = "D3";
+                await ModuleHost.Until(() => detail.ApproversList?.Count == 1 && !change.NavigationContext.IsBusy);
+
+                Assert.False(detail.IsBusy);
+                Assert.False(change.NavigationContext.IsBusy);
+            }
+        }
     }
 }
