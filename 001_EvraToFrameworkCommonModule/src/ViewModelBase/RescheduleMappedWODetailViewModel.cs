@@ -612,10 +612,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected virtual DateTime? GetNextDueDate(int? interval)
         {
             var noOfDays = GetNoOfDays(interval);
-            // Without a last reading date the start is default(DateTime), not null. That earliest
-            // possible date then falls below any LastCompletedDate, so the fallback below is taken
-            // whenever a completion date exists.
-            DateTime? nextDueDate = LastCounterReadingDate.HasValue ? LastCounterReadingDate.Value.AddDays(noOfDays) : default(DateTime);
+            // Without a last reading date but with a last completion the start is default(DateTime).
+            // That earliest possible date then falls below the LastCompletedDate, so the fallback
+            // below is taken. With neither date there is no due date.
+            DateTime? nextDueDate = LastCounterReadingDate.HasValue ? LastCounterReadingDate.Value.AddDays(noOfDays) : LastCompletedDate.HasValue ? default(DateTime) : (DateTime?)null;
 
             // If projecting from the last reading lands before the last completion, the date is
             // projected from the completion date using the whole interval instead.
