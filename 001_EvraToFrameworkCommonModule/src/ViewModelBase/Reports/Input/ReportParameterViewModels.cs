@@ -487,13 +487,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             if (this.ContextVariableValue != null && this.ContextVariableValue.Any() && this.Items != null && this.Items.Any())
             {
-                // Only the first stored value is used, matched on ValueId; a wrapper is built
-                // without a selection callback, so it does not re-enter ItemSelected.
-                var selItem = Items.FirstOrDefault(x => x.ValueId == this.ContextVariableValue.FirstOrDefault().Identifier )?.Entity;
+                // Only the first stored value is used, matched on ValueId; the matching item of
+                // the list becomes the selection.
+                var selItem = Items.FirstOrDefault(x => x.ValueId == this.ContextVariableValue.FirstOrDefault().Identifier );
 
                 if (selItem != null)
                 {
-                    this.SelectedItem = new GeneralParameterValueResponseViewModel(selItem, this.NavigationContext, false);
+                    this.SelectedItem = selItem;
                 }
             }
         }
