@@ -78,6 +78,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 // A cancelled load is cleared so that the next read of Items tries again.
                 _loaded = false;
             }
+            catch (Exception)
+            {
+                // A failed load clears the flag, so a later read of Items tries again.
+                _loaded = false;
+                return;
+            }
             finally
             {
                 RemoveIsBusy();
