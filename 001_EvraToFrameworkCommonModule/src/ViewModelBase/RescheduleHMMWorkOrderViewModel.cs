@@ -598,8 +598,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// A comment is required only when rejecting; any comment that is entered, approved or not,
-        /// must be at least 4 characters after trimming. A whitespace-only comment on approval
-        /// trims to length 0 and fails.
+        /// must be at least 4 characters after trimming. An empty or whitespace-only comment on
+        /// approval counts as no comment and passes.
         /// </summary>
         private string ValidateApproverComment()
         {
@@ -607,7 +607,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return "Please enter comments.";
             }
-            else if (ApproverComment != null && ApproverComment.Trim().Length < 4)
+            else if (!string.IsNullOrWhiteSpace(ApproverComment) && ApproverComment.Trim().Length < 4)
             {
                 return string.Format("{0} should be of atleast 4 characters.", "Comments");
             }
