@@ -3380,7 +3380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return $"Counter Reading should be between {this.PreviousReading} and  {this.MostRecentReading}.";
             }
-            else if (this.PreviousReading != null && this.CounterReading - this.PreviousReading > 25 * (this.WorkDoneDate - this.PreviousDate).Value.Days)
+            else if (this.PreviousReading != null && this.PreviousDate != null && this.CounterReading - this.PreviousReading > 25 * (this.WorkDoneDate - this.PreviousDate).Value.Days)
             {
                 return "Invalid counter reading.";
             }
