@@ -219,7 +219,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
                 // For calendar intervals, the increase may not exceed 25 per elapsed day, e.g.
                 // previous 1000 ten days earlier allows up to 1250.
                 if (IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Calendar) 
-                    && PreviousReading != null && Reading != null && ReadingDate != null && 
+                    && PreviousReading != null && Reading != null && ReadingDate != null && PreviousDate != null && 
                     ((Reading - PreviousReading) > (25 * (ReadingDate - PreviousDate).Value.Days)))
                 {
                     return "Invalid counter reading.";
