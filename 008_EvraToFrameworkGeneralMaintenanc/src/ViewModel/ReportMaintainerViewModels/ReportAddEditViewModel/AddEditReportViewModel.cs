@@ -335,6 +335,11 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
 			{
 
 			}
+			catch (Exception ex)
+			{
+				VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to upload file. Please try again.");
+				VMService.LoggerService.ErrorWithoutAlert(ex.Message, ex);
+			}
 			finally
 			{
 				RemoveIsBusy();
