@@ -1547,7 +1547,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             {
                 // The value is rounded to two places, so 5.305 is read as 5.31, which is 5 h 31
                 // min.
-                string g = Math.Round(this.BreakTimeD.Value, 2).ToString();
+                string g = Math.Round(this.BreakTimeD.Value, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 if (g.Contains("."))
                 {
                     int h = g.IndexOf(".");
@@ -1584,14 +1584,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         private void SetBreakTimeD()
         {
             // Runs only for a positive span; equal or reversed dates leave BreakTimeD and
-            // ApprovedHrs unchanged. Only the Hours and Minutes components are read, in the same
-            // hours.minutes form. For example, 08:00 to 13:45 gives 5.45.
+            // ApprovedHrs unchanged. The whole hours, days included, and the Minutes component are
+            // read, in the same hours.minutes form. For example, 08:00 to 13:45 gives 5.45.
             if (this.To != null && this.From != null && this.To > this.From)
             {
                 var breakTime = this.To - this.From;
                 if (breakTime != null)
                 {
-                    var h = breakTime.Value.Hours;
+                    var h = (int)breakTime.Value.TotalHours;
                     var m = breakTime.Value.Minutes;
 
                     this.BreakTimeD = Convert.ToDecimal(h + (m/100.0));
