@@ -415,5 +415,21 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(EnumsHelper.GetDescription(EnvironmentCategoriesType.AnnexSix), shown);
             }
         }
+
+        [Fact]
+        public void AStageCoordinateWithDecimalMinutesIsPlacedAtItsDegreesAndMinutes()
+        {
+            using (new ModuleHost())
+            {
+                var stage = new RENTEVIAStageCoordinatesDetailViewModel(new EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIAStageCoordinatesDetail
+                {
+                    LatitudeDegree = 51.00m, LatitudeMinutes = 30.5m, LatitudeIndicator = "N",
+                    LongitudeDegree = 4m, LongitudeMinutes = 15m, LongitudeIndicator = "W",
+                }, new NavigationContext("EnvironmentalManagement", "RENTEVIARegionMapView"), false);
+
+                Assert.Equal(51.5083, stage.CoordinateLocation.Latitude, 4);
+                Assert.Equal(-4.25, stage.CoordinateLocation.Longitude, 4);
+            }
+        }
     }
 }
