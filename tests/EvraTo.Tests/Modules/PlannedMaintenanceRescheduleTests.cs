@@ -128,5 +128,20 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "R1", "R2" }, tab.JobDescriptionList.Select(r => r.PorId));
             }
         }
+
+        [Fact]
+        public void ACounterJobWithNoCounterReadingGetsItsRequestedDateFromItsLastCompletion()
+        {
+            using (new ModuleHost())
+            {
+                var job = new EvraTo.Framework.Common.Module.ViewModelBase.RescheduleMappedWODetailViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.RescheduleMappedWODetail { IntervalTypeId = JobIntervalType.Hours.GetKeyValue(), LastCompletedDate = new DateTime(2026, 1, 1) },
+                    new NavigationContext("PlannedMaintenance", "RescheduleWorkOrderView")) { ExtendCounterInterval = true, RequestedInterval = 500 };
+
+                job.UpdateRequestedDate();
+
+                Assert.True(job.RequestedDueDate > new DateTime(2026, 1, 1));
+            }
+        }
     }
 }
