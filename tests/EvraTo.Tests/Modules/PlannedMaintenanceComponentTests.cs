@@ -406,5 +406,23 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "I1" }, job.CalendarBasedList.Select(i => i.Identifier));
             }
         }
+
+        [Fact]
+        public void ARunningHoursReadingWhosePreviousReadingHasNoDateIsValidated()
+        {
+            using (new ModuleHost())
+            {
+                var history = new RecentWorkOrderHistoryResponseViewModel(
+                    new RecentWorkOrderHistoryResponse { PreviousMeterCounterReading = 1000, ReportWorkDoneDate = new DateTime(2026, 3, 5) },
+                    new NavigationContext("PlannedMaintenance", "UpdatePreviousReadingView"))
+                {
+                    SelectedIntervalTypeId = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.AbsoluteRunningHours.GetKeyValue(),
+                };
+
+                history.ReportedMeterReading = 1100;
+
+                Assert.True(history.Validate());
+            }
+        }
     }
 }
