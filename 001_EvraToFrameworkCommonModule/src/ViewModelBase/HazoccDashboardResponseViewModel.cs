@@ -976,15 +976,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // ignored
                 }
-                catch (Exception)
-                {
-                    // ignored; the cache stays null so the next command tries again.
-                }
-                finally
-                {
-                    // Busy is released after a normal finish, a cancellation or a failure.
-                    this.RemoveIsBusy();
-                }
+
+                // Busy is released after a normal finish or a cancellation. Any other exception
+                // escapes the async void method before this line runs.
+                this.RemoveIsBusy();
             }
         }
         /// <summary>

@@ -445,15 +445,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 catch (OperationCanceledException)
                 {
                 }
-                catch (Exception)
-                {
-                    // A failed call leaves the officer list unloaded, so the next click tries again.
-                }
-                finally
-                {
-                    // Runs on every exit, balancing AddIsBusy above.
-                    RemoveIsBusy();
-                }
+                // Runs after a normal finish or a cancellation, balancing AddIsBusy above.
+                RemoveIsBusy();
             }
 
         }

@@ -496,8 +496,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (_onBoardSeniorOfficer == null)
             {
                 // Busy is added before the token is swapped so the view shows progress for the
-                // whole call. RemoveIsBusy below runs whether the call completes, is cancelled
-                // or fails.
+                // whole call. RemoveIsBusy below always runs after cancellation but is skipped
+                // when any other exception occurs.
                 AddIsBusy();
                 // Any earlier token is released first, so only the newest lookup can complete.
                 ReleaseCurrentCancelationToken();
@@ -523,9 +523,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 }
                 catch (OperationCanceledException)
-                {
-                }
-                catch (Exception)
                 {
                 }
 

@@ -170,7 +170,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                 }
                 catch (OperationCanceledException) { }
-                catch (Exception) { }
                 RemoveIsBusy();
             }
         }

@@ -316,9 +316,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
                     }
                 }
                 catch (OperationCanceledException) { }
-                catch (Exception) { }
-                // Busy is removed after a normal finish, a cancellation or a failure, because
-                // each exception is caught and swallowed above.
+                // Busy is removed after either a normal finish or a cancellation, because a
+                // cancellation is caught and swallowed above.
                 RemoveIsBusy();
             }
         }
