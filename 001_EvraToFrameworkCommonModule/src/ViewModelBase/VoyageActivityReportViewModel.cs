@@ -1246,7 +1246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 { "HasServiceTab",  PortServiceMapped != null && PortServiceMapped.Value},
                 { "IsVesselView", IsVesselView},
                 { "PosIdList", new List<string>{ActivityId} },
-                { "IsInViewMode",!IsVesselView},
+                { "IsInViewMode",isViewMode ?? !IsVesselView},
                 { "IsSPEvent",IsSeaPassageEvent},
                 {"StartDate",IsSeaPassageEvent ? PosDate2 : PosDate1},
                 {"ToDate",IsSeaPassageEvent ? null : PosDate4 }
