@@ -308,6 +308,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 isOverlapped = true;
             }
+            else if (StartDate != null && EndDate == null && otherCharterStartDate != null && otherCharterEndDate == null)
+            {
+                isOverlapped = true;
+            }
             else if (otherCharterStartDate != null && otherCharterEndDate != null)
             {
                 // This charter starts inside the other charter's range.
