@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // form shows no error state.
             if (IsValidated)
             {
-                IsRunningHrsInvalid = IsValid;
+                IsRunningHrsInvalid = !IsValid;
             }
         }
 
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (Daily is not null && Daily.Value > 99999999.9M)
                 {
-                    return $"{ExtractPartNamePrefix(PartName)} running hours cannot be greater than {99999999.9M}";
+                    return $"{ExtractPartNamePrefix(PartName ?? string.Empty)} running hours cannot be greater than {99999999.9M}";
                 }
                 
                 return null;
