@@ -143,7 +143,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isCounterBasedWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) &&
                                        (ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHrs) ||
                                        ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Distance) ||
-                                       ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendar) ||
                                        ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Cumulative) ||
                                        ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHrsRange));
             RaisePropertyChanged(() => IsCounterBasedWorkOrder);
