@@ -169,6 +169,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
 
                     }
+                    catch (Exception)
+                    {
+                        CleanupProgess();
+                        RemoveIsBusy();
+                        throw;
+                    }
                 }
 
                 if (!string.IsNullOrWhiteSpace( documentPath ))
@@ -185,8 +191,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                 }
 
-                // Cleanup and busy release run on both the opened and the not-found paths. An
-                // exception other than cancellation skips them and leaves the busy flag set.
+                // Cleanup and busy release run on both the opened and the not-found paths. A
+                // download that fails otherwise runs them in its own handler before rethrowing.
                 CleanupProgess();
                 RemoveIsBusy();
             }
