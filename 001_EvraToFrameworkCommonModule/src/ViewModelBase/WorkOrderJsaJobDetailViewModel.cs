@@ -149,10 +149,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // the permit fails.
                 bool isPersmissionTimeWithInBeijingTime = this.EstimatedEndDate.HasValue
                         && DateTime.Compare(permit.PermitRequestDateTime.Value, this.EstimatedEndDate.Value) <= 0;
-                bool isValidFromDateTimeIsBeijingTime = DateTime.Compare(permit.ValidityFromDateTime.Value, this.ProposedStartDate.Value) >= 0 &&
-                    DateTime.Compare(permit.ValidityFromDateTime.Value, this.ProposedStartDate.Value) <= 0;
+                bool isValidFromDateTimeIsBeijingTime = this.ProposedStartDate.HasValue && this.EstimatedEndDate.HasValue &&
+                    DateTime.Compare(permit.ValidityFromDateTime.Value, this.ProposedStartDate.Value) >= 0 &&
+                    DateTime.Compare(permit.ValidityFromDateTime.Value, this.EstimatedEndDate.Value) <= 0;
                 // The validity window must end on or after the proposed start date.
-                bool isValidToDateTimeIsBeijingTime = DateTime.Compare(permit.ValidityToDateTime.Value, this.ProposedStartDate.Value) >= 0;
+                bool isValidToDateTimeIsBeijingTime = this.ProposedStartDate.HasValue
+                        && DateTime.Compare(permit.ValidityToDateTime.Value, this.ProposedStartDate.Value) >= 0;
                 this.HasValidPermits = isPersmissionTimeWithInBeijingTime && isValidFromDateTimeIsBeijingTime && isValidToDateTimeIsBeijingTime && this.HasValidPermits;
             }
 
