@@ -141,8 +141,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The outer busy marker added here has no matching removal in this method; only the inner
-        /// one is released in the finally block.
+        /// The outer busy marker added here is removed at the end of this method; the inner one is
+        /// released in the finally block.
         /// </summary>
         private async Task GetApproverList()
         {
@@ -167,6 +167,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ApproversList.Clear();
                 if (approvers != null && approvers.Any()) { ApproversList.AddRange(approvers); }
             }
+
+            RemoveIsBusy();
         }
 
         private void OnSelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
