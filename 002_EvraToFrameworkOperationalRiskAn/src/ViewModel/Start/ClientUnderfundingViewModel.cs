@@ -38,8 +38,9 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
                 AddIsBusy();
                 try
                 {
-                    // Rows from this call are added to whatever the list already holds.
+                    // Rows from this call replace whatever the list already holds.
                     var clientUnderfundingDetailList = await VMService.DataService.AccountsServiceCoreAPI.GetClientUnderfundingDetail(parameter.ToString());
+                    ClientUnderfundingDetailList.Clear();
                     if (clientUnderfundingDetailList != null && clientUnderfundingDetailList.Any())
                     {
                         ClientUnderfundingDetailList.AddRange(clientUnderfundingDetailList);
