@@ -743,13 +743,13 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
             }
         }
         /// <summary>
-        /// The dates are set one at a time, and each setter reloads. RefreshPageDetails then
-        /// reloads a third time.
+        /// The dates are stored without going through the reloading setters, so RefreshPageDetails
+        /// runs the only reload.
         /// </summary>
         private void OnPeriodFilter(Period period)
         {
-            FromDate = period.FromDate;
-            ToDate = period.ToDate;
+            Set(() => FromDate, ref _fromDate, period.FromDate);
+            Set(() => ToDate, ref _toDate, period.ToDate);
             RefreshPageDetails();
         }
 
@@ -783,7 +783,7 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
             if (_riskAnalysisVesselOriginalList != null && _riskAnalysisVesselOriginalList.Any())
             {
                 var filteredList = _riskAnalysisVesselOriginalList
-                                          .Where(x => x.Entity.pscriskclr == 2 || x.Entity.vettingriskclr == 2 && x.Entity.vesWetDry.ToUpper() == "WET").Select(y => y).ToList();
+                                          .Where(x => x.Entity.pscriskclr == 2 || x.Entity.vettingriskclr == 2 && x.Entity.vesWetDry != null && x.Entity.vesWetDry.ToUpper() == "WET").Select(y => y).ToList();
                 return filteredList;
             }
             else
@@ -810,7 +810,7 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
             if (originalList != null && originalList.Any())
             {
                 // No-go is counted only for wet vessels. A dry vessel flagged no-go is left out.
-                var filteredList = originalList.Where(x => x.Entity.VettingNoGo == true && x.Entity.vesWetDry.ToUpper() == "WET").ToList();
+                var filteredList = originalList.Where(x => x.Entity.VettingNoGo == true && x.Entity.vesWetDry != null && x.Entity.vesWetDry.ToUpper() == "WET").ToList();
                 return filteredList;
             }
             else
@@ -823,7 +823,7 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
         {
             if (originalList != null && originalList.Any())
             {
-                return originalList.Where(x => x.Entity.vettingriskclr == 2 && x.Entity.vesWetDry.ToUpper() == "WET").ToList();
+                return originalList.Where(x => x.Entity.vettingriskclr == 2 && x.Entity.vesWetDry != null && x.Entity.vesWetDry.ToUpper() == "WET").ToList();
             }
             else
             {
@@ -890,14 +890,21 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
         }
 
         /// <summary>
-        /// Releases the items of the grid currently shown before a new collection replaces it. The
-        /// original list is not touched.
+        /// Releases the grid currently shown before a new collection replaces it. Its items are
+        /// released only when none of them belong to the original list, so that list is not touched.
         /// </summary>
         private void CleanUpGridItems()
         {
             if (RiskAnalysisVesselList != null)
             {
-                RiskAnalysisVesselList.CleanupItemsOnUI();
+                if (_riskAnalysisVesselOriginalList == null || !RiskAnalysisVesselList.Any(x => _riskAnalysisVesselOriginalList.Contains(x)))
+                {
+                    RiskAnalysisVesselList.CleanupItemsOnUI();
+                }
+                else
+                {
+                    RiskAnalysisVesselList.ClearList();
+                }
                 RiskAnalysisVesselList.Cleanup();
             }
         }
