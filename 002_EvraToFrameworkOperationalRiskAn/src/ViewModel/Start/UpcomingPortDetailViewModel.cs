@@ -36,8 +36,9 @@ namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start
                 try
                 {
                     List<UpcomingPortDetail> upcomingPortDetailsList = await VMService.DataService.VesselServiceCoreAPI.GetUpcomingPorts(parameter.ToString(), GetCurrentCancellationToken());
-                    // Results are appended, never replacing earlier ones, so each refresh adds to
-                    // whatever the list already holds. A null or empty reply changes nothing.
+                    // Results replace whatever the list already holds. A null or empty reply
+                    // leaves it empty.
+                    UpcomingPortDetailsList.Clear();
                     if (upcomingPortDetailsList != null && upcomingPortDetailsList.Any())
                     {
                         UpcomingPortDetailsList.AddRange(upcomingPortDetailsList);
