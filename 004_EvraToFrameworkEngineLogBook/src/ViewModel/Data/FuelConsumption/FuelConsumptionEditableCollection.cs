@@ -233,9 +233,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
                 // A row whose id matches attribute details takes those values directly. A
                 // PrevRemainCon row never matches here, because that id is only assigned in code,
                 // so it falls through to the previous-day branch.
-                if (_eLBFuelAttributeDetails != null && _eLBFuelAttributeDetails.Any(c => c.ConsumptionId == category.ConsumptionTypeId))
+                if (_eLBFuelAttributeDetails != null && _eLBFuelAttributeDetails.Any(c => c.ConsumptionId == category.ConsumptionTypeId && c.IsPreviousDayReading == category.IsPreviousDayReading))
                 {
-                    category.SetColumnValues(_eLBFuelAttributeDetails.Where(c => c.ConsumptionId == category.ConsumptionTypeId).ToList(), category.SendforSave);
+                    category.SetColumnValues(_eLBFuelAttributeDetails.Where(c => c.ConsumptionId == category.ConsumptionTypeId && c.IsPreviousDayReading == category.IsPreviousDayReading).ToList(), category.SendforSave);
                 }
                 //Prev day ROB 
                 else if (category.ConsumptionTypeId == EnumsHelper.GetKeyValue(ELBConsumptionEnums.PrevRemainCon) && _eLBFuelAttributeDetails != null && _eLBFuelAttributeDetails.Any(c => c.ConsumptionId == EnumsHelper.GetKeyValue(ELBConsumptionEnums.RemainCon) && c.IsPreviousDayReading && c.ParameterValue > 0))
