@@ -72,12 +72,12 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
         {
         }
         /// <summary>
-        /// The timeSlot argument is ignored, so TimeSlot keeps its default of Time0to4 until it is
-        /// set.
+        /// The timeSlot argument sets the initial value of TimeSlot.
         /// </summary>
         public LogBookTimeSlotCheifEngineerTestingRemarksDataViewModel(INavigationContext context, Enumerations.TimeSlot timeSlot)
             : base(context)
         {
+            this._timeSlot = timeSlot;
         }
         public LogBookTimeSlotCheifEngineerTestingRemarksDataViewModel(INavigationContext context, Action parentRaiseCommandChanges)
             : base(context)
