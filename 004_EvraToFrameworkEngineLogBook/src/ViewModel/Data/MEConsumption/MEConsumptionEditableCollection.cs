@@ -168,6 +168,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption
                 }
 
             }
+            IsColumnLoaded = true;
         }
 
 
