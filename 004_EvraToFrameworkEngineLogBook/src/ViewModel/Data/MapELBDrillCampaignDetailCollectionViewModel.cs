@@ -70,7 +70,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             list.Add(new MenuItem
             {
                 Label = "Unlink",
-                Command = this.MapCommand,
+                Command = this.UnmapCommand,
                 Icon = new ResourceIcon("UnMapGeometry")
             });
             return list;
