@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Automation.Peers;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
@@ -273,16 +274,16 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 
                 // Allows a single decimal point; "12" becomes "12." and a second press changes
                 // nothing.
-                if (!this.DisplayText.Contains("."))
+                if (!this.DisplayText.Contains(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator))
                 {
 
-                    this.DisplayText = this.DisplayText + ".";
+                    this.DisplayText = this.DisplayText + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
                 }
             }
             else
             {
                 // An empty display starts as "0." so the value still parses once a digit follows.
-                this.DisplayText = "0" + ".";
+                this.DisplayText = "0" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             }
 
             return true;
