@@ -28,6 +28,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
     public class ParameterValue : BaseViewModel
     {
         private bool _isSaveOnValueChange = true;
+        private bool _isSaving;
+        private bool _isSavePending;
         #region Public Properties
         public bool IsLoaded;
 
@@ -389,11 +391,12 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                 {
                     if (!string.IsNullOrWhiteSpace(CurrentValue))
                     {
-                        // The regex test comes first, so Convert.ToDecimal only ever sees numeric
-                        // text. Empty text is caught earlier by the whitespace check.
-                        if (ManufacturerMaximumValue != null && _realNumberCheck.IsMatch(CurrentValue) && Convert.ToDecimal(CurrentValue) > ManufacturerMaximumValue.Value)
+                        // The regex test comes first, and matching text that does not parse, such
+                        // as a lone sign, is not compared. Empty text is caught earlier by the
+                        // whitespace check.
+                        if (ManufacturerMaximumValue != null && _realNumberCheck.IsMatch(CurrentValue) && Decimal.TryParse(CurrentValue, out decimal enteredMaximumCheck) && enteredMaximumCheck > ManufacturerMaximumValue.Value)
                             message = $"{ParameterName} cannot be greater than {ManufacturerMaximumValue}.";
-                        else if (ManufacturerMinimumValue != null && _realNumberCheck.IsMatch(CurrentValue) && Convert.ToDecimal(CurrentValue) < ManufacturerMinimumValue.Value)
+                        else if (ManufacturerMinimumValue != null && _realNumberCheck.IsMatch(CurrentValue) && Decimal.TryParse(CurrentValue, out decimal enteredMinimumCheck) && enteredMinimumCheck < ManufacturerMinimumValue.Value)
                             message = $"{ParameterName} cannot be less than {ManufacturerMinimumValue}.";
                     }
                 }
@@ -415,8 +418,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             {
                 SetMeterStateValue();
             }
-            // A new worker is started for each change and disposes itself when it completes. Rapid
-            // edits can therefore have several saves running at once.
+            // A new worker is started for each change and disposes itself when it completes. A
+            // change made while a save is running is held and saved once that save finishes.
+            if (_isSaving)
+            {
+                _isSavePending = true;
+                return;
+            }
+            _isSaving = true;
             var saveParameter = new BackgroundWorker();
             saveParameter.DoWork += NewWorker_DoWork;
             saveParameter.RunWorkerCompleted += NewWorker_RunWorkerCompleted;
@@ -531,6 +540,12 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                 IsReadOnly = false;
                 _onParameterValueChanged?.Invoke();
                 RaiseCommandChanges();
+                _isSaving = false;
+                if (_isSavePending)
+                {
+                    _isSavePending = false;
+                    SaveParameterValue();
+                }
             });
         }
         #endregion
