@@ -658,11 +658,18 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 RemarksTabViewModel tabItem = EngineLogBookTabItems.FirstOrDefault(x => x is RemarksTabViewModel) as RemarksTabViewModel;
                 if (tabItem != null)
                 {
-                    List<EngineLogBookRemark> remarks = await VMService.DataService.VesselServiceCoreAPI.GetEngineLogBookRemark(new EngineLogDetailsRequest
+                    List<EngineLogBookRemark> remarks = null;
+                    try
                     {
-                        VesselId = _vesselId,
-                        LogDate = _logDate
-                    }, cancelToken);
+                        remarks = await VMService.DataService.VesselServiceCoreAPI.GetEngineLogBookRemark(new EngineLogDetailsRequest
+                        {
+                            VesselId = _vesselId,
+                            LogDate = _logDate
+                        }, cancelToken);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
 
                     // Any one non-blank chief engineer remark is enough to count as added.
                     if(remarks != null && remarks.Any(x=>!string.IsNullOrWhiteSpace(x.ChiefEngineerRemarks)))
