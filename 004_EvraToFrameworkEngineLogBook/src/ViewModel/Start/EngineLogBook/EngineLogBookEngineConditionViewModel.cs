@@ -26,6 +26,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
         RelayCommand<string> _setShipConditionCommand;
         RelayCommand<string> _setEngineRoomConditionCommand;
         private Action<string> _onSave;
+        private bool _saveHandlerAttached;
         #endregion
 
         #region Public Properties
@@ -79,8 +80,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
         {
             if (this._selectedWatchDetail.Validate())
             {
-                // A new handler is attached on every save that passes validation. Saving twice
-                // leaves two handlers, so Close and the callback run once per attached handler.
+                // The handler is attached once per watch detail, on the first save that passes
+                // validation, so Close and the callback run once per successful save.
+                if (!_saveHandlerAttached)
+                {
+                _saveHandlerAttached = true;
                 _selectedWatchDetail.SaveExecuted += (sender, e) =>
                 {
                     // The screen closes and the caller is told only when the save reports success.
@@ -96,6 +100,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                         }
                     }
                 };
+                }
             }
 
             // The busy state is raised even when validation fails, so the save still runs without
@@ -179,6 +184,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 // InvalidCastException.
                 this._selectedWatchDetail = new EngineLogBookMainViewModel((Contracts.DtoClasses.EngineLogBookMain)parameters["SelectedTimeSlot"], this.NavigationContext);
                 this._onSave = (Action<string>)parameters["OnSaveComplete"];
+                this._saveHandlerAttached = false;
 
                 AddIsBusy();
                 var cancelToken = this.CreateCurrentCancelationToken();
