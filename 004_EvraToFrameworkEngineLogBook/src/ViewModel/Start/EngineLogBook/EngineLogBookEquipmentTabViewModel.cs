@@ -479,15 +479,19 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 
             try
             {
-                // Parameters and watch details load in parallel under one token. A cancelled
+                // Watch details load first, then parameters, under one token, because the
+                // read-only flags of the values depend on the watch details. A cancelled
                 // request leaves its list unchanged instead of throwing, and the status is then
                 // recomputed from whatever is held.
-                await Task.WhenAll(
-                    this.GetLogBookParameters(cancelToken),
-                    this.GetLogBookWatchDetails(cancelToken));
+                await this.GetLogBookWatchDetails(cancelToken);
+                await this.GetLogBookParameters(cancelToken);
             }
             catch (OperationCanceledException)
             { }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             this.OnCurrentValueChanged();
 
@@ -509,8 +513,6 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
             this.EngineLogBookParameterDetails.IsVisible = this.EngineLogBookParameterDetails != null && !this.EngineLogBookParameterDetails.IsVisible && 
                 this.LogBookWatchDetails.Where(x => x.IsSelected).FirstOrDefault() != null &&
                 !EnumsHelper.GetDescription(EngineLogBookMeterState.Resting).Equals(this.LogBookWatchDetails.Where(x=>x.IsSelected).FirstOrDefault().EngineRoomCondition);
-
-            this.RemoveIsBusy();
         }
 
         /// <summary>
