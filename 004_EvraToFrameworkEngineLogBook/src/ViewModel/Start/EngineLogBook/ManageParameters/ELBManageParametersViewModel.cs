@@ -183,7 +183,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.ManagePar
             }
             RemoveIsBusy();
 
-            // Closes whether or not the save succeeded, then lets the caller refresh its data.
+            // Closes only when the save succeeded, then lets the caller refresh its data.
+            if (!result)
+            {
+                return;
+            }
             Close();
 
             if (_refreshDataOnManageParameterClose != null)
