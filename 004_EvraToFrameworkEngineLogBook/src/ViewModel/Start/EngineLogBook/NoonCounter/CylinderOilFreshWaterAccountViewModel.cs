@@ -212,12 +212,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
                     IsAutoCalculated = true
                 });
 
-                // Unlike the other groups, this one reads the received row's group without a null
-                // check, so a missing generator crankcase received row throws here.
+                // Like the other groups, a missing received row leaves this row's group null.
                 parameters.Insert(parameters.IndexOf(generatorCrankCaseReceived) + 1, new EngineLogBookParameter
                 {
-                    ComponentGroupId = generatorCrankCaseReceived.ComponentGroupId,
-                    ComponentGroupName = generatorCrankCaseReceived.ComponentGroupName,
+                    ComponentGroupId = generatorCrankCaseReceived?.ComponentGroupId,
+                    ComponentGroupName = generatorCrankCaseReceived?.ComponentGroupName,
                     EngineLogBookParameterId = "Total On Hand",
                     ParameterName = "Total On Hand",
                     ParameterValue = (generatorCrankCasePreviousOnHand?.ParameterValue ?? 0) + (generatorCrankCaseReceived?.ParameterValue ?? 0),
@@ -247,7 +246,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
                 {
                     // Each value gets OnParameterValueChanged, so any edit recalculates the whole
                     // section. Auto-calculated rows are read-only.
-                    x.Values = parameters.Where(y => y.ComponentGroupId.Equals(x.ComponentParameterId))
+                    x.Values = parameters.Where(y => object.Equals(y.ComponentGroupId, x.ComponentParameterId))
                         .Select(y => new ParameterValue(NavigationContext, OnParameterValueChanged, false)
                         {
                             LogBookDetailId = y.EngineLogBookDetailId,
@@ -266,7 +265,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
                     // rows in the same order as the first group.
                     if (!CylinderOilAndFreshWaterAccountParameters.Any())
                     {
-                        CylinderOilAndFreshWaterAccountParameters.AddRange(parameters.Where(y => y.ComponentGroupId.Equals(x.ComponentParameterId))
+                        CylinderOilAndFreshWaterAccountParameters.AddRange(parameters.Where(y => object.Equals(y.ComponentGroupId, x.ComponentParameterId))
                                 .Select(y => new { ParameterId = y.ParameterId, ParameterName = y.ParameterName, MeasurementUnit = y.MeasurementUnit }).Distinct().Select(y => new Parameter()
                                 {
                                     ComponentParameterId = y.ParameterId,
