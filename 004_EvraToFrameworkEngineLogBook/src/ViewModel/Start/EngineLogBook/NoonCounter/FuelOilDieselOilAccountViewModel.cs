@@ -106,7 +106,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
             }
             catch (OperationCanceledException ex)
             {
-
+                _eLBFuelAttributeDetails = null;
             }
             // A cancelled or empty result keeps the previous FuelConsumptions and the previous
             // selection.
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
         private void SetFuelColumnWrapperForEdit(List<string> fuelList)
         {
             if (fuelList != null
-                && fuelList.Any() && FuelColumnWrapper != null && FuelColumnWrapper.Any())
+                && FuelColumnWrapper != null && FuelColumnWrapper.Any())
             {
                 foreach (var ele in FuelColumnWrapper)
                 {
@@ -159,6 +159,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
                     if (ele.AdditionalColumn != null && !string.IsNullOrWhiteSpace(ele.AdditionalColumn.PlkId) && fuelList.Contains(ele.AdditionalColumn.PlkId))
                     {
                         ele.SetPrivateIsSelected(true);
+                    }
+                    else
+                    {
+                        ele.SetPrivateIsSelected(false);
                     }
                 }
                 // Column visibility is set only when consumption rows exist; the selection flags
