@@ -177,10 +177,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
             catch (OperationCanceledException)
             {
                 //cancellation has been requested
+                return;
+            }
+            finally
+            {
+                RemoveIsBusy();
             }
 
-            // If cancellation came before today's call finished, this list still holds the
-            // previous load's rows, so the grid can be rebuilt from stale data.
+            // Cancellation returns above, so this list holds only the rows of the current load.
             if (_eLBFuelAttributeDetails != null && _eLBFuelAttributeDetails.Any())
             {
                 // A new collection replaces the old one without cleaning it up, so each load gives
@@ -194,9 +198,6 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
                     SetFuelColumnWrapperForEdit(_previousFuelAttributeDetails.Where(x => !string.IsNullOrWhiteSpace(x.FuelId) && x.ParameterValue.HasValue && x.ParameterValue.Value > 0).Select(x => x.FuelId).Distinct().ToList());
                 }
             }
-            // This is not in a finally block, so any exception other than cancellation leaves the
-            // busy count raised.
-            RemoveIsBusy();
         }
 
         /// <summary>
