@@ -521,6 +521,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 result.Add(ConvertParameterValueToEngineLogBookDetail(noonReportData.NoonToNoonLoggedSpeed));
             }
 
+            result.RemoveAll(x => x == null);
             return result;
         }
         private ElbLogBookDetail ConvertParameterValueToEngineLogBookDetail(ParameterValue parameter)
