@@ -63,6 +63,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
 
         private RelayCommand<object> _remarksCommand;
 
+        private EngineLogBookRemarkViewModel _editingRemark;
+
         public RelayCommand<object> RemarksCommand
         {
             get
@@ -178,6 +180,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
             }
             else
             {
+                _editingRemark = remarksData;
                 var navigateData = new Dictionary<string, object>
                 {
                     { "ParentId", ID + "Remarks" },
@@ -217,14 +220,15 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
         #endregion Overrides
 
         /// <summary>
-        /// Applies the edited comment to whichever row is selected when the reply arrives, not
-        /// necessarily the row the editor opened from.
+        /// Applies the edited comment to the row the editor opened from, or to the selected row
+        /// when the editor was opened without one.
         /// </summary>
         private void UpdateRemarks(string comment)
         {
-            if (SelectedItem != null)
+            var target = _editingRemark ?? SelectedItem;
+            if (target != null)
             {
-                SelectedItem.Remarks = comment;
+                target.Remarks = comment;
 
             }
         }
