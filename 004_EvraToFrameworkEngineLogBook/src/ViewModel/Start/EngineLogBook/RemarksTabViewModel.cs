@@ -741,7 +741,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 {
                     // A collection item with no VmaId that is not deleted is a newly chosen drill.
                     // It becomes a new association pointing at the drill history id.
-                    if (string.IsNullOrWhiteSpace(item.VmaId) && !item.IsDeleted)
+                    if (string.IsNullOrWhiteSpace(item.VmaId) && !item.IsDeleted
+                        && !_drillCampaignHistoryDetails.Any(x => string.IsNullOrWhiteSpace(x.VmaId) && x.RelatedId == item.VdhId))
                     {
                         _drillCampaignHistoryDetails.Add(new VesModuleAssociationDetail()
                         {
