@@ -380,12 +380,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 RemoveIsBusy();
             }
 
-            // When no log book exists for the date, _engineLogBookTypeId stays as it was and the
+            // When no log book exists for the date, _engineLogBookTypeId is cleared and the
             // save falls back to _logBookId.
-            if (response != null)
-            {
-                _engineLogBookTypeId = response.EngineLogbookId;
-            }
+            _logBookId = null;
+            _engineLogBookTypeId = response?.EngineLogbookId;
         }
 
         /// <summary>
