@@ -966,6 +966,19 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                 }
             }
+            if (isValidationPass && IsAirConditionAvailable && AirConditionCount > 0 && ACCompressorMappingCollection != null && ACCompressorMappingCollection.Any())
+            {
+                foreach (var item in ACCompressorMappingCollection)
+                {
+                    if (item.ComponentDetail == null)
+                    {
+                        VMService.DialogService.AlertOnUI(MessageType.Information,
+                            "AC compressor detail in AUX Machinery cannot be blank.");
+                        isValidationPass = false;
+                        break;
+                    }
+                }
+            }
             return isValidationPass;
         }
 
