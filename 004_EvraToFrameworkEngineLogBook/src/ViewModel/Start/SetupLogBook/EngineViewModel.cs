@@ -228,12 +228,12 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             _propellerChangesRaised));
                     }
 
-                    // With one propeller, an existing non-empty pitch list is kept, so a row that
+                    // With one propeller, an existing single-row pitch list is kept, so a row that
                     // is already filled is not wiped out. With two or more, the list is always
                     // rebuilt from the fresh rows.
                     if ((PropellerCount == 1 && PropellerPitchCollection == null) ||
                         PropellerCount == 1 && PropellerPitchCollection != null &&
-                        PropellerPitchCollection.Count == 0)
+                        PropellerPitchCollection.Count != 1)
                         PropellerPitchCollection = new SpecialisedObservableCollection<PropellerDataViewModel>(propellerData);
                     else if (PropellerCount > 1)
                         PropellerPitchCollection = new SpecialisedObservableCollection<PropellerDataViewModel>(propellerData);
