@@ -38,25 +38,28 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             {
                 // EngineCount is copied from MainEngineCount on every assignment, even when Set
                 // reports no change, so the base class always follows this value.
-                Set(() => MainEngineCount, ref _mainEngineCount, value);
+                bool isCountChanged = Set(() => MainEngineCount, ref _mainEngineCount, value);
                 this.EngineCount = this.MainEngineCount;
                 // Zero or a negative count leaves an empty list. Any positive count builds one
                 // cylinder detail entry per main engine.
                 if (value > 0)
                 {
-                    List<CylinderDetailViewModel> mainEngineItems = new List<CylinderDetailViewModel>();
-                    for (int index = 0; index < value; index++)
+                    // The list is rebuilt only when the count changed or no list exists yet, so
+                    // per-engine entries typed in before are kept when the same count is set again.
+                    if (isCountChanged || this._motorPropulsionMainEngineList == null)
                     {
-                        // Entries are numbered from one, so index 0 becomes engine 1. Each entry
-                        // gets its own empty component lists and the on-board PC change action, so
-                        // its edits reach that callback rather than the engine auto-save one.
-                        CylinderDetailViewModel viewModel = new CylinderDetailViewModel(NavigationContext, true, index + 1, null, new List<ComponentDetailViewModel>(), new List<ComponentDetailViewModel>(), new List<ComponentDetailViewModel>(), this._internalChangesRaised);
-                        mainEngineItems.Add(viewModel);
-                    }
+                        List<CylinderDetailViewModel> mainEngineItems = new List<CylinderDetailViewModel>();
+                        for (int index = 0; index < value; index++)
+                        {
+                            // Entries are numbered from one, so index 0 becomes engine 1. Each entry
+                            // gets its own empty component lists and the on-board PC change action, so
+                            // its edits reach that callback rather than the engine auto-save one.
+                            CylinderDetailViewModel viewModel = new CylinderDetailViewModel(NavigationContext, true, index + 1, null, new List<ComponentDetailViewModel>(), new List<ComponentDetailViewModel>(), new List<ComponentDetailViewModel>(), this._internalChangesRaised);
+                            mainEngineItems.Add(viewModel);
+                        }
 
-                    // The list is rebuilt on every assignment, so per-engine entries typed in
-                    // before are dropped even when the count is set to the same value.
-                    MotorPropulsionMainEngineList = new MotorPropulsionMainEngineListViewModel(NavigationContext, mainEngineItems);
+                        MotorPropulsionMainEngineList = new MotorPropulsionMainEngineListViewModel(NavigationContext, mainEngineItems);
+                    }
                     // Inside this branch the count is always positive, so the zero test here never
                     // matches; only a single engine fixes the propeller count.
                     if (this._mainEngineCount == 1 || this._mainEngineCount == 0)
