@@ -440,7 +440,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // the list may be null when no propellers were found.
                     SharedData.SelectedPropulsionViewModel.SetAvailablePropellerComponentList(propellerComponentList);
                     SharedData.SelectedPropulsionViewModel.SetCurrentPropellerComponentList(SharedData.SelectedPropulsionViewModel.SelectedPropellerType);
-                    if (SharedData.SelectedPropulsionViewModel.PropellerPitchCollection != null)
+                    if (SharedData.SelectedPropulsionViewModel.PropellerPitchCollection != null && _completeAvaialablePropellerComponentList != null)
                     {
 
                         foreach (var propellerDetail in SharedData.SelectedPropulsionViewModel.PropellerPitchCollection)
