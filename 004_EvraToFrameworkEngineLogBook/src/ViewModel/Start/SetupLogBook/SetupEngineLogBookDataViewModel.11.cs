@@ -167,7 +167,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                         // The count is compared as text, so a stored "2" matches a GearBoxCount of
                         // 2.
-                        if (gearBoxCountVwModel.SetupAnswer != _selectedPropulsionViewModel.GearBoxCount.ToString())
+                        if (gearBoxCountVwModel.SetupAnswer != _selectedPropulsionViewModel.GearBoxCount.ToString() || gearBoxCountVwModel.IsDeleted)
                         {
                             gearBoxCountVwModel.SetupAnswer = _selectedPropulsionViewModel.GearBoxCount.ToString();
                             gearBoxCountVwModel.IsDeleted = false;
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // This branch runs only when a flow meter is available, so the answer
                         // written here is always "Y".
                         string flowMeterCount = _selectedPropulsionViewModel.IsFlowMeterAvailable ? "Y" : "N";
-                        if (flowMeterVwModel.SetupAnswer != flowMeterCount)
+                        if (flowMeterVwModel.SetupAnswer != flowMeterCount || flowMeterVwModel.IsDeleted)
                         {
                             flowMeterVwModel.SetupAnswer = flowMeterCount;
                             flowMeterVwModel.IsDeleted = false;
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
 
                         string flowMeterCommonCount = _selectedPropulsionViewModel.IsCommonFlowMeterAvailable ? "Y" : "N";
-                        if (flowMeterVwModel.SetupAnswer != flowMeterCommonCount)
+                        if (flowMeterVwModel.SetupAnswer != flowMeterCommonCount || flowMeterVwModel.IsDeleted)
                         {
                             flowMeterVwModel.SetupAnswer = flowMeterCommonCount;
                             flowMeterVwModel.IsDeleted = false;
@@ -284,7 +284,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             flowMeterVwModel.SetStartMarkDirty();
                         }
 
-                        if (flowMeterVwModel.SetupAnswer != _selectedPropulsionViewModel.FlowMeterCount.ToString())
+                        if (flowMeterVwModel.SetupAnswer != _selectedPropulsionViewModel.FlowMeterCount.ToString() || flowMeterVwModel.IsDeleted)
                         {
                             flowMeterVwModel.SetupAnswer = _selectedPropulsionViewModel.FlowMeterCount.ToString();
                             flowMeterVwModel.IsDeleted = false;
