@@ -124,6 +124,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 chargeCoolerEntity.VesselId = _vesselId;
                                 existingPropellerPhysicalPitches.Add(chargeCoolerEntity);
                             }
+
+                            existingPropellerPhysicalPitches.ForEach(x => x.IsDeleted = false);
                         }
                         else if (_selectedPropulsionViewModel.PropellerPitchCollection.Count <
                                  existingPropellerPhysicalPitches.Count)
@@ -132,6 +134,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // than removed, so they stay in the list and their history is kept.
                             // The kept entries keep their positions, 0 up to the pitch count minus
                             // one.
+                            existingPropellerPhysicalPitches.ForEach(x => x.IsDeleted = false);
                             for (int i = existingPropellerPhysicalPitches.Count - 1;
                                 i >= _selectedPropulsionViewModel.PropellerPitchCollection.Count;
                                 i--)
@@ -255,12 +258,15 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 chargeCoolerEntity.VesselId = _vesselId;
                                 existingPropellerPitches.Add(chargeCoolerEntity);
                             }
+
+                            existingPropellerPitches.ForEach(x => x.IsDeleted = false);
                         }
                         else if (_selectedPropulsionViewModel.PropellerPitchCollection.Count <
                                  existingPropellerPitches.Count)
                         {
                             // Surplus component entries are flagged from the tail so the live ones
                             // line up with the pitch indexes.
+                            existingPropellerPitches.ForEach(x => x.IsDeleted = false);
                             for (int i = existingPropellerPitches.Count - 1;
                                 i >= _selectedPropulsionViewModel.PropellerPitchCollection.Count;
                                 i--)
