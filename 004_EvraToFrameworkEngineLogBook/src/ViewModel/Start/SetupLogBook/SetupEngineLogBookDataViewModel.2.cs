@@ -74,7 +74,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 var newAnswer = (_isGeneratorFlowMeterAvailable) ? "Y" : "N";
                                 // A freshly created answer has no SetupAnswer yet, so it always
                                 // differs and is always added.
-                                if (vslsetup.SetupAnswer != newAnswer)
+                                if (vslsetup.SetupAnswer != newAnswer || vslsetup.IsDeleted)
                                 {
                                     vslsetup.SetupAnswer = newAnswer;
                                     // Writing a value revives an answer that was earlier flagged
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // Here the answer follows this property's own flag, so "N" can be
                                 // stored while the generator flow meter is available.
                                 var newAnswer = (_isGeneratorCommonFlowMeterAvailable) ? "Y" : "N";
-                                if (vslsetup.SetupAnswer != newAnswer)
+                                if (vslsetup.SetupAnswer != newAnswer || vslsetup.IsDeleted)
                                 {
                                     vslsetup.SetupAnswer = newAnswer;
                                     vslsetup.IsDeleted = false;
