@@ -467,7 +467,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                         // Comparing Identifiers means that picking an equal lookup that is a
                         // different instance still changes the property, but writes nothing.
-                        if (setupModel.SetupAnswer != _selectedVesselType.Identifier)
+                        if (_selectedVesselType != null && setupModel.SetupAnswer != _selectedVesselType.Identifier)
                         {
                            setupModel.SetupAnswer = _selectedVesselType.Identifier;
                            setupModel.IsDeleted = false;
