@@ -66,15 +66,17 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                             VesselId = _vesselId
                                         });
                                     }
+
+                                    iem.ForEach(x => x.IsDeleted = false);
                                 }
                                 else if (_marpolTankList.Count < iem.Count)
                                 {
                                     // Only entries at index tank count or above are flagged,
                                     // walking back from the end. The kept entries therefore stay
                                     // at the front and keep pairing with tanks by index.
-                                    for (int i = iem.Count - 1; i >= _marpolTankList.Count; i--)
+                                    for (int i = iem.Count - 1; i >= 0; i--)
                                     {
-                                        iem[i].IsDeleted = true;
+                                        iem[i].IsDeleted = i >= _marpolTankList.Count;
                                     }
                                 }
                                 else
@@ -320,9 +322,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                         }
                                         else if (vm.MotorPropulsionMainEngineList.Count < iem.Count)
                                         {
-                                            for (int i = iem.Count - 1; i >= vm.MotorPropulsionMainEngineList.Count; i--)
+                                            for (int i = iem.Count - 1; i >= 0; i--)
                                             {
-                                                iem[i].IsDeleted = true;
+                                                iem[i].IsDeleted = i >= vm.MotorPropulsionMainEngineList.Count;
                                             }
                                         }
                                         else
