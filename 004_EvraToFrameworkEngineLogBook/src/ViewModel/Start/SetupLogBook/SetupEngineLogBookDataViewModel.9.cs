@@ -64,14 +64,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
 
                             // Extra engines get new entries appended at the end. Fewer engines
-                            // only flag the surplus entries from the tail. Example: 3 entries and
-                            // 1 engine flag indexes 2 and 1.
+                            // revive the kept entries and flag the surplus entries from the tail.
+                            // Example: 3 entries and 1 engine flag indexes 2 and 1.
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
-                                for (var i = 0;
+                                for (var i = multipleEntity.Count;
                                     i <
-                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count -
-                                    multipleEntity.Count;
+                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i++)
                                 {
                                     var mainEngineCylinderDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -83,6 +82,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count <
                                      multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count - 1;
                                     i >= ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i--)
@@ -172,7 +173,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // indexes 4 and 5.
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count > existingValues.Count)
                                 {
-                                    for (var j = 0; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count - existingValues.Count; j++)
+                                    for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count; j++)
                                     {
                                         var cylinderDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                         cylinderDetail.EngineLogBookSetupId = internalSetupValue;
@@ -306,10 +307,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
-                                for (var i = 0;
+                                for (var i = multipleEntity.Count;
                                     i <
-                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count -
-                                    multipleEntity.Count;
+                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i++)
                                 {
                                     var mainEngineCylinderDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -356,17 +356,15 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     needRefresh = true;
                                 }
 
-                                // An empty turbocharger mapping flags every turbocharger count
-                                // entry, not only this engine's. The loop bound is recounted on
-                                // each pass, so after that no further engines are visited in this
-                                // section.
+                                // An empty turbocharger mapping flags this engine's stored
+                                // turbocharger rows.
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count <= 0)
                                 {
                                     // If No entry has been registered, then even default previous values, shouldn't be shown.
                                     if (multipleEntity != null &&
                                         multipleEntity.Any())
                                     {
-                                        foreach (var value in multipleEntity)
+                                        foreach (var value in _entityCollection.Where(x => x.EngineLogBookSetupId == EnumsHelper.GetKeyValue(EngineLogBookSetup.TurboChargers) && x.SequenceNumber == multipleEntity[i].SequenceNumber))
                                         {
                                             value.IsDeleted = true;
                                         }
@@ -379,9 +377,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // updated, so rows follow the engine's current label.
                                 var existingValues = _entityCollection.Where(x => x.EngineLogBookSetupId == internalSetupValue && x.SequenceNumber == multipleEntity[i].SequenceNumber).ToList();
 
-                                // Unlike the cylinder and air cooler sections, stored turbocharger
-                                // rows are not flagged here when the mapping is empty. The size
-                                // check below flags them instead, since 0 is below any stored
+                                // As in the cylinder and air cooler sections, stored turbocharger
+                                // rows are flagged above when the mapping is empty. The size
+                                // check below flags them again, since 0 is below any stored
                                 // count.
                                 if (existingValues == null ||
                                     (existingValues != null && !existingValues.Any()))
@@ -399,7 +397,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count > existingValues.Count)
                                 {
-                                    for (var j = 0; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count - existingValues.Count; j++)
+                                    for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count; j++)
                                     {
                                         var turboDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                         turboDetail.EngineLogBookSetupId = internalSetupValue;
@@ -507,10 +505,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
-                                for (var i = 0;
+                                for (var i = multipleEntity.Count;
                                     i <
-                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count -
-                                    multipleEntity.Count;
+                                    ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i++)
                                 {
                                     var mainEngineCylinderDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -593,7 +590,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count > existingValues.Count)
                                 {
-                                    for (var j = 0; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count - existingValues.Count; j++)
+                                    for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count; j++)
                                     {
                                         var coolerDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
                                         coolerDetail.EngineLogBookSetupId = internalSetupValue;
