@@ -257,9 +257,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // collection, so the deletion can be saved. No new entry is created.
                     if (!_isDieselGeneratorAvailable)
                     {
-                        // Only the IsDeleted flag changes. The stored answer is left as it was, so
-                        // switching availability back on and entering the same count will not
-                        // revive the entry, because the answer does not differ.
+                        // Only the IsDeleted flag changes. The stored answer is left as it was;
+                        // entering a count again once availability is switched back on revives
+                        // the entry.
                         if (existingElbSetupVm != null)
                             existingElbSetupVm.IsDeleted = true;
 
@@ -275,7 +275,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     // The count is stored as its decimal string. For example, a count of 3 becomes
                     // "3", and it is compared as a string against the stored answer.
-                    if (existingElbSetupVm.SetupAnswer != _generatorCount.ToString())
+                    if (existingElbSetupVm.SetupAnswer != _generatorCount.ToString() || existingElbSetupVm.IsDeleted)
                     {
                         existingElbSetupVm.SetupAnswer = _generatorCount.ToString();
                         existingElbSetupVm.IsDeleted = false;
