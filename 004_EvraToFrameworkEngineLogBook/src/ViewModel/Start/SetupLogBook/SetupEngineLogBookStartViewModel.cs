@@ -32,7 +32,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     public class SetupEngineLogBookStartViewModel : BaseNavigationViewModel
     {
         #region Properties
-        private List<EvraTo.Framework.Common.Module.ViewModel.Marine.VesselAttributeSpecific> _componentList;
+        private List<EvraTo.Framework.Common.Module.ViewModel.Marine.VesselAttributeSpecific> _componentList = new List<EvraTo.Framework.Common.Module.ViewModel.Marine.VesselAttributeSpecific>();
         private List<EngineLogBookVesselSetupResponse> _tabSetupList;
         private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _vesselTypeList;
         public PropulsionViewModel PropulsionData
@@ -403,6 +403,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                 engineType = null;
             }
 
+            if (SharedData == null)
+            {
+                VMService.DialogService.Alert("Propulsion type not selected");
+                Close();
+                return;
+            }
+
             var _vesselType = _vesselHeaderDetail != null && _vesselHeaderDetail.VesselDetail != null ? _vesselHeaderDetail.VesselDetail.VtyId : null;
             // The selected vessel type is the lookup entry whose Identifier equals the header's
             // VtyId. It is null when there is no header, no list, or no match.
@@ -411,10 +418,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             var engineList = GetEngineList();
             // GetComponentList appends to the list it is given and returns that same instance
             // rather than a copy.
-            PropulsionData = new PropulsionViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, GetComponentList<EngineLogbookPropulsionTab>(engineList));
-            GeneratorData = new GeneratorViewModel(NavigationContext, SharedData, componentsList, GetComponentList<EngineLogbookGeneratorTab>(engineList));
-            AUXBoilerData = new AUXBoilerViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, _vesselTypeList, GetComponentList<EngineLogbookAuxBoilerTab>(engineList));
-            AUXMachineryData = new AUXMachineryViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, GetComponentList<EngineLogbookAuxMachineryTab>(engineList));
+            PropulsionData = new PropulsionViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, GetComponentList<EngineLogbookPropulsionTab>(engineList.ToList()));
+            GeneratorData = new GeneratorViewModel(NavigationContext, SharedData, componentsList, GetComponentList<EngineLogbookGeneratorTab>(engineList.ToList()));
+            AUXBoilerData = new AUXBoilerViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, _vesselTypeList, GetComponentList<EngineLogbookAuxBoilerTab>(engineList.ToList()));
+            AUXMachineryData = new AUXMachineryViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList, GetComponentList<EngineLogbookAuxMachineryTab>(engineList.ToList()));
             TanksData = new TanksViewModel(NavigationContext, RaiseCommandChanges, SharedData, componentsList);
             SelectedTab = null;
             TabsList = new List<string>() { PropulsionData.Title, GeneratorData.Title, AUXBoilerData.Title, AUXMachineryData.Title, TanksData.Title };
@@ -459,7 +466,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
         }
 
         /// <summary>
-        /// Appends to _componentList on each call and never clears it. If the lookup is cancelled,
+        /// Replaces the contents of _componentList when the lookup returns entries. If the lookup is cancelled,
         /// the list is left as it was.
         /// </summary>
         public async Task GetVesAttributeLookupAsnc(CancellationToken token)
@@ -483,6 +490,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             {
                 // Entries with a blank Setting are skipped. Each remaining Setting is XML
                 // deserialized with "Response" as its root element.
+                _componentList.Clear();
                 response.Where(vesAttribute => !string.IsNullOrWhiteSpace(vesAttribute.Setting)).ForEach(vesAttribute =>
                 {
                     _componentList.AddRange(vesAttribute.Setting.GetObjectFromXML<EvraTo.Framework.Common.Module.ViewModel.Marine.VesselAttributeSpecific>("Response"));
@@ -584,16 +592,15 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     if (result)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Success, "Engine LogBook Setup Saved Successfully");
+                        // The screen is marked clean and closed only after a successful save.
+                        // A cancelled call leaves result false.
+                        ClearDirtyNavigaitonContext();
+                        Close();
                     }
                     else
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Error, "Engine LogBook Setup Not Saved");
                     }
-
-                    // The screen is marked clean and closed after a save attempt, whether the
-                    // service reported success or failure. A cancelled call leaves result false.
-                    ClearDirtyNavigaitonContext();
-                    Close();
                 }
                 else
                 {
