@@ -346,7 +346,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // exists.
                     RaisePropertyChanged(() => MarpolTankCount);
 
-                    // A count of 0 or less keeps the previous Marpol list rather than clearing it.
+                    // A count of 0 or less clears the Marpol list.
                     if (value > 0)
                     {
                         var maarpols = new List<TankDataViewModel>();
@@ -356,6 +356,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
 
                         MarpolTankList = new SpecialisedObservableCollection<TankDataViewModel>(maarpols);
+                    }
+                    else
+                    {
+                        MarpolTankList = new SpecialisedObservableCollection<TankDataViewModel>();
                     }
                 }
                 else
