@@ -23,9 +23,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
             var param = new Dictionary<string, object>();
             if (parameter is string)
             {
-                // If the string is not a JSON object this throws; if it parses to null, the
-                // ContainsKey calls below throw because only the first check guards against null.
-                var paramObject = JsonConvert.DeserializeObject<Dictionary<string, object>>(Convert.ToString(parameter));
+                // If the string is not a JSON object this throws; if it parses to null, an
+                // empty dictionary is used so the ContainsKey calls below find no keys.
+                var paramObject = JsonConvert.DeserializeObject<Dictionary<string, object>>(Convert.ToString(parameter)) ?? new Dictionary<string, object>();
                 // Job details are looked up only when both JobId and VesselId are present;
                 // otherwise the dictionary starts empty and is filled from the raw keys below.
                 if (paramObject != null && paramObject.ContainsKey("JobId") && paramObject.ContainsKey("VesselId"))
