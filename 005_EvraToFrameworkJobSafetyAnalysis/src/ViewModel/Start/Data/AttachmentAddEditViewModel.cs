@@ -496,6 +496,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data {
             if (this._isAttachmentTabMode) {
                 // The Uploaded state guards against a second save sending the document again.
                 if (this._uploadState != UploadStates.Uploaded) {
+                    UploadStates previousUploadState = this._uploadState;
                     this.IsDocumentUploaded = true;
                     this._uploadState = UploadStates.Uploaded;
                     this.RaisePropertyChanged(() => this.UploadState);
@@ -519,7 +520,17 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data {
                     }
 
 
-                    UpdateResponse<List<JsaDocumentDetail>> resultingNewDocuments = await this.VMService.DataService.VesselJSAService.SaveJsaDocument(newDocuments, true, token);
+                    UpdateResponse<List<JsaDocumentDetail>> resultingNewDocuments = null;
+                    try {
+                        resultingNewDocuments = await this.VMService.DataService.VesselJSAService.SaveJsaDocument(newDocuments, true, token);
+                    }
+                    finally {
+                        if (resultingNewDocuments?.Result == null || !resultingNewDocuments.Result.Any()) {
+                            this.IsDocumentUploaded = false;
+                            this._uploadState = previousUploadState;
+                            this.RaisePropertyChanged(() => this.UploadState);
+                        }
+                    }
                     // Success means the service returned at least one saved document; a null or
                     // empty result counts as failure.
                     if (resultingNewDocuments != null && resultingNewDocuments.Result != null && resultingNewDocuments.Result.Any()) {
