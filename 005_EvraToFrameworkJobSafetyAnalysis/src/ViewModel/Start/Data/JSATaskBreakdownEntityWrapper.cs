@@ -228,7 +228,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
 
                 RemovePropertyValidation(() => StepDescription);
                 RemovePropertyValidation(() => EstCompletionDateTime);
-                RemovePropertyValidation(() => CrewId);
+                RemovePropertyValidation(() => NewCrewId);
             }
         }
 
