@@ -205,7 +205,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
                 {
                     // Rows are flagged deleted rather than removed from Items; ToList snapshots
                     // the selection before the flags change.
-                    Items.Where(attendee => attendee.IsSelected).ToList().ForEach(attendee =>
+                    Items.Where(attendee => attendee.IsSelected && CheckAcknowledgeStatus(attendee)).ToList().ForEach(attendee =>
                 {
                     attendee.IsDeleted = true;
                     attendee.IsSelected = false;
