@@ -378,8 +378,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
                 {
                     EpmId = eperit.EpmId,
                     VesselId = _vesselId,
-                    FormName = eperit.FormName.Split('-')[1].ToString(),
-                    PermitNo = eperit.FormName.Split('-')[0].ToString(),
+                    FormName = eperit.FormName != null && eperit.FormName.IndexOf('-') >= 0 ? eperit.FormName.Split('-')[1].ToString() : eperit.FormName,
+                    PermitNo = eperit.FormName != null && eperit.FormName.IndexOf('-') >= 0 ? eperit.FormName.Split('-')[0].ToString() : null,
                     Version = eperit.Version,
                 };
                 var linkedEpermitDetailsVm = new LinkedEPermitDetailResponseViewModel(linkedEpermit, NavigationContext)
