@@ -129,8 +129,16 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
 
         protected override void ExecuteDelete()
         {
-            // The row is dropped from the list outright rather than flagged as deleted.
-            Remove(SelectedItem);
+            // A saved row is flagged as deleted so it is still sent on save; an unsaved row is
+            // dropped from the list outright.
+            if (SelectedItem != null && !string.IsNullOrWhiteSpace(SelectedItem.JadId))
+            {
+                SelectedItem.IsDeleted = true;
+            }
+            else
+            {
+                Remove(SelectedItem);
+            }
             AddIsDirty();
             RaiseExternalCommandChanges?.Invoke();
             this.OnChanged?.Invoke();
