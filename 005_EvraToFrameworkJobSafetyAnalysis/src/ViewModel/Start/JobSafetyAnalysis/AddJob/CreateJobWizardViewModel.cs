@@ -624,9 +624,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 SharedData.LinkedAdhocJobPermits = _linkedAdhocJobPermits;
             }
 
-            // This line assumes that one of the branches above produced SharedData.
-            SharedData.IsInEditMode = _isInEditMode;
-            SharedData.CriticalFlagDescription = CriticalFlagDescription;
+            // These values are set only when one of the branches above produced SharedData.
+            if (SharedData != null)
+            {
+                SharedData.IsInEditMode = _isInEditMode;
+                SharedData.CriticalFlagDescription = CriticalFlagDescription;
+            }
             // Steps are rebuilt after SharedData is ready, because CreateItems passes SharedData
             // into each step.
             Steps.Cleanup();
