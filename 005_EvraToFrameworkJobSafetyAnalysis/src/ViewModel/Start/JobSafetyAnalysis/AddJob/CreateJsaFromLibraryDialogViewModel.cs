@@ -118,6 +118,10 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
             {
                 JsaLibrary = new SpecialisedObservableCollection<JsaLibraryJobDetailResponseViewModel>();
             }
+            else
+            {
+                JsaLibrary.Clear();
+            }
 
             List<JsaLibraryJobDetailResponse> response = null;
 
