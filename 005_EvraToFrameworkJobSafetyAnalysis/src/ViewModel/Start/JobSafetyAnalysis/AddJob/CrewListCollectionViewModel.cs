@@ -119,11 +119,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 {
                     if (obj.HasValue && obj.Value)
                     {
-                        if (Items != null && Items.Any(x => x.IsSelected && !x.IsDeleted))
+                        if (Items != null && Items.Any(x => x.IsSelected && !x.IsDeleted && CheckAcknowledgeStatus(x)))
                         {
                             // The matches are copied into a new list first because Remove changes
                             // Items while the loop runs.
-                            var removeList = new List<JSACrewDetailViewModel>(Items.Where(x => x.IsSelected && !x.IsDeleted));
+                            var removeList = new List<JSACrewDetailViewModel>(Items.Where(x => x.IsSelected && !x.IsDeleted && CheckAcknowledgeStatus(x)));
                             if(removeList!=null && removeList.Any())
                             foreach (var selectedCrew in removeList)
                             {
@@ -164,9 +164,6 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                             AddIsDirty();
                         }
                       RaiseCommandChanges();
-                        // This delegate is called without a null check, unlike in
-                        // RaiseCommandChanges, so it must be set before a removal is confirmed.
-                        RaiseExternalCommandChanges();
                     }
                 }
             ));
