@@ -232,6 +232,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 await CheckNewSysteamAreaComponentTreeApplicable(_vesselId, canceltoken);
 
                 AddIsBusy();
+                try
+                {
 
                 // The root is the given system area if one was passed, otherwise a node named
                 // after the vessel.
@@ -250,14 +252,15 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 CategoryComponent.CleanupItems();
                 CategoryComponent.Clear();
                 CategoryComponent.Add(categoryComponent);
+                Task rootTreeLoad = null;
                 if (!string.IsNullOrWhiteSpace(_vesselId))
                 {
 
                     ComponentDetailList = new ComponentDetailsScrollCollectionViewModel(NavigationContext, _vesselId, _componentIds, _parentId, isCalendar: _isCalendar, isRunningHours: _isRunningHours, isRevolutions: _isRevolutions, isEvents: _isEvents);
                     ComponentDetailList.OnComponentsAdded += ComponentSelected;
-                    // Not awaited; the root's children load in the background and
-                    // SetSelectedCategoryComponetTree starts from them once they arrive.
-                    _ = categoryComponent.RefreshJSAComponentSystemAreaTree(_vesselId, canceltoken, false, _useTreeWithComponentHierarchy);
+                    // Not awaited here; the root's children load alongside the hierarchy request
+                    // and are awaited before SetSelectedCategoryComponetTree starts from them.
+                    rootTreeLoad = categoryComponent.RefreshJSAComponentSystemAreaTree(_vesselId, canceltoken, false, _useTreeWithComponentHierarchy);
                 }
                 // Assigned to the field first so the setter's GetChildComponents does not run for
                 // this root; only then does the later assignment to SelectedCategoryComponent
@@ -304,9 +307,18 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                             _systemAreaHierarchyList = _systemAreaHierarchyList.OrderByDescending(x => x.Index).ToList();
                         }
                     }
+                    if (rootTreeLoad != null)
+                    {
+                        await rootTreeLoad;
+                    }
                     SetSelectedCategoryComponetTree();
                 }
-                RemoveIsBusy();
+                }
+                catch (OperationCanceledException) { }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
         }
 
