@@ -511,23 +511,22 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                     if (permit.PermitRequestDateTime.HasValue)
                     {
                         // The request must fall on or before the job end. A null
-                        // SharedData.EndDateTime or StartDateTime throws here, because .Value is
-                        // read without a check.
-                        temp = DateTime.Compare(permit.PermitRequestDateTime.Value, SharedData.EndDateTime.Value) <= 0;
+                        // SharedData.EndDateTime or StartDateTime fails the check.
+                        temp = SharedData.EndDateTime.HasValue && SharedData.StartDateTime.HasValue
+                            && DateTime.Compare(permit.PermitRequestDateTime.Value, SharedData.EndDateTime.Value) <= 0;
                         if (permit.ValidityFromDateTime.HasValue)
                         {
                             // Validity-from must lie within the job window, start and end
                             // inclusive. For example, with a job running from the 1st to the 10th,
                             // a validity-from on the 10th passes and one on the 11th fails.
-                            temp = DateTime.Compare(permit.ValidityFromDateTime.Value, SharedData.StartDateTime.Value) >= 0
-                                && DateTime.Compare(permit.ValidityFromDateTime.Value, SharedData.EndDateTime.Value) <= 0
-                            && temp;
+                            temp = temp && DateTime.Compare(permit.ValidityFromDateTime.Value, SharedData.StartDateTime.Value) >= 0
+                                && DateTime.Compare(permit.ValidityFromDateTime.Value, SharedData.EndDateTime.Value) <= 0;
                         }
                         if (permit.ValidityToDateTime.HasValue)
                         {
                             // Validity-to is checked only against the start, so it may fall after
                             // the job end.
-                            temp = DateTime.Compare(permit.ValidityToDateTime.Value, SharedData.StartDateTime.Value) >= 0 && temp;
+                            temp = temp && DateTime.Compare(permit.ValidityToDateTime.Value, SharedData.StartDateTime.Value) >= 0;
                         }
                         if (!temp)
                         {
