@@ -198,7 +198,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                         // free-text "other" precaution.
                         if (this.SharedData.Entity.AttributeList.Where(x =>  x.PermitNumber == null && x.JslId == null && !x.IsDeleted).Any())
                         {
-                            this.SharedData.OtherSafetyPrecaution = this.SharedData.Entity.AttributeList.Where(x => x.PermitNumber == null && x.JslId == null).FirstOrDefault();
+                            this.SharedData.OtherSafetyPrecaution = this.SharedData.Entity.AttributeList.Where(x => x.PermitNumber == null && x.JslId == null && !x.IsDeleted).FirstOrDefault();
                             this.OtherSafetyPrecaution = this.SharedData.OtherSafetyPrecaution.Other;
                         }
 
