@@ -238,7 +238,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                     }
                     else if (SharedData.Entity.AttributeList.Where(x => x.JslId == officeApproval.JslId && x.PermitNumber == officeApproval.PermitNumber && x.AttributeType == EnumsHelper.GetDescription(JsaAttributeLookupCode.PermitInfo)).Any())
                     {
-                        JSAAttributeDetail attributeDetail = SharedData.Entity.AttributeList.Where(x => x.JslId == officeApproval.JslId && x.PermitNumber == officeApproval.PermitNumber && x.AttributeType == EnumsHelper.GetDescription(JsaAttributeLookupCode.PermitInfo)).FirstOrDefault();
+                        JSAAttributeDetail attributeDetail = SharedData.Entity.AttributeList.Where(x => x.JslId == officeApproval.JslId && x.PermitNumber == officeApproval.PermitNumber && !x.IsDeleted && x.AttributeType == EnumsHelper.GetDescription(JsaAttributeLookupCode.PermitInfo)).FirstOrDefault();
                         var lookup = PermitTypeList.Where(x => x.Identifier == officeApproval.JslId).FirstOrDefault();
                         attributeDetail.AttributeName = lookup.Description;
                         attributeDetail.Other = officeApproval.Other;
