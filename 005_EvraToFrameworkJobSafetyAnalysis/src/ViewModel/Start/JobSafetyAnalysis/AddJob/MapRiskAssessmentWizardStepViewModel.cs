@@ -832,6 +832,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                                     ActionDate = item.ActionDate,
                                     AdditionalControlRARNumber = item.AdditionalControlRARNumber,
                                     FurtherRisk = item.FurtherRisk,
+                                    JfmId = item.AdditionalControlMeasureId,
                                     JahId = SelectedWorkActivity.JahId,
                                     ReviewDate = item.ReviewDate,
                                     UpdatedBy = item.UpdatedBy,
@@ -882,7 +883,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                     // The average is cut to three characters whenever the formatted value is
                     // longer than four. For example, levels 3, 2 and 2 give 7/3 = 2.3333333, shown
                     // as "2.3". A value such as 2.25 is four characters long and stays as it is.
-                    activity.AvgCount = (sum / activity.ActiveHazards.Count).ToString();
+                    activity.AvgCount = (activity.ActiveHazards.Count > 0 ? sum / activity.ActiveHazards.Count : 0).ToString();
                     if (activity.AvgCount.Length > 4)
                     {
                         activity.AvgCount = activity.AvgCount.Substring(0, 3);
@@ -2083,6 +2084,10 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                         WorkActivityList.Add(AdditionalHazard);
                     }
                 }
+            }
+            else
+            {
+                RemoveIsBusy();
             }
 
             // Runs whether or not a library job id was present, so the step always ends in the
