@@ -460,7 +460,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 {
                     if (SharedData != null && SharedData.EndDateTime.HasValue && SharedData.StartDateTime.HasValue)
                     {
-                        IsValid &= (DateTime.Compare(task.EstCompletionDateTime.Value, SharedData.EndDateTime.Value) <= 0
+                        IsValid &= (task.EstCompletionDateTime.HasValue
+                               && DateTime.Compare(task.EstCompletionDateTime.Value, SharedData.EndDateTime.Value) <= 0
                                && DateTime.Compare(task.EstCompletionDateTime.Value, SharedData.StartDateTime.Value) >= 0);
                     }
                 }
