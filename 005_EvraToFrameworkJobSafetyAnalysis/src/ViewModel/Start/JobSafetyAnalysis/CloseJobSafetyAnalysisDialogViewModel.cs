@@ -764,7 +764,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                 ReleaseCurrentCancelationToken();
                 CancellationToken cancelToken = CreateCurrentCancelationToken();
                 // If the call is cancelled, this default response stays in place and its false
-                // Result leads to the failure alert.
+                // Result leads to the failure alert; a failed call gives null, which does too.
                 UpdateResponse<bool> cancelResponse = new UpdateResponse<bool>();
                 AddIsBusy();
                 try
@@ -779,7 +779,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                 // Dirty flags are cleared whether or not the call succeeded, which disables Save
                 // until the user edits again.
                 ClearAllIsDirty();
-                if (cancelResponse.Result)
+                if (cancelResponse != null && cancelResponse.Result)
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Information, "Job details updated successfully.");
                     // These messages tell other screens that the job changed and that the landing
