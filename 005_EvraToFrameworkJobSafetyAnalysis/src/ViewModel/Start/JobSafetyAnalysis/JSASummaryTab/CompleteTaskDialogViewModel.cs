@@ -311,7 +311,6 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
 
             if (_selectedJSADetails != null)
             {
-                ((BaseViewModel)_selectedJSADetails).Cleanup();
                 _selectedJSADetails = null;
             }
 
