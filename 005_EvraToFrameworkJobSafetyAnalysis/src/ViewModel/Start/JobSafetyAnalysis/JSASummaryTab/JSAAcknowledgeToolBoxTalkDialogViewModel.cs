@@ -418,9 +418,10 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 AddIsBusy();
                 try
                 {
-                    // An empty change list skips the service call; response stays null and the
+                    // The request is sent even with an empty change list so the responsibility
+                    // acknowledgement is still saved; without a job id response stays null and the
                     // error path below runs.
-                    if (request != null && request.CrewDetails != null && request.CrewDetails.Any())
+                    if (request != null && request.CrewDetails != null)
                     {
                         response = await VMService.DataService.VesselJSAService.SaveJsaCrewDetail(request, token);
                     }
