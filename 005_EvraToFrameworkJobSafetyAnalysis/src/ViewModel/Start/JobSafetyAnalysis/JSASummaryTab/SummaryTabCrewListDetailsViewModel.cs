@@ -225,6 +225,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 // GetCrewDetailsAsync keep the service order instead.
                 if (_selectedJSADetails.Entity != null && _selectedJSADetails.Entity.CrewList != null && _selectedJSADetails.Entity.CrewList.Any())
                     SetCrewList(_selectedJSADetails.Entity.CrewList.OrderBy(x => x.FirstName).ToList());
+                else
+                    SetCrewList(null);
             }
             SetResponsibleUserAckDetails(responsibleUserAckLog);
             // IsToolBarVisible is computed in its getter and its value is never stored through
