@@ -409,7 +409,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         private void SetWorkActivityListDetails()
         {
             // The list is rebuilt from SelectedJSADetails on every load. Only mapped assessments
-            // that have at least one active hazard are added.
+            // that have at least one active or de-activated hazard are added.
             WorkActivityList = new SpecialisedObservableCollection<JSAHazardDetailViewModel>();
 
             if (_selectedJSADetails != null && _selectedJSADetails.Entity != null && _selectedJSADetails.Entity.RiskAssessments != null && _selectedJSADetails.Entity.RiskAssessments.Any())
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 foreach (var x in SelectedJSADetails.Entity.RiskAssessments)
                 {
                     var RiskAssessment = new JSARiskAssessmentDetailViewModel(x, NavigationContext, false);
-                    if (RiskAssessment.WorkActivity != null && RiskAssessment.WorkActivity.ActiveHazards != null && RiskAssessment.WorkActivity.ActiveHazards.Any()){
+                    if (RiskAssessment.WorkActivity != null && ((RiskAssessment.WorkActivity.ActiveHazards != null && RiskAssessment.WorkActivity.ActiveHazards.Any()) || (RiskAssessment.WorkActivity.DeActiveHazards != null && RiskAssessment.WorkActivity.DeActiveHazards.Any()))){
                         WorkActivityList.Add(RiskAssessment.WorkActivity);
                         this.IsExpanded = false;
                     }
