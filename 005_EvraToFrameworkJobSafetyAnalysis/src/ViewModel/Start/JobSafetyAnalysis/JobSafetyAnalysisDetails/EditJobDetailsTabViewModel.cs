@@ -497,7 +497,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                     {
                         if (SharedObject.Entity.AttributeList.Where(x => x.AttributeType == (EvraTo.DataServices.Shared.Enumerations.@Vessel.JSAAttributeLookupType.OfficeApproval).GetDescription() && x.AttributeType != null).Any())
                         {
-                            foreach (var approval in SharedObject.Entity.AttributeList.Where(x => x.AttributeType == (EvraTo.DataServices.Shared.Enumerations.@Vessel.JSAAttributeLookupType.OfficeApproval).GetDescription() && x.AttributeType != null))
+                            foreach (var approval in SharedObject.Entity.AttributeList.Where(x => x.AttributeType == (EvraTo.DataServices.Shared.Enumerations.@Vessel.JSAAttributeLookupType.OfficeApproval).GetDescription() && x.AttributeType != null && x.IsDeleted == false))
                             {
                                 OfficeApprovalCollection.Add(new JSAAttributeDetailViewModel(approval, NavigationContext));
                                 OfficeApprovalCollection.SetEntity();
@@ -560,7 +560,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             // Counts stored, non-deleted precautions that have a lookup id.
             // OnPrecautionSelectionChanged then adjusts this number up or down, so the count and
             // the checkboxes must start in step.
-            PrecautionCount = SharedObject.Entity.AttributeList.Where(x => x.AttributeType == (EvraTo.DataServices.Shared.Enumerations.@Vessel.JSAAttributeLookupType.SafetyPrecaution).GetDescription() && x.JslId != null && x.IsDeleted == false).Count();
+            PrecautionCount = SharedObject.Entity.AttributeList?.Where(x => x.AttributeType == (EvraTo.DataServices.Shared.Enumerations.@Vessel.JSAAttributeLookupType.SafetyPrecaution).GetDescription() && x.JslId != null && x.IsDeleted == false).Count() ?? 0;
             // From here on, changes to OtherSafetyPrecaution mark the tab dirty.
             _isInitialLoad = false;
         }
@@ -693,11 +693,13 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                     {
                         ComponentList.Add(component);
                     }
-                    // A tracking entry is added for every incoming component, even one already
-                    // shown. Mapping the same component twice leaves two entries with that PtrId.
-                    JSAComponentDetailViewModel jSAComponentDetails = new JSAComponentDetailViewModel(NavigationContext);
-                    jSAComponentDetails.PtrId = component.ComponentId;
-                    ComponentCollectionList.Add(jSAComponentDetails);
+                    // A tracking entry is added only when no entry with that PtrId exists yet.
+                    if (!ComponentCollectionList.Any(x => x.PtrId == component.ComponentId))
+                    {
+                        JSAComponentDetailViewModel jSAComponentDetails = new JSAComponentDetailViewModel(NavigationContext);
+                        jSAComponentDetails.PtrId = component.ComponentId;
+                        ComponentCollectionList.Add(jSAComponentDetails);
+                    }
                 }
             }
             // Selects the first component so the remove command becomes enabled.
