@@ -167,9 +167,9 @@ using System;
                         /// </summary>
                         private void ClearAllIsDirty()
                         {
-                            EditTask.ClearItemIsDirty();
-                            EditJob.ClearItemIsDirty();
-                            EditCrew.ClearItemIsDirty();
+                            EditTask?.ClearItemIsDirty();
+                            EditJob?.ClearItemIsDirty();
+                            EditCrew?.ClearItemIsDirty();
 
                             CleanupDetails();
                             ClearIsDirty();
@@ -434,7 +434,15 @@ using System;
                                         {
                                             JSATaskBreakdownDetail taskItem = new JSATaskBreakdownDetail();
                                             taskItem = SharedObject.Entity.TaskBreakdownList.Where(x => x.JtdId == task.JtdId).FirstOrDefault();
-                                            taskItem = task.Entity;
+                                            taskItem.StepDescription = task.StepDescription;
+                                            taskItem.TaskDescription = task.TaskDescription;
+                                            taskItem.EstCompletionDateTime = task.EstCompletionDateTime;
+                                            taskItem.CrewId = task.CrewId;
+                                            taskItem.CrewIdTp = task.CrewIdTp;
+                                            taskItem.CrewForeName = task.CrewForeName;
+                                            taskItem.CrewLastName = task.CrewLastName;
+                                            taskItem.RankId = task.RankId;
+                                            taskItem.Rank = task.Rank;
                                         }
                                     }
 
