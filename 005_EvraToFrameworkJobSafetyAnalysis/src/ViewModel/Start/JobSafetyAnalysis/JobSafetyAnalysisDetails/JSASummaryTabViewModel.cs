@@ -226,14 +226,14 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         /// </summary>
         private JSASimultaneousJobRequest GetSimultaneousJobRequest()
         {
-            if (Parameter != null && !string.IsNullOrWhiteSpace(_vesselId))
+            if (_refreshParameter != null && !string.IsNullOrWhiteSpace(_vesselId))
             {
                 return new JSASimultaneousJobRequest
                 {
                     VesselId = _vesselId,
-                    JobId = Parameter.JobId,
-                    StartDate = Parameter.EstimatedStartDate,
-                    EndDate = Parameter.EstimatedEndDate,
+                    JobId = _refreshParameter.JobId,
+                    StartDate = _refreshParameter.EstimatedStartDate,
+                    EndDate = _refreshParameter.EstimatedEndDate,
                 };
             };
 
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 && SelectedJSADetails != null
                 && SelectedJSADetails.Entity != null
                 && SelectedJSADetails.Entity.TaskBreakdownList != null
-                && SelectedJSADetails.Entity.TaskBreakdownList.Any(x => !x.ActualCompletionDate.HasValue);
+                && SelectedJSADetails.Entity.TaskBreakdownList.Any(x => !x.IsDeleted && !x.ActualCompletionDate.HasValue);
         }
 
         /// <summary>
