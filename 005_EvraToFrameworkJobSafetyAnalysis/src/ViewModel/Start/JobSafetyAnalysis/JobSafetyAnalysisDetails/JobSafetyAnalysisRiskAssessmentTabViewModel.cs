@@ -35,6 +35,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         JsaJobDetailResponseViewModel _refreshParameter;
         private List<string> _availableActionRights;
         private User _loginUserDetail;
+        private System.Threading.CancellationTokenSource _detailCancellation;
         #endregion
 
         #region Public Properties
@@ -114,11 +115,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                         {
                             IsShowDetails = true;
                             DetailsView.IsVisible = true;
-                            // Any earlier load on the shared token is cancelled first, so a quick
+                            // Any earlier detail load is cancelled first, so a quick
                             // change of selection should not leave an older detail response
                             // overwriting a newer one. The returned task is not awaited.
-                            ReleaseCurrentCancelationToken();
-                            var cancelToken = GetCurrentCancellationToken();
+                            _detailCancellation?.Cancel();
+                            _detailCancellation = new System.Threading.CancellationTokenSource();
+                            var cancelToken = _detailCancellation.Token;
                             var detailTask = GetHazardAdditionalDetail(SelectedWorkActivity.JahId, cancelToken);
                         }
                         else
@@ -409,6 +411,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             catch (OperationCanceledException)
             { }
             finally { RemoveIsBusy(); }
+            RaiseCommandChange();
         }
 
         private async Task GetCurrentUser()
@@ -426,6 +429,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             { }
             finally
             { RemoveIsBusy(); }
+            RaiseCommandChange();
         }
 
         private bool CanMapRiskAssessment()
@@ -1075,6 +1079,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         public override void Cleanup()
         {
             CleanupDetails();
+            _detailCancellation?.Cancel();
 
             // The HazardTypeCommand field is not cleared here.
             if (_mapRiskAssessmentCommand != null)
