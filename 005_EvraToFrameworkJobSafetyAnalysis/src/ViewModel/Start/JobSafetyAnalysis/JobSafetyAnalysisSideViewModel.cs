@@ -145,6 +145,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private DateTime? _toDate;
 
         /// <summary>
+        /// The number of the latest filter build
+        /// </summary>
+        private int _filterBuildVersion;
+
+        /// <summary>
         /// Gets or sets the selected menu item.
         /// </summary>
         /// <value>
@@ -744,6 +749,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         /// </summary>
         private async void CreateFilters()
         {
+            var buildVersion = ++this._filterBuildVersion;
             if (this._filter != null && this._filter.Items != null)
             {
                 this._filter.Items.Cleanup();
@@ -755,6 +761,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             // system areas are fetched from the service, and the menus are built after that call
             // finishes.
             await this.GetJobTypeDetails();
+
+            // A newer build started while waiting, so only that one adds the menus.
+            if (buildVersion != this._filterBuildVersion)
+            {
+                return;
+            }
 
             // Each list is built only when it has entries; otherwise its field keeps any earlier
             // value or stays null, and that is still added to the filter group below.
