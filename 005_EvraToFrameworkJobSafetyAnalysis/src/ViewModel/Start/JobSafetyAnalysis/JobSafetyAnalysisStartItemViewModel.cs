@@ -451,9 +451,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             }
             else
             {
-                // With no PgrId, the existing list is emptied in place rather than replaced. If
-                // the list is null, it stays null.
-                SystemAreaHierarchyList?.Clear();
+                // With no PgrId, the list is replaced with null so the view is notified.
+                SystemAreaHierarchyList = null;
             }
         }
        
@@ -590,7 +589,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                 InitializeChatDetails(MessageCategoryEnum.JSA, _parameter.JobId, NavigationContext);
 
                 if (ChatDetails != null)
-                    ChatDetails.GetRecordLevelFeatures(_parameter.VesselId, _parameter.SelectedVessel.DisplayText, new[] { _parameter.JobId }, new[] { _parameter.RefNumber.ToString(), _parameter.Entity.JobName }, _parameter.JobId, false);
+                    ChatDetails.GetRecordLevelFeatures(_parameter.VesselId, _parameter.SelectedVessel?.DisplayText, new[] { _parameter.JobId }, new[] { _parameter.RefNumber.ToString(), _parameter.Entity.JobName }, _parameter.JobId, false);
             }
 
             // The base refresh runs last, after the local state has been built from the parameter.
