@@ -280,7 +280,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                     }
 
                     // SelectedVessel can still be null here if neither branch above assigned it.
-                    VesselName = _startParameter.SelectedVessel.DisplayText;
+                    if (_startParameter.SelectedVessel != null)
+                        VesselName = _startParameter.SelectedVessel.DisplayText;
                 }
                 else if (SideFilter.SelectedMenuItem != null)
                 {
