@@ -120,6 +120,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                     RemoveIsBusy();
                 }
 
+                if (SelectedItem == null)
+                {
+                    RaiseCommandChange();
+                    return;
+                }
+
                 Dictionary<string, object> param = new Dictionary<string, object>();
                 param.Add("JobId", SelectedItem.JobId);
                 param.Add("VesselId", SelectedItem.VesselId);
@@ -150,7 +156,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private bool CanSubmitJob()
         {
             bool _actionPermission = false;
-            if (_availableActionRights != null)
+            if (SelectedItem != null && _availableActionRights != null)
             {
                 // Submitting is allowed when the rights list contains the Draft key, which is the
                 // right the service returns for submission; no status check is made here.
