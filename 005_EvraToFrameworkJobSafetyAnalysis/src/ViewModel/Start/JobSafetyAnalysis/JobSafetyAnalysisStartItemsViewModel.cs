@@ -241,11 +241,13 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 
                     if (_selectedRiskFilter != null && _selectedRiskFilter.Any())
                     {
-                        if (_selectedRiskFilter.Any(x => x == JSARiskFilter.BeforeMigration.GetKeyValue()))
+                        bool beforeMigration = _selectedRiskFilter.Any(x => x == JSARiskFilter.BeforeMigration.GetKeyValue());
+                        bool afterMigration = _selectedRiskFilter.Any(x => x == JSARiskFilter.AfterMigration.GetKeyValue());
+                        if (beforeMigration && !afterMigration)
                         {
                             req.riskType = RiskAssessment.OLD;
                         }
-                        else if (_selectedRiskFilter.Any(x => x == JSARiskFilter.AfterMigration.GetKeyValue()))
+                        else if (afterMigration && !beforeMigration)
                         {
                             req.riskType = RiskAssessment.NEW;
                         }
