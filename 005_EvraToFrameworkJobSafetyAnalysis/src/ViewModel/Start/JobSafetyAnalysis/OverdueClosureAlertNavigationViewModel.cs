@@ -572,12 +572,16 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                         parameters.Add("IsClosureClicked", false);
                     }
                     List<JSAStatus> jobStatusList = new List<JSAStatus>();
-                    // The status filter passed on depends on the tab: overdue and vessel approval
-                    // pass Approved, office approval passes WaitingForApproval, reopened passes
-                    // ReOpened.
-                    if (IsOverdueForClosureSelected || IsVesselApprovalPendingSelected)
+                    // The status filter passed on depends on the tab: overdue passes Approved,
+                    // vessel approval passes Submitted, office approval passes WaitingForApproval,
+                    // reopened passes ReOpened.
+                    if (IsOverdueForClosureSelected)
                     {
                         jobStatusList.Add(JSAStatus.Approved);
+                    }
+                    else if (IsVesselApprovalPendingSelected)
+                    {
+                        jobStatusList.Add(JSAStatus.Submitted);
                     }
                     else if (IsOfficeApprovalPendingSelected)
                     {
@@ -797,6 +801,10 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private void SubmitJob()
         {
             var riskRatingDesc = ReopenedJsaDetail != null && ReopenedJsaDetail.Any() && SelectedReopenDetail != null ? SelectedReopenDetail.RiskFactorDescription : null;
+            if (riskRatingDesc is null)
+            {
+                return;
+            }
             // The same single-digit rule as approval applies: the first character of the reopened
             // job's risk description is converted, so "4..." gives 4 and brings up the Yes/No
             // warning before the usual submit confirmation.
