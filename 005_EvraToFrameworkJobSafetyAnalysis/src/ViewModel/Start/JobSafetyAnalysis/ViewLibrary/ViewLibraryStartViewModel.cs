@@ -119,9 +119,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.V
             {
                 RemoveIsBusy();
             }
-            // An empty or null response leaves the previous collection in place, so a refresh that
-            // returns nothing still shows the old entries.
-            if (response != null && response.Any())
+            // A null response (cancelled request) leaves the previous collection in place; an empty
+            // response replaces it with an empty list.
+            if (response != null)
             {
                 JsaLibrary = new SpecialisedObservableCollection<JsaLibraryJobDetailResponseViewModel>();
                 JsaLibrary.AddRange(response.Select(x => new JsaLibraryJobDetailResponseViewModel(x, NavigationContext)).ToList());
