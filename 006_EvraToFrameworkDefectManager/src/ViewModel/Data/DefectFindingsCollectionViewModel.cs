@@ -359,6 +359,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         {
             if (findings != null && this.Items != null)
             {
+                this._list.Clear();
                 foreach (var x in findings)
                 {
                     // A finding already in the collection, deleted or not, is skipped so it is
