@@ -467,20 +467,20 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
                         {
                             // Rows already in the list with the same order id are dropped before
                             // the server's rows are added, so a repeat refresh does not show
-                            // duplicates. Rows with other ids, such as links not yet saved, are
-                            // kept.
-                            if (Items.Any(x => string.Equals(x.OrderId, existingRequisition.OrderId)))
+                            // duplicates. Rows with other ids, such as links not yet saved, and
+                            // rows flagged as unlinked are kept.
+                            if (Items.Any(x => string.Equals(x.OrderId, existingRequisition.OrderId) && !x.IsDeleted))
                             {
                                 // Only the first row with a matching id is removed, on the
                                 // assumption that an order id appears at most once.
-                                Items.Remove(Items.Where(y => y.OrderId.Equals(existingRequisition.OrderId)).FirstOrDefault());
+                                Items.Remove(Items.Where(y => string.Equals(y.OrderId, existingRequisition.OrderId) && !y.IsDeleted).FirstOrDefault());
                             }
                         }
                     }
 
                     // Server rows go through the default constructor arguments, while newly linked
                     // rows in RefreshList pass false instead.
-                    AddRange(mappedRequisition.Select(x => new DefectRequisitionViewModel(x, NavigationContext)
+                    AddRange(mappedRequisition.Where(x => !Items.Any(y => y.IsDeleted && string.Equals(y.OrderId, x.OrderId))).Select(x => new DefectRequisitionViewModel(x, NavigationContext)
                     {
                         VesselId = _vesselId,
                         DwoId = _defectWorkOrderId,
@@ -530,7 +530,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
                     "Requisition successfully mapped to defect.");
 
                 // just refresh
-                var task2 = GetMappedRequisition();
+                await GetMappedRequisition();
+                LinkedRequisitionCount = Items != null && Items.Any() ? Items.Count(x => !x.IsDeleted) : 0;
             }
         }
 
@@ -567,7 +568,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
                 }
 
                 // The tasks above are not awaited, so this count reflects the list before they
-                // finish. Later recounts happen in RefreshList and through the unlink paths.
+                // finish. Later recounts happen in RefreshList, after a new mapping and through
+                // the unlink paths.
                 LinkedRequisitionCount = Items != null && Items.Any() ? Items.Count(x => !x.IsDeleted) : 0;
                 RaiseCommandChanged();
             }
