@@ -22,9 +22,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         private DateTime _monthEndDate;
         private int _inLastDays;
         private List<string> _workOrderStatuses;
+        private INavigationContext _navigationContext;
 
         public DefectRescheduleDetailsCollection(INavigationContext navigationContext, string vesselId, DateTime monthEndDate)
         {
+            _navigationContext = navigationContext;
             _vesselId = vesselId;
             _monthEndDate = monthEndDate;
             // The load is not awaited, so the collection is still empty when the constructor
@@ -34,12 +36,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
 
         public DefectRescheduleDetailsCollection(INavigationContext navigationContext, string vesselId)
         {
+            _navigationContext = navigationContext;
             _vesselId = vesselId;
             _ = GetOutstandingOrder();
         }
 
         public DefectRescheduleDetailsCollection(INavigationContext navigationContext, string vesselId, int inLastDays, List<string> workOrderStatuses)
         {
+            _navigationContext = navigationContext;
             _vesselId = vesselId;
             _inLastDays = inLastDays;
             _workOrderStatuses = workOrderStatuses;
@@ -80,7 +84,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             // replacing earlier ones.
             if (result != null && result.Any())
             {
-                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, NavigationContext)));
+                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, _navigationContext)));
             }
         }
 
@@ -114,7 +118,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
 
             if (result != null && result.Any())
             {
-                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, NavigationContext)));
+                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, _navigationContext)));
             }
         }
 
@@ -144,7 +148,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
 
             if (result != null && result.Any())
             {
-                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, NavigationContext)));
+                this.AddRange(result.Select(x => new DefectWorkBasketResponseViewModel(x, _navigationContext)));
             }
         }
 
