@@ -1401,7 +1401,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             }
             catch (OperationCanceledException)
             {
-
+                return;
             }
             finally
             {
