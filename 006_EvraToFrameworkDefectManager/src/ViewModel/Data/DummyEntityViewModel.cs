@@ -351,14 +351,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         /// Computed only, with no backing field and no change notification, so it is read when the
         /// binding evaluates and does not update by itself when Priority changes later. "Normal"
         /// maps to Completed, "Must Be Done" to UnderWorking, and any other text to OverDue. The
-        /// match is exact and case sensitive, and a null Priority throws NullReferenceException.
+        /// match is exact and case sensitive, and a null Priority maps to OverDue.
         /// </summary>
         public KPI PriorityColor
         {
             get
             {
-                if (this.Priority.Equals("Normal")) return KPI.Completed;
-                else if (this.Priority.Equals("Must Be Done")) return KPI.UnderWorking;
+                if ("Normal".Equals(this.Priority)) return KPI.Completed;
+                else if ("Must Be Done".Equals(this.Priority)) return KPI.UnderWorking;
                 else return KPI.OverDue;
             }
         }
