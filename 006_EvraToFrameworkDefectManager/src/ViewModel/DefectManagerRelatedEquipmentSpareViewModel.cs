@@ -119,11 +119,12 @@ namespace EvraTo.Framework.DefectManager.ViewModel
         }
         private void InitializationEquipmentSpareList()
         {
-            if (EquipmentSpareList == null)
+            if (EquipmentSpareList != null)
             {
-                EquipmentSpareList = new DefectRelatedEquipmentSparesCollectionViewModel(base.NavigationContext, _dwoId!, _vesselId!, null, DefectHeaderDetail!);
-                EquipmentSpareList.Refresh();
+                EquipmentSpareList.Cleanup();
             }
+            EquipmentSpareList = new DefectRelatedEquipmentSparesCollectionViewModel(base.NavigationContext, _dwoId!, _vesselId!, null, DefectHeaderDetail!);
+            EquipmentSpareList.Refresh();
         }
 
         #endregion
