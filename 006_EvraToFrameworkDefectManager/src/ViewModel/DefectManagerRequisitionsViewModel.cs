@@ -88,6 +88,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 await Task.WhenAll(GetMappedRequisition(DefectDetail.DwoId, token), GetDefectCorrectiveActionLinkedRequisitionDetails(DefectDetail.DwoId, token));
                 if (_requisitions != null && _requisitions.Any())
                     RequisitionDetail = new SpecialisedObservableCollection<DefectRequisitionViewModel>(NavigationContext, _requisitions.OrderByDescending(x => x.OrderNumber).Select(x => new DefectRequisitionViewModel(x, NavigationContext, false) { VesselId = _vesselId }));
+                else
+                    RequisitionDetail = null;
             }
         }
 
