@@ -215,13 +215,26 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 // The four loads run at the same time, and the busy indicator stays on until all
                 // of them have finished. The steps below depend on the header detail this
                 // produces, so they must stay after this await.
-                await Task.WhenAll(new[]
+                try
                 {
-                    GetVesselPosition(token),
-                    GetVesselHeaderDetail(SelectedVessel.Identifier),
-                    GetDefectWorkOrderStatistics(SelectedVessel.Identifier,token),
-                    CheckNewSysteamAreaComponentTreeApplicable(SelectedVessel.Identifier, token)
-                });
+                    await Task.WhenAll(new[]
+                    {
+                        GetVesselPosition(token),
+                        GetVesselHeaderDetail(SelectedVessel.Identifier),
+                        GetDefectWorkOrderStatistics(SelectedVessel.Identifier,token),
+                        CheckNewSysteamAreaComponentTreeApplicable(SelectedVessel.Identifier, token)
+                    });
+                }
+                catch (OperationCanceledException)
+                {
+                    this.RemoveIsBusy();
+                    return;
+                }
+                catch
+                {
+                    this.RemoveIsBusy();
+                    throw;
+                }
             }            
             #region done busy update
             this.RemoveIsBusy();
@@ -516,6 +529,10 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                     var dictionary = new Dictionary<string, List<DefectWorkBasketResponseViewModel>>();
                     foreach (var defect in DefectWorkOrders)
                     {
+                        if (defect.ComponentId == null)
+                        {
+                            continue;
+                        }
                         if (dictionary.ContainsKey(defect.ComponentId))
                         {
                             dictionary[defect.ComponentId].Add(defect);
