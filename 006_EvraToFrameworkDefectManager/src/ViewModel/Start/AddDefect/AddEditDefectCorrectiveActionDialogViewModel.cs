@@ -528,8 +528,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
         private bool CanSaveContinue()
         {
-            return (_param != null && _param.OnSaveContinueChanged != null && MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty)
-                || (NavigationContext != null && NavigationContext.IsDirty);
+            return _param != null && _param.OnSaveContinueChanged != null
+                && ((MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty));
         }
 
         private void SaveContinue()
@@ -548,8 +548,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
         private bool CanSaveClose()
         {
-            return (_param != null && _param.OnSaveChanged != null && MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty)
-                || (NavigationContext != null && NavigationContext.IsDirty);
+            return _param != null && _param.OnSaveChanged != null
+                && ((MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty));
         }
 
         private void SaveClose()
