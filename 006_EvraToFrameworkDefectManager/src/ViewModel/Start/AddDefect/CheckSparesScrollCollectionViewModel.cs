@@ -158,11 +158,12 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         }
 
         /// <summary>
-        /// Does not call the base implementation; every property change is only forwarded to
+        /// Calls the base implementation, then forwards every property change to
         /// RaisedCollectionChanged.
         /// </summary>
         protected override void OnPropertyChanged(PropertyChangedEventArgs eventArgs)
         {
+            base.OnPropertyChanged(eventArgs);
             if (RaisedCollectionChanged != null)
             {
                 RaisedCollectionChanged();
