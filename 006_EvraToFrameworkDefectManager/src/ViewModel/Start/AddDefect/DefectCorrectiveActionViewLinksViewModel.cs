@@ -274,12 +274,18 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             }
             try
             {
-                // Any failure while refreshing the header is swallowed. If the refresh throws,
-                // RemoveIsBusy is never reached, so the busy count taken here is not released.
+                // Any failure while refreshing the header is swallowed. The busy count taken here
+                // is released in finally, even if the refresh throws.
                 VesselHeaderDetail.VesselId = _vesselId;
                 AddIsBusy();
-                await VesselHeaderDetail.RefreshDetail();
-                RemoveIsBusy();
+                try
+                {
+                    await VesselHeaderDetail.RefreshDetail();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
             }
             catch (Exception)
             {
@@ -303,7 +309,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     RemoveIsBusy();
                 }
-                
+
+                if (_defectDetails == null)
+                {
+                    return;
+                }
 
                 // The component used for navigation and lookups comes from the defect header. When
                 // the header has a PtrId, that is the component and the system area keeps whatever
