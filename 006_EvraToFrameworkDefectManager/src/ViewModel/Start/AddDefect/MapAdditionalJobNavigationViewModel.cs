@@ -280,6 +280,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                     // component that is a parent in the loaded hierarchy, or a category whose id
                     // matches a PgrId. This reads _componentHierarchy, which RefreshAsync only
                     // loads when both the component and system area ids are set.
+                    if (_componentHierarchy != null)
                     tree = SelectedCategoryComponent.ChildCategoryComponent.Where(x =>
                           _componentHierarchy.Where(a => !string.IsNullOrWhiteSpace(a.ParentId)).Select(b => b.ParentId).Contains(x.ComponentId) || _componentHierarchy.Where(z => !string.IsNullOrWhiteSpace(z.PgrId)).Select(y => y.PgrId).Contains(x.CategoryId)
                     ).FirstOrDefault();
