@@ -2094,12 +2094,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
             await GetSystemAreaList(token);
 
-            // When opened from an inspection detail, the staff type, reported date and system area
-            // are preset from the fixed identifiers shown.
+            // When opened from an inspection detail, the staff type and system area are preset
+            // from the fixed identifiers shown. The reported date keeps the finding's issue date.
             if (_isFromInspectionDetail)
             {
                 SharedObject.SetAssingedTo(StaffTypeList.FirstOrDefault(staff => staff.DalId == "GLAS00000007"));
-                FoundDate = new DateTime(2020, 4, 1);
                 SelectedSystemArea = SystemAreaList.FirstOrDefault(area => area.Identifier == "OMV002");
             }
             if (string.IsNullOrWhiteSpace(SharedObject.DwoId))
