@@ -1590,7 +1590,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
                     }
                     catch (OperationCanceledException)
                     {
-
+                        return;
                     }
                     finally
                     {
