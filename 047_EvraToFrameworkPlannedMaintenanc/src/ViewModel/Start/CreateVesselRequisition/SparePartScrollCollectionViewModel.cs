@@ -168,11 +168,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         }
 
         /// <summary>
-        /// This hands every property change on this view model to the parent. The base
-        /// implementation is not called here.
+        /// This calls the base implementation, then hands every property change on this view
+        /// model to the parent.
         /// </summary>
         protected override void OnPropertyChanged(global::System.ComponentModel.PropertyChangedEventArgs eventArgs)
         {
+            base.OnPropertyChanged(eventArgs);
             if (RaisedCollectionChanged != null)
                 RaisedCollectionChanged();
         }
