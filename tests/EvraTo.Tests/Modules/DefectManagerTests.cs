@@ -98,5 +98,70 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("ROB is less than Allocated Quantity. ROB is 5 and Allocated Quantity is 8.", part.SpareAllocatedText);
             }
         }
+
+        [Fact]
+        public void AFindingLinkedEarlierIsNotLinkedAgainWhenTheWizardReturnsOnlyLinkedFindings()
+        {
+            using (new ModuleHost())
+            {
+                var findings = new EvraTo.Framework.DefectManager.ViewModel.Data.DefectFindingsCollectionViewModel(
+                    new NavigationContext("DefectManager", "AddDefectNavigationView"), null, "V1", "Aurora", false, null, null, null);
+
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new List<EvraTo.Contracts.Custom.Inspections.InspectionFindingDetailSearchResponse>
+                {
+                    new EvraTo.Contracts.Custom.Inspections.InspectionFindingDetailSearchResponse { FindingId = "F1" }
+                }, findings.ID);
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new List<EvraTo.Contracts.Custom.Inspections.InspectionFindingDetailSearchResponse>
+                {
+                    new EvraTo.Contracts.Custom.Inspections.InspectionFindingDetailSearchResponse { FindingId = "F1" }
+                }, findings.ID);
+
+                Assert.Equal("F1", Assert.Single(findings).FindingId);
+                findings.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task AnUnlinkedRequisitionStaysUnlinkedWhenTheLinkedRequisitionsAreLoadedAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMappedRequisition", "[{\"OrderId\":\"O1\",\"OrderNumber\":\"R-1\"}]");
+                var context = new NavigationContext("DefectManager", "AddDefectNavigationView");
+                var defect = new EvraTo.Framework.Common.Module.ViewModelBase.DefectWorkOrderViewModel(
+                    new EvraTo.Contracts.Custom.DefectManager.DefectWorkOrder { DwoId = "D1" }, context, false);
+                var requisitions = new EvraTo.Framework.DefectManager.ViewModel.Data.DefectRequisitionCollectionViewModel(
+                    context, new Dictionary<string, object>(), defect, "V1");
+                await requisitions.RefreshAsync();
+                requisitions.Single(x => x.OrderId == "O1").UnlinkCommand.Execute(null);
+
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new List<string> { "O1", "R-1" }, "Create Requisition");
+                await ModuleHost.Until(() => !requisitions.IsBusy);
+
+                Assert.True(Assert.Single(requisitions, x => x.OrderId == "O1").IsDeleted);
+                requisitions.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task ADefectRaisedFromAnInspectionFindingKeepsTheFindingsReportedDate()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDefectWorkOrderAttribute", "[{\"LookupCode\":\"StaffType\",\"DalId\":\"GLAS00000007\",\"AttributeName\":\"Ship Staff\"}]");
+                host.Answer("GetSystemArea", "[]");
+                var context = new NavigationContext("DefectManager", "AddDefectNavigationView");
+                var issued = System.DateTime.Today.AddDays(-3);
+                var defect = new EvraTo.Framework.Common.Module.ViewModelBase.DefectWorkOrderViewModel(
+                    new EvraTo.Contracts.Custom.DefectManager.DefectWorkOrder { FoundDate = issued }, context, false);
+
+                var tab = new EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect.RepairJobDetailsTabViewModel(
+                    context, "V1", "Aurora", defect, null, "U1", "Doe, John", false) { IsFromInspectionDetail = true };
+                await ModuleHost.Until(() => defect.StaffTypeId == "GLAS00000007");
+
+                Assert.Equal("GLAS00000007", defect.StaffTypeId);
+                Assert.Equal(issued, tab.FoundDate);
+            }
+        }
     }
 }
