@@ -90,7 +90,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                         // A new entry has no answer yet, so it is added on the first run. An
                         // unchanged entry keeps its place.
-                        if (setupViewModel.SetupAnswer != thrusterCount)
+                        if (setupViewModel.SetupAnswer != thrusterCount || setupViewModel.IsDeleted)
                         {
                             setupViewModel.SetupAnswer = thrusterCount;
                             setupViewModel.IsDeleted = false;
@@ -140,6 +140,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                                 thrusterTypes.ForEach(x => x.IsDeleted = false);
                             }
+
+                            thrusterTypes.ForEach(x => x.IsDeleted = false);
 
                             if (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count > thrusterTypes.Count)
                             {
@@ -249,6 +251,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                                 thrusterTypes.ForEach(x => x.IsDeleted = false);
                             }
+
+                            thrusterTypes.ForEach(x => x.IsDeleted = false);
 
                             if (_selectedPropulsionViewModel.SelectedThrusterTypeCollection.Count > thrusterTypes.Count)
                             {
