@@ -112,7 +112,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 multipleEntity[i].IsDeleted = true;
                             }
                         }
-                        else
+                        else if (_isDieselGeneratorAvailable)
                         {
                             //  if in case middle one was removed we need to resort the items
                             multipleEntity.ForEach(x => x.IsDeleted = false);
