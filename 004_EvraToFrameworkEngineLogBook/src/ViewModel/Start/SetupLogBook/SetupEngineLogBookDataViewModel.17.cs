@@ -76,10 +76,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     else if (_roMappingCollection != null && _roMappingCollection.Any() && _roMappingCollection.Count < collectionRoSetup.Count)
                     {
                         // The loop walks back from the last row so that only rows past the mapping
-                        // count are marked deleted.
-                        for (int i = collectionRoSetup.Count - 1; i >= _roMappingCollection.Count; i--)
+                        // count are marked deleted and the rows before it are marked live.
+                        for (int i = collectionRoSetup.Count - 1; i >= 0; i--)
                         {
-                            collectionRoSetup[i].IsDeleted = true;
+                            collectionRoSetup[i].IsDeleted = i >= _roMappingCollection.Count;
                         }
                     }
                     else
