@@ -75,11 +75,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     else if (_dieselPurifierMappingCollection != null && _dieselPurifierMappingCollection.Count < allSetupData.Count)
                     {
                         // Surplus entries at the end are flagged rather than removed, so the
-                        // deletion can still be saved. Entries before the mapping count keep their
-                        // current flag.
-                        for (var i = allSetupData.Count - 1; i >= _dieselPurifierMappingCollection.Count; i--)
+                        // deletion can still be saved. Entries before the mapping count are treated
+                        // as live again.
+                        for (var i = allSetupData.Count - 1; i >= 0; i--)
                         {
-                            allSetupData[i].IsDeleted = true;
+                            allSetupData[i].IsDeleted = i >= _dieselPurifierMappingCollection.Count;
                         }
                     }
                     else
