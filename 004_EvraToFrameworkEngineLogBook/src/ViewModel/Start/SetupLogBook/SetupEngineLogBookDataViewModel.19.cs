@@ -94,6 +94,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // add 
                     if (_airConditionMappingCollection.Count > entityList.Count)
                     {
+                        // Records flagged deleted earlier are brought back, so that the live
+                        // records stay a prefix of the list.
+                        entityList.ForEach(x => x.IsDeleted = false);
                         // Records are added from the current end of the list up to the selected
                         // count.
                         for (int i = entityList.Count; i < _airConditionMappingCollection.Count; i++)
