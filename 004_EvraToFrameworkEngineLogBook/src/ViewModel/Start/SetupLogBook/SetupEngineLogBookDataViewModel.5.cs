@@ -469,6 +469,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                         setupItems.ForEach(x => x.IsDeleted = false);
                                     }                                    
                                 }
+                                setupItems.ForEach(x => x.IsDeleted = false);
                                 // Grows the record list to match the compartments. For example, 5
                                 // compartments and 3 records adds 2 new records at indexes 3 and
                                 // 4. These new records reach _entityCollection only through the
