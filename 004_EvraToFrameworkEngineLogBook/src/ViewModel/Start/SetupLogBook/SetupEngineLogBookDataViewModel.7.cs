@@ -352,6 +352,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     }
                                 }
 
+                                alreadyIncludedModel.ForEach(x => x.IsDeleted = false);
+
                                 // There are more tanks than records, so blank records are appended
                                 // for the difference. With 3 records and 5 tanks, 2 are added.
                                 if (_waterTankList.Count > alreadyIncludedModel.Count)
