@@ -379,7 +379,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     // The count is stored as its string form and compared as a string, as with the
                     // generator count.
-                    if (existingElbSetupVm.SetupAnswer != _turboAlternatorCount.ToString())
+                    if (existingElbSetupVm.SetupAnswer != _turboAlternatorCount.ToString() || existingElbSetupVm.IsDeleted)
                     {
                         existingElbSetupVm.SetupAnswer = _turboAlternatorCount.ToString();
                         existingElbSetupVm.IsDeleted = false;
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     // The count is stored as its string, for example 2 becomes "2", and it is
                     // compared as a string.
-                    if (existingElbSetupVm.SetupAnswer != _shaftGeneratorCount.ToString())
+                    if (existingElbSetupVm.SetupAnswer != _shaftGeneratorCount.ToString() || existingElbSetupVm.IsDeleted)
                     {
                         existingElbSetupVm.SetupAnswer = _shaftGeneratorCount.ToString();
                         existingElbSetupVm.IsDeleted = false;
