@@ -207,7 +207,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // ToString uses the current culture; for an int this only affects
                                 // the sign of negative numbers, and no range check is made here,
                                 // so zero or negative counts are stored as given.
-                                if (vslsetup.SetupAnswer != _generatorFlowMeterCount.ToString())
+                                if (vslsetup.SetupAnswer != _generatorFlowMeterCount.ToString() || vslsetup.IsDeleted)
                                 {
                                     vslsetup.SetupAnswer = _generatorFlowMeterCount.ToString();
                                     vslsetup.IsDeleted = false;
@@ -321,7 +321,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     vslsetup.VesselId = _vesselId;
                                 }
 
-                                if (vslsetup.SetupAnswer != _auxiliaryBoilersCount.ToString())
+                                if (vslsetup.SetupAnswer != _auxiliaryBoilersCount.ToString() || vslsetup.IsDeleted)
                                 {
                                     vslsetup.SetupAnswer = _auxiliaryBoilersCount.ToString();
                                     vslsetup.IsDeleted = false;
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     vslsetup.VesselId = _vesselId;
                                 }
 
-                                if (vslsetup.SetupAnswer != _thermalBoilerCount.ToString())
+                                if (vslsetup.SetupAnswer != _thermalBoilerCount.ToString() || vslsetup.IsDeleted)
                                 {
                                     vslsetup.SetupAnswer = _thermalBoilerCount.ToString();
                                     vslsetup.IsDeleted = false;
