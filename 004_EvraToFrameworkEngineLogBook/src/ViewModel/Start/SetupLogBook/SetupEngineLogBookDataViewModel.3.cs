@@ -63,7 +63,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                         // Counts are stored as text, for example 3 becomes "3". An unchanged
                         // answer leaves the collection alone.
-                        if (setupModel.SetupAnswer != _fwgPlantCount.ToString())
+                        if (setupModel.SetupAnswer != _fwgPlantCount.ToString() || setupModel.IsDeleted)
                         {
                            setupModel.SetupAnswer = _fwgPlantCount.ToString();
                            // Clears a deleted flag left over from an earlier time when the
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // True is stored as "Y" and false as "N", the same text used by the other
                         // yes/no entries.
                         var setupAnswerValue = _isBoilerCommonFlowMeterAvailable ? "Y" : "N";
-                        if (setupModel.SetupAnswer != setupAnswerValue)
+                        if (setupModel.SetupAnswer != setupAnswerValue || setupModel.IsDeleted)
                         {
                            setupModel.SetupAnswer = setupAnswerValue;
                            // Re-adding an answer brings back an entry that an earlier change had
@@ -351,7 +351,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                            };
 
                         var setupAnswerValue = _isThermalBoilerCommonFlowMeterAvailable ? "Y" : "N";
-                        if (setupModel.SetupAnswer != setupAnswerValue)
+                        if (setupModel.SetupAnswer != setupAnswerValue || setupModel.IsDeleted)
                         {
                            setupModel.SetupAnswer = setupAnswerValue;
                            setupModel.IsDeleted = false;
@@ -412,7 +412,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                         // For example, a count of 4 is stored as "4". When the text is unchanged,
                         // nothing is written.
-                        if (setupModel.SetupAnswer != _thermalBoilerFlowMeterCount.ToString())
+                        if (setupModel.SetupAnswer != _thermalBoilerFlowMeterCount.ToString() || setupModel.IsDeleted)
                         {
                            setupModel.SetupAnswer = _thermalBoilerFlowMeterCount.ToString();
                            setupModel.IsDeleted = false;
