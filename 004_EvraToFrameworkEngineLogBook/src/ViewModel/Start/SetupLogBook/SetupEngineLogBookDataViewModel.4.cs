@@ -60,7 +60,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 // Booleans are stored as "Y" or "N" text in SetupAnswer.
                                 string newAnswer = _isFWGCommonFlowMeterFitted ? "Y" : "N";
-                                if (entity.SetupAnswer != newAnswer)
+                                if (entity.SetupAnswer != newAnswer || entity.IsDeleted)
                                 {
                                     entity.SetupAnswer = newAnswer;
                                     // This clears any earlier deletion mark, so switching the
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // Counts are stored as their decimal text. For example, 2 meters
                                 // becomes "2", and a later change to 3 replaces it with "3". An
                                 // unchanged number leaves the entry as it is.
-                                if (entity.SetupAnswer != _fwgFlowMeterCount.ToString())
+                                if (entity.SetupAnswer != _fwgFlowMeterCount.ToString() || entity.IsDeleted)
                                 {
                                     entity.SetupAnswer = _fwgFlowMeterCount.ToString();
                                     entity.IsDeleted = false;
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // For example, changing from 1 plant to 2 turns "1" into "2".
                                 // Setting the same count again does nothing because Set returned
                                 // false above.
-                                if (entity.SetupAnswer != _roPlantCount.ToString())
+                                if (entity.SetupAnswer != _roPlantCount.ToString() || entity.IsDeleted)
                                 {
                                     entity.SetupAnswer = _roPlantCount.ToString();
                                     entity.IsDeleted = false;
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // This is stored as "Y" or "N", in the same format as
                                 // IsFWGCommonFlowMeterFitted.
                                 string newAnswer = _isROCommonFlowMeterFitted ? "Y" : "N";
-                                if (entity.SetupAnswer != newAnswer)
+                                if (entity.SetupAnswer != newAnswer || entity.IsDeleted)
                                 {
                                     entity.SetupAnswer = newAnswer;
                                     entity.IsDeleted = false;
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 // The comparison is on text, so 0 and "0" match and nothing is
                                 // rewritten.
-                                if (entity.SetupAnswer != _roFlowMeterCount.ToString())
+                                if (entity.SetupAnswer != _roFlowMeterCount.ToString() || entity.IsDeleted)
                                 {
                                     entity.SetupAnswer = _roFlowMeterCount.ToString();
                                     entity.IsDeleted = false;
