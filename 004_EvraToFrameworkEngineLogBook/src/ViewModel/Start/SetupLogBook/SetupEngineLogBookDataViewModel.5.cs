@@ -141,7 +141,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 // Counts are compared and stored as text, so a count of 3 is saved
                                 // as "3". A record whose answer is already "3" is not re-added.
-                                if (setupItem.SetupAnswer != _mainCompressorCount.ToString())
+                                if (setupItem.SetupAnswer != _mainCompressorCount.ToString() || setupItem.IsDeleted)
                                 {
                                     setupItem.SetupAnswer = _mainCompressorCount.ToString();
                                     setupItem.IsDeleted = false;
@@ -268,7 +268,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     setupItem.EngineLogBookSetupId = setupSetupId;
                                     setupItem.VesselId = _vesselId;
                                 }
-                                if (setupItem.SetupAnswer != _refCompressorCount.ToString())
+                                if (setupItem.SetupAnswer != _refCompressorCount.ToString() || setupItem.IsDeleted)
                                 {
                                     setupItem.SetupAnswer = _refCompressorCount.ToString();
                                     setupItem.IsDeleted = false;
@@ -388,7 +388,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     setupItem.EngineLogBookSetupId = setupSetupId;
                                     setupItem.VesselId = _vesselId;
                                 }
-                                if (setupItem.SetupAnswer != _refCompartmentCount.ToString())
+                                if (setupItem.SetupAnswer != _refCompartmentCount.ToString() || setupItem.IsDeleted)
                                 {
                                     setupItem.SetupAnswer = _refCompartmentCount.ToString();
                                     setupItem.IsDeleted = false;
