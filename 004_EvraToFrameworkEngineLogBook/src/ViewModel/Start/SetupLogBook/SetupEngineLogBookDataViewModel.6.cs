@@ -122,7 +122,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                                 // Comparing the stored text means that setting a count back to its
                                 // saved value adds no change.
-                                if (item.SetupAnswer != answer)
+                                if (item.SetupAnswer != answer || item.IsDeleted)
                                 {
                                     item.SetupAnswer = answer;
                                     item.IsDeleted = false;
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
 								var answer = _isAccomodationBlowerAvailable == true ? "Y" : "N";
 
-                                if (item.SetupAnswer != answer)
+                                if (item.SetupAnswer != answer || item.IsDeleted)
                                 {
                                     item.SetupAnswer = answer;
                                     item.IsDeleted = false;
@@ -259,7 +259,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 								// For example, 2 blowers is stored as "2".
 								var answer = _accomodationBlowerCount.ToString();
 
-                                if (item.SetupAnswer != answer)
+                                if (item.SetupAnswer != answer || item.IsDeleted)
                                 {
                                     item.SetupAnswer = answer;
                                     item.IsDeleted = false;
