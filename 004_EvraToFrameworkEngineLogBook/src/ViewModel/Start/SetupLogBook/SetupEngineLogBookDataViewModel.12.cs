@@ -388,11 +388,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // The torsion shaft count is stored as text, like the propeller count.
                         var selectedPropulsionPropellerWithTorsionCount = _selectedPropulsionViewModel.TorsionMeterCount.ToString();
 
-                        if (currentPropellerEntity.SetupAnswer != selectedPropulsionPropellerWithTorsionCount)
+                        if (currentPropellerEntity.SetupAnswer != selectedPropulsionPropellerWithTorsionCount || currentPropellerEntity.IsDeleted)
                         {
                             currentPropellerEntity.SetupAnswer = selectedPropulsionPropellerWithTorsionCount;
                             // Switching the torsion meter back on revives an answer flagged
-                            // deleted earlier, once its value differs.
+                            // deleted earlier.
                             currentPropellerEntity.IsDeleted = false;
 
                             // Removing the match before Add keeps one entry for this setup id.
