@@ -68,10 +68,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // The geared flag is stored as the text answer "Y" or "N", not as a
                             // boolean.
                             string setupAnswer = _isVesselGeared ? "Y" : "N";
-                            // Only a changed answer touches the collection. When it does, the
-                            // entry is also undeleted, because the cleanup above may have flagged
-                            // it.
-                            if (setup.SetupAnswer != setupAnswer)
+                            // Only a changed answer or a flagged entry touches the collection.
+                            // The entry is then undeleted, because the cleanup for another vessel
+                            // type may have flagged it.
+                            if (setup.SetupAnswer != setupAnswer || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = setupAnswer;
                                 setup.IsDeleted = false;
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
                             // Counts are compared and stored as their decimal text. For example, 2
                             // cranes is held as "2", so an unchanged count causes no rewrite.
-                            if (setup.SetupAnswer != _cranesCount.ToString())
+                            if (setup.SetupAnswer != _cranesCount.ToString() || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = _cranesCount.ToString();
                                 setup.IsDeleted = false;
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 setup.EngineLogBookSetupId = setupValue;
                                 setup.VesselId = _vesselId;
                             }
-                            if (setup.SetupAnswer != _strippingPumpsCount.ToString())
+                            if (setup.SetupAnswer != _strippingPumpsCount.ToString() || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = _strippingPumpsCount.ToString();
                                 setup.IsDeleted = false;
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 setup.EngineLogBookSetupId = setupValue;
                                 setup.VesselId = _vesselId;
                             }
-                            if (setup.SetupAnswer != _cargoPumpsCount.ToString())
+                            if (setup.SetupAnswer != _cargoPumpsCount.ToString() || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = _cargoPumpsCount.ToString();
                                 setup.IsDeleted = false;
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 setup.EngineLogBookSetupId = setupValue;
                                 setup.VesselId = _vesselId;
                             }
-                            if (setup.SetupAnswer != _strippingPumpsCount.ToString())
+                            if (setup.SetupAnswer != _strippingPumpsCount.ToString() || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = _strippingPumpsCount.ToString();
                                 setup.IsDeleted = false;
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 setup.EngineLogBookSetupId = setupValue;
                                 setup.VesselId = _vesselId;
                             }
-                            if (setup.SetupAnswer != _compressorCount.ToString())
+                            if (setup.SetupAnswer != _compressorCount.ToString() || setup.IsDeleted)
                             {
                                 setup.SetupAnswer = _compressorCount.ToString();
                                 setup.IsDeleted = false;
