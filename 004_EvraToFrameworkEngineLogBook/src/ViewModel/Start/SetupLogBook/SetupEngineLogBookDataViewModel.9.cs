@@ -68,6 +68,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Example: 3 entries and 1 engine flag indexes 2 and 1.
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count;
                                     i <
                                     ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
@@ -173,6 +175,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 // indexes 4 and 5.
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count > existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count; j++)
                                     {
                                         var cylinderDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -183,6 +187,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].CylinderMappingCollection.Count < existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     // Shrinking only flags rows from the tail and keeps them in
                                     // the list. This keeps live rows at the front, which the
                                     // index-based loop below relies on.
@@ -307,6 +313,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count;
                                     i <
                                     ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
@@ -321,6 +329,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count <
                                      multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count - 1;
                                     i >= ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i--)
@@ -397,6 +407,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count > existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count; j++)
                                     {
                                         var turboDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -407,6 +419,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count < existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     // Surplus rows are flagged from the tail, so the live rows
                                     // stay at the front for the index-based value loop.
                                     for (var j = existingValues.Count - 1; j >= ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].TurboChargerMappingCollection.Count; j--)
@@ -505,6 +519,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                             if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count > multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count;
                                     i <
                                     ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
@@ -519,6 +535,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count <
                                      multipleEntity.Count)
                             {
+                                multipleEntity.ForEach(x =>
+                                    x.IsDeleted = false);
                                 for (var i = multipleEntity.Count - 1;
                                     i >= ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList.Count;
                                     i--)
@@ -590,6 +608,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count > existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     for (var j = existingValues.Count; j < ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count; j++)
                                     {
                                         var coolerDetail = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -600,6 +620,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 else if (((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count < existingValues.Count)
                                 {
+                                    existingValues.ForEach(x =>
+                                        x.IsDeleted = false);
                                     // Surplus rows are flagged from the tail, never removed here.
                                     for (var j = existingValues.Count - 1; j >= ((MotorEngineViewModel)_selectedPropulsionViewModel).MotorPropulsionMainEngineList[i].AirCoolersMappingCollection.Count; j--)
                                     {
