@@ -88,6 +88,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // Add
                         if (_generatorList.Count > multipleEntity.Count)
                         {
+                            multipleEntity.ForEach(x => x.IsDeleted = false);
                             // The add step appends blank entries, with the same setup id and
                             // vessel id, after the existing ones. This keeps the existing entries
                             // at the front, lined up by index with the first generators.
@@ -103,6 +104,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
                         else if (_generatorList.Count < multipleEntity.Count)
                         {
+                            multipleEntity.ForEach(x => x.IsDeleted = false);
                             // remove
                             for (int i = multipleEntity.Count - 1; i >= _generatorList.Count; i--)
                             {
@@ -226,6 +228,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -238,6 +241,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_generatorList.Count < multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         // remove
                         for (int i = multipleEntity.Count - 1; i >= _generatorList.Count; i--)
                         {
@@ -340,6 +344,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -352,6 +357,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_generatorList.Count < multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         // remove
                         for (int i = multipleEntity.Count - 1; i >= _generatorList.Count; i--)
                         {
@@ -419,6 +425,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.CylinderMappingCollection.Count > internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.CylinderMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -431,6 +438,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
                             else if (_generatorList[i].CylinderDetail.CylinderMappingCollection.Count < internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 // remove
                                 for (int j = internalCylinderCollection.Count - 1; j >= _generatorList[i].CylinderDetail.CylinderMappingCollection.Count; j--)
                                 {
@@ -575,6 +583,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -587,6 +596,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_generatorList.Count < multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         // remove
                         for (int i = multipleEntity.Count - 1; i >= _generatorList.Count; i--)
                         {
@@ -648,6 +658,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count > internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -660,6 +671,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
                             else if (_generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count < internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 // remove
                                 for (int j = internalCylinderCollection.Count - 1; j >= _generatorList[i].CylinderDetail.TurboChargerMappingCollection.Count; j--)
                                 {
@@ -790,6 +802,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // Add
                     if (_generatorList.Count > multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         for (int i = multipleEntity.Count; i < _generatorList.Count; i++)
                         {
                             var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -802,6 +815,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_generatorList.Count < multipleEntity.Count)
                     {
+                        multipleEntity.ForEach(x => x.IsDeleted = false);
                         // remove
                         for (int i = multipleEntity.Count - 1; i >= _generatorList.Count; i--)
                         {
@@ -867,6 +881,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             // Add
                             if (_generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count > internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 for (int j = internalCylinderCollection.Count; j < _generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count; j++)
                                 {
                                     var vesselSetup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -879,6 +894,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
                             else if (_generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count < internalCylinderCollection.Count)
                             {
+                                internalCylinderCollection.ForEach(x => x.IsDeleted = false);
                                 // remove
                                 for (int j = internalCylinderCollection.Count - 1; j >= _generatorList[i].CylinderDetail.AirCoolersMappingCollection.Count; j--)
                                 {
