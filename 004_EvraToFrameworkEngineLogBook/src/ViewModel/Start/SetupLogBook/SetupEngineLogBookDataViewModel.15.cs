@@ -81,6 +81,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // entries.
                         if (this._turboAlternatorMappingCollection.Count > vesselSetups.Count)
                         {
+                            vesselSetups.ForEach(x => x.IsDeleted = false);
                             var missingCount = this._turboAlternatorMappingCollection.Count - vesselSetups.Count;
                             for (int index = 0; index < missingCount; index++)
                             {
@@ -92,6 +93,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
                         else if (this._turboAlternatorMappingCollection.Count < vesselSetups.Count)
                         {
+                            vesselSetups.ForEach(x => x.IsDeleted = false);
                             // Surplus entries are flagged from the end, not removed, so the
                             // deletion is kept when the list is written back. For example, 2
                             // mapped items and 4 entries flag the entries at indexes 3 and 2.
@@ -211,6 +213,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         // mapping order.
                         if (this._shaftGeneratorMappingCollection.Count > vesselSetups.Count)
                         {
+                            vesselSetups.ForEach(x => x.IsDeleted = false);
                             var missingCount = this._shaftGeneratorMappingCollection.Count - vesselSetups.Count;
                             for (int index = 0; index < missingCount; index++)
                             {
@@ -222,6 +225,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
                         else if (this._shaftGeneratorMappingCollection.Count < vesselSetups.Count)
                         {
+                            vesselSetups.ForEach(x => x.IsDeleted = false);
                             // Trailing entries beyond the mapping count are flagged, not removed,
                             // so the flag is persisted.
                             for (int index = vesselSetups.Count - 1; index >= this._shaftGeneratorMappingCollection.Count; index--)
@@ -330,6 +334,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // branch, which clears the deleted flags on all entries.
                     if (this._auxBoilerMappingCollection != null && this._auxBoilerMappingCollection.Count > vesselSetups.Count)
                     {
+                        vesselSetups.ForEach(x => x.IsDeleted = false);
                         var missingCount = this._auxBoilerMappingCollection.Count - vesselSetups.Count;
                         for (int index = 0; index < missingCount; index++)
                         {
@@ -341,6 +346,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (this._auxBoilerMappingCollection != null && this._auxBoilerMappingCollection.Count < vesselSetups.Count)
                     {
+                        vesselSetups.ForEach(x => x.IsDeleted = false);
                         // Entries beyond the mapping count are flagged from the end.
                         for (int index = vesselSetups.Count - 1; index >= this._auxBoilerMappingCollection.Count; index--)
                         {
@@ -445,6 +451,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // flag.
                     if (this._thermalBoilerMappingCollection != null && this._thermalBoilerMappingCollection.Count > vesselSetups.Count)
                     {
+                        vesselSetups.ForEach(x => x.IsDeleted = false);
                         var missingCount = this._thermalBoilerMappingCollection.Count - vesselSetups.Count;
                         for (int index = 0; index < missingCount; index++)
                         {
@@ -456,6 +463,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (this._thermalBoilerMappingCollection != null && this._thermalBoilerMappingCollection.Count < vesselSetups.Count)
                     {
+                        vesselSetups.ForEach(x => x.IsDeleted = false);
                         // Surplus entries are flagged from the end, so the active entries keep the
                         // same positions as the mapping items.
                         for (int index = vesselSetups.Count - 1; index >= this._thermalBoilerMappingCollection.Count; index--)
