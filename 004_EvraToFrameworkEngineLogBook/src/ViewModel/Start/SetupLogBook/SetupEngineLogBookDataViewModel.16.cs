@@ -296,6 +296,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // are appended after the existing ones.
                     if (_fwgMappingCollection != null && _fwgMappingCollection.Count > fwgEquipmentMapping.Count)
                     {
+                        fwgEquipmentMapping.ForEach(x => x.IsDeleted = false);
                         for (int counter = fwgEquipmentMapping.Count; counter < _fwgMappingCollection.Count; counter++)
                         {
                             EngineLogBookVesselSetupViewModel setup = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -306,6 +307,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_fwgMappingCollection != null && _fwgMappingCollection.Count < fwgEquipmentMapping.Count) //FWG equipment count has reduced
                     {
+                        fwgEquipmentMapping.ForEach(x => x.IsDeleted = false);
                         // Fewer rows than stored entries: flags the surplus from the end back down
                         // to the row count. For example, 5 stored entries and 3 rows mark
                         // positions 4 and 3 as deleted and keep positions 0 to 2.
