@@ -63,6 +63,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // again.
                     if (_roMappingCollection != null && _roMappingCollection.Any() && _roMappingCollection.Count > collectionRoSetup.Count)
                     {
+                        collectionRoSetup.ForEach(x => x.IsDeleted = false);
                         for (int i = collectionRoSetup.Count; i < _roMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
@@ -183,6 +184,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // every row live again.
                     if (_fuelPurifierMappingCollection != null && _fuelPurifierMappingCollection.Count > collectionRoSetup.Count)
                     {
+                        collectionRoSetup.ForEach(x => x.IsDeleted = false);
                         for (int i = collectionRoSetup.Count; i < _fuelPurifierMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
@@ -195,6 +197,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_fuelPurifierMappingCollection != null && _fuelPurifierMappingCollection.Count < collectionRoSetup.Count)
                     {
+                        collectionRoSetup.ForEach(x => x.IsDeleted = false);
                         for (int i = collectionRoSetup.Count - 1; i >= _fuelPurifierMappingCollection.Count; i--)
                         {
                             collectionRoSetup[i].IsDeleted = true;
@@ -291,6 +294,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // live again.
                     if (_lubPurifierMappingCollection != null && _lubPurifierMappingCollection.Count > collectionRoSetup.Count)
                     {
+                        collectionRoSetup.ForEach(x => x.IsDeleted = false);
                         for (int i = collectionRoSetup.Count; i < _lubPurifierMappingCollection.Count; i++)
                         {
                             var tempEngineLogBookVesselSetupVM = new EngineLogBookVesselSetupViewModel(NavigationContext)
@@ -303,6 +307,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_lubPurifierMappingCollection != null && _lubPurifierMappingCollection.Count < collectionRoSetup.Count)
                     {
+                        collectionRoSetup.ForEach(x => x.IsDeleted = false);
                         for (int i = collectionRoSetup.Count - 1; i >= _lubPurifierMappingCollection.Count; i--)
                         {
                             collectionRoSetup[i].IsDeleted = true;
