@@ -64,6 +64,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_dieselPurifierMappingCollection != null && _dieselPurifierMappingCollection.Count > allSetupData.Count)
                     {
+                        allSetupData.ForEach(x => x.IsDeleted = false);
                         for (var i = allSetupData.Count; i < _dieselPurifierMappingCollection.Count; i++)
                         {
                             var dataEntity = new EngineLogBookVesselSetupViewModel(NavigationContext);
@@ -189,6 +190,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_mainCompressorMappingCollection != null && _mainCompressorMappingCollection.Count > collection.Count)
                     {
+                        collection.ForEach(x => x.IsDeleted = false);
                         for (var i = collection.Count; i < _mainCompressorMappingCollection.Count; i++)
                         {
 
@@ -200,6 +202,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_mainCompressorMappingCollection != null && _mainCompressorMappingCollection.Count < collection.Count)
                     {
+                        collection.ForEach(x => x.IsDeleted = false);
                         // Surplus entries at the end are flagged rather than removed, so the
                         // deletion can still be saved.
                         for (var i = collection.Count - 1; i >= _mainCompressorMappingCollection.Count; i--)
@@ -305,6 +308,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     if (_refCompressorMappingCollection != null && _refCompressorMappingCollection.Count > collection.Count)
                     {
+                        collection.ForEach(x => x.IsDeleted = false);
                         for (var i = collection.Count; i < _refCompressorMappingCollection.Count; i++)
                         {
 
@@ -316,6 +320,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     }
                     else if (_refCompressorMappingCollection != null && _refCompressorMappingCollection.Count < collection.Count)
                     {
+                        collection.ForEach(x => x.IsDeleted = false);
                         // Surplus entries at the end are flagged rather than removed, so the
                         // deletion can still be saved.
                         for (var i = collection.Count - 1; i >= _refCompressorMappingCollection.Count; i--)
