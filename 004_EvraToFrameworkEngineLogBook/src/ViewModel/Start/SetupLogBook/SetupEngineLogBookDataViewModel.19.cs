@@ -111,6 +111,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // delete 
                     else if (_airConditionMappingCollection.Count < entityList.Count)
                     {
+                        entityList.ForEach(x => x.IsDeleted = false);
                         // Surplus records are flagged from the end down to the selected count, so
                         // the records still in use always form a prefix of the list. The update
                         // loop relies on that prefix to pair index i with the compressor at index
@@ -240,6 +241,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_refCompartmentCount > entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         for (int i = entityList.Count; i < _refCompartmentCount; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
@@ -252,6 +254,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // delete 
                                     else if (_refCompartmentCount < entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         // Records are flagged from the end down to
                                         // _refCompartmentCount, keeping the live records as a
                                         // prefix that lines up with _refCompartments.
@@ -339,6 +342,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_waterTankList.Count > entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         for (int i = entityList.Count; i < _waterTankList.Count; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
@@ -351,6 +355,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // delete 
                                     else if (_waterTankList.Count < entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         // Surplus water tank records at the end of the list are
                                         // flagged, so that index i still matches
                                         // _waterTankList[i].
@@ -438,6 +443,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // add 
                                     if (_marpolTankList.Count > entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         for (int i = entityList.Count; i < _marpolTankList.Count; i++)
                                         {
                                             EngineLogBookVesselSetupViewModel entity = new EngineLogBookVesselSetupViewModel(this.NavigationContext);
@@ -450,6 +456,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                     // delete 
                                     else if (_marpolTankList.Count < entityList.Count)
                                     {
+                                        entityList.ForEach(x => x.IsDeleted = false);
                                         // Surplus records at the end of the list are flagged, so
                                         // that the live prefix stays aligned with _marpolTankList.
                                         for (int i = entityList.Count - 1; i >= _marpolTankList.Count; i--)
