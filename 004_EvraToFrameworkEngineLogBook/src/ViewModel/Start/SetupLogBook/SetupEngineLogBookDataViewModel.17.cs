@@ -60,7 +60,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     // This balances the row count against the mapping count: rows are added when
                     // there are fewer rows than mappings and trailing rows are marked deleted when
                     // there are more. With equal counts or no mappings, every row is marked live
-                    // again.
+                    // again while RO is fitted.
                     if (_roMappingCollection != null && _roMappingCollection.Any() && _roMappingCollection.Count > collectionRoSetup.Count)
                     {
                         collectionRoSetup.ForEach(x => x.IsDeleted = false);
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             collectionRoSetup[i].IsDeleted = i >= _roMappingCollection.Count;
                         }
                     }
-                    else
+                    else if (_isROFitted)
                     {
                         collectionRoSetup.ForEach(x => x.IsDeleted = false);
                     }
