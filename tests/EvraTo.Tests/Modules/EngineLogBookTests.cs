@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ModuleNavigation.EngineLogBook;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook;
+using EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -50,6 +53,70 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Logbook has not been generated for this vessel.", host.Dialogs.Alerts.Single());
                 await ModuleHost.Until(() => days.Count() == 2);
                 Assert.All(days, d => Assert.False(d.Entity.IsLogDateSelectable));
+            }
+        }
+
+        private static async Task<SetupEngineLogBookStartViewModel> OpenSetup(NavigationContext context)
+        {
+            var setup = new SetupEngineLogBookStartViewModel();
+            setup.HookContext(context);
+            await setup.OnNavigatedTo(new Dictionary<string, object> { { "PropulsionType", "Motor" }, { "VesId", "V1" } });
+            await ModuleHost.Until(() => setup.SelectedTab != null);
+            return setup;
+        }
+
+        [Fact]
+        public async Task GeneratorsSwitchedOffAndOnAgainWithTheSameCountKeepTheirCountOnSave()
+        {
+            using (new ModuleHost())
+            {
+                var setup = await OpenSetup(new NavigationContext("EngineLogBook", "SetupEngineLogBookStartView"));
+                setup.GeneratorData.IsDieselGeneratorAvailable = true;
+                setup.GeneratorData.GeneratorCount = 2;
+                setup.GeneratorData.IsDieselGeneratorAvailable = false;
+                setup.GeneratorData.IsDieselGeneratorAvailable = true;
+                setup.GeneratorData.GeneratorCount = 2;
+
+                var count = setup.SharedData.GetCollectionToSave().Single(x => x.EngineLogBookSetupId == EnumsHelper.GetKeyValue(EngineLogBookSetup.DGCount));
+                Assert.Equal("2", count.SetupAnswer);
+                Assert.False(count.IsDeleted);
+            }
+        }
+
+        [Fact]
+        public async Task ASetupTheServerDoesNotSaveStaysOpenWithItsChanges()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveEngineLogBookSetup", "false");
+                var context = new NavigationContext("EngineLogBook", "SetupEngineLogBookStartView");
+                var setup = await OpenSetup(context);
+                setup.GeneratorData.IsDieselGeneratorAvailable = true;
+
+                setup.SaveLogBookCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(new[] { "Error: Engine LogBook Setup Not Saved" }, host.Dialogs.Alerts);
+                Assert.False(context.IsClosed);
+                Assert.True(context.IsDirty);
+            }
+        }
+
+        [Fact]
+        public void AMainEngineCountEnteredAgainKeepsTheEnginesDetails()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("EngineLogBook", "SetupEngineLogBookView");
+                var engine = new MotorEngineViewModel(context, () => { }, () => { }, () => { }, () => { }, () => { });
+                engine.MainEngineCount = 2;
+                var engines = engine.MotorPropulsionMainEngineList;
+                engines[1].CylinderCount = 6;
+
+                engine.MainEngineCount = 2;
+
+                Assert.Same(engines, engine.MotorPropulsionMainEngineList);
+                Assert.Equal(6, engine.MotorPropulsionMainEngineList[1].CylinderCount);
             }
         }
     }
