@@ -1,8 +1,19 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Data;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JobSafetyAnalysisDetails;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab;
+using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -63,6 +74,90 @@ namespace EvraTo.Tests.Modules
                 pending.CommandData(pending);
                 Assert.False(pending.ArrowFlag);
                 Assert.False(landing.VesselJobSafetyAnalysis[0].IsSelected);
+            }
+        }
+
+        [Fact]
+        public async Task TheResponsibleUsersToolboxTalkAcknowledgementIsSavedForAJobWithNoAttendees()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJSACrewDetail", "[]").Answer("SaveJsaCrewDetail", "{}");
+                var dialog = new JSAAcknowledgeToolBoxTalkDialogViewModel();
+                dialog.HookContext(new NavigationContext("JobSafetyAnalysis", "JSAAcknowledgeToolBoxTalkDialogView"));
+                await dialog.OnNavigatedTo(new JSANavigationParameter
+                {
+                    vesselId = "V1",
+                    SelectedCrew = new AcknowledgeCrewDetailRequest { CrewId = "C1", JobId = "J1", ProposedStartDate = new DateTime(2024, 3, 10), EstimatedEndDate = new DateTime(2024, 3, 14) }
+                });
+
+                dialog.HasResponsibilityUserAcknowledged = true;
+                dialog.AcknowledgedOnDate = new DateTime(2024, 3, 12);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Success: Toolbox talk acknowledgement saved successfully.", host.Dialogs.Alerts.Single());
+                var sent = JObject.Parse(host.BodyOf("SaveJsaCrewDetail"));
+                Assert.Equal("J1", (string)sent["JobId"]);
+                Assert.Equal("C1", (string)sent["ResponsibilityUserCrwId"]);
+                Assert.Empty(sent["CrewDetails"]);
+            }
+        }
+
+        [Fact]
+        public async Task CrewAddedToTheSummaryOfAJobWithNoCrewAreSaved()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveJsaCrewDetail", "{}").Answer("GetJSACrewDetail", "[{\"JobId\":\"J1\",\"JclId\":\"L1\",\"CrewId\":\"C2\",\"FirstName\":\"Ann\"}]");
+                var context = new NavigationContext("JobSafetyAnalysis", "JobSafetyAnalysisListDetailView");
+                var job = new JSAJobDetailViewModel(new JSAJobDetail { JobId = "J1", CrewList = new List<JSACrewDetail>() }, context, false);
+                var crewList = new SummaryTabCrewListDetailsViewModel(context, job, null, null, null);
+
+                var added = new SpecialisedObservableCollection<JSACrewDetailViewModel>(context) { new JSACrewDetailViewModel(new JSACrewDetail { CrewId = "C2", FirstName = "Ann" }, context) };
+                Messenger.Default.Send(added, crewList.ID + "SelectedCrewMembers");
+                await ModuleHost.Until(() => crewList.CrewItems != null && crewList.CrewItems.Any(c => c.JclId == "L1"));
+
+                var sent = JObject.Parse(host.BodyOf("SaveJsaCrewDetail"));
+                Assert.Equal(new[] { "C2" }, sent["CrewDetails"].Select(c => (string)c["CrewId"]));
+                Assert.Equal("J1", (string)sent["CrewDetails"][0]["JobId"]);
+                Assert.Equal("C2", crewList.CrewItems.Single().CrewId);
+            }
+        }
+
+        [Fact]
+        public async Task AStoredTaskEditedInTheEditDialogIsSavedWithItsCompletionKept()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJSAJobDetailById", "{\"JobId\":\"J1\",\"JobName\":\"Pump overhaul\",\"Reason\":\"Wear\",\"Details\":\"Replace seals\",\"CrewId\":\"C1\","
+                        + "\"StartDateTime\":\"2024-03-10T08:00:00\",\"EndDateTime\":\"2024-03-14T09:00:00\",\"AttributeList\":[],\"ComponentList\":[],"
+                        + "\"CrewList\":[{\"JobId\":\"J1\",\"JclId\":\"L1\",\"CrewId\":\"C1\"}],"
+                        + "\"TaskBreakdownList\":[{\"JobId\":\"J1\",\"JtdId\":\"T1\",\"TaskSequenceNo\":1,\"StepDescription\":\"Isolate\",\"TaskDescription\":\"Isolate the pump\","
+                        + "\"EstCompletionDateTime\":\"2024-03-12T10:00:00\",\"CrewId\":\"C1\",\"ActualCompletionDate\":\"2024-03-11T16:00:00\",\"CompletedBy\":\"Ann\",\"CompletionRemark\":\"Done\"}]}")
+                    .Answer("UpdateJSAJobDetail", "{\"Result\":{\"JobId\":\"J1\"}}");
+                var context = new NavigationContext("JobSafetyAnalysis", "EditSummaryDialogView");
+                var dialog = new EditSummaryDialogViewModel();
+                dialog.HookContext(context);
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "JobId", "J1" },
+                    { "VesselDetail", new JsaJobDetailResponseViewModel(context) { SelectedVessel = new UserMenuItem { Identifier = "V1", DisplayText = "Aurora" } } }
+                });
+                await ModuleHost.Until(() => dialog.EditTask != null);
+
+                dialog.EditTask.TaskBreakdownItems.Single().TaskDescription = "Isolate and drain the pump";
+                context.AddIsDirty();
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Success: Job details updated successfully.", host.Dialogs.Alerts.Single());
+                var task = JObject.Parse(host.BodyOf("UpdateJSAJobDetail"))["TaskBreakdownList"].Single();
+                Assert.Equal("Isolate and drain the pump", (string)task["TaskDescription"]);
+                Assert.Equal("T1", (string)task["JtdId"]);
+                Assert.Equal("Ann", (string)task["CompletedBy"]);
+                Assert.Equal("Done", (string)task["CompletionRemark"]);
+                Assert.Equal("J1", (string)task["JobId"]);
             }
         }
     }
