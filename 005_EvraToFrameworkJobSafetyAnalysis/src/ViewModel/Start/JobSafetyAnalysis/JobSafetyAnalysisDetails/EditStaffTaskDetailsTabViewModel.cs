@@ -65,6 +65,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                             // last name "B" displays as "A, B".
                             JSATBitem.CrewLookup.SelectedItem = new Common.ViewModel.BaseScrollItem<Common.Module.ViewModelBase.OnboardCrewSearchResponseViewModel>(new Common.Module.ViewModelBase.OnboardCrewSearchResponseViewModel(NavigationContext) { FullName = item.CrewForeName + ", " + item.CrewLastName });
                             JSATBitem.CrewId = item.CrewId;
+                            JSATBitem.CrewIdTp = item.CrewIdTp;
                             JSATBitem.CrewForeName = item.CrewForeName;
                             JSATBitem.CrewLastName = item.CrewLastName;
                             JSATBitem.RankId = item.RankId;
