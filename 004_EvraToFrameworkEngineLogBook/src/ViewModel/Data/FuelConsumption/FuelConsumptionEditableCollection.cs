@@ -243,6 +243,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
                     category.SetColumnValues(_eLBFuelAttributeDetails.Where(c => c.ConsumptionId == EnumsHelper.GetKeyValue(ELBConsumptionEnums.RemainCon) && c.IsPreviousDayReading && c.ParameterValue > 0).ToList(), category.SendforSave);
                 }
             }
+            IsColumnLoaded = true;
         }
 
         /// <summary>
