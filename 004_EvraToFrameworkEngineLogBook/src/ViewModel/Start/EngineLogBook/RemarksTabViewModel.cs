@@ -311,10 +311,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 this.RemoveIsBusy();
             }
 
-            if (response != null)
-            {
-                _engineLogBookTypeId = response.EngineLogbookId;
-            }
+            _engineLogBookTypeId = response?.EngineLogbookId;
         }
 
         /// <summary>
