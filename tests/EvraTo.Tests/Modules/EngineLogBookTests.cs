@@ -2,12 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.EngineLogBook;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook;
+using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.ManageParameters;
+using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -117,6 +124,72 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Same(engines, engine.MotorPropulsionMainEngineList);
                 Assert.Equal(6, engine.MotorPropulsionMainEngineList[1].CylinderCount);
+            }
+        }
+
+        [Fact]
+        public async Task ADrillLinkedToTheDaySavedAgainAfterAFailedSaveIsSentOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetEngineLogbookByLogDate", "{\"EngineLogbookId\":\"E1\"}")
+                    .Answer("SaveEngineLogBook", "null");
+                var context = new NavigationContext("EngineLogBook", "EngineLogBookDetailView");
+                var tab = new RemarksTabViewModel(context, "REMARKS", () => { }) { LoggedInUserId = "U1", LoggedInUserRoleId = "R1", IsSelected = true };
+                tab.NavigateRefresh(new BaseScrollItem<VesselVoyagePreview>(new VesselVoyagePreview { VesselId = "V1", LogDate = new DateTime(2026, 3, 10) }));
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("GetLinkedDrillCampaignDetailToELB")) && !tab.IsBusy);
+                // As the drill link dialog hands the chosen drill to the day's planned drills.
+                Messenger.Default.Send(new List<DrillCampaignHistoryDetail> { new DrillCampaignHistoryDetail { VdhId = "D1" } }, "LinkDrillCampaignHistoryDetail" + EnumsHelper.GetKeyValue(DrillCampaignCategory.Planned));
+                context.AddIsDirty();
+
+                tab.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 1);
+                tab.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+
+                Assert.Equal(new[] { "Error: Remarks save failed.", "Error: Remarks save failed." }, host.Dialogs.Alerts);
+                var links = JArray.Parse(host.BodyOf("SaveEngineLogBook")).Single()["LinkedDrillDetail"];
+                Assert.Equal(new[] { "D1" }, links.Select(l => (string)l["RelatedId"]));
+            }
+        }
+
+        [Fact]
+        public async Task AFailedSaveOfTheManagedParametersKeepsTheScreenOpenAndTheLogBookUnrefreshed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveELBVesselParameter", "false");
+                var refreshed = 0;
+                var context = new NavigationContext("EngineLogBook", "ELBManageParametersView");
+                var closed = false;
+                context.Closed += (s, e) => closed = true;
+                var manage = new ELBManageParametersViewModel();
+                manage.HookContext(context);
+                await manage.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "OnManageParameterClose", (Action)(() => refreshed++) } });
+
+                context.AddIsDirty();
+                manage.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Error: Parameter save failed.", host.Dialogs.Alerts.Single());
+                Assert.False(closed);
+                Assert.Equal(0, refreshed);
+            }
+        }
+
+        [Fact]
+        public void AReadingTypedSignFirstIsCheckedAgainstTheMakersLimitOnceItsDigitsFollow()
+        {
+            using (new ModuleHost())
+            {
+                var reading = new ParameterValue(new NavigationContext("EngineLogBook", "EngineLogBookDetailView"), () => { }, false) { ParameterName = "Jacket water temperature", ManufacturerMinimumValue = 0, ManufacturerMaximumValue = 100 };
+                reading.AddValidationRules();
+
+                reading.CurrentValue = "-";
+                Assert.True(reading.Validate());
+                reading.CurrentValue = "-5";
+                Assert.False(reading.Validate());
+                Assert.Contains("Jacket water temperature cannot be less than 0.", reading.Error);
             }
         }
     }
