@@ -11,6 +11,8 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Data;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JobSafetyAnalysisDetails;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab;
 using GalaSoft.MvvmLight.Messaging;
@@ -158,6 +160,53 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Ann", (string)task["CompletedBy"]);
                 Assert.Equal("Done", (string)task["CompletionRemark"]);
                 Assert.Equal("J1", (string)task["JobId"]);
+            }
+        }
+
+        [Fact]
+        public async Task AJobTheServerDoesNotCloseTellsTheUserItWasNotUpdated()
+        {
+            using (var host = new ModuleHost())
+            {
+                var context = new NavigationContext("JobSafetyAnalysis", "CloseJobSafetyAnalysisView");
+                var dialog = new CloseJobSafetyAnalysisDialogViewModel();
+                dialog.HookContext(context);
+                var job = new JsaJobDetailResponseViewModel(new JsaJobDetailResponse { JobId = "J1", VesselId = "V1", EstimatedStartDate = new DateTime(2026, 3, 1, 8, 0, 0), EstimatedEndDate = new DateTime(2026, 3, 2, 17, 0, 0) }, context, false);
+                await dialog.RefreshAsync(job);
+                dialog.Remarks = "Work done.";
+
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Contains("Job details not updated."));
+
+                Assert.Equal("J1", (string)JObject.Parse(host.BodyOf("JSACloseJob"))["JobId"]);
+                Assert.Contains("Job details not updated.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task TheLibraryDialogShowsTheLibraryJobsOnceWhenRefreshedAgain()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJsaLibraryDetailsListForVesselJsa", "[{\"JobId\":\"L1\",\"JobName\":\"Enclosed space entry\"},{\"JobId\":\"L2\",\"JobName\":\"Hot work\"}]");
+                var dialog = new CreateJsaFromLibraryDialogViewModel();
+                dialog.HookContext(new NavigationContext("JobSafetyAnalysis", "CreateJsaFromLibraryDialogView"));
+
+                await dialog.RefreshAsync(new JSANavigationParameter { vesselId = "V1" });
+                await dialog.RefreshAsync(new JSANavigationParameter { vesselId = "V1" });
+
+                Assert.Equal(new[] { "L1", "L2" }, dialog.JsaLibrary.Select(x => x.JobId));
+            }
+        }
+
+        [Fact]
+        public async Task AJsonNullNavigationParameterGivesAnEmptyParameterSet()
+        {
+            using (new ModuleHost())
+            {
+                var result = await new ParameterTransform().Transform("null");
+
+                Assert.Empty(result);
             }
         }
     }
