@@ -1262,7 +1262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                             RiskArea.ParentRiskColor = GetRiskColor(MaxCount);
                         }
                     }
-                    RiskArea.AvgCount = (Sum / RiskArea.ActiveHazards.Count).ToString();
+                    RiskArea.AvgCount = (RiskArea.ActiveHazards.Count > 0 ? Sum / RiskArea.ActiveHazards.Count : 0).ToString();
                     if (RiskArea.AvgCount.Length > 4)
                     {
                         RiskArea.AvgCount = RiskArea.AvgCount.Substring(0, 3);
