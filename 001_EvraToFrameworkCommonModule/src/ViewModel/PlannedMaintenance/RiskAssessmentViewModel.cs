@@ -1357,7 +1357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         /// <summary>
         /// Recomputes the average and maximum of active hazards for the RA that owns the selected
-        /// hazard. An RA with no active hazards gets NaN as its average.
+        /// hazard. An RA with no active hazards gets 0 as its average.
         /// </summary>
         private void RefreshWorkActivity()
         {
@@ -1380,7 +1380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                         }
 
                     }
-                    Activities.AvgCount = (totalRiskCount / Activities.ActiveHazards.Count).ToString();
+                    Activities.AvgCount = (Activities.ActiveHazards.Count > 0 ? totalRiskCount / Activities.ActiveHazards.Count : 0).ToString();
                     if (Activities.AvgCount.Length > 4)
                     {
                         Activities.AvgCount = Activities.AvgCount.Substring(0, 3);
