@@ -25,5 +25,25 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(1250.5m, detail.ClientUnderfundingDetailList.Single().AmountInUSD);
             }
         }
+
+        [Fact]
+        public async Task ThePortDetailRefreshedForAnotherVesselListsOnlyThatVesselsPorts()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetUpcomingPorts", "[{}]");
+                var detail = new UpcomingPortDetailViewModel();
+
+                await detail.RefreshAsync("V1");
+                await detail.RefreshAsync("V1");
+                Assert.Single(detail.UpcomingPortDetailsList);
+
+                host.Answer("GetUpcomingPorts", "[]");
+                await detail.RefreshAsync("V2");
+
+                Assert.Contains("parameter=V2", host.Requests.Last(r => r.PathAndQuery.Contains("GetUpcomingPorts")).PathAndQuery);
+                Assert.Empty(detail.UpcomingPortDetailsList);
+            }
+        }
     }
 }
