@@ -225,5 +225,21 @@ namespace EvraTo.Tests.Modules
                 Assert.True(row.IsValid);
             }
         }
+
+        [Fact]
+        public async Task AReportedWorkOrdersJsaWithAPermitValidFromWithinTheJobsDatesHasValidPermits()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetJsaDetailForWorkOrder", "{\"JobId\":\"J1\",\"ProposedStartDate\":\"2026-05-01T08:00:00\",\"EstimatedEndDate\":\"2026-05-03T17:00:00\","
+                    + "\"JsaPermitList\":[{\"PermitNumber\":\"PTW-1\",\"PermitRequestDateTime\":\"2026-04-30T10:00:00\",\"ValidityFromDateTime\":\"2026-05-01T09:00:00\",\"ValidityToDateTime\":\"2026-05-02T17:00:00\"}]}");
+                var jsa = new EvraTo.Framework.Common.Module.ViewModelBase.Vessel.MappedJsaCalloutViewModel(new NavigationContext("PlannedMaintenance", "ReportWorkOrderView"), "W1", "H1", "J1", true, true, true);
+
+                await ModuleHost.Until(() => jsa.Details != null);
+
+                Assert.Equal("J1", jsa.Details.JobId);
+                Assert.True(jsa.Details.HasValidPermits);
+            }
+        }
     }
 }
