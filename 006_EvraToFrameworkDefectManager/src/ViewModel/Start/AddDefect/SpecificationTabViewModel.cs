@@ -314,7 +314,10 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                     && this.SharedObject.AccessoryWorkList != null && this.SharedObject.AccessoryWorkList.Any())
                 {
                     this.SharedObject.Entity.AccessoryWork = new();
-                    this.SharedObject.Entity.AccessoryWork.AddRange(this.SharedObject.AccessoryWorkList.Where(x => x.IsAccessoryWorkSelected == true).Select(y => y.Entity).ToList());
+                    if (this.SharedObject.AccessoryWorkList != null)
+                    {
+                        this.SharedObject.Entity.AccessoryWork.AddRange(this.SharedObject.AccessoryWorkList.Where(x => x.IsAccessoryWorkSelected == true).Select(y => y.Entity).ToList());
+                    }
                 }
                 else
                 {
