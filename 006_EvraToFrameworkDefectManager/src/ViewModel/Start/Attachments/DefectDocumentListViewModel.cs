@@ -293,11 +293,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.Attachments
                 {
                     if (b == true && result.FileNames != null && result.FileNames.Any())
                     {
-                        // This permanently switches the list's document type. Later uses of
-                        // AddAttachments or drag-and-drop in this instance will also add
-                        // specification drawings.
-                        _documentType = DefectWorkOrderDocumentType.AttachmentSpecificationDrawing;
-                        AddAttachments(result.FileNames);
+                        // Only these files are added as specification drawings. The list's own
+                        // document type is left as it is.
+                        VMService.ModuleNavigationService.DefectManager.NavigateAddDefectAttachments(NavigationContext, _vesselId,
+                            _defectWorkOrderId, DefectWorkOrderDocumentType.AttachmentSpecificationDrawing, result.FileNames,
+                            ID);
                     }
                 });
             // This runs right after the dialog is opened, not after the files are picked. Files
