@@ -33,7 +33,6 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
         private string _systemAreaId;
         private string _componentId;
         private string _damageFormLabel;
-        private string _parentComponentId;
         private bool _isGuaranteeClaim;
         private RelayCommand _navigateComponentDetailCommand;
         #endregion
@@ -248,20 +247,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
 
         private async Task GetSystemAreaPath(CancellationToken token)
         {
-            string systemAreaId  = null;
-            string componentId;
-            // Mirrors GetDefectDetails: a component id alone locates the path. Otherwise the
-            // system area is sent with _parentComponentId, which nothing shown here assigns.
-            if (!string.IsNullOrWhiteSpace(this._componentId))
-            {
-                componentId = this._componentId;
-            }
-            else
-            {
-                systemAreaId = this._systemAreaId;
-                componentId = this._parentComponentId;
-            }
-
+            // Mirrors GetDefectDetails: a defect on a component sends that component alone, one
+            // on a system area sends its parent component with the system area.
             AddIsBusy();
 
             try
@@ -269,8 +256,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
                 this.ComponentPathList = await this.VMService.DataService.VesselServiceCoreAPI.GetComponentHierarchy(new EvraTo.Framework.Common.Model.VesselDetails.GetComponentHierarchyRequest()
                 {
                     VesselId = _vesselId,
-                    ComponentId = componentId,
-                    SystemAreaId = systemAreaId
+                    ComponentId = this._componentId,
+                    SystemAreaId = this._systemAreaId
                 }, token);
             }
             catch (OperationCanceledException)
@@ -335,8 +322,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
         }
 
         /// <summary>
-        /// Assumes DefectAttribute and SharedObject are non-null. If either load failed or was
-        /// cancelled, the StaffType and DwoId reads throw.
+        /// DefectAttribute and SharedObject may be null if either load failed or was cancelled;
+        /// StaffType is then null and DwoId falls back to the work order id.
         /// </summary>
         private void InitialiseTabs()
         {
@@ -346,7 +333,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
                 this.Items = null;
             }
 
-            this.Items = new TabCollectionViewModel(this.NavigationContext, new SummaryHistoryTabViewModel(NavigationContext, this.SharedObject, _damageFormLabel, this.DefectAttribute.StaffType, _vesselId, _defectWorkOrderId, _documents, _isGuaranteeClaim));
+            this.Items = new TabCollectionViewModel(this.NavigationContext, new SummaryHistoryTabViewModel(NavigationContext, this.SharedObject, _damageFormLabel, this.DefectAttribute?.StaffType, _vesselId, _defectWorkOrderId, _documents, _isGuaranteeClaim));
             // Guarantee claims show no parts-used tab.
             if (!this._isGuaranteeClaim)
             {
@@ -359,7 +346,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
             {
                 this.Items.Add(new AdditionalJobHistoryTabViewModel(NavigationContext, SharedObject));
             }
-            this.Items.Add(new DefectAuditLogTabViewModel(NavigationContext, SharedObject.DwoId));
+            this.Items.Add(new DefectAuditLogTabViewModel(NavigationContext, SharedObject?.DwoId ?? _defectWorkOrderId));
         }
         #endregion
 
