@@ -310,7 +310,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.MapSpare
             if (_addedParts != null && _addedParts.Any())
             {
                 //Get the list of Selected Part that are not already there in _addedParts.
-                selectedSparePart = selectedPartResponseViewModels.Where(x => !_addedParts.Any(y => y.VesselInventoryId.Equals(x.VesselInventoryId))).Select(x => x.Entity).ToList();
+                selectedSparePart = selectedPartResponseViewModels.Where(x => !_addedParts.Any(y => y.VesselInventoryId == x.VesselInventoryId && y.LocationId == x.LocationId && y.MlaId == x.MlaId)).Select(x => x.Entity).ToList();
             }
             else
             {
