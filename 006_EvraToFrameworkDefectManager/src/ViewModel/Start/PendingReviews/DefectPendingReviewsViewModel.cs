@@ -268,6 +268,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.PendingReviews
         /// </summary>
         private bool CanReviewAction(PendingDefectWorkOrderDetailViewModel selectedReview)
         {
+            if (selectedReview == null)
+            {
+                return false;
+            }
+
             if (selectedReview.IsRescheduleWorkOrder)
             {
                 return VMService.ModuleService.GetSecurityKey("DefectManager", "E95C9BFD-BCEC-495A-8AB0-96FFB76C1679").Permission;
