@@ -161,14 +161,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.Reopen
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
 
-            // Runs even if the fetch was cancelled or the id was blank, so a null DefectDetails
-            // reaches this point unguarded; a non-empty PtrId alone sets the component, otherwise
-            // the parent component and PgrId are used together.
-            if (!string.IsNullOrWhiteSpace(_defectDetails.HeaderDetail.PtrId))
+            // Runs even if the fetch was cancelled or the id was blank, so DefectDetails may be
+            // null here and the ids are then left as they are; a non-empty PtrId alone sets the
+            // component, otherwise the parent component and PgrId are used together.
+            if (_defectDetails?.HeaderDetail != null && !string.IsNullOrWhiteSpace(_defectDetails.HeaderDetail.PtrId))
             {
                 _componentId = _defectDetails.HeaderDetail.PtrId;
             }
-            else
+            else if (_defectDetails?.HeaderDetail != null)
             {
                 _componentId = _defectDetails.HeaderDetail.ParentComponentId;
                 _systemAreaId = _defectDetails.HeaderDetail.PgrId;
