@@ -438,18 +438,18 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
         private bool CanNavigateHseAssessment(object relatedJob)
         {
             bool status = false;
+            string scheduleTaskId = null;
             var job = relatedJob as RelatedJobsDetailResponseViewModel;
             if (job != null)
             {
-                // The can-execute check also records this job's PstId in _scheduleTaskId.
-                // SetHseAssessment later uses that id to decide which job gets the risks returned
-                // by the messenger, so the target is whichever job was evaluated last.
-                _scheduleTaskId = job.PstId;
+                // The can-execute check only reads this job's PstId; the job that receives the
+                // risks returned by the messenger is recorded when navigation happens.
+                scheduleTaskId = job.PstId;
             }
 
             if (AdditionalJobs != null)
             {
-                var jobs = AdditionalJobs.Where(x => x.PstId == _scheduleTaskId).ToList();
+                var jobs = AdditionalJobs.Where(x => x.PstId == scheduleTaskId).ToList();
 
                 if (jobs != null && jobs.Any())
                 {
@@ -474,6 +474,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                 ParentId = ID,
                 SafetyPrecautionSourceTypeId = !string.IsNullOrWhiteSpace(job.PwhId) ? EnumsHelper.GetKeyValue(SafetyPrecautionSource.Defect) : EnumsHelper.GetKeyValue(SafetyPrecautionSource.WorkOrder)
             };
+            _scheduleTaskId = job.PstId;
             VMService.ModuleNavigationService.Common.NavigateToLinkHSEAssessment(NavigationContext, parameter);
         }
 
