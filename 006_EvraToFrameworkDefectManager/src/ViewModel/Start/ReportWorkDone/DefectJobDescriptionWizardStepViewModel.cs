@@ -722,6 +722,15 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 
                                 SharedData.Entity.Symptoms.Add(drSymptom);
                             }
+                            else
+                            {
+                                var existingSymptom = SharedData.Entity.Symptoms.First(x => x.PwsId.Equals(symptom.Identifier));
+                                existingSymptom.IsDeleted = false;
+                                if (symptom.Identifier == EnumsHelper.GetKeyValue(WorkOrderSymptom.Others))
+                                {
+                                    existingSymptom.SymptomComment = OtherSymptoms;
+                                }
+                            }
                         }
                     }
                     else
