@@ -312,7 +312,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
         {
             if (SharedData != null)
             {
-                if (SharedData.PartsUsed != null && SharedData.PartsUsed.Any())
+                if (SharedData.PartsUsed != null)
                 {
                     // Only dirty parts that have a used quantity, or are marked for reorder with a
                     // reorder quantity, are written back to the entity.
