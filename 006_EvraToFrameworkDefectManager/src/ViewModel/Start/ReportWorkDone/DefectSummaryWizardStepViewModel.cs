@@ -319,9 +319,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                     SharedData.StaffList = new SpecialisedObservableCollection<DefectReportWorkOrderRankViewModel>(NavigationContext);
                 }
                 
-                // Existing items are cleaned up and then removed before the list is refilled.
-                // Without this, going back and returning to the step would add every row again.
-                SharedData.StaffList.CleanupItems();
+                // Existing items are removed before the list is refilled. The rows stay owned by
+                // ShipStaff and ShoreStaff. Without this, going back and returning to the step
+                // would add every row again.
                 SharedData.StaffList.Clear();
 
                 if (SharedData.ShipStaff != null && SharedData.ShipStaff.Any())
@@ -425,10 +425,15 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
             // pair with this call.
             AddIsBusy();
 
-            // Only the first selected attachment is opened, even when several are selected.
-            await SharedData.Attachments.SelectedItems.FirstOrDefault().ViewDocument();
-
-            RemoveIsBusy();
+            try
+            {
+                // Only the first selected attachment is opened, even when several are selected.
+                await SharedData.Attachments.SelectedItems.FirstOrDefault().ViewDocument();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void NavigateVessel()
