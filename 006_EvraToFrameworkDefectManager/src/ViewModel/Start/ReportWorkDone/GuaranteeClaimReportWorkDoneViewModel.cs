@@ -499,9 +499,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
             bool isValid = true;
             
             // A date counts as missing when it is null or equal to DateTime.MinValue, since
-            // GetValueOrDefault maps null to MinValue. Saving is blocked only when both dates are
-            // missing; either one alone is enough.
-            if (GuaranteeClaimReportWorkDone.SparesReceivedDate.GetValueOrDefault() == DateTime.MinValue && GuaranteeClaimReportWorkDone.ServiceReceivedDate.GetValueOrDefault() == DateTime.MinValue)
+            // GetValueOrDefault maps null to MinValue. For an approved claim, saving is blocked only
+            // when both dates are missing; either one alone is enough.
+            if (GuaranteeClaimReportWorkDone.IsClaimApproved == true && GuaranteeClaimReportWorkDone.SparesReceivedDate.GetValueOrDefault() == DateTime.MinValue && GuaranteeClaimReportWorkDone.ServiceReceivedDate.GetValueOrDefault() == DateTime.MinValue)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Either Spares received or Services received date is mandatory for approved claims.");
                 isValid = false;
@@ -563,15 +563,15 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) &&
                     x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())))
                 { 
-                    // Entries with a null LookupCode would throw here. The Any check above only
+                    // Entries with a null LookupCode are skipped. The Any check above only
                     // proves that some entry matches, not that every code is set.
-                    ImpactList = filters.Where(x => x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())).ToList(); 
+                    ImpactList = filters.Where(x => x.LookupCode != null && x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.Impact).ToString())).ToList(); 
                 }
 
                 if (filters.Any(x => !string.IsNullOrWhiteSpace(x.LookupCode) && 
                     x.LookupCode.Equals(EnumsHelper.GetDescription(DefectAttribute.OffHirePeriod).ToString())))
                 { 
-                    OffHirePeriodList = filters.Where(x => x.LookupCode.
+                    OffHirePeriodList = filters.Where(x => x.LookupCode != null && x.LookupCode.
                     Equals(EnumsHelper.GetDescription(DefectAttribute.OffHirePeriod).ToString())).ToList(); 
                 }
             }
