@@ -339,11 +339,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
                 }
 
                 ButtonText = "Cancel";
-                // The cast requires GetDefectDetails to have set a due date. If the defect load
-                // was skipped, cancelled or returned no header, the cast throws.
+                // GetDefectDetails sets the due date. If the defect load was skipped, cancelled or
+                // returned no header, the default date is used.
                 RescheduleRequest = new RescheduleDefectWorkOrderViewModel(new RescheduleDefectWorkOrder
                 {
-                    PreviousDueDate = (DateTime)previousDueDate,
+                    PreviousDueDate = previousDueDate.GetValueOrDefault(),
                     DwoId = _defectWorkOrderId
                 }, NavigationContext, _vesselId, _vesselName, false);
 
