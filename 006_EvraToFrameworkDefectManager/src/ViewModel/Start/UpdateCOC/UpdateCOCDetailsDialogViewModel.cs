@@ -911,13 +911,12 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.UpdateCOC
                 }
             }
 
-            // SharedObject.IsViewMode is read without a null check, so building the tabs throws
-            // when no defect was loaded.
-            TabItems.Add(new DefectAttachmentsTabViewModel(NavigationContext, _vesselId, _defectWorkOrderId, Items, RaiseCommandChanges, SharedObject.IsViewMode, false));
+            // Without a loaded defect the attachments tab uses the dialog's own view mode.
+            TabItems.Add(new DefectAttachmentsTabViewModel(NavigationContext, _vesselId, _defectWorkOrderId, Items, RaiseCommandChanges, SharedObject != null ? SharedObject.IsViewMode : _isViewMode, false));
 
             if (!string.IsNullOrWhiteSpace(_defectWorkOrderId))
             {
-                TabItems.Add(new DefectAuditLogTabViewModel(NavigationContext, SharedObject.DwoId));
+                TabItems.Add(new DefectAuditLogTabViewModel(NavigationContext, SharedObject != null ? SharedObject.DwoId : _defectWorkOrderId));
             }
         }
 
