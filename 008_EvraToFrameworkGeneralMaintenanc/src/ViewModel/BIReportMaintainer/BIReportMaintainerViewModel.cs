@@ -177,8 +177,10 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.BIReportMaintainer
                 BIReportConfigurations.AddRange(biReportConfigurations.Where(x => !x.IsDeleted).OrderBy(o=>o.Ordering).ThenBy(t=>t.ReportTitle).Select(x => new BiReportConfigurationViewModel(x, NavigationContext)));
             }
             catch (OperationCanceledException) { }
-
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         private void Cancel()
