@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Xml.Linq;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -218,9 +219,9 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel
         /// </summary>
         private void Save()
         {
-            // Fire-and-forget, so exceptions other than cancellation raised by the save are not
-            // observed here.
-            Task task = this.SaveGlobalSettings();
+            // Fire-and-forget; exceptions other than cancellation raised by the save go to the
+            // error handler, which logs them and tells the user.
+            this.SaveGlobalSettings().FireAndForgetSafeAsync(this.VMService.ErrorHandlingService);
         }
         /// <summary>
         /// Determines whether this instance can cancel.
