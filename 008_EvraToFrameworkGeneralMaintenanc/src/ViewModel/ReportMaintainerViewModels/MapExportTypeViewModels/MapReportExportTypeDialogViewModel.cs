@@ -198,6 +198,8 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
         /// </summary>
         private async Task GetAvailableExportTypesAsync(string reportId, CancellationToken token)
         {
+            AddIsBusy();
+
             // Stays null on cancellation, so a cancelled load leaves the list unchanged instead of
             // throwing.
             List<ReportExportTypeFiles> availableExportTypes = null;
