@@ -250,8 +250,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             // The IDs are snapshotted before the call. An empty mapped list sends an empty
             // ModuleIds list.
             List<string> mappedModuleIds = MappedModulesList.Select(x =>x.Identifier).ToList();
-            // This starts as true, so a cancelled call leaves it true and takes the success
-            // branch.
+            // This starts as true. A cancelled call returns early without taking either branch.
             bool isSuccessful = true;
             AddIsBusy();
             try
@@ -264,7 +263,10 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                         }, token);
             }
             catch (OperationCanceledException)
-            { }
+            {
+                RemoveIsBusy();
+                return;
+            }
             RemoveIsBusy();
             // On success the dirty flags are cleared before closing. On failure the dialog stays
             // open with its edits, so the user can retry.
