@@ -256,23 +256,37 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             // The IDs are taken before the call, so the request holds the mapped list as it stood
             // when Save ran. An empty list sends no role IDs.
             List<string> mappedRoleIds = MappedRolesList.Select(x =>x.Identifier).ToList();
+            bool isSuccessful = false;
             AddIsBusy();
             try
             {
-                await VMService.DataService.ReportMaintainerService.MapRolesToReport(new MapRolesToReportRequest
+                isSuccessful = await VMService.DataService.ReportMaintainerService.MapRolesToReport(new MapRolesToReportRequest
                 {
                     ReportId = _reportId,
                     RoleIds = mappedRoleIds
                 }, token);
             }
             catch (OperationCanceledException)
-            { }
-            RemoveIsBusy();
-            // The confirmation, dirty reset and close run after the await whether or not the call
-            // was cancelled.
-            VMService.DialogService.AlertOnUI(MessageType.Information, "Roles mapped successfully.");
-            ClearIsDirty();
-            CloseAfterSave();
+            {
+                return;
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+            // The confirmation, dirty reset and close run only when the call completed without
+            // being cancelled and reported success. On failure the dialog stays open with its
+            // edits, so the user can retry.
+            if (isSuccessful)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Information, "Roles mapped successfully.");
+                ClearIsDirty();
+                CloseAfterSave();
+            }
+            else
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to map role/s for selected report.");
+            }
         }
 
         #region Cleanup
