@@ -378,7 +378,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                         item.SelectedParentParameter = null;
                     }
                 }
-                else
+                else if (!parameter.IsDeleted)
                 {
                     if (item.TempParameterId != parameter.TempParameterId)
                     {
