@@ -281,6 +281,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
 						// register with that exact spelling.
 						Messenger.Default.Send(true, "AddEdiReport");
 						VMService.DialogService.AlertOnUI(MessageType.Info, "Report details saved successfully.");
+						CloseAfterSave();
 					}
 					else
 					{
@@ -295,9 +296,6 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
 				{
 					RemoveIsBusy();
 				}
-                // The screen closes after any save attempt that passed validation, including a
-                // failed or cancelled one.
-                CloseAfterSave();
             }
         }
 
@@ -403,7 +401,10 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             }
             // If the load was cancelled and no report came back, ReportDetail may still be null
             // when this runs.
-            ReportDetail.PropertyChanged += ReportDetail_PropertyChanged;
+            if (ReportDetail != null)
+            {
+                ReportDetail.PropertyChanged += ReportDetail_PropertyChanged;
+            }
         }
 
         private void GetReportParameterByFileName()
@@ -956,7 +957,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                 // The report file's parameter list is loaded before the saved parameters, so
                 // CheckIfParamterExistInRptFile (run at the end of GetReportParametersDetails) can
                 // match them against it.
-                await GetReportParameterByFileNameAsync(ReportDetail.FileName, true);
+                await GetReportParameterByFileNameAsync(ReportDetail != null ? ReportDetail.FileName : null, true);
                 // Also loads the control, fetch, filter and parameter type lists that the add/edit
                 // parameter dialog and ParameterSavePerformed look up by name.
                 await GetReportParametersDetails(_reportId, cancelToken);
