@@ -207,6 +207,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.VesselVersionMaintainer.
         #region Constructor
         public PackageSplitterViewModel() : base("Package Creator", "Package Creator")
         {
+            GetPackageSizeList();
         }
 
         /// <summary>
@@ -343,6 +344,11 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.VesselVersionMaintainer.
             // The folder path decides whether the open-folder command is enabled, so its state is
             // refreshed once the path is known.
             RaiseCommandChanges();
+
+            if (string.IsNullOrWhiteSpace(_pathToSavePackages))
+                return;
+
+            saveFile = Path.Combine(_pathToSavePackages, Path.GetFileName(FileName));
 
             CreateZip(FileName, _pathToSavePackages, saveFile, SelectedPackageSize);
 
