@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Inspection.Dashboard {
             // 
             this.textBoxDashboardItem1.ComponentName = "textBoxDashboardItem1";
             measure8.DataMember = "VesselName";
-            measure8.SummaryType = DevExpress.DashboardCommon.SummaryType.Count;
+            measure8.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
             this.textBoxDashboardItem1.DataItemRepository.Clear();
             this.textBoxDashboardItem1.DataItemRepository.Add(measure8, "DataItem0");
             this.textBoxDashboardItem1.DataSource = this.dashboardObjectDataSource6;
