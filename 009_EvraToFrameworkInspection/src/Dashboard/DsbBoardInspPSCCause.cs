@@ -423,7 +423,7 @@ namespace EvraTo.Framework.Inspection.Dashboard {
             measure1.NumericFormat.FormatType = DevExpress.DashboardCommon.DataItemNumericFormatType.Number;
             measure1.NumericFormat.Precision = 0;
             measure1.NumericFormat.Unit = DevExpress.DashboardCommon.DataItemNumericUnit.Ones;
-            measure1.SummaryType = DevExpress.DashboardCommon.SummaryType.Count;
+            measure1.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
             this.textBoxDashboardItem1.DataItemRepository.Clear();
             this.textBoxDashboardItem1.DataItemRepository.Add(measure1, "DataItem0");
             this.textBoxDashboardItem1.DataSource = this.dashboardObjectDataSource1;
