@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Inspection.Dashboard
 	{
 		/// <summary>
 		/// Designer-built layout: the Accepted/Pending/Rejected totals subtract 1 from
-		/// CountDistinct because non-matching rows contribute an empty key.
+		/// CountDistinct when non-matching rows contribute an empty key.
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -453,11 +453,11 @@ namespace EvraTo.Framework.Inspection.Dashboard
 			calculatedField28.Name = "Region";
 			calculatedField29.Expression = "[inspectionDateYear] + \'Q\' + [inspDateQuarter]";
 			calculatedField29.Name = "Quarter";
-			calculatedField30.Expression = "Iif(CountDistinct([Accepted]) > 0, CountDistinct([Accepted]) - 1, 0)";
+			calculatedField30.Expression = "Iif(CountDistinct([Accepted]) > 0, CountDistinct([Accepted]) - Iif(Min([Accepted]) = \'\', 1, 0), 0)";
 			calculatedField30.Name = "Accepted Total";
-			calculatedField31.Expression = "Iif(CountDistinct([Pending]) > 0, CountDistinct([Pending]) - 1, 0)";
+			calculatedField31.Expression = "Iif(CountDistinct([Pending]) > 0, CountDistinct([Pending]) - Iif(Min([Pending]) = \'\', 1, 0), 0)";
 			calculatedField31.Name = "Pending Total";
-			calculatedField32.Expression = "Iif(CountDistinct([Rejected]) > 0, CountDistinct([Rejected]) - 1, 0.0)";
+			calculatedField32.Expression = "Iif(CountDistinct([Rejected]) > 0, CountDistinct([Rejected]) - Iif(Min([Rejected]) = \'\', 1, 0), 0.0)";
 			calculatedField32.Name = "Rejected Total";
 			calculatedField33.Expression = "\' \'";
 			calculatedField33.Name = "Spacer";
@@ -1383,7 +1383,7 @@ namespace EvraTo.Framework.Inspection.Dashboard
 			measure85.NumericFormat.Precision = 0;
 			measure85.NumericFormat.Unit = DevExpress.DashboardCommon.DataItemNumericUnit.Ones;
 			measure85.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
-			measure86.DataMember = "Rate per Quart";
+			measure86.DataMember = "Calculated Field 1";
 			measure86.Name = "Rate";
 			measure86.NumericFormat.FormatType = DevExpress.DashboardCommon.DataItemNumericFormatType.Number;
 			measure86.NumericFormat.Unit = DevExpress.DashboardCommon.DataItemNumericUnit.Ones;
