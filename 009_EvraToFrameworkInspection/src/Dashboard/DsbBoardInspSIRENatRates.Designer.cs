@@ -448,7 +448,7 @@ namespace EvraTo.Framework.Inspection.Dashboard
             // 
             this.textBoxDashboardItem1.ComponentName = "textBoxDashboardItem1";
             measure1.DataMember = "VesselName";
-            measure1.SummaryType = DevExpress.DashboardCommon.SummaryType.Count;
+            measure1.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
             this.textBoxDashboardItem1.DataItemRepository.Clear();
             this.textBoxDashboardItem1.DataItemRepository.Add(measure1, "DataItem0");
             this.textBoxDashboardItem1.DataSource = this.dashboardObjectDataSource6;
