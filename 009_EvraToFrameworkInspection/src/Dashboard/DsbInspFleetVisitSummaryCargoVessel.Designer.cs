@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Inspection.Dashboard {
 			gridDimensionColumn1.AddDataItem("Dimension", dimension1);
 			measure1.DataMember = "AttDays";
 			measure1.Name = "Day(s)";
-			measure1.SummaryType = global::DevExpress.DashboardCommon.SummaryType.Count;
+			measure1.SummaryType = global::DevExpress.DashboardCommon.SummaryType.Sum;
 			gridMeasureColumn1.WidthType = global::DevExpress.DashboardCommon.GridColumnFixedWidthType.FitToContent;
 			gridMeasureColumn1.AddDataItem("Measure", measure1);
 			dimension3.DataMember = "VesManageStart";
@@ -104,6 +104,7 @@ namespace EvraTo.Framework.Inspection.Dashboard {
 			gridDimensionColumn2.AddDataItem("Dimension", dimension3);
 			measure2.DataMember = "AttDays";
 			measure2.Name = "No. Of Inspection";
+			measure2.SummaryType = global::DevExpress.DashboardCommon.SummaryType.Count;
 			gridMeasureColumn2.WidthType = global::DevExpress.DashboardCommon.GridColumnFixedWidthType.FitToContent;
 			gridMeasureColumn2.AddDataItem("Measure", measure2);
 			dimension4.DataMember = "TechOff";

@@ -6,6 +6,7 @@ namespace DevExpress.DashboardCommon
         Count,
         CountDistinct,
         Average,
-        Min
+        Min,
+        Sum
     }
 }
