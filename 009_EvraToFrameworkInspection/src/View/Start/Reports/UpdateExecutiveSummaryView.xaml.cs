@@ -33,7 +33,6 @@ namespace EvraTo.Framework.Inspection.View.Start.Reports
             if (this.RichTextBoxDescription != null)
             {
                 this.RichTextBoxDescription.UILayersBuilder = new UILayersBuilder();
-                this.RichTextBoxDescription.Paste(default(Telerik.Windows.Documents.Model.PasteOption));
 
                 DocumentSpellChecker proofingProvider = this.RichTextBoxDescription.SpellChecker as DocumentSpellChecker;
                 // With defaults off, only the dictionaries added below are used for checking.
