@@ -33,7 +33,6 @@ namespace EvraTo.Framework.Inspection.View.Start.Reports
             if (this.RichTextBoxSectionRatingComment != null)
             {
                 this.RichTextBoxSectionRatingComment.UILayersBuilder = new UILayersBuilder();
-                this.RichTextBoxSectionRatingComment.Paste(default(Telerik.Windows.Documents.Model.PasteOption));
 
                 DocumentSpellChecker proofingProvider = this.RichTextBoxSectionRatingComment.SpellChecker as DocumentSpellChecker;
                 // With defaults off, spell checking uses only the dictionaries added below.
