@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Inspection.ViewModel
 		/// ';'. The '|' count must stay odd, or a file dialog's Filter setter throws
 		/// ArgumentException.
 		/// </summary>
-		public const string ImageFilesFilter = "JPEG (*.jpg;*.jpeg;*.jpe;*.jfif)|*.jpg;*.jpeg;*.jpe;*.jfif|Portable Network Graphic (*.png)|*.png|Bitmaps (*.bmp)|*.bmp|TIFF files (*.tif;*.tiff)|*.tif;*.tiff|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff)|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff";
+		public const string ImageFilesFilter = "JPEG (*.jpg;*.jpeg;*.jpe;*.jfif)|*.jpg;*.jpeg;*.jpe;*.jfif|Portable Network Graphic (*.png)|*.png|Bitmaps (*.bmp)|*.bmp|TIFF files (*.tif;*.tiff)|*.tif;*.tiff|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff)|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff";
         public const string InspectionSummary = "InspectionSummary";
         public const string RefreshInspectionSideList = "RefreshInspectionSideList";
         public const string RefreshSelectedInspection = "RefreshSelectedInspection";
