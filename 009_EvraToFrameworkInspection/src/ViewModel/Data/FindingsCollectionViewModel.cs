@@ -43,6 +43,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         private string _parentId;
         private bool _isManageActionsSelected;
         private bool _areButtonsAccessible;
+        private bool _isReportCompleted;
         private string _alertMessage;
         private bool _isdeleteVisible;
         private int _findingsCount;
@@ -290,7 +291,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         protected override bool CanAdd()
         {
             // A closed or deleted inspection blocks adding, as does a vessel not in management.
-            return _inspection != null && !_inspection.IsDeleted && !_inspection.Entity.DateClosed.HasValue && VMService.ModuleService.GetSecurityKey("Inspection", "211CB626-8D18-4702-8E2F-0A5986392398").Permission && AreButtonsAccessible && _isVesselInManagement;
+            return _inspection != null && !_inspection.IsDeleted && !_inspection.Entity.DateClosed.HasValue && VMService.ModuleService.GetSecurityKey("Inspection", "211CB626-8D18-4702-8E2F-0A5986392398").Permission && AreButtonsAccessible && !_isReportCompleted && _isVesselInManagement;
         }
 
         protected override void ExecuteAdd()
@@ -400,6 +401,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // Reset first so a summary that fails every check leaves buttons off and no stale
             // alert shows.
             AreButtonsAccessible = false;
+            _isReportCompleted = false;
             AlertMessage = null;
             if (obj != null && !string.IsNullOrWhiteSpace(obj.TplId) && !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
             {
@@ -407,6 +409,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 if (obj.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Completed))
                 {
                     AreButtonsAccessible = true;
+                    _isReportCompleted = true;
                     AlertMessage = "As the review is complete no new findings can be added.";
                 }
                 else
