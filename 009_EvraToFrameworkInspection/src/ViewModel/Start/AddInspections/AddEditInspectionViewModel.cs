@@ -207,6 +207,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             // AddIsBusy is paired with RemoveIsBusy in the finally, so the busy state clears on
             // every path.
             AddIsBusy();
+            bool saved = false;
             try
             {
                 // The inspection is sent to the service only when SetSaveInspection succeeds.
@@ -221,11 +222,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     try
                     {
                         await CallInspectionSave();
+                        saved = true;
                     }
                     catch (Exception ex)
                     {
                         VMService.LoggerService.Error("An error occurred calling SaveInspection",
                             ex.Message, ex, false);
+                        VMService.DialogService.AlertOnUI(MessageType.Warning, "Inspection Save Failed");
                     }
 
                 }
@@ -234,19 +237,24 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     VMService.DialogService.AlertOnUI(MessageType.Warning, "Inspection Save Failed");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                VMService.LoggerService.Error("An error occurred preparing the inspection save",
+                    ex.Message, ex, false);
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Inspection Save Failed");
             }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // This runs after the try/finally whatever the outcome, so the side list is refreshed
-            // and the dialog closes even when the save threw, was logged or showed the warning.
-            // The id sent is empty when the save never returned one.
-            Messenger.Default.Send(_entity.InspectionId, "RefreshSideList");
-            CloseDialog();
+            // This runs after the try/finally, and the side list is refreshed and the dialog
+            // closes only when the save completed.
+            if (saved)
+            {
+                Messenger.Default.Send(_entity.InspectionId, "RefreshSideList");
+                CloseDialog();
+            }
         }
 
         private async Task CallInspectionSave()
