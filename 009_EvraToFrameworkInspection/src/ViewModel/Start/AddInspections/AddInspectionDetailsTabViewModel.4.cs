@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 if (!string.IsNullOrWhiteSpace(inspectiontypeId))
                     response = await VMService.DataService.SSMarineAPI.GetMappedRolesAndRanksByInspectionTypeId(inspectiontypeId, cancelToken);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
