@@ -156,6 +156,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             if (selectedItem != null)
             {
                 SelectedVessel = selectedItem.Entity;
+                _onboardDepartments = null;
 
                 _entity.VesselId = SelectedVessel != null ? SelectedVessel.VesselId : null;
                 if ((CrewLookup != null))
@@ -450,8 +451,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 return;
 
             // The department lists are cached per instance. The onboard list belongs to the vessel
-            // that was selected when it was first loaded, and a later change of vessel still
-            // returns that cached list.
+            // that was selected when it was first loaded, and a later change of vessel clears
+            // that cached list.
             if (_onboardDepartments != null)
                 DepartmentList = _onboardDepartments;
             else
