@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             // When the type changes to one that has templates, an alert is shown and the earlier
             // type is restored when it closes, whatever button was used. _isOldInspType suppresses
             // this.
-            if (!_isOldInspType && TemplateList != null && TemplateList.Any() && _previousInspectiontype != null && _previousInspectiontype.InspectiontypeId != InspectionType.InspectiontypeId)
+            if (!_isOldInspType && TemplateList != null && TemplateList.Any() && _previousInspectiontype != null && InspectionType != null && _previousInspectiontype.InspectiontypeId != InspectionType.InspectiontypeId)
             {
                 DialogParameters parameters = new DialogParameters()
                 {
