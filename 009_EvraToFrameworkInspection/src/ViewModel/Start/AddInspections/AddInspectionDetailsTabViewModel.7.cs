@@ -210,15 +210,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 }
 
                 // A screening is built for a new inspection, or for an existing one that has a
-                // status and no screening yet. ScreeningDate uses ToDate.Value and throws if
-                // ToDate is null.
+                // status and no screening yet. ScreeningDate uses ToDate, or FromDate when there
+                // is no end date.
                 if (IsOMVVisible && (string.IsNullOrWhiteSpace(_entity.InspectionId) || (!string.IsNullOrEmpty(_entity.InspectionId) && InspectionStatus is not null && !_isScreeningExists)))
                 {
                     _screening = new InspectionOmvScreeningLite()
                     {
                         VesselId = _entity.VesselId,
                         Comments = Comments,
-                        ScreeningDate = ToDate.Value,
+                        ScreeningDate = ToDate ?? FromDate.Value,
                         ActionDate = ToDate,
                         ScreeningTypeId = InspectionStatus is not null ? InspectionStatus.Identifier : null,
                         CompanyId = _entity.CompanyId,
