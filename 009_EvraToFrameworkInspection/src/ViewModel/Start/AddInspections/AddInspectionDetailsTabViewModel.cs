@@ -89,6 +89,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 
         private InspectionTypeDetailResponse _previousInspectiontype = null;
 
+        private CancellationTokenSource _inspectionTypeLoadsSource = null;
+
         private bool _isValidated = false;
 
         private bool _blockPropertyChanged = false;
@@ -477,7 +479,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                         // The previous type's loads are released before new ones start, so that
                         // results from an earlier type do not land on the form for the new type.
                         ReleaseCurrentCancelationToken();
-                        var cancellationToken = new CancellationToken();
+                        if (_inspectionTypeLoadsSource != null) _inspectionTypeLoadsSource.Cancel();
+                        _inspectionTypeLoadsSource = new CancellationTokenSource();
+                        var cancellationToken = _inspectionTypeLoadsSource.Token;
                         // The four loads run together and are not awaited. The setter returns
                         // before templates, questions, the maintainer detail or the user details
                         // arrive, so the code below must not depend on any of them.
