@@ -995,9 +995,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 }
                 SetInspectionTypeVisibility(_entity.InspectionTypeId);
             }
-            // CreateValidation runs once, here. The OMV cargo and status rules are registered only
-            // if IsOMVVisible is already true at this point, which depends on
-            // SetInspectionTypeVisibility above.
+            // CreateValidation runs once, here. The OMV cargo and status rules check IsOMVVisible
+            // each time they run.
             CreateValidation();
             this.PropertyChanged += AddInspectionViewModel_PropertyChanged;
             Closed += AddInspectionViewModel_Closed;
@@ -2060,15 +2059,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     _entity.DaysDetained = DaysDetained == null ? null : (float?)DaysDetained.Value;
                 }
                 // A screening is built for new OMV records, and for saved ones only when a status
-                // is chosen and no screening exists yet. ToDate.Value throws if the end date is
-                // empty.
+                // is chosen and no screening exists yet. Without an end date, the start date is
+                // used as the screening date.
                 if (IsOMVVisible && (string.IsNullOrWhiteSpace(_entity.InspectionId) || (!string.IsNullOrEmpty(_entity.InspectionId) && InspectionStatus != null && !_isScreeningExists)))
                 {
                     InspectionOmvScreeningLite screening = new InspectionOmvScreeningLite
                         {
                             VesselId = _entity.VesselId,
                             Comments = Comments,
-                            ScreeningDate = ToDate.Value,
+                            ScreeningDate = ToDate ?? FromDate.Value,
                             ActionDate = ToDate,
                             ScreeningTypeId = InspectionStatus != null ? InspectionStatus.Identifier : null,
                             CompanyId = _entity.CompanyId,
@@ -2218,6 +2217,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 
         private async Task SaveInspectionDetail()
         {
+            bool saved = false;
             AddIsBusy();
             try
             {
@@ -2226,10 +2226,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     try
                     {
                         await CallInspectionSave();
+                        saved = true;
                     }
                     catch (Exception ex)
                     {
                         VMService.LoggerService.Error(string.Format("An error occurred calling SaveInspection"), ex.Message, ex, false);
+                        VMService.DialogService.AlertOnUI(MessageType.Danger, "Inspection Save Failed");
                     }
                 }
                 else
@@ -2237,16 +2239,22 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     VMService.DialogService.AlertOnUI(MessageType.Danger, "Inspection Save Failed");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                VMService.LoggerService.Error(string.Format("An error occurred preparing the inspection save"), ex.Message, ex, false);
+                VMService.DialogService.AlertOnUI(MessageType.Danger, "Inspection Save Failed");
             }
             finally
             {
                 RemoveIsBusy();
             }
 
-            // Edits notify the open inspection view to reload. The dialog then closes whether or
-            // not the back-end call succeeded, because that failure is only logged.
+            // Edits notify the open inspection view to reload. The dialog then closes only when
+            // the save succeeded.
+            if (!saved)
+            {
+                return;
+            }
             if (!IsNewInspection && !string.IsNullOrWhiteSpace(_entity.InspectionId))
             {
                 Messenger.Default.Send(_entity.InspectionId, "RefreshSelectedInspection");
@@ -2376,16 +2384,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
         #region "Validation"
 
         /// <summary>
-        /// Only the template rule is always registered. The cargo and status rules depend on OMV
-        /// visibility at construction.
+        /// All rules are always registered. The cargo and status rules apply only while the OMV
+        /// section is visible.
         /// </summary>
         private void CreateValidation()
         {
-            if (IsOMVVisible)
             {
                 AddPropertyValidation(() => CargoType, () =>
                 {
-                    if (CargoType == null)
+                    if (IsOMVVisible && CargoType == null)
                     {
                         return "Cargo type cannot be blank.";
                     }
@@ -2393,7 +2400,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 });
                 AddPropertyValidation(() => InspectionStatus, () =>
                 {
-                    if (InspectionStatus == null)
+                    if (IsOMVVisible && InspectionStatus == null)
                     {
                         return "Inspection status cannot be blank.";
                     }
