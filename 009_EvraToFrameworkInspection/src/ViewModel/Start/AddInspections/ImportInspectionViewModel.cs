@@ -349,10 +349,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                         if (SelectedNewInspection != null)
                         {
                             InspectionDate = SelectedNewInspection.InspectionDate;
-                            // First() throws when SireTypes is null or empty. The catch at the end
-                            // of this handler then skips the rest of the matching and the
-                            // RaiseChanges call.
-                            SireType = SireTypes.First();
+                            // The default type is applied only once the types have loaded. If
+                            // they arrive later, GetCargoTypes applies the default then.
+                            if (SireTypes != null && SireTypes.Any())
+                                SireType = SireTypes.First();
 
                             if (VesselLookupControl != null)
                             {
