@@ -457,10 +457,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AdvancedSearch {
         private void AdvancedSearchViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch(e.PropertyName) {
                 case nameof(FromDate):
-                    IsAllDates = ToggleAll(FromDate);
+                    IsAllDates = ToggleAll(FromDate ?? ToDate);
                     break;
                 case nameof(ToDate):
-                    IsAllDates = ToggleAll(ToDate);
+                    IsAllDates = ToggleAll(ToDate ?? FromDate);
                     break;
                 case nameof(IsAllDates):
                     if(IsAllDates) {
@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AdvancedSearch {
                     }
                     break;
                 case nameof(Where):
-                    IsAllWhereEnabled = ToggleAll(Where);
+                    IsAllWhere = ToggleAll(Where);
                     break;
                 case nameof(InspectionTypes):
                     IsPageLoaded();
