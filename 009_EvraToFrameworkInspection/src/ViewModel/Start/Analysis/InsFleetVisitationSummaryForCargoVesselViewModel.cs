@@ -88,14 +88,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             ((MenuItem)FleetFilter).Items.Add(new MenuItemDropDownButton("Vessel Filter", "OfficesGeometry", subMItemsFilter.ToArray()) { DisplaySize = DisplaySize.HighlightText });
 
 
-            RefreshDashboardMyResponsibilityVessel();
-
-            // The refresh above runs without being awaited, so this check only sees data already
-            // assigned when that call returned. Otherwise the office filter is loaded as well.
-            if (_dataForReport == null)
-            {
-                RefreshDashboardMyOfficeVessel();
-            }
+            // Loads the responsibilities view first and falls back to the office filter only when
+            // that load returns no data.
+            LoadMyResponsibilityOrOfficeVessel();
         }
 
         public async void DDataLoading(DataLoadingEventArgs e)
@@ -281,8 +276,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             catch (OperationCanceledException)
             {
             }
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
 
         private void DsbFleetVisitSummaryCargoVessel_DataLoading(object sender, DashboardDataLoadingEventArgs e)
@@ -325,6 +323,19 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             Title = "Offices";
             _filterSelected = AnalysisFltTypes.AnalysisByMyOfficeVessel;
             RefreshDashboard();
+        }
+
+        private async Task LoadMyResponsibilityOrOfficeVessel()
+        {
+            Title = "My Responsibilities";
+            _filterSelected = AnalysisFltTypes.AnalysisByMyResponsibilityVessel;
+            CleanupDashboard();
+            await Refresh();
+
+            if (_dataForReport == null && _filterSelected == AnalysisFltTypes.AnalysisByMyResponsibilityVessel)
+            {
+                RefreshDashboardMyOfficeVessel();
+            }
         }
         #endregion Private Methods
         /// <summary>
