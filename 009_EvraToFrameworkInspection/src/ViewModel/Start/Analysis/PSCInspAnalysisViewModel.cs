@@ -618,7 +618,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                     }
                 }
                 //Results available
-                if (pscReports.Count != PscReports.Count)
+                if (!pscReports.SequenceEqual(PscReports))
                 {
                     _pscReports = pscReports;
                     return true;
