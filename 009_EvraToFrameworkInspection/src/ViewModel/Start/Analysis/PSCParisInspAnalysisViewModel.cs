@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                         {
                             item.UnCheck();
                         }
-                        else
+                        else if (isChecked)
                         {
                             item.Check();
                         }
@@ -486,10 +486,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                     }
                 }
 
-                // The filtered list replaces what is shown only when the row count changes; with
-                // no filter checked, or one that removes nothing, the full list stays in use and
-                // the caller skips rebuilding the dashboard.
-                if (results.Count != PscReports.Count)
+                // The filtered list replaces what is shown only when its rows differ from those
+                // shown; with no filter checked, or one that removes nothing, the full list stays
+                // in use and the caller skips rebuilding the dashboard.
+                if (!results.SequenceEqual(PscReports))
                 {
                     _pscReports = results;
                     return true;
