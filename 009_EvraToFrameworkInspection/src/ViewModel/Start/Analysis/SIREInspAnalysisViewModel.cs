@@ -317,6 +317,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 
             var response = await VMService.DataService.AnalysisService.GetInspSireAnalysisInfo
                 (_fromDate, _toDate, "", "");
+            token.ThrowIfCancellationRequested();
 
             // A null response keeps the earlier reports, so the dashboard shows the previous data
             // set.
