@@ -295,8 +295,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             catch (OperationCanceledException)
             {
             }
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
@@ -359,9 +362,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                 if (_sireReports != null && _versions != null && _versions.Items.Count > 1)
                 {
                     var _rptVers = _versions.Items.OfType<MenuItemCheckbox<Lookup>>().Where(x => x.IsChecked && x.Label != _filterAll).Select(x => x.Label).ToList();
-                    // The report list only ever narrows, so checking more versions than before
-                    // needs a fresh load from the service.
-                    if (_versionsSelected.Count > 0 && _rptVers.Count > _versionsSelected.Count)
+                    // The report list only ever narrows, so checking a version that has no reports
+                    // left in it needs a fresh load from the service.
+                    if (_rptVers.Any(v => !_sireReports.Any(y => y.version == v)))
                         LoadData();
                     _versionsSelected = _rptVers;
                     if (_versionsSelected.Count > 0)
