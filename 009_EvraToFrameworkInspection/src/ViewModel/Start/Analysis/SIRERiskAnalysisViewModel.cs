@@ -434,11 +434,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             {
 
             }
-
-            // Reached after success or cancellation. Any other exception skips these lines and
-            // leaves the busy state set.
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                // Reached after success, cancellation or failure.
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetPSCRiskAnalysis(System.Threading.CancellationToken token)
