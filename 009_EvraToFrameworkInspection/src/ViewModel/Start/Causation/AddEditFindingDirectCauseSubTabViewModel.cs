@@ -382,8 +382,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
             if (cause != null)
             {
                 // A cause already in the list is removed only when it has been unticked. A cause
-                // that is not in the list is added whatever its BitValue, so a change event from
-                // an unticked cause that was never selected still adds it.
+                // that is not in the list is added only when it is ticked.
                 if (_selectedDirectCause != null && _selectedDirectCause.Any(rootCause => rootCause.IadId == cause.IadId))
                 {
                     if (!cause.BitValue.GetValueOrDefault())
@@ -395,7 +394,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
                         }
                     }
                 }
-                else
+                else if (cause.BitValue.GetValueOrDefault())
                 {
                     // A separate view model is built over the same Entity, so the selected list
                     // does not hold the tree node itself.
