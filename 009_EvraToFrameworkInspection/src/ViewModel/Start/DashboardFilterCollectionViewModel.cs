@@ -79,6 +79,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 UserMenuItemType.Institution,
                 UserMenuItemType.StructuralVessel
             };
+            if (_vesselFilters != null)
+            {
+                _vesselFilters.Initialised -= VesselTreeInitialised;
+                _vesselFilters.ValueChanged -= VesselFiltersOnValueChanged;
+                _vesselFilters.Cleanup();
+            }
             // A new filter object replaces the old one on every initialise and refresh, so the
             // tree is rebuilt from scratch each time.
             _vesselFilters = new VesselFilters(NavigationContext,true,userMenuItemType);
