@@ -427,11 +427,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 				// reads _selectedVesselMenuItem.
 				setSelectedVesselMenuItem(UserMenuItemType.Vessel, selectedDetail.VesselName, selectedDetail.VesselId);
 
-				// A null FindingDueDate falls back to DateTime.MinValue, and AddMonths(-1) on that
-				// throws ArgumentOutOfRangeException. With a due date of 15 March, the window runs
-				// from 15 February to 15 April.
-				var fromDate = selectedDetail.FindingDueDate.GetValueOrDefault().AddMonths(-1);
-				var toDate = selectedDetail.FindingDueDate.GetValueOrDefault().AddMonths(1);
+				// A null FindingDueDate falls back to today's date. With a due date of 15 March,
+				// the window runs from 15 February to 15 April.
+				var fromDate = selectedDetail.FindingDueDate.GetValueOrDefault(DateTime.Today).AddMonths(-1);
+				var toDate = selectedDetail.FindingDueDate.GetValueOrDefault(DateTime.Today).AddMonths(1);
 
 				var start = new InspectionsStartParameters(fromDate, toDate, selectedDetail.VesselId, null, null, _selectedVesselMenuItem);
 
