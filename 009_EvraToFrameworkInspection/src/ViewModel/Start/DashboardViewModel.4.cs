@@ -329,6 +329,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         if (continueCalling)
                             pagedRequest.PageNumber++;
                     }
+                    else
+                        continueCalling = false;
                     // The busy indicator is cleared after the first page arrives, so later pages
                     // load while the grid already shows rows. The IsBusy check keeps RemoveIsBusy
                     // from running when nothing is busy.
@@ -375,6 +377,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         if (continueCalling)
                             pagedRequest.PageNumber++;
                     }
+                    else
+                        continueCalling = false;
                     if (IsBusy) RemoveIsBusy();
                 } while (continueCalling);
             }
@@ -415,6 +419,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         if (continueCalling)
                             pagedRequest.PageNumber++;
                     }
+                    else
+                        continueCalling = false;
                     if (IsBusy) RemoveIsBusy();
                 } while (continueCalling);
             }
@@ -455,6 +461,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         if (continueCalling)
                             pagedRequest.PageNumber++;
                     }
+                    else
+                        continueCalling = false;
                     if (IsBusy) RemoveIsBusy();
                 } while (continueCalling);
             }
@@ -547,6 +555,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         if (continueCalling)
                             pagedRequest.PageNumber++;
                     }
+                    else
+                        continueCalling = false;
 
                     if (IsBusy) RemoveIsBusy();
 
