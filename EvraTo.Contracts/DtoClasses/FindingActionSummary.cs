@@ -15,6 +15,8 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ActionId { get; set; }
         [DataMember]
+        public string FindingId { get; set; }
+        [DataMember]
         public FindingActionSummaryTypes.Inspection Inspection { get; set; }
         [DataMember]
         public string InspectionId { get; set; }

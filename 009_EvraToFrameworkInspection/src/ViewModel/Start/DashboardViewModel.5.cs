@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
             setSelectedVesselMenuItem(UserMenuItemType.VesselList, SelectedVessel.VesselName, vesselid);
 
-            VMService.ModuleNavigationService.Inspection.InspectionNavigateStartExisting(new InspectionsStartParameters(_fromDate, _toDate, vesselid, inspectionId, _inspectionsFilter, _selectedVesselMenuItem, typeof(FindingsTabViewModel).Name, SelectedFindingsDetail.FindingId));
+            VMService.ModuleNavigationService.Inspection.InspectionNavigateStartExisting(new InspectionsStartParameters(_fromDate, _toDate, vesselid, inspectionId, _inspectionsFilter, _selectedVesselMenuItem, typeof(FindingsTabViewModel).Name, SelectedActionsDetail.FindingId));
         }
         /// <summary>
         /// All four grids are hidden first and the action then shows just one, so only a single
