@@ -215,6 +215,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 {
                     IsActionsVisible = Visibility.Visible;
                 });
+                CallGetFindingActionsByVesselIds();
             }
         }
 
