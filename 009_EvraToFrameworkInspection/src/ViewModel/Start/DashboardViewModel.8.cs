@@ -382,9 +382,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             {
                 _selectedDueCount = counter.Value;
                 DueInDaysLabel = counter.Description;
-                // This reuses the current token without cancelling it, unlike the type filter, so
-                // an earlier load can still finish after this one.
-                var temp = GetInspectionManagerDashboardDetail(GetCurrentCancellationToken());
+                // The earlier load is released before a new token is made, as with the type
+                // filter, so only the latest load is kept.
+                var temp = RefreshInspectionManagerDashboardDetail();
             }
         }
 
