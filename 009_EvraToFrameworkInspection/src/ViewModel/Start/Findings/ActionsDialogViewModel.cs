@@ -364,14 +364,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 {
                     VMService.LoggerService.Error(string.Format("An error occurred saving finding action details."), ex.Message, ex, false);
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Action Save Failed");
+                    return;
                 }
                 finally
                 {
                     RemoveIsBusy();
                 }
 
-                // This runs even after a failed save, so Save closes the dialog and Save and
-                // Continue refreshes it regardless of whether the save succeeded.
+                // This runs only after a successful save, so Save closes the dialog and Save and
+                // Continue refreshes it.
                 if (!_continue)
                 {
                     CloseAfterSave();
@@ -380,9 +381,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 {
                     if (_parameters != null)
                     {
-                        // Refresh with the original parameters would reload
-                        // _parameters.FindingAction rather than the blank entity prepared in
-                        // CallFindingActionSave.
+                        // Refresh keeps the blank entity prepared in CallFindingActionSave when
+                        // the action was saved to the server.
                         Refresh(_parameters);
                     }
                 }
@@ -687,7 +687,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 _parameters = parameter as ActionsDialogParameters;
                 if (_parameters != null)
                 {
-                    _entity = _parameters.FindingAction;
+                    if (!_continue || string.IsNullOrWhiteSpace(_entity?.FindingId))
+                        _entity = _parameters.FindingAction;
                     _closeAction = _parameters.CloseAction;
                     _isRootAndDirectCauseExistsForFinding = _parameters.IsRootAndDirectCauseMandatory;
                     RaisePropertyChanged(() => IsRootAndDirectCauseExistsForFinding);
@@ -735,9 +736,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
 
                 await GetCurrentUser();
 
-                // GetCurrentUser swallows every exception, so User may still be null here and
-                // User.UserId would then throw.
-                await UserLookupData.UpdateSelectionFromId(User.UserId);
+                // GetCurrentUser swallows every exception, so User may still be null here.
+                if (User != null)
+                    await UserLookupData.UpdateSelectionFromId(User.UserId);
 
             }
 
