@@ -374,6 +374,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             // reloaded list.
             if (this._findingEntity != null)
             {
+                await this.GetActions();
                 await this.ClearFinding();
             }
         }
@@ -607,6 +608,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         {
             if (this._findingEntity != null)
             {
+                var previousDateCleared = this._findingEntity.DateCleared;
                 // DateCleared is set only when at least one action exists and none has IsClear ==
                 // 0. Any other state, including an empty list, resets DateCleared to null, so this
                 // method also uncears the finding.
@@ -649,12 +651,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                     }
                     else
                     {
+                        // A failed finding save puts the cleared date back and tells the user.
+                        this._findingEntity.DateCleared = previousDateCleared;
                         this.RaiseCommandChanges();
-                        // A failed finding save throws after commands are refreshed. Callers such
-                        // as SaveActionAndFindingAsync and ClearAllActionsAsync are started
-                        // fire-and-forget, so the exception is not observed there.
-                        throw new Exception("Save Finding operation failed.");
-
+                        this.VMService.DialogService.AlertOnUI(MessageType.Error, "Save Finding operation failed.");
                     }
                 }
 
@@ -694,6 +694,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             var token = new CancellationToken();
             if (this.Actions != null && this.Actions.Any())
             {
+                var unsavedItems = new List<FindingActionLite>();
+                bool anySaved = false;
+                bool anyFailed = false;
                 foreach (FindingActionLite item in this.Actions)
                 {
                     // Only unsaved actions, those with an empty DacId, are sent. A cancellation on
@@ -704,11 +707,35 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                         try
                         {
                             var result = await this.VMService.DataService.VesselServiceCoreAPI.SaveFindingAction(item, token); ;
+                            if (result == null || result.RecordsAffected == 0)
+                            {
+                                anyFailed = true;
+                                unsavedItems.Add(item);
+                            }
+                            else
+                            {
+                                anySaved = true;
+                            }
 
                         }
-                        catch (System.OperationCanceledException) { }
+                        catch (System.OperationCanceledException) { unsavedItems.Add(item); }
                     }
 
+                }
+
+                if (anySaved)
+                {
+                    List<FindingActionLite> savedActions = await this.VMService.DataService.VesselServiceCoreAPI.GetFindingActionsByFindingId(findingId, token);
+                    if (savedActions != null)
+                    {
+                        savedActions.AddRange(unsavedItems);
+                        this.Actions = new SpecialisedObservableCollection<FindingActionLite>(this.NavigationContext, savedActions);
+                    }
+                }
+
+                if (anyFailed)
+                {
+                    throw new Exception("Save Action operation failed.");
                 }
             }
 
