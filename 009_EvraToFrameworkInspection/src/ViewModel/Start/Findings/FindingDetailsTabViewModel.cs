@@ -1079,7 +1079,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 _entity.ControlManagementFailure = ControlManagementFailure != null ? ControlManagementFailure.StatusAnalysisId : null;
 
                 // Failures here, including the "Save Finding operation failed." exception, are
-                // logged by this inner catch. No error alert is shown for them.
+                // logged by this inner catch, and the logger shows them as an error alert.
                 try
                 {
                     await CallInspectionFindingSave();
@@ -1126,9 +1126,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 }
 
                 // The system area and component tree opens only when a defect is requested and the
-                // entity has a DwoId. ChangeSystemArea and ComponentSelectionMandatory are both
+                // entity has no DwoId yet. ChangeSystemArea and ComponentSelectionMandatory are both
                 // passed as false.
-                if (IsRaiseDefect && !string.IsNullOrEmpty(_entity.DwoId))
+                if (IsRaiseDefect && string.IsNullOrEmpty(_entity.DwoId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, $"Finding Saved Successfully. Please continue with Technical Defect creation.");
                     var parameter = new Dictionary<string, object> { { "VesselId", _entity.VesselId }, { "VesselName", _entity.VesselName }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "ParentId", ID }, { "SystemAreaOriginModule", EnumsHelper.GetKeyValue(VesselModules.Inspections) } };
