@@ -227,16 +227,16 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         
         private bool CanSave()
         {
-            // Busy state and NavigationContext dirtiness gate only the first clause. Dirty
-            // hierarchy, actions, defect or requisition lists enable Save by themselves.
+            // Busy state gates every clause. NavigationContext dirtiness or dirty hierarchy,
+            // actions, defect or requisition lists enable Save.
             return
-                (!IsBusy
-                 && NavigationContext != null
+                !IsBusy
+                && ((NavigationContext != null
                  && NavigationContext.IsDirty)
                 || (DetailsTab?.HierarchyExplorer != null && DetailsTab.HierarchyExplorer.IsDirty)
                 || (ActionsTab?.Actions != null && ActionsTab.Actions.IsDirty)
                 || (LinksTab?.DefectList != null && LinksTab.DefectList.IsDirty)
-                || (LinksTab?.RequisitionList != null && LinksTab.RequisitionList.IsDirty);
+                || (LinksTab?.RequisitionList != null && LinksTab.RequisitionList.IsDirty));
         }
 
         private bool CanSaveAndContinue()
@@ -244,22 +244,22 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             return CanSave();
         }
         
-        private void SaveAndContinue()
+        private async void SaveAndContinue()
         {
             if (Validate())
             {
                 _continue = true;
-                // Started without being awaited, because the command handler is synchronous.
-                Task task = SaveAsync();
+                // Awaited so that a failure surfaces on the UI thread.
+                await SaveAsync();
             }
         }
 
-        private void Save()
+        private async void Save()
         {
             if (Validate())
             {
                 _continue = false;
-                Task task = SaveAsync();
+                await SaveAsync();
             }
         }
 
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 }
                 catch (OperationCanceledException)
                 {
-                    
+                    return;
                 }
                 finally
                 {
