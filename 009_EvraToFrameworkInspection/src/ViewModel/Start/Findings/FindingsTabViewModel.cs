@@ -1511,7 +1511,29 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             {
                 action.IsClear = 1;
             }
-            ClearFindingAndRefresh();
+            var task = ClearAllFindingActionsAndRefresh();
+        }
+
+        private async Task ClearAllFindingActionsAndRefresh()
+        {
+            await ClearFinding();
+            CancellationToken token = default(CancellationToken);
+            try
+            {
+                foreach (var action in Actions.Where(x => x != _action).ToList())
+                {
+                    var result = await VMService.DataService.VesselServiceCoreAPI.SaveFindingAction(action, token);
+                    if (result == null || result.RecordsAffected == 0)
+                    {
+                        throw new Exception(@"Save Action operation failed.");
+                    }
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                // Do nothing on cancel
+            }
+            await CallFindingActionSave();
         }
 
         public void ClearUnlcearSingleAction()
@@ -2218,7 +2240,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             // A filter passed in the start parameters is applied only when it is a known key.
             if (_startParams != null && _startParams.SelectedFindingFilter != null && FindingFilters.Any(x => x.Key == _startParams.SelectedFindingFilter))
             {
-                SelectedFilter = FindingFilters.FirstOrDefault(x => x.Key == _startParams.SelectedFindingFilter);
+                var startFilter = FindingFilters.FirstOrDefault(x => x.Key == _startParams.SelectedFindingFilter);
+                if (!SelectedFilter.Equals(startFilter))
+                    SelectedFilter = startFilter;
+                else
+                    await CallGetInspectionFindingsByInspectionId();
             }
             else
             {
