@@ -397,11 +397,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer
                     // is part of the exported image.
                     imageEditorUI.ImageEditor.CommitTool();
                     // The export format follows the original extension, not the picked path; a
-                    // null or unknown extension throws here and is only logged.
+                    // null or unknown extension throws here, is logged, and the save is abandoned.
                     var format = Telerik.Windows.Media.Imaging.FormatProviders.ImageFormatProviderManager.GetFormatProviderByExtension(_fileExtension.ToLower());
-                    // OpenOrCreate does not truncate, so exporting a smaller image over a larger
-                    // existing file leaves the old tail bytes at the end of the file.
-                    using (var stream = File.Open(imagePath, FileMode.OpenOrCreate))
+                    // Create truncates any existing file, so no old tail bytes remain after
+                    // exporting a smaller image over a larger one.
+                    using (var stream = File.Open(imagePath, FileMode.Create))
                     {
                         format.Export(imageEditorUI.ImageEditor.Image, stream);
                     }
@@ -409,6 +409,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer
                 catch (Exception ex)
                 {
                     VMService.LoggerService.DocumentLog(ex.ToString());
+                    return;
                 }
                 // The save task is not awaited; failures other than cancellation inside it go
                 // unobserved, and the dialog closes from within the task when it finishes.
