@@ -479,6 +479,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
                         UpdateTotalAgreedScale = GetTotalSectionWithBelowAgreedStandardScale
                     }));
             }
+            else
+            {
+                SectionHierarchy = null;
+            }
             SetSectionDetails();
         }
         #endregion
@@ -720,8 +724,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
         private async Task ValidateInspectionTemplateAgreedScalePeriod()
         {
             AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            var token = CreateCurrentCancelationToken();
+            var token = GetCurrentCancellationToken();
             _versionDates = null;
             try
             {
@@ -838,6 +841,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
         {
             await Task.WhenAll(GetSectionDetailForAddVesselTemplate(), GetGradingScales(GetCurrentCancellationToken()));
             ExtractSectionHierarchy();
+            GetTotalSectionWithBelowAgreedStandardScale();
         }
         #endregion
         #region Event handlers
