@@ -621,7 +621,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
                 await this.GetVesselPosition();
                 await this.GetVesselHeaderDetail();
                 await this.GetSectionHierarchy();
-                if (this.VesselHeaderDetail != null)
+                if (this.VesselHeaderDetail != null && this.SelectedVessel != null)
                 {
                     if (this.SelectedVessel != null && !string.IsNullOrWhiteSpace(this.SelectedVessel.Identifier))
                     {
@@ -700,8 +700,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
                 else
                 {
                     // Deselection soft-deletes by setting IsDeleted, so the save call can send the
-                    // removal. Only the first mapping with a matching component id is flagged.
-                    var item = this.SelectedSection.Entity.MappedComponents.FirstOrDefault(x => x.PtrId == selectedComponent.ComponentId);
+                    // removal. Only the first live mapping with a matching component id is flagged.
+                    var item = this.SelectedSection.Entity.MappedComponents.FirstOrDefault(x => x.PtrId == selectedComponent.ComponentId && !x.IsDeleted);
                     if (item != null)
                     {
                         item.IsDeleted = true;
@@ -764,7 +764,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
 
 
             this.VesselNextPosition = nextPosition != null ? new VesselPostionViewModel(nextPosition, this.NavigationContext) :
-                                                               new VesselPostionViewModel(this.NavigationContext, this.SelectedVessel.Identifier, this.SelectedVessel.DisplayText);
+                                                               this.SelectedVessel != null ? new VesselPostionViewModel(this.NavigationContext, this.SelectedVessel.Identifier, this.SelectedVessel.DisplayText) : null;
         }
 
         private async Task GetVesselHeaderDetail()
@@ -1165,11 +1165,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
         }
 
         /// <summary>
-        /// Only clears the dirty flags and reloads the section path. _mappedComponents is left as
-        /// it is, so a later save still sends the cancelled changes.
+        /// Reverts the pending mappings on the section entities, discards the pending batch,
+        /// clears the dirty flags and reloads the section path.
         /// </summary>
         private void Cancel()
         {
+            this.RevertPendingMappings(this.Sections);
+            this._mappedComponents = null;
             this.ClearIsDirty();
 
             if (this.NavigationContext != null)
@@ -1177,6 +1179,32 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
                 this.NavigationContext.ClearIsDirty();
             }
             var refreshCall = RefreshListing();
+        }
+
+        private void RevertPendingMappings(IEnumerable<VesInspectionTemplateSectionViewModel> sections)
+        {
+            if (sections == null || this._mappedComponents == null)
+            {
+                return;
+            }
+            foreach (var section in sections)
+            {
+                if (section.Entity != null && section.Entity.MappedComponents != null)
+                {
+                    // Mappings added in this batch are removed; existing ones flagged deleted are restored.
+                    section.Entity.MappedComponents.RemoveAll(x => this._mappedComponents.Contains(x) && (!x.IsDeleted || this._mappedComponents.Count(y => y == x) > 1));
+                    section.Entity.MappedComponents.ForEach(x => { if (this._mappedComponents.Contains(x)) { x.IsDeleted = false; } });
+                    if (section.Entity.MappedComponents.All(x => x.IsDeleted))
+                    {
+                        section.MappedComponentCount = null;
+                    }
+                    else
+                    {
+                        section.MappedComponentCount = section.Entity.MappedComponents.Count(x => !x.IsDeleted);
+                    }
+                }
+                this.RevertPendingMappings(section.ChildSections);
+            }
         }
 
         #endregion
