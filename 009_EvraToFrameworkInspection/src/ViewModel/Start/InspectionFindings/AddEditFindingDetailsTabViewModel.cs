@@ -374,6 +374,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                 // loading, which all check Detail first, do not write back into the finding. The
                 // loaders read _findingDetail directly instead.
                 Detail = _findingDetail;
+                SetFindingCategory();
                 if (string.IsNullOrWhiteSpace(_defId))
                 {
                     Detail.InspectionTypeId = _inspectionTypeId;
@@ -1059,6 +1060,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                             // New rows are added only for ticked items. The item matching DefPIF
                             // is skipped because the finding holds it in its own field.
                             if (!string.IsNullOrWhiteSpace(Detail.DefPIF) && !string.IsNullOrWhiteSpace(item.Entity.IalId) && item.Entity.IalId == Detail.DefPIF)
+                                continue;
+                            if (Detail.Entity.AttributeDetail.Any(y => y.IalId == item.Entity.IalId && string.IsNullOrWhiteSpace(y.IndId)))
                                 continue;
                             InspectionAttributeDetails selectedPIF = new InspectionAttributeDetails
                             {
