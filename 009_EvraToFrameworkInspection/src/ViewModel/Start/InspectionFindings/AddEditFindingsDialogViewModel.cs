@@ -377,6 +377,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         /// <returns></returns>
         private async Task SaveAsync()
         {
+            bool isSaved = false;
             AddIsBusy();
             try
             {
@@ -399,6 +400,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                         // _param.DefId being set.
                         if (_param.IsCloseFindingVisible)
                             await SaveCloseFinding();
+                        isSaved = true;
                     }
                 }
             }
@@ -408,14 +410,17 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
             {
                 RemoveIsBusy();
             }
-            // OnSaveAction, ClearIsDirty and CloseAfterSave run after the try block. They
-            // therefore run even when the save was cancelled or no finding id came back.
-            if (_onSaveAction != null)
+            // OnSaveAction, ClearIsDirty and CloseAfterSave run after the try block, and only
+            // when the save completed with a finding id.
+            if (isSaved)
             {
-                _onSaveAction();
+                if (_onSaveAction != null)
+                {
+                    _onSaveAction();
+                }
+                ClearIsDirty();
+                CloseAfterSave();
             }
-            ClearIsDirty();
-            CloseAfterSave();
         }
         /// <summary>
         /// Updates the links tab count.
