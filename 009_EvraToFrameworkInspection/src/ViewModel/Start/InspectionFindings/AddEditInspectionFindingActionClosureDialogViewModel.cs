@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         {
             try
             {
-                // Cancellation leaves the current user null; saving then reads its display name.
+                // Cancellation leaves the current user null; saving then records no closer.
                 this._currentUser = await this.VMService.UserSessionData.GetCurrentUser();
             }
             catch (OperationCanceledException) { }
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                 // invalid form leaves the action unchanged.
                 this.MarineCorrectiveAction.VlkIdStatus = EnumsHelper.GetKeyValue(CorrectiveActionStatus.Closed);
                 this.MarineCorrectiveAction.Status = EnumsHelper.GetDescription(CorrectiveActionStatus.Closed);
-                this.MarineCorrectiveAction.ClosedBy = this._currentUser.UserDisplayName;
+                this.MarineCorrectiveAction.ClosedBy = this._currentUser?.UserDisplayName;
 
                 // Dirty flags are cleared before and after the callback so the dialog closes
                 // without reporting unsaved changes.
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
             {
                 this.MarineCorrectiveAction.VlkIdStatus = EnumsHelper.GetKeyValue(CorrectiveActionStatus.Closed);
                 this.MarineCorrectiveAction.Status = EnumsHelper.GetDescription(CorrectiveActionStatus.Closed);
-                this.MarineCorrectiveAction.ClosedBy = this._currentUser.UserDisplayName;
+                this.MarineCorrectiveAction.ClosedBy = this._currentUser?.UserDisplayName;
 
                 this.MarineCorrectiveAction.ClearIsDirty();
                 _param.OnSaveContinueChanged(MarineCorrectiveAction);
