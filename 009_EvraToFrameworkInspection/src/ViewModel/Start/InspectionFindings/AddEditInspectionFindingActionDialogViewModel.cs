@@ -270,6 +270,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
             }
             if (_param != null)
             {
+                _initilization = false;
                 IsViewMode = _param.IsViewMode;
                 IsEditMode = _param.IsEditMode;
                 InspectionTypeName = _param.InspectionType;
@@ -332,7 +333,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 
                             LinkedTechnicalCircular = item.LinkedTechnicalCircular != null ? GetTechnicalCircularList(item.LinkedTechnicalCircular.ToList()) : null,
 
-                            ActionAttachment = item.ActionAttachment != null ? GetActionAttachmentList(item.ActionAttachment.ToList()) : null
+                            ActionAttachment = item.ActionAttachment != null ? GetActionAttachmentList(item.ActionAttachment.ToList(), item.MacId) : null
                         };
                     }
                     item = null;
@@ -617,10 +618,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         }
         private bool CanSaveContinue()
         {
-            // Enabled either when the action itself has edits and a save-and-continue callback
-            // exists, or when the navigation context is dirty for any reason. The context check
-            // applies even without a callback.
-            return (_param != null && _param.OnSaveContinueChanged != null && MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty);
+            // Enabled when a save-and-continue callback exists and either the action itself has
+            // edits or the navigation context is dirty for any reason.
+            return _param != null && _param.OnSaveContinueChanged != null && ((MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty));
         }
         private void SaveContinue()
         {
@@ -638,7 +638,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         private bool CanSaveClose()
         {
             // Same rule as CanSaveContinue, but it needs the OnSaveChanged callback instead.
-            return (_param != null && _param.OnSaveChanged != null && MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty);
+            return _param != null && _param.OnSaveChanged != null && ((MarineCorrectiveAction != null && MarineCorrectiveAction.IsDirty) || (NavigationContext != null && NavigationContext.IsDirty));
         }
         private void SaveClose()
         {
@@ -681,7 +681,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                 MarineCorrectiveAction.ActionAttachment.OnDocumentCollectionChanged = new Action(RaiseCommandChanges);
             }
         }
-        private DocumentDetailCollectionViewModel GetActionAttachmentList(List<DocumentDetailViewModel> documentDetailViewModels)
+        private DocumentDetailCollectionViewModel GetActionAttachmentList(List<DocumentDetailViewModel> documentDetailViewModels, string macId)
         {
             // Returns null for an empty or null list, so InitilizationAttachment later builds an
             // empty collection.
@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
             {
                 DocumentDetailCollectionViewModel ActionAttachmentList = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters()
                 {
-                    SourceId = MarineCorrectiveAction != null && string.IsNullOrWhiteSpace(MarineCorrectiveAction.MacId) ? MarineCorrectiveAction.MacId : null,
+                    SourceId = !string.IsNullOrWhiteSpace(macId) ? macId : null,
                     VesselId = _vesselId,
                     DocumentSubModule = SubModule.InspectionManager,
                     Category = DocumentCategory.Communication,
