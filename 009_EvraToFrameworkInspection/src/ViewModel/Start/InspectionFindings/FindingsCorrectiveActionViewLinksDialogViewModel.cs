@@ -173,6 +173,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 					{
 						Detail = _param.Detail;
 					}
+					else
+					{
+						Detail = null;
+					}
 					_inspectionId = _param.InspectionId;
 					InspectionTypeName = _param.InspectionType;
 				}
