@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         private Contracts.DtoClasses.Inspection _inspectionSummary;
         private string _selectedFindingId;
         private bool _isManageActionsSelected;
+        private bool _isStartTabHandled;
         #endregion
         #region Properties
         private bool _areButtonsAccessible;
@@ -144,6 +145,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
         public override void Initialise()
         {
             _startParams = null;
+            _isStartTabHandled = false;
             // Start parameters are read only here; anything other than InspectionsStartParameters
             // leaves them null, so Refresh falls back to the first filter and does not auto-add.
             _startParams = NavigationContext != null && NavigationContext.CurrentView != null && NavigationContext.CurrentView.Parameter != null && NavigationContext.CurrentView.Parameter is InspectionsStartParameters ? (InspectionsStartParameters)NavigationContext.CurrentView.Parameter : null;
@@ -222,9 +224,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 
             var selectedtab = _startParams != null ? _startParams.SelectedTab : string.Empty;
 
-            // When navigation targeted this tab, the add-finding command opens straight away.
-            if (selectedtab == base.Title && Findings != null)
+            // When navigation targeted this tab, the add-finding command opens straight away, once.
+            if (!_isStartTabHandled && selectedtab == base.Title && Findings != null)
             {
+                _isStartTabHandled = true;
                 Findings.AddCommand.Execute(null);
             }
 
