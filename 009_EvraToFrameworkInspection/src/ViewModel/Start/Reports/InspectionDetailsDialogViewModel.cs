@@ -314,6 +314,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
             // Questions and findings are refreshed after the present and header details, so the
             // lists reload with the ids ResetIds has just set.
             await Task.WhenAll(GetRatingsPresentDetails(token), GetRatingHeaderDetails(token));
+            if (_findingsList != null && RatingHeaderDetails != null)
+            {
+                _findingsList.SetDetail(RatingHeaderDetails.PgrId);
+            }
             RefreshFindingsList();
             RefreshQuestionsList();
         }
@@ -643,6 +647,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
                 // hand so the view still updates.
                 _selectedReportDetail = HistoricalRatingReports.FirstOrDefault(report => report.VstId == _inspectionId);
                 RaisePropertyChanged(() => SelectedReportDetail);
+                RaiseCommandChanges();
             }
         }
 
