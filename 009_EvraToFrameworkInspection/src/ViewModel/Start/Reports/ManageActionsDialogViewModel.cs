@@ -598,6 +598,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
             // cancellation. The list is reloaded only after a successful save.
             if (result == null || result.RecordsAffected == 0)
             {
+                // Both callers flip the flag before saving, so a failed save flips it back.
+                action.IsClear = action.IsClear == 1 ? Convert.ToByte(0) : Convert.ToByte(1);
                 this.VMService.DialogService.AlertOnUI(MessageType.Failure, "Save Action operation failed.");
             }
             else
@@ -614,6 +616,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
             // unclearing any single action also reopens the finding. With three actions cleared
             // the finding gets the current time; with two cleared and one open, or with no actions
             // at all, it gets null.
+            DateTime? previousDateCleared = _findingEntity.DateCleared;
             if (Actions.Count > 0 && !Actions.Where(x => x.IsClear == Convert.ToByte(false)).Any())
             {
                 _findingEntity.DateCleared = DateTime.Now;
@@ -646,7 +649,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
             }
             else
             {
-                throw new Exception("Save Finding operation failed.");
+                _findingEntity.DateCleared = previousDateCleared;
+                this.VMService.DialogService.AlertOnUI(MessageType.Failure, "Save Finding operation failed.");
             }
         }
 
