@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
                 RemoveIsBusy();
             }
 
-            // An empty or null result leaves the previous list and its selection as they were.
+            // An empty or null result clears the previous list and its selection.
             if (inspections != null && inspections.Any())
             {
                 PreviousInspections = new SpecialisedObservableCollection<SelectedSectionInspectionDetailViewModel>(NavigationContext, inspections.Select(x => new SelectedSectionInspectionDetailViewModel(x, NavigationContext)));
@@ -224,6 +224,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
                 // re-evaluates whether printing is allowed.
                 PreviousInspections.OnSelectedItemsChanged = OnSelectedItemsChanged;
             }
+            else
+            {
+                PreviousInspections = null;
+            }
+
+            RaiseCommandChanges();
         }
 
         private void OnSelectedItemsChanged()
