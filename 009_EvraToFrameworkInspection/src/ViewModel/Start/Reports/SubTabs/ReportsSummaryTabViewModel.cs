@@ -827,7 +827,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
                         _previousInspectionReportDate = data.FromDate.Value;
                         PreviousInspectionDate = data.FromDate.HasValue ? data.FromDate.Value.ToString("MMM yyyy") : null;
                     }
-                    else
+                    else if (!_hasSecondLastInspection)
                     {
                         HasSecondLastInspection = true;
                         _secondLastInspectionId = data.VstId;
@@ -860,6 +860,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
 
         private void RefreshCollection()
         {
+            ResetSummaryStatsCount();
             var t = GetHierarchyInspectionRating();
         }
 
@@ -1342,7 +1343,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
             if (hierarchyRatings != null && hierarchyRatings.Any())
             {
                 var sectionRating = new SpecialisedObservableCollection<InspectionRatingDetailViewModel>(NavigationContext,
-                    hierarchyRatings.Select(x => new InspectionRatingDetailViewModel(NavigationContext, x, _showQuestions, fromParentSummary: true)));
+                    hierarchyRatings.Select(x => new InspectionRatingDetailViewModel(NavigationContext, x, _showQuestions, fromParentSummary: true)
+                    {
+                        IsInspectionDeleted = Parameter != null && Parameter.IsDeleted
+                    }));
 
                 var parameters = new InspectionNavigationParameter
                 {
@@ -1352,9 +1356,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
                     VesselId = _vesselId,
                     InspectionId = _inspectionId,
                     TplId = _templateId,
+                    AreAccessible = AreButtonsAccessible && IsVesselInManagement,
+                    InspectionReportStatusId = _inspectionSummary != null && !string.IsNullOrWhiteSpace(_inspectionSummary.IalIdReportStatus) ? _inspectionSummary.IalIdReportStatus : null,
                     HistoricalRatingDetails = _historicalDataList,
+                    InspectionDetail = Parameter,
                     ParentId = ID,
                     ShowQuestions = ShowQuestions,
+                    IsInspectionDeleted = Parameter != null && Parameter.IsDeleted,
                     IsTemplateGradingScaleApplicable = TemplateDetail != null ? TemplateDetail.IsGradingScaleApplicable : false,
                     VstVersionNo = _inspectionSummary?.VstVersionNo,
                     IsRootAndDirectCauseMandatory = Parameter.Entity.IsRootAndDirectClauseMandatory,
@@ -1537,7 +1545,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
             AddIsBusy();
             try
             {
-                if (IsVesselView)
+                if (IsVesselView && _inspectionSummary != null)
                     _availableRoleRights = await VMService.DataService.VesselServiceCoreAPI.GetVIRControlRights(_inspectionSummary.InspectionId, cancellationToken);
 
             }
