@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
                         var detailTabViewModel = tab as ReportDetailTabViewModel;
                         if (detailTabViewModel != null)
                         {
-                            isDirty = isDirty && detailTabViewModel?.PresentDetails != null && detailTabViewModel.PresentDetails.IsDirty ||
+                            isDirty = isDirty || detailTabViewModel?.PresentDetails != null && detailTabViewModel.PresentDetails.IsDirty ||
                         (detailTabViewModel.QuestionsList != null && detailTabViewModel.QuestionsList.Any(x => x != null && x.IsDirty));
                         }
                     }
