@@ -367,6 +367,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
                 if (QuestionsList == null)
                     this.QuestionsList = new RatingQuestionCollectionViewModel(this.NavigationContext, this._vesselId, this._ratingId);
 
+                this.QuestionsList.Refresh();
+
                 // At this point the selection is still empty, so this only sets
                 // ShowNewReportFindingsList to false and creates no findings list.
                 this.InitialiseFindingsList();
@@ -381,8 +383,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
         }
         private void InitialiseFindingsList()
         {
-            // The new report-findings list is shown only for version 1.
-            ShowNewReportFindingsList = SelectedSectionRatingHistory != null && SelectedSectionRatingHistory.VstVersionNo == 1;
+            // The new report-findings list is shown for any entry with a version number.
+            ShowNewReportFindingsList = SelectedSectionRatingHistory != null && SelectedSectionRatingHistory.VstVersionNo != null;
 
             // Any entry with a non-null VstVersionNo uses ReportFindingsList. Only entries with a
             // null version use the older FindingsList.
