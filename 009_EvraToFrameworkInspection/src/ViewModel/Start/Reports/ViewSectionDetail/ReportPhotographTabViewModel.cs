@@ -116,10 +116,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
 
         public override bool Validate()
         {
-            // Valid only when every type is required and has at least one photograph. A null
+            // Valid only when every required type has at least one photograph. A null
             // collection is not valid. An empty collection passes, because All is true when there
             // are no items.
-            IsTabValid = SectionPhotographTypes != null && SectionPhotographTypes.All(x => x.IsRequired && x.Photographs != null && x.Photographs.Any());
+            IsTabValid = SectionPhotographTypes != null && SectionPhotographTypes.All(x => !x.IsRequired || (x.Photographs != null && x.Photographs.Any()));
             return IsTabValid;
         }
 
@@ -144,9 +144,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
             await GetSectionPhotographTypes();
             await GetSectionPhotographs();
 
-            // A null collection sets the tab valid here. An empty collection makes All true, so
-            // the tab is marked not valid.
-            IsTabValid = SectionPhotographTypes == null || !SectionPhotographTypes.All(x => x.IsRequired && x.Photographs != null && x.Photographs.Any());
+            // A null collection sets the tab not valid here. An empty collection makes All true, so
+            // the tab is marked valid.
+            IsTabValid = SectionPhotographTypes != null && SectionPhotographTypes.All(x => !x.IsRequired || (x.Photographs != null && x.Photographs.Any()));
         }
 
         private async Task GetMaxAttachmentSize()
