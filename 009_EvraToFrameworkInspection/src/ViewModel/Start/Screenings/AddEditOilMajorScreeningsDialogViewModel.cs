@@ -407,7 +407,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Screenings
                     // A saved reason's IndText overwrites OtherReason only when it is non-blank.
                     // Blank text on other reasons leaves the box as it was.
                     OtherReason = !string.IsNullOrWhiteSpace(reason.IndText) ? reason.IndText : OtherReason;
-                    selectedReasons.IsReasonSelected = true;
+                    if (selectedReasons != null)
+                    {
+                        selectedReasons.IsReasonSelected = true;
+                    }
                 }
                 // Ticking reasons while loading marks them dirty. Their dirty flags and this view
                 // model's flag are cleared so a freshly opened dialog does not count as changed.
@@ -702,10 +705,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Screenings
                 this.RemoveIsBusy();
             }
             // No response, a cancelled call or zero affected records are all reported as a failed
-            // save. The dirty state is still cleared after either outcome.
+            // save. The dirty state is cleared only after a successful save.
             if (response == null || response.RecordsAffected == 0)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Invalid, "Save screening details failed.");
+                _continue = false;
+                return;
             }
             else
             {
