@@ -312,18 +312,20 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Screenings
             {
                 var result = await VMService.DataService.VesselServiceCoreAPI.SaveInspectionOmvScreening(_entity, token);
 
-                // A null result or zero affected records counts as a failed save.
+                // A null result or zero affected records counts as a failed save. The dialog
+                // then stays open with the user's input.
                 if (result == null || result.RecordsAffected == 0)
                 {
                     VMService.DialogService.Alert("Save Screening operation failed.");
+                    _continue = false;
+                    return;
                 }
                 else
                 {
 
                     VMService.DialogService.AlertOnUI(MessageType.Information, "Screening Saved Successfully");
                 }
-                // The dialog closes after the save call returns, whether or not a record was
-                // affected, unless the user chose to continue.
+                // After a successful save the dialog closes, unless the user chose to continue.
                 if (_continue == false)
                 {
                     CloseAfterSave();
