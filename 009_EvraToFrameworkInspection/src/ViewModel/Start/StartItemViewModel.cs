@@ -473,6 +473,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             SelectedItem = parameter as VesselInspectionItemViewModel;
             if (SelectedItem != null && SelectedItem.Entity != null)
             {
+                _inspectionSummary = null;
                 if (!string.IsNullOrWhiteSpace(SelectedItem.Entity.InspectionId))
                 {
                     await GetInspectionSummary(SelectedItem.Entity.InspectionId);
@@ -620,11 +621,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             InspectionReportStatusColor = inspectionEntity != null && inspectionEntity.Entity != null && !string.IsNullOrWhiteSpace(inspectionEntity.Entity.IalIdReportStatus) ? inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.ReportDraft) ? Common.Model.KPI.Overdue : inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.ReturnedForUpdate) ? Common.Model.KPI.Due : inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.SubmittedToOffice) ? Common.Model.KPI.AllGood : Common.Model.KPI.Overdue : Common.Model.KPI.Overdue;
 
             InspectionSentOfficeMessage = inspectionEntity != null && inspectionEntity.Entity != null && !string.IsNullOrWhiteSpace(inspectionEntity.Entity.VstOriginator) && inspectionEntity.Entity.VstOriginator == "V" && !string.IsNullOrWhiteSpace(inspectionEntity.Entity.IalIdReportStatus) && inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.ReportDraft) ? "Needs to be submitted for review and completion in Office." : null;
-            // This assignment decides the final value of InspectionSentOfficeMessage, because it
-            // runs after the one above. The suffix depends on exact matches of
+            // When the report is submitted to office, this assignment replaces the value set
+            // above. The suffix depends on exact matches of
             // SelectedItem.Entity.Status: "O/S (Finding)" or "O/D (Finding)". Any other status
             // adds nothing.
-            InspectionSentOfficeMessage = inspectionEntity != null && inspectionEntity.Entity != null && !string.IsNullOrWhiteSpace(inspectionEntity.Entity.IalIdReportStatus) && inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.SubmittedToOffice) ? "Report is locked, details cannot be modified." + (SelectedItem != null && SelectedItem.Entity != null && !string.IsNullOrWhiteSpace(SelectedItem.Entity.Status) ? SelectedItem.Entity.Status == "O/S (Finding)" ? " Inspection findings are outstanding." : SelectedItem.Entity.Status == "O/D (Finding)" ? " Inspection finding are overdue." : string.Empty : string.Empty) : null;
+            InspectionSentOfficeMessage = inspectionEntity != null && inspectionEntity.Entity != null && !string.IsNullOrWhiteSpace(inspectionEntity.Entity.IalIdReportStatus) && inspectionEntity.Entity.IalIdReportStatus == EnumsHelper.GetKeyValue<InspectionManagerReportStatus>(InspectionManagerReportStatus.SubmittedToOffice) ? "Report is locked, details cannot be modified." + (SelectedItem != null && SelectedItem.Entity != null && !string.IsNullOrWhiteSpace(SelectedItem.Entity.Status) ? SelectedItem.Entity.Status == "O/S (Finding)" ? " Inspection findings are outstanding." : SelectedItem.Entity.Status == "O/D (Finding)" ? " Inspection finding are overdue." : string.Empty : string.Empty) : InspectionSentOfficeMessage;
             // Shown only while the report is not submitted to office and both TplId and
             // VstReportEditableBy are set. "V" reads as Vessel; any other non-blank value reads as
             // Office.
