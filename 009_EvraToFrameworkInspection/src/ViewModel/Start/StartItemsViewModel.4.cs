@@ -321,7 +321,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             {
                 if (DashboardSideView.Vessels.Count == 0)
                 {
-                    returnValue = DashboardSideView.SelectedVesselFilter.UserMenuItemType;
+                    returnValue = DashboardSideView.SelectedVesselFilter?.UserMenuItemType ?? UserMenuItemType.None;
                 }
                 else
                 {
