@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                                 // Only the first checked label is used to pick the single
                                 // InspectionFilter.
                                 string statusFilterLabel = _selectedStatusList.FirstOrDefault();
-                                _startParameters.InspectionFilter = StatusFilter.Where(y => Enum.GetName(typeof(InspectionsFilter), y) == statusFilterLabel).Select(x => x).FirstOrDefault();
+                                _startParameters.InspectionFilter = StatusFilter.Where(y => y.GetDescription() == statusFilterLabel).Select(x => x).FirstOrDefault();
                             }
                         }
                         else
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         {
                             _selectedStatusList = StatusFilterList.Items.Where(x => x.IsChecked).Select(y => y.Label).ToList();
                             string statusFilterLabel = _selectedStatusList.FirstOrDefault();
-                            _startParameters.InspectionFilter = StatusFilter.Where(y => Enum.GetName(typeof(InspectionsFilter), y) == statusFilterLabel).Select(x => x).FirstOrDefault();
+                            _startParameters.InspectionFilter = StatusFilter.Where(y => y.GetDescription() == statusFilterLabel).Select(x => x).FirstOrDefault();
                         }
                     }
                     else
