@@ -239,6 +239,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
             catch (Exception e)
             {
                 VMService.LoggerService.Error(string.Format("An error occurred calling SaveInspection"), e.Message, e);
+                return;
             }
             finally
             {
@@ -275,6 +276,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
                 if (resultSave != null && resultSave.Result != null && IsSendToOffice)
                 {
                     var result = await VMService.DataService.VesselServiceCoreAPI.SendVesselInspectionReportToOffice(InspectionDetail.InspectionId, token);
+                }
+                else if (resultSave == null || resultSave.Result == null)
+                {
+                    throw new InvalidOperationException("SaveInspectionNew returned no result.");
                 }
             }
             catch (OperationCanceledException)
@@ -472,7 +477,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
                     if (string.IsNullOrWhiteSpace(InspectionDetail.DepartmentId))
                         Department = null;
                     else
-                        Department = _onboardDepartments.Where(x => x.Identifier == InspectionDetail.DepartmentId).FirstOrDefault();
+                        Department = _onboardDepartments?.Where(x => x.Identifier == InspectionDetail.DepartmentId).FirstOrDefault();
 
                     IsDepartmentEnabled = true;
                 }
