@@ -1077,10 +1077,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
             }
 
             // Defects and risk are loaded after the visibility flags. These calls dereference
-            // Inspection.Entity without a null check, so they expect the inspection fetch above to
-            // have succeeded.
-            await GetDefectListAsync();
-            await SetActualRiskDetails();
+            // Inspection.Entity without a null check, so they run only when the inspection fetch
+            // above has succeeded.
+            if (Inspection != null && Inspection.Entity != null)
+            {
+                await GetDefectListAsync();
+                await SetActualRiskDetails();
+            }
 
             if (Inspection != null && Inspection.Entity != null && !string.IsNullOrWhiteSpace(Inspection.Entity.InspectionTypeId))
             {
@@ -1312,9 +1315,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
                 {
                     if (Inspection != null && Inspection.Entity != null && Inspection.Entity.DateClosed != null)
                         Inspection.Entity.DateClosed = null;
-                    // This exception is not caught here, so it propagates out of the
-                    // fire-and-forget close task instead of returning false.
-                    throw new Exception("Save Inspection operation failed.");
+                    // An empty result is reported to the caller as a failed save.
+                    return false;
                 }
                 return true;
             }
