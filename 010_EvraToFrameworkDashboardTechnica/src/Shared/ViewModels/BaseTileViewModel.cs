@@ -135,6 +135,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels
         private async Task InitialiseVesselList()
         {            
             VesselList = new VesselListViewModel();
+            RaisePropertyChanged(() => VesselList);
             await VesselList.LoadVesselOptions(_allowAllVessels);
             // First() throws if the list is empty, and VesselOptions is null if the service
             // returned null. When "All Vessels" is allowed, it is inserted at position 0 and so
