@@ -19,7 +19,7 @@ namespace TechnicalDirectorDashboard.Converters
             double val;
             // An unparsable value leaves val at 0, so every segment comes out grey rather than
             // failing.
-            double.TryParse(value.ToString(), out val);
+            double.TryParse(System.Convert.ToString(value), out val);
 
             var brushCollection = parameter as BrushCollection;
 
