@@ -31,9 +31,13 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Hands back the parameter regardless of the bool, so unchecking also writes the
-            // parameter's enum value back.
-            return parameter;
+            // Hands back the parameter only when checked; unchecking leaves the source untouched.
+            if (value is bool && (bool)value)
+            {
+                return parameter;
+            }
+
+            return Binding.DoNothing;
         }
     }
 }
