@@ -39,8 +39,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data
             base(navigationContext, parent, currentNode.Entity.DisplayText, null, string.Empty, currentNode, false)
         {
             // The four lists are copied into new lists, but BerthTypeList is shared by reference
-            // with the caller, and CrwOptimiserRequestId is not copied, so child loads send it as
-            // null unless it is set afterwards.
+            // with the caller.
             _defaultTreeRequestFilters = new UnplannedTreeSelectedFiltersViewModel
             {
                 PlanningDateFilter = filters.PlanningDateFilter,
@@ -54,7 +53,8 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data
                 SelectedDepartmentList = new List<string>(filters.SelectedDepartmentList),
                 IncludeOptimiser = filters.IncludeOptimiser,
                 BerthTypeList = filters.BerthTypeList,
-                IncludeEmptyBerth = filters.IncludeEmptyBerth
+                IncludeEmptyBerth = filters.IncludeEmptyBerth,
+                CrwOptimiserRequestId = filters.CrwOptimiserRequestId
             };
 
             _group = group;
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data
 
         #endregion
         /// <summary>
-        /// Nodes built in the tree do not copy this value.
+        /// Nodes built in the tree copy this value.
         /// </summary>
         public string CrwOptimiserRequestId { get; set; }
         #region Properties
