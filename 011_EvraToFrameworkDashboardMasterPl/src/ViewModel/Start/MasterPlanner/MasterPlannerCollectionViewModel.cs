@@ -171,7 +171,8 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 UnplannedBerthWarningCount = 0;
                 UnplannedBerthCriticalCount = 0;
                 List<CRWMPDUnplannedBerthDetail> rowdetailsTemp = new List<CRWMPDUnplannedBerthDetail>();
-                RowDetailsList = new SpecialisedObservableCollection<CRWMPDUnplannedBerthDetailViewModel>();
+                var requestedList = new SpecialisedObservableCollection<CRWMPDUnplannedBerthDetailViewModel>();
+                RowDetailsList = requestedList;
                 AddIsBusy();
                 try
                 {
@@ -189,7 +190,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 }
 
                 // A null service result leaves the list empty and all counts at zero.
-                if (rowdetailsTemp != null)
+                if (rowdetailsTemp != null && ReferenceEquals(requestedList, RowDetailsList))
                 {
                     RowDetailsList.AddRange(rowdetailsTemp
                         .Select(list => new CRWMPDUnplannedBerthDetailViewModel(list, NavigationContext, false))
