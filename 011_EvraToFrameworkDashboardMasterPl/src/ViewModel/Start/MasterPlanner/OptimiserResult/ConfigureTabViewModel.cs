@@ -106,9 +106,11 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         /// </summary>
         private async Task GetRequestParametersDetails(string requestId)
 		{
-			// Paired with RemoveIsBusy at the end of the method so the busy indicator is released
+			// Paired with RemoveIsBusy in the finally block so the busy indicator is released
 			// once the load completes.
 			this.AddIsBusy();
+			try
+			{
 			var token = this.CreateCurrentCancelationToken();
 			OptimiserRequestParameterDetails result = null;
 
@@ -160,8 +162,11 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 }
 			}
 
-			this.RemoveIsBusy();
-
+			}
+			finally
+			{
+				this.RemoveIsBusy();
+			}
 		}
 		#endregion Service Calls
 
