@@ -871,15 +871,15 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
                     CountDetail.PurchaseCreditNoteAwaitingApprovalCnt = _invoiceListPOCredit.Result.Count(x => x.ComparatorStatusEnum == EntityInvoiceComparatorStatus.Accepted);
                     CountDetail.PurchaseCreditNoteAwaitingApprovalAmtUSD = _invoiceListPOCredit.Result.Where(x => x.ComparatorStatusEnum == EntityInvoiceComparatorStatus.Accepted).Sum(x => x.InvoiceTotalAmountUSD);
                 }
-                // Unlike the PO blocks above, these assignments do not check CountDetail for null.
+                // Like the PO blocks above, these assignments check CountDetail for null.
                 // Missing values on the response become 0 through GetValueOrDefault.
-                if (salesInvoicesCount != null)
+                if (salesInvoicesCount != null && CountDetail != null)
                 {
                     CountDetail.AwaitingApprovalSalesInvoicesCnt = salesInvoicesCount.Result.AwaitingApprovalSalesInvoicesCnt.GetValueOrDefault();
                     CountDetail.AwaitingApprovalSalesAllAmountUSD = salesInvoicesCount.Result.AwaitingApprovalSalesAllAmountUSD.GetValueOrDefault();
                 }
 
-                if (salesOrderCount != null)
+                if (salesOrderCount != null && CountDetail != null)
                 {
                     CountDetail.AwaitingApprovalSalesOrderCount = salesOrderCount.Result.Count;
                     CountDetail.AwaitingApprovalSalesOrderTotalAmountUSD = salesOrderCount.Result.AmountUSD;
