@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.View.Targets.Converters
                 bool convertReverse = bool.TryParse(value[2].ToString(), out reverse);
             }
 
-            // Meeting the target exactly still counts as red. For example, current 5 and target 5
-            // is red, and 5.1 is green.
-            if (current <= target)
+            // Unless reversed, meeting the target exactly still counts as red. For example, current 5
+            // and target 5 is red, and 5.1 is green. A reverse flag of true swaps the two colours.
+            if ((current <= target) != reverse)
             {
                 return new BrushConverter().ConvertFromString(Red);
             }
