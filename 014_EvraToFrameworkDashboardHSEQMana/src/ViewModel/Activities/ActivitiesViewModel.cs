@@ -88,9 +88,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities
 
             InitializeCommands();
 
-            // RecentInspections is not among the content types CreateTabItems builds, so this
-            // lookup can give null and leave no tab selected.
-            SelectedTabItem = TabItems.FirstOrDefault(tabItem => tabItem.ContentType == ActivityCategoryType.RecentInspections);
+            // RecentInspections is not among the content types CreateTabItems builds, so the
+            // first tab is selected when this lookup gives null.
+            SelectedTabItem = TabItems.FirstOrDefault(tabItem => tabItem.ContentType == ActivityCategoryType.RecentInspections) ?? TabItems.FirstOrDefault();
 
             // The selected list holds whatever the lookup returns, so it contains a null entry if
             // InternalAudit is ever dropped from CreateFilterItems.
@@ -173,7 +173,6 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities
       /// </summary>
       private void SelectContentExecute(ContentTabItemViewModel viewModel)
       {
-         // SelectedTabItem is dereferenced here, so this throws if no tab is selected yet.
          if (viewModel != null &&
              SelectedTabItem.ContentType != viewModel.ContentType)
          {
