@@ -104,15 +104,15 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
         /// A repeated notification for the vessel already shown is ignored, which avoids reloading
         /// the chart when the same selection is published twice.
         /// </summary>
-        private void VesselSelectionChangedHandler(string vesselId)
+        private async void VesselSelectionChangedHandler(string vesselId)
         {
             if (_currentVesselId != vesselId)
             {
                 _currentVesselId = vesselId;
-                // Refresh is started without being awaited, so this handler returns before the
-                // overview data arrives and the busy indicator is what shows the load is still
-                // running.
-                Refresh();
+                // Refresh is awaited so a failure is not lost; the handler still returns to the
+                // publisher before the overview data arrives, and the busy indicator is what shows
+                // the load is still running.
+                await Refresh();
             }
         }
         #endregion
@@ -128,8 +128,17 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
             // is in flight leaves a single busy entry rather than a stacked one.
             ClearIsBusy();
             AddIsBusy();
-            await UpdateFilterCounts();
-            RemoveIsBusy();
+            var version = ++_refreshVersion;
+            try
+            {
+                await UpdateFilterCounts();
+            }
+            finally
+            {
+                // Only the latest refresh removes the busy entry, so an earlier one finishing
+                // first does not hide a load that is still running.
+                if (version == _refreshVersion) RemoveIsBusy();
+            }
         }
         /// <summary>
         /// Every category row carries a value only in its own property; for example, the "PSC" row
@@ -141,7 +150,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
             // The chart axis step is reset to 1 before each load, so counts are labelled at every
             // whole number.
             ChartInterval = 1;
+            var version = _refreshVersion;
             var data = await VMService.DataService.SuperintendentDashboardService.GetAllOverviewHseqInspections(_currentVesselId);
+            if (version != _refreshVersion) return;
             var inspectionSummary = new List<InspectionsCategory>
             {                
                 new InspectionsCategory()
@@ -444,6 +455,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
         private dynamic _selectedActivity;
         private int _chartInterval;
         private List<InspectionsCategory> _inspectionsData;
+        private int _refreshVersion;
         #endregion
 
     }
