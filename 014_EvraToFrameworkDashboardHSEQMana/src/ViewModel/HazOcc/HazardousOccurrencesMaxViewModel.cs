@@ -547,13 +547,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
                     NearMissOpen = IsOpenChecked && IsNearMissChecked ? result.NearMissOpen.GetValueOrDefault() : !IsOpenChecked && IsNewChecked && IsNearMissChecked ? result.NearMissNew.GetValueOrDefault() : 0
                 });
 
-                // Here Open and New use .Value instead of GetValueOrDefault, so a null total
-                // throws.
+                // Here too Open and New use GetValueOrDefault, so a null total counts as zero.
                 summaries.Add(new HazOcsCategoryDetail()
                 {
                     Label = "Unsafe Act",
                     UnsafeActClosed = IsClosedChecked && IsUnsafeActsChecked ? result.ObservationClosed.GetValueOrDefault() : 0,
-                    UnsafeActOpen = IsOpenChecked && IsUnsafeActsChecked ? result.ObservationOpen.Value : !IsOpenChecked && IsNewChecked && IsUnsafeActsChecked ? result.ObservationNew.Value : !IsOpenChecked && !IsNewChecked && IsMobileObservationChecked && IsUnsafeActsChecked ? result.MobileObservationNew.Value : 0
+                    UnsafeActOpen = IsOpenChecked && IsUnsafeActsChecked ? result.ObservationOpen.GetValueOrDefault() : !IsOpenChecked && IsNewChecked && IsUnsafeActsChecked ? result.ObservationNew.GetValueOrDefault() : !IsOpenChecked && !IsNewChecked && IsMobileObservationChecked && IsUnsafeActsChecked ? result.MobileObservationNew.GetValueOrDefault() : 0
                 });
 
                 HazOcsVesselData = summaries;
