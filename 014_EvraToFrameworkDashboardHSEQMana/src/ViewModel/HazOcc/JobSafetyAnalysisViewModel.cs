@@ -78,12 +78,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
                 Result.AddRange(response);
 
                 // Only the first entry with each exact description is read; if either is missing
-                // its number is null and so is Total.
+                // its number is null and Total is the other one alone.
                 int? low = response.Find(x => x.RiskFactorDescription == "5.High Risk")?.RiskNumber;
                 int? high = response.Find(x => x.RiskFactorDescription == "6.Very High Risk")?.RiskNumber;
 
-                // Nullable addition: 3 + 4 gives 7, but 3 + null gives null, not 3.
-                Total = low + high;
+                // Sum when both exist, otherwise whichever exists; null only when neither does.
+                Total = low + high ?? low ?? high;
             }
         }
 
