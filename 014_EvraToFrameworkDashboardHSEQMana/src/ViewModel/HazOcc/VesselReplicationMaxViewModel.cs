@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
         {
             var result = await VMService.DataService.SuperintendentDashboardService.GetVesselReplicationDetailsHSEQManager(_selectedFleetId);
 
-            // On a null or empty result Details keeps its previous contents.
+            // On a null or empty result Details is emptied.
             if ((result != null) && result.Any())
             {
                 var filtered = new List<ReplicationSummary>();
@@ -146,6 +146,10 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
                 }
 
                 Details = new SpecialisedObservableCollection<ReplicationSummary>(filtered);
+            }
+            else
+            {
+                Details = new SpecialisedObservableCollection<ReplicationSummary>(new List<ReplicationSummary>());
             }
         }
 
