@@ -99,6 +99,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.JSA
 
 		bool _refreshing;
 
+		bool _reloadRequested;
+
 		#region Commands
 		private RelayCommand _navigateJSACommand;
 		public RelayCommand NavigateJSACommand
@@ -134,6 +136,10 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.JSA
 						{
 							GetJsa();
 						}
+						else
+						{
+							_reloadRequested = true;
+						}
 						break;
 					}
 			}
@@ -151,7 +157,11 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.JSA
 			_refreshing = true;
 			try
 			{
-				await PopulateChart();
+				do
+				{
+					_reloadRequested = false;
+					await PopulateChart();
+				} while (_reloadRequested);
 			}
 			catch (System.Exception)
 			{
@@ -160,8 +170,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.JSA
 			{
 				RemoveIsBusy();
 			}
-			// This runs only after the awaited load ends, so filter changes made during a load do
-			// not start a second one.
+			// This runs only after the awaited load ends, so filter changes made during a load are
+			// picked up by the loop above instead of starting a parallel one.
 			_refreshing = false;
 		}
 
