@@ -294,11 +294,11 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI
                 // TabIndex must fall within TabItems, or the indexer throws.
                 SelectedTabItem = TabItems[TabIndex.Value];
             }
-            if (FilterIndex != null && _currentFilter != FilterIndex)
+            if (FilterIndex != null && LegendFilterItems != null && _currentFilter != FilterIndex)
             {
                 _currentFilter = FilterIndex;
-                // LegendFilterItems must be populated and must contain FilterIndex, or this
-                // throws.
+                // The filter index is applied only once LegendFilterItems is populated, and it
+                // must fall within that list, or this throws.
                 SelectedLegendFilterItems = new List<FilterItemViewModel>() { LegendFilterItems[FilterIndex.Value] };
             }
             base.Refresh();
