@@ -87,8 +87,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OMV
 			if (OilMajorVetting != null && OilMajorVetting.Any())
 
 			{
-				// .Value throws when every TotalInspections is null.
-				decimal HighestInspection = Convert.ToDecimal(OilMajorVetting.Select(x => x.TotalInspections).Max().Value);
+				// Treated as zero when every TotalInspections is null.
+				decimal HighestInspection = Convert.ToDecimal(OilMajorVetting.Select(x => x.TotalInspections).Max().GetValueOrDefault());
 
 				double? MaxFindings = OilMajorVetting.Select(x => x.AverageFindingsPerInspection).Max();
 				double? MaxRollingFindings = OilMajorVetting.Select(x => x.SixMonthRollingAverageFindingsPerInspection).Max();
@@ -98,12 +98,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OMV
 
 				// Adds 10% headroom and rounds to a multiple of ten; for example, a highest of 47
 				// gives 51.7, rounded to 5, times 10 = 50, so the axis has ten steps of 5.
-				YAxis1Max = Convert.ToInt32(Math.Round(Convert.ToDouble(HighestInspection) * 1.1 / 10, MidpointRounding.AwayFromZero) * 10);
+				YAxis1Max = Math.Max(10, Convert.ToInt32(Math.Round(Convert.ToDouble(HighestInspection) * 1.1 / 10, MidpointRounding.AwayFromZero) * 10));
 				YAxis1Interval = Convert.ToDouble(YAxis1Max) / 10;
 
 				// Adds 20% headroom to the higher of the average and six-month rolling findings;
 				// for example, 3.4 gives 4.08, which rounds to 4 with steps of 0.4.
-				YAxis2Max = Convert.ToInt32(Math.Round(Convert.ToDouble(MaxFindings) * 1.2, MidpointRounding.AwayFromZero));
+				YAxis2Max = Math.Max(1, Convert.ToInt32(Math.Round(Convert.ToDouble(MaxFindings) * 1.2, MidpointRounding.AwayFromZero)));
 				YAxis2Interval = Convert.ToDouble(YAxis2Max) / 10;
 			}
 		}
