@@ -282,12 +282,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD
                                 break;
                         }
 
-                        // An empty or null response leaves the previous findings in place, so the
-                        // list can still show rows from the tab that was selected before.
-                        if (temp != null && temp.Any())
-                        {
-                            SelectedOfficeOverdueFindings = new ObservableCollection<OfficeInspectionOverdueDetailsResponse>(temp);
-                        }
+                        // An empty response replaces the previous findings with an empty list.
+                        SelectedOfficeOverdueFindings = new ObservableCollection<OfficeInspectionOverdueDetailsResponse>(temp);
+                    }
+                    else
+                    {
+                        SelectedOfficeOverdueFindings = new ObservableCollection<OfficeInspectionOverdueDetailsResponse>();
                     }
                 }
                 catch (OperationCanceledException)
@@ -355,9 +355,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD
                 // Navigation always opens the inspection with the InProgress filter and lands on
                 // FindingsTabViewModel at the selected finding.
                 _inspectionFilter = InspectionsFilter.InProgress;
-                setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                 if (SelectedActivity != null)
                 {
+                    setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                     VMService.ModuleNavigationService.OfficeInspection.InspectionNavigateStartExisting(new OfficeInspectionsStartParameters(_fromDate, _toDate, vitem.VesselId, vitem.InspectionId, _inspectionFilter, _selectedVesselMenuItem, "FindingsTabViewModel", vitem.FindingId));
                 }
             }
@@ -365,9 +365,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD
             {
                 var vitem = SelectedActivity as MocoOfficeInspectionActivity;
                 _inspectionFilter = InspectionsFilter.InProgress;
-                setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                 if (SelectedActivity != null)
                 {
+                    setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                     VMService.ModuleNavigationService.OfficeInspection.InspectionNavigateStartExisting(new OfficeInspectionsStartParameters(_fromDate, _toDate, vitem.VesselId, vitem.InspectionId, _inspectionFilter, _selectedVesselMenuItem, "FindingsTabViewModel", vitem.FindingId));
                 }
             }
@@ -377,9 +377,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD
             {
                 var vitem = SelectedActivity as MotoOfficeInspectionActivity;
                 _inspectionFilter = InspectionsFilter.InProgress;
-                setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                 if (SelectedActivity != null)
                 {
+                    setSelectedVesselMenuItem(UserMenuItemType.OfficeInspection, vitem.OfficeName, vitem.VesselId);
                     VMService.ModuleNavigationService.OfficeInspection.InspectionNavigateStartExisting(new OfficeInspectionsStartParameters(_fromDate, _toDate, vitem.VesselId, vitem.InspectionId, _inspectionFilter, _selectedVesselMenuItem, "FindingsTabViewModel", vitem.FindingId));
                 }
             }
