@@ -176,37 +176,37 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeSafetyAnalysis
             if (result != null && result.Any())
             {
                 // Status text is compared trimmed and lower-case, so "Closed " and "closed" are
-                // both removed. A null status here throws and is caught in GetJsa.
-                result.RemoveAll(x => x.TorvalixStatusDescription.Trim().ToLower() == "completed" || x.TorvalixStatusDescription.Trim().ToLower() == "cancelled" || x.TorvalixStatusDescription.Trim().ToLower() == "closed");
+                // both removed. Items with no status are kept.
+                result.RemoveAll(x => !string.IsNullOrWhiteSpace(x.TorvalixStatusDescription) && (x.TorvalixStatusDescription.Trim().ToLower() == "completed" || x.TorvalixStatusDescription.Trim().ToLower() == "cancelled" || x.TorvalixStatusDescription.Trim().ToLower() == "closed"));
             }
 
             // filter pending 
             var pendingList = new List<TORVALIXDetailSummary>();
             // The filters read the properties, not the method arguments; callers pass the same
             // values, so the two agree.
-            if (IsPendingChecked == true)
+            if (IsPendingChecked == true && result != null)
             {
-                pendingList.AddRange(result.Where(x => x.TorvalixStatusDescription.Trim() == "Approval Pending" || x.TorvalixStatusDescription.Trim() == "Submitted for Approval" || x.TorvalixStatusDescription.Trim() == "Partial Approved" || x.TorvalixStatusDescription.Trim() == "Pending Approved").ToList());
+                pendingList.AddRange(result.Where(x => !string.IsNullOrWhiteSpace(x.TorvalixStatusDescription) && (x.TorvalixStatusDescription.Trim() == "Approval Pending" || x.TorvalixStatusDescription.Trim() == "Submitted for Approval" || x.TorvalixStatusDescription.Trim() == "Partial Approved" || x.TorvalixStatusDescription.Trim() == "Pending Approved")).ToList());
             }
 
             // filter high
 
             var highList = new List<TORVALIXDetailSummary>();
-            if (IsHighChecked == true)
+            if (IsHighChecked == true && result != null)
             {
                 // A maximum risk count of 4 or more counts as high risk.
                 highList.AddRange(result.Where(x => x.MaxRiskCount >= 4));
             }
 
-            // Pending items are added first, then high-risk ones. An item that is both appears
-            // twice and is counted twice in the chart.
+            // Pending items are added first, then high-risk ones. An item that is both is listed
+            // and counted once.
             var filterList = new List<TORVALIXDetailSummary>();
 
             if (pendingList.Any())
                 filterList.AddRange(pendingList);
 
             if (highList.Any())
-                filterList.AddRange(highList);
+                filterList.AddRange(highList.Except(pendingList));
 
             if (filterList.Any())
                 result = filterList;
