@@ -86,11 +86,11 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.PortStateControl
             // YAxis1Max and interval.
             if (PortStateControlDetail != null && PortStateControlDetail.Any())
             {
-                // .Value throws if every row has a null ThreeMonthRollingAverage, because Max over
-                // nullable values then returns null. YearToDate behaves the same way.
-                var HighestThreeMonthRollingAverage = Convert.ToDecimal((PortStateControlDetail.Select(x => x.ThreeMonthRollingAverage).Max()).Value);
+                // If every row has a null ThreeMonthRollingAverage, Max over nullable values
+                // returns null, which is read as 0. YearToDate behaves the same way.
+                var HighestThreeMonthRollingAverage = Convert.ToDecimal((PortStateControlDetail.Select(x => x.ThreeMonthRollingAverage).Max()).GetValueOrDefault());
 
-                var HighestYTD = Convert.ToDecimal((PortStateControlDetail.Select(x => x.YearToDate).Max()).Value);
+                var HighestYTD = Convert.ToDecimal((PortStateControlDetail.Select(x => x.YearToDate).Max()).GetValueOrDefault());
 
                 var yAxis1Max = HighestThreeMonthRollingAverage > HighestYTD ? HighestThreeMonthRollingAverage : HighestYTD;
 
