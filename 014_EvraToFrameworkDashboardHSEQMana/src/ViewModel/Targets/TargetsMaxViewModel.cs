@@ -129,6 +129,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets
         {
             if (parameter != null && (parameter.ParameterType == QueryParameterType.ManagerIdentifier || parameter.ParameterType == QueryParameterType.FleetIdentifier))
             {
+                var selectionChanged = _selectedVesselId != parameter.SelectedIdenetifier || _parameterType != parameter.ParameterType;
                 _selectedVesselId = parameter.SelectedIdenetifier;
                 _parameterType = parameter.ParameterType;
                 // The tab is switched only when a tab index is supplied and it differs from the
@@ -136,9 +137,14 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets
                 if (parameter.TabIndex != null && _currentTab != parameter.TabIndex)
                 {
                     _currentTab = parameter.TabIndex;
+                    selectionChanged = true;
                     // The bounds check stops an index past the three tabs from throwing. For
                     // example, 3 is ignored.
                     if (TabItems.Count > parameter.TabIndex) SelectedTabItem = TabItems[parameter.TabIndex.GetValueOrDefault()];
+                }
+                if (selectionChanged)
+                {
+                    NavigateToChart(SelectedTabItem);
                 }
             }
             base.Refresh(parameter);
