@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.GeneralMaintenance.ViewModel.InvoiceMaintainer;
+using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.MapRolesViewModels;
+using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportAddEditViewModel;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -63,6 +68,53 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Failure: Name already in use", host.Dialogs.Alerts.Single());
                 Assert.False(saved);
                 Assert.Equal("Wages", form.AccountPayableGroup.Name);
+            }
+        }
+
+        [Fact]
+        public async Task ARoleMappingTheServerRefusesIsReportedAndTheDialogStaysOpen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAvailableRoleForReport", "[{\"Identifier\":\"RL1\",\"Description\":\"Master\"}]");
+                host.Answer("MapRolesToReport", "false");
+                var context = new NavigationContext("GeneralMaintenance", "MapRoleDialogView");
+                var roles = new MapRoleDialogViewModel();
+                roles.HookContext(context);
+                await roles.OnNavigatedTo(new Dictionary<string, string> { { "ReportId", "R1" }, { "ReportName", "Defect list" } });
+                await ModuleHost.Until(() => roles.AvailableRolesList.Any());
+
+                roles.MappedRolesList.MapSelectedItems(roles.AvailableRolesList.ToList());
+                roles.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Error: Failed to map role/s for selected report.", host.Dialogs.Alerts.Single());
+                Assert.False(context.IsClosed);
+            }
+        }
+
+        [Fact]
+        public async Task AReportSaveTheServerRefusesKeepsTheFormOpen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveReportDetails", "false");
+                var context = new NavigationContext("GeneralMaintenance", "AddEditReportView");
+                var form = new AddEditReportViewModel();
+                form.HookContext(context);
+                await form.OnNavigatedTo(new Dictionary<string, object> { { "ReportId", "" }, { "IsView", false } });
+
+                form.ReportDetail.ReportName = "Defect list";
+                form.ReportDetail.Description = "Open defects";
+                form.ReportDetail.SpName = "spDefects";
+                form.ReportDetail.SelectedReportType = new Lookup { Identifier = "T1", Description = "Crystal" };
+                form.ReportDetail.SelectedGroup = new ReportGroupLightViewModel(new ReportGroupLight { RpgId = "G1", Description = "Fleet" }, context);
+                form.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Error: Failed to save data.", host.Dialogs.Alerts.Single());
+                Assert.False(context.IsClosed);
+                Assert.Equal("Defect list", form.ReportDetail.ReportName);
             }
         }
     }
