@@ -323,18 +323,17 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             catch (System.OperationCanceledException) { }
             finally { RemoveIsBusy(); }
 
-            // A cancelled save leaves isSuccess false, so it is reported as a failure.
+            // A cancelled save leaves isSuccess false, so it is reported as a failure. The dialog
+            // closes only after a successful save; on failure it stays open with its edits.
             if (isSuccess)
             {
                 VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Information, "Export types saved successfully");
+                CloseAfterSave();
             }
             else
             {
                 VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Information, "Export types save failed");
             }
-
-            // The dialog closes whether the save succeeded or failed.
-            CloseAfterSave();
         }
 
         /// <summary>
