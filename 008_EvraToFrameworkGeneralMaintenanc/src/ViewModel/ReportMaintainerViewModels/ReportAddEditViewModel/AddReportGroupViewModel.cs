@@ -172,6 +172,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             if (SendDataAfterSaveAction != null)
             {
                 var token = GetCurrentCancellationToken();
+                bool isSaved = false;
                 AddIsBusy();
                 try
                 {
@@ -179,18 +180,23 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                     // otherwise it becomes a top-level group.
                     if (GroupName != null && ParentGroupList != null && ParentGroupList.SelectedItem != null)
                     {
-                        await VMService.DataService.ReportMaintainerService.SaveReportGroup(new ReportGroup { Description = GroupName, ParentNode = ParentGroupList.SelectedItem.RpgId }, token);
+                        isSaved = await VMService.DataService.ReportMaintainerService.SaveReportGroup(new ReportGroup { Description = GroupName, ParentNode = ParentGroupList.SelectedItem.RpgId }, token);
                     }
                     else if(GroupName != null)
                     {
-                        await VMService.DataService.ReportMaintainerService.SaveReportGroup(new ReportGroup { Description = GroupName }, token);
+                        isSaved = await VMService.DataService.ReportMaintainerService.SaveReportGroup(new ReportGroup { Description = GroupName }, token);
                     }
                 }
                 catch (OperationCanceledException)
                 { }
-                // Reached after a cancellation too, so the busy flag is cleared and the success
-                // alert still shows.
+                // Reached after a cancellation too, so the busy flag is cleared. A failed or
+                // cancelled save is reported and the dialog stays open.
                 RemoveIsBusy();
+                if (!isSaved)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to create group.");
+                    return;
+                }
                 VMService.DialogService.AlertOnUI(MessageType.Info, "Group created successfully.");
                 // Hands the new name back to the opener, for example so it can refresh its list.
                 SendDataAfterSaveAction(GroupName);
