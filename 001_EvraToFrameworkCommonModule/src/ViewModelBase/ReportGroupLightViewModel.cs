@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Constructors
 
         public ReportGroupLightViewModel(GalReportGroup entity, INavigationContext context, ReportGroupLightViewModel parent, bool isMyReport, Action RefreshList)
-            : this(entity, context)
+            : base(entity, context)
         {
             _parent = parent;
             _isMyReport = isMyReport;
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public ReportGroupLightViewModel(GalReportGroup entity, INavigationContext context)
-            : base(entity, context)
+            : this(entity, context, null, false, null)
         {
         }
     }
