@@ -117,5 +117,20 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Defect list", form.ReportDetail.ReportName);
             }
         }
+
+        [Fact]
+        public async Task TheReportFormListsEveryGroupOfTheTreeTheServerSends()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportGroupList", "[{\"RpgId\":\"G1\",\"Description\":\"Fleet\",\"Children\":[{\"RpgId\":\"G2\",\"Description\":\"Tankers\",\"Children\":[]}]}]");
+                var form = new AddEditReportViewModel();
+                form.HookContext(new NavigationContext("GeneralMaintenance", "AddEditReportView"));
+                await form.OnNavigatedTo(new Dictionary<string, object> { { "ReportId", "" }, { "IsView", false } });
+                await ModuleHost.Until(() => form.GroupList != null);
+
+                Assert.Equal(new[] { "Fleet", "Tankers" }, form.GroupList.Select(g => g.Description));
+            }
+        }
     }
 }
