@@ -459,11 +459,9 @@ namespace EvraTo.Framework.Dashboard.CMP.ViewModel
                         this.CMPDashboardSummary.OneDayOverduePercentage = Math.Round(Convert.ToDecimal(this.CMPDashboardSummary.ContractOneDayOverdueCount) / this.CMPDashboardSummary.CrewOnBoardCount * 100, 2);
                         this.CMPDashboardSummary.WarningOverduePercentage = Math.Round(Convert.ToDecimal(this.CMPDashboardSummary.ContractWarningOverdueCount) / this.CMPDashboardSummary.CrewOnBoardCount * 100, 2);
                         this.CMPDashboardSummary.CriticalOverduePercentage = Math.Round(Convert.ToDecimal(this.CMPDashboardSummary.ContractCriticalOverdueCount) / this.CMPDashboardSummary.CrewOnBoardCount * 100, 2);
-                        // Re-applies the chosen status filter to the fresh rows. This only runs
-                        // when someone is on board, so with zero on board the list stays
-                        // unfiltered.
-                        this.OnSelectedStatusChanged(this.SelectedStatus);
                     }
+                    // Re-applies the chosen status filter to the fresh rows.
+                    this.OnSelectedStatusChanged(this.SelectedStatus);
                 }
                 else
                 {
@@ -840,7 +838,7 @@ namespace EvraTo.Framework.Dashboard.CMP.ViewModel
                         worksheet.Cells[rowIndex, i].SetValue(item.EmployementIcon != null ? item.EmployementIcon.ToString() : string.Empty);
                         worksheet.Cells[rowIndex, ++i].SetValue(item.PersonalCompanyNumber != null ? item.Entity.PersonalCompanyNumber.ToString() : string.Empty);
                         // Written as "Last, First" when the last name is present.
-                        worksheet.Cells[rowIndex, ++i].SetValue((item.Entity.CrewLastName != null) ? item.Entity.CrewLastName.ToString() + ", " + item.Entity.CrewFirstName.ToString() : string.Empty);
+                        worksheet.Cells[rowIndex, ++i].SetValue((item.Entity.CrewLastName != null) ? item.Entity.CrewLastName.ToString() + ", " + item.Entity.CrewFirstName : string.Empty);
                         worksheet.Cells[rowIndex, ++i].SetValue((item.Entity.RankShortCode != null) ? item.Entity.RankShortCode.ToString() : string.Empty);
                         worksheet.Cells[rowIndex, ++i].SetValue((item.Entity.NationalityId != null) ? item.Entity.NationalityId.ToString() : string.Empty);
                         worksheet.Cells[rowIndex, ++i].SetValue((item.Entity.StatusShortCode != null) ? item.Entity.StatusShortCode.ToString() : string.Empty);
