@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.Data.Enumerations
          /// <summary>
         /// PO Credit note Awaiting approval
         /// </summary>
-        [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "PO Credit Note Awaiting approval", KeyValue = "POAwaitingApproval")]
+        [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "PO Credit Note Awaiting approval", KeyValue = "POCreditNoteAwaitingApproval")]
         POCreditNoteAwaitingApproval = 18,
 
         /// <summary>
