@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.Data
              /// <summary>
             /// PO Credit note Awaiting approval
             /// </summary>
-            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "PO Credit Note Awaiting approval", KeyValue = "POAwaitingApproval")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "PO Credit Note Awaiting approval", KeyValue = "POCreditNoteAwaitingApproval")]
             POCreditNoteAwaitingApproval = 18,
 
             /// <summary>
