@@ -28,9 +28,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Checking a box returns the parameter enum value itself; unchecking also returns it,
-            // since value is ignored.
-            return parameter;
+            // Checking a box returns the parameter enum value itself; unchecking leaves the source
+            // untouched.
+            if (value is bool && (bool)value)
+            {
+                return parameter;
+            }
+
+            return Binding.DoNothing;
         }
     }
 }
