@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -106,6 +108,26 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "N1", "N3" }, dashboard.POInvoices.Select(i => i.InvoiceNumber));
                 Assert.Equal("C2-O1", dashboard.POInvoices.First().PONumber);
                 Assert.Equal("PO - Disputed (2)", dashboard.SelectedItemHeader);
+            }
+        }
+
+        [Fact]
+        public async Task ACountSummaryTheServerDoesNotGiveStillLetsTheLoadFinish()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.SignIn("{\"UserId\":\"U9\"}").Answer("GetDashboardSalesQuoteCount", "{\"Count\":2}")
+                    .Answer("GetEntityInvoiceComparatorListForDashboard", "[]").Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]")
+                    .Answer("GetAwaitingApprovalSalesInvoiceCount", "{}");
+                ServiceLocator.Current.GetInstance<IModuleService>().RegisterModule(new ModuleInfo("SalesInvoicing", null));
+                var dashboard = new EntitySeniorMgmtStartViewModel();
+                dashboard.HookContext(new NavigationContext("EntitySeniorManagementDashboard", "EntitySeniorMgmtStartView"));
+
+                await dashboard.OnNavigatedTo(null);
+                await ModuleHost.Until(() => dashboard.IsSalesInvoiceModuleAccess);
+
+                Assert.Null(dashboard.CountDetail);
+                Assert.True(dashboard.IsSalesInvoiceModuleAccess);
             }
         }
     }
