@@ -392,22 +392,28 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start
             // first extension.
             saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", null, fileFormat.SupportedExtensions.First());
 
-            if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                using (var stream = saveFileDialog.OpenFile())
+                if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
                 {
-                    Workbook workbook = this.CreateWorkbook(DataGrid);
-                    fileFormat.Export(workbook, stream);
+                    using (var stream = saveFileDialog.OpenFile())
+                    {
+                        Workbook workbook = this.CreateWorkbook(DataGrid);
+                        fileFormat.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing the name on cancel means the success message and the file opening
+                    // below are skipped.
+                    saveFileDialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing the name on cancel means the success message and the file opening below
-                // are skipped.
-                saveFileDialog.FileName = string.Empty;
+                RestoreCulture();
             }
 
-            RestoreCulture();
             if (saveFileDialog != null && !string.IsNullOrEmpty(saveFileDialog.FileName))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Data exported succesfully");
