@@ -37,23 +37,28 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
             };
 
-            if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
+            try
             {
-                using (Stream stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                 {
-                    var workbook = CreateWorkbook(dataGrid);
-                    provider.Export(workbook, stream);
+                    using (Stream stream = dialog.OpenFile())
+                    {
+                        var workbook = CreateWorkbook(dataGrid);
+                        provider.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing the file name on cancel stops the success alert and the file open
+                    // further down.
+                    dialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing the file name on cancel stops the success alert and the file open
-                // further down.
-                dialog.FileName = string.Empty;
+                // The culture is restored after the export, also when writing the file throws.
+                RestoreCulture();
             }
-            // The culture is restored only after the export; an exception while writing skips this
-            // and leaves the changed culture in place.
-            RestoreCulture();
 
             if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
             {
