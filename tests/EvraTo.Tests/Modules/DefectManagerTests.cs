@@ -163,5 +163,48 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(issued, tab.FoundDate);
             }
         }
+
+        [Fact]
+        public async Task ADefectOnASystemAreaShowsItsHistoryTabsAndPathEvenWithoutASummary()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetWODetailForReportDefect", "{\"HeaderDetail\":{\"ParentComponentId\":\"C1\",\"PgrId\":\"S1\"}}");
+                var history = new EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory.DefectHistoryNavigationViewModel();
+                history.HookContext(new NavigationContext("DefectManager", "DefectHistoryNavigationView"));
+
+                await history.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "VesselId", "V1" }, { "VesselName", "Aurora" }, { "DefectWorkOrderId", "D1" },
+                    { "DamageFormLabel", null }, { "IsGuaranteeClaim", false },
+                });
+
+                Assert.NotEmpty(history.Items);
+                var request = JObject.Parse(host.BodyOf("GetComponentHierarchy"));
+                Assert.Equal("C1", (string)request["ComponentId"]);
+                Assert.Equal("S1", (string)request["SystemAreaId"]);
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("/GetComponentHeaderDetails?componentId=C1"));
+            }
+        }
+
+        [Fact]
+        public async Task ADefectWithoutADueDateOpensItsRescheduleRequest()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetWODetailForReportDefect", "{\"HeaderDetail\":{\"PtrId\":\"C1\"}}");
+                var reschedule = new EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder.DefectRescheduleWorkOrderNavigationViewModel();
+                reschedule.HookContext(new NavigationContext("DefectManager", "DefectRescheduleWorkOrderNavigationView"));
+
+                await reschedule.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "VesselId", null }, { "VesselName", null }, { "DefectWorkOrderId", "D1" },
+                    { "ParentId", "P" }, { "CanCheckDefectRescheduleRules", false },
+                });
+
+                Assert.Equal("D1", reschedule.RescheduleRequest.DwoId);
+                Assert.NotEmpty(reschedule.TabItems);
+            }
+        }
     }
 }
