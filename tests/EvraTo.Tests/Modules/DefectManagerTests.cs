@@ -206,5 +206,31 @@ namespace EvraTo.Tests.Modules
                 Assert.NotEmpty(reschedule.TabItems);
             }
         }
+
+        [Fact]
+        public async Task APartUsedAtOneLocationCanBeAddedAgainFromAnotherLocation()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPartsForReportWorkOrder", "{\"Result\":[{\"VesselInventoryId\":\"I1\",\"LocationId\":\"L1\",\"MlaId\":\"M1\"},"
+                    + "{\"VesselInventoryId\":\"I1\",\"LocationId\":\"L2\",\"MlaId\":\"M1\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                var context = new NavigationContext("DefectManager", "FindSparePartView");
+                var used = new List<EvraTo.Framework.Common.Module.ViewModelBase.SearchPartResponseViewModel>
+                {
+                    new EvraTo.Framework.Common.Module.ViewModelBase.SearchPartResponseViewModel(context, false) { VesselInventoryId = "I1", LocationId = "L1", MlaId = "M1" }
+                };
+                var search = new EvraTo.Framework.DefectManager.ViewModel.Start.MapSpare.DefectSparePartScrollCollectionViewModel(context, "V1", "C1", "P", used);
+                List<EvraTo.Contracts.Custom.PlannedMaintenance.SearchPartResponse> sent = null;
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<List<EvraTo.Contracts.Custom.PlannedMaintenance.SearchPartResponse>>(this, "SelectedSparePartList", parts => sent = parts);
+                search.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => search.Count() == 2);
+
+                search.Single(p => p.LocationId == "L2").IsSelected = true;
+                search.AddPartsCommand.Execute(null);
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(this);
+
+                Assert.Equal("L2", Assert.Single(sent).LocationId);
+            }
+        }
     }
 }
