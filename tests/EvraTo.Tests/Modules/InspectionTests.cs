@@ -11,6 +11,8 @@ using EvraTo.Framework.Inspection.ViewModel.Start;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 using EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer;
 using EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings;
+using EvraTo.Framework.Inspection.ViewModel.Start.Reports;
+using EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels;
 using Newtonsoft.Json.Linq;
 using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using Xunit;
@@ -144,6 +146,47 @@ namespace EvraTo.Tests.Modules
                 update.Caption = "Hull, port side";
                 update.UpdateCaptionCommand.Execute(null);
                 Assert.Equal("Hull, port side", caption);
+            }
+        }
+
+        [Fact]
+        public async Task AFindingIsNotSavedAsClearedWhenClearingItsLastActionFails()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInspectionFindingById", "{\"DefId\":\"F1\"}")
+                    .Answer("GetFindingActionsByFindingId", "[{\"DacId\":\"A1\",\"FindingId\":\"F1\",\"IsClear\":0}]")
+                    .Answer("SaveFindingAction", "{\"RecordsAffected\":0}")
+                    .Answer("SaveInspectionFinding", "{\"RecordsAffected\":1}");
+                var manage = new ManageActionsDialogViewModel();
+                manage.HookContext(new NavigationContext("Inspection", "ManageActionsDialogView"));
+                await manage.OnNavigatedTo(new InspectionNavigationParameter { FindingId = "F1", InspectionId = "I1", VesselId = "V1" });
+                manage.SelectedAction = manage.Actions.Single();
+
+                manage.ClearUnlcearSingleAction();
+                await ModuleHost.Until(() => host.BodyOf("SaveInspectionFinding") != null);
+
+                Assert.Null((DateTime?)JObject.Parse(host.BodyOf("SaveInspectionFinding"))["DateCleared"]);
+                Assert.Equal((byte)0, manage.Actions.Single().IsClear);
+            }
+        }
+
+        [Fact]
+        public async Task AReportWhoseSaveFailsIsNotReportedAsSentToOffice()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInspectionByInspectionId", "{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"FromDate\":\"2026-01-05\",\"EndDate\":\"2026-01-06\","
+                    + "\"InspectorForename\":\"Ann\",\"InspectorSurname\":\"Lee\",\"IsInspectedByShipStaff\":true}");
+                var confirm = new ConfirmCompleteReportNavigationViewModel();
+                confirm.HookContext(new NavigationContext("Inspection", "ConfirmCompleteReportNavigationView"));
+                await confirm.OnNavigatedTo(new InspectionNavigationParameter { InspectionId = "I1", IsSendToOffice = true });
+                await ModuleHost.Until(() => confirm.InspectionDetail != null && !confirm.IsBusy);
+
+                confirm.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveInspectionNew") != null && !confirm.IsBusy);
+
+                Assert.DoesNotContain("Success: Report sent to office successfully.", host.Dialogs.Alerts);
             }
         }
     }
