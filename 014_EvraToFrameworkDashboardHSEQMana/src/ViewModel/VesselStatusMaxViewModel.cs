@@ -905,7 +905,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
         private void RouteRecalculate(VoyageLandingPageDetailsViewModel selectetalteFen)
         {
             FleetTrackerURL = _baseFleetTrackerUrl + "/Home/RoutePlanner?imo=" + selectetalteFen.VesselImoNumber + "&journeyId=" + selectetalteFen.POS_ID
-                + "&averageSpeedKts=" + Math.Round((double)selectetalteFen.AverageSpeed.Value, 2);
+                + "&averageSpeedKts=" + Math.Round((double)selectetalteFen.AverageSpeed.GetValueOrDefault(), 2);
         }
 
         private void NavigateVoyageReporting(VoyageLandingPageDetailsViewModel selectetalteFen)
