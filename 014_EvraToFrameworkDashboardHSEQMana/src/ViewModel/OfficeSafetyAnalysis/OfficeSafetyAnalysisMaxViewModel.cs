@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeSafetyAnalysis
         private DashboardContentParameters _navParameter;
         private string _selectedFleetId;
         private bool _refreshing;
+        private bool _reloadRequested;
         private List<JSAOverviewDetails> _officeSafetyAnalysisData;
         private List<TORVALIXDetailSummary> _torvalixJobDetails;
         /// <summary>
@@ -96,8 +97,9 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeSafetyAnalysis
 
         #region Private methods
         /// <summary>
-        /// Re-queries whenever either filter checkbox changes, but not while a refresh is running,
-        /// so setting both flags in Refresh does not trigger two extra loads.
+        /// Re-queries whenever either filter checkbox changes; a change made while a load runs is
+        /// loaded when that load ends, so setting both flags in Refresh does not trigger two extra
+        /// loads.
         /// </summary>
         void JobSafetyAnalysisMaxViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -109,6 +111,8 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeSafetyAnalysis
                     // returns at once.
                     if (!_refreshing)
                         GetJsa(IsHighChecked, IsPendingChecked);
+                    else
+                        _reloadRequested = true;
                     break;
             }
         }
@@ -123,7 +127,14 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeSafetyAnalysis
             _refreshing = true;
             try
             {
-                await PopulateChart(isHighRiskTorvalixRequired, isApprovalPendingTorvalixRequired);
+                do
+                {
+                    _reloadRequested = false;
+                    await PopulateChart(isHighRiskTorvalixRequired, isApprovalPendingTorvalixRequired);
+                    // A filter changed during the load is loaded again with the boxes as they are now.
+                    isHighRiskTorvalixRequired = IsHighChecked;
+                    isApprovalPendingTorvalixRequired = IsPendingChecked;
+                } while (_reloadRequested);
             }
             catch (Exception)
             {
