@@ -2,8 +2,11 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using CommonServiceLocator;
+using Microsoft.Practices.Prism.PubSubEvents;
+using Sdcontracts.Enums.Common;
 using Xunit;
 using HSEQManager = EvraTo.Framework.Dashboard.HSEQManager.ViewModel;
+using HSEQManagerParameters = EvraTo.Framework.Dashboard.HSEQManager.Model.DashboardContentParameters;
 using HSEQSuperintendent = EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel;
 
 namespace EvraTo.Tests.Modules
@@ -58,6 +61,55 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(6, tile.Total);
                 Assert.Equal(2, tile.HazOcsVesselData.Single(d => d.Label == "Incident").IncidentOpen);
                 GC.KeepAlive(overview);
+            }
+        }
+
+        [Fact]
+        public async Task TheHSEQManagersOilMajorVettingAxesReachAboveAFleetWithFewInspections()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOilMajorVetting", "[{\"TotalInspections\":3,\"AverageFindingsPerInspection\":0.3}]");
+                var tile = new HSEQManager.OMV.OilMajorVettingViewModel(new EventAggregator());
+
+                tile.Refresh(new HSEQManagerParameters { ParameterType = QueryParameterType.Fleet, SelectedIdenetifier = "F1" });
+                await ModuleHost.Until(() => tile.YAxis1Max != 0);
+
+                Assert.True(tile.YAxis1Max >= 3);
+                Assert.True(tile.YAxis2Max >= 0.3);
+            }
+        }
+
+        [Fact]
+        public async Task TheHSEQManagersOfficeSafetyListShowsAnAnalysisWithoutAStatus()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOfficeSafetyDashboardDetails", "[{\"JobDetailsId\":\"J1\",\"MaxRiskCount\":5}]");
+                var tile = new HSEQManager.OfficeSafetyAnalysis.OfficeSafetyAnalysisMaxViewModel(new EventAggregator());
+
+                tile.Refresh(new HSEQManagerParameters { ViewKey = "OfficeSafetyAnalysisMaxView", SelectedIdenetifier = "F1" });
+                await ModuleHost.Until(() => tile.TorvalixJobDetails != null);
+
+                Assert.Equal("J1", tile.TorvalixJobDetails.Single().JobDetailsId);
+            }
+        }
+
+        [Fact]
+        public async Task TheHSEQManagersReplicationListEmptiesForAFleetWithoutOverdueShips()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselReplicationDetailsHSEQManager", "[{\"VesName\":\"Aurora\",\"OverdueReplicationDays\":6}]");
+                var tile = new HSEQManager.HazOcc.VesselReplicationMaxViewModel(new EventAggregator());
+                tile.Refresh(new HSEQManagerParameters { ViewKey = "VesselReplicationMaxView", SelectedIdenetifier = "F1" });
+                await ModuleHost.Until(() => tile.Details != null && tile.Details.Any());
+
+                host.Answer("GetVesselReplicationDetailsHSEQManager", "[]");
+                tile.Refresh(new HSEQManagerParameters { ViewKey = "VesselReplicationMaxView", SelectedIdenetifier = "F2" });
+                await ModuleHost.Until(() => !tile.Details.Any());
+
+                Assert.Empty(tile.Details);
             }
         }
     }

@@ -133,5 +133,19 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { UserMenuItemType.Vessel, UserMenuItemType.EnteringManagement }, start.VesselsTree.Vessels.Select(x => x.Entity.UserMenuItemType).ToArray());
             }
         }
+
+        [Fact]
+        public void TheHseqManagersLegendOpensItsListBeforeTheDashboardsFirstRefresh()
+        {
+            using (var host = new ModuleHost())
+            {
+                var filter = PickPscInTheLegend(host, typeof(EvraTo.Framework.Dashboard.HSEQManager.ViewModel.StartViewModel),
+                    "EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.ActivitiesViewModel",
+                    "EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List.ActivitiesListViewModel",
+                    "HSEQManagerActivitiesListView", "Dashboard.HSEQManager.HSEQManagerActivitiesContentRegion");
+
+                Assert.Equal(InspectionActivityType.PortStateControl, filter);
+            }
+        }
     }
 }
