@@ -162,22 +162,28 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // The first argument is null, so the description reads " Excel Files". The pattern
             // uses the provider's first supported extension, for example "*.xlsx".
             dialog.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
-            if (dialog.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                using (Stream stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != DialogResult.Cancel)
                 {
-                    var workbook = this.CreateWorkbook(dataGrid);
-                    formatProvider.Export(workbook, stream);
+                    using (Stream stream = dialog.OpenFile())
+                    {
+                        var workbook = this.CreateWorkbook(dataGrid);
+                        formatProvider.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing the name on cancel suppresses the success alert and the
+                    // Process.Start below, which only run for a non-empty FileName.
+                    dialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing the name on cancel suppresses the success alert and the Process.Start
-                // below, which only run for a non-empty FileName.
-                dialog.FileName = string.Empty;
+                // Restored also when opening or writing the file throws.
+                this.RestoreCulture(dataGrid);
             }
-
-            this.RestoreCulture(dataGrid);
             if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.INFO, "Data exported succesfully");
