@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             }
 
             this.SetHeaderDetail(worksheet, startRowIndex, startColumnIndex, grid.Items, columns);
-            this.AddDataRows(workbook, worksheet, startRowIndex, startColumnIndex, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, columns);
 
             return workbook;
         }
@@ -336,9 +336,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
     /// </param>
     private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
-            // Header cells are shifted right by one column per group descriptor. AddDataRows
-            // starts at column 0 instead (CreateWorkbook passes startColumnIndex 0), so headers
-            // and data only line up when the grid has no grouping.
+            // Header cells are shifted right by one column per group descriptor, as the data cells
+            // are.
             int startColumnIndex = numberOfGroupDescriptors;
 
             // Row 10 holds the column captions. Rows 4 to 9 are used by SetHeaderDetail, and the
