@@ -181,24 +181,29 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // seconds are separated by dashes. A '/' or '\' in the short date becomes '-'.
             dialog.FileName = $"Inspection_Manager_Planning_Details_{DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")} {DateTime.Now.Hour}-{DateTime.Now.Minute}-{DateTime.Now.Second}";
             dialog.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
-            if (dialog.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                using (Stream stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != DialogResult.Cancel)
                 {
-                    Workbook workbook = this.CreateWorkbook(dataGrid);
-                    formatProvider.Export(workbook, stream);
+                    using (Stream stream = dialog.OpenFile())
+                    {
+                        Workbook workbook = this.CreateWorkbook(dataGrid);
+                        formatProvider.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing FileName on cancel is what stops the success alert and the
+                    // Process.Start call below.
+                    dialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing FileName on cancel is what stops the success alert and the
-                // Process.Start call below.
-                dialog.FileName = string.Empty;
+                // The culture is restored on the save and the cancel paths, and also when the
+                // export throws.
+                this.RestoreCulture(dataGrid);
             }
-
-            // The culture is restored on both the save and the cancel paths. If the export throws
-            // first, this line is not reached and the changed culture stays on the thread.
-            this.RestoreCulture(dataGrid);
             if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
             {
                 this.VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Data exported succesfully");
