@@ -178,19 +178,25 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // exports in one day get distinct names.
             dialog.FileName = String.Format("Inspection_Manager_Statistics_Details_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             dialog.Filter = String.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
-            if (dialog.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                using (Stream stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != DialogResult.Cancel)
                 {
-                    Workbook workbook = CreateWorkbook(dataGrid);
-                    formatProvider.Export(workbook, stream);
+                    using (Stream stream = dialog.OpenFile())
+                    {
+                        Workbook workbook = CreateWorkbook(dataGrid);
+                        formatProvider.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    dialog.FileName = String.Empty;
                 }
             }
-            else
+            finally
             {
-                dialog.FileName = String.Empty;
+                RestoreCulture();
             }
-            RestoreCulture();
             // FileName is cleared on cancel above, so the success alert and opening the file only
             // happen when a file was actually written.
             if (dialog != null && !String.IsNullOrEmpty(dialog.FileName))
