@@ -288,24 +288,29 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
             // Any result other than Cancel writes the file through the stream returned by
             // OpenFile.
-            if (dialog.ShowDialog() != DialogResult.Cancel)
+            try
             {
-                //Telerik export - Telerik.Windows.Documents
-                using (System.IO.Stream stream = dialog.OpenFile())
+                if (dialog.ShowDialog() != DialogResult.Cancel)
                 {
-                    Workbook workbook = CreateWorkbook(dataGrid);
+                    //Telerik export - Telerik.Windows.Documents
+                    using (System.IO.Stream stream = dialog.OpenFile())
+                    {
+                        Workbook workbook = CreateWorkbook(dataGrid);
 
-                    xlsx.Export(workbook, stream);
+                        xlsx.Export(workbook, stream);
+                    }
+                }
+                else
+                {
+                    // Clearing the name on cancel makes the check below skip the success alert
+                    // and the file launch.
+                    dialog.FileName = string.Empty;
                 }
             }
-            else
+            finally
             {
-                // Clearing the name on cancel makes the check below skip the success alert and the
-                // file launch.
-                dialog.FileName = string.Empty;
+                RestoreCulture(dataGrid);
             }
-
-            RestoreCulture(dataGrid);
 
             if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
             {
