@@ -497,8 +497,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer
                                 "|Portable Network Graphic (*.png)|*.png" +
                                 "|Bitmaps (*.bmp)|*.bmp" +
                                 "|TIFF files (*.tif;*.tiff)|*.tif;*.tiff" +
-                                "|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff)" +
-                                        "|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff";
+                                "|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff)" +
+                                        "|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff";
 
                     // The file dialog result is delivered through the callback. b is a nullable
                     // bool, and only an explicit true with at least one file continues.
