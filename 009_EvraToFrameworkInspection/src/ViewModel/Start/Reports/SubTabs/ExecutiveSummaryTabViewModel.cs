@@ -677,7 +677,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
             // The built-in filter is used only when the loaded extensions gave no filter text.
             var fileDialogParameter = new FileDialogParameters(true)
             {
-                Filter = string.IsNullOrWhiteSpace(fileFilters) ? "JPEG (*.jpg;*.jpeg;*.jpe;*.jfif)|*.jpg;*.jpeg;*.jpe;*.jfif|Portable Network Graphic (*.png)|*.png|Bitmaps (*.bmp)|*.bmp|TIFF files (*.tif;*.tiff)|*.tif;*.tiff|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff)|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp*.tif;*.tiff"
+                Filter = string.IsNullOrWhiteSpace(fileFilters) ? "JPEG (*.jpg;*.jpeg;*.jpe;*.jfif)|*.jpg;*.jpeg;*.jpe;*.jfif|Portable Network Graphic (*.png)|*.png|Bitmaps (*.bmp)|*.bmp|TIFF files (*.tif;*.tiff)|*.tif;*.tiff|All supported graphics (*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff)|*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.gif;*.bmp;*.tif;*.tiff"
                     : fileFilters,
                 Title = "Open",
                 Multiselect = false
