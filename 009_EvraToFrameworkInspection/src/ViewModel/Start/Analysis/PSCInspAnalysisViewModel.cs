@@ -576,13 +576,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                         fltrItem.Label == EnumsHelper.GetKeyValue(AnalysisPSCFilters.Overdue))
                     {
                         // Outstanding and Overdue act as a pair: checking one unchecks the other,
-                        // while unchecking one checks both, so the pair is never left fully
-                        // unchecked.
+                        // while unchecking one leaves both unchecked.
                         if (isChecked && fltrItem.Label != menuItem.Label)
                         {
                             fltrItem.UnCheck();
                         }
-                        else
+                        else if (isChecked)
                         {
                             fltrItem.Check();
                         }
