@@ -474,9 +474,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             catch (OperationCanceledException)
             {
             }
-
-            RemoveIsDirty();
-            RemoveIsBusy();           
+            finally
+            {
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
             
         }
 
