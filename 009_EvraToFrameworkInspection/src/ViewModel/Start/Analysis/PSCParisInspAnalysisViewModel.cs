@@ -337,9 +337,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             }
             catch (OperationCanceledException)
             { }
-
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
         private async Task GetPSCAnalysis(CancellationToken token)
         {
