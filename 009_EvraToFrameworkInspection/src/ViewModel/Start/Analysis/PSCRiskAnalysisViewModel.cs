@@ -442,10 +442,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             catch (OperationCanceledException)
             {
             }
-
-            // Reached after a cancellation too, so the busy and dirty markers are always removed.
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                // Reached after a cancellation or a failure too, so the busy and dirty markers are
+                // always removed.
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
 
         private async Task GetPSCRiskAnalysis(CancellationToken token)
