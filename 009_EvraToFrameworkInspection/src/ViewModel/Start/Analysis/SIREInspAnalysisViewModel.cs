@@ -177,8 +177,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 
         private async void LoadData()
         {
-            // Busy and dirty flags are cleared after the try, so a cancelled load still releases
-            // the busy state.
+            // Busy and dirty flags are cleared in the finally, so a cancelled or failed load still
+            // releases the busy state.
             AddIsBusy();
             var cancelToken = CreateCurrentCancelationToken();
             Header = "";
@@ -196,8 +196,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             {
 
             }
-            RemoveIsDirty();
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsDirty();
+                RemoveIsBusy();
+            }
         }
 
         private void LoadDashBoardSummary()
