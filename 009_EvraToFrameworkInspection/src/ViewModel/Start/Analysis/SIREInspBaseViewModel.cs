@@ -414,6 +414,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
                     break;
             }
             var response = await VMService.DataService.AnalysisService.GetInspSireAnalysisInfo(_fromDate, _toDate,"", "");
+            token.ThrowIfCancellationRequested();
             if (response != null)
             {
                 FiltersGroup = new MenuItemGroup("Filters");
