@@ -74,6 +74,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         /// Indicates if buttons are accessible / visible.
         /// </summary>
         private bool _areButtonsAccessible;
+        private bool _isReportReviewed;
 
         private string _alertMessage;
 
@@ -859,17 +860,19 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         {
             // The state is reset first so that each exit path below sets both values afresh.
             AreButtonsAccessible = false;
+            _isReportReviewed = false;
             AlertMessage = null;
 
             // Without a template id or a report status, no editability rule applies and the
             // buttons stay accessible.
             if (obj != null && !string.IsNullOrWhiteSpace(obj.TplId) && !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
             {
-                // A reviewed report leaves the buttons accessible. Only the alert text reports
-                // that no new findings can be added.
+                // A reviewed report leaves the buttons accessible, but no new findings can be
+                // added, as the alert text says.
                 if (obj.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Reviewed))
                 {
                     AreButtonsAccessible = true;
+                    _isReportReviewed = true;
                     AlertMessage = @"As the review is complete no new findings can be added.";
                 }
                 else
@@ -1183,7 +1186,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             // vessel in management.
             return _inspection != null && !_inspection.IsDeleted &&
                           !_inspection.Entity.DateClosed.HasValue && VMService.ModuleService.GetSecurityKey(@"Inspection", @"211CB626-8D18-4702-8E2F-0A5986392398").Permission
-                          & AreButtonsAccessible && IsVesselInManagement;
+                          & AreButtonsAccessible && !_isReportReviewed && IsVesselInManagement;
         }
 
         private void EditFinding()
