@@ -1630,6 +1630,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             if (selectedItem != null)
             {
                 SelectedVessel = selectedItem.Entity;
+                _onboardDepartments = null;
                 // The entity vessel id is updated right away, so that the header, type and crew
                 // requests below use the new vessel.
                 _entity.VesselId = SelectedVessel != null? SelectedVessel.VesselId : null;
@@ -1881,8 +1882,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             if (SelectedVessel == null)
                 return;
 
-            // Onboard departments are cached after the first successful fetch; the cache is not
-            // keyed by vessel.
+            // Onboard departments are cached after the first successful fetch; a change of vessel
+            // clears the cache.
             if (_onboardDepartments != null)
                 DepartmentList = _onboardDepartments;
             else
