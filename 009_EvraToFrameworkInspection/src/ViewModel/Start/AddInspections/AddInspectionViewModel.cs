@@ -2504,7 +2504,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             // _isOldInspType stays true until Initialize finishes. Loading a saved inspection
             // therefore never raises this dialog; only a later change of type that brings a
             // template list does.
-            if (!_isOldInspType && TemplateList != null && TemplateList.Any() && _previousInspectiontype.InspectiontypeId != InspectionType.InspectiontypeId)
+            if (!_isOldInspType && TemplateList != null && TemplateList.Any() && _previousInspectiontype != null && InspectionType != null && _previousInspectiontype.InspectiontypeId != InspectionType.InspectiontypeId)
             {
                 DialogParameters dialogParameters = new DialogParameters
                 {
