@@ -5,6 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Inspection.ViewModel.Start.AddInspections;
+using EvraTo.Framework.Inspection.ViewModel.Start.AdvancedSearch;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Inspection.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Start;
@@ -187,6 +193,46 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => host.BodyOf("SaveInspectionNew") != null && !confirm.IsBusy);
 
                 Assert.DoesNotContain("Success: Report sent to office successfully.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task AnInspectionTheServiceDoesNotSaveIsReportedAsFailedAndTheDialogStaysOpen()
+        {
+            using (var host = new ModuleHost())
+            {
+                var closed = false;
+                var add = new AddInspectionViewModel(new AddInspectionParameters(new Inspection(), i => closed = true));
+                add.HookContext(new NavigationContext("Inspection", "AddInspectionView"));
+                add.SelectedVessel = new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" });
+                add.SelectedPort = new PortDetail { PortIdentifier = "P1", PortName = "Rotterdam" };
+                add.InspectionType = new InspectionTypeDetailResponse { InspectiontypeId = "01", InspectionType = "Internal Audit" };
+                add.FromDate = DateTime.Today.AddDays(-2);
+                add.ToDate = DateTime.Today.AddDays(-1);
+                add.InspectorName = "Ann Lee";
+                await ModuleHost.Until(() => !add.IsBusy);
+
+                add.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.NotNull(host.BodyOf("SaveInspectionNew"));
+                Assert.Equal("Danger: Inspection Save Failed", host.Dialogs.Alerts.Single());
+                Assert.False(closed);
+            }
+        }
+
+        [Fact]
+        public void ClearingOneDateOfTheAdvancedSearchKeepsTheOther()
+        {
+            using (new ModuleHost())
+            {
+                var search = new AdvancedSearchViewModel();
+                search.FromDate = new DateTime(2026, 1, 1);
+                search.ToDate = new DateTime(2026, 3, 31);
+                search.ToDate = null;
+
+                Assert.Equal(new DateTime(2026, 1, 1), search.FromDate);
+                Assert.False(search.IsAllDates);
             }
         }
     }
