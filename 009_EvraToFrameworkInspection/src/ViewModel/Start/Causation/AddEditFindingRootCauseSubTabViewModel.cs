@@ -373,6 +373,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
             {
 				// A cause already in the selection is removed only when it is now unticked; a
 				// ticked cause with a match is left as is, so re-ticking never adds a duplicate.
+				// A cause not in the selection is added only when it is ticked.
 				if (_selectedRootCause != null && _selectedRootCause.Any(rootCause => rootCause.IadId == cause.IadId))
 				{
 					if (!cause.BitValue.GetValueOrDefault())
@@ -384,7 +385,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
 						}
 					}
 				}
-				else
+				else if (cause.BitValue.GetValueOrDefault())
 				{
 					// A new view model is built around the same entity, so the selection holds its
 					// own copy of the description and lookup code.
