@@ -242,8 +242,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
    if (cause != null)
    {
     // An already tracked cause is removed when it is unticked. A cause that is not yet tracked is
-    // added as a new view model built from the same entity, so the selected list never shares
-    // instances with DirectCause.
+    // added, when it is ticked, as a new view model built from the same entity, so the selected
+    // list never shares instances with DirectCause.
     if (_selectedDirectCause != null && _selectedDirectCause.Any(rootCause => rootCause.IadId == cause.IadId))
     {
      if (!cause.BitValue.GetValueOrDefault())
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
       }
      }
     }
-    else
+    else if (cause.BitValue.GetValueOrDefault())
     {
      _selectedDirectCause.Add(new DefectRootCauseViewModel(NavigationContext, cause.Entity)
      {
