@@ -261,11 +261,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
                         }
                     }
                 }
-                else
+                else if (cause.BitValue.GetValueOrDefault())
                 {
-                    // A cause not yet in the selection is added regardless of its BitValue, as a
-                    // new view model built on the same entity plus the description and lookup
-                    // code.
+                    // A ticked cause not yet in the selection is added as a new view model built
+                    // on the same entity plus the description and lookup code.
                     _selectedRootCause.Add(new DefectRootCauseViewModel(NavigationContext, cause.Entity)
                     {
                         LongDescription = cause.LongDescription,
