@@ -235,5 +235,26 @@ namespace EvraTo.Tests.Modules
                 Assert.False(search.IsAllDates);
             }
         }
+
+        [Fact]
+        public async Task AnActionSaveTheServiceDoesNotRecordLeavesTheDialogOpen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetUserSearchResponseById", "{\"UserId\":\"U1\",\"UserName\":\"Ann Lee\"}")
+                    .Answer("SaveFindingAction", "{\"RecordsAffected\":0}");
+                var closed = false;
+                var action = new ActionsDialogViewModel();
+                action.HookContext(new NavigationContext("Inspection", "ActionsAddEditView"));
+                await action.OnNavigatedTo(new ActionsDialogParameters(() => closed = true, new FindingActionLite { DacId = "A1", FindingId = "F1", ReportedByUserId = "U1", ActionDescription = "Replace hose", ActionDate = new DateTime(2026, 3, 2) }, false));
+                await ModuleHost.Until(() => action.ReportedById == "U1" && action.IsActionClearCheckBoxEnable);
+                action.ActionDescription = "Replace hose and clamp";
+                action.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Error: Action Save Failed", host.Dialogs.Alerts.Single());
+                Assert.False(closed);
+            }
+        }
     }
 }
