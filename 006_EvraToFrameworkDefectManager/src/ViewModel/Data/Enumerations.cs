@@ -292,7 +292,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         /// </summary>
         public enum HSETypeEnum
         {
-            Impact,
+            Impact = 1,
         }
     }
 }
