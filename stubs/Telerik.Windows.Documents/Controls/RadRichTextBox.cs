@@ -47,11 +47,5 @@ namespace Telerik.Windows.Controls
         public ISpellChecker SpellChecker { get; set; } = new DocumentSpellChecker();
 
         public IUILayersBuilder UILayersBuilder { get; set; } = new UILayersBuilder();
-
-        /// <summary>Pastes the clipboard content at the caret; every option pastes it as the system gives it.</summary>
-        public void Paste(PasteOption option)
-        {
-            Paste();
-        }
     }
 }
