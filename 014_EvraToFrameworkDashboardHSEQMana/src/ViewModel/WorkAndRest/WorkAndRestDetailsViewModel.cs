@@ -124,14 +124,16 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRest
                 };
 
                 var violations = new List<WorkAndRestViolationDetails>();
+                var callStarted = false;
                 AddIsBusy();
                 try
                 {
                     // A Refresh that comes in while a request is running skips the call and ends
-                    // with an empty list. The finally block still clears the flag.
+                    // with an empty list. The finally block clears the flag only for the call that set it.
                     if (!_isDataCallInitiated)
                     {
                         _isDataCallInitiated = true;
+                        callStarted = true;
                         violations = await VMService.DataService.SuperintendentDashboardService.GetWorkAndRestVoilationDetailsList(requestParameter);
                     }
                 }
@@ -142,7 +144,10 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRest
                 finally
                 {
                     RemoveIsBusy();
-                    _isDataCallInitiated = false;
+                    if (callStarted)
+                    {
+                        _isDataCallInitiated = false;
+                    }
                 }
 
                 if (violations != null && violations.Any())
