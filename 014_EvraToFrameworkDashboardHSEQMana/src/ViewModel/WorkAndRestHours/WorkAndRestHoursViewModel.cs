@@ -137,10 +137,14 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
                 Result.AddRange(violations);
                 var HighestWorkRestHour = Convert.ToDecimal(Result.Select(x => x.HoursWorked).Max());
                 var MaxVoilationPercentage = Convert.ToDecimal(Result.Select(x => x.BadHoursPercentage).Max());
-                // Adds 10% headroom and rounds to a multiple of ten. For example, 83 hours gives
-                // 83 × 1.1 = 91.3, then 9.13 rounds to 9, so the maximum is 90 and the interval is
-                // 9.
-                YAxis1Max = Convert.ToInt32(Math.Round(Convert.ToDouble(HighestWorkRestHour) * (1.1) / 10, MidpointRounding.AwayFromZero) * 10);
+                // Adds 10% headroom and rounds up to a multiple of ten. For example, 83 hours gives
+                // 83 × 1.1 = 91.3, then 9.13 rounds up to 10, so the maximum is 100 and the interval is
+                // 10. A zero result is held at 1 to keep the range from being zero.
+                YAxis1Max = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(HighestWorkRestHour) * (1.1) / 10) * 10);
+                if (YAxis1Max == 0)
+                {
+                    YAxis1Max = 1;
+                }
                 YAxis1Interval = Convert.ToDouble(YAxis1Max) / 10;
                 // Adds 50% headroom and rounds to a whole number. For example, 7% gives 10.5,
                 // which rounds away from zero to 11, so the interval is 1.1.
