@@ -217,7 +217,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             // approve or unapprove started before the first ends replaces it.
             ReleaseCurrentCancelationToken();
             var token = GetCurrentCancellationToken();
-            UpdateResponse<List<string>> approveHoursStatus = new UpdateResponse<List<string>>();
+            UpdateResponse<List<string>> approveHoursStatus = null;
 
             AddIsBusy();
 
@@ -233,9 +233,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             {
                 RemoveIsBusy();
             }
-            // On cancellation the empty response created above is kept. Because it is non-null,
-            // this branch still shows the success message.
-            if (approveHoursStatus != null)
+            // On cancellation the response stays null, so a cancelled call reports a failure.
+            if (approveHoursStatus != null && approveHoursStatus.OperationSuccess)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Committed hours have been approved. Hours without mandatory comments have not been approved.");
 
@@ -308,7 +307,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             {
                 RemoveIsBusy();
             }
-            // Unlike approve, success here also requires OperationSuccess, so a cancelled call
+            // As with approve, success here also requires OperationSuccess, so a cancelled call
             // reports a failure.
             if (unApproveHoursStatus != null && unApproveHoursStatus.OperationSuccess)
             {
