@@ -245,7 +245,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start
             // One request per selected drill, each carrying the same reason entered for the whole
             // dialog.
             List<SaveRemovedDrillHoursRequest> requests = new List<SaveRemovedDrillHoursRequest>();
-            DrillHoursList.ForEach(x =>
+            DrillHoursList?.ForEach(x =>
             {
                 if (x.IsSelected)
                 {
