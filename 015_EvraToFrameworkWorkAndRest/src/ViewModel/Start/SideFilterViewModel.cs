@@ -335,9 +335,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start
         {
             AddIsBusy();
 
-            // Only the reference is swapped: the change handler stays on the old filter and is not
-            // attached to the new one.
+            // The change handler moves from the old filter to the new one along with the reference.
+            if (_filter != null) _filter.RaiseFilterChanged -= RaiseFilterChange;
             _filter = filter;
+            if (_filter != null) _filter.RaiseFilterChanged += RaiseFilterChange;
 
             RemoveIsBusy();
         }
