@@ -386,16 +386,14 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         /// <param name="selectedNote"></param>
         private void DeleteNote(TransactionComments selectedNote)
         {
-            // The note is flagged before the minimum-count check and stays flagged when the alert
-            // returns early or the user answers No, because the same object is still held by
-            // CommentHistoryList.
-            selectedNote.IsDeleted = true;
+            // The note is flagged only after the user answers Yes, because the same object is
+            // still held by CommentHistoryList.
             // Outside Pending status the last remaining comment cannot be removed; a pending
             // record may end up with none.
             if (_crewWorkAndRestDetails.Status != WorkAndRestStatus.Pending && CommentHistoryList.Count == 1)
             {
-                // The alert leaves the history list and the server untouched, but the note's
-                // IsDeleted flag stays set.
+                // The alert leaves the history list, the server and the note's IsDeleted flag
+                // untouched.
                 VMService.DialogService.Alert("At least one comment is required.");
                 return;
             }
@@ -414,7 +412,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     // The callback receives a nullable bool; only an explicit Yes saves, while No
                     // or closing the dialog does nothing.
                     if (value == true)
+                    {
+                        selectedNote.IsDeleted = true;
                         _ = SaveComment(commentsList, "Comment deleted successfully.", "Comment deletion failed.", false);
+                    }
                 }
             };
             VMService.DialogService.Confirm(data);
