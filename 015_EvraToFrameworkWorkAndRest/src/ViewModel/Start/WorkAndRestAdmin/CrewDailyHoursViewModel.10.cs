@@ -195,10 +195,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             {
                 // A checked row passes if any one of three matches finds a data-admin team
                 // covering it: by temporary crew id, by set id plus crew id, or by berth (SvlId).
-                // The first match only applies when CrewIdTp is blank, so it compares CrewIdTemp
-                // against an empty or null value. With no checked rows, All returns true and the
+                // The first match only applies when CrewIdTp is set, so a blank temporary id never
+                // matches a team member. With no checked rows, All returns true and the
                 // action is allowed.
-                return CrewDailyHoursList.Where(c => (c.CrewHoursStatHistory != null && c.CrewHoursStatHistory.IsChecked)).All(a => (string.IsNullOrWhiteSpace(a.CrewIdTp) && _crewAppraiseeList.Any(x => x.IsWKRDataAdmin && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.CrewIdTemp == a.CrewIdTp))) || _crewAppraiseeList.Any(x => x.IsWKRDataAdmin && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.SetId == a.SetId && y.CrewId == a.CrewId))
+                return CrewDailyHoursList.Where(c => (c.CrewHoursStatHistory != null && c.CrewHoursStatHistory.IsChecked)).All(a => (!string.IsNullOrWhiteSpace(a.CrewIdTp) && _crewAppraiseeList.Any(x => x.IsWKRDataAdmin && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.CrewIdTemp == a.CrewIdTp))) || _crewAppraiseeList.Any(x => x.IsWKRDataAdmin && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.SetId == a.SetId && y.CrewId == a.CrewId))
                                                                                         || _crewAppraiseeList.Any(x => x.IsWKRDataAdmin && x.TeamCrewDetail != null && x.TeamBerthDetail != null && x.TeamBerthDetail.Any(y => y.SvlId == a.SvlId)));
             }
 
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // Same three-way match as CanTeamResponsibilityDetail, but a team counts only when
                 // IsWKRApprover is set. Any change to the matching rules has to be made in both
                 // methods, or acting and approving will disagree for the same row.
-                return CrewDailyHoursList.Where(c => (c.CrewHoursStatHistory != null && c.CrewHoursStatHistory.IsChecked)).All(a => (string.IsNullOrWhiteSpace(a.CrewIdTp) && _crewAppraiseeList.Any(x => x.IsWKRApprover && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.CrewIdTemp == a.CrewIdTp))) || _crewAppraiseeList.Any(x => x.IsWKRApprover && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.SetId == a.SetId && y.CrewId == a.CrewId))
+                return CrewDailyHoursList.Where(c => (c.CrewHoursStatHistory != null && c.CrewHoursStatHistory.IsChecked)).All(a => (!string.IsNullOrWhiteSpace(a.CrewIdTp) && _crewAppraiseeList.Any(x => x.IsWKRApprover && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.CrewIdTemp == a.CrewIdTp))) || _crewAppraiseeList.Any(x => x.IsWKRApprover && x.TeamCrewDetail != null && x.TeamCrewDetail.Any(y => y.SetId == a.SetId && y.CrewId == a.CrewId))
                                                                                         || _crewAppraiseeList.Any(x => x.IsWKRApprover && x.TeamCrewDetail != null && x.TeamBerthDetail != null && x.TeamBerthDetail.Any(y => y.SvlId == a.SvlId)));
             }
 
