@@ -258,8 +258,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     if (_selectedCell != null)
                     {
                         // Dirty state is read before any property changes here, which would
-                        // otherwise mark the row dirty.
-                        bool currentIsDirty = _selectedCell.IsDirty;
+                        // otherwise mark the row dirty. Edits mark the row's history, not the row.
+                        bool currentIsDirty = _selectedCell.CrewHoursStatHistory.IsDirty;
                         _selectedCell.CrewHoursStatHistory.WktId = item.WktId;
 
                         // Status is kept when the day has blank hours or the comment has text;
@@ -318,11 +318,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                             EntryToChange.Entity.CommentCount = commentList.Count;
                             EntryToChange.IsCommentAvailable = !string.IsNullOrWhiteSpace(item.TransactionComment);
                         }
-                        // A row that was dirty before this update has its flag cleared; a row that
-                        // was clean keeps whatever flag the changes above left on it.
-                        if (currentIsDirty)
+                        // A row that was clean before this update has the flag set by the changes
+                        // above cleared; a row that was dirty keeps its flag.
+                        if (!currentIsDirty)
                         {
                             _selectedCell.ClearIsDirty();
+                            _selectedCell.CrewHoursStatHistory.ClearIsDirty();
                         }
 
                     }
