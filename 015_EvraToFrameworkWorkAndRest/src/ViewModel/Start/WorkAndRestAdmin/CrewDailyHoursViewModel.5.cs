@@ -143,9 +143,15 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.RestMixedSecondError:
                     case WorkAndRestHourState.MedicalTimeMixedSecond:
                     case WorkAndRestHourState.MedicalTimeMixedSecondError:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecond:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecondError:
                         // The second mixed state ends the cycle, and it ignores isError the same
                         // way every Work result does.
                         state = WorkAndRestHourState.Work;
+                        break;
+                    case WorkAndRestHourState.OverTimeMedicalTimeFirst:
+                    case WorkAndRestHourState.OverTimeMedicalTimeFirstError:
+                        state = isError ? WorkAndRestHourState.OverTimeMedicalTimeSecondError : WorkAndRestHourState.OverTimeMedicalTimeSecond;
                         break;
                     case WorkAndRestHourState.RestMixedFirst:
                     case WorkAndRestHourState.RestMixedFirstError:
