@@ -45,6 +45,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // response for a previously selected vessel cannot overwrite the new one.
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
+                // Set before the parallel loads, so GetVesselPosition queries the vessel now
+                // selected.
+                SelectedVesselPosition = new ManagementVesselDetail { VesselId = SelectedVessel.Identifier, VesselName = SelectedVessel.DisplayText };
                 try
                 {
                     // Position and header load in parallel. A cancelled load is swallowed so the
@@ -54,10 +57,6 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 catch (OperationCanceledException)
                 {
                 }
-                // Set only after the parallel loads, so GetVesselPosition works from the previous
-                // vessel's SelectedVesselPosition, or skips when it is null on the first
-                // selection.
-                SelectedVesselPosition = new ManagementVesselDetail { VesselId = SelectedVessel.Identifier, VesselName = SelectedVessel.DisplayText };
                 await GetCurrentRegime(new RegimeDetail()
                 {
                     VesselId = SelectedVessel.Identifier,
@@ -322,8 +321,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 List<CrewHoursUndoRedoViewModel> lastHour = _redoList.Pop();
 
                 // Mirrors Undo: the current state of each cell in the batch is saved to the undo
-                // stack before the redo batch is applied. Unlike Undo, a WrkId with no matching
-                // row is not tolerated here.
+                // stack before the redo batch is applied. As in Undo, a cell whose row is no longer
+                // in the list is captured with a null history.
                 List<CrewHoursUndoRedoViewModel> undo = new List<CrewHoursUndoRedoViewModel>(lastHour.Select(x => new CrewHoursUndoRedoViewModel()
                 {
                     TransactionDate = x.TransactionDate,
@@ -331,7 +330,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     new CrewHourStateViewModel()
                     {
                         HourColumnName = x.HourStat.HourColumnName,
-                        HourStat = GetHourStatByCoulmnName(CrewDailyHoursList.Where(y => y.WrkId == x.WrkId).FirstOrDefault().CrewHoursStatHistory, x.HourStat.HourColumnName)
+                        HourStat = GetHourStatByCoulmnName(CrewDailyHoursList.Where(y => y.WrkId == x.WrkId).FirstOrDefault()?.CrewHoursStatHistory, x.HourStat.HourColumnName)
                     },
                     WrkId = x.WrkId
                 }));
