@@ -11,9 +11,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         {
             // Any state not listed in the active mode's switch leaves this value unchanged, so it
             // returns plain WorkCell regardless of isError or the Drill, Overtime and Medical
-            // flags. For example, MedicalFirstOvertimeSecondCell is listed in no mode, and
-            // OvertimeFirstMedicalSecondCell is listed only in the standard mode; those cells fall
-            // back to WorkCell.
+            // flags. For example, MedicalFirstOvertimeSecondCell and
+            // OvertimeFirstMedicalSecondCell are listed only in the standard mode; in the other
+            // modes those cells fall back to WorkCell.
             var retval = WorkAndRestHourState.WorkCell;
             // Thirty-minute mode is checked before mixed-hours mode, so when both flags are set,
             // the thirty-minute sequence wins. Each mode's switch treats an Error state and its
@@ -280,6 +280,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.RestCell:
                     case WorkAndRestHourState.OvertimeFirstWorkSecondCell:
                     case WorkAndRestHourState.ErrorOvertimeFirstWorkSecondCell:
+                    case WorkAndRestHourState.MedicalFirstOvertimeSecondCell:
+                    case WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell:
                         retval = IsDrillTime
                             ? (isError ? WorkAndRestHourState.ErrorDrillCell : WorkAndRestHourState.DrillCell)
                             : (IsOverTime
@@ -325,8 +327,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.ErrorWorkFirstMedicalSecondCell:
                         retval = isError ? WorkAndRestHourState.ErrorMedicalFirstWorkSecondCell : WorkAndRestHourState.MedicalFirstWorkSecondCell;
                         break;
-                    // After this swap, MedicalFirstOvertimeSecond is listed in no mode, so the
-                    // next click in any mode gives WorkCell.
+                    // After this swap, MedicalFirstOvertimeSecond is grouped with rest above, so
+                    // the next click in this mode gives a full cell.
                     case WorkAndRestHourState.OvertimeFirstMedicalSecondCell:
                     case WorkAndRestHourState.ErrorOvertimeFirstMedicalSecondCell:
                         retval = isError ? WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell : WorkAndRestHourState.MedicalFirstOvertimeSecondCell;
