@@ -118,6 +118,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                             // An empty Identifier gives a rank lookup with no department filter.
                             RankLookup = new RankLookupControlViewModel(NavigationContext, null);
                             RankLookup.DepartmentId = string.Empty;
+                            SelectedRank = null;
                         }
                         IsRankLookupReadOnly = false;
                         var crewMembersTask = GetCrewMembers();
