@@ -226,8 +226,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         /// </summary>
         public override bool CanClose()
         {
-            // The dialog cannot close before the crew list exists or while it is refreshing.
-            return OnboardCrewList != null && !OnboardCrewList.IsBusy;
+            // The dialog cannot close while the crew list is refreshing.
+            return OnboardCrewList == null || !OnboardCrewList.IsBusy;
         }
         private async Task GetDepartments(CancellationToken cancelToken)
         {
@@ -300,7 +300,11 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             if (OnboardCrewList != null && OnboardCrewList.Any())
             {
                 var flag = IsSelectAllRecords;
-                IsAllSignOff = true;
+                foreach (var crew in OnboardCrewList.ToList())
+                {
+                    crew.IsChecked = flag;
+                }
+                IsAllSignOff = flag;
             }
         }
 
@@ -334,10 +338,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         /// </summary>
         private void SaveCrewSignOn()
         {
-            // Only the first checked member's EndDate is compared with today. Every checked member
-            // shares AllSignOffDate when it is set through that property. A null EndDate makes the
+            // Every checked member's EndDate is compared with today. A null EndDate makes the
             // comparison false, so the check passes.
-            if (OnboardCrewList.FirstOrDefault(x => x.IsChecked).EndDate?.Date > DateTime.Now.Date)
+            if (OnboardCrewList.Any(x => x.IsChecked && x.EndDate?.Date > DateTime.Now.Date))
             {
                 VMService.DialogService.Alert("Sign off date cannot be greater than current date.");
                 return;
