@@ -242,9 +242,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                         else if (createModel.PotentialMatches != null && createModel.PotentialMatches.Any() && createModel.PotentialMatches.Count(x => x.IsChecked) == 1)
                         {
                             var isInvalid = 0;
-                            // Every potential match is validated, including unticked ones, so one
-                            // invalid unticked row blocks the save.
-                            foreach (var item in createModel.PotentialMatches)
+                            // Only ticked potential matches are validated, so one invalid ticked
+                            // row blocks the save.
+                            foreach (var item in createModel.PotentialMatches.Where(x => x.IsChecked))
                             {
                                 if (!item.Validate())
                                 {
@@ -290,6 +290,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 }
                 catch (OperationCanceledException)
                 {
+                    saveOfficeCrewStatus = null;
                 }
                 finally
                 {
