@@ -573,6 +573,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     catch (OperationCanceledException)
                     {
                         //ignore
+                        return;
                     }
                     finally
                     {
@@ -628,7 +629,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 day.NewComment = null;
                 day.IsCommentIgnored = false;
             }
-            else if (day.Comments == null && !string.IsNullOrWhiteSpace(comment))
+            else if ((day.Comments == null || !day.Comments.Any()) && !string.IsNullOrWhiteSpace(comment))
             {
                 day.IsCommentRequired = false;
                 day.NewComment = comment;
@@ -840,9 +841,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                         x.CrewHoursStatHistory.Hour23.HourStat = this.GetHourState(x.CrewHoursStatHistory.Entity.HourCount47, x.CrewHoursStatHistory.Entity.HourCount48, x.CrewHoursStatHistory.Hour23.IsHourError);
                         // Only approved days are read-only.
                         x.CrewHoursStatHistory.IsRowEnable = x.CrewHoursStatHistory.Status != WorkAndRestStatus.Approved ? true : false;
-                        // A comment is required when the day has errors and no comment yet. If
-                        // CrewMonthHistory.CrewErrors is null, Any() throws here.
-                        x.CrewHoursStatHistory.IsCommentRequired = x.Entity.CrewMonthHistory.CommentCount != 0 || !x.Entity.CrewMonthHistory.CrewErrors.Any() ? false : true;
+                        // A comment is required when the day has errors and no comment yet. A
+                        // null CrewMonthHistory.CrewErrors counts as no errors.
+                        x.CrewHoursStatHistory.IsCommentRequired = x.Entity.CrewMonthHistory.CommentCount != 0 || x.Entity.CrewMonthHistory.CrewErrors == null || !x.Entity.CrewMonthHistory.CrewErrors.Any() ? false : true;
                         x.CrewHoursStatHistory.Hour00.HourColumnName = "00";
                         x.CrewHoursStatHistory.Hour01.HourColumnName = "01";
                         x.CrewHoursStatHistory.Hour02.HourColumnName = "02";
