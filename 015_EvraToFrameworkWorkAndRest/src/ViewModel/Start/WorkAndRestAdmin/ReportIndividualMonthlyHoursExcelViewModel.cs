@@ -717,7 +717,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             }
             if (SelectedTeam != null)
             {
-                SelectedTeam = null;
+                _selectedTeam = null;
             }
             _openTeamHierarchyCommand = null;
             _printCommand = null;
