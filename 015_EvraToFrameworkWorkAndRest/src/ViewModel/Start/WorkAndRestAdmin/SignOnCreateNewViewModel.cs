@@ -226,6 +226,18 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 GenderList.Clear();
                 GenderList = null;
             }
+            if (SelectedGender != null)
+            {
+                SelectedGender = null;
+            }
+            if (SelectedCountry != null)
+            {
+                SelectedCountry = null;
+            }
+            if (SelectedDepartment != null)
+            {
+                SelectedDepartment = null;
+            }
             if (CrewMember != null)
             {
                 CrewMember.Clear();
@@ -920,11 +932,18 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 else
                 {
                     // This branch is reached when the call was cancelled or returned nothing.
-                    // PotentialMatches is not null-checked here, so the first search on a new tab
-                    // that returns no rows dereferences a null list.
-                    PotentialMatches.CleanupItems();
-                    PotentialMatches.Clear();
-                    PotentialMatches.Cleanup();
+                    // On the first search of a new tab the match list is created empty, so Add
+                    // stays enabled when no one matched.
+                    if (PotentialMatches == null)
+                    {
+                        PotentialMatches = new CrewOfficeList(NavigationContext);
+                    }
+                    else
+                    {
+                        PotentialMatches.CleanupItems();
+                        PotentialMatches.Clear();
+                        PotentialMatches.Cleanup();
+                    }
                 }
                 // This flag is cleared only after a search with a vessel id returns, so from then
                 // on CanAddCrew depends on the tick state of the matches.
