@@ -278,11 +278,11 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         private async Task GetDepartments(CancellationToken cancelToken)
         {
             List<Lookup> data = null;
-            // Departments is created in Initialise; if Initialise has not run, the AddRange below
-            // would throw when data is returned.
+            // Departments is created in Initialise; a new list instance is assigned below when data
+            // is returned.
             if (Departments != null)
             {
-                Departments.Clear();
+                Departments = new List<Lookup>();
             }
             AddIsBusy();
             try
@@ -302,7 +302,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // "All" is added with Identifier "0"; ordering by Identifier, a string, places it
                 // before the others only if all other identifiers sort after "0".
                 data.Add(new Lookup { Description = "All", Identifier = "0", LongDescription = "All" });
-                Departments.AddRange(data.OrderBy(x => x.Identifier));
+                Departments = data.OrderBy(x => x.Identifier).ToList();
                 // Selects the first entry after ordering. During the first load this does not
                 // refetch, because _isInitialLoad is still false.
                 SelectedDepartment = Departments.FirstOrDefault();
