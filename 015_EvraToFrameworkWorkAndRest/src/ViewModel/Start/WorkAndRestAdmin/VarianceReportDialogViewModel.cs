@@ -213,7 +213,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             // The dirty mark follows SelectedDate, which is the day last chosen in
             // SelectItemsChanged, not the date carried in the message. When SelectedDate is null,
             // no day is marked.
-            MonthlyComments.ToList().ForEach(x =>
+            MonthlyComments?.ToList().ForEach(x =>
             {
                 if (SelectedDate != null)
                 {
