@@ -830,9 +830,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 
             if (data != null && data.Any())
             {
-                // New departments are appended in Identifier order. Earlier entries are not
-                // cleared here.
-                Departments.AddRange(data.OrderBy(x => x.Identifier));
+                // The department list is replaced in Identifier order, so earlier entries are not
+                // kept.
+                Departments = data.OrderBy(x => x.Identifier).ToList();
 
                 // Deck is chosen when present; otherwise the first department is. An empty result
                 // leaves the selection unchanged.
