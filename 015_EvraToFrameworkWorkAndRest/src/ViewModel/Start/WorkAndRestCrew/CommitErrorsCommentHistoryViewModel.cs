@@ -266,6 +266,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     // The fetched comments are stored on the entity, so entity.Comments is
                     // non-empty in this branch.
                     entity.Comments = data;
+                    foreach (var comment in data)
+                        CommentHistoryList.Add(comment);
                     IsDefaultMessage = false;
                     IsErrorDescription = true;
 
