@@ -452,7 +452,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             // The dirty baseline is marked only after all slots are assigned and the first
             // selection is made. This runs for every DayN slot from 1 to 31, including days that
             // are hidden or absent from the data, so each slot must hold an instance.
-            this.MonthlyComments.ToList().ForEach(x =>
+            this.MonthlyComments?.ToList().ForEach(x =>
             {
                 x.Day1.SetStartMarkDirty();
                 x.Day2.SetStartMarkDirty();
@@ -508,9 +508,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         /// <summary>
         /// This applies the rule that decides whether a day may be committed. A day stays flagged
         /// only when it has no stored comments and the new text is blank. Whitespace counts as
-        /// blank, and blank text is stored as a null NewComment. The third branch needs Comments to
-        /// be null, so a non-null but empty Comments list with non-blank text falls through to the
-        /// last branch and stays flagged.
+        /// blank, and blank text is stored as a null NewComment. The third branch treats a null or
+        /// empty Comments list alike, so non-blank text clears the flag in either case.
         /// </summary>
         private void CommentChanged(CrewMonthHistoryResponseViewModel day, string comment)
         {
@@ -526,7 +525,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                 day.NewComment = null;
                 day.IsCommentIgnored = false;
             }
-            else if (day.Comments is null && !string.IsNullOrWhiteSpace(comment))
+            else if ((day.Comments is null || !day.Comments.Any()) && !string.IsNullOrWhiteSpace(comment))
             {
                 day.IsCommentRequired = false;
                 day.NewComment = comment;
