@@ -628,6 +628,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                                                     ? saveCrewHoursStatus.Result.CrewMonthHistory.FirstOrDefault(x => x.TransactionDate == _crewWorkAndRestDetails.TransactionDate)
                                                     : null, "CommentAddedForBlankHours");
                         // On failure the dialog stays open so the user can retry.
+                        this.RemoveIsBusy();
                         CloseAfterSave();
                     }
                     else
