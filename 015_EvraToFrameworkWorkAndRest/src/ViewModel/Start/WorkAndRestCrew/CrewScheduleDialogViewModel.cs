@@ -784,16 +784,16 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             {
                 var workAndRestDetail = (CrewMonthHistoryResponse)(viewModelParameters["WorkAndRestDetails"]);
                 this.WorkAndRestDetailsList.Add(new CrewMonthHistoryResponseViewModel(workAndRestDetail, this.NavigationContext, this.OnIsWorkAndRestRecordUpdated));
-                // Inside this initializer, this.CrewDeatils still refers to the previous instance,
-                // since the property is assigned only after the initializer runs. MininumFromdate
-                // is clamped to no earlier than the first day of the current month.
+                // MininumFromdate is set after the new instance is assigned, so it reads that
+                // instance's start date. It is clamped to no earlier than the first day of the
+                // current month.
                 this.CrewDeatils = new VesselCrewMemberViewModel((VesselCrewMember)(viewModelParameters["CrewDetails"]), this.NavigationContext)
                 {
                     SelectedFromDate = this.WorkAndRestDetailsList.FirstOrDefault().TransactionDate,
                     SelectedToDate = this.WorkAndRestDetailsList.FirstOrDefault().TransactionDate,
-                    MininumFromdate = (this.CrewDeatils.StartDate < new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) ? new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) : this.CrewDeatils.StartDate).GetValueOrDefault(),
                     IsOnWatch = this.WorkAndRestDetailsList.FirstOrDefault().IsWatch
                 };
+                this.CrewDeatils.MininumFromdate = (this.CrewDeatils.StartDate < new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) ? new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) : this.CrewDeatils.StartDate).GetValueOrDefault();
                 this.SetCrewScheduleRecords();
                 // The handler is attached only after setup, and the initial-load flag is set last,
                 // so the property changes made during setup do not re-evaluate Save.
