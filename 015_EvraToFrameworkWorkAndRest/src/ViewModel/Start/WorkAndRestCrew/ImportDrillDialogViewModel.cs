@@ -302,9 +302,11 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             }
             catch (Exception) { }
             finally { RemoveIsBusy(); }
-            // An empty response leaves DrillList as it was and does not clear it.
-            if (response != null && response.Any()) //Initialize the detail view model
-                DrillList = new SpecialisedObservableCollection<WorkAndRestDrillResponseViewModel>(NavigationContext, response.Select(x => new WorkAndRestDrillResponseViewModel(x, NavigationContext)));
+            // An empty or failed response clears DrillList, so no drill of the previous range
+            // stays listed.
+            DrillList = (response != null && response.Any()) //Initialize the detail view model
+                ? new SpecialisedObservableCollection<WorkAndRestDrillResponseViewModel>(NavigationContext, response.Select(x => new WorkAndRestDrillResponseViewModel(x, NavigationContext)))
+                : null;
         }
 
         Framework.Common.Model.Marine.WorkAndRestHours.WorkAndRestDrillsRequest GetWorkAndRestDrillsRequest()
@@ -454,7 +456,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     HourOfDayList = GetHoursOfDayList(),
                     TotalHours = _totalHours,
                     VdhId = _drillDetails.VdhId,
-                    ConsiderPreviousDay = _drillDetails.FromDate.Value.Date < (_drillDetails.FromDate == null ? _toDate.Value.Date : _drillDetails.CompletedDate.Value.Date),
+                    ConsiderPreviousDay = (_drillDetails.FromDate ?? _fromDate)?.Date < (_drillDetails.FromDate == null ? _toDate : _drillDetails.CompletedDate)?.Date,
                     RgmId = _rgmId,
                     DrillRefNo = _drillDetails.RefrenceNumber,
                     DrillTitle = _drillDetails.Title
