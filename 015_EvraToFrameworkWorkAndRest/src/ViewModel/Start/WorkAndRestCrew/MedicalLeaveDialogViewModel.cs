@@ -682,6 +682,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         private void OnFromDateChanged()
         {
             CalculateTotalHours();
+            RaiseCommandChanges();
             if (_haveIllness)
             {
                 GetIllnessReports();
@@ -691,6 +692,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         private void OnToDateChanged()
         {
             CalculateTotalHours();
+            RaiseCommandChanges();
             if (_haveIllness)
             {
                 GetIllnessReports();
@@ -719,11 +721,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
 
-            // An empty or failed result keeps the previous IllnessList, so reports from an earlier
-            // date range stay listed.
-            if (result != null && result.Any())
+            // A failed or cancelled result keeps the previous IllnessList; any other result,
+            // including an empty one, replaces the list and clears the selection.
+            if (result != null)
             {
                 IllnessList = new SpecialisedObservableCollection<MedicalLeaveResponsVieweModel>(NavigationContext, result.Select(i => new MedicalLeaveResponsVieweModel(i, NavigationContext)));
+                SelectedIllness = null;
 
             }
         }
