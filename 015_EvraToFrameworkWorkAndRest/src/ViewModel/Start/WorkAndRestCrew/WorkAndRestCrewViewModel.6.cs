@@ -58,6 +58,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     case WorkAndRestHourState.EditedViolationMedicalTime:
                     case WorkAndRestHourState.EditedViolationMedicalTimeHourMixed:
                     case WorkAndRestHourState.ViolationMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed:
                         newCellState = WorkAndRestHourState.RestPeriod;
 
                         break;
@@ -163,6 +165,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     case WorkAndRestHourState.EditedViolationHourMixed:
                     case WorkAndRestHourState.EditedMedicalTimeHourMixed:
                     case WorkAndRestHourState.EditedViolationMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed:
                         newCellState = WorkAndRestHourState.RestPeriod;
 
                         break;
@@ -176,6 +180,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                         // IsDrillTime set, the cell jumps to DrillTimeWakeHourMixed instead of an
                         // Edited state.
                         newCellState = IsDrillTime ? (isError ? WorkAndRestHourState.ViolationDrillTimeWakeHourMixed : WorkAndRestHourState.DrillTimeWakeHourMixed) : (IsMedicalTime ? (isError ? WorkAndRestHourState.EditedViolationMedicalTimeHourMixed : WorkAndRestHourState.EditedMedicalTimeHourMixed) : (isError ? WorkAndRestHourState.EditedViolationHourMixed : WorkAndRestHourState.EditedHourMixed));
+
+                        break;
+
+                    case WorkAndRestHourState.OverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.ViolationOverTimeMedicalTimeHourMixed:
+                        newCellState = isError ? WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed : WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed;
 
                         break;
                     case WorkAndRestHourState.EditedDrillTime:
@@ -224,6 +234,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     case WorkAndRestHourState.RestPeriod:
                     case WorkAndRestHourState.EditedHourMixed:
                     case WorkAndRestHourState.EditedViolationHourMixed:
+                    case WorkAndRestHourState.EditedMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedViolationMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed:
                         // The Edited mixed states enter the custom cycle at the same point as
                         // RestPeriod. This means a cell left over from mixed mode goes straight to
                         // an Active-type state.
@@ -271,9 +285,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 
                     case WorkAndRestHourState.OverTimeMedicalTimeHourMixed:
                     case WorkAndRestHourState.ViolationOverTimeMedicalTimeHourMixed:
-                        // OverTimeMedicalTimeHourMixed is handled only in this mode. In the other
-                        // two modes it matches no case and falls back to Active. Its Edited forms
-                        // match no case in any mode, so they also fall back to Active.
+                        // OverTimeMedicalTimeHourMixed is handled in this mode and in mixed mode.
+                        // In the half-hour mode it matches no case and falls back to Active. Its
+                        // Edited forms enter this cycle at the same point as RestPeriod.
                         newCellState = isError ? WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed : WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed;
 
                         break;
