@@ -346,6 +346,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew {
                     VMService.DialogService.AlertOnUI(MessageType.Message, successMessage);
                     WorkAndRestDetailsList.ClearIsDirty();
                     WorkAndRestDetailsList.ToList().ForEach(x => x.ClearIsDirty());
+                    RemoveIsBusy();
                     RefreshWorkAndRestDetails();
 
                 }
