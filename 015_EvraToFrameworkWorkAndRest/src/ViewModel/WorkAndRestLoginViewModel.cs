@@ -257,6 +257,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel
                     VesselName = selectedItem.Entity.VesselName
                 };
 
+                SelectedVesselCrew = null;
+                VesselCrewList = null;
+
                 var t1 = GetVesselCrewMembers(selectedItem.Entity.VesselId, cancelToken);
             }
             else
