@@ -411,10 +411,10 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
 
         private void RaiseCommandChanges()
         {
-            if (EarningDeductionList != null && EarningDeductionList.Any())
+            if (EarningDeductionList != null)
             {
-                // Footers are recalculated only when the list has rows; on an empty list they keep
-                // their previous totals. Null amounts count as zero, so for example rows of 100,
+                // Footers are recalculated whenever the list exists; on an empty list the totals
+                // become zero. Null amounts count as zero, so for example rows of 100,
                 // null and 50 give a footer of 150.
                 EstContractualEarningsFooter = EarningDeductionList.Sum(x => x.EstContractualEarnings.GetValueOrDefault());
                 FinalBalanceFooter = EarningDeductionList.Sum(x => x.FinalBalance.GetValueOrDefault());
