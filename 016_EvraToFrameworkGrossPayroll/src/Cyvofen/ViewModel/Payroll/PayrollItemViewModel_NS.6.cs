@@ -60,7 +60,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         {
             Dictionary<string, object> navigationParameters = new Dictionary<string, object>();
             navigationParameters.Add("ClientId", _clientId);
-            navigationParameters.Add("PayId", _payPeriodListSelectedItem.PayId);
+            navigationParameters.Add("PayId", _payPeriodListSelectedItem?.PayId);
             navigationParameters.Add("Status", _status);
             navigationParameters.Add("Currency", VesselCurrency);
             navigationParameters.Add("IsCrewOffsigner", false);
