@@ -265,6 +265,10 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         {
             var invalidCrewContracts = await GetInvalidCrewContractDetails();
             var invalidCrewServices = await GetServiceValidationErrors(null, false);
+            if (_payPeriodListSelectedItem == null)
+            {
+                return;
+            }
             InvalidContractsNavParameter navigationParameter = new InvalidContractsNavParameter();
             navigationParameter.InvalidCrewContracts = invalidCrewContracts;
             navigationParameter.IsCalledForOffsigner = false; //nav from crew row button so false always.
