@@ -20,6 +20,7 @@ public class ServiceValidationErrorCollectionViewModel : BaseScrollCollection<Se
     private ServiceValidationRequest _validationRequest;
     private int _totalResultCount;
     private int _totalCrewCount;
+    private readonly HashSet<string> _crewIds = new HashSet<string>();
 
     /// <summary>
     /// Holds the validation request
@@ -43,6 +44,11 @@ public class ServiceValidationErrorCollectionViewModel : BaseScrollCollection<Se
 	{
 		// The page size is forced to 500 whatever the caller asked for.
 		request.PageSize = 500;
+		// Each refresh starts again from the first page, so the crew counted so far are dropped.
+		if (request.PageNumber <= 1)
+		{
+			_crewIds.Clear();
+		}
 		EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.GrossPayroll.ServiceValidationResponse>> result = null;
 
 		// With no ValidationRequest set, no call is made and an empty result is returned.
@@ -63,16 +69,16 @@ public class ServiceValidationErrorCollectionViewModel : BaseScrollCollection<Se
 		if (result != null && result.Result != null)
 		{
 			List<ServiceValidationResponseViewModel> validationErrorsList = new List<ServiceValidationResponseViewModel>();
-			// TotalCrewCount is reset on every page, so it counts distinct crew only in the page
-			// just loaded, not across all pages.
-			TotalCrewCount = 0;
+			// TotalCrewCount counts distinct crew across all pages loaded since the last refresh.
+			TotalCrewCount = _crewIds.Count;
 
 			if (result.Result.Any())
 			{
 				validationErrorsList.AddRange(result.Result.Select(item => new ServiceValidationResponseViewModel(item
 				, this.NavigationContext)));
 
-				TotalCrewCount += result.Result.Select(x => x.CrewId).Distinct().Count();
+				_crewIds.UnionWith(result.Result.Select(x => x.CrewId));
+				TotalCrewCount = _crewIds.Count;
 			}
 
 			// TotalResultCount is the server's total across all pages. Rows with the same CrewId
