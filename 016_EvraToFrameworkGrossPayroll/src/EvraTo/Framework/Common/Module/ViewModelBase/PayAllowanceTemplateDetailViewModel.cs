@@ -296,8 +296,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             AddPropertyValidation(() => Value, () =>
              {
-                 // Rejects zero and null. Negative values are not caught here.
-                 if (Value == null || Value == 0)
+                 // Rejects null, zero and negative values.
+                 if (Value == null || Value <= 0)
                  {
                      return "Value should be greater than zero.";
                  }
