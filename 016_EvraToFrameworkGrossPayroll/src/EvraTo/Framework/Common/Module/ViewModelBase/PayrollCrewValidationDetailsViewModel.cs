@@ -160,6 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsApproved);
+                    RaisePropertyChanged(() => CanApproved);
                 }
             }
         }
@@ -438,6 +439,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ErrorCount);
+                    RaisePropertyChanged(() => CanApproved);
                 }
             }
         }
@@ -544,9 +546,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// This is computed from the entity, and neither the IsApproved nor the ErrorCount setter
-        /// raises a change notification for it. Bindings to CanApproved go stale when those values
-        /// change.
+        /// This is computed from the entity, and the IsApproved and ErrorCount setters raise a
+        /// change notification for it.
         /// </summary>
         public bool CanApproved
         {
