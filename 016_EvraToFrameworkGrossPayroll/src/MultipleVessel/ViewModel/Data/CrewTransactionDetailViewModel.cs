@@ -941,11 +941,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 if (this._crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue())))
                 {
                     // Deductions listed in DeductionColumnSortOrder come first, in enum order. The
-                    // existence check compares PsnCode, but the rows are then selected by
-                    // PayscaleId, so both must carry the same key for a row to appear here.
+                    // existence check and the row selection both compare PayscaleId.
                     foreach (DeductionColumnSortOrder sortOrder in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
-                        if (this._crewTransactions.Any(j => j.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && j.PsnCode == sortOrder.GetKeyValue()))
+                        if (this._crewTransactions.Any(j => j.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && j.PayscaleId == sortOrder.GetKeyValue()))
                         {
                             this.DeductionList.AddRange(this._crewTransactions.Where(j => j.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && j.PayscaleId == sortOrder.GetKeyValue()).Select(y => new PayrollPeriodTransactionDetailViewModel(
                             new PayrollPeriodTransactionDetail()
