@@ -258,6 +258,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             // The data stays null when no wage scale is selected or the call is cancelled, and the
             // lists below are then recreated empty.
             List<PayRollPayScaleItemDetail> data = null;
+            var scale = SelectedWageScale;
             if (SelectedWageScale != null && !string.IsNullOrWhiteSpace(SelectedWageScale.WagescaleId))
             {
                 AddIsBusy();
@@ -270,6 +271,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 {
                     RemoveIsBusy();
                 }
+                if (scale != SelectedWageScale) return;
             }
             // Cleanup 
             if (PayItemForEarnings != null) { PayItemForEarnings.Cleanup(); PayItemForEarnings = null; }
@@ -278,6 +280,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             // Recreate
             PayItemForEarnings = new SpecialisedObservableCollection<PayRollPayScaleItemDetailViewModel>();
             PayItemForContribution = new SpecialisedObservableCollection<PayRollPayScaleItemDetailViewModel>();
+            TotalEarnings = null;
             if (data != null && data.Any())
             {
                 // An item is an earning only when it is not flagged as a deduction (false or null)
@@ -303,8 +306,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
                 // Items flagged IsNotIncludeInPayScaleTotal are left out, with null counted as
                 // included. For example, earnings of 1000, 200 and 50 where the 50 is flagged give
-                // a total of 1200. When no data comes back this line is skipped, so the previous
-                // total stays on screen.
+                // a total of 1200. When no data comes back this line is skipped, so the total
+                // stays cleared.
                 TotalEarnings = PayItemForEarnings.AsEnumerable().Where(item => !item.IsNotIncludeInPayScaleTotal.GetValueOrDefault()).Sum(x => x.PayItemValue);
 
             }
