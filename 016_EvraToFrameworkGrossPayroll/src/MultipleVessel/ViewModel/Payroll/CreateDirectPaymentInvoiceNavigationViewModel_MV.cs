@@ -224,7 +224,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // alerts can appear.
                     if (!string.IsNullOrEmpty(response.Message))
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.Error, string.Format(response.Message));
+                        VMService.DialogService.AlertOnUI(MessageType.Error, response.Message);
                     }
                 }
                 else
