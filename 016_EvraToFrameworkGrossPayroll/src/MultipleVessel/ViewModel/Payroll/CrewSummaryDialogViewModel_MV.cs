@@ -329,7 +329,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // sees.
                     foreach (DeductionColumnSortOrder item in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
-                        if (result.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PsnCode == EnumsHelper.GetKeyValue(item)))
+                        if (result.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue(item)))
                         {
                             DeductionsDetailsList.AddRange(result.Where(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue(item)).Select(y => new PayrollCrewTransactionDetailViewModel(y, NavigationContext)));
                         }
