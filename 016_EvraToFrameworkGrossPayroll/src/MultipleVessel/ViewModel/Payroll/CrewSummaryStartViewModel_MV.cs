@@ -640,7 +640,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // member is appended after them, sorted by name.
                     foreach (DeductionColumnSortOrder deductionOrder in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
-                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.Deduction)) && x.PsnCode == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(deductionOrder)))
+                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(deductionOrder)))
                         {
                             DeductionList.AddRange(_crewTransactions.Where(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(deductionOrder)).Select(y =>
                             {
