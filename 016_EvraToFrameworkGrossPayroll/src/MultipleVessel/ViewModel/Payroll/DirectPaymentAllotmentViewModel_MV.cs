@@ -609,8 +609,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
            
             // The messenger registration is removed here. The OnQueueResponseReceived handler
-            // attached in the constructor is not detached in this method.
+            // attached in the constructor is detached as well.
             Messenger.Default.Unregister<string>(this, "RefreshOnDirectInvoiceCreationToken", RefreshOnDirectInvoiceCreation);
+            ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
             base.Cleanup();
         }
         #endregion
