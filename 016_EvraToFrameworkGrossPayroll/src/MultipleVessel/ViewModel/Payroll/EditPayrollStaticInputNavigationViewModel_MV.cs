@@ -385,13 +385,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private void Save()
         {
             // Nothing is saved unless at least one crew row is edited, every row passes
-            // validation, and the static payscales have loaded. If they are missing, the click
-            // does nothing, with no message.
+            // validation, and the static payscales and client details have loaded. If they are
+            // missing, the click does nothing, with no message.
             if (CrewList != null 
                 && CrewList.Any(x => x.IsDirty)
                 && !CrewList.Any(x => !x.Validate())
                 && _staticPayscales != null 
-                && _staticPayscales.Any())
+                && _staticPayscales.Any()
+                && _clientEntity != null)
             {
                 bool showConfirmation = true;
                 // Asks for confirmation only when pay days are known and at least one edited crew
@@ -460,7 +461,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// <summary>
         /// Builds one entry per payscale for each edited crew row: onboard days, travel days,
         /// overtime and, if applicable, pension fund. Expects _clientEntity and _staticPayscales to
-        /// be set; Save checks only the payscales.
+        /// be set; Save checks both.
         /// </summary>
         private List<StaticInputDetail> SetSaveData()
         {
