@@ -154,6 +154,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll {
                 // token, so late results from the old request are cut off.
                 ReleaseCurrentCancelationToken();
                 CancellationToken token = GetCurrentCancellationToken();
+                // This is assigned before the loads start, so everything that reads
+                // IsPayrollProcessed during the loads sees the current status. Processed means any
+                // status other than Draft, Recalculated and the three accounting calculation states.
+                IsPayrollProcessed = !PayrollStatus.Draft.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
+                                     !PayrollStatus.Recalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
+                                     !PayrollStatus.AccountingRecalCalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
+                                     !PayrollStatus.AccountingCalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
+                                     !PayrollStatus.AccountingRecalCalculationInProgress.GetKeyValue().Equals(CrewDetail.PaymentStatusId);
 
                 AddIsBusy();
                 try {
@@ -171,15 +179,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll {
                 // This runs after the finally block even when a load was cancelled, so the balance
                 // is built from whatever totals were set before the cancellation.
                 GetAdditionalBalances();
-                // This is assigned only after every load has finished. Anything that reads
-                // IsPayrollProcessed during the loads sees the value from the previous load, or
-                // false on the first one. Processed means any status other than Draft,
-                // Recalculated and the three accounting calculation states.
-                IsPayrollProcessed = !PayrollStatus.Draft.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
-                                     !PayrollStatus.Recalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
-                                     !PayrollStatus.AccountingRecalCalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
-                                     !PayrollStatus.AccountingCalculated.GetKeyValue().Equals(CrewDetail.PaymentStatusId) &&
-                                     !PayrollStatus.AccountingRecalCalculationInProgress.GetKeyValue().Equals(CrewDetail.PaymentStatusId);
             }
         }
 
@@ -271,7 +270,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll {
                     // so the list follows that fixed order rather than the order the service
                     // returns.
                     foreach (DeductionColumnSortOrder sortOrder in Enum.GetValues(typeof(DeductionColumnSortOrder))) {
-                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && x.PsnCode == sortOrder.GetKeyValue())) {
+                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && x.PayscaleId == sortOrder.GetKeyValue())) {
                             DeductionList.AddRange(_crewTransactions.Where(x => x.PayScaleItemPayAttribute == int.Parse(CrewTransactionType.Deduction.GetKeyValue()) && x.PayscaleId == sortOrder.GetKeyValue()).Select(y => new ExtraCrewTransactionDetailViewModel(new ExtraCrewTransactionDetail() {
                                 TransactionId = y.TransactionId,
                                 PayScaleNameId = y.PayscaleId,
