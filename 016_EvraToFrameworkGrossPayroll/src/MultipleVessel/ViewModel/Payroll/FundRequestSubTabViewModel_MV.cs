@@ -176,7 +176,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 _header = new CrewAllotmentDetailsResponse();
                 _header.PayId = payId;
             }
-            RefreshFundRequestList();
+            if (_fetchHeaderRequest != null)
+            {
+                RefreshFundRequestList();
+            }
         }
         /// <summary>
         /// Empties the displayed list and the pay centre selection before applying the stage, so
@@ -334,8 +337,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 }
             }
             // Reads _header.PayId and _fetchHeaderRequest.ClientId without null checks, so Refresh
-            // or RefreshFundList must have set the header first. After RefreshFundList alone,
-            // _fetchHeaderRequest can still be null here.
+            // or RefreshFundList must have set the header first. RefreshFundList calls this only
+            // once a header request has been stored.
             _allotmentDetails = new AllotmentDetailsForPayCenterCollection(NavigationContext, _header.PayId, _fetchHeaderRequest.ClientId);
             // The displayed list is rebuilt only when the collection reports OnRefreshComplete,
             // not straight after Refresh returns.
