@@ -224,9 +224,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 switch (allotmentStatusTracker)
                 {
-                    case DashboardAllotmentStatusTracker.AllCrew: { _allCrewSelected = true; break; }
-                    case DashboardAllotmentStatusTracker.BankFilePending: { _isPendingSelected = true; break; }
-                    case DashboardAllotmentStatusTracker.BankFileGenerated: { _isGenerated = true; break; }
+                    case DashboardAllotmentStatusTracker.AllCrew: { _allCrewSelected = true; _isPendingSelected = false; _isGenerated = false; break; }
+                    case DashboardAllotmentStatusTracker.BankFilePending: { _isPendingSelected = true; _allCrewSelected = false; _isGenerated = false; break; }
+                    case DashboardAllotmentStatusTracker.BankFileGenerated: { _isGenerated = true; _allCrewSelected = false; _isPendingSelected = false; break; }
                 }
             }
             else
