@@ -237,7 +237,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // The header is loaded first, so the tabs get their data only after the client
                     // call finishes.
                     await Task.WhenAll(GetHeaderDetails(clientId));
-                    Items.Refresh(invalidAllotmentDetails);
+                    Items?.Refresh(invalidAllotmentDetails);
                 }
             }
         }
