@@ -124,9 +124,17 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
                     PayScaleItemDetail payScaleItem = null;
 
-                    // Runs outside any try block and without the busy indicator, so a cancellation
-                    // here ends Refresh before the list is set.
-                    PayScaleItemDetail psnDetail = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPayscaleItemDetailById(psnId, GetCurrentCancellationToken());
+                    // Runs without the busy indicator; a cancellation here ends Refresh before
+                    // the list is set.
+                    PayScaleItemDetail psnDetail = null;
+                    try
+                    {
+                        psnDetail = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPayscaleItemDetailById(psnId, GetCurrentCancellationToken());
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        return;
+                    }
                     payScaleItem = psnDetail;
 
                     // The caller passes the collection itself; this dialog takes ownership and
