@@ -124,6 +124,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
 								importFile.CrewsDetail = new List<CrewPayrollDetail>();
 								var count = 0;
+								try
+								{
 								// The row bound uses <= because cell indexing here is 1-based,
 								// while Rows.Count() is a count.
 								for (var i = (templateConfig.ColumnHeader.row + 1); i <= importedWorkbook.Worksheets[0].Rows.Count(); i++)
@@ -140,7 +142,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 									crewDetail.ServiceId = importedWorkbook.Worksheets[0][i, 2].Value;
 									crewDetail.CrewName = importedWorkbook.Worksheets[0][i, 3].Value;
 									// A blank or unparsable sign-on date throws FormatException,
-									// which is not caught here and aborts the whole import.
+									// which aborts the whole import once the catch below has
+									// released the busy count and the workbook.
 									crewDetail.SignOnDate = DateTime.Parse(Convert.ToString(importedWorkbook.Worksheets[0][i, 7].Value));
 									// Only a literal "X" or "x" in column 9 marks a leaver; any
 									// other value, including "Yes", counts as not leaving.
@@ -186,6 +189,13 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
 									}
 									importFile.CrewsDetail.Add(crewDetail);
+								}
+								}
+								catch
+								{
+									importedWorkbook.Dispose();
+									RemoveIsBusy();
+									throw;
 								}
 
 								// Throws NullReferenceException if the static pay scale list has
@@ -307,7 +317,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 							}
 							else
 							{
-								base.VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem.PayName, _tempobj.VesselName));
+								base.VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem?.PayName, _tempobj.VesselName));
 							}
 						}
 						else if (templateVersion != decimal.MinusOne)
