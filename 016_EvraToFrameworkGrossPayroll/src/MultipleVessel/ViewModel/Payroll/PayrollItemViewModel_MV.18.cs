@@ -24,10 +24,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private async Task ImportSave(ImportPayrollTemplate importFile)
         {
             AddIsBusy();
+            _importRequestId = null;
             try
             {
-                // A cancelled request is swallowed here, so _importRequestId keeps whatever value
-                // it already had and that value decides which message is shown.
+                // A cancelled request is swallowed here, so _importRequestId stays null and the
+                // failure message is shown.
                 _importRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewPayrollDetailsBatch(importFile, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException)
@@ -61,7 +62,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 string fileName = ValidateOpenFileDialog(isImportBulkAdjustmentFile);
 
-                if (!string.IsNullOrWhiteSpace(fileName))
+                if (!string.IsNullOrWhiteSpace(fileName) && File.Exists(fileName))
                 {
                     workbookToBeImported.LoadFromFile(fileName);
                 }
@@ -202,7 +203,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 // Without a PayId, allotmentDetails stays empty and the flow goes straight to
                 // export.
-                if (!string.IsNullOrWhiteSpace(PayPeriodListSelectedItem.PayId))
+                if (!string.IsNullOrWhiteSpace(PayPeriodListSelectedItem?.PayId))
                 {
                     ExportCrewAllotmentRequest request = new ExportCrewAllotmentRequest
                     {
@@ -269,13 +270,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             }
 
             AddIsBusy();
+            _allotmentsSendResponse = null;
             var token = GetCurrentCancellationToken();
 
             try
             {
                 _allotmentsSendResponse = await VMService.DataService.GrossPayrollServiceCoreAPI.GeneratePayrollAllotmentsExcelBatch(new List<AllotmentRequest>()
                         {
-                            new AllotmentRequest { PayId = PayPeriodListSelectedItem.PayId,
+                            new AllotmentRequest { PayId = PayPeriodListSelectedItem?.PayId,
                                 InvalidAllotmentIds = invalidAllotmentIds
                             }
                         }, token);
@@ -330,6 +332,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 VMService.DialogService.Alert(importErrors);
                 RemoveIsBusy();
+                return;
+            }
+
+            if (importedWorkbook == null)
+            {
+                // A cancelled dialog has already released the busy count.
                 return;
             }
 
@@ -535,6 +543,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                                     if (response == true)
                                     {
                                         await ImportAllotmentsAfterDuplicateCheck();
+                                        RemoveIsBusy();
                                     }
                                     else
                                     {
@@ -545,6 +554,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             };
 
                             VMService.DialogService.Confirm(dialogParameters);
+                            return;
                         }
                         else
                         {
@@ -554,7 +564,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     }
                     else
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                        VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
                     }                    
                 }
                 else
