@@ -362,9 +362,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     else
                     {
                         // This is reached when the pay id cell does not match or no period is
-                        // selected. With no period selected, PayPeriodListSelectedItem.PayName
-                        // throws.
-                        VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                        // selected. With no period selected, the pay period name is left empty.
+                        VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
                     }
                 }
             }
