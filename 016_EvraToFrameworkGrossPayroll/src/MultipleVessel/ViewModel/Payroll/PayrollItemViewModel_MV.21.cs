@@ -115,12 +115,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             try
             {
                 // The service returns a list of error rows. An empty or null list counts as
-                // success. If the call is cancelled, errorList keeps its empty starting value, so
-                // a cancelled rollback is also reported as a success.
+                // success. If the call is cancelled, nothing is reported and the data is not
+                // searched again.
                 errorList = await VMService.DataService.GrossPayrollServiceCoreAPI.RollBackCrewByTranHeaderIds_MV(
                         offsignerPPCIds, token);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
