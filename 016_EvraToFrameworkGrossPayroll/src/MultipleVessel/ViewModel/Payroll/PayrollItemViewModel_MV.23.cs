@@ -170,13 +170,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                                             {
                                                 // Dismissing the dialog or choosing No gives a null
                                                 // or false result; the busy count taken at the start
-                                                // is released here, because this method's own
+                                                // is not released here, because this method's own
                                                 // release at the end has already run.
                                                 if (response.HasValue && response.Value)
                                                     await ImportBulkAdjustmentsAfterValidation();
                                                 else
                                                 {
-                                                    RemoveIsBusy();
                                                     return;
                                                 }
                                             }
@@ -192,6 +191,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             else
                                 VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of client '{_tempobj?.ClientName}'.");
                         }
+                        else
+                            VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of client '{_tempobj?.ClientName}'.");
                     }
                     else
                         VMService.DialogService.AlertOnUI(MessageType.Error, $"Configuration for excel not found.");
@@ -281,7 +282,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             await ImportBulkAdjustments(_importFile);
                         else
                         {
-                            RemoveIsBusy();
                             return;
                         }
                     }
