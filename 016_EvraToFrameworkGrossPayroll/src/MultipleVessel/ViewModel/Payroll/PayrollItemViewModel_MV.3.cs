@@ -144,7 +144,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         // taken from today, so the value identifies a payroll year rather than the
                         // period's start date. This throws if the navigation parameters lack
                         // "PayRollPeriodStartDate" or it is not a DateTime.
-                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime((_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year, DateTime.Now.Month, DateTime.Now.Day));
+                        var navigatedYear = (_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year;
+                        var today = DateTime.Now;
+                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime(navigatedYear, today.Month, Math.Min(today.Day, DateTime.DaysInMonth(navigatedYear, today.Month))));
                         // This throws if "EarningDeductionItem" is missing or is not a
                         // PayrollSummaryResponseViewModel.
                         _navigatedPayId = (_tempobj.NavigationParameter["EarningDeductionItem"] as PayrollSummaryResponseViewModel).PayId;
