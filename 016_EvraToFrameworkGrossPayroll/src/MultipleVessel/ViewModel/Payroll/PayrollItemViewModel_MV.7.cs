@@ -223,9 +223,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             var token = GetCurrentCancellationToken();
             if (!_isInitialRolloverAlreadyImported)
             {
-                // Each AddIsBusy here is matched by RemoveIsBusy calls, both in
-                // SendTransactionFile and in the finally block below.
+                // Each AddIsBusy here is matched by one RemoveIsBusy call, in SendTransactionFile,
+                // in the dialog's No branch, or in the finally block below.
                 AddIsBusy();
+                var busyHandedOff = false;
                 try
                 {
                     var initialFileNotImported = await VMService.DataService.GrossPayrollServiceCoreAPI.CheckInitialBalancesNotSubmittedByMaster(PayPeriodListSelectedItem.PayId, token);
@@ -254,20 +255,26 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             }
                         };
                         VMService.DialogService.Confirm(parameters);
+                        busyHandedOff = true;
                     }
                     else
                     {
+                        busyHandedOff = true;
                         await SendTransactionFile(request, token);
                     }
                 }
                 catch (OperationCanceledException) { return; }
                 finally
                 {
-                    RemoveIsBusy();
+                    if (!busyHandedOff)
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
             else
             {
+                AddIsBusy();
                 await SendTransactionFile(request, token);
             }
 
