@@ -302,13 +302,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
                 _clientId = tempobj.ClientIdentifier;
 
-                // _clientId must be assigned before this line. When the month actually changes,
-                // the setter starts its own header fetch, and that fetch reads _clientId.
-                SelectedMonth = payPeriodDate;
+                // The month is stored without going through the setter, so no separate header
+                // fetch starts here. The awaited fetch below loads the header.
+                Set(() => SelectedMonth, ref _selectedMonth, payPeriodDate);
 
-                // CreateRequest and the awaited fetch below always run, even if the month setter
-                // did not fire because the value was unchanged. That setter fetch is not awaited,
-                // so two loads can overlap.
+                // CreateRequest and the awaited fetch below always run, whether or not the month
+                // changed.
                 CreateRequest(payPeriodDate, tempobj.ClientIdentifier);
 
                 await GetHeaderDetails(_fetchHeaderRequest);
