@@ -230,7 +230,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 await GetVesselMasterNameAndSignedDate();
                 // This runs after the await so it applies to the StampDetails that may have just
                 // been replaced.
-                StampDetails.SetStartMarkDirty();
+                StampDetails?.SetStartMarkDirty();
                 RaisePropertyChanged(() => SelectableStartDate);
             }
         }
