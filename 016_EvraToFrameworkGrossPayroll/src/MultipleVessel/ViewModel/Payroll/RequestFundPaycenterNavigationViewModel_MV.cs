@@ -248,7 +248,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         // after the success notice, so a partly successful run reports both.
                         if (!String.IsNullOrEmpty(response.Message))
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Error, $"{String.Format(response.Message)}");
+                            VMService.DialogService.AlertOnUI(MessageType.Error, $"{response.Message}");
                         }
                     }
                     else
