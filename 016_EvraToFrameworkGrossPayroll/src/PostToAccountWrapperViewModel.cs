@@ -33,7 +33,7 @@ namespace EvraTo.Framework.GrossPayroll
             // AccountCode.
             this.AccountLookupControl = new AccountLookupControlViewModel(this.NavigationContext, this.OnAccountLookupSelectionChanged, "GLAS00000164");
             // The preselected item is built from AccountCode and AccountDecription, which are null
-            // at this point. Setting those properties later does not update this item.
+            // at this point. Setting those properties later rebuilds this item.
             this.AccountLookupControl.SelectedItem = new ChartDetailAccountResponseViewModel(new ChartDetailAccountResponse() { AccountId = this.AccountCode, AccountDescription = this.AccountDecription }, this.NavigationContext, false);
             // This flag is set here but never read in this class.
             this._isDataLoaded = true;            
@@ -41,6 +41,11 @@ namespace EvraTo.Framework.GrossPayroll
 
         private void OnAccountLookupSelectionChanged(ChartDetailAccountResponseViewModel selectedItem)
         {
+        }
+
+        private void UpdateAccountLookupSelection()
+        {
+            this.AccountLookupControl.SelectedItem = new ChartDetailAccountResponseViewModel(new ChartDetailAccountResponse() { AccountId = this.AccountCode, AccountDescription = this.AccountDecription }, this.NavigationContext, false);
         }
 
         #region Properties
@@ -119,14 +124,14 @@ namespace EvraTo.Framework.GrossPayroll
         public string AccountCode
         {
             get { return this._accountCode; }
-            set { Set(() => AccountCode, ref _accountCode, value); }
+            set { Set(() => AccountCode, ref _accountCode, value); UpdateAccountLookupSelection(); }
         }
 
         private string _accountDecription;
         public string AccountDecription
         {
             get { return this._accountDecription; }
-            set { Set(() => AccountDecription, ref _accountDecription, value); }
+            set { Set(() => AccountDecription, ref _accountDecription, value); UpdateAccountLookupSelection(); }
         }
 
         #endregion
