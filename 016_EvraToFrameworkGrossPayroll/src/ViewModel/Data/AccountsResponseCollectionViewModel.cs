@@ -72,9 +72,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         {
             if(selectedItem != null)
             {
-                // Only domestic currency accounts record a currency; picking another type leaves
-                // any earlier recorded currency in place, so a past mismatch can still be
-                // reported.
+                // Only domestic currency accounts record a currency; picking another type clears
+                // any earlier recorded currency.
                 if(selectedItem.ChartCurrencyType != null && selectedItem.ChartCurrencyType == ChartDetailCurrencyType.DomesticCurrency)
                 {
                     _selectedAccountCurrId = selectedItem.ChartCurrencyId;
@@ -82,6 +81,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
                 }
                 else
                 {
+                    _selectedAccountCurrId = null;
                     AccountCode = selectedItem.AccountId;
                 }
             }
