@@ -57,7 +57,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         /// <param name="navigationContext">The Navigation</param>
         /// <param name="isMarkDirty">To fix if the model need to be saved or not</param>
         public ContributionDetailsListResponseWrapperViewModel(ContributionDetailsListResponse entity, INavigationContext navigationContext, bool isMarkDirty)
-            : base(entity, navigationContext, false)
+            : base(entity, navigationContext, isMarkDirty)
         {
             //For Adding the custom properties which are to be handled in child class            
             CallInitialiseMethod();
