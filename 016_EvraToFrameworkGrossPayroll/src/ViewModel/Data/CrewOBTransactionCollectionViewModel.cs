@@ -257,7 +257,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         /// </summary>
         private void SetDynamicColumnsList(List<OBColumnHeader> dynamicColumns)
         {
-            _columns = dynamicColumns;
+            _columns = dynamicColumns ?? new List<OBColumnHeader>();
 
             DynamicColumnList = new SpecialisedObservableCollection<DeductionGenericColumn>();
             // Group names are matched case-sensitively against "Earnings" and "Deductions".
