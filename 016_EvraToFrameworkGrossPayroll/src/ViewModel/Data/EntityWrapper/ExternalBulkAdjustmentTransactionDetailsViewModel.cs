@@ -77,12 +77,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
                         continue;
 
                     // Convert.ChangeType turns the cell value into the column's declared DataType.
-                    // A DBNull cell in a column whose type is not DBNull or object makes it throw,
-                    // and the remaining columns are not added.
+                    // A DBNull cell is given a null value instead of being converted.
                     var list = new GenericColumn(NavigationContext)
                     {
                         Header = column.ColumnName,
-                        Value = Convert.ChangeType(DataRow[column.ColumnName], column.DataType)
+                        Value = DataRow.IsNull(column) ? null : Convert.ChangeType(DataRow[column.ColumnName], column.DataType)
                     };
                     Columns.Add(list);
                 }
