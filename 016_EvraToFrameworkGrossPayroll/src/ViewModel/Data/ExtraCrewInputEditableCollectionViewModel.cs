@@ -400,6 +400,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
                     if (!result.Any())
                     {
                         this.VMService.DialogService.AlertOnUI(MessageType.Success, string.Format("Adjustment for {0} have been updated successfully.", !string.IsNullOrWhiteSpace(_crewFullName) ? _crewFullName : ""));
+
+                        this._removedPayScales.Clear();
+                        RaiseCommandChanges();
                         
                         //Refresh Current DDCrewList
                         Messenger.Default.Send<EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll.PayrollItemViewModel>(null, "RefreshAfterCrewSummaryChangeToken");
