@@ -200,10 +200,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper
                 gridHeaderRowStyle = SpreadsheetHelper.SetGridHeaderRowStyle(gridHeaderRowStyle);
 
                 // Groups are laid out left to right in dictionary order and are assumed to be
-                // contiguous and to cover the columns from the left edge. Ungrouped columns are
-                // not counted, so the merges shift if ungrouped columns sit between groups.
+                // contiguous. Entries with an empty caption stand for ungrouped columns and are
+                // skipped without a merge.
                 foreach (var item in groups)
                 {
+                    if (string.IsNullOrEmpty(item.Value.Item1))
+                    {
+                        startColumnIndex += item.Value.Item2;
+                        continue;
+                    }
                     CellIndex startCell = new CellIndex(startRowIndex, startColumnIndex);
                     // The assignment moves startColumnIndex to the last column of the group.
                     // Example: start 0, count 3 gives a merge over 0 to 2, and the increment below
@@ -362,10 +367,19 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper
 
                 if (columnsGroupedData != null && columnsGroupedData.Any())
                 {
+                    int nextColumnIndex = 0;
                     foreach (var item in columnsGroupedData)
                     {
                         if (item != null)
                         {
+                            // Ungrouped columns before this group get an entry with an empty caption.
+                            int firstColumnIndex = columns.IndexOf(item.First());
+                            if (firstColumnIndex > nextColumnIndex)
+                            {
+                                groups.Add(Guid.NewGuid().ToString(), new Tuple<string, int>(string.Empty, firstColumnIndex - nextColumnIndex));
+                            }
+
+                            nextColumnIndex = firstColumnIndex + item.Count();
                             // The grid's group header is used as the caption; a missing, null or
                             // blank header falls back to the group name.
                             string groupHeaderName = gridColumnGroupDetails.Any(x => x.Key == item.Key) && gridColumnGroupDetails.Where(x => x.Key == item.Key).FirstOrDefault().Value != null ? gridColumnGroupDetails.Where(x => x.Key == item.Key).FirstOrDefault().Value.ToString() : "";
