@@ -58,40 +58,46 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         {
             Reset();
             AddIsBusy();
-            if (!string.IsNullOrWhiteSpace(allowanceHeaderId))
+            try
             {
-                var response = await VMService.DataService.GrossPayrollServiceCoreAPI.GetAllowanceTemplateDetailsByAlhId(allowanceHeaderId, token);
-                // Per-rank mode: one view model per returned detail, in service order.
-                if (response != null && response.Any() && _isAllRanked == false)
+                if (!string.IsNullOrWhiteSpace(allowanceHeaderId))
                 {
-                    AddRange(response.Select(detail => CreateVm(detail)));
-                }
-                else if (response != null && response.Any() && _isAllRanked)
-                {
-                    // All-ranked mode keeps only the first returned detail and relabels it as
-                    // "ALL" with a null rank, so any further details are never shown or saved.
-                    var selectedResponse = response.First();
-                    selectedResponse.DefaultRankDecription = "ALL";
-                    selectedResponse.DefaultRankId = null;
-                    response = new List<PayAllowanceTemplateDetail>();
-                    response.Add(selectedResponse);
-                    AddRange(response.Select(detail => CreateVm(detail)));
-                }
-                else if ((response == null || !response.Any()) && _isAllRanked)
-                {
-                    // All-ranked mode with nothing stored: a new active "ALL" row is built from
-                    // the entity, so it is not marked dirty here.
-                    response = new List<PayAllowanceTemplateDetail>() {
-                        new PayAllowanceTemplateDetail() {
-                            DefaultRankDecription = "ALL",
-                            AllowanceHeaderId = allowanceHeaderId,
-                            Active = true
-                        }
-                    };
-                    AddRange(response.Select(detail => CreateVm(detail)));
+                    var response = await VMService.DataService.GrossPayrollServiceCoreAPI.GetAllowanceTemplateDetailsByAlhId(allowanceHeaderId, token);
+                    // Per-rank mode: one view model per returned detail, in service order.
+                    if (response != null && response.Any() && _isAllRanked == false)
+                    {
+                        AddRange(response.Select(detail => CreateVm(detail)));
+                    }
+                    else if (response != null && response.Any() && _isAllRanked)
+                    {
+                        // All-ranked mode keeps only the first returned detail and relabels it as
+                        // "ALL" with a null rank, so any further details are never shown or saved.
+                        var selectedResponse = response.First();
+                        selectedResponse.DefaultRankDecription = "ALL";
+                        selectedResponse.DefaultRankId = null;
+                        response = new List<PayAllowanceTemplateDetail>();
+                        response.Add(selectedResponse);
+                        AddRange(response.Select(detail => CreateVm(detail)));
+                    }
+                    else if ((response == null || !response.Any()) && _isAllRanked)
+                    {
+                        // All-ranked mode with nothing stored: a new active "ALL" row is built from
+                        // the entity, so it is not marked dirty here.
+                        response = new List<PayAllowanceTemplateDetail>() {
+                            new PayAllowanceTemplateDetail() {
+                                DefaultRankDecription = "ALL",
+                                AllowanceHeaderId = allowanceHeaderId,
+                                Active = true
+                            }
+                        };
+                        AddRange(response.Select(detail => CreateVm(detail)));
+                    }
                 }
             }
-            RemoveIsBusy();
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         public override object Create()
