@@ -539,6 +539,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             this.IsResetCrewVisible = false;
             this.IsResetPayrollPeriodVisible = false;
             this.IsDownloadCrewPortageBillVisible = false;
+            this.IsViewCrewPaySlipVisible = false;
             this.IsReRunCrewVisible = false;
             this.IsEditOpeningBalanceVisible = false;
             this.IsExportAlotmentAndTransaction = false;
