@@ -146,8 +146,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         /// <summary>
         /// Gives new rows fresh temporary ids again after GetEditedListForFinalSave cleared them.
         /// The text is the running count followed by a literal "1": with 3 items the first new row
-        /// gets "TempMapVesselId31" and the next "TempMapVesselId41". These can overlap ids made by
-        /// Create.
+        /// gets "TempMapVesselId31" and the next "TempMapVesselId41".
         /// </summary>
         public void ResetNewMappedVesselList()
         {
@@ -214,9 +213,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
                 ClientIdentifier=_clientId
             };
 
-            // The temporary id is based on the item count, for example "TempMapVesselId4" when 3
-            // rows exist. It only has to be unique enough for ExecuteDelete to match rows by id.
-            detail.ClientVesselMappingId ="TempMapVesselId" + (this.ItemsCount + 1).ToString();
+            // The temporary id carries a new Guid so that it is unique for ExecuteDelete, which
+            // matches rows by id.
+            detail.ClientVesselMappingId ="TempMapVesselId" + Guid.NewGuid().ToString("N");
             return new ClientVesselDetailViewModel(detail, NavigationContext) {  IsActive = true, IsNewMappedVessel = true , ClientStartDate=_clientStartDate, ClientEndDate=_clientEndDate} ;
         }
 
