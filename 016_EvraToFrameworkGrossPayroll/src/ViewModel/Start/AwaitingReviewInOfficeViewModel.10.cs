@@ -422,7 +422,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 response = await VMService.DataService.GrossPayrollServiceCoreAPI.ValidateCrewSalaryPaymentModes(closePayrollRequest, GetCurrentCancellationToken());
 
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally
             {
                 RemoveIsBusy();
@@ -433,8 +433,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             }
             else
             {
-                // A cancelled validation also leaves response null, so cancelling still goes on to
-                // close the periods.
+                // A cancelled validation returns above, so only a completed check with no rows
+                // goes on to close the periods.
                 ClosePayrollPeriods();
             }
         }
