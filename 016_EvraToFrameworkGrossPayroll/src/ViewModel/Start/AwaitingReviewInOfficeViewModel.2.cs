@@ -25,6 +25,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             if (!string.IsNullOrWhiteSpace(payId))
             {
                 CrewMissingContractList = new SpecialisedObservableCollection<CrewProfileDetailResponseViewModel>();
+                var list = CrewMissingContractList;
                 List<CrewProfileDetailResponse> result = null;
                 // Releases the previous token before starting, so an earlier load for another pay
                 // run can be cancelled and will not fill this list.
@@ -44,11 +45,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                     // Runs even when the call was cancelled or threw, so the busy indicator is
                     // always removed; result stays null on cancellation, leaving the new list
                     // empty.
-                    if (result != null && result.Any())
+                    if (result != null && result.Any() && ReferenceEquals(list, CrewMissingContractList))
                     {
-                        CrewMissingContractList.AddRange(result.Select(x => new CrewProfileDetailResponseViewModel(x, NavigationContext)));
+                        list.AddRange(result.Select(x => new CrewProfileDetailResponseViewModel(x, NavigationContext)));
                     }
-                    CrewMissingContractList.RemoveIsBusy();
+                    list.RemoveIsBusy();
                 }
             }
         }
