@@ -208,9 +208,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         }
 
         /// <summary>
-        /// Busy count is raised once here; RemoveIsBusy runs in the finally of the batch call only
-        /// when pay ids remain, and again at the end, so with a non-empty list the count is lowered
-        /// twice.
+        /// Busy count is raised once here and lowered at the end; when pay ids remain, the batch
+        /// call raises it again and lowers it in its own finally.
         /// </summary>
         private async Task PayrollProcessAsync(List<string> requestedPayIds)
         {
@@ -251,6 +250,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             _payrollProcessRequestIds = null;
             if (requestedPayIds != null && requestedPayIds.Any())
             {
+                AddIsBusy();
                 try
                 {
                     _payrollProcessRequestIds = await VMService.DataService.GrossPayrollServiceCoreAPI.ProcessPayrollBatch(new Contracts.Custom.GrossPayroll.PayrollProcessRequest()
