@@ -153,9 +153,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                                     }
                                     crewDetail.ServiceId = importedWorkbook.Worksheets[0][i, 2].Value;
                                     crewDetail.CrewName = importedWorkbook.Worksheets[0][i, 4].Value;
-                                    // DateTime.Parse throws on a blank or unparsable sign-on date,
-                                    // and nothing in this method catches it.
-                                    crewDetail.SignOnDate = DateTime.Parse(Convert.ToString(importedWorkbook.Worksheets[0][i, 10].Value));
+                                    // A blank or unparsable sign-on date is left empty.
+                                    crewDetail.SignOnDate = DateTime.TryParse(Convert.ToString(importedWorkbook.Worksheets[0][i, 10].Value), out DateTime signOnDate) ? signOnDate : default(DateTime?);
                                     // Only "X" or "x" marks a leaver. Any other text, or an empty
                                     // cell, counts as not a leaver.
                                     crewDetail.IsLeaver = object.Equals(importedWorkbook.Worksheets[0][i, 12].Value, "X") || object.Equals(importedWorkbook.Worksheets[0][i, 12].Value, "x");
@@ -272,10 +271,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                                     numberOfCrew = 1;
                                     string offSignersMessage = "";
 
-                                    // The listed crew are filtered against 30 OB days, while the
-                                    // check above uses selectedClient.PayDays.
+                                    // The listed crew are filtered with the same rule as the
+                                    // check above, using selectedClient.PayDays.
                                     foreach (var crew in importFile.CrewsDetail.Where(x => x.CrewTransactionsDetail != null && x.CrewTransactionsDetail.Any(y => y.PayScaleId == OBDaysPayscaleId) &&
-                                     x.CrewTransactionsDetail.FirstOrDefault(z => z.PayScaleId == OBDaysPayscaleId).PayScaleValue.GetValueOrDefault() < 30 && (DateTime.Compare(x.SignOnDate.GetValueOrDefault(), StartDate.GetValueOrDefault()) < 0) && x.IsLeaver == false))
+                                     x.CrewTransactionsDetail.FirstOrDefault(z => z.PayScaleId == OBDaysPayscaleId).PayScaleValue.GetValueOrDefault() < selectedClient.PayDays && (DateTime.Compare(x.SignOnDate.GetValueOrDefault(), StartDate.GetValueOrDefault()) < 0) && x.IsLeaver == false))
                                     {
                                         offSignersMessage += "\n" + numberOfCrew++ + ". " + crew.CrewName;
                                     }
