@@ -144,12 +144,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                         AddIsBusy();
                         try
                         {
-                            // On cancellation the field keeps whatever value it held before this
-                            // call, and the message below is chosen from that value.
+                            // On cancellation the field is cleared, so the message below reports
+                            // the import as failed.
                             _importAllotmentRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewAllotmentDetailsBatch(importFile, GetCurrentCancellationToken());
                         }
                         catch (OperationCanceledException)
                         {
+                            _importAllotmentRequestId = null;
                         }
                         finally
                         {
@@ -188,13 +189,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 
         private void RemoveInvalidAllotment(List<AllotmentValidationResponse> invalidAllotmentDetails)
         {
-            // Nothing is removed unless the allotment list has rows. Payment cards are therefore
-            // only trimmed when allotments exist as well.
-            if (_importAllotmentFile != null && _importAllotmentFile.CrewAllotmentDetailList != null && _importAllotmentFile.CrewAllotmentDetailList.Any()
+            // Allotments and payment cards are each trimmed when their own list is present.
+            if (_importAllotmentFile != null
                     && invalidAllotmentDetails != null && invalidAllotmentDetails.Any())
             {
                 // Matching here uses pay centre name and currency rather than pay centre id and
                 // amount. Each invalid entry removes at most the first matching row.
+                if (_importAllotmentFile.CrewAllotmentDetailList != null)
+                {
                 invalidAllotmentDetails.ForEach(invalidAllotment => _importAllotmentFile.CrewAllotmentDetailList.Remove(_importAllotmentFile.CrewAllotmentDetailList.Where(input =>
                          (input.PPC_Id == invalidAllotment.PPC_Id && input.CAL_Id == invalidAllotment.CAL_Id)
                          || (input.PPC_Id == invalidAllotment.PPC_Id
@@ -204,6 +206,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                         && input.BeneficiaryAccountName == invalidAllotment.BeneficiaryName
                         && input.BeneficiaryBank == invalidAllotment.BeneficiaryBankName
                         && input.BeneficiaryAccountCurrency == invalidAllotment.BeneficiaryAccountCurrency)).FirstOrDefault()));
+                }
                 if (_importAllotmentFile.CrewAllotmentPaymentCardDetailsList != null)
                 {
                     // Payment cards are matched only on CpcId and PpcId, one card per invalid
@@ -223,7 +226,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 // The returned string is either the chosen path or one of the error texts from
                 // ValidateOpenFileDialog.
                 string errorInFile = ValidateOpenFileDialog();
-                if (!string.IsNullOrWhiteSpace(errorInFile))
+                if (File.Exists(errorInFile))
                 {
                     workbook.LoadFromFile(errorInFile);
                 }
@@ -434,7 +437,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                         // error triggered this branch.
                         VMService.DialogService.AlertOnUI(MessageType.Error, $"Unlocking failed due to '{unlockedPayroll.FirstOrDefault().ErrorMessage}'.");
                     }
-                    else
+                    else if (unlockedPayroll != null)
                     {
                         EarningDeductionList.SelectedItems.ToList().ForEach(payroll =>
                         {
