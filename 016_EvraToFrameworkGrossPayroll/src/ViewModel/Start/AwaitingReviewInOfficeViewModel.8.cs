@@ -248,6 +248,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             var cloudResult = await this.VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
             if (cloudResult != null && cloudResult.Any())
             {
+                bool anyMissing = false;
                 foreach (var selectedItem in this.EarningDeductionList.SelectedItems)
                 {
                     // The first matching spreadsheet per selected PayId is used; any further
@@ -260,11 +261,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                     }
                     else
                     {
-                        // When a selected item has no stored spreadsheet, a portage run is started
-                        // instead, using the mode last set in _sendToMaster. That can be a send to
-                        // master if sending was the last action.
-                        PortageProcess(_sendToMaster);
+                        // When a selected item has no stored spreadsheet, a single portage generate
+                        // run is started after the loop instead; it never sends to master.
+                        anyMissing = true;
                     }
+                }
+                if (anyMissing)
+                {
+                    PortageProcess(false);
                 }
             }
             else
@@ -279,8 +283,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         }
         private void PreviewPortageBill()
         {
-            // The mode is kept in a field so the fallback in DownloadPortageBill reuses the last
-            // chosen mode.
+            // The mode is kept in a field.
             _sendToMaster = false;
             PortageProcess(_sendToMaster);
         }
@@ -335,8 +338,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         }
         private void SendPortageToMaster()
         {
-            // Setting this also makes later downloads without a stored spreadsheet send to the
-            // master.
+            // Setting this records the last chosen mode.
             _sendToMaster = true;
             PortageProcess(_sendToMaster);
         }
