@@ -128,6 +128,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             }
             catch (System.OperationCanceledException)
             {
+                return;
             }
             finally { RemoveIsBusy(); }
 
