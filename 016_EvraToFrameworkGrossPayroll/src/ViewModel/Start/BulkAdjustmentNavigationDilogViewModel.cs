@@ -582,7 +582,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             {
                 this.AddIsBusy();
                 var result = await VMService.DataService.GrossPayrollServiceCoreAPI.GetAdjustmentsByClientId(_clientId, true, token);
-                this.RemoveIsBusy();
 
                 if (result != null)
                 {
@@ -898,7 +897,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 
             // When the chosen currency equals the payroll currency the rate is forced to 1,
             // whatever the service returned.
-            if ((ExchangeRate != 0 && SelectedCurrency == null) || SelectedCurrency.Identifier == Currency)
+            if ((ExchangeRate != 0 && SelectedCurrency == null) || (SelectedCurrency != null && SelectedCurrency.Identifier == Currency))
             {
                 ExchangeRate = 1;
             }
@@ -1055,7 +1054,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             {
                 // Switching advanced exchange on asks for confirmation only when some row has a
                 // manually edited cost or remark while its amount was not entered.
-                foreach (PayrollCrewSummaryResponseViewModel item in this.CrewList)
+                foreach (PayrollCrewSummaryResponseViewModel item in this.CrewList ?? Enumerable.Empty<PayrollCrewSummaryResponseViewModel>())
                 {
                     // Edits made without an adjustment selected also trigger the warning. This can
                     // repeat for each such row before the break.
