@@ -199,16 +199,17 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         /// <param name="invalidAllotmentDetails">The invalid allotment details.</param>
         private void RemoveInvalidAllotment(List<AllotmentValidationResponse> invalidAllotmentDetails)
         {
-            // The payment-card list is not checked for null here, although only the allotment list
-            // is tested.
-            if (_importAllotmentFile != null && _importAllotmentFile.CrewAllotmentDetailList != null && _importAllotmentFile.CrewAllotmentDetailList.Any()
+            // The allotment list and the payment-card list are each checked for null separately.
+            if (_importAllotmentFile != null
                 && invalidAllotmentDetails != null && invalidAllotmentDetails.Any())
             {
+                if (_importAllotmentFile.CrewAllotmentDetailList != null)
                 invalidAllotmentDetails.ForEach(invalidAllotment =>
                   _importAllotmentFile.CrewAllotmentDetailList.Remove(_importAllotmentFile.CrewAllotmentDetailList.Where(input =>
                   input.PPC_Id == invalidAllotment.PPC_Id && input.CAL_Id == invalidAllotment.CAL_Id || input.PPC_Id == invalidAllotment.PPC_Id && input.PayCenterName == invalidAllotment.PayCenterName && input.AdjustmentTypeName == invalidAllotment.AdjustmentTypeName
                   && input.BeneficiaryAccountNumber == invalidAllotment.BeneficiaryAccountNumber && input.BeneficiaryAccountName == invalidAllotment.BeneficiaryName && input.BeneficiaryBank == invalidAllotment.BeneficiaryBankName
                   && input.BeneficiaryAccountCurrency == invalidAllotment.BeneficiaryAccountCurrency).FirstOrDefault()));
+                if (_importAllotmentFile.CrewAllotmentPaymentCardDetailsList != null)
                 invalidAllotmentDetails.ForEach(invalidPaymentCards =>
                   _importAllotmentFile.CrewAllotmentPaymentCardDetailsList.Remove(_importAllotmentFile.CrewAllotmentPaymentCardDetailsList.Where(input => input.CpcId == invalidPaymentCards.CPC_ID && input.PpcId == invalidPaymentCards.PPC_Id)
                           .FirstOrDefault()));
