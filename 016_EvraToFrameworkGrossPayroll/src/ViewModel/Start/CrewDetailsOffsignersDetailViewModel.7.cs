@@ -164,10 +164,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 
         private void RefreshData()
         {
-            // The condition yields a non-null value only when the menu item is not a Fleet, yet
-            // the inner branch needs it to be a Vessel; only a Vessel selection gives an
-            // identifier, every other case writes null under "FleetId".
-            var fleetId = !(_selectedMenu == null || _selectedMenu.MenuItemType != UserMenuItemType.Fleet) ? (string)null : ((_selectedMenu.MenuItemType == UserMenuItemType.Vessel) ? _selectedMenu.Identifier : null);
+            // Only a Vessel selection gives an identifier, as OnMenuSelectionChanged passes it, so
+            // the side list reselects that vessel; every other case, including no selection,
+            // writes null under "FleetId".
+            var fleetId = (_selectedMenu != null && _selectedMenu.MenuItemType == UserMenuItemType.Vessel) ? _selectedMenu.Identifier : null;
             // This indexer runs before the null check below, so a null _inputParameters throws
             // here before that check is reached.
             _inputParameters["FleetId"] = fleetId;
