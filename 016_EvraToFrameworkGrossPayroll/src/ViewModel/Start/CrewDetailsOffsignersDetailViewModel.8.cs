@@ -165,6 +165,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         {
             AddIsBusy();
 
+            _importRequestId = null;
             try
             {
                 _importRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewPayrollDetailsBatch(importFile, GetCurrentCancellationToken());
