@@ -650,6 +650,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 await GetStaticPayscales();
                 // A message sent on this navigation context's ID reloads the screen with the last
                 // stored parameters.
+                Messenger.Default.Unregister<CrewDetailsOffsignersDetailViewModel>(this);
                 Messenger.Default.Register<CrewDetailsOffsignersDetailViewModel>(this, NavigationContext.ID, RefreshList);
             }
             // The base refresh runs on every call, including when the parameter is null and
