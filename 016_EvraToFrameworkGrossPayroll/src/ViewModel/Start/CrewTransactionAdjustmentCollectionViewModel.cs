@@ -435,6 +435,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 {
                     if (!result.Any())
                     {
+                        if (_removesPayScales != null)
+                        {
+                            _removesPayScales.Clear();
+                        }
+                        RaiseCommandChanges();
                         VMService.DialogService.AlertOnUI(MessageType.Success, string.Format("Adjustment for {0} have been updated successfully.", !string.IsNullOrWhiteSpace(_crewFullName) ? _crewFullName : ""));
 
                         // The same token string is sent with a different message type, so only the
