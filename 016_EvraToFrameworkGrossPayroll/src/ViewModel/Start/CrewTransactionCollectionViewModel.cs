@@ -1026,7 +1026,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
 
                 string fileName = _clientName
-                    + "_" + (_requestObject.TransactionMonth.Value.ToString("MMMyy"))
+                    + "_" + (_requestObject.TransactionMonth?.ToString("MMMyy"))
                     + "_" + DateTime.Now.ToString("dd MMM yyyy_hhmmss");
 
                 SaveFileDialog saveFileDialog = new SaveFileDialog
