@@ -304,9 +304,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.AllowanceMain
         {
             if (MappedVesselsList != null && MappedVesselsList.Any())
             {
-                // The existing list is emptied first, so if the service returns nothing the view
-                // shows no vessels rather than the previous template's.
-                MappedVesselsList.Clear();
+                // The existing list is replaced with an empty one first, so if the service returns
+                // nothing the view shows no vessels rather than the previous template's.
+                MappedVesselsList = new List<Lookup>();
             }
 
             // Vessels are fetched only when a header id is present, unlike details, which load
