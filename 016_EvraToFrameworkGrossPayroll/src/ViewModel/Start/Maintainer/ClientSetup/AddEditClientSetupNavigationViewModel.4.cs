@@ -42,6 +42,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                     // against a null list.
                     if (ClientDetails.Entity.ClientPayScaleItems == null)
                         ClientDetails.Entity.ClientPayScaleItems = new List<ClientPayScaleItemDetail>();
+                    // Rows added by an earlier attempt that did not save are rebuilt from the current selection.
+                    ClientDetails.Entity.ClientPayScaleItems.RemoveAll(x => string.IsNullOrWhiteSpace(x.ClientPayScaleMappingId));
 
                     // New Payscale items
                     if (PermitAdjustmentsList != null && PermitAdjustmentsList.Any(x => x.IsPayscaleItemSelected && string.IsNullOrWhiteSpace(x.ClientPayScaleMappingId)))
@@ -121,12 +123,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                         {
                             if (!selMovementList.Contains(item.MovementTypeId))
                             {
-                                // This runs after new movement rows were already added above, so
-                                // only rows already saved are affected: each one is cancelled by
-                                // the IsCancelled step that follows.
+                                // New rows of this type added above are removed below; rows
+                                // already saved are cancelled by the IsCancelled step that follows.
                                 item.IsSelected = false;
                             }
                         }
+                        ClientDetails.Entity.ClientMovementsDetail.RemoveAll(x => string.IsNullOrWhiteSpace(x.ClientMovementId) && !selMovementList.Contains(x.MovementTypeId));
                     }
 
                     // Mark IsCancelled true/false as per selection in edit
@@ -165,6 +167,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 
                     foreach (ClientAccumulatorMappingDetailViewModel item in newItemList)
                     {
+                        if (ClientDetails.Entity.AccumulatorList.Any(x => x.PsnId == item.PsnId))
+                            continue;
                         ClientDetails.Entity.AccumulatorList.Add(new ClientAccumulatorMappingDetail()
                         {
                             CliId = ClientDetails.ClientIdentifier,
@@ -238,8 +242,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                         if (!item.IsSelected)
                         {
                             // Prevents duplicate exclusions for a PAL_ID. An existing mapping that
-                            // was cancelled is not reactivated here, because the All check skips
-                            // adding a new one and nothing resets its IsCancelled.
+                            // was cancelled is reactivated instead of adding a new one.
                             if (ClientDetails.Entity.ClientConfigurableStatuses.All(x => x.PAL_ID != item.Identifier))
                             {
                                 ClientDetails.Entity.ClientConfigurableStatuses.Add(new ClientExcludedStatusMappings()
@@ -248,6 +251,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                                     CLI_ID = ClientDetails.ClientIdentifier,
                                     IsCancelled = false
                                 });
+                            }
+                            else
+                            {
+                                ClientDetails.Entity.ClientConfigurableStatuses.First(x => x.PAL_ID == item.Identifier).IsCancelled = false;
                             }
                         }
                         else
