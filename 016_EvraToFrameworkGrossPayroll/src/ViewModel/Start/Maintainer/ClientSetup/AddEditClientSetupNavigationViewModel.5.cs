@@ -58,10 +58,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 // Save runs only after the busy marker from the check has been removed, so the
                 // busy count is raised again for the save itself.
                 AddIsBusy();
-                // Any exception from Save passes out of this method before RemoveIsBusy runs, so
-                // the busy marker is not removed on that path.
-                await ClientDetails.Save();
-                RemoveIsBusy();
+                // Any exception from Save still passes out of this method, but the busy marker is
+                // removed on that path too.
+                try
+                { await ClientDetails.Save(); }
+                finally
+                { RemoveIsBusy(); }
             }
         }
         #endregion Save Actions
