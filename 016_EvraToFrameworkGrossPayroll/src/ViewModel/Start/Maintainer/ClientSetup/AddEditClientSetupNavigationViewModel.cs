@@ -995,9 +995,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
             if (ClientDetails != null && (ClientDetails.IsCliTimesheet ?? false))
             {
                 // The timesheet branch does nothing when the status list is null, not even the
-                // flag changes. The else branch reads ConfigurableStatusList and ClientDetails
-                // without a null check, so both must be set before this event can fire with
-                // timesheet off.
+                // flag changes. The else branch reads ClientDetails without a null check, so it
+                // must be set before this event can fire with timesheet off.
                 if (ConfigurableStatusList != null)
                 {
                     //// Unselect On-Board from status list
@@ -1015,7 +1014,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
             else
             {
                 //// Select On-Board from status list
-                ConfigurableStatusList.Where(x => x.Identifier == PayrollStatus.OnBoard.GetKeyValue()).FirstOrDefault().IsSelected = true;
+                LookupViewModel onBoardStatus = ConfigurableStatusList.Where(x => x.Identifier == PayrollStatus.OnBoard.GetKeyValue()).FirstOrDefault();
+                if (onBoardStatus != null)
+                {
+                    onBoardStatus.IsSelected = true;
+                }
                 IsOnboardTransactionsDisabled = false;
                 IsExtraCrewInPortageEnabled = true;
                 IsExtraCrewInSummaryEnabled = false;
