@@ -454,7 +454,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 ClientDetails = new ClientSetUpDetailViewModel(result, NavigationContext);
             }
             //following validation cos if no vessels mapped AddIsBusy & RemoveIsBusy would invalidate bt leave screen blank
-            CCRecipientsList = ClientDetails.VesselMasterEmail != null ? new ObservableCollection<string>(ClientDetails.VesselMasterEmail.Split(',').ToList()) : new ObservableCollection<string>();
+            CCRecipientsList = ClientDetails != null && ClientDetails.VesselMasterEmail != null ? new ObservableCollection<string>(ClientDetails.VesselMasterEmail.Split(',').ToList()) : new ObservableCollection<string>();
         }
 
         private void GetActiveClientAccumulators(ref ClientSetUpDetail result)
