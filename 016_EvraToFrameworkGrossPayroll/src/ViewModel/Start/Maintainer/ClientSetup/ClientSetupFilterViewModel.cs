@@ -135,8 +135,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
             {
                 if (multiSelection != null)
                 {
-                    // Checking "All" checks every status item and unchecking it clears them all,
-                    // each firing its own handler.
+                    // Checking "All" checks every status item and unchecking it while every status
+                    // is still checked clears them all, each firing its own handler.
                     if (isChecked)
                     {
                         foreach (var item in multiSelection.Items)
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                             item.Check();
                         }
                     }
-                    else
+                    else if (multiSelection.Items.All(x => x.IsChecked))
                     {
                         foreach (var item in multiSelection.Items)
                         {
