@@ -57,7 +57,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
         {
             // The flag is set when another row shares both ids; for example, two rows with
             // nationality 5 and pay-scale item 7 are each flagged against the other.
-            item.IsUniqueCombination = Items.Any(x => x != item && x.NationalityId == item.NationalityId && x.PayScaleItemId == item.PayScaleItemId);
+            item.IsUniqueCombination = Items.Any(x => x != item && x.PcrIsCancelled != true && x.NationalityId == item.NationalityId && x.PayScaleItemId == item.PayScaleItemId);
             item.Validate();
         }
         #endregion //Validations
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 // Items and can be sent as cancellations.
                 this.Items.Where(x => x.IsSelected).ToList().ForEach(x => x.PcrIsCancelled = true);
                 // Delete all new items
-                this.Items.ToList().RemoveAll(x => x.PcrId == null && x.IsSelected);
+                this.Items.Where(x => x.PcrId == null && x.IsSelected).ToList().ForEach(x => this.Items.Remove(x));
                 // This count reads the flag through Entity for the first test, unlike the other
                 // counts.
                 ContributionListCount = this.Items.ToList().Where(x => x.Entity.PcrIsCancelled == false || x.PcrIsCancelled == null).Count();
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
         /// </summary>
         protected override void UpdateItem(ContributionDetailsListResponseWrapperViewModel item)
         {
-            item.IsUniqueCombination = Items.Any(x => x != item && x.NationalityId == item.NationalityId && x.PayScaleItemId == item.PayScaleItemId);
+            item.IsUniqueCombination = Items.Any(x => x != item && x.PcrIsCancelled != true && x.NationalityId == item.NationalityId && x.PayScaleItemId == item.PayScaleItemId);
             item.Validate();
         }
 
