@@ -183,23 +183,28 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                     Filter = string.Format("{0} Excel Files|*{1}", null, workbookProvider.SupportedExtensions.First())
                 };
 
-                // Anything other than Cancel, including OK, writes the file.
-                if (saveFileDlg.ShowDialog() != DialogResult.Cancel)
+                try
                 {
-                    // The stream is disposed before the file is opened below, so the spreadsheet
-                    // application can read a complete, unlocked file.
-                    using (var stream = saveFileDlg.OpenFile())
+                    // Anything other than Cancel, including OK, writes the file.
+                    if (saveFileDlg.ShowDialog() != DialogResult.Cancel)
                     {
-                        Workbook workbook = CreateWorkbook(grid);
-                        workbookProvider.Export(workbook, stream);
+                        // The stream is disposed before the file is opened below, so the spreadsheet
+                        // application can read a complete, unlocked file.
+                        using (var stream = saveFileDlg.OpenFile())
+                        {
+                            Workbook workbook = CreateWorkbook(grid);
+                            workbookProvider.Export(workbook, stream);
+                        }
                     }
+                    else
+                        saveFileDlg.FileName = string.Empty;
                 }
-                else
-                    saveFileDlg.FileName = string.Empty;
-
-                // Reached on both the save and cancel paths, but an exception during export skips
-                // it and leaves the thread culture changed.
-                RestoreCulture();
+                finally
+                {
+                    // Reached on the save and cancel paths and also when the export throws, so
+                    // the thread culture is always put back.
+                    RestoreCulture();
+                }
 
                 // A non-empty name here means the file was written, so it is opened with the
                 // shell's default handler.
