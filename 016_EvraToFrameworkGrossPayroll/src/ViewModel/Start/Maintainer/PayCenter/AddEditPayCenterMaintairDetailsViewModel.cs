@@ -534,7 +534,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
         // Rows without a BFM_Id are new. Deleted new rows are simply dropped, never sent.
         if (BankFileMappingList.Any(x => !x.IsDeleted.GetValueOrDefault() && string.IsNullOrWhiteSpace(x.BFM_Id)))
         {
-          PayCenterDetail.Entity.BankFiles.AddRange(BankFileMappingList.Where(x => !x.IsDeleted.GetValueOrDefault() && string.IsNullOrWhiteSpace(x.BFM_Id)).Select(y => y.Entity));
+          PayCenterDetail.Entity.BankFiles.AddRange(BankFileMappingList.Where(x => !x.IsDeleted.GetValueOrDefault() && string.IsNullOrWhiteSpace(x.BFM_Id) && !PayCenterDetail.Entity.BankFiles.Contains(x.Entity)).Select(y => y.Entity));
           // Stamps every bank file, old and new, with _cenId. In add mode this is the blank or
           // null id this screen was opened with.
           PayCenterDetail.Entity.BankFiles.ForEach(x => x.Cen_Id = _cenId);
