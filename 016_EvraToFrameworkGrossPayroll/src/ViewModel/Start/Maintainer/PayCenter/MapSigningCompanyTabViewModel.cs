@@ -120,8 +120,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
                 // New list objects are created before loading, so items from an earlier load never
                 // carry over into the new lists.
                 CreateObject();
-                // Cancels any load still running for an earlier pay centre before a new token is
-                // taken for this one.
+                // Releases, without cancelling, the token of a load still running for an earlier
+                // pay centre; that load finds the lists replaced and leaves them alone.
                 ReleaseCurrentCancelationToken();
                 CancellationToken token = CreateCurrentCancelationToken();
                 await GetMappedSigningCompanyDetailAsync(token);
@@ -232,21 +232,22 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
         /// </summary>
         private List<PayCenterSignCompanyDetail> SetMappingCompaniesDetail()
         {
-            // If nothing was loaded as mapped but companies were added, _mappedSigningCompanies
-            // may be null when it reaches the next line.
-            if ((_mappedSigningCompanies != null && _mappedSigningCompanies.Any()) || (MappedSigningCompanyList != null && MappedSigningCompanyList.Any()))
+            // The loaded rows are copied into a new list each time, which is empty when nothing
+            // was loaded as mapped, so repeated saves never append the same new rows twice.
+            List<PayCenterSignCompanyDetail> companiesForSave = _mappedSigningCompanies != null ? new List<PayCenterSignCompanyDetail>(_mappedSigningCompanies) : new List<PayCenterSignCompanyDetail>();
+            if (companiesForSave.Any() || (MappedSigningCompanyList != null && MappedSigningCompanyList.Any()))
             {
                 // Example: rows with PsmId A and B were loaded and only A is still mapped, so A
                 // stays active and B is sent with PSMActive false.
-                _mappedSigningCompanies.ForEach(company => company.PSMActive = MappedSigningCompanyList.Any(x => x.PsmId == company.PsmId));
+                companiesForSave.ForEach(company => company.PSMActive = MappedSigningCompanyList.Any(x => x.PsmId == company.PsmId));
                 // Items with no PsmId were never saved before, so they are appended as new rows.
-                _mappedSigningCompanies.AddRange(MappedSigningCompanyList.Where(x => string.IsNullOrWhiteSpace(x.PsmId)).Select(x => x.Entity).ToList());
+                companiesForSave.AddRange(MappedSigningCompanyList.Where(x => string.IsNullOrWhiteSpace(x.PsmId)).Select(x => x.Entity).ToList());
                 // Companies coming from the available list have no CenId yet; they get this pay
                 // centre and are marked active.
-                _mappedSigningCompanies.Where(company => string.IsNullOrWhiteSpace(company.CenId)).ForEach(company => { company.CenId = _cenId; company.PSMActive = true; });
+                companiesForSave.Where(company => string.IsNullOrWhiteSpace(company.CenId)).ForEach(company => { company.CenId = _cenId; company.PSMActive = true; });
             }
 
-            return _mappedSigningCompanies;
+            return companiesForSave;
         }
 
         private bool CanSave()
@@ -288,10 +289,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
         /// </summary>
         private async Task GetAvailableSigningCompanyDetailAsync(CancellationToken token)
         {
+            PayCenterSignCompanyCollectionViewModel availableList = AvailableSigningCompanyList;
+            List<PayCenterSignCompanyDetail> availableCompanies = null;
             AddIsBusy();
             try
             {
-                _availableSigningCompanies = await VMService.DataService.GrossPayrollServiceCoreAPI.GetAvailableSigningCompaniesDetail(token);
+                availableCompanies = await VMService.DataService.GrossPayrollServiceCoreAPI.GetAvailableSigningCompaniesDetail(token);
             }
             catch (OperationCanceledException)
             {
@@ -301,6 +304,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
                 RemoveIsBusy();
             }
 
+            // A refresh started while this load ran has made new lists, which its own load fills.
+            if (availableList != AvailableSigningCompanyList)
+            {
+                return;
+            }
+
+            _availableSigningCompanies = availableCompanies;
             if (_availableSigningCompanies != null && _availableSigningCompanies.Any())
             {
                 if(_mappedSigningCompanies != null && _mappedSigningCompanies.Any())
@@ -318,10 +328,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
         {
             if (!string.IsNullOrWhiteSpace(_cenId))
             {
+                PayCenterSignCompanyCollectionViewModel mappedList = MappedSigningCompanyList;
+                List<PayCenterSignCompanyDetail> mappedCompanies = null;
                 AddIsBusy();
                 try
                 {
-                    _mappedSigningCompanies = await VMService.DataService.GrossPayrollServiceCoreAPI.GetMappedSigningCompaniesDetail(_cenId, token);
+                    mappedCompanies = await VMService.DataService.GrossPayrollServiceCoreAPI.GetMappedSigningCompaniesDetail(_cenId, token);
                 }
                 catch (OperationCanceledException)
                 {
@@ -330,12 +342,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
                 {
                     RemoveIsBusy();
                 }
+                // A refresh for another pay centre started while this load ran has made new lists,
+                // which its own load fills; this load's companies belong to the earlier pay centre.
+                if (mappedList != MappedSigningCompanyList)
+                {
+                    return;
+                }
+                _mappedSigningCompanies = mappedCompanies;
                 if (_mappedSigningCompanies != null && _mappedSigningCompanies.Any())
                 {
                     MappedSigningCompanyList.AddRange(_mappedSigningCompanies.Select(x => new PayCenterSignCompanyDetailWrapperViewModel(x, MappingDetailChanged, NavigationContext, false)));
                 }
-                // The available load runs even if the mapped load was cancelled, and uses the same
-                // token.
+                // The available load uses the same token.
                 await GetAvailableSigningCompanyDetailAsync(token);
             }
         }
