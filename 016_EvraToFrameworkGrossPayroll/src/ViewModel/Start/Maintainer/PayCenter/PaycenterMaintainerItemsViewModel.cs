@@ -149,14 +149,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
         public override void Cleanup()
         {
             _searchFilter = null;
-            // Unregisters with NavigationContext.ID as the token, while registration used
-            // "PayCenterRefreshToken".
-            Messenger.Default.Unregister<CostCenterDetailViewModel>(this, NavigationContext.ID, Refresh);
+            // Unregisters with the same "PayCenterRefreshToken" used at registration.
+            Messenger.Default.Unregister<CostCenterDetailViewModel>(this, "PayCenterRefreshToken", Refresh);
             if (SideFilter != null)
             {
                 SideFilter.Cleanup();
                 SideFilter = null;
             }
+            base.Cleanup();
         }
         #endregion
     }
