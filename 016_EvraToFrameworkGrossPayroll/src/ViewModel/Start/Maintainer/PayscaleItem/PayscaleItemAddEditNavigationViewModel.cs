@@ -512,10 +512,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayscaleItem
                     // blank id are left alone.
                     foreach (var txnType in PayScaleItem.Entity.TransactionTypes)
                     {
-                        if (!string.IsNullOrWhiteSpace(txnType.TransactionTypeId) &&
-                            !SelectedTransactionTypes.Any(x => txnType.TransactionTypeId.Equals(x.TransactionTypeId)))
+                        if (!string.IsNullOrWhiteSpace(txnType.TransactionTypeId))
                         {
-                            txnType.IsDeleted = true;
+                            txnType.IsDeleted = !SelectedTransactionTypes.Any(x => txnType.TransactionTypeId.Equals(x.TransactionTypeId));
                         }
                     }
                 }
@@ -523,7 +522,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayscaleItem
                 if (SelectedTransactionTypes.Any())
                 {
                     // Only ids that are not already mapped get added. A previously deleted mapping
-                    // that is reselected keeps its IsDeleted flag, because the Any check finds it.
+                    // that is reselected has its IsDeleted flag cleared above.
                     foreach (var txnType in SelectedTransactionTypes)
                     {
                         if (!string.IsNullOrWhiteSpace(txnType.TransactionTypeId) &&
