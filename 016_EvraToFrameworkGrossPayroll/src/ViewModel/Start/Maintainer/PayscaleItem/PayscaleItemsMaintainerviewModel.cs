@@ -136,6 +136,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayscaleItem
                 // old code, name or type next to the item being selected.
                 Clear();
 
+                if (SearchRequest != null && TypeSelectedItem != null)
+                {
+                    SearchRequest.Entity.PsnType = new List<int?> { Convert.ToInt32(TypeSelectedItem.Identifier) };
+                }
+
                 if (PayScaleItemList != null)
                 {
                     PayScaleItemList.RefreshAndSetSelectedItemById(payScaleId);
