@@ -457,7 +457,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
 
                         TotalId = column.TotalId,
                         CellStyle = column.CellStyle,
-                        AllowanceDynamicDaysValue = this._allowanceTrackerType != AllowanceTrackerType.Allowance ? null :
+                        AllowanceDynamicDaysValue = this._allowanceTrackerType != AllowanceTrackerType.Allowance || entity.PayscaleDays == null ? null :
                         !column.IsDayColumn ?
                       (!entity.PayscaleDays.Any(y => y.PSN_ID == column.DayIdentifier) ? null : entity.PayscaleDays.Where(y => y.PSN_ID == column.DayIdentifier).FirstOrDefault().PCD_Days) :
                       (!entity.PayscaleDays.Any(y => y.PSN_ID == column.Identifier) ? null : entity.PayscaleDays.Where(y => y.PSN_ID == column.Identifier).FirstOrDefault().PCD_Days)
