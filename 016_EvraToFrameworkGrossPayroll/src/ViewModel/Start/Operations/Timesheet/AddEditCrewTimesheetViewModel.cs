@@ -466,6 +466,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                 CancellationToken token = GetCurrentCancellationToken();
                 UpdateResponse<List<CrewTimesheetTrackerDetails>> response = null;
                 AddIsBusy();
+                var previousStatusIds = list.Select(x => x.TimesheetStatusId).ToList();
                 if (isApprove)
                 {
                     list.ForEach(x => { x.TimesheetStatusId = EnumsHelper.GetKeyValue<TimesheetTrackerStatus>(TimesheetTrackerStatus.Approved); });
@@ -513,13 +514,20 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                 }
                 else
                 {
+                    if (isApprove)
+                    {
+                        for (int i = 0; i < list.Count; i++)
+                        {
+                            list[i].TimesheetStatusId = previousStatusIds[i];
+                        }
+                    }
                     VMService.DialogService.AlertOnUI
                         (MessageType.Error, "Failed to save timesheet detais.");
                 }
 
                 // After a successful approve, the selected rows leave the editor and the side list
                 // is refreshed.
-                if (response != null && response.RecordsAffected != 0 && CrewTimesheetCollection != null && CrewTimesheetCollection.Any(x => x.TimesheetStatusId == EnumsHelper.GetKeyValue<TimesheetTrackerStatus>(TimesheetTrackerStatus.Approved)))
+                if (isApprove && response != null && response.RecordsAffected != 0 && CrewTimesheetCollection != null && CrewTimesheetCollection.Any(x => x.TimesheetStatusId == EnumsHelper.GetKeyValue<TimesheetTrackerStatus>(TimesheetTrackerStatus.Approved)))
                 {
                     CrewTimesheetCollection.RemoveRange(CrewTimesheetCollection.Where(x => x.IsSelected));
                     if (RefreshSideList != null)
