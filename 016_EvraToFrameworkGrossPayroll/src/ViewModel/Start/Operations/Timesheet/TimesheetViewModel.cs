@@ -430,7 +430,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             // Preview works on exactly one row, and the PayId check reads the single selected
             // detail. This relies on that detail being the same row as the one in the
             // multi-selection.
-            return SelectedTimesheetTrackerVesselDetails != null && SelectedTimesheetTrackerVesselDetails.Count == 1 &&
+            return SelectedTimesheetTrackerVesselDetails != null && SelectedTimesheetTrackerVesselDetails.Count == 1 && SelectedTimesheetTrackerVesselDetail != null &&
                 !string.IsNullOrWhiteSpace(SelectedTimesheetTrackerVesselDetail.PayId) 
                 && !NavigationContext.IsDirty && IsExportPendingVisible;
         }
@@ -972,6 +972,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                     requests.AddRange(_listToImport.Select(x => new ValidateImportedTimesheetsRequest() { PtkId = x.PtkID, ServiceId = x.SetId }));
 
                     List< CrewTimesheetTrackerDetails> response = null;
+                    try
+                    {
+                        response = await VMService.DataService.GrossPayrollServiceCoreAPI.ValidateImportedTimesheets(requests, token);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
 
                     if (response != null && response.Any())
                     {
@@ -1074,7 +1081,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                         decimal.TryParse(templateSheet[1, 1].Value, out _timesheetTemplateVersion);
                     }
 
-                    if (templateSheet == null || (SelectedTimesheetTrackerVesselDetail != null && SelectedTimesheetTrackerVesselDetail.PtkId != _ptkId) || 
+                    if (templateSheet == null || referencesheet == null || (SelectedTimesheetTrackerVesselDetail != null && SelectedTimesheetTrackerVesselDetail.PtkId != _ptkId) || 
                         (SelectedTimesheetTrackerVesselDetail != null && SelectedTimesheetTrackerVesselDetail.TimesheetTemplateVersion != _timesheetTemplateVersion))
                     {
                         VMService.DialogService.Alert("The file selected is not a valid one or not matching with the correct version. \n Please select the appropriate file");
