@@ -375,6 +375,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Validations {
             RaiseCommandChanges();
             if (selectedClient != null) {
                 _selectedClient = selectedClient;
+                Vessels.Reset();
                 await Task.WhenAll(
                     GetVesselAsync(selectedClient.Entity.ClientIdentifier, token),
                     GetValidationTypesAsync(selectedClient.Entity.ClientIdentifier, token)
