@@ -972,8 +972,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
 
 
-                // Select the earnings data based on the current filter
-                OnSelectedFilterChanged(PayrollIncludeExcludeType.ActiveInPayroll);
+                // Select the earnings data based on the current filter; a refresh keeps the
+                // choice the filter shows rather than going back to active crew.
+                OnSelectedFilterChanged(IncludeExcludeTypeFilter?.IsExcluded == true ? PayrollIncludeExcludeType.Excluded
+                    : IncludeExcludeTypeFilter?.IsCrewOnBoard == true ? PayrollIncludeExcludeType.CrewOnboard
+                    : PayrollIncludeExcludeType.ActiveInPayroll);
 
                 if (IncludeExcludeTypeFilter != null)
                 {
