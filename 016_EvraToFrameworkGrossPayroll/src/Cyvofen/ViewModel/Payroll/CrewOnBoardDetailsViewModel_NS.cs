@@ -1046,9 +1046,9 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     && (this._localCrewList != null && this._localCrewList.Any(x => x.PaymentStatusId == EnumsHelper.GetKeyValue(PayrollStatus.PostPayroll)));
                 }
 
-                // The filter always goes back to ActiveInPayroll here, even if Excluded was
-                // showing before the refresh.
-                this.OnSelectedFilterChanged(PayrollIncludeExcludeType.ActiveInPayroll);
+                // The view the filter shows is rebuilt, so a refresh keeps Excluded rather than
+                // going back to ActiveInPayroll.
+                this.OnSelectedFilterChanged(this.IncludeExcludeTypeFilter?.IsExcluded == true ? PayrollIncludeExcludeType.Excluded : PayrollIncludeExcludeType.ActiveInPayroll);
                 this.RaiCommandChanged();
             }
         }
