@@ -589,9 +589,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     // enum's declared order. Any other deductions follow, sorted by name.
                     foreach (var item in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
-                        // The existence check compares PsnCode, but the AddRange below filters on
-                        // PayscaleId. A transaction is added only when both match the enum key.
-                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PsnCode == EnumsHelper.GetKeyValue((DeductionColumnSortOrder)item)))
+                        // The existence check and the AddRange below both compare PayscaleId.
+                        if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue((DeductionColumnSortOrder)item)))
                         {
                             //Adding data to leftmost side for order to maintain
                             DeductionList.AddRange(_crewTransactions.Where(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue((DeductionColumnSortOrder)item)).Select(y => new PayrollPeriodTransactionDetailViewModel(new PayrollPeriodTransactionDetail
