@@ -200,7 +200,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     foreach (DeductionColumnSortOrder dedc in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
                         if (result.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction))
-                                && x.PsnCode == EnumsHelper.GetKeyValue(dedc)))
+                                && x.PayscaleId == EnumsHelper.GetKeyValue(dedc)))
                             DeductionsDetailsList.AddRange(result
                                 .Where(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue(CrewTransactionType.Deduction)) && x.PayscaleId == EnumsHelper.GetKeyValue(dedc)).Select(y => new PayrollCrewTransactionDetailViewModel(y, this.NavigationContext)));
                     }
