@@ -396,10 +396,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     // members reorders these rows.
                     foreach (DeductionColumnSortOrder vals in Enum.GetValues(typeof(DeductionColumnSortOrder)))
                     {
-                        // The guard tests PsnCode but the rows below are chosen by PayscaleId. A
-                        // group is added only when both hold a key for the same enum value.
+                        // The guard and the rows below both test PayscaleId.
                         if (_crewTransactions.Any(x => x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualDeduction))
-                        && x.PsnCode == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(vals)))
+                        && x.PayscaleId == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(vals)))
                         {
                             DeductionList.AddRange(_crewTransactions.Where(x => (x.PayScaleItemPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualDeduction))
                         && x.PayscaleId == EnumsHelper.GetKeyValue<DeductionColumnSortOrder>(vals))).Select(y => new ExtraCrewTransactionDetailViewModel(new ExtraCrewTransactionDetail
