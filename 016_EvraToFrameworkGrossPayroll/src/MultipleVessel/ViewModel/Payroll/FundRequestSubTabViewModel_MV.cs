@@ -149,8 +149,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             Messenger.Default.Register<List<string>>(this, "RefreshOnCreateFundRequestToken", RefreshOnCreateFundRequest);
             Messenger.Default.Register<string>(this, NavigationContext.ID, RefreshFundList);
             var notificationService = ServiceLocator.Current.GetInstance<INotificationService>();
-            // This subscription is not removed in Cleanup, so the notification service keeps a
-            // reference to this instance after it is cleaned up.
+            // This subscription is removed in Cleanup, so the notification service lets go of
+            // this instance once the tab is cleaned up.
             notificationService.OnQueueResponseReceived += RefreshAfterQueuingProcessCompleted;
         }
         public FundRequestSubTabViewModel_MV()
@@ -493,6 +493,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             _fundResponse = null;
             Messenger.Default.Unregister<List<string>>(this, "RefreshOnCreateFundRequestToken", RefreshOnCreateFundRequest);
             Messenger.Default.Unregister<string>(this, NavigationContext.ID, RefreshFundList);
+            ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
             base.Cleanup();
         }
     }
