@@ -367,8 +367,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             // RefreshOnDirectInvoiceCreation stores that string as _createRequestId.
             Messenger.Default.Register<string>(this, "RefreshOnDirectInvoiceCreationToken", RefreshOnDirectInvoiceCreation);
             var notificationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INotificationService>();
-            // This handler is attached to a service resolved from the container, and Cleanup never
-            // detaches it. After Cleanup the service still holds a reference to this instance.
+            // This handler is attached to a service resolved from the container, and Cleanup
+            // detaches it again.
             notificationService.OnQueueResponseReceived += RefreshAfterQueuingProcessCompleted;
         }
         #endregion Constructors
@@ -941,9 +941,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
             _createInvoiceCommand = null;
             _editAllotmentCommand = null;
-            // Only the messenger registration is removed here. The notification service handler
-            // attached in the constructor remains.
+            // The messenger registration and the notification service handler attached in the
+            // constructor are removed here.
             Messenger.Default.Unregister<string>(this, "RefreshOnDirectInvoiceCreationToken", RefreshOnDirectInvoiceCreation);
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
             base.Cleanup();
         }
 
