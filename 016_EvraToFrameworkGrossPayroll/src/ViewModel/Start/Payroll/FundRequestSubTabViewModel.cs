@@ -654,6 +654,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             // messages keep reaching this instance.
             Messenger.Default.Unregister<List<string>>(this, "RefreshOnCreateFundRequestToken", RefreshOnCreateFundRequest);
             Messenger.Default.Unregister<string>(this, NavigationContext.ID, RefreshFundList);
+            ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
             base.Cleanup();
         }
 
