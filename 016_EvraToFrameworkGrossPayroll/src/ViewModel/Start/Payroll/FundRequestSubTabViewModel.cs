@@ -346,7 +346,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 _header = new CrewAllotmentDetailsResponse();
                 _header.PayId = payId;
             }
-            RefreshFundRequestList();
+            if (_fetchHeaderRequest != null)
+            {
+                RefreshFundRequestList();
+            }
         }
 
         /// <summary>
