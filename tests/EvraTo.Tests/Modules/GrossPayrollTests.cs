@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -51,6 +55,49 @@ namespace EvraTo.Tests.Modules
                 await client.GetVesselDetails(client);
 
                 Assert.Equal(new[] { "V1" }, client.VesselDetails.Select(v => v.VesselIdentifier));
+            }
+        }
+
+        [Fact]
+        public async Task AMultiVesselCrewSummaryListsAndTotalsACashAdvanceWhosePsnCodeDiffersFromItsPayScaleId()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPayrollCrewTransactionById_MV", "[{\"PayScaleItemPayAttribute\":0,\"TransactionName\":\"Cash Advance\",\"PayscaleId\":\"<CASHADV>\",\"PsnCode\":\"CA\",\"Cost\":-30}]");
+                var summary = new CrewSummaryStartViewModel_MV();
+                summary.HookContext(new NavigationContext("GrossPayroll", "CrewSummaryStartView_MV"));
+                await summary.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "PayRollPeriodDate", new PayrollPeriodHeader { PayId = "P1" } },
+                    { "CrewDetail", new PayrollCrewSummaryResponse { CrewId = "CR1", PpcId = "PPC1" } },
+                    { "ClientDetail", new ClientSetUpResponse { ClientIdentifier = "CL1" } },
+                    { "IsCrewOffsigner", false },
+                });
+                await ModuleHost.Until(() => summary.PaySummaryList != null && summary.PaySummaryList.Any());
+
+                Assert.Equal(new[] { "Cash Advance" }, summary.DeductionList.Select(t => t.PayScaleItemName));
+                Assert.Equal(-30m, summary.CrewBalanceSummaryDetail.TotalDeduction);
+            }
+        }
+
+        [Fact]
+        public async Task ACrewSummaryListsAndTotalsACashAdvanceWhosePsnCodeDiffersFromItsPayScaleId()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPayrollCrewTransactionById", "[{\"PayScaleItemPayAttribute\":0,\"TransactionName\":\"Cash Advance\",\"PayscaleId\":\"<CASHADV>\",\"PsnCode\":\"CA\",\"Cost\":-30}]");
+                var summary = new CrewSummaryStartViewModel();
+                summary.HookContext(new NavigationContext("GrossPayroll", "CrewSummaryStartView"));
+                await summary.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "PayRollPeriodDate", new PayrollPeriodHeader { PayId = "P1" } },
+                    { "CrewDetail", new PayrollCrewSummaryResponse { CrewId = "CR1", PpcId = "PPC1" } },
+                    { "ClientDetail", new ClientSetUpResponse { ClientIdentifier = "CL1", VesselIdentifier = "V1" } },
+                });
+                await ModuleHost.Until(() => summary.PaySummaryList != null && summary.PaySummaryList.Any());
+
+                Assert.Equal(new[] { "Cash Advance" }, summary.DeductionList.Select(t => t.PayScaleItemName));
+                Assert.Equal(-30m, summary.CrewBalanceSummaryDetail.TotalDeduction);
             }
         }
     }
