@@ -34,20 +34,17 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         private void RaiseCommandChanges()
         {
             /*Earning deduction List*/
-            if (EarningDeductionList != null &&
-                EarningDeductionList.Any())
+            if (EarningDeductionList != null)
             {
-                // The three footers are recalculated only when rows exist. An empty or null list
-                // keeps the previous totals rather than zeroing them.
+                // The three footers are recalculated whenever the list exists; an empty list gives
+                // zero totals.
                 this.FinalBalanceFooter = EarningDeductionList.Sum(x => x.FinalBalance.GetValueOrDefault());
             }
-            if (EarningDeductionList != null &&
-                EarningDeductionList.Any())
+            if (EarningDeductionList != null)
             {
                 this.BalanceFooter = EarningDeductionList.Sum(x => x.Balance.GetValueOrDefault());
             }
-            if (EarningDeductionList != null &&
-                EarningDeductionList.Any())
+            if (EarningDeductionList != null)
             {
                 // AccumulatedAmount is summed directly, while FinalBalance and Balance treat null
                 // as 0.
