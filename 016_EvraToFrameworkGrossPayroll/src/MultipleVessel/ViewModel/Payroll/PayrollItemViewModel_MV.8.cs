@@ -199,10 +199,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// </summary>
         private void RaiseCommandChanges()
         {
-            // The footers keep their previous values when the list is empty; they are not reset to
-            // zero.
-            if (EarningDeductionList != null &&
-                EarningDeductionList.Any())
+            // The footers are recalculated whenever the list exists; an empty list gives zero
+            // totals.
+            if (EarningDeductionList != null)
             {
                 // Null balances count as zero in the sums.
                 FinalBalanceFooter =
