@@ -705,6 +705,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
             IsResetCrewVisible = false;
             IsResetPayrollPeriodVisible = false;
             IsDownloadCrewPortageBillVisible = false;
+            IsViewCrewPaySlipVisible = false;
             IsReRunCrewVisible = false;
             IsEditOpeningBalanceVisible = false;
             IsExportAlotmentAndTransaction = false;
