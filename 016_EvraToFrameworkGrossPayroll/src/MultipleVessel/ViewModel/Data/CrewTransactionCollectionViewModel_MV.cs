@@ -1063,6 +1063,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 headerStyle = SpreadsheetHelper.SetGridHeaderRowStyle(headerStyle);
                 foreach (KeyValuePair<string, Tuple<string, int>> item in groups)
                 {
+                    // An entry with an empty caption stands for ungrouped columns and gets no merge.
+                    if (string.IsNullOrEmpty(item.Value.Item1))
+                    {
+                        startColumnIndex += item.Value.Item2;
+                        continue;
+                    }
                     worksheet.Columns[startColumnIndex].SetWidth(new ColumnWidth(100, true));
                     worksheet.Columns[startColumnIndex + 1].SetWidth(new ColumnWidth(80, true));
                     PointA = new Telerik.Windows.Documents.Spreadsheet.Model.CellIndex(startRowIndex, startColumnIndex);
@@ -1196,8 +1202,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
 
         /// <summary>
         /// Maps each column group name that is used to its display header, falling back to the
-        /// group name, and to how many exported columns it spans. Columns without a group are
-        /// skipped.
+        /// group name, and to how many exported columns it spans. Columns without a group before a
+        /// group get an entry with an empty caption, so the groups stay over their own columns.
         /// </summary>
         private Dictionary<string, Tuple<string, int>> GetGroupHeaderDetails(RadGridView grid, IList<GridViewBoundColumnBase> columns)
         {
@@ -1209,10 +1215,19 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
 
                 if (groups != null && groups.Any())
                 {
+                    int nextColumnIndex = 0;
                     foreach (var item in groups)
                     {
                         if (item != null)
                         {
+                            // Ungrouped columns before this group get an entry with an empty caption.
+                            int firstColumnIndex = columns.IndexOf(item.First());
+                            if (firstColumnIndex > nextColumnIndex)
+                            {
+                                headerGroups.Add(Guid.NewGuid().ToString(), new Tuple<string, int>(string.Empty, firstColumnIndex - nextColumnIndex));
+                            }
+
+                            nextColumnIndex = firstColumnIndex + item.Count();
                             var header = headerGroupColumns.Any(x => x.Key == item.Key) && headerGroupColumns.Where(x => x.Key == item.Key).FirstOrDefault().Value != null ? headerGroupColumns.Where(x => x.Key == item.Key).FirstOrDefault().Value.ToString() : "";
                             header = string.IsNullOrWhiteSpace(header) ? item.Key : header;
                             headerGroups.Add(!string.IsNullOrEmpty(item.Key) ? header : string.Empty, new Tuple<string, int>(!string.IsNullOrEmpty(item.Key) ? header : string.Empty, item.Count()));
