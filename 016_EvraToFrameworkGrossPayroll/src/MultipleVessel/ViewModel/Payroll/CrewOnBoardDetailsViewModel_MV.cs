@@ -1493,6 +1493,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 darkColumnHeaderStyle = SpreadsheetHelper.SetGridHeaderRowStyle(darkColumnHeaderStyle);
                 foreach (var group in groups)
                 {
+                    // An entry with an empty caption stands for ungrouped columns and gets no merge.
+                    if (string.IsNullOrEmpty(group.Value.Item1))
+                    {
+                        startColumnIndex += group.Value.Item2;
+                        continue;
+                    }
                     //each column have header with 2 columns
                     worksheet.Columns[startColumnIndex].SetWidth(new ColumnWidth(100, true));
                     worksheet.Columns[startColumnIndex + 1].SetWidth(new ColumnWidth(80, true));
@@ -1501,8 +1507,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // The compound assignment moves startColumnIndex to the group's last column,
                     // and the increment below moves it one past that. Starting at column 0, a
                     // group of 3 spans columns 0 to 2 and the next group starts at 3. Spans are
-                    // laid out left to right in group order, and only columns with a group name
-                    // are counted.
+                    // laid out left to right in group order.
                     CellIndex bottomRight = new CellIndex(startRowIndex, startColumnIndex += group.Value.Item2 - 1);
                     worksheet.Cells[topLeft, bottomRight].SetValue(group.Value.Item1);
 
@@ -1653,10 +1658,19 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
                 if (headerGroups != null && headerGroups.Any())
                 {
+                    int nextColumnIndex = 0;
                     foreach (var item in headerGroups)
                     {
                         if (item != null)
                         {
+                            // Ungrouped columns before this group get an entry with an empty caption.
+                            int firstColumnIndex = columns.IndexOf(item.First());
+                            if (firstColumnIndex > nextColumnIndex)
+                            {
+                                returnValue.Add(Guid.NewGuid().ToString(), new Tuple<string, int>(string.Empty, firstColumnIndex - nextColumnIndex));
+                            }
+
+                            nextColumnIndex = firstColumnIndex + item.Count();
                             // The grid's column-group header text is used when present. Otherwise
                             // the group name itself is used.
                             string header = groupHeaders.Any(x => x.Key == item.Key) && groupHeaders.Where(x => x.Key == item.Key).FirstOrDefault().Value != null ? groupHeaders.Where(x => x.Key == item.Key).FirstOrDefault().Value.ToString() : string.Empty;
