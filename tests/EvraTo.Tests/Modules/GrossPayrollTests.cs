@@ -2,10 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
+using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 using Newtonsoft.Json.Linq;
@@ -98,6 +103,45 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "Cash Advance" }, summary.DeductionList.Select(t => t.PayScaleItemName));
                 Assert.Equal(-30m, summary.CrewBalanceSummaryDetail.TotalDeduction);
+            }
+        }
+
+        [Fact]
+        public void AnAccountOfAnotherCurrencyTypePickedAfterAForeignDomesticOneIsValid()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("GrossPayroll", "PayrollItemView");
+                var line = new AccountsResponseCollectionViewModel(new SummaryOfAccountsResponse(), context, "CH1", "EUR");
+
+                line.ChartDetailAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = "1000", ChartCurrencyType = ChartDetailCurrencyType.DomesticCurrency, ChartCurrencyId = "USD" }, context);
+                Assert.False(line.Validate());
+                line.ChartDetailAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = "2000", ChartCurrencyType = ChartDetailCurrencyType.MultiCurrency }, context);
+
+                Assert.Equal("2000", line.AccountCode);
+                Assert.True(line.Validate());
+            }
+        }
+
+        [Fact]
+        public async Task DeletingOneNewlyAddedVesselLeavesTheOtherNewOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetClientVesselDetailsByClientId", "[{\"ClientIdentifier\":\"CL1\",\"ClientVesselMappingId\":\"M1\",\"VesselIdentifier\":\"V1\",\"VesselName\":\"Aurora\"},{\"ClientIdentifier\":\"CL1\",\"ClientVesselMappingId\":\"M2\",\"VesselIdentifier\":\"V2\",\"VesselName\":\"Borealis\"}]");
+                var vessels = new VesselMappingCollectionViewModel(new NavigationContext("GrossPayroll", "ClientSetupMaintainerStartView"), "CL1", null);
+                await vessels.RefreshAsync();
+                var first = (ClientVesselDetailViewModel)vessels.Create();
+                vessels.Add(first);
+                vessels.SelectedItem = vessels.First(v => v.ClientVesselMappingId == "M1");
+                vessels.DeleteCommand.Execute(null);
+                var second = (ClientVesselDetailViewModel)vessels.Create();
+                vessels.Add(second);
+
+                vessels.SelectedItem = second;
+                vessels.DeleteCommand.Execute(null);
+
+                Assert.Equal(new[] { "M2", first.ClientVesselMappingId }, vessels.Select(v => v.ClientVesselMappingId));
             }
         }
     }
