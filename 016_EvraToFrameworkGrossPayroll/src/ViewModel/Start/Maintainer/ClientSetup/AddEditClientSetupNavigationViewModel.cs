@@ -1000,7 +1000,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 if (ConfigurableStatusList != null)
                 {
                     //// Unselect On-Board from status list
-                    ConfigurableStatusList.Where(x => x.Identifier == PayrollStatus.OnBoard.GetKeyValue()).FirstOrDefault().IsSelected = false;
+                    LookupViewModel onBoardStatus = ConfigurableStatusList.Where(x => x.Identifier == PayrollStatus.OnBoard.GetKeyValue()).FirstOrDefault();
+                    if (onBoardStatus != null)
+                    {
+                        onBoardStatus.IsSelected = false;
+                    }
                     // With timesheets on, On-Board transactions are locked and extra crew moves
                     // from portage to the summary report. The portage include flag is cleared so
                     // no hidden value stays set. The else branch mirrors this and clears the
