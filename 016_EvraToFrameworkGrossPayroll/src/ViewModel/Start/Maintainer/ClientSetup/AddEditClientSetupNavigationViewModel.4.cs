@@ -93,6 +93,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 {
                     if (ClientDetails.Entity.ClientMovementsDetail == null)
                         ClientDetails.Entity.ClientMovementsDetail = new List<ClientMovementDetail>();
+                    // Rows added by an earlier attempt that did not save are rebuilt from the current selection.
+                    ClientDetails.Entity.ClientMovementsDetail.RemoveAll(x => string.IsNullOrWhiteSpace(x.ClientMovementId));
 
                     // New Movement type items
                     if (AllowMovementTypeList != null && AllowMovementTypeList.Any(x => x.IsSelected && string.IsNullOrWhiteSpace(x.ClientMovementId)))
