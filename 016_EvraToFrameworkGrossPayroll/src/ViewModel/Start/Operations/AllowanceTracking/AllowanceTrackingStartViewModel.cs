@@ -551,15 +551,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
         private async Task GetAllowanceTrackerSummariesAsync(CancellationToken token)
         {
             // A summary query needs a pay period, a client with an identifier and at least one
-            // ticked vessel. Otherwise the list is cleared.
+            // vessel taken by the last search. Otherwise the list is cleared.
             if (FromDate.HasValue && FromDate.HasValue && ToDate.HasValue && ToDate.HasValue && SelectedClient != null
-                && !string.IsNullOrWhiteSpace(SelectedClient.ClientIdentifier) && Vessels != null 
-                && Vessels.Any(x => x.IsSelected))
+                && !string.IsNullOrWhiteSpace(SelectedClient.ClientIdentifier) && _selectedVessels != null 
+                && _selectedVessels.Any())
             {
                 var searchRequest = new CrewAllowanceTrackerSearchRequest
                 {
                     CliId = new List<string> { SelectedClient.ClientIdentifier },
-                    VesIds = Vessels.Where(x => x.IsSelected).Select(x => x.Identifier).ToList(),
+                    VesIds = _selectedVessels.Select(x => x.Identifier).ToList(),
                     FromDate = FromDate.Value,
                     ToDate = ToDate.Value
                 };
@@ -579,12 +579,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                     CrewSummaries.RemoveIsBusy();
                 }
 
-                // An empty or failed result leaves the previous summaries on screen instead of
-                // clearing them.
-                if (summaries != null && summaries.Any())
+                // A cancelled request leaves the list to the newer request; otherwise the list
+                // is replaced, and an empty result clears it.
+                if (!token.IsCancellationRequested)
                 {
                     CrewSummaries.Reset();
-                    CrewSummaries.AddRange(summaries.Select(x => CreateSummaryVM(x)));
+                    if (summaries != null && summaries.Any())
+                    {
+                        CrewSummaries.AddRange(summaries.Select(x => CreateSummaryVM(x)));
+                    }
                 }
             }
             else
@@ -859,9 +862,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to save allowance details.");
             }
 
-            // The dirty flag is cleared even when validation or the save fails, so unsaved edits
-            // no longer block changing the summary or the tab.
-            NavigationContext.ClearIsDirty();
+            // The dirty flag is cleared by UpdateSummaryCount after a successful save, so edits
+            // that fail validation or saving still block changing the summary or the tab.
             RaiseCommandChanges();
         }
 
@@ -1526,10 +1528,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                         // 0.
                         var value1 = !string.IsNullOrWhiteSpace(item.Identifier) ? item.AllowanceValue : item.AllowanceDynamicDaysValue ?? item.AllowanceValue;
                         double decimalresult = 0;
-                        // Math.Round without digits rounds to a whole number, using banker's
-                        // rounding (2.5 becomes 2). The "#,##0.00" format therefore always shows
-                        // .00 here.
-                        decimalresult = Math.Round((double)value1.GetValueOrDefault());
+                        // Values are rounded to 2 places, matching the "#,##0.00" format.
+                        decimalresult = Math.Round((double)value1.GetValueOrDefault(), 2);
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetHorizontalAlignment(RadHorizontalAlignment.Right);
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(decimalresult);
