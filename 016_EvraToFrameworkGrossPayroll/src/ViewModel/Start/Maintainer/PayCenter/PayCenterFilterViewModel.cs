@@ -149,8 +149,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
                         foreach (var item in multiSelection.Items)
                             item.Check();
                     }
-                    else
+                    else if (multiSelection.Items.All(x => x.IsChecked))
                     {
+                        // Only unchecking "All" itself clears the values; "All" unchecked because
+                        // one value was unchecked leaves the others as they are.
                         foreach (var item in multiSelection.Items)
                             item.UnCheck();
                     }
