@@ -2,14 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
+using EvraTo.Framework.GrossPayroll.ViewModel.Data;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
@@ -142,6 +148,87 @@ namespace EvraTo.Tests.Modules
                 vessels.DeleteCommand.Execute(null);
 
                 Assert.Equal(new[] { "M2", first.ClientVesselMappingId }, vessels.Select(v => v.ClientVesselMappingId));
+            }
+        }
+
+        [Fact]
+        public async Task ASigningCompanySaveRetriedAfterAFailureSendsTheAddedCompanyOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMappedSigningCompaniesDetail", "[{\"PsmId\":\"P1\",\"CompanyId\":\"C1\",\"CenId\":\"CEN1\",\"PSMActive\":true,\"PSMDefaultValue\":true}]")
+                    .Answer("GetAvailableSigningCompaniesDetail", "[{\"CompanyId\":\"C2\"}]");
+                var tab = await OpenSigningCompanies();
+                tab.MappedSigningCompanyList.Drop(tab.AvailableSigningCompanyList.ToList());
+
+                tab.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("SaveSigningCompanyDetail")) == 1);
+                tab.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("SaveSigningCompanyDetail")) == 2);
+
+                var sent = JArray.Parse(host.BodyOf("SaveSigningCompanyDetail"));
+                Assert.Equal(new[] { "C1", "C2" }, sent.Select(c => (string)c["CompanyId"]));
+            }
+        }
+
+        [Fact]
+        public async Task ACompanyMappedToAPayCentreWithNoMappedCompaniesIsSaved()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetAvailableSigningCompaniesDetail", "[{\"CompanyId\":\"C2\"}]");
+                var tab = await OpenSigningCompanies();
+                tab.MappedSigningCompanyList.Drop(tab.AvailableSigningCompanyList.ToList());
+                tab.MappedSigningCompanyList.Single().PSMDefault = true;
+
+                tab.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("SaveSigningCompanyDetail")));
+
+                var sent = JArray.Parse(host.BodyOf("SaveSigningCompanyDetail")).Single();
+                Assert.Equal("C2", (string)sent["CompanyId"]);
+                Assert.Equal("CEN1", (string)sent["CenId"]);
+            }
+        }
+
+        private static async Task<MapSigningCompanyTabViewModel> OpenSigningCompanies()
+        {
+            var context = new NavigationContext("GrossPayroll", "PayCenterMaintainerStartView");
+            var tab = new MapSigningCompanyTabViewModel(context);
+            tab.Refresh(new CostCenterDetailViewModel(new CostCenterDetail { CenId = "CEN1" }, context));
+            await ModuleHost.Until(() => tab.AvailableSigningCompanyList != null && tab.AvailableSigningCompanyList.Any());
+            return tab;
+        }
+
+        [Fact]
+        public void ANewContributionRowThatIsDeletedLeavesTheList()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("GrossPayroll", "ClientSetupMaintainerStartView");
+                var contributions = new ContributionDetailsCollectionViewModel(context, null);
+                var row = new ContributionDetailsListResponseWrapperViewModel(context) { IsSelected = true };
+                contributions.Add(row);
+                contributions.SelectedItem = row;
+
+                contributions.DeleteCommand.Execute(null);
+
+                Assert.DoesNotContain(row, contributions);
+            }
+        }
+
+        [Fact]
+        public void UncheckingOneClientStatusAfterAllKeepsTheOtherStatusChecked()
+        {
+            using (new ModuleHost())
+            {
+                var filter = new ClientSetupFilterViewModel(new NavigationContext("GrossPayroll", "ClientSetupMaintainerStartView"));
+                var status = (MenuItemMultiSelection)filter.Status.Items.Single(x => x.Label == "Status");
+                status.MultiSelectItems.Single().Check();
+
+                status.Items.Single(x => x.Label == "Active").UnCheck();
+
+                Assert.Equal(new[] { "Inactive" }, status.Items.Where(x => x.IsChecked).Select(x => x.Label));
+                Assert.False(status.MultiSelectItems.Single().IsChecked);
             }
         }
     }
