@@ -257,7 +257,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // "0" comes before the other identifiers only if they sort after it, and
                 // FirstOrDefault below then picks the first entry in that order.
                 data.Add(new Lookup() { Description = "All", Identifier = "0", LongDescription = "All" });
-                Departments.AddRange(data.OrderBy(x => x.Identifier));
+                Departments = data.OrderBy(x => x.Identifier).ToList();
                 SelectedDepartment = Departments.FirstOrDefault();
                 GetCrewsOnboard();
                 // Set only after the first load, so assigning SelectedDepartment above does not
