@@ -403,13 +403,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 
                         try
                         {
-                            // On cancellation _signoffStatus keeps the empty response created
-                            // above. It is not null, so the success path below still runs.
                             _signoffStatus = await VMService.DataService.VesselServiceCoreAPI.SaveCrewSignOffDetail(_selectedCrew, false, token);
                         }
                         catch (OperationCanceledException)
                         {
-                            // Swallow...
+                            // A cancelled save shows no success and tells no listener.
+                            _signoffStatus = null;
                         }
                         finally
                         {
