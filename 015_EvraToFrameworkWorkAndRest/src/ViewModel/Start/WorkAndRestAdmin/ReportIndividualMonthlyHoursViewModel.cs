@@ -775,7 +775,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 
             if (SelectedTeam != null)
             {
-                SelectedTeam = null;
+                _selectedTeam = null;
             }
 
             if (_printCommand != null)
