@@ -275,5 +275,73 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains(host.Dialogs.Alerts.Concat(host.Dialogs.Shown), a => a.Contains("CombineConfirmationDialogView"));
             }
         }
+
+        [Fact]
+        public async Task SelectAllTicksEveryOnboardCrewMemberAndAFutureSignOffDateOnAnyTickedOneIsRefused()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOnboardDepartmentDetail", "[{\"Identifier\":\"D1\",\"Description\":\"Deck\"}]")
+                    .Answer("GetCrewSignOffDetail", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\"},{\"CrewId\":\"C2\",\"FirstName\":\"Bo\"}]");
+                var signOff = new CrewSignOffDialogViewModel();
+                signOff.HookContext(new NavigationContext("WorkAndRest", "CrewSignOffDialogView"));
+                await signOff.OnNavigatedTo("V1");
+                await ModuleHost.Until(() => signOff.OnboardCrewList != null && signOff.OnboardCrewList.Count == 2 && !signOff.IsBusy);
+
+                signOff.IsSelectAllRecords = true;
+                Assert.All(signOff.OnboardCrewList, c => Assert.True(c.IsChecked));
+                signOff.OnboardCrewList[1].EndDate = DateTime.Today.AddDays(1);
+                signOff.SaveCommand.Execute(null);
+                Assert.Equal(new[] { "Sign off date cannot be greater than current date." }, host.Dialogs.Alerts);
+
+                signOff.IsSelectAllRecords = false;
+                Assert.DoesNotContain(signOff.OnboardCrewList, c => c.IsChecked);
+            }
+        }
+
+        [Fact]
+        public async Task ANewCrewFormOpenedAgainFromTheHistorySearchHoldsOnlyWhatItShows()
+        {
+            using (var host = new ModuleHost())
+            {
+                var signOn = new CrewSignOnDialogViewModel();
+                signOn.HookContext(new NavigationContext("WorkAndRest", "CrewSignOnDialogView"));
+                await signOn.OnNavigatedTo("V1");
+                var create = signOn.Items.OfType<SignOnCreateNewViewModel>().Single();
+                create.AddCrewCommand.Execute(null);
+                create.SelectedGender = "Female";
+                create.SelectedCountry = new Lookup { Identifier = "N1" };
+                create.SelectedDepartment = new Lookup { Identifier = "D1", Description = "Deck" };
+                create.HistoricalSearchCommand.Execute(null);
+
+                create.AddCrewCommand.Execute(null);
+                var crew = create.CrewMember.Single();
+                Assert.Equal(new[] { create.SelectedGender, create.SelectedCountry?.Identifier, create.SelectedDepartment?.Identifier }, new[] { crew.Gender, crew.NatId, crew.DepId });
+            }
+        }
+
+        [Fact]
+        public async Task ADayWithoutErrorsDoesNotStopTheDailyCommitOfTheCommentTyped()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("CommitCrewDailyHours", "{}");
+                var day = new DateTime(2026, 3, 10);
+                var commit = new DailyCommitHoursDialogViewModel();
+                commit.HookContext(new NavigationContext("WorkAndRest", "DailyCommitHoursDialogView"));
+                await commit.OnNavigatedTo(new List<CrewDailyHoursResponse>
+                {
+                    new CrewDailyHoursResponse { CrewId = "C1", CrewMonthHistory = new CrewMonthHistoryResponse { WktId = "K1", TransactionDate = day, CrewErrors = new List<CrewErrors> { new CrewErrors { HourCount = 2 } } } },
+                    new CrewDailyHoursResponse { CrewId = "C2", CrewMonthHistory = new CrewMonthHistoryResponse { WktId = "K2", TransactionDate = day } }
+                });
+
+                Messenger.Default.Send(new Dictionary<string, object> { { "CrewMonthHistoryParameter", commit.SelectedCrewDailyHours.CrewHoursStatHistory }, { "Comment", "Drill overran" } }, "CommentAdded");
+                commit.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(new[] { "Drill overran", null }, JArray.Parse(host.BodyOf("CommitCrewDailyHours")).Select(d => (string)d["Comment"]));
+                Assert.Equal("Information: Crew hours committed successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
     }
 }
