@@ -89,12 +89,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 List<AllotmentValidationResponse> allotmentDetails = new List<AllotmentValidationResponse>();
                 try
                 {
-                    // If the call is cancelled, allotmentDetails stays an empty list, so the code
-                    // falls through to the import branch below.
+                    // A cancelled validation returns here, so nothing is imported unvalidated.
                     allotmentDetails = await VMService.DataService.GrossPayrollServiceCoreAPI.GetImportAllotmentValidationErrors(_importAllotmentFile, GetCurrentCancellationToken());
                 }
                 catch (OperationCanceledException)
                 {
+                    return;
                 }
                 if (allotmentDetails != null && allotmentDetails.Any(item => item.ValidationErrors != null && item.ValidationErrors.Any()))
                 {
