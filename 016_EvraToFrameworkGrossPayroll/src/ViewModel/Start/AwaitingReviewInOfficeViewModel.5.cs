@@ -425,9 +425,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         private async Task ImportSave(ImportPayrollTemplate importFile)
         {
             AddIsBusy();
+            // Cleared first, so a cancelled call does not report an earlier import's id.
+            _importRequestId = null;
             try
             {
-                // If this is cancelled, _importRequestId keeps whatever value it held before.
                 _importRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewPayrollDetailsBatch(importFile, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException e)
