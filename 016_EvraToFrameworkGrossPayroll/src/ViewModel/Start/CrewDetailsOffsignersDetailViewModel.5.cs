@@ -93,11 +93,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 List<AllotmentValidationResponse> allotmentDetails = new List<AllotmentValidationResponse>();
                 try
                 {
-                    // On cancellation the empty list stays, so the flow falls through to import as
-                    // if no errors were found.
+                    // A cancelled validation returns here, so nothing is imported unvalidated.
                     allotmentDetails = await VMService.DataService.GrossPayrollServiceCoreAPI.GetImportAllotmentValidationErrors(_importAllotmentFile, GetCurrentCancellationToken());
                 }
-                catch (OperationCanceledException) { }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
 
                 // A response counts as invalid only when it has a non-empty ValidationErrors list;
                 // null means valid.
