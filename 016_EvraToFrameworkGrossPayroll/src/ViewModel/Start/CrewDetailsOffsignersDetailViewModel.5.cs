@@ -158,7 +158,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                         _importAllotmentRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI
                             .ImportCrewAllotmentDetailsBatch(importFile, GetCurrentCancellationToken());
                     }
-                    catch (OperationCanceledException) { }
+                    catch (OperationCanceledException)
+                    {
+                        _importAllotmentRequestId = null;
+                    }
                     finally
                     {
                         RemoveIsBusy();
