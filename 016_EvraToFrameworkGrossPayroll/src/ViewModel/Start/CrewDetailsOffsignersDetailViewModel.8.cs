@@ -71,7 +71,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         /// <summary>
         /// The payment modes are validated before any close. A non-empty result sends the user to
         /// the summary dialog, which is handed ClosePayrollPeriods as its callback. An empty or
-        /// null result, including after cancellation, closes the periods straight away.
+        /// null result closes the periods straight away; a cancelled check closes nothing.
         /// </summary>
         private async Task GetCrewSummaryDetail(List<PayrollPeriodRequest> closePayrollDetails)
         {
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                             .GrossPayrollServiceCoreAPI
                             .ValidateCrewSalaryPaymentModes(closePayrollRequest, GetCurrentCancellationToken());
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { return; }
             finally { RemoveIsBusy(); }
 
             // The summary dialog takes over from here and decides whether the close runs. This
