@@ -313,7 +313,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 allotmentDetails = await this.VMService.DataService.GrossPayrollServiceCoreAPI.GetExportAllotmentValidationErrors(request, this.GetCurrentCancellationToken());
             }
             catch (OperationCanceledException)
-            { }
+            {
+                return;
+            }
             finally
             {
                 base.RemoveIsBusy();
