@@ -205,7 +205,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                     {
                         this.VMService.DialogService.AlertOnUI(MessageType.Error, $"Unlocking failed due to '{unlockedPayroll.FirstOrDefault().ErrorMessage}'.");
                     }
-                    else
+                    else if (unlockedPayroll != null)
                     {
                         OffsignerCrewList.SelectedItems.ToList().ForEach(offsigner =>
                         {
