@@ -2,6 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Accounts;
@@ -13,6 +19,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter;
@@ -229,6 +236,36 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "Inactive" }, status.Items.Where(x => x.IsChecked).Select(x => x.Label));
                 Assert.False(status.MultiSelectItems.Single().IsChecked);
+            }
+        }
+
+        [Fact]
+        public async Task EachReloadMessageReloadsTheOffsignersScreenOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("GrossPayroll", null));
+                views.RegisterView<object, CrewDetailsOffsignersDetailViewModel>("GrossPayroll", "CrewDetailsOffsignersDetailView");
+                var opened = host.UseShell();
+                ServiceLocator.Current.GetInstance<IModuleNavigationService>().GrossPayroll.NavigateCrewDetailsOffsignersView(null, PayrollStatus.TemporaryLock, new DateTime(2026, 3, 1));
+                var context = new NavigationContext("GrossPayroll", "CrewDetailsOffsignersDetailView");
+                var screen = (CrewDetailsOffsignersDetailViewModel)views.CreateViewModel("GrossPayroll", "CrewDetailsOffsignersDetailView", context, opened.Single().Item2);
+                Func<int> loads = () => host.Requests.Count(r => r.PathAndQuery.Contains("GetStaticPayscales"));
+                // A load registers for the reload message once its pay scales are in.
+                await ModuleHost.Until(() => loads() == 1);
+                await Task.Delay(500);
+
+                // Each reload registers again, so a second message must not reload twice.
+                Messenger.Default.Send((CrewDetailsOffsignersDetailViewModel)null, screen.NavigationContext.ID);
+                await ModuleHost.Until(() => loads() == 2);
+                await Task.Delay(500);
+                Messenger.Default.Send((CrewDetailsOffsignersDetailViewModel)null, screen.NavigationContext.ID);
+                await ModuleHost.Until(() => loads() >= 3);
+                await Task.Delay(500);
+
+                Assert.Equal(3, loads());
+                screen.Cleanup();
             }
         }
     }
