@@ -19,7 +19,10 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Validations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter;
@@ -266,6 +269,33 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(3, loads());
                 screen.Cleanup();
+            }
+        }
+
+        [Fact]
+        public async Task AClientWithNoVesselsForThePeriodListsNoneOfTheEarlierClientsVessels()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPayrollClientVessels", body => body.Contains("\"CL1\"")
+                    ? "{\"Result\":[{\"VesselIdentifier\":\"V1\",\"VesselName\":\"Aurora\"}],\"PageNumber\":1,\"PageSize\":12000,\"TotalPages\":1,\"TotalRecords\":1}"
+                    : "{\"Result\":[],\"PageNumber\":1,\"PageSize\":12000,\"TotalPages\":1,\"TotalRecords\":0}");
+                var context = new NavigationContext("GrossPayroll", "ValidationsView");
+                var screen = new ValidationsViewModel();
+                ViewModelBinder.Attach(screen, context, null);
+                Func<string, BaseScrollItem<ClientSetUpResponseViewModel>> client = id => new BaseScrollItem<ClientSetUpResponseViewModel>(
+                    new ClientSetUpResponseViewModel(new EvraTo.Contracts.Custom.GrossPayroll.ClientSetUpResponse { ClientIdentifier = id }, context));
+                Func<string, int> vesselLoads = id => host.Requests.Count(r => r.PathAndQuery.Contains("GetPayrollClientVessels") && r.Body.Contains("\"" + id + "\""));
+
+                screen.ClientLookup.SelectedItem = client("CL1");
+                await ModuleHost.Until(() => screen.Vessels.Count() == 1);
+                screen.Vessels.Single().IsSelected = true;
+                screen.ClientLookup.SelectedItem = client("CL2");
+                await ModuleHost.Until(() => vesselLoads("CL2") > 0 && !screen.IsBusy);
+                await Task.Delay(500);
+
+                Assert.Empty(screen.Vessels);
+                Assert.Equal(0, screen.Vessels.Count(v => v.IsSelected));
             }
         }
     }
