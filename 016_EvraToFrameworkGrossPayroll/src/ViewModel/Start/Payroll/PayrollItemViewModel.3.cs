@@ -124,9 +124,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     if (_tempobj.NavigationParameter != null)
                     {
                         // Only the year comes from the navigated period start. Month and day are
-                        // today's, so on 29 February a non-leap year throws. A missing start date
+                        // today's, the day capped at that month's length in the navigated year, so
+                        // 29 February becomes the 28th in a non-leap year. A missing start date
                         // throws at .Value.
-                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime((_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year, DateTime.Now.Month, DateTime.Now.Day));
+                        var navigatedYear = (_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year;
+                        var today = DateTime.Now;
+                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime(navigatedYear, today.Month, Math.Min(today.Day, DateTime.DaysInMonth(navigatedYear, today.Month))));
                         _navigatedPayId = (_tempobj.NavigationParameter["EarningDeductionItem"] as EvraTo.Framework.Common.Module.ViewModelBase.PayrollSummaryResponseViewModel).PayId;
                         var statusId = (_tempobj.NavigationParameter["Status"]) as string;
                         if (!string.IsNullOrWhiteSpace(statusId))
