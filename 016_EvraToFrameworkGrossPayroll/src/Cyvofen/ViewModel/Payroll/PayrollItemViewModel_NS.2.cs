@@ -158,9 +158,12 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     if (_tempobj.NavigationParameter != null)
                     {
                         // Only the year comes from the navigated period start date; month and day
-                        // are today's. A navigation parameter without "PayRollPeriodStartDate"
-                        // makes .Value throw here.
-                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime((_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year, DateTime.Now.Month, DateTime.Now.Day));
+                        // are today's, the day capped at that month's length in the navigated year.
+                        // A navigation parameter without "PayRollPeriodStartDate" makes .Value
+                        // throw here.
+                        var navigatedYear = (_tempobj.NavigationParameter["PayRollPeriodStartDate"] as DateTime?).Value.Year;
+                        var today = DateTime.Now;
+                        _navigatedPeriodYear = Convert.ToDateTime(new DateTime(navigatedYear, today.Month, Math.Min(today.Day, DateTime.DaysInMonth(navigatedYear, today.Month))));
                         // Assumes "EarningDeductionItem" holds a PayrollSummaryResponseViewModel;
                         // any other type or a missing entry yields null and this line throws.
                         _navigatedPayId = (_tempobj.NavigationParameter["EarningDeductionItem"] as PayrollSummaryResponseViewModel).PayId;
