@@ -305,7 +305,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                     if (!string.IsNullOrEmpty(response.Message))
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.Error, string.Format(response.Message));
+                        VMService.DialogService.AlertOnUI(MessageType.Error, response.Message);
                     }
                 }
                 else
