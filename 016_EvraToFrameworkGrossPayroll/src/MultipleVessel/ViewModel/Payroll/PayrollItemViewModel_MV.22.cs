@@ -457,7 +457,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             }
                             else
                             {
-                                VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of client '{_tempobj.ClientName}'.");
+                                VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of client '{_tempobj.ClientName}'.");
                             }
                         }
                     }
