@@ -373,8 +373,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     if (templateConfig != null)
                     {
                         // The template id cell's row and column come from the client's
-                        // configuration, not fixed positions; a missing or mismatched id silently
-                        // ends the import with no message.
+                        // configuration, not fixed positions; a missing or mismatched id ends the
+                        // import with the invalid-file alert.
                         var templateId = importedWorkbook.Worksheets[0][templateConfig.TemplateId.row, templateConfig.TemplateId.column].Value;
 
                         // Currency is read from a fixed cell regardless of the configured layout,
@@ -459,6 +459,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             {
                                 VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of client '{_tempobj.ClientName}'.");
                             }
+                        }
+                        else
+                        {
+                            VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of client '{_tempobj.ClientName}'.");
                         }
                     }
                     else
