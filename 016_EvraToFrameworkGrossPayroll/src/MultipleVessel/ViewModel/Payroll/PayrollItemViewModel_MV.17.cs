@@ -275,7 +275,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 											}
 											else
 											{
-												RemoveIsBusy();
+												// ImportAsync releases its busy count itself.
 												return;
 											}
 										}
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 											}
 											else
 											{
-												RemoveIsBusy();
+												// ImportAsync releases its busy count itself.
 												return;
 											}
 										}
