@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CommonServiceLocator;
@@ -16,6 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
@@ -296,6 +298,32 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Empty(screen.Vessels);
                 Assert.Equal(0, screen.Vessels.Count(v => v.IsSelected));
+            }
+        }
+
+        [Fact]
+        public async Task AFundRequestWhoseServerMessageHoldsABraceShowsTheMessageAndClosesTheScreen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewAllotmentHeaderDetails", "{\"PayId\":\"P1\",\"ClientName\":\"Aurora Client\"}")
+                    .Answer("CreateFundRequestsProcess", "{\"ResponseIdList\":[\"R1\"],\"Message\":\"No rate for {USD} on 01 Mar\"}");
+                var context = new NavigationContext("GrossPayroll", "RequestFundPaycenterNavigationView_MV");
+                var allotment = new EvraTo.Framework.Common.Module.ViewModelBase.CrewPostAllotmentDetailsViewModel(
+                    new EvraTo.Contracts.Custom.GrossPayroll.CrewPostAllotmentDetails { PtaId = "A1", CenterId = "C1", CenterName = "Manila", TransactionValue = 100m }, context, false);
+                var screen = new RequestFundPaycenterNavigationViewModel_MV();
+                ViewModelBinder.Attach(screen, context, new Dictionary<string, object>
+                {
+                    { "AllotmentHeader", new EvraTo.Contracts.Custom.GrossPayroll.AllotmentSummaryRequest { ClientId = "CL1" } },
+                    { "CrewPostAllotmentList", new List<EvraTo.Framework.Common.Module.ViewModelBase.CrewPostAllotmentDetailsViewModel> { allotment } }
+                });
+                await ModuleHost.Until(() => screen.FundRequestList != null && screen.FundRequestList.Any());
+
+                screen.CreateFundRequestCommand.Execute(null);
+                await ModuleHost.Until(() => context.IsClosed);
+
+                Assert.Contains("Error: No rate for {USD} on 01 Mar", host.Dialogs.Alerts);
+                Assert.True(context.IsClosed);
             }
         }
     }
