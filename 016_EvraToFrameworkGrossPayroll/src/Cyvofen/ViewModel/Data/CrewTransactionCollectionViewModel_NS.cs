@@ -757,21 +757,27 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data
                     TransactionDate = _requestObject.TransactionMonth,
                     StatusId = _requestObject.StatusId
                 };
-                if (!(dialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel))
+                try
                 {
-                    using (Stream stream = dialog.OpenFile())
+                    if (!(dialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel))
                     {
-                        Workbook book = GridViewExportToExcelHelper.CreateWorkbook(exportRequest);
-                        formatProvider.Export(book, stream);
+                        using (Stream stream = dialog.OpenFile())
+                        {
+                            Workbook book = GridViewExportToExcelHelper.CreateWorkbook(exportRequest);
+                            formatProvider.Export(book, stream);
+                        }
+                    }
+                    else
+                    {
+                        // A cancelled dialog clears the file name, which stops the success message and
+                        // the file opening below.
+                        dialog.FileName = System.String.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // A cancelled dialog clears the file name, which stops the success message and
-                    // the file opening below.
-                    dialog.FileName = System.String.Empty;
+                    RestoreCulture();
                 }
-                RestoreCulture();
                 if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
                 {
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Data exported succesfully.");
