@@ -1338,25 +1338,30 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     StatusId = this.PayrollParameter.PayrollStatus
                 };
 
-                // Any result other than Cancel writes the file. The stream is closed by the using
-                // block before the file is opened below.
-                if (dialog.ShowDialog() != DialogResult.Cancel)
+                try
                 {
-                    using (var fs = dialog.OpenFile())
+                    // Any result other than Cancel writes the file. The stream is closed by the using
+                    // block before the file is opened below.
+                    if (dialog.ShowDialog() != DialogResult.Cancel)
                     {
-                        var book = GridViewExportToExcelHelper.CreateWorkbook(request);
+                        using (var fs = dialog.OpenFile())
+                        {
+                            var book = GridViewExportToExcelHelper.CreateWorkbook(request);
 
-                        provider.Export(book, fs);
+                            provider.Export(book, fs);
+                        }
+                    }
+                    else
+                    {
+                        // An empty name marks the cancel case, so no alert is shown and no file is
+                        // opened.
+                        dialog.FileName = string.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // An empty name marks the cancel case, so no alert is shown and no file is
-                    // opened.
-                    dialog.FileName = string.Empty;
+                    this.RestoreCulture();
                 }
-
-                this.RestoreCulture();
 
                 // Opens the saved workbook with the program associated with its extension.
                 if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
