@@ -887,23 +887,29 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                     FileName = string.Format(workbookName, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
                     Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
                 };
-                // Clearing FileName on cancel is what stops the success alert and the file opening
-                // below.
-                if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
+                try
                 {
-                    saveFileDialog.FileName = string.Empty;
-                }
-                else
-                {
-                    using (var stream = saveFileDialog.OpenFile())
+                    // Clearing FileName on cancel is what stops the success alert and the file opening
+                    // below.
+                    if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     {
-                        var workbook = CreateWorkbook(grid);
-                        provider.Export(workbook, stream);
+                        saveFileDialog.FileName = string.Empty;
+                    }
+                    else
+                    {
+                        using (var stream = saveFileDialog.OpenFile())
+                        {
+                            var workbook = CreateWorkbook(grid);
+                            provider.Export(workbook, stream);
+                        }
                     }
                 }
-                // The culture is restored before the alert, so only the export runs under the
-                // grid's culture.
-                RestoreCulture();
+                finally
+                {
+                    // The culture is restored before the alert, so only the export runs under the
+                    // grid's culture.
+                    RestoreCulture();
+                }
                 if (saveFileDialog != null && !string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Info, "Data exported succesfully");
