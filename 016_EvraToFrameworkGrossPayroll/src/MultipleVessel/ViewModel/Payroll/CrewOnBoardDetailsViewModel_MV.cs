@@ -1318,21 +1318,27 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
                 };
 
-                if (dlg.ShowDialog() != DialogResult.Cancel)
+                try
                 {
-                    using (var stream = dlg.OpenFile())
+                    if (dlg.ShowDialog() != DialogResult.Cancel)
                     {
-                        Workbook workbook = CreateWorkbook(grid);
-                        provider.Export(workbook, stream);
+                        using (var stream = dlg.OpenFile())
+                        {
+                            Workbook workbook = CreateWorkbook(grid);
+                            provider.Export(workbook, stream);
+                        }
+                    }
+                    else
+                    {
+                        // Clearing the name is the only sign that the dialog was cancelled. The check
+                        // below then shows no success message and opens no file.
+                        dlg.FileName = string.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // Clearing the name is the only sign that the dialog was cancelled. The check
-                    // below then shows no success message and opens no file.
-                    dlg.FileName = string.Empty;
+                    RestoreCulture();
                 }
-                RestoreCulture();
 
                 if (dlg != null && !string.IsNullOrEmpty(dlg.FileName))
                 {
