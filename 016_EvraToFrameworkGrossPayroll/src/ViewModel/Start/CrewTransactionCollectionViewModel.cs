@@ -1043,24 +1043,29 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                     StatusId = _requestObject.StatusId
                 };
 
-                //Trigger Save File Dialog Window
-                if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
+                try
                 {
-                    using (Stream output = saveFileDialog.OpenFile())
+                    //Trigger Save File Dialog Window
+                    if (saveFileDialog.ShowDialog() != DialogResult.Cancel)
                     {
-                        var workbook = GridViewExportToExcelHelper.CreateWorkbook(request);
-                        formatProvider.Export(workbook, output);
+                        using (Stream output = saveFileDialog.OpenFile())
+                        {
+                            var workbook = GridViewExportToExcelHelper.CreateWorkbook(request);
+                            formatProvider.Export(workbook, output);
+                        }
+                    }
+                    else
+                    {
+                        // The name is cleared on cancel so that the success alert and the file opening
+                        // below are skipped.
+                        saveFileDialog.FileName = string.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // The name is cleared on cancel so that the success alert and the file opening
-                    // below are skipped.
-                    saveFileDialog.FileName = string.Empty;
+                    //Restore Grid and MVVM language
+                    RestoreCulture();
                 }
-
-                //Restore Grid and MVVM language
-                RestoreCulture();
 
                 if (saveFileDialog != null && !string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
