@@ -1291,22 +1291,27 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                 Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             })
             {
-                if (saveFileDialog.ShowDialog() != WinForms.DialogResult.Cancel)
+                try
                 {
-                    using (Stream output = saveFileDialog.OpenFile())
+                    if (saveFileDialog.ShowDialog() != WinForms.DialogResult.Cancel)
                     {
-                        Workbook workbook = CreateWorkbook(_dataGrid, clientName, payPeriod);
-                        formatProvider.Export(workbook, output);
+                        using (Stream output = saveFileDialog.OpenFile())
+                        {
+                            Workbook workbook = CreateWorkbook(_dataGrid, clientName, payPeriod);
+                            formatProvider.Export(workbook, output);
+                        }
+                    }
+                    else
+                    {
+                        // Clearing the file name here is what stops the success alert and
+                        // Process.Start below from running when the user cancels.
+                        saveFileDialog.FileName = string.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // Clearing the file name here is what stops the success alert and
-                    // Process.Start below from running when the user cancels.
-                    saveFileDialog.FileName = string.Empty;
+                    RestoreCulture();
                 }
-
-                RestoreCulture();
 
                 if (saveFileDialog != null && !string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
