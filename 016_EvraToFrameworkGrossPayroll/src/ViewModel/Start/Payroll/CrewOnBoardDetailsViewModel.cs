@@ -902,24 +902,29 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     StatusId = PayrollParameter.PayrollStatus
                 };
 
-                System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog();
-                if (dialogResult != System.Windows.Forms.DialogResult.Cancel)
+                try
                 {
-                    using (Stream output = dialog.OpenFile())
+                    System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog();
+                    if (dialogResult != System.Windows.Forms.DialogResult.Cancel)
                     {
-                        Workbook workbook = GridViewExportToExcelHelper.CreateWorkbook(gridViewExportToExcelRequest);
+                        using (Stream output = dialog.OpenFile())
+                        {
+                            Workbook workbook = GridViewExportToExcelHelper.CreateWorkbook(gridViewExportToExcelRequest);
 
-                        provider.Export(workbook, output);
+                            provider.Export(workbook, output);
+                        }
+                    }
+                    else
+                    {
+                        // Clearing FileName on cancel is what stops the success alert and the file
+                        // launch further down.
+                        dialog.FileName = string.Empty;
                     }
                 }
-                else
+                finally
                 {
-                    // Clearing FileName on cancel is what stops the success alert and the file
-                    // launch further down.
-                    dialog.FileName = string.Empty;
+                    this.RestoreCulture();
                 }
-
-                this.RestoreCulture();
 
                 if (dialog != null && !string.IsNullOrEmpty(dialog.FileName))
                 {
