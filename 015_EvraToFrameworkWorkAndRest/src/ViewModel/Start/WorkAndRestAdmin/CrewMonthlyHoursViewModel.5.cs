@@ -12,8 +12,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             // Any state not listed in the active mode's switch leaves this value unchanged, so it
             // returns plain WorkCell regardless of isError or the Drill, Overtime and Medical
             // flags. For example, MedicalFirstOvertimeSecondCell and
-            // OvertimeFirstMedicalSecondCell are listed only in the standard mode; in the other
-            // modes those cells fall back to WorkCell.
+            // OvertimeFirstMedicalSecondCell are not listed in thirty-minute mode; there those
+            // cells fall back to WorkCell.
             var retval = WorkAndRestHourState.WorkCell;
             // Thirty-minute mode is checked before mixed-hours mode, so when both flags are set,
             // the thirty-minute sequence wins. Each mode's switch treats an Error state and its
@@ -198,7 +198,15 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.ErrorOvertimeFirstWorkSecondCell:
                     case WorkAndRestHourState.MedicalFirstWorkSecondCell:
                     case WorkAndRestHourState.ErrorMedicalFirstWorkSecondCell:
+                    case WorkAndRestHourState.MedicalFirstOvertimeSecondCell:
+                    case WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell:
                         retval = WorkAndRestHourState.RestCell;
+                        break;
+
+                    // The overtime and medical split swaps sides before it ends at rest.
+                    case WorkAndRestHourState.OvertimeFirstMedicalSecondCell:
+                    case WorkAndRestHourState.ErrorOvertimeFirstMedicalSecondCell:
+                        retval = isError ? WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell : WorkAndRestHourState.MedicalFirstOvertimeSecondCell;
                         break;
 
                     case WorkAndRestHourState.WorkFirstOvertimeSecondCell:
