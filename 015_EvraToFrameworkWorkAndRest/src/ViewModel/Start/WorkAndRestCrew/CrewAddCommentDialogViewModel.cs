@@ -351,8 +351,6 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         /// <param name="selectedNote">Selected comment item</param>
         private void DeleteNote(TransactionComments selectedNote)
         {
-            selectedNote.IsDeleted = true;
-
             // For a day whose status is not Pending, the last remaining comment cannot be removed.
             // Pending days may end with no comment.
             if (_crewWorkAndRestDetails.Status != WorkAndRestStatus.Pending && CommentHistoryList.Count == 1)
@@ -371,6 +369,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     {
                         if (value == true)
                         {
+                            // The note is flagged only once the user answers Yes.
+                            selectedNote.IsDeleted = true;
                             // The save is started without awaiting. The dialog's Closed handler
                             // returns at once, and SaveComment shows its own result alert.
                             Task scom = SaveComment(selectedNote, "Comment deleted successfully.", "Comment deletion failed.",true);
