@@ -196,8 +196,6 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                 return;
             if (selectedNote != null)
             {
-                selectedNote.IsDeleted = true;
-
                 // On records that are not committed, the last remaining comment cannot be deleted.
                 // Committed records may have their list emptied.
                 if (HoursStatus.Status != WorkAndRestStatus.Commited && CommentHistoryList.Count == 1)
@@ -217,6 +215,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 
                         if (value == true)
                         {
+                            // The note is flagged only once the user answers Yes.
+                            selectedNote.IsDeleted = true;
                             // The task is not awaited, so the dialog callback returns at once and
                             // DeleteComment reports its own outcome.
                             var task = DeleteComment(selectedNote);
