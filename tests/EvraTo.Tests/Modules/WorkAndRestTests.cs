@@ -343,5 +343,32 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Information: Crew hours committed successfully.", host.Dialogs.Alerts.Single());
             }
         }
+
+        [Fact]
+        public async Task CommentsSavedForADayLeaveItsRowDirtyOnlyWhenTheUserHadEditedIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                var day = DateTime.Today.ToString("yyyy-MM-dd") + "T00:00:00";
+                host.Answer("GetCrewDailyHoursDetail", "{\"Result\":[{\"WrkId\":\"W1\",\"CrewId\":\"C1\",\"CrewMonthHistory\":{\"WrkId\":\"W1\",\"TransactionDate\":\"" + day + "\",\"Status\":\"Pending\"}}],"
+                    + "\"TotalPages\":1,\"TotalRecords\":1,\"PageSize\":200,\"PageNumber\":1}");
+                var daily = new CrewDailyHoursViewModel();
+                daily.HookContext(new NavigationContext("WorkAndRest", "CrewDailyHoursView"));
+                await daily.OnNavigatedTo(new Dictionary<string, object> { { "SelectedVessel", new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" } }, { "FromDate", DateTime.Today } });
+                await ModuleHost.Until(() => daily.CrewDailyHoursList.Count == 1 && !daily.IsBusy);
+                var row = daily.CrewDailyHoursList.Single().CrewHoursStatHistory;
+
+                Messenger.Default.Send(new List<TransactionComments> { new TransactionComments { WktId = "K1", TransactionDate = DateTime.Today, TransactionComment = "Engine breakdown" } }, "CommentAdded");
+                Assert.Equal("K1", row.WktId);
+                Assert.False(row.IsDirty);
+
+                row.HourCount10 = 2;
+                Messenger.Default.Send(new List<TransactionComments> { new TransactionComments { WktId = "K2", TransactionDate = DateTime.Today, TransactionComment = "Engine breakdown" } }, "CommentAdded");
+                var isDirty = row.IsDirty;
+                daily.Cleanup();
+                Assert.Equal("K2", row.WktId);
+                Assert.True(isDirty);
+            }
+        }
     }
 }
