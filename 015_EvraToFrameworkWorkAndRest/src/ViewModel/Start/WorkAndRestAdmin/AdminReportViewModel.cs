@@ -495,7 +495,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // The "All" entry has a null identifier; sorting by identifier puts it first, so
                 // FirstOrDefault below selects "All" by default.
                 result.Add(new Lookup { Description = "All", Identifier = null });
-                DepartmentList.AddRange(result.OrderBy(x => x.Identifier));
+                DepartmentList = result.OrderBy(x => x.Identifier).ToList();
                 // Assigned to the field and raised by hand so the setter's side effects (a second
                 // rank lookup and a crew reload) do not run here.
                 _selectedDepartment = DepartmentList.FirstOrDefault();
