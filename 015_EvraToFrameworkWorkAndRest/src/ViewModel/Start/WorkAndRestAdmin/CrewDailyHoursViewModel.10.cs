@@ -65,7 +65,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // sort is by Identifier as a string (ordinal for digits), so "0" ends up first and
                 // becomes the default selection below.
                 data.Add(new Lookup { Description = "All", Identifier = "0", LongDescription = "All" });
-                Departments.AddRange(data.OrderBy(x => x.Identifier));
+                Departments = data.OrderBy(x => x.Identifier).ToList();
                 SelectedDepartment = Departments.FirstOrDefault();
             }
         }
