@@ -50,7 +50,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                             if (data != null && data.Any())
                             {
                                 // Departments are listed in Identifier order.
-                                this.Departments.AddRange(data.OrderBy(x => x.Identifier));
+                                this.Departments = data.OrderBy(x => x.Identifier).ToList();
                             }
                         }
                         catch (OperationCanceledException)
