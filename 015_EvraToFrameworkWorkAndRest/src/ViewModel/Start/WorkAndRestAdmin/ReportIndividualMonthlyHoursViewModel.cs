@@ -583,7 +583,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // becomes the first item and the default selection. A null department then means
                 // "no department filter" in both the crew query and the report.
                 result.Add(new Lookup { Description = "All", Identifier = null, LongDescription = "All"});
-                DepartmentList.AddRange(result.OrderBy(x => x.Identifier));
+                DepartmentList = result.OrderBy(x => x.Identifier).ToList();
                 // Setting the field rather than the property skips the setter, so picking the
                 // default department here does not reset the rank lookup or start a crew query.
                 // The next line still tells the view about the change.
