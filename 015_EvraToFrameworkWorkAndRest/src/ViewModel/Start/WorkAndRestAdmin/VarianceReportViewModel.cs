@@ -403,7 +403,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     Identifier = null,
                     LongDescription = "All"
                 });
-                DepartmentList.AddRange(result.OrderBy(x => x.Identifier));
+                DepartmentList = result.OrderBy(x => x.Identifier).ToList();
                 // The backing field is set directly so the SelectedDepartment setter does not run
                 // here. That means no crew reload and no rank reset happen at this point.
                 // RaisePropertyChanged then still updates the bound view.
