@@ -280,11 +280,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     Identifier = "0",
                     LongDescription = "All"
                 });
-                if (Departments != null && Departments.Any())
-                    Departments.Clear();
-                // Departments must already exist. It is cleared only when it is not empty, so a
-                // null collection would throw at this point.
-                Departments.AddRange(data.OrderBy(x => x.Identifier));
+                Departments = data.OrderBy(x => x.Identifier).ToList();
                 SelectedDepartment = Departments.FirstOrDefault();
             }
         }
