@@ -123,10 +123,15 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.WorkAndRest
                 {
                     decimal HighestWorkRestHour = Convert.ToDecimal(Result.Select(x => x.HoursWorked).Max());
                     decimal MaxVoilationPercentage = Convert.ToDecimal(Result.Select(x => x.BadHoursPercentage).Max());
-                    // Adds 10% headroom and rounds to a whole ten. For example, 57 hours gives
-                    // 62.7, then 6.27, which rounds to 6 and gives a max of 60. Because of this
-                    // rounding the max can fall below the highest bar.
-                    YAxis1Max = Convert.ToInt32((Math.Round(Convert.ToDouble(HighestWorkRestHour) * 1.10 / 10, MidpointRounding.AwayFromZero) * 10));
+                    // Adds 10% headroom and rounds up to a whole ten. For example, 57 hours gives
+                    // 62.7, then 6.27, which rounds up to 7 and gives a max of 70, so the max never
+                    // falls below the highest bar. A zero result is held at 1 to keep the range from
+                    // being zero.
+                    YAxis1Max = Convert.ToInt32((Math.Ceiling(Convert.ToDouble(HighestWorkRestHour) * 1.10 / 10) * 10));
+                    if (YAxis1Max == 0)
+                    {
+                        YAxis1Max = 1;
+                    }
                     YAxis1Interval = Convert.ToDouble(YAxis1Max) / 10;
                     // Adds 50% headroom to the highest violation percentage, rounded away from
                     // zero. For example, 3.3% gives 4.95, which rounds to 5. A value of 0.3% or
