@@ -291,7 +291,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
 
             ReleaseCurrentCancelationToken();
             var token = GetCurrentCancellationToken();
-            UpdateResponse<List<string>> unApproveHoursStatus = new UpdateResponse<List<string>>();
+            UpdateResponse<List<string>> unApproveHoursStatus = null;
 
             AddIsBusy();
 
@@ -307,7 +307,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             {
                 RemoveIsBusy();
             }
-            // As with approve, success here also requires OperationSuccess, so a cancelled call
+            // As with approve, the response stays null on cancellation, so a cancelled call
             // reports a failure.
             if (unApproveHoursStatus != null && unApproveHoursStatus.OperationSuccess)
             {
