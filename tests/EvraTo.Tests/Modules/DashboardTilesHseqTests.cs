@@ -112,5 +112,26 @@ namespace EvraTo.Tests.Modules
                 Assert.Empty(tile.Details);
             }
         }
+
+        [Fact]
+        public async Task TheWorkAndRestHoursAxesOfBothHSEQDashboardsReachAboveTheHighestBar()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetWorkAndRestVoilations", "[{\"HoursWorked\":31,\"BadHoursPercentage\":2}]");
+                // The manager's tile class is internal to its part.
+                var managerTile = typeof(HSEQManager.StartViewModel).Assembly.GetType("EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours.WorkAndRestHoursViewModel");
+                var manager = (EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels.TileViewModel)Activator.CreateInstance(managerTile, new EventAggregator());
+                var managerAxis = managerTile.GetProperty("YAxis1Max");
+                var superintendent = new HSEQSuperintendent.WorkAndRest.HSEQWorkAndRestHoursViewModel(new EventAggregator());
+
+                manager.Refresh(new HSEQManagerParameters { ParameterType = QueryParameterType.Vessel, SelectedIdenetifier = "V1" });
+                superintendent.Refresh(new EvraTo.Framework.Dashboard.HSEQSuperintendent.Model.DashboardContentParameters { ParameterType = QueryParameterType.Single, SelectedFilterId = "V1", IsAlwaysRefresh = true });
+                await ModuleHost.Until(() => (int)managerAxis.GetValue(manager) != 0 && superintendent.YAxis1Max != 0);
+
+                Assert.True((int)managerAxis.GetValue(manager) >= 31);
+                Assert.True(superintendent.YAxis1Max >= 31);
+            }
+        }
     }
 }

@@ -370,5 +370,75 @@ namespace EvraTo.Tests.Modules
                 Assert.True(isDirty);
             }
         }
+
+        [Fact]
+        public async Task AVesselWithoutCrewLeavesNoCrewMemberOfTheVesselChosenBeforeToSignIn()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselCrewMembers", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"DateOfBirth\":\"1990-04-12T00:00:00\"}]");
+                var login = new WorkAndRestLoginViewModel();
+                login.HookContext(new NavigationContext("WorkAndRest", "WorkAndRestLoginView"));
+                await login.OnNavigatedTo(null);
+                login.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" }));
+                await ModuleHost.Until(() => login.VesselCrewList != null);
+                login.SelectedVesselCrew = login.VesselCrewList.Single();
+                login.CrewDateOfBirth = new DateTime(1990, 4, 12);
+
+                host.Answer("GetVesselCrewMembers", "[]");
+                login.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V2", VesselName = "Borealis" }));
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.EndsWith("GetVesselCrewMembers?vesselId=V2")) && !login.IsBusy);
+
+                Assert.Null(login.SelectedVesselCrew);
+                Assert.False(login.LoginCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public async Task ARangeWithoutDrillsListsNoDrillOfTheRangeChosenBefore()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDrillsBetweenDates", body => ((DateTime)JObject.Parse(body)["FromDate"]).Day == 10 ? "[{\"DrillHistoryId\":\"H1\",\"DrillName\":\"Fire\"}]" : "[]");
+                var import = new ImportDrillDialogViewModel();
+                import.HookContext(new NavigationContext("WorkAndRest", "ImportDrillDialogView"));
+                await import.OnNavigatedTo("V1");
+                import.FromDate = new DateTime(2026, 3, 10);
+                import.ToDate = new DateTime(2026, 3, 10);
+                await ModuleHost.Until(() => import.DrillList != null);
+
+                import.FromDate = new DateTime(2026, 3, 9);
+                await ModuleHost.Until(() => import.DrillList == null);
+
+                Assert.Null(import.DrillList);
+            }
+        }
+
+        [Fact]
+        public async Task ADrillWithoutDatesOfItsOwnIsImportedForTheRangeChosen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDrillsBetweenDates", "[{\"DrillHistoryId\":\"H1\",\"DrillName\":\"Fire\"}]")
+                    .Answer("GetDCVesselReportedHistoryDetail", "{\"VdhId\":\"D1\",\"Title\":\"Fire\"}")
+                    .Answer("SaveImportDrill", "{\"Result\":true}");
+                var import = new ImportDrillDialogViewModel();
+                import.HookContext(new NavigationContext("WorkAndRest", "ImportDrillDialogView"));
+                await import.OnNavigatedTo("V1");
+                import.FromDate = new DateTime(2026, 3, 10, 8, 0, 0);
+                import.ToDate = new DateTime(2026, 3, 10, 10, 0, 0);
+                await ModuleHost.Until(() => import.DrillList != null);
+                import.SelectedDrill = import.DrillList.Single();
+                await ModuleHost.Until(() => import.DrillDetails != null && host.Requests.Any(r => r.PathAndQuery.Contains("GetDrillCampaignParticipents")) && !import.IsBusy);
+
+                import.ImportDrillCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var saved = JObject.Parse(host.BodyOf("SaveImportDrill"));
+                Assert.Equal("D1", (string)saved["VdhId"]);
+                Assert.Equal(new DateTime(2026, 3, 10, 10, 0, 0), (DateTime)saved["ToDate"]);
+                Assert.EndsWith("Drills imported successfully.", host.Dialogs.Alerts.Single());
+            }
+        }
     }
 }
