@@ -344,6 +344,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
             {
                 // Fetching the header replaces the shared cancellation token, which cancels any
                 // count or list loads still running.
+                _clientDetails = null;
                 await GetClientHeaderDetail(AllotmentDetailsList.SelectedItem.ClientId);
 
                 if (_clientDetails != null)
@@ -543,10 +544,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
                 OverallVesselCount = new OverallPayrollStatusVesselCountViewModel(count, NavigationContext, false);
             }
             // Passes the current stage back to the stage handler so the detail list follows the
-            // new counts. That handler's toggle rules decide whether the stage stays selected.
+            // new counts. The field is cleared first so the handler selects the stage again.
             if(SelectedStage.HasValue)
             {
-                FilteringPayrollStages(SelectedStage.Value);
+                DashboardStatusTracker stage = SelectedStage.Value;
+                _selectedStage = null;
+                FilteringPayrollStages(stage);
             }
         }
 
@@ -564,11 +567,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
             {
                 TotalOffsignerCrewCount = new OverallPayrollStatusVesselCountViewModel(crewCount, NavigationContext, false);
             }
-            // Passes the current off-signer stage back to its handler after a reload, under the
-            // same toggle rules as the payroll stages.
+            // Passes the current off-signer stage back to its handler after a reload, with the
+            // field cleared first so the handler selects the stage again.
             if(OffsignerStage.HasValue)
             {
-                FilteringOffSignerStatus(OffsignerStage.Value);
+                DashboardStatusTracker stage = OffsignerStage.Value;
+                _offsignerStage = null;
+                FilteringOffSignerStatus(stage);
             }
         }
 
@@ -586,11 +591,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
             {
                 TotalShipManOfficeAllotmentCount = new OverallPayrollAllotmentCountViewModel(allotmentCount, NavigationContext, false);
             }
-            // Passes the current direct-payment stage back to its handler after a reload, under
-            // the same toggle rules.
+            // Passes the current direct-payment stage back to its handler after a reload, with
+            // the field cleared first so the handler selects the stage again.
             if(ShipManOfficeAllotmentStage != null)
             {
-                FilteringShipManOfficeAllotmentNavigation(ShipManOfficeAllotmentStage.Value);
+                DashboardAllotmentStatusTracker stage = ShipManOfficeAllotmentStage.Value;
+                _shipManOfficeAllotmentStage = null;
+                FilteringShipManOfficeAllotmentNavigation(stage);
             }
         }
 
@@ -615,7 +622,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
             }
             // The pay-centre handler has no toggle, so passing it the last chosen fund-request
             // status rebuilds the same selection.
-            if (!string.IsNullOrWhiteSpace(_selectedFundRequestStatus))
+            if (!string.IsNullOrWhiteSpace(_selectedFundRequestStatus) && PayCenterAllotmentStage.HasValue)
             {
                 FilteringPayCenterAllotmentNavigation(_selectedFundRequestStatus);
             }
