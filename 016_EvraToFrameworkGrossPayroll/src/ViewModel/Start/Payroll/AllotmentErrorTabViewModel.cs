@@ -145,7 +145,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     errorMessage = await VMService.DataService.GrossPayrollServiceCoreAPI.SyncInvalidAllotmentsForPayId(this._payId,
                                                           CreateCurrentCancelationToken());
                 }
-                catch (OperationCanceledException) { }
+                catch (OperationCanceledException) { return; }
                 finally
                 {
                     RemoveIsBusy();
