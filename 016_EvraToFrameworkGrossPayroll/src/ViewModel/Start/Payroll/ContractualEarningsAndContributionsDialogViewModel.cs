@@ -183,11 +183,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// <summary>
         /// Rebuilds both pay item lists for SelectedWageScale. With no scale, a blank WagescaleId,
         /// or a cancelled fetch, data stays null and the lists end up empty. In that case
-        /// TotalEarnings is not recomputed and keeps its earlier value.
+        /// TotalEarnings is cleared to null.
         /// </summary>
         async Task GetEarningsAndContribution(System.Threading.CancellationToken token)
         {
             List<PayRollPayScaleItemDetail> data = null;
+            var scale = SelectedWageScale;
             if (SelectedWageScale != null && !string.IsNullOrWhiteSpace(SelectedWageScale.WagescaleId))
             {
                 AddIsBusy();
@@ -204,6 +205,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     RemoveIsBusy();
                 }
             }
+            if (!ReferenceEquals(scale, SelectedWageScale))
+                return;
             // The old collections are cleaned up and set to null before new ones are assigned, so
             // the bound views let go of the old items first.
             if (PayItemForEarnings != null)
@@ -219,6 +222,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             }
             PayItemForEarnings = new SpecialisedObservableCollection<PayRollPayScaleItemDetailViewModel>();
             PayItemForContribution = new SpecialisedObservableCollection<PayRollPayScaleItemDetailViewModel>();
+            TotalEarnings = null;
             if (data != null && data.Any())
             {
 
