@@ -669,9 +669,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             OnSelectedFilterChanged(PayrollIncludeExcludeType.ActiveInPayroll);     //Custom Method to filter data based on filter type in wrapperItem
 
 
-            // These run after the filter has rebuilt the display list, but Items is filled from
-            // the ScrollResult only after this method returns. Both methods check Items, so what
-            // they see depends on the base collection's state at this point.
+            // These run after the filter has rebuilt the display list. Items is filled from the
+            // ScrollResult only after this method returns, so both methods read the display list.
             GetPayrollCALNEVIOCrewSeniorityDetails();
             GetPendingToSyncOTHoursCount();
             RaiseCommandChanged();
@@ -747,7 +746,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             if (_isSeniorityRateEnabled && PayrollParameter != null && !string.IsNullOrWhiteSpace(_payrollStatus)
                 && (string.Equals(_payrollStatus, EnumsHelper.GetKeyValue(PayrollStatus.CrewPayment_updated))
                     || string.Equals(_payrollStatus, EnumsHelper.GetKeyValue(PayrollStatus.Completed)))
-                && Items != null && Items.Any())
+                && _crewListForDisplay != null && _crewListForDisplay.Any())
             {
                 AddIsBusy();
                 PayrollCrewCALNEVIODetailsCollectionViewModel payrollCALNEVIODetails = new PayrollCrewCALNEVIODetailsCollectionViewModel(
@@ -765,7 +764,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             // This requires at least one loaded crew row with a SetId. Otherwise the count keeps
             // its previous value and only the note visibility below is re-evaluated.
-            if (IsImportOTHoursTA && PayrollParameter != null && Items != null && Items.Any(crew => !string.IsNullOrWhiteSpace(crew.SetId)))
+            if (IsImportOTHoursTA && PayrollParameter != null && _crewListForDisplay != null && _crewListForDisplay.Any(crew => !string.IsNullOrWhiteSpace(crew.SetId)))
             {
                 try
                 {
@@ -788,7 +787,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     {
                         EvraTo.Framework.Common.Model.CrewAttendance.AttendanceSessionTimesheetDetailRequest timesheetDetailRequest = new EvraTo.Framework.Common.Model.CrewAttendance.AttendanceSessionTimesheetDetailRequest();
                         timesheetDetailRequest.AstsIds = timesheetResponse.Where(response => !string.IsNullOrWhiteSpace(response.AstsId)).Select(response => response.AstsId).ToList();
-                        timesheetDetailRequest.SetIds = Items.Where(crew => !string.IsNullOrWhiteSpace(crew.SetId)).Select(crew => crew.SetId).ToList();
+                        timesheetDetailRequest.SetIds = _crewListForDisplay.Where(crew => !string.IsNullOrWhiteSpace(crew.SetId)).Select(crew => crew.SetId).ToList();
                         var response = await VMService.DataService.CrewAttendanceAPI.GetAttendanceSessionTimesheetDetails(timesheetDetailRequest, GetCurrentCancellationToken()).ConfigureAwait(false);
                         timesheetDetailResponse = response ?? new List<AttendanceSessionTimesheetDetailResponse>();
                     }
@@ -796,7 +795,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     // This counts every crew/detail/timesheet match, not distinct crew. For
                     // example, one crew row with two unsynced timesheet details, each linked to a
                     // returned timesheet, counts as 2.
-                    PendingSyncOTHoursFromTACrewCount = Items.SelectMany(ppc => timesheetDetailResponse.Where(tsd => ppc != null && tsd != null && string.Equals(ppc.SetId, tsd.SetId)), (ppc, tsd) => new { ppc, tsd })
+                    PendingSyncOTHoursFromTACrewCount = _crewListForDisplay.SelectMany(ppc => timesheetDetailResponse.Where(tsd => ppc != null && tsd != null && string.Equals(ppc.SetId, tsd.SetId)), (ppc, tsd) => new { ppc, tsd })
                           .SelectMany(a => timesheetResponse.Where(asts => a.tsd != null && asts != null && string.Equals(a.tsd.AstsId, asts.AstsId)), (a, asts) => new PayrollOTHoursTA() { PpcId = a.ppc != null ? a.ppc.PpcId : null })
                           .ToList().Count();
                 }
