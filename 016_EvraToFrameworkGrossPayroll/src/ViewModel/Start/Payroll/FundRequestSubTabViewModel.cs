@@ -550,6 +550,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             _selectedFundRequestStatusId = FundingStatusList == null || !FundingStatusList.Any(status => status.IsSelected) ? null : FundingStatusList.FirstOrDefault(status => status.IsSelected).FrsId;
 
             //Get new data
+            if (_fetchHeaderRequest == null)
+            {
+                RaiseCommandChanges();
+                return;
+            }
             _allotmentDetails = new AllotmentDetailsForPayCenterCollection(NavigationContext, _fetchHeaderRequest.ClientId, _selectedFundRequestStatusId);
             // The completion handler is attached before Refresh is called so that a completion
             // raised during Refresh is not missed.
