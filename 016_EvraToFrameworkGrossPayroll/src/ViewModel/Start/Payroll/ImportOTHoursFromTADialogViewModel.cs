@@ -275,6 +275,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     List<string> setIds = new List<string>();
                     List<string> psnIds = new List<string>();
                     List<string> astsIds = new List<string>();
+                    object idsLock = new object();
 
                     // Callback methods to invoke subsequent API Calls after each response of Api Response Lists
                     Func<Task> onPayrollPeriodTranHeadersFetchComplete = async () =>
@@ -283,22 +284,29 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         {
                             List<string> crwIds = new List<string>();
                             List<string> ccdIds = new List<string>();
+                            List<string> readyPsnIds;
+                            List<string> readyAstsIds;
 
-                            _payrollPeriodTranHeadersResponse.ForEach(response =>
+                            lock (idsLock)
                             {
-                                if (!string.IsNullOrWhiteSpace(response.CrwId)) { crwIds.Add(response.CrwId); }
-                                if (!string.IsNullOrWhiteSpace(response.SetId)) { setIds.Add(response.SetId); }
-                                if (!string.IsNullOrWhiteSpace(response.CcdId)) { ccdIds.Add(response.CcdId); }
-                                if (!string.IsNullOrWhiteSpace(response.PpcId)) { ppcIds.Add(response.PpcId); }
-                            });
+                                _payrollPeriodTranHeadersResponse.ForEach(response =>
+                                {
+                                    if (!string.IsNullOrWhiteSpace(response.CrwId)) { crwIds.Add(response.CrwId); }
+                                    if (!string.IsNullOrWhiteSpace(response.SetId)) { setIds.Add(response.SetId); }
+                                    if (!string.IsNullOrWhiteSpace(response.CcdId)) { ccdIds.Add(response.CcdId); }
+                                    if (!string.IsNullOrWhiteSpace(response.PpcId)) { ppcIds.Add(response.PpcId); }
+                                });
+                                readyPsnIds = psnIds;
+                                readyAstsIds = astsIds;
+                            }
 
                             // The inputs call and the timesheet details call each run from two
                             // callbacks. Each returns early until both of its id lists are
                             // non-empty, so the call that runs once both lists are ready is the
                             // one that fetches.
                             await Task.WhenAll(GetCrewPersonalDetails(crwIds, token), GetCrewServiceDetails(setIds, token),
-                                GetCrewContractDetails(ccdIds, token), GetPayrollPeriodInputs(ppcIds, psnIds, token),
-                                GetAttendanceSessionTimesheetDetails(astsIds, setIds, token));
+                                GetCrewContractDetails(ccdIds, token), GetPayrollPeriodInputs(ppcIds, readyPsnIds, token),
+                                GetAttendanceSessionTimesheetDetails(readyAstsIds, setIds, token));
                         }
                     };
 
@@ -306,12 +314,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     {
                         if (_crewPayscaleItemNamesResponse != null && _crewPayscaleItemNamesResponse.Any())
                         {
-                            psnIds = _crewPayscaleItemNamesResponse.Where(response => !string.IsNullOrWhiteSpace(response.PsnId))
+                            List<string> names = _crewPayscaleItemNamesResponse.Where(response => !string.IsNullOrWhiteSpace(response.PsnId))
                                 .Select(response => response.PsnId).ToList();
+                            List<string> readyPpcIds;
+                            lock (idsLock)
+                            {
+                                psnIds = names;
+                                readyPpcIds = ppcIds.ToList();
+                            }
 
                             // This only fetches if the payroll header callback has already filled
                             // ppcIds. Otherwise that callback makes the call once it runs.
-                            await GetPayrollPeriodInputs(ppcIds, psnIds, token);
+                            await GetPayrollPeriodInputs(readyPpcIds, names, token);
                         }
                     };
 
@@ -319,12 +333,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     {
                         if (_attendanceSessionTimesheetsResponse != null && _attendanceSessionTimesheetsResponse.Any())
                         {
-                            astsIds = _attendanceSessionTimesheetsResponse.Where(response => !string.IsNullOrWhiteSpace(response.AstsId))
+                            List<string> timesheetIds = _attendanceSessionTimesheetsResponse.Where(response => !string.IsNullOrWhiteSpace(response.AstsId))
                                 .Select(response => response.AstsId).ToList();
+                            List<string> readySetIds;
+                            lock (idsLock)
+                            {
+                                astsIds = timesheetIds;
+                                readySetIds = setIds.ToList();
+                            }
 
                             // setIds comes from the payroll header callback. Whichever of the two
                             // callbacks runs second supplies the complete pair of lists.
-                            await GetAttendanceSessionTimesheetDetails(astsIds, setIds, token);
+                            await GetAttendanceSessionTimesheetDetails(timesheetIds, readySetIds, token);
                         }
                     };
 
