@@ -109,11 +109,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     OnIsAllSelectedChanged();
                     // If any leaver is flagged, the check box is forced back off after the
                     // non-leavers were selected, because "all" can never include leavers. The
-                    // field is reset without a change notification.
+                    // field is reset and the change is raised so the check box follows it.
                     if (MissingCrewList != null && MissingCrewList.Any(item => item.IsLeaverSelected))
                     {
                         value = false;
                         _isAllSelected = false;
+                        RaisePropertyChanged(() => IsAllSelected);
                     }
 
                 }
