@@ -516,8 +516,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             if (request != null && EarningDeductionList != null && EarningDeductionList.Any())
             {
                 // Returns null when the call fails; an alert has already been shown in that case.
-                // Null is treated as "no invalid contracts", so processing may still go ahead.
+                // Null stops the flow, so processing does not go ahead without the contract check.
                 List<InvalidCrewContractResponse> invalidCrewContracts = await GetInvalidCrewContractDetails();
+
+                if (invalidCrewContracts == null)
+                    return;
 
                 // Invalid contracts or visible overdue contracts send the user to the invalid
                 // contract dialog instead of processing. In that case no process request is made
@@ -575,7 +578,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
             try
             {
-                invalidCrewContracts = await VMService.DataService.GrossPayrollServiceCoreAPI.GetInvalidCrewContractDetails(new List<CrewContractParameter> { new CrewContractParameter { PayIds = new List<string> { this.PayPeriodListSelectedItem.PayId } } }, GetCurrentCancellationToken());
+                invalidCrewContracts = (await VMService.DataService.GrossPayrollServiceCoreAPI.GetInvalidCrewContractDetails(new List<CrewContractParameter> { new CrewContractParameter { PayIds = new List<string> { this.PayPeriodListSelectedItem.PayId } } }, GetCurrentCancellationToken())) ?? new List<InvalidCrewContractResponse>();
             }
             catch (Exception ex)
             {
