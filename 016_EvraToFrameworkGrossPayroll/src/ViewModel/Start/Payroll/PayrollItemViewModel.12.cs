@@ -123,8 +123,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         else
                         {
                             // This message is also shown when the selected pay period is null. In
-                            // that case PayPeriodListSelectedItem.PayName is dereferenced.
-                            VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                            // that case the pay period name is left blank.
+                            VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
                         }
                     }
                 }
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                             }
                             else
                             {
-                                VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                                VMService.DialogService.AlertOnUI(MessageType.Warning, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
                             }
                         }
                     }
