@@ -196,6 +196,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 Status = CloudUploadStatus.Completed
             };
             var cancelToken = CreateCurrentCancelationToken();
+            try
+            {
             var cloudResult = await VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
 
             // When the search finds documents but none match this PayId and category, null is
@@ -209,6 +211,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             else
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Cannot View Document - File Does Not Exist");
+            }
+            }
+            catch (OperationCanceledException)
+            {
             }
         }
 
