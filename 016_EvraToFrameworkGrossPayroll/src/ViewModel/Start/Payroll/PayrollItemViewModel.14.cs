@@ -161,12 +161,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 List<PreviousPayPeriodResponse> previousPayperiod = null;
                 try
                 {
-                    // On cancellation the result stays null, so the code falls through to the
-                    // close branch as if no earlier period were open.
+                    // On cancellation the method returns and nothing is closed.
                     previousPayperiod = await VMService.DataService.GrossPayrollServiceCoreAPI.CheckPreviousPayPeriodClosed(payIds, GetCurrentCancellationToken());
                 }
                 catch (OperationCanceledException)
-                { }
+                {
+                    return;
+                }
                 finally
                 {
                     RemoveIsBusy();
