@@ -131,10 +131,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                         break;
                                     }
                                     crewDetail.ServiceId = importedWorkbook.Worksheets[0].Range[i, 2].Value;
-                                    // bool.Parse throws on anything other than "True" or "False"
-                                    // in any casing, so an empty or edited cell in column 3 stops
-                                    // the import with an exception.
-                                    crewDetail.IsExtraCrew = bool.Parse(importedWorkbook.Worksheets[0].Range[i, 3].Value) ? true : false;
+                                    // Anything other than "True" or "False" in any casing in
+                                    // column 3, including an empty cell, is read as false.
+                                    bool isExtraCrew;
+                                    crewDetail.IsExtraCrew = bool.TryParse(importedWorkbook.Worksheets[0].Range[i, 3].Value, out isExtraCrew) && isExtraCrew;
                                     crewDetail.CrewName = importedWorkbook.Worksheets[0].Range[i, 5].Value;
                                     if (!string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0].Range[i, 11].Value))
                                     {
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                             }
                             else
                             {
-                                VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem.PayName, _tempobj.VesselName));
+                                VMService.DialogService.AlertOnUI(MessageType.Warning, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem?.PayName, _tempobj.VesselName));
                             }
                         }
                         else if (templateVersion != -1)
