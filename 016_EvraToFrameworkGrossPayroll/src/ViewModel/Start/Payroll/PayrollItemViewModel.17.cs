@@ -269,7 +269,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             }
             else
             {
-                VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
             }
         }
         /// <summary>
