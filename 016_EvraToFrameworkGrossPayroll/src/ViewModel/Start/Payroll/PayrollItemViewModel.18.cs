@@ -250,7 +250,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         importBalanceFile.CrewBalanceDetails = new List<CrewInitialPayrollBalanceDetails>();
                         List<Lookup> accumulatorDetails = null;
 
-                        if (importedWorkbook.Worksheets[1] != null)
+                        if (importedWorkbook.Worksheets.Count() > 1 && importedWorkbook.Worksheets[1] != null)
                         {
                             accumulatorDetails = new List<Lookup>();
 
@@ -315,9 +315,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                     foreach (Lookup crewAccumulatorDetail in accumulatorDetails)
                                     {
                                         // The accumulator column comes from the second sheet.
-                                        // Convert.ToInt32 throws if that cell is not a whole
-                                        // number.
-                                        var accumulatorColumnIndex = Convert.ToInt32(crewAccumulatorDetail.Description);
+                                        // It is skipped if that cell is not a whole number.
+                                        int accumulatorColumnIndex;
+                                        if (!int.TryParse(crewAccumulatorDetail.Description, out accumulatorColumnIndex))
+                                        {
+                                            continue;
+                                        }
 
                                         if (!string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, accumulatorColumnIndex].Value))
                                         {
@@ -389,7 +392,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             if (PayPeriodListSelectedItem != null && !String.IsNullOrWhiteSpace(PayPeriodListSelectedItem.PayId))
             {
                 List<CloudDocumentSearchResponse> cloudResult = null;
-                cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                try
+                {
+                    cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
 
                 if (cloudResult != null && cloudResult.Any())
                 {
