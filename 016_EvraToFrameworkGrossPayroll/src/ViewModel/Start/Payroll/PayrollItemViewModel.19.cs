@@ -245,7 +245,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         }
         private void NavigatePostAllotments()
         {
-            if (_tempobj != null)
+            if (_tempobj != null && PayPeriodListSelectedItem != null)
             {
                 Dictionary<string, object> inputParameters = new Dictionary<string, object>
                 {
