@@ -404,9 +404,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             if (PayPeriodListSelectedItem != null && _tempobj != null && _tempobj.Entity != null)
             {
                 List<PreviousPayPeriodResponse> previousPayperiod = null;
-                // Extra crew skip the previous-period check. This reads EarningDeductionList even
-                // when the on-board grid is visible.
-                if (!EarningDeductionList.SelectedItem.IsExtraCrew)
+                // Extra crew skip the previous-period check. This reads whichever grid is
+                // currently visible.
+                if (!(IsCrewOnBoardDetailsViewVisible ? CrewViewModel.GetCrewGridListSelectedItem().IsExtraCrew : EarningDeductionList.SelectedItem.IsExtraCrew))
                 {
                     var payIds = new List<String> { PayPeriodListSelectedItem.PayId };
                     AddIsBusy();
