@@ -146,12 +146,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                     dynamicColumnIterator++;
                                 }
 
-                                crewDetailCALNEVIO.TotalContractualSeniority = Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 10 + dynamicColumnCount].Value);
+                                crewDetailCALNEVIO.TotalContractualSeniority = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 10 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 10 + dynamicColumnCount].Value);
                                 crewDetailCALNEVIO.MaxSeniorityRankYears = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 11 + dynamicColumnCount].Value) ? 0 : Convert.ToInt32(importedWorkbook.Worksheets[0][row, 11 + dynamicColumnCount].Value);
-                                crewDetailCALNEVIO.RankRate = Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 12 + dynamicColumnCount].Value);
+                                crewDetailCALNEVIO.RankRate = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 12 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 12 + dynamicColumnCount].Value);
                                 crewDetailCALNEVIO.MaxSeniorityCompanyYears = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 13 + dynamicColumnCount].Value) ? 0 : Convert.ToInt32(importedWorkbook.Worksheets[0][row, 13 + dynamicColumnCount].Value);
-                                crewDetailCALNEVIO.CompanyRate = Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 14 + dynamicColumnCount].Value);
-                                crewDetailCALNEVIO.MaxSeniority = Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 15 + dynamicColumnCount].Value);
+                                crewDetailCALNEVIO.CompanyRate = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 14 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 14 + dynamicColumnCount].Value);
+                                crewDetailCALNEVIO.MaxSeniority = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 15 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 15 + dynamicColumnCount].Value);
                                 crewDetailCALNEVIO.RankSeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 16 + dynamicColumnCount].Value, out decimal rankSeniority) ? rankSeniority : (decimal?)null;
                                 crewDetailCALNEVIO.CompanySeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 17 + dynamicColumnCount].Value, out decimal companySeniority) ? companySeniority : (decimal?)null;
                                 // A missing rank or company seniority counts as zero in the total.
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         }
                         else
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Info, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem.PayName, _tempobj.VesselName));
+                            VMService.DialogService.AlertOnUI(MessageType.Info, string.Format("Invalid file format for pay period '{0}' of vessel '{1}'.", PayPeriodListSelectedItem?.PayName, _tempobj?.VesselName));
                         }
                     }
                 }
