@@ -77,7 +77,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 						// Each value is converted to its own source column's type. If two sources
 						// share a column name with different types, the type of the first one
 						// added wins, and a value that can't go into it throws here.
-						newRow[column.ColumnName] = Convert.ChangeType(transaction.DataRow[column.ColumnName], column.DataType);
+						newRow[column.ColumnName] = transaction.DataRow[column.ColumnName] is DBNull ? DBNull.Value : Convert.ChangeType(transaction.DataRow[column.ColumnName], column.DataType);
 					}
 					// PPC_ID and PSN_ID are added as string columns after the source columns, so
 					// the queued table always carries the two ids on every row.
@@ -110,6 +110,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 					// new token is made, so a late earlier call can't finish after this one.
 					ReleaseCurrentCancelationToken();
 					var token = CreateCurrentCancelationToken();
+					_importExternalAdjustmentBatchId = null;
 					_importExternalAdjustmentBatchId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportExternalAdjustmentTransactionsBatch(queuingRequest, token);
 				}
 				catch (OperationCanceledException) { }
@@ -118,8 +119,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 					RemoveIsBusy();
 				}
 				
-				// This field keeps its earlier value if the call throws or is cancelled. After a
-				// cancel, a batch id from an earlier import can still show the success message.
+				// This field is cleared before the call, so it stays empty if the call is
+				// cancelled and the success message is not shown.
 				if (!string.IsNullOrWhiteSpace(_importExternalAdjustmentBatchId))
 				{
 					VMService.DialogService.AlertOnUI(MessageType.Success, "The import excel file will be saved shortly. You will get a system notification once it is saved.");
@@ -203,8 +204,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 		private async Task GetCrewSummaryDetail(List<PayrollPeriodRequest> closePayrollDetails)
 		{
 			// Asks the service for payment-mode problems before closing. If it returns any rows,
-			// the user sees them in the summary dialog first. If it returns none, or null after a
-			// cancel, the periods are closed straight away.
+			// the user sees them in the summary dialog first. If it returns none, the periods are
+			// closed straight away. After a cancel, nothing is closed.
 			List<ValidateConfirmedPaymentModesResponse> response = null;
 
 			var closePayrollRequest = new ClosePayrollPeriodsRequest()
@@ -222,7 +223,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 				response = await VMService.DataService.GrossPayrollServiceCoreAPI
 					.ValidateCrewSalaryPaymentModes(closePayrollRequest, GetCurrentCancellationToken());
 			}
-			catch (OperationCanceledException) { }
+			catch (OperationCanceledException) { return; }
 			finally
 			{
 				RemoveIsBusy();
