@@ -67,15 +67,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         private async void ImportMultiTypeBulkAdjustments(ImportBulkAdjustmentMultiTypeRequest importFile)
         {
             AddIsBusy();
+            _bulkAdjustmentMultiTypeImportRequestId = null;
             try
             {
                 _bulkAdjustmentMultiTypeImportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportPayrollBulkAdjustmentMultiTypeBatch(importFile, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException) { }
 
-            // The request id field is only overwritten when the call succeeds. After a
-            // cancellation it keeps the id from an earlier successful import, so the success
-            // message can still appear.
+            // The request id field is cleared before the call, so it is only set when this
+            // call succeeds.
             if (_bulkAdjustmentMultiTypeImportRequestId != null)
                 VMService.DialogService.AlertOnUI(MessageType.Success, "The adjustment excel file will be saved shortly. You will get a system notification once it is saved.");
             else
@@ -94,6 +94,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             if (importFile != null && !String.IsNullOrWhiteSpace(importFile.PayrollPeriodId) && importFile.CrewSeniorityRateList.Any())
             {
                 AddIsBusy();
+                _crewDetailCALNEVIORequestId = null;
                 try
                 {
                     _crewDetailCALNEVIORequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCALNEVIOSeniorityRateFileTemplateBatch(importFile, GetCurrentCancellationToken());
@@ -102,8 +103,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 var type = MessageType.Success;
                 string message;
-                // As with the bulk import, a cancelled call leaves any earlier request id in
-                // place, so the result shown reflects the last successful call.
+                // As with the bulk import, the request id is cleared before the call, so the
+                // result shown reflects this call.
                 if (_crewDetailCALNEVIORequestId != null)
                 {
                     message = importFile.IsApplySeniorityRates ? "The CALNEVIO seniority rates will be applied shortly. You will get a system notification once it is saved." : "The CALNEVIO excel file will be saved shortly. You will get a system notification once it is saved.";
@@ -146,7 +147,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             {
                 SharedObject = request,
                 ClientSetupId = _clientId,
-                VesselName = _tempobj.VesselName,
+                VesselName = _tempobj?.VesselName,
                 PayDays = PayPeriodListSelectedItem != null ? PayPeriodListSelectedItem.PayDays : 0,
             };
 
