@@ -222,11 +222,17 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             if (_tempobj != null)
             {
-                EarningDeductionList.IsColumnLoaded = false;
+                if (EarningDeductionList != null)
+                {
+                    EarningDeductionList.IsColumnLoaded = false;
+                }
                 // The selected crew's PPCId is captured before SearchData so OnRefreshCompleted
                 // can reselect the same row after the reload.
                 _selectedPPCId = EarningDeductionList != null && GetEarningDeductionListSelectedItem() != null ? GetEarningDeductionListSelectedItem().PPCId : null;
-                _navigatedPayId = PayPeriodListSelectedItem.PayId;
+                if (PayPeriodListSelectedItem != null)
+                {
+                    _navigatedPayId = PayPeriodListSelectedItem.PayId;
+                }
                 SearchData();
             }
         }
