@@ -295,7 +295,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             string selectedCrewIds = null;
 
-            // Without a selection, selectedCrewIds stays null and the whole pay period is synced.
+            // Without a selection, selectedCrewIds stays null: the whole pay period is synced, or
+            // nothing when the sync is for selected crew.
             if (isForSelectedCrew)
             {
                 if (this.IsCrewOnBoardDetailsViewVisible)
@@ -320,6 +321,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         selectedCrewIds = crewIds != null && crewIds.Any() ? "," + string.Join(",", crewIds) + "," : null;
                     }
                 }
+            }
+
+            if (isForSelectedCrew && selectedCrewIds == null)
+            {
+                return;
             }
 
             // The token is taken once, before busy is raised, and the same token is passed to the
