@@ -456,6 +456,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 }
 
+                _clientId = payrollVessel.Entity.ClientIdentifier;
                 // The fetch is fire-and-forget. Faults in the returned task are not observed here.
                 _ = FetchData(_selectedMenu);
             }
@@ -518,8 +519,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             VesselHeader = item.Description;
             _vesselId = item.Identifier;
-            // The month already shown is kept when the vessel changes. The client id is reused
-            // from the last Refresh and not taken from the newly picked vessel.
+            // The month already shown is kept when the vessel changes. The client id is the one
+            // set for the newly picked vessel.
             CreateRequest(_selectedMonth.GetValueOrDefault(), _clientId);
             await GetHeaderDetails(_fetchHeaderRequest);
             if (CrewAllotmentHeader != null)
