@@ -200,12 +200,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
         /// <returns></returns>
         private async Task OnPayRollYearSelectionChanged(DateTime? payrollYear)
         {
-            // Existing period items are cleaned up before a new list replaces them, even when the
-            // new load returns nothing.
+            // Existing period items and the selection are cleared before a new list replaces them,
+            // even when the new load returns nothing.
             if (PayPeriodList != null && PayPeriodList.Any()) //Cleanup if any payrolls already exist
             {
                 PayPeriodList.Cleanup();
             }
+            PayPeriodList = null;
+            PayPeriodSelectedItem = null;
 
             if (payrollYear.HasValue && (!string.IsNullOrEmpty(SelectedClientId)))
             {
@@ -226,8 +228,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                     RemoveIsBusy();
                 }
 
-                // An empty or cancelled result leaves the old list object in place, though its
-                // items have already been cleaned up.
+                // An empty or cancelled result leaves the list empty, as it was cleared above.
                 if (result != null && result.Any())
                 {
                     PayPeriodList = new SpecialisedObservableCollection<PayrollPeriodHeaderViewModel>(result.Select(x => new PayrollPeriodHeaderViewModel(x, NavigationContext)));
