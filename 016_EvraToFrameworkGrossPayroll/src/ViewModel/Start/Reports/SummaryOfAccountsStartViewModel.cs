@@ -189,7 +189,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             this._dataGrid = grid;
             if (SummaryOfAccountsList != null && SummaryOfAccountsList.Any())
             {
-                await this.ExportSummaryOfAccountsGrid();
+                try
+                {
+                    await this.ExportSummaryOfAccountsGrid();
+                }
+                catch (Exception)
+                {
+                    this.RestoreCulture();
+                    VMService.DialogService.AlertOnUI(MessageType.Error, "Data export failed");
+                }
             }
         }
         /// <summary>
@@ -217,9 +225,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             response.ByteStream = stream;
             response.Identifier = filename + formatProvider.SupportedExtensions.First<string>();
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            this.RestoreCulture();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                this.RestoreCulture();
+            }
             // The success message and opening the file happen only when the service returns a
             // path. Process.Start opens the file with the application registered for .xlsx.
             if (!string.IsNullOrEmpty(path))
@@ -423,7 +438,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             {
                 // Only the month and year of the picked date are kept. Assigning FromDate here
                 // recurses into the setter once, and then this check passes.
-                if (!(date.Day == 1))
+                if (!(date.Day == 1) || date.TimeOfDay != TimeSpan.Zero)
                 {
                     FromDate = new DateTime(date.Year, date.Month, 1);
                 }
