@@ -1125,6 +1125,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
         {
             _pastSeaRoutesPointModel = null;
             _futureSeaRoutesPointModel = null;
+            _futureSeaRoutesRouteResponse = null;
             SeaRoutesPastPlot = null;
             SeaRoutesFuturePlot = null;
 
@@ -1460,7 +1461,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             // Both ends are snapped down to a three-hour boundary so that the slider steps line up
             // with the weather time slots.
             var timePeriod = GetWeatherTime(UserDepartureDate);
-            var travelTime = totalDistance / _averageSpeed;
+            var travelTime = totalDistance / (_averageSpeed * 1.944);
             var periodEnd = GetWeatherTime(UserDepartureDate.AddHours(travelTime));
             // The integer cast applies to TotalHours before the division by three, so the result
             // counts whole three-hour steps. For example, departure at 07:40 snaps to 06:00; 50 h
@@ -1493,7 +1494,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             // The speed is reset first, so a failed lookup never reuses the previous vessel's
             // speed.
             _averageSpeed = 0;
-            if (seaPassages != null && seaPassages.Any())
+            if (seaPassages != null && seaPassages.Any(x => x.AverageSpeed.HasValue))
             {
                 // Calculate average speed
                 _averageSpeed = seaPassages.Where(x => x.AverageSpeed.HasValue).Sum(x => x.AverageSpeed.Value) /
@@ -1820,11 +1821,15 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             // Reports without degrees cannot be placed on the map. GetLocation reads .Value on the
             // degrees without checking.
             noonReports.RemoveAll(x => !x.LatitudeDegrees.HasValue || !x.LongitudeDegrees.HasValue);
+            if (!noonReports.Any())
+            {
+                return;
+            }
             _allNoonReports = new List<NoonReportModel>();
             _allNoonReports.AddRange(noonReports.Select(x => new NoonReportModel(x)));
 
-            // The charter for the whole set is taken from the first report. After the RemoveAll
-            // above, the list may be empty and First would throw.
+            // The charter for the whole set is taken from the first report. The list is not
+            // empty here, because an empty list returned above.
             var charterId = _allNoonReports.First().Entity.CharterId;
             Charter = await VMService.DataService.VesselServiceCoreAPI.GetChartererDetail(charterId, cancelToken);  // Get charter details for comparison
 
@@ -2105,6 +2110,10 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             }
 
             noonReports.RemoveAll(x => !x.LatitudeDegrees.HasValue || !x.LongitudeDegrees.HasValue);
+            if (!noonReports.Any())
+            {
+                return;
+            }
             var allNoonReports = noonReports.Select(x => new NoonReportModel(x)).ToList();
 
             var firstReport = allNoonReports.First().Entity;
@@ -2197,7 +2206,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             // Each slider step stands for three hours at _averageSpeed. The marker is placed on
             // the last past-route point whose cumulative TrackDistance does not exceed this
             // product. If no point qualifies, the previous marker is left as it is.
-            var distanceCovered = SliderPlaybackValue * 3 * _averageSpeed;
+            var distanceCovered = SliderPlaybackValue * 3 * _averageSpeed * 1.944;
             var pastRoutePointCurrent = _pastSeaRoutesPointModel.RoutePoints.LastOrDefault(x => x.TrackDistance <= distanceCovered);
             if (pastRoutePointCurrent == null)
             {
@@ -2565,6 +2574,10 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
                         .Select(x => new VesselPreviewViewModel(x))
                         .ToList()
                         );
+                }
+                else
+                {
+                    break;
                 }
 
                 data = null;
