@@ -72,13 +72,13 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList
                         var coordConst = 0.001;
                         var lon = coordConst * request.PageNumber;
                         var lat = coordConst;
-                        for (int i = 1; i < ports.Count; i++)
+                        for (int i = request.PageNumber == 1 ? 1 : 0; i < ports.Count; i++)
                         {                            
                             // The offset is applied to the already shifted location, so the shifts
                             // add up. On page 1 the third visit ends up 0.002 south and 0.002 east
                             // of the port.
                             var loc = new Location(ports[i].FromLocation.Latitude - lat, ports[i].FromLocation.Longitude + lon);
-                            int yindex = 0;
+                            int yindex = i;
                             // On page 1 the earliest visit stays at the real port position. On
                             // later pages the loop starts at 0, so every visit moves, including
                             // the earliest.
