@@ -267,6 +267,8 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                 if (string.IsNullOrWhiteSpace(Entity.Imo) == false)
                 {
                     AddIsBusy();
+                    try
+                    {
 
                     var info = await VMService.DataService.RoutingForVesselService.GetCurrentLocation(Entity.Imo).WithWaitCancellation(token);
                     if (info != null && info.Location != null)
@@ -379,10 +381,10 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                                 {
                                     float lastLon = positions[x].location.longitude;
                                     float nextLon = positions[nextIndex].location.longitude;
-                                    // A jump from east of 120° to west of -120° crosses the date
-                                    // line. A straight segment would span the whole map, so no
-                                    // segment is drawn from this point.
-                                    if (lastLon > 120f && nextLon < -120f)
+                                    // A jump between east of 120° and west of -120°, in either
+                                    // direction, crosses the date line. A straight segment would
+                                    // span the whole map, so no segment is drawn from this point.
+                                    if ((lastLon > 120f && nextLon < -120f) || (lastLon < -120f && nextLon > 120f))
                                     {
                                         // ignore - cannot draw straight line
                                         continue;
@@ -436,7 +438,11 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                         // Turning showJourney off drops any track that is still shown.
                         Positions = null;
                     }
-                    RemoveIsBusy();
+                    }
+                    finally
+                    {
+                        RemoveIsBusy();
+                    }
                 }
             }
         }
