@@ -703,7 +703,7 @@ namespace EvraTo.Framework.HazOcs.Dashboard {
             measure7.NumericFormat.IncludeGroupSeparator = true;
             measure7.NumericFormat.Precision = 0;
             measure7.NumericFormat.Unit = DevExpress.DashboardCommon.DataItemNumericUnit.Ones;
-            measure7.SummaryType = DevExpress.DashboardCommon.SummaryType.Count;
+            measure7.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
             dimension22.SortByMeasure = measure7;
             dimension22.SortOrder = DevExpress.DashboardCommon.DimensionSortOrder.Descending;
             this.chartDashboardItem6.Arguments.AddRange(new DevExpress.DashboardCommon.Dimension[] {
