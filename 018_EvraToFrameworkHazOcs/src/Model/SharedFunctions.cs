@@ -39,7 +39,7 @@ namespace EvraTo.Framework.HazOcs.Model
             rootNode.Items = BuildTree(rootNode, acts, "", _onSelectedChanged, context);
             // A null list is only checked after BuildTree, and BuildTree already calls Exists on
             // it, so callers must pass a list.
-            if (acts != null)
+            if (acts != null && rootNode.Items != null)
             {
                 foreach (var child in rootNode.Items)
                 {
@@ -59,7 +59,7 @@ namespace EvraTo.Framework.HazOcs.Model
                 Index = 0,
             };
             rootNode.Items = BuildTree(rootNode, acts, "",null,context);
-            if (acts != null)
+            if (acts != null && rootNode.Items != null)
             {
                 foreach (var child in rootNode.Items)
                 {
@@ -104,10 +104,9 @@ namespace EvraTo.Framework.HazOcs.Model
                         foreach (ActViewModel child in _item.Items)
                         {
                             // Deeper levels are built recursively from each grandchild's id. Those
-                            // nodes and the grandchildren are all given the top-level parent
-                            // passed in, not their own direct parent.
-                            child.Items = BuildTree(parent, causations, child.Id, _onSelectedChanged,context);
-                            child.Parent = parent;
+                            // nodes and the grandchildren are each given their own direct parent.
+                            child.Items = BuildTree(child, causations, child.Id, _onSelectedChanged,context);
+                            child.Parent = _item;
                             child.SelectedChanged += _onSelectedChanged;
                         }
                     }
