@@ -233,6 +233,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.Accident
 
                 if (VMService.ModuleService.GlobalSettings.VesselHazoccShowClosureQuestion)
                 {
+	                await GetClosureQuestionAnswers();
+
 	                // Questions appear only when the global setting allows them and at least one
 	                // question has loaded. An empty list hides the section.
 	                _showClosureQuestions        = ClosureQuestions != null && ClosureQuestions.Any();
