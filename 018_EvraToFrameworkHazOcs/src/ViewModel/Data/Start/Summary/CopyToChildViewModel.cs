@@ -78,13 +78,18 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.Summary
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
 
-            // Runs the three loads side by side without awaiting them, so child rows may be built
-            // before ParentReport is set and then carry null parent type and category.
+            // Runs the loads without awaiting them; the children still wait for the parent so each
+            // child row carries the parent's type and category.
             Task.WhenAll(new[] {
-                GetParentDetails(token),
-                GetVesselHeaderDetail(),
-                GetIncidentPreviewsChildren(token)
+                GetParentThenChildren(token),
+                GetVesselHeaderDetail()
             });
+        }
+
+        private async Task GetParentThenChildren(CancellationToken token)
+        {
+            await GetParentDetails(token);
+            await GetIncidentPreviewsChildren(token);
         }
 
         public async override Task RefreshAsync(object parameter)
