@@ -127,7 +127,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Actions
 
                 // A closed report status makes the tab read-only even when the user holds the
                 // permission.
-                _isReadOnlyMode = parameter.StatusId == HazOccReportStatus.Closed.GetKeyValue() || !VMService.ModuleService.GetSecurityKey("HazOcs", "B951F3F3-A013-412B-A685-9A44529C69A4").Permission;
+                IsReadOnlyMode = parameter.StatusId == HazOccReportStatus.Closed.GetKeyValue() || !VMService.ModuleService.GetSecurityKey("HazOcs", "B951F3F3-A013-412B-A685-9A44529C69A4").Permission;
             }
 
             if (ActionSideDetails == null)
