@@ -140,11 +140,13 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
 
         /// <summary>
         /// Async void, so Initialise returns and clears its busy state before the lookups arrive;
-        /// the menus fill in after each await, and exceptions thrown here are not caught by
-        /// Initialise's handler.
+        /// the menus fill in after each await. A cancelled lookup is caught here, as Initialise
+        /// would, and a lookup that fails gives an empty menu.
         /// </summary>
         private async void CreateFilters()
         {
+            try
+            {
             _filtersGroup = new MenuItemGroup("Filters");
 
             // Kept in a field so SelectDeletedAction can clear it; the status menu's Select All is
@@ -216,6 +218,10 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
             // Runs after the status items exist; it checks every status except the Deleted item,
             // which stays unchecked.
             SetStatusDefaults();
+            }
+            catch (OperationCanceledException)
+            {
+            }
         }
 
         /// <summary>
@@ -275,7 +281,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
         private async Task<MenuItemCheckbox[]> GetStatusValues()
         {
             CancellationToken token = GetCurrentCancellationToken();
-            List<Lookup> stat = await VMService.DataService.VesselHazoccService.GetIncidentStatusLookups(token);
+            List<Lookup> stat = await VMService.DataService.VesselHazoccService.GetIncidentStatusLookups(token) ?? new List<Lookup>();
             List<MenuItemCheckbox<Lookup>> cbItemsResponse = stat
                 .Select(x => new MenuItemCheckbox<Lookup>(x.Description, null, SelectIncidentStatusFilterAction) { Entity = x })
                 .ToList();
@@ -301,7 +307,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
         private async Task<MenuItemCheckbox[]> GetReportTypeValues()
         {
             CancellationToken token = GetCurrentCancellationToken();
-            List<Lookup> reportTypes = await VMService.DataService.VesselHazoccService.GetIncidentTypeLookups(token);
+            List<Lookup> reportTypes = await VMService.DataService.VesselHazoccService.GetIncidentTypeLookups(token) ?? new List<Lookup>();
             List<MenuItemCheckbox<Lookup>> cbItemsResponse = reportTypes
                 .Select(x => new MenuItemCheckbox<Lookup>(x.Description, null, SelectIncidentTypeFilterAction) { Entity = x })
                 .ToList();
@@ -312,7 +318,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
         private async Task<MenuItemCheckbox[]> GetClassificationTypes()
         {
             CancellationToken token = GetCurrentCancellationToken();
-            List<Lookup> classes = await VMService.DataService.VesselHazoccService.GetIncidentClassificationLookups(token);
+            List<Lookup> classes = await VMService.DataService.VesselHazoccService.GetIncidentClassificationLookups(token) ?? new List<Lookup>();
             // Classification items reuse the type item action, so ticking one clears the first
             // item in the type menu rather than in the classification menu.
             List<MenuItemCheckbox<Lookup>> cbItemsResponse = classes
