@@ -291,7 +291,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
 
             //Get the current user.
             var user = await VMService.UserSessionData.GetCurrentUser();
-            userId = user.UserId;
+            if (user != null) userId = user.UserId;
 
             // AllVessels has no case, so the filter type stays empty for it.
             switch (_filterSelected)
@@ -325,9 +325,14 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
             // callbacks see the new data.
             if (_reports != null && _reports.Count > 0)
             {
-                // Recreating the dashboard reloads the layout from XML, so the date parameters go
-                // back to whatever the file holds.
+                // Recreating the dashboard reloads the layout from XML, so the date parameters are
+                // set again from the selected range.
                 LoadDashBoard();
+                if (DshBoardMain.Parameters.Count > 1)
+                {
+                    DshBoardMain.Parameters[0].Value = FromDate;
+                    DshBoardMain.Parameters[1].Value = ToDate;
+                }
 
                 NoDataLabel = string.Empty;
                 ShowDashboard = true;
