@@ -985,7 +985,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
         {
             // Only selected ids not already in PpesWorn are added, so saving twice does not create
             // duplicates.
-            if (SelectedPpesWorn != null && SelectedPpesWorn.Any())
+            if (SelectedPpesWorn != null && (SelectedPpesWorn.Any() || AccidentDetail.Entity.PpesWorn != null))
             {
                 if (AccidentDetail.Entity.PpesWorn == null)
                     AccidentDetail.Entity.PpesWorn = new List<HazoccAttributeDetail>();
@@ -1001,6 +1001,10 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
                             Remarks = (ppeWorn.Identifier == EnumsHelper.GetKeyValue(PPEWorn.OtherPPE) ? OtherPPE : null)
                         };
                         AccidentDetail.Entity.PpesWorn.Add(selectedSymptom);
+                    }
+                    else if (ppeWorn.Identifier == EnumsHelper.GetKeyValue(PPEWorn.OtherPPE))
+                    {
+                        existingPpeWorn.Remarks = OtherPPE;
                     }
 
                 }
