@@ -28,6 +28,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
 
         private bool _hasPermissions;
 
+        private bool _hasSecurityKeyPermission;
+
         private bool _isReadOnlyMode;
 
         private BaseViewModel _incident;
@@ -115,8 +117,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
         /// </summary>
         public EventDetailOverviewSubTabViewModel(INavigationContext context, bool isVesselInManagement) : base(context, "OVERVIEW", true)
         {
-            HasPermissions = VMService.ModuleService.GetSecurityKey("HazOcs",
+            _hasSecurityKeyPermission = VMService.ModuleService.GetSecurityKey("HazOcs",
                     "B951F3F3-A013-412B-A685-9A44529C69A4").Permission;
+            HasPermissions = _hasSecurityKeyPermission;
 
             IsReadOnlyMode = true;
             _isVesselInManagement = isVesselInManagement;
@@ -142,9 +145,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
             // Read-only is forced before the overview is built because its constructor receives
             // the current mode.
             IsReadOnlyMode = true;
-            // Runs after ExtractParameters, which overwrites HasPermissions, so the security-key
-            // result from the constructor is lost on Refresh. A closed occurrence ends with no
-            // edit permission, even a safety observation.
+            // Runs after ExtractParameters, which recomputes HasPermissions from the security-key
+            // result kept by the constructor. A closed occurrence ends with no edit permission,
+            // unless it is a safety observation.
             SetPermissions();
 
             AddIsBusy();
@@ -200,7 +203,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
         private void SetPermissions()
         {
             if (Parameter is not null && Parameter.IncidentCommon is not null)
-                HasPermissions = !Parameter.IncidentCommon.IsClosed && HasPermissions;
+                HasPermissions = (!Parameter.IncidentCommon.IsClosed || Parameter.IncidentCommon.IsSafeObs) && HasPermissions;
         }
 
         /// <summary>
@@ -267,9 +270,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails
                 _vesselId = parameter.VesselId;
                 _vesselName = parameter.VesselName;
 
-                // Editable when the occurrence is open, or closed but marked a safety observation;
-                // no IncidentCommon means no permission.
-                HasPermissions = parameter.IncidentCommon is not null &&
+                // Editable with the security key when the occurrence is open, or closed but marked
+                // a safety observation; no IncidentCommon means no permission.
+                HasPermissions = _hasSecurityKeyPermission && parameter.IncidentCommon is not null &&
                     (!parameter.IncidentCommon.IsClosed || parameter.IncidentCommon.IsSafeObs);
             }
         }
