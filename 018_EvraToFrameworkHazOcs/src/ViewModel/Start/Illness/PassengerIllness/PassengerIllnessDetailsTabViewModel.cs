@@ -396,6 +396,16 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
 
         private void InitialseLookups()
         {
+            if (EmbarkLookup != null)
+            {
+                EmbarkLookup.Cleanup();
+                EmbarkLookup = null;
+            }
+            if (DisEmbarkLookup != null)
+            {
+                DisEmbarkLookup.Cleanup();
+                DisEmbarkLookup = null;
+            }
             if (PassengerDetail != null)
             {
                 // A stored port id leads to a lookup pre-filled with that port so its name and
