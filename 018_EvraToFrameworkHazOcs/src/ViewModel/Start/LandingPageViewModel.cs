@@ -884,6 +884,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
         private async Task RefreshLandingPageDetails(object parameter)
         {
             AddIsBusy();
+            try
+            {
 
             if (_filter != null)
             {
@@ -912,11 +914,14 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                         var parameters = parameter as Dictionary<string, object>;
                         // The dictionary is kept so that later refreshes (date change, period,
                         // filter, refresh button) reuse the same vessel scope.
-                        _parameters = parameters;
-                        _fromDate = (DateTime)parameters["FromDate"];
-                        _toDate = (DateTime)parameters["ToDate"];
-                        _filter.StartDateTime = (DateTime)parameters["FromDate"];
-                        _filter.EndDateTime = (DateTime)parameters["ToDate"];
+                        if (!ReferenceEquals(parameters, _parameters))
+                        {
+                            _parameters = parameters;
+                            _fromDate = (DateTime)parameters["FromDate"];
+                            _toDate = (DateTime)parameters["ToDate"];
+                            _filter.StartDateTime = (DateTime)parameters["FromDate"];
+                            _filter.EndDateTime = (DateTime)parameters["ToDate"];
+                        }
                         _vesselId = (string)parameters["VesselId"];
                         _filter.VesselIds = new List<string>() { _vesselId };
                         _filter.UserMenuItem.UserMenuItemType = UserMenuItemType.DirectVessel;
@@ -952,7 +957,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             }
             await GetVesselAccessList();
             RemoveIsDirty();
-            RemoveIsBusy();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
         }
 
         /// <summary>
