@@ -250,6 +250,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident
             // changes raised while the report is reloaded; GetData sets it back to true only after
             // details and ranks are in place.
             _isDataLoaded = false;
+            _setId = null;
             // The old details view model is unhooked and cleaned before the reload, so its
             // SaveExecuted and PropertyChanged handlers cannot fire into this tab once a new
             // instance replaces it.
@@ -425,6 +426,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident
                                     maritalStatus => maritalStatus.Identifier == crewMemberDetails.MaritalStatus);
                         }
 
+                        AccidentDetails.PassportNumber = null;
+                        AccidentDetails.BookNumber = null;
+
                         if (crewMemberDetails.Documents != null &&
                             crewMemberDetails.Documents.Any())
                         {
@@ -436,8 +440,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident
                             {
                                 VesselCrewDocDetail passportNumber = crewMemberDetails.Documents.FirstOrDefault(
                                 doc => doc.DocId == EnumsHelper.GetKeyValue(CrewDocumentType.PassportNumber));
-                                // If a document is missing, the previous number is left in place,
-                                // because only a match overwrites the field.
+                                // If a document is missing, the field stays empty, because it was
+                                // cleared above and only a match fills it.
                                 if (passportNumber != null)
                                 {
                                     AccidentDetails.PassportNumber = passportNumber.Number;
@@ -539,8 +543,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident
             UpdateCrewRankVisibility();
             SetSelectedRank();
             // From here on, lookup changes made by the user trigger crew fetches. If a newer
-            // Refresh cancels this token, the awaits still finish and the flag is set anyway.
-            _isDataLoaded = true;
+            // Refresh has taken another token, the awaits still finish but the flag is left to
+            // that load.
+            if (token == GetCurrentCancellationToken())
+            {
+                _isDataLoaded = true;
+            }
         }
 
         /// <summary>
@@ -771,6 +779,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident
 
         private void ClearCrew()
         {
+            _setId = null;
             if (AccidentDetails != null)
             {
                 AccidentDetails.CrewId = null;
