@@ -178,7 +178,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel
         }
         public DoctorsReportViewModel(INavigationContext navigationContext) : base(navigationContext, "DOCTORS REPORT", false)
         {
-            // Initial permission comes from the module security key; Refresh later replaces it
+            // Initial permission comes from the module security key; Refresh later combines it
             // with the incident's closed state.
             _hasPermissions = VMService.ModuleService.GetSecurityKey("HazOcs", "B951F3F3-A013-412B-A685-9A44529C69A4").Permission;
             _isReadOnlyMode = true;
@@ -224,7 +224,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel
                     Incident = new IncidentDetailedPerAccViewModel(entity, NavigationContext);
 
                     if (Incident != null)
-                        HasPermissions = !Incident.IncidentCommon.IsClosed || Incident.IncidentCommon.IsSafeObs;
+                        HasPermissions = VMService.ModuleService.GetSecurityKey("HazOcs", "B951F3F3-A013-412B-A685-9A44529C69A4").Permission
+                            && (!Incident.IncidentCommon.IsClosed || Incident.IncidentCommon.IsSafeObs);
 
                     VesselCrewList = await VMService.DataService.VesselServiceCoreAPI.GetOnboardCrewMembers(incidentPreview.VesselId, token);
 
@@ -243,6 +244,10 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel
                 }
                 catch (OperationCanceledException)
                 {
+                }
+                catch (Exception)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, "Doctor's Report load failed!");
                 }
             }
             else
@@ -359,6 +364,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel
         /// </summary>
         public void CleanupLookups()
         {
+            Set(() => SelectedCrew, ref _selectedCrew, null);
             VesselCrewList = null;
         }
 
