@@ -265,13 +265,13 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.PassengerAccident
 
             // Falls back to an empty port lookup when no embark port is stored, so the view always
             // has a lookup to bind to.
-            if (EmbarkLookup == null)
+            if (EmbarkLookup == null || PassengerDetail == null || string.IsNullOrWhiteSpace(PassengerDetail.EmbarkedInPortId))
             {
                 EmbarkLookup = new PortLookupControlViewModel(NavigationContext, null, _param.VesselId, OnEmbarkLookupChanged);
             }
 
             // Same fallback for the disembark port.
-            if (DisEmbarkLookup == null)
+            if (DisEmbarkLookup == null || PassengerDetail == null || string.IsNullOrWhiteSpace(PassengerDetail.DisembarkedAtPortId))
             {
                 DisEmbarkLookup = new PortLookupControlViewModel(NavigationContext, null, _param.VesselId, OnDisEmbarkLookupChanged);
             }
