@@ -221,7 +221,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                     }
                 }
 
-                if (defaultFilters.IncidentStatus != null && defaultFilters.IncidentStatus.Any() && _statuses != null)
+                if (((defaultFilters.IncidentStatus != null && defaultFilters.IncidentStatus.Any()) || (_hazOccFilter != null && _hazOccFilter.IsStatusFilterAll == false)) && _statuses != null)
                 {
                     List<MenuItemCheckbox<Lookup>> cbStatusItems = _statuses.Items.OfType<MenuItemCheckbox<Lookup>>().ToList();
                     MenuItemCheckbox<Lookup> cbStatusItemAll = _statuses.MultiSelectItems.OfType<MenuItemCheckbox<Lookup>>().FirstOrDefault(x => x.Entity.Identifier == _selectAllIdentifier);
