@@ -146,10 +146,13 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
         /// <summary>
         /// Async void: it resumes after each lookup call, so filter groups are filled after the
-        /// constructor returns, and any exception here is not caught by Initialise.
+        /// constructor returns. Initialise's catch does not reach it, so a cancelled load is caught
+        /// here, and a failed lookup leaves its group empty.
         /// </summary>
         private async void CreateFilters()
         {
+            try
+            {
             _filtersGroup = new MenuItemGroup("Filters");
 
             // The Select All item is held in a field, so the deleted handler can untick it later.
@@ -217,6 +220,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             // Runs last, after all awaits, so the status list is complete when defaults are
             // applied.
             SetStatusDefaults();
+            }
+            catch (OperationCanceledException) { }
         }
 
         private void UpdateFilterValues()
@@ -273,7 +278,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
             var stat = await this.VMService.DataService.VesselHazoccService.GetIncidentStatusLookups(token);
 
-            var cbItemsResponse = (stat
+            var cbItemsResponse = ((stat ?? new List<Lookup>())
                 .Select((x) => new MenuItemCheckbox<Lookup>(x.Description, null, SelectIncidentStatusFilterAction) {Entity = x})).ToList();
 
             return cbItemsResponse.ToArray();
@@ -301,7 +306,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
             var reportTypes = await this.VMService.DataService.VesselHazoccService.GetIncidentTypeLookups(token);
 
-            var cbItemsResponse = (reportTypes
+            var cbItemsResponse = ((reportTypes ?? new List<Lookup>())
                 .Select((x) => new MenuItemCheckbox<Lookup>(x.Description, null, SelectIncidentTypeFilterAction) {Entity = x})).ToList();
 
             return cbItemsResponse.ToArray();
@@ -315,7 +320,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
             // Classification items reuse the type item handler, which unticks the first item of
             // the type group, not of this group.
-            var cbItemsResponse = (classes
+            var cbItemsResponse = ((classes ?? new List<Lookup>())
                 .Select((x) => new MenuItemCheckbox<Lookup>(x.Description, null, SelectIncidentTypeFilterAction) { Entity = x })).ToList();
 
             return cbItemsResponse.ToArray();
