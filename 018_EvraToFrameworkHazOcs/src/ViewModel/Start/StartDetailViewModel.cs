@@ -438,7 +438,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
         private void SetLinkedPmsLibraryPjbIds(List<string> list)
         {
-            // A null or empty list keeps the ids from an earlier load. Otherwise the field takes a
+            // A null or empty list clears the ids from an earlier load. Otherwise the field takes a
             // copy of the list, not the caller's instance.
             if (list != null && list.Any())
             {
@@ -448,6 +448,10 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                 }
 
                 _linkedPmsLibraryIds = list.ToList();
+            }
+            else
+            {
+                _linkedPmsLibraryIds = null;
             }
         }
 
@@ -834,12 +838,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                 {
                     RemoveIsBusy();
                 }
-                // Only a non-empty history refreshes the PMS library ids passed to the Causation
-                // tabs.
-                if (_linkedWorkOrderHistoryList != null && _linkedWorkOrderHistoryList.Any())
-                {
-                    SetLinkedPmsLibraryPjbIds(_linkedWorkOrderHistoryList.Select(x => x.PmsLibraryPjbId).ToList());
-                }
+                // The history refreshes the PMS library ids passed to the Causation tabs.
+                SetLinkedPmsLibraryPjbIds(_linkedWorkOrderHistoryList?.Select(x => x.PmsLibraryPjbId).ToList());
             }
         }
         #endregion
