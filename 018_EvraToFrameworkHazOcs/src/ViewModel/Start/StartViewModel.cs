@@ -76,8 +76,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
             if (parameter != null)
             {
-                FromDate = _jsonParameter.IncidentFilter.StartDateTime;
-                ToDate = _jsonParameter.IncidentFilter.EndDateTime;
+                if (_jsonParameter?.IncidentFilter != null)
+                {
+                    FromDate = _jsonParameter.IncidentFilter.StartDateTime;
+                    ToDate = _jsonParameter.IncidentFilter.EndDateTime;
+                }
 
                 if (_jsonParameter != null)
                 {
