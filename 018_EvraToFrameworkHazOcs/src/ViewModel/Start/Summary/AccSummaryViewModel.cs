@@ -199,7 +199,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
             set
             {
                 Set(() => LocationLookupLabel, ref _locationLookupLabel, value);
-                ShowLocationName = true;
+                ShowLocationName = value != null;
             }
         }
 
@@ -2025,6 +2025,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
         {
             CleanupSummaryDetails();
 
+            if (_linkWorkOrderHistoryList != null)
+            {
+                _linkWorkOrderHistoryList.Cleanup();
+                _linkWorkOrderHistoryList = null;
+            }
+
             CleanupParentLookup();
             CleanupSelectedParent();
 
@@ -2208,11 +2214,6 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
                 _shipsLocation = null;
             }
 
-            if (_linkWorkOrderHistoryList != null)
-            {
-                _linkWorkOrderHistoryList.Cleanup();
-                _linkWorkOrderHistoryList = null;
-            }
         }
 
         private void CleanupSelectedParent()
