@@ -820,6 +820,10 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
             {
                 CrewLookup.Refresh();
             }
+            else
+            {
+                SetDetailsOnRefresh();
+            }
         }
 
         private async Task GetParentReportDetails(CancellationToken token)
