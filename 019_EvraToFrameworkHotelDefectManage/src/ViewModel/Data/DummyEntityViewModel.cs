@@ -216,9 +216,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
                         Entity.DueDate = value;
                         AddConditionalIsDirty();
                         // The flags are recomputed after the entity holds the new value, because
-                        // SetDueDateStatus reads DueDate back through the getter. The method only
-                        // ever sets flags to true and never clears them, so an earlier flag can
-                        // stay set beside a new one.
+                        // SetDueDateStatus reads DueDate back through the getter. The method clears
+                        // all three flags before setting the one that applies.
                         SetDueDateStatus();
                     }
                     RaisePropertyChanged(() => DueDate);
@@ -822,6 +821,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             // The first of the month is rebuilt from DateTime.Now on every check. A record loaded
             // near midnight at month end can therefore fall into a different band than one loaded
             // just after it.
+            IsDue = false;
+            IsOverDueVisible = false;
+            IsOverduePeriodVisible = false;
             if (DueDate.HasValue && DueDate.Value.Date >= new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)
                 && DueDate.Value.Date < DateTime.Now.Date)
             {
