@@ -254,9 +254,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             {
                 if (Items != null && Items.Any())
                 {
-                    // The item itself is also inside Items, so this check matches the item's own
-                    // value whenever it is already in the list.
-                    item.SpecificAttributeDetail.IsDuplicate = Items.Any(hierarchy => hierarchy != null && hierarchy.SpecificAttributeDetail != null && !string.IsNullOrWhiteSpace(hierarchy.SpecificAttributeDetail.AttributeValue) && hierarchy.SpecificAttributeDetail.AttributeValue.Trim().ToLower().Equals(item.SpecificAttributeDetail.AttributeValue.Trim().ToLower()));
+                    // The item itself is also inside Items, so it is skipped and only other rows
+                    // are compared against its value.
+                    item.SpecificAttributeDetail.IsDuplicate = Items.Any(hierarchy => hierarchy != null && !ReferenceEquals(hierarchy, item) && hierarchy.SpecificAttributeDetail != null && !string.IsNullOrWhiteSpace(hierarchy.SpecificAttributeDetail.AttributeValue) && hierarchy.SpecificAttributeDetail.AttributeValue.Trim().ToLower().Equals(item.SpecificAttributeDetail.AttributeValue.Trim().ToLower()));
                 }
 
                 return item.SpecificAttributeDetail.Validate();
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             {
                 if (Items != null && Items.Any())
                 {
-                    item.SpecificAttributeDetail.IsDuplicate = Items.Any(hierarchy => hierarchy != null && hierarchy.SpecificAttributeDetail != null && !string.IsNullOrWhiteSpace(hierarchy.SpecificAttributeDetail.AttributeValue) && hierarchy.SpecificAttributeDetail.AttributeValue.Trim().ToLower().Equals(item.SpecificAttributeDetail.AttributeValue.Trim().ToLower()));
+                    item.SpecificAttributeDetail.IsDuplicate = Items.Any(hierarchy => hierarchy != null && !ReferenceEquals(hierarchy, item) && hierarchy.SpecificAttributeDetail != null && !string.IsNullOrWhiteSpace(hierarchy.SpecificAttributeDetail.AttributeValue) && hierarchy.SpecificAttributeDetail.AttributeValue.Trim().ToLower().Equals(item.SpecificAttributeDetail.AttributeValue.Trim().ToLower()));
                 }
             }
         }
