@@ -124,8 +124,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             }
 
             // When no page was returned (blank job id, cancellation or empty response), these four
-            // sample rows are added directly to the collection before the empty result is
-            // returned.
+            // sample rows are added directly to the collection, in design mode only, before the
+            // empty result is returned.
+            if (IsInDesignMode)
             AddRange(new List<PPMAuditLogDetailViewModel>
                 {
                     new PPMAuditLogDetailViewModel(new PPMAuditLogDetail()
