@@ -328,13 +328,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 
             if (sparesList != null && sparesList.Any())
             {
-                // Rows loaded from the service call RaiseExternalChanges on reorder, while rows
-                // added from the search use OnReorderChanged, which also recomputes
-                // IsAnyMarkedForOrder; after a reload the flag is only updated when
-                // CheckAnySpareMarkedForReorder is called.
+                // Rows loaded from the service use OnReorderChanged on reorder, like rows added
+                // from the search, which also recomputes IsAnyMarkedForOrder; after a reload the
+                // flag is only updated when CheckAnySpareMarkedForReorder is called.
                 this.AddRange(sparesList.Select(spare => new HotelDefectComponentSparesViewModel(spare, NavigationContext)
                 {
-                    OnReorder = RaiseExternalChanges,
+                    OnReorder = OnReorderChanged,
                     RequestedQuantityChanged = RaiseExternalChanges
                 }));
             }
