@@ -603,7 +603,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
             {//reset date range back
                 // Switching show-all off brings back the range saved at construction, not any
                 // range set later.
-                Filter.SetDates(_tempStartDate, _tempEndDate);
+                Filter.SetDates(ToOptionalDate(_tempStartDate), ToOptionalDate(_tempEndDate));
             }
             
             RaiseFilterChange();
@@ -611,7 +611,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
         
         /// <summary>
         /// The dates are captured once, at construction. A missing start or end leaves that field
-        /// at default(DateTime), and that value is what later gets restored.
+        /// at default(DateTime), which is later restored as no date limit.
         /// </summary>
         private void SetTemporaryDates()
         {
@@ -627,6 +627,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
                     _tempEndDate = Filter.EndDate.Value;
                 }
             }
+        }
+
+        private static DateTime? ToOptionalDate(DateTime date)
+        {
+            return date == default(DateTime) ? (DateTime?)null : date;
         }
 
         private void ShowDateFilter()
@@ -647,7 +652,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
                 if (Filter != null)
                 {
                     Filter.ShowAllDefects = false;
-                    Filter.SetDates(_tempStartDate, _tempEndDate);
+                    Filter.SetDates(ToOptionalDate(_tempStartDate), ToOptionalDate(_tempEndDate));
                 }
             }
 
@@ -663,7 +668,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
             if (Filter.ShowAllDefects)
             {
                 Filter.ShowAllDefects = false;
-                Filter.SetDates(_tempStartDate, _tempEndDate);
+                Filter.SetDates(ToOptionalDate(_tempStartDate), ToOptionalDate(_tempEndDate));
 
                 if (_showAllDefects !=  null)
                 {
@@ -775,7 +780,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
                 RaiseFilterChange();
             }, CreateAllPriority()) { DisplaySize = DisplaySize.Small, Icon = "FilterGeometry" };
 
-            foreach (var prior in _filterPriorityList)
+            foreach (var prior in _filterPriorityList ?? new List<HotelDefectAttributeDetail>())
             {
                 _priorityList.Items.Add(new MenuItemCheckbox<HotelDefectAttributeDetail>(prior.AttributeName, null, (item, boolValue) =>
                 {
@@ -918,7 +923,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
         private MenuItemCheckbox CreateAllPriority()
         {
             // The "All" entry covers every loaded priority and starts checked.
-            var all = CreateTypeMultiCheckBoxItemPriorityFilter(Constant.All, _filterPriorityList.ToArray());
+            var all = CreateTypeMultiCheckBoxItemPriorityFilter(Constant.All, (_filterPriorityList ?? new List<HotelDefectAttributeDetail>()).ToArray());
             all.Check();
             return all;
         }
@@ -996,7 +1001,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
         private MenuItemCheckbox CreateAllStatus()
         {
             // "All" covers the statuses left after Completed and Removed were taken out.
-            var all = CreateTypeMultiCheckBoxItemStatusFilter(Constant.All, _filterStatusList.ToArray());
+            var all = CreateTypeMultiCheckBoxItemStatusFilter(Constant.All, (_filterStatusList ?? new List<HotelDefectAttributeDetail>()).ToArray());
             all.Check();
             return all;
         }
