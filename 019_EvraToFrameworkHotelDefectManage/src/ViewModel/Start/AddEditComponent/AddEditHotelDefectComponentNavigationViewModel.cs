@@ -243,6 +243,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
             if (_request != null)
             {
                 Title = "Add Component";
+                await CopyComponentDetail();
             }
             else
             {
