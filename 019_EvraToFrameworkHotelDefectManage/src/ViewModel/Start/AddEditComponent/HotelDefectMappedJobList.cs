@@ -533,8 +533,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
         {
             if (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.WorkOrder != null && SharedObject.Entity.WorkOrder.Any())
             {
-                // Matched by JobId, so this uses the first work order with that JobId.
-                HDMWorkOrder EntityToDelete = SharedObject.Entity.WorkOrder.FirstOrDefault(x => x.JobId == SelectedItem.JobId);
+                // Matched by JobId, so this uses the first work order with that JobId not yet deleted.
+                HDMWorkOrder EntityToDelete = SharedObject.Entity.WorkOrder.FirstOrDefault(x => x.JobId == SelectedItem.JobId && !x.IsDeleted);
                 // For a component that already has a PtrId (already stored), the job is only
                 // flagged IsDeleted, so the save can send the removal. For a new component it is
                 // simply dropped from the list.
