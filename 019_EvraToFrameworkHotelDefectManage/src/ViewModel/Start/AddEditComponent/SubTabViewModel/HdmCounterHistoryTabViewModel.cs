@@ -299,7 +299,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
             }
 
             // The chart is given a collection only when at least one history entry is returned.
-            if (componentHistory != null && componentHistory.Any())
+            if (componentHistory != null && componentHistory.Any() && !cancellationToken.IsCancellationRequested)
             {
                 GraphComponentHistoryList = new SpecialisedObservableCollection<SearchCounterHistoryResponseViewModel>(NavigationContext, componentHistory.Select(history => new SearchCounterHistoryResponseViewModel(history, NavigationContext)));
             }
@@ -407,9 +407,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
             SelectedDataPoint = new SearchCounterHistoryResponseViewModel(NavigationContext);
 
             AddIsBusy();
-            // The previous token is released before a new one is created; the graph fetch below
-            // runs under this new token.
-            ReleaseCurrentCancelationToken();
+            // Creating the new token cancels a graph fetch still running (the period reset above
+            // can start one for the old end date); the graph fetch below runs under this new token.
             CancellationToken cancelToken = CreateCurrentCancelationToken();
 
             try
