@@ -194,10 +194,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                 // Filtering happens only once the temporary collection reports its load is
                 // complete. OrderList is cleared and refilled in place rather than replaced, so
                 // anything bound to it keeps the same instance.
-                tempOrderList.OnRefreshComplete += () =>
+                tempOrderList.OnRefreshComplete += async () =>
                 {
-                    Task.WhenAll(GetChildComponents());
-                    if (tempOrderList != null)
+                    await GetChildComponents();
+                    if (tempOrderList != null && OrderList != null)
                     {
                         OrderList.Clear();
 
