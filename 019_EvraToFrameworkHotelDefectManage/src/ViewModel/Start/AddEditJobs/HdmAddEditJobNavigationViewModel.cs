@@ -37,6 +37,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         private string _selectedSystemAreaId;
         private bool _isInViewMode = false;
         private object _parameter;
+        private bool _saveSucceeded;
         private RelayCommand _saveCommand;
         private RelayCommand _cancelCommand;
         private RelayCommand _toggleEditCommand;
@@ -360,6 +361,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             // Reacts only to a successful save. Listeners registered under _parentId get the saved
             // job id, and then any attachments are uploaded against that id.
+            _saveSucceeded = eventArgs != null && eventArgs.Data;
             if (eventArgs != null && eventArgs.Data)
             {
                 Messenger.Default.Send(SharedObject.HjbId, _parentId);
@@ -626,6 +628,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             AddIsBusy();
             this.SharedObject.Entity.IsJobDeleted = false;
+            _saveSucceeded = false;
             try
             {
                 await this.SharedObject.Save();
@@ -635,7 +638,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             {
                 RemoveIsBusy();
             }
-            // Also runs after a cancelled save, so the screen is cleared and closed either way.
+            // The screen is cleared and closed only after a successful save.
+            if (!_saveSucceeded)
+            {
+                return;
+            }
             ClosingActions();
         }
 
