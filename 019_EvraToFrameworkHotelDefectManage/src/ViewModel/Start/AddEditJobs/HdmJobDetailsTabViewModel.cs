@@ -575,12 +575,14 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         /// </summary>
         public override bool Validate()
         {
+            bool areCountersFilled = true;
+
             if (IsMultipleCounter)
             {
-                IsTabValid = CheckTwoCountersFilled();
+                areCountersFilled = CheckTwoCountersFilled();
             }
 
-            IsTabValid = base.Validate() && IsTabValid;
+            IsTabValid = base.Validate() && areCountersFilled;
             return IsTabValid;
         }
 
@@ -694,8 +696,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         }
 
         /// <summary>
-        /// In calendar and counter modes the first interval is read, whatever its type. In the
-        /// combined Multiple mode both selections therefore look at the same first entry.
+        /// In calendar and counter modes the first interval of that kind is read, or the first
+        /// entry when there is none.
         /// Multiple-counter values are matched by PjiId. A range reads the from and to values off
         /// the first entry.
         /// </summary>
@@ -706,18 +708,24 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             {
                 if (IsCalendarBased)
                 {
-                    _selectedCalendar = CalendarBasedList.FirstOrDefault(subType => subType.Identifier
-                          == SharedObject.Entity.JobIntervalDetail.FirstOrDefault().PjiId);
+                    var calendarInterval = SharedObject.Entity.JobIntervalDetail.FirstOrDefault(interval =>
+                        CheckIsCalendarBased(interval)) ?? SharedObject.Entity.JobIntervalDetail.FirstOrDefault();
 
-                    _calendar = SharedObject.Entity.JobIntervalDetail.FirstOrDefault().IntervalValue;
+                    _selectedCalendar = CalendarBasedList.FirstOrDefault(subType => subType.Identifier
+                          == calendarInterval.PjiId);
+
+                    _calendar = calendarInterval.IntervalValue;
                 }
 
                 if (IsCounterBased)
                 {
-                    _selectedCounter = CounterBasedList.FirstOrDefault(subType => subType.Identifier
-                       == SharedObject.Entity.JobIntervalDetail.FirstOrDefault().PjiId);
+                    var counterInterval = SharedObject.Entity.JobIntervalDetail.FirstOrDefault(interval =>
+                        !CheckIsCalendarBased(interval)) ?? SharedObject.Entity.JobIntervalDetail.FirstOrDefault();
 
-                    _counter = SharedObject.Entity.JobIntervalDetail.FirstOrDefault().IntervalValue;
+                    _selectedCounter = CounterBasedList.FirstOrDefault(subType => subType.Identifier
+                       == counterInterval.PjiId);
+
+                    _counter = counterInterval.IntervalValue;
                 }
 
                 if (IsMultipleCounter)
