@@ -125,6 +125,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
 
         private void InitialiseSystemTree()
         {
+            if (_parameter == null || _parameter.SelectedVessel == null)
+            {
+                return;
+            }
+
             // The vessel name becomes the single root node. HasChild is true so the tree can
             // expand it before any children are loaded.
             var rootOverview = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse
