@@ -598,9 +598,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
                 }
                 else
                 {
-                    // With a single node only the cabin can be taken. First() throws if that node
-                    // has no PtrId.
-                    _parentComponentId = hierarchy.Where(node => !string.IsNullOrWhiteSpace(node.PtrId)).FirstOrDefault().PtrId;
+                    // With a single node only the cabin can be taken. No cabin is taken if that
+                    // node has no PtrId.
+                    _parentComponentId = hierarchy.Where(node => !string.IsNullOrWhiteSpace(node.PtrId)).FirstOrDefault()?.PtrId;
                 }
             }
         }
@@ -832,9 +832,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
                 await GetSectionList();
                 if (!string.IsNullOrWhiteSpace(_systemAreaId))
                 {
-                    // SectionList is null when the cabin has no areas, and this line would then
-                    // throw.
-                    _selectedSection = SectionList.FirstOrDefault(section => section.Identifier == _systemAreaId);
+                    // SectionList is null when the cabin has no areas, and no area is then
+                    // selected.
+                    _selectedSection = SectionList?.FirstOrDefault(section => section.Identifier == _systemAreaId);
                     RaisePropertyChanged(() => SelectedSection);
                     if (_selectedSection != null && _sharedObject != null)
                     {
