@@ -148,6 +148,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
                     // A new cabin invalidates the previous section and components; the section
                     // list is then reloaded without awaiting, so it arrives later.
                     this.SelectedSection = null;
+                    this.SelectedComponent = null;
                     // ComponentList is used without a null check here, so setting a cabin after
                     // Cleanup has nulled the list throws.
                     this.ComponentList.Cleanup();
@@ -404,6 +405,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
             {
                 this.ComponentList.CleanupItems();
                 this.ComponentList.Clear();
+                this.SelectedComponent = null;
             }
 
             if (this.SelectedCabin != null  && this.SelectedSection != null)          
