@@ -150,10 +150,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
             {
                 // Loaded spares are appended, not replacing existing items, and each reports
                 // reorder changes back through RaiseCommandChanges.
-                AddRange(result.Select(x => new HotelDefectComponentSparesViewModel(x, NavigationContext)
+                var loadedSpares = result.Select(x => new HotelDefectComponentSparesViewModel(x, NavigationContext)
                 {
                     OnReorder = this.RaiseCommandChanges
-                }));
+                }).ToList();
+                AddRange(loadedSpares);
+                loadedSpares.ForEach(x => x.PropertyChanged += this.Spare_PropertyChanged);
             }
         }
 
