@@ -473,9 +473,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO
         /// </summary>
         private bool CanViewSpares()
         {
-            // Only the selection is checked, not whether WorkOrderDetails has loaded; the command
-            // can be enabled while WorkOrderDetails is still null.
-            return _selectedWorkOrder != null;
+            // Both the selection and the loaded WorkOrderDetails are checked, so the command stays
+            // disabled while the details are missing.
+            return _selectedWorkOrder != null && WorkOrderDetails != null && WorkOrderDetails.Entity != null;
         }
 
         /// <summary>
@@ -483,7 +483,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO
         /// </summary>
         private void ViewSpares()
         {
-            VMService.ModuleNavigationService.HotelDefectManager.NavigateWorkOrderSpareDetails(this.NavigationContext, WorkOrderDetails.Entity);
+            if (WorkOrderDetails != null && WorkOrderDetails.Entity != null)
+            {
+                VMService.ModuleNavigationService.HotelDefectManager.NavigateWorkOrderSpareDetails(this.NavigationContext, WorkOrderDetails.Entity);
+            }
         }
 
         /// <summary>
