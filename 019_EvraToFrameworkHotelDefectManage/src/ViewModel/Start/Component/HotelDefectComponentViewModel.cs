@@ -918,9 +918,14 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
                 await RefreshComponentTree();
                 if (string.IsNullOrWhiteSpace(componentPath.PgrId))
                 {
-                    _selectedCategoryComponent =
+                    var topSystemArea =
                         _selectedCategoryComponent.ChildCategoryComponent
                             .FirstOrDefault(child => child.SyaId == componentPath.TopSystemAreaId);
+                    if (topSystemArea == null)
+                    {
+                        break;
+                    }
+                    _selectedCategoryComponent = topSystemArea;
                 }
                 else if (!string.IsNullOrWhiteSpace(componentPath.PtrId) &&
                          _selectedCategoryComponent.ChildCategoryComponent.Any(child =>
