@@ -277,7 +277,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
         }
 
         /// <summary>
-        /// Loads the maintenance summary for the selected vessel over a fixed one-month date range.
+        /// Loads the maintenance summary for the selected vessel over the current calendar month.
         /// A null SelectedVessel sends a null VesselId in the request.
         /// </summary>
         private async Task GetVesselMaintenanceListing()
@@ -285,8 +285,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             var request = new MaintenanceDashboardRequest
             {
                 VesselId = SelectedVessel != null ? SelectedVessel.Identifier : null,
-                StartDate = new DateTime(2018, 11, 1),
-                EndDate = new DateTime(2018, 11, 30),
+                StartDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1),
+                EndDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month)),
             };
 
             AddIsBusy();
@@ -368,9 +368,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             }
 
             // Raises ArrowFlag when the now-selected vessel also appears in the maintenance list,
-            // so the next click on it toggles it off. This throws if VesselMaintenanceDetails is
-            // still null.
-            VesselMaintenanceDetails.ToList().ForEach(x => { if (x.VesselId == _prevVesselId) { details.ArrowFlag = true; } });
+            // so the next click on it toggles it off. This is skipped while VesselMaintenanceDetails
+            // is still null.
+            VesselMaintenanceDetails?.ToList().ForEach(x => { if (x.VesselId == _prevVesselId) { details.ArrowFlag = true; } });
 
             SetSelectedVesselJobSafetyAnalysis();
             RemoveIsBusy();
