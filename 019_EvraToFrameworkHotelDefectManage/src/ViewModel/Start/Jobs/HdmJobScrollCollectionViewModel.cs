@@ -215,9 +215,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
 
         protected override void OnCollectionRangeChanged(NotifyCollectionChangedAction action, List<Common.Module.ViewModelBase.HotelDefectJobResponseViewModel> items)
         {
-            // When a range arrives, the job named by _jobId is preferred, falling back to the
-            // first item. _jobId is cleared afterwards so later pages do not steal the selection.
-            if (Items != null && Items.Any())
+            // When a range arrives and a job is pending or the current selection is not listed,
+            // the job named by _jobId is preferred, falling back to the first item. _jobId is
+            // cleared afterwards so later pages do not steal the selection.
+            if (Items != null && Items.Any() && (_jobId != null || SelectedItem == null || !Items.Contains(SelectedItem)))
             {
                 SelectedItem = Items.FirstOrDefault(x => x.JobId == _jobId);
                 if (SelectedItem == null)
