@@ -421,7 +421,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         }
 
         /// <summary>
-        /// The root node carries the vessel display text, so SelectedVessel must not be null here.
+        /// The root node carries the vessel display text, which is empty while no vessel is selected.
         /// Each refresh replaces the whole tree with a single new root, and selecting it triggers
         /// the load of its children.
         /// </summary>
@@ -429,7 +429,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         {
             var rootCategory = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse()
             {
-                Name = SelectedVessel.DisplayText,
+                Name = SelectedVessel != null ? SelectedVessel.DisplayText : null,
                 HasChild = true,
             }, NavigationContext, new ComponentCategoryTreeParameters()
             {
@@ -643,7 +643,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
             {
                 DefectsFilterView.IsVesselsOpen = false;
                 SelectedVessel = DefectsFilterView.SelectedMenuItem;
-                JobDescriptionList.SelectedVessel = SelectedVessel;
+                if (JobDescriptionList != null)
+                {
+                    JobDescriptionList.SelectedVessel = SelectedVessel;
+                }
                 _isDefaultSystemAreaSelected = false;
                 var task = RefreshAsync(null);
             }
@@ -692,10 +695,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         /// <summary>
         /// Cancels whatever the current token guards and starts a new one, so a path lookup still
         /// running from an earlier locate or refresh cannot finish later with stale data. Jobs with
-        /// no SystemAreaId leave _areaPathList as it was.
+        /// no SystemAreaId leave _areaPathList cleared.
         /// </summary>
         async Task GetAreaPathList()
         {
+            _areaPathList = null;
             if (JobDescriptionList == null || JobDescriptionList.SelectedItem == null || string.IsNullOrWhiteSpace(JobDescriptionList.SelectedItem.SystemAreaId))
             {
                 return;
@@ -874,6 +878,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         /// </summary>
         public async Task GetDropdownDetails(CancellationToken token)
         {
+            AddIsBusy();
             try
             {
                 await Task.WhenAll(GetJobTypeDetail(token),
