@@ -352,11 +352,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                                 // of the list. Any entry for the same vessel inventory item with
                                 // no location is then removed below, so the part is not listed
                                 // twice.
-                                PartList.Insert(0, new HotelDefectComponentSparesViewModel(CreateEntity(item.Entity), NavigationContext));
+                                var newEntry = new HotelDefectComponentSparesViewModel(CreateEntity(item.Entity), NavigationContext);
+                                PartList.Insert(0, newEntry);
 
-                                // This lookup runs after the insert, so it must test for a blank
-                                // PltId to avoid picking up the row just added.
-                                var oldEntry = PartList.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.PltId) &&
+                                // This lookup runs after the insert, so it must skip the row just
+                                // added.
+                                var oldEntry = PartList.FirstOrDefault(x => x != newEntry && string.IsNullOrWhiteSpace(x.PltId) &&
                                     x.VivId == item.VesselInventoryId);
 
                                 if (oldEntry != null)
