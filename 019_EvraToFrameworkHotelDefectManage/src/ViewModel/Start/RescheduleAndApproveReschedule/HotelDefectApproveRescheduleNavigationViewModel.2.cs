@@ -215,7 +215,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
             }
 
             // This is called after the interval values are copied in.
-            _rescheduleRequestDetail.SetStartMarkDirty();
+            _rescheduleRequestDetail?.SetStartMarkDirty();
 
             // The tabs are built after loading because they are given the loaded request, the
             // header entity, the logs and the due date.
@@ -272,11 +272,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
             Items = new TabCollectionViewModel(
                 NavigationContext,
                 true,
-                new HotelDefectApproveRescheduleRequestTabViewModel(NavigationContext, _workOrderId, _dueDate, _rescheduleRequestDetail, _headerDetails.Entity, _logs, _jobIntervalTypeId)
+                new HotelDefectApproveRescheduleRequestTabViewModel(NavigationContext, _workOrderId, _dueDate, _rescheduleRequestDetail, _headerDetails?.Entity, _logs, _jobIntervalTypeId)
                 {
                     Selected = SetButtonsForTab
                 },
-                new HotelDefectRescheduleDetailsTabViewModel(NavigationContext, _dueDate, _headerDetails.Entity)
+                new HotelDefectRescheduleDetailsTabViewModel(NavigationContext, _dueDate, _headerDetails?.Entity)
                 {
                     Selected = SetButtonsForTab
                 }
