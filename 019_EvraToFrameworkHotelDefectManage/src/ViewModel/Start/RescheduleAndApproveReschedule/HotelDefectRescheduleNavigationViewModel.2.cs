@@ -407,11 +407,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
         /// </summary>
         private void InitialiseTabs()
         {
-            // Reads _headerDetails.Entity with no null check, so tab creation depends on
-            // GetHeaderDetails having returned a header for this work order.
+            // Passes a null entity to the tabs when GetHeaderDetails returned no header for this
+            // work order.
             Items = new TabCollectionViewModel(NavigationContext, true,
-                new HotelDefectRescheduleRequestTabViewModel(NavigationContext,_dueDate, RescheduleRequest, _headerDetails.Entity, _logs, _jobIntervalTypeId) { Selected = SetButtonsForTab },
-                new HotelDefectRescheduleDetailsTabViewModel(NavigationContext, _dueDate, _headerDetails.Entity) { Selected = SetButtonsForTab }
+                new HotelDefectRescheduleRequestTabViewModel(NavigationContext,_dueDate, RescheduleRequest, _headerDetails?.Entity, _logs, _jobIntervalTypeId) { Selected = SetButtonsForTab },
+                new HotelDefectRescheduleDetailsTabViewModel(NavigationContext, _dueDate, _headerDetails?.Entity) { Selected = SetButtonsForTab }
                 );
 
             Items.Refresh(_headerDetails);
