@@ -179,16 +179,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         }).ToList();
                     try
                     {
-                        // A cancelled call leaves validationErrors null, and the flow then goes on
-                        // as if the server found no errors.
+                        // A cancelled call ends the import here.
                         validationErrors = await VMService.DataService.GrossPayrollServiceCoreAPI.ValidateZENNOZAMultiTypeBulkAdjustment(new ValidateBulkAdjustmentRequest() { PayId = _importPayPeriodId, BulkAdjustmentDetails = request }, GetCurrentCancellationToken());
                     }
-                    catch (OperationCanceledException) { }
+                    catch (OperationCanceledException) { return; }
                 }
 
                 // Rows rejected while reading the sheet are merged with the server's errors. An
                 // invalid sheet row opens the validation dialog even when the service finds
-                // nothing, or when the call was cancelled and left the list null.
+                // nothing.
                 validationErrors = AddInvalidTransactionsInSheetToValidationErrors(validationErrors);
 
                 if (validationErrors != null && validationErrors.Any())
@@ -309,11 +308,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 AddIsBusy();
                 try
                 {
-                    // If the call is cancelled, duplicateCrewAdjustmentDetail stays null and the
-                    // rows go straight to the final list.
+                    // If the call is cancelled, the import ends here.
                     duplicateCrewAdjustmentDetail = await VMService.DataService.GrossPayrollServiceCoreAPI.GetDuplicteTransactionDetailsForImport_MV(crewDetailList, token);
                 }
-                catch (OperationCanceledException) { }
+                catch (OperationCanceledException) { return; }
                 finally { RemoveIsBusy(); }
                 
                 if (duplicateCrewAdjustmentDetail != null && duplicateCrewAdjustmentDetail.Any())
