@@ -98,6 +98,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     (importFile.CrewAllotmentPaymentCardDetailsList != null && importFile.CrewAllotmentPaymentCardDetailsList.Any()))
                     {
                         AddIsBusy();
+                        _importAllotmentRequestId = null;
                         try
                         {
                             _importAllotmentRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewAllotmentDetailsBatch(importFile, GetCurrentCancellationToken());
@@ -113,7 +114,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                         // The batch is saved in the background. A non-empty request id only means
                         // the request was accepted, and the completion notice arrives as a system
-                        // notification. A cancelled call leaves the id unset here.
+                        // notification. The id is cleared before the call, so a cancelled call
+                        // leaves it unset here.
                         if (!string.IsNullOrWhiteSpace(_importAllotmentRequestId))
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Success, "The imported allotment file will be saved shortly. You will get a system notification once it is saved.");
@@ -377,7 +379,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     }
                     else
                     {
-                        VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem.PayName}' of vessel '{_tempobj.VesselName}'.");
+                        VMService.DialogService.AlertOnUI(MessageType.Error, $"Invalid file format for pay period '{PayPeriodListSelectedItem?.PayName}' of vessel '{_tempobj.VesselName}'.");
                     }
                 }
             }
