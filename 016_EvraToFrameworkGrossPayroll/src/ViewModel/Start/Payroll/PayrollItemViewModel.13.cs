@@ -47,6 +47,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         private async Task ImportBulkAdjustments(ImportBulkAdjustmentRequest importFile)
         {
             AddIsBusy();
+            _bulkAdjustmentImportRequestId = null;
             try
             {
                 _bulkAdjustmentImportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportPayrollBulkAdjustmentBatch(importFile, GetCurrentCancellationToken());
