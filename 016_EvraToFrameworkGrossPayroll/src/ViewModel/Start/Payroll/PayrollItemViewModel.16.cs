@@ -138,11 +138,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         private async Task ImportSave(ImportPayrollTemplate importFile)
         {
             AddIsBusy();
+            _importRequestId = null;
 
             try
             {
-                // A cancelled call leaves _importRequestId unassigned here, and the result message
-                // below depends on whatever value it then holds.
+                // The id is cleared before the call, so a cancelled call leaves it null and the
+                // failure message is shown.
                 _importRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewPayrollDetailsBatch(importFile, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException)
