@@ -328,6 +328,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
         private async Task SendTransactionFile(PayrollExcelRequest payrollExcelRequest, CancellationToken token)
         {
+            _exportRequestId = null;
             try
             {
                 // A non-empty id means the service accepted the batch request; the result message
