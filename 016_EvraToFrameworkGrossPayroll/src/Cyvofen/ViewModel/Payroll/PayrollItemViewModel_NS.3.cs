@@ -371,9 +371,13 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                 List<string> crewIds = EarningDeductionList.SelectedItems.Where(crew => !crew.IsExcluded && !string.IsNullOrWhiteSpace(crew.CrewId))
                     .Select(crew => crew.CrewId).ToList();
                 // Ids are wrapped in leading and trailing commas, so a and b become ",a,b,". With
-                // no usable ids the value is null, and the request then covers the whole pay
-                // period.
+                // no usable ids the value is null, and nothing is synced.
                 selectedCrewIds = crewIds != null && crewIds.Any() ? $",{ string.Join(",", crewIds)},"  : null;
+            }
+
+            if (isForSelectedCrew && selectedCrewIds == null)
+            {
+                return;
             }
 
             SyncCrewDataRequest request = new SyncCrewDataRequest()
