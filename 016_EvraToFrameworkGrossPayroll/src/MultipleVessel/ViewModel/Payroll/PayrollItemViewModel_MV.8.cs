@@ -76,8 +76,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
         private async Task InvokeSyncCrewDataToPayroll(string payId, bool isForSelectedCrew = true)
         {
-            // Stays null when syncing all crew, or when the selection check fails, so in both
-            // cases the request carries no crew filter and applies to every crew in the period.
+            // Stays null when syncing all crew, so the request carries no crew filter and applies
+            // to every crew in the period. For selected crew, null means nothing is synced.
             string selectedCrewIds = null;
 
             if (isForSelectedCrew)
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 if (IsCrewOnBoardDetailsViewVisible)
                 {
                     // The check is repeated here because the command can run after the selection
-                    // or status has changed; if it fails, the sync still goes ahead for all crew.
+                    // or status has changed; if it fails, nothing is synced.
                     if (CanSyncSelectedCrews())
                     {
                         List<string> crewIds = CrewViewModel.CrewGridList.SelectedItems
@@ -96,8 +96,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             .Select(crew => crew.CrewId).ToList();
 
                         // The crew id list is wrapped in leading and trailing commas, so ids A and
-                        // B become ",A,B,". An empty list yields null, which makes the request
-                        // cover all crew rather than none.
+                        // B become ",A,B,". An empty list yields null, and nothing is synced.
                         selectedCrewIds =
                             crewIds != null && crewIds.Any()
                                 ? "," + string.Join(",", crewIds) + ","
@@ -118,6 +117,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             ? "," + string.Join(",", crewIds) + ","
                             : null;
                 }
+            }
+
+            if (isForSelectedCrew && selectedCrewIds == null)
+            {
+                return;
             }
 
             var request = new SyncCrewDataRequest
