@@ -133,12 +133,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 this.AddIsBusy();
                 try
                 {
-                    // If the call is cancelled, duplicateCrewAdjustmentDetail stays null. The flow
-                    // then goes on to BulkAdjustmentFinalList as if no duplicates were found.
+                    // If the call is cancelled, the import ends here.
                     duplicateCrewAdjustmentDetail = await this.VMService.DataService.GrossPayrollServiceCoreAPI.GetDuplicteTransactionDetailsForImport_MV(crewDetailList, token);
                 }
                 catch (OperationCanceledException)
                 {
+                    return;
                 }
                 finally
                 {
