@@ -582,7 +582,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                             { PayId = _importPayPeriodId, BulkAdjustmentDetails = request }, GetCurrentCancellationToken());
                     }
                     catch (OperationCanceledException)
-                    { }
+                    { return; }
                 }
                 // This runs even when the sheet has no valid rows and the service was not called,
                 // so errors found only in the sheet are still reported.
