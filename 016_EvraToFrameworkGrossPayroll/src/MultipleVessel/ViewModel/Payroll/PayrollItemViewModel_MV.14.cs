@@ -442,8 +442,11 @@ namespace  EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 var invalidCrewContracts = await GetInvalidCrewContractDetails();
 
-                // A null result also means the lookup failed and its alert was already shown. That
-                // case falls through to processing as if no contracts were invalid.
+                // A null result means the lookup threw and its alert was already shown. That case
+                // stops here, so processing does not go ahead without the contract check.
+                if (invalidCrewContracts == null)
+                    return;
+
                 if (invalidCrewContracts != null && invalidCrewContracts.Any())
                 {
                     var navigationParameter = new Dictionary<string, object>();
@@ -485,8 +488,8 @@ namespace  EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         }
 
         /// <summary>
-        /// Returns null when the call throws, after the error alert has been shown. Callers cannot
-        /// tell a failure from having no data.
+        /// Returns null when the call throws, after the error alert has been shown. An empty
+        /// answer is returned as an empty list.
         /// </summary>
         private async Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails()
         {
@@ -504,7 +507,7 @@ namespace  EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         }
                     }
 
-                }, GetCurrentCancellationToken());
+                }, GetCurrentCancellationToken()) ?? new List<InvalidCrewContractResponse>();
 
             }
             catch (Exception ex)
