@@ -92,6 +92,8 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                 // Contracts are fetched before services. Both finish before the decision below, so
                 // each busy indicator has been added and removed by then.
                 var invalidCrewContracts = await GetInvalidCrewContractDetails();
+                if (invalidCrewContracts == null)
+                    return;
                 var invalidCrewServices = await GetServiceValidationErrors();
                 // Any one of these blocks direct processing and sends the user to the validation
                 // dialog instead: invalid contracts, visible overdue contracts, or a non-zero
@@ -142,8 +144,8 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         /// <returns> list of invalid crew contracts</returns>
         private async Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails()
         {
-            // Stays null when no pay period with a pay id is selected, or when the call fails.
-            // Callers treat null the same as an empty list.
+            // Stays null when no pay period with a pay id is selected, or when the call throws;
+            // approve and rerun then stop. An empty answer is returned as an empty list.
             List<InvalidCrewContractResponse> invalidCrewContracts = null;
             if (_payPeriodListSelectedItem != null && !string.IsNullOrWhiteSpace(_payPeriodListSelectedItem.PayId))
             {
@@ -151,7 +153,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                 try
                 {
                     invalidCrewContracts = await this.VMService.DataService.GrossPayrollServiceCoreAPI.GetInvalidCrewContractDetails_MV(
-                        new List<CrewContractParameter>() { new CrewContractParameter() { PayIds = new List<string>() { _payPeriodListSelectedItem.PayId } } }, GetCurrentCancellationToken());
+                        new List<CrewContractParameter>() { new CrewContractParameter() { PayIds = new List<string>() { _payPeriodListSelectedItem.PayId } } }, GetCurrentCancellationToken()) ?? new List<InvalidCrewContractResponse>();
                 }
                 catch (Exception ex)
                 {
@@ -240,6 +242,8 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
             // Uses the same validation gate as ApproveTransaction. Here, though, there is no check
             // that the earning/deduction list has rows.
             var invalidCrewContracts = await GetInvalidCrewContractDetails();
+            if (invalidCrewContracts == null)
+                return;
             var invalidCrewServices = await GetServiceValidationErrors();
             if ((invalidCrewContracts != null && invalidCrewContracts.Any()) || this.IsOverDueCountVisible || ServiceValidationCount > 0)
             {
