@@ -144,6 +144,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 List<InvalidCrewContractResponse> invalidCrewContracts = null;
                 invalidCrewContracts = await GetInvalidCrewContractDetails(requestedPayIds);
 
+                if (invalidCrewContracts == null)
+                    return;
+
                 if (invalidCrewContracts != null && invalidCrewContracts.Any())
                 {
                     // Keeps only pay ids with no invalid contract entry, stored in a field because
@@ -186,12 +189,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             AddIsBusy();
             try
             {
-                invalidCrewContracts = await VMService.DataService.GrossPayrollServiceCoreAPI.GetInvalidCrewContractDetails(inputParameter, GetCurrentCancellationToken());
+                invalidCrewContracts = await VMService.DataService.GrossPayrollServiceCoreAPI.GetInvalidCrewContractDetails(inputParameter, GetCurrentCancellationToken()) ?? new List<InvalidCrewContractResponse>();
             }
             catch (Exception ex)
             {
-                // On any failure the alert is shown and null is returned, so approval then goes
-                // straight to processing all requested pay ids.
+                // On any failure the alert is shown and null is returned, so approval then stops
+                // without processing.
                 VMService.DialogService.Alert($"An error occurred {ex.Message}");
             }
             finally
