@@ -514,7 +514,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 List<CloudDocumentSearchResponse> cloudResult = null;
                 // A pay period payslip is regenerated only when one already exists in cloud
                 // storage.
-                cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                try
+                {
+                    cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
 
                 //pay slip available for regenerate. Ideally should not multiple.
                 if (cloudResult != null && cloudResult.Any())
