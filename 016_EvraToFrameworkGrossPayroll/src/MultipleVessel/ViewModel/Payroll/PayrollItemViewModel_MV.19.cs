@@ -376,7 +376,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 List<CloudDocumentSearchResponse> cloudResult = null;
                 // The search restricts results to payslips for this pay id that were uploaded
                 // successfully. The filter is applied again below before the identifier is picked.
-                cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                try
+                {
+                    cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
                 if (cloudResult != null && cloudResult.Any())
                 {
                     // The search token is released and a new one is passed on, so the download can
