@@ -354,7 +354,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             if (this.PayPeriodListSelectedItem != null)
             {
                 List<CloudDocumentSearchResponse> cloudResult = null;
-                cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                try
+                {
+                    cloudResult = await GetPayPeriodPayslipFromCloudByPayId(cloudResult);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
                 // A period payslip is regenerated only when the cloud already holds period
                 // documents for this pay ID. Otherwise the user is told none exists.
                 if (cloudResult != null && cloudResult.Any())
