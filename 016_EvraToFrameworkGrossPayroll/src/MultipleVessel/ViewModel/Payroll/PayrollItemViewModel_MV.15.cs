@@ -49,7 +49,15 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
             var cancelToken = CreateCurrentCancelationToken();
 
-            var cloudResult = await this.VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
+            List<CloudDocumentSearchResponse> cloudResult;
+            try
+            {
+                cloudResult = await this.VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
 
             if (cloudResult != null && cloudResult.Any())
             {
