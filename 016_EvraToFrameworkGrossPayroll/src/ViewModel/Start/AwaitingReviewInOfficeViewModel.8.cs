@@ -245,7 +245,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 Status = CloudUploadStatus.Available
             };
             CancellationToken cancelToken = this.CreateCurrentCancelationToken();
-            var cloudResult = await this.VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
+            List<CloudDocumentSearchResponse> cloudResult;
+            try
+            {
+                cloudResult = await this.VMService.DataService.SolmeLixDocumentServiceAPI.CloudDocumentSearch(cloudRequest, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
             if (cloudResult != null && cloudResult.Any())
             {
                 bool anyMissing = false;
