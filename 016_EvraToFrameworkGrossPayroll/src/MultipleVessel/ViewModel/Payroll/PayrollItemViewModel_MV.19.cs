@@ -250,9 +250,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         importBalanceFile.Currency = importedWorkbook.Worksheets[0][4, 9].Value;
                         importBalanceFile.CrewBalanceDetails = new List<CrewInitialPayrollBalanceDetails>();
                         List<Lookup> accumulatorDetails = null;
-                        // Worksheets[1] is indexed directly, so a workbook with only one sheet
-                        // throws here rather than skipping accumulators.
-                        if (importedWorkbook.Worksheets[1] != null)
+                        // A workbook with only one sheet has no accumulators.
+                        if (importedWorkbook.Worksheets.Count() > 1 && importedWorkbook.Worksheets[1] != null)
                         {
                             accumulatorDetails = new List<Lookup>();
                             // Accumulator rows start at row 3 and stop at the first blank
@@ -303,10 +302,13 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                                     foreach (Lookup crewAccumulatorDetail in accumulatorDetails)
                                     {
                                         // Column F of the second sheet gives the first sheet's
-                                        // column for this accumulator. A value that is not a
-                                        // number makes Convert.ToInt32 throw. An empty cell
-                                        // converts to 0.
-                                        int accumulatorColumnIndex = Convert.ToInt32(crewAccumulatorDetail.Description);
+                                        // column for this accumulator. It is skipped if that
+                                        // cell is not a whole number.
+                                        int accumulatorColumnIndex;
+                                        if (!int.TryParse(crewAccumulatorDetail.Description, out accumulatorColumnIndex))
+                                        {
+                                            continue;
+                                        }
                                         if (!string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, accumulatorColumnIndex].Value))
                                         {
                                             canAddForSave = true;
