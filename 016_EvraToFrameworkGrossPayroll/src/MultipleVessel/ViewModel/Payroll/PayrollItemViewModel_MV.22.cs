@@ -546,11 +546,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private async void ImportMultiTypeBulkAdjustments(ImportBulkAdjustmentMultiTypeRequest importFile)
         {
             AddIsBusy();
+            _bulkAdjustmentMultiTypeImportRequestId = null;
 
             try
             {
-                // A cancelled request leaves the previous request id in place, so the success
-                // check below can reflect an earlier import.
+                // The request id is cleared before the call, so a cancelled request leaves it
+                // null and the failure message is shown.
                 _bulkAdjustmentMultiTypeImportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportPayrollBulkAdjustmentMultiTypeBatch_MV(importFile, GetCurrentCancellationToken());
             }
             catch (OperationCanceledException) { }
