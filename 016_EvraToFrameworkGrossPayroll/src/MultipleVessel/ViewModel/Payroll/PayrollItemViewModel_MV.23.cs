@@ -343,6 +343,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private async Task ImportBulkAdjustments(ImportBulkAdjustmentRequest importFile)
         {
             AddIsBusy();
+            _bulkAdjustmentImportRequestId = null;
 
             try
             {
@@ -351,8 +352,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             catch (OperationCanceledException)
             { }
 
-            // The result field is not reset before the call, so after a cancellation it may still
-            // hold the id from an earlier run.
+            // The result field is reset before the call, so after a cancellation it is null.
             if (_bulkAdjustmentImportRequestId != null)
                 VMService.DialogService.AlertOnUI(MessageType.Information, "The adjustment excel file will be saved shortly. You will get a system notification once it is saved.");
             else
