@@ -141,6 +141,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private async Task ImportAllotmentInitialisation(ImportCrewAllotmentRequest importFile)
         {
             AddIsBusy();
+            _importAllotmentRequestId = null;
             try
             {
                 _importAllotmentRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportCrewAllotmentDetailsBatch(importFile, GetCurrentCancellationToken());
