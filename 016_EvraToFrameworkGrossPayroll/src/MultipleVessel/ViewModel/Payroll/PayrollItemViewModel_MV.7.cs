@@ -286,6 +286,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// </summary>
         private async Task SendTransactionFile(PayrollExcelRequest request, System.Threading.CancellationToken token)
         {
+            _exportRequestId = null;
             try
             {
                 _exportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.GeneratePayrollExcelTemplateBatch(request, token);
