@@ -176,11 +176,11 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
     private async Task ImportBulkAdjustments(ImportBulkAdjustmentRequest importFile)
     {
         AddIsBusy();
+        _bulkAdjustmentImportRequestId = null;
         try
         {
-            // If the request is cancelled, _bulkAdjustmentImportRequestId keeps its earlier value.
-            // A leftover id from an earlier import can therefore still produce the success
-            // message.
+            // If the request is cancelled, _bulkAdjustmentImportRequestId stays null and the
+            // failure message is shown.
             _bulkAdjustmentImportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.ImportPayrollBulkAdjustmentBatch_MV(importFile, GetCurrentCancellationToken());
         }
         catch (OperationCanceledException) { }
