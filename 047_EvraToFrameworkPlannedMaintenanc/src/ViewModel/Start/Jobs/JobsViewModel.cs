@@ -1376,6 +1376,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
         }
         private async Task GetAreaPathList()
         {
+            _areaPathList = null;
             if (JobDescriptionList == null || JobDescriptionList.SelectedJobDescription == null || string.IsNullOrWhiteSpace(JobDescriptionList.SelectedJobDescription.SystemAreaId))
             {
                 return;
