@@ -419,7 +419,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
 
                 // A cleared symptom that is stored (it has an HwsId) stays in the list flagged
                 // IsDeleted, so the save asks the server to delete it; one not yet stored is dropped.
-                // A symptom ticked again is unflagged. Existing entries matched by PwsId are kept.
+                // A symptom ticked again is unflagged. Existing entries matched by PwsId are kept,
+                // and a kept Other entry takes the current text.
                 if (SharedData.Entity.WorkOrderSymptoms != null)
                 {
                     SharedData.Entity.WorkOrderSymptoms.ForEach(s => s.IsDeleted = SelectedSymptoms == null || !SelectedSymptoms.Any(x => x.Identifier == s.PwsId));
@@ -450,6 +451,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                                 Comment = symptom.Identifier == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.WorkOrderSymptom.OTHER) ? OtherSymptoms : null
                             };
                             SharedData.Entity.WorkOrderSymptoms.Add(workOrderSymptom);
+                        }
+                        else if (symptom.Identifier == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.WorkOrderSymptom.OTHER))
+                        {
+                            hdmSymptom.Comment = OtherSymptoms;
                         }
                     }
                     // The summary is built from every symptom on the work order that is not flagged
@@ -862,21 +867,21 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.Job
                         }
                         else if (item.RunDate.Date == WorkDoneDate)
                         {
-                            if (runningHoursData != null && runningHoursData.Any(x => x.Category.Equals("Present")))
+                            if ((string.IsNullOrWhiteSpace(item.IntervalTypeId) || item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.RUN_HOURS)) && runningHoursData != null && runningHoursData.Any(x => x.Category.Equals("Present")))
                             {
                                 var data = runningHoursData.FirstOrDefault(x => x.Category.Equals("Present"));
                                 data.Reading = item.RunningHours;
                                 data.IsReadingEditable = false;
                                 SharedData.RunningHoursReading = item.RunningHours;
                             }
-                            if (revolutionsData != null && revolutionsData.Any(x => x.Category.Equals("Present")))
+                            if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Revolutions) && revolutionsData != null && revolutionsData.Any(x => x.Category.Equals("Present")))
                             {
                                 var data = revolutionsData.FirstOrDefault(x => x.Category.Equals("Present"));
                                 data.Reading = item.RunningHours;
                                 data.IsReadingEditable = false;
                                 SharedData.CounterRevolutionsReading = item.RunningHours;
                             }
-                            if (eventsData != null && eventsData.Any(x => x.Category.Equals("Present")))
+                            if (item.IntervalTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events) && eventsData != null && eventsData.Any(x => x.Category.Equals("Present")))
                             {
                                 var data = eventsData.FirstOrDefault(x => x.Category.Equals("Present"));
                                 data.Reading = item.RunningHours;
