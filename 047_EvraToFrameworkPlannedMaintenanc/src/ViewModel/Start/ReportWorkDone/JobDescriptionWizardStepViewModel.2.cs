@@ -231,8 +231,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     foreach (var symptom in SelectedSymptoms)
                     {
                         // Symptoms that are already on the work order are not added again, so
-                        // revisiting the step does not duplicate them. Symptoms that have been
-                        // deselected were removed above.
+                        // revisiting the step does not duplicate them; a kept Other entry takes the
+                        // current text. Symptoms that have been deselected were removed above.
                         var myWorkOrderSymptom = SharedData.Entity.WorkOrderSymptoms.FirstOrDefault(s => s.PwsId == symptom.Identifier);
 
                         if (myWorkOrderSymptom == null)
@@ -248,6 +248,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                             };
 
                             SharedData.Entity.WorkOrderSymptoms.Add(newWorkOrderSymptom);
+                        }
+                        else if (symptom.Identifier == EnumsHelper.GetKeyValue(WorkOrderSymptom.Other))
+                        {
+                            myWorkOrderSymptom.SymptomComment = OtherSymptoms;
                         }
                     }
 
