@@ -10,6 +10,8 @@ using EvraTo.Framework.HotelDefectManager.ViewModel.Start.CloseWorkOrder;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ChangeResponsibility;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.HDMJobDescription;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.SearchDefects;
 using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
@@ -310,6 +312,40 @@ namespace EvraTo.Tests.Modules
 
                 Assert.False(detail.IsBusy);
                 Assert.False(change.NavigationContext.IsBusy);
+            }
+        }
+
+        [Fact]
+        public async Task TheJobsScreenOpenedWithoutAVesselBuildsItsTreeAndList()
+        {
+            using (new ModuleHost())
+            {
+                var jobs = new HdmJobsViewModel();
+                jobs.HookContext(new NavigationContext("HotelDefectManager", "HdmJobsView"));
+                await jobs.OnNavigatedTo(null);
+
+                Assert.Null(jobs.CategoryComponent.Single().Name);
+                Assert.NotNull(jobs.JobDescriptionList);
+            }
+        }
+
+        [Fact]
+        public async Task ARescheduleRequestIsShownForApprovalWithoutItsHeader()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRescheduleHMMWOForEdit", "{\"HdwId\":\"W1\",\"NewDueDate\":\"2026-05-01T00:00:00\"}");
+                var approve = new HotelDefectApproveRescheduleNavigationViewModel();
+                approve.HookContext(new NavigationContext("HotelDefectManager", "HotelDefectApproveRescheduleNavigationView"));
+                await approve.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "WorkOrderId", "W1" }, { "ParentId", "P1" }, { "VesselId", "V1" }, { "ComponentId", null },
+                    { "DueDate", new DateTime(2026, 4, 1) }, { "JobIntervalTypeId", null }, { "RescheduleCount", null }
+                });
+                await ModuleHost.Until(() => approve.Items != null);
+
+                Assert.Equal("W1", approve.Items.OfType<HotelDefectApproveRescheduleRequestTabViewModel>().Single().RescheduleRequestDetail.Entity.HdwId);
+                Assert.True(approve.ApproveRequestCommand.CanExecute(null));
             }
         }
     }
