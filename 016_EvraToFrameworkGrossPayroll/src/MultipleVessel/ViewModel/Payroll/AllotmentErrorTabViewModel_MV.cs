@@ -156,9 +156,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 }
                 catch (System.OperationCanceledException)
                 {
+                    return;
                 }
                 finally { RemoveIsBusy(); }
-                // A cancelled call leaves errorMessage null and so reports success.
                 if (string.IsNullOrWhiteSpace(errorMessage))
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, $"Invalid allotments synced successfully for pay period {_header.PayPeriod}.");
                 else
