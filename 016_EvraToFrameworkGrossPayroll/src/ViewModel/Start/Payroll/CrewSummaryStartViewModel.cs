@@ -889,6 +889,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// </summary>
         private void ShowHideCancelledInputDetails()
         {
+            // Before the input details are loaded, or after a refresh cleared them, there is
+            // nothing to filter; the next load applies the option.
+            if (InputDetails == null || _inputDetailsLocal == null)
+            {
+                return;
+            }
+
             if (ShowCancelledInputDetails)
             {
                 InputDetails.AddRange(_inputDetailsLocal.Where(x => x.IsCancelled.GetValueOrDefault()).ToList());
