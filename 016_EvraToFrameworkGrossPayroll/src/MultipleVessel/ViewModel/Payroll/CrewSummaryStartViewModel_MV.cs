@@ -886,6 +886,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
         void ShowHideCancelledInputDetails()
         {
+            // Before the input details are loaded, or after a refresh cleared them, there is
+            // nothing to filter; the next load applies the option.
+            if (InputDetails == null || _inputDetailsLocal == null)
+            {
+                return;
+            }
 
             // Cancelled rows are added at the end or removed again, so toggling never reloads from
             // the service.
