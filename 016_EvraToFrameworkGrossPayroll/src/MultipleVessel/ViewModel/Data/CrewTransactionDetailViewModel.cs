@@ -478,7 +478,13 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
         {
             // _inputDetailsLocal holds every row, cancelled ones included, and InputDetails holds
             // what is visible. Toggling adds or removes only the cancelled rows, so the active
-            // rows keep their order.
+            // rows keep their order. Before the input details are loaded, or after they were
+            // cleaned up, there is nothing to filter; the next load applies the option.
+            if (this.InputDetails == null || this._inputDetailsLocal == null)
+            {
+                return;
+            }
+
             if (this.ShowCancelledInputDetails)
             {
                 this.InputDetails.AddRange(this._inputDetailsLocal.Where(x => x.IsCancelled.GetValueOrDefault()).ToList());
