@@ -418,7 +418,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // order, and the created dates are built in the same order.
                 List<CrewPostAllotmentDetailsViewModel> allotmentList = AllotmentDetailsList.SelectedItems.OrderBy(x => x.PtaId).ToList();
                 // Loads the full bank-detail records into _allotmentDetailList. If the call is
-                // cancelled, the list keeps whatever it held before.
+                // cancelled, the list is left null.
                 await GetAllotment(allotmentList.Select(x => x.PtaId).OrderBy(x => x).ToList());
                 var allotmentCreatedDate = new List<DateTime>();
                 // A row with no created date uses today's date. This keeps one date per selected
@@ -480,6 +480,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             if (allotmentIds != null && allotmentIds.Any())
             {
+                _allotmentDetailList = null;
                 AddIsBusy();
                 try
                 {
@@ -781,8 +782,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// <param name="allotmentStatusTracker">The allotment status tracker.</param>
         private void SetAllotmentFilter(DashboardAllotmentStatusTracker? allotmentStatusTracker)
         {
-            // Each case sets only its own flag. Flags set earlier are not cleared here, so the
-            // first match in GetAllotmentData's order applies.
+            // All flags are cleared first, and each case then sets only its own flag.
+            _allCrewListSelected = false;
+            _isPendingStageSelected = false;
+            _isCreatedStageSelected = false;
+            _isPaidStageSelected = false;
             if (allotmentStatusTracker != null)
             {
                 switch (allotmentStatusTracker)
