@@ -450,10 +450,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// <summary>
         /// This sets only the backing fields, without notification and without filtering. The data
         /// is not loaded yet at this point, and GetAllotmentData applies the filter and raises the
-        /// change once rows arrive. Flags set by an earlier Refresh are not cleared here.
+        /// change once rows arrive. Flags set by an earlier Refresh are cleared first.
         /// </summary>
         private void SetAllotmentFilter(DashboardAllotmentStatusTracker? allotmentStatusTracker)
         {
+            _allCrewListSelected = false;
+            _isPendingStageSelected = false;
+            _isCreatedStageSelected = false;
+            _isPaidStageSelected = false;
             if (allotmentStatusTracker != null)
             {
                 switch (allotmentStatusTracker)
