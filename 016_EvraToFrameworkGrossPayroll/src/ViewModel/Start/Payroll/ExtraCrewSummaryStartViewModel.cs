@@ -235,6 +235,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // token, so results from an older load are not awaited after this point.
                 ReleaseCurrentCancelationToken();
                 CancellationToken token = GetCurrentCancellationToken();
+                // IsPayrollProcessed is set before the loads, so GetPayrollCrewTransaction and
+                // GetCrewInputSummaryDetail see the current status of this crew.
+                IsPayrollProcessed = !(EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.PayrollCancelled) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Payment_Request_Approved) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Completed) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Payment_Request_Sent_For_Approval) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.NoMonthlyPayment) == CrewDetail.PaymentStatusId);
                 AddIsBusy();
                 try
                 {
@@ -254,11 +257,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // The balance is computed only after every list is filled, because it reads the
                 // totals those lists set.
                 GetAdditionalBalances();
-                // IsPayrollProcessed is set only here, after the loads finish, so during the first
-                // load GetPayrollCrewTransaction and GetCrewInputSummaryDetail still see the value
-                // from the previous load (false on a new instance). A change to the order of these
-                // steps changes which lists are filled.
-                IsPayrollProcessed = !(EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.PayrollCancelled) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Payment_Request_Approved) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Completed) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.Payment_Request_Sent_For_Approval) == CrewDetail.PaymentStatusId || EnumsHelper.GetKeyValue<PayrollStatus>(PayrollStatus.NoMonthlyPayment) == CrewDetail.PaymentStatusId);
             }
         }
 
