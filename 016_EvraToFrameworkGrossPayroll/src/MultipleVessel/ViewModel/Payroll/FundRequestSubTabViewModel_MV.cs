@@ -336,9 +336,13 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     _selectedPayCenterList.Clear();
                 }
             }
-            // Reads _header.PayId and _fetchHeaderRequest.ClientId without null checks, so Refresh
-            // or RefreshFundList must have set the header first. RefreshFundList calls this only
-            // once a header request has been stored.
+            // Nothing is loaded until Refresh has stored the header and its request, so a create
+            // message or a refresh that arrives earlier leaves the grid empty.
+            if (_header == null || _fetchHeaderRequest == null)
+            {
+                RaiseCommandChanges();
+                return;
+            }
             _allotmentDetails = new AllotmentDetailsForPayCenterCollection(NavigationContext, _header.PayId, _fetchHeaderRequest.ClientId);
             // The displayed list is rebuilt only when the collection reports OnRefreshComplete,
             // not straight after Refresh returns.
