@@ -326,5 +326,48 @@ namespace EvraTo.Tests.Modules
                 Assert.True(context.IsClosed);
             }
         }
+
+        [Fact]
+        public async Task ASelectedPayrollStageStaysSelectedWhenItsCountsAreRefreshed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOverallPayrollStatusVesselCount", "{\"TotalVesselCount\":28,\"PayrollProcesssedReviewPendingCount\":3}");
+                var overview = new GrossPayrollOverviewTabViewModel(new NavigationContext("GrossPayroll", "GrossPayrollStartView"));
+                overview.Refresh(new GrossPayrollParameters { SelectedDate = new DateTime(2026, 3, 1) });
+                await ModuleHost.Until(() => overview.OverallVesselCount != null);
+                overview.PayrollProcessStageCommand.Execute(EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations.DashboardStatusTracker.PayrollProcessed);
+                var counts = overview.OverallVesselCount;
+
+                overview.RefreshOverAllStatusCommand.Execute(null);
+                await ModuleHost.Until(() => overview.OverallVesselCount != counts);
+
+                Assert.Equal(EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations.DashboardStatusTracker.PayrollProcessed, overview.SelectedStage);
+            }
+        }
+
+        [Fact]
+        public async Task AProcessedExtraCrewListsItsAfterProcessInputsInItsEarningsOnTheFirstLoad()
+        {
+            using (var host = new ModuleHost())
+            {
+                var addition = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(CrewTransactionType.ManualTaxableAddition);
+                host.Answer("GetExtraCrewTransactionById", "[{\"PayScaleItemPayAttribute\":" + addition + ",\"TransactionName\":\"Bonus\",\"RequestedForLetter\":true,\"Value\":50}]");
+                var context = new NavigationContext("GrossPayroll", "ExtraCrewSummaryStartView");
+                var summary = new ExtraCrewSummaryStartViewModel();
+                summary.HookContext(context);
+                await summary.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "PayRollPeriodDate", new PayrollPeriodHeaderViewModel(new PayrollPeriodHeader { PayId = "P1" }, context) },
+                    { "CrewDetail", new PayrollCrewSummaryResponseViewModel(new PayrollCrewSummaryResponse { CrewId = "CR1", PaymentStatusId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(PayrollStatus.Paid) }, context) },
+                    { "ClientDetail", new ClientSetUpResponseViewModel(new ClientSetUpResponse { ClientIdentifier = "CL1" }, context) },
+                    { "PecId", "PEC1" },
+                });
+                await ModuleHost.Until(() => summary.AfterProcessInputList != null && !summary.IsBusy);
+
+                Assert.Equal(new[] { "Bonus" }, summary.AfterProcessInputList.Select(t => t.TransactionName));
+                Assert.Equal(50m, summary.CrewBalanceSummaryDetail.TotalEarnings);
+            }
+        }
     }
 }
