@@ -738,7 +738,7 @@ namespace EvraTo.Framework.HazOcs.Dashboard {
             measure11.NumericFormat.FormatType = DevExpress.DashboardCommon.DataItemNumericFormatType.Number;
             measure11.NumericFormat.Precision = 0;
             measure11.NumericFormat.Unit = DevExpress.DashboardCommon.DataItemNumericUnit.Ones;
-            measure11.SummaryType = DevExpress.DashboardCommon.SummaryType.Count;
+            measure11.SummaryType = DevExpress.DashboardCommon.SummaryType.CountDistinct;
             dimension17.SortByMeasure = measure11;
             dimension17.SortOrder = DevExpress.DashboardCommon.DimensionSortOrder.Descending;
             this.chartDashboardItem3.Arguments.AddRange(new DevExpress.DashboardCommon.Dimension[] {
