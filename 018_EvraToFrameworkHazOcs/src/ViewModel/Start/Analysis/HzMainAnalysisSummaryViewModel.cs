@@ -230,6 +230,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
             if (_reports != null && _reports.Count > 0)
             {
                 LoadDashBoard();
+                if (DshBoardMain.Parameters.Count > 1)
+                {
+                    DshBoardMain.Parameters[0].Value = FromDate;
+                    DshBoardMain.Parameters[1].Value = ToDate;
+                }
                 NoDataLabel = string.Empty;
             }
             else
