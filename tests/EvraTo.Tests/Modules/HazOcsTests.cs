@@ -264,5 +264,40 @@ namespace EvraTo.Tests.Modules
                 Assert.Null(add.Report.VesselId);
             }
         }
+
+        [Fact]
+        public async Task AnAccidentsStoredPpeIsMarkedDeletedWhenEveryItemIsUntickedAndSaved()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHazOccStatLookup", "[{\"Identifier\":\"P1\",\"Description\":\"Helmet\",\"LookupCode\":\"" + HazOccStatCodes.PPE.GetKeyValue() + "\"}]")
+                    .Answer("GetAccidentEventDetails", "{\"PpesWorn\":[{\"IhaId\":\"X1\",\"IadId\":\"P1\",\"AttributeBitValue\":true}]}");
+                var accident = new EvraTo.Framework.HazOcs.ViewModel.Start.EventDetails.AccidentOverviewViewModel(
+                    new NavigationContext("HazOcs", "StartDetailView"), "H1", true, "V1", new IncidentCommon(null, null, null, null), null);
+                await ModuleHost.Until(() => accident.SelectedPpesWorn?.Count == 1);
+
+                accident.PPEWornLookup.Single().IsSelected = false;
+                await accident.Save();
+
+                Assert.True(accident.AccidentDetail.Entity.PpesWorn.Single().IsDeleted);
+            }
+        }
+
+        [Fact]
+        public async Task AClosureCommentEditLoadsTheReportsClosureQuestionsWhenTheSettingShowsThem()
+        {
+            using (var host = new ModuleHost())
+            {
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IModuleService>().GlobalSettings.VesselHazoccShowClosureQuestion = true;
+                host.Answer("GetHazoccAttributeValues", "[{\"IadId\":\"Q1\",\"Description\":\"Was the crew debriefed?\"}]");
+                var comments = new EvraTo.Framework.HazOcs.ViewModel.Data.Start.Accident.ManagerCommentsCompleteReportViewModel();
+                comments.HookContext(new NavigationContext("HazOcs", "ManagerCommentsCompleteReportView"));
+                await comments.OnNavigatedTo(new HazOcsParameter { ReportId = "H1", ParentReportId = "T1", VesselId = "V1", PopupTitle = "Closure Comment", HseqManagerClosureComments = "Done" });
+
+                Assert.Equal("H1", (string)JObject.Parse(host.BodyOf("GetHazoccAttributeValues"))["ImrId"]);
+                Assert.True(comments.ShowClosureQuestions);
+                Assert.Equal("Q1", comments.ClosureQuestions.Single().Entity.IadId);
+            }
+        }
     }
 }
