@@ -103,8 +103,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
         /// <summary>
         /// A true value is pushed to every non-leaver row first. If any leaver row is still
-        /// selected afterwards, the backing field is quietly reset to false without raising a
-        /// change notification.
+        /// selected afterwards, the backing field is reset to false and the change is raised so
+        /// the check box follows it.
         /// </summary>
         public bool IsAllSelected
         {
@@ -119,6 +119,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     {
                         value = false;
                         _isAllSelected = false;
+                        RaisePropertyChanged(() => IsAllSelected);
                     }
                 }
                 else if (Set(() => IsAllSelected, ref _isAllSelected, value))
