@@ -188,7 +188,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             _dataGrid = grid;
             if (DrillDownLevelZero != null && DrillDownLevelZero.Any())
             {
-                await ExportSummaryOfEarningGrid();
+                try
+                {
+                    await ExportSummaryOfEarningGrid();
+                }
+                catch (Exception)
+                {
+                    RestoreCulture();
+                    VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "Data export failed");
+                }
             }
         }
 
@@ -216,9 +224,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             AddIsBusy();
             // The busy indicator stays on only while the download runs. Workbook creation above
             // happens before it is shown.
-            string outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
-            RestoreCulture();
+            string outputPath;
+            try
+            {
+                outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+                RestoreCulture();
+            }
             if (!string.IsNullOrEmpty(outputPath))
             {
                 VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Data exported successfully");
@@ -525,7 +540,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                     if (result != null && result.Any())
                     {
                         this.DrillDownLevelZero = new SpecialisedObservableCollection<SummaryOfEarningsResponseViewModel>(NavigationContext, result.Select(x => new SummaryOfEarningsResponseViewModel(x, NavigationContext)));
-                        this.DrillDownLevelZero.OnSelectedItemChanged = null;
+                        this.DrillDownLevelZero.OnSelectedItemChanged = OnDrillDownLevelZeroSelectedItemChanged;
                         var firstItem = result.FirstOrDefault();
                         // The header fields are taken from the first row only, so they assume
                         // every row shares the vessel, currency and company.
