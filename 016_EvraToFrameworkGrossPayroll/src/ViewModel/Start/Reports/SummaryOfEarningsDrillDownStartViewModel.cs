@@ -470,7 +470,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
         {
             if (isFromDate)
             {
-                if (date.Day != 1)
+                if (date.Day != 1 || date.TimeOfDay != TimeSpan.Zero)
                 {
                     this.FromDate = new DateTime(date.Year, date.Month, 1);
                 }
