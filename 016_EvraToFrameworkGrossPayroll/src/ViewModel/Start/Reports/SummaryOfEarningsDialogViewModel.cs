@@ -223,7 +223,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                 // This snaps any FromDate to the 1st of its month. Re-assigning FromDate re-enters
                 // the setter once, and the new Day of 1 ends the recursion. The outer setter then
                 // goes on to line 117 using the snapped value.
-                if (date.Day != 1)
+                if (date.Day != 1 || date.TimeOfDay != TimeSpan.Zero)
                 {
                     FromDate = new DateTime(date.Year, date.Month, 1);
                 }
