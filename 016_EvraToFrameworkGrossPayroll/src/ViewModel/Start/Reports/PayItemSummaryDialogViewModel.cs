@@ -267,7 +267,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
         {
             if (isFromDate)
             {
-                if (date.Day != 1)
+                if (date.Day != 1 || date.TimeOfDay != TimeSpan.Zero)
                 {
                     FromDate = new DateTime(date.Year, date.Month, 1);
                 }
