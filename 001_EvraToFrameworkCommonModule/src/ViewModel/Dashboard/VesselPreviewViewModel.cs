@@ -576,11 +576,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                             {
                                 var lastLon = positions[x].location.longitude;
                                 var nextLon = positions[nextIndex].location.longitude;
-                                // Skips a segment that jumps from east of 120°E to west of 120°W,
-                                // which means the track crosses the antimeridian. Without the
-                                // skip, the map would draw a line right across the whole world.
-                                // The point still serves as the start of no segment.
-                                if (lastLon > 120 && nextLon < -120)
+                                // Skips a segment that jumps between east of 120°E and west of
+                                // 120°W, in either direction, which means the track crosses the
+                                // antimeridian. Without the skip, the map would draw a line right
+                                // across the whole world. The point still serves as the start of
+                                // no segment.
+                                if ((lastLon > 120 && nextLon < -120) || (lastLon < -120 && nextLon > 120))
                                 {
                                     continue;
                                 }
