@@ -369,5 +369,52 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(50m, summary.CrewBalanceSummaryDetail.TotalEarnings);
             }
         }
+
+        [Fact]
+        public async Task AnEarningsSummaryFromTheFirstOfAMonthWithATimeAsksForThatWholeMonth()
+        {
+            using (var host = new ModuleHost())
+            {
+                var dialog = new EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports.SummaryOfEarningsDialogViewModel();
+                dialog.HookContext(new NavigationContext("GrossPayroll", "SummaryOfEarningsDialogView"));
+                await dialog.OnNavigatedTo(null);
+                dialog.ClientLookup.SelectedItem = new PayrollClientLookupResponseViewModel(new PayrollClientLookupResponse { ClientIdentifier = "CL1" }, dialog.NavigationContext, false);
+                dialog.FromDate = new DateTime(2026, 3, 1, 10, 30, 0);
+
+                dialog.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("GenerateReportSummaryOfEarningsBatch") != null);
+
+                var request = JObject.Parse(host.BodyOf("GenerateReportSummaryOfEarningsBatch"));
+                Assert.Equal(new DateTime(2026, 3, 1), (DateTime)request["FromDate"]);
+                Assert.Equal(new DateTime(2026, 3, 31, 23, 59, 0), (DateTime)request["ToDate"]);
+            }
+        }
+
+        [Fact]
+        public async Task ACoverPageForAClientWithNoPeriodsIsNotPrintedWithTheEarlierClientsPeriod()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPayrollPeriodHeader", "[{\"PayId\":\"PAY1\",\"PayPeriodStartDate\":\"2026-03-01T00:00:00\"}]")
+                    .Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@PayId\"}]}")
+                    .Answer("InitiateReportRequest", "\"Q1\"");
+                var dialog = new EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports.MonthlyCoverPageReportDilogViewModel();
+                dialog.HookContext(new NavigationContext("GrossPayroll", "MonthlyCoverPageReportDilogView"));
+                await dialog.OnNavigatedTo(null);
+                Func<string, PayrollClientLookupResponseViewModel> client = id => new PayrollClientLookupResponseViewModel(
+                    new PayrollClientLookupResponse { ClientIdentifier = id, VesselName = "Vessel " + id }, dialog.NavigationContext, false);
+
+                dialog.ClientLookup.SelectedItem = client("CL1");
+                await ModuleHost.Until(() => dialog.PayPeriodList != null);
+                dialog.PayPeriodSelectedItem = dialog.PayPeriodList.Single();
+                host.Answer("GetPayrollPeriodHeader", "[]");
+                dialog.ClientLookup.SelectedItem = client("CL2");
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("clientId=CL2")) && !dialog.IsBusy);
+                dialog.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => !dialog.IsBusy);
+
+                Assert.DoesNotContain(host.Requests, r => r.PathAndQuery.Contains("InitiateReportRequest"));
+            }
+        }
     }
 }
