@@ -88,10 +88,10 @@ namespace EvraTo.Framework.DefectManager.ViewModel
         private MenuItemMultiSelection _systemAreaList;
         private MenuItemMultiSelection _voiRatingList;
 
-        private List<DefectWorkOrderAttribute> _filterTypeList;
-        private List<DefectWorkOrderAttribute> _filterStatusList;
-        private List<DefectWorkOrderAttribute> _filterCategoryList;
-        private List<DefectWorkOrderAttribute> _filterPriorityList;
+        private List<DefectWorkOrderAttribute> _filterTypeList = new List<DefectWorkOrderAttribute>();
+        private List<DefectWorkOrderAttribute> _filterStatusList = new List<DefectWorkOrderAttribute>();
+        private List<DefectWorkOrderAttribute> _filterCategoryList = new List<DefectWorkOrderAttribute>();
+        private List<DefectWorkOrderAttribute> _filterPriorityList = new List<DefectWorkOrderAttribute>();
         private List<VoiRatingResponse> _filterVOIList;
         
         private MenuItemToggleButton _showDue;
