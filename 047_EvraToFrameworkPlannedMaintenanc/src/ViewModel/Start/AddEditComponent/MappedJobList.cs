@@ -912,10 +912,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             if (SharedObject != null && SharedObject.Entity !=null &&
                 SharedObject.Entity.ScheduleTask != null && SharedObject.Entity.ScheduleTask.Any())
             {
-                // The job is matched by PjbId. A component that has a PtrId keeps the row flagged
-                // IsDeleted so the server can remove the mapping. Otherwise the row is dropped
-                // from the list.
-                var job = SharedObject.Entity.ScheduleTask.FirstOrDefault(x => x.PjbId == SelectedItem.PjbId);
+                // The job is matched by PjbId among the rows not yet deleted. A component that has
+                // a PtrId keeps the row flagged IsDeleted so the server can remove the mapping.
+                // Otherwise the row is dropped from the list.
+                var job = SharedObject.Entity.ScheduleTask.FirstOrDefault(x => x.PjbId == SelectedItem.PjbId && !x.IsDeleted);
 
                 if (job != null && SharedObject.PtrId != null)
                 {
