@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -18,6 +19,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.HotelDefectManager.ViewModel;
+using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -346,6 +348,36 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("W1", approve.Items.OfType<HotelDefectApproveRescheduleRequestTabViewModel>().Single().RescheduleRequestDetail.Entity.HdwId);
                 Assert.True(approve.ApproveRequestCommand.CanExecute(null));
+            }
+        }
+
+        [Fact]
+        public void AHierarchysAlternateNameIsADuplicateOnlyOfAnotherRowsName()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("HotelDefectManager", "HdmManageHierarchyStartView");
+                var names = new HdmManageHierarchyDetailsCollection(context);
+                Func<string, HdmManageHierarchyDataViewModel> row = value => new HdmManageHierarchyDataViewModel(new VesselSpecificAttribute { AttributeDetail = new VesselSpecificAttributeDetail { AttributeValue = value } }, context, null, null);
+                var lido = row("Lido");
+                names.Add(lido);
+                Assert.True(names.Validate(lido, null));
+
+                var again = row(" lido ");
+                names.Add(again);
+                Assert.False(names.Validate(again, null));
+            }
+        }
+
+        [Fact]
+        public async Task AJobsLogWithNoEntriesShowsNoRows()
+        {
+            using (new ModuleHost())
+            {
+                var logs = new HdmJobAuditLogDetailsCollection(new NavigationContext("HotelDefectManager", "HdmAddEditJobNavigationView"), "J1");
+                await logs.RefreshAsync();
+
+                Assert.Empty(logs);
             }
         }
     }
