@@ -455,7 +455,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
         /// </summary>
         private void MapSparesFromComponent(EntityChangedMessage<List<SearchSparePartResponseViewModel>> selectedSpares)
         {
-            if (selectedSpares != null && selectedSpares.Entity != null && selectedSpares.Entity.Any())
+            if (SpareDetailsList != null && selectedSpares != null && selectedSpares.Entity != null && selectedSpares.Entity.Any())
             {
                 foreach (SearchSparePartResponseViewModel selectedSpare in selectedSpares.Entity)
                 {
