@@ -335,7 +335,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         /// </summary>
         private void MapSparesFromComponent(EntityChangedMessage<List<SearchSparePartResponseViewModel>> selectedSpares)
         {
-            if (selectedSpares != null && selectedSpares.Entity != null && selectedSpares.Entity.Any())
+            if (SpareDetailsList != null && selectedSpares != null && selectedSpares.Entity != null && selectedSpares.Entity.Any())
             {
                 foreach (SearchSparePartResponseViewModel searchedSpare in selectedSpares.Entity)
                 {
