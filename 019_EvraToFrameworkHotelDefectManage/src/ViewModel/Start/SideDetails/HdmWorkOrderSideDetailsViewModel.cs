@@ -419,18 +419,19 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
         }
 
         /// <summary>
-        /// Enabled whenever an order was supplied, even before its detail has loaded.
+        /// Enabled once an order was supplied and its detail has loaded.
         /// </summary>
         private bool CanViewSpares()
         {
-            return this._selectedWorkOrder != null;
+            return this._selectedWorkOrder != null && this.WorkOrderDetails != null && this.WorkOrderDetails.Entity != null;
         }
 
         private void ViewSpares()
         {
-            // WorkOrderDetails is used without a null check. This relies on the detail having
-            // loaded before the command runs.
-            this.VMService.ModuleNavigationService.HotelDefectManager.NavigateWorkOrderSpareDetails(NavigationContext, this.WorkOrderDetails.Entity);
+            if (this.WorkOrderDetails != null && this.WorkOrderDetails.Entity != null)
+            {
+                this.VMService.ModuleNavigationService.HotelDefectManager.NavigateWorkOrderSpareDetails(NavigationContext, this.WorkOrderDetails.Entity);
+            }
         }
 
         /// <summary>
