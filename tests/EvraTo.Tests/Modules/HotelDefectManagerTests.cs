@@ -380,5 +380,25 @@ namespace EvraTo.Tests.Modules
                 Assert.Empty(logs);
             }
         }
+
+        [Fact]
+        public async Task AStandingWorkOrdersSparesOpenOnlyOnceItsDetailsHaveCome()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetHDMStandingWorkOrder", "[{\"PwoId\":\"W2\",\"JobName\":\"Clean filters\"}]");
+                var standing = new EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO.HdmStandingWorkOrderNavigationViewModel();
+                standing.HookContext(new NavigationContext("HotelDefectManager", "HdmStandingWorkOrderNavigationView"));
+                await standing.OnNavigatedTo(new Dictionary<string, object> { { "SelectedVessel", new UserMenuItem { Identifier = "V2", UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel } } });
+                await ModuleHost.Until(() => standing.WorkOrders.Any());
+                standing.SelectedWorkOrder = standing.WorkOrders.Single();
+                standing.SideDetails.ShowDetailsMenu.Single().Command.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("GetHDMRelatedJobs") != null && !standing.SideDetails.IsBusy);
+
+                // The server sent no details for the work order, so there are no spares to show.
+                Assert.Null(standing.SideDetails.WorkOrderDetails);
+                Assert.False(standing.SideDetails.ViewSparesCommand.CanExecute(null));
+            }
+        }
     }
 }
