@@ -299,5 +299,34 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Q1", comments.ClosureQuestions.Single().Entity.IadId);
             }
         }
+
+        [Fact]
+        public async Task ACrewAccidentSwitchedToACrewMemberWithoutDocumentsKeepsNoneOfThePreviousPassportAndBook()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOnboardCrewDetailById", body => body.Contains("\"C1\"")
+                    ? "{\"CrewId\":\"C1\",\"Surname\":\"Smith\",\"Documents\":[{\"DocId\":\"PassportNumber\",\"Number\":\"P1\"},{\"DocId\":\"SeamansBookNumber\",\"Number\":\"B1\"}]}"
+                    : "{\"CrewId\":\"C2\",\"Surname\":\"Jones\",\"Documents\":[]}");
+                var context = new NavigationContext("HazOcs", "StartDetailView");
+                var details = new EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.CrewAccident.PersonalDetailsSubTabViewModel(context, true);
+                details.Refresh(new HazOccPreviewResponseViewModel(new HazOccPreviewResponse { Identifier = "H1", VesselId = "V1" }, context));
+                await ModuleHost.Until(() => details.AccidentDetails != null && !details.IsBusy);
+                Func<string, Task> pick = async crewId =>
+                {
+                    details.CrewLookup.SelectedItem = new BaseScrollItem<OnboardCrewSearchResponseViewModel>(
+                        new OnboardCrewSearchResponseViewModel(new EvraTo.Contracts.Custom.Vessel.OnboardCrewSearchResponse { CrewId = crewId }, context));
+                    await ModuleHost.Until(() => details.AccidentDetails.CrewId == crewId && !details.IsBusy);
+                };
+
+                await pick("C1");
+                Assert.Equal(new[] { "P1", "B1" }, new[] { details.AccidentDetails.PassportNumber, details.AccidentDetails.BookNumber });
+                await pick("C2");
+
+                Assert.Equal("Jones", details.AccidentDetails.CrewLastName);
+                Assert.Null(details.AccidentDetails.PassportNumber);
+                Assert.Null(details.AccidentDetails.BookNumber);
+            }
+        }
     }
 }
