@@ -89,6 +89,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
             if (!string.IsNullOrWhiteSpace(payId))
             {
                 AddIsBusy();
+                _reportRequestId = null;
                 try
                 {
                     // Only a request id is returned here. The file arrives later through
