@@ -238,6 +238,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             AddIsBusy();
             var token = GetCurrentCancellationToken();
 
+            this._exportRequestId = null;
             try
             {
                 this._exportRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.GeneratePayrollExcelTemplateBatch(payrollExcelRequest, token);
