@@ -271,6 +271,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                             PpcIds = g.Select(x => x.PeriodTransactionHeaderId).ToList()
                         }).ToList()
             };
+            _exportRequestId = null;
             if (payrollExcelRequest.TRExcelExportList != null && payrollExcelRequest.TRExcelExportList.Any())
             {
                 AddIsBusy();
