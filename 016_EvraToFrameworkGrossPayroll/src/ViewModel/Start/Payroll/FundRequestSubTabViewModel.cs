@@ -480,6 +480,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             {
                 var currentCancellationToken = GetCurrentCancellationToken();
                 AddIsBusy();
+                _pushAllotmentRequestId = null;
                 try
                 {
                     _pushAllotmentRequestId = await VMService.DataService.GrossPayrollServiceCoreAPI.PushAllotmentToAPSBatch(_ptaIdList, currentCancellationToken);
