@@ -262,8 +262,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder
             bool isValid = true;
             // This overwrites the true above, so a null WorkOrderDetails makes the report invalid.
             isValid = (WorkOrderDetails != null && WorkOrderDetails.Validate());
-            // A null task list skips this warning and reaches the else branch.
-            if (RoundsScheduleTask != null && !RoundsScheduleTask.Any(st => st.IsSelected))
+            // A null task list has no selection, so it shows this warning too.
+            if (RoundsScheduleTask == null || !RoundsScheduleTask.Any(st => st.IsSelected))
             {
                 isValid = false;
                 VMService.DialogService.AlertOnUI(MessageType.Warning, $"Atleast one work order should be selected with remark and findings.");
