@@ -55,14 +55,14 @@ public class HotelWorkOrderDetailsTabViewModel : TabItemViewModel<HDMReportWorkO
     /// Each refresh rebuilds every sub-tab from the given work order, so state held in the old
     /// sub-tabs is dropped.
     /// </summary>
-    public override void Refresh(HDMReportWorkOrderViewModel parameter)
+    public override async void Refresh(HDMReportWorkOrderViewModel parameter)
     {
         _workOrderDetail = parameter;
-        // A null ReportFormRequired counts as false. The migration is started and not awaited, so
-        // the sub-tabs are built at once and may appear before the old reports have been moved.
+        // A null ReportFormRequired counts as false. The migration is awaited, so the sub-tabs are
+        // built only after the old reports have been moved.
         if (_workOrderDetail is not null && (_workOrderDetail.ReportFormRequired ?? false) && _workOrderDetail.ReportFormDataMigrationRequired)
         {
-            Task MigrateReports = CheckForExistingPlannedMaintenanceReports();
+            await CheckForExistingPlannedMaintenanceReports();
         }
         InitialiseSubTabs();
     }
