@@ -133,8 +133,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
             AddIsBusy();
             if (SelectedItem != null)
             {
-                // Subscribed again here, so an item already subscribed during Refresh can raise
-                // the handler twice; the handler unsubscribes one subscription per call.
+                // Removed first so an item already subscribed during Refresh holds a single
+                // subscription; the handler unsubscribes one subscription per call.
+                SelectedItem.DeleteExecuted -= DeleteExecuted;
                 SelectedItem.DeleteExecuted += DeleteExecuted;
                 await SelectedItem.Delete();
                 
