@@ -193,6 +193,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
             CleanupModuleFilter();
             InitialiseModuleFilterList();
             AddAllModuleFilter();
+            UpdateMultiSelectionBoxTemplateText();
 
             if(tasks != null && tasks.Any())
             {
