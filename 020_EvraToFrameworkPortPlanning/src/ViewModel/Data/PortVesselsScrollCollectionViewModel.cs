@@ -163,7 +163,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
                     pageRequest.PageNumber++;
                 }
 
-                if (vesselList != null && vesselList.Any())
+                if (!token.IsCancellationRequested && vesselList != null && vesselList.Any())
                 {
                     // Each row sends its open request back through this collection, so
                     // OnOpenPortPlanning set here also reaches rows.
