@@ -359,11 +359,11 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
         private void AddInadequacy()
         {
             var navigationParameter = new EnvironmentalManagementParameter();
-            // The inadequacy dialog is opened for the vessel received through navigation, not the
-            // one selected later in the side filter.
+            // The inadequacy dialog is opened for the currently selected vessel, falling back to
+            // the vessel received through navigation.
             navigationParameter.MenuItem = new UserMenuItem
             {
-                Identifier = _defaultVesselId,
+                Identifier = _selectedVessel != null ? _selectedVessel.Identifier : _defaultVesselId,
                 UserMenuItemType = UserMenuItemType.Vessel
             };
 
@@ -476,10 +476,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
         private void SetDefaults()
         {
-            if (_vesselTree != null)
+            if (_vesselTree != null && _defaultStartDate.HasValue && _defaultEndDate.HasValue)
             {
-                // Needs both default dates to have been set by ExtractParameters; .Value throws on
-                // a null date.
+                // Only applied when both default dates have been set by ExtractParameters.
                 _vesselTree.SetDates(_defaultStartDate.Value, _defaultEndDate.Value);
             }
 
@@ -718,6 +717,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
         {
             AddIsBusy();
 
+            _alertAcknowledgementStartDate = null;
             var permissionList = new List<VesselSpecificAttributeType> { VesselSpecificAttributeType.AAS_DATE };
             List<EvraTo.Contracts.Custom.Common.VesselSpecificAttribute> attributeList = null;
             try
@@ -841,7 +841,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
             // Prefers the PosId passed in through navigation or the URL, so a restored link
             // reopens the same port call. Otherwise it falls back to the first port. On an empty
-            // list it leaves SelectedPort unchanged.
+            // list it clears SelectedPort.
             SelectDefaultPort();
         }
 
@@ -913,6 +913,10 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
                 {
                     SelectedPort = _ports.FirstOrDefault();
                 }
+            }
+            else
+            {
+                SelectedPort = null;
             }
         }
 
@@ -1370,9 +1374,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
             // ParentId ties the dialog to this screen's ID.
             var parameters = new Dictionary<string, object>() { { "ParentId", ID } };
             parameters.Add("VesselId", VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.Id : null);
-            // Reads SelectedPort without a null check, so the services dialogs need a port to be
-            // selected.
-            parameters.Add("PortId", SelectedPort.PortId);
+            // PortId becomes null when no port is selected.
+            parameters.Add("PortId", _selectedPort == null ? null : _selectedPort.PortId);
             parameters.Add("HasAlertTab", true);
             parameters.Add("HasCompaniesTab", true);
             parameters.Add("HasAgentTab", true);
@@ -1400,7 +1403,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
             if (_tasksView != null)
             {
                 _tasksView.Cleanup();
-                _tasksView = null;
+                TasksView = null;
             }
         }
 
