@@ -334,7 +334,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
         private void SetDefaults()
         {
-            if (_vesselTree != null)
+            if (_vesselTree != null && _defaultStartDate.HasValue && _defaultEndDate.HasValue)
             {
                 _vesselTree.SetDates(_defaultStartDate.Value, _defaultEndDate.Value);
             }
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
             if (_ports != null && _ports.Any())
             {
                 // The port matching the default PosId is preferred, otherwise the first port is
-                // used. With no ports, SelectedPort is left unchanged.
+                // used. With no ports, SelectedPort is cleared.
                 if (_ports.Any(port => port.PosId == _defaultPosId))
                 {
                     SelectedPort = _ports.FirstOrDefault(port => port.PosId == _defaultPosId);
@@ -590,6 +590,10 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
                 {
                     SelectedPort = _ports.FirstOrDefault();
                 }
+            }
+            else
+            {
+                SelectedPort = null;
             }
         }
 
