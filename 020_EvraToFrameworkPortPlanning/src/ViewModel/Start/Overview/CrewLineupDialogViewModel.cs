@@ -226,8 +226,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
         }
         
         /// <summary>
-        /// Dates are cut to midnight, so the window runs whole days from the start date up to the
-        /// end date's midnight.
+        /// Dates are cut to midnight, so the window runs whole days from the start date through
+        /// the end of the end date.
         /// </summary>
         private PortCrewLineupRequest GetRequest() =>
             new()
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
         /// March 00:00.
         /// </summary>
         private DateTime GetToDate() =>
-            _endDate.HasValue ? _endDate.Value.Date : ConvertToEndOfDay(GetFromDate());
+            _endDate.HasValue ? ConvertToEndOfDay(_endDate.Value) : ConvertToEndOfDay(GetFromDate());
 
         private DateTime ConvertToEndOfDay(DateTime date) =>
             date.Date.AddDays(1);
@@ -285,8 +285,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
 
         /// <summary>
         /// Only a Dictionary&lt;string, object&gt; is read, and every key must be present, or the
-        /// indexer throws. A null date value converts to DateTime.MinValue rather than staying
-        /// null.
+        /// indexer throws. A null date value stays null.
         /// </summary>
         private void ExtractParameters(object parameter)
         {
@@ -300,8 +299,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
                     _parentId = Convert.ToString(dictionary["ParentId"]);
                     _portId = Convert.ToString(dictionary["PortId"]);
                     _posId = Convert.ToString(dictionary["PosId"]);
-                    _startDate = Convert.ToDateTime(dictionary["StartDate"]);
-                    _endDate = Convert.ToDateTime(dictionary["EndDate"]);
+                    _startDate = dictionary["StartDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["StartDate"]);
+                    _endDate = dictionary["EndDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["EndDate"]);
                     _countryId = Convert.ToString(dictionary["CountryId"]);
                     _countryName = Convert.ToString(dictionary["CountryName"]);
                     _activityId = Convert.ToString(dictionary["ActivityId"]);
