@@ -469,17 +469,15 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.SideFilter
                 if (_vessels.Any(x => x.IsSelected) || _vessels.Count == 0)
                 {
                     // An empty tree falls back to the type stored on the parameter. If MenuItem is
-                    // also null, this goes to the else branch, and First() then throws on the
-                    // empty tree.
+                    // also null, this goes to the else branch, which gives 0 on the empty tree.
                     if (_portPlanningParameter != null && _portPlanningParameter.MenuItem != null && _vessels.Count == 0)
                     {
                         userMenuItemType = PortPlanningParameter.MenuItem.UserMenuItemType;
                     }
                     else
                     {
-                        // Reached only when a top-level node is selected, so First() finds an
-                        // element here.
-                        userMenuItemType = _vessels.Where(x => x.IsSelected).Select(x => x.Entity.UserMenuItemType).First();
+                        // A selected top-level node gives its type; an empty tree gives 0.
+                        userMenuItemType = _vessels.Where(x => x.IsSelected).Select(x => x.Entity.UserMenuItemType).FirstOrDefault();
                     }
                 }
                 else
