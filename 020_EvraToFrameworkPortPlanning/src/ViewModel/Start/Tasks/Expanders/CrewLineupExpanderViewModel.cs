@@ -71,7 +71,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders
         {
             // Without an end date the window covers one day: a start of 5 May gives an end of 6
             // May 00:00.
-            return _toDate.HasValue ? _toDate.Value.Date : ConvertToEndOfDay(GetFromDate());
+            return _toDate.HasValue ? ConvertToEndOfDay(_toDate.Value) : ConvertToEndOfDay(GetFromDate());
         }
         
         /// <summary>
