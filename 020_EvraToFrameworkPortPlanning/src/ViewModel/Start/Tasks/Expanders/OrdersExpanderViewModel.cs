@@ -102,9 +102,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders
         {
             // Count falls back to 0 when Orders is null, which then keeps the expander hidden.
             int count = (Orders != null) ? Orders.ItemsCount : 0;
-            // The title is given one less than the item count, so 5 items shows 4 and an empty
-            // list passes -1.
-            SetTitle(count - 1);
+            // The title is given the item count, so 5 items shows 5 and an empty
+            // list passes 0.
+            SetTitle(count);
 
             // Hide first, then show only when there are items, so a refresh that returns nothing
             // always leaves the panel collapsed.
