@@ -245,6 +245,10 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
         public void Refresh()
         {
             InitialiseExpanders();
+            if (_tasks != null)
+            {
+                _tasks.Clear();
+            }
             RefreshExpanders();
         }
         #endregion
@@ -307,9 +311,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
         }
 
         /// <summary>
-        /// Crew lineups use category and tag 0, the port activities entry, not the crew lineup
-        /// entry at index 3. Cards are appended without clearing, so every refresh adds another
-        /// copy of each card.
+        /// Crew lineups use category and tag 3, the crew lineup entry. Cards are appended here
+        /// without clearing; Refresh empties the list before reloading.
         /// </summary>
         private void OnCrewLineupRefreshCompleted()
         {
@@ -320,8 +323,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
                     // Depends on InitialiseCategories and InitialiseTags having run; after Cleanup
                     // both lists are null, or in the case of tags still set, and indexing the null
                     // categories would throw.
-                    PortPlanningTaskBoardCardModel card = new PortPlanningTaskBoardCardModel(_categories[0].CategoryName, item.CrewFullName) { ShowCategoryIndicator = true, State = IN_PROGRESS };
-                    card.Tags.Add(_tags[0]);
+                    PortPlanningTaskBoardCardModel card = new PortPlanningTaskBoardCardModel(_categories[3].CategoryName, item.CrewFullName) { ShowCategoryIndicator = true, State = IN_PROGRESS };
+                    card.Tags.Add(_tags[3]);
                     _tasks.Add(card);
                 }
             }
@@ -333,7 +336,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
 
         /// <summary>
         /// Port activities use index 0 and start in the In Progress column. Existing cards are not
-        /// removed first, so they accumulate across refreshes.
+        /// removed here; Refresh empties the list before reloading.
         /// </summary>
         private void OnPortActivitiesRefreshCompleted()
         {
