@@ -171,6 +171,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
                     // item.
                     item.PortId = _portId;
                     item.PosId = _posId;
+                    Tasks.Add(crewChange);
                 }
             }
             RemoveIsBusy();
@@ -312,8 +313,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
             // Cleared whatever the outcome, so a later confirmation cannot reuse it.
             _ppaIdToDelete = null;
             _tasks?.Cleanup();
-            // Reloads the expanders only. Their completion callbacks add the cards and rows again.
-            RefreshExpanders();
+            // Reloads the whole board. The completion callbacks add the cards and rows again.
+            Refresh();
         }
 
         private void UpdatePortActivityStates(string ppaId, string stateId)
