@@ -246,8 +246,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                             AnswerTypes = daHazard.AnswerTypes != null ? daHazard.AnswerTypes.ToList() : null,
                             AdditionalHazardAnswerDetails = daHazard.Entity.AdditionalHazardAnswerDetails != null ? daHazard.Entity.AdditionalHazardAnswerDetails.ToList() : null
                         })
-                        .OrderByDescending(x => x.CrewDetails.Cca_IsOfficer)
-                        .ThenBy(x => x.CrewDetails.RankSequenceNumber)
+                        .OrderByDescending(x => x.CrewDetails?.Cca_IsOfficer)
+                        .ThenBy(x => x.CrewDetails?.RankSequenceNumber)
                         .ToList();
 
                     CrewHazardAnswers.AddRange(crewAnswers);
