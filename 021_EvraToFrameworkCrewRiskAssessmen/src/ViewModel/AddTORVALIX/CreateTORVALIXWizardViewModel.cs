@@ -423,8 +423,6 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                 else
                 {
                     VMService.DialogService.Alert("Failed to save TORVALIX details.");
-                    ClearDirty();
-                    CloseAfterSave();
                 }
             }
         }
