@@ -347,19 +347,22 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
         }
 
         /// <summary>
-        /// The details pane is rebuilt on every selection. Hazard loading shares the view model's
-        /// cancellation token, so a new selection cancels an earlier hazard fetch, and it also
-        /// cancels any running search.
+        /// The details pane is rebuilt on every selection. A later selection, a search or closing
+        /// the dialog can replace or tear down the pane and the selection while the hazards load;
+        /// the fetch then leaves them alone.
         /// </summary>
         private async void OnSelectedItemChanged()
         {
             if (RiskAssessmentList != null && SelectedItem != null)
             {
-                DetailsView = new MapTorvalixRiskAssessmentDetailsViewModel(NavigationContext);
+                var selectedItem = SelectedItem;
+                var detailsView = new MapTorvalixRiskAssessmentDetailsViewModel(NavigationContext);
+                DetailsView = detailsView;
 
                 if (DetailsView != null)
                 {
                     DetailsView.AddIsBusy();
+                    RaiseCommandChanges();
 
                     List<GenericHazardsDetail> hazardList = new List<GenericHazardsDetail>();
                     try
@@ -370,7 +373,12 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                     catch (OperationCanceledException) { }
                     finally
                     {
-                        DetailsView.RemoveIsBusy();
+                        detailsView.RemoveIsBusy();
+                    }
+
+                    if (!ReferenceEquals(DetailsView, detailsView) || !ReferenceEquals(SelectedItem, selectedItem))
+                    {
+                        return;
                     }
 
                     if (hazardList != null && hazardList.Any())
@@ -433,7 +441,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
         {
             // Blocking Save while busy stops a selection from being mapped before its hazards have
             // loaded.
-            return !IsBusy && SelectedItem != null;
+            return !IsBusy && SelectedItem != null && (DetailsView == null || !DetailsView.IsBusy);
         }
         private void Save()
         {
