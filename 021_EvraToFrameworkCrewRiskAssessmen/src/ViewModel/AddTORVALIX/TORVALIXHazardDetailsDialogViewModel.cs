@@ -80,9 +80,6 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
         /// <returns></returns>
         protected override Task Refresh(TorvalixHazardDetailViewModel entity, CancellationToken token)
         {
-            // Hidden before the hazard is swapped in, so the old hazard is never shown; nothing
-            // here turns it back on.
-            IsVisible = false;
             // A fresh view model wraps the entity under this dialog's navigation context rather
             // than reusing the one passed in.
             SelectedHazard = new TorvalixHazardDetailViewModel(entity.Entity, NavigationContext);
