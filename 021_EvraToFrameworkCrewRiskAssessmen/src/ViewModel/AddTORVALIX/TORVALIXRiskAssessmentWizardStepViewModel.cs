@@ -495,10 +495,10 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                         torvalixRisk.WorkActivity.Hazards.ToList()
                             .ForEach(hazard =>
                             {
-                                // Each hazard is limited to the answer types of its own type. This
-                                // needs AnswerTypes to be loaded; a null list throws.
+                                // Each hazard is limited to the answer types of its own type. If
+                                // AnswerTypes did not load, no answer types are offered.
                                 var selectedAnswerType = hazard.Entity.GetHazardAnswerType(AnswerTypes);
-                                hazard.AnswerTypes = AnswerTypes.Where(x => x.RhtType == selectedAnswerType).ToList();
+                                hazard.AnswerTypes = (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAnswerType).ToList();
                                 hazard.UpdateIsAnswerTypeValid();
                                 // Hooks the per-hazard callbacks. These are added on every rebuild
                                 // and never removed here, so each rebuild attaches them to new
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                         ParentId = "Additional Job Hazards",
                     };
                     var selectedAnswerType = hazard.GetHazardAnswerType(AnswerTypes);
-                    hazardVM.AnswerTypes = AnswerTypes.Where(x => x.RhtType == selectedAnswerType).ToList();
+                    hazardVM.AnswerTypes = (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAnswerType).ToList();
                     hazardVM.UpdateIsAnswerTypeValid();
                     hazardVM.RiskTypeDetailRequested += OnRiskTypeDetailRequested;
                     hazardVM.EditAnswerDetailsRequested += OnEditAnswerDetailsRequested;
@@ -784,7 +784,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                 SeverityId = hazardAdded.SeverityId,
                 InitialSeverityId = hazardAdded.InitialSeverityId,
                 RiskFactorDescription = hazardAdded.RiskFactorDescription,
-                InitialRiskFactorDescription = hazardAdded.RiskFactorDescription,
+                InitialRiskFactorDescription = hazardAdded.InitialRiskFactorDescription,
                 RiskCount = hazardAdded.RiskCount,
                 InitialRiskCount = hazardAdded.InitialRiskCount,
 
@@ -1068,12 +1068,12 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
         }
 
         /// <summary>
-        /// Throws if any row has ActiveHazards null. That can happen for an empty mapped row from
-        /// SetWorkActivity.
+        /// A row with ActiveHazards null counts as zero. That can happen for an empty mapped row
+        /// from SetWorkActivity.
         /// </summary>
         public void UpdateHazardCount()
         {
-            HazardCount = WorkActivityList != null ? WorkActivityList.Sum(risk => risk.ActiveHazards.Count) : 0;
+            HazardCount = WorkActivityList != null ? WorkActivityList.Sum(risk => risk.ActiveHazards != null ? risk.ActiveHazards.Count : 0) : 0;
         }
 
         /// <summary>
@@ -1201,9 +1201,10 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                     {
                         foreach (var hazard in activity.ActiveHazards)
                         {
-                            // Only new additional hazards, with no JahId, are appended. Saved ones
-                            // are already in the list and are soft-deleted below if removed.
-                            if (hazard.JahId == null)
+                            // Only new additional hazards, with no JahId and not yet in the list,
+                            // are appended. Saved ones are already in the list and are soft-deleted
+                            // below if removed.
+                            if (hazard.JahId == null && !SharedData.Entity.AdditionalHazardList.Contains(hazard.Entity))
                             {
                                 SharedData.Entity.AdditionalHazardList.Add(hazard.Entity);
                             }
