@@ -185,12 +185,12 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
             {
                 UnassignedCrewDetailsList.AddRange(response.Select(x => GetTorvalixCrewDetailVM(x)));
             }
-            else if (SharedData.IsNew && ServiceIds != null && ServiceIds.Any())
+            else if (SharedData.IsNew && response != null && ServiceIds != null && ServiceIds.Any())
             {
                 SharedData.CrewDetailsList.AddRange(response.Where(x => ServiceIds.Contains(x.SetId)).Select(x => GetTorvalixCrewDetailVM(x)));
                 UnassignedCrewDetailsList.AddRange(response.Where(x => !ServiceIds.Contains(x.SetId)).Select(x => GetTorvalixCrewDetailVM(x)));
             }
-            else if (SharedData.IsNew)
+            else if (SharedData.IsNew && response != null)
             {
                 SharedData.CrewDetailsList.AddRange(response.Select(x => GetTorvalixCrewDetailVM(x)));
             }
@@ -601,7 +601,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
         {
             if (_riskAssessmentDetailStep != null && _riskAssessmentDetailStep.WorkActivityList != null)
             {
-                foreach (var workActivity in _riskAssessmentDetailStep.WorkActivityList)
+                // A mapped risk assessment without hazards gives a row whose ActiveHazards is null.
+                foreach (var workActivity in _riskAssessmentDetailStep.WorkActivityList.Where(x => x.ActiveHazards != null))
                 {
                     foreach (var hazard in workActivity.ActiveHazards.Where(hazard => hazard.IsApplicableForCrew))
                     {
@@ -653,7 +654,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                         {
                             // The hazard's answer kind is found by looking up the RhtId of its
                             // first generic answer detail in the loaded answer types.
-                            var answerType = _answerTypes.First(type => Equals(type.RhtId, hazard.GenericHazardAnswerDetails.First().RhtId)).RhtType;
+                            var answerTypeItem = _answerTypes != null ? _answerTypes.FirstOrDefault(type => Equals(type.RhtId, hazard.GenericHazardAnswerDetails.First().RhtId)) : null;
+                            var answerType = answerTypeItem != null ? answerTypeItem.RhtType : null;
                             if (answerType == "Number of airports" || answerType == "Hours")
                             {
                                 foreach (var crewDetails in SharedData.CrewDetailsList)
