@@ -189,6 +189,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Attachments
                             if (AttachmentList.ToList().Any(x => x.UploadState != UploadStates.None))
                             {
                                 IsSaveEnable = true;
+                                RaiseCommandChanges();
                             }
                         }
                     };
@@ -290,10 +291,10 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Attachments
         {
             if (NavigationContext != null)
             {
-                if (NavigationContext.ParentNavigationContext != null)
+                if (NavigationContext.ParentNavigationContext != null && !_isNavigateFromAddEditTORVALIX)
                 {
-                    // Dirty flags are cleared on both contexts so closing the dialog does not
-                    // leave the parent marked unsaved.
+                    // Outside add or edit mode, dirty flags are cleared on both contexts so closing
+                    // the dialog does not leave the parent marked unsaved.
                     NavigationContext.ParentNavigationContext.ClearIsDirty();
                 }
 
