@@ -608,7 +608,9 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
             {
                 SelectedMenuItem = selectedVessel.SelectedItem.Entity;
                 _vesselId = SelectedMenuItem.Identifier;
-                if (!string.IsNullOrEmpty(_vesselId))
+                // Before InitialiseAsync has made the filter groups only the vessel is taken;
+                // InitialiseAsync then builds the filters for it.
+                if (!string.IsNullOrEmpty(_vesselId) && _riskFilter != null)
                 {
                     CreateRAFilters();
                     await CreateFiltersAsync();
