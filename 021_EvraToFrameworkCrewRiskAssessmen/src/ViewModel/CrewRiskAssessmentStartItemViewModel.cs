@@ -197,8 +197,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
                 {
                     var positions = await VMService.DataService.VesselServiceCoreAPI.GetVesselCurrentPositions(new string[] { this.SelectedVessel.Identifier }, cancelToken);
                     // Of all the positions returned, the one with the earliest arrival date is
-                    // shown as the next port call.
-                    nextPosition = positions.OrderBy(x => x.DateOfArrival).FirstOrDefault();
+                    // shown as the next port call. A failed call returns no list.
+                    nextPosition = positions != null ? positions.OrderBy(x => x.DateOfArrival).FirstOrDefault() : null;
                 }
             }
             catch (System.OperationCanceledException) { /* ignore */}
