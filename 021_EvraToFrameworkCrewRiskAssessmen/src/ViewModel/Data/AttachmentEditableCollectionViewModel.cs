@@ -116,12 +116,15 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
                 RemoveIsBusy();
             }          
 
-            // The success alert and the removal run whether the service returned true or false,
-            // and also after a cancellation, because documentResponse is never checked.
-            VMService.DialogService.AlertOnUI(MessageType.Success, "Success! This attachment has been deleted.");
-            // SelectedItems is read again here, after the await, so whatever is selected at this
-            // moment is removed, not necessarily the set whose identifiers were sent.
-            RemoveRange(SelectedItems);
+            // The success alert and the removal run only when the service returned true, or when
+            // no selected item had a cloud identifier to delete.
+            if (documentResponse || !newDocumentId.Any())
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Success, "Success! This attachment has been deleted.");
+                // SelectedItems is read again here, after the await, so whatever is selected at this
+                // moment is removed, not necessarily the set whose identifiers were sent.
+                RemoveRange(SelectedItems);
+            }
         }
 
         private async Task<bool> DeleteCrewScannedDocument(List<string> oldDocumentId, List<string> newDocumentId)
@@ -260,9 +263,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
             var files = DocumentUploadHelper.CanUploadFiles(fileData.Select(x => x.FileName).ToArray());
             if (files != null && files.Any())
             {
-                // Every dragged file is added, not just those the helper returned, once at least
-                // one passes the check.
-                foreach (var item in fileData)
+                // Only the dragged files that the helper returned are added.
+                foreach (var item in fileData.Where(x => files.Contains(x.FileName)))
                 {
                     var wrapper = new AttachmentWrapper(NavigationContext, item.FileName, _attachmentParameter);
                     Add(wrapper);
