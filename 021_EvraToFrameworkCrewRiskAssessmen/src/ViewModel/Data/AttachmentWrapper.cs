@@ -227,7 +227,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
                 _scannedDetails = scannedDocDetailsVM;
 
                 MatchedId = attachmentParam.TorvalixExtensionId;
-                DocumentFilename = scannedDocDetailsVM.FileName;
+                DocumentFilename = scannedDocDetailsVM.DocumentFilename;
                 DocumentSizeInBytes = scannedDocDetailsVM.DocumentSizeInBytes;
                 DocumentDescription = scannedDocDetailsVM.DocumentDescription;
                 CloudDocumentIdentifier = scannedDocDetailsVM.CloudDocumentIdentifier;
@@ -302,6 +302,10 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
                 {
                     await UploadAttachment(entity, false, token);
                 }
+                else
+                {
+                    UploadState = UploadStates.Fail;
+                }
             }
             else if (_changeType == ChangeTypes.Edit)
             {
@@ -315,8 +319,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
         }
 
         /// <summary>
-        /// A non-null result always clears the dirty flag, even when the upload failed. Failure
-        /// shows up only through UploadState. Cancellation is swallowed and leaves the dirty flag
+        /// A non-null result clears the dirty flag unless the upload failed, which shows up
+        /// through UploadState. Cancellation is swallowed and leaves the dirty flag
         /// as it was.
         /// </summary>
         public async Task SaveDocumentsAsync()
@@ -331,7 +335,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
                     ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
                     var result = await ExecuteSaveDocumentAsync(entity, token);
-                    if (result != null)
+                    if (result != null && UploadState != UploadStates.Fail)
                     {
                         ClearIsDirty();
                         if (result.Result != null)
@@ -564,55 +568,60 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
 
         /// <summary>
         /// Cancellation is swallowed, so a cancelled call ends with UploadState set to Fail. Busy
-        /// and progress are released on every path that does not throw.
+        /// and progress are released on every path.
         /// </summary>
         private async Task UploadAttachment(CloudDocumentSearchResponse entity, bool isEditMode, CancellationToken token)
         {
             AddIsBusy();
             bool uploadSuccess = false;
-            if (isEditMode)
+            try
             {
-                var cloudFile = new CloudFileRequestNew
+                if (isEditMode)
                 {
-                    EtxId = ApplicationId,
-                    EttId = entity.CloudDocumentIdentifier,
-                    FileName = entity.DocumentFilename,
-                    FriendlyFileName = entity.DocumentFilename,
-                    DocumentFileSize = entity.DocumentSizeInBytes,
-                    Reference2 = entity.EntityReference2,
-                    MatchedId = entity.MatchedId,
-                    FileDescription = entity.DocumentDescription.Trim()
-                };
+                    var cloudFile = new CloudFileRequestNew
+                    {
+                        EtxId = ApplicationId,
+                        EttId = entity.CloudDocumentIdentifier,
+                        FileName = entity.DocumentFilename,
+                        FriendlyFileName = entity.DocumentFilename,
+                        DocumentFileSize = entity.DocumentSizeInBytes,
+                        Reference2 = entity.EntityReference2,
+                        MatchedId = entity.MatchedId,
+                        FileDescription = entity.DocumentDescription.Trim()
+                    };
 
-                CreateProgess();
-                try
-                {
-                    uploadSuccess = await VMService.DataService.SolmeLixDocumentServiceAPI.UpdateCloudDocumentMetatdata(cloudFile, token);
+                    CreateProgess();
+                    try
+                    {
+                        uploadSuccess = await VMService.DataService.SolmeLixDocumentServiceAPI.UpdateCloudDocumentMetatdata(cloudFile, token);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
                 }
-                catch (OperationCanceledException)
+                else
                 {
+                    ApiCloudDocumentUploadResponse response = null;
+
+                    CreateProgess();
+                    try
+                    {
+                        // New uploads take Reference2 and MatchedId from the wrapper's properties, not
+                        // from the entity argument.
+                        response = await DocumentUploadHelper.UpdateDocumentOnCloudInternalAsync(new CloudFileRequestNew() { Reference2 = EntityReference2, EtxId = ApplicationId }, MatchedId, FileName, entity.DocumentDescription.Trim(), token);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
+
+                    uploadSuccess = response != null && response.OperationSuccess;
                 }
             }
-            else
+            finally
             {
-                ApiCloudDocumentUploadResponse response = null;
-
-                CreateProgess();
-                try
-                {
-                    // New uploads take Reference2 and MatchedId from the wrapper's properties, not
-                    // from the entity argument.
-                    response = await DocumentUploadHelper.UpdateDocumentOnCloudInternalAsync(new CloudFileRequestNew() { Reference2 = EntityReference2, EtxId = ApplicationId }, MatchedId, FileName, entity.DocumentDescription.Trim(), token);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-
-                uploadSuccess = response != null && response.OperationSuccess;
+                CleanupProgess();
+                RemoveIsBusy();
             }
-
-            CleanupProgess();
-            RemoveIsBusy();
 
             if (uploadSuccess)
             {
