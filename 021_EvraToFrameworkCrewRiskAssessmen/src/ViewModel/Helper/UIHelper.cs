@@ -76,10 +76,31 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Helper
             if (comboBox != null)
             {
                 // Detaching on unload stops the static handlers from staying subscribed to a
-                // discarded combo box.
+                // discarded combo box. They are attached again when the combo box loads.
                 comboBox.PreviewKeyDown -= OnComboBoxPreviewKeyDown;
                 comboBox.Unloaded -= OnComboBoxUnloaded;
+                comboBox.Loaded -= OnComboBoxLoaded;
+                comboBox.Loaded += OnComboBoxLoaded;
             } 
+        }
+
+        /// <summary>
+        /// Called when the combo box has been loaded again after an unload.
+        /// </summary>
+        private static void OnComboBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            var comboBox = sender as RadComboBox;
+            if (comboBox != null)
+            {
+                comboBox.Loaded -= OnComboBoxLoaded;
+                if (!string.IsNullOrWhiteSpace(GetSelectItemOnKeypressMemberPath(comboBox)))
+                {
+                    comboBox.PreviewKeyDown -= OnComboBoxPreviewKeyDown;
+                    comboBox.Unloaded -= OnComboBoxUnloaded;
+                    comboBox.PreviewKeyDown += OnComboBoxPreviewKeyDown;
+                    comboBox.Unloaded += OnComboBoxUnloaded;
+                }
+            }
         }
 
         /// <summary>
