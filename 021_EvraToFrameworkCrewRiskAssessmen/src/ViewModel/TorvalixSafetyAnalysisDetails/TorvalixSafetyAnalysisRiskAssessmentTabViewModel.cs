@@ -457,14 +457,14 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 						}
 					}
 
-					// From the additional group only hazards without a JahId are appended. Those
+					// From the additional group only hazards without a JahId, not yet in the list, are appended. Those
 					// are the ones not yet stored on the server. Existing ones are already in
 					// AdditionalHazardList and were updated through their shared Entity.
 					if (activity.RiskArea == "Additional Job Hazards" && !activity.IsDeleted)
 					{
 						foreach (var hazard in activity.ActiveHazards)
 						{
-							if (hazard.JahId == null)
+							if (hazard.JahId == null && !_torvalixJobDetail.AdditionalHazardList.Contains(hazard.Entity))
 								_torvalixJobDetail.AdditionalHazardList.Add(hazard.Entity);
 						}
 					}
@@ -707,7 +707,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 								riskAssessment.WorkActivity.Hazards.ToList().ForEach(hazard =>
 								{
 									var selectedAnswerType = hazard.Entity.GetHazardAnswerType(AnswerTypes);
-									hazard.AnswerTypes = AnswerTypes.Where(x => x.RhtType == selectedAnswerType).ToList();
+									hazard.AnswerTypes = (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAnswerType).ToList();
 									hazard.UpdateIsAnswerTypeValid();
 
 									hazard.RiskTypeDetailRequested += OnRiskTypeDetailRequested;
@@ -742,7 +742,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 							};
 
 							var selectedAnswerType = hazard.GetHazardAnswerType(AnswerTypes);
-							additionalHazardDetails.AnswerTypes = AnswerTypes.Where(x => x.RhtType == selectedAnswerType).ToList();
+							additionalHazardDetails.AnswerTypes = (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAnswerType).ToList();
 							additionalHazardDetails.UpdateIsAnswerTypeValid();
 
 							additionalHazardDetails.RiskTypeDetailRequested += OnRiskTypeDetailRequested;
@@ -1124,7 +1124,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 				SeverityId = hazardAdded.SeverityId,
 				InitialSeverityId = hazardAdded.InitialSeverityId,
 				RiskFactorDescription = hazardAdded.RiskFactorDescription,
-				InitialRiskFactorDescription = hazardAdded.RiskFactorDescription,
+				InitialRiskFactorDescription = hazardAdded.InitialRiskFactorDescription,
 				RiskCount = hazardAdded.RiskCount,
 				InitialRiskCount = hazardAdded.InitialRiskCount,
 				IsAdditionalHazard = true,
