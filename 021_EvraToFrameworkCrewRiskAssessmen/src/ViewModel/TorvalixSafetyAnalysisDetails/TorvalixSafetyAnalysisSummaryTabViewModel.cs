@@ -147,12 +147,12 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
                         foreach (var hazard in riskAssessment.WorkActivity.ActiveHazards)
                         {
                             // Each hazard only offers the answer types whose RhtType matches its
-                            // own answer type. This assumes AnswerTypes was loaded; if that fetch
-                            // was cancelled it stays null.
+                            // own answer type. If the AnswerTypes fetch was cancelled it stays
+                            // null and no answer types are offered.
                             var selectedAnswerType = hazard.Entity.GetHazardAnswerType(AnswerTypes);
 
                             hazard.AnswerTypes =
-                                AnswerTypes.Where(x => x.RhtType == selectedAnswerType).ToList();
+                                (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAnswerType).ToList();
                             // Handlers are attached to every hazard view model built here, and
                             // they are not detached in Cleanup.
                             hazard.RiskTypeDetailRequested += OnRiskTypeDetailRequested;
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
                     var selectedAdditionalHazardAnswerType = additionalHazard.Entity.GetHazardAnswerType(AnswerTypes);
 
                     additionalHazard.AnswerTypes =
-                        AnswerTypes.Where(x => x.RhtType == selectedAdditionalHazardAnswerType).ToList();
+                        (AnswerTypes ?? new List<GenericHazardAnswerType>()).Where(x => x.RhtType == selectedAdditionalHazardAnswerType).ToList();
 
                     additionalHazard.RiskTypeDetailRequested += OnRiskTypeDetailRequested;
                     additionalHazard.ViewAnswerDetailsRequested += OnViewAnswerDetailsRequested;
@@ -315,7 +315,8 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
                 SetHazardCount();
 
                 // Attachments exist only for jobs that have an extension id. Without one,
-                // AttachmentList keeps whatever the previous job set.
+                // AttachmentList stays empty.
+                AttachmentList = new AttachmentEditableCollectionViewModel(NavigationContext);
                 if (!string.IsNullOrWhiteSpace(data.JobExtensionId))
                 {
                     await SetTORVALIXDocumentAsync(data.JobExtensionId, token);                    
