@@ -127,10 +127,16 @@ namespace EvraTo.Framework.Reports.ViewModel.Report
             if (Report != null)
             {
                 AddIsBusy();
-                // Close runs only after the report finishes; the busy marker is not removed if
+                // Close runs only after the report finishes; the busy marker is removed even if
                 // RunReport throws.
-                await Report.RunReport();
-                RemoveIsBusy();
+                try
+                {
+                    await Report.RunReport();
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
                 Close();
             }
         }
