@@ -175,6 +175,10 @@ namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
                     // The antivirus list must be loaded before InitialiseTabs, because the
                     // software tab is given it when it is built.
                     await GetAntivirusSoftwareDetails(token);
+                    if (InventoryDetail == null)
+                    {
+                        return;
+                    }
                     // The handler is attached here and in ScanPc; Cleanup removes it.
                     InventoryDetail.IsInViewMode = !AreDetailsEditable;
                     InventoryDetail.PropertyChanged += InventoryDetail_PropertyChanged;
