@@ -53,10 +53,9 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
                     if (param != null)
                     {
                         _startParameter.IsFromVesselDashboard = param.ContainsKey("IsFromVesselDashboard") ? (bool)param["IsFromVesselDashboard"] : false;
-                        // Unlike the other keys this one is read without ContainsKey, so in vessel
-                        // view a parameter dictionary lacking IsVesselClickedKey throws
-                        // KeyNotFoundException, and a non-bool value throws InvalidCastException.
-                        _startParameter.IsVesselclicked = (bool)param["IsVesselClickedKey"];
+                        // Like the other keys, a missing IsVesselClickedKey falls back to false;
+                        // a non-bool value throws InvalidCastException.
+                        _startParameter.IsVesselclicked = param.ContainsKey("IsVesselClickedKey") ? (bool)param["IsVesselClickedKey"] : false;
                         _startParameter.AutoScan = param.ContainsKey("ScanPC") ? (bool)param["ScanPC"] : false;
                     }
                 }
