@@ -51,9 +51,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             set
             {
                 Set(() => CategorySelected, ref _categorySelected, value);
-                // Reads value.Identifier without a null check, so assigning null here throws after
-                // the backing field has already been set.
-                CcaId = value.Identifier;
+                // Copies the selected identifier, or clears it when the selection is cleared.
+                CcaId = value != null ? value.Identifier : null;
             }
         }
 
@@ -63,9 +62,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             set
             {
                 Set(() => CalTypeSelected, ref _calTypeSelected, value);
-                // The identifier is copied before the null checks below, so a null selection
-                // throws on this line.
-                CalculationType = value.Identifier;
+                // The identifier is copied before the checks below; a null selection clears it.
+                CalculationType = value != null ? value.Identifier : null;
                 if (CalTypeSelected != null && !string.IsNullOrWhiteSpace(CalTypeSelected.Identifier))
                 {
                     // A blank identifier leaves CalTypeEnum at its previous value instead of
