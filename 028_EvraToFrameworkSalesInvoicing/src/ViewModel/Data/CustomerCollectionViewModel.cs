@@ -103,7 +103,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         private VesselManOffType? _vesselManagementType { get; set; }
         #endregion _selectedCompanyType
         #region _companySearchPagedRequest
-        private CompanySearchPagedRequest _companySearchPagedRequest;
+        private CompanySearchPagedRequest _companySearchPagedRequest = new CompanySearchPagedRequest();
         private LookupViewModel _selectedOffice;
         private List<CompanySearchResponse> _officeVesselResponse = null;
 
