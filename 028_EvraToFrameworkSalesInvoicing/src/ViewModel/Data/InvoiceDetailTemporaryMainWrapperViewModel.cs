@@ -306,9 +306,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
                 else
                 {
-                    // Clearing the unit also clears the copy taken by CloneData, so a later prompt
-                    // can restore the empty value.
-                    _oldEntity.UnitOfMeasure = null;
+                    // Outside a group, clearing the unit also clears the copy taken by CloneData.
+                    if (!IsMultiPart)
+                    {
+                        _oldEntity.UnitOfMeasure = null;
+                    }
                     UnitOfMeasure = null;
                 }
             }
@@ -971,7 +973,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
         private async void GetInvSRDetails()
         {
-            if (!string.IsNullOrEmpty(AccountId))
+            if (!string.IsNullOrEmpty(AccountId) && this.Date.HasValue)
             {
                 InvoiceIssuerSRDetailsRequest request = new InvoiceIssuerSRDetailsRequest();
 
@@ -980,7 +982,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 request.DestinationCoyId = _customerAccountingCompanyId;
                 request.ClientCoyId = _clientCoyId;
                 request.ClientCmpId = _clientCompanyId;
-                // Date must already be set here, because the cast fails on a null date.
+                // Date is set here; without one the lookup is skipped above.
                 request.InvoiceDate = (DateTime)this.Date;
                 request.DestinationCmpId = _customerId;
                 // The selected rank code is sent when present, so the schedule rate can differ by
