@@ -7,8 +7,8 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {
     /// <summary>
-    /// Summary of one issued invoice shown after issuing. All properties stay unset unless the
-    /// detail carries a non-empty Errors value.
+    /// Summary of one issued invoice shown after issuing. All properties stay unset when no
+    /// detail is given.
     /// </summary>
     public class IssueInvoiceSuccessfullDataViewModel: BaseViewModel
     {
@@ -32,7 +32,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
         public IssueInvoiceSuccessfullDataViewModel(BatchSalesInvoiceIssueDetailViewModel invoiceIssueDetail, INavigationContext context)
         {
-            if (invoiceIssueDetail != null && !String.IsNullOrEmpty(invoiceIssueDetail.Errors))
+            if (invoiceIssueDetail != null)
             {  
                 InvoiceId = invoiceIssueDetail.InvoiceId;
                 InvoiceNo = invoiceIssueDetail.InvoiceNumber;
