@@ -260,7 +260,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     // Matching uses IsrId, CompanyCmpId and CustomerCompanyId together. When
                     // nothing matches, FirstOrDefault gives null and the change callback is not
                     // raised by the setter.
-                    this.SelectedRateScheduleDetailItem = this.RateApplicableDetialsCollection.Where(x => x.IsrId == setSelectedApplicableItem.IsrId && x.CompanyCmpId == setSelectedApplicableItem.CompanyCmpId && x.CustomerCompanyId == setSelectedApplicableItem.CustomerCompanyId).FirstOrDefault();
+                    this.SelectedRateScheduleDetailItem = this.ParentList == null ? null : this.ParentList.Concat(this.ParentList.Where(p => p.ChildList != null).SelectMany(p => p.ChildList)).Where(x => x.IsrId == setSelectedApplicableItem.IsrId && x.CompanyCmpId == setSelectedApplicableItem.CompanyCmpId && x.CustomerCompanyId == setSelectedApplicableItem.CustomerCompanyId).FirstOrDefault();
                     // The pending selection is used once. Callers must set it again before each
                     // refresh that should restore it.
                     setSelectedApplicableItem = null;
