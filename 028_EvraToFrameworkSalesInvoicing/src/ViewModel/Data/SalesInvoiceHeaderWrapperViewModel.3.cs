@@ -331,7 +331,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     AttributeManager<TemporaryInvoiceHeaderAttribute> atm = new AttributeManager<TemporaryInvoiceHeaderAttribute>(_attributeDefinitionsForInvoiceHeader, selectedMaster.Attribute);
 
                     //Existing attributes have to be added here
-                    Goods = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.CreateAPInvoice);
+                    CreateAPInvoice = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.CreateAPInvoice);
+                    Goods = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.Goods);
                     ForceOwnerAddress = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.ForceOwnerAddress);
                     ShowLineItemDate = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.WithoutCharge);
                     ShowZeroTotalLines = atm.AttributeExists(TemporaryInvoiceHeaderAttribute.ShowZeroTotalLines);
