@@ -51,11 +51,13 @@ public partial class SalesInvoiceHeaderWrapperViewModel : InvoiceHeaderTemporary
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Customer and Client cannot be same.");
                 CustomerLookup.Clear();
+                return;
             }
             else if (selectedItem.Entity.CompanyId != null && selectedItem.Entity.IsAPValid != true && Indirect)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "For indirect invoice customer must always be AP enabled.");
                 CustomerLookup.Clear();
+                return;
             }
             else
             {
@@ -123,7 +125,7 @@ public partial class SalesInvoiceHeaderWrapperViewModel : InvoiceHeaderTemporary
                     RemoveIsBusy();
                 }
 
-                if (additionalDetails != null) addressPreamble = $"The Masters and Owners {additionalDetails.AccountingCompanyName ?? ""} of {CustomerLookup.SelectedItem.Entity.VesselName ?? ""}.";
+                if (additionalDetails != null) addressPreamble = $"The Masters and Owners {additionalDetails.AccountingCompanyName ?? ""} of {selectedItem.Entity.VesselName ?? ""}.";
                 // Text is capped at 96 characters. When the built text is 96 characters or fewer,
                 // or empty, it is kept as is. It can be null when no additional details came back,
                 // and then the preamble is set to null.
