@@ -365,7 +365,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 RemoveIsBusy();
             }
             
-            if (data != null && data.Result != null && data.Result.Any() && CustomerLookup != null)
+            if (data != null && data.Result != null && data.Result.Any() && CustomerLookup != null && RechargeRecoveryInvoiceSummary != null)
             {
                 // A match on accounting company id is applied after a match on company id, so it
                 // wins when both are found.
@@ -381,9 +381,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 {
                     AddIsBusy();
                     // If neither match was found, SelectedItem may still be null or hold an
-                    // earlier choice; the details are loaded for whatever the lookup holds.
-                    await GetCustomerCompanyDetails(CustomerLookup.SelectedItem.Entity.CompanyId, token);
-                    additionalDetails = await GetCustomerCompanyAdditionalInfo(CustomerLookup.SelectedItem.Entity.AccountingCompanyId, token);
+                    // earlier choice; the details are loaded for whatever the lookup holds, if anything.
+                    if (CustomerLookup.SelectedItem != null)
+                    {
+                        await GetCustomerCompanyDetails(CustomerLookup.SelectedItem.Entity.CompanyId, token);
+                        additionalDetails = await GetCustomerCompanyAdditionalInfo(CustomerLookup.SelectedItem.Entity.AccountingCompanyId, token);
+                    }
 
                 }
                 catch (OperationCanceledException) { }
