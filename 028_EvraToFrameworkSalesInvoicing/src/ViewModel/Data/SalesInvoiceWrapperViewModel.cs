@@ -203,6 +203,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
             catch (OperationCanceledException) { }
             finally {  }
+            if (invoiceRouting != null && invoiceRouting.Status != TaskStatus.RanToCompletion) invoiceRouting = null;
+            if (fullCurrencyList != null && fullCurrencyList.Status != TaskStatus.RanToCompletion) fullCurrencyList = null;
+            if (bankList != null && bankList.Status != TaskStatus.RanToCompletion) bankList = null;
+            if (headerTableAttributes != null && headerTableAttributes.Status != TaskStatus.RanToCompletion) headerTableAttributes = null;
+            if (supplierCurrencies != null && supplierCurrencies.Status != TaskStatus.RanToCompletion) supplierCurrencies = null;
+            if (invoiceApOriginDetails != null && invoiceApOriginDetails.Status != TaskStatus.RanToCompletion) invoiceApOriginDetails = null;
 
             if (invoiceRouting != null && invoiceRouting.Result != null && invoiceRouting.Result.Any())
             {
