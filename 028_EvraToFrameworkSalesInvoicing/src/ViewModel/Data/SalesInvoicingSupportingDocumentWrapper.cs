@@ -251,13 +251,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     Messenger.Default.Send(new EntityChangedMessage<SalesInvoicingSupportingDocumentWrapper>
                         (new SalesInvoicingSupportingDocumentWrapper(), ChangeTypes.Updated, NavigationContext != null ? NavigationContext.ID : string.Empty));
                     VMService.DialogService.AlertOnUI(MessageType.Notification, "Document updated successfully.");
+                    _oldIsIncludeOnInvoice = IsIncludeOnInvoice;
                 }
                 else
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Exclamation, "Document update failed.");
-                    // On failure or cancellation the checkbox goes back to the value the wrapper
-                    // was created with, not the last value saved in this session, because
-                    // _oldIsIncludeOnInvoice is only set in the constructor.
+                    // On failure or cancellation the checkbox goes back to the last value saved,
+                    // or the value the wrapper was created with if nothing was saved yet.
                     _isIncludeOnInvoice = _oldIsIncludeOnInvoice;
                     RaisePropertyChanged(() => IsIncludeOnInvoice);
                 }
