@@ -652,13 +652,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     // For a reverse invoice, the customer record takes the create-payable flag and
                     // payment term of the invoice being reversed, not the customer's stored
                     // values.
-                    if (_isReverseInvoice)
+                    if (selectedDetails != null)
                     {
-                        selectedDetails.IsAPValid = this.CreateAPInvoice;
-                        selectedDetails.CreditDays = this.PaymentTerm;
-                    }
+                        if (_isReverseInvoice)
+                        {
+                            selectedDetails.IsAPValid = this.CreateAPInvoice;
+                            selectedDetails.CreditDays = this.PaymentTerm;
+                        }
 
-                    this.CustomerLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(selectedDetails, this.NavigationContext);
+                        this.CustomerLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(selectedDetails, this.NavigationContext);
+                    }
                 }
             }
             else if (!string.IsNullOrWhiteSpace(destinationCompanyId))
