@@ -152,12 +152,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
                 catch (OperationCanceledException)
                 { }
-
-                // This runs after the try block so the busy flag is cleared on success, failure
-                // and cancellation. Any exception other than a cancellation skips this and leaves
-                // the flag set.
-                SaveCommand.RaiseCanExecuteChanged();
-                RemoveIsBusy();
+                finally
+                {
+                    // This runs in the finally block so the busy flag is cleared on success,
+                    // failure, cancellation and any other exception.
+                    SaveCommand.RaiseCanExecuteChanged();
+                    RemoveIsBusy();
+                }
                 if (result)
                 {
                     // The log entry uses the trimmed description, which matches the name logged
