@@ -167,7 +167,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 var uploadableFiles = VesselSalesInvoicingCloudDocumentWrapper.CanUploadFiles(files.ToArray());
                 if (uploadableFiles != null && uploadableFiles.Any())
                 {
-                    _addDocument(files);
+                    _addDocument(uploadableFiles);
                 }
             }
             else
