@@ -234,11 +234,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
         private async void LoadCustomerListAsync(string coyId)
         {
             List<CustGroupMappedResponse> response = new List<CustGroupMappedResponse>();
+            var targetList = this.CustomerList;
 
             this.AddIsBusy();
             try
             {
                 response = await VMService.DataService.AccountsServiceCoreAPI.GetCustGroupMappedListByCoyId(coyId, GetCurrentCancellationToken());
+                // A later refresh has replaced the list, so this result is stale.
+                if (!ReferenceEquals(targetList, this.CustomerList))
+                {
+                    return;
+                }
                 // An empty or null response leaves the list empty and turns filtering and sorting
                 // off, since there is nothing to filter.
                 if (response != null && response.Any())
