@@ -259,10 +259,22 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
             };
 
             AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(shipSureDocumentDownloadResponse, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            // RemoveIsBusy is not in a finally block, so if the download throws, the busy state
-            // stays set.
-            RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(shipSureDocumentDownloadResponse, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception ex)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.ActionDenied, ex.Message);
+                return;
+            }
+            finally
+            {
+                // RemoveIsBusy is in a finally block, so the busy state clears even if the
+                // download throws.
+                RemoveIsBusy();
+            }
 
             // A blank path counts as a failed download: no success message, and nothing is opened.
             if (!string.IsNullOrWhiteSpace(path))
