@@ -186,7 +186,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
                 {
                     // The dialog result arrives as an object, so it is compared by value. Any
                     // result other than true, including null, leaves the group untouched.
-                    if (object.Equals(value, true))
+                    if (object.Equals(value, true) && selectedItem != null)
                     {
                         // Only distinct, non-empty group ids are sent. A group whose accounts have
                         // no id yields an empty list, and DeleteGroupAsync then reports failure
@@ -265,9 +265,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
                     {"SelectedGchId", gchId},
                     {"GroupList", _accountGroupMappings},
                     {"CoyId", _coyId},
-                    {"IndirectCustCmpId", selectedData.IndirectCustCmpId},
-                    {"IndirectCustCmpName", selectedData.IndirectCustCmpName},
-                    {"IndirectCustCoyId", selectedData.IndirectCustCoyId},
+                    {"IndirectCustCmpId", selectedData?.IndirectCustCmpId},
+                    {"IndirectCustCmpName", selectedData?.IndirectCustCmpName},
+                    {"IndirectCustCoyId", selectedData?.IndirectCustCoyId},
                     {"ClientCustCmpId", _clientCustCmpId},
                     {"ClientCustCmpName", _clientCustCmpName},
                     {"ClientCustCoyId", _clientCustCoyId}
