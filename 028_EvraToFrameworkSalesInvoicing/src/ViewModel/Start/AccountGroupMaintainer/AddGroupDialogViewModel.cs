@@ -481,12 +481,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
                         CoyId = _coyId,
                     };
                     #region "Edit the existing account mapping"
-                    // Edited rows are the dirty, non-new rows whose AccId occurs in the group as
-                    // first loaded. They keep their GcdId so that the service updates them in
-                    // place.
+                    // Edited rows are the dirty, non-new rows that carry a stored GcdId or whose
+                    // AccId occurs in the group as first loaded. They keep their GcdId so that the
+                    // service updates them in place.
                     List<CustGroupAccDetails> editedData = AccountGroupList
                    .Where(item => item.IsDirty && !item.IsNew &&
-                       _selectedGroup.Any(x => x.AccId == item.AccId))
+                       (item.GcdId != null || _selectedGroup.Any(x => x.AccId == item.AccId)))
                    .Select(item => new CustGroupAccDetails()
                    {
                        VesselShortCode = item.VesselShortCode,
@@ -532,14 +532,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
                         }).ToList();
                     #endregion"Delete the existing Variation"
                     #region "Add the new Account mapping item"
-                    // A row is sent as new when it is flagged new or when its AccId was not in the
-                    // loaded group. GcdId is forced to null so that the service inserts the row.
-                    // _selectedGroup must be non-null at this point, or Any throws. A dirty,
-                    // non-new row whose AccId was not in the loaded group appears only here, not
-                    // in editedData.
+                    // A row is sent as new when it is flagged new or when it has no stored GcdId
+                    // and its AccId was not in the loaded group. GcdId is forced to null so that
+                    // the service inserts the row. _selectedGroup must be non-null at this point,
+                    // or Any throws.
                     List<CustGroupAccDetails> addedData = AccountGroupList
                        .Where(item => item.IsNew ||
-                              !_selectedGroup.Any(x => x.AccId == item.AccId))
+                              (item.GcdId == null && !_selectedGroup.Any(x => x.AccId == item.AccId)))
                        .Select(item => new CustGroupAccDetails()
                        {
                            VesselShortCode = item.VesselShortCode,
