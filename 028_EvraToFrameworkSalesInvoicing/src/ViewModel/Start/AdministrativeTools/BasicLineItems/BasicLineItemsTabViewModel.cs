@@ -399,10 +399,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools.Ba
       // written out by hand.
       response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
+      string path = null;
       AddIsBusy();
-      var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
-          new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-      RemoveIsBusy();
+      try
+      {
+        path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
+            new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+      }
+      catch (Exception)
+      {
+        VMService.DialogService.AlertOnUI(MessageType.Error, "Could not export.");
+      }
+      finally
+      {
+        RemoveIsBusy();
+      }
 
       // An empty or blank path means nothing was saved, so no success alert is shown and no file
       // is opened.
