@@ -100,6 +100,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.AddO
                     }
                     if (_existingSpareParts != null && _existingSpareParts.Any())
                     {
+                        int removedCount = 0;
                         foreach (var item in _existingSpareParts)
                         {
                             // Only the first match is removed for each existing part, so a page
@@ -108,11 +109,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.AddO
                             if(selectedPart != null)
                             {
                                 response.Result.Remove(selectedPart);
+                                removedCount++;
                             }
                         }
-                        // The total is reset to this page's count after filtering. For example, 50
-                        // records with 2 of this page's 20 already on the order report 18, not 48.
-                        response.TotalRecords = response.Result.Count;
+                        // The total is reduced by the parts removed from this page. For example, 50
+                        // records with 2 of this page's 20 already on the order report 48.
+                        response.TotalRecords -= removedCount;
 
                     }
 
