@@ -144,11 +144,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Audi
             response.ByteStream = documentStream;
             // The file name takes the first extension the xlsx provider reports.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
-            // The busy flag covers only the download; if the download throws, RemoveIsBusy is
-            // skipped and the flag stays set.
+            // The busy flag covers only the download and is cleared even if the download throws.
+            string path = null;
             this.AddIsBusy();
-            var path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Common.ViewModel.ProgressIndicator(), new Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false }) ;
-            this.RemoveIsBusy();
+            try
+            {
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Common.ViewModel.ProgressIndicator(), new Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false }) ;
+            }
+            catch (Exception)
+            {
+                this.VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warning, "Data could not be exported.");
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
             // An empty or blank path means nothing was saved, so no success message is shown and
             // no file is opened.
             if (!string.IsNullOrWhiteSpace(path))
