@@ -118,10 +118,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Enti
             // The extension comes from the XLSX provider's first supported extension.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
+            string path = null;
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
-                new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response,
+                    new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Warning, "Data could not be exported.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty or whitespace path means nothing was saved, so no success message is shown
             // and nothing is opened.
