@@ -266,11 +266,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders
         {
             if (AccountingCompanyLookup != null && AccountingCompanyLookup.SelectedItem != null && AccountingCompanyLookup.SelectedItem.Entity != null)
             {
-                if (AccountingCompanyLookup != null && AccountingCompanyLookup.SelectedItem != null && EntityCompany != null && EntityCompany.SelectedItem != null)
+                if (AccountingCompanyLookup != null && AccountingCompanyLookup.SelectedItem != null)
                 {
                     // The tree item is unmarked so that the lookup's company is the one that
                     // applies.
-                    EntityCompany.SelectedItem.IsSelected = false;
+                    if (EntityCompany != null && EntityCompany.SelectedItem != null)
+                        EntityCompany.SelectedItem.IsSelected = false;
                     Filter.Filter.AccountingCompanyId = obj.AccountingCompanyId;
                     CoyId = obj.AccountingCompanyId;
                 }
