@@ -161,11 +161,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders
                 // The order of precedence is: an entity named by a change message, then the
                 // previous selection if it is on this page, then the first row of page one when
                 // nothing was selected before. Otherwise the selection is left alone.
-                if (!string.IsNullOrWhiteSpace(_accountingCompanyId) && !string.IsNullOrWhiteSpace(_orderNumber))
+                if (!string.IsNullOrWhiteSpace(_accountingCompanyId) && !string.IsNullOrWhiteSpace(_orderNumber) && orderItems.FirstOrDefault(x => Equals(x.AccountingCompanyId, _accountingCompanyId) && Equals(x.OrderNumber, _orderNumber)) is EntitySalesOrdersPreviewViewModel changedItem)
                 {
-                    // If the changed entity is not on this page, the selection becomes null. The
-                    // stored keys are only cleared in OnEntityUpdated.
-                    SelectedItem = orderItems.FirstOrDefault(x => Equals(x.AccountingCompanyId, _accountingCompanyId) && Equals(x.OrderNumber, _orderNumber));
+                    // The changed entity is selected once it is found on a page, and the stored
+                    // keys are then cleared.
+                    SelectedItem = changedItem;
+                    _accountingCompanyId = null;
+                    _orderNumber = null;
                 }
                 else if (PreviousSelectedItem is not null && orderItems.Any(x => Equals(x.AccountingCompanyId, PreviousSelectedItem.AccountingCompanyId) && Equals(x.OrderNumber, PreviousSelectedItem.OrderNumber)))
                 {
