@@ -218,6 +218,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
         {
             // The default token means the report request cannot be cancelled from this view.
             CancellationToken token = default(CancellationToken);
+            _reportRequestId = null;
           
             try
             {
@@ -266,8 +267,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
                 // Balances no AddIsBusy of its own; it runs after GetSalesOrderGeneralDetail has
                 // already removed its busy mark.
                 RemoveIsBusy();
-                // _reportRequestId is never reset, so after one successful print a later failure
-                // still reports the request as queued.
+                // _reportRequestId is cleared at the start of each print, so only this request's
+                // id decides the message.
                 if (string.IsNullOrWhiteSpace(_reportRequestId))
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "Failed to generate report.");
