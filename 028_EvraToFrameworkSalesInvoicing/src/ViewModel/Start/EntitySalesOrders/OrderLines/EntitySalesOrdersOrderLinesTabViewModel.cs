@@ -91,6 +91,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Orde
                 // handler is therefore attached only once, and Cleanup detaches it.
                 OrderLineCollection = new EntSalesOrderLineEditableCollectionViewModel(NavigationContext, RefreshOnAddOrderLine);
                 OrderLineCollection.OnRefreshComplete += AttachPropertyChangeEvents;
+                if (_chhId != null)
+                {
+                    OrderLineCollection.ChhId = _chhId;
+                }
             }
 
             // These lookups are started and not awaited, so they run side by side and Refresh
