@@ -799,7 +799,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
                 Module = ModuleEnum.Sales,
                 Functionality = WorkFlowFunctionalityEnum.SALESINV
             };
-            _usersMaxLimitForAuthInvoice = await VMService.DataService.SSSharedAPI.GetMaxAuthLevelOfUserByWorkFlow(request, token);
+            try
+            {
+                _usersMaxLimitForAuthInvoice = await VMService.DataService.SSSharedAPI.GetMaxAuthLevelOfUserByWorkFlow(request, token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
         }
 
         /// <summary>
@@ -1459,6 +1465,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
             {
                 //Remove busy indicator
                 RemoveIsBusy();
+            }
+
+            if (response == null)
+            {
+                return;
             }
 
             // When the order has notes, the dialog lets the user choose whether to print them.
