@@ -520,6 +520,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOr
         /// </summary>
         private void NavigateSalesQuotation(SalesQuotesOrdersInvoicesWrapperViewModel selectedItem)
         {
+            if (selectedItem == null || selectedItem.SalesQuoteOrder == null)
+            {
+                return;
+            }
             EntitySalesOrdersStartParameter parameter = new EntitySalesOrdersStartParameter();
             parameter.Filter.AccountingCompanyId = selectedItem.SalesQuoteOrder.AccountingCompanyId;
             VMService.ModuleNavigationService.SalesInvoicing.NavigateToSalesQuotesAndOrder(parameter);
