@@ -74,9 +74,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySearchSalesQuote
                     if (po != null)
                     {
                         // If the lookup call was cancelled, _purchAttributeLookupDetails stays
-                        // null or keeps its earlier contents, and this Where then throws or
+                        // null or keeps its earlier contents, and this lookup then finds nothing or
                         // matches against the old list.
-                        var lookupItem = _purchAttributeLookupDetails.Where(x => x.PatId == po.StatusId).FirstOrDefault();
+                        var lookupItem = _purchAttributeLookupDetails?.Where(x => x.PatId == po.StatusId).FirstOrDefault();
                         if (lookupItem != null)
                         {
                             po.StatusName = lookupItem.PatName;
