@@ -348,6 +348,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySearchSalesQuote
             if (selectedItem != null && !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId))
             {
                 CoyId = selectedItem.AccountingCompanyId;
+                ProjectCodeId = null;
                 ProjectLookupControl = new EntityProjectLookupControlViewModel(NavigationContext, ProjectLookupControl_SelectedItemChanged, CoyId);
                 IsProjectEditable = true;
             }
