@@ -712,9 +712,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Auto
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             // Busy covers only the download, not the workbook export above.
+            string path;
             this.AddIsBusy();
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            this.RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
 
             // A blank path means no file was saved, so no message is shown and nothing is opened.
             if (!string.IsNullOrWhiteSpace(path))
