@@ -241,11 +241,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
             this.AddIsBusy();
-            var path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(),
-                new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
-            // This line is skipped if ProcessDocumentDownload throws, so the busy count is left
-            // raised.
-            this.RemoveIsBusy();
+            string path;
+            try
+            {
+                path = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(),
+                    new CustomQueueRequest { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                // The busy count is lowered even if ProcessDocumentDownload throws.
+                this.RemoveIsBusy();
+            }
 
             // An empty path means no file was saved, so nothing is opened.
             if (!string.IsNullOrWhiteSpace(path))
