@@ -165,7 +165,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
         }
         private bool CanAddCustomer()
         {
-            return true;
+            return SalesInvoiceList != null;
         }
         private void OnAddCustomer()
         {
@@ -410,6 +410,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
             if (_generateCommand != null)
             {
                 GenerateCommand.RaiseCanExecuteChanged();
+            }
+            if (_addCustomerCommand != null)
+            {
+                _addCustomerCommand.RaiseCanExecuteChanged();
             }
         }
         public bool CanGenerateInvoice()
