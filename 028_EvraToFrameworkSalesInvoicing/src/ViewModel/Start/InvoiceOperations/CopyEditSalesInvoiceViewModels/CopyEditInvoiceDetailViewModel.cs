@@ -653,6 +653,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Copy
             }
             catch (OperationCanceledException)
             {
+                RemoveIsBusy();
+                return;
             }
 
 
