@@ -99,6 +99,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
             _chartHeaderId = chartHeaderId;
             DeletedInvoiceDetailLineRowGuid = new List<string>();
 
+            // The given lines are the starting state, so they are added to Items directly,
+            // which tracks no change and leaves the collection clean.
+            if (items != null && items.Any())
+            {
+                foreach (var item in items)
+                {
+                    Items.Add(item);
+                }
+            }
+
             BindTaxCode();
         }
 
