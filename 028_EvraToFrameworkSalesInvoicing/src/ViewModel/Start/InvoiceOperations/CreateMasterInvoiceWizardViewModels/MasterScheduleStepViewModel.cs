@@ -192,10 +192,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
             // schedule skips both the mandatory-field check and the duplicate-date check.
             if (_scheduleInvoice != null && _scheduleInvoice.ScheduleRequest != null && _scheduleInvoice.ScheduleRequest.ChildInvoices != null && _scheduleInvoice.ScheduleRequest.ChildInvoices.Any())
             {
-                // The mandatory-field warning is raised only when the schedule option itself
-                // validates but some child invoice does not; if ScheduleInvoice.Validate() fails,
-                // this branch is skipped and the duplicate-date check still runs.
-                if (ScheduleInvoice.Validate() && !_scheduleInvoice.ScheduleRequest.ChildInvoices.ToList().All(x => x.Validate()))
+                // The mandatory-field warning is raised when the schedule option itself or any
+                // child invoice fails validation; the duplicate-date check runs only otherwise.
+                if (!ScheduleInvoice.Validate() || !_scheduleInvoice.ScheduleRequest.ChildInvoices.ToList().All(x => x.Validate()))
                 {
                     this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, "Enter all mandatory fields for schedule invoice(s).");
                     return false;
