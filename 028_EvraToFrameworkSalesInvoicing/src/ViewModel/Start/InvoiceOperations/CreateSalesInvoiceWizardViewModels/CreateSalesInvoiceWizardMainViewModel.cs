@@ -103,9 +103,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
                     {
                         if (inputParameter.ContainsKey("IsHOB"))
                         {
-                            // Any "IsHOB" key broadcasts true, even when its value is false. The
-                            // value itself is only checked further down.
-                            Messenger.Default.Send(true, "IsHOB");
+                            // The "IsHOB" value is broadcast as given. It is checked again
+                            // further down.
+                            Messenger.Default.Send((bool)inputParameter["IsHOB"], "IsHOB");
                         }
 
                         var isCreditNote = false;
