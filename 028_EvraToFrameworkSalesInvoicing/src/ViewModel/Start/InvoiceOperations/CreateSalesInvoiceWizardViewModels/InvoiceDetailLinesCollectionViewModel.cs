@@ -54,8 +54,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
                 catch (OperationCanceledException) { }// this is how cancellation is implemented in this method
                 // The null checks cover the case where the array was never built because a call
                 // threw before returning its task.
-                if (taskData != null) { data = taskData.Result; }
-                if (taskApplicableAccountAuxiliaries != null) { applicableAccountAuxiliaries = taskApplicableAccountAuxiliaries.Result; }
+                if (taskData != null && !taskData.IsCanceled) { data = taskData.Result; }
+                if (taskApplicableAccountAuxiliaries != null && !taskApplicableAccountAuxiliaries.IsCanceled) { applicableAccountAuxiliaries = taskApplicableAccountAuxiliaries.Result; }
                 // Only a first page with more pages behind it triggers the extra loads; one page
                 // is used as it stands.
                 if (data != null && data.Result != null && data.TotalPages > 1)
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
                         // rather than stopping the merge.
                         foreach (var task in otherPageTask)
                         {
-                            if (task.Result != null && task.Result.Result != null)
+                            if (!task.IsCanceled && task.Result != null && task.Result.Result != null)
                             {
                                 data.Result.AddRange(task.Result.Result); // add other pages to data
                             }
