@@ -112,10 +112,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
             ShipSureDocumentDownloadResponse response = new ShipSureDocumentDownloadResponse();
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
+            string path = null;
             AddIsBusy();
             // The busy indicator covers only the download, not the workbook build above it.
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // An empty path means nothing was saved, so there is no alert and no file is opened.
             if (!string.IsNullOrWhiteSpace(path))
             {
