@@ -64,6 +64,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                         {
                             filteredInvoices = SalesInvoiceList.SelectedItems.Where(x => x.IsCreditInvoice == true).ToList();
                         }
+
+                        if (filteredInvoices == null)
+                        {
+                            return;
+                        }
                         
                         // clear first
                         SalesInvoiceList.SelectedItems.Clear();
