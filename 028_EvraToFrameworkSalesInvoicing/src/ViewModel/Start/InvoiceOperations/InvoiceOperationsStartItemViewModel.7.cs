@@ -75,14 +75,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
             }
             catch (OperationCanceledException)
             {
+                return;
             }
             finally
             {
                 RemoveIsBusy();
             }
-            // Runs after the finally block, so a cancelled request also ends up here.
-            // ReportRequestId is whatever it held before the await, possibly a value from an
-            // earlier print.
+            // Runs after the finally block only when the request completed; a cancelled request
+            // returns from the catch block above.
             if (!string.IsNullOrWhiteSpace(ReportRequestId))
             {
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Report print request has been queued for processing.");
@@ -308,11 +308,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                 ByteStream = stream,
                 Identifier = $"{fileName}{formatProvider.SupportedExtensions.First()}"
             };
-            // The busy indicator covers only the download call. It is not removed if
-            // ProcessDocumentDownload throws.
+            // The busy indicator covers only the download call.
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "The request could not be completed. Please try again.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrEmpty(path))
             {
