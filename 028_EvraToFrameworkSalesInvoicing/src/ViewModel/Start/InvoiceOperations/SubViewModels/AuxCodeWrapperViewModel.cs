@@ -218,16 +218,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             }
             else
             {
-                // Vessel, Aux9, Hfmc1 and Hfmc3 take ShortCode here, while the other codes take
-                // Identifier. Whichever field is read is the value stored.
+                // Every code takes ShortCode here, as in the single-selection branch above.
+                // Whichever field is read is the value stored.
                 Entity.AuxiliaryDetail.EntityVesselId = AuxiliaryLookups.EntityVesselLookup != null && AuxiliaryLookups.EntityVesselLookup.SelectedItem != null ? AuxiliaryLookups.EntityVesselLookup.SelectedItem.Entity.ShortCode : null;
-                Entity.AuxiliaryDetail.DepartmentId = AuxiliaryLookups.DepartmentLookup != null && AuxiliaryLookups.DepartmentLookup.SelectedItem != null ? AuxiliaryLookups.DepartmentLookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.EmployeeId = AuxiliaryLookups.EmployeeLookup != null && AuxiliaryLookups.EmployeeLookup.SelectedItem != null ? AuxiliaryLookups.EmployeeLookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.ProjectId = AuxiliaryLookups.ProjectLookup != null && AuxiliaryLookups.ProjectLookup.SelectedItem != null ? AuxiliaryLookups.ProjectLookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.GroupId = AuxiliaryLookups.GroupLookup != null && AuxiliaryLookups.GroupLookup.SelectedItem != null ? AuxiliaryLookups.GroupLookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.ExpenseId = AuxiliaryLookups.ExpenseLookup != null && AuxiliaryLookups.ExpenseLookup.SelectedItem != null ? AuxiliaryLookups.ExpenseLookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.Aux7Id = AuxiliaryLookups.Aux7Lookup != null && AuxiliaryLookups.Aux7Lookup.SelectedItem != null ? AuxiliaryLookups.Aux7Lookup.SelectedItem.Entity.Identifier : null;
-                Entity.AuxiliaryDetail.Aux8Id = AuxiliaryLookups.Aux8Lookup != null && AuxiliaryLookups.Aux8Lookup.SelectedItem != null ? AuxiliaryLookups.Aux8Lookup.SelectedItem.Entity.Identifier : null;
+                Entity.AuxiliaryDetail.DepartmentId = AuxiliaryLookups.DepartmentLookup != null && AuxiliaryLookups.DepartmentLookup.SelectedItem != null ? AuxiliaryLookups.DepartmentLookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.EmployeeId = AuxiliaryLookups.EmployeeLookup != null && AuxiliaryLookups.EmployeeLookup.SelectedItem != null ? AuxiliaryLookups.EmployeeLookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.ProjectId = AuxiliaryLookups.ProjectLookup != null && AuxiliaryLookups.ProjectLookup.SelectedItem != null ? AuxiliaryLookups.ProjectLookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.GroupId = AuxiliaryLookups.GroupLookup != null && AuxiliaryLookups.GroupLookup.SelectedItem != null ? AuxiliaryLookups.GroupLookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.ExpenseId = AuxiliaryLookups.ExpenseLookup != null && AuxiliaryLookups.ExpenseLookup.SelectedItem != null ? AuxiliaryLookups.ExpenseLookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.Aux7Id = AuxiliaryLookups.Aux7Lookup != null && AuxiliaryLookups.Aux7Lookup.SelectedItem != null ? AuxiliaryLookups.Aux7Lookup.SelectedItem.Entity.ShortCode : null;
+                Entity.AuxiliaryDetail.Aux8Id = AuxiliaryLookups.Aux8Lookup != null && AuxiliaryLookups.Aux8Lookup.SelectedItem != null ? AuxiliaryLookups.Aux8Lookup.SelectedItem.Entity.ShortCode : null;
                 Entity.AuxiliaryDetail.Aux9Id = AuxiliaryLookups.Aux9Lookup != null && AuxiliaryLookups.Aux9Lookup.SelectedItem != null ? AuxiliaryLookups.Aux9Lookup.SelectedItem.Entity.ShortCode : null;
                 Entity.AuxiliaryDetail.Hfmc1ShortCode = AuxiliaryLookups.Hfmc1Lookup != null && AuxiliaryLookups.Hfmc1Lookup.SelectedItem != null ? AuxiliaryLookups.Hfmc1Lookup.SelectedItem.Entity.ShortCode : null;
                 Entity.AuxiliaryDetail.Hfmc3ShortCode = AuxiliaryLookups.Hfmc3Lookup != null && AuxiliaryLookups.Hfmc3Lookup.SelectedItem != null ? AuxiliaryLookups.Hfmc3Lookup.SelectedItem.Entity.ShortCode : null;
