@@ -452,6 +452,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                             hOBBatchProcReq.RNRAndHOBIdWithTypes.Add(RNRId);
                         }
                     }
+                    AddIsBusy();
                     try
                     {
                         // If the call is cancelled, IsHOBBatchProcessed keeps its previous value,
