@@ -399,11 +399,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                 }
                 if (isValid && ValidateInvoice())
                 {
-                    // The view closes after the save even when the result holds validation errors
-                    // or is null after cancellation.
+                    // The view closes only when the save returned a result without validation
+                    // errors.
                     PostingResult result = await SaveInvoice();
                     ShowAlerts(result);
-                    CloseView();
+                    if (result != null && (result.ValidationErrors == null || !result.ValidationErrors.Any()))
+                    {
+                        CloseView();
+                    }
                 }
             }
             else if (Invoice != null
