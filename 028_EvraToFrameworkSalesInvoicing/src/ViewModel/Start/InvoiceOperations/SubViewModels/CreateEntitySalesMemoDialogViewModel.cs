@@ -194,6 +194,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         {
             AddIsBusy();
 
+            bool saved = false;
+
             try
             {
                 //Trimming White spaces
@@ -229,6 +231,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 
                     if (result)
                     {
+                        saved = true;
+
                         if (_isMemoCreatedForInvoiceRejection)
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Information, "Invoice rejected successfully.");
@@ -269,9 +273,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                 RemoveIsBusy();
             }
 
-            // This runs after the finally block on every path, including failure, a failed
-            // rejection and cancellation.
-            CloseAfterSave();
+            // This runs after the finally block only when the memo was saved. On failure, a
+            // failed rejection or cancellation the dialog stays open.
+            if (saved)
+            {
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> ChangeInvoiceStatus(System.Threading.CancellationToken token)
