@@ -948,7 +948,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                                 {
                                     string nameValue = string.Empty;
                                     nameValue = dr["Supplier Customer Id"].ToString();
-                                    cmpIds.Add(nameValue);
+                                    if (!cmpIds.Contains(nameValue))
+                                        cmpIds.Add(nameValue);
                                 }
                             }
 
