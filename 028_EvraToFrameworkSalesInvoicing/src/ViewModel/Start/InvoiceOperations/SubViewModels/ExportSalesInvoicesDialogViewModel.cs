@@ -326,7 +326,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         private async void ExportSalesInvoicesList(VGridView grid)
         {
             _dataGrid = grid;
-            await ExportSalesInvoicesListAsync();
+            try
+            {
+                await ExportSalesInvoicesListAsync();
+            }
+            catch (Exception exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, exception.StackTrace);
+            }
         }
 
         private async Task ExportSalesInvoicesListAsync()
@@ -351,11 +358,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             // xlsx extension.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
+            string path;
             AddIsBusy();
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false});
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new Common.Model.CustomQueueRequest() { HideDownloadedDocumentOnUI = false});
+            }
+            finally
+            {
+                RemoveIsBusy();
 
-            RestoreCulture();
+                RestoreCulture();
+            }
 
             // An empty path means nothing was saved, so there is no success message and no file is
             // opened.
