@@ -400,9 +400,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                         if (CheckIsAuxMissing(item))
                         {
                             isLackAuxCodes = true;
-                            // The loop stops at the first line with a missing auxiliary code, so
-                            // later lines keep their flags and their attribute is never rewritten.
-                            break;
+                            // The loop goes on past a line with a missing auxiliary code, so
+                            // later lines are still stripped of their flags and rewritten.
+                            continue;
                         }
                     }
                     if (isLackAuxCodes)
