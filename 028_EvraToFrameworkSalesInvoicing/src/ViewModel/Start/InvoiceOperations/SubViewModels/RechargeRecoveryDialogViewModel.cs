@@ -279,9 +279,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         private async void ExportLine(VGridView dataGrid)
         {
             string ExportFileName = $"Lines-{AccountingCompanyDetails.AccountingCompanyId} {DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-")}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
-            // Uses the selected summary row's company name as the sheet header, so this export
-            // expects a summary row to be selected.
-            string header = $"{SummaryDetails.SelectedItem.CompanyName}";
+            // Uses the selected summary row's company name as the sheet header; the header is
+            // blank when no summary row is selected.
+            string header = $"{SummaryDetails?.SelectedItem?.CompanyName}";
 
             await Export(dataGrid, ExportFileName, header);
         }
