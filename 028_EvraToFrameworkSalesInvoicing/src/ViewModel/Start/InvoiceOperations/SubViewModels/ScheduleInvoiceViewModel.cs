@@ -93,12 +93,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 			{
 				if (Set(() => FirstInvoiceDate, ref _firstInvoiceDate, value))
 				{
-					if (SelectedSchedule != null && SelectedSchedule.Frequency == Convert.ToInt32(EnumsHelper.GetKeyValue(ScheduleType.OnDateOfMonth)))
+					if (value.HasValue && SelectedSchedule != null && SelectedSchedule.Frequency == Convert.ToInt32(EnumsHelper.GetKeyValue(ScheduleType.OnDateOfMonth)))
 					{
 						// Assigning back to FirstInvoiceDate snaps any picked date to the
 						// schedule's day of the month. The nested set only recurses once, because
 						// the second call sees an unchanged value and Set returns false.
-						FirstInvoiceDate = new DateTime(value.Value.Year, value.Value.Month, (int)SelectedSchedule.DateOfMonth.Value);
+						FirstInvoiceDate = GetScheduleDateInMonth(value.Value.Year, value.Value.Month);
 					}
 				}
 			}
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 					IsFirstInvoiceDateEnabled = true;
 					// The date is built from today's year and month with the schedule's day
 					// number, so it can fall earlier than today and then fail the past-date rule.
-					FirstInvoiceDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, (int)SelectedSchedule.DateOfMonth.Value);
+					FirstInvoiceDate = GetScheduleDateInMonth(DateTime.Now.Year, DateTime.Now.Month);
 					DateSelectionType = DateSelectionMode.Multiple;
 					ScheduleTypeName = EnumsHelper.GetDescription(ScheduleType.OnDateOfMonth).ToString();
 					OccurrenceName = null;
@@ -493,11 +493,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 					case ScheduleType.OnDateOfMonth:
 						// OnDateOfMonth dates all keep the schedule's day number: a first date of
 						// 17 Mar with DateOfMonth 5 gives 5 Mar, 5 Apr, 5 May. A day number above
-						// the length of the first month throws when this date is built.
-						var date = new DateTime(FirstInvoiceDate.Value.Year, FirstInvoiceDate.Value.Month, (int)SelectedSchedule.DateOfMonth.Value);
+						// the length of a month gives that month's last day.
+						var date = new DateTime(FirstInvoiceDate.Value.Year, FirstInvoiceDate.Value.Month, 1);
 						for (int i = 0; i < Occurrence; i++)
 						{
-							invoiceDate.Add(date.AddMonths(i));
+							var monthStart = date.AddMonths(i);
+							invoiceDate.Add(GetScheduleDateInMonth(monthStart.Year, monthStart.Month));
 						}
 						break;
 					case ScheduleType.OnDayOfMonth:
@@ -507,9 +508,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 							// The week-count enum value is taken as zero-based here, so 1 is added
 							// before it is passed as the nth occurrence.
 							int occurrence = (int)_selectedScheduleWeekCount.Value + 1;
-							// Each month's search starts from its first day, so the picked day
-							// within the first month has no effect on the dates generated.
+							// Each month's search starts from its first day. When the first
+							// month's match falls before the first invoice date, the next month is used.
 							var currentDate = new DateTime(FirstInvoiceDate.Value.Year, FirstInvoiceDate.Value.Month, 1);
+							if (currentDate.NextDayOfWeekOccurance(dayOfWeek, occurrence) < FirstInvoiceDate.Value.Date)
+							{
+								currentDate = currentDate.AddMonths(1);
+							}
 							for (int i = 0; i < Occurrence; i++)
 							{
 								invoiceDate.Add(currentDate.NextDayOfWeekOccurance(dayOfWeek, occurrence));
@@ -543,6 +548,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 				}))).ToArray());
 				AddIsDirty();
 			}
+		}
+		private DateTime GetScheduleDateInMonth(int year, int month)
+		{
+			return new DateTime(year, month, Math.Min((int)SelectedSchedule.DateOfMonth.Value, DateTime.DaysInMonth(year, month)));
 		}
 		private void GetDayUsingAttribute()
 		{
