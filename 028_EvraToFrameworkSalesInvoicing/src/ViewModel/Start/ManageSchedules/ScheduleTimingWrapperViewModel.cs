@@ -51,7 +51,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ManageSchedules
                 // Only days 1 to 28 reach DateOfMonth, so a chosen day exists in every month;
                 // null, zero, negatives and 29 or more keep the typed value here but clear
                 // DateOfMonth.
-                if (value <= 0 || value > 28)
+                if (!value.HasValue || value <= 0 || value > 28)
                 {
                     _dateOfMonthWrapper = value;
                     DateOfMonth = null;
