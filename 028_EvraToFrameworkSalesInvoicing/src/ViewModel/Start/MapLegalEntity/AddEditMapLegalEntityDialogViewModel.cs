@@ -466,16 +466,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.MapLegalEntity
                     isDeleted = false
                 }).ToList();
 
-                // Only rows whose ccId matches an original and whose cmpId changed are sent as
-                // updates. Rows where only the legal company changed are not sent.
+                // Only rows whose ccId matches an original and whose cmpId or legal company changed
+                // are sent as updates.
                 List<CoyCompanyDetailsV2> updatedData = CustomerCompanyList.Where(
-                    item => _custOgList.Any(cost => cost.ccId == item.ccId && cost.cmpId != item.cmpId))
+                    item => _custOgList.Any(cost => cost.ccId == item.ccId && (cost.cmpId != item.cmpId || isEditedLegalEntity)))
                     .Select(item => new CoyCompanyDetailsV2
                     {
                         ccId = item.ccId.GetValueOrDefault(),
                         isDeleted = false,
                         cmpId = item.cmpId,
-                        legalCmpId = item.legalCmpId
+                        legalCmpId = isEditedLegalEntity ? selectedLegalCompanyId : item.legalCmpId
                     }).ToList();
 
                 AddIsBusy();
