@@ -240,9 +240,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.MapLegalEntity
         }
 
         /// <summary>
-        /// async void because it is started from a property setter. If a slower earlier load
-        /// finishes after a later one, it can overwrite CustomerCompanyList with the earlier
-        /// company's mappings.
+        /// async void because it is started from a property setter. A load whose company is no
+        /// longer selected when it resumes discards its results.
         /// </summary>
         private async void LoadMappedCompaniesDetail(CompanyDetailsResponse selectedCompany)
         {
@@ -250,12 +249,20 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.MapLegalEntity
             {
                 List<CompanyDetailsResponse> companyDetailsList = null;
                 var mappedCompaniesList = await GetMappedCompaniesList(_coyId, selectedCompany.CmpId);
+                if (selectedCompany != _selectedLegalCompany)
+                {
+                    return;
+                }
                 // The list is reset to empty before the name lookup, so an entity with no mappings
                 // shows an empty grid rather than the previous entity's rows.
                 CustomerCompanyList = new List<CoyLegalCompanyDetailsResponseViewModel>();
                 if (mappedCompaniesList != null && mappedCompaniesList.Any())
                 {
                     companyDetailsList = await GetCompanyDetailsAsync(mappedCompaniesList.Select(x => x.cmpId).ToList());
+                    if (selectedCompany != _selectedLegalCompany)
+                    {
+                        return;
+                    }
                 }
 
                 if (companyDetailsList != null && companyDetailsList.Any())
@@ -286,8 +293,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.MapLegalEntity
         {
             Action<string> refreshList = RefreshLegalEntityList;
             Func<string, bool> checkDuplicate = CheckDuplicateLegalCompany;
-            // Assumes CustomerCompanyList is not null. The Edit guard only checks the selected
-            // legal entity, not whether its mappings have loaded.
+            // The Edit guard only checks the selected legal entity, not whether its mappings have
+            // loaded, so nothing is opened until they have.
+            if (CustomerCompanyList == null)
+            {
+                return;
+            }
             var customerMappedList = CustomerCompanyList.Select(x => x.Entity).ToList();
             // The "LegalCompanyList" key carries the duplicate-check delegate, not a list. The
             // dialog reads these entries by key name, so the keys must stay as they are.
