@@ -413,7 +413,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
         {
             if (!string.IsNullOrWhiteSpace(uom))
             {
-                if (this.UOMList.Where(x => x.UnitOfMeasureId == this._rateScheduleDetail.UOMID).Any())
+                if (this.UOMList != null && this.UOMList.Where(x => x.UnitOfMeasureId == this._rateScheduleDetail.UOMID).Any())
                 {
                     this.UOMSelected = this.UOMList
                                             .Where(x => x.UnitOfMeasureId == this._rateScheduleDetail.UOMID)
@@ -608,6 +608,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
         public async Task GetCurrencies(CancellationToken cancellationToken)
         {
             List<Lookup> lookups = null;
+            this.AddIsBusy();
             try
             {
                 // A cancelled call leaves lookups null, so CurrencyList becomes null below.
