@@ -205,6 +205,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                 }
                 catch (OperationCanceledException)
                 {
+                    RemoveIsBusy();
+                    return;
                 }
                 // Busy is cleared after the call, whether it succeeded or was cancelled. CanClose
                 // refuses to close while busy.
