@@ -744,7 +744,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                                     // view model wrapper, not on the entity.
                                     InvCfgRequestDetail.isDirectInvoice = true;
                                     InvCfgRequestDetail.Entity.companyList.Clear();
-                                    InvCfgRequestDetail.Entity.companyList.Add(InvCfgRequestDetail.Entity.DestinationCmpId);
+                                    if (!string.IsNullOrEmpty(InvCfgRequestDetail.Entity.DestinationCmpId))
+                                    {
+                                        InvCfgRequestDetail.Entity.companyList.Add(InvCfgRequestDetail.Entity.DestinationCmpId);
+                                    }
                                     InvCfgRequestDetail.Entity.DestinationCmpId = null;
                                     SaveInvoiceRelation(InvCfgRequestDetail);
                                 }
