@@ -176,14 +176,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                         }
                         catch (OperationCanceledException)
                         {
-
+                            return;
                         }
-                        // RemoveIsBusy is not in a finally block. It is reached after cancellation
-                        // only because OperationCanceledException is caught above. Any other
-                        // exception leaves the busy count raised.
-                        RemoveIsBusy();
+                        // RemoveIsBusy is in a finally block, so the busy count is lowered
+                        // also when the call is cancelled.
+                        finally
+                        {
+                            RemoveIsBusy();
+                        }
 
-                        // A cancelled request also leaves result null, so it is reported as a
+                        // A cancelled request returns above, so it is never reported as a
                         // successful save.
                         if (result == null)
                         {
