@@ -741,10 +741,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesInvoiceTemplate
                             }
                         }
 
-                        // If any position has no image, whether because the blank image or that
-                        // logo failed to load, the method returns at once. The later positions are
-                        // then not shown, _isAllImageLoaded stays false, and the dirty baselines
-                        // and handlers below are not set up.
+                        // If a position has no image, whether because the blank image or that
+                        // logo failed to load, that position is skipped and the remaining
+                        // positions are still shown.
                         if (positionImage != null)
                             switch (item.TlpId)
                             {
@@ -771,7 +770,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesInvoiceTemplate
                                     break;
                             }
                         else
-                            return;
+                            continue;
 
                         positionImage = null;
                     }
