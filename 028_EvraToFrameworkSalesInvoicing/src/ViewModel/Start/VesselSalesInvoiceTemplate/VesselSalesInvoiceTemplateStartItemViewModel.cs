@@ -423,8 +423,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoiceTemp
             {
                 if (openFileDialog.FileName != null)
                 {
-                    _logoFilePath = openFileDialog.FileName;
-
                     string[] imageExtensions = new string[] {
                     "*.jpg", "*.jpeg", "*.png", "*.gif", "*.bmp"
                     };
@@ -463,6 +461,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoiceTemp
                                 TemplateLogo = ByteArrayToImageSource(imageBytes);
                                 // Only the path and this flag are stored here. The file is read
                                 // again at save time, so it must still exist then.
+                                _logoFilePath = openFileDialog.FileName;
                                 _isLogoUploaded = true;
                                 AddIsDirty();
                             }
@@ -529,16 +528,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoiceTemp
                         TemplateLogo = null;
                         _logoFilePath = null;
                         _isLogoUploaded = false;
-                        // A removal is sent to the server only when this session has a saved id in
-                        // _vtdId; otherwise only the local state is cleared.
-                        if (_vtdId != null)
+                        // A removal is sent to the server only when a saved id is known, from this
+                        // session or the loaded template; otherwise only the local state is cleared.
+                        if (_vtdId != null || !string.IsNullOrEmpty(TemplateDetail?.VtdId))
                         {
                             _isLogoRemoved = true;
                         }
 
-                        // This flips the dirty state rather than always setting it, so removing a
-                        // freshly uploaded logo can return the view to clean.
-                        if (IsDirty)
+                        // Unless a removal is pending, this flips the dirty state rather than always
+                        // setting it, so removing a freshly uploaded logo can return the view to clean.
+                        if (IsDirty && !_isLogoRemoved)
                         {
                             RemoveIsDirty();
                         }
