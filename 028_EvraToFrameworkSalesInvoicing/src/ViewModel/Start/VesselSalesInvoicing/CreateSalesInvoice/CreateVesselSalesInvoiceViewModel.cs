@@ -507,13 +507,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.C
         {
             if (selectedMaster != null)
             {
+                // Only an edited invoice keeps its id and has its saved lines replaced; a copy or
+                // reversal is saved as a new invoice, so the source's lines are not queued.
+                var previousDetail = _isCopy || _isReverseInvoice ? null : VesselSalesInvoiceDetail;
                 VesselSalesInvoiceDetail = new VesselSalesInvoiceHeaderWrapperViewModel(
                         new VesselSalesInvoiceHeaderWrapperParameters
                         {
                             Context = NavigationContext,
                             Entity = new VessInvoiceHeaderTemporaryMain
                             {
-                                Attribute = selectedMaster.Attribute
+                                Attribute = selectedMaster.Attribute,
+                                InvId = previousDetail?.Entity?.InvId
                             },
                             OnValueChanges = RaiseCommandChanges,
                             BaseCurrency = _baseCurrency,
@@ -542,22 +546,27 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.C
                     VesselSalesInvoiceDetail.DeletedIndIds = new List<string>();
                 }
 
-                // Line IDs on the new wrapper's own lines, and lines it already marked deleted,
-                // are queued for deletion before its lines are replaced by the master's lines.
-                // Blank IDs are skipped.
-                if (VesselSalesInvoiceDetail != null && VesselSalesInvoiceDetail.DeletedIndIds != null && VesselSalesInvoiceDetail.SalesInvoiceDetail != null)
+                if (previousDetail != null && previousDetail.DeletedIndIds != null && VesselSalesInvoiceDetail.DeletedIndIds != null)
                 {
-                    if (VesselSalesInvoiceDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId != null && VesselSalesInvoiceDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId.Any(x => !string.IsNullOrWhiteSpace(x)))
+                    VesselSalesInvoiceDetail.DeletedIndIds.AddRange(previousDetail.DeletedIndIds);
+                }
+
+                // Line IDs on the previous wrapper's lines, and lines it already marked deleted,
+                // are queued for deletion because its lines are replaced by the master's lines.
+                // Blank IDs are skipped.
+                if (VesselSalesInvoiceDetail != null && VesselSalesInvoiceDetail.DeletedIndIds != null && previousDetail != null && previousDetail.SalesInvoiceDetail != null)
+                {
+                    if (previousDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId != null && previousDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId.Any(x => !string.IsNullOrWhiteSpace(x)))
                     {
-                        VesselSalesInvoiceDetail.DeletedIndIds.AddRange(VesselSalesInvoiceDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId
+                        VesselSalesInvoiceDetail.DeletedIndIds.AddRange(previousDetail.SalesInvoiceDetail.DeletedInvoiceDetailLineIndId
                         .Where(x => !string.IsNullOrWhiteSpace(x))
                         .Select(y => y)
                         .ToList());
                     }
 
-                    if (VesselSalesInvoiceDetail.SalesInvoiceDetail.Any(x => !string.IsNullOrWhiteSpace(x.IndId)))
+                    if (previousDetail.SalesInvoiceDetail.Any(x => !string.IsNullOrWhiteSpace(x.IndId)))
                     {
-                        VesselSalesInvoiceDetail.DeletedIndIds.AddRange(VesselSalesInvoiceDetail.SalesInvoiceDetail
+                        VesselSalesInvoiceDetail.DeletedIndIds.AddRange(previousDetail.SalesInvoiceDetail
                         .Where(x => !string.IsNullOrWhiteSpace(x.IndId))
                         .Select(y => y.IndId)
                         .ToList());
