@@ -173,8 +173,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
                 if (selectedRecipient != MemoRecipientType.OtherUser)
                 {
                     IsUserLookupVisible = false;
-                    // Cancels any earlier lookup or save still running before starting a new one,
-                    // so a slower earlier reply cannot overwrite the recipient picked last.
+                    // Releasing the earlier token does not cancel its lookup; a slower earlier
+                    // reply is dropped below once another type has been chosen.
                     ReleaseCurrentCancelationToken();
                     CancellationToken token = CreateCurrentCancelationToken();
 
@@ -182,14 +182,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
 
                     try
                     {
-                        // Fetches the recipient tied to this invoice for the chosen type, using
-                        // the token so a newer selection can cancel it.
-                        CreateSalesMemoViewModel.SelectedRecipientDetails = await VMService.DataService.AccountsServiceCoreAPI.GetVesselSalesInvoiceMemoRecipient(
+                        // Fetches the recipient tied to this invoice for the chosen type.
+                        var recipientDetails = await VMService.DataService.AccountsServiceCoreAPI.GetVesselSalesInvoiceMemoRecipient(
                             new GetVesselSalesInvoiceMemoRecipientRequest()
                             {
                                 InvoiceId = _invoiceId,
                                 MemoRecipientType = selectedRecipient.Value
                             }, token);
+
+                        if (CreateSalesMemoViewModel.SelectedRecipient == selectedRecipient)
+                        {
+                            CreateSalesMemoViewModel.SelectedRecipientDetails = recipientDetails;
+                        }
                     }
                     catch (OperationCanceledException)
                     {
@@ -197,6 +201,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
                     }
 
                     RemoveIsBusy();
+
+                    // A reply for a type the user has since left changes nothing.
+                    if (CreateSalesMemoViewModel.SelectedRecipient != selectedRecipient)
+                    {
+                        return;
+                    }
 
                     // Reached also after cancellation, when the details keep their previous value;
                     // a null result clears the user id so no stale recipient is saved.
@@ -304,6 +314,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
         {
             AddIsBusy();
 
+            bool saved = false;
+
             try
             {
                 // Trims in place on the entity, so the trimmed text is both saved and used as the
@@ -344,6 +356,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
 
                     if (result)
                     {
+                        saved = true;
+
                         if (_isMemoCreatedForInvoiceRejection)
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Information, "Invoice rejected successfully.");
@@ -378,11 +392,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
                 // Do Nothing
             }
 
-            // Busy state is cleared and the dialog closed on every path that does not throw,
-            // including failure, cancellation and the rejected-status branch, so the user sees the
-            // error alert but cannot retry in this dialog.
+            // Busy state is cleared on every path that does not throw. The dialog closes only when
+            // the memo was saved; on failure, cancellation or a failed rejection it stays open so
+            // the user can retry.
             RemoveIsBusy();
-            CloseAfterSave();
+            if (saved)
+            {
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> ChangeInvoiceStatus(CancellationToken token)
