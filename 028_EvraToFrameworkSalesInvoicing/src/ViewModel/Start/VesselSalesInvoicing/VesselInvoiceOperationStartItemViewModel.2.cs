@@ -117,7 +117,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
 
         /// <summary>
         /// Unlike CreateSalesInvoice, this reads its values from Entity and also passes the local
-        /// currency, which needs AccountingCompanyDetail to be loaded.
+        /// currency, or null when AccountingCompanyDetail is not loaded.
         /// </summary>
         private void CreateSalesCreditInvoice()
         {
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
                     { "SupplierVesselName", _parameterValue.Entity.VesselName },
                     { "BaseCurrency", _parameterValue.Entity.BaseCurrency },
                     { "IsEdit",false},
-                    {  "LocalCurrency",AccountingCompanyDetail.LocalCurrency }
+                    {  "LocalCurrency",AccountingCompanyDetail != null ? (object)AccountingCompanyDetail.LocalCurrency : null }
                 });
             }
         }
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
                     { "SupplierVesselName", _parameterValue.Entity.VesselName },
                     { "BaseCurrency", _parameterValue.Entity.BaseCurrency },
                     { "IsEdit",false},
-                    {  "LocalCurrency",AccountingCompanyDetail.LocalCurrency }
+                    {  "LocalCurrency",AccountingCompanyDetail != null ? (object)AccountingCompanyDetail.LocalCurrency : null }
                 });
             }
         }
