@@ -92,12 +92,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
                     // Each document id gets its own cancellation token and its own delete call, so
                     // one document failing to delete does not stop the others from being
                     // attempted.
-                    documentIdsOfDeletedInvoices.ForEach(async x =>
+                    foreach (var x in documentIdsOfDeletedInvoices)
                     {
                         var cancelToken = this.CreateCurrentCancelationToken();
                         bool response = await this.VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(x, cancelToken);
-
-                    });
+                    }
                 }
             }
         }
