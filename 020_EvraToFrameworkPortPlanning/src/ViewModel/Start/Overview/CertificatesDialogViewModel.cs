@@ -283,10 +283,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
                     _parentId = Convert.ToString(dictionary["ParentId"]);
                     _portId = Convert.ToString(dictionary["PortId"]);
                     _posId = Convert.ToString(dictionary["PosId"]);
-                    // Convert.ToDateTime on a null value gives DateTime.MinValue, so _startDate
-                    // and _endDate always end up with a value here.
-                    _startDate = Convert.ToDateTime(dictionary["StartDate"]);
-                    _endDate = Convert.ToDateTime(dictionary["EndDate"]);
+                    // A null date value stays null.
+                    _startDate = dictionary["StartDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["StartDate"]);
+                    _endDate = dictionary["EndDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["EndDate"]);
                     _countryId = Convert.ToString(dictionary["CountryId"]);
                     _countryName = Convert.ToString(dictionary["CountryName"]);
                     _activityId = Convert.ToString(dictionary["ActivityId"]);
