@@ -716,6 +716,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
                 // selection.
                 if (_selectedUserMenuItem != null)
                 {
+                    VesselTree.BlueRibbonFilterChanged += ApplyBlueRibbonFilterActions;
                     SetVesselNode();
                 }
                 else
