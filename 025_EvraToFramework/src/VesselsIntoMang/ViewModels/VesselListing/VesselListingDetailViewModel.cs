@@ -357,11 +357,12 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
 
     /// <summary>
     /// Writes the upper-cased header text on worksheet row index 4 (the fifth row), leaving the
-    /// rows above for the image header. Columns are shifted right by one per group descriptor.
+    /// rows above for the image header. Data rows, column widths and formats all start at column 0,
+    /// so the header starts there too, whatever the number of group descriptors.
     /// </summary>
     private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
     {
-      int columnIndex = numberOfGroupDescriptors;
+      int columnIndex = 0;
 
       const int headerRowHeightInPixel = 5;
       // 30.75 pt becomes 41 px through PointToPixelConverter.
