@@ -172,6 +172,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
         {
             var token = GetCurrentCancellationToken();
             await GetCurrentUser(token);
+            if (_userDetail == null)
+            {
+                if (OnRefreshComplete != null)
+                {
+                    OnRefreshComplete();
+                }
+                return;
+            }
             List<SearchVessel> result = null;
             AddIsBusy();
             try
