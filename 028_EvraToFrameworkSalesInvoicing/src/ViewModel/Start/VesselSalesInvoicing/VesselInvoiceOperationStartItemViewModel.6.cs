@@ -327,8 +327,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
         {
             #region Data Processing
             // The culture is switched before the workbook is built so dates and numbers are
-            // formatted in the grid's language; it is restored only after the download step, and
-            // an exception there leaves the switched culture in place.
+            // formatted in the grid's language; it is restored after the download step, also when
+            // that step throws.
             SetCulture();
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
@@ -362,11 +362,21 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
 
             AddIsBusy();
 
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Data could not be exported.");
+            }
+            finally
+            {
+                RemoveIsBusy();
 
-            RemoveIsBusy();
-
-            RestoreCulture();
+                RestoreCulture();
+            }
 
             // An empty path means the download produced no file, so no success message is shown
             // and nothing is opened.

@@ -130,12 +130,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
             var response = new Contracts.Custom.Document.ShipSureDocumentDownloadResponse();
             response.ByteStream = exportStream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
+            string exportResponse;
             this.AddIsBusy();
-            var exportResponse = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest()
+            try
             {
-                HideDownloadedDocumentOnUI = false
-            });
-            this.RemoveIsBusy();
+                exportResponse = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest()
+                {
+                    HideDownloadedDocumentOnUI = false
+                });
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
             // An empty or whitespace path means nothing was saved, so no message is shown and no
             // file is opened.
             if (!string.IsNullOrWhiteSpace(exportResponse))

@@ -346,11 +346,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Sale
             response.ByteStream = stream;
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
 
+            string path;
             AddIsBusy();
 
-            var path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new EvraTo.Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new EvraTo.Framework.Common.ViewModel.ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // An empty path means nothing was saved, so no message is shown and nothing opens.
             if (!string.IsNullOrWhiteSpace(path))

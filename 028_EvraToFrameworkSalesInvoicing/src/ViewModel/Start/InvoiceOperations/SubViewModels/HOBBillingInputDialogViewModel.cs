@@ -440,11 +440,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 
             AddIsBusy();
 
-            string path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            // This is not in a finally block, so if the download call throws, the busy state stays
-            // set.
-            RemoveIsBusy();
+            string path = null;
+            try
+            {
+                path = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Data could not be exported.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             if (!string.IsNullOrWhiteSpace(path))
             {

@@ -272,14 +272,25 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             // The extension comes from the provider's first supported extension rather than being
             // hard-coded.
             response.Identifier = fileName + formatProvider.SupportedExtensions.First();
-            // The busy indicator covers only the download. If ProcessDocumentDownload throws,
-            // RemoveIsBusy is skipped and the busy state stays set.
+            // The busy indicator covers only the download. If ProcessDocumentDownload throws, an
+            // error is shown and the busy state is cleared.
             AddIsBusy();
-            var outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+            string outputPath = null;
+            try
             {
-                HideDownloadedDocumentOnUI = false
-            });
-            RemoveIsBusy();
+                outputPath = await VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest
+                {
+                    HideDownloadedDocumentOnUI = false
+                });
+            }
+            catch (Exception)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Error, "Data could not be exported.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
             // An empty or whitespace path is taken to mean nothing was saved, so no alert is shown
             // and no file is opened.
             if (!string.IsNullOrWhiteSpace(outputPath))

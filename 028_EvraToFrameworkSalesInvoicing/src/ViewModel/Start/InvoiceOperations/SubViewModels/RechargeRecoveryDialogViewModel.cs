@@ -307,9 +307,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             // workbook happens before it is set.
             AddIsBusy();
 
-            string fileLocation = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
-
-            RemoveIsBusy();
+            string fileLocation = null;
+            try
+            {
+                fileLocation = await this.VMService.DataService.DocumentService.ProcessDocumentDownload(response, new ProgressIndicator(), new CustomQueueRequest() { HideDownloadedDocumentOnUI = false });
+            }
+            catch (Exception)
+            {
+                this.VMService.DialogService.AlertOnUI(MessageType.Error, "Data could not be exported.");
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
 
             // A blank location means no file was produced, so no success message is shown and
             // nothing is opened.
