@@ -758,10 +758,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
             else
             {
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Memo creation failed.");
+                return;
             }
 
-            // Runs on failure too, so the view closes and lists refresh whether or not the memo
-            // was saved.
+            // Runs only after the memo was saved; on failure the view stays open with its text.
             RemoveIsDirty();
             // Tokens listened for by the memo list and the order list to reload.
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(true, "RefreshEntityMemo");

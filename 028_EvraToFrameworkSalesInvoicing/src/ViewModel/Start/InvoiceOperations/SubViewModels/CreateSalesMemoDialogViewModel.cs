@@ -150,11 +150,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
         /// <summary>
         /// Async void so it can be started from the confirm dialog's Closed callback. Cancellation
         /// is swallowed, and the busy count is always released in finally. The dialog closes
-        /// afterwards whatever the outcome, including failure or cancellation.
+        /// afterwards only when the memo was saved; on failure or cancellation it stays open.
         /// </summary>
         private async void SaveMemo(MemoEmailParameters emailParams)
         {
             AddIsBusy();
+            bool saved = false;
             try
             {
                 // Message and Title are trimmed in place on the entity, so the rejection comment
@@ -185,6 +186,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     }, token);
                     if (response)
                     {
+                        saved = true;
                         if (_isMemoCreatedForInvoiceRejection)
                         {
                             VMService.DialogService.AlertOnUI(MessageType.Success, "Invoice rejected successfully.");
@@ -222,7 +224,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             {
                 RemoveIsBusy();
             }
-            CloseAfterSave();
+            if (saved)
+            {
+                CloseAfterSave();
+            }
         }
 
         private async Task<bool> ChangeInvoiceStatus(CancellationToken token)
@@ -316,11 +321,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     AddIsBusy();
                     try
                     {
-                        CreateSalesMemoViewModel.SelectedRecipientDetails = await VMService.DataService.AccountsServiceCoreAPI.GetSalesInvoiceMemoRecipient(new GetSalesInvoiceMemoRecipientRequest()
+                        var recipientDetails = await VMService.DataService.AccountsServiceCoreAPI.GetSalesInvoiceMemoRecipient(new GetSalesInvoiceMemoRecipientRequest()
                         {
                             InvoiceId = _invoiceIds.FirstOrDefault(),
                             MemoRecipientType = selectedRecipient.Value
                         },token);
+
+                        if (CreateSalesMemoViewModel.SelectedRecipient == selectedRecipient)
+                        {
+                            CreateSalesMemoViewModel.SelectedRecipientDetails = recipientDetails;
+                        }
                     }
                     catch (OperationCanceledException)
                     {
@@ -329,6 +339,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     finally
                     {
                         RemoveIsBusy();
+                    }
+                    // A reply for a type the user has since left changes nothing.
+                    if (CreateSalesMemoViewModel.SelectedRecipient != selectedRecipient)
+                    {
+                        return;
                     }
                     // Reached after a cancelled lookup as well. In that case the details may be
                     // stale or null, and null clears ToUserId and shows the error.
