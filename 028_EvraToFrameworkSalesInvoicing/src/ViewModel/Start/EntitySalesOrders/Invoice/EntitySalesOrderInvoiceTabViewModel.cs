@@ -611,8 +611,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Invo
         }
 
         /// <summary>
-        /// The returned request id is stored in _reportRequestId. Cancellation leaves the previous
-        /// id in place, so the success check below reads whatever value is already there.
+        /// The returned request id is stored in _reportRequestId. A cancelled request returns
+        /// before the check below, so an id from an earlier print is not sent again.
         /// </summary>
         private async void PrintReport(string watermark)
         {
@@ -629,7 +629,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Invo
                     ReportFileName = EnumsHelper.GetKeyValue(ReportMaster.EntitySalesInvoice)
                 }, token);
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
             finally
             {
                 RemoveIsBusy();
