@@ -391,7 +391,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             {
 
                 // If no list entry has a matching id, the selection stays unchanged.
-                if (INVUOMList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).Any())
+                if (INVUOMList != null && INVUOMList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).Any())
                 {
                     INVUOMSelected = INVUOMList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).First();
                 }
@@ -399,8 +399,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
         }
 
         /// <summary>
-        /// Cancellation is swallowed, so INVUOMList can stay null and a later SetUOM on an edit
-        /// would then throw.
+        /// Cancellation is swallowed, so INVUOMList can stay null; SetUOM then leaves the unit
+        /// unselected.
         /// </summary>
         private async Task GetUnitOfMeasureListList()
         {

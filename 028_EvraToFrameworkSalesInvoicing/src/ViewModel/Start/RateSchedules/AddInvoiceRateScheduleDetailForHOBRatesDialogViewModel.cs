@@ -1056,7 +1056,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 			// argument only acts as a presence check. When no match is found, the current
 			// selection stays unchanged.
 			if (!string.IsNullOrWhiteSpace(uom))
-				if (InvUomList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).Any())
+				if (InvUomList != null && InvUomList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).Any())
 					RateDetails.InvUomSelected = InvUomList.Where(x => x.UnitOfMeasureId == _rateScheduleDetail.UOMID).First();
 		}
 		/// <summary>
