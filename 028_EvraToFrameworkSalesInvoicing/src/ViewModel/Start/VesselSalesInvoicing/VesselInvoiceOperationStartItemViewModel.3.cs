@@ -274,7 +274,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
                     // Here the master flag comes from the search request's status. Copy and
                     // reverse take it from _isMasterSearch instead.
                     InvoiceProperties.Add("IsMasterInvoice", this.SalesInvoiceSearchRequest.Entity.Status == SalesInvoiceStatus.MasterInvoice);
-                    InvoiceProperties.Add("LocalCurrency", this.AccountingCompanyDetail.LocalCurrency);
+                    InvoiceProperties.Add("LocalCurrency", this.AccountingCompanyDetail != null ? this.AccountingCompanyDetail.LocalCurrency : null);
                     // The existing invoice id is passed as the view's id, so the view opens on
                     // that invoice in edit mode.
                     salesInvoicingNavigator.CreateVesselSalesInvoiceView(InvoiceProperties, this.SalesInvoiceList.SelectedItems.First().InvoiceId);

@@ -382,7 +382,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                             { "InvoiceHeaderId", _selectedInvoiceId},
                             { "IsCopyInvoice", false },
                             { "IsReverseInvoice",  true },
-                            { "LocalCurrency", _salesInvoiceCompanyPreview.AccountingCompanyDetail.LocalCurrency },
+                            { "LocalCurrency", _salesInvoiceCompanyPreview.AccountingCompanyDetail != null ? _salesInvoiceCompanyPreview.AccountingCompanyDetail.LocalCurrency : null },
                             { "ReverseReason", ReverseReason },
                             { "ReasonId", this.SelectedReasonCategory.ReasonCategoryId }
                         };
