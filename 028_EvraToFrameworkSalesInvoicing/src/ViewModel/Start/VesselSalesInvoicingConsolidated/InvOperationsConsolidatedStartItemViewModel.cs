@@ -1057,7 +1057,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         private void CreateSalesCreditInvoice()
         {
             // A credit note uses the same view with IsCreditNote true. It also passes the
-            // company's local currency, so AccountingCompanyDetail must be loaded at this point.
+            // company's local currency, or null when AccountingCompanyDetail is not loaded.
             Dictionary<string, Object> parameters = new Dictionary<string, Object>
                 {
                     {"SupplierCoyID", NavParameter.AccountingCompanyId},
@@ -1066,7 +1066,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                     {"SupplierVesselName", NavParameter.VesselName},
                     { "BaseCurrency", NavParameter.BaseCurrency},
                     {"IsEdit", false},
-                    {"LocalCurrency", NavParameter.AccountingCompanyDetail.LocalCurrency}
+                    {"LocalCurrency", NavParameter.AccountingCompanyDetail != null ? NavParameter.AccountingCompanyDetail.LocalCurrency : null}
                 };
             VMService.ModuleNavigationService.SalesInvoicing.CreateVesselSalesInvoiceConsolidatedView(parameters);
         }
@@ -1379,7 +1379,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                     { "BaseCurrency", NavParameter.BaseCurrency},
                     {"IsEdit", true},
                     { "InvoiceHeaderId", SalesInvoiceList.SelectedItems.First().InvoiceId},
-                    {"LocalCurrency", NavParameter.AccountingCompanyDetail.LocalCurrency},
+                    {"LocalCurrency", NavParameter.AccountingCompanyDetail != null ? NavParameter.AccountingCompanyDetail.LocalCurrency : null},
                     {"IsReversedCreditNoteEdit", isReversedCreditNoteEdit}
                 };
                 VMService.ModuleNavigationService.SalesInvoicing.CreateVesselSalesInvoiceConsolidatedView(parameters, SalesInvoiceList.SelectedItems.First().InvoiceId);
@@ -1506,13 +1506,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                 });
                 if (documentIdsOfDeletedInvoices != null && documentIdsOfDeletedInvoices.Any())
                 {
-                    // Each document delete is started with its own new token. This method returns
-                    // without waiting for the deletes to finish.
-                    documentIdsOfDeletedInvoices.ForEach(async x =>
+                    // Each document delete gets its own new token and is awaited before the next
+                    // one starts, since a new token cancels the one before it.
+                    foreach (var x in documentIdsOfDeletedInvoices)
                     {
                         var cancelToken = this.CreateCurrentCancelationToken();
                         var response = await this.VMService.DataService.SolmeLixDocumentServiceAPI.DeleteDocument(x, cancelToken);
-                    });
+                    }
                 }
             }
         }
@@ -2743,8 +2743,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         {
             if (_contextMenu != null)
             {
-                // Each menu item is cleaned up before the collection is dropped.
-                this._contextMenu.ToList().ForEach(menu => menu.Cleanup());
+                // Each menu item is cleaned up before the collection is dropped, except the side
+                // panel's own items, which InitialiseContextMenu adds again after the next search.
+                var sideDetailsMenu = this._sideDetailsView != null && this._sideDetailsView.ShowDetailsMenu != null ? this._sideDetailsView.ShowDetailsMenu.ToList() : new List<MenuItem>();
+                this._contextMenu.Where(menu => !sideDetailsMenu.Contains(menu)).ToList().ForEach(menu => menu.Cleanup());
                 _contextMenu = null;
             }
         }
