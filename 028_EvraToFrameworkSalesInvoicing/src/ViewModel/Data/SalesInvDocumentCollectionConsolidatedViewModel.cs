@@ -207,13 +207,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         public void AddAttachments(IEnumerable<String> files)
         {
             // When opened from the add/edit invoice screen, nothing is uploaded here. Only the
-            // file type is checked against _documentFilter, and the whole original list is handed
-            // to the owner's callback, not just the accepted names.
+            // file type is checked against _documentFilter, and only the accepted names are handed
+            // to the owner's callback.
             if (FromAddEditInvoice)
             {
                 var fileNames = SalesInvoicingCloudDocumentConsolidatedWrapper.CanUploadFiles(files.ToArray(), _documentFilter);
                 if (fileNames != null && fileNames.Any())
-                    _addDocument(files);
+                    _addDocument(fileNames);
             }
             else
             {
