@@ -222,7 +222,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 RemoveIsBusy();
             }
 
-            if (data != null && data.Result != null && data.Result.Any() && CustomerLookup != null)
+            if (data != null && data.Result != null && data.Result.Any() && CustomerLookup != null && HOBInvoiceSummary != null)
             {
                 // This looks for a result whose company id equals the summary's customer company
                 // id. The search itself was by company name, so the name alone does not decide the
@@ -243,9 +243,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 try
                 {
                     // Both lookups read the item selected at this point. If neither id above
-                    // matched, that is whatever was selected before this method ran.
-                    await GetCustomerCompanyDetails(CustomerLookup.SelectedItem.Entity.CompanyId, token);
-                    additionalDetails = await GetCustomerCompanyAdditionalInfo(CustomerLookup.SelectedItem.Entity.AccountingCompanyId, token);
+                    // matched, that is whatever was selected before this method ran, if anything.
+                    if (CustomerLookup.SelectedItem != null)
+                    {
+                        await GetCustomerCompanyDetails(CustomerLookup.SelectedItem.Entity.CompanyId, token);
+                        additionalDetails = await GetCustomerCompanyAdditionalInfo(CustomerLookup.SelectedItem.Entity.AccountingCompanyId, token);
+                    }
                 }
                 catch (OperationCanceledException)
                 {
