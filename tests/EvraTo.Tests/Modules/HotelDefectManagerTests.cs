@@ -400,5 +400,22 @@ namespace EvraTo.Tests.Modules
                 Assert.False(standing.SideDetails.ViewSparesCommand.CanExecute(null));
             }
         }
+
+        [Fact]
+        public async Task ARoundsReportWithNoTasksLoadedAsksForASelectionWhenSaved()
+        {
+            using (var host = new ModuleHost())
+            {
+                var report = new EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder.HdmRoundsReportWorkDoneViewModel();
+                report.HookContext(new NavigationContext("HotelDefectManager", "HdmRoundsReportWorkDoneView"));
+                await report.OnNavigatedTo(new Dictionary<string, object> { { "VesselId", "V1" }, { "ParentId", "P1" }, { "WorkOrderId", "W1" } });
+
+                // The server sent no work order, so there is no task to select; a date entered on the header enables Save.
+                report.WorkOrderDetails.WorkDoneDate = DateTime.Today;
+                report.SaveCommand.Execute(null);
+
+                Assert.Equal("Warning: Atleast one work order should be selected with remark and findings.", host.Dialogs.Alerts.Single());
+            }
+        }
     }
 }
