@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -13,16 +16,23 @@ using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools.SubViewModels;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOrderOverview;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingConsolidated.SubViewModels;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
@@ -375,6 +385,268 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "ops@fleet.example" }, email.ToRecipients);
                 Assert.Null(email.ToSearchText);
+            }
+        }
+
+        [Fact]
+        public async Task AnInvoicesLinesReloadedWhileLoadingDropTheEarlierLoadAndShowTheNewOne()
+        {
+            using (var host = new ModuleHost())
+            using (var answer = new ManualResetEventSlim())
+            {
+                host.Answer("GetEntitySalesInvoiceLinesPaged", body =>
+                {
+                    answer.Wait(TimeSpan.FromSeconds(10));
+                    return "{\"Result\":[{\"InvoiceId\":\"INV1\",\"LineNumber\":1,\"AccountId\":\"748006\",\"Rowguid\":\"" + Guid.NewGuid() + "\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}";
+                });
+                var lines = new InvoiceDetailLinesCollectionViewModel(new NavigationContext("SalesInvoicing", "CreateSalesInvoiceWizardMainView"), "INV1");
+                var first = lines.RefreshAsync();
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("GetEntitySalesInvoiceLinesPaged")));
+
+                var second = lines.RefreshAsync();
+                answer.Set();
+
+                Assert.Null(await Record.ExceptionAsync(() => first));
+                await second;
+                Assert.Equal("748006", Assert.Single(lines).Entity.AccountId);
+            }
+        }
+
+        [Fact]
+        public async Task AGroupRowGivenAnAccountNewToTheGroupIsSavedAsAnUpdateOfItsStoredMapping()
+        {
+            using (var host = new ModuleHost())
+            {
+                var stored = new List<GetCustGroupAccMappingResponse>
+                {
+                    new GetCustGroupAccMappingResponse { GcdId = "D1", GchId = "H1", AccId = "A1", GroupDesc = "Crew", InvDesc = "Crew charges" }
+                };
+                host.Answer("GetCustGroupAccMappingList", JsonConvert.SerializeObject(stored))
+                    .Answer("SaveCustGroupAccMappingDetails", "{\"Result\":[]}");
+                var dialog = new AddGroupDialogViewModel();
+                dialog.HookContext(new NavigationContext("SalesInvoicing", "AddGroupDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SelectedItem", stored },
+                    { "SelectedGcmId", "G1" },
+                    { "IsEdit", true },
+                    { "ChartHeaderId", "CH1" },
+                    { "SelectedGchId", "H1" },
+                    { "GroupList", stored },
+                    { "CoyId", "C01" }
+                });
+                await ModuleHost.Until(() => !dialog.IsBusy);
+
+                dialog.AccountGroupList.Single().AccId = "A2";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveCustGroupAccMappingDetails") != null);
+
+                var row = Assert.Single(JObject.Parse(host.BodyOf("SaveCustGroupAccMappingDetails"))["AccDetails"]);
+                Assert.Equal("D1", (string)row["GcdId"]);
+                Assert.Equal("A2", (string)row["AccId"]);
+                Assert.False((bool)row["IsDeleted"]);
+            }
+        }
+
+        [Fact]
+        public void ACompanyPickedInTheLookupBeforeTheCompanyTreeIsOpenedFiltersTheOrdersByIt()
+        {
+            using (new ModuleHost())
+            {
+                EntitySalesOrdersStartParameter applied = null;
+                var filter = new EntitySalesOrdersSideListFilter(new EntitySalesOrdersStartParameter(), p => applied = p, new List<SalesOrderStageStausMapResponse>(), new List<PurchasingAttributeLookupCodeDetail>(), new NavigationContext("SalesInvoicing", "EntitySalesOrdersStartView"));
+
+                filter.AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C02" }, null);
+
+                Assert.Equal("C02", applied.Filter.AccountingCompanyId);
+                Assert.Equal("C02", filter.CoyId);
+            }
+        }
+
+        [Fact]
+        public async Task AMemoTheServerFailsToCreateLeavesItsDialogOpen()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetSalesInvoiceMemoRecipient", "{\"UserId\":\"U1\",\"UserName\":\"Ann Lee\",\"UserEmail\":\"ann@fleet.example\"}")
+                    .Answer("CreateSalesInvoiceMemo", "false");
+                var dialog = new CreateEntitySalesMemoDialogViewModel();
+                dialog.HookContext(new NavigationContext("SalesInvoicing", "CreateEntitySalesMemoDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "InvoiceId", "INV1" }, { "IsRejectInvoice", false } });
+                var closed = false;
+                dialog.Closed += (sender, e) => closed = true;
+                var memo = dialog.CreateSalesMemoViewModel;
+                memo.MemoTitle = "Rates";
+                memo.MemoMessage = "Please check the rates.";
+                memo.SelectedMemoNoteType = MemoNoteTypeEnum.ForInformationOnly;
+                memo.SelectedRecipient = MemoRecipientType.Both;
+                await ModuleHost.Until(() => memo.ToUserId != null);
+
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.NotNull(host.BodyOf("CreateSalesInvoiceMemo"));
+                Assert.Equal(new[] { "Error: Memo creation failed." }, host.Dialogs.Alerts);
+                Assert.False(closed);
+                Assert.Equal("Please check the rates.", memo.MemoMessage);
+            }
+        }
+
+        [Fact]
+        public void AnOnDateOfMonthScheduleFallsOnTheLastDayOfShorterMonthsAndItsFirstDateCanBeCleared()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("SalesInvoicing", "CreateSalesInvoiceWizardView");
+                var request = new SalesInvoiceScheduleCreateRequestViewModel(context, null, () => { }, false);
+                var schedule = new ScheduleInvoiceViewModel(context, null, false, request);
+                schedule.SelectedSchedule = new ScheduleTimingMainViewModel(new ScheduleTimingMain { Frequency = 8, DateOfMonth = 31 }, context);
+
+                schedule.FirstInvoiceDate = new DateTime(2031, 2, 10);
+                Assert.Equal(new DateTime(2031, 2, 28), schedule.FirstInvoiceDate);
+
+                schedule.Occurrence = 3;
+                schedule.ViewCommand.Execute(null);
+                Assert.Equal(new[] { new DateTime(2031, 2, 28), new DateTime(2031, 3, 31), new DateTime(2031, 4, 30) },
+                    request.ChildInvoices.Select(c => c.PreviewInvoiceDate.Value));
+
+                schedule.FirstInvoiceDate = null;
+                Assert.Null(schedule.FirstInvoiceDate);
+            }
+        }
+
+        [Fact]
+        public async Task AnInvoiceGroupTabRefreshedAgainWhileItsCustomersLoadListsEachCustomerOnce()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCustGroupMappedListByCoyId", "[{\"GcmId\":\"G1\",\"CustCmpId\":\"CMP1\"},{\"GcmId\":\"G1\",\"CustCmpId\":\"CMP2\"}]");
+                var context = new NavigationContext("SalesInvoicing", "AccountGroupMaintainerStartView");
+                var tab = new EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer.AccountGroupMaintainerCustTabViewModel(context, "C01");
+                var company = new AccountingCompanyPreviewWrapperViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C01" }, context);
+
+                tab.Refresh(company);
+                tab.Refresh(company);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetCustGroupMappedListByCoyId")) == 2 && !tab.IsBusy);
+
+                Assert.Equal(new[] { "CMP1", "CMP2" }, tab.CustomerList.Select(c => c.CustCmpId));
+            }
+        }
+
+        [Fact]
+        public void FilesDroppedOnANewVesselInvoicesDocumentsReachTheInvoiceOnlyWhenTheyPassTheUploadCheck()
+        {
+            using (var host = new ModuleHost())
+            {
+                var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                System.IO.Directory.CreateDirectory(folder);
+                try
+                {
+                    var pdf = System.IO.Path.Combine(folder, "survey.pdf");
+                    var text = System.IO.Path.Combine(folder, "notes.txt");
+                    System.IO.File.WriteAllText(pdf, "%PDF-1.4");
+                    System.IO.File.WriteAllText(text, "notes");
+                    var added = new List<string>();
+                    var documents = new EvraTo.Framework.SalesInvoicing.ViewModel.Data.VesselSalesInvoicingDocumentCollectionViewModel(new NavigationContext("SalesInvoicing", "VesselSalesInvoicingAddDocumentDialogView"), null, null, true, true, added.AddRange);
+
+                    documents.Drop(new EvraTo.Framework.Common.ViewModel.IDragData[] { new EvraTo.Framework.Common.ViewModel.FileDragData(pdf), new EvraTo.Framework.Common.ViewModel.FileDragData(text) });
+
+                    Assert.Equal(new[] { pdf }, added);
+                    Assert.Equal(new[] { "Error: File " + text + " is not a acceptable type!" }, host.Dialogs.Alerts);
+                }
+                finally
+                {
+                    System.IO.Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public async Task AMasterInvoiceTemplateLoadedAgainEndsTheEarlierLoadQuietly()
+        {
+            using (var host = new ModuleHost())
+            {
+                var template = new EvraTo.Framework.SalesInvoicing.ViewModel.Data.SalesInvoiceWrapperViewModel(new NavigationContext("SalesInvoicing", "MasterInvAutoMainView"), new SaveAutoMasterInvoiceRequest());
+                template.SrcCoyId = "C01";
+                template.SrcCmpId = "CMP1";
+
+                var earlier = template.LoadRequiredDetails();
+                var later = template.LoadRequiredDetails();
+                await later;
+                await earlier;
+
+                Assert.NotNull(template.InvoiceRouting);
+                Assert.NotNull(template.InvoiceApOriginDetails);
+            }
+        }
+
+        [Fact]
+        public async Task ARateLineOpenedForEditWithoutAUnitListStillLoadsLockedForEditing()
+        {
+            using (new ModuleHost())
+            {
+                var dialog = new AddRateScheduleDetailDialogViewModel();
+                dialog.HookContext(new NavigationContext("SalesInvoicing", "AddRateScheduleDetailDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "RateScheduleDetail", new InvoiceScheduleRateDetailsMain { IsrId = "R1", UOMID = "U1" } },
+                    { "ChartHeaderId", "CH1" },
+                    { "BaseCurrency", "USD" },
+                    { "IsNew", false },
+                    { "InvScheduleRateId", "R1" },
+                    { "Coy Id", "C01" },
+                    { "attributeDefinitionsForInvSRDetails", Definitions<InvoiceScheduleRateDetailsAttribute>() }
+                });
+                await ModuleHost.Until(() => dialog.RateDetails != null && !dialog.IsBusy);
+
+                Assert.Equal("Edit Rate Detail", dialog.Title);
+                Assert.Null(dialog.UOMList);
+                Assert.True(dialog.IsReceivableAccountReadOnly);
+                Assert.True(dialog.IsRankAuxReadOnly);
+            }
+        }
+
+        [Fact]
+        public async Task AMasterChosenForAnEditedVesselInvoiceKeepsItsIdAndQueuesItsSavedLinesForDeletion()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The table is named in the query of the request being answered, the last one received.
+                host.Answer("GetTableAttributesByName", body => host.Requests.Last().PathAndQuery.ToUpperInvariant().Contains("VESINVDETAIL")
+                    ? JsonConvert.SerializeObject(Definitions(Bit(TemporaryInvoiceDetailAttribute.TaxLine, 2)))
+                    : JsonConvert.SerializeObject(Definitions(Bit(TemporaryInvoiceHeaderAttribute.HasMaster, 4))));
+                host.Answer("GetVesselSalesInvoiceById", JsonConvert.SerializeObject(new VessInvoiceHeaderTemporaryMain
+                {
+                    InvId = "INV1",
+                    VessInvoiceDetailTemporaries = new List<VessInvoiceDetailTemporary> { new VessInvoiceDetailTemporary { IndId = "L1", Invline = 1 } }
+                }));
+                var screen = new CreateVesselSalesInvoiceViewModel();
+                screen.HookContext(new NavigationContext("SalesInvoicing", "CreateVesselSalesInvoiceView"));
+                await screen.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SupplierCoyID", "C01" },
+                    { "SupplierChartID", "CH1" },
+                    { "BaseCurrency", "USD" },
+                    { "IsEdit", true },
+                    { "IsMasterInvoice", true },
+                    { "InvoiceHeaderId", "INV1" }
+                });
+                await ModuleHost.Until(() => screen.VesselSalesInvoiceDetail != null && screen.VesselSalesInvoiceDetail.SalesInvoiceDetail.Any() && !screen.IsBusy);
+
+                var master = new VesselSalesInvoiceHeaderWrapperViewModel(new VesselSalesInvoiceHeaderWrapperParameters
+                {
+                    Context = screen.NavigationContext,
+                    Entity = new VessInvoiceHeaderTemporaryMain
+                    {
+                        VessInvoiceDetailTemporaries = new List<VessInvoiceDetailTemporary> { new VessInvoiceDetailTemporary { Invline = 1 } }
+                    }
+                });
+                Messenger.Default.Send(master, screen.NavigationContext.ID);
+                await ModuleHost.Until(() => screen.VesselSalesInvoiceDetail.SalesInvoiceDetail == master.SalesInvoiceDetail);
+
+                Assert.Equal("INV1", screen.VesselSalesInvoiceDetail.Entity.InvId);
+                Assert.Contains("L1", screen.VesselSalesInvoiceDetail.DeletedIndIds);
+                screen.Cleanup();
             }
         }
     }
