@@ -457,9 +457,11 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDe
 						}
 					}
 
-					// From the additional group only hazards without a JahId, not yet in the list, are appended. Those
-					// are the ones not yet stored on the server. Existing ones are already in
-					// AdditionalHazardList and were updated through their shared Entity.
+					// From the additional group only hazards without a JahId (not yet stored on the server)
+					// that are not yet in the list are appended, so a save repeated after a failed one sends
+					// each new hazard once.
+					// Existing ones are already in AdditionalHazardList and were updated through their
+					// shared Entity.
 					if (activity.RiskArea == "Additional Job Hazards" && !activity.IsDeleted)
 					{
 						foreach (var hazard in activity.ActiveHazards)
