@@ -1,8 +1,0 @@
-using EvraTo.Framework.Common.ViewModel;
-
-namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
-{
-    public partial class AddEditClientSetupNavigationViewModel : BaseNavigationViewModel
-    {
-    }
-}
