@@ -1,8 +1,0 @@
-using EvraTo.Framework.Common.ViewModel;
-
-namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
-{
-    public partial class AppraisalSystemViewModel : BaseNavigationViewModel
-    {
-    }
-}
