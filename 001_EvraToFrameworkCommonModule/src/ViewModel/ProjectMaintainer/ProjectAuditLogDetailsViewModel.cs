@@ -2,7 +2,7 @@ using EvraTo.Framework.Common.Model.Marine.Maintainer.Project;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 
-namespace Enter_Namespace_Here
+namespace EvraTo.Framework.Common.Module.ViewModel.ProjectMaintainer
 {
     /// <summary>
     /// Audit entry wrapper: UserName and RoleName are held on this view model and never written to
