@@ -12,7 +12,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 89: values chosen in a list, stored in a property or looped over are sent by their numeric keys
+    /// Values chosen in a list, stored in a property or looped over are sent by their numeric keys
     /// (042's package generation and health record view, 009's inspection findings filters).
     /// </summary>
     public class ChosenValueKeyTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 29: the module service creates view models whose constructors take the context and the parameter
+    /// The module service creates view models whose constructors take the context and the parameter
     /// (030's released crew view opened from its overview, with the tab parameter it reads).
     /// </summary>
     public class CoreViewModelCreationTests

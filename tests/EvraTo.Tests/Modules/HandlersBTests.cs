@@ -14,9 +14,9 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 57, 001's ViewModelBase from HDMWorkOrderViewModel on: handlers of the first commit that the added
+    /// 001's ViewModelBase from HDMWorkOrderViewModel on: handlers of the first commit that the added
     /// properties' setters now run. A postponement, in days as the wizard hands it to its jobs, moves the work
-    /// order's due date by exactly the days asked (issue 61); 048's discharge start date never told the screen that
+    /// order's due date by exactly the days asked; 048's discharge start date never told the screen that
     /// loads its voyage; 019's work orders kept none of the interval values entered on a job's components tab.
     /// </summary>
     public class HandlersBTests

@@ -14,7 +14,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 65: 029's Add Crew Expense dialog defaults the payment method by the keyed payment type members.
+    /// 029's Add Crew Expense dialog defaults the payment method by the keyed payment type members.
     /// </summary>
     public class KeyedMembersTests
     {

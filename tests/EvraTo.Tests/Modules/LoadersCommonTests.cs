@@ -14,7 +14,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 55, part 001: loaders that nothing ran. The port services dialog's Services, Agents and Companies tabs
+    /// Part 001: loaders that nothing ran. The port services dialog's Services, Agents and Companies tabs
     /// never asked for their port's rows; the map landing item wizard's items step never loaded the chosen form's
     /// items; the link certificate dialog's search never filled its list.
     /// </summary>

@@ -14,7 +14,7 @@ using HSEQManager = EvraTo.Framework.Dashboard.HSEQManager.ViewModel;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 55, parts 004–033: loaders of the first commit that nothing ran. The HSEQ manager's overview never loaded
+    /// Parts 004–033: loaders of the first commit that nothing ran. The HSEQ manager's overview never loaded
     /// its TORVALIX tile, and a new consolidated sales invoice offered no invoice routing to choose.
     /// </summary>
     public class LoadersPartsATests

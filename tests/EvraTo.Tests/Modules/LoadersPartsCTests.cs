@@ -27,7 +27,7 @@ using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.Vi
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 62: loaders of parts 019, 038 and 048 that their screens run: a hotel work order's related jobs, the finance
+    /// Loaders of parts 019, 038 and 048 that their screens run: a hotel work order's related jobs, the finance
     /// dashboard's inter-company totals and depreciation periods, the vessel's next position in the environmental
     /// landing header, and that page's Attachment Outstanding tile. (018's landing page holds a WPF type and 047's spares
     /// screen stops the Mono runtime as it opens, so neither is reached under Mono.)

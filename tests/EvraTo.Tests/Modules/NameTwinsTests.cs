@@ -25,10 +25,10 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 68: members added under a keyed member's spelling give its key, so a HazOcc report of status
-    /// INCMAN000001 is a draft, of INCMAN000004 closed (issue 71) and of category INCMAN000001 a crew accident, 048's oily water waste discharge
+    /// Members added under a keyed member's spelling give its key, so a HazOcc report of status
+    /// INCMAN000001 is a draft, of INCMAN000004 closed and of category INCMAN000001 a crew accident, 048's oily water waste discharge
     /// report asks for the oil record book's oily water layout, and a job of interval type GLAS00000012 is
-    /// calendar-based. Issue 71: jobs of GLAS00000013, GLAS00000024 and GLAS00000023 read as calendar or single
+    /// calendar-based. Jobs of GLAS00000013, GLAS00000024 and GLAS00000023 read as calendar or single
     /// counter, calendar range and triggered, and 030's mobilisation statistics
     /// count the categories "Cadets" and "Petty Officers".
     /// </summary>

@@ -21,7 +21,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 22 for the crew areas: each navigation opens the view its module registers, with the parameter its
+    /// The crew areas: each navigation opens the view its module registers, with the parameter its
     /// view model reads (parts 041, 029, 016, 015, 030, 011; the crewing screens the tree lacks open no other screen).
     /// </summary>
     public class NavigationCrewTests

@@ -17,7 +17,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 22: the navigation of sales invoicing (028), invoicing (039) and ledger (040) opens the view each
+    /// The navigation of sales invoicing (028), invoicing (039) and ledger (040) opens the view each
     /// method names, as the part's ModuleInit registers it, with the parameter its view model reads.
     /// </summary>
     public class NavigationSalesInvoicingInvoicingLedgerTests

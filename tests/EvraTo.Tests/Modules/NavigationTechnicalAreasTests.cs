@@ -25,7 +25,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 22, the technical areas (Vessel, HotelDefectManager, DefectManager, EngineLogBook, GeneralMaintenance,
+    /// The technical areas (Vessel, HotelDefectManager, DefectManager, EngineLogBook, GeneralMaintenance,
     /// EnvironmentalManagement): each navigation opens the view its part registers, with the parameter that view's
     /// view model reads.
     /// </summary>

@@ -20,7 +20,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 61, items 5 and 6: values a screen sets under one name and its rules or save read under another. 019's
+    /// Values a screen sets under one name and its rules or save read under another. 019's
     /// component work orders kept no calendar interval; 021's additional hazard rows kept none of the answer,
     /// likelihood and severity picked for them. (047's oil job screen holds a WPF image in its schedule task, so
     /// no test reaches its oil parameter check under Mono.)

@@ -12,7 +12,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 61: 048's records set their start under one name and 001's detail read it under another. A start picked
+    /// 048's records set their start under one name and 001's detail read it under another. A start picked
     /// for a discharge of ballast from a clean tank never reloaded the voyage; a new garbage discharge showed
     /// 01/01/0001 as its start, which a cut-off date refused.
     /// </summary>

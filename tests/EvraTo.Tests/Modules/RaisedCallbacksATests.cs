@@ -11,7 +11,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 60: callbacks that screens subscribe to and their class never raised. 021's crew travel time never reached
+    /// Callbacks that screens subscribe to and their class never raised. 021's crew travel time never reached
     /// the crew's hazard answers; a TORVALIX approver's tick never reached the approvers' count, and an edited job's
     /// approvers never started ticked; the link-child screen of a company stayed busy after its search.
     /// </summary>

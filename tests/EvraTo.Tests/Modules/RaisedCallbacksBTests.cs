@@ -19,7 +19,7 @@ using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.Lan
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 60: callbacks that the screens subscribe to and that their rows and details never raised. A ticked
+    /// Callbacks that the screens subscribe to and that their rows and details never raised. A ticked
     /// order line never told its list; the landing form's "same as landing details" and the
     /// accident's "not related to a work order" never reached their screens; an edited part's Validate In Catalogue never
     /// closed its popup, as its details never handed the general tab's close on.

@@ -19,7 +19,7 @@ using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Answers saved under one name and read under another (issue 47): 004's engine log book setup, the HSEQ
+    /// Answers saved under one name and read under another: 004's engine log book setup, the HSEQ
     /// dashboards' activity legend (045, 014) and 001's vessel-tree nodes.
     /// </summary>
     public class SavedReadNameTests

@@ -14,7 +14,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 46, the parts outside 001's ViewModelBase: set-up that a screen's own classes declare and nothing ran.
+    /// The parts outside 001's ViewModelBase: set-up that a screen's own classes declare and nothing ran.
     /// 019's job list built its View/Edit/Delete menu and never offered it; 047's postpone via MOC handed on the change
     /// request with neither a next due date nor a reason (its detail's rules were never made); 001's port services
     /// dialog showed an alerts tab that never loaded its alerts.

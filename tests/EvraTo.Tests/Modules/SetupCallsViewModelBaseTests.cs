@@ -19,7 +19,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 46, part 001's ViewModelBase wrappers: the set-up each wrapper declares (child models, pickers,
+    /// Part 001's ViewModelBase wrappers: the set-up each wrapper declares (child models, pickers,
     /// validation rules) runs when the screens create it.
     /// </summary>
     public class SetupCallsViewModelBaseTests
@@ -70,7 +70,7 @@ namespace EvraTo.Tests.Modules
                 host.Answer("GetJobIntervalsAndComponentIds", "{\"JobIntervalValue\":[{\"IsCalendarBased\":true,\"IntervalValue\":30}],\"MappedComponentIds\":[]}");
                 host.Answer("MapComponentsToJobs", "{\"OperationSuccess\":true}");
 
-                // The map-components wizard's shared data, as the wizard creates it; its steps (issue 44: the
+                // The map-components wizard's shared data, as the wizard creates it; its steps (the
                 // wizard base makes no steps) would add the chosen job and Finish would save.
                 var shared = new JobsComponentSharedData(new NavigationContext("PlannedMaintenance", "MapComponentsToJobsWizardView"), "V1");
                 shared.AddSelectedJobs(new List<SearchJobResponse>

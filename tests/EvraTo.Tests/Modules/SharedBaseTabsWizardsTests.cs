@@ -8,7 +8,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 44: the base classes that many screens share. A chosen tab loads (016's gross payroll tabs). The
+    /// The base classes that many screens share. A chosen tab loads (016's gross payroll tabs). The
     /// wizard (005's Create JSA) and the attachment rows (029's crew attachments) build WPF image types on
     /// their way, which don't load under Mono.
     /// </summary>

@@ -17,7 +17,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Issue 56: wrappers whose rules are made under other names (AddValidations, CreateValidation, ...) make them
+    /// Wrappers whose rules are made under other names (AddValidations, CreateValidation, ...) make them
     /// when their record is assigned, so the screens refuse what the rules refuse; the reschedule header builds its
     /// interval text from the loaded record.
     /// </summary>
