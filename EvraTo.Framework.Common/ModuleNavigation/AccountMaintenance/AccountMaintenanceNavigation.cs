@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void BalancesSelectedCompanyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime)
+        public void BalancesSelectedCompanyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedItems, System.DateTime settlementCutOffDate)
         {
-            NavigateToView("AccountMaintenance", "BalancesSelectedCompanyDialogView", navigationContext, value, dateTime);
+            NavigateToView("AccountMaintenance", "BalancesSelectedCompanyDialogView", navigationContext, selectedItems, settlementCutOffDate);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "AddEditAssignedCustomersDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "RefreshAssignedCustomersAfterSave", callback } });
+            NavigateToView("Common", "AddEditAssignedCustomersDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", companyId }, { "RefreshAssignedCustomersAfterSave", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "AddEditAssignedEmailDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "RefreshEmailAfterSave", callback } });
+            NavigateToView("Common", "AddEditAssignedEmailDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", companyId }, { "RefreshEmailAfterSave", callback } });
         }
 
         /// <inheritdoc />
@@ -65,33 +65,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAccountController(object value)
+        public void NavigateEntityAccountController(object parameter)
         {
-            NavigateToView("AccountMaintenance", "EntityAccountControllerView", value);
+            NavigateToView("AccountMaintenance", "EntityAccountControllerView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityExchangeRevaluation(object value)
+        public void NavigateEntityExchangeRevaluation(object parameter)
         {
-            NavigateToView("AccountMaintenance", "EntityExchangeRevaluationView", value);
+            NavigateToView("AccountMaintenance", "EntityExchangeRevaluationView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityRollNClear(object value)
+        public void NavigateEntityRollNClear(object parameter)
         {
-            NavigateToView("AccountMaintenance", "EntityRollNClearView", value);
+            NavigateToView("AccountMaintenance", "EntityRollNClearView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateExpenditureStatementDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateExpenditureStatementDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("AccountMaintenance", "ExpenditureStatementDialogView", navigationContext, value);
+            NavigateToView("AccountMaintenance", "ExpenditureStatementDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateFixedAssetDepreciationStartView(object value)
+        public void NavigateFixedAssetDepreciationStartView(object parameter)
         {
-            NavigateToView("AccountMaintenance", "FixedAssetDepreciationStartView", value);
+            NavigateToView("AccountMaintenance", "FixedAssetDepreciationStartView", parameter);
         }
 
         /// <inheritdoc />
@@ -101,9 +101,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("AccountMaintenance", "FundRequestStartView", items);
+            NavigateToView("AccountMaintenance", "FundRequestStartView", parameter);
         }
 
         /// <inheritdoc />
@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateInterCompanySettlementStartView(object value)
+        public void NavigateInterCompanySettlementStartView(object parameter)
         {
-            NavigateToView("Ledger", "LedgerInterCompanySettlementStartView", value);
+            NavigateToView("Ledger", "LedgerInterCompanySettlementStartView", parameter);
         }
 
         /// <inheritdoc />
@@ -155,15 +155,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("AccountMaintenance", "MappedEntityDialogView", navigationContext, items);
+            NavigateToView("AccountMaintenance", "MappedEntityDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOutStandingInvoiceReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateOutStandingInvoiceReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("AccountMaintenance", "OutStandingInvoiceReportDialogView", navigationContext, value);
+            NavigateToView("AccountMaintenance", "OutStandingInvoiceReportDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -209,9 +209,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void VesselGeneralLedgerReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
+        public void VesselGeneralLedgerReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object vesselName = default)
         {
-            NavigateToView("AccountMaintenance", "VesselGeneralLedgerReportNavigationView", navigationContext, value, value2);
+            NavigateToView("AccountMaintenance", "VesselGeneralLedgerReportNavigationView", navigationContext, accountingCompanyDetails, vesselName);
         }
     }
 }

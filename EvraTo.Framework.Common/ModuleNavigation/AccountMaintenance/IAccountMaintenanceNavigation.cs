@@ -8,17 +8,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view BalancesSelectedCompanyDialogView stands for.
         /// </summary>
-        void BalancesSelectedCompanyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime);
+        void BalancesSelectedCompanyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedItems, System.DateTime settlementCutOffDate);
 
         /// <summary>
         /// Opens the view NavigateAddEditAssignedCustomersDialogView stands for.
         /// </summary>
-        void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateAddEditAssignedCustomersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateAddEditAssignedEmailDialogView stands for.
         /// </summary>
-        void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateAddEditAssignedEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateAuxiliaryCodeAnalysisDialogView stands for.
@@ -48,27 +48,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateEntityAccountController stands for.
         /// </summary>
-        void NavigateEntityAccountController(object value);
+        void NavigateEntityAccountController(object parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityExchangeRevaluation stands for.
         /// </summary>
-        void NavigateEntityExchangeRevaluation(object value);
+        void NavigateEntityExchangeRevaluation(object parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityRollNClear stands for.
         /// </summary>
-        void NavigateEntityRollNClear(object value);
+        void NavigateEntityRollNClear(object parameter);
 
         /// <summary>
         /// Opens the view NavigateExpenditureStatementDialogView stands for.
         /// </summary>
-        void NavigateExpenditureStatementDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateExpenditureStatementDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateFixedAssetDepreciationStartView stands for.
         /// </summary>
-        void NavigateFixedAssetDepreciationStartView(object value);
+        void NavigateFixedAssetDepreciationStartView(object parameter);
 
         /// <summary>
         /// Opens the view NavigateFixedAssetMaintenanceStartView stands for.
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateFundRequestStartView stands for.
         /// </summary>
-        void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateFundingPositionReportView stands for.
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateInterCompanySettlementStartView stands for.
         /// </summary>
-        void NavigateInterCompanySettlementStartView(object value);
+        void NavigateInterCompanySettlementStartView(object parameter);
 
         /// <summary>
         /// Opens the view NavigateInvoiceReconciliationReportView stands for.
@@ -123,12 +123,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateMappedEntityDialog stands for.
         /// </summary>
-        void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateOutStandingInvoiceReportDialogView stands for.
         /// </summary>
-        void NavigateOutStandingInvoiceReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateOutStandingInvoiceReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigatePeriodEndProcessOverviewStartView stands for.
@@ -168,6 +168,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view VesselGeneralLedgerReportNavigationView stands for.
         /// </summary>
-        void VesselGeneralLedgerReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default);
+        void VesselGeneralLedgerReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object vesselName = default);
     }
 }

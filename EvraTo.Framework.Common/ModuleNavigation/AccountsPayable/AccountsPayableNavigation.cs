@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountsPayable
         }
 
         /// <inheritdoc />
-        public void CreateDeferredInvoicePayments(object value, object value2, bool flag, bool flag2)
+        public void CreateDeferredInvoicePayments(object coyId, object value2, bool flag, bool flag2)
         {
-            NavigateToView("AccountsPayable", "CreateDeferredInvoicePaymentsView", value, value2, flag, flag2);
+            NavigateToView("AccountsPayable", "CreateDeferredInvoicePaymentsView", coyId, value2, flag, flag2);
         }
 
         /// <inheritdoc />
-        public void CreateEntityPayableAccounts(object value, object value2 = default, bool flag = default)
+        public void CreateEntityPayableAccounts(object shipData, object invoiceVoucherNumber = default, bool flag = default)
         {
-            NavigateToView("AccountsPayable", "CreateEntityPayableAccountsView", value, value2, flag);
+            NavigateToView("AccountsPayable", "CreateEntityPayableAccountsView", shipData, invoiceVoucherNumber, flag);
         }
 
         /// <inheritdoc />
@@ -34,27 +34,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountsPayable
         }
 
         /// <inheritdoc />
-        public void CreatePayableAccounts(string text)
+        public void CreatePayableAccounts(string accountingCompanyId)
         {
-            NavigateToView("AccountsPayable", "CreatePayableAccountsView", text);
+            NavigateToView("AccountsPayable", "CreatePayableAccountsView", accountingCompanyId);
         }
 
         /// <inheritdoc />
-        public void CreatePrePaymentInvoices(object value, object value2, bool flag)
+        public void CreatePrePaymentInvoices(object coyId, object invoiceVoucherNumber, bool flag)
         {
-            NavigateToView("AccountsPayable", "CreatePrePaymentInvoicesView", value, value2, flag);
+            NavigateToView("AccountsPayable", "CreatePrePaymentInvoicesView", coyId, invoiceVoucherNumber, flag);
         }
 
         /// <inheritdoc />
-        public void NavigateCrewInvoiceDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag = default)
+        public void NavigateCrewInvoiceDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyId, object voucherNumber, object invoiceHeaderId, bool isCreateMemoActionVisible = default)
         {
-            NavigateToView("AccountsPayable", "CrewInvoiceDetailDialogView", navigationContext, value, value2, value3, flag);
+            NavigateToView("AccountsPayable", "CrewInvoiceDetailDialogView", navigationContext, accountingCompanyId, voucherNumber, invoiceHeaderId, isCreateMemoActionVisible);
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityPaymentEnquiryMainView(object value)
+        public void NavigateToEntityPaymentEnquiryMainView(object parameter)
         {
-            NavigateToView("AccountsPayable", "EntityPaymentEnquiryMainView", value);
+            NavigateToView("AccountsPayable", "EntityPaymentEnquiryMainView", parameter);
         }
     }
 }

@@ -8,12 +8,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountsPayable
         /// <summary>
         /// Opens the view CreateDeferredInvoicePayments stands for.
         /// </summary>
-        void CreateDeferredInvoicePayments(object value, object value2, bool flag, bool flag2);
+        void CreateDeferredInvoicePayments(object coyId, object value2, bool flag, bool flag2);
 
         /// <summary>
         /// Opens the view CreateEntityPayableAccounts stands for.
         /// </summary>
-        void CreateEntityPayableAccounts(object value, object value2 = default, bool flag = default);
+        void CreateEntityPayableAccounts(object shipData, object invoiceVoucherNumber = default, bool flag = default);
 
         /// <summary>
         /// Opens the view CreateInvoiceMemoDialog stands for.
@@ -23,21 +23,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountsPayable
         /// <summary>
         /// Opens the view CreatePayableAccounts stands for.
         /// </summary>
-        void CreatePayableAccounts(string text);
+        void CreatePayableAccounts(string accountingCompanyId);
 
         /// <summary>
         /// Opens the view CreatePrePaymentInvoices stands for.
         /// </summary>
-        void CreatePrePaymentInvoices(object value, object value2, bool flag);
+        void CreatePrePaymentInvoices(object coyId, object invoiceVoucherNumber, bool flag);
 
         /// <summary>
         /// Opens the view NavigateCrewInvoiceDetailDialogView stands for.
         /// </summary>
-        void NavigateCrewInvoiceDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag = default);
+        void NavigateCrewInvoiceDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyId, object voucherNumber, object invoiceHeaderId, bool isCreateMemoActionVisible = default);
 
         /// <summary>
         /// Opens the view NavigateToEntityPaymentEnquiryMainView stands for.
         /// </summary>
-        void NavigateToEntityPaymentEnquiryMainView(object value);
+        void NavigateToEntityPaymentEnquiryMainView(object parameter);
     }
 }

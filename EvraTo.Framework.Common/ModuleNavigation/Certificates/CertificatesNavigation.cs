@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         }
 
         /// <inheritdoc />
-        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Certificates", "LinkRequisitionView", navigationContext, items);
+            NavigateToView("Certificates", "LinkRequisitionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         }
 
         /// <inheritdoc />
-        public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Certificates", "ViewLinkRequisitionView", navigationContext, items);
+            NavigateToView("Certificates", "ViewLinkRequisitionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

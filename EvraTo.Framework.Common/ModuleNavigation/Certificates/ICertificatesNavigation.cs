@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <summary>
         /// Opens the view NavigateLinkRequisition stands for.
         /// </summary>
-        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToPlanningDetails stands for.
@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <summary>
         /// Opens the view NavigateToViewLinkRequisition stands for.
         /// </summary>
-        void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselCertificates stands for.

@@ -18,27 +18,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, object value)
+        public void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string rechargeCompanyCode, string rechargeCompanyType, bool allowRecharge, object customerCompany)
         {
-            NavigateToView("Common", "AddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", value } });
+            NavigateToView("Common", "AddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", rechargeCompanyCode }, { "RechargeCompanyType", rechargeCompanyType }, { "AllowRecharge", allowRecharge }, { "CustomerCompany", customerCompany } });
         }
 
         /// <inheritdoc />
-        public void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string text, object value, object value2, bool flag = default)
+        public void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string accountingCompanyId, object currentTextSearch, object parentId, bool excludeDeletedCompanyServices = default)
         {
-            NavigateToView("Common", "AuxiliaryListLookupView", navigationContext, new Dictionary<string, object> { { "AuxName", auxiliary }, { "AccountingCompanyId", text }, { "CurrentTextSearch", value }, { "ParentId", value2 }, { "ExcludeDeletedCompanyServices", flag } });
+            NavigateToView("Common", "AuxiliaryListLookupView", navigationContext, new Dictionary<string, object> { { "AuxName", auxiliary }, { "AccountingCompanyId", accountingCompanyId }, { "CurrentTextSearch", currentTextSearch }, { "ParentId", parentId }, { "ExcludeDeletedCompanyServices", excludeDeletedCompanyServices } });
         }
 
         /// <inheritdoc />
-        public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
+        public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback)
         {
-            NavigateToView("Common", "CancelServiceDialogView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
+            NavigateToView("Common", "CancelServiceDialogView", navigationContext, new Dictionary<string, object>(parameter ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
-        public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
+        public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback)
         {
-            NavigateToView("Common", "CloseServiceDialogView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
+            NavigateToView("Common", "CloseServiceDialogView", navigationContext, new Dictionary<string, object>(parameter ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
@@ -54,81 +54,81 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value)
+        public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, object action)
         {
-            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["Action"] = value });
+            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, new Dictionary<string, object>(parameter ?? new Dictionary<string, object>()) { ["Action"] = action });
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
+        public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object ccoId, string cmpId, System.Delegate callback)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditContactsView", navigationContext, new Dictionary<string, object> { { "CcoId", value }, { "CmpId", text }, { "Action", callback } });
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditContactsView", navigationContext, new Dictionary<string, object> { { "CcoId", ccoId }, { "CmpId", cmpId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAssociatedNewSupplierView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAssociatedNewSupplierView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, object companyBankDetailId)
         {
-            NavigateToView("Common", "ChangeHistoryView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "CompanyBankDetailId", value2 } });
+            NavigateToView("Common", "ChangeHistoryView", navigationContext, new Dictionary<string, object> { { "CompanyId", companyId }, { "CompanyBankDetailId", companyBankDetailId } });
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, bool flag = default)
+        public void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string iban, System.Delegate callback, bool isNavigationFromAdd = default)
         {
-            NavigateToView("Common", "BankDetailsIBanView", navigationContext, new Dictionary<string, object> { { "Iban", text }, { "Action", callback }, { "isNavigationFromAdd", flag } });
+            NavigateToView("Common", "BankDetailsIBanView", navigationContext, new Dictionary<string, object> { { "Iban", iban }, { "Action", callback }, { "isNavigationFromAdd", isNavigationFromAdd } });
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditCommoditiesView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditCommoditiesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditContractsView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditContractsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditCurrenciesView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditCurrenciesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerCommonAddEditServiceView", navigationContext, value);
+            NavigateToView("Common", "CompanyMaintainerCommonAddEditServiceView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, items);
+            NavigateToView("Common", "BankDetailsCommonAddEditNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback)
         {
-            NavigateToView("Common", "CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag)
+        public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback, bool isFilterTpaVessels)
         {
-            NavigateToView("Common", "CrewUserVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback }, { "IsFilterTpaVessels", flag } });
+            NavigateToView("Common", "CrewUserVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback }, { "IsFilterTpaVessels", isFilterTpaVessels } });
         }
 
         /// <inheritdoc />
-        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default)
+        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, object voucherNo, object invoiceHeaderId = default)
         {
-            NavigateToView("Common", "EntityARInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", value }, { "InvoiceHeaderId", value2 } });
+            NavigateToView("Common", "EntityARInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "VoucherNo", voucherNo }, { "InvoiceHeaderId", invoiceHeaderId } });
         }
 
         /// <inheritdoc />
@@ -138,62 +138,62 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, object value2 = default)
+        public void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyId, string voucherNo = default, object invoiceHeaderId = default)
         {
-            NavigateToView("Common", "EntityInvoiceMainDialogView", navigationContext, text == null && value2 == null && (value is string || value is Dictionary<string, object>) ? value : new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VoucherNo", text }, { "InvoiceHeaderId", value2 } });
+            NavigateToView("Common", "EntityInvoiceMainDialogView", navigationContext, voucherNo == null && invoiceHeaderId == null && (accountingCompanyId is string || accountingCompanyId is Dictionary<string, object>) ? accountingCompanyId : new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "VoucherNo", voucherNo }, { "InvoiceHeaderId", invoiceHeaderId } });
         }
 
         /// <inheritdoc />
-        public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "FinanceBatchDetailDialogView", navigationContext, items);
+            NavigateToView("Common", "FinanceBatchDetailDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, object currentTextSearch)
         {
-            NavigateToView("Common", "FixedAssetProjectLookupView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "CurrentTextSearch", value } });
+            NavigateToView("Common", "FixedAssetProjectLookupView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "CurrentTextSearch", currentTextSearch } });
         }
 
         /// <inheritdoc />
-        public void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, System.Delegate callback, object value3)
+        public void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedParameterName, object selectedId, string reportId, System.Delegate callback, object mappedIds)
         {
-            NavigateToView("Common", "GeneralParameterValueMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "SelectedParameterName", value }, { "SelectedId", value2 }, { "ReportId", text }, { "Action", callback }, { "MappedIds", value3 } });
+            NavigateToView("Common", "GeneralParameterValueMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "SelectedParameterName", selectedParameterName }, { "SelectedId", selectedId }, { "ReportId", reportId }, { "Action", callback }, { "MappedIds", mappedIds } });
         }
 
         /// <inheritdoc />
-        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default, object value2 = default, bool fromSearch = default)
+        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string voucherNo, string invoiceHeaderId = default, bool allowToCreateOrReplyToMemo = default, bool isForEntityAccountingCompany = default, object isPostFixture = default, bool showVchat = default, object awaitingApprovalInvoiceType = default, bool fromSearch = default)
         {
-            var values = new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", text2 }, { "InvoiceHeaderId", text3 }, { "AllowToCreateOrReplyToMemo", flag }, { "IsForEntityAccountingCompany", flag2 }, { "ShowVchat", flag3 } };
-            if (value is bool)
+            var values = new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "VoucherNo", voucherNo }, { "InvoiceHeaderId", invoiceHeaderId }, { "AllowToCreateOrReplyToMemo", allowToCreateOrReplyToMemo }, { "IsForEntityAccountingCompany", isForEntityAccountingCompany }, { "ShowVchat", showVchat } };
+            if (isPostFixture is bool)
             {
-                values["IsPostFixture"] = value;
+                values["IsPostFixture"] = isPostFixture;
             }
 
-            if (value2 != null)
+            if (awaitingApprovalInvoiceType != null)
             {
-                values["AwaitingApprovalInvoiceType"] = value2;
+                values["AwaitingApprovalInvoiceType"] = awaitingApprovalInvoiceType;
             }
 
             NavigateToView("Common", "InvoiceMainDialogView", navigationContext, values);
         }
 
         /// <inheritdoc />
-        public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId, bool isPurchaseOrder)
         {
-            NavigateToView("Common", "InvoiceOrderDetailsView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "IsPurchaseOrder", flag } });
+            NavigateToView("Common", "InvoiceOrderDetailsView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "IsPurchaseOrder", isPurchaseOrder } });
         }
 
         /// <inheritdoc />
-        public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "VesselLocationMapView", navigationContext, items);
+            NavigateToView("Common", "VesselLocationMapView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "AccountCodeLookupDialog", navigationContext, value);
+            NavigateToView("Common", "AccountCodeLookupDialog", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -209,9 +209,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value)
+        public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentNavigationId, object documentId)
         {
-            NavigateToView("Common", "AddAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", text }, { "DocumentId", value } });
+            NavigateToView("Common", "AddAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentNavigationIdKey", parentNavigationId }, { "DocumentId", documentId } });
         }
 
         /// <inheritdoc />
@@ -227,9 +227,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerAttachmentAddDialogView", navigationContext, items);
+            NavigateToView("Common", "CompanyMaintainerAttachmentAddDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -245,21 +245,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "AddInvoiceOrderLineTaxOrDeliveryView", navigationContext, items);
+            NavigateToView("Common", "AddInvoiceOrderLineTaxOrDeliveryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3)
+        public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object parentNavigationId, string documentId, object childItemNavigationId, object selectedDocument)
         {
-            NavigateToView("Common", "AddLinkNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "ParentNavigationIdKey", value }, { "DocumentId", text }, { "ChildItemNavigationIdKey", value2 }, { "SelectedDocument", value3 } });
+            NavigateToView("Common", "AddLinkNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "ParentNavigationIdKey", parentNavigationId }, { "DocumentId", documentId }, { "ChildItemNavigationIdKey", childItemNavigationId }, { "SelectedDocument", selectedDocument } });
         }
 
         /// <inheritdoc />
@@ -275,9 +275,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "POSupportingDocNavigationView", navigationContext, items);
+            NavigateToView("Common", "POSupportingDocNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -299,45 +299,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "AuthorisationOrderTrackingView", navigationContext, items);
+            NavigateToView("Common", "AuthorisationOrderTrackingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string supplierId, string supplierName)
         {
-            NavigateToView("Common", "BankDetailDialogView", navigationContext, new Dictionary<string, object> { { "SupplierId", text }, { "SupplierName", text2 } });
+            NavigateToView("Common", "BankDetailDialogView", navigationContext, new Dictionary<string, object> { { "SupplierId", supplierId }, { "SupplierName", supplierName } });
         }
 
         /// <inheritdoc />
-        public void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fnlTypeId)
         {
-            NavigateToView("Common", "BotTemplateUploadStatusDialogView", navigationContext, new Dictionary<string, object> { { "FnlTypeId", text } });
+            NavigateToView("Common", "BotTemplateUploadStatusDialogView", navigationContext, new Dictionary<string, object> { { "FnlTypeId", fnlTypeId } });
         }
 
         /// <inheritdoc />
-        public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback)
+        public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? isActive, int? categoryLevel, System.Action<object> callback)
         {
-            NavigateToView("Common", "TOMCategoryLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", flag }, { "CategoryLevel", number }, { "Action", callback } });
+            NavigateToView("Common", "TOMCategoryLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", isActive }, { "CategoryLevel", categoryLevel }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback)
+        public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object request, string listenerToken, System.Action<object> callback)
         {
-            NavigateToView("Common", "ChartDetailAccountLookupView", navigationContext, new Dictionary<string, object> { { "Request", value }, { "ListnerToken", text }, { "SelectedAccountChangeAction", callback } });
+            NavigateToView("Common", "ChartDetailAccountLookupView", navigationContext, new Dictionary<string, object> { { "Request", request }, { "ListnerToken", listenerToken }, { "SelectedAccountChangeAction", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "CompanyClientsMappingDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", text }, { "ActionAfterSave", callback } });
+            NavigateToView("Common", "CompanyClientsMappingDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", companyId }, { "ActionAfterSave", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        public void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string defectWorkOrderId, object parentId)
         {
-            NavigateToView("Common", "CloseDefectWorkOrderDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "ParentId", value } });
+            NavigateToView("Common", "CloseDefectWorkOrderDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "DefectWorkOrderId", defectWorkOrderId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -353,9 +353,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CommonAttachmentsDialogView", navigationContext, value);
+            NavigateToView("Common", "CommonAttachmentsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -365,9 +365,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CommonLinkFindingWizardView", navigationContext, value);
+            NavigateToView("Common", "CommonLinkFindingWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -377,9 +377,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default)
+        public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, object parentId, System.Collections.Generic.List<string> partList, bool isStorePartLink = default)
         {
-            NavigateToView("Common", "CommonLinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", value }, { "PartListKey", items }, { "IsStoreKey", isStorePartLink }, { "IsMapSpareKey", false } });
+            NavigateToView("Common", "CommonLinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentId", parentId }, { "PartListKey", partList }, { "IsStoreKey", isStorePartLink }, { "IsMapSpareKey", false } });
         }
 
         /// <inheritdoc />
@@ -389,9 +389,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CommonVesselLookupView", navigationContext, value);
+            NavigateToView("Common", "CommonVesselLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -401,15 +401,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyChildMappingView", navigationContext, value);
+            NavigateToView("Common", "CompanyChildMappingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CompanyLookupView", navigationContext, value);
+            NavigateToView("Common", "CompanyLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -437,9 +437,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback)
+        public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool checkForVesselCoy, System.Action<object> callback)
         {
-            NavigateToView("Common", "CrewExpenseAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "CheckForVesselCoy", flag }, { "SelectedVessel", callback } });
+            NavigateToView("Common", "CrewExpenseAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "CheckForVesselCoy", checkForVesselCoy }, { "SelectedVessel", callback } });
         }
 
         /// <inheritdoc />
@@ -467,69 +467,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object documentId)
         {
-            NavigateToView("Common", "DocumentRequestHistoryView", navigationContext, new Dictionary<string, object> { { "DocumentId", value } });
+            NavigateToView("Common", "DocumentRequestHistoryView", navigationContext, new Dictionary<string, object> { { "DocumentId", documentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object duplicateSpareDetail)
         {
-            NavigateToView("Common", "DuplicateSpareDetailView", navigationContext, value);
+            NavigateToView("Common", "DuplicateSpareDetailView", navigationContext, duplicateSpareDetail);
         }
 
         /// <inheritdoc />
-        public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items)
+        public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string emailSubject, System.Collections.Generic.List<string> attachmentPath)
         {
-            NavigateToView("Common", "EmailDialogView", navigationContext, new Dictionary<string, object> { { "EmailSubject", text }, { "AttachmentPath", items } });
+            NavigateToView("Common", "EmailDialogView", navigationContext, new Dictionary<string, object> { { "EmailSubject", emailSubject }, { "AttachmentPath", attachmentPath } });
         }
 
         /// <inheritdoc />
-        public void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntPurchasebasketView", navigationContext, items);
+            NavigateToView("Common", "EntPurchasebasketView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntStockAddToPurchaseBasketDialogView", navigationContext, items);
+            NavigateToView("Common", "EntStockAddToPurchaseBasketDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string inhId)
         {
-            NavigateToView("Common", "EntityAdditionalDocumentsDialogView", navigationContext, new Dictionary<string, object> { { "InhId", text } });
+            NavigateToView("Common", "EntityAdditionalDocumentsDialogView", navigationContext, new Dictionary<string, object> { { "InhId", inhId } });
         }
 
         /// <inheritdoc />
-        public void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null)
+        public void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter = null)
         {
-            NavigateToView("Common", "EntityOrderCreateInvoiceManuallyView", navigationContext, items);
+            NavigateToView("Common", "EntityOrderCreateInvoiceManuallyView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntityPOAddEditRecoveryDialogView", navigationContext, items);
+            NavigateToView("Common", "EntityPOAddEditRecoveryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntityPOEditRechargeDialogView", navigationContext, items);
+            NavigateToView("Common", "EntityPOEditRechargeDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
+        public void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object indId, object details = default)
         {
-            NavigateToView("Common", "EntityRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "IndId", value }, { "Details", value2 } });
+            NavigateToView("Common", "EntityRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "IndId", indId }, { "Details", details } });
         }
 
         /// <inheritdoc />
-        public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntityServiceLookupView", navigationContext, items);
+            NavigateToView("Common", "EntityServiceLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -539,39 +539,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateGlobalSearch(string text, string text2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, bool flag2, string text3)
+        public void NavigateGlobalSearch(string wpfModuleName, string wpfViewName, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isSubMenuItem, bool isModuleLandingItem, string wpfNavigationParametersJson)
         {
-            NavigateToModuleView(text, text2, ParametersOf(text3));
+            NavigateToModuleView(wpfModuleName, wpfViewName, ParametersOf(wpfNavigationParametersJson));
         }
 
         /// <inheritdoc />
-        public void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sharedObject, object parentId)
         {
-            NavigateToView("Common", "HDMCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 } });
+            NavigateToView("Common", "HDMCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", sharedObject }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.DateTime dateTime, string text2)
+        public void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.DateTime fromDate, string reportId)
         {
-            NavigateToView("Common", "HazOccLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "FromDate", dateTime }, { "ReportId", text2 } });
+            NavigateToView("Common", "HazOccLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "FromDate", fromDate }, { "ReportId", reportId } });
         }
 
         /// <inheritdoc />
-        public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
+        public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> reportTypeList, System.Delegate callback)
         {
-            NavigateToView("Common", "HazOcsExportPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
+            NavigateToView("Common", "HazOcsExportPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", title }, { "ReportTypeList", reportTypeList }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "HierarchyExplorerView", navigationContext, value);
+            NavigateToView("Common", "HierarchyExplorerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "HierarchySystemAreaView", navigationContext, value);
+            NavigateToView("Common", "HierarchySystemAreaView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -581,45 +581,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object filter)
         {
-            NavigateToView("Common", "InspectionRefNoLookupView", navigationContext, value);
+            NavigateToView("Common", "InspectionRefNoLookupView", navigationContext, filter);
         }
 
         /// <inheritdoc />
-        public void NavigateInvoiceComparator(object value)
+        public void NavigateInvoiceComparator(object parameter)
         {
-            NavigateToView("Invoicing", "InvoiceCamparatorView", value);
+            NavigateToView("Invoicing", "InvoiceCamparatorView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("Common", "JSALookupView", navigationContext, text);
+            NavigateToView("Common", "JSALookupView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "LinkCompanyContactDialogView", navigationContext, items);
+            NavigateToView("Common", "LinkCompanyContactDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "LinkDrillsAndCampaignsDialogView", navigationContext, value);
+            NavigateToView("Common", "LinkDrillsAndCampaignsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "LinkGenericSparesDialogView", navigationContext, items);
+            NavigateToView("Common", "LinkGenericSparesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "LinkHazoccNavigationView", navigationContext, value);
+            NavigateToView("Common", "LinkHazoccNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -635,15 +635,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "LinkVesselDefectView", navigationContext, value);
+            NavigateToView("Common", "LinkVesselDefectView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "LinkVesselRequisitionDialogView", navigationContext, items);
+            NavigateToView("Common", "LinkVesselRequisitionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -659,27 +659,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "LinkWorkOrdersDialogView", navigationContext, value);
+            NavigateToView("Common", "LinkWorkOrdersDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pmsComponentDetails)
         {
-            NavigateToView("Common", "LinkedComponentDetailsDialogView", navigationContext, value);
+            NavigateToView("Common", "LinkedComponentDetailsDialogView", navigationContext, pmsComponentDetails);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "LinkedVesselDefectsView", navigationContext, items);
+            NavigateToView("Common", "LinkedVesselDefectsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "LinkedVesselRequisitionView", navigationContext, items);
+            NavigateToView("Common", "LinkedVesselRequisitionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -689,15 +689,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, object parentId, System.Collections.Generic.List<string> componentIds, bool isCalendar, bool isRunningHours, bool isRevolutions, bool isEvents, string moduleId, bool isForCriticalWidget)
         {
-            NavigateToView("Common", "CommonMapComponentView", navigationContext, new object[] { value, text3, text, null, null, text2, items, flag3, flag2, flag4, flag, flag5 });
+            NavigateToView("Common", "CommonMapComponentView", navigationContext, new object[] { parentId, moduleId, vesselId, null, null, vesselName, componentIds, isRevolutions, isRunningHours, isEvents, isCalendar, isForCriticalWidget });
         }
 
         /// <inheritdoc />
-        public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "GenericMapRanksDialogView", navigationContext, items);
+            NavigateToView("Common", "GenericMapRanksDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -713,15 +713,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "CommonMapSpareNavigationView", navigationContext, value);
+            NavigateToView("Common", "CommonMapSpareNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items)
+        public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId, string componentId, System.Collections.Generic.List<object> partList)
         {
-            NavigateToView("Common", "MapSparesDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value }, { "ComponentId", text2 }, { "PartListKey", items } });
+            NavigateToView("Common", "MapSparesDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId }, { "ComponentId", componentId }, { "PartListKey", partList } });
         }
 
         /// <inheritdoc />
@@ -731,9 +731,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback)
         {
-            NavigateToView("Common", "MarineRankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "MarineRankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -761,9 +761,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, bool flag)
+        public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> paramIds, bool isInViewMode)
         {
-            NavigateToView("Common", "OilGradeTypeListingNavigationView", navigationContext, value, items, flag);
+            NavigateToView("Common", "OilGradeTypeListingNavigationView", navigationContext, value, paramIds, isInViewMode);
         }
 
         /// <inheritdoc />
@@ -773,15 +773,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        public void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sharedObject, object parentId, bool isCrewTeamsStructureApplicable)
         {
-            NavigateToView("Common", "OnBoardCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 }, { "IsCrewTeamsStructureApplicable", flag } });
+            NavigateToView("Common", "OnBoardCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", sharedObject }, { "ParentId", parentId }, { "IsCrewTeamsStructureApplicable", isCrewTeamsStructureApplicable } });
         }
 
         /// <inheritdoc />
-        public void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
+        public void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter = default)
         {
-            NavigateToView("Common", "OrderSearchView", navigationContext, value);
+            NavigateToView("Common", "OrderSearchView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -797,9 +797,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string coyId, object parentId, bool recordContainingSearchText, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            NavigateToView("Common", "PFVoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "CoyId", text }, { "ParentId", value }, { "RecordContainingSearchText", flag }, { "ParentNavigationContext", navigationContext2 } });
+            NavigateToView("Common", "PFVoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "CoyId", coyId }, { "ParentId", parentId }, { "RecordContainingSearchText", recordContainingSearchText }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
@@ -809,81 +809,81 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback)
+        public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string clientId, bool checkTimesheetApplicableFlag, System.Action<object> callback)
         {
-            NavigateToView("Common", "PayrollClientVesselLookupView", navigationContext, new Dictionary<string, object> { { "ClientId", text }, { "CheckTimesheetApplicableFlag", flag }, { "Action", callback } });
+            NavigateToView("Common", "PayrollClientVesselLookupView", navigationContext, new Dictionary<string, object> { { "ClientId", clientId }, { "CheckTimesheetApplicableFlag", checkTimesheetApplicableFlag }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "CompanyMaintainerDocumentPreviewDialogView", navigationContext, items);
+            NavigateToView("Common", "CompanyMaintainerDocumentPreviewDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback)
         {
-            NavigateToView("Common", "RankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "RankLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
+        public void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object action, string accountingCompanyId, bool isExcludeSelectedAccountingCompany)
         {
-            NavigateToView("Common", "RelatedAccountingCompanyLookupView", navigationContext, new Dictionary<string, object> { { "Action", value }, { "AccountingCompanyId", text }, { "IsExcludeSelectedAccountingCompany", flag } });
+            NavigateToView("Common", "RelatedAccountingCompanyLookupView", navigationContext, new Dictionary<string, object> { { "Action", action }, { "AccountingCompanyId", accountingCompanyId }, { "IsExcludeSelectedAccountingCompany", isExcludeSelectedAccountingCompany } });
         }
 
         /// <inheritdoc />
-        public void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "RelatedCompanyLookupView", navigationContext, value);
+            NavigateToView("Common", "RelatedCompanyLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, string text)
+        public void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object selectedCrews, string reportId)
         {
-            NavigateToView("Common", "ReportCrewMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedCrews", value }, { "ReportId", text } });
+            NavigateToView("Common", "ReportCrewMultiSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedCrews", selectedCrews }, { "ReportId", reportId } });
         }
 
         /// <inheritdoc />
-        public void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value)
+        public void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object selectedItem)
         {
-            NavigateToView("Common", "ReportCrewSingleSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedItem", value } });
+            NavigateToView("Common", "ReportCrewSingleSelectDialogView", navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedItem", selectedItem } });
         }
 
         /// <inheritdoc />
-        public void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "ResetTemporaryPinNavigationView", navigationContext, value);
+            NavigateToView("Common", "ResetTemporaryPinNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "SearchLocationDialogView", navigationContext, items);
+            NavigateToView("Common", "SearchLocationDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "YardLookupView", navigationContext, value);
+            NavigateToView("Common", "YardLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
+        public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string searchText, System.Action<object> callback)
         {
-            NavigateToView("Common", "SiteLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", text }, { "Action", callback } });
+            NavigateToView("Common", "SiteLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "SupplierVesselDeliveryFeedbackNavigationView", navigationContext, items);
+            NavigateToView("Common", "SupplierVesselDeliveryFeedbackNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "SystemAreaComponentTreeView", navigationContext, items);
+            NavigateToView("Common", "SystemAreaComponentTreeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -893,9 +893,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "TechnicalVesselLookupView", navigationContext, value);
+            NavigateToView("Common", "TechnicalVesselLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -905,9 +905,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        public void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameters, object companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "AddCrewAdministrationSupplierView", navigationContext, new Dictionary<string, object> { { "Parameters", value }, { "CompanyId", value2 }, { "SaveAction", callback } });
+            NavigateToView("Common", "AddCrewAdministrationSupplierView", navigationContext, new Dictionary<string, object> { { "Parameters", parameters }, { "CompanyId", companyId }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
@@ -929,15 +929,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        public void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object discountDetail, System.Delegate callback, bool isAdd)
         {
-            NavigateToView("Common", "AddEditManageCommonDiscountsDialogView", navigationContext, new Dictionary<string, object> { { "DiscountDetail", value }, { "ActionDetail", callback }, { "IsAdd", flag } });
+            NavigateToView("Common", "AddEditManageCommonDiscountsDialogView", navigationContext, new Dictionary<string, object> { { "DiscountDetail", discountDetail }, { "ActionDetail", callback }, { "IsAdd", isAdd } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "CommonAddEditStaffDialogView", navigationContext, items);
+            NavigateToView("Common", "CommonAddEditStaffDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1061,9 +1061,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "DefectRequiredSparesView", navigationContext, items);
+            NavigateToView("Common", "DefectRequiredSparesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1079,63 +1079,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, value);
+            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, value);
+            NavigateToView("Common", "DocumentHierarchyExplorerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "DocumentPreviewView", navigationContext, value);
+            NavigateToView("Common", "DocumentPreviewView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "DynamicReportListingView", navigationContext, value);
+            NavigateToView("Common", "DynamicReportListingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "DynamicReportParametersView", navigationContext, value);
+            NavigateToView("Common", "DynamicReportParametersView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default)
+        public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter = default)
         {
-            NavigateToView("Common", "EntityOrderSearchNavigationView", navigationContext, items);
+            NavigateToView("Common", "EntityOrderSearchNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "EntityPOOrderLookupView", navigationContext, items);
+            NavigateToView("Common", "EntityPOOrderLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
+        public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> reportTypeList, System.Delegate callback)
         {
-            NavigateToView("Common", "ExportToPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
+            NavigateToView("Common", "ExportToPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", title }, { "ReportTypeList", reportTypeList }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "GetWorkingListTypeFromUserView", navigationContext, value);
+            NavigateToView("Common", "GetWorkingListTypeFromUserView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
+        public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Action<object> callback)
         {
-            NavigateToView("Common", "InsuranceClaimLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ActionToBePerformed", callback } });
+            NavigateToView("Common", "InsuranceClaimLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -1205,9 +1205,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string makerId)
         {
-            NavigateToView("Common", "MakerDetailsNavigationView", navigationContext, text);
+            NavigateToView("Common", "MakerDetailsNavigationView", navigationContext, makerId);
         }
 
         /// <inheritdoc />
@@ -1217,9 +1217,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "MapCompanyAccountPayableGroupDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "ActionDetail", callback } });
+            NavigateToView("Common", "MapCompanyAccountPayableGroupDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", companyId }, { "ActionDetail", callback } });
         }
 
         /// <inheritdoc />
@@ -1253,15 +1253,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback)
         {
-            NavigateToView("Common", "PayrollAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
+            NavigateToView("Common", "PayrollAllVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", searchText }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "PortServicesLogDialogView", navigationContext, items);
+            NavigateToView("Common", "PortServicesLogDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1271,9 +1271,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "PortServicesDialogView", navigationContext, items);
+            NavigateToView("Common", "PortServicesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1289,9 +1289,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, string text)
+        public void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object moduleName, object viewName, bool isModule, bool isView, string contextJson)
         {
-            NavigateToModuleView(value as string, value2 as string, ParametersOf(text));
+            NavigateToModuleView(moduleName as string, viewName as string, ParametersOf(contextJson));
         }
 
         /// <inheritdoc />
@@ -1307,21 +1307,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object url)
         {
-            NavigateToView("Common", "VNotificationHistoryView", navigationContext, value);
+            NavigateToView("Common", "VNotificationHistoryView", navigationContext, url);
         }
 
         /// <inheritdoc />
-        public void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "VesselLookupForCraftDialogView", navigationContext, value);
+            NavigateToView("Common", "VesselLookupForCraftDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object currentTextSearch, System.Action<object> callback)
         {
-            NavigateToView("Common", "VesselLookupForInsuranceView", navigationContext, new Dictionary<string, object> { { "CurrentTextSearch", value }, { "Action", callback } });
+            NavigateToView("Common", "VesselLookupForInsuranceView", navigationContext, new Dictionary<string, object> { { "CurrentTextSearch", currentTextSearch }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -1331,9 +1331,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "ViewManageDiscountsDialogView", navigationContext, value);
+            NavigateToView("Common", "ViewManageDiscountsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1343,9 +1343,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
+        public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object isActive, System.Action<object> callback)
         {
-            NavigateToView("Common", "TOMTypeLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", value }, { "Action", callback } });
+            NavigateToView("Common", "TOMTypeLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", isActive }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -1355,9 +1355,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "CommonSparesUsageHistoryView", navigationContext, items);
+            NavigateToView("Common", "CommonSparesUsageHistoryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1367,9 +1367,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "VesselInspectionListReportView", navigationContext, value);
+            NavigateToView("Common", "VesselInspectionListReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1379,9 +1379,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Common", "VesselLookupView", navigationContext, value);
+            NavigateToView("Common", "VesselLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1409,9 +1409,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
+        public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Action<object> callback)
         {
-            NavigateToView("Common", "VesselServiceLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "selectedServiceChange", callback } });
+            NavigateToView("Common", "VesselServiceLookupView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "selectedServiceChange", callback } });
         }
 
         /// <inheritdoc />
@@ -1421,9 +1421,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "ViewAttachmentsDialogView", navigationContext, items);
+            NavigateToView("Common", "ViewAttachmentsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1445,9 +1445,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string vesselId, object parentId, bool isFormSeaPassage, bool recordContainingSearchText, bool isAdvancePortPlanning, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            NavigateToView("Common", "VoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "VesselId", text }, { "ParentId", value }, { "IsFormSeaPassage", flag }, { "RecordContainingSearchText", flag2 }, { "IsAdvancePortPlanning", flag3 }, { "ParentNavigationContext", navigationContext2 } });
+            NavigateToView("Common", "VoyageLookupView", navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "VesselId", vesselId }, { "ParentId", parentId }, { "IsFormSeaPassage", isFormSeaPassage }, { "RecordContainingSearchText", recordContainingSearchText }, { "IsAdvancePortPlanning", isAdvancePortPlanning }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
@@ -1457,39 +1457,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2)
+        public void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object jsonParameters, object value2)
         {
-            NavigateToView("Common", "ReportFleetTreeDialogView", navigationContext, callback, value, value2);
+            NavigateToView("Common", "ReportFleetTreeDialogView", navigationContext, callback, jsonParameters, value2);
         }
 
         /// <inheritdoc />
-        public void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2)
+        public void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double top, double left)
         {
-            NavigateToView("Common", "SeaRoutesWeatherDetailView", navigationContext, new Dictionary<string, object> { { "SeaRoutesWeather", seaRoutesWeatherFeatures }, { "Top", doubleValue }, { "Left", doubleValue2 } });
+            NavigateToView("Common", "SeaRoutesWeatherDetailView", navigationContext, new Dictionary<string, object> { { "SeaRoutesWeather", seaRoutesWeatherFeatures }, { "Top", top }, { "Left", left } });
         }
 
         /// <inheritdoc />
-        public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
+        public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> files, string matchedId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object fileType)
         {
-            NavigateToView("Common", "UploadCloudDocuments", navigationContext, new Dictionary<string, object> { { "Files", items }, { "MatchedId", text }, { "Category", documentCategory }, { "FileType", value }, { "CrewId", null }, { "VesselId", null }, { "CmpId", null }, { "CoyId", null } });
+            NavigateToView("Common", "UploadCloudDocuments", navigationContext, new Dictionary<string, object> { { "Files", files }, { "MatchedId", matchedId }, { "Category", documentCategory }, { "FileType", fileType }, { "CrewId", null }, { "VesselId", null }, { "CmpId", null }, { "CoyId", null } });
         }
 
         /// <inheritdoc />
-        public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "VesselConsARInvoiceMainDialogView", navigationContext, items);
+            NavigateToView("Common", "VesselConsARInvoiceMainDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "AuthorizeContractSupplierView", navigationContext, items);
+            NavigateToView("Common", "AuthorizeContractSupplierView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "VesselOrderCreateInvoiceManuallyView", navigationContext, items);
+            NavigateToView("Common", "VesselOrderCreateInvoiceManuallyView", navigationContext, parameter);
         }
 
         /// <summary>

@@ -8,22 +8,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view AddEditRechargeLinesDialogView stands for.
         /// </summary>
-        void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, object value);
+        void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string rechargeCompanyCode, string rechargeCompanyType, bool allowRecharge, object customerCompany);
 
         /// <summary>
         /// Opens the view AuxiliaryListLookupView stands for.
         /// </summary>
-        void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string text, object value, object value2, bool flag = default);
+        void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string accountingCompanyId, object currentTextSearch, object parentId, bool excludeDeletedCompanyServices = default);
 
         /// <summary>
         /// Opens the view CancelServiceDialogView stands for.
         /// </summary>
-        void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
+        void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CloseServiceDialogView stands for.
         /// </summary>
-        void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
+        void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CommonNavigationMapCompanyPorts stands for.
@@ -38,67 +38,67 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditBankDetailsView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value);
+        void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, object action);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditContactView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback);
+        void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object ccoId, string cmpId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAssociateSupplierView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateBankDetailsChangeHistoryView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, object companyBankDetailId);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateBankDetailsIbanView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, bool flag = default);
+        void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string iban, System.Delegate callback, bool isNavigationFromAdd = default);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateCommodityView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateContractView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateCurrencyView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateServiceView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateViewBankDetailsView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view CrewingHOBGroupVesselLookupViewNavigate stands for.
         /// </summary>
-        void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view CrewingUserVesselLookupViewNavigate stands for.
         /// </summary>
-        void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag);
+        void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback, bool isFilterTpaVessels);
 
         /// <summary>
         /// Opens the view EntityARInvoiceMainDialogView stands for.
         /// </summary>
-        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default);
+        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, object voucherNo, object invoiceHeaderId = default);
 
         /// <summary>
         /// Opens the view EntityInvoiceCreateMemoDialog stands for.
@@ -108,42 +108,42 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view EntityInvoiceMainDialogView stands for.
         /// </summary>
-        void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, object value2 = default);
+        void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyId, string voucherNo = default, object invoiceHeaderId = default);
 
         /// <summary>
         /// Opens the view FinanceBatchDetailDialog stands for.
         /// </summary>
-        void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view FixedAssetProjectLookupView stands for.
         /// </summary>
-        void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, object currentTextSearch);
 
         /// <summary>
         /// Opens the view GeneralParameterValueMultiSelectDialogNavigate stands for.
         /// </summary>
-        void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, System.Delegate callback, object value3);
+        void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedParameterName, object selectedId, string reportId, System.Delegate callback, object mappedIds);
 
         /// <summary>
         /// Opens the view InvoiceMainDialogView stands for.
         /// </summary>
-        void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default, object value2 = default, bool fromSearch = default);
+        void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string voucherNo, string invoiceHeaderId = default, bool allowToCreateOrReplyToMemo = default, bool isForEntityAccountingCompany = default, object isPostFixture = default, bool showVchat = default, object awaitingApprovalInvoiceType = default, bool fromSearch = default);
 
         /// <summary>
         /// Opens the view InvoicingViewInvoiceOrderDetail stands for.
         /// </summary>
-        void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+        void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId, bool isPurchaseOrder);
 
         /// <summary>
         /// Opens the view NavigatToVesselLocationMapView stands for.
         /// </summary>
-        void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAccountCodeLookup stands for.
         /// </summary>
-        void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAccountLibraryCodeLookup stands for.
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddAttachments stands for.
         /// </summary>
-        void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value);
+        void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentNavigationId, object documentId);
 
         /// <summary>
         /// Opens the view NavigateAddEditAlertMaintainerQuestionView stands for.
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddEditDocument stands for.
         /// </summary>
-        void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditQuestionView stands for.
@@ -188,17 +188,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddInventoryLocation stands for.
         /// </summary>
-        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateAddInvoiceOrderLineTaxDeliveryDialogView stands for.
         /// </summary>
-        void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddLink stands for.
         /// </summary>
-        void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3);
+        void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object parentNavigationId, string documentId, object childItemNavigationId, object selectedDocument);
 
         /// <summary>
         /// Opens the view NavigateAddPortCallActivityAgainstInspectionView stands for.
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddSupportingDocument stands for.
         /// </summary>
-        void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAdjustInventoryStock stands for.
@@ -233,37 +233,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAuthorisationOrderTrackDialog stands for.
         /// </summary>
-        void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateBankDetailView stands for.
         /// </summary>
-        void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string supplierId, string supplierName);
 
         /// <summary>
         /// Opens the view NavigateBotTemplateUploadStatusDialogView stands for.
         /// </summary>
-        void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fnlTypeId);
 
         /// <summary>
         /// Opens the view NavigateCategoryLookupView stands for.
         /// </summary>
-        void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback);
+        void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? isActive, int? categoryLevel, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateChartDetailAccountLookup stands for.
         /// </summary>
-        void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback);
+        void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object request, string listenerToken, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateClientMappingDialog stands for.
         /// </summary>
-        void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateCloseDefectWorkOrder stands for.
         /// </summary>
-        void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value);
+        void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string defectWorkOrderId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateCommonAddCrewDialog stands for.
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonAttachmentsDialog stands for.
         /// </summary>
-        void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonLinkCertificateDialogView stands for.
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonLinkFindingWizardView stands for.
         /// </summary>
-        void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonLinkJobMaintainerDialogView stands for.
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonLinkSpare stands for.
         /// </summary>
-        void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default);
+        void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, object parentId, System.Collections.Generic.List<string> partList, bool isStorePartLink = default);
 
         /// <summary>
         /// Opens the view NavigateCommonMapUserDialog stands for.
@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonVesselLookup stands for.
         /// </summary>
-        void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonVesselMappingDialogView stands for.
@@ -318,12 +318,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCompanyChildMappingView stands for.
         /// </summary>
-        void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCompanyLookupView stands for.
         /// </summary>
-        void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateComparisonInvoiceReport stands for.
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCrewExpenseAllVesselLookup stands for.
         /// </summary>
-        void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback);
+        void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool checkForVesselCoy, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateCrewLookupView stands for.
@@ -373,57 +373,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateDocumentHistoryRequest stands for.
         /// </summary>
-        void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object documentId);
 
         /// <summary>
         /// Opens the view NavigateDuplicateSpareDetail stands for.
         /// </summary>
-        void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object duplicateSpareDetail);
 
         /// <summary>
         /// Opens the view NavigateEmailDialog stands for.
         /// </summary>
-        void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items);
+        void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string emailSubject, System.Collections.Generic.List<string> attachmentPath);
 
         /// <summary>
         /// Opens the view NavigateEntPurchaseBasket stands for.
         /// </summary>
-        void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntStockAddToPurchaseBasket stands for.
         /// </summary>
-        void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityAdditionalDocumentsDialogView stands for.
         /// </summary>
-        void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string inhId);
 
         /// <summary>
         /// Opens the view NavigateEntityOrderCreateInvoiceManually stands for.
         /// </summary>
-        void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null);
+        void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter = null);
 
         /// <summary>
         /// Opens the view NavigateEntityPOAddEditRecoveryDialogView stands for.
         /// </summary>
-        void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityPOEditRechargeDialogView stands for.
         /// </summary>
-        void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityRecoveryLinesView stands for.
         /// </summary>
-        void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default);
+        void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object indId, object details = default);
 
         /// <summary>
         /// Opens the view NavigateEntityServiceLookupView stands for.
         /// </summary>
-        void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateGenericScheduleTaskAddThirdPartyDialog stands for.
@@ -433,32 +433,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateGlobalSearch stands for.
         /// </summary>
-        void NavigateGlobalSearch(string text, string text2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, bool flag2, string text3);
+        void NavigateGlobalSearch(string wpfModuleName, string wpfViewName, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isSubMenuItem, bool isModuleLandingItem, string wpfNavigationParametersJson);
 
         /// <summary>
         /// Opens the view NavigateHDMCrewLookupView stands for.
         /// </summary>
-        void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sharedObject, object parentId);
 
         /// <summary>
         /// Opens the view NavigateHazOccLookup stands for.
         /// </summary>
-        void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.DateTime dateTime, string text2);
+        void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.DateTime fromDate, string reportId);
 
         /// <summary>
         /// Opens the view NavigateHazOcsToExportToPdfAndExcelView stands for.
         /// </summary>
-        void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback);
+        void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> reportTypeList, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateHierarchyExplorer stands for.
         /// </summary>
-        void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateHierarchySystemArea stands for.
         /// </summary>
-        void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateImageEditorDialogView stands for.
@@ -468,37 +468,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateInspectionRefNoLookup stands for.
         /// </summary>
-        void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object filter);
 
         /// <summary>
         /// Opens the view NavigateInvoiceComparator stands for.
         /// </summary>
-        void NavigateInvoiceComparator(object value);
+        void NavigateInvoiceComparator(object parameter);
 
         /// <summary>
         /// Opens the view NavigateJsaLookup stands for.
         /// </summary>
-        void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateLinkCompanyContactDialogView stands for.
         /// </summary>
-        void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkDrillsAndCampaignsDialog stands for.
         /// </summary>
-        void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkGenericSparesDialog stands for.
         /// </summary>
-        void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkHazoccDialogView stands for.
         /// </summary>
-        void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkJSADialog stands for.
@@ -513,12 +513,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkVesselDefectsDialog stands for.
         /// </summary>
-        void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkVesselRequisitionDialog stands for.
         /// </summary>
-        void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkWorkOrderHistoryDialog stands for.
@@ -533,22 +533,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkWorkOrdersDialog stands for.
         /// </summary>
-        void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkedComponentDetailsDialogView stands for.
         /// </summary>
-        void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pmsComponentDetails);
 
         /// <summary>
         /// Opens the view NavigateLinkedVesselDefectsDialog stands for.
         /// </summary>
-        void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkedVesselRequisitionDialog stands for.
         /// </summary>
-        void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMakerLookup stands for.
@@ -558,12 +558,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMapComponent stands for.
         /// </summary>
-        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5);
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, object parentId, System.Collections.Generic.List<string> componentIds, bool isCalendar, bool isRunningHours, bool isRevolutions, bool isEvents, string moduleId, bool isForCriticalWidget);
 
         /// <summary>
         /// Opens the view NavigateMapGenericRanksDialog stands for.
         /// </summary>
-        void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMapQuestionsView stands for.
@@ -578,12 +578,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMapSparesDailogue stands for.
         /// </summary>
-        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateMapSparesDialog stands for.
         /// </summary>
-        void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items);
+        void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId, string componentId, System.Collections.Generic.List<object> partList);
 
         /// <summary>
         /// Opens the view NavigateMarineProjectLookupDialogView stands for.
@@ -593,7 +593,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMarineRankLookupView stands for.
         /// </summary>
-        void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateMexpHrsView stands for.
@@ -618,7 +618,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateOilGradeTypeListView stands for.
         /// </summary>
-        void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, bool flag);
+        void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> paramIds, bool isInViewMode);
 
         /// <summary>
         /// Opens the view NavigateOilGradeTypeLookup stands for.
@@ -628,12 +628,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateOnBoardCrewLookupView stands for.
         /// </summary>
-        void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag);
+        void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sharedObject, object parentId, bool isCrewTeamsStructureApplicable);
 
         /// <summary>
         /// Opens the view NavigateOrderSearch stands for.
         /// </summary>
-        void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default);
+        void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter = default);
 
         /// <summary>
         /// Opens the view NavigateOutstandingDeliveryInformationReport stands for.
@@ -648,7 +648,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigatePFVoyageLookup stands for.
         /// </summary>
-        void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
+        void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string coyId, object parentId, bool recordContainingSearchText, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
 
         /// <summary>
         /// Opens the view NavigateParentAccountingCompanyLookup stands for.
@@ -658,67 +658,67 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigatePayrollClientVesselLookupView stands for.
         /// </summary>
-        void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback);
+        void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string clientId, bool checkTimesheetApplicableFlag, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigatePreviewDocument stands for.
         /// </summary>
-        void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateRankLookupView stands for.
         /// </summary>
-        void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateRelatedAccountingCompanyLookup stands for.
         /// </summary>
-        void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag);
+        void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object action, string accountingCompanyId, bool isExcludeSelectedAccountingCompany);
 
         /// <summary>
         /// Opens the view NavigateRelatedCompanyLookupView stands for.
         /// </summary>
-        void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateReportCrewMultiSelectDialog stands for.
         /// </summary>
-        void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, string text);
+        void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object selectedCrews, string reportId);
 
         /// <summary>
         /// Opens the view NavigateReportCrewSingleSelectDialog stands for.
         /// </summary>
-        void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value);
+        void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object selectedItem);
 
         /// <summary>
         /// Opens the view NavigateResetTemporaryPinDialogView stands for.
         /// </summary>
-        void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateSearchLocationDialog stands for.
         /// </summary>
-        void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateShipyardCompanyLookupView stands for.
         /// </summary>
-        void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateSiteLookupView stands for.
         /// </summary>
-        void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
+        void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string searchText, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateSupplierVesselDeliveryFeedback stands for.
         /// </summary>
-        void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateSystemAreaComponentTreeView stands for.
         /// </summary>
-        void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateTOMSystemAreaLookupView stands for.
@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateTechnicalVesselLookup stands for.
         /// </summary>
-        void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddAttachmentGuidanceDocDialogView stands for.
@@ -738,7 +738,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddCrewAdministrationSupplierView stands for.
         /// </summary>
-        void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+        void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameters, object companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToAddDisputeMemoDialog stands for.
@@ -758,12 +758,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddEditManageDiscountsDialogView stands for.
         /// </summary>
-        void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag);
+        void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object discountDetail, System.Delegate callback, bool isAdd);
 
         /// <summary>
         /// Opens the view NavigateToAddEditStaff stands for.
         /// </summary>
-        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSurveyServicesDialog stands for.
@@ -868,7 +868,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToDefectRequiredSparesView stands for.
         /// </summary>
-        void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectWorkOrdersView stands for.
@@ -883,52 +883,52 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToDocumentHierarchyExplorerDialog stands for.
         /// </summary>
-        void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToDocumentHierarchyExplorerDialogView stands for.
         /// </summary>
-        void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToDocumentPreviewView stands for.
         /// </summary>
-        void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToDynamicReportListingView stands for.
         /// </summary>
-        void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToDynamicReportParametersView stands for.
         /// </summary>
-        void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToEntityOrderSearchDialogView stands for.
         /// </summary>
-        void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default);
+        void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter = default);
 
         /// <summary>
         /// Opens the view NavigateToEntityPOOrderLookupDialogView stands for.
         /// </summary>
-        void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToExportToPdfAndExcelView stands for.
         /// </summary>
-        void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback);
+        void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> reportTypeList, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToGetWorkingListTypeFromUserView stands for.
         /// </summary>
-        void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToInsuranceClaimLookup stands for.
         /// </summary>
-        void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
+        void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToJsaLibraryTaskBreakdownDialog stands for.
@@ -988,7 +988,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToMakerDetailsView stands for.
         /// </summary>
-        void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string makerId);
 
         /// <summary>
         /// Opens the view NavigateToMapAssociatedJobs stands for.
@@ -998,7 +998,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToMapCompanyAccountPayableGroupDialogViewModel stands for.
         /// </summary>
-        void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToMapOdsGasLandedItemsView stands for.
@@ -1028,12 +1028,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToPayrollVesselLookupView stands for.
         /// </summary>
-        void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object searchText, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToPortAlertLogsDialog stands for.
         /// </summary>
-        void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToPortCallAgentsDetails stands for.
@@ -1043,7 +1043,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToPortServicesDialog stands for.
         /// </summary>
-        void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToRejectLandingView stands for.
@@ -1058,7 +1058,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToSelectedView stands for.
         /// </summary>
-        void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, string text);
+        void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object moduleName, object viewName, bool isModule, bool isView, string contextJson);
 
         /// <summary>
         /// Opens the view NavigateToUploadGuidanceDocumentView stands for.
@@ -1073,17 +1073,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToVNotificationHistoryDialog stands for.
         /// </summary>
-        void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object url);
 
         /// <summary>
         /// Opens the view NavigateToVesselLookupForCraftDialog stands for.
         /// </summary>
-        void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToVesselLookupForInsuranceView stands for.
         /// </summary>
-        void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object currentTextSearch, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToViewAccidentReportsDialog stands for.
@@ -1093,7 +1093,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToViewManageDiscountsDialogView stands for.
         /// </summary>
-        void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToYardDetailsDialog stands for.
@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateTypeLookupView stands for.
         /// </summary>
-        void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
+        void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object isActive, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateUpdateJobDescriptionDialog stands for.
@@ -1113,7 +1113,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateUsageHistory stands for.
         /// </summary>
-        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselCompaniesLookup stands for.
@@ -1123,7 +1123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselInspectionListReport stands for.
         /// </summary>
-        void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselInspectionNeverDoneView stands for.
@@ -1133,7 +1133,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselLookup stands for.
         /// </summary>
-        void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselOperationalIndexDetailsDialogView stands for.
@@ -1158,7 +1158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselServiceLookupView stands for.
         /// </summary>
-        void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
+        void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateVesselStoredOrdersReport stands for.
@@ -1168,7 +1168,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateViewAttachmentsDialog stands for.
         /// </summary>
-        void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateViewLinkedServiceRequisitionDialogView stands for.
@@ -1188,7 +1188,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVoyageLookup stands for.
         /// </summary>
-        void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
+        void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string vesselId, object parentId, bool isFormSeaPassage, bool recordContainingSearchText, bool isAdvancePortPlanning, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
 
         /// <summary>
         /// Opens the view NavigationAddEditHazard stands for.
@@ -1198,31 +1198,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view ReportFleetTreeDialogNavigate stands for.
         /// </summary>
-        void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2);
+        void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object jsonParameters, object value2);
 
         /// <summary>
         /// Opens the view SeaRoutesWeatherDetailNavigation stands for.
         /// </summary>
-        void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2);
+        void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double top, double left);
 
         /// <summary>
         /// Opens the view UploadCloudDocuments stands for.
         /// </summary>
-        void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value);
+        void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> files, string matchedId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object fileType);
 
         /// <summary>
         /// Opens the view VesselConsolidatedARInvoiceDialog stands for.
         /// </summary>
-        void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view VesselNavigationAuthorizeContractSupplier stands for.
         /// </summary>
-        void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view VesselOrderCreateInvoiceManually stands for.
         /// </summary>
-        void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
     }
 }
