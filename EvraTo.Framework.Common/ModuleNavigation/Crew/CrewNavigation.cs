@@ -16,21 +16,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewListStartView(string text = default, string text2 = default, bool flag = default)
+        public void CrewListStartView(string vesselId = default, string vesselName = default, bool flag = default)
         {
-            NavigateToView("Crew", "CrewListStartView", text, text2, flag);
+            NavigateToView("Crew", "CrewListStartView", vesselId, vesselName, flag);
         }
 
         /// <inheritdoc />
-        public void CrewNavigateCrewSearch(string text, string text2, bool flag)
+        public void CrewNavigateCrewSearch(string mobilisationCellIdentifier, string crewStatus, bool isAllCrewSelected)
         {
-            NavigateToView("Crew", "CrewNavigateCrewSearchView", text, text2, flag);
+            NavigateToView("Crew", "CrewNavigateCrewSearchView", mobilisationCellIdentifier, crewStatus, isAllCrewSelected);
         }
 
         /// <inheritdoc />
-        public void CrewNavigateCrewSummary(object value, string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default)
+        public void CrewNavigateCrewSummary(object crewWorkingListViewModel, string crewId, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default)
         {
-            NavigateToView("Crew", "CrewNavigateCrewSummaryView", value, text, navigationContext, isNavigatedFromDebriefOutstanding);
+            NavigateToView("Crew", "CrewNavigateCrewSummaryView", crewWorkingListViewModel, crewId, navigationContext, isNavigatedFromDebriefOutstanding);
         }
 
         /// <inheritdoc />
@@ -40,45 +40,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddContactedDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, object value2)
+        public void CrewingNavigateAddContactedDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewId, System.Delegate callback, bool flag, object contractId)
         {
-            NavigateToView("Crew", "CrewingNavigateAddContactedDetailView", navigationContext, value, callback, flag, value2);
+            NavigateToView("Crew", "CrewingNavigateAddContactedDetailView", navigationContext, crewId, callback, flag, contractId);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        public void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedDocumentsId, object value2, object value3, System.Delegate callback)
         {
-            NavigateToView("Crew", "CrewingNavigateAddCrewDocumentGroupFilterDialogView", navigationContext, value, value2, value3, callback);
+            NavigateToView("Crew", "CrewingNavigateAddCrewDocumentGroupFilterDialogView", navigationContext, selectedDocumentsId, value2, value3, callback);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddCrewRankGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool isMultiSelect)
+        public void CrewingNavigateAddCrewRankGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedRankId, object value2, System.Delegate callback, bool isMultiSelect)
         {
-            NavigateToView("Crew", "CrewingNavigateAddCrewRankGroupFilterDialogView", navigationContext, value, value2, callback, isMultiSelect);
+            NavigateToView("Crew", "CrewingNavigateAddCrewRankGroupFilterDialogView", navigationContext, selectedRankId, value2, callback, isMultiSelect);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddEditLOIDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object isShowResendNan, System.Delegate callbackAction = default)
+        public void CrewingNavigateAddEditLOIDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string serviceId, string notificationId, string text3, string berthId, bool flag, bool flag2, object isShowResendNan, System.Delegate callbackAction = default)
         {
-            NavigateToView("Crew", "CrewingNavigateAddEditLOIDialogView", navigationContext, text, text2, text3, text4, flag, flag2, isShowResendNan, callbackAction);
+            NavigateToView("Crew", "CrewingNavigateAddEditLOIDialogView", navigationContext, serviceId, notificationId, text3, berthId, flag, flag2, isShowResendNan, callbackAction);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddEditScheduledContact(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationScheduledContractOverDueStatus? mobilisationScheduledContractOverDueStatus)
+        public void CrewingNavigateAddEditScheduledContact(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewId, object scheduleContactId, bool flag, EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationScheduledContractOverDueStatus? mobilisationScheduledContractOverDueStatus)
         {
-            NavigateToView("Crew", "CrewingNavigateAddEditScheduledContactView", navigationContext, value, value2, flag, mobilisationScheduledContractOverDueStatus);
+            NavigateToView("Crew", "CrewingNavigateAddEditScheduledContactView", navigationContext, crewId, scheduleContactId, flag, mobilisationScheduledContractOverDueStatus);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, object value3, object value4 = default)
+        public void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object triId, bool flag, bool flag2, object serviceId, object value4 = default)
         {
-            NavigateToView("Crew", "CrewingNavigateAddEditTravelDialogView", navigationContext, value, value2, flag, flag2, value3, value4);
+            NavigateToView("Crew", "CrewingNavigateAddEditTravelDialogView", navigationContext, value, triId, flag, flag2, serviceId, value4);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddMobilisationCellDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, System.Delegate callback = default)
+        public void CrewingNavigateAddMobilisationCellDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object relieverCrewId, string relieverServiceId = default, System.Delegate callback = default)
         {
-            NavigateToView("Crew", "CrewingNavigateAddMobilisationCellDialogView", navigationContext, value, text, callback);
+            NavigateToView("Crew", "CrewingNavigateAddMobilisationCellDialogView", navigationContext, relieverCrewId, relieverServiceId, callback);
         }
 
         /// <inheritdoc />
@@ -88,81 +88,81 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateContractStartView(string text, string text2, string text3, string text4, object value, bool flag, object value2, object value3 = default)
+        public void CrewingNavigateContractStartView(string crewId, string vesselId, string serviceId, string contractId, object value, bool isContractPermanent, object crewBioDataInput, object value3 = default)
         {
-            NavigateToView("Crew", "CrewingNavigateContractStartView", text, text2, text3, text4, value, flag, value2, value3);
+            NavigateToView("Crew", "CrewingNavigateContractStartView", crewId, vesselId, serviceId, contractId, value, isContractPermanent, crewBioDataInput, value3);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateCrewComplianceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CrewingNavigateCrewComplianceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Crew", "CrewingNavigateCrewComplianceDialogView", navigationContext, value);
+            NavigateToView("Crew", "CrewingNavigateCrewComplianceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> items)
+        public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Crew", "CrewingNavigateLineUpStartView", items);
+            NavigateToView("Crew", "CrewingNavigateLineUpStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateLineup(object value)
+        public void CrewingNavigateLineup(object crewLineupLight)
         {
-            NavigateToView("Crew", "CrewingNavigateLineupView", value);
+            NavigateToView("Crew", "CrewingNavigateLineupView", crewLineupLight);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag, System.Delegate callback, System.DateTime dateTime, object value2, bool flag2)
+        public void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string crwId, bool flag, System.Delegate callback, System.DateTime nowDate, object value2, bool flag2)
         {
-            NavigateToView("Crew", "CrewingNavigateOverlapServiceRecordView", navigationContext, value, text, flag, callback, dateTime, value2, flag2);
+            NavigateToView("Crew", "CrewingNavigateOverlapServiceRecordView", navigationContext, value, crwId, flag, callback, nowDate, value2, flag2);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigatePropose(object value, object value2)
+        public void CrewingNavigatePropose(object crewTORelieverPlan, object isForwardPlanningApplicable)
         {
-            NavigateToView("Crew", "CrewingNavigateProposeView", value, value2);
+            NavigateToView("Crew", "CrewingNavigateProposeView", crewTORelieverPlan, isForwardPlanningApplicable);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> items, bool flag, System.DateTime dateTime)
+        public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> items, bool flag, System.DateTime serviceStartDate)
         {
-            NavigateToView("Crew", "CrewingNavigateTrainingBookingServiceDetailsView", navigationContext, items, flag, dateTime);
+            NavigateToView("Crew", "CrewingNavigateTrainingBookingServiceDetailsView", navigationContext, items, flag, serviceStartDate);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateTrainingBookingStartView(string text, int number)
+        public void CrewingNavigateTrainingBookingStartView(string mobilisationCellIdentifier, int bookingStatus)
         {
-            NavigateToView("Crew", "CrewingNavigateTrainingBookingStartView", text, number);
+            NavigateToView("Crew", "CrewingNavigateTrainingBookingStartView", mobilisationCellIdentifier, bookingStatus);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, decimal? value, System.Action<decimal?> value2)
+        public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string serviceId, decimal? crewTravelTargetCost, System.Action<decimal?> onTravelCostUpdated)
         {
-            NavigateToView("Crew", "CrewingNavigateTravelTragetCostDialogView", navigationContext, text, value, value2);
+            NavigateToView("Crew", "CrewingNavigateTravelTragetCostDialogView", navigationContext, serviceId, crewTravelTargetCost, onTravelCostUpdated);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateUserNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void CrewingNavigateUserNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string recipientId)
         {
-            NavigateToView("Crew", "CrewingNavigateUserNotesDialogView", navigationContext, text);
+            NavigateToView("Crew", "CrewingNavigateUserNotesDialogView", navigationContext, recipientId);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateVerifyCrewTaskDocumentsView(string text)
+        public void CrewingNavigateVerifyCrewTaskDocumentsView(string mobilisationCellIdentifier)
         {
-            NavigateToView("Crew", "CrewingNavigateVerifyCrewTaskDocumentsView", text);
+            NavigateToView("Crew", "CrewingNavigateVerifyCrewTaskDocumentsView", mobilisationCellIdentifier);
         }
 
         /// <inheritdoc />
-        public void NavigateCrewContractWagesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCrewContractWagesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewServicePlannedDetailViewModel)
         {
-            NavigateToView("Crew", "CrewContractWagesDialogView", navigationContext, value);
+            NavigateToView("Crew", "CrewContractWagesDialogView", navigationContext, crewServicePlannedDetailViewModel);
         }
 
         /// <inheritdoc />
-        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string cojId, string objectiveDescription, string vesselId)
         {
-            NavigateToView("Crew", "ObjectiveHistoryView", navigationContext, text, text2, text3);
+            NavigateToView("Crew", "ObjectiveHistoryView", navigationContext, cojId, objectiveDescription, vesselId);
         }
 
         /// <inheritdoc />
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditDeBriefingView(object value, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateToAddEditDeBriefingView(object parameter, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("Crew", "AddEditDeBriefingView", value, navigationContext);
+            NavigateToView("Crew", "AddEditDeBriefingView", parameter, navigationContext);
         }
 
         /// <inheritdoc />
@@ -190,21 +190,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void NavigateToCrewlistLineupTab(string text, string text2, string text3, object value = default)
+        public void NavigateToCrewlistLineupTab(string vesselId, string vesselName, string lineupId, object value = default)
         {
-            NavigateToView("Crew", "CrewlistLineupTabView", text, text2, text3, value);
+            NavigateToView("Crew", "CrewlistLineupTabView", vesselId, vesselName, lineupId, value);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Crew", "EditCrewRecruitmentStatusDialogView", navigationContext, items);
+            NavigateToView("Crew", "EditCrewRecruitmentStatusDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateRequirementStatus(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        public void NavigateToUpdateRequirementStatus(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string reqId, bool allCandidatesAreRejected)
         {
-            NavigateToView("Crew", "UpdateRequirementStatusView", navigationContext, text, flag);
+            NavigateToView("Crew", "UpdateRequirementStatusView", navigationContext, reqId, allCandidatesAreRejected);
         }
     }
 }

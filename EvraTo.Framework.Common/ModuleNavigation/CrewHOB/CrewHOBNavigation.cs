@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewHOB", "AddEditHOBGroupDialogView", navigationContext, value);
+            NavigateToView("CrewHOB", "AddEditHOBGroupDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hmrId)
         {
-            NavigateToView("CrewHOB", "AddEditHOBManageRulesDialogView", navigationContext, value);
+            NavigateToView("CrewHOB", "AddEditHOBManageRulesDialogView", navigationContext, hmrId);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action)
+        public void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hobGroupId, object hobReportId, System.Action<string, string> action)
         {
-            NavigateToView("CrewHOB", "AddEditHOBReportDialogView", navigationContext, new Dictionary<string, object> { { "HOBGroupId", value }, { "HOBReportId", value2 }, { "HOBRefreshAction", action } });
+            NavigateToView("CrewHOB", "AddEditHOBReportDialogView", navigationContext, new Dictionary<string, object> { { "HOBGroupId", hobGroupId }, { "HOBReportId", hobReportId }, { "HOBRefreshAction", action } });
         }
 
         /// <inheritdoc />
@@ -47,15 +47,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         }
 
         /// <inheritdoc />
-        public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback)
+        public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVesselHobReportDetails, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> availableActiveVesselHobReportDetailsList, object removedVesselNameFromHobGroup, System.Delegate callback)
         {
-            NavigateToView("CrewHOB", "RemoveVesselFromActiveHobReportConfirmationView", navigationContext, new Dictionary<string, object> { { "SelectedVesselHobReportDetails", value }, { "AvailableActiveVesselHobReportDetailsList", items }, { "RemovedVesselNameFromHobGroup", value2 }, { "RemoveVesselFromActiveHobReportUserSaveAction", callback } });
+            NavigateToView("CrewHOB", "RemoveVesselFromActiveHobReportConfirmationView", navigationContext, new Dictionary<string, object> { { "SelectedVesselHobReportDetails", selectedVesselHobReportDetails }, { "AvailableActiveVesselHobReportDetailsList", availableActiveVesselHobReportDetailsList }, { "RemovedVesselNameFromHobGroup", removedVesselNameFromHobGroup }, { "RemoveVesselFromActiveHobReportUserSaveAction", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback)
+        public void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> hobGroupReportDetails, object hobGroupDetails, string addedVesselsToHobGroup, string removedVesselsFromHobGroup, System.Delegate callback)
         {
-            NavigateToView("CrewHOB", "SyncActiveHobGroupDetailsUserConfirmationViewModel", navigationContext, new Dictionary<string, object> { { "HobGroupReportDetails", items }, { "HobGroupDetails", value }, { "AddedVesselsToHobGroup", text }, { "RemovedVesselsFromHobGroup", text2 }, { "SyncHobGroupVesselSaveAction", callback } });
+            NavigateToView("CrewHOB", "SyncActiveHobGroupDetailsUserConfirmationViewModel", navigationContext, new Dictionary<string, object> { { "HobGroupReportDetails", hobGroupReportDetails }, { "HobGroupDetails", hobGroupDetails }, { "AddedVesselsToHobGroup", addedVesselsToHobGroup }, { "RemovedVesselsFromHobGroup", removedVesselsFromHobGroup }, { "SyncHobGroupVesselSaveAction", callback } });
         }
 
         /// <inheritdoc />

@@ -8,17 +8,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <summary>
         /// Opens the view NavigateAddEditHOBGroupDialogView stands for.
         /// </summary>
-        void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditHOBManageRulesDialogView stands for.
         /// </summary>
-        void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hmrId);
 
         /// <summary>
         /// Opens the view NavigateAddEditHOBReportDialogView stands for.
         /// </summary>
-        void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action);
+        void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hobGroupId, object hobReportId, System.Action<string, string> action);
 
         /// <summary>
         /// Opens the view NavigateHOBManageRulesView stands for.
@@ -33,12 +33,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <summary>
         /// Opens the view NavigateRemoveVesselFromActiveHobReportConfirmationView stands for.
         /// </summary>
-        void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback);
+        void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVesselHobReportDetails, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> availableActiveVesselHobReportDetailsList, object removedVesselNameFromHobGroup, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateSyncVesselDetailsHobGroupConfirmationView stands for.
         /// </summary>
-        void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback);
+        void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> hobGroupReportDetails, object hobGroupDetails, string addedVesselsToHobGroup, string removedVesselsFromHobGroup, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToHOBSystemMaintainer stands for.

@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewRankSelectedItem)
         {
-            NavigateToView("CrewMaintenance", "AddEditRankDialogView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditRankDialogView", navigationContext, crewRankSelectedItem);
         }
 
         /// <inheritdoc />
@@ -53,15 +53,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddCrewPoolDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CrewingNavigateAddCrewPoolDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "AddCrewPoolDetailView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddCrewPoolDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool editMode)
+        public void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string departmentId, bool editMode)
         {
-            NavigateToView("CrewMaintenance", "AddEditDepartmentDialogView", navigationContext, new Dictionary<string, object> { { "departmentId", text }, { "IsEdit", editMode } });
+            NavigateToView("CrewMaintenance", "AddEditDepartmentDialogView", navigationContext, new Dictionary<string, object> { { "departmentId", departmentId }, { "IsEdit", editMode } });
         }
 
         /// <inheritdoc />
@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
+        public void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedItems = default)
         {
-            NavigateToView("CrewMaintenance", "AddPayscaleTemplateView", navigationContext, new Dictionary<string, object> { { "SelectedItems", value } });
+            NavigateToView("CrewMaintenance", "AddPayscaleTemplateView", navigationContext, new Dictionary<string, object> { { "SelectedItems", selectedItems } });
         }
 
         /// <inheritdoc />
@@ -83,51 +83,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object entity, string documentGroupId)
         {
-            NavigateToView("CrewMaintenance", "AddEditDocumentDialogView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "DocumentGroupId", text } });
+            NavigateToView("CrewMaintenance", "AddEditDocumentDialogView", navigationContext, new Dictionary<string, object> { { "Entity", entity }, { "DocumentGroupId", documentGroupId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object value = default)
+        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> files, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object entity = default)
         {
-            var arguments = new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "AttachmentParameter", parameter }, { "SaveAction", callback }, { "LocalSaveAction", callback2 } };
-            if (value != null)
+            var arguments = new Dictionary<string, object> { { "Files", files == null ? null : new List<string>(files) }, { "AttachmentParameter", parameter }, { "SaveAction", callback }, { "LocalSaveAction", callback2 } };
+            if (entity != null)
             {
-                arguments.Add("Entity", value);
+                arguments.Add("Entity", entity);
             }
 
             NavigateToView("CrewMaintenance", "CrewMaintenanceAttachmentAddView", navigationContext, arguments);
         }
 
         /// <inheritdoc />
-        public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, object value, object value2, int number, int number2)
+        public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> filesToUpload, object parentNavigationId, object documentId, int expenseDetailId, int attachmentCount)
         {
-            NavigateToView("CrewMaintenance", "AddCrewExpenseAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", value }, { "DocumentId", value2 }, { "ExpenseDetailId", number }, { "AttachmentCount", number2 } });
+            NavigateToView("CrewMaintenance", "AddCrewExpenseAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentNavigationIdKey", parentNavigationId }, { "DocumentId", documentId }, { "ExpenseDetailId", expenseDetailId }, { "AttachmentCount", attachmentCount } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number = default, object value = default)
+        public void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int expenseHeaderId = default, object crewExpenseLineItems = default)
         {
-            NavigateToView("CrewMaintenance", "AddCrewExpenseDetailsDialogView", navigationContext, new Dictionary<string, object> { { "ExpenseHeaderId", number }, { "CrewExpenseLineItems", value } });
+            NavigateToView("CrewMaintenance", "AddCrewExpenseDetailsDialogView", navigationContext, new Dictionary<string, object> { { "ExpenseHeaderId", expenseHeaderId }, { "CrewExpenseLineItems", crewExpenseLineItems } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object answerListId)
         {
-            NavigateToView("CrewMaintenance", "AddEditAppraisalAnswerListView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "AnswerListId", value2 } });
+            NavigateToView("CrewMaintenance", "AddEditAppraisalAnswerListView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "AnswerListId", answerListId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
+        public void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string questionListId, bool isViewMode)
         {
-            NavigateToView("CrewMaintenance", "AddEditAppraisalQuestionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "QuestionListId", text }, { "IsViewMode", flag } });
+            NavigateToView("CrewMaintenance", "AddEditAppraisalQuestionView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "QuestionListId", questionListId }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditCombinedExperienceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditCombinedExperienceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "AddEditCombinedExperienceDialogView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditCombinedExperienceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -137,45 +137,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
+        public void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object complianceTemplate, bool isForCopy, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "IsForCopy", flag }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", complianceTemplate }, { "IsForCopy", isForCopy }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object entity, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "OnCloseCompliancePopup", callback } });
+            NavigateToView("CrewMaintenance", "AddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", entity }, { "OnCloseCompliancePopup", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object expenseCategoryMappingEntity, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditCategoryMappingDetailsDailogView", navigationContext, new Dictionary<string, object> { { "ExpenseCategoryMappingEntity", value }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "AddEditCategoryMappingDetailsDailogView", navigationContext, new Dictionary<string, object> { { "ExpenseCategoryMappingEntity", expenseCategoryMappingEntity }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditReliefRuleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditReliefRuleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "AddEditReliefRuleDialogView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditReliefRuleDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "AppraisalQuestionLibraryView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AppraisalQuestionLibraryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
+        public void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedItem, System.Collections.Generic.List<string> ruleName, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CopyComplianceRuleDialogView", navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "SelectedItem", value }, { "RuleName", items }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "CopyComplianceRuleDialogView", navigationContext, new System.Collections.Generic.Dictionary<string, object> { { "SelectedItem", selectedItem }, { "RuleName", ruleName }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object complianceTemplate, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "CopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", complianceTemplate }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -191,33 +191,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateDownloadAttachmentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateDownloadAttachmentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object listExportAndMergeDetails)
         {
-            NavigateToView("CrewMaintenance", "DownloadAttachmentsView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "DownloadAttachmentsView", navigationContext, listExportAndMergeDetails);
         }
 
         /// <inheritdoc />
-        public void NavigateEditAppraisalScale(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateEditAppraisalScale(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string formId)
         {
-            NavigateToView("CrewMaintenance", "EditAppraisalScaleNavigationView", navigationContext, text);
+            NavigateToView("CrewMaintenance", "EditAppraisalScaleNavigationView", navigationContext, formId);
         }
 
         /// <inheritdoc />
-        public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> items, System.Delegate callback)
+        public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewExpenseLineItems, bool isCorrectionRequired, System.Collections.Generic.List<string> crewId, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CrewExpenseLineItemRejectView", navigationContext, new Dictionary<string, object> { { "CrewExpenseLineItems", value }, { "IsCorrectionRequired", flag }, { "CrewId", items }, { "CrewExpenseRefeshAction", callback } });
+            NavigateToView("CrewMaintenance", "CrewExpenseLineItemRejectView", navigationContext, new Dictionary<string, object> { { "CrewExpenseLineItems", crewExpenseLineItems }, { "IsCorrectionRequired", isCorrectionRequired }, { "CrewId", crewId }, { "CrewExpenseRefeshAction", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> items, System.Delegate callback)
+        public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> headerIds, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "ExpensePayRunIdDialogView", navigationContext, new Dictionary<string, object> { { "HeaderIds", items }, { "SaveAction", callback } });
+            NavigateToView("CrewMaintenance", "ExpensePayRunIdDialogView", navigationContext, new Dictionary<string, object> { { "HeaderIds", headerIds }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fttId, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditLetterTemplateTypeDialogView", navigationContext, new Dictionary<string, object> { { "FttId", text }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "AddEditLetterTemplateTypeDialogView", navigationContext, new Dictionary<string, object> { { "FttId", fttId }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -233,45 +233,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
+        public void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object complianceTemplate, bool isForCopy, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "IsForCopy", flag }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", complianceTemplate }, { "IsForCopy", isForCopy }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object entity, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "OnCloseCompliancePopup", callback } });
+            NavigateToView("CrewMaintenance", "NewAddEditComplianceTemplateMappingItemDetailView", navigationContext, new Dictionary<string, object> { { "Entity", entity }, { "OnCloseCompliancePopup", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
+        public void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object complianceTemplate, System.Collections.Generic.List<string> templateName, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "NewCopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", value }, { "TemplateName", items }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "NewCopyComplianceTemplateDialogView", navigationContext, new Dictionary<string, object> { { "ComplianceTemplate", complianceTemplate }, { "TemplateName", templateName }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
+        public void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool inEditMode)
         {
-            NavigateToView("CrewMaintenance", "AddAppraisalFormNavigationView", navigationContext, flag);
+            NavigateToView("CrewMaintenance", "AddAppraisalFormNavigationView", navigationContext, inEditMode);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAttributeGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditAttributeGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "AddEditAttributeGroupView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "AddEditAttributeGroupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string attributeGroupId, string attributeTypeId)
         {
-            NavigateToView("CrewMaintenance", "AddEditAttributeTypeView", navigationContext, new Dictionary<string, object> { { "AttributeGroupId", text }, { "AttributeTypeId", text2 } });
+            NavigateToView("CrewMaintenance", "AddEditAttributeTypeView", navigationContext, new Dictionary<string, object> { { "AttributeGroupId", attributeGroupId }, { "AttributeTypeId", attributeTypeId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        public void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object portId, object portName, object portCountrycode, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "AddEditPortAirportMappedDialogView", navigationContext, new Dictionary<string, object> { { "PortId", value }, { "PortName", value2 }, { "PortCountrycode", value3 }, { "SaveAction", callback } });
+            NavigateToView("CrewMaintenance", "AddEditPortAirportMappedDialogView", navigationContext, new Dictionary<string, object> { { "PortId", portId }, { "PortName", portName }, { "PortCountrycode", portCountrycode }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
@@ -281,15 +281,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
+        public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, new Dictionary<string, object>(items) { ["SaveAction"] = callback });
+            NavigateToView("CrewMaintenance", "TravelCostMaintainerAddEditView", navigationContext, new Dictionary<string, object>(parameter) { ["SaveAction"] = callback });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default)
+        public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> section, object scaleList, object subSection, object formName, object version, string scale, bool isEditMode = default)
         {
-            NavigateToView("CrewMaintenance", "AddSubSectionNavigationView", navigationContext, new Dictionary<string, object> { { "Section", items }, { "ScaleList", value }, { "SubSection", value2 }, { "FormName", value3 }, { "Version", value4 }, { "Scale", text }, { "IsEditMode", flag } });
+            NavigateToView("CrewMaintenance", "AddSubSectionNavigationView", navigationContext, new Dictionary<string, object> { { "Section", section }, { "ScaleList", scaleList }, { "SubSection", subSection }, { "FormName", formName }, { "Version", version }, { "Scale", scale }, { "IsEditMode", isEditMode } });
         }
 
         /// <inheritdoc />
@@ -299,9 +299,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3)
+        public void NavigateToAppraisalSystem(object formId, bool isViewAppraisal, bool canMapClient, bool canEditQuestion)
         {
-            NavigateToView("CrewMaintenance", "AppraisalSystemView", new Dictionary<string, object> { { "FormId", value }, { "IsViewAppraisal", !flag }, { "CanMapClient", flag2 }, { "CanEditQuestion", flag3 } });
+            NavigateToView("CrewMaintenance", "AppraisalSystemView", new Dictionary<string, object> { { "FormId", formId }, { "IsViewAppraisal", !isViewAppraisal }, { "CanMapClient", canMapClient }, { "CanEditQuestion", canEditQuestion } });
         }
 
         /// <inheritdoc />
@@ -311,21 +311,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string payScaleHeaderId, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "CopyWageScaleMaintainerDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderId", text } });
+            NavigateToView("CrewMaintenance", "CopyWageScaleMaintainerDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderId", payScaleHeaderId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToFormPreview(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToFormPreview(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string formId)
         {
-            NavigateToView("CrewMaintenance", "FormPreviewNavigationView", navigationContext, text);
+            NavigateToView("CrewMaintenance", "FormPreviewNavigationView", navigationContext, formId);
         }
 
         /// <inheritdoc />
-        public void NavigateToLineDetailsLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToLineDetailsLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "LineDetailsLogsDialogView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "LineDetailsLogsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -335,15 +335,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        public void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object formId, bool isViewAppraisal)
         {
-            NavigateToView("CrewMaintenance", "MapClientNavigationView", navigationContext, new Dictionary<string, object> { { "FormId", value }, { "IsViewAppraisal", !flag } });
+            NavigateToView("CrewMaintenance", "MapClientNavigationView", navigationContext, new Dictionary<string, object> { { "FormId", formId }, { "IsViewAppraisal", !isViewAppraisal } });
         }
 
         /// <inheritdoc />
-        public void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Delegate callback)
+        public void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string makerId, string makerDescription, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "MapEngineModelDialogView", navigationContext, new Dictionary<string, object> { { "MakerId", text }, { "MakerDescription", text2 }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "MapEngineModelDialogView", navigationContext, new Dictionary<string, object> { { "MakerId", makerId }, { "MakerDescription", makerDescription }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -353,9 +353,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> items, string text, System.Delegate callback)
+        public void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> payscaleRankIds, string payscaleRankId, System.Delegate callback)
         {
-            NavigateToView("CrewMaintenance", "MapRankEquivalenceDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderDetails", payscaleHeaderDetails }, { "PayscaleRankIds", items }, { "PayscaleRankId", text }, { "OnSaveExecuted", callback } });
+            NavigateToView("CrewMaintenance", "MapRankEquivalenceDialogView", navigationContext, new Dictionary<string, object> { { "PayScaleHeaderDetails", payscaleHeaderDetails }, { "PayscaleRankIds", payscaleRankIds }, { "PayscaleRankId", payscaleRankId }, { "OnSaveExecuted", callback } });
         }
 
         /// <inheritdoc />
@@ -365,9 +365,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateViewCrewExpenseAttachmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateViewCrewExpenseAttachmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("CrewMaintenance", "ViewCrewExpenseAttachmentsNavigationView", navigationContext, value);
+            NavigateToView("CrewMaintenance", "ViewCrewExpenseAttachmentsNavigationView", navigationContext, parameter);
         }
     }
 }

@@ -72,9 +72,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         }
 
         /// <inheritdoc />
-        public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
+        public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> files, string torvalixExtensionId, object attachment, object parentId, bool isNavigateFromAddEditTORVALIX, object torvalixAttachmentCollection)
         {
-            NavigateToView("CrewRiskAssessment", "TORVALIXAttachmentDetailsDialogView", navigationContext, new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "TORVALIXExtensionId", text }, { "AttachmentParameter", value }, { "ParentId", value2 }, { "IsNavigateFromAddEditTORVALIX", flag }, { "TORVALIXAttachmentCollection", value3 } });
+            NavigateToView("CrewRiskAssessment", "TORVALIXAttachmentDetailsDialogView", navigationContext, new Dictionary<string, object> { { "Files", files == null ? null : new List<string>(files) }, { "TORVALIXExtensionId", torvalixExtensionId }, { "AttachmentParameter", attachment }, { "ParentId", parentId }, { "IsNavigateFromAddEditTORVALIX", isNavigateFromAddEditTORVALIX }, { "TORVALIXAttachmentCollection", torvalixAttachmentCollection } });
         }
     }
 }

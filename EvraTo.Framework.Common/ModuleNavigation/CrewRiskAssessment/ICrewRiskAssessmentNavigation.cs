@@ -53,6 +53,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <summary>
         /// Opens the view TORVALIXNavigateAddAttachmentEditableDialogView stands for.
         /// </summary>
-        void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3);
+        void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> files, string torvalixExtensionId, object attachment, object parentId, bool isNavigateFromAddEditTORVALIX, object torvalixAttachmentCollection);
     }
 }

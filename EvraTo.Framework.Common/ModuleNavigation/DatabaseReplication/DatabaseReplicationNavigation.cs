@@ -30,57 +30,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         }
 
         /// <inheritdoc />
-        public void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, System.Delegate callback)
         {
-            NavigateToView("DatabaseReplication", "ChangeVesselConfigurationView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "ChangeVesselConfigurationView", navigationContext, new Dictionary<string, object> { { "SiteId", siteId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateConflictsList(object value, object value2, object value3)
+        public void NavigateConflictsList(object siteId, object vesselId, object vesselName)
         {
-            NavigateToView("DatabaseReplication", "FailedRecordListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "FailedRecordListView", new Dictionary<string, object> { { "SiteId", siteId }, { "VesselId", vesselId }, { "VesselName", vesselName } });
         }
 
         /// <inheritdoc />
-        public void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, System.Delegate callback)
         {
-            NavigateToView("DatabaseReplication", "EditManageHubSiteDetailDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "EditManageHubSiteDetailDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        public void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object eventLogIds, object siteId, System.Delegate callback)
         {
-            NavigateToView("DatabaseReplication", "AddEventLogCommentDialogView", navigationContext, new Dictionary<string, object> { { "EventLogIds", value }, { "SiteId", value2 }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "AddEventLogCommentDialogView", navigationContext, new Dictionary<string, object> { { "EventLogIds", eventLogIds }, { "SiteId", siteId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateEventLogList(object value, object value2, object value3)
+        public void NavigateEventLogList(object siteId, object vesselId, object vesselName)
         {
-            NavigateToView("DatabaseReplication", "HubEventLogListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "HubEventLogListView", new Dictionary<string, object> { { "SiteId", siteId }, { "VesselId", vesselId }, { "VesselName", vesselName } });
         }
 
         /// <inheritdoc />
-        public void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
+        public void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int eventLogIds, System.Action action)
         {
-            NavigateToView("DatabaseReplication", "AddEditEventLogsRulesView", navigationContext, new Dictionary<string, object> { { "EventLogIds", number }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditEventLogsRulesView", navigationContext, new Dictionary<string, object> { { "EventLogIds", eventLogIds }, { "Action", action } });
         }
 
         /// <inheritdoc />
-        public void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object, object> action)
+        public void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isRegenerate, System.Action<object, object> action)
         {
-            NavigateToView("DatabaseReplication", "ExportPackageView", navigationContext, new Dictionary<string, object> { { "IsRegenerate", flag }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "ExportPackageView", navigationContext, new Dictionary<string, object> { { "IsRegenerate", isRegenerate }, { "Action", action } });
         }
 
         /// <inheritdoc />
-        public void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
+        public void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int failedRecordIds, System.Action action)
         {
-            NavigateToView("DatabaseReplication", "AddEditFailedRecordRulesView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", number }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditFailedRecordRulesView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", failedRecordIds }, { "Action", action } });
         }
 
         /// <inheritdoc />
-        public void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object failedRecordIds, System.Delegate callback)
         {
-            NavigateToView("DatabaseReplication", "ReFlagForNextExportDialogView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", value }, { "Action", callback } });
+            NavigateToView("DatabaseReplication", "ReFlagForNextExportDialogView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", failedRecordIds }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -90,21 +90,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action action)
+        public void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string uniqueIdentifier, System.Action action)
         {
-            NavigateToView("DatabaseReplication", "AddEditReleaseVersionHistoryView", navigationContext, new Dictionary<string, object> { { "UniqueIdentifier", text }, { "Action", action } });
+            NavigateToView("DatabaseReplication", "AddEditReleaseVersionHistoryView", navigationContext, new Dictionary<string, object> { { "UniqueIdentifier", uniqueIdentifier }, { "Action", action } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, string officeId)
         {
-            NavigateToView("DatabaseReplication", "AddEditSupportIssueNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "OfficeId", text }, { "SupportIssueTypeId", null }, { "VesselId", null }, { "VesselName", null } });
+            NavigateToView("DatabaseReplication", "AddEditSupportIssueNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", supportIssueId }, { "OfficeId", officeId }, { "SupportIssueTypeId", null }, { "VesselId", null }, { "VesselName", null } });
         }
 
         /// <inheritdoc />
-        public void NavigateToDatabaseHealthReport(object value, object value2, object value3)
+        public void NavigateToDatabaseHealthReport(object siteId, object vesselId, object vesselName)
         {
-            NavigateToView("DatabaseReplication", "DBHealthRecordView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
+            NavigateToView("DatabaseReplication", "DBHealthRecordView", new Dictionary<string, object> { { "SiteId", siteId }, { "VesselId", vesselId }, { "VesselName", vesselName } });
         }
 
         /// <inheritdoc />
@@ -114,39 +114,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         }
 
         /// <inheritdoc />
-        public void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        public void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, object vesselName, bool isNavigationFromDashboard)
         {
-            NavigateToView("DatabaseReplication", "ResolveSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 }, { "IsNavigationFromDashboard", flag } });
+            NavigateToView("DatabaseReplication", "ResolveSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", supportIssueId }, { "VesselName", vesselName }, { "IsNavigationFromDashboard", isNavigationFromDashboard } });
         }
 
         /// <inheritdoc />
-        public void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
+        public void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object vesselName, object tableId, object tableName, object uniqueIdentifier)
         {
-            NavigateToView("DatabaseReplication", "ShowHistoryForFailedRecordsView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "VesselName", value2 }, { "TableId", value3 }, { "TableName", value4 }, { "UniqueIdentifier", value5 } });
+            NavigateToView("DatabaseReplication", "ShowHistoryForFailedRecordsView", navigationContext, new Dictionary<string, object> { { "SiteId", siteId }, { "VesselName", vesselName }, { "TableId", tableId }, { "TableName", tableName }, { "UniqueIdentifier", uniqueIdentifier } });
         }
 
         /// <inheritdoc />
-        public void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, int number)
+        public void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object packageNo, object packageSubType, int packageType)
         {
-            NavigateToView("DatabaseReplication", "ShowHistoryForPackageView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "PackageType", number } });
+            NavigateToView("DatabaseReplication", "ShowHistoryForPackageView", navigationContext, new Dictionary<string, object> { { "SiteId", siteId }, { "PackageNo", packageNo }, { "PackageSubType", packageSubType }, { "PackageType", packageType } });
         }
 
         /// <inheritdoc />
-        public void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, int number)
+        public void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object packageNo, object packageSubType, object uniqueIdentifier, int packageType)
         {
-            NavigateToView("DatabaseReplication", "ShowPackageTrackingView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "UniqueIdentifier", value4 }, { "PackageType", number } });
+            NavigateToView("DatabaseReplication", "ShowPackageTrackingView", navigationContext, new Dictionary<string, object> { { "SiteId", siteId }, { "PackageNo", packageNo }, { "PackageSubType", packageSubType }, { "UniqueIdentifier", uniqueIdentifier }, { "PackageType", packageType } });
         }
 
         /// <inheritdoc />
-        public void NavigateToSupportIssueSupportRemarksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToSupportIssueSupportRemarksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportRemarks)
         {
-            NavigateToView("DatabaseReplication", "SupportIssueSupportRemarksView", navigationContext, value);
+            NavigateToView("DatabaseReplication", "SupportIssueSupportRemarksView", navigationContext, supportRemarks);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, object vesselName)
         {
-            NavigateToView("DatabaseReplication", "ViewSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 } });
+            NavigateToView("DatabaseReplication", "ViewSupportIssueHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "SupportIssueId", supportIssueId }, { "VesselName", vesselName } });
         }
     }
 }

@@ -18,47 +18,47 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Opens the view NavigateChangeVesselConfigurationDialog stands for.
         /// </summary>
-        void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateConflictsList stands for.
         /// </summary>
-        void NavigateConflictsList(object value, object value2, object value3);
+        void NavigateConflictsList(object siteId, object vesselId, object vesselName);
 
         /// <summary>
         /// Opens the view NavigateEditHubSiteDetailDialog stands for.
         /// </summary>
-        void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateEventLogDialog stands for.
         /// </summary>
-        void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+        void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object eventLogIds, object siteId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateEventLogList stands for.
         /// </summary>
-        void NavigateEventLogList(object value, object value2, object value3);
+        void NavigateEventLogList(object siteId, object vesselId, object vesselName);
 
         /// <summary>
         /// Opens the view NavigateEventLogsRulesAddEditView stands for.
         /// </summary>
-        void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action);
+        void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int eventLogIds, System.Action action);
 
         /// <summary>
         /// Opens the view NavigateExportRegeneratePackageView stands for.
         /// </summary>
-        void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object, object> action);
+        void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isRegenerate, System.Action<object, object> action);
 
         /// <summary>
         /// Opens the view NavigateFailedRecordRulesAddEditView stands for.
         /// </summary>
-        void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action);
+        void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int failedRecordIds, System.Action action);
 
         /// <summary>
         /// Opens the view NavigateReFlagForNextExportDialog stands for.
         /// </summary>
-        void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object failedRecordIds, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToAddEditCertificatesOnVesselDialog stands for.
@@ -68,17 +68,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Opens the view NavigateToAddEditReleaseVersionHistoryDialog stands for.
         /// </summary>
-        void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action action);
+        void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string uniqueIdentifier, System.Action action);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSupportIssueDialog stands for.
         /// </summary>
-        void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, string officeId);
 
         /// <summary>
         /// Opens the view NavigateToDatabaseHealthReport stands for.
         /// </summary>
-        void NavigateToDatabaseHealthReport(object value, object value2, object value3);
+        void NavigateToDatabaseHealthReport(object siteId, object vesselId, object vesselName);
 
         /// <summary>
         /// Opens the view NavigateToManageCertificatesDialog stands for.
@@ -88,31 +88,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Opens the view NavigateToResolveSupportIssueHistoryDialog stands for.
         /// </summary>
-        void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag);
+        void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, object vesselName, bool isNavigationFromDashboard);
 
         /// <summary>
         /// Opens the view NavigateToShowHistoryForFailedRecordsDialog stands for.
         /// </summary>
-        void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5);
+        void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object vesselName, object tableId, object tableName, object uniqueIdentifier);
 
         /// <summary>
         /// Opens the view NavigateToShowHistoryForPackageDialog stands for.
         /// </summary>
-        void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, int number);
+        void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object packageNo, object packageSubType, int packageType);
 
         /// <summary>
         /// Opens the view NavigateToShowPackageTrackingDialog stands for.
         /// </summary>
-        void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, int number);
+        void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object siteId, object packageNo, object packageSubType, object uniqueIdentifier, int packageType);
 
         /// <summary>
         /// Opens the view NavigateToSupportIssueSupportRemarksDialog stands for.
         /// </summary>
-        void NavigateToSupportIssueSupportRemarksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToSupportIssueSupportRemarksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportRemarks);
 
         /// <summary>
         /// Opens the view NavigateToViewSupportIssueHistoryDialog stands for.
         /// </summary>
-        void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object supportIssueId, object vesselName);
     }
 }

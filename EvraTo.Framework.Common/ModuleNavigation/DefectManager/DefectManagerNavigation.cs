@@ -17,27 +17,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items, object value2)
+        public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string defectWorkOrderId, object documentType, System.Collections.Generic.IEnumerable<string> filesToUpload, object parentId)
         {
-            NavigateToView("DefectManager", "DefectAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "DocumentType", value }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value2 } });
+            NavigateToView("DefectManager", "DefectAttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "DefectWorkOrderId", defectWorkOrderId }, { "DocumentType", documentType }, { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime)
+        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object actionDetail, System.DateTime? maximumActionDate)
         {
-            NavigateToView("DefectManager", "ActionAddEditNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", value }, { "MaximumActionDate", dateTime } });
+            NavigateToView("DefectManager", "ActionAddEditNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", actionDetail }, { "MaximumActionDate", maximumActionDate } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default)
+        public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object hazOccId = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool isFromBreakInPassage = default, bool canAddAttachmentInViewMode = default, bool isSelectedCorrectiveActionTab = default, bool isEditable = default)
         {
-            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentID }, { "SystemAreaKey", pgrId }, { "ComponentId", ptrId }, { "VesselId", vesselId }, { "VesselName", vesselName }, { "DefectWorkOrderId", defectId }, { "DamageFormLabel", closeTabNavigationDetail }, { "ParentComponentIdKey", isNew }, { "IsGuaranteeClaim", isDetails }, { "IsViewMode", isFromLinkedListing }, { "HazOccId", value }, { "VesModuleAssociation", associationModuleDetail }, { "IsFromBreakInPassage", flag2 }, { "CanAddAttachmentInViewMode", flag3 }, { "IsSelectedCorrectiveActionTab", flag4 } });
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentID }, { "SystemAreaKey", pgrId }, { "ComponentId", ptrId }, { "VesselId", vesselId }, { "VesselName", vesselName }, { "DefectWorkOrderId", defectId }, { "DamageFormLabel", closeTabNavigationDetail }, { "ParentComponentIdKey", isNew }, { "IsGuaranteeClaim", isDetails }, { "IsViewMode", isFromLinkedListing }, { "HazOccId", hazOccId }, { "VesModuleAssociation", associationModuleDetail }, { "IsFromBreakInPassage", isFromBreakInPassage }, { "CanAddAttachmentInViewMode", canAddAttachmentInViewMode }, { "IsSelectedCorrectiveActionTab", isSelectedCorrectiveActionTab } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default)
+        public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object systemAreaId, object componentId, object vesselId, string vesselName, object defectWorkOrderId, string damageFormLabel, object parentComponentId, bool isGuaranteeClaim, object description, object rank, object rankId, object assignedTo, object dateIssued, object dateDue, object findingsId, string parentId, object hazoccId = default)
         {
-            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new AddDefectNavigationViewParameters { SystemAreaId = value as string, ComponentId = value2 as string, VesselId = value3 as string, VesselName = text, DefectWorkOrderId = value4 as string, DamageFormLabel = text2, ParentComponentIdKey = value5 as string, IsGuaranteeClaim = flag, Description = value6 as string, Rank = value7 as string, RankId = value8 as string, AssignedTo = value9, DateIssued = value10 as System.DateTime?, DateDue = value11 as System.DateTime?, FindingsId = value12 as string, ParentId = text3, HazoccId = value13 as string, IsFromInspection = true });
+            NavigateToView("DefectManager", "AddDefectNavigationView", navigationContext, new AddDefectNavigationViewParameters { SystemAreaId = systemAreaId as string, ComponentId = componentId as string, VesselId = vesselId as string, VesselName = vesselName, DefectWorkOrderId = defectWorkOrderId as string, DamageFormLabel = damageFormLabel, ParentComponentIdKey = parentComponentId as string, IsGuaranteeClaim = isGuaranteeClaim, Description = description as string, Rank = rank as string, RankId = rankId as string, AssignedTo = assignedTo, DateIssued = dateIssued as System.DateTime?, DateDue = dateDue as System.DateTime?, FindingsId = findingsId as string, ParentId = parentId, HazoccId = hazoccId as string, IsFromInspection = true });
         }
 
         /// <inheritdoc />
@@ -47,87 +47,87 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
+        public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedHSE, bool isInEditMode, string popUpOrigin)
         {
-            NavigateToView("DefectManager", "DefectHseAssessmentAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
+            NavigateToView("DefectManager", "DefectHseAssessmentAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedHSE", selectedHSE }, { "IsInEditMode", isInEditMode }, { "PopUpOrigin", popUpOrigin } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default)
+        public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object defectTaskId, object taskName = default, object estimatedCompletionDate = default)
         {
-            NavigateToView("DefectManager", "AddTaskNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectTaskId", value }, { "TaskName", value2 }, { "EstimatedCompletionDate", value3 } });
+            NavigateToView("DefectManager", "AddTaskNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "DefectTaskId", defectTaskId }, { "TaskName", taskName }, { "EstimatedCompletionDate", estimatedCompletionDate } });
         }
 
         /// <inheritdoc />
-        public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
+        public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> parameter)
         {
-            NavigateToView("DefectManager", "CheckSparesView", navigationContext, items);
+            NavigateToView("DefectManager", "CheckSparesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, string text3, bool flag)
+        public void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, object defectWorkOrderId, object rescheduleCount, string parentId, bool canCheckDefectRescheduleRules)
         {
-            NavigateToView("DefectManager", "DefectApproveRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", value }, { "RescheduleCount", value2 }, { "ParentId", text3 }, { "CanCheckDefectRescheduleRules", flag } });
+            NavigateToView("DefectManager", "DefectApproveRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "DefectWorkOrderId", defectWorkOrderId }, { "RescheduleCount", rescheduleCount }, { "ParentId", parentId }, { "CanCheckDefectRescheduleRules", canCheckDefectRescheduleRules } });
         }
 
         /// <inheritdoc />
-        public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool? flag)
+        public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string damageFormLabel, string defectWorkOrderId, bool? isGuaranteeClaim)
         {
-            NavigateToView("DefectManager", "DefectHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DamageFormLabel", text3 }, { "DefectWorkOrderId", text4 }, { "IsGuaranteeClaim", flag ?? false } });
+            NavigateToView("DefectManager", "DefectHistoryNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "DamageFormLabel", damageFormLabel }, { "DefectWorkOrderId", defectWorkOrderId }, { "IsGuaranteeClaim", isGuaranteeClaim ?? false } });
         }
 
         /// <inheritdoc />
-        public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("DefectManager", "DefectReportWorkDoneWizardView", navigationContext, items);
+            NavigateToView("DefectManager", "DefectReportWorkDoneWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string defectWorkOrderId, string parentId, bool canCheckDefectRescheduleRules)
         {
-            NavigateToView("DefectManager", "DefectRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
+            NavigateToView("DefectManager", "DefectRescheduleWorkOrderNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "DefectWorkOrderId", defectWorkOrderId }, { "ParentId", parentId }, { "CanCheckDefectRescheduleRules", canCheckDefectRescheduleRules } });
         }
 
         /// <inheritdoc />
-        public void NavigateDefectRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateDefectRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string dwoId)
         {
-            NavigateToView("DefectManager", "DefectRescheduleHistoryView", navigationContext, text);
+            NavigateToView("DefectManager", "DefectRescheduleHistoryView", navigationContext, dwoId);
         }
 
         /// <inheritdoc />
-        public void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object defectIds)
         {
-            NavigateToView("DefectManager", "MoveToTaskListView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectIds", value } });
+            NavigateToView("DefectManager", "MoveToTaskListView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "DefectIds", defectIds } });
         }
 
         /// <inheritdoc />
-        public void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value)
+        public void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, string parentId, object partList)
         {
-            NavigateToView("DefectManager", "DefectFindSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", value } });
+            NavigateToView("DefectManager", "DefectFindSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentId", parentId }, { "PartListKey", partList } });
         }
 
         /// <inheritdoc />
-        public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defectWorkOrderId, bool isGuaranteeClaimAccept)
         {
-            NavigateToView("DefectManager", "GuaranteeClaimApprovalDetailView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "IsGuaranteeClaimAccept", flag } });
+            NavigateToView("DefectManager", "GuaranteeClaimApprovalDetailView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", defectWorkOrderId }, { "IsGuaranteeClaimAccept", isGuaranteeClaimAccept } });
         }
 
         /// <inheritdoc />
-        public void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defectWorkOrderId, object vesselId)
         {
-            NavigateToView("DefectManager", "GuaranteeClaimReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "VesselId", value2 } });
+            NavigateToView("DefectManager", "GuaranteeClaimReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", defectWorkOrderId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, items);
+            NavigateToView("DefectManager", "LinkRequisitionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("DefectManager", "MapAdditionalJobNavigationView", navigationContext, items);
+            NavigateToView("DefectManager", "MapAdditionalJobNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedDefect, string vesselId)
         {
-            NavigateToView("DefectManager", "DefectManagerRequisitionsView", navigationContext, new Dictionary<string, object> { { "SelectedDefect", value }, { "VesselId", text } });
+            NavigateToView("DefectManager", "DefectManagerRequisitionsView", navigationContext, new Dictionary<string, object> { { "SelectedDefect", selectedDefect }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -173,9 +173,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool flag = default, bool flag2 = default, bool flag3 = default)
+        public void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool isFromVesselDashboard = default, bool isFromTechnicalManager = default, bool locateComponent = default)
         {
-            NavigateToView("DefectManager", "DefectWorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkBasketResquest", filterCriteria }, { "DefectWorkOrderId", defectId }, { "IsFromVesselDashboard", flag }, { "IsFromTechnicalManager", flag2 }, { "LocateComponent", flag3 } });
+            NavigateToView("DefectManager", "DefectWorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkBasketResquest", filterCriteria }, { "DefectWorkOrderId", defectId }, { "IsFromVesselDashboard", isFromVesselDashboard }, { "IsFromTechnicalManager", isFromTechnicalManager }, { "LocateComponent", locateComponent } });
         }
 
         /// <inheritdoc />
@@ -203,27 +203,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defectWorkOrderId, object componentId, string vesselId)
         {
-            NavigateToView("DefectManager", "RejectDefectView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "ComponentId", value2 }, { "VesselId", text } });
+            NavigateToView("DefectManager", "RejectDefectView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", defectWorkOrderId }, { "ComponentId", componentId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default)
+        public void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string defectWorkOrderId, bool isShowFlagHistory = default)
         {
-            NavigateToView("DefectManager", "DefectCommentHistoryDialogView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "IsShowFlagHistory", flag } });
+            NavigateToView("DefectManager", "DefectCommentHistoryDialogView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", defectWorkOrderId }, { "IsShowFlagHistory", isShowFlagHistory } });
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("DefectManager", "UpdateCOCDetailsDialogView", navigationContext, items);
+            NavigateToView("DefectManager", "UpdateCOCDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
+        public void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object defectWorkOrderId, string parentId, string vesselName)
         {
-            NavigateToView("DefectManager", "UpdateDefectDueDateView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", value }, { "ParentId", text2 }, { "VesselName", text3 } });
+            NavigateToView("DefectManager", "UpdateDefectDueDateView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "DefectWorkOrderId", defectWorkOrderId }, { "ParentId", parentId }, { "VesselName", vesselName } });
         }
 
         /// <inheritdoc />

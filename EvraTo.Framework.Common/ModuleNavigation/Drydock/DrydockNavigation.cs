@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Drydock
         }
 
         /// <inheritdoc />
-        public void NavigateDrydockStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateDrydockStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Drydock", "DrydockStartView", navigationContext, value);
+            NavigateToView("Drydock", "DrydockStartView", navigationContext, parameter);
         }
     }
 }

@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Drydock
         /// <summary>
         /// Opens the view NavigateDrydockStartView stands for.
         /// </summary>
-        void NavigateDrydockStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateDrydockStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DundasBI
         }
 
         /// <inheritdoc />
-        public void NavigaetShipsureBISelectedItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigaetShipsureBISelectedItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("DundasBI", "NavigaetShipsureBISelectedItemView", navigationContext, value);
+            NavigateToView("DundasBI", "NavigaetShipsureBISelectedItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

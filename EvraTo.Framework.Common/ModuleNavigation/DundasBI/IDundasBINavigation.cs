@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DundasBI
         /// <summary>
         /// Opens the view NavigaetShipsureBISelectedItem stands for.
         /// </summary>
-        void NavigaetShipsureBISelectedItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigaetShipsureBISelectedItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateDundasBI stands for.

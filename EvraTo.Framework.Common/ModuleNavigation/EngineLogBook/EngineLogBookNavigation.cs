@@ -24,15 +24,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         }
 
         /// <inheritdoc />
-        public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedTimeSlot, System.Delegate callback)
         {
-            NavigateToView("EngineLogBook", "EngineLogBookEngineConditionView", navigationContext, new Dictionary<string, object> { { "SelectedTimeSlot", value }, { "OnSaveComplete", callback } });
+            NavigateToView("EngineLogBook", "EngineLogBookEngineConditionView", navigationContext, new Dictionary<string, object> { { "SelectedTimeSlot", selectedTimeSlot }, { "OnSaveComplete", callback } });
         }
 
         /// <inheritdoc />
-        public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Delegate callback)
         {
-            NavigateToView("EngineLogBook", "ELBManageParametersView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
+            NavigateToView("EngineLogBook", "ELBManageParametersView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "OnManageParameterClose", callback } });
         }
 
         /// <inheritdoc />
@@ -48,63 +48,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         }
 
         /// <inheritdoc />
-        public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Delegate callback)
         {
-            NavigateToView("EngineLogBook", "InitiateLogbookView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback as Action ?? (() => callback?.DynamicInvoke()) } });
+            NavigateToView("EngineLogBook", "InitiateLogbookView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "OnSave", callback as Action ?? (() => callback?.DynamicInvoke()) } });
         }
 
         /// <inheritdoc />
-        public void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EngineLogBook", "PropulsionTypeDialogView", navigationContext, text);
+            NavigateToView("EngineLogBook", "PropulsionTypeDialogView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "SetupEngineLogBookStartView", navigationContext, items);
+            NavigateToView("EngineLogBook", "SetupEngineLogBookStartView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "AddEditTestView", navigationContext, items);
+            NavigateToView("EngineLogBook", "AddEditTestView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId)
         {
-            NavigateToView("EngineLogBook", "DownloadEngineLogBookReportsView", navigationContext, value);
+            NavigateToView("EngineLogBook", "DownloadEngineLogBookReportsView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "MapELBDrillCampaignDetailView", navigationContext, items);
+            NavigateToView("EngineLogBook", "MapELBDrillCampaignDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "MapEnvironmentSludgeBilgeEventView", navigationContext, items);
+            NavigateToView("EngineLogBook", "MapEnvironmentSludgeBilgeEventView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defaultRemarks)
         {
-            NavigateToView("EngineLogBook", "NotedConditionView", navigationContext, value);
+            NavigateToView("EngineLogBook", "NotedConditionView", navigationContext, defaultRemarks);
         }
 
         /// <inheritdoc />
-        public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "ELBReportedTestDetailView", navigationContext, items);
+            NavigateToView("EngineLogBook", "ELBReportedTestDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EngineLogBook", "UpdateCommentView", navigationContext, items);
+            NavigateToView("EngineLogBook", "UpdateCommentView", navigationContext, parameter);
         }
     }
 }

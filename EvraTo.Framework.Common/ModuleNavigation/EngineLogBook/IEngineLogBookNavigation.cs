@@ -13,12 +13,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <summary>
         /// Opens the view EngineLogBookNavigateEngineCondition stands for.
         /// </summary>
-        void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedTimeSlot, System.Delegate callback);
 
         /// <summary>
         /// Opens the view EngineLogBookNavigateManageParameters stands for.
         /// </summary>
-        void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateAddIncinerator stands for.
@@ -33,51 +33,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <summary>
         /// Opens the view NavigateInitiateLogbook stands for.
         /// </summary>
-        void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigatePropulsionTypeDialog stands for.
         /// </summary>
-        void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateSetupEngineLogBook stands for.
         /// </summary>
-        void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditTestDialog stands for.
         /// </summary>
-        void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToDownloadEngineLogBookReports stands for.
         /// </summary>
-        void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateToMapDrillAndCampaignDialog stands for.
         /// </summary>
-        void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapEnvironmentSludgeBilgeEventDialog stands for.
         /// </summary>
-        void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToNotedConditionDialog stands for.
         /// </summary>
-        void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defaultRemarks);
 
         /// <summary>
         /// Opens the view NavigateToReportedTestDialog stands for.
         /// </summary>
-        void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToUpdateCommentView stands for.
         /// </summary>
-        void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
     }
 }

@@ -17,15 +17,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items)
+        public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EnvironmentalManagement", "BrowsePageStartView", items);
+            NavigateToView("EnvironmentalManagement", "BrowsePageStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditEumrvDetails(object value, object value2)
+        public void NavigateAddEditEumrvDetails(object vesselId, object vesselName)
         {
-            NavigateToView("EnvironmentalManagement", "AddEditEumrvNavigationView", new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 } });
+            NavigateToView("EnvironmentalManagement", "AddEditEumrvNavigationView", new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName } });
         }
 
         /// <inheritdoc />
@@ -47,21 +47,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "OilRecordBookForCargoWasteReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OilRecordBookForCargoWasteReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "GarbageWasteDetailsReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "GarbageWasteDetailsReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "ExportXMLLandingPageView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "ExportXMLLandingPageView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -71,27 +71,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateMonitoringPlanView(string text)
+        public void NavigateMonitoringPlanView(string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "MonitoringPlanNavigationView", text);
+            NavigateToView("EnvironmentalManagement", "MonitoringPlanNavigationView", vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "OilyWaterWasteDischargeRepotView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OilyWaterWasteDischargeRepotView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "OzoneDepletingSubstancesReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "OzoneDepletingSubstancesReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "SludgeWasteDischargeReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("EnvironmentalManagement", "SludgeWasteDischargeReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -125,15 +125,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
+        public void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, bool isInEditMode, bool isNew, object emissionSource)
         {
-            NavigateToView("EnvironmentalManagement", "AddEditEmissionSourceDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EmissionSource", value } });
+            NavigateToView("EnvironmentalManagement", "AddEditEmissionSourceDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "IsInEditMode", isInEditMode }, { "IsNew", isNew }, { "EmissionSource", emissionSource } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text)
+        public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string viewName)
         {
-            NavigateToView("EnvironmentalManagement", text, navigationContext, parameter);
+            NavigateToView("EnvironmentalManagement", viewName, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -161,9 +161,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
+        public void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, bool isInEditMode, bool isNew, object equipmentDetails)
         {
-            NavigateToView("EnvironmentalManagement", "AddEditMeasuringEquipmentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EquipmentDetails", value } });
+            NavigateToView("EnvironmentalManagement", "AddEditMeasuringEquipmentView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "IsInEditMode", isInEditMode }, { "IsNew", isNew }, { "EquipmentDetails", equipmentDetails } });
         }
 
         /// <inheritdoc />
@@ -239,15 +239,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object renteviaEquipmentDetailId)
         {
-            NavigateToView("EnvironmentalManagement", "ComponentImageDialogView", navigationContext, value);
+            NavigateToView("EnvironmentalManagement", "ComponentImageDialogView", navigationContext, renteviaEquipmentDetailId);
         }
 
         /// <inheritdoc />
-        public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
+        public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object parentId)
         {
-            NavigateToView("EnvironmentalManagement", "EnviromentCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", crewSearchRequest }, { "ParentId", value } });
+            NavigateToView("EnvironmentalManagement", "EnviromentCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", crewSearchRequest }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -269,15 +269,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("EnvironmentalManagement", "EnvironmentNotificationApproveView", navigationContext, value);
+            NavigateToView("EnvironmentalManagement", "EnvironmentNotificationApproveView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("EnvironmentalManagement", "EnvironmentDocumentNavigationView", navigationContext, items);
+            NavigateToView("EnvironmentalManagement", "EnvironmentDocumentNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -353,9 +353,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "RENTEVIASetupVesselMaintainerView", navigationContext, text);
+            NavigateToView("EnvironmentalManagement", "RENTEVIASetupVesselMaintainerView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
@@ -383,15 +383,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToSEEMP(object items)
+        public void NavigateToSEEMP(object parameter)
         {
-            NavigateToView("EnvironmentalManagement", "SEEMPStartView", items);
+            NavigateToView("EnvironmentalManagement", "SEEMPStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default)
+        public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, bool inEditMode = default)
         {
-            NavigateToView("EnvironmentalManagement", "SEEMPVesselParameterView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "InEditMode", flag } });
+            NavigateToView("EnvironmentalManagement", "SEEMPVesselParameterView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "InEditMode", inEditMode } });
         }
 
         /// <inheritdoc />
@@ -425,21 +425,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("EnvironmentalManagement", "VesselDetailsDialogView", navigationContext, text);
+            NavigateToView("EnvironmentalManagement", "VesselDetailsDialogView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType)
+        public void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string identifier, string fleetDescription, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType)
         {
-            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionListingReportView", navigationContext, new Dictionary<string, object> { { "Identifier", text }, { "FleetDescription", text2 }, { "MenuType", userMenuItemType } });
+            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionListingReportView", navigationContext, new Dictionary<string, object> { { "Identifier", identifier }, { "FleetDescription", fleetDescription }, { "MenuType", userMenuItemType } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string text4)
+        public void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetDescription, string userMenuItemParam, bool isVesselClicked, bool isPDFFormat, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string title)
         {
-            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionSummaryReportView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetDescription", text2 }, { "UserMenuItemParam", text3 }, { "IsVesselClickedKey", flag }, { "IsPDFFormat", flag2 }, { "MenuType", userMenuItemType }, { "Title", text4 } });
+            NavigateToView("EnvironmentalManagement", "VesselWasteEmissionSummaryReportView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", fleetIdentifier }, { "FleetDescription", fleetDescription }, { "UserMenuItemParam", userMenuItemParam }, { "IsVesselClickedKey", isVesselClicked }, { "IsPDFFormat", isPDFFormat }, { "MenuType", userMenuItemType }, { "Title", title } });
         }
     }
 }

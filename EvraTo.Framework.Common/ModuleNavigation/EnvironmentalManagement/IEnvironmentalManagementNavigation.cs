@@ -8,12 +8,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view EnvironmentalManagementNavigationBrowsePage stands for.
         /// </summary>
-        void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items);
+        void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditEumrvDetails stands for.
         /// </summary>
-        void NavigateAddEditEumrvDetails(object value, object value2);
+        void NavigateAddEditEumrvDetails(object vesselId, object vesselName);
 
         /// <summary>
         /// Opens the view NavigateAddEditFuelTankView stands for.
@@ -33,17 +33,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateCargoWasteDischargeReport stands for.
         /// </summary>
-        void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateGarbageWasteDetailsReport stands for.
         /// </summary>
-        void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateLandingPagegenerateXML stands for.
         /// </summary>
-        void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateMaps stands for.
@@ -53,22 +53,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateMonitoringPlanView stands for.
         /// </summary>
-        void NavigateMonitoringPlanView(string text);
+        void NavigateMonitoringPlanView(string vesselId);
 
         /// <summary>
         /// Opens the view NavigateOilyWaterWasteDischargeReport stands for.
         /// </summary>
-        void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateOzoneDepletingSubstancesReport stands for.
         /// </summary>
-        void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateSludgeWasteDischargeReport stands for.
         /// </summary>
-        void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateToAddApproveSEEMPNavigationView stands for.
@@ -98,12 +98,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToAddEditEmissionSourceDetails stands for.
         /// </summary>
-        void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value);
+        void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, bool isInEditMode, bool isNew, object emissionSource);
 
         /// <summary>
         /// Opens the view NavigateToAddEditEventTypeView stands for.
         /// </summary>
-        void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text);
+        void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string viewName);
 
         /// <summary>
         /// Opens the view NavigateToAddEditFailureMonitoring stands for.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToAddEditMeasuringEquipment stands for.
         /// </summary>
-        void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value);
+        void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, bool isInEditMode, bool isNew, object equipmentDetails);
 
         /// <summary>
         /// Opens the view NavigateToAddEditOilyWasteDischarge stands for.
@@ -193,12 +193,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToComponentImageDialog stands for.
         /// </summary>
-        void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object renteviaEquipmentDetailId);
 
         /// <summary>
         /// Opens the view NavigateToCrewLookupView stands for.
         /// </summary>
-        void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value);
+        void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object parentId);
 
         /// <summary>
         /// Opens the view NavigateToDownloadEnvironmentLogbookReport stands for.
@@ -218,12 +218,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToEnviromentNotificationApproveView stands for.
         /// </summary>
-        void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToEnvironmentFileAttachments stands for.
         /// </summary>
-        void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToEumrvEditCommentsNavigationView stands for.
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToRenteviaSetup stands for.
         /// </summary>
-        void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateToReopenRejectSEEMPNavigationView stands for.
@@ -313,12 +313,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToSEEMP stands for.
         /// </summary>
-        void NavigateToSEEMP(object items);
+        void NavigateToSEEMP(object parameter);
 
         /// <summary>
         /// Opens the view NavigateToSEEMPVesselParameterView stands for.
         /// </summary>
-        void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default);
+        void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, bool inEditMode = default);
 
         /// <summary>
         /// Opens the view NavigateToSeempPlanningNavigationView stands for.
@@ -348,16 +348,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateVesselDetails stands for.
         /// </summary>
-        void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateVesselWasteEmissionListingReport stands for.
         /// </summary>
-        void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType);
+        void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string identifier, string fleetDescription, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType);
 
         /// <summary>
         /// Opens the view NavigateVesselWasteEmissionSummaryReport stands for.
         /// </summary>
-        void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string text4);
+        void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetDescription, string userMenuItemParam, bool isVesselClicked, bool isPDFFormat, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string title);
     }
 }

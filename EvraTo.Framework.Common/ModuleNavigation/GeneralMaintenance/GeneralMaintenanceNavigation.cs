@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         }
 
         /// <inheritdoc />
-        public void AddEditReportNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        public void AddEditReportNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string reportId, bool isView)
         {
-            NavigateToView("GeneralMaintenance", "AddEditReportView", navigationContext, new Dictionary<string, object> { { "ReportId", text }, { "IsView", flag } });
+            NavigateToView("GeneralMaintenance", "AddEditReportView", navigationContext, new Dictionary<string, object> { { "ReportId", reportId }, { "IsView", isView } });
         }
 
         /// <inheritdoc />
@@ -36,39 +36,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         }
 
         /// <inheritdoc />
-        public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter, System.Delegate callback)
         {
-            NavigateToView("GeneralMaintenance", "AddEditAccountPaygroupView", navigationContext, new Dictionary<string, object>(value as Dictionary<string, object> ?? new Dictionary<string, object>()) { ["Action"] = callback });
+            NavigateToView("GeneralMaintenance", "AddEditAccountPaygroupView", navigationContext, new Dictionary<string, object>(parameter as Dictionary<string, object> ?? new Dictionary<string, object>()) { ["Action"] = callback });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("GeneralMaintenance", "AddEditReportParameterView", navigationContext, items);
+            NavigateToView("GeneralMaintenance", "AddEditReportParameterView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddStakeholdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddStakeholdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("GeneralMaintenance", "AddStakeholdersDialogView", navigationContext, value);
+            NavigateToView("GeneralMaintenance", "AddStakeholdersDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapModuleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToMapModuleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportId, object reportName)
         {
-            NavigateToView("GeneralMaintenance", "MapModuleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "MapModuleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", reportId?.ToString() }, { "ReportName", reportName?.ToString() } });
         }
 
         /// <inheritdoc />
-        public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportId, object reportName)
         {
-            NavigateToView("GeneralMaintenance", "MapReportExportyTypeDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "MapReportExportyTypeDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", reportId?.ToString() }, { "ReportName", reportName?.ToString() } });
         }
 
         /// <inheritdoc />
-        public void NavigateToMapRoleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToMapRoleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportId, object reportName)
         {
-            NavigateToView("GeneralMaintenance", "MapRoleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "MapRoleDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", reportId?.ToString() }, { "ReportName", reportName?.ToString() } });
         }
 
         /// <inheritdoc />
@@ -78,15 +78,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToReportLogDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToReportLogDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportId, object reportName)
         {
-            NavigateToView("GeneralMaintenance", "ReportLogsDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "ReportLogsDialogView", navigationContext, new Dictionary<string, string> { { "ReportId", reportId?.ToString() }, { "ReportName", reportName?.ToString() } });
         }
 
         /// <inheritdoc />
-        public void OpenMapParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void OpenMapParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportId, object reportName)
         {
-            NavigateToView("GeneralMaintenance", "ReportMaintainerMapParametersView", navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
+            NavigateToView("GeneralMaintenance", "ReportMaintainerMapParametersView", navigationContext, new Dictionary<string, string> { { "ReportId", reportId?.ToString() }, { "ReportName", reportName?.ToString() } });
         }
     }
 }

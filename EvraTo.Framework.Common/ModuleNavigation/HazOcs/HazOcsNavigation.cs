@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("HazOcs", "CreateReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("HazOcs", "CreateReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId)
         {
-            NavigateToView("HazOcs", "AddIllnessView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text } });
+            NavigateToView("HazOcs", "AddIllnessView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId)
         {
-            NavigateToView("HazOcs", "AddSafeConditionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text } });
+            NavigateToView("HazOcs", "AddSafeConditionView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -149,9 +149,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("HazOcs", "ShowReportReopenCommentView", navigationContext, value);
+            NavigateToView("HazOcs", "ShowReportReopenCommentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

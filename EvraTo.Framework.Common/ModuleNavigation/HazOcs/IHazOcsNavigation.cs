@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Opens the view CreateReport stands for.
         /// </summary>
-        void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateAddAccidentReportDialog stands for.
@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Opens the view NavigateAddIllnessDialog stands for.
         /// </summary>
-        void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateAddIncidentReportDialog stands for.
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Opens the view NavigateAddSafeConditionDialog stands for.
         /// </summary>
-        void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateAddUnsafeActDialog stands for.
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Opens the view NavigateToShowReopenComment stands for.
         /// </summary>
-        void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToStatementDetails stands for.

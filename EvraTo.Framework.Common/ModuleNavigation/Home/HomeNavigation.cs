@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Home
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOverview(string text)
+        public void NavigateVesselOverview(string vesselId)
         {
-            NavigateToView("Home", "VesselOverviewView", text);
+            NavigateToView("Home", "VesselOverviewView", vesselId);
         }
     }
 }

@@ -13,6 +13,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Home
         /// <summary>
         /// Opens the view NavigateVesselOverview stands for.
         /// </summary>
-        void NavigateVesselOverview(string text);
+        void NavigateVesselOverview(string vesselId);
     }
 }

@@ -17,33 +17,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddDeleteRejectComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        public void NavigateAddDeleteRejectComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string defectWorkOrderId, string parentId, bool isDeleteDefect)
         {
-            NavigateToView("HotelDefectManager", "HDMAddDeleteRejectCommentView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "ParentId", text2 }, { "IsDeleteDefect", flag } });
+            NavigateToView("HotelDefectManager", "HDMAddDeleteRejectCommentView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", defectWorkOrderId }, { "ParentId", parentId }, { "IsDeleteDefect", isDeleteDefect } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag)
+        public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, string parentId, System.Collections.Generic.List<string> partList, bool isFromScheduledTask)
         {
-            NavigateToView("HotelDefectManager", "AddEditHotelDefectMapSparesNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", items }, { "IsFromScheduledTask", flag } });
+            NavigateToView("HotelDefectManager", "AddEditHotelDefectMapSparesNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentId", parentId }, { "PartListKey", partList }, { "IsFromScheduledTask", isFromScheduledTask } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default)
+        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object selectedComponent, string parentId, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default)
         {
-            NavigateToView("HotelDefectManager", "AddEditHotelDefectNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "SelectedComponent", value }, { "ParentId", text2 }, { "SelectedWorkOrder", parameter }, { "IsViewMode", isEdit || isViewMode } });
+            NavigateToView("HotelDefectManager", "AddEditHotelDefectNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "SelectedComponent", selectedComponent }, { "ParentId", parentId }, { "SelectedWorkOrder", parameter }, { "IsViewMode", isEdit || isViewMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default)
+        public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object systemArea, object jobId, string parentId, bool copyJob = default, bool isInViewMode = default)
         {
-            NavigateToView("HotelDefectManager", "HdmAddEditJobNavigationView", new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "SystemAreaKey", value }, { "JobId", value2 }, { "ParentId", text }, { "CopyJobKey", flag }, { "IsInViewMode", flag2 } });
+            NavigateToView("HotelDefectManager", "HdmAddEditJobNavigationView", new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "SystemAreaKey", systemArea }, { "JobId", jobId }, { "ParentId", parentId }, { "CopyJobKey", copyJob }, { "IsInViewMode", isInViewMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("HotelDefectManager", "HdmAddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("HotelDefectManager", "HdmAddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -53,63 +53,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse> items, string text, object value)
+        public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse> defectTaskId, string vesselId, object crewRankDetail)
         {
-            NavigateToView("HotelDefectManager", "AssignMultipleResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", items }, { "VesselId", text }, { "CrewRankDetail", value } });
+            NavigateToView("HotelDefectManager", "AssignMultipleResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", defectTaskId }, { "VesselId", vesselId }, { "CrewRankDetail", crewRankDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateAssignResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        public void NavigateAssignResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object defectTaskId, string vesselId, object crewRankDetail)
         {
-            NavigateToView("HotelDefectManager", "AssignResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", value }, { "VesselId", text }, { "CrewRankDetail", value2 } });
+            NavigateToView("HotelDefectManager", "AssignResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "DefectTaskId", defectTaskId }, { "VesselId", vesselId }, { "CrewRankDetail", crewRankDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object componentList, object componentDetail)
         {
-            NavigateToView("HotelDefectManager", "HdmCloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "ComponentListKey", value2 }, { "ComponentDetailKey", value3 } });
+            NavigateToView("HotelDefectManager", "HdmCloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "ComponentListKey", componentList }, { "ComponentDetailKey", componentDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateCommonCounterNotUpdatedDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCommonCounterNotUpdatedDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object componentList)
         {
-            NavigateToView("HotelDefectManager", "CommonCounterNotUpdatedDialogView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "CommonCounterNotUpdatedDialogView", navigationContext, componentList);
         }
 
         /// <inheritdoc />
-        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4, bool isEdit, bool flag2 = default, bool flag3 = default)
+        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, object categoryId, object componentId, bool isParameterTabVisible, object parentComponentId, bool isEdit, bool isComponentView = default, bool systemArea = default)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectComponentCategorySystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "ComponentId", value3 }, { "IsParameterTabVisibleKey", flag }, { "ParentComponentIdKey", value4 }, { "IsAdd", isEdit }, { "IsComponentView", flag2 }, { "SystemAreaKey", flag3 } });
+            NavigateToView("HotelDefectManager", "HotelDefectComponentCategorySystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId }, { "CategoryId", categoryId }, { "ComponentId", componentId }, { "IsParameterTabVisibleKey", isParameterTabVisible }, { "ParentComponentIdKey", parentComponentId }, { "IsAdd", isEdit }, { "IsComponentView", isComponentView }, { "SystemAreaKey", systemArea } });
         }
 
         /// <inheritdoc />
-        public void NavigateCopyComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        public void NavigateCopyComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentNavigationId, object selectedVesselComponent, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectCopyComponentView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "SelectedVesselComponent", value2 }, { "UserMenuItemParam", userMenuItem } });
+            NavigateToView("HotelDefectManager", "HotelDefectCopyComponentView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", parentNavigationId }, { "SelectedVesselComponent", selectedVesselComponent }, { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
-        public void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        public void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentNavigationId, string componentId, string vesselId)
         {
-            NavigateToView("HotelDefectManager", "CopyComponentsAcrossCabinAreaView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "ComponentId", text }, { "VesselId", text2 } });
+            NavigateToView("HotelDefectManager", "CopyComponentsAcrossCabinAreaView", navigationContext, new Dictionary<string, object> { { "ParentNavigationIdKey", parentNavigationId }, { "ComponentId", componentId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string parentId, string jobTypeId)
         {
-            NavigateToView("HotelDefectManager", "HdmCopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", text2 }, { "JobTypeId", text3 } });
+            NavigateToView("HotelDefectManager", "HdmCopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId }, { "JobTypeId", jobTypeId } });
         }
 
         /// <inheritdoc />
-        public void NavigateEditReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, bool ShowCloseOutCommentsOnly = default)
+        public void NavigateEditReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parentId, string vesselId, object componentId, object workOrderId, bool ShowCloseOutCommentsOnly = default)
         {
-            NavigateToView("HotelDefectManager", "EditReportWorkDoneNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "VesselId", text2 }, { "ComponentId", value }, { "WorkOrderId", value2 }, { "IsInViewMode", ShowCloseOutCommentsOnly } });
+            NavigateToView("HotelDefectManager", "EditReportWorkDoneNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId }, { "ComponentId", componentId }, { "WorkOrderId", workOrderId }, { "IsInViewMode", ShowCloseOutCommentsOnly } });
         }
 
         /// <inheritdoc />
-        public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4)
+        public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object componentId, object workOrderId, object workOrderHistoryId)
         {
-            NavigateToView("HotelDefectManager", "HmmRoundsEditRwdNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "SelectedVessel", userMenuItem }, { "ComponentId", value2 }, { "WorkOrderId", value3 }, { "WorkOrderHistoryId", value4 } });
+            NavigateToView("HotelDefectManager", "HmmRoundsEditRwdNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "SelectedVessel", userMenuItem }, { "ComponentId", componentId }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId } });
         }
 
         /// <inheritdoc />
@@ -119,9 +119,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateHdmHistoryWODetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, object value4, object value5)
+        public void NavigateHdmHistoryWODetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object workOrderId, object workOrderHistoryId, object scheduleTaskId, object componentId, object jobId)
         {
-            NavigateToView("HotelDefectManager", "HdmHistoryWODetailsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "ScheduleTaskId", value3 }, { "ComponentId", value4 }, { "JobId", value5 } });
+            NavigateToView("HotelDefectManager", "HdmHistoryWODetailsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "ScheduleTaskId", scheduleTaskId }, { "ComponentId", componentId }, { "JobId", jobId } });
         }
 
         /// <inheritdoc />
@@ -131,87 +131,87 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateHmmChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        public void NavigateHmmChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId, string workOrderId)
         {
-            NavigateToView("HotelDefectManager", "HmmChangeResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderId", text2 } });
+            NavigateToView("HotelDefectManager", "HmmChangeResponsibilityDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId }, { "WorkOrderId", workOrderId } });
         }
 
         /// <inheritdoc />
-        public void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("HotelDefectManager", "HmmCloseWorkOrderDialogView", navigationContext, items);
+            NavigateToView("HotelDefectManager", "HmmCloseWorkOrderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateHotelDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.DateTime? dateTime, object value, string text4, int? number)
+        public void NavigateHotelDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string workOrderId, string componentId, System.DateTime? dueDate, object parentId, string jobIntervalTypeId, int? rescheduleCount)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectApproveRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "WorkOrderId", text2 }, { "ComponentId", text3 }, { "DueDate", dateTime }, { "ParentId", value }, { "JobIntervalTypeId", text4 }, { "RescheduleCount", number } });
+            NavigateToView("HotelDefectManager", "HotelDefectApproveRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "WorkOrderId", workOrderId }, { "ComponentId", componentId }, { "DueDate", dueDate }, { "ParentId", parentId }, { "JobIntervalTypeId", jobIntervalTypeId }, { "RescheduleCount", rescheduleCount } });
         }
 
         /// <inheritdoc />
-        public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("HotelDefectManager", "ReportWorkDoneNavigationView", navigationContext, items);
+            NavigateToView("HotelDefectManager", "ReportWorkDoneNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateHotelDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        public void NavigateHotelDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId, object workOrderRequest)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderRequest", value2 } });
+            NavigateToView("HotelDefectManager", "HotelDefectRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId }, { "WorkOrderRequest", workOrderRequest } });
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("HotelDefectManager", "HdmComponentMappingTabView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "HdmComponentMappingTabView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("HotelDefectManager", "HdmMapSparesDailogView", navigationContext, value);
+            NavigateToView("HotelDefectManager", "HdmMapSparesDailogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderRequest)
         {
-            NavigateToView("HotelDefectManager", "HMMReopenWOView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value } });
+            NavigateToView("HotelDefectManager", "HMMReopenWOView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", workOrderRequest } });
         }
 
         /// <inheritdoc />
-        public void NavigateReportWorkDone(object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool fromDashBoard = default)
+        public void NavigateReportWorkDone(object parentId, object workOrderId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object workOrderHistoryId = default, bool fromDashBoard = default)
         {
-            NavigateToView("HotelDefectManager", "HotelReportWorkDoneWizardView", new Dictionary<string, object> { { "ParentId", value }, { "WorkOrderId", value2 }, { "VesselDetail", userMenuItem }, { "WorkOrderHistoryId", value3 }, { "EditReportWorkDone", value3 != null }, { "FromDashBoard", fromDashBoard } });
+            NavigateToView("HotelDefectManager", "HotelReportWorkDoneWizardView", new Dictionary<string, object> { { "ParentId", parentId }, { "WorkOrderId", workOrderId }, { "VesselDetail", userMenuItem }, { "WorkOrderHistoryId", workOrderHistoryId }, { "EditReportWorkDone", workOrderHistoryId != null }, { "FromDashBoard", fromDashBoard } });
         }
 
         /// <inheritdoc />
-        public void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        public void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderId, object workOrderHistoryId, bool getActiveLogs)
         {
-            NavigateToView("HotelDefectManager", "RescheduleHistoryView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "GetActiveLogs", flag } });
+            NavigateToView("HotelDefectManager", "RescheduleHistoryView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "GetActiveLogs", getActiveLogs } });
         }
 
         /// <inheritdoc />
-        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId, string workOrderId)
         {
-            NavigateToView("HotelDefectManager", "HdmRoundsReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderId", text2 } });
+            NavigateToView("HotelDefectManager", "HdmRoundsReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId }, { "WorkOrderId", workOrderId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSearchDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateSearchDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId)
         {
-            NavigateToView("HotelDefectManager", "SearchDefectsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
+            NavigateToView("HotelDefectManager", "SearchDefectsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object selectedCrew)
         {
-            NavigateToView("HotelDefectManager", "SelectCrewDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "SelectedCrew", value } });
+            NavigateToView("HotelDefectManager", "SelectCrewDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "SelectedCrew", selectedCrew } });
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, bool flag, string text3, string text4, bool flag2)
+        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string parentId, string categoryId, bool isJobDetails, string jobId, string jobName, bool isAdd)
         {
-            NavigateToView("HotelDefectManager", "HdmSystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", text }, { "CategoryId", text2 }, { "IsJobDetailsKey", flag }, { "JobId", text3 }, { "JobNameKey", text4 }, { "IsAdd", flag2 } });
+            NavigateToView("HotelDefectManager", "HdmSystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId }, { "CategoryId", categoryId }, { "IsJobDetailsKey", isJobDetails }, { "JobId", jobId }, { "JobNameKey", jobName }, { "IsAdd", isAdd } });
         }
 
         /// <inheritdoc />
@@ -221,27 +221,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyMultipleComponentsWizardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, object value4)
+        public void NavigateToCopyMultipleComponentsWizardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object componentId, object parentComponentId, object pgrId, object parentNavigationId)
         {
-            NavigateToView("HotelDefectManager", "CopyMultipleComponentsWizardView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ParentComponentIdKey", value2 }, { "PgrId", value3 }, { "ParentNavigationIdKey", value4 } });
+            NavigateToView("HotelDefectManager", "CopyMultipleComponentsWizardView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentComponentIdKey", parentComponentId }, { "PgrId", pgrId }, { "ParentNavigationIdKey", parentNavigationId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag)
+        public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isFromVesselDashboard)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectHeadOfDepartmentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SharedObject", parameter }, { "IsFromVesselDashboard", flag } });
+            NavigateToView("HotelDefectManager", "HotelDefectHeadOfDepartmentView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SharedObject", parameter }, { "IsFromVesselDashboard", isFromVesselDashboard } });
         }
 
         /// <inheritdoc />
-        public void NavigateToHotelDefectCrewTaskView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
+        public void NavigateToHotelDefectCrewTaskView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool isFromVesselDashboard)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectCrewTaskView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", flag } });
+            NavigateToView("HotelDefectManager", "HotelDefectCrewTaskView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", isFromVesselDashboard } });
         }
 
         /// <inheritdoc />
-        public void NavigateToHotelDefectMaintenanceHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
+        public void NavigateToHotelDefectMaintenanceHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool isFromVesselDashboard)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectMaintenanceHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", flag } });
+            NavigateToView("HotelDefectManager", "HotelDefectMaintenanceHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "IsFromVesselDashboard", isFromVesselDashboard } });
         }
 
         /// <inheritdoc />
@@ -251,63 +251,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("HotelDefectManager", "HdmMapJobsDialogView", navigationContext, items);
+            NavigateToView("HotelDefectManager", "HdmMapJobsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToRemoveComponentAcrossCabinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void NavigateToRemoveComponentAcrossCabinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object componentId, object parentId)
         {
-            NavigateToView("HotelDefectManager", "RemoveComponentAcrossCabinDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ParentId", value2 } });
+            NavigateToView("HotelDefectManager", "RemoveComponentAcrossCabinDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId)
         {
-            NavigateToView("HotelDefectManager", "HotelDefectRetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("HotelDefectManager", "HotelDefectRetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId)
         {
-            NavigateToView("HotelDefectManager", "HdmRetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("HotelDefectManager", "HdmRetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
+        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string jobId, string description, bool isVesselDescription)
         {
-            NavigateToView("HotelDefectManager", "HdmUpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", flag } });
+            NavigateToView("HotelDefectManager", "HdmUpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "JobId", jobId }, { "DescriptionKey", description }, { "IsVesselDescription", isVesselDescription } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parentId, string vesselGuidelines)
         {
-            NavigateToView("HotelDefectManager", "EditVesselGuidelinesDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "VesselGuidelines", text2 } });
+            NavigateToView("HotelDefectManager", "EditVesselGuidelinesDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselGuidelines", vesselGuidelines } });
         }
 
         /// <inheritdoc />
-        public void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        public void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object workOrderId, object workOrderHistoryId, object componentId)
         {
-            NavigateToView("HotelDefectManager", "HdmViewRoundWODialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "ComponentId", value3 } });
+            NavigateToView("HotelDefectManager", "HdmViewRoundWODialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "ComponentId", componentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrder(object value)
+        public void NavigateWorkOrder(object parameter)
         {
-            NavigateToView("HotelDefectManager", "HMMWorkOrderView", value);
+            NavigateToView("HotelDefectManager", "HMMWorkOrderView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderRequest, object jobId)
         {
-            NavigateToView("HotelDefectManager", "HdmWOJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value }, { "JobId", value2 } });
+            NavigateToView("HotelDefectManager", "HdmWOJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", workOrderRequest }, { "JobId", jobId } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderRequest)
         {
-            NavigateToView("HotelDefectManager", "HdmSparesNavigationView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value } });
+            NavigateToView("HotelDefectManager", "HdmSparesNavigationView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", workOrderRequest } });
         }
     }
 }
