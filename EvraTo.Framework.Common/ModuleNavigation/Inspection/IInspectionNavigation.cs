@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view InspectionSIRENatNavigateAnalysis stands for.
         /// </summary>
-        void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items);
+        void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int quarter, int year, System.Collections.Generic.List<string> versionsSelected);
 
         /// <summary>
         /// Opens the view InspectionSIRENavigateAnalysis stands for.
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view InspectionSIREPerfNavigateAnalysis stands for.
         /// </summary>
-        void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items);
+        void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int quarter, int year, System.Collections.Generic.List<string> versionsSelected);
 
         /// <summary>
         /// Opens the view InspectionSIRERiskNavigateAnalysis stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateAddEditInspectionDialog stands for.
         /// </summary>
-        void NavigateAddEditInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateConfirmCompleteReportView stands for.
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateEditRatings stands for.
         /// </summary>
-        void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateImageViewer stands for.
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateInspectionSIRECausesReportNavigationView stands for.
         /// </summary>
-        void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string inspectionId, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateInspectionTemplateAttachmentView stands for.
@@ -123,22 +123,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateToAddEditActionsView stands for.
         /// </summary>
-        void NavigateToAddEditActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddEditActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditAgreedStdScaleDialog stands for.
         /// </summary>
-        void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditFindingsDialogView stands for.
         /// </summary>
-        void NavigateToAddEditFindingsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddEditFindingsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditFindingsView stands for.
         /// </summary>
-        void NavigateToAddEditFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddEditFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditInspectionCorrectiveActionDialogView stands for.
@@ -158,12 +158,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateToAgreedStdScaleDialog stands for.
         /// </summary>
-        void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToApplyToAllDialog stands for.
         /// </summary>
-        void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToFindingActionReopenDialogView stands for.
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Opens the view NavigateToFindingsCorrectiveActionViewLinksDialogView stands for.
         /// </summary>
-        void NavigateToFindingsCorrectiveActionViewLinksDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToFindingsCorrectiveActionViewLinksDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToOutstandingFindingsView stands for.

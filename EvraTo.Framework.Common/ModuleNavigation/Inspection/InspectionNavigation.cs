@@ -54,9 +54,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
+        public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int quarter, int year, System.Collections.Generic.List<string> versionsSelected)
         {
-            NavigateToView("Inspection", "SIREInspAnalysisNatView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", number), new KeyValuePair<string, int>("YearParameter", number2) }, items));
+            NavigateToView("Inspection", "SIREInspAnalysisNatView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", quarter), new KeyValuePair<string, int>("YearParameter", year) }, versionsSelected));
         }
 
         /// <inheritdoc />
@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
+        public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int quarter, int year, System.Collections.Generic.List<string> versionsSelected)
         {
-            NavigateToView("Inspection", "SIREInspAnalysisPerfView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", number), new KeyValuePair<string, int>("YearParameter", number2) }, items));
+            NavigateToView("Inspection", "SIREInspAnalysisPerfView", navigationContext, Tuple.Create(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("QuarterParameter", quarter), new KeyValuePair<string, int>("YearParameter", year) }, versionsSelected));
         }
 
         /// <inheritdoc />
@@ -78,9 +78,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, value);
+            NavigateToView("Inspection", "AddEditInspectionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -96,9 +96,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Inspection", "EditRatingsDialogView", navigationContext, items);
+            NavigateToView("Inspection", "EditRatingsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string inspectionId, string vesselId)
         {
-            NavigateToView("Inspection", "InspectionSIRECausesReportNavigationView", navigationContext, new Dictionary<string, object> { { "InspectionId", text }, { "VesselId", text2 } });
+            NavigateToView("Inspection", "InspectionSIRECausesReportNavigationView", navigationContext, new Dictionary<string, object> { { "InspectionId", inspectionId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -156,27 +156,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Inspection", "ActionsAddEditView", navigationContext, value);
+            NavigateToView("Inspection", "ActionsAddEditView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Inspection", "AddEditAgreedScaleDialogView", navigationContext, items);
+            NavigateToView("Inspection", "AddEditAgreedScaleDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditFindingsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditFindingsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Inspection", "AddEditFindingsDialogView", navigationContext, value);
+            NavigateToView("Inspection", "AddEditFindingsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Inspection", "FindingsAddEditView", navigationContext, value);
+            NavigateToView("Inspection", "FindingsAddEditView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -198,15 +198,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Inspection", "AgreedStdScaleDialogView", navigationContext, items);
+            NavigateToView("Inspection", "AgreedStdScaleDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Inspection", "ApplyToAllView", navigationContext, items);
+            NavigateToView("Inspection", "ApplyToAllView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToFindingsCorrectiveActionViewLinksDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToFindingsCorrectiveActionViewLinksDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Inspection", "FindingsCorrectiveActionViewLinksDialogView", navigationContext, value);
+            NavigateToView("Inspection", "FindingsCorrectiveActionViewLinksDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

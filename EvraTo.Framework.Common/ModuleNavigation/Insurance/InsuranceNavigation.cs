@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         }
 
         /// <inheritdoc />
-        public void AddEditInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, bool flag3)
+        public void AddEditInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string detailsId, bool isCopy, bool isPISelected, bool isHMSelected)
         {
-            NavigateToView("Insurance", "AddEditInsuranceDetailsView", navigationContext, new Dictionary<string, object> { { "DetailsId", text }, { "IsCopy", flag }, { "IsPISelected", flag2 }, { "IsHMSelected", flag3 } });
+            NavigateToView("Insurance", "AddEditInsuranceDetailsView", navigationContext, new Dictionary<string, object> { { "DetailsId", detailsId }, { "IsCopy", isCopy }, { "IsPISelected", isPISelected }, { "IsHMSelected", isHMSelected } });
         }
 
         /// <inheritdoc />
@@ -30,45 +30,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         }
 
         /// <inheritdoc />
-        public void InsuranceMaintainerStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void InsuranceMaintainerStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesId)
         {
-            NavigateToView("Insurance", "InsuranceMaintainerStartView", navigationContext, value);
+            NavigateToView("Insurance", "InsuranceMaintainerStartView", navigationContext, vesId);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object claimId, string actionId)
         {
-            NavigateToView("Insurance", "ActionsAddEditView", navigationContext, new Dictionary<string, object> { { "ClaimId", value }, { "ActionId", text } });
+            NavigateToView("Insurance", "ActionsAddEditView", navigationContext, new Dictionary<string, object> { { "ClaimId", claimId }, { "ActionId", actionId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
+        public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyId, object vesselId, object vesselName, object claimId)
         {
-            NavigateToView("Insurance", "ClaimsDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VesselId", value2 }, { "VesselName", value3 }, { "ClaimId", value4 } });
+            NavigateToView("Insurance", "ClaimsDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "VesselId", vesselId }, { "VesselName", vesselName }, { "ClaimId", claimId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDamageReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditDamageReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object damageDetails)
         {
-            NavigateToView("Insurance", "AddEditDamageReportDialogView", navigationContext, value);
+            NavigateToView("Insurance", "AddEditDamageReportDialogView", navigationContext, damageDetails);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Insurance", "AddEditSurveysDialogView", navigationContext, value);
+            NavigateToView("Insurance", "AddEditSurveysDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Insurance", "InsuranceStartView", items);
+            NavigateToView("Insurance", "InsuranceStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Insurance", "InsuranceDocumentNavigationView", navigationContext, items);
+            NavigateToView("Insurance", "InsuranceDocumentNavigationView", navigationContext, parameter);
         }
     }
 }

@@ -18,140 +18,140 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void AddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, string text, object value6, object value7)
+        public void AddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedDetailLineId, object recoveryLines, object chartHeaderId, object coyId, object invoiceCurrencyId, string description, object amount, object customerCompany)
         {
-            NavigateToView("Invoicing", "AddEditRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", value }, { Common.Constants.RecoveryLines, value2 }, { "ChartHeaderId", value3 }, { "CoyId", value4 }, { Common.Constants.InvoiceCurrencyId, value5 }, { "Description", text }, { "Amount", value6 }, { "CustomerCompany", value7 } });
+            NavigateToView("Invoicing", "AddEditRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", selectedDetailLineId }, { Common.Constants.RecoveryLines, recoveryLines }, { "ChartHeaderId", chartHeaderId }, { "CoyId", coyId }, { Common.Constants.InvoiceCurrencyId, invoiceCurrencyId }, { "Description", description }, { "Amount", amount }, { "CustomerCompany", customerCompany } });
         }
 
         /// <inheritdoc />
-        public void AgentAdvancesLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, object value, object value2)
+        public void AgentAdvancesLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string currencyId, System.Delegate callback, object invoiceLookupRequest, object selectedAdvances)
         {
-            NavigateToView("Invoicing", "AgentAdvancesLookupView", navigationContext, new Dictionary<string, object> { { "CurrencyId", text }, { "ActionForAddingAgents", callback }, { "InvoiceLookupRequest", value }, { "SelectedAdvances", value2 } });
+            NavigateToView("Invoicing", "AgentAdvancesLookupView", navigationContext, new Dictionary<string, object> { { "CurrencyId", currencyId }, { "ActionForAddingAgents", callback }, { "InvoiceLookupRequest", invoiceLookupRequest }, { "SelectedAdvances", selectedAdvances } });
         }
 
         /// <inheritdoc />
-        public void EntityAddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, string text3)
+        public void EntityAddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string rechargeCompanyCode, string rechargeCompanyType, bool allowRecharge, string customerCompany)
         {
-            NavigateToView("Invoicing", "EntityAddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", text3 } });
+            NavigateToView("Invoicing", "EntityAddEditRechargeLinesDialogView", navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", rechargeCompanyCode }, { "RechargeCompanyType", rechargeCompanyType }, { "AllowRecharge", allowRecharge }, { "CustomerCompany", customerCompany } });
         }
 
         /// <inheritdoc />
-        public void EntityAddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6, string text, object value7, object value8, System.Delegate callback, object value9, object value10, object value11)
+        public void EntityAddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedDetailLineId, object recoveryLines, object chartHeaderId, object coyId, object invoiceCurrencyId, object coyCurrencyId, string description, object amount, object customerCompany, System.Delegate callback, object hasRecoveryLines, object crewSpecificAccountType, object lineDetails)
         {
-            NavigateToView("Invoicing", "EntityAddEditRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", value }, { Common.Constants.RecoveryLines, value2 }, { "ChartHeaderId", value3 }, { "CoyId", value4 }, { Common.Constants.InvoiceCurrencyId, value5 }, { Common.Constants.CoyCurrencyId, value6 }, { "Description", text }, { "Amount", value7 }, { "CustomerCompany", value8 }, { "Action", callback }, { "HasRecoveryLines", value9 }, { "CrewSpecificAccountType", value10 }, { "LineDetails", value11 } });
+            NavigateToView("Invoicing", "EntityAddEditRecoveryLinesDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", selectedDetailLineId }, { Common.Constants.RecoveryLines, recoveryLines }, { "ChartHeaderId", chartHeaderId }, { "CoyId", coyId }, { Common.Constants.InvoiceCurrencyId, invoiceCurrencyId }, { Common.Constants.CoyCurrencyId, coyCurrencyId }, { "Description", description }, { "Amount", amount }, { "CustomerCompany", customerCompany }, { "Action", callback }, { "HasRecoveryLines", hasRecoveryLines }, { "CrewSpecificAccountType", crewSpecificAccountType }, { "LineDetails", lineDetails } });
         }
 
         /// <inheritdoc />
-        public void EntityAllocateAccountDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
+        public void EntityAllocateAccountDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object voucherNumber, object invoiceNumber, object invoiceApprovalStatus, object invoiceSourceType)
         {
-            NavigateToView("Invoicing", "EntityAllocateAccountDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4?.ToString() }, { "InvoiceSourceType", value5 } });
+            NavigateToView("Invoicing", "EntityAllocateAccountDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNumber", voucherNumber }, { "InvoiceNumber", invoiceNumber }, { "InvoiceApprovalStatus", invoiceApprovalStatus?.ToString() }, { "InvoiceSourceType", invoiceSourceType } });
         }
 
         /// <inheritdoc />
-        public void EntityDisputeNonPOInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, System.Delegate callback)
+        public void EntityDisputeNonPOInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedInvoiceDetail, bool isDisputeResolved, string entityCompanyName, string invoiceTitle, System.Delegate callback)
         {
-            NavigateToView("Invoicing", "EntityDisputeNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "SelectedInvoiceDetail", value }, { "IsDisputeResolved", flag }, { "EntityCompanyName", text }, { "InvoiceTitle", text2 }, { "Action", callback } });
+            NavigateToView("Invoicing", "EntityDisputeNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "SelectedInvoiceDetail", selectedInvoiceDetail }, { "IsDisputeResolved", isDisputeResolved }, { "EntityCompanyName", entityCompanyName }, { "InvoiceTitle", invoiceTitle }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, int number2)
+        public void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object status, object invoices, int usersMaxLimitForAuthInvoice, int usersMaxLimitForAuthCreditNote)
         {
-            NavigateToView("Invoicing", "EntityApproveInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Status", value }, { "Invoices", value2 }, { "usersMaxLimitForAuthInvoice", number }, { "usersMaxLimitForAuthCreditNote", number2 } });
+            NavigateToView("Invoicing", "EntityApproveInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Status", status }, { "Invoices", invoices }, { "usersMaxLimitForAuthInvoice", usersMaxLimitForAuthInvoice }, { "usersMaxLimitForAuthCreditNote", usersMaxLimitForAuthCreditNote } });
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void EntityInvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectInvoicesForChangeRouting)
         {
-            NavigateToView("Invoicing", "EntityChangeRoutingDialogView", navigationContext, value);
+            NavigateToView("Invoicing", "EntityChangeRoutingDialogView", navigationContext, selectInvoicesForChangeRouting);
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, bool flag2)
+        public void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object voucherNumber, object invoiceNumber, object invoiceApprovalStatus, bool isCopyToCreditNote, bool isInvoiceCreatedInInvoiceApproval)
         {
-            NavigateToView("Invoicing", "EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsInvoiceCreatedInInvoiceApproval", flag2 } });
+            NavigateToView("Invoicing", "EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNumber", voucherNumber }, { "InvoiceNumber", invoiceNumber }, { "InvoiceApprovalStatus", invoiceApprovalStatus }, { "IsCopyToCreditNote", isCopyToCreditNote }, { "IsInvoiceCreatedInInvoiceApproval", isInvoiceCreatedInInvoiceApproval } });
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
+        public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, object value = default)
         {
-            NavigateToView("Invoicing", "EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", text } });
+            NavigateToView("Invoicing", "EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", title } });
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId)
         {
-            NavigateToView("Invoicing", "EntityInvoiceOrderDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value } });
+            NavigateToView("Invoicing", "EntityInvoiceOrderDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId } });
         }
 
         /// <inheritdoc />
-        public void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "EntityReplaceAccountCodesDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "EntityReplaceAccountCodesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "EntityUnmatchedViewOrderDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "EntityUnmatchedViewOrderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "ApproveInvoiceDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "ApproveInvoiceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object status, object invoices)
         {
-            NavigateToView("Invoicing", "ApproveInvoiceForNonPOOpexDialogView", navigationContext, new Dictionary<string, object> { { "Status", value }, { "Invoices", value2 } });
+            NavigateToView("Invoicing", "ApproveInvoiceForNonPOOpexDialogView", navigationContext, new Dictionary<string, object> { { "Status", status }, { "Invoices", invoices } });
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void InvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoices)
         {
-            NavigateToView("Invoicing", "ChangeRoutingDialogView", navigationContext, value);
+            NavigateToView("Invoicing", "ChangeRoutingDialogView", navigationContext, invoices);
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateDisputeInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, bool flag2, System.Delegate callback)
+        public void InvoicingNavigateDisputeInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceToDispute, bool isDisputeResolved, string vesselName, string title, bool isEntity, System.Delegate callback)
         {
-            NavigateToView("Invoicing", "DisputeNonPOInvoice", navigationContext, value, flag, text, text2, flag2, callback);
+            NavigateToView("Invoicing", "DisputeNonPOInvoice", navigationContext, invoiceToDispute, isDisputeResolved, vesselName, title, isEntity, callback);
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, object value5, object value6, object value7 = default, bool flag2 = default)
+        public void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object voucherNumber, object invoiceNumber, object invoiceApprovalStatus, bool isCopyToCreditNote, object isCalledForEntityInvoiceManagement, object isInvoiceCreatedInInvoiceApproval, object ettId = default, bool normalToMultiInvTypeChangeNonPO = default)
         {
-            NavigateToView("Invoicing", "EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsCalledForEntitynvoiceManagement", value5 }, { "IsInvoiceCreatedInInvoiceApproval", value6 }, { "EttId", value7 }, { "NormalToMultiInvTypeChangeNonPO", flag2 } });
+            NavigateToView("Invoicing", "EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNumber", voucherNumber }, { "InvoiceNumber", invoiceNumber }, { "InvoiceApprovalStatus", invoiceApprovalStatus }, { "IsCopyToCreditNote", isCopyToCreditNote }, { "IsCalledForEntitynvoiceManagement", isCalledForEntityInvoiceManagement }, { "IsInvoiceCreatedInInvoiceApproval", isInvoiceCreatedInInvoiceApproval }, { "EttId", ettId }, { "NormalToMultiInvTypeChangeNonPO", normalToMultiInvTypeChangeNonPO } });
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> items = default)
+        public void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> parameter = default)
         {
-            NavigateToView("Invoicing", "EntityInvoiceManagementMainView", items);
+            NavigateToView("Invoicing", "EntityInvoiceManagementMainView", parameter);
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object value4 = default)
+        public void InvoicingNavigateInvoiceManagement(object vesselDetails, object invoice, object invoiceApprovalStatus, bool showAgedInvoices, bool showAllDepartments, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object treeSelection = default)
         {
-            var values = new Dictionary<string, object> { { "VesselDetails", value }, { "Invoice", value2 }, { "InvoiceApprovalStatus", value3 }, { "ShowAgedInvoices", flag }, { "ShowAllDepartments", flag2 } };
+            var values = new Dictionary<string, object> { { "VesselDetails", vesselDetails }, { "Invoice", invoice }, { "InvoiceApprovalStatus", invoiceApprovalStatus }, { "ShowAgedInvoices", showAgedInvoices }, { "ShowAllDepartments", showAllDepartments } };
             if (awaitingApprovalInvoiceTypeEnum != default)
             {
                 values["AwaitingInvoiceApprovalType"] = awaitingApprovalInvoiceTypeEnum;
             }
 
-            if (value4 != null)
+            if (treeSelection != null)
             {
-                values["TreeSelection"] = value4;
+                values["TreeSelection"] = treeSelection;
             }
 
             NavigateToView("Invoicing", "VesselInvoiceManagementMainView", values);
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default)
+        public void InvoicingNavigateInvoiceManagement(object vesselDetails, object invoice, object invoiceApprovalStatus, bool showAgedInvoices, bool showAllDepartments, object treeSelection, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default)
         {
-            InvoicingNavigateInvoiceManagement(value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
+            InvoicingNavigateInvoiceManagement(vesselDetails, invoice, invoiceApprovalStatus, showAgedInvoices, showAllDepartments, awaitingApprovalInvoiceTypeEnum, treeSelection);
         }
 
         /// <inheritdoc />
@@ -161,33 +161,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default, object value = default, bool flag2 = default)
+        public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title, bool isCalledForEntityInvoiceManagement = default, object value = default, bool isMultiInvoiceNonPo = default)
         {
-            NavigateToView("Invoicing", "EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "IsCalledForEntitynvoiceManagement", flag }, { "IsMultiInvoiceNonPo", flag2 } });
+            NavigateToView("Invoicing", "EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", title }, { "IsCalledForEntitynvoiceManagement", isCalledForEntityInvoiceManagement }, { "IsMultiInvoiceNonPo", isMultiInvoiceNonPo } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "AddEditCommitmentsDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "AddEditCommitmentsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6)
+        public void NavigateAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object voucherNumber, object invoiceNumber, object invoiceApprovalStatus, object vesselEntity, object invoiceSourceType)
         {
-            NavigateToView("Invoicing", "AllocateAccountDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4?.ToString() }, { "VesselEntity", value5 }, { "InvoiceSourceType", value6 } });
+            NavigateToView("Invoicing", "AllocateAccountDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNumber", voucherNumber }, { "InvoiceNumber", invoiceNumber }, { "InvoiceApprovalStatus", invoiceApprovalStatus?.ToString() }, { "VesselEntity", vesselEntity }, { "InvoiceSourceType", invoiceSourceType } });
         }
 
         /// <inheritdoc />
-        public void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "CashAccountApprovedLogDetailsView", navigationContext, items);
+            NavigateToView("Invoicing", "CashAccountApprovedLogDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCopyVesselCashAccountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCopyVesselCashAccountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "CopyVesselCashAccountsDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "CopyVesselCashAccountsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -197,15 +197,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "NonPOInvoiceDocDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "NonPOInvoiceDocDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "AuthoriseDisputeEntityInvoiceView", navigationContext, items);
+            NavigateToView("Invoicing", "AuthoriseDisputeEntityInvoiceView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -215,15 +215,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateEntityDeleteComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityDeleteComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "DeleteEntityComparatorInvoiceView", navigationContext, items);
+            NavigateToView("Invoicing", "DeleteEntityComparatorInvoiceView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId, System.Delegate callback)
         {
-            NavigateToView("Invoicing", "EditEntityUnmatchedInvoiceView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "ActionToBePerformed", callback } });
+            NavigateToView("Invoicing", "EditEntityUnmatchedInvoiceView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -239,9 +239,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateInvoiceComparator(object value = default)
+        public void NavigateInvoiceComparator(object accountingCompanyId = default)
         {
-            NavigateToView("Invoicing", "InvoiceCamparatorView", value);
+            NavigateToView("Invoicing", "InvoiceCamparatorView", accountingCompanyId);
         }
 
         /// <inheritdoc />
@@ -257,15 +257,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedInvoices)
         {
-            NavigateToView("Invoicing", "MultiAllocateAccountView", navigationContext, new Dictionary<string, object> { { "SelectedInvoices", value } });
+            NavigateToView("Invoicing", "MultiAllocateAccountView", navigationContext, new Dictionary<string, object> { { "SelectedInvoices", selectedInvoices } });
         }
 
         /// <inheritdoc />
-        public void NavigateOcrDocValidationInfoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateOcrDocValidationInfoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "OcrDocValidationInfoDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "OcrDocValidationInfoDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -275,15 +275,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateReviewSubmittedVcaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.DateTime? dateTime, object value4, System.Action<string> action)
+        public void NavigateReviewSubmittedVcaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountHeaderId, object vesselId, object currencyName, System.DateTime? transactionMonth, object period, System.Action<string> action)
         {
-            NavigateToView("Invoicing", "ReviewSubmittedVcaDialogView", navigationContext, new Dictionary<string, object> { { "AccountHeaderId", value }, { "VesselId", value2 }, { "CurrencyName", value3 }, { "TransactionMonth", dateTime }, { "Period", value4 }, { "ActionId", action } });
+            NavigateToView("Invoicing", "ReviewSubmittedVcaDialogView", navigationContext, new Dictionary<string, object> { { "AccountHeaderId", accountHeaderId }, { "VesselId", vesselId }, { "CurrencyName", currencyName }, { "TransactionMonth", transactionMonth }, { "Period", period }, { "ActionId", action } });
         }
 
         /// <inheritdoc />
-        public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback)
+        public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> saveRecoveryErrors, System.Delegate callback)
         {
-            NavigateToView("Invoicing", "SaveSeafarerRecoverySummaryDialogView", navigationContext, new Dictionary<string, object> { { "SaveRecoveryErrors", items }, { "OnSaveSummaryDialogCloseAction", callback } });
+            NavigateToView("Invoicing", "SaveSeafarerRecoverySummaryDialogView", navigationContext, new Dictionary<string, object> { { "SaveRecoveryErrors", saveRecoveryErrors }, { "OnSaveSummaryDialogCloseAction", callback } });
         }
 
         /// <inheritdoc />
@@ -293,27 +293,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool flag)
+        public void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object lineDetails, object seafarerRecoveryConsumeLines, System.Delegate callback, bool isSeafarerRecoverySelected)
         {
-            NavigateToView("Invoicing", "SeafarerRecoveriesDialogViews", navigationContext, new Dictionary<string, object> { { "LineDetails", value }, { "SeafarerRecoveryConsumeLines", value2 }, { "Action", callback }, { "IsSeafarerRecoverySelected", flag } });
+            NavigateToView("Invoicing", "SeafarerRecoveriesDialogViews", navigationContext, new Dictionary<string, object> { { "LineDetails", lineDetails }, { "SeafarerRecoveryConsumeLines", seafarerRecoveryConsumeLines }, { "Action", callback }, { "IsSeafarerRecoverySelected", isSeafarerRecoverySelected } });
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "SeafarerRecoveryAuditLogsDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "SeafarerRecoveryAuditLogsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveryDuplicatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateSeafarerRecoveryDuplicatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object entity, object invoiceStatusDesc)
         {
-            NavigateToView("Invoicing", "SeafarerRecoveryDuplicatesDialogView", navigationContext, new Dictionary<string, object> { { "Entity", value }, { "InvoiceStatusDesc", value2 } });
+            NavigateToView("Invoicing", "SeafarerRecoveryDuplicatesDialogView", navigationContext, new Dictionary<string, object> { { "Entity", entity }, { "InvoiceStatusDesc", invoiceStatusDesc } });
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items)
+        public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object voucherNumber, System.Collections.Generic.List<System.Tuple<string, string>> recoveryList)
         {
-            NavigateToView("Invoicing", "SeafarerRecoveryInvoiceLinkDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "RecoveryList", items } });
+            NavigateToView("Invoicing", "SeafarerRecoveryInvoiceLinkDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNumber", voucherNumber }, { "RecoveryList", recoveryList } });
         }
 
         /// <inheritdoc />
@@ -323,15 +323,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null)
+        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter = null)
         {
-            NavigateToView("Invoicing", "AddEditAgentsAdvancesOrInvoiceDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "AddEditAgentsAdvancesOrInvoiceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action)
+        public void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId, object accountingCompanyId, System.Action<string> action)
         {
-            NavigateToView("Invoicing", "EditEntityComparatorInvoiceView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "AccountingCompanyId", value2 }, { "Action", action } });
+            NavigateToView("Invoicing", "EditEntityComparatorInvoiceView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "AccountingCompanyId", accountingCompanyId }, { "Action", action } });
         }
 
         /// <inheritdoc />
@@ -341,9 +341,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Invoicing", "ReplaceAccountCodesDialogView", navigationContext, items);
+            NavigateToView("Invoicing", "ReplaceAccountCodesDialogView", navigationContext, parameter);
         }
     }
 }

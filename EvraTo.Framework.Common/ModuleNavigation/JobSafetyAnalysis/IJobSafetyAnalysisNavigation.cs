@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view JSAPendingWOReportDialog stands for.
         /// </summary>
-        void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddCrew stands for.
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateCloseJobSafetyAnalysis stands for.
         /// </summary>
-        void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCreateJobWizardView stands for.
@@ -43,12 +43,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateFileAttachments stands for.
         /// </summary>
-        void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag);
+        void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string jobId, System.Collections.Generic.IEnumerable<string> filesToUpload, object parentId, bool isAttachmentTabModeEnable);
 
         /// <summary>
         /// Opens the view NavigateJobSafetyAnalysisView stands for.
         /// </summary>
-        void NavigateJobSafetyAnalysisView(object value);
+        void NavigateJobSafetyAnalysisView(object parameter);
 
         /// <summary>
         /// Opens the view NavigateLandingPage stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateMapComponent stands for.
         /// </summary>
-        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3);
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, System.Collections.Generic.List<string> componentIdList, object componentCategory, string vlkIdModule);
 
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
@@ -68,22 +68,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateOverdueClosureAlertView stands for.
         /// </summary>
-        void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateSearchJobs stands for.
         /// </summary>
-        void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+        void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string parentId);
 
         /// <summary>
         /// Opens the view NavigateSimultaneousJobsDialog stands for.
         /// </summary>
-        void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateSystemArea stands for.
         /// </summary>
-        void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object vesselName);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateToLinkedComponentDetailsDialog stands for.
         /// </summary>
-        void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object componentList);
 
         /// <summary>
         /// Opens the view NavigateToPossibleScenariosDialog stands for.
@@ -128,17 +128,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateWizardSimultaneousJobsDialog stands for.
         /// </summary>
-        void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigationAddEditHazard stands for.
         /// </summary>
-        void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3);
+        void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string jobId, object selectedHazard, string popUpOrigin);
 
         /// <summary>
         /// Opens the view NavigationAddFCMDialog stands for.
         /// </summary>
-        void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2);
+        void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object riskAssessmentVesselId, object selectedHazard, int maxHazardNumber, string popUpOrigin);
 
         /// <summary>
         /// Opens the view NavigationHazardsIdentification stands for.

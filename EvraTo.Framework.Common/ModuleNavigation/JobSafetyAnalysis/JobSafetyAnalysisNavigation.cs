@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "JSAPendingWOReportView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "JSAPendingWOReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "CloseJobSafetyAnalysisView", navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "CloseJobSafetyAnalysisView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -60,15 +60,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
+        public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string jobId, System.Collections.Generic.IEnumerable<string> filesToUpload, object parentId, bool isAttachmentTabModeEnable)
         {
-            NavigateToView("JobSafetyAnalysis", "AttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value }, { "IsAttachmentTabModeEnable", flag } });
+            NavigateToView("JobSafetyAnalysis", "AttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "JobId", jobId }, { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentId", parentId }, { "IsAttachmentTabModeEnable", isAttachmentTabModeEnable } });
         }
 
         /// <inheritdoc />
-        public void NavigateJobSafetyAnalysisView(object value)
+        public void NavigateJobSafetyAnalysisView(object parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisListDetailView", value);
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisListDetailView", parameter);
         }
 
         /// <inheritdoc />
@@ -78,9 +78,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3)
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, System.Collections.Generic.List<string> componentIdList, object componentCategory, string vlkIdModule)
         {
-            NavigateToView("JobSafetyAnalysis", "JSAMapComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ComponentIdListKey", items }, { "ComponentCategory", value }, { "VlkIdModule", text3 } });
+            NavigateToView("JobSafetyAnalysis", "JSAMapComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "ComponentIdListKey", componentIdList }, { "ComponentCategory", componentCategory }, { "VlkIdModule", vlkIdModule } });
         }
 
         /// <inheritdoc />
@@ -90,27 +90,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "OverdueClosureAlertNavigationView", navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "OverdueClosureAlertNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string parentId)
         {
-            NavigateToView("JobSafetyAnalysis", "JsaSearchDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", text3 } });
+            NavigateToView("JobSafetyAnalysis", "JsaSearchDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "SimultaneousJobsDialogView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "SimultaneousJobsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object vesselName)
         {
-            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisSystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "SystemAreaOriginModule", null } });
+            NavigateToView("JobSafetyAnalysis", "JobSafetyAnalysisSystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "SystemAreaOriginModule", null } });
         }
 
         /// <inheritdoc />
@@ -144,9 +144,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object componentList)
         {
-            NavigateToView("JobSafetyAnalysis", "JSAComponentDetailsDialogView", navigationContext, value);
+            NavigateToView("JobSafetyAnalysis", "JSAComponentDetailsDialogView", navigationContext, componentList);
         }
 
         /// <inheritdoc />
@@ -162,21 +162,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("JobSafetyAnalysis", "WizardSimultaneousJobDialogView", navigationContext, items);
+            NavigateToView("JobSafetyAnalysis", "WizardSimultaneousJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3)
+        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string jobId, object selectedHazard, string popUpOrigin)
         {
-            NavigateToView("JobSafetyAnalysis", "AddEditHazardDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "SelectedHazard", value }, { "PopUpOrigin", text3 } });
+            NavigateToView("JobSafetyAnalysis", "AddEditHazardDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "JobId", jobId }, { "SelectedHazard", selectedHazard }, { "PopUpOrigin", popUpOrigin } });
         }
 
         /// <inheritdoc />
-        public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2)
+        public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object riskAssessmentVesselId, object selectedHazard, int maxHazardNumber, string popUpOrigin)
         {
-            NavigateToView("JobSafetyAnalysis", "AddFCMDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "RiskAssesssmentVesselId", value }, { "SelectedHazard", value2 }, { "MaxHazardNumber", number }, { "PopUpOrigin", text2 } });
+            NavigateToView("JobSafetyAnalysis", "AddFCMDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "RiskAssesssmentVesselId", riskAssessmentVesselId }, { "SelectedHazard", selectedHazard }, { "MaxHazardNumber", maxHazardNumber }, { "PopUpOrigin", popUpOrigin } });
         }
 
         /// <inheritdoc />

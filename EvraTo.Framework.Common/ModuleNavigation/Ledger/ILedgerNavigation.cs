@@ -8,162 +8,162 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view AddAttachmentLedgerNavigation stands for.
         /// </summary>
-        void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items);
+        void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string voucherNo, object voucherHeader, System.Collections.Generic.IEnumerable<string> files);
 
         /// <summary>
         /// Opens the view AddEditEntityLedgerRecoveryDialogView stands for.
         /// </summary>
-        void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4, object value5, bool flag, bool flag2);
+        void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedDetailLineId, object selectedVoucherLine, object chartHeaderId, object coyId, string invoiceCurrencyId, object customerCompany, object coyCurrencyId, bool notValidForRR, bool isInViewMode);
 
         /// <summary>
         /// Opens the view AddEditLedgerRecoveryDialogView stands for.
         /// </summary>
-        void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4);
+        void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedDetailLineId, object selectedVoucherLine, object chartHeaderId, object coyId, string invoiceCurrencyId, object customerCompany);
 
         /// <summary>
         /// Opens the view AddEditStatementGroupDialogView stands for.
         /// </summary>
-        void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view AddVoucherHeaderDocumentView stands for.
         /// </summary>
-        void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object value2 = default);
+        void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object files, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object callingView = default);
 
         /// <summary>
         /// Opens the view AuxAccountBalanceDialogView stands for.
         /// </summary>
-        void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, object value, object value2, string text2, object value3, object value4);
+        void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string coyAndCoyDisplayName, object totalOriginalBalance, object totalBaseBalance, string baseCurrency, object accountDescription, object accountType);
 
         /// <summary>
         /// Opens the view ConsolidatedGLCoyListingDialogView stands for.
         /// </summary>
-        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object items);
+        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view ConsolidatedVoucherActionsDialogView stands for.
         /// </summary>
-        void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+        void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object accCompPreview, string title);
 
         /// <summary>
         /// Opens the view CopyEditTransactionDialogView stands for.
         /// </summary>
-        void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+        void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object accCompPreview, string title);
 
         /// <summary>
         /// Opens the view CreateBankVoucher stands for.
         /// </summary>
-        void CreateBankVoucher(object value, object value2 = default);
+        void CreateBankVoucher(object parameter, object value2 = default);
 
         /// <summary>
         /// Opens the view CreateLedgerMemoNavigation stands for.
         /// </summary>
-        void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, bool flag2, string text3);
+        void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string voucherId, object replyToMemoId, bool showApproverOption, bool isVessel, string entityOrVesselName);
 
         /// <summary>
         /// Opens the view CreateReversalAccountConsolidatedLedger stands for.
         /// </summary>
-        void CreateReversalAccountConsolidatedLedger(object value);
+        void CreateReversalAccountConsolidatedLedger(object parameter);
 
         /// <summary>
         /// Opens the view CreateReversalAccountLedger stands for.
         /// </summary>
-        void CreateReversalAccountLedger(object value, object value2 = default);
+        void CreateReversalAccountLedger(object transactionCustomEntity, object value2 = default);
 
         /// <summary>
         /// Opens the view CreateVesselAccountConsolidatedLedger stands for.
         /// </summary>
-        void CreateVesselAccountConsolidatedLedger(object value);
+        void CreateVesselAccountConsolidatedLedger(object parameter);
 
         /// <summary>
         /// Opens the view CreateVesselAccountLedger stands for.
         /// </summary>
-        void CreateVesselAccountLedger(object value, string key = default);
+        void CreateVesselAccountLedger(object parameter, string key = default);
 
         /// <summary>
         /// Opens the view CreateVesselPreviousYearJournalLedger stands for.
         /// </summary>
-        void CreateVesselPreviousYearJournalLedger(object value, object value2 = default);
+        void CreateVesselPreviousYearJournalLedger(object ledgerCustomEntity, object value2 = default);
 
         /// <summary>
         /// Opens the view CreateVesselPreviousYearReversalLedger stands for.
         /// </summary>
-        void CreateVesselPreviousYearReversalLedger(object value, object value2 = default);
+        void CreateVesselPreviousYearReversalLedger(object ledgerCustomEntity, object value2 = default);
 
         /// <summary>
         /// Opens the view CustomerStatementReportConsolidatedDialogView stands for.
         /// </summary>
-        void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view CustomerStatementReportDialogView stands for.
         /// </summary>
-        void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view EntityLedgerEntryEditDateView stands for.
         /// </summary>
-        void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
+        void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback);
 
         /// <summary>
         /// Opens the view EntityLedgerEntrySplitView stands for.
         /// </summary>
-        void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default);
+        void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object accountingCompany, string voucherNumber, object splitHeader = default);
 
         /// <summary>
         /// Opens the view EntityPurchaseLedgerInvoicesListDialogView stands for.
         /// </summary>
-        void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view EntityTransactionEditDialogView stands for.
         /// </summary>
-        void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, bool flag2, object value2);
+        void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object gltId, System.Delegate callback, bool canEdit, bool isJournalType, object accountingCompanyDetails);
 
         /// <summary>
         /// Opens the view EntityTransactionListDialogView stands for.
         /// </summary>
-        void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, string text2);
+        void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedAux, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string accountDescription, string accountType);
 
         /// <summary>
         /// Opens the view FundRequestJournalDialog stands for.
         /// </summary>
-        void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view GeneralLedgerReportView stands for.
         /// </summary>
-        void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag);
+        void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, string text, object value2, bool flag);
 
         /// <summary>
         /// Opens the view GenerateConsolidatedPrepamentDialog stands for.
         /// </summary>
-        void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view JournalLedgerNavigation stands for.
         /// </summary>
-        void JournalLedgerNavigation(string text, string text2, object value);
+        void JournalLedgerNavigation(string accountingCompanyId, string voucherId, object value);
 
         /// <summary>
         /// Opens the view LedgerEntryAlternativeRatesView stands for.
         /// </summary>
-        void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+        void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object customSelectedItems, object alternatives, System.Delegate callback);
 
         /// <summary>
         /// Opens the view LedgerEntryEditDateView stands for.
         /// </summary>
-        void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, object value2, bool flag = default);
+        void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyLedgerCutoffDate, System.Delegate callback, object callingView, bool isReversal = default);
 
         /// <summary>
         /// Opens the view LedgerEntrySplitView stands for.
         /// </summary>
-        void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default);
+        void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object accountingCompany, string voucherNumber, object splitHeader = default);
 
         /// <summary>
         /// Opens the view LedgerNavigationRecentVouchers stands for.
         /// </summary>
-        void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyCoyType);
 
         /// <summary>
         /// Opens the view NRSGeneralLedgerReportView stands for.
@@ -178,42 +178,42 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view NavigateBankFileDetailDialogView stands for.
         /// </summary>
-        void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedEntity);
 
         /// <summary>
         /// Opens the view NavigateCreateRecurringJournalsDialog stands for.
         /// </summary>
-        void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object ledgerView);
 
         /// <summary>
         /// Opens the view NavigateDialogByViewName stands for.
         /// </summary>
-        void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter, string text);
 
         /// <summary>
         /// Opens the view NavigateEntityGLTransactionModifyAllAuxDialog stands for.
         /// </summary>
-        void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2);
+        void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object transactionId, object accountId, string accountDescription, string coyId);
 
         /// <summary>
         /// Opens the view NavigateEntitySalesLedger stands for.
         /// </summary>
-        void NavigateEntitySalesLedger(object value);
+        void NavigateEntitySalesLedger(object parameter);
 
         /// <summary>
         /// Opens the view NavigateGenerateEntityPrepamentDialog stands for.
         /// </summary>
-        void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigatePLAllOfficesExport stands for.
         /// </summary>
-        void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag);
+        void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isCrewLedgerView);
 
         /// <summary>
         /// Opens the view NavigatePostToLedgerDialogView stands for.
         /// </summary>
-        void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string bankFileReference, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToCalculatorDialog stands for.
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view NavigateVesselAddPromiseDateDialog stands for.
         /// </summary>
-        void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view OpenEntityPurchaseLedger stands for.
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view OpenSearchVoucherTransactionDetail stands for.
         /// </summary>
-        void OpenSearchVoucherTransactionDetail(object value, bool flag);
+        void OpenSearchVoucherTransactionDetail(object coyId, bool isBusinessUnit);
 
         /// <summary>
         /// Opens the view OpenVesselAccountLedger stands for.
@@ -283,27 +283,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view SalesLedgerConsolidatedInvListDailogView stands for.
         /// </summary>
-        void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view SalesLedgerInvoicesListDailogView stands for.
         /// </summary>
-        void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view SaveDataEntry stands for.
         /// </summary>
-        void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, System.Delegate callback2);
+        void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object summary, System.Delegate callback, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view SaveInterCoDataEntry stands for.
         /// </summary>
-        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object value, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2);
+        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object accountingCompanyDetails, int voucherDocumentCount, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view SearchVoucherConsoTransactionDetail stands for.
         /// </summary>
-        void SearchVoucherConsoTransactionDetail(object value);
+        void SearchVoucherConsoTransactionDetail(object coyId);
 
         /// <summary>
         /// Opens the view ShowIntercoVouchersSummaryDailogView stands for.
@@ -313,56 +313,56 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view StatementGroupMaintainerDailogView stands for.
         /// </summary>
-        void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view TransactionEditDialogueView stands for.
         /// </summary>
-        void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool flag2, object value2);
+        void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object transaction, System.Delegate callback, bool canEdit, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool isJournalType, object accountingCompanyDetails);
 
         /// <summary>
         /// Opens the view TransactionEntityAccountLedgerNavigation stands for.
         /// </summary>
-        void TransactionEntityAccountLedgerNavigation(object value = default);
+        void TransactionEntityAccountLedgerNavigation(object parameter = default);
 
         /// <summary>
         /// Opens the view TransactionListDialogView stands for.
         /// </summary>
-        void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text);
+        void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedAux, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string accountDescription);
 
         /// <summary>
         /// Opens the view TransactionVesselAccountLedgerNavigation stands for.
         /// </summary>
-        void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> items);
+        void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view VesPurchaseLedgerConsInvoiceListDialogView stands for.
         /// </summary>
-        void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view ViewInvoiceConsolidatedDialogView stands for.
         /// </summary>
-        void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view ViewPaymentHistoryDialogView stands for.
         /// </summary>
-        void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view ViewSalesInvoiceDialogView stands for.
         /// </summary>
-        void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view VoyageCostCenterDialogView stands for.
         /// </summary>
-        void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view VoyageTransListView stands for.
         /// </summary>
-        void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object filters);
     }
 }

@@ -18,201 +18,201 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items)
+        public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string voucherNo, object voucherHeader, System.Collections.Generic.IEnumerable<string> files)
         {
-            NavigateToView("Ledger", "DocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "CoyId", text }, { "VoucherNo", text2 }, { "VoucherHeader", value is System.Collections.IEnumerable ? null : value }, { "Files", items == null ? new List<string>() : new List<string>(items) } });
+            NavigateToView("Ledger", "DocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "VoucherNo", voucherNo }, { "VoucherHeader", voucherHeader is System.Collections.IEnumerable ? null : voucherHeader }, { "Files", files == null ? new List<string>() : new List<string>(files) } });
         }
 
         /// <inheritdoc />
-        public void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4, object value5, bool flag, bool flag2)
+        public void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedDetailLineId, object selectedVoucherLine, object chartHeaderId, object coyId, string invoiceCurrencyId, object customerCompany, object coyCurrencyId, bool notValidForRR, bool isInViewMode)
         {
-            NavigateToView("Ledger", "AddEditEntityLedgerRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", text }, { Common.Constants.SelectedVoucherLine, value }, { "ChartHeaderId", value2 }, { "CoyId", value3 }, { Common.Constants.InvoiceCurrencyId, text2 }, { "CustomerCompany", value4 }, { Common.Constants.CoyCurrencyId, value5 }, { "NotValidForRR", flag }, { "IsInViewMode", flag2 } });
+            NavigateToView("Ledger", "AddEditEntityLedgerRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", selectedDetailLineId }, { Common.Constants.SelectedVoucherLine, selectedVoucherLine }, { "ChartHeaderId", chartHeaderId }, { "CoyId", coyId }, { Common.Constants.InvoiceCurrencyId, invoiceCurrencyId }, { "CustomerCompany", customerCompany }, { Common.Constants.CoyCurrencyId, coyCurrencyId }, { "NotValidForRR", notValidForRR }, { "IsInViewMode", isInViewMode } });
         }
 
         /// <inheritdoc />
-        public void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4)
+        public void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedDetailLineId, object selectedVoucherLine, object chartHeaderId, object coyId, string invoiceCurrencyId, object customerCompany)
         {
-            NavigateToView("Ledger", "AddEditLedgerRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", text }, { Common.Constants.SelectedVoucherLine, value }, { "ChartHeaderId", value2 }, { "CoyId", value3 }, { Common.Constants.InvoiceCurrencyId, text2 }, { "CustomerCompany", value4 } });
+            NavigateToView("Ledger", "AddEditLedgerRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", selectedDetailLineId }, { Common.Constants.SelectedVoucherLine, selectedVoucherLine }, { "ChartHeaderId", chartHeaderId }, { "CoyId", coyId }, { Common.Constants.InvoiceCurrencyId, invoiceCurrencyId }, { "CustomerCompany", customerCompany } });
         }
 
         /// <inheritdoc />
-        public void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "AddEditStatementGroupDialogView", navigationContext, items);
+            NavigateToView("Ledger", "AddEditStatementGroupDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object value2 = default)
+        public void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object files, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object callingView = default)
         {
-            var values = new Dictionary<string, object> { { "Files", value }, { "AccountingCompanyType", accountingCompanyType } };
-            if (value2 != null)
+            var values = new Dictionary<string, object> { { "Files", files }, { "AccountingCompanyType", accountingCompanyType } };
+            if (callingView != null)
             {
-                values[Constants.callingView] = value2;
+                values[Constants.callingView] = callingView;
             }
 
             NavigateToView("Ledger", "AddVoucherHeaderDocumentDialogView", navigationContext, values);
         }
 
         /// <inheritdoc />
-        public void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, object value, object value2, string text2, object value3, object value4)
+        public void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string coyAndCoyDisplayName, object totalOriginalBalance, object totalBaseBalance, string baseCurrency, object accountDescription, object accountType)
         {
-            NavigateToView("Ledger", "AuxAccountBalanceDialogView", navigationContext, new Dictionary<string, object> { { Constants.AuxDetailRequest, auxDetailRequest }, { "coyAndCoyDisplayName", text }, { "totalOriginalBalance", value }, { "totalBaseBalance", value2 }, { "BaseCurrency", text2 }, { Constants.AccountDescription, value3 }, { Constants.AccountType, value4 } });
+            NavigateToView("Ledger", "AuxAccountBalanceDialogView", navigationContext, new Dictionary<string, object> { { Constants.AuxDetailRequest, auxDetailRequest }, { "coyAndCoyDisplayName", coyAndCoyDisplayName }, { "totalOriginalBalance", totalOriginalBalance }, { "totalBaseBalance", totalBaseBalance }, { "BaseCurrency", baseCurrency }, { Constants.AccountDescription, accountDescription }, { Constants.AccountType, accountType } });
         }
 
         /// <inheritdoc />
-        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object items)
+        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Ledger", "ConsolidatedGLCoyListingDialogView", navigationContext, items);
+            NavigateToView("Ledger", "ConsolidatedGLCoyListingDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        public void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object accCompPreview, string title)
         {
-            NavigateToView("Ledger", "ConsolidatedVoucherActionsDialogView", navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", value }, { "accCompPreview", value2 }, { "title", text } });
+            NavigateToView("Ledger", "ConsolidatedVoucherActionsDialogView", navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", accountingCompanyDetails }, { "accCompPreview", accCompPreview }, { "title", title } });
         }
 
         /// <inheritdoc />
-        public void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        public void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, object accCompPreview, string title)
         {
-            NavigateToView("Ledger", "CopyEditTransactionDialogView", navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", value }, { "accCompPreview", value2 }, { "title", text } });
+            NavigateToView("Ledger", "CopyEditTransactionDialogView", navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", accountingCompanyDetails }, { "accCompPreview", accCompPreview }, { "title", title } });
         }
 
         /// <inheritdoc />
-        public void CreateBankVoucher(object value, object value2 = default)
+        public void CreateBankVoucher(object parameter, object value2 = default)
         {
-            NavigateToView("Ledger", "BankVoucherStartView", value);
+            NavigateToView("Ledger", "BankVoucherStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, bool flag2, string text3)
+        public void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string voucherId, object replyToMemoId, bool showApproverOption, bool isVessel, string entityOrVesselName)
         {
-            NavigateToView("Ledger", "CreateLedgerMemoDialogView", navigationContext, new Dictionary<string, object> { { "accountingCompanyId", text }, { "voucherId", text2 }, { "replyToMemoId", value }, { "showApproverOption", flag }, { "isVessel", flag2 }, { "entityOrVesselName", text3 } });
+            NavigateToView("Ledger", "CreateLedgerMemoDialogView", navigationContext, new Dictionary<string, object> { { "accountingCompanyId", accountingCompanyId }, { "voucherId", voucherId }, { "replyToMemoId", replyToMemoId }, { "showApproverOption", showApproverOption }, { "isVessel", isVessel }, { "entityOrVesselName", entityOrVesselName } });
         }
 
         /// <inheritdoc />
-        public void CreateReversalAccountConsolidatedLedger(object value)
+        public void CreateReversalAccountConsolidatedLedger(object parameter)
         {
-            NavigateToView("Ledger", "ConsolidatedReverseLedgerTabView", value);
+            NavigateToView("Ledger", "ConsolidatedReverseLedgerTabView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateReversalAccountLedger(object value, object value2 = default)
+        public void CreateReversalAccountLedger(object transactionCustomEntity, object value2 = default)
         {
-            NavigateToView("Ledger", "ReverseLedgerTabView", value);
+            NavigateToView("Ledger", "ReverseLedgerTabView", transactionCustomEntity);
         }
 
         /// <inheritdoc />
-        public void CreateVesselAccountConsolidatedLedger(object value)
+        public void CreateVesselAccountConsolidatedLedger(object parameter)
         {
-            NavigateToView("Ledger", "ConsolidatedLedgerTabView", value);
+            NavigateToView("Ledger", "ConsolidatedLedgerTabView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateVesselAccountLedger(object value, string key = default)
+        public void CreateVesselAccountLedger(object parameter, string key = default)
         {
-            NavigateToView("Ledger", "LedgerTabView", value);
+            NavigateToView("Ledger", "LedgerTabView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateVesselPreviousYearJournalLedger(object value, object value2 = default)
+        public void CreateVesselPreviousYearJournalLedger(object ledgerCustomEntity, object value2 = default)
         {
-            NavigateToView("Ledger", "PreviousYearJournalLedgerTabView", value);
+            NavigateToView("Ledger", "PreviousYearJournalLedgerTabView", ledgerCustomEntity);
         }
 
         /// <inheritdoc />
-        public void CreateVesselPreviousYearReversalLedger(object value, object value2 = default)
+        public void CreateVesselPreviousYearReversalLedger(object ledgerCustomEntity, object value2 = default)
         {
-            NavigateToView("Ledger", "PreviousYearReversalLedgerTabView", value);
+            NavigateToView("Ledger", "PreviousYearReversalLedgerTabView", ledgerCustomEntity);
         }
 
         /// <inheritdoc />
-        public void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "CustomerStatementReportConsolidatedDialogView", navigationContext, items);
+            NavigateToView("Ledger", "CustomerStatementReportConsolidatedDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "CustomerStatementReportDialogView", navigationContext, items);
+            NavigateToView("Ledger", "CustomerStatementReportDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
+        public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback)
         {
-            NavigateToView("Ledger", "EntityLedgerEntryEditDateDialogView", navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { [Constants.dateSavedAction] = callback });
+            NavigateToView("Ledger", "EntityLedgerEntryEditDateDialogView", navigationContext, new Dictionary<string, object>(parameter ?? new Dictionary<string, object>()) { [Constants.dateSavedAction] = callback });
         }
 
         /// <inheritdoc />
-        public void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
+        public void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object accountingCompany, string voucherNumber, object splitHeader = default)
         {
-            NavigateToView("Ledger", "EntityLedgerEntrySplitView", navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, value2 }, { Constants.voucherNumber, text }, { Constants.splitHeader, value3 } });
+            NavigateToView("Ledger", "EntityLedgerEntrySplitView", navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, accountingCompany }, { Constants.voucherNumber, voucherNumber }, { Constants.splitHeader, splitHeader } });
         }
 
         /// <inheritdoc />
-        public void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "EntityPurchaseLedgerInvoicesListDialogView", navigationContext, items);
+            NavigateToView("Ledger", "EntityPurchaseLedgerInvoicesListDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, bool flag2, object value2)
+        public void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object gltId, System.Delegate callback, bool canEdit, bool isJournalType, object accountingCompanyDetails)
         {
-            NavigateToView("Ledger", "EntityTransactionEditDialogView", navigationContext, new Dictionary<string, object> { { "GltId", value }, { Constants.saveExecutedAction, callback }, { "canEdit", flag }, { "isJournalType", flag2 }, { Constants.AccountingCompanyDetails, value2 } });
+            NavigateToView("Ledger", "EntityTransactionEditDialogView", navigationContext, new Dictionary<string, object> { { "GltId", gltId }, { Constants.saveExecutedAction, callback }, { "canEdit", canEdit }, { "isJournalType", isJournalType }, { Constants.AccountingCompanyDetails, accountingCompanyDetails } });
         }
 
         /// <inheritdoc />
-        public void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, string text2)
+        public void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedAux, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string accountDescription, string accountType)
         {
-            NavigateToView("Ledger", "EntityTransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, value }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, text }, { Constants.AccountType, text2 } });
+            NavigateToView("Ledger", "EntityTransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, selectedAux }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, accountDescription }, { Constants.AccountType, accountType } });
         }
 
         /// <inheritdoc />
-        public void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Ledger", "FundRequestJournalDialogView", navigationContext, value);
+            NavigateToView("Ledger", "FundRequestJournalDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag)
+        public void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyDetails, string text, object value2, bool flag)
         {
-            NavigateToView("Ledger", "GeneralLedgerReportView", navigationContext, value, text, value2, flag);
+            NavigateToView("Ledger", "GeneralLedgerReportView", navigationContext, accountingCompanyDetails, text, value2, flag);
         }
 
         /// <inheritdoc />
-        public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "GenerateConsolidatedPrepaymentVoucherDailogView", navigationContext, items);
+            NavigateToView("Ledger", "GenerateConsolidatedPrepaymentVoucherDailogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void JournalLedgerNavigation(string text, string text2, object value)
+        public void JournalLedgerNavigation(string accountingCompanyId, string voucherId, object value)
         {
-            NavigateToView("Ledger", "PreviousYearJournalLedgerTabView", new Dictionary<string, object> { { "accountingCompanyId", text }, { "voucherId", text2 } });
+            NavigateToView("Ledger", "PreviousYearJournalLedgerTabView", new Dictionary<string, object> { { "accountingCompanyId", accountingCompanyId }, { "voucherId", voucherId } });
         }
 
         /// <inheritdoc />
-        public void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        public void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object customSelectedItems, object alternatives, System.Delegate callback)
         {
-            NavigateToView("Ledger", "LedgerEntryAlternativeRatesView", navigationContext, new Dictionary<string, object> { { Constants.Items, value }, { Constants.alternatives, value2 }, { Constants.alternateRateSuccessfulAction, callback } });
+            NavigateToView("Ledger", "LedgerEntryAlternativeRatesView", navigationContext, new Dictionary<string, object> { { Constants.Items, customSelectedItems }, { Constants.alternatives, alternatives }, { Constants.alternateRateSuccessfulAction, callback } });
         }
 
         /// <inheritdoc />
-        public void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, object value2, bool flag = default)
+        public void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object accountingCompanyLedgerCutoffDate, System.Delegate callback, object callingView, bool isReversal = default)
         {
-            NavigateToView("Ledger", "LedgerEntryEditDateView", navigationContext, new Dictionary<string, object> { { Constants.accountingCompanyLedgerCutoffDate, value }, { Constants.dateSavedAction, callback }, { Constants.callingView, value2 }, { "IsReversal", flag } });
+            NavigateToView("Ledger", "LedgerEntryEditDateView", navigationContext, new Dictionary<string, object> { { Constants.accountingCompanyLedgerCutoffDate, accountingCompanyLedgerCutoffDate }, { Constants.dateSavedAction, callback }, { Constants.callingView, callingView }, { "IsReversal", isReversal } });
         }
 
         /// <inheritdoc />
-        public void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
+        public void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object accountingCompany, string voucherNumber, object splitHeader = default)
         {
-            NavigateToView("Ledger", "LedgerEntrySplitView", navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, value2 }, { Constants.voucherNumber, text }, { Constants.splitHeader, value3 } });
+            NavigateToView("Ledger", "LedgerEntrySplitView", navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, accountingCompany }, { Constants.voucherNumber, voucherNumber }, { Constants.splitHeader, splitHeader } });
         }
 
         /// <inheritdoc />
-        public void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyCoyType)
         {
-            NavigateToView("Ledger", "RecentVouchersView", navigationContext, value);
+            NavigateToView("Ledger", "RecentVouchersView", navigationContext, coyCoyType);
         }
 
         /// <inheritdoc />
@@ -228,51 +228,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedEntity)
         {
-            NavigateToView("Ledger", "BankFileDetailDialogView", navigationContext, value);
+            NavigateToView("Ledger", "BankFileDetailDialogView", navigationContext, selectedEntity);
         }
 
         /// <inheritdoc />
-        public void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object ledgerView)
         {
-            NavigateToView("Ledger", "CreateEntRecurringJournalsDialogView", navigationContext, value);
+            NavigateToView("Ledger", "CreateEntRecurringJournalsDialogView", navigationContext, ledgerView);
         }
 
         /// <inheritdoc />
-        public void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter, string text)
         {
-            NavigateToView("Ledger", text, navigationContext, value);
+            NavigateToView("Ledger", text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2)
+        public void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object transactionId, object accountId, string accountDescription, string coyId)
         {
-            NavigateToView("Ledger", "EntityGLTransactionModifyAllAuxView", navigationContext, new Dictionary<string, string> { { Constants.transactionId, value?.ToString() }, { "accountId", value2?.ToString() }, { Constants.AccountDescription, text }, { "coyId", text2 } });
+            NavigateToView("Ledger", "EntityGLTransactionModifyAllAuxView", navigationContext, new Dictionary<string, string> { { Constants.transactionId, transactionId?.ToString() }, { "accountId", accountId?.ToString() }, { Constants.AccountDescription, accountDescription }, { "coyId", coyId } });
         }
 
         /// <inheritdoc />
-        public void NavigateEntitySalesLedger(object value)
+        public void NavigateEntitySalesLedger(object parameter)
         {
-            NavigateToView("Ledger", "SalesLedgerMainView", value);
+            NavigateToView("Ledger", "SalesLedgerMainView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "GenerateEntPrepaymentVoucherDialogView", navigationContext, items);
+            NavigateToView("Ledger", "GenerateEntPrepaymentVoucherDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
+        public void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isCrewLedgerView)
         {
-            NavigateToView("Ledger", "PLAllOfficesExportNavigationView", navigationContext, new Dictionary<string, object> { { "IsCrewLedgerView", flag } });
+            NavigateToView("Ledger", "PLAllOfficesExportNavigationView", navigationContext, new Dictionary<string, object> { { "IsCrewLedgerView", isCrewLedgerView } });
         }
 
         /// <inheritdoc />
-        public void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string bankFileReference, System.Delegate callback)
         {
-            NavigateToView("Ledger", "PostToLedgerDialogView", navigationContext, new Dictionary<string, object> { { "Bank File Reference", text }, { Constants.saveExecutedAction, callback } });
+            NavigateToView("Ledger", "PostToLedgerDialogView", navigationContext, new Dictionary<string, object> { { "Bank File Reference", bankFileReference }, { Constants.saveExecutedAction, callback } });
         }
 
         /// <inheritdoc />
@@ -282,9 +282,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "AddVessPromisedPaymtDateDialogView", navigationContext, items);
+            NavigateToView("Ledger", "AddVessPromisedPaymtDateDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -300,15 +300,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void OpenSearchVoucherTransactionDetail(object value, bool flag)
+        public void OpenSearchVoucherTransactionDetail(object coyId, bool isBusinessUnit)
         {
-            if (flag)
+            if (isBusinessUnit)
             {
-                NavigateToView("Ledger", "EntityLedgerSearchVoucherTransactionNavigationView", value);
+                NavigateToView("Ledger", "EntityLedgerSearchVoucherTransactionNavigationView", coyId);
             }
             else
             {
-                NavigateToView("Ledger", "LedgerSearchVoucherTransactionNavigationView", value);
+                NavigateToView("Ledger", "LedgerSearchVoucherTransactionNavigationView", coyId);
             }
         }
 
@@ -361,27 +361,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "SalesLedgerConsolidatedInvListDialogView", navigationContext, items);
+            NavigateToView("Ledger", "SalesLedgerConsolidatedInvListDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "SalesLedgerInvoicesListDialogView", navigationContext, items);
+            NavigateToView("Ledger", "SalesLedgerInvoicesListDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, System.Delegate callback2)
+        public void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object summary, System.Delegate callback, System.Delegate callback2)
         {
-            NavigateToView("Ledger", "SaveDataEntryDialogView", navigationContext, new Dictionary<string, object> { { "Summary", value }, { "ClosedAction", callback }, { "ExportAction", callback2 } });
+            NavigateToView("Ledger", "SaveDataEntryDialogView", navigationContext, new Dictionary<string, object> { { "Summary", summary }, { "ClosedAction", callback }, { "ExportAction", callback2 } });
         }
 
         /// <inheritdoc />
-        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object value, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
+        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object accountingCompanyDetails, int voucherDocumentCount, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
         {
-            var values = new Dictionary<string, object> { { "SaveInterCoRequest", intercoGeneralLedgerVoucherRequest }, { Constants.AccountingCompanyDetails, value }, { "VoucherDocumentCount", number }, { "ClosedAction", callback }, { "ExportAction", callback2 } };
+            var values = new Dictionary<string, object> { { "SaveInterCoRequest", intercoGeneralLedgerVoucherRequest }, { Constants.AccountingCompanyDetails, accountingCompanyDetails }, { "VoucherDocumentCount", voucherDocumentCount }, { "ClosedAction", callback }, { "ExportAction", callback2 } };
             if (glVoucherStatus.HasValue)
             {
                 values["Status"] = glVoucherStatus.Value;
@@ -391,9 +391,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void SearchVoucherConsoTransactionDetail(object value)
+        public void SearchVoucherConsoTransactionDetail(object coyId)
         {
-            NavigateToView("Ledger", "SearchVoucherConsolidatedStartView", value);
+            NavigateToView("Ledger", "SearchVoucherConsolidatedStartView", coyId);
         }
 
         /// <inheritdoc />
@@ -403,69 +403,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "StatementGroupMaintainerDialogView", navigationContext, items);
+            NavigateToView("Ledger", "StatementGroupMaintainerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool flag2, object value2)
+        public void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object transaction, System.Delegate callback, bool canEdit, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool isJournalType, object accountingCompanyDetails)
         {
-            NavigateToView("Ledger", "TransactionEditView", navigationContext, new Dictionary<string, object> { { "transaction", value }, { Constants.saveExecutedAction, callback }, { "canEdit", flag }, { "coyType", accountingCompanyType }, { "isJournalType", flag2 }, { Constants.AccountingCompanyDetails, value2 } });
+            NavigateToView("Ledger", "TransactionEditView", navigationContext, new Dictionary<string, object> { { "transaction", transaction }, { Constants.saveExecutedAction, callback }, { "canEdit", canEdit }, { "coyType", accountingCompanyType }, { "isJournalType", isJournalType }, { Constants.AccountingCompanyDetails, accountingCompanyDetails } });
         }
 
         /// <inheritdoc />
-        public void TransactionEntityAccountLedgerNavigation(object value = default)
+        public void TransactionEntityAccountLedgerNavigation(object parameter = default)
         {
-            NavigateToView("Ledger", "EntityLedgerStartMainView", value);
+            NavigateToView("Ledger", "EntityLedgerStartMainView", parameter);
         }
 
         /// <inheritdoc />
-        public void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text)
+        public void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedAux, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string accountDescription)
         {
-            NavigateToView("Ledger", "TransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, value }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, text } });
+            NavigateToView("Ledger", "TransactionListDialogView", navigationContext, new Dictionary<string, object> { { Constants.SelectedAux, selectedAux }, { Constants.AuxDetailRequest, auxDetailRequest }, { Constants.AccountDescription, accountDescription } });
         }
 
         /// <inheritdoc />
-        public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> items)
+        public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "LedgerStartMainView", items);
+            NavigateToView("Ledger", "LedgerStartMainView", parameter);
         }
 
         /// <inheritdoc />
-        public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "VesPurLedConsInvoiceListDialogView", navigationContext, items);
+            NavigateToView("Ledger", "VesPurLedConsInvoiceListDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "ViewInvoiceConsolidatedDialogView", navigationContext, items);
+            NavigateToView("Ledger", "ViewInvoiceConsolidatedDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "ViewPaymentHistoryDialogView", navigationContext, items);
+            NavigateToView("Ledger", "ViewPaymentHistoryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "ViewSalesInvoiceDialogView", navigationContext, items);
+            NavigateToView("Ledger", "ViewSalesInvoiceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Ledger", "VoyageCostCenterDialogView", navigationContext, items);
+            NavigateToView("Ledger", "VoyageCostCenterDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object filters)
         {
-            NavigateToView("Ledger", "VoyageTransListView", navigationContext, value);
+            NavigateToView("Ledger", "VoyageTransListView", navigationContext, filters);
         }
     }
 }

@@ -34,33 +34,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         }
 
         /// <inheritdoc />
-        public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> items)
+        public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationMOCView", items);
+            NavigateToView("ManagementOfChange", "ManagementOfChangeNavigationMOCView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("ManagementOfChange", "AddEditTaskPermitView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "AddEditTaskPermitView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("ManagementOfChange", "ChecklistDialogView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "ChecklistDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("ManagementOfChange", "CompleteTaskDialogView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "CompleteTaskDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("ManagementOfChange", "ManageActionView", navigationContext, items);
+            NavigateToView("ManagementOfChange", "ManageActionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

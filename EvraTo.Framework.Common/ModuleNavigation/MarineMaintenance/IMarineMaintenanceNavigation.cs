@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view MOCLTaskAddEditPermitView stands for.
         /// </summary>
-        void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditComponent stands for.
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditJobsMaintainer stands for.
         /// </summary>
-        void NavigateAddEditJobsMaintainer(string text, string text2, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+        void NavigateAddEditJobsMaintainer(string linkedJobId, string pgrId, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
         /// Opens the view NavigateAddEditSpare stands for.
@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateGenericCopyDescriptionDialog stands for.
         /// </summary>
-        void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateInspectionMappedVesselTypeView stands for.
@@ -48,12 +48,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateMOCLChecklistDialogView stands for.
         /// </summary>
-        void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMapComponentToJobDialog stands for.
         /// </summary>
-        void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateMultiSelectHierarchyView stands for.
@@ -163,12 +163,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToMakerModelUsageDialog stands for.
         /// </summary>
-        void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object designer);
 
         /// <summary>
         /// Opens the view NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog stands for.
         /// </summary>
-        void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapResponsibleOfficeNavigationView stands for.
@@ -178,12 +178,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToMappedAdditionalDetailsDialog stands for.
         /// </summary>
-        void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToMappedEventsWithAdditionalDetailsDialog stands for.
         /// </summary>
-        void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToModelMaintainerView stands for.
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateUnmapComponentFromVesselDialog stands for.
         /// </summary>
-        void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+        void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, bool flag);
 
         /// <summary>
         /// Opens the view NavigateViewMappedQuestionsDialogView stands for.

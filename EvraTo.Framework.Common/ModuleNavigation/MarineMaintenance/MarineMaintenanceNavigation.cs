@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("MarineMaintenance", "MOCLTaskAddEditPermitView", navigationContext, items);
+            NavigateToView("MarineMaintenance", "MOCLTaskAddEditPermitView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditJobsMaintainer(string text, string text2, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateAddEditJobsMaintainer(string linkedJobId, string pgrId, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("MarineMaintenance", "AddEditJobsMaintainerView", text, text2, value, flag, flag2, navigationContext);
+            NavigateToView("MarineMaintenance", "AddEditJobsMaintainerView", linkedJobId, pgrId, value, flag, flag2, navigationContext);
         }
 
         /// <inheritdoc />
@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("MarineMaintenance", "GenericCopyDescriptionDialogView", navigationContext, items);
+            NavigateToView("MarineMaintenance", "GenericCopyDescriptionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -64,15 +64,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("MarineMaintenance", "MOCLChecklistDialogView", navigationContext, items);
+            NavigateToView("MarineMaintenance", "MOCLChecklistDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("MarineMaintenance", "MapComponentToJobDialogView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MapComponentToJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -202,15 +202,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object designer)
         {
-            NavigateToView("MarineMaintenance", "MakerModelUsageDialogView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MakerModelUsageDialogView", navigationContext, designer);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("MarineMaintenance", "MapAddtionalDetailsWithAnswerTypeDetailsDialogView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MapAddtionalDetailsWithAnswerTypeDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -220,15 +220,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("MarineMaintenance", "MappedAdditionalDetailsDialogView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MappedAdditionalDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("MarineMaintenance", "MappedEventsWithAdditionalDetailsDialogView", navigationContext, value);
+            NavigateToView("MarineMaintenance", "MappedEventsWithAdditionalDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -244,9 +244,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, bool flag)
         {
-            NavigateToView("MarineMaintenance", "UnmapComponentFromVesselDialogView", navigationContext, value, flag);
+            NavigateToView("MarineMaintenance", "UnmapComponentFromVesselDialogView", navigationContext, selectedVessel, flag);
         }
 
         /// <inheritdoc />

@@ -13,6 +13,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         /// <summary>
         /// Opens the view NavigatesToSolvedBerthDetailDialogView stands for.
         /// </summary>
-        void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+        void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string requestId, object vesselId, object planningCellId);
     }
 }

@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         }
 
         /// <inheritdoc />
-        public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string requestId, object vesselId, object planningCellId)
         {
-            NavigateToView("MasterPlannerDashboard", "SolvedBerthDetailDialogView", navigationContext, new Dictionary<string, string> { { "RequestId", text }, { "VesselId", value?.ToString() }, { "PlanningCellId", value2?.ToString() } });
+            NavigateToView("MasterPlannerDashboard", "SolvedBerthDetailDialogView", navigationContext, new Dictionary<string, string> { { "RequestId", requestId }, { "VesselId", vesselId?.ToString() }, { "PlanningCellId", planningCellId?.ToString() } });
         }
     }
 }

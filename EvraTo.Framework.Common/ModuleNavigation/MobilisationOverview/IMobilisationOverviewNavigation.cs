@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         /// <summary>
         /// Opens the view MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView stands for.
         /// </summary>
-        void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string mobilisationCellIdentifier);
 
         /// <summary>
         /// Opens the view MobilisationOverviewNavigateReleasedCrewView stands for, with the tab refresh parameter its view model reads.
@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         /// <summary>
         /// Opens the view MobilisationOverviewNavigationCrewScheduleActivityView stands for.
         /// </summary>
-        void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items);
+        void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> parameter);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         }
 
         /// <inheritdoc />
-        public void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string mobilisationCellIdentifier)
         {
-            NavigateToView("MobilisationOverviewDashboard", "CrewPoolVesselDetailsDialogView", navigationContext, text);
+            NavigateToView("MobilisationOverviewDashboard", "CrewPoolVesselDetailsDialogView", navigationContext, mobilisationCellIdentifier);
         }
 
         /// <inheritdoc />
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         }
 
         /// <inheritdoc />
-        public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items)
+        public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("MobilisationOverviewDashboard", "CrewScheduledActivityView", items);
+            NavigateToView("MobilisationOverviewDashboard", "CrewScheduledActivityView", parameter);
         }
     }
 }

@@ -8,11 +8,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc
         /// <summary>
         /// Opens the view NavigateToOfficeHazOccSafeActNaivigationView stands for.
         /// </summary>
-        void NavigateToOfficeHazOccSafeActNaivigationView(object value);
+        void NavigateToOfficeHazOccSafeActNaivigationView(object parameter);
 
         /// <summary>
         /// Opens the view NavigateToOfficeStartExisting stands for.
         /// </summary>
-        void NavigateToOfficeStartExisting(object value);
+        void NavigateToOfficeStartExisting(object parameter);
     }
 }

@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc
         }
 
         /// <inheritdoc />
-        public void NavigateToOfficeHazOccSafeActNaivigationView(object value)
+        public void NavigateToOfficeHazOccSafeActNaivigationView(object parameter)
         {
-            NavigateToView("OfficeHazOcc", "OfficeHazOccSafeActNaivigationView", value);
+            NavigateToView("OfficeHazOcc", "OfficeHazOccSafeActNaivigationView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToOfficeStartExisting(object value)
+        public void NavigateToOfficeStartExisting(object parameter)
         {
-            NavigateToView("OfficeHazOcc", "OfficeStartExistingView", value);
+            NavigateToView("OfficeHazOcc", "OfficeStartExistingView", parameter);
         }
     }
 }

@@ -16,27 +16,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange
         }
 
         /// <inheritdoc />
-        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("OfficeManagementOfChange", "CompleteTaskDialogView", navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "CompleteTaskDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateOfficeAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("OfficeManagementOfChange", "OfficeAddEditTaskPermitView", navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeAddEditTaskPermitView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateOfficeChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("OfficeManagementOfChange", "OfficeChecklistDialogView", navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeChecklistDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateOfficeManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("OfficeManagementOfChange", "OfficeManageActionView", navigationContext, items);
+            NavigateToView("OfficeManagementOfChange", "OfficeManageActionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

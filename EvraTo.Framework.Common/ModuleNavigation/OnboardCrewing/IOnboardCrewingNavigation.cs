@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view AttachmentsNavigationView stands for.
         /// </summary>
-        void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value);
+        void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string obaId, object value);
 
         /// <summary>
         /// Opens the view CrewChangeNavigation stands for.
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view NavigateObjectiveHistoryView stands for.
         /// </summary>
-        void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+        void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string cojId, string objectiveDescription, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateOnboardAlertCrewChangeView stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view NavigateToCrewManagement stands for.
         /// </summary>
-        void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToOnboardCrewPersonalDetailView stands for.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view NavigateVesselCashAccountView stands for.
         /// </summary>
-        void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateViewTeamResponsibilityDialog stands for.

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        public void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string obaId, object value)
         {
-            NavigateToView("OnboardCrewing", "AttachmentsNavigationView", navigationContext, text, text2, value);
+            NavigateToView("OnboardCrewing", "AttachmentsNavigationView", navigationContext, vesselId, obaId, value);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string cojId, string objectiveDescription, string vesselId)
         {
-            NavigateToView("OnboardCrewing", "ObjectiveHistoryView", navigationContext, text, text2, text3);
+            NavigateToView("OnboardCrewing", "ObjectiveHistoryView", navigationContext, cojId, objectiveDescription, vesselId);
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("OnboardCrewing", "CrewManagementView", navigationContext, value);
+            NavigateToView("OnboardCrewing", "CrewManagementView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -88,9 +88,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("OnboardCrewing", "VesselCashAccountView", navigationContext, items);
+            NavigateToView("OnboardCrewing", "VesselCashAccountView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

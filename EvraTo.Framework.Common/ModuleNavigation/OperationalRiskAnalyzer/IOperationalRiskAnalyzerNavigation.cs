@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OperationalRiskAnalyzer
         /// <summary>
         /// Opens the view NavigateClientUnderfundingDetail stands for.
         /// </summary>
-        void NavigateClientUnderfundingDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateClientUnderfundingDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId);
 
         /// <summary>
         /// Opens the view NavigateOperationalRiskAnalyzerStartView stands for.
@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OperationalRiskAnalyzer
         /// <summary>
         /// Opens the view NavigateUpcomingPortDetail stands for.
         /// </summary>
-        void NavigateUpcomingPortDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateUpcomingPortDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OperationalRiskAnalyzer
         }
 
         /// <inheritdoc />
-        public void NavigateClientUnderfundingDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateClientUnderfundingDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId)
         {
-            NavigateToView("OperationalRiskAnalyzer", "ClientUnderfundingView", navigationContext, text);
+            NavigateToView("OperationalRiskAnalyzer", "ClientUnderfundingView", navigationContext, coyId);
         }
 
         /// <inheritdoc />
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OperationalRiskAnalyzer
         }
 
         /// <inheritdoc />
-        public void NavigateUpcomingPortDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateUpcomingPortDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("OperationalRiskAnalyzer", "UpcomingPortDetailView", navigationContext, text);
+            NavigateToView("OperationalRiskAnalyzer", "UpcomingPortDetailView", navigationContext, vesselId);
         }
     }
 }
