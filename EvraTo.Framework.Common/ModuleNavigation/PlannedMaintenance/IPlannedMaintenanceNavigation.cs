@@ -18,27 +18,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NaviagteFileAttachments stands for.
         /// </summary>
-        void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int? number, int number2);
+        void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int? maxFileUploadCount, int fileUploadedCount);
 
         /// <summary>
         /// Opens the view NaviagtePlannedMaintenanceAttachments stands for.
         /// </summary>
-        void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory);
+        void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int maxFileUploadCount, int fileUploadedCount, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory);
 
         /// <summary>
         /// Opens the view NaviagteSupportingDocumentsAddEditView stands for.
         /// </summary>
-        void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object value2, string text4, object value3, string text5);
+        void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> filesToUpload, string parentId, object documentId, string accountingCompanyId, string orderNumber, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object subModule, string dctId, object searchTag, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateAddComponentCreateRequisitionService stands for.
         /// </summary>
-        void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag, string text2);
+        void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string vesselInventoryId, object vesselName, bool isNewService, string vlkIdModule);
 
         /// <summary>
         /// Opens the view NavigateAddComponentRotation stands for.
         /// </summary>
-        void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateAddComponentToLandingBasketDialog stands for.
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditJob stands for.
         /// </summary>
-        void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default);
+        void NavigateAddEditJob(string vesselName, string vesselId, string jobId, string systemArea, object parentId, bool copyJob, bool isInViewMode, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool retrieveJob = default, bool pendingDialog = default, bool approveRequest = default, bool approveTechRequest = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditUniqueIdentifierView stands for.
@@ -58,57 +58,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateAddFromCatalogueView stands for.
         /// </summary>
-        void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAddGoodsReceipt stands for.
         /// </summary>
-        void NavigateAddGoodsReceipt(object value);
+        void NavigateAddGoodsReceipt(object parameter);
 
         /// <summary>
         /// Opens the view NavigateAddInventoryLocation stands for.
         /// </summary>
-        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = null);
+        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId = null);
 
         /// <summary>
         /// Opens the view NavigateAddInventoryStockSearchView stands for.
         /// </summary>
-        void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2);
+        void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string addPartToLocationId, object parentId, object selectedSpare);
 
         /// <summary>
         /// Opens the view NavigateAddMultipleLocations stands for.
         /// </summary>
-        void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateAddNewPart stands for.
         /// </summary>
-        void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAddNewService stands for.
         /// </summary>
-        void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAddOrEditComponent stands for.
         /// </summary>
-        void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default, bool isFromMapping = default);
+        void NavigateAddOrEditComponent(object parentNavigationId, string categoryId, string componentId, object parentComponentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object copyComponent = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object sfiCode = default, bool isSchedulerMode = default, bool isFromMapping = default);
 
         /// <summary>
         /// Opens the view NavigateAddOrEditSpares stands for.
         /// </summary>
-        void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default);
+        void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string selectedSpareId, string componentId = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default);
 
         /// <summary>
         /// Opens the view NavigateAddPartToLocation stands for.
         /// </summary>
-        void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+        void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId, object selectedSpare);
 
         /// <summary>
         /// Opens the view NavigateAddToPurchaseBasket stands for.
         /// </summary>
-        void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sparesList);
 
         /// <summary>
         /// Opens the view NavigateAddUniqueIdentifierDialogView stands for.
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateApproveRescheduleWorkOrder stands for.
         /// </summary>
-        void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateAwaitingApprovalPopup stands for.
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateBulkImport stands for.
         /// </summary>
-        void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateBulkImportSummaryView stands for.
@@ -158,32 +158,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateCatalogueMappedComponentDetailsView stands for.
         /// </summary>
-        void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedCatalogue);
 
         /// <summary>
         /// Opens the view NavigateCertificatesHistoryDialog stands for.
         /// </summary>
-        void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5);
+        void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId);
 
         /// <summary>
         /// Opens the view NavigateCertificatesReportWorkOrder stands for.
         /// </summary>
-        void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3 = default);
+        void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string componentId, string workOrderHistoryId = default);
 
         /// <summary>
         /// Opens the view NavigateChangeResponsibility stands for.
         /// </summary>
-        void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+        void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string workOrderId, string workOrderStatusId);
 
         /// <summary>
         /// Opens the view NavigateCloneResource stands for.
         /// </summary>
-        void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+        void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object componentList, object componentDetail);
 
         /// <summary>
         /// Opens the view NavigateCloseOrderWizardViewDialog stands for.
         /// </summary>
-        void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateCloseWorkOrderDialog stands for.
@@ -203,12 +203,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateComponentCounterEditRunningHourDetails stands for.
         /// </summary>
-        void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, bool flag = default);
+        void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object componentId, object componentRunTimeId, object parentId, bool isViewMode = default);
 
         /// <summary>
         /// Opens the view NavigateComponentCounterUpdateReadings stands for.
         /// </summary>
-        void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value);
+        void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string intervalTypeId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateComponentGroup stands for.
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateCopyDescriptionDialog stands for.
         /// </summary>
-        void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3 = default, bool flag = default);
+        void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId, object jobTypeId, object jobIdList = default, bool isMapJob = default);
 
         /// <summary>
         /// Opens the view NavigateCopySparesDialog stands for.
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateCreateRequisition stands for.
         /// </summary>
-        void NavigateCreateRequisition(object value);
+        void NavigateCreateRequisition(object parameter);
 
         /// <summary>
         /// Opens the view NavigateEPermitLinkedDetailsDialogView stands for.
@@ -258,32 +258,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateEditCBMStandards stands for.
         /// </summary>
-        void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parentId, object conditionStandardsList);
 
         /// <summary>
         /// Opens the view NavigateEditInventoryLocation stands for.
         /// </summary>
-        void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string locationId, object parentId);
 
         /// <summary>
         /// Opens the view NavigateEditJobDialog stands for.
         /// </summary>
-        void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateFindSpare stands for.
         /// </summary>
-        void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateFreightMemo stands for.
         /// </summary>
-        void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+        void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string freightOrderNumber, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateFreightOrder stands for.
         /// </summary>
-        void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+        void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string freightOrderNumber, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateGlobalPartsSearchDialog stands for.
@@ -303,17 +303,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateImageEditorView stands for.
         /// </summary>
-        void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag);
+        void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imageSource, string parentId, string title, bool isViewMode);
 
         /// <summary>
         /// Opens the view NavigateImageViewer stands for.
         /// </summary>
-        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text = null);
+        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments, bool showThumbnails, string workOrderHistoryId = null);
 
         /// <summary>
         /// Opens the view NavigateImageViewerNavigation stands for.
         /// </summary>
-        void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, int number);
+        void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments, int selectedIndex);
 
         /// <summary>
         /// Opens the view NavigateInsufficientSparesWorkOrderView stands for.
@@ -333,17 +333,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateInventoryUpdateByComponent stands for.
         /// </summary>
-        void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4);
+        void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object componentId, object systemArea, object parentId, bool fromSelectComponent, object parentComponentId);
 
         /// <summary>
         /// Opens the view NavigateInventoryUpdateSelectComponent stands for.
         /// </summary>
-        void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, string text);
+        void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, string vlkIdModule);
 
         /// <summary>
         /// Opens the view NavigateInventoryValueReport stands for.
         /// </summary>
-        void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateJobs stands for.
@@ -353,22 +353,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateLinkJobs stands for.
         /// </summary>
-        void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkSpare stands for.
         /// </summary>
-        void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag = default, bool flag2 = default);
+        void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, string parentId, System.Collections.Generic.List<string> partList, bool isStore = default, bool isMapSpare = default);
 
         /// <summary>
         /// Opens the view NavigateManageBarcodeDialog stands for.
         /// </summary>
-        void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateManifestReport stands for.
         /// </summary>
-        void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier);
 
         /// <summary>
         /// Opens the view NavigateMapComponent stands for.
@@ -378,37 +378,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateMapComponentDialog stands for.
         /// </summary>
-        void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMapFormMasterSystemTree stands for.
         /// </summary>
-        void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3);
+        void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, object categoryId, object topSystemAreaId);
 
         /// <summary>
         /// Opens the view NavigateMapInventoryLocation stands for.
         /// </summary>
-        void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2);
+        void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, object parentId, object locationIds);
 
         /// <summary>
         /// Opens the view NavigateMapJsaDialog stands for.
         /// </summary>
-        void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMapLocation stands for.
         /// </summary>
-        void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateMapSparesDailogue stands for.
         /// </summary>
-        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateMoveSparesPartialQuantityDialogView stands for.
         /// </summary>
-        void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateMoveSparesView stands for.
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateNoCatalogOrderLineReasonView stands for.
         /// </summary>
-        void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateOrderLinesDialog stands for.
@@ -438,17 +438,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigatePendingComponentDialog stands for.
         /// </summary>
-        void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId);
 
         /// <summary>
         /// Opens the view NavigatePendingFreightOrders stands for.
         /// </summary>
-        void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier);
 
         /// <summary>
         /// Opens the view NavigatePendingJobDialog stands for.
         /// </summary>
-        void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default);
+        void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default);
 
         /// <summary>
         /// Opens the view NavigatePendingRequestPopup stands for.
@@ -468,57 +468,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateProcessRequest stands for.
         /// </summary>
-        void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigatePurchaseBasket stands for.
         /// </summary>
-        void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default);
+        void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object purchaseBasket = default);
 
         /// <summary>
         /// Opens the view NavigateQrCodeView stands for.
         /// </summary>
-        void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+        void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object qrCodeType, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateReassignReportFormsView stands for.
         /// </summary>
-        void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3);
+        void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object pjlId, object pgrId, object formName);
 
         /// <summary>
         /// Opens the view NavigateRejectComponentDialog stands for.
         /// </summary>
-        void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId);
 
         /// <summary>
         /// Opens the view NavigateRejectJobDialog stands for.
         /// </summary>
-        void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId);
 
         /// <summary>
         /// Opens the view NavigateRelatedJobHSEAssessment stands for.
         /// </summary>
-        void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value, bool flag);
+        void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string scheduleTaskId, string workOrderId, object hseAssessment, bool isEditMode);
 
         /// <summary>
         /// Opens the view NavigateReopenReschedule stands for.
         /// </summary>
-        void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, string text2, object value);
+        void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string vesselId, string workOrderId, object dueDate);
 
         /// <summary>
         /// Opens the view NavigateReopenRescheduleWorkOrder stands for.
         /// </summary>
-        void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, string parentId);
 
         /// <summary>
         /// Opens the view NavigateReportForm stands for.
         /// </summary>
-        void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportFormParameters);
 
         /// <summary>
         /// Opens the view NavigateReportFormMapForm stands for.
         /// </summary>
-        void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object categoryId, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateReportForms stands for.
@@ -528,37 +528,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateReportPerformanceRangeWO stands for.
         /// </summary>
-        void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateReportWorkDone stands for.
         /// </summary>
-        void NavigateReportWorkDone(object value);
+        void NavigateReportWorkDone(object parameter);
 
         /// <summary>
         /// Opens the view NavigateRescheduleWorkOrder stands for.
         /// </summary>
-        void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateRescheduleWorkOrderPopup stands for.
         /// </summary>
-        void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateRevisitRescheduleHistory stands for.
         /// </summary>
-        void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reviseRescheduleHistory);
 
         /// <summary>
         /// Opens the view NavigateRoundsHistoryDialog stands for.
         /// </summary>
-        void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5 = default);
+        void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId = default);
 
         /// <summary>
         /// Opens the view NavigateRoundsReportWorkDoneDialog stands for.
         /// </summary>
-        void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5);
+        void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId);
 
         /// <summary>
         /// Opens the view NavigateRoundsReportWorkOrder stands for.
@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateSearchComponent stands for.
         /// </summary>
-        void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool flag);
+        void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool isFromDefect);
 
         /// <summary>
         /// Opens the view NavigateSearchSpareComponentTreeDialogView stands for.
@@ -578,12 +578,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateSelectCatalogueView stands for.
         /// </summary>
-        void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateSelectComponent stands for.
         /// </summary>
-        void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default);
+        void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string parentId, string vlkIdModule, bool isDefectWorkOrder, string hierarchyTemplateId = default);
 
         /// <summary>
         /// Opens the view NavigateSelectHazardousGoodsView stands for.
@@ -593,32 +593,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateSetDefaultLocation stands for.
         /// </summary>
-        void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateSpareAttributesView stands for.
         /// </summary>
-        void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object attributeList);
 
         /// <summary>
         /// Opens the view NavigateSpareDetailsAddToPurchaseBasket stands for.
         /// </summary>
-        void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object spare);
 
         /// <summary>
         /// Opens the view NavigateSpares stands for.
         /// </summary>
-        void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, object value2 = default);
+        void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object spareDetail = default, object vesselInventoryId = default);
 
         /// <summary>
         /// Opens the view NavigateSparesCategorySystemAreaTree stands for.
         /// </summary>
-        void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateStandingWODialog stands for.
         /// </summary>
-        void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel);
 
         /// <summary>
         /// Opens the view NavigateStart stands for.
@@ -628,37 +628,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateStockAgeingReport stands for.
         /// </summary>
-        void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateStockLocationDetails stands for.
         /// </summary>
-        void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedSpareId, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateSuggestedOrderLine stands for.
         /// </summary>
-        void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateSupplierPreferredReasonView stands for.
         /// </summary>
-        void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateSurveyScheduleView stands for.
         /// </summary>
-        void NavigateSurveyScheduleView(string text, bool flag);
+        void NavigateSurveyScheduleView(string vesselId, bool isComponentCounterUpdated);
 
         /// <summary>
         /// Opens the view NavigateSystemAreaTree stands for.
         /// </summary>
-        void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, string text3, string text4, bool flag2);
+        void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string parentId, object categoryId, bool isJobDetails, string jobName, string jobId, bool isAdd);
 
         /// <summary>
         /// Opens the view NavigateSystemAreaTreeDialog stands for.
         /// </summary>
-        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag = false, string text = null, string text2 = null, bool flag2 = false, string text3 = null);
+        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, object categoryId, bool isJobDetails = false, string jobName = null, string jobId = null, bool isAdd = false, string hierarchyTemplateId = null);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
@@ -678,7 +678,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToAddEditStaff stands for.
         /// </summary>
-        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddThirdParty stands for.
@@ -748,7 +748,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToComponentCounterReport stands for.
         /// </summary>
-        void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToComponentCounterResetMeter stands for.
@@ -803,7 +803,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToLocationDetailsView stands for.
         /// </summary>
-        void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object part);
 
         /// <summary>
         /// Opens the view NavigateToLubeOilConsumptionPrintReportDialogView stands for.
@@ -878,7 +878,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToMapJobDialog stands for.
         /// </summary>
-        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapReportEform stands for.
@@ -888,7 +888,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToMapToInventory stands for.
         /// </summary>
-        void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToMappedCertificatesDialog stands for.
@@ -913,7 +913,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToMeasurementStandardPopup stands for.
         /// </summary>
-        void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string scheduleTaskId, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateToMergePurchaseBasketItemView stands for.
@@ -923,7 +923,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToOfficeJobDescription stands for.
         /// </summary>
-        void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string officeJobDescription);
 
         /// <summary>
         /// Opens the view NavigateToOpenViewSSLinkDialog stands for.
@@ -933,7 +933,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToOrderDetailsReport stands for.
         /// </summary>
-        void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string orderNumber);
 
         /// <summary>
         /// Opens the view NavigateToPendingOfficeApprovalDialogView stands for.
@@ -943,7 +943,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToPendingOrdersView stands for.
         /// </summary>
-        void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+        void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselInventoryId, string vesselId, string componentId);
 
         /// <summary>
         /// Opens the view NavigateToPlanCOWDialogView stands for.
@@ -963,7 +963,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToPreviouslyServicedView stands for.
         /// </summary>
-        void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselInventoryId);
 
         /// <summary>
         /// Opens the view NavigateToPrintVesselEPermitDialogView stands for.
@@ -978,7 +978,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToReactivationWODialog stands for.
         /// </summary>
-        void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToRejectedRWDDialogView stands for.
@@ -988,7 +988,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToRescheduleDetail stands for.
         /// </summary>
-        void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string text = default);
+        void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string mocId = default);
 
         /// <summary>
         /// Opens the view NavigateToRescheduleViaMOC stands for.
@@ -998,17 +998,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToRetrieveComponentView stands for.
         /// </summary>
-        void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+        void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId);
 
         /// <summary>
         /// Opens the view NavigateToRetrieveJobView stands for.
         /// </summary>
-        void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+        void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId);
 
         /// <summary>
         /// Opens the view NavigateToRetrieveSparesView stands for.
         /// </summary>
-        void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+        void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId);
 
         /// <summary>
         /// Opens the view NavigateToReviewWorkOrderDetailsView stands for.
@@ -1068,7 +1068,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToSupportingWorkOrder stands for.
         /// </summary>
-        void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToUnlinkRelatedJobsDialogView stands for.
@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateToViewHistoryOfRemarksAndFindings stands for.
         /// </summary>
-        void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewJobDescription stands for.
@@ -1158,52 +1158,52 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateUnmapComponentFromVesselDialog stands for.
         /// </summary>
-        void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+        void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, bool isUnmapDialog);
 
         /// <summary>
         /// Opens the view NavigateUnplannedWorkOrder stands for.
         /// </summary>
-        void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateUpdateCertificate stands for.
         /// </summary>
-        void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId);
 
         /// <summary>
         /// Opens the view NavigateUpdateInventoryByLocationView stands for.
         /// </summary>
-        void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2);
+        void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object componentId, object componentAreaHierarchyList);
 
         /// <summary>
         /// Opens the view NavigateUpdateJobDescription stands for.
         /// </summary>
-        void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string jobDescription, string job);
 
         /// <summary>
         /// Opens the view NavigateUpdateWorkOrderDescription stands for.
         /// </summary>
-        void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default);
+        void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string jobId, string description, bool isVesselJobDescription = default);
 
         /// <summary>
         /// Opens the view NavigateUsageHistory stands for.
         /// </summary>
-        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateValidateFromMarketPlaceView stands for.
         /// </summary>
-        void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateValidateSparesView stands for.
         /// </summary>
-        void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default);
+        void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object potentialMatchRequest, object partList, bool isFromSpare = default, bool isConsumable = default, object orderLineNumbers = default, bool isOrderLineViewClosing = default, bool isFromEditSpares = default, bool isEditSparesPopup = default);
 
         /// <summary>
         /// Opens the view NavigateVesselGuidelines stands for.
         /// </summary>
-        void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselGuidelines);
 
         /// <summary>
         /// Opens the view NavigateVesselOrderConfirmationView stands for.
@@ -1213,32 +1213,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateVesselOrders stands for.
         /// </summary>
-        void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default);
+        void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object vesselOrderDetail = default);
 
         /// <summary>
         /// Opens the view NavigateVesselServiceListingTreeView stands for.
         /// </summary>
-        void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselServiceListingView stands for.
         /// </summary>
-        void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateViewAssociatedJobs stands for.
         /// </summary>
-        void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateViewDuplicateSparePartDetails stands for.
         /// </summary>
-        void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedSpareId);
 
         /// <summary>
         /// Opens the view NavigateViewGuidelines stands for.
         /// </summary>
-        void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string instructions);
 
         /// <summary>
         /// Opens the view NavigateViewHSEAssessment stands for.
@@ -1248,7 +1248,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateViewOrderHistory stands for.
         /// </summary>
-        void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+        void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedSpare, string vesselId, string currencyName);
 
         /// <summary>
         /// Opens the view NavigateViewUniqueIdentifierDialog stands for.
@@ -1258,27 +1258,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateViewVesselOrderDetails stands for.
         /// </summary>
-        void NavigateViewVesselOrderDetails(string text, string text2, string text3, object value, string text4, string text5);
+        void NavigateViewVesselOrderDetails(string vesselId, string orderNumber, string accountingCompanyId, object value, string componentId, string categoryId);
 
         /// <summary>
         /// Opens the view NavigateViewVesselOrderMemo stands for.
         /// </summary>
-        void NavigateViewVesselOrderMemo(string text, string text2, string text3, object value, string text4, string text5);
+        void NavigateViewVesselOrderMemo(string vesselId, string orderNumber, string accountingCompanyId, object value, string componentId, string categoryId);
 
         /// <summary>
         /// Opens the view NavigateWorkBasket stands for.
         /// </summary>
-        void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, string text = default, bool flag = default, bool flag2 = default);
+        void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object workOrderRequest = default, string workOrderId = default, bool isFromVesselDashboard = default, bool locateComponent = default);
 
         /// <summary>
         /// Opens the view NavigateWorkHistory stands for.
         /// </summary>
-        void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default);
+        void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parameters = default);
 
         /// <summary>
         /// Opens the view NavigateWorkHistoryDetail stands for.
         /// </summary>
-        void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default);
+        void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId = default, bool isRejectRWDView = default, string parentId = default, bool isRWDRejected = default, bool isFromBreakInPassage = default);
 
         /// <summary>
         /// Opens the view NavigateWorkOrder stands for.
@@ -1288,12 +1288,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateWorkOrderJobDescription stands for.
         /// </summary>
-        void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderRequest, object jobId);
 
         /// <summary>
         /// Opens the view NavigateWorkOrderPlannerView stands for.
         /// </summary>
-        void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateWorkOrderRequiredSpares stands for.
@@ -1303,7 +1303,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view ReportWorkDoneNavigateAddAttachments stands for.
         /// </summary>
-        void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items);
+        void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string workOrderId, System.Collections.Generic.IEnumerable<string> filesToUpload);
 
         /// <summary>
         /// Opens the view NavigateAddEditLinkedHDMComponentDetailsDialogView stands for.
@@ -1328,12 +1328,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateComponentCategorySystemAreaTree stands for.
         /// </summary>
-        void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditDefaultSupplierViewModel stands for.
         /// </summary>
-        void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToUpdateLubeOilConsumptionAndSupplyView stands for.

@@ -29,33 +29,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int? number, int number2)
+        public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int? maxFileUploadCount, int fileUploadedCount)
         {
-            NavigateToView("PlannedMaintenance", "JobFileAttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 } });
+            NavigateToView("PlannedMaintenance", "JobFileAttachmentNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentId", parentId }, { "MaxFileUploadCountKey", maxFileUploadCount }, { "FileUploadedCountKey", fileUploadedCount } });
         }
 
         /// <inheritdoc />
-        public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
+        public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int maxFileUploadCount, int fileUploadedCount, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
         {
-            NavigateToView("PlannedMaintenance", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 }, { "DocumentCategory", documentCategory } });
+            NavigateToView("PlannedMaintenance", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentId", parentId }, { "MaxFileUploadCountKey", maxFileUploadCount }, { "FileUploadedCountKey", fileUploadedCount }, { "DocumentCategory", documentCategory } });
         }
 
         /// <inheritdoc />
-        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object value2, string text4, object value3, string text5)
+        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> filesToUpload, string parentId, object documentId, string accountingCompanyId, string orderNumber, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object subModule, string dctId, object searchTag, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "SupportingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items }, { "ParentId", text }, { "DocumentId", value }, { "SelectedDocument", technicalDocumentEntityDetail }, { "SubModule", value2 }, { "DctId", text4 }, { "SearchTag", value3 }, { "VesselId", text5 } });
+            NavigateToView("PlannedMaintenance", "SupportingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", filesToUpload }, { "ParentId", parentId }, { "DocumentId", documentId }, { "SelectedDocument", technicalDocumentEntityDetail }, { "SubModule", subModule }, { "DctId", dctId }, { "SearchTag", searchTag }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag, string text2)
+        public void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string vesselInventoryId, object vesselName, bool isNewService, string vlkIdModule)
         {
-            NavigateToView("PlannedMaintenance", "AddComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselInventoryId", text }, { "VesselName", value2 }, { "IsNewService", flag }, { "VlkIdModule", text2 } });
+            NavigateToView("PlannedMaintenance", "AddComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselInventoryId", vesselInventoryId }, { "VesselName", vesselName }, { "IsNewService", isNewService }, { "VlkIdModule", vlkIdModule } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "AddComponentRotationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "AddComponentRotationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -65,9 +65,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default)
+        public void NavigateAddEditJob(string vesselName, string vesselId, string jobId, string systemArea, object parentId, bool copyJob, bool isInViewMode, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool retrieveJob = default, bool pendingDialog = default, bool approveRequest = default, bool approveTechRequest = default)
         {
-            NavigateToView("PlannedMaintenance", "AddEditJobNavigationView", navigationContext, new Dictionary<string, object> { { "VesselName", text }, { "VesselId", text2 }, { "JobId", text3 }, { "SystemAreaKey", text4 }, { "ParentId", value }, { "CopyJobKey", flag }, { "IsInViewMode", flag2 }, { "RetrieveJob", flag3 }, { "PendingDialogParameter", flag4 }, { "ApproveRequestParameter", flag5 }, { "ApproveTechRequestParameter", flag6 } });
+            NavigateToView("PlannedMaintenance", "AddEditJobNavigationView", navigationContext, new Dictionary<string, object> { { "VesselName", vesselName }, { "VesselId", vesselId }, { "JobId", jobId }, { "SystemAreaKey", systemArea }, { "ParentId", parentId }, { "CopyJobKey", copyJob }, { "IsInViewMode", isInViewMode }, { "RetrieveJob", retrieveJob }, { "PendingDialogParameter", pendingDialog }, { "ApproveRequestParameter", approveRequest }, { "ApproveTechRequestParameter", approveTechRequest } });
         }
 
         /// <inheritdoc />
@@ -77,69 +77,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddFromCatalogueView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "AddFromCatalogueView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddGoodsReceipt(object value)
+        public void NavigateAddGoodsReceipt(object parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddGoodsReceiptWizardView", value);
+            NavigateToView("PlannedMaintenance", "AddGoodsReceiptWizardView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = null)
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId = null)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "AddInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
+        public void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string addPartToLocationId, object parentId, object selectedSpare)
         {
-            NavigateToView("PlannedMaintenance", "AddInventoryStockSearchView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "AddPartToLocationId", text2 }, { "ParentId", value }, { "SelectedSpare", value2 } });
+            NavigateToView("PlannedMaintenance", "AddInventoryStockSearchView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "AddPartToLocationId", addPartToLocationId }, { "ParentId", parentId }, { "SelectedSpare", selectedSpare } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "AddMultipleLocationsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "AddMultipleLocationsView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddNewPartView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "AddNewPartView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddVesselServiceNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "AddVesselServiceNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default, bool isFromMapping = default)
+        public void NavigateAddOrEditComponent(object parentNavigationId, string categoryId, string componentId, object parentComponentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object copyComponent = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object sfiCode = default, bool isSchedulerMode = default, bool isFromMapping = default)
         {
-            NavigateToView("PlannedMaintenance", "ComponentAddEditView", new Dictionary<string, object> { { "ParentNavigationIdKey", value }, { "CategoryId", text }, { "ComponentId", text2 }, { "ParentComponentIdKey", value2 }, { "UserMenuItemParam", selectedVessel }, { "CopyComponent", value3 }, { "RetrieveComponent", isFromAddOrEdit }, { "IsInViewMode", isViewMode }, { "SFICodeKey", value4 } });
+            NavigateToView("PlannedMaintenance", "ComponentAddEditView", new Dictionary<string, object> { { "ParentNavigationIdKey", parentNavigationId }, { "CategoryId", categoryId }, { "ComponentId", componentId }, { "ParentComponentIdKey", parentComponentId }, { "UserMenuItemParam", selectedVessel }, { "CopyComponent", copyComponent }, { "RetrieveComponent", isFromAddOrEdit }, { "IsInViewMode", isViewMode }, { "SFICodeKey", sfiCode } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default)
+        public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string selectedSpareId, string componentId = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default)
         {
-            NavigateToView("PlannedMaintenance", "SparesAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "SelectedSpareIdKey", text }, { "ComponentId", text2 }, { "IsInViewMode", isReadOnly } });
+            NavigateToView("PlannedMaintenance", "SparesAddEditView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "SelectedSpareIdKey", selectedSpareId }, { "ComponentId", componentId }, { "IsInViewMode", isReadOnly } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        public void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string vesselId, object selectedSpare)
         {
-            NavigateToView("PlannedMaintenance", "AddPartToLocationView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "SelectedSpare", value2 } });
+            NavigateToView("PlannedMaintenance", "AddPartToLocationView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "VesselId", vesselId }, { "SelectedSpare", selectedSpare } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object sparesList)
         {
-            NavigateToView("PlannedMaintenance", "AddToPurchaseBasketDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "AddToPurchaseBasketDialogView", navigationContext, sparesList);
         }
 
         /// <inheritdoc />
@@ -167,9 +167,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "ApproveRescheduleWorkOrderView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ApproveRescheduleWorkOrderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -179,9 +179,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "BulkImportView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "BulkImportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -197,39 +197,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedCatalogue)
         {
-            NavigateToView("PlannedMaintenance", "CatalogueMappedComponentDetailsView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "CatalogueMappedComponentDetailsView", navigationContext, selectedCatalogue);
         }
 
         /// <inheritdoc />
-        public void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
+        public void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId)
         {
-            NavigateToView("PlannedMaintenance", "CertificatesHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ComponentId", text4 } });
+            NavigateToView("PlannedMaintenance", "CertificatesHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "ComponentId", componentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3 = default)
+        public void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string componentId, string workOrderHistoryId = default)
         {
-            NavigateToView("PlannedMaintenance", "CertificatesReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "SelectedVessel", userMenuItem }, { "WorkOrderId", text }, { "ComponentId", text2 }, { "WorkOrderHistoryId", text3 } });
+            NavigateToView("PlannedMaintenance", "CertificatesReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "SelectedVessel", userMenuItem }, { "WorkOrderId", workOrderId }, { "ComponentId", componentId }, { "WorkOrderHistoryId", workOrderHistoryId } });
         }
 
         /// <inheritdoc />
-        public void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        public void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string workOrderId, string workOrderStatusId)
         {
-            NavigateToView("PlannedMaintenance", "ChangeResponsibilityView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "WorkOrderId", text }, { "WorkOrderStatusId", text2 } });
+            NavigateToView("PlannedMaintenance", "ChangeResponsibilityView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "WorkOrderId", workOrderId }, { "WorkOrderStatusId", workOrderStatusId } });
         }
 
         /// <inheritdoc />
-        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object componentList, object componentDetail)
         {
-            NavigateToView("PlannedMaintenance", "CloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "ComponentListKey", value2 }, { "ComponentDetailKey", value3 } });
+            NavigateToView("PlannedMaintenance", "CloneResourceView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "ComponentListKey", componentList }, { "ComponentDetailKey", componentDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "CloseOrderWizardView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "CloseOrderWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -251,15 +251,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, bool flag = default)
+        public void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object componentId, object componentRunTimeId, object parentId, bool isViewMode = default)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterEditView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", value }, { "ComponentRunTimeId", value2 }, { "ParentId", value3 }, { "IsViewMode", flag } });
+            NavigateToView("PlannedMaintenance", "ComponentCounterEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ComponentRunTimeId", componentRunTimeId }, { "ParentId", parentId }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        public void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string intervalTypeId, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterUpdateReadingsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IntervalTypeId", text2 }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "ComponentCounterUpdateReadingsView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "IntervalTypeId", intervalTypeId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -293,9 +293,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3 = default, bool flag = default)
+        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object parentId, object jobTypeId, object jobIdList = default, bool isMapJob = default)
         {
-            NavigateToView("PlannedMaintenance", "CopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", value }, { "JobTypeId", value2 }, { "JobIdListKey", value3 }, { "IsMapJobKey", flag } });
+            NavigateToView("PlannedMaintenance", "CopyDescriptionDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId }, { "JobTypeId", jobTypeId }, { "JobIdListKey", jobIdList }, { "IsMapJobKey", isMapJob } });
         }
 
         /// <inheritdoc />
@@ -305,9 +305,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateCreateRequisition(object value)
+        public void NavigateCreateRequisition(object parameter)
         {
-            NavigateToView("PlannedMaintenance", "CreateRequisitionWizardView", value);
+            NavigateToView("PlannedMaintenance", "CreateRequisitionWizardView", parameter);
         }
 
         /// <inheritdoc />
@@ -317,39 +317,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parentId, object conditionStandardsList)
         {
-            NavigateToView("PlannedMaintenance", "EditCbmStandardsView", navigationContext, new Dictionary<string, object> { { "ParentId", text }, { "ConditionStandardsList", value } });
+            NavigateToView("PlannedMaintenance", "EditCbmStandardsView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "ConditionStandardsList", conditionStandardsList } });
         }
 
         /// <inheritdoc />
-        public void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string locationId, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "EditInventoryLocationView", navigationContext, new Dictionary<string, object> { { "LocationId", text }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "EditInventoryLocationView", navigationContext, new Dictionary<string, object> { { "LocationId", locationId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "EditJobDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "EditJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "FindSparesView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("PlannedMaintenance", "FindSparesView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string freightOrderNumber, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "FreightOrderNumber", text2 }, { "VesselId", text3 }, { "OpenMemoTab", true } });
+            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "FreightOrderNumber", freightOrderNumber }, { "VesselId", vesselId }, { "OpenMemoTab", true } });
         }
 
         /// <inheritdoc />
-        public void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string freightOrderNumber, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "FreightOrderNumber", text2 }, { "VesselId", text3 } });
+            NavigateToView("PlannedMaintenance", "FreightDetailView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "FreightOrderNumber", freightOrderNumber }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -371,21 +371,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
+        public void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imageSource, string parentId, string title, bool isViewMode)
         {
-            NavigateToView("PlannedMaintenance", "ImageEditorView", navigationContext, new Dictionary<string, object> { { "ImageSourceKey", value }, { "ParentId", text }, { "Title", text2 }, { "IsViewMode", flag } });
+            NavigateToView("PlannedMaintenance", "ImageEditorView", navigationContext, new Dictionary<string, object> { { "ImageSourceKey", imageSource }, { "ParentId", parentId }, { "Title", title }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text = null)
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments, bool showThumbnails, string workOrderHistoryId = null)
         {
-            NavigateToView("PlannedMaintenance", "ImageViewerView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value }, { "ShowThumbnails", flag }, { "WorkOrderHistoryId", text } });
+            NavigateToView("PlannedMaintenance", "ImageViewerView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", imgAttachments }, { "ShowThumbnails", showThumbnails }, { "WorkOrderHistoryId", workOrderHistoryId } });
         }
 
         /// <inheritdoc />
-        public void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, int number)
+        public void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments, int selectedIndex)
         {
-            NavigateToView("PlannedMaintenance", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value }, { "SelectedIndex", number } });
+            NavigateToView("PlannedMaintenance", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", imgAttachments }, { "SelectedIndex", selectedIndex } });
         }
 
         /// <inheritdoc />
@@ -407,21 +407,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4)
+        public void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object componentId, object systemArea, object parentId, bool fromSelectComponent, object parentComponentId)
         {
-            NavigateToView("PlannedMaintenance", "InventoryUpdateByComponentView", new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ComponentId", value }, { "SystemAreaKey", value2 }, { "ParentId", value3 }, { "FromSelectComponent", flag }, { "ParentComponentIdKey", value4 } });
+            NavigateToView("PlannedMaintenance", "InventoryUpdateByComponentView", new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ComponentId", componentId }, { "SystemAreaKey", systemArea }, { "ParentId", parentId }, { "FromSelectComponent", fromSelectComponent }, { "ParentComponentIdKey", parentComponentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, string text)
+        public void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, string vlkIdModule)
         {
-            NavigateToView("PlannedMaintenance", "InventoryUpdateSelectComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ParentId", value }, { "VlkIdModule", text } });
+            NavigateToView("PlannedMaintenance", "InventoryUpdateSelectComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem }, { "ParentId", parentId }, { "VlkIdModule", vlkIdModule } });
         }
 
         /// <inheritdoc />
-        public void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "InventoryValueReportDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "InventoryValueReportDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -431,27 +431,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "LinkJobsDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "LinkJobsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag = default, bool flag2 = default)
+        public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string componentId, string parentId, System.Collections.Generic.List<string> partList, bool isStore = default, bool isMapSpare = default)
         {
-            NavigateToView("PlannedMaintenance", "LinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", items }, { "IsStoreKey", flag }, { "IsMapSpareKey", flag2 } });
+            NavigateToView("PlannedMaintenance", "LinkSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ComponentId", componentId }, { "ParentId", parentId }, { "PartListKey", partList }, { "IsStoreKey", isStore }, { "IsMapSpareKey", isMapSpare } });
         }
 
         /// <inheritdoc />
-        public void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ManageBarcodeDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ManageBarcodeDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier)
         {
-            NavigateToView("PlannedMaintenance", "ManifestReportView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "ManifestReportView", navigationContext, vesselIdentifier);
         }
 
         /// <inheritdoc />
@@ -461,45 +461,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "MapComponentDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MapComponentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        public void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, object categoryId, object topSystemAreaId)
         {
-            NavigateToView("PlannedMaintenance", "ReportFormsMasterSystemTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "TopSystemAreaId", value3 }, { "ParentNavigationContext", navigationContext } });
+            NavigateToView("PlannedMaintenance", "ReportFormsMasterSystemTreeView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId }, { "CategoryId", categoryId }, { "TopSystemAreaId", topSystemAreaId }, { "ParentNavigationContext", navigationContext } });
         }
 
         /// <inheritdoc />
-        public void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
+        public void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, object parentId, object locationIds)
         {
-            NavigateToView("PlannedMaintenance", "MapInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", value }, { "LocationIds", value2 } });
+            NavigateToView("PlannedMaintenance", "MapInventoryLocationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "ParentId", parentId }, { "LocationIds", locationIds } });
         }
 
         /// <inheritdoc />
-        public void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "MapJsaDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MapJsaDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId)
         {
-            NavigateToView("PlannedMaintenance", "ManageLocationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ManageLocationView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "MapSparesDailogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "MapSparesDailogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "MoveSparesPartialQuantityDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MoveSparesPartialQuantityDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -509,9 +509,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "NoCatalogOrderLineReasonView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "NoCatalogOrderLineReasonView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -533,21 +533,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "PendingComponentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", null }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "PendingComponentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", null }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier)
         {
-            NavigateToView("PlannedMaintenance", "PendingFreightOrdersView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "PendingFreightOrdersView", navigationContext, vesselIdentifier);
         }
 
         /// <inheritdoc />
-        public void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default)
+        public void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default)
         {
-            NavigateToView("PlannedMaintenance", "PendingJobDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "PendingJobDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -569,69 +569,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ProcessRequestDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ProcessRequestDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
+        public void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object purchaseBasket = default)
         {
-            NavigateToView("PlannedMaintenance", "PurchaseBasketNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "PurchaseBasketParameter", value } });
+            NavigateToView("PlannedMaintenance", "PurchaseBasketNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "PurchaseBasketParameter", purchaseBasket } });
         }
 
         /// <inheritdoc />
-        public void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        public void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, object qrCodeType, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "GenerateQRCodeView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "QrCodeType", value2 }, { "VesselId", text } });
+            NavigateToView("PlannedMaintenance", "GenerateQRCodeView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "QrCodeType", qrCodeType }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        public void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object pjlId, object pgrId, object formName)
         {
-            NavigateToView("PlannedMaintenance", "ReassignReportFormsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "PjlId", value }, { "PgrId", value2 }, { "FormName", value3 } });
+            NavigateToView("PlannedMaintenance", "ReassignReportFormsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "PjlId", pjlId }, { "PgrId", pgrId }, { "FormName", formName } });
         }
 
         /// <inheritdoc />
-        public void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "RejectComponentDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "RejectComponentDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "RejectJobDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "RejectJobDialogView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value, bool flag)
+        public void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string scheduleTaskId, string workOrderId, object hseAssessment, bool isEditMode)
         {
-            NavigateToView("PlannedMaintenance", "RelatedJobHseAssessmentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ScheduleTaskId", text2 }, { "WorkOrderId", text3 }, { "HseAssessmentKey", value }, { "IsEditMode", flag } });
+            NavigateToView("PlannedMaintenance", "RelatedJobHseAssessmentView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ScheduleTaskId", scheduleTaskId }, { "WorkOrderId", workOrderId }, { "HseAssessmentKey", hseAssessment }, { "IsEditMode", isEditMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, string text2, object value)
+        public void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string vesselId, string workOrderId, object dueDate)
         {
-            NavigateToView("PlannedMaintenance", "ReopenRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", callback }, { "VesselId", text }, { "WorkOrderId", text2 } });
+            NavigateToView("PlannedMaintenance", "ReopenRescheduleNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", callback }, { "VesselId", vesselId }, { "WorkOrderId", workOrderId } });
         }
 
         /// <inheritdoc />
-        public void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, string parentId)
         {
-            NavigateToView("PlannedMaintenance", "ReopenRescheduleDialogView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", text }, { "ParentId", text2 } });
+            NavigateToView("PlannedMaintenance", "ReopenRescheduleDialogView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", workOrderId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reportFormParameters)
         {
-            NavigateToView("PlannedMaintenance", "ViewReportFormNavigationView", navigationContext, new Dictionary<string, object> { { "ReportFormParameters", value } });
+            NavigateToView("PlannedMaintenance", "ViewReportFormNavigationView", navigationContext, new Dictionary<string, object> { { "ReportFormParameters", reportFormParameters } });
         }
 
         /// <inheritdoc />
-        public void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object categoryId, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "MapReportFormsView", navigationContext, new Dictionary<string, object> { { "CategoryId", value }, { "VesselId", text } });
+            NavigateToView("PlannedMaintenance", "MapReportFormsView", navigationContext, new Dictionary<string, object> { { "CategoryId", categoryId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -641,45 +641,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "ReportPerformanceWizardView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ReportPerformanceWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReportWorkDone(object value)
+        public void NavigateReportWorkDone(object parameter)
         {
-            NavigateToView("PlannedMaintenance", "ReportWorkDoneWizardView", value);
+            NavigateToView("PlannedMaintenance", "ReportWorkDoneWizardView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "RescheduleWorkOrderNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RescheduleWorkOrderNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "RescheduleWorkOrderNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RescheduleWorkOrderNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object reviseRescheduleHistory)
         {
-            NavigateToView("PlannedMaintenance", "RevisitHistoryNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "RevisitHistoryNavigationView", navigationContext, reviseRescheduleHistory);
         }
 
         /// <inheritdoc />
-        public void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5 = default)
+        public void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId = default)
         {
-            NavigateToView("PlannedMaintenance", "RoundsHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ScheduleTaskId", text3 }, { "ComponentId", text4 }, { "JobId", text5 } });
+            NavigateToView("PlannedMaintenance", "RoundsHistoryDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "ScheduleTaskId", scheduleTaskId }, { "ComponentId", componentId }, { "JobId", jobId } });
         }
 
         /// <inheritdoc />
-        public void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
+        public void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId)
         {
-            NavigateToView("PlannedMaintenance", "RoundsReportWorkDoneDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", text }, { "WorkOrderHistoryId", text2 }, { "ScheduleTaskId", text3 }, { "ComponentId", text4 }, { "JobId", text5 } });
+            NavigateToView("PlannedMaintenance", "RoundsReportWorkDoneDialogView", navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", workOrderHistoryId }, { "ScheduleTaskId", scheduleTaskId }, { "ComponentId", componentId }, { "JobId", jobId } });
         }
 
         /// <inheritdoc />
@@ -689,9 +689,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool flag)
+        public void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool isFromDefect)
         {
-            NavigateToView("PlannedMaintenance", "SearchComponentDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OrderType", purchaseOrderType }, { "IsFromDefect", flag } });
+            NavigateToView("PlannedMaintenance", "SearchComponentDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "OrderType", purchaseOrderType }, { "IsFromDefect", isFromDefect } });
         }
 
         /// <inheritdoc />
@@ -701,15 +701,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "SelectCatalogueView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SelectCatalogueView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default)
+        public void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string vesselName, string parentId, string vlkIdModule, bool isDefectWorkOrder, string hierarchyTemplateId = default)
         {
-            NavigateToView("PlannedMaintenance", "SelectComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "ParentId", text3 }, { "VlkIdModule", text4 }, { "IsDefectWorkOrder", flag }, { "HierarchyTemplateId", text5 } });
+            NavigateToView("PlannedMaintenance", "SelectComponentView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "ParentId", parentId }, { "VlkIdModule", vlkIdModule }, { "IsDefectWorkOrder", isDefectWorkOrder }, { "HierarchyTemplateId", hierarchyTemplateId } });
         }
 
         /// <inheritdoc />
@@ -719,39 +719,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId)
         {
-            NavigateToView("PlannedMaintenance", "SetDefaultLocationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SetDefaultLocationView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object attributeList)
         {
-            NavigateToView("PlannedMaintenance", "SpareAttributesNavigationView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SpareAttributesNavigationView", navigationContext, attributeList);
         }
 
         /// <inheritdoc />
-        public void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object spare)
         {
-            NavigateToView("PlannedMaintenance", "SpareDetailsAddToPurchaseDialogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SpareDetailsAddToPurchaseDialogView", navigationContext, spare);
         }
 
         /// <inheritdoc />
-        public void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, object value2 = default)
+        public void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object spareDetail = default, object vesselInventoryId = default)
         {
-            NavigateToView("PlannedMaintenance", "SparesView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SpareDetail", value }, { "VesselInventoryId", value2 } });
+            NavigateToView("PlannedMaintenance", "SparesView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "SpareDetail", spareDetail }, { "VesselInventoryId", vesselInventoryId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "SparesSystemAreaTreeView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "SparesSystemAreaTreeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel)
         {
-            NavigateToView("PlannedMaintenance", "StandingWorkOrdersDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value } });
+            NavigateToView("PlannedMaintenance", "StandingWorkOrdersDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", selectedVessel } });
         }
 
         /// <inheritdoc />
@@ -761,45 +761,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "StockAgeingReportView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "StockAgeingReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedSpareId, object vesselId)
         {
-            NavigateToView("PlannedMaintenance", "StockDetailsView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", text }, { "VesselId", value } });
+            NavigateToView("PlannedMaintenance", "StockDetailsView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", selectedSpareId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "SuggestedOrderLineView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "SuggestedOrderLineView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "SupplierPreferredReasonView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "SupplierPreferredReasonView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSurveyScheduleView(string text, bool flag)
+        public void NavigateSurveyScheduleView(string vesselId, bool isComponentCounterUpdated)
         {
-            NavigateToView("PlannedMaintenance", "SurveyScheduleView", new Dictionary<string, object> { { "VesselId", text }, { "IsComponentCounterUpdated", flag } });
+            NavigateToView("PlannedMaintenance", "SurveyScheduleView", new Dictionary<string, object> { { "VesselId", vesselId }, { "IsComponentCounterUpdated", isComponentCounterUpdated } });
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, string text3, string text4, bool flag2)
+        public void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string parentId, object categoryId, bool isJobDetails, string jobName, string jobId, bool isAdd)
         {
-            NavigateToView("PlannedMaintenance", "SystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ParentId", text2 }, { "CategoryId", value }, { "IsJobDetailsKey", flag }, { "JobNameKey", text3 }, { "JobId", text4 }, { "IsAdd", flag2 } });
+            NavigateToView("PlannedMaintenance", "SystemAreaTreeView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId }, { "CategoryId", categoryId }, { "IsJobDetailsKey", isJobDetails }, { "JobNameKey", jobName }, { "JobId", jobId }, { "IsAdd", isAdd } });
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag = false, string text = null, string text2 = null, bool flag2 = false, string text3 = null)
+        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId, object categoryId, bool isJobDetails = false, string jobName = null, string jobId = null, bool isAdd = false, string hierarchyTemplateId = null)
         {
-            NavigateToView("PlannedMaintenance", "SystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value }, { "CategoryId", value2 }, { "IsJobDetailsKey", flag }, { "JobNameKey", text }, { "JobId", text2 }, { "IsAdd", flag2 }, { "HierarchyTemplateId", text3 } });
+            NavigateToView("PlannedMaintenance", "SystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId }, { "CategoryId", categoryId }, { "IsJobDetailsKey", isJobDetails }, { "JobNameKey", jobName }, { "JobId", jobId }, { "IsAdd", isAdd }, { "HierarchyTemplateId", hierarchyTemplateId } });
         }
 
         /// <inheritdoc />
@@ -821,9 +821,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddEditStaffDailogueView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "AddEditStaffDailogueView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -905,9 +905,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCounterReportView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ComponentCounterReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -971,9 +971,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object part)
         {
-            NavigateToView("PlannedMaintenance", "LocationDetailsView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "LocationDetailsView", navigationContext, part);
         }
 
         /// <inheritdoc />
@@ -1061,9 +1061,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "MapJobsDialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "MapJobsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1073,9 +1073,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "MapToInventoryView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "MapToInventoryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1103,9 +1103,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string scheduleTaskId, object vesselId)
         {
-            NavigateToView("PlannedMaintenance", "MeasurementStandardPopupView", navigationContext, new Dictionary<string, object> { { "ScheduleTaskId", text }, { "VesselId", value } });
+            NavigateToView("PlannedMaintenance", "MeasurementStandardPopupView", navigationContext, new Dictionary<string, object> { { "ScheduleTaskId", scheduleTaskId }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -1115,9 +1115,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string officeJobDescription)
         {
-            NavigateToView("PlannedMaintenance", "OfficeJobDescriptionView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "OfficeJobDescriptionView", navigationContext, officeJobDescription);
         }
 
         /// <inheritdoc />
@@ -1127,9 +1127,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string orderNumber)
         {
-            NavigateToView("PlannedMaintenance", "OrderDetailsReportView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "OrderNumber", text2 } });
+            NavigateToView("PlannedMaintenance", "OrderDetailsReportView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "OrderNumber", orderNumber } });
         }
 
         /// <inheritdoc />
@@ -1139,9 +1139,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselInventoryId, string vesselId, string componentId)
         {
-            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, new Dictionary<string, object> { { "VesselInventoryId", text }, { "VesselId", text2 }, { "ComponentId", text3 } });
+            NavigateToView("PlannedMaintenance", "PendingOrdersView", navigationContext, new Dictionary<string, object> { { "VesselInventoryId", vesselInventoryId }, { "VesselId", vesselId }, { "ComponentId", componentId } });
         }
 
         /// <inheritdoc />
@@ -1163,9 +1163,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselInventoryId)
         {
-            NavigateToView("PlannedMaintenance", "PreviouslyServicedView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "PreviouslyServicedView", navigationContext, vesselInventoryId);
         }
 
         /// <inheritdoc />
@@ -1181,9 +1181,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ReactivationWODialogView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ReactivationWODialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1193,7 +1193,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string text = default)
+        public void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string mocId = default)
         {
             NavigateToView("PlannedMaintenance", "RescheduleWorkNavigationView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", workOrderId }, { "WorkOrderHistoryId", pwhId }, { "GetActiveLogs", isFromReport }, { "IsRunningHoursKey", isReadOnly } });
         }
@@ -1205,21 +1205,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "RetrieveComponentView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "RetrieveJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        public void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parentId)
         {
-            NavigateToView("PlannedMaintenance", "RetrieveSparesView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", value } });
+            NavigateToView("PlannedMaintenance", "RetrieveSparesView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -1289,9 +1289,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "SupportingWorkOrderView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "SupportingWorkOrderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1331,9 +1331,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ViewHistoryOfRemarksAndFindingsView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ViewHistoryOfRemarksAndFindingsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1397,63 +1397,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, bool isUnmapDialog)
         {
-            NavigateToView("PlannedMaintenance", "ViewUnmapComponentsForJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value }, { "IsUnmapDialog", flag } });
+            NavigateToView("PlannedMaintenance", "ViewUnmapComponentsForJobsView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", selectedVessel }, { "IsUnmapDialog", isUnmapDialog } });
         }
 
         /// <inheritdoc />
-        public void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "UnplannedWorkOrderView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "UnplannedWorkOrderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("PlannedMaintenance", "UpdateCertificateNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("PlannedMaintenance", "UpdateCertificateNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2)
+        public void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object componentId, object componentAreaHierarchyList)
         {
             NavigateToView("PlannedMaintenance", "InventoryUpdateLocationView", new Dictionary<string, object> { { "SelectedVesselKey", userMenuItem } });
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string jobDescription, string job)
         {
-            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, new Dictionary<string, object> { { "JobDescription", text }, { "JobKey", text2 } });
+            NavigateToView("PlannedMaintenance", "UpdateJobDescriptionView", navigationContext, new Dictionary<string, object> { { "JobDescription", jobDescription }, { "JobKey", job } });
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default)
+        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentId, string jobId, string description, bool isVesselJobDescription = default)
         {
-            NavigateToView("PlannedMaintenance", "UpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", isVesselJobDescription } });
+            NavigateToView("PlannedMaintenance", "UpdateWorkOrderDescriptionView", navigationContext, new Dictionary<string, object> { { "ParentId", parentId }, { "JobId", jobId }, { "DescriptionKey", description }, { "IsVesselDescription", isVesselJobDescription } });
         }
 
         /// <inheritdoc />
-        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "SparesUsageHistoryView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "SparesUsageHistoryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "ValidateMarketPlaceCatalogView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "ValidateMarketPlaceCatalogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default)
+        public void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object potentialMatchRequest, object partList, bool isFromSpare = default, bool isConsumable = default, object orderLineNumbers = default, bool isOrderLineViewClosing = default, bool isFromEditSpares = default, bool isEditSparesPopup = default)
         {
-            NavigateToView("PlannedMaintenance", "ValidateSparesView", navigationContext, new Dictionary<string, object> { { "PotentialMatchRequest", value }, { "PartList", value2 }, { "IsFromSpare", flag }, { "IsConsumable", flag2 }, { "OrderLineNumbers", value3 }, { "IsOrderLineViewClosing", flag3 }, { "IsFromEditSpares", flag4 }, { "IsEditSparesPopup", flag5 } });
+            NavigateToView("PlannedMaintenance", "ValidateSparesView", navigationContext, new Dictionary<string, object> { { "PotentialMatchRequest", potentialMatchRequest }, { "PartList", partList }, { "IsFromSpare", isFromSpare }, { "IsConsumable", isConsumable }, { "OrderLineNumbers", orderLineNumbers }, { "IsOrderLineViewClosing", isOrderLineViewClosing }, { "IsFromEditSpares", isFromEditSpares }, { "IsEditSparesPopup", isEditSparesPopup } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselGuidelines)
         {
-            NavigateToView("PlannedMaintenance", "VesselGuidelinesDialogView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "VesselGuidelinesDialogView", navigationContext, vesselGuidelines);
         }
 
         /// <inheritdoc />
@@ -1463,39 +1463,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
+        public void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object vesselOrderDetail = default)
         {
-            NavigateToView("PlannedMaintenance", "VesselOrdersView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselOrderDetail", value } });
+            NavigateToView("PlannedMaintenance", "VesselOrdersView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselOrderDetail", vesselOrderDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "VesselServiceListingTreeView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "VesselServiceListingTreeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("PlannedMaintenance", "VesselServiceListingView", navigationContext, value);
+            NavigateToView("PlannedMaintenance", "VesselServiceListingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ViewJobsNavigationView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ViewJobsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedSpareId)
         {
-            NavigateToView("PlannedMaintenance", "DuplicateSpareView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", text } });
+            NavigateToView("PlannedMaintenance", "DuplicateSpareView", navigationContext, new Dictionary<string, object> { { "SelectedSpareIdKey", selectedSpareId } });
         }
 
         /// <inheritdoc />
-        public void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string instructions)
         {
-            NavigateToView("PlannedMaintenance", "ViewGuidelinesNavigationView", navigationContext, text);
+            NavigateToView("PlannedMaintenance", "ViewGuidelinesNavigationView", navigationContext, instructions);
         }
 
         /// <inheritdoc />
@@ -1505,9 +1505,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        public void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedSpare, string vesselId, string currencyName)
         {
-            NavigateToView("PlannedMaintenance", "OrderHistoryView", navigationContext, new Dictionary<string, object> { { "SelectedSpare", value }, { "VesselId", text }, { "CurrencyName", text2 } });
+            NavigateToView("PlannedMaintenance", "OrderHistoryView", navigationContext, new Dictionary<string, object> { { "SelectedSpare", selectedSpare }, { "VesselId", vesselId }, { "CurrencyName", currencyName } });
         }
 
         /// <inheritdoc />
@@ -1517,33 +1517,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateViewVesselOrderDetails(string text, string text2, string text3, object value, string text4, string text5)
+        public void NavigateViewVesselOrderDetails(string vesselId, string orderNumber, string accountingCompanyId, object value, string componentId, string categoryId)
         {
-            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", text }, { "OrderNumber", text2 }, { "AccountingCompanyId", text3 }, { "ComponentId", text4 }, { "CategoryId", text5 } });
+            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", vesselId }, { "OrderNumber", orderNumber }, { "AccountingCompanyId", accountingCompanyId }, { "ComponentId", componentId }, { "CategoryId", categoryId } });
         }
 
         /// <inheritdoc />
-        public void NavigateViewVesselOrderMemo(string text, string text2, string text3, object value, string text4, string text5)
+        public void NavigateViewVesselOrderMemo(string vesselId, string orderNumber, string accountingCompanyId, object value, string componentId, string categoryId)
         {
-            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", text }, { "OrderNumber", text2 }, { "AccountingCompanyId", text3 }, { "ComponentId", text4 }, { "CategoryId", text5 }, { "OpenMemoTab", true } });
+            NavigateToView("PlannedMaintenance", "VesselViewOrderDetailsView", new Dictionary<string, object> { { "VesselId", vesselId }, { "OrderNumber", orderNumber }, { "AccountingCompanyId", accountingCompanyId }, { "ComponentId", componentId }, { "CategoryId", categoryId }, { "OpenMemoTab", true } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, string text = default, bool flag = default, bool flag2 = default)
+        public void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object workOrderRequest = default, string workOrderId = default, bool isFromVesselDashboard = default, bool locateComponent = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkOrderRequest", value }, { "WorkOrderId", text }, { "IsFromVesselDashboard", flag }, { "LocateComponent", flag2 } });
+            NavigateToView("PlannedMaintenance", "WorkBasketView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "WorkOrderRequest", workOrderRequest }, { "WorkOrderId", workOrderId }, { "IsFromVesselDashboard", isFromVesselDashboard }, { "LocateComponent", locateComponent } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
+        public void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object parameters = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier }, { "Parameters", value } });
+            NavigateToView("PlannedMaintenance", "WorkHistoryView", new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem }, { "VesselId", userMenuItem?.Identifier }, { "Parameters", parameters } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default)
+        public void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, string workOrderId, string workOrderHistoryId, string scheduleTaskId, string componentId, string jobId = default, bool isRejectRWDView = default, string parentId = default, bool isRWDRejected = default, bool isFromBreakInPassage = default)
         {
-            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, new PMSNavigationParameter { SelectedVessel = value as EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, WorkOrderId = text, WorkOrderHistoryId = text2, ScheduleTaskId = text3, ComponentId = text4, JobId = text5, ParentId = text6, IsRejectRWDView = flag, IsRWDRejected = flag2, IsFromBreakInPassage = flag3 });
+            NavigateToView("PlannedMaintenance", "WorkHistoryDetailsView", navigationContext, new PMSNavigationParameter { SelectedVessel = selectedVessel as EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, WorkOrderId = workOrderId, WorkOrderHistoryId = workOrderHistoryId, ScheduleTaskId = scheduleTaskId, ComponentId = componentId, JobId = jobId, ParentId = parentId, IsRejectRWDView = isRejectRWDView, IsRWDRejected = isRWDRejected, IsFromBreakInPassage = isFromBreakInPassage });
         }
 
         /// <inheritdoc />
@@ -1553,15 +1553,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object workOrderRequest, object jobId)
         {
-            NavigateToView("PlannedMaintenance", "WorkBasketJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", value }, { "JobId", value2 } });
+            NavigateToView("PlannedMaintenance", "WorkBasketJobDetailsView", navigationContext, new Dictionary<string, object> { { "WorkOrderRequest", workOrderRequest }, { "JobId", jobId } });
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId)
         {
-            NavigateToView("PlannedMaintenance", "WorkOrderPlanningNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", value } });
+            NavigateToView("PlannedMaintenance", "WorkOrderPlanningNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -1571,9 +1571,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items)
+        public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string workOrderId, System.Collections.Generic.IEnumerable<string> filesToUpload)
         {
-            NavigateToView("PlannedMaintenance", "DocumentsAddView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "VesselId", text }, { "WorkOrderId", text2 } });
+            NavigateToView("PlannedMaintenance", "DocumentsAddView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "VesselId", vesselId }, { "WorkOrderId", workOrderId } });
         }
 
         /// <inheritdoc />
@@ -1601,15 +1601,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "ComponentCategorySystemAreaTreeView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "ComponentCategorySystemAreaTreeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditDefaultSupplierViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PlannedMaintenance", "AddEditDefaultSupplierView", navigationContext, items);
+            NavigateToView("PlannedMaintenance", "AddEditDefaultSupplierView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlanningManagerDashboard
         /// <summary>
         /// Opens the view NavigatesToPlanningManagerView stands for.
         /// </summary>
-        void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string planningCellId);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlanningManagerDashboard
         }
 
         /// <inheritdoc />
-        public void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string planningCellId)
         {
-            NavigateToView("PlanningManagerDashboard", "PlanningManagerView", navigationContext, text);
+            NavigateToView("PlanningManagerDashboard", "PlanningManagerView", navigationContext, planningCellId);
         }
     }
 }

@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         }
 
         /// <inheritdoc />
-        public void NavigateAddCountriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddCountriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "AddCountriesDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddCountriesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "AddEditPortActivityDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddEditPortActivityDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddPortsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddPortsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "AddPortsDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "AddPortsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -41,45 +41,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         }
 
         /// <inheritdoc />
-        public void NavigateEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "EditPortActivityDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "EditPortActivityDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLoadSearchTemplatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateLoadSearchTemplatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "LoadSearchTemplatesView", navigationContext, items);
+            NavigateToView("PortPlanning", "LoadSearchTemplatesView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOverviewSeachDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateOverviewSeachDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "OverviewSearchDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "OverviewSearchDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "PortPlanningStartView", items);
+            NavigateToView("PortPlanning", "PortPlanningStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigatePortPlanningOverviewFromPositionList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigatePortPlanningOverviewFromPositionList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "PortPlanningOverviewView", navigationContext, items);
+            NavigateToView("PortPlanning", "PortPlanningOverviewView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "SelectPortDialogView", navigationContext, items);
+            NavigateToView("PortPlanning", "SelectPortDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateViewPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("PortPlanning", "ViewSelectedPortsView", navigationContext, items);
+            NavigateToView("PortPlanning", "ViewSelectedPortsView", navigationContext, parameter);
         }
     }
 }

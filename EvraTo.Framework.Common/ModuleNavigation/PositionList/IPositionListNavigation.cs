@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PositionList
         /// <summary>
         /// Opens the view NavigateVesselPosition stands for.
         /// </summary>
-        void NavigateVesselPosition(string text, string text2);
+        void NavigateVesselPosition(string filter, string vesselName);
     }
 }

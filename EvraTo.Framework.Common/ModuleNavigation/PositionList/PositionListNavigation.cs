@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PositionList
         }
 
         /// <inheritdoc />
-        public void NavigateVesselPosition(string text, string text2)
+        public void NavigateVesselPosition(string filter, string vesselName)
         {
-            NavigateToView("PositionList", "PositionListStartView", new PositionListParameter { Filter = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreviewFilter { VesselId = text } });
+            NavigateToView("PositionList", "PositionListStartView", new PositionListParameter { Filter = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreviewFilter { VesselId = filter } });
         }
     }
 }

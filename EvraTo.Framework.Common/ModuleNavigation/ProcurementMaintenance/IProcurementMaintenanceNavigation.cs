@@ -8,12 +8,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         /// <summary>
         /// Opens the view NavigateToCatalogueItemDetailView stands for.
         /// </summary>
-        void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object catId);
 
         /// <summary>
         /// Opens the view NavigateToManageDiscountsDialogView stands for.
         /// </summary>
-        void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view ProcurementMaintenanceNavigateVesselResponsibility stands for.
@@ -23,11 +23,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         /// <summary>
         /// Opens the view ProcurementMaintenanceNavigationChangeVesselResponsibility stands for.
         /// </summary>
-        void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object welnerenId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view ProcurementMaintenanceNavigationNavItem stands for.
         /// </summary>
-        void ProcurementMaintenanceNavigationNavItem(string text);
+        void ProcurementMaintenanceNavigationNavItem(string supplierId);
     }
 }

@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object catId)
         {
-            NavigateToView("ProcurementMaintenance", "CatalogueItemDetailView", navigationContext, value);
+            NavigateToView("ProcurementMaintenance", "CatalogueItemDetailView", navigationContext, catId);
         }
 
         /// <inheritdoc />
-        public void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object companyId, System.Delegate callback)
         {
-            NavigateToView("Common", "ManageCommonDiscountsDialogView", navigationContext, value, callback);
+            NavigateToView("Common", "ManageCommonDiscountsDialogView", navigationContext, companyId, callback);
         }
 
         /// <inheritdoc />
@@ -34,15 +34,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
         }
 
         /// <inheritdoc />
-        public void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object welnerenId, System.Delegate callback)
         {
-            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationChangeVesselResponsibilityView", navigationContext, value, callback);
+            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationChangeVesselResponsibilityView", navigationContext, welnerenId, callback);
         }
 
         /// <inheritdoc />
-        public void ProcurementMaintenanceNavigationNavItem(string text)
+        public void ProcurementMaintenanceNavigationNavItem(string supplierId)
         {
-            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationNavItemView", text);
+            NavigateToView("ProcurementMaintenance", "ProcurementMaintenanceNavigationNavItemView", supplierId);
         }
     }
 }

@@ -23,51 +23,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string roleId, System.Delegate callback)
         {
-            NavigateToView("ProcurementTOM", "AddEditTOMRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "AddEditTOMRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", roleId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string typeId, System.Delegate callback)
         {
-            NavigateToView("ProcurementTOM", "AddEditTypeView", navigationContext, new Dictionary<string, object> { { "TypeId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "AddEditTypeView", navigationContext, new Dictionary<string, object> { { "TypeId", typeId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string categoryId)
         {
-            NavigateToView("ProcurementTOM", "AddEditCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", text } });
+            NavigateToView("ProcurementTOM", "AddEditCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", categoryId } });
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string roleId)
         {
-            NavigateToView("ProcurementTOM", "MapCategoriesToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text } });
+            NavigateToView("ProcurementTOM", "MapCategoriesToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", roleId } });
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback)
+        public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string categoryId, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback)
         {
-            NavigateToView("ProcurementTOM", "MapRolesToCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", text }, { "Action", callback } });
+            NavigateToView("ProcurementTOM", "MapRolesToCategoryView", navigationContext, new Dictionary<string, object> { { "CategoryId", categoryId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapSystemAreasToTOMCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void ProcurementTOMNavigationMapSystemAreasToTOMCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string catId)
         {
-            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMCategoryView", navigationContext, text);
+            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMCategoryView", navigationContext, catId);
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapSystemAreasToTOMTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void ProcurementTOMNavigationMapSystemAreasToTOMTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parameter)
         {
-            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMTypeView", navigationContext, text);
+            NavigateToView("ProcurementTOM", "MapSystemAreasToTOMTypeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string roleId)
         {
-            NavigateToView("ProcurementTOM", "MapUsersToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", text } });
+            NavigateToView("ProcurementTOM", "MapUsersToRoleView", navigationContext, new Dictionary<string, object> { { "RoleId", roleId } });
         }
     }
 }

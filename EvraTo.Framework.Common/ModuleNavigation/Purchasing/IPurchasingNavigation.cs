@@ -8,37 +8,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view NavigateCreateEntityRequisition stands for.
         /// </summary>
-        void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntMergePurchaseBasketItemView stands for.
         /// </summary>
-        void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateEntityAddEditSpare stands for.
         /// </summary>
-        void NavigateEntityAddEditSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool isView);
+        void NavigateEntityAddEditSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string eppId, string epiId, bool isView);
 
         /// <summary>
         /// Opens the view NavigateEntityProcurementItemView stands for.
         /// </summary>
-        void NavigateEntityProcurementItemView(string text, string text2);
+        void NavigateEntityProcurementItemView(string orderNumber, string accountingCompanyId);
 
         /// <summary>
         /// Opens the view NavigateToPendingOrdersView stands for.
         /// </summary>
-        void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string epiId);
 
         /// <summary>
         /// Opens the view NavigateToPendingSalesOrdersView stands for.
         /// </summary>
-        void NavigateToPendingSalesOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateToPendingSalesOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string epiId);
 
         /// <summary>
         /// Opens the view NavigateViewEntityOrderLineAttachment stands for.
         /// </summary>
-        void NavigateViewEntityOrderLineAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateViewEntityOrderLineAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view PurchasingNavigateCreateFreightOrder stands for.
@@ -48,32 +48,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view PurchasingNavigateCreateRequisition stands for.
         /// </summary>
-        void PurchasingNavigateCreateRequisition(object value);
+        void PurchasingNavigateCreateRequisition(object parameter);
 
         /// <summary>
         /// Opens the view PurchasingNavigateEditDelivery stands for.
         /// </summary>
-        void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag);
+        void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string orderNumber, bool flag);
 
         /// <summary>
         /// Opens the view PurchasingNavigateItem stands for.
         /// </summary>
-        void PurchasingNavigateItem(string text, string text2);
+        void PurchasingNavigateItem(string orderNumber, string accountingCompanyId);
 
         /// <summary>
         /// Opens the view PurchasingNavigateItemExisting stands for.
         /// </summary>
-        void PurchasingNavigateItemExisting(object value, object value2);
+        void PurchasingNavigateItemExisting(object orderNo, object coyId);
 
         /// <summary>
         /// Opens the view PurchasingNavigateItemInvoicesTabSelection stands for.
         /// </summary>
-        void PurchasingNavigateItemInvoicesTabSelection(string text, string text2, bool flag);
+        void PurchasingNavigateItemInvoicesTabSelection(string orderNumber, string coyId, bool flag);
 
         /// <summary>
         /// Opens the view PurchasingNavigateItemsMemoTab stands for.
         /// </summary>
-        void PurchasingNavigateItemsMemoTab(string text, string text2);
+        void PurchasingNavigateItemsMemoTab(string orderNumber, string coyId);
 
         /// <summary>
         /// Opens the view PurchasingNavigateStart stands for.
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view PurchasingNavigationVesselOwnerPartSearch stands for.
         /// </summary>
-        void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items);
+        void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> parameter);
 
         /// <summary>
         /// Opens the view PurchasingProcurementOverviewView stands for.

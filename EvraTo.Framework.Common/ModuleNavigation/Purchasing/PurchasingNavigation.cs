@@ -16,45 +16,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Purchasing", "CreateEntityRequisitionView", navigationContext, items);
+            NavigateToView("Purchasing", "CreateEntityRequisitionView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Purchasing", "EntMergePurchaseBasketItemView", navigationContext, items);
+            NavigateToView("Purchasing", "EntMergePurchaseBasketItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAddEditSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool isView)
+        public void NavigateEntityAddEditSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string eppId, string epiId, bool isView)
         {
-            NavigateToView("Purchasing", "EntityAddEditSpareView", navigationContext, text, text2, text3, isView);
+            NavigateToView("Purchasing", "EntityAddEditSpareView", navigationContext, coyId, eppId, epiId, isView);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityProcurementItemView(string text, string text2)
+        public void NavigateEntityProcurementItemView(string orderNumber, string accountingCompanyId)
         {
-            NavigateToView("Purchasing", "EntityProcurementItemView", text, text2);
+            NavigateToView("Purchasing", "EntityProcurementItemView", orderNumber, accountingCompanyId);
         }
 
         /// <inheritdoc />
-        public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string epiId)
         {
-            NavigateToView("Purchasing", "PendingOrdersView", navigationContext, text, text2);
+            NavigateToView("Purchasing", "PendingOrdersView", navigationContext, coyId, epiId);
         }
 
         /// <inheritdoc />
-        public void NavigateToPendingSalesOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateToPendingSalesOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string epiId)
         {
-            NavigateToView("Purchasing", "PendingSalesOrdersView", navigationContext, text, text2);
+            NavigateToView("Purchasing", "PendingSalesOrdersView", navigationContext, coyId, epiId);
         }
 
         /// <inheritdoc />
-        public void NavigateViewEntityOrderLineAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateViewEntityOrderLineAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Purchasing", "ViewEntityOrderLineAttachmentView", navigationContext, value);
+            NavigateToView("Purchasing", "ViewEntityOrderLineAttachmentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -64,39 +64,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateCreateRequisition(object value)
+        public void PurchasingNavigateCreateRequisition(object parameter)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateCreateRequisitionView", value);
+            NavigateToView("Purchasing", "PurchasingNavigateCreateRequisitionView", parameter);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        public void PurchasingNavigateEditDelivery(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string orderNumber, bool flag)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateEditDeliveryView", navigationContext, text, text2, flag);
+            NavigateToView("Purchasing", "PurchasingNavigateEditDeliveryView", navigationContext, accountingCompanyId, orderNumber, flag);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateItem(string text, string text2)
+        public void PurchasingNavigateItem(string orderNumber, string accountingCompanyId)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateItemView", text, text2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemView", orderNumber, accountingCompanyId);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateItemExisting(object value, object value2)
+        public void PurchasingNavigateItemExisting(object orderNo, object coyId)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateItemExistingView", value, value2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemExistingView", orderNo, coyId);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateItemInvoicesTabSelection(string text, string text2, bool flag)
+        public void PurchasingNavigateItemInvoicesTabSelection(string orderNumber, string coyId, bool flag)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateItemInvoicesTabSelectionView", text, text2, flag);
+            NavigateToView("Purchasing", "PurchasingNavigateItemInvoicesTabSelectionView", orderNumber, coyId, flag);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateItemsMemoTab(string text, string text2)
+        public void PurchasingNavigateItemsMemoTab(string orderNumber, string coyId)
         {
-            NavigateToView("Purchasing", "PurchasingNavigateItemsMemoTabView", text, text2);
+            NavigateToView("Purchasing", "PurchasingNavigateItemsMemoTabView", orderNumber, coyId);
         }
 
         /// <inheritdoc />
@@ -106,9 +106,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
+        public void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> parameter)
         {
-            NavigateToView("Purchasing", "PurchasingNavigationVesselOwnerPartSearchView", navigationContext, items);
+            NavigateToView("Purchasing", "PurchasingNavigationVesselOwnerPartSearchView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

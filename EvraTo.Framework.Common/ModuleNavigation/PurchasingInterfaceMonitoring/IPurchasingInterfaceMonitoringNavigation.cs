@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
         /// <summary>
         /// Opens the view FileContentsNavigation stands for.
         /// </summary>
-        void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fileContents);
     }
 }

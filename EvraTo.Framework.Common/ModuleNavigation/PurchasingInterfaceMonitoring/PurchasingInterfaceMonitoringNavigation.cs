@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
         }
 
         /// <inheritdoc />
-        public void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fileContents)
         {
-            NavigateToView("PurchasingInterfacesMonitorDashboard", "DialogFileContents", navigationContext, new Dictionary<string, object> { { "FileContents", text } });
+            NavigateToView("PurchasingInterfacesMonitorDashboard", "DialogFileContents", navigationContext, new Dictionary<string, object> { { "FileContents", fileContents } });
         }
     }
 }

@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         }
 
         /// <inheritdoc />
-        public void NavigateCustomView(string text, string text2, string text3, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateCustomView(string navigationModuleName, string navigationViewName, string navigationParameterJson, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView(text, text2, text3, navigationContext);
+            NavigateToView(navigationModuleName, navigationViewName, navigationParameterJson, navigationContext);
         }
 
         /// <inheritdoc />
-        public void NavigateReport(string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateReport(string reportId, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("Reports", "ReportView", navigationContext, new Dictionary<string, object> { { "Id", text } });
+            NavigateToView("Reports", "ReportView", navigationContext, new Dictionary<string, object> { { "Id", reportId } });
         }
 
         /// <inheritdoc />
-        public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> items, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> parent, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            NavigateToView("Reports", "ModuleSummaryView", text, items, navigationContext);
+            NavigateToView("Reports", "ModuleSummaryView", text, parent, navigationContext);
         }
     }
 }

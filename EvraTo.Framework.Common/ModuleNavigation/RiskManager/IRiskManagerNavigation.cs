@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
         /// <summary>
         /// Opens the view NavigationRiskManagerBrowseAddEditHazard stands for.
         /// </summary>
-        void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2);
+        void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object value, object value2, object value3, string text2);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
         }
 
         /// <inheritdoc />
-        public void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2)
+        public void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object value, object value2, object value3, string text2)
         {
-            NavigateToView("RiskManager", "RiskManagerBrowseAddEditHazardView", navigationContext, text, value, value2, value3, text2);
+            NavigateToView("RiskManager", "RiskManagerBrowseAddEditHazardView", navigationContext, vesselId, value, value2, value3, text2);
         }
     }
 }
