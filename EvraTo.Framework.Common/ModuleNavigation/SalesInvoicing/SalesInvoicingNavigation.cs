@@ -18,27 +18,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AddCustGenerateBillingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void AddCustGenerateBillingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddCustGenerateBillingDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddCustGenerateBillingDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "AddCustGroupMaintainerDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "AddCustGroupMaintainerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3, object value4)
+        public void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedBasicLineRowIdentifier, object accountingCompanyId, string title, object chartHeaderId, object baseCurrency)
         {
-            NavigateToView("SalesInvoicing", "AddEditCopyBasicLineItemDialogView", navigationContext, new Dictionary<string, object> { { "SelectedBasicLineRowIdentifier", value }, { "AccountingCompanyId", value2 }, { "Title", text }, { "ChartHeaderId", value3 }, { "BaseCurrency", value4 } });
+            NavigateToView("SalesInvoicing", "AddEditCopyBasicLineItemDialogView", navigationContext, new Dictionary<string, object> { { "SelectedBasicLineRowIdentifier", selectedBasicLineRowIdentifier }, { "AccountingCompanyId", accountingCompanyId }, { "Title", title }, { "ChartHeaderId", chartHeaderId }, { "BaseCurrency", baseCurrency } });
         }
 
         /// <inheritdoc />
-        public void AddEditMapLegalEntityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void AddEditMapLegalEntityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddEditMapLegalEntityDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddEditMapLegalEntityDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -48,51 +48,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddEditVesselSalesTemplateView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddEditVesselSalesTemplateView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddGroupDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddGroupDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value4)
+        public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object chartHeaderId, object rateScheduleDetail, bool isNew, object invScheduleRateId, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributeDefinitionsForInvSRDetails, object coyId)
         {
-            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "IsNew", flag }, { "InvScheduleRateId", value3 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value4 } });
+            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", chartHeaderId }, { "RateScheduleDetail", rateScheduleDetail }, { "IsNew", isNew }, { "InvScheduleRateId", invScheduleRateId }, { "attributeDefinitionsForInvSRDetails", attributeDefinitionsForInvSRDetails }, { "Coy Id", coyId } });
         }
 
         /// <inheritdoc />
-        public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
+        public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object chartHeaderId, object rateScheduleDetail, object title, object invScheduleRateId, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributeDefinitionsForInvSRDetails, object coyId)
         {
-            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailForHOBRatesDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "Title", value3 }, { "InvScheduleRateId", value4 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value5 } });
+            NavigateToView("SalesInvoicing", "AddInvoiceRateScheduleDetailForHOBRatesDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", chartHeaderId }, { "RateScheduleDetail", rateScheduleDetail }, { "Title", title }, { "InvScheduleRateId", invScheduleRateId }, { "attributeDefinitionsForInvSRDetails", attributeDefinitionsForInvSRDetails }, { "Coy Id", coyId } });
         }
 
         /// <inheritdoc />
-        public void AddPeriodDescGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void AddPeriodDescGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "AddPeriodDescGroupMaintainerDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "AddPeriodDescGroupMaintainerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
+        public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object chartHeaderId, object rateScheduleDetail, object baseCurrency, bool isNew, object invScheduleRateId, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributeDefinitionsForInvSRDetails, object coyId)
         {
-            NavigateToView("SalesInvoicing", "AddRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", value }, { "RateScheduleDetail", value2 }, { "BaseCurrency", value3 }, { "IsNew", flag }, { "InvScheduleRateId", value4 }, { "attributeDefinitionsForInvSRDetails", items }, { "Coy Id", value5 } });
+            NavigateToView("SalesInvoicing", "AddRateScheduleDetailDialogView", navigationContext, new Dictionary<string, object> { { "ChartHeaderId", chartHeaderId }, { "RateScheduleDetail", rateScheduleDetail }, { "BaseCurrency", baseCurrency }, { "IsNew", isNew }, { "InvScheduleRateId", invScheduleRateId }, { "attributeDefinitionsForInvSRDetails", attributeDefinitionsForInvSRDetails }, { "Coy Id", coyId } });
         }
 
         /// <inheritdoc />
-        public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
+        public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object rateScheduleEntity, object attributeManager, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributeDefinitionsForInvSRDetails)
         {
-            NavigateToView("SalesInvoicing", "AddRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", value }, { "AttributeManager", value2 }, { "attributeDefinitionsForInvSRDetails", items } });
+            NavigateToView("SalesInvoicing", "AddRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", rateScheduleEntity }, { "AttributeManager", attributeManager }, { "attributeDefinitionsForInvSRDetails", attributeDefinitionsForInvSRDetails } });
         }
 
         /// <inheritdoc />
-        public void AddSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, object value, object value2, object value3)
+        public void AddSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isSupplier, object coyAndCoyNameDisplay, object accountingCompanyId, object invScheduleRateId)
         {
-            NavigateToView("SalesInvoicing", "AddSupplierDetailsDialogView", navigationContext, new Dictionary<string, object> { { "isSupplier", flag }, { "CoyAndCoyNameDisplay", value }, { "AccountingCompanyId", value2 }, { "InvScheduleRateId", value3 } });
+            NavigateToView("SalesInvoicing", "AddSupplierDetailsDialogView", navigationContext, new Dictionary<string, object> { { "isSupplier", isSupplier }, { "CoyAndCoyNameDisplay", coyAndCoyNameDisplay }, { "AccountingCompanyId", accountingCompanyId }, { "InvScheduleRateId", invScheduleRateId } });
         }
 
         /// <inheritdoc />
@@ -102,51 +102,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value = null)
+        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> documentList, string customerCompanyId, object issueBatchRequest = null)
         {
-            NavigateToView("SalesInvoicing", "AttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "CustomerCompanyId", text }, { "IssueBatchRequest", value } });
+            NavigateToView("SalesInvoicing", "AttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", documentList }, { "CustomerCompanyId", customerCompanyId }, { "IssueBatchRequest", issueBatchRequest } });
         }
 
         /// <inheritdoc />
-        public void BasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, System.Collections.Generic.Dictionary<string, object> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DefferedMappedAccount> items2, System.Delegate callback)
+        public void BasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string chartHeaderId, string customerCompanyId, string customerAccountingCompanyId, string baseCurrency, System.Collections.Generic.Dictionary<string, object> basicLines, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DefferedMappedAccount> deferredMappedAccounts, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "BasicLineItemsDialogView", navigationContext, new Dictionary<string, object>(items) { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "CustomerCompanyId", text3 }, { "CustomerAccountingCompanyId", text4 }, { "BaseCurrency", text5 }, { "DefferedMappedAccounts", items2 }, { "ShowServiceDateMandatoryRequired", callback } });
+            NavigateToView("SalesInvoicing", "BasicLineItemsDialogView", navigationContext, new Dictionary<string, object>(basicLines) { { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "CustomerCompanyId", customerCompanyId }, { "CustomerAccountingCompanyId", customerAccountingCompanyId }, { "BaseCurrency", baseCurrency }, { "DefferedMappedAccounts", deferredMappedAccounts }, { "ShowServiceDateMandatoryRequired", callback } });
         }
 
         /// <inheritdoc />
-        public void BatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void BatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyName, string accountingCompanyId)
         {
-            NavigateToView("SalesInvoicing", "BatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
+            NavigateToView("SalesInvoicing", "BatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", accountingCompanyName }, { "AccountingCompanyId", accountingCompanyId } });
         }
 
         /// <inheritdoc />
-        public void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object completeAuxCodeCollection)
         {
-            NavigateToView("SalesInvoicing", "CompleteAuxCodeDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "CompleteAuxCodeDialogView", navigationContext, completeAuxCodeCollection);
         }
 
         /// <inheritdoc />
-        public void ConsolidatedAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
+        public void ConsolidatedAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> documentList, string customerCompanyId)
         {
-            NavigateToView("SalesInvoicing", "ConsolidatedAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "CustomerCompanyId", text } });
+            NavigateToView("SalesInvoicing", "ConsolidatedAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", documentList }, { "CustomerCompanyId", customerCompanyId } });
         }
 
         /// <inheritdoc />
-        public void CopyCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void CopyCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "CopyCustGroupMaintainerDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "CopyCustGroupMaintainerDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
+        public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object rateScheduleEntity, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> attributeDefinitionsForInvSRDetails)
         {
-            NavigateToView("SalesInvoicing", "CopyRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", value }, { "attributeDefinitionsForInvSRDetails", items } });
+            NavigateToView("SalesInvoicing", "CopyRateScheduleDialogView", navigationContext, new Dictionary<string, object> { { "RateScheduleEntity", rateScheduleEntity }, { "attributeDefinitionsForInvSRDetails", attributeDefinitionsForInvSRDetails } });
         }
 
         /// <inheritdoc />
-        public void CopyVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CopyVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CopyVesselSalesTemplateView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CopyVesselSalesTemplateView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -156,9 +156,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CopyWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag, System.Delegate callback2)
+        public void CopyWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool isAuxPresent, System.Delegate callback2)
         {
-            NavigateToView("SalesInvoicing", "CopyInvoiceWithAuxiliaryDialogView", navigationContext, new Dictionary<string, object> { { "CopyAuxMethod", callback }, { "IsAuxPresent", flag }, { "CopyAuxDialogClosed", callback2 } });
+            NavigateToView("SalesInvoicing", "CopyInvoiceWithAuxiliaryDialogView", navigationContext, new Dictionary<string, object> { { "CopyAuxMethod", callback }, { "IsAuxPresent", isAuxPresent }, { "CopyAuxDialogClosed", callback2 } });
         }
 
         /// <inheritdoc />
@@ -168,27 +168,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateEntitySalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default, bool flag = default)
+        public void CreateEntitySalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object invoiceId, object replyMemoId = default, bool isRejectInvoice = default)
         {
-            NavigateToView("SalesInvoicing", "CreateEntitySalesInvoiceMemoDialogView", navigationContext, value is List<string> ? value : new Dictionary<string, object> { { "InvoiceId", value }, { "ReplyMemoId", value2 }, { "IsRejectInvoice", flag } });
+            NavigateToView("SalesInvoicing", "CreateEntitySalesInvoiceMemoDialogView", navigationContext, invoiceId is List<string> ? invoiceId : new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "ReplyMemoId", replyMemoId }, { "IsRejectInvoice", isRejectInvoice } });
         }
 
         /// <inheritdoc />
-        public void CreateFromMasterTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateFromMasterTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string baseCurrency, string customerCompanyId, string customerAccountingCompanyId, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CreateFromMasterTemplateDialogView", navigationContext, new Dictionary<string, object>(items) { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "AccountingCompanyName", text3 }, { "BaseCurrency", text4 }, { "CustomerCompanyId", text5 }, { "CustomerAccountingCompanyId", text6 } });
+            NavigateToView("SalesInvoicing", "CreateFromMasterTemplateDialogView", navigationContext, new Dictionary<string, object>(parameter) { { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "BaseCurrency", baseCurrency }, { "CustomerCompanyId", customerCompanyId }, { "CustomerAccountingCompanyId", customerAccountingCompanyId } });
         }
 
         /// <inheritdoc />
-        public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CreateFromMasterVesselDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CreateFromMasterVesselDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CreateHobBillingInputDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateHobBillingInputDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "HOBBillingInputDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "HOBBillingInputDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -198,33 +198,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5)
+        public void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string supplierCompanyId, string baseCurrency)
         {
-            NavigateToView("SalesInvoicing", "CreateMasterInvoiceWizardMainView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "ChartHeaderId", text2 }, { "AccountingCompanyName", text3 }, { "SupplierCompanyId", text4 }, { "BaseCurrency", text5 } });
+            NavigateToView("SalesInvoicing", "CreateMasterInvoiceWizardMainView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "SupplierCompanyId", supplierCompanyId }, { "BaseCurrency", baseCurrency } });
         }
 
         /// <inheritdoc />
-        public void CreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        public void CreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string invoiceId, string replyMemoId, bool isRejectInvoice)
         {
-            NavigateToView("SalesInvoicing", "CreateSalesInvoiceMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "ReplyMemoId", text2 }, { "IsRejectInvoice", flag } });
+            NavigateToView("SalesInvoicing", "CreateSalesInvoiceMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "ReplyMemoId", replyMemoId }, { "IsRejectInvoice", isRejectInvoice } });
         }
 
         /// <inheritdoc />
-        public void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text)
+        public void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string supplierCompanyId)
         {
-            NavigateToView("SalesInvoicing", "RechargeRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyPreview", accountingCompanyPreview }, { "SupplierCompanyId", text } });
+            NavigateToView("SalesInvoicing", "RechargeRecoveryDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyPreview", accountingCompanyPreview }, { "SupplierCompanyId", supplierCompanyId } });
         }
 
         /// <inheritdoc />
-        public void CreateReverseAndCreditNoteDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object value)
+        public void CreateReverseAndCreditNoteDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedInvoiceId, string selectedInvoiceNo, string selectedVoucherNo, string selectedCustomerName, bool isMultiPartInvoice, bool isPartialReverse, object salesInvoiceCompanyPreview)
         {
-            NavigateToView("SalesInvoicing", "ReasonForReverseAndCreditNoteDialogView", navigationContext, new Dictionary<string, object> { { "SelectedInvoiceId", text }, { "SelectedInvoiceNo", text2 }, { "SelectedVoucherNo", text3 }, { "SelectedCustomerName", text4 }, { "IsMultiPartInvoice", flag }, { "IsPartialReverse", flag2 }, { "SalesInvoiceCompanyPreview", value } });
+            NavigateToView("SalesInvoicing", "ReasonForReverseAndCreditNoteDialogView", navigationContext, new Dictionary<string, object> { { "SelectedInvoiceId", selectedInvoiceId }, { "SelectedInvoiceNo", selectedInvoiceNo }, { "SelectedVoucherNo", selectedVoucherNo }, { "SelectedCustomerName", selectedCustomerName }, { "IsMultiPartInvoice", isMultiPartInvoice }, { "IsPartialReverse", isPartialReverse }, { "SalesInvoiceCompanyPreview", salesInvoiceCompanyPreview } });
         }
 
         /// <inheritdoc />
-        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, object value, object value2 = default, object value3 = default)
+        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string salesInvoiceType, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string supplierCompanyId, string baseCurrency, object value, object value2 = default, object value3 = default)
         {
-            var values = new Dictionary<string, object> { { "Sales Invoice Type", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 } };
+            var values = new Dictionary<string, object> { { "Sales Invoice Type", salesInvoiceType }, { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "SupplierCompanyId", supplierCompanyId }, { "BaseCurrency", baseCurrency } };
             if (value is bool)
             {
                 // The recharge and recovery flag first (false for a plain invoice), then its summary and lines.
@@ -250,51 +250,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateVesConsReverseAndCreditNoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateVesConsReverseAndCreditNoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "VesConsReverseAndCreditNoteDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "VesConsReverseAndCreditNoteDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CreateVesselMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2)
+        public void CreateVesselMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string invoiceId, object replyMemoId, bool isRejectInvoice, string searchedStatus)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "ReplyMemoId", value }, { "IsRejectInvoice", flag }, { "SearchedStatus", text2 } });
+            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "ReplyMemoId", replyMemoId }, { "IsRejectInvoice", isRejectInvoice }, { "SearchedStatus", searchedStatus } });
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items, string text = null)
+        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> parameter, string invoiceId = null)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceConsolidatedView", items);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceConsolidatedView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value = default)
+        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> parameter, object invoiceId = default)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceView", items);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesInvoiceView", parameter);
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CreateVesselSalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CreateVesselSalesMemoDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CustomerGroupAccValidationView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CustomerGroupAccValidationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "EntViewProjectForEntityView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "EntViewProjectForEntityView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntityAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, bool flag, object value, bool flag2)
+        public void EntityAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> documentList, bool diffCompaniesSelected, object issueBatchRequest, bool isAttachSupplierIdsAvailable)
         {
-            NavigateToView("SalesInvoicing", "EntityAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", items }, { "DiffCompaniesSelected", flag }, { "IssueBatchRequest", value }, { "IsAttachSupplierIdsAvailable", flag2 } });
+            NavigateToView("SalesInvoicing", "EntityAttachToEmailDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", documentList }, { "DiffCompaniesSelected", diffCompaniesSelected }, { "IssueBatchRequest", issueBatchRequest }, { "IsAttachSupplierIdsAvailable", isAttachSupplierIdsAvailable } });
         }
 
         /// <inheritdoc />
@@ -304,75 +304,75 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void EntitySalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        public void EntitySalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string invoiceId, string accountingCompanyId, bool allowToCreateOrReplyToMemo)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "AllowToCreateOrReplyToMemo", flag } });
+            NavigateToView("SalesInvoicing", "EntitySalesInvoiceMainDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "AccountingCompanyId", accountingCompanyId }, { "AllowToCreateOrReplyToMemo", allowToCreateOrReplyToMemo } });
         }
 
         /// <inheritdoc />
-        public void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesOrderNavItemView", items);
+            NavigateToView("SalesInvoicing", "EntitySalesOrderNavItemView", parameter);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteApproveWizardDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteApproveWizardDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteCloseReasonDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteCloseReasonDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteEmailView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteEmailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteRejectReasonDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteRejectReasonDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteWonDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteWonDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void GenerateBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void GenerateBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyName, string accountingCompanyId)
         {
-            NavigateToView("SalesInvoicing", "GenerateIssueBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
+            NavigateToView("SalesInvoicing", "GenerateIssueBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", accountingCompanyName }, { "AccountingCompanyId", accountingCompanyId } });
         }
 
         /// <inheritdoc />
-        public void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "GenerateInvoiceSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "GenerateInvoiceSummaryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void GetMissingRatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void GetMissingRatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId)
         {
-            NavigateToView("SalesInvoicing", "MissingRatesDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text } });
+            NavigateToView("SalesInvoicing", "MissingRatesDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId } });
         }
 
         /// <inheritdoc />
-        public void InvoiceConsolidatedPreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void InvoiceConsolidatedPreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string invoiceId)
         {
-            NavigateToView("SalesInvoicing", "InvoiceConsolidatedPreviewDocumentView", navigationContext, text);
+            NavigateToView("SalesInvoicing", "InvoiceConsolidatedPreviewDocumentView", navigationContext, invoiceId);
         }
 
         /// <inheritdoc />
-        public void IssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void IssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "BatchProcessingSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "BatchProcessingSummaryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -382,153 +382,153 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CreateEntitySalesOrderMemoView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "CreateEntitySalesOrderMemoView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "ConfirmShipmentWizardView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "ConfirmShipmentWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesQuoteEditPoDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntitySalesQuoteEditPoDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityProjectCodeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateEntityProjectCodeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "EntityProjectCodeDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "EntityProjectCodeDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback)
+        public void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, object componentId, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesOrderCreatePartView", navigationContext, new Dictionary<string, object> { { "CoyId", text }, { "ComponentId", value }, { "Action", callback } });
+            NavigateToView("SalesInvoicing", "EntitySalesOrderCreatePartView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "ComponentId", componentId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesShipmentDetailNavigationView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesShipmentDetailNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddEntitySalesOrderLinesNavigationView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddEntitySalesOrderLinesNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> items, EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute value)
+        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> responseList, EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute actionToPerform)
         {
-            NavigateToView("SalesInvoicing", "IssueInvoiceSummaryDialogView", navigationContext, new Dictionary<string, object> { { "ResponseList", items }, { "ActionToPerform", value } });
+            NavigateToView("SalesInvoicing", "IssueInvoiceSummaryDialogView", navigationContext, new Dictionary<string, object> { { "ResponseList", responseList }, { "ActionToPerform", actionToPerform } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback)
+        public void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string hbiId, bool isForDelDoc, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "HbiId", text2 }, { "IsForDelDoc", flag }, { "RefreshOnChange", callback } });
+            NavigateToView("SalesInvoicing", "AddAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "HbiId", hbiId }, { "IsForDelDoc", isForDelDoc }, { "RefreshOnChange", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> items2)
+        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string invoiceId, System.Collections.Generic.IEnumerable<string> filenames, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> cloudEntityExtensionDetail)
         {
-            NavigateToView("SalesInvoicing", "AddEditAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "InvoiceId", text2 }, { "Filenames", items as List<string> ?? new List<string>(items) }, { "CloudEntityExtensionDetail", items2 } });
+            NavigateToView("SalesInvoicing", "AddEditAttachmentDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "InvoiceId", invoiceId }, { "Filenames", filenames as List<string> ?? new List<string>(filenames) }, { "CloudEntityExtensionDetail", cloudEntityExtensionDetail } });
         }
 
         /// <inheritdoc />
-        public void NavigateToAddPeriodDescAutoConfigsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddPeriodDescAutoConfigsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "AddPeriodDescAutoConfigsDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "AddPeriodDescAutoConfigsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAdministrativeToolView(object value = default)
+        public void NavigateToAdministrativeToolView(object parameter = default)
         {
-            NavigateToView("SalesInvoicing", "AdministrativeToolsNavigationView", value);
+            NavigateToView("SalesInvoicing", "AdministrativeToolsNavigationView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAutoConfigsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigateToAutoConfigsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId)
         {
-            NavigateToView("SalesInvoicing", "AutoConfigsNavigationView", navigationContext, text);
+            NavigateToView("SalesInvoicing", "AutoConfigsNavigationView", navigationContext, accountingCompanyId);
         }
 
         /// <inheritdoc />
-        public void NavigateToCompleteAuxCodeGenerateBillsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToCompleteAuxCodeGenerateBillsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object auxCodeCollection, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "CompleteAuxCodeGenerateBillsDialogView", navigationContext, new Dictionary<string, object> { { "AuxCodeCollection", value }, { "RefreshOnChange", callback } });
+            NavigateToView("SalesInvoicing", "CompleteAuxCodeGenerateBillsDialogView", navigationContext, new Dictionary<string, object> { { "AuxCodeCollection", auxCodeCollection }, { "RefreshOnChange", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToConfigureRateScheduleView(object value = default)
+        public void NavigateToConfigureRateScheduleView(object parameter = default)
         {
-            NavigateToView("SalesInvoicing", "RateScheduleStartView", value);
+            NavigateToView("SalesInvoicing", "RateScheduleStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2)
+        public void NavigateToCopyInvoiceTab(string invoiceId, object salesInvoiceCompanyPreview, bool isReversed, string reverseReason, object reasonId, bool isDeleteMultiPartGroup)
         {
-            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", text }, { "SalesInvoiceCompanyPreview", value }, { "IsReversed", flag }, { "ReverseReason", text2 }, { "ReasonId", value2 }, { "IsDeleteMultiPartGroup", flag2 }, { "IsCopyInvoice", true } });
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "SalesInvoiceCompanyPreview", salesInvoiceCompanyPreview }, { "IsReversed", isReversed }, { "ReverseReason", reverseReason }, { "ReasonId", reasonId }, { "IsDeleteMultiPartGroup", isDeleteMultiPartGroup }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
+        public void NavigateToCopyInvoiceTab(string invoiceId, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string supplierCompanyId, string baseCurrency, int documentCount)
         {
-            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", true } });
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "SupplierCompanyId", supplierCompanyId }, { "BaseCurrency", baseCurrency }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
+        public void NavigateToCopyMasterInvoiceTab(string invoiceId, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string supplierCompanyId, string baseCurrency, int documentCount)
         {
-            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", true } });
+            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "SupplierCompanyId", supplierCompanyId }, { "BaseCurrency", baseCurrency }, { "IsCopyInvoice", true } });
         }
 
         /// <inheritdoc />
-        public void NavigateToCreateMasterInvoiceAutoTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToCreateMasterInvoiceAutoTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "MasterInvAutoMainView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "MasterInvAutoMainView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToEditInvoiceTab(object invoiceId, object accountingCompanyId, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", items);
+            NavigateToView("SalesInvoicing", "CopyEditInvoiceNavigationView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6)
+        public void NavigateToEditMasterInvoiceTab(string invoiceId, string accountingCompanyId, string chartHeaderId, string accountingCompanyName, string supplierCompanyId, string baseCurrency)
         {
-            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", text }, { "AccountingCompanyId", text2 }, { "ChartHeaderId", text3 }, { "AccountingCompanyName", text4 }, { "SupplierCompanyId", text5 }, { "BaseCurrency", text6 }, { "IsCopyInvoice", false } });
+            NavigateToView("SalesInvoicing", "CopyEditMasterInvoiceView", new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "AccountingCompanyId", accountingCompanyId }, { "ChartHeaderId", chartHeaderId }, { "AccountingCompanyName", accountingCompanyName }, { "SupplierCompanyId", supplierCompanyId }, { "BaseCurrency", baseCurrency }, { "IsCopyInvoice", false } });
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityPreviewQuoteDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateToEntityPreviewQuoteDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object coyId, object orderNumber)
         {
-            NavigateToView("SalesInvoicing", "EntityPreviewQuoteDocumentView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "OrderNumber", value2 } });
+            NavigateToView("SalesInvoicing", "EntityPreviewQuoteDocumentView", navigationContext, new Dictionary<string, object> { { "CoyId", coyId }, { "OrderNumber", orderNumber } });
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object orderNotes, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "EntityPrintQuoteDialogView", navigationContext, new Dictionary<string, object> { { "OrderNotes", value }, { "Action", callback } });
+            NavigateToView("SalesInvoicing", "EntityPrintQuoteDialogView", navigationContext, new Dictionary<string, object> { { "OrderNotes", orderNotes }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateToGenerateBillingInputsView(string text, bool flag)
+        public void NavigateToGenerateBillingInputsView(string accountingCompanyId, bool isFromInvOp)
         {
-            NavigateToView("SalesInvoicing", "BillingInputMainView", new Dictionary<string, object> { { "AccountingCompanyId", text }, { "IsFromInvOp", flag } });
+            NavigateToView("SalesInvoicing", "BillingInputMainView", new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "IsFromInvOp", isFromInvOp } });
         }
 
         /// <inheritdoc />
-        public void NavigateToInvoiceOperationsView(object value = default)
+        public void NavigateToInvoiceOperationsView(object parameter = default)
         {
-            NavigateToView("SalesInvoicing", "InvoiceOperationsNavigationView", value);
+            NavigateToView("SalesInvoicing", "InvoiceOperationsNavigationView", parameter);
         }
 
         /// <inheritdoc />
@@ -538,15 +538,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToSalesInvoiceTemplateView(object value)
+        public void NavigateToSalesInvoiceTemplateView(object parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoiceTemplateStartView", value);
+            NavigateToView("SalesInvoicing", "SalesInvoiceTemplateStartView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSalesQuotesAndOrder(object value)
+        public void NavigateToSalesQuotesAndOrder(object parameter)
         {
-            NavigateToView("SalesInvoicing", "EntitySalesOrdersStartView", value);
+            NavigateToView("SalesInvoicing", "EntitySalesOrdersStartView", parameter);
         }
 
         /// <inheritdoc />
@@ -556,45 +556,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value = default)
+        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> parameter, System.Delegate callback, object value = default)
         {
-            NavigateToView("SalesInvoicing", "CreateEntityQuotationView", new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["OnRefreshComplete"] = callback });
+            NavigateToView("SalesInvoicing", "CreateEntityQuotationView", new Dictionary<string, object>(parameter ?? new Dictionary<string, object>()) { ["OnRefreshComplete"] = callback });
         }
 
         /// <inheritdoc />
-        public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "VesselAddEditCopyBasicLineItemDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "VesselAddEditCopyBasicLineItemDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void RecoveriesAndRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
+        public void RecoveriesAndRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string coyId, string invoicedCompanyId, string invoicedCoyId, string baseCurrency, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> copyEditInvoiceLineItems)
         {
-            NavigateToView("SalesInvoicing", "RecoveriesAndRechargeDialogView", navigationContext, new Dictionary<string, object> { { "Coy Id", text }, { "Invoiced Company Id", text2 }, { "InvoicedCoyId", text3 }, { "BaseCurrency", text4 }, { "Copy Edit Invoice Line Items", items } });
+            NavigateToView("SalesInvoicing", "RecoveriesAndRechargeDialogView", navigationContext, new Dictionary<string, object> { { "Coy Id", coyId }, { "Invoiced Company Id", invoicedCompanyId }, { "InvoicedCoyId", invoicedCoyId }, { "BaseCurrency", baseCurrency }, { "Copy Edit Invoice Line Items", copyEditInvoiceLineItems } });
         }
 
         /// <inheritdoc />
-        public void SalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoiceMainDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesInvoiceMainDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoicePreviewDocumentView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesInvoicePreviewDocumentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesInvoicingDocumentsAddEditConsolidatedView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "SalesInvoicingDocumentsAddEditConsolidatedView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> items)
+        public void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "SalesOrderCopyQuoteView", items);
+            NavigateToView("SalesInvoicing", "SalesOrderCopyQuoteView", parameter);
         }
 
         /// <inheritdoc />
@@ -604,15 +604,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void ScheduleDateInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ScheduleDateInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "ScheduleDateDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "ScheduleDateDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ScheduleInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, string text2, System.Delegate callback)
+        public void ScheduleInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string parentInvoiceId, bool isMasterInvoice, bool isCreateAPEnabled, string accountingCompanyId, System.Delegate callback)
         {
-            NavigateToView("SalesInvoicing", "CreateInvoiceScheduleDialogView", navigationContext, new Dictionary<string, object> { { "ParentInvoiceId", text }, { "IsMasterInvoice", flag }, { "IsCreateAPEnabled", flag2 }, { "AccountingCompanyId", text2 }, { "SearchActionMethod", callback } });
+            NavigateToView("SalesInvoicing", "CreateInvoiceScheduleDialogView", navigationContext, new Dictionary<string, object> { { "ParentInvoiceId", parentInvoiceId }, { "IsMasterInvoice", isMasterInvoice }, { "IsCreateAPEnabled", isCreateAPEnabled }, { "AccountingCompanyId", accountingCompanyId }, { "SearchActionMethod", callback } });
         }
 
         /// <inheritdoc />
@@ -622,57 +622,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "VesselBasicLineItemsConsolidatedDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "VesselBasicLineItemsConsolidatedDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("SalesInvoicing", "VesselBasicLineItemsDialogView", navigationContext, items);
+            NavigateToView("SalesInvoicing", "VesselBasicLineItemsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void VesselBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyName, string accountingCompanyId)
         {
-            NavigateToView("SalesInvoicing", "VesselBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", text }, { "AccountingCompanyId", text2 } });
+            NavigateToView("SalesInvoicing", "VesselBatchProcessingDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyName", accountingCompanyName }, { "AccountingCompanyId", accountingCompanyId } });
         }
 
         /// <inheritdoc />
-        public void VesselEditDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
+        public void VesselEditDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> invoiceId, string salesInvoicing)
         {
-            NavigateToView("SalesInvoicing", "VesselEditDateDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", items }, { "SalesInvoicing", text } });
+            NavigateToView("SalesInvoicing", "VesselEditDateDialogView", navigationContext, new Dictionary<string, object> { { "InvoiceId", invoiceId }, { "SalesInvoicing", salesInvoicing } });
         }
 
         /// <inheritdoc />
-        public void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("SalesInvoicing", "VesselBatchProcessingSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "VesselBatchProcessingSummaryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselNavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void VesselNavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedItems)
         {
-            NavigateToView("SalesInvoicing", "VesselIssueInvoiceSummaryDialogView", navigationContext, value);
+            NavigateToView("SalesInvoicing", "VesselIssueInvoiceSummaryDialogView", navigationContext, selectedItems);
         }
 
         /// <inheritdoc />
-        public void VesselSalesInvoicingAddDocumentConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        public void VesselSalesInvoicingAddDocumentConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object documentList, System.Delegate callback, bool isViewMode)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentConsolidatedDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", value }, { "DocumentAction", callback }, { "IsViewMode", flag } });
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentConsolidatedDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", documentList }, { "DocumentAction", callback }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void VesselSalesInvoicingAddDocumentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        public void VesselSalesInvoicingAddDocumentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object documentList, System.Delegate callback, bool isViewMode)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", value }, { "DocumentAction", callback }, { "IsViewMode", flag } });
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingAddDocumentDialogView", navigationContext, new Dictionary<string, object> { { "DocumentList", documentList }, { "DocumentAction", callback }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, double doubleValue)
+        public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string accountingCompanyId, string invoiceId, System.Collections.Generic.IEnumerable<string> filenames, double sizeOfDocumentsAdded)
         {
-            NavigateToView("SalesInvoicing", "VesselSalesInvoicingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "InvoiceId", text2 }, { "Filenames", items as List<string> ?? new List<string>(items) }, { "SizeOfDocumentsAdded", doubleValue } });
+            NavigateToView("SalesInvoicing", "VesselSalesInvoicingDocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", accountingCompanyId }, { "InvoiceId", invoiceId }, { "Filenames", filenames as List<string> ?? new List<string>(filenames) }, { "SizeOfDocumentsAdded", sizeOfDocumentsAdded } });
         }
     }
 }

@@ -8,42 +8,42 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <summary>
         /// Opens the view NavigateAddEditUserMapFleetClientVesselView stands for.
         /// </summary>
-        void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag);
+        void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, bool isActive);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserMapFleetFleetVesselView stands for.
         /// </summary>
-        void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag);
+        void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, bool isActive);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserMapFleetMappedVesselView stands for.
         /// </summary>
-        void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag);
+        void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, string departmentName, bool isActive);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserMapFleetUserFleetNavigationView stands for.
         /// </summary>
-        void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items);
+        void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string userName, object fleetDetails, bool isEditMode, string fleetIdentifier, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> fleetNameList);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserMapFleetUserVesselView stands for.
         /// </summary>
-        void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object fleetDetails);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserNavigationView stands for.
         /// </summary>
-        void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateMapAccessView stands for.
         /// </summary>
-        void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object roleIdentifier, object roleName);
 
         /// <summary>
         /// Opens the view NavigateMapVettingCategory stands for.
         /// </summary>
-        void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateRolePermissionsReportNavigationView stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <summary>
         /// Opens the view SecurityNavigateAddEditUserDetail stands for.
         /// </summary>
-        void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view SecurityNavigateApplicationModule stands for.
@@ -73,12 +73,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <summary>
         /// Opens the view SecurityNavigateEditUserPcnNumber stands for.
         /// </summary>
-        void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view SecurityNavigateEditUserSiteDetail stands for.
         /// </summary>
-        void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view SecurityNavigateFleetList stands for.
@@ -88,27 +88,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <summary>
         /// Opens the view SecurityNavigateMapModules stands for.
         /// </summary>
-        void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId);
 
         /// <summary>
         /// Opens the view SecurityNavigateMapRoleAccessToControl stands for.
         /// </summary>
-        void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId);
 
         /// <summary>
         /// Opens the view SecurityNavigateMapRoleRights stands for.
         /// </summary>
-        void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object selectedModuleName);
 
         /// <summary>
         /// Opens the view SecurityNavigateMapRolesToUser stands for.
         /// </summary>
-        void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+        void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object loginId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view SecurityNavigateMapUserToFleet stands for.
         /// </summary>
-        void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+        void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object selectedFleetName, object departmentId);
 
         /// <summary>
         /// Opens the view SecurityNavigateRoleList stands for.

@@ -17,51 +17,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
+        public void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, bool isActive)
         {
-            NavigateToView("Security", "AddEditUserMapFleetClientVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
+            NavigateToView("Security", "AddEditUserMapFleetClientVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", fleetIdentifier }, { "FleetName", fleetName }, { "OfficeName", officeName }, { "IsActive", isActive } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
+        public void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, bool isActive)
         {
-            NavigateToView("Security", "AddEditUserMapFleetFleetVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
+            NavigateToView("Security", "AddEditUserMapFleetFleetVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", fleetIdentifier }, { "FleetName", fleetName }, { "OfficeName", officeName }, { "IsActive", isActive } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        public void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string fleetIdentifier, string fleetName, string officeName, string departmentName, bool isActive)
         {
-            NavigateToView("Security", "AddEditUserMapFleetMappedVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "DepartmentName", text4 }, { "IsActive", flag } });
+            NavigateToView("Security", "AddEditUserMapFleetMappedVesselView", navigationContext, new Dictionary<string, object> { { "FleetIdentifier", fleetIdentifier }, { "FleetName", fleetName }, { "OfficeName", officeName }, { "DepartmentName", departmentName }, { "IsActive", isActive } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
+        public void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string userName, object fleetDetails, bool isEditMode, string fleetIdentifier, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> fleetNameList)
         {
-            NavigateToView("Security", "AddEditUserMapFleetUserFleetNavigationView", navigationContext, new Dictionary<string, object> { { "UserName", text }, { "FleetDetails", value }, { "IsEditMode", flag }, { "FleetIdentifier", text2 }, { "FleetNameList", items } });
+            NavigateToView("Security", "AddEditUserMapFleetUserFleetNavigationView", navigationContext, new Dictionary<string, object> { { "UserName", userName }, { "FleetDetails", fleetDetails }, { "IsEditMode", isEditMode }, { "FleetIdentifier", fleetIdentifier }, { "FleetNameList", fleetNameList } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object fleetDetails)
         {
-            NavigateToView("Security", "AddEditUserMapFleetUserVesselView", navigationContext, new Dictionary<string, object> { { "FleetDetails", value } });
+            NavigateToView("Security", "AddEditUserMapFleetUserVesselView", navigationContext, new Dictionary<string, object> { { "FleetDetails", fleetDetails } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedId, System.Delegate callback)
         {
-            NavigateToView("Security", "AddEditUserNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
+            NavigateToView("Security", "AddEditUserNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object roleIdentifier, object roleName)
         {
-            NavigateToView("Security", "MapAccessView", navigationContext, value, value2);
+            NavigateToView("Security", "MapAccessView", navigationContext, roleIdentifier, roleName);
         }
 
         /// <inheritdoc />
-        public void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback)
         {
-            NavigateToView("Security", "MapVettingCategoryView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "MapVettingCategoryView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -77,9 +77,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string selectedId, System.Delegate callback)
         {
-            NavigateToView("Security", "AddEditUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
+            NavigateToView("Security", "AddEditUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -95,15 +95,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback)
         {
-            NavigateToView("Security", "EditUserPcnView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "EditUserPcnView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, System.Delegate callback)
         {
-            NavigateToView("Security", "EditUserSiteDetailView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
+            NavigateToView("Security", "EditUserSiteDetailView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -113,33 +113,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId)
         {
-            NavigateToView("Security", "MapModuleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", value } });
+            NavigateToView("Security", "MapModuleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId } });
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId)
         {
-            NavigateToView("Security", "MapRoleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", value } });
+            NavigateToView("Security", "MapRoleAccessView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId } });
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object selectedModuleName)
         {
-            NavigateToView("Security", "MapRoleRightsView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedModuleName", value2 } });
+            NavigateToView("Security", "MapRoleRightsView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "SelectedModuleName", selectedModuleName } });
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        public void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object loginId, System.Delegate callback)
         {
-            NavigateToView("Security", "MapRolesToUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "LoginId", value2 }, { "Action", callback } });
+            NavigateToView("Security", "MapRolesToUserView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "LoginId", loginId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        public void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedId, object selectedFleetName, object departmentId)
         {
-            NavigateToView("Security", "MapUserToFleetView", navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedFleetName", value2 }, { "DepartmentId", value3 } });
+            NavigateToView("Security", "MapUserToFleetView", navigationContext, new Dictionary<string, object> { { "SelectedId", selectedId }, { "SelectedFleetName", selectedFleetName }, { "DepartmentId", departmentId } });
         }
 
         /// <inheritdoc />

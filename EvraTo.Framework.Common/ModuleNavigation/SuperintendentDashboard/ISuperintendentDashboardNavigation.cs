@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         /// <summary>
         /// Opens the view NavigateIncidentReport stands for.
         /// </summary>
-        void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime);
+        void NavigateIncidentReport(object selectedIncidentId, object vesselId, object startDateTime, System.DateTime endDateTime);
 
         /// <summary>
         /// Opens the view NavigateInspections stands for.
@@ -16,8 +16,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter);
 
         /// <summary>
-        /// Opens the view <paramref name="text2"/> of module <paramref name="text"/> (the module's start view when it has none of that name).
+        /// Opens the view <paramref name="viewName"/> of module <paramref name="moduleName"/> (the module's start view when it has none of that name).
         /// </summary>
-        void NavigateToModule(string text, string text2);
+        void NavigateToModule(string moduleName, string viewName);
     }
 }

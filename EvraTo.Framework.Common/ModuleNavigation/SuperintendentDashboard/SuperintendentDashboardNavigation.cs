@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime)
+        public void NavigateIncidentReport(object selectedIncidentId, object vesselId, object startDateTime, System.DateTime endDateTime)
         {
-            NavigateToView("HazOcs", "StartDetailView", new HazOcs.HazOcsParameter { SelectedIncidentId = value as string, IncidentFilter = { IncidentIds = new List<string> { value as string }, VesselIds = new List<string> { value2 as string }, StartDateTime = Convert.ToDateTime(value3), EndDateTime = dateTime } });
+            NavigateToView("HazOcs", "StartDetailView", new HazOcs.HazOcsParameter { SelectedIncidentId = selectedIncidentId as string, IncidentFilter = { IncidentIds = new List<string> { selectedIncidentId as string }, VesselIds = new List<string> { vesselId as string }, StartDateTime = Convert.ToDateTime(startDateTime), EndDateTime = endDateTime } });
         }
 
         /// <inheritdoc />
@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateToModule(string text, string text2)
+        public void NavigateToModule(string moduleName, string viewName)
         {
-            NavigateToModuleView(text, text2, null);
+            NavigateToModuleView(moduleName, viewName, null);
         }
     }
 }

@@ -8,16 +8,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <summary>
         /// Opens the view NavigateHazoccLandingPage stands for.
         /// </summary>
-        void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view OpenEnvironmentalManagementLandingPage stands for.
         /// </summary>
-        void OpenEnvironmentalManagementLandingPage(object value);
+        void OpenEnvironmentalManagementLandingPage(object parameter);
 
         /// <summary>
         /// Opens the view OpenVoyageReportingLandingPage stands for.
         /// </summary>
-        void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items);
+        void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> parameter);
     }
 }

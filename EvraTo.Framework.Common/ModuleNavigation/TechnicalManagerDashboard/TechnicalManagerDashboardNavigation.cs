@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("HazOcs", "HazOccLandingPageView", items);
+            NavigateToView("HazOcs", "HazOccLandingPageView", parameter);
         }
 
         /// <inheritdoc />
-        public void OpenEnvironmentalManagementLandingPage(object value)
+        public void OpenEnvironmentalManagementLandingPage(object parameter)
         {
-            NavigateToView("EnvironmentalManagement", "LandingPageView", value);
+            NavigateToView("EnvironmentalManagement", "LandingPageView", parameter);
         }
 
         /// <inheritdoc />
-        public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
+        public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("VoyageReporting", "VoyageReportingLandingPageView", items);
+            NavigateToView("VoyageReporting", "VoyageReportingLandingPageView", parameter);
         }
     }
 }

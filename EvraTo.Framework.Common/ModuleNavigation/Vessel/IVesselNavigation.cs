@@ -8,77 +8,77 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view EformAddEditHtmlView stands for.
         /// </summary>
-        void EformAddEditHtmlView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, System.Delegate callback, bool flag, string text2, System.Delegate callback2);
+        void EformAddEditHtmlView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object eformTemplate, object eformHistory, System.Delegate callback, bool isInViewMode, string userName, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view NaviagteVesselAttachments stands for.
         /// </summary>
-        void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2);
+        void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int maxFileUploadCount, int fileUploadedCount, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string vesselId);
 
         /// <summary>
         /// Opens the view NavigatToAddEditCrewView stands for.
         /// </summary>
-        void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag);
+        void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object crewDetails, bool isEditMode);
 
         /// <summary>
         /// Opens the view NavigateAddEditCrewUnionDialog stands for.
         /// </summary>
-        void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+        void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object crewDetails, object parentId);
 
         /// <summary>
         /// Opens the view NavigateAddEditEquipmentDialog stands for.
         /// </summary>
-        void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null);
+        void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object equipmentDetails = null);
 
         /// <summary>
         /// Opens the view NavigateAddEditPropellerPitch stands for.
         /// </summary>
-        void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string parentId);
 
         /// <summary>
         /// Opens the view NavigateImageViewer stands for.
         /// </summary>
-        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments);
 
         /// <summary>
         /// Opens the view NavigateAddEditEform stands for.
         /// </summary>
-        void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3);
+        void NavigateAddEditEform(string vesselId, string vesselName, object eformTemplate, object eformHistory, System.Delegate callback, bool isInViewMode, string userName);
 
         /// <summary>
         /// Opens the view NavigateAddEditOdsEquipmentView stands for.
         /// </summary>
-        void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateCOBConfigurationDialog stands for.
         /// </summary>
-        void NavigateCOBConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCOBConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesId);
 
         /// <summary>
         /// Opens the view NavigateSelectRollingPOOrder stands for.
         /// </summary>
-        void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToBunkerFuelOilTypesDialog stands for.
         /// </summary>
-        void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToCapacitiesAndDimensionsView stands for.
         /// </summary>
-        void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions);
 
         /// <summary>
         /// Opens the view NavigateToCarDeckLoadAndDeckAreaDialogView stands for.
         /// </summary>
-        void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions);
 
         /// <summary>
         /// Opens the view NavigateToChangeResponsibilityDialog stands for.
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToContainerHoldsView stands for.
         /// </summary>
-        void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions);
 
         /// <summary>
         /// Opens the view NavigateToCopyCurrentOwnerDetailView stands for.
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToCopyStandardLimitsDialog stands for.
         /// </summary>
-        void NavigateToCopyStandardLimitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCopyStandardLimitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToCraftMovementStartView stands for.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToCraneDetailsView stands for.
         /// </summary>
-        void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object craneDetails);
 
         /// <summary>
         /// Opens the view NavigateToCrewListTabView stands for.
@@ -138,12 +138,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToDeactivateNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToEditCylinderLoadPointDialog stands for.
         /// </summary>
-        void NavigateToEditCylinderLoadPointDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToEditCylinderLoadPointDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToEditFleetDialog stands for.
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToEformLinkedShowDialog stands for.
         /// </summary>
-        void NavigateToEformLinkedShowDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToEformLinkedShowDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object eformData);
 
         /// <summary>
         /// Opens the view NavigateToEformPrintPreviewDialogView stands for.
@@ -168,17 +168,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToMaintainerSetup stands for.
         /// </summary>
-        void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId);
 
         /// <summary>
         /// Opens the view NavigateToManageDryDockView stands for.
         /// </summary>
-        void NavigateToManageDryDockView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToManageDryDockView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view NavigateToManageNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToManageServiceFleetDialog stands for.
@@ -203,12 +203,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToSlopDetailsView stands for.
         /// </summary>
-        void NavigateToSlopDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToSlopDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoTanklist);
 
         /// <summary>
         /// Opens the view NavigateToTankCapacitiesView stands for.
         /// </summary>
-        void NavigateToTankCapacitiesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void NavigateToTankCapacitiesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoTanklist);
 
         /// <summary>
         /// Opens the view NavigateToUpdateCraftMovementDialog stands for.
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToViewNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselDetailImage stands for.
@@ -238,22 +238,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateVesselDetailView stands for.
         /// </summary>
-        void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselManagementAddEditView stands for.
         /// </summary>
-        void NavigateVesselManagementAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, System.Delegate callback);
+        void NavigateVesselManagementAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string managementId, object parentId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateVesselManagementCompanyDetailsView stands for.
         /// </summary>
-        void NavigateVesselManagementCompanyDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+        void NavigateVesselManagementCompanyDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string managementId);
 
         /// <summary>
         /// Opens the view NavigateVesselOdsSetup stands for.
         /// </summary>
-        void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateVessels stands for.
@@ -263,47 +263,47 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view VesselNavigateAddEditBallastTank stands for.
         /// </summary>
-        void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditBilgeTanks stands for.
         /// </summary>
-        void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditBunkerCapacity stands for.
         /// </summary>
-        void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4);
+        void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object oilType, object oilTypeName, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditCommunication stands for.
         /// </summary>
-        void VesselNavigateAddEditCommunication(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+        void VesselNavigateAddEditCommunication(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId, object vesselCommunicationId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditFairplay stands for.
         /// </summary>
-        void VesselNavigateAddEditFairplay(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default, System.Delegate callback = default);
+        void VesselNavigateAddEditFairplay(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId = default, System.Delegate callback = default);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditLubOil stands for.
         /// </summary>
-        void VesselNavigateAddEditLubOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void VesselNavigateAddEditLubOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditMainGeneratorTrial stands for.
         /// </summary>
-        void VesselNavigateAddEditMainGeneratorTrial(object value, bool flag = default);
+        void VesselNavigateAddEditMainGeneratorTrial(object selectedRequest, bool isViewMode = default);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditSewageHoldingTanks stands for.
         /// </summary>
-        void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddEditSludgeOil stands for.
         /// </summary>
-        void VesselNavigateAddEditSludgeOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void VesselNavigateAddEditSludgeOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigateAddVessel stands for.
@@ -313,12 +313,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view VesselNavigateInvalidEngineDetails stands for.
         /// </summary>
-        void VesselNavigateInvalidEngineDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void VesselNavigateInvalidEngineDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object engineDetailList);
 
         /// <summary>
         /// Opens the view VesselNavigateItem stands for.
         /// </summary>
-        void VesselNavigateItem(string text, bool CloseActiveTab = default, bool flag = default);
+        void VesselNavigateItem(string vesselId, bool CloseActiveTab = default, bool isCargoTabSelected = default);
 
         /// <summary>
         /// Opens the view VesselNavigateStart stands for.
@@ -328,36 +328,36 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view VesselNavigateToAddEditPerformanceTrial stands for.
         /// </summary>
-        void VesselNavigateToAddEditPerformanceTrial(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void VesselNavigateToAddEditPerformanceTrial(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view VesselNavigationComparePerformance stands for.
         /// </summary>
-        void VesselNavigationComparePerformance(object value);
+        void VesselNavigationComparePerformance(object parameter);
 
         /// <summary>
         /// Opens the view VesselNavigationEditContractSupplier stands for.
         /// </summary>
-        void VesselNavigationEditContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4);
+        void VesselNavigationEditContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object contractSupplierTypeId, object vesselContractSupplierId, object parentId);
 
         /// <summary>
         /// Opens the view VesselNavigationListing stands for.
         /// </summary>
-        void VesselNavigationListing(object value);
+        void VesselNavigationListing(object coyId);
 
         /// <summary>
         /// Opens the view VesselNavigationListingItem stands for.
         /// </summary>
-        void VesselNavigationListingItem(object value);
+        void VesselNavigationListingItem(object vesselId);
 
         /// <summary>
         /// Opens the view VesselNavigationMainGeneratorMonthlyPerformance stands for.
         /// </summary>
-        void VesselNavigationMainGeneratorMonthlyPerformance(object value, bool flag);
+        void VesselNavigationMainGeneratorMonthlyPerformance(object selectedRequest, bool isViewMode);
 
         /// <summary>
         /// Opens the view VesselNavigationMonthlyPerformance stands for.
         /// </summary>
-        void VesselNavigationMonthlyPerformance(object value, bool flag);
+        void VesselNavigationMonthlyPerformance(object selectedRequest, bool isViewMode);
     }
 }

@@ -18,100 +18,100 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void EformAddEditHtmlView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, System.Delegate callback, bool flag, string text2, System.Delegate callback2)
+        public void EformAddEditHtmlView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object eformTemplate, object eformHistory, System.Delegate callback, bool isInViewMode, string userName, System.Delegate callback2)
         {
-            NavigateToView("Vessel", "EformAddEditHtmlView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "EformTemplate", value }, { "EformHistory", value2 }, { "IsInViewMode", flag }, { "UserName", text2 }, { "SelectedAction", callback2 } });
+            NavigateToView("Vessel", "EformAddEditHtmlView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "EformTemplate", eformTemplate }, { "EformHistory", eformHistory }, { "IsInViewMode", isInViewMode }, { "UserName", userName }, { "SelectedAction", callback2 } });
         }
 
         /// <inheritdoc />
-        public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2)
+        public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> filesToUpload, string parentId, int maxFileUploadCount, int fileUploadedCount, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string vesselId)
         {
-            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", text }, { "MaxFileUploadCountKey", number }, { "FileUploadedCountKey", number2 }, { "DocumentCategory", documentCategory }, { "VesselId", text2 } });
+            NavigateToView("Vessel", "AttachmentsNavigationView", navigationContext, new Dictionary<string, object> { { "FilesToUpload", filesToUpload == null ? null : new List<string>(filesToUpload) }, { "ParentId", parentId }, { "MaxFileUploadCountKey", maxFileUploadCount }, { "FileUploadedCountKey", fileUploadedCount }, { "DocumentCategory", documentCategory }, { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
+        public void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object crewDetails, bool isEditMode)
         {
-            NavigateToView("Vessel", "AddEditCrewView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CrewDetails", value }, { "IsEditMode", flag } });
+            NavigateToView("Vessel", "AddEditCrewView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "CrewDetails", crewDetails }, { "IsEditMode", isEditMode } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object crewDetails, object parentId)
         {
-            NavigateToView("Vessel", "CrewUnionAddEditDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CrewDetails", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "CrewUnionAddEditDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "CrewDetails", crewDetails }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null)
+        public void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object equipmentDetails = null)
         {
-            NavigateToView("Vessel", "AddEditEquipmentDialogView", navigationContext, new Dictionary<string, object> { { "EquipmentDetails", value } });
+            NavigateToView("Vessel", "AddEditEquipmentDialogView", navigationContext, new Dictionary<string, object> { { "EquipmentDetails", equipmentDetails } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string parentId)
         {
-            NavigateToView("Vessel", "AddEditPropellerPitchView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", text } });
+            NavigateToView("Vessel", "AddEditPropellerPitchView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object imgAttachments)
         {
-            NavigateToView("Vessel", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", value } });
+            NavigateToView("Vessel", "ImageViewerNavigationView", navigationContext, new Dictionary<string, object> { { "ImgAttachments", imgAttachments } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3)
+        public void NavigateAddEditEform(string vesselId, string vesselName, object eformTemplate, object eformHistory, System.Delegate callback, bool isInViewMode, string userName)
         {
-            NavigateToView("Vessel", "EformAddEditView", new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "EformTemplate", value }, { "EformHistory", value2 }, { "ReloadEformsHandler", callback == null ? null : Delegate.CreateDelegate(typeof(EventHandler), callback.Target, callback.Method) }, { "IsInViewMode", flag }, { "UserName", text3 } });
+            NavigateToView("Vessel", "EformAddEditView", new Dictionary<string, object> { { "VesselId", vesselId }, { "VesselName", vesselName }, { "EformTemplate", eformTemplate }, { "EformHistory", eformHistory }, { "ReloadEformsHandler", callback == null ? null : Delegate.CreateDelegate(typeof(EventHandler), callback.Target, callback.Method) }, { "IsInViewMode", isInViewMode }, { "UserName", userName } });
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "AddEditOdsEquipmentView", navigationContext, items);
+            NavigateToView("Vessel", "AddEditOdsEquipmentView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCOBConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCOBConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesId)
         {
-            NavigateToView("Vessel", "COBConfigurationNavigationView", navigationContext, value);
+            NavigateToView("Vessel", "COBConfigurationNavigationView", navigationContext, vesId);
         }
 
         /// <inheritdoc />
-        public void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "CurrentPeriodPoDialogView", navigationContext, items);
+            NavigateToView("Vessel", "CurrentPeriodPoDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "AddEditNonTradingPeriodView", navigationContext, items);
+            NavigateToView("Vessel", "AddEditNonTradingPeriodView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "BunkerFuelOilTypesDialogView", navigationContext, items);
+            NavigateToView("Vessel", "BunkerFuelOilTypesDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions)
         {
             NavigateToView("Vessel", "CapacitiesAndDimensionsView", navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { ModuleResources.ParamData_VesselId, text },
-                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, vesselId },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, cargoCapacityAndDimensions }
             });
         }
 
         /// <inheritdoc />
-        public void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions)
         {
             NavigateToView("Vessel", "CarDeckLoadAndDeckAreaDialogView", navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { ModuleResources.ParamData_VesselId, text },
-                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, vesselId },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, cargoCapacityAndDimensions }
             });
         }
 
@@ -122,12 +122,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoCapacityAndDimensions)
         {
             NavigateToView("Vessel", "ContainerHoldsView", navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { ModuleResources.ParamData_VesselId, text },
-                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, vesselId },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, cargoCapacityAndDimensions }
             });
         }
 
@@ -138,9 +138,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyStandardLimitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCopyStandardLimitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Vessel", "CopyStandardLimitsDialogView", navigationContext, value);
+            NavigateToView("Vessel", "CopyStandardLimitsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -174,9 +174,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object craneDetails)
         {
-            NavigateToView("Vessel", "CraneDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CraneDetails", value } });
+            NavigateToView("Vessel", "CraneDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "CraneDetails", craneDetails } });
         }
 
         /// <inheritdoc />
@@ -186,15 +186,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "DeactivateNonTradingPeriodView", navigationContext, items);
+            NavigateToView("Vessel", "DeactivateNonTradingPeriodView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditCylinderLoadPointDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToEditCylinderLoadPointDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Vessel", "EditCylinderLoadPointDialogView", navigationContext, value);
+            NavigateToView("Vessel", "EditCylinderLoadPointDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -210,9 +210,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToEformLinkedShowDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToEformLinkedShowDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object eformData)
         {
-            NavigateToView("Vessel", "EformLinkedShowDialogView", navigationContext, value);
+            NavigateToView("Vessel", "EformLinkedShowDialogView", navigationContext, eformData);
         }
 
         /// <inheritdoc />
@@ -222,21 +222,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId)
         {
-            NavigateToView("Vessel", "SetupVesselMaintainerView", navigationContext, value);
+            NavigateToView("Vessel", "SetupVesselMaintainerView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void NavigateToManageDryDockView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToManageDryDockView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Vessel", "ManageDryDockView", navigationContext, value);
+            NavigateToView("Vessel", "ManageDryDockView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "ManageNonTradingPeriodView", navigationContext, items);
+            NavigateToView("Vessel", "ManageNonTradingPeriodView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -264,15 +264,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToSlopDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToSlopDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoTanklist)
         {
-            NavigateToView("Vessel", "SlopDetailsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CargoTanklist", value } });
+            NavigateToView("Vessel", "SlopDetailsNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "CargoTanklist", cargoTanklist } });
         }
 
         /// <inheritdoc />
-        public void NavigateToTankCapacitiesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void NavigateToTankCapacitiesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, object cargoTanklist)
         {
-            NavigateToView("Vessel", "TankCapacitiesView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "CargoTanklist", value } });
+            NavigateToView("Vessel", "TankCapacitiesView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "CargoTanklist", cargoTanklist } });
         }
 
         /// <inheritdoc />
@@ -294,9 +294,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "ViewNonTradingPeriodView", navigationContext, items);
+            NavigateToView("Vessel", "ViewNonTradingPeriodView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -306,27 +306,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "VesselStartItemView", items);
+            NavigateToView("Vessel", "VesselStartItemView", parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselManagementAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, System.Delegate callback)
+        public void NavigateVesselManagementAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string managementId, object parentId, System.Delegate callback)
         {
-            NavigateToView("Vessel", "VesselManagementAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ManagementId", text }, { "ParentId", value2 }, { "ActionId", callback } });
+            NavigateToView("Vessel", "VesselManagementAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ManagementId", managementId }, { "ParentId", parentId }, { "ActionId", callback } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselManagementCompanyDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        public void NavigateVesselManagementCompanyDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, string managementId)
         {
-            NavigateToView("Vessel", "ManagementCompanyDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ManagementId", text2 } });
+            NavigateToView("Vessel", "ManagementCompanyDetailsView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ManagementId", managementId } });
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Vessel", "VesselOdsSetupView", navigationContext, items);
+            NavigateToView("Vessel", "VesselOdsSetupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -336,57 +336,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("Vessel", "VesselBallastAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "VesselBallastAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("Vessel", "VesselBilgeTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "VesselBilgeTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
+        public void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object oilType, object oilTypeName, object parentId)
         {
-            NavigateToView("Vessel", "VesselBunkerAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "OilType", value2 }, { "OilTypeName", value3 }, { "ParentId", value4 } });
+            NavigateToView("Vessel", "VesselBunkerAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "OilType", oilType }, { "OilTypeName", oilTypeName }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditCommunication(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        public void VesselNavigateAddEditCommunication(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId, object vesselCommunicationId)
         {
-            NavigateToView("Vessel", "CommunicationAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 }, { "VesselCommunicationId", value3 } });
+            NavigateToView("Vessel", "CommunicationAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId }, { "VesselCommunicationId", vesselCommunicationId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditFairplay(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default, System.Delegate callback = default)
+        public void VesselNavigateAddEditFairplay(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId = default, System.Delegate callback = default)
         {
-            NavigateToView("Vessel", "AddEditFairplayDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
+            NavigateToView("Vessel", "AddEditFairplayDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "Action", callback } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditLubOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void VesselNavigateAddEditLubOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("Vessel", "VesselLubOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "VesselLubOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditMainGeneratorTrial(object value, bool flag = default)
+        public void VesselNavigateAddEditMainGeneratorTrial(object selectedRequest, bool isViewMode = default)
         {
-            NavigateToView("Vessel", "MainGeneratorTrialAddEditView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
+            NavigateToView("Vessel", "MainGeneratorTrialAddEditView", new Dictionary<string, object> { { "SelectedRequest", selectedRequest }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("Vessel", "VesselSewageHoldingTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "VesselSewageHoldingTankAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateAddEditSludgeOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void VesselNavigateAddEditSludgeOil(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object parentId)
         {
-            NavigateToView("Vessel", "VesselSludgeOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "ParentId", value2 } });
+            NavigateToView("Vessel", "VesselSludgeOilAddEditView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "ParentId", parentId } });
         }
 
         /// <inheritdoc />
@@ -396,15 +396,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void VesselNavigateInvalidEngineDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void VesselNavigateInvalidEngineDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object engineDetailList)
         {
-            NavigateToView("Vessel", "InvalidEngineDetailsView", navigationContext, new Dictionary<string, object> { { "EngineDetailList", value } });
+            NavigateToView("Vessel", "InvalidEngineDetailsView", navigationContext, new Dictionary<string, object> { { "EngineDetailList", engineDetailList } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigateItem(string text, bool CloseActiveTab = default, bool flag = default)
+        public void VesselNavigateItem(string vesselId, bool CloseActiveTab = default, bool isCargoTabSelected = default)
         {
-            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", text }, { "IsDimensionTabSelected", CloseActiveTab }, { "IsCargoTabSelected", flag } });
+            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", vesselId }, { "IsDimensionTabSelected", CloseActiveTab }, { "IsCargoTabSelected", isCargoTabSelected } });
         }
 
         /// <inheritdoc />
@@ -414,45 +414,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void VesselNavigateToAddEditPerformanceTrial(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void VesselNavigateToAddEditPerformanceTrial(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            NavigateToView("Vessel", "PerformanceDialogView", navigationContext, value);
+            NavigateToView("Vessel", "PerformanceDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void VesselNavigationComparePerformance(object value)
+        public void VesselNavigationComparePerformance(object parameter)
         {
-            NavigateToView("Vessel", "ComparePerformanceView", value);
+            NavigateToView("Vessel", "ComparePerformanceView", parameter);
         }
 
         /// <inheritdoc />
-        public void VesselNavigationEditContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
+        public void VesselNavigationEditContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object contractSupplierTypeId, object vesselContractSupplierId, object parentId)
         {
-            NavigateToView("Vessel", "ContractSupplierAddEditView", navigationContext, new Dictionary<string, string> { { "VesselId", value?.ToString() }, { "ContractSupplierTypeId", value2?.ToString() }, { "VesselContractSupplierId", value3?.ToString() }, { "ParentId", value4?.ToString() } });
+            NavigateToView("Vessel", "ContractSupplierAddEditView", navigationContext, new Dictionary<string, string> { { "VesselId", vesselId?.ToString() }, { "ContractSupplierTypeId", contractSupplierTypeId?.ToString() }, { "VesselContractSupplierId", vesselContractSupplierId?.ToString() }, { "ParentId", parentId?.ToString() } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigationListing(object value)
+        public void VesselNavigationListing(object coyId)
         {
-            NavigateToView("Vessel", "VesselStartView", value);
+            NavigateToView("Vessel", "VesselStartView", coyId);
         }
 
         /// <inheritdoc />
-        public void VesselNavigationListingItem(object value)
+        public void VesselNavigationListingItem(object vesselId)
         {
-            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", value } });
+            NavigateToView("Vessel", "VesselStartItemView", new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigationMainGeneratorMonthlyPerformance(object value, bool flag)
+        public void VesselNavigationMainGeneratorMonthlyPerformance(object selectedRequest, bool isViewMode)
         {
-            NavigateToView("Vessel", "MainGeneratorMonthlyPerformanceView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
+            NavigateToView("Vessel", "MainGeneratorMonthlyPerformanceView", new Dictionary<string, object> { { "SelectedRequest", selectedRequest }, { "IsViewMode", isViewMode } });
         }
 
         /// <inheritdoc />
-        public void VesselNavigationMonthlyPerformance(object value, bool flag)
+        public void VesselNavigationMonthlyPerformance(object selectedRequest, bool isViewMode)
         {
-            NavigateToView("Vessel", "MonthlyPerformanceTabView", new Dictionary<string, object> { { "SelectedRequest", value }, { "IsViewMode", flag } });
+            NavigateToView("Vessel", "MonthlyPerformanceTabView", new Dictionary<string, object> { { "SelectedRequest", selectedRequest }, { "IsViewMode", isViewMode } });
         }
     }
 }

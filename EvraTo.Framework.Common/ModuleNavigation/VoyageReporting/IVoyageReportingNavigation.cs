@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateEditProjectOrderView stands for.
         /// </summary>
-        void NavigateEditProjectOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, System.DateTime? dateTime, object value3 = default);
+        void NavigateEditProjectOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesId, object value, object posCharterHistories, System.DateTime? startDate, object value3 = default);
 
         /// <summary>
         /// Opens the view NavigateStart stands for.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateToCharterAdvancedLookup stands for.
         /// </summary>
-        void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view NavigateToClarificationDetailsRemarkDialogView stands for.
@@ -78,12 +78,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateToDataCorrectionReasonHistoryDialog stands for.
         /// </summary>
-        void NavigateToDataCorrectionReasonHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToDataCorrectionReasonHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object dataCorrectionRequest);
 
         /// <summary>
         /// Opens the view NavigateToDigitalVerificationReportDialogView stands for.
         /// </summary>
-        void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
+        void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDigitalVerificationViewCertificateDialog stands for.
@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateToEospFuelConsumptionVerificationDialogView stands for.
         /// </summary>
-        void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
+        void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEventReasonView stands for.
@@ -108,12 +108,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateToPortEventView stands for.
         /// </summary>
-        void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
+        void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string eventViewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToPortFuelConsumptionVerificationDialogView stands for.
         /// </summary>
-        void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
+        void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSignOffClarificationDetailsRemarkDialogView stands for.
@@ -128,12 +128,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateToVoyageReportingLandingPage stands for.
         /// </summary>
-        void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view OpenAddEditCharterCruiseView stands for.
         /// </summary>
-        void OpenAddEditCharterCruiseView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag);
+        void OpenAddEditCharterCruiseView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesId, string chtId, string parentId, bool flag);
 
         /// <summary>
         /// Opens the view OpenCharterCruiseList stands for.
@@ -143,12 +143,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view OpenDialoguespeedorder stands for.
         /// </summary>
-        void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view OpenViewSpeedOrderDialog stands for.
         /// </summary>
-        void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter);
 
         /// <summary>
         /// Opens the view OpenVoyageActivityDetailsDialogue stands for.

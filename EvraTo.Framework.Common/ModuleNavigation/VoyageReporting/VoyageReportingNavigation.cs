@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateEditProjectOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, System.DateTime? dateTime, object value3 = default)
+        public void NavigateEditProjectOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesId, object value, object posCharterHistories, System.DateTime? startDate, object value3 = default)
         {
-            NavigateToView("VoyageReporting", "EditProjectOrderView", navigationContext, text, value, value2, dateTime, value3);
+            NavigateToView("VoyageReporting", "EditProjectOrderView", navigationContext, vesId, value, posCharterHistories, startDate, value3);
         }
 
         /// <inheritdoc />
@@ -88,9 +88,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("Common", "CharterAdvancedLookupView", navigationContext, items);
+            NavigateToView("Common", "CharterAdvancedLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -100,15 +100,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToDataCorrectionReasonHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDataCorrectionReasonHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object dataCorrectionRequest)
         {
-            NavigateToView("VoyageReporting", "DataCorrectionReasonHistoryDialogView", navigationContext, value);
+            NavigateToView("VoyageReporting", "DataCorrectionReasonHistoryDialogView", navigationContext, dataCorrectionRequest);
         }
 
         /// <inheritdoc />
-        public void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
+        public void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", text, navigationContext, parameter);
+            NavigateToView("VoyageReporting", viewName, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -118,9 +118,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
+        public void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", text, navigationContext, parameter);
+            NavigateToView("VoyageReporting", viewName, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -136,15 +136,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
+        public void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string eventViewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", text, navigationContext, parameter);
+            NavigateToView("VoyageReporting", eventViewName, navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
+        public void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string viewName, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            NavigateToView("VoyageReporting", text, navigationContext, parameter);
+            NavigateToView("VoyageReporting", viewName, navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -160,15 +160,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("VoyageReporting", "VoyageReportingLandingPageView", items);
+            NavigateToView("VoyageReporting", "VoyageReportingLandingPageView", parameter);
         }
 
         /// <inheritdoc />
-        public void OpenAddEditCharterCruiseView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
+        public void OpenAddEditCharterCruiseView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesId, string chtId, string parentId, bool flag)
         {
-            NavigateToView("VoyageReporting", "AddEditCharterCruiseView", navigationContext, text, text2, text3, flag);
+            NavigateToView("VoyageReporting", "AddEditCharterCruiseView", navigationContext, vesId, chtId, parentId, flag);
         }
 
         /// <inheritdoc />
@@ -178,15 +178,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("VoyageReporting", "DialoguespeedorderView", navigationContext, items);
+            NavigateToView("VoyageReporting", "DialoguespeedorderView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> parameter)
         {
-            NavigateToView("VoyageReporting", "SpeedOrderDialogView", navigationContext, items);
+            NavigateToView("VoyageReporting", "SpeedOrderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
         /// <summary>
         /// Opens the view NavigateAuditLogs stands for.
         /// </summary>
-        void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+        void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string weeklyMinutesId);
     }
 }

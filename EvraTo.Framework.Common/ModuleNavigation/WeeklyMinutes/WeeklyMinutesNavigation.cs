@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
         }
 
         /// <inheritdoc />
-        public void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        public void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, string weeklyMinutesId)
         {
-            NavigateToView("Weekly Minutes or Handover Notes", "WeeklyMinutesAuditLogsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "WeeklyMinutesId", text } });
+            NavigateToView("Weekly Minutes or Handover Notes", "WeeklyMinutesAuditLogsDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "WeeklyMinutesId", weeklyMinutesId } });
         }
     }
 }

@@ -17,21 +17,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void NavigatToSetDefaultHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime)
+        public void NavigatToSetDefaultHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselCrewMember, object vesselId, System.DateTime monthDate)
         {
-            NavigateToView("WorkAndRest", "SetDefaultHoursView", navigationContext, value, value2, dateTime);
+            NavigateToView("WorkAndRest", "SetDefaultHoursView", navigationContext, vesselCrewMember, vesselId, monthDate);
         }
 
         /// <inheritdoc />
-        public void NavigatToWatchHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void NavigatToWatchHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier)
         {
-            NavigateToView("WorkAndRest", "WatchHoursView", navigationContext, text);
+            NavigateToView("WorkAndRest", "WatchHoursView", navigationContext, vesselIdentifier);
         }
 
         /// <inheritdoc />
-        public void NavigateAdminCrewILOReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        public void NavigateAdminCrewILOReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId, bool isCrewILORest)
         {
-            NavigateToView("WorkAndRest", "AdminCrewILOReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsCrewILORest", flag } });
+            NavigateToView("WorkAndRest", "AdminCrewILOReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "IsCrewILORest", isCrewILORest } });
         }
 
         /// <inheritdoc />
@@ -53,15 +53,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void WorkAndRestAddDeleteComments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, string text, string text2)
+        public void WorkAndRestAddDeleteComments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedCell, System.DateTime transactionDate, string vesselId, string wktId)
         {
-            NavigateToView("WorkAndRest", "CrewAddDeleteCommentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedCell", value }, { "TransactionDate", dateTime }, { "VesselId", text }, { "WktId", text2 } });
+            NavigateToView("WorkAndRest", "CrewAddDeleteCommentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedCell", selectedCell }, { "TransactionDate", transactionDate }, { "VesselId", vesselId }, { "WktId", wktId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestAdminReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestAdminReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "AdminReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "AdminReportView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
@@ -71,87 +71,87 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void WorkAndRestChangeRegime(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestChangeRegime(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ChangeRegimeDialogView", navigationContext, text);
+            NavigateToView("WorkAndRest", "ChangeRegimeDialogView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewAddComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
+        public void WorkAndRestCrewAddComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string seafarerName, object crewDetails, bool flag)
         {
-            NavigateToView("WorkAndRest", "CrewAddCommentDialogView", navigationContext, new Dictionary<string, object> { { "SeafarerName", text }, { "CrewDetails", value } });
+            NavigateToView("WorkAndRest", "CrewAddCommentDialogView", navigationContext, new Dictionary<string, object> { { "SeafarerName", seafarerName }, { "CrewDetails", crewDetails } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewCombine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void WorkAndRestCrewCombine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselId, object wrkId)
         {
-            NavigateToView("WorkAndRest", "CrewCombineDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "wrkId", value2 } });
+            NavigateToView("WorkAndRest", "CrewCombineDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId }, { "wrkId", wrkId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewCombineConfirmation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        public void WorkAndRestCrewCombineConfirmation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object oldCrewDetails, object newCrewDetails, bool fromOffice)
         {
-            NavigateToView("WorkAndRest", "CombineConfirmationDialogView", navigationContext, new Dictionary<string, object> { { "OldCrewDeatils", value }, { "NewCrewDeatils", value2 }, { "FromOffice", flag } });
+            NavigateToView("WorkAndRest", "CombineConfirmationDialogView", navigationContext, new Dictionary<string, object> { { "OldCrewDeatils", oldCrewDetails }, { "NewCrewDeatils", newCrewDetails }, { "FromOffice", fromOffice } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewMonthlySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestCrewMonthlySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "CrewMonthlySummaryView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "CrewMonthlySummaryView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewMonthlySummaryExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestCrewMonthlySummaryExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "CrewMonthlySummaryExcelView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "CrewMonthlySummaryExcelView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewSchedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        public void WorkAndRestCrewSchedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewDetails, object workAndRestDetails, System.Delegate callback)
         {
-            NavigateToView("WorkAndRest", "CrewScheduleDialogView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "WorkAndRestDetails", value2 }, { "IsCrewHoursRecordsChanged", callback } });
+            NavigateToView("WorkAndRest", "CrewScheduleDialogView", navigationContext, new Dictionary<string, object> { { "CrewDetails", crewDetails }, { "WorkAndRestDetails", workAndRestDetails }, { "IsCrewHoursRecordsChanged", callback } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestCrewSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier)
         {
-            NavigateToView("WorkAndRest", "CrewSignOffDialogView", navigationContext, text);
+            NavigateToView("WorkAndRest", "CrewSignOffDialogView", navigationContext, vesselIdentifier);
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewSignOn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestCrewSignOn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselIdentifier)
         {
-            NavigateToView("WorkAndRest", "CrewSignOnDialogView", navigationContext, text);
+            NavigateToView("WorkAndRest", "CrewSignOnDialogView", navigationContext, vesselIdentifier);
         }
 
         /// <inheritdoc />
-        public void WorkAndRestCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3 = default)
+        public void WorkAndRestCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewDetails, object selectedVessel, object wktDate = default)
         {
-            NavigateToView("WorkAndRest", "WorkAndRestCrewView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "SelectedVessel", value2 }, { "wktDat", value3 } });
+            NavigateToView("WorkAndRest", "WorkAndRestCrewView", navigationContext, new Dictionary<string, object> { { "CrewDetails", crewDetails }, { "SelectedVessel", selectedVessel }, { "wktDat", wktDate } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, System.DateTime dateTime2)
+        public void WorkAndRestDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object selectedVessel, System.DateTime fromDate, System.DateTime toDate)
         {
-            NavigateToView("WorkAndRest", "CrewDailyHoursView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", value }, { "FromDate", dateTime }, { "ToDate", dateTime2 } });
+            NavigateToView("WorkAndRest", "CrewDailyHoursView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", selectedVessel }, { "FromDate", fromDate }, { "ToDate", toDate } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestEditCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void WorkAndRestEditCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object wrkId)
         {
-            NavigateToView("WorkAndRest", "EditCrewDialogView", navigationContext, value);
+            NavigateToView("WorkAndRest", "EditCrewDialogView", navigationContext, wrkId);
         }
 
         /// <inheritdoc />
-        public void WorkAndRestHoursVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void WorkAndRestHoursVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string seafarerName, object selectedCell)
         {
-            NavigateToView("WorkAndRest", "HoursVarianceReportDialogueView", navigationContext, new Dictionary<string, object> { { "SeafarerName", text }, { "SelectedCell", value } });
+            NavigateToView("WorkAndRest", "HoursVarianceReportDialogueView", navigationContext, new Dictionary<string, object> { { "SeafarerName", seafarerName }, { "SelectedCell", selectedCell } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestImportDrill(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestImportDrill(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ImportDrillDialogView", navigationContext, text);
+            NavigateToView("WorkAndRest", "ImportDrillDialogView", navigationContext, vesselId);
         }
 
         /// <inheritdoc />
@@ -161,51 +161,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void WorkAndRestMonthlyHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime, object value3)
+        public void WorkAndRestMonthlyHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object crewDetails, object selectedVessel, System.DateTime transactionDate, object isActive)
         {
-            NavigateToView("WorkAndRest", "CrewMonthlyHoursView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "SelectedVessel", value2 }, { "TransactionDate", dateTime }, { "IsActive", value3 } });
+            NavigateToView("WorkAndRest", "CrewMonthlyHoursView", navigationContext, new Dictionary<string, object> { { "CrewDetails", crewDetails }, { "SelectedVessel", selectedVessel }, { "TransactionDate", transactionDate }, { "IsActive", isActive } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestReportCrewDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestReportCrewDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ReportCrewDailyHoursView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "ReportCrewDailyHoursView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestReportIndividualMonthlyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestReportIndividualMonthlyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ReportIndividualMonthlyHoursView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "ReportIndividualMonthlyHoursView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestReportIndividualMonthlyHoursExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestReportIndividualMonthlyHoursExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ReportIndividualMonthlyHoursExcelView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "ReportIndividualMonthlyHoursExcelView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestReportMonthlyBlankTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestReportMonthlyBlankTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ReportMonthlyBlankTemplateView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
+            NavigateToView("WorkAndRest", "ReportMonthlyBlankTemplateView", navigationContext, new Dictionary<string, object> { { "VesselId", vesselId } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text2 = default)
+        public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object vesselIdentifier, string text2 = default)
         {
-            NavigateToView("WorkAndRest", "VarianceReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text2 ?? value } });
+            NavigateToView("WorkAndRest", "VarianceReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text2 ?? vesselIdentifier } });
         }
 
         /// <inheritdoc />
-        public void WorkAndRestViewCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void WorkAndRestViewCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object wrkId)
         {
-            NavigateToView("WorkAndRest", "ViewCrewView", navigationContext, value);
+            NavigateToView("WorkAndRest", "ViewCrewView", navigationContext, wrkId);
         }
 
         /// <inheritdoc />
-        public void WorkAndRestViewRegimes(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void WorkAndRestViewRegimes(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string vesselId)
         {
-            NavigateToView("WorkAndRest", "ViewRegimeDialogView", navigationContext, text);
+            NavigateToView("WorkAndRest", "ViewRegimeDialogView", navigationContext, vesselId);
         }
     }
 }
