@@ -31,8 +31,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this._onRefreshComplete = onRefreshComplete;
             // Messages sent with this collection's ID as the token open a port call; the header
             // refresh message triggers a reload.
-            Messenger.Default.Register<object>((object)this, this.ID, new Action<object>(this.OpenPortCall));
-            Messenger.Default.Register<bool>((object)this, Constant.RefeshPortAlertHeaderDetails, new Action<bool>(this.OnRefreshPendingAckVoyageActivities));
+            Messenger.Default.Register<object>(this, this.ID, new Action<object>(this.OpenPortCall));
+            Messenger.Default.Register<bool>(this, Constant.RefeshPortAlertHeaderDetails, new Action<bool>(this.OnRefreshPendingAckVoyageActivities));
         }
 
         protected override async Task Refresh(CancellationToken token)
@@ -89,8 +89,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             // Both registrations must be removed, or the static Messenger keeps delivering to a
             // cleaned-up collection.
-            Messenger.Default.Unregister<object>((object)this, this.ID, new Action<object>(this.OpenPortCall));
-            Messenger.Default.Unregister<bool>((object)this, Constant.RefeshPortAlertHeaderDetails, new Action<bool>(this.OnRefreshPendingAckVoyageActivities));
+            Messenger.Default.Unregister<object>(this, this.ID, new Action<object>(this.OpenPortCall));
+            Messenger.Default.Unregister<bool>(this, Constant.RefeshPortAlertHeaderDetails, new Action<bool>(this.OnRefreshPendingAckVoyageActivities));
             base.Cleanup();
         }
     }

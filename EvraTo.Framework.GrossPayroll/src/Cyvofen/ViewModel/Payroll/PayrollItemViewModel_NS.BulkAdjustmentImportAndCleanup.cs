@@ -228,9 +228,9 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         Messenger.Default.Unregister<PayrollItemViewModel_NS>(this, this.NavigationContext.ID, new Action<PayrollItemViewModel_NS>(this.RefreshList));
         Messenger.Default.Unregister<PayrollItemViewModel_NS>(this, "RefreshAfterCrewSummaryChangeToken", new Action<PayrollItemViewModel_NS>(this.RefreshList));
         Messenger.Default.Unregister<bool>(this, "RefreshPayrollCrewListToken", new Action<bool>(this.RefreshCrewList));
-        Messenger.Default.Unregister<List<string>>((object)this, (object)this.NavigationContext.ID, new Action<List<string>>(this.RefreshSelectedCrew));
-        Messenger.Default.Unregister<string>((object) this, "SetSyncRequestIdToken", new Action<string>(this.SetSyncRequestId));
-        Messenger.Default.Unregister<string>((object) this, "ImportAdjustmentToken", new Action<string>(ImportValidAdjustments));
+        Messenger.Default.Unregister<List<string>>(this, this.NavigationContext.ID, new Action<List<string>>(this.RefreshSelectedCrew));
+        Messenger.Default.Unregister<string>(this, "SetSyncRequestIdToken", new Action<string>(this.SetSyncRequestId));
+        Messenger.Default.Unregister<string>(this, "ImportAdjustmentToken", new Action<string>(ImportValidAdjustments));
 
         // Event handlers are detached before the list is cleaned up, so the list's events cannot
         // call back into this view model during teardown.

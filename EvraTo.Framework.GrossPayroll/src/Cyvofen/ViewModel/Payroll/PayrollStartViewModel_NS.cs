@@ -25,7 +25,7 @@ public class PayrollStartViewModel_NS : ListDetailViewModel<ClientSetUpResponseV
     {
         // Every client selection rebuilds the page URL, so the current client is kept in the
         // navigation parameters. Unregistered in Cleanup.
-        Messenger.Default.Register<SelectionMessage<ClientSetUpResponseViewModel>>((object) this, new Action<SelectionMessage<ClientSetUpResponseViewModel>>(this.UpdateVChatNavigationParamter));
+        Messenger.Default.Register<SelectionMessage<ClientSetUpResponseViewModel>>(this, new Action<SelectionMessage<ClientSetUpResponseViewModel>>(this.UpdateVChatNavigationParamter));
     }
 
     private string _selectedClientIdentifier = null;
@@ -84,7 +84,7 @@ public class PayrollStartViewModel_NS : ListDetailViewModel<ClientSetUpResponseV
 
     public override void Cleanup()
     {
-        Messenger.Default.Unregister<SelectionMessage<ClientSetUpResponseViewModel>>((object)this, new Action<SelectionMessage<ClientSetUpResponseViewModel>>(this.UpdateVChatNavigationParamter));
+        Messenger.Default.Unregister<SelectionMessage<ClientSetUpResponseViewModel>>(this, new Action<SelectionMessage<ClientSetUpResponseViewModel>>(this.UpdateVChatNavigationParamter));
         base.Cleanup();
     }
 }
