@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     // object.Equals compares by value, so nullable dates, numbers and bools count
                     // as equal when both are null or hold the same value, and no dirty mark is
                     // raised.
-                    if (!object.Equals((object)Entity.VesselId, (object)value))
+                    if (!object.Equals(Entity.VesselId, value))
                     {
                         Entity.VesselId = value;
                         AddConditionalIsDirty();
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVesselNameChanging(ref value);
-                    if (!object.Equals((object)Entity.VesselName, (object)value))
+                    if (!object.Equals(Entity.VesselName, value))
                     {
                         Entity.VesselName = value;
                         AddConditionalIsDirty();
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDwoIdChanging(ref value);
-                    if (!object.Equals((object)Entity.DwoId, (object)value))
+                    if (!object.Equals(Entity.DwoId, value))
                     {
                         Entity.DwoId = value;
                         AddConditionalIsDirty();
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDefectNameChanging(ref value);
-                    if (!object.Equals((object)Entity.DefectName, (object)value))
+                    if (!object.Equals(Entity.DefectName, value))
                     {
                         Entity.DefectName = value;
                         AddConditionalIsDirty();
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDefectNumberChanging(ref value);
-                    if (!object.Equals((object)Entity.DefectNumber, (object)value))
+                    if (!object.Equals(Entity.DefectNumber, value))
                     {
                         Entity.DefectNumber = value;
                         AddConditionalIsDirty();
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDefectStatusIdChanging(ref value);
-                    if (!object.Equals((object)Entity.DefectStatusId, (object)value))
+                    if (!object.Equals(Entity.DefectStatusId, value))
                     {
                         Entity.DefectStatusId = value;
                         AddConditionalIsDirty();
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDefectStatusChanging(ref value);
-                    if (!object.Equals((object)Entity.DefectStatus, (object)value))
+                    if (!object.Equals(Entity.DefectStatus, value))
                     {
                         Entity.DefectStatus = value;
                         AddConditionalIsDirty();
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDefectStatusShortCodeChanging(ref value);
-                    if (!object.Equals((object)Entity.DefectStatusShortCode, (object)value))
+                    if (!object.Equals(Entity.DefectStatusShortCode, value))
                     {
                         Entity.DefectStatusShortCode = value;
                         AddConditionalIsDirty();
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnReportedDateChanging(ref value);
-                    if (!object.Equals((object)Entity.ReportedDate, (object)value))
+                    if (!object.Equals(Entity.ReportedDate, value))
                     {
                         Entity.ReportedDate = value;
                         AddConditionalIsDirty();
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnEstimatedCompleteDateChanging(ref value);
-                    if (!object.Equals((object)Entity.EstimatedCompleteDate, (object)value))
+                    if (!object.Equals(Entity.EstimatedCompleteDate, value))
                     {
                         Entity.EstimatedCompleteDate = value;
                         AddConditionalIsDirty();
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnCategoryChanging(ref value);
-                    if (!object.Equals((object)Entity.Category, (object)value))
+                    if (!object.Equals(Entity.Category, value))
                     {
                         Entity.Category = value;
                         AddConditionalIsDirty();
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnMacIdChanging(ref value);
-                    if (!object.Equals((object)Entity.MacId, (object)value))
+                    if (!object.Equals(Entity.MacId, value))
                     {
                         Entity.MacId = value;
                         AddConditionalIsDirty();
@@ -341,7 +341,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVlkIdResponsibilityChanging(ref value);
-                    if (!object.Equals((object)Entity.VlkIdResponsibility, (object)value))
+                    if (!object.Equals(Entity.VlkIdResponsibility, value))
                     {
                         Entity.VlkIdResponsibility = value;
                         AddConditionalIsDirty();
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnRankIdChanging(ref value);
-                    if (!object.Equals((object)Entity.RankId, (object)value))
+                    if (!object.Equals(Entity.RankId, value))
                     {
                         Entity.RankId = value;
                         AddConditionalIsDirty();
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnRankNameChanging(ref value);
-                    if (!object.Equals((object)Entity.RankName, (object)value))
+                    if (!object.Equals(Entity.RankName, value))
                     {
                         Entity.RankName = value;
                         AddConditionalIsDirty();
@@ -395,7 +395,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnRoleIdChanging(ref value);
-                    if (!object.Equals((object)Entity.RoleId, (object)value))
+                    if (!object.Equals(Entity.RoleId, value))
                     {
                         Entity.RoleId = value;
                         AddConditionalIsDirty();
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnRoleNameChanging(ref value);
-                    if (!object.Equals((object)Entity.RoleName, (object)value))
+                    if (!object.Equals(Entity.RoleName, value))
                     {
                         Entity.RoleName = value;
                         AddConditionalIsDirty();
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnThirdPartyPositionChanging(ref value);
-                    if (!object.Equals((object)Entity.ThirdPartyPosition, (object)value))
+                    if (!object.Equals(Entity.ThirdPartyPosition, value))
                     {
                         Entity.ThirdPartyPosition = value;
                         AddConditionalIsDirty();
@@ -449,7 +449,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnActionTitleChanging(ref value);
-                    if (!object.Equals((object)Entity.ActionTitle, (object)value))
+                    if (!object.Equals(Entity.ActionTitle, value))
                     {
                         Entity.ActionTitle = value;
                         AddConditionalIsDirty();
@@ -467,7 +467,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDescriptionChanging(ref value);
-                    if (!object.Equals((object)Entity.Description, (object)value))
+                    if (!object.Equals(Entity.Description, value))
                     {
                         Entity.Description = value;
                         AddConditionalIsDirty();
@@ -485,7 +485,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDueDateChanging(ref value);
-                    if (!object.Equals((object)Entity.DueDate, (object)value))
+                    if (!object.Equals(Entity.DueDate, value))
                     {
                         Entity.DueDate = value;
                         AddConditionalIsDirty();
@@ -503,7 +503,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnCreatedDateChanging(ref value);
-                    if (!object.Equals((object)Entity.CreatedDate, (object)value))
+                    if (!object.Equals(Entity.CreatedDate, value))
                     {
                         Entity.CreatedDate = value;
                         AddConditionalIsDirty();
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVlkIdStatusChanging(ref value);
-                    if (!object.Equals((object)Entity.VlkIdStatus, (object)value))
+                    if (!object.Equals(Entity.VlkIdStatus, value))
                     {
                         Entity.VlkIdStatus = value;
                         AddConditionalIsDirty();
@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnLinksCountChanging(ref value);
-                    if (!object.Equals((object)Entity.LinksCount, (object)value))
+                    if (!object.Equals(Entity.LinksCount, value))
                     {
                         Entity.LinksCount = value;
                         AddConditionalIsDirty();
@@ -559,7 +559,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVoiRatingIdChanging(ref value);
-                    if (!object.Equals((object)Entity.VoiRatingId, (object)value))
+                    if (!object.Equals(Entity.VoiRatingId, value))
                     {
                         Entity.VoiRatingId = value;
                         AddConditionalIsDirty();
@@ -577,7 +577,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVoiRatingValueChanging(ref value);
-                    if (!object.Equals((object)Entity.VoiRatingValue, (object)value))
+                    if (!object.Equals(Entity.VoiRatingValue, value))
                     {
                         Entity.VoiRatingValue = value;
                         AddConditionalIsDirty();
@@ -595,7 +595,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnVoiRatingColorChanging(ref value);
-                    if (!object.Equals((object)Entity.VoiRatingColor, (object)value))
+                    if (!object.Equals(Entity.VoiRatingColor, value))
                     {
                         Entity.VoiRatingColor = value;
                         AddConditionalIsDirty();
@@ -613,7 +613,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIncludeInDamageFormChanging(ref value);
-                    if (!object.Equals((object)Entity.IncludeInDamageForm, (object)value))
+                    if (!object.Equals(Entity.IncludeInDamageForm, value))
                     {
                         Entity.IncludeInDamageForm = value;
                         AddConditionalIsDirty();
@@ -631,7 +631,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDamageFormNumberChanging(ref value);
-                    if (!object.Equals((object)Entity.DamageFormNumber, (object)value))
+                    if (!object.Equals(Entity.DamageFormNumber, value))
                     {
                         Entity.DamageFormNumber = value;
                         AddConditionalIsDirty();
@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnGuaranteeClaimRequiredChanging(ref value);
-                    if (!object.Equals((object)Entity.GuaranteeClaimRequired, (object)value))
+                    if (!object.Equals(Entity.GuaranteeClaimRequired, value))
                     {
                         Entity.GuaranteeClaimRequired = value;
                         AddConditionalIsDirty();
@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnGuaranteeClaimCodeChanging(ref value);
-                    if (!object.Equals((object)Entity.GuaranteeClaimCode, (object)value))
+                    if (!object.Equals(Entity.GuaranteeClaimCode, value))
                     {
                         Entity.GuaranteeClaimCode = value;
                         AddConditionalIsDirty();
@@ -685,7 +685,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsJSARequiredChanging(ref value);
-                    if (!object.Equals((object)Entity.IsJSARequired, (object)value))
+                    if (!object.Equals(Entity.IsJSARequired, value))
                     {
                         Entity.IsJSARequired = value;
                         AddConditionalIsDirty();
@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsMOCRequiredChanging(ref value);
-                    if (!object.Equals((object)Entity.IsMOCRequired, (object)value))
+                    if (!object.Equals(Entity.IsMOCRequired, value))
                     {
                         Entity.IsMOCRequired = value;
                         AddConditionalIsDirty();
@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnHasAllocatedSpareChanging(ref value);
-                    if (!object.Equals((object)Entity.HasAllocatedSpare, (object)value))
+                    if (!object.Equals(Entity.HasAllocatedSpare, value))
                     {
                         Entity.HasAllocatedSpare = value;
                         AddConditionalIsDirty();
@@ -739,7 +739,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsROBLessThanAllocatedQtyChanging(ref value);
-                    if (!object.Equals((object)Entity.IsROBLessThanAllocatedQty, (object)value))
+                    if (!object.Equals(Entity.IsROBLessThanAllocatedQty, value))
                     {
                         Entity.IsROBLessThanAllocatedQty = value;
                         AddConditionalIsDirty();
@@ -757,7 +757,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsRobLessThanReqChanging(ref value);
-                    if (!object.Equals((object)Entity.IsRobLessThanReq, (object)value))
+                    if (!object.Equals(Entity.IsRobLessThanReq, value))
                     {
                         Entity.IsRobLessThanReq = value;
                         AddConditionalIsDirty();
@@ -775,7 +775,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsDefectOnCriticalComponentChanging(ref value);
-                    if (!object.Equals((object)Entity.IsDefectOnCriticalComponent, (object)value))
+                    if (!object.Equals(Entity.IsDefectOnCriticalComponent, value))
                     {
                         Entity.IsDefectOnCriticalComponent = value;
                         AddConditionalIsDirty();
@@ -793,7 +793,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnPosIdChanging(ref value);
-                    if (!object.Equals((object)Entity.PosId, (object)value))
+                    if (!object.Equals(Entity.PosId, value))
                     {
                         Entity.PosId = value;
                         AddConditionalIsDirty();
@@ -811,7 +811,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDalIdCocStatusChanging(ref value);
-                    if (!object.Equals((object)Entity.DalIdCocStatus, (object)value))
+                    if (!object.Equals(Entity.DalIdCocStatus, value))
                     {
                         Entity.DalIdCocStatus = value;
                         AddConditionalIsDirty();
@@ -829,7 +829,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnDalIdFlagStatusChanging(ref value);
-                    if (!object.Equals((object)Entity.DalIdFlagStatus, (object)value))
+                    if (!object.Equals(Entity.DalIdFlagStatus, value))
                     {
                         Entity.DalIdFlagStatus = value;
                         AddConditionalIsDirty();
@@ -847,7 +847,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnIsDispensationInPlaceChanging(ref value);
-                    if (!object.Equals((object)Entity.IsDispensationInPlace, (object)value))
+                    if (!object.Equals(Entity.IsDispensationInPlace, value))
                     {
                         Entity.IsDispensationInPlace = value;
                         AddConditionalIsDirty();
@@ -865,7 +865,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnHdwIdChanging(ref value);
-                    if (!object.Equals((object)Entity.HdwId, (object)value))
+                    if (!object.Equals(Entity.HdwId, value))
                     {
                         Entity.HdwId = value;
                         AddConditionalIsDirty();
@@ -883,7 +883,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnHotelDefectNumberChanging(ref value);
-                    if (!object.Equals((object)Entity.HotelDefectNumber, (object)value))
+                    if (!object.Equals(Entity.HotelDefectNumber, value))
                     {
                         Entity.HotelDefectNumber = value;
                         AddConditionalIsDirty();
@@ -901,7 +901,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnHotelDefectStatusChanging(ref value);
-                    if (!object.Equals((object)Entity.HotelDefectStatus, (object)value))
+                    if (!object.Equals(Entity.HotelDefectStatus, value))
                     {
                         Entity.HotelDefectStatus = value;
                         AddConditionalIsDirty();
@@ -919,7 +919,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnMaxRiskFactorRatIdChanging(ref value);
-                    if (!object.Equals((object)Entity.MaxRiskFactorRatId, (object)value))
+                    if (!object.Equals(Entity.MaxRiskFactorRatId, value))
                     {
                         Entity.MaxRiskFactorRatId = value;
                         AddConditionalIsDirty();
@@ -937,7 +937,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnMaxRiskFactorChanging(ref value);
-                    if (!object.Equals((object)Entity.MaxRiskFactor, (object)value))
+                    if (!object.Equals(Entity.MaxRiskFactor, value))
                     {
                         Entity.MaxRiskFactor = value;
                         AddConditionalIsDirty();
@@ -955,7 +955,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 if (Entity != null)
                 {
                     OnMaxRiskFactorDescChanging(ref value);
-                    if (!object.Equals((object)Entity.MaxRiskFactorDesc, (object)value))
+                    if (!object.Equals(Entity.MaxRiskFactorDesc, value))
                     {
                         Entity.MaxRiskFactorDesc = value;
                         AddConditionalIsDirty();

@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 OnCriticalJobCountChanging(ref value);
                 // The explicit object casts only make the boxing visible; the comparison is by
                 // value, as with Count.
-                if (!object.Equals((object)Entity.CriticalJobCount, (object)value))
+                if (!object.Equals(Entity.CriticalJobCount, value))
                 {
                     Entity.CriticalJobCount = value;
                     AddConditionalIsDirty();
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 if (Entity == null)
                     return;
                 OnInsufficientSpareWOCountChanging(ref value);
-                if (!object.Equals((object)Entity.InsufficientSpareWOCount, (object)value))
+                if (!object.Equals(Entity.InsufficientSpareWOCount, value))
                 {
                     Entity.InsufficientSpareWOCount = value;
                     AddConditionalIsDirty();

@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 OnPpwIdChanging(ref value);
                 // object.Equals compares the boxed values, so two nulls count as equal. The entity
                 // is written and marked dirty only on a real change.
-                if (!object.Equals((object)this.Entity.PpwId, (object)value))
+                if (!object.Equals(this.Entity.PpwId, value))
                 {
                     this.Entity.PpwId = value;
                     this.AddConditionalIsDirty();
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnVesIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.VesId, (object)value))
+                if (!object.Equals(this.Entity.VesId, value))
                 {
                     this.Entity.VesId = value;
                     this.AddConditionalIsDirty();
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnStatusIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.StatusId, (object)value))
+                if (!object.Equals(this.Entity.StatusId, value))
                 {
                     this.Entity.StatusId = value;
                     this.AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnStatusChanging(ref value);
-                if (!object.Equals((object)this.Entity.Status, (object)value))
+                if (!object.Equals(this.Entity.Status, value))
                 {
                     this.Entity.Status = value;
                     this.AddConditionalIsDirty();
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnStatusColorChanging(ref value);
-                if (!object.Equals((object)this.Entity.StatusColor, (object)value))
+                if (!object.Equals(this.Entity.StatusColor, value))
                 {
                     this.Entity.StatusColor = value;
                     this.AddConditionalIsDirty();
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnJobNumberChanging(ref value);
-                if (!object.Equals((object)this.Entity.JobNumber, (object)value))
+                if (!object.Equals(this.Entity.JobNumber, value))
                 {
                     this.Entity.JobNumber = value;
                     this.AddConditionalIsDirty();
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnJobNameChanging(ref value);
-                if (!object.Equals((object)this.Entity.JobName, (object)value))
+                if (!object.Equals(this.Entity.JobName, value))
                 {
                     this.Entity.JobName = value;
                     this.AddConditionalIsDirty();
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 OnPlannedDateChanging(ref value);
                 // Equality on boxed DateTime? compares Ticks. Two dates at the same instant but
                 // with different Kind values count as equal and are not written.
-                if (!object.Equals((object)this.Entity.PlannedDate, (object)value))
+                if (!object.Equals(this.Entity.PlannedDate, value))
                 {
                     this.Entity.PlannedDate = value;
                     this.AddConditionalIsDirty();
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnEstimatedCompletionDateChanging(ref value);
-                if (!object.Equals((object)this.Entity.EstimatedCompletionDate, (object)value))
+                if (!object.Equals(this.Entity.EstimatedCompletionDate, value))
                 {
                     this.Entity.EstimatedCompletionDate = value;
                     this.AddConditionalIsDirty();
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnHseMaxRiskFactorRatIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.HseMaxRiskFactorRatId, (object)value))
+                if (!object.Equals(this.Entity.HseMaxRiskFactorRatId, value))
                 {
                     this.Entity.HseMaxRiskFactorRatId = value;
                     this.AddConditionalIsDirty();
@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnHseMaxRiskFactorDescChanging(ref value);
-                if (!object.Equals((object)this.Entity.HseMaxRiskFactorDesc, (object)value))
+                if (!object.Equals(this.Entity.HseMaxRiskFactorDesc, value))
                 {
                     this.Entity.HseMaxRiskFactorDesc = value;
                     this.AddConditionalIsDirty();
@@ -270,7 +270,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnHseMaxRiskFactorChanging(ref value);
-                if (!object.Equals((object)this.Entity.HseMaxRiskFactor, (object)value))
+                if (!object.Equals(this.Entity.HseMaxRiskFactor, value))
                 {
                     this.Entity.HseMaxRiskFactor = value;
                     this.AddConditionalIsDirty();
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnMlaIdRiskFactorChanging(ref value);
-                if (!object.Equals((object)this.Entity.MlaIdRiskFactor, (object)value))
+                if (!object.Equals(this.Entity.MlaIdRiskFactor, value))
                 {
                     this.Entity.MlaIdRiskFactor = value;
                     this.AddConditionalIsDirty();
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnCowRiskFactorChanging(ref value);
-                if (!object.Equals((object)this.Entity.CowRiskFactor, (object)value))
+                if (!object.Equals(this.Entity.CowRiskFactor, value))
                 {
                     this.Entity.CowRiskFactor = value;
                     this.AddConditionalIsDirty();
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnCowRiskFactorDescriptionChanging(ref value);
-                if (!object.Equals((object)this.Entity.CowRiskFactorDescription, (object)value))
+                if (!object.Equals(this.Entity.CowRiskFactorDescription, value))
                 {
                     this.Entity.CowRiskFactorDescription = value;
                     this.AddConditionalIsDirty();
@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnCowRiskFactorDetailsChanging(ref value);
-                if (!object.Equals((object)this.Entity.CowRiskFactorDetails, (object)value))
+                if (!object.Equals(this.Entity.CowRiskFactorDetails, value))
                 {
                     this.Entity.CowRiskFactorDetails = value;
                     this.AddConditionalIsDirty();
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnSafetyPrecautionCountChanging(ref value);
-                if (!object.Equals((object)this.Entity.SafetyPrecautionCount, (object)value))
+                if (!object.Equals(this.Entity.SafetyPrecautionCount, value))
                 {
                     this.Entity.SafetyPrecautionCount = value;
                     this.AddConditionalIsDirty();
@@ -392,7 +392,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityCrwIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityCrwId, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityCrwId, value))
                 {
                     this.Entity.PerformingAuthorityCrwId = value;
                     this.AddConditionalIsDirty();
@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityCrwIdTpChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityCrwIdTp, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityCrwIdTp, value))
                 {
                     this.Entity.PerformingAuthorityCrwIdTp = value;
                     this.AddConditionalIsDirty();
@@ -434,7 +434,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityForenameChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityForename, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityForename, value))
                 {
                     this.Entity.PerformingAuthorityForename = value;
                     this.AddConditionalIsDirty();
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityMiddlenameChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityMiddlename, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityMiddlename, value))
                 {
                     this.Entity.PerformingAuthorityMiddlename = value;
                     this.AddConditionalIsDirty();
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthoritySurnameChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthoritySurname, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthoritySurname, value))
                 {
                     this.Entity.PerformingAuthoritySurname = value;
                     this.AddConditionalIsDirty();
@@ -491,7 +491,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityRnkIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityRnkId, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityRnkId, value))
                 {
                     this.Entity.PerformingAuthorityRnkId = value;
                     this.AddConditionalIsDirty();
@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityRnkShortCodeChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityRnkShortCode, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityRnkShortCode, value))
                 {
                     this.Entity.PerformingAuthorityRnkShortCode = value;
                     this.AddConditionalIsDirty();
@@ -529,7 +529,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnPerformingAuthorityRankChanging(ref value);
-                if (!object.Equals((object)this.Entity.PerformingAuthorityRank, (object)value))
+                if (!object.Equals(this.Entity.PerformingAuthorityRank, value))
                 {
                     this.Entity.PerformingAuthorityRank = value;
                     this.AddConditionalIsDirty();
@@ -548,7 +548,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnActualCompletionDateChanging(ref value);
-                if (!object.Equals((object)this.Entity.ActualCompletionDate, (object)value))
+                if (!object.Equals(this.Entity.ActualCompletionDate, value))
                 {
                     this.Entity.ActualCompletionDate = value;
                     this.AddConditionalIsDirty();
@@ -567,7 +567,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnClosedDateChanging(ref value);
-                if (!object.Equals((object)this.Entity.ClosedDate, (object)value))
+                if (!object.Equals(this.Entity.ClosedDate, value))
                 {
                     this.Entity.ClosedDate = value;
                     this.AddConditionalIsDirty();
@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnClosedByIdChanging(ref value);
-                if (!object.Equals((object)this.Entity.ClosedById, (object)value))
+                if (!object.Equals(this.Entity.ClosedById, value))
                 {
                     this.Entity.ClosedById = value;
                     this.AddConditionalIsDirty();
@@ -605,7 +605,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 if (this.Entity == null)
                     return;
                 OnClosedByChanging(ref value);
-                if (!object.Equals((object)this.Entity.ClosedBy, (object)value))
+                if (!object.Equals(this.Entity.ClosedBy, value))
                 {
                     this.Entity.ClosedBy = value;
                     this.AddConditionalIsDirty();

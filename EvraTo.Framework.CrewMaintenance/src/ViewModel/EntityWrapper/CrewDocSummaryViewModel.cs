@@ -80,7 +80,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewDocSummary) null)
         {
-          if (!object.Equals((object) this.Entity.DocumentId, (object) value))
+          if (!object.Equals(this.Entity.DocumentId, value))
           {
             this.Entity.DocumentId = value;
             // Dirty marking happens only when the value really differs, but the change
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewDocSummary) null)
         {
-          if (!object.Equals((object) this.Entity.DocumentName, (object) value))
+          if (!object.Equals(this.Entity.DocumentName, value))
           {
             this.Entity.DocumentName = value;
             this.AddConditionalIsDirty();
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewDocSummary) null)
         {
-          if (!object.Equals((object) this.Entity.IsActive, (object) value))
+          if (!object.Equals(this.Entity.IsActive, value))
           {
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewDocSummary) null)
         {
-          if (!object.Equals((object) this.Entity.EquivalentId, (object) value))
+          if (!object.Equals(this.Entity.EquivalentId, value))
           {
             this.Entity.EquivalentId = value;
             this.AddConditionalIsDirty();
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewDocSummary) null)
         {
-          if (!object.Equals((object) this.Entity.CoverageId, (object) value))
+          if (!object.Equals(this.Entity.CoverageId, value))
           {
             this.Entity.CoverageId = value;
             this.AddConditionalIsDirty();

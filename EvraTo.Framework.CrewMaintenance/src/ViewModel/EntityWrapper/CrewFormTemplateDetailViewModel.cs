@@ -96,7 +96,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         {
           // object.Equals treats two nulls as equal, so clearing an already empty field does not
           // mark the record dirty.
-          if (!object.Equals((object) this.Entity.CftId, (object) value))
+          if (!object.Equals(this.Entity.CftId, value))
           {
             this.Entity.CftId = value;
             this.AddConditionalIsDirty();
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.EmtId, (object) value))
+          if (!object.Equals(this.Entity.EmtId, value))
           {
             this.Entity.EmtId = value;
             this.AddConditionalIsDirty();
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.FttId, (object) value))
+          if (!object.Equals(this.Entity.FttId, value))
           {
             this.Entity.FttId = value;
             this.AddConditionalIsDirty();
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.Description, (object) value))
+          if (!object.Equals(this.Entity.Description, value))
           {
             this.Entity.Description = value;
             this.AddConditionalIsDirty();
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.FileName, (object) value))
+          if (!object.Equals(this.Entity.FileName, value))
           {
             this.Entity.FileName = value;
             this.AddConditionalIsDirty();
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.IsActive, (object) value))
+          if (!object.Equals(this.Entity.IsActive, value))
           {
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateDetail) null)
         {
-          if (!object.Equals((object) this.Entity.ModifyOnlyIsActive, (object) value))
+          if (!object.Equals(this.Entity.ModifyOnlyIsActive, value))
           {
             this.Entity.ModifyOnlyIsActive = value;
             this.AddConditionalIsDirty();

@@ -102,7 +102,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         {
           // Changes go straight to the wrapped entity, so anything else holding that same entity
           // sees them before any save.
-          if (!object.Equals((object) this.Entity.FttId, (object) value))
+          if (!object.Equals(this.Entity.FttId, value))
           {
             this.Entity.FttId = value;
             this.AddConditionalIsDirty();
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.DsgId, (object) value))
+          if (!object.Equals(this.Entity.DsgId, value))
           {
             this.Entity.DsgId = value;
             this.AddConditionalIsDirty();
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.Description, (object) value))
+          if (!object.Equals(this.Entity.Description, value))
           {
             this.Entity.Description = value;
             this.AddConditionalIsDirty();
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.ShortCode, (object) value))
+          if (!object.Equals(this.Entity.ShortCode, value))
           {
             this.Entity.ShortCode = value;
             this.AddConditionalIsDirty();
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.SPName, (object) value))
+          if (!object.Equals(this.Entity.SPName, value))
           {
             this.Entity.SPName = value;
             this.AddConditionalIsDirty();
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.IsActive, (object) value))
+          if (!object.Equals(this.Entity.IsActive, value))
           {
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         if (this.Entity != (CrewFormTemplateTypeDetail) null)
         {
-          if (!object.Equals((object) this.Entity.ModifyOnlyIsActive, (object) value))
+          if (!object.Equals(this.Entity.ModifyOnlyIsActive, value))
           {
             this.Entity.ModifyOnlyIsActive = value;
             this.AddConditionalIsDirty();

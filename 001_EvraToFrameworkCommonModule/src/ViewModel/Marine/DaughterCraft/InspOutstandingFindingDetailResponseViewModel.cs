@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
           this.OnVesselIdChanging(ref value);
           // The comparison boxes both sides and uses object.Equals, so two nulls count as equal
           // and an unchanged value neither marks the wrapper dirty nor fires the Changed hook.
-          if (!object.Equals((object)(this.Entity.VesselId), (object)value))
+          if (!object.Equals((this.Entity.VesselId), value))
           {
             this.Entity.VesselId = value;
             this.AddConditionalIsDirty();
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnInspectionIdChanging(ref value);
-          if (!object.Equals((object)(this.Entity.InspectionId), (object)value))
+          if (!object.Equals((this.Entity.InspectionId), value))
           {
             this.Entity.InspectionId = value;
             this.AddConditionalIsDirty();
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnInspectionTypeIdChanging(ref value);
-          if (!object.Equals((object)(this.Entity.InspectionTypeId), (object)value))
+          if (!object.Equals((this.Entity.InspectionTypeId), value))
           {
             this.Entity.InspectionTypeId = value;
             this.AddConditionalIsDirty();
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnInspectionTypeChanging(ref value);
-          if (!object.Equals((object)(this.Entity.InspectionType), (object)value))
+          if (!object.Equals((this.Entity.InspectionType), value))
           {
             this.Entity.InspectionType = value;
             this.AddConditionalIsDirty();
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
           this.OnInspectionDoneDateChanging(ref value);
           // For a nullable date, boxing turns an empty value into null, so clearing an already
           // empty date counts as no change.
-          if (!object.Equals((object)(this.Entity.InspectionDoneDate), (object)value))
+          if (!object.Equals((this.Entity.InspectionDoneDate), value))
           {
             this.Entity.InspectionDoneDate = value;
             this.AddConditionalIsDirty();
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnFindingIdChanging(ref value);
-          if (!object.Equals((object)(this.Entity.FindingId), (object)value))
+          if (!object.Equals((this.Entity.FindingId), value))
           {
             this.Entity.FindingId = value;
             this.AddConditionalIsDirty();
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnVesRefNoChanging(ref value);
-          if (!object.Equals((object)(this.Entity.VesRefNo), (object)value))
+          if (!object.Equals((this.Entity.VesRefNo), value))
           {
             this.Entity.VesRefNo = value;
             this.AddConditionalIsDirty();
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnChapterInspRefNoChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ChapterInspRefNo), (object)value))
+          if (!object.Equals((this.Entity.ChapterInspRefNo), value))
           {
             this.Entity.ChapterInspRefNo = value;
             this.AddConditionalIsDirty();
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnFindingDueDateChanging(ref value);
-          if (!object.Equals((object)(this.Entity.FindingDueDate), (object)value))
+          if (!object.Equals((this.Entity.FindingDueDate), value))
           {
             this.Entity.FindingDueDate = value;
             this.AddConditionalIsDirty();
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnFindingDescriptionChanging(ref value);
-          if (!object.Equals((object)(this.Entity.FindingDescription), (object)value))
+          if (!object.Equals((this.Entity.FindingDescription), value))
           {
             this.Entity.FindingDescription = value;
             this.AddConditionalIsDirty();
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnCorrectionActionAssignedToChanging(ref value);
-          if (!object.Equals((object)(this.Entity.CorrectionActionAssignedTo), (object)value))
+          if (!object.Equals((this.Entity.CorrectionActionAssignedTo), value))
           {
             this.Entity.CorrectionActionAssignedTo = value;
             this.AddConditionalIsDirty();
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnActionIdChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ActionId), (object)value))
+          if (!object.Equals((this.Entity.ActionId), value))
           {
             this.Entity.ActionId = value;
             this.AddConditionalIsDirty();
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnActionDateChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ActionDate), (object)value))
+          if (!object.Equals((this.Entity.ActionDate), value))
           {
             this.Entity.ActionDate = value;
             this.AddConditionalIsDirty();
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnActionDetailChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ActionDetail), (object)value))
+          if (!object.Equals((this.Entity.ActionDetail), value))
           {
             this.Entity.ActionDetail = value;
             this.AddConditionalIsDirty();
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnActionReportedByChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ActionReportedBy), (object)value))
+          if (!object.Equals((this.Entity.ActionReportedBy), value))
           {
             this.Entity.ActionReportedBy = value;
             this.AddConditionalIsDirty();
@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnIsFindingOverDueChanging(ref value);
-          if (!object.Equals((object)(this.Entity.IsFindingOverDue), (object)value))
+          if (!object.Equals((this.Entity.IsFindingOverDue), value))
           {
             this.Entity.IsFindingOverDue = value;
             this.AddConditionalIsDirty();
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnIsFindingOutstandingChanging(ref value);
-          if (!object.Equals((object)(this.Entity.IsFindingOutstanding), (object)value))
+          if (!object.Equals((this.Entity.IsFindingOutstanding), value))
           {
             this.Entity.IsFindingOutstanding = value;
             this.AddConditionalIsDirty();

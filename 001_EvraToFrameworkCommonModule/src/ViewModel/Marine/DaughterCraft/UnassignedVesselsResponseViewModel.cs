@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
           this.OnVesselIdChanging(ref value);
           // The value may already have been replaced by the Changing hook; an equal value skips
           // the dirty mark and the Changed hook, but notification is still raised.
-          if (!object.Equals((object)(this.Entity.VesselId), (object)value))
+          if (!object.Equals((this.Entity.VesselId), value))
           {
             this.Entity.VesselId = value;
             this.AddConditionalIsDirty();
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnVesselNameChanging(ref value);
-          if (!object.Equals((object)(this.Entity.VesselName), (object)value))
+          if (!object.Equals((this.Entity.VesselName), value))
           {
             this.Entity.VesselName = value;
             this.AddConditionalIsDirty();
@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnImoNumberChanging(ref value);
-          if (!object.Equals((object)(this.Entity.ImoNumber), (object)value))
+          if (!object.Equals((this.Entity.ImoNumber), value))
           {
             this.Entity.ImoNumber = value;
             this.AddConditionalIsDirty();
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnBuiltDateChanging(ref value);
-          if (!object.Equals((object)(this.Entity.BuiltDate), (object)value))
+          if (!object.Equals((this.Entity.BuiltDate), value))
           {
             this.Entity.BuiltDate = value;
             this.AddConditionalIsDirty();
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnSizeChanging(ref value);
-          if (!object.Equals((object)(this.Entity.Size), (object)value))
+          if (!object.Equals((this.Entity.Size), value))
           {
             this.Entity.Size = value;
             this.AddConditionalIsDirty();
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnVesselTypeChanging(ref value);
-          if (!object.Equals((object)(this.Entity.VesselType), (object)value))
+          if (!object.Equals((this.Entity.VesselType), value))
           {
             this.Entity.VesselType = value;
             this.AddConditionalIsDirty();
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnVtyIdChanging(ref value);
-          if (!object.Equals((object)(this.Entity.VtyId), (object)value))
+          if (!object.Equals((this.Entity.VtyId), value))
           {
             this.Entity.VtyId = value;
             this.AddConditionalIsDirty();
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         if (base.Entity != null)
         {
           this.OnVesselAgeChanging(ref value);
-          if (!object.Equals((object)(this.Entity.VesselAge), (object)value))
+          if (!object.Equals((this.Entity.VesselAge), value))
           {
             this.Entity.VesselAge = value;
             this.AddConditionalIsDirty();
