@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return;
                 // object.Equals compares the boxed values, so setting a nullable to the same
                 // value, or null over null, never marks the record dirty.
-                if (!object.Equals((object)this.Entity.Company, (object)value))
+                if (!object.Equals(this.Entity.Company, value))
                 {
                     this.Entity.Company = value;
                     this.AddConditionalIsDirty();
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CompanyId, (object)value))
+                if (!object.Equals(this.Entity.CompanyId, value))
                 {
                     this.Entity.CompanyId = value;
                     this.AddConditionalIsDirty();
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CopCreditLimit, (object)value))
+                if (!object.Equals(this.Entity.CopCreditLimit, value))
                 {
                     this.Entity.CopCreditLimit = value;
                     this.AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CopId, (object)value))
+                if (!object.Equals(this.Entity.CopId, value))
                 {
                     this.Entity.CopId = value;
                     this.AddConditionalIsDirty();
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return;
                 // Only a real change runs the hold side effects, so setting the same value twice
                 // never clears the start date or reason.
-                if (!object.Equals((object)this.Entity.CopIsOnHold, (object)value))
+                if (!object.Equals(this.Entity.CopIsOnHold, value))
                 {
                     this.Entity.CopIsOnHold = value;
                     this.AddConditionalIsDirty();
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CopPaymentDays, (object)value))
+                if (!object.Equals(this.Entity.CopPaymentDays, value))
                 {
                     this.Entity.CopPaymentDays = value;
                     this.AddConditionalIsDirty();
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CopSalesInvoiceEmail, (object)value))
+                if (!object.Equals(this.Entity.CopSalesInvoiceEmail, value))
                 {
                     this.Entity.CopSalesInvoiceEmail = value;
                     this.AddConditionalIsDirty();
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CopStartDate, (object)value))
+                if (!object.Equals(this.Entity.CopStartDate, value))
                 {
                     this.Entity.CopStartDate = value;
                     this.AddConditionalIsDirty();
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CountryId, (object)value))
+                if (!object.Equals(this.Entity.CountryId, value))
                 {
                     this.Entity.CountryId = value;
                     this.AddConditionalIsDirty();
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CreditDays, (object)value))
+                if (!object.Equals(this.Entity.CreditDays, value))
                 {
                     this.Entity.CreditDays = value;
                     this.AddConditionalIsDirty();
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.LocationCode, (object)value))
+                if (!object.Equals(this.Entity.LocationCode, value))
                 {
                     this.Entity.LocationCode = value;
                     this.AddConditionalIsDirty();
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PatIdHoldReason, (object)value))
+                if (!object.Equals(this.Entity.PatIdHoldReason, value))
                 {
                     this.Entity.PatIdHoldReason = value;
                     this.AddConditionalIsDirty();
@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeAddress, (object)value))
+                if (!object.Equals(this.Entity.PayeeAddress, value))
                 {
                     this.Entity.PayeeAddress = value;
                     this.AddConditionalIsDirty();
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeEmail, (object)value))
+                if (!object.Equals(this.Entity.PayeeEmail, value))
                 {
                     this.Entity.PayeeEmail = value;
                     this.AddConditionalIsDirty();
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeFax, (object)value))
+                if (!object.Equals(this.Entity.PayeeFax, value))
                 {
                     this.Entity.PayeeFax = value;
                     this.AddConditionalIsDirty();
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeName, (object)value))
+                if (!object.Equals(this.Entity.PayeeName, value))
                 {
                     this.Entity.PayeeName = value;
                     this.AddConditionalIsDirty();
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeePostCode, (object)value))
+                if (!object.Equals(this.Entity.PayeePostCode, value))
                 {
                     this.Entity.PayeePostCode = value;
                     this.AddConditionalIsDirty();
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeState, (object)value))
+                if (!object.Equals(this.Entity.PayeeState, value))
                 {
                     this.Entity.PayeeState = value;
                     this.AddConditionalIsDirty();
@@ -400,7 +400,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PayeeTown, (object)value))
+                if (!object.Equals(this.Entity.PayeeTown, value))
                 {
                     this.Entity.PayeeTown = value;
                     this.AddConditionalIsDirty();
@@ -419,7 +419,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PreferredCommunication, (object)value))
+                if (!object.Equals(this.Entity.PreferredCommunication, value))
                 {
                     this.Entity.PreferredCommunication = value;
                     this.AddConditionalIsDirty();
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ChdDesc, (object)value))
+                if (!object.Equals(this.Entity.ChdDesc, value))
                 {
                     this.Entity.ChdDesc = value;
                     this.AddConditionalIsDirty();
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ChhId, (object)value))
+                if (!object.Equals(this.Entity.ChhId, value))
                 {
                     this.Entity.ChhId = value;
                     this.AddConditionalIsDirty();
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ExpectedMonthlyBilling, (object)value))
+                if (!object.Equals(this.Entity.ExpectedMonthlyBilling, value))
                 {
                     this.Entity.ExpectedMonthlyBilling = value;
                     this.AddConditionalIsDirty();
@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ProjectValue, (object)value))
+                if (!object.Equals(this.Entity.ProjectValue, value))
                 {
                     this.Entity.ProjectValue = value;
                     this.AddConditionalIsDirty();
@@ -514,7 +514,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.YearsInBusiness, (object)value))
+                if (!object.Equals(this.Entity.YearsInBusiness, value))
                 {
                     this.Entity.YearsInBusiness = value;
                     this.AddConditionalIsDirty();
@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.Hfmc1ShortCode, (object)value))
+                if (!object.Equals(this.Entity.Hfmc1ShortCode, value))
                 {
                     this.Entity.Hfmc1ShortCode = value;
                     this.AddConditionalIsDirty();
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.Hfmc1Desc, (object)value))
+                if (!object.Equals(this.Entity.Hfmc1Desc, value))
                 {
                     this.Entity.Hfmc1Desc = value;
                     this.AddConditionalIsDirty();
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.Hfmc3ShortCode, (object)value))
+                if (!object.Equals(this.Entity.Hfmc3ShortCode, value))
                 {
                     this.Entity.Hfmc3ShortCode = value;
                     this.AddConditionalIsDirty();
@@ -590,7 +590,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.Hfmc3Desc, (object)value))
+                if (!object.Equals(this.Entity.Hfmc3Desc, value))
                 {
                     this.Entity.Hfmc3Desc = value;
                     this.AddConditionalIsDirty();
@@ -609,7 +609,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.SupplierInvoiceMethodId, (object)value))
+                if (!object.Equals(this.Entity.SupplierInvoiceMethodId, value))
                 {
                     this.Entity.SupplierInvoiceMethodId = value;
                     this.AddConditionalIsDirty();

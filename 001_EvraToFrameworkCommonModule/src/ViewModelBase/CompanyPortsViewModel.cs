@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.CmpId, (object) value))
+                if (!object.Equals(this.Entity.CmpId, value))
                 {
                     this.Entity.CmpId = value;
                     this.AddConditionalIsDirty();
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.CpoId, (object) value))
+                if (!object.Equals(this.Entity.CpoId, value))
                 {
                     this.Entity.CpoId = value;
                     this.AddConditionalIsDirty();
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.PortCountryDesc, (object) value))
+                if (!object.Equals(this.Entity.PortCountryDesc, value))
                 {
                     this.Entity.PortCountryDesc = value;
                     this.AddConditionalIsDirty();
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.PortCountryId, (object) value))
+                if (!object.Equals(this.Entity.PortCountryId, value))
                 {
                     this.Entity.PortCountryId = value;
                     this.AddConditionalIsDirty();
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.PortName, (object) value))
+                if (!object.Equals(this.Entity.PortName, value))
                 {
                     this.Entity.PortName = value;
                     this.AddConditionalIsDirty();
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object) this.Entity.PrtId, (object) value))
+                if (!object.Equals(this.Entity.PrtId, value))
                 {
                     this.Entity.PrtId = value;
                     this.AddConditionalIsDirty();

@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrqId, (object)value))
+                    if (!object.Equals(this.Entity.CrqId, value))
                     {
                         this.Entity.CrqId = value;
                         this.AddConditionalIsDirty();
@@ -505,7 +505,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrwId, (object)value))
+                    if (!object.Equals(this.Entity.CrwId, value))
                     {
                         this.Entity.CrwId = value;
                         this.AddConditionalIsDirty();
@@ -524,7 +524,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SetId, (object)value))
+                    if (!object.Equals(this.Entity.SetId, value))
                     {
                         this.Entity.SetId = value;
                         this.AddConditionalIsDirty();
@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SasId, (object)value))
+                    if (!object.Equals(this.Entity.SasId, value))
                     {
                         this.Entity.SasId = value;
                         this.AddConditionalIsDirty();
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.StsId, (object)value))
+                    if (!object.Equals(this.Entity.StsId, value))
                     {
                         this.Entity.StsId = value;
                         this.AddConditionalIsDirty();
@@ -572,7 +572,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CsaId, (object)value))
+                    if (!object.Equals(this.Entity.CsaId, value))
                     {
                         this.Entity.CsaId = value;
                         this.AddConditionalIsDirty();
@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselId, (object)value))
+                    if (!object.Equals(this.Entity.VesselId, value))
                     {
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
@@ -604,7 +604,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselName, (object)value))
+                    if (!object.Equals(this.Entity.VesselName, value))
                     {
                         this.Entity.VesselName = value;
                         this.AddConditionalIsDirty();
@@ -620,7 +620,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselFlag, (object)value))
+                    if (!object.Equals(this.Entity.VesselFlag, value))
                     {
                         this.Entity.VesselFlag = value;
                         this.AddConditionalIsDirty();
@@ -636,7 +636,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselFlagDesc, (object)value))
+                    if (!object.Equals(this.Entity.VesselFlagDesc, value))
                     {
                         this.Entity.VesselFlagDesc = value;
                         this.AddConditionalIsDirty();
@@ -652,7 +652,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RankId, (object)value))
+                    if (!object.Equals(this.Entity.RankId, value))
                     {
                         this.Entity.RankId = value;
                         this.AddConditionalIsDirty();
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RankDesc, (object)value))
+                    if (!object.Equals(this.Entity.RankDesc, value))
                     {
                         this.Entity.RankDesc = value;
                         this.AddConditionalIsDirty();
@@ -684,7 +684,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RankShortCode, (object)value))
+                    if (!object.Equals(this.Entity.RankShortCode, value))
                     {
                         this.Entity.RankShortCode = value;
                         this.AddConditionalIsDirty();
@@ -700,7 +700,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SignedOnDate, (object)value))
+                    if (!object.Equals(this.Entity.SignedOnDate, value))
                     {
                         this.Entity.SignedOnDate = value;
                         this.AddConditionalIsDirty();
@@ -716,7 +716,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SignedOffDate, (object)value))
+                    if (!object.Equals(this.Entity.SignedOffDate, value))
                     {
                         this.Entity.SignedOffDate = value;
                         this.AddConditionalIsDirty();
@@ -732,7 +732,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CplId, (object)value))
+                    if (!object.Equals(this.Entity.CplId, value))
                     {
                         this.Entity.CplId = value;
                         this.AddConditionalIsDirty();
@@ -752,7 +752,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.TypeId, (object)value))
+                    if (!object.Equals(this.Entity.TypeId, value))
                     {
                         this.Entity.TypeId = value;
                         this.AddConditionalIsDirty();
@@ -771,7 +771,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.StatusId, (object)value))
+                    if (!object.Equals(this.Entity.StatusId, value))
                     {
                         this.Entity.StatusId = value;
                         this.AddConditionalIsDirty();
@@ -787,7 +787,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RqrId, (object)value))
+                    if (!object.Equals(this.Entity.RqrId, value))
                     {
                         this.Entity.RqrId = value;
                         this.AddConditionalIsDirty();
@@ -806,7 +806,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RequestedByUsrId, (object)value))
+                    if (!object.Equals(this.Entity.RequestedByUsrId, value))
                     {
                         this.Entity.RequestedByUsrId = value;
                         this.AddConditionalIsDirty();
@@ -822,7 +822,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RequestedByUsrName, (object)value))
+                    if (!object.Equals(this.Entity.RequestedByUsrName, value))
                     {
                         this.Entity.RequestedByUsrName = value;
                         this.AddConditionalIsDirty();
@@ -838,7 +838,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RequestedOn, (object)value))
+                    if (!object.Equals(this.Entity.RequestedOn, value))
                     {
                         this.Entity.RequestedOn = value;
                         this.AddConditionalIsDirty();
@@ -859,7 +859,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // marked dirty.
                     OnDueDateChanging(ref value);
 
-                    if (!object.Equals((object)this.Entity.DueDate, (object)value))
+                    if (!object.Equals(this.Entity.DueDate, value))
                     {
                         this.Entity.DueDate = value;
                         this.AddConditionalIsDirty();
@@ -875,7 +875,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.DeliveryDate, (object)value))
+                    if (!object.Equals(this.Entity.DeliveryDate, value))
                     {
                         this.Entity.DeliveryDate = value;
                         this.AddConditionalIsDirty();
@@ -891,7 +891,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.DocId, (object)value))
+                    if (!object.Equals(this.Entity.DocId, value))
                     {
                         this.Entity.DocId = value;
                         this.AddConditionalIsDirty();
@@ -907,7 +907,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AssignedToUsrId, (object)value))
+                    if (!object.Equals(this.Entity.AssignedToUsrId, value))
                     {
                         this.Entity.AssignedToUsrId = value;
                         this.AddConditionalIsDirty();
@@ -923,7 +923,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AssignedToUsrName, (object)value))
+                    if (!object.Equals(this.Entity.AssignedToUsrName, value))
                     {
                         this.Entity.AssignedToUsrName = value;
                         this.AddConditionalIsDirty();
@@ -939,7 +939,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsCancelled, (object)value))
+                    if (!object.Equals(this.Entity.IsCancelled, value))
                     {
                         this.Entity.IsCancelled = value;
                         this.AddConditionalIsDirty();
@@ -955,7 +955,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsFetchSummaryDetail, (object)value))
+                    if (!object.Equals(this.Entity.IsFetchSummaryDetail, value))
                     {
                         this.Entity.IsFetchSummaryDetail = value;
                         this.AddConditionalIsDirty();
@@ -971,7 +971,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SummaryDetail, (object)value))
+                    if (!object.Equals(this.Entity.SummaryDetail, value))
                     {
                         this.Entity.SummaryDetail = value;
                         this.AddConditionalIsDirty();
@@ -987,7 +987,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsCrqUrgent, (object)value))
+                    if (!object.Equals(this.Entity.IsCrqUrgent, value))
                     {
                         this.Entity.IsCrqUrgent = value;
                         this.AddConditionalIsDirty();
@@ -1006,7 +1006,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrqUrgentReasonId, (object)value))
+                    if (!object.Equals(this.Entity.CrqUrgentReasonId, value))
                     {
                         this.Entity.CrqUrgentReasonId = value;
                         this.AddConditionalIsDirty();

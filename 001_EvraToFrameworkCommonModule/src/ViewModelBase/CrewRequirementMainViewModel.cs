@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.AdditionalBenefits, (object)value))
+					if (!object.Equals(Entity.AdditionalBenefits, value))
 					{
 						Entity.AdditionalBenefits = value;
 						AddConditionalIsDirty();
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.AdditionalLanguageRequirement, (object)value))
+					if (!object.Equals(Entity.AdditionalLanguageRequirement, value))
 					{
 						Entity.AdditionalLanguageRequirement = value;
 						AddConditionalIsDirty();
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.AssignedRecruiter, (object)value))
+					if (!object.Equals(Entity.AssignedRecruiter, value))
 					{
 						Entity.AssignedRecruiter = value;
 						AddConditionalIsDirty();
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.BerthId, (object)value))
+					if (!object.Equals(Entity.BerthId, value))
 					{
 						Entity.BerthId = value;
 						AddConditionalIsDirty();
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.Charter, (object)value))
+					if (!object.Equals(Entity.Charter, value))
 					{
 						Entity.Charter = value;
 						AddConditionalIsDirty();
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ClientName, (object)value))
+					if (!object.Equals(Entity.ClientName, value))
 					{
 						Entity.ClientName = value;
 						AddConditionalIsDirty();
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ContractLengthUnit, (object)value))
+					if (!object.Equals(Entity.ContractLengthUnit, value))
 					{
 						Entity.ContractLengthUnit = value;
 						AddConditionalIsDirty();
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ContractLengthValue, (object)value))
+					if (!object.Equals(Entity.ContractLengthValue, value))
 					{
 						Entity.ContractLengthValue = value;
 						AddConditionalIsDirty();
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ContractTypeId, (object)value))
+					if (!object.Equals(Entity.ContractTypeId, value))
 					{
 						Entity.ContractTypeId = value;
 						AddConditionalIsDirty();
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.CrewPoolId, (object)value))
+					if (!object.Equals(Entity.CrewPoolId, value))
 					{
 						Entity.CrewPoolId = value;
 						AddConditionalIsDirty();
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// The changing hook may rewrite the value before it is compared, so equality
 					// is checked against what will actually be stored.
 					OnDateReceivedChanging(ref value);
-					if (!object.Equals((object)Entity.DateReceived, (object)value))
+					if (!object.Equals(Entity.DateReceived, value))
 					{
 						Entity.DateReceived = value;
 						AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.EngineMaker, (object)value))
+					if (!object.Equals(Entity.EngineMaker, value))
 					{
 						Entity.EngineMaker = value;
 						AddConditionalIsDirty();
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ExactDateNeeded, (object)value))
+					if (!object.Equals(Entity.ExactDateNeeded, value))
 					{
 						Entity.ExactDateNeeded = value;
 						AddConditionalIsDirty();
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.IsCriticalRequirement, (object)value))
+					if (!object.Equals(Entity.IsCriticalRequirement, value))
 					{
 						Entity.IsCriticalRequirement = value;
 						AddConditionalIsDirty();
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.IsUsvisaRequired, (object)value))
+					if (!object.Equals(Entity.IsUsvisaRequired, value))
 					{
 						Entity.IsUsvisaRequired = value;
 						AddConditionalIsDirty();
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// Like the received date, the incoming value passes through the changing hook
 					// first; unlike it, no changed hook follows.
 					OnJoiningDateChanging(ref value);
-					if (!object.Equals((object)Entity.JoiningDate, (object)value))
+					if (!object.Equals(Entity.JoiningDate, value))
 					{
 						Entity.JoiningDate = value;
 						AddConditionalIsDirty();
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.NationalityId, (object)value))
+					if (!object.Equals(Entity.NationalityId, value))
 					{
 						Entity.NationalityId = value;
 						AddConditionalIsDirty();
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.Notes, (object)value))
+					if (!object.Equals(Entity.Notes, value))
 					{
 						Entity.Notes = value;
 						AddConditionalIsDirty();
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.NumberOfBerths, (object)value))
+					if (!object.Equals(Entity.NumberOfBerths, value))
 					{
 						Entity.NumberOfBerths = value;
 						AddConditionalIsDirty();
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.OperationArea, (object)value))
+					if (!object.Equals(Entity.OperationArea, value))
 					{
 						Entity.OperationArea = value;
 						AddConditionalIsDirty();
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.RaisedByUserId, (object)value))
+					if (!object.Equals(Entity.RaisedByUserId, value))
 					{
 						Entity.RaisedByUserId = value;
 						AddConditionalIsDirty();
@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.RankId, (object)value))
+					if (!object.Equals(Entity.RankId, value))
 					{
 						Entity.RankId = value;
 						AddConditionalIsDirty();
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ReqCancelNotes, (object)value))
+					if (!object.Equals(Entity.ReqCancelNotes, value))
 					{
 						Entity.ReqCancelNotes = value;
 						AddConditionalIsDirty();
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ReqCplIdRecruitment, (object)value))
+					if (!object.Equals(Entity.ReqCplIdRecruitment, value))
 					{
 						Entity.ReqCplIdRecruitment = value;
 						AddConditionalIsDirty();
@@ -399,7 +399,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.ReqSubStatus, (object)value))
+					if (!object.Equals(Entity.ReqSubStatus, value))
 					{
 						Entity.ReqSubStatus = value;
 						AddConditionalIsDirty();
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.RequirementId, (object)value))
+					if (!object.Equals(Entity.RequirementId, value))
 					{
 						Entity.RequirementId = value;
 						AddConditionalIsDirty();
@@ -429,7 +429,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.Salary, (object)value))
+					if (!object.Equals(Entity.Salary, value))
 					{
 						Entity.Salary = value;
 						AddConditionalIsDirty();
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.SiteId, (object)value))
+					if (!object.Equals(Entity.SiteId, value))
 					{
 						Entity.SiteId = value;
 						AddConditionalIsDirty();
@@ -459,7 +459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.SRMUserId, (object)value))
+					if (!object.Equals(Entity.SRMUserId, value))
 					{
 						Entity.SRMUserId = value;
 						AddConditionalIsDirty();
@@ -474,7 +474,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.StatusId, (object)value))
+					if (!object.Equals(Entity.StatusId, value))
 					{
 						Entity.StatusId = value;
 						AddConditionalIsDirty();
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.SupplyType, (object)value))
+					if (!object.Equals(Entity.SupplyType, value))
 					{
 						Entity.SupplyType = value;
 						AddConditionalIsDirty();
@@ -504,7 +504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselBuiltYear, (object)value))
+					if (!object.Equals(Entity.VesselBuiltYear, value))
 					{
 						Entity.VesselBuiltYear = value;
 						AddConditionalIsDirty();
@@ -519,7 +519,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselDeadWeight, (object)value))
+					if (!object.Equals(Entity.VesselDeadWeight, value))
 					{
 						Entity.VesselDeadWeight = value;
 						AddConditionalIsDirty();
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselFlag, (object)value))
+					if (!object.Equals(Entity.VesselFlag, value))
 					{
 						Entity.VesselFlag = value;
 						AddConditionalIsDirty();
@@ -549,7 +549,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselGrossTonnage, (object)value))
+					if (!object.Equals(Entity.VesselGrossTonnage, value))
 					{
 						Entity.VesselGrossTonnage = value;
 						AddConditionalIsDirty();
@@ -564,7 +564,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselId, (object)value))
+					if (!object.Equals(Entity.VesselId, value))
 					{
 						Entity.VesselId = value;
 						AddConditionalIsDirty();
@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselName, (object)value))
+					if (!object.Equals(Entity.VesselName, value))
 					{
 						Entity.VesselName = value;
 						AddConditionalIsDirty();
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.VesselTypeId, (object)value))
+					if (!object.Equals(Entity.VesselTypeId, value))
 					{
 						Entity.VesselTypeId = value;
 						AddConditionalIsDirty();
@@ -609,7 +609,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.RecruitmentClientName, (object)value))
+					if (!object.Equals(Entity.RecruitmentClientName, value))
 					{
 						Entity.RecruitmentClientName = value;
 						AddConditionalIsDirty();
@@ -624,7 +624,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set {
 				if (Entity != null)
 				{
-					if (!object.Equals((object)Entity.RecruitmentReasonId, (object)value))
+					if (!object.Equals(Entity.RecruitmentReasonId, value))
 					{
 						Entity.RecruitmentReasonId = value;
 						AddConditionalIsDirty();
@@ -686,7 +686,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Two view models count as equal when their RequirementId values match, including when
 		/// both are null. Passing a null vm throws.
 		/// </summary>
-		public bool Equals(CrewRequirementMainViewModel vm) => object.Equals((object)vm.RequirementId, (object)RequirementId);
+		public bool Equals(CrewRequirementMainViewModel vm) => object.Equals(vm.RequirementId, RequirementId);
 
 		/// <summary>
 		/// Registers per-property rules; each rule returns a message when the field fails and null

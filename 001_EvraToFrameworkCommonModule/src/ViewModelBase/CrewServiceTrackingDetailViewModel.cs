@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Values are compared through object.Equals after boxing. Only a real change marks
                 // the wrapper dirty, so assigning the same value again leaves the dirty state
                 // alone.
-                if (!object.Equals((object)this.Entity.CrewServiceTrackingId, (object)value))
+                if (!object.Equals(this.Entity.CrewServiceTrackingId, value))
                 {
                     this.Entity.CrewServiceTrackingId = value;
                     this.AddConditionalIsDirty();
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return;
                 // The int values are boxed before Equals. Two equal numbers still compare as
                 // equal, so re-setting the same serial number does not mark the record dirty.
-                if (!object.Equals((object)this.Entity.SerialNumber, (object)value))
+                if (!object.Equals(this.Entity.SerialNumber, value))
                 {
                     this.Entity.SerialNumber = value;
                     this.AddConditionalIsDirty();
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PCN, (object)value))
+                if (!object.Equals(this.Entity.PCN, value))
                 {
                     this.Entity.PCN = value;
                     this.AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CrewFirstName, (object)value))
+                if (!object.Equals(this.Entity.CrewFirstName, value))
                 {
                     this.Entity.CrewFirstName = value;
                     this.AddConditionalIsDirty();
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CrewLastName, (object)value))
+                if (!object.Equals(this.Entity.CrewLastName, value))
                 {
                     this.Entity.CrewLastName = value;
                     this.AddConditionalIsDirty();
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.VesselName, (object)value))
+                if (!object.Equals(this.Entity.VesselName, value))
                 {
                     this.Entity.VesselName = value;
                     this.AddConditionalIsDirty();
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return;
                 // Nullable DateTime values are compared by value. Null equals null, and a null
                 // compared with a date counts as a change.
-                if (!object.Equals((object)this.Entity.OldStartDate, (object)value))
+                if (!object.Equals(this.Entity.OldStartDate, value))
                 {
                     this.Entity.OldStartDate = value;
                     this.AddConditionalIsDirty();
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.NewStartDate, (object)value))
+                if (!object.Equals(this.Entity.NewStartDate, value))
                 {
                     this.Entity.NewStartDate = value;
                     this.AddConditionalIsDirty();
@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.DeltaStartDate, (object)value))
+                if (!object.Equals(this.Entity.DeltaStartDate, value))
                 {
                     this.Entity.DeltaStartDate = value;
                     this.AddConditionalIsDirty();
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.OldEndDate, (object)value))
+                if (!object.Equals(this.Entity.OldEndDate, value))
                 {
                     this.Entity.OldEndDate = value;
                     this.AddConditionalIsDirty();
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.NewEndDate, (object)value))
+                if (!object.Equals(this.Entity.NewEndDate, value))
                 {
                     this.Entity.NewEndDate = value;
                     this.AddConditionalIsDirty();
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.DeltaEndDate, (object)value))
+                if (!object.Equals(this.Entity.DeltaEndDate, value))
                 {
                     this.Entity.DeltaEndDate = value;
                     this.AddConditionalIsDirty();
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.SourceDescription, (object)value))
+                if (!object.Equals(this.Entity.SourceDescription, value))
                 {
                     this.Entity.SourceDescription = value;
                     this.AddConditionalIsDirty();
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ImpactedCellDescription, (object)value))
+                if (!object.Equals(this.Entity.ImpactedCellDescription, value))
                 {
                     this.Entity.ImpactedCellDescription = value;
                     this.AddConditionalIsDirty();
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.NotesDescription, (object)value))
+                if (!object.Equals(this.Entity.NotesDescription, value))
                 {
                     this.Entity.NotesDescription = value;
                     this.AddConditionalIsDirty();
@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.SetId, (object)value))
+                if (!object.Equals(this.Entity.SetId, value))
                 {
                     this.Entity.SetId = value;
                     this.AddConditionalIsDirty();
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CrewId, (object)value))
+                if (!object.Equals(this.Entity.CrewId, value))
                 {
                     this.Entity.CrewId = value;
                     this.AddConditionalIsDirty();
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.AcknowledgeOn, (object)value))
+                if (!object.Equals(this.Entity.AcknowledgeOn, value))
                 {
                     this.Entity.AcknowledgeOn = value;
                     this.AddConditionalIsDirty();
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.AcknowledgeByName, (object)value))
+                if (!object.Equals(this.Entity.AcknowledgeByName, value))
                 {
                     this.Entity.AcknowledgeByName = value;
                     this.AddConditionalIsDirty();
@@ -432,7 +432,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.ConfirmationExpired, (object)value))
+                if (!object.Equals(this.Entity.ConfirmationExpired, value))
                 {
                     this.Entity.ConfirmationExpired = value;
                     this.AddConditionalIsDirty();
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.RankShortCode, (object)value))
+                if (!object.Equals(this.Entity.RankShortCode, value))
                 {
                     this.Entity.RankShortCode = value;
                     this.AddConditionalIsDirty();
@@ -470,7 +470,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.RankDescription, (object)value))
+                if (!object.Equals(this.Entity.RankDescription, value))
                 {
                     this.Entity.RankDescription = value;
                     this.AddConditionalIsDirty();
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.PlanningCellDescription, (object)value))
+                if (!object.Equals(this.Entity.PlanningCellDescription, value))
                 {
                     this.Entity.PlanningCellDescription = value;
                     this.AddConditionalIsDirty();
@@ -508,7 +508,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.CMPCellDescription, (object)value))
+                if (!object.Equals(this.Entity.CMPCellDescription, value))
                 {
                     this.Entity.CMPCellDescription = value;
                     this.AddConditionalIsDirty();
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.UpdatedBy, (object)value))
+                if (!object.Equals(this.Entity.UpdatedBy, value))
                 {
                     this.Entity.UpdatedBy = value;
                     this.AddConditionalIsDirty();
@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.UpdatedOn, (object)value))
+                if (!object.Equals(this.Entity.UpdatedOn, value))
                 {
                     this.Entity.UpdatedOn = value;
                     this.AddConditionalIsDirty();
@@ -569,7 +569,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity == null)
                     return;
-                if (!object.Equals((object)this.Entity.RankCategoryDescription, (object)value))
+                if (!object.Equals(this.Entity.RankCategoryDescription, value))
                 {
                     this.Entity.RankCategoryDescription = value;
                     this.AddConditionalIsDirty();

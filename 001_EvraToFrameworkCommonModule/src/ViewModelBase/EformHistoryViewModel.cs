@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.DateCompleted, (object)value))
+                    if (!object.Equals(this.Entity.DateCompleted, value))
                     {
                         this.Entity.DateCompleted = value;
                         this.AddConditionalIsDirty();
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.DateSent, (object)value))
+                    if (!object.Equals(this.Entity.DateSent, value))
                     {
                         this.Entity.DateSent = value;
                         this.AddConditionalIsDirty();
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Deleted, (object)value))
+                    if (!object.Equals(this.Entity.Deleted, value))
                     {
                         this.Entity.Deleted = value;
                         this.AddConditionalIsDirty();
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Locked, (object)value))
+                    if (!object.Equals(this.Entity.Locked, value))
                     {
                         this.Entity.Locked = value;
                         this.AddConditionalIsDirty();
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.LockedOn, (object)value))
+                    if (!object.Equals(this.Entity.LockedOn, value))
                     {
                         this.Entity.LockedOn = value;
                         this.AddConditionalIsDirty();
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.UnlockedOn, (object)value))
+                    if (!object.Equals(this.Entity.UnlockedOn, value))
                     {
                         this.Entity.UnlockedOn = value;
                         this.AddConditionalIsDirty();
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.UpdatedOn, (object)value))
+                    if (!object.Equals(this.Entity.UpdatedOn, value))
                     {
                         this.Entity.UpdatedOn = value;
                         this.AddConditionalIsDirty();
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsApplicableForCopy, (object)value))
+                    if (!object.Equals(this.Entity.IsApplicableForCopy, value))
                     {
                         this.Entity.IsApplicableForCopy = value;
                         this.AddConditionalIsDirty();
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Deprecated, (object)value))
+                    if (!object.Equals(this.Entity.Deprecated, value))
                     {
                         this.Entity.Deprecated = value;
                         this.AddConditionalIsDirty();
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.NextDueDate, (object)value))
+                    if (!object.Equals(this.Entity.NextDueDate, value))
                     {
                         this.Entity.NextDueDate = value;
                         this.AddConditionalIsDirty();
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ManagementStartDate, (object)value))
+                    if (!object.Equals(this.Entity.ManagementStartDate, value))
                     {
                         this.Entity.ManagementStartDate = value;
                         this.AddConditionalIsDirty();
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.LinkedCount, (object)value))
+                    if (!object.Equals(this.Entity.LinkedCount, value))
                     {
                         this.Entity.LinkedCount = value;
                         this.AddConditionalIsDirty();

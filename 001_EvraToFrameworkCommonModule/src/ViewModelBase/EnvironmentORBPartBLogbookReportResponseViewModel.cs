@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
           // The row is marked dirty only when the value really changes. Assigning the same value
           // again leaves the dirty state alone but still raises PropertyChanged, so bindings
           // refresh either way.
-          if (!object.Equals((object) this.Entity.RecordId, (object) value))
+          if (!object.Equals(this.Entity.RecordId, value))
           {
             this.Entity.RecordId = value;
             this.AddConditionalIsDirty();
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
           DateTime? nullable = value;
           // object.Equals on boxed nullables treats two nulls as equal. Clearing a date that is
           // already null therefore doesn't mark the row dirty.
-          if (!object.Equals((object) this.Entity.LogbookDate, (object) nullable))
+          if (!object.Equals(this.Entity.LogbookDate, nullable))
           {
             this.Entity.LogbookDate = nullable;
             this.AddConditionalIsDirty();
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         if (this.Entity != null)
         {
           DateTime? nullable = value;
-          if (!object.Equals((object) this.Entity.LogbookDateForReport, (object) nullable))
+          if (!object.Equals(this.Entity.LogbookDateForReport, nullable))
           {
             this.Entity.LogbookDateForReport = nullable;
             this.AddConditionalIsDirty();
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.Code, (object) value))
+          if (!object.Equals(this.Entity.Code, value))
           {
             this.Entity.Code = value;
             this.AddConditionalIsDirty();
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.ItemCode, (object) value))
+          if (!object.Equals(this.Entity.ItemCode, value))
           {
             this.Entity.ItemCode = value;
             this.AddConditionalIsDirty();
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.ResultData, (object) value))
+          if (!object.Equals(this.Entity.ResultData, value))
           {
             this.Entity.ResultData = value;
             this.AddConditionalIsDirty();
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.StatusId, (object) value))
+          if (!object.Equals(this.Entity.StatusId, value))
           {
             this.Entity.StatusId = value;
             this.AddConditionalIsDirty();
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.StatusDescription, (object) value))
+          if (!object.Equals(this.Entity.StatusDescription, value))
           {
             this.Entity.StatusDescription = value;
             this.AddConditionalIsDirty();
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
           // Boxing int and bool values for object.Equals compares them by value, so the dirty rule
           // matches the reference-typed properties.
-          if (!object.Equals((object) this.Entity.Alignment, (object) value))
+          if (!object.Equals(this.Entity.Alignment, value))
           {
             this.Entity.Alignment = value;
             this.AddConditionalIsDirty();
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.IsHeader, (object) value))
+          if (!object.Equals(this.Entity.IsHeader, value))
           {
             this.Entity.IsHeader = value;
             this.AddConditionalIsDirty();
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.GroupDataVisible, (object) value))
+          if (!object.Equals(this.Entity.GroupDataVisible, value))
           {
             this.Entity.GroupDataVisible = value;
             this.AddConditionalIsDirty();
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.ReopenComment, (object) value))
+          if (!object.Equals(this.Entity.ReopenComment, value))
           {
             this.Entity.ReopenComment = value;
             this.AddConditionalIsDirty();
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         if (this.Entity != null)
         {
           int? nullable = value;
-          if (!object.Equals((object) this.Entity.RecordTypeCode, (object) nullable))
+          if (!object.Equals(this.Entity.RecordTypeCode, nullable))
           {
             this.Entity.RecordTypeCode = nullable;
             this.AddConditionalIsDirty();
@@ -386,7 +386,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         if (this.Entity != null)
         {
           DischargeType? nullable = value;
-          if (!object.Equals((object) this.Entity.DischargeType, (object) nullable))
+          if (!object.Equals(this.Entity.DischargeType, nullable))
           {
             this.Entity.DischargeType = nullable;
             this.AddConditionalIsDirty();
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.Approver, (object) value))
+          if (!object.Equals(this.Entity.Approver, value))
           {
             this.Entity.Approver = value;
             this.AddConditionalIsDirty();
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.Verifier, (object) value))
+          if (!object.Equals(this.Entity.Verifier, value))
           {
             this.Entity.Verifier = value;
             this.AddConditionalIsDirty();
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         if (this.Entity != null)
         {
           bool? nullable = value;
-          if (!object.Equals((object) this.Entity.DeletedRecord, (object) nullable))
+          if (!object.Equals(this.Entity.DeletedRecord, nullable))
           {
             this.Entity.DeletedRecord = nullable;
             this.AddConditionalIsDirty();
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.DeleteReason, (object) value))
+          if (!object.Equals(this.Entity.DeleteReason, value))
           {
             this.Entity.DeleteReason = value;
             this.AddConditionalIsDirty();
@@ -502,7 +502,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         // DeletedBy is always the last part of DeletedRemark, even when the reason is blank.
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.DeletedBy, (object) value))
+          if (!object.Equals(this.Entity.DeletedBy, value))
           {
             this.Entity.DeletedBy = value;
             this.AddConditionalIsDirty();
@@ -524,7 +524,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.IsValidated, (object) value))
+          if (!object.Equals(this.Entity.IsValidated, value))
           {
             this.Entity.IsValidated = value;
             this.AddConditionalIsDirty();
@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          if (!object.Equals((object) this.Entity.StatusShortCode, (object) value))
+          if (!object.Equals(this.Entity.StatusShortCode, value))
           {
             this.Entity.StatusShortCode = value;
             this.AddConditionalIsDirty();

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Marks the job dirty only when the value really changes. The change notice
                     // below is raised on every set, even when the value is the same.
-                    if (!object.Equals((object)this.Entity.PjbId, (object)value))
+                    if (!object.Equals(this.Entity.PjbId, value))
                     {
                         this.Entity.PjbId = value;
                         this.AddConditionalIsDirty();
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.JobName, (object)value))
+                    if (!object.Equals(this.Entity.JobName, value))
                     {
                         this.Entity.JobName = value;
                         this.AddConditionalIsDirty();
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PgrId, (object)value))
+                    if (!object.Equals(this.Entity.PgrId, value))
                     {
                         this.Entity.PgrId = value;
                         this.AddConditionalIsDirty();
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PjdId, (object)value))
+                    if (!object.Equals(this.Entity.PjdId, value))
                     {
                         this.Entity.PjdId = value;
                         this.AddConditionalIsDirty();
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PjcId, (object)value))
+                    if (!object.Equals(this.Entity.PjcId, value))
                     {
                         this.Entity.PjcId = value;
                         this.AddConditionalIsDirty();
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsDeleted, (object)value))
+                    if (!object.Equals(this.Entity.IsDeleted, value))
                     {
                         this.Entity.IsDeleted = value;
                         this.AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.JobClassId, (object)value))
+                    if (!object.Equals(this.Entity.JobClassId, value))
                     {
                         this.Entity.JobClassId = value;
                         this.AddConditionalIsDirty();
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.JobScheduleId, (object)value))
+                    if (!object.Equals(this.Entity.JobScheduleId, value))
                     {
                         this.Entity.JobScheduleId = value;
                         this.AddConditionalIsDirty();
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ScheduleBasedOnId, (object)value))
+                    if (!object.Equals(this.Entity.ScheduleBasedOnId, value))
                     {
                         this.Entity.ScheduleBasedOnId = value;
                         this.AddConditionalIsDirty();
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CbtId, (object)value))
+                    if (!object.Equals(this.Entity.CbtId, value))
                     {
                         this.Entity.CbtId = value;
                         this.AddConditionalIsDirty();
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Criticality, (object)value))
+                    if (!object.Equals(this.Entity.Criticality, value))
                     {
                         this.Entity.Criticality = value;
                         this.AddConditionalIsDirty();
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.HSEAssessment, (object)value))
+                    if (!object.Equals(this.Entity.HSEAssessment, value))
                     {
                         this.Entity.HSEAssessment = value;
                         this.AddConditionalIsDirty();
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RequiredOfficeApproval, (object)value))
+                    if (!object.Equals(this.Entity.RequiredOfficeApproval, value))
                     {
                         this.Entity.RequiredOfficeApproval = value;
                         this.AddConditionalIsDirty();
@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RequiredHODApproval, (object)value))
+                    if (!object.Equals(this.Entity.RequiredHODApproval, value))
                     {
                         this.Entity.RequiredHODApproval = value;
                         this.AddConditionalIsDirty();
@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.JobIntervalTypeId, (object)value))
+                    if (!object.Equals(this.Entity.JobIntervalTypeId, value))
                     {
                         this.Entity.JobIntervalTypeId = value;
                         this.AddConditionalIsDirty();
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ReportFormRequired, (object)value))
+                    if (!object.Equals(this.Entity.ReportFormRequired, value))
                     {
                         this.Entity.ReportFormRequired = value;
                         this.AddConditionalIsDirty();
@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ReportFormDataMigrationRequired, (object)value))
+                    if (!object.Equals(this.Entity.ReportFormDataMigrationRequired, value))
                     {
                         this.Entity.ReportFormDataMigrationRequired = value;
                         this.AddConditionalIsDirty();
@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PjlId, (object)value))
+                    if (!object.Equals(this.Entity.PjlId, value))
                     {
                         this.Entity.PjlId = value;
                         this.AddConditionalIsDirty();
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.FormId, (object)value))
+                    if (!object.Equals(this.Entity.FormId, value))
                     {
                         this.Entity.FormId = value;
                         this.AddConditionalIsDirty();
@@ -515,7 +515,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Written by the rounds, certificate, fluid-analysis and port-stay handlers. A
                     // value set here directly is replaced the next time one of those handlers
                     // runs.
-                    if (!object.Equals((object)this.Entity.IndicationtypeId, (object)value))
+                    if (!object.Equals(this.Entity.IndicationtypeId, value))
                     {
                         this.Entity.IndicationtypeId = value;
                         this.AddConditionalIsDirty();
@@ -538,7 +538,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsJsaRequired, (object)value))
+                    if (!object.Equals(this.Entity.IsJsaRequired, value))
                     {
                         this.Entity.IsJsaRequired = value;
                         this.AddConditionalIsDirty();
@@ -564,7 +564,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsJsaPermit, (object)value))
+                    if (!object.Equals(this.Entity.IsJsaPermit, value))
                     {
                         this.Entity.IsJsaPermit = value;
                         this.AddConditionalIsDirty();
@@ -590,7 +590,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RoundJobComponentTitle, (object)value))
+                    if (!object.Equals(this.Entity.RoundJobComponentTitle, value))
                     {
                         this.Entity.RoundJobComponentTitle = value;
                         this.AddConditionalIsDirty();
@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Compared with object.Equals, so whether a different object with the same
                     // content counts as a change depends on how JobDescription defines Equals.
-                    if (!object.Equals((object)this.Entity.JobDescription, (object)value))
+                    if (!object.Equals(this.Entity.JobDescription, value))
                     {
                         this.Entity.JobDescription = value;
                         this.AddConditionalIsDirty();
@@ -641,7 +641,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PJBEFomRequired, (object)value))
+                    if (!object.Equals(this.Entity.PJBEFomRequired, value))
                     {
                         this.Entity.PJBEFomRequired = value;
                         this.AddConditionalIsDirty();
@@ -665,7 +665,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PJBOriginSource, (object)value))
+                    if (!object.Equals(this.Entity.PJBOriginSource, value))
                     {
                         this.Entity.PJBOriginSource = value;
                         this.AddConditionalIsDirty();

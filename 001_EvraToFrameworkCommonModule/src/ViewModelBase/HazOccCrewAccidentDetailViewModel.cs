@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The record is marked dirty only on a real change, but the notification is
                     // raised on every set so the view re-reads the value.
-                    if (!object.Equals((object)this.Entity.VesselId, (object)value))
+                    if (!object.Equals(this.Entity.VesselId, value))
                     {
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ImrId, (object)value))
+                    if (!object.Equals(this.Entity.ImrId, value))
                     {
                         this.Entity.ImrId = value;
                         this.AddConditionalIsDirty();
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IdaId, (object)value))
+                    if (!object.Equals(this.Entity.IdaId, value))
                     {
                         this.Entity.IdaId = value;
                         this.AddConditionalIsDirty();
@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.MedicalManagerId, (object)value))
+                    if (!object.Equals(this.Entity.MedicalManagerId, value))
                     {
                         this.Entity.MedicalManagerId = value;
                         this.AddConditionalIsDirty();
@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrewId, (object)value))
+                    if (!object.Equals(this.Entity.CrewId, value))
                     {
                         this.Entity.CrewId = value;
                         this.AddConditionalIsDirty();
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrewFirstName, (object)value))
+                    if (!object.Equals(this.Entity.CrewFirstName, value))
                     {
                         this.Entity.CrewFirstName = value;
                         this.AddConditionalIsDirty();
@@ -498,7 +498,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrewLastName, (object)value))
+                    if (!object.Equals(this.Entity.CrewLastName, value))
                     {
                         this.Entity.CrewLastName = value;
                         this.AddConditionalIsDirty();
@@ -515,7 +515,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RankId, (object)value))
+                    if (!object.Equals(this.Entity.RankId, value))
                     {
                         this.Entity.RankId = value;
                         this.AddConditionalIsDirty();
@@ -532,7 +532,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RankDescription, (object)value))
+                    if (!object.Equals(this.Entity.RankDescription, value))
                     {
                         this.Entity.RankDescription = value;
                         this.AddConditionalIsDirty();
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.DateOfBirth, (object)value))
+                    if (!object.Equals(this.Entity.DateOfBirth, value))
                     {
                         this.Entity.DateOfBirth = value;
                         this.AddConditionalIsDirty();
@@ -574,7 +574,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The value is compared as boxed bools, so setting the same value does nothing
                     // beyond the notification.
-                    if (!object.Equals((object)this.Entity.CrewNotFound, (object)value))
+                    if (!object.Equals(this.Entity.CrewNotFound, value))
                     {
                         this.Entity.CrewNotFound = value;
                         this.AddConditionalIsDirty();
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Nationality, (object)value))
+                    if (!object.Equals(this.Entity.Nationality, value))
                     {
                         this.Entity.Nationality = value;
                         this.AddConditionalIsDirty();
@@ -611,7 +611,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PassportNumber, (object)value))
+                    if (!object.Equals(this.Entity.PassportNumber, value))
                     {
                         this.Entity.PassportNumber = value;
                         this.AddConditionalIsDirty();
@@ -628,7 +628,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.MaritalStatus, (object)value))
+                    if (!object.Equals(this.Entity.MaritalStatus, value))
                     {
                         this.Entity.MaritalStatus = value;
                         this.AddConditionalIsDirty();
@@ -645,7 +645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Gender, (object)value))
+                    if (!object.Equals(this.Entity.Gender, value))
                     {
                         this.Entity.Gender = value;
                         this.AddConditionalIsDirty();
@@ -662,7 +662,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PCN, (object)value))
+                    if (!object.Equals(this.Entity.PCN, value))
                     {
                         this.Entity.PCN = value;
                         this.AddConditionalIsDirty();
@@ -679,7 +679,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Address, (object)value))
+                    if (!object.Equals(this.Entity.Address, value))
                     {
                         this.Entity.Address = value;
                         this.AddConditionalIsDirty();
@@ -696,7 +696,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.BookNumber, (object)value))
+                    if (!object.Equals(this.Entity.BookNumber, value))
                     {
                         this.Entity.BookNumber = value;
                         this.AddConditionalIsDirty();
@@ -713,7 +713,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.InjuryTypeId, (object)value))
+                    if (!object.Equals(this.Entity.InjuryTypeId, value))
                     {
                         this.Entity.InjuryTypeId = value;
                         this.AddConditionalIsDirty();
@@ -730,7 +730,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.BodyAreaAffected, (object)value))
+                    if (!object.Equals(this.Entity.BodyAreaAffected, value))
                     {
                         this.Entity.BodyAreaAffected = value;
                         this.AddConditionalIsDirty();
@@ -747,7 +747,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CompressionBoardCode, (object)value))
+                    if (!object.Equals(this.Entity.CompressionBoardCode, value))
                     {
                         this.Entity.CompressionBoardCode = value;
                         this.AddConditionalIsDirty();
@@ -764,7 +764,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.EngagementDate, (object)value))
+                    if (!object.Equals(this.Entity.EngagementDate, value))
                     {
                         this.Entity.EngagementDate = value;
                         this.AddConditionalIsDirty();
@@ -784,7 +784,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ReportedDate, (object)value))
+                    if (!object.Equals(this.Entity.ReportedDate, value))
                     {
                         this.Entity.ReportedDate = value;
                         this.AddConditionalIsDirty();
@@ -801,7 +801,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.OccurenceDate, (object)value))
+                    if (!object.Equals(this.Entity.OccurenceDate, value))
                     {
                         this.Entity.OccurenceDate = value;
                         this.AddConditionalIsDirty();
@@ -818,7 +818,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ClassificationId, (object)value))
+                    if (!object.Equals(this.Entity.ClassificationId, value))
                     {
                         this.Entity.ClassificationId = value;
                         this.AddConditionalIsDirty();
@@ -835,7 +835,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ParentReportId, (object)value))
+                    if (!object.Equals(this.Entity.ParentReportId, value))
                     {
                         this.Entity.ParentReportId = value;
                         this.AddConditionalIsDirty();
@@ -852,7 +852,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrwIdTp, (object)value))
+                    if (!object.Equals(this.Entity.CrwIdTp, value))
                     {
                         this.Entity.CrwIdTp = value;
                         this.AddConditionalIsDirty();
@@ -869,7 +869,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IdpId, (object)value))
+                    if (!object.Equals(this.Entity.IdpId, value))
                     {
                         this.Entity.IdpId = value;
                         this.AddConditionalIsDirty();
@@ -886,7 +886,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SetId, (object)value))
+                    if (!object.Equals(this.Entity.SetId, value))
                     {
                         this.Entity.SetId = value;
                         this.AddConditionalIsDirty();

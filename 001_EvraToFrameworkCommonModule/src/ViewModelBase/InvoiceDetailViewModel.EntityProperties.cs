@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Both sides are boxed, so this uses string equality, which is ordinal and
                 // case-sensitive: changing "abc" to "ABC" counts as a change and marks the record
                 // dirty.
-                if(!object.Equals((object)this.Entity.VesselName, (object)value))
+                if(!object.Equals(this.Entity.VesselName, value))
                 {
                     this.Entity.VesselName = value;
                     // AddConditionalIsDirty runs after the entity has been updated, so anything it
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.AccountingCompanyId, (object)value))
+                if(!object.Equals(this.Entity.AccountingCompanyId, value))
                 {
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.OrderNumber, (object)value))
+                if(!object.Equals(this.Entity.OrderNumber, value))
                 {
                     this.Entity.OrderNumber = value;
                     this.AddConditionalIsDirty();
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.SupplierName, (object)value))
+                if(!object.Equals(this.Entity.SupplierName, value))
                 {
                     this.Entity.SupplierName = value;
                     this.AddConditionalIsDirty();
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.InvoiceCurrency, (object)value))
+                if(!object.Equals(this.Entity.InvoiceCurrency, value))
                 {
                     this.Entity.InvoiceCurrency = value;
                     this.AddConditionalIsDirty();
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.Comments, (object)value))
+                if(!object.Equals(this.Entity.Comments, value))
                 {
                     this.Entity.Comments = value;
                     this.AddConditionalIsDirty();
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.BuyerName, (object)value))
+                if(!object.Equals(this.Entity.BuyerName, value))
                 {
                     this.Entity.BuyerName = value;
                     this.AddConditionalIsDirty();
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.BuyerEmail, (object)value))
+                if(!object.Equals(this.Entity.BuyerEmail, value))
                 {
                     this.Entity.BuyerEmail = value;
                     this.AddConditionalIsDirty();
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.SuperintendentName, (object)value))
+                if(!object.Equals(this.Entity.SuperintendentName, value))
                 {
                     this.Entity.SuperintendentName = value;
                     this.AddConditionalIsDirty();
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.SuperintendentEmail, (object)value))
+                if(!object.Equals(this.Entity.SuperintendentEmail, value))
                 {
                     this.Entity.SuperintendentEmail = value;
                     this.AddConditionalIsDirty();
@@ -320,7 +320,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.AccountantName, (object)value))
+                if(!object.Equals(this.Entity.AccountantName, value))
                 {
                     this.Entity.AccountantName = value;
                     this.AddConditionalIsDirty();
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.AccountantEmail, (object)value))
+                if(!object.Equals(this.Entity.AccountantEmail, value))
                 {
                     this.Entity.AccountantEmail = value;
                     this.AddConditionalIsDirty();
@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.SupplierInvoiceNumber, (object)value))
+                if(!object.Equals(this.Entity.SupplierInvoiceNumber, value))
                 {
                     this.Entity.SupplierInvoiceNumber = value;
                     this.AddConditionalIsDirty();
@@ -389,7 +389,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.DisputeReason, (object)value))
+                if(!object.Equals(this.Entity.DisputeReason, value))
                 {
                     this.Entity.DisputeReason = value;
                     this.AddConditionalIsDirty();
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.InvoiceStatusId, (object)value))
+                if(!object.Equals(this.Entity.InvoiceStatusId, value))
                 {
                     this.Entity.InvoiceStatusId = value;
                     this.AddConditionalIsDirty();
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.OcrId, (object)value))
+                if(!object.Equals(this.Entity.OcrId, value))
                 {
                     this.Entity.OcrId = value;
                     this.AddConditionalIsDirty();
@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.OcrDocumentId, (object)value))
+                if(!object.Equals(this.Entity.OcrDocumentId, value))
                 {
                     this.Entity.OcrDocumentId = value;
                     this.AddConditionalIsDirty();
@@ -483,7 +483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.VarianceApproverName, (object)value))
+                if(!object.Equals(this.Entity.VarianceApproverName, value))
                 {
                     this.Entity.VarianceApproverName = value;
                     this.AddConditionalIsDirty();
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.VarianceApproverEmail, (object)value))
+                if(!object.Equals(this.Entity.VarianceApproverEmail, value))
                 {
                     this.Entity.VarianceApproverEmail = value;
                     this.AddConditionalIsDirty();

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // String comparison is ordinal and case-sensitive, so a change of case alone is
                 // stored and marks the request dirty.
-                if(!object.Equals((object)this.Entity.VesselIdentifier, (object)value))
+                if(!object.Equals(this.Entity.VesselIdentifier, value))
                 {
                     this.Entity.VesselIdentifier = value;
                     this.AddConditionalIsDirty();
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.AccountingCompanyId, (object)value))
+                if(!object.Equals(this.Entity.AccountingCompanyId, value))
                 {
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // Setting false on a request that already holds false adds no dirty mark but still
                 // notifies.
-                if(!object.Equals((object)this.Entity.IsFetchAgedInvoices, (object)value))
+                if(!object.Equals(this.Entity.IsFetchAgedInvoices, value))
                 {
                     this.Entity.IsFetchAgedInvoices = value;
                     this.AddConditionalIsDirty();
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.OrdOrderNumber, (object)value))
+                if(!object.Equals(this.Entity.OrdOrderNumber, value))
                 {
                     this.Entity.OrdOrderNumber = value;
                     this.AddConditionalIsDirty();

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // Boxed int equality: writing the same count again leaves the dirty state alone,
                 // but the notification below still fires.
-                if(!object.Equals((object)this.Entity.Disputed, (object)value))
+                if(!object.Equals(this.Entity.Disputed, value))
                 {
                     this.Entity.Disputed = value;
                     this.AddConditionalIsDirty();
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.ProForma, (object)value))
+                if(!object.Equals(this.Entity.ProForma, value))
                 {
                     this.Entity.ProForma = value;
                     this.AddConditionalIsDirty();
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // A dirty mark is added only when the count actually differs. Re-assigning the
                 // same value from a refresh does not mark the summary changed.
-                if(!object.Equals((object)this.Entity.Red, (object)value))
+                if(!object.Equals(this.Entity.Red, value))
                 {
                     this.Entity.Red = value;
                     this.AddConditionalIsDirty();
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.Amber, (object)value))
+                if(!object.Equals(this.Entity.Amber, value))
                 {
                     this.Entity.Amber = value;
                     this.AddConditionalIsDirty();
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.Green, (object)value))
+                if(!object.Equals(this.Entity.Green, value))
                 {
                     this.Entity.Green = value;
                     this.AddConditionalIsDirty();

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // String comparison is ordinal and case-sensitive. Only a real difference reaches
                 // AddConditionalIsDirty, but the notification below fires either way.
-                if(!object.Equals((object)this.Entity.AccountingCompanyId, (object)value))
+                if(!object.Equals(this.Entity.AccountingCompanyId, value))
                 {
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.VoucherNumber, (object)value))
+                if(!object.Equals(this.Entity.VoucherNumber, value))
                 {
                     this.Entity.VoucherNumber = value;
                     this.AddConditionalIsDirty();
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.Description, (object)value))
+                if(!object.Equals(this.Entity.Description, value))
                 {
                     this.Entity.Description = value;
                     this.AddConditionalIsDirty();
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.EventDescription, (object)value))
+                if(!object.Equals(this.Entity.EventDescription, value))
                 {
                     this.Entity.EventDescription = value;
                     this.AddConditionalIsDirty();
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.UpdatedBy, (object)value))
+                if(!object.Equals(this.Entity.UpdatedBy, value))
                 {
                     this.Entity.UpdatedBy = value;
                     this.AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if(this.Entity == null)
                     return;
 
-                if(!object.Equals((object)this.Entity.RoleDecription, (object)value))
+                if(!object.Equals(this.Entity.RoleDecription, value))
                 {
                     this.Entity.RoleDecription = value;
                     this.AddConditionalIsDirty();

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The dirty mark is added only when the value really changes, so writing the
                     // value already held, including null over null, leaves the record clean.
-                    if (!object.Equals((object)this.Entity.ElrId, (object)value))
+                    if (!object.Equals(this.Entity.ElrId, value))
                     {
                         this.Entity.ElrId = value;
                         this.AddConditionalIsDirty();
@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.EalId, (object)value))
+                    if (!object.Equals(this.Entity.EalId, value))
                     {
                         this.Entity.EalId = value;
                         this.AddConditionalIsDirty();
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.SewageType, (object)value))
+                    if (!object.Equals(this.Entity.SewageType, value))
                     {
                         this.Entity.SewageType = value;
                         this.AddConditionalIsDirty();
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RuleId, (object)value))
+                    if (!object.Equals(this.Entity.RuleId, value))
                     {
                         this.Entity.RuleId = value;
                         this.AddConditionalIsDirty();
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Rule, (object)value))
+                    if (!object.Equals(this.Entity.Rule, value))
                     {
                         this.Entity.Rule = value;
                         this.AddConditionalIsDirty();
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RuleDescription, (object)value))
+                    if (!object.Equals(this.Entity.RuleDescription, value))
                     {
                         this.Entity.RuleDescription = value;
                         this.AddConditionalIsDirty();
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.EntId, (object)value))
+                    if (!object.Equals(this.Entity.EntId, value))
                     {
                         this.Entity.EntId = value;
                         this.AddConditionalIsDirty();
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VgtId, (object)value))
+                    if (!object.Equals(this.Entity.VgtId, value))
                     {
                         this.Entity.VgtId = value;
                         this.AddConditionalIsDirty();
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // object.Equals on boxed nullable decimals compares values, so null against
                     // null counts as equal, and 3 against 3.0 counts as equal because decimal
                     // equality ignores scale.
-                    if (!object.Equals((object)this.Entity.MinDistanceFromLand, (object)value))
+                    if (!object.Equals(this.Entity.MinDistanceFromLand, value))
                     {
                         this.Entity.MinDistanceFromLand = value;
                         this.AddConditionalIsDirty();

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.UserId, (object)value))
+                    if (!object.Equals(this.Entity.UserId, value))
                     {
                         this.Entity.UserId = value;
                         this.AddConditionalIsDirty();
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.UserLoginId, (object)value))
+                    if (!object.Equals(this.Entity.UserLoginId, value))
                     {
                         this.Entity.UserLoginId = value;
                         this.AddConditionalIsDirty();
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The comparison is ordinal string equality, so a change of case counts as an
                     // edit and marks the record dirty.
-                    if (!object.Equals((object)this.Entity.Password, (object)value))
+                    if (!object.Equals(this.Entity.Password, value))
                     {
                         this.Entity.Password = value;
                         this.AddConditionalIsDirty();
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrewId, (object)value))
+                    if (!object.Equals(this.Entity.CrewId, value))
                     {
                         this.Entity.CrewId = value;
                         this.AddConditionalIsDirty();
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CrewIdTemp, (object)value))
+                    if (!object.Equals(this.Entity.CrewIdTemp, value))
                     {
                         this.Entity.CrewIdTemp = value;
                         this.AddConditionalIsDirty();

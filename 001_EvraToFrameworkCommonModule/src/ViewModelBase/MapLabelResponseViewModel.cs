@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Description, (object)value))
+                    if (!object.Equals(this.Entity.Description, value))
                     {
                         this.Entity.Description = value;
                         this.AddConditionalIsDirty();
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CoordinateXml, (object)value))
+                    if (!object.Equals(this.Entity.CoordinateXml, value))
                     {
                         this.Entity.CoordinateXml = value;
                         this.AddConditionalIsDirty();
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Boxed doubles compare by value. NaN equals NaN under object.Equals, so
                     // writing NaN over NaN is not an edit, while 0.0 and -0.0 also compare equal.
-                    if (!object.Equals((object)this.Entity.Latitude, (object)value))
+                    if (!object.Equals(this.Entity.Latitude, value))
                     {
                         this.Entity.Latitude = value;
                         this.AddConditionalIsDirty();
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Longitude, (object)value))
+                    if (!object.Equals(this.Entity.Longitude, value))
                     {
                         this.Entity.Longitude = value;
                         this.AddConditionalIsDirty();
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Type, (object)value))
+                    if (!object.Equals(this.Entity.Type, value))
                     {
                         this.Entity.Type = value;
                         this.AddConditionalIsDirty();

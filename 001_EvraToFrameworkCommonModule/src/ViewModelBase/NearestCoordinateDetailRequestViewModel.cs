@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Latitude, (object)value))
+                    if (!object.Equals(this.Entity.Latitude, value))
                     {
                         this.Entity.Latitude = value;
                         this.AddConditionalIsDirty();
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Longitude, (object)value))
+                    if (!object.Equals(this.Entity.Longitude, value))
                     {
                         this.Entity.Longitude = value;
                         this.AddConditionalIsDirty();
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CoordinatetoBeFetchedCount, (object)value))
+                    if (!object.Equals(this.Entity.CoordinatetoBeFetchedCount, value))
                     {
                         this.Entity.CoordinatetoBeFetchedCount = value;
                         this.AddConditionalIsDirty();
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsFetchForCoastline, (object)value))
+                    if (!object.Equals(this.Entity.IsFetchForCoastline, value))
                     {
                         this.Entity.IsFetchForCoastline = value;
                         this.AddConditionalIsDirty();

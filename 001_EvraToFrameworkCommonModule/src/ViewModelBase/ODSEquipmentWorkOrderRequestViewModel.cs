@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // A write equal to the stored id leaves the dirty state unchanged, but the
                     // change is still raised to the screen.
-                    if (!object.Equals((object)this.Entity.VesselId, (object)value))
+                    if (!object.Equals(this.Entity.VesselId, value))
                     {
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ComponentId, (object)value))
+                    if (!object.Equals(this.Entity.ComponentId, value))
                     {
                         this.Entity.ComponentId = value;
                         this.AddConditionalIsDirty();

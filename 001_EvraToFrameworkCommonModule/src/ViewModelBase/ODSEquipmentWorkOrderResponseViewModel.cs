@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PsaId, (object)value))
+                    if (!object.Equals(this.Entity.PsaId, value))
                     {
                         this.Entity.PsaId = value;
                         this.AddConditionalIsDirty();
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PjbId, (object)value))
+                    if (!object.Equals(this.Entity.PjbId, value))
                     {
                         this.Entity.PjbId = value;
                         this.AddConditionalIsDirty();
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PstId, (object)value))
+                    if (!object.Equals(this.Entity.PstId, value))
                     {
                         this.Entity.PstId = value;
                         this.AddConditionalIsDirty();
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PwoId, (object)value))
+                    if (!object.Equals(this.Entity.PwoId, value))
                     {
                         this.Entity.PwoId = value;
                         this.AddConditionalIsDirty();
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.WOTypeShortCode, (object)value))
+                    if (!object.Equals(this.Entity.WOTypeShortCode, value))
                     {
                         this.Entity.WOTypeShortCode = value;
                         this.AddConditionalIsDirty();
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.WOTypeDescription, (object)value))
+                    if (!object.Equals(this.Entity.WOTypeDescription, value))
                     {
                         this.Entity.WOTypeDescription = value;
                         this.AddConditionalIsDirty();
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Boxed DateTime values compare by ticks only, so two equal instants with
                     // different Kind still count as unchanged.
-                    if (!object.Equals((object)this.Entity.DueDate, (object)value))
+                    if (!object.Equals(this.Entity.DueDate, value))
                     {
                         this.Entity.DueDate = value;
                         this.AddConditionalIsDirty();
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.JobName, (object)value))
+                    if (!object.Equals(this.Entity.JobName, value))
                     {
                         this.Entity.JobName = value;
                         this.AddConditionalIsDirty();
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IntervalValue, (object)value))
+                    if (!object.Equals(this.Entity.IntervalValue, value))
                     {
                         this.Entity.IntervalValue = value;
                         this.AddConditionalIsDirty();
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IntervalName, (object)value))
+                    if (!object.Equals(this.Entity.IntervalName, value))
                     {
                         this.Entity.IntervalName = value;
                         this.AddConditionalIsDirty();
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ResponsibilityShortCode, (object)value))
+                    if (!object.Equals(this.Entity.ResponsibilityShortCode, value))
                     {
                         this.Entity.ResponsibilityShortCode = value;
                         this.AddConditionalIsDirty();
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ResponsibilityDescription, (object)value))
+                    if (!object.Equals(this.Entity.ResponsibilityDescription, value))
                     {
                         this.Entity.ResponsibilityDescription = value;
                         this.AddConditionalIsDirty();
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsCritical, (object)value))
+                    if (!object.Equals(this.Entity.IsCritical, value))
                     {
                         this.Entity.IsCritical = value;
                         this.AddConditionalIsDirty();
@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IsDeleted, (object)value))
+                    if (!object.Equals(this.Entity.IsDeleted, value))
                     {
                         this.Entity.IsDeleted = value;
                         this.AddConditionalIsDirty();
@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.MlaIdAttribute, (object)value))
+                    if (!object.Equals(this.Entity.MlaIdAttribute, value))
                     {
                         this.Entity.MlaIdAttribute = value;
                         this.AddConditionalIsDirty();
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AttributeValue, (object)value))
+                    if (!object.Equals(this.Entity.AttributeValue, value))
                     {
                         this.Entity.AttributeValue = value;
                         this.AddConditionalIsDirty();
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Boxed nullable enums compare by underlying value, and null equals null, so
                     // re-selecting the same type, or leaving it empty, is not an edit.
-                    if (!object.Equals((object)this.Entity.DataType, (object)value))
+                    if (!object.Equals(this.Entity.DataType, value))
                     {
                         this.Entity.DataType = value;
                         this.AddConditionalIsDirty();

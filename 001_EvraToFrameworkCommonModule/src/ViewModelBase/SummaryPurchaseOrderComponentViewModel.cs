@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Only a real change marks the wrapper dirty, so rebinding the same value
 					// leaves a clean record clean.
-					if (!Object.Equals((object)Entity.ComponentId, (object)value))
+					if (!Object.Equals(Entity.ComponentId, value))
 					{
 						Entity.ComponentId = value;
 						AddConditionalIsDirty();
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ComponentName, (object)value))
+					if (!Object.Equals(Entity.ComponentName, value))
 					{
 						Entity.ComponentName = value;
 						AddConditionalIsDirty();
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.Maker, (object)value))
+					if (!Object.Equals(Entity.Maker, value))
 					{
 						Entity.Maker = value;
 						AddConditionalIsDirty();
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.Serial, (object)value))
+					if (!Object.Equals(Entity.Serial, value))
 					{
 						Entity.Serial = value;
 						AddConditionalIsDirty();
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.Type, (object)value))
+					if (!Object.Equals(Entity.Type, value))
 					{
 						Entity.Type = value;
 						AddConditionalIsDirty();
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.Designer, (object)value))
+					if (!Object.Equals(Entity.Designer, value))
 					{
 						Entity.Designer = value;
 						AddConditionalIsDirty();
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Both bools are boxed, so Object.Equals compares values here and not
 					// references.
-					if (!Object.Equals((object)Entity.CriticalComponent, (object)value))
+					if (!Object.Equals(Entity.CriticalComponent, value))
 					{
 						Entity.CriticalComponent = value;
 						AddConditionalIsDirty();
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.EquipCategoryName, (object)value))
+					if (!Object.Equals(Entity.EquipCategoryName, value))
 					{
 						Entity.EquipCategoryName = value;
 						AddConditionalIsDirty();
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.IsMarketPlace, (object)value))
+					if (!Object.Equals(Entity.IsMarketPlace, value))
 					{
 						Entity.IsMarketPlace = value;
 						AddConditionalIsDirty();

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// The comparison is ordinal and case sensitive, so a change in letter case
 					// alone marks the record dirty.
-					if (!Object.Equals((object)Entity.SupplierReference, (object)value))
+					if (!Object.Equals(Entity.SupplierReference, value))
 					{
 						Entity.SupplierReference = value;
 						AddConditionalIsDirty();
@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.Currency, (object)value))
+					if (!Object.Equals(Entity.Currency, value))
 					{
 						Entity.Currency = value;
 						AddConditionalIsDirty();
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Boxing a null decimal? gives null, so null to null counts as no change, and
 					// null to 0 counts as a change.
-					if (!Object.Equals((object)Entity.DeliveryAmount, (object)value))
+					if (!Object.Equals(Entity.DeliveryAmount, value))
 					{
 						Entity.DeliveryAmount = value;
 						AddConditionalIsDirty();
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.GoodsServiceAmount, (object)value))
+					if (!Object.Equals(Entity.GoodsServiceAmount, value))
 					{
 						Entity.GoodsServiceAmount = value;
 						AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ProposedDeliveryAmount, (object)value))
+					if (!Object.Equals(Entity.ProposedDeliveryAmount, value))
 					{
 						Entity.ProposedDeliveryAmount = value;
 						AddConditionalIsDirty();
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ProposedGoodsServiceAmount, (object)value))
+					if (!Object.Equals(Entity.ProposedGoodsServiceAmount, value))
 					{
 						Entity.ProposedGoodsServiceAmount = value;
 						AddConditionalIsDirty();
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.OutstandingGoodsServicesAmount, (object)value))
+					if (!Object.Equals(Entity.OutstandingGoodsServicesAmount, value))
 					{
 						Entity.OutstandingGoodsServicesAmount = value;
 						AddConditionalIsDirty();
@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.OutstandingDeliveryAmount, (object)value))
+					if (!Object.Equals(Entity.OutstandingDeliveryAmount, value))
 					{
 						Entity.OutstandingDeliveryAmount = value;
 						AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Decimal equality ignores trailing zeros, so writing 1.50 over 1.5 does not
 					// mark the record dirty.
-					if (!Object.Equals((object)Entity.TotalOrderAmount, (object)value))
+					if (!Object.Equals(Entity.TotalOrderAmount, value))
 					{
 						Entity.TotalOrderAmount = value;
 						AddConditionalIsDirty();
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.TotalOutstandingAmount, (object)value))
+					if (!Object.Equals(Entity.TotalOutstandingAmount, value))
 					{
 						Entity.TotalOutstandingAmount = value;
 						AddConditionalIsDirty();
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.TotalProposedAmount, (object)value))
+					if (!Object.Equals(Entity.TotalProposedAmount, value))
 					{
 						Entity.TotalProposedAmount = value;
 						AddConditionalIsDirty();
@@ -259,7 +259,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.LastPOCurrencyChangeLog, (object)value))
+					if (!Object.Equals(Entity.LastPOCurrencyChangeLog, value))
 					{
 						Entity.LastPOCurrencyChangeLog = value;
 						AddConditionalIsDirty();
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PackagingAmount, (object)value))
+					if (!Object.Equals(Entity.PackagingAmount, value))
 					{
 						Entity.PackagingAmount = value;
 						AddConditionalIsDirty();
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.OutstandingPackagingAmount, (object)value))
+					if (!Object.Equals(Entity.OutstandingPackagingAmount, value))
 					{
 						Entity.OutstandingPackagingAmount = value;
 						AddConditionalIsDirty();
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ProposedPackagingAmount, (object)value))
+					if (!Object.Equals(Entity.ProposedPackagingAmount, value))
 					{
 						Entity.ProposedPackagingAmount = value;
 						AddConditionalIsDirty();

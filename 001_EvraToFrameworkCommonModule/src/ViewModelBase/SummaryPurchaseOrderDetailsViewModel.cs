@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				if (Entity != null)
 				{
 					// Both ints are boxed, so this is a value comparison.
-					if (!Object.Equals((object)Entity.ItemsCount, (object)value))
+					if (!Object.Equals(Entity.ItemsCount, value))
 					{
 						Entity.ItemsCount = value;
 						AddConditionalIsDirty();
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.HasNotes, (object)value))
+					if (!Object.Equals(Entity.HasNotes, value))
 					{
 						Entity.HasNotes = value;
 						AddConditionalIsDirty();
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.MemoCount, (object)value))
+					if (!Object.Equals(Entity.MemoCount, value))
 					{
 						Entity.MemoCount = value;
 						AddConditionalIsDirty();
@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.AttachmentCount, (object)value))
+					if (!Object.Equals(Entity.AttachmentCount, value))
 					{
 						Entity.AttachmentCount = value;
 						AddConditionalIsDirty();
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.HasFlightDetails, (object)value))
+					if (!Object.Equals(Entity.HasFlightDetails, value))
 					{
 						Entity.HasFlightDetails = value;
 						AddConditionalIsDirty();
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PortName, (object)value))
+					if (!Object.Equals(Entity.PortName, value))
 					{
 						Entity.PortName = value;
 						AddConditionalIsDirty();
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// DateTime equality compares ticks only and ignores Kind, so the same ticks
 					// with a different Kind are not treated as a change.
-					if (!Object.Equals((object)Entity.ExpectedDate, (object)value))
+					if (!Object.Equals(Entity.ExpectedDate, value))
 					{
 						Entity.ExpectedDate = value;
 						AddConditionalIsDirty();
@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.HasMaterialDeclarationReceived, (object)value))
+					if (!Object.Equals(Entity.HasMaterialDeclarationReceived, value))
 					{
 						Entity.HasMaterialDeclarationReceived = value;
 						AddConditionalIsDirty();
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.IsHazardousOrder, (object)value))
+					if (!Object.Equals(Entity.IsHazardousOrder, value))
 					{
 						Entity.IsHazardousOrder = value;
 						AddConditionalIsDirty();
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ItsId, (object)value))
+					if (!Object.Equals(Entity.ItsId, value))
 					{
 						Entity.ItsId = value;
 						AddConditionalIsDirty();
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ItsCode, (object)value))
+					if (!Object.Equals(Entity.ItsCode, value))
 					{
 						Entity.ItsCode = value;
 						AddConditionalIsDirty();
@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ApplicableForDryDock, (object)value))
+					if (!Object.Equals(Entity.ApplicableForDryDock, value))
 					{
 						Entity.ApplicableForDryDock = value;
 						AddConditionalIsDirty();
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.ProjectDescription, (object)value))
+					if (!Object.Equals(Entity.ProjectDescription, value))
 					{
 						Entity.ProjectDescription = value;
 						AddConditionalIsDirty();
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PatIdPriorityReason, (object)value))
+					if (!Object.Equals(Entity.PatIdPriorityReason, value))
 					{
 						Entity.PatIdPriorityReason = value;
 						AddConditionalIsDirty();
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PriorityReasonShortCode, (object)value))
+					if (!Object.Equals(Entity.PriorityReasonShortCode, value))
 					{
 						Entity.PriorityReasonShortCode = value;
 						AddConditionalIsDirty();
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PriorityReasonDescription, (object)value))
+					if (!Object.Equals(Entity.PriorityReasonDescription, value))
 					{
 						Entity.PriorityReasonDescription = value;
 						AddConditionalIsDirty();
@@ -379,7 +379,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.PriorityJustification, (object)value))
+					if (!Object.Equals(Entity.PriorityJustification, value))
 					{
 						Entity.PriorityJustification = value;
 						AddConditionalIsDirty();
@@ -403,7 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if (!Object.Equals((object)Entity.IsRollingPO, (object)value))
+					if (!Object.Equals(Entity.IsRollingPO, value))
 					{
 						Entity.IsRollingPO = value;
 						AddConditionalIsDirty();

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // object.Equals treats two nulls as equal and compares strings by value, so
                     // only a real change marks the record dirty.
-                    if (object.Equals((object)this.Entity.UserId, value) != true)
+                    if (object.Equals(this.Entity.UserId, value) != true)
                     {
                         this.Entity.UserId = value;
                         // Marking dirty happens only inside the changed branch, so assigning the
@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.ExternalUserId, value) != true)
+                    if (object.Equals(this.Entity.ExternalUserId, value) != true)
                     {
                         this.Entity.ExternalUserId = value;
                         this.AddConditionalIsDirty();
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserName, value) != true)
+                    if (object.Equals(this.Entity.UserName, value) != true)
                     {
                         this.Entity.UserName = value;
                         this.AddConditionalIsDirty();
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.DepartmentName, value) != true)
+                    if (object.Equals(this.Entity.DepartmentName, value) != true)
                     {
                         this.Entity.DepartmentName = value;
                         this.AddConditionalIsDirty();
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserEmail, value) != true)
+                    if (object.Equals(this.Entity.UserEmail, value) != true)
                     {
                         this.Entity.UserEmail = value;
                         this.AddConditionalIsDirty();
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserLocation, value) != true)
+                    if (object.Equals(this.Entity.UserLocation, value) != true)
                     {
                         this.Entity.UserLocation = value;
                         this.AddConditionalIsDirty();
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CompanyName, value) != true)
+                    if (object.Equals(this.Entity.CompanyName, value) != true)
                     {
                         this.Entity.CompanyName = value;
                         this.AddConditionalIsDirty();
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserMobileNo, value) != true)
+                    if (object.Equals(this.Entity.UserMobileNo, value) != true)
                     {
                         this.Entity.UserMobileNo = value;
                         this.AddConditionalIsDirty();
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserPrimaryRoleName, value) != true)
+                    if (object.Equals(this.Entity.UserPrimaryRoleName, value) != true)
                     {
                         this.Entity.UserPrimaryRoleName = value;
                         this.AddConditionalIsDirty();
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.RoleIdentifier, value) != true)
+                    if (object.Equals(this.Entity.RoleIdentifier, value) != true)
                     {
                         this.Entity.RoleIdentifier = value;
                         this.AddConditionalIsDirty();
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserForeName, value) != true)
+                    if (object.Equals(this.Entity.UserForeName, value) != true)
                     {
                         this.Entity.UserForeName = value;
                         this.AddConditionalIsDirty();
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UserSurName, value) != true)
+                    if (object.Equals(this.Entity.UserSurName, value) != true)
                     {
                         this.Entity.UserSurName = value;
                         this.AddConditionalIsDirty();

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Comparing as boxed objects treats null and null as equal, so re-setting the
                     // same date does not mark the record dirty.
-                    if (!object.Equals((object)this.Entity.AgreementStartDate, (object)value))
+                    if (!object.Equals(this.Entity.AgreementStartDate, value))
                     {
                         this.Entity.AgreementStartDate = value;
                         this.AddConditionalIsDirty();
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AgreementEndDate, (object)value))
+                    if (!object.Equals(this.Entity.AgreementEndDate, value))
                     {
                         this.Entity.AgreementEndDate = value;
                         this.AddConditionalIsDirty();

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // A nullable flag has three states, so moving from null to false counts as a
                     // change and marks the record dirty.
-                    if (!object.Equals((object)this.Entity.BitValue, (object)value))
+                    if (!object.Equals(this.Entity.BitValue, value))
                     {
                         this.Entity.BitValue = value;
                         this.AddConditionalIsDirty();

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Each comparison looks at one stored field only, so changing just the local
                     // time leaves the UTC value as it was.
-                    if (!object.Equals((object)this.Entity.LogDateLocal, (object)value))
+                    if (!object.Equals(this.Entity.LogDateLocal, value))
                     {
                         this.Entity.LogDateLocal = value;
                         this.AddConditionalIsDirty();
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.LogDateUTC, (object)value))
+                    if (!object.Equals(this.Entity.LogDateUTC, value))
                     {
                         this.Entity.LogDateUTC = value;
                         this.AddConditionalIsDirty();

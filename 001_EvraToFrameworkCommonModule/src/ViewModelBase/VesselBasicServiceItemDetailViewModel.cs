@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Equality is checked before writing, so unchanged values do not mark the item
                     // dirty.
-                    if (object.Equals((object)this.Entity.VbsId, value) != true)
+                    if (object.Equals(this.Entity.VbsId, value) != true)
                     {
                         this.Entity.VbsId = value;
                         this.AddConditionalIsDirty();
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CoyId, value) != true)
+                    if (object.Equals(this.Entity.CoyId, value) != true)
                     {
                         this.Entity.CoyId = value;
                         this.AddConditionalIsDirty();
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CurrencyId, value) != true)
+                    if (object.Equals(this.Entity.CurrencyId, value) != true)
                     {
                         this.Entity.CurrencyId = value;
                         this.AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AccountId, value) != true)
+                    if (object.Equals(this.Entity.AccountId, value) != true)
                     {
                         this.Entity.AccountId = value;
                         this.AddConditionalIsDirty();
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.ItemDescription, value) != true)
+                    if (object.Equals(this.Entity.ItemDescription, value) != true)
                     {
                         this.Entity.ItemDescription = value;
                         this.AddConditionalIsDirty();
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.ItemReference, value) != true)
+                    if (object.Equals(this.Entity.ItemReference, value) != true)
                     {
                         this.Entity.ItemReference = value;
                         this.AddConditionalIsDirty();
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
               
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.ItemQuantity, value) != true)
+                    if (object.Equals(this.Entity.ItemQuantity, value) != true)
                     {
                         this.Entity.ItemQuantity = value;
                         this.AddConditionalIsDirty();
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Rate, value) != true)
+                    if (object.Equals(this.Entity.Rate, value) != true)
                     {
                         this.Entity.Rate = value;
                         this.AddConditionalIsDirty();
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UnitOfMeasure, value) != true)
+                    if (object.Equals(this.Entity.UnitOfMeasure, value) != true)
                     {
                         this.Entity.UnitOfMeasure = value;
                         this.AddConditionalIsDirty();
@@ -222,7 +222,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.IsFavourite, value) != true)
+                    if (object.Equals(this.Entity.IsFavourite, value) != true)
                     {
                         this.Entity.IsFavourite = value;
                         this.AddConditionalIsDirty();
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.UpdatedBy, value) != true)
+                    if (object.Equals(this.Entity.UpdatedBy, value) != true)
                     {
                         this.Entity.UpdatedBy = value;
                         this.AddConditionalIsDirty();
@@ -258,7 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
               
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CurrencyType, value) != true)
+                    if (object.Equals(this.Entity.CurrencyType, value) != true)
                     {
                         this.Entity.CurrencyType = value;
                         this.AddConditionalIsDirty();

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Null, true and false are three distinct values here, so clearing the flag to
                     // null also marks the record dirty.
-                    if (!object.Equals((object)this.Entity.IsProjectCargoRequired, (object)value))
+                    if (!object.Equals(this.Entity.IsProjectCargoRequired, value))
                     {
                         this.Entity.IsProjectCargoRequired = value;
                         this.AddConditionalIsDirty();

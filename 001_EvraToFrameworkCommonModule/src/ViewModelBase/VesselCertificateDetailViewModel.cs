@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Section1, (object)value))
+                    if (!object.Equals(this.Entity.Section1, value))
                     {
                         this.Entity.Section1 = value;
                         this.AddConditionalIsDirty();
@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Section2, (object)value))
+                    if (!object.Equals(this.Entity.Section2, value))
                     {
                         this.Entity.Section2 = value;
                         this.AddConditionalIsDirty();
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Section3, (object)value))
+                    if (!object.Equals(this.Entity.Section3, value))
                     {
                         this.Entity.Section3 = value;
                         this.AddConditionalIsDirty();
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ExtendedNumber, (object)value))
+                    if (!object.Equals(this.Entity.ExtendedNumber, value))
                     {
                         this.Entity.ExtendedNumber = value;
                         this.AddConditionalIsDirty();
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AllowDuplicate, (object)value))
+                    if (!object.Equals(this.Entity.AllowDuplicate, value))
                     {
                         this.Entity.AllowDuplicate = value;
                         this.AddConditionalIsDirty();
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ChildIsMandatory, (object)value))
+                    if (!object.Equals(this.Entity.ChildIsMandatory, value))
                     {
                         this.Entity.ChildIsMandatory = value;
                         this.AddConditionalIsDirty();
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CertificateValidity, (object)value))
+                    if (!object.Equals(this.Entity.CertificateValidity, value))
                     {
                         this.Entity.CertificateValidity = value;
                         this.AddConditionalIsDirty();
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CertificateWindowBeforeExpiry, (object)value))
+                    if (!object.Equals(this.Entity.CertificateWindowBeforeExpiry, value))
                     {
                         this.Entity.CertificateWindowBeforeExpiry = value;
                         this.AddConditionalIsDirty();
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CertificateWindowAfterExpiry, (object)value))
+                    if (!object.Equals(this.Entity.CertificateWindowAfterExpiry, value))
                     {
                         this.Entity.CertificateWindowAfterExpiry = value;
                         this.AddConditionalIsDirty();
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AppendCertificateName, (object)value))
+                    if (!object.Equals(this.Entity.AppendCertificateName, value))
                     {
                         this.Entity.AppendCertificateName = value;
                         this.AddConditionalIsDirty();
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.IssueDate, (object)value))
+                    if (!object.Equals(this.Entity.IssueDate, value))
                     {
                         this.Entity.IssueDate = value;
                         this.AddConditionalIsDirty();
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ExpiryDate, (object)value))
+                    if (!object.Equals(this.Entity.ExpiryDate, value))
                     {
                         this.Entity.ExpiryDate = value;
                         this.AddConditionalIsDirty();

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Decimal values that differ only in scale, such as 1.0 and 1.00, compare
                     // equal, so such a change does not mark the record dirty.
-                    if (!object.Equals((object)this.Entity.Units, (object)value))
+                    if (!object.Equals(this.Entity.Units, value))
                     {
                         this.Entity.Units = value;
                         this.AddConditionalIsDirty();
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.RestrictionDate, (object)value))
+                    if (!object.Equals(this.Entity.RestrictionDate, value))
                     {
                         this.Entity.RestrictionDate = value;
                         this.AddConditionalIsDirty();

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.DailyFuelConsumption, (object) value))
+                    if (!object.Equals(this.Entity.DailyFuelConsumption, value))
                     {
                         this.Entity.DailyFuelConsumption = value;
                         this.AddConditionalIsDirty();
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.EngineRpm, (object) value))
+                    if (!object.Equals(this.Entity.EngineRpm, value))
                     {
                         this.Entity.EngineRpm = value;
                         this.AddConditionalIsDirty();
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.IsAlcoholProhibited, (object) value))
+                    if (!object.Equals(this.Entity.IsAlcoholProhibited, value))
                     {
                         this.Entity.IsAlcoholProhibited = value;
                         this.AddConditionalIsDirty();
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this._alcoholProhibited, (object) value))
+                    if (!object.Equals(this._alcoholProhibited, value))
                     {
                         this._alcoholProhibited = value;
                         this.AddConditionalIsDirty();
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.MainEnginePower, (object) value))
+                    if (!object.Equals(this.Entity.MainEnginePower, value))
                     {
                         this.Entity.MainEnginePower = value;
                         this.AddConditionalIsDirty();
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.NoOfEngines, (object) value))
+                    if (!object.Equals(this.Entity.NoOfEngines, value))
                     {
                         this.Entity.NoOfEngines = value;
                         this.AddConditionalIsDirty();
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.ServiceSpeed, (object) value))
+                    if (!object.Equals(this.Entity.ServiceSpeed, value))
                     {
                         this.Entity.ServiceSpeed = value;
                         this.AddConditionalIsDirty();
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.Umsfitted, (object) value))
+                    if (!object.Equals(this.Entity.Umsfitted, value))
                     {
                         this.Entity.Umsfitted = value;
                         this.AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.UmsWorking, (object) value))
+                    if (!object.Equals(this.Entity.UmsWorking, value))
                     {
                         this.Entity.UmsWorking = value;
                         this.AddConditionalIsDirty();
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.NewDailyFuelConsump, (object) value))
+                    if (!object.Equals(this.Entity.NewDailyFuelConsump, value))
                     {
                         this.Entity.NewDailyFuelConsump = value;
                         this.AddConditionalIsDirty();

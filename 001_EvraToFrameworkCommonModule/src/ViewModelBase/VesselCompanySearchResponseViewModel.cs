@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Dirty is marked only when the value differs, with null compared equal to
                     // null.
-                    if (object.Equals((object)this.Entity.VesselCompanyName, value) != true)
+                    if (object.Equals(this.Entity.VesselCompanyName, value) != true)
                     {
                         this.Entity.VesselCompanyName = value;
                         this.AddConditionalIsDirty();
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CompanyCoyId, value) != true)
+                    if (object.Equals(this.Entity.CompanyCoyId, value) != true)
                     {
                         this.Entity.CompanyCoyId = value;
                         this.AddConditionalIsDirty();
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CompanyId, value) != true)
+                    if (object.Equals(this.Entity.CompanyId, value) != true)
                     {
                         this.Entity.CompanyId = value;
                         this.AddConditionalIsDirty();
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CoyId, value) != true)
+                    if (object.Equals(this.Entity.CoyId, value) != true)
                     {
                         this.Entity.CoyId = value;
                         this.AddConditionalIsDirty();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AccountsOffice, value) != true)
+                    if (object.Equals(this.Entity.AccountsOffice, value) != true)
                     {
                         this.Entity.AccountsOffice = value;
                         this.AddConditionalIsDirty();
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AuxCode, value) != true)
+                    if (object.Equals(this.Entity.AuxCode, value) != true)
                     {
                         this.Entity.AuxCode = value;
                         this.AddConditionalIsDirty();
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.VesselName, value) != true)
+                    if (object.Equals(this.Entity.VesselName, value) != true)
                     {
                         this.Entity.VesselName = value;
                         this.AddConditionalIsDirty();
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.VesId, value) != true)
+                    if (object.Equals(this.Entity.VesId, value) != true)
                     {
                         this.Entity.VesId = value;
                         this.AddConditionalIsDirty();

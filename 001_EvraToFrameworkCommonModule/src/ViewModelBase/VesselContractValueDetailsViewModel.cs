@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.IsVpvDelete, (object) value))
+                    if (!object.Equals(this.Entity.IsVpvDelete, value))
                     {
                         this.Entity.IsVpvDelete = value;
                         this.AddConditionalIsDirty();
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.VpvAmount, (object) value))
+                    if (!object.Equals(this.Entity.VpvAmount, value))
                     {
                         this.Entity.VpvAmount = value;
                         this.AddConditionalIsDirty();
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.VpvYear, (object) value))
+                    if (!object.Equals(this.Entity.VpvYear, value))
                     {
                         this.Entity.VpvYear = value;
                         this.AddConditionalIsDirty();

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Comparing boxed DateTime values uses value equality, so an identical
                     // timestamp does not mark the record dirty.
-                    if (object.Equals((object)this.Entity.TransactionDate, value) != true)
+                    if (object.Equals(this.Entity.TransactionDate, value) != true)
                     {
                         this.Entity.TransactionDate = value;
                         this.AddConditionalIsDirty();
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Voucher, value) != true)
+                    if (object.Equals(this.Entity.Voucher, value) != true)
                     {
                         this.Entity.Voucher = value;
                         this.AddConditionalIsDirty();
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Type, value) != true)
+                    if (object.Equals(this.Entity.Type, value) != true)
                     {
                         this.Entity.Type = value;
                         this.AddConditionalIsDirty();
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Reference, value) != true)
+                    if (object.Equals(this.Entity.Reference, value) != true)
                     {
                         this.Entity.Reference = value;
                         this.AddConditionalIsDirty();
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Order, value) != true)
+                    if (object.Equals(this.Entity.Order, value) != true)
                     {
                         this.Entity.Order = value;
                         this.AddConditionalIsDirty();
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Text, value) != true)
+                    if (object.Equals(this.Entity.Text, value) != true)
                     {
                         this.Entity.Text = value;
                         this.AddConditionalIsDirty();
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Amount, value) != true)
+                    if (object.Equals(this.Entity.Amount, value) != true)
                     {
                         this.Entity.Amount = value;
                         this.AddConditionalIsDirty();
@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AmountUsd, value) != true)
+                    if (object.Equals(this.Entity.AmountUsd, value) != true)
                     {
                         this.Entity.AmountUsd = value;
                         this.AddConditionalIsDirty();
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.DocumentId, value) != true)
+                    if (object.Equals(this.Entity.DocumentId, value) != true)
                     {
                         this.Entity.DocumentId = value;
                         this.AddConditionalIsDirty();
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.FileType, value) != true)
+                    if (object.Equals(this.Entity.FileType, value) != true)
                     {
                         this.Entity.FileType = value;
                         this.AddConditionalIsDirty();
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CloudStatus, value) != true)
+                    if (object.Equals(this.Entity.CloudStatus, value) != true)
                     {
                         this.Entity.CloudStatus = value;
                         this.AddConditionalIsDirty();
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.PONumber, value) != true)
+                    if (object.Equals(this.Entity.PONumber, value) != true)
                     {
                         this.Entity.PONumber = value;
                         this.AddConditionalIsDirty();
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Company, value) != true)
+                    if (object.Equals(this.Entity.Company, value) != true)
                     {
                         this.Entity.Company = value;
                         this.AddConditionalIsDirty();
@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.CompanyID, value) != true)
+                    if (object.Equals(this.Entity.CompanyID, value) != true)
                     {
                         this.Entity.CompanyID = value;
                         this.AddConditionalIsDirty();
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.Currency, value) != true)
+                    if (object.Equals(this.Entity.Currency, value) != true)
                     {
                         this.Entity.Currency = value;
                         this.AddConditionalIsDirty();
@@ -293,7 +293,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AmountBase, value) != true)
+                    if (object.Equals(this.Entity.AmountBase, value) != true)
                     {
                         this.Entity.AmountBase = value;
                         this.AddConditionalIsDirty();
@@ -320,7 +320,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.AccountId, value) != true)
+                    if (object.Equals(this.Entity.AccountId, value) != true)
                     {
                         this.Entity.AccountId = value;
                         this.AddConditionalIsDirty();
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.DocumentCount, value) != true)
+                    if (object.Equals(this.Entity.DocumentCount, value) != true)
                     {
                         this.Entity.DocumentCount = value;
                         this.AddConditionalIsDirty();
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.OrderStatus, value) != true)
+                    if (object.Equals(this.Entity.OrderStatus, value) != true)
                     {
 
                         // Dirty is set only on a real change; notification below is raised
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.PayNoteNum, value) != true)
+                    if (object.Equals(this.Entity.PayNoteNum, value) != true)
                     {
 
                         this.Entity.PayNoteNum = value;
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.GroupStatus, value) != true)
+                    if (object.Equals(this.Entity.GroupStatus, value) != true)
                     {
 
                         this.Entity.GroupStatus = value;
@@ -415,7 +415,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if ((this.Entity != null))
                 {
-                    if (object.Equals((object)this.Entity.DocumentEttId, value) != true)
+                    if (object.Equals(this.Entity.DocumentEttId, value) != true)
                     {
 
                         this.Entity.DocumentEttId = value;

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object) this.Entity.AverageComplement, (object) value))
+                    if (!object.Equals(this.Entity.AverageComplement, value))
                     {
                         this.Entity.AverageComplement = value;
                         this.AddConditionalIsDirty();

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselId, (object)value))
+                    if (!object.Equals(this.Entity.VesselId, value))
                     {
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VesselName, (object)value))
+                    if (!object.Equals(this.Entity.VesselName, value))
                     {
                         this.Entity.VesselName = value;
                         this.AddConditionalIsDirty();
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.MonthDesc, (object)value))
+                    if (!object.Equals(this.Entity.MonthDesc, value))
                     {
                         this.Entity.MonthDesc = value;
                         this.AddConditionalIsDirty();
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.YearDesc, (object)value))
+                    if (!object.Equals(this.Entity.YearDesc, value))
                     {
                         this.Entity.YearDesc = value;
                         this.AddConditionalIsDirty();
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountStatus, (object)value))
+                    if (!object.Equals(this.Entity.AccountStatus, value))
                     {
                         this.Entity.AccountStatus = value;
                         this.AddConditionalIsDirty();
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PayrollStatus, (object)value))
+                    if (!object.Equals(this.Entity.PayrollStatus, value))
                     {
                         this.Entity.PayrollStatus = value;
                         this.AddConditionalIsDirty();
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CurrencyList, (object)value))
+                    if (!object.Equals(this.Entity.CurrencyList, value))
                     {
                         this.Entity.CurrencyList = value;
                         this.AddConditionalIsDirty();
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.PayId, (object)value))
+                    if (!object.Equals(this.Entity.PayId, value))
                     {
                         this.Entity.PayId = value;
                         this.AddConditionalIsDirty();
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CurrencyDescription, (object)value))
+                    if (!object.Equals(this.Entity.CurrencyDescription, value))
                     {
                         this.Entity.CurrencyDescription = value;
                         this.AddConditionalIsDirty();
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountHeaderId, (object)value))
+                    if (!object.Equals(this.Entity.AccountHeaderId, value))
                     {
                         this.Entity.AccountHeaderId = value;
                         this.AddConditionalIsDirty();
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.VoucherNumber, (object)value))
+                    if (!object.Equals(this.Entity.VoucherNumber, value))
                     {
                         this.Entity.VoucherNumber = value;
                         this.AddConditionalIsDirty();
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ApprovalStatusId, (object)value))
+                    if (!object.Equals(this.Entity.ApprovalStatusId, value))
                     {
                         this.Entity.ApprovalStatusId = value;
                         this.AddConditionalIsDirty();
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.ApprovalStatusDesc, (object)value))
+                    if (!object.Equals(this.Entity.ApprovalStatusDesc, value))
                     {
                         this.Entity.ApprovalStatusDesc = value;
                         this.AddConditionalIsDirty();
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountApprovedBy, (object)value))
+                    if (!object.Equals(this.Entity.AccountApprovedBy, value))
                     {
                         this.Entity.AccountApprovedBy = value;
                         this.AddConditionalIsDirty();
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountingCompanyId, (object)value))
+                    if (!object.Equals(this.Entity.AccountingCompanyId, value))
                     {
                         this.Entity.AccountingCompanyId = value;
                         this.AddConditionalIsDirty();
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountType, (object)value))
+                    if (!object.Equals(this.Entity.AccountType, value))
                     {
                         this.Entity.AccountType = value;
                         this.AddConditionalIsDirty();
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.AccountTypeDesc, (object)value))
+                    if (!object.Equals(this.Entity.AccountTypeDesc, value))
                     {
                         this.Entity.AccountTypeDesc = value;
                         this.AddConditionalIsDirty();

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.ROB, (object)value))
+                    if (!object.Equals(Entity.ROB, value))
                     {
                         Entity.ROB = value;
                         AddConditionalIsDirty();

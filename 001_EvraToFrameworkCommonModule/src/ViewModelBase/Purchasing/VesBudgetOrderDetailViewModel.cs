@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.OrderDate, (object)value))
+                    if (!object.Equals(Entity.OrderDate, value))
                     {
                         Entity.OrderDate = value;
                         AddConditionalIsDirty();
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.LocalCost, (object)value))
+                    if (!object.Equals(Entity.LocalCost, value))
                     {
                         Entity.LocalCost = value;
                         AddConditionalIsDirty();
@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.OrdBaseAmount, (object)value))
+                    if (!object.Equals(Entity.OrdBaseAmount, value))
                     {
                         Entity.OrdBaseAmount = value;
                         AddConditionalIsDirty();
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.InvBaseTotal, (object)value))
+                    if (!object.Equals(Entity.InvBaseTotal, value))
                     {
                         Entity.InvBaseTotal = value;
                         AddConditionalIsDirty();
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.OrderStatus, (object)value))
+                    if (!object.Equals(Entity.OrderStatus, value))
                     {
                         Entity.OrderStatus = value;
                         AddConditionalIsDirty();
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.OrderPriority, (object)value))
+                    if (!object.Equals(Entity.OrderPriority, value))
                     {
                         Entity.OrderPriority = value;
                         AddConditionalIsDirty();

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.FromDate, (object)value))
+                    if (!object.Equals(Entity.FromDate, value))
                     {
                         Entity.FromDate = value;
                         AddConditionalIsDirty();
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.ToDate, (object)value))
+                    if (!object.Equals(Entity.ToDate, value))
                     {
                         Entity.ToDate = value;
                         AddConditionalIsDirty();
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.TotalRecords.GetValueOrDefault(), (object)value))
+                    if (!object.Equals(Entity.TotalRecords.GetValueOrDefault(), value))
                     {
                         Entity.TotalRecords = value;
                         AddConditionalIsDirty();

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.StartDate, (object)value))
+                    if (!object.Equals(Entity.StartDate, value))
                     {
                         Entity.StartDate = value;
                         AddConditionalIsDirty();
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals((object)Entity.EndDate, (object)value))
+                    if (!object.Equals(Entity.EndDate, value))
                     {
                         Entity.EndDate = value;
                         AddConditionalIsDirty();

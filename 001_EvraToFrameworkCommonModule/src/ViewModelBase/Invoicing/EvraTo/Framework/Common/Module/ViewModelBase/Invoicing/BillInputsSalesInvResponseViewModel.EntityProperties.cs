@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CustomerCompanyId, (object)value))
+                    if (!object.Equals(this.Entity.CustomerCompanyId, value))
                     {
                         this.Entity.CustomerCompanyId = value;
                         this.AddConditionalIsDirty();
@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CustomerCmpName, (object)value))
+                    if (!object.Equals(this.Entity.CustomerCmpName, value))
                     {
                         this.Entity.CustomerCmpName = value;
                         this.AddConditionalIsDirty();
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.Errors, (object)value))
+                    if (!object.Equals(this.Entity.Errors, value))
                     {
                         this.Entity.Errors = value;
                         this.AddConditionalIsDirty();
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CustomerType, (object)value))
+                    if (!object.Equals(this.Entity.CustomerType, value))
                     {
                         this.Entity.CustomerType = value;
                         this.AddConditionalIsDirty();
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.CustomerCoyId, (object)value))
+                    if (!object.Equals(this.Entity.CustomerCoyId, value))
                     {
                         this.Entity.CustomerCoyId = value;
                         this.AddConditionalIsDirty();
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 if (this.Entity != null)
                 {
-                    if (!object.Equals((object)this.Entity.HbsId, (object)value))
+                    if (!object.Equals(this.Entity.HbsId, value))
                     {
                         this.Entity.HbsId = value;
                         this.AddConditionalIsDirty();
