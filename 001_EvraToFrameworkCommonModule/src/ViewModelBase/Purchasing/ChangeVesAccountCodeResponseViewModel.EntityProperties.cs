@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.AccId;
                 }
@@ -65,11 +65,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.AccId, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.AccId, value);
+                    if (valueChanged)
                     {
                         this.Entity.AccId = value;
                         base.AddConditionalIsDirty();
@@ -82,9 +82,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.CoyId;
                 }
@@ -96,11 +96,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.CoyId, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.CoyId, value);
+                    if (valueChanged)
                     {
                         this.Entity.CoyId = value;
                         base.AddConditionalIsDirty();
@@ -113,9 +113,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdOrderNo;
                 }
@@ -127,11 +127,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdOrderNo, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdOrderNo, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdOrderNo = value;
                         base.AddConditionalIsDirty();
@@ -144,9 +144,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdAuxgen1;
                 }
@@ -158,11 +158,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdAuxgen1, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdAuxgen1, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdAuxgen1 = value;
                         base.AddConditionalIsDirty();
@@ -175,9 +175,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdAuxgen3;
                 }
@@ -189,11 +189,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdAuxgen3, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdAuxgen3, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdAuxgen3 = value;
                         base.AddConditionalIsDirty();
@@ -206,9 +206,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdAuxvessel;
                 }
@@ -220,11 +220,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdAuxvessel, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdAuxvessel, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdAuxvessel = value;
                         base.AddConditionalIsDirty();
@@ -237,9 +237,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdRank;
                 }
@@ -251,11 +251,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdRank, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdRank, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdRank = value;
                         base.AddConditionalIsDirty();
@@ -268,9 +268,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdClaims;
                 }
@@ -282,11 +282,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdClaims, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdClaims, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdClaims = value;
                         base.AddConditionalIsDirty();
@@ -299,9 +299,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdSeasonal;
                 }
@@ -313,11 +313,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdSeasonal, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdSeasonal, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdSeasonal = value;
                         base.AddConditionalIsDirty();
@@ -330,9 +330,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool flag = this.Entity != null;
+                bool hasEntity = this.Entity != null;
                 string result;
-                if (flag)
+                if (hasEntity)
                 {
                     result = this.Entity.OrdNationality;
                 }
@@ -344,11 +344,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool flag = this.Entity != null;
-                if (flag)
+                bool hasEntity = this.Entity != null;
+                if (hasEntity)
                 {
-                    bool flag2 = !object.Equals(this.Entity.OrdNationality, value);
-                    if (flag2)
+                    bool valueChanged = !object.Equals(this.Entity.OrdNationality, value);
+                    if (valueChanged)
                     {
                         this.Entity.OrdNationality = value;
                         base.AddConditionalIsDirty();

@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.OrdOrderName;
 				}
@@ -33,11 +33,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.OrdOrderName, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.OrdOrderName, value);
+					if (valueChanged)
 					{
 						this.Entity.OrdOrderName = value;
                         base.AddConditionalIsDirty();
@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.AccId;
 				}
@@ -65,11 +65,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.AccId, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.AccId, value);
+					if (valueChanged)
 					{
 						this.Entity.AccId = value;
                         base.AddConditionalIsDirty();
@@ -83,9 +83,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.BaseCurrency;
 				}
@@ -97,11 +97,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.BaseCurrency, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.BaseCurrency, value);
+					if (valueChanged)
 					{
 						this.Entity.BaseCurrency = value;
                         base.AddConditionalIsDirty();
@@ -115,9 +115,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.AccountCodeDescription;
 				}
@@ -129,11 +129,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.AccountCodeDescription, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.AccountCodeDescription, value);
+					if (valueChanged)
 					{
 						this.Entity.AccountCodeDescription = value;
                         base.AddConditionalIsDirty();
@@ -147,9 +147,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CoyId;
 				}
@@ -161,11 +161,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CoyId, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CoyId, value);
+					if (valueChanged)
 					{
 						this.Entity.CoyId = value;
                         base.AddConditionalIsDirty();
@@ -179,9 +179,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.OrdOrderNo;
 				}
@@ -193,11 +193,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.OrdOrderNo, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.OrdOrderNo, value);
+					if (valueChanged)
 					{
 						this.Entity.OrdOrderNo = value;
                         base.AddConditionalIsDirty();
@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				CompanyInfoDetail result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.Company;
 				}
@@ -230,11 +230,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.Company, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.Company, value);
+					if (valueChanged)
 					{
 						this.Entity.Company = value;
                         base.AddConditionalIsDirty();

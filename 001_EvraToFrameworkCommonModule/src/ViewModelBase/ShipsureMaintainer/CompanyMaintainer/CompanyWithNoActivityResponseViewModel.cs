@@ -20,9 +20,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CmpId;
 				}
@@ -34,11 +34,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CmpId, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CmpId, value);
+					if (valueChanged)
 					{
 						this.Entity.CmpId = value;
                         base.AddConditionalIsDirty();
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.PsuppCmsId;
 				}
@@ -66,11 +66,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.PsuppCmsId, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.PsuppCmsId, value);
+					if (valueChanged)
 					{
 						this.Entity.PsuppCmsId = value;
                         base.AddConditionalIsDirty();
@@ -84,9 +84,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CmpName;
 				}
@@ -98,11 +98,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CmpName, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CmpName, value);
+					if (valueChanged)
 					{
 						this.Entity.CmpName = value;
                         base.AddConditionalIsDirty();
@@ -116,9 +116,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CmtIds;
 				}
@@ -130,11 +130,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CmtIds, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CmtIds, value);
+					if (valueChanged)
 					{
 						this.Entity.CmtIds = value;
                         base.AddConditionalIsDirty();
@@ -148,9 +148,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CmpEmail;
 				}
@@ -162,11 +162,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CmpEmail, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CmpEmail, value);
+					if (valueChanged)
 					{
 						this.Entity.CmpEmail = value;
                         base.AddConditionalIsDirty();
@@ -180,9 +180,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CntId;
 				}
@@ -194,11 +194,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CntId, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CntId, value);
+					if (valueChanged)
 					{
 						this.Entity.CntId = value;
                         base.AddConditionalIsDirty();
@@ -212,9 +212,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool flag = this.Entity != null;
+				bool hasEntity = this.Entity != null;
 				string result;
-				if (flag)
+				if (hasEntity)
 				{
 					result = this.Entity.CntDesc;
 				}
@@ -226,11 +226,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool flag = this.Entity != null;
-				if (flag)
+				bool hasEntity = this.Entity != null;
+				if (hasEntity)
 				{
-					bool flag2 = !object.Equals(this.Entity.CntDesc, value);
-					if (flag2)
+					bool valueChanged = !object.Equals(this.Entity.CntDesc, value);
+					if (valueChanged)
 					{
 						this.Entity.CntDesc = value;
                         base.AddConditionalIsDirty();
