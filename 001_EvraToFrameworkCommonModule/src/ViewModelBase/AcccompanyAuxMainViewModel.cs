@@ -202,19 +202,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region CustomAction
 
-        private void CrewServiceTypeChanged(CrewServiceTypeResponse obj)
+        private void CrewServiceTypeChanged(CrewServiceTypeResponse crewServiceType)
         {
 
             // Selecting an item whose FcsId differs from the current one copies its id and
             // description; a null item, or the item that is already selected, clears both values
             // instead, so picking the current type again acts as a toggle that empties the
             // selection.
-            if (obj != null && this.FcsId != obj.FcsId)
+            if (crewServiceType != null && this.FcsId != crewServiceType.FcsId)
             {
                 // The description is written before the id, so listeners of the FcsId change
                 // already see the matching description.
-                this.CrewServiceTypeDesc = obj.FcsDescription;
-                this.FcsId = obj.FcsId;
+                this.CrewServiceTypeDesc = crewServiceType.FcsDescription;
+                this.FcsId = crewServiceType.FcsId;
 
             }
             else

@@ -150,12 +150,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Method called when the individual Slot selection has been changed
         /// </summary>
-        /// <param name="obj">Individual Slot</param>
-        private void OnSelectionChanged(LookupViewModel obj)
+        /// <param name="slot">Individual Slot</param>
+        private void OnSelectionChanged(LookupViewModel slot)
         {
             // Only slots that are not already dirty trigger recounting, so a repeat change on the
             // same slot does nothing further here.
-            if (!obj.IsDirty)
+            if (!slot.IsDirty)
             {
                 AddIsDirty();
                 // The selected count is recalculated over the whole list; for example, 2 of 5

@@ -64,26 +64,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                         // The current cancellation token lets a newer request cancel this one; a
                         // cancelled call lands in the empty catch below.
-                        var obj = await VMService.DataService.AccountsServiceCoreAPI.GetCrewComplementDetailForRank(objDetails, GetCurrentCancellationToken());
+                        var crewComplementDetail = await VMService.DataService.AccountsServiceCoreAPI.GetCrewComplementDetailForRank(objDetails, GetCurrentCancellationToken());
 
-                        if(obj != null)
+                        if(crewComplementDetail != null)
                         {
                             // When only the rank is chosen, the service's answer also fills in
                             // nationality, so the follow-up fields come from one request instead
                             // of needing the user to pick nationality first.
                             if (SelectedRank != null && SelectedNationality == null)
                             {
-                                SelectedNationality = obj.NationalityId;
-                                ContractLength = obj.ContractLength.GetValueOrDefault();
+                                SelectedNationality = crewComplementDetail.NationalityId;
+                                ContractLength = crewComplementDetail.ContractLength.GetValueOrDefault();
                                 // The null-coalescing keeps the current seniority when the service
                                 // returns no pay scale year, so a blank answer never clears a
                                 // value the user or the initial default already set.
-                                SelectedSenority = obj.PayScaleYearId ?? SelectedSenority;
+                                SelectedSenority = crewComplementDetail.PayScaleYearId ?? SelectedSenority;
                             }
                             else if (SelectedNationality != null)
                             { 
-                            ContractLength = obj.ContractLength.GetValueOrDefault();
-                            SelectedSenority = obj.PayScaleYearId ?? SelectedSenority;
+                            ContractLength = crewComplementDetail.ContractLength.GetValueOrDefault();
+                            SelectedSenority = crewComplementDetail.PayScaleYearId ?? SelectedSenority;
                             }
                         }
 

@@ -1021,7 +1021,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // BudgetMonth and BudgetYear. A null BudgetMonth counts as 0, so any span
                         // of one day or more is rejected. A span exactly equal to the limit is
                         // allowed, e.g. 180 days with BudgetMonth 6.
-                        if ((TimeSpan)(EndDate.Value - StartDate) is TimeSpan timeSpan && timeSpan.Days > GetBudgetNumberOfDays(BudgetMonth.GetValueOrDefault(),BudgetYear))
+                        if ((TimeSpan)(EndDate.Value - StartDate) is TimeSpan budgetPeriod && budgetPeriod.Days > GetBudgetNumberOfDays(BudgetMonth.GetValueOrDefault(),BudgetYear))
                         {
                             // The message text mentions one year, but the actual limit is whatever
                             // GetBudgetNumberOfDays returns for the current BudgetMonth.
@@ -1047,7 +1047,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // Uses the same day limit as the start-date rule, so both fields report a
                         // span error for the same date pair. StartDate is known to be non-null
                         // here because of the branch condition above.
-                        if ((TimeSpan)(EndDate.Value - StartDate) is TimeSpan timeSpan && timeSpan.Days > GetBudgetNumberOfDays(BudgetMonth.GetValueOrDefault(), BudgetYear))
+                        if ((TimeSpan)(EndDate.Value - StartDate) is TimeSpan budgetPeriod && budgetPeriod.Days > GetBudgetNumberOfDays(BudgetMonth.GetValueOrDefault(), BudgetYear))
                         {
                             message = "Start date should be in the range of 1 year from the end date.";
                         }

@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Clearing the lookup's search text clears the chosen item as well, so the blank-item
         /// check reports it; while text is typed the chosen item stays until another is picked.
         /// </summary>
-        private void OnCostSplitupTextChanged(string text)
+        private void OnCostSplitupTextChanged(string searchText)
         {
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(searchText))
             {
                 OnCostSplitupItemSelected(null);
             }

@@ -202,12 +202,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public ClientChartMapLinkMainViewModel(INavigationContext context, ClientChartMapLinkMain entity,
                                                bool isStartMarkingDirty, VesselEntityType? vesselEntityType,
-                                               Framework.Common.Module.ViewModelBase.Accounting.ClientChartMapLinkMainEditableCollectionViewModel list,
+                                               Framework.Common.Module.ViewModelBase.Accounting.ClientChartMapLinkMainEditableCollectionViewModel parentList,
                                                Action raiseParentCommandChange)
             : this(entity, context, isStartMarkingDirty)
         {
             RaiseParentCommandChange = raiseParentCommandChange;
-            _list = list;
+            _list = parentList;
             // A row counts as existing only when its entity already has a LkdId. Rows created
             // without one are treated as new.
             IsEditItem = entity != null && !string.IsNullOrWhiteSpace(entity.LkdId);

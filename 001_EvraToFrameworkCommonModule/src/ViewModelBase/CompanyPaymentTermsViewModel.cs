@@ -684,19 +684,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnCopIsOnHoldChanged()
         {
-            bool? nullable1;
-            int num;
+            bool? isOnHold;
+            int holdLifted;
             if (this.CopIsOnHold.HasValue)
             {
-                nullable1 = this.CopIsOnHold;
+                isOnHold = this.CopIsOnHold;
                 // num is 1 only when CopIsOnHold holds false; true and null both give 0.
-                num = !nullable1.Value ? 1 : 0;
+                holdLifted = !isOnHold.Value ? 1 : 0;
             }
             else
-                num = 0;
+                holdLifted = 0;
             // Leaves the fields alone when a hold is set or the value becomes null, so only an
             // explicit false clears them.
-            if (num == 0)
+            if (holdLifted == 0)
                 return;
             // These go through the public setters, so each clear marks the record dirty and raises
             // its own change notification.

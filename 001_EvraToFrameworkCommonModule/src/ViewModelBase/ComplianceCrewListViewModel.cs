@@ -681,18 +681,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (CrewSignOff.HasValue && CrewSignOff.HasValue)
             {
-                var dateTime = DateTime.Now.Date;
+                var today = DateTime.Now.Date;
 
                 // The comparison lifts today to a nullable date against the full sign-off value. A
                 // sign-off later on today still counts as not overdue and gives 0.
-                if (dateTime <= CrewSignOff)
+                if (today <= CrewSignOff)
                 {
-                    DaysLeft = CrewSignOff.Value.Date.Subtract(dateTime.Date).Days;
+                    DaysLeft = CrewSignOff.Value.Date.Subtract(today.Date).Days;
                 }
-                else if (dateTime > CrewSignOff)
+                else if (today > CrewSignOff)
                 {
                     IsOverDue = true;
-                    DaysLeft = -dateTime.Date.Subtract(CrewSignOff.Value.Date).Days;
+                    DaysLeft = -today.Date.Subtract(CrewSignOff.Value.Date).Days;
                 }
             }
         }
@@ -849,15 +849,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 EnumsHelper.GetDescription(
                     Data.Enumerations.CrewDocCompliantStatusColor.NonCompliant);
 
-            DateTime dateTime = DateTime.Now;
+            DateTime today = DateTime.Now;
             // Midnight today with an Unspecified kind, so comparisons with stored dates are by
             // day.
-            dateTime = DateTime.SpecifyKind(dateTime.Date, DateTimeKind.Unspecified);
+            today = DateTime.SpecifyKind(today.Date, DateTimeKind.Unspecified);
 
             // When the crew member is still in the onboard service status past the planned
             // sign-off, today is the reference date. Otherwise CrewSignOff is used, and it may be
             // null.
-            var dateTimeToConsider = (CrewSignOff < dateTime && ServiceActiveStatusId == onBoardStatusId) ? dateTime : CrewSignOff;
+            var dateTimeToConsider = (CrewSignOff < today && ServiceActiveStatusId == onBoardStatusId) ? today : CrewSignOff;
             // Reverts a recomputed expiry to the stored expiry only when the recomputed date falls
             // on or after sign-on, after the reference date, and the leaving check failed. A null
             // date on either side makes the comparison false, and nothing changes.

@@ -589,9 +589,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The confirmation answer arrives later through the callback; the change action
                 // below runs straight away, before the user answers.
-                VMService.DialogService.Confirm("You have grades mapped do you want to unmap all?", (Action<bool?>)(obj =>
+                VMService.DialogService.Confirm("You have grades mapped do you want to unmap all?", (Action<bool?>)(confirmed =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         // The unmap task is started without being awaited, so its result is
                         // reported through its own alerts.

@@ -73,8 +73,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private int ExtractSeconds(double value)
         {
             value = Math.Abs(value);
-            var val = (value - ExtractDegrees(value)) * 60;
-            return (int)Math.Round((val - ExtractMinutes(value)) * 60);
+            var exactMinutes = (value - ExtractDegrees(value)) * 60;
+            return (int)Math.Round((exactMinutes - ExtractMinutes(value)) * 60);
         }
 
         private Telerik.Windows.Controls.Map.Location _location;

@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 				// These three loads run concurrently and are not awaited, so the constructor
 				// returns before they finish.
-				var task2 = Task.WhenAll(new List<Task>
+				var loadTask = Task.WhenAll(new List<Task>
 				{
 					GetCompanyDetailsByCmpId(CustCmpId),
 					GetEntProjectDetails(),

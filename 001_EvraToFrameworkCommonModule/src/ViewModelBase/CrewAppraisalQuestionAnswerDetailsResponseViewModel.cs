@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Keeps single selection exclusive: every answer is cleared, then the one matching obj's
         /// QalId is marked. If two answers share that QalId, only the first is marked.
         /// </summary>
-        private void SetSingleSelectionValue(CrewAppraisalQuestionAnswerListViewModel obj)
+        private void SetSingleSelectionValue(CrewAppraisalQuestionAnswerListViewModel selectedAnswer)
         {
             if (AnswerList != null
                 && AnswerList.Any(x => x.IsSelectedAnswer == true))
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             // FirstOrDefault returns null if no answer has obj's QalId, and setting
             // IsSelectedAnswer on it then throws. The chosen item must come from this list.
-            AnswerList.FirstOrDefault(x => x.QalId == obj.QalId).IsSelectedAnswer = true;
+            AnswerList.FirstOrDefault(x => x.QalId == selectedAnswer.QalId).IsSelectedAnswer = true;
         }
 
         /// <summary>

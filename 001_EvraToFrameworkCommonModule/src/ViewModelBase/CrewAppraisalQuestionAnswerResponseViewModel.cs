@@ -557,7 +557,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			RaisePropertyChanged(() => SelectedAnswersText);
 		}
 
-		private void SetSingleSelectionValue(CrewAppraisalQuestionAnswerListViewModel obj)
+		private void SetSingleSelectionValue(CrewAppraisalQuestionAnswerListViewModel selectedAnswer)
 		{
 			if (AnswerList != null && AnswerList.Any(x => x.IsSelectedAnswer))
 			{
@@ -569,7 +569,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Clearing every choice first keeps at most one selected; the clicked item is then
 			// found by QalId. If no item has that QalId, FirstOrDefault returns null and this line
 			// throws.
-			AnswerList.FirstOrDefault(x => x.QalId == obj.QalId).IsSelectedAnswer = true;
+			AnswerList.FirstOrDefault(x => x.QalId == selectedAnswer.QalId).IsSelectedAnswer = true;
 		}
 
 		public void SetSelectedAnswerCount()

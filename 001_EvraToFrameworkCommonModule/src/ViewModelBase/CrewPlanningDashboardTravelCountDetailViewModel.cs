@@ -853,12 +853,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Subtraction of two DateTime values ignores their Kind, so both are taken to be
                 // in the same time basis.
-                var timeSpan = this.TravelAcceptedOn.Value - this.TravelCreatedOn.Value;
+                var timeToAccept = this.TravelAcceptedOn.Value - this.TravelCreatedOn.Value;
                 // Seconds and smaller parts are dropped, and days are not padded. For example,
                 // created 09:15 on day 1 and accepted 14:40 on day 3 gives 2 days 5 h 25 m, shown
                 // as "2D 05H 25M". If acceptance precedes creation, each component is negative and
                 // carries its own minus sign.
-                TravelTimeToAccept = string.Format("{0}D {1:00}H {2:00}M", timeSpan.Days, timeSpan.Hours, timeSpan.Minutes);
+                TravelTimeToAccept = string.Format("{0}D {1:00}H {2:00}M", timeToAccept.Days, timeToAccept.Hours, timeToAccept.Minutes);
             }
             else
             {

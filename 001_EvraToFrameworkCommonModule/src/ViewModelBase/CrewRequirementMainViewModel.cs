@@ -663,23 +663,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		private void OnDateReceivedChanged()
 		{
-			DateTime? value1 = DateReceived;
-			if (!value1.HasValue)
+			DateTime? dateReceived = DateReceived;
+			if (!dateReceived.HasValue)
 			{
 				// Writes straight to Entity rather than through the property, so this default does
 				// not re-enter the setter or mark the record dirty a second time.
 				Entity.DateReceived = new DateTime?(DateTime.Now);
 				RaisePropertyChanged(() => DateReceived);
 			}
-			DateTime? value2 = DateReceived;
+			DateTime? effectiveDateReceived = DateReceived;
 			// Example: received on the 10th with RecruitmentRequestStartDateLeadDays of 5 gives
 			// the 15th; a negative lead-day value moves the limit earlier. The DateTime.Now branch
 			// only applies if the received date is still empty after the default above.
-			StartDateAllowedPastDays = !value2.HasValue ? DateTime.Now.AddDays((double)RecruitmentRequestStartDateLeadDays) : value2.Value.AddDays((double)RecruitmentRequestStartDateLeadDays);
-			DateTime? nullable = new DateTime?();
+			StartDateAllowedPastDays = !effectiveDateReceived.HasValue ? DateTime.Now.AddDays((double)RecruitmentRequestStartDateLeadDays) : effectiveDateReceived.Value.AddDays((double)RecruitmentRequestStartDateLeadDays);
+			DateTime? clearedJoiningDate = new DateTime?();
 			// Going through the JoiningDate setter, not Entity, so OnJoiningDateChanging, dirty
 			// tracking and the change notification all run for the cleared value.
-			JoiningDate = nullable;
+			JoiningDate = clearedJoiningDate;
 		}
 
 		/// <summary>
@@ -755,8 +755,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			if (value.HasValue)
 			{
-				DateTime? nullable = value;
-				DateTimeKind kind = nullable.Value.Kind;
+				DateTime? date = value;
+				DateTimeKind kind = date.Value.Kind;
 				if (kind == DateTimeKind.Local)
 					value = new DateTime?(DateTime.SpecifyKind(value.Value.Date, DateTimeKind.Unspecified));
 			}

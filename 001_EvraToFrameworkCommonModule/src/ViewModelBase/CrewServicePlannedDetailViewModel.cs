@@ -4326,7 +4326,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     if (aggregatedOverlappedEvents != null && aggregatedOverlappedEvents.Any())
                     {
-                        List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> list = new List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails>();
+                        List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> trainingBookings = new List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails>();
 
                         foreach (var record in aggregatedOverlappedEvents)
                         {
@@ -4335,10 +4335,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             // ServiceStatus is shown.
                             var attribute = record.TraingBookingStatus.HasValue && _attributeList != null && _attributeList.Any() ? _attributeList.FirstOrDefault(attr => attr.BitValue == record.TraingBookingStatus.Value) : null;
                             record.BookingStatus = attribute != null ? attribute.AttributeDescription : record.ServiceStatus;
-                            list.Add(record);
+                            trainingBookings.Add(record);
                         }
 
-                        TrainingBookingList = list;
+                        TrainingBookingList = trainingBookings;
                         // JoiningDate is set only when at least one overlapping event is kept.
                         JoiningDate = serviceStartDate;
                     }

@@ -229,16 +229,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // into Priority, and each row is flagged as a corrective-action link.
                 if (result != null && result.Any())
                 {
-                    _defectList.AddRange(result.Select(obj => new LinkedDefectDetailsResponseViewModel
+                    _defectList.AddRange(result.Select(defect => new LinkedDefectDetailsResponseViewModel
                         (new LinkedDefectDetailsResponse
                         {
-                            Category = obj.Category,
-                            Name = obj.DefectName,
-                            CurrentDueDate = obj.DefectDueDate,
-                            DefectWorkOrderId = obj.DwoId,
-                            DefectWorkNumber = obj.DefectNumber,
-                            SiteType = obj.PlannedFor,
-                            Priority = obj.DefectStatus
+                            Category = defect.Category,
+                            Name = defect.DefectName,
+                            CurrentDueDate = defect.DefectDueDate,
+                            DefectWorkOrderId = defect.DwoId,
+                            DefectWorkNumber = defect.DefectNumber,
+                            SiteType = defect.PlannedFor,
+                            Priority = defect.DefectStatus
                         }, NavigationContext) { VesselId = vesselId, IsCorrectiveActionLinked = true }));
                 }
             }

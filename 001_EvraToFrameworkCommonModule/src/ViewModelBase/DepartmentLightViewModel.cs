@@ -256,22 +256,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Each rule returns an empty string when the field passes and a message when it fails.
             AddPropertyValidation(() => DepartmentName, () =>
             {
-                string text = string.Empty;
+                string errorMessage = string.Empty;
                 if (string.IsNullOrWhiteSpace(DepartmentName))
                 {
-                    text = "Department Name cannot be blank.";
+                    errorMessage = "Department Name cannot be blank.";
                 }
-                return text;
+                return errorMessage;
             });
 
             AddPropertyValidation(() => ShortCode, () =>
             {
-                string text = string.Empty;
+                string errorMessage = string.Empty;
                 if (string.IsNullOrWhiteSpace(ShortCode))
                 {
-                    text = "Short Code cannot be blank.";
+                    errorMessage = "Short Code cannot be blank.";
                 }
-                return text;
+                return errorMessage;
             });
 
 
@@ -279,14 +279,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // zero or negative numbers pass.
             AddPropertyValidation(() => Sequence, () =>
             {
-                string text = string.Empty;
+                string errorMessage = string.Empty;
                 // For example, Sequence null gives "" and fails, while Sequence 0 gives "0" and
                 // passes.
                 if (string.IsNullOrWhiteSpace(Sequence.ToString()))
                 {
-                    text = "Sequence Number cannot be blank.";
+                    errorMessage = "Sequence Number cannot be blank.";
                 }
-                return text;
+                return errorMessage;
             });
 
         }

@@ -313,9 +313,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             HtmlFormatProvider htmlProvider = new HtmlFormatProvider();
             // The HTML is parsed into a Telerik document and exported as plain text. Only the
             // resulting text is tested for whitespace.
-            string text = formatProvider.Export(htmlProvider.Import(DcdDescription));
+            string plainText = formatProvider.Export(htmlProvider.Import(DcdDescription));
 
-            return string.IsNullOrWhiteSpace(text);
+            return string.IsNullOrWhiteSpace(plainText);
         }
 
         private void OnSelectedDayChanged()

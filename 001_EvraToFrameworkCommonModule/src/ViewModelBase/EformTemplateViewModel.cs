@@ -122,8 +122,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				bool? result;
 				if (base.Entity == null)
 				{
-					bool? flag = null;
-					result = flag;
+					bool? noValue = null;
+					result = noValue;
 				}
 				else
 				{
@@ -195,8 +195,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				bool? result;
 				if (base.Entity == null)
 				{
-					bool? flag = null;
-					result = flag;
+					bool? noValue = null;
+					result = noValue;
 				}
 				else
 				{
@@ -228,8 +228,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				bool? result;
 				if (base.Entity == null)
 				{
-					bool? flag = null;
-					result = flag;
+					bool? noValue = null;
+					result = noValue;
 				}
 				else
 				{

@@ -790,14 +790,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// This is async void because it is a callback. Clearing the account also clears
         /// AccountFlag, but the codes already entered are left as they are.
         /// </summary>
-        private async void AccountCode_SelectionChanged(ChartAccountDetailResponseViewModel obj)
+        private async void AccountCode_SelectionChanged(ChartAccountDetailResponseViewModel selectedAccount)
         {
-            if (obj != null)
+            if (selectedAccount != null)
             {
                 // AccId is set before the flags are fetched, because GetAuxiliaryFlag reads it to
                 // build the request.
-                AccId = obj.AccountId;
-                AccDescription = obj.ChartDescription;
+                AccId = selectedAccount.AccountId;
+                AccDescription = selectedAccount.ChartDescription;
                 await GetAuxiliaryFlag();            
             }
             else

@@ -1427,13 +1427,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// base currency. Tax lines skip this check because the tax-code list does its own currency
         /// check.
         /// </summary>
-        private async Task AccountCode_SelectionChanged(ChartAccountDetailResponseViewModel obj)
+        private async Task AccountCode_SelectionChanged(ChartAccountDetailResponseViewModel selectedAccount)
         {
             // Clearing the lookup selection after the alert makes the lookup call back into this
             // method with null, which resets the account and its auxes.
-            if (!IsForTax && obj != null && obj.ChartCurrencyType != ChartDetailCurrencyType.AccountDefaultCurrency && ((obj.ChartCurrencyType == ChartDetailCurrencyType.InvoiceCurrency && !string.Equals(Currency, BaseCurrency)) || !string.Equals(obj.ChartCurrencyId, Currency)))
+            if (!IsForTax && selectedAccount != null && selectedAccount.ChartCurrencyType != ChartDetailCurrencyType.AccountDefaultCurrency && ((selectedAccount.ChartCurrencyType == ChartDetailCurrencyType.InvoiceCurrency && !string.Equals(Currency, BaseCurrency)) || !string.Equals(selectedAccount.ChartCurrencyId, Currency)))
             {
-                VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("Selected {0} account is invalid due to invoice currency and account currency mismatch: {1}.", "Delivery", obj.AccountId));
+                VMService.DialogService.AlertOnUI(MessageType.Error, string.Format("Selected {0} account is invalid due to invoice currency and account currency mismatch: {1}.", "Delivery", selectedAccount.AccountId));
                 AccountCodeLookup.SelectedItem = null;
                 return;
             }
@@ -1444,19 +1444,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CancellationToken token = GetCurrentCancellationToken();
             ResetAuxes();
 
-            if (obj != null)
+            if (selectedAccount != null)
             {
                 // The flags must be loaded before AccountCode is set, so that the aux count and
                 // the aux validations run against the new account's rules.
-                await SetApplicableAuxFlagsAsync(token, obj.AccountId);
-                AccountCode = obj.AccountId;
-                AccountDescription = obj.ChartDescription;
+                await SetApplicableAuxFlagsAsync(token, selectedAccount.AccountId);
+                AccountCode = selectedAccount.AccountId;
+                AccountDescription = selectedAccount.ChartDescription;
 
                 // When an existing line is being edited, the user's invoice text is kept;
                 // otherwise it follows the chosen account's description.
                 if (!_isEditComp)
                 {
-                    InvoiceText = obj.ChartDescription;
+                    InvoiceText = selectedAccount.ChartDescription;
                 }
             }
             else

@@ -541,14 +541,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// account never carry over to the new one. _accountEntity still holds the old
         /// AuxiliaryDetail object at this point.
         /// </summary>
-        private async void AccountingCompanySelectionChanged(ChartAccountDetailResponseViewModel obj)
+        private async void AccountingCompanySelectionChanged(ChartAccountDetailResponseViewModel selectedAccount)
         {
             // When Account is changed, clear aux values
             AuxiliaryDetail = new AuxiliaryDetail();
 
-            if (obj != null)
+            if (selectedAccount != null)
             {
-                AccId = obj.AccountId;
+                AccId = selectedAccount.AccountId;
 
                 // This is async void, so the flag fetch and lookup reload finish after the
                 // selection handler returns. Exceptions other than cancellation surface on the UI

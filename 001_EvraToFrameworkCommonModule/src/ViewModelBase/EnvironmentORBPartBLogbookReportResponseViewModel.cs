@@ -104,12 +104,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          DateTime? nullable = value;
+          DateTime? newValue = value;
           // object.Equals on boxed nullables treats two nulls as equal. Clearing a date that is
           // already null therefore doesn't mark the row dirty.
-          if (!object.Equals(this.Entity.LogbookDate, nullable))
+          if (!object.Equals(this.Entity.LogbookDate, newValue))
           {
-            this.Entity.LogbookDate = nullable;
+            this.Entity.LogbookDate = newValue;
             this.AddConditionalIsDirty();
           }
           this.RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>) (() => this.LogbookDate));
@@ -133,10 +133,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          DateTime? nullable = value;
-          if (!object.Equals(this.Entity.LogbookDateForReport, nullable))
+          DateTime? newValue = value;
+          if (!object.Equals(this.Entity.LogbookDateForReport, newValue))
           {
-            this.Entity.LogbookDateForReport = nullable;
+            this.Entity.LogbookDateForReport = newValue;
             this.AddConditionalIsDirty();
           }
           this.RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>) (() => this.LogbookDateForReport));
@@ -362,10 +362,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          int? nullable = value;
-          if (!object.Equals(this.Entity.RecordTypeCode, nullable))
+          int? newValue = value;
+          if (!object.Equals(this.Entity.RecordTypeCode, newValue))
           {
-            this.Entity.RecordTypeCode = nullable;
+            this.Entity.RecordTypeCode = newValue;
             this.AddConditionalIsDirty();
           }
           this.RaisePropertyChanged<int?>((Expression<Func<int?>>) (() => this.RecordTypeCode));
@@ -385,10 +385,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          DischargeType? nullable = value;
-          if (!object.Equals(this.Entity.DischargeType, nullable))
+          DischargeType? newValue = value;
+          if (!object.Equals(this.Entity.DischargeType, newValue))
           {
-            this.Entity.DischargeType = nullable;
+            this.Entity.DischargeType = newValue;
             this.AddConditionalIsDirty();
           }
           this.RaisePropertyChanged<DischargeType?>((Expression<Func<DischargeType?>>) (() => this.DischargeType));
@@ -456,10 +456,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         if (this.Entity != null)
         {
-          bool? nullable = value;
-          if (!object.Equals(this.Entity.DeletedRecord, nullable))
+          bool? newValue = value;
+          if (!object.Equals(this.Entity.DeletedRecord, newValue))
           {
-            this.Entity.DeletedRecord = nullable;
+            this.Entity.DeletedRecord = newValue;
             this.AddConditionalIsDirty();
           }
           this.RaisePropertyChanged<bool?>((Expression<Func<bool?>>) (() => this.DeletedRecord));

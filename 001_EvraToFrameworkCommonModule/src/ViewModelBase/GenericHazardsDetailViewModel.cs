@@ -301,15 +301,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         foreach (GenericBookmarkDetail details in bookMarkDetails)
                         {
-                            foreach (var list in SafetyCardsList)
+                            foreach (var safetyCard in SafetyCardsList)
                             {
                                 // Bookmarks flagged RgbDeleted are left unchecked even when their
                                 // ID matches an available card.
-                                if (list.BklId.Equals(details.BklId) && !details.RgbDeleted)
+                                if (safetyCard.BklId.Equals(details.BklId) && !details.RgbDeleted)
                                 {
                                     // Assigning safety cards boolean as true, if exist
-                                    list.IsBookmarkSafetyCardExist = true;
-                                    list.IsSafetyCardsChecked = true;
+                                    safetyCard.IsBookmarkSafetyCardExist = true;
+                                    safetyCard.IsSafetyCardsChecked = true;
                                 }
                             }
                         }
@@ -341,15 +341,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         foreach (GenericBookmarkDetail details in bookMarkDetails)
                         {
-                            foreach (var list in OperationalManualsList)
+                            foreach (var operationalManual in OperationalManualsList)
                             {
                                 // Deleted bookmarks are skipped, so a manual that was removed from
                                 // the hazard is not shown as checked again.
-                                if (list.BklId.Equals(details.BklId) && !details.RgbDeleted)
+                                if (operationalManual.BklId.Equals(details.BklId) && !details.RgbDeleted)
                                 {
                                     // Assigning operational manuals boolean as true, if exist
-                                    list.IsBookMarkOperationalManualExist = true;
-                                    list.IsOperationalManualChecked = true;
+                                    operationalManual.IsBookMarkOperationalManualExist = true;
+                                    operationalManual.IsOperationalManualChecked = true;
                                 }
                             }
                         }

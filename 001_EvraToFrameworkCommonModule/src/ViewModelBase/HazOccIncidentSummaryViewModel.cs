@@ -332,20 +332,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var token = CreateCurrentCancelationToken();
             try
             {
-                var task1 = GetClassificationLookup(token);
-                var task2 = GetSeverityLookup(token);
-                var task3 = GetEquipmentTypeLookup(token);
-                var task4 = GetVesselLocations(token);
-                var task5 = GetShipsLocationLookup(token);
-                var task6 = GetManoeuvringOptionsLookup(token);
+                var classificationTask = GetClassificationLookup(token);
+                var severityTask = GetSeverityLookup(token);
+                var equipmentTypeTask = GetEquipmentTypeLookup(token);
+                var vesselLocationsTask = GetVesselLocations(token);
+                var shipsLocationTask = GetShipsLocationLookup(token);
+                var manoeuvringOptionsTask = GetManoeuvringOptionsLookup(token);
                 // All six lists load in parallel; cancellation of any one is caught inside that
                 // loader, so WhenAll still completes.
-                await Task.WhenAll(new[] { task1, task2, task3, task4, task5,task6 });
+                await Task.WhenAll(new[] { classificationTask, severityTask, equipmentTypeTask, vesselLocationsTask, shipsLocationTask,manoeuvringOptionsTask });
                 // The parent report is fetched only after the lists, and only when one is linked;
                 // it is not awaited, so the busy count may drop before it finishes.
                 if (!string.IsNullOrWhiteSpace(ParentReportId))
                 {
-                    var task7 = GetSelectedHazocc(token);
+                    var selectedHazoccTask = GetSelectedHazocc(token);
                 }
             }
             catch (OperationCanceledException e)
@@ -1823,7 +1823,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 InitialsePortLookup();
                 // A new token is made without releasing the current one, and the manoeuvring task
                 // is not awaited; the options list is filled when the call returns.
-                var task1 = GetManoeuvringOptionsLookup(CreateCurrentCancelationToken());
+                var manoeuvringOptionsTask = GetManoeuvringOptionsLookup(CreateCurrentCancelationToken());
             }
         }
         
@@ -1836,7 +1836,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnIsAshoreChanged()
         {
             ShowHideLocationFields();
-            var task1 = GetVesselLocations(CreateCurrentCancelationToken());
+            var vesselLocationsTask = GetVesselLocations(CreateCurrentCancelationToken());
             // This filters the list already loaded, so no new call is made; if the list has not
             // arrived yet, nothing changes until GetShipsLocationLookup finishes.
             ChangeShipLocation();

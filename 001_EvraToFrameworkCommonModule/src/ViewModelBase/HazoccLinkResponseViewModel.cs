@@ -592,12 +592,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
-        private void DeleteHazocc(bool? obj)
+        private void DeleteHazocc(bool? confirmed)
         {
             // OnDeleted hands this instance to the owner, which removes the link; this view model
             // does not delete anything itself. Nothing happens on "no", on dismissal, or when no
             // handler is attached.
-            if (obj != null && (bool)obj && this.OnDeleted != null)
+            if (confirmed != null && (bool)confirmed && this.OnDeleted != null)
                 this.OnDeleted(this);
         }
 
@@ -645,11 +645,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.VMService.DialogService.Confirm("Are you sure you want to unmap the Child Hazocc?", UnMapChild);
         }
 
-        private void UnMapChild(bool? obj)
+        private void UnMapChild(bool? confirmed)
         {
             // A null result means the dialog was dismissed without choosing, so it is treated the
             // same as "no".
-            if (obj != null && (bool)obj == true)
+            if (confirmed != null && (bool)confirmed == true)
             {
                 // The task is not awaited because a dialog callback cannot await. Any errors other
                 // than cancellation surface only on the unobserved task.

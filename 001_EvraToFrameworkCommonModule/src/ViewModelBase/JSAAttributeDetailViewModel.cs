@@ -591,11 +591,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return IsDuplicateTypeExist != null && IsDuplicateTypeExist.Invoke(this);
         }
 
-        private void DeletePermit(bool? obj)
+        private void DeletePermit(bool? shouldDelete)
         {
             // The delete hook fires only when the command parameter is an explicit true. Null or
             // false does nothing.
-            if (obj != null && obj.Value && OnPermitDeleted != null)
+            if (shouldDelete != null && shouldDelete.Value && OnPermitDeleted != null)
             {
                 OnPermitDeleted.Invoke(this);
             }

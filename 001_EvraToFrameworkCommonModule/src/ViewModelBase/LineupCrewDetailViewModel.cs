@@ -2677,8 +2677,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // A missing PMOS start date counts as expired or missing. A start date with no end
                 // date is treated as ending tomorrow, so it is never expired. Example: end date
                 // yesterday gives true, end date today gives false.
-                var val = this.PmosDate.HasValue ? (this.PmosEndDate ?? DateTime.Now.AddDays(1)).Date < DateTime.Now.Date : true;
-                return val;
+                var isExpiredOrMissing = this.PmosDate.HasValue ? (this.PmosEndDate ?? DateTime.Now.AddDays(1)).Date < DateTime.Now.Date : true;
+                return isExpiredOrMissing;
             }
         }
 

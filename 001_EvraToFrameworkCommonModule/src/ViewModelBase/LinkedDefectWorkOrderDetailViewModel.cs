@@ -584,9 +584,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Runs only when the confirmation answer is true; false or null (dialog dismissed) does
         /// nothing.
         /// </summary>
-        private void UnmapDefect(bool? obj)
+        private void UnmapDefect(bool? confirmed)
         {
-            if (obj == true)
+            if (confirmed == true)
             {
                 // A saved association, one with a VmaId and IsFinalDelete set, is deleted on the
                 // server. Otherwise the defect is only removed locally and announced via the

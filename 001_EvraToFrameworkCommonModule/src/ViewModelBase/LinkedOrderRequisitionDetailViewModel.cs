@@ -481,9 +481,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The dialog result is nullable. Only an explicit true proceeds; false or a dismissed
         /// dialog does nothing.
         /// </summary>
-        private void UnMapRequisition(bool? obj)
+        private void UnMapRequisition(bool? confirmed)
         {
-            if (obj == true)
+            if (confirmed == true)
             {
                 #pragma warning disable ECSBM001 // Fire-and-forget call to an async method
                 // The task is deliberately not awaited. Success and failure are reported by

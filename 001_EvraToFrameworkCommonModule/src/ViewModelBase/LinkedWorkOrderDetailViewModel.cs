@@ -954,9 +954,9 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
         {
             // Nothing changes unless the user confirms; a null or false answer leaves the link in
             // place.
-            this.VMService.DialogService.Confirm("Do you want to unlink selected link?", obj =>
+            this.VMService.DialogService.Confirm("Do you want to unlink selected link?", confirmed =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     // With a final delete and a stored association id, the link is removed on the
                     // server. Otherwise it is only marked deleted here so the owner can drop it,

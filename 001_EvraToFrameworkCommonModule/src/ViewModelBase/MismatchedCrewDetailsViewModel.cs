@@ -569,7 +569,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// obj is the row passed as the command parameter, and all navigation values are read from
         /// it. The Entity check only looks at this instance.
         /// </summary>
-        private void NavigateToCrewContract(MismatchedCrewDetailsViewModel obj)
+        private void NavigateToCrewContract(MismatchedCrewDetailsViewModel crewRow)
         {
             if (Entity != null)
             {
@@ -577,29 +577,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // them breaks that lookup. PayStartDate is the payroll period start, not the
                 // service start date.
                 var crewDetailDataDict = new Dictionary<string, object>() {
-                                                        {"VesselId", obj.VesselId},
-                                                        {"VesselName", obj.VesselName},
-                                                        {"PayRollPeriodStartDate", obj.PayStartDate}                                                        
+                                                        {"VesselId", crewRow.VesselId},
+                                                        {"VesselName", crewRow.VesselName},
+                                                        {"PayRollPeriodStartDate", crewRow.PayStartDate}                                                        
                                                         } ;
 
                 // The crew details are packed into the summary response type that the dialog
                 // expects. ServiceId is carried as SetId.
-                var obj2 = new CrewEarningDeductionSummaryResponse()
+                var crewDetail = new CrewEarningDeductionSummaryResponse()
                 {
-                    RankDescription = obj.RankDescription,
-                    DepartmentShortCode = obj.DepartmentShortCode,
-                    CrewId = obj.CrewId,
-                    CrewLastName = obj.LastName,
-                    CrewFirstName = obj.FirstName,
-                    SetId = obj.ServiceId,
-                    ContractId = obj.ContractId,
-                    RankId = obj.RankId,
-                    IsContractTypePermanent = obj.IsContractTypePermanent
+                    RankDescription = crewRow.RankDescription,
+                    DepartmentShortCode = crewRow.DepartmentShortCode,
+                    CrewId = crewRow.CrewId,
+                    CrewLastName = crewRow.LastName,
+                    CrewFirstName = crewRow.FirstName,
+                    SetId = crewRow.ServiceId,
+                    ContractId = crewRow.ContractId,
+                    RankId = crewRow.RankId,
+                    IsContractTypePermanent = crewRow.IsContractTypePermanent
                 };
 
                 // Added after the initializer so the dictionary holds both the vessel keys and the
                 // crew detail under "CrewDetail".
-                crewDetailDataDict.Add("CrewDetail", obj2);
+                crewDetailDataDict.Add("CrewDetail", crewDetail);
 
                 VMService.ModuleNavigationService.GrossPayroll.NavigateToEarningsAndContributionsDialogView(NavigationContext, crewDetailDataDict);
             }

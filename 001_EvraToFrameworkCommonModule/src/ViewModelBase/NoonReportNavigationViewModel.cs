@@ -2407,8 +2407,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (time != null)
             {
-                TimeSpan timeSpan = (time ?? new TimeSpan()).Add(GetTimeDiffBasedOnShipTime());
-                return timeSpan.TotalHours;
+                TimeSpan shiftedTime = (time ?? new TimeSpan()).Add(GetTimeDiffBasedOnShipTime());
+                return shiftedTime.TotalHours;
             }
             return 0;
         }

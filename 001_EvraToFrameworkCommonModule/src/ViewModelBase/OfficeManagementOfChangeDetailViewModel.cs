@@ -1084,8 +1084,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             else
             {
                 // A null list and an empty list are both rejected with the same alert.
-                var val = TaskBreakdownList != null && TaskBreakdownList.Any();
-                if (!val)
+                var tasksValid = TaskBreakdownList != null && TaskBreakdownList.Any();
+                if (!tasksValid)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Error, "At least one task is required");
 
@@ -1094,11 +1094,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The detailed task check is delegated to the caller-supplied function. If
                     // none has been assigned, editing can never validate.
-                    val = ValidatesTaskBreakdownList != null && ValidatesTaskBreakdownList();
+                    tasksValid = ValidatesTaskBreakdownList != null && ValidatesTaskBreakdownList();
                 }
                 // base.Validate() runs first, so every field error is still shown even when the
                 // task check has failed.
-                return base.Validate() && val;
+                return base.Validate() && tasksValid;
             }
         }
 

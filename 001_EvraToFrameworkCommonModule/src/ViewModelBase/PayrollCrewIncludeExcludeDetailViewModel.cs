@@ -582,26 +582,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Opens the earnings dialog for the row passed as the command parameter, not for this
         /// instance; a null parameter throws on the first field read.
         /// </summary>
-        private void NavigateToCrewContract(PayrollCrewIncludeExcludeDetailViewModel obj)
+        private void NavigateToCrewContract(PayrollCrewIncludeExcludeDetailViewModel crewRow)
         {
             var data = new Dictionary<string, object>
             {
-                {"VesselId",obj.VesselId },
-                {"VesselName",obj.VesselName },
+                {"VesselId",crewRow.VesselId },
+                {"VesselName",crewRow.VesselName },
                 {"PayRollPeriodStartDate", PayPeriodStartDate},
             };
 
             var dataRefine = new CrewEarningDeductionSummaryResponse
             {
-                RankDescription = obj.RankDescription,
-                RankShortCode = obj.RankShortCode,
-                DepartmentShortCode = obj.DepartmentShortCode,
-                CrewId = obj.CrwId,
-                CrewLastName = obj.CrewLastName,
-                CrewFirstName = obj.CrewFirstName,
-                SetId = obj.SetId,
-                ContractId = obj.CcdId,
-                RankId = obj.RankId,
+                RankDescription = crewRow.RankDescription,
+                RankShortCode = crewRow.RankShortCode,
+                DepartmentShortCode = crewRow.DepartmentShortCode,
+                CrewId = crewRow.CrwId,
+                CrewLastName = crewRow.CrewLastName,
+                CrewFirstName = crewRow.CrewFirstName,
+                SetId = crewRow.SetId,
+                ContractId = crewRow.CcdId,
+                RankId = crewRow.RankId,
                 IsContractTypePermanent = true
             };
 

@@ -389,14 +389,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             AddPropertyValidation(() => ToOrderDate, () =>
             {
-                var stringBuilder = string.Empty;
+                var errorMessage = string.Empty;
                 // Only the date parts are compared, so the same day with a later From time passes.
                 // The rule is skipped while either date is empty, and an empty string means valid.
                 if (FromOrderDate.HasValue && ToOrderDate.HasValue && FromOrderDate.Value.Date > ToOrderDate.Value.Date)
                 {
-                    stringBuilder = "To Date should be greater than or equal to From Date.";
+                    errorMessage = "To Date should be greater than or equal to From Date.";
                 }
-                return stringBuilder;
+                return errorMessage;
             });
         }
         partial void OnCoyIdChanged();

@@ -622,9 +622,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void DeleteImage()
         {
-            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", obj =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", confirmed =>
             {
-                if (obj == true)
+                if (confirmed == true)
                 {
                     MarkImageDelete();
                 }

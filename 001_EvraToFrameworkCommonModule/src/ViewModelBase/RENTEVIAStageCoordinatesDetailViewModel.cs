@@ -172,11 +172,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The split needs at least three parts, because indexes 0 to 2 are read below.
             var splitLatLong = latLong.Split('.');
 
-            double dec1 = double.Parse(splitLatLong[0]);
-            double dec2 = double.Parse(splitLatLong[1]) / 60;
-            double dec3 = double.Parse(splitLatLong[2]) / 3600;
+            double degrees = double.Parse(splitLatLong[0]);
+            double minutes = double.Parse(splitLatLong[1]) / 60;
+            double seconds = double.Parse(splitLatLong[2]) / 3600;
 
-            return (dec1 + dec2 + dec3) * multiplier;
+            return (degrees + minutes + seconds) * multiplier;
         }
         #endregion
     }

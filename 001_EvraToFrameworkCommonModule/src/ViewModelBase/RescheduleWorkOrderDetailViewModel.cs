@@ -1740,8 +1740,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public void AddChecklistValidations()
         {
-            var prop1 = GetPropertyName(() => RiskAssessmentMappedComment);
-            if (!ValidationRules.ContainsKey(prop1))
+            var riskAssessmentCommentProperty = GetPropertyName(() => RiskAssessmentMappedComment);
+            if (!ValidationRules.ContainsKey(riskAssessmentCommentProperty))
             {
                 // A comment of at least 4 characters is needed only when the check box is clear;
                 // rules are added once, so repeated calls do not duplicate them.
@@ -1749,15 +1749,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                                                                                     RiskAssessmentMappedComment.Length < 4 ? "Comments should be of atleast 4 characters." : string.Empty : string.Empty);
             }
 
-            var prop2 = GetPropertyName(() => JobHistoryLinkedComment);
-            if (!ValidationRules.ContainsKey(prop2))
+            var jobHistoryCommentProperty = GetPropertyName(() => JobHistoryLinkedComment);
+            if (!ValidationRules.ContainsKey(jobHistoryCommentProperty))
             {
                 AddPropertyValidation(() => JobHistoryLinkedComment, () => !IsJobHistoryLinked ? string.IsNullOrWhiteSpace(JobHistoryLinkedComment) ? "Please enter comments." :
                                                                                                                   JobHistoryLinkedComment.Length < 4 ? "Comments should be of atleast 4 characters." : string.Empty : string.Empty);
             }
 
-            var prop3 = GetPropertyName(() => SupportingWOCreatedComment);
-            if (!ValidationRules.ContainsKey(prop3))
+            var supportingWOCommentProperty = GetPropertyName(() => SupportingWOCreatedComment);
+            if (!ValidationRules.ContainsKey(supportingWOCommentProperty))
             {
                 AddPropertyValidation(() => SupportingWOCreatedComment, () => !IsSupportingWOCreated ? string.IsNullOrWhiteSpace(SupportingWOCreatedComment) ? "Please enter comments." :
                                                                                                                     SupportingWOCreatedComment.Length < 4 ? "Comments should be of atleast 4 characters." : string.Empty : string.Empty);

@@ -329,16 +329,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Hours use TotalHours so spans over a day keep counting; 1 day 2 h 5 min shows as
                 // "26:05", not "02:05".
                 TimeSp = ((int)timeDifference.Value.TotalHours).ToString("0#") + ":" + timeDifference.Value.Minutes.ToString("0#");
-                var timeSpan = timeDifference.Value;
+                var duration = timeDifference.Value;
                 // Round-trips the span through its string form before taking hours; TotalHours
                 // then feeds a two-decimal value, e.g. 26 h 5 min gives 26.08.
-                timeSpan = TimeSpan.Parse(timeSpan.ToString());
+                duration = TimeSpan.Parse(duration.ToString());
                 // The "#.00" format leaves no leading zero, so spans under one hour produce
                 // strings like ".50"; Convert.ToDecimal still reads this as 0.50.
-                string id1 = Math.Round(Convert.ToDouble(timeSpan.TotalHours), 2).ToString("#.00");
+                string hoursText = Math.Round(Convert.ToDouble(duration.TotalHours), 2).ToString("#.00");
                 // Setting through the property marks the entity dirty and raises change
                 // notification, so the stored hours follow the dates.
-                TimeDifference = Convert.ToDecimal(id1);
+                TimeDifference = Convert.ToDecimal(hoursText);
             }
             else
             {

@@ -310,10 +310,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // behind. Setting them to null when they are already null does not mark the entity
                 // dirty.
                 TankCapacity = null;
-                string str = null;
+                string noValue = null;
                 TankTypeId = null;
-                TankType = str;
-                TankName = str;
+                TankType = noValue;
+                TankName = noValue;
             }
         }
 

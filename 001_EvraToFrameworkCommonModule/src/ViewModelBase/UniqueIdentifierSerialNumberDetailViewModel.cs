@@ -567,13 +567,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     CompanyName = RentalCompany
                 };
             }
-            CompanyLookupParameters obj = new CompanyLookupParameters();
-            obj.CompanyType = CompanyTypeEnum.ODSCompany;
-            obj.SelectedItem = companySearch;
+            CompanyLookupParameters companyLookupParameters = new CompanyLookupParameters();
+            companyLookupParameters.CompanyType = CompanyTypeEnum.ODSCompany;
+            companyLookupParameters.SelectedItem = companySearch;
             // Both the single type and the type list are limited to ODS companies, so the lookup
             // cannot offer any other kind of company.
-            obj.CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.ODSCompany };
-            CompanyLookup = new CompanyLookupControlViewModel(NavigationContext, obj,
+            companyLookupParameters.CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.ODSCompany };
+            CompanyLookup = new CompanyLookupControlViewModel(NavigationContext, companyLookupParameters,
                CompanyLookupOnSelectedItemChanged);
             LocationLookup = new LocationLookupControlViewModel(
                                     NavigationContext,

@@ -151,22 +151,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A non-blank generated filename wins; the message text is only tested when no
             // filename was produced.
-            var str = !string.IsNullOrWhiteSpace(this.GeneratedFilename) ? this.GeneratedFilename : this.MessageContent;
+            var fileNameOrContent = !string.IsNullOrWhiteSpace(this.GeneratedFilename) ? this.GeneratedFilename : this.MessageContent;
             // A file is any non-blank text that names neither a scheduled report nor an order
             // cancel and either ends with a known export extension or with ".zip" in any case; the
             // export extensions are matched with the default culture-sensitive, case-sensitive
             // comparison.
-            if (!string.IsNullOrWhiteSpace(str)
-                && !str.Contains("Scheduled Report")
-                && !str.Contains("Cancel Order")
-                && (!(!str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Pdf))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Xlsx))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Xls))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Docx))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Pptx))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Csv))
-                && !str.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Html)))
-                || str.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)))
+            if (!string.IsNullOrWhiteSpace(fileNameOrContent)
+                && !fileNameOrContent.Contains("Scheduled Report")
+                && !fileNameOrContent.Contains("Cancel Order")
+                && (!(!fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Pdf))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Xlsx))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Xls))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Docx))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Pptx))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Csv))
+                && !fileNameOrContent.EndsWith(EnumsHelper.GetKeyValue(ReportExportTypes.Html)))
+                || fileNameOrContent.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)))
             {
                 IsFile = true;
             }

@@ -649,16 +649,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void RefeshEngineDetailsCalculateEngineDistance()
         {
             // A missing pitch is sent as 0, so listeners always get a number under this key.
-            var dictionary = new Dictionary<string, object> { { "PropellerPitch", PropellerPitch ?? 0 } };
+            var messageData = new Dictionary<string, object> { { "PropellerPitch", PropellerPitch ?? 0 } };
 
-            Messenger.Default.Send(dictionary, "CalculateEngineDistance");
+            Messenger.Default.Send(messageData, "CalculateEngineDistance");
         }
 
         private void RefeshEngineDetailsMeasuringPeriod()
         {
-            var dictionary = new Dictionary<string, object> { { "MeasuringPeriod", _measuringPeriod } };
+            var messageData = new Dictionary<string, object> { { "MeasuringPeriod", _measuringPeriod } };
 
-            Messenger.Default.Send(dictionary, "RefreshMeasuringPeriod");
+            Messenger.Default.Send(messageData, "RefreshMeasuringPeriod");
         }
 
         #region Validations

@@ -679,22 +679,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// vessel toggles only the arrow of the chosen category, so a second click on the same
         /// category hides it again. Arrows of other categories keep their state in that case.
         /// </summary>
-        private void ChangeFlag(SelectionMessage<VesselPlanningSummaryViewModel> obj)
+        private void ChangeFlag(SelectionMessage<VesselPlanningSummaryViewModel> selectionMessage)
         {
-            if (obj != null)
+            if (selectionMessage != null)
             {
-                if (obj.SelectedItem != null)
+                if (selectionMessage.SelectedItem != null)
                 {
                     // Vessels are matched by VesselId alone. The sender's SelectedFlag must
                     // already be set when the message arrives, because it is read here and not
                     // carried separately.
-                    if (obj.SelectedItem.VesselId != VesselId || obj.SelectedItem.SelectedFlag.Equals(FleetLandingVesselDetailFlags.PendingApproval))
+                    if (selectionMessage.SelectedItem.VesselId != VesselId || selectionMessage.SelectedItem.SelectedFlag.Equals(FleetLandingVesselDetailFlags.PendingApproval))
                     {
                         ArrowFlagUnplannedBerth = ArrowFlagNan = ArrowFlagCustomerApproval = ArrowFlagRecruitment = ArrowFlagEscalation = false;
                     }
                     else
                     {
-                        switch (obj.SelectedItem.SelectedFlag)
+                        switch (selectionMessage.SelectedItem.SelectedFlag)
                         {
                             case FleetLandingVesselDetailFlags.UnplannedBerth:
                                 ArrowFlagUnplannedBerth = !ArrowFlagUnplannedBerth;

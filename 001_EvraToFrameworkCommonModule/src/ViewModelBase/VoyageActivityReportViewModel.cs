@@ -1394,27 +1394,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             List<VoyageActivitySpecificDetailsResponse> response = null;
 
-            List<VoyageSpecificsType> list = new List<VoyageSpecificsType>();
+            List<VoyageSpecificsType> specificsTypes = new List<VoyageSpecificsType>();
 
             if (BunkeringEventMissing)
             {
-                list.Add(VoyageSpecificsType.BunkeringDelivery);
-                list.Add(VoyageSpecificsType.BunkeringTank);
+                specificsTypes.Add(VoyageSpecificsType.BunkeringDelivery);
+                specificsTypes.Add(VoyageSpecificsType.BunkeringTank);
             }
 
             if (BDNDocsMissing)
             {
-                list.Add(VoyageSpecificsType.BDN);
+                specificsTypes.Add(VoyageSpecificsType.BDN);
             }
 
             if (ROBMismatch)
             {
-                list.Add(VoyageSpecificsType.ROBMission);
+                specificsTypes.Add(VoyageSpecificsType.ROBMission);
             }
 
             if (ROBReasonMissing)
             {
-                list.Add(VoyageSpecificsType.ROBReasonMission);
+                specificsTypes.Add(VoyageSpecificsType.ROBReasonMission);
             }
 
             AddIsBusy();
@@ -1426,7 +1426,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         VesId = VesselId,
                         PosId = posId,
-                        SpecisicList = list,
+                        SpecisicList = specificsTypes,
                     }, token);
             }
             catch (OperationCanceledException) { }

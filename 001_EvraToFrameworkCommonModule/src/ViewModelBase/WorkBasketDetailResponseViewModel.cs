@@ -3237,9 +3237,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// obj reports whether the mapping was saved. The owning list is refreshed only on success.
         /// </summary>
-        private void RefreshList(bool obj)
+        private void RefreshList(bool isSaved)
         {
-            if(obj && RefreshListAfterLinkAction != null)
+            if(isSaved && RefreshListAfterLinkAction != null)
             {
                 RefreshListAfterLinkAction();
             }

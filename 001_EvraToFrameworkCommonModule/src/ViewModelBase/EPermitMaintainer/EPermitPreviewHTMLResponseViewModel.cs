@@ -85,9 +85,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         /// Blank or missing ids are not forwarded to OnSelectedSectionChanged, but the cross-list
         /// deselection still runs.
         /// </summary>
-        private void OnSelectedItemChanged(EPermitPreviewHTMLSectionDetailViewModel obj)
+        private void OnSelectedItemChanged(EPermitPreviewHTMLSectionDetailViewModel selectedSection)
         {
-            var selectedItem = obj?.EspId;
+            var selectedItem = selectedSection?.EspId;
             if (OnSelectedSectionChanged != null && !string.IsNullOrWhiteSpace(selectedItem))
             {
                 OnSelectedSectionChanged.Invoke(selectedItem);

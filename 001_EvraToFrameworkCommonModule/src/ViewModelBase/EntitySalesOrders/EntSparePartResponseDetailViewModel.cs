@@ -253,12 +253,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Clears the auxiliary detail before switching the account, so details from the previous
         /// account do not carry over; a null selection also clears the account id.
         /// </summary>
-        private async void AccountingCompanySelectionChanged(ChartAccountDetailResponseViewModel obj)
+        private async void AccountingCompanySelectionChanged(ChartAccountDetailResponseViewModel selectedAccount)
         {
             AuxiliaryDetail = new AuxiliaryDetail();
-            if (obj != null)
+            if (selectedAccount != null)
             {
-                AccId = obj.AccountId;
+                AccId = selectedAccount.AccountId;
             }
             else
             {

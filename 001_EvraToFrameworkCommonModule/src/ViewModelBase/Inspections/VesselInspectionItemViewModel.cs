@@ -165,11 +165,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
 				var priorityFilter = (inspectionFilter == null || inspectionFilter == InspectionsFilter.All) ? GetPriorityFilter(entity.InspectionStatus) : entity.InspectionStatus.Where(x => x == inspectionFilter).FirstOrDefault();
 				// If the filter is not in the status list, FirstOrDefault returns the enum's
 				// default value, so the name comes from that default member.
-				var val = Enum.GetName(typeof(InspectionsFilter), priorityFilter);
+				var filterName = Enum.GetName(typeof(InspectionsFilter), priorityFilter);
 				
 				// Inserts a space at each lower-to-upper case boundary, so
 				// "VesselInspectionReport" becomes "Vessel Inspection Report".
-				PriorityFilter = Regex.Replace(val, "[a-z][A-Z]", m => m.Value[0] + " " + m.Value[1]);
+				PriorityFilter = Regex.Replace(filterName, "[a-z][A-Z]", m => m.Value[0] + " " + m.Value[1]);
 			}
 			// IsClosed is only ever set to true here; an entity with no close date leaves it at
 			// its default.

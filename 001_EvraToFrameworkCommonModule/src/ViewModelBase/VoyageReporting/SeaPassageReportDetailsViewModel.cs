@@ -899,7 +899,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         private bool GetParameterError(float? parameterValue, float? charterParameterValue)
         {
             var splitTime = TimeSailed?.Split(':')?.ToList();
-            TimeSpan timeSpan = new TimeSpan();
+            TimeSpan sailedTime = new TimeSpan();
             // Split always returns at least one element for a non-null string, so this check
             // guards against a null, empty or blank TimeSailed.
             if (!string.IsNullOrWhiteSpace(TimeSailed) && splitTime != null && splitTime.Any())
@@ -907,12 +907,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 // Expects TimeSailed in "hours:minutes" form. A string without a colon throws at
                 // splitTime[1], and hours above Int16 range throw on conversion. Seconds are
                 // always taken as zero.
-                timeSpan = new TimeSpan(Convert.ToInt16(splitTime[0]), Convert.ToInt16(splitTime[1]), 0);
+                sailedTime = new TimeSpan(Convert.ToInt16(splitTime[0]), Convert.ToInt16(splitTime[1]), 0);
                 // Divides the period's figure by the hours sailed to get an hourly rate. For
                 // example, a value of 30 over "12:00" gives 2.5 per hour. If TimeSailed is "0:00",
                 // TotalHours is zero and the float result becomes infinity or NaN, so no exception
                 // is thrown.
-                float? parameter = (float?)(parameterValue / timeSpan.TotalHours);
+                float? parameter = (float?)(parameterValue / sailedTime.TotalHours);
                 // Scales the hourly rate to a 24-hour day before comparing it with the charter
                 // figure, which is treated as a daily allowance. For example, 2.5 per hour times
                 // 24 is 60, so a charter value of 50 flags an error. A null or zero charter value
