@@ -409,12 +409,12 @@ namespace EvraTo.Framework.Common.Module.Model
         /// <summary>
         /// Chart Numbering Converter.
         /// </summary>
-        /// <param name="num">num.</param>
-        public static void CurrencyNumberingConverter(decimal num, out string currencyFormat, out long numberDevider)
+        /// <param name="amount">num.</param>
+        public static void CurrencyNumberingConverter(decimal amount, out string currencyFormat, out long numberDevider)
         {
             currencyFormat = "";
             numberDevider = 1;
-            if (num >= 100000)
+            if (amount >= 100000)
             {
                 currencyFormat = "M";
                 numberDevider = 1000000;

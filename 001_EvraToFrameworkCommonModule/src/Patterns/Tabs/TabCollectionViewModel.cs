@@ -108,9 +108,9 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// </summary>
         public override void AddRange(IEnumerable<TabItemViewModel> items)
         {
-            var list = items?.ToList();
-            list?.ForEach(x => x.VisiblityChanged += ItemOnVisiblityChanged);
-            base.AddRange(list);
+            var tabs = items?.ToList();
+            tabs?.ForEach(x => x.VisiblityChanged += ItemOnVisiblityChanged);
+            base.AddRange(tabs);
         }
 
         /// <summary>

@@ -49,10 +49,10 @@ namespace EvraTo.Framework.Common.Module.View.VesselOperationalIndex
             panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
             foreach (var path in new[] { "DefectNumber", "DefectName", "Status" })
             {
-                var text = new FrameworkElementFactory(typeof(TextBlock));
-                text.SetBinding(TextBlock.TextProperty, new Binding(path));
-                text.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 10, 0));
-                panel.AppendChild(text);
+                var textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
+                textBlockFactory.SetBinding(TextBlock.TextProperty, new Binding(path));
+                textBlockFactory.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 10, 0));
+                panel.AppendChild(textBlockFactory);
             }
 
             var template = new DataTemplate { VisualTree = panel };

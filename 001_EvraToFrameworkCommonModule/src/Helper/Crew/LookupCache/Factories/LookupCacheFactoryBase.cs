@@ -120,15 +120,15 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew.LookupCache.Factories
             {
                 foreach (var kvp in _cacheMap.Values)
                 {
-                    object val = null;
+                    object cache = null;
                     // Only caches already built are disposed; reading Value here would start a
                     // build during process exit.
                     if (kvp.IsValueCreated)
                     {
-                        val = kvp.Value;
+                        cache = kvp.Value;
                     }
 
-                    if (val is IDisposable disposable)
+                    if (cache is IDisposable disposable)
                     {
                         disposable.Dispose();
                     }

@@ -97,8 +97,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data {
         protected override async Task ExecuteDelete(VesselEPermitCrewDetailsViewModel SelectedItem) {
             // The removal runs inside the confirmation callback. A null answer is treated the same
             // as "no".
-            VMService.DialogService.Confirm("Are you sure to remove the selected crew ?", (obj) => {
-                if (obj ?? false) {
+            VMService.DialogService.Confirm("Are you sure to remove the selected crew ?", (confirmed) => {
+                if (confirmed ?? false) {
                     if (Items != null && Items.Any(x => x.IsSelected && !x.IsDeleted)) {
                         // Copies the selection into its own list, because Remove below changes
                         // Items while the matching rows are still being looped over.
