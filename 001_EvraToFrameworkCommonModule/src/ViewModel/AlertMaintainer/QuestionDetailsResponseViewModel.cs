@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 
             if (!string.IsNullOrWhiteSpace(this.QalId))
             {
-                var list = GetUserDefinedListValues();
+                var userDefinedListValues = GetUserDefinedListValues();
             }
 
             // These three steps run last because they depend on TypeId, AldId and MqaId/VesId,
@@ -376,23 +376,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
             // the record dirty.
             if (this.SelectedUserDefinedListValue != null)
             {
-                QuestionListAnswerResponse list = null;
+                QuestionListAnswerResponse answer = null;
 
                 if (this.Entity.UserDefinedListAnswer.Any(x => x.IsDeleted == false))
                 {
-                    list = this.Entity.UserDefinedListAnswer.FirstOrDefault(x => x.IsDeleted == false);
-                    if (list != null)
+                    answer = this.Entity.UserDefinedListAnswer.FirstOrDefault(x => x.IsDeleted == false);
+                    if (answer != null)
                     {
-                        list.QalId = this.SelectedUserDefinedListValue.QalId;
+                        answer.QalId = this.SelectedUserDefinedListValue.QalId;
                     }
                 }
                 else
                 {
-                    list = new QuestionListAnswerResponse()
+                    answer = new QuestionListAnswerResponse()
                     {
                         QalId = this.SelectedUserDefinedListValue.QalId
                     };
-                    this.Entity.UserDefinedListAnswer.Add(list);
+                    this.Entity.UserDefinedListAnswer.Add(answer);
                 }
             }
 

@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// <summary>
         /// For Edit Attachment
         /// </summary>
-        private async Task GetDocumentDetailsForEdit(string documentId, Dictionary<string, object> dictionary)
+        private async Task GetDocumentDetailsForEdit(string documentId, Dictionary<string, object> navParam)
         {
             // This swaps out the token RefreshAsync just created, so the document load can be
             // cancelled separately. The earlier fetches have already finished by this point.
@@ -271,17 +271,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
             if (document != null)
             {
-                var attachments = (AttachmentParameters)dictionary["Parameters"];
+                var attachments = (AttachmentParameters)navParam["Parameters"];
                 var maxFileUploadCount = (attachments != null ? attachments.MaxUploadFileCount : 0);
                 var uploadedFileCount = (attachments != null ? attachments.UploadedFileCount : 0);
 
                 Attachment = new DocumentDataViewModel(NavigationContext,
-                 dictionary, null, CloseAfterSave, maxFileUploadCount, uploadedFileCount, attachments?.MaxAttachmentSizeInKb);
+                 navParam, null, CloseAfterSave, maxFileUploadCount, uploadedFileCount, attachments?.MaxAttachmentSizeInKb);
 
                 // The edit view takes its values from the loaded DocumentDetail, while limits and
                 // size come from the navigation parameters.
                 DocumentDetailViewModel Document = new DocumentDetailViewModel(document,
-                    NavigationContext, attachments, (string)dictionary["ParentNavigationIdKey"],false);
+                    NavigationContext, attachments, (string)navParam["ParentNavigationIdKey"],false);
 
                 Document.AddValidationRules();
 

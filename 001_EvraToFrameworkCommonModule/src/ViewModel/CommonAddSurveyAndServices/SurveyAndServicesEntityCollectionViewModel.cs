@@ -185,17 +185,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
             EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<VesselDryDockIwsdetail>> response = null;
-            List<VesselDryDockIwsdetail> list = new List<VesselDryDockIwsdetail>();
+            List<VesselDryDockIwsdetail> deletedRecords = new List<VesselDryDockIwsdetail>();
             // A delete is sent as a save of one record holding only its id and the deleted flag.
             var entity = new VesselDryDockIwsdetail
             {
                 VdiId = item?.VdiId,
                 VdiDeleted = true
             };
-            list.Add(entity);
+            deletedRecords.Add(entity);
             VesselDryDockIwsdetailRequest request = new VesselDryDockIwsdetailRequest()
             {
-                dto = list,
+                dto = deletedRecords,
                 VesselId = _vesselId,
                 refetchAfterSave = true
             };

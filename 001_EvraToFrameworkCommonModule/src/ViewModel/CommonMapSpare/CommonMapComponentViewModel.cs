@@ -262,51 +262,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             }
             if (parameter is string[])
             {
-                var array = parameter as string[];
-                if (array != null && array.Length > 0)
+                var stringParameters = parameter as string[];
+                if (stringParameters != null && stringParameters.Length > 0)
                 {
                     // A blank first entry is stored as null rather than as an empty or whitespace
                     // parent id.
-                    if (string.IsNullOrWhiteSpace(array[0]))
+                    if (string.IsNullOrWhiteSpace(stringParameters[0]))
                     {
                         _parentId = null;
                     }
                     else
                     {
-                        _parentId = array[0];
+                        _parentId = stringParameters[0];
                     }
-                    if (array.Length > 1)
+                    if (stringParameters.Length > 1)
                     {
-                        _moduleId = array[1];
+                        _moduleId = stringParameters[1];
 
                     }
-                    if (array.Length > 2)
+                    if (stringParameters.Length > 2)
                     {
-                        _vesselId = array[2];
+                        _vesselId = stringParameters[2];
 
                     }
-                    if (array.Length > 3)
+                    if (stringParameters.Length > 3)
                     {
-                        if (string.IsNullOrWhiteSpace(array[3]))
+                        if (string.IsNullOrWhiteSpace(stringParameters[3]))
                         {
                             _systemAreaId = null;
                         }
                         else
                         {
-                            _systemAreaId = array[3];
+                            _systemAreaId = stringParameters[3];
                         }
 
                     }
-                    if (array.Length > 4)
+                    if (stringParameters.Length > 4)
                     {
-                        if (string.IsNullOrWhiteSpace(array[4]))
+                        if (string.IsNullOrWhiteSpace(stringParameters[4]))
                         {
                             _componentId = null;
                         }
 
                         else
                         {
-                            _componentId = array[4];
+                            _componentId = stringParameters[4];
                         }
 
                     }
@@ -316,67 +316,67 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             }
             if (parameter is object[])
             {
-                var array = parameter as object[];
-                if (array != null && array.Length > 0)
+                var objectParameters = parameter as object[];
+                if (objectParameters != null && objectParameters.Length > 0)
                 {
                     // Object array entries are read with "as string", so a non-string entry
                     // becomes null instead of throwing.
-                    _parentId = array[0] as string;
-                    if (array.Length > 1)
+                    _parentId = objectParameters[0] as string;
+                    if (objectParameters.Length > 1)
                     {
-                        _moduleId = array[1] as string;
+                        _moduleId = objectParameters[1] as string;
 
                     }
-                    if (array.Length > 2)
+                    if (objectParameters.Length > 2)
                     {
-                        _vesselId = array[2] as string;
+                        _vesselId = objectParameters[2] as string;
 
                     }
-                    if (array.Length > 3)
+                    if (objectParameters.Length > 3)
                     {
-                        _systemAreaId = array[3] as string;
+                        _systemAreaId = objectParameters[3] as string;
 
                     }
-                    if (array.Length > 4)
+                    if (objectParameters.Length > 4)
                     {
-                        _componentId = array[4] as string;
+                        _componentId = objectParameters[4] as string;
 
                     }
                     // The attribute check and InitialiseAsync start only when the array has more
                     // than five items. The InitialiseAsync task is not awaited.
-                    if (array.Length > 5)
+                    if (objectParameters.Length > 5)
                     {
                         task1 = CheckNewSysteamAreaComponentTreeApplicable(_vesselId, GetCurrentCancellationToken());
                         var task = InitialiseAsync(_vesselId, _systemAreaId, _componentId);
                     }
 
-                    if (array.Length > 6)
+                    if (objectParameters.Length > 6)
                     {
-                        _componentIds = array[6] as List<string>;
+                        _componentIds = objectParameters[6] as List<string>;
 
                     }
 
                     // Items 7 to 11 are cast straight to bool, so a null or non-bool entry at
                     // those positions throws InvalidCastException.
-                    if (array.Length > 7)
+                    if (objectParameters.Length > 7)
                     {
-                        _isRevolutions = (bool)array[7];
+                        _isRevolutions = (bool)objectParameters[7];
                     }
-                    if (array.Length > 8)
+                    if (objectParameters.Length > 8)
                     {
-                        _isRunningHours = (bool)array[8];
+                        _isRunningHours = (bool)objectParameters[8];
                     }
-                    if (array.Length > 9)
+                    if (objectParameters.Length > 9)
                     {
-                        _isEvents = (bool)array[9];
+                        _isEvents = (bool)objectParameters[9];
                     }
-                    if (array.Length > 10)
+                    if (objectParameters.Length > 10)
                     {
-                        _isCalendar = (bool)array[10];
+                        _isCalendar = (bool)objectParameters[10];
                     }
-                    if (array.Length > 11)
+                    if (objectParameters.Length > 11)
                     {
-                        IsForCriticalWidget = (bool)array[11];
+                        IsForCriticalWidget = (bool)objectParameters[11];
                     }
 
 

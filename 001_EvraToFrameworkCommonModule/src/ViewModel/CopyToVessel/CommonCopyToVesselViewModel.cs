@@ -553,19 +553,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
                 }
                 else
                 {
-                    var item1 = group.First().Item1;
-                    var item2 = group.First().Item2;
-                    if (!string.IsNullOrWhiteSpace(item1))
+                    var parentId = group.First().Item1;
+                    var childId = group.First().Item2;
+                    if (!string.IsNullOrWhiteSpace(parentId))
                     {
-                        var menuItem = VesselGroups.FindMenuItem(item1);
-                        if (menuItem != null && !menuItem.IsDummyItem && string.IsNullOrWhiteSpace(item2))
+                        var menuItem = VesselGroups.FindMenuItem(parentId);
+                        if (menuItem != null && !menuItem.IsDummyItem && string.IsNullOrWhiteSpace(childId))
                         {
                             menuItem.UpdateIsCheckedInternally(true);
                         }
                         else if (menuItem != null && !menuItem.IsDummyItem && menuItem.ChildItems != null
-                                && menuItem.IsChildItemsLoaded && !string.IsNullOrWhiteSpace(item2))
+                                && menuItem.IsChildItemsLoaded && !string.IsNullOrWhiteSpace(childId))
                         {
-                            var childMenuItem = menuItem.ChildItems.FindMenuItem(item2);
+                            var childMenuItem = menuItem.ChildItems.FindMenuItem(childId);
                             if (childMenuItem != null && !childMenuItem.IsDummyItem)
                             {
                                 childMenuItem.UpdateIsCheckedInternally(true);

@@ -158,10 +158,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
         /// form currently counts as valid, so typing does not raise errors on a form the user has
         /// not yet submitted.
         /// </summary>
-        private void OnLookupCurrentSearchTextChanged(string text)
+        private void OnLookupCurrentSearchTextChanged(string searchText)
         {
             AddIsDirty();
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(searchText))
             {
                 // Clearing the search text re-raises SelectedUser, so the "User is mandatory"
                 // versus "Select valid user" message can switch.

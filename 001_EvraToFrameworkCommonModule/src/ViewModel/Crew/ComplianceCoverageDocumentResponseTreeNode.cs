@@ -82,12 +82,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             : this(node)
         {
             _children = new ObservableCollection<ITreeNode<ComplianceCoverageDocumentResponseViewModel>>();
-            var enumerator = children.GetEnumerator();
-            while (enumerator.MoveNext())
+            var childEnumerator = children.GetEnumerator();
+            while (childEnumerator.MoveNext())
             {
-                _children.Add(enumerator.Current);
+                _children.Add(childEnumerator.Current);
                 // Each child is linked back to this node so the tree can be walked upward.
-                enumerator.Current.ParentNode = this;
+                childEnumerator.Current.ParentNode = this;
             }
         }
         #endregion

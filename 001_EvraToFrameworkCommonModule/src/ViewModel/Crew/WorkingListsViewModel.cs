@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             if (IsOperationalWorkingListSelected == true && UserSelectedWorkingListType != null && obj is BaseScrollItem<CrewWorkingList>)
             {
 
-                bool flag = false;
+                bool removed = false;
                 BaseScrollItem<CrewWorkingList> selectedCrew = obj as BaseScrollItem<CrewWorkingList>;
                 List<CrewWorkingListUserPreferenceDetail> data = null;
                 var path = SharedFunctions.GetOperationalWorkingListDirectoryPath();
@@ -179,18 +179,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                         // If the write fails, the error is only logged. No alert is shown and the
                         // list isn't refreshed.
                         File.WriteAllText(filepath, workingListString);
-                        flag = true;
+                        removed = true;
                     }
                     catch (Exception ex)
                     {
                         ServiceLocator.Current.GetInstance<ILoggerService>().Error("A problem occurred while removing crew from Working List.", ex.Message, ex, false, "");
                     }
-                    if (flag)
+                    if (removed)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Information, "Crew(s) removed from the Working List.");
                     }
                 }
-                if (flag && WorkingList != null)
+                if (removed && WorkingList != null)
                 {
                     WorkingList.Refresh();
                 }
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         {
             if (IsOperationalWorkingListSelected == true && UserSelectedWorkingListType != null)
             {
-                bool flag = false;
+                bool cleared = false;
                 var path = SharedFunctions.GetOperationalWorkingListDirectoryPath();
                 var filepath = Path.Combine(path, UserSelectedWorkingListType.Description + ".json");
                 if (File.Exists(filepath))
@@ -218,18 +218,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                         // empty string yields null, so a later remove on that file finds no data
                         // and does nothing.
                         File.WriteAllText(filepath, "");
-                        flag = true;
+                        cleared = true;
                     }
                     catch (Exception ex)
                     {
                         ServiceLocator.Current.GetInstance<ILoggerService>().Error("A problem occurred while removing crew from Working List.", ex.Message, ex, false, "");
                     }
-                    if (flag)
+                    if (cleared)
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Information, "Crew(s) removed from the Working List.");
                     }
                 }
-                if (flag && WorkingList != null)
+                if (cleared && WorkingList != null)
                 {
                     WorkingList.Refresh();
                 }

@@ -396,15 +396,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
             }
         }
 
-        private void GetPortServiceDetails(VesselPreviewViewModel obj)
+        private void GetPortServiceDetails(VesselPreviewViewModel vessel)
         {
-            if (obj != null)
+            if (vessel != null)
             {
                 Dictionary<string, object> npms = new Dictionary<string, object>();
                 npms.Add("ParentId", ID);
                 // Port services open for the to-port when it has an id, and otherwise for the next
                 // port.
-                npms.Add("PortId", string.IsNullOrEmpty(obj.ToPortId) ? obj.NextPortId : obj.ToPortId);
+                npms.Add("PortId", string.IsNullOrEmpty(vessel.ToPortId) ? vessel.NextPortId : vessel.ToPortId);
                 npms.Add("VesselId", Entity.Id);
                 VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, npms);
             }

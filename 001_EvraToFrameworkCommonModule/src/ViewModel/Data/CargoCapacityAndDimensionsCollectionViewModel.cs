@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             if (IsInDesignMode)
             {
-                var item1 = new VesselCargoContainerHoldsAndCapacityDimensionViewModel(
+                var sampleHold = new VesselCargoContainerHoldsAndCapacityDimensionViewModel(
                     new VesselCargoContainerHoldsAndCapacityDimension
                     {
                         Bale= 1111,
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     }, NavigationContext, true
                 );
 
-                Add(item1);
+                Add(sampleHold);
                 SelectedItem = Items.FirstOrDefault();
                 CheckIsMaximumRows();
             }

@@ -210,15 +210,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // reset to zero.
             if (Items != null && Items.Any(x => x.IsDeleted != true && x.IsSlop == 1))
             {
-                foreach (var obj in Items.Where(x => x.IsDeleted != true && x.IsSlop == 1))
+                foreach (var slopTank in Items.Where(x => x.IsDeleted != true && x.IsSlop == 1))
                 {
-                    if (obj?.Volume.HasValue == true)
+                    if (slopTank?.Volume.HasValue == true)
                     {
-                        volume = volume + obj.Volume.GetValueOrDefault();
+                        volume = volume + slopTank.Volume.GetValueOrDefault();
                     }
-                    if (obj?.Weight.HasValue == true)
+                    if (slopTank?.Weight.HasValue == true)
                     {
-                        weight = weight + obj.Weight.GetValueOrDefault();
+                        weight = weight + slopTank.Weight.GetValueOrDefault();
                     }
                 }
                 TotalVolume = volume;

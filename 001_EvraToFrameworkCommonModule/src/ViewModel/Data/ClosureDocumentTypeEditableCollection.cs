@@ -80,12 +80,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 var chunks = closureDocuments.Split(new char[] { '§' });
                 if (chunks != null)
                 {
-                    var list = new List<InspectionClosureDocumentTypeViewModel>();
+                    var closureDocumentTypes = new List<InspectionClosureDocumentTypeViewModel>();
                     foreach (var chunk in chunks)
                     {
-                        list.Add(new InspectionClosureDocumentTypeViewModel(NavigationContext, chunk));
+                        closureDocumentTypes.Add(new InspectionClosureDocumentTypeViewModel(NavigationContext, chunk));
                     }
-                    AddRange(list);
+                    AddRange(closureDocumentTypes);
                 }
             }
         }

@@ -31,13 +31,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // empty collection instead.
             if (requisitionList != null && requisitionList.Any())
             {
-                SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> list = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>(context);
+                SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> copies = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>(context);
 
                 foreach (LinkedOrderRequisitionDetailViewModel item in requisitionList)
                 {
                     // A fresh LinkedOrderRequisitionDetail is built for each item so the copy
                     // never shares the source item's entity object.
-                    list.Add(new LinkedOrderRequisitionDetailViewModel(new LinkedOrderRequisitionDetail
+                    copies.Add(new LinkedOrderRequisitionDetailViewModel(new LinkedOrderRequisitionDetail
                     {
                         CoyId = item.CoyId,
                         Department = item.Department,
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         VmaId = item.VmaId
                     }, context));
                 }
-                return list;
+                return copies;
             }
 
             // Null here is the signal that there was nothing to copy.
@@ -73,13 +73,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // Returns null for a null or empty source, the same as the requisition copy.
             if (workOrderList != null && workOrderList.Any())
             {
-                SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> list = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>(context);
+                SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> copies = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>(context);
 
                 foreach (LinkedWorkOrderDetailViewModel item in workOrderList)
                 {
                     // Only identifiers and display fields are carried over, and each item gets a
                     // new entity bound to the given context.
-                    list.Add(new LinkedWorkOrderDetailViewModel(new LinkedWorkOrderDetail
+                    copies.Add(new LinkedWorkOrderDetailViewModel(new LinkedWorkOrderDetail
                     {
                         ComponentName = item.ComponentName,
                         DueDate = item.DueDate,
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         WorkOrderName = item.WorkOrderName
                     }, context));
                 }
-                return list;
+                return copies;
             }
 
             // Null rather than an empty collection.
@@ -125,13 +125,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // Returns null for a null or empty source list.
             if (defectList != null && defectList.Any())
             {
-                SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel> list = new SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel>(context);
+                SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel> copies = new SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel>(context);
 
                 foreach (LinkedDefectWorkOrderDetailViewModel defect in defectList)
                 {
                     // Fresh entity per defect. LinkedRequisitionCount is copied as a plain value
                     // and is not recalculated.
-                    list.Add(new LinkedDefectWorkOrderDetailViewModel(new LinkedDefectWorkOrderDetail
+                    copies.Add(new LinkedDefectWorkOrderDetailViewModel(new LinkedDefectWorkOrderDetail
                     {
                         CurrentDueDate = defect.CurrentDueDate,
                         DateCompleted = defect.DateCompleted,
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         VmaId = defect.VmaId
                     }, context));
                 }
-                return list;
+                return copies;
             }
 
             // Null when there are no defects to copy.
@@ -160,14 +160,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // Returns null for a null or empty source list.
             if (jSAList != null && jSAList.Any())
             {
-                SpecialisedObservableCollection<LinkedJsaDetailViewModel> list = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(context);
+                SpecialisedObservableCollection<LinkedJsaDetailViewModel> copies = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(context);
 
                 foreach (LinkedJsaDetailViewModel jsa in jSAList)
                 {
                     // JsaPermitList is read from the source entity and assigned as the same list
                     // reference, not as a new list. Changes to the permit list through either the
                     // copy or the source are therefore seen by both.
-                    list.Add(new LinkedJsaDetailViewModel(new LinkedJsaDetail
+                    copies.Add(new LinkedJsaDetailViewModel(new LinkedJsaDetail
                     {
                         EstimatedEndDate = jsa.EstimatedEndDate,
                         JobDetail = jsa.JobDetail,
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         VmaId = jsa.VmaId
                     }, context));
                 }
-                return list;
+                return copies;
             }
 
             // Null when there are no job safety analyses.
@@ -206,11 +206,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 // ExternalChanges is set before the items are added, so it is already in place
                 // when Add runs.
-                CommonMOCCheckListEditableCollection list = new CommonMOCCheckListEditableCollection(context) { ExternalChanges = ExternalChanges };
+                CommonMOCCheckListEditableCollection copies = new CommonMOCCheckListEditableCollection(context) { ExternalChanges = ExternalChanges };
 
                 foreach (MocTaskDocumentChecklistViewModel checkItem in checkList)
                 {
-                    list.Add(new MocTaskDocumentChecklistViewModel(new MocTaskDocumentChecklist
+                    copies.Add(new MocTaskDocumentChecklistViewModel(new MocTaskDocumentChecklist
                     {
                         ChecklistDescription = checkItem.ChecklistDescription,
                         ChecklistStatusId = checkItem.ChecklistStatusId,
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         VesId = checkItem.VesId
                     }, context));
                 }
-                return list;
+                return copies;
             }
             else
             {
@@ -246,11 +246,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             if (checkList != null && checkList.Any())
             {
                 // ExternalChanges is assigned before any item is added.
-                CommonOfficeMOCCheckListEditableCollection list = new CommonOfficeMOCCheckListEditableCollection(context) { ExternalChanges = ExternalChanges };
+                CommonOfficeMOCCheckListEditableCollection copies = new CommonOfficeMOCCheckListEditableCollection(context) { ExternalChanges = ExternalChanges };
 
                 foreach (OfficeMocTaskDocumentChecklistViewModel checkItem in checkList)
                 {
-                    list.Add(new OfficeMocTaskDocumentChecklistViewModel(new OfficeMocTaskDocumentChecklist
+                    copies.Add(new OfficeMocTaskDocumentChecklistViewModel(new OfficeMocTaskDocumentChecklist
                     {
                         ChecklistDescription = checkItem.ChecklistDescription,
                         ChecklistStatusId = checkItem.ChecklistStatusId,
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         VesId = checkItem.VesId
                     }, context));
                 }
-                return list;
+                return copies;
             }
             else
             {

@@ -104,9 +104,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		{
 			// The confirmation runs through a callback, so the count, select-all reset and
 			// JobChanged run after the user answers, even on cancel.
-			VMService.DialogService.Confirm("Are you sure to remove the selected job(s)?", obj =>
+			VMService.DialogService.Confirm("Are you sure to remove the selected job(s)?", confirmed =>
 			{
-				if (obj.HasValue && obj.Value)
+				if (confirmed.HasValue && confirmed.Value)
 				{
 					if (Items != null && Items.Any(x => x.IsAdditionalJobChecked))
 					{

@@ -596,9 +596,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        private void OnFileViewLogFileDownloadAsync(bool flag)
+        private void OnFileViewLogFileDownloadAsync(bool viewedOrDownloaded)
         {
-            if (flag)
+            if (viewedOrDownloaded)
             {
                 var t = LogFileDownloadAsync();
             }

@@ -339,22 +339,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             if (flatList == null || !flatList.Any(dm => dm.DmId == dmId) || string.IsNullOrWhiteSpace(dmId))
                 return null;
 
-            List<OfficeDocManDirectoryResponse> list = new List<OfficeDocManDirectoryResponse>();
+            List<OfficeDocManDirectoryResponse> path = new List<OfficeDocManDirectoryResponse>();
 
             OfficeDocManDirectoryResponse dmDirectory = flatList.FirstOrDefault(dm => dm.DmId == dmId);
-            list.Add(dmDirectory);
+            path.Add(dmDirectory);
             dmId = dmDirectory.ParentId;
             while (!string.IsNullOrWhiteSpace(dmId) && flatList.Any(dm => dm.DmId == dmId))
             {
-                OfficeDocManDirectoryResponse obj = flatList.FirstOrDefault(dm => dm.DmId == dmId);
-                list.Add(obj);
-                dmId = obj.ParentId;
+                OfficeDocManDirectoryResponse parentDirectory = flatList.FirstOrDefault(dm => dm.DmId == dmId);
+                path.Add(parentDirectory);
+                dmId = parentDirectory.ParentId;
             }
 
             // The ids are collected from the child upward, so the list is reversed to run from the
             // root down. TraverseThroughDocumentTree depends on this order.
-            list.Reverse();
-            return list;
+            path.Reverse();
+            return path;
         }
 
         /// <summary>

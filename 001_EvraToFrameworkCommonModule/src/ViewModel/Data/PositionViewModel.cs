@@ -41,15 +41,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		{
 			get
 			{
-				var num1 = this.ToLocation.Latitude * 0.017453292519943295;
-				var num2 = this.ToLocation.Longitude * 0.017453292519943295;
-				var num3 = this.FromLocation.Latitude * 0.017453292519943295;
-				var num4 = this.FromLocation.Longitude * 0.017453292519943295;
-				var num5 = num3 - num1;
-				var num6 = num4 - num2;
-				var num7 = Math.Pow(Math.Sin(num5 / 2.0), 2.0) + Math.Cos(num1) * Math.Cos(num3) * Math.Pow(Math.Sin(num6 / 2.0), 2.0);
-				var num8 = 2.0 * Math.Atan2(Math.Sqrt(num7), Math.Sqrt(1.0 - num7));
-				return 3440.0 * num8;
+				var toLatitude = this.ToLocation.Latitude * 0.017453292519943295;
+				var toLongitude = this.ToLocation.Longitude * 0.017453292519943295;
+				var fromLatitude = this.FromLocation.Latitude * 0.017453292519943295;
+				var fromLongitude = this.FromLocation.Longitude * 0.017453292519943295;
+				var latitudeDelta = fromLatitude - toLatitude;
+				var longitudeDelta = fromLongitude - toLongitude;
+				var haversine = Math.Pow(Math.Sin(latitudeDelta / 2.0), 2.0) + Math.Cos(toLatitude) * Math.Cos(fromLatitude) * Math.Pow(Math.Sin(longitudeDelta / 2.0), 2.0);
+				var centralAngle = 2.0 * Math.Atan2(Math.Sqrt(haversine), Math.Sqrt(1.0 - haversine));
+				return 3440.0 * centralAngle;
 			}
 		}
 

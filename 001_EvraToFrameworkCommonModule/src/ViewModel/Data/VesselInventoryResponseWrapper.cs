@@ -461,9 +461,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Command Implementations Definitions.
 
-        private void GetDialogPendingOrderDetail(VesselInventoryResponseWrapper obj)
+        private void GetDialogPendingOrderDetail(VesselInventoryResponseWrapper inventoryItem)
         {
-            if (obj != null)
+            if (inventoryItem != null)
             {
                 // A blank component id is passed as null rather than as an empty string.
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateToPendingOrdersView(NavigationContext, VesselInventoryId, SelectedVessel?.Identifier, !string.IsNullOrWhiteSpace(ComponentId) ? ComponentId : null);
@@ -532,9 +532,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this.AddPropertyValidation(() => this.QuantityRequired, () => !this.QuantityRequired.HasValue ? "Required quantity cannot be blank." : string.Empty);
         }
 
-        private void DeleteItem(VesselInventoryResponseWrapper obj)
+        private void DeleteItem(VesselInventoryResponseWrapper inventoryItem)
         {
-            RaiseItemDeleted?.Invoke(obj);
+            RaiseItemDeleted?.Invoke(inventoryItem);
         }
 
         private bool CanViewSpares()

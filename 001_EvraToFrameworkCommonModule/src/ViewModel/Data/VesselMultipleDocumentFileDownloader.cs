@@ -469,9 +469,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        private void OnFileViewLogFileDownload(bool flag)
+        private void OnFileViewLogFileDownload(bool viewedOrDownloaded)
         {
-            if (flag)
+            if (viewedOrDownloaded)
             {
                 // The logging task is not awaited, so the viewer callback returns at once. Any
                 // exception from logging is not observed here.

@@ -473,11 +473,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             else
             {
-                this.VMService.DialogService.Confirm("Are you sure you want to delete the selected activity ?", (obj) =>
+                this.VMService.DialogService.Confirm("Are you sure you want to delete the selected activity ?", (confirmed) =>
                 {
                     // The delete starts only on an explicit true. A false or a dismissed dialog
                     // does nothing.
-                    if (obj == true)
+                    if (confirmed == true)
                     {
                         DeleteAsync();
                     }

@@ -249,11 +249,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         private void DeleteBerthYard()
         {
-            this.VMService.DialogService.Confirm("Are you sure you want to delete selected item?", (obj) =>
+            this.VMService.DialogService.Confirm("Are you sure you want to delete selected item?", (confirmed) =>
             {
                 // Proceeds only on an explicit yes; a null or false answer leaves the data
                 // untouched.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     this.SelectedItem.YbdDeleted = true;
                     // Clearing the selection after flagging disables edit and delete until another

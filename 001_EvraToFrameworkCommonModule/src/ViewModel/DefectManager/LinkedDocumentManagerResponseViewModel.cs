@@ -324,9 +324,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // Only an explicit Yes goes ahead. A null result, such as a dismissed dialog, is
             // treated like No.
-            this.VMService.DialogService.Confirm("Do you want to unlink selected link?", (obj) =>
+            this.VMService.DialogService.Confirm("Do you want to unlink selected link?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     // A server call is made only for a final delete of a row that already has a
                     // VmaId. Any other row is just flagged as deleted, and the owner is told so it

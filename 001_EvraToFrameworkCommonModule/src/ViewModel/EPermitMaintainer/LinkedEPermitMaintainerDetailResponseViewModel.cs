@@ -323,11 +323,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EPermitMaintainer
         }
 
 
-		void DeletePermit(bool? obj)
+		void DeletePermit(bool? confirmed)
         {
             // A cancelled dialog (null) or a "no" (false) does nothing; only a confirmed answer
             // with an owner callback set raises OnDeleted.
-            if(obj.HasValue && obj.Value && OnDeleted != null)
+            if(confirmed.HasValue && confirmed.Value && OnDeleted != null)
             {
                 OnDeleted(this);
             }

@@ -224,21 +224,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
             }
             else if (parameter is PendingActivitiesOverviewDetails)
             {
-                PendingActivitiesOverviewDetails obj = (PendingActivitiesOverviewDetails)parameter;
-                _selectedCoy = obj.CoyId;
+                PendingActivitiesOverviewDetails pendingActivity = (PendingActivitiesOverviewDetails)parameter;
+                _selectedCoy = pendingActivity.CoyId;
 
                 if (data != null && data.Filter != null)
                 {
                     // Sets the search string to the company id, so the first page is filtered down
                     // to that company.
-                    data.Filter.SearchString = obj.CoyId;
+                    data.Filter.SearchString = pendingActivity.CoyId;
                 }
             }
             else if (parameter is BankStatementTransactionDetails)
             {
-                BankStatementTransactionDetails obj = (BankStatementTransactionDetails)parameter;
-                _selectedCoy = obj.SelectedCoyId;
-                IsFromBank = obj.IsFromBank;
+                BankStatementTransactionDetails bankTransaction = (BankStatementTransactionDetails)parameter;
+                _selectedCoy = bankTransaction.SelectedCoyId;
+                IsFromBank = bankTransaction.IsFromBank;
                 // Put the company id into the filter as a non-text search. While IsFromBank is
                 // set, GetItems also sends _selectedCoy as the company id.
                 SideListFilter.SearchText = _selectedCoy;

@@ -116,11 +116,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
 
         #region Private Method
 
-        private void OnLookupCurrentSearchTextChanged(string text)
+        private void OnLookupCurrentSearchTextChanged(string searchText)
         {
             // Any typing in the lookup counts as an edit.
             AddIsDirty();
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(searchText))
             {
                 // When the search text is cleared, SelectedUser is raised so its bound validation
                 // is evaluated again.

@@ -355,11 +355,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FinanceBatchJob
                     // because their details are not final yet.
                     if(selectedItem.BatchStatus != EnumsHelper.GetDescription(IssueBatchStatusMaster.InProgress))
                     {
-                        Dictionary<string, object> dictionary = new Dictionary<string, object>()
+                        Dictionary<string, object> batchParameters = new Dictionary<string, object>()
                             {
                                 { "SelectedItem", selectedItem }
                             };
-                        VMService.ModuleNavigationService.Common.FinanceBatchDetailDialog(NavigationContext, dictionary);
+                        VMService.ModuleNavigationService.Common.FinanceBatchDetailDialog(NavigationContext, batchParameters);
                     }
                     else
                     {

@@ -1544,8 +1544,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                     }
                     // Each stored cell becomes a field/value pair; the field name comes from the
                     // header with the same item index.
-                    var obj = columnRow.GridColumns.Where(x => x.RowIndex != null).OrderBy(x => x.ItemIndex).ThenBy(x => x.RowIndex).Select(x => new FormData() { FieldName = columnRow.GridColumns.Where(y => y.ItemIndex == x.ItemIndex && y.RowIndex == null).Select(y => y.Name).FirstOrDefault(), FieldValue = x.Label, RowIndex = x.RowIndex }).ToList();
-                    grid.ItemsSource = EvraTo.Framework.Resource.Helpers.DynamicTypeBuilderHelper.CreateNewObjectWithRowIndex(gridColumns, obj);
+                    var cellData = columnRow.GridColumns.Where(x => x.RowIndex != null).OrderBy(x => x.ItemIndex).ThenBy(x => x.RowIndex).Select(x => new FormData() { FieldName = columnRow.GridColumns.Where(y => y.ItemIndex == x.ItemIndex && y.RowIndex == null).Select(y => y.Name).FirstOrDefault(), FieldValue = x.Label, RowIndex = x.RowIndex }).ToList();
+                    grid.ItemsSource = EvraTo.Framework.Resource.Helpers.DynamicTypeBuilderHelper.CreateNewObjectWithRowIndex(gridColumns, cellData);
                     var binding = new Binding("SelectedItem")
                     {
                         Source = this,

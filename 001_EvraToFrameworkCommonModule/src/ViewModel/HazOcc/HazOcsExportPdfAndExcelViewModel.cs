@@ -95,10 +95,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                 // The parameter must be a dictionary that holds both "ReportTypeList" and
                 // "ActionToBePerformed"; a missing key throws KeyNotFoundException, and a wrong
                 // list type fails the cast.
-                var obj = (parameter as Dictionary<string, object>);
+                var parameters = (parameter as Dictionary<string, object>);
 
-                List<ReportExportTypes> reportTypeList = (List<ReportExportTypes>)obj["ReportTypeList"];
-				this.PrintAction = obj["ActionToBePerformed"] as Action<ReportExportTypes>;
+                List<ReportExportTypes> reportTypeList = (List<ReportExportTypes>)parameters["ReportTypeList"];
+				this.PrintAction = parameters["ActionToBePerformed"] as Action<ReportExportTypes>;
 
 				// Appends to the existing collection, so the list must already exist, and a second
 				// Refresh adds duplicate formats.

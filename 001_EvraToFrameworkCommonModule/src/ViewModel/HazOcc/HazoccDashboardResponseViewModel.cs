@@ -2098,7 +2098,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                         // The counts of all remaining report types are added together. For
                         // example, two entries with counts 3 and 4 give one Other tile showing 7.
                         int itemsCount = items.Sum(i => i.TotalCount);
-                        var obj = new LandingPageDetails()
+                        var otherTile = new LandingPageDetails()
                         {
                             ValueData = itemsCount,
                             CommandData = new Action<LandingPageDetails>(ActionMethod),
@@ -2108,7 +2108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                             ToolTip = EnumsHelper.GetDescription(HazoccType.Other),
                             Id = EnumsHelper.GetKeyValue(HazoccType.Other)
                         };
-                        otherIncidents.Add(obj);
+                        otherIncidents.Add(otherTile);
                     }
                 }
             }
@@ -2214,7 +2214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             {
                 foreach (var item in Entity.IllnessClassificationDetail.OrderBy(x => x.SortOrder))
                 {
-                    var obj = new LandingPageDetails()
+                    var illnessTile = new LandingPageDetails()
                     {
                         Type = HazoccType.Illness,
                         ValueData = Convert.ToInt32(item.TotalCount),
@@ -2226,17 +2226,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                     // Illness tiles get their own dictionary instead of the shared Paramters. This
                     // is because ReportId is added per item and must not leak into every other
                     // tile that shares Paramters.
-                    obj.ParametersData = new Dictionary<string, object>()
+                    illnessTile.ParametersData = new Dictionary<string, object>()
                     {
                         {"VesselId",this.VesselId},
                         {"VesselName",this.VesselName},
                         {"IsVesselClickedKey",true}
                     };
-                    if (!string.IsNullOrWhiteSpace(item.ReportTypeId) && obj.ParametersData != null)
+                    if (!string.IsNullOrWhiteSpace(item.ReportTypeId) && illnessTile.ParametersData != null)
                     {
-                        obj.ParametersData.Add("ReportId", item.ReportTypeId);
+                        illnessTile.ParametersData.Add("ReportId", item.ReportTypeId);
                     }
-                    IllnessClassifications.Add(obj);
+                    IllnessClassifications.Add(illnessTile);
                 }
             }
 
@@ -2496,8 +2496,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                 // The filter covers the whole current calendar month by local time. For example,
                 // in a 30-day month it runs from the 1st to the 30th, from the first day plus one
                 // month minus one day.
-                DateTime dt = DateTime.Now;
-                DateTime firstDayOfMonth = new DateTime(dt.Year, dt.Month, 1);
+                DateTime now = DateTime.Now;
+                DateTime firstDayOfMonth = new DateTime(now.Year, now.Month, 1);
                 DateTime lastDayOfMonth = firstDayOfMonth.AddMonths(1).AddDays(-1);
                 var vesselMenuItemDetail = new UserMenuItem { Identifier = selectedCraft.VesselId, DisplayText = selectedCraft.VesselName, UserMenuItemType = UserMenuItemType.DaughterCraft };
 

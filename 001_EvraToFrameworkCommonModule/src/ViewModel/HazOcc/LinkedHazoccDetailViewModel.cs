@@ -732,9 +732,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         /// </summary>
         private void UnmapHazocc()
         {
-            VMService.DialogService.Confirm("Do you want to unlink selected link?", obj =>
+            VMService.DialogService.Confirm("Do you want to unlink selected link?", confirmed =>
             {
-                if (obj != null && obj.Value)
+                if (confirmed != null && confirmed.Value)
                 {
                     if (IsFinalDelete && !string.IsNullOrWhiteSpace(VmaId))
                     {

@@ -66,13 +66,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                     new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup{AttributeName = "New", AttributeId=  MaintenanceCode.SYST00000004.ToString()}, DesignNavigationContext.DesignContext()),
                     new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup{AttributeName = "Reconditoned", AttributeId= MaintenanceCode.SYST00000005.ToString()}, DesignNavigationContext.DesignContext()),
                 };
-                var item = new VesselInventoryLocationViewModel(new VesselInventoryLocation { MlaId ="1",Quantity = 1,PltId = "CPSS00000145",LocationName = "Box no M 19",VivId = "1",PilId = "GLAS0001",AdjustROB =1,AdjustComment ="Test"}, DesignNavigationContext.DesignContext(), _vesselId, new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup { AttributeName = "New", AttributeId = MaintenanceCode.SYST00000004.ToString() }, DesignNavigationContext.DesignContext()));
-                item.ROBAfter = 1;
-                Add(item);
+                var newConditionLocation = new VesselInventoryLocationViewModel(new VesselInventoryLocation { MlaId ="1",Quantity = 1,PltId = "CPSS00000145",LocationName = "Box no M 19",VivId = "1",PilId = "GLAS0001",AdjustROB =1,AdjustComment ="Test"}, DesignNavigationContext.DesignContext(), _vesselId, new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup { AttributeName = "New", AttributeId = MaintenanceCode.SYST00000004.ToString() }, DesignNavigationContext.DesignContext()));
+                newConditionLocation.ROBAfter = 1;
+                Add(newConditionLocation);
 
-                var item2 = new VesselInventoryLocationViewModel(new VesselInventoryLocation { MlaId = "2", Quantity = 2, PltId = "CPSS00000144", LocationName = "BOX NO M-20", VivId = "2", PilId = "GLAS0002",AdjustROB =2,AdjustComment = "Test" }, DesignNavigationContext.DesignContext(), _vesselId, new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup { AttributeName = "Reconditoned", AttributeId = MaintenanceCode.SYST00000005.ToString() }, DesignNavigationContext.DesignContext()));
-                item2.ROBAfter = 2;
-                Add(item2);
+                var reconditionedLocation = new VesselInventoryLocationViewModel(new VesselInventoryLocation { MlaId = "2", Quantity = 2, PltId = "CPSS00000144", LocationName = "BOX NO M-20", VivId = "2", PilId = "GLAS0002",AdjustROB =2,AdjustComment = "Test" }, DesignNavigationContext.DesignContext(), _vesselId, new MaintenanceAttributeLookupViewModel(new MaintenanceAttributeLookup { AttributeName = "Reconditoned", AttributeId = MaintenanceCode.SYST00000005.ToString() }, DesignNavigationContext.DesignContext()));
+                reconditionedLocation.ROBAfter = 2;
+                Add(reconditionedLocation);
             }
         }
         #endregion

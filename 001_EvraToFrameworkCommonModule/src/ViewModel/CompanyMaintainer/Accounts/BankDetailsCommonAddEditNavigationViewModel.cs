@@ -469,7 +469,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 VMService.DialogService.Alert("You cannot remove this intermediary bank because it does not have an account code.");
                 return;
             }
-            bool val = true;
+            bool isValid = true;
             if (BankDetails != null)
             {
 
@@ -478,17 +478,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     // The edited bank entity is attached before Validate so that the account-level
                     // validation sees the current bank fields.
                     CompanyBankDetail.BankDetail = BankDetails.Entity;
-                    val = CompanyBankDetail.Validate();
+                    isValid = CompanyBankDetail.Validate();
                 }
                 // The short-circuit skips the bank and requested-changes validation once an
                 // earlier check has failed, so only the first failing part reports its errors.
-                val = val && BankDetails.Validate();
+                isValid = isValid && BankDetails.Validate();
             }
             if (RequestedChanges != null)
             {
-                val = val && RequestedChanges.Validate();
+                isValid = isValid && RequestedChanges.Validate();
             }
-            if (val)
+            if (isValid)
             {
                 // The existing details are sent through the default-bank check only when they are
                 // not locked by a pending vetting request. Locked details are still carried in the
@@ -533,9 +533,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     if ((BankDetails != null && BankDetails.DefaultBank) || (RequestedChanges != null && RequestedChanges.DefaultBank))
                     {
 
-                        VMService.DialogService.Confirm($"Please note that current bank account will be set as default for currency {identifier}.\nAre you sure you want to continue ?", delegate (bool? obj)
+                        VMService.DialogService.Confirm($"Please note that current bank account will be set as default for currency {identifier}.\nAre you sure you want to continue ?", delegate (bool? confirmed)
                         {
-                            if (obj != null && obj.Value)
+                            if (confirmed != null && confirmed.Value)
                             {
                                 SaveBankDetails();
                             }
@@ -653,9 +653,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
         private async void CancelRequest()
         {
-            VMService.DialogService.Confirm("Are you sure you want to cancel the vetting request", async delegate (bool? obj)
+            VMService.DialogService.Confirm("Are you sure you want to cancel the vetting request", async delegate (bool? confirmed)
             {
-                if (obj != null && obj.Value)
+                if (confirmed != null && confirmed.Value)
                 {
                     AddIsBusy();
                     UpdateResponse<bool> result = null;

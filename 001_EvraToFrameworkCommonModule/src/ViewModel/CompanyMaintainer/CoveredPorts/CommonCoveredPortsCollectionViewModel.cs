@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
         /// Only an explicit Yes (true) proceeds. Cancel or a closed dialog (null or false) does
         /// nothing.
         /// </summary>
-        private void UnMapCompanyPorts(bool? obj)
+        private void UnMapCompanyPorts(bool? confirmed)
         {
-            if (obj.HasValue == true && obj.Value == true)
+            if (confirmed.HasValue == true && confirmed.Value == true)
             {
                 // The request carries the ports to keep, not the ones to remove. For example, with
                 // 5 mapped ports and 2 selected, the 3 unselected ports are sent.
@@ -85,9 +85,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
 
                 if (presentPorts.Any())
                 {
-                    var list = presentPorts.Select(x =>x.Entity.PrtId).ToList();
+                    var portIdsToKeep = presentPorts.Select(x =>x.Entity.PrtId).ToList();
 
-                    this.SaveUnMapCompanyPorts(list);
+                    this.SaveUnMapCompanyPorts(portIdsToKeep);
                 }
                 else
                 {

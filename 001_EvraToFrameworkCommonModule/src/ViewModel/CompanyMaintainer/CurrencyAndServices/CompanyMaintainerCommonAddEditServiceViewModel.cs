@@ -219,13 +219,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         /// Maps the editor rows to save requests; a null or empty list yields an empty request
         /// list, not null.
         /// </summary>
-        private List<CompanyServiceRequest> ConvertIntoCompanyServices(List<CommonServiceDetailsWrapper> list)
+        private List<CompanyServiceRequest> ConvertIntoCompanyServices(List<CommonServiceDetailsWrapper> mappedServices)
         {
             var companyServices = new List<CompanyServiceRequest>();
 
-            if (list != null && list.Any())
+            if (mappedServices != null && mappedServices.Any())
             {
-                list.ForEach(x =>
+                mappedServices.ForEach(x =>
                 {
                     companyServices.Add(new CompanyServiceRequest()
                     {
@@ -384,11 +384,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         {
             if (parameter != null)
             {
-                var list = parameter.OfType<CommonServiceDetailsWrapper>().ToList();
-                if (CanRemoveService(list))
+                var selectedServices = parameter.OfType<CommonServiceDetailsWrapper>().ToList();
+                if (CanRemoveService(selectedServices))
                 {
                     AddIsDirty();
-                    foreach (var item in list)
+                    foreach (var item in selectedServices)
                     {
                         MappedServiceList.Remove(item);
                         //Add back another item in Available List
@@ -409,9 +409,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         /// A row counts as saved once either CssId or CmsId holds a value; such rows can only be
         /// removed from the service list screen.
         /// </summary>
-        private bool CanRemoveService(List<CommonServiceDetailsWrapper> list)
+        private bool CanRemoveService(List<CommonServiceDetailsWrapper> services)
         {
-            if (list != null && list.All(x => string.IsNullOrWhiteSpace(x.CssId) && string.IsNullOrWhiteSpace(x.CmsId)))
+            if (services != null && services.All(x => string.IsNullOrWhiteSpace(x.CssId) && string.IsNullOrWhiteSpace(x.CmsId)))
             {
                 return true;
             }

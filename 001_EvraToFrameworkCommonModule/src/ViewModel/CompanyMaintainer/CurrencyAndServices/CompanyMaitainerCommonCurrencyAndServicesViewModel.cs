@@ -467,12 +467,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 _closeServiceCommand.RaiseCanExecuteChanged();
             }
         }
-        private void OnSelectedItemChanged(CommonServiceDetailsWrapper obj)
+        private void OnSelectedItemChanged(CommonServiceDetailsWrapper selectedService)
         {
             RaiseCommandChanges();
             // The message is scoped to this tab's navigation context ID, so only listeners for the
             // same context react to it.
-            Messenger.Default.Send(new SelectionMessage<CommonServiceDetailsWrapper>(obj, this.NavigationContext.ID));
+            Messenger.Default.Send(new SelectionMessage<CommonServiceDetailsWrapper>(selectedService, this.NavigationContext.ID));
         }
         #endregion
 

@@ -72,26 +72,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             // value unchanged.
             if (parameter is Dictionary<string, object>)
             {
-                var dictionary = parameter as Dictionary<string, object>;
-                if (dictionary != null)
+                var parameters = parameter as Dictionary<string, object>;
+                if (parameters != null)
                 {
-                    if (dictionary.ContainsKey("VettingTitleId"))
+                    if (parameters.ContainsKey("VettingTitleId"))
                     {
-                        _vettingTitleId = Convert.ToString(dictionary["VettingTitleId"]);
+                        _vettingTitleId = Convert.ToString(parameters["VettingTitleId"]);
                     }
-                    if (dictionary.ContainsKey("CompanyId"))
+                    if (parameters.ContainsKey("CompanyId"))
                     {
-                        _companyId = Convert.ToString(dictionary["CompanyId"]);
+                        _companyId = Convert.ToString(parameters["CompanyId"]);
                     }
-                    if (dictionary.ContainsKey("FilesToUpload"))
+                    if (parameters.ContainsKey("FilesToUpload"))
                     {
                         // A direct cast, so a value of any other type throws here. The extension
                         // details use 'as' and become null on a mismatch.
-                        _files = (List<string>)dictionary["FilesToUpload"];
+                        _files = (List<string>)parameters["FilesToUpload"];
                     }
-                    if (dictionary.ContainsKey("GetFileEntityExtensionDetails"))
+                    if (parameters.ContainsKey("GetFileEntityExtensionDetails"))
                     {
-                        _cloudEntityExtensionDetails = dictionary["GetFileEntityExtensionDetails"] as List<CloudEntityExtensionDetail>;
+                        _cloudEntityExtensionDetails = parameters["GetFileEntityExtensionDetails"] as List<CloudEntityExtensionDetail>;
                     }
                 }
             }
@@ -111,12 +111,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 DocumentMetaDataId = metadataId,
                 DocumentStatus = Convert.ToInt32(statusId)
             };
-            var list = new List<DocumentDetailsDTO>();
+            var documents = new List<DocumentDetailsDTO>();
             AddIsBusy();
 
             try
             {
-                list = await VMService.DataService.ShipsureMaintainerService.GetCompanyDocumentList(request,
+                documents = await VMService.DataService.ShipsureMaintainerService.GetCompanyDocumentList(request,
                     CreateCurrentCancelationToken());
             }
             catch (OperationCanceledException)
@@ -127,9 +127,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 RemoveIsBusy();
             }
 
-            if (list != null && list.Any())
+            if (documents != null && documents.Any())
             {
-                _editRequest = list.FirstOrDefault();
+                _editRequest = documents.FirstOrDefault();
             }
         }
 

@@ -23,31 +23,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         public override void Initialise(object parameter)
         {
             // Anything other than a string-keyed dictionary leaves all settings unchanged.
-            var dictionary = parameter as Dictionary<string, object>;
-            if (dictionary != null)
+            var parameters = parameter as Dictionary<string, object>;
+            if (parameters != null)
             {
                 // A missing id key resets the field to null. A non-string value throws on the
                 // cast.
-                _vettingTitleId = dictionary.ContainsKey("VettingTitleId")
-                    ? (string)dictionary["VettingTitleId"]
+                _vettingTitleId = parameters.ContainsKey("VettingTitleId")
+                    ? (string)parameters["VettingTitleId"]
                     : null;
-                _companyId = dictionary.ContainsKey("CompanyId") ? (string)dictionary["CompanyId"] : null;
+                _companyId = parameters.ContainsKey("CompanyId") ? (string)parameters["CompanyId"] : null;
 
-                if (dictionary.ContainsKey("RefreshList"))
+                if (parameters.ContainsKey("RefreshList"))
                 {
-                    _refreshTitleList = dictionary["RefreshList"] as Action<string>;
+                    _refreshTitleList = parameters["RefreshList"] as Action<string>;
                 }
 
-                if (dictionary.ContainsKey("IsForEditDocument"))
+                if (parameters.ContainsKey("IsForEditDocument"))
                 {
                     // An unboxing cast, so a missing value keeps the previous flag but a non-bool
                     // value throws.
-                    _isForEdit = (bool)dictionary["IsForEditDocument"];
+                    _isForEdit = (bool)parameters["IsForEditDocument"];
                 }
 
-                if (dictionary.ContainsKey("GetFileEntityExtensionDetails"))
+                if (parameters.ContainsKey("GetFileEntityExtensionDetails"))
                 {
-                    _cloudEntityExtensionDetails = dictionary["GetFileEntityExtensionDetails"] as List<CloudEntityExtensionDetail>;
+                    _cloudEntityExtensionDetails = parameters["GetFileEntityExtensionDetails"] as List<CloudEntityExtensionDetail>;
                 }
             }
         }

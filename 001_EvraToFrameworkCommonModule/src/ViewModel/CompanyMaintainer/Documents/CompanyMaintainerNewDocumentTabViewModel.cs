@@ -227,10 +227,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         {
             AttachmentList.Clear();
             GetDocumentsRequest request = GetAttachemnetListRequest(_isShowActiveDocuments);
-            var list = new List<DocumentDetailsDTO>();
+            var documents = new List<DocumentDetailsDTO>();
             try
             {
-                list = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyDocumentList(request,token);
+                documents = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyDocumentList(request,token);
             }
             catch (OperationCanceledException)
             {
@@ -250,12 +250,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 DocumentDetails.DocumentImage = null;
             }
 
-            if (list != null && list.Any())
+            if (documents != null && documents.Any())
             {
-                AttachmentList.AddRange(list);
+                AttachmentList.AddRange(documents);
                 // Selecting the first item raises OnSelectedItemChanged, which rebuilds
                 // DocumentDetails and starts its download.
-                AttachmentList.SelectedItem = list.FirstOrDefault();
+                AttachmentList.SelectedItem = documents.FirstOrDefault();
             }
 
             // Edit and delete depend on the active or archived mode, so their enabled state is
