@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             List<PortPlanningActivityDetail> portPlanningList = new List<PortPlanningActivityDetail>();
             NeverDoneList.ToList().ForEach(y =>
             {
-                PortPlanningActivityDetail obj = new PortPlanningActivityDetail
+                PortPlanningActivityDetail portActivity = new PortPlanningActivityDetail
                 {
                     AssociationTypeId = string.IsNullOrWhiteSpace(y.InspectionId) ? VesselModuleAssociationType.VisitList.GetKeyValue() : VesselModuleAssociationType.VisitInspection.GetKeyValue(),
                     PosId = SelectedPort.PosId,
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
                     }
 
                 };
-                portPlanningList.Add(obj);
+                portPlanningList.Add(portActivity);
             });
             Task task = SaveAsync(portPlanningList);
         }

@@ -307,15 +307,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 
         void OpenPortPlanning(InspectionOverviewPlanningResponseViewModel detail)
         {
-            var obj = new Dictionary<string, object>();
-            obj.Add("VesselId", detail.VesselId);
-            obj.Add("VesselName", detail.VesselName);
-            obj.Add("PosId", detail.PosId);
+            var portPlanningParameters = new Dictionary<string, object>();
+            portPlanningParameters.Add("VesselId", detail.VesselId);
+            portPlanningParameters.Add("VesselName", detail.VesselName);
+            portPlanningParameters.Add("PosId", detail.PosId);
             // ActivityFromDate must have a value, or .Value throws. The planning window runs three
             // months from that date: a start of 10 Jan gives an end of 10 Apr.
-            obj.Add("StartDate", detail.ActivityFromDate.Value.Date);
-            obj.Add("EndDate", detail.ActivityFromDate.Value.Date.AddMonths(3));
-            VMService.ModuleNavigationService.PortPlanning.NavigatePortPlanning(obj);
+            portPlanningParameters.Add("StartDate", detail.ActivityFromDate.Value.Date);
+            portPlanningParameters.Add("EndDate", detail.ActivityFromDate.Value.Date.AddMonths(3));
+            VMService.ModuleNavigationService.PortPlanning.NavigatePortPlanning(portPlanningParameters);
         }
 
         void Save()

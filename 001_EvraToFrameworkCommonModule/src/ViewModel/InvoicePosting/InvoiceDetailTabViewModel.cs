@@ -486,19 +486,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 		{
 			if (InvoiceHeader != null)
 			{
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				dictionary.Add("accountingCompanyId", InvoiceHeader.AccountingCompanyID);
-				dictionary.Add("voucherId", _gltVoucher);
-				dictionary.Add("PayRunNumber", InvoiceHeader.PayRunNumber);
+				Dictionary<string, object> ledgerParameters = new Dictionary<string, object>();
+				ledgerParameters.Add("accountingCompanyId", InvoiceHeader.AccountingCompanyID);
+				ledgerParameters.Add("voucherId", _gltVoucher);
+				ledgerParameters.Add("PayRunNumber", InvoiceHeader.PayRunNumber);
 				if (InvoiceHeader.StatusCode == InvoiceStatus.In_PostProcessingQueue)
 				{
-					dictionary.Add("voucherType", JournalType.GTR.GetKeyValue());
+					ledgerParameters.Add("voucherType", JournalType.GTR.GetKeyValue());
 				}
 				else if (InvoiceHeader.StatusCode == InvoiceStatus.Recorded)
 				{
-					dictionary.Add("voucherType", JournalType.GCR.GetKeyValue());
+					ledgerParameters.Add("voucherType", JournalType.GCR.GetKeyValue());
 				}
-				base.VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(dictionary, _gltVoucher + InvoiceHeader.AccountingCompanyID);
+				base.VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(ledgerParameters, _gltVoucher + InvoiceHeader.AccountingCompanyID);
 			}
 		}
 
@@ -775,10 +775,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 
 		private void ViewSupplierDetail(object parameter)
 		{
-			string text = parameter as string;
-			if (!string.IsNullOrWhiteSpace(text))
+			string supplierId = parameter as string;
+			if (!string.IsNullOrWhiteSpace(supplierId))
 			{
-				base.VMService.ModuleNavigationService.ProcurementMaintenance.ProcurementMaintenanceNavigationNavItem(text);
+				base.VMService.ModuleNavigationService.ProcurementMaintenance.ProcurementMaintenanceNavigationNavItem(supplierId);
 			}
 		}
 

@@ -486,17 +486,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 }
                 else
                 {
-                    var list = DefectWorkOrdersList.Where(defect => defect.IsSelected && !defect.IsAlreadyLinked).ToList();
+                    var selectedDefects = DefectWorkOrdersList.Where(defect => defect.IsSelected && !defect.IsAlreadyLinked).ToList();
 
                     if (OnDefectSelected != null)
                     {
-                        OnDefectSelected(list);
+                        OnDefectSelected(selectedDefects);
                     }
                     CloseAfterSave();
                     // The message token is the parent id followed by "LinkDefect", so only the
                     // screen that opened the dialog receives it. Here the dialog closes before the
                     // message is sent.
-                    Messenger.Default.Send(list, _parentId + "LinkDefect");
+                    Messenger.Default.Send(selectedDefects, _parentId + "LinkDefect");
 
                 }
             }

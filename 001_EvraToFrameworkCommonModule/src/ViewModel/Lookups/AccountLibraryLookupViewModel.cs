@@ -143,12 +143,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         protected override void Refresh(object parameter)
         {
-            var dictionary = parameter as Dictionary<string, object>;
-            if (dictionary != null)
+            var parameters = parameter as Dictionary<string, object>;
+            if (parameters != null)
             {
                 // When a dictionary is passed, it must contain "SelectedAccountCodeChange" holding
                 // an Action of this account type, otherwise the indexer or cast throws.
-                _onSelectedAccountCodeChange = (Action<AccountMasterSearchResponseViewModel>)dictionary["SelectedAccountCodeChange"];
+                _onSelectedAccountCodeChange = (Action<AccountMasterSearchResponseViewModel>)parameters["SelectedAccountCodeChange"];
             }
         }
 

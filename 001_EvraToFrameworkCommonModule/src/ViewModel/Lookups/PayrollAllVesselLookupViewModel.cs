@@ -285,19 +285,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         private void GetVesselStatus()
         {
-            var list = new List<Lookup>();
+            var vesselStatuses = new List<Lookup>();
             // Identifier takes the enum key value, and that value is what is later sent as the
             // status filter VssId.
             foreach (VesselManagementStatusAvailableForCMO vesselType in Enum.GetValues(typeof(VesselManagementStatusAvailableForCMO)))
             {
-                list.Add(new Lookup()
+                vesselStatuses.Add(new Lookup()
                 {
                     Identifier = vesselType.GetKeyValue(),
                     Description = vesselType.GetDescription(),
                 });
             }
 
-            this.VesselStatusList = list;
+            this.VesselStatusList = vesselStatuses;
         }
 
         /// <summary>

@@ -173,11 +173,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             if (parameter != null)
             {
-                var dictionary = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
                 // Expects a Dictionary<string, object> holding an "Action" key; any other
                 // parameter type makes dictionary null and this line throws.
-                _onSelectedCategoryChange = (Action<LookupViewModel>)dictionary["Action"];
+                _onSelectedCategoryChange = (Action<LookupViewModel>)parameters["Action"];
             }
 
             base.Refresh(parameter);

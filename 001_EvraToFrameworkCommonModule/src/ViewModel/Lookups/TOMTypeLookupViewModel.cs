@@ -235,13 +235,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             if (parameter != null)
             {
-                var dictionary = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
                 // The "IsActive" key must exist or the indexer throws; a non-bool value becomes
                 // null through the "as" cast and leaves the status as "All".
-                var isActive = dictionary["IsActive"] as bool?;
+                var isActive = parameters["IsActive"] as bool?;
 
-                _onSelectedTypeChange = (Action<PTOMTypeDetailViewModel>)dictionary["Action"];
+                _onSelectedTypeChange = (Action<PTOMTypeDetailViewModel>)parameters["Action"];
 
                 if (isActive.HasValue)
                 {

@@ -758,9 +758,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
         {
             // Unmapping is local until save. The row is queued in _workActivityListForDelete so
             // that GetSaveRequest can send it with IsDeleted set.
-            VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", obj =>
+            VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", confirmed =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     AddIsDirty();
                     if (_workActivityListForDelete == null)
@@ -938,9 +938,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
 
         void RemoveHazard()
         {
-            VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", obj =>
+            VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", confirmed =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     AddIsDirty();
                     if (_workActivityListForDelete == null)
@@ -1149,9 +1149,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                     // screen.
                     if (WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Where(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards != null && x.ActiveHazards.Count > 1).Count() > 0 || WorkActivityList.Where(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).FirstOrDefault().ActiveHazards.Count > 1)
                     {
-                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", obj =>
+                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", confirmed =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 ChangeHazardStatus();
                             }
@@ -1168,9 +1168,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                     // IsActivated is false.
                     if (!IsActivated)
                     {
-                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", obj =>
+                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", confirmed =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 ChangeHazardStatus();
                             }

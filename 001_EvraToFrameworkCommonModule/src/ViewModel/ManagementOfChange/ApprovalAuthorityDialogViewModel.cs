@@ -80,9 +80,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         /// Forwards the stakeholder dialog's list to the opener under the opener's own key, then
         /// closes this dialog too, so picking from the nested dialog ends both.
         /// </summary>
-        private void AddStakeHolderDetail(List<UserSearchResponse> list)
+        private void AddStakeHolderDetail(List<UserSearchResponse> stakeholders)
         {
-            Messenger.Default.Send(list, _parentId + "AddUserDetails");
+            Messenger.Default.Send(stakeholders, _parentId + "AddUserDetails");
             CloseAfterSave();
         }
 

@@ -348,9 +348,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
             }
         }
 
-        private void UnmapUser(IEnumerable<object> enumerable)
+        private void UnmapUser(IEnumerable<object> selectedUsers)
         {
-            if (enumerable != null && enumerable.Any())
+            if (selectedUsers != null && selectedUsers.Any())
             {
                 if (!_isInitialLoad)
                 {
@@ -358,7 +358,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
                 }
                 // The selection is copied to a list first, because the selection source may change
                 // while items are moved.
-                List<UserDetailsViewModel> itemsToRemove = enumerable.OfType<UserDetailsViewModel>().ToList();
+                List<UserDetailsViewModel> itemsToRemove = selectedUsers.OfType<UserDetailsViewModel>().ToList();
                 foreach (UserDetailsViewModel item in itemsToRemove)
                 {
                     // The same instance is moved back to the available list, without cloning.
@@ -369,15 +369,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
             }
         }
 
-        private void MapUser(IEnumerable<object> enumerable)
+        private void MapUser(IEnumerable<object> selectedUsers)
         {
-            if (enumerable != null && enumerable.Any())
+            if (selectedUsers != null && selectedUsers.Any())
             {
                 if (!_isInitialLoad)
                 {
                     AddIsDirty();
                 }
-                List<UserDetailsViewModel> itemsToMove = enumerable.OfType<UserDetailsViewModel>().ToList();
+                List<UserDetailsViewModel> itemsToMove = selectedUsers.OfType<UserDetailsViewModel>().ToList();
                 foreach (UserDetailsViewModel item in itemsToMove)
                 {
                     // A clone is added to the mapped list so it is separate from the search result

@@ -741,9 +741,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         /// </summary>
         private void NavigateVoyageReportWithAutoOpen()
         {
-            VMService.DialogService.Confirm("Activity status must be Confirmed to add an event. Will you like to update the status for activity?", (obj) =>
+            VMService.DialogService.Confirm("Activity status must be Confirmed to add an event. Will you like to update the status for activity?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     EditActivity();
                 }
@@ -756,14 +756,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         /// </summary>
         public void EditActivity()
         {
-            var obj = new VoyageListParameter()
+            var portCallParameter = new VoyageListParameter()
             {
                 VesselId = VesId,
                 PosId = PosId,
                 CanEditView = true,
                 CanModifyActivityType = true
             };
-            VMService.ModuleNavigationService.VoyageReporting.CreatePortCall(NavigationContext, obj);
+            VMService.ModuleNavigationService.VoyageReporting.CreatePortCall(NavigationContext, portCallParameter);
         }
 
         #endregion Methods

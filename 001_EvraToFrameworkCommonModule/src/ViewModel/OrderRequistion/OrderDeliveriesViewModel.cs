@@ -256,26 +256,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 			// Undo history is turned off because the workbook is only built and exported, never
 			// edited.
 			workbook.History.IsEnabled = false;
-			IList<GridViewBoundColumnBase> list = (from c in grid.Columns.OfType<GridViewBoundColumnBase>()
+			IList<GridViewBoundColumnBase> columns = (from c in grid.Columns.OfType<GridViewBoundColumnBase>()
 				orderby c.DisplayIndex
 				select c).ToList();
-			worksheet = SpreadsheetHelper.AddImageHeader(worksheet, list.Count);
-			worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, list);
-			worksheet = SpreadsheetHelper.SetFormatForColumn(worksheet, list);
-			int num = 4;
-			SetFleetHeaders(worksheet, num, 0, grid.Items, list);
-			num = 7;
+			worksheet = SpreadsheetHelper.AddImageHeader(worksheet, columns.Count);
+			worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
+			worksheet = SpreadsheetHelper.SetFormatForColumn(worksheet, columns);
+			int rowIndex = 4;
+			SetFleetHeaders(worksheet, rowIndex, 0, grid.Items, columns);
+			rowIndex = 7;
 			if (grid.ShowColumnHeaders)
 			{
-				AddHeaderRow(workbook, worksheet, num, list);
-				num = 8;
+				AddHeaderRow(workbook, worksheet, rowIndex, columns);
+				rowIndex = 8;
 			}
-			AddDataRows(workbook, worksheet, num, 0, grid.Items, list);
+			AddDataRows(workbook, worksheet, rowIndex, 0, grid.Items, columns);
 			return workbook;
 		}
 		private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int rowindex, IList<GridViewBoundColumnBase> columns)
 		{
-			int num = 0;
+			int columnOffset = 0;
 			worksheet.Rows[rowindex].SetHeight(new RowHeight(PointToPixelConverter(30.75), isCustom: true));
 			// The named style is reused if it already exists, because adding a duplicate name to
 			// the same workbook is not allowed.
@@ -287,13 +287,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 				// Text is used instead.
 				if (columns[i].Header is TextBlock)
 				{
-					worksheet.Cells[rowindex, num + i].SetValue((columns[i].Header as TextBlock).Text);
+					worksheet.Cells[rowindex, columnOffset + i].SetValue((columns[i].Header as TextBlock).Text);
 				}
 				else
 				{
-					worksheet.Cells[rowindex, num + i].SetValue(columns[i].Header.ToString());
+					worksheet.Cells[rowindex, columnOffset + i].SetValue(columns[i].Header.ToString());
 				}
-				worksheet.Cells[rowindex, num + i].SetStyleName("GridHeaderRowStyle");
+				worksheet.Cells[rowindex, columnOffset + i].SetStyleName("GridHeaderRowStyle");
 			}
 		}
 		private void AddDataRows(Workbook workbook, Worksheet worksheet, int startRowIndex, int startColumnIndex, IList items, IList<GridViewBoundColumnBase> columns)
@@ -356,8 +356,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].Merge();
 			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetIsBold(isBold: true);
 			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetFontSize(PointToPixelConverter(13.0));
-			string value = "Vessel - " + VesselHeaderDetail.Name;
-			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetValue(value);
+			string vesselCaption = "Vessel - " + VesselHeaderDetail.Name;
+			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetValue(vesselCaption);
 			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetVerticalAlignment(RadVerticalAlignment.Center);
 			worksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 			worksheet.Cells[new CellIndex(5, 0), new CellIndex(5, 2)].SetIsBold(isBold: true);

@@ -957,9 +957,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
 
         private void Unlink()
         {
-            VMService.DialogService.Confirm("Do you want to unlink selected link?", obj => {
+            VMService.DialogService.Confirm("Do you want to unlink selected link?", confirmed => {
                 // obj is a nullable answer; a closed dialog (null) counts the same as No.
-                if (obj != null && obj.Value)
+                if (confirmed != null && confirmed.Value)
                 {
                     // The server is called only when this is a final delete and the link already
                     // has a VmaId; otherwise the item is just marked deleted locally and saved
