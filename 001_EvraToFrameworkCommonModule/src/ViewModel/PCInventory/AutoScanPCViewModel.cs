@@ -578,13 +578,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PCInventory
                     {
                         foreach (ManagementObject memory in objectCollection)
                         {
-                            long temp = 0;
+                            long capacity = 0;
                             // A null Capacity throws here, and the catch then skips the RAM value
                             // entirely, leaving Ram unset.
-                            var result = Int64.TryParse(GetPropertyValue(memory, "Capacity").ToString(), out temp);
+                            var result = Int64.TryParse(GetPropertyValue(memory, "Capacity").ToString(), out capacity);
                             if (result)
                             {
-                                memSize += temp;
+                                memSize += capacity;
                             }
                         }
                         if (memSize > 0)

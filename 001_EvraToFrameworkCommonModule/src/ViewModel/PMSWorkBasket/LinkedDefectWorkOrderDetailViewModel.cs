@@ -512,11 +512,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         private void Unlink()
         {
-            VMService.DialogService.Confirm("Do you want to unlink selected link?", (Action<bool?>)(obj =>
+            VMService.DialogService.Confirm("Do you want to unlink selected link?", (Action<bool?>)(confirmed =>
             {
                 // The result is a nullable bool. A closed dialog (null) or an explicit "no" leaves
                 // the row linked, and only an explicit "yes" marks it deleted.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     // If the row is already deleted, Set reports no change, so OnDeletedChanged is
                     // not raised a second time.

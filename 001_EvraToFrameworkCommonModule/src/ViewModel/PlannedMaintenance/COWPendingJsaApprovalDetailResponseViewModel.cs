@@ -1177,8 +1177,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             // propagates out of the constructor.
             if (!string.IsNullOrWhiteSpace(RiskFactor) && !string.IsNullOrWhiteSpace(RiskFactorDetails))
             {
-                var obj = JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(RiskFactorDetails);
-                RiskColor = obj.RiskColor;
+                var riskFactorDetails = JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(RiskFactorDetails);
+                RiskColor = riskFactorDetails.RiskColor;
             }
 
             // The display name is built from the forename, plus ", " and the surname when the

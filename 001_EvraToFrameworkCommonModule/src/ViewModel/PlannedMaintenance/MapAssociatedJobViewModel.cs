@@ -323,9 +323,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             if (SelectedCategoryComponent != null)
             {
                 List<Task> loadTasks = new List<Task>();
-                var s = SelectedCategoryComponent.LoadChildComponents(_vesselId, SelectedCategoryComponent.ComponentId, SelectedCategoryComponent.SyaId, SelectedCategoryComponent.CategoryId, _systemAreaId, _useTreeWithComponentHierarchy, _isComponentLocated);
+                var loadChildrenTask = SelectedCategoryComponent.LoadChildComponents(_vesselId, SelectedCategoryComponent.ComponentId, SelectedCategoryComponent.SyaId, SelectedCategoryComponent.CategoryId, _systemAreaId, _useTreeWithComponentHierarchy, _isComponentLocated);
 
-                loadTasks.Add(s);
+                loadTasks.Add(loadChildrenTask);
 
                 Task whenAllFinalTask = Task.WhenAll(loadTasks);
 

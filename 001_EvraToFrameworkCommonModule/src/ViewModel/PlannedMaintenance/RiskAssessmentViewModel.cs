@@ -858,9 +858,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         private void RemoveRiskAssessment()
         {
-            VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     AddIsDirty();
                     if (_workActivityListForDelete == null)
@@ -1044,9 +1044,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
         private void RemoveHazard()
         {
-            VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     AddIsDirty();
 
@@ -1261,9 +1261,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                     // FirstOrDefault calls throw on null.
                     if ((WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Count(x => x.RiskArea != "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards.Count > 0) > 1) || (WorkActivityList.FirstOrDefault(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).ActiveHazards.Count > 1))
                     {
-                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", (obj) =>
+                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", (confirmed) =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 ChangeHazardStatus();
                             }
@@ -1278,9 +1278,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 {
                     if (!IsActivated)
                     {
-                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", (obj) =>
+                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", (confirmed) =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 ChangeHazardStatus();
                             }
@@ -1485,9 +1485,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
                         else if(!string.IsNullOrWhiteSpace(x.PrzId))
                         {
-                            var list = new SpecialisedObservableCollection<HazardDetailViewModel>();
-                            list.Add(x);
-                            var data = SetAdditionalHazardDetail(list);
+                            var hazards = new SpecialisedObservableCollection<HazardDetailViewModel>();
+                            hazards.Add(x);
+                            var data = SetAdditionalHazardDetail(hazards);
 
                             if(data != null && data.Any())
                             {

@@ -256,37 +256,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             _parameter = parameter;
             if (parameter is Dictionary<string, object>)
             {
-                Dictionary<string, object> dictionary = parameter as Dictionary<string, object>;
-                if (dictionary != null)
+                Dictionary<string, object> parameters = parameter as Dictionary<string, object>;
+                if (parameters != null)
                 {
-                    _portId = Convert.ToString(dictionary["PortId"]);
-                    _parentId = Convert.ToString(dictionary["ParentId"]);
-                    _vesselId = dictionary.ContainsKey("VesselId") ? Convert.ToString(dictionary["VesselId"]) : null;
-                    _hasAlertTab = dictionary.ContainsKey("HasAlertTab") ? Convert.ToBoolean(dictionary["HasAlertTab"]) : false;
-                    _hasServiceTab = dictionary.ContainsKey("HasServiceTab") ? Convert.ToBoolean(dictionary["HasServiceTab"]) : false;
-                    _hasAgentTab = dictionary.ContainsKey("HasAgentTab") ? Convert.ToBoolean(dictionary["HasAgentTab"]) : false;
-                    _hasCompaniesTab = dictionary.ContainsKey("HasCompaniesTab") ? Convert.ToBoolean(dictionary["HasCompaniesTab"]) : false;
-                    IsInViewMode = dictionary.ContainsKey("IsInViewMode") ? Convert.ToBoolean(dictionary["IsInViewMode"]) : false;
-                    _isFromPortPlanningHeader = dictionary.ContainsKey("IsFromPortPlanningHeader") ? Convert.ToBoolean(dictionary["IsFromPortPlanningHeader"]) : false;
-                    _isPortPlanningVesselView = dictionary.ContainsKey("IsVesselView") ? Convert.ToBoolean(dictionary["IsVesselView"]) : false;
-                    _isFromAddEditPortCall = dictionary.ContainsKey("IsFromAddEditPortCall") ? Convert.ToBoolean(dictionary["IsFromAddEditPortCall"]) : false;
-                    if (dictionary.ContainsKey("PosIdList") && dictionary["PosIdList"] is List<string>)
+                    _portId = Convert.ToString(parameters["PortId"]);
+                    _parentId = Convert.ToString(parameters["ParentId"]);
+                    _vesselId = parameters.ContainsKey("VesselId") ? Convert.ToString(parameters["VesselId"]) : null;
+                    _hasAlertTab = parameters.ContainsKey("HasAlertTab") ? Convert.ToBoolean(parameters["HasAlertTab"]) : false;
+                    _hasServiceTab = parameters.ContainsKey("HasServiceTab") ? Convert.ToBoolean(parameters["HasServiceTab"]) : false;
+                    _hasAgentTab = parameters.ContainsKey("HasAgentTab") ? Convert.ToBoolean(parameters["HasAgentTab"]) : false;
+                    _hasCompaniesTab = parameters.ContainsKey("HasCompaniesTab") ? Convert.ToBoolean(parameters["HasCompaniesTab"]) : false;
+                    IsInViewMode = parameters.ContainsKey("IsInViewMode") ? Convert.ToBoolean(parameters["IsInViewMode"]) : false;
+                    _isFromPortPlanningHeader = parameters.ContainsKey("IsFromPortPlanningHeader") ? Convert.ToBoolean(parameters["IsFromPortPlanningHeader"]) : false;
+                    _isPortPlanningVesselView = parameters.ContainsKey("IsVesselView") ? Convert.ToBoolean(parameters["IsVesselView"]) : false;
+                    _isFromAddEditPortCall = parameters.ContainsKey("IsFromAddEditPortCall") ? Convert.ToBoolean(parameters["IsFromAddEditPortCall"]) : false;
+                    if (parameters.ContainsKey("PosIdList") && parameters["PosIdList"] is List<string>)
                     {
-                        _posIds = dictionary["PosIdList"] as List<string>;
+                        _posIds = parameters["PosIdList"] as List<string>;
                     }
-                    if (dictionary.ContainsKey("StartDate") && dictionary["StartDate"] is DateTime)
+                    if (parameters.ContainsKey("StartDate") && parameters["StartDate"] is DateTime)
                     {
-                        _startDate = (DateTime)dictionary["StartDate"];
+                        _startDate = (DateTime)parameters["StartDate"];
                     }
-                    if (dictionary.ContainsKey("IsSPEvent") && dictionary["IsSPEvent"] is bool)
+                    if (parameters.ContainsKey("IsSPEvent") && parameters["IsSPEvent"] is bool)
                     {
-                        _isSPEvent = (bool)dictionary["IsSPEvent"];
+                        _isSPEvent = (bool)parameters["IsSPEvent"];
                     }
                     // Any DateTime value passes this check, because a boxed DateTime? is a plain
                     // DateTime or null.
-                    if (dictionary.ContainsKey("ToDate") && dictionary["ToDate"] is DateTime?)
+                    if (parameters.ContainsKey("ToDate") && parameters["ToDate"] is DateTime?)
                     {
-                        _endDate = (DateTime?)dictionary["ToDate"];
+                        _endDate = (DateTime?)parameters["ToDate"];
                     }
                 }
             }

@@ -218,16 +218,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
         {
             bool isEven = false;
             int statusNumber = 1;
-            foreach (OrderStatus obj in statisticCollection)
+            foreach (OrderStatus orderStatus in statisticCollection)
             {
                 // AlterationCount alternates 0, 1, 0, 1 in list order, starting at 0 for the first
                 // row. StatusNumber runs from 1 upward, so a list of 9 rows is numbered 1 to 9.
-                obj.AlterationCount = isEven ? 1 : 0;
-                obj.StatusNumber = statusNumber++;
+                orderStatus.AlterationCount = isEven ? 1 : 0;
+                orderStatus.StatusNumber = statusNumber++;
                 // Rows are appended without clearing first; callers rely on ResetProperties having
                 // emptied OrderTrackList beforehand, otherwise a second call duplicates every
                 // stage.
-                OrderTrackList.Add(obj);
+                OrderTrackList.Add(orderStatus);
                 isEven = !isEven;
             }
 

@@ -412,17 +412,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         /// <summary>
         /// Callback from the link dialog; a null selection changes nothing.
         /// </summary>
-        public void OnContactLinked(CompanyContactViewModel obj)
+        public void OnContactLinked(CompanyContactViewModel contact)
         {
-            if (obj != null)
+            if (contact != null)
             {
                 // Each assignment goes through its property setter, so each marks dirty and
                 // notifies on its own.
-                this.ContactId = obj.CompanyContactId;
-                this.ContactPersonPosition = obj.JobTitle;
+                this.ContactId = contact.CompanyContactId;
+                this.ContactPersonPosition = contact.JobTitle;
                 // Name is first and last joined by one space; "Ann" and "Lee" give "Ann Lee", and
                 // null parts become empty, giving a leading or trailing space.
-                this.ContactPerson = obj.FirstName + " " + obj.LastName;
+                this.ContactPerson = contact.FirstName + " " + contact.LastName;
             }
         }
 
@@ -430,9 +430,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         /// Callback from the add/edit contact view: the new contact becomes this record's contact,
         /// as a linked one does. A null result changes nothing.
         /// </summary>
-        public void OnContactAdded(CompanyContactViewModel obj)
+        public void OnContactAdded(CompanyContactViewModel contact)
         {
-            OnContactLinked(obj);
+            OnContactLinked(contact);
         }
         #endregion
 

@@ -144,13 +144,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
         /// id-less rows open nothing. The details panel is torn down only once nothing is selected,
         /// and this runs on the UI thread because it changes a bound property.
         /// </summary>
-        protected void OnSelectedChatChanged(VChatChannelItemResponseViewModel obj)
+        protected void OnSelectedChatChanged(VChatChannelItemResponseViewModel selectedChat)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.channelId) && !obj.IsNewChat)
+            if (selectedChat != null && !string.IsNullOrWhiteSpace(selectedChat.channelId) && !selectedChat.IsNewChat)
             {
-                OpenVChatChannel(obj.channelId);
+                OpenVChatChannel(selectedChat.channelId);
             }
-            else if (obj != null && obj.IsNewChat)
+            else if (selectedChat != null && selectedChat.IsNewChat)
             {
                 OpenNewChat();
             }

@@ -188,17 +188,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		/// </summary>
 		protected override void ExecuteDelete()
 		{
-			List<GenericHazardAnswerDetailViewModel> list = (from detail in this
+			List<GenericHazardAnswerDetailViewModel> selectedRows = (from detail in this
 				where detail.IsSelected
 				select detail).ToList();
 			// All selected rows are removed. CanDelete only checks that at least one selected row
 			// is not cancelled.
-			list.ForEach(delegate(GenericHazardAnswerDetailViewModel item)
+			selectedRows.ForEach(delegate(GenericHazardAnswerDetailViewModel item)
 			{
 				item.RhaCancelled = true;
 			});
-			RemoveRange(list);
-			DeletedRecords.AddRange(list);
+			RemoveRange(selectedRows);
+			DeletedRecords.AddRange(selectedRows);
 			UpdateIsAllSelectedInternally();
 			IsAllDetailsValid();
 			UpdateRhaDefaultIfMissing();
@@ -320,28 +320,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			// Visible rows are kept unless they are both new and cancelled. From the deleted ones,
 			// only rows that already have an RhaId are added, so a row created and deleted in this
 			// session is never sent.
-			List<GenericHazardAnswerDetail> list = (from item in this
+			List<GenericHazardAnswerDetail> editedAnswers = (from item in this
 				where !item.IsNew || !item.RhaCancelled
 				select item.Entity).ToList();
-			list.AddRange(from item in DeletedRecords
+			editedAnswers.AddRange(from item in DeletedRecords
 				where !string.IsNullOrWhiteSpace(item.RhaId)
 				select item.Entity);
-			return list;
+			return editedAnswers;
 		}
 
 		public bool IsAllDetailsValid()
 		{
 			// An empty list counts as invalid. Otherwise every non-cancelled row is validated,
 			// with no early exit, so each row gets its own error state.
-			bool flag = this.Any<GenericHazardAnswerDetailViewModel>();
-			if (flag)
+			bool allValid = this.Any<GenericHazardAnswerDetailViewModel>();
+			if (allValid)
 			{
 				foreach (GenericHazardAnswerDetailViewModel item in this.Where((GenericHazardAnswerDetailViewModel item) => !item.RhaCancelled))
 				{
-					flag = item.Validate() && flag;
+					allValid = item.Validate() && allValid;
 				}
 			}
-			return flag;
+			return allValid;
 		}
 
 		public void UpdateRhaDefaultIfMissing()
@@ -366,19 +366,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
 		private List<GenericHazardAnswerDetail> GetAnswerDetailsForSelectedAnswerType()
 		{
-			List<GenericHazardAnswerDetail> list = (from x in AnswerTypes
+			List<GenericHazardAnswerDetail> answerDetails = (from x in AnswerTypes
 				select new GenericHazardAnswerDetail
 				{
 					RhtId = x.RhtId,
 					RhtValue = x.RhtValue
 				}).ToList();
-			if (list != null && list.Any())
+			if (answerDetails != null && answerDetails.Any())
 			{
 				// The first generated answer becomes the default, matching the rule that a list
 				// holds one default.
-				list.First().RhaDefault = true;
+				answerDetails.First().RhaDefault = true;
 			}
-			return list;
+			return answerDetails;
 		}
 
 		private void UpdateCanAddNewRow()

@@ -795,8 +795,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             // makes the second group false, so neither raises. Any other pair, including a move
             // from or to null, raises. Changing one operand without its mirror would make the
             // suppression one-way.
-            bool b = (VmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_OfficeManagement) || _previousVmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_ManagingOwner)) && (_previousVmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_OfficeManagement) || VmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_ManagingOwner));
-            if (b)
+            bool raiseVmoIdChange = (VmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_OfficeManagement) || _previousVmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_ManagingOwner)) && (_previousVmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_OfficeManagement) || VmoId != EnumsHelper.GetKeyValue(ManagementTypeApplicableForGeneratingCompany.VesselManagementType_ManagingOwner));
+            if (raiseVmoIdChange)
             {
                 RaiseVmoIdChanged();
             }

@@ -1098,9 +1098,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
             {
                 // The recalculation runs inside the confirm callback, so the expiry date changes
                 // only when the user answers yes. Any other answer keeps the date the user typed.
-                VMService.DialogService.Confirm("Validity has been changed.\r\nWould you like to reset the Expiry Date as well?", obj =>
+                VMService.DialogService.Confirm("Validity has been changed.\r\nWould you like to reset the Expiry Date as well?", confirmed =>
                 {
-                    if (obj == true)
+                    if (confirmed == true)
                     {
                         // Expiry is issue date plus the validity in months, minus one day, so the
                         // certificate lapses the day before the anniversary. Example: issued 15

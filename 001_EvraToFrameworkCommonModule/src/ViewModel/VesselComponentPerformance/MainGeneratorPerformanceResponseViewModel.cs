@@ -319,18 +319,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
             // Empty string when both times are null; with only EndTime the result starts with " -
             // ".
-            string val = "";
+            string duration = "";
             if (StartTime.HasValue)
             {
                 // Hour is 0-23 from the DateTime, so the range shows 24-hour time regardless of
                 // culture.
-                val = StartTime.Value.Hour.ToString() + ":" + StartTime.Value.Minute.ToString();
+                duration = StartTime.Value.Hour.ToString() + ":" + StartTime.Value.Minute.ToString();
             }
             if (EndTime.HasValue)
             {
-                val = val + " - "+ EndTime.Value.Hour.ToString() + ":" + EndTime.Value.Minute.ToString();
+                duration = duration + " - "+ EndTime.Value.Hour.ToString() + ":" + EndTime.Value.Minute.ToString();
             }
-                return val;
+                return duration;
         }
 
         private void OnInitialised()

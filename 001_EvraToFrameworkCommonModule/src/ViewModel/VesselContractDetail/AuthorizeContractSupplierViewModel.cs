@@ -348,14 +348,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
             // filters on all four.
             if (!string.IsNullOrWhiteSpace(ContractSupplierEntity.VesselId) && !string.IsNullOrWhiteSpace(ContractSupplierEntity.AccId) && !string.IsNullOrWhiteSpace(ContractSupplierEntity.CurrenyId) && !string.IsNullOrWhiteSpace(ContractSupplierEntity.CmpId))
             {
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary.Add("VesselId", ContractSupplierEntity.VesselId);
-                dictionary.Add("SupplierId", ContractSupplierEntity.CmpId);
-                dictionary.Add("CurrencyId", ContractSupplierEntity.CurrenyId);
-                dictionary.Add("AccId", ContractSupplierEntity.AccId);
+                Dictionary<string, object> orderPickerParameters = new Dictionary<string, object>();
+                orderPickerParameters.Add("VesselId", ContractSupplierEntity.VesselId);
+                orderPickerParameters.Add("SupplierId", ContractSupplierEntity.CmpId);
+                orderPickerParameters.Add("CurrencyId", ContractSupplierEntity.CurrenyId);
+                orderPickerParameters.Add("AccId", ContractSupplierEntity.AccId);
                 // The picker calls this back with the chosen order.
-                dictionary.Add("ActionToBePerformed", new Action<Dictionary<string, object>>(OnOrderSelect));
-                VMService.ModuleNavigationService.Vessel.NavigateSelectRollingPOOrder(NavigationContext, dictionary);
+                orderPickerParameters.Add("ActionToBePerformed", new Action<Dictionary<string, object>>(OnOrderSelect));
+                VMService.ModuleNavigationService.Vessel.NavigateSelectRollingPOOrder(NavigationContext, orderPickerParameters);
             }
             else
             {

@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             }
             // If no navigation parameter was given, the multi-select and association-check flags
             // default to false.
-            var obj = new LinkEPermitNavigationParameter
+            var linkParameter = new LinkEPermitNavigationParameter
                       {
                           VesselId = _vesselId,
                           EPermitParentId = _ePermitHierarchyResponse?.EpmParentId,
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
                           ToDate= EstimatedEndDate.Value,
                           PopupOriginModule=_parameter?.PopupOriginModule,
                       };
-            VMService.ModuleNavigationService.Common.NavigateToLinkVesselEPermitView(NavigationContext, obj);
+            VMService.ModuleNavigationService.Common.NavigateToLinkVesselEPermitView(NavigationContext, linkParameter);
         }
         #endregion METHOD
 

@@ -746,11 +746,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 			VMService.DialogService.Confirm("Do you want to unlink selected permit?", DeletePermit);
 		}
 
-		private void DeletePermit(bool? obj)
+		private void DeletePermit(bool? confirmed)
 		{
 			// A null result, as when the dialog is dismissed, is treated like "no", so only an
 			// explicit confirmation unlinks the permit.
-			if(obj == true && OnDeleted != null)
+			if(confirmed == true && OnDeleted != null)
             {
 				OnDeleted(this);
             }

@@ -751,11 +751,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 
         private void NavigateVoyageReportWithAutoOpen()
         {
-            VMService.DialogService.Confirm("Activity status must be Confirmed to add an event. Will you like to update the status for activity?", obj =>
+            VMService.DialogService.Confirm("Activity status must be Confirmed to add an event. Will you like to update the status for activity?", confirmed =>
             {
                 // Only an explicit yes goes on to edit the activity; a no or a dismissed dialog,
                 // both null and false, does nothing.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     EditActivity();
                 }

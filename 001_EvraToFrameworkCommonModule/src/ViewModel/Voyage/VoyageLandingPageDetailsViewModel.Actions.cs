@@ -193,16 +193,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// </summary>
         private List<Lookup> GetEnumKeyDescription<T>() where T : struct, IConvertible
         {
-            var list = new List<Lookup>();
+            var lookups = new List<Lookup>();
             foreach (T item in Enum.GetValues(typeof(T)))
             {
-                list.Add(new Lookup
+                lookups.Add(new Lookup
                 {
                     Identifier = item.GetKeyValue(),
                     Description = item.GetDescription()
                 });
             }
-            return list;
+            return lookups;
         }
 
         private void OpenToPortServices()

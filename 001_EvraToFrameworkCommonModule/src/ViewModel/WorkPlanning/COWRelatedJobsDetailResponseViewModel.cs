@@ -884,11 +884,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }                        
         }
 
-        private void UpdateSafetyPrecautionCount(bool obj)
+        private void UpdateSafetyPrecautionCount(bool saved)
         {
             // Only a true message triggers a refresh. A false message is ignored, and the owner is
             // not notified.
-            if (obj)
+            if (saved)
             {
                 OnItemUpdated?.Invoke();
                 // Discarded so the messenger handler returns at once. The count is reloaded from

@@ -115,9 +115,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			// The callback runs after the user answers, so the selection is read again here and
 			// may differ from SelectedItem. A cancelled or dismissed prompt (null or false)
 			// changes nothing.
-			VMService.DialogService.Confirm("Are you sure to remove the selected crew ?", (obj) =>
+			VMService.DialogService.Confirm("Are you sure to remove the selected crew ?", (confirmed) =>
 			{
-				if (obj.HasValue && obj.Value)
+				if (confirmed.HasValue && confirmed.Value)
 				{
 					//Get the records which are selected
 					if (Items != null && Items.Where(x => !x.IsDeleted).Any(x => x.IsSelected))

@@ -3793,9 +3793,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// <summary>
         /// Only a true payload triggers the refresh. A false message is ignored.
         /// </summary>
-        private void UpdateSafetyPrecautionCount(bool obj)
+        private void UpdateSafetyPrecautionCount(bool saved)
         {
-            if (obj && OnItemUpdate != null)
+            if (saved && OnItemUpdate != null)
             {
                 this.OnItemUpdate();
             }

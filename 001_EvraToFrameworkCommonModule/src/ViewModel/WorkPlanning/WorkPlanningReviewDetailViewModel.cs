@@ -1122,10 +1122,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
-        private void UpdateSafetyPrecautionCount(bool obj)
+        private void UpdateSafetyPrecautionCount(bool saved)
         {
             // Only a true message triggers a reload.
-            if (obj)
+            if (saved)
             {
                 if (OnItemUpdated != null)
                 {

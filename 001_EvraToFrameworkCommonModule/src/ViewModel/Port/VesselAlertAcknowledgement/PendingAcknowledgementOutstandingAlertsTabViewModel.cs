@@ -205,18 +205,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             // Check if navigation parameter is a dictionary
             if (parameter is Dictionary<string, object>)
             {
-                var dictionary = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
-                if (dictionary != null)
+                if (parameters != null)
                 {
                     // Extract vessel id
-                    this._vesselId = Convert.ToString(dictionary["VesselId"]);
+                    this._vesselId = Convert.ToString(parameters["VesselId"]);
 
                     // Extract navigation parameter has only pending alerts
-                    this._hasOnlyPendingAlerts = dictionary.ContainsKey("HasOnlyPendingAlerts") ? Convert.ToBoolean(dictionary["HasOnlyPendingAlerts"]) : false;
+                    this._hasOnlyPendingAlerts = parameters.ContainsKey("HasOnlyPendingAlerts") ? Convert.ToBoolean(parameters["HasOnlyPendingAlerts"]) : false;
 
                     // Extract if view mode
-                    this._isInViewMode = dictionary.ContainsKey("IsViewMode") ? Convert.ToBoolean(dictionary["IsViewMode"]) : false;
+                    this._isInViewMode = parameters.ContainsKey("IsViewMode") ? Convert.ToBoolean(parameters["IsViewMode"]) : false;
                 }
             }
         }

@@ -344,31 +344,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// </summary>
         public override bool Validate()
         {
-            bool flag = true;
+            bool childrenValid = true;
 
             if (EnableDigitalVerification != null)
             {
-                flag &= EnableDigitalVerification.Validate();
+                childrenValid &= EnableDigitalVerification.Validate();
             }
 
             if (EnableFuelAcknoledgement != null)
             {
-                flag &= EnableFuelAcknoledgement.Validate();
+                childrenValid &= EnableFuelAcknoledgement.Validate();
             }
             if (MaxEventDays != null)
             {
-                flag &= MaxEventDays.Validate();
+                childrenValid &= MaxEventDays.Validate();
             }
             if (AdditionalEvent != null)
             {
-                flag &= AdditionalEvent.Validate();
+                childrenValid &= AdditionalEvent.Validate();
             }
             if (SubmitAudit != null)
             {
-                flag &= SubmitAudit.Validate();
+                childrenValid &= SubmitAudit.Validate();
             }
 
-            return base.Validate() && flag;
+            return base.Validate() && childrenValid;
         }
 
         /// <summary>

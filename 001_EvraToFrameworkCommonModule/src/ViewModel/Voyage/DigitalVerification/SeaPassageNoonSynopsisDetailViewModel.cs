@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         private void CalculateTimeDifference()
         {
             TimeSpan? ts;
-            string str = null;
+            string hoursAndMinutes = null;
             // The result is null when either date is missing, and then TimeDifference is cleared.
             ts = (ToDate != null && FromDate != null) ? (ToDate - FromDate) : null;
             // A zero or negative span, where ToDate is at or before FromDate, also clears
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                 // Hours are whole hours over the full span, not just the hours part. For example,
                 // 1 day 2 h 5 min gives "26:05".
-                str = ((int)ts.Value.TotalHours).ToString("0#") + ":" + ts.Value.Minutes.ToString("0#");
+                hoursAndMinutes = ((int)ts.Value.TotalHours).ToString("0#") + ":" + ts.Value.Minutes.ToString("0#");
                 TimeSpan at = TimeSpan.Parse(ts.Value.ToString());
                 // Hours are rounded to two decimals. For example, 2 h 20 min is 2.3333 h, which
                 // gives "2.33" and then 2.33m. With the "#.00" format, half an hour becomes ".50",
@@ -613,7 +613,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             }
             else
             {
-                str = "";
+                hoursAndMinutes = "";
                 TimeDifference = null;
             }
         }
