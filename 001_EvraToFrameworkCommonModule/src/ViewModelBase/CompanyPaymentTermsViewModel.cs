@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (this.CopIsOnHold.HasValue)
             {
                 isOnHold = this.CopIsOnHold;
-                // num is 1 only when CopIsOnHold holds false; true and null both give 0.
+                // holdLifted is 1 only when CopIsOnHold holds false; true and null both give 0.
                 holdLifted = !isOnHold.Value ? 1 : 0;
             }
             else

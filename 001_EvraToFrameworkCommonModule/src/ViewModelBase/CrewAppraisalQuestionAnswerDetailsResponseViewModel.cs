@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Keeps single selection exclusive: every answer is cleared, then the one matching obj's
+        /// Keeps single selection exclusive: every answer is cleared, then the one matching selectedAnswer's
         /// QalId is marked. If two answers share that QalId, only the first is marked.
         /// </summary>
         private void SetSingleSelectionValue(CrewAppraisalQuestionAnswerListViewModel selectedAnswer)
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // callback, which recounts while the loop runs.
                 AnswerList.ToList().ForEach(x => x.IsSelectedAnswer = false);
             }
-            // FirstOrDefault returns null if no answer has obj's QalId, and setting
+            // FirstOrDefault returns null if no answer has selectedAnswer's QalId, and setting
             // IsSelectedAnswer on it then throws. The chosen item must come from this list.
             AnswerList.FirstOrDefault(x => x.QalId == selectedAnswer.QalId).IsSelectedAnswer = true;
         }

@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// obj is the row passed as the command parameter, and all navigation values are read from
+        /// crewRow is the row passed as the command parameter, and all navigation values are read from
         /// it. The Entity check only looks at this instance.
         /// </summary>
         private void NavigateToCrewContract(MismatchedCrewDetailsViewModel crewRow)

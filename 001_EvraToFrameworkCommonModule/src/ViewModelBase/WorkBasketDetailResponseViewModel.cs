@@ -3235,7 +3235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// obj reports whether the mapping was saved. The owning list is refreshed only on success.
+        /// isSaved reports whether the mapping was saved. The owning list is refreshed only on success.
         /// </summary>
         private void RefreshList(bool isSaved)
         {
