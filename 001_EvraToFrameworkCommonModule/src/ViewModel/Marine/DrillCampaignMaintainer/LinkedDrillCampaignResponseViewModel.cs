@@ -958,7 +958,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         private void Unlink()
         {
             VMService.DialogService.Confirm("Do you want to unlink selected link?", confirmed => {
-                // obj is a nullable answer; a closed dialog (null) counts the same as No.
+                // confirmed is a nullable answer; a closed dialog (null) counts the same as No.
                 if (confirmed != null && confirmed.Value)
                 {
                     // The server is called only when this is a final delete and the link already
