@@ -177,38 +177,38 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel
         private PMSNavigationParameter TransformFromDictionaryToNavigationParameter(object parameter)
         {
             var navigationParameter = new PMSNavigationParameter();
-            var dictionary = parameter as Dictionary<string, object>;
-            if (dictionary != null)
+            var parameters = parameter as Dictionary<string, object>;
+            if (parameters != null)
             {
-                if (dictionary.ContainsKey("WorkOrderRequest"))
+                if (parameters.ContainsKey("WorkOrderRequest"))
                 {
                     // The "as" casts yield null when a value has another type, while the bool
                     // casts below throw on a mismatched or null value.
-                    navigationParameter.WorkOrderRequest = dictionary["WorkOrderRequest"] as WorkBasketDetailRequest;
+                    navigationParameter.WorkOrderRequest = parameters["WorkOrderRequest"] as WorkBasketDetailRequest;
                 }
-                if (dictionary.ContainsKey("UserMenuItemParam"))
+                if (parameters.ContainsKey("UserMenuItemParam"))
                 {
-                    navigationParameter.SelectedVessel = dictionary["UserMenuItemParam"] as UserMenuItem;
+                    navigationParameter.SelectedVessel = parameters["UserMenuItemParam"] as UserMenuItem;
                 }
-                if (dictionary.ContainsKey("WorkOrderId"))
+                if (parameters.ContainsKey("WorkOrderId"))
                 {
-                    navigationParameter.WorkOrderId = dictionary["WorkOrderId"] as string;
+                    navigationParameter.WorkOrderId = parameters["WorkOrderId"] as string;
                 }
-                if (dictionary.ContainsKey("IsFromVesselDashboard"))
+                if (parameters.ContainsKey("IsFromVesselDashboard"))
                 {
-                    navigationParameter.IsFromVesselDashboard = (bool)dictionary["IsFromVesselDashboard"];
+                    navigationParameter.IsFromVesselDashboard = (bool)parameters["IsFromVesselDashboard"];
                 }
-                if (dictionary.ContainsKey("SpareDetail"))
+                if (parameters.ContainsKey("SpareDetail"))
                 {
-                    navigationParameter.SpareDetail = dictionary["SpareDetail"] as SearchSparePartRequest;
+                    navigationParameter.SpareDetail = parameters["SpareDetail"] as SearchSparePartRequest;
                 }
-                if (dictionary.ContainsKey("VesselInventoryId"))
+                if (parameters.ContainsKey("VesselInventoryId"))
                 {
-                    navigationParameter.VesselInventoryId = dictionary["VesselInventoryId"] as string;
+                    navigationParameter.VesselInventoryId = parameters["VesselInventoryId"] as string;
                 }
-                if (dictionary.ContainsKey("LocateComponent"))
+                if (parameters.ContainsKey("LocateComponent"))
                 {
-                    navigationParameter.LocateComponent = (bool)dictionary["LocateComponent"];
+                    navigationParameter.LocateComponent = (bool)parameters["LocateComponent"];
                 }
             }
             return navigationParameter;

@@ -82,12 +82,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 item.CurrentReading = velocityValue;
                 item.ConditionColor = "#8A2BE2";
 
-                var item1 = new CBMTaskParameterValueViewModel(new CBMTaskParameterValue { ParameterName = "Displacement", ParameterUnit = "MM", MaximumRange = 50, MinimumRange = 10 }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
-                item1.CurrentReading = displacementValue;
-                item1.ConditionColor = "#00B200";
+                var displacementParameter = new CBMTaskParameterValueViewModel(new CBMTaskParameterValue { ParameterName = "Displacement", ParameterUnit = "MM", MaximumRange = 50, MinimumRange = 10 }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
+                displacementParameter.CurrentReading = displacementValue;
+                displacementParameter.ConditionColor = "#00B200";
 
                 this.Add(item);
-                this.Add(item1);
+                this.Add(displacementParameter);
             }
         }
 

@@ -193,10 +193,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         private int? ConvertToValue(string source)
         {
-            int value = 0;
-            if(!string.IsNullOrWhiteSpace(source) && int.TryParse(source, out value) && value > 0)
+            int parsedValue = 0;
+            if(!string.IsNullOrWhiteSpace(source) && int.TryParse(source, out parsedValue) && parsedValue > 0)
             {
-                return value;
+                return parsedValue;
             }
             return null;
         }

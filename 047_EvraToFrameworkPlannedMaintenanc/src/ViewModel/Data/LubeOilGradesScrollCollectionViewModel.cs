@@ -219,14 +219,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private object GetSparesList()
         {
-            var list = new List<SearchPartResponseViewModel>();
+            var parts = new List<SearchPartResponseViewModel>();
             this.Items.ForEach(x =>
             {
                 if (x.MappedConsumablesCollection != null && x.MappedConsumablesCollection.Any())
                 {
                     foreach (var item in x.MappedConsumablesCollection.Where(y => !string.IsNullOrWhiteSpace(y.VivId)))
                     {
-                        list.Add(new SearchPartResponseViewModel(new SearchPartResponse
+                        parts.Add(new SearchPartResponseViewModel(new SearchPartResponse
                         {
                             VesselInventoryId = item.VivId,
                             PartName = item.PartName
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 }
             });
 
-            return list;
+            return parts;
         }
 
         private void OpenAddNewSpareView(object orderLineParameter)

@@ -115,8 +115,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
       // list holding only rows that have a CtvId.
       if (this.Entity.CBMTaskParameterValue.Any<CBMTaskParameterValue>(x => string.IsNullOrWhiteSpace(x.CtvId)))
       {
-        List<CBMTaskParameterValue> list = this.Entity.CBMTaskParameterValue.Where<CBMTaskParameterValue>(x => string.IsNullOrWhiteSpace(x.CtvId)).ToList<CBMTaskParameterValue>();
-        foreach (CBMTaskParameterValue parameterValue in list)
+        List<CBMTaskParameterValue> newParameterValues = this.Entity.CBMTaskParameterValue.Where<CBMTaskParameterValue>(x => string.IsNullOrWhiteSpace(x.CtvId)).ToList<CBMTaskParameterValue>();
+        foreach (CBMTaskParameterValue parameterValue in newParameterValues)
           this.Entity.CBMTaskParameterValue.Remove(parameterValue);
       }
       this.SetVibrationAnalysisParameters();

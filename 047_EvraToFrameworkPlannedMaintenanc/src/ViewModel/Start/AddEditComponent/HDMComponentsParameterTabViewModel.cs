@@ -362,14 +362,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
 
         private void Map(IEnumerable selectedTypes)
         {
-            var list = selectedTypes.OfType<SymptomsWrapper<HotelDefectAttributeDetail>>().ToList();
+            var typesToAdd = selectedTypes.OfType<SymptomsWrapper<HotelDefectAttributeDetail>>().ToList();
 
-            if (list != null && list.Any() && SelectedTypes != null && DefectTypes != null && _allTypes != null)
+            if (typesToAdd != null && typesToAdd.Any() && SelectedTypes != null && DefectTypes != null && _allTypes != null)
             {
                 // Items already in SelectedTypes with the same HdaId are skipped, so mapping twice
                 // never duplicates a row.
-                SelectedTypes.AddRange(list.Where(r => !SelectedTypes.Any(i => i.Symptom.HdaId == r.Symptom.HdaId)));
-                list.ForEach(r =>
+                SelectedTypes.AddRange(typesToAdd.Where(r => !SelectedTypes.Any(i => i.Symptom.HdaId == r.Symptom.HdaId)));
+                typesToAdd.ForEach(r =>
                 {
                     // Items are matched by HdaId rather than by reference. When there is no match,
                     // Remove is given null and nothing is removed.
@@ -398,14 +398,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
 
         private void Unmap(IEnumerable selectedTypes)
         {
-            var list = selectedTypes.OfType<SymptomsWrapper<HotelDefectAttributeDetail>>().ToList();
+            var typesToRemove = selectedTypes.OfType<SymptomsWrapper<HotelDefectAttributeDetail>>().ToList();
 
             // Unmapping does nothing when the mapped list is empty.
-            if (list != null && list.Any() && SelectedTypes != null && SelectedTypes.Any() && DefectTypes != null && _allTypes != null)
+            if (typesToRemove != null && typesToRemove.Any() && SelectedTypes != null && SelectedTypes.Any() && DefectTypes != null && _allTypes != null)
             {
-                SelectedTypes.RemoveRange(list);
+                SelectedTypes.RemoveRange(typesToRemove);
                 // Types already present in the available list are not added again.
-                DefectTypes.AddRange( list.Where(r => !DefectTypes.Any(i => i.Symptom.HdaId == r.Symptom.HdaId)));
+                DefectTypes.AddRange( typesToRemove.Where(r => !DefectTypes.Any(i => i.Symptom.HdaId == r.Symptom.HdaId)));
 
                 SortGrids();
 

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         {
             if (IsInDesignMode)
             {
-                int value = 100;
+                int estimatedPrice = 100;
                 SpareDetailsView = new SparesDetailsViewModel
                 {
                     IsVisible = true
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
                 {
                     VesselInventoryName = "Part Name1",
                     DrawingPosition = "54763892",
-                    EstimatedPrice = value,
+                    EstimatedPrice = estimatedPrice,
                     IsCertificateRequired = true,
                     IsConsumable = true,
                     IsCritical = true,

@@ -467,15 +467,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             {
                 foreach (var item in previousFeedback)
                 {
-                    foreach (var obj in PreviousFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
+                    foreach (var previousFeedback in PreviousFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
                     {
-                        obj.OrderRating = item.OrderRating;
-                        obj.OrderComment = item.OrderComment;
-                        obj.OrrId = item.OrrId;
+                        previousFeedback.OrderRating = item.OrderRating;
+                        previousFeedback.OrderComment = item.OrderComment;
+                        previousFeedback.OrrId = item.OrrId;
                     }
-                    foreach (var obj in CurrentFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
+                    foreach (var currentFeedback in CurrentFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
                     {
-                        obj.OrrId = item.OrrId;
+                        currentFeedback.OrrId = item.OrrId;
                     }
                 }
                 if (SharedData != null)

@@ -43,9 +43,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 // ToList takes a snapshot of the query first, because removing items while
                 // enumerating the lazy Where over the same collection would throw.
-                foreach (var obj in jobIntervalValues.ToList())
+                foreach (var jobIntervalValue in jobIntervalValues.ToList())
                 {
-                    SharedObject.Entity.JobIntervalValue.Remove(obj);
+                    SharedObject.Entity.JobIntervalValue.Remove(jobIntervalValue);
                 }
             }
         }

@@ -279,11 +279,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         /// </summary>
         protected override void Refresh(Object parameter)
         {
-            var dictionary = parameter as System.Collections.Generic.Dictionary<string, object>;
-            if (dictionary != null)
+            var parameters = parameter as System.Collections.Generic.Dictionary<string, object>;
+            if (parameters != null)
             {
                 // A direct cast is used, so a value of any other type throws here.
-                var key = (DummyEntityViewModel)dictionary["HseAssessmentKey"];
+                var key = (DummyEntityViewModel)parameters["HseAssessmentKey"];
 
                 if (key != null)
                 {

@@ -87,10 +87,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 // and no matching is done.
                 if (this.Entity != null && this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !x.IsDeleted))
                 {
-                    List<CBMTaskParameterValueViewModel> list = this.FuelOilParameterList.Where(x => !x.IsDeleted).ToList();
-                    if (list != null && list.Any())
+                    List<CBMTaskParameterValueViewModel> activeFuelOilParameters = this.FuelOilParameterList.Where(x => !x.IsDeleted).ToList();
+                    if (activeFuelOilParameters != null && activeFuelOilParameters.Any())
                     {
-                        foreach (CBMTaskParameterValueViewModel item in list)
+                        foreach (CBMTaskParameterValueViewModel item in activeFuelOilParameters)
                         {
                             // A non-empty CtvId marks a value that is already stored, so it is
                             // updated in place. An empty one is new and its entity is appended.
@@ -127,10 +127,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
                 else
                 {
-                    List<CBMTaskParameterValueViewModel> list = this.FuelOilParameterList.ToList();
-                    if (list != null && list.Any())
+                    List<CBMTaskParameterValueViewModel> fuelOilParameters = this.FuelOilParameterList.ToList();
+                    if (fuelOilParameters != null && fuelOilParameters.Any())
                     {
-                        foreach (CBMTaskParameterValueViewModel item in list)
+                        foreach (CBMTaskParameterValueViewModel item in fuelOilParameters)
                         {
                             this.Entity.CBMTaskParameterValue.Add(item.Entity);
                         }

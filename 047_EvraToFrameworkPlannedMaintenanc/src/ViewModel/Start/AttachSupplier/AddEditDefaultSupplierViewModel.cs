@@ -390,7 +390,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AttachSupplier
         {
 
             string spareDefaultSupplierCompanyId = SelectedSupplier.CompanyId;
-            bool flag = true;
+            bool isNewSupplier = true;
             // Only the list matching the dialog's mode is checked; a match warns once and blocks
             // the save.
             if (_isSpareDefaultSupplier && spareSuppliersCompanyIds != null)
@@ -400,7 +400,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AttachSupplier
                     if (s.Equals(spareDefaultSupplierCompanyId))
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Warning, "This Supplier is already Exists");
-                        flag = false;
+                        isNewSupplier = false;
                         break;
                     }
                 }
@@ -412,7 +412,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AttachSupplier
                     if (s.Equals(spareDefaultSupplierCompanyId))
                     {
                         VMService.DialogService.AlertOnUI(MessageType.Warning, "This Supplier is already Exists");
-                        flag = false;
+                        isNewSupplier = false;
                         break;
                     }
                 }
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AttachSupplier
            
             // The result is sent through the messenger with the attach token and the dialog
             // closes; the receiver adds the supplier.
-            if (CanSave() & flag)
+            if (CanSave() & isNewSupplier)
             {
                 var spareSupplier = new ComponentSupplierDetailsViewModel(new ComponentSupplierDetails()
                 {

@@ -132,9 +132,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             }
         }
 
-        private void MessengerRefreshRequest(bool obj)
+        private void MessengerRefreshRequest(bool refreshRequested)
         {
-            if (obj)
+            if (refreshRequested)
             {
                 RefreshRequest();
             }

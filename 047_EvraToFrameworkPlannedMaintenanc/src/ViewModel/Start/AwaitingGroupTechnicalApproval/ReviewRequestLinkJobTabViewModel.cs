@@ -176,15 +176,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
         /// </summary>
         public override bool Validate()
         {
-            bool flag = true;
+            bool isValid = true;
 
             if (_linkjobs != null && !_linkjobs.Any(x => !x.IsDeleted))
             {
-                flag = false;
+                isValid = false;
                 VMService.DialogService.AlertOnUI(MessageType.Warning, "Please link at least one job.");
             }
 
-            return flag;
+            return isValid;
         }
 
         private void InitLinkCollection()

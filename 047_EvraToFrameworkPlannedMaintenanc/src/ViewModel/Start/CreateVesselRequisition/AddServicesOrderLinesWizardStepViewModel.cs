@@ -1873,12 +1873,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// Selecting the row before setting its quantity matters: QuantityRequiredChanged acts on
         /// PartList.SelectedItem.
         /// </summary>
-        private void SelectedItemQuantityChanged(VesselInventoryResponseViewModel obj)
+        private void SelectedItemQuantityChanged(VesselInventoryResponseViewModel inventoryItem)
         {
-            if (PartList.Any(x => x.VesselInventoryId == obj.VesselInventoryId))
+            if (PartList.Any(x => x.VesselInventoryId == inventoryItem.VesselInventoryId))
             {
-                PartList.SelectedItem = PartList.FirstOrDefault(x => x.VesselInventoryId == obj.VesselInventoryId);
-                PartList.FirstOrDefault(x => x.VesselInventoryId == obj.VesselInventoryId).QuantityRequired = obj.QuantityRequired;
+                PartList.SelectedItem = PartList.FirstOrDefault(x => x.VesselInventoryId == inventoryItem.VesselInventoryId);
+                PartList.FirstOrDefault(x => x.VesselInventoryId == inventoryItem.VesselInventoryId).QuantityRequired = inventoryItem.QuantityRequired;
             }
         }
 

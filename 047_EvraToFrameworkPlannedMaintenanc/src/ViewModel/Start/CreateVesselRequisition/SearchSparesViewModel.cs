@@ -42,9 +42,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         {
             if (IsInDesignMode)
             {
-                var list = new List<Lookup>() { new Lookup() { Description = "Min Reorder Level" }, new Lookup() { Description = string.Format("Last Purchase Cost ({0})", "USD") } ,
+                var columnLookups = new List<Lookup>() { new Lookup() { Description = "Min Reorder Level" }, new Lookup() { Description = string.Format("Last Purchase Cost ({0})", "USD") } ,
                                                 new Lookup() { Description = string.Format("Estimated Cost ({0})", "USD") } };
-                AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(list.Select(x => new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x }).ToList());
+                AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(columnLookups.Select(x => new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x }).ToList());
                 PartDetail = new SearchSparePartScrollCollectionViewModel();
                 SpareDetails = new FindSpareDetailsViewModel();
             }
@@ -378,11 +378,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             PartDetail.OnRefreshComplete += RefrechCompleted;
             PartDetail.ParentRaiseNavigationChangedCommand += RaiseCommandChanges;
             PartDetail.OnSelectedItemsChanged += SetDetailsSection;
-            var list = new List<Lookup>() { new Lookup() { Description = "Min Reorder Level" ,Identifier="Min Reorder Level"},
+            var columnLookups = new List<Lookup>() { new Lookup() { Description = "Min Reorder Level" ,Identifier="Min Reorder Level"},
                                             new Lookup() { Description = string.Format("Last Purchase Cost ({0})",CurrencyName),Identifier= "Last Purchase Cost ({0})" },
                                             new Lookup() { Description = string.Format("Estimated Cost ({0})",CurrencyName),Identifier="Estimated Cost ({0})" },
                                             new Lookup() { Description = "Specifics",Identifier="Specifics"} };
-            AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(list.Select(x => new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x }).ToList());
+            AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(columnLookups.Select(x => new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x }).ToList());
         }
         private void SetDetailsSection()
         {

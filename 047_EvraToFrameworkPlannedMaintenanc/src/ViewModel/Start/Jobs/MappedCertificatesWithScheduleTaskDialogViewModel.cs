@@ -244,21 +244,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     /// Master), (D1, Chief Engineer) and (D2, Master) gives two rows: D1 "Master, Chief Engineer"
     /// and D2 "Master".
     /// </summary>
-    private void SetMappedCertificatesList(List<MappedCertificatesWithScheduleTaskResponse> list)
+    private void SetMappedCertificatesList(List<MappedCertificatesWithScheduleTaskResponse> mappedCertificates)
     {
-      var distinctScheduleTaskIds = list.Select(y => y.ScheduleTaskId).Distinct();
+      var distinctScheduleTaskIds = mappedCertificates.Select(y => y.ScheduleTaskId).Distinct();
       MappedCertificatesList.Clear();
       foreach (var scheduleTaskId in distinctScheduleTaskIds)
       {
         // Rows are appended to the existing collection, which is cleared above. A second
         // refresh with results therefore replaces the rows already shown.
         List<MappedCertificatesWithScheduleTaskResponse> distinctSchedules = new List<MappedCertificatesWithScheduleTaskResponse>();
-        distinctSchedules = list.Where(x => x.ScheduleTaskId == scheduleTaskId).Select(x => x).ToList();
+        distinctSchedules = mappedCertificates.Where(x => x.ScheduleTaskId == scheduleTaskId).Select(x => x).ToList();
         var docIdList = distinctSchedules.Select(y => y.DocId).Distinct();
         foreach (var cert in docIdList)
         {
           List<MappedCertificatesWithScheduleTaskResponse> docIds = new List<MappedCertificatesWithScheduleTaskResponse>();
-          docIds = list.Where(x => x.ScheduleTaskId == scheduleTaskId && x.DocId == cert).Select(x => x).ToList();
+          docIds = mappedCertificates.Where(x => x.ScheduleTaskId == scheduleTaskId && x.DocId == cert).Select(x => x).ToList();
           if (docIds.Any())
           {
             // Name, description and vessel are taken from the first row of the group, so they are

@@ -121,8 +121,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             // between 1 and 49, and dates fall 1 to 9 days from now.
             Random width = new Random();
           
-                SpecialisedObservableCollection<FreightOrderDetailViewModel> list = new SpecialisedObservableCollection<FreightOrderDetailViewModel>();
-                list.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
+                SpecialisedObservableCollection<FreightOrderDetailViewModel> freightOrders = new SpecialisedObservableCollection<FreightOrderDetailViewModel>();
+                freightOrders.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
                     { 
                         OrderNumber="90465",
                         CoyId="3480",
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                             },NavigationContext)
                         }
                     });
-                list.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
+                freightOrders.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
                   {
                       OrderNumber = "90461",
                       CoyId="3480",
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                   });
                 // This sample order has no cargo collection, so the designer also shows an order
                 // without cargo lines.
-                list.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
+                freightOrders.Add(new FreightOrderDetailViewModel(new FreightOrderDetail(), NavigationContext)
                   {
                       OrderNumber= "90462",
                        CoyId="3480",
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                       Weight=width.Next(1, 50)
                   });
                 // Assigned through the property so the view receives the change notification.
-                FreightOrdersDetailsList = list;
+                FreightOrdersDetailsList = freightOrders;
         }
         #endregion
         public async override Task RefreshAsync(object parameter)

@@ -908,10 +908,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                 {
                     // Values are read through the column binding and written as text; null becomes
                     // an empty string.
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
                     var x = startRowIndex + rowIndex + 8;
                     var y = startColumnIndex + columnIndex;
-                    worksheet.Cells[x, y].SetValue(value != null ? value.ToString() : string.Empty);
+                    worksheet.Cells[x, y].SetValue(cellValue != null ? cellValue.ToString() : string.Empty);
                     worksheet.Cells[x, y].SetStyleName("GridDataRowStyle");
                 }
             }

@@ -280,10 +280,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
                     else if (outputGroupContent is CheckBox || outputLabelContent is CheckBox)
                     {
                         CheckBox control = (outputGroupContent ?? outputLabelContent) as CheckBox;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
                         // A stored value must parse as a boolean ("True"/"False"). A missing value
                         // leaves the box unchecked.
-                        control.IsChecked = value != null ? bool.Parse(value) : false;
+                        control.IsChecked = fieldValue != null ? bool.Parse(fieldValue) : false;
                     }
                     else if (outputGroupContent is PasswordBox || outputLabelContent is PasswordBox)
                     {
@@ -293,22 +293,22 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
                     else if (outputGroupContent is RadioButton || outputLabelContent is RadioButton)
                     {
                         RadioButton control = (outputGroupContent ?? outputLabelContent) as RadioButton;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
-                        control.IsChecked = value != null ? bool.Parse(value) : false;
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        control.IsChecked = fieldValue != null ? bool.Parse(fieldValue) : false;
                     }
                     else if (outputGroupContent is RadComboBox || outputLabelContent is RadComboBox)
                     {
                         RadComboBox control = (outputGroupContent ?? outputLabelContent) as RadComboBox;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
                         // The stored value is a selected index and must parse as an integer. A
                         // missing value gives -1, meaning nothing is selected.
-                        control.SelectedIndex = value != null ? int.Parse(value) : -1;
+                        control.SelectedIndex = fieldValue != null ? int.Parse(fieldValue) : -1;
                     }
                     else if (outputGroupContent is ListBox || outputLabelContent is ListBox)
                     {
                         ListBox control = (outputGroupContent ?? outputLabelContent) as ListBox;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
-                        control.SelectedIndex = value != null ? int.Parse(value) : -1;
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        control.SelectedIndex = fieldValue != null ? int.Parse(fieldValue) : -1;
                     }
                     else if (outputGroupContent is RadDateTimePicker || outputLabelContent is RadDateTimePicker)
                     {

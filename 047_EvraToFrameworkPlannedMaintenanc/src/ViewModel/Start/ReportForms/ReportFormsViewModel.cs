@@ -869,7 +869,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
         {
             _param = null;
             UserMenuItem u = null;
-            var obj = parameter as Dictionary<string, object>;
+            var parameters = parameter as Dictionary<string, object>;
             if (IsVesselView)
             {
                 if (VMService.ModuleService.VesselDetails != null && !string.IsNullOrWhiteSpace(VMService.ModuleService.VesselDetails.VesselId))
@@ -883,9 +883,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
             }
             else
             {
-                if (obj != null)
+                if (parameters != null)
                 {
-                    u = obj.ContainsKey("UserMenuItemParam") ? obj["UserMenuItemParam"] as UserMenuItem : null;
+                    u = parameters.ContainsKey("UserMenuItemParam") ? parameters["UserMenuItemParam"] as UserMenuItem : null;
                 }
                 else
                 {

@@ -135,13 +135,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         /// <summary>
         /// Document Delete
         /// </summary>
-        private void DocumentDeleted(EntityChangedMessage<AttachmentWrapper> obj)
+        private void DocumentDeleted(EntityChangedMessage<AttachmentWrapper> message)
         {
             if (this.Documents != null)
             {
-                if (this.Documents.Contains(obj.Entity))
+                if (this.Documents.Contains(message.Entity))
                 {
-                    var selectedIndex = this.Documents.IndexOf(obj.Entity);
+                    var selectedIndex = this.Documents.IndexOf(message.Entity);
 
                     // The neighbour is picked before the removal, while the indexes are still
                     // valid. Removing the last of 3 items (index 2) keeps index 2 selected, and
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                                                  ? this.Documents[selectedIndex]
                                                  : this.Documents[selectedIndex + 1];
 
-                    this.Documents.Remove(obj.Entity);
+                    this.Documents.Remove(message.Entity);
 
                     // Removing the final document ends the screen, even if no upload ever
                     // finished.

@@ -160,23 +160,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
         public override bool CanGoNext()
         {
             // Starts as allowed; each rule below can only turn it off.
-            var flag = true;
+            var canGoNext = true;
 
             // When the job needs spares, at least one part must have a used quantity above zero; a
             // null quantity does not count.
             if (SharedData?.SparesRequired == true)
             {
-                flag = PartList != null && PartList.Any(x => x.QuantityUsed > 0);
+                canGoNext = PartList != null && PartList.Any(x => x.QuantityUsed > 0);
             }
 
             // Every row marked for reorder must pass its own validation; unmarked rows are not
             // checked.
             if (PartList != null && PartList.Any(x => x.IsMarkedForReorder))
             {
-                flag = flag && PartList != null && PartList.Where(x => x.IsMarkedForReorder).All(x => x.Validate());
+                canGoNext = canGoNext && PartList != null && PartList.Where(x => x.IsMarkedForReorder).All(x => x.Validate());
             }
 
-            return flag;
+            return canGoNext;
         }
 
         /// <summary>

@@ -532,16 +532,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     else if (control1 is RadComboBox || controlAlt is RadComboBox)
                     {
                         var control = (control1 ?? controlAlt) as RadComboBox;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
                         // Selections are stored as an index string; a missing value gives -1,
                         // which means nothing is selected.
-                        control.SelectedIndex = (value != null) ? int.Parse(value) : -1;
+                        control.SelectedIndex = (fieldValue != null) ? int.Parse(fieldValue) : -1;
                     }
                     else if (control1 is ListBox || controlAlt is ListBox)
                     {
                         var control = (control1 ?? controlAlt) as ListBox;
-                        var value = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
-                        control.SelectedIndex = (value != null) ? int.Parse(value) : -1;
+                        var fieldValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
+                        control.SelectedIndex = (fieldValue != null) ? int.Parse(fieldValue) : -1;
                     }
                     else if (control1 is RadDateTimePicker || controlAlt is RadDateTimePicker)
                     {

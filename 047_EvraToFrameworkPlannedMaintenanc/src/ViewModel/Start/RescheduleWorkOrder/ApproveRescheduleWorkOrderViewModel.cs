@@ -337,25 +337,25 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         {
             if (parameter is Dictionary<string, object>)
             {
-                var dictionary = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
-                if (dictionary != null)
+                if (parameters != null)
                 {
                     // Missing keys fall back to null, or to false for the flags. A key that holds
                     // a value of a different type throws InvalidCastException.
-                    _workOrderId = dictionary.ContainsKey("WorkOrderId") ? (string)dictionary["WorkOrderId"] : null;
-                    _parentId = dictionary.ContainsKey("ParentId") ? (string)dictionary["ParentId"] : null;
-                    _scheduleTaskId = dictionary.ContainsKey("ScheduleTaskId") ? (string)dictionary["ScheduleTaskId"] : null;
-                    _rescheduleCount = dictionary.ContainsKey("RescheduleCount") ? (int?)dictionary["RescheduleCount"] : null;
-                    _vesselId = dictionary.ContainsKey("VesselId") ? (string)dictionary["VesselId"] : null;
-                    _componentId = dictionary.ContainsKey("ComponentId") ? (string)dictionary["ComponentId"] : null;
-                    _rescheduleStatusId = dictionary.ContainsKey("RescheduleStatus") ? (string)dictionary["RescheduleStatus"] : null;
-                    _isAcknowledged = dictionary.ContainsKey("IsAcknowledged") ? (bool)dictionary["IsAcknowledged"] : false;
+                    _workOrderId = parameters.ContainsKey("WorkOrderId") ? (string)parameters["WorkOrderId"] : null;
+                    _parentId = parameters.ContainsKey("ParentId") ? (string)parameters["ParentId"] : null;
+                    _scheduleTaskId = parameters.ContainsKey("ScheduleTaskId") ? (string)parameters["ScheduleTaskId"] : null;
+                    _rescheduleCount = parameters.ContainsKey("RescheduleCount") ? (int?)parameters["RescheduleCount"] : null;
+                    _vesselId = parameters.ContainsKey("VesselId") ? (string)parameters["VesselId"] : null;
+                    _componentId = parameters.ContainsKey("ComponentId") ? (string)parameters["ComponentId"] : null;
+                    _rescheduleStatusId = parameters.ContainsKey("RescheduleStatus") ? (string)parameters["RescheduleStatus"] : null;
+                    _isAcknowledged = parameters.ContainsKey("IsAcknowledged") ? (bool)parameters["IsAcknowledged"] : false;
                     // The backing field is set directly, so change notification is raised by hand.
                     this.RaisePropertyChanged(() => IsAcknowledged);
 
-                    _isViewMode = dictionary.ContainsKey("IsViewMode") ? (bool)dictionary["IsViewMode"] : false;
-                    _porId = dictionary.ContainsKey("PorId") ? (string)dictionary["PorId"] : null;
+                    _isViewMode = parameters.ContainsKey("IsViewMode") ? (bool)parameters["IsViewMode"] : false;
+                    _porId = parameters.ContainsKey("PorId") ? (string)parameters["PorId"] : null;
                 }
             }
         }

@@ -388,13 +388,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         {
             // Returns null, not an empty list, when there are no hazards; callers check for
             // hazards first because AddRange throws on null.
-            List<HazardDetail> list = null;
+            List<HazardDetail> hazardDetails = null;
             if (hazards != null && hazards.Any())
             {
-                list = new List<HazardDetail>();
+                hazardDetails = new List<HazardDetail>();
                 foreach (var item in hazards)
                 {
-                    list.Add(new HazardDetail()
+                    hazardDetails.Add(new HazardDetail()
                     {
                         VesId = _vesselId,
                         MlaIdSource = RiskAssessmentSource.Workhead.GetKeyValue(),
@@ -423,16 +423,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
                     });
                 }
             }
-            return list;
+            return hazardDetails;
         }
         private List<HazardDetail> SetAdditionalHazardDetail(SpecialisedObservableCollection<HazardDetailViewModel> hazards)
         {
             // Returns null when there are no hazards; the caller only calls this when active
             // hazards exist.
-            List<HazardDetail> list = null;
+            List<HazardDetail> hazardDetails = null;
             if (hazards != null && hazards.Any())
             {
-                list = new List<HazardDetail>();
+                hazardDetails = new List<HazardDetail>();
                 // Existing additional hazards are matched by PrzId and updated in place against
                 // the request's list; only hazards with no PrzId yet are treated as new and
                 // returned for adding. The returned list can therefore be empty even when hazards
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
                     // seeded from its current likelihood, severity and risk factor.
                     if(item.PrzId == null)
                     {
-                        list.Add(new HazardDetail()
+                        hazardDetails.Add(new HazardDetail()
                         {
                             VesId = _vesselId,
                             MlaIdSource = RiskAssessmentSource.Workhead.GetKeyValue(),
@@ -501,7 +501,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
 
                 }
             }
-            return list;
+            return hazardDetails;
         }
         /// <summary>
         /// Builds a new risk detail for an activity not yet stored on the request. A non-null

@@ -211,13 +211,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             this._vesselId = parameters.VesselId;
             // The Identifier values must match the cases in SetSelectedColumnsNumber, or a column
             // will never be shown.
-            List<Lookup> list = new List<Lookup>()
+            List<Lookup> columnLookups = new List<Lookup>()
       {
         new Lookup() {Description = "Position", Identifier = "Position"},
         new Lookup() {Description = "Maker", Identifier = "Maker"},
         new Lookup() {Description = "Model", Identifier = "Model"}
       };
-            this.AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(this.NavigationContext, (IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)((IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)list.Select<Lookup, MultiSelectDropdownItemViewModel<Lookup>>((Func<Lookup, MultiSelectDropdownItemViewModel<Lookup>>)(x =>
+            this.AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(this.NavigationContext, (IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)((IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)columnLookups.Select<Lookup, MultiSelectDropdownItemViewModel<Lookup>>((Func<Lookup, MultiSelectDropdownItemViewModel<Lookup>>)(x =>
             {
                 return new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x };
             }))).ToList<MultiSelectDropdownItemViewModel<Lookup>>());
@@ -469,30 +469,30 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             workbook.History.IsEnabled = false;
             // Bound columns are taken in on-screen order. Hidden columns and the actions column
             // are removed so the sheet mirrors what the user sees.
-            IList<GridViewBoundColumnBase> list = (IList<GridViewBoundColumnBase>)grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy<GridViewBoundColumnBase, int>((Func<GridViewBoundColumnBase, int>)(c => ((GridViewColumn)c).DisplayIndex)).ToList<GridViewBoundColumnBase>();
-            Telerik.Windows.Controls.CollectionExtensions.RemoveAll<GridViewBoundColumnBase>(list, (Predicate<GridViewBoundColumnBase>)(x => !((GridViewColumn)x).IsVisible || ((FrameworkContentElement)x).Name == "GridViewColumnActions"));
+            IList<GridViewBoundColumnBase> exportColumns = (IList<GridViewBoundColumnBase>)grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy<GridViewBoundColumnBase, int>((Func<GridViewBoundColumnBase, int>)(c => ((GridViewColumn)c).DisplayIndex)).ToList<GridViewBoundColumnBase>();
+            Telerik.Windows.Controls.CollectionExtensions.RemoveAll<GridViewBoundColumnBase>(exportColumns, (Predicate<GridViewBoundColumnBase>)(x => !((GridViewColumn)x).IsVisible || ((FrameworkContentElement)x).Name == "GridViewColumnActions"));
             // The image header goes in first, and the detail rows, group row, header row and data
             // rows are placed below it at fixed row numbers.
-            Worksheet summaryWorksheet = SpreadsheetHelper.AddImageHeader(worksheet1, list.Count);
-            summaryWorksheet = SpreadsheetHelper.SetWidthOfColumns(summaryWorksheet, grid.GroupDescriptors.Count, list);
-            summaryWorksheet = SpreadsheetHelper.SetFormatForColumn(summaryWorksheet, list);
+            Worksheet summaryWorksheet = SpreadsheetHelper.AddImageHeader(worksheet1, exportColumns.Count);
+            summaryWorksheet = SpreadsheetHelper.SetWidthOfColumns(summaryWorksheet, grid.GroupDescriptors.Count, exportColumns);
+            summaryWorksheet = SpreadsheetHelper.SetFormatForColumn(summaryWorksheet, exportColumns);
             this.AddHeaderDetails(workbook, summaryWorksheet);
-            int num = 0;
+            int startRowIndex = 0;
             // num becomes 1 only when header rows are written. AddDataRows uses it to push the
             // data one row lower.
             if (grid.ShowColumnHeaders)
             {
-                this.AddGroupHeaderRow(workbook, summaryWorksheet, list);
-                this.AddHeaderRow(workbook, summaryWorksheet, grid.GroupDescriptors.Count, list);
-                num = 1;
+                this.AddGroupHeaderRow(workbook, summaryWorksheet, exportColumns);
+                this.AddHeaderRow(workbook, summaryWorksheet, grid.GroupDescriptors.Count, exportColumns);
+                startRowIndex = 1;
             }
-            this.AddDataRows(workbook, summaryWorksheet, num, grid.GroupDescriptors.Count, grid.Items, list);
+            this.AddDataRows(workbook, summaryWorksheet, startRowIndex, grid.GroupDescriptors.Count, grid.Items, exportColumns);
             return workbook;
         }
 
         private void AddGroupHeaderRow(Workbook workbook, Worksheet worksheet, IList<GridViewBoundColumnBase> columns)
         {
-            int num1 = 0;
+            int groupColumnIndex = 0;
             // Row 9 holds the column group captions, directly above the header row 10. Rows 4 to 8
             // are taken by the vessel and job details.
             worksheet.Rows[9].SetHeight(new RowHeight(this.PointToPixelConverter(30.75), true));
@@ -510,17 +510,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 // Span of the merged group header cell: the number of columns in this group minus
                 // one, so a group of 3 columns starting at column 2 merges columns 2 to 4.
-                int num2 = Enumerable.Count<GridViewBoundColumnBase>(Enumerable.Where<GridViewBoundColumnBase>((IEnumerable<GridViewBoundColumnBase>)columns, (Func<GridViewBoundColumnBase, bool>)(x => ((GridViewColumn)x).ColumnGroupName == groupName))) - 1;
+                int lastColumnOffset = Enumerable.Count<GridViewBoundColumnBase>(Enumerable.Where<GridViewBoundColumnBase>((IEnumerable<GridViewBoundColumnBase>)columns, (Func<GridViewBoundColumnBase, bool>)(x => ((GridViewColumn)x).ColumnGroupName == groupName))) - 1;
                 if (groupName == null)
-                    --num2;
-                worksheet.Cells[new CellIndex(9, num1), new CellIndex(9, num1 + num2)].Merge();
+                    --lastColumnOffset;
+                worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)].Merge();
                 // The "Date" group is merged and styled but left without a caption.
-                worksheet.Cells[new CellIndex(9, num1), new CellIndex(9, num1 + num2)].SetValue(groupName == "Date" ? "" : groupName);
-                ((SelectionBase)worksheet.Cells[new CellIndex(9, num1), new CellIndex(9, num1 + num2)]).SetStyleName("GridGroupHeaderRowStyle");
+                worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)].SetValue(groupName == "Date" ? "" : groupName);
+                ((SelectionBase)worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)]).SetStyleName("GridGroupHeaderRowStyle");
                 // Move to the first column after this group. The columns must already be grouped
                 // contiguously by ColumnGroupName for the merged cells to match the header row
                 // beneath.
-                num1 = num1 + num2 + 1;
+                groupColumnIndex = groupColumnIndex + lastColumnOffset + 1;
             }
         }
 
@@ -650,21 +650,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                     // Data rows start at sheet row 10 plus startRowIndex, which is 1 when column
                     // headers are shown. Example: the first item (index1 = 0) with headers goes to
                     // row 11, right below the header row 10.
-                    int num1 = startRowIndex + index1 + 10;
-                    int num2 = startColumnIndex + index2;
+                    int rowIndex = startRowIndex + index1 + 10;
+                    int columnIndex = startColumnIndex + index2;
                     double result = 0.0;
                     // Order matters here: dates are tested first and then anything whose string
                     // form parses as a double. Numeric text such as "12" is therefore written as a
                     // number, not as text.
                     if (valueForItem is DateTime?)
-                        worksheet.Cells[num1, num2].SetValue((DateTime)valueForItem);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue((DateTime)valueForItem);
                     else if (double.TryParse(Convert.ToString(valueForItem), out result))
-                        worksheet.Cells[num1, num2].SetValue(result);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(result);
                     else if (valueForItem is ParameterGenericColumn)
-                        worksheet.Cells[num1, num2].SetValue(((GenericColumn)(ParameterGenericColumn)valueForItem).DataMemberBinding);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(((GenericColumn)(ParameterGenericColumn)valueForItem).DataMemberBinding);
                     else
-                        worksheet.Cells[num1, num2].SetValue(Convert.ToString(valueForItem) ?? string.Empty);
-                    ((SelectionBase)worksheet.Cells[num1, num2]).SetStyleName("GridDataRowStyle");
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(valueForItem) ?? string.Empty);
+                    ((SelectionBase)worksheet.Cells[rowIndex, columnIndex]).SetStyleName("GridDataRowStyle");
                 }
             }
         }

@@ -781,7 +781,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                 worksheet.Rows[11 + rowIndex].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
 
                     // Data rows are placed 10 rows below startRowIndex. With headers shown,
                     // startRowIndex is 1, so the first item goes to row 11.
@@ -792,21 +792,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
                     // Dates are tested before the numeric parse so they keep their date value. Any
                     // other value whose text parses as a number is written as a number.
-                    if (value is DateTime?)
+                    if (cellValue is DateTime?)
                     {
-                        worksheet.Cells[rowIdx, columnIdx].SetValue((DateTime)value);
+                        worksheet.Cells[rowIdx, columnIdx].SetValue((DateTime)cellValue);
                     }
-                    else if (Double.TryParse(Convert.ToString(value), out doubleValue))
+                    else if (Double.TryParse(Convert.ToString(cellValue), out doubleValue))
                     {
                         worksheet.Cells[rowIdx, columnIdx].SetValue(doubleValue);
                     }
-                    else if (value is ParameterGenericColumn)
+                    else if (cellValue is ParameterGenericColumn)
                     {
-                        worksheet.Cells[rowIdx, columnIdx].SetValue(((GenericColumn)((ParameterGenericColumn)value)).DataMemberBinding);
+                        worksheet.Cells[rowIdx, columnIdx].SetValue(((GenericColumn)((ParameterGenericColumn)cellValue)).DataMemberBinding);
                     }
                     else
                     {
-                        worksheet.Cells[rowIdx, columnIdx].SetValue(Convert.ToString(value) ?? string.Empty);
+                        worksheet.Cells[rowIdx, columnIdx].SetValue(Convert.ToString(cellValue) ?? string.Empty);
                     }
 
                     worksheet.Cells[rowIdx, columnIdx].SetStyleName("GridDataRowStyle");

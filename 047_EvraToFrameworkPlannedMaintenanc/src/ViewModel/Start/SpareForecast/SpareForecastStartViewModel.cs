@@ -1723,21 +1723,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
                     {
                         // Values are read through each column's binding, so they match what the
                         // grid shows before formatting.
-                        object value = columns[k].GetValueForItem(items[i]);
+                        object cellValue = columns[k].GetValueForItem(items[i]);
                         int row = startRowIndex + i + 12;
                         int column = startColumnIndex + k;
 
-                        if (value != null)
+                        if (cellValue != null)
                         {
                             // A boxed DateTime matches DateTime?, so dates are written as short
                             // date text. Everything else is written as text through ToString.
-                            if (value is DateTime?)
+                            if (cellValue is DateTime?)
                             {
-                                worksheet.Cells[row, column].SetValue(String.Format("{0:d}", value));
+                                worksheet.Cells[row, column].SetValue(String.Format("{0:d}", cellValue));
                             }
                             else
                             {
-                                worksheet.Cells[row, column].SetValue(value.ToString());
+                                worksheet.Cells[row, column].SetValue(cellValue.ToString());
                             }
                         }
 

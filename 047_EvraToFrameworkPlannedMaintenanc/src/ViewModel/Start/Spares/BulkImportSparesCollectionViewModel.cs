@@ -127,7 +127,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         }
         public BulkImportSparesCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
-            int value = 50;
+            int estimatedCost = 50;
             if (IsInDesignMode)
             {
                 int counter = 0;
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                     MakerReferenceNumber = "Maker Ref 01",
                     PlateSheetNumber = "Plate Sheet 1",
                     DrawingPosition = "DRAW POS 1",
-                    EstimatedCost = value,
+                    EstimatedCost = estimatedCost,
                     MinimumStock = 15,
                     OperationalMinimumStock = 8,
                     RecommendedROB = 10,
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                     MakerReferenceNumber = "Maker Ref 03",
                     PlateSheetNumber = "Plate Sheet 3",
                     DrawingPosition = "DRAW POS 3",
-                    EstimatedCost = value,
+                    EstimatedCost = estimatedCost,
                     MinimumStock = 10,
                     OperationalMinimumStock = 5,
                     MinimumReorderLevel = 5,
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                     MakerReferenceNumber = "Maker Ref 03",
                     PlateSheetNumber = "Plate Sheet 3",
                     DrawingPosition = "DRAW POS 3",
-                    EstimatedCost = value,
+                    EstimatedCost = estimatedCost,
                     MinimumStock = 15,
                     OperationalMinimumStock = 12,
                     RecommendedROB = 10,
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                     MakerReferenceNumber = "Maker Ref 04",
                     PlateSheetNumber = "Plate Sheet 4",
                     DrawingPosition = "DRAW POS 4",
-                    EstimatedCost = value,
+                    EstimatedCost = estimatedCost,
                     MinimumStock = 4,
                     OperationalMinimumStock = 3,
                     MinimumReorderLevel = 5,

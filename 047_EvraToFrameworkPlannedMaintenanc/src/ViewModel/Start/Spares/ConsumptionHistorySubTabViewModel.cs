@@ -423,24 +423,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 worksheet.Rows[14 + i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
+                    var cellValue = columns[j].GetValueForItem(items[i]);
                     var rowIndex = startRowIndex + i;
                     var columnIndex = startColumnIndex + j;
                     var outValue = 0.0;
                     // A boxed DateTime? is the plain DateTime, so this matches any non-null date.
                     // A null value falls through to the string branch.
-                    if (value is DateTime?)
+                    if (cellValue is DateTime?)
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue((DateTime)value);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue((DateTime)cellValue);
                     }
-                    else if (Double.TryParse(Convert.ToString(value), out outValue))
+                    else if (Double.TryParse(Convert.ToString(cellValue), out outValue))
                     {
                         worksheet.Cells[rowIndex, columnIndex].SetValue(outValue);
                     }
                     else
                     {
                         // A null value ends up as an empty cell text.
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(value) ?? string.Empty);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(cellValue) ?? string.Empty);
                     }
 
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");

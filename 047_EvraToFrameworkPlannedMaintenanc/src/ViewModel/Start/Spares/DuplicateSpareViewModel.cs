@@ -141,11 +141,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         /// <param name="parameter"></param>
         protected override void Refresh(object parameter)
         {
-            if (parameter is Dictionary<string, object> dictionary)
+            if (parameter is Dictionary<string, object> parameters)
             {
                 // The dictionary must contain "SelectedSpareIdKey"; a missing key throws, while a
                 // null value converts to an empty string and nothing is loaded.
-                var selectedSpareId = Convert.ToString(dictionary["SelectedSpareIdKey"]);
+                var selectedSpareId = Convert.ToString(parameters["SelectedSpareIdKey"]);
                 if (!string.IsNullOrWhiteSpace(selectedSpareId))
                 {
                     var cancelToken = GetCurrentCancellationToken();

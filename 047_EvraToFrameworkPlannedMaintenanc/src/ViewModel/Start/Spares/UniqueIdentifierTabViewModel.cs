@@ -390,16 +390,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         {
             if (identifiers != null && identifiers.Any())
             {
-                var list = new List<SpareSerialNumberDetailResponseViewModel>();
+                var serialNumbers = new List<SpareSerialNumberDetailResponseViewModel>();
                 foreach (var identifier in identifiers)
                 {
                     // Each incoming entry is copied into a new view model, so later changes in the
                     // dialog's objects do not reach this tab's rows.
                     var response = new SpareSerialNumberDetailResponseViewModel(base.NavigationContext, false);
                     response.CopyPropertiesAndAttachments(identifier);
-                    list.Add(response);
+                    serialNumbers.Add(response);
                 }
-                return list;
+                return serialNumbers;
             }
             // An empty or null input gives null, not an empty list.
             return null;

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
         public FreightOrderSummaryViewModel()
             : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
         {
-            int value = 110;
+            int totalBaseAmount = 110;
             int weight = 1;
             if (IsInDesignMode)
             {
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
                 // Raised after Parameter is set so the designer re-reads cargo visibility.
                 RaisePropertyChanged(() => IsCargoVisible);
                 CargoDetail = new SummaryPurchaseOrderFreightCargoViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
-                CargoDetail.TotalBaseAmount = value;
+                CargoDetail.TotalBaseAmount = totalBaseAmount;
                 CargoDetail.TotalWeight = weight;
                 CargoDetail.TotalPieces = 5;
                 CargoDetail.TotalCBM = 2.5M;

@@ -378,12 +378,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewParameterPerfo
                 _trendList.Cleanup();
                 TrendList = null;
             }
-            List<CmtParameterReadingHistory> list = null;
+            List<CmtParameterReadingHistory> readingHistory = null;
             try
             {
                 if (request != null)
                 {
-                    list = await VMService.DataService.VesselPMSService.GetCmtParameterReadingHistory(request, token);
+                    readingHistory = await VMService.DataService.VesselPMSService.GetCmtParameterReadingHistory(request, token);
                 }
             }
             catch (OperationCanceledException)
@@ -392,15 +392,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewParameterPerfo
             {
                 RemoveIsBusy();
             }
-            if (list != null && list.Any())
+            if (readingHistory != null && readingHistory.Any())
             {
-                TrendList = new SpecialisedObservableCollection<CmtParameterReadingHistoryViewModel>(NavigationContext, list.Where(x => x.ParameterValue.HasValue)
+                TrendList = new SpecialisedObservableCollection<CmtParameterReadingHistoryViewModel>(NavigationContext, readingHistory.Where(x => x.ParameterValue.HasValue)
                                                                                                                             .OrderBy(t => t.CompletedDate)
                                                                                                                             .Select(t => new CmtParameterReadingHistoryViewModel(t, NavigationContext)));
                 // The date window uses every returned reading, including those without a value.
                 // Each reading is assumed to have CompletedDate, which is dereferenced without a
                 // check, and the window is padded by 10 days on each side.
-                var sortedList = list.OrderBy(t => t.CompletedDate).ToList();
+                var sortedList = readingHistory.OrderBy(t => t.CompletedDate).ToList();
                 MinDate = sortedList.FirstOrDefault().CompletedDate.Value.AddDays(-10);
                 MaxDate = sortedList.LastOrDefault().CompletedDate.Value.AddDays(10);                
 

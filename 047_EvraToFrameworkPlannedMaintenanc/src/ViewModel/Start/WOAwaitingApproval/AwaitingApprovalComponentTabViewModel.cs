@@ -157,9 +157,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// <summary>
         /// Only a true message triggers a reload.
         /// </summary>
-        private void RefreshList(bool obj)
+        private void RefreshList(bool refreshRequested)
         {
-            if (obj)
+            if (refreshRequested)
             {
                 var refreshTask = GetPendingRequests();
             }

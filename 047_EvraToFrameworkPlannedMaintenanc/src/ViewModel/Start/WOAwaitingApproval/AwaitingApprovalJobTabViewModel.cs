@@ -172,10 +172,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// <summary>
         /// A true message clears and reloads. A false message only empties the list.
         /// </summary>
-        private void RefreshList(bool obj) {
+        private void RefreshList(bool refreshRequested) {
             ClearRequests();
             InitialiseRequests();
-            if (obj) {
+            if (refreshRequested) {
                 var task = GetPendingRequests();
             }
         }
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// Requires _selectedRequest to be non-null. It is called only from View after that check.
         /// </summary>
         private Dictionary<string, object> GetParameters() {
-            var dictionary = new Dictionary<string, object>
+            var parameters = new Dictionary<string, object>
             {
                 { "VesselId" , _selectedRequest.VesselId },
                 { "ParentId" , ID },
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
                 { "IsInHistoryMode", _selectedRequest.StatusId != EnumsHelper.GetKeyValue(PMSRequestStatus.Pending)},
                 { "JobId" ,_selectedRequest.JobId},
             };
-            return dictionary;
+            return parameters;
         }
 
 

@@ -130,9 +130,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
         /// <summary>
         /// A false value is ignored; a true one reloads without reporting a new count.
         /// </summary>
-        public async void RefreshList(bool obj)
+        public async void RefreshList(bool refreshRequested)
         {
-            if (obj)
+            if (refreshRequested)
             {
                 await GetVesselWOPlannedForDetailsAsync(false);
             }

@@ -346,11 +346,11 @@ public class SurveyScheduleViewModel : BaseNavigationViewModel
         // Only a dictionary parameter triggers a load; any other parameter leaves the view
         // unchanged. The indexer on the next line throws if the "VesselId" key is missing, and the
         // same holds for "IsComponentCounterUpdated". Callers must supply both keys.
-        var dictionary = parameter as Dictionary<string, object>;
-        if (dictionary != null)
+        var parameters = parameter as Dictionary<string, object>;
+        if (parameters != null)
         {
-            _vesselId = dictionary["VesselId"] as string;
-            _isCounterReadingUpdated = (dictionary["IsComponentCounterUpdated"] as bool?)
+            _vesselId = parameters["VesselId"] as string;
+            _isCounterReadingUpdated = (parameters["IsComponentCounterUpdated"] as bool?)
                     .GetValueOrDefault();
 
             // Positions is created only once, with the vessel and visible range known at that
@@ -376,9 +376,9 @@ public class SurveyScheduleViewModel : BaseNavigationViewModel
                 // In the vessel view, a daughter-craft context takes the vessel from the
                 // navigation parameter. Otherwise the vessel comes from the module's current
                 // vessel details. If neither applies, the vessel id read above stays in use.
-                if (IsDaughterCraftApplicable && dictionary != null)
+                if (IsDaughterCraftApplicable && parameters != null)
                 {
-                    _vesselId = dictionary.ContainsKey("VesselId") ? dictionary["VesselId"] as string : null;
+                    _vesselId = parameters.ContainsKey("VesselId") ? parameters["VesselId"] as string : null;
                     _selectedVessel = new UserMenuItem
                     {
                         Identifier = _vesselId,

@@ -2028,20 +2028,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                     worksheet.Rows[13 + i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                     for (int j = 0; j < columns.Count; j++)
                     {
-                        object value = columns[j].GetValueForItem(items[i]);
+                        object cellValue = columns[j].GetValueForItem(items[i]);
 
                         int rowIndex = startRowIndex + i + 12;
                         int columnIndex = startColumnIndex + j;
 
                         // A nullable DateTime that holds a value boxes to a plain DateTime, so
                         // this catches every non-null date.
-                        if ((value is DateTime?))
+                        if ((cellValue is DateTime?))
                         {
-                            worksheet.Cells[rowIndex, columnIndex].SetValue(String.Format("{0:d}", value));
+                            worksheet.Cells[rowIndex, columnIndex].SetValue(String.Format("{0:d}", cellValue));
                         }
                         else
                         {
-                            worksheet.Cells[rowIndex, columnIndex].SetValue(value?.ToString() ?? string.Empty);
+                            worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue?.ToString() ?? string.Empty);
                         }
 
                         worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");

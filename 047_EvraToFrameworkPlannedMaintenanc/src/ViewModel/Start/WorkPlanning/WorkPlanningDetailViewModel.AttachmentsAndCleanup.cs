@@ -110,10 +110,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 {
                     // Cell values come through each column's own binding, so the sheet matches
                     // what the grid column shows.
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
                     int cellRowIndex = startRowIndex + rowIndex;
                     int cellColumnIndex = startColumnIndex + columnIndex;
-                    worksheet.Cells[cellRowIndex, cellColumnIndex].SetValue(value != null ? value.ToString() : string.Empty);
+                    worksheet.Cells[cellRowIndex, cellColumnIndex].SetValue(cellValue != null ? cellValue.ToString() : string.Empty);
                     worksheet.Cells[cellRowIndex, cellColumnIndex].SetStyleName("GridDataRowStyle");
                 }
             }

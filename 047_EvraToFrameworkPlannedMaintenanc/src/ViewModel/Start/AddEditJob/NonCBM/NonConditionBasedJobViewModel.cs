@@ -233,9 +233,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.NonCBM
 
         #region Methods
 
-        private void SetCertificationGridVisibility(bool obj)
+        private void SetCertificationGridVisibility(bool showGrid)
         {
-            ShowCertificationTrainingGrid = obj;
+            ShowCertificationTrainingGrid = showGrid;
         }
 
         private bool CanLinkCertificateDocument()

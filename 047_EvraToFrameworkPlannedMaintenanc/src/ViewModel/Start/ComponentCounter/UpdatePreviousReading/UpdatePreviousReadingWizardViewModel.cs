@@ -97,7 +97,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
         /// </summary>
         protected override IEnumerable<WizardStepViewModel<UpdateHistoricalCounterReadingRequestViewModel>> CreateItems(INavigationContext navigationContext)
         {
-            List<WizardStepViewModel<UpdateHistoricalCounterReadingRequestViewModel>> list = new List<WizardStepViewModel<UpdateHistoricalCounterReadingRequestViewModel>>
+            List<WizardStepViewModel<UpdateHistoricalCounterReadingRequestViewModel>> steps = new List<WizardStepViewModel<UpdateHistoricalCounterReadingRequestViewModel>>
             {
                 new CounterHistoryWizardStepViewModel(NavigationContext, _navigationParameter , RaiseCommandChanges,SharedData)
                 {
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
                     VesselHeaderDetail = _vesselHeaderDetail
                 }
             };
-            return list;
+            return steps;
         }
 
         /// <summary>

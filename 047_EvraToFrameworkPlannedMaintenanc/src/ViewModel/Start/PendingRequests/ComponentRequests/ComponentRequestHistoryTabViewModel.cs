@@ -647,14 +647,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
 
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
+                    var cellValue = columns[j].GetValueForItem(items[i]);
                     int rowindex = startRowIndex + i;
                     int columnindex = startColumnIndex + j;
                     // Null or whitespace values leave the cell empty and unstyled, so blank cells
                     // carry no data-row border or format.
-                    if (value != null && !string.IsNullOrWhiteSpace(value.ToString()))
+                    if (cellValue != null && !string.IsNullOrWhiteSpace(cellValue.ToString()))
                     {
-                        worksheet.Cells[rowindex, columnindex].SetValue(value.ToString());
+                        worksheet.Cells[rowindex, columnindex].SetValue(cellValue.ToString());
                         worksheet.Cells[rowindex, columnindex].SetStyleName("GridDataRowStyle");
                     }
                 }

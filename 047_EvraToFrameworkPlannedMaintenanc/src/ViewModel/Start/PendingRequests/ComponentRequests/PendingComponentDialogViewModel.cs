@@ -61,13 +61,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
         {
             if (parameter is Dictionary<string, object>)
             {
-                Dictionary<string, object> dictionary = parameter as Dictionary<string, object>;
-                if (dictionary != null)
+                Dictionary<string, object> parameters = parameter as Dictionary<string, object>;
+                if (parameters != null)
                 {
                     // The dictionary indexer throws if "SelectedVessel" or "ParentId" is missing;
                     // a value of another type leaves the vessel null.
-                    this._selectedVessel = dictionary["SelectedVessel"] as UserMenuItem;
-                    this._parentId = Convert.ToString(dictionary["ParentId"]);
+                    this._selectedVessel = parameters["SelectedVessel"] as UserMenuItem;
+                    this._parentId = Convert.ToString(parameters["ParentId"]);
                     if (this._selectedVessel != null)
                     {
                         // The vessel id stays unchanged when no vessel is passed.

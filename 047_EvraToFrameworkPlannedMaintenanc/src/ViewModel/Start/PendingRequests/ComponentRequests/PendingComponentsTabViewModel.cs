@@ -580,14 +580,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
                 }
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
                     int rowIndex = startRowIndex + i;
                     int columnIndex = startColumnIndex + j;
 
                     // Null or whitespace values leave the cell empty and unstyled.
-                    if (value != null && !string.IsNullOrWhiteSpace(value.ToString()))
+                    if (cellValue != null && !string.IsNullOrWhiteSpace(cellValue.ToString()))
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(value.ToString());
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue.ToString());
                         worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
                     }
                 }

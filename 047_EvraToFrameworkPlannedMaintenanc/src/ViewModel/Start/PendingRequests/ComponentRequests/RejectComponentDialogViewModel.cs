@@ -68,13 +68,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
         {
             if (parameter is Dictionary<string, object>)
             {
-                var dictionary = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
-                if (dictionary != null)
+                if (parameters != null)
                 {
                     // Throws KeyNotFoundException if the dictionary has no "ParentId" entry. A
                     // null value becomes an empty string.
-                    this._parentId = Convert.ToString(dictionary["ParentId"]);
+                    this._parentId = Convert.ToString(parameters["ParentId"]);
                 }
             }
         }

@@ -156,7 +156,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
 		private List<MenuItem> InitialiseContextMenu()
 		{
-			var list = new List<MenuItem>()
+			var menuItems = new List<MenuItem>()
 			{
 				new MenuItem
 				{
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 				}
 			};
 
-			return list;
+			return menuItems;
 		}
 
 		#region Get Pending Requests
@@ -575,7 +575,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
         Dictionary<string, Tuple<string, int>> GetGroupHeaderDetails(VGridView grid, IList<GridViewBoundColumnBase> columns)
         {
-            Dictionary<string, Tuple<string, int>> dictionary = null;
+            Dictionary<string, Tuple<string, int>> columnGroups = null;
             if (grid.ColumnGroups != null && grid.ColumnGroups.Count > 0)
             {
                 // ToDictionary throws if two column groups share a Name. Looking up a column's
@@ -584,12 +584,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
                 // Columns without a group name get no group header. Each group's span is the
                 // number of exported columns that carry its name.
-                dictionary = columns.GroupBy(obj => obj.ColumnGroupName)
+                columnGroups = columns.GroupBy(obj => obj.ColumnGroupName)
                     .Where(obj => !string.IsNullOrWhiteSpace(obj.Key))
                     .ToDictionary(obj => obj.Key, obj => new Tuple<string, int>(headerByGroupName[obj.Key].ToString(), obj.ToList().Count));
             }
 
-            return dictionary;
+            return columnGroups;
         }
 
         void AddHeaderRow(Workbook workbook, Worksheet worksheet, int rowindex, IList<GridViewBoundColumnBase> columns)
@@ -647,14 +647,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
                 for (int colindex = 0; colindex < columns.Count; colindex++)
                 {
-                    var value = (columns[colindex].GetValueForItem(items[rowindex]));
+                    var cellValue = (columns[colindex].GetValueForItem(items[rowindex]));
                     var currentRowIndex = startRowIndex + rowindex;
                     var currentColumnIndex = startColumnIndex + colindex;
 
                     // Null or blank values leave the cell empty and unstyled.
-                    if (value != null && !string.IsNullOrWhiteSpace(value.ToString()))
+                    if (cellValue != null && !string.IsNullOrWhiteSpace(cellValue.ToString()))
 					{
-                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue((value.ToString()));
+                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue((cellValue.ToString()));
                         worksheet.Cells[currentRowIndex, currentColumnIndex].SetStyleName("GridDataRowStyle");
                     }
                 }

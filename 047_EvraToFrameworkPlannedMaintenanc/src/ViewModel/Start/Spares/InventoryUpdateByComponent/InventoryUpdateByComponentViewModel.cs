@@ -1561,7 +1561,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                 worksheet.Rows[18 + i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
                     // Data rows start at sheet row 17 plus startRowIndex, so with column headers
                     // on (startRowIndex 1) the first item lands on row 18, just below the header
                     // row written at 17; without headers the first item overwrites row 17.
@@ -1572,17 +1572,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                     // Dates keep their DateTime type; any other value that parses as a double
                     // under the current culture is written as a number, and everything else as
                     // text, with null becoming an empty string.
-                    if (value is DateTime?)
+                    if (cellValue is DateTime?)
                     {
-                        worksheet.Cells[numbrOfRow, numberOfColumn].SetValue((DateTime)value);
+                        worksheet.Cells[numbrOfRow, numberOfColumn].SetValue((DateTime)cellValue);
                     }
-                    else if (double.TryParse(Convert.ToString(value), out temp))
+                    else if (double.TryParse(Convert.ToString(cellValue), out temp))
                     {
                         worksheet.Cells[numbrOfRow, numberOfColumn].SetValue(temp);
                     }
                     else
                     {
-                        worksheet.Cells[numbrOfRow, numberOfColumn].SetValue(Convert.ToString(value) ?? string.Empty);
+                        worksheet.Cells[numbrOfRow, numberOfColumn].SetValue(Convert.ToString(cellValue) ?? string.Empty);
                     }
 
                     worksheet.Cells[numbrOfRow, numberOfColumn].SetStyleName("GridDataRowStyle");

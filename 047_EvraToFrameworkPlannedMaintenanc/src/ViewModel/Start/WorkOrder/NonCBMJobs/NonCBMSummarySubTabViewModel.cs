@@ -1850,21 +1850,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
             }
         }
 
-        private void SetMappedCertificatesList(List<MappedCertificatesWithScheduleTaskResponse> list)
+        private void SetMappedCertificatesList(List<MappedCertificatesWithScheduleTaskResponse> mappedCertificates)
         {
             // Builds one row per schedule task and certificate pair. Example: rows (T1, C1,
             // "Master") and (T1, C1, "Chief Engineer") become one C1 row with "Master, Chief
             // Engineer". The other fields come from the first matching row.
-            var allScheduleTask = list.Select(y => y.ScheduleTaskId).Distinct();
+            var allScheduleTask = mappedCertificates.Select(y => y.ScheduleTaskId).Distinct();
             foreach (var item in allScheduleTask)
             {
                 var filteredData = new List<MappedCertificatesWithScheduleTaskResponse>();
-                filteredData = list.Where(x => x.ScheduleTaskId == item).Select(x => x).ToList();
+                filteredData = mappedCertificates.Where(x => x.ScheduleTaskId == item).Select(x => x).ToList();
                 var allCertIds = filteredData.Select(y => y.DocId).Distinct();
                 foreach (var cert in allCertIds)
                 {
                     var certsData = new List<MappedCertificatesWithScheduleTaskResponse>();
-                    certsData = list.Where(x => x.ScheduleTaskId == item && x.DocId == cert).Select(x => x).ToList();
+                    certsData = mappedCertificates.Where(x => x.ScheduleTaskId == item && x.DocId == cert).Select(x => x).ToList();
                     if (certsData.Any())
                     {
                         MappedCertificatesWithScheduleTaskResponseViewModel mappedCertificateScheduleTask = new MappedCertificatesWithScheduleTaskResponseViewModel(new MappedCertificatesWithScheduleTaskResponse()

@@ -340,24 +340,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     foreach (var item in result.Where(x => x.LookupCode == MaintenanceAttributeLookupCode.RiskFactor.GetKeyValue()))
                     {
                         var json = item.MlaParam2;
-                        WorkPlanningRiskFactorDetails obj = (string.IsNullOrWhiteSpace(json) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(json)) ?? new WorkPlanningRiskFactorDetails();
+                        WorkPlanningRiskFactorDetails riskFactor = (string.IsNullOrWhiteSpace(json) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(json)) ?? new WorkPlanningRiskFactorDetails();
                         // AttributeName must hold an integer string; Convert.ToInt32 throws
                         // FormatException on any other text, and null yields 0.
-                        obj.RiskFactor = Convert.ToInt32(item.AttributeName);
-                        obj.RiskFactorDescription = item.AttributeDescription;
-                        obj.MlaIdRiskFactor = item.AttributeId;
+                        riskFactor.RiskFactor = Convert.ToInt32(item.AttributeName);
+                        riskFactor.RiskFactorDescription = item.AttributeDescription;
+                        riskFactor.MlaIdRiskFactor = item.AttributeId;
 
-                        if (obj != null && !string.IsNullOrWhiteSpace(obj.RatIds))
+                        if (riskFactor != null && !string.IsNullOrWhiteSpace(riskFactor.RatIds))
                         {
-                            obj.RatIdsList = new List<string>();
+                            riskFactor.RatIdsList = new List<string>();
 
                             // RatIds is a comma list such as "3,7,12", which becomes
                             // ["3","7","12"]. Spaces and empty entries are kept as they are,
                             // because Split is called without trimming or removing empties.
-                            obj.RatIdsList.AddRange(obj.RatIds.Split(',').ToList());
+                            riskFactor.RatIdsList.AddRange(riskFactor.RatIds.Split(',').ToList());
                         }
 
-                        RiskFactorList.Add(obj);
+                        RiskFactorList.Add(riskFactor);
                     }
                 }
 
@@ -373,12 +373,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         // authority.
                         if (!string.IsNullOrWhiteSpace(json))
                         {
-                            Dictionary<string, object> obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(json);
+                            Dictionary<string, object> attributeData = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(json);
 
                             // A missing IsPermitAuthority key counts as false. Only activities
                             // whose parameter JSON explicitly marks them as permit authority are
                             // kept.
-                            bool isValid = obj.ContainsKey("IsPermitAuthority") ? Convert.ToBoolean(obj["IsPermitAuthority"]) : false;
+                            bool isValid = attributeData.ContainsKey("IsPermitAuthority") ? Convert.ToBoolean(attributeData["IsPermitAuthority"]) : false;
 
                             if (isValid)
                             {

@@ -974,10 +974,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private void AddJSA(WorkPlanningRequirementLinkSummary requiredLink)
         {
-            List<LinkedWorkPlanningEPermitResponse> list = new List<LinkedWorkPlanningEPermitResponse>();
+            List<LinkedWorkPlanningEPermitResponse> linkedPermits = new List<LinkedWorkPlanningEPermitResponse>();
             if (_linkedPermits != null && _linkedPermits.Any())
             {
-                list = _linkedPermits.Select(x => x.Entity).ToList();
+                linkedPermits = _linkedPermits.Select(x => x.Entity).ToList();
             }
 
             if (OnCreateJsaRequest != null)
@@ -993,7 +993,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     SaveModuleAssociation = !string.IsNullOrWhiteSpace(SharedObject.PpwId),
                     OnJsaCreatedOrLinked = RefreshJSALinking,
                     sharedObject = OnCreateJsaRequest(),
-                    LinkedAdhocJobPermits = list
+                    LinkedAdhocJobPermits = linkedPermits
                 };
                 VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCreateJobWizardView(NavigationContext, parameters);
             }
@@ -1001,10 +1001,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         private void AddJSAFromLibrary(WorkPlanningRequirementLinkSummary summary)
         {
-            List<LinkedWorkPlanningEPermitResponse> list = new List<LinkedWorkPlanningEPermitResponse>();
+            List<LinkedWorkPlanningEPermitResponse> linkedPermits = new List<LinkedWorkPlanningEPermitResponse>();
             if (_linkedPermits != null && _linkedPermits.Any())
             {
-                list = _linkedPermits.Select(x => x.Entity).ToList();
+                linkedPermits = _linkedPermits.Select(x => x.Entity).ToList();
             }
 
             JSANavigationParameter parameters = new JSANavigationParameter
@@ -1018,17 +1018,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 SaveModuleAssociation = !string.IsNullOrWhiteSpace(SharedObject.PpwId),
                 OnJsaCreatedOrLinked = RefreshJSALinking,
                 sharedObject = OnCreateJsaRequest(),
-                LinkedAdhocJobPermits = list
+                LinkedAdhocJobPermits = linkedPermits
             };
             VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateToCreateJsaFromLibraryDialog(NavigationContext, parameters);
         }
 
         private void CopyJsaFromPreviousWOJsa(WorkPlanningRequirementLinkSummary summary)
         {
-            List<LinkedWorkPlanningEPermitResponse> list = new List<LinkedWorkPlanningEPermitResponse>();
+            List<LinkedWorkPlanningEPermitResponse> linkedPermits = new List<LinkedWorkPlanningEPermitResponse>();
             if (_linkedPermits != null && _linkedPermits.Any())
             {
-                list = _linkedPermits.Select(x => x.Entity).ToList();
+                linkedPermits = _linkedPermits.Select(x => x.Entity).ToList();
             }
             
             JSANavigationParameter parameters = new JSANavigationParameter
@@ -1042,7 +1042,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 SaveModuleAssociation = !string.IsNullOrWhiteSpace(SharedObject.PpwId),
                 OnJsaCreatedOrLinked = RefreshJSALinking,
                 sharedObject = null,
-                LinkedAdhocJobPermits = list
+                LinkedAdhocJobPermits = linkedPermits
             };
             VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCreateJobWizardView(NavigationContext, parameters);
         }

@@ -163,9 +163,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             }
         }
 
-        private async void RefreshList(bool obj)
+        private async void RefreshList(bool refreshRequested)
         {
-            if (obj)
+            if (refreshRequested)
             {
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();

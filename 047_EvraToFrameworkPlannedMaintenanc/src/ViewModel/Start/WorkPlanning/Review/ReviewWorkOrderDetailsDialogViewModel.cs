@@ -758,9 +758,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Revie
         /// Messenger callback for this dialog's ID plus "SafetyPrecautionsSaved". A false value is
         /// ignored.
         /// </summary>
-        private void UpdateSafetyPrecautionCount(bool obj)
+        private void UpdateSafetyPrecautionCount(bool safetyPrecautionsSaved)
         {
-            if (obj)
+            if (safetyPrecautionsSaved)
             {
                 if (_selectedWorkOrder != null)
                 {

@@ -498,9 +498,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Revie
         /// <summary>
         /// The message carries true when precautions were saved. Any other value is ignored.
         /// </summary>
-        private void UpdateSafetyPrecautionCount(bool obj)
+        private void UpdateSafetyPrecautionCount(bool safetyPrecautionsSaved)
         {
-            if (obj)
+            if (safetyPrecautionsSaved)
             {
                 if (_selectedRelatedJob != null)
                 {
