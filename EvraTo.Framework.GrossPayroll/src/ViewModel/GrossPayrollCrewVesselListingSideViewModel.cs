@@ -60,24 +60,24 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel
 
         public void Initialise()
         {
-            List<PayrollMenuHierarchyItem> list = null;
+            List<PayrollMenuHierarchyItem> menuItems = null;
             // Busy is raised and lowered around the build of the root list, which is a single
             // fixed entry.
             AddIsBusy();
 
-            list = new List<PayrollMenuHierarchyItem> { new PayrollMenuHierarchyItem
+            menuItems = new List<PayrollMenuHierarchyItem> { new PayrollMenuHierarchyItem
                 {
                     Description = "Payroll Fleets",
                     MenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Fleet,
                     HasChildren = true
                 } };
             RemoveIsBusy();
-            if (list != null)
+            if (menuItems != null)
             {
                 // Each root item gets this model's busy callback, so child loads raise and lower
                 // the same busy state. FleetId is passed as it stands now, so set it before
                 // calling Initialise.
-                AddRange(list.Select(x => new PayrollHierarchyItemViewModel(this.NavigationContext, null, x, ManageBusyIndicator, _onMenuSelectionChanged, _showFleetChild, this.FleetId, false)).ToList());
+                AddRange(menuItems.Select(x => new PayrollHierarchyItemViewModel(this.NavigationContext, null, x, ManageBusyIndicator, _onMenuSelectionChanged, _showFleetChild, this.FleetId, false)).ToList());
             }
 
             if ((this.Items != null) && (this.Items.Any()))

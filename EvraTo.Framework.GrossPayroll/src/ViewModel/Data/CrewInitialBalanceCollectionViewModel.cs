@@ -69,7 +69,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 
         public override async Task RefreshItems(CancellationToken token)
         {
-            List<CrewEarningDeductionSummaryResponse> list = null;
+            List<CrewEarningDeductionSummaryResponse> initialBalances = null;
             // The busy flag is only cleared at the end of the method. An exception other than
             // cancellation leaves it set.
             AddIsBusy();
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
                 {
                     // Without a parameter nothing is fetched, and the method only renumbers the
                     // current items.
-                    list = await VMService.DataService.GrossPayrollServiceCoreAPI.GetCrewInitialBalanceList(_parameter, token);
+                    initialBalances = await VMService.DataService.GrossPayrollServiceCoreAPI.GetCrewInitialBalanceList(_parameter, token);
                 }
 
 
@@ -88,14 +88,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             {
             }
             List<CrewTransactionContracViewModel> _localCrewList = null;
-            if (list != null && list.Any())
+            if (initialBalances != null && initialBalances.Any())
             {
                 if (_localCrewList == null)
                 {
                     _localCrewList = new List<CrewTransactionContracViewModel>();
                 }
                 _localCrewList.Clear();
-                _localCrewList.AddRange(list.Select(x => new CrewTransactionContracViewModel(x, NavigationContext)));
+                _localCrewList.AddRange(initialBalances.Select(x => new CrewTransactionContracViewModel(x, NavigationContext)));
 
                 // Columns are built once, on the first load that returns rows. Later refreshes
                 // reuse the same list, so accumulator mappings added since then do not appear

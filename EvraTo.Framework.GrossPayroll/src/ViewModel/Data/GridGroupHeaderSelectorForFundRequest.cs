@@ -29,13 +29,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             // PayPeriod falls through to the base selector.
             if (item != null && item is GroupViewModel && (item as GroupViewModel).Group != null && (item as GroupViewModel).Group.Key != null && (item as GroupViewModel).Group.Key is FundRequestGroupViewModel)
             {
-                FundRequestGroupViewModel item1 = (item as GroupViewModel).Group.Key as FundRequestGroupViewModel;
+                FundRequestGroupViewModel fundRequestGroup = (item as GroupViewModel).Group.Key as FundRequestGroupViewModel;
 
-                if (item1.GroupType == FundRequestGroupType.PayCenter)
+                if (fundRequestGroup.GroupType == FundRequestGroupType.PayCenter)
                 { 
                     return FundRequestTemplatePayCenter;
                 }
-                else if (item1.GroupType == FundRequestGroupType.PayPeriod)
+                else if (fundRequestGroup.GroupType == FundRequestGroupType.PayPeriod)
                 {
                     return FundRequestTemplatePayPeriod;
                 }

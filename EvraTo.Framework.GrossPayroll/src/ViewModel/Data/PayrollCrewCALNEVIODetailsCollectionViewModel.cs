@@ -441,18 +441,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         private int? NumberOfYearsCalculator(DateTime? startDate)
         {
             int? durationInYears = null;
-            var dateTime = DateTime.Now;
+            var now = DateTime.Now;
 
             if (startDate.HasValue)
             {
                 // The result is truncated to whole years before the current year is added.
-                durationInYears = Convert.ToInt32(Math.Truncate(dateTime.Subtract(startDate.Value.Date).TotalDays * 0.0027379092633269355));
+                durationInYears = Convert.ToInt32(Math.Truncate(now.Subtract(startDate.Value.Date).TotalDays * 0.0027379092633269355));
                 
                 durationInYears += 1;
                 
                 // This adds one more year when today falls in the anniversary month but before the
                 // anniversary day.
-                if (dateTime.Day < startDate.Value.Day && dateTime.Month == startDate.Value.Month)
+                if (now.Day < startDate.Value.Day && now.Month == startDate.Value.Month)
                 {
                     durationInYears += 1;
                 }
@@ -469,13 +469,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         private DateTime? NextAnniversaryCalculator(DateTime? startDate)
         {
             DateTime? nextAnniversary = null;
-            var dateTime = DateTime.Now;
+            var now = DateTime.Now;
 
             if (startDate.HasValue)
             {
                 // Uses the current year unless the anniversary month has passed, or it is the
                 // current month and the day has passed.
-                var year = startDate.Value.Month >= dateTime.Month && !(startDate.Value.Month == dateTime.Month && startDate.Value.Day < dateTime.Day) ? dateTime.Year : dateTime.Year + 1;
+                var year = startDate.Value.Month >= now.Month && !(startDate.Value.Month == now.Month && startDate.Value.Day < now.Day) ? now.Year : now.Year + 1;
 
                 var day = startDate.Value.Day;
                 

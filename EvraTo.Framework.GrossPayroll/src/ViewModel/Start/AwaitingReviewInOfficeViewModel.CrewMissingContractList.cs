@@ -25,7 +25,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             if (!string.IsNullOrWhiteSpace(payId))
             {
                 CrewMissingContractList = new SpecialisedObservableCollection<CrewProfileDetailResponseViewModel>();
-                var list = CrewMissingContractList;
+                var missingContractList = CrewMissingContractList;
                 List<CrewProfileDetailResponse> result = null;
                 // Releases the previous token before starting, so an earlier load for another pay
                 // run can be cancelled and will not fill this list.
@@ -45,11 +45,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                     // Runs even when the call was cancelled or threw, so the busy indicator is
                     // always removed; result stays null on cancellation, leaving the new list
                     // empty.
-                    if (result != null && result.Any() && ReferenceEquals(list, CrewMissingContractList))
+                    if (result != null && result.Any() && ReferenceEquals(missingContractList, CrewMissingContractList))
                     {
-                        list.AddRange(result.Select(x => new CrewProfileDetailResponseViewModel(x, NavigationContext)));
+                        missingContractList.AddRange(result.Select(x => new CrewProfileDetailResponseViewModel(x, NavigationContext)));
                     }
-                    list.RemoveIsBusy();
+                    missingContractList.RemoveIsBusy();
                 }
             }
         }

@@ -111,9 +111,9 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                 }
                 else
                 {
-                    foreach (var item2 in CrewListExclude.Where((PayrollCrewIncludeExcludeDetailViewModel x) => x.IsPaidUpToDateNull).ToList())
+                    foreach (var crewDetail in CrewListExclude.Where((PayrollCrewIncludeExcludeDetailViewModel x) => x.IsPaidUpToDateNull).ToList())
                     {
-                        item2.IsSelected = false;
+                        crewDetail.IsSelected = false;
                     }
                     Set(() => IsAllSelected, ref _isAllSelected, value);
                 }

@@ -104,12 +104,12 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         /// Tracker rows are the recorded steps followed by one NotStarted placeholder per remaining
         /// key, in keyList order. A null list leaves the current tracker untouched.
         /// </summary>
-        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> list)
+        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> trackerDetails)
         {
-            if (list != null)
+            if (trackerDetails != null)
             {
                 PayrollProcessTrackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>();
-                var masterList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(list.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext))).ToList();
+                var masterList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(trackerDetails.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext))).ToList();
 
                 foreach (string key in keyList)
                 {

@@ -293,34 +293,34 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         /// <param name="item"></param>
         private void SetSelectedColumnsNumber(object item)
         {
-            GrossPayrollAdditionalColumnsWrapper obj = null;
+            GrossPayrollAdditionalColumnsWrapper columnWrapper = null;
             if (item != null)
             {
-                obj = item as GrossPayrollAdditionalColumnsWrapper;
+                columnWrapper = item as GrossPayrollAdditionalColumnsWrapper;
             }
             // Does nothing when the item is not a column wrapper or the list is not loaded yet.
-            if (EarningDeductionList != null && AdditionalColumnsWrapper != null && obj != null)
+            if (EarningDeductionList != null && AdditionalColumnsWrapper != null && columnWrapper != null)
             {
                 // Recounted on every toggle instead of adjusted by one, so the count cannot drift.
                 AdditionalColumnsWrapper.SelectedItemCount =
                AdditionalColumnsWrapper.Where(x => x.IsSelected).Count();
                 // Each wrapper holds one column kind; only these four drive a visibility flag,
                 // others change just the count.
-                if ((obj.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.RankCategory)
+                if ((columnWrapper.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.RankCategory)
                 {
-                    IsRankCategoryVisible = obj.IsSelected;
+                    IsRankCategoryVisible = columnWrapper.IsSelected;
                 }
-                else if ((obj.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.StartDate)
+                else if ((columnWrapper.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.StartDate)
                 {
-                    IsStartDateColumnVisible = obj.IsSelected;
+                    IsStartDateColumnVisible = columnWrapper.IsSelected;
                 }
-                else if ((obj.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.EndDate)
+                else if ((columnWrapper.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.EndDate)
                 {
-                    IsEndDateColumnVisible = obj.IsSelected;
+                    IsEndDateColumnVisible = columnWrapper.IsSelected;
                 }
-                else if ((obj.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.Department)
+                else if ((columnWrapper.AdditionalColumn as CrewOnboardAdditionalColumn?) == CrewOnboardAdditionalColumn.Department)
                 {
-                    IsDepartmentVisible = obj.IsSelected;
+                    IsDepartmentVisible = columnWrapper.IsSelected;
                 }
             }
         }

@@ -1039,11 +1039,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
             if (this.CrewBalanceSummaryDetail != null)
             {
                 decimal? nullable1 = this.CrewBalanceSummaryDetail.TotalEarnings;
-                Decimal num1 = new Decimal(0);
+                Decimal defaultTotalEarnings = new Decimal(0);
                 Decimal? totalEarnings;
                 if (!(nullable1.HasValue))
                 {
-                    totalEarnings = new Decimal?(num1);
+                    totalEarnings = new Decimal?(defaultTotalEarnings);
                 }
                 else
                 {
@@ -1051,11 +1051,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 }
 
                 decimal? nullable2 = this.CrewBalanceSummaryDetail.TotalExpense;
-                Decimal num2 = new Decimal(0);
+                Decimal defaultTotalExpense = new Decimal(0);
                 Decimal? totalExpense;
                 if (!(nullable2.HasValue))
                 {
-                    totalExpense = new Decimal?(num2);
+                    totalExpense = new Decimal?(defaultTotalExpense);
                 }
                 else
                 {
@@ -1067,11 +1067,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 // stored as negatives. The sum adds them and does not subtract.
                 Decimal? nullable3 = totalEarnings.HasValue & totalExpense.HasValue ? new Decimal?(totalEarnings.GetValueOrDefault() + totalExpense.GetValueOrDefault()) : new Decimal?();
                 nullable2 = this.CrewBalanceSummaryDetail.TotalDeduction;
-                Decimal num3 = new Decimal(0);
+                Decimal defaultTotalDeduction = new Decimal(0);
                 Decimal? totalDeduction;
                 if (!(nullable2.HasValue))
                 {
-                    totalDeduction = new Decimal?(num3);
+                    totalDeduction = new Decimal?(defaultTotalDeduction);
                 }
                 else
                 {
@@ -1088,11 +1088,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 {
                     var nullable5 = this.CrewBalanceSummaryDetail.Balance;
                     nullable2 = this.CrewBalanceSummaryDetail.RolloverBalance;
-                    Decimal num4 = new Decimal(0);
+                    Decimal defaultRolloverBalance = new Decimal(0);
                     decimal? nullable6;
                     if (!(nullable2.HasValue))
                     {
-                        nullable6 = new decimal?(num4);
+                        nullable6 = new decimal?(defaultRolloverBalance);
                     }
                     else
                     {
@@ -1101,11 +1101,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
 
                     Decimal? nullable7 = nullable5.HasValue & nullable6.HasValue ? new Decimal?(nullable5.GetValueOrDefault() + nullable6.GetValueOrDefault()) : new Decimal?();
                     nullable2 = this.CrewBalanceSummaryDetail.AccumulatorAmount;
-                    Decimal num5 = new Decimal(0);
+                    Decimal defaultAccumulatorAmount = new Decimal(0);
                     Decimal? nullable8;
                     if (!(nullable2.HasValue))
                     {
-                        nullable8 = new Decimal?(num5);
+                        nullable8 = new Decimal?(defaultAccumulatorAmount);
                     }
                     else
                     {
@@ -1118,11 +1118,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 {
                     var nullable9 = this.CrewBalanceSummaryDetail.Balance;
                     nullable2 = this.CrewBalanceSummaryDetail.RolloverBalance;
-                    Decimal num6 = new Decimal(0);
+                    Decimal defaultRolloverBalance = new Decimal(0);
                     Decimal? nullable10;
                     if (!(nullable2.HasValue))
                     {
-                        nullable10 = new Decimal?(num6);
+                        nullable10 = new Decimal?(defaultRolloverBalance);
                     }
                     else
                     {

@@ -97,21 +97,21 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         {
             if (parameter != null)
             {
-                Dictionary<string, object> dictionary = parameter as Dictionary<string, object>;
-                PayName = dictionary["PayName"] as string;
-                string payId = dictionary["PayId"] as string;
+                Dictionary<string, object> parameters = parameter as Dictionary<string, object>;
+                PayName = parameters["PayName"] as string;
+                string payId = parameters["PayId"] as string;
                 // The key is read exactly as "CrweId", so callers must use that spelling.
-                CrewId = dictionary["CrweId"] as string;
-                CrewFirstName = dictionary["CrewFirstName"] as string;
-                CrewLastName = dictionary["CrewSurName"] as string;
-                CrewMiddleName = dictionary["CrewMiddleName"] as string;
-                ClientCurrency = dictionary["Currency"] as string;
+                CrewId = parameters["CrweId"] as string;
+                CrewFirstName = parameters["CrewFirstName"] as string;
+                CrewLastName = parameters["CrewSurName"] as string;
+                CrewMiddleName = parameters["CrewMiddleName"] as string;
+                ClientCurrency = parameters["Currency"] as string;
                 // A missing or non-bool value becomes null. It is applied to each allowance row
                 // after loading and read as false.
-                _hasCrewListAccess = dictionary["HasCrewListAccess"] as bool?;
+                _hasCrewListAccess = parameters["HasCrewListAccess"] as bool?;
 
                 // The status is optional. Null or an unlisted value falls to the default branch.
-                CrewPayrollStatus = dictionary["Status"] as PayrollStatus?;
+                CrewPayrollStatus = parameters["Status"] as PayrollStatus?;
                 switch (CrewPayrollStatus)
                 {
                     case PayrollStatus.Open:

@@ -769,50 +769,50 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         private void GetPaySummaryList()
         {
             PaySummaryList = new SpecialisedObservableCollection<PayrollCrewTransactionDetailViewModel>(NavigationContext);
-            var value = new List<PayrollCrewTransactionDetailViewModel>();
+            var transactionDetails = new List<PayrollCrewTransactionDetailViewModel>();
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Total Earnings",
                 Cost = (float?)CrewBalanceSummaryDetail.TotalEarnings
             }, NavigationContext)
             { IsFinalBalance = false });
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Total Expenses",
                 Cost = (float?)CrewBalanceSummaryDetail.TotalExpense
             }, NavigationContext)
             { IsFinalBalance = false });
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Total Deduction",
                 Cost = (float?)CrewBalanceSummaryDetail.TotalDeduction
             }, NavigationContext)
             { IsFinalBalance = false });
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Balance",
                 Cost = (float?)CrewBalanceSummaryDetail.Balance
             }, NavigationContext)
             { IsFinalBalance = true });
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Rollover Balance",
                 Cost = (float?)CrewBalanceSummaryDetail.RolloverBalance
             }, NavigationContext)
             { IsFinalBalance = false });
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Final Balance",
                 Cost = (float?)CrewBalanceSummaryDetail.FinalBalance
             }, NavigationContext)
             { IsFinalBalance = true });
 
-            value.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
+            transactionDetails.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail
             {
                 TransactionName = "Accumulator Balance",
                 Cost = (float?)CrewBalanceSummaryDetail.AccumulatorAmount
@@ -825,12 +825,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             // or reordering a row moves this swap.
             if (CrewDetail != null && CrewDetail.IsLeaver.HasValue && CrewDetail.IsLeaver.Value)
             {
-                var newVal = value[5];
-                value[5] = value[6];
-                value[6] = newVal;
+                var newVal = transactionDetails[5];
+                transactionDetails[5] = transactionDetails[6];
+                transactionDetails[6] = newVal;
             }
 
-            PaySummaryList.AddRange(value);
+            PaySummaryList.AddRange(transactionDetails);
         }
 
         private void OnRefresh()

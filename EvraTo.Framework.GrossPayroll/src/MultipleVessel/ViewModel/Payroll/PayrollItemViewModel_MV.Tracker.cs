@@ -32,7 +32,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
             var keyList = payrollStatuses.Select(x => EnumsHelper.GetKeyValue(x.Key)).ToList();
 
-            List<PayrollTrackerDetail> list = null;
+            List<PayrollTrackerDetail> trackerDetails = null;
 
             if (PayPeriodListSelectedItem != null)
             {
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // A cancelled load leaves list null and falls through to the empty tracker
                     // below. Any other exception escapes to the caller after the busy count is
                     // released.
-                    list = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPayrollTracker_MV(PayPeriodListSelectedItem.PayId
+                    trackerDetails = await VMService.DataService.GrossPayrollServiceCoreAPI.GetPayrollTracker_MV(PayPeriodListSelectedItem.PayId
                         ,token);
                 }
                 catch (System.OperationCanceledException)
@@ -53,22 +53,22 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 {
                     this.RemoveIsBusy();
                 }
-                if (list != null && list.Any())
+                if (trackerDetails != null && trackerDetails.Any())
                 {
                     // These three flags are set only when history exists. With an empty or null
                     // result they keep whatever the previously selected period left in them.
-                    _isOnboardTxnApplicablrForPayroll = list.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.Submitted)));
+                    _isOnboardTxnApplicablrForPayroll = trackerDetails.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.Submitted)));
 
-                    _isPortageApplicableForPayroll = list.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.ExchangeRateApplied)));
+                    _isPortageApplicableForPayroll = trackerDetails.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.ExchangeRateApplied)));
 
-                    _isPostToAccountApplicableForPayroll = list.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.Authorized)));
+                    _isPostToAccountApplicableForPayroll = trackerDetails.Any(attr => attr.PalIdStatus.Equals(EnumsHelper.GetKeyValue(PayrollStatus.Authorized)));
 
                     List<PayrollTrackerDetailWrapperViewModel> trackerList = new List<PayrollTrackerDetailWrapperViewModel>();
 
                     // Grouping on PalIdStatus collapses repeated entries for the same stage, and
                     // x.Last() keeps the final record in each group. The Distinct over the groups
                     // compares references, so the grouping alone is what removes duplicates.
-                    var distinctList = list.GroupBy(x => x.PalIdStatus).Distinct();
+                    var distinctList = trackerDetails.GroupBy(x => x.PalIdStatus).Distinct();
 
                     trackerList.AddRange(new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(distinctList.Select(x => new PayrollTrackerDetailWrapperViewModel(x.Last(), NavigationContext))).ToList());
 
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // This is reached with a null list after cancellation or a null result, and
                     // InitiliseTrackerList then does nothing, so the previous tracker stays on
                     // screen.
-                    InitiliseTrackerList(keyList, list);
+                    InitiliseTrackerList(keyList, trackerDetails);
                 }
             }
             else
@@ -245,14 +245,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
             }
         }
-        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> list)
+        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> trackerDetails)
         {
-            if (list != null)
+            if (trackerDetails != null)
             {
                 PayrollProcessTrackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>();
                 // Real history entries come first and the placeholder stages are appended after
                 // them. No de-duplication is done against entries already present.
-                List<PayrollTrackerDetailWrapperViewModel> trackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(list.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext))).ToList();
+                List<PayrollTrackerDetailWrapperViewModel> trackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(trackerDetails.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext))).ToList();
 
                 foreach (var item in keyList)
                 {

@@ -78,12 +78,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
 
                     // Convert.ChangeType turns the cell value into the column's declared DataType.
                     // A DBNull cell is given a null value instead of being converted.
-                    var list = new GenericColumn(NavigationContext)
+                    var genericColumn = new GenericColumn(NavigationContext)
                     {
                         Header = column.ColumnName,
                         Value = DataRow.IsNull(column) ? null : Convert.ChangeType(DataRow[column.ColumnName], column.DataType)
                     };
-                    Columns.Add(list);
+                    Columns.Add(genericColumn);
                 }
             }
         }

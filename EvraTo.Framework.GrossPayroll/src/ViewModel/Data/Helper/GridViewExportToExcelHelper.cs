@@ -249,16 +249,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper
                 worksheet.Rows[startRowIndex + rowIndex].SetHeight(new RowHeight(SpreadsheetHelper.PointToPixelConverter(20), true));
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
                     int valueRowIndex = startRowIndex + rowIndex;
                     int valueColumnIndex = startColumnIndex + columnIndex;
 
-                    if (value != null)
+                    if (cellValue != null)
                     {
                         // Cell values that are view models are not written as text. Only a
                         // DeductionGenericColumn gets its Amount written, and other view models
                         // leave the cell empty.
-                        if (!(value is BaseViewModel))
+                        if (!(cellValue is BaseViewModel))
                         {
                             if (columns[columnIndex].DataType == typeof(decimal?) || columns[columnIndex].DataType == typeof(decimal))
                             {
@@ -266,22 +266,22 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper
                                 // Decimals go through a string and a double, then are rounded to 2
                                 // places; for example 12.345 becomes 12.35 or 12.34 depending on
                                 // the binary double. The number format shows thousands separators.
-                                convertedValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                                convertedValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                                 worksheet.Cells[valueRowIndex, valueColumnIndex].SetFormat(new Telerik.Windows.Documents.Spreadsheet.Model.CellValueFormat("#,##0.00"));
                                 worksheet.Cells[valueRowIndex, valueColumnIndex].SetHorizontalAlignment(Telerik.Windows.Documents.Spreadsheet.Model.RadHorizontalAlignment.Right);
                                 worksheet.Cells[valueRowIndex, valueColumnIndex].SetValue(convertedValue);
                             }
                             else
                             {
-                                worksheet.Cells[valueRowIndex, valueColumnIndex].SetValue(value.ToString());
+                                worksheet.Cells[valueRowIndex, valueColumnIndex].SetValue(cellValue.ToString());
                             }
                         }
 
-                        if (value is DeductionGenericColumn)
+                        if (cellValue is DeductionGenericColumn)
                         {
                             double convertedValue = 0;
                             // A null Amount is exported as 0.00, not as an empty cell.
-                            convertedValue = Math.Round(Convert.ToDouble(((DeductionGenericColumn)value).Amount.GetValueOrDefault()), 2);
+                            convertedValue = Math.Round(Convert.ToDouble(((DeductionGenericColumn)cellValue).Amount.GetValueOrDefault()), 2);
                             worksheet.Cells[valueRowIndex, valueColumnIndex].SetFormat(new Telerik.Windows.Documents.Spreadsheet.Model.CellValueFormat("#,##0.00"));
                             worksheet.Cells[valueRowIndex, valueColumnIndex].SetHorizontalAlignment(Telerik.Windows.Documents.Spreadsheet.Model.RadHorizontalAlignment.Right);
                             worksheet.Cells[valueRowIndex, valueColumnIndex].SetValue(convertedValue);

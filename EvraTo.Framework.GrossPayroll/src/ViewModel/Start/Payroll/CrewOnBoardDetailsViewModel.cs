@@ -654,11 +654,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                // Partial stage holds only when the pay period status is CrewPayment_updated and at
                // least one loaded crew row is Partial_Paid. It is recalculated on every page
                // because later pages may add such a row.
-               bool value = false;
-               value = Request.StatusId == EnumsHelper.GetKeyValue(PayrollStatus.CrewPayment_updated)
+               bool isPartialPayrollStage = false;
+               isPartialPayrollStage = Request.StatusId == EnumsHelper.GetKeyValue(PayrollStatus.CrewPayment_updated)
                 && _localCrewList != null
                 && _localCrewList.Any(x => x.PaymentStatusId == EnumsHelper.GetKeyValue(PayrollStatus.Partial_Paid));
-                IsPartialPayrollStage = value;
+                IsPartialPayrollStage = isPartialPayrollStage;
 
             // IsDataLoaded is forced false before filtering, so OnSelectedFilterChanged below does
             // not AddRange into Items. The filtered list reaches the grid through the ScrollResult

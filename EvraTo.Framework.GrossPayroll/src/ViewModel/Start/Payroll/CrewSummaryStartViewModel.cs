@@ -854,11 +854,11 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             CancellationToken token = GetCurrentCancellationToken();
             _inputDetailsLocal = new SpecialisedObservableCollection<CrewPayrollPeriodInputsDetail>();
             InputDetails = new SpecialisedObservableCollection<CrewPayrollPeriodInputsDetail>();
-            List<CrewPayrollPeriodInputsDetail> list = null;
+            List<CrewPayrollPeriodInputsDetail> inputDetails = null;
             InputDetails.AddIsBusy();
             try
             {
-                list = await VMService.DataService.GrossPayrollServiceCoreAPI.GetCrewPayrollPeriodInputsDetails(new SearchCrewPayrollPeriodInputsDetailsRequest
+                inputDetails = await VMService.DataService.GrossPayrollServiceCoreAPI.GetCrewPayrollPeriodInputsDetails(new SearchCrewPayrollPeriodInputsDetailsRequest
                 {
                     PpcId = _request.PpcId,
                     IsCancelRecordRequired = true
@@ -871,14 +871,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             {
                 InputDetails.RemoveIsBusy();
             }
-            if (list != null && list.Any())
+            if (inputDetails != null && inputDetails.Any())
             {
                 InputDetails.Reset();
                 _inputDetails.Reset();
                 // Non-cancelled rows are added first. ShowHideCancelledInputDetails then adds the
                 // cancelled rows from the full local copy, or removes them.
-                InputDetails.AddRange(list.Where(x => !x.IsCancelled.GetValueOrDefault()).ToList());
-                _inputDetailsLocal.AddRange(list);
+                InputDetails.AddRange(inputDetails.Where(x => !x.IsCancelled.GetValueOrDefault()).ToList());
+                _inputDetailsLocal.AddRange(inputDetails);
                 ShowHideCancelledInputDetails();
             }
         }

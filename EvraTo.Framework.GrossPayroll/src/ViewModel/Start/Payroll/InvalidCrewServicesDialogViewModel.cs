@@ -302,24 +302,24 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 worksheet.Rows[i].AutoFitHeight();
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
                     int rowIndex = startRowIndex + i + 3;
                     int columnIndex = startColumnIndex + j;
 
                     if (j == 1 && columns[0].GetValueForItem(items[i]) is bool && !((bool)columns[0].GetValueForItem(items[i])))
                     {
-                        value = null;
+                        cellValue = null;
                     }
 
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        string tempValue = Convert.ToDateTime(value).Date.ToShortDateString();
+                        string tempValue = Convert.ToDateTime(cellValue).Date.ToShortDateString();
                         worksheet.Cells[rowIndex, columnIndex].SetValue(tempValue);
                     }
-                    else if (value != null && value is decimal)
+                    else if (cellValue != null && cellValue is decimal)
                     {
                         double outputValue = 0;
-                        outputValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        outputValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(outputValue);
                     }
@@ -327,14 +327,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     {
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("@"));
                         string pattern = @"";
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(value != null ? System.Text.RegularExpressions.Regex.Replace(value.ToString(), pattern, "", System.Text.RegularExpressions.RegexOptions.Compiled) : null);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue != null ? System.Text.RegularExpressions.Regex.Replace(cellValue.ToString(), pattern, "", System.Text.RegularExpressions.RegexOptions.Compiled) : null);
                     }
 
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
 
-                    if (value is string)
+                    if (cellValue is string)
                     {
-                        if ((string)value == "Summary")
+                        if ((string)cellValue == "Summary")
                         {
                             worksheet.Cells[rowIndex, 0].SetIsBold(true);
                         }

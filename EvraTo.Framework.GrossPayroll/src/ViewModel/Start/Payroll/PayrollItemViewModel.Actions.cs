@@ -31,14 +31,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// given. Each key in keyList then adds a placeholder step shown as NotStarted. Nothing is
         /// rebuilt when list is null, so the previous tracker stays on screen.
         /// </summary>
-        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> list)
+        private void InitiliseTrackerList(List<string> keyList, List<PayrollTrackerDetail> trackerDetails)
         {
-            if (list != null)
+            if (trackerDetails != null)
             {
                 // A fresh collection is assigned rather than cleared, so bindings pick up the new
                 // instance and no step from an earlier period is left behind.
                 PayrollProcessTrackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>();
-                var statusList = (new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(list.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext)))).ToList();
+                var statusList = (new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>(trackerDetails.Select(x => new PayrollTrackerDetailWrapperViewModel(x, NavigationContext)))).ToList();
                 foreach (string key in keyList)
                 {
                     // Placeholder steps wrap an empty PayrollTrackerDetail. Only the display name,
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // Only these two frequency ids are treated as monthly. Every other id uses a day
                 // count taken from PayFrequency.
                 var isFrequencyIdMonthly = (frequencyId == "GLAS00000001" || frequencyId == "GLAS00000004");
-                int value = 0 ;
+                int frequency = 0 ;
                 if (PayFrequency != null)
                 {
                     // The day count is the text between the first "/" and the first ")". For
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     var lastIndex = PayFrequency.IndexOf(")");
                     var substringStart = firstIndex + 1;
                     var substringEnd = lastIndex - firstIndex - 1;
-                    value = Convert.ToInt32(PayFrequency.Substring(substringStart, substringEnd));
+                    frequency = Convert.ToInt32(PayFrequency.Substring(substringStart, substringEnd));
                 }
                 Items.Add("ClientName", ClientName);
                 Items.Add("VesselName", _tempobj.VesselName);
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 Items.Add("ClientStartDate", _tempobj.ClientStartDate);
                 Items.Add("CurId", VesselCurrency);
                 Items.Add("IsFrequencyIdMonthly", isFrequencyIdMonthly);
-                Items.Add("Frequency", value);
+                Items.Add("Frequency", frequency);
                 if(PayPeriodList != null && PayPeriodList.Any())
                 {
                     // When earlier periods exist, the next period follows the latest end date, and
@@ -395,7 +395,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         // the period ends on 29 Mar.
                         var newStartDate = new DateTime(MaxDate.Year, MaxDate.Month, MaxDate.Day).AddDays(1);
                         Items.Add("PayrollStartDate", newStartDate);                        
-                        Items.Add("PayrollEndDate", newStartDate.AddDays(value));
+                        Items.Add("PayrollEndDate", newStartDate.AddDays(frequency));
                     }                    
                     VMService.ModuleNavigationService.GrossPayroll.NavigateOpenPayrollDialogView(NavigationContext, Items);
                 }
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                             // A non-monthly first period starts exactly on the client start date
                             // and ends value days later.
                             Items.Add("PayrollStartDate", _tempobj.ClientStartDate.Value);                            
-                            Items.Add("PayrollEndDate", _tempobj.ClientStartDate.Value.AddDays(value));
+                            Items.Add("PayrollEndDate", _tempobj.ClientStartDate.Value.AddDays(frequency));
                         }
                         VMService.ModuleNavigationService.GrossPayroll.NavigateOpenPayrollDialogView(NavigationContext, Items);
                     }

@@ -387,7 +387,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     bool rowHasValues = true;
                     foreach (BulkAdjustmentConfig config in externalBulkAdjustmentConfig)
                     {
-                        string value = worksheet[row.Row, config.Sequence].Value.Trim();
+                        string cellValue = worksheet[row.Row, config.Sequence].Value.Trim();
                         // Column 0 of the table is ROW, so indexing by Sequence only lands on this
                         // config's column when Sequence equals its 1-based position in the config
                         // list. The same Sequence is also the worksheet column read above. For
@@ -398,19 +398,19 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         {
                             decimal decimalValue = 0;
                             DateTime dateTimeValue = default(DateTime);
-                            if (string.IsNullOrWhiteSpace(value))
+                            if (string.IsNullOrWhiteSpace(cellValue))
                             {
                                 throw new Exception();
                             }
-                            else if (dataType == typeof(decimal) && (!decimal.TryParse(value, out decimalValue) || decimalValue == decimal.Zero))
+                            else if (dataType == typeof(decimal) && (!decimal.TryParse(cellValue, out decimalValue) || decimalValue == decimal.Zero))
                             {
                                 throw new Exception();
                             }
-                            else if (dataType == typeof(DateTime) && (!DateTime.TryParse(value, out dateTimeValue) || dateTimeValue == default(DateTime)))
+                            else if (dataType == typeof(DateTime) && (!DateTime.TryParse(cellValue, out dateTimeValue) || dateTimeValue == default(DateTime)))
                             {
                                 throw new Exception();
                             }
-                            dataRow[config.Sequence] = Convert.ChangeType(value, dataType);
+                            dataRow[config.Sequence] = Convert.ChangeType(cellValue, dataType);
                         }
                         catch (Exception)
                         {

@@ -282,15 +282,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             int numberOfGroupDescriptors = grid.GroupDescriptors.Count;
             worksheet = worksheet.SetWidthOfColumns(numberOfGroupDescriptors, columns);
             this.SetFormatForColumn(worksheet, columns);
-            int num = 0;
+            int startRowIndex = 0;
             if (grid.ShowColumnHeaders)
             {
                 this.AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 // With headers, data rows start at sheet row 3 (1 + i + 2). Without headers, they
                 // start at sheet row 2, where the header would have been.
-                num = 1;
+                startRowIndex = 1;
             }
-            this.AddDataRows(workbook, worksheet, num, 0, grid.Items, columns);
+            this.AddDataRows(workbook, worksheet, startRowIndex, 0, grid.Items, columns);
             return workbook;
         }
         private void SetFormatForColumn(Worksheet worksheet, IList<GridViewBoundColumnBase> columns)
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             // The header is always placed from sheet column 0, whatever the group descriptor count
             // passed in.
             numberOfGroupDescriptors = 0;
-            int num = numberOfGroupDescriptors;
+            int firstColumnIndex = numberOfGroupDescriptors;
             worksheet.Rows[3].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight((double) PointToPixelConverter((double)60), true));
             CellStyle cellStyle = workbook.Styles.Add("GridHeaderRowStyle");
             cellStyle = cellStyle.SetGridHeaderRowStyle();
@@ -333,13 +333,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             {
                 if (columns[i].Header is System.Windows.Controls.TextBlock)
                 {
-                    worksheet.Cells[2, num + i].SetValue((columns[i].Header as System.Windows.Controls.TextBlock).Text);
+                    worksheet.Cells[2, firstColumnIndex + i].SetValue((columns[i].Header as System.Windows.Controls.TextBlock).Text);
                 }
                 else if (columns[i].Header != null)
                 {
-                    worksheet.Cells[2, num + i].SetValue(columns[i].Header.ToString());
+                    worksheet.Cells[2, firstColumnIndex + i].SetValue(columns[i].Header.ToString());
                 }
-                worksheet.Cells[2, num + i].SetStyleName("GridHeaderRowStyle");
+                worksheet.Cells[2, firstColumnIndex + i].SetStyleName("GridHeaderRowStyle");
             }
         }
         private void AddDataRows(Workbook workbook, Worksheet worksheet, int startRowIndex, int startColumnIndex, IList items, IList<GridViewBoundColumnBase> columns)
@@ -376,16 +376,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                 }
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    object value2 = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
                     // Dates are written as short-date text in the current thread culture, not as
                     // spreadsheet dates.
-                    if (value2 != null && value2 is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value2 = ((DateTime)value2).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
-                    if (value2 != null && value2 is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value2 = Decimal.Round((decimal)value2, 2);
+                        cellValue = Decimal.Round((decimal)cellValue, 2);
                     }
                     int rowIndex = startRowIndex + i + 2;
                     int columnIndex = startColumnIndex + j;
@@ -393,16 +393,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                     // Decimals are rounded to two places and written as numbers with a thousands
                     // format. For example, 1234.567m becomes 1234.57, shown as "1,234.57". Every
                     // other non-null value is written as its ToString text.
-                    if (value2 != null && value2 is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {                       
                         double resultp = 0;
-                        resultp = Math.Round(Convert.ToDouble(value2.ToString()), 2);
+                        resultp = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat(format));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(resultp);                      
                     }
                     else
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(value2?.ToString());
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue?.ToString());
                     }
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
                 }

@@ -392,17 +392,17 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                 }
                 for (int i = 0; i < columns.Count; i++)
                 {
-                    object value = columns[i].GetValueForItem(items[dataItemIndex]);
-                    if (value != null && value is DateTime)
+                    object cellValue = columns[i].GetValueForItem(items[dataItemIndex]);
+                    if (cellValue != null && cellValue is DateTime)
                     {
                         // Dates are written as culture-formatted short date text, not as
                         // spreadsheet date values, and their time part is dropped.
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
 
                     // Data rows are offset by 2 for the title block, plus startRowIndex for the
@@ -414,16 +414,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                     // decimals and thousands separators. This includes numeric-looking strings, so
                     // for example "00123" becomes 123.00. Parsing uses the current culture, which
                     // SetCulture may have switched.
-                    if (value != null && decimal.TryParse(value.ToString(), out number))
+                    if (cellValue != null && decimal.TryParse(cellValue.ToString(), out number))
                     {
                         double val = 0.0;
-                        val = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        val = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(val);
                     }
                     else
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue((value != null ? (value.ToString()) : null));
+                        worksheet.Cells[rowIndex, columnIndex].SetValue((cellValue != null ? (cellValue.ToString()) : null));
                     }
                     
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");

@@ -107,8 +107,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                     {
                         // Only pay items whose id is non-blank and found among the loaded items
                         // are marked; unmatched client items are skipped.
-                        PayScaleItemDetailViewModel obj = _selectedPayscaleItems.FirstOrDefault(y => !string.IsNullOrWhiteSpace(x.PayScaleItemId) && x.PayScaleItemId.Equals(y.PsnId));
-                        if (obj != null)
+                        PayScaleItemDetailViewModel selectedPayscaleItem = _selectedPayscaleItems.FirstOrDefault(y => !string.IsNullOrWhiteSpace(x.PayScaleItemId) && x.PayScaleItemId.Equals(y.PsnId));
+                        if (selectedPayscaleItem != null)
                         {
                             // Same lookup as the check above, so config is the matched item and is
                             // never null here.
@@ -131,8 +131,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                 {
                     ClientDetails.Entity.ClientMovementsDetail.ForEach(x =>
                     {
-                        MovementTypeDetailViewModel obj = _selectedMovementList.FirstOrDefault(y => !string.IsNullOrWhiteSpace(x.MovementTypeId) && x.MovementTypeId.Equals(y.MovementTypeId));
-                        if (obj != null)
+                        MovementTypeDetailViewModel selectedMovement = _selectedMovementList.FirstOrDefault(y => !string.IsNullOrWhiteSpace(x.MovementTypeId) && x.MovementTypeId.Equals(y.MovementTypeId));
+                        if (selectedMovement != null)
                         {
                             MovementTypeDetailViewModel config = _selectedMovementList.FirstOrDefault(y => x.MovementTypeId.Equals(y.MovementTypeId));
                             config.IsSelected = true;

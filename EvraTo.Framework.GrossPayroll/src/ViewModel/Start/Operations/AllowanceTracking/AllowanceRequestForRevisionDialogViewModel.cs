@@ -106,13 +106,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
         /// </summary>
         private bool CanSave()
         {
-            bool flag = false;
+            bool canSave = false;
             if (!string.IsNullOrWhiteSpace(Remark))
             {
-                flag = true;
+                canSave = true;
             }
 
-            return flag;
+            return canSave;
         }
         #endregion
 
@@ -130,9 +130,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                 _requests = new List<CrewAllowanceRevisionRequest>();
                 if (param["List"] is List<CrewAllowanceTrackingDetailsViewModel>)
                 {
-                    List<CrewAllowanceTrackingDetailsViewModel> list = param["List"] as List<CrewAllowanceTrackingDetailsViewModel>;
+                    List<CrewAllowanceTrackingDetailsViewModel> allowances = param["List"] as List<CrewAllowanceTrackingDetailsViewModel>;
                     // Only the allowance id is carried over; the remark is filled in at save time.
-                    list.ForEach(x => { _requests.Add(new CrewAllowanceRevisionRequest() { AllowanceId = x.PCD_ID }); });
+                    allowances.ForEach(x => { _requests.Add(new CrewAllowanceRevisionRequest() { AllowanceId = x.PCD_ID }); });
                 }
                 UpdateClicked = param["Action"] as Action;
             }

@@ -1043,28 +1043,28 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
 
         private void RequestForRevision()
         {
-            List<CrewAllowanceTrackingDetailsViewModel> list = null;
+            List<CrewAllowanceTrackingDetailsViewModel> itemsToSave = null;
             switch (SelectedTab)
             {
                 case AllowanceTrackerType.Allowance:
-                    list = AllowanceTrackingDetails.GetItemViewModelForSave();
+                    itemsToSave = AllowanceTrackingDetails.GetItemViewModelForSave();
                     break;
 
                 case AllowanceTrackerType.EarningAndDeduction:
-                    list = EarningTrackingDetails.GetItemViewModelForSave();
+                    itemsToSave = EarningTrackingDetails.GetItemViewModelForSave();
                     break;
 
                 case AllowanceTrackerType.Summary:
-                    list = SummaryTrackingDetails.GetItemViewModelForSave();
+                    itemsToSave = SummaryTrackingDetails.GetItemViewModelForSave();
                     break;
             }
 
             var validStatus = new List<PayrollStatus> { PayrollStatus.Pending, PayrollStatus.Failed, PayrollStatus.Trap };
-            if (list.All(x => x.CrewPayrollStatus.HasValue && validStatus.Contains(x.CrewPayrollStatus.Value)))
+            if (itemsToSave.All(x => x.CrewPayrollStatus.HasValue && validStatus.Contains(x.CrewPayrollStatus.Value)))
             {
                 var param = new Dictionary<string, object>
                 {
-                    { "List", list },
+                    { "List", itemsToSave },
                     { "Action", new Action(()=>UpdateSummaryCount()) }
                 };
 
@@ -1234,8 +1234,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
             AddIsBusy();
             try
             {
-                var list = await VMService.DataService.GrossPayrollServiceCoreAPI.GetTimesheetApprovalPendingSummary(searchRequst, token);
-                PendingSummary = list;
+                var pendingSummary = await VMService.DataService.GrossPayrollServiceCoreAPI.GetTimesheetApprovalPendingSummary(searchRequst, token);
+                PendingSummary = pendingSummary;
                 if (PendingSummary != null)
                 {
                     // VesselPendingCount counts pending summary rows, one per entry returned, and
@@ -1485,7 +1485,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
 
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[itemIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[itemIndex]);
 
                     int rowIndex = startRowIndex + itemIndex;
                     int columnIndexToWrite = startColumnIndex + columnIndex;
@@ -1498,43 +1498,43 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTrac
                     // BaseViewModel values skip this branch. Only an AllowanceGenericColumn value
                     // is then written, in the branch below; any other view model leaves the cell
                     // empty but still styled.
-                    if (value != null && !(value is BaseViewModel))
+                    if (cellValue != null && !(cellValue is BaseViewModel))
                     {
-                        decimal text;
-                        if (value is decimal)
+                        decimal parsedValue;
+                        if (cellValue is decimal)
                         {
                             double decimalresult = 0;
                             // Decimals go through double and are rounded to 2 places, so 1234.567m
                             // is written as 1234.57 and shown as 1,234.57.
-                            decimalresult = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                            decimalresult = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetHorizontalAlignment(RadHorizontalAlignment.Right);
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(decimalresult);
                         }
-                        else if (value is string text2 && decimal.TryParse(text2, out text))
+                        else if (cellValue is string textValue && decimal.TryParse(textValue, out parsedValue))
                         {
                             double decimalresult = 0;
-                            decimalresult = Math.Round(Convert.ToDouble(text.ToString()), 2);
+                            decimalresult = Math.Round(Convert.ToDouble(parsedValue.ToString()), 2);
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetHorizontalAlignment(RadHorizontalAlignment.Right);
                             worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(decimalresult);
                         }
                         else
                         {
-                            worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(value.ToString());
+                            worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(cellValue.ToString());
                         }
                     }
-                    else if (value != null && value is AllowanceGenericColumn)
+                    else if (cellValue != null && cellValue is AllowanceGenericColumn)
                     {
-                        AllowanceGenericColumn item = value as AllowanceGenericColumn;
+                        AllowanceGenericColumn item = cellValue as AllowanceGenericColumn;
 
                         // A column with an Identifier exports AllowanceValue. Otherwise it exports
                         // the dynamic days value, falling back to AllowanceValue, and null becomes
                         // 0.
-                        var value1 = !string.IsNullOrWhiteSpace(item.Identifier) ? item.AllowanceValue : item.AllowanceDynamicDaysValue ?? item.AllowanceValue;
+                        var allowanceValue = !string.IsNullOrWhiteSpace(item.Identifier) ? item.AllowanceValue : item.AllowanceDynamicDaysValue ?? item.AllowanceValue;
                         double decimalresult = 0;
                         // Values are rounded to 2 places, matching the "#,##0.00" format.
-                        decimalresult = Math.Round((double)value1.GetValueOrDefault(), 2);
+                        decimalresult = Math.Round((double)allowanceValue.GetValueOrDefault(), 2);
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetHorizontalAlignment(RadHorizontalAlignment.Right);
                         worksheet.Cells[rowIndex, columnIndexToWrite].SetValue(decimalresult);

@@ -444,8 +444,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
         }
         private async void Save()
         {
-            var list = CrewTimesheetCollection.GetItemsToSave();
-            await SaveCrewTimesheetDetails(list, false);
+            var itemsToSave = CrewTimesheetCollection.GetItemsToSave();
+            await SaveCrewTimesheetDetails(itemsToSave, false);
         }
 
         /// <summary>
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
         /// rows are stamped with the Approved status before they are sent, so the server receives
         /// the new status.
         /// </summary>
-        private async Task SaveCrewTimesheetDetails(List<CrewTimesheetTrackerDetails> list, bool isApprove)
+        private async Task SaveCrewTimesheetDetails(List<CrewTimesheetTrackerDetails> timesheetDetails, bool isApprove)
         {
             List<PayrollStatus> validStatus = new List<PayrollStatus>();
             validStatus.Add(PayrollStatus.Paid);
@@ -461,19 +461,19 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             validStatus.Add(PayrollStatus.NotEligible);
 
             // An empty list passes All() and still reaches the server.
-            if (list.All(x => x.CrewPayrollStatus.HasValue && validStatus.Contains(x.CrewPayrollStatus.Value)))
+            if (timesheetDetails.All(x => x.CrewPayrollStatus.HasValue && validStatus.Contains(x.CrewPayrollStatus.Value)))
             {
                 CancellationToken token = GetCurrentCancellationToken();
                 UpdateResponse<List<CrewTimesheetTrackerDetails>> response = null;
                 AddIsBusy();
-                var previousStatusIds = list.Select(x => x.TimesheetStatusId).ToList();
+                var previousStatusIds = timesheetDetails.Select(x => x.TimesheetStatusId).ToList();
                 if (isApprove)
                 {
-                    list.ForEach(x => { x.TimesheetStatusId = EnumsHelper.GetKeyValue<TimesheetTrackerStatus>(TimesheetTrackerStatus.Approved); });
+                    timesheetDetails.ForEach(x => { x.TimesheetStatusId = EnumsHelper.GetKeyValue<TimesheetTrackerStatus>(TimesheetTrackerStatus.Approved); });
                 }
                 try
                 {
-                    response = await VMService.DataService.GrossPayrollServiceCoreAPI.SaveCrewTimesheetTrackerDetails(list, token);
+                    response = await VMService.DataService.GrossPayrollServiceCoreAPI.SaveCrewTimesheetTrackerDetails(timesheetDetails, token);
                 }
                 catch (OperationCanceledException)
                 {
@@ -516,9 +516,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                 {
                     if (isApprove)
                     {
-                        for (int i = 0; i < list.Count; i++)
+                        for (int i = 0; i < timesheetDetails.Count; i++)
                         {
-                            list[i].TimesheetStatusId = previousStatusIds[i];
+                            timesheetDetails[i].TimesheetStatusId = previousStatusIds[i];
                         }
                     }
                     VMService.DialogService.AlertOnUI
@@ -575,8 +575,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
         /// </summary>
         private async void SaveAndApprove()
         {
-            var list = CrewTimesheetCollection.GetItemsToSave();
-            await SaveCrewTimesheetDetails(list, true);
+            var itemsToSave = CrewTimesheetCollection.GetItemsToSave();
+            await SaveCrewTimesheetDetails(itemsToSave, true);
             RaiseCommandChanges();
         }
 
@@ -909,7 +909,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             validStatus.Add(PayrollStatus.Paid);
             validStatus.Add(PayrollStatus.Calculated);
             validStatus.Add(PayrollStatus.NotEligible);
-            List<CrewTimesheetTrackerDetails> list = null;
+            List<CrewTimesheetTrackerDetails> crewDetails = null;
             List<CrewTimesheetTrackerDetails> selectedCrew = CrewTimesheetCollection.GetItemsToSave();
             // Each day value must lie between 0 and 1 inclusive; fractions pass this check. Only
             // the wording of the error changes with IsAllowPartDays.
@@ -934,7 +934,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                     try
                     {
                         DateTime todate = new DateTime(_fromDate.Year, _fromDate.Month, DateTime.DaysInMonth(_fromDate.Year, _fromDate.Month));
-                        list = await VMService.DataService.GrossPayrollServiceCoreAPI.ValidationForApproveCrewTimesheetTrackerDetails(_fromDate, todate, selectedCrew, token);
+                        crewDetails = await VMService.DataService.GrossPayrollServiceCoreAPI.ValidationForApproveCrewTimesheetTrackerDetails(_fromDate, todate, selectedCrew, token);
                     }
                     catch (OperationCanceledException)
                     {
@@ -945,18 +945,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                     }
                     Dictionary<string, object> parameters = new Dictionary<string, object>()
                     {
-                        { "CrewDetails", list },
+                        { "CrewDetails", crewDetails },
                         { "SelectedAction", new Action(() => SaveAndApprove()) },
                     };
                     // If the server returns rows, they are shown for confirmation, and the
                     // dialog's action performs the save. An empty list saves straight away. A null
                     // list, which happens on cancellation, does nothing.
-                    if (list != null && list.Any())
+                    if (crewDetails != null && crewDetails.Any())
 
                     {
                         VMService.ModuleNavigationService.GrossPayroll.NavigaeToCrewValidationCheckDialogView(NavigationContext, parameters);
                     }
-                    else if (list != null)
+                    else if (crewDetails != null)
                     {
                         SaveAndApprove();
                     }

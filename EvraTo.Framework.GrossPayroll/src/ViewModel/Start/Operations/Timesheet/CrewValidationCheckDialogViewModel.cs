@@ -59,13 +59,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             // Any other parameter type leaves CrewDetails and the save action unchanged.
             if (parameter is Dictionary<string, object>)
             {
-                if (parameter is Dictionary<string, object> dictionary)
+                if (parameter is Dictionary<string, object> parameters)
                 {
                     // The dictionary indexer throws if either the "CrewDetails" or
                     // "SelectedAction" key is absent. A value of the wrong type becomes null
                     // instead.
-                    CrewDetails = dictionary["CrewDetails"] as List<CrewTimesheetTrackerDetails>;
-                    _saveAction = dictionary["SelectedAction"] as Action;
+                    CrewDetails = parameters["CrewDetails"] as List<CrewTimesheetTrackerDetails>;
+                    _saveAction = parameters["SelectedAction"] as Action;
                 }
             }
         }

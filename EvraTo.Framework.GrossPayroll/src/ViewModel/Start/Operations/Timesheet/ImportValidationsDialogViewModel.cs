@@ -154,13 +154,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                     // null.
                     if (dict["CrewList"] != null && (dict["CrewList"] is List<CrewTimesheetTrackerDetails>))
                     {
-                        List<CrewTimesheetTrackerDetails> list = dict["CrewList"] as List<CrewTimesheetTrackerDetails>;
+                        List<CrewTimesheetTrackerDetails> crewList = dict["CrewList"] as List<CrewTimesheetTrackerDetails>;
 
-                        if (list != null && list.Any())
+                        if (crewList != null && crewList.Any())
                         {
                             // Rows are appended, not replaced, so a second Refresh on the same
                             // instance would list the same crews twice.
-                            CrewDetails.AddRange(list.Select(x => new CrewTimesheetTrackerDetailsViewModel(x, NavigationContext)));
+                            CrewDetails.AddRange(crewList.Select(x => new CrewTimesheetTrackerDetailsViewModel(x, NavigationContext)));
                         }
                     }
 

@@ -217,7 +217,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             MissingCrewList = new SpecialisedObservableCollection<TimesheetTrackerMissingCrewDetailsViewModel>();
 
             // Missing crew details
-            List<TimesheetTrackerMissingCrewDetails> list = null;
+            List<TimesheetTrackerMissingCrewDetails> missingCrew = null;
 
             // Mark as busy
             AddIsBusy();
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             {
                 // On cancellation list stays null, leaving the dialog with an empty, but non-null,
                 // crew list.
-                list = await VMService.DataService.GrossPayrollServiceCoreAPI.GetTimesheetTrackerMissingCrew(TrackerDetails.PtkId, token);
+                missingCrew = await VMService.DataService.GrossPayrollServiceCoreAPI.GetTimesheetTrackerMissingCrew(TrackerDetails.PtkId, token);
             }
             catch (OperationCanceledException)
             { }
@@ -234,9 +234,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                 RemoveIsBusy();
             }
 
-            if (list != null)
+            if (missingCrew != null)
             {
-                MissingCrewList.AddRange(list.Select(x => CreateVM(x)));
+                MissingCrewList.AddRange(missingCrew.Select(x => CreateVM(x)));
             }
 
             // Attach items selected

@@ -231,14 +231,14 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
         {
             if (parameter is Dictionary<string, object>)
             {
-                var obj = parameter as Dictionary<string, object>;
+                var parameters = parameter as Dictionary<string, object>;
 
 
-                if (obj != null)
+                if (parameters != null)
                 {
-                    _setRequestId = obj["Action"] as Action<string>;
-                    IsViewOnly = (bool)obj["IsViewOnly"];
-                    _timesheetTrackers = obj["SelectedVessels"] as List<TimesheetTrackerSearchResponseViewModel>;
+                    _setRequestId = parameters["Action"] as Action<string>;
+                    IsViewOnly = (bool)parameters["IsViewOnly"];
+                    _timesheetTrackers = parameters["SelectedVessels"] as List<TimesheetTrackerSearchResponseViewModel>;
                 }
             }
         }

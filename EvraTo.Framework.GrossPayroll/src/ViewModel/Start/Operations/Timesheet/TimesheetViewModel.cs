@@ -1219,10 +1219,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                                         if (!string.IsNullOrWhiteSpace(payscale.Identifier))
                                         {
                                             decimal payscaleValue = decimal.Zero;
-                                            var value = templateSheet[rownumber, Convert.ToInt32(payscale.Identifier)].Value;
-                                            if (!string.IsNullOrWhiteSpace(value))
+                                            var cellValue = templateSheet[rownumber, Convert.ToInt32(payscale.Identifier)].Value;
+                                            if (!string.IsNullOrWhiteSpace(cellValue))
                                             {
-                                                decimal.TryParse(value, out payscaleValue);
+                                                decimal.TryParse(cellValue, out payscaleValue);
                                             }
                                             crewTimesheetPayscaleDetails.Add(new CrewTimesheetPayscaleDetail()
                                             {
@@ -1287,8 +1287,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
                     variableValue = -1;
                     // Each enum value is used as a row number on the reference sheet. The
                     // identifier column of that row holds the timesheet column number.
-                    var value = referencesheet[(int)enumValue, identifiercol].Value;
-                    if (!string.IsNullOrWhiteSpace(value) && int.TryParse(value, out variableValue))
+                    var cellValue = referencesheet[(int)enumValue, identifiercol].Value;
+                    if (!string.IsNullOrWhiteSpace(cellValue) && int.TryParse(cellValue, out variableValue))
                     {
                         // -1 in the reference sheet marks an extra column that is absent from this
                         // template.
