@@ -54,9 +54,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
         /// Puts the request's accounting company id into the search box and runs the search,
         /// creating the filter first if Refresh has not run yet. A null message is ignored.
         /// </summary>
-        void RefreshAsPerNavigation(SalesInvoiceRequestViewModel obj)
+        void RefreshAsPerNavigation(SalesInvoiceRequestViewModel invoiceRequest)
         {
-            if (obj != null)
+            if (invoiceRequest != null)
             {
                 var data = new SalesInvoicingStartParameter();
 
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
                 }
                 // Goes through SearchText so the normal search path copies the text into the
                 // filter and reloads the list.
-                SideListFilter.SearchText = obj.AccountingCompanyId;
+                SideListFilter.SearchText = invoiceRequest.AccountingCompanyId;
 
                 if (SideListFilter.SearchCommand != null)
                 {

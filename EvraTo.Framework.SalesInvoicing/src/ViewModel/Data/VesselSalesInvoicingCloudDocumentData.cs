@@ -28,13 +28,13 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
         public override void Initialise(object parameter)
         {
-            var dictionary = parameter as Dictionary<string, object>;
-            if (dictionary != null)
+            var parameters = parameter as Dictionary<string, object>;
+            if (parameters != null)
             {
                 // Both keys must be present when a dictionary is passed, or the indexer throws. A
                 // non-dictionary parameter leaves the ids null.
-                _accountingCompanyId = (string)dictionary["AccountingCompanyId"];
-                _invoiceId = (string)dictionary["InvoiceId"];
+                _accountingCompanyId = (string)parameters["AccountingCompanyId"];
+                _invoiceId = (string)parameters["InvoiceId"];
             }
             base.Initialise(parameter);
         }

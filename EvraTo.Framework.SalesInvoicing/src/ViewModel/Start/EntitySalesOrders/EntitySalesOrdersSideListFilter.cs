@@ -262,7 +262,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders
         /// A company picked in the lookup replaces the tree selection. Clearing the lookup resets
         /// the tree to All, but only when the tree item is no longer selected.
         /// </summary>
-        private void AccountingCompanyLookup_SelectedItemChanged(AccountingCompanyPreviewViewModel obj)
+        private void AccountingCompanyLookup_SelectedItemChanged(AccountingCompanyPreviewViewModel accountingCompany)
         {
             if (AccountingCompanyLookup != null && AccountingCompanyLookup.SelectedItem != null && AccountingCompanyLookup.SelectedItem.Entity != null)
             {
@@ -272,8 +272,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders
                     // applies.
                     if (EntityCompany != null && EntityCompany.SelectedItem != null)
                         EntityCompany.SelectedItem.IsSelected = false;
-                    Filter.Filter.AccountingCompanyId = obj.AccountingCompanyId;
-                    CoyId = obj.AccountingCompanyId;
+                    Filter.Filter.AccountingCompanyId = accountingCompany.AccountingCompanyId;
+                    CoyId = accountingCompany.AccountingCompanyId;
                 }
                 RaiseFilterChange();
             }

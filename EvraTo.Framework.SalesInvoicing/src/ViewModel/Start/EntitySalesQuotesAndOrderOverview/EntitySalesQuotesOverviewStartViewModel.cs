@@ -266,12 +266,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOr
         /// Callback from the accounting company lookup. A company with a non-blank id filters the
         /// dashboard. Null or a blank id clears the lookup selection and leaves the data as it is.
         /// </summary>
-        private void EntityCoyChanged(AccountingCompanyPreviewViewModel obj)
+        private void EntityCoyChanged(AccountingCompanyPreviewViewModel accountingCompany)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.AccountingCompanyId))
+            if (accountingCompany != null && !string.IsNullOrWhiteSpace(accountingCompany.AccountingCompanyId))
             {
-                SelectedItemDisplayText = obj.AccountingCompanyName + " - " + obj.AccountingCompanyId;
-                _menuItem = new UserMenuItem() { UserMenuItemType = UserMenuItemType.CompanyName, Identifier = obj.AccountingCompanyId };
+                SelectedItemDisplayText = accountingCompany.AccountingCompanyName + " - " + accountingCompany.AccountingCompanyId;
+                _menuItem = new UserMenuItem() { UserMenuItemType = UserMenuItemType.CompanyName, Identifier = accountingCompany.AccountingCompanyId };
 
                 // Clears the side-tree selection, so the lookup is the only filter shown as
                 // active.
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOr
                     SideListFilter.EntityCompany.SelectedItem.IsSelected = false;
                 }
 
-                ExecuteRefresh(obj.AccountingCompanyId);
+                ExecuteRefresh(accountingCompany.AccountingCompanyId);
             }
             else
             {

@@ -282,10 +282,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                 this.AdditionalColumnsWrapper.SelectedItemCount = this.AdditionalColumnsWrapper.Where(x => x.IsSelected == true).Count();
                 if (this.AdditionalColumnsWrapper.SelectedItemCount > 0)
                 {
-                    var list = this.AdditionalColumnsWrapper.Where(x => x.IsSelected == true);
+                    var selectedColumns = this.AdditionalColumnsWrapper.Where(x => x.IsSelected == true);
                     // AddRange appends the selected items without clearing first. Repeated calls
                     // can add an item already present.
-                    SalesInvoiceSearchRequest.AdditionalColumnsWrapper.AddRange(list);
+                    SalesInvoiceSearchRequest.AdditionalColumnsWrapper.AddRange(selectedColumns);
                 }
                 else
                 {
@@ -303,33 +303,33 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
                 }
             }
         }
-        private void RefreshAsPerNavigation(Common.Module.ViewModelBase.SalesInvoiceRequestViewModel obj)
+        private void RefreshAsPerNavigation(Common.Module.ViewModelBase.SalesInvoiceRequestViewModel invoiceRequest)
         {
             // Skips navigations to the invoice already targeted, so a repeated message does not
             // rebuild the search request.
-            if (obj != null && obj.InvoiceId != _invoiceIdToBeSelected)
+            if (invoiceRequest != null && invoiceRequest.InvoiceId != _invoiceIdToBeSelected)
             {
-                _invoiceIdToBeSelected = obj.InvoiceId;
+                _invoiceIdToBeSelected = invoiceRequest.InvoiceId;
                 // The request is rebuilt from scratch, so earlier filter choices are dropped on
                 // navigation.
                 this.SalesInvoiceSearchRequest = new EntitySalesInvoiceSearchRequestMainViewModel(NavigationContext, Search, false);
-                this.SalesInvoiceSearchRequest.AccountingCompanyId = obj.AccountingCompanyId;
+                this.SalesInvoiceSearchRequest.AccountingCompanyId = invoiceRequest.AccountingCompanyId;
                 // If the default To date falls before the navigated From date, the To date is
                 // moved forward instead. For a From date of 1 March, To becomes the last day of
                 // February in the following year, and From itself is left unchanged.
-                if (this.SalesInvoiceSearchRequest != null && obj != null && this.SalesInvoiceSearchRequest.ToDate < obj.FromInvoiceDate)
-                    this.SalesInvoiceSearchRequest.ToDate = obj.FromInvoiceDate?.AddYears(1).AddDays(-1);
+                if (this.SalesInvoiceSearchRequest != null && invoiceRequest != null && this.SalesInvoiceSearchRequest.ToDate < invoiceRequest.FromInvoiceDate)
+                    this.SalesInvoiceSearchRequest.ToDate = invoiceRequest.FromInvoiceDate?.AddYears(1).AddDays(-1);
                 else
-                    _salesInvoiceSearchRequest.FromDate = obj.FromInvoiceDate;
-                _salesInvoiceSearchRequest.Status = obj.Status;
-                _salesInvoiceSearchRequest.SelectedInvoiceStatusDescription = EnumsHelper.GetDescription(obj.Status);
+                    _salesInvoiceSearchRequest.FromDate = invoiceRequest.FromInvoiceDate;
+                _salesInvoiceSearchRequest.Status = invoiceRequest.Status;
+                _salesInvoiceSearchRequest.SelectedInvoiceStatusDescription = EnumsHelper.GetDescription(invoiceRequest.Status);
                 this.GetStatusActions();
                 if (this.InvoicingActions != null && this.InvoicingActions.Items != null && this.InvoicingActions.Items.Any())
                 {
-                    this.InvoicingActions.Items.Where(x => x.Label != EnumsHelper.GetDescription(obj.Status)).ToList().ForEach(x => x.IsChecked = false);
+                    this.InvoicingActions.Items.Where(x => x.Label != EnumsHelper.GetDescription(invoiceRequest.Status)).ToList().ForEach(x => x.IsChecked = false);
                     // Assumes an action labelled with the status description exists; if none
                     // matches, FirstOrDefault returns null and this line throws.
-                    this.InvoicingActions.Items.FirstOrDefault(x => x.Label == EnumsHelper.GetDescription(obj.Status)).IsChecked = true;
+                    this.InvoicingActions.Items.FirstOrDefault(x => x.Label == EnumsHelper.GetDescription(invoiceRequest.Status)).IsChecked = true;
                 }
                 // Raised after all fields are set, so bindings read the finished request. The
                 // field was written directly above, without notification.

@@ -361,16 +361,16 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             InvCfgRequestDetail = new INVCFGIndirectRequestMainViewModel(new INVCFGIndirectRequestMain(), NavigationContext);
             if (parameter != null)
             {
-                Dictionary<string, object> dictionary = parameter as Dictionary<string, object>;
+                Dictionary<string, object> parameters = parameter as Dictionary<string, object>;
 
-                if (dictionary != null)
+                if (parameters != null)
                 {
                     // All four keys must be present in the dictionary. A missing key throws, and a
                     // wrong value type fails the cast.
-                    CoyAndCoyNameDisplay = (string)dictionary["CoyAndCoyNameDisplay"];
-                    IsRechargePrecoding = (bool)dictionary["isSupplier"];
-                    companyCoyId = (string)dictionary["AccountingCompanyId"];
-                    InvCfgRequestDetail.Entity.IsrId = (string)dictionary["InvScheduleRateId"];
+                    CoyAndCoyNameDisplay = (string)parameters["CoyAndCoyNameDisplay"];
+                    IsRechargePrecoding = (bool)parameters["isSupplier"];
+                    companyCoyId = (string)parameters["AccountingCompanyId"];
+                    InvCfgRequestDetail.Entity.IsrId = (string)parameters["InvScheduleRateId"];
                 }
             }
 

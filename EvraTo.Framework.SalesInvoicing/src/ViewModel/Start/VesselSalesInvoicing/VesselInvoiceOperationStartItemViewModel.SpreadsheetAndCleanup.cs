@@ -93,34 +93,34 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
                 // For each column they will need to extract the value to add to the new row cell.
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
+                    var cellValue = columns[j].GetValueForItem(items[i]);
 
                     // convert datetime to just date
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = Decimal.Round((decimal)value, 2);
+                        cellValue = Decimal.Round((decimal)cellValue, 2);
                     }
 
                     int row = startRowIndex + i + 2;
                     int column = startColumnIndex + j;
 
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double dec = 0;
-                        dec = System.Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        dec = System.Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[row, column].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[row, column].SetValue(dec);
                     }
                     else
                     {
                         string reg = @"^(?!=)(.)*$";
-                        worksheet.Cells[row, column].SetValue(value != null ? Regex.Replace(value.ToString(), reg, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[row, column].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), reg, "", RegexOptions.Compiled) : null);
                     }
                     worksheet.Cells[row, column].SetStyleName("GridDataRowStyle");
                 }

@@ -1134,12 +1134,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         {
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
-                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? obj)
+                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? confirmed)
                 {
-                    if (obj.HasValue)
+                    if (confirmed.HasValue)
                     {
-                        bool flag = obj.Value;
-                        if (flag)
+                        bool isConfirmed = confirmed.Value;
+                        if (isConfirmed)
                         {
                             if (NavigationContext != null)
                             {

@@ -284,8 +284,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Crea
         {
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
-                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? obj) {
-                    if (obj.HasValue && obj.Value)
+                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? confirmed) {
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         if (NavigationContext != null)
                         {

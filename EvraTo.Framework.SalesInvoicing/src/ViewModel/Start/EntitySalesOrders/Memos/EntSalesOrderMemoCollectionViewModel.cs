@@ -105,7 +105,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
 
         protected override void ExecuteAdd()
         {
-            Dictionary<string, object> dictionary = new Dictionary<string, object>
+            Dictionary<string, object> parameters = new Dictionary<string, object>
             {
                 { "CoyId", _accountingCompanyId },
                 { "OrderNumber", _orderNumber },
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
 
 
             VMService.ModuleNavigationService.SalesInvoicing.NavigateCreateSalesOrderEntityMemo(NavigationContext,
-                dictionary);
+                parameters);
         }
 
         public void SetParameters(string accountingCompanyId, string orderNumber, string sloId)
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
         }     
         private void ReplyMemo()
         {
-            Dictionary<string, object> dictionary = new Dictionary<string, object>
+            Dictionary<string, object> parameters = new Dictionary<string, object>
             {
                 { "CoyId", _accountingCompanyId },
                 { "OrderNumber", _orderNumber },
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
 
 
             VMService.ModuleNavigationService.SalesInvoicing.NavigateCreateSalesOrderEntityMemo(NavigationContext,
-                dictionary);
+                parameters);
         }
 
         private bool CanReplyMemo()
@@ -284,12 +284,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memo
         {
             CustomQueueRequest customQueueRequest = new CustomQueueRequest();
             customQueueRequest.RequestId = reportRequestId;
-            Dictionary<string, object> dictionary = new Dictionary<string, object>
+            Dictionary<string, object> additionalInformation = new Dictionary<string, object>
             {
                 { "AccountingCompanyId",   _accountingCompanyId },
                 { "OrderNumber",   _orderNumber },
             };
-            customQueueRequest.AdditionalInformation = dictionary;
+            customQueueRequest.AdditionalInformation = additionalInformation;
             customQueueRequest.ShowFileDownloadedMessage = true;
             customQueueRequest.SuccessMessage = string.Format("The sales order memo for OrderNo: {0},CoyId: {1} has been downloaded successfully.", _orderNumber, _accountingCompanyId);
             customQueueRequest.FailureMessage = string.Format("The sales order memo for OrderNo: {0},CoyId: {1} has failed.", _orderNumber, _accountingCompanyId);

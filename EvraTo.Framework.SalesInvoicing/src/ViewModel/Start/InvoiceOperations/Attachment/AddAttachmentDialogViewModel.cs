@@ -325,14 +325,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Atta
 
             _user = await VMService.UserSessionData.GetCurrentUser();
 
-            var dictionary = parameter as Dictionary<string, object>;
+            var parameters = parameter as Dictionary<string, object>;
             // The parameter must be a dictionary holding AccountingCompanyId, HbiId, IsForDelDoc
             // and RefreshOnChange; a missing key throws, and a null parameter throws on the first
             // lookup.
-            _coyId = ((string)dictionary["AccountingCompanyId"]);
-            _hbiId = ((string)dictionary["HbiId"]);
-            IsDelView = ((bool)dictionary["IsForDelDoc"]);
-            _refreshOnChange = ((Action)dictionary["RefreshOnChange"]);
+            _coyId = ((string)parameters["AccountingCompanyId"]);
+            _hbiId = ((string)parameters["HbiId"]);
+            IsDelView = ((bool)parameters["IsForDelDoc"]);
+            _refreshOnChange = ((Action)parameters["RefreshOnChange"]);
 
             // Local save mode is reset on every refresh, so each opening of the dialog starts in
             // cloud upload mode.

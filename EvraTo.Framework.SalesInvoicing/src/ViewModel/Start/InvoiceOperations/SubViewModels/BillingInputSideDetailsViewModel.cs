@@ -812,17 +812,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                 UploadDate = DateTime.Now.Date
             });
         }
-        private void GetDocuments(BillingInputsInvBillLinesResponseViewModel obj)
+        private void GetDocuments(BillingInputsInvBillLinesResponseViewModel billLine)
         {
-            if (obj != null)
+            if (billLine != null)
             {
                 // A new document list is created for each line, and AddRPTDocInList is passed so
                 // the report placeholder is appended to it.
-                DocList = new AddAttachmentEditableCollectionViewModel(NavigationContext, _accountingCompanyId, obj.HBIId, true, AddRPTDocInList);
+                DocList = new AddAttachmentEditableCollectionViewModel(NavigationContext, _accountingCompanyId, billLine.HBIId, true, AddRPTDocInList);
                 DocList.Refresh();
                 // Stored for ViewAttachedFile, which requests the report for the line last passed
                 // here.
-                _hvsId = obj.Entity.HVSId;
+                _hvsId = billLine.Entity.HVSId;
             }
             else
             {
@@ -830,11 +830,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             }
         }
 
-        private async void ViewAttachedFile(SalesInvoicingSupportingDocumentWrapper obj)
+        private async void ViewAttachedFile(SalesInvoicingSupportingDocumentWrapper document)
         {
             // The placeholder name must match the one used in AddRPTDocInList; this entry asks for
             // the report as a non-Excel request instead of downloading a stored file.
-            if (obj.DocumentFilename == "HOB Report Document")
+            if (document.DocumentFilename == "HOB Report Document")
             {
                 AddIsBusy();
                 try
@@ -849,7 +849,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             }
             else
             {
-                var EttId = obj.CloudDocumentIdentifier;
+                var EttId = document.CloudDocumentIdentifier;
                 // Entries without a cloud identifier cannot be downloaded and are skipped with no
                 // message.
                 if (!string.IsNullOrWhiteSpace(EttId))

@@ -545,18 +545,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
-                    if (value != null && value is DateTime)
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    if (cellValue != null && cellValue is DateTime)
                     {
                         // Dates are written as text in the current culture's short date form,
                         // which SetCulture may have switched to the grid's language. The time part
                         // is dropped.
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
 
                     // Rows 0-1 hold the merged title and row 2 holds the header. With headers on,
@@ -565,20 +565,20 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     int columnRowShift = startRowIndex + rowIndex + 2;
                     int columnIndexShift = startColumnIndex + columnIndex;
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double doubleValue = 0.0;
                         // The decimal is turned into text and parsed back in the same current
                         // culture, so the separators match in both steps. For example, 1234.567m
                         // is rounded to 1234.57 and shows as "1,234.57" through the "#,##0.00"
                         // format.
-                        doubleValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        doubleValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[columnRowShift, columnIndexShift].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[columnRowShift, columnIndexShift].SetValue(doubleValue);
                     }
                     else
                     {
-                        worksheet.Cells[columnRowShift, columnIndexShift].SetValue(value != null ? value.ToString() : null);
+                        worksheet.Cells[columnRowShift, columnIndexShift].SetValue(cellValue != null ? cellValue.ToString() : null);
                     }
                     worksheet.Cells[columnRowShift, columnIndexShift].SetStyleName("GridDataRowStyle");
                 }

@@ -244,12 +244,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
             AdditionalColumnsWrapper = new SpecialisedObservableCollection<EntityHOBBillingInputLinesAdditionalColumnsWrapper>(EnumsHelper.GetValues<EntityHOBBillingInputLineAdditionalColumnEnum>().Select(x => new EntityHOBBillingInputLinesAdditionalColumnsWrapper() { IsSelected = false, AdditionalColumn = x }).ToList());
         }
 
-        private void GetDocuments(HOBBillingInputDetailsResponseViewModel obj)
+        private void GetDocuments(HOBBillingInputDetailsResponseViewModel billingInput)
         {
             // This value is never read. Only the row passed to the command determines the document
             // entry.
             var selected = HOBLineDetails.SelectedItem;
-            if (obj != null)
+            if (billingInput != null)
             {
                 // The list is replaced with a single synthetic entry for the clicked line. It does
                 // not come from stored attachments. MatchedId carries the line's HVS_ID into the
@@ -261,17 +261,17 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                         DocumentFilename = "HOB Report Document",
                         DocumentDescription = "HOB Report Document",
                         UploadDate = DateTime.Now.Date,
-                        MatchedId = obj.HVS_ID
+                        MatchedId = billingInput.HVS_ID
                     }
                 };
             }
         }
 
-        private async void ViewAttachedFile(SalesInvoicingSupportingDocumentWrapper obj)
+        private async void ViewAttachedFile(SalesInvoicingSupportingDocumentWrapper document)
         {
             // The filename matches the placeholder text assigned in GetDocuments. Any other entry
             // is reported as not existing, so the two strings have to stay identical.
-            if (obj.DocumentFilename == "HOB Report Document")
+            if (document.DocumentFilename == "HOB Report Document")
             {
                 string res = null;
                 DocList.AddIsBusy();
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     // leaves res null, so no success message is shown.
                     res = await VMService.DataService.SSFinanceAPI.GetHobCrewDetailsReport(new HobCrewDetailsReportRequest()
                     {
-                        HvsId = new List<string>() { obj.MatchedId },
+                        HvsId = new List<string>() { document.MatchedId },
                         IsExcel = true
                     }, CreateCurrentCancelationToken());
                 }

@@ -556,12 +556,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 		private void GetDayUsingAttribute()
 		{
 			var manager = new AttributeManager<Intervals>(_attributes, SelectedSchedule.Interval);
-			var list = manager.GetSelectedAttributeEnums();
+			var selectedAttributes = manager.GetSelectedAttributeEnums();
 			// The schedule's Interval bit field can hold both a weekday flag and a week-count
 			// flag. Each is picked out by intersecting with its own list. When no flag matches,
 			// the result is the enum's default value.
-			_selectedScheduleDay = list.Join(_scheduleDay, schedules => schedules, weed => weed, (schedules, weed) => schedules).FirstOrDefault();
-			_selectedScheduleWeekCount = list.Join(_scheduleWeekCount, block => block, week => week, (block, week) => block).FirstOrDefault();
+			_selectedScheduleDay = selectedAttributes.Join(_scheduleDay, schedules => schedules, weed => weed, (schedules, weed) => schedules).FirstOrDefault();
+			_selectedScheduleWeekCount = selectedAttributes.Join(_scheduleWeekCount, block => block, week => week, (block, week) => block).FirstOrDefault();
 		}
 		private void InitialiseAttributes()
 		{

@@ -1197,9 +1197,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.C
             {
                 // Leaving with unsaved changes needs confirmation; dirty state is cleared first so
                 // the base close does not prompt again.
-                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? obj)
+                VMService.DialogService.Confirm("All changes will be lost. Do you want to continue?", delegate (bool? confirmed)
                 {
-                    if (obj == true)
+                    if (confirmed == true)
                     {
                         if (NavigationContext != null)
                         {

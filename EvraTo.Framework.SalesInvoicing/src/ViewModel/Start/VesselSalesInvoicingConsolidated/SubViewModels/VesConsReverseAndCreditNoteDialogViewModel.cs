@@ -804,10 +804,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                         // The rate is the sum of TaxAmount over all lines with this code, rounded
                         // to 2 places. For example, 12.345 and 7.50 sum to 19.845, which becomes
                         // 19.84 under banker's rounding. If no lines match, the rate is 0.
-                        decimal value = _invoiceDetails.Entity.ConsolidatedVessInvoiceDetailTemporaries.Where(y => y.TaxCode == tax).Any() ? Math.Round(_invoiceDetails.Entity.ConsolidatedVessInvoiceDetailTemporaries.Where(y => y.TaxCode == tax).Sum(x => x.TaxAmount.GetValueOrDefault()), 2) : 0.0M;
+                        decimal lineItemRate = _invoiceDetails.Entity.ConsolidatedVessInvoiceDetailTemporaries.Where(y => y.TaxCode == tax).Any() ? Math.Round(_invoiceDetails.Entity.ConsolidatedVessInvoiceDetailTemporaries.Where(y => y.TaxCode == tax).Sum(x => x.TaxAmount.GetValueOrDefault()), 2) : 0.0M;
                         if (invoiceDetails.TaxCode == tax)
                         {
-                            invoiceDetails.LineItemRate = value;
+                            invoiceDetails.LineItemRate = lineItemRate;
                             // The total is rebuilt from quantity × the new rate. For example, a
                             // quantity of 1 and a rate of 19.84 gives 19.84.
                             invoiceDetails.LineItemTotal = Convert.ToDecimal(invoiceDetails.LineItemQty) * invoiceDetails.LineItemRate;

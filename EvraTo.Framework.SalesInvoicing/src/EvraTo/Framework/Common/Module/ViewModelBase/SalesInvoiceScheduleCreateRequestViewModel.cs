@@ -113,11 +113,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Methods
 
-        private void AddSchedules(IList list)
+        private void AddSchedules(IList schedules)
         {
-            if (list == null) return;
+            if (schedules == null) return;
 
-            foreach (var item in list)
+            foreach (var item in schedules)
             {
                 // Each item is cast with "as", so an item that is not a
                 // CreateScheduleChildInvoiceDetailViewModel throws NullReferenceException here.
@@ -125,11 +125,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private void RemoveSchedules(IList list)
+        private void RemoveSchedules(IList schedules)
         {
-            if (list == null) return;
+            if (schedules == null) return;
 
-            foreach (var item in list)
+            foreach (var item in schedules)
             {
                 // Removes the same Entity instance that was added; List.Remove returns false and
                 // leaves the list unchanged if that instance is not present.
