@@ -373,15 +373,15 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                 {
                     // Cells that were never set hold DBNull rather than null. Their ToString gives
                     // an empty string.
-                    var value = table.Rows[i][j];
+                    var cellValue = table.Rows[i][j];
 
-                    if (value == null)
+                    if (cellValue == null)
                     {
                         worksheet.Cells[i + 1, j].SetValue(string.Empty);
                     }
                     else
                     {
-                        worksheet.Cells[i + 1, j].SetValue(value.ToString());
+                        worksheet.Cells[i + 1, j].SetValue(cellValue.ToString());
                     }
                 }
             }

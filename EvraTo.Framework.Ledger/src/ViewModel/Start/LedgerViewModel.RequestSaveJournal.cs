@@ -469,8 +469,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                             // not its raw value, so dates and amounts arrive as strings shaped by
                             // the format and the current culture.
                             var fromattedCell = cellformat.GetFormatResult(cellValue);
-                            var value = fromattedCell.InfosText;
-                            rowCells[j] = value;
+                            var cellText = fromattedCell.InfosText;
+                            rowCells[j] = cellText;
                         }
                         dataTable.Rows.Add(rowCells);
                     }

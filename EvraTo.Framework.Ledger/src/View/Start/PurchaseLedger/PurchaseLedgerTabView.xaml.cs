@@ -40,10 +40,10 @@ namespace EvraTo.Framework.Ledger.View.Start.PurchaseLedger
             {
                 // A boxed DateTime unboxes to a nullable that always has a value, so this check
                 // never fails here.
-                DateTime? value = (DateTime?)e.Value;
-                if (value.HasValue)
+                DateTime? date = (DateTime?)e.Value;
+                if (date.HasValue)
                 {
-                    e.Value = value.Value.ToString(Constants.ApplicationDateFormat);
+                    e.Value = date.Value.ToString(Constants.ApplicationDateFormat);
                 }
             }
 
@@ -84,10 +84,10 @@ namespace EvraTo.Framework.Ledger.View.Start.PurchaseLedger
             }
             else if (e.Value != null && e.Value.GetType() == typeof(DateTime))
             {
-                DateTime? value = (DateTime?)e.Value;
-                if (value.HasValue)
+                DateTime? date = (DateTime?)e.Value;
+                if (date.HasValue)
                 {
-                    e.Value = value.Value.ToString(Constants.ApplicationDateFormat);
+                    e.Value = date.Value.ToString(Constants.ApplicationDateFormat);
                 }
             }       
 

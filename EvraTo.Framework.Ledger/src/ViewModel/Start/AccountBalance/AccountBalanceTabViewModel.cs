@@ -1304,27 +1304,27 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                 }
                 for (int j = 0; i < items.Count && j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
                     // Dates are written as short date text without the time. Decimals are rounded
                     // to 2 places and written as numbers with a thousands separator.
-                    if (value != null && value is DateTime)
-                        value = ((DateTime)value).Date.ToShortDateString();
-                    if (value != null && value is decimal)
-                        value = decimal.Round((decimal)value, 2);
+                    if (cellValue != null && cellValue is DateTime)
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
+                    if (cellValue != null && cellValue is decimal)
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     // Data goes two rows below startRowIndex. With headers shown, startRowIndex is
                     // 1, so the first item lands in row 3, just under the header row 2.
                     var currentRow = startRowIndex + i + 2;
                     var currentColumn = startColumnIndex + j;
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         var val = 0.0;
-                        val = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        val = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[currentRow, currentColumn].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[currentRow, currentColumn].SetValue(val);
                     }
                     else
                     {
-                        worksheet.Cells[currentRow, currentColumn].SetValue(value != null ? value.ToString() : null);
+                        worksheet.Cells[currentRow, currentColumn].SetValue(cellValue != null ? cellValue.ToString() : null);
                     }
                     worksheet.Cells[currentRow, currentColumn].SetStyleName("GridDataRowStyle");
                 }

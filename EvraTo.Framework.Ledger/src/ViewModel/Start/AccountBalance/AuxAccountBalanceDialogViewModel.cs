@@ -622,25 +622,25 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
                 for (int j = 0; i < items.Count && j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
+                    object cellValue = columns[j].GetValueForItem(items[i]);
 
                     int rowIndex = startRowIndex + i + 3;
                     int columnIndex = startColumnIndex + j;
 
 
 
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        string formatdate = Convert.ToDateTime(value).Date.ToShortDateString();
+                        string formatdate = Convert.ToDateTime(cellValue).Date.ToShortDateString();
 
                         worksheet.Cells[rowIndex, columnIndex].SetValue(formatdate);
 
                     }
 
-                    else if (value != null && value is decimal)
+                    else if (cellValue != null && cellValue is decimal)
                     {
                         double amountValue = 0;
-                        amountValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        amountValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(amountValue);
                     }
@@ -651,8 +651,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                     {
                         // To not display the data with the type-> System.Windows.UIElement;
                         string re1 = "";
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(value != null
-                            ? Regex.Replace(value.ToString(), re1, "", RegexOptions.Compiled)
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue != null
+                            ? Regex.Replace(cellValue.ToString(), re1, "", RegexOptions.Compiled)
                             : null);
                     }
 

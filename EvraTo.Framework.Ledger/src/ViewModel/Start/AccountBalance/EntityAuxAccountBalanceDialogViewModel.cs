@@ -498,8 +498,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 		    for (int i = 0; i < items.Count; i++)
 		    {
 		       
-                    var value = columns[4].GetValueForItem(items[i]);
-		            totalBalancecCallBalanceDecimal += Convert.ToDecimal(value);
+                    var cellValue = columns[4].GetValueForItem(items[i]);
+		            totalBalancecCallBalanceDecimal += Convert.ToDecimal(cellValue);
 
 
             }

@@ -1016,22 +1016,22 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
                 }
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
-                    if (value != null && value is DateTime)
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = Decimal.Round((decimal)value, 2);
+                        cellValue = Decimal.Round((decimal)cellValue, 2);
                     }
                     int rowIndexInSheet = startRowIndex + rowIndex + 2;
                     int columnIndexInSheet = startColumnIndex + columnIndex;
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double result = 0;
-                        result = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        result = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndexInSheet, columnIndexInSheet].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndexInSheet, columnIndexInSheet].SetValue(result);
 
@@ -1039,7 +1039,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger
                     else
                     {
                         string replapce = "";
-                        worksheet.Cells[rowIndexInSheet, columnIndexInSheet].SetValue(value != null ? Regex.Replace(value.ToString(), replapce, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[rowIndexInSheet, columnIndexInSheet].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), replapce, "", RegexOptions.Compiled) : null);
                     }
 
                     worksheet.Cells[rowIndexInSheet, columnIndexInSheet].SetStyleName("GridDataRowStyle");

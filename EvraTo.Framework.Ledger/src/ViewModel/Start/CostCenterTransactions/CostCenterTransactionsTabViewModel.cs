@@ -1812,24 +1812,24 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions
                 {
                     for (int column = 0; column < columns.Count; column++)
                     {
-                        object value = columns[column].GetValueForItem(items[row]);
-                        if (value != null && value is DateTime)
+                        object cellValue = columns[column].GetValueForItem(items[row]);
+                        if (cellValue != null && cellValue is DateTime)
                         {
-                            value = ((DateTime)value).Date.ToShortDateString();
+                            cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                         }
 
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
-                            value = decimal.Round(((decimal)value), 2);
+                            cellValue = decimal.Round(((decimal)cellValue), 2);
                         }
 
                         int worksheetRowIndex = (startRowIndex + row) + 2;
                         int worksheetColumnIndex = startColumnIndex + column;
 
-                        if ((value != null && value is decimal))
+                        if ((cellValue != null && cellValue is decimal))
                         {
                             double convertedValue = 0;
-                            convertedValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                            convertedValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                             worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetValue(convertedValue);
                         }
@@ -1837,7 +1837,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions
                         {
                             worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetFormat(new CellValueFormat("@"));
                             string regexToRemove = "";
-                            worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetValue(value != null ? Regex.Replace(value.ToString(), regexToRemove, "", RegexOptions.Compiled) : null);
+                            worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), regexToRemove, "", RegexOptions.Compiled) : null);
                         }
                         worksheet.Cells[worksheetRowIndex, worksheetColumnIndex].SetStyleName("GridDataRowStyle");
                     }

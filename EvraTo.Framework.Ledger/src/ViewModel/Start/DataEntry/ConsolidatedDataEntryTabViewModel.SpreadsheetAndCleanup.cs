@@ -133,31 +133,31 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                 for (var i = 0; j < items.Count && i < columns.Count; i++)
                 {
-                    var value = columns[i].GetValueForItem(items[j]);
+                    var cellValue = columns[i].GetValueForItem(items[j]);
                     // Date value
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
 
                     var workSheetRowValue = startRowIndex + j + 2;
                     var workSheetColumnValue = startColumnIndex + i;
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double decimalValue = 0.0;
-                        decimalValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        decimalValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[workSheetRowValue, workSheetColumnValue].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[workSheetRowValue, workSheetColumnValue].SetValue(decimalValue);
                     }
                     else
                     {
                         string pattern = "";
-                        worksheet.Cells[workSheetRowValue, workSheetColumnValue].SetValue(value != null ? Regex.Replace(value.ToString(), pattern, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[workSheetRowValue, workSheetColumnValue].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), pattern, "", RegexOptions.Compiled) : null);
                     }
                     worksheet.Cells[workSheetRowValue, workSheetColumnValue].SetStyleName("GridDataRowStyle");
                 }

@@ -122,11 +122,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
                         // with neither, the 1990-01-01 default stays. For example, a cutoff of 31
                         // March with a threshold of 5 days gives 6 April, while a year start of 1
                         // January with the same threshold gives 6 January.
-                        DateTime value = ledgerData.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate == null ?
+                        DateTime actionAllowanceDate = ledgerData.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate == null ?
                             ledgerData.Entity.AccoutingCompanyDetails.CoyFinYearStart == null ? ledgerData.ActionAllowanceDate :
                             ledgerData.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value.AddDays(VMService.ModuleService.GlobalSettings.AccEntityTransactionThresholdDays) :
                             ledgerData.Entity.AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate.Value.AddDays(VMService.ModuleService.GlobalSettings.AccEntityTransactionThresholdDays + 1);
-                        ledgerData.ActionAllowanceDate = value;
+                        ledgerData.ActionAllowanceDate = actionAllowanceDate;
                     }
                     if (_transactionTabVM != null)
                     {

@@ -303,15 +303,15 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		// The mapped GL vouchers are fetched first. Each await cancels the previous token, so the
 		// steps run strictly one after another.
 		EntityPrepaymentDocumentWrapperViewModel selectedItem = PrepaymentList.SelectedItem;
-		List<string> list = await VoucherNumberList();
+		List<string> voucherNumbers = await VoucherNumberList();
 		((BaseViewModel)this).AddIsBusy();
-		if (list != null && list.Any())
+		if (voucherNumbers != null && voucherNumbers.Any())
 		{
 			PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest = new PrepaymentGLVoucherDetailsRequest();
 			prepaymentGLVoucherDetailsRequest.CoyId = selectedItem.CoyId;
 			prepaymentGLVoucherDetailsRequest.VoucherNo = selectedItem.VoucherNumber;
 			prepaymentGLVoucherDetailsRequest.AccId = selectedItem.AccountCode;
-			prepaymentGLVoucherDetailsRequest.GlVoucherNo = list;
+			prepaymentGLVoucherDetailsRequest.GlVoucherNo = voucherNumbers;
 			UpdateResponse<string> updateResponse = null;
 			ReleaseCurrentCancelationToken();
 			CancellationToken cancelToken = CreateCurrentCancelationToken();

@@ -63,12 +63,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
 
         public override async Task RefreshAsync(object parameter)
         {
-            if (parameter is Dictionary<string, string> dictionary)
+            if (parameter is Dictionary<string, string> parameters)
             {
                 string coyId = null;
-                if (dictionary.ContainsKey("CoyId"))
+                if (parameters.ContainsKey("CoyId"))
                 {
-                    coyId = dictionary["CoyId"];
+                    coyId = parameters["CoyId"];
                 }
 
                 if (!string.IsNullOrWhiteSpace(coyId))

@@ -134,9 +134,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         #endregion
 
         #region Messenger Method
-        private void UpdateAudit(LedgerCloudDocumentWrapper obj)
+        private void UpdateAudit(LedgerCloudDocumentWrapper document)
         {
-            if (obj != null && NavigationContext != null && obj.ContextId == NavigationContext.ID)
+            if (document != null && NavigationContext != null && document.ContextId == NavigationContext.ID)
             {
                 Refresh(Parameter);
             }

@@ -860,10 +860,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         /// </summary>
         private void AssignVoucherList()
         {
-            var list = BindVoucherTypeList();
-            if (list != null)
+            var voucherTypes = BindVoucherTypeList();
+            if (voucherTypes != null)
             {
-                VoucherTypeList = list;
+                VoucherTypeList = voucherTypes;
             }
         }
 
@@ -917,7 +917,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         /// <returns>List&lt;JournalType&gt;.</returns>
         private List<JournalType> BindVoucherTypeList()
         {
-            var list = new List<JournalType>
+            var journalTypes = new List<JournalType>
             {
                 JournalType.RA,
                 JournalType.OE
@@ -926,11 +926,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // some of them.
             if (AccoutingCompanyDetails != null && AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.SSL)
             {
-                list.Add(JournalType.AR);
-                list.Add(JournalType.SR);
-                list.Add(JournalType.FQ);
+                journalTypes.Add(JournalType.AR);
+                journalTypes.Add(JournalType.SR);
+                journalTypes.Add(JournalType.FQ);
             }
-            return list;
+            return journalTypes;
         }
         /// <summary>
         /// Determines whether this instance can search.

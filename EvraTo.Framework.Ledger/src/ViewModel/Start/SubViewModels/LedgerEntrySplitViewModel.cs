@@ -910,12 +910,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         {
             if (parameter != null)
             {
-                var dictionary = parameter as Dictionary<string, object>;
-                _items = dictionary[Common.ModuleNavigation.Ledger.Constants.items] as GeneralLedgerAddEditCollectionViewModel;
-                AccountingCompany = dictionary[Common.ModuleNavigation.Ledger.Constants.accountingCompany] as AccCompanyDetail;
-                _voucherNumber = dictionary[Common.ModuleNavigation.Ledger.Constants.voucherNumber] as string;
+                var parameters = parameter as Dictionary<string, object>;
+                _items = parameters[Common.ModuleNavigation.Ledger.Constants.items] as GeneralLedgerAddEditCollectionViewModel;
+                AccountingCompany = parameters[Common.ModuleNavigation.Ledger.Constants.accountingCompany] as AccCompanyDetail;
+                _voucherNumber = parameters[Common.ModuleNavigation.Ledger.Constants.voucherNumber] as string;
 
-                var splitHeader = dictionary[Common.ModuleNavigation.Ledger.Constants.splitHeader] as GeneralLedgerTransactionSplitDetailsViewModel;
+                var splitHeader = parameters[Common.ModuleNavigation.Ledger.Constants.splitHeader] as GeneralLedgerTransactionSplitDetailsViewModel;
 
                 Title = splitHeader == null ? "Split" : "Edit Split";
 

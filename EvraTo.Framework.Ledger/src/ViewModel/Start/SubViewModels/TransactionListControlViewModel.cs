@@ -367,13 +367,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         #region Commands Methods
         public void SetSelectedColumnsNumber(object item)
         {
-            PurchaseLedgerListAdditionalColumnsWrapper obj = null;
+            PurchaseLedgerListAdditionalColumnsWrapper columnWrapper = null;
             if (item != null)
             {
-                obj = item as PurchaseLedgerListAdditionalColumnsWrapper;
+                columnWrapper = item as PurchaseLedgerListAdditionalColumnsWrapper;
             }
 
-            if (AdditionalColumnsWrapper != null && obj != null)
+            if (AdditionalColumnsWrapper != null && columnWrapper != null)
             {
                 // The count is rebuilt from every wrapper rather than adjusted by one, so repeated
                 // check events cannot drift it.
@@ -381,17 +381,17 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
                 // AdditionalColumn is read through a nullable cast. A value of another type
                 // compares as null and matches no branch.
-                if (obj.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.LocalBalance)
+                if (columnWrapper.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.LocalBalance)
                 {
-                    IsLocalCurrencyChecked = obj.IsSelected;
+                    IsLocalCurrencyChecked = columnWrapper.IsSelected;
                 }
-                else if (obj.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.GroupReportingBalance)
+                else if (columnWrapper.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.GroupReportingBalance)
                 {
-                    IsBaseUSDChecked = obj.IsSelected;
+                    IsBaseUSDChecked = columnWrapper.IsSelected;
                 }
-                else if (obj.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.RunningBalance)
+                else if (columnWrapper.AdditionalColumn as LedgerListAdditionalColumnsEnum? == LedgerListAdditionalColumnsEnum.RunningBalance)
                 {
-                    IsRunningBalanceOrigChecked = obj.IsSelected;
+                    IsRunningBalanceOrigChecked = columnWrapper.IsSelected;
                     // The alert is shown only when rows are present, the column was just checked,
                     // and the list reports that a running balance cannot be worked out. Unchecking
                     // never alerts.

@@ -15,11 +15,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         {
             // A direct cast, so a non-null item of another type throws rather than falling
             // through.
-            CopyEditTransactionViewModel value = (CopyEditTransactionViewModel)item;
+            CopyEditTransactionViewModel transaction = (CopyEditTransactionViewModel)item;
 
             GridViewCell cell = container as GridViewCell;
 
-            if (value != null && value.IsUndoVoucher)
+            if (transaction != null && transaction.IsUndoVoucher)
             {
                 return (cell.FindResource("UndoVoucherTemplet") as DataTemplate); 
             }

@@ -1048,13 +1048,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 {
                     baseCurrency = TransactionListControl.LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails.CoyCurr;
                 }
-                Dictionary<string, object> dictionary = new Dictionary<string, object> {
+                Dictionary<string, object> parameters = new Dictionary<string, object> {
                     { "BaseCurrency", baseCurrency },
                     { "CoyId", TransactionListControl.LedgerParameterForAuxTransaction.AccountingCompanyID },
                     { "PayRunNum", TransactionListControl.TransactionList.SelectedItems.FirstOrDefault().GltPayrunno },
                     { "IsViewPurchaseInvoice", false }
                 };
-                VMService.ModuleNavigationService.Ledger.ViewSalesInvoiceDialogView(NavigationContext, dictionary);
+                VMService.ModuleNavigationService.Ledger.ViewSalesInvoiceDialogView(NavigationContext, parameters);
             }
         }
 
@@ -1078,13 +1078,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 {
                     baseCurrency = TransactionListControl.LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails.CoyCurr;
                 }
-                Dictionary<string, object> dictionary = new Dictionary<string, object> {
+                Dictionary<string, object> parameters = new Dictionary<string, object> {
                     { "BaseCurrency", baseCurrency },
                     { "CoyId", TransactionListControl.LedgerParameterForAuxTransaction.AccountingCompanyID },
                     { "PayRunNum", TransactionListControl.TransactionList.SelectedItems.FirstOrDefault().GltPayrunno },
                     { "IsViewPurchaseInvoice", true }
                 };
-                VMService.ModuleNavigationService.Ledger.ViewSalesInvoiceDialogView(NavigationContext, dictionary);
+                VMService.ModuleNavigationService.Ledger.ViewSalesInvoiceDialogView(NavigationContext, parameters);
             }
         }
 
@@ -1608,22 +1608,22 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 {
                     for (int j = 0; j < columns.Count; j++)
                     {
-                        object value = columns[j].GetValueForItem(items[i]);
-                        if (value != null && value is DateTime)
+                        object cellValue = columns[j].GetValueForItem(items[i]);
+                        if (cellValue != null && cellValue is DateTime)
                         {
-                            value = ((DateTime)value).Date.ToShortDateString();
+                            cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                         }
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
-                            value = decimal.Round((decimal)value, 2);
+                            cellValue = decimal.Round((decimal)cellValue, 2);
                         }
                         int row = startRowIndex + i + 2;
                         int columnn = startColumnIndex + j;
 
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
                             double dval = 0;
-                            dval = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                            dval = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                             (worksheet.Cells[row, columnn] as CellSelection).SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[row, columnn].SetValue(dval);
                         }
@@ -1632,7 +1632,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                             String pattern = @"[^\w\.@-]";
                             (worksheet.Cells[row, 4] as CellSelection).SetFormat(new CellValueFormat("@"));
                             (worksheet.Cells[row, 5] as CellSelection).SetFormat(new CellValueFormat("@"));
-                            worksheet.Cells[row, columnn].SetValue(value != null ? System.Text.RegularExpressions.Regex.Replace(value.ToString(), pattern, "", System.Text.RegularExpressions.RegexOptions.Compiled) : null);
+                            worksheet.Cells[row, columnn].SetValue(cellValue != null ? System.Text.RegularExpressions.Regex.Replace(cellValue.ToString(), pattern, "", System.Text.RegularExpressions.RegexOptions.Compiled) : null);
                         }
                         worksheet.Cells[row, columnn].SetStyleName("GridDataRowStyle");
 

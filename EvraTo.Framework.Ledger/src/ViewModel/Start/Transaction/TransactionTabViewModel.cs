@@ -1633,24 +1633,24 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 {
                     for (int j = 0; j < columns.Count; j++)
                     {
-                        var value = columns[j].GetValueForItem(items[i]);
-                        if (value != null && value is DateTime)
+                        var cellValue = columns[j].GetValueForItem(items[i]);
+                        if (cellValue != null && cellValue is DateTime)
                         {
-                            value = ((DateTime)value).Date.ToShortDateString();
+                            cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                         }
 
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
-                            value = Decimal.Round((decimal)value, 2);
+                            cellValue = Decimal.Round((decimal)cellValue, 2);
                         }
 
                         var rowIndex = startRowIndex + i + 2;
                         var colIndex = startColumnIndex + j;
 
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
                             double doubleValue = 0;
-                            doubleValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                            doubleValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                             worksheet.Cells[rowIndex, colIndex].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[rowIndex, colIndex].SetValue(doubleValue);
                         }
@@ -1660,7 +1660,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                             var regexPattern = @"<(.|\n)*?>";
 
-                            worksheet.Cells[rowIndex, colIndex].SetValue(value != null ? System.Text.RegularExpressions.Regex.Replace(value.ToString(), regexPattern, string.Empty, System.Text.RegularExpressions.RegexOptions.Compiled) : null);
+                            worksheet.Cells[rowIndex, colIndex].SetValue(cellValue != null ? System.Text.RegularExpressions.Regex.Replace(cellValue.ToString(), regexPattern, string.Empty, System.Text.RegularExpressions.RegexOptions.Compiled) : null);
                         }
 
                         worksheet.Cells[rowIndex, colIndex].SetStyleName("GridDataRowStyle");

@@ -1584,24 +1584,24 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                 {
                     for (int i = 0; i < columns.Count; i++)
                     {
-                        object value = columns[i].GetValueForItem(items[x]);
+                        object cellValue = columns[i].GetValueForItem(items[x]);
 
-                        if (value != null && value is DateTime)
+                        if (cellValue != null && cellValue is DateTime)
                         {
-                            value = ((DateTime)value).Date.ToShortDateString();
+                            cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                         }
 
-                        if (value != null && value is decimal)
+                        if (cellValue != null && cellValue is decimal)
                         {
-                            value = Decimal.Round((decimal)value,2);
+                            cellValue = Decimal.Round((decimal)cellValue,2);
                         }
 
                         int rowIndex = startRowIndex + x + 2;
                         int columnIndex = startColumnIndex + i;
-                        if (value != null && value is decimal) 
+                        if (cellValue != null && cellValue is decimal) 
                         {
                             double doubleValue = 0;
-                            doubleValue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                            doubleValue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                             worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[rowIndex, columnIndex].SetValue(doubleValue);
                         }
@@ -1609,7 +1609,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                         {
                             worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("@"));
                             string replaceStr = "";
-                            worksheet.Cells[rowIndex, columnIndex].SetValue(value != null ? Regex.Replace(value.ToString(), replaceStr, "", RegexOptions.Compiled) : null);
+                            worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), replaceStr, "", RegexOptions.Compiled) : null);
                         }
                         worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
                     }

@@ -2017,31 +2017,31 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                 for (int columnIndex = 0; rowIndex < items.Count && columnIndex < columns.Count; columnIndex++)
                 {
                     var item = items[rowIndex];
-                    object value = columns[columnIndex].GetValueForItem(item);
-                    if (value != null && value is DateTime)
+                    object cellValue = columns[columnIndex].GetValueForItem(item);
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
 
                     int currentRowIndex = startRowIndex + rowIndex + 2;
                     int currentColumnIndex = startColumnIndex + columnIndex;
 
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double s = 0.00;
-                        s = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        s = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[currentRowIndex, currentColumnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue(s);
                     }
                     else
                     {
                         var currencySymbol = "";
-                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue(value != null ? Regex.Replace(value.ToString(), currencySymbol, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), currencySymbol, "", RegexOptions.Compiled) : null);
                     }
                     worksheet.Cells[currentRowIndex, currentColumnIndex].SetStyleName("GridDataRowStyle");
                 }

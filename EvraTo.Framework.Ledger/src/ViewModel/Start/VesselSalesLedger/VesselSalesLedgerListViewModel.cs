@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
             // designer can render without a navigation service or connection.
             if (this.IsInDesignMode)
             {
-                List<VesselSalesLedgerInvoiceDetailViewModel> list = new List<VesselSalesLedgerInvoiceDetailViewModel>()
+                List<VesselSalesLedgerInvoiceDetailViewModel> invoices = new List<VesselSalesLedgerInvoiceDetailViewModel>()
                 {
                     new VesselSalesLedgerInvoiceDetailViewModel(this.NavigationContext, new VesselSalesLedgerInvoiceDetail()
                     {
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                 };
                 // The sample data is reported as a single page holding all rows, so paging
                 // controls show one page in the designer.
-                return new ScrollResult<List<VesselSalesLedgerInvoiceDetailViewModel>>(list, 1, 1, 100, 1);
+                return new ScrollResult<List<VesselSalesLedgerInvoiceDetailViewModel>>(invoices, 1, 1, 100, 1);
             }
 
             // SearchRequest must be assigned before the first page loads, since its Entity is read

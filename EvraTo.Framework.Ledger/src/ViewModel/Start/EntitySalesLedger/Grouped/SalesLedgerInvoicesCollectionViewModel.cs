@@ -66,8 +66,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
             {
                 // Designer preview only: random rows with a fixed single-page result so no service
                 // call is made.
-                List<SalesLedgerDetailsViewModel> list = Randomizer.GetEntitySalesLedgerInvoiceList();
-                return new ScrollResult<List<SalesLedgerDetailsViewModel>>(list, 1, 1, 100, 1);
+                List<SalesLedgerDetailsViewModel> invoices = Randomizer.GetEntitySalesLedgerInvoiceList();
+                return new ScrollResult<List<SalesLedgerDetailsViewModel>>(invoices, 1, 1, 100, 1);
             }
 
             // The 3000 page size replaces whatever size the caller asked for; a null request goes

@@ -207,8 +207,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
             if (IsInDesignMode)
             {
                 // Sample rows for the designer, so no data service is called at design time.
-                var list = Randomizer.GetEntitySalesLedgerInvoiceList();
-                return new ScrollResult<List<SalesLedgerDetailsViewModel>>(list, 1, 1, 100, 1);
+                var invoices = Randomizer.GetEntitySalesLedgerInvoiceList();
+                return new ScrollResult<List<SalesLedgerDetailsViewModel>>(invoices, 1, 1, 100, 1);
             }
 
             if (request != null)

@@ -334,26 +334,26 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
                 worksheet.Rows[rowIndex].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 for (int colIndex = 0; colIndex < columns.Count; colIndex++)
                 {
-                    var value = columns[colIndex].GetValueForItem(items[rowIndex]);
+                    var cellValue = columns[colIndex].GetValueForItem(items[rowIndex]);
                     var rowIndex2 = startRowIndex + rowIndex;
                     var colIndex2 = startColumnIndex + colIndex;
 
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        string val = Convert.ToDateTime(value).Date.ToShortDateString();
+                        string val = Convert.ToDateTime(cellValue).Date.ToShortDateString();
                         worksheet.Cells[rowIndex2, colIndex2].SetValue(val);
                     }
-                    else if (value != null && value is decimal)
+                    else if (cellValue != null && cellValue is decimal)
                     {
                         double val = 0;
-                        val = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        val = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex2, colIndex2].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex2, colIndex2].SetValue(val);
                     }
                     else
                     {
                         string pattern = @"(?i)(^p[0-9]{7}$)";
-                        worksheet.Cells[rowIndex2, colIndex2].SetValue(value != null ? Regex.Replace(value.ToString(), pattern, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[rowIndex2, colIndex2].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), pattern, "", RegexOptions.Compiled) : null);
                     }
                     worksheet.Cells[rowIndex2, colIndex2].SetStyleName("GridDataRowStyle");
                 }

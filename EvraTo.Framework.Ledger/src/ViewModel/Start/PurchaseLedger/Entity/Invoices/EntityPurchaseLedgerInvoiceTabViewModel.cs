@@ -124,9 +124,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             base.Refresh(parameter);
         }
 
-        private void RefreshAfterCreateMemo(CreateMemoSource obj)
+        private void RefreshAfterCreateMemo(CreateMemoSource source)
         {
-            if (obj == CreateMemoSource.EntityLedger)
+            if (source == CreateMemoSource.EntityLedger)
             {
                 Search();
             }

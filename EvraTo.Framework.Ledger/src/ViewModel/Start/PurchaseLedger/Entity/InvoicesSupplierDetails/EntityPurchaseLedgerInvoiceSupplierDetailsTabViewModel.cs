@@ -59,9 +59,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
         {
 
         }
-        private void RefreshAfterCreateMemo(CreateMemoSource obj)
+        private void RefreshAfterCreateMemo(CreateMemoSource source)
         {
-            if (obj == CreateMemoSource.Entity)
+            if (source == CreateMemoSource.Entity)
             {
                 this.Search();
             }
