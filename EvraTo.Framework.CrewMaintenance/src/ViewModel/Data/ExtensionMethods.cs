@@ -69,16 +69,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                 return new RunOptimiserDefaultValueDetail();
         }
 
-        public static string GetFormattedString(this List<LookupViewModel> list)
+        public static string GetFormattedString(this List<LookupViewModel> lookups)
         {
-            if (list != null && list.Any())
+            if (lookups != null && lookups.Any())
             {
                 // Joins the selected identifiers with commas, then trims trailing commas and
                 // spaces. For example "A", "B" gives "A,B". Without a selection the result is an
                 // empty string.
-                return list
+                return lookups
                         .Any(lookup => lookup.IsSelected) ?
-                            list.Where((EvraTo.Framework.Common.Module.ViewModelBase.LookupViewModel lookup) => lookup.IsSelected).Select(lookup => lookup.Identifier).Aggregate(string.Empty, (string value, string berth) => value + berth + ",").TrimEnd(", ".ToCharArray())
+                            lookups.Where((EvraTo.Framework.Common.Module.ViewModelBase.LookupViewModel lookup) => lookup.IsSelected).Select(lookup => lookup.Identifier).Aggregate(string.Empty, (string value, string berth) => value + berth + ",").TrimEnd(", ".ToCharArray())
                             : string.Empty;
             }
 

@@ -81,12 +81,12 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                         // scale when Columns is null, is flagged deleted instead.
                                         if (newChildNode.Node.Columns != null && newChildNode.Node.Columns.Any(obj => object.Equals(obj.AidId, scale.AidId)))
                                         {
-                                            var value = newChildNode.Node.Columns.First(obj => object.Equals(obj.AidId, scale.AidId));
+                                            var scaleColumn = newChildNode.Node.Columns.First(obj => object.Equals(obj.AidId, scale.AidId));
 
                                             // A null cell value stays null rather than becoming an
                                             // empty string.
-                                            scale.ScaleDescription = value.Value != null ? value.Value.ToString() : null;
-                                            scale.IsTrainingRequired = value.IsTrainingRequired;
+                                            scale.ScaleDescription = scaleColumn.Value != null ? scaleColumn.Value.ToString() : null;
+                                            scale.IsTrainingRequired = scaleColumn.IsTrainingRequired;
                                         }
                                         else
                                         {

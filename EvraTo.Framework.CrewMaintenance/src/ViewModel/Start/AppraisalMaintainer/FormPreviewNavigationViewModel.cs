@@ -393,7 +393,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         // The preview is read-only. Choices are disabled and comments cannot be
                         // edited, though a choice keeps its saved selection.
                         y.IsViewMode = true;
-                        List<ScaleGenericColumn> list = y.AppraisalItemDetailList.Select(z =>
+                        List<ScaleGenericColumn> scaleColumns = y.AppraisalItemDetailList.Select(z =>
                         {
                             return new ScaleGenericColumn(NavigationContext)
                             {
@@ -408,11 +408,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                         }).ToList();
 
                         y.Columns = new List<ScaleGenericColumn>();
-                        if (list != null && list.Any())
+                        if (scaleColumns != null && scaleColumns.Any())
                         {
                             // Choices are shown with the highest scale sequence number first. Null
                             // sequence numbers sort last in a descending order.
-                            list.OrderByDescending(listItem => listItem.SequenceNumber).ToList().ForEach(columnItem => y.Columns.Add(columnItem));
+                            scaleColumns.OrderByDescending(listItem => listItem.SequenceNumber).ToList().ForEach(columnItem => y.Columns.Add(columnItem));
                         }
                         y.CanEditComment = false;
                     });

@@ -205,9 +205,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CombinedExperience
         /// <summary>
         /// Deletes and other change types leave the cache as it is.
         /// </summary>
-        private void EntityChangedMessage(EntityChangedMessage<CrewCombineExpTemplateResponse> obj)
+        private void EntityChangedMessage(EntityChangedMessage<CrewCombineExpTemplateResponse> message)
         {
-            if (obj.ChangeType == ChangeTypes.Add || obj.ChangeType == ChangeTypes.Update)
+            if (message.ChangeType == ChangeTypes.Add || message.ChangeType == ChangeTypes.Update)
             {
                 _refreshFromLocalCache = false;
                 Refresh();

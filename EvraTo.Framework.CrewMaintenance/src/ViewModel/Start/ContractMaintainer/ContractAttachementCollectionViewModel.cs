@@ -289,8 +289,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
             if (result != null)
             {
                 Clear();
-                var list = result.Select(x => new CBADocDetailsViewModel(x, NavigationContext)).ToList();
-                this.AddRange(list);
+                var documents = result.Select(x => new CBADocDetailsViewModel(x, NavigationContext)).ToList();
+                this.AddRange(documents);
             }
         }
 

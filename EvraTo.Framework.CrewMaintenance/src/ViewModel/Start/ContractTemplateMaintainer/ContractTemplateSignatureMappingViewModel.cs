@@ -484,8 +484,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
         /// </summary>
         public void GetSignatureMappingDetails(CrewContractTemplateMain data)
         {
-            var list = data.CrewContractTemplateSignatureMaps.Select(x => new CrewContractTemplateSignatureMapViewModel(x, NavigationContext));
-            AllSignatures = list.ToList();
+            var signatures = data.CrewContractTemplateSignatureMaps.Select(x => new CrewContractTemplateSignatureMapViewModel(x, NavigationContext));
+            AllSignatures = signatures.ToList();
             DisplayPageNumber(_currentPage);
         }
 

@@ -310,23 +310,23 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             return RuleMaintainerList != null && RuleMaintainerList.NavigationContext != null && !RuleMaintainerList.NavigationContext.IsDirty && RuleMaintainerList.SelectedItem != null;
         }
 
-        private void OnSaveExecuted(RuleMasterResponse obj)
+        private void OnSaveExecuted(RuleMasterResponse savedRule)
         {
             // This is the callback from the add, edit and copy dialogs. A null result leaves the
             // list untouched.
-            if (obj != null && RuleMaintainerList != null)
+            if (savedRule != null && RuleMaintainerList != null)
             {
                 // Matching is by Id. A known rule is replaced in place, and a new one goes to the
                 // top before sorting.
-                var detail = RuleMaintainerList.FirstOrDefault(x => x.Id == obj.Id);
+                var detail = RuleMaintainerList.FirstOrDefault(x => x.Id == savedRule.Id);
                 if (detail != null)
                 {
                     int index = RuleMaintainerList.IndexOf(detail);
-                    RuleMaintainerList[index] = new RuleMasterResponseViewModel(obj, NavigationContext);
+                    RuleMaintainerList[index] = new RuleMasterResponseViewModel(savedRule, NavigationContext);
                 }
                 else
                 {
-                    RuleMaintainerList.Insert(0, new RuleMasterResponseViewModel(obj, NavigationContext));
+                    RuleMaintainerList.Insert(0, new RuleMasterResponseViewModel(savedRule, NavigationContext));
                 }
 
                 // The list is resorted only if at least one rule has a positive sort order.
@@ -358,7 +358,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 }
                 // The saved rule is reselected. It is looked up again by Id because the entry was
                 // replaced or moved.
-                RuleMaintainerList.SelectedItem = RuleMaintainerList.FirstOrDefault(x => x.Id == obj.Id);
+                RuleMaintainerList.SelectedItem = RuleMaintainerList.FirstOrDefault(x => x.Id == savedRule.Id);
             }
         }
 

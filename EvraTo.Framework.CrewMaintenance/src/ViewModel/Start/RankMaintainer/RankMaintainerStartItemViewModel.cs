@@ -269,8 +269,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
             // Design-time sample data only; used by the parameterless constructor inside the
             // designer.
             CrewRankList.Clear();
-            var list = new List<CrewRankViewModel>();
-            list.Add(new CrewRankViewModel
+            var ranks = new List<CrewRankViewModel>();
+            ranks.Add(new CrewRankViewModel
             {
                 RankDescription = "1st Ass.Engineer",
                 RankShortCode = "1st Asst.Engineer",
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                 IsValidSupernumerary = true,
                 IsValidApplicant = true
             });
-            list.Add(new CrewRankViewModel
+            ranks.Add(new CrewRankViewModel
             {
                 RankDescription = "2nd Engr/Electrical",
                 RankShortCode = "2nd Engr/Elec",
@@ -297,8 +297,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
                 IsValidApplicant = true
             });
 
-            CrewRankList = list;
-            CrewRankSelectedItem = list.FirstOrDefault();
+            CrewRankList = ranks;
+            CrewRankSelectedItem = ranks.FirstOrDefault();
         }
 
         /// <summary>

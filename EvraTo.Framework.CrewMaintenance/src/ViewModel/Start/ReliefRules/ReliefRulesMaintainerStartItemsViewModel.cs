@@ -171,11 +171,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ReliefRules
             return menuItem;
         }
 
-        private void EntityChangedMessage(EntityChangedMessage<CrewReliefRuleTemplateResponse> obj)
+        private void EntityChangedMessage(EntityChangedMessage<CrewReliefRuleTemplateResponse> message)
         {
             // Only adds and updates force a reload from the service; other change types leave the
             // cache as it is.
-            if (obj.ChangeType == ChangeTypes.Add || obj.ChangeType == ChangeTypes.Update)
+            if (message.ChangeType == ChangeTypes.Add || message.ChangeType == ChangeTypes.Update)
             {
                 _refreshFromLocalCache = false;
                 Refresh();

@@ -368,19 +368,19 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
             // source.
             cloned.SeniorityYear = null;
             cloned.PswId = null;
-            List<WageElementsAndContributions> list;
+            List<WageElementsAndContributions> payscales;
             if (SelectedItem != null && SelectedItem.Payscales != null)
             {
                 // Null value entries are skipped, so the copy may hold fewer values than its
                 // source. Each remaining value is cloned, so edits never reach the original row.
-                list = SelectedItem.Payscales.Select(p => p == null || p.Entity == null ? null : p.Entity.GetClone()).Where(clonedValue => clonedValue != null).ToList();
-                list.ForEach(x => x.PswId = null);
+                payscales = SelectedItem.Payscales.Select(p => p == null || p.Entity == null ? null : p.Entity.GetClone()).Where(clonedValue => clonedValue != null).ToList();
+                payscales.ForEach(x => x.PswId = null);
             }
             else
             {
-                list = new List<WageElementsAndContributions>() { new WageElementsAndContributions() { PsnId = "Total" } };
+                payscales = new List<WageElementsAndContributions>() { new WageElementsAndContributions() { PsnId = "Total" } };
             }
-            return CreateVM(cloned, list);
+            return CreateVM(cloned, payscales);
         }
 
         protected override bool ValidateItem(PayScaleItemsDetailsViewModel item, IDictionary<string, object> oldValues)

@@ -361,7 +361,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
 
         private GridView.IDataColumn<UiData.CrewCompliance.ComplianceTemplateMaintainerRankDynamicColumnDetails> GetColumnObj(UiData.CrewCompliance.ComplianceTemplateMaintainerRankDynamicColumnDetails item)
         {
-            var obj = new EvraTo.Framework.Common.Module.Helper.Data.GridView.DataColumnViewModel<UiData.CrewCompliance.ComplianceTemplateMaintainerRankDynamicColumnDetails>(this.NavigationContext)
+            var dynamicColumn = new EvraTo.Framework.Common.Module.Helper.Data.GridView.DataColumnViewModel<UiData.CrewCompliance.ComplianceTemplateMaintainerRankDynamicColumnDetails>(this.NavigationContext)
             {
                 Entity = item,
                 Header = item,
@@ -374,7 +374,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
                 Width = GridViewLength.Auto,
                 HeaderTemplateStaticResourceKey = "DynamicColumnHeaderTemplate"
             };
-            return obj;
+            return dynamicColumn;
         }
 
         private void GetSelectedDocuments()

@@ -460,14 +460,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
         /// Rules that were saved before (non-null TmsId) are added or replaced as inactive, keyed
         /// by TmsId. Unsaved rules (null TmsId) are removed from the list.
         /// </summary>
-        private void RemoveFromTempList(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> list)
+        private void RemoveFromTempList(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> substitutionDetails)
         {
 
-            if (_removeSubstitutionDetails != null && list != null && list.Any())
+            if (_removeSubstitutionDetails != null && substitutionDetails != null && substitutionDetails.Any())
             {
-                if (list.Any(x => x.TmsId != null))
+                if (substitutionDetails.Any(x => x.TmsId != null))
                 {
-                    list.ForEach(item =>
+                    substitutionDetails.ForEach(item =>
                     {
                         // Any earlier entry with the same TmsId is replaced, so each saved rule
                         // appears only once.
@@ -487,11 +487,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
 
                 }
 
-                if (list.Any(x => x.TmsId == null))
+                if (substitutionDetails.Any(x => x.TmsId == null))
                 {
                     // Unsaved rows are never persisted as inactive, so they are dropped by
                     // reference.
-                    _removeSubstitutionDetails.RemoveAll(item => list.Where(x => x.TmsId == null).ToList().Contains(item));
+                    _removeSubstitutionDetails.RemoveAll(item => substitutionDetails.Where(x => x.TmsId == null).ToList().Contains(item));
                 }
             }
 

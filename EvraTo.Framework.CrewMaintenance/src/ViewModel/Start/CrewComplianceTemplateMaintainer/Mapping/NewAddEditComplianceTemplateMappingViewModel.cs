@@ -282,7 +282,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
         /// <returns></returns>
         private IDataColumn<ComplianceTemplateMaintainerRankDynamicColumnDetails> GetColumnObj(ComplianceTemplateMaintainerRankDynamicColumnDetails item)
         {
-            var obj = new DataColumnViewModel<ComplianceTemplateMaintainerRankDynamicColumnDetails>(NavigationContext)
+            var dynamicColumn = new DataColumnViewModel<ComplianceTemplateMaintainerRankDynamicColumnDetails>(NavigationContext)
             {
                 Entity = item,
                 Header = item.RankShortCode.ToUpper(),
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 CellStyleStaticResourceKey = "GridViewCellZeroPaddingStyleCustom",
                 Width = Telerik.Windows.Controls.GridViewLength.Auto
             };
-            return obj;
+            return dynamicColumn;
         }
         #endregion
 

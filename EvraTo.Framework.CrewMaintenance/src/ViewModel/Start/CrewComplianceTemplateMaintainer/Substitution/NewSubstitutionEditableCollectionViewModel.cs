@@ -63,9 +63,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 AddIsBusy();
                 // All view models are built concurrently. Task.WhenAll returns them in the order
                 // of the response before sorting.
-                var list = (await Task.WhenAll(response.Select(async detail => await CreateVmAsync(detail, true)))).ToList();
+                var substitutions = (await Task.WhenAll(response.Select(async detail => await CreateVmAsync(detail, true)))).ToList();
                 // Newest updates first.
-                AddRange(list.OrderByDescending(x => x.UpdatedOn));
+                AddRange(substitutions.OrderByDescending(x => x.UpdatedOn));
                 RemoveIsBusy();
             }
         }
@@ -251,16 +251,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             return hasAddedItem;
         }
 
-        private void RemoveFromTempList(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> list)
+        private void RemoveFromTempList(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> substitutionDetails)
         {
-            if (this._removeSubstitutionDetails != null && list != null && list.Any())
+            if (this._removeSubstitutionDetails != null && substitutionDetails != null && substitutionDetails.Any())
             {
                 // Saved rows (TmsId set) are marked inactive and queued for deactivation. An
                 // earlier entry with the same TmsId is replaced, so each TmsId appears at most
                 // once.
-                if (list.Any(x => x.TmsId != null))
+                if (substitutionDetails.Any(x => x.TmsId != null))
                 {
-                    list.ForEach(item =>
+                    substitutionDetails.ForEach(item =>
                     {
                         var substitution = this._removeSubstitutionDetails.FirstOrDefault(x => x.TmsId == item.TmsId);
                         if (substitution != null)
@@ -276,11 +276,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                         }
                     });
                 }
-                if (list.Any(x => x.TmsId == null))
+                if (substitutionDetails.Any(x => x.TmsId == null))
                 {
                     // Rows without a TmsId were never saved, so nothing needs deactivating; any
                     // such entries are taken out of the removal list again.
-                    _removeSubstitutionDetails.RemoveAll(item => list.Where(x => x.TmsId == null).ToList().Contains(item));
+                    _removeSubstitutionDetails.RemoveAll(item => substitutionDetails.Where(x => x.TmsId == null).ToList().Contains(item));
                 }
             }
         }

@@ -1638,7 +1638,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                     List<CrewExpenseDetails> details = new List<CrewExpenseDetails>();
                     foreach (var item in request)
                     {
-                        CrewExpenseDetails obj = new CrewExpenseDetails()
+                        CrewExpenseDetails expenseDetail = new CrewExpenseDetails()
                         {
                             ApprovedOn = item.Entity.ApprovedOn,
                             CategoryId = item.LineCategoryListSelectedItem == null ? null : (int?)item.LineCategoryListSelectedItem.Id,
@@ -1673,7 +1673,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                             ExchangeRate = item.Entity.ExchangeRate == null ? decimal.Zero : item.Entity.ExchangeRate.Value,
                             AuxCode = item.Entity.AuxCode
                         };
-                        details.Add(obj);
+                        details.Add(expenseDetail);
                     }
 
                     CrewExpenseResult<List<CrewExpenseError>> result = null;

@@ -83,14 +83,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
         {
             // Each file in one batch receives its own sequence number, offset by its position in
             // the batch.
-            var list = new SpecialisedObservableCollection<CrewExpenseDetailsAttachmentsViewModel>(NavigationContext, files.Select((x, i) => new CrewExpenseDetailsAttachmentsViewModel(NavigationContext, x, _attachmentParameters, _parentId, _expenseDetailId, _imageSequence + i)));
+            var attachments = new SpecialisedObservableCollection<CrewExpenseDetailsAttachmentsViewModel>(NavigationContext, files.Select((x, i) => new CrewExpenseDetailsAttachmentsViewModel(NavigationContext, x, _attachmentParameters, _parentId, _expenseDetailId, _imageSequence + i)));
             // ToList forces the lazy Select to run, so each item gets validation rules and its
             // starting dirty state before it is returned.
-            list.ToList().ForEach(x => { x.AddValidationRules(); x.SetStartMarkDirty(); });
+            attachments.ToList().ForEach(x => { x.AddValidationRules(); x.SetStartMarkDirty(); });
             // Advanced by the number of files in the batch, so the next batch continues the
             // numbering.
-            _imageSequence += list.Count();
-            return list; 
+            _imageSequence += attachments.Count();
+            return attachments; 
         }
 
        
