@@ -419,13 +419,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
         /// re-initialising the same pane on every click, and Initialise is called only on a freshly
         /// chosen pane.
         /// </summary>
-        private void ChangeTab(FilterItemTree<DataServices.Shared.Contracts.Common.UserMenuItem> obj)
+        private void ChangeTab(FilterItemTree<DataServices.Shared.Contracts.Common.UserMenuItem> menuItem)
         {
             #region Changing the Details Page
             if (IsVesselView == false)
             {
                 // A null obj counts as a non-vessel node, so the listing pane is shown.
-                if (obj != null && obj.Entity.UserMenuItemType == UserMenuItemType.Vessel)
+                if (menuItem != null && menuItem.Entity.UserMenuItemType == UserMenuItemType.Vessel)
                 {
                     Visibility = false;
                 }
@@ -458,7 +458,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
             }
             else
             {
-                Details.Refresh(obj);
+                Details.Refresh(menuItem);
                 RaiseCommandChanges();
             }
 

@@ -396,14 +396,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 worksheet.Rows[startRowIndex + i].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
+                    var cellValue = columns[j].GetValueForItem(items[i]);
                     var rowIndex = startRowIndex + i;
                     var colIndex = startColumnIndex + j;
                     // Nested view models are left blank instead of writing their type name, but
                     // the cell still gets the data style.
-                    if (value != null && !(value is BaseViewModel))
+                    if (cellValue != null && !(cellValue is BaseViewModel))
                     {
-                        worksheet.Cells[rowIndex, colIndex].SetValue(value.ToString());
+                        worksheet.Cells[rowIndex, colIndex].SetValue(cellValue.ToString());
                     }
                     worksheet.Cells[rowIndex, colIndex].SetStyleName("GridDataRowStyle");
                 }

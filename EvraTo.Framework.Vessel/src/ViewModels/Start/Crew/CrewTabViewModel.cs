@@ -575,12 +575,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
         /// Method to call save when save executed
         /// </summary>
         /// <param name="sender"></param>
-        /// <param name="obj"></param>
-        private void VesselCrewDetails_SaveExecuted(object sender, EventArgs<bool> obj)
+        /// <param name="e"></param>
+        private void VesselCrewDetails_SaveExecuted(object sender, EventArgs<bool> e)
         {
             // Only a successful save reloads the tab, which clears dirty flags and fetches the
             // stored data.
-            if (obj != null && obj.Data)
+            if (e != null && e.Data)
             {
                 Refresh(Parameter);
             }

@@ -970,9 +970,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
         /// after fuel types are added or deleted, and it reloads only the capacity lists, not the
         /// dimensions or ODS data.
         /// </summary>
-        private async void RefreshBunkeringDetails(bool obj)
+        private async void RefreshBunkeringDetails(bool bunkerFuelTypesAdded)
         {
-            if(obj)
+            if(bunkerFuelTypesAdded)
             {
                 this.ClearIsDirty();
                 if (NavigationContext.IsDirty)

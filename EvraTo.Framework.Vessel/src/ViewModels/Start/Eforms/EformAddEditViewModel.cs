@@ -313,10 +313,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                 var fields = PDFDocument.FormFill.InterForm.Fields.Where(x => x.FullName.Contains(headerField)).ToList();
                 if (!fields.Any()) continue;
 
-                var text = fields.First().Value;
+                var fieldValue = fields.First().Value;
                 foreach (var field in fields)
                 {
-                    field.Value = text;
+                    field.Value = fieldValue;
                 }
             }
         }

@@ -149,16 +149,16 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
          if(source == null || !source.Any())
             return null;
 
-         List<VesselManagementResponsibilityService> list = new List<VesselManagementResponsibilityService>();
+         List<VesselManagementResponsibilityService> services = new List<VesselManagementResponsibilityService>();
          foreach(VesselResponsibilityServiceDetail sall in source)
          {
             // A null element in the source yields a null entry here.
             // IsCurrentOrUpcomingResponsibility treats null as not current, so such an entry goes
             // to the history branch.
-            list.Add(ConvertToVesselManagementResponsibilityService(sall));
+            services.Add(ConvertToVesselManagementResponsibilityService(sall));
          }
 
-         return list;
+         return services;
       }
 
       /// <summary>

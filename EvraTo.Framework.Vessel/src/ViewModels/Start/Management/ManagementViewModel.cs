@@ -252,18 +252,18 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
         /// <summary>
         ///  Refreshes the selected management summary using given vesselmanagement
         /// </summary>
-        /// <param name="obj">string </param>
-        private void RefreshManagement(string obj)
+        /// <param name="vesselManagementId">string </param>
+        private void RefreshManagement(string vesselManagementId)
         {
             // Nothing happens when the id is not in the summary. Setting the selection to null
             // first forces a change even when the same item is already selected, so its details
             // get reloaded.
-            if (this.ManagementSummary != null && this.ManagementSummary.Any(x => x.VesselManagementId == obj))
+            if (this.ManagementSummary != null && this.ManagementSummary.Any(x => x.VesselManagementId == vesselManagementId))
             {
                 // deselect current item
                 this.ManagementSummary.SelectedItem = null;
                 // select new item 
-                this.ManagementSummary.SelectedItem = this.ManagementSummary.Where(x => x.VesselManagementId == obj).FirstOrDefault();
+                this.ManagementSummary.SelectedItem = this.ManagementSummary.Where(x => x.VesselManagementId == vesselManagementId).FirstOrDefault();
             }
         }
 

@@ -69,13 +69,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
             return new MainEnginePerformanceStartItemViewModel(this.NavigationContext, this.RaiseCommandChanges, true);
         }
 
-        private void ChangeTab(FilterItemTree<UserMenuItem> obj)
+        private void ChangeTab(FilterItemTree<UserMenuItem> menuItem)
         {
             // Outside vessel view, Visibility is false only while a vessel node is selected; a
             // null selection or any other node type sets it true.
             if (!IsVesselView)
             {
-                if (obj != null && obj.Entity.UserMenuItemType == DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel)
+                if (menuItem != null && menuItem.Entity.UserMenuItemType == DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel)
                 {
                     Visibility = false;
                 }
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
 
             // The raw selection, possibly null, is passed on; the detail decides what it can load
             // from it.
-            Detail.Refresh(obj);
+            Detail.Refresh(menuItem);
 
             RaiseCommandChanges();
         }

@@ -49,12 +49,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     componentSetup.IsDeleted = false;
                 }
 
-                string value = _isBoilerOnboard ? "Y" : "N";
+                string answer = _isBoilerOnboard ? "Y" : "N";
                 // The record is only removed and re-added when the answer actually changes, so an
                 // unchanged answer keeps its position in the collection.
-                if (componentSetup.SetupAnswer != value)
+                if (componentSetup.SetupAnswer != answer)
                 {
-                    componentSetup.SetupAnswer = value;
+                    componentSetup.SetupAnswer = answer;
                     // Removing the current record for the key and adding componentSetup leaves
                     // exactly one record for the key. For a found record this moves it to the end
                     // of the collection; for a new one it is a plain add.
@@ -241,10 +241,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     componentSetup.IsDeleted = false;
                 }
 
-                value = _isBoilerFlowMeterAvailable ? "Y" : "N";
-                if (componentSetup.SetupAnswer != value)
+                answer = _isBoilerFlowMeterAvailable ? "Y" : "N";
+                if (componentSetup.SetupAnswer != answer)
                 {
-                    componentSetup.SetupAnswer = value;
+                    componentSetup.SetupAnswer = answer;
                     var existingSetup = _entityCollection.Where(x => x.EngineLogBookSetupId == keyValue).FirstOrDefault();
                     if (existingSetup != null)
                     {

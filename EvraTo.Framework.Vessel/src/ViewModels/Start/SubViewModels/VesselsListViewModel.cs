@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                 worksheet.Rows[5 + i].SetHeight(new RowHeight(this.PointToPixelConverter(20), true));
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
+                    var cellValue = columns[j].GetValueForItem(items[i]);
                     // Row index example: startRowIndex 1 and item 0 give row 5, directly under the
                     // header in row 4.
                     var rowIndex = startRowIndex + i + 4;
@@ -367,17 +367,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                     // A DateTime value is written as a date. Any other value that parses as a
                     // double under the current culture becomes a number. Everything else is
                     // written as text, and null becomes an empty string.
-                    if (value is DateTime?)
+                    if (cellValue is DateTime?)
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue((DateTime)value);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue((DateTime)cellValue);
                     }
-                    else if (double.TryParse(Convert.ToString(value), out number))
+                    else if (double.TryParse(Convert.ToString(cellValue), out number))
                     {
                         worksheet.Cells[rowIndex, columnIndex].SetValue(number);
                     }
                     else
                     {
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(value) ?? string.Empty);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(cellValue) ?? string.Empty);
                     }
 
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");

@@ -385,8 +385,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
                     // fall through to the empty-string branch rather than the "" branch here.
                     if (valueForItem is DateTime?)
                     {
-                        DateTime? value = valueForItem as DateTime?;
-                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue(value.HasValue ? value.Value.ToShortDateString() : "");
+                        DateTime? date = valueForItem as DateTime?;
+                        worksheet.Cells[currentRowIndex, currentColumnIndex].SetValue(date.HasValue ? date.Value.ToShortDateString() : "");
                     }
                     else if (Double.TryParse(Convert.ToString(valueForItem), out result))
                     {

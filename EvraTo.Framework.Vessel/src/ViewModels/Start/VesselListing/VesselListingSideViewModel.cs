@@ -350,15 +350,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
                             return result;
                         }
                     }
-                    foreach (var item2 in VesselFilter)
+                    foreach (var filter in VesselFilter)
                     {
-                        foreach (var item3 in item2.Items)
+                        foreach (var filterItem in filter.Items)
                         {
-                            if (item3.Items != null)
+                            if (filterItem.Items != null)
                             {
-                                if (item3.Items != null && item3.Items.Any(x => x.IsSelected)) // search second level of Items
+                                if (filterItem.Items != null && filterItem.Items.Any(x => x.IsSelected)) // search second level of Items
                                 {
-                                    result = item2.Entity.UserMenuItemType;
+                                    result = filter.Entity.UserMenuItemType;
                                     return result;
                                 }
                             }

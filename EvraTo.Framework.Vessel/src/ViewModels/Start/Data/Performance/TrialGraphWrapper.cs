@@ -269,19 +269,19 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance
                 var monthlyCount = 0;
                 foreach (var item in test)
                 {
-                    foreach (var item2 in item)
+                    foreach (var graphDetail in item)
                     {
-                        if (item2.MonthlyPerformance == Enumerations.PerformanceGraphType.MonthlyPerformance.ToString())
+                        if (graphDetail.MonthlyPerformance == Enumerations.PerformanceGraphType.MonthlyPerformance.ToString())
                         {
                             MonthlyPerformanceDetail.Add(new LineChartViewModel
                             {
-                                Load = item2.LoadPercentage + "%",
-                                LoadPerc = item2.LoadPercentage,
-                                Value = (double)item2.ParameterAverageValue,
-                                ParameterCount = item2.ParameterCount,
+                                Load = graphDetail.LoadPercentage + "%",
+                                LoadPerc = graphDetail.LoadPercentage,
+                                Value = (double)graphDetail.ParameterAverageValue,
+                                ParameterCount = graphDetail.ParameterCount,
                                 CategoryBindingName = "LoadPerc",
                                 ValueBindingName = "Value",
-                                LegendTitle = item2.ParameterName + " Monthly Performance",
+                                LegendTitle = graphDetail.ParameterName + " Monthly Performance",
                                 LinePointTemplateName = MonthlyPerformaceLinePointTemplateList[monthlyCount],
                                 StrokeColourName = MonthlyPerformanceBrushStrokeList[monthlyCount]
                             });
@@ -290,13 +290,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance
                         {
                             TrialPerformanceDetails.Add(new LineChartViewModel
                             {
-                                Load = item2.LoadPercentage + "%",
-                                LoadPerc = item2.LoadPercentage,
-                                Value = (double)item2.ParameterAverageValue,
-                                ParameterCount = item2.ParameterCount,
+                                Load = graphDetail.LoadPercentage + "%",
+                                LoadPerc = graphDetail.LoadPercentage,
+                                Value = (double)graphDetail.ParameterAverageValue,
+                                ParameterCount = graphDetail.ParameterCount,
                                 CategoryBindingName = "LoadPerc",
                                 ValueBindingName = "Value",
-                                LegendTitle = item2.ParameterName,
+                                LegendTitle = graphDetail.ParameterName,
                                 LinePointTemplateName = LinePointTemplateList[count],
                                 StrokeColourName = BrushStrokeList[count]
                             });
@@ -365,13 +365,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance
             if (words != null && !string.IsNullOrWhiteSpace(words))
             {
 
-                var array = words.Split(' ');
+                var wordParts = words.Split(' ');
 
-                for (int i = 0; i < 2 && i < array.Length; i++)
+                for (int i = 0; i < 2 && i < wordParts.Length; i++)
                 {
-                    if (array[i].Length > 0)
+                    if (wordParts[i].Length > 0)
                     {
-                        initials.Append(array[i][0]);
+                        initials.Append(wordParts[i][0]);
                     }
                 }
             }

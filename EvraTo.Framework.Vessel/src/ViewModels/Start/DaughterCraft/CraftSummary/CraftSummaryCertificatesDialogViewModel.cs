@@ -740,10 +740,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
                 {
                     // Reads each value through the column's binding, so the cells follow what the
                     // column binds to. A null value is written as an empty string.
-                    object value = columns[columnIndex].GetValueForItem(items[rowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[rowIndex]);
                     int index1 = startRowIndex + rowIndex;
                     int index2 = startColumnIndex + columnIndex;
-                    worksheet.Cells[index1, index2].SetValue(value != null ? value.ToString() : string.Empty);
+                    worksheet.Cells[index1, index2].SetValue(cellValue != null ? cellValue.ToString() : string.Empty);
                     worksheet.Cells[index1, index2].SetStyleName("GridDataRowStyle");
                 }
             }

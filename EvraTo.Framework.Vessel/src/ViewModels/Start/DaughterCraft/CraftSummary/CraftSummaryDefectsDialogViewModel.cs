@@ -603,14 +603,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
                 for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                 {
-                    object value = columns[columnIndex].GetValueForItem(items[dataRowIndex]);
+                    object cellValue = columns[columnIndex].GetValueForItem(items[dataRowIndex]);
                     // Null values leave the cell empty and unstyled. Every other value is written
                     // as text, formatted under the culture set by SetCulture.
-                    if (value != null)
+                    if (cellValue != null)
                     {
                         int rowIndex = startRowIndex + dataRowIndex;
                         int colIndex = startColumnIndex + columnIndex;
-                        worksheet.Cells[rowIndex, colIndex].SetValue(value.ToString());
+                        worksheet.Cells[rowIndex, colIndex].SetValue(cellValue.ToString());
                         worksheet.Cells[rowIndex, colIndex].SetStyleName("GridDataRowStyle");
                     }
                 }

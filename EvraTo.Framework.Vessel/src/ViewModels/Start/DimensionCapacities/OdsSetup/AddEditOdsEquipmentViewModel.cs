@@ -344,12 +344,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.OdsSetup
             {
                 WorkOrders.AddRange(response.Select(x =>
                 {
-                    ODSEquipmentWorkOrderResponseViewModel obj = new ODSEquipmentWorkOrderResponseViewModel(x, NavigationContext);
+                    ODSEquipmentWorkOrderResponseViewModel workOrder = new ODSEquipmentWorkOrderResponseViewModel(x, NavigationContext);
 
                     // Rows that already have a PsaId (an existing mapping) start ticked.
-                    obj.IsSelected = (string.IsNullOrWhiteSpace(x.PsaId)) ? false : true;
-                    obj.OnItemSelectionChange = OnWorkOrderItemSelectionChanged;
-                    return obj;
+                    workOrder.IsSelected = (string.IsNullOrWhiteSpace(x.PsaId)) ? false : true;
+                    workOrder.OnItemSelectionChange = OnWorkOrderItemSelectionChanged;
+                    return workOrder;
                 }));
                 // AllItemCount is the unfiltered total. WorkOrderCount follows what is on screen,
                 // which may be the filtered list.

@@ -94,13 +94,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.SewageHol
         {
             // Any parameter that is not a dictionary leaves the screen without items, so CanClose
             // stays false and CanSave stays false.
-            if (!(parameter is Dictionary<string, object> dictionary))
+            if (!(parameter is Dictionary<string, object> parameters))
                 return;
 
             // Both keys must be present; a missing key throws KeyNotFoundException before any data
             // loads.
-            var vesselId = (string)dictionary["VesselId"];
-            _parentId = (string)dictionary["ParentId"];
+            var vesselId = (string)parameters["VesselId"];
+            _parentId = (string)parameters["ParentId"];
             // The lookup is awaited before the collection is built, so the type list is in place
             // when rows appear.
             await GetTypeDropDown();

@@ -205,8 +205,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                 // fuel 2, start 08:00 and end 20:30 (12.5 hours) and load 500, that gives 2 * 12.5
                 // * 1,000,000 / 500 = 50,000. Only the hour and minute of each time are used, so
                 // the date part is dropped.
-                var value = (FuelConsumption.GetValueOrDefault() * (end - start) * (1000 * 1000)) / CurrentMaxOperatingLoad;
-                SFOC = Math.Round(Convert.ToDecimal(value), 4);
+                var sfocValue = (FuelConsumption.GetValueOrDefault() * (end - start) * (1000 * 1000)) / CurrentMaxOperatingLoad;
+                SFOC = Math.Round(Convert.ToDecimal(sfocValue), 4);
             }
             else
             {

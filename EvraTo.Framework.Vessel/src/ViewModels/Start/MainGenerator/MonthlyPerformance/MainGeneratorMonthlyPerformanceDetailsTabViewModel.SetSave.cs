@@ -186,12 +186,12 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                     {
                         if (item.Entity != null)
                         {
-                            var obj = this.SharedObject.Entity.VesPerformanceTurboChargers.Where(x => x.TurboChargerId == item.Entity.TurboChargerId).FirstOrDefault();
-                            obj.InletValue = item.Entity.InletValue;
-                            obj.OutletValue = item.Entity.OutletValue;
-                            obj.RevolutionPerMinute = item.Entity.RevolutionPerMinute;
-                            obj.ETCExhGasInlet = item.Entity.ETCExhGasInlet;
-                            obj.ETCExhGasOutlet = item.Entity.ETCExhGasOutlet;
+                            var turboCharger = this.SharedObject.Entity.VesPerformanceTurboChargers.Where(x => x.TurboChargerId == item.Entity.TurboChargerId).FirstOrDefault();
+                            turboCharger.InletValue = item.Entity.InletValue;
+                            turboCharger.OutletValue = item.Entity.OutletValue;
+                            turboCharger.RevolutionPerMinute = item.Entity.RevolutionPerMinute;
+                            turboCharger.ETCExhGasInlet = item.Entity.ETCExhGasInlet;
+                            turboCharger.ETCExhGasOutlet = item.Entity.ETCExhGasOutlet;
                         }
                     }
                 }
@@ -238,11 +238,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                     {
                         if (item.Entity != null)
                         {
-                            var obj = this.SharedObject.Entity.VesPerformanceAirCoolers.Where(x => x.AirCoolerId == item.Entity.AirCoolerId).FirstOrDefault();
-                            obj.PressureDrop = item.PressureDrop;
-                            obj.ScavAirTempOutlet = item.ScavAirTempOutlet;
-                            obj.EACInletTemp = item.EACInletTemp;
-                            obj.EACOutletTemp = item.EACOutletTemp;
+                            var airCooler = this.SharedObject.Entity.VesPerformanceAirCoolers.Where(x => x.AirCoolerId == item.Entity.AirCoolerId).FirstOrDefault();
+                            airCooler.PressureDrop = item.PressureDrop;
+                            airCooler.ScavAirTempOutlet = item.ScavAirTempOutlet;
+                            airCooler.EACInletTemp = item.EACInletTemp;
+                            airCooler.EACOutletTemp = item.EACOutletTemp;
                         }
                     }
                 }
@@ -291,15 +291,15 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                             // overwritten in place on the stored entity. Here CylinderNumber and
                             // both offsets are read from the Entity, unlike the new-row path
                             // below.
-                            var obj = this.SharedObject.Entity.VesPerformanceCylinders.Where(x => x.CylinderId == item.Entity.CylinderId).FirstOrDefault();
-                            obj.CylinderNumber = item.Entity.CylinderNumber;
-                            obj.MaxPressure = item.Entity.MaxPressure;
-                            obj.CompPressure = item.Entity.CompPressure;
-                            obj.JacketCoolingWaterOutlet = item.Entity.JacketCoolingWaterOutlet;
-                            obj.ExhaustGasTemperature = item.Entity.ExhaustGasTemperature;
-                            obj.FuelRack = item.Entity.FuelRack;
-                            obj.MFIOffset = item.Entity.MFIOffset;
-                            obj.PFIOffset = item.Entity.PFIOffset;
+                            var cylinder = this.SharedObject.Entity.VesPerformanceCylinders.Where(x => x.CylinderId == item.Entity.CylinderId).FirstOrDefault();
+                            cylinder.CylinderNumber = item.Entity.CylinderNumber;
+                            cylinder.MaxPressure = item.Entity.MaxPressure;
+                            cylinder.CompPressure = item.Entity.CompPressure;
+                            cylinder.JacketCoolingWaterOutlet = item.Entity.JacketCoolingWaterOutlet;
+                            cylinder.ExhaustGasTemperature = item.Entity.ExhaustGasTemperature;
+                            cylinder.FuelRack = item.Entity.FuelRack;
+                            cylinder.MFIOffset = item.Entity.MFIOffset;
+                            cylinder.PFIOffset = item.Entity.PFIOffset;
                         }
                     }
                 }

@@ -282,16 +282,16 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
             var enumItemValue = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(PositionDirectionTypes), this.SelectedWaveDirection.Id);
             var enumType = (PositionDirectionTypes)Enum.Parse(typeof(PositionDirectionTypes), enumItemValue);
 
-            var value = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumMetadata<PositionDirectionTypes, WindDirectionGraphParametersAttribute>(enumType);
+            var windDirection = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumMetadata<PositionDirectionTypes, WindDirectionGraphParametersAttribute>(enumType);
 
             //Set our Response Details to the DashBoard View.
 
-            if (value != null)
+            if (windDirection != null)
             {
-                this.Angle = value.WindAngleValue;
-                this.WaveAngle = value.WaveAngle;
-                this.IsDiagonalWave = value.IsDiagonalWaveValue;
-                this.IsEastWestWave = value.IsEastWestWaveValue;
+                this.Angle = windDirection.WindAngleValue;
+                this.WaveAngle = windDirection.WaveAngle;
+                this.IsDiagonalWave = windDirection.IsDiagonalWaveValue;
+                this.IsEastWestWave = windDirection.IsEastWestWaveValue;
             }
 
         }

@@ -652,10 +652,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
                         // Stored points are matched to slots by LoadNumber against LoadPointIndex
                         // (1 to 5). A stored point whose number lies outside that range fills no
                         // slot.
-                        var list = TotalLoadPoints.Where(x => x.LoadPointIndex == item.LoadNumber);
-                        if (list != null && list.Any())
+                        var loadPoints = TotalLoadPoints.Where(x => x.LoadPointIndex == item.LoadNumber);
+                        if (loadPoints != null && loadPoints.Any())
                         {
-                            list.ToList().ForEach(x =>
+                            loadPoints.ToList().ForEach(x =>
                             {
                                 // Keeping the stored id makes SetDataForSave update this detail
                                 // later instead of creating a new one.

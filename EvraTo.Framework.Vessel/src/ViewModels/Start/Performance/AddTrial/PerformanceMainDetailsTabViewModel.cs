@@ -286,11 +286,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
             if (parameter != null)
             {
                 int index = 0;
-                List<IGrouping<int?, Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail>> list = new List<IGrouping<int?, Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail>>();
+                List<IGrouping<int?, Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail>> loadPointGroups = new List<IGrouping<int?, Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail>>();
                 // Without saved details the list stays empty, so four empty slots are produced.
                 if (parameter.Entity != null && parameter.Entity.VesselPerformanceTrialLoadPointDetails != null && parameter.Entity.VesselPerformanceTrialLoadPointDetails.Any())
-                    list = parameter.Entity.VesselPerformanceTrialLoadPointDetails.GroupBy(obj => obj.LoadPercentage, obj => obj).ToList();
-                foreach (var item in list)
+                    loadPointGroups = parameter.Entity.VesselPerformanceTrialLoadPointDetails.GroupBy(obj => obj.LoadPercentage, obj => obj).ToList();
+                foreach (var item in loadPointGroups)
                 {
                     index++;
                     var pointDetails = item.Select(x => x).ToList();
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
                 // With four or more saved groups this adds nothing, so more than four slots can
                 // appear. For example, two saved percentages give two filled slots and two empty
                 // ones.
-                for (int countFill = 0; countFill < (4 - list.Count()); countFill++)
+                for (int countFill = 0; countFill < (4 - loadPointGroups.Count()); countFill++)
                 {
                     index++;
                     var pointDetails = new List<Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail>();

@@ -405,10 +405,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
         /// </summary>
         private void CalculateRelativeWindDirection()
         {
-            decimal value = 360;
+            decimal fullCircle = 360;
             if (ShipCourse.ParameterValue != null && WindDirection.ParameterValue != null)
             {
-                RelativeWindDirection.ParameterValue = (ShipCourse.ParameterValue + WindDirection.ParameterValue) % value;
+                RelativeWindDirection.ParameterValue = (ShipCourse.ParameterValue + WindDirection.ParameterValue) % fullCircle;
             }
             else
             {

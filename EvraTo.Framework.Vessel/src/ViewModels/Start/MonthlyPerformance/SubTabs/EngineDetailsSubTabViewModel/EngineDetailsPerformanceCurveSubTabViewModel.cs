@@ -571,17 +571,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 var fupParams = TrialGraphDetailsList.Where(x => x.ParameterId == EnumsHelper.GetKeyValue(EngineDetailsParameter.FuelRackAvg)).ToList();
                 if (fupParams != null && fupParams.Any())
                 {
-                    List<TrialGraphDetailViewModel> list = new List<TrialGraphDetailViewModel>();
-                    list.AddRange(fupParams);
+                    List<TrialGraphDetailViewModel> graphDetails = new List<TrialGraphDetailViewModel>();
+                    graphDetails.AddRange(fupParams);
                     if (EngineMonthlyDetails != null && EngineMonthlyDetails.LoadPercentage.HasValue && EngineMonthlyDetails.FuelPumpIndex.HasValue)
                     {
                         var FuelrackAvg = new TrialGraphDetail();
                         FuelrackAvg.LoadPercentage = EngineMonthlyDetails.LoadPercentage.Value;
                         FuelrackAvg.ParameterAverageValue = EngineMonthlyDetails.FuelPumpIndex.Value;
                         FuelrackAvg.ParameterName = EnumsHelper.GetDescription(EngineDetailsParameter.FuelRackAvg);
-                        list.Add(new TrialGraphDetailViewModel(FuelrackAvg, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
+                        graphDetails.Add(new TrialGraphDetailViewModel(FuelrackAvg, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
                     }
-                    FuelPumpIndex = new TrialGraphWrapper(list, false, true);
+                    FuelPumpIndex = new TrialGraphWrapper(graphDetails, false, true);
                     if (FuelPumpIndex != null && FuelPumpIndexLegend != null)
                     {
                         FuelPumpIndexLegend.Clear();
@@ -593,17 +593,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 var scavParams = TrialGraphDetailsList.Where(x => x.ParameterId == EnumsHelper.GetKeyValue(EngineDetailsParameter.ScavAirPressure)).ToList();
                 if (scavParams != null && scavParams.Any())
                 {
-                    List<TrialGraphDetailViewModel> list = new List<TrialGraphDetailViewModel>();
-                    list.AddRange(scavParams);
+                    List<TrialGraphDetailViewModel> graphDetails = new List<TrialGraphDetailViewModel>();
+                    graphDetails.AddRange(scavParams);
                     if (EngineMonthlyDetails != null && EngineMonthlyDetails.LoadPercentage.HasValue && EngineMonthlyDetails.ScavAirPressure.HasValue)
                     {
                         var scavkk = new TrialGraphDetail();
                         scavkk.LoadPercentage = EngineMonthlyDetails.LoadPercentage.Value;
                         scavkk.ParameterAverageValue = EngineMonthlyDetails.ScavAirPressure.Value;
                         scavkk.ParameterName = EnumsHelper.GetDescription(EngineDetailsParameter.ScavAirPressure);
-                        list.Add(new TrialGraphDetailViewModel(scavkk, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
+                        graphDetails.Add(new TrialGraphDetailViewModel(scavkk, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
                     }
-                    ScavAirPressure = new TrialGraphWrapper(list, false, true);
+                    ScavAirPressure = new TrialGraphWrapper(graphDetails, false, true);
                     if (ScavAirPressure != null && ScavAirPressureLegend != null)
                     {
                         ScavAirPressureLegend.Clear();
@@ -614,8 +614,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 var rpmParams = TrialGraphDetailsList.Where(x => x.ParameterId == EnumsHelper.GetKeyValue(EngineDetailsParameter.EngineRPM)).ToList();
                 if (rpmParams != null && rpmParams.Any())
                 {
-                    List<TrialGraphDetailViewModel> list = new List<TrialGraphDetailViewModel>();
-                    list.AddRange(rpmParams);
+                    List<TrialGraphDetailViewModel> graphDetails = new List<TrialGraphDetailViewModel>();
+                    graphDetails.AddRange(rpmParams);
                     if (EngineMonthlyDetails != null && EngineMonthlyDetails.LoadPercentage.HasValue && EngineMonthlyDetails.EngineRPM.HasValue)
                     {
                         var RPMrkf = new TrialGraphDetail();
@@ -624,9 +624,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                         RPMrkf.ParameterCount = 1;
                         RPMrkf.ParameterId = "Param1";
                         RPMrkf.ParameterName = EnumsHelper.GetDescription(EngineDetailsParameter.EngineRPM);
-                        list.Add(new TrialGraphDetailViewModel(RPMrkf, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
+                        graphDetails.Add(new TrialGraphDetailViewModel(RPMrkf, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
                     }
-                    EngineRPM = new TrialGraphWrapper(list, false, true);
+                    EngineRPM = new TrialGraphWrapper(graphDetails, false, true);
                     // This legend is filled whenever the RPM chart exists, using the same single
                     // red entry as the other one-line charts.
                     if (EngineRpmLegend != null)
@@ -639,17 +639,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 var sfocParams = TrialGraphDetailsList.Where(x => x.ParameterId == EnumsHelper.GetKeyValue(EngineDetailsParameter.SpecificFuelOilConsumptionKWH)).ToList();
                 if (sfocParams != null && sfocParams.Any())
                 {
-                    List<TrialGraphDetailViewModel> list = new List<TrialGraphDetailViewModel>();
-                    list.AddRange(sfocParams);
+                    List<TrialGraphDetailViewModel> graphDetails = new List<TrialGraphDetailViewModel>();
+                    graphDetails.AddRange(sfocParams);
                     if (EngineMonthlyDetails != null && EngineMonthlyDetails.LoadPercentage.HasValue && EngineMonthlyDetails.SpecificFuelOilConsumption.HasValue)
                     {
                         var sfoc = new TrialGraphDetail();
                         sfoc.LoadPercentage = EngineMonthlyDetails.LoadPercentage.Value;
                         sfoc.ParameterAverageValue = EngineMonthlyDetails.SpecificFuelOilConsumption.Value;
                         sfoc.ParameterName = EnumsHelper.GetDescription(EngineDetailsParameter.SpecificFuelOilConsumptionKWH);
-                        list.Add(new TrialGraphDetailViewModel(sfoc, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
+                        graphDetails.Add(new TrialGraphDetailViewModel(sfoc, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
                     }
-                    SpecificFuelOilConsumptionKWH = new TrialGraphWrapper(list, false, true);
+                    SpecificFuelOilConsumptionKWH = new TrialGraphWrapper(graphDetails, false, true);
                     if (SpecificFuelOilConsumptionKWH != null && SpecificFuelOilConsumptionLegend != null)
                     {
                         SpecificFuelOilConsumptionLegend.Clear();
@@ -661,8 +661,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                 var trloParams = TrialGraphDetailsList.Where(x => x.ParameterId == EnumsHelper.GetKeyValue(EngineDetailsParameter.TurboChargerRPM)).ToList();
                 if (trloParams != null && trloParams.Any())
                 {
-                    List<TrialGraphDetailViewModel> list = new List<TrialGraphDetailViewModel>();
-                    list.AddRange(trloParams);
+                    List<TrialGraphDetailViewModel> graphDetails = new List<TrialGraphDetailViewModel>();
+                    graphDetails.AddRange(trloParams);
                     // This holds how many monthly turbocharger points were appended. It stays 0
                     // when no monthly TC data is available, so the legend loop below then counts
                     // every plot entry.
@@ -694,13 +694,13 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
                         count = presInTcRPM.Count();
                         foreach (TrialGraphDetail trialGraphDetail in presInTcRPM)
                         {
-                            list.Add(new TrialGraphDetailViewModel(trialGraphDetail, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
+                            graphDetails.Add(new TrialGraphDetailViewModel(trialGraphDetail, NavigationContext) { MonthlyPerformance = PerformanceGraphType.MonthlyPerformance.ToString() });
                         }
                     }
 
                     // Unlike the single-line charts, this wrapper is created with the first flag
                     // set and the second cleared. Each turbocharger is plotted as its own series.
-                    TurboChargerRPM = new TrialGraphWrapper(list, true, false);
+                    TurboChargerRPM = new TrialGraphWrapper(graphDetails, true, false);
                     // Legend colours are fixed per position: TC 1 red, TC 2 dark blue, TC 3 pink,
                     // TC 4 the pass colour.
                     if (TurboChargerRPM != null)
