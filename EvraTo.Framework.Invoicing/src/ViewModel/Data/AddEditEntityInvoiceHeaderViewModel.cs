@@ -533,10 +533,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             // totals and checks never see null.
             if (!this.InhTotalCurr.HasValue)
             {
-                decimal value = decimal.Zero;
+                decimal total = decimal.Zero;
 
-                this.InhTotalCurr = value;
-                this.InhTotalBase = value;
+                this.InhTotalCurr = total;
+                this.InhTotalBase = total;
             }
 
             else

@@ -879,9 +879,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         public override void CleanupItems()
         {
             // Null entries and items that are not scroll items are skipped.
-            List<IScrollItem> list = this.Where(x => x != null).OfType<IScrollItem>().ToList();
+            List<IScrollItem> scrollItems = this.Where(x => x != null).OfType<IScrollItem>().ToList();
 
-            foreach (IScrollItem item in list)
+            foreach (IScrollItem item in scrollItems)
             {
                 item.ViewLoaded -= OnViewLoaded;
                 item.Cleanup();

@@ -280,13 +280,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Lookups
             return AgentAdvancesList != null && AgentAdvancesList.SelectedItem != null;
         }
 
-        private void SupplierLookup_SelectedItemChanged(BaseScrollItem<CompanySearchResponse> obj)
+        private void SupplierLookup_SelectedItemChanged(BaseScrollItem<CompanySearchResponse> supplier)
         {
-            if (obj != null && obj.Entity != null)
+            if (supplier != null && supplier.Entity != null)
             {
                 // A missing selection or entity clears the supplier filter, so the next search is
                 // not restricted by supplier.
-                AgentAdvancesRequest.SupplierId = obj.Entity.CompanyId;
+                AgentAdvancesRequest.SupplierId = supplier.Entity.CompanyId;
             }
             else
             {

@@ -671,27 +671,27 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
                 //Add a cell for every column
                 for (var i = 0; i < columns.Count; i++)
                 {
-                    var value = columns[i].GetValueForItem(items[dataItemIndex]);
+                    var cellValue = columns[i].GetValueForItem(items[dataItemIndex]);
 
-                    if (value != null && value is DateTime)
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         var amount = 0.00;
-                        amount = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        amount = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[startRowIndex + dataItemIndex + 2, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[startRowIndex + dataItemIndex + 2, columnIndex].SetValue(amount);
                     }
                     else
                     {
                         string regexPattern = @"<[^>]+>|&nbsp;";
-                        worksheet.Cells[startRowIndex + dataItemIndex + 2, columnIndex].SetValue(value != null ? Regex.Replace(value.ToString(), regexPattern, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[startRowIndex + dataItemIndex + 2, columnIndex].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), regexPattern, "", RegexOptions.Compiled) : null);
                     }
                     worksheet.Cells[startRowIndex + dataItemIndex + 2, columnIndex].SetStyleName("GridDataRowStyle");
                     columnIndex++;

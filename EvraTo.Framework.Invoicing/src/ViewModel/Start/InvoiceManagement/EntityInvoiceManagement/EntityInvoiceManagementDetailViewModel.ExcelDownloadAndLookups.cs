@@ -279,16 +279,16 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             {
                 for (int col = 0; col < table.Columns.Count; col++)
                 {
-                    var value = table.Rows[row][col];
+                    var cellValue = table.Rows[row][col];
                     // Empty DataTable cells hold DBNull rather than null, and DBNull.ToString()
                     // returns an empty string, so both cases end up as empty text.
-                    if (value == null)
+                    if (cellValue == null)
                     {
                         worksheet.Cells[row + 1, col].SetValue(string.Empty);
                         continue;
                     }
 
-                    worksheet.Cells[row + 1, col].SetValue(value.ToString());
+                    worksheet.Cells[row + 1, col].SetValue(cellValue.ToString());
                 }
             }
         }

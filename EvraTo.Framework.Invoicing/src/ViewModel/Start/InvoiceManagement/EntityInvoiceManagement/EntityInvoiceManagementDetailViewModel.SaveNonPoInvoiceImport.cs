@@ -1447,48 +1447,48 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                         int counter = 0;
                         foreach (var kv1 in detailLineOfHeaderKeyValue)
                         {
-                            var item1 = kv1.Value;
+                            var detailLine = kv1.Value;
                             int recNo = kv1.Key.Item3;
-                            ChartAccountDetailResponse account = chartAccountDetail.First(x => x.AccountId == item1.AccId && x.ChartHeaderId == accountingCompanyPreview.ChartHeaderId);
+                            ChartAccountDetailResponse account = chartAccountDetail.First(x => x.AccountId == detailLine.AccId && x.ChartHeaderId == accountingCompanyPreview.ChartHeaderId);
                             // Recoveries belong to a detail line when invoice no, coy id and the
                             // sheet's Rec No all match.
                             var recoveries = recoveryLineDataKeyValue.Where(x => x.Key.Item1 == invoiceNo && x.Key.Item2 == coyId && x.Key.Item3 == recNo).Select(x => x.Value).ToList();
-                            item1.IsIntercompanyFlag = account.IsIntercompany;
-                            item1.CrewType = crewSpecificAccountType.Any(x => x.FlnId == account.CrewType) ? crewSpecificAccountType.First(x => x.FlnId == account.CrewType).FlnDescription : null;
-                            item1.CurId = item.CurId;
-                            item1.IndHasRecoveryLines = recoveries.Any();
-                            item1.IndRechargeType = CompanyTypeFromKeyValue(item1.IndRechargeType);
+                            detailLine.IsIntercompanyFlag = account.IsIntercompany;
+                            detailLine.CrewType = crewSpecificAccountType.Any(x => x.FlnId == account.CrewType) ? crewSpecificAccountType.First(x => x.FlnId == account.CrewType).FlnDescription : null;
+                            detailLine.CurId = item.CurId;
+                            detailLine.IndHasRecoveryLines = recoveries.Any();
+                            detailLine.IndRechargeType = CompanyTypeFromKeyValue(detailLine.IndRechargeType);
                             // Detail lines are renumbered 1..n in sheet order, so gaps in the
                             // sheet's Rec No disappear. The recoveries for this line were
                             // collected just above using the sheet's Rec No from the key, which
                             // this overwrite does not change.
-                            item1.IndRecNo = ++counter;
+                            detailLine.IndRecNo = ++counter;
                             // The total is null, not zero, when the line has no recoveries. For
                             // example, recoveries of 30 and 20 give 50.
-                            item1.RecoveryTotal = recoveries.Any() ? recoveries.Sum(x => x.IndAmountCurr) : (decimal?)null;
-                            item1.Entity.RecoveryDetails = new List<RecoveryEditEntityResponse>();
+                            detailLine.RecoveryTotal = recoveries.Any() ? recoveries.Sum(x => x.IndAmountCurr) : (decimal?)null;
+                            detailLine.Entity.RecoveryDetails = new List<RecoveryEditEntityResponse>();
 
-                            DetailLineAmountConversions(bulkCurrencyRate, item1, item.CoyCurr, item.CoyLocalCurr);
+                            DetailLineAmountConversions(bulkCurrencyRate, detailLine, item.CoyCurr, item.CoyLocalCurr);
 
-                            foreach (var item2 in recoveries)
+                            foreach (var recovery in recoveries)
                             {
-                                ChartAccountDetailResponse recoveryAccount = recoveryChartAccountDetail.First(x => x.AccountId == item2.AccId && x.ChartHeaderId == accountingCompanyPreview.ChartHeaderId);
+                                ChartAccountDetailResponse recoveryAccount = recoveryChartAccountDetail.First(x => x.AccountId == recovery.AccId && x.ChartHeaderId == accountingCompanyPreview.ChartHeaderId);
                                 // A recovery line takes its intercompany flag and crew type from
                                 // the parent detail line's account, not from its own recovery
                                 // account.
-                                item2.IsIntercompanyFlag = account.IsIntercompany;
-                                item2.CrewType = crewSpecificAccountType.Any(x => x.FlnId == account.CrewType) ? crewSpecificAccountType.First(x => x.FlnId == account.CrewType).FlnDescription : null;
-                                item2.CurId = item.CurId;
-                                item2.IndPoaccType = "R";
-                                item2.IndVatable = 0;
+                                recovery.IsIntercompanyFlag = account.IsIntercompany;
+                                recovery.CrewType = crewSpecificAccountType.Any(x => x.FlnId == account.CrewType) ? crewSpecificAccountType.First(x => x.FlnId == account.CrewType).FlnDescription : null;
+                                recovery.CurId = item.CurId;
+                                recovery.IndPoaccType = "R";
+                                recovery.IndVatable = 0;
                                 // Today's date at midnight, with an Unspecified kind.
-                                item2.DateEntered = new DateTime(DateTime.Today.Date.Ticks, DateTimeKind.Unspecified);
-                                item2.IdrRechargeCode = item2.IdrRechargeCode;
-                                item2.IdrRecoverFromCmpId = item2.IdrRecoverFromCmpId;
-                                item2.IdrRechargeType = CompanyTypeFromKeyValue(item2.RecoveryType);
-                                item1.Entity.RecoveryDetails.Add(item2.Entity);
+                                recovery.DateEntered = new DateTime(DateTime.Today.Date.Ticks, DateTimeKind.Unspecified);
+                                recovery.IdrRechargeCode = recovery.IdrRechargeCode;
+                                recovery.IdrRecoverFromCmpId = recovery.IdrRecoverFromCmpId;
+                                recovery.IdrRechargeType = CompanyTypeFromKeyValue(recovery.RecoveryType);
+                                detailLine.Entity.RecoveryDetails.Add(recovery.Entity);
                             }
-                            item.Entity.InvoiceDetail.Add(item1.Entity);
+                            item.Entity.InvoiceDetail.Add(detailLine.Entity);
                         }
                     }
 
@@ -1555,9 +1555,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                             {
                                 // Service errors are matched back to header rows by coy, invoice
                                 // no and supplier.
-                                foreach (var item2 in headerData.Where(x => x.CoyId == item.AccountingCompanyId && x.InhSupInv == item.InvoiceNumber && x.CmpId == item.SupplierId))
+                                foreach (var header in headerData.Where(x => x.CoyId == item.AccountingCompanyId && x.InhSupInv == item.InvoiceNumber && x.CmpId == item.SupplierId))
                                 {
-                                    AppendError(ref item2.Errors, string.Join(",", item.ErrorList));
+                                    AppendError(ref header.Errors, string.Join(",", item.ErrorList));
                                 }
                             }
                         }

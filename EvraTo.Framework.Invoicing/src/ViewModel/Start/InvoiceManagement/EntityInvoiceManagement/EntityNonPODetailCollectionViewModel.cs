@@ -488,10 +488,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 }
 
                 bool areEditableInvoices = selectedInvoices.Length == 1;
-                bool num = areEditableInvoices && selectedInvoices.Any((EntityNonPOInvoiceForApprovalViewModel x) => !x.InvoiceAuthorisationLevel.HasValue || x.InvoiceAuthorisationLevel == 0);
+                bool canEditOrAllocate = areEditableInvoices && selectedInvoices.Any((EntityNonPOInvoiceForApprovalViewModel x) => !x.InvoiceAuthorisationLevel.HasValue || x.InvoiceAuthorisationLevel == 0);
                 bool atleastOneInvoicesSelected = selectedInvoices.Any();
                 bool onlyOneInvoicesSelected = selectedInvoices.Length == 1;
-                _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.EditInvoiceEntity] = num;
+                _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.EditInvoiceEntity] = canEditOrAllocate;
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.Approve] = atleastOneInvoicesSelected && eligibleForApprove;
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.ChangeRouting] = atleastOneInvoicesSelected;
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.CopyToCredit] = areEditableInvoices && selectedInvoices.Any((EntityNonPOInvoiceForApprovalViewModel x) => x.Attribute == Convert.ToInt32(_createdInInvoiceApproval) && (x.JournalType == EnumsHelper.GetKeyValue(JournalType.InvoiceNonPo) || x.JournalType == EnumsHelper.GetKeyValue(JournalType.Invoice)));
@@ -501,7 +501,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.DisplayInvoiceDetail] = onlyOneInvoicesSelected;
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.Match] = selectedInvoices.Length > 1;
                 _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.ResolveDispute] = areEditableInvoices && selectedInvoices.Any((EntityNonPOInvoiceForApprovalViewModel x) => x.InvoiceHeaderStatus == InvoiceStatus.Disputed);
-                _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.AllocateAccount] = num;
+                _isMenuOptionAvailable[(int)InvoiceManagementActionMenus.AllocateAccount] = canEditOrAllocate;
             }
         }
 
@@ -1263,21 +1263,21 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 }
                 for (int j = 0; i < items.Count && j < columns.Count; j++)
                 {
-                    object value = columns[j].GetValueForItem(items[i]);
-                    if (value != null && value is DateTime)
+                    object cellValue = columns[j].GetValueForItem(items[i]);
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
                     int rowIndex = startRowIndex + i + 2;
                     int columnIndex = startColumnIndex + j;
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double numVal = 0.0;
-                        numVal = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        numVal = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(numVal);
                     }
@@ -1285,7 +1285,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                     {
                         string pattern = "";
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("@"));
-                        worksheet.Cells[rowIndex, columnIndex].SetValue((value == null) ? null : Regex.Replace(value.ToString(), pattern, "", RegexOptions.Compiled));
+                        worksheet.Cells[rowIndex, columnIndex].SetValue((cellValue == null) ? null : Regex.Replace(cellValue.ToString(), pattern, "", RegexOptions.Compiled));
                     }
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
                 }

@@ -254,58 +254,58 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             return ScrollResult<List<EntityCostApprovalSummaryResultViewModel>>.EmptyResult();
         }
 
-        private void ShowInvoice(EntityCostApprovalSummaryResultViewModel obj)
+        private void ShowInvoice(EntityCostApprovalSummaryResultViewModel summary)
         {
             // Clicking a counter that reads zero does nothing, so no empty filtered list is
             // opened.
-            if (obj.InvoiceCount != 0)
+            if (summary.InvoiceCount != 0)
             {
                 if (CompanySelection != null)
                 {
                     // Undefined means no status filter, so all invoices for this company are
                     // shown.
-                    CompanySelection(obj, EntityInvoiceApprovalStatus.Undefined);
+                    CompanySelection(summary, EntityInvoiceApprovalStatus.Undefined);
                 }
             }
         }
 
-        private void ShowPendingInvoice(EntityCostApprovalSummaryResultViewModel obj)
+        private void ShowPendingInvoice(EntityCostApprovalSummaryResultViewModel summary)
         {
-            if (obj.NonCodedAcountCount != 0)
+            if (summary.NonCodedAcountCount != 0)
             {
                 if (CompanySelection != null)
                 {
-                    CompanySelection(obj, EntityInvoiceApprovalStatus.NonCodedAccount);
+                    CompanySelection(summary, EntityInvoiceApprovalStatus.NonCodedAccount);
                 }
             }
         }
-        private void ShowDisputedInvoice(EntityCostApprovalSummaryResultViewModel obj)
+        private void ShowDisputedInvoice(EntityCostApprovalSummaryResultViewModel summary)
         {
-            if (obj.DisputeInvoiceCount != 0)
+            if (summary.DisputeInvoiceCount != 0)
             {
                 if (CompanySelection != null)
                 {
-                    CompanySelection(obj, EntityInvoiceApprovalStatus.DisputedInvoice);
+                    CompanySelection(summary, EntityInvoiceApprovalStatus.DisputedInvoice);
                 }
             }
         }
-        private void ShowAwaitingApprovalInvoice(EntityCostApprovalSummaryResultViewModel obj)
+        private void ShowAwaitingApprovalInvoice(EntityCostApprovalSummaryResultViewModel summary)
         {
-            if (obj.AwaitingInvoiceCount != 0)
+            if (summary.AwaitingInvoiceCount != 0)
             {
                 if (CompanySelection != null)
                 {
-                    CompanySelection(obj, EntityInvoiceApprovalStatus.AwaitingApprovalInvoice);
+                    CompanySelection(summary, EntityInvoiceApprovalStatus.AwaitingApprovalInvoice);
                 }
             }
         }
-        private void ShowAgedInvoice(EntityCostApprovalSummaryResultViewModel obj)
+        private void ShowAgedInvoice(EntityCostApprovalSummaryResultViewModel summary)
         {
-            if (obj.ThreeMonthsOlderInvoiceCount != 0)
+            if (summary.ThreeMonthsOlderInvoiceCount != 0)
             {
                 if (CompanySelection != null)
                 {
-                    CompanySelection(obj, EntityInvoiceApprovalStatus.AgedInvoice);
+                    CompanySelection(summary, EntityInvoiceApprovalStatus.AgedInvoice);
                 }
             }
         }

@@ -1827,23 +1827,23 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
                 }
                 for (int j = 0; j < columns.Count; j++)
                 {
-                    var value = columns[j].GetValueForItem(items[i]);
-                    if (value != null && value is DateTime)
+                    var cellValue = columns[j].GetValueForItem(items[i]);
+                    if (cellValue != null && cellValue is DateTime)
                     {
-                        value = ((DateTime)value).Date.ToShortDateString();
+                        cellValue = ((DateTime)cellValue).Date.ToShortDateString();
                     }
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
-                        value = decimal.Round((decimal)value, 2);
+                        cellValue = decimal.Round((decimal)cellValue, 2);
                     }
 
                     var rowIndex = startRowIndex + i + 2;
                     var columnIndex = startColumnIndex + j;
-                    if (value != null && value is decimal)
+                    if (cellValue != null && cellValue is decimal)
                     {
                         double newvalue = 0.0;
 
-                        newvalue = Math.Round(Convert.ToDouble(value.ToString()), 2);
+                        newvalue = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
                         worksheet.Cells[rowIndex, columnIndex].SetValue(newvalue);
                     }
@@ -1852,7 +1852,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
                         string pattern = @"<\/?[a-z]+>";
 
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("@"));
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(value != null ? Regex.Replace(value.ToString(), pattern, "", RegexOptions.Compiled) : null);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(cellValue != null ? Regex.Replace(cellValue.ToString(), pattern, "", RegexOptions.Compiled) : null);
                     }
 
                     worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");

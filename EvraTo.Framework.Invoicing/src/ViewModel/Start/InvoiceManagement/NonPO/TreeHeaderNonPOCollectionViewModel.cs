@@ -149,13 +149,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// filter is never raised. None of them guards obj, so a null command parameter throws
         /// before the callback check.
         /// </summary>
-        private void ShowInvoice(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowInvoice(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            if (obj.InvoiceCount != 0)
+            if (vesselSummary.InvoiceCount != 0)
             {
                 if (this.SelectedVesselChanged != null)
                 {
-                    this.SelectedVesselChanged(obj, null, false);
+                    this.SelectedVesselChanged(vesselSummary, null, false);
                 }
             }
         }
@@ -164,23 +164,23 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// NonCodedAcountCount is paired with the NonCoded status. This is the "pending coding"
         /// filter, not InvoiceApprovalStatus.Pending.
         /// </summary>
-        private void ShowPendingInvoice(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowPendingInvoice(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            if (obj.NonCodedAcountCount != 0)
+            if (vesselSummary.NonCodedAcountCount != 0)
             {
                 if (this.SelectedVesselChanged != null)
                 {
-                    this.SelectedVesselChanged(obj, InvoiceApprovalStatus.NonCoded, false);
+                    this.SelectedVesselChanged(vesselSummary, InvoiceApprovalStatus.NonCoded, false);
                 }
             }
         }
-        private void ShowDisputedInvoice(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowDisputedInvoice(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            if (obj.DisputeInvoiceCount != 0)
+            if (vesselSummary.DisputeInvoiceCount != 0)
             {
                 if (this.SelectedVesselChanged != null)
                 {
-                    this.SelectedVesselChanged(obj, InvoiceApprovalStatus.Disputed, false);
+                    this.SelectedVesselChanged(vesselSummary, InvoiceApprovalStatus.Disputed, false);
                 }
             }
         }
@@ -189,13 +189,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// CodedAcountCount is paired with InvoiceApprovalStatus.Pending. Invoices that are coded
         /// but not yet approved appear under "awaiting approval".
         /// </summary>
-        private void ShowAwaitingApprovalInvoice(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowAwaitingApprovalInvoice(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            if (obj.CodedAcountCount != 0)
+            if (vesselSummary.CodedAcountCount != 0)
             {
                 if (this.SelectedVesselChanged != null)
                 {
-                    this.SelectedVesselChanged(obj, InvoiceApprovalStatus.Pending, false);
+                    this.SelectedVesselChanged(vesselSummary, InvoiceApprovalStatus.Pending, false);
                 }
             }
         }
@@ -204,13 +204,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// The status is null and aged is true, so the aged filter covers every status. It is gated
         /// on ThreeMonthsOlderInvoiceCount.
         /// </summary>
-        private void ShowAgedInvoice(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowAgedInvoice(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            if (obj.ThreeMonthsOlderInvoiceCount != 0)
+            if (vesselSummary.ThreeMonthsOlderInvoiceCount != 0)
             {
                 if (this.SelectedVesselChanged != null)
                 {
-                    this.SelectedVesselChanged(obj, null, true);
+                    this.SelectedVesselChanged(vesselSummary, null, true);
                 }
             }
         }
@@ -263,9 +263,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         /// VesselId comes from the clicked row. The two false flags are passed through unchanged to
         /// the navigation service.
         /// </summary>
-        private void ShowVesselDetail(InvoiceSummaryForApprovalViewModel obj)
+        private void ShowVesselDetail(InvoiceSummaryForApprovalViewModel vesselSummary)
         {
-            VMService.ModuleNavigationService.Vessel.VesselNavigateItem(obj.VesselId, false, false);
+            VMService.ModuleNavigationService.Vessel.VesselNavigateItem(vesselSummary.VesselId, false, false);
 
         }
 

@@ -87,11 +87,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         {
             if (this.IsInDesignMode)
             {
-                var list = new List<InvoiceSummaryForApprovalViewModel>();
-                list.Add(new InvoiceSummaryForApprovalViewModel(new InvoiceSummaryForApproval { AccountingCompanyId = "1037", InvoiceCount = 10, DisputeInvoiceCount = 5, NonCodedAcountCount = 0, ThreeMonthsOlderInvoiceCount = 7 }, NavigationContext));
-                list.Add(new InvoiceSummaryForApprovalViewModel(new InvoiceSummaryForApproval { AccountingCompanyId = "1234", InvoiceCount = 15, DisputeInvoiceCount = 10, NonCodedAcountCount = 2, ThreeMonthsOlderInvoiceCount = 10 }, NavigationContext));
+                var summaries = new List<InvoiceSummaryForApprovalViewModel>();
+                summaries.Add(new InvoiceSummaryForApprovalViewModel(new InvoiceSummaryForApproval { AccountingCompanyId = "1037", InvoiceCount = 10, DisputeInvoiceCount = 5, NonCodedAcountCount = 0, ThreeMonthsOlderInvoiceCount = 7 }, NavigationContext));
+                summaries.Add(new InvoiceSummaryForApprovalViewModel(new InvoiceSummaryForApproval { AccountingCompanyId = "1234", InvoiceCount = 15, DisputeInvoiceCount = 10, NonCodedAcountCount = 2, ThreeMonthsOlderInvoiceCount = 10 }, NavigationContext));
 
-                this.TreeHeaderCollection = new TreeHeaderNonPOCollectionViewModel(list);
+                this.TreeHeaderCollection = new TreeHeaderNonPOCollectionViewModel(summaries);
                 // Sample data is shown in vessel scope.
                 _selectedparentType = SelectedItemType.Vessel;
             }

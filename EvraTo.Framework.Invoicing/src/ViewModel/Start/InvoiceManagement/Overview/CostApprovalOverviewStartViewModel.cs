@@ -717,19 +717,19 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Overview 
             this.ListTotalCount = 0;
             // The command parameter must be a List<object> with the OverviewLandingPageEnum at
             // index 0 and the row wrapper at index 1. Any other shape throws on the cast.
-            var list = (System.Collections.Generic.List<object>)selectedItem;
-            var type = (OverviewLandingPageEnum)list[0];
-            if (list.Any()) {
+            var selectedValues = (System.Collections.Generic.List<object>)selectedItem;
+            var type = (OverviewLandingPageEnum)selectedValues[0];
+            if (selectedValues.Any()) {
                 // Clicking the same cell a second time closes the detail: the row and header are
                 // cleared instead of being reloaded.
-                if (SelectedVessel != (AccountsPayableLandingPageItemWrapper)list[1] || SelectedItemHeader != EnumsHelper.GetDescription(type)) {
+                if (SelectedVessel != (AccountsPayableLandingPageItemWrapper)selectedValues[1] || SelectedItemHeader != EnumsHelper.GetDescription(type)) {
                     // Clearing each property first makes it raise its change notification again
                     // when the new values are set.
                     SelectedVessel = null;
                     SelectedItemHeader = null;
                     SelectedOverviewDetailFlags = null;
 
-                    SelectedVessel = (AccountsPayableLandingPageItemWrapper)list[1];
+                    SelectedVessel = (AccountsPayableLandingPageItemWrapper)selectedValues[1];
                     SelectedItemHeader = EnumsHelper.GetDescription(type);
                     SelectedOverviewDetailFlags = type;
 
@@ -756,13 +756,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Overview 
             }
 
             // Same parameter shape as GetItemDetail: flag at index 0, row wrapper at index 1.
-            var list = (System.Collections.Generic.List<object>)selectedItem;
+            var selectedValues = (System.Collections.Generic.List<object>)selectedItem;
 
-            if (SelectedVessel != (AccountsPayableLandingPageItemWrapper)list[1] || SelectedItemHeader != EnumsHelper.GetDescription((OverviewLandingPageEnum)list[0])) {
-                this.SelectedOverviewDetailFlags = (OverviewLandingPageEnum)list[0];
-                this.SelectedVessel = (AccountsPayableLandingPageItemWrapper)list[1];
-                this.SelectedItemHeader = EnumsHelper.GetDescription((OverviewLandingPageEnum)list[0]);
-                AccountsPayableLandingPageItemWrapper selectedVessel = (AccountsPayableLandingPageItemWrapper)list[1];
+            if (SelectedVessel != (AccountsPayableLandingPageItemWrapper)selectedValues[1] || SelectedItemHeader != EnumsHelper.GetDescription((OverviewLandingPageEnum)selectedValues[0])) {
+                this.SelectedOverviewDetailFlags = (OverviewLandingPageEnum)selectedValues[0];
+                this.SelectedVessel = (AccountsPayableLandingPageItemWrapper)selectedValues[1];
+                this.SelectedItemHeader = EnumsHelper.GetDescription((OverviewLandingPageEnum)selectedValues[0]);
+                AccountsPayableLandingPageItemWrapper selectedVessel = (AccountsPayableLandingPageItemWrapper)selectedValues[1];
                 // Saved for GetLineDetailsList, which looks up voucher lines within this company.
                 this._accountingCompanyId = selectedVessel.Entity.AccountingCompanyId;
                 // Reset before the switch. Only the agent-advance and agent-invoice cases turn the

@@ -391,11 +391,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
             _accountingCompany = acccompany;
         }
 
-        private void ShowDuplicateRecoveries(EntSeafarerRecoveriesDetailsResponseViewModel obj)
+        private void ShowDuplicateRecoveries(EntSeafarerRecoveriesDetailsResponseViewModel recovery)
         {
             // The duplicates dialog receives the row's entity and status text, not the row view
             // model.
-            VMService.ModuleNavigationService.Invoicing.NavigateSeafarerRecoveryDuplicatesDialog(NavigationContext, obj.Entity, obj.InvoiceStatusDesc);
+            VMService.ModuleNavigationService.Invoicing.NavigateSeafarerRecoveryDuplicatesDialog(NavigationContext, recovery.Entity, recovery.InvoiceStatusDesc);
         }
 
         private bool CanConfirmCreditReceived()

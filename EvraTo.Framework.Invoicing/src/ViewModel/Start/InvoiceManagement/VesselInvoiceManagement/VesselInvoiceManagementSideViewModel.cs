@@ -318,24 +318,24 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
             // nothing.
             if (VesselLookup != null && VesselLookup.SelectedItem != null && VesselLookup.SelectedItem.Entity != null)
             {
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
+                Dictionary<string, object> parameters = new Dictionary<string, object>();
                 // Invoice filters are forwarded only for the first selection after navigation.
                 // CoyId and the comparator flag are always sent.
                 if (_fromNavigation)
                 {
-                    dictionary.Add("Invoice", _selectedInvoice);
-                    dictionary.Add("InvoiceApprovalStatus", _status);
-                    dictionary.Add("ShowAgedInvoices", _showAgedInvoices);
-                    dictionary.Add("ShowAllDepartments", _showAllDepartments);
+                    parameters.Add("Invoice", _selectedInvoice);
+                    parameters.Add("InvoiceApprovalStatus", _status);
+                    parameters.Add("ShowAgedInvoices", _showAgedInvoices);
+                    parameters.Add("ShowAllDepartments", _showAllDepartments);
                     if (_awaitingApprovalInvoiceType.HasValue)
                     {
-                        dictionary.Add("AwaitingInvoiceApprovalType", _awaitingApprovalInvoiceType);
+                        parameters.Add("AwaitingInvoiceApprovalType", _awaitingApprovalInvoiceType);
                     }
 
                 }
-                dictionary.Add("CoyId", VesselLookup.SelectedItem.Entity.AccountingCompanyId);
-                dictionary.Add("IsComparatorInvoice", _isComparatorInvoice);
-                Messenger.Default.Send(new SelectionMessage<VesselFilterItem>(new VesselFilterItem(NavigationContext, null, new UserMenuItem() { DisplayText = VesselLookup.SelectedItem.Entity.VesselName + " - " + VesselLookup.SelectedItem.Entity.AccountingCompanyId, Identifier = VesselLookup.SelectedItem.Entity.VesselId, UserMenuItemType = UserMenuItemType.Vessel, OtherIdentifiers = dictionary }, true, null, _fromNavigation), NavigationContext == null ? string.Empty : NavigationContext.ID));
+                parameters.Add("CoyId", VesselLookup.SelectedItem.Entity.AccountingCompanyId);
+                parameters.Add("IsComparatorInvoice", _isComparatorInvoice);
+                Messenger.Default.Send(new SelectionMessage<VesselFilterItem>(new VesselFilterItem(NavigationContext, null, new UserMenuItem() { DisplayText = VesselLookup.SelectedItem.Entity.VesselName + " - " + VesselLookup.SelectedItem.Entity.AccountingCompanyId, Identifier = VesselLookup.SelectedItem.Entity.VesselId, UserMenuItemType = UserMenuItemType.Vessel, OtherIdentifiers = parameters }, true, null, _fromNavigation), NavigationContext == null ? string.Empty : NavigationContext.ID));
 
                 // The tree selection is cleared so the vessel search wins.
                 if (Vessels != null && Vessels.SelectedItem != null)
@@ -360,22 +360,22 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
 
             if (menuItem != null)
             {
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary.Add("Invoice", _selectedInvoice);
-                dictionary.Add("InvoiceApprovalStatus", _status);
-                dictionary.Add("ShowAgedInvoices", _showAgedInvoices);
-                dictionary.Add("ShowAllDepartments", _showAllDepartments);
+                Dictionary<string, object> parameters = new Dictionary<string, object>();
+                parameters.Add("Invoice", _selectedInvoice);
+                parameters.Add("InvoiceApprovalStatus", _status);
+                parameters.Add("ShowAgedInvoices", _showAgedInvoices);
+                parameters.Add("ShowAllDepartments", _showAllDepartments);
                 if (_awaitingApprovalInvoiceType.HasValue)
                 {
-                    dictionary.Add("AwaitingInvoiceApprovalType", _awaitingApprovalInvoiceType);
+                    parameters.Add("AwaitingInvoiceApprovalType", _awaitingApprovalInvoiceType);
                 }
                 // CoyId is null unless the node carries a string under that key. The cast throws
                 // if the stored value is not a string.
-                dictionary.Add("CoyId", menuItem.OtherIdentifiers != null && menuItem.OtherIdentifiers.Any() && menuItem.OtherIdentifiers.ContainsKey("CoyId") ? (string)menuItem.OtherIdentifiers["CoyId"] : null);
+                parameters.Add("CoyId", menuItem.OtherIdentifiers != null && menuItem.OtherIdentifiers.Any() && menuItem.OtherIdentifiers.ContainsKey("CoyId") ? (string)menuItem.OtherIdentifiers["CoyId"] : null);
 
                 // The dictionary is built every time, but it is attached only when arriving from
                 // navigation.
-                Messenger.Default.Send(new SelectionMessage<VesselFilterItem>(new VesselFilterItem(NavigationContext, null, new UserMenuItem() { DisplayText = menuItem.DisplayText, Identifier = menuItem.Identifier, UserMenuItemType = menuItem.UserMenuItemType, OtherIdentifiers = (_fromNavigation ? dictionary : null) }, true, null, true), NavigationContext == null ? string.Empty : NavigationContext.ID));
+                Messenger.Default.Send(new SelectionMessage<VesselFilterItem>(new VesselFilterItem(NavigationContext, null, new UserMenuItem() { DisplayText = menuItem.DisplayText, Identifier = menuItem.Identifier, UserMenuItemType = menuItem.UserMenuItemType, OtherIdentifiers = (_fromNavigation ? parameters : null) }, true, null, true), NavigationContext == null ? string.Empty : NavigationContext.ID));
                 _status = null;
                 _selectedInvoice = null;
                 _showAgedInvoices = false;

@@ -520,12 +520,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                 // address is later rejected.
                 AddIsDirty();
                 RaiseCommandChanges();
-                string text = CcEmail.Trim();
-                if (_emailRegex.IsMatch(text))
+                string ccEmail = CcEmail.Trim();
+                if (_emailRegex.IsMatch(ccEmail))
                 {
                     // Duplicate addresses are not filtered, so the same address can appear in the
                     // list more than once.
-                    ToCCRecipients.Add(text);
+                    ToCCRecipients.Add(ccEmail);
                     CcEmail = null;
                 }
             }
