@@ -467,15 +467,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             {
                 foreach (var item in previousFeedback)
                 {
-                    foreach (var previousFeedback in PreviousFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
+                    foreach (var previousFeedbackRow in PreviousFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
                     {
-                        previousFeedback.OrderRating = item.OrderRating;
-                        previousFeedback.OrderComment = item.OrderComment;
-                        previousFeedback.OrrId = item.OrrId;
+                        previousFeedbackRow.OrderRating = item.OrderRating;
+                        previousFeedbackRow.OrderComment = item.OrderComment;
+                        previousFeedbackRow.OrrId = item.OrrId;
                     }
-                    foreach (var currentFeedback in CurrentFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
+                    foreach (var currentFeedbackRow in CurrentFeedbackList.Where(x => x.FeedbackTypeId == item.FeedbackTypeId))
                     {
-                        currentFeedback.OrrId = item.OrrId;
+                        currentFeedbackRow.OrrId = item.OrrId;
                     }
                 }
                 if (SharedData != null)
