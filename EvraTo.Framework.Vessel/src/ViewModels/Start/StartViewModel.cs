@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
             #region Changing the Details Page
             if (IsVesselView == false)
             {
-                // A null obj counts as a non-vessel node, so the listing pane is shown.
+                // A null menuItem counts as a non-vessel node, so the listing pane is shown.
                 if (menuItem != null && menuItem.Entity.UserMenuItemType == UserMenuItemType.Vessel)
                 {
                     Visibility = false;

@@ -478,7 +478,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             summaryWorksheet = SpreadsheetHelper.SetFormatForColumn(summaryWorksheet, exportColumns);
             this.AddHeaderDetails(workbook, summaryWorksheet);
             int startRowIndex = 0;
-            // num becomes 1 only when header rows are written. AddDataRows uses it to push the
+            // startRowIndex becomes 1 only when header rows are written. AddDataRows uses it to push the
             // data one row lower.
             if (grid.ShowColumnHeaders)
             {
