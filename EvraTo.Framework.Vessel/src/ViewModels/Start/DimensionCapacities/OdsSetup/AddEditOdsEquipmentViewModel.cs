@@ -588,11 +588,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.OdsSetup
                     // without a PsaId goes out as "True".
                     WorkOrders.Where(x => (x.PsaId == null && x.IsSelected && !x.IsDeleted) || (x.PsaId != null && x.IsDirty && x.IsDeleted)).ToList().ForEach(x =>
                     {
-                        var obj = x.Entity;
-                        obj.DataType = ComponentParameterDataType.Boolean;
-                        obj.AttributeValue = x.IsSelected ? "True" : "False";
-                        obj.MlaIdAttribute = ScheduleTaskAttribute.Ods.GetKeyValue();
-                        EquipmentDetail.Entity.MappedWorkOrder.Add(obj);
+                        var mappedWorkOrder = x.Entity;
+                        mappedWorkOrder.DataType = ComponentParameterDataType.Boolean;
+                        mappedWorkOrder.AttributeValue = x.IsSelected ? "True" : "False";
+                        mappedWorkOrder.MlaIdAttribute = ScheduleTaskAttribute.Ods.GetKeyValue();
+                        EquipmentDetail.Entity.MappedWorkOrder.Add(mappedWorkOrder);
                     });
                 }
                 try
