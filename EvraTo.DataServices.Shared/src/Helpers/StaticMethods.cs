@@ -1119,7 +1119,7 @@ namespace EvraTo.DataServices.Shared.Helpers
         /// <returns></returns>
         public static List<String> ConvertXmlToList(String xmlString, String node)
         {
-            List<String> list = null;
+            List<String> nodeValues = null;
             if(!String.IsNullOrWhiteSpace(xmlString))
             {
                 XDocument xmlDoc = null;
@@ -1135,11 +1135,11 @@ namespace EvraTo.DataServices.Shared.Helpers
                 {
                     // Returns null for empty or malformed XML, but an empty list when the XML is
                     // valid and has no matching children.
-                    list = xmlDoc.Root.Elements(node).Select(element => element.Value).ToList();
+                    nodeValues = xmlDoc.Root.Elements(node).Select(element => element.Value).ToList();
                 }
             }
 
-            return list;
+            return nodeValues;
         }
 
 
