@@ -77,15 +77,15 @@ namespace EvraTo.Framework.Common.Helpers
                 return target is string ? tags : target;
             }
 
-            if (target is Dictionary<string, object> dictionary)
+            if (target is Dictionary<string, object> targetDictionary)
             {
                 var values = JsonConvert.DeserializeObject<Dictionary<string, object>>(tags) ?? new Dictionary<string, object>();
                 foreach (var value in values)
                 {
-                    dictionary[value.Key] = value.Value;
+                    targetDictionary[value.Key] = value.Value;
                 }
 
-                return dictionary;
+                return targetDictionary;
             }
 
             if (target == null)

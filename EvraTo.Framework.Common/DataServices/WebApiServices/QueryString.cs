@@ -14,29 +14,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// </summary>
         public static string Value(object value)
         {
-            string text;
+            string formatted;
             switch (value)
             {
                 case null:
                     return string.Empty;
                 case bool flag:
-                    text = flag ? "true" : "false";
+                    formatted = flag ? "true" : "false";
                     break;
                 case DateTime date:
-                    text = date.ToString("o", CultureInfo.InvariantCulture);
+                    formatted = date.ToString("o", CultureInfo.InvariantCulture);
                     break;
                 case DateTimeOffset date:
-                    text = date.ToString("o", CultureInfo.InvariantCulture);
+                    formatted = date.ToString("o", CultureInfo.InvariantCulture);
                     break;
                 case IFormattable formattable:
-                    text = formattable.ToString(null, CultureInfo.InvariantCulture);
+                    formatted = formattable.ToString(null, CultureInfo.InvariantCulture);
                     break;
                 default:
-                    text = value.ToString();
+                    formatted = value.ToString();
                     break;
             }
 
-            return Uri.EscapeDataString(text ?? string.Empty);
+            return Uri.EscapeDataString(formatted ?? string.Empty);
         }
     }
 }
