@@ -103,9 +103,9 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.AddTORVALIX
                             item.JahId = null;
                             if (item.HazardAnswerDetails != null && item.HazardAnswerDetails.Any())
                             {
-                                foreach (var item1 in item.HazardAnswerDetails)
+                                foreach (var hazardAnswerDetail in item.HazardAnswerDetails)
                                 {
-                                    item1.JchId = null;
+                                    hazardAnswerDetail.JchId = null;
                                 }
                             }
                         }
