@@ -591,17 +591,17 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
         {
             VMService.ModuleNavigationService.DundasBINavigation.NavigateDundasBI(NavigationContext);
         }
-        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview obj)
+        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview invoiceCountResponseOverview)
         {
             // Navigation requires a company id and the cost-approval permission read in Refresh.
-            if(obj != null && !string.IsNullOrWhiteSpace(obj.CoyID) && this.IsNavigateVesselCostApprovalVisible)
+            if(invoiceCountResponseOverview != null && !string.IsNullOrWhiteSpace(invoiceCountResponseOverview.CoyID) && this.IsNavigateVesselCostApprovalVisible)
             {
                 EntityAccountingCompanyPreviewViewModel entityAccountingCompanyPreview = new EntityAccountingCompanyPreviewViewModel
                 {
                     IsShowAllDepartment = true,
                     Status = EntityInvoiceApprovalStatus.NonDraftInvoices,
-                    AccountingCompanyId = obj.CoyID,
-                    EntityCompanyName = obj.CoyName,
+                    AccountingCompanyId = invoiceCountResponseOverview.CoyID,
+                    EntityCompanyName = invoiceCountResponseOverview.CoyName,
                 };
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("EntityAccountingCompanyPreview", entityAccountingCompanyPreview);
