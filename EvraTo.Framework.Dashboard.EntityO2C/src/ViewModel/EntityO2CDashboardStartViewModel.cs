@@ -273,24 +273,24 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
                 VMService.ModuleNavigationService.Invoicing.InvoicingNavigateEntityInvoiceManagement(parameterList);
             }
         }
-        private async void NavigateSalesInvoice(EntitySrMgmtSalesInvoiceDetailViewModel obj)
+        private async void NavigateSalesInvoice(EntitySrMgmtSalesInvoiceDetailViewModel entitySrMgmtSalesInvoiceDetail)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyId) && !string.IsNullOrWhiteSpace(obj.InvoiceId))
+            if (entitySrMgmtSalesInvoiceDetail != null && !string.IsNullOrWhiteSpace(entitySrMgmtSalesInvoiceDetail.CoyId) && !string.IsNullOrWhiteSpace(entitySrMgmtSalesInvoiceDetail.InvoiceId))
             {
                 // Opens the target list on the first day of the invoice's month and runs to one
                 // day short of a year later. For example, an invoice dated 17 Mar 2023 gives 1 Mar
                 // 2023 to 29 Feb 2024. A null InvoiceDate becomes DateTime.MinValue, so the range
                 // starts at 1 Jan 0001.
-                DateTime FromDate = new DateTime(obj.InvoiceDate.GetValueOrDefault().Year, obj.InvoiceDate.GetValueOrDefault().Month, 1);
+                DateTime FromDate = new DateTime(entitySrMgmtSalesInvoiceDetail.InvoiceDate.GetValueOrDefault().Year, entitySrMgmtSalesInvoiceDetail.InvoiceDate.GetValueOrDefault().Month, 1);
                 DateTime ToDate = FromDate.AddYears(1).AddDays(-1);
                 var status = GetInvoiceStatus();
                 SalesInvoiceRequestViewModel objNew = new SalesInvoiceRequestViewModel(NavigationContext, false)
                 {
-                    AccountingCompanyId = obj.CoyId,
+                    AccountingCompanyId = entitySrMgmtSalesInvoiceDetail.CoyId,
                     FromInvoiceDate = FromDate,
                     ToInvoiceDate = ToDate,
                     Status = status,
-                    InvoiceId = obj.InvoiceId
+                    InvoiceId = entitySrMgmtSalesInvoiceDetail.InvoiceId
                 };
                 VMService.ModuleNavigationService.SalesInvoicing.NavigateToInvoiceOperationsView(objNew);
                 // The refresh messages are sent four seconds after navigation so the invoice
@@ -333,9 +333,9 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
         }
 
 
-        private async void ExecuteNavigateToLedgerByVoucher(EntitySrMgmtJournalDetailViewModel obj)
+        private async void ExecuteNavigateToLedgerByVoucher(EntitySrMgmtJournalDetailViewModel entitySrMgmtJournalDetail)
         {
-            if (obj != null)
+            if (entitySrMgmtJournalDetail != null)
             {
 
                 // The ledger screen is opened even when the company lookup fails or is cancelled.
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
                 CancellationToken token = CreateCurrentCancelationToken();
                 try
                 {
-                    accoutingCompanyDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(obj.CoyId, token);
+                    accoutingCompanyDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(entitySrMgmtJournalDetail.CoyId, token);
                 }
                 catch (OperationCanceledException)
                 { }
@@ -376,14 +376,14 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
                 }
 
 
-                transactionCustomEntity.VoucherNo = obj.VoucherNumber;
+                transactionCustomEntity.VoucherNo = entitySrMgmtJournalDetail.VoucherNumber;
                 transactionCustomEntity.CallingView = Ledger.ViewModel.Data.Enumerations.MainGridMenu.CostApproval;
                 if (transactionCustomEntity.AccoutingCompanyDetails != null)
                 {
                     // The journal type on the row is stored as a key string, so it is compared
                     // with the key value of each enum member. A type that matches none of the
                     // three opens nothing.
-                    if (obj.JournalType == EnumsHelper.GetKeyValue(JournalType.NonPOInvoice))
+                    if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue(JournalType.NonPOInvoice))
                     {
                         transactionCustomEntity.EntryType = JournalType.NonPOInvoice;
                         // The second argument is an identifier made of voucher number, company id
@@ -393,14 +393,14 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
                             transactionCustomEntity.VoucherNo +
                             transactionCustomEntity.AccoutingCompanyDetails.CoyId + transactionCustomEntity.CallingView.ToString());
                     }
-                    else if (obj.JournalType == EnumsHelper.GetKeyValue(JournalType.CreditNoteReversals))
+                    else if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue(JournalType.CreditNoteReversals))
                     {
                         transactionCustomEntity.EntryType = JournalType.CreditNoteReversals;
                         VMService.ModuleNavigationService.Ledger.CreateReversalAccountLedger(transactionCustomEntity,
                             transactionCustomEntity.VoucherNo +
                             transactionCustomEntity.AccoutingCompanyDetails.CoyId + transactionCustomEntity.CallingView.ToString());
                     }
-                    else if (obj.JournalType == EnumsHelper.GetKeyValue(JournalType.PaymentEntryBank))
+                    else if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue(JournalType.PaymentEntryBank))
                     {
                         transactionCustomEntity.EntryType = JournalType.PaymentEntryBank;
                         VMService.ModuleNavigationService.Ledger.CreateBankVoucher(transactionCustomEntity,
@@ -415,9 +415,9 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
         {
             VMService.ModuleNavigationService.DundasBINavigation.NavigateDundasBI(NavigationContext);
         }
-        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview obj)
+        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview invoiceCountResponseOverview)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyID))
+            if (invoiceCountResponseOverview != null && !string.IsNullOrWhiteSpace(invoiceCountResponseOverview.CoyID))
             {
                 // Navigation is silently skipped when the user lacks the cost approval permission.
                 if (IsNavigateVesselCostApprovalVisible)
@@ -425,8 +425,8 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
                     EntityAccountingCompanyPreviewViewModel objNew = new EntityAccountingCompanyPreviewViewModel();
                     objNew.IsShowAllDepartment = true;
                     objNew.Status = EntityInvoiceApprovalStatus.AwaitingApproval;
-                    objNew.AccountingCompanyId = obj.CoyID;
-                    objNew.EntityCompanyName = obj.CoyName;
+                    objNew.AccountingCompanyId = invoiceCountResponseOverview.CoyID;
+                    objNew.EntityCompanyName = invoiceCountResponseOverview.CoyName;
                     Dictionary<string, object> parameterList = new Dictionary<string, object>();
                     parameterList.Add("EntityAccountingCompanyPreview", objNew);
                     parameterList.Add("AwaitingApprovalInvoiceType", AwaitingApprovalInvoiceTypeEnum.Invoice);
