@@ -121,18 +121,18 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
         #endregion
 
         #region Relay Command Executions
-        private void ExecuteNavigateToLedgerByVoucher(GlAwaitingApprovalVoucherDetailsResponse obj)
+        private void ExecuteNavigateToLedgerByVoucher(GlAwaitingApprovalVoucherDetailsResponse glAwaitingApprovalVoucherDetailsResponse)
         {
             // A null parameter, such as a command fired with no row, does nothing.
-            if (obj != null)
+            if (glAwaitingApprovalVoucherDetailsResponse != null)
             {
                 Dictionary<string, object> navPara = new Dictionary<string, object>();
-                navPara.Add("voucherId", obj.GltVoucher);
-                navPara.Add("accountingCompanyId", obj.CoyId);
-                navPara.Add("voucherType", obj.JrnType);
+                navPara.Add("voucherId", glAwaitingApprovalVoucherDetailsResponse.GltVoucher);
+                navPara.Add("accountingCompanyId", glAwaitingApprovalVoucherDetailsResponse.CoyId);
+                navPara.Add("voucherType", glAwaitingApprovalVoucherDetailsResponse.JrnType);
                 // The second argument joins voucher number and company id with no separator, e.g.
                 // "J100" + "C01" gives "J100C01".
-                VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(navPara, obj.GltVoucher + obj.CoyId);
+                VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(navPara, glAwaitingApprovalVoucherDetailsResponse.GltVoucher + glAwaitingApprovalVoucherDetailsResponse.CoyId);
             }
         }
 

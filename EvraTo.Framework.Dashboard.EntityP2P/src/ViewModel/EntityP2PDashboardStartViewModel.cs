@@ -568,18 +568,18 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
             VMService.ModuleNavigationService.DundasBINavigation.NavigateDundasBI(NavigationContext);
         }
 
-        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview obj)
+        private void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview invoiceCountResponseOverview)
         {
             // The cost approval screen opens at the nth approval stage for all departments of the
             // chosen company, and only when the user holds the cost approval permission.
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyID) && IsNavigateVesselCostApprovalVisible)
+            if (invoiceCountResponseOverview != null && !string.IsNullOrWhiteSpace(invoiceCountResponseOverview.CoyID) && IsNavigateVesselCostApprovalVisible)
             {
                 var entityAccountingCompanyPreview = new EntityAccountingCompanyPreviewViewModel
                 {
                     IsShowAllDepartment = true,
                     Status = EntityInvoiceApprovalStatus.NthApproval,
-                    AccountingCompanyId = obj.CoyID,
-                    EntityCompanyName = obj.CoyName
+                    AccountingCompanyId = invoiceCountResponseOverview.CoyID,
+                    EntityCompanyName = invoiceCountResponseOverview.CoyName
                 };
 
                 var navigationParameter = new Dictionary<string, object>();
@@ -1178,8 +1178,8 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
                     // if a fetch throws something other than a cancellation.
                     if (_invoiceCountList != null && _glVoucherCountList != null)
                     {
-                        var list = new SpecialisedObservableCollection<InvoiceCountResponseOverview>();
-                        list.AddRange(_invoiceCountList.Select(details => new
+                        var invoiceCounts = new SpecialisedObservableCollection<InvoiceCountResponseOverview>();
+                        invoiceCounts.AddRange(_invoiceCountList.Select(details => new
                         {
                             details,
                             glVoucherItemCount = _glVoucherCountList.Where(x => x.CoyId == details.CoyID).FirstOrDefault()
@@ -1220,7 +1220,7 @@ namespace EvraTo.Framework.Dashboard.EntityP2P.ViewModel
                             JournalAwaitingApproval = x.glVoucherItemCount != null ? x.glVoucherItemCount.VoucherCount ?? 0 : 0
                         }));
 
-                        return list;
+                        return invoiceCounts;
                     }
 
                     return new SpecialisedObservableCollection<InvoiceCountResponseOverview>();
