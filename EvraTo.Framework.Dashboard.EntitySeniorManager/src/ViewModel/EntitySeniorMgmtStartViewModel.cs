@@ -441,11 +441,11 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
                 ExecuteRefresh();
             }
         }
-        void NavigateOrder(EntitySrMgmtPurchaseOrderDetailViewModel obj)
+        void NavigateOrder(EntitySrMgmtPurchaseOrderDetailViewModel entitySrMgmtPurchaseOrderDetail)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyId) && !string.IsNullOrWhiteSpace(obj.OrderId))
+            if (entitySrMgmtPurchaseOrderDetail != null && !string.IsNullOrWhiteSpace(entitySrMgmtPurchaseOrderDetail.CoyId) && !string.IsNullOrWhiteSpace(entitySrMgmtPurchaseOrderDetail.OrderId))
             {
-                VMService.ModuleNavigationService.Purchasing.NavigateEntityProcurementItemView(obj.OrderId, obj.CoyId);
+                VMService.ModuleNavigationService.Purchasing.NavigateEntityProcurementItemView(entitySrMgmtPurchaseOrderDetail.OrderId, entitySrMgmtPurchaseOrderDetail.CoyId);
             }
         }
         void NavigateSalesOrder(DashboardSalesQuoteDetailsResponseViewModel orderItem)
@@ -476,25 +476,25 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
             }
         }
 
-        private async void NavigateSalesInvoice(EntitySrMgmtSalesInvoiceDetailViewModel obj)
+        private async void NavigateSalesInvoice(EntitySrMgmtSalesInvoiceDetailViewModel entitySrMgmtSalesInvoiceDetail)
         {
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyId) && !string.IsNullOrWhiteSpace(obj.InvoiceId))
+            if (entitySrMgmtSalesInvoiceDetail != null && !string.IsNullOrWhiteSpace(entitySrMgmtSalesInvoiceDetail.CoyId) && !string.IsNullOrWhiteSpace(entitySrMgmtSalesInvoiceDetail.InvoiceId))
             {
                 // The search window starts on the first day of the invoice's month and covers
                 // twelve months. Example: invoice date 2023-03-17 gives 2023-03-01 to 2024-02-29.
                 // A null date becomes year 1, month 1.
-                var fromDate = new DateTime(obj.InvoiceDate.GetValueOrDefault().Year, obj.InvoiceDate.GetValueOrDefault().Month, 1);
+                var fromDate = new DateTime(entitySrMgmtSalesInvoiceDetail.InvoiceDate.GetValueOrDefault().Year, entitySrMgmtSalesInvoiceDetail.InvoiceDate.GetValueOrDefault().Month, 1);
                 var toDate = fromDate.AddYears(1).AddDays(-1);
                 // Rows opened from either awaiting-approval list search for InProgress invoices,
                 // while disputed rows search for Approved ones.
                 var status = IsSalesInvoiceAwaitingApprovalSelected || IsSalesCreditNoteAwaitingApprovalSelected ? SalesInvoiceStatus.InProgress : SalesInvoiceStatus.Approved;
                 SalesInvoiceRequestViewModel objNew = new SalesInvoiceRequestViewModel(NavigationContext, false)
                 {
-                    AccountingCompanyId = obj.CoyId,
+                    AccountingCompanyId = entitySrMgmtSalesInvoiceDetail.CoyId,
                     FromInvoiceDate = fromDate,
                     ToInvoiceDate = toDate,
                     Status = status,
-                    InvoiceId = obj.InvoiceId,
+                    InvoiceId = entitySrMgmtSalesInvoiceDetail.InvoiceId,
                 };
                 VMService.ModuleNavigationService.SalesInvoicing.NavigateToInvoiceOperationsView(objNew);
                 // The fixed 4-second wait gives the opened view time to subscribe before the
@@ -545,9 +545,9 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
             }
         }
 
-        private async void ExecuteNavigateToLedgerByVoucher(EntitySrMgmtJournalDetailViewModel obj)
+        private async void ExecuteNavigateToLedgerByVoucher(EntitySrMgmtJournalDetailViewModel entitySrMgmtJournalDetail)
         {
-            if (obj != null)
+            if (entitySrMgmtJournalDetail != null)
             {
                 var transactionCustomEntity = new LedgerCustomEntity();
                 Contracts.Custom.Accounts.AccCompanyDetail accoutingCompanyDetails = null;
@@ -558,7 +558,7 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
 
                 try
                 {
-                    accoutingCompanyDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(obj.CoyId, token);
+                    accoutingCompanyDetails = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(entitySrMgmtJournalDetail.CoyId, token);
                 }
                 catch (OperationCanceledException) { }
                 finally
@@ -581,13 +581,13 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
                         };
                     }
                 }
-                transactionCustomEntity.VoucherNo = obj.VoucherNumber;
+                transactionCustomEntity.VoucherNo = entitySrMgmtJournalDetail.VoucherNumber;
                 transactionCustomEntity.CallingView = MainGridMenu.SrMgmtLanding;
                 // A ledger screen opens only when the company is found and its type is Entity, and
                 // only for the three journal types below. Any other type does nothing.
                 if (transactionCustomEntity.AccoutingCompanyDetails != null)
                 {
-                    if (obj.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.VesselInvoiceJournal))
+                    if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.VesselInvoiceJournal))
                     {
                         transactionCustomEntity.EntryType = JournalType.VesselInvoiceJournal;
                         // The second argument combines voucher, company id and calling view, for
@@ -595,13 +595,13 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
                         VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(transactionCustomEntity, transactionCustomEntity.VoucherNo + transactionCustomEntity.AccoutingCompanyDetails.CoyId + transactionCustomEntity.CallingView.ToString());
                     }
 
-                    else if (obj.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.GenralReversal))
+                    else if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.GenralReversal))
                     {
                         transactionCustomEntity.EntryType = JournalType.GenralReversal;
                         VMService.ModuleNavigationService.Ledger.CreateReversalAccountLedger(transactionCustomEntity, transactionCustomEntity.VoucherNo + transactionCustomEntity.AccoutingCompanyDetails.CoyId + transactionCustomEntity.CallingView.ToString());
                     }
 
-                    else if (obj.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.BankVoucher))
+                    else if (entitySrMgmtJournalDetail.JournalType == EnumsHelper.GetKeyValue<JournalType>(JournalType.BankVoucher))
                     {
                         transactionCustomEntity.EntryType = JournalType.BankVoucher;
                         VMService.ModuleNavigationService.Ledger.CreateBankVoucher(transactionCustomEntity, transactionCustomEntity.VoucherNo + transactionCustomEntity.AccoutingCompanyDetails.CoyId + transactionCustomEntity.CallingView.ToString());
@@ -614,17 +614,17 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
             VMService.ModuleNavigationService.DundasBINavigation.NavigateDundasBI(NavigationContext);
         }
 
-        void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview obj)
+        void ExecuteNavigateToCostApprovalModule(InvoiceCountResponseOverview invoiceCountResponseOverview)
         {
             // The security key is checked again here, so the command does nothing even if the view
             // leaves it enabled.
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.CoyID) && IsNavigateVesselCostApprovalVisible)
+            if (invoiceCountResponseOverview != null && !string.IsNullOrWhiteSpace(invoiceCountResponseOverview.CoyID) && IsNavigateVesselCostApprovalVisible)
             {
                 var entityAccountingCompanyPreview = new EntityAccountingCompanyPreviewViewModel();
                 entityAccountingCompanyPreview.IsShowAllDepartment = true;
                 entityAccountingCompanyPreview.Status = EntityInvoiceApprovalStatus.InProcessRequestor;
-                entityAccountingCompanyPreview.AccountingCompanyId = obj.CoyID;
-                entityAccountingCompanyPreview.EntityCompanyName = obj.CoyName;
+                entityAccountingCompanyPreview.AccountingCompanyId = invoiceCountResponseOverview.CoyID;
+                entityAccountingCompanyPreview.EntityCompanyName = invoiceCountResponseOverview.CoyName;
                 var param = new Dictionary<string, object>();
                 param.Add("EntityAccountingCompanyPreview", entityAccountingCompanyPreview);
                 param.Add("AwaitingApprovalInvoiceType", AwaitingApprovalInvoiceTypeEnum.VoucherPrepaymentInvoice);
