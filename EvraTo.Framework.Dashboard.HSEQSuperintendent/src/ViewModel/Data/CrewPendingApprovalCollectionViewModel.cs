@@ -1211,7 +1211,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Data
                 // The matches are copied into a list first because removing items from the
                 // collection while the Where query is still running over it would change the
                 // collection during enumeration.
-                var serviceIds = this.Where(list => _serviceDetailsToSave.ServiceRecordsToBeCancelled.Any(service => service == list.ServiceId)).ToList();
+                var serviceIds = this.Where(pendingApproval => _serviceDetailsToSave.ServiceRecordsToBeCancelled.Any(service => service == pendingApproval.ServiceId)).ToList();
                 foreach (var item in serviceIds)
                 {
                     count = count + 1;
