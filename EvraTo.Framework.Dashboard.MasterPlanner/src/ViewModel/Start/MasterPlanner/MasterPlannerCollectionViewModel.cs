@@ -193,13 +193,13 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 if (rowdetailsTemp != null && ReferenceEquals(requestedList, RowDetailsList))
                 {
                     RowDetailsList.AddRange(rowdetailsTemp
-                        .Select(list => new CRWMPDUnplannedBerthDetailViewModel(list, NavigationContext, false))
+                        .Select(berthDetail => new CRWMPDUnplannedBerthDetailViewModel(berthDetail, NavigationContext, false))
                         .ToList());
                     // Compares the enum key value, turned to an int, against the nullable level,
                     // so a row with no level is counted in none of the three.
-                    UnplannedBerthRecentCount = RowDetailsList.Where(list => (int?)list.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Unsubstantiated))).Count();
-                    UnplannedBerthWarningCount = RowDetailsList.Where(list => (int?)list.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Warning))).Count();
-                    UnplannedBerthCriticalCount = RowDetailsList.Where(list => (int?)list.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Urgent))).Count();
+                    UnplannedBerthRecentCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Unsubstantiated))).Count();
+                    UnplannedBerthWarningCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Warning))).Count();
+                    UnplannedBerthCriticalCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Urgent))).Count();
                 }
             }
         }

@@ -144,11 +144,11 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         {
             // A null response still produces an empty view model, so after construction no slot is
             // null and every slot can take part in selection.
-            var obj = entity != null ? new MPDPlanningCellSearchResponseViewModel(entity, this.NavigationContext) : new MPDPlanningCellSearchResponseViewModel(this.NavigationContext);
+            var planningCell = entity != null ? new MPDPlanningCellSearchResponseViewModel(entity, this.NavigationContext) : new MPDPlanningCellSearchResponseViewModel(this.NavigationContext);
             // Every cell is subscribed, including empty ones, so a selection change in any of the
             // five cells is raised again on this object's IsSelectedChanged.
-            obj.IsSelectedChanged += this.OnIsSelectedChanged;
-            return obj;
+            planningCell.IsSelectedChanged += this.OnIsSelectedChanged;
+            return planningCell;
         }
 
 

@@ -814,14 +814,14 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         /// </summary>
         private void RefreshComplete()
         {
-            if (ResultVesselDetailsList != null && ResultVesselDetailsList.Any(list => list.PublishDiscardCount > 0))
+            if (ResultVesselDetailsList != null && ResultVesselDetailsList.Any(vesselDetail => vesselDetail.PublishDiscardCount > 0))
             {
                 ResultVesselDetailsList.IsSelectAllVessel = true;
             }
 
             // The first vessel becomes the cost target. Assigning a non-null id starts the budget
             // fetch.
-            SelectedVesselId = ResultVesselDetailsList.Select(list => list.VesselId).FirstOrDefault();
+            SelectedVesselId = ResultVesselDetailsList.Select(vesselDetail => vesselDetail.VesselId).FirstOrDefault();
 
             CalculateSummaryCount();
 
@@ -1165,16 +1165,16 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                 // matching row is used.
                 if (ResultVesselDetailsList != null && ResultVesselDetailsList.Any() && !string.IsNullOrWhiteSpace(SelectedVesselId))
                 {
-                    TravelProposedValue = (double)ResultVesselDetailsList.Where(list => Equals(list.VesselId, SelectedVesselId)).Select(list => list.TravelCost).FirstOrDefault();
-                    WagesProposedValue = (double)ResultVesselDetailsList.Where(list => Equals(list.VesselId, SelectedVesselId)).Select(list => list.WageCost).FirstOrDefault();
+                    TravelProposedValue = (double)ResultVesselDetailsList.Where(vesselDetail => Equals(vesselDetail.VesselId, SelectedVesselId)).Select(vesselDetail => vesselDetail.TravelCost).FirstOrDefault();
+                    WagesProposedValue = (double)ResultVesselDetailsList.Where(vesselDetail => Equals(vesselDetail.VesselId, SelectedVesselId)).Select(vesselDetail => vesselDetail.WageCost).FirstOrDefault();
                 }
 
                 // If the server returns nothing, Totals and Maximums keep their previous values,
                 // but the summaries stay as the empty objects set earlier.
                 if (crewBudgetSummary != null && crewBudgetSummary.Any())
                 {
-                    TravelCostSummary = crewBudgetSummary.Where(list => Equals(list.SummaryAccountType, OPTBudgetCostTypes.Travel.ToString())).FirstOrDefault();
-                    WagesCostSummary = crewBudgetSummary.Where(list => Equals(list.SummaryAccountType, OPTBudgetCostTypes.Wages.ToString())).FirstOrDefault();
+                    TravelCostSummary = crewBudgetSummary.Where(summary => Equals(summary.SummaryAccountType, OPTBudgetCostTypes.Travel.ToString())).FirstOrDefault();
+                    WagesCostSummary = crewBudgetSummary.Where(summary => Equals(summary.SummaryAccountType, OPTBudgetCostTypes.Wages.ToString())).FirstOrDefault();
 
                     if (this.TravelCostSummary != null)
                     {

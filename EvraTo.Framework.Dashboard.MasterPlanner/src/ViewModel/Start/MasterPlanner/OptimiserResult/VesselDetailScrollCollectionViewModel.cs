@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
         {
             // Only enabled vessels count. With none enabled, All returns true, so select-all shows
             // as checked.
-            if (this.Items.Where(list => list.IsVesselEnabled).ToList().All(list => list.IsVesselSelected))
+            if (this.Items.Where(vesselDetail => vesselDetail.IsVesselEnabled).ToList().All(vesselDetail => vesselDetail.IsVesselSelected))
             {
                 // The field is set directly and not through the property, so the change is not
                 // pushed back to every vessel by OnIsSelectAllVesselChanged.
