@@ -588,14 +588,14 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         {
             if (selectedItem != null && CanNavigateToChecklistDetails(selectedItem))
             {
-                Dictionary<string, object> dictionary = new Dictionary<string, object> {
+                Dictionary<string, object> navigationParameters = new Dictionary<string, object> {
                     {"CrewId",selectedItem.CrewId},
                     {"CrewForeName", selectedItem.CrewFirstName},
                     {"CrewLastName", selectedItem.CrewLastName},
                     { "NavigateSelectedTab", "SelectMobilisationTab"}
                 };
 
-                VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(dictionary, selectedItem.CrewId, null, false);
+                VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(navigationParameters, selectedItem.CrewId, null, false);
             }
         }
 

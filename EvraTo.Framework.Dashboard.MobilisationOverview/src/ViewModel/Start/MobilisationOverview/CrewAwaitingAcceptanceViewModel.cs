@@ -176,9 +176,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 if (CrewPlanningDetails.Any() && CrewPlanningDetails.All(x => x.Validate()))
                 {
                     VMService.DialogService.Confirm("Note: Only those records having responsible for mobilisation and est. readiness will be accepted.\nAre you sure you want to continue?",
-                        async (obj) =>
+                        async (confirmed) =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 await ExecuteAccept();
                             }

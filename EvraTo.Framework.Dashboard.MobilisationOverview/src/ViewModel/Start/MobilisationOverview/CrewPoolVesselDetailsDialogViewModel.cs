@@ -310,12 +310,12 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
                     if (item != null && item is decimal)
                     {
-                        double num = 0;
+                        double roundedValue = 0;
                         // The decimal is converted through ToString and parsed again under the
                         // same current culture, so the separators match.
-                        num = Math.Round(Convert.ToDouble(item.ToString()), 2);
+                        roundedValue = Math.Round(Convert.ToDouble(item.ToString()), 2);
                         worksheet.Cells[rowIndex, columnIndex].SetFormat(new CellValueFormat("#,##0.00"));
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(num);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(roundedValue);
                     }
                     else
                     {

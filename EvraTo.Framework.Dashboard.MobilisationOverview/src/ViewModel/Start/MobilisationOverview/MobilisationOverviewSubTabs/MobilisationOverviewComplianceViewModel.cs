@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             // Any parameter other than a RadGridView leaves _complianceGrid null.
             _complianceGrid = obj as RadGridView;
 
-            List<ColumnGroupDescriptor> list = new List<ColumnGroupDescriptor>();
+            List<ColumnGroupDescriptor> groupDescriptors = new List<ColumnGroupDescriptor>();
             List<string> listOfColumns = new List<string>();
             // _complianceGrid is dereferenced here before the null check further down. The command
             // parameter is expected to be a RadGridView.
@@ -290,20 +290,20 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
                 foreach (var descriptor in _complianceGrid.GroupDescriptors)
                 {
-                    list.Add(descriptor as ColumnGroupDescriptor);
+                    groupDescriptors.Add(descriptor as ColumnGroupDescriptor);
                 }
 
 
-                if (list != null && list.Any())
+                if (groupDescriptors != null && groupDescriptors.Any())
                 {
                     // DisplayContent is either plain content, whose ToString is used, or a
                     // TextBlock. The choice is made from the first descriptor only. In the
                     // TextBlock case, only the first TextBlock descriptor's text is collected.
-                    if (!Equals(list.First().DisplayContent.GetType(), typeof(TextBlock)))
-                        listOfColumns.AddRange(list.Select((ColumnGroupDescriptor x) => x.DisplayContent.ToString()));
+                    if (!Equals(groupDescriptors.First().DisplayContent.GetType(), typeof(TextBlock)))
+                        listOfColumns.AddRange(groupDescriptors.Select((ColumnGroupDescriptor x) => x.DisplayContent.ToString()));
                     else
                     {
-                        TextBlock tb = list.Where((ColumnGroupDescriptor x) => Equals(x.DisplayContent.GetType(), typeof(TextBlock))).Select((ColumnGroupDescriptor y) => (TextBlock)y.DisplayContent).First();
+                        TextBlock tb = groupDescriptors.Where((ColumnGroupDescriptor x) => Equals(x.DisplayContent.GetType(), typeof(TextBlock))).Select((ColumnGroupDescriptor y) => (TextBlock)y.DisplayContent).First();
                         listOfColumns.Add(tb.Text.ToString());
                     }
                 }

@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// <summary>
         /// Like the other navigation methods, nothing happens when no cell is selected.
         /// </summary>
-        private void NavigateToScheduleContacts(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview flag)
+        private void NavigateToScheduleContacts(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview contactStatus)
         {
             if (SelectedMobilisationCell == null)
             {
@@ -422,7 +422,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             }
             Dictionary<string, object> arguments = new Dictionary<string, object>()
             {
-                {"ContactStatus", flag },
+                {"ContactStatus", contactStatus },
                 {"MobilisationCell", SelectedMobilisationCell.Identifier },
                 {"IsNavigationFromMobilisation", true }
             };

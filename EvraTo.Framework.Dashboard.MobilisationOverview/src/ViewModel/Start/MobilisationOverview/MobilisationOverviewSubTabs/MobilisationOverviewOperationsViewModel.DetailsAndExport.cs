@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       }
     }
 
-    private async Task GetActionSummaryCount(EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions flag, CancellationToken token)
+    private async Task GetActionSummaryCount(EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions cellAction, CancellationToken token)
     {
       this.AddIsBusy();
       try
@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             response = await this.VMService.DataService.CrewingDataserviceAPI.GetMOActionDetailsByPoolId(new EvraTo.Framework.Common.Model.Crew.GetMOActionDetailsByPoolIdRequest()
             {
               CplId = this.SelectedMobilisationCell.Identifier,
-              CellAction = flag,
+              CellAction = cellAction,
               FetchResults = false
             }, this.GetCurrentCancellationToken());
           }
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         }
         // Only these five actions map to a count. Any other flag fetches a result but updates
         // nothing.
-        switch (flag)
+        switch (cellAction)
         {
           case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.PEME:
             this.ActionPEMECount = response != null ? response.ResultCount : 0;
@@ -153,10 +153,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       }
     }
 
-    private void AwaitingAcceptanceUpdated(EvraTo.Framework.Common.Messaging.EntityChangedMessage<EvraTo.Contracts.Custom.Crew.SaveMobilisationAcceptanceRequest> obj)
+    private void AwaitingAcceptanceUpdated(EvraTo.Framework.Common.Messaging.EntityChangedMessage<EvraTo.Contracts.Custom.Crew.SaveMobilisationAcceptanceRequest> message)
     {
       // An update, an accept or a refresh from the acceptance screens triggers a reload. Nulls and other change types are ignored.
-      if (obj == null || (obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Updated && obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Accepted && obj.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Refresh))
+      if (message == null || (message.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Updated && message.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Accepted && message.ChangeType != EvraTo.Framework.Common.Messaging.ChangeTypes.Refresh))
         return;
       this.RefreshPage();
     }

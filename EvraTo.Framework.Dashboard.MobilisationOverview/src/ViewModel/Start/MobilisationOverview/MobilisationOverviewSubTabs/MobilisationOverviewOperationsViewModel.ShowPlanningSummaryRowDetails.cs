@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// clears the selection. This is async void, so callers cannot await it, and an exception
         /// after an await is not returned to the caller.
         /// </summary>
-        private async void ShowPlanningSummaryRowDetails(MobilisationOverviewEnum flag)
+        private async void ShowPlanningSummaryRowDetails(MobilisationOverviewEnum planningDetail)
         {
             // This is the prefix for every export name. It already ends in "_". With no cell
             // selected it is null, and concatenating null adds nothing, so the name starts
@@ -44,17 +44,17 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             string _timeStamp = $"_{DateTime.Now:yyyyMMddHHmmssfff}";
             // A repeated click on the selected count only nulls the selection. The
             // Is...SectionSelected flags keep their values in this branch.
-            if (SelectedMobilisationOverviewPlanningDetailFlags == flag)
+            if (SelectedMobilisationOverviewPlanningDetailFlags == planningDetail)
             {
                 SelectedMobilisationOverviewPlanningDetailFlags = null;
             }
             else
             {
-                SelectedMobilisationOverviewPlanningDetailFlags = flag;
+                SelectedMobilisationOverviewPlanningDetailFlags = planningDetail;
                 // The travel count selection is cleared so that at most one summary count,
                 // planning or travel, is selected.
                 SelectedTravelSummaryCountTypeFlag = null;
-                switch (flag)
+                switch (planningDetail)
                 {
                     case MobilisationOverviewEnum.AwaitingResponseSent:
                         IsPlanningSectionSelected = true;
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "NOK Missing";
                         // The enum member name is used as is here, not its description.
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityNOKDetail(true);
                         break;
                     case MobilisationOverviewEnum.OverdueMissingNok:
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "NOK Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityNOKDetail(false);
                         break;
                     case MobilisationOverviewEnum.PEM:
@@ -465,12 +465,12 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         // The result is stored in a local and not awaited. The header below is set
                         // without waiting for the load to finish, and the method can return before
                         // the rows arrive.
                         var resultPEME = GetActionDetails(MobilisationOverviewCrewActions.PEME);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.COC:
                         IsPlanningSectionSelected = false;
@@ -483,9 +483,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var resultCOC = GetActionDetails(MobilisationOverviewCrewActions.COC);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.TravelDocument:
                         IsPlanningSectionSelected = false;
@@ -498,9 +498,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var resultTravelDocs = GetActionDetails(MobilisationOverviewCrewActions.TravelDocs);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.DCE:
                         IsDataQualitySectionSelected = false;
@@ -513,9 +513,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var resultDCE = GetActionDetails(MobilisationOverviewCrewActions.DCE);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.CRA:
                         IsPlanningSectionSelected = false;
@@ -528,7 +528,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var resultCRA = GetActionDetails(MobilisationOverviewCrewActions.CRA);
                         // CRA shows a fixed header. The other crew action cases show the flag
                         // description.
@@ -544,11 +544,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         // This is not awaited, the same as the crew action cases. The header is
                         // assigned straight away.
                         var tasDraft = GetMODispensationDetailsByCplId(CrewMODispensationsDetailType.TAS);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.ActiveOnboardMO:
                         IsPlanningSectionSelected = false;
@@ -560,9 +560,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var activeOnboard = GetMODispensationDetailsByCplId(CrewMODispensationsDetailType.ActiveOnboard);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     // ExpiringExpired clears IsAppraisalsSectionSelected twice. Either assignment
                     // alone gives the same state.
@@ -577,9 +577,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalsSectionSelected = false;
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         var expiringExpired = GetMODispensationDetailsByCplId(CrewMODispensationsDetailType.ExpiringExpired);
-                        PlanningDetailHeader = flag.GetDescription();
+                        PlanningDetailHeader = planningDetail.GetDescription();
                         break;
                     case MobilisationOverviewEnum.Fully50TONMissingIce:
                         IsDataQualitySectionSelected = true;
@@ -591,7 +591,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "ICE Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         // ICE, phone and photo use the general data-quality loader with a type.
                         // NOK has its own loader.
                         await GetDataQualityDetail(true, CrewDataQualityType.Ice);
@@ -606,7 +606,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "ICE Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityDetail(false, CrewDataQualityType.Ice);
                         break;
                     case MobilisationOverviewEnum.Fully50TONMissingPhone:
@@ -619,7 +619,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "Phone Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityDetail(true, CrewDataQualityType.Phone);
                         break;
                     case MobilisationOverviewEnum.OverdueMissingPhone:
@@ -632,7 +632,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "Phone Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityDetail(false, CrewDataQualityType.Phone);
                         break;
                     case MobilisationOverviewEnum.Fully50TONMissingPhoto:
@@ -645,7 +645,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "Photo Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityDetail(true, CrewDataQualityType.Photo);
                         break;
                     case MobilisationOverviewEnum.OverdueMissingPhoto:
@@ -658,7 +658,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         PlanningDetailHeader = "Photo Missing";
-                        ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
+                        ExportFileName = _mobilisationCellName + planningDetail.ToString() + _timeStamp;
                         await GetDataQualityDetail(false, CrewDataQualityType.Photo);
                         break;
                     // The training cases do not reset the crew-allotment flag, so it keeps its
@@ -854,7 +854,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
             // This switch runs on every click, including the click that closes a section. A
             // checklist count therefore always navigates, whatever the toggle state was.
-            switch (flag)
+            switch (planningDetail)
             {
                 case MobilisationOverviewEnum.ChecklistPreJoining:
                 case MobilisationOverviewEnum.ChecklistPreSigning:
@@ -863,7 +863,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 case MobilisationOverviewEnum.ChecklistPostEmbarkation:
                     // The flag is mapped to a checklist status description before navigating to
                     // the approved acceptance view.
-                    NavigateToCrewApprovedAcceptanceViewForChecklist(GetChecklistStatusDesc(flag));
+                    NavigateToCrewApprovedAcceptanceViewForChecklist(GetChecklistStatusDesc(planningDetail));
                     break;
             }
         }

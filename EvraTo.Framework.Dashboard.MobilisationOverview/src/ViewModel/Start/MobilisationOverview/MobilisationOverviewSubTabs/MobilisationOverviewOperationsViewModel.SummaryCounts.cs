@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             }
         }
 
-        private async Task GetActionDetails(MobilisationOverviewCrewActions flag)
+        private async Task GetActionDetails(MobilisationOverviewCrewActions cellAction)
         {
             // The old detail list is released before loading. The property stays null when the
             // response has no rows or the cell is unset.
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 AddIsBusy();
                 try
                 {
-                    response = await VMService.DataService.CrewingDataserviceAPI.GetMOActionDetailsByPoolId(new GetMOActionDetailsByPoolIdRequest { CplId = SelectedMobilisationCell.Identifier, CellAction = flag, FetchResults = true }, GetCurrentCancellationToken());
+                    response = await VMService.DataService.CrewingDataserviceAPI.GetMOActionDetailsByPoolId(new GetMOActionDetailsByPoolIdRequest { CplId = SelectedMobilisationCell.Identifier, CellAction = cellAction, FetchResults = true }, GetCurrentCancellationToken());
                 }
                 catch (System.OperationCanceledException)
                 {
@@ -215,8 +215,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 #region Crew column specifics
                 // Only these three actions get a display name built here. Other actions keep Name
                 // as the service returned it.
-                if (flag == MobilisationOverviewCrewActions.ParticipationExpired || flag == MobilisationOverviewCrewActions.ParticipationExpiringSoon 
-                    || flag == MobilisationOverviewCrewActions.CertificateExpiring)
+                if (cellAction == MobilisationOverviewCrewActions.ParticipationExpired || cellAction == MobilisationOverviewCrewActions.ParticipationExpiringSoon 
+                    || cellAction == MobilisationOverviewCrewActions.CertificateExpiring)
                 {
                     // Name becomes "Surname, Forename Middle names". A blank surname gives an
                     // empty name even when forenames exist.

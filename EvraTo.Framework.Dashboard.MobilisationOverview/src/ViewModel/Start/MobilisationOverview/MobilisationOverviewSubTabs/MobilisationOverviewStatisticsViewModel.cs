@@ -701,11 +701,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         /// Toggles the detail section for a clicked summary row. Clicking the same row again closes
         /// it. This runs as async void because it is invoked from a command.
         /// </summary>
-        private async void ShowPlanningSummaryRowDetails(Common.Module.ViewModel.Data.Enumerations.MobilisationOverview flag)
+        private async void ShowPlanningSummaryRowDetails(Common.Module.ViewModel.Data.Enumerations.MobilisationOverview planningDetail)
         {
             // Comparing with the current flag is what makes a second click on the same row a close
             // action.
-            if (SelectedMobilisationOverviewPlanningDetailFlags == flag)
+            if (SelectedMobilisationOverviewPlanningDetailFlags == planningDetail)
             {
                 SelectedMobilisationOverviewPlanningDetailFlags = null;
                 this.IsMobilisationSectionSelected = false;
@@ -713,7 +713,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             }
             else
             {
-                SelectedMobilisationOverviewPlanningDetailFlags = flag;
+                SelectedMobilisationOverviewPlanningDetailFlags = planningDetail;
             }
 
             if (SelectedMobilisationOverviewPlanningDetailFlags != null)
@@ -740,7 +740,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                 //For Dynamic name creation
                 var _mobilisationCellName = SelectedMobilisationCell != null ? SelectedMobilisationCell.Description + "_" : null;
 
-                switch (flag)
+                switch (planningDetail)
                 {
                     case Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.HasMobileAppOwners:
                         this.IsMobilisationSectionSelected = true;
