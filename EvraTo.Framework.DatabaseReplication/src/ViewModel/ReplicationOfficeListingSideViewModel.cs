@@ -374,13 +374,13 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel
             // previous value, which is null on first load.
             if (result != null && result.Result != null && result.Result.Any())
             {
-                var list = new SpecialisedObservableCollection<RepCompanyDetailViewModel>();
+                var technicalOfficeList = new SpecialisedObservableCollection<RepCompanyDetailViewModel>();
 
                 // Every office becomes a child of one root node marked IsMainNode, which is the
                 // flag the tree handler uses to treat a root pick as a clear.
-                list.Add(new RepCompanyDetailViewModel(new RepCompanyDetail { CompanyName = "Offices" }, NavigationContext, result.Result.Select(x => new RepCompanyDetailViewModel(x, NavigationContext, false))) { IsMainNode = true});
+                technicalOfficeList.Add(new RepCompanyDetailViewModel(new RepCompanyDetail { CompanyName = "Offices" }, NavigationContext, result.Result.Select(x => new RepCompanyDetailViewModel(x, NavigationContext, false))) { IsMainNode = true});
 
-                TechnicalOfficeList = list;
+                TechnicalOfficeList = technicalOfficeList;
             }
         }
 

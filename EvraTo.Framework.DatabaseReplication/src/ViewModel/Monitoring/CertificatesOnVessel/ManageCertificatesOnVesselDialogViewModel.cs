@@ -151,9 +151,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
             // The confirm callback may run after this method has already returned. Deletion and
             // dirty marking happen only on an explicit yes; a null or false answer changes
             // nothing.
-            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     if (SelectedCertificate != null)
                     {

@@ -662,7 +662,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
         /// Mirrors the lookup's own search text into the bound property that the validation rule
         /// checks.
         /// </summary>
-        private void SitelistCurrentSearchTextChanged(string obj)
+        private void SitelistCurrentSearchTextChanged(string searchText)
         {
             if (SiteListLookupControl != null)
             {
@@ -670,7 +670,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
             }
         }
 
-        private void TechnicalOfficeSearchTextChange(string obj)
+        private void TechnicalOfficeSearchTextChange(string searchText)
         {
             if (TechnicalOfficeLookupControl != null)
             {

@@ -450,8 +450,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.DatabaseHeal
         /// <summary>
         /// Method to get selected site from lookup
         /// </summary>
-        /// <param name="obj"></param>
-        private void SiteCurrentSearchTextChanged(string obj)
+        /// <param name="searchText"></param>
+        private void SiteCurrentSearchTextChanged(string searchText)
         {
             if (SiteLookupControl != null)
             {

@@ -167,11 +167,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
             if (CanDeleteComment())
             {
                 VMService.DialogService.Confirm("Are you sure you want to delete the selected item?",
-                    (obj) =>
+                    (confirmed) =>
                     {
                         // Deletion runs only on an explicit yes; null or false from the dialog
                         // does nothing.
-                        if (obj.HasValue && obj.Value) { var task = DeleteEventLogdAsync(); }
+                        if (confirmed.HasValue && confirmed.Value) { var task = DeleteEventLogdAsync(); }
                     });
             }
         }

@@ -256,7 +256,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
             RaiseCommandChanges();
         }
 
-        private void SitelistCurrentSearchTextChanged(string obj)
+        private void SitelistCurrentSearchTextChanged(string searchText)
         {
             if (SiteListLookupControl != null)
             {

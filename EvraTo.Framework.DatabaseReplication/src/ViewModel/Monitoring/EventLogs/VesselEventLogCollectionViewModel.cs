@@ -117,22 +117,22 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
                 // moment of loading drops both of them.
                 if (SiteSearchFilter.FromDate.HasValue)
                 {
-                    List<EventLogDetail> list = eventLog.Result.Where(x => x.LogDate >= SiteSearchFilter.FromDate.Value).ToList();
-                    eventLog.Result = list;
+                    List<EventLogDetail> filteredLogs = eventLog.Result.Where(x => x.LogDate >= SiteSearchFilter.FromDate.Value).ToList();
+                    eventLog.Result = filteredLogs;
                 }
 
                 if (SiteSearchFilter.ToDate.HasValue)
                 {
-                    List<EventLogDetail> list = eventLog.Result.Where(x => x.LogDate <= SiteSearchFilter.ToDate.Value).ToList();
-                    eventLog.Result = list;
+                    List<EventLogDetail> filteredLogs = eventLog.Result.Where(x => x.LogDate <= SiteSearchFilter.ToDate.Value).ToList();
+                    eventLog.Result = filteredLogs;
                 }
 
                 if (!string.IsNullOrWhiteSpace(SiteSearchFilter.Description))
                 {
                     // Case-sensitive substring match. A Description of null on an entry would
                     // throw here.
-                    List<EventLogDetail> list = eventLog.Result.Where(x => x.Description.Contains(SiteSearchFilter.Description)).ToList(); ;
-                    eventLog.Result = list;
+                    List<EventLogDetail> filteredLogs = eventLog.Result.Where(x => x.Description.Contains(SiteSearchFilter.Description)).ToList(); ;
+                    eventLog.Result = filteredLogs;
                 }
             }
 

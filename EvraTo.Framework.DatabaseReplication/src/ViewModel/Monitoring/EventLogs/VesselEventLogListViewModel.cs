@@ -150,9 +150,9 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.EventLogs
 
             // Builds one lookup per enum value, using its key value as the identifier and its
             // description as the display text.
-            var list = EnumsHelper.GetValues<SiteEventLogStatus>();
+            var siteEventLogStatus = EnumsHelper.GetValues<SiteEventLogStatus>();
 
-            foreach (SiteEventLogStatus status in list)
+            foreach (SiteEventLogStatus status in siteEventLogStatus)
             {
                 resultList.Add(new Lookup()
                 {

@@ -332,7 +332,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
             TableNameSearchText = null;
         }
 
-        private void TableNameCurrentSearchTextChanged(string obj)
+        private void TableNameCurrentSearchTextChanged(string searchText)
         {
             if (TableNameLookupControl != null)
             {
@@ -351,7 +351,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
             SiteListSearchText = null;
         }
 
-        private void SiteCurrentSearchTextChanged(string obj)
+        private void SiteCurrentSearchTextChanged(string searchText)
         {
             if (SiteListLookupControl != null)
             {

@@ -401,7 +401,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ImportExport
             SiteListSearchText = null;
         }
 
-        private void SitelistCurrentSearchTextChanged(string obj)
+        private void SitelistCurrentSearchTextChanged(string searchText)
         {
             if (SiteListLookupControl != null)
             {

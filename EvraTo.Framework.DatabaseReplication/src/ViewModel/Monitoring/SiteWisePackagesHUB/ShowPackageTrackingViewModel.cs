@@ -45,15 +45,15 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.SiteWisePack
             // Expects the keys SiteId, PackageNo, PackageType, PackageSubType and
             // UniqueIdentifier; a parameter that is not such a dictionary, or lacks a key, throws
             // here.
-            Dictionary<string, object> dictionary = parameter as Dictionary<string, object>;
+            Dictionary<string, object> packageParameters = parameter as Dictionary<string, object>;
 
-            PackageRequest.SiteId = (int)dictionary["SiteId"];
-            PackageRequest.PackageNumber = (int)dictionary["PackageNo"];
+            PackageRequest.SiteId = (int)packageParameters["SiteId"];
+            PackageRequest.PackageNumber = (int)packageParameters["PackageNo"];
             // A package type of 1 maps to PIP; every other value, including 0, maps to PLP.
-            PackageRequest.PackageType = (int)dictionary["PackageType"] == 1 ? PackageType.PIP : PackageType.PLP;
+            PackageRequest.PackageType = (int)packageParameters["PackageType"] == 1 ? PackageType.PIP : PackageType.PLP;
             // The unique identifier must be boxed as a long; a boxed int fails this unboxing cast.
-            PackageRequest.PackageRowGuid = (long)dictionary["UniqueIdentifier"];
-            PackageRequest.PackageSubType = GetSubType((int)dictionary["PackageSubType"]);
+            PackageRequest.PackageRowGuid = (long)packageParameters["UniqueIdentifier"];
+            PackageRequest.PackageSubType = GetSubType((int)packageParameters["PackageSubType"]);
             // The request is filled in before the history is fetched, so the fetch uses this
             // package's values.
             GetPackageHistory();

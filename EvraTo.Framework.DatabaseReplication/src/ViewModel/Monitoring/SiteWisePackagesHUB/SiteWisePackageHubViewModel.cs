@@ -244,7 +244,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.SiteWisePack
             this.SiteListSearchText = null;
         }
 
-        private void SiteCurrentSearchTextChanged(string obj)
+        private void SiteCurrentSearchTextChanged(string searchText)
         {
             if (this.SiteListLookupControl != null)
             {

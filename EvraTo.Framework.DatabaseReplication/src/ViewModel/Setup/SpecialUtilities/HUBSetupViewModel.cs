@@ -80,13 +80,13 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 
         #region Private Methods
 
-        private void EmailPasswordChanged(PasswordBox obj)
+        private void EmailPasswordChanged(PasswordBox passwordBox)
         {
-            _normalPassword = obj.Password;
+            _normalPassword = passwordBox.Password;
         }
-        private void EmailConfirmPasswordChanged(PasswordBox obj)
+        private void EmailConfirmPasswordChanged(PasswordBox passwordBox)
         {
-            _confirmPassword = obj.Password;
+            _confirmPassword = passwordBox.Password;
             // Any change to the confirm box, even clearing it, marks the details dirty so Save
             // becomes available.
             if (_confirmPassword != null && SetupDetails != null)
