@@ -526,24 +526,24 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                     }
                     // Defects are grouped by ComponentId so that AttachChildComponents can match
                     // them to the child nodes. Defects that share an id are collected in one list.
-                    var dictionary = new Dictionary<string, List<DefectWorkBasketResponseViewModel>>();
+                    var defectsByComponentId = new Dictionary<string, List<DefectWorkBasketResponseViewModel>>();
                     foreach (var defect in DefectWorkOrders)
                     {
                         if (defect.ComponentId == null)
                         {
                             continue;
                         }
-                        if (dictionary.ContainsKey(defect.ComponentId))
+                        if (defectsByComponentId.ContainsKey(defect.ComponentId))
                         {
-                            dictionary[defect.ComponentId].Add(defect);
+                            defectsByComponentId[defect.ComponentId].Add(defect);
 
                         }
                         else
                         {
-                            dictionary.Add(defect.ComponentId, new List<DefectWorkBasketResponseViewModel> { defect });
+                            defectsByComponentId.Add(defect.ComponentId, new List<DefectWorkBasketResponseViewModel> { defect });
                         }
                     }
-                    AttachChildComponents(SelectedCategoryComponent.Childernodes, dictionary);
+                    AttachChildComponents(SelectedCategoryComponent.Childernodes, defectsByComponentId);
 
                     // Raise Command Changes.
                     RaiseCommandChanges();

@@ -238,11 +238,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         }
         private void Unlink(LinkedInsuranceClaimsResponseViewModel unlinkClaim)
         {
-            VMService.DialogService.Confirm(@"Are you sure to remove the selected Claim?", (obj) =>
+            VMService.DialogService.Confirm(@"Are you sure to remove the selected Claim?", (confirmed) =>
             {
                 // A cancelled or closed dialog gives no value or false, and the claim stays
                 // linked.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     UnlinkRequisition(unlinkClaim);
                 }

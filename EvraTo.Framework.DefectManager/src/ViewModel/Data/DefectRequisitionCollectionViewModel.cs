@@ -261,11 +261,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         {
             if (Items != null && Items.Any(x => x.IsChecked && !x.IsDeleted))
             {
-                VMService.DialogService.Confirm("Are you sure to remove the selected requisition(s)?", (obj) =>
+                VMService.DialogService.Confirm("Are you sure to remove the selected requisition(s)?", (confirmed) =>
                 {
                     #region Yes
 
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         // Marks every checked row, including ones already marked deleted. Rows are
                         // flagged rather than removed, so the unlink can still be sent when the

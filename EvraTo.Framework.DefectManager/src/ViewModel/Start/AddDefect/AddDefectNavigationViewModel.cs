@@ -1966,16 +1966,16 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
             if (CanAddToPurchaseBasket())
             {
-                VMService.DialogService.Confirm("If any spares are marked for order it will go in purchase basket", (obj) =>
+                VMService.DialogService.Confirm("If any spares are marked for order it will go in purchase basket", (confirmed) =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         if (CanAddToPurchaseBasket())
                         {
                             AddToPurchaseBasket();
                         }
                     }
-                    else if (obj.HasValue && !obj.Value)
+                    else if (confirmed.HasValue && !confirmed.Value)
                     {
                         CloseAfterSave();
                     }

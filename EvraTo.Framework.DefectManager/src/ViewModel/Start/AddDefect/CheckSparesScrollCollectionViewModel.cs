@@ -67,7 +67,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         {
             AutoPage = true;
             var random = new Random();
-            var item1 = new VesselInventoryResponseWrapper(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+            var sampleItem = new VesselInventoryResponseWrapper(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
             {
                 ComponentId = @"CPSS00000" + random.Next(100, 999),
                 ComponentName = @"Test Component " + random.Next(1, 10),
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 ReorderLevel = random.Next(1, 8),
                 IsDangerousGood = true
         };
-            Add(item1);
+            Add(sampleItem);
         }
 
         #endregion

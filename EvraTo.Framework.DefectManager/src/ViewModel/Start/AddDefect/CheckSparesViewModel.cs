@@ -172,7 +172,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         {
             if (_localPartList != null)
             {
-                var list = _localPartList.Where(part =>
+                var partList = _localPartList.Where(part =>
                     (!isCritical || (part.IsCritical == IsCritical)) &&
                     (includeChildComponents || part.ComponentId == _componentId ))
                     .OrderBy(part => part.ComponentName).ToList();
@@ -182,12 +182,12 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                     // The visible collection shares wrapper instances with the local list, so a
                     // quantity typed here is read back from _localPartList when the requisition is
                     // created.
-                    PartList = new CheckSparesScrollCollectionViewModel(NavigationContext, list);
+                    PartList = new CheckSparesScrollCollectionViewModel(NavigationContext, partList);
                 }
                 else
                 {
                     PartList.Clear();
-                    PartList.AddRange(list);
+                    PartList.AddRange(partList);
                 }
                 // Marks the current state as the clean baseline, so only later edits count as
                 // dirty.

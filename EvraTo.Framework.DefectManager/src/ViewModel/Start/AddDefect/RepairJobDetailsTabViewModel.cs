@@ -1602,7 +1602,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 // The list is rebuilt from copies of the current entities, keeping their serial
                 // numbers, and then swapped in. Editing the copies does not touch the items shown
                 // until the swap.
-                List<DefectActionTakenViewModel> list = ActionList.Select(x => new DefectActionTakenViewModel(x.Entity, NavigationContext)
+                List<DefectActionTakenViewModel> actions = ActionList.Select(x => new DefectActionTakenViewModel(x.Entity, NavigationContext)
                 {
                     SerialNumber = x.SerialNumber
                 }).ToList();
@@ -1613,10 +1613,10 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 // user.
                 if (selectedItem.SerialNumber == null && string.IsNullOrWhiteSpace(selectedItem.DatId))
                 {
-                    var serialNumber = list.Max(x => x.SerialNumber);
+                    var serialNumber = actions.Max(x => x.SerialNumber);
                     var srno = serialNumber.HasValue ? (serialNumber + 1) ?? default(int?) : 1;
 
-                    list.Insert(
+                    actions.Insert(
                         0,
                         new DefectActionTakenViewModel(NavigationContext)
                         {
@@ -1631,7 +1631,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     // For an existing item, the copy with the same serial number is found, and
                     // only its date and action text are updated.
-                    var selectedItemIndex = list.FirstOrDefault(x => x.SerialNumber == selectedItem.SerialNumber);
+                    var selectedItemIndex = actions.FirstOrDefault(x => x.SerialNumber == selectedItem.SerialNumber);
                     selectedItemIndex.Date = selectedItem.Date;
                     selectedItemIndex.Action = selectedItem.Action;
                 }
@@ -1640,7 +1640,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 // list is shown newest date first.
                 ActionList.CleanupItems();
                 ActionList.Clear();
-                ActionList.AddRange(list.OrderByDescending(x => x.Date));
+                ActionList.AddRange(actions.OrderByDescending(x => x.Date));
             }
             RaiseCommandChanged();
         }
@@ -2254,9 +2254,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         /// Receives the COC required flag sent through the messenger and stores it as the
         /// regulatory authority flag.
         /// </summary>
-        private void SetCocRequiredFlag(bool obj)
+        private void SetCocRequiredFlag(bool isRegulatoryAuthority)
         {
-            SharedObject.IsRegulatoryAuthority = obj;
+            SharedObject.IsRegulatoryAuthority = isRegulatoryAuthority;
         }
 
         /// <summary>
