@@ -66,14 +66,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 
         protected override List<MenuItem> InitialiseContextMenu()
         {
-            List<MenuItem> list = new List<MenuItem>();
-            list.Add(new MenuItem
+            List<MenuItem> menuItems = new List<MenuItem>();
+            menuItems.Add(new MenuItem
             {
                 Label = "Unlink",
                 Command = this.UnmapCommand,
                 Icon = new ResourceIcon("UnMapGeometry")
             });
-            return list;
+            return menuItems;
         }
 
         protected override void OnSelectedItemChanged()

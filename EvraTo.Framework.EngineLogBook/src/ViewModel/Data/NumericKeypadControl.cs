@@ -213,10 +213,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 
         private bool HandleDigit(int digit)
         {
-            decimal num = default(decimal);
+            decimal parsedNumber = default(decimal);
             // Text that is not a number, such as a meter status description, is dropped so a digit
             // starts a new number.
-            if (!decimal.TryParse(this.DisplayText, out num))
+            if (!decimal.TryParse(this.DisplayText, out parsedNumber))
             {
                 this.DisplayText = string.Empty;
             }
@@ -225,9 +225,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             // The 15 character limit is checked on the raw text; MaxLength is not used here.
             // Storing num.ToString() drops leading zeros, so "0" then 5 gives "5", while "2.5"
             // then 0 gives "2.50".
-            if (decimal.TryParse(text, out num) && text.Length <= 15)
+            if (decimal.TryParse(text, out parsedNumber) && text.Length <= 15)
             {
-                this.DisplayText = num.ToString();
+                this.DisplayText = parsedNumber.ToString();
                 return true;
             }
 
@@ -253,10 +253,10 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 
         private bool HandleBack()
         {
-            var num = default(decimal);
+            var parsedNumber = default(decimal);
             // Only numeric text is trimmed; a status description is left whole and must be removed
             // with Clear.
-            if (!string.IsNullOrEmpty(this.DisplayText) && decimal.TryParse(this.DisplayText, out num))
+            if (!string.IsNullOrEmpty(this.DisplayText) && decimal.TryParse(this.DisplayText, out parsedNumber))
             {
                 this.DisplayText = this.DisplayText.Substring(0, this.DisplayText.Length - 1);
             }

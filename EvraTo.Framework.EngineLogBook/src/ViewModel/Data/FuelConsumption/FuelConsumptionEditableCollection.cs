@@ -497,18 +497,18 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
         /// <returns></returns>
         public bool AtLeastOneFuelValidation(bool showAlert = true)
         {
-            bool flag = true;
+            bool isValid = true;
             if (this != null && this.Any(c => c.ConsumptionTypeId == EnumsHelper.GetKeyValue(ELBConsumptionEnums.TotalCon)))
             {
                 var columns = this.FirstOrDefault(c => c.ConsumptionTypeId == EnumsHelper.GetKeyValue(ELBConsumptionEnums.TotalCon)).Columns;
                 if (columns == null || !columns.Any(x => x.CellValue!=null && Convert.ToDecimal(x.CellValue)>0))
                 {
-                    flag = false;
+                    isValid = false;
                     if (showAlert)
                         VMService.DialogService.AlertOnUI(MessageType.NotValid, string.Format("Atleast one fuel consumption is mandatory in {0}", _headerName));
                 }
             }
-            return flag;
+            return isValid;
         }
 
         /// <summary>

@@ -297,15 +297,15 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                 // three fresh rows numbered 1, 2 and 3.
                 if (value > 0)
                 {
-                    var list = new List<ComponentDetailViewModel>();
+                    var componentDetails = new List<ComponentDetailViewModel>();
                     for (int i = 0; i < value; i++)
                     {
                         // Each row reports its selected component back through the shared data's
                         // callback. The row number starts at 1.
-                        list.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Aux Boiler Equipment", this.SharedData.SetAuxBoilerEquipmentDetails));
+                        componentDetails.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Aux Boiler Equipment", this.SharedData.SetAuxBoilerEquipmentDetails));
                     }
 
-                    AuxBoilerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(list);
+                    AuxBoilerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(componentDetails);
                 }
                 else
                 {
@@ -383,13 +383,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                 // picks are lost when the count changes.
                 if (value > 0)
                 {
-                    var list = new List<ComponentDetailViewModel>();
+                    var componentDetails = new List<ComponentDetailViewModel>();
                     for (int i = 0; i < value; i++)
                     {
-                        list.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Thermal Boiler Equipment", this.SharedData.SetThermalBoilerEquipmentDetails));
+                        componentDetails.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Thermal Boiler Equipment", this.SharedData.SetThermalBoilerEquipmentDetails));
                     }
 
-                    ThermalBoilerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(list);
+                    ThermalBoilerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(componentDetails);
                 }
                 else
                 {

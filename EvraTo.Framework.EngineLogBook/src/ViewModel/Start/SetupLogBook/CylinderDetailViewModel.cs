@@ -108,17 +108,17 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                 // Zero or a negative count gives an empty collection rather than a null one.
                 if (value > 0)
                 {
-                    List<ComponentDetailViewModel> list = new List<ComponentDetailViewModel>();
+                    List<ComponentDetailViewModel> componentDetails = new List<ComponentDetailViewModel>();
 
                     for (int i = 0; i < value; i++)
                     {
                         // Slots are numbered from 1, e.g. a count of 3 gives "Cylinder - 1" to
                         // "Cylinder - 3". Each slot gets RaiseChanges so its edits reach the
                         // owner.
-                        list.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Cylinder", RaiseChanges));
+                        componentDetails.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Cylinder", RaiseChanges));
                     }
 
-                    CylinderMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(list);
+                    CylinderMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(componentDetails);
                 }
                 else
                 {
@@ -170,14 +170,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                 if (value > 0)
                 {
-                    List<ComponentDetailViewModel> list = new List<ComponentDetailViewModel>();
+                    List<ComponentDetailViewModel> componentDetails = new List<ComponentDetailViewModel>();
 
                     for (int i = 0; i < value; i++)
                     {
-                        list.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Air Cooler", RaiseChanges));
+                        componentDetails.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Air Cooler", RaiseChanges));
                     }
 
-                    AirCoolersMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(list);
+                    AirCoolersMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(componentDetails);
                 }
                 else
                 {
@@ -227,14 +227,14 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                 if (value > 0)
                 {
-                    List<ComponentDetailViewModel> list = new List<ComponentDetailViewModel>();
+                    List<ComponentDetailViewModel> componentDetails = new List<ComponentDetailViewModel>();
 
                     for (int i = 0; i < value; i++)
                     {
-                        list.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Turbo Charger", RaiseChanges));
+                        componentDetails.Add(new ComponentDetailViewModel(NavigationContext, i + 1, "Turbo Charger", RaiseChanges));
                     }
 
-                    TurboChargerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(list);
+                    TurboChargerMappingCollection = new SpecialisedObservableCollection<ComponentDetailViewModel>(componentDetails);
                 }
                 else
                 {
