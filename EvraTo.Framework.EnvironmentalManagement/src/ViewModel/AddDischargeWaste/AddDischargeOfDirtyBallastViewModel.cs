@@ -987,11 +987,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             {
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
-                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", obj =>
+                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", confirmed =>
                     {
                         // A true answer to the report question means "save without attachment". A
                         // null answer (dialog dismissed) or a false answer stops the save.
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             if (!IsFromApprovePopup)
                             {

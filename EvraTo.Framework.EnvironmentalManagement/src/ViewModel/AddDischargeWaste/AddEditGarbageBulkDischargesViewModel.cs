@@ -518,10 +518,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             // Total and command updates on this view model.
             if (CategoryList != null)
             {
-                CategoryList.ToList().ForEach(obj =>
+                CategoryList.ToList().ForEach(category =>
                 {
-                    obj.PropertyChanged -= OnPropertyChange;
-                    obj.VolumeChanged -= OnVolumeChanged;
+                    category.PropertyChanged -= OnPropertyChange;
+                    category.VolumeChanged -= OnVolumeChanged;
                 });
                 CategoryList.Cleanup();
             }
@@ -541,10 +541,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Only categories whose code matches the Type key are shown, even if the service
                 // returns others.
                 CategoryList.AddRange(response.Where(obj => obj.EncCategory == encCode).Select(obj => new DischargeCategoryViewModel(obj.EncId, obj.EncDescription, NavigationContext)).ToList());
-                CategoryList.ToList().ForEach(obj =>
+                CategoryList.ToList().ForEach(category =>
                 {
-                    obj.PropertyChanged += OnPropertyChange;
-                    obj.VolumeChanged += OnVolumeChanged;
+                    category.PropertyChanged += OnPropertyChange;
+                    category.VolumeChanged += OnVolumeChanged;
                 });
 
                 RaisePropertyChanged(() => Total);
@@ -866,10 +866,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             if (CategoryList != null)
             {
-                CategoryList.ToList().ForEach(obj =>
+                CategoryList.ToList().ForEach(category =>
                 {
-                    obj.PropertyChanged -= OnPropertyChange;
-                    obj.VolumeChanged -= OnVolumeChanged;
+                    category.PropertyChanged -= OnPropertyChange;
+                    category.VolumeChanged -= OnVolumeChanged;
                 });
                 CategoryList.Cleanup();
                 CategoryList = null;

@@ -917,11 +917,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 {
                     this.VMService.DialogService.Confirm(
                     "A discharge or service report is expected for this Event.\nSave without adding an attachment?",
-                    obj =>
+                    confirmed =>
                     {
                         // The save continues only on an explicit true result from the attachment
                         // prompt. A false or null result leaves the entry unsaved.
-                        if (obj != null && obj == true)
+                        if (confirmed != null && confirmed == true)
                         {
                             // Entries opened from the approval popup skip the reminder to submit
                             // for approval and save at once.

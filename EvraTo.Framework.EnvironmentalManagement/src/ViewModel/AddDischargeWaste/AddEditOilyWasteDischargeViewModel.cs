@@ -1373,9 +1373,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
                     VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?",
-                      (obj) =>
+                      (confirmed) =>
                       {
-                          if (obj.HasValue && obj.Value)
+                          if (confirmed.HasValue && confirmed.Value)
                           {
                               // The approval reminder is skipped when the screen was opened from
                               // the approval popup, and there the save starts immediately.

@@ -1197,9 +1197,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // one) goes on to save; any other answer cancels the save.
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
-                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (obj) =>
+                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (confirmed) =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             // Outside the approve popup the user must also acknowledge the
                             // approval reminder before saving; from the approve popup the save

@@ -1203,11 +1203,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 if (!string.IsNullOrWhiteSpace(this.MachineryDischarge.Entity.WasteDischargeDetail.DischargeId))
                 {
                     Items.Parameters.SourceId = this.MachineryDischarge.Entity.WasteDischargeDetail.DischargeId;
-                    bool flag = false;
+                    bool uploaded = false;
                     AddIsBusy();
                     try
                     {
-                        flag = await this.Items.UploadAttachments(_vesselId, this.MachineryDischarge.Entity.WasteDischargeDetail.DischargeId, DocumentCategory.MachineryLog);
+                        uploaded = await this.Items.UploadAttachments(_vesselId, this.MachineryDischarge.Entity.WasteDischargeDetail.DischargeId, DocumentCategory.MachineryLog);
                     }
                     catch (OperationCanceledException)
                     {
@@ -1219,7 +1219,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     }
                     // A failed upload keeps the screen open and dirty. Nothing to upload, as
                     // when the attachments are unchanged, is no failure.
-                    if (flag || !this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
+                    if (uploaded || !this.Items.Any(x => string.IsNullOrWhiteSpace(x.DatId) || x.IsDirty))
                     {
                         this.ClearAllIsDirty();
                         ClearIsBusy();
@@ -1644,9 +1644,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Attachments count as present only if at least one of them is not marked deleted.
                 if (this.AttachmentMandatoryObject != null && this.Items != null && !this.Items.Any(x => !x.IsDeleted))
                 {
-                    this.VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (bool? obj) =>
+                    this.VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (bool? confirmed) =>
                     {
-                        if (obj != null && obj == true)
+                        if (confirmed != null && confirmed == true)
                         {
                             // Outside the approve popup the user first confirms a reminder about
                             // approval. From the approve popup the save goes ahead straight away.

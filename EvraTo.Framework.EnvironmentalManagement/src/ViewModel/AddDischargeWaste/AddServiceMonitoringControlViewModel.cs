@@ -1003,7 +1003,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
         private void CreateNewDischargeDetail()
         {
-            var dateTime = DateTime.Now;
+            var now = DateTime.Now;
             ServiceMonitoringDetail = new FailureOfMonitoringControlDetailViewModel(NavigationContext, false);
             ServiceMonitoringDetail.DischargeType = GetDischargeType();
 
@@ -1017,8 +1017,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 ServiceMonitoringDetail.WasteDischarge.ParentEnhId = _param.WasteDischargeId;
                 ServiceMonitoringDetail.WasteDischarge.DischargeTypeSelected = GetDischargeType();
                 // Seconds are dropped, so 14:37:52 becomes 14:37:00.
-                ServiceMonitoringDetail.WasteDischarge.StartDate = new DateTime(dateTime.Year, dateTime.Month,
-                    dateTime.Day, dateTime.Hour, dateTime.Minute, 0);
+                ServiceMonitoringDetail.WasteDischarge.StartDate = new DateTime(now.Year, now.Month,
+                    now.Day, now.Hour, now.Minute, 0);
                 ServiceMonitoringDetail.WasteDischarge.VesselId = _vesselId;
                 // Oil and Annex A records default to in-port when the event is not applicable at
                 // sea; every other type defaults to at-sea.

@@ -765,10 +765,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             if (SupplyList != null)
             {
-                var list = SupplyList.Where(z => !z.IsDeleted).ToList();
+                var activeSupplies = SupplyList.Where(z => !z.IsDeleted).ToList();
                 // x.Validate() is evaluated first, so every row runs its validation and shows its
                 // errors even after an earlier failure.
-                list.ForEach(x => _isValidate = x.Validate() && _isValidate);
+                activeSupplies.ForEach(x => _isValidate = x.Validate() && _isValidate);
             }
 
             // The detail's own validation runs last and can only keep or clear the result.

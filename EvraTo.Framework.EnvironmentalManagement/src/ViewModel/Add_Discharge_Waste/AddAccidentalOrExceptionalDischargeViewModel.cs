@@ -1038,9 +1038,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 // dismissing cancels the save.
                 if (GarbageDischarge != null && GarbageDischarge.WasteDischarge != null && GarbageDischarge.WasteDischarge.IsDischargeAtPort && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
-                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (obj) =>
+                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", (confirmed) =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             // Outside the approval popup the user is reminded to submit for
                             // approval and the save runs only on OK.

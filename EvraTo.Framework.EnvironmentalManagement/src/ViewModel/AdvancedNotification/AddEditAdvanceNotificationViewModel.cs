@@ -639,11 +639,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
                     // user must confirm first.
                     if (IsAutoApproval)
                     {
-                        VMService.DialogService.Confirm("Please note , this notification will get approved on save & you will not be able to edit it. \nSelect Yes to save.", (obj) =>
+                        VMService.DialogService.Confirm("Please note , this notification will get approved on save & you will not be able to edit it. \nSelect Yes to save.", (confirmed) =>
                         {
                             // Only an explicit Yes saves. A null or false answer leaves the
                             // notification unsaved and editable.
-                            if (obj != null && obj.Value is true)
+                            if (confirmed != null && confirmed.Value is true)
                             {
                                 var t = SaveAsync();
                             }

@@ -208,9 +208,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
 
         private void SubmitNotification()
         {
-            base.VMService.DialogService.Confirm("Please note , you cannot edit advance notificaion once submitted for approval. \nSelect Yes to submit for approval.", obj =>
+            base.VMService.DialogService.Confirm("Please note , you cannot edit advance notificaion once submitted for approval. \nSelect Yes to submit for approval.", confirmed =>
             {
-                if (obj != null && obj.Value)
+                if (confirmed != null && confirmed.Value)
                 {
                     Task t = this.SubmitForApproval();
                 }

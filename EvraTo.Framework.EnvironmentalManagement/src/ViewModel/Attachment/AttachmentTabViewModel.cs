@@ -132,7 +132,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
         /// A document change re-arms the module notification only when the record requires an
         /// attachment, since that requirement depends on how many documents exist.
         /// </summary>
-        private void SetRefreshParam(EntityChangedMessage<DocumentDetailViewModel> obj)
+        private void SetRefreshParam(EntityChangedMessage<DocumentDetailViewModel> message)
         {
             _refreshParam = _parameter.IsAttachmentRequired;
         }

@@ -395,8 +395,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment
             if (!_isAttachmentTabModeEnable && UploadState != UploadStates.DocumentToBeSaved)
             {
                 //The CreatedOn field is stored without seconds, so they are set to zero
-                var dateTime = DateTime.Now;
-                var date = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, 0);
+                var now = DateTime.Now;
+                var date = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
 
                 var viewModel = new EnvironmentDocumentDetailViewModel(new EnvironmentDocumentDetail()
                 {

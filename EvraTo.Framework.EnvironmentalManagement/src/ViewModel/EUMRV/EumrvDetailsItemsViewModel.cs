@@ -373,7 +373,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 
 		#region Message Actions
 
-		private void OnRefreshEumrvBrowsePage(string obj)
+		private void OnRefreshEumrvBrowsePage(string evhId)
         {
 			// The dirty flag is cleared before refreshing, so the refresh is not held up by
 			// pending-change state from the edit view that sent the message.
@@ -383,7 +383,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 			}
 			// The received id is kept, so GetItems reselects that record once the last page loads.
 			// A null or blank id selects the first row.
-			_evhId = obj;
+			_evhId = evhId;
 			Refresh();
 		}
 

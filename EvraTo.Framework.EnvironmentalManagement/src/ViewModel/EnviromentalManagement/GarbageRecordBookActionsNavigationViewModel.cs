@@ -496,9 +496,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             }
         }
 
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            var loadTasks = GetGarbageEventDataList(obj, GetCurrentCancellationToken());
+            var loadTasks = GetGarbageEventDataList(selectedId, GetCurrentCancellationToken());
         }
 
         #region Command Methods

@@ -553,9 +553,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         /// The id is the record that was just edited. FetchLogSignOffDetails swaps only that row
         /// when it is already listed, and otherwise reloads everything.
         /// </summary>
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            FetchLogSignOffDetails(obj, GetCurrentCancellationToken());
+            FetchLogSignOffDetails(selectedId, GetCurrentCancellationToken());
         }
 
         private void NavigateEditEvent(EnvironmentODSLogbookResponseViewModel selectedItem)

@@ -625,9 +625,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         /// The id that comes in is the record that a child page has just saved.
         /// FetchLogSignOffDetails uses it to replace only that row, when it is already in the list.
         /// </summary>
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            var task = FetchLogSignOffDetails(obj, GetCurrentCancellationToken());
+            var task = FetchLogSignOffDetails(selectedId, GetCurrentCancellationToken());
         }
 
         private void NavigateEditEvent(EnvironmentODSLogbookResponseViewModel selectedItem)

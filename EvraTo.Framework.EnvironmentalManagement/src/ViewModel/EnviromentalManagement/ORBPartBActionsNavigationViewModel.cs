@@ -565,9 +565,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             }
         }
 
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            var task = FetchLogSignOffDetails(obj, GetCurrentCancellationToken());
+            var task = FetchLogSignOffDetails(selectedId, GetCurrentCancellationToken());
         }
 
         private void NavigateEditEvent(EnvironmentORBPartBLogbookReportResponseViewModel selectedItem)

@@ -574,9 +574,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 var data = ReopenAsync(_reopenRequest);
             }
         }
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            var data = FetchLogSignOffDetails(obj, GetCurrentCancellationToken());
+            var data = FetchLogSignOffDetails(selectedId, GetCurrentCancellationToken());
         }
 
         private void NavigateEditEvent(EnvironmentSewageLogbookResponseViewModel selectedItem)

@@ -474,9 +474,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             }
         }
 
-        private void RefreshList(string obj)
+        private void RefreshList(string selectedId)
         {
-            FetchLogSignOffDetails(obj, GetCurrentCancellationToken());
+            FetchLogSignOffDetails(selectedId, GetCurrentCancellationToken());
         }
         private void NavigateEditEvent(EnvironmentORBPartBLogbookReportResponseViewModel selectedItem)
         {

@@ -878,9 +878,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                 // entity by this point.
                 if (IsAutoApproval)
                 {
-                    VMService.DialogService.Confirm("Please note , this inadequacy will get approved on save & you will not be able to edit it. \nSelect Yes to save.", (obj) =>
+                    VMService.DialogService.Confirm("Please note , this inadequacy will get approved on save & you will not be able to edit it. \nSelect Yes to save.", (confirmed) =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             // The save task is started and not awaited. Busy state and
                             // cancellation are handled inside SaveInadequacyDetailsAsync, and

@@ -634,15 +634,15 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 					{
 						// The index is taken before Remove, so Insert puts the new row back where
 						// the old one was.
-						int num = IndexOf(seempHeaderResponseViewModel);
-						if (num != -1)
+						int index = IndexOf(seempHeaderResponseViewModel);
+						if (index != -1)
 						{
 							Remove(seempHeaderResponseViewModel);
 							SeempHeaderResponseViewModel seempHeaderResponseViewModel2 = new SeempHeaderResponseViewModel(response, base.NavigationContext)
 							{
 								VesId = _vesselId
 							};
-							Insert(num, seempHeaderResponseViewModel2);
+							Insert(index, seempHeaderResponseViewModel2);
 							((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = seempHeaderResponseViewModel2;
 						}
 						ClearIsDirty();
@@ -698,7 +698,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private List<string> GetSelectedStatusIds()
 	{
-		List<string> list = new List<string>();
+		List<string> selectedStatusIds = new List<string>();
 		if (_statusFilters != null && ((MenuItem)_statusFilters).Items.Any())
 		{
 			MenuItem menuItem = ((MenuItem)_statusFilters).Items.FirstOrDefault((MenuItem obj) => obj.Label == "Status");
@@ -707,14 +707,14 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				// The cast assumes that every child of the "Status" group is a
 				// MenuItemCheckbox<SeempAttributeLookup>, which is how SetStatusFiltersAsync
 				// builds them.
-				List<SeempAttributeLookup> list2 = menuItem.Items.Where((MenuItem obj) => obj.IsChecked).Select((MenuItem obj) => (MenuItemCheckbox<SeempAttributeLookup>)obj).Select((MenuItemCheckbox<SeempAttributeLookup> obj) => obj.Entity).ToList();
-				foreach (SeempAttributeLookup item in list2)
+				List<SeempAttributeLookup> seempAttributeLookups = menuItem.Items.Where((MenuItem obj) => obj.IsChecked).Select((MenuItem obj) => (MenuItemCheckbox<SeempAttributeLookup>)obj).Select((MenuItemCheckbox<SeempAttributeLookup> obj) => obj.Entity).ToList();
+				foreach (SeempAttributeLookup item in seempAttributeLookups)
 				{
-					list.Add(item.SalId);
+					selectedStatusIds.Add(item.SalId);
 				}
 			}
 		}
-		return list;
+		return selectedStatusIds;
 	}
 
 	/// <summary>
@@ -905,11 +905,11 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		MenuItemCheckbox<List<SeempAttributeLookup>> menuItemCheckbox = new MenuItemCheckbox<List<SeempAttributeLookup>>(name, null, delegate(MenuItem menuItem, bool isChecked)
 		{
 			List<MenuItemCheckbox<SeempAttributeLookup>> list = Enumerable.ToList(Enumerable.OfType<MenuItemCheckbox<SeempAttributeLookup>>(((MenuItem)_statusList).Items));
-			List<MenuItem> list2 = ((IEnumerable<MenuItem>)_statusList.MultiSelectItems).Where((MenuItem x) => !object.Equals(x, menuItem)).ToList();
+			List<MenuItem> otherItems = ((IEnumerable<MenuItem>)_statusList.MultiSelectItems).Where((MenuItem x) => !object.Equals(x, menuItem)).ToList();
 			List<SeempAttributeLookup> selectedStatuses = ((MenuItemCheckbox<List<SeempAttributeLookup>>)menuItem).Entity;
 			if (isChecked)
 			{
-				foreach (MenuItem otherItem in list2)
+				foreach (MenuItem otherItem in otherItems)
 				{
 					otherItem.UnCheck();
 				}
@@ -1092,12 +1092,12 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private MenuItem CreateReportGroup()
 	{
-		MenuItem obj = new MenuItem();
-		obj.Items.Add(new MenuItem("SEEMP", "SEEMP", "PrintGeometry", PrintSeempReportCommand)
+		MenuItem reportGroup = new MenuItem();
+		reportGroup.Items.Add(new MenuItem("SEEMP", "SEEMP", "PrintGeometry", PrintSeempReportCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		return obj;
+		return reportGroup;
 	}
 
 	private void CreateManageItems()
@@ -1216,9 +1216,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private void Delete()
 	{
-		base.VMService.DialogService.Confirm("Do you really want to delete the selected SEEMP?", delegate(bool? obj)
+		base.VMService.DialogService.Confirm("Do you really want to delete the selected SEEMP?", delegate(bool? confirmed)
 		{
-			if (obj.HasValue && obj.Value)
+			if (confirmed.HasValue && confirmed.Value)
 			{
 				Task task = DeleteSEEMP();
 			}
@@ -1263,15 +1263,15 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 					SeempHeaderResponseViewModel seempHeaderResponseViewModel = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId);
 					if (seempHeaderResponseViewModel != null)
 					{
-						int num = IndexOf(seempHeaderResponseViewModel);
-						if (num != -1)
+						int index = IndexOf(seempHeaderResponseViewModel);
+						if (index != -1)
 						{
 							Remove(seempHeaderResponseViewModel);
 							SeempHeaderResponseViewModel seempHeaderResponseViewModel2 = new SeempHeaderResponseViewModel(response, base.NavigationContext)
 							{
 								VesId = _vesselId
 							};
-							Insert(num, seempHeaderResponseViewModel2);
+							Insert(index, seempHeaderResponseViewModel2);
 							((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = seempHeaderResponseViewModel2;
 						}
 						ClearIsDirty();
@@ -1385,9 +1385,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private void FinalClose()
 	{
-		base.VMService.DialogService.Confirm("Do you really want to close the selected SEEMP?", delegate(bool? obj)
+		base.VMService.DialogService.Confirm("Do you really want to close the selected SEEMP?", delegate(bool? confirmed)
 		{
-			if (obj.HasValue && obj.Value)
+			if (confirmed.HasValue && confirmed.Value)
 			{
 				SeempStatusRequest request = new SeempStatusRequest
 				{
@@ -1518,9 +1518,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		{
 			// The confirmation warns that a plan cannot be edited after it is sent. The token was
 			// captured before the dialog opened, so a refresh in between cancels the update.
-			base.VMService.DialogService.Confirm("Please note , you cannot edit SEEMP once send to office. \nSelect Yes for send to office.", delegate(bool? obj)
+			base.VMService.DialogService.Confirm("Please note , you cannot edit SEEMP once send to office. \nSelect Yes for send to office.", delegate(bool? confirmed)
 			{
-				if (obj.HasValue && obj.Value)
+				if (confirmed.HasValue && confirmed.Value)
 				{
 					SeempStatusRequest request = new SeempStatusRequest
 					{
@@ -1584,12 +1584,12 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private MenuItemGroup CreateSeempPlanningGroup()
 	{
-		MenuItemGroup obj = new MenuItemGroup("Add");
-		((MenuItem)obj).Items.Add(new MenuItem("SEEMP Planning", "SEEMP Planning", "PlusGeometry", NavigateSeempPlanningCommand)
+		MenuItemGroup seempPlanningGroup = new MenuItemGroup("Add");
+		((MenuItem)seempPlanningGroup).Items.Add(new MenuItem("SEEMP Planning", "SEEMP Planning", "PlusGeometry", NavigateSeempPlanningCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		return obj;
+		return seempPlanningGroup;
 	}
 
 	private bool CanNavigateSeempPlanning()

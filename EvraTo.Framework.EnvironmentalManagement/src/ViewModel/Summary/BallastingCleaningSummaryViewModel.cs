@@ -230,11 +230,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             else
             {
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
                 {
                     // The confirmation result is a nullable flag; only an explicit true sends the
                     // request, so closing the dialog counts as no.
-                    if (obj != null && obj.HasValue && obj.Value)
+                    if (confirmed != null && confirmed.HasValue && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                         // DischargeType is read with Value, so a record without a discharge type

@@ -167,9 +167,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             // The request is sent only when the user confirms; a cancelled or dismissed dialog
             // sends nothing.
-            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", (obj) =>
+            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", (confirmed) =>
             {
-                if (obj == true)
+                if (confirmed == true)
                 {
                     ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                     // Assumes the discharge type is set whenever submit is confirmed; a null value

@@ -266,9 +266,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             else
             {
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                         // DischargeType.Value throws if the parameter has no discharge type.

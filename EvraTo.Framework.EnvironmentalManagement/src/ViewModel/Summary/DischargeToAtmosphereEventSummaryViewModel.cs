@@ -417,11 +417,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             else
             {
                 VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?",
-               (obj) =>
+               (confirmed) =>
                {
                    // Only an explicit Yes sends the status change. A null result, meaning the
                    // dialog was dismissed, and No both do nothing.
-                   if (obj.HasValue && obj.Value) // Yes
+                   if (confirmed.HasValue && confirmed.Value) // Yes
                        {
                        var changePortDischargeStatusRequest = new ChangeWasteDischargeStatusRequest();
                        // DischargeType.Value throws if DischargeType has no value.

@@ -208,11 +208,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 VMService.DialogService.Alert("Kindly attach the port discharge certificate to submit the record for an approval.");
                 return;
             }
-            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
             {
                 // The dialog result is a nullable bool. Only an explicit true sends the request,
                 // while a closed dialog or a No does not.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     var request = new ChangeWasteDischargeStatusRequest();
                     // Reading .Value requires DischargeType to be set on the parameter.

@@ -589,10 +589,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 this.VMService.DialogService.Alert("Kindly attach the port discharge certificate to submit the record for an approval.");
                 return;
             }
-            this.VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+            this.VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
             {
                 // Only an explicit yes submits; cancel or a null result does nothing.
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     libContract.EnvironmentalManagement.ChangeWasteDischargeStatusRequest request = new libContract.EnvironmentalManagement.ChangeWasteDischargeStatusRequest();
                     // DischargeType is read with .Value, so a parameter without a discharge type

@@ -209,10 +209,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 
             this.VMService.DialogService.Confirm(
                 "This entry cannot be amended once submitted for approval.\nContinue?",
-                obj =>
+                confirmed =>
                 {
                     // The result is nullable; a dismissed dialog or a No answer sends nothing.
-                    if (obj != null && obj.Value)
+                    if (confirmed != null && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest record = new ChangeWasteDischargeStatusRequest();
                         // This cast throws if DischargeType has no value, since the explicit

@@ -168,10 +168,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 
             this.VMService.DialogService.Confirm(
                 "This entry cannot be amended once submitted for approval.\nContinue?",
-                obj =>
+                confirmed =>
                 {
                     // Nothing is sent unless the user explicitly confirms.
-                    if (obj != null && obj.Value)
+                    if (confirmed != null && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest record = new ChangeWasteDischargeStatusRequest();
                         // This cast throws if DischargeType has no value.

@@ -117,10 +117,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
                 return;
             }
             VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?",
-                (obj) => {
+                (confirmed) => {
                     // The dialog result is a nullable bool. Closing the dialog without choosing
                     // counts as a cancel.
-                    if (obj != null && obj.Value == true)
+                    if (confirmed != null && confirmed.Value == true)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                         // Parameter.DischargeType is cast to DischargeType. This assumes its

@@ -140,11 +140,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             else
             {
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
                 {
                     // Submitting goes ahead only on an explicit true. A cancelled or null dialog
                     // result does nothing.
-                    if (obj != null && obj.HasValue && obj.Value)
+                    if (confirmed != null && confirmed.HasValue && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest resource = new ChangeWasteDischargeStatusRequest()
                         {

@@ -140,8 +140,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 
             // The status change is sent only when the user explicitly confirms. A null dialog
             // result sends nothing.
-            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj => {
-                if (obj != null && obj.Value)
+            VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed => {
+                if (confirmed != null && confirmed.Value)
                 {
                     ChangeWasteDischargeStatusRequest parameter = new ChangeWasteDischargeStatusRequest();
                     // DischargeType.Value throws if the parameter carries no discharge type.

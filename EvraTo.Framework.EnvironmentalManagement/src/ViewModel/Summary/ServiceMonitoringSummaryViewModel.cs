@@ -277,9 +277,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             else
             {
                 VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?",
-                                                       (obj) =>
+                                                       (confirmed) =>
                                                        {
-                                                           if (obj.HasValue && obj.Value)
+                                                           if (confirmed.HasValue && confirmed.Value)
                                                            {
                                                                var request = new ChangeWasteDischargeStatusRequest();
                                                                // A parameter with no discharge type falls back to

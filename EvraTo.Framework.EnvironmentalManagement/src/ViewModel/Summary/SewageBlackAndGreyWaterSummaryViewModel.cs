@@ -225,9 +225,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             {
                 // Only an explicit yes sends the request; a null or false answer from the dialog
                 // does nothing.
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
                 {
-                    if (obj != null && obj.Value)
+                    if (confirmed != null && confirmed.Value)
                     {
                         var msg = new ChangeWasteDischargeStatusRequest();
                         // DischargeType.Value throws if the discharge type is null, so a

@@ -196,11 +196,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             else
             {
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", obj =>
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", confirmed =>
                 {
                     // The dialog result is a nullable bool. Closing the dialog without choosing
                     // gives null, which counts the same as "No".
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                         // DischargeType.Value throws if the parameter carries no discharge type,

@@ -227,10 +227,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             }
             else
             {
-                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", delegate (bool? obj)
+                VMService.DialogService.Confirm("This entry cannot be amended once submitted for approval.\nContinue?", delegate (bool? confirmed)
                 {
                     // Runs only on an explicit yes; a null or false dialog result does nothing.
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         ChangeWasteDischargeStatusRequest request = new ChangeWasteDischargeStatusRequest();
                         // A null DischargeType falls back to GARBAGE, as edit and the tank load do.

@@ -1219,9 +1219,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 {
                     VMService.DialogService.Confirm(
                        "A discharge or service report is expected for this Event.\nSave without adding an attachment?",
-                       obj =>
+                       confirmed =>
                        {
-                           if (obj.HasValue && obj.Value)
+                           if (confirmed.HasValue && confirmed.Value)
                            {
                                SetSave();
                                var saveTask = SaveAsync();

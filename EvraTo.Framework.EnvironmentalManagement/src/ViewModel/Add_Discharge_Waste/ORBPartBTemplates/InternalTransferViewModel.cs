@@ -999,9 +999,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 // attachment is missing or deleted. Answering "yes" means "save anyway".
                 if (AttachmentMandatoryObject != null && Items != null && !Items.Any(x => !x.IsDeleted))
                 {
-                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", obj =>
+                    VMService.DialogService.Confirm("A discharge or service report is expected for this Event.\nSave without adding an attachment?", confirmed =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             // When opened from the approve popup, the reminder to submit for
                             // approval is skipped and the save runs at once.

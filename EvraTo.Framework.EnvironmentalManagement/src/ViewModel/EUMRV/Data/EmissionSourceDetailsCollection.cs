@@ -126,10 +126,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data
         {
             // The confirm callback runs after this method has already returned, so callers cannot
             // await the delete itself.
-            VMService.DialogService.Confirm("Are you sure you want to delete selected emission sources details ?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected emission sources details ?", (confirmed) =>
             {
-                if ((obj.HasValue) &&
-                        (obj.Value == true))
+                if ((confirmed.HasValue) &&
+                        (confirmed.Value == true))
                 {
                     // Acts on SelectedItem at confirm time, not on the selectedItem argument; the
                     // selection may have changed while the dialog was open.

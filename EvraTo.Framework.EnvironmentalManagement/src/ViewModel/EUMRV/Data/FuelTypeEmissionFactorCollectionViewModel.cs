@@ -115,10 +115,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data
 
         protected override Task ExecuteDelete(FuelTypeEmissionFactorViewModel selectedItem)
         {
-            VMService.DialogService.Confirm("Are you sure you want to delete selected fuel type and emission factor ?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected fuel type and emission factor ?", (confirmed) =>
             {
-                if ((obj.HasValue) &&
-                        (obj.Value == true))
+                if ((confirmed.HasValue) &&
+                        (confirmed.Value == true))
                 {
                     // Not awaited, so the confirm callback returns before the save finishes.
                     DeleteTankFuelType(selectedItem);

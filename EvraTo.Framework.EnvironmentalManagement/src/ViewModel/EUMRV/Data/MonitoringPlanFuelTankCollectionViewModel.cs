@@ -87,10 +87,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data
 
         protected override Task ExecuteDelete(MonitoringPlanFuelTankViewModel selectedItem)
         {
-            VMService.DialogService.Confirm("Are you sure you want to delete selected fuel tank details ?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected fuel tank details ?", (confirmed) =>
             {
-                if ((obj.HasValue) &&
-                        (obj.Value == true))
+                if ((confirmed.HasValue) &&
+                        (confirmed.Value == true))
                 {
                     // Fire-and-forget call; errors other than cancellation are not observed here.
                     DeleteTank(selectedItem);

@@ -209,12 +209,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
                     EumrvVoyageDetails = new EumrvVoyageDetailCollection(NavigationContext);
                     EumrvVoyageDetails.AddRange(voyageDetailCollection.Select(voyageDetail =>
                      {
-                         var obj = new EUMRVVoyageDetailViewModel(voyageDetail, NavigationContext, false);
+                         var voyageDetailViewModel = new EUMRVVoyageDetailViewModel(voyageDetail, NavigationContext, false);
                          // Index is 1-based and follows the order the rows came back in.
-                         obj.Index = ++index;
+                         voyageDetailViewModel.Index = ++index;
                          // Every row starts included.
-                         obj.IsIncluded = true;
-                         return obj;
+                         voyageDetailViewModel.IsIncluded = true;
+                         return voyageDetailViewModel;
 
                      }));
                     if (EumrvVoyageDetails != null && EumrvVoyageDetails.Any())
@@ -237,76 +237,76 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
         {
             if (eumrvVoyageDetails != null)
             {
-                eumrvVoyageDetails.ForEach(obj =>
+                eumrvVoyageDetails.ForEach(eumrvVoyageDetail =>
                 {
-                    obj.EvdLngconsumption = obj.EvdLngconsumption ?? 0;
+                    eumrvVoyageDetail.EvdLngconsumption = eumrvVoyageDetail.EvdLngconsumption ?? 0;
 
-                    obj.EvdHshfoemission = obj.EvdHshfoemission ?? 0;
-                    obj.EvdHshfoconsumption = obj.EvdHshfoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdHshfoemission = eumrvVoyageDetail.EvdHshfoemission ?? 0;
+                    eumrvVoyageDetail.EvdHshfoconsumption = eumrvVoyageDetail.EvdHshfoconsumption ?? 0;
 
-                    obj.EvdFuelConsPerTranspWorkInPax = obj.EvdFuelConsPerTranspWorkInPax ?? 0;
-                    obj.EvdFuelConsPerTranspWorkInMt = obj.EvdFuelConsPerTranspWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdFuelConsPerTranspWorkInPax = eumrvVoyageDetail.EvdFuelConsPerTranspWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdFuelConsPerTranspWorkInMt = eumrvVoyageDetail.EvdFuelConsPerTranspWorkInMt ?? 0;
 
-                    obj.EvdLngemission = obj.EvdLngemission ?? 0;
-                    obj.EvdFuelConsPerTranspWorkInM3 = obj.EvdFuelConsPerTranspWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdLngemission = eumrvVoyageDetail.EvdLngemission ?? 0;
+                    eumrvVoyageDetail.EvdFuelConsPerTranspWorkInM3 = eumrvVoyageDetail.EvdFuelConsPerTranspWorkInM3 ?? 0;
 
-                    obj.EvdDistTravelled = obj.EvdDistTravelled ?? 0;
-                    obj.EvdCo2EmissionPerDistance = obj.EvdCo2EmissionPerDistance ?? 0;
-                    obj.EvdCo2EmisPerTranspWorkInPax = obj.EvdCo2EmisPerTranspWorkInPax ?? 0;
-                    obj.EvdFuelConsPerDistance = obj.EvdFuelConsPerDistance ?? 0;
+                    eumrvVoyageDetail.EvdDistTravelled = eumrvVoyageDetail.EvdDistTravelled ?? 0;
+                    eumrvVoyageDetail.EvdCo2EmissionPerDistance = eumrvVoyageDetail.EvdCo2EmissionPerDistance ?? 0;
+                    eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInPax = eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdFuelConsPerDistance = eumrvVoyageDetail.EvdFuelConsPerDistance ?? 0;
 
-                    obj.EvdLshfoconsumption = obj.EvdLshfoconsumption ?? 0;
-                    obj.EvdLshfoemission = obj.EvdLshfoemission ?? 0;
-                    obj.EvdMdoconsumption = obj.EvdMdoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdLshfoconsumption = eumrvVoyageDetail.EvdLshfoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdLshfoemission = eumrvVoyageDetail.EvdLshfoemission ?? 0;
+                    eumrvVoyageDetail.EvdMdoconsumption = eumrvVoyageDetail.EvdMdoconsumption ?? 0;
 
-                    obj.EvdTransportWorkInPax = obj.EvdTransportWorkInPax ?? 0;
-                    obj.EvdTransportWorkInMt = obj.EvdTransportWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdTransportWorkInPax = eumrvVoyageDetail.EvdTransportWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdTransportWorkInMt = eumrvVoyageDetail.EvdTransportWorkInMt ?? 0;
 
-                    obj.EvdTransportWorkInM3 = obj.EvdTransportWorkInM3 ?? 0;
-                    obj.EvdTimeAtSea = obj.EvdTimeAtSea ?? 0;
+                    eumrvVoyageDetail.EvdTransportWorkInM3 = eumrvVoyageDetail.EvdTransportWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdTimeAtSea = eumrvVoyageDetail.EvdTimeAtSea ?? 0;
 
-                    obj.EvdMgoemission = obj.EvdMgoemission ?? 0;
-                    obj.EvdMgoconsumption = obj.EvdMgoconsumption ?? 0;
-                    obj.EvdMdoemission = obj.EvdMdoemission ?? 0;
+                    eumrvVoyageDetail.EvdMgoemission = eumrvVoyageDetail.EvdMgoemission ?? 0;
+                    eumrvVoyageDetail.EvdMgoconsumption = eumrvVoyageDetail.EvdMgoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdMdoemission = eumrvVoyageDetail.EvdMdoemission ?? 0;
 
-                    obj.EvdCo2EmisPerTranspWorkInMt = obj.EvdCo2EmisPerTranspWorkInMt ?? 0;
-                    obj.EvdCo2EmisPerTranspWorkInM3 = obj.EvdCo2EmisPerTranspWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInMt = eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInM3 = eumrvVoyageDetail.EvdCo2EmisPerTranspWorkInM3 ?? 0;
 
-                    obj.EvdAnchorHshfoemission = obj.EvdAnchorHshfoemission ?? 0;
-                    obj.EvdAnchorHshfoconsumption = obj.EvdAnchorHshfoconsumption ?? 0;
-                    obj.EvdAnchorFuelConsPerTranspWorkInPax = obj.EvdAnchorFuelConsPerTranspWorkInPax ?? 0;
-                    obj.EvdAnchorFuelConsPerTranspWorkInMt = obj.EvdAnchorFuelConsPerTranspWorkInMt ?? 0;
-                    obj.EvdAnchorFuelConsPerTranspWorkInM3 = obj.EvdAnchorFuelConsPerTranspWorkInM3 ?? 0;
-                    obj.EvdAnchorFuelConsPerDistance = obj.EvdAnchorFuelConsPerDistance ?? 0;
+                    eumrvVoyageDetail.EvdAnchorHshfoemission = eumrvVoyageDetail.EvdAnchorHshfoemission ?? 0;
+                    eumrvVoyageDetail.EvdAnchorHshfoconsumption = eumrvVoyageDetail.EvdAnchorHshfoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInPax = eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInMt = eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInM3 = eumrvVoyageDetail.EvdAnchorFuelConsPerTranspWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdAnchorFuelConsPerDistance = eumrvVoyageDetail.EvdAnchorFuelConsPerDistance ?? 0;
 
-                    obj.EvdAnchorLngconsumption = obj.EvdAnchorLngconsumption ?? 0;
-                    obj.EvdAnchorDistance = obj.EvdAnchorDistance ?? 0;
+                    eumrvVoyageDetail.EvdAnchorLngconsumption = eumrvVoyageDetail.EvdAnchorLngconsumption ?? 0;
+                    eumrvVoyageDetail.EvdAnchorDistance = eumrvVoyageDetail.EvdAnchorDistance ?? 0;
 
-                    obj.EvdAnchorCo2EmisPerTranspWorkInPax = obj.EvdAnchorCo2EmisPerTranspWorkInPax ?? 0;
-                    obj.EvdAnchorCo2EmisPerTranspWorkInMt = obj.EvdAnchorCo2EmisPerTranspWorkInMt ?? 0;
-                    obj.EvdAnchorCo2EmisPerTranspWorkInM3 = obj.EvdAnchorCo2EmisPerTranspWorkInM3 ?? 0;
-                    obj.EvdAnchorCo2EmissionPerDistance = obj.EvdAnchorCo2EmissionPerDistance ?? 0;
+                    eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInPax = eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInMt = eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInM3 = eumrvVoyageDetail.EvdAnchorCo2EmisPerTranspWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdAnchorCo2EmissionPerDistance = eumrvVoyageDetail.EvdAnchorCo2EmissionPerDistance ?? 0;
 
-                    obj.EvdAnchorLngemission = obj.EvdAnchorLngemission ?? 0;
+                    eumrvVoyageDetail.EvdAnchorLngemission = eumrvVoyageDetail.EvdAnchorLngemission ?? 0;
 
-                    obj.EvdAnchorLshfoconsumption = obj.EvdAnchorLshfoconsumption ?? 0;
-                    obj.EvdAnchorLshfoemission = obj.EvdAnchorLshfoemission ?? 0;
+                    eumrvVoyageDetail.EvdAnchorLshfoconsumption = eumrvVoyageDetail.EvdAnchorLshfoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdAnchorLshfoemission = eumrvVoyageDetail.EvdAnchorLshfoemission ?? 0;
 
-                    obj.EvdCargoCarriedInPax = obj.EvdCargoCarriedInPax ?? 0;
-                    obj.EvdCargoCarriedInMt = obj.EvdCargoCarriedInMt ?? 0;
-                    obj.EvdCargoCarriedInM3 = obj.EvdCargoCarriedInM3 ?? 0;
+                    eumrvVoyageDetail.EvdCargoCarriedInPax = eumrvVoyageDetail.EvdCargoCarriedInPax ?? 0;
+                    eumrvVoyageDetail.EvdCargoCarriedInMt = eumrvVoyageDetail.EvdCargoCarriedInMt ?? 0;
+                    eumrvVoyageDetail.EvdCargoCarriedInM3 = eumrvVoyageDetail.EvdCargoCarriedInM3 ?? 0;
 
-                    obj.EvdBreakOrAnchorHrs = obj.EvdBreakOrAnchorHrs ?? 0;
+                    eumrvVoyageDetail.EvdBreakOrAnchorHrs = eumrvVoyageDetail.EvdBreakOrAnchorHrs ?? 0;
 
-                    obj.EvdBallast = obj.EvdBallast ?? 0;
+                    eumrvVoyageDetail.EvdBallast = eumrvVoyageDetail.EvdBallast ?? 0;
 
-                    obj.EvdAnchorTransportWorkInPax = obj.EvdAnchorTransportWorkInPax ?? 0;
-                    obj.EvdAnchorTransportWorkInMt = obj.EvdAnchorTransportWorkInMt ?? 0;
-                    obj.EvdAnchorTransportWorkInM3 = obj.EvdAnchorTransportWorkInM3 ?? 0;
-                    obj.EvdAnchorMgoemission = obj.EvdAnchorMgoemission ?? 0;
-                    obj.EvdAnchorMgoconsumption = obj.EvdAnchorMgoconsumption ?? 0;
-                    obj.EvdAnchorMdoemission = obj.EvdAnchorMdoemission ?? 0;
-                    obj.EvdAnchorMdoconsumption = obj.EvdAnchorMdoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdAnchorTransportWorkInPax = eumrvVoyageDetail.EvdAnchorTransportWorkInPax ?? 0;
+                    eumrvVoyageDetail.EvdAnchorTransportWorkInMt = eumrvVoyageDetail.EvdAnchorTransportWorkInMt ?? 0;
+                    eumrvVoyageDetail.EvdAnchorTransportWorkInM3 = eumrvVoyageDetail.EvdAnchorTransportWorkInM3 ?? 0;
+                    eumrvVoyageDetail.EvdAnchorMgoemission = eumrvVoyageDetail.EvdAnchorMgoemission ?? 0;
+                    eumrvVoyageDetail.EvdAnchorMgoconsumption = eumrvVoyageDetail.EvdAnchorMgoconsumption ?? 0;
+                    eumrvVoyageDetail.EvdAnchorMdoemission = eumrvVoyageDetail.EvdAnchorMdoemission ?? 0;
+                    eumrvVoyageDetail.EvdAnchorMdoconsumption = eumrvVoyageDetail.EvdAnchorMdoconsumption ?? 0;
                 });
             }
         }
@@ -316,12 +316,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
             // A null selection is ignored and nothing is navigated.
             if (voyageDetail != null)
             {
-                IVoyageReportingNavigation obj = VMService.ModuleNavigationService.VoyageReporting;
+                IVoyageReportingNavigation voyageReporting = VMService.ModuleNavigationService.VoyageReporting;
                 // The report list is filtered from one month before arrival to one month after
                 // departure. For example, arrival 15 Mar and departure 20 Apr give 15 Feb to 20
                 // May. Without a departure date, the end is one month after arrival. Without
                 // either date, both ends are null.
-                obj.NavigateStart(new VoyageListParameter()
+                voyageReporting.NavigateStart(new VoyageListParameter()
                 {
                     FilterStartDate = voyageDetail.EvdArrivalDate?.Date.AddMonths(-1),
                     FilterEndDate = voyageDetail.EvdDepartureDate != null ? voyageDetail.EvdDepartureDate?.Date.AddMonths(1) : voyageDetail.EvdArrivalDate != null ? voyageDetail.EvdArrivalDate?.Date.AddMonths(1) : null,

@@ -303,41 +303,41 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
         /// </summary>
         private void ResetDefaultValueToZero(List<SEEMPVoyageDetail> seempVoyageDetails)
         {
-            seempVoyageDetails.ForEach(obj =>
+            seempVoyageDetails.ForEach(seempVoyageDetail =>
             {
-                obj.SvdAeFuelCon = obj.SvdAeFuelCon ?? 0;
-                obj.SvdAePwrOut = obj.SvdAePwrOut ?? 0;
-                obj.SvdAerunHrs = obj.SvdAerunHrs ?? 0;
-                obj.SvdAncHrs = obj.SvdAncHrs ?? 0;
-                obj.SvdBall = obj.SvdBall ?? 0;
-                obj.SvdBoilFuelCons = obj.SvdBoilFuelCons ?? 0;
-                obj.SvdBreakHrs = obj.SvdBreakHrs ?? 0;
-                obj.SvdCargo = obj.SvdCargo ?? 0;
-                obj.SvdDisEngine = obj.SvdDisEngine ?? 0;
-                obj.SvdDistPassage = obj.SvdDistPassage ?? 0;
-                obj.SvdDoFuelCons = obj.SvdDoFuelCons ?? 0;
-                obj.SvdDrft = obj.SvdDrft ?? 0;
-                obj.SvdFoFuelCons = obj.SvdFoFuelCons ?? 0;
-                obj.SvdGoFuelCons = obj.SvdGoFuelCons ?? 0;
-                obj.SvdLngFuelCons = obj.SvdLngFuelCons ?? 0;
-                obj.SvdLsfoFuelCons = obj.SvdLsfoFuelCons ?? 0;
-                obj.SvdMeFuelCon = obj.SvdMeFuelCon ?? 0;
-                obj.SvdMePwrOut = obj.SvdMePwrOut ?? 0;
-                obj.SvdMerunHrs = obj.SvdMerunHrs ?? 0;
-                obj.SvdNoRecs = obj.SvdNoRecs ?? 0;
-                obj.SvdPropEng = obj.SvdPropEng ?? 0;
-                obj.SvdPropPitch = obj.SvdPropPitch ?? 0;
-                obj.SvdRevPer1000 = obj.SvdRevPer1000 ?? 0;
-                obj.SvdShftPwrOut = obj.SvdShftPwrOut ?? 0;
-                obj.SvdShftRunHrs = obj.SvdShftRunHrs ?? 0;
-                obj.SvdSlip = obj.SvdSlip ?? 0;
-                obj.SvdSludge = obj.SvdSludge ?? 0;
-                obj.SvdTrmStrn = obj.SvdTrmStrn ?? 0;
-                obj.SvdTurbPwrOut = obj.SvdTurbPwrOut ?? 0;
-                obj.SvdTurbRunHrs = obj.SvdTurbRunHrs ?? 0;
-                obj.SvdVoyHrs = obj.SvdVoyHrs ?? 0;
-                obj.SvdWindDir = obj.SvdWindDir ?? 0;
-                obj.SvdWindForce = obj.SvdWindForce ?? 0;
+                seempVoyageDetail.SvdAeFuelCon = seempVoyageDetail.SvdAeFuelCon ?? 0;
+                seempVoyageDetail.SvdAePwrOut = seempVoyageDetail.SvdAePwrOut ?? 0;
+                seempVoyageDetail.SvdAerunHrs = seempVoyageDetail.SvdAerunHrs ?? 0;
+                seempVoyageDetail.SvdAncHrs = seempVoyageDetail.SvdAncHrs ?? 0;
+                seempVoyageDetail.SvdBall = seempVoyageDetail.SvdBall ?? 0;
+                seempVoyageDetail.SvdBoilFuelCons = seempVoyageDetail.SvdBoilFuelCons ?? 0;
+                seempVoyageDetail.SvdBreakHrs = seempVoyageDetail.SvdBreakHrs ?? 0;
+                seempVoyageDetail.SvdCargo = seempVoyageDetail.SvdCargo ?? 0;
+                seempVoyageDetail.SvdDisEngine = seempVoyageDetail.SvdDisEngine ?? 0;
+                seempVoyageDetail.SvdDistPassage = seempVoyageDetail.SvdDistPassage ?? 0;
+                seempVoyageDetail.SvdDoFuelCons = seempVoyageDetail.SvdDoFuelCons ?? 0;
+                seempVoyageDetail.SvdDrft = seempVoyageDetail.SvdDrft ?? 0;
+                seempVoyageDetail.SvdFoFuelCons = seempVoyageDetail.SvdFoFuelCons ?? 0;
+                seempVoyageDetail.SvdGoFuelCons = seempVoyageDetail.SvdGoFuelCons ?? 0;
+                seempVoyageDetail.SvdLngFuelCons = seempVoyageDetail.SvdLngFuelCons ?? 0;
+                seempVoyageDetail.SvdLsfoFuelCons = seempVoyageDetail.SvdLsfoFuelCons ?? 0;
+                seempVoyageDetail.SvdMeFuelCon = seempVoyageDetail.SvdMeFuelCon ?? 0;
+                seempVoyageDetail.SvdMePwrOut = seempVoyageDetail.SvdMePwrOut ?? 0;
+                seempVoyageDetail.SvdMerunHrs = seempVoyageDetail.SvdMerunHrs ?? 0;
+                seempVoyageDetail.SvdNoRecs = seempVoyageDetail.SvdNoRecs ?? 0;
+                seempVoyageDetail.SvdPropEng = seempVoyageDetail.SvdPropEng ?? 0;
+                seempVoyageDetail.SvdPropPitch = seempVoyageDetail.SvdPropPitch ?? 0;
+                seempVoyageDetail.SvdRevPer1000 = seempVoyageDetail.SvdRevPer1000 ?? 0;
+                seempVoyageDetail.SvdShftPwrOut = seempVoyageDetail.SvdShftPwrOut ?? 0;
+                seempVoyageDetail.SvdShftRunHrs = seempVoyageDetail.SvdShftRunHrs ?? 0;
+                seempVoyageDetail.SvdSlip = seempVoyageDetail.SvdSlip ?? 0;
+                seempVoyageDetail.SvdSludge = seempVoyageDetail.SvdSludge ?? 0;
+                seempVoyageDetail.SvdTrmStrn = seempVoyageDetail.SvdTrmStrn ?? 0;
+                seempVoyageDetail.SvdTurbPwrOut = seempVoyageDetail.SvdTurbPwrOut ?? 0;
+                seempVoyageDetail.SvdTurbRunHrs = seempVoyageDetail.SvdTurbRunHrs ?? 0;
+                seempVoyageDetail.SvdVoyHrs = seempVoyageDetail.SvdVoyHrs ?? 0;
+                seempVoyageDetail.SvdWindDir = seempVoyageDetail.SvdWindDir ?? 0;
+                seempVoyageDetail.SvdWindForce = seempVoyageDetail.SvdWindForce ?? 0;
             });
         }
 

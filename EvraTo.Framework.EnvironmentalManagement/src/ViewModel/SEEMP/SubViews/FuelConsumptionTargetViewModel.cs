@@ -200,12 +200,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// <summary>
         /// Each missing fuel reading counts as zero, and a null summary gives 0.
         /// </summary>
-        private double GetTotalConsumption(VoyageSummarySeemp obj)
+        private double GetTotalConsumption(VoyageSummarySeemp voyageSummarySeemp)
         {
             double val = 0;
-            if (obj != null)
+            if (voyageSummarySeemp != null)
             {
-                val = obj.SvdHFOConsumption.GetValueOrDefault() + obj.SvdLFOConsumption.GetValueOrDefault() + obj.SvdLNGConsumption.GetValueOrDefault() + obj.SvdMDOConsumption.GetValueOrDefault() + obj.SvdMGOConsumption.GetValueOrDefault();
+                val = voyageSummarySeemp.SvdHFOConsumption.GetValueOrDefault() + voyageSummarySeemp.SvdLFOConsumption.GetValueOrDefault() + voyageSummarySeemp.SvdLNGConsumption.GetValueOrDefault() + voyageSummarySeemp.SvdMDOConsumption.GetValueOrDefault() + voyageSummarySeemp.SvdMGOConsumption.GetValueOrDefault();
             }
             return val;
         }

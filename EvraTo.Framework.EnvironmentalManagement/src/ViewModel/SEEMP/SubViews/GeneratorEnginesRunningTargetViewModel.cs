@@ -324,9 +324,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
             if (ParameterDetail != null && ParameterDetail.Entity.SubCategoryComment != null && ParameterDetail.Entity.SubCategoryComment.Any())
             {
-                foreach (SeempVesselMasterComment obj in ParameterDetail.Entity.SubCategoryComment)
+                foreach (SeempVesselMasterComment seempVesselMasterComment in ParameterDetail.Entity.SubCategoryComment)
                 {
-                    SeempVesselMasterCommentViewModel objVM = new SeempVesselMasterCommentViewModel(obj, NavigationContext, false);
+                    SeempVesselMasterCommentViewModel objVM = new SeempVesselMasterCommentViewModel(seempVesselMasterComment, NavigationContext, false);
                     // When the navigation parameter carries a comment, it is applied to every
                     // target entry. The screen is marked dirty and the external command is
                     // refreshed once for each entry, so the caller sees unsaved changes before the
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
                     TargetList.Add(objVM);
                     // _targetUnit ends up holding the unit of the last sub-category comment. That
                     // unit is used for the legends, so all entries are assumed to share one unit.
-                    _targetUnit = obj.Unit;
+                    _targetUnit = seempVesselMasterComment.Unit;
                 }
             }
 

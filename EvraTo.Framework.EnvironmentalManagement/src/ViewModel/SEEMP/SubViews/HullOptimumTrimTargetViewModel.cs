@@ -647,9 +647,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             {
                 if (ParameterDetail.Entity.SubCategoryComment.Any())
                 {
-                    foreach (SeempVesselMasterComment obj in ParameterDetail.Entity.SubCategoryComment)
+                    foreach (SeempVesselMasterComment seempVesselMasterComment in ParameterDetail.Entity.SubCategoryComment)
                     {
-                        var _vm = new SeempVesselMasterCommentViewModel(obj, NavigationContext, false);
+                        var _vm = new SeempVesselMasterCommentViewModel(seempVesselMasterComment, NavigationContext, false);
                         // Every sub-category comment receives the same default text. Each one is
                         // marked dirty and notifies the host, so with three comments the host
                         // callback runs three times. This takes effect only if a callback was
@@ -666,9 +666,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
                     if (TargetList != null && TargetList.Any())
                     {
-                        foreach (SeempVesselMasterCommentViewModel obj in TargetList)
+                        foreach (SeempVesselMasterCommentViewModel target in TargetList)
                         {
-                            if (obj.ScaId == SeempSubCategory.HOPTT.GetKeyValue() && _graphDetails != null)
+                            if (target.ScaId == SeempSubCategory.HOPTT.GetKeyValue() && _graphDetails != null)
                             {
                                 // The measured value is averaged over every voyage in
                                 // _graphDetails, including non-sea-passage ones, unlike the chart.
@@ -676,7 +676,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
                                 // all values are null or the list is empty. For example, trims of
                                 // 1.0, null and 2.0 give 1.5.
                                 var _Average = _graphDetails.Select(x => (x.SvsDerTrim)).ToList();
-                                obj.MeasuredValue = (_Average.Average());
+                                target.MeasuredValue = (_Average.Average());
                             }
                         }
                     }

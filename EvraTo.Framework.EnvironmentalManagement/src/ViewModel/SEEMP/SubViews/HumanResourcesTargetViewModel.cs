@@ -110,9 +110,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
             if (ParameterDetail != null && ParameterDetail.Entity.SubCategoryComment != null && ParameterDetail.Entity.SubCategoryComment.Any())
             {
-                foreach (SeempVesselMasterComment obj in ParameterDetail.Entity.SubCategoryComment)
+                foreach (SeempVesselMasterComment seempVesselMasterComment in ParameterDetail.Entity.SubCategoryComment)
                 {
-                    var item = new SeempVesselMasterCommentViewModel(obj, NavigationContext, false);
+                    var item = new SeempVesselMasterCommentViewModel(seempVesselMasterComment, NavigationContext, false);
                     // With a default comment, every item is pre-filled and the section is marked
                     // dirty once per item, so three sub-categories raise the parent callback three
                     // times.
