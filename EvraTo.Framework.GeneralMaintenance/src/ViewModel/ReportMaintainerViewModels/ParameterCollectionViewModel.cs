@@ -280,11 +280,11 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                 }
             }
             lastAddedItem = tempId;
-            var item2 = new ReportParameterDetailsViewModel(new ReportParameterDetails { TempParameterId = tempId, ParameterName = param.ParameterName, IsSPParameter = param.IsSPParameter }, RaiseCustomCommandChanges, NavigationContext, null, null, null, _parameterTypeList, ItemNameChanged, ItemIsDeletedChanged, CreateParentList);
+            var parameterDetail = new ReportParameterDetailsViewModel(new ReportParameterDetails { TempParameterId = tempId, ParameterName = param.ParameterName, IsSPParameter = param.IsSPParameter }, RaiseCustomCommandChanges, NavigationContext, null, null, null, _parameterTypeList, ItemNameChanged, ItemIsDeletedChanged, CreateParentList);
             // This flag marks the parameter as taken from the report file rather than entered by
             // hand. Add raises the collection change that updates the count.
-            item2.IsParameterMatchedFromFile = true;
-            Add(item2);
+            parameterDetail.IsParameterMatchedFromFile = true;
+            Add(parameterDetail);
             return;
         }
         protected override void Cancel(ReportParameterDetailsViewModel item, IDictionary<string, object> oldValues)
