@@ -181,7 +181,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             // GetLinkedWorkOrderHistory, which loads only for accidents.
             if (IncidentParameter.IncidentCommon.IsPassengerAccident)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement)
                         {
                             LinkedWorkOrderHistoryList = _linkedWorkOrderHistoryList
@@ -189,69 +189,69 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "86E71137-A0CC-47E2-8EF6-4AF823A38B75").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "576919BC-40CD-4AB2-B0CD-302892D83741").Permission)
-                    list.Add(new PassengerPersonalDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new PassengerPersonalDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "9C2FBF3E-82A1-4752-8598-977B44A52845").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "DADB6826-C70A-4203-B5DC-0B7A0545EBC9").Permission
                    || VMService.ModuleService.GetSecurityKey("HazOcs", "71CDA82E-6255-45E6-8133-ED8C2425F1FC").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "299F2B76-6C85-4BE9-9B24-EA4A7E533442").Permission)
-                    list.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
+                tabs.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "2D49C37A-7204-4D88-B735-04B0C2F12276").Permission)
-                    list.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsThirdPartyAccident)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement)
                         {
                             LinkedWorkOrderHistoryList = _linkedWorkOrderHistoryList
                         });
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission)
-                    list.Add(new ThirdPartyPersonelDetailTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ThirdPartyPersonelDetailTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "9C2FBF3E-82A1-4752-8598-977B44A52845").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "DADB6826-C70A-4203-B5DC-0B7A0545EBC9").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "71CDA82E-6255-45E6-8133-ED8C2425F1FC").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "299F2B76-6C85-4BE9-9B24-EA4A7E533442").Permission)
 
-                    list.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
+                tabs.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "2D49C37A-7204-4D88-B735-04B0C2F12276").Permission)
-                    list.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsCrewAccident)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement)
                         {
                             LinkedWorkOrderHistoryList = _linkedWorkOrderHistoryList
@@ -259,195 +259,195 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "86E71137-A0CC-47E2-8EF6-4AF823A38B75").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "576919BC-40CD-4AB2-B0CD-302892D83741").Permission)
-                    list.Add(new CrewAccidentTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new CrewAccidentTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "9C2FBF3E-82A1-4752-8598-977B44A52845").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "DADB6826-C70A-4203-B5DC-0B7A0545EBC9").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "71CDA82E-6255-45E6-8133-ED8C2425F1FC").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "299F2B76-6C85-4BE9-9B24-EA4A7E533442").Permission)
-                    list.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
+                tabs.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, _linkedPmsLibraryIds));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "2D49C37A-7204-4D88-B735-04B0C2F12276").Permission)
-                    list.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsObservation)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement),
                         new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsIncident)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "9C2FBF3E-82A1-4752-8598-977B44A52845").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "DADB6826-C70A-4203-B5DC-0B7A0545EBC9").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "71CDA82E-6255-45E6-8133-ED8C2425F1FC").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "299F2B76-6C85-4BE9-9B24-EA4A7E533442").Permission)
-                    list.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 // Incidents have no linked work orders, so Causation receives null rather than the
                 // accident id list.
-                list.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, null));
+                tabs.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, null));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "2D49C37A-7204-4D88-B735-04B0C2F12276").Permission)
-                    list.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsCrewIllness)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission)
-                    list.Add(new CrewPersonalDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new CrewPersonalDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "86E71137-A0CC-47E2-8EF6-4AF823A38B75").Permission)
-                    list.Add(new CrewTreatmentTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new CrewTreatmentTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "576919BC-40CD-4AB2-B0CD-302892D83741").Permission)
-                    list.Add(new CrewDoctorsReportTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new CrewDoctorsReportTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsThirdPartyIllness)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission)
-                    list.Add(new ThirdPartyIllnessDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ThirdPartyIllnessDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else if (IncidentParameter.IncidentCommon.IsPassengerIllness)
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "80497341-0396-4AB4-AC53-339CDB6F01E8").Permission)
-                    list.Add(new PassengerIllnessDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new PassengerIllnessDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "86E71137-A0CC-47E2-8EF6-4AF823A38B75").Permission)
-                    list.Add(new PassengerIllnessTreatmentTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new PassengerIllnessTreatmentTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "576919BC-40CD-4AB2-B0CD-302892D83741").Permission)
-                    list.Add(new PassengerIllnessDoctorsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new PassengerIllnessDoctorsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new NotificationTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
             else
             {
-                var list = new TabCollectionViewModel(NavigationContext,
+                var tabs = new TabCollectionViewModel(NavigationContext,
                         new SummaryTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "9C2FBF3E-82A1-4752-8598-977B44A52845").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "DADB6826-C70A-4203-B5DC-0B7A0545EBC9").Permission
                     || VMService.ModuleService.GetSecurityKey("HazOcs", "71CDA82E-6255-45E6-8133-ED8C2425F1FC").Permission || VMService.ModuleService.GetSecurityKey("HazOcs", "299F2B76-6C85-4BE9-9B24-EA4A7E533442").Permission)
-                    list.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new EventDetailsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, null));
+                tabs.Add(new CausationTabViewModel(NavigationContext, _isVesselInManagement, null));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "2D49C37A-7204-4D88-B735-04B0C2F12276").Permission)
-                    list.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new ActionsTabViewModel(NavigationContext, _isVesselInManagement));
 
-                list.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
+                tabs.Add(new AttachmentsTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (VMService.ModuleService.GetSecurityKey("HazOcs", "A9656744-5DE1-4AEF-A4A2-6E11F4AEF978").Permission)
-                    list.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
+                    tabs.Add(new HazoccLinksTabViewModel(NavigationContext, _isVesselInManagement));
 
                 if (hazoccVChat != null)
-                    list.Add(hazoccVChat);
+                    tabs.Add(hazoccVChat);
 
-                list.Add(new AuditLogTabViewModel(NavigationContext));
+                tabs.Add(new AuditLogTabViewModel(NavigationContext));
 
-                return list;
+                return tabs;
             }
         }
 
-        private void SetLinkedPmsLibraryPjbIds(List<string> list)
+        private void SetLinkedPmsLibraryPjbIds(List<string> pjbIds)
         {
             // A null or empty list clears the ids from an earlier load. Otherwise the field takes a
             // copy of the list, not the caller's instance.
-            if (list != null && list.Any())
+            if (pjbIds != null && pjbIds.Any())
             {
                 if (_linkedPmsLibraryIds == null)
                 {
                     _linkedPmsLibraryIds = new List<string>();
                 }
 
-                _linkedPmsLibraryIds = list.ToList();
+                _linkedPmsLibraryIds = pjbIds.ToList();
             }
             else
             {

@@ -1370,11 +1370,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             }
         }
 
-        private void HazOccListingChanged(EntityChangedMessage<HazOccPreviewResponse> obj)
+        private void HazOccListingChanged(EntityChangedMessage<HazOccPreviewResponse> message)
         {
-            if (obj != null && obj.Entity != null)
+            if (message != null && message.Entity != null)
             {
-                _reportId = obj.Entity.Identifier;
+                _reportId = message.Entity.Identifier;
             }
 
             base.Refresh();

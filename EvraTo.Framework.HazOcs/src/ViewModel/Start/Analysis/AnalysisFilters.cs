@@ -522,8 +522,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
         public static void SelectedQuarterDates(string quarter, int year, out DateTime start, out DateTime end)
         {
             int number;
-            var text = (quarter ?? string.Empty).Trim().TrimStart('Q', 'q');
-            if (int.TryParse(text, out number) && number >= 1 && number <= 4)
+            var quarterDigits = (quarter ?? string.Empty).Trim().TrimStart('Q', 'q');
+            if (int.TryParse(quarterDigits, out number) && number >= 1 && number <= 4)
             {
                 start = new DateTime(year, (number - 1) * 3 + 1, 1);
                 end = start.AddMonths(3).AddSeconds(-1);
