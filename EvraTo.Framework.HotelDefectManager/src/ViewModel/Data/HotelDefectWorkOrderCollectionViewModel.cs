@@ -691,9 +691,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         {
             // The status request is sent only after the user confirms. The ids are read inside the
             // callback, so the selection at that moment is used, not the one when the command ran.
-            VMService.DialogService.Confirm("Are you sure you want to close selected defect?", (bool? obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to close selected defect?", (bool? confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     List<string> _hdwIds = new List<string>();
 
@@ -738,9 +738,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 
         private void ReopenDefect()
         {
-            VMService.DialogService.Confirm("Are you sure you want to reopen selected defect?", (bool? obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to reopen selected defect?", (bool? confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     List<string> _hdwIds = new List<string>();
 
@@ -794,9 +794,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             else
             {
                 VMService.DialogService.Confirm("Are you sure you want to complete selected defect?",
-                               obj =>
+                               confirmed =>
                                {
-                                   if (obj.HasValue && obj.Value)
+                                   if (confirmed.HasValue && confirmed.Value)
                                    {
                                        var _hdwIds = new List<string>();
                                        if (SelectedItems != null && SelectedItems.Any())
@@ -1310,9 +1310,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 
         private void Reject()
         {
-            VMService.DialogService.Confirm("Are you sure you want to reject selected defect?", (bool? obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to reject selected defect?", (bool? confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     string hdwId = null;
                     if (SelectedItems != null && SelectedItems.Any())
@@ -1348,9 +1348,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 
         private void Delete()
         {
-            VMService.DialogService.Confirm("Are you sure you want to delete selected defect?", (bool? obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected defect?", (bool? confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     string hdwId = null;
                     if (SelectedItems != null && SelectedItems.Any())

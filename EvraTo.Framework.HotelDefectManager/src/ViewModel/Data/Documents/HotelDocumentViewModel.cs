@@ -414,7 +414,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
 
             fileDialogParameters.FileNames = files;
 
-            bool flag = true;
+            bool canUploadFiles = true;
 
             StringBuilder errors = new StringBuilder();
 
@@ -425,7 +425,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
                 if (!fileDialogParameters.ValidateSelectedFileForExtension())
                 {
                     errors.Append($"File {f} is not a acceptable type!" + Environment.NewLine);
-                    flag = false;
+                    canUploadFiles = false;
                 }
                 // Bytes divided by 1,048,576 give MiB, e.g. 3,145,728 bytes is 3.0 and is
                 // rejected.
@@ -433,18 +433,18 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
                 if (fileSizeInMB > 2)
                 {
                     errors.Append($"File {f} is greater than 2 MB!" + Environment.NewLine);
-                    flag = false;
+                    canUploadFiles = false;
                 }
                 else if (fileSizeInMB <= 0)
                 {
                     errors.Append($"File {f} is a 0 byte file!" + Environment.NewLine);
-                    flag = false;
+                    canUploadFiles = false;
                 }
             }
 
-            if (!flag)
+            if (!canUploadFiles)
                 ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Error, errors.ToString().Trim());
-            return flag;
+            return canUploadFiles;
         }
 
         private void CreateProgress()

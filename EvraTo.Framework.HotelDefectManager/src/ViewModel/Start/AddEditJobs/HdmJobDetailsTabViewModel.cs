@@ -1563,12 +1563,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
                 _sharedObject.Entity.JobIntervalDetail.Where(interval => !string.IsNullOrWhiteSpace(interval.HjbId))
                         .ToList().ForEach(interval => interval.IsIntervalDeleted = true);
 
-                List<HotelDefectJobIntervalDetail> list = _sharedObject.Entity.JobIntervalDetail
+                List<HotelDefectJobIntervalDetail> hotelDefectJobIntervalDetails = _sharedObject.Entity.JobIntervalDetail
                     .Where(interval => string.IsNullOrWhiteSpace(interval.HjbId)).ToList();
 
-                if (list != null)
+                if (hotelDefectJobIntervalDetails != null)
                 {
-                    foreach (HotelDefectJobIntervalDetail listItem in list)
+                    foreach (HotelDefectJobIntervalDetail listItem in hotelDefectJobIntervalDetails)
                     {
                         _sharedObject.Entity.JobIntervalDetail.Remove(listItem);
                     }

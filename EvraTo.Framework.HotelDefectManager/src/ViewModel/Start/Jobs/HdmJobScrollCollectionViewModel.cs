@@ -353,9 +353,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
         {
             // Deletion runs only when the dialog returns an explicit true. Null or false both
             // cancel.
-            VMService.DialogService.Confirm("Are you sure you want to delete selected job?", (obj) =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected job?", (confirmed) =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     // Not awaited, so the dialog callback returns at once, and failures inside
                     // DeleteDefect are not observed here.

@@ -248,9 +248,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
         {
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
-                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", (obj) =>
+                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", (confirmed) =>
                 {
-                    if (obj.HasValue && (bool)obj.Value)
+                    if (confirmed.HasValue && (bool)confirmed.Value)
                     {
                         _ = RefreshDetails(parameter);
                     }
@@ -745,9 +745,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
 
         private void NavigateReopenWorkOrder()
         {
-            VMService.DialogService.Confirm("Are you sure you want to reopen selected defect?", obj =>
+            VMService.DialogService.Confirm("Are you sure you want to reopen selected defect?", confirmed =>
             {
-                if (obj.HasValue && (bool)obj.Value)
+                if (confirmed.HasValue && (bool)confirmed.Value)
                 {
                     var hotelDefectIds = new List<string>()
                     {
