@@ -396,17 +396,17 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 }
             }
         }
-        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection obj)
+        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection inspection)
         {
             // Reset first so a summary that fails every check leaves buttons off and no stale
             // alert shows.
             AreButtonsAccessible = false;
             _isReportCompleted = false;
             AlertMessage = null;
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.TplId) && !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
+            if (inspection != null && !string.IsNullOrWhiteSpace(inspection.TplId) && !string.IsNullOrWhiteSpace(inspection.IalIdReportStatus))
             {
                 // A completed report keeps buttons on but warns that no new findings can be added.
-                if (obj.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Completed))
+                if (inspection.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Completed))
                 {
                     AreButtonsAccessible = true;
                     _isReportCompleted = true;
@@ -417,10 +417,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                     // A report that is not yet completed may be edited only on the side named by
                     // VstReportEditableBy: "V" requires the vessel view, "O" requires the office
                     // view. Any other value leaves buttons off.
-                    AreButtonsAccessible = (obj.VstReportEditableBy == "V" && IsVesselView) || (obj.VstReportEditableBy == "O" && !IsVesselView);
+                    AreButtonsAccessible = (inspection.VstReportEditableBy == "V" && IsVesselView) || (inspection.VstReportEditableBy == "O" && !IsVesselView);
                     // This message is set even when the current side may edit; the view decides
                     // whether to show it.
-                    AlertMessage = string.Format("Currently findings can only be managed by {0}. You can add findings against section from report tab.", obj.VstReportEditableBy == "V" ? "vessel" : "office");
+                    AlertMessage = string.Format("Currently findings can only be managed by {0}. You can add findings against section from report tab.", inspection.VstReportEditableBy == "V" ? "vessel" : "office");
                 }
             }
             else

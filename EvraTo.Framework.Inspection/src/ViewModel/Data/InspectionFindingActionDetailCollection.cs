@@ -298,9 +298,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// </summary>
         protected override Task ExecuteDelete(InspectionFindingActionDetailViewModel item)
         {
-            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", obj =>
+            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", confirmed =>
             {
-                if (obj.HasValue && obj.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     SelectedItem.IsDeleted = true;
                     // With a _defId the deleted flag is saved to the service and the list is
@@ -863,27 +863,27 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// same Is...Selected rule as editing, and a fresh RowIdentifier keeps each added action
         /// distinct.
         /// </summary>
-        private MarineCorrectiveActionDetail GetEntity(InspectionFindingActionDetailViewModel obj)
+        private MarineCorrectiveActionDetail GetEntity(InspectionFindingActionDetailViewModel inspectionFindingActionDetail)
         {
             return new MarineCorrectiveActionDetail()
             {
-                ActionTitle = obj.ActionTitle,
-                Description = obj.Description,
-                DueDate = obj.DueDate,
-                CreatedDate = obj.CreatedDate,
-                VlkIdResponsibility = obj.VlkIdResponsibility,
-                RankId = obj.IsRankSelected ? obj.RankId : null,
-                RankName = obj.IsRankSelected ? obj.RankName : null,
-                RoleId = obj.IsRoleSelected ? obj.RoleId : null,
-                RoleName = obj.IsRoleSelected ? obj.RoleName : null,
-                ThirdPartyPosition = obj.IsPositionSelected ? obj.ThirdPartyPosition : null,
-                VlkIdStatus = obj.VlkIdStatus,
-                Status = obj.Status,
-                LinksCount = obj.LinksCount,
-                ModuleAssociations = obj.ModuleAssociations,
+                ActionTitle = inspectionFindingActionDetail.ActionTitle,
+                Description = inspectionFindingActionDetail.Description,
+                DueDate = inspectionFindingActionDetail.DueDate,
+                CreatedDate = inspectionFindingActionDetail.CreatedDate,
+                VlkIdResponsibility = inspectionFindingActionDetail.VlkIdResponsibility,
+                RankId = inspectionFindingActionDetail.IsRankSelected ? inspectionFindingActionDetail.RankId : null,
+                RankName = inspectionFindingActionDetail.IsRankSelected ? inspectionFindingActionDetail.RankName : null,
+                RoleId = inspectionFindingActionDetail.IsRoleSelected ? inspectionFindingActionDetail.RoleId : null,
+                RoleName = inspectionFindingActionDetail.IsRoleSelected ? inspectionFindingActionDetail.RoleName : null,
+                ThirdPartyPosition = inspectionFindingActionDetail.IsPositionSelected ? inspectionFindingActionDetail.ThirdPartyPosition : null,
+                VlkIdStatus = inspectionFindingActionDetail.VlkIdStatus,
+                Status = inspectionFindingActionDetail.Status,
+                LinksCount = inspectionFindingActionDetail.LinksCount,
+                ModuleAssociations = inspectionFindingActionDetail.ModuleAssociations,
                 RowIdentifier = Guid.NewGuid(),
-                ActionType = obj.ActionType,
-                ActionTypeId = obj.ActionTypeId
+                ActionType = inspectionFindingActionDetail.ActionType,
+                ActionTypeId = inspectionFindingActionDetail.ActionTypeId
             };
         }
         #endregion GetEntity

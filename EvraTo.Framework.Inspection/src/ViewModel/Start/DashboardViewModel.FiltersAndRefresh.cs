@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         private void GroupInspectionTypeByInspectionHeader(List<InspectionTypeDetail> inspectionTypeFilterList)
         {
             List<string> inspectionTypeHeaderNames = null;
-            List<TreeViewFilterItem> list = new List<TreeViewFilterItem>();
+            List<TreeViewFilterItem> treeViewFilterItems = new List<TreeViewFilterItem>();
 
             if (inspectionTypeFilterList != null && inspectionTypeFilterList.Any())
             {
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                         innerlist.Add(new TreeViewFilterItem(NavigationContext, childItems, typeHeaderName, by));
                     }
 
-                    list.Add(new TreeViewFilterItem(NavigationContext, innerlist, inspectionTypeHeaderName, headerId));
+                    treeViewFilterItems.Add(new TreeViewFilterItem(NavigationContext, innerlist, inspectionTypeHeaderName, headerId));
                 }
             }
 
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             // The old items are cleared before the new tree is loaded, so reloads do not stack
             // items.
             HeaderTypeInspectionTypeTree.Cleanup();
-            HeaderTypeInspectionTypeTree.CreateFilter(list);
+            HeaderTypeInspectionTypeTree.CreateFilter(treeViewFilterItems);
             // The handler is added on every rebuild while the tree object is reused, so after N
             // rebuilds an apply would run SetInspectionTypeIdList N times unless Cleanup detaches
             // it.

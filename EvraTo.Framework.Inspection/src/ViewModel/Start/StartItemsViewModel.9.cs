@@ -32,18 +32,18 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             // selected list without calling the service.
             if (IsInDesignMode)
             {
-                var list = GetInspectionList();
+                var inspectionList = GetInspectionList();
 
                 if (SelectedItem is null)
                 {
-                    SelectedItem = list.FirstOrDefault();
+                    SelectedItem = inspectionList.FirstOrDefault();
                 }
 
                 var pagedResponse = new PagedResponse<List<VesselInspectionMenuItem>>();                
                 pagedResponse.TotalPages = 1;
                 // Fixed page size for design-time data only.
                 pagedResponse.PageSize = 65;
-                return new ScrollResult<List<VesselInspectionItemViewModel>>(list, pagedResponse.TotalPages, pagedResponse.TotalRecords,
+                return new ScrollResult<List<VesselInspectionItemViewModel>>(inspectionList, pagedResponse.TotalPages, pagedResponse.TotalRecords,
                                                                             pagedResponse.PageSize, pagedResponse.PageNumber);
             }
             else

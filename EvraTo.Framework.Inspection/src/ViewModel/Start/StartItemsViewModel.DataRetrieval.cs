@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
             // Returns a fixed set of three hard-coded inspection items built from literal values,
             // not data from a service.
-            var list = new List<VesselInspectionItemViewModel>();
+            var inspectionList = new List<VesselInspectionItemViewModel>();
 
-            list.Add(new VesselInspectionItemViewModel(
+            inspectionList.Add(new VesselInspectionItemViewModel(
                 new VesselInspectionMenuItem()
                 {
                     CompanyName = "Indian Ocean MOU",
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 InspectionType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionTypes.PSC//PSC
             });
 
-            list.Add(new VesselInspectionItemViewModel(
+            inspectionList.Add(new VesselInspectionItemViewModel(
                 new VesselInspectionMenuItem()
                 {
                     CompanyName = "Harbor Ship Management",
@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 InspectionType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionTypes.VIR
             });
 
-            list.Add(new VesselInspectionItemViewModel(
+            inspectionList.Add(new VesselInspectionItemViewModel(
                 new VesselInspectionMenuItem()
                 {
                     CompanyName = "STATOIL",
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
             #endregion
 
-            return list;
+            return inspectionList;
         }
 
         #endregion

@@ -305,15 +305,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                         if (node < 5)
                             continue;
 
-                        var text = paragraphNode.InnerText;
+                        var innerText = paragraphNode.InnerText;
                         // Paragraphs are skipped until one contains digits. That paragraph is
                         // taken as the first finding number and starts the table. Only the digits
                         // are kept, so "No. 7" reads as 7.
                         if (!startOfTable)
                         {
                             int findingNumber = 0;
-                            text = new string(text.Where(c => char.IsDigit(c)).ToArray());
-                            startOfTable = int.TryParse(text, out findingNumber);
+                            innerText = new string(innerText.Where(c => char.IsDigit(c)).ToArray());
+                            startOfTable = int.TryParse(innerText, out findingNumber);
                             if (!startOfTable)
                             {
                                 continue;
@@ -331,8 +331,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                         if (index == 0)
                         {
                             int findingNumber = 0;
-                            text = new string(text.Where(c => char.IsDigit(c)).ToArray());
-                            var isNumber = int.TryParse(text, out findingNumber);
+                            innerText = new string(innerText.Where(c => char.IsDigit(c)).ToArray());
+                            var isNumber = int.TryParse(innerText, out findingNumber);
                             // Leaving through continue here does not advance index, so paragraphs
                             // without digits are skipped until the next finding number appears.
                             if (!isNumber)
@@ -342,21 +342,21 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                             finding = new InspectionFindingLite();
                             // Reference numbers are left-padded to three digits. Example: "7"
                             // becomes "007" and "12" becomes "012".
-                            while (text.Length < 3)
+                            while (innerText.Length < 3)
                             {
-                                text = $"0{text}";
+                                innerText = $"0{innerText}";
                             }
                             finding.DateIssued = parsedDate;
-                            finding.InspectionReferenceNo = text;
+                            finding.InspectionReferenceNo = innerText;
                         }
-                        if (index == 1 && !string.IsNullOrWhiteSpace(text))
+                        if (index == 1 && !string.IsNullOrWhiteSpace(innerText))
                         {
-                            finding.Description = text;
+                            finding.Description = innerText;
                         }
-                        if (index == 2 && !string.IsNullOrWhiteSpace(text))
+                        if (index == 2 && !string.IsNullOrWhiteSpace(innerText))
                         {
                             int findingSection = 0;
-                            var isNumber = int.TryParse(text, out findingSection);
+                            var isNumber = int.TryParse(innerText, out findingSection);
                             // A section that is not a whole number also skips index++. The next
                             // paragraph is then read as the section again, which shifts the
                             // four-cell rhythm.
@@ -366,17 +366,17 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                             }
                             // Areas are matched by the start of their trimmed name, so section "1"
                             // also matches an area named "10 ...". The first match wins.
-                            var area = await CallGetRiskAssessmentArea(inspection.VesselId, text);
+                            var area = await CallGetRiskAssessmentArea(inspection.VesselId, innerText);
                             if (area != null)
                             {
                                 finding.RiskAssessmentAreaName = area.Name;
                                 finding.RiskAssessmentAreaId = area.NtyId;
                             }
                         }
-                        if (index == 3 && !string.IsNullOrWhiteSpace(text))
+                        if (index == 3 && !string.IsNullOrWhiteSpace(innerText))
                         {
                             DateTime findingDate = DateTime.MinValue;
-                            var isDate = DateTime.TryParse(text, out findingDate);
+                            var isDate = DateTime.TryParse(innerText, out findingDate);
                             // A due date that does not parse also skips index++, so the paragraph
                             // after it is tried as the due date.
                             if (!isDate)
@@ -585,10 +585,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
         }
         private DateTime ConvertCellValuetoDateTime(string value)
         {
-            double num = 0;
-            double.TryParse(value, out num);
+            double oaDate = 0;
+            double.TryParse(value, out oaDate);
             // FromOADate treats 0 as 30 Dec 1899. Example: 45000 gives 15 Mar 2023.
-            return DateTime.FromOADate(num);
+            return DateTime.FromOADate(oaDate);
         }
         private async Task<bool> SaveImportedInspection(Contracts.DtoClasses.Inspection inspection, List<InspectionFindingLite> findings)
         {

@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Crew
             
             var crewNames = new[] { "Jimmy", "Henry", "Bobby" };
             var crewRanks = new[] { "Master", "C/O","Ch/Eng"};
-            var dateTime = DateTime.Now;
+            var now = DateTime.Now;
             Random random = new Random();
 
             // crewRanks is indexed with the same i, so it must hold at least as many entries as
@@ -71,13 +71,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Crew
                 var crew = new CrewDetails();
                 crew.Name = crewNames[i];
                 crew.Rank = crewRanks[i];
-                crew.FromDate = dateTime;
+                crew.FromDate = now;
                 // ToDate is five months after this member's FromDate plus 1 to 9 extra days, since
                 // Random.Next excludes the upper bound.
-                crew.ToDate = dateTime.AddMonths(5).AddDays(random.Next(1, 10));
+                crew.ToDate = now.AddMonths(5).AddDays(random.Next(1, 10));
                 // Each following member starts 1 to 9 days after the previous one, so FromDate
                 // never decreases down the list.
-                dateTime = dateTime.AddDays(random.Next(1, 10));
+                now = now.AddDays(random.Next(1, 10));
                 CrewList.Add(crew);
             }
         }

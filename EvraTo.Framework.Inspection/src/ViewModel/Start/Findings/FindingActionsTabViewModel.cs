@@ -203,25 +203,25 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         /// Adds a copy of the received action rather than the sent instance. The copy does not
         /// carry an identity from the sender beyond the listed fields.
         /// </summary>
-        private void SetActionList(FindingActionLite obj)
+        private void SetActionList(FindingActionLite findingActionLite)
         {
-            if (obj != null && this.Actions != null)
+            if (findingActionLite != null && this.Actions != null)
             {
                 this.Actions.Add(new FindingActionLite()
                 {
-                    ActionDate = obj.ActionDate,
-                    ActionDescription = obj.ActionDescription,
-                    DacId = obj.DacId,
-                    FindingId = obj.FindingId,
-                    InspectionId = obj.InspectionId,
-                    IsClear = obj.IsClear,
-                    IsDeleted = obj.IsDeleted,
-                    ReportedBy = obj.ReportedBy,
-                    ReportedByUserId = obj.ReportedByUserId,
-                    UpdatedBy = obj.UpdatedBy,
-                    UpdatedOn = obj.UpdatedOn,
-                    VesselId = obj.VesselId,
-                    VesselName = obj.VesselName
+                    ActionDate = findingActionLite.ActionDate,
+                    ActionDescription = findingActionLite.ActionDescription,
+                    DacId = findingActionLite.DacId,
+                    FindingId = findingActionLite.FindingId,
+                    InspectionId = findingActionLite.InspectionId,
+                    IsClear = findingActionLite.IsClear,
+                    IsDeleted = findingActionLite.IsDeleted,
+                    ReportedBy = findingActionLite.ReportedBy,
+                    ReportedByUserId = findingActionLite.ReportedByUserId,
+                    UpdatedBy = findingActionLite.UpdatedBy,
+                    UpdatedOn = findingActionLite.UpdatedOn,
+                    VesselId = findingActionLite.VesselId,
+                    VesselName = findingActionLite.VesselName
                 });
 
                 this.RaisePropertyChanged(() => this.Actions);

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 LinkCount = RequisitionList.Count + DefectList.Count;
             }
         }
-        private void UnmapLocalRequisition(string obj)
+        private void UnmapLocalRequisition(string orderNumberAndCoyId)
         {
             // The items are copied into a separate collection first because removing from the list
             // being enumerated would throw; the loop walks the copy and removes from the original.
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 {
                     // Every order whose combined number and company key matches is removed, so
                     // duplicates with the same key all go.
-                    if (dt.OrderNumberAndCoyId == obj)
+                    if (dt.OrderNumberAndCoyId == orderNumberAndCoyId)
                     {
                         _requisitionList.Remove(dt);
                     }
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             // last refresh added.
             LinkCount = RequisitionList.Count + DefectList.Count;
         }
-        private void UnmapLocalDefect(string obj)
+        private void UnmapLocalDefect(string defectNo)
         {
             // The defects are copied first so removal from the original list does not break the
             // enumeration.
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 foreach (var dt in defct)
                 {
                     // Matching is by defect number, not by defect id, and every match is removed.
-                    if (dt.DefectNo == obj)
+                    if (dt.DefectNo == defectNo)
                     {
                         _defectList.Remove(dt);
                     }

@@ -186,9 +186,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             base.RaiseCommandChanges();
         }
 
-        private void GetFindingId(string obj)
+        private void GetFindingId(string findingId)
         {
-            _findingId = obj;
+            _findingId = findingId;
         }
         
         private  void InitialiseTabs()

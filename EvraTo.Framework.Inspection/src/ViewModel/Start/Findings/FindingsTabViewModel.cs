@@ -855,8 +855,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
         /// <summary>
         /// Set Buttons Accessibility for current Vessel Inspection
         /// </summary>
-        /// <param name="obj">The object.</param>
-        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection obj)
+        /// <param name="inspection">The object.</param>
+        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection inspection)
         {
             // The state is reset first so that each exit path below sets both values afresh.
             AreButtonsAccessible = false;
@@ -865,11 +865,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
 
             // Without a template id or a report status, no editability rule applies and the
             // buttons stay accessible.
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.TplId) && !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
+            if (inspection != null && !string.IsNullOrWhiteSpace(inspection.TplId) && !string.IsNullOrWhiteSpace(inspection.IalIdReportStatus))
             {
                 // A reviewed report leaves the buttons accessible, but no new findings can be
                 // added, as the alert text says.
-                if (obj.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Reviewed))
+                if (inspection.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Reviewed))
                 {
                     AreButtonsAccessible = true;
                     _isReportReviewed = true;
@@ -880,9 +880,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                     // In an unreviewed report, "V" lets only the vessel view manage findings and
                     // "O" lets only the office view. Any other value leaves the buttons
                     // inaccessible.
-                    AreButtonsAccessible = (obj.VstReportEditableBy == "V" && IsVesselView) || (obj.VstReportEditableBy == "O" && !IsVesselView);
+                    AreButtonsAccessible = (inspection.VstReportEditableBy == "V" && IsVesselView) || (inspection.VstReportEditableBy == "O" && !IsVesselView);
                     // The message names the office for any value other than "V".
-                    AlertMessage = "Currently findings can only be managed by " + (obj.VstReportEditableBy == "V" ? @"vessel." : @"office.") + " You can add findings against section from report tab.";
+                    AlertMessage = "Currently findings can only be managed by " + (inspection.VstReportEditableBy == "V" ? @"vessel." : @"office.") + " You can add findings against section from report tab.";
                 }
             }
             else

@@ -209,18 +209,18 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
             var task = this.GetTabDetails();
         }
 
-        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection obj)
+        private void SetButtonsAccessibility(EvraTo.Contracts.DtoClasses.Inspection inspection)
         {
             this.AreButtonsAccessible = false;
-            if (obj != null &&
-                !string.IsNullOrWhiteSpace(obj.TplId) &&
-                !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
+            if (inspection != null &&
+                !string.IsNullOrWhiteSpace(inspection.TplId) &&
+                !string.IsNullOrWhiteSpace(inspection.IalIdReportStatus))
             {
                  // "V" reports are editable only from the vessel view and "O" reports only outside
                  // it; any other value leaves the buttons off.
-                 AreButtonsAccessible = ((obj.VstReportEditableBy == "V"
+                 AreButtonsAccessible = ((inspection.VstReportEditableBy == "V"
                                                           && base.IsVesselView) ||
-                                                          (obj.VstReportEditableBy == "O"
+                                                          (inspection.VstReportEditableBy == "O"
                                                           && !base.IsVesselView));
             }
             else

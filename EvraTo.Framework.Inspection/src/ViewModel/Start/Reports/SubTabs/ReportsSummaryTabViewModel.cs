@@ -664,22 +664,22 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
         /// VstReportEditableBy may edit: "V" is the vessel view and "O" is the office view. Any
         /// other code locks both sides.
         /// </summary>
-        private void SetButtonsAccessibility(Contracts.DtoClasses.Inspection obj)
+        private void SetButtonsAccessibility(Contracts.DtoClasses.Inspection inspection)
         {
             AreButtonsAccessible = false;
 
-            if (obj != null && !string.IsNullOrWhiteSpace(obj.TplId) && !string.IsNullOrWhiteSpace(obj.IalIdReportStatus))
+            if (inspection != null && !string.IsNullOrWhiteSpace(inspection.TplId) && !string.IsNullOrWhiteSpace(inspection.IalIdReportStatus))
             {
-                if (obj.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Complete))
+                if (inspection.IalIdReportStatus == EnumsHelper.GetKeyValue(InspectionManagerReportStatus.Complete))
                 {
                     AreButtonsAccessible = false;
                     AlertMessage = "As the review is complete, report details cannot be modified.";
                 }
                 else
                 {
-                    AreButtonsAccessible = (obj.VstReportEditableBy == "V" && IsVesselView) || ((obj.VstReportEditableBy == "O" && !IsVesselView));
+                    AreButtonsAccessible = (inspection.VstReportEditableBy == "V" && IsVesselView) || ((inspection.VstReportEditableBy == "O" && !IsVesselView));
                     AlertMessage = "Currently report details and findings can only be modified by " +
-                                    (obj.VstReportEditableBy == "V" ? "vessel." : "office.");
+                                    (inspection.VstReportEditableBy == "V" ? "vessel." : "office.");
                 }
             }
             else

@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
 
         #region Event Handlers
 
-        private void RefreshPhotographs(EntityChangedMessage<DocumentDetailViewModel> obj)
+        private void RefreshPhotographs(EntityChangedMessage<DocumentDetailViewModel> message)
         {
             var refreshTask = GetSectionPhotographs();
             // Tells the other tabs to refresh once the photograph reload has started. It does not
