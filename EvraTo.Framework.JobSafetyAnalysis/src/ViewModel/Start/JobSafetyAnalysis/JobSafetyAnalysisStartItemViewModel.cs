@@ -647,7 +647,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             // Determine if the Task is Overdure for Closure
             if (_jsaSummaryTab != null && _jsaSummaryTab.SelectedJSADetails != null && 
                     _jsaSummaryTab.SelectedJSADetails.Status == EnumsHelper.GetDescription(JSAStatus.Approved) &&
-                    _jsaSummaryTab.SelectedJSADetails.EstimatedEndDate is DateTime dateTime && dateTime < DateTime.Now.Date) {
+                    _jsaSummaryTab.SelectedJSADetails.EstimatedEndDate is DateTime estimatedEndDate && estimatedEndDate < DateTime.Now.Date) {
                 // An approved job is overdue only when its estimated end date falls before today's
                 // date. An end date of yesterday is overdue, while an end date of today is not. A
                 // null end date never counts as overdue.

@@ -129,11 +129,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             }
         }
 
-        private void ApproveAction(bool? obj)
+        private void ApproveAction(bool? confirmed)
         {
             // Only an explicit OK continues to approval; Cancel and a dialog closed without a
             // choice (null) both send the "RANotAdequate" message instead.
-            if (obj.HasValue && obj.Value)
+            if (confirmed.HasValue && confirmed.Value)
                 VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext,
                     new JSANavigationParameter { JobId = SelectedItem.JobId, status = Enumerations.Vessel.JSAStatus.WaitingForApproval, sharedObject = SelectedItem });
             else

@@ -257,11 +257,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         /// Dialog callback for the high-risk approval warning. It reads the selection again when
         /// the dialog closes rather than holding on to what was selected when it opened.
         /// </summary>
-        private void ApproveAction(bool? obj)
+        private void ApproveAction(bool? confirmed)
         {
             var selectedItem = IsOfficeApprovalPendingSelected ? SelectedOfficeApprovalDetail : IsVesselApprovalPendingSelected ? SelectedVesselApprovalDetail : null;
 
-            if (obj == true)
+            if (confirmed == true)
             {
                 VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
                 {
@@ -825,9 +825,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             {
                 // Submitting locks the job against edits, so a second Yes/No confirmation is
                 // always required before the service call.
-                VMService.DialogService.Confirm("Please note , you cannot edit job once submitted for approval. \nSelect Yes to submit for approval.", (obj) =>
+                VMService.DialogService.Confirm("Please note , you cannot edit job once submitted for approval. \nSelect Yes to submit for approval.", (confirmed) =>
                 {
-                    if (obj == true)
+                    if (confirmed == true)
                     {
                         _ = SubmitForApproval();
                     }
@@ -843,9 +843,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         {
             if (value == true)
             {
-                VMService.DialogService.Confirm("Please note , you cannot edit job once submitted for approval. \nSelect Yes to submit for approval.", (obj) =>
+                VMService.DialogService.Confirm("Please note , you cannot edit job once submitted for approval. \nSelect Yes to submit for approval.", (confirmed) =>
                 {
-                    if (obj == true)
+                    if (confirmed == true)
                     {
                         _ = SubmitForApproval();
                     }
@@ -929,9 +929,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 
         private void SentToOffice()
         {            
-            VMService.DialogService.Confirm("Please note , you cannot edit job once sent to office for approval. \nSelect Yes to send to office.", (obj) =>
+            VMService.DialogService.Confirm("Please note , you cannot edit job once sent to office for approval. \nSelect Yes to send to office.", (confirmed) =>
             {
-                if (obj == true)
+                if (confirmed == true)
                 {
                     _ = SentToOfficeApproval();
                 }

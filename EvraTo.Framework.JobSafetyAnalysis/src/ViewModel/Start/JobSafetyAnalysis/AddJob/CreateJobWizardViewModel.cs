@@ -692,9 +692,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                     item.JahId = null;
                     if (item.FurtherControlMeasure != null && item.FurtherControlMeasure.Any())
                     {
-                        foreach(var item1 in item.FurtherControlMeasure)
+                        foreach(var furtherControlMeasure in item.FurtherControlMeasure)
                         {
-                            item1.JfmId = null;
+                            furtherControlMeasure.JfmId = null;
                         }
                     }
                 }
@@ -707,14 +707,14 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                     item.JraId = null;
                     if (item.HazardList != null && item.HazardList.Any())
                     {
-                        foreach (var item2 in item.HazardList)
+                        foreach (var hazard in item.HazardList)
                         {
-                            item2.JahId = null;
-                            if (item2.FurtherControlMeasure != null && item2.FurtherControlMeasure.Any())
+                            hazard.JahId = null;
+                            if (hazard.FurtherControlMeasure != null && hazard.FurtherControlMeasure.Any())
                             {
-                                foreach(var item3 in item2.FurtherControlMeasure)
+                                foreach(var furtherControlMeasure in hazard.FurtherControlMeasure)
                                 {
-                                    item3.JfmId = null;
+                                    furtherControlMeasure.JfmId = null;
                                 }
                             }
                         }

@@ -522,9 +522,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             {
                 VMService.DialogService.Confirm(
                     "Are you sure to remove the selected crew ?",
-                    (obj) =>
+                    (confirmed) =>
                     {
-                        if (obj != null && obj.Value)
+                        if (confirmed != null && confirmed.Value)
                         {
                             if (CrewItems != null)
                             {

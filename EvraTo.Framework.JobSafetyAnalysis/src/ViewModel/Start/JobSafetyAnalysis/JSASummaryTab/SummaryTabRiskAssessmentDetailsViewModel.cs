@@ -647,9 +647,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                    if((WorkActivityList.Any(x=>x.RiskArea== "Additional Job Hazards")) || WorkActivityList.Where(x=>x.RiskArea!= "Additional Job Hazards" && !x.IsDeleted && x.ActiveHazards.Count>1).Count()>0 || WorkActivityList.Where(x => x.RagId == SelectedWorkActivity.RagId && !x.IsDeleted).FirstOrDefault().ActiveHazards.Count > 1)
                     {
                         // All risk activiites visible
-                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", (obj) =>
+                        VMService.DialogService.Confirm("Are you sure to de-activate the selected hazard ?", (confirmed) =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 var task = ChangeHazardStatus();
                             }
@@ -665,9 +665,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 {
                     if (!IsActivated)  // Activate the RA first selected menu option - activate
                     {
-                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", (obj) =>
+                        VMService.DialogService.Confirm("Are you sure to re-activate the selected hazard ?", (confirmed) =>
                         {
-                            if (obj.HasValue && obj.Value)
+                            if (confirmed.HasValue && confirmed.Value)
                             {
                                 var task = ChangeHazardStatus();
                             }
@@ -870,9 +870,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             // last entry with hazards.
             if (WorkActivityList.Any(x => x.RiskArea == "Additional Job Hazards") || WorkActivityList.Where(x => x.RiskArea != "Additional Job Hazards" && x.ActiveHazards!=null && x.ActiveHazards.Count>0).Count()>1)
             {
-                    VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", (obj) =>
+                    VMService.DialogService.Confirm("Are you sure to unmap the selected risk assessment ?", (confirmed) =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             var task = RemoveSelectedRA();
                         }
@@ -1082,9 +1082,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             // one. HazardCount reflects whichever list is shown, active or de-activated.
             if (WorkActivityList.Any(x => x.RiskArea != "Additional Job Hazards") || HazardCount >1)
             {
-                VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", (obj) =>
+                VMService.DialogService.Confirm("Are you sure to remove the selected additional hazard ?", (confirmed) =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         var task = RemoveSelectedHazard();
                     }

@@ -132,7 +132,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         #region Function
         private void SetTaskBreakdownStatusFilter()
         {
-            List<Lookup> list = new List<Lookup>
+            List<Lookup> lookups = new List<Lookup>
             {
                 new Lookup
                 {
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 }
             };
 
-            TaskStatusFilter = new SpecialisedObservableCollection<Lookup>(NavigationContext, list);
+            TaskStatusFilter = new SpecialisedObservableCollection<Lookup>(NavigationContext, lookups);
             // Defaults the filter to All; this assignment triggers FilterList through the setter.
             SelectedTaskStatus = TaskStatusFilter.FirstOrDefault(x => x.Identifier == TaskBreakdownStatus.All.GetKeyValue());
         }
