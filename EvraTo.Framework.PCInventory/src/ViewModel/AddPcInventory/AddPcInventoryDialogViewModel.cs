@@ -896,9 +896,9 @@ namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
                     collection1 = mosDisplay.Get();
                     if (collection1 != null)
                     {
-                        foreach (ManagementObject obj in collection1)
+                        foreach (ManagementObject managementObject in collection1)
                         {
-                            foreach (PropertyData prop2 in obj.Properties)
+                            foreach (PropertyData prop2 in managementObject.Properties)
                             {
                                 if (prop2.Name == "Description")
                                 {
@@ -921,9 +921,9 @@ namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
                     collection2 = mosMonitor.Get();
                     if (collection2 != null)
                     {
-                        foreach (ManagementObject obj in collection2)
+                        foreach (ManagementObject managementObject in collection2)
                         {
-                            foreach (PropertyData prop2 in obj.Properties)
+                            foreach (PropertyData prop2 in managementObject.Properties)
                             {
                                 if (prop2.Name == "Name")
                                 {
@@ -945,9 +945,9 @@ namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
                     collection3 = mosKeyboard.Get();
                     if (collection3 != null)
                     {
-                        foreach (ManagementObject obj in collection3)
+                        foreach (ManagementObject managementObject in collection3)
                         {
-                            foreach (PropertyData prop2 in obj.Properties)
+                            foreach (PropertyData prop2 in managementObject.Properties)
                             {
                                 if (prop2.Name == "Name")
                                 {

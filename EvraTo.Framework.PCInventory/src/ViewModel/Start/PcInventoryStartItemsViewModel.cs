@@ -1316,7 +1316,7 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
                 ManagementObjectSearcher NetworkIDsearcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter");
                 // The flag makes the outer loop stop at the first adapter whose NetEnabled is
                 // true. Its MAC address is the one recorded.
-                int flag = 0;
+                int enabledAdapterFound = 0;
                 ManagementObjectCollection networkCol = null;
 
                 try
@@ -1339,12 +1339,12 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
                                 if (pd.Value != null && (bool)pd.Value)
                                 {
                                     InventoryDetail.NetMac = queryObj["MACAddress"] != null ? queryObj["MACAddress"].ToString() : null;
-                                    flag = 1;
+                                    enabledAdapterFound = 1;
                                     break;
                                 }
                             }
                         }
-                        if (flag == 1)
+                        if (enabledAdapterFound == 1)
                         {
                             break;
                         }
@@ -1581,11 +1581,11 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
             return host.AddressList;
         }
 
-        private void RefreshInventory(PCInventoryNavParameter obj)
+        private void RefreshInventory(PCInventoryNavParameter pcInventoryNavParameter)
         {
             // The id is stored so that the reload reselects that record. A message without PciId
             // clears it, and the first row is selected instead.
-            _pciId = obj.PciId;
+            _pciId = pcInventoryNavParameter.PciId;
             Refresh();
         }
 
