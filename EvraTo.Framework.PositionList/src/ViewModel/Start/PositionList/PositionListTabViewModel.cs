@@ -2618,10 +2618,10 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
             }
         }
 
-        private void OnFilterChanged(EntityChangedMessage<VesselPreviewFilter> obj)
+        private void OnFilterChanged(EntityChangedMessage<VesselPreviewFilter> message)
         {
-            if (obj != null)
-                _vesselPreviewFilter = obj.Entity;
+            if (message != null)
+                _vesselPreviewFilter = message.Entity;
         }
 
         /// <summary>

@@ -633,9 +633,9 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
 
         private List<MenuItem> GetActions()
         {
-            var list = new List<MenuItem>();
+            var actions = new List<MenuItem>();
 
-            return list;
+            return actions;
         }
 
     }
