@@ -70,10 +70,10 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.Tabs
             VMService.DialogService.Confirm("Are you sure you want to unmap selected system area(s)", SaveUnMappedSystemArea);
         }
 
-        private void SaveUnMappedSystemArea(bool? obj)
+        private void SaveUnMappedSystemArea(bool? confirmed)
         {
             // A null result counts as a refusal as well as false.
-            if (obj.HasValue && obj.Value)
+            if (confirmed.HasValue && confirmed.Value)
             {
                 // Fire-and-forget so the dialog callback returns at once; errors other than
                 // cancellation are not observed here.

@@ -109,10 +109,10 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.TypeMaintainer.Tabs
             VMService.DialogService.Confirm("Are you sure you want to unmap selected system area(s)", SaveUnMappedSystemArea);
         }
 
-        private void SaveUnMappedSystemArea(bool? obj)
+        private void SaveUnMappedSystemArea(bool? confirmed)
         {
             // A null result (dialog closed without choosing) is treated the same as No.
-            if (obj.HasValue && obj.Value)
+            if (confirmed.HasValue && confirmed.Value)
             {
                 // Fire-and-forget because the confirm dialog calls back synchronously; errors
                 // other than cancellation are not caught by this call.
