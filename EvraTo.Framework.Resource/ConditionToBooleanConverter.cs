@@ -26,13 +26,13 @@ namespace EvraTo.Framework.Resource
                 return Default;
             }
 
-            string text = System.Convert.ToString(value, CultureInfo.InvariantCulture);
-            if (Contains(FalseConditionValues, text))
+            string valueText = System.Convert.ToString(value, CultureInfo.InvariantCulture);
+            if (Contains(FalseConditionValues, valueText))
             {
                 return false;
             }
 
-            if (Contains(TrueConditionValues, text))
+            if (Contains(TrueConditionValues, valueText))
             {
                 return true;
             }

@@ -55,14 +55,14 @@ namespace EvraTo.Framework.Resource.Controls
                 return;
             }
 
-            var text = new FrameworkElementFactory(typeof(TextBlock));
-            text.SetBinding(TextBlock.TextProperty, new Binding(DataMemberBinding.Path?.Path ?? string.Empty) { StringFormat = DataFormatString });
+            var textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
+            textBlockFactory.SetBinding(TextBlock.TextProperty, new Binding(DataMemberBinding.Path?.Path ?? string.Empty) { StringFormat = DataFormatString });
             var background = new MultiBinding { Converter = new HighlightBrushConverter() };
             background.Bindings.Add(new Binding(DataMemberBinding.Path?.Path ?? string.Empty));
             background.Bindings.Add(new Binding(nameof(HighlightText)) { Source = this });
             background.Bindings.Add(new Binding(nameof(HighlightBrush)) { Source = this });
-            text.SetBinding(TextBlock.BackgroundProperty, background);
-            var template = new DataTemplate { VisualTree = text };
+            textBlockFactory.SetBinding(TextBlock.BackgroundProperty, background);
+            var template = new DataTemplate { VisualTree = textBlockFactory };
             template.Seal();
             CellTemplate = template;
         }

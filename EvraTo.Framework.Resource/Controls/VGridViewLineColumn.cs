@@ -23,13 +23,13 @@ namespace EvraTo.Framework.Resource.Controls
 
         private static DataTemplate CreateLineNumberTemplate()
         {
-            var text = new FrameworkElementFactory(typeof(TextBlock));
-            text.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Right);
+            var textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
+            textBlockFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Right);
             var binding = new MultiBinding { Converter = new LineNumberConverter() };
             binding.Bindings.Add(new Binding());
             binding.Bindings.Add(new Binding("Items") { RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(GridViewDataControl), 1) });
-            text.SetBinding(TextBlock.TextProperty, binding);
-            var template = new DataTemplate { VisualTree = text };
+            textBlockFactory.SetBinding(TextBlock.TextProperty, binding);
+            var template = new DataTemplate { VisualTree = textBlockFactory };
             template.Seal();
             return template;
         }
