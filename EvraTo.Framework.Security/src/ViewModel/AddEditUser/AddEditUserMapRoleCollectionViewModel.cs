@@ -58,15 +58,15 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
         /// When a role turns primary, every other role in the list is cleared; clearing a role
         /// leaves the others as they are.
         /// </summary>
-        void ChangeIsPrimaryAction(UserRoleDetail obj)
+        void ChangeIsPrimaryAction(UserRoleDetail userRoleDetail)
         {
-            if(obj != null)
+            if(userRoleDetail != null)
             {
-                if (obj.IsPrimary == true)
+                if (userRoleDetail.IsPrimary == true)
                 {
                     foreach (UserRoleDetailViewModel item in this.Items)
                     {
-                        if (obj.Identifier != item.Identifier)
+                        if (userRoleDetail.Identifier != item.Identifier)
                         {
                             item.IsPrimary = false;
                         }

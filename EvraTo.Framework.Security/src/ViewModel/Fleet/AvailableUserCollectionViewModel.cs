@@ -32,8 +32,8 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
 
         public void UnMapselectedItems(IEnumerable selectedItems)
         {
-            List<ScrollableUserDetailsViewModel> list = selectedItems.OfType<ScrollableUserDetailsViewModel>().ToList();
-            this.RemoveRange(list);
+            List<ScrollableUserDetailsViewModel> scrollableUserDetails = selectedItems.OfType<ScrollableUserDetailsViewModel>().ToList();
+            this.RemoveRange(scrollableUserDetails);
         }
 
         public void SetFilters(string loginId, string firstName, string lastName, string officeId, string fleetId)
@@ -49,8 +49,8 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet
 
         public void MapItems(System.Collections.IEnumerable selectedItems)
         {
-            List<ScrollableUserDetailsViewModel> list = selectedItems.OfType<ScrollableUserDetailsViewModel>().ToList();
-            foreach (ScrollableUserDetailsViewModel item in list)
+            List<ScrollableUserDetailsViewModel> scrollableUserDetails = selectedItems.OfType<ScrollableUserDetailsViewModel>().ToList();
+            foreach (ScrollableUserDetailsViewModel item in scrollableUserDetails)
             {
                 bool any = Items.Any((ScrollableUserDetailsViewModel x) => x.Entity.Identifier == item.Entity.Identifier);
                 if (!any)

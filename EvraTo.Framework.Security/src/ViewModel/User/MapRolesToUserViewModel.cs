@@ -259,13 +259,13 @@ namespace EvraTo.Framework.Security.ViewModel.User
         /// different identifier is cleared. Unchecking a primary does not pick another, and
         /// ValidateRoleList catches that at save.
         /// </summary>
-        private void ChangeIsPrimaryAction(MappingDetails obj)
+        private void ChangeIsPrimaryAction(MappingDetails mappingDetails)
         {
-            if (obj != null && obj.IsPrimary)
+            if (mappingDetails != null && mappingDetails.IsPrimary)
             {
                 foreach (var role in MappedRoleRights)
                 {
-                    if (obj.Identifier != role.Identifier)
+                    if (mappingDetails.Identifier != role.Identifier)
                     {
                         role.IsPrimary = false;
                     }

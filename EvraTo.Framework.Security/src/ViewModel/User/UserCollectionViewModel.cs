@@ -640,9 +640,9 @@ namespace EvraTo.Framework.Security.ViewModel.User
             {
                 if (_isVesselApplication && _siteInfo != null)
                 {
-                    VMService.DialogService.Confirm("Are you sure you want to change user site?", (obj) =>
+                    VMService.DialogService.Confirm("Are you sure you want to change user site?", (confirmed) =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             var task = SaveUserSiteDetails();
                         }
@@ -704,9 +704,9 @@ namespace EvraTo.Framework.Security.ViewModel.User
             }
             else
             {
-                VMService.DialogService.Confirm("Are you sure you want to reset user password?", (obj) =>
+                VMService.DialogService.Confirm("Are you sure you want to reset user password?", (confirmed) =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         var task = ResetPasswordAsync();
                     }

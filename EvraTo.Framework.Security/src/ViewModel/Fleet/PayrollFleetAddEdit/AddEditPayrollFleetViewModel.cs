@@ -368,18 +368,18 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PayrollFleetAddEdit
 
         public override bool Validate()
         {
-            bool flag = true;
+            bool hasMappedVessel = true;
             // An empty or missing mapped list fails validation with an alert. At least one vessel
             // is required.
             if (MappedVesselList == null || (MappedVesselList != null && !(MappedVesselList.Any())))
             {
                 VMService.DialogService.AlertOnUI(Common.Model.MessageType.Error, "At least one vessel should be mapped.");
-                flag = false;
+                hasMappedVessel = false;
             }
 
             // The non-short-circuit & makes the base and flag checks always run. A null fleet
             // detail makes the result false.
-            return base.Validate() & flag & (ExistingPayrollFleetDetail != null && ExistingPayrollFleetDetail.Validate());
+            return base.Validate() & hasMappedVessel & (ExistingPayrollFleetDetail != null && ExistingPayrollFleetDetail.Validate());
         }
         /// <summary>
         /// Edits to the fleet detail can change its dirty state, so Save's availability is
