@@ -296,9 +296,9 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel
         }
         #endregion
 
-        private void UpdateStatus(WeeklyMinutesDetails obj)
+        private void UpdateStatus(WeeklyMinutesDetails weeklyMinutesDetails)
         {
-            WeeklyMinutesDateStatus = new WeeklyMinutesDetailsViewModel(obj, NavigationContext);
+            WeeklyMinutesDateStatus = new WeeklyMinutesDetailsViewModel(weeklyMinutesDetails, NavigationContext);
         }
 
 
