@@ -359,9 +359,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             // dismissed dialog leaves the data untouched and skips the refresh.
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
-                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", obj =>
+                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", confirmed =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         // Fire-and-forget: exceptions from RefreshDetails are not observed here,
                         // and Refresh returns before loading completes.

@@ -384,9 +384,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             // declined, the current data stays as it is.
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
-                this.VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", (obj) =>
+                this.VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", (confirmed) =>
                 {
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         RefreshDetails(parameter);
                     }

@@ -299,12 +299,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         {
             if (OnboardCrewList != null && OnboardCrewList.Any())
             {
-                var flag = IsSelectAllRecords;
+                var isSelectAllRecords = IsSelectAllRecords;
                 foreach (var crew in OnboardCrewList.ToList())
                 {
-                    crew.IsChecked = flag;
+                    crew.IsChecked = isSelectAllRecords;
                 }
-                IsAllSignOff = flag;
+                IsAllSignOff = isSelectAllRecords;
             }
         }
 

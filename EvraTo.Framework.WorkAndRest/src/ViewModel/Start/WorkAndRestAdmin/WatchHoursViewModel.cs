@@ -76,9 +76,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // confirms. If the user declines, the old department stays and nothing reloads.
                 if (NavigationContext != null && NavigationContext.IsDirty)
                 {
-                    VMService.DialogService.Confirm("Are you sure you want to change department? You will lose any unsaved data.", obj =>
+                    VMService.DialogService.Confirm("Are you sure you want to change department? You will lose any unsaved data.", confirmed =>
                     {
-                        if (obj.HasValue && obj.Value)
+                        if (confirmed.HasValue && confirmed.Value)
                         {
                             // The schedule reloads only when the value really changed. Picking the
                             // same department again does nothing.

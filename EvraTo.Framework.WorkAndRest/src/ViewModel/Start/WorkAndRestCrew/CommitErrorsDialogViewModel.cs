@@ -541,12 +541,12 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             }
         }
 
-        private void UpdateComment(Dictionary<string, object> obj)
+        private void UpdateComment(Dictionary<string, object> commentParameters)
         {
             // The casts throw if either key is missing or holds another type. The comment may be
             // null, and a null comment is treated as blank.
-            CrewMonthHistoryResponseViewModel day = (CrewMonthHistoryResponseViewModel)obj["CrewMonthHistoryParameter"];
-            string comment = (string)obj["Comment"];
+            CrewMonthHistoryResponseViewModel day = (CrewMonthHistoryResponseViewModel)commentParameters["CrewMonthHistoryParameter"];
+            string comment = (string)commentParameters["Comment"];
             if (this.MonthlyComments != null && this.MonthlyComments.Any() && day != null && this.MonthlyComments.FirstOrDefault() != null)
             {
                 // The day is matched by calendar day only. The matching slot in the month row is

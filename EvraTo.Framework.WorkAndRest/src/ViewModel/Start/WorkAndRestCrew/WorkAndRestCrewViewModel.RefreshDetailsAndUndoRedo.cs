@@ -488,10 +488,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             if (NavigationContext != null && NavigationContext.IsDirty)
             {
                 //If yes, ask the user to confirm if he wants to move to another tab and lose any unsaved data
-                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", obj =>
+                VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", confirmed =>
                 {
                     //If user confirms to move, unload this tab and load new one
-                    if (obj.HasValue && obj.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         RefreshDetails(parameter);
                     }
