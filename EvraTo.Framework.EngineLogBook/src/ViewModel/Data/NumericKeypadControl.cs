@@ -223,7 +223,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 
             string text = this.DisplayText + digit;
             // The 15 character limit is checked on the raw text; MaxLength is not used here.
-            // Storing num.ToString() drops leading zeros, so "0" then 5 gives "5", while "2.5"
+            // Storing parsedNumber.ToString() drops leading zeros, so "0" then 5 gives "5", while "2.5"
             // then 0 gives "2.50".
             if (decimal.TryParse(text, out parsedNumber) && text.Length <= 15)
             {

@@ -1314,7 +1314,7 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
                 }
 
                 ManagementObjectSearcher NetworkIDsearcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter");
-                // The flag makes the outer loop stop at the first adapter whose NetEnabled is
+                // enabledAdapterFound makes the outer loop stop at the first adapter whose NetEnabled is
                 // true. Its MAC address is the one recorded.
                 int enabledAdapterFound = 0;
                 ManagementObjectCollection networkCol = null;
