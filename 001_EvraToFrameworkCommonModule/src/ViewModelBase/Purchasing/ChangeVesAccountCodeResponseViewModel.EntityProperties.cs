@@ -51,9 +51,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.AccId;
                 }
@@ -65,11 +64,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.AccId, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.AccId, value))
                     {
                         this.Entity.AccId = value;
                         base.AddConditionalIsDirty();
@@ -82,9 +79,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.CoyId;
                 }
@@ -96,11 +92,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.CoyId, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.CoyId, value))
                     {
                         this.Entity.CoyId = value;
                         base.AddConditionalIsDirty();
@@ -113,9 +107,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdOrderNo;
                 }
@@ -127,11 +120,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdOrderNo, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdOrderNo, value))
                     {
                         this.Entity.OrdOrderNo = value;
                         base.AddConditionalIsDirty();
@@ -144,9 +135,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdAuxgen1;
                 }
@@ -158,11 +148,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdAuxgen1, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdAuxgen1, value))
                     {
                         this.Entity.OrdAuxgen1 = value;
                         base.AddConditionalIsDirty();
@@ -175,9 +163,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdAuxgen3;
                 }
@@ -189,11 +176,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdAuxgen3, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdAuxgen3, value))
                     {
                         this.Entity.OrdAuxgen3 = value;
                         base.AddConditionalIsDirty();
@@ -206,9 +191,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdAuxvessel;
                 }
@@ -220,11 +204,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdAuxvessel, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdAuxvessel, value))
                     {
                         this.Entity.OrdAuxvessel = value;
                         base.AddConditionalIsDirty();
@@ -237,9 +219,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdRank;
                 }
@@ -251,11 +232,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdRank, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdRank, value))
                     {
                         this.Entity.OrdRank = value;
                         base.AddConditionalIsDirty();
@@ -268,9 +247,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdClaims;
                 }
@@ -282,11 +260,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdClaims, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdClaims, value))
                     {
                         this.Entity.OrdClaims = value;
                         base.AddConditionalIsDirty();
@@ -299,9 +275,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdSeasonal;
                 }
@@ -313,11 +288,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdSeasonal, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdSeasonal, value))
                     {
                         this.Entity.OrdSeasonal = value;
                         base.AddConditionalIsDirty();
@@ -330,9 +303,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                bool hasEntity = this.Entity != null;
                 string result;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
                     result = this.Entity.OrdNationality;
                 }
@@ -344,11 +316,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
             set
             {
-                bool hasEntity = this.Entity != null;
-                if (hasEntity)
+                if (this.Entity != null)
                 {
-                    bool valueChanged = !object.Equals(this.Entity.OrdNationality, value);
-                    if (valueChanged)
+                    if (!object.Equals(this.Entity.OrdNationality, value))
                     {
                         this.Entity.OrdNationality = value;
                         base.AddConditionalIsDirty();

@@ -19,9 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.OrdOrderName;
 				}
@@ -33,11 +32,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.OrdOrderName, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.OrdOrderName, value))
 					{
 						this.Entity.OrdOrderName = value;
                         base.AddConditionalIsDirty();
@@ -51,9 +48,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.AccId;
 				}
@@ -65,11 +61,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.AccId, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.AccId, value))
 					{
 						this.Entity.AccId = value;
                         base.AddConditionalIsDirty();
@@ -83,9 +77,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.BaseCurrency;
 				}
@@ -97,11 +90,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.BaseCurrency, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.BaseCurrency, value))
 					{
 						this.Entity.BaseCurrency = value;
                         base.AddConditionalIsDirty();
@@ -115,9 +106,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.AccountCodeDescription;
 				}
@@ -129,11 +119,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.AccountCodeDescription, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.AccountCodeDescription, value))
 					{
 						this.Entity.AccountCodeDescription = value;
                         base.AddConditionalIsDirty();
@@ -147,9 +135,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CoyId;
 				}
@@ -161,11 +148,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CoyId, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CoyId, value))
 					{
 						this.Entity.CoyId = value;
                         base.AddConditionalIsDirty();
@@ -179,9 +164,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.OrdOrderNo;
 				}
@@ -193,11 +177,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.OrdOrderNo, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.OrdOrderNo, value))
 					{
 						this.Entity.OrdOrderNo = value;
                         base.AddConditionalIsDirty();
@@ -216,9 +198,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				CompanyInfoDetail result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.Company;
 				}
@@ -230,11 +211,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.Company, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.Company, value))
 					{
 						this.Entity.Company = value;
                         base.AddConditionalIsDirty();

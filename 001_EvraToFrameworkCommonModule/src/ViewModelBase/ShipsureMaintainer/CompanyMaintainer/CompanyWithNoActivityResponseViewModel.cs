@@ -20,9 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CmpId;
 				}
@@ -34,11 +33,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CmpId, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CmpId, value))
 					{
 						this.Entity.CmpId = value;
                         base.AddConditionalIsDirty();
@@ -52,9 +49,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.PsuppCmsId;
 				}
@@ -66,11 +62,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.PsuppCmsId, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.PsuppCmsId, value))
 					{
 						this.Entity.PsuppCmsId = value;
                         base.AddConditionalIsDirty();
@@ -84,9 +78,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CmpName;
 				}
@@ -98,11 +91,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CmpName, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CmpName, value))
 					{
 						this.Entity.CmpName = value;
                         base.AddConditionalIsDirty();
@@ -116,9 +107,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CmtIds;
 				}
@@ -130,11 +120,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CmtIds, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CmtIds, value))
 					{
 						this.Entity.CmtIds = value;
                         base.AddConditionalIsDirty();
@@ -148,9 +136,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CmpEmail;
 				}
@@ -162,11 +149,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CmpEmail, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CmpEmail, value))
 					{
 						this.Entity.CmpEmail = value;
                         base.AddConditionalIsDirty();
@@ -180,9 +165,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CntId;
 				}
@@ -194,11 +178,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CntId, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CntId, value))
 					{
 						this.Entity.CntId = value;
                         base.AddConditionalIsDirty();
@@ -212,9 +194,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 		{
 			get
 			{
-				bool hasEntity = this.Entity != null;
 				string result;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
 					result = this.Entity.CntDesc;
 				}
@@ -226,11 +207,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.Compan
 			}
 			set
 			{
-				bool hasEntity = this.Entity != null;
-				if (hasEntity)
+				if (this.Entity != null)
 				{
-					bool valueChanged = !object.Equals(this.Entity.CntDesc, value);
-					if (valueChanged)
+					if (!object.Equals(this.Entity.CntDesc, value))
 					{
 						this.Entity.CntDesc = value;
                         base.AddConditionalIsDirty();
