@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.Description = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Description));
+					RaisePropertyChanged<string>(() => Description);
 				}
 			}
 		}
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EformTemplateId = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EformTemplateId));
+					RaisePropertyChanged<string>(() => EformTemplateId);
 				}
 			}
 		}
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EformType = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EformType));
+					RaisePropertyChanged<string>(() => EformType);
 				}
 			}
 		}
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EformTypeId = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EformTypeId));
+					RaisePropertyChanged<string>(() => EformTypeId);
 				}
 			}
 		}
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EtpIsMandatory = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => EtpIsMandatory));
+					RaisePropertyChanged<bool?>(() => EtpIsMandatory);
 				}
 			}
 		}
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.FormName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => FormName));
+					RaisePropertyChanged<string>(() => FormName);
 				}
 			}
 		}
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						// updated, so the handler sees the new value.
 						OnIsActiveSs2Changed();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => IsActiveSs2));
+					RaisePropertyChanged<bool>(() => IsActiveSs2);
 				}
 			}
 		}
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						// when the handler runs.
 						OnIsApplicableToAllVesselChanged();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => IsApplicableToAllVessel));
+					RaisePropertyChanged<bool?>(() => IsApplicableToAllVessel);
 				}
 			}
 		}
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.IsActive = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => IsActive));
+					RaisePropertyChanged<bool?>(() => IsActive);
 				}
 			}
 		}
@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.IsDeprecated = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => IsDeprecated));
+					RaisePropertyChanged<bool>(() => IsDeprecated);
 				}
 			}
 		}
@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.Interval = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Interval));
+					RaisePropertyChanged<string>(() => Interval);
 				}
 			}
 		}
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.KeyField = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => KeyField));
+					RaisePropertyChanged<string>(() => KeyField);
 				}
 			}
 		}
@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.TemplateByteStream = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<byte[]>((Expression<Func<byte[]>>)(() => TemplateByteStream));
+					RaisePropertyChanged<byte[]>(() => TemplateByteStream);
 				}
 			}
 		}
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.TemplateHtmlContent = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => TemplateHtmlContent));
+					RaisePropertyChanged<string>(() => TemplateHtmlContent);
 				}
 			}
 		}
@@ -368,7 +368,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.Version = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Version));
+					RaisePropertyChanged<string>(() => Version);
 				}
 			}
 		}
@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EformTypeDescription = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EformTypeDescription));
+					RaisePropertyChanged<string>(() => EformTypeDescription);
 				}
 			}
 		}
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.FormGroupDesc = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => FormGroupDesc));
+					RaisePropertyChanged<string>(() => FormGroupDesc);
 				}
 			}
 		}
@@ -428,7 +428,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.FormGroupCount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => FormGroupCount));
+					RaisePropertyChanged<int>(() => FormGroupCount);
 				}
 			}
 		}
@@ -448,7 +448,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.MappedVesselCount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => MappedVesselCount));
+					RaisePropertyChanged<int>(() => MappedVesselCount);
 				}
 			}
 		}
@@ -468,7 +468,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.VlkIdDataSource = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => VlkIdDataSource));
+					RaisePropertyChanged<string>(() => VlkIdDataSource);
 				}
 			}
 		}

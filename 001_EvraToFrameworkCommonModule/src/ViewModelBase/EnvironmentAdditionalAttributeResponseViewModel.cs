@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.LogbookTypeId = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => LogbookTypeId));
+					RaisePropertyChanged<string>(() => LogbookTypeId);
 				}
 			}
 		}
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EntId = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EntId));
+					RaisePropertyChanged<string>(() => EntId);
 				}
 			}
 		}
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.EventName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EventName));
+					RaisePropertyChanged<string>(() => EventName);
 				}
 			}
 		}
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.LogbookTypeName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => LogbookTypeName));
+					RaisePropertyChanged<string>(() => LogbookTypeName);
 				}
 			}
 		}
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						base.Entity.MappedEventCount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => MappedEventCount));
+					RaisePropertyChanged<int>(() => MappedEventCount);
 				}
 			}
 		}

@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.RecordId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.RecordId));
+          this.RaisePropertyChanged<string>(() => this.RecordId);
         }
       }
     }
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.LogbookDate = newValue;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>) (() => this.LogbookDate));
+          this.RaisePropertyChanged<DateTime?>(() => this.LogbookDate);
         }
       }
     }
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.LogbookDateForReport = newValue;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>) (() => this.LogbookDateForReport));
+          this.RaisePropertyChanged<DateTime?>(() => this.LogbookDateForReport);
         }
       }
     }
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.Code = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Code));
+          this.RaisePropertyChanged<string>(() => this.Code);
         }
       }
     }
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.ItemCode = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.ItemCode));
+          this.RaisePropertyChanged<string>(() => this.ItemCode);
         }
       }
     }
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.ResultData = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.ResultData));
+          this.RaisePropertyChanged<string>(() => this.ResultData);
         }
       }
     }
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.StatusId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.StatusId));
+          this.RaisePropertyChanged<string>(() => this.StatusId);
         }
       }
     }
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.StatusDescription = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.StatusDescription));
+          this.RaisePropertyChanged<string>(() => this.StatusDescription);
         }
       }
     }
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.Alignment = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<int>((Expression<Func<int>>) (() => this.Alignment));
+          this.RaisePropertyChanged<int>(() => this.Alignment);
         }
       }
     }
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.IsHeader = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsHeader));
+          this.RaisePropertyChanged<bool>(() => this.IsHeader);
         }
       }
     }
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.GroupDataVisible = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.GroupDataVisible));
+          this.RaisePropertyChanged<bool>(() => this.GroupDataVisible);
         }
       }
     }
@@ -345,7 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.ReopenComment = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.ReopenComment));
+          this.RaisePropertyChanged<string>(() => this.ReopenComment);
         }
       }
     }
@@ -368,7 +368,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.RecordTypeCode = newValue;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<int?>((Expression<Func<int?>>) (() => this.RecordTypeCode));
+          this.RaisePropertyChanged<int?>(() => this.RecordTypeCode);
         }
       }
     }
@@ -391,7 +391,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.DischargeType = newValue;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<DischargeType?>((Expression<Func<DischargeType?>>) (() => this.DischargeType));
+          this.RaisePropertyChanged<DischargeType?>(() => this.DischargeType);
         }
       }
     }
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.Approver = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Approver));
+          this.RaisePropertyChanged<string>(() => this.Approver);
         }
       }
     }
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.Verifier = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Verifier));
+          this.RaisePropertyChanged<string>(() => this.Verifier);
         }
       }
     }
@@ -462,7 +462,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.DeletedRecord = newValue;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool?>((Expression<Func<bool?>>) (() => this.DeletedRecord));
+          this.RaisePropertyChanged<bool?>(() => this.DeletedRecord);
         }
       }
     }
@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.DeleteReason = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DeleteReason));
+          this.RaisePropertyChanged<string>(() => this.DeleteReason);
         }
       }
     }
@@ -507,7 +507,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.DeletedBy = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DeletedBy));
+          this.RaisePropertyChanged<string>(() => this.DeletedBy);
         }
       }
     }
@@ -529,7 +529,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.IsValidated = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsValidated));
+          this.RaisePropertyChanged<bool>(() => this.IsValidated);
         }
       }
     }
@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Entity.StatusShortCode = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.StatusShortCode));
+          this.RaisePropertyChanged<string>(() => this.StatusShortCode);
         }
       }
     }

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 					// The change notice is raised even when the value was equal, which lets the
 					// screen refresh after a write that changed nothing.
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ComponentId));
+					RaisePropertyChanged<string>(() => ComponentId);
 				}
 			}
 		}
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ComponentName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ComponentName));
+					RaisePropertyChanged<string>(() => ComponentName);
 				}
 			}
 		}
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.Maker = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Maker));
+					RaisePropertyChanged<string>(() => Maker);
 				}
 			}
 		}
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.Serial = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Serial));
+					RaisePropertyChanged<string>(() => Serial);
 				}
 			}
 		}
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.Type = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Type));
+					RaisePropertyChanged<string>(() => Type);
 				}
 			}
 		}
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.Designer = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Designer));
+					RaisePropertyChanged<string>(() => Designer);
 				}
 			}
 		}
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.CriticalComponent = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => CriticalComponent));
+					RaisePropertyChanged<bool>(() => CriticalComponent);
 				}
 			}
 		}
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.EquipCategoryName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => EquipCategoryName));
+					RaisePropertyChanged<string>(() => EquipCategoryName);
 				}
 			}
 		}
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.IsMarketPlace = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => IsMarketPlace));
+					RaisePropertyChanged<bool>(() => IsMarketPlace);
 				}
 			}
 		}

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.SupplierReference = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => SupplierReference));
+					RaisePropertyChanged<string>(() => SupplierReference);
 				}
 			}
 		}
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.Currency = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Currency));
+					RaisePropertyChanged<string>(() => Currency);
 				}
 			}
 		}
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					// The notice is raised even when nothing changed.
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => DeliveryAmount));
+					RaisePropertyChanged<decimal?>(() => DeliveryAmount);
 				}
 			}
 		}
@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.GoodsServiceAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => GoodsServiceAmount));
+					RaisePropertyChanged<decimal?>(() => GoodsServiceAmount);
 				}
 			}
 		}
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ProposedDeliveryAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedDeliveryAmount));
+					RaisePropertyChanged<decimal?>(() => ProposedDeliveryAmount);
 				}
 			}
 		}
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ProposedGoodsServiceAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedGoodsServiceAmount));
+					RaisePropertyChanged<decimal?>(() => ProposedGoodsServiceAmount);
 				}
 			}
 		}
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.OutstandingGoodsServicesAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingGoodsServicesAmount));
+					RaisePropertyChanged<decimal?>(() => OutstandingGoodsServicesAmount);
 				}
 			}
 		}
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.OutstandingDeliveryAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingDeliveryAmount));
+					RaisePropertyChanged<decimal?>(() => OutstandingDeliveryAmount);
 				}
 			}
 		}
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.TotalOrderAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalOrderAmount));
+					RaisePropertyChanged<decimal?>(() => TotalOrderAmount);
 				}
 			}
 		}
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.TotalOutstandingAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalOutstandingAmount));
+					RaisePropertyChanged<decimal?>(() => TotalOutstandingAmount);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.TotalProposedAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalProposedAmount));
+					RaisePropertyChanged<decimal?>(() => TotalProposedAmount);
 				}
 			}
 		}
@@ -264,7 +264,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.LastPOCurrencyChangeLog = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => LastPOCurrencyChangeLog));
+					RaisePropertyChanged<string>(() => LastPOCurrencyChangeLog);
 				}
 			}
 		}
@@ -284,7 +284,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PackagingAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => PackagingAmount));
+					RaisePropertyChanged<decimal?>(() => PackagingAmount);
 				}
 			}
 		}
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.OutstandingPackagingAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingPackagingAmount));
+					RaisePropertyChanged<decimal?>(() => OutstandingPackagingAmount);
 				}
 			}
 		}
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ProposedPackagingAmount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedPackagingAmount));
+					RaisePropertyChanged<decimal?>(() => ProposedPackagingAmount);
 				}
 			}
 		}

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					// The notice is raised even when the count was unchanged.
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => ItemsCount));
+					RaisePropertyChanged<int>(() => ItemsCount);
 				}
 			}
 		}
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.HasNotes = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => HasNotes));
+					RaisePropertyChanged<bool>(() => HasNotes);
 				}
 			}
 		}
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.MemoCount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => MemoCount));
+					RaisePropertyChanged<int>(() => MemoCount);
 				}
 			}
 		}
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.AttachmentCount = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<int>((Expression<Func<int>>)(() => AttachmentCount));
+					RaisePropertyChanged<int>(() => AttachmentCount);
 				}
 			}
 		}
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.HasFlightDetails = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => HasFlightDetails));
+					RaisePropertyChanged<bool?>(() => HasFlightDetails);
 				}
 			}
 		}
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PortName = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PortName));
+					RaisePropertyChanged<string>(() => PortName);
 				}
 			}
 		}
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ExpectedDate = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>)(() => ExpectedDate));
+					RaisePropertyChanged<DateTime?>(() => ExpectedDate);
 				}
 			}
 		}
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.HasMaterialDeclarationReceived = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => HasMaterialDeclarationReceived));
+					RaisePropertyChanged<bool>(() => HasMaterialDeclarationReceived);
 				}
 			}
 		}
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.IsHazardousOrder = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => IsHazardousOrder));
+					RaisePropertyChanged<bool>(() => IsHazardousOrder);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ItsId = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ItsId));
+					RaisePropertyChanged<string>(() => ItsId);
 				}
 			}
 		}
@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ItsCode = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ItsCode));
+					RaisePropertyChanged<string>(() => ItsCode);
 				}
 			}
 		}
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ApplicableForDryDock = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => ApplicableForDryDock));
+					RaisePropertyChanged<bool?>(() => ApplicableForDryDock);
 				}
 			}
 		}
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.ProjectDescription = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ProjectDescription));
+					RaisePropertyChanged<string>(() => ProjectDescription);
 				}
 			}
 		}
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PatIdPriorityReason = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PatIdPriorityReason));
+					RaisePropertyChanged<string>(() => PatIdPriorityReason);
 				}
 			}
 		}
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PriorityReasonShortCode = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityReasonShortCode));
+					RaisePropertyChanged<string>(() => PriorityReasonShortCode);
 				}
 			}
 		}
@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PriorityReasonDescription = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityReasonDescription));
+					RaisePropertyChanged<string>(() => PriorityReasonDescription);
 				}
 			}
 		}
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.PriorityJustification = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityJustification));
+					RaisePropertyChanged<string>(() => PriorityJustification);
 				}
 			}
 		}
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						Entity.IsRollingPO = value;
 						AddConditionalIsDirty();
 					}
-					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => IsRollingPO));
+					RaisePropertyChanged<bool?>(() => IsRollingPO);
 				}
 			}
 		}

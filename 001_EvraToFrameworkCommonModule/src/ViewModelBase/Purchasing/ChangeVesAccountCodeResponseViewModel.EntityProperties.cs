@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				this.Set<string>((Expression<Func<string>>)(() => this.PrevAccId), ref this._prevAccId, value);
+				this.Set<string>(() => this.PrevAccId, ref this._prevAccId, value);
 			}
 		}
 
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				this.Set<ApplicableAccountAuxiliaries>((Expression<Func<ApplicableAccountAuxiliaries>>)(() => this.ApplicableAuxFlags), ref this._applicableAuxFlags, value);
+				this.Set<ApplicableAccountAuxiliaries>(() => this.ApplicableAuxFlags, ref this._applicableAuxFlags, value);
 			}
 		}
 

@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				this.Set<PurchaseOrderStatus>((Expression<Func<PurchaseOrderStatus>>)(() => this.OrderStatus), ref this._orderStatus, value);
+				this.Set<PurchaseOrderStatus>(() => this.OrderStatus, ref this._orderStatus, value);
 			}
 		}
 
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 			set
 			{
-				this.Set<PurchaseOrderPriority>((Expression<Func<PurchaseOrderPriority>>)(() => this.OrderPriority), ref this._orderPriority, value);
+				this.Set<PurchaseOrderPriority>(() => this.OrderPriority, ref this._orderPriority, value);
 			}
 		}
 		public FreightOrderCargoEntityDetailsViewModel(FreightOrderCargoEntityDetails entity, INavigationContext context)

@@ -87,7 +87,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             // notification below is raised on every assignment, equal or not.
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DocumentId));
+          this.RaisePropertyChanged<string>(() => this.DocumentId);
         }
       }
     }
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.DocumentName = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DocumentName));
+          this.RaisePropertyChanged<string>(() => this.DocumentName);
         }
       }
     }
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsActive));
+          this.RaisePropertyChanged<bool>(() => this.IsActive);
         }
       }
     }
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.EquivalentId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.EquivalentId));
+          this.RaisePropertyChanged<string>(() => this.EquivalentId);
         }
       }
     }
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.CoverageId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.CoverageId));
+          this.RaisePropertyChanged<string>(() => this.CoverageId);
         }
       }
     }

@@ -20,14 +20,14 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       private void CreateValidationRules()
       {
         // A null or empty description is rejected; returning an empty string means no error.
-        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.Description, (Func<string>) (() =>
         {
           if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
         }));
         // FttId holds the chosen template type, which is why its message speaks of "Type".
-        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.FttId), (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.FttId, (Func<string>) (() =>
         {
           if (this.FttId == null)
             return "Type cannot be blank.";
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.CftId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.CftId));
+          this.RaisePropertyChanged<string>(() => this.CftId);
         }
       }
     }
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.EmtId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.EmtId));
+          this.RaisePropertyChanged<string>(() => this.EmtId);
         }
       }
     }
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.FttId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FttId));
+          this.RaisePropertyChanged<string>(() => this.FttId);
         }
       }
     }
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.Description = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Description));
+          this.RaisePropertyChanged<string>(() => this.Description);
         }
       }
     }
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.FileName = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FileName));
+          this.RaisePropertyChanged<string>(() => this.FileName);
         }
       }
     }
@@ -201,7 +201,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsActive));
+          this.RaisePropertyChanged<bool>(() => this.IsActive);
         }
       }
     }
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.ModifyOnlyIsActive = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ModifyOnlyIsActive));
+          this.RaisePropertyChanged<bool>(() => this.ModifyOnlyIsActive);
         }
       }
     }

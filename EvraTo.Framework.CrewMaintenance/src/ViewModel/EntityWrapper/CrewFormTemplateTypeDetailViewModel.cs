@@ -19,20 +19,20 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       private void CreateValidationRules()
       {
         // Each rule returns an empty string when satisfied; a null or empty value fails.
-        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.ShortCode), (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.ShortCode, (Func<string>) (() =>
         {
           if (string.IsNullOrEmpty(this.ShortCode))
             return "Short Code cannot be blank.";
           return string.Empty;
         }));
-        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.Description, (Func<string>) (() =>
         {
           if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
         }));
         // DsgId is shown to the user as the document group, hence the wording of this message.
-        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.DsgId), (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.DsgId, (Func<string>) (() =>
         {
           if (string.IsNullOrEmpty(this.DsgId))
             return "Document Group cannot be blank.";
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.FttId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FttId));
+          this.RaisePropertyChanged<string>(() => this.FttId);
         }
       }
     }
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.DsgId = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DsgId));
+          this.RaisePropertyChanged<string>(() => this.DsgId);
         }
       }
     }
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.Description = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Description));
+          this.RaisePropertyChanged<string>(() => this.Description);
         }
       }
     }
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.ShortCode = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.ShortCode));
+          this.RaisePropertyChanged<string>(() => this.ShortCode);
         }
       }
     }
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.SPName = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.SPName));
+          this.RaisePropertyChanged<string>(() => this.SPName);
         }
       }
     }
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.IsActive = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsActive));
+          this.RaisePropertyChanged<bool>(() => this.IsActive);
         }
       }
     }
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             this.Entity.ModifyOnlyIsActive = value;
             this.AddConditionalIsDirty();
           }
-          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ModifyOnlyIsActive));
+          this.RaisePropertyChanged<bool>(() => this.ModifyOnlyIsActive);
         }
       }
     }

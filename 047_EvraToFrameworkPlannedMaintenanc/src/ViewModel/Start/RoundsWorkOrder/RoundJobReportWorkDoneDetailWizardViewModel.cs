@@ -67,7 +67,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<VesselHeaderDetailViewModel>((Expression<Func<VesselHeaderDetailViewModel>>)(() => this.VesselHeaderDetail), ref this._vesselHeaderDetail, value);
+                this.Set<VesselHeaderDetailViewModel>(() => this.VesselHeaderDetail, ref this._vesselHeaderDetail, value);
             }
         }
 
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<RoundsScheduleTaskCollectionViewModel>((Expression<Func<RoundsScheduleTaskCollectionViewModel>>)(() => this.RoundsScheduleTask), ref this._roundsScheduleTask, value);
+                this.Set<RoundsScheduleTaskCollectionViewModel>(() => this.RoundsScheduleTask, ref this._roundsScheduleTask, value);
             }
         }
 
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>>((Expression<Func<SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>>>)(() => this.AdditionalColumns), ref this._additionalColumns, value);
+                this.Set<SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>>(() => this.AdditionalColumns, ref this._additionalColumns, value);
             }
         }
 
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<bool>((Expression<Func<bool>>)(() => this.IsMakerVisible), ref this._isMakerVisible, value);
+                this.Set<bool>(() => this.IsMakerVisible, ref this._isMakerVisible, value);
             }
         }
 
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<bool>((Expression<Func<bool>>)(() => this.IsModelVisible), ref this._isModelVisible, value);
+                this.Set<bool>(() => this.IsModelVisible, ref this._isModelVisible, value);
             }
         }
 
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             }
             set
             {
-                this.Set<bool>((Expression<Func<bool>>)(() => this.IsPositionColumnVisible), ref this._isPositionColumnVisible, value);
+                this.Set<bool>(() => this.IsPositionColumnVisible, ref this._isPositionColumnVisible, value);
             }
         }
 
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 // Runs only when the value actually changes. Turning copying off clears the shared
                 // text, and turning it on copies it to the selected tasks.
-                if (this.Set<bool>((Expression<Func<bool>>)(() => this.CopyAllRemarksAndFindings), ref this._copyAllRemarksAndFindings, value))
+                if (this.Set<bool>(() => this.CopyAllRemarksAndFindings, ref this._copyAllRemarksAndFindings, value))
                 {
                     if (!value)
                         this.ClearRemarksAndFindings();
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                 // apart from ones typed by hand.
                 if (this._copyAllRemarksAndFindingsText != null)
                     this._prevRemarksAndFindings = this._copyAllRemarksAndFindingsText;
-                this.Set<string>((Expression<Func<string>>)(() => this.CopyAllRemarksAndFindingsText), ref this._copyAllRemarksAndFindingsText, value);
+                this.Set<string>(() => this.CopyAllRemarksAndFindingsText, ref this._copyAllRemarksAndFindingsText, value);
             }
         }
 
