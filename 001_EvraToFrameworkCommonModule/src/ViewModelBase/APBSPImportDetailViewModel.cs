@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast is needed so both branches of the conditional have type decimal?, letting a
             // missing Entity read as null rather than 0.
-            get { return Entity != null ? Entity.Amount : (decimal?)null; }
+            get { return Entity != null ? Entity.Amount : null; }
             set
             {
                 if (Entity != null)

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // With no wrapped record the getters return the type's default: null for
                 // references and nullables, 0 for bytes, false for booleans.
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyCmpName;
+                return (this.Entity == null) ? null : this.Entity.CoyCmpName;
             }
             set
             {
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.AbsId;
+                return (this.Entity == null) ? null : this.Entity.AbsId;
 
             }
             set
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.DateTime?)null : this.Entity.CoyDateDeactivated;
+                return (this.Entity == null) ? null : this.Entity.CoyDateDeactivated;
             }
             set
             {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyLocalCurr;
+                return (this.Entity == null) ? null : this.Entity.CoyLocalCurr;
 
             }
             set
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyCurr;
+                return (this.Entity == null) ? null : this.Entity.CoyCurr;
             }
             set
             {
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.DateTime?)null : this.Entity.CoyFinYearStart;
+                return (this.Entity == null) ? null : this.Entity.CoyFinYearStart;
             }
             set
             {
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.DateTime?)null : this.Entity.CoyFinYearEnd;
+                return (this.Entity == null) ? null : this.Entity.CoyFinYearEnd;
             }
             set
             {
@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.DateTime?)null : this.Entity.CoyMgmtStart;
+                return (this.Entity == null) ? null : this.Entity.CoyMgmtStart;
             }
             set
             {
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.DateTime?)null : this.Entity.CoyMgmtEnd;
+                return (this.Entity == null) ? null : this.Entity.CoyMgmtEnd;
             }
             set
             {
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.ChhId;
+                return (this.Entity == null) ? null : this.Entity.ChhId;
 
             }
             set
@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.ClhId;
+                return (this.Entity == null) ? null : this.Entity.ClhId;
 
             }
             set
@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Int16?)null : this.Entity.CoyFinYearPeriod;
+                return (this.Entity == null) ? null : this.Entity.CoyFinYearPeriod;
             }
             set
             {
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyBankAccount;
+                return (this.Entity == null) ? null : this.Entity.CoyBankAccount;
 
             }
             set
@@ -401,7 +401,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyLogoFileName;
+                return (this.Entity == null) ? null : this.Entity.CoyLogoFileName;
 
             }
             set
@@ -455,7 +455,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean)false : this.Entity.CoyAltInvAddress;
+                return (this.Entity == null) ? false : this.Entity.CoyAltInvAddress;
             }
             set
             {
@@ -480,7 +480,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr1;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr1;
 
             }
             set
@@ -504,7 +504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr2;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr2;
 
             }
             set
@@ -528,7 +528,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr3;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr3;
 
             }
             set
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr4;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr4;
 
             }
             set
@@ -576,7 +576,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr5;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr5;
 
             }
             set
@@ -600,7 +600,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyInvaddr6;
+                return (this.Entity == null) ? null : this.Entity.CoyInvaddr6;
 
             }
             set
@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyContractCompany;
+                return (this.Entity == null) ? null : this.Entity.CoyContractCompany;
 
             }
             set
@@ -673,7 +673,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyReportingOrAlternativeCode;
+                return (this.Entity == null) ? null : this.Entity.CoyReportingOrAlternativeCode;
 
             }
             set
@@ -697,7 +697,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyHomeServer;
+                return (this.Entity == null) ? null : this.Entity.CoyHomeServer;
 
             }
             set
@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyId;
+                return (this.Entity == null) ? null : this.Entity.CoyId;
 
             }
             set
@@ -847,7 +847,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // CoyUpdatedOn is not nullable, so with no record it reads as DateTime's default
                 // of 1 January 0001 rather than null. Code that looks for "never updated" has to
                 // check for that value.
-                return (this.Entity == null) ? (System.DateTime)new DateTime() : this.Entity.CoyUpdatedOn;
+                return (this.Entity == null) ? new DateTime() : this.Entity.CoyUpdatedOn;
             }
             set
             {
@@ -872,7 +872,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyUpdatedBy;
+                return (this.Entity == null) ? null : this.Entity.CoyUpdatedBy;
 
             }
             set
@@ -944,7 +944,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (EvraTo.Contracts.Custom.Accounts.ClientChartHeaderDetail)null : this.Entity.ClientChartHeader;
+                return (this.Entity == null) ? null : this.Entity.ClientChartHeader;
             }
             set
             {
@@ -973,7 +973,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (EvraTo.Contracts.Custom.Accounts.ChartHeaderDetail)null : this.Entity.ChartHeader;
+                return (this.Entity == null) ? null : this.Entity.ChartHeader;
             }
             set
             {
@@ -997,7 +997,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (EvraTo.Contracts.Custom.Accounts.AccountCompanyDetail)null : this.Entity.Company;
+                return (this.Entity == null) ? null : this.Entity.Company;
             }
             set
             {
@@ -1022,7 +1022,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // With no record this reads false, so a missing record looks like an existing one.
-                return (this.Entity == null) ? (bool)false : this.Entity.IsNew;
+                return (this.Entity == null) ? false : this.Entity.IsNew;
             }
             set
             {
@@ -1060,7 +1060,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.AscId;
+                return (this.Entity == null) ? null : this.Entity.AscId;
             }
             set
             {
@@ -1086,7 +1086,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyName;
+                return (this.Entity == null) ? null : this.Entity.CoyName;
             }
             set
             {
@@ -1106,7 +1106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyOwnerId;
+                return (this.Entity == null) ? null : this.Entity.CoyOwnerId;
             }
             set
             {
@@ -1130,7 +1130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Byte?)null : this.Entity.CoyEntityApvalid;
+                return (this.Entity == null) ? null : this.Entity.CoyEntityApvalid;
             }
             set
             {
@@ -1154,7 +1154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyReqApproval;
+                return (this.Entity == null) ? null : this.Entity.CoyReqApproval;
             }
             set
             {
@@ -1174,7 +1174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyClientGrp1;
+                return (this.Entity == null) ? null : this.Entity.CoyClientGrp1;
 
             }
             set
@@ -1195,7 +1195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyClientGrp2;
+                return (this.Entity == null) ? null : this.Entity.CoyClientGrp2;
 
             }
             set
@@ -1221,7 +1221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Int32?)null : this.Entity.CoySplitFreight;
+                return (this.Entity == null) ? null : this.Entity.CoySplitFreight;
             }
             set
             {
@@ -1241,7 +1241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Byte?)null : this.Entity.CoyPoreceivedOnly;
+                return (this.Entity == null) ? null : this.Entity.CoyPoreceivedOnly;
             }
             set
             {
@@ -1266,7 +1266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Single?)null : this.Entity.CoyClientRate;
+                return (this.Entity == null) ? null : this.Entity.CoyClientRate;
             }
             set
             {
@@ -1288,7 +1288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyClientRates;
+                return (this.Entity == null) ? null : this.Entity.CoyClientRates;
             }
             set
             {
@@ -1312,7 +1312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyClientCurr;
+                return (this.Entity == null) ? null : this.Entity.CoyClientCurr;
 
             }
             set
@@ -1333,7 +1333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyEnableExcel;
+                return (this.Entity == null) ? null : this.Entity.CoyEnableExcel;
             }
             set
             {
@@ -1353,7 +1353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyReqApprovalBankVoucher;
+                return (this.Entity == null) ? null : this.Entity.CoyReqApprovalBankVoucher;
             }
             set
             {
@@ -1373,7 +1373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Byte?)null : this.Entity.CoyGrpIntCmpStlmntPart;
+                return (this.Entity == null) ? null : this.Entity.CoyGrpIntCmpStlmntPart;
             }
             set
             {
@@ -1393,7 +1393,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyDocForVoucherSubmitRequired;
+                return (this.Entity == null) ? null : this.Entity.CoyDocForVoucherSubmitRequired;
             }
             set
             {
@@ -1417,7 +1417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.TravelType;
+                return (this.Entity == null) ? null : this.Entity.TravelType;
             }
             set
             {
@@ -1437,7 +1437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyPostFixtureDataLoy;
+                return (this.Entity == null) ? null : this.Entity.CoyPostFixtureDataLoy;
             }
             set
             {
@@ -1457,7 +1457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyApsupplierGroup;
+                return (this.Entity == null) ? null : this.Entity.CoyApsupplierGroup;
             }
             set
             {
@@ -1477,7 +1477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyPrchLineInv;
+                return (this.Entity == null) ? null : this.Entity.CoyPrchLineInv;
             }
             set
             {
@@ -1497,7 +1497,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoySalesInvServicePeriodDates;
+                return (this.Entity == null) ? null : this.Entity.CoySalesInvServicePeriodDates;
             }
             set
             {
@@ -1517,7 +1517,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyExcludeFromAutoScheduleClose;
+                return (this.Entity == null) ? null : this.Entity.CoyExcludeFromAutoScheduleClose;
             }
             set
             {
@@ -1541,7 +1541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyFinYearPeriodUnit;
+                return (this.Entity == null) ? null : this.Entity.CoyFinYearPeriodUnit;
 
             }
             set
@@ -1562,7 +1562,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoySourceId;
+                return (this.Entity == null) ? null : this.Entity.CoySourceId;
 
             }
             set
@@ -1583,7 +1583,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.String)null : this.Entity.CoyOfficeSubGroup;
+                return (this.Entity == null) ? null : this.Entity.CoyOfficeSubGroup;
 
             }
             set
@@ -1608,7 +1608,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyConsolidateDetItems;
+                return (this.Entity == null) ? null : this.Entity.CoyConsolidateDetItems;
             }
             set
             {
@@ -1628,7 +1628,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (this.Entity == null) ? (System.Boolean?)null : this.Entity.CoyExcludeVesNameInPaymentXml;
+                return (this.Entity == null) ? null : this.Entity.CoyExcludeVesNameInPaymentXml;
             }
             set
             {

@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // CrewTimeWithCompany keeps whatever it held before this call.
             if (TimeWithCompanyYears != null)
             {
-                CrewTimeWithCompany = (TimeWithCompanyYears == null ? (decimal?)null : (decimal)TimeWithCompanyYears);
+                CrewTimeWithCompany = (TimeWithCompanyYears == null ? null : (decimal)TimeWithCompanyYears);
             }
             if (TimeWithCompanyMonths != null)
             {
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (TimeInRankYears != null)
             {
-                CrewtimeInRank = (TimeInRankYears == null ? (decimal?)null : (decimal)TimeInRankYears);
+                CrewtimeInRank = (TimeInRankYears == null ? null : (decimal)TimeInRankYears);
             }
             if (TimeInRankMonths != null)
             {

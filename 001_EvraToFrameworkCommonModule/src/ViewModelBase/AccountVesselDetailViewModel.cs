@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // When no entity is wrapped, the getter returns the type default instead of throwing.
             // Bindings then see null for text fields.
-            get => this.Entity != null ? (string)this.Entity.VesId : default(string);
+            get => this.Entity != null ? Entity.VesId : default(string);
             // Every setter in this class follows the same rule. Writes are ignored while no entity
             // is wrapped, a real change marks the wrapper dirty, and change notification is raised
             // on every accepted set.
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VssId
         {
-            get => this.Entity != null ? (string)this.Entity.VssId : default(string);
+            get => this.Entity != null ? Entity.VssId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VtyId
         {
-            get => this.Entity != null ? (string)this.Entity.VtyId : default(string);
+            get => this.Entity != null ? Entity.VtyId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesName
         {
-            get => this.Entity != null ? (string)this.Entity.VesName : default(string);
+            get => this.Entity != null ? Entity.VesName : default(string);
             set
             {
                 if (this.Entity != null)
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesFlag
         {
-            get => this.Entity != null ? (string)this.Entity.VesFlag : default(string);
+            get => this.Entity != null ? Entity.VesFlag : default(string);
             set
             {
                 if (this.Entity != null)
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Reads 0 when no entity is wrapped, so an unloaded record cannot be told apart from a
             // stored zero.
-            get => this.Entity != null ? (int)this.Entity.VesPostFix : default(int);
+            get => this.Entity != null ? Entity.VesPostFix : default(int);
             set
             {
                 if (this.Entity != null)
@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int VesInsur
         {
             // Like the other int fields, this reads 0 while no entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.VesInsur : default(int);
+            get => this.Entity != null ? Entity.VesInsur : default(int);
             set
             {
                 if (this.Entity != null)
@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int VesFh
         {
             // Reads 0 while no entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.VesFh : default(int);
+            get => this.Entity != null ? Entity.VesFh : default(int);
             set
             {
                 if (this.Entity != null)
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int VesCountFit
         {
             // Reads 0 while no entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.VesCountFit : default(int);
+            get => this.Entity != null ? Entity.VesCountFit : default(int);
             set
             {
                 if (this.Entity != null)
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesUpdatedBy
         {
-            get => this.Entity != null ? (string)this.Entity.VesUpdatedBy : default(string);
+            get => this.Entity != null ? Entity.VesUpdatedBy : default(string);
             set
             {
                 if (this.Entity != null)
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // DateTime is a value type, so an unwrapped record reads as DateTime.MinValue, not
             // null.
-            get => this.Entity != null ? (DateTime)this.Entity.VesUpdatedOn : default(DateTime);
+            get => this.Entity != null ? Entity.VesUpdatedOn : default(DateTime);
             set
             {
                 if (this.Entity != null)
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int VesConversion
         {
             // Reads 0 while no entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.VesConversion : default(int);
+            get => this.Entity != null ? Entity.VesConversion : default(int);
             set
             {
                 if (this.Entity != null)
@@ -321,7 +321,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Reads false while no entity is wrapped, so an unloaded record looks the same as one
             // with the flag off.
-            get => this.Entity != null ? (bool)this.Entity.VesHideCrew : default(bool);
+            get => this.Entity != null ? Entity.VesHideCrew : default(bool);
             set
             {
                 if (this.Entity != null)
@@ -346,7 +346,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool VesOnboard
         {
             // Reads false while no entity is wrapped.
-            get => this.Entity != null ? (bool)this.Entity.VesOnboard : default(bool);
+            get => this.Entity != null ? Entity.VesOnboard : default(bool);
             set
             {
                 if (this.Entity != null)
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // This is an int, unlike the bool field of similar name, and it reads 0 while no
             // entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.VesOnboard2 : default(int);
+            get => this.Entity != null ? Entity.VesOnboard2 : default(int);
             set
             {
                 if (this.Entity != null)
@@ -393,7 +393,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool VesEvrato
         {
             // Reads false while no entity is wrapped.
-            get => this.Entity != null ? (bool)this.Entity.VesEvrato : default(bool);
+            get => this.Entity != null ? Entity.VesEvrato : default(bool);
             set
             {
                 if (this.Entity != null)
@@ -415,7 +415,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string MetId
         {
-            get => this.Entity != null ? (string)this.Entity.MetId : default(string);
+            get => this.Entity != null ? Entity.MetId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string OceId
         {
-            get => this.Entity != null ? (string)this.Entity.OceId : default(string);
+            get => this.Entity != null ? Entity.OceId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -461,7 +461,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The value is held as a string, so it is compared by text. "1.0" and "1" count as
             // different values and mark the record dirty.
-            get => this.Entity != null ? (string)this.Entity.VesDgConsump : default(string);
+            get => this.Entity != null ? Entity.VesDgConsump : default(string);
             set
             {
                 if (this.Entity != null)
@@ -483,7 +483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesGroup
         {
-            get => this.Entity != null ? (string)this.Entity.VesGroup : default(string);
+            get => this.Entity != null ? Entity.VesGroup : default(string);
             set
             {
                 if (this.Entity != null)
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string VesMeConsump
         {
             // The value is held as a string and compared by text, not numerically.
-            get => this.Entity != null ? (string)this.Entity.VesMeConsump : default(string);
+            get => this.Entity != null ? Entity.VesMeConsump : default(string);
             set
             {
                 if (this.Entity != null)
@@ -528,7 +528,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesPortRegId
         {
-            get => this.Entity != null ? (string)this.Entity.VesPortRegId : default(string);
+            get => this.Entity != null ? Entity.VesPortRegId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VhtId
         {
-            get => this.Entity != null ? (string)this.Entity.VhtId : default(string);
+            get => this.Entity != null ? Entity.VhtId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -572,7 +572,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VdgId
         {
-            get => this.Entity != null ? (string)this.Entity.VdgId : default(string);
+            get => this.Entity != null ? Entity.VdgId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesSecondClassSociety
         {
-            get => this.Entity != null ? (string)this.Entity.VesSecondClassSociety : default(string);
+            get => this.Entity != null ? Entity.VesSecondClassSociety : default(string);
             set
             {
                 if (this.Entity != null)

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Reads null while no entity is wrapped. Every other property in this class follows
             // the same pattern.
-            get => this.Entity != null ? (string)this.Entity.WelnerenId : default(string);
+            get => this.Entity != null ? Entity.WelnerenId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VesId
         {
-            get => this.Entity != null ? (string)this.Entity.VesId : default(string);
+            get => this.Entity != null ? Entity.VesId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string VmoId
         {
-            get => this.Entity != null ? (string)this.Entity.VmoId : default(string);
+            get => this.Entity != null ? Entity.VmoId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenAuxcode
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenAuxcode : default(string);
+            get => this.Entity != null ? Entity.WelnerenAuxcode : default(string);
             set
             {
                 if (this.Entity != null)
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenContractCompany
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenContractCompany : default(string);
+            get => this.Entity != null ? Entity.WelnerenContractCompany : default(string);
             set
             {
                 if (this.Entity != null)
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Nullable<DateTime> WelnerenManageStart
         {
             // For nullable fields, an unwrapped record and an unset date both read as null.
-            get => this.Entity != null ? (Nullable<DateTime>)this.Entity.WelnerenManageStart : default(Nullable<DateTime>);
+            get => this.Entity != null ? Entity.WelnerenManageStart : default(Nullable<DateTime>);
             set
             {
                 if (this.Entity != null)
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<DateTime> WelnerenManageEnd
         {
-            get => this.Entity != null ? (Nullable<DateTime>)this.Entity.WelnerenManageEnd : default(Nullable<DateTime>);
+            get => this.Entity != null ? Entity.WelnerenManageEnd : default(Nullable<DateTime>);
             set
             {
                 if (this.Entity != null)
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenAlternativeCode
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenAlternativeCode : default(string);
+            get => this.Entity != null ? Entity.WelnerenAlternativeCode : default(string);
             set
             {
                 if (this.Entity != null)
@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string CoyId
         {
-            get => this.Entity != null ? (string)this.Entity.CoyId : default(string);
+            get => this.Entity != null ? Entity.CoyId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenRegOwner
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenRegOwner : default(string);
+            get => this.Entity != null ? Entity.WelnerenRegOwner : default(string);
             set
             {
                 if (this.Entity != null)
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenVesselName
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenVesselName : default(string);
+            get => this.Entity != null ? Entity.WelnerenVesselName : default(string);
             set
             {
                 if (this.Entity != null)
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<DateTime> WelnerenPurchEnd
         {
-            get => this.Entity != null ? (Nullable<DateTime>)this.Entity.WelnerenPurchEnd : default(Nullable<DateTime>);
+            get => this.Entity != null ? Entity.WelnerenPurchEnd : default(Nullable<DateTime>);
             set
             {
                 if (this.Entity != null)
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<DateTime> WelnerenPurchStart
         {
-            get => this.Entity != null ? (Nullable<DateTime>)this.Entity.WelnerenPurchStart : default(Nullable<DateTime>);
+            get => this.Entity != null ? Entity.WelnerenPurchStart : default(Nullable<DateTime>);
             set
             {
                 if (this.Entity != null)
@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int WelnerenManageActive
         {
             // Held as an int, not a bool, so it reads 0 while no entity is wrapped.
-            get => this.Entity != null ? (int)this.Entity.WelnerenManageActive : default(int);
+            get => this.Entity != null ? Entity.WelnerenManageActive : default(int);
             set
             {
                 if (this.Entity != null)
@@ -392,7 +392,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // For this object-valued field, equality is whatever
             // AccountVesselManagementOfficeTypeDetail defines for Object.Equals. Assigning the
             // same instance never marks the record dirty.
-            get => this.Entity != null ? (AccountVesselManagementOfficeTypeDetail)this.Entity.VesselManagementOfficeType : default(AccountVesselManagementOfficeTypeDetail);
+            get => this.Entity != null ? Entity.VesselManagementOfficeType : default(AccountVesselManagementOfficeTypeDetail);
             set
             {
                 if (this.Entity != null)
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // This exposes the raw AccountVesselDetail held by the entity, not an
             // AccountVesselDetailViewModel. Changes made through it bypass this wrapper's dirty
             // tracking.
-            get => this.Entity != null ? (AccountVesselDetail)this.Entity.Vessel : default(AccountVesselDetail);
+            get => this.Entity != null ? Entity.Vessel : default(AccountVesselDetail);
             set
             {
                 if (this.Entity != null)
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<decimal> WelnerenAuthLevel1
         {
-            get => this.Entity != null ? (Nullable<decimal>)this.Entity.WelnerenAuthLevel1 : default(Nullable<decimal>);
+            get => this.Entity != null ? Entity.WelnerenAuthLevel1 : default(Nullable<decimal>);
             set
             {
                 if (this.Entity != null)
@@ -468,7 +468,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<decimal> WelnerenAuthLevel2
         {
-            get => this.Entity != null ? (Nullable<decimal>)this.Entity.WelnerenAuthLevel2 : default(Nullable<decimal>);
+            get => this.Entity != null ? Entity.WelnerenAuthLevel2 : default(Nullable<decimal>);
             set
             {
                 if (this.Entity != null)
@@ -490,7 +490,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<decimal> WelnerenAuthLevel3
         {
-            get => this.Entity != null ? (Nullable<decimal>)this.Entity.WelnerenAuthLevel3 : default(Nullable<decimal>);
+            get => this.Entity != null ? Entity.WelnerenAuthLevel3 : default(Nullable<decimal>);
             set
             {
                 if (this.Entity != null)
@@ -512,7 +512,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<decimal> WelnerenAuthOfficeLimit
         {
-            get => this.Entity != null ? (Nullable<decimal>)this.Entity.WelnerenAuthOfficeLimit : default(Nullable<decimal>);
+            get => this.Entity != null ? Entity.WelnerenAuthOfficeLimit : default(Nullable<decimal>);
             set
             {
                 if (this.Entity != null)
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Nullable<decimal> WelnerenAuthVesselLimit
         {
-            get => this.Entity != null ? (Nullable<decimal>)this.Entity.WelnerenAuthVesselLimit : default(Nullable<decimal>);
+            get => this.Entity != null ? Entity.WelnerenAuthVesselLimit : default(Nullable<decimal>);
             set
             {
                 if (this.Entity != null)
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string CmpId
         {
-            get => this.Entity != null ? (string)this.Entity.CmpId : default(string);
+            get => this.Entity != null ? Entity.CmpId : default(string);
             set
             {
                 if (this.Entity != null)
@@ -578,7 +578,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenGroupEffectiveClient
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenGroupEffectiveClient : default(string);
+            get => this.Entity != null ? Entity.WelnerenGroupEffectiveClient : default(string);
             set
             {
                 if (this.Entity != null)
@@ -600,7 +600,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string VlkIdInvoiceType
         {
-            get => this.Entity != null ? (string)this.Entity.VlkIdInvoiceType : default(string);
+            get => this.Entity != null ? Entity.VlkIdInvoiceType : default(string);
             set
             {
                 if (this.Entity != null)
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string WelnerenOwner
         {
-            get => this.Entity != null ? (string)this.Entity.WelnerenOwner : default(string);
+            get => this.Entity != null ? Entity.WelnerenOwner : default(string);
             set
             {
                 if (this.Entity != null)

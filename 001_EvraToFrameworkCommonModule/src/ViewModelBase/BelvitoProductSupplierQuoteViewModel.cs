@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // E.g. 5 @ $235 = $1175
-                decimal result = OrderLineQuantity.HasValue ? (decimal)OrderLineQuantity.GetValueOrDefault() * BaseCurrencyUnitCost.GetValueOrDefault() : 0;
+                decimal result = OrderLineQuantity.HasValue ? OrderLineQuantity.GetValueOrDefault() * BaseCurrencyUnitCost.GetValueOrDefault() : 0;
                 return result;
             }
         }
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // E.g. 5 @ $235 = $1175
-                decimal result = OrderLineQuantity.HasValue ? (decimal)OrderLineQuantity.GetValueOrDefault() * SupplierLocalCurrencyUnitCost.GetValueOrDefault() : 0;
+                decimal result = OrderLineQuantity.HasValue ? OrderLineQuantity.GetValueOrDefault() * SupplierLocalCurrencyUnitCost.GetValueOrDefault() : 0;
                 return result;
             }
         }

@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.SupplierRating : (int?)null);
+                return (Entity != null ? Entity.SupplierRating : null);
             }
             set
             {
@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.IsCompleteQuote : (bool?)null);
+                return (Entity != null ? Entity.IsCompleteQuote : null);
             }
             set
             {
@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.SupplierLocalCurrencyTotalCost : (decimal?)null);
+                return (Entity != null ? Entity.SupplierLocalCurrencyTotalCost : null);
             }
             set
             {
@@ -714,7 +714,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.IsHazardous : (bool?)null);
+                return (Entity != null ? Entity.IsHazardous : null);
             }
             set
             {
@@ -817,7 +817,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.SupplierStatus : (PurchaseOrderStatus?)null);
+                return (Entity != null ? Entity.SupplierStatus : null);
             }
             set
             {
@@ -943,7 +943,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null ? Entity.NumberOfItemsQuoted : (int?)null);
+                return (Entity != null ? Entity.NumberOfItemsQuoted : null);
             }
             set
             {

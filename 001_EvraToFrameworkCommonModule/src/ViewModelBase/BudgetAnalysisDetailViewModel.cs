@@ -732,7 +732,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // Both ends of the range count, so a period from the 1st to the 10th of a
                         // month gives 10 days rather than 9. Only whole days are used, because
                         // TimeSpan.Days drops any time-of-day part.
-                        decimal days = (decimal)((EndDate.Value - StartDate.Value).Days + 1);
+                        decimal days = (EndDate.Value - StartDate.Value).Days + 1;
                         // The daily rate is the actual amount spread over RCDays. If ActualAmount
                         // is null the rate is null, and so is the forecast. Example: an actual of
                         // 3,000 over 30 RC days gives 100 per day.

@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Crew and days are multiplied as Int32 first, and the product is then converted
                 // to Decimal before applying the rate.
-                Cost = ((Decimal)(NumberOfCrew.GetValueOrDefault() * NumberOfDays.GetValueOrDefault()) * Rate.GetValueOrDefault());
+                Cost = (NumberOfCrew.GetValueOrDefault() * NumberOfDays.GetValueOrDefault() * Rate.GetValueOrDefault());
             }
         }
 

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.ProjectionYear;
+                return Entity == null ? null : Entity.ProjectionYear;
             }
 
             set
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.GuaranteedRatingHours;
+                return Entity == null ? null : Entity.GuaranteedRatingHours;
             }
 
             set
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AdditionalCateringHours;
+                return Entity == null ? null : Entity.AdditionalCateringHours;
             }
 
             set
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AdditionalRatingHours;
+                return Entity == null ? null : Entity.AdditionalRatingHours;
             }
 
             set
@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.OverlapOfficer;
+                return Entity == null ? null : Entity.OverlapOfficer;
             }
 
             set
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.OverlapRating;
+                return Entity == null ? null : Entity.OverlapRating;
             }
 
             set
@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.IsFixedOrNonFixedInvoice;
+                return Entity == null ? null : Entity.IsFixedOrNonFixedInvoice;
             }
 
             set
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.MainEngineMaximumContinuousRating;
+                return Entity == null ? null : Entity.MainEngineMaximumContinuousRating;
             }
 
             set
@@ -665,7 +665,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AuxillaryEngineMaximumContinuousRating;
+                return Entity == null ? null : Entity.AuxillaryEngineMaximumContinuousRating;
             }
 
             set
@@ -797,7 +797,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.BudgetMonth;
+                return Entity == null ? null : Entity.BudgetMonth;
             }
 
             set
@@ -861,7 +861,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.StartDate;
+                return Entity == null ? null : Entity.StartDate;
             }
 
             set
@@ -885,7 +885,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.EndDate;
+                return Entity == null ? null : Entity.EndDate;
             }
 
             set
@@ -905,7 +905,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.DueDate;
+                return Entity == null ? null : Entity.DueDate;
             }
 
             set
@@ -928,7 +928,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.BudgetTotalAmount;
+                return Entity == null ? null : Entity.BudgetTotalAmount;
             }
 
             set

@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // When there is no entity, null is returned instead of the entity's value.
-                return Entity == null ? (DateTime?)null : Entity.ValidFrom;
+                return Entity == null ? null : Entity.ValidFrom;
             }
             set
             {
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.ValidTo;
+                return Entity == null ? null : Entity.ValidTo;
             }
             set
             {
@@ -537,7 +537,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.EstimatedSignOn;
+                return Entity == null ? null : Entity.EstimatedSignOn;
             }
             set
             {
@@ -560,7 +560,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.NoOfDueDays;
+                return Entity == null ? null : Entity.NoOfDueDays;
             }
             set
             {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.RankExperience;
+                return Entity == null ? null : Entity.RankExperience;
             }
 
             set
@@ -624,7 +624,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesselTypeExperience;
+                return Entity == null ? null : Entity.VesselTypeExperience;
             }
 
             set
@@ -645,7 +645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.CompanyExperience;
+                return Entity == null ? null : Entity.CompanyExperience;
             }
 
             set
@@ -666,7 +666,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.ManningFactor;
+                return Entity == null ? null : Entity.ManningFactor;
             }
 
             set
@@ -687,7 +687,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.NationalityType;
+                return Entity == null ? null : Entity.NationalityType;
             }
 
             set
@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.ContractLength;
+                return Entity == null ? null : Entity.ContractLength;
             }
             set
             {
@@ -748,7 +748,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.LeavePeriod;
+                return Entity == null ? null : Entity.LeavePeriod;
             }
 
             set
@@ -789,7 +789,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.ClientExperience;
+                return Entity == null ? null : Entity.ClientExperience;
             }
 
             set
@@ -810,7 +810,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.EngineExperience;
+                return Entity == null ? null : Entity.EngineExperience;
             }
 
             set
@@ -831,7 +831,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesselReqExperience;
+                return Entity == null ? null : Entity.VesselReqExperience;
             }
 
             set
@@ -892,7 +892,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.ApprovalModeOptimiser;
+                return Entity == null ? null : Entity.ApprovalModeOptimiser;
             }
 
             set
@@ -973,7 +973,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.WageScaleRequiredType;
+                return Entity == null ? null : Entity.WageScaleRequiredType;
             }
 
             set

@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // An empty id gives a null BunkerType rather than calling GetEnum, which would fail on
             // an empty key.
-            BunkerType = string.IsNullOrWhiteSpace(PlkIdBunkerActivtyType) ? null : (BunkeringType?)GetEnum<BunkeringType>(PlkIdBunkerActivtyType);
+            BunkerType = string.IsNullOrWhiteSpace(PlkIdBunkerActivtyType) ? null : GetEnum<BunkeringType>(PlkIdBunkerActivtyType);
             RaisePropertyChanged(() => IsBunkering);
             // These fields' validation depends on IsBunkering, so they are raised again to re-run
             // their checks when the activity type changes.

@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.WasteDischargeDetail : (WasteDischargeDetail)default;
+                return Entity != null ? Entity.WasteDischargeDetail : default;
             }
             set
             {
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.OilRecord : (OilRecord)default;
+                return Entity != null ? Entity.OilRecord : default;
             }
             set
             {
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.InternalWasteDischarge : (InternalWasteDischarge)default;
+                return Entity != null ? Entity.InternalWasteDischarge : default;
             }
             set
             {
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsInternal : (Boolean)default;
+                return Entity != null ? Entity.IsInternal : default;
             }
             set
             {
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsAutoApproved : (Boolean)default;
+                return Entity != null ? Entity.IsAutoApproved : default;
             }
             set
             {

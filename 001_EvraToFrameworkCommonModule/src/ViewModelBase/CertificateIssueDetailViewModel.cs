@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // default(DateTime), 0001-01-01 00:00, stands for "no date" and becomes null. Any
             // other date, e.g. 2030-06-30, is copied unchanged.
-            ExpiryDateForm = ExpiryDate == default(DateTime) ? (DateTime?)null : ExpiryDate;
+            ExpiryDateForm = ExpiryDate == default(DateTime) ? null : ExpiryDate;
         }
         #endregion
 

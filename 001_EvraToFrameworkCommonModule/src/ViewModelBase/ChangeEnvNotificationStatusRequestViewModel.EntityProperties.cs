@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RecordId : (String)default;
+                return Entity != null ? Entity.RecordId : default;
             }
             set
             {
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Status : (EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentalStatus)default;
+                return Entity != null ? Entity.Status : default;
             }
             set
             {
@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ReopenRemark : (String)default;
+                return Entity != null ? Entity.ReopenRemark : default;
             }
             set
             {
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.NotificationType : (EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeTypeMaster)default;
+                return Entity != null ? Entity.NotificationType : default;
             }
             set
             {

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.WasteId : (String)default;
+                return Entity != null ? Entity.WasteId : default;
             }
             set
             {
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Remark : (String)default;
+                return Entity != null ? Entity.Remark : default;
             }
             set
             {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Status : (EnvironmentalStatus)default;
+                return Entity != null ? Entity.Status : default;
             }
             set
             {
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DischargeType : (DischargeType)default;
+                return Entity != null ? Entity.DischargeType : default;
             }
             set
             {

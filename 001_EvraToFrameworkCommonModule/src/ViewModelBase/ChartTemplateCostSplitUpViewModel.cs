@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsAfterOverlapPercentage
         {
-            get { return Entity != null ? Entity.IsAfterOverlapPercentage : (bool?)null; }
+            get { return Entity != null ? Entity.IsAfterOverlapPercentage : null; }
             set
             {
                 if (Entity != null)
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsActive
         {
-            get { return Entity != null ? Entity.IsActive : (bool?)null; }
+            get { return Entity != null ? Entity.IsActive : null; }
             set
             {
                 if (Entity != null)
@@ -258,7 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? CTSSequenceNumber
         {
-            get { return Entity != null ? Entity.CTSSequenceNumber : (decimal?)null; }
+            get { return Entity != null ? Entity.CTSSequenceNumber : null; }
             set
             {
                 if (Entity != null)
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         ///</summary>
         public bool? ExcludeInAdditionalBonusCalculation
         {
-            get { return Entity != null ? Entity.ExcludeInAdditionalBonusCalculation : (bool?)null; }
+            get { return Entity != null ? Entity.ExcludeInAdditionalBonusCalculation : null; }
             set
             {
                 if (Entity != null)
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CostSplitupCode? CtsCode
         {
-            get { return Entity != null ? Entity.CtsCode : (CostSplitupCode?)null; }
+            get { return Entity != null ? Entity.CtsCode : null; }
             set
             {
                 if (Entity != null)
@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? Cost
         {
-            get { return Entity != null ? Entity.Cost : (decimal?)null; }
+            get { return Entity != null ? Entity.Cost : null; }
             set
             {
                 if (Entity != null)
@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CtsGroupingShortCode? CtsGroupShortCode
         {
-            get { return Entity != null ? Entity.CtsGroupShortCode : (CtsGroupingShortCode?)null; }
+            get { return Entity != null ? Entity.CtsGroupShortCode : null; }
             set
             {
                 if (Entity != null)

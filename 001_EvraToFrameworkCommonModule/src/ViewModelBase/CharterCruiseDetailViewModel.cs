@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void EditProjectOrder()
         {
-            this.VMService.ModuleNavigationService.VoyageReporting.NavigateEditProjectOrderView((NavigationContext as Services.INavigationContext), VesId, this.ID,
+            this.VMService.ModuleNavigationService.VoyageReporting.NavigateEditProjectOrderView(NavigationContext, VesId, this.ID,
                 this.PosCharterHistories, this.StartDate);
         }
 
@@ -212,15 +212,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public void InitialiseLookupsForProjectOrder()
         {
-            StartPortLookup = new PortLookupControlViewModel((NavigationContext as Services.INavigationContext), null, null,
+            StartPortLookup = new PortLookupControlViewModel(NavigationContext, null, null,
                                                             StartLookupChanged);
-            EndPortLookup = new PortLookupControlViewModel((NavigationContext as Services.INavigationContext), null, null,
+            EndPortLookup = new PortLookupControlViewModel(NavigationContext, null, null,
                                                             EndLookupChanged);
             if (Items == null)
             {
                 // Documents are filed under the Charter_Cruise sub-module with the ProjectOrder
                 // category for this vessel.
-                Items = new DocumentDetailCollectionViewModel(NavigationContext as Services.INavigationContext,
+                Items = new DocumentDetailCollectionViewModel(NavigationContext,
                     new AttachmentParameters
                     {
                         VesselId = VesId,

@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? FleetManagerCompletionDate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.FleetManagerCompletionDate; }
+            get { return Entity == null ? null : Entity.FleetManagerCompletionDate; }
             set
             {
                 if (Entity != null)
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? HSEQManagerCompletionDate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.HSEQManagerCompletionDate; }
+            get { return Entity == null ? null : Entity.HSEQManagerCompletionDate; }
             set
             {
                 if (Entity != null)
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? ClosedDate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.ClosedDate; }
+            get { return Entity == null ? null : Entity.ClosedDate; }
             set
             {
                 if (Entity != null)

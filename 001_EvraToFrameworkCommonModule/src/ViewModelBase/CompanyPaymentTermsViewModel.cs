@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.Company : (CompanyPaymentTermsTypes.Company)null;
+                return this.Entity != null ? this.Entity.Company : null;
             }
             set
             {
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CompanyId : (string)null;
+                return this.Entity != null ? this.Entity.CompanyId : null;
             }
             set
             {
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CopId : (string)null;
+                return this.Entity != null ? this.Entity.CopId : null;
             }
             set
             {
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CopSalesInvoiceEmail : (string)null;
+                return this.Entity != null ? this.Entity.CopSalesInvoiceEmail : null;
             }
             set
             {
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CountryId : (string)null;
+                return this.Entity != null ? this.Entity.CountryId : null;
             }
             set
             {
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.LocationCode : (string)null;
+                return this.Entity != null ? this.Entity.LocationCode : null;
             }
             set
             {
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PatIdHoldReason : (string)null;
+                return this.Entity != null ? this.Entity.PatIdHoldReason : null;
             }
             set
             {
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeAddress : (string)null;
+                return this.Entity != null ? this.Entity.PayeeAddress : null;
             }
             set
             {
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeEmail : (string)null;
+                return this.Entity != null ? this.Entity.PayeeEmail : null;
             }
             set
             {
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeFax : (string)null;
+                return this.Entity != null ? this.Entity.PayeeFax : null;
             }
             set
             {
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeName : (string)null;
+                return this.Entity != null ? this.Entity.PayeeName : null;
             }
             set
             {
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeePostCode : (string)null;
+                return this.Entity != null ? this.Entity.PayeePostCode : null;
             }
             set
             {
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeState : (string)null;
+                return this.Entity != null ? this.Entity.PayeeState : null;
             }
             set
             {
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayeeTown : (string)null;
+                return this.Entity != null ? this.Entity.PayeeTown : null;
             }
             set
             {
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PreferredCommunication : (string)null;
+                return this.Entity != null ? this.Entity.PreferredCommunication : null;
             }
             set
             {
@@ -432,7 +432,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ChdDesc : (string)null;
+                return this.Entity != null ? this.Entity.ChdDesc : null;
             }
             set
             {
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ChhId : (string)null;
+                return this.Entity != null ? this.Entity.ChhId : null;
             }
             set
             {
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.Hfmc1ShortCode : (string)null;
+                return this.Entity != null ? this.Entity.Hfmc1ShortCode : null;
             }
             set
             {
@@ -546,7 +546,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.Hfmc1Desc : (string)null;
+                return this.Entity != null ? this.Entity.Hfmc1Desc : null;
             }
             set
             {
@@ -565,7 +565,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.Hfmc3ShortCode : (string)null;
+                return this.Entity != null ? this.Entity.Hfmc3ShortCode : null;
             }
             set
             {
@@ -584,7 +584,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.Hfmc3Desc : (string)null;
+                return this.Entity != null ? this.Entity.Hfmc3Desc : null;
             }
             set
             {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.SupplierInvoiceMethodId : (string)null;
+                return this.Entity != null ? this.Entity.SupplierInvoiceMethodId : null;
             }
             set
             {
@@ -701,7 +701,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // These go through the public setters, so each clear marks the record dirty and raises
             // its own change notification.
             this.CopStartDate = new DateTime?();
-            this.PatIdHoldReason = (string)null;
+            this.PatIdHoldReason = null;
         }
 
         /// <summary>
@@ -711,24 +711,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The start date is required only while the company is on hold; with the hold off, a
             // blank date passes.
-            this.AddPropertyValidation<DateTime?>((() => this.CopStartDate), (Func<string>)(() => this.IsCompanyOnHold && !this.CopStartDate.HasValue ? "Start date cannot be blank." : string.Empty));
+            this.AddPropertyValidation<DateTime?>((() => this.CopStartDate), () => this.IsCompanyOnHold && !this.CopStartDate.HasValue ? "Start date cannot be blank." : string.Empty);
             // This tests for null only, so an empty or blank reason still passes while on hold,
             // unlike the whitespace test on the invoice method.
-            this.AddPropertyValidation<string>((() => this.PatIdHoldReason), (Func<string>)(() => this.IsCompanyOnHold && this.PatIdHoldReason == null ? "Reason cannot be blank." : string.Empty));
-            this.AddPropertyValidation<string>((() => this.CopSalesInvoiceEmail), (Func<string>)(() =>
+            this.AddPropertyValidation<string>((() => this.PatIdHoldReason), () => this.IsCompanyOnHold && this.PatIdHoldReason == null ? "Reason cannot be blank." : string.Empty);
+            this.AddPropertyValidation<string>((() => this.CopSalesInvoiceEmail), () =>
             {
                 // A blank or whitespace address passes, so the field is optional; only a non-blank
                 // value must match the pattern.
-                return !string.IsNullOrWhiteSpace(this.CopSalesInvoiceEmail) && !this._emailRegex.IsMatch(this.CopSalesInvoiceEmail) ? "Entered email address is invalid." : (string)null;
-            }));
-            this.AddPropertyValidation<string>((() => this.PayeeEmail), (Func<string>)(() =>
+                return !string.IsNullOrWhiteSpace(this.CopSalesInvoiceEmail) && !this._emailRegex.IsMatch(this.CopSalesInvoiceEmail) ? "Entered email address is invalid." : null;
+            });
+            this.AddPropertyValidation<string>((() => this.PayeeEmail), () =>
             {
                 // Same rule as the sales invoice address: optional, but format-checked when filled
                 // in.
-                return !string.IsNullOrWhiteSpace(this.PayeeEmail) && !this._emailRegex.IsMatch(this.PayeeEmail) ? "Entered email address is invalid." : (string)null;
-            }));
+                return !string.IsNullOrWhiteSpace(this.PayeeEmail) && !this._emailRegex.IsMatch(this.PayeeEmail) ? "Entered email address is invalid." : null;
+            });
             // Always required, whatever the hold state; an empty or all-whitespace value fails.
-            this.AddPropertyValidation<string>((() => this.SupplierInvoiceMethodId), (Func<string>)(() => string.IsNullOrWhiteSpace(this.SupplierInvoiceMethodId) ? "SupplierInvoiceMethodId cannot be blank." : (string)null));
+            this.AddPropertyValidation<string>((() => this.SupplierInvoiceMethodId), () => string.IsNullOrWhiteSpace(this.SupplierInvoiceMethodId) ? "SupplierInvoiceMethodId cannot be blank." : null);
         }
 
         public bool IsCompanyOnHold

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CmpId : (string)null;
+                return this.Entity != null ? this.Entity.CmpId : null;
             }
             set
             {
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.CpoId : (string)null;
+                return this.Entity != null ? this.Entity.CpoId : null;
             }
             set
             {
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PortCountryDesc : (string)null;
+                return this.Entity != null ? this.Entity.PortCountryDesc : null;
             }
             set
             {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PortCountryId : (string)null;
+                return this.Entity != null ? this.Entity.PortCountryId : null;
             }
             set
             {
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PortName : (string)null;
+                return this.Entity != null ? this.Entity.PortName : null;
             }
             set
             {
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.PrtId : (string)null;
+                return this.Entity != null ? this.Entity.PrtId : null;
             }
             set
             {

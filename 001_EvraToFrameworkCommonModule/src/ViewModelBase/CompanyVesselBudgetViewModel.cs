@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The cast is needed so the conditional has the type int?, which lets a missing
                 // entity and an unset reason both read as null.
-                return this.Entity == null ? (int?)null : this.Entity.BudgetJustificationReasonId;
+                return this.Entity == null ? null : this.Entity.BudgetJustificationReasonId;
             }
             set
             {
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The nullable bool allows three states. A null entity and an unanswered flag both
                 // read as null.
-                return this.Entity == null ? (bool?)null : this.Entity.IsOrderExcludedFromBudget;
+                return this.Entity == null ? null : this.Entity.IsOrderExcludedFromBudget;
             }
             set
             {

@@ -894,7 +894,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A SignOn status that does not map to a colour leaves the NonCompliant default in
                 // place.
-                Data.Enumerations.CrewDocCompliantStatusColor? docStatusColor = !(EnumsHelper.HasValidEnumById<Data.Enumerations.CrewDocCompliantStatusColor>(outcome.SignOnStatus)) ? null: (Data.Enumerations.CrewDocCompliantStatusColor?)EnumsHelper.GetEnumById<Data.Enumerations.CrewDocCompliantStatusColor>(outcome.SignOnStatus);
+                Data.Enumerations.CrewDocCompliantStatusColor? docStatusColor = !(EnumsHelper.HasValidEnumById<Data.Enumerations.CrewDocCompliantStatusColor>(outcome.SignOnStatus)) ? null: outcome.SignOnStatus.GetEnumById<Data.Enumerations.CrewDocCompliantStatusColor>();
                 //Check for valid status color
                 if (docStatusColor.HasValue)
                 {

@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var lastCounterRunningHours = this.LastCounterReading != null ? this.LastCounterReading.TotalRunningHours ?? 0 : 0;
             // A null Reading gives a null total instead of treating it as 0, so the required-value
             // rule on CumulativeReading still fires.
-            CumulativeReading = this.Reading == null ? (int?)null :(lastCounterRunningHours + this.Reading.Value);
+            CumulativeReading = this.Reading == null ? null : (lastCounterRunningHours + this.Reading.Value);
         }
 
         private void CalculateRunningHours()
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void CalculateTotalMeterReading()
         {
             var lastCounterMeterReading = this.LastCounterReading != null ? this.LastCounterReading.MeterTotalReading ?? 0 : 0;
-            MeterReading = Reading == null ? (int?)null : (lastCounterMeterReading + this.Reading.Value);
+            MeterReading = Reading == null ? null : (lastCounterMeterReading + this.Reading.Value);
         }
 
         private string CheckValidRunningHours()

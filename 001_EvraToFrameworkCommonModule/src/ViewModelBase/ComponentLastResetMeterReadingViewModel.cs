@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ReadingDate
         {
-            get { return Entity != null ? Entity.ReadingDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ReadingDate : null; }
             set
             {
                 if (Entity != null)
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? MeterBrokenDate
         {
-            get { return Entity != null ? Entity.MeterBrokenDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.MeterBrokenDate : null; }
             set
             {
                 if (Entity != null)
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? CurrentPeriod
         {
-            get { return Entity != null ? Entity.CurrentPeriod : (int?)null; }
+            get { return Entity != null ? Entity.CurrentPeriod : null; }
             set
             {
                 if (Entity != null)
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? MeterReading
         {
-            get { return Entity != null ? Entity.MeterReading : (int?)null; }
+            get { return Entity != null ? Entity.MeterReading : null; }
             set
             {
                 if (Entity != null)
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? CumulativeReading
         {
-            get { return Entity != null ? Entity.CumulativeReading : (int?)null; }
+            get { return Entity != null ? Entity.CumulativeReading : null; }
             set
             {
                 if (Entity != null)
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? MeterBrokenReading
         {
-            get { return Entity != null ? Entity.MeterBrokenReading : (int?)null; }
+            get { return Entity != null ? Entity.MeterBrokenReading : null; }
             set
             {
                 if (Entity != null)
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? MeterBrokenCumulativeReading
         {
-            get { return Entity != null ? Entity.MeterBrokenCumulativeReading : (int?)null; }
+            get { return Entity != null ? Entity.MeterBrokenCumulativeReading : null; }
             set
             {
                 if (Entity != null)

@@ -589,7 +589,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The confirmation answer arrives later through the callback; the change action
                 // below runs straight away, before the user answers.
-                VMService.DialogService.Confirm("You have grades mapped do you want to unmap all?", (Action<bool?>)(confirmed =>
+                VMService.DialogService.Confirm("You have grades mapped do you want to unmap all?", confirmed =>
                 {
                     if (confirmed.HasValue && confirmed.Value)
                     {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // true, so the prompt is not shown again.
                         EquipmentUsesLubeOil = true;
                     }
-                }));
+                });
             }
 
             OnEquipmentUsesLubeOilChangedAction?.Invoke();

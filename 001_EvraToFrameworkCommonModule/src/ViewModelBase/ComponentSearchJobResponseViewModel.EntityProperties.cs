@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.EventCounter;
 			}
 			set
@@ -504,7 +504,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.RevolutionCounter;
 			}
 			set
@@ -532,7 +532,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.RunningHoursCounter;
 			}
 			set
@@ -560,7 +560,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.CalenderType;
 			}
 			set
@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.CalendarBasedCounter;
 			}
 			set
@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobCode;
 			}
 			set
@@ -644,7 +644,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.SystemAreaId;
 			}
 			set
@@ -672,7 +672,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.SystemArea;
 			}
 			set
@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.VesselName;
 			}
 			set
@@ -731,7 +731,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobIntervalType;
 			}
 			set
@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobType;
 			}
 			set
@@ -787,7 +787,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobName;
 			}
 			set
@@ -815,7 +815,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobId;
 			}
 			set
@@ -843,7 +843,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.IndicationTypeId;
 			}
 			set
@@ -871,7 +871,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.IndicationType;
 			}
 			set
@@ -899,7 +899,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.CalendarToRangeValue;
 			}
 			set
@@ -927,7 +927,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.RunningHrsToRangeValue;
 			}
 			set
@@ -955,7 +955,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				if (Entity == null) return (string)default;
+				if (Entity == null) return default;
 				return this.Entity.JobIntervalTypeId;
 			}
 			set

@@ -253,7 +253,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDataPackageNoIn : (int?)null;
+                return this.Entity != null ? this.Entity.HUBDataPackageNoIn : null;
             }
             set
             {
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDataPackageDateIn : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBDataPackageDateIn : null;
             }
             set
             {
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBStatusPackageNoIn : (int?)null;
+                return this.Entity != null ? this.Entity.HUBStatusPackageNoIn : null;
             }
             set
             {
@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBStatusPackageDateIn : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBStatusPackageDateIn : null;
             }
             set
             {
@@ -329,7 +329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDataPackageNoOut : (int?)null;
+                return this.Entity != null ? this.Entity.HUBDataPackageNoOut : null;
             }
             set
             {
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDataPackageDateOut : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBDataPackageDateOut : null;
             }
             set
             {
@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBStatusPackageNoOut : (int?)null;
+                return this.Entity != null ? this.Entity.HUBStatusPackageNoOut : null;
             }
             set
             {
@@ -386,7 +386,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBStatusPackageDateOut : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBStatusPackageDateOut : null;
             }
             set
             {
@@ -538,7 +538,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfDataPackageNotProcessed : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfDataPackageNotProcessed : null;
             }
             set
             {
@@ -557,7 +557,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfStatusPackageNotProcessed : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfStatusPackageNotProcessed : null;
             }
             set
             {
@@ -576,7 +576,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfDataPackageMissing : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfDataPackageMissing : null;
             }
             set
             {
@@ -595,7 +595,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfStatusPackageMissing : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfStatusPackageMissing : null;
             }
             set
             {
@@ -633,7 +633,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ShipsureLastBackupDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ShipsureLastBackupDate : null;
             }
             set
             {
@@ -652,7 +652,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ReplicationLastBackupDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ReplicationLastBackupDate : null;
             }
             set
             {
@@ -671,7 +671,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OnboardOverdueJobs : (int?)null;
+                return this.Entity != null ? this.Entity.OnboardOverdueJobs : null;
             }
             set
             {
@@ -690,7 +690,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OfficeOverdueJobs : (int?)null;
+                return this.Entity != null ? this.Entity.OfficeOverdueJobs : null;
             }
             set
             {
@@ -710,7 +710,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.LastMeterReading : (DateTime?)null;
+                return this.Entity != null ? this.Entity.LastMeterReading : null;
             }
             set
             {
@@ -730,7 +730,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.LastPurchorderDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.LastPurchorderDate : null;
             }
             set
             {
@@ -749,7 +749,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null? this.Entity.SiteActivatedOnDate : (DateTime?)null;
+                return this.Entity != null? this.Entity.SiteActivatedOnDate : null;
             }
             set
             {
@@ -1037,7 +1037,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ActivatedOn : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ActivatedOn : null;
             }
             set
             {
@@ -1075,7 +1075,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDocumentPackageNoOut : (int?)null;
+                return this.Entity != null ? this.Entity.HUBDocumentPackageNoOut : null;
             }
             set
             {
@@ -1094,7 +1094,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDocumentPackageDateOut : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBDocumentPackageDateOut : null;
             }
             set
             {
@@ -1113,7 +1113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDocumentPackageNoIn : (int?)null;
+                return this.Entity != null ? this.Entity.HUBDocumentPackageNoIn : null;
             }
             set
             {
@@ -1132,7 +1132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.HUBDocumentPackageDateIn : (DateTime?)null;
+                return this.Entity != null ? this.Entity.HUBDocumentPackageDateIn : null;
             }
             set
             {
@@ -1151,7 +1151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfDocumentPackageNotProcessed : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfDocumentPackageNotProcessed : null;
             }
             set
             {
@@ -1171,7 +1171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.NoOfDocumentPackageMissing : (int?)null;
+                return this.Entity != null ? this.Entity.NoOfDocumentPackageMissing : null;
             }
             set
             {
@@ -1190,7 +1190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.VesselLastDocumentPackageInNo : (int?)null;
+                return this.Entity != null ? this.Entity.VesselLastDocumentPackageInNo : null;
             }
             set
             {
@@ -1209,7 +1209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.VesselLastDocumentPackageRecNo : (int?)null;
+                return this.Entity != null ? this.Entity.VesselLastDocumentPackageRecNo : null;
             }
             set
             {
@@ -1245,7 +1245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.LatestVersionUpgradeDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.LatestVersionUpgradeDate : null;
             }
             set
             {

@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The nullable cast lets a missing entity read as null instead of
                 // DateTime.MinValue, unlike the non-nullable dates in other wrappers.
-                return this.Entity == null ? (DateTime?)null : this.Entity.LogDate;
+                return this.Entity == null ? null : this.Entity.LogDate;
             }
             set
             {
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (DateTime?)null : this.Entity.LogDateUTC;
+                return this.Entity == null ? null : this.Entity.LogDateUTC;
             }
             set
             {

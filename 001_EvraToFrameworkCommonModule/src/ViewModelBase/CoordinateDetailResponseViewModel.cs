@@ -117,11 +117,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (entity != null)
             {
-                LatitudeDeg = (decimal)Math.Abs(ExtractDegrees(entity.Latitude));
+                LatitudeDeg = Math.Abs(ExtractDegrees(entity.Latitude));
                 LatitudeMin = (decimal)ExtractMinutes(entity.Latitude);
                 LatitudeDirection = entity.Latitude < 0 ? "S" : "N";
 
-                LongitudeDeg = (decimal)Math.Abs(ExtractDegrees(entity.Longitude));
+                LongitudeDeg = Math.Abs(ExtractDegrees(entity.Longitude));
                 LongitudeMin = (decimal)ExtractMinutes(entity.Longitude);
                 LongitudeDirection = entity.Longitude < 0 ? "W" : "E";
 

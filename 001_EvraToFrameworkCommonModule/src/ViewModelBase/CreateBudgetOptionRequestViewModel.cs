@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int? ProjectionYear
         {
             // The cast keeps the getter nullable, so a missing entity reads as null.
-            get { return (int?)(Entity?.ProjectionYear); }
+            get { return Entity?.ProjectionYear; }
             set
             {
                 if (Entity != null)

@@ -717,7 +717,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             int overlapDays = -OverlapDays.GetValueOrDefault();
             // The last TBA date is used as a reference only when it lies after today. Otherwise
             // planning starts today.
-            DateTime? referenceDate = LastTBADate != null && LastTBADate?.Date > today ? LastTBADate?.Date : (DateTime?)null;
+            DateTime? referenceDate = LastTBADate != null && LastTBADate?.Date > today ? LastTBADate?.Date : null;
             // For example, if today is 1 May, the last TBA date is 20 May, the slots are
             // contiguous and there are 3 overlap days, the next start is 20 + 1 - 3 = 18 May.
             DateTime nextStartDate = referenceDate != null ? referenceDate.Value.AddDays(contiguousDays + overlapDays) : today;

@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.SignOnDate;
+                return Entity == null ? null : Entity.SignOnDate;
             }
             set
             {
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.SignOffDate;
+                return Entity == null ? null : Entity.SignOffDate;
             }
             set
             {
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (PayrollStatus?)null : Entity.PayrollStatus;
+                return Entity == null ? null : Entity.PayrollStatus;
             }
             set
             {
@@ -419,7 +419,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.FDS;
+                return Entity == null ? null : Entity.FDS;
             }
             set
             {
@@ -442,7 +442,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.LDS;
+                return Entity == null ? null : Entity.LDS;
             }
             set
             {
@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AllowanceDays;
+                return Entity == null ? null : Entity.AllowanceDays;
             }
             set
             {
@@ -488,7 +488,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.OnboardDays;
+                return Entity == null ? null : Entity.OnboardDays;
             }
             set
             {
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.DayRate;
+                return Entity == null ? null : Entity.DayRate;
             }
             set
             {
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.ActingDays;
+                return Entity == null ? null : Entity.ActingDays;
             }
             set
             {
@@ -557,7 +557,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.OverdueDays;
+                return Entity == null ? null : Entity.OverdueDays;
             }
             set
             {
@@ -580,7 +580,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalAllowance;
+                return Entity == null ? null : Entity.TotalAllowance;
             }
             set
             {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalContractualEarnings;
+                return Entity == null ? null : Entity.TotalContractualEarnings;
             }
             set
             {
@@ -626,7 +626,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalAdditionalEarnings;
+                return Entity == null ? null : Entity.TotalAdditionalEarnings;
             }
             set
             {
@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalDeductions;
+                return Entity == null ? null : Entity.TotalDeductions;
             }
             set
             {
@@ -672,7 +672,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalExpenses;
+                return Entity == null ? null : Entity.TotalExpenses;
             }
             set
             {
@@ -695,7 +695,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.Total;
+                return Entity == null ? null : Entity.Total;
             }
             set
             {
@@ -833,7 +833,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.ActingAllowance;
+                return Entity == null ? null : Entity.ActingAllowance;
             }
             set
             {
@@ -860,7 +860,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (PayrollStatus?)null : Entity.CrewPayrollStatus;
+                return Entity == null ? null : Entity.CrewPayrollStatus;
             }
             set
             {

@@ -427,7 +427,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The nullable cast is needed so both branches of the conditional have the same type.
             // A missing entity then yields null rather than a default date.
-            get { return Entity != null ? Entity.ContractUpdatedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.ContractUpdatedOn : null; }
             set
             {
                 if (Entity != null)
@@ -475,7 +475,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </value>
         public DateTime? CrewReadyOn
         {
-            get { return Entity != null ? Entity.CrewReadyOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.CrewReadyOn : null; }
             set
             {
                 if (Entity != null)
@@ -500,7 +500,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </value>
         public DateTime? EstimatedSignOnDate
         {
-            get { return Entity != null ? Entity.EstimatedSignOnDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.EstimatedSignOnDate : null; }
             set
             {
                 if (Entity != null)
@@ -525,7 +525,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A missing entity yields null here, not zero. This is what turns the contract
             // duration text into just the unit.
-            get { return Entity != null ? Entity.ContractLength : (int?)null; }
+            get { return Entity != null ? Entity.ContractLength : null; }
             set
             {
                 if (Entity != null)

@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Each entity property below follows the same pattern. A null entity reads as the
             // type's default and ignores writes. A changed value marks the view model dirty and
             // may run a change hook. PropertyChanged is raised even when the value is unchanged.
-            get { return this.Entity != null ? this.Entity.CrqId : (string)null; }
+            get { return this.Entity != null ? this.Entity.CrqId : null; }
             set
             {
                 if (this.Entity != null)
@@ -494,13 +494,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.CrqId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => CrqId));
+                    this.RaisePropertyChanged(() => CrqId);
                 }
             }
         }
         public string CrwId
         {
-            get { return this.Entity != null ? this.Entity.CrwId : (string)null; }
+            get { return this.Entity != null ? this.Entity.CrwId : null; }
             set
             {
                 if (this.Entity != null)
@@ -513,13 +513,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // not clear the service fields.
                         OnCrwIdChanged();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => CrwId));
+                    this.RaisePropertyChanged(() => CrwId);
                 }
             }
         }
         public string SetId
         {
-            get { return this.Entity != null ? this.Entity.SetId : (string)null; }
+            get { return this.Entity != null ? this.Entity.SetId : null; }
             set
             {
                 if (this.Entity != null)
@@ -529,13 +529,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.SetId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => SetId));
+                    this.RaisePropertyChanged(() => SetId);
                 }
             }
         }
         public int? SasId
         {
-            get { return this.Entity != null ? this.Entity.SasId : (int?)null; }
+            get { return this.Entity != null ? this.Entity.SasId : null; }
             set
             {
                 if (this.Entity != null)
@@ -545,13 +545,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.SasId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<int?>>)(() => SasId));
+                    this.RaisePropertyChanged(() => SasId);
                 }
             }
         }
         public string StsId
         {
-            get { return this.Entity != null ? this.Entity.StsId : (string)null; }
+            get { return this.Entity != null ? this.Entity.StsId : null; }
             set
             {
                 if (this.Entity != null)
@@ -561,13 +561,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.StsId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => StsId));
+                    this.RaisePropertyChanged(() => StsId);
                 }
             }
         }
         public string CsaId
         {
-            get { return this.Entity != null ? this.Entity.CsaId : (string)null; }
+            get { return this.Entity != null ? this.Entity.CsaId : null; }
             set
             {
                 if (this.Entity != null)
@@ -577,13 +577,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.CsaId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => CsaId));
+                    this.RaisePropertyChanged(() => CsaId);
                 }
             }
         }
         public string VesselId
         {
-            get { return this.Entity != null ? this.Entity.VesselId : (string)null; }
+            get { return this.Entity != null ? this.Entity.VesselId : null; }
             set
             {
                 if (this.Entity != null)
@@ -593,13 +593,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => VesselId));
+                    this.RaisePropertyChanged(() => VesselId);
                 }
             }
         }
         public string VesselName
         {
-            get { return this.Entity != null ? this.Entity.VesselName : (string)null; }
+            get { return this.Entity != null ? this.Entity.VesselName : null; }
             set
             {
                 if (this.Entity != null)
@@ -609,13 +609,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VesselName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => VesselName));
+                    this.RaisePropertyChanged(() => VesselName);
                 }
             }
         }
         public string VesselFlag
         {
-            get { return this.Entity != null ? this.Entity.VesselFlag : (string)null; }
+            get { return this.Entity != null ? this.Entity.VesselFlag : null; }
             set
             {
                 if (this.Entity != null)
@@ -625,13 +625,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VesselFlag = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => VesselFlag));
+                    this.RaisePropertyChanged(() => VesselFlag);
                 }
             }
         }
         public string VesselFlagDesc
         {
-            get { return this.Entity != null ? this.Entity.VesselFlagDesc : (string)null; }
+            get { return this.Entity != null ? this.Entity.VesselFlagDesc : null; }
             set
             {
                 if (this.Entity != null)
@@ -641,13 +641,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VesselFlagDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => VesselFlagDesc));
+                    this.RaisePropertyChanged(() => VesselFlagDesc);
                 }
             }
         }
         public string RankId
         {
-            get { return this.Entity != null ? this.Entity.RankId : (string)null; }
+            get { return this.Entity != null ? this.Entity.RankId : null; }
             set
             {
                 if (this.Entity != null)
@@ -657,13 +657,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RankId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RankId));
+                    this.RaisePropertyChanged(() => RankId);
                 }
             }
         }
         public string RankDesc
         {
-            get { return this.Entity != null ? this.Entity.RankDesc : (string)null; }
+            get { return this.Entity != null ? this.Entity.RankDesc : null; }
             set
             {
                 if (this.Entity != null)
@@ -673,13 +673,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RankDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RankDesc));
+                    this.RaisePropertyChanged(() => RankDesc);
                 }
             }
         }
         public string RankShortCode
         {
-            get { return this.Entity != null ? this.Entity.RankShortCode : (string)null; }
+            get { return this.Entity != null ? this.Entity.RankShortCode : null; }
             set
             {
                 if (this.Entity != null)
@@ -689,13 +689,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RankShortCode = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RankShortCode));
+                    this.RaisePropertyChanged(() => RankShortCode);
                 }
             }
         }
         public DateTime? SignedOnDate
         {
-            get { return this.Entity != null ? this.Entity.SignedOnDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.SignedOnDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -705,13 +705,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.SignedOnDate = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => SignedOnDate));
+                    this.RaisePropertyChanged(() => SignedOnDate);
                 }
             }
         }
         public DateTime? SignedOffDate
         {
-            get { return this.Entity != null ? this.Entity.SignedOffDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.SignedOffDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -721,13 +721,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.SignedOffDate = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => SignedOffDate));
+                    this.RaisePropertyChanged(() => SignedOffDate);
                 }
             }
         }
         public string CplId
         {
-            get { return this.Entity != null ? this.Entity.CplId : (string)null; }
+            get { return this.Entity != null ? this.Entity.CplId : null; }
             set
             {
                 if (this.Entity != null)
@@ -741,13 +741,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnCplIdChanged();
                     }
 
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => CplId));
+                    this.RaisePropertyChanged(() => CplId);
                 }
             }
         }
         public string TypeId
         {
-            get { return this.Entity != null ? this.Entity.TypeId : (string)null; }
+            get { return this.Entity != null ? this.Entity.TypeId : null; }
             set
             {
                 if (this.Entity != null)
@@ -760,13 +760,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnTypeIdChanged();
                     }
 
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => TypeId));
+                    this.RaisePropertyChanged(() => TypeId);
                 }
             }
         }
         public string StatusId
         {
-            get { return this.Entity != null ? this.Entity.StatusId : (string)null; }
+            get { return this.Entity != null ? this.Entity.StatusId : null; }
             set
             {
                 if (this.Entity != null)
@@ -776,13 +776,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.StatusId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => StatusId));
+                    this.RaisePropertyChanged(() => StatusId);
                 }
             }
         }
         public string RqrId
         {
-            get { return this.Entity != null ? this.Entity.RqrId : (string)null; }
+            get { return this.Entity != null ? this.Entity.RqrId : null; }
             set
             {
                 if (this.Entity != null)
@@ -795,13 +795,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // changes.
                         OnRqrIdChanged();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RqrId));
+                    this.RaisePropertyChanged(() => RqrId);
                 }
             }
         }
         public string RequestedByUsrId
         {
-            get { return this.Entity != null ? this.Entity.RequestedByUsrId : (string)null; }
+            get { return this.Entity != null ? this.Entity.RequestedByUsrId : null; }
             set
             {
                 if (this.Entity != null)
@@ -811,13 +811,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RequestedByUsrId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RequestedByUsrId));
+                    this.RaisePropertyChanged(() => RequestedByUsrId);
                 }
             }
         }
         public string RequestedByUsrName
         {
-            get { return this.Entity != null ? this.Entity.RequestedByUsrName : (string)null; }
+            get { return this.Entity != null ? this.Entity.RequestedByUsrName : null; }
             set
             {
                 if (this.Entity != null)
@@ -827,13 +827,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RequestedByUsrName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => RequestedByUsrName));
+                    this.RaisePropertyChanged(() => RequestedByUsrName);
                 }
             }
         }
         public DateTime? RequestedOn
         {
-            get { return this.Entity != null ? this.Entity.RequestedOn : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.RequestedOn : null; }
             set
             {
                 if (this.Entity != null)
@@ -843,13 +843,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RequestedOn = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => RequestedOn));
+                    this.RaisePropertyChanged(() => RequestedOn);
                 }
             }
         }
         public DateTime? DueDate
         {
-            get { return this.Entity != null ? this.Entity.DueDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.DueDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -864,13 +864,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.DueDate = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => DueDate));
+                    this.RaisePropertyChanged(() => DueDate);
                 }
             }
         }
         public DateTime? DeliveryDate
         {
-            get { return this.Entity != null ? this.Entity.DeliveryDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.DeliveryDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -880,13 +880,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.DeliveryDate = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => DeliveryDate));
+                    this.RaisePropertyChanged(() => DeliveryDate);
                 }
             }
         }
         public string DocId
         {
-            get { return this.Entity != null ? this.Entity.DocId : (string)null; }
+            get { return this.Entity != null ? this.Entity.DocId : null; }
             set
             {
                 if (this.Entity != null)
@@ -896,13 +896,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.DocId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => DocId));
+                    this.RaisePropertyChanged(() => DocId);
                 }
             }
         }
         public string AssignedToUsrId
         {
-            get { return this.Entity != null ? this.Entity.AssignedToUsrId : (string)null; }
+            get { return this.Entity != null ? this.Entity.AssignedToUsrId : null; }
             set
             {
                 if (this.Entity != null)
@@ -912,13 +912,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.AssignedToUsrId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => AssignedToUsrId));
+                    this.RaisePropertyChanged(() => AssignedToUsrId);
                 }
             }
         }
         public string AssignedToUsrName
         {
-            get { return this.Entity != null ? this.Entity.AssignedToUsrName : (string)null; }
+            get { return this.Entity != null ? this.Entity.AssignedToUsrName : null; }
             set
             {
                 if (this.Entity != null)
@@ -928,13 +928,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.AssignedToUsrName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => AssignedToUsrName));
+                    this.RaisePropertyChanged(() => AssignedToUsrName);
                 }
             }
         }
         public bool IsCancelled
         {
-            get { return this.Entity != null ? this.Entity.IsCancelled : (bool)default; }
+            get { return this.Entity != null ? this.Entity.IsCancelled : default; }
             set
             {
                 if (this.Entity != null)
@@ -944,13 +944,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IsCancelled = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<bool>>)(() => IsCancelled));
+                    this.RaisePropertyChanged(() => IsCancelled);
                 }
             }
         }
         public bool IsFetchSummaryDetail
         {
-            get { return this.Entity != null ? this.Entity.IsFetchSummaryDetail : (bool)default; }
+            get { return this.Entity != null ? this.Entity.IsFetchSummaryDetail : default; }
             set
             {
                 if (this.Entity != null)
@@ -960,13 +960,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IsFetchSummaryDetail = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<bool>>)(() => IsFetchSummaryDetail));
+                    this.RaisePropertyChanged(() => IsFetchSummaryDetail);
                 }
             }
         }
         public CrewCentralisedRequestSummaryDetail SummaryDetail
         {
-            get { return this.Entity != null ? this.Entity.SummaryDetail : (CrewCentralisedRequestSummaryDetail)null; }
+            get { return this.Entity != null ? this.Entity.SummaryDetail : null; }
             set
             {
                 if (this.Entity != null)
@@ -976,13 +976,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.SummaryDetail = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<CrewCentralisedRequestSummaryDetail>>)(() => SummaryDetail));
+                    this.RaisePropertyChanged(() => SummaryDetail);
                 }
             }
         }
         public bool? IsCrqUrgent
         {
-            get { return this.Entity != null ? this.Entity.IsCrqUrgent : (bool?)null; }
+            get { return this.Entity != null ? this.Entity.IsCrqUrgent : null; }
             set
             {
                 if (this.Entity != null)
@@ -995,13 +995,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // updated flag when it decides whether to clear the reason.
                         OnIsCrqUrgentChanged();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<bool?>>)(() => IsCrqUrgent));
+                    this.RaisePropertyChanged(() => IsCrqUrgent);
                 }
             }
         }
         public string CrqUrgentReasonId
         {
-            get { return this.Entity != null ? this.Entity.CrqUrgentReasonId : (string)null; }
+            get { return this.Entity != null ? this.Entity.CrqUrgentReasonId : null; }
             set
             {
                 if (this.Entity != null)
@@ -1011,7 +1011,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.CrqUrgentReasonId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>)(() => CrqUrgentReasonId));
+                    this.RaisePropertyChanged(() => CrqUrgentReasonId);
                 }
             }
         }

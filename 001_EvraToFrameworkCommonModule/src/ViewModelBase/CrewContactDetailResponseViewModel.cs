@@ -688,7 +688,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // made when a parent context is present after a successful save.
                     if (NavigationContext != null && NavigationContext.ParentNavigationContext != null)
                     {
-                        Messenger.Default.Send(MobilisationChecklistType.Crew.GetKeyValue(), (object)("CheckListTypeDetailsUpdated" + NavigationContext.ParentNavigationContext.ID));
+                        Messenger.Default.Send(MobilisationChecklistType.Crew.GetKeyValue(), "CheckListTypeDetailsUpdated" + NavigationContext.ParentNavigationContext.ID);
                     }
 
                     return new UpdateResponse<CrewContactDetailResponse>() { Result = entity };

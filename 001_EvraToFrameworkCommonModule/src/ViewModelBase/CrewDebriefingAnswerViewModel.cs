@@ -22,11 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CrewDebriefingAnswerType? AnswerDataType
         {
-            get { return _questionEntity == null ? (CrewDebriefingAnswerType?)null : _questionEntity.AnswerDataType; }
+            get { return _questionEntity == null ? null : _questionEntity.AnswerDataType; }
         }
         public CrewDebriefingQuestionType? QuestionType
         {
-            get { return _questionEntity == null ? (CrewDebriefingQuestionType?)null : _questionEntity.QuestionType; }
+            get { return _questionEntity == null ? null : _questionEntity.QuestionType; }
         }
         public bool IsAnswerMandatory
         {

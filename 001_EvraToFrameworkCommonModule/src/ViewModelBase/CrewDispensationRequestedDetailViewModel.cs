@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Rejected status that was already set.
                 int? dispensationStatusIdBeforeEdit = !string.IsNullOrWhiteSpace(_dispensationStatusIdBeforeEdit)
                     ? Convert.ToInt32(_dispensationStatusIdBeforeEdit)
-                    : (int?)null;
+                    : null;
                 // This compares against ApprovedById, whereas SetWaiverRestrictions compares
                 // ApprovedByUserId. Both sides must hold the same kind of id as _userId for the
                 // match to succeed.

@@ -545,7 +545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // This runs on the empty entity created by the constructor, so Grade is whatever that
             // new entity holds. A null Grade gives a null GradeId.
-            GradeId = Grade != null ? (long?)Grade : null;
+            GradeId = Grade != null ? Grade : null;
             // Rules are registered once per instance. They read the live property values each time
             // they run, so later edits are checked without registering the rules again.
             CreateValidationRules();

@@ -842,7 +842,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? StatusId
         {
-            get { return Entity != null ? Entity.StatusId : (int?)null; }
+            get { return Entity != null ? Entity.StatusId : null; }
             set
             {
                 if (Entity != null)

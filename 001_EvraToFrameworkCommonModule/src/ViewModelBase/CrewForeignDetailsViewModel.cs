@@ -194,7 +194,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast to int? is needed so both branches of the conditional share one nullable
             // type.
-            get { return Entity == null ? (int?)null : Entity.Height; }
+            get { return Entity == null ? null : Entity.Height; }
 
             set
             {

@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DateTime? ServiceEndDate
         {
             // The cast to DateTime? lets both branches of the conditional share one nullable type.
-            get { return Entity == null ? (DateTime?)null : Entity.ServiceEndDate; }
+            get { return Entity == null ? null : Entity.ServiceEndDate; }
 
             set
             {
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ServiceStartDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ServiceStartDate; }
+            get { return Entity == null ? null : Entity.ServiceStartDate; }
 
             set
             {
@@ -264,7 +264,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? WarningIssueDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.WarningIssueDate; }
+            get { return Entity == null ? null : Entity.WarningIssueDate; }
 
             set
             {

@@ -737,7 +737,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.DateOfBirth : (DateTime?)null;
+                return this.Entity != null ? this.Entity.DateOfBirth : null;
             }
             set
             {
@@ -972,7 +972,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.EngagementDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.EngagementDate : null;
             }
             set
             {
@@ -993,7 +993,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ReportedDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ReportedDate : null;
             }
             set
             {
@@ -1014,7 +1014,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OccurenceDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.OccurenceDate : null;
             }
             set
             {

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Without an entity the getter returns null instead of throwing, so bindings can be
             // evaluated before an entity is attached.
-            get { return Entity == null ? (string)null : Entity.CriId; }
+            get { return Entity == null ? null : Entity.CriId; }
             set
             {
                 // With no entity the setter does nothing at all: the value is not stored, no edit
@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // object.Equals treats two nulls as equal and compares strings by value.
                     // Writing back the same text, for example when a bound control refreshes,
                     // therefore does not count as an unsaved edit.
-                    if (!object.Equals(Entity.CriId, (string)value))
+                    if (!object.Equals(Entity.CriId, value))
                     {
                         Entity.CriId = value;
                         // Called only when the stored value actually changes, so dirty tracking
@@ -47,12 +47,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewId
         {
-            get { return Entity == null ? (string)null : Entity.CrewId; }
+            get { return Entity == null ? null : Entity.CrewId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.CrewId, (string)value))
+                    if (!object.Equals(Entity.CrewId, value))
                     {
                         Entity.CrewId = value;
                         AddConditionalIsDirty();
@@ -66,12 +66,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Interviewer
         {
-            get { return Entity == null ? (string)null : Entity.Interviewer; }
+            get { return Entity == null ? null : Entity.Interviewer; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.Interviewer, (string)value))
+                    if (!object.Equals(Entity.Interviewer, value))
                     {
                         Entity.Interviewer = value;
                         AddConditionalIsDirty();
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A missing entity and a null date read the same, so the view cannot tell them apart
             // through this property.
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.InterviewDate; }
+            get { return Entity == null ? null : Entity.InterviewDate; }
             set
             {
                 if (Entity != null)
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // The nullable values are boxed before comparison: null against null counts as
                     // equal, and two dates are equal when their ticks match. A value that differs
                     // only in DateTime.Kind is not recorded as an edit.
-                    if (!object.Equals(Entity.InterviewDate, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.InterviewDate, value))
                     {
                         Entity.InterviewDate = value;
                         AddConditionalIsDirty();
@@ -111,14 +111,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A null outcome is returned both when there is no entity and when the record has no
             // outcome set.
-            get { return Entity == null ? (Nullable<int>)null : Entity.InterviewOutcome; }
+            get { return Entity == null ? null : Entity.InterviewOutcome; }
             set
             {
                 if (Entity != null)
                 {
                     // Boxed nullable ints compare by value, so 3 against 3 is equal and null
                     // against null is equal. Neither case marks the record dirty.
-                    if (!object.Equals(Entity.InterviewOutcome, (Nullable<int>)value))
+                    if (!object.Equals(Entity.InterviewOutcome, value))
                     {
                         Entity.InterviewOutcome = value;
                         AddConditionalIsDirty();
@@ -132,12 +132,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ReasonsForDecision
         {
-            get { return Entity == null ? (string)null : Entity.ReasonsForDecision; }
+            get { return Entity == null ? null : Entity.ReasonsForDecision; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.ReasonsForDecision, (string)value))
+                    if (!object.Equals(Entity.ReasonsForDecision, value))
                     {
                         Entity.ReasonsForDecision = value;
                         AddConditionalIsDirty();
@@ -151,12 +151,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Remarks
         {
-            get { return Entity == null ? (string)null : Entity.Remarks; }
+            get { return Entity == null ? null : Entity.Remarks; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.Remarks, (string)value))
+                    if (!object.Equals(Entity.Remarks, value))
                     {
                         Entity.Remarks = value;
                         AddConditionalIsDirty();
@@ -194,12 +194,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselId
         {
-            get { return Entity == null ? (string)null : Entity.VesselId; }
+            get { return Entity == null ? null : Entity.VesselId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.VesselId, (string)value))
+                    if (!object.Equals(Entity.VesselId, value))
                     {
                         Entity.VesselId = value;
                         AddConditionalIsDirty();
@@ -213,12 +213,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselName
         {
-            get { return Entity == null ? (string)null : Entity.VesselName; }
+            get { return Entity == null ? null : Entity.VesselName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.VesselName, (string)value))
+                    if (!object.Equals(Entity.VesselName, value))
                     {
                         Entity.VesselName = value;
                         AddConditionalIsDirty();
@@ -232,12 +232,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string RankId
         {
-            get { return Entity == null ? (string)null : Entity.RankId; }
+            get { return Entity == null ? null : Entity.RankId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.RankId, (string)value))
+                    if (!object.Equals(Entity.RankId, value))
                     {
                         Entity.RankId = value;
                         AddConditionalIsDirty();
@@ -251,12 +251,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string InterviewerPosition
         {
-            get { return Entity == null ? (string)null : Entity.InterviewerPosition; }
+            get { return Entity == null ? null : Entity.InterviewerPosition; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.InterviewerPosition, (string)value))
+                    if (!object.Equals(Entity.InterviewerPosition, value))
                     {
                         Entity.InterviewerPosition = value;
                         AddConditionalIsDirty();
@@ -270,12 +270,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Reference
         {
-            get { return Entity == null ? (string)null : Entity.Reference; }
+            get { return Entity == null ? null : Entity.Reference; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.Reference, (string)value))
+                    if (!object.Equals(Entity.Reference, value))
                     {
                         Entity.Reference = value;
                         AddConditionalIsDirty();
@@ -289,12 +289,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string RankDescription
         {
-            get { return Entity == null ? (string)null : Entity.RankDescription; }
+            get { return Entity == null ? null : Entity.RankDescription; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.RankDescription, (string)value))
+                    if (!object.Equals(Entity.RankDescription, value))
                     {
                         Entity.RankDescription = value;
                         AddConditionalIsDirty();
@@ -308,12 +308,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string RankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.RankShortCode; }
+            get { return Entity == null ? null : Entity.RankShortCode; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.RankShortCode, (string)value))
+                    if (!object.Equals(Entity.RankShortCode, value))
                     {
                         Entity.RankShortCode = value;
                         AddConditionalIsDirty();
@@ -327,12 +327,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OutcomeDescription
         {
-            get { return Entity == null ? (string)null : Entity.OutcomeDescription; }
+            get { return Entity == null ? null : Entity.OutcomeDescription; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OutcomeDescription, (string)value))
+                    if (!object.Equals(Entity.OutcomeDescription, value))
                     {
                         Entity.OutcomeDescription = value;
                         AddConditionalIsDirty();
@@ -348,12 +348,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A count of null is distinct from 0 here. Setting 0 over null counts as a change and
             // marks the record dirty.
-            get { return Entity == null ? (Nullable<int>)null : Entity.NoOfAttachment; }
+            get { return Entity == null ? null : Entity.NoOfAttachment; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.NoOfAttachment, (Nullable<int>)value))
+                    if (!object.Equals(Entity.NoOfAttachment, value))
                     {
                         Entity.NoOfAttachment = value;
                         AddConditionalIsDirty();
@@ -367,12 +367,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string UpdatedBy
         {
-            get { return Entity == null ? (string)null : Entity.UpdatedBy; }
+            get { return Entity == null ? null : Entity.UpdatedBy; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.UpdatedBy, (string)value))
+                    if (!object.Equals(Entity.UpdatedBy, value))
                     {
                         Entity.UpdatedBy = value;
                         AddConditionalIsDirty();
@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Same rule as InterviewDate: values whose ticks match are equal regardless of Kind,
             // so only a different instant is recorded as an edit.
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.UpdatedOn; }
+            get { return Entity == null ? null : Entity.UpdatedOn; }
             set
             {
                 if (Entity != null)
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Assigning this through the binding counts as a user edit like any other
                     // field. Anything that refreshes it after saving will mark the record dirty
                     // again.
-                    if (!object.Equals(Entity.UpdatedOn, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.UpdatedOn, value))
                     {
                         Entity.UpdatedOn = value;
                         AddConditionalIsDirty();
@@ -410,12 +410,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Comments
         {
-            get { return Entity == null ? (string)null : Entity.Comments; }
+            get { return Entity == null ? null : Entity.Comments; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.Comments, (string)value))
+                    if (!object.Equals(Entity.Comments, value))
                     {
                         Entity.Comments = value;
                         AddConditionalIsDirty();

@@ -25,14 +25,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Same pattern as every property below: null or default with no entity, a silent no-op
             // setter with no entity, and the dirty mark only on a real change.
-            get { return Entity == null ? (string)null : Entity.ServiceId; }
+            get { return Entity == null ? null : Entity.ServiceId; }
             set
             {
                 if (Entity != null)
                 {
                     // Two nulls compare equal, so clearing an already empty field is not an edit.
                     // A notification is still raised after the check.
-                    if (!object.Equals(Entity.ServiceId, (string)value))
+                    if (!object.Equals(Entity.ServiceId, value))
                     {
                         Entity.ServiceId = value;
                         AddConditionalIsDirty();
@@ -46,14 +46,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Nullable<int> ServiceActiveStatusId
         {
-            get { return Entity == null ? (Nullable<int>)null : Entity.ServiceActiveStatusId; }
+            get { return Entity == null ? null : Entity.ServiceActiveStatusId; }
             set
             {
                 if (Entity != null)
                 {
                     // Boxed nullable int comparison: equal numbers, or both null, leave the record
                     // clean.
-                    if (!object.Equals(Entity.ServiceActiveStatusId, (Nullable<int>)value))
+                    if (!object.Equals(Entity.ServiceActiveStatusId, value))
                     {
                         Entity.ServiceActiveStatusId = value;
                         AddConditionalIsDirty();
@@ -67,14 +67,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Nullable<System.DateTime> SignOnDate
         {
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.SignOnDate; }
+            get { return Entity == null ? null : Entity.SignOnDate; }
             set
             {
                 if (Entity != null)
                 {
                     // DateTime equality compares ticks only, so changing just the Kind of an
                     // otherwise equal date does not mark the record dirty.
-                    if (!object.Equals(Entity.SignOnDate, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.SignOnDate, value))
                     {
                         Entity.SignOnDate = value;
                         AddConditionalIsDirty();
@@ -88,12 +88,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Nullable<System.DateTime> SignOffDate
         {
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.SignOffDate; }
+            get { return Entity == null ? null : Entity.SignOffDate; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.SignOffDate, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.SignOffDate, value))
                     {
                         Entity.SignOffDate = value;
                         AddConditionalIsDirty();
@@ -107,12 +107,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselId
         {
-            get { return Entity == null ? (string)null : Entity.VesselId; }
+            get { return Entity == null ? null : Entity.VesselId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.VesselId, (string)value))
+                    if (!object.Equals(Entity.VesselId, value))
                     {
                         Entity.VesselId = value;
                         AddConditionalIsDirty();
@@ -126,12 +126,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselName
         {
-            get { return Entity == null ? (string)null : Entity.VesselName; }
+            get { return Entity == null ? null : Entity.VesselName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.VesselName, (string)value))
+                    if (!object.Equals(Entity.VesselName, value))
                     {
                         Entity.VesselName = value;
                         AddConditionalIsDirty();
@@ -145,12 +145,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ServiceRankId
         {
-            get { return Entity == null ? (string)null : Entity.ServiceRankId; }
+            get { return Entity == null ? null : Entity.ServiceRankId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.ServiceRankId, (string)value))
+                    if (!object.Equals(Entity.ServiceRankId, value))
                     {
                         Entity.ServiceRankId = value;
                         AddConditionalIsDirty();
@@ -164,12 +164,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ServiceRankDesc
         {
-            get { return Entity == null ? (string)null : Entity.ServiceRankDesc; }
+            get { return Entity == null ? null : Entity.ServiceRankDesc; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.ServiceRankDesc, (string)value))
+                    if (!object.Equals(Entity.ServiceRankDesc, value))
                     {
                         Entity.ServiceRankDesc = value;
                         AddConditionalIsDirty();
@@ -183,12 +183,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ServiceRankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.ServiceRankShortCode; }
+            get { return Entity == null ? null : Entity.ServiceRankShortCode; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.ServiceRankShortCode, (string)value))
+                    if (!object.Equals(Entity.ServiceRankShortCode, value))
                     {
                         Entity.ServiceRankShortCode = value;
                         AddConditionalIsDirty();
@@ -202,12 +202,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingId
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingId; }
+            get { return Entity == null ? null : Entity.OnboardBriefingId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingId, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingId, value))
                     {
                         Entity.OnboardBriefingId = value;
                         AddConditionalIsDirty();
@@ -221,12 +221,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Nullable<System.DateTime> OnboardBriefingDate
         {
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.OnboardBriefingDate; }
+            get { return Entity == null ? null : Entity.OnboardBriefingDate; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingDate, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.OnboardBriefingDate, value))
                     {
                         Entity.OnboardBriefingDate = value;
                         AddConditionalIsDirty();
@@ -240,12 +240,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingBy
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingBy; }
+            get { return Entity == null ? null : Entity.OnboardBriefingBy; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingBy, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingBy, value))
                     {
                         Entity.OnboardBriefingBy = value;
                         AddConditionalIsDirty();
@@ -261,12 +261,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // With no entity this reads null, which makes OnInitialised fall back to building the
             // name from the first and last names.
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingByName; }
+            get { return Entity == null ? null : Entity.OnboardBriefingByName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingByName, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingByName, value))
                     {
                         // Changing this after construction recomputes the full names through
                         // OnInitialised.
@@ -283,12 +283,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingByFirstName
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingByFirstName; }
+            get { return Entity == null ? null : Entity.OnboardBriefingByFirstName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingByFirstName, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingByFirstName, value))
                     {
                         // Editing a name part after construction recomputes the onboard full
                         // name.
@@ -305,12 +305,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingByLastName
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingByLastName; }
+            get { return Entity == null ? null : Entity.OnboardBriefingByLastName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingByLastName, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingByLastName, value))
                     {
                         Entity.OnboardBriefingByLastName = value;
                         OnInitialised();
@@ -325,12 +325,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingByRankDesc
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingByRankDesc; }
+            get { return Entity == null ? null : Entity.OnboardBriefingByRankDesc; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingByRankDesc, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingByRankDesc, value))
                     {
                         Entity.OnboardBriefingByRankDesc = value;
                         AddConditionalIsDirty();
@@ -344,12 +344,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingByRankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingByRankShortCode; }
+            get { return Entity == null ? null : Entity.OnboardBriefingByRankShortCode; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingByRankShortCode, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingByRankShortCode, value))
                     {
                         Entity.OnboardBriefingByRankShortCode = value;
                         AddConditionalIsDirty();
@@ -363,12 +363,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnboardBriefingNotes
         {
-            get { return Entity == null ? (string)null : Entity.OnboardBriefingNotes; }
+            get { return Entity == null ? null : Entity.OnboardBriefingNotes; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnboardBriefingNotes, (string)value))
+                    if (!object.Equals(Entity.OnboardBriefingNotes, value))
                     {
                         Entity.OnboardBriefingNotes = value;
                         AddConditionalIsDirty();
@@ -382,12 +382,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingId
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingId; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingId, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingId, value))
                     {
                         Entity.OnshoreBriefingId = value;
                         AddConditionalIsDirty();
@@ -401,12 +401,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Nullable<System.DateTime> OnshoreBriefingDate
         {
-            get { return Entity == null ? (Nullable<System.DateTime>)null : Entity.OnshoreBriefingDate; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingDate; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingDate, (Nullable<System.DateTime>)value))
+                    if (!object.Equals(Entity.OnshoreBriefingDate, value))
                     {
                         Entity.OnshoreBriefingDate = value;
                         AddConditionalIsDirty();
@@ -420,12 +420,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingBy
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingBy; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingBy; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingBy, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingBy, value))
                     {
                         Entity.OnshoreBriefingBy = value;
                         AddConditionalIsDirty();
@@ -439,12 +439,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingByName
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingByName; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingByName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingByName, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingByName, value))
                     {
                         Entity.OnshoreBriefingByName = value;
                         OnInitialised();
@@ -459,12 +459,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingByFirstName
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingByFirstName; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingByFirstName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingByFirstName, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingByFirstName, value))
                     {
                         Entity.OnshoreBriefingByFirstName = value;
                         OnInitialised();
@@ -479,12 +479,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingByLastName
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingByLastName; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingByLastName; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingByLastName, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingByLastName, value))
                     {
                         Entity.OnshoreBriefingByLastName = value;
                         OnInitialised();
@@ -499,12 +499,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingByRankDesc
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingByRankDesc; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingByRankDesc; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingByRankDesc, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingByRankDesc, value))
                     {
                         Entity.OnshoreBriefingByRankDesc = value;
                         AddConditionalIsDirty();
@@ -518,12 +518,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingByRankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingByRankShortCode; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingByRankShortCode; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingByRankShortCode, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingByRankShortCode, value))
                     {
                         Entity.OnshoreBriefingByRankShortCode = value;
                         AddConditionalIsDirty();
@@ -537,12 +537,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OnshoreBriefingNotes
         {
-            get { return Entity == null ? (string)null : Entity.OnshoreBriefingNotes; }
+            get { return Entity == null ? null : Entity.OnshoreBriefingNotes; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.OnshoreBriefingNotes, (string)value))
+                    if (!object.Equals(Entity.OnshoreBriefingNotes, value))
                     {
                         Entity.OnshoreBriefingNotes = value;
                         AddConditionalIsDirty();
@@ -556,12 +556,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string BriefingTypeDesc
         {
-            get { return Entity == null ? (string)null : Entity.BriefingTypeDesc; }
+            get { return Entity == null ? null : Entity.BriefingTypeDesc; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.BriefingTypeDesc, (string)value))
+                    if (!object.Equals(Entity.BriefingTypeDesc, value))
                     {
                         Entity.BriefingTypeDesc = value;
                         AddConditionalIsDirty();
@@ -575,12 +575,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string PlanningStatusId
         {
-            get { return Entity == null ? (string)null : Entity.PlanningStatusId; }
+            get { return Entity == null ? null : Entity.PlanningStatusId; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.PlanningStatusId, (string)value))
+                    if (!object.Equals(Entity.PlanningStatusId, value))
                     {
                         Entity.PlanningStatusId = value;
                         AddConditionalIsDirty();
@@ -594,12 +594,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string BriefingAttendanceTypeDesc
         {
-            get { return Entity == null ? (string)null : Entity.BriefingAttendanceTypeDesc; }
+            get { return Entity == null ? null : Entity.BriefingAttendanceTypeDesc; }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.BriefingAttendanceTypeDesc, (string)value))
+                    if (!object.Equals(Entity.BriefingAttendanceTypeDesc, value))
                     {
                         Entity.BriefingAttendanceTypeDesc = value;
                         AddConditionalIsDirty();
@@ -615,7 +615,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Non-nullable, so with no entity this reads DateTime.MinValue (default) rather than
             // null. A missing entity and a record really stamped with MinValue look the same.
-            get { return Entity == null ? (DateTime)default(DateTime) : Entity.ServiceUpdatedOn; }
+            get { return Entity == null ? default : Entity.ServiceUpdatedOn; }
             set
             {
                 if (Entity != null)
@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Ticks-only comparison as for the other dates. Because the type is not
                     // nullable, clearing is impossible and only a different instant counts as an
                     // edit.
-                    if (!object.Equals(Entity.ServiceUpdatedOn, (DateTime)value))
+                    if (!object.Equals(Entity.ServiceUpdatedOn, value))
                     {
                         Entity.ServiceUpdatedOn = value;
                         AddConditionalIsDirty();

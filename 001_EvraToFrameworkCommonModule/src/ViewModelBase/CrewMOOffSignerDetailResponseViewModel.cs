@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Format for Formatted Time eg. 1:31
         /// </summary>        
-        public string OnboardTravelTimeFormatted => OnboardTravelTime.HasValue ? string.Format("{0}:{1}", ((int)OnboardTravelTime.Value.TotalHours).ToString("0#"), ((int)OnboardTravelTime.Value.Minutes).ToString("0#")) : null; // Total Hours Include Minutes
+        public string OnboardTravelTimeFormatted => OnboardTravelTime.HasValue ? string.Format("{0}:{1}", ((int)OnboardTravelTime.Value.TotalHours).ToString("0#"), OnboardTravelTime.Value.Minutes.ToString("0#")) : null; // Total Hours Include Minutes
         #endregion
 
         public string OnboardAirportCodesDesc

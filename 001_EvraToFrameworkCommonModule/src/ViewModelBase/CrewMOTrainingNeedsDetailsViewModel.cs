@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 					return this.Entity.DueDate;
-				return (DateTime?)null;
+				return null;
 			}
 
 			set
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 					return this.Entity.IsMandatory;
-				return (Boolean?)null;
+				return null;
 			}
 
 			set
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 					return this.Entity.RaisedOnDate;
-				return (DateTime?)null;
+				return null;
 			}
 
 			set
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 					return this.Entity.ValidationStatusId;
-				return (Int32?)null;
+				return null;
 			}
 
 			set

@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // SetId is also the key passed to the save callback; saving is disabled while it
                 // is blank.
-                return Entity != null ? Entity.SetId : (string)null;
+                return Entity != null ? Entity.SetId : null;
             }
             set
             {
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.CrewId : (string)null;
+                return Entity != null ? Entity.CrewId : null;
             }
             set
             {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.VesId : (string)null;
+                return Entity != null ? Entity.VesId : null;
             }
             set
             {
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RankId : (string)null;
+                return Entity != null ? Entity.RankId : null;
             }
             set
             {
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RankShortCode : (string)null;
+                return Entity != null ? Entity.RankShortCode : null;
             }
             set
             {
@@ -169,7 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RankDescription : (string)null;
+                return Entity != null ? Entity.RankDescription : null;
             }
             set
             {
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlanToJoin : (DateTime?)null;
+                return Entity != null ? Entity.PlanToJoin : null;
             }
             set
             {
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DueRelief : (DateTime?)null;
+                return Entity != null ? Entity.DueRelief : null;
             }
             set
             {
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.CsaId : (string)null;
+                return Entity != null ? Entity.CsaId : null;
             }
             set
             {
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LOC : (int?)null;
+                return Entity != null ? Entity.LOC : null;
             }
             set
             {
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LocUnit : (string)null;
+                return Entity != null ? Entity.LocUnit : null;
             }
             set
             {
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlannedBy : (string)null;
+                return Entity != null ? Entity.PlannedBy : null;
             }
             set
             {
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlannedOn : (DateTime?)null;
+                return Entity != null ? Entity.PlannedOn : null;
             }
             set
             {
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StsId : (string)null;
+                return Entity != null ? Entity.StsId : null;
             }
             set
             {
@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SasId : (int?)null;
+                return Entity != null ? Entity.SasId : null;
             }
             set
             {
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.MobilisedByUsrId : (string)null;
+                return Entity != null ? Entity.MobilisedByUsrId : null;
             }
             set
             {
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.MobilisedByUsrName : (string)null;
+                return Entity != null ? Entity.MobilisedByUsrName : null;
             }
             set
             {
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.MobilisationAcceptedByUsrId : (string)null;
+                return Entity != null ? Entity.MobilisationAcceptedByUsrId : null;
             }
             set
             {
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.MobilisationAcceptedByUsrName : (string)null;
+                return Entity != null ? Entity.MobilisationAcceptedByUsrName : null;
             }
             set
             {
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ExtId : (string)null;
+                return Entity != null ? Entity.ExtId : null;
             }
             set
             {
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EstReadiness : (DateTime?)null;
+                return Entity != null ? Entity.EstReadiness : null;
             }
             set
             {
@@ -501,7 +501,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.HeaderId : (string)null;
+                return Entity != null ? Entity.HeaderId : null;
             }
             set
             {
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.HeaderStatusId : (string)null;
+                return Entity != null ? Entity.HeaderStatusId : null;
             }
             set
             {
@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.HeaderStatusDesc : (string)null;
+                return Entity != null ? Entity.HeaderStatusDesc : null;
             }
             set
             {
@@ -561,7 +561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.HeaderStatusShortCode : (string)null;
+                return Entity != null ? Entity.HeaderStatusShortCode : null;
             }
             set
             {
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.HeaderStatusColorCode : (string)null;
+                return Entity != null ? Entity.HeaderStatusColorCode : null;
             }
             set
             {
@@ -600,7 +600,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsCurrentActive : (bool?)null;
+                return Entity != null ? Entity.IsCurrentActive : null;
             }
             set
             {
@@ -620,7 +620,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlanningCellId : (string)null;
+                return Entity != null ? Entity.PlanningCellId : null;
             }
             set
             {
@@ -640,7 +640,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlanningCellDesc : (string)null;
+                return Entity != null ? Entity.PlanningCellDesc : null;
             }
             set
             {
@@ -660,7 +660,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlanningManagerUsrId : (string)null;
+                return Entity != null ? Entity.PlanningManagerUsrId : null;
             }
             set
             {
@@ -680,7 +680,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.PlanningManagerUsrName : (string)null;
+                return Entity != null ? Entity.PlanningManagerUsrName : null;
             }
             set
             {
@@ -699,7 +699,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.VesselName : (string)null;
+                return Entity != null ? Entity.VesselName : null;
             }
             set
             {
@@ -719,7 +719,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.AcceptedOn : (DateTime?)null;
+                return Entity != null ? Entity.AcceptedOn : null;
             }
             set
             {
@@ -739,7 +739,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ApprovedBy : (string)null;
+                return Entity != null ? Entity.ApprovedBy : null;
             }
             set
             {
@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ApprovedOn : (DateTime?)null;
+                return Entity != null ? Entity.ApprovedOn : null;
             }
             set
             {
@@ -779,7 +779,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.MobilisationCellId : (string)null;
+                return Entity != null ? Entity.MobilisationCellId : null;
             }
             set
             {
@@ -799,7 +799,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SignedById : (string)null;
+                return Entity != null ? Entity.SignedById : null;
             }
             set
             {
@@ -819,7 +819,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SignedByName : (string)null;
+                return Entity != null ? Entity.SignedByName : null;
             }
             set
             {
@@ -839,7 +839,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SignedOn : (DateTime?)null;
+                return Entity != null ? Entity.SignedOn : null;
             }
             set
             {
@@ -859,7 +859,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SignedIP : (string)null;
+                return Entity != null ? Entity.SignedIP : null;
             }
             set
             {
@@ -879,7 +879,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SignedServer : (string)null;
+                return Entity != null ? Entity.SignedServer : null;
             }
             set
             {
@@ -902,7 +902,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.AttachmentCount : (int)0;
+                return Entity != null ? Entity.AttachmentCount : 0;
             }
             set
             {
@@ -922,7 +922,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.CompletedById : (string)null;
+                return Entity != null ? Entity.CompletedById : null;
             }
             set
             {
@@ -942,7 +942,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.CompletedByName : (string)null;
+                return Entity != null ? Entity.CompletedByName : null;
             }
             set
             {
@@ -962,7 +962,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.CompletedOn : (DateTime?)null;
+                return Entity != null ? Entity.CompletedOn : null;
             }
             set
             {
@@ -982,7 +982,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RejectReason : (string)null;
+                return Entity != null ? Entity.RejectReason : null;
             }
             set
             {
@@ -1002,7 +1002,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LineupId : (string)null;
+                return Entity != null ? Entity.LineupId : null;
             }
             set
             {
@@ -1022,7 +1022,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LineupName : (string)null;
+                return Entity != null ? Entity.LineupName : null;
             }
             set
             {
@@ -1042,7 +1042,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LineupPortName : (string)null;
+                return Entity != null ? Entity.LineupPortName : null;
             }
             set
             {
@@ -1062,7 +1062,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LineupArrivalDate : (DateTime?)null;
+                return Entity != null ? Entity.LineupArrivalDate : null;
             }
             set
             {
@@ -1082,7 +1082,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LineupDepartureDate : (DateTime?)null;
+                return Entity != null ? Entity.LineupDepartureDate : null;
             }
             set
             {

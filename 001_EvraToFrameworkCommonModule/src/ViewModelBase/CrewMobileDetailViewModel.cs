@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Both sides are cut to midnight, so a login at 23:59 yesterday counts as 1 day,
                 // and one at 00:01 today counts as 0. A last login dated in the future gives a
                 // negative number.
-                return !LastLogin.HasValue ? (int?)null : (DateTime.Today.Date - LastLogin.Value.Date).Days;
+                return !LastLogin.HasValue ? null : (DateTime.Today.Date - LastLogin.Value.Date).Days;
             }
         }
 
@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.CreatedOn;
+                return Entity == null ? null : Entity.CreatedOn;
             }
 
             set
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.UpdatedOn;
+                return Entity == null ? null : Entity.UpdatedOn;
             }
 
             set
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.LastLogin;
+                return Entity == null ? null : Entity.LastLogin;
             }
 
             set

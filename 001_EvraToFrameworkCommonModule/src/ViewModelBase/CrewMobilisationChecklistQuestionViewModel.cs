@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.UpdatedOn;
+                return Entity == null ? null : Entity.UpdatedOn;
             }
 
             set
@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool? ) null : Entity.IsMandatory;
+                return Entity == null ? null : Entity.IsMandatory;
             }
 
             set
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool? ) null : Entity.IsNAOptionAvailable;
+                return Entity == null ? null : Entity.IsNAOptionAvailable;
             }
 
             set
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.CreatedDate;
+                return Entity == null ? null : Entity.CreatedDate;
             }
 
             set

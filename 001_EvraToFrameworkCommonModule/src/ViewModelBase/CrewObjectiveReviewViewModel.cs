@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? CreatedOn
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CreatedOn; }
+            get { return Entity == null ? null : Entity.CreatedOn; }
             set
             {
                 if (Entity != null)
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CreatedBy
         {
-            get { return Entity == null ? (string)null : Entity.CreatedBy; }
+            get { return Entity == null ? null : Entity.CreatedBy; }
             set
             {
                 if (Entity != null)
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CojId
         {
-            get { return Entity == null ? (string)null : Entity.CojId; }
+            get { return Entity == null ? null : Entity.CojId; }
             set
             {
                 if (Entity != null)
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("CahId")]
         public string CahId
         {
-            get { return Entity == null ? (string)null : Entity.CahId; }
+            get { return Entity == null ? null : Entity.CahId; }
             set
             {
                 if (Entity != null)
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CohId
         {
-            get { return Entity == null ? (string)null : Entity.CohId; }
+            get { return Entity == null ? null : Entity.CohId; }
             set
             {
                 if (Entity != null)
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ObjectiveDescription")]
         public string ObjectiveDescription
         {
-            get { return Entity == null ? (string)null : Entity.ObjectiveDescription; }
+            get { return Entity == null ? null : Entity.ObjectiveDescription; }
             set
             {
                 if (Entity != null)
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ObjectiveNextDueDate")]
         public DateTime? ObjectiveNextDueDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ObjectiveNextDueDate; }
+            get { return Entity == null ? null : Entity.ObjectiveNextDueDate; }
             set
             {
                 if (Entity != null)
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ObjectiveStatusId")]
         public string ObjectiveStatusId
         {
-            get { return Entity == null ? (string)null : Entity.ObjectiveStatusId; }
+            get { return Entity == null ? null : Entity.ObjectiveStatusId; }
             set
             {
                 if (Entity != null)
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsAgreed
         {
-            get { return Entity == null ? (bool?)null : Entity.IsAgreed; }
+            get { return Entity == null ? null : Entity.IsAgreed; }
             set
             {
                 if (Entity != null)
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedBy")]
         public string ReviewedBy
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedBy; }
+            get { return Entity == null ? null : Entity.ReviewedBy; }
             set
             {
                 if (Entity != null)
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByCrewId")]
         public string ReviewedByCrewId
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByCrewId; }
+            get { return Entity == null ? null : Entity.ReviewedByCrewId; }
             set
             {
                 if (Entity != null)
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByName")]
         public string ReviewedByName
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByName; }
+            get { return Entity == null ? null : Entity.ReviewedByName; }
             set
             {
                 if (Entity != null)
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByDescription")]
         public string ReviewedByDescription
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByDescription; }
+            get { return Entity == null ? null : Entity.ReviewedByDescription; }
             set
             {
                 if (Entity != null)
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("StatusId")]
         public string StatusId
         {
-            get { return Entity == null ? (string)null : Entity.StatusId; }
+            get { return Entity == null ? null : Entity.StatusId; }
             set
             {
                 if (Entity != null)
@@ -392,7 +392,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("StatusDescription")]
         public string StatusDescription
         {
-            get { return Entity == null ? (string)null : Entity.StatusDescription; }
+            get { return Entity == null ? null : Entity.StatusDescription; }
             set
             {
                 if (Entity != null)
@@ -415,7 +415,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewNotes")]
         public string ReviewNotes
         {
-            get { return Entity == null ? (string)null : Entity.ReviewNotes; }
+            get { return Entity == null ? null : Entity.ReviewNotes; }
             set
             {
                 if (Entity != null)
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ObjectiveDueDate")]
         public DateTime? ObjectiveDueDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ObjectiveDueDate; }
+            get { return Entity == null ? null : Entity.ObjectiveDueDate; }
             set
             {
                 if (Entity != null)
@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewDate")]
         public DateTime? ReviewDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ReviewDate; }
+            get { return Entity == null ? null : Entity.ReviewDate; }
             set
             {
                 if (Entity != null)
@@ -483,7 +483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByFirstName")]
         public string ReviewedByFirstName
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByFirstName; }
+            get { return Entity == null ? null : Entity.ReviewedByFirstName; }
             set
             {
                 if (Entity != null)
@@ -505,7 +505,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByMiddleName")]
         public string ReviewedByMiddleName
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByMiddleName; }
+            get { return Entity == null ? null : Entity.ReviewedByMiddleName; }
             set
             {
                 if (Entity != null)
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         [LocalizedDisplayName("ReviewedByLastName")]
         public string ReviewedByLastName
         {
-            get { return Entity == null ? (string)null : Entity.ReviewedByLastName; }
+            get { return Entity == null ? null : Entity.ReviewedByLastName; }
             set
             {
                 if (Entity != null)
@@ -583,7 +583,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Supdt_UsrId
         {
-            get { return Entity == null ? (string)null : Entity.Supdt_UsrId; }
+            get { return Entity == null ? null : Entity.Supdt_UsrId; }
             set
             {
                 if (Entity != null)

@@ -2984,7 +2984,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.PreVesselSignOffDate == null ? (int?)null : (DateTime.Today - this.PreVesselSignOffDate.Value.Date).Days;
+                return this.PreVesselSignOffDate == null ? null : (DateTime.Today - this.PreVesselSignOffDate.Value.Date).Days;
             }
         }
         /// <summary>
@@ -3281,7 +3281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void SetDaysLeft()
         {
-            DaysLeft = this.OnBoardSignOff == null ? (int?)null : (this.OnBoardSignOff.Value.Date - DateTime.Today.Date).Days;
+            DaysLeft = this.OnBoardSignOff == null ? null : (this.OnBoardSignOff.Value.Date - DateTime.Today.Date).Days;
             // Overdue rows turn gray. A null DaysLeft compares as not less than zero, so it shows
             // purple.
             DaysForegroundColor = DaysLeft < 0 ? KPI.Gray : KPI.Purple;

@@ -675,7 +675,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Example: received on the 10th with RecruitmentRequestStartDateLeadDays of 5 gives
 			// the 15th; a negative lead-day value moves the limit earlier. The DateTime.Now branch
 			// only applies if the received date is still empty after the default above.
-			StartDateAllowedPastDays = !effectiveDateReceived.HasValue ? DateTime.Now.AddDays((double)RecruitmentRequestStartDateLeadDays) : effectiveDateReceived.Value.AddDays((double)RecruitmentRequestStartDateLeadDays);
+			StartDateAllowedPastDays = !effectiveDateReceived.HasValue ? DateTime.Now.AddDays(RecruitmentRequestStartDateLeadDays) : effectiveDateReceived.Value.AddDays(RecruitmentRequestStartDateLeadDays);
 			DateTime? clearedJoiningDate = new DateTime?();
 			// Going through the JoiningDate setter, not Entity, so OnJoiningDateChanging, dirty
 			// tracking and the change notification all run for the cleared value.
@@ -699,38 +699,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (string.IsNullOrWhiteSpace(RankId))
 					return "Rank cannot be blank.";
-				return (string)null;
+				return null;
 			});
 			AddPropertyValidation(() => CrewPoolId, () =>
 			{
 				if (string.IsNullOrWhiteSpace(CrewPoolId))
 					return "Planning cell cannot be blank.";
-				return (string)null;
+				return null;
 			});
 			AddPropertyValidation(() => DateReceived, () =>
 			{
 				if (!DateReceived.HasValue)
 					return "Date Raised cannot be blank.";
-				return (string)null;
+				return null;
 			});
 			AddPropertyValidation(() => JoiningDate, () =>
 			{
 				if (!JoiningDate.HasValue)
 					return "Start date cannot be blank.";
-				return (string)null;
+				return null;
 			});
 			AddPropertyValidation(() => VesselId, () =>
 			{
 				if (string.IsNullOrWhiteSpace(VesselId))
 					return "Vessel cannot be blank. Please Select a valid vessel from the lookup.";
-				return (string)null;
+				return null;
 			});
 			AddPropertyValidation(() => ContractTypeId, () =>
 			{
 				int? contractTypeId = ContractTypeId;
 				if (!contractTypeId.HasValue)
 					return "Contract type cannot be blank.";
-				return (string)null;
+				return null;
 			});
 			// Cancellation notes are required only while the status is Cancelled; in any other
 			// status, or with no status, empty notes are accepted.
@@ -742,7 +742,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				bool notes = string.IsNullOrWhiteSpace(reqCancelNotes) && StatusId.HasValue && StatusId.Value == Convert.ToInt32(EnumsHelper.GetKeyValue<RecruitmentStatus>(RecruitmentStatus.Cancelled));
 				if (notes)
 					return "Please enter cancellation notes.";
-				return (string)null;
+				return null;
 			});
 		}
 
@@ -777,7 +777,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					Result = Entity
 				};
-			return (UpdateResponse<CrewRequirementMain>)null;
+			return null;
 		}
 		partial void OnDateReceivedChanging(ref DateTime? value);
 		partial void OnJoiningDateChanging(ref DateTime? value);

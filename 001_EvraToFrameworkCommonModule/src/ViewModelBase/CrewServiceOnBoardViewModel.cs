@@ -1268,7 +1268,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Returns null for a unit string that is not a valid ContractLengthUnit id. Callers
             // then skip that part of the calculation.
-            return EnumsHelper.HasValidEnumById<ContractLengthUnit>(unitInString) ? (ContractLengthUnit?)EnumsHelper.GetEnumById<ContractLengthUnit>(unitInString) : null;
+            return EnumsHelper.HasValidEnumById<ContractLengthUnit>(unitInString) ? unitInString.GetEnumById<ContractLengthUnit>() : null;
         }
 
         private DateTime GetIncreamentedDate(DateTime startDate, int days, ContractLengthUnit daysUnit)

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CrewServiceTrackingId;
+                return this.Entity == null ? null : this.Entity.CrewServiceTrackingId;
             }
             set
             {
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // The notification is raised even when the value did not change. Bindings are
                 // refreshed on every assignment while an entity is attached.
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CrewServiceTrackingId));
+                this.RaisePropertyChanged<string>(() => this.CrewServiceTrackingId);
             }
         }
 
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SerialNumber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => this.SerialNumber));
+                this.RaisePropertyChanged<int>(() => this.SerialNumber);
             }
         }
 
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PCN;
+                return this.Entity == null ? null : this.Entity.PCN;
             }
             set
             {
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.PCN = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PCN));
+                this.RaisePropertyChanged<string>(() => this.PCN);
             }
         }
 
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CrewFirstName;
+                return this.Entity == null ? null : this.Entity.CrewFirstName;
             }
             set
             {
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.CrewFirstName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CrewFirstName));
+                this.RaisePropertyChanged<string>(() => this.CrewFirstName);
             }
         }
 
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CrewLastName;
+                return this.Entity == null ? null : this.Entity.CrewLastName;
             }
             set
             {
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.CrewLastName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CrewLastName));
+                this.RaisePropertyChanged<string>(() => this.CrewLastName);
             }
         }
 
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.VesselName;
+                return this.Entity == null ? null : this.Entity.VesselName;
             }
             set
             {
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.VesselName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.VesselName));
+                this.RaisePropertyChanged<string>(() => this.VesselName);
             }
         }
 
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OldStartDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.OldStartDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.OldStartDate);
             }
         }
 
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.NewStartDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.NewStartDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.NewStartDate);
             }
         }
 
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.DeltaStartDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.DeltaStartDate));
+                this.RaisePropertyChanged<int?>(() => this.DeltaStartDate);
             }
         }
 
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OldEndDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.OldEndDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.OldEndDate);
             }
         }
 
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.NewEndDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.NewEndDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.NewEndDate);
             }
         }
 
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.DeltaEndDate = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.DeltaEndDate));
+                this.RaisePropertyChanged<int?>(() => this.DeltaEndDate);
             }
         }
 
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SourceDescription;
+                return this.Entity == null ? null : this.Entity.SourceDescription;
             }
             set
             {
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SourceDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.SourceDescription));
+                this.RaisePropertyChanged<string>(() => this.SourceDescription);
             }
         }
 
@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.ImpactedCellDescription;
+                return this.Entity == null ? null : this.Entity.ImpactedCellDescription;
             }
             set
             {
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.ImpactedCellDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.ImpactedCellDescription));
+                this.RaisePropertyChanged<string>(() => this.ImpactedCellDescription);
             }
         }
 
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.NotesDescription;
+                return this.Entity == null ? null : this.Entity.NotesDescription;
             }
             set
             {
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.NotesDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.NotesDescription));
+                this.RaisePropertyChanged<string>(() => this.NotesDescription);
             }
         }
 
@@ -346,7 +346,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SetId;
+                return this.Entity == null ? null : this.Entity.SetId;
             }
             set
             {
@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SetId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.SetId));
+                this.RaisePropertyChanged<string>(() => this.SetId);
             }
         }
 
@@ -365,7 +365,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CrewId;
+                return this.Entity == null ? null : this.Entity.CrewId;
             }
             set
             {
@@ -376,7 +376,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.CrewId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CrewId));
+                this.RaisePropertyChanged<string>(() => this.CrewId);
             }
         }
 
@@ -399,7 +399,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AcknowledgeOn = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.AcknowledgeOn));
+                this.RaisePropertyChanged<DateTime?>(() => this.AcknowledgeOn);
             }
         }
 
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AcknowledgeByName;
+                return this.Entity == null ? null : this.Entity.AcknowledgeByName;
             }
             set
             {
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AcknowledgeByName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.AcknowledgeByName));
+                this.RaisePropertyChanged<string>(() => this.AcknowledgeByName);
             }
         }
 
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.ConfirmationExpired = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.ConfirmationExpired));
+                this.RaisePropertyChanged<DateTime?>(() => this.ConfirmationExpired);
             }
         }
 
@@ -445,7 +445,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.RankShortCode;
+                return this.Entity == null ? null : this.Entity.RankShortCode;
             }
             set
             {
@@ -456,7 +456,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.RankShortCode = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.RankShortCode));
+                this.RaisePropertyChanged<string>(() => this.RankShortCode);
             }
         }
 
@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.RankDescription;
+                return this.Entity == null ? null : this.Entity.RankDescription;
             }
             set
             {
@@ -475,7 +475,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.RankDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.RankDescription));
+                this.RaisePropertyChanged<string>(() => this.RankDescription);
             }
         }
 
@@ -483,7 +483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PlanningCellDescription;
+                return this.Entity == null ? null : this.Entity.PlanningCellDescription;
             }
             set
             {
@@ -494,7 +494,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.PlanningCellDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PlanningCellDescription));
+                this.RaisePropertyChanged<string>(() => this.PlanningCellDescription);
             }
         }
 
@@ -502,7 +502,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CMPCellDescription;
+                return this.Entity == null ? null : this.Entity.CMPCellDescription;
             }
             set
             {
@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.CMPCellDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CMPCellDescription));
+                this.RaisePropertyChanged<string>(() => this.CMPCellDescription);
             }
         }
 
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.UpdatedBy;
+                return this.Entity == null ? null : this.Entity.UpdatedBy;
             }
             set
             {
@@ -532,7 +532,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.UpdatedBy = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.UpdatedBy));
+                this.RaisePropertyChanged<string>(() => this.UpdatedBy);
             }
         }
 
@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.UpdatedOn = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.UpdatedOn));
+                this.RaisePropertyChanged<DateTime?>(() => this.UpdatedOn);
             }
         }
 
@@ -563,7 +563,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.RankCategoryDescription;
+                return this.Entity == null ? null : this.Entity.RankCategoryDescription;
             }
             set
             {
@@ -574,7 +574,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.RankCategoryDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.RankCategoryDescription));
+                this.RaisePropertyChanged<string>(() => this.RankCategoryDescription);
             }
         }
 

@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.TravelProvider : (int?)null;
+                return Entity != null ? Entity.TravelProvider : null;
             }
             set
             {
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.TravelStatus : (int?)null;
+                return Entity != null ? Entity.TravelStatus : null;
             }
             set
             {
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.TravelType : (int?)null;
+                return Entity != null ? Entity.TravelType : null;
             }
             set
             {
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.TriCost : (decimal?)null;
+                return Entity != null ? Entity.TriCost : null;
             }
             set
             {
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.TriNumberOfFlights : (int?)null;
+                return Entity != null ? Entity.TriNumberOfFlights : null;
             }
             set
             {
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DepartureDate : (DateTime?)null;
+                return Entity != null ? Entity.DepartureDate : null;
             }
             set
             {
@@ -440,7 +440,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ArrivalDate : (DateTime?)null;
+                return Entity != null ? Entity.ArrivalDate : null;
             }
             set
             {
@@ -580,7 +580,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.OnSignerTargetCost : (decimal?)null;
+                return Entity != null ? Entity.OnSignerTargetCost : null;
             }
             set
             {
@@ -601,7 +601,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.OffSignerTargetCost : (decimal?)null;
+                return Entity != null ? Entity.OffSignerTargetCost : null;
             }
             set
             {
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ActualCostInUSD : (decimal?)null;
+                return Entity != null ? Entity.ActualCostInUSD : null;
             }
             set
             {

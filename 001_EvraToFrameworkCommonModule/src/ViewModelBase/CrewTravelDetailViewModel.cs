@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // when there is no entity. The setter does nothing without an entity, marks the record
             // dirty only when the value really changes, and raises PropertyChanged even when the
             // value is unchanged.
-            get { return Entity == null ? (string)null : Entity.TravelId; }
+            get { return Entity == null ? null : Entity.TravelId; }
             set
             {
                 // A value assigned before an entity exists is dropped silently and raises no
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselName
         {
-            get { return Entity == null ? (string)null : Entity.VesselName; }
+            get { return Entity == null ? null : Entity.VesselName; }
             set
             {
                 if (Entity != null)
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string RankDescription
         {
-            get { return Entity == null ? (string)null : Entity.RankDescription; }
+            get { return Entity == null ? null : Entity.RankDescription; }
             set
             {
                 if (Entity != null)
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string RankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.RankShortCode; }
+            get { return Entity == null ? null : Entity.RankShortCode; }
             set
             {
                 if (Entity != null)
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ContractLengthUnit
         {
-            get { return Entity == null ? (string)null : Entity.ContractLengthUnit; }
+            get { return Entity == null ? null : Entity.ContractLengthUnit; }
             set
             {
                 if (Entity != null)
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TravelFrom
         {
-            get { return Entity == null ? (string)null : Entity.TravelFrom; }
+            get { return Entity == null ? null : Entity.TravelFrom; }
             set
             {
                 if (Entity != null)
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TravelTo
         {
-            get { return Entity == null ? (string)null : Entity.TravelTo; }
+            get { return Entity == null ? null : Entity.TravelTo; }
             set
             {
                 if (Entity != null)
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string BookingReference
         {
-            get { return Entity == null ? (string)null : Entity.BookingReference; }
+            get { return Entity == null ? null : Entity.BookingReference; }
             set
             {
                 if (Entity != null)
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ProviderName
         {
-            get { return Entity == null ? (string)null : Entity.ProviderName; }
+            get { return Entity == null ? null : Entity.ProviderName; }
             set
             {
                 if (Entity != null)
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string FlightDetails
         {
-            get { return Entity == null ? (string)null : Entity.FlightDetails; }
+            get { return Entity == null ? null : Entity.FlightDetails; }
             set
             {
                 if (Entity != null)
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string HotelDetails
         {
-            get { return Entity == null ? (string)null : Entity.HotelDetails; }
+            get { return Entity == null ? null : Entity.HotelDetails; }
             set
             {
                 if (Entity != null)
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewFirstName
         {
-            get { return Entity == null ? (string)null : Entity.CrewFirstName; }
+            get { return Entity == null ? null : Entity.CrewFirstName; }
             set
             {
                 if (Entity != null)
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewLastName
         {
-            get { return Entity == null ? (string)null : Entity.CrewLastName; }
+            get { return Entity == null ? null : Entity.CrewLastName; }
             set
             {
                 if (Entity != null)
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewMiddleName
         {
-            get { return Entity == null ? (string)null : Entity.CrewMiddleName; }
+            get { return Entity == null ? null : Entity.CrewMiddleName; }
             set
             {
                 if (Entity != null)
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewPersonalRank
         {
-            get { return Entity == null ? (string)null : Entity.CrewPersonalRank; }
+            get { return Entity == null ? null : Entity.CrewPersonalRank; }
             set
             {
                 if (Entity != null)
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string CrewPersonalRankShortCode
         {
-            get { return Entity == null ? (string)null : Entity.CrewPersonalRankShortCode; }
+            get { return Entity == null ? null : Entity.CrewPersonalRankShortCode; }
             set
             {
                 if (Entity != null)
@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string Nationality
         {
-            get { return Entity == null ? (string)null : Entity.Nationality; }
+            get { return Entity == null ? null : Entity.Nationality; }
             set
             {
                 if (Entity != null)
@@ -383,7 +383,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string ServiceId
         {
-            get { return Entity == null ? (string)null : Entity.ServiceId; }
+            get { return Entity == null ? null : Entity.ServiceId; }
             set
             {
                 if (Entity != null)
@@ -404,7 +404,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsCrewOnsigner
         {
-            get { return Entity == null ? (bool?)null : Entity.IsCrewOnsigner; }
+            get { return Entity == null ? null : Entity.IsCrewOnsigner; }
             set
             {
                 if (Entity != null)
@@ -423,7 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string LineupId
         {
-            get { return Entity == null ? (string)null : Entity.LineupId; }
+            get { return Entity == null ? null : Entity.LineupId; }
             set
             {
                 if (Entity != null)
@@ -440,7 +440,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TransferDetails
         {
-            get { return Entity == null ? (string)null : Entity.TransferDetails; }
+            get { return Entity == null ? null : Entity.TransferDetails; }
             set
             {
                 if (Entity != null)
@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? BookingStatusId
         {
-            get { return Entity == null ? (int?)null : Entity.BookingStatusId; }
+            get { return Entity == null ? null : Entity.BookingStatusId; }
             set
             {
                 if (Entity != null)
@@ -516,7 +516,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? TravelCost
         {
-            get { return Entity == null ? (decimal?)null : Entity.TravelCost; }
+            get { return Entity == null ? null : Entity.TravelCost; }
             set
             {
                 if (Entity != null)
@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TravelCostCurrency
         {
-            get { return Entity == null ? (string)null : Entity.TravelCostCurrency; }
+            get { return Entity == null ? null : Entity.TravelCostCurrency; }
             set
             {
                 if (Entity != null)
@@ -550,7 +550,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string LineupName
         {
-            get { return Entity == null ? (string)null : Entity.LineupName; }
+            get { return Entity == null ? null : Entity.LineupName; }
             set
             {
                 if (Entity != null)
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TravelCreatedBy
         {
-            get { return Entity == null ? (string)null : Entity.TravelCreatedBy; }
+            get { return Entity == null ? null : Entity.TravelCreatedBy; }
             set
             {
                 if (Entity != null)
@@ -656,7 +656,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string TravelAcceptedBy
         {
-            get { return Entity == null ? (string)null : Entity.TravelAcceptedBy; }
+            get { return Entity == null ? null : Entity.TravelAcceptedBy; }
             set
             {
                 if (Entity != null)

@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region DateTime? Properties
         public DateTime? ArrivalDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ArrivalDate; }
+            get { return Entity == null ? null : Entity.ArrivalDate; }
             set
             {
                 if (Entity == null)
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DepartureDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.DepartureDate; }
+            get { return Entity == null ? null : Entity.DepartureDate; }
             set
             {
                 if (Entity == null)
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Decimal? TargetCost
         {
-            get { return Entity == null ? (Decimal?)null : Entity.TargetCost; }
+            get { return Entity == null ? null : Entity.TargetCost; }
             set
             {
                 if (Entity == null)
@@ -321,7 +321,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Decimal? ActualCost
         {
-            get { return Entity == null ? (Decimal?)null : Entity.ActualCost; }
+            get { return Entity == null ? null : Entity.ActualCost; }
             set
             {
                 if (Entity == null)
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselName
         {
-            get { return Entity == null ? (string)null : Entity.VesselName; }
+            get { return Entity == null ? null : Entity.VesselName; }
             set
             {
                 if (Entity == null)
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselId
         {
-            get { return Entity == null ? (string)null : Entity.VesselId; }
+            get { return Entity == null ? null : Entity.VesselId; }
             set
             {
                 if (Entity == null)
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string CurrencyId
         {
-            get { return Entity == null ? (string)null : Entity.CurrencyId; }
+            get { return Entity == null ? null : Entity.CurrencyId; }
             set
             {
                 if (Entity == null)

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					{
 						// With no Entity, 0 is returned, so page and size are never null to a
 						// binding.
-						return Entity == null ? (int)0 : Entity.PageNumber;
+						return Entity == null ? 0 : Entity.PageNumber;
 					}
 					
 					set
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				  {
 					get
 					{
-						return Entity == null ? (int)0 : Entity.PageSize;
+						return Entity == null ? 0 : Entity.PageSize;
 					}
 					
 					set

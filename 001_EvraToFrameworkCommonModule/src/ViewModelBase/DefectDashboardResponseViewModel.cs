@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Each count and date property reads from and writes to the wrapped entity. With no
             // entity, the getter returns null and the setter does nothing.
-            get => Entity != null ? Entity.VesselBuiltDate : (DateTime?)null;
+            get => Entity != null ? Entity.VesselBuiltDate : null;
             set
             {
                 if (Entity != null)
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? DueCount
         {
-            get => Entity != null ? Entity.DueCount : (int?)null;
+            get => Entity != null ? Entity.DueCount : null;
             set
             {
                 if (Entity != null)
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? OverdueCount
         {
-            get => Entity != null ? Entity.OverdueCount : (int?)null;
+            get => Entity != null ? Entity.OverdueCount : null;
             set
             {
                 if (Entity != null)
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? DefectRescheduledCount
         {
-            get => Entity != null ? Entity.DefectRescheduledCount : (int?)null;
+            get => Entity != null ? Entity.DefectRescheduledCount : null;
             set
             {
                 if (Entity != null)
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? OpenDefectCount
         {
-            get => Entity != null ? Entity.OpenDefectCount : (int?)null;
+            get => Entity != null ? Entity.OpenDefectCount : null;
             set
             {
                 if (Entity != null)
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? ClosedDefectCount
         {
-            get => Entity != null ? Entity.ClosedDefectCount : (int?)null;
+            get => Entity != null ? Entity.ClosedDefectCount : null;
             set
             {
                 if (Entity != null)
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? OffHireRequiredCount
         {
-            get => Entity != null ? Entity.OffHireRequiredCount : (int?)null;
+            get => Entity != null ? Entity.OffHireRequiredCount : null;
             set
             {
                 if (Entity != null)
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? OrderCount
         {
-            get => Entity != null ? Entity.OrderCount : (int?)null;
+            get => Entity != null ? Entity.OrderCount : null;
             set
             {
                 if (Entity != null)
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? PendingCocCount
         {
-            get => Entity != null ? Entity.PendingCocCount : (int?)null;
+            get => Entity != null ? Entity.PendingCocCount : null;
             set
             {
                 if (Entity != null)
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
         public int? ApprovedCocCount
         {
-            get => Entity != null ? Entity.ApprovedCocCount : (int?)null;
+            get => Entity != null ? Entity.ApprovedCocCount : null;
             set
             {
                 if (Entity != null)
@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? VoiRatingValue
         {
-            get => Entity != null ? Entity.VoiRatingValue : (int?)null;
+            get => Entity != null ? Entity.VoiRatingValue : null;
             set
             {
                 if (Entity != null)

@@ -584,7 +584,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.IsOffHire : (bool?)null;
+                return this.Entity != null ? this.Entity.IsOffHire : null;
             }
             set
             {
@@ -626,7 +626,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.EstimatedPeriod : (int?)null;
+                return this.Entity != null ? this.Entity.EstimatedPeriod : null;
             }
             set
             {
@@ -815,7 +815,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ProposedStartDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ProposedStartDate : null;
             }
             set
             {
@@ -836,7 +836,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.EstimatedCompletionDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.EstimatedCompletionDate : null;
             }
             set
             {
@@ -857,7 +857,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.LastCompleteDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.LastCompleteDate : null;
             }
             set
             {
@@ -878,7 +878,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.FoundDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.FoundDate : null;
             }
             set
             {
@@ -899,7 +899,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.EstimatedCost : (decimal?)null;
+                return this.Entity != null ? this.Entity.EstimatedCost : null;
             }
             set
             {
@@ -920,7 +920,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.IsCritical : (bool?)null;
+                return this.Entity != null ? this.Entity.IsCritical : null;
             }
             set
             {
@@ -941,7 +941,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.IncludeInDamageForm : (bool?)null;
+                return this.Entity != null ? this.Entity.IncludeInDamageForm : null;
             }
             set
             {
@@ -1070,7 +1070,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ApprovalRequired : (bool?)null;
+                return this.Entity != null ? this.Entity.ApprovalRequired : null;
             }
             set
             {
@@ -1112,7 +1112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OriginalDueDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.OriginalDueDate : null;
             }
             set
             {
@@ -1430,7 +1430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OffHireHours : (int?)null;
+                return this.Entity != null ? this.Entity.OffHireHours : null;
             }
             set
             {
@@ -1451,7 +1451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OffHireMins : (int?)null;
+                return this.Entity != null ? this.Entity.OffHireMins : null;
             }
             set
             {
@@ -1620,7 +1620,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.RescheduleCount : (int?)null;
+                return this.Entity != null ? this.Entity.RescheduleCount : null;
             }
             set
             {
@@ -1833,7 +1833,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.ReopenedDate : (DateTime?)null;
+                return this.Entity != null ? this.Entity.ReopenedDate : null;
             }
             set
             {

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.ROB = this.TankCapacity - this.FreeCapacity;
             // A zero tank capacity throws DivideByZeroException; a null capacity or free capacity
             // leaves both values null.
-            this.Percentage = (this.ROB.HasValue && this.TankCapacity != null) ? (double)((decimal)this.ROB / this.TankCapacity * 100) : (double?)null;
+            this.Percentage = (this.ROB.HasValue && this.TankCapacity != null) ? (double)((decimal)this.ROB / this.TankCapacity * 100) : null;
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnFreeCapacityChanged()
         {
             this.ROB = this.TankCapacity - this.FreeCapacity;
-            this.Percentage = (this.ROB.HasValue && this.TankCapacity != null) ? (double)((decimal)this.ROB / this.TankCapacity * 100) : (double?)null;
+            this.Percentage = (this.ROB.HasValue && this.TankCapacity != null) ? (double)((decimal)this.ROB / this.TankCapacity * 100) : null;
         }
 
         #endregion

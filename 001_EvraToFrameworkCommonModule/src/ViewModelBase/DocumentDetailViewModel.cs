@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.DatId;
+        return Entity == null ? null : Entity.DatId;
       }
       set
       {
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.VesId;
+        return Entity == null ? null : Entity.VesId;
       }
       set
       {
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.DctId;
+        return Entity == null ? null : Entity.DctId;
       }
       set
       {
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.SsmId;
+        return Entity == null ? null : Entity.SsmId;
       }
       set
       {
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.SourceId;
+        return Entity == null ? null : Entity.SourceId;
       }
       set
       {
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.Title;
+        return Entity == null ? null : Entity.Title;
       }
       set
       {
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.Description;
+        return Entity == null ? null : Entity.Description;
       }
       set
       {
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.Originator;
+        return Entity == null ? null : Entity.Originator;
       }
       set
       {
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.EttId;
+        return Entity == null ? null : Entity.EttId;
       }
       set
       {
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.FilePath;
+        return Entity == null ? null : Entity.FilePath;
       }
       set
       {
@@ -385,7 +385,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.ThbId;
+        return Entity == null ? null : Entity.ThbId;
       }
       set
       {
@@ -406,7 +406,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.CategoryName;
+        return Entity == null ? null : Entity.CategoryName;
       }
       set
       {
@@ -427,7 +427,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.CloudFileName;
+        return Entity == null ? null : Entity.CloudFileName;
       }
       set
       {
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.WebAddress;
+        return Entity == null ? null : Entity.WebAddress;
       }
       set
       {
@@ -574,7 +574,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.EtxId;
+        return Entity == null ? null : Entity.EtxId;
       }
       set
       {
@@ -595,7 +595,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.DmfId;
+        return Entity == null ? null : Entity.DmfId;
       }
       set
       {
@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (DocManFileMarkDetails) null : Entity.FileAttributeDetails;
+        return Entity == null ? null : Entity.FileAttributeDetails;
       }
       set
       {
@@ -637,7 +637,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.CreatedBy;
+        return Entity == null ? null : Entity.CreatedBy;
       }
       set
       {
@@ -658,7 +658,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return Entity == null ? (string) null : Entity.DocumentFileType;
+        return Entity == null ? null : Entity.DocumentFileType;
       }
       set
       {
@@ -1580,7 +1580,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         var fileSize = new FileInfo(file).Length / (1024 * 1024.0);
 
-        var MaxSize = _maxAttachmentSizeInKb != null ? Math.Round((double) _maxAttachmentSizeInKb.Value / (double) 1024, 2) : defaultMaxFileSize;
+        var MaxSize = _maxAttachmentSizeInKb != null ? Math.Round(_maxAttachmentSizeInKb.Value / (double) 1024, 2) : defaultMaxFileSize;
 
         if (fileSize > MaxSize)
         {

@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
         public DateTime?  VesselBuiltDate
         {
-            get { return (Entity != null) ? Entity.VesselBuiltDate : (DateTime?)null; }
+            get { return (Entity != null) ? Entity.VesselBuiltDate : null; }
             set
             {
                 if (Entity != null)

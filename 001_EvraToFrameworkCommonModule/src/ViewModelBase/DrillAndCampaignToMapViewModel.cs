@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
         public DateTime?  DueDate
         {
-            get { return (Entity != null) ? Entity.DueDate : (DateTime?)null; }
+            get { return (Entity != null) ? Entity.DueDate : null; }
             set
             {
                 if (Entity != null)

@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Age is the whole days since the built date divided by 365.25 to allow for leap
             // years, then floored to the whole years completed; for example 3,700 days gives
             // 10.13, stored as 10.
-            VesselAge = (BuiltDate == null) ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
+            VesselAge = (BuiltDate == null) ? null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
             // Selection starts out from whether the record is already mapped, and the field is set
             // directly so IsSelectedChanged is not raised.
             _isSelected = IsMappedRecord;

@@ -542,7 +542,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // 365.25 = 10.4997 and 3,836 days = 10.5024 both give 10. A null build date leaves
             // the age null, and a future build date gives a negative age. The value is computed
             // only once, here, so later changes to BuiltDate do not update it.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
+            VesselAge = BuiltDate == null ? null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
             // Selection starts out matching the stored mapping, so rows that are already linked
             // appear ticked. The backing field is set directly so that loading the row does not
             // raise IsSelectedChanged.

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.InvoiceDate;
+                return Entity == null ? null : Entity.InvoiceDate;
             }
             set
             {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.InvoiceGoodsServiceAmount;
+                return Entity == null ? null : Entity.InvoiceGoodsServiceAmount;
             }
             set
             {
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.InvoiceDeliveryAmount;
+                return Entity == null ? null : Entity.InvoiceDeliveryAmount;
             }
             set
             {
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TaxAmount;
+                return Entity == null ? null : Entity.TaxAmount;
             }
             set
             {
@@ -459,7 +459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.LocalAmount;
+                return Entity == null ? null : Entity.LocalAmount;
             }
             set
             {

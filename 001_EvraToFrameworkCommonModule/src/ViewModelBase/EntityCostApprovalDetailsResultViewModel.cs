@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public InvoiceApprovalStatus ApprovalStatus
         {
-            get { return (InvoiceApprovalStatus?)Entity?.ApprovalStatus ?? 0; }
+            get { return (Entity?.ApprovalStatus) ?? 0; }
             set
             {
                 if (Entity is not null)
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public InvoiceStatus InvoiceHeaderStatus
         {
-            get { return (InvoiceStatus?)Entity?.InvoiceHeaderStatus ?? 0; }
+            get { return (Entity?.InvoiceHeaderStatus) ?? 0; }
             set
             {
                 if (Entity is not null)

@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Active : (Byte?)null;
+                return Entity != null ? Entity.Active : null;
             }
             set
             {

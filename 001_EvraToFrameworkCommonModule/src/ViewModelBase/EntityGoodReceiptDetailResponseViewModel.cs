@@ -1010,14 +1010,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // For services, the total is the received quantity times the received amount,
                 // rounded to two decimals. For example, 2 × 125.50 = 251.00.
-                TotalReceivedAmount = decimal.Round(((decimal)(ReceivedQty ?? 0) * (PreviouslyReceivedUnitPrice ?? 0)), 2);
+                TotalReceivedAmount = decimal.Round(((ReceivedQty ?? 0) * (PreviouslyReceivedUnitPrice ?? 0)), 2);
             }
             else
             {
                 // For goods, the discount is taken off the unit price before multiplying, and only
                 // the product is rounded. For example, 3 × (10.00 - 10% of 10.00) = 27.00. Null
                 // quantities, prices and discounts count as zero.
-                TotalReceivedAmount = decimal.Round(((decimal)(ReceivedQty ?? 0) * ((PreviouslyReceivedUnitPrice ?? 0) - ((PreviouslyReceivedUnitPrice ?? 0) * (DiscountPercent ?? 0) / 100))), 2);
+                TotalReceivedAmount = decimal.Round(((ReceivedQty ?? 0) * ((PreviouslyReceivedUnitPrice ?? 0) - ((PreviouslyReceivedUnitPrice ?? 0) * (DiscountPercent ?? 0) / 100))), 2);
             }
         }
 

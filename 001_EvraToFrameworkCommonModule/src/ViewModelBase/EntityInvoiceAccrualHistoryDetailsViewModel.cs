@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.AccrualDate : (DateTime?)null;
+                return Entity != null ? Entity.AccrualDate : null;
             }
             set
             {
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ProcessedOn : (DateTime?)null;
+                return Entity != null ? Entity.ProcessedOn : null;
             }
             set
             {

@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // this class has released its own members.
             if (this._company != null)
             {
-                ((BaseViewModel)this._company).Cleanup();
+                _company.Cleanup();
                 this._company = null;
             }
 

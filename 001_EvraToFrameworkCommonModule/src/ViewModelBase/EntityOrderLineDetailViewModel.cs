@@ -665,7 +665,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Null means no certificate is needed for this line, which lets bindings tell that case
         /// apart from a required certificate that has not been received.
         /// </summary>
-        public bool? IsOrderLineCertificateReceived => IsCertificateRequired ? (bool?) IsCertificateReceived : null;
+        public bool? IsOrderLineCertificateReceived => IsCertificateRequired ? IsCertificateReceived : null;
 
         /// <summary>
         /// False when either quantity is missing, so a missing value never counts as a difference.

@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The cast gives the conditional a nullable type, so a missing entity reads as no
                 // date instead of failing to compile.
-                return Entity == null? (DateTime?)(null):Entity.WarrentyEndDate;
+                return Entity == null? null : Entity.WarrentyEndDate;
             }
             set
             {

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get 
             { 
-                return Entity != null ? (UserMenuItemType)Entity.SummaryListType : default; 
+                return Entity != null ? Entity.SummaryListType : default;
             }
             set
             {

@@ -101,7 +101,7 @@ public Int32? OrderRating
 {
   get
   {
-   return Entity != null ? Entity.OrderRating : null as Int32?;
+   return Entity != null ? Entity.OrderRating : null;
   }
   set
   {

@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The cast gives both branches of the conditional the type Int32?. Without it, the
                 // plain null has no type the conditional can use.
-                return Entity != null ? Entity.OrderedQuantity : null as Int32?;
+                return Entity != null ? Entity.OrderedQuantity : null;
             }
             set
             {
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EnquiredQuantity : null as Int32?;
+                return Entity != null ? Entity.EnquiredQuantity : null;
             }
             set
             {
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RequestedQuantity : null as Int32?;
+                return Entity != null ? Entity.RequestedQuantity : null;
             }
             set
             {
@@ -376,7 +376,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ReceivedQuantity : null as Int32?;
+                return Entity != null ? Entity.ReceivedQuantity : null;
             }
             set
             {
@@ -400,7 +400,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DisplayOrderQuantity : null as Int32?;
+                return Entity != null ? Entity.DisplayOrderQuantity : null;
             }
             set
             {
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.RequestedDate : null as System.DateTime?;
+                return Entity != null ? Entity.RequestedDate : null;
             }
             set
             {
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.OrderedDate : null as System.DateTime?;
+                return Entity != null ? Entity.OrderedDate : null;
             }
             set
             {
@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ExpectedDeliveryDate : null as System.DateTime?;
+                return Entity != null ? Entity.ExpectedDeliveryDate : null;
             }
             set
             {
@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ReceivedDate : null as System.DateTime?;
+                return Entity != null ? Entity.ReceivedDate : null;
             }
             set
             {
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.SumOfAmountsOfReceipts : null as Decimal?;
+                return Entity != null ? Entity.SumOfAmountsOfReceipts : null;
             }
             set
             {

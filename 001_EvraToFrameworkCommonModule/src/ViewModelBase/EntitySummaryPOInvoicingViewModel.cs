@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Only a strictly negative amount is red: -0.01 gives Red, while 0 and 12.50 give
                 // Green. A missing entity also gives Green.
-                if (Entity != null && Entity.Amount < (decimal)0)
+                if (Entity != null && Entity.Amount < 0)
                 {
                     return KPI.Red;
                 }

@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         // With no entity attached, every getter returns its type's empty value (null, 0 or false).
         // The setters then do nothing at all, not even raise a notification.
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.RecordId;
       }
       set
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.Code;
       }
       set
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.ItemCode;
       }
       set
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.ResultData;
       }
       set
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.StatusId;
       }
       set
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.StatusDescription;
       }
       set
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.ReopenComment;
       }
       set
@@ -401,7 +401,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.Approver;
       }
       set
@@ -423,7 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.Verifier;
       }
       set
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.DeleteReason;
       }
       set
@@ -494,7 +494,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.DeletedBy;
       }
       set
@@ -543,7 +543,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       get
       {
         if (this.Entity == null)
-          return (string) null;
+          return null;
         return this.Entity.StatusShortCode;
       }
       set
@@ -592,8 +592,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       // status-based values set above.
       if (!this.DeletedRecord.HasValue || !this.DeletedRecord.Value)
         return;
-      this.DischargeStatus = (string) null;
-      this.DischargeStatusDescription = (string) null;
+      this.DischargeStatus = null;
+      this.DischargeStatusDescription = null;
       // Deleted rows use KPI.Default rather than White, so they look different from active rows of
       // any status.
       this.DischargeStatusColor = KPI.Default;

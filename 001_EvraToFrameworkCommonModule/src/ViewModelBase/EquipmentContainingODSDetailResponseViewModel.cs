@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (DateTime?) null : Entity.DateOfInstallation;
+                return Entity == null ? null : Entity.DateOfInstallation;
 			}
 			set
 			{
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (decimal?) null : Entity.Mass;
+                return Entity == null ? null : Entity.Mass;
 			}
 			set
 			{

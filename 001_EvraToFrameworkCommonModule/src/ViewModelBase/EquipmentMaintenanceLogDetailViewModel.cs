@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The getter returns only the date part, but the setter passes the whole value to
             // StartDateTime, including any time it carries.
-            get { return StartDateTime == null ? (DateTime?)null : StartDateTime.Value.Date; }
+            get { return StartDateTime == null ? null : StartDateTime.Value.Date; }
             set { StartDateTime = value; }
         }        
 
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The date part only is shown here. The setter writes the value as given into ToDate,
             // where its seconds are trimmed.
-            get { return ToDate == null ? (DateTime?)null : ToDate.Value.Date; }
+            get { return ToDate == null ? null : ToDate.Value.Date; }
             set { ToDate = value; }
         }
 

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public System.String SalId
 		{
 			// Returns null while no entity is wrapped, so the view shows an empty identifier.
-			get { return Entity != null ? Entity.SalId : (System.String)null; }
+			get { return Entity != null ? Entity.SalId : null; }
 			set
 			{
 				// Assigning before an entity exists is ignored.

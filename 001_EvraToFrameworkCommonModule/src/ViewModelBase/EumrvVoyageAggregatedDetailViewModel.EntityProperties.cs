@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// With no entity there is nothing to read, so bindings get null rather than an
 			// exception.
-			get { return Entity != null ? Entity.AggregatedDetailPoint : (System.String)null; }
+			get { return Entity != null ? Entity.AggregatedDetailPoint : null; }
 			set
 			{
 				// Without an entity the assigned value is dropped and no change notification is

@@ -1605,14 +1605,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Unlike the branch below, this one does not check
                 // CrewExpenseMaximumUSDPayout.HasValue; reading .Value throws when it is null.
-                IsTotalPayOutExeceeded = Amount > (decimal)CrewExpenseMaximumUSDPayout.Value;
+                IsTotalPayOutExeceeded = Amount > CrewExpenseMaximumUSDPayout.Value;
             }
             else if (CrewExpenseMaximumUSDPayout.HasValue && ConvertedValues != null && ConvertedValues.Any())
             {
                 // The first conversion whose FromCurrency matches the current currency is used;
                 // with no match the flag is false.
                 var convertedValue = ConvertedValues.FirstOrDefault(x => x.FromCurrency == Currency);
-                IsTotalPayOutExeceeded = convertedValue != null && (convertedValue.ConversionRate * Amount) > (decimal)CrewExpenseMaximumUSDPayout.Value;
+                IsTotalPayOutExeceeded = convertedValue != null && (convertedValue.ConversionRate * Amount) > CrewExpenseMaximumUSDPayout.Value;
             }
             else
             {

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public string AccId
 		{
 			// Reads as null when no entity is wrapped.
-			get { return Entity == null ? (string)null : Entity.AccId; }
+			get { return Entity == null ? null : Entity.AccId; }
 			set
 			{
 				// With no entity the assignment is dropped and no notification is raised, so bound
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdCol
 		{
-			get { return Entity == null ? (string)null : Entity.RmdCol; }
+			get { return Entity == null ? null : Entity.RmdCol; }
 			set
 			{
 				if (Entity == null) return;
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdDesc
 		{
-			get { return Entity == null ? (string)null : Entity.RmdDesc; }
+			get { return Entity == null ? null : Entity.RmdDesc; }
 			set
 			{
 				if (Entity == null) return;
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdDlineAfter
 		{
-			get { return Entity == null ? (string)null : Entity.RmdDlineAfter; }
+			get { return Entity == null ? null : Entity.RmdDlineAfter; }
 			set
 			{
 				if (Entity == null) return;
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdDrcr
 		{
-			get { return Entity == null ? (string)null : Entity.RmdDrcr; }
+			get { return Entity == null ? null : Entity.RmdDrcr; }
 			set
 			{
 				if (Entity == null) return;
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdId
 		{
-			get { return Entity == null ? (string)null : Entity.RmdId; }
+			get { return Entity == null ? null : Entity.RmdId; }
 			set
 			{
 				if (Entity == null) return;
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// The nullable level reads as null both when no entity is wrapped and when the stored
 			// level is empty.
-			get { return Entity == null ? (int?)null : Entity.RmdLevel; }
+			get { return Entity == null ? null : Entity.RmdLevel; }
 			set
 			{
 				if (Entity == null) return;
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public int RmdLine
 		{
 			// RmdLine is non-nullable, so a missing entity reads as 0, the same as a stored 0.
-			get { return Entity == null ? (int)0 : Entity.RmdLine; }
+			get { return Entity == null ? 0 : Entity.RmdLine; }
 			set
 			{
 				if (Entity == null) return;
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdLineAfter
 		{
-			get { return Entity == null ? (string)null : Entity.RmdLineAfter; }
+			get { return Entity == null ? null : Entity.RmdLineAfter; }
 			set
 			{
 				if (Entity == null) return;
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdLineBefore
 		{
-			get { return Entity == null ? (string)null : Entity.RmdLineBefore; }
+			get { return Entity == null ? null : Entity.RmdLineBefore; }
 			set
 			{
 				if (Entity == null) return;
@@ -253,7 +253,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdLineType
 		{
-			get { return Entity == null ? (string)null : Entity.RmdLineType; }
+			get { return Entity == null ? null : Entity.RmdLineType; }
 			set
 			{
 				if (Entity == null) return;
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdRepAccNo
 		{
-			get { return Entity == null ? (string)null : Entity.RmdRepAccNo; }
+			get { return Entity == null ? null : Entity.RmdRepAccNo; }
 			set
 			{
 				if (Entity == null) return;
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// Nullable byte: null when no entity is wrapped or when nothing is stored. Setting
 			// null over a stored value is a change and marks the row dirty.
-			get { return Entity == null ? (byte?)null : Entity.RmdReversesign; }
+			get { return Entity == null ? null : Entity.RmdReversesign; }
 			set
 			{
 				if (Entity == null) return;
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public byte? RmdSpaceAfter
 		{
-			get { return Entity == null ? (byte?)null : Entity.RmdSpaceAfter; }
+			get { return Entity == null ? null : Entity.RmdSpaceAfter; }
 			set
 			{
 				if (Entity == null) return;
@@ -391,7 +391,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public byte? RmdSpaceBefore
 		{
-			get { return Entity == null ? (byte?)null : Entity.RmdSpaceBefore; }
+			get { return Entity == null ? null : Entity.RmdSpaceBefore; }
 			set
 			{
 				if (Entity == null) return;
@@ -436,7 +436,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string RmdYtdprofitCol
 		{
-			get { return Entity == null ? (string)null : Entity.RmdYtdprofitCol; }
+			get { return Entity == null ? null : Entity.RmdYtdprofitCol; }
 			set
 			{
 				if (Entity == null) return;
@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// Reads as null when no entity is wrapped. Assignments made without an entity are
 			// dropped.
-			get { return Entity == null ? (string)null : Entity.RmhId; }
+			get { return Entity == null ? null : Entity.RmhId; }
 			set
 			{
 				if (Entity == null) return;

@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (int?) null : Entity.DischargeCode;
+                return Entity == null ? null : Entity.DischargeCode;
 			}
 			set
 			{

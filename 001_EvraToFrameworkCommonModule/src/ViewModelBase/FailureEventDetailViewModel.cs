@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (decimal?) null : Entity.StartLatitudeDeg;
+                return Entity == null ? null : Entity.StartLatitudeDeg;
 			}
 			set
 			{
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (decimal?) null : Entity.StartLatitudeMin;
+                return Entity == null ? null : Entity.StartLatitudeMin;
 			}
 			set
 			{
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (decimal?) null : Entity.StartLongitudeDeg;
+                return Entity == null ? null : Entity.StartLongitudeDeg;
 			}
 			set
 			{
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-                return Entity == null ? (decimal?) null : Entity.StartLongitudeMin;
+                return Entity == null ? null : Entity.StartLongitudeMin;
 			}
 			set
 			{

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// With no entity, the getter returns null and the setter ignores the assignment
 			// without raising any notification.
-			get { return Entity == null ? (string)null : Entity.AccountingCompanyId; }
+			get { return Entity == null ? null : Entity.AccountingCompanyId; }
 			set
 			{
 				// Returning early keeps a detached view model from raising PropertyChanged or
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string PayRunNumber
 		{
-			get { return Entity == null ? (string)null : Entity.PayRunNumber; }
+			get { return Entity == null ? null : Entity.PayRunNumber; }
 			set
 			{
 				if (Entity == null) return;
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public DateTime? InvoicePaidDate
 		{
-			get { return Entity == null ? (DateTime?)null : Entity.InvoicePaidDate; }
+			get { return Entity == null ? null : Entity.InvoicePaidDate; }
 			set
 			{
 				if (Entity == null) return;
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public DateTime? CustomerPaidDate
 		{
-			get { return Entity == null ? (DateTime?)null : Entity.CustomerPaidDate; }
+			get { return Entity == null ? null : Entity.CustomerPaidDate; }
 			set
 			{
 				if (Entity == null) return;
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string CompanyId
 		{
-			get { return Entity == null ? (string)null : Entity.CompanyId; }
+			get { return Entity == null ? null : Entity.CompanyId; }
 			set
 			{
 				if (Entity == null) return;
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string InvoiceCurrencyId
 		{
-			get { return Entity == null ? (string)null : Entity.InvoiceCurrencyId; }
+			get { return Entity == null ? null : Entity.InvoiceCurrencyId; }
 			set
 			{
 				if (Entity == null) return;
@@ -169,7 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string BankAccountNumber
 		{
-			get { return Entity == null ? (string)null : Entity.BankAccountNumber; }
+			get { return Entity == null ? null : Entity.BankAccountNumber; }
 			set
 			{
 				if (Entity == null) return;
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string CustomerBankAccountNumber
 		{
-			get { return Entity == null ? (string)null : Entity.CustomerBankAccountNumber; }
+			get { return Entity == null ? null : Entity.CustomerBankAccountNumber; }
 			set
 			{
 				if (Entity == null) return;
@@ -222,7 +222,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// The nullable amount reads as null when there is no entity, unlike the Base amounts,
 			// which read as zero.
-			get { return Entity == null ? (decimal?)null : Entity.ReceivedAmount; }
+			get { return Entity == null ? null : Entity.ReceivedAmount; }
 			set
 			{
 				if (Entity == null) return;
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// A Base amount reads as zero when there is no entity, so a zero shown here does not
 			// prove an entity exists.
-			get { return Entity == null ? (decimal)0 : Entity.ReceivedAmountBase; }
+			get { return Entity == null ? 0 : Entity.ReceivedAmountBase; }
 			set
 			{
 				if (Entity == null) return;
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal? BankCharges
 		{
-			get { return Entity == null ? (decimal?)null : Entity.BankCharges; }
+			get { return Entity == null ? null : Entity.BankCharges; }
 			set
 			{
 				if (Entity == null) return;
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal BankChargesBase
 		{
-			get { return Entity == null ? (decimal)0 : Entity.BankChargesBase; }
+			get { return Entity == null ? 0 : Entity.BankChargesBase; }
 			set
 			{
 				if (Entity == null) return;
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string BankCurrencyID
 		{
-			get { return Entity == null ? (string)null : Entity.BankCurrencyID; }
+			get { return Entity == null ? null : Entity.BankCurrencyID; }
 			set
 			{
 				if (Entity == null) return;
@@ -403,7 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal ExchangeDifferenceBase
 		{
-			get { return Entity == null ? (decimal)0 : Entity.ExchangeDifferenceBase; }
+			get { return Entity == null ? 0 : Entity.ExchangeDifferenceBase; }
 			set
 			{
 				if (Entity == null) return;
@@ -440,7 +440,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string Remarks
 		{
-			get { return Entity == null ? (string)null : Entity.Remarks; }
+			get { return Entity == null ? null : Entity.Remarks; }
 			set
 			{
 				if (Entity == null) return;
@@ -462,7 +462,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string PayType
 		{
-			get { return Entity == null ? (string)null : Entity.PayType; }
+			get { return Entity == null ? null : Entity.PayType; }
 			set
 			{
 				if (Entity == null) return;
@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string PayMethod
 		{
-			get { return Entity == null ? (string)null : Entity.PayMethod; }
+			get { return Entity == null ? null : Entity.PayMethod; }
 			set
 			{
 				if (Entity == null) return;
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string PayNoteNumber
 		{
-			get { return Entity == null ? (string)null : Entity.PayNoteNumber; }
+			get { return Entity == null ? null : Entity.PayNoteNumber; }
 			set
 			{
 				if (Entity == null) return;
@@ -529,7 +529,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public decimal InvoiceAmount
 		{
 			// No rounding hook here, so InvoiceAmount keeps every decimal place it is given.
-			get { return Entity == null ? (decimal)0 : Entity.InvoiceAmount; }
+			get { return Entity == null ? 0 : Entity.InvoiceAmount; }
 			set
 			{
 				if (Entity == null) return;
@@ -551,7 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal InvoiceAmountBase
 		{
-			get { return Entity == null ? (decimal)0 : Entity.InvoiceAmountBase; }
+			get { return Entity == null ? 0 : Entity.InvoiceAmountBase; }
 			set
 			{
 				if (Entity == null) return;
@@ -587,7 +587,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public bool IsFetchAccounts
 		{
 			// With no entity this reads as false, which cannot be told apart from a stored false.
-			get { return Entity == null ? (bool)false : Entity.IsFetchAccounts; }
+			get { return Entity == null ? false : Entity.IsFetchAccounts; }
 			set
 			{
 				if (Entity == null) return;
@@ -612,7 +612,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal? WithholdingTax
 		{
-			get { return Entity == null ? (decimal?)null : Entity.WithholdingTax; }
+			get { return Entity == null ? null : Entity.WithholdingTax; }
 			set
 			{
 				if (Entity == null) return;
@@ -636,7 +636,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal WithholdingTaxBase
 		{
-			get { return Entity == null ? (decimal)0 : Entity.WithholdingTaxBase; }
+			get { return Entity == null ? 0 : Entity.WithholdingTaxBase; }
 			set
 			{
 				if (Entity == null) return;
@@ -680,7 +680,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string Reference
 		{
-			get { return Entity == null ? (string)null : Entity.Reference; }
+			get { return Entity == null ? null : Entity.Reference; }
 			set
 			{
 				if (Entity == null) return;
@@ -702,7 +702,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public string CustomerId
 		{
-			get { return Entity == null ? (string)null : Entity.CustomerId; }
+			get { return Entity == null ? null : Entity.CustomerId; }
 			set
 			{
 				if (Entity == null) return;

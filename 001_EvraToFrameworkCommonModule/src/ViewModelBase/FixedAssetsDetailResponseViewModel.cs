@@ -681,10 +681,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // has a value.
             decimal? creditAmount = (CreditAmount ?? (decimal?)0);
 
-            decimal? totalCredit = !creditAmount.HasValue ? (decimal?)null : (totalDepreciation + creditAmount.GetValueOrDefault());
+            decimal? totalCredit = !creditAmount.HasValue ? null : (totalDepreciation + creditAmount.GetValueOrDefault());
             // Example: purchase 10,000, depreciation 2,000, old impairment 500, new impairment
             // 300, credit 1,000 gives 10,000 - 3,800 = 6,200.
-            decimal? netValue = !purchasePrice.HasValue || !totalCredit.HasValue ? (decimal?)null : (purchasePrice.GetValueOrDefault() - totalCredit.GetValueOrDefault());
+            decimal? netValue = !purchasePrice.HasValue || !totalCredit.HasValue ? null : (purchasePrice.GetValueOrDefault() - totalCredit.GetValueOrDefault());
             // netValue is null whenever PurchaseAmount is null, and .Value then throws
             // InvalidOperationException, so a purchase amount must exist before an impairment
             // value is set.

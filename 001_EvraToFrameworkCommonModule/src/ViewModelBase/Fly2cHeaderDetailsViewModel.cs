@@ -505,7 +505,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // null once it has been cleaned up.
             if (ChangeAirportLookup != null)
             {
-                ((SpecialisedObservableCollection<AirportLookupWrapper>)ChangeAirportLookup).Cleanup();
+                ChangeAirportLookup.Cleanup();
                 ChangeAirportLookup = null;
             }
 

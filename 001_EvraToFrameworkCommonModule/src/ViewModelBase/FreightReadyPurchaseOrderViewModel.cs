@@ -152,7 +152,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.DateReceivedInWarehouse : null as System.DateTime?;
+                return Entity != null ? Entity.DateReceivedInWarehouse : null;
             }
             set
             {
@@ -175,7 +175,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.NumberOfDaysStored : null as Int32?;
+                return Entity != null ? Entity.NumberOfDaysStored : null;
             }
             set
             {
@@ -219,7 +219,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.NumberOfPieces : null as Int32?;
+                return Entity != null ? Entity.NumberOfPieces : null;
             }
             set
             {
@@ -243,7 +243,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.Weight : null as Decimal?;
+                return Entity != null ? Entity.Weight : null;
             }
             set
             {
@@ -265,7 +265,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.TotalCubicMeters : null as Decimal?;
+                return Entity != null ? Entity.TotalCubicMeters : null;
             }
             set
             {
@@ -285,7 +285,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.OrderDate : null as System.DateTime?;
+                return Entity != null ? Entity.OrderDate : null;
             }
             set
             {
@@ -379,7 +379,7 @@ public class FreightReadyPurchaseOrderViewModel : BaseEntityWrapper<FreightReady
         {
             get
             {
-                return Entity != null ? Entity.OrdStock : null as Int32?;
+                return Entity != null ? Entity.OrdStock : null;
             }
             set
             {

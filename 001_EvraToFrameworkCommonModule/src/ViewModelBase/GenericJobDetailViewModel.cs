@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PjbId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PjbId));
+                    this.RaisePropertyChanged<string>(() => PjbId);
                 }
             }
         }
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.JobName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => JobName));
+                    this.RaisePropertyChanged<string>(() => JobName);
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PgrId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PgrId));
+                    this.RaisePropertyChanged<string>(() => PgrId);
                 }
             }
         }
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PjdId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PjdId));
+                    this.RaisePropertyChanged<string>(() => PjdId);
                 }
             }
         }
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // marked dirty.
                         this.OnPjcIdChanged();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PjcId));
+                    this.RaisePropertyChanged<string>(() => PjcId);
                 }
             }
         }
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IsDeleted = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => IsDeleted));
+                    this.RaisePropertyChanged<bool>(() => IsDeleted);
                 }
             }
         }
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.JobClassId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => JobClassId));
+                    this.RaisePropertyChanged<string>(() => JobClassId);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.JobScheduleId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => JobScheduleId));
+                    this.RaisePropertyChanged<string>(() => JobScheduleId);
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.ScheduleBasedOnId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => ScheduleBasedOnId));
+                    this.RaisePropertyChanged<string>(() => ScheduleBasedOnId);
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // fluid-analysis choice (see OnCbtIdChanged).
                         this.OnCbtIdChanged();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => CbtId));
+                    this.RaisePropertyChanged<string>(() => CbtId);
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.Criticality = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => Criticality));
+                    this.RaisePropertyChanged<bool>(() => Criticality);
                 }
             }
         }
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.HSEAssessment = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => HSEAssessment));
+                    this.RaisePropertyChanged<bool>(() => HSEAssessment);
                 }
             }
         }
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RequiredOfficeApproval = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => RequiredOfficeApproval));
+                    this.RaisePropertyChanged<bool>(() => RequiredOfficeApproval);
                 }
             }
         }
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RequiredHODApproval = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => RequiredHODApproval));
+                    this.RaisePropertyChanged<bool>(() => RequiredHODApproval);
                 }
             }
         }
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // OnJobIntervalTypeIdChanged).
                         this.OnJobIntervalTypeIdChanged();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => JobIntervalTypeId));
+                    this.RaisePropertyChanged<string>(() => JobIntervalTypeId);
                 }
             }
         }
@@ -422,7 +422,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.ReportFormRequired = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => ReportFormRequired));
+                    this.RaisePropertyChanged<bool>(() => ReportFormRequired);
                 }
             }
         }
@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.ReportFormDataMigrationRequired = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => ReportFormDataMigrationRequired));
+                    this.RaisePropertyChanged<bool>(() => ReportFormDataMigrationRequired);
                 }
             }
         }
@@ -470,7 +470,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PjlId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PjlId));
+                    this.RaisePropertyChanged<string>(() => PjlId);
                 }
             }
         }
@@ -494,7 +494,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.FormId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => FormId));
+                    this.RaisePropertyChanged<string>(() => FormId);
                 }
             }
         }
@@ -520,7 +520,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IndicationtypeId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => IndicationtypeId));
+                    this.RaisePropertyChanged<string>(() => IndicationtypeId);
                 }
             }
         }
@@ -545,7 +545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // Runs only on a real change. Turning JSA off also turns the permit off.
                         this.OnIsJsaRequiredChanged();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => IsJsaRequired));
+                    this.RaisePropertyChanged<bool>(() => IsJsaRequired);
                 }
             }
         }
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // Runs only on a real change.
                         this.OnIsJsaPermitChanged();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => IsJsaPermit));
+                    this.RaisePropertyChanged<bool>(() => IsJsaPermit);
                 }
             }
         }
@@ -595,7 +595,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.RoundJobComponentTitle = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => RoundJobComponentTitle));
+                    this.RaisePropertyChanged<string>(() => RoundJobComponentTitle);
                 }
             }
         }
@@ -621,7 +621,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.JobDescription = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<JobDescription>((System.Linq.Expressions.Expression<Func<JobDescription>>)(() => JobDescription));
+                    this.RaisePropertyChanged<JobDescription>(() => JobDescription);
                 }
             }
         }
@@ -646,7 +646,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PJBEFomRequired = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => PJBEFomRequired));
+                    this.RaisePropertyChanged<bool>(() => PJBEFomRequired);
                 }
             }
         }
@@ -670,7 +670,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.PJBOriginSource = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => PJBOriginSource));
+                    this.RaisePropertyChanged<string>(() => PJBOriginSource);
                 }
             }
         }

@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? ReportFormRequired
         {
-            get { return Entity != null ? Entity.ReportFormRequired : (bool?)null; }
+            get { return Entity != null ? Entity.ReportFormRequired : null; }
             set
             {
                 if (Entity != null)

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ApnId
         {
-            get { return (Entity != null) ? Entity.ApnId : (string)null; }
+            get { return (Entity != null) ? Entity.ApnId : null; }
             set
             {
                 // With no Entity attached the setter does nothing and raises no notification, so
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string MlaId
         {
-            get { return (Entity != null) ? Entity.MlaId : (string)null; }
+            get { return (Entity != null) ? Entity.MlaId : null; }
             set
             {
                 if (Entity != null)
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string VivId
         {
-            get { return (Entity != null) ? Entity.VivId : (string)null; }
+            get { return (Entity != null) ? Entity.VivId : null; }
             set
             {
                 if (Entity != null)
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ApnValue
         {
-            get { return (Entity != null) ? Entity.ApnValue : (string)null; }
+            get { return (Entity != null) ? Entity.ApnValue : null; }
             set
             {
                 if (Entity != null)
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string MlaName
         {
-            get { return (Entity != null) ? Entity.MlaName : (string)null; }
+            get { return (Entity != null) ? Entity.MlaName : null; }
             set
             {
                 if (Entity != null)

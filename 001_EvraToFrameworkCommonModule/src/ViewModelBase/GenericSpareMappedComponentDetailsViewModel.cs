@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string VaiId
         {
-            get { return (Entity != null) ? Entity.VaiId : (string)null; }
+            get { return (Entity != null) ? Entity.VaiId : null; }
             set
             {
                 if (Entity != null)
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string PtrId
         {
-            get { return (Entity != null) ? Entity.PtrId : (string)null; }
+            get { return (Entity != null) ? Entity.PtrId : null; }
             set
             {
                 if (Entity != null)
@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string VivId
         {
-            get { return (Entity != null) ? Entity.VivId : (string)null; }
+            get { return (Entity != null) ? Entity.VivId : null; }
             set
             {
                 if (Entity != null)
@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ComponentName
         {
-            get { return (Entity != null) ? Entity.ComponentName : (string)null; }
+            get { return (Entity != null) ? Entity.ComponentName : null; }
             set
             {
                 if (Entity != null)
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string SystemAreaName
         {
-            get { return (Entity != null) ? Entity.SystemAreaName : (string)null; }
+            get { return (Entity != null) ? Entity.SystemAreaName : null; }
             set
             {
                 if (Entity != null)
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ComponentType
         {
-            get { return (Entity != null) ? Entity.ComponentType : (string)null; }
+            get { return (Entity != null) ? Entity.ComponentType : null; }
             set
             {
                 if (Entity != null)
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public Nullable<int> NumberFitted
         {
-            get { return (Entity != null) ? Entity.NumberFitted : (Nullable<int>)null; }
+            get { return (Entity != null) ? Entity.NumberFitted : null; }
             set
             {
                 if (Entity != null)
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ComponentMaker
         {
-            get { return (Entity != null) ? Entity.ComponentMaker : (string)null; }
+            get { return (Entity != null) ? Entity.ComponentMaker : null; }
             set
             {
                 if (Entity != null)

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? DueDate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.DueDate; }
+            get { return Entity == null ? null : Entity.DueDate; }
             set
             {
                 if (Entity != null)
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.Int32 Interval
         {
             // With no record attached the getter returns zero.
-            get { return Entity == null ? (System.Int32)0 : Entity.Interval; }
+            get { return Entity == null ? 0 : Entity.Interval; }
             set
             {
                 if (Entity != null)
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.Boolean ReportFormRequired
         {
-            get { return Entity == null ? (System.Boolean)false : Entity.ReportFormRequired; }
+            get { return Entity == null ? false : Entity.ReportFormRequired; }
             set
             {
                 if (Entity != null)
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.Boolean IsJobCompleted
         {
-            get { return Entity == null ? (System.Boolean)false : Entity.IsJobCompleted; }
+            get { return Entity == null ? false : Entity.IsJobCompleted; }
             set
             {
                 if (Entity != null)

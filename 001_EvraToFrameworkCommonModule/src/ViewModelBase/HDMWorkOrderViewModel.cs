@@ -1841,7 +1841,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         }
                         else
                         {
-                            existingStaff.ManHours = staff.ManHours == null ? (decimal?)null : (decimal)staff.ManHours;
+                            existingStaff.ManHours = staff.ManHours == null ? null : (decimal)staff.ManHours;
                         }
 
                         StaffList.UpdateRowCounts();
@@ -1871,7 +1871,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return new HDMWorkOrderMappedRanks()
             {
                 HmrId = staff.TmrId,
-                ManHours = staff.ManHours == null ? (decimal?)null : (decimal)staff.ManHours,
+                ManHours = staff.ManHours == null ? null : (decimal)staff.ManHours,
                 Rank = staff.Rank,
                 RnkId = staff.RnkId,
                 IsDeleted = staff.IsDeleted

@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The default date is returned as a placeholder; a view showing it has no entry behind
             // it.
-            get { return Entity == null ? (System.DateTime)default(DateTime) : Entity.LogDate; }
+            get { return Entity == null ? default : Entity.LogDate; }
             set
             {
                 if (Entity != null)
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? UpdatedUTC
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.UpdatedUTC; }
+            get { return Entity == null ? null : Entity.UpdatedUTC; }
             set
             {
                 if (Entity != null)

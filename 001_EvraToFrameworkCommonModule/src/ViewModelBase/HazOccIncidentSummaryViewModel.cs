@@ -769,7 +769,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ReportDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ReportDate; }
+            get { return Entity == null ? null : Entity.ReportDate; }
             set
             {
                 if (Entity != null)
@@ -786,7 +786,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? UpdatedDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.UpdatedDate; }
+            get { return Entity == null ? null : Entity.UpdatedDate; }
             set
             {
                 if (Entity != null)
@@ -820,7 +820,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? IncidentDateTime
         {
-            get { return Entity == null ? (DateTime?)null : Entity.IncidentDateTime; }
+            get { return Entity == null ? null : Entity.IncidentDateTime; }
             set
             {
                 if (Entity != null)
@@ -1133,7 +1133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public short? LatitudeDegrees
         {
-            get { return Entity == null ? (short?)null : Entity.LatitudeDegrees; }
+            get { return Entity == null ? null : Entity.LatitudeDegrees; }
             set
             {
                 if (Entity != null)
@@ -1150,7 +1150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public short? LatitudeMin
         {
-            get { return Entity == null ? (short?)null : Entity.LatitudeMin; }
+            get { return Entity == null ? null : Entity.LatitudeMin; }
             set
             {
                 if (Entity != null)
@@ -1184,7 +1184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public short? LongDegrees
         {
-            get { return Entity == null ? (short?)null : Entity.LongDegrees; }
+            get { return Entity == null ? null : Entity.LongDegrees; }
             set
             {
                 if (Entity != null)
@@ -1201,7 +1201,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public short? LongMin
         {
-            get { return Entity == null ? (short?)null : Entity.LongMin; }
+            get { return Entity == null ? null : Entity.LongMin; }
             set
             {
                 if (Entity != null)
@@ -1323,7 +1323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ClosedDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ClosedDate; }
+            get { return Entity == null ? null : Entity.ClosedDate; }
             set
             {
                 if (Entity != null)
@@ -1391,7 +1391,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? MsqCommentDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.MsqCommentDate; }
+            get { return Entity == null ? null : Entity.MsqCommentDate; }
             set
             {
                 if (Entity != null)
@@ -1408,7 +1408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? FleetManagerCommentDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.FleetManagerCommentDate; }
+            get { return Entity == null ? null : Entity.FleetManagerCommentDate; }
             set
             {
                 if (Entity != null)
@@ -1425,7 +1425,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsEquipmentFailure
         {
-            get { return Entity == null ? (bool?)null : Entity.IsEquipmentFailure; }
+            get { return Entity == null ? null : Entity.IsEquipmentFailure; }
             set
             {
                 if (Entity != null)
@@ -1462,7 +1462,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? ImdEquipRequired
         {
-            get { return Entity == null ? (bool?)null : Entity.ImdEquipRequired; }
+            get { return Entity == null ? null : Entity.ImdEquipRequired; }
             set
             {
                 if (Entity != null)
@@ -1581,7 +1581,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsBlackoutOccurence
         {
-            get { return Entity == null ? (bool?)null : Entity.IsBlackoutOccurence; }
+            get { return Entity == null ? null : Entity.IsBlackoutOccurence; }
             set
             {
                 if (Entity != null)
@@ -1598,7 +1598,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsLossOfPropulsion
         {
-            get { return Entity == null ? (bool?)null : Entity.IsLossOfPropulsion; }
+            get { return Entity == null ? null : Entity.IsLossOfPropulsion; }
             set
             {
                 if (Entity != null)
@@ -1615,7 +1615,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsLossOfManoeuvrability
         {
-            get { return Entity == null ? (bool?)null : Entity.IsLossOfManoeuvrability; }
+            get { return Entity == null ? null : Entity.IsLossOfManoeuvrability; }
             set
             {
                 if (Entity != null)
@@ -1632,7 +1632,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsCargoRelated
         {
-            get { return Entity == null ? (bool?)null : Entity.IsCargoRelated; }
+            get { return Entity == null ? null : Entity.IsCargoRelated; }
             set
             {
                 if (Entity != null)
@@ -1649,7 +1649,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? CreatedDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CreatedDate; }
+            get { return Entity == null ? null : Entity.CreatedDate; }
             set
             {
                 if (Entity != null)

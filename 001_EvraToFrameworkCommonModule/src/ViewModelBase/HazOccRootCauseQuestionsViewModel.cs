@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? Value
         {
-            get { return this.Entity == null ? (int?)null : this.Entity.Value; }
+            get { return this.Entity == null ? null : this.Entity.Value; }
             set
             {
                 if (this.Entity != null)

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ReportedDate
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.ReportedDate; }
+            get { return this.Entity == null ? null : this.Entity.ReportedDate; }
             set
             {
                 if (this.Entity != null)

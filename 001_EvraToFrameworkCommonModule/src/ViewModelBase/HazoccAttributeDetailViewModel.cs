@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? AttributeBitValue
         {
-            get { return Entity != null ? Entity.AttributeBitValue : (bool?)null; }
+            get { return Entity != null ? Entity.AttributeBitValue : null; }
             set
             {
                 if (Entity != null)
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? AttributeNumericValue
         {
-            get { return Entity != null ? Entity.AttributeNumericValue : (decimal?)null; }
+            get { return Entity != null ? Entity.AttributeNumericValue : null; }
             set
             {
                 if (Entity != null)
@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? AttributeDateTimeValue
         {
-            get { return Entity != null ? Entity.AttributeDateTimeValue : (DateTime?)null; }
+            get { return Entity != null ? Entity.AttributeDateTimeValue : null; }
             set
             {
                 if (Entity != null)

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? ClosureDate
         {
-            get { return Entity != null ? Entity.ClosureDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ClosureDate : null; }
             set
             {
                 if (Entity != null)

@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // With no entity this returns 0 rather than null, unlike the string and date
             // properties, which return null.
-            get { return Entity != null ? Entity.RightShipValue : (decimal?)0; }
+            get { return Entity != null ? Entity.RightShipValue : 0; }
             set
             {
                 if (Entity != null)
@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public decimal? CIIRatingValue
         {
             // Returns 0, not null, when there is no entity.
-            get { return Entity != null ? Entity.CIIRatingValue : (decimal?)0; }
+            get { return Entity != null ? Entity.CIIRatingValue : 0; }
             set
             {
                 if (Entity != null)
@@ -765,7 +765,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public decimal? CIIAttainedValue
         {
             // Returns 0, not null, when there is no entity.
-            get { return Entity != null ? Entity.CIIAttainedValue : (decimal?)0; }
+            get { return Entity != null ? Entity.CIIAttainedValue : 0; }
             set
             {
                 if (Entity != null)

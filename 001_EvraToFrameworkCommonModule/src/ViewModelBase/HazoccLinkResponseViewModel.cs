@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {                                                          
             // The cast keeps the conditional typed as DateTime?, so a missing Entity yields null
             // rather than a default date.
-            get { return (Entity != null ? Entity.IncidentDate : (DateTime?)null); }
+            get { return (Entity != null ? Entity.IncidentDate : null); }
             set
             {
                 if (Entity != null)

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Every property reads and writes the wrapped entity directly, so a detached wrapper
             // returns null and ignores writes.
-            get { return (Entity != null) ? Entity.HeaderText : (string)null; }
+            get { return (Entity != null) ? Entity.HeaderText : null; }
             set
             {
                 if (Entity != null)
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ComponentId
         {
-            get { return (Entity != null) ? Entity.ComponentId : (string)null; }
+            get { return (Entity != null) ? Entity.ComponentId : null; }
             set
             {
                 if (Entity != null)
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string ComponentName
         {
-            get { return (Entity != null) ? Entity.ComponentName : (string)null; }
+            get { return (Entity != null) ? Entity.ComponentName : null; }
             set
             {
                 if (Entity != null)
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string PgrId
         {
-            get { return (Entity != null) ? Entity.PgrId : (string)null; }
+            get { return (Entity != null) ? Entity.PgrId : null; }
             set
             {
                 if (Entity != null)
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string SystemAreaName
         {
-            get { return (Entity != null) ? Entity.SystemAreaName : (string)null; }
+            get { return (Entity != null) ? Entity.SystemAreaName : null; }
             set
             {
                 if (Entity != null)
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Nullable<int> NumberOfSpares
         {
             // Null means no count is known, which is different from a count of zero.
-            get { return (Entity != null) ? Entity.NumberOfSpares : (Nullable<int>)null; }
+            get { return (Entity != null) ? Entity.NumberOfSpares : null; }
             set
             {
                 if (Entity != null)
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Nullable<int> SortOrder
         {
             // Kept nullable; consumers that sort must decide where items without an order go.
-            get { return (Entity != null) ? Entity.SortOrder : (Nullable<int>)null; }
+            get { return (Entity != null) ? Entity.SortOrder : null; }
             set
             {
                 if (Entity != null)
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string DisplayName
         {
-            get { return (Entity != null) ? Entity.DisplayName : (string)null; }
+            get { return (Entity != null) ? Entity.DisplayName : null; }
             set
             {
                 if (Entity != null)

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast keeps both branches of the conditional typed as int?, so a missing entity
             // reads as null rather than failing to compile.
-            get { return Entity == null ? (int?)null : Entity.IntervalValue; }
+            get { return Entity == null ? null : Entity.IntervalValue; }
             set
             {
                 if (Entity != null)

@@ -194,11 +194,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnInitialised()
         {
-            SelectedTransporterFrequency = TransporterFrequency == null ? (DateTime?)null : DateTime.Today.Date + (TimeSpan)TransporterFrequency;
-            SelectedChangeLogFrequency = ChangeLogFrequency == null ? (DateTime?)null : DateTime.Today.Date + (TimeSpan)ChangeLogFrequency;
-            SelectedWriteStatusFrequency = WriteStatusFrequency == null ? (DateTime?)null : DateTime.Today.Date + (TimeSpan)WriteStatusFrequency;
-            SelectedReadStatusFrequency = ReadStatusFrequency == null ? (DateTime?)null : DateTime.Today.Date + (TimeSpan)ReadStatusFrequency;
-            SelectedArchiveFrequency = ArchiveFrequency == null ? (DateTime?)null : DateTime.Today.Date + (TimeSpan)ArchiveFrequency;
+            SelectedTransporterFrequency = TransporterFrequency == null ? null : DateTime.Today.Date + (TimeSpan)TransporterFrequency;
+            SelectedChangeLogFrequency = ChangeLogFrequency == null ? null : DateTime.Today.Date + (TimeSpan)ChangeLogFrequency;
+            SelectedWriteStatusFrequency = WriteStatusFrequency == null ? null : DateTime.Today.Date + (TimeSpan)WriteStatusFrequency;
+            SelectedReadStatusFrequency = ReadStatusFrequency == null ? null : DateTime.Today.Date + (TimeSpan)ReadStatusFrequency;
+            SelectedArchiveFrequency = ArchiveFrequency == null ? null : DateTime.Today.Date + (TimeSpan)ArchiveFrequency;
 
             // The rules are created only after the picker values have been set.
             CreateValidationRules();

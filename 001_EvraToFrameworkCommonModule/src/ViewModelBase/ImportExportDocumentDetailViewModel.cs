@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast gives the conditional a common type. Without it, the null branch cannot be
             // combined with DateTime? in C#.
-            get { return Entity != null ? Entity.CreatedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.CreatedOn : null; }
             set
             {
                 if (Entity != null)
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? DataPackageNo
         {
-            get { return Entity != null ? Entity.DataPackageNo : (int?)null; }
+            get { return Entity != null ? Entity.DataPackageNo : null; }
             set
             {
                 if (Entity != null)
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? DocumentPackageNo
         {
-            get { return Entity != null ? Entity.DocumentPackageNo : (int?)null; }
+            get { return Entity != null ? Entity.DocumentPackageNo : null; }
             set
             {
                 if (Entity != null)
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? DocPackageRecDate
         {
-            get { return Entity != null ? Entity.DocPackageRecDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.DocPackageRecDate : null; }
             set
             {
                 if (Entity != null)
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? DocumentSize
         {
-            get { return Entity != null ? Entity.DocumentSize : (int?)null; }
+            get { return Entity != null ? Entity.DocumentSize : null; }
             set
             {
                 if (Entity != null)
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? PackageSizeInKB
         {
-            get { return Entity != null ? Entity.PackageSizeInKB : (int?)null; }
+            get { return Entity != null ? Entity.PackageSizeInKB : null; }
             set
             {
                 if (Entity != null)

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Decimal? SortOrder
         {
-            get { return Entity == null ? (Decimal?)null : Entity.SortOrder; }
+            get { return Entity == null ? null : Entity.SortOrder; }
             set
             {
                 if (Entity != null)
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? DataType
         {
-            get { return Entity == null ? (int?)null : Entity.DataType; }
+            get { return Entity == null ? null : Entity.DataType; }
             set
             {
                 if (Entity != null)

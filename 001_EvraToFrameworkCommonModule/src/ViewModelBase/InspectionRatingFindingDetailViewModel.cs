@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // fixed caption and flags are passed by position, so a change to that method's
             // parameter order would move them silently. The null association is cast so the call
             // resolves to the intended overload.
-            VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, SystemAreaId, ComponentId, VesselId, _vesselName, DefectId, "Technical Defect", null, false, true, null, (VesModuleAssociationDetail)null, false, false, false);
+            VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, SystemAreaId, ComponentId, VesselId, _vesselName, DefectId, "Technical Defect", null, false, true, null, null, false, false, false);
         }
 
         private void NavigateManageActions()

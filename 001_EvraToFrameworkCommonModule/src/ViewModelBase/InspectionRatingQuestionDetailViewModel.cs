@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public decimal? NumericAnswer
         {
-            get { return Entity != null ? Entity.NumericAnswer : (decimal?)null; }
+            get { return Entity != null ? Entity.NumericAnswer : null; }
             set
             {
                 if (Entity != null)
@@ -426,7 +426,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public bool? BooleanAnswer
         {
-            get { return Entity != null ? Entity.BooleanAnswer : (bool?)null; }
+            get { return Entity != null ? Entity.BooleanAnswer : null; }
             set
             {
                 if (Entity != null)
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? DateAnswer
         {
-            get { return Entity != null ? Entity.DateAnswer : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateAnswer : null; }
             set
             {
                 if (Entity != null)
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public decimal? Sequence
         {
-            get { return Entity != null ? Entity.Sequence : (decimal?)null; }
+            get { return Entity != null ? Entity.Sequence : null; }
             set
             {
                 if (Entity != null)

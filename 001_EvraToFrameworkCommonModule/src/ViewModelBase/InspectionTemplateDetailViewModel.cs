@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Decimal? VersionNumber
         {
-            get { return Entity == null ? (Decimal?)null : Entity.VersionNumber; }
+            get { return Entity == null ? null : Entity.VersionNumber; }
             set
             {
                 if (Entity != null)

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Only a real change marks the wrapper dirty, so rebinding the same value does
 					// not flag unsaved edits.
-					if(!object.Equals(((InspectionTypesMandatoryDetails)Entity).IsNextVisitDueVisible, value))
+					if(!object.Equals(Entity.IsNextVisitDueVisible, value))
 					{
 						Entity.IsNextVisitDueVisible = value;
                         AddConditionalIsDirty();
@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((InspectionTypesMandatoryDetails)Entity).IsNextVisitDueMandatory, value))
+					if(!object.Equals(Entity.IsNextVisitDueMandatory, value))
 					{
 						Entity.IsNextVisitDueMandatory = value;
                         AddConditionalIsDirty();
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((InspectionTypesMandatoryDetails)Entity).IsReordPurposeLableVisible, value))
+					if(!object.Equals(Entity.IsReordPurposeLableVisible, value))
 					{
 						Entity.IsReordPurposeLableVisible = value;
                         AddConditionalIsDirty();
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((InspectionTypesMandatoryDetails)Entity).IsNextVisitDueEnabled, value))
+					if(!object.Equals(Entity.IsNextVisitDueEnabled, value))
 					{
 						Entity.IsNextVisitDueEnabled = value;
                         AddConditionalIsDirty();

@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? CreatedOn
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CreatedOn; }
+            get { return Entity == null ? null : Entity.CreatedOn; }
             set
             {
                 if (Entity != null)
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public bool? IsDeleted
         {
-            get { return Entity == null ? (bool?)null : Entity.IsDeleted; }
+            get { return Entity == null ? null : Entity.IsDeleted; }
             set
             {
                 if (Entity != null)
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? UpdatedOn
         {
-            get { return Entity == null ? (DateTime?)null : Entity.UpdatedOn; }
+            get { return Entity == null ? null : Entity.UpdatedOn; }
             set
             {
                 if (Entity != null)

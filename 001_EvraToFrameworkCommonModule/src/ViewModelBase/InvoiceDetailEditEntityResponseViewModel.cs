@@ -1043,7 +1043,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The explicit null cast lets both branches share the nullable type; the subtraction
             // can go negative when the advance is larger than the amount.
-            get => AdvanceAmount != null ? IndAmountCurr - AdvanceAmount : (decimal?)null;
+            get => AdvanceAmount != null ? IndAmountCurr - AdvanceAmount : null;
         }
         partial void OnIndAmountCurrChanging(ref decimal? value);
         partial void OnIndHasRecoveryLinesChanged();

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // an entity is attached shows an empty field.
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.VesselName;
+                return this.Entity == null ? null : this.Entity.VesselName;
             }
             // The value is stored and marked dirty only when it differs from the entity's current
             // value. PropertyChanged is raised on every call, so re-entering the same text
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // MVVM Light reads the property name from this lambda, so a rename stays in step.
                 // The lambda must name this same property, or bindings to it will not update.
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => VesselName));
+                this.RaisePropertyChanged<string>(() => VesselName);
             }
         }
 
@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AccountingCompanyId;
+                return this.Entity == null ? null : this.Entity.AccountingCompanyId;
             }
             set
             {
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => AccountingCompanyId));
+                this.RaisePropertyChanged<string>(() => AccountingCompanyId);
             }
         }
 
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.OrderNumber;
+                return this.Entity == null ? null : this.Entity.OrderNumber;
             }
             set
             {
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OrderNumber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => OrderNumber));
+                this.RaisePropertyChanged<string>(() => OrderNumber);
             }
         }
 
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SupplierName;
+                return this.Entity == null ? null : this.Entity.SupplierName;
             }
             set
             {
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SupplierName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => SupplierName));
+                this.RaisePropertyChanged<string>(() => SupplierName);
             }
         }
 
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.InvoiceCurrency;
+                return this.Entity == null ? null : this.Entity.InvoiceCurrency;
             }
             set
             {
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.InvoiceCurrency = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => InvoiceCurrency));
+                this.RaisePropertyChanged<string>(() => InvoiceCurrency);
             }
         }
 
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.Comments;
+                return this.Entity == null ? null : this.Entity.Comments;
             }
             set
             {
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.Comments = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => Comments));
+                this.RaisePropertyChanged<string>(() => Comments);
             }
         }
 
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.BuyerName;
+                return this.Entity == null ? null : this.Entity.BuyerName;
             }
             set
             {
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.BuyerName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => BuyerName));
+                this.RaisePropertyChanged<string>(() => BuyerName);
             }
         }
 
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.BuyerEmail;
+                return this.Entity == null ? null : this.Entity.BuyerEmail;
             }
             set
             {
@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.BuyerEmail = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => BuyerEmail));
+                this.RaisePropertyChanged<string>(() => BuyerEmail);
             }
         }
 
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SuperintendentName;
+                return this.Entity == null ? null : this.Entity.SuperintendentName;
             }
             set
             {
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SuperintendentName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => SuperintendentName));
+                this.RaisePropertyChanged<string>(() => SuperintendentName);
             }
         }
 
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SuperintendentEmail;
+                return this.Entity == null ? null : this.Entity.SuperintendentEmail;
             }
             set
             {
@@ -302,7 +302,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SuperintendentEmail = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => SuperintendentEmail));
+                this.RaisePropertyChanged<string>(() => SuperintendentEmail);
             }
         }
 
@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AccountantName;
+                return this.Entity == null ? null : this.Entity.AccountantName;
             }
             set
             {
@@ -325,7 +325,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AccountantName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => AccountantName));
+                this.RaisePropertyChanged<string>(() => AccountantName);
             }
         }
 
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AccountantEmail;
+                return this.Entity == null ? null : this.Entity.AccountantEmail;
             }
             set
             {
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AccountantEmail = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => AccountantEmail));
+                this.RaisePropertyChanged<string>(() => AccountantEmail);
             }
         }
 
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.SupplierInvoiceNumber;
+                return this.Entity == null ? null : this.Entity.SupplierInvoiceNumber;
             }
             set
             {
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.SupplierInvoiceNumber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => SupplierInvoiceNumber));
+                this.RaisePropertyChanged<string>(() => SupplierInvoiceNumber);
             }
         }
 
@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.DisputeReason;
+                return this.Entity == null ? null : this.Entity.DisputeReason;
             }
             set
             {
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.DisputeReason = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => DisputeReason));
+                this.RaisePropertyChanged<string>(() => DisputeReason);
             }
         }
 
@@ -419,7 +419,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.InvoiceStatusId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<short>((System.Linq.Expressions.Expression<Func<short>>)(() => InvoiceStatusId));
+                this.RaisePropertyChanged<short>(() => InvoiceStatusId);
             }
         }
 
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.OcrId;
+                return this.Entity == null ? null : this.Entity.OcrId;
             }
             set
             {
@@ -442,7 +442,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OcrId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => OcrId));
+                this.RaisePropertyChanged<string>(() => OcrId);
             }
         }
 
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.OcrDocumentId;
+                return this.Entity == null ? null : this.Entity.OcrDocumentId;
             }
             set
             {
@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OcrDocumentId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => OcrDocumentId));
+                this.RaisePropertyChanged<string>(() => OcrDocumentId);
             }
         }
 
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.VarianceApproverName;
+                return this.Entity == null ? null : this.Entity.VarianceApproverName;
             }
             set
             {
@@ -488,7 +488,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.VarianceApproverName = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => VarianceApproverName));
+                this.RaisePropertyChanged<string>(() => VarianceApproverName);
             }
         }
 
@@ -499,7 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.VarianceApproverEmail;
+                return this.Entity == null ? null : this.Entity.VarianceApproverEmail;
             }
             set
             {
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.VarianceApproverEmail = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => VarianceApproverEmail));
+                this.RaisePropertyChanged<string>(() => VarianceApproverEmail);
             }
         }
         #endregion

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast is needed so both branches of the conditional have type DateTime?; without
             // it, null has no type to convert from.
-            get { return Entity != null ? Entity.DateInvoice : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateInvoice : null; }
             set
             {
                 if (Entity != null)
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Null here means either no entity or no amount on the record; a caller cannot tell
             // the two apart through this property.
-            get { return Entity != null ? Entity.Amount : (decimal?)null; }
+            get { return Entity != null ? Entity.Amount : null; }
             set
             {
                 if (Entity != null)
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? FunctionalAmount
         {
-            get { return Entity != null ? Entity.FunctionalAmount : (decimal?)null; }
+            get { return Entity != null ? Entity.FunctionalAmount : null; }
             set
             {
                 if (Entity != null)
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? FunctionalAmountUSD
         {
-            get { return Entity != null ? Entity.FunctionalAmountUSD : (decimal?)null; }
+            get { return Entity != null ? Entity.FunctionalAmountUSD : null; }
             set
             {
                 if (Entity != null)
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DateRecordedLedger
         {
-            get { return Entity != null ? Entity.DateRecordedLedger : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateRecordedLedger : null; }
             set
             {
                 if (Entity != null)
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DateRecordedActual
         {
-            get { return Entity != null ? Entity.DateRecordedActual : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateRecordedActual : null; }
             set
             {
                 if (Entity != null)
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DatePostedLedger
         {
-            get { return Entity != null ? Entity.DatePostedLedger : (DateTime?)null; }
+            get { return Entity != null ? Entity.DatePostedLedger : null; }
             set
             {
                 if (Entity != null)
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DatePostedActual
         {
-            get { return Entity != null ? Entity.DatePostedActual : (DateTime?)null; }
+            get { return Entity != null ? Entity.DatePostedActual : null; }
             set
             {
                 if (Entity != null)
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DatePaidLedger
         {
-            get { return Entity != null ? Entity.DatePaidLedger : (DateTime?)null; }
+            get { return Entity != null ? Entity.DatePaidLedger : null; }
             set
             {
                 if (Entity != null)
@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? DatePaidActual
         {
-            get { return Entity != null ? Entity.DatePaidActual : (DateTime?)null; }
+            get { return Entity != null ? Entity.DatePaidActual : null; }
             set
             {
                 if (Entity != null)
@@ -329,7 +329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? DateInvoiceDue
         {
-            get { return Entity != null ? Entity.DateInvoiceDue : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateInvoiceDue : null; }
             set
             {
                 if (Entity != null)
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? DateCreated
         {
-            get { return Entity != null ? Entity.DateCreated : (DateTime?)null; }
+            get { return Entity != null ? Entity.DateCreated : null; }
             set
             {
                 if (Entity != null)
@@ -493,7 +493,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ApprovedOn
         {
-            get { return Entity != null ? Entity.ApprovedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.ApprovedOn : null; }
             set
             {
                 if (Entity != null)
@@ -796,7 +796,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? CreditDays
         {
-            get { return Entity != null ? Entity.CreditDays : (int?)null; }
+            get { return Entity != null ? Entity.CreditDays : null; }
             set
             {
                 if (Entity != null)
@@ -894,7 +894,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? DiscountAmount
         {
-            get { return Entity != null ? Entity.DiscountAmount : (decimal?)null; }
+            get { return Entity != null ? Entity.DiscountAmount : null; }
             set
             {
                 if (Entity != null)
@@ -1017,7 +1017,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsProforma
         {
-            get { return Entity != null ? Entity.IsProforma : (bool?)null; }
+            get { return Entity != null ? Entity.IsProforma : null; }
             set
             {
                 if (Entity != null)

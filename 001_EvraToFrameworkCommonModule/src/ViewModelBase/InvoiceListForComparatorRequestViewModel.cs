@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // With no entity the identifier reads as null, so a request built from this view
                 // model carries no vessel filter until an entity exists.
-                return this.Entity == null ? (string)null : this.Entity.VesselIdentifier;
+                return this.Entity == null ? null : this.Entity.VesselIdentifier;
             }
             set
             {
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // The notification is raised even when the value is unchanged. Only the dirty mark
                 // depends on a real change.
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => VesselIdentifier));
+                this.RaisePropertyChanged<string>(() => VesselIdentifier);
             }
         }
 
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AccountingCompanyId;
+                return this.Entity == null ? null : this.Entity.AccountingCompanyId;
             }
             set
             {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => AccountingCompanyId));
+                this.RaisePropertyChanged<string>(() => AccountingCompanyId);
             }
         }
 
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.IsFetchAgedInvoices = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<bool>((System.Linq.Expressions.Expression<Func<bool>>)(() => IsFetchAgedInvoices));
+                this.RaisePropertyChanged<bool>(() => IsFetchAgedInvoices);
             }
         }
 
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.OrdOrderNumber;
+                return this.Entity == null ? null : this.Entity.OrdOrderNumber;
             }
             set
             {
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.OrdOrderNumber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => OrdOrderNumber));
+                this.RaisePropertyChanged<string>(() => OrdOrderNumber);
             }
         }
         #endregion

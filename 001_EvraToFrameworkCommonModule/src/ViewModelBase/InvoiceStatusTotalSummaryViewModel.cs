@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // The lambda must name this property. MVVM Light takes the property name from it,
                 // so a mismatch leaves bindings to Disputed stale.
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => Disputed));
+                this.RaisePropertyChanged<int>(() => Disputed);
             }
         }
 
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.ProForma = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => ProForma));
+                this.RaisePropertyChanged<int>(() => ProForma);
             }
         }
 
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.Red = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => Red));
+                this.RaisePropertyChanged<int>(() => Red);
             }
         }
 
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.Amber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => Amber));
+                this.RaisePropertyChanged<int>(() => Amber);
             }
         }
 
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.Green = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<int>((System.Linq.Expressions.Expression<Func<int>>)(() => Green));
+                this.RaisePropertyChanged<int>(() => Green);
             }
         }
         #endregion

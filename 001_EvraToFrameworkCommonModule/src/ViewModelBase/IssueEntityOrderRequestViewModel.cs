@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // keeping the current time of day. Other types start with no date, so step 2
                 // validation forces a choice. A missing day count counts as 0, which proposes
                 // today.
-                DeliveryDate = (entity != null && entity.CompanyTypeId == EnumsHelper.GetKeyValue(CompanyTypeEnum.Entity)) ? DateTime.Now.AddDays(AuthorisedSupplierDetails != null && AuthorisedSupplierDetails.EsoExWorkDays.HasValue ? AuthorisedSupplierDetails.EsoExWorkDays.Value : 0) : (DateTime?)null;
+                DeliveryDate = (entity != null && entity.CompanyTypeId == EnumsHelper.GetKeyValue(CompanyTypeEnum.Entity)) ? DateTime.Now.AddDays(AuthorisedSupplierDetails != null && AuthorisedSupplierDetails.EsoExWorkDays.HasValue ? AuthorisedSupplierDetails.EsoExWorkDays.Value : 0) : null;
             }
             // The suggestion is always filled in, even without a supplier. In that case it falls
             // back to now.

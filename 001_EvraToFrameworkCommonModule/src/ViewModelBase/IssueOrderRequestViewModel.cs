@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Only deliveries to the Entity company type get a proposed date: now plus
                 // RspExWorks days, or today when there is no day count. Agents and other types
                 // start empty and must pick a date in step 2.
-                DeliveryDate = (entity != null && entity.DeliverToCompanyType == CompanyTypeEnum.Entity) ? DateTime.Now.AddDays(AuthorisedSupplierDetails != null && AuthorisedSupplierDetails.RspExWorks.HasValue ? AuthorisedSupplierDetails.RspExWorks.Value : 0) : (DateTime?)null;
+                DeliveryDate = (entity != null && entity.DeliverToCompanyType == CompanyTypeEnum.Entity) ? DateTime.Now.AddDays(AuthorisedSupplierDetails != null && AuthorisedSupplierDetails.RspExWorks.HasValue ? AuthorisedSupplierDetails.RspExWorks.Value : 0) : null;
             }
             // The suggestion is computed regardless of delivery type or supplier, and falls back
             // to now.

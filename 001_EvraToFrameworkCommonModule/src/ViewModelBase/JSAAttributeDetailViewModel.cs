@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.ValidityFromDateTime;
+                return Entity == null ? null : Entity.ValidityFromDateTime;
             }
             set
             {
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.ValidityToDateTime;
+                return Entity == null ? null : Entity.ValidityToDateTime;
             }
             set
             {
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.PermitRequestDateTime;
+                return Entity == null ? null : Entity.PermitRequestDateTime;
             }
             set
             {
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.SortOrder;
+                return Entity == null ? null : Entity.SortOrder;
             }
             set
             {

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         public bool? IsCritical
         {
-            get { return this.Entity == null ? (bool?)null : this.Entity.IsCritical; }
+            get { return this.Entity == null ? null : this.Entity.IsCritical; }
             set
             {
                 if (this.Entity != null)
@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ReportWorkDoneDate
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.ReportWorkDoneDate; }
+            get { return this.Entity == null ? null : this.Entity.ReportWorkDoneDate; }
             set
             {
                 if (this.Entity != null)

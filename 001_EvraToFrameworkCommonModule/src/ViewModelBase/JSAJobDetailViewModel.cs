@@ -1366,7 +1366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             if (this._jsaLibraryJobDetails != null)
             {
-                ((BaseViewModel)this._jsaLibraryJobDetails).Cleanup();
+                _jsaLibraryJobDetails.Cleanup();
                 this._jsaLibraryJobDetails = null;
             }
 

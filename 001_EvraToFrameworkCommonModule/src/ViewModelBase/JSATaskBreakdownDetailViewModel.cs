@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? TaskSequenceNo
         {
-            get { return this.Entity == null ? (int?)null : this.Entity.TaskSequenceNo; }
+            get { return this.Entity == null ? null : this.Entity.TaskSequenceNo; }
             set
             {
                 if (this.Entity != null)
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? EstCompletionDateTime
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.EstCompletionDateTime; }
+            get { return this.Entity == null ? null : this.Entity.EstCompletionDateTime; }
             set
             {
                 if (this.Entity != null)
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ActualCompletionDate
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.ActualCompletionDate; }
+            get { return this.Entity == null ? null : this.Entity.ActualCompletionDate; }
             set
             {
                 if (this.Entity != null)

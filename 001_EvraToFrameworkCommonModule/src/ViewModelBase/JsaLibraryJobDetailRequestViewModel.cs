@@ -710,7 +710,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // every hazard, active or not, while the maximum above counts only active ones, so
                 // with risks 2 (active), 5 (inactive) and 4 (active) the average is 11 / 3 ≈ 3.67
                 // but the maximum is 4.
-                AverageRiskCount = Sum / (double)Entity.HazardList.Count;
+                AverageRiskCount = Sum / Entity.HazardList.Count;
                 // Must follow the loop and the average, since it copies MaxRiskFactorDescription,
                 // RiskColor and AverageRiskCount into the work activity.
                 RiskColor = GetRiskColor(MaxRiskCount);

@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? AvailableStock
         {
-            get { return Entity == null ? (int?)null : Entity.AvailableStock; }
+            get { return Entity == null ? null : Entity.AvailableStock; }
             set
             {
                 if (Entity != null)
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? LandingQuantity
         {
-            get { return Entity == null ? (int?)null : Entity.LandingQuantity; }
+            get { return Entity == null ? null : Entity.LandingQuantity; }
             set
             {
                 if (Entity != null)
@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public bool? IsReceiveApplicable
         {
-            get { return Entity == null ? (bool?)null : Entity.IsReceiveApplicable; }
+            get { return Entity == null ? null : Entity.IsReceiveApplicable; }
             set
             {
                 if (Entity != null)

@@ -334,7 +334,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Remaining is landed minus received. For example, 10 landed and 4 received gives 6. A
             // null received quantity gives null, a null landed quantity also gives null, and the
             // result goes negative if received exceeds landed.
-            RemainingQuantity = ReceivedQuantity != null ? LandingQuantity - ReceivedQuantity : (int?)null;
+            RemainingQuantity = ReceivedQuantity != null ? LandingQuantity - ReceivedQuantity : null;
             OnReceivedQtyChanged();
         }
 

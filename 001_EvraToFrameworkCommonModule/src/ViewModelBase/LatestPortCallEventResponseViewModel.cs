@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.EventDate;
+                return (Entity == null) ? default(DateTime?) : Entity.EventDate;
             }
             set
             {

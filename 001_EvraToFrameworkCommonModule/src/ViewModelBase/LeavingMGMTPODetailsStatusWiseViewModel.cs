@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return CompanyTypeEnum.Manufacturer;
 
                 else
-                    return (CompanyTypeEnum?)null;
+                    return null;
             }
         }
 

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // With no entity the getter yields null instead of throwing, so a grid row bound
                 // before its entity is attached shows empty cells.
-                return this.Entity == null ? (string)null : this.Entity.AccountingCompanyId;
+                return this.Entity == null ? null : this.Entity.AccountingCompanyId;
             }
             set
             {
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.AccountingCompanyId = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => AccountingCompanyId));
+                this.RaisePropertyChanged<string>(() => AccountingCompanyId);
             }
         }
 
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.VoucherNumber;
+                return this.Entity == null ? null : this.Entity.VoucherNumber;
             }
             set
             {
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.VoucherNumber = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => VoucherNumber));
+                this.RaisePropertyChanged<string>(() => VoucherNumber);
             }
         }
 
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.Description;
+                return this.Entity == null ? null : this.Entity.Description;
             }
             set
             {
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.Description = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => Description));
+                this.RaisePropertyChanged<string>(() => Description);
             }
         }
 
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.EventDescription;
+                return this.Entity == null ? null : this.Entity.EventDescription;
             }
             set
             {
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.EventDescription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => EventDescription));
+                this.RaisePropertyChanged<string>(() => EventDescription);
             }
         }
 
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.UpdatedBy;
+                return this.Entity == null ? null : this.Entity.UpdatedBy;
             }
             set
             {
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.UpdatedBy = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => UpdatedBy));
+                this.RaisePropertyChanged<string>(() => UpdatedBy);
             }
         }
 
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.RoleDecription;
+                return this.Entity == null ? null : this.Entity.RoleDecription;
             }
             set
             {
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.Entity.RoleDecription = value;
                     this.AddConditionalIsDirty();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => RoleDecription));
+                this.RaisePropertyChanged<string>(() => RoleDecription);
             }
         }
         #endregion

@@ -2878,7 +2878,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The duration is the absolute gap, so dates stored in either order give a
                 // positive span. Departure 08:00 and arrival 14:30 on the same day gives 6:30.
                 // Either date missing gives null.
-                this.OnboardTravelTime = this.OnboardTravelDepartureDate.HasValue && this.OnboardTravelArrivalDate.HasValue ? (TimeSpan?)(this.OnboardTravelDepartureDate.Value > this.OnboardTravelArrivalDate.Value ? this.OnboardTravelDepartureDate.Value - this.OnboardTravelArrivalDate.Value : this.OnboardTravelArrivalDate.Value - this.OnboardTravelDepartureDate.Value) : (TimeSpan?)null;
+                this.OnboardTravelTime = this.OnboardTravelDepartureDate.HasValue && this.OnboardTravelArrivalDate.HasValue ? this.OnboardTravelDepartureDate.Value > this.OnboardTravelArrivalDate.Value ? this.OnboardTravelDepartureDate.Value - this.OnboardTravelArrivalDate.Value : this.OnboardTravelArrivalDate.Value - this.OnboardTravelDepartureDate.Value : null;
             }
 
             if (this.RelieverTravelProvider != 30)
@@ -2886,7 +2886,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.UpdateRelieverTravelDetails(null, null, null);
                 // The same absolute gap for the reliever leg. Arrival before departure still
                 // yields a positive span.
-                this.RelieverTravelTime = this.RelieverTravelDepartureDate.HasValue && this.RelieverTravelArrivalDate.HasValue ? (TimeSpan?)(this.RelieverTravelDepartureDate.Value > this.RelieverTravelArrivalDate.Value ? this.RelieverTravelDepartureDate.Value - this.RelieverTravelArrivalDate.Value : this.RelieverTravelArrivalDate.Value - this.RelieverTravelDepartureDate.Value) : (TimeSpan?)null;
+                this.RelieverTravelTime = this.RelieverTravelDepartureDate.HasValue && this.RelieverTravelArrivalDate.HasValue ? this.RelieverTravelDepartureDate.Value > this.RelieverTravelArrivalDate.Value ? this.RelieverTravelDepartureDate.Value - this.RelieverTravelArrivalDate.Value : this.RelieverTravelArrivalDate.Value - this.RelieverTravelDepartureDate.Value : null;
             }
         }
 

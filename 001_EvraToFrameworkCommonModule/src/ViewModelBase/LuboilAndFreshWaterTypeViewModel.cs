@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(bool?) : (bool?)Entity.IsLuboilTypeRequired;
+                return (Entity == null) ? default(bool?) : Entity.IsLuboilTypeRequired;
             }
             set
             {
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(bool?) : (bool?)Entity.IsFreshWaterTypeRequired;
+                return (Entity == null) ? default(bool?) : Entity.IsFreshWaterTypeRequired;
             }
             set
             {

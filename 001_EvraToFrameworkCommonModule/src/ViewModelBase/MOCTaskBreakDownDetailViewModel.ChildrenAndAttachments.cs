@@ -226,11 +226,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 // The date checks run only when the owner has supplied a check delegate, and only
                 // the date part is compared, so the time of day never affects the result.
-                if (ValidateEstimationDateWithProposedDate != null && !ValidateEstimationDateWithProposedDate((DateTime)EstCompletionDate.Value.Date))
+                if (ValidateEstimationDateWithProposedDate != null && !ValidateEstimationDateWithProposedDate(EstCompletionDate.Value.Date))
                 {
                     return "Estimation completion date cannot be less than proposed start date";
                 } 
-                if(ValidateEstimationDateWithEndDate != null && !ValidateEstimationDateWithEndDate((DateTime)EstCompletionDate.Value.Date))
+                if(ValidateEstimationDateWithEndDate != null && !ValidateEstimationDateWithEndDate(EstCompletionDate.Value.Date))
                 {
                     return "Estimation completion date cannot be more than estimated end date";
                 }

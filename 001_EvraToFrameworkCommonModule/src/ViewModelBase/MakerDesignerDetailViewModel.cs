@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The current instance is passed, so the dialog works on this live row rather than on
             // a copy.
-            VMService.ModuleNavigationService.MarineMaintenance.NavigateToMakerModelUsageDialog(NavigationContext,(MakerDesignerDetailViewModel)this);
+            VMService.ModuleNavigationService.MarineMaintenance.NavigateToMakerModelUsageDialog(NavigationContext, this);
         }
 
         #endregion

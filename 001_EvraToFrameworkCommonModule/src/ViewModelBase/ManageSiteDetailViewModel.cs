@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? ManagementStartDate
         {
-            get { return Entity != null ? Entity.ManagementStartDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ManagementStartDate : null; }
             set
             {
                 if (Entity != null)
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? PurchasingStartDate
         {
-            get { return Entity != null ? Entity.PurchasingStartDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.PurchasingStartDate : null; }
             set
             {
                 if (Entity != null)
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // 0 means no profile chosen. The VesselProfileId rule treats any value of 0 or less as
             // missing.
-            get { return Entity != null ? Entity.VesselProfileId : (int)0; }
+            get { return Entity != null ? Entity.VesselProfileId : 0; }
             set
             {
                 if (Entity != null)
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public bool? IsSiteActive
         {
-            get { return Entity != null ? Entity.IsSiteActive : (bool?)null; }
+            get { return Entity != null ? Entity.IsSiteActive : null; }
             set
             {
                 if (Entity != null)
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? ActivatedOn
         {
-            get { return Entity != null ? Entity.ActivatedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.ActivatedOn : null; }
             set
             {
                 if (Entity != null)
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? DeactivatedOn
         {
-            get { return Entity != null ? Entity.DeactivatedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.DeactivatedOn : null; }
             set
             {
                 if (Entity != null)

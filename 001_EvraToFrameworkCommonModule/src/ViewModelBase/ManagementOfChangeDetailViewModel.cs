@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.RequestDate : (DateTime?)null;
+                return (Entity != null) ? Entity.RequestDate : null;
             }
 
             set
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.ProposedStartDate : (DateTime?)null;
+                return (Entity != null) ? Entity.ProposedStartDate : null;
             }
 
             set
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.EstimatedEndDate : (DateTime?)null;
+                return (Entity != null) ? Entity.EstimatedEndDate : null;
             }
 
             set
@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.NextReviewDate : (DateTime?)null;
+                return (Entity != null) ? Entity.NextReviewDate : null;
             }
 
             set
@@ -587,7 +587,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.IsOffHireRequired : (bool?)null;
+                return (Entity != null) ? Entity.IsOffHireRequired : null;
             }
 
             set
@@ -610,7 +610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.OffHirePeriod : (int?)null;
+                return (Entity != null) ? Entity.OffHirePeriod : null;
             }
 
             set
@@ -863,7 +863,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.ParentMocReferenceNumber : (int?)null;
+                return (Entity != null) ? Entity.ParentMocReferenceNumber : null;
             }
 
             set
@@ -1099,7 +1099,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity != null) ? Entity.BudgetInPlace : (bool?)null;
+                return (Entity != null) ? Entity.BudgetInPlace : null;
             }
 
             set

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int? SitId
         {
             // A null SitId is allowed. No validation rule covers it.
-            get { return Entity != null ? Entity.SitId : (int?)null; }
+            get { return Entity != null ? Entity.SitId : null; }
             set
             {
                 if (Entity != null)

@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The component is identified by PtrId, with this record's ID as the parent. The
             // positional null and flag arguments must keep their order to match the navigation
             // service's signature.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, (string)null, PtrId, (string)null, _selectedVessel, (object)null, true, false, false, (string)null, false);
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, null, PtrId, null, _selectedVessel, null, true, false, false, null, false);
         }
 
         private void NavigateViewWorkOrder()

@@ -529,7 +529,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase{
 			// Days divided by 365.25 spreads leap days over the year, and the result is floored
 			// to the whole years completed. For example, 3,470 days gives 9.50, which becomes 9,
 			// and 1,100 days gives 3.01, which becomes 3. A missing BuiltDate leaves the age null.
-			VesselAge = !BuiltDate.HasValue ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days/365.25));
+			VesselAge = !BuiltDate.HasValue ? null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days/365.25));
 			// The backing field is set directly so that initialising does not raise
 			// IsSelectedChanged.
 			_isSelected = IsMappedRecord;

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     AccountingCompanyId = entity.AccountingCompanyId,
                     VoucherNumbers = entity.VoucherNumbers,
-                    PaymentDate = entity?.PaymentDate == null ? (DateTime?)null : new DateTime(entity.PaymentDate.Value.Year, entity.PaymentDate.Value.Month, entity.PaymentDate.Value.Day)//date only
+                    PaymentDate = entity?.PaymentDate == null ? null : new DateTime(entity.PaymentDate.Value.Year, entity.PaymentDate.Value.Month, entity.PaymentDate.Value.Day)//date only
                 };
                 return await VMService.DataService.AccountsServiceCoreAPI.MatchVesARConsPayments(req, token);
             }
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The time part is dropped so the service receives midnight of the chosen day,
                 // while the original Kind is lost. For example, 5 May 14:30 becomes 5 May 00:00.
-                entity.PaymentDate = entity?.PaymentDate == null ? (DateTime?)null : new DateTime(entity.PaymentDate.Value.Year, entity.PaymentDate.Value.Month, entity.PaymentDate.Value.Day);//date only
+                entity.PaymentDate = entity?.PaymentDate == null ? null : new DateTime(entity.PaymentDate.Value.Year, entity.PaymentDate.Value.Month, entity.PaymentDate.Value.Day);//date only
                 return await VMService.DataService.AccountsServiceCoreAPI.MatchEntityARPayments(new MatchEntityARPaymentRequest
                 {
                     Request = entity,

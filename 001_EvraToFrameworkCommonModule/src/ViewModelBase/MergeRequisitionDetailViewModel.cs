@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast gives the conditional a nullable type, so a missing Entity yields null
             // rather than a default DateTime.
-            get { return Entity != null ? Entity.OrderDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.OrderDate : null; }
             set
             {
                 if (Entity != null)
@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // With no Entity this is null, not the enum's first member, so a bound selector shows
             // nothing selected.
-            get { return Entity != null ? Entity.OrderPriority : (PurchaseOrderPriority?)null; }
+            get { return Entity != null ? Entity.OrderPriority : null; }
             set
             {
                 if (Entity != null)
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public PurchaseOrderType? OrderType
         {
-            get { return Entity != null ? Entity.OrderType : (PurchaseOrderType?)null; }
+            get { return Entity != null ? Entity.OrderType : null; }
             set
             {
                 if (Entity != null)

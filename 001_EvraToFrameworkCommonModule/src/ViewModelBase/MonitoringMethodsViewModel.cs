@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? UncertaintyLevel
         {
-            get { return base.Entity == null ? (decimal?)null : Entity.UncertaintyLevel; }
+            get { return base.Entity == null ? null : Entity.UncertaintyLevel; }
             set
             {
                 if (base.Entity != null)

@@ -548,7 +548,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public decimal? UncertaintyLevel
 		{
-			get { return this.Entity != null ? this.Entity.UncertaintyLevel : (decimal?) null; }
+			get { return this.Entity != null ? this.Entity.UncertaintyLevel : null; }
 			set {
 				if (this.Entity != null)
 				{ 
@@ -563,7 +563,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		public int? PossibleFuelTypeFactor
 		{
-			get { return this.Entity != null ? this.Entity.PossibleFuelTypeFactor : (int?) null; }
+			get { return this.Entity != null ? this.Entity.PossibleFuelTypeFactor : null; }
 			set {
 				if (this.Entity != null)
 				{ 
@@ -578,7 +578,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		public int? MonitoringMethodFactor
 		{
-			get { return this.Entity != null ? this.Entity.MonitoringMethodFactor : (int?) null; }
+			get { return this.Entity != null ? this.Entity.MonitoringMethodFactor : null; }
 			set {
 				if (this.Entity != null)
 				{ 
@@ -593,7 +593,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		public int? DensityMethodFactor
 		{
-			get { return this.Entity != null ? this.Entity.DensityMethodFactor : (int?) null; }
+			get { return this.Entity != null ? this.Entity.DensityMethodFactor : null; }
 			set {
 				if (this.Entity != null)
 				{ 

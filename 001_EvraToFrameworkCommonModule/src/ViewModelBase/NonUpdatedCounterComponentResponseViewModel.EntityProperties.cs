@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				  {
 					get
 					{
-						return Entity == null ? (int)0 : Entity.Total;
+						return Entity == null ? 0 : Entity.Total;
 					}
 					
 					set

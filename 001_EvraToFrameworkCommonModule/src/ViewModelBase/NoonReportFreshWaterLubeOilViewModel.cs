@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A null Entity reads as null for every field, so a bound control shows an empty box
             // rather than failing before a record is attached.
-            get { return Entity == null ? (decimal?)null : Entity.SpaAuxLubeOilConsumption; }
+            get { return Entity == null ? null : Entity.SpaAuxLubeOilConsumption; }
             set
             {
                 // With no Entity the assignment is dropped silently and no change notification is
@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaAuxLubeOilProduction
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaAuxLubeOilProduction; }
+            get { return Entity == null ? null : Entity.SpaAuxLubeOilProduction; }
             set
             {
                 if (Entity != null)
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaAuxLubeOilRob
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaAuxLubeOilRob; }
+            get { return Entity == null ? null : Entity.SpaAuxLubeOilRob; }
             set
             {
                 if (Entity != null)
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaClyLubeOilConsumption
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaClyLubeOilConsumption; }
+            get { return Entity == null ? null : Entity.SpaClyLubeOilConsumption; }
             set
             {
                 if (Entity != null)
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaClyLubeOilProduction
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaClyLubeOilProduction; }
+            get { return Entity == null ? null : Entity.SpaClyLubeOilProduction; }
             set
             {
                 if (Entity != null)
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaClyLubeOilRob
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaClyLubeOilRob; }
+            get { return Entity == null ? null : Entity.SpaClyLubeOilRob; }
             set
             {
                 if (Entity != null)
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaCrankCaseConsumption
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaCrankCaseConsumption; }
+            get { return Entity == null ? null : Entity.SpaCrankCaseConsumption; }
             set
             {
                 if (Entity != null)
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? SpaCrankCaseProdcution
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaCrankCaseProdcution; }
+            get { return Entity == null ? null : Entity.SpaCrankCaseProdcution; }
             set
             {
                 if (Entity != null)
@@ -169,7 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaCrankCaseRob
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaCrankCaseRob; }
+            get { return Entity == null ? null : Entity.SpaCrankCaseRob; }
             set
             {
                 if (Entity != null)
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public float? SpaFwCons
         {
-            get { return Entity == null ? (float?)null : Entity.SpaFwCons; }
+            get { return Entity == null ? null : Entity.SpaFwCons; }
             set
             {
                 if (Entity != null)
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public float? SpaFwGener
         {
-            get { return Entity == null ? (float?)null : Entity.SpaFwGener; }
+            get { return Entity == null ? null : Entity.SpaFwGener; }
             set
             {
                 if (Entity != null)
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? SpaFwRob
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaFwRob; }
+            get { return Entity == null ? null : Entity.SpaFwRob; }
             set
             {
                 if (Entity != null)
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public float? SpaFwTechCons
         {
-            get { return Entity == null ? (float?)null : Entity.SpaFwTechCons; }
+            get { return Entity == null ? null : Entity.SpaFwTechCons; }
             set
             {
                 if (Entity != null)
@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public float? SpaFwTechGener
         {
-            get { return Entity == null ? (float?)null : Entity.SpaFwTechGener; }
+            get { return Entity == null ? null : Entity.SpaFwTechGener; }
             set
             {
                 if (Entity != null)
@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public float? SpaFwTechRob
         {
-            get { return Entity == null ? (float?)null : Entity.SpaFwTechRob; }
+            get { return Entity == null ? null : Entity.SpaFwTechRob; }
             set
             {
                 if (Entity != null)
@@ -303,7 +303,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaGeneralLubeOilConsumption
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaGeneralLubeOilConsumption; }
+            get { return Entity == null ? null : Entity.SpaGeneralLubeOilConsumption; }
             set
             {
                 if (Entity != null)
@@ -320,7 +320,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaGeneralLubeOilProduction
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaGeneralLubeOilProduction; }
+            get { return Entity == null ? null : Entity.SpaGeneralLubeOilProduction; }
             set
             {
                 if (Entity != null)
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SpaGeneralLubeOilRob
         {
-            get { return Entity == null ? (decimal?)null : Entity.SpaGeneralLubeOilRob; }
+            get { return Entity == null ? null : Entity.SpaGeneralLubeOilRob; }
             set
             {
                 if (Entity != null)

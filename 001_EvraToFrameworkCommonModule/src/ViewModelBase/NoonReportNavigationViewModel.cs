@@ -2248,14 +2248,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public void CalculateAvgSpeed()
         {
-            Speed = DisToGr == null || SteamD == null || SteamD <= 0 ? (float?)0 : DisToGr / SteamD;
+            Speed = DisToGr == null || SteamD == null || SteamD <= 0 ? 0 : DisToGr / SteamD;
         }
         /// <summary>
         /// This is a static form of CalculateAvgSpeed with the same zero fallback.
         /// </summary>
         public static float? CalculateAvgSpeed(float? distToGr,float? steamD)
         {
-            return(distToGr == null || steamD == null || steamD <= 0 ? (float?)0 : distToGr / steamD);
+            return(distToGr == null || steamD == null || steamD <= 0 ? 0 : distToGr / steamD);
         }
         /// <summary>
         /// On noon reports, the ETA is the report date plus the distance to go divided by a speed.
@@ -2268,7 +2268,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (IsNoon)
             {
-                var totalAvg = ((Speed.GetValueOrDefault() == 0) ? ((TotalAvgSpeed.GetValueOrDefault() == 0) ? (float?)null : TotalAvgSpeed) : Speed);
+                var totalAvg = ((Speed.GetValueOrDefault() == 0) ? ((TotalAvgSpeed.GetValueOrDefault() == 0) ? null : TotalAvgSpeed) : Speed);
 
                 float? timeToReachTheDestination = null;
 
@@ -2276,7 +2276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // totalAvg is never 0 here, because zero speeds were turned into null above.
                     // The guard only keeps the division safe if that changes.
-                    timeToReachTheDestination = totalAvg.Value == 0 ? (float?)null : DistGo.GetValueOrDefault() / totalAvg.Value;
+                    timeToReachTheDestination = totalAvg.Value == 0 ? null : DistGo.GetValueOrDefault() / totalAvg.Value;
                 }
 
                 if (timeToReachTheDestination.HasValue && Date.HasValue)
@@ -2302,13 +2302,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (isNoon)
             {
-                var totalAvg = ((avgSpeed.GetValueOrDefault() == 0) ? ((totalAvgSpeed.GetValueOrDefault() == 0) ? (float?)null : totalAvgSpeed) : avgSpeed);
+                var totalAvg = ((avgSpeed.GetValueOrDefault() == 0) ? ((totalAvgSpeed.GetValueOrDefault() == 0) ? null : totalAvgSpeed) : avgSpeed);
 
                 float? timeToReachTheDestination = null;
 
                 if (totalAvg.HasValue)
                 {
-                    timeToReachTheDestination = totalAvg.Value == 0 ? (float?)null : distGo.GetValueOrDefault() / totalAvg.Value;
+                    timeToReachTheDestination = totalAvg.Value == 0 ? null : distGo.GetValueOrDefault() / totalAvg.Value;
                 }
 
                 if (timeToReachTheDestination.HasValue && spaDate.HasValue)

@@ -748,7 +748,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Time on passage is multiplied by 60 before dividing, so a total of 36000 over 10
             // gives 36000 / 600 = 60. Missing revolutions or a missing or zero time gives null
             // rather than 0.
-            Rpm = TotRev == null || TimeOnPassage == null || TimeOnPassage == 0 ? (float?)null : TotRev.Value / (TimeOnPassage.Value * 60);
+            Rpm = TotRev == null || TimeOnPassage == null || TimeOnPassage == 0 ? null : TotRev.Value / (TimeOnPassage.Value * 60);
         }
 
         public void CalculteSpaSfoc()

@@ -341,8 +341,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         return "Sea temperature cannot be blank";
                     }
-                    if ((SpaSeaTemp < (decimal) min ||
-                         SpaSeaTemp > (decimal) max))
+                    if ((SpaSeaTemp < min ||
+                         SpaSeaTemp > max))
                     {
                         return $"Sea temperature should be between {min} to {max}.";
                     }
@@ -405,8 +405,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         return "Air temperature cannot be blank";
                     }
-                    if ((SpaAirTemp < (decimal)min ||
-                         SpaAirTemp > (decimal)max))
+                    if ((SpaAirTemp < min ||
+                         SpaAirTemp > max))
                     {
                         return $"Air temperature should be between {min} to {max}.";
                         
@@ -425,8 +425,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         return "Atmospheric pressure cannot be blank";
                     }
-                    if ((SpaBarPressure < (decimal) min ||
-                         SpaBarPressure >(decimal)max))
+                    if ((SpaBarPressure < min ||
+                         SpaBarPressure > max))
                     {
                         return $"Atmospheric pressure should be between {min} to {max}.";
                     }
@@ -470,8 +470,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     var min = -2;
                     var max = 60;
-                    if ((SpaSeaTemp < (decimal)min ||
-                         SpaSeaTemp >(decimal) max))
+                    if ((SpaSeaTemp < min ||
+                         SpaSeaTemp > max))
                     {
                         return $"Sea temperature should be between {min} to {max}.";
                     }
@@ -495,8 +495,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     var min = -30;
                     var max = 90;
                    
-                    if ((SpaAirTemp < (decimal)min ||
-                         SpaAirTemp > (decimal)max))
+                    if ((SpaAirTemp < min ||
+                         SpaAirTemp > max))
                     {
                         return $"Air temperature should be between {min} to {max}.";
 
@@ -509,8 +509,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     var min = 800;
                     var max = 1080;
                     
-                    if ((SpaBarPressure < (decimal)min ||
-                         SpaBarPressure > (decimal)max))
+                    if ((SpaBarPressure < min ||
+                         SpaBarPressure > max))
                     {
                         // The message states 800.999 to 1080.999 but the check uses 800 to 1080,
                         // so a value like 1080.5 is rejected while the message says it is allowed.
@@ -558,8 +558,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     var min = -30;
                     var max = 90;
 
-                    if ((SpaAirTemp < (decimal)min ||
-                         SpaAirTemp > (decimal)max))
+                    if ((SpaAirTemp < min ||
+                         SpaAirTemp > max))
                     {
                         return $"Air temperature should be between {min} to {max}.";
 
@@ -572,8 +572,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     var min = 800;
                     var max = 1080;
 
-                    if ((SpaBarPressure < (decimal)min ||
-                         SpaBarPressure > (decimal)max))
+                    if ((SpaBarPressure < min ||
+                         SpaBarPressure > max))
                     {
                         return "Atmospheric pressure should be between 800.999 to 1080.999.";
                     }
@@ -595,8 +595,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     var min = -2;
                     var max = 60;
-                    if ((SpaSeaTemp < (decimal)min ||
-                         SpaSeaTemp > (decimal)max))
+                    if ((SpaSeaTemp < min ||
+                         SpaSeaTemp > max))
                     {
                         return $"Sea temperature should be between {min} to {max}.";
                     }

@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LastUpdated
         {
-            get { return this.Entity != null ? this.Entity.LastUpdated : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.LastUpdated : null; }
             set
             {
                 if (this.Entity != null)
@@ -329,7 +329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? LastRunning
         {
-            get { return this.Entity != null ? this.Entity.LastRunning : (decimal?)null; }
+            get { return this.Entity != null ? this.Entity.LastRunning : null; }
             set
             {
                 if (this.Entity != null)
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? TransactionDate
         {
-            get { return this.Entity != null ? this.Entity.TransactionDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.TransactionDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? TransactionAmount
         {
-            get { return this.Entity != null ? this.Entity.TransactionAmount : (decimal?)null; }
+            get { return this.Entity != null ? this.Entity.TransactionAmount : null; }
             set
             {
                 if (this.Entity != null)
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? SasId
         {
-            get { return this.Entity != null ? this.Entity.SasId : (int?)null; }
+            get { return this.Entity != null ? this.Entity.SasId : null; }
             set
             {
                 if (this.Entity != null)
@@ -612,7 +612,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? SignOnDate
         {
-            get { return this.Entity != null ? this.Entity.SignOnDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.SignOnDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -630,7 +630,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? SignOffDate
         {
-            get { return this.Entity != null ? this.Entity.SignOffDate : (DateTime?)null; }
+            get { return this.Entity != null ? this.Entity.SignOffDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -702,7 +702,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsDeleted
         {
-            get { return this.Entity != null ? this.Entity.IsDeleted : (bool?)null; }
+            get { return this.Entity != null ? this.Entity.IsDeleted : null; }
             set
             {
                 if (this.Entity != null)
@@ -720,7 +720,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsLeaver
         {
-            get { return this.Entity != null ? this.Entity.IsLeaver : (bool?)null; }
+            get { return this.Entity != null ? this.Entity.IsLeaver : null; }
             set
             {
                 if (this.Entity != null)

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.CrewId;
+                return Entity is null ? null : Entity.CrewId;
             }
             set
             {
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.FirstName;
+                return Entity is null ? null : Entity.FirstName;
             }
             set
             {
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.MiddleName;
+                return Entity is null ? null : Entity.MiddleName;
             }
             set
             {
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.Surname;
+                return Entity is null ? null : Entity.Surname;
             }
             set
             {
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.RnkId;
+                return Entity is null ? null : Entity.RnkId;
             }
             set
             {
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.RankShortCode;
+                return Entity is null ? null : Entity.RankShortCode;
             }
             set
             {
@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.RankDescription;
+                return Entity is null ? null : Entity.RankDescription;
             }
             set
             {
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.DepId;
+                return Entity is null ? null : Entity.DepId;
             }
             set
             {
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.DepartmentName;
+                return Entity is null ? null : Entity.DepartmentName;
             }
             set
             {
@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.DepartmentShortCode;
+                return Entity is null ? null : Entity.DepartmentShortCode;
             }
             set
             {
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (int?)null : (int?)Entity.SasId;
+                return Entity is null ? null : Entity.SasId;
             }
             set
             {
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (string)null : Entity.SetId;
+                return Entity is null ? null : Entity.SetId;
             }
             set
             {
@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (DateTime?)null : Entity.SignOnDate;
+                return Entity is null ? null : Entity.SignOnDate;
             }
             set
             {
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (DateTime?)null : Entity.SignOffDate;
+                return Entity is null ? null : Entity.SignOffDate;
             }
             set
             {
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity is null ? (bool?)null : Entity.IsLeaver;
+                return Entity is null ? null : Entity.IsLeaver;
             }
             set
             {

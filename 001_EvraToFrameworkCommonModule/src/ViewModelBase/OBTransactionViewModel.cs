@@ -56,12 +56,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? TransactionDate
         {
-            get => Entity != null ? this.Entity.TransactionDate : (DateTime?)null;
+            get => Entity != null ? this.Entity.TransactionDate : null;
             set { if (Entity != null) { if (!object.Equals(this.Entity.TransactionDate, value)) { this.Entity.TransactionDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.TransactionDate); } }
         }
         public DateTime? CashAdvanceRequiredDate
         {
-            get => Entity != null ? this.Entity.CashAdvanceRequiredDate : (DateTime?)null;
+            get => Entity != null ? this.Entity.CashAdvanceRequiredDate : null;
             set { if (Entity != null) { if (!object.Equals(this.Entity.CashAdvanceRequiredDate, value)) { this.Entity.CashAdvanceRequiredDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.CashAdvanceRequiredDate); } }
         }
         public OBAccountType AccountType
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public decimal? InputCurAmount
         {
-            get => this.Entity != null ? this.Entity.InputCurAmount : (decimal?)null;
+            get => this.Entity != null ? this.Entity.InputCurAmount : null;
             set
             {
                 if (this.Entity != null)
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public decimal? ExchangeRateInputToAccount
         {
-            get => Entity != null ? this.Entity.ExchangeRateInputToAccount : (decimal?)null;
+            get => Entity != null ? this.Entity.ExchangeRateInputToAccount : null;
             set { if (Entity != null) { if (!object.Equals(this.Entity.ExchangeRateInputToAccount, value)) { this.Entity.ExchangeRateInputToAccount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.ExchangeRateInputToAccount); } }
         }
         public string TransactionStatusId
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public int? RecordNumber
         {
-            get => Entity != null ? this.Entity.RecordNumber : (int?)null;
+            get => Entity != null ? this.Entity.RecordNumber : null;
             set { if (Entity != null) { if (!object.Equals(this.Entity.RecordNumber, value)) { this.Entity.RecordNumber = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.RecordNumber); } }
         }
         public string CountryCode

@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? TotalMass
         {
-            get { return Entity != null ? Entity.TotalMass : (decimal?)null; }
+            get { return Entity != null ? Entity.TotalMass : null; }
             set
             {
                 if (Entity != null)
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? QuantityReceived
         {
-            get { return Entity != null ? Entity.QuantityReceived : (int?)null; }
+            get { return Entity != null ? Entity.QuantityReceived : null; }
             set
             {
                 if (Entity != null)
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? Mass
         {
-            get { return Entity != null ? Entity.Mass : (decimal?)null; }
+            get { return Entity != null ? Entity.Mass : null; }
             set
             {
                 if (Entity != null)

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).RitId, value))
+					if(!object.Equals(Entity.RitId, value))
 					{
 						Entity.RitId = value;
                         AddConditionalIsDirty();
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Value comparison, so re-entering the same bound does not mark the wrapper
 					// dirty.
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).StartRange, value))
+					if(!object.Equals(Entity.StartRange, value))
 					{
 						Entity.StartRange = value;
                         AddConditionalIsDirty();
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).EndRange, value))
+					if(!object.Equals(Entity.EndRange, value))
 					{
 						Entity.EndRange = value;
                         AddConditionalIsDirty();
@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).RiskRatingDescription, value))
+					if(!object.Equals(Entity.RiskRatingDescription, value))
 					{
 						Entity.RiskRatingDescription = value;
                         AddConditionalIsDirty();
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).Action, value))
+					if(!object.Equals(Entity.Action, value))
 					{
 						Entity.Action = value;
                         AddConditionalIsDirty();
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).Adjustment, value))
+					if(!object.Equals(Entity.Adjustment, value))
 					{
 						Entity.Adjustment = value;
                         AddConditionalIsDirty();
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficInspectionRiskRatingDetail)Entity).RiskRatingType, value))
+					if(!object.Equals(Entity.RiskRatingType, value))
 					{
 						Entity.RiskRatingType = value;
                         AddConditionalIsDirty();

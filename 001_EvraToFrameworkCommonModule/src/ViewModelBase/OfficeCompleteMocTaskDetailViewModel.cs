@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Only a real change marks the wrapper dirty, so rebinding the same id leaves
 					// it clean.
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).VesselId, value))
+					if(!object.Equals(Entity.VesselId, value))
 					{
 						Entity.VesselId = value;
                         AddConditionalIsDirty();
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).MtdId, value))
+					if(!object.Equals(Entity.MtdId, value))
 					{
 						Entity.MtdId = value;
                         AddConditionalIsDirty();
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				{
 					// Nullable values compare by value, so null to null is not a change and a
 					// different date is.
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).CompletionDate, value))
+					if(!object.Equals(Entity.CompletionDate, value))
 					{
 						Entity.CompletionDate = value;
                         AddConditionalIsDirty();
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).CompletionRemarks, value))
+					if(!object.Equals(Entity.CompletionRemarks, value))
 					{
 						Entity.CompletionRemarks = value;
                         AddConditionalIsDirty();
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).CompletedBy, value))
+					if(!object.Equals(Entity.CompletedBy, value))
 					{
 						Entity.CompletedBy = value;
                         AddConditionalIsDirty();
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).CompletedByName, value))
+					if(!object.Equals(Entity.CompletedByName, value))
 					{
 						Entity.CompletedByName = value;
                         AddConditionalIsDirty();
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).StatusId, value))
+					if(!object.Equals(Entity.StatusId, value))
 					{
 						Entity.StatusId = value;
                         AddConditionalIsDirty();
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				if (Entity != null)
 				{
-					if(!object.Equals(((OfficeCompleteMocTaskDetail)Entity).StatusDescription, value))
+					if(!object.Equals(Entity.StatusDescription, value))
 					{
 						Entity.StatusDescription = value;
                         AddConditionalIsDirty();

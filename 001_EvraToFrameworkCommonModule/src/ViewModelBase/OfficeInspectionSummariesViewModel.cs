@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // Strings are compared by value, so assigning an equal string does not mark
                     // the wrapper dirty.
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).VesselId, value))
+                    if (!object.Equals(Entity.VesselId, value))
                     {
                         Entity.VesselId = value;
                         AddConditionalIsDirty();
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).VesselName, value))
+                    if (!object.Equals(Entity.VesselName, value))
                     {
                         Entity.VesselName = value;
                         AddConditionalIsDirty();
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).VesselType, value))
+                    if (!object.Equals(Entity.VesselType, value))
                     {
                         Entity.VesselType = value;
                         AddConditionalIsDirty();
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).VesselBuilt, value))
+                    if (!object.Equals(Entity.VesselBuilt, value))
                     {
                         Entity.VesselBuilt = value;
                         AddConditionalIsDirty();
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).VesselAge, value))
+                    if (!object.Equals(Entity.VesselAge, value))
                     {
                         Entity.VesselAge = value;
                         AddConditionalIsDirty();
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).RiskProfile, value))
+                    if (!object.Equals(Entity.RiskProfile, value))
                     {
                         Entity.RiskProfile = value;
                         AddConditionalIsDirty();
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).TotalInspections, value))
+                    if (!object.Equals(Entity.TotalInspections, value))
                     {
                         Entity.TotalInspections = value;
                         AddConditionalIsDirty();
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).InspectionsDue, value))
+                    if (!object.Equals(Entity.InspectionsDue, value))
                     {
                         Entity.InspectionsDue = value;
                         AddConditionalIsDirty();
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).InspectionsOverdue, value))
+                    if (!object.Equals(Entity.InspectionsOverdue, value))
                     {
                         Entity.InspectionsOverdue = value;
                         AddConditionalIsDirty();
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).InspectionsWithFindingsOutstanding, value))
+                    if (!object.Equals(Entity.InspectionsWithFindingsOutstanding, value))
                     {
                         Entity.InspectionsWithFindingsOutstanding = value;
                         AddConditionalIsDirty();
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).InspectionsWithFindingsOverdue, value))
+                    if (!object.Equals(Entity.InspectionsWithFindingsOverdue, value))
                     {
                         Entity.InspectionsWithFindingsOverdue = value;
                         AddConditionalIsDirty();
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).TotalFindings, value))
+                    if (!object.Equals(Entity.TotalFindings, value))
                     {
                         Entity.TotalFindings = value;
                         AddConditionalIsDirty();
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).FindingsOutstanding, value))
+                    if (!object.Equals(Entity.FindingsOutstanding, value))
                     {
                         Entity.FindingsOutstanding = value;
                         AddConditionalIsDirty();
@@ -330,7 +330,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).FindingsOverdue, value))
+                    if (!object.Equals(Entity.FindingsOverdue, value))
                     {
                         Entity.FindingsOverdue = value;
                         AddConditionalIsDirty();
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).TotalActions, value))
+                    if (!object.Equals(Entity.TotalActions, value))
                     {
                         Entity.TotalActions = value;
                         AddConditionalIsDirty();
@@ -368,7 +368,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).ShipMaster, value))
+                    if (!object.Equals(Entity.ShipMaster, value))
                     {
                         Entity.ShipMaster = value;
                         AddConditionalIsDirty();
@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((OfficeInspectionSummaries)Entity).IsNextPositionAvailable, value))
+                    if (!object.Equals(Entity.IsNextPositionAvailable, value))
                     {
                         Entity.IsNextPositionAvailable = value;
                         AddConditionalIsDirty();

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.MohId;
+                return Entity == null ? null : Entity.MohId;
             }
             set
             {
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ModId;
+                return Entity == null ? null : Entity.ModId;
             }
             set
             {
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.MrkId;
+                return Entity == null ? null : Entity.MrkId;
             }
             set
             {
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RahId;
+                return Entity == null ? null : Entity.RahId;
             }
             set
             {
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RavId;
+                return Entity == null ? null : Entity.RavId;
             }
             set
             {
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RghId;
+                return Entity == null ? null : Entity.RghId;
             }
             set
             {
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RagId;
+                return Entity == null ? null : Entity.RagId;
             }
             set
             {
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int)0 : Entity.HazardNumber;
+                return Entity == null ? 0 : Entity.HazardNumber;
             }
             set
             {
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             get
             {
-                return Entity == null ? (string)null : Entity.Description;
+                return Entity == null ? null : Entity.Description;
             }
             set
             {
@@ -230,7 +230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ControlMeasures;
+                return Entity == null ? null : Entity.ControlMeasures;
             }
             set
             {
@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.Consequences;
+                return Entity == null ? null : Entity.Consequences;
             }
             set
             {
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool)false : Entity.HazardActive;
+                return Entity == null ? false : Entity.HazardActive;
             }
             set
             {
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             get
             {
-                return Entity == null ? (string)null : Entity.LikelihoodId;
+                return Entity == null ? null : Entity.LikelihoodId;
             }
             set
             {
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             get
             {
-                return Entity == null ? (string)null : Entity.SeverityId;
+                return Entity == null ? null : Entity.SeverityId;
             }
             set
             {
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.LikelihoodDescription;
+                return Entity == null ? null : Entity.LikelihoodDescription;
             }
             set
             {
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.SeverityDescription;
+                return Entity == null ? null : Entity.SeverityDescription;
             }
             set
             {
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RiskFactorDescription;
+                return Entity == null ? null : Entity.RiskFactorDescription;
             }
             set
             {
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int)0 : Entity.RiskCount;
+                return Entity == null ? 0 : Entity.RiskCount;
             }
             set
             {
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool)false : Entity.IsAdditionalHazard;
+                return Entity == null ? false : Entity.IsAdditionalHazard;
             }
             set
             {
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.ReportedDate;
+                return Entity == null ? null : Entity.ReportedDate;
             }
             set
             {
@@ -459,7 +459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             get
             {
-                return Entity == null ? (string)null : Entity.InitialLikelihoodId;
+                return Entity == null ? null : Entity.InitialLikelihoodId;
             }
             set
             {
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             get
             {
-                return Entity == null ? (string)null : Entity.InitialSeverityId;
+                return Entity == null ? null : Entity.InitialSeverityId;
             }
             set
             {
@@ -498,7 +498,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.InitialLikelihoodDescription;
+                return Entity == null ? null : Entity.InitialLikelihoodDescription;
             }
             set
             {
@@ -517,7 +517,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.InitialSeverityDescription;
+                return Entity == null ? null : Entity.InitialSeverityDescription;
             }
             set
             {
@@ -536,7 +536,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool)false : Entity.IsDeleted;
+                return Entity == null ? false : Entity.IsDeleted;
             }
             set
             {
@@ -559,7 +559,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int)0 : Entity.InitialRiskCount;
+                return Entity == null ? 0 : Entity.InitialRiskCount;
             }
             set
             {
@@ -583,7 +583,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.InitialRiskFactorDescription;
+                return Entity == null ? null : Entity.InitialRiskFactorDescription;
             }
             set
             {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.SeverityDefinition;
+                return Entity == null ? null : Entity.SeverityDefinition;
             }
             set
             {
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.LikelihoodDefinition;
+                return Entity == null ? null : Entity.LikelihoodDefinition;
             }
             set
             {
@@ -641,7 +641,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RiskFactorDefinition;
+                return Entity == null ? null : Entity.RiskFactorDefinition;
             }
             set
             {
@@ -660,7 +660,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.StatusId;
+                return Entity == null ? null : Entity.StatusId;
             }
             set
             {

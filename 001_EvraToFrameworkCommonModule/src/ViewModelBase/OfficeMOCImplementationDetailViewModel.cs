@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ModId;
+                return Entity == null ? null : Entity.ModId;
             }
             set
             {

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.VesselId;
+                return Entity == null ? null : Entity.VesselId;
             }
             set
             {
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : Entity.EscalationStatusId;
+                return Entity == null ? null : Entity.EscalationStatusId;
             }
             set
             {
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool)false : Entity.IsExpiredPermitDetail;
+                return Entity == null ? false : Entity.IsExpiredPermitDetail;
             }
             set
             {
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool)false : Entity.IsEscalation;
+                return Entity == null ? false : Entity.IsEscalation;
             }
             set
             {
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.IsTemporaryMOC;
+                return Entity == null ? null : Entity.IsTemporaryMOC;
             }
             set
             {

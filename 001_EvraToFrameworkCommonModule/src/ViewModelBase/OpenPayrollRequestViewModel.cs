@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnPeriodStartDateChanged()
         {
-            PeriodEndDate = PeriodStartDate.HasValue ? (DateTime?)PeriodStartDate.Value.AddMonths(1).AddDays(-1).AddHours(24).AddSeconds(-1) : (DateTime?)PeriodStartDate;
+            PeriodEndDate = PeriodStartDate.HasValue ? PeriodStartDate.Value.AddMonths(1).AddDays(-1).AddHours(24).AddSeconds(-1) : PeriodStartDate;
             // A cleared start date clears the end date, so PayName becomes null and the blank pay
             // name check then fails. Otherwise the name is the two dates in the current culture's
             // short date format joined by " - ".

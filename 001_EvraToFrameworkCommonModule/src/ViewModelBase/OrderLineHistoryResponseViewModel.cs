@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime? ) null : Entity.ReceivedDate;
+                return Entity == null ? null : Entity.ReceivedDate;
             }
             set
             {
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (PurchaseOrderPriority? ) null : Entity.OrderPriority;
+                return Entity == null ? null : Entity.OrderPriority;
             }
             set
             {

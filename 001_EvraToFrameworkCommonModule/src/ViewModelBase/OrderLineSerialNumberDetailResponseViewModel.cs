@@ -383,7 +383,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // With no Entity this is null, the same as an unset volume.
-                return Entity == null ? (Nullable<decimal> ) null : Entity.Volume;
+                return Entity == null ? null : Entity.Volume;
             }
             set
             {

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A detached wrapper yields null for every reference property, and false for
             // IsVesselData.
-            get { return (Entity != null) ? Entity.VesselId : (string)null; }
+            get { return (Entity != null) ? Entity.VesselId : null; }
             set
             {
                 if (Entity != null)
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string GroupHeader
         {
-            get { return (Entity != null) ? Entity.GroupHeader : (string)null; }
+            get { return (Entity != null) ? Entity.GroupHeader : null; }
             set
             {
                 if (Entity != null)
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string Header
         {
-            get { return (Entity != null) ? Entity.Header : (string)null; }
+            get { return (Entity != null) ? Entity.Header : null; }
             set
             {
                 if (Entity != null)
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string Label
         {
-            get { return (Entity != null) ? Entity.Label : (string)null; }
+            get { return (Entity != null) ? Entity.Label : null; }
             set
             {
                 if (Entity != null)
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Nullable<DateTime> LastCounterUpdateDate
         {
             // Stored with its time part; only the date part is used to work out the elapsed days.
-            get { return (Entity != null) ? Entity.LastCounterUpdateDate : (Nullable<DateTime>)null; }
+            get { return (Entity != null) ? Entity.LastCounterUpdateDate : null; }
             set
             {
                 if (Entity != null)
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public Nullable<int> RecordCount
         {
-            get { return (Entity != null) ? Entity.RecordCount : (Nullable<int>)null; }
+            get { return (Entity != null) ? Entity.RecordCount : null; }
             set
             {
                 if (Entity != null)
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public string Category
         {
-            get { return (Entity != null) ? Entity.Category : (string)null; }
+            get { return (Entity != null) ? Entity.Category : null; }
             set
             {
                 if (Entity != null)
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>		
         public Nullable<int> SortIndex
         {
-            get { return (Entity != null) ? Entity.SortIndex : (Nullable<int>)null; }
+            get { return (Entity != null) ? Entity.SortIndex : null; }
             set
             {
                 if (Entity != null)
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Whole calendar days between today and the last update, ignoring times: last
                 // updated 3 March 23:00 and today 5 March 01:00 gives 2. A future date gives a
                 // negative number.
-                LastCounterUpdateDays = Convert.ToInt32((DateTime.Now.Date - (DateTime)LastCounterUpdateDate.Value.Date).TotalDays);
+                LastCounterUpdateDays = Convert.ToInt32((DateTime.Now.Date - LastCounterUpdateDate.Value.Date).TotalDays);
             }
         }
 

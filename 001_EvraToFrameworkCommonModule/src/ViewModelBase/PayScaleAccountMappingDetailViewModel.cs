@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.Deduction;
+                return Entity == null ? null : Entity.Deduction;
             }
             set
             {
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.IsCommentRequiredInPortage;
+                return Entity == null ? null : Entity.IsCommentRequiredInPortage;
             }
             set
             {

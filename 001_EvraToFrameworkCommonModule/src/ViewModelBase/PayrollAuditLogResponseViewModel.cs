@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A plain string equality test, so the comparison is case-sensitive and a null key
                 // never matches a non-null status id.
-                if (this.PalStatusId == (EnumsHelper.GetKeyValue(PayrollStatus.Completed) as string))
+                if (this.PalStatusId == PayrollStatus.Completed.GetKeyValue())
                     return KPI.Informative;
                 else
                     return KPI.Healthy;

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? EndDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.EndDate; }
+            get { return Entity == null ? null : Entity.EndDate; }
             set
             {
                 if (Entity != null)

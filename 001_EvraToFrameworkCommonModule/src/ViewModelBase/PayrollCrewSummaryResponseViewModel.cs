@@ -1542,7 +1542,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         SourceId = PpcId,
                         TableName = EnumsHelper.GetKeyValue(AuditLogTableName.PayrollCrewEvent),
-                        Status =  EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), PaymentStatusId) == null ? (PayrollStatus?)null : (PayrollStatus)Enum.Parse(typeof(PayrollStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), PaymentStatusId))
+                        Status =  EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), PaymentStatusId) == null ? null : (PayrollStatus)Enum.Parse(typeof(PayrollStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), PaymentStatusId))
                     }
                     , GetCurrentCancellationToken());
                 }

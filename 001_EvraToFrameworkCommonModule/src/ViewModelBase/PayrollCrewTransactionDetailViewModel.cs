@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? ((float?)null) : Entity.Cost;
+                return Entity == null ? null : Entity.Cost;
             }
             set
             {
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? ((DateTime?)null) : Entity.FromDate;
+                return Entity == null ? null : Entity.FromDate;
             }
             set
             {
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? ((DateTime?)null) : Entity.ToDate;
+                return Entity == null ? null : Entity.ToDate;
             }
             set
             {
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? ((int?)null) : Entity.ColID;
+                return Entity == null ? null : Entity.ColID;
             }
             set
             {

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (DateTime?)null: base.Entity.DOB; 
+                return base.Entity == null ? null : base.Entity.DOB;
             }
             set
             {
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (int?)null: base.Entity.RankSequenceNumber; 
+                return base.Entity == null ? null : base.Entity.RankSequenceNumber;
             }
             set
             {
@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (int?)null: base.Entity.CountDays; 
+                return base.Entity == null ? null : base.Entity.CountDays;
             }
             set
             {
@@ -403,7 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.Earnings; 
+                return base.Entity == null ? null : base.Entity.Earnings;
             }
             set
             {
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.Deduction; 
+                return base.Entity == null ? null : base.Entity.Deduction;
             }
             set
             {
@@ -445,7 +445,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.Expenses; 
+                return base.Entity == null ? null : base.Entity.Expenses;
             }
             set
             {
@@ -466,7 +466,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.Contribution; 
+                return base.Entity == null ? null : base.Entity.Contribution;
             }
             set
             {
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.PreviousBalance; 
+                return base.Entity == null ? null : base.Entity.PreviousBalance;
             }
             set
             {
@@ -508,7 +508,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.FinalBalance; 
+                return base.Entity == null ? null : base.Entity.FinalBalance;
             }
             set
             {
@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.OnboardDays; 
+                return base.Entity == null ? null : base.Entity.OnboardDays;
             }
             set
             {
@@ -554,7 +554,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.TravelDays; 
+                return base.Entity == null ? null : base.Entity.TravelDays;
             }
             set
             {
@@ -575,7 +575,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return base.Entity == null ? (decimal?)null: base.Entity.OvertimeHours; 
+                return base.Entity == null ? null : base.Entity.OvertimeHours;
             }
             set
             {
@@ -776,7 +776,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         SourceId = this.PecId,
                         TableName = EnumsHelper.GetKeyValue(AuditLogTableName.PayrollExtraCrewSummary),
-                        Status = EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), this.PaymentStatusId) == null ? (PayrollStatus?)null : (PayrollStatus?)Enum.Parse(typeof(PayrollStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), this.PaymentStatusId))
+                        Status = EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), this.PaymentStatusId) == null ? null : (PayrollStatus?)Enum.Parse(typeof(PayrollStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), this.PaymentStatusId))
                     };
                     // The current cancellation token lets a superseded or closed view abandon the
                     // call. That surfaces as OperationCanceledException, which is caught below.

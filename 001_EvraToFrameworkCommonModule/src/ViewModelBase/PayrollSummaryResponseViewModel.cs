@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalDeduction;
+                return Entity == null ? null : Entity.TotalDeduction;
             }
             set
             {
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalEarning;
+                return Entity == null ? null : Entity.TotalEarning;
             }
             set
             {
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalExpense;
+                return Entity == null ? null : Entity.TotalExpense;
             }
             set
             {
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalContribution;
+                return Entity == null ? null : Entity.TotalContribution;
             }
             set
             {
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.CrwInvalidContractCount;
+                return Entity == null ? null : Entity.CrwInvalidContractCount;
             }
             set
             {
@@ -293,7 +293,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.IsVesselOnboard;
+                return Entity == null ? null : Entity.IsVesselOnboard;
             }
             set
             {
@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.TotalBalance;
+                return Entity == null ? null : Entity.TotalBalance;
             }
             set
             {
@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.PreviousBalance;
+                return Entity == null ? null : Entity.PreviousBalance;
             }
             set
             {
@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.ContractualEarning;
+                return Entity == null ? null : Entity.ContractualEarning;
             }
             set
             {
@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.RolloverBalance;
+                return Entity == null ? null : Entity.RolloverBalance;
             }
             set
             {
@@ -491,7 +491,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.EstimatedBalance;
+                return Entity == null ? null : Entity.EstimatedBalance;
             }
             set
             {
@@ -512,7 +512,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AccumulativeBalance;
+                return Entity == null ? null : Entity.AccumulativeBalance;
             }
             set
             {
@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AdditionalEarning;
+                return Entity == null ? null : Entity.AdditionalEarning;
             }
             set
             {
@@ -553,7 +553,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.Balance;
+                return Entity == null ? null : Entity.Balance;
             }
             set
             {
@@ -621,7 +621,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.AllotmentFileOption;
+                return Entity == null ? null : Entity.AllotmentFileOption;
             }
             set
             {

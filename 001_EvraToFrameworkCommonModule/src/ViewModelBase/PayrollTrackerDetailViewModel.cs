@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.PalTrackerDate;
+                return Entity == null ? null : Entity.PalTrackerDate;
             }
             set
             {

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Comments);
             }
             set {
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Cpu);
             }
             set {
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.DisplAdapt);
             }
             set {
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.File);
             }
             set {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.GuId);
             }
             set {
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Keyboard);
             }
             set {
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Location);
             }
             set {
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Manufact);
             }
             set {
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Monitor);
             }
             set {
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Name);
             }
             set {
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetCard1);
             }
             set {
@@ -264,7 +264,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetCard2);
             }
             set {
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetIp);
             }
             set {
@@ -302,7 +302,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetMac);
             }
             set {
@@ -321,7 +321,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetName);
             }
             set {
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.NetUser);
             }
             set {
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Os);
             }
             set {
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.OsProdId);
             }
             set {
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.OsServPack);
             }
             set {
@@ -416,7 +416,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.OsVers);
             }
             set {
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.PciId);
             }
             set {
@@ -454,7 +454,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Ram);
             }
             set {
@@ -473,7 +473,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.SerNo);
             }
             set {
@@ -492,7 +492,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.UpdatedBy);
             }
             set {
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.VesId);
             }
             set {
@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.Hardware);
             }
             set {
@@ -601,7 +601,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.DefaultGateway);
             }
             set {
@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.SystemType);
             }
             set {
@@ -645,7 +645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.BiosVers);
             }
             set {
@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get {
                 return
                     (this.Entity == null
-                    ? (string)null
+                    ? null
                     : this.Entity.SubnetMask);
             }
             set {

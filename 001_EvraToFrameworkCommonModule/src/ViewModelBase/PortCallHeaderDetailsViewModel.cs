@@ -655,10 +655,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // VesselDetail carries only the Id; no other vessel fields are filled.
             var parameter = new VoyageListParameter()
             {
-                FilterStartDate = EtdDate == null ? null : EtdDate.Value.Date as DateTime?,
+                FilterStartDate = EtdDate == null ? null : EtdDate.Value.Date,
                 FilterEndDate = EospDate == null ?
-                (EtdDate == null ? null : EtdDate.Value.Date.AddMonths(1) as DateTime?)
-                : EospDate.Value.Date.AddMonths(1) as DateTime?,
+                (EtdDate == null ? null : EtdDate.Value.Date.AddMonths(1))
+                : EospDate.Value.Date.AddMonths(1),
                 VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = VesselId },
                 VesselId = VesselId,
                 PosId = PosId,

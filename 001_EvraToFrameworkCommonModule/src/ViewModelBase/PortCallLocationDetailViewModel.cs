@@ -656,7 +656,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The lookups are created here rather than at construction, so they stay null until
             // this runs. Code that reads them checks for null.
             this.ChartererLookupControl = new CharterLookupViewModel(base.NavigationContext, this.ChartererSelectedItemChanged, this.VesId, null, isAdvancePortPlanning);
-            this.PortLocationLookupControl = new PortLookupControlViewModel(this.NavigationContext, null, (string)null, this.PortLocationLookupSelectedItemChanged);
+            this.PortLocationLookupControl = new PortLookupControlViewModel(this.NavigationContext, null, null, this.PortLocationLookupSelectedItemChanged);
             this.VoyageLookupControl = new VoyageLookupControlViewModel(base.NavigationContext, true, isAdvancePortPlanning, this.SelectetalteFenChanged)
             {
                 VesselId = this.VesId
@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The default agent's id alone decides Agent1Id and the Primary type. So an agent with
             // an id but a blank name is stored without being shown as selected.
             this.Agent1Id = defaultQuadenixAgent != null && !string.IsNullOrWhiteSpace(defaultQuadenixAgent.AgentId) ? defaultQuadenixAgent.AgentId : null;
-            this.Agent1Type = defaultQuadenixAgent != null && !string.IsNullOrWhiteSpace(defaultQuadenixAgent.AgentId) ? VesselAgentType.Primary : (VesselAgentType?)null;
+            this.Agent1Type = defaultQuadenixAgent != null && !string.IsNullOrWhiteSpace(defaultQuadenixAgent.AgentId) ? VesselAgentType.Primary : null;
         }
 
         /// <summary>
@@ -884,7 +884,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A blank PriorityId gives no priority and a NotSet KPI. The description is filled in
             // only when Priority is still blank, so a value set earlier is kept.
-            AlertPriority? _priorityId = string.IsNullOrWhiteSpace(this.PriorityId) ? null : (AlertPriority?)EnumsHelper.GetEnumById<AlertPriority>(this.PriorityId);
+            AlertPriority? _priorityId = string.IsNullOrWhiteSpace(this.PriorityId) ? null : this.PriorityId.GetEnumById<AlertPriority>();
 
             if (string.IsNullOrWhiteSpace(this.Priority) && _priorityId != null)
                 this.Priority = EnumsHelper.GetDescription(_priorityId.Value);

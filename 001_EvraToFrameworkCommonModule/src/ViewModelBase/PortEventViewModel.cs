@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    PsfLop = value ? (byte?)1 : (byte?)0;
+                    PsfLop = value ? 1 : (byte?)0;
                 }
             }
         }
@@ -392,7 +392,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    PsfOut = value ? (byte?)1 : (byte?)0;
+                    PsfOut = value ? 1 : (byte?)0;
                 }
             }
         }        
@@ -516,7 +516,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The minutes are formatted from a fractional double, so "0#" rounds them. A span of
             // 2h59m40s produces "02:60".
             PsfDur = diff.HasValue ? ((int)diff.Value.TotalHours).ToString("0#") + ":" + ((diff.Value.TotalHours - (int)diff.Value.TotalHours) * 60).ToString("0#") : "00:00";
-            PsfDurD = diff.HasValue ? (float)diff.Value.TotalHours : (float?)null;
+            PsfDurD = diff.HasValue ? (float)diff.Value.TotalHours : null;
         }
 
         /// <summary>

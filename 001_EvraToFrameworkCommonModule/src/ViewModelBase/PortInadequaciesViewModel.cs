@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Only the day is exposed here. The setter passes the value to ArrivalDateTime
             // unchanged, so whatever the picker sends, including its time of day, replaces the
             // full value.
-            get => ArrivalDateTime == null ? (DateTime?)null : ArrivalDateTime.Value.Date;
+            get => ArrivalDateTime == null ? null : ArrivalDateTime.Value.Date;
             set
             {
                 ArrivalDateTime = value;
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? DepartureOnlyDate
         {
-            get => DepartureDateTime == null ? (DateTime?)null : DepartureDateTime.Value.Date;
+            get => DepartureDateTime == null ? null : DepartureDateTime.Value.Date;
             set
             {
                 DepartureDateTime = value;
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? OccurenceOnlyDate
         {
-            get => OccurenceDateTime == null ? (DateTime?)null : OccurenceDateTime.Value.Date;
+            get => OccurenceDateTime == null ? null : OccurenceDateTime.Value.Date;
             set
             {
                 OccurenceDateTime = value;
@@ -554,9 +554,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A DateTime.MinValue coming from the entity is treated as "not entered" and shown as
             // a blank picker instead of year 0001.
-            ArrivalDateTime = (ArrivalDate == DateTime.MinValue) ? (DateTime?)null : ArrivalDate;
-            OccurenceDateTime = (OccurenceDate == DateTime.MinValue) ? (DateTime?)null : OccurenceDate;
-            DepartureDateTime = (DepartureDate == DateTime.MinValue) ? (DateTime?)null : DepartureDate;
+            ArrivalDateTime = (ArrivalDate == DateTime.MinValue) ? null : ArrivalDate;
+            OccurenceDateTime = (OccurenceDate == DateTime.MinValue) ? null : OccurenceDate;
+            DepartureDateTime = (DepartureDate == DateTime.MinValue) ? null : DepartureDate;
             // The lookups are built from PortId, Port, CompanyId and CompanyName, so they must be
             // bound after the entity is in place to show the stored selection.
             BindLookUps();

@@ -31,8 +31,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A stored zero volume is shown as blank rather than 0, so the required-field check on
             // MaxVol fires for records that never had a volume entered.
-            MaxVol = MaxVolume != decimal.Zero ? (decimal?)MaxVolume : null;
-            DischargeRejectedVol = DischargeRejectedVolume != decimal.Zero ? (decimal?)DischargeRejectedVolume : null;
+            MaxVol = MaxVolume != decimal.Zero ? MaxVolume : null;
+            DischargeRejectedVol = DischargeRejectedVolume != decimal.Zero ? DischargeRejectedVolume : null;
 
             // Only saved records carry a Marpol key to turn back into the enum key value; new
             // records start with MarpolType unset so its blank check applies.

@@ -1661,8 +1661,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IVoyageReportingNavigation vm = VMService.ModuleNavigationService.VoyageReporting;
             VoyageListParameter para = new VoyageListParameter
             {
-                FilterStartDate = FromDate == null ? default(Nullable<DateTime>) : (Nullable<DateTime>)FromDate.Value.Date,
-                FilterEndDate = ToDate == null ? (FromDate == null ? default(Nullable<DateTime>) : (Nullable<DateTime>)FromDate.Value.Date.AddMonths(1)) : (Nullable<DateTime>)ToDate.Value.Date.AddMonths(1),
+                FilterStartDate = FromDate == null ? default(Nullable<DateTime>) : FromDate.Value.Date,
+                FilterEndDate = ToDate == null ? (FromDate == null ? default(Nullable<DateTime>) : FromDate.Value.Date.AddMonths(1)) : ToDate.Value.Date.AddMonths(1),
                 VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview
                 {
                     Id = VesselId

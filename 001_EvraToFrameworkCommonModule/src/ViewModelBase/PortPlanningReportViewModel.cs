@@ -785,9 +785,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // range is open.
             var voyageListParams = new VoyageListParameter()
             {
-                FilterStartDate = EtdDate == null ? null : (DateTime?)EtdDate.Value.Date,
+                FilterStartDate = EtdDate == null ? null : EtdDate.Value.Date,
 
-                FilterEndDate = EospDate == null ? (EtdDate == null ? (DateTime?)null : (DateTime?)EtdDate.Value.Date.AddMonths(1)) : (DateTime?)EospDate.Value.Date.AddMonths(1),
+                FilterEndDate = EospDate == null ? (EtdDate == null ? null : EtdDate.Value.Date.AddMonths(1)) : (DateTime?)EospDate.Value.Date.AddMonths(1),
                 VesselDetail = new VesselPreview() { Id = VesselId },
                 VesselId = VesselId,
                 PosId = PosId,

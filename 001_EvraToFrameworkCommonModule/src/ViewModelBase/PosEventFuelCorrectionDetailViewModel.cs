@@ -662,9 +662,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // three are set to null. A non-null value that does not convert makes the
                     // Convert call throw.
                     attribute.TextValue = (x.IsText && x.ParameterValue != null) ? Convert.ToString(x.ParameterValue) : null;
-                    attribute.NumericValue = (x.IsNumeric && x.ParameterValue != null) ? (decimal?)(Convert.ToDecimal(x.ParameterValue)) : null;
-                    attribute.DateValue = (x.IsDate && x.ParameterValue != null) ? (DateTime?)(Convert.ToDateTime(x.ParameterValue)) : null;
-                    attribute.BooleanValue = (x.IsBoolean && x.ParameterValue != null) ? (bool?)(Convert.ToBoolean(x.ParameterValue)) : null;
+                    attribute.NumericValue = (x.IsNumeric && x.ParameterValue != null) ? Convert.ToDecimal(x.ParameterValue) : null;
+                    attribute.DateValue = (x.IsDate && x.ParameterValue != null) ? Convert.ToDateTime(x.ParameterValue) : null;
+                    attribute.BooleanValue = (x.IsBoolean && x.ParameterValue != null) ? Convert.ToBoolean(x.ParameterValue) : null;
 
                     attributeListForSave.Add(attribute);
                 });

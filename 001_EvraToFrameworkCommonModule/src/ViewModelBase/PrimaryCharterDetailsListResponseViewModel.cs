@@ -556,9 +556,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var navigation = VMService.ModuleNavigationService.VoyageReporting;
                 navigation.NavigateStart(new VoyageListParameter()
                 {
-                    FilterStartDate = CurrentVoyageActivityStartDate.HasValue ? CurrentVoyageActivityStartDate.Value.Date.AddMonths(-1) : (DateTime?)null
+                    FilterStartDate = CurrentVoyageActivityStartDate.HasValue ? CurrentVoyageActivityStartDate.Value.Date.AddMonths(-1) : null
                     ,
-                    FilterEndDate = CurrentVoyageActivityEndDate.HasValue ? CurrentVoyageActivityEndDate.Value.Date.AddMonths(1) : (CurrentVoyageActivityStartDate.HasValue ? (DateTime?)CurrentVoyageActivityStartDate.Value.Date.AddMonths(1) : (DateTime?)null)
+                    FilterEndDate = CurrentVoyageActivityEndDate.HasValue ? CurrentVoyageActivityEndDate.Value.Date.AddMonths(1) : (CurrentVoyageActivityStartDate.HasValue ? CurrentVoyageActivityStartDate.Value.Date.AddMonths(1) : null)
                     ,
                     VesselDetail = new VesselPreview() { Id = VesId, Name = this.VesselName }
                     ,

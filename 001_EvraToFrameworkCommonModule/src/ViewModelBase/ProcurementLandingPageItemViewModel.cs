@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The stored value is cast to the enum. A missing Entity gives 0, which may match no
             // named UserMenuItemType member.
-            get { return Entity != null ? (UserMenuItemType)Entity.SummaryListType : 0; }
+            get { return Entity != null ? Entity.SummaryListType : 0; }
             set
             {
                 if (Entity != null)

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OrderStage : (PurchaseOrderStage?)null;
+                return this.Entity != null ? this.Entity.OrderStage : null;
             }
             set
             {
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OrderPriority : (PurchaseOrderPriority?)null;
+                return this.Entity != null ? this.Entity.OrderPriority : null;
             }
             set
             {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.OrderType : (PurchaseOrderType?)null;
+                return this.Entity != null ? this.Entity.OrderType : null;
             }
             set
             {
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity != null ? this.Entity.UserMenuItemType : (UserMenuItemType?)null;
+                return this.Entity != null ? this.Entity.UserMenuItemType : null;
             }
             set
             {

@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // dropped, so its own resources are released as well.
             if (ParentOrder != null)
             {
-                ((BaseViewModel)ParentOrder).Cleanup();
+                ParentOrder.Cleanup();
                 ParentOrder = null;
             }
 

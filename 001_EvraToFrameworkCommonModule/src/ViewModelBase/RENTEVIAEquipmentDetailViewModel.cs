@@ -501,7 +501,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             List<CloudEntityExtensionDetail> extensionDetails = null;
             if (ImageCollection != null && ImageCollection.Parameters != null)
             {
-                fileSizeLimit = ImageCollection.Parameters.MaxAttachmentSizeInKb == null ? (double?)null : ImageCollection.Parameters.MaxAttachmentSizeInKb.Value;
+                fileSizeLimit = ImageCollection.Parameters.MaxAttachmentSizeInKb == null ? null : ImageCollection.Parameters.MaxAttachmentSizeInKb.Value;
                 extensionDetails = ImageCollection.Parameters.CloudEntityExtensionDetails;
             }
 

@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? LastProcessedDate
         {
-            get => Entity != null ? Entity.LastProcessedDate : (DateTime?)null;
+            get => Entity != null ? Entity.LastProcessedDate : null;
             set
             {
                 if (Entity != null)
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LastShipsureBackupDate
         {
-            get => Entity != null ? Entity.LastShipsureBackupDate : (DateTime?)null;
+            get => Entity != null ? Entity.LastShipsureBackupDate : null;
             set
             {
                 if (Entity != null)
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LastReplicationBackupDate
         {
-            get => Entity != null ? Entity.LastReplicationBackupDate : (DateTime?)null;
+            get => Entity != null ? Entity.LastReplicationBackupDate : null;
             set
             {
                 if (Entity != null)
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? AsOfDate
         {
-            get => Entity != null ? Entity.AsOfDate : (DateTime?)null;
+            get => Entity != null ? Entity.AsOfDate : null;
             set
             {
                 if (Entity != null)
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ActivatedOnDate
         {
-            get => Entity != null ? Entity.ActivatedOnDate : (DateTime?)null;
+            get => Entity != null ? Entity.ActivatedOnDate : null;
             set
             {
                 if (Entity != null)
@@ -459,7 +459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LastSentDate
         {
-            get => Entity != null ? Entity.LastSentDate : (DateTime?)null;
+            get => Entity != null ? Entity.LastSentDate : null;
             set
             {
                 if (Entity != null)
@@ -596,7 +596,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? LatestVersionInstalledDate
         {
-            get => Entity != null ? Entity.LatestVersionInstalledDate : (DateTime?)null;
+            get => Entity != null ? Entity.LatestVersionInstalledDate : null;
             set
             {
                 if (Entity != null)
@@ -634,7 +634,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ClientAppLastStartOrStoppedOn
         {
-            get => Entity != null ? Entity.ClientAppLastStartOrStoppedOn : (DateTime?)null;
+            get => Entity != null ? Entity.ClientAppLastStartOrStoppedOn : null;
             set
             {
                 if (Entity != null)
@@ -735,7 +735,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? TotalNoOfReminderSent
         {
-            get => Entity != null ? Entity.TotalNoOfReminderSent : (int?)null;
+            get => Entity != null ? Entity.TotalNoOfReminderSent : null;
             set
             {
                 if (Entity != null)
@@ -756,7 +756,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? LastReminderSendDays
         {
-            get => Entity != null ? Entity.LastReminderSendDays : (int?)null;
+            get => Entity != null ? Entity.LastReminderSendDays : null;
             set
             {
                 if (Entity != null)
@@ -815,7 +815,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? SupportRemarkAddedOn
         {
-            get => Entity != null ? Entity.SupportRemarkAddedOn : (DateTime?)null;
+            get => Entity != null ? Entity.SupportRemarkAddedOn : null;
             set
             {
                 if (Entity != null)
@@ -853,7 +853,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? SupportIssueId
         {
-            get => Entity != null ? Entity.SupportIssueId : (int?)null;
+            get => Entity != null ? Entity.SupportIssueId : null;
             set
             {
                 if (Entity != null)
@@ -890,7 +890,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? VMSVersionInstallDate
         {
-            get => Entity != null ? Entity.VMSVersionInstallDate : (DateTime?)null;
+            get => Entity != null ? Entity.VMSVersionInstallDate : null;
             set
             {
                 if (Entity != null)
@@ -929,7 +929,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? CertificateExpiredCount
         {
-            get => Entity != null ? Entity.CertificateExpiredCount : (int?)null;
+            get => Entity != null ? Entity.CertificateExpiredCount : null;
             set
             {
                 if (Entity != null)
@@ -950,7 +950,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? CertificateExpiring30DaysCount
         {
-            get => Entity != null ? Entity.CertificateExpiring30DaysCount : (int?)null;
+            get => Entity != null ? Entity.CertificateExpiring30DaysCount : null;
             set
             {
                 if (Entity != null)
@@ -971,7 +971,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? CertificateExpiring60DaysCount
         {
-            get => Entity != null ? Entity.CertificateExpiring60DaysCount : (int?)null;
+            get => Entity != null ? Entity.CertificateExpiring60DaysCount : null;
             set
             {
                 if (Entity != null)
@@ -992,7 +992,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? CertificateValidCount
         {
-            get => Entity != null ? Entity.CertificateValidCount : (int?)null;
+            get => Entity != null ? Entity.CertificateValidCount : null;
             set
             {
                 if (Entity != null)

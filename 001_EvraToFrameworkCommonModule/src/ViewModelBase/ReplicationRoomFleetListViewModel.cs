@@ -121,10 +121,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The "Total" slice holds vessels that are not live, so the two slices add up to
                 // TotalVessels. For example, 12 total and 5 live give Live 5 and Total 7.
                 LiveVesselsDetailsForFleet = new Dictionary<string, double?>();
-                LiveVesselsDetailsForFleet.Add(@"Live", (double?)parameter.LiveVessels);
+                LiveVesselsDetailsForFleet.Add(@"Live", parameter.LiveVessels);
                 // Built once from the entity, so later changes to LiveVessels or TotalVessels do
                 // not update these values.
-                LiveVesselsDetailsForFleet.Add(@"Total", (double?)(parameter.TotalVessels - parameter.LiveVessels));                
+                LiveVesselsDetailsForFleet.Add(@"Total", parameter.TotalVessels - parameter.LiveVessels);
             }
         }
 

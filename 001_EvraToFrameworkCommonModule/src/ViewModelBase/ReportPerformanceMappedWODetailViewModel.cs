@@ -89,18 +89,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // With no last counter reading but a last completion this yields a default DateTime
             // rather than null, so the later null checks still pass.
-            DateTime? nextDueDate = LastCounterReadingDate == null ? (LastCompletedDate == null ? (DateTime?)null : new DateTime()) : LastCounterReadingDate.Value.AddDays(days);
+            DateTime? nextDueDate = LastCounterReadingDate == null ? (LastCompletedDate == null ? null : new DateTime()) : LastCounterReadingDate.Value.AddDays(days);
 
             // If the projected date falls before the last completion, the date is recomputed from
             // the completion using a counter average instead.
             if (nextDueDate != null && LastCompletedDate != null && nextDueDate.Value.Date < LastCompletedDate.Value.Date)
             {
                 var componyCounterAverage = GetDefaultCounterAverage();
-                double? intervalDays = (interval == null ? (double?)null : Convert.ToDouble(interval));
+                double? intervalDays = (interval == null ? null : Convert.ToDouble(interval));
 
                 // The average never drops below the default counter average; a null or lower
                 // average is replaced by it.
-                var counterAverage = (Average == null || Average < componyCounterAverage) ? componyCounterAverage : (int?)Average;
+                var counterAverage = (Average == null || Average < componyCounterAverage) ? componyCounterAverage : Average;
 
                 var counterInterval = counterAverage;
 
@@ -134,13 +134,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public override void SetIntervalAndDueDateLabels()
         {
             DateTime? dueDate;
-            CurrentIntervalValue = (decimal?)IntervalValue;
+            CurrentIntervalValue = IntervalValue;
             dueDate = OriginalDueDate;
             if (_isRequest)
             {
                 // The running-hours label starts at the requested interval once a requested date
                 // exists; the calendar label always starts at the base interval.
-                CurrentIntervalValue = RequestedDueDate == null ? IntervalValue == null ? (decimal?)null : (decimal?)IntervalValue : RequestedInterval;
+                CurrentIntervalValue = RequestedDueDate == null ? IntervalValue == null ? null : IntervalValue : RequestedInterval;
                 dueDate = (RequestedDueDate == null) ? OriginalDueDate : RequestedDueDate;
                 IntervalRangeLabel = IsCounterBased
                     ? $"Running Hours Range - {CurrentIntervalValue} to {IntervalToValue} {IntervalType}"
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                CurrentIntervalValue = NewDueDate == null ? IntervalValue == null ? (decimal?)null : (decimal?)IntervalValue : RescheduledInterval;
+                CurrentIntervalValue = NewDueDate == null ? IntervalValue == null ? null : IntervalValue : RescheduledInterval;
                 dueDate = (NewDueDate == null) ? OriginalDueDate : NewDueDate;
                 IntervalRangeLabel = IsCounterBased
                     ? $"Running Hours Range - {CurrentIntervalValue} to {IntervalToValue} {IntervalType}"

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool IsRangeWO
         {
-            get { return (Entity != null) ? Entity.IsRangeWO : (bool)default; }
+            get { return (Entity != null) ? Entity.IsRangeWO : default; }
             set
             {
                 if (Entity != null)

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast is needed so both branches of the conditional have the same nullable enum
             // type.
-            get { return Entity == null ? (EvraTo.DataServices.Shared.Enumerations.Vessel.DrillCampaignCategory?)null : Entity.CategoryName; }
+            get { return Entity == null ? null : Entity.CategoryName; }
             set
             {
                 if (Entity != null)
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? Duedate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.Duedate; }
+            get { return Entity == null ? null : Entity.Duedate; }
             set
             {
                 if (Entity != null)
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.Int32? IntervalValue
         {
-            get { return Entity == null ? (System.Int32?)null : Entity.IntervalValue; }
+            get { return Entity == null ? null : Entity.IntervalValue; }
             set
             {
                 if (Entity != null)
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.DateTime? NextDueDate
         {
-            get { return Entity == null ? (System.DateTime?)null : Entity.NextDueDate; }
+            get { return Entity == null ? null : Entity.NextDueDate; }
             set
             {
                 if (Entity != null)

@@ -615,14 +615,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Without a last reading date but with a last completion the start is default(DateTime).
             // That earliest possible date then falls below the LastCompletedDate, so the fallback
             // below is taken. With neither date there is no due date.
-            DateTime? nextDueDate = LastCounterReadingDate.HasValue ? LastCounterReadingDate.Value.AddDays(noOfDays) : LastCompletedDate.HasValue ? default(DateTime) : (DateTime?)null;
+            DateTime? nextDueDate = LastCounterReadingDate.HasValue ? LastCounterReadingDate.Value.AddDays(noOfDays) : LastCompletedDate.HasValue ? default(DateTime) : null;
 
             // If projecting from the last reading lands before the last completion, the date is
             // projected from the completion date using the whole interval instead.
             if (nextDueDate != null && LastCompletedDate != null && nextDueDate.Value.Date < LastCompletedDate.Value.Date)
             {
                 var defaultAverage = GetDefaultCounterAverage();
-                double? doubleINterval = interval != null ? (double)interval : (double?)null;
+                double? doubleINterval = interval != null ? (double)interval : null;
                 // The average never drops below the default for the interval type. A missing or
                 // smaller average uses the default.
                 double avg = Average != null && Average >= defaultAverage ? (double)Average : defaultAverage;

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// IntervalValue is a plain int, so with no entity it reads 0. A caller cannot tell
 				// a missing entity from an interval of 0.
-				return Entity == null ? (int)0 : Entity.IntervalValue;
+				return Entity == null ? 0 : Entity.IntervalValue;
 			}
 			set 
 			{

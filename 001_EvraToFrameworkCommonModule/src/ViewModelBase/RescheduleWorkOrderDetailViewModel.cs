@@ -679,7 +679,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else
                 {
-                    RequestedInterval = OriginalInterval == null ? (decimal?)null : Convert.ToDecimal(OriginalInterval);
+                    RequestedInterval = OriginalInterval == null ? null : Convert.ToDecimal(OriginalInterval);
                 }
             }
             else
@@ -710,7 +710,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else
                 {
-                    RescheduledInterval = OriginalInterval == null ? (decimal?)null : Convert.ToDecimal(OriginalInterval);
+                    RescheduledInterval = OriginalInterval == null ? null : Convert.ToDecimal(OriginalInterval);
                 }
             }
             else

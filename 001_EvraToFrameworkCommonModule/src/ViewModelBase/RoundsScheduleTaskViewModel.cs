@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A null Entity makes the getter return null and the setter do nothing. The row is marked
         /// dirty only when the value actually changes, but PropertyChanged is raised either way.
         /// </summary>
-        public DateTime? WorkDoneDate { get { return Entity == null ? (DateTime?)null : Entity.WorkDoneDate; } set { if (Entity != null) { if (!object.Equals(Entity.WorkDoneDate, value)) { Entity.WorkDoneDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => WorkDoneDate); } } }
-        public DateTime? DueDate { get { return Entity == null ? (DateTime?)null : Entity.DueDate; } set { if (Entity != null) { if (!object.Equals(Entity.DueDate, value)) { Entity.DueDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DueDate); } } }
-        public DateTime? LastCompletedDate { get { return Entity == null ? (DateTime?)null : Entity.LastCompletedDate; } set { if (Entity != null) { if (!object.Equals(Entity.LastCompletedDate, value)) { Entity.LastCompletedDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LastCompletedDate); } } }
+        public DateTime? WorkDoneDate { get { return Entity == null ? null : Entity.WorkDoneDate; } set { if (Entity != null) { if (!object.Equals(Entity.WorkDoneDate, value)) { Entity.WorkDoneDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => WorkDoneDate); } } }
+        public DateTime? DueDate { get { return Entity == null ? null : Entity.DueDate; } set { if (Entity != null) { if (!object.Equals(Entity.DueDate, value)) { Entity.DueDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DueDate); } } }
+        public DateTime? LastCompletedDate { get { return Entity == null ? null : Entity.LastCompletedDate; } set { if (Entity != null) { if (!object.Equals(Entity.LastCompletedDate, value)) { Entity.LastCompletedDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LastCompletedDate); } } }
 
         private bool _hasDataInAboveRow;
 

@@ -1166,7 +1166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Null when there is no activity code, so a binding can tell "unknown" apart from
                 // "port call". Only the code "SP" counts as a sea passage.
-                return string.IsNullOrWhiteSpace(PoslistPlaId) ? (bool?)null : (PoslistPlaId == "SP");
+                return string.IsNullOrWhiteSpace(PoslistPlaId) ? null : (PoslistPlaId == "SP");
             }
         }
 

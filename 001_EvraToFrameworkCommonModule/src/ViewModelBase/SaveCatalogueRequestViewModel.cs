@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // With no entity this falls back to the enum value zero rather than throwing.
-                return Entity != null ? Entity.Type : (PurchaseOrderType)0;
+                return Entity != null ? Entity.Type : 0;
             }
 
             set

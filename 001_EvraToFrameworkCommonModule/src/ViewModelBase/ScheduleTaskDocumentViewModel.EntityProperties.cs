@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // With no Entity, reads fall back to the type's default: null for strings and
                 // CreatedOn, false for the Booleans, Guid.Empty for UniqueIdentifier.
-                return base.Entity != null ? base.Entity.StdId : (System.String)null ;
+                return base.Entity != null ? base.Entity.StdId : null;
             }
             set
             {
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String PstId{
             get
             {
-                return base.Entity != null ? base.Entity.PstId : (System.String)null ;
+                return base.Entity != null ? base.Entity.PstId : null;
             }
             set
             {
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String MlaId{
             get
             {
-                return base.Entity != null ? base.Entity.MlaId : (System.String)null ;
+                return base.Entity != null ? base.Entity.MlaId : null;
             }
             set
             {
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String Title{
             get
             {
-                return base.Entity != null ? base.Entity.Title : (System.String)null ;
+                return base.Entity != null ? base.Entity.Title : null;
             }
             set
             {
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String FilePath{
             get
             {
-                return base.Entity != null ? base.Entity.FilePath : (System.String)null ;
+                return base.Entity != null ? base.Entity.FilePath : null;
             }
             set
             {
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String EttId{
             get
             {
-                return base.Entity != null ? base.Entity.EttId : (System.String)null ;
+                return base.Entity != null ? base.Entity.EttId : null;
             }
             set
             {
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.String ThbId{
             get
             {
-                return base.Entity != null ? base.Entity.ThbId : (System.String)null ;
+                return base.Entity != null ? base.Entity.ThbId : null;
             }
             set
             {

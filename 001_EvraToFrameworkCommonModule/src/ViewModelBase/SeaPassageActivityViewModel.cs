@@ -204,8 +204,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     fuels.AddRange(x.FuelConsumptions.Where(a => a.AttributeType == EnumsHelper.GetKeyValue<ConsumptionCategoryAttribute>(ConsumptionCategoryAttribute.Consumption) && !fuels.Select(fuel => fuel.RobType).Contains(a.RobType)));
                 // The TotalROB category value is cast across to the consumption enumeration so
                 // both column groups can be matched against the same AttributeType field.
-                if (x.FuelConsumptions != null && x.FuelConsumptions.Any(a => a.AttributeType == EnumsHelper.GetKeyValue<ConsumptionCategoryAttribute>((ConsumptionCategoryAttribute)(int)FuelDischargeCategoryAttribute.TotalROB)))
-                    totalRobFuels.AddRange(x.FuelConsumptions.Where(a => a.AttributeType == EnumsHelper.GetKeyValue<ConsumptionCategoryAttribute>((ConsumptionCategoryAttribute)(int)FuelDischargeCategoryAttribute.TotalROB) && !totalRobFuels.Select(fuel => fuel.RobType).Contains(a.RobType)));
+                if (x.FuelConsumptions != null && x.FuelConsumptions.Any(a => a.AttributeType == EnumsHelper.GetKeyValue<ConsumptionCategoryAttribute>((int)FuelDischargeCategoryAttribute.TotalROB)))
+                    totalRobFuels.AddRange(x.FuelConsumptions.Where(a => a.AttributeType == EnumsHelper.GetKeyValue<ConsumptionCategoryAttribute>((int)FuelDischargeCategoryAttribute.TotalROB) && !totalRobFuels.Select(fuel => fuel.RobType).Contains(a.RobType)));
             });
  
  

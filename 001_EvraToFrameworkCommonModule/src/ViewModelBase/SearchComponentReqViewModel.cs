@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A null IsAssigned on the entity reads back as false, not null; the getter returns
             // null only when there is no Entity.
-            get => Entity == null ? (bool?)null : Entity.IsAssigned.GetValueOrDefault();
+            get => Entity == null ? null : Entity.IsAssigned.GetValueOrDefault();
             set
             {
                 if (Entity != null)
@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool? OnlyWithClassCode
         {
             // Like IsAssigned, a null OnlyWithClassCode reads as false while an Entity exists.
-            get => Entity == null ? (bool?)null : Entity.OnlyWithClassCode.GetValueOrDefault();
+            get => Entity == null ? null : Entity.OnlyWithClassCode.GetValueOrDefault();
             set
             {
                 if (Entity != null)

@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public byte? IsCritical
         {
-            get { return (this.Entity != null) ? this.Entity.IsCritical : (byte?)null; }
+            get { return (this.Entity != null) ? this.Entity.IsCritical : null; }
             set
             {
                 if (this.Entity != null)
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? RunningHourCounter
         {
-            get { return (this.Entity != null) ? this.Entity.RunningHourCounter : (bool?)null; }
+            get { return (this.Entity != null) ? this.Entity.RunningHourCounter : null; }
             set
             {
                 if (this.Entity != null)
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? RevolutionCounter
         {
-            get { return (this.Entity != null) ? this.Entity.RevolutionCounter : (bool?)null; }
+            get { return (this.Entity != null) ? this.Entity.RevolutionCounter : null; }
             set
             {
                 if (this.Entity != null)
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? EventCounter
         {
-            get { return (this.Entity != null) ? this.Entity.EventCounter : (bool?)null; }
+            get { return (this.Entity != null) ? this.Entity.EventCounter : null; }
             set
             {
                 if (this.Entity != null)
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LastServiceDate
         {
-            get { return (this.Entity != null) ? this.Entity.LastServiceDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.LastServiceDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? WarrantyDate
         {
-            get { return (this.Entity != null) ? this.Entity.WarrantyDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.WarrantyDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsAddedToLandingBasket
         {
-            get { return (this.Entity != null) ? this.Entity.IsAddedToLandingBasket : (bool?)null; }
+            get { return (this.Entity != null) ? this.Entity.IsAddedToLandingBasket : null; }
             set
             {
                 if (this.Entity != null)
@@ -402,7 +402,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? IsLanded
         {
-            get { return (this.Entity != null) ? this.Entity.IsLanded : (bool?)null; }
+            get { return (this.Entity != null) ? this.Entity.IsLanded : null; }
             set
             {
                 if (this.Entity != null)
@@ -492,7 +492,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LandingDate
         {
-            get { return (this.Entity != null) ? this.Entity.LandingDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.LandingDate : null; }
             set
             {
                 if (this.Entity != null)

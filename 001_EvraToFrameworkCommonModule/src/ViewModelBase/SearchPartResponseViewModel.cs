@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // Lifted comparison: if either value is null the result is false. For example,
             // required 4.5 with ROB 4 gives true.
-            IsQuantityRequiredGreaterThanROB = QuantityRequired > (float?)QuantityROB;
+            IsQuantityRequiredGreaterThanROB = QuantityRequired > QuantityROB;
 
             _isTotalAllocatedQuantityGreaterThanROB = TotalBlockedQuantity > QuantityROB;
             RaisePropertyChanged(() => IsTotalAllocatedQuantityGreaterThanROB);
@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseQuantityValueChanged();
             // Flag and cost are recomputed on every change to the required quantity. Listeners are
             // notified first, through QuantityValueChanged.
-            IsQuantityRequiredGreaterThanROB = QuantityRequired > (float?)QuantityROB;
+            IsQuantityRequiredGreaterThanROB = QuantityRequired > QuantityROB;
             CalculateTotalCost();
 
 
@@ -881,7 +881,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var UserMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem();
                 UserMenuItem.UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel;
                 UserMenuItem.Identifier = VesselId;
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, UserMenuItem, VesselInventoryId, (string)null, null, true);
+                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, UserMenuItem, VesselInventoryId, null, null, true);
             }
         }
         partial void OnQuantityUsedChanged();

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? FromDate
         {
-            get { return Entity != null ? Entity.FromDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.FromDate : null; }
             set
             {
                 if (Entity != null)
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ToDate
         {
-            get { return Entity != null ? Entity.ToDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ToDate : null; }
             set
             {
                 if (Entity != null)
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public DateTime? ClosedDate
         {
-            get { return Entity != null ? Entity.ClosedDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ClosedDate : null; }
             set
             {
                 if (Entity != null)
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? AttachmentCount
         {
-            get { return Entity != null ? Entity.AttachmentCount : (int?)null; }
+            get { return Entity != null ? Entity.AttachmentCount : null; }
             set
             {
                 if (Entity != null)

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// default member.
         /// </summary>
         public OrderMemoTypeEnum? Category {
-            get { return (this.Entity != null) ? this.Entity.Category : (OrderMemoTypeEnum?)null; }
+            get { return (this.Entity != null) ? this.Entity.Category : null; }
             set
             {
                 if (this.Entity != null)

@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.FromDate : (DateTime?)null;
+                return Entity != null ? Entity.FromDate : null;
             }
             set
             {
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ToDate : (DateTime?)null;
+                return Entity != null ? Entity.ToDate : null;
             }
             set
             {
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StartLatitudeDeg : (decimal?)null;
+                return Entity != null ? Entity.StartLatitudeDeg : null;
             }
             set
             {
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StartLatitudeMin : (decimal?)null;
+                return Entity != null ? Entity.StartLatitudeMin : null;
             }
             set
             {
@@ -230,7 +230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EndLatitudeDeg : (decimal?)null;
+                return Entity != null ? Entity.EndLatitudeDeg : null;
             }
             set
             {
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EndLatitudeMin : (decimal?)null;
+                return Entity != null ? Entity.EndLatitudeMin : null;
             }
             set
             {
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StartLongitudeDeg : (decimal?)null;
+                return Entity != null ? Entity.StartLongitudeDeg : null;
             }
             set
             {
@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StartLongitudeMin : (decimal?)null;
+                return Entity != null ? Entity.StartLongitudeMin : null;
             }
             set
             {
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EndLongitudeDeg : (decimal?)null;
+                return Entity != null ? Entity.EndLongitudeDeg : null;
             }
             set
             {
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EndLongitudeMin : (decimal?)null;
+                return Entity != null ? Entity.EndLongitudeMin : null;
             }
             set
             {
@@ -530,7 +530,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsDirectlyOverboard : (bool?)null;
+                return Entity != null ? Entity.IsDirectlyOverboard : null;
             }
             set
             {
@@ -592,7 +592,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DistanceFromNearestCoast : (decimal?)null;
+                return Entity != null ? Entity.DistanceFromNearestCoast : null;
             }
             set
             {
@@ -653,7 +653,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ShipSpeed : (decimal?)null;
+                return Entity != null ? Entity.ShipSpeed : null;
             }
             set
             {
@@ -673,7 +673,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsApproveDischargeRate : (bool?)null;
+                return Entity != null ? Entity.IsApproveDischargeRate : null;
             }
             set
             {
@@ -693,7 +693,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DischargeQuantity : (decimal?)null;
+                return Entity != null ? Entity.DischargeQuantity : null;
             }
             set
             {

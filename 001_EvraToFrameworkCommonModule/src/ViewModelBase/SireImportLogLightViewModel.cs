@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // Without a wrapped entity the date reads as null, not as default(DateTime).
-                return Entity != null ? Entity.InspectionDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.InspectionDate : null;
             }
             set
             {
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.UpdatedOn : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.UpdatedOn : null;
             }
             set
             {

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.InspectionDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.InspectionDate : null;
             }
             set
             {

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The cast throws InvalidCastException if the wrapped entity is not a
                 // SireImportLogLight. A cast is used on every get and set.
-                return Entity != null ? ((SireImportLogLight)Entity).InspectionDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.InspectionDate : null;
             }
             set
             {
@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The cast is repeated in the comparison, so the dirty flag is set only after
                     // the entity has proven castable.
-                    if (!object.Equals(((SireImportLogLight)Entity).InspectionDate, value))
+                    if (!object.Equals(Entity.InspectionDate, value))
                     {
-                        ((SireImportLogLight)Entity).InspectionDate = value;
+                        Entity.InspectionDate = value;
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.InspectionDate);				
@@ -44,15 +44,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Reads through the same cast as InspectionDate. Null is returned only when no
                 // entity is wrapped.
-                return Entity != null ? ((SireImportLogLight)Entity).UpdatedOn : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.UpdatedOn : null;
             }
             set
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(((SireImportLogLight)Entity).UpdatedOn, value))
+                    if (!object.Equals(Entity.UpdatedOn, value))
                     {
-                        ((SireImportLogLight)Entity).UpdatedOn = value;
+                        Entity.UpdatedOn = value;
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.UpdatedOn);				

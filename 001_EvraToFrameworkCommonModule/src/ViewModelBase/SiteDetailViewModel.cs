@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsFileSync
         {
-            get { return Entity != null ? Entity.IsFileSync : (bool?)null; }
+            get { return Entity != null ? Entity.IsFileSync : null; }
             set
             {
                 if (Entity != null)
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsProfileActive
         {
-            get { return Entity != null ? Entity.IsProfileActive : (bool?)null; }
+            get { return Entity != null ? Entity.IsProfileActive : null; }
             set
             {
                 if (Entity != null)

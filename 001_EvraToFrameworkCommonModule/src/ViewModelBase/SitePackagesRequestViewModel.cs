@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? DisplayPackageNumber
         {
-            get { return Entity != null ? Entity.DisplayPackageNumber : (int?)null; }
+            get { return Entity != null ? Entity.DisplayPackageNumber : null; }
             set
             {
                 if (Entity != null)

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsCritical : (Nullable<bool>)null;
+                return Entity != null ? Entity.IsCritical : null;
             }
             set
             {
@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsTechnicalCritical : (Nullable<bool>)null;
+                return Entity != null ? Entity.IsTechnicalCritical : null;
             }
             set
             {
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsOperationalCritical : (Nullable<bool>)null;
+                return Entity != null ? Entity.IsOperationalCritical : null;
             }
             set
             {
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EstimatedCost : (Nullable<decimal>)null;
+                return Entity != null ? Entity.EstimatedCost : null;
             }
             set
             {
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LastPurchaseDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.LastPurchaseDate : null;
             }
             set
             {
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.LastPurchaseCost : (Nullable<decimal>)null;
+                return Entity != null ? Entity.LastPurchaseCost : null;
             }
             set
             {
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.AverageCost : (Nullable<decimal>)null;
+                return Entity != null ? Entity.AverageCost : null;
             }
             set
             {
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Weight : (Nullable<decimal>)null;
+                return Entity != null ? Entity.Weight : null;
             }
             set
             {
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Volume : (Nullable<decimal>)null;
+                return Entity != null ? Entity.Volume : null;
             }
             set
             {
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ShelfLifeDuration : (Nullable<int>)null;
+                return Entity != null ? Entity.ShelfLifeDuration : null;
             }
             set
             {

@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.ExpiryDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.ExpiryDate : null;
             }
             set
             {

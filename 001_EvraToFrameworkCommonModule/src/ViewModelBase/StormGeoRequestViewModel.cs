@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.StartDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.StartDate : null;
             }
             set
             {
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.EndDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.EndDate : null;
             }
             set
             {

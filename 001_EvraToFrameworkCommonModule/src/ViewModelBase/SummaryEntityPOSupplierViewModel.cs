@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? DateAuthorised
         {
-            get { return (this.Entity != null) ? this.Entity.DateAuthorised : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.DateAuthorised : null; }
             set
             {
                 if (this.Entity != null)
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ConfirmationDate
         {
-            get { return (this.Entity != null) ? this.Entity.ConfirmationDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.ConfirmationDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? PurchaseOrderChasedDate
         {
-            get { return (this.Entity != null) ? this.Entity.PurchaseOrderChasedDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.PurchaseOrderChasedDate : null; }
             set
             {
                 if (this.Entity != null)
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? InvoiceChasedDate
         {
-            get { return (this.Entity != null) ? this.Entity.InvoiceChasedDate : (DateTime?)null; }
+            get { return (this.Entity != null) ? this.Entity.InvoiceChasedDate : null; }
             set
             {
                 if (this.Entity != null)

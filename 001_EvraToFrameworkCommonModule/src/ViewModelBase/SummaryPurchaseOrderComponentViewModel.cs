@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.ComponentId : (string)null;
+				return Entity != null ? Entity.ComponentId : null;
 			}
 			set
 			{
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.ComponentName : (string)null;
+				return Entity != null ? Entity.ComponentName : null;
 			}
 			set
 			{
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.Maker : (string)null;
+				return Entity != null ? Entity.Maker : null;
 			}
 			set
 			{
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.Serial : (string)null;
+				return Entity != null ? Entity.Serial : null;
 			}
 			set
 			{
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.Type : (string)null;
+				return Entity != null ? Entity.Type : null;
 			}
 			set
 			{
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.Designer : (string)null;
+				return Entity != null ? Entity.Designer : null;
 			}
 			set
 			{
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.EquipCategoryName : (string)null;
+				return Entity != null ? Entity.EquipCategoryName : null;
 			}
 			set
 			{

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.SupplierReference : (string)null;
+				return Entity != null ? Entity.SupplierReference : null;
 			}
 			set
 			{
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.Currency : (string)null;
+				return Entity != null ? Entity.Currency : null;
 			}
 			set
 			{
@@ -253,7 +253,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.LastPOCurrencyChangeLog : (string)null;
+				return Entity != null ? Entity.LastPOCurrencyChangeLog : null;
 			}
 			set
 			{

@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.PortName : (string)null;
+				return Entity != null ? Entity.PortName : null;
 			}
 			set
 			{
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.ItsId : (string)null;
+				return Entity != null ? Entity.ItsId : null;
 			}
 			set
 			{
@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.ItsCode : (string)null;
+				return Entity != null ? Entity.ItsCode : null;
 			}
 			set
 			{
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.ProjectDescription : (string)null;
+				return Entity != null ? Entity.ProjectDescription : null;
 			}
 			set
 			{
@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.PatIdPriorityReason : (string)null;
+				return Entity != null ? Entity.PatIdPriorityReason : null;
 			}
 			set
 			{
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.PriorityReasonShortCode : (string)null;
+				return Entity != null ? Entity.PriorityReasonShortCode : null;
 			}
 			set
 			{
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.PriorityReasonDescription : (string)null;
+				return Entity != null ? Entity.PriorityReasonDescription : null;
 			}
 			set
 			{
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get
 			{
-				return Entity != null ? Entity.PriorityJustification : (string)null;
+				return Entity != null ? Entity.PriorityJustification : null;
 			}
 			set
 			{

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public int? SiteId
         {
-            get { return Entity != null ? Entity.SiteId : (int?)null; }
+            get { return Entity != null ? Entity.SiteId : null; }
             set
             {
                 if (Entity != null)
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? SupportIssueId
         {
-            get { return Entity != null ? Entity.SupportIssueId : (int?)null; }
+            get { return Entity != null ? Entity.SupportIssueId : null; }
             set
             {
                 if (Entity != null)
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? SupportIssueTypeId
         {
-            get { return Entity != null ? Entity.SupportIssueTypeId : (int?)null; }
+            get { return Entity != null ? Entity.SupportIssueTypeId : null; }
             set
             {
                 if (Entity != null)
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public int? IssueCategoryId
         {
-            get { return Entity != null ? Entity.IssueCategoryId : (int?)null; }
+            get { return Entity != null ? Entity.IssueCategoryId : null; }
             set
             {
                 if (Entity != null)
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsResolved
         {
-            get { return Entity != null ? Entity.IsResolved : (bool?)null; }
+            get { return Entity != null ? Entity.IsResolved : null; }
             set
             {
                 if (Entity != null)
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? FromDate
         {
-            get { return Entity != null ? Entity.FromDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.FromDate : null; }
             set
             {
                 if (Entity != null)
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ToDate
         {
-            get { return Entity != null ? Entity.ToDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ToDate : null; }
             set
             {
                 if (Entity != null)

@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? ChangedOn
         {
-            get { return Entity != null ? Entity.ChangedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.ChangedOn : null; }
             set
             {
                 if (Entity != null)

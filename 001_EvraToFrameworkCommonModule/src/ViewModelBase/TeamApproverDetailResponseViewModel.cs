@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     CrewWorkingListViewModel crew = new CrewWorkingListViewModel(NavigationContext, false) { CrewId = this.CrewId, CrewForeName = this.FirstName, CrewSurName = this.LastName };
                     // A null navigation context is passed here on purpose; the summary is given
                     // the crew id directly and is not tied to this screen's context.
-                    this.VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(crew, this.CrewId, (INavigationContext)null, false);
+                    this.VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(crew, this.CrewId, null, false);
                 }
                 else
                 {

@@ -549,7 +549,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (Set(() => SelectedRisk, ref _selectedRisk, value) && !_initialising)
                 {
                     JarRisk = value != null ? value.RAT_ID : null;
-                    JarRiskCount = value != null ? value.RAT_Risk : (int?)null;
+                    JarRiskCount = value != null ? value.RAT_Risk : null;
                     JarRiskDescription = value != null ? value.RAT_Description : null;
                 }
             }

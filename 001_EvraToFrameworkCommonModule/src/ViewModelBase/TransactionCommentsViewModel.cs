@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.IsDeleted : (Nullable<bool>)null;
+                return Entity != null ? Entity.IsDeleted : null;
             }
             set
             {
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.Status : (Nullable<WorkAndRestStatus>)null;
+                return Entity != null ? Entity.Status : null;
             }
             set
             {

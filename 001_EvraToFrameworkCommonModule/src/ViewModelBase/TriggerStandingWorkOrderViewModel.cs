@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity != null ? Entity.DueDate : (Nullable<System.DateTime>)null;
+                return Entity != null ? Entity.DueDate : null;
             }
             set
             {

@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Maps the Yes and No radio pair to a nullable flag. Yes wins if both are set, and
             // neither set gives null, meaning unanswered.
-            IsRelevantClassStatusChanged = IsRelevantClassStatusChangedYes ? true : IsRelevantClassStatusChangedNo ? false : (bool?)null;
+            IsRelevantClassStatusChanged = IsRelevantClassStatusChangedYes ? true : IsRelevantClassStatusChangedNo ? false : null;
         }
 
         public void CreateCOCValidations()

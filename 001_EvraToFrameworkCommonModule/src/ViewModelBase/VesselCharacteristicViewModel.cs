@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.DailyFuelConsumption;
+                return this.Entity == null ? null : this.Entity.DailyFuelConsumption;
             }
             set
             {
@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.DailyFuelConsumption = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.DailyFuelConsumption));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.DailyFuelConsumption);
                 }
             }
         }
@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.EngineRpm;
+                return this.Entity == null ? null : this.Entity.EngineRpm;
             }
             set
             {
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.EngineRpm = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.EngineRpm));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.EngineRpm);
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<byte>) null : this.Entity.IsAlcoholProhibited;
+                return this.Entity == null ? null : this.Entity.IsAlcoholProhibited;
             }
             set
             {
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IsAlcoholProhibited = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<byte>>((System.Linq.Expressions.Expression<Func<Nullable<byte>>>) (() => this.IsAlcoholProhibited));
+                    this.RaisePropertyChanged<Nullable<byte>>(() => this.IsAlcoholProhibited);
                 }
             }
         }
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<bool>) null : this._alcoholProhibited;
+                return this.Entity == null ? null : this._alcoholProhibited;
             }
             set
             {
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this._alcoholProhibited = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<bool>>((System.Linq.Expressions.Expression<Func<Nullable<bool>>>) (() => this.AlcoholProhibited));
+                    this.RaisePropertyChanged<Nullable<bool>>(() => this.AlcoholProhibited);
                 }
             }
         }
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.MainEnginePower;
+                return this.Entity == null ? null : this.Entity.MainEnginePower;
             }
             set
             {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.MainEnginePower = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.MainEnginePower));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.MainEnginePower);
                 }
             }
         }
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.NoOfEngines;
+                return this.Entity == null ? null : this.Entity.NoOfEngines;
             }
             set
             {
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.NoOfEngines = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.NoOfEngines));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.NoOfEngines);
                 }
             }
         }
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.ServiceSpeed;
+                return this.Entity == null ? null : this.Entity.ServiceSpeed;
             }
             set
             {
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.ServiceSpeed = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.ServiceSpeed));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.ServiceSpeed);
                 }
             }
         }
@@ -169,7 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<bool>) null : this.Entity.Umsfitted;
+                return this.Entity == null ? null : this.Entity.Umsfitted;
             }
             set
             {
@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.Umsfitted = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<bool>>((System.Linq.Expressions.Expression<Func<Nullable<bool>>>) (() => this.Umsfitted));
+                    this.RaisePropertyChanged<Nullable<bool>>(() => this.Umsfitted);
                 }
             }
         }
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<bool>) null : this.Entity.UmsWorking;
+                return this.Entity == null ? null : this.Entity.UmsWorking;
             }
             set
             {
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.UmsWorking = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<bool>>((System.Linq.Expressions.Expression<Func<Nullable<bool>>>) (() => this.UmsWorking));
+                    this.RaisePropertyChanged<Nullable<bool>>(() => this.UmsWorking);
                 }
             }
         }
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<decimal>) null : this.Entity.NewDailyFuelConsump;
+                return this.Entity == null ? null : this.Entity.NewDailyFuelConsump;
             }
             set
             {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.NewDailyFuelConsump = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<decimal>>((System.Linq.Expressions.Expression<Func<Nullable<decimal>>>) (() => this.NewDailyFuelConsump));
+                    this.RaisePropertyChanged<Nullable<decimal>>(() => this.NewDailyFuelConsump);
                 }
             }
         }
@@ -236,7 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnInitialised()
         {
             if (this.Entity != null && this.Entity.IsAlcoholProhibited.HasValue)
-                this.AlcoholProhibited = new Nullable<bool>((int) this.Entity.IsAlcoholProhibited.Value == 1);
+                this.AlcoholProhibited = new Nullable<bool>(Entity.IsAlcoholProhibited.Value == 1);
             if (this.Entity != null && this.Entity.MmcId != null)
                 this._mmcId = this.Entity.MmcId;
             this.CreateValidations();
@@ -244,14 +244,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void CreateValidations()
         {
-            this.AddPropertyValidation<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.NoOfEngines), (Func<string>) (() =>
+            this.AddPropertyValidation<Nullable<int>>(() => this.NoOfEngines, () =>
             {
                 // A null value passes. Only values above 4 fail.
                 if (!this.NoOfEngines.HasValue || !this.NoOfEngines.HasValue || this.NoOfEngines.Value <= 4)
                     return string.Empty;
                 return "No. of engines cannot be greater than 4.";
-            }));
-            this.AddPropertyValidation<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.EngineRpm), (Func<string>) (() =>
+            });
+            this.AddPropertyValidation<Nullable<int>>(() => this.EngineRpm, () =>
             {
                 string rpmError = "Engine RPM must be 1200/engine.";
                 string engineError = "No. of engines cannot be greater than 4.";
@@ -264,15 +264,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (this.EngineRpm.HasValue && !this.NoOfEngines.HasValue)
                     return engineError;
                 return string.Empty;
-            }));
-            this.AddPropertyValidation<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.MainEnginePower), (Func<string>) (() =>
+            });
+            this.AddPropertyValidation<Nullable<int>>(() => this.MainEnginePower, () =>
             {
                 // A null value passes. Any other value must fall within 1 to 101640, both ends
                 // included.
                 if (!this.MainEnginePower.HasValue || !this.MainEnginePower.HasValue || this.MainEnginePower.Value >= 1 && this.MainEnginePower.Value <= 101640)
                     return string.Empty;
                 return "Main engine power should be between 1 and 101640.";
-            }));
+            });
         }
 
         #endregion

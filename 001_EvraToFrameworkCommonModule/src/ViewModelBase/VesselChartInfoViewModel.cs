@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // A missing entity reads as null, so a blank binding may mean either "no entity"
                 // or "no vessel name".
-                return Entity == null ? (string)null : this.Entity.VesselName;
+                return Entity == null ? null : this.Entity.VesselName;
             }
             set
             {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ChartName;
+                return Entity == null ? null : this.Entity.ChartName;
             }
             set
             {
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ClientChartName;
+                return Entity == null ? null : this.Entity.ClientChartName;
             }
             set
             {
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ChartId;
+                return Entity == null ? null : this.Entity.ChartId;
             }
             set
             {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ClientChartId;
+                return Entity == null ? null : this.Entity.ClientChartId;
             }
             set
             {
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.CoyId;
+                return Entity == null ? null : this.Entity.CoyId;
             }
             set
             {
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (DateTime?)null : this.Entity.CoyFinancialYearStart;
+                return Entity == null ? null : this.Entity.CoyFinancialYearStart;
             }
             set
             {
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ChartHeaderId;
+                return Entity == null ? null : this.Entity.ChartHeaderId;
             }
             set
             {

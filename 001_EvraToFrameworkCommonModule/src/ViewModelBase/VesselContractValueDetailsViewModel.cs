@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<bool>) null : this.Entity.IsVpvDelete;
+                return this.Entity == null ? null : this.Entity.IsVpvDelete;
             }
             set
             {
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.IsVpvDelete = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<bool>>((System.Linq.Expressions.Expression<Func<Nullable<bool>>>) (() => this.IsVpvDelete));
+                    this.RaisePropertyChanged<Nullable<bool>>(() => this.IsVpvDelete);
                 }
             }
         }
@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<decimal>) null : this.Entity.VpvAmount;
+                return this.Entity == null ? null : this.Entity.VpvAmount;
             }
             set
             {
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VpvAmount = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<decimal>>((System.Linq.Expressions.Expression<Func<Nullable<decimal>>>) (() => this.VpvAmount));
+                    this.RaisePropertyChanged<Nullable<decimal>>(() => this.VpvAmount);
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.VpvYear;
+                return this.Entity == null ? null : this.Entity.VpvYear;
             }
             set
             {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.VpvYear = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.VpvYear));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.VpvYear);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void AddValidation()
         {
-            this.AddPropertyValidation<Nullable<decimal>>((System.Linq.Expressions.Expression<Func<Nullable<decimal>>>) (() => this.VpvAmount), (Func<string>) (() =>
+            this.AddPropertyValidation<Nullable<decimal>>(() => this.VpvAmount, () =>
             {
                 Nullable<decimal> vpvAmount = this.VpvAmount;
                 // Passes only when the amount has a value above zero. A null amount, zero or a
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         return string.Empty;
                 }
                 return "Contract amount should be greater than zero.";
-            }));
+            });
         }
 
         #endregion

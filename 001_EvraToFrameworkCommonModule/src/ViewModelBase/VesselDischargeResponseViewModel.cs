@@ -129,15 +129,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public double? SludgePercentage
         {
-            get { return SludgePercent == null ? (double?)null : (double)SludgePercent; }
+            get { return SludgePercent == null ? null : (double)SludgePercent; }
         }
         public double? BilgeWaterPercentage
         {
-            get { return BilgePercent == null ? (double?)null : (double)BilgePercent; }
+            get { return BilgePercent == null ? null : (double)BilgePercent; }
         }
         public double? SlopsPercentage
         {
-            get { return SlopPercent == null ? (double?)null : (double)SlopPercent; }
+            get { return SlopPercent == null ? null : (double)SlopPercent; }
         }
         #endregion
 
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         ValueDate = entity.VerificationDate,
                         ValueDateFormated = entity.VerificationDate?.ToString("dd MMM yyyy"),
-                        ValueData = setInactiveLogbookCount( (EnvironmentLogbookStatisticResponse)entity),
+                        ValueData = setInactiveLogbookCount(entity),
                         EnvCommandData = ActionMethod,
                         Description = entity.LogbookTypeHeader,
                         Type = type,
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     return new EnvironmentLandingPageDetails
                     {
-                        ValueData=setInactiveLogbookCount( (EnvironmentLogbookStatisticResponse)entity),
+                        ValueData=setInactiveLogbookCount(entity),
                         Description = entity.LogbookTypeHeader,
                         EnvCommandData = ActionMethod,
                         Type = type,
@@ -602,7 +602,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             LatestSeempDetails = Entity != null && Entity.SeempHeaderDetail != null && Entity.SeempHeaderDetail.Any() ? new List<SEEMPDetailResponseViewModel> { new SEEMPDetailResponseViewModel(Entity.SeempHeaderDetail.FirstOrDefault(), NavigationContext, false){Paramters=Paramters} } : new List<SEEMPDetailResponseViewModel>();
             PreviousSeempDetails = Entity != null && Entity.SeempHeaderDetail != null && Entity.SeempHeaderDetail.Count() > 1 ? new List<SEEMPDetailResponseViewModel> { new SEEMPDetailResponseViewModel(Entity.SeempHeaderDetail.LastOrDefault(), NavigationContext, false) } : null;
             // Falls back to false, not null, when there are no logbook records.
-            IsElectronicLogbookActivated = Entity != null && Entity.LogbookDetail != null && Entity.LogbookDetail.Any() ? (bool?)Entity.LogbookDetail.FirstOrDefault().IsElectronicLogbookActivated : false;
+            IsElectronicLogbookActivated = Entity != null && Entity.LogbookDetail != null && Entity.LogbookDetail.Any() ? Entity.LogbookDetail.FirstOrDefault().IsElectronicLogbookActivated : false;
             ActivationMessage = Entity != null && Entity.LogbookDetail != null && Entity.LogbookDetail.Any() ? Entity.LogbookDetail.FirstOrDefault().ActivationMessage : null;
             ActivationDescription = Entity != null && Entity.LogbookDetail != null && Entity.LogbookDetail.Any() ? Entity.LogbookDetail.FirstOrDefault().ActivationDescription : null;
 

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return this.Entity == null ? (Nullable<int>) null : this.Entity.AverageComplement;
+                return this.Entity == null ? null : this.Entity.AverageComplement;
             }
             set
             {
@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.AverageComplement = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.AverageComplement));
+                    this.RaisePropertyChanged<Nullable<int>>(() => this.AverageComplement);
                 }
             }
         }

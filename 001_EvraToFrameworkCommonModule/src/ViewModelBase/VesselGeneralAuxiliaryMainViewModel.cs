@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (byte?)null : this.Entity.Active;
+                return Entity == null ? null : this.Entity.Active;
             }
             set
             {
@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.AuxId;
+                return Entity == null ? null : this.Entity.AuxId;
             }
             set
             {
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.CodeType;
+                return Entity == null ? null : this.Entity.CodeType;
             }
             set
             {
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.Description;
+                return Entity == null ? null : this.Entity.Description;
             }
             set
             {
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.Notes;
+                return Entity == null ? null : this.Entity.Notes;
             }
             set
             {
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (string)null : this.Entity.ShortCode;
+                return Entity == null ? null : this.Entity.ShortCode;
             }
             set
             {
@@ -178,13 +178,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Lifted comparison: a null Active gives null != 0, which is true. So an unset
                 // flag, or no entity, reads as active. Only a stored 0 reads as inactive.
-                return (int?)this.Active != 0;
+                return Active != 0;
             }
             set
             {
                 // Writes exactly 1 or 0, never null. Once the box is toggled, an unset flag
                 // becomes explicit.
-                Active = (value == true) ? (byte?)1 : (byte?)0;
+                Active = (value == true) ? 1 : (byte?)0;
             }
         }
 

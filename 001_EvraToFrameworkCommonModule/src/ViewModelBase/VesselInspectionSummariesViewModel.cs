@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? VesselBuilt
         {
-            get { return Entity == null ? (DateTime?)null : Entity.VesselBuilt; }
+            get { return Entity == null ? null : Entity.VesselBuilt; }
             set
             {
                 if (Entity != null)

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (VesselInvoiceHeaderMemoMainTypes.FromUser)null : this.Entity.FromUser;
+                return Entity == null ? null : this.Entity.FromUser;
             }
             set
             {
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.InvId;
+				                return Entity == null ? null : this.Entity.InvId;
 				            }
 				            set
 				            {
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (VesselInvoiceHeaderMemoMainTypes.MemoNoteType)null : this.Entity.MemoNoteType;
+                return Entity == null ? null : this.Entity.MemoNoteType;
             }
             set
             {
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.MntId;
+				                return Entity == null ? null : this.Entity.MntId;
 				            }
 				            set
 				            {
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (VesselInvoiceHeaderMemoMainTypes.ToUser)null : this.Entity.ToUser;
+                return Entity == null ? null : this.Entity.ToUser;
             }
             set
             {
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (DateTime)default(DateTime) : this.Entity.VhmDateEntered;
+				                return Entity == null ? default : this.Entity.VhmDateEntered;
 				            }
 				            set
 				            {
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.VhmFromUserId;
+				                return Entity == null ? null : this.Entity.VhmFromUserId;
 				            }
 				            set
 				            {
@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.VhmId;
+				                return Entity == null ? null : this.Entity.VhmId;
 				            }
 				            set
 				            {
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.VhmMessage;
+				                return Entity == null ? null : this.Entity.VhmMessage;
 				            }
 				            set
 				            {
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (bool?)null : this.Entity.VhmReplied;
+				                return Entity == null ? null : this.Entity.VhmReplied;
 				            }
 				            set
 				            {
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.VhmTitle;
+				                return Entity == null ? null : this.Entity.VhmTitle;
 				            }
 				            set
 				            {
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				        {
 				            get
 				            {
-				                return Entity == null ? (string)null : this.Entity.VhmToUserId;
+				                return Entity == null ? null : this.Entity.VhmToUserId;
 				            }
 				            set
 				            {

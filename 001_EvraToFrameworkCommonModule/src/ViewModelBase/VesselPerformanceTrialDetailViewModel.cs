@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast to decimal? is needed so both branches of the conditional have the same
             // type.
-            get { return Entity == null ? (decimal?)null : Entity.SeaWaterTemperature; }
+            get { return Entity == null ? null : Entity.SeaWaterTemperature; }
             set
             {
                 if (Entity != null)
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SeaWaterDepth
         {
-            get { return Entity == null ? (decimal?)null : Entity.SeaWaterDepth; }
+            get { return Entity == null ? null : Entity.SeaWaterDepth; }
             set
             {
                 if (Entity != null)
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? SeaWaterSpecificGravity
         {
-            get { return Entity == null ? (decimal?)null : Entity.SeaWaterSpecificGravity; }
+            get { return Entity == null ? null : Entity.SeaWaterSpecificGravity; }
             set
             {
                 if (Entity != null)
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? Displacement
         {
-            get { return Entity == null ? (decimal?)null : Entity.Displacement; }
+            get { return Entity == null ? null : Entity.Displacement; }
             set
             {
                 if (Entity != null)
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? PropellerImmersion
         {
-            get { return Entity == null ? (decimal?)null : Entity.PropellerImmersion; }
+            get { return Entity == null ? null : Entity.PropellerImmersion; }
             set
             {
                 if (Entity != null)
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? AirTemperature
         {
-            get { return Entity == null ? (decimal?)null : Entity.AirTemperature; }
+            get { return Entity == null ? null : Entity.AirTemperature; }
             set
             {
                 if (Entity != null)
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? EngineRoomTemperature
         {
-            get { return Entity == null ? (decimal?)null : Entity.EngineRoomTemperature; }
+            get { return Entity == null ? null : Entity.EngineRoomTemperature; }
             set
             {
                 if (Entity != null)
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public decimal? FOTemperature
         {
-            get { return Entity == null ? (decimal?)null : Entity.FOTemperature; }
+            get { return Entity == null ? null : Entity.FOTemperature; }
             set
             {
                 if (Entity != null)
@@ -258,7 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? COTemperature
         {
-            get { return Entity == null ? (decimal?)null : Entity.COTemperature; }
+            get { return Entity == null ? null : Entity.COTemperature; }
             set
             {
                 if (Entity != null)
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? FOViscosity
         {
-            get { return Entity == null ? (decimal?)null : Entity.FOViscosity; }
+            get { return Entity == null ? null : Entity.FOViscosity; }
             set
             {
                 if (Entity != null)
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? COViscosity
         {
-            get { return Entity == null ? (decimal?)null : Entity.COViscosity; }
+            get { return Entity == null ? null : Entity.COViscosity; }
             set
             {
                 if (Entity != null)

@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? MangagementStart
         {
-            get { return Entity != null ? Entity.MangagementStart : (DateTime?)null; }
+            get { return Entity != null ? Entity.MangagementStart : null; }
             set
             {
                 if (Entity != null)
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? MangagementEnd
         {
-            get { return Entity != null ? Entity.MangagementEnd : (DateTime?)null; }
+            get { return Entity != null ? Entity.MangagementEnd : null; }
             set
             {
                 if (Entity != null)
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? VesselBuiltDate
         {
-            get { return Entity != null ? Entity.VesselBuiltDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.VesselBuiltDate : null; }
             set
             {
                 if (Entity != null)
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? LatestVersionInstalledDate
         {
-            get { return Entity != null ? Entity.LatestVersionInstalledDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.LatestVersionInstalledDate : null; }
             set
             {
                 if (Entity != null)
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? ComponentDualModeApplicable
         {
-            get { return Entity != null ? Entity.ComponentDualModeApplicable : (bool?)null; }
+            get { return Entity != null ? Entity.ComponentDualModeApplicable : null; }
             set
             {
                 if (Entity != null)
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? IsIceClass
         {
-            get { return Entity != null ? Entity.IsIceClass : (bool?)null; }
+            get { return Entity != null ? Entity.IsIceClass : null; }
             set
             {
                 if (Entity != null)

@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? LastServiceDate
         {
-            get { return Entity != null ? Entity.LastServiceDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.LastServiceDate : null; }
             set
             {
                 if (Entity != null)
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? ReceivedDate
         {
-            get { return Entity != null ? Entity.ReceivedDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ReceivedDate : null; }
             set
             {
                 if (Entity != null)
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool? CertificateReceived
         {
-            get { return Entity != null ? Entity.CertificateReceived : (bool?)null; }
+            get { return Entity != null ? Entity.CertificateReceived : null; }
             set
             {
                 if (Entity != null)
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool? CertificateRequired
         {
-            get { return Entity != null ? Entity.CertificateRequired : (bool?)null; }
+            get { return Entity != null ? Entity.CertificateRequired : null; }
             set
             {
                 if (Entity != null)

@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.LowCost;
+                return Entity == null ? null : Entity.LowCost;
             }
             set
             {
@@ -415,7 +415,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.AvgCost;
+                return Entity == null ? null : Entity.AvgCost;
             }
             set
             {
@@ -434,7 +434,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.MedianCost;
+                return Entity == null ? null : Entity.MedianCost;
             }
             set
             {
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.HighCost;
+                return Entity == null ? null : Entity.HighCost;
             }
             set
             {

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// With no wrapped entity the screen sees null rather than an error, so a field can
 				// be bound before a record has been loaded.
-				return Entity != null ? Entity.VoucherId : (string) null;
+				return Entity != null ? Entity.VoucherId : null;
 			}
 
 			set
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.JournalTypeDescription : (string) null;
+				return Entity != null ? Entity.JournalTypeDescription : null;
 			}
 
 			set
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.JournalTypeId : (string) null;
+				return Entity != null ? Entity.JournalTypeId : null;
 			}
 
 			set
@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// DateEntered may hold no value, and so may the wrapper when no entity is loaded;
 				// both cases read as null.
-				return Entity != null ? Entity.DateEntered : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.DateEntered : null;
 			}
 
 			set
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.CreatedBy : (string) null;
+				return Entity != null ? Entity.CreatedBy : null;
 			}
 
 			set
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.CreatedById : (string) null;
+				return Entity != null ? Entity.CreatedById : null;
 			}
 
 			set
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.UpdatedDate : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.UpdatedDate : null;
 			}
 
 			set
@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.UpdatedBy : (string) null;
+				return Entity != null ? Entity.UpdatedBy : null;
 			}
 
 			set
@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.UserRole : (string) null;
+				return Entity != null ? Entity.UserRole : null;
 			}
 
 			set
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// The display name reads Company Id, while the other voyage wrappers label this
 				// same field Coy Id.
-				return Entity != null ? Entity.CoyId : (string) null;
+				return Entity != null ? Entity.CoyId : null;
 			}
 
 			set
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VesselName : (string) null;
+				return Entity != null ? Entity.VesselName : null;
 			}
 
 			set
@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.AccountingCompanyName : (string) null;
+				return Entity != null ? Entity.AccountingCompanyName : null;
 			}
 
 			set
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.RejectionReason : (string) null;
+				return Entity != null ? Entity.RejectionReason : null;
 			}
 
 			set

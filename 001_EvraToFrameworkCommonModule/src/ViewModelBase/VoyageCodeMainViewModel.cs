@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// With no entity loaded the screen sees null; checkVoyageCode treats a null or
 				// blank company as not valid.
-				return Entity != null ? Entity.CoyId : (string) null;
+				return Entity != null ? Entity.CoyId : null;
 			}
 
 			set
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyCharter : (string) null;
+				return Entity != null ? Entity.VoyCharter : null;
 			}
 
 			set
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyClosed : (string) null;
+				return Entity != null ? Entity.VoyClosed : null;
 			}
 
 			set
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyCompleted : (string) null;
+				return Entity != null ? Entity.VoyCompleted : null;
 			}
 
 			set
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyDateEnd : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.VoyDateEnd : null;
 			}
 
 			set
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyVoyCode : (string) null;
+				return Entity != null ? Entity.VoyVoyCode : null;
 			}
 
 			set

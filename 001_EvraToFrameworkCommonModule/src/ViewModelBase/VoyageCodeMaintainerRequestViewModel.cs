@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// With no entity loaded the screen sees null, and values typed in before a request
 				// entity exists are dropped.
-				return Entity != null ? Entity.CoyId : (string) null;
+				return Entity != null ? Entity.CoyId : null;
 			}
 
 			set
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// The start date may be empty; this wrapper makes no check on it, and it places no
 				// order on the start and end dates.
-				return Entity != null ? Entity.StartDate : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.StartDate : null;
 			}
 
 			set
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.EndDate : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.EndDate : null;
 			}
 
 			set
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyCode : (string) null;
+				return Entity != null ? Entity.VoyCode : null;
 			}
 
 			set

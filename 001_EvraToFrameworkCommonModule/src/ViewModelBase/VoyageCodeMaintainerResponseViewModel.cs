@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get 
 			{
 				// With no entity loaded the screen sees null instead of an error.
-				return Entity != null ? Entity.VoyCodes : (string) null;
+				return Entity != null ? Entity.VoyCodes : null;
 			}
 
 			set
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// Unlike the start date, the end date may be empty, which allows a result to carry
 				// no end date.
-				return Entity != null ? Entity.VoyEndDate : (Nullable<System.DateTime>) null;
+				return Entity != null ? Entity.VoyEndDate : null;
 			}
 
 			set
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyType : (string) null;
+				return Entity != null ? Entity.VoyType : null;
 			}
 
 			set
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyCompleted : (string) null;
+				return Entity != null ? Entity.VoyCompleted : null;
 			}
 
 			set
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyClosed : (string) null;
+				return Entity != null ? Entity.VoyClosed : null;
 			}
 
 			set

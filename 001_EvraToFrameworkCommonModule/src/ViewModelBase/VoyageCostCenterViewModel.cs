@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get 
 			{
 				// With no entity loaded the screen sees null instead of an error.
-				return Entity != null ? Entity.ShortCode : (string) null;
+				return Entity != null ? Entity.ShortCode : null;
 			}
 
 			set
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.VoyCodes : (string) null;
+				return Entity != null ? Entity.VoyCodes : null;
 			}
 
 			set
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.CoyId : (string) null;
+				return Entity != null ? Entity.CoyId : null;
 			}
 
 			set
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.AccountID : (string) null;
+				return Entity != null ? Entity.AccountID : null;
 			}
 
 			set
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			{
 				// With no entity the original balance reads as null, the same as a balance that
 				// has no value.
-				return Entity != null ? Entity.OriginalBalance : (Nullable<decimal>) null;
+				return Entity != null ? Entity.OriginalBalance : null;
 			}
 
 			set
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.BaseBalance : (Nullable<decimal>) null;
+				return Entity != null ? Entity.BaseBalance : null;
 			}
 
 			set
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			get 
 			{
-				return Entity != null ? Entity.OriginalCurr : (string) null;
+				return Entity != null ? Entity.OriginalCurr : null;
 			}
 
 			set

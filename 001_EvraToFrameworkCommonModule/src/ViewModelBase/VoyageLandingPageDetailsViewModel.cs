@@ -1754,7 +1754,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         // Only "NN" sea passages count toward speed and consumption figures. With none present the
         // result is null rather than an exception from Average.
-        return SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN") ? default(decimal?) : (decimal?)SeaPassages.Where(x => x.PlaId == "NN").Select(x => x.SpaSpeed).Average();
+        return SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN") ? default(decimal?) : SeaPassages.Where(x => x.PlaId == "NN").Select(x => x.SpaSpeed).Average();
       }
     }
 
@@ -1764,14 +1764,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       {
         // The most recent "NN" passage by date stands for the last 24 hours. Ties keep whichever
         // one comes first after ordering.
-        return SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN") ? default(decimal?) : (decimal?)SeaPassages.Where(x => x.PlaId == "NN").OrderByDescending(o => o.SpaDate).First().SpaSpeed;
+        return SeaPassages == null || !SeaPassages.Any(x => x.PlaId == "NN") ? default(decimal?) : SeaPassages.Where(x => x.PlaId == "NN").OrderByDescending(o => o.SpaDate).First().SpaSpeed;
       }
     }
 
     private static int? ParseWindForce(string windForce)
     {
       int force;
-      return int.TryParse(windForce, out force) ? force : (int?)null;
+      return int.TryParse(windForce, out force) ? force : null;
     }
 
     public decimal? CPAdjustedAverageSpeed
@@ -2598,7 +2598,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       if (BadWeatherDetails != null)
       {
         // The items are cast to BaseViewModel so that the base Cleanup is the one called.
-        BadWeatherDetails.ForEach(obj => ((BaseViewModel)obj).Cleanup());
+        BadWeatherDetails.ForEach(obj => obj.Cleanup());
         BadWeatherDetails.Clear();
         BadWeatherDetails = null;
       }

@@ -2085,7 +2085,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (_badWeatherDetails != null)
             {
                 // The cast picks up the BaseViewModel cleanup for these rows.
-                _badWeatherDetails.ForEach(x => ((BaseViewModel)x).Cleanup());
+                _badWeatherDetails.ForEach(x => x.Cleanup());
                 _badWeatherDetails.Clear();
                 _badWeatherDetails = null;
             }

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DateTime? VoyageBeginning
         {
             // The cast gives both branches of the conditional the same nullable type.
-            get { return this.Entity is null ? (DateTime?)null : this.Entity.VoyageBeginning; }
+            get { return this.Entity is null ? null : this.Entity.VoyageBeginning; }
             set
             {
                 if (this.Entity is not null)
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? VoyageEnd
         {
-            get { return this.Entity is null ? (DateTime?)null : this.Entity.VoyageEnd; }
+            get { return this.Entity is null ? null : this.Entity.VoyageEnd; }
             set
             {
                 if (this.Entity is not null)

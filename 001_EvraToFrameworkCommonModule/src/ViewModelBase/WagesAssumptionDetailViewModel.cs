@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public decimal? Cost
         {
             // Cost stays nullable, so an empty cell stays null and is not read as zero.
-            get { return this.Entity is null ? (decimal?)null : this.Entity.Cost; }
+            get { return this.Entity is null ? null : this.Entity.Cost; }
             set
             {
                 if (this.Entity is not null)

@@ -615,7 +615,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool Filter(WarehouseOrderDetailsViewModel o)
         {
-            return o != null && ((BaseWrapper<WarehouseOrderDetails>)o).Entity != null && (ShowAll || (ShowDW && o.IsStatusDW) || (ShowSW && !o.IsStatusDW));
+            return o != null && o.Entity != null && (ShowAll || (ShowDW && o.IsStatusDW) || (ShowSW && !o.IsStatusDW));
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? ShipSpeed
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.ShipSpeed; }
+            get { return Entity == null ? null : Entity.ShipSpeed; }
             set
             {
                 if (Entity != null)
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? EndDate
         {
-            get { return Entity == null ? (Nullable<DateTime>)null : Entity.EndDate; }
+            get { return Entity == null ? null : Entity.EndDate; }
             set
             {
                 if (Entity != null)
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? EndLatitudeDeg
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.EndLatitudeDeg; }
+            get { return Entity == null ? null : Entity.EndLatitudeDeg; }
             set
             {
                 if (Entity != null)
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? EndLatitudeMin
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.EndLatitudeMin; }
+            get { return Entity == null ? null : Entity.EndLatitudeMin; }
             set
             {
                 if (Entity != null)
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? EndLongitudeDeg
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.EndLongitudeDeg; }
+            get { return Entity == null ? null : Entity.EndLongitudeDeg; }
             set
             {
                 if (Entity != null)
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? EndLongitudeMin
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.EndLongitudeMin; }
+            get { return Entity == null ? null : Entity.EndLongitudeMin; }
             set
             {
                 if (Entity != null)
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? StartLatitudeDeg
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.StartLatitudeDeg; }
+            get { return Entity == null ? null : Entity.StartLatitudeDeg; }
             set
             {
                 if (Entity != null)
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? StartLatitudeMin
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.StartLatitudeMin; }
+            get { return Entity == null ? null : Entity.StartLatitudeMin; }
             set
             {
                 if (Entity != null)
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? StartLongitudeDeg
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.StartLongitudeDeg; }
+            get { return Entity == null ? null : Entity.StartLongitudeDeg; }
             set
             {
                 if (Entity != null)
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public decimal? StartLongitudeMin
         {
-            get { return Entity == null ? (Nullable<decimal>)null : Entity.StartLongitudeMin; }
+            get { return Entity == null ? null : Entity.StartLongitudeMin; }
             set
             {
                 if (Entity != null)
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? EndOnlyDate
         {
-            get { return this.EndDate == null ? (Nullable<DateTime>)null : this.EndDate.Value.Date; }
+            get { return this.EndDate == null ? null : this.EndDate.Value.Date; }
             set { this.EndDate = value; }
         }
 
@@ -303,7 +303,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DateTime? StartOnlyDate
         {
-            get { return this.StartDateTime == null ? (Nullable<DateTime>)null : this.StartDateTime.Value.Date; }
+            get { return this.StartDateTime == null ? null : this.StartDateTime.Value.Date; }
             set { this.StartDateTime = value; }
         }
 

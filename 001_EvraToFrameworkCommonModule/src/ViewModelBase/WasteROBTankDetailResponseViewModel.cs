@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The cast to Decimal? is needed so both branches of the conditional share one
             // nullable type.
-            get => Entity == null ? (Decimal? )null : Entity.PreviousROB;
+            get => Entity == null ? null : Entity.PreviousROB;
             set
             {
                 if (Entity != null)
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? CurrentROB
         {
-            get => Entity == null ? (Decimal? )null : Entity.CurrentROB;
+            get => Entity == null ? null : Entity.CurrentROB;
             set
             {
                 if (Entity != null)
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? TankCapacity
         {
-            get => Entity == null ? (Decimal? )null : Entity.TankCapacity;
+            get => Entity == null ? null : Entity.TankCapacity;
             set
             {
                 if (Entity != null)
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // An empty string means the property is valid; a non-empty string is the message shown
             // for it.
-            AddPropertyValidation(() => CurrentROB, () => CurrentROB.HasValue && CurrentROB.Value > ((Decimal)TankCapacity.GetValueOrDefault()) ? "Current ROB cannot be greater than Tank capacity." : string.Empty);
+            AddPropertyValidation(() => CurrentROB, () => CurrentROB.HasValue && CurrentROB.Value > TankCapacity.GetValueOrDefault() ? "Current ROB cannot be greater than Tank capacity." : string.Empty);
         }
 
         public WasteROBTankDetailResponseViewModel(WasteROBTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)

@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? PreviousROB
         {
-            get => Entity == null ? (Decimal? )null : Entity.PreviousROB;
+            get => Entity == null ? null : Entity.PreviousROB;
             set
             {
                 if (Entity != null)
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? CurrentROB
         {
-            get => Entity == null ? (Decimal? )null : Entity.CurrentROB;
+            get => Entity == null ? null : Entity.CurrentROB;
             set
             {
                 if (Entity != null)
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Decimal? InitialQty
         {
-            get => Entity == null ? (Decimal? )null : Entity.InitialQty;
+            get => Entity == null ? null : Entity.InitialQty;
             set
             {
                 if (Entity != null)
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? DischargeQty
         {
-            get => Entity == null ? (Decimal? )null : Entity.DischargeQty;
+            get => Entity == null ? null : Entity.DischargeQty;
             set
             {
                 if (Entity != null)
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? FinalQty
         {
-            get => Entity == null ? (Decimal? )null : Entity.FinalQty;
+            get => Entity == null ? null : Entity.FinalQty;
             set
             {
                 if (Entity != null)
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? TankCapacity
         {
-            get => Entity == null ? (Decimal? )null : Entity.TankCapacity;
+            get => Entity == null ? null : Entity.TankCapacity;
             set
             {
                 if (Entity != null)
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         public Decimal? ToTankCapacity
         {
-            get => Entity == null ? (Decimal? )null : Entity.ToTankCapacity;
+            get => Entity == null ? null : Entity.ToTankCapacity;
             set
             {
                 if (Entity != null)
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Boolean? VtaDeleted
         {
-            get => Entity == null ? (Boolean? )null : Entity.VtaDeleted;
+            get => Entity == null ? null : Entity.VtaDeleted;
             set
             {
                 if (Entity != null)
@@ -491,16 +491,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Decimal? dischargeQty = DischargeQty;
                 // The integer factor is used as given, so a factor of 0 makes the final quantity
                 // equal the initial one.
-                Decimal factor = ((Decimal)GetQuantityCalculation());
-                Decimal? signedDischarge = dischargeQty.HasValue ? dischargeQty.GetValueOrDefault() * factor : (Decimal? )null;
-                Decimal? finalQty = initialQty.HasValue && signedDischarge.HasValue ? initialQty.GetValueOrDefault() + signedDischarge.GetValueOrDefault() : (Decimal? )null;
+                Decimal factor = GetQuantityCalculation();
+                Decimal? signedDischarge = dischargeQty.HasValue ? dischargeQty.GetValueOrDefault() * factor : null;
+                Decimal? finalQty = initialQty.HasValue && signedDischarge.HasValue ? initialQty.GetValueOrDefault() + signedDischarge.GetValueOrDefault() : null;
                 // Assigning through the property marks the entry dirty and raises the change
                 // notification, and it also runs OnFinalQtyChanged.
                 FinalQty = finalQty;
             }
             else
             {
-                Decimal? finalQty = InitialQty.HasValue ? InitialQty.Value : (Decimal? )null;
+                Decimal? finalQty = InitialQty.HasValue ? InitialQty.Value : null;
                 FinalQty = finalQty;
             }
         }
@@ -514,14 +514,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 var initialQty = InitialQty;
                 Decimal? dischargeQty = DischargeQty;
-                Decimal factor = ((Decimal)GetQuantityCalculation());
-                Decimal? signedDischarge = dischargeQty.HasValue ? dischargeQty.GetValueOrDefault() * factor : (Decimal? )null;
-                Decimal? finalQty = initialQty.HasValue && signedDischarge.HasValue ? initialQty.GetValueOrDefault() + signedDischarge.GetValueOrDefault() : (Decimal? )null;
+                Decimal factor = GetQuantityCalculation();
+                Decimal? signedDischarge = dischargeQty.HasValue ? dischargeQty.GetValueOrDefault() * factor : null;
+                Decimal? finalQty = initialQty.HasValue && signedDischarge.HasValue ? initialQty.GetValueOrDefault() + signedDischarge.GetValueOrDefault() : null;
                 FinalQty = finalQty;
             }
             else
             {
-                Decimal? finalQty = InitialQty.HasValue ? InitialQty.Value : (Decimal? )null;
+                Decimal? finalQty = InitialQty.HasValue ? InitialQty.Value : null;
                 FinalQty = finalQty;
             }
         }

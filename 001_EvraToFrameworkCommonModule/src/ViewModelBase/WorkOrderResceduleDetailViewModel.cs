@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.PreviousDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.PreviousDueDate;
             }
             set
             {
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.CurrentDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.CurrentDueDate;
             }
             set
             {
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.OriginalInterval;
+                return (Entity == null) ? default(int?) : Entity.OriginalInterval;
             }
             set
             {
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.RequestedInterval;
+                return (Entity == null) ? default(int?) : Entity.RequestedInterval;
             }
             set
             {
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.RescheduledInterval;
+                return (Entity == null) ? default(int?) : Entity.RescheduledInterval;
             }
             set
             {
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.PreviousFromDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.PreviousFromDueDate;
             }
             set
             {
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.CurrentFromDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.CurrentFromDueDate;
             }
             set
             {
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.OriginalFromInterval;
+                return (Entity == null) ? default(int?) : Entity.OriginalFromInterval;
             }
             set
             {
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.RequestedFromInterval;
+                return (Entity == null) ? default(int?) : Entity.RequestedFromInterval;
             }
             set
             {
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.RescheduledFromInterval;
+                return (Entity == null) ? default(int?) : Entity.RescheduledFromInterval;
             }
             set
             {
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.OriginalDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.OriginalDueDate;
             }
             set
             {
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.OriginalFromDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.OriginalFromDueDate;
             }
             set
             {
@@ -270,7 +270,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.RequestedDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.RequestedDueDate;
             }
             set
             {
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.RequestedFromDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.RequestedFromDueDate;
             }
             set
             {
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.RescheduleCount;
+                return (Entity == null) ? default(int?) : Entity.RescheduleCount;
             }
             set
             {

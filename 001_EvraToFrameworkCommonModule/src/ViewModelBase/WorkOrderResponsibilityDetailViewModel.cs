@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime) : (DateTime)Entity.DueDate;
+                return (Entity == null) ? default(DateTime) : Entity.DueDate;
             }
             set
             {
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(bool?) : (bool?)Entity.ApprovalRequired;
+                return (Entity == null) ? default(bool?) : Entity.ApprovalRequired;
             }
             set
             {
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(int?) : (int?)Entity.FromIntervalValue;
+                return (Entity == null) ? default(int?) : Entity.FromIntervalValue;
             }
             set
             {
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return (Entity == null) ? default(DateTime?) : (DateTime?)Entity.FromDueDate;
+                return (Entity == null) ? default(DateTime?) : Entity.FromDueDate;
             }
             set
             {

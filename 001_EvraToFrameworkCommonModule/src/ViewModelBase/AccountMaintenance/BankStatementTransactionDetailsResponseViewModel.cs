@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public DateTime? Date
         {
-            get { return Entity == null ? (DateTime?)null : Entity.Date; }
+            get { return Entity == null ? null : Entity.Date; }
             set
             {
                 if (Entity != null)
@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public decimal? Debit
         {
-            get { return Entity == null ? (decimal?)null : Entity.Debit; }
+            get { return Entity == null ? null : Entity.Debit; }
             set
             {
                 if (Entity != null)
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public decimal? Credit
         {
-            get { return Entity == null ? (decimal?)null : Entity.Credit; }
+            get { return Entity == null ? null : Entity.Credit; }
             set
             {
                 if (Entity != null)
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public decimal? ClosingBalance
         {
-            get { return Entity == null ? (decimal?)null : Entity.ClosingBalance; }
+            get { return Entity == null ? null : Entity.ClosingBalance; }
             set
             {
                 if (Entity != null)
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public bool? IsReconcilable
         {
-            get { return Entity == null ? (bool?)null : Entity.IsReconcilable; }
+            get { return Entity == null ? null : Entity.IsReconcilable; }
             set
             {
                 if (Entity != null)
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 
         public bool? IsContainsInvoice
         {
-            get { return Entity == null ? (bool?)null : Entity.IsContainsInvoice; }
+            get { return Entity == null ? null : Entity.IsContainsInvoice; }
             set
             {
                 if (Entity != null)

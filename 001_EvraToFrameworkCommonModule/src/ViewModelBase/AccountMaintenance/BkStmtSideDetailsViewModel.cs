@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public decimal? TotalAmount
         {
-            get { return Entity == null ? (decimal?)null : Entity.TotalAmount; }
+            get { return Entity == null ? null : Entity.TotalAmount; }
             set
             {
                 if (Entity != null)
@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public DateTime? InvoiceDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.InvoiceDate; }
+            get { return Entity == null ? null : Entity.InvoiceDate; }
             set
             {
                 if (Entity != null)

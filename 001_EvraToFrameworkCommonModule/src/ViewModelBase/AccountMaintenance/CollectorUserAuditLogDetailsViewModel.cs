@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public DateTime? LocalDateTime
         {
-            get { return Entity == null ? (DateTime?)null : Entity.LocalDateTime; }
+            get { return Entity == null ? null : Entity.LocalDateTime; }
             set
             {
                 if (Entity != null)
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public DateTime? UTCDateTime
         {
-            get { return Entity == null ? (DateTime?)null : Entity.UTCDateTime; }
+            get { return Entity == null ? null : Entity.UTCDateTime; }
             set
             {
                 if (Entity != null)

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public int? MappedCountryCnt
         {
-            get { return Entity == null ? (int?)null : Entity.MappedCountryCnt; }
+            get { return Entity == null ? null : Entity.MappedCountryCnt; }
             set
             {
                 if (Entity != null)

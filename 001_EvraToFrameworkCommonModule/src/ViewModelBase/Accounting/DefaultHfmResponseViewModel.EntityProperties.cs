@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 // With no entity wrapped, the value reads as null, as in every other getter of
                 // this class.
-                return this.Entity != null ? this.Entity.DhmId : (string)null;
+                return this.Entity != null ? this.Entity.DhmId : null;
             }
 
             set
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.CoyId : (string)null;
+                return this.Entity != null ? this.Entity.CoyId : null;
             }
 
             set
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.CoyName : (string)null;
+                return this.Entity != null ? this.Entity.CoyName : null;
             }
 
             set
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.DhmHfmC1 : (string)null;
+                return this.Entity != null ? this.Entity.DhmHfmC1 : null;
             }
 
             set
@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.DhmHfmC1Desc : (string)null;
+                return this.Entity != null ? this.Entity.DhmHfmC1Desc : null;
             }
 
             set
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.DhmHfmC3 : (string)null;
+                return this.Entity != null ? this.Entity.DhmHfmC3 : null;
             }
 
             set
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.DhmHfmC3Desc : (string)null;
+                return this.Entity != null ? this.Entity.DhmHfmC3Desc : null;
             }
 
             set

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.EpxId : (string)null;
+                return this.Entity != null ? this.Entity.EpxId : null;
             }
 
             set
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.PayRunNo : (string)null;
+                return this.Entity != null ? this.Entity.PayRunNo : null;
             }
 
             set
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.FileType : (string)null;
+                return this.Entity != null ? this.Entity.FileType : null;
             }
 
             set
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.CoyId : (string)null;
+                return this.Entity != null ? this.Entity.CoyId : null;
             }
 
             set
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.ServerName : (string)null;
+                return this.Entity != null ? this.Entity.ServerName : null;
             }
 
             set

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.Event : (string)null;
+                return this.Entity != null ? this.Entity.Event : null;
             }
 
             set
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.Action : (string)null;
+                return this.Entity != null ? this.Entity.Action : null;
             }
 
             set
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.UpdatedByName : (string)null;
+                return this.Entity != null ? this.Entity.UpdatedByName : null;
             }
 
             set
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.UserRole : (string)null;
+                return this.Entity != null ? this.Entity.UserRole : null;
             }
 
             set

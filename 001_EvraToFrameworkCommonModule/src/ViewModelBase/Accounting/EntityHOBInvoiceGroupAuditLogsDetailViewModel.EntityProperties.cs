@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.Event : (string)null;
+                return this.Entity != null ? this.Entity.Event : null;
             }
 
             set
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.Action : (string)null;
+                return this.Entity != null ? this.Entity.Action : null;
             }
 
             set
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.UpdatedByName : (string)null;
+                return this.Entity != null ? this.Entity.UpdatedByName : null;
             }
 
             set
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                return this.Entity != null ? this.Entity.UserRole : (string)null;
+                return this.Entity != null ? this.Entity.UserRole : null;
             }
 
             set

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             get
             {
-                return Entity != null ? Entity.GPerKWHR : (decimal?)null;
+                return Entity != null ? Entity.GPerKWHR : null;
             }
             set
             {
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             get
             {
-                return Entity != null ? Entity.USDPerLiter : (decimal?)null;
+                return Entity != null ? Entity.USDPerLiter : null;
             }
             set
             {

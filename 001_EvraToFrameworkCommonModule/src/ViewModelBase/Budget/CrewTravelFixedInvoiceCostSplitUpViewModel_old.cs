@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             if (value >= 0)
             {
-                CrewMoves = 12m / (decimal)ContractLength * 2m;
+                CrewMoves = 12m / ContractLength * 2m;
             }
         }
 

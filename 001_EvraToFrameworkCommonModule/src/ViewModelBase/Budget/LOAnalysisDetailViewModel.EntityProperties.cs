@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
 
                     // A null factor makes the product null. Example: 13 sample points x 4 per year
                     // x 25.00 USD = 1300.00.
-                    var total = SamplePointsTotal * (decimal?)PerYear * CostSampleUSD;
+                    var total = SamplePointsTotal * PerYear * CostSampleUSD;
 
                     // Assigning Total pushes its change notification; the getter recomputes the
                     // value either way.
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                if (Set(() => CostSampleUSD, ref _costSampleUSD, value)) {
                    AddIsDirty();
 
-                   var total = SamplePointsTotal * (decimal?)PerYear * CostSampleUSD;
+                   var total = SamplePointsTotal * PerYear * CostSampleUSD;
 
                    Total = total;
                }

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             get
             {
-                return Entity != null ? Entity.MainEngineNCRRating : (decimal?)null;
+                return Entity != null ? Entity.MainEngineNCRRating : null;
             }
             set
             {
@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             get
             {
-                return Entity != null ? Entity.GPerKWHR : (decimal?)null;
+                return Entity != null ? Entity.GPerKWHR : null;
             }
             set
             {
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
             get
             {
-                return Entity != null ? Entity.USDPerLiter : (decimal?)null;
+                return Entity != null ? Entity.USDPerLiter : null;
             }
             set
             {

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? OverlapPercentage
         {
-            get { return Entity == null ? (decimal?)null : Entity.OverlapPercentage; }
+            get { return Entity == null ? null : Entity.OverlapPercentage; }
             set
             {
                 if (Entity != null)
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? OvertimeHours
         {
-            get { return Entity == null ? (decimal?)null : Entity.OvertimeHours; }
+            get { return Entity == null ? null : Entity.OvertimeHours; }
             set
             {
                 if (Entity != null)
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? OvertimeRate
         {
-            get { return Entity == null ? (decimal?)null : Entity.OvertimeRate; }
+            get { return Entity == null ? null : Entity.OvertimeRate; }
             set
             {
                 if (Entity != null)
@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? ContractLength
         {
-            get { return Entity == null ? (int?)null : Entity.ContractLength; }
+            get { return Entity == null ? null : Entity.ContractLength; }
             set
             {
                 if (Entity != null)
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? IsSplitup
         {
-            get { return Entity == null ? (int?)null : Entity.IsSplitup; }
+            get { return Entity == null ? null : Entity.IsSplitup; }
             set
             {
                 if (Entity != null)
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? IsPosting
         {
-            get { return Entity == null ? (int?)null : Entity.IsPosting; }
+            get { return Entity == null ? null : Entity.IsPosting; }
             set
             {
                 if (Entity != null)
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? IsRate
         {
-            get { return Entity == null ? (int?)null : Entity.IsRate; }
+            get { return Entity == null ? null : Entity.IsRate; }
             set
             {
                 if (Entity != null)
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? ChartTempSplitupSequenceNo
         {
-            get { return Entity == null ? (decimal?)null : Entity.ChartTempSplitupSequenceNo; }
+            get { return Entity == null ? null : Entity.ChartTempSplitupSequenceNo; }
             set
             {
                 if (Entity != null)
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? ColumnType
         {
-            get { return Entity == null ? (int?)null : Entity.ColumnType; }
+            get { return Entity == null ? null : Entity.ColumnType; }
             set
             {
                 if (Entity != null)
@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? BudgetYear
         {
-            get { return Entity == null ? (int?)null : Entity.BudgetYear; }
+            get { return Entity == null ? null : Entity.BudgetYear; }
             set
             {
                 if (Entity != null)
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? SummaryTotalAmount
         {
-            get { return Entity == null ? (decimal?)null : Entity.SummaryTotalAmount; }
+            get { return Entity == null ? null : Entity.SummaryTotalAmount; }
             set
             {
                 if (Entity != null)
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public int? ChartTemplateDetailSeqNo
         {
-            get { return Entity == null ? (int?)null : Entity.ChartTemplateDetailSeqNo; }
+            get { return Entity == null ? null : Entity.ChartTemplateDetailSeqNo; }
             set
             {
                 if (Entity != null)
@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public decimal? Cost
         {
-            get { return Entity == null ? (decimal?)null : Entity.Cost; }
+            get { return Entity == null ? null : Entity.Cost; }
             set
             {
                 if (Entity != null)

@@ -491,7 +491,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         {
             // Keeps only the date part of UpdatedOn, in this view model and not in the entity, so
             // it is not saved and does not track later changes to UpdatedOn.
-            this.UpdatedOnDate = this.UpdatedOn == null ? (DateTime?)null : this.UpdatedOn.Value.Date;
+            this.UpdatedOnDate = this.UpdatedOn == null ? null : this.UpdatedOn.Value.Date;
             // The status is worked out only here, against today. The property setters do not
             // recompute it, so after an edit to ExpiryDate, CrewDocumentId or
             // DocWarningDaysInNumbers, SetDocumentStatus must be called again or the status stays

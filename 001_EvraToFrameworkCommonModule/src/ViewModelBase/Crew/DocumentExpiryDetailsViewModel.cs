@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         /// With no expiry date the result is null, never 0. The value depends on DateTime.Today, so
         /// it can change between reads without any property being set.
         /// </summary>
-        public int? DaysTillExpiry => !CrdExpiryDate.HasValue ? (int?)null : (int)(CrdExpiryDate.Value.Date - DateTime.Today).TotalDays;
+        public int? DaysTillExpiry => !CrdExpiryDate.HasValue ? null : (int)(CrdExpiryDate.Value.Date - DateTime.Today).TotalDays;
 
         public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningPreviewList
         {
@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public DateTime? CrdIssuedDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CrdIssuedDate; }
+            get { return Entity == null ? null : Entity.CrdIssuedDate; }
             set
             {
                 if (Entity != null)
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         /// </summary>
         public DateTime? CrdExpiryDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CrdExpiryDate; }
+            get { return Entity == null ? null : Entity.CrdExpiryDate; }
             set
             {
                 if (Entity != null)
@@ -583,7 +583,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public DateTime? SetStartDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.SetStartDate; }
+            get { return Entity == null ? null : Entity.SetStartDate; }
             set
             {
                 if (Entity != null)
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public DateTime? SetEndDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.SetEndDate; }
+            get { return Entity == null ? null : Entity.SetEndDate; }
             set
             {
                 if (Entity != null)
@@ -743,7 +743,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public DateTime? PlannedStartDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.PlannedStartDate; }
+            get { return Entity == null ? null : Entity.PlannedStartDate; }
             set
             {
                 if (Entity != null)
@@ -763,7 +763,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public int? NumberofPlannedRecords
         {
-            get { return Entity == null ? (int?)null : Entity.NumberofPlannedRecords; }
+            get { return Entity == null ? null : Entity.NumberofPlannedRecords; }
             set
             {
                 if (Entity != null)
@@ -783,7 +783,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public int? WarningDays
         {
-            get { return Entity == null ? (int?)null : Entity.WarningDays; }
+            get { return Entity == null ? null : Entity.WarningDays; }
             set
             {
                 if (Entity != null)

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         public decimal? PayScaleValue
         {
-            get { return Entity == null ? (decimal?)null : Entity.PayScaleValue; }
+            get { return Entity == null ? null : Entity.PayScaleValue; }
             set
             {
                 if (Entity != null)

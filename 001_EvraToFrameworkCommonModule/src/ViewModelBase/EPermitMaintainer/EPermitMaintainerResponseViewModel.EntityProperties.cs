@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 		public Int32 MappedVesselsCount
 		{
 			// Without an Entity the count reads as 0.
-			get { return Entity == null ? (int)0 : Entity.MappedVesselsCount; }
+			get { return Entity == null ? 0 : Entity.MappedVesselsCount; }
 			set
 			{
 				if (Entity != null)

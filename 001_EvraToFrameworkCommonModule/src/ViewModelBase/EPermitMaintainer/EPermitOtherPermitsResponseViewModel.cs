@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 		/// </summary>
 		public Int32 SortIndex
 		{
-			get { return Entity == null ? (int)0 : Entity.SortIndex; }
+			get { return Entity == null ? 0 : Entity.SortIndex; }
 			set
 			{
 				if (Entity != null)
@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 		/// </summary>
 		public Boolean MmaDeleted
 		{
-			get { return Entity == null ? (bool)false : Entity.MmaDeleted; }
+			get { return Entity == null ? false : Entity.MmaDeleted; }
 			set
 			{
 				if (Entity != null)

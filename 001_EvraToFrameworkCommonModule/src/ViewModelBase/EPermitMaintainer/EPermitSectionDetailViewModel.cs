@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.EspSequenceNo;
+                return Entity == null ? null : Entity.EspSequenceNo;
             }
             set
             {

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.ApplicableForVessel;
+                return Entity == null ? null : Entity.ApplicableForVessel;
             }
             set
             {
@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.DefaultRoleForVessel;
+                return Entity == null ? null : Entity.DefaultRoleForVessel;
             }
             set
             {

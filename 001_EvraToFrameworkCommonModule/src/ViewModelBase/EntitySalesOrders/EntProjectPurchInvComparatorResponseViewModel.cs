@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Date-only copy of InvoiceDate for filtering by calendar day; null when there is no
         /// entity or no date.
         /// </summary>
-        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : (DateTime?) null;
+        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : null;
 
         /// <summary>
         /// Shown as "CoyId-OrderNumber". It is null if either part is blank, so no label with a
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public DateTime? InvoiceDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.InvoiceDate; }
+            get { return Entity == null ? null : Entity.InvoiceDate; }
             // Marks the entity dirty only on a real change. Without an entity the setter is
             // ignored.
             set

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Date-only copy of InvoiceDate so filtering ignores the time of day; null when there is
         /// no entity or no date.
         /// </summary>
-        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : (DateTime?)null;
+        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : null;
 
         /// <summary>
         /// Shown as "CoyId-OrderNumber"; null when either part is blank.
@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public DateTime? InvoiceDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.InvoiceDate; }
+            get { return Entity == null ? null : Entity.InvoiceDate; }
             // A value that actually changes sets dirty; the same value still raises the property
             // notice.
             set

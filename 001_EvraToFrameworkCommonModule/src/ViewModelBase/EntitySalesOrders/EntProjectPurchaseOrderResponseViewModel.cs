@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Date-only copy of DateEntered for filtering, so rows match on the calendar day whatever
         /// the time part is. Null when there is no entity or no date.
         /// </summary>
-        public DateTime? DateEnteredFilter => Entity != null && Entity.DateEntered.HasValue ? Entity.DateEntered?.Date : (DateTime?) null;
+        public DateTime? DateEnteredFilter => Entity != null && Entity.DateEntered.HasValue ? Entity.DateEntered?.Date : null;
         /// <summary>
         /// Date-only copy of OrderDate for day-level filtering. For example, 14:30 on a given day
         /// becomes midnight of that day.
         /// </summary>
-        public DateTime? OrderDateFilter => Entity != null && Entity.OrderDate.HasValue ? Entity.OrderDate?.Date : (DateTime?) null;
+        public DateTime? OrderDateFilter => Entity != null && Entity.OrderDate.HasValue ? Entity.OrderDate?.Date : null;
 
         /// <summary>
         /// Shown as "CoyId-OrderNo", for example "A1-1002". If either part is null, empty or
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public DateTime? OrderDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.OrderDate; }
+            get { return Entity == null ? null : Entity.OrderDate; }
             // The setter does nothing without an entity. The entity is marked dirty only when the
             // value really changes, but the change notice is raised on every set.
             set
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public DateTime? DateEntered
         {
-            get { return Entity == null ? (DateTime?)null : Entity.DateEntered; }
+            get { return Entity == null ? null : Entity.DateEntered; }
             set
             {
                 if (Entity != null)
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public decimal? Amount
         {
-            get { return Entity == null ? (decimal?)null : Entity.Amount; }
+            get { return Entity == null ? null : Entity.Amount; }
             set
             {
                 if (Entity != null)

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// <summary>
         /// Date-only copy of InvoiceDate used for day-level filtering.
         /// </summary>
-        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : (DateTime?)null;
+        public DateTime? InvoiceDateFilter => Entity != null && Entity.InvoiceDate.HasValue ? Entity.InvoiceDate?.Date : null;
         public decimal Amount
         {
             // Returns 0 without an entity; the setter is then ignored.
@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         }
         public DateTime? InvoiceDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.InvoiceDate; }
+            get { return Entity == null ? null : Entity.InvoiceDate; }
             set
             {
                 if (Entity != null)

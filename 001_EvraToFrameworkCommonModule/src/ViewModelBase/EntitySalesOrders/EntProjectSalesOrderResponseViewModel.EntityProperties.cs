@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CustCmpName
         {
-            get { return (Entity == null ? (string)null : Entity.CustCmpName); }
+            get { return (Entity == null ? null : Entity.CustCmpName); }
             set
             {
                 if (Entity != null)
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string ReqDeliveryLocation
         {
-            get { return (Entity == null ? (string)null : Entity.ReqDeliveryLocation); }
+            get { return (Entity == null ? null : Entity.ReqDeliveryLocation); }
             set
             {
                 if (Entity != null)
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string SloId
         {
-            get { return (Entity == null ? (string)null : Entity.SloId); }
+            get { return (Entity == null ? null : Entity.SloId); }
             set
             {
                 if (Entity != null)
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CoyId
         {
-            get { return (Entity == null ? (string)null : Entity.CoyId); }
+            get { return (Entity == null ? null : Entity.CoyId); }
             set
             {
                 if (Entity != null)
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CoyName
         {
-            get { return (Entity == null ? (string)null : Entity.CoyName); }
+            get { return (Entity == null ? null : Entity.CoyName); }
             set
             {
                 if (Entity != null)
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string OrderNo
         {
-            get { return (Entity == null ? (string)null : Entity.OrderNo); }
+            get { return (Entity == null ? null : Entity.OrderNo); }
             set
             {
                 if (Entity != null)
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string OrderName
         {
-            get { return (Entity == null ? (string)null : Entity.OrderName); }
+            get { return (Entity == null ? null : Entity.OrderName); }
             set
             {
                 if (Entity != null)
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string StageDescription
         {
-            get { return (Entity == null ? (string)null : Entity.StageDescription); }
+            get { return (Entity == null ? null : Entity.StageDescription); }
             set
             {
                 if (Entity != null)
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string StatusDescription
         {
-            get { return (Entity == null ? (string)null : Entity.StatusDescription); }
+            get { return (Entity == null ? null : Entity.StatusDescription); }
             set
             {
                 if (Entity != null)
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CurId
         {
-            get { return (Entity == null ? (string)null : Entity.CurId); }
+            get { return (Entity == null ? null : Entity.CurId); }
             set
             {
                 if (Entity != null)
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string BaseCurId
         {
-            get { return (Entity == null ? (string)null : Entity.BaseCurId); }
+            get { return (Entity == null ? null : Entity.BaseCurId); }
             set
             {
                 if (Entity != null)
@@ -249,7 +249,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string ProjectId
         {
-            get { return (Entity == null ? (string)null : Entity.ProjectId); }
+            get { return (Entity == null ? null : Entity.ProjectId); }
             set
             {
                 if (Entity != null)
@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string ProjectCode
         {
-            get { return (Entity == null ? (string)null : Entity.ProjectCode); }
+            get { return (Entity == null ? null : Entity.ProjectCode); }
             set
             {
                 if (Entity != null)
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string ProjectDesc
         {
-            get { return (Entity == null ? (string)null : Entity.ProjectDesc); }
+            get { return (Entity == null ? null : Entity.ProjectDesc); }
             set
             {
                 if (Entity != null)
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CustCmpId
         {
-            get { return (Entity == null ? (string)null : Entity.CustCmpId); }
+            get { return (Entity == null ? null : Entity.CustCmpId); }
             set
             {
                 if (Entity != null)
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CustReference
         {
-            get { return (Entity == null ? (string)null : Entity.CustReference); }
+            get { return (Entity == null ? null : Entity.CustReference); }
             set
             {
                 if (Entity != null)
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// </summary>
         public string CustCoyId
         {
-            get { return (Entity == null ? (string)null : Entity.CustCoyId); }
+            get { return (Entity == null ? null : Entity.CustCoyId); }
             set
             {
                 if (Entity != null)
@@ -358,7 +358,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// </summary>
         public string CustOrderNumber
         {
-            get { return (Entity == null ? (string)null : Entity.CustOrderNumber); }
+            get { return (Entity == null ? null : Entity.CustOrderNumber); }
             set
             {
                 if (Entity != null)

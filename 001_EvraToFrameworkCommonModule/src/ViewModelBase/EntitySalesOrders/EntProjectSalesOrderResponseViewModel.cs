@@ -22,15 +22,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Date-only copies of the order dates so grid filters match whole days. Each is null when
         /// there is no entity or no date.
         /// </summary>
-        public DateTime? QuoteCreatedOnFilter => Entity != null && Entity.QuoteCreatedOn.HasValue ? Entity.QuoteCreatedOn?.Date : (DateTime?)null;
-        public DateTime? ReqDeliveryDateFilter => Entity != null && Entity.ReqDeliveryDate.HasValue ? Entity.ReqDeliveryDate?.Date : (DateTime?)null;
-        public DateTime? ReqShipDateFilter => Entity != null && Entity.ReqShipDate.HasValue ? Entity.ReqShipDate?.Date : (DateTime?)null;
-        public DateTime? ExpiryDateFilter => Entity != null && Entity.ExpiryDate.HasValue ? Entity.ExpiryDate?.Date : (DateTime?)null;
-        public DateTime? OrderDateFilter => Entity != null && Entity.OrderDate.HasValue ? Entity.OrderDate?.Date : (DateTime?)null;
+        public DateTime? QuoteCreatedOnFilter => Entity != null && Entity.QuoteCreatedOn.HasValue ? Entity.QuoteCreatedOn?.Date : null;
+        public DateTime? ReqDeliveryDateFilter => Entity != null && Entity.ReqDeliveryDate.HasValue ? Entity.ReqDeliveryDate?.Date : null;
+        public DateTime? ReqShipDateFilter => Entity != null && Entity.ReqShipDate.HasValue ? Entity.ReqShipDate?.Date : null;
+        public DateTime? ExpiryDateFilter => Entity != null && Entity.ExpiryDate.HasValue ? Entity.ExpiryDate?.Date : null;
+        public DateTime? OrderDateFilter => Entity != null && Entity.OrderDate.HasValue ? Entity.OrderDate?.Date : null;
 
         public DateTime? OrderDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.OrderDate; }
+            get { return Entity == null ? null : Entity.OrderDate; }
             // Ignored without an entity. Dirty is set only when the value differs, and the notice
             // is always raised.
             set
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public decimal? TotalAmount
         {
             // Null when no entity is wrapped, not 0, unlike the invoice amounts.
-            get { return Entity == null ? (decimal?)null : Entity.TotalAmount; }
+            get { return Entity == null ? null : Entity.TotalAmount; }
             set
             {
                 if (Entity != null)
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
             // Follows the same rule as TotalAmount: null without an entity, and dirty only on a
             // real change.
-            get { return Entity == null ? (decimal?)null : Entity.BaseAmount; }
+            get { return Entity == null ? null : Entity.BaseAmount; }
             set
             {
                 if (Entity != null)
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
             // Changing this date does not raise a notice for ReqDeliveryDateFilter; the filter
             // copy is read when needed.
-            get { return Entity == null ? (DateTime?)null : Entity.ReqDeliveryDate; }
+            get { return Entity == null ? null : Entity.ReqDeliveryDate; }
             set
             {
                 if (Entity != null)
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public DateTime? ReqShipDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ReqShipDate; }
+            get { return Entity == null ? null : Entity.ReqShipDate; }
             set
             {
                 if (Entity != null)
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
             // Setting this to null counts as a change when a date was stored, so the entity is
             // marked dirty.
-            get { return Entity == null ? (DateTime?)null : Entity.ExpiryDate; }
+            get { return Entity == null ? null : Entity.ExpiryDate; }
             set
             {
                 if (Entity != null)
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public DateTime? QuoteCreatedOn
         {
             // Changing this date leaves QuoteCreatedOnFilter in step on its next read.
-            get { return Entity == null ? (DateTime?)null : Entity.QuoteCreatedOn; }
+            get { return Entity == null ? null : Entity.QuoteCreatedOn; }
             set
             {
                 if (Entity != null)

@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string CoyId
         {
-            get { return (Entity == null ? (string)null : Entity.CoyId); }
+            get { return (Entity == null ? null : Entity.CoyId); }
             set
             {
                 if (Entity != null)
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string EppId
         {
-            get { return (Entity == null ? (string)null : Entity.EppId); }
+            get { return (Entity == null ? null : Entity.EppId); }
             set
             {
                 if (Entity != null)
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string PartName
         {
-            get { return (Entity == null ? (string)null : Entity.PartName); }
+            get { return (Entity == null ? null : Entity.PartName); }
             set
             {
                 if (Entity != null)
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string MakerReference
         {
-            get { return (Entity == null ? (string)null : Entity.MakerReference); }
+            get { return (Entity == null ? null : Entity.MakerReference); }
             set
             {
                 if (Entity != null)

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// </summary>
         public int? TotalRecords
         {
-            get { return Entity == null ? (int?)null : Entity.TotalRecords; }
+            get { return Entity == null ? null : Entity.TotalRecords; }
             set
             {
                 if (Entity != null)

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.Sequence;
+                return Entity == null ? null : Entity.Sequence;
             }
             set
             {
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.TotalQuestionsMapped;
+                return Entity == null ? null : Entity.TotalQuestionsMapped;
             }
             set
             {

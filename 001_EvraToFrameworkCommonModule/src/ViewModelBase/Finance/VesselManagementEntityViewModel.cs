@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Finance
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.StartDate, (Object)value))
+                    if (!Object.Equals(Entity.StartDate, value))
                     {
                         Entity.StartDate = value;
                         AddConditionalIsDirty();
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Finance
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.EndDate, (Object)value))
+                    if (!Object.Equals(Entity.EndDate, value))
                     {
                         Entity.EndDate = value;
                         AddConditionalIsDirty();

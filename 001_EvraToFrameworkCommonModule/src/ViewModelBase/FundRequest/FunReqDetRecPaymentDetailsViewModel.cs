@@ -14,7 +14,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
         public decimal? Amount
         {
             // Without an entity every property reads null, and the setters do nothing at all.
-            get { return this.Entity == null ? (decimal?)null : this.Entity.Amount; }
+            get { return this.Entity == null ? null : this.Entity.Amount; }
             set
             {
                 if (this.Entity != null)
@@ -24,7 +24,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
                         // Math.Round defaults to banker's rounding, so 2.345 becomes 2.34 and
                         // 2.355 becomes 2.36. The equality check above compares the unrounded
                         // input, so entering 12.345 over a stored 12.35 still counts as a change.
-                        this.Entity.Amount = value.HasValue ? Math.Round(value.Value, 2) : (decimal?)null;
+                        this.Entity.Amount = value.HasValue ? Math.Round(value.Value, 2) : null;
                         AddConditionalIsDirty();
                     }
                     // Raised even when nothing changed, so bindings re-read the stored, rounded
@@ -35,7 +35,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
         }
         public DateTime? ReceivedOn
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.ReceivedOn; }
+            get { return this.Entity == null ? null : this.Entity.ReceivedOn; }
             set
             {
                 if (this.Entity != null)
@@ -51,7 +51,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
         }
         public int? VoucherNumber
         {
-            get { return this.Entity == null ? (int?)null : this.Entity.VoucherNumber; }
+            get { return this.Entity == null ? null : this.Entity.VoucherNumber; }
             set
             {
                 if (this.Entity != null)
@@ -68,7 +68,7 @@ public class FunReqDetRecPaymentDetailsViewModel : BaseEntityWrapper<FunReqDetRe
 
         public decimal? AmountUSD
         {
-            get { return this.Entity == null ? (decimal?)null : this.Entity.AmountUSD; }
+            get { return this.Entity == null ? null : this.Entity.AmountUSD; }
             set
             {
                 if (this.Entity != null)

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         /// </summary>
         public bool? IsComparator
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsComparator; }
+			get { return base.Entity == null ? null : base.Entity.IsComparator; }
 			set
 			{
 				if(base.Entity != null)
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsInsurance
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsInsurance; }
+			get { return base.Entity == null ? null : base.Entity.IsInsurance; }
 			set
 			{
 				if(base.Entity != null)
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsDisputed
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsDisputed; }
+			get { return base.Entity == null ? null : base.Entity.IsDisputed; }
 			set
 			{
 				if(base.Entity != null)
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAccrualNonPoInv
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAccrualNonPoInv; }
+			get { return base.Entity == null ? null : base.Entity.IsAccrualNonPoInv; }
 			set
 			{
 				if(base.Entity != null)
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentAccount
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentAccount; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentAccount; }
 			set
 			{
 				if(base.Entity != null)
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				// true.
 				if (base.Entity != null)
 					StatusToggle(base.Entity.IsAgentSupLedger);
-				return (base.Entity == null ? (bool?)null : base.Entity.IsAgentSupLedger);
+				return (base.Entity == null ? null : base.Entity.IsAgentSupLedger);
 			}
 			set
 			{
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsInvAvailForPost
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsInvAvailForPost; }
+			get { return base.Entity == null ? null : base.Entity.IsInvAvailForPost; }
 			set
 			{
 				if(base.Entity != null)
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsCompStatus11
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsCompStatus11; }
+			get { return base.Entity == null ? null : base.Entity.IsCompStatus11; }
 			set
 			{
 				if(base.Entity != null)
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsCompStatus12
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsCompStatus12; }
+			get { return base.Entity == null ? null : base.Entity.IsCompStatus12; }
 			set
 			{
 				if(base.Entity != null)
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsCompStatus13
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsCompStatus13; }
+			get { return base.Entity == null ? null : base.Entity.IsCompStatus13; }
 			set
 			{
 				if(base.Entity != null)
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentStatus5
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentStatus5; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentStatus5; }
 			set
 			{
 				if(base.Entity != null)
@@ -334,7 +334,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentStatus6
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentStatus6; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentStatus6; }
 			set
 			{
 				if(base.Entity != null)
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentStatus10
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentStatus10; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentStatus10; }
 			set
 			{
 				if(base.Entity != null)
@@ -406,7 +406,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAdvances
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAdvances; }
+			get { return base.Entity == null ? null : base.Entity.IsAdvances; }
 			set
 			{
 				if(base.Entity != null)
@@ -442,7 +442,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentAdvStatus5
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentAdvStatus5; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentAdvStatus5; }
 			set
 			{
 				if(base.Entity != null)
@@ -490,7 +490,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentAdvStatus6
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentAdvStatus6; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentAdvStatus6; }
 			set
 			{
 				if(base.Entity != null)
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentAdvStatus10
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentAdvStatus10; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentAdvStatus10; }
 			set
 			{
 				if(base.Entity != null)
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		/// </summary>
 		public bool? IsNonPoInvStatus24
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsNonPoInvStatus24; }
+			get { return base.Entity == null ? null : base.Entity.IsNonPoInvStatus24; }
 			set
 			{
 				if(base.Entity != null)
@@ -599,7 +599,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAdvancesStatus24
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAdvancesStatus24; }
+			get { return base.Entity == null ? null : base.Entity.IsAdvancesStatus24; }
 			set
 			{
 				if(base.Entity != null)
@@ -643,7 +643,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentInvStatus24
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentInvStatus24; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentInvStatus24; }
 			set
 			{
 				if(base.Entity != null)
@@ -683,7 +683,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsNonPoInvStatus20
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsNonPoInvStatus20; }
+			get { return base.Entity == null ? null : base.Entity.IsNonPoInvStatus20; }
 			set
 			{
 				if(base.Entity != null)
@@ -701,7 +701,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAdvancesStatus20
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAdvancesStatus20; }
+			get { return base.Entity == null ? null : base.Entity.IsAdvancesStatus20; }
 			set
 			{
 				if(base.Entity != null)
@@ -740,7 +740,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 		public bool? IsAgentInvStatus20
 		{
-			get { return base.Entity == null ? (bool?)null : base.Entity.IsAgentInvStatus20; }
+			get { return base.Entity == null ? null : base.Entity.IsAgentInvStatus20; }
 			set
 			{
 				if(base.Entity != null)

@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				}
 				// Lifted comparison on int? is false when either side is null, so a missing bound
 				// never reports an ordering error. Equal periods pass.
-				if ((int?)StartPeriod > (int?)EndPeriod)
+				if (StartPeriod > EndPeriod)
 				{
 					return "From period should be less than To period.";
 				}
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				{
 					return "To period cannot be 0.";
 				}
-				if ((int?)EndPeriod < (int?)StartPeriod)
+				if (EndPeriod < StartPeriod)
 				{
 					return "To period should be greater than From period.";
 				}
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				{
 					return "Preparation date is missing.";
 				}
-				else if ((int?)PrepDay == 0 && IsFundReqAutomation)
+				else if (PrepDay == 0 && IsFundReqAutomation)
 				{
 					return "Preparation date cannot be zero.";
 				}

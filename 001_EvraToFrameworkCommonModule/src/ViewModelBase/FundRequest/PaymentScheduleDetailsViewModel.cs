@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		{
 			get
 			{
-				return Entity != null ? Math.Round(Entity.Percent ?? 0, 2) : (decimal?)null;
+				return Entity != null ? Math.Round(Entity.Percent ?? 0, 2) : null;
 			}
 
 			set
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 			if (TotalFundRequest != null && TotalFundRequest != 0)
 			{
 				// Skipped when TotalFundRequest is zero, as the division would fail.
-				var PercentNew = ((Amount / TotalFundRequest) * (decimal)hundred);
+				var PercentNew = ((Amount / TotalFundRequest) * hundred);
 				if (Percent != PercentNew)
 				{
 					_syncingFromAmount = true;

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
         {
             // With no Entity the getter returns null, and the setter does nothing at all. It
             // neither stores the value nor raises a change notification.
-            get { return Entity == null ? (DateTime?)null : Entity.VesselBuiltDate; }
+            get { return Entity == null ? null : Entity.VesselBuiltDate; }
             set
             {
                 if (Entity != null)

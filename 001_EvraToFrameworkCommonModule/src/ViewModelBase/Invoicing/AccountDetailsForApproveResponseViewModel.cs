@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         /// A null part counts as zero, for example InvAccrual 120 and PoAccrual null give 120; the
         /// result is null only when there is no entity.
         /// </summary>
-        public decimal? InvAndPoAccrual => Entity == null ? (decimal?)null : Entity.InvAccrual.GetValueOrDefault() + Entity.PoAccrual.GetValueOrDefault();
+        public decimal? InvAndPoAccrual => Entity == null ? null : Entity.InvAccrual.GetValueOrDefault() + Entity.PoAccrual.GetValueOrDefault();
 
         public decimal? ActualSpend => Entity?.ActualSpend;
         public decimal? InvLineAmt => Entity?.InvLineAmt;

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.VesselId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VesselId));
+                    this.RaisePropertyChanged<string>(() => this.VesselId);
                 }
             }
         }
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.VesselName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VesselName));
+                    this.RaisePropertyChanged<string>(() => this.VesselName);
                 }
             }
         }
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.MonthDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.MonthDesc));
+                    this.RaisePropertyChanged<string>(() => this.MonthDesc);
                 }
             }
         }
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.YearDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.YearDesc));
+                    this.RaisePropertyChanged<string>(() => this.YearDesc);
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountStatus = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountStatus));
+                    this.RaisePropertyChanged<string>(() => this.AccountStatus);
                 }
             }
         }
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.PayrollStatus = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.PayrollStatus));
+                    this.RaisePropertyChanged<string>(() => this.PayrollStatus);
                 }
             }
         }
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CurrencyList = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CurrencyList));
+                    this.RaisePropertyChanged<string>(() => this.CurrencyList);
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.PayId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.PayId));
+                    this.RaisePropertyChanged<string>(() => this.PayId);
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CurrencyDescription = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CurrencyDescription));
+                    this.RaisePropertyChanged<string>(() => this.CurrencyDescription);
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountHeaderId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountHeaderId));
+                    this.RaisePropertyChanged<string>(() => this.AccountHeaderId);
                 }
             }
         }
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.VoucherNumber = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VoucherNumber));
+                    this.RaisePropertyChanged<string>(() => this.VoucherNumber);
                 }
             }
         }
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.ApprovalStatusId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.ApprovalStatusId));
+                    this.RaisePropertyChanged<string>(() => this.ApprovalStatusId);
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.ApprovalStatusDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.ApprovalStatusDesc));
+                    this.RaisePropertyChanged<string>(() => this.ApprovalStatusDesc);
                 }
             }
         }
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountApprovedBy = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountApprovedBy));
+                    this.RaisePropertyChanged<string>(() => this.AccountApprovedBy);
                 }
             }
         }
@@ -268,7 +268,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountingCompanyId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountingCompanyId));
+                    this.RaisePropertyChanged<string>(() => this.AccountingCompanyId);
                 }
             }
         }
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountType = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountType));
+                    this.RaisePropertyChanged<string>(() => this.AccountType);
                 }
             }
         }
@@ -302,7 +302,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.AccountTypeDesc = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountTypeDesc));
+                    this.RaisePropertyChanged<string>(() => this.AccountTypeDesc);
                 }
             }
         }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.LastCompletedDate;
+				return Entity == null ? null : Entity.LastCompletedDate;
 			}
             set
             {

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<bool>) null : Entity.IsCritical;
+				return Entity == null ? null : Entity.IsCritical;
 			}
             set
             {
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         {
             get
             {
-                return Entity == null ? (Nullable<int>)null : Entity.MappedComponentCount;
+                return Entity == null ? null : Entity.MappedComponentCount;
             }
             set
             {

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
             get
             {
 				// Returns null when no entity is wrapped; setting the value then does nothing.
-				return Entity == null ? (Nullable<DateTime>) null : Entity.UpdatedOn;
+				return Entity == null ? null : Entity.UpdatedOn;
 			}
             set
             {

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         /// </summary>
         public bool? IsCritical
         {
-            get { return this.Entity == null ? (bool?)null : this.Entity.IsCritical; }
+            get { return this.Entity == null ? null : this.Entity.IsCritical; }
             set
             {
                 if (this.Entity != null)
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
         public Int32? MappedComponentCount
         {
-            get { return this.Entity == null ? (Int32?)null : this.Entity.MappedComponentCount; }
+            get { return this.Entity == null ? null : this.Entity.MappedComponentCount; }
             set
             {
                 if (this.Entity != null)
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
         public Boolean? JsaRequired
         {
-            get { return this.Entity == null ? (Boolean?)null : this.Entity.JsaRequired; }
+            get { return this.Entity == null ? null : this.Entity.JsaRequired; }
             set
             {
                 if (this.Entity != null)
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
         public Boolean? JsaPermit
         {
-            get { return this.Entity == null ? (Boolean?)null : this.Entity.JsaPermit; }
+            get { return this.Entity == null ? null : this.Entity.JsaPermit; }
             set
             {
                 if (this.Entity != null)
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
         public Int32? CalendarRangeToValue
         {
-            get { return this.Entity == null ? (Int32?)null : this.Entity.CalendarRangeToValue; }
+            get { return this.Entity == null ? null : this.Entity.CalendarRangeToValue; }
             set
             {
                 if (this.Entity != null)

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         /// </summary>
         public DateTime? UpdatedOn
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.UpdatedOn; }
+            get { return this.Entity == null ? null : this.Entity.UpdatedOn; }
             set
             {
                 if (this.Entity != null)

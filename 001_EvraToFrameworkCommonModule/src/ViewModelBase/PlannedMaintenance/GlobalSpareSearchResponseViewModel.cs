@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             {
 				// Stock counts stay null rather than zero when no entity is wrapped, so a blank
 				// cell means no data, not an empty stock.
-				return Entity == null ? (Nullable<int>) null : Entity.TechnicalMinimumStock;
+				return Entity == null ? null : Entity.TechnicalMinimumStock;
 			}
             set
             {
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<int>) null : Entity.OperationalMinimumStock;
+				return Entity == null ? null : Entity.OperationalMinimumStock;
 			}
             set
             {
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<int>) null : Entity.PendingOrdersCount;
+				return Entity == null ? null : Entity.PendingOrdersCount;
 			}
             set
             {

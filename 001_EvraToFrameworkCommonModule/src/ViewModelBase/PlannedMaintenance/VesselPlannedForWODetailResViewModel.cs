@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             {
 				// With no wrapped entity the getter returns null and the setter is ignored, so a
 				// binding never throws before Entity is assigned.
-				return Entity == null ? (Nullable<DateTime>) null : Entity.RequestedOn;
+				return Entity == null ? null : Entity.RequestedOn;
 			}
             set
             {
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<decimal>) null : Entity.RescheduleRequestSortIndex;
+				return Entity == null ? null : Entity.RescheduleRequestSortIndex;
 			}
             set
             {
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.DueDate;
+				return Entity == null ? null : Entity.DueDate;
 			}
             set
             {
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<int>) null : Entity.Frequency;
+				return Entity == null ? null : Entity.Frequency;
 			}
             set
             {
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.RescheduledDueDate;
+				return Entity == null ? null : Entity.RescheduledDueDate;
 			}
             set
             {
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.UpdatedOn;
+				return Entity == null ? null : Entity.UpdatedOn;
 			}
             set
             {
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.OriginalDueDate;
+				return Entity == null ? null : Entity.OriginalDueDate;
 			}
             set
             {

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.WOCompletedDate;
+				return Entity == null ? null : Entity.WOCompletedDate;
 			}
             set
             {
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
             get
             {
-				return Entity == null ? (Nullable<DateTime>) null : Entity.WOClosedDate;
+				return Entity == null ? null : Entity.WOClosedDate;
 			}
             set
             {

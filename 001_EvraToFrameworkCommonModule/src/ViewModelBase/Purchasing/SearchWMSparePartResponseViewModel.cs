@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.TotalAllocatedQty, (Object)value))
+                    if (!Object.Equals(Entity.TotalAllocatedQty, value))
                     {
                         Entity.TotalAllocatedQty = value;
                         AddConditionalIsDirty();
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.PendingOrderQty, (Object)value))
+                    if (!Object.Equals(Entity.PendingOrderQty, value))
                     {
                         Entity.PendingOrderQty = value;
                         AddConditionalIsDirty();
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.RequestedOrderQty, (Object)value))
+                    if (!Object.Equals(Entity.RequestedOrderQty, value))
                     {
                         Entity.RequestedOrderQty = value;
                         AddConditionalIsDirty();
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Object.Equals((Object)Entity.VivCritical, (Object)value))
+                    if (!Object.Equals(Entity.VivCritical, value))
                     {
                         Entity.VivCritical = value;
                         AddConditionalIsDirty();

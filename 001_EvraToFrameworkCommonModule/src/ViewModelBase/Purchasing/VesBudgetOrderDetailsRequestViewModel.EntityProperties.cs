@@ -90,9 +90,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Equals(((BasePagedRequest)Entity).PageNumber, value))
+                    if (!Equals(Entity.PageNumber, value))
                     {
-                        ((BasePagedRequest)Entity).PageNumber = value;
+                        Entity.PageNumber = value;
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PageNumber);
@@ -107,9 +107,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 if (Entity != null)
                 {
-                    if (!Equals(((BasePagedRequest)Entity).PageSize, value))
+                    if (!Equals(Entity.PageSize, value))
                     {
-                        ((BasePagedRequest)Entity).PageSize = value;
+                        Entity.PageSize = value;
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PageSize);

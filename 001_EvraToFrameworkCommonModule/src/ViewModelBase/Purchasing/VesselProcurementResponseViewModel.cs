@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsSplitOrder;
+                return this.Entity == null ? null : this.Entity.IsSplitOrder;
             }
             set
             {
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsMarketplace;
+                return this.Entity == null ? null : this.Entity.IsMarketplace;
             }
             set
             {
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.VarianceApproval;
+                return this.Entity == null ? null : this.Entity.VarianceApproval;
             }
             set
             {
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.ReqFoAuth;
+                return this.Entity == null ? null : this.Entity.ReqFoAuth;
             }
             set
             {
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsWarehouseAutomation;
+                return this.Entity == null ? null : this.Entity.IsWarehouseAutomation;
             }
             set
             {
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsExcludeBudget;
+                return this.Entity == null ? null : this.Entity.IsExcludeBudget;
             }
             set
             {
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Int32?)null : this.Entity.SupplyPeriod;
+                return this.Entity == null ? null : this.Entity.SupplyPeriod;
             }
             set
             {
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (DateTime?)null : this.Entity.StartDate;
+                return this.Entity == null ? null : this.Entity.StartDate;
             }
             set
             {
@@ -519,7 +519,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsAutoSpareReq;
+                return this.Entity == null ? null : this.Entity.IsAutoSpareReq;
             }
             set
             {
@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsAutoServiceReq;
+                return this.Entity == null ? null : this.Entity.IsAutoServiceReq;
             }
 
             set
@@ -562,7 +562,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsExcludeOpexNonPo;
+                return this.Entity == null ? null : this.Entity.IsExcludeOpexNonPo;
             }
 
             set
@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.ShowWHDetails;
+                return this.Entity == null ? null : this.Entity.ShowWHDetails;
             }
 
             set
@@ -610,7 +610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get
             {
-                return this.Entity == null ? (Boolean?)null : this.Entity.EnableFleetSpares;
+                return this.Entity == null ? null : this.Entity.EnableFleetSpares;
             }
 
             set

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         {
             // With no Entity this reads 0, which cannot be told apart from a line whose quantity
             // really is zero.
-            get { return Entity == null ? (System.Int32)0 : Entity.QuantityRequired; }
+            get { return Entity == null ? 0 : Entity.QuantityRequired; }
             set {
                     if (Entity != null)
                     {
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
         public System.Int32 QuantityEnquired
         {
-            get { return Entity == null ? (System.Int32)0 : Entity.QuantityEnquired; }
+            get { return Entity == null ? 0 : Entity.QuantityEnquired; }
             set {
                     if (Entity != null)
                     {
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         /// </summary>
         public System.Int32 QuantityRemainingOnBoard
         {
-            get { return Entity == null ? (System.Int32)0 : Entity.QuantityRemainingOnBoard; }
+            get { return Entity == null ? 0 : Entity.QuantityRemainingOnBoard; }
             set {
                     if (Entity != null)
                     {
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         public System.Nullable<System.DateTime> LastServiceDate
         {
             // Without an entity the date reads as empty, the same as a line with no service date.
-            get { return Entity == null ? (System.Nullable<System.DateTime>)null : Entity.LastServiceDate; }
+            get { return Entity == null ? null : Entity.LastServiceDate; }
             set {
                     if (Entity != null)
                     {
@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
         public System.Nullable<System.DateTime> DueDate
         {
-            get { return Entity == null ? (System.Nullable<System.DateTime>)null : Entity.DueDate; }
+            get { return Entity == null ? null : Entity.DueDate; }
             set {
                     if (Entity != null)
                     {
@@ -280,7 +280,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         {
             // IsCritical has three states: true, false and not set. Without an entity it reads as
             // not set, never as false.
-            get { return Entity == null ? (System.Nullable<System.Boolean>)null : Entity.IsCritical; }
+            get { return Entity == null ? null : Entity.IsCritical; }
             set {
                     if (Entity != null)
                     {
@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         {
             // Without an entity this reads false, the same as an existing line that is not
             // deleted.
-            get { return Entity == null ? (System.Boolean)false : Entity.IsDeleted; }
+            get { return Entity == null ? false : Entity.IsDeleted; }
             set {
                     if (Entity != null)
                     {
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         {
             // The two marketplace flags are separate. Each is read and written on its own, and
             // neither sets the other.
-            get { return Entity == null ? (System.Boolean)false : Entity.IsItemNotValidatedWithMarketPlace; }
+            get { return Entity == null ? false : Entity.IsItemNotValidatedWithMarketPlace; }
             set {
                     if (Entity != null)
                     {
@@ -347,7 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
         public System.Boolean ItemNotFoundInMarketPlace
         {
-            get { return Entity == null ? (System.Boolean)false : Entity.ItemNotFoundInMarketPlace; }
+            get { return Entity == null ? false : Entity.ItemNotFoundInMarketPlace; }
             set {
                     if (Entity != null)
                     {

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
         public System.Boolean IsDeleted
         {
-            get { return Entity == null ? (System.Boolean)false : Entity.IsDeleted; }
+            get { return Entity == null ? false : Entity.IsDeleted; }
             set {
                     if (Entity != null)
                     {

@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         {
             // The cast gives both branches of the conditional the nullable type. Without an entity
             // the date reads as empty, the same as a record with no commencement date.
-            get { return Entity == null ? (System.Nullable<System.DateTime>)null : Entity.CommenceDate; }
+            get { return Entity == null ? null : Entity.CommenceDate; }
             set {
                     if (Entity != null)
                     {
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         }
         public System.Nullable<System.DateTime> ExpiryDate
         {
-            get { return Entity == null ? (System.Nullable<System.DateTime>)null : Entity.ExpiryDate; }
+            get { return Entity == null ? null : Entity.ExpiryDate; }
             set {
                     if (Entity != null)
                     {

@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
             get
             {
                 // With no entity this is the enum's zero value.
-                return Entity != null ? Entity.Type : (Enums.DocumentTemplateType)default;
+                return Entity != null ? Entity.Type : default;
             }
             set
             {

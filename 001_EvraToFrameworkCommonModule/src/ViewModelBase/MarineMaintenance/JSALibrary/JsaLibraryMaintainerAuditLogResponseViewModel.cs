@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.JSALibr
         /// </summary>
         public DateTime? LogDateLocal
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.LogDateLocal; }
+            get { return this.Entity == null ? null : this.Entity.LogDateLocal; }
             set
             {
                 if (this.Entity != null)
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.JSALibr
 
         public DateTime? LogDateUTC
         {
-            get { return this.Entity == null ? (DateTime?)null : this.Entity.LogDateUTC; }
+            get { return this.Entity == null ? null : this.Entity.LogDateUTC; }
             set
             {
                 if (this.Entity != null)

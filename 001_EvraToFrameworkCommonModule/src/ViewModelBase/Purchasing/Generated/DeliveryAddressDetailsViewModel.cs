@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Generated
             {
                 // DeaDefault reads as null while no entity is wrapped. Setting it has no effect
                 // and raises no notification until an entity exists.
-                get { return Entity == null ? (bool?)null : Entity.DeaDefault; }
+                get { return Entity == null ? null : Entity.DeaDefault; }
                 set
                 {
                     if (Entity != null)

@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 if(!string.IsNullOrWhiteSpace(result))
                     this.SetValues(new object[] { result });
                 else
-                    this.SetValuesForCustomDataType((List<object>)null);
+                    this.SetValuesForCustomDataType(null);
             }
         }
 

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CustomerCompanyId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCompanyId));
+                    this.RaisePropertyChanged<string>(() => this.CustomerCompanyId);
                 }
             }
         }
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CustomerCmpName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCmpName));
+                    this.RaisePropertyChanged<string>(() => this.CustomerCmpName);
                 }
             }
         }
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.Errors = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.Errors));
+                    this.RaisePropertyChanged<string>(() => this.Errors);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CustomerType = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerType));
+                    this.RaisePropertyChanged<string>(() => this.CustomerType);
                 }
             }
         }
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.CustomerCoyId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCoyId));
+                    this.RaisePropertyChanged<string>(() => this.CustomerCoyId);
                 }
             }
         }
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 // Set raises PropertyChanged only when the value actually changes, unlike the
                 // entity-backed setters.
-                this.Set<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CoyId), ref this._coyId, value);
+                this.Set<string>(() => this.CoyId, ref this._coyId, value);
             }
         }
 
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.Entity.HbsId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.HbsId));
+                    this.RaisePropertyChanged<string>(() => this.HbsId);
                 }
             }
         }
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             get => this._scheduleDayOfMonth;
             set
             {
-                this.Set<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.ScheduleDayOfMonth), ref this._scheduleDayOfMonth, value);
+                this.Set<int?>(() => this.ScheduleDayOfMonth, ref this._scheduleDayOfMonth, value);
             }
         }
 
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             get => this._companyLookup;
             set
             {
-                this.Set<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>((System.Linq.Expressions.Expression<System.Func<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>>)(() => this.CompanyLookup), ref this._companyLookup, value);
+                this.Set<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>(() => this.CompanyLookup, ref this._companyLookup, value);
             }
         }
 
